@@ -1,0 +1,9 @@
+namespace JalvaTec.eForms.New.Core.Business.DTO.Processor.Integration
+{
+    /// <summary>
+    /// Adds nothing; the type alone marks integration processing.
+    /// </summary>
+    public class IntegrationProcessorDTO : ProcessorDTO
+    {
+    }
+}

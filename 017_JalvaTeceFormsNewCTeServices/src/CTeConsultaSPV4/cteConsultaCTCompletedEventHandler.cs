@@ -1,0 +1,7 @@
+using System.CodeDom.Compiler;
+
+namespace JalvaTec.eForms.New.CTeServices.CTeConsultaSPV4
+{
+	[GeneratedCode("System.Web.Services", "4.8.9032.0")]
+	public delegate void cteConsultaCTCompletedEventHandler(object sender, cteConsultaCTCompletedEventArgs e);
+}

@@ -1,0 +1,126 @@
+using System.Linq.Expressions;
+using System.Xml.Linq;
+using log4net;
+using JalvaTec.eForms.New.Core.Business.DTO;
+using JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Abort;
+using JalvaTec.eForms.New.Core.Util;
+using JalvaTec.eForms.New.SpringFactory;
+using JalvaTec.eFormsMessages;
+using JalvaTec.eForms.New.Core.Business.DTO.Processor.CTe;
+
+
+namespace JalvaTec.eForms.New.CTeServices.Processor
+{
+    public class CTeAbortProcessor : AbstractAbortProcessor
+    {
+        public CTeAbortProcessor(ProcessorDTO processorVO) : base(processorVO)
+        {
+
+        }
+
+        public override void Abort()
+        {
+            var processor = (CTeProcessorDTO)_processorDTO;
+            
+            var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessID));
+            process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(process.ProcessDataId));
+
+            // The XML held on the process data is used only when the request carries none, and it
+            // must parse or the process is never finished.
+            if (string.IsNullOrEmpty(processor.eXml))
+                processor.eXml = process.ProcessData.DocumentLegacy;
+
+            XDocument doc = XDocument.Parse(processor.eXml);
+
+            if (string.IsNullOrEmpty(processor.DocumentKey))
+                processor.DocumentKey = doc.FindElement("chave").ValueOrDefault();
+
+            var logDocumentVO = _databaseAccessFacade.InvokeSingleMethod(()
+                => _pool.LogDocumentService.FindLogDocumentByKey(processor.TorrelioJob.Id, processor.DocumentKey));
+
+            bool insertAbortSolicitation = false;
+
+            if (logDocumentVO == null)
+            {
+                _log.DebugFormat("Documento {0} não encontrado na base do Connector", processor.DocumentKey);
+            }
+            else
+            {
+                string tpEmiss = string.Empty;
+
+                // An empty key from the XML reaches this check and fails in the substring, so the
+                // process is left unfinished.
+                if (IsCTe_Normal_SVC_EPEC(processor, out tpEmiss))
+                {
+                    if (logDocumentVO.DocumentStatus == (int)LogDocumentStatusEnum.Finalized)
+                    {
+                        _log.DebugFormat("Documento {0} não pode ser abortado, pois já está finalizado na TBLOGDOCUMENT", processor.DocumentKey);
+                    }
+                    else if ((logDocumentVO.DocumentStatus == (int)LogDocumentStatusEnum.Started) &&
+                             _databaseAccessFacade.InvokeSingleMethod(() =>
+                                 _pool.LogDocumentStatusService.HasStatus(logDocumentVO.Id,
+                                     LogDocumentStatusEnum.SentToSefaz)))
+                    {
+                        _log.DebugFormat("Documento {0} não pode ser abortado, pois está pendente de envio mas já foi adicionado a um lote anteriormente", processor.DocumentKey);
+                    }
+                    else if (tpEmiss == "4" && logDocumentVO.DocumentStatus == (int)LogDocumentStatusEnum.Sent)
+                    {
+                        _log.DebugFormat("Documento {0} não pode ser abortado, pois tem tpEmis EPEC e está pendente de retorno", processor.DocumentKey);
+                    }
+                    else
+                    {
+                        _log.DebugFormat("Inserindo mensagem e status de solicitação de Abort pelo ERP para Documento {0} - LOGDOCID {1}", processor.DocumentKey, logDocumentVO.Id);
+
+                        // This loads by the DTO's LogDocID, not by the Id of the record found by
+                        // key; the message and status are written against that loaded record.
+                        var logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.LogDocID));
+
+                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Warning, StatusMessages.Success, Messages.MESSAGEORIGIN_ISSUEABORTREQUESTED.GetHashCode(), null, MessageType.ToSave)); // Abort solicitado pelo ERP
+                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.WaitingAbort));
+
+                        insertAbortSolicitation = true;
+                    }
+                }
+                else
+                {
+                    _log.DebugFormat("Documento {0} não pode ser abortado, pois possui tpEmis {1}", processor.DocumentKey, tpEmiss);
+                }
+            }
+
+            _log.DebugFormat("Finalizando processo ID {0} de abort CTe para o documento {1}", processor.ProcessID, processor.DocumentKey);
+
+            // The process is marked Finished on every path that gets here, whether or not the
+            // cancellation was accepted.
+            process.ProcessStatus = ProcessStatusEnum.Finished;
+
+            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
+
+            // Processar primeira execução de insert de abort para evitar problemas de lock na TBLOGMESSAGE por conta da concorrencia do job
+            if (insertAbortSolicitation)
+            {
+                // The request is queued only after the process update, as the existing comment
+                // explains, and uses the Id of the record found by key.
+                IAbortRequestsManager t = (IAbortRequestsManager)SpringContextManager.Instance.GetObject("AbortRequestsManager");
+                t.AddAbortRequest(logDocumentVO.Id);
+            }
+        }
+
+        private bool IsCTe_Normal_SVC_EPEC(CTeProcessorDTO processvo, out string tpEmis)
+        {
+            // Reads the single character at index 34 of the key once its prefix is stripped; a key
+            // whose stripped form is shorter than 35 characters throws here, so a key read from
+            // the XML must already have that length.
+            tpEmis = processvo.DocumentKey.RemoveDocumentKeyPrefix().Substring(34, 1);
+
+            // Only issue modes 1, 4, 7 and 8 may be cancelled; any other mode is logged by the
+            // caller and the process still finishes.
+            return tpEmis.IsEqualsAny("1", "4", "7", "8");
+        }
+
+
+    }
+}

@@ -1,0 +1,13 @@
+using JalvaTec.eForms.New.Core.Business.Model.VO.Formulary;
+using JalvaTec.eForms.New.Core.DAO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.FormularySettings;
+
+namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.FormularySettings
+{
+    /// <summary>
+    /// Adds no queries of its own; all access comes from the base DAO.
+    /// </summary>
+    public class FormularySettingsDAOImpl : DaoBase<CTeFormularySettingsVO>, IFormularySettingsDAO
+    {
+    }
+}

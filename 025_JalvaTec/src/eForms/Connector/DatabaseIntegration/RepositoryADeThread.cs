@@ -1,0 +1,27 @@
+using JalvaTec.NFe.DatabaseIntegration;
+using JalvaTec.Services.Business.DatabaseIntegration;
+using JalvaTec.Services.Business.Integration;
+
+namespace JalvaTec.eForms.Connector.DatabaseIntegration
+{
+    /// <summary>
+    /// Replays queued files through the ExecuteReturnADe handler for this queue.
+    /// </summary>
+    public class RepositoryADeThread : AbstractRepositoryProcess
+    {
+        public RepositoryADeThread(
+            IDatabaseIntegrationService s
+            , DatabaseIntegrationImpl objdb
+            , DatabaseIntegrationVO config
+            , string[] files
+        ) : base(s, objdb, config, files)
+        {
+
+        }
+
+        public override IExecute GetExecuteProcess()
+        {
+            return new ExecuteReturnADe(databaseService, databaseObj, config);
+        }
+    }
+}

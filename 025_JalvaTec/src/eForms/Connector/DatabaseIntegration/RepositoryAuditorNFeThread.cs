@@ -1,0 +1,27 @@
+using JalvaTec.NFe.DatabaseIntegration;
+using JalvaTec.Services.Business.DatabaseIntegration;
+using JalvaTec.Services.Business.Integration;
+
+namespace JalvaTec.eForms.Connector.DatabaseIntegration
+{
+    /// <summary>
+    /// Replays queued files through ExecuteReturnSend, not through the audit handler for this
+    /// queue.
+    /// </summary>
+    public class RepositoryAuditorNFeThread : AbstractRepositoryProcess
+    {
+        public RepositoryAuditorNFeThread(
+            IDatabaseIntegrationService s
+            , DatabaseIntegrationImpl objdb
+            , DatabaseIntegrationVO config
+            , string[] files
+        ) : base(s, objdb, config, files)
+        {
+        }
+
+        public override IExecute GetExecuteProcess()
+        {
+            return new ExecuteReturnSend(databaseService, databaseObj, config);
+        }
+    }
+}

@@ -1,0 +1,1053 @@
+using System;
+using System.Web;
+using System.Web.Mvc;
+using TORRELIO.Authentication.EnvironmentAuthentication;
+using TORRELIO.Certificado.Sdk.Consulta.Business;
+using TORRELIO.eForms.Export;
+using JalvaTec.Core.Service;
+using JalvaTec.eForms.Core.Services;
+using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
+using JalvaTec.eForms.EntryDocuments.ERPIntegration;
+using JalvaTec.eForms.PowerBIReport.CTestAtivasInativas;
+using JalvaTec.eForms.Security.CommandLine;
+using JalvaTec.eForms.Services.Business;
+using JalvaTec.eForms.Services.Business.B2BService;
+using JalvaTec.eForms.Services.Business.Events;
+using JalvaTec.eForms.Services.Business.ExportFileFormat;
+using JalvaTec.eForms.VO.ExportFileFormat;
+using JalvaTec.eForms.VO.Monitor;
+using JalvaTec.eForms.VO.Security;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Manager;
+using eMonitor.Context;
+using eMonitor.Models;
+using JalvaTec.eForms.HelperInterface.Security;
+using JalvaTec.eForms.Security.Data;
+using JalvaTec.eForms.VO.Security.File;
+using JalvaTec.eForms.Services.Business.File;
+using eMonitor.Helpers;
+using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.eForms.Security.Data.Utils.WebConfig;
+using JalvaTec.eForms.VO.Utils;
+using JalvaTec.eForms.Services.Business.Legacy;
+using eMonitor.Domain;
+using System.Xml.Serialization;
+using JalvaTec.eForms.Util.Helpers.Excel;
+using eMonitor.Models.Documentos;
+using eMonitor.Util;
+using TORRELIO.eForms.CstatHelper.Model.MDFe;
+using TORRELIO.eForms.CstatHelper.Model.NFe;
+using TORRELIO.eForms.CstatHelper.Model.CTe;
+using eMonitor.Filter;
+
+namespace eMonitor.Controllers
+{
+    public class EntryDocumentsController : AbstractController
+    {
+        /// <summary>
+        /// Resolves one stored record of a received document and returns its content as a string,
+        /// setting fileName for the download. DownloadType "1" returns the stored XML as-is.
+        /// DownloadType "2" returns the record converted by the job's ERP integration handler.
+        /// Every return path inside the switch assigns fileName, because C# requires an out
+        /// parameter to be set before any return.
+        /// </summary>
+        private string GetDownloadContent(EntryDocumentsDownloadModel downloadDocument, out string fileName)
+        {
+            // Services come from two different factories: process and events from ServiceFactory,
+            // job and export format from ConnectorServiceFactory. The "as" casts yield null if a
+            // factory returns another type, and the first use of that service would then throw
+            // NullReferenceException.
+            IProcessService processService = ServiceFactory.Instance.Factory.GetService(ServiceConst.Process) as IProcessService;
+            ITorrelioJobService torrelioJobService = (ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob) as ITorrelioJobService);
+            IEventService eventsServices = (ServiceFactory.Instance.Factory.GetService(ServiceConst.EventsService) as IEventService);
+            IExportFileFormatService torrelioExportFileFormatService = ConnectorServiceFactory.Instance.GetService(ServiceConst.ExportFileFormatService) as IExportFileFormatService;
+
+            // The job is read for both download types, but only the "2" branches use it: for its
+            // FileIntegration setting when choosing the handler, and for its Id when converting.
+            // The lookup still runs for "1" requests.
+            var job = torrelioJobService.FindSimpleJobById(downloadDocument.JobId);
+            // A null export format means no naming configuration exists for this job. Each "1"
+            // branch then falls back to a fixed prefix plus the document key.
+            var exportFileFormat = torrelioExportFileFormatService.GetByJobId(downloadDocument.JobId);
+            // This initial value is overwritten in every "2" branch before use. The call type a
+            // branch passes is what the integration handler receives: Authorization, Cancellation
+            // or Event.
+            var typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Authorization;
+            AbstractEntryDocuments abstractEntryDocument = null;
+            // The integration handler is built only for DownloadType "2", so it stays null for
+            // "1". Every GetIntegrationData call below sits inside a "2" branch, which is why that
+            // null is never dereferenced. Keep it that way if a new branch is added.
+            if (downloadDocument.DownloadType == "2")
+                abstractEntryDocument = JalvaTec.eForms.EntryDocuments.ERPIntegration.EntryDocumentFactory.GetEletroniEntryAbstract(job.FileIntegration);
+
+            // Enum.Parse is case-sensitive here and throws ArgumentException for a FormatKey that
+            // matches no EntryDownloadKindEnum name. It also throws ArgumentNullException for a
+            // null key. So a bad key surfaces as an exception, not as an empty download.
+            switch ((EntryDownloadKindEnum)Enum.Parse(typeof(EntryDownloadKindEnum), downloadDocument.FormatKey))
+            {
+                case EntryDownloadKindEnum.XmlAutorizacao:
+                    {
+                        // The authorization XML is the process record logged with status
+                        // AUTORIZACAO_ENVIO for this document. The "1" and "2" branches both read
+                        // its Document property.
+                        var entryData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.AUTORIZACAO_ENVIO);
+
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            // A configured name template is filled from the authorization XML
+                            // itself. Without a configuration the name is "Proc-Autorizacao-" plus
+                            // the key: key "ABC" gives "Proc-Autorizacao-ABC". No extension is
+                            // added here.
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicData(exportFileFormat.Config.AuthorizationName, entryData.Document);
+                            else
+                                fileName = "Proc-Autorizacao-" + downloadDocument.DocumentKey;
+
+                            // The raw XML is returned unchanged, so the download matches the
+                            // stored record byte for byte as a string.
+                            return entryData.Document;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Authorization;
+                            // The handler fills fileName itself through its out parameter, so the
+                            // export-format templates above do not apply to integration downloads.
+                            return abstractEntryDocument.GetIntegrationData(entryData.Document,
+                                                                            job.Id,
+                                                                            out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlCancelamento:
+                    {
+                        // Same pattern as authorization, but reads the record logged with status
+                        // CANCELAMENTO_ENVIO, and names a configured file with the
+                        // CancellationName template.
+                        var cancelData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.CANCELAMENTO_ENVIO);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            // Default name example: key "ABC" gives "Proc-Cancelamento-ABC".
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicData(exportFileFormat.Config.CancellationName, cancelData.Document);
+                            else
+                                fileName = "Proc-Cancelamento-" + downloadDocument.DocumentKey;
+                            return cancelData.Document;
+
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            // Cancellation is the only case passing CallType.Cancellation. Every
+                            // event case passes CallType.Event.
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Cancellation;
+
+                            return abstractEntryDocument.GetIntegrationData(cancelData.Document, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlCancelamentoEvento:
+                    {
+                        // Starts as a fresh EventsVO instead of null. If the document key begins
+                        // with none of the prefixes tested below, the lookup further on reads
+                        // ProcessDataID from this default object instead of throwing on null.
+                        EventsVO lastEvent = new EventsVO();
+
+                        // The document model is chosen from the key's prefix, compared in lower
+                        // case, so "MDFe...", "NFe..." and "CTe..." keys all match. For example, a
+                        // key "CTe123" becomes "cte123" and selects the CT-e cancel event.
+                        if (downloadDocument.DocumentKey.ToLower().StartsWith("mdfe"))
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_CANCEL_MDFE);
+                        else if (downloadDocument.DocumentKey.ToLower().StartsWith("nfe"))
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CANCEL);
+                        else if (downloadDocument.DocumentKey.ToLower().StartsWith("cte"))
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCEL);
+
+                        // Cancellation events are read from the event's own process data, not from
+                        // the document's process record. The "Event" call type in the "2" branch
+                        // reflects that.
+                        var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            // Event files use ReplaceDynamicDataForEvent, which takes the event
+                            // XML, and not ReplaceDynamicData, which the authorization and
+                            // cancellation cases give the document XML.
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.CancellationName, cancelationEventData);
+                            else
+                                fileName = "Proc-Evento-Cancelamento-" + downloadDocument.DocumentKey;
+                            return cancelationEventData;
+
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlEncerramentoEvento:
+                    {
+                        // From here on, each case looks up the most recent event of one fixed type
+                        // for the document. It then loads that event's XML through its
+                        // ProcessDataID. Only the event type, the variable name and the default
+                        // file prefix differ between cases.
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_CLOSURE_MDFE);
+
+                        // The content served is the event's legacy document, so the "1" and "2"
+                        // branches both work on the event XML and not on the document XML.
+                        var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            // Every event case from here uses the shared EventName template when a
+                            // format is configured. Only the fallback prefix tells the event kinds
+                            // apart.
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, cancelationEventData);
+                            else
+                                fileName = "Proc-Evento-Encerramento-" + downloadDocument.DocumentKey;
+
+                            return cancelationEventData;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlInclusaoCondutor:
+                    {
+                        // Driver-inclusion event of an MDF-e. The type is fixed, so no key-prefix
+                        // check is done here.
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_INCLUSAO_CONDUTOR);
+                        var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, cancelationEventData);
+                            else
+                                fileName = "Proc-Evento-InclusaoDoCondutor-" + downloadDocument.DocumentKey;
+
+                            return cancelationEventData;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
+                        }
+
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlInclusaoDFe:
+                    {
+                        // DF-e inclusion event of an MDF-e. Its fallback name starts with
+                        // "Evento-" rather than "Proc-Evento-".
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_INCLUSAO_DFE);
+                        var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, cancelationEventData);
+                            else
+                                fileName = "Evento-InclusaoDeDFe-" + downloadDocument.DocumentKey;
+
+                            return cancelationEventData;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
+                        }
+
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlEnvioCCe:
+                    {
+                        // Same default-object approach as the cancellation event case. Only NF-e
+                        // and CT-e keys select a correction-letter event type; any other prefix
+                        // keeps this fresh object.
+                        var lastEvent = new EventsVO();
+                        // Keys are lower-cased before the prefix test, so "NFe" and "nfe" keys
+                        // behave the same.
+                        if (downloadDocument.DocumentKey.ToLower().StartsWith("nfe"))
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CC_E);
+                        else if (downloadDocument.DocumentKey.ToLower().StartsWith("cte"))
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CC_E);
+
+                        // The event XML is loaded from whatever ProcessDataID the chosen event
+                        // carries.
+                        var CCeEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, CCeEventData);
+                            else
+                                fileName = "Proc-Evento-CCe-" + downloadDocument.DocumentKey;
+
+                            return CCeEventData;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(CCeEventData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlMultiModal:
+                    {
+                        // Multimodal event of a CT-e. Its lookup is fixed to the CT-e event type
+                        // whatever the key prefix.
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ENV_MULTI_MODAL);
+                        var multiModalData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, multiModalData);
+                            else
+                                fileName = "Proc-Evento-MultiModal-" + downloadDocument.DocumentKey;
+
+                            return multiModalData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(multiModalData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlPrestacaoServicoDesacordo:
+                    {
+                        // From here the cases read events by fixed NF-e or CT-e event types, never
+                        // by key prefix.
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PRESTACAO_SERVICO_EM_DESACORDO);
+                        var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, prestacaoServicoDesacordoData);
+                            else
+                                fileName = "Evento-PrestacaoDoServicoEmDesacordo-" + downloadDocument.DocumentKey;
+
+                            return prestacaoServicoDesacordoData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlCancelamentoPrestacaoServicoDesacordo:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANC_PRESTACAO_SERVICO_EM_DESACORDO);
+                        var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, prestacaoServicoDesacordoData);
+                            else
+                                fileName = "Evento-CancPrestacaoDoServicoEmDesacordo-" + downloadDocument.DocumentKey;
+
+                            return prestacaoServicoDesacordoData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
+                        }
+
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlInsucessoEntrega:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INSUCESSO_ENTREGA);
+                        var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, prestacaoServicoDesacordoData);
+                            else
+                                fileName = "Evento-InsucessoDeEntrega-" + downloadDocument.DocumentKey;
+
+                            return prestacaoServicoDesacordoData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlCancelarInsucessoEntrega:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAR_INSUCESSO_ENTREGA);
+                        var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, prestacaoServicoDesacordoData);
+                            else
+                                fileName = "Evento-CancInsucessoDeEntrega-" + downloadDocument.DocumentKey;
+
+                            return prestacaoServicoDesacordoData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlOperacaoConfirmada:
+                    {
+                        // NF-e recipient manifestation events (confirmation, awareness, not
+                        // performed, unawareness) each map to their own event type. Each has its
+                        // own fallback prefix.
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_OPERACAO_CONFIRMADA_E);
+                        var operacaoConfirmadaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, operacaoConfirmadaData);
+                            else
+                                fileName = "Evento-OperacaoConfirmada-" + downloadDocument.DocumentKey;
+
+                            return operacaoConfirmadaData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(operacaoConfirmadaData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlCienciaDaOperacao:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CIENCIA_OPERACAO_E);
+                        var cienciaOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, cienciaOperacaoData);
+                            else
+                                fileName = "Evento-CienciaDaOperacao-" + downloadDocument.DocumentKey;
+
+                            return cienciaOperacaoData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(cienciaOperacaoData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlOperacaoNaoRealizada:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_OPERACAO_NAO_REALIZADA_E);
+                        var operacaoNaoRealizadaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, operacaoNaoRealizadaData);
+                            else
+                                fileName = "Evento-OperacaoNaoRealizada-" + downloadDocument.DocumentKey;
+
+                            return operacaoNaoRealizadaData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(operacaoNaoRealizadaData, job.Id, out fileName, typeCall);
+                        }
+
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlDesconhecimentoOperacao:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_DESCONHECIMENTO_OPERACAO_E);
+                        var desconhecimentoOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, desconhecimentoOperacaoData);
+                            else
+                                fileName = "Evento-DesconhecimentoDaOperacao-" + downloadDocument.DocumentKey;
+
+                            return desconhecimentoOperacaoData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(desconhecimentoOperacaoData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlAverbacaoExportacao:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_AVERBACAO_PARA_EXPORTACAO);
+                        var averbacaoParaExportacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, averbacaoParaExportacaoData);
+                            else
+                                fileName = "Evento-AverbacaoParaExportacao-" + downloadDocument.DocumentKey;
+
+                            return averbacaoParaExportacaoData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(averbacaoParaExportacaoData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlConfirmacaoComprovanteEntrega:
+                    {
+                        // Delivery-proof events use "Proc-Evento-" defaults like the
+                        // authorization-style names, while most other events use plain "Evento-".
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CONFIRMACAO_COMPROVANTE_ENTREGA);
+                        var confirmacaoComprovanteEntregaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, confirmacaoComprovanteEntregaData);
+                            else
+                                fileName = "Proc-Evento-ComprovanteEntrega-" + downloadDocument.DocumentKey;
+
+                            return confirmacaoComprovanteEntregaData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(confirmacaoComprovanteEntregaData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlCancelamentoComprovanteEnregaComNFe:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_COMPROVANTE_ENTREGA);
+                        var cancelamentoComprovanteEntregaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, cancelamentoComprovanteEntregaData);
+                            else
+                                fileName = "Proc-Evento-CancComprovanteEntrega-" + downloadDocument.DocumentKey;
+
+                            return cancelamentoComprovanteEntregaData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(cancelamentoComprovanteEntregaData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlSuframa:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SUFRAMA);
+                        var suframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, suframaData);
+                            else
+                                fileName = "Evento-Suframa-" + downloadDocument.DocumentKey;
+
+                            return suframaData;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(suframaData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlInternalizacaoSuframa:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INTERNALIZACAO_SUFRAMA);
+                        var internalizacaoSuframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, internalizacaoSuframaData);
+                            else
+                                fileName = "Evento-InternalizacaoSuframa-" + downloadDocument.DocumentKey;
+
+                            return internalizacaoSuframaData;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(internalizacaoSuframaData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+
+                case EntryDownloadKindEnum.XmlEnviConfirmacaoServicoTransporte:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CONFIRMACAO_SERVICO_TRANSPORTE);
+                        var enviConfirmacaoServicoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, enviConfirmacaoServicoData);
+                            else
+                                fileName = "Evento-ConfirmacaoServTransporte-" + downloadDocument.DocumentKey;
+
+                            return enviConfirmacaoServicoData;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(enviConfirmacaoServicoData, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlEfetivoPagamentoIntegral:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_EFETIVO_PAGAMENTO_INTEGRAL);
+                        var pagamentoIntegral = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, pagamentoIntegral);
+                            else
+                                fileName = "Evento-EfetivoPagamentoIntegral-" + downloadDocument.DocumentKey;
+
+                            return pagamentoIntegral;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(pagamentoIntegral, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlImportacaoNMFAndCZFM:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMPORTACAO_NMF_E_CZFM);
+                        var ImportacaoNMFCZF = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, ImportacaoNMFCZF);
+                            else
+                                fileName = "Evento-ImportacaoALCZFM-" + downloadDocument.DocumentKey;
+
+                            return ImportacaoNMFCZF;
+                        }
+
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(ImportacaoNMFCZF, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlPerdaRouboDuranteTransporte:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE);
+                        var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, PerdaRouboDuranteTransporte);
+                            else
+                                fileName = "Evento-PerdaRouboDuranteTransporte-" + downloadDocument.DocumentKey;
+
+                            return PerdaRouboDuranteTransporte;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlNaoOcorrenciaFornecimentoTransporte:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_NAO_OCORRENCIA_NO_FORNECIMENTO);
+                        var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, PerdaRouboDuranteTransporte);
+                            else
+                                fileName = "Evento-NaoOcorrenciaFornecimento-" + downloadDocument.DocumentKey;
+
+                            return PerdaRouboDuranteTransporte;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                // General event cancellation reads the CT-e cancellation-of-event type, not the
+                // document cancellation handled in the earlier cases.
+                case EntryDownloadKindEnum.XmlCancelamentoEventoGeral:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_EVENTO);
+                        var Cancelamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, Cancelamento);
+                            else
+                                fileName = "Evento-CancelamentoEvento-" + downloadDocument.DocumentKey;
+
+                            return Cancelamento;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(Cancelamento, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                // The CBS and IBS transfer requests are separate event types, with distinct
+                // fallback prefixes "Evento-TransferenciaCBS-" and "Evento-TransferenciaIBS-".
+                case EntryDownloadKindEnum.XmlTransferenciaCBS:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_CBS);
+                        var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, TransferenciaCBS);
+                            else
+                                fileName = "Evento-TransferenciaCBS-" + downloadDocument.DocumentKey;
+
+                            return TransferenciaCBS;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(TransferenciaCBS, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlTransferenciaIBS:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_IBS);
+                        var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, TransferenciaCBS);
+                            else
+                                fileName = "Evento-TransferenciaIBS-" + downloadDocument.DocumentKey;
+
+                            return TransferenciaCBS;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(TransferenciaCBS, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlApropriacaoCreditoPresumido:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_PRESUMIDO);
+                        var ApropriacaoCreditoPresumido = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, ApropriacaoCreditoPresumido);
+                            else
+                                fileName = "Evento-ApropriacaoCreditoPresumido-" + downloadDocument.DocumentKey;
+
+                            return ApropriacaoCreditoPresumido;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(ApropriacaoCreditoPresumido, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlPerdaRouboDuranteTransporteGeral:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE_GERAL);
+                        var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, PerdaRouboDuranteTransporte);
+                            else
+                                fileName = "Evento-PerdaRouboDuranteTransporte-" + downloadDocument.DocumentKey;
+
+                            return PerdaRouboDuranteTransporte;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlAceiteDebito:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ACEITE_DEBITO);
+                        var aceiteDebito = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, aceiteDebito);
+                            else
+                                fileName = "Evento-AceiteDebito-" + downloadDocument.DocumentKey;
+
+                            return aceiteDebito;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(aceiteDebito, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlImobilizacaoItem:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMOBILIZACAO_ITEM);
+                        var imobilizacaoItem = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, imobilizacaoItem);
+                            else
+                                fileName = "Evento-ImobilizacaoItem-" + downloadDocument.DocumentKey;
+
+                            return imobilizacaoItem;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(imobilizacaoItem, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlApropriacaoCreditoCombustivel:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_COMBUSTIVEL);
+                        var apropriacaoCreditoCombustivel = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, apropriacaoCreditoCombustivel);
+                            else
+                                fileName = "Evento-ApropriacaoCreditoCombustivel-" + downloadDocument.DocumentKey;
+
+                            return apropriacaoCreditoCombustivel;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(apropriacaoCreditoCombustivel, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlApropriacaoCreditoAtividadeAdquirente:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_ATIVIDADE_ADQUIRENTE);
+                        var apropriacaoCreditoAtividadeAdquirente = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, apropriacaoCreditoAtividadeAdquirente);
+                            else
+                                fileName = "Evento-ApropriacaoCreditoAtividadeAdquirente-" + downloadDocument.DocumentKey;
+
+                            return apropriacaoCreditoAtividadeAdquirente;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(apropriacaoCreditoAtividadeAdquirente, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                // The IBS and CBS origin-tax-authority transfers are separate event types from the
+                // plain transfer requests above. Each has its own fallback prefix.
+                case EntryDownloadKindEnum.XmlTransferenciaIBSFiscoOrigem:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_IBS_FISCO_ORIGEM);
+                        var TransferenciaIBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, TransferenciaIBSFisco);
+                            else
+                                fileName = "Evento-TrasnferenciaIBSFisco-" + downloadDocument.DocumentKey;
+
+                            return TransferenciaIBSFisco;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(TransferenciaIBSFisco, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlTransferenciaCBSFiscoOrigem:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_CBS_FISCO_ORIGEM);
+                        var TransferenciaCBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, TransferenciaCBSFisco);
+                            else
+                                fileName = "Evento-TrasnferenciaCBSFisco-" + downloadDocument.DocumentKey;
+
+                            return TransferenciaCBSFisco;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(TransferenciaCBSFisco, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                // Payment linking and its cancellation are distinct event types. Each case reads
+                // only the latest event of its own type.
+                case EntryDownloadKindEnum.XmlVinculacaoPagamento:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_VINCULACAO_PAGAMENTO);
+                        var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, VinculacaoPagamento);
+                            else
+                                fileName = "Evento-VinculacaoPagamento-" + downloadDocument.DocumentKey;
+
+                            return VinculacaoPagamento;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlCancelamentoVinculacaoPagamento:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_VINCULACAO_PAGAMENTO);
+                        var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, VinculacaoPagamento);
+                            else
+                                fileName = "Evento-CancelamentoVinculacaoPagamento-" + downloadDocument.DocumentKey;
+
+                            return VinculacaoPagamento;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+                case EntryDownloadKindEnum.XmlAceiteDebitoFiscoOrigem:
+                    {
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ACEITE_DEBITO_FISCO_ORIGEM);
+                        var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
+                        if (downloadDocument.DownloadType == "1")
+                        {
+                            if (exportFileFormat != null)
+                                fileName = B2BHelper.ReplaceDynamicDataForEvent(exportFileFormat.Config.EventName, VinculacaoPagamento);
+                            else
+                                fileName = "Evento-VinculacaoPagamento-" + downloadDocument.DocumentKey;
+
+                            return VinculacaoPagamento;
+                        }
+                        else if (downloadDocument.DownloadType == "2")
+                        {
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+
+                            return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
+                        }
+                    }
+                    break;
+            }
+
+            // Reached when the format kind has no case below, or when DownloadType is neither "1"
+            // nor "2". The caller then gets an empty body and an empty file name, and has to
+            // handle that itself.
+            fileName = "";
+            return "";
+        }
+
+    }
+}

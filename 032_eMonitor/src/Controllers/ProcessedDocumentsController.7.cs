@@ -1,0 +1,432 @@
+using eMonitor.Helpers;
+using eMonitor.Models;
+using TORRELIO.eForms.CstatHelper.Model;
+using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
+using JalvaTec.eForms.EntryDocuments.ERPIntegration;
+using JalvaTec.eForms.New.Core.Util;
+using JalvaTec.eForms.Security.Services;
+using JalvaTec.eForms.Services.Business.DataService;
+using JalvaTec.eForms.Services.Business.Events;
+using JalvaTec.eForms.Services.Business.LogDocument;
+using JalvaTec.eForms.Services.Business.User;
+using JalvaTec.Library.Message;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Manager;
+using JalvaTec.Util;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+using System.Web.UI.WebControls;
+using System.Xml.Linq;
+using Telerik.Web.Mvc;
+
+namespace eMonitor.Controllers
+{
+    public partial class ProcessedDocumentsController : AbstractController
+    {
+        private bool RelatedDocsAllowReprocess(ILogDocumentService service, long epecLogDocId)
+        {
+
+            var returnReprocess = true;
+            long parentId = service.GetParentId(epecLogDocId);
+
+            List<long> relatedDocs = service.GetAllRelatedDocumentsByParentId(parentId);
+
+            //removendo o próprio documento principal da consulta
+            relatedDocs.RemoveAll(docId => docId == epecLogDocId);
+
+            relatedDocs.ForEach((docId) =>
+            {
+                
+                var reprocInfo = service.FindReprocessInformationsByDocId(docId);
+                var reprocType =Convert.ToInt32(reprocInfo.ElementAtOrDefault(3));
+               
+                if ((LogDocumentStatusEnum?)service.GetParentStatusByDocumentKey(docId) ==  LogDocumentStatusEnum.Autorizado && reprocType != (int) ReprocType.EPEC)
+                {
+
+                    var mailFrom = uUtil.ObterConfiguracao("From");
+                    var resMessage1 = ResMessagesUtil.ResMessage("ExceptionForEPECReprocess", "{0}");
+                    string errorMessage = string.Format(resMessage1, epecLogDocId);
+                    FormatMessage message1 = new FormatMessage();
+                    Action<string> action = delegate (string errorMessage1)
+                    {
+                        message1.FormatEmailMessage("Tentando reprocessar Documentos fiscais relacionados ao EPEC", errorMessage1, mailFrom, uUtil.ObterConfiguracao("To"), uUtil.ObterConfiguracao("Bcc"));
+                    };
+                    action(errorMessage);
+                    returnReprocess = false;
+
+                }
+
+
+            });
+
+            return returnReprocess;
+        }
+
+        public List<SelectListItem> LoadDocumentModel(ILogDocumentService service, LogDocumentForActionVO document)
+        {
+            var documentModel = new List<SelectListItem>();
+
+            var statusList = service.FindAllLogDocumentStatusEnum(document.DocumentId);
+
+            LoadSendModel(document, documentModel, statusList);
+            LoadEventModel(service, document, documentModel, statusList);
+            LoadNullifyModel(document, documentModel, statusList);
+
+            return documentModel;
+        }
+
+        private static string extensionName(bool evtReject, bool pedAdjust, string eventName)
+        {
+            return pedAdjust ? $"{eventName}_adjust" : evtReject ? $"{eventName}_reject" : eventName;
+        }
+
+        public ActionResult CreateRequestOfExtensionCancel(long[] documentIds)
+        {
+            // Validando se foi passado apenas um ID
+            if (documentIds.Length > 1)
+            {
+                return JsonValidationError(string.Empty, "Selecione apenas um documento por vez.");
+            }
+
+            // Service
+            var logDocService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+            var eventService = (IEventService)ServiceFactory.Instance.Factory.GetService(ServiceConst.EventsService);
+
+            // Validando status da pesquisa
+            var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
+            switch ((LogDocumentStatusEnum)filter.StatusId)
+            {
+                case LogDocumentStatusEnum.Autorizado:
+                    break;
+                default:
+                    return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
+            }
+
+            // Buscando informações para tela proPedido
+            var prorrogacaoProrrogacao = EventEnum.Prorrogacao;
+            var desistenciaProrrogacao = EventEnum.DesistenciaProrrogacao;
+            var events = new EventEnum[] { prorrogacaoProrrogacao, desistenciaProrrogacao };
+            var documentId = documentIds.FirstOrDefault();
+            var eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events).Where(x => x.EventDate != null).OrderBy(x => x.EventDate).Select(x => new ExtensionListModel
+            {
+                ExtensaoCancelamento = x.EventType == EventEnum.DesistenciaProrrogacao ? "Desisténcia da Prorrogação" : "Prorrogação",
+                IdRegistroEvento = x.Id,
+                Sequencia = x.NSeq,
+                FusoHorario = null,
+                DataRegistro = x.EventDate,
+                Status = ExtensionListModelStatusEnum.Processing,
+                XMLErrorFileName = null,
+                DocumentoId = x.LogDocid,
+                ExtensionPeriod = x.DocumentLegacy.Element(XName.Get("ExtensionPeriod", "desevAdapter"))?.ValueOrDefault() ?? x.DocumentLegacy.Element(XName.Get("reseveAdapter"))?.Element(XName.Get("retEvento"))?.Element(XName.Get("infEvento"))?.Element(XName.Get("detEvento"))?.ElementAnyNs("xPrazo")?.ValueOrDefault()
+            }).ToList();
+
+            var logDocument = logDocService.FindLogDocumentById(documentId);
+
+            var model = new ProcessedDocumentsRequestOfExtensionCancelModel();
+            model.LoadRequestTypes();
+            model.JobId = logDocument.JobId;
+            model.DocumentKey = logDocument.DocumentKey;
+            model.DateRegister = DateTime.Now;
+            model.EventList = eventsList;
+            model.DocumentId = documentId;
+
+            Session.Add(SessionKeys.RequestOfExtensionCancel, eventsList);
+
+            return PartialView("_RequestOfExtensionCancel", model);
+        }
+
+        [GridAction]
+        public ActionResult GridRequestOfExtensionCancel()
+        {
+            var jsonResult = new JsonResult { Data = new GridModel<ExtensionListModel>(Session[SessionKeys.RequestOfExtensionCancel] as List<ExtensionListModel> ?? new List<ExtensionListModel>()) };
+
+            return jsonResult;
+        }
+
+        public ActionResult CreateRequestOfExtension(long[] documentIds)
+        {
+            // Validando se foi passado apenas um ID
+            if (documentIds.Length > 1)
+            {
+                return JsonValidationError(string.Empty, "Selecione apenas um documento por vez.");
+            }
+
+            // Service
+            var logDocService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+            var torrelioService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+
+            // Validando status da pesquisa
+            var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
+            switch ((LogDocumentStatusEnum)filter.StatusId)
+            {
+                case LogDocumentStatusEnum.Autorizado:
+                    break;
+                default:
+                    return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
+            }
+
+            // Buscando informações para tela proPedido
+            var documentId = documentIds.FirstOrDefault();
+            // Properly get the ProcessId from the document id and what is the last process registered for processing outcome
+            var processId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
+            var process = processService.GetProcess(processId);
+            var xmlDoc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(process.AutXml));
+            var protNfe = xmlDoc.FindElement("nProt").ValueOrDefault();
+
+            var logDocument = logDocService.FindLogDocumentById(documentId);
+            var torrelioJob = torrelioService.FindTorrelioJobByCode((int)logDocument.JobId);
+
+            var model = new ProcessedDocumentsRequestOfExtensionModel();
+            model.LoadRequestTypes();
+            model.DateRegister = DateTime.Now;
+            model.JobId = logDocument.JobId;
+            model.DocumentId = documentId;
+            model.Protocol = protNfe;
+            model.DocumentKey = logDocument.DocumentKey;
+
+            var xmlAut = logDocService.FindDocumentXml(logDocument.JobId, logDocument.DocumentKey);
+            var xmlDescompacted = CompressionHelper.DeCompress(xmlAut, torrelioJob.GetEncodingCompressType);
+
+            model.Itens = getItemDetail(xmlDescompacted);
+
+            Session[SessionKeys.RequestOfExtensionList] = model.Itens;
+            return PartialView("_RequestOfExtension", model);
+        }
+
+        public ActionResult CreateCCe(long[] documentIds)
+        {
+            Session[SessionKeys.EventList] = new List<ProcessedDocumentsCCeModel>();
+
+            if (documentIds == null || documentIds.Count() == 0)
+            {
+                return CreateCCeComplete();
+            }
+
+            // Services
+            var torrelioService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            var logDocService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+            var processService = (IProcessService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Process);
+            var eventService = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+
+            var jsonResult = new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet };
+
+            // Validando se foi passado apenas um ID
+            if (documentIds.Length > 1)
+            {
+                return JsonValidationError(string.Empty, "Selecione apenas um documento por vez.");
+            }
+
+            // Validando status da pesquisa
+            var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
+            switch ((LogDocumentStatusEnum)filter.StatusId)
+            {
+                case LogDocumentStatusEnum.Autorizado:
+                case LogDocumentStatusEnum.AuthorizedEvent:
+                case LogDocumentStatusEnum.CorrectionLetter:
+                    break;
+                default:
+                    return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado, Evento Autorizado ou Carta de Correção para ter acesso a esta ação.");
+            }
+
+
+            // Buscando informações para tela proCce
+            var documentId = documentIds.FirstOrDefault();
+
+            // Validando status do documento
+            var user = Helper.GetCurrentUser();
+            var userJobs = user.JobIdList.Select(id => (long)id).ToList();
+
+            var logDocMonitorData = logDocService.FindLogDocumentStatus(documentId, userJobs);
+            if (logDocMonitorData.Status != "Autorizado" && logDocMonitorData.Status != "Evento autorizado")
+            {
+                return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado e de Evento Autorizado.");
+            }
+
+            var ev = eventService.FindEventsWithDocumentLegacyByLog(documentId, EventEnum.CartaCorrecao);
+
+            List<ProcessedDocumentsCCeModel> eventList = new List<ProcessedDocumentsCCeModel>();
+
+            foreach (var item in ev)
+            {
+                ProcessedDocumentsCCeModel eventModel = new ProcessedDocumentsCCeModel();
+
+                eventModel.DocumentId = item.LogDocid;
+                eventModel.Sequence = item.NSeq;
+                eventModel.DateRegister = item.EventDate;
+                eventModel.Justify = GetJustificationCCe(Helper.GetCorrectionOfEvent(item.DocumentLegacy));
+
+                eventList.Add(eventModel);
+            }
+
+            var last = ev.OrderBy(x => x.EventDate).Select(x => x.NSeq).LastOrDefault();
+
+            last += 1;
+
+            var torrelioJob = torrelioService.FindTorrelioJobByCode(Convert.ToInt32(logDocMonitorData.JobId));
+
+            var emails = B2BEmailsCCe(logDocMonitorData.DocKey, processService, torrelioJob);
+
+            var model = new ProcessedDocumentsCCeModel
+            {
+                DocumentId = documentId,
+                JobId = Convert.ToInt32(logDocMonitorData.JobId),
+                DocumentKey = logDocMonitorData.DocKey,
+                DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
+                SequenceNewEvent = last,
+                Email = string.Join(";", emails.Select(x => x.Email))
+            };
+
+            Session[SessionKeys.EventList] = eventList;
+
+            return PartialView("_CCe", model);
+        }
+
+        public ActionResult GetCCeInfo(int jobId, string documentKey)
+        {
+            // Services
+            var torrelioService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            var logDocService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+            var processService = (IProcessService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Process);
+            var eventService = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+
+            var jsonResult = new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet };
+
+            var logDoc = logDocService.FindLogDocumentByKey(jobId, documentKey);
+            var documentId = logDoc?.DocumentId ?? 0;
+
+            if (documentId == 0)
+            {
+                return Json(new { CartasCorrecoes = 0 }, JsonRequestBehavior.AllowGet);
+            }
+
+            // Validando status do documento
+            var user = Helper.GetCurrentUser();
+            var userJobs = user.JobIdList.Select(id => (long)id).ToList();
+
+            var logDocMonitorData = logDocService.FindLogDocumentStatus(documentId, userJobs);
+
+            var ev = eventService.FindEventsWithDocumentLegacyByLog(documentId, EventEnum.CartaCorrecao);
+
+            List<ProcessedDocumentsCCeModel> eventList = new List<ProcessedDocumentsCCeModel>();
+
+            foreach (var item in ev)
+            {
+                ProcessedDocumentsCCeModel eventModel = new ProcessedDocumentsCCeModel();
+
+                eventModel.DocumentId = item.LogDocid;
+                eventModel.Sequence = item.NSeq;
+                eventModel.DateRegister = item.EventDate;
+                eventModel.Justify = GetJustificationCCe(Helper.GetCorrectionOfEvent(item.DocumentLegacy));
+
+                eventList.Add(eventModel);
+            }
+
+            var last = ev.OrderBy(x => x.EventDate).Select(x => x.NSeq).LastOrDefault();
+            last += 1;
+
+            var torrelioJob = torrelioService.FindTorrelioJobByCode(Convert.ToInt32(logDocMonitorData.JobId));
+            var emails = B2BEmailsCCe(logDocMonitorData.DocKey, processService, torrelioJob);
+
+            var model = new ProcessedDocumentsCCeModel
+            {
+                DocumentId = documentId,
+                JobId = Convert.ToInt32(logDocMonitorData.JobId),
+                DocumentKey = logDocMonitorData.DocKey,
+                DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
+                SequenceNewEvent = last,
+                Email = string.Join(";", emails.Select(x => x.Email))
+            };
+
+            Session[SessionKeys.EventList] = eventList;
+
+            return PartialView("_CCe", model);
+        }
+
+        public ActionResult CreateCCeComplete()
+        {
+            // Services
+            var logDocService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+            var eventService = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+
+            var jsonResult = new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet };
+
+            var model = new ProcessedDocumentsCCeCompleteModel
+            {
+                UserJobs = LoadNFeJobs(),
+                DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
+                SequenceNewEvent = 1
+            };
+
+            return PartialView("_CCeComplete", model);
+        }
+
+        public ActionResult CreateCancel(long[] documentIds)
+        {
+            // Services
+            var logDocService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+            var torrelioService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            var eventService = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+            var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+
+            var jsonResult = new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet };
+
+            // Validando se foi passado apenas um ID
+            if (documentIds.Length > 1)
+            {
+                return JsonValidationError(string.Empty, "Selecione apenas um documento por vez.");
+            }
+
+            // Validando status da pesquisa
+            var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
+            switch ((LogDocumentStatusEnum)filter.StatusId)
+            {
+                case LogDocumentStatusEnum.Autorizado:
+                    break;
+                default:
+                    return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
+            }
+
+            // Buscando informações para tela proCancel
+            var documentId = documentIds.FirstOrDefault();
+
+            // Validando status do documento
+            var user = Helper.GetCurrentUser();
+            var userJobs = user.JobIdList.Select(id => (long)id).ToList();
+
+            var logDocMonitorData = logDocService.FindLogDocumentStatus(documentId, userJobs);
+            if (logDocMonitorData.Status != "Autorizado")
+            {
+                return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado.");
+            }
+
+            // Properly get the ProcessId from the document id and what is the last process registered for processing outcome
+            var processId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
+            var process = processService.GetProcess(processId);
+
+            var xmlDoc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(process.AutXml));
+            var protNfe = xmlDoc.FindElement("nProt").ValueOrDefault();
+
+            var torrelioJob = torrelioService.FindTorrelioJobByCode(Convert.ToInt32(logDocMonitorData.JobId));
+            var emails = B2BEmailsCancel(Extension.RemoveDocumentKeyPrefix(logDocMonitorData.DocKey), processService, torrelioJob);
+
+            var model = new ProcessedDocumentsCancelModel
+            {
+                DocumentId = documentId,
+                JobId = Convert.ToInt32(logDocMonitorData.JobId),
+                DocumentKey = logDocMonitorData.DocKey,
+                DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
+                SequenceNewEvent = 1,
+                NProt = protNfe,
+                Email = string.Join(";", emails.Select(x => x.Email))
+            };
+
+            return PartialView("_Cancel", model);
+        }
+    }
+}

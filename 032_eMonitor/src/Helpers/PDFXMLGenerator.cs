@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Web;
+
+using JalvaTec.Util.Manager;
+using JalvaTec.eForms.VO.Paramethers;
+using JalvaTec.eForms.VO.Document.FormData;
+using JalvaTec.eForms.VO.Document;
+using JalvaTec.eForms.VO.Helpers.Parser;
+using JalvaTec.eForms.VO.Task;
+using System.Web.Mvc;
+using JalvaTec.Core.Service;
+using JalvaTec.Services.Business;
+using JalvaTec.eForms.Remoting;
+using JalvaTec.eForms.VO.Util;
+using JalvaTec.Services.Business.TaskThread;
+using JalvaTec.Services.Business.Periodicaly;
+using JalvaTec.eForms.Services.Business.Document.FormData;
+using JalvaTec.eForms.Services.Business.TaskThread;
+using JalvaTec.eForms.Services.Business.Periodicaly;
+using JalvaTec.eForms.VO.Cold;
+using JalvaTec.eForms.Services.Business.Cold;
+using JalvaTec.Core.Factory;
+using JalvaTec.Services.Util;
+using JalvaTec.eMailSender;
+using JalvaTec.eForms.PowerBIReport.VO;
+using JalvaTec.eForms.VO.Paramethers.Server;
+using JalvaTec.eForms.Services.Business.Paramethers.Server;
+
+namespace eMonitor.Helpers
+{
+    public class PDFXMLGenerator
+    {
+        public PDFXMLGenerator(Controller page, long documentId)
+        {
+        }
+
+        /// <summary>
+        /// For zip files with a downloads address configured, fileName is used as a redirect URL
+        /// instead of a path. Otherwise the file is streamed as an attachment.
+        /// </summary>
+        public static void SaveOpenDocument(string fileName, string nameToUser, string typeFile, Controller page)
+        {
+            string contentType = "application/" + typeFile;
+            if (typeFile.ToLower() == "zip")
+            {
+                if (!string.IsNullOrEmpty(JalvaTec.Services.Util.GeneralSettings.Instance.ColdConfig.DownloadsAddress))
+                {
+                    page.Response.Redirect(fileName);
+                    return;
+                }
+
+                contentType = "application/octet-stream";
+            }
+            page.Response.ContentType = contentType;
+            page.Response.Clear();
+            // The name is not quoted, so a name containing spaces or semicolons can be cut short
+            // by the browser.
+            page.Response.AddHeader("content-disposition", "attachment; filename=" + nameToUser);
+            if (typeFile.ToLower() == "zip")
+            {
+                page.Response.TransmitFile(fileName);
+                try
+                {
+                    // Response.End ends the request by throwing ThreadAbortException. The catch
+                    // lets the rest of the method run.
+                    page.Response.End();
+                }
+                catch { }
+            }
+            else
+            {
+                FileStream oFileStream = new FileStream(fileName, FileMode.OpenOrCreate);
+                byte[] bArray = new byte[oFileStream.Length];
+                oFileStream.Read(bArray, 0, bArray.Length);
+                page.Response.BinaryWrite(bArray);
+                try
+                {
+                    page.Response.End();
+                }
+                catch { }
+                // The stream is closed only after End. An exception thrown earlier leaves the file
+                // open.
+                oFileStream.Close();
+                oFileStream.Dispose();
+            }
+        }
+
+        public static void DeleteFile(string strFile)
+        {
+            if (File.Exists(strFile))
+            {
+                try
+                {
+                    File.Delete(strFile);
+                }
+                catch { }
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace JallaTec.Infra.Structs
+{
+    public struct Result
+    {
+        public static Result Successful => new Result();
+    }
+}

@@ -1,0 +1,7 @@
+namespace JallaTec.Infra.Validation
+{
+    public interface IValidationEntity
+    {
+        bool Validate();
+    }
+}

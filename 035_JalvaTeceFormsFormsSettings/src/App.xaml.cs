@@ -1,0 +1,6 @@
+namespace JalvaTec.eForms.FormsSettings
+{
+	public partial class App : global::System.Windows.Application
+	{
+	}
+}

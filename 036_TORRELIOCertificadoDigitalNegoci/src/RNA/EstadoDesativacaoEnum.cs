@@ -1,0 +1,11 @@
+namespace TORRELIO.CertificadoDigital.Negocio.RNA
+{
+    /// <summary>
+    /// Outcome of a deactivation request.
+    /// </summary>
+    public enum EstadoDesativacaoEnum
+    {
+        Completo,
+        CertificadoNaoEncontrado
+    }
+}

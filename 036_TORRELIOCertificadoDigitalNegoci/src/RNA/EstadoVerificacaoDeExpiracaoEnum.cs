@@ -1,0 +1,7 @@
+namespace TORRELIO.CertificadoDigital.Negocio.RNA
+{
+    public enum EstadoVerificacaoDeExpiracaoEnum
+    {
+        Completo, ProcessoJaRealizado
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+
+namespace JalvaTec.eForms.PowerBIReport.Core
+{
+    /// <summary>
+    /// Container for the exception types raised by the data-access layer; all derive from
+    /// DataBaseException, so callers can catch that one type.
+    /// </summary>
+    public class DataBaseExceptions
+    {
+        /// <summary>
+        /// Base type for database failures, so one catch handles open, commit, transaction and
+        /// command errors alike.
+        /// </summary>
+        public class DataBaseException : ApplicationException
+        {
+            public DataBaseException()
+            {
+            }
+
+            public DataBaseException(string message) : base(message)
+            {
+            }
+
+            public DataBaseException(string message, Exception innerException) : base(message, innerException)
+            {
+            }
+        }
+        /// <summary>
+        /// Thrown when a connection cannot be opened; the driver's error is kept as the inner
+        /// exception.
+        /// </summary>
+        public class OpenConnectionException : DataBaseException
+        {
+            public OpenConnectionException()
+            {
+            }
+
+            public OpenConnectionException(string message) : base(message)
+            {
+            }
+
+            public OpenConnectionException(string message, Exception innerException) : base(message, innerException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Thrown when a commit fails, after a rollback has already been attempted.
+        /// </summary>
+        public class CommitException : DataBaseException
+        {
+            public CommitException()
+            {
+            }
+
+            public CommitException(string message) : base(message)
+            {
+            }
+
+            public CommitException(string message, Exception innerException) : base(message, innerException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Thrown when a transaction cannot be started.
+        /// </summary>
+        public class TransactiontException : DataBaseException
+        {
+            public TransactiontException()
+            {
+            }
+
+            public TransactiontException(string message) : base(message)
+            {
+            }
+
+            public TransactiontException(string message, Exception innerException) : base(message, innerException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Carries the failing command so callers can inspect its text and parameters.
+        /// </summary>
+        public class ExecuteCommandException : DataBaseException
+        {
+            /// <summary>
+            /// Set only by the three-argument constructor; null otherwise.
+            /// </summary>
+            public System.Data.IDbCommand Command;
+
+            public ExecuteCommandException()
+            {
+            }
+
+            public ExecuteCommandException(string message) : base(message)
+            {
+            }
+
+            public ExecuteCommandException(string message, Exception innerException, System.Data.IDbCommand command) : base(message, innerException)
+            {
+                Command = command;
+            }
+        }
+    }
+}

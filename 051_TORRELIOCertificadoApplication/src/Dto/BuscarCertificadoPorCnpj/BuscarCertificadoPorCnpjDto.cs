@@ -1,0 +1,28 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace TORRELIO.Certificado.Application.Dto.BuscarCertificadoPorCnpj;
+
+[ExcludeFromCodeCoverage]
+public class BuscarCertificadoPorCnpjDto
+{
+    public Guid Id { get; set; }
+    public byte[] Certificado { get; set; }
+    /// <summary>
+    /// Base64 of the AES-encrypted PFX.
+    /// </summary>
+    public string CertificadoCriptografado { get; set; }
+    /// <summary>
+    /// Base64 of the AES-encrypted public certificate only.
+    /// </summary>
+    public string CertificadoSemChavePrivadaCriptografado { get; set; }
+    public string Senha { get; set; }
+    public string NomeAmigavel { get; set; }
+    public string Nome { get; set; }
+    public DateTime DataExpiracao { get; set; }
+    public DateTime? DataAlteracao { get; set; }
+    public bool Ativo { get; set; }
+    public string Cnpj { get; set; }
+    public string ChaveCertificado { get; set; }
+    public string ChaveSenha { get; set; }
+    public string NumeroSerie { get; set; }
+}

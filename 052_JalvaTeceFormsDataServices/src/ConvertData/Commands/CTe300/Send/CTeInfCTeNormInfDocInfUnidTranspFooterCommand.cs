@@ -1,0 +1,45 @@
+using System;
+using System.Text;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
+{
+    /// <summary>
+    /// Writes the closing part of the transport unit group that
+    /// CTeInfCTeNormInfDocInfUnidTranspHeaderCommand opens, so the two records must arrive as a
+    /// pair.
+    /// </summary>
+    public class CTeInfCTeNormInfDocInfUnidTranspFooterCommand : AbstractTransformToXmlCTe300, ITransformToXmlCommand
+    {
+        private static readonly int id = 0;
+        private static readonly int qtdRat = 3;
+
+        public CTeInfCTeNormInfDocInfUnidTranspFooterCommand(string data) : base(data) { }
+
+        public void Execute(StringBuilder sb)
+        {
+            string[] text4 = this.Data.Split(new char[] { Separator });
+            try
+            {
+                // Index 3 holds qtdRat; indexes 1 and 2 are not read here. An empty value is
+                // passed to the optional tag writer.
+                AddOptionalTag("qtdRat", text4[qtdRat], sb);
+            }
+            catch (IndexOutOfRangeException e)
+            {
+                Engine.CreateError(new TransformError(base.NumberLine, text4[id], "<infUnidTransp>", "", "Falta Campos", e.Message));
+            }
+            catch (Exception e1)
+            {
+                Engine.CreateError(new TransformError(base.NumberLine, text4[id], "<infUnidTransp>", "", "Problema não identificado", e1.Message));
+            }
+            finally
+            {
+                sb.Append("</infUnidTransp>");
+            }
+        }
+
+    }
+}

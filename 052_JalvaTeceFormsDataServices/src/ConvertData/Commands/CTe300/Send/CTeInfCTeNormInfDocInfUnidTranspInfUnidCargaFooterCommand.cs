@@ -1,0 +1,43 @@
+using System;
+using System.Text;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
+{
+    /// <summary>
+    /// Writes the closing part of the cargo unit group that
+    /// CTeInfCTeNormInfDocInfUnidTranspInfUnidCargaHeaderCommand opens inside a transport unit.
+    /// </summary>
+    public class CTeInfCTeNormInfDocInfUnidTranspInfUnidCargaFooterCommand : AbstractTransformToXmlCTe300, ITransformToXmlCommand
+    {
+        private static readonly int id = 0;
+        private static readonly int qtdRat = 3;
+
+        public CTeInfCTeNormInfDocInfUnidTranspInfUnidCargaFooterCommand(string data) : base(data) { }
+
+        public void Execute(StringBuilder sb)
+        {
+            string[] text5 = this.Data.Split(new char[] { Separator });
+            try
+            {
+                // Index 3 holds qtdRat, the same layout as the transport unit footer.
+                AddOptionalTag("qtdRat", text5[qtdRat], sb);
+            }
+            catch (IndexOutOfRangeException e)
+            {
+                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<infUnidCarga>", "", "Falta Campos", e.Message));
+            }
+            catch (Exception e1)
+            {
+                Engine.CreateError(new TransformError(base.NumberLine, text5[id], "<infUnidCarga>", "", "Problema não identificado", e1.Message));
+            }
+            finally
+            {
+                sb.Append("</infUnidCarga>");
+            }
+        }
+
+    }
+}

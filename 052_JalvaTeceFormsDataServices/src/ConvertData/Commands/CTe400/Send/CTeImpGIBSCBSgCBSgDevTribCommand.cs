@@ -1,0 +1,55 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+using System;
+using System.IO;
+using System.Text;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send;
+
+/// <summary>
+/// Writes the gDevTrib group for the CBS block; the refund value is required and the percentage is
+/// optional.
+/// </summary>
+public class CTeImpGIBSCBSgCBSgDevTribCommand : AbstractTransformToXmlCTe400, ITransformToXmlCommand
+{
+    /// <summary>
+    /// The value is in field 1 but is written after the percentage from field 2, so file order and
+    /// XML order differ.
+    /// </summary>
+    private static readonly int vDevTrib = 1;
+
+    private static readonly int pDevTrib = 2;
+
+    public CTeImpGIBSCBSgCBSgDevTribCommand(string data) : base(data)
+    {
+    }
+
+    public void Execute(StringBuilder sb)
+    {
+        using var lineReader = new StringReader(Data);
+        var field = lineReader.ReadLine()!.Split(Separator);
+
+        sb.Append("<gDevTrib>");
+        try
+        {
+            // The optional percentage is emitted first so that it comes before vDevTrib; swapping
+            // these two calls changes the element order.
+            AddOptionalTag("pDevTrib", field, pDevTrib, sb);
+            AddTag("vDevTrib", field[vDevTrib], sb, ConhecimentoImpGIBSCBSgCBSgDevTrib, "<gDevTrib>");
+        }
+        catch (IndexOutOfRangeException ex)
+        {
+            Engine.CreateError(new TransformError(NumberLine, ConhecimentoImpGIBSCBSgCBSgDevTrib, "<gDevTrib>", "", "Falta Campos", ex.Message));
+        }
+        catch (Exception ex)
+        {
+            Engine.CreateError(new TransformError(NumberLine, ConhecimentoImpGIBSCBSgCBSgDevTrib, "<gDevTrib>", "", "Problema não identificado", ex.Message));
+        }
+        finally
+        {
+            // The group is closed even after an error, so the output stays well nested.
+            sb.AppendLine("</gDevTrib>");
+        }
+    }
+}

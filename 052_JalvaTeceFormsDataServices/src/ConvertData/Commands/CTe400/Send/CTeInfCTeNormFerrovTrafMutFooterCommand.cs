@@ -1,0 +1,27 @@
+using System;
+using System.Text;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
+{
+    /// <summary>
+    /// Closes trafMut, which CTeInfCTeNormFerrovTrafMutHeaderCommand opens. It reads no fields.
+    /// </summary>
+    public class
+        CTeInfCTeNormFerrovTrafMutFooterCommand : AbstractTransformToXmlCTe400, ITransformToXmlCommand
+    {
+        public CTeInfCTeNormFerrovTrafMutFooterCommand(string data) : base(data)
+        {
+        }
+        
+        /// <summary>
+        ///     Transform Operation
+        /// </summary>
+        /// <param name="sb">String Builder</param>
+        public void Execute(StringBuilder sb)
+        {
+            sb.Append("</trafMut>");
+        }
+    }
+}

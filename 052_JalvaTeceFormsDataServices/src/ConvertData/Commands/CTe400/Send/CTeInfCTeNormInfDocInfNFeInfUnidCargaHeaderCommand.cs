@@ -1,0 +1,15 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
+{
+	/// <summary>
+	/// Reuses the unit-transport cargo header for units inside infNFe; the behaviour is entirely
+	/// inherited.
+	/// </summary>
+	public class CTeInfCTeNormInfDocInfNFeInfUnidCargaHeaderCommand : CTeInfCTeNormInfDocInfUnidTranspInfUnidCargaHeaderCommand
+	{
+		public CTeInfCTeNormInfDocInfNFeInfUnidCargaHeaderCommand(string data) : base(data) { }
+    }
+}

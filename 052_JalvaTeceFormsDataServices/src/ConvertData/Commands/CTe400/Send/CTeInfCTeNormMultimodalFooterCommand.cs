@@ -1,0 +1,27 @@
+using System;
+using System.Text;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
+{
+    /// <summary>
+    /// Closes multimodal, which CTeInfCTeNormMultimodalHeaderCommand opens. It reads no fields.
+    /// </summary>
+    public class CTeInfCTeNormMultimodalFooterCommand : AbstractTransformToXmlCTe400, ITransformToXmlCommand
+    {
+        public CTeInfCTeNormMultimodalFooterCommand(string data) : base(data)
+        {
+        }
+        
+        /// <summary>
+        ///     Transform Operation
+        /// </summary>
+        /// <param name="sb">String Builder</param>
+        public void Execute(StringBuilder sb)
+        {
+            sb.Append("</multimodal>");
+        }
+
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp;
+using System.IO;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using System.Text;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
+{
+    public class CTeDadosAdicEPrintServerAddressCommand : AbstractTransformToXmlCTeSimp400, ITransformToXmlCommand
+    {
+        private static readonly int ePrintServerAddress = 1; 
+
+        public CTeDadosAdicEPrintServerAddressCommand(string data) : base(data)
+        {
+        }
+
+        public void Execute(StringBuilder sb)
+        {
+            using (StringReader sr = new StringReader(this.Data))
+            {
+                sr.ReadLine();
+
+                string[] dados = Data.Split(Separator);
+
+                try
+                {
+                    AddTag("ePrintServerAddress", dados[ePrintServerAddress], sb, AbstractTransformToXmlCTeSimp400.DadosAdicEPrintServerAddress, "<ePrintServerAddress>");
+                }
+                catch (IndexOutOfRangeException up)
+                {
+                    this.Engine.CreateError(new TransformError(this.NumberLine, AbstractTransformToXmlCTeSimp400.DadosAdicEPrintServerAddress, "<ePrintServerAddress>", "", "Faltou campos necessários", up.Message));
+                }
+                catch (Exception e)
+                {
+                    this.Engine.CreateError(new TransformError(this.NumberLine, AbstractTransformToXmlCTeSimp400.DadosAdicEPrintServerAddress, "<ePrintServerAddress>", "", "Erro não identificado", e.Message));
+                }
+            }
+        }
+
+    }
+}

@@ -1,0 +1,19 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using System.Text;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
+{
+    class CTeDetFooterCommand : AbstractTransformToXmlCTeSimp400, ITransformToXmlCommand
+    {
+        public CTeDetFooterCommand(string data) : base(data)
+        {
+        }
+
+        public void Execute(StringBuilder sb)
+        {
+            sb.Append("</det>");
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
+{
+    /// <summary>
+    /// Adds nothing to its base. A separate type lets the footer of cargo units under a CT-e
+    /// unloading town be named apart, with the same output.
+    /// </summary>
+    public class MDFeInfDocInfCTeInfMunDescargaInfUnidTranspInfUnidCargaFooterCommand : MDFeInfDocInfMunDescargaInfUnidTranspInfUnidCargaFooterCommand
+    {
+
+        /// <summary>
+        /// Passes the raw line text to the base unchanged.
+        /// </summary>
+        public MDFeInfDocInfCTeInfMunDescargaInfUnidTranspInfUnidCargaFooterCommand(string data)
+            : base(data) { }
+        
+    }
+}

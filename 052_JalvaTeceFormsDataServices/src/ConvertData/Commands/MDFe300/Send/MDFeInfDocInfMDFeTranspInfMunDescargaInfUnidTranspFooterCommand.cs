@@ -1,0 +1,21 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
+{
+    /// <summary>
+    /// Adds nothing to its base. A separate type lets the footer of transport units under a linked
+    /// MDF-e unloading town be named apart.
+    /// </summary>
+    public class MDFeInfDocInfMDFeTranspInfMunDescargaInfUnidTranspFooterCommand : MDFeInfDocInfMunDescargaInfUnidTranspFooterCommand
+    {
+
+        /// <summary>
+        /// Passes the raw line text to the base unchanged.
+        /// </summary>
+        public MDFeInfDocInfMDFeTranspInfMunDescargaInfUnidTranspFooterCommand(string data)
+            : base(data) { }
+        
+    }
+}

@@ -1,0 +1,24 @@
+namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
+{
+    using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400;
+    using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+    using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+    using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
+    using System.Text;
+
+    public class NFeCobrFooterCommand : AbstractTransformToXmlNFe400, ITransformToXmlCommand
+    {
+
+        public NFeCobrFooterCommand(string data) : base(data)
+        {
+
+        }
+
+        public void Execute(StringBuilder sb)
+        {
+            sb.Append("</cobr>");
+        }
+    }
+
+
+}

@@ -1,0 +1,56 @@
+using System;
+
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
+{
+    /// <summary>
+    /// Classe para o CT-e
+    /// </summary>    
+    /// <created>20.11.2017</created>
+    /// <changed>23.11.2017</changed>
+    internal class CTe15250Interpreter : AbstractInterpreter
+    {
+        /// <summary>
+        /// Método para validar a sequência
+        /// </summary>
+        /// <param name="engine">Engine de processamento</param>
+        /// <param name="ctx">Contexto do arquivo</param>
+        /// <returns>Retorna o erro encontrado ou null</returns>
+        public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+        {        
+            // Record 15250 uses the same <infUnidCarga> tag as 15246, but it sits directly under
+            // the invoice.
+            string line = "15250";
+            string tag = "<infUnidCarga>";
+
+            var nodeFather = "15240";
+            // The parent must be invoice 15240, not a transport unit.
+            if (ctx.NodeCheck.Parent == null || ctx.NodeCheck.Parent.LineNumber != Convert.ToInt32(nodeFather))
+            {
+                return new TransformError(ctx.ActualLine + 1, line, tag, "", string.Format(InterpreterHelper.msgMissingFather, nodeFather));
+            }
+
+            var linePrevious = "15240;15250;15252";            
+            // The text reported on failure names 15210, which is not in the accepted list below.
+            var lineAnterior = "15210";
+            // Previous may be the invoice or an earlier cargo unit and its seals.
+            if (linePrevious.IndexOf(ctx.Previous) < 0)
+            {
+                return new TransformError(ctx.ActualLine + 1, line, tag, "", InterpreterHelper.msgFailedLinePrevious + lineAnterior);
+            }
+
+            var lineNext = "15240;15250;15252;15300;15900";            
+            lineAnterior = "15900";
+            // Next may be another cargo unit, its seals, a new invoice, or a later section. An
+            // empty next is rejected.
+            if (lineNext.IndexOf(ctx.Next) < 0 || String.IsNullOrEmpty(ctx.Next))
+            {
+                return new TransformError(ctx.ActualLine + 1, line, tag, "", InterpreterHelper.msgFailedLineNext + lineAnterior);
+            }
+
+            return null;            
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using System;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
+{
+    /// <summary>
+    /// Checks record 22200 under 15000.
+    /// </summary>
+    internal class CTe22200Interpreter : AbstractInterpreter
+    {
+        public override TransformEngines.TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+        {
+            var registerId = "22200";
+            var fatherTab = "<infGlobalizado>";
+
+            //PAI
+            var lineFather = "15000";
+
+            // The parent must be 15000.
+            if (ctx.NodeCheck.Parent == null || ctx.NodeCheck.Parent.LineNumber != Convert.ToInt32(lineFather))
+                return new TransformEngines.TransformError(ctx.ActualLine + 1, registerId, fatherTab, "", string.Format(InterpreterHelper.msgMissingFather, lineFather));
+
+            // Membership is checked by substring search in this text, not by splitting it on
+            // separators.
+            var linePrevious = "16000;16210;17200;17300;17310;18000;18050;18100;18110;18123;18126;19000;19100;19111;20000;20500;20510;22000;22050;22052;22056,22100";
+
+            // Only group heads are shown in the message.
+            var fatherLines = "16000;17200;18000;19000;20000;20500";
+
+            //ANT
+            if (linePrevious.IndexOf(ctx.Previous) < 0)
+                return new TransformEngines.TransformError(ctx.ActualLine + 1, registerId, fatherTab, "", InterpreterHelper.msgFailedLinePrevious + fatherLines);
+
+            // After this record come 22300, the later top-level records, or the end records.
+            var lineNext = "10000;22300;25500;26000;50000;61000";
+
+            //PROX
+            if (lineNext.IndexOf(ctx.Next) < 0)
+                return new TransformEngines.TransformError(ctx.ActualLine + 1, registerId, fatherTab, "", InterpreterHelper.msgFailedLineOptionalNext);
+
+            // Null means no error.
+            return null;
+        }
+
+    }
+}

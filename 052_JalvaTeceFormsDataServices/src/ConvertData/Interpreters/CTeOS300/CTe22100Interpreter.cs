@@ -1,0 +1,46 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using System;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
+{
+    /// <summary>
+    /// Validates a 22100 record, which must be a child of 22000 and come directly after it.
+    /// </summary>
+    class CTe22100Interpreter : AbstractInterpreter
+    {
+        public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+        {
+            string registro = "22100";
+            string tag = "<refCteAnu>";
+            string fatherLine = "22000";
+
+            // A wrong or null parent is reported before any ordering error.
+            if (ctx.NodeCheck.Parent == null ||
+                ctx.NodeCheck.Parent.LineNumber != Convert.ToInt32(fatherLine))
+            {
+                return new TransformError(ctx.ActualLine + 1, registro, tag,
+                    "", String.Format(InterpreterHelper.msgMissingFather, fatherLine));
+            }
+
+            string linesPrevious = "22000";
+            string previousLines = "22000";
+            if (linesPrevious.IndexOf(ctx.Previous) < 0)
+            {
+                return new TransformError(ctx.ActualLine + 1, registro, tag, "",
+                    InterpreterHelper.msgFailedLinePrevious + previousLines);
+            }
+
+            // Only one child of 22000 is allowed, since another 22xxx record is not in this list.
+            // The next record is optional, and an empty Next matches at index 0.
+            linesPrevious = "10000;23000;25500;26000;50000;61000";
+            if (linesPrevious.IndexOf(ctx.Next) < 0)
+            {
+                return new TransformError(ctx.ActualLine + 1, registro, tag, "",
+                    InterpreterHelper.msgFailedLineOptionalNext);
+            }
+
+            return null;
+        }
+    }
+}

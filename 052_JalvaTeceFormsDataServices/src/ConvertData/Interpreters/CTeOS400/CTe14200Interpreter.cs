@@ -1,0 +1,54 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtData;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using System;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
+{
+    /// <summary>
+    /// Interpretador do ICMSOutraUF
+    /// </summary>
+    internal class CTe14200Interpreter : AbstractInterpreter
+    {
+        /// <summary>
+        /// ICMSOutraUF has the same rules as the other ICMS variants: parent 14000, directly after
+        /// 14000, and a mandatory next line.
+        /// </summary>
+        public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+        {
+            string line = "14200";
+            string xmlnode = "<ICMSOutraUF>";
+            string father = "14000";
+
+            // Without a parent of line 14000, the line is reported as having no father.
+            if (ctx.NodeCheck.Parent == null || ctx.NodeCheck.Parent.LineNumber != Convert.ToInt32(father))
+            {
+                return new TransformError(ctx.ActualLine + 1, line, xmlnode, "", string.Format(InterpreterHelper.msgMissingFather, father));
+            }
+
+            //Regras anteriores 
+            string previousChoices = "14000";
+            string expectedChoices = "14000";
+
+            if (previousChoices.IndexOf(ctx.Previous) < 0)
+            {
+                return new TransformError(ctx.ActualLine + 1, line, xmlnode, "", InterpreterHelper.msgFailedLinePrevious + previousChoices);
+            }
+
+            //Regras posteriores
+            previousChoices = "14300;14400;14500;15000;23000;25500;26000;50000;61000";
+            // The message names only part of the accepted list. 14300, 14400 and 14500 also pass.
+            expectedChoices = "15000;25500;26000";
+
+            // IndexOf of an empty string is 0, so the IsNullOrEmpty clause is what rejects the end
+            // of the file.
+            if (previousChoices.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
+            {
+                return new TransformError(ctx.ActualLine + 1, line, xmlnode, "", InterpreterHelper.msgFailedLineNext + expectedChoices);
+            }
+
+            return null;
+
+        }
+    }
+}

@@ -1,0 +1,35 @@
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.MDFe300
+{
+	using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+	using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+	/// <summary>
+	/// Checks a 20500 record under 11000; it may repeat and may follow 19000 or 20000.
+	/// </summary>
+	internal class MDFe20500Interpreter : AbstractInterpreter
+	{
+		public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+		{
+			var line = "20500";
+			var fields = "<autXML>";
+			var fatherLine = "11000";
+			if (ctx.NodeCheck.Parent == null || ctx.NodeCheck.Parent.LineNumber != System.Convert.ToInt32(fatherLine))
+			{
+				return new TransformError(ctx.ActualLine + 1, line, fields, "", string.Format(InterpreterHelper.msgMissingFather, fatherLine));
+			}
+
+			var previousLinesAllowed = "19000;20000;20500";
+			var previousLine = "19000";
+			// Enforced only when ActualLine is 2.
+			if (previousLinesAllowed.IndexOf(ctx.Previous) < 0 && ctx.ActualLine == 2)
+				return new TransformError(ctx.ActualLine, line, fields, "", InterpreterHelper.msgFailedLinePrevious + previousLine);
+
+			// 20000 is left out, so 20000 records may not come after 20500.
+			var nextLinesAllowedLine = "10000;20500;21000;26000;30000;50000;61000";
+			if (nextLinesAllowedLine.IndexOf(ctx.Next) < 0)
+				return new TransformError(ctx.ActualLine + 1, line, fields, "", InterpreterHelper.msgFailedLineOptionalNext);
+
+			return null;
+		}
+	}
+}

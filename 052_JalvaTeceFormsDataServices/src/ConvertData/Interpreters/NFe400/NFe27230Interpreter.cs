@@ -1,0 +1,42 @@
+using System;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
+{
+	/// <summary>
+	/// Checks that record 27230 appears at most once and is followed by a higher 27xxx line. Its
+	/// predecessor is not checked.
+	/// </summary>
+	internal class NFe27230Interpreter : AbstractInterpreter
+	{
+		public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+		{
+			string code = "27230";
+			string tag = "<multa>";
+			bool flag = ctx.CountLine(code) > 1;
+			TransformError result;
+			if (flag)
+			{
+				result = new TransformError(ctx.ActualLine + 1, code, tag, "", string.Format(InterpreterHelper.msgRepetLineNfe, code));
+			}
+			else
+			{
+				string nextLines;
+				// Only 27240, 27250 or 27260 may come next. An empty Next fails, so the file
+				// cannot end at 27230.
+				nextLines = "27240;27250;27260";
+				bool flag2 = nextLines.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next);
+				if (flag2)
+				{
+					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineNext + nextLines);
+				}
+				else
+				{
+					result = null;
+				}
+			}
+			return result;
+		}
+	}
+}

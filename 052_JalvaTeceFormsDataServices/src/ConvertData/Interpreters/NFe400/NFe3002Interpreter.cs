@@ -1,0 +1,27 @@
+using System;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
+{
+    internal class NFe3002Interpreter : AbstractInterpreter
+    {
+        public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+        {
+            // adi may follow DI or another adi, so it can repeat.
+            TransformError errorNext = InterpreterHelper.VerifyPreviousForValidRepetition(ctx,"3002", "<adi>", "3001", "3001", "3002", "3002");
+            if (errorNext != null)
+            {
+                return errorNext;
+            }
+            // After adi, the sequence can return to 3000 for a new product, or move on to 3990 or
+            // 4000.
+            string proxLinha = "3000;3001;3002;3005;3008;3010;3020;3030;3040;3050;3090;3100;3101;3103;3105;3106;3110;3113;3116;3118;3120;3121;3123;3126;3130;3133;3136;3140;3143;3146;3150;3153;3160;3180;3195;3197;3200;3210;3220;3230;3231;3240;3250;3300;3310;3320;3330;3331;3400;3401;3450;3460;3466;3500;3600;3700;3710;3750;3800;3990;4000";
+            if (proxLinha.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
+            {
+                return new TransformError(ctx.ActualLine + 1, "3002", "<adi>", "", InterpreterHelper.msgFailedLineNext + InterpreterHelper.GetFirstFourFields(proxLinha));
+            }
+            return null;
+        }
+    }
+}

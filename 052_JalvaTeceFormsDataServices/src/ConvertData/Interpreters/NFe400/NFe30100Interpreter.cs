@@ -1,0 +1,44 @@
+using System;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
+{
+	/// <summary>
+	/// Checks that record 30100 item lines follow 30000 or another 30100.
+	/// </summary>
+	internal class NFe30100Interpreter : AbstractInterpreter
+	{
+		public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+		{
+			string code = "30100";
+			string tag = "<item>";
+			string previousLines = "30000;30100";
+			string prevCause = "30000";
+			bool flag = previousLines.IndexOf(ctx.Previous) < 0;
+			TransformError result;
+			if (flag)
+			{
+				result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLinePrevious + prevCause);
+			}
+			else
+			{
+				// The next line must be 2000 or 30100. Because IndexOf("") returns 0, an empty
+				// Next still passes, so the last line of the file can be a 30100.
+				string nextLines = "2000;30100";
+				bool flag2 = nextLines.IndexOf(ctx.Next) < 0;
+				if (flag2)
+				{
+					// Unlike the other optional checks, this one uses msgFailedLineNext and
+					// appends the allowed list to the message.
+					result = new TransformError(ctx.ActualLine + 1, code, tag, "", InterpreterHelper.msgFailedLineNext + nextLines);
+				}
+				else
+				{
+					result = null;
+				}
+			}
+			return result;
+		}
+	}
+}

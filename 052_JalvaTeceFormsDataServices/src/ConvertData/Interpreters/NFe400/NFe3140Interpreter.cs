@@ -1,0 +1,60 @@
+using System;
+using JalvaTec.eForms.DataServices.ConvertData;
+using JalvaTec.eForms.DataServices.ConvertData.Interpreters;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
+{
+    /// <summary>
+    /// Checks where a 3140 line (tag &lt;ICMSSN102&gt;) may appear. It returns the first rule
+    /// broken as a positioned TransformError, or null.
+    /// </summary>
+    class NFe3140Interpreter : AbstractInterpreter
+    {
+        #region IInterpreter Members
+
+        public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
+        {
+            string codigoDaLinha = "3140";
+            string nomeTag = "<ICMSSN102>";
+
+            #region Validação Múltiplas
+            // The line may appear at most once. A repeat is reported before the previous and next
+            // lines are checked.
+            if (ctx.CountLine(codigoDaLinha) > 1)
+            {
+                // ActualLine + 1 is used as the reported line number in every error below.
+                TransformError error = new TransformError(ctx.ActualLine + 1, codigoDaLinha, nomeTag, "",
+                    String.Format(InterpreterHelper.msgRepetLineNfe, codigoDaLinha));
+                return error;
+            }
+            #endregion
+            #region Validação Linha Anterior
+            string previousLine = "3090;3050;3043;3042;3041;3040;3030;3020;3010;3008;3007;3005;3002;3000";
+            // This previous-line list is the same one used by the other single-occurrence ICMS
+            // lines in this group.
+            if (previousLine.IndexOf(ctx.Previous) < 0)
+            {
+                TransformError error = new TransformError(ctx.ActualLine + 1, codigoDaLinha, nomeTag, "",
+                    InterpreterHelper.msgFailedLinePrevious + InterpreterHelper.GetFirstFourFields(previousLine));
+                return error;
+            }
+            #endregion
+            #region Validação Próxima Linha
+            string nextLine = "3000;3180;3195;3200;3210;3220;3230;3231;3240;3250;3300;3310;3320;3330;3331;3400;3401;3450;3460;3466;3500;3600;3700;3710;3750;3800;3990;4000";
+            // The next line must be one of the listed codes. An empty Next is rejected, so 3140
+            // cannot close the file.
+            if (nextLine.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
+            {
+                TransformError error = new TransformError(ctx.ActualLine + 1, codigoDaLinha, nomeTag, "",
+                    InterpreterHelper.msgFailedLineNext + InterpreterHelper.GetFirstFourFields(nextLine));
+                return error;
+            }
+            #endregion
+
+            return null;
+        }
+        #endregion
+    }
+}

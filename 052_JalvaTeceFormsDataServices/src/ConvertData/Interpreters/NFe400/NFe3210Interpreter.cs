@@ -1,0 +1,34 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400 {
+
+  /// <summary>
+  /// Same neighbour rules as 3200. The codes 3002 to 3050 are not accepted before it, and 3240 or
+  /// 3250 may follow it.
+  /// </summary>
+  internal class NFe3210Interpreter : AbstractInterpreter {
+    public override TransformError? Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx) {
+      string currentCode = "3210";
+      string failedField = "<PISQtde>";
+      string truePrevious = "3197;3195;3190;3182;3181;"
+                          + "3160;3156;3155;3154;3153;3150;3146;3143;3140;3136;3133;3130;3128;3127;3126;3123;3121;3120;3118;3116;3113;3110;3106;3105;3103;3101;3100;"
+                          + "3090;"
+                          + "3000";
+      // A match anywhere in the semicolon list counts, so the order of the codes in the list does
+      // not matter.
+      if(truePrevious.IndexOf(ctx.Previous) < 0) {
+        return new TransformError(ctx.ActualLine + 1, currentCode, failedField, "", InterpreterHelper.msgFailedLinePrevious + InterpreterHelper.GetFirstFourFields(truePrevious));
+      }
+      string goodNext = "3000;"
+                      +"3240;3250;3300;3310;3320;3330;3331;3400;3401;3450;3460;3466;3500;3600;3700;3710;3750;3800;3990;4000";
+      // An empty Next would match at index 0, so the separate IsNullOrEmpty test is what rejects
+      // it.
+      if(goodNext.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next)) {
+        return new TransformError(ctx.ActualLine + 1, currentCode, failedField, "", InterpreterHelper.msgFailedLineNext + InterpreterHelper.GetFirstFourFields(goodNext));
+      }
+      ;
+      return null;
+    }
+  }
+}

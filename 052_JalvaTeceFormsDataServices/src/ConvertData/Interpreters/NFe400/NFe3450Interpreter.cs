@@ -1,0 +1,33 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+
+namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400 {
+
+  /// <summary>
+  /// Accepts 3400 and 3401 before it, but its own next list excludes them, so this check rejects
+  /// either one directly after 3450.
+  /// </summary>
+  internal class NFe3450Interpreter : AbstractInterpreter {
+    public override TransformError? Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx) {
+      string currentCode = "3450";
+      string failedField = "<ICMSUFDest>";
+      string truePrevious = "3401;3400;3331;3330;3320;3310;3300;3250;3240;3231;3230;3220;3210;3200;3197;3195;3190;3182;3181;"
+                          + "3160;3156;3155;3154;3153;3150;3146;3143;3140;3136;3133;3130;3128;3127;3126;3123;3121;3120;3118;3116;3113;3110;3106;3105;3103;3101;3100;"
+                          + "3090;"
+                          + "3050;3043;3042;3041;3040;3030;3020;3010;3008;3007;3005;3002;"
+                          + "3000";
+      if(truePrevious.IndexOf(ctx.Previous) < 0) {
+        return new TransformError(ctx.ActualLine + 1, currentCode, failedField, "", InterpreterHelper.msgFailedLinePrevious + InterpreterHelper.GetFirstFourFields(truePrevious));
+      }
+      // 3460 and 3466 may follow, but 3450 itself may not.
+      string goodNext = "3000;"
+                      +"3460;3466;3500;3600;3700;3710;3750;3800;3990;4000";
+      // An empty Next would be found at index 0, so the IsNullOrEmpty test catches it.
+      if(goodNext.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next)) {
+        return new TransformError(ctx.ActualLine + 1, currentCode, failedField, "", InterpreterHelper.msgFailedLineNext + InterpreterHelper.GetFirstFourFields(goodNext));
+      }
+      ;
+      return null;
+    }
+  }
+}

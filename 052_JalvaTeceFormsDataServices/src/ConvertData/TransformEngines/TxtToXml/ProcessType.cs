@@ -1,0 +1,33 @@
+namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
+{
+    /// <summary>
+    /// Tipo de processo
+    /// </summary>
+    public enum ProcessType
+    {
+        /// <summary>
+        /// Envio de NF
+        /// </summary>
+        ProcessTypeSend,
+        /// <summary>
+        /// Cancelamento de NF
+        /// </summary>
+        ProcessTypeCanc,
+        /// <summary>
+        /// Inutilização de NF
+        /// </summary>
+        ProcessTypeInut,
+        /// <summary>
+        /// Nenhum
+        /// </summary>
+        ProcessTypeNone,
+        /// <summary>
+        /// Cancelamento e inutilização simultaneos
+        /// </summary>
+        ProcessTypeCanInu,
+        /// <summary>
+        /// Evento do Contribuinte (TEnvEvento)
+        /// </summary>
+        ProcessTypeEvent,
+    }
+}

@@ -1,0 +1,18 @@
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe200
+{
+	/// <summary>
+	/// Shipper. Empty strings are still written as elements.
+	/// </summary>
+	public class CTeExped200VO : XmlDataBaseClass
+	{
+		public CTeEndereco200VO enderExped;
+		public string CNPJ_COLD = string.Empty;
+		public string CPF_COLD = string.Empty;
+		public string CNPJ = string.Empty;
+		public string CPF = string.Empty;
+		public string IE = string.Empty;
+		public string xNome = string.Empty;
+		public string fone = string.Empty;
+		public string email = string.Empty;
+	}
+}

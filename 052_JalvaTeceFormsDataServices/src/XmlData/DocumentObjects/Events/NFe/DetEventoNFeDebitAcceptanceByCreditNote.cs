@@ -1,0 +1,62 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.NFe
+{
+    /// <summary>
+    /// Debit acceptance event tied to a credit note. Validation Orders are the XML Orders plus one.
+    /// </summary>
+    public class DetEventoNFeDebitAcceptanceByCreditNote : DetEvento
+    {
+        /// <summary>
+        /// Ignored by the serializer and used only for error location.
+        /// </summary>
+        [XmlIgnore]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 1, MaxLenght = 7, TagName = "LineNumber", Optional = true)]
+        public string LineNumber;
+
+        [XmlIgnore]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 1, MaxLenght = 7, TagName = "Line", Order = 0, Optional = true)]
+        public String Line;
+
+        /// <summary>
+        /// Attribute, validated first among the serialized values.
+        /// </summary>
+        [XmlAttribute("versao")]
+        [ValidateInfo(DataType = typeof(CustomVerify), MinLenght = 1, MaxLenght = 4, TagName = "versao", UniqueId = "versaoDetEvento", Order = 1, CustomVerifyAction = "VerifyVersaoEvento")]
+        public string versao;
+
+        [XmlElement("descEvento", Order = 1)]
+        [ValidateInfo(DataType = typeof(CustomVerify), TagName = "descEvento", UniqueId = "descEvento", Order = 2, CustomVerifyAction = "VerifyDescEventoReform")]
+        public string descEvento;
+
+        /// <summary>
+        /// Exactly two characters, plus the custom check.
+        /// </summary>
+        [XmlElement("cOrgaoAutor", Order = 2)]
+        [ValidateInfo(DataType = typeof(CustomVerify), MinLenght = 2, MaxLenght = 2, TagName = "cOrgaoAutor", UniqueId = "cOrgaoAutor", Order = 3, CustomVerifyAction = "VerifycOrgao")]
+        public string cOrgaoAutor;
+
+        [XmlElement("tpAutor", Order = 3)]
+        [ValidateInfo(DataType = typeof(CustomVerify), TagName = "tpAutor", CustomVerifyAction = "VerifyTpAutor", UniqueId = "tpAutor", Optional = false, Order = 4)]
+        public string tpAutor;
+
+        [XmlElement("verAplic", Order = 4)]
+        [ValidateInfo(DataType = typeof(String), MinLenght = 1, MaxLenght = 20, TagName = "verAplic", UniqueId = "verAplic", Order = 5)]
+        public String verAplic;
+
+        /// <summary>
+        /// Required acceptance flag, checked by its custom action.
+        /// </summary>
+        [XmlElement("indAceitacao", Order = 5)]
+        [ValidateInfo(DataType = typeof(CustomVerify), TagName = "indAceitacao", CustomVerifyAction = "VerifyIndAceitacao", UniqueId = "indAceitacao", Optional = false, Order = 6)]
+        public string indAceitacao;
+
+        /// <summary>
+        /// Constant event key, never written to the XML.
+        /// </summary>
+        [XmlIgnore]
+        public override string Kind { get { return "NFeDebitAcceptanceByCreditNote"; } }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Xml.Serialization;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.NFe
+{
+    /// <summary>
+    /// Unknown-operation event. Its justification is optional, but if present must still be 15 to
+    /// 255 characters.
+    /// </summary>
+    public class DetEventoNFeOperationUnknown : DetEvento
+    {
+        [XmlIgnore]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 1, MaxLenght = 7, TagName = "LineNumber", Optional = true)]
+        public string LineNumber;
+
+        [XmlIgnore]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 1, MaxLenght = 7, TagName = "Line", Order = 0, Optional = true)]
+        public string Line;
+
+        [XmlAttribute("versao")]
+        [ValidateInfo(DataType = typeof(CustomVerify), MinLenght = 1, MaxLenght = 4, TagName = "versao", UniqueId = "versaoDetEvento", Order = 1, CustomVerifyAction = "VerifyVersaoEvento")]
+        public string versao;
+
+        [XmlElement("descEvento")]
+        [ValidateInfo(DataType = typeof(CustomVerify), TagName = "descEvento", UniqueId = "descEvento", Order = 2, CustomVerifyAction = "VerifyDescEvento")]
+        public string descEvento;
+
+        /// <summary>
+        /// Optional flag differs from the not-confirmed event, where xJust is required.
+        /// </summary>
+        [XmlElement("xJust")]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 15, MaxLenght = 255, TagName = "xJust", UniqueId = "xJust", Order = 3, Optional = true)]
+        public string xJust;
+
+        [XmlIgnore]
+        public override string Kind => "OperationUnknown";
+    }
+}

@@ -1,0 +1,28 @@
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe200
+{
+    using System;
+    using System.Xml.Serialization;
+   
+    /// <summary>
+    /// ICMS partition group: the ST fields plus pBCOp and UFST at the end; field order is element
+    /// order on serialization.
+    /// </summary>
+    public class NFeICMSPart200VO : XmlDataBaseClass
+    {
+        public string orig = String.Empty;
+        public string CST = String.Empty;
+        public string modBC = String.Empty;
+        public string vBC = String.Empty;
+        public string pRedBC = String.Empty;
+        public string pICMS = String.Empty;
+        public string vICMS = String.Empty;
+        public string modBCST = String.Empty;
+        public string pMVAST = String.Empty;
+        public string pRedBCST = String.Empty;
+        public string vBCST = String.Empty;
+        public string pICMSST = String.Empty;
+        public string vICMSST = String.Empty;
+        public string pBCOp = String.Empty;
+        public string UFST = String.Empty;
+    }
+}

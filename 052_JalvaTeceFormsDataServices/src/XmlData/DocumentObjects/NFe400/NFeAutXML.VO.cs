@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
+{
+    /// <summary>
+    /// One authorized party, identified by either CNPJ or CPF.
+    /// </summary>
+    public class NFeAutXML400VO : XmlDataBaseClass
+    {
+        public string CNPJ = string.Empty;
+        public string CPF = string.Empty;
+    }
+}

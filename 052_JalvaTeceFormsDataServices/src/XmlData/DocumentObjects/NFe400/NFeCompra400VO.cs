@@ -1,0 +1,15 @@
+using System.Xml.Serialization;
+using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
+{
+    /// <summary>
+    /// Purchase data.
+    /// </summary>
+    public class NFeCompra400VO : XmlDataBaseClass
+    {
+        public string xNEmp = string.Empty;
+        public string xPed = string.Empty;
+        public string xCont = string.Empty;
+    }
+}

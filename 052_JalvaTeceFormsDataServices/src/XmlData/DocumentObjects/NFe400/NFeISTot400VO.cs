@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
+{
+    /// <summary>
+    /// Selective tax total.
+    /// </summary>
+    public class NFeISTot400VO : XmlDataBaseClass
+    {
+        public string vIS = string.Empty;
+    }
+}

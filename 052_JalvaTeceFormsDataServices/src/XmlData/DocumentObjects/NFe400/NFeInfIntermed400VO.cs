@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
+{
+    /// <summary>
+    /// Intermediary identification.
+    /// </summary>
+    public class NFeInfIntermed400VO : XmlDataBaseClass
+    {
+        public string CNPJ = string.Empty;
+        public string idCadIntTran = string.Empty;
+    }
+}

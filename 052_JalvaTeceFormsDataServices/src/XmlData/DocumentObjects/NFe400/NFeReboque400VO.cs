@@ -1,0 +1,12 @@
+using System.Xml.Serialization;
+using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
+{
+    /// <summary>
+    /// Adds no members. It gives the trailer its own type for the reboque list.
+    /// </summary>
+    public class NFeReboque400VO : NFeTVeiculo400VO
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System.Xml.Serialization;
+using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
+{
+    /// <summary>
+    /// Shared vehicle shape for veicTransp and reboque.
+    /// </summary>
+    public class NFeTVeiculo400VO : XmlDataBaseClass
+    {
+        public string placa = string.Empty;
+        public string UF = string.Empty;
+        public string RNTC = string.Empty;
+    }
+}

@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
+
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
+{
+    /// <summary>
+    /// Deferral rates and deferred values for IBS and CBS. These are strings, so any empty field
+    /// still serializes as an empty element.
+    /// </summary>
+    public class NFegMonoDif400VO : XmlDataBaseClass
+    {
+        public string pDifIBS = string.Empty;
+        public string vIBSMonoDif = string.Empty;
+        public string pDifCBS = string.Empty;
+        public string vCBSMonoDif = string.Empty;
+    }
+}

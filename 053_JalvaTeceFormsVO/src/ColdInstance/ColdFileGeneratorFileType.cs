@@ -1,0 +1,10 @@
+namespace JalvaTec.eForms.VO.ColdInstance
+{
+    public enum ColdFileGeneratorFileType
+    {
+        /// <summary>
+        /// Implicit values 0..5; appending is safe, inserting shifts the numbers of later members.
+        /// </summary>
+        XML, PDF, Outros, XMLSmallRequests, PDFSmallRequests, Report
+    }
+}

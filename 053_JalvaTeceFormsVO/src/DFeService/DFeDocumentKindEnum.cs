@@ -1,0 +1,15 @@
+namespace JalvaTec.eForms.VO.DFeService
+{
+    /// <summary>
+    /// Enumerado do tipo de documento da consulta dfe.
+    /// </summary>
+    public enum DFeDocumentKindEnum
+    {
+        /// <summary>
+        /// Implicit values 0..2, distinct from DocumentKindEnum, which starts at 1.
+        /// </summary>
+        NFe,
+        CTe,
+        MDFe,
+    }
+}

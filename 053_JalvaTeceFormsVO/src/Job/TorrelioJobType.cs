@@ -1,0 +1,65 @@
+using System.ComponentModel;
+
+namespace JalvaTec.eForms.VO.Job
+{
+    /// <summary>
+    /// Enum do tipo do trabalho de impressão
+    /// </summary>
+    public enum TorrelioJobType
+    {
+        /// <summary>
+        /// Values 0..7 are contiguous, then 8 is skipped and the Entry document kinds run 9..12.
+        /// </summary>
+        [Description("Forms")]
+        Forms = 0,
+
+        [Description("NF-e")]
+        NFe = 1,
+
+        [Description("DPS")]
+        DPS = 2,
+
+        [Description("FPS")]
+        FPS = 3,
+
+        [Description("CT-e")]
+        CTe = 4,
+
+        [Description("Filter")]
+        Filter = 5,
+
+        [Description("Entry")]
+        Entry = 6,
+
+        /// <summary>
+        /// MDF-e
+        /// </summary>
+        [Description("MDF-e")]
+        MDFe = 7,
+
+        /// <summary>
+        /// Entry MDF-e
+        /// </summary>
+        [Description("Entry MDF-e")]
+        EntryMDFe = 9,
+
+        /// <summary>
+        /// Entry NF-e
+        /// </summary>
+        [Description("Entry NF-e")]
+        EntryNFe = 10,
+
+        /// <summary>
+        /// Entry CT-e
+        /// </summary>
+        [Description("Entry CT-e")]
+        EntryCTe = 11,
+
+        /// <summary>
+        /// Entry CT-e OS
+        /// </summary>
+        [Description("Entry CT-e OS")]
+        EntryCTeOS = 12
+
+    }
+}

@@ -1,0 +1,820 @@
+namespace JalvaTec.Connector.Settings.Controls.JobCte20
+{
+    partial class CTeJobDialog
+    {
+        private void InitializeComponent()
+        {
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance3 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance4 = new Infragistics.Win.Appearance();
+            this.ultraTabPageControl1 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.panel1 = new System.Windows.Forms.Panel();
+            this.txtResendInterval = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.lblSegundosResends = new System.Windows.Forms.Label();
+            this.lblIntervalBetweenResends = new System.Windows.Forms.Label();
+            this.txtReconsultInterval = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.lblSegundos = new System.Windows.Forms.Label();
+            this.btnCleanSVC = new Infragistics.Win.Misc.UltraButton();
+            this.lblIntervalBetweenReconsults = new System.Windows.Forms.Label();
+            this.btnSVC = new Infragistics.Win.Misc.UltraButton();
+            this.ultraGroupBox1 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.btnRemotePrint = new Infragistics.Win.Misc.UltraButton();
+            this.removeButton = new Infragistics.Win.Misc.UltraButton();
+            this.chkUseOnlyFormsOutput = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.editButton = new Infragistics.Win.Misc.UltraButton();
+            this.btnAddOutput = new Infragistics.Win.Misc.UltraButton();
+            this.treeOutputConn = new Infragistics.Win.UltraWinTree.UltraTree();
+            this.btnInput = new Infragistics.Win.Misc.UltraButton();
+            this.txtSVC = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lblSVC = new Infragistics.Win.Misc.UltraLabel();
+            this.txtInputConn = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel6 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraTabPageControl15 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.chkIntegrateCodeBarFsda = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkGenerateErrorIntegrationOnSchemaFail = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkHandleResentDocumentAsIntegration = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkIntegrateProc = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraTabPageControl2 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.formPanel = new System.Windows.Forms.Panel();
+            this.toolStrip = new System.Windows.Forms.ToolStrip();
+            this.btnAddForm = new System.Windows.Forms.ToolStripButton();
+            this.btnEditForm = new System.Windows.Forms.ToolStripButton();
+            this.btnRemoveForm = new System.Windows.Forms.ToolStripButton();
+            this.ultraTabPageControl4 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.panel2 = new System.Windows.Forms.Panel();
+            this.rbPortraitLandscape = new System.Windows.Forms.RadioButton();
+            this.rbLandscape = new System.Windows.Forms.RadioButton();
+            this.rbPortrait = new System.Windows.Forms.RadioButton();
+            this.btnCTeFormContingencyLandscape = new Infragistics.Win.Misc.UltraButton();
+            this.btnCTeFormLandscape = new Infragistics.Win.Misc.UltraButton();
+            this.txtContingencyFormularyCTeLandscape = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lblCTeFormContingencyLandscape = new Infragistics.Win.Misc.UltraLabel();
+            this.txtFormularyCTeLandscape = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lblCTeFormLandscape = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraGroupBox3 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.txtPJLFooterCTe = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.txtPJLHeaderCTe = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel20 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel21 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtNPrint = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.ultraLabel18 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraGroupBox9 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.txtRawDataContingency = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel12 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtPrinterContingency = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.btnFindPrinterContingencia = new Infragistics.Win.Misc.UltraButton();
+            this.ultraLabel11 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel10 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraGroupBox8 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.txtRawData = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel13 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel14 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtPrinter = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.btnFindPrinter = new Infragistics.Win.Misc.UltraButton();
+            this.txtFinalTag = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel15 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtInitialTag = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.btnCTeFormContingency = new Infragistics.Win.Misc.UltraButton();
+            this.btnCTeForm = new Infragistics.Win.Misc.UltraButton();
+            this.txtContingencyFormularyCTe = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lblCTeFormContingency = new Infragistics.Win.Misc.UltraLabel();
+            this.txtFormularyCTe = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lblCTeForm = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraTabPageControl8 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.panel7 = new System.Windows.Forms.Panel();
+            this.txtXObsPrintBreaker = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lbXObsLandscape = new Infragistics.Win.Misc.UltraLabel();
+            this.chkSearchColdDoc = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAddValueQRCode = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraGroupBox11 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.txtInfCteComplxObsLineBreakerCharacters = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel40 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraGroupBox10 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.txtLogoName = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.btnClearLogo = new Infragistics.Win.Misc.UltraButton();
+            this.btnSelectLogo = new Infragistics.Win.Misc.UltraButton();
+            this.ultraLabel38 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkUseDirectPrintConfigFromOutputConn = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraGroupBox4 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.btnClearFormatFields = new Infragistics.Win.Misc.UltraButton();
+            this.txtFormatFields = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.btnFindFormatFields = new Infragistics.Win.Misc.UltraButton();
+            this.ultraLabel22 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkPrintCCe = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.grpClearableFields = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkIgnoreFirstMedicalLine = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtClearableFields = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.btnClearClearableFields = new Infragistics.Win.Misc.UltraButton();
+            this.btnFindClearableFields = new Infragistics.Win.Misc.UltraButton();
+            this.ultraLabel25 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkHandleResentDocumentAsReprint = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkGrouped = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkNotPrintDetVag = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkSequentialPrint = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkHideRemDocuments = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraTabPageControl3 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.toolStrip1 = new System.Windows.Forms.ToolStrip();
+            this.btnAddAutomaticFields = new System.Windows.Forms.ToolStripButton();
+            this.btnRemoveAutomaticFields = new System.Windows.Forms.ToolStripButton();
+            this.automaticFieldsGrid = new Infragistics.Win.UltraWinGrid.UltraGrid();
+            this.dsTorrelioJob = new System.Data.DataSet();
+            this.tbAutomaticFields = new System.Data.DataTable();
+            this.dcName = new System.Data.DataColumn();
+            this.dcValue = new System.Data.DataColumn();
+            this.dtFormularyCte = new System.Data.DataTable();
+            this.dataColumn1 = new System.Data.DataColumn();
+            this.dataColumn2 = new System.Data.DataColumn();
+            this.dtEncodeType = new System.Data.DataTable();
+            this.dataColumn3 = new System.Data.DataColumn();
+            this.dataColumn4 = new System.Data.DataColumn();
+            this.dtEncodeCompactType = new System.Data.DataTable();
+            this.dataColumn15 = new System.Data.DataColumn();
+            this.dataColumn16 = new System.Data.DataColumn();
+            this.tbDadosAdic = new System.Data.DataTable();
+            this.dataColumn17 = new System.Data.DataColumn();
+            this.dataColumn18 = new System.Data.DataColumn();
+            this.dtNomenclature = new System.Data.DataTable();
+            this.dataColumn19 = new System.Data.DataColumn();
+            this.dataColumn20 = new System.Data.DataColumn();
+            this.ultraTabPageControl5 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.panel3 = new System.Windows.Forms.Panel();
+            this.chkSendDeliveryReceiptImageByB2B = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkSearchAutomaticallyB2BForCCe = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkUseB2BLegacyDefaultName = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.btnClearCancBodySubject = new Infragistics.Win.Misc.UltraButton();
+            this.btnFindCancBodySubject = new Infragistics.Win.Misc.UltraButton();
+            this.txtB2BCancBodySubject = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel37 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkSearchAutomaticallyB2BForCancel = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkSendPdfB2bShortName = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtB2bCopyDests = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel34 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkSendB2BOneToOne = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtCertificatesDests = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel61 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkSendOtherDocumentsWithDacte = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkSendPDFWithXML = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.btnClearBodySubject = new Infragistics.Win.Misc.UltraButton();
+            this.btnClearEmail = new Infragistics.Win.Misc.UltraButton();
+            this.txtB2BEmail = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel17 = new Infragistics.Win.Misc.UltraLabel();
+            this.btnFindBodySubject = new Infragistics.Win.Misc.UltraButton();
+            this.btnFindEmail = new Infragistics.Win.Misc.UltraButton();
+            this.txtB2BBodySubject = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel19 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraTabPageControl14 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.toolStrip2 = new System.Windows.Forms.ToolStrip();
+            this.btnAddAdditionalData = new System.Windows.Forms.ToolStripButton();
+            this.batnRemoveAdditionalData = new System.Windows.Forms.ToolStripButton();
+            this.gridDadosAdic = new Infragistics.Win.UltraWinGrid.UltraGrid();
+            this.ultraTabPageControl6 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.pnlAutEnvScroll = new System.Windows.Forms.Panel();
+            this.groupBoxEPEC = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkReuseSerieNDocEPEC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAutomateAlternativeDocumentGenEPEC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAutomateNullifyEPEC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.groupBoxNormal = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkAutomateIfOnlySvcIsActive = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtSendTimeout = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.ultraLabel27 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkAutomateNullify = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAutomateContingDocGenSend = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkReuseSerieNDoc = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.groupBoxSVC = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkReuseSerieNDocSVC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAutomateNullifySVC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAutomateContingencyDocumentsGenerationSendSVC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraTabPageControl9 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.groupBoxSVCReturn = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkAutomateContingencyDocumentsGenerationReturnSVC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAutomateCanInuCSV = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtSVCReceiveTimeout = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.ultraLabel33 = new Infragistics.Win.Misc.UltraLabel();
+            this.groupBoxReturn = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkAutomateContingDocGenReturn = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAutomateCanInu = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtReceiveTimeout = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.lblReceiveTimeout = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraTabPageControl10 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.panel4 = new System.Windows.Forms.Panel();
+            this.ultraGroupBoxCTe11 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkAddvICMSSTOnEPEC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkChangeHourOnDhEmi = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraGroupBox12 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkIntegrateSubWhenAuthorizeOrForbidContingency = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraGroupBox7 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkEnableSefazUnstableControl = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkAlwaysWaitReceptionTime = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtConnectionOfflineTime = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.ultraLabel36 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraGroupBox6 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkCalculateContingencyDate = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.grpEpecContingencySeries = new Infragistics.Win.Misc.UltraGroupBox();
+            this.txtEpecContingencySeries = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel90 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraTabPageControl7 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.chkRemoveSpecialAndAccentedCharacters = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraLabel26 = new Infragistics.Win.Misc.UltraLabel();
+            this.cmbEncodeCompactType = new Infragistics.Win.UltraWinGrid.UltraCombo();
+            this.txtEventsJobKey = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lblEventsJobKey = new Infragistics.Win.Misc.UltraLabel();
+            this.txtFileFinalTag = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.chkGenerateErrorIntegration = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.lblJobKey = new Infragistics.Win.Misc.UltraLabel();
+            this.txtJobKey = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.chkValidateDocuments = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraLabel23 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel16 = new Infragistics.Win.Misc.UltraLabel();
+            this.cmbEncodeType = new Infragistics.Win.UltraWinGrid.UltraCombo();
+            this.ultraTabPageControl11 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.txtLotSizeEvents = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.txtTimeoutEvents = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.ultraLabel30 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel28 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtFileSizeEvents = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.ultraLabel29 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraTabPageControl12 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.panel5 = new System.Windows.Forms.Panel();
+            this.chkUseADe = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.pnlADe = new System.Windows.Forms.Panel();
+            this.chkIntegrateADe = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.txtADeToken = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.lblADeToken = new Infragistics.Win.Misc.UltraLabel();
+            this.grpContingencyADe = new Infragistics.Win.Misc.UltraGroupBox();
+            this.rbIgnoreADe = new System.Windows.Forms.RadioButton();
+            this.rbRejectDocuments = new System.Windows.Forms.RadioButton();
+            this.rbWaitADe = new System.Windows.Forms.RadioButton();
+            this.ultraTabPageControl13 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.ultraGroupBox5 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.chkDontIntegrateEventsCstats = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkIntegrateCancEventsAsCanc = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraTabPageControl16 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.panel6 = new System.Windows.Forms.Panel();
+            this.chkCreateUserForDest = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkCreateUserForReceb = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkCreateUserForExped = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkCreateUserForRem = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraTabPageControl17 = new Infragistics.Win.UltraWinTabControl.UltraTabPageControl();
+            this.groupBox2 = new System.Windows.Forms.GroupBox();
+            this.ultraLabel41 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtClientSecret = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel42 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtClientId = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.panel8 = new System.Windows.Forms.Panel();
+            this.chkAnaliseDeDados = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.btnSave = new Infragistics.Win.Misc.UltraButton();
+            this.btnClose = new Infragistics.Win.Misc.UltraButton();
+            this.ultraLabel2 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel1 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel3 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtId = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.txtName = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.txtLotSize = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.labFileSize = new Infragistics.Win.Misc.UltraLabel();
+            this.txtFileSize = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.ultraGroupBox2 = new Infragistics.Win.Misc.UltraGroupBox();
+            this.txtPJLFooter = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.txtPJLHeader = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel5 = new Infragistics.Win.Misc.UltraLabel();
+            this.ultraLabel4 = new Infragistics.Win.Misc.UltraLabel();
+            this.lbDLL = new Infragistics.Win.Misc.UltraLabel();
+            this.btnDllFind = new Infragistics.Win.Misc.UltraButton();
+            this.txtDll = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
+            this.ultraLabel7 = new Infragistics.Win.Misc.UltraLabel();
+            this.txtETimeOut = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
+            this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
+            this.ultraTabSharedControlsPage1 = new Infragistics.Win.UltraWinTabControl.UltraTabSharedControlsPage();
+            this.tabCtrlJob = new Infragistics.Win.UltraWinTabControl.UltraTabControl();
+            this.toolStripButton3 = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton4 = new System.Windows.Forms.ToolStripButton();
+            this.dataSet1 = new System.Data.DataSet();
+            this.dtFormularys = new System.Data.DataTable();
+            this.dataColumn5 = new System.Data.DataColumn();
+            this.dataColumn6 = new System.Data.DataColumn();
+            this.dataColumn7 = new System.Data.DataColumn();
+            this.dataColumn8 = new System.Data.DataColumn();
+            this.dtFormularysDetails = new System.Data.DataTable();
+            this.dataColumn9 = new System.Data.DataColumn();
+            this.dataColumn10 = new System.Data.DataColumn();
+            this.dataColumn11 = new System.Data.DataColumn();
+            this.btnFindIntegration = new Infragistics.Win.Misc.UltraButton();
+            this.txtIntegration = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.ultraLabel24 = new Infragistics.Win.Misc.UltraLabel();
+            this.btnCleanDLL = new Infragistics.Win.Misc.UltraButton();
+            this.btnCleanIntegration = new Infragistics.Win.Misc.UltraButton();
+            this.dsContingencyType = new System.Data.DataSet();
+            this.dataTable1 = new System.Data.DataTable();
+            this.dataColumn12 = new System.Data.DataColumn();
+            this.dataColumn13 = new System.Data.DataColumn();
+            this.ultraLabel8 = new Infragistics.Win.Misc.UltraLabel();
+            this.dsCert = new System.Data.DataSet();
+            this.dtCertificate = new System.Data.DataTable();
+            this.dataColumn14 = new System.Data.DataColumn();
+            this.chkIgnoreAccessKeyChanges = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkUseSVC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkUseOffline = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.rbSVCRS = new System.Windows.Forms.RadioButton();
+            this.rbSVCSP = new System.Windows.Forms.RadioButton();
+            this.chkSimplifiedHeader = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.chkUseEPEC = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.btnPublishConfigs = new Infragistics.Win.Misc.UltraButton();
+            this.btnPublishForms = new Infragistics.Win.Misc.UltraButton();
+            this.cmbNomenclature = new Infragistics.Win.UltraWinGrid.UltraCombo();
+            this.ultraLabel39 = new Infragistics.Win.Misc.UltraLabel();
+            this.chkValidateSchemasBeforeSend = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.btnSelecJobCertificate = new Infragistics.Win.Misc.UltraButton();
+            this.txtCertificateName = new Infragistics.Win.UltraWinEditors.UltraTextEditor();
+            this.chkUseFSDA = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.picOfflineInfo = new System.Windows.Forms.PictureBox();
+            this.lbContingencyTypeCTe = new Infragistics.Win.Misc.UltraLabel();
+            this.chkValidateUFBeforeSend = new Infragistics.Win.UltraWinEditors.UltraCheckEditor();
+            this.ultraTabPageControl1.SuspendLayout();
+            this.panel1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtResendInterval)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtReconsultInterval)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox1)).BeginInit();
+            this.ultraGroupBox1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseOnlyFormsOutput)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.treeOutputConn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtSVC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtInputConn)).BeginInit();
+            this.ultraTabPageControl15.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkIntegrateCodeBarFsda)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkGenerateErrorIntegrationOnSchemaFail)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkHandleResentDocumentAsIntegration)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkIntegrateProc)).BeginInit();
+            this.ultraTabPageControl2.SuspendLayout();
+            this.formPanel.SuspendLayout();
+            this.toolStrip.SuspendLayout();
+            this.ultraTabPageControl4.SuspendLayout();
+            this.panel2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtContingencyFormularyCTeLandscape)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtFormularyCTeLandscape)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox3)).BeginInit();
+            this.ultraGroupBox3.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPJLFooterCTe)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPJLHeaderCTe)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtNPrint)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox9)).BeginInit();
+            this.ultraGroupBox9.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtRawDataContingency)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPrinterContingency)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox8)).BeginInit();
+            this.ultraGroupBox8.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtRawData)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPrinter)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtFinalTag)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtInitialTag)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtContingencyFormularyCTe)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtFormularyCTe)).BeginInit();
+            this.ultraTabPageControl8.SuspendLayout();
+            this.panel7.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtXObsPrintBreaker)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSearchColdDoc)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAddValueQRCode)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox11)).BeginInit();
+            this.ultraGroupBox11.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtInfCteComplxObsLineBreakerCharacters)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox10)).BeginInit();
+            this.ultraGroupBox10.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtLogoName)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseDirectPrintConfigFromOutputConn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox4)).BeginInit();
+            this.ultraGroupBox4.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtFormatFields)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkPrintCCe)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.grpClearableFields)).BeginInit();
+            this.grpClearableFields.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkIgnoreFirstMedicalLine)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtClearableFields)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkHandleResentDocumentAsReprint)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkGrouped)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkNotPrintDetVag)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSequentialPrint)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkHideRemDocuments)).BeginInit();
+            this.ultraTabPageControl3.SuspendLayout();
+            this.toolStrip1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.automaticFieldsGrid)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dsTorrelioJob)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tbAutomaticFields)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dtFormularyCte)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dtEncodeType)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dtEncodeCompactType)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tbDadosAdic)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dtNomenclature)).BeginInit();
+            this.ultraTabPageControl5.SuspendLayout();
+            this.panel3.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSendDeliveryReceiptImageByB2B)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSearchAutomaticallyB2BForCCe)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseB2BLegacyDefaultName)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtB2BCancBodySubject)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSearchAutomaticallyB2BForCancel)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSendPdfB2bShortName)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtB2bCopyDests)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSendB2BOneToOne)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtCertificatesDests)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSendOtherDocumentsWithDacte)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSendPDFWithXML)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtB2BEmail)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtB2BBodySubject)).BeginInit();
+            this.ultraTabPageControl14.SuspendLayout();
+            this.toolStrip2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.gridDadosAdic)).BeginInit();
+            this.ultraTabPageControl6.SuspendLayout();
+            this.pnlAutEnvScroll.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.groupBoxEPEC)).BeginInit();
+            this.groupBoxEPEC.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkReuseSerieNDocEPEC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateAlternativeDocumentGenEPEC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateNullifyEPEC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.groupBoxNormal)).BeginInit();
+            this.groupBoxNormal.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateIfOnlySvcIsActive)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtSendTimeout)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateNullify)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateContingDocGenSend)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkReuseSerieNDoc)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.groupBoxSVC)).BeginInit();
+            this.groupBoxSVC.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkReuseSerieNDocSVC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateNullifySVC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateContingencyDocumentsGenerationSendSVC)).BeginInit();
+            this.ultraTabPageControl9.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.groupBoxSVCReturn)).BeginInit();
+            this.groupBoxSVCReturn.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateContingencyDocumentsGenerationReturnSVC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateCanInuCSV)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtSVCReceiveTimeout)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.groupBoxReturn)).BeginInit();
+            this.groupBoxReturn.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateContingDocGenReturn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAutomateCanInu)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtReceiveTimeout)).BeginInit();
+            this.ultraTabPageControl10.SuspendLayout();
+            this.panel4.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBoxCTe11)).BeginInit();
+            this.ultraGroupBoxCTe11.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAddvICMSSTOnEPEC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkChangeHourOnDhEmi)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox12)).BeginInit();
+            this.ultraGroupBox12.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkIntegrateSubWhenAuthorizeOrForbidContingency)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox7)).BeginInit();
+            this.ultraGroupBox7.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkEnableSefazUnstableControl)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAlwaysWaitReceptionTime)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtConnectionOfflineTime)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox6)).BeginInit();
+            this.ultraGroupBox6.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkCalculateContingencyDate)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.grpEpecContingencySeries)).BeginInit();
+            this.grpEpecContingencySeries.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtEpecContingencySeries)).BeginInit();
+            this.ultraTabPageControl7.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkRemoveSpecialAndAccentedCharacters)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cmbEncodeCompactType)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtEventsJobKey)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtFileFinalTag)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkGenerateErrorIntegration)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtJobKey)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkValidateDocuments)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cmbEncodeType)).BeginInit();
+            this.ultraTabPageControl11.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtLotSizeEvents)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtTimeoutEvents)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtFileSizeEvents)).BeginInit();
+            this.ultraTabPageControl12.SuspendLayout();
+            this.panel5.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseADe)).BeginInit();
+            this.pnlADe.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkIntegrateADe)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtADeToken)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.grpContingencyADe)).BeginInit();
+            this.grpContingencyADe.SuspendLayout();
+            this.ultraTabPageControl13.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox5)).BeginInit();
+            this.ultraGroupBox5.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkDontIntegrateEventsCstats)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkIntegrateCancEventsAsCanc)).BeginInit();
+            this.ultraTabPageControl16.SuspendLayout();
+            this.panel6.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkCreateUserForDest)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkCreateUserForReceb)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkCreateUserForExped)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkCreateUserForRem)).BeginInit();
+            this.ultraTabPageControl17.SuspendLayout();
+            this.groupBox2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtClientSecret)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtClientId)).BeginInit();
+            this.panel8.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chkAnaliseDeDados)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtId)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtName)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtLotSize)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtFileSize)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ultraGroupBox2)).BeginInit();
+            this.ultraGroupBox2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPJLFooter)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtPJLHeader)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtDll)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtETimeOut)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tabCtrlJob)).BeginInit();
+            this.tabCtrlJob.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dataSet1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dtFormularys)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dtFormularysDetails)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtIntegration)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dsContingencyType)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataTable1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dsCert)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dtCertificate)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkIgnoreAccessKeyChanges)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseSVC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseOffline)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkSimplifiedHeader)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseEPEC)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.cmbNomenclature)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkValidateSchemasBeforeSend)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtCertificateName)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkUseFSDA)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picOfflineInfo)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.chkValidateUFBeforeSend)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // ultraTabPageControl1
+            // 
+            this.ultraTabPageControl1.Controls.Add(this.panel1);
+            this.ultraTabPageControl1.Location = new System.Drawing.Point(1, 23);
+            this.ultraTabPageControl1.Name = "ultraTabPageControl1";
+            this.ultraTabPageControl1.Size = new System.Drawing.Size(600, 297);
+            // 
+            // panel1
+            // 
+            this.panel1.AutoScroll = true;
+            this.panel1.Controls.Add(this.txtResendInterval);
+            this.panel1.Controls.Add(this.lblSegundosResends);
+            this.panel1.Controls.Add(this.lblIntervalBetweenResends);
+            this.panel1.Controls.Add(this.txtReconsultInterval);
+            this.panel1.Controls.Add(this.lblSegundos);
+            this.panel1.Controls.Add(this.btnCleanSVC);
+            this.panel1.Controls.Add(this.lblIntervalBetweenReconsults);
+            this.panel1.Controls.Add(this.btnSVC);
+            this.panel1.Controls.Add(this.ultraGroupBox1);
+            this.panel1.Controls.Add(this.btnInput);
+            this.panel1.Controls.Add(this.txtSVC);
+            this.panel1.Controls.Add(this.lblSVC);
+            this.panel1.Controls.Add(this.txtInputConn);
+            this.panel1.Controls.Add(this.ultraLabel6);
+            this.panel1.Location = new System.Drawing.Point(0, 1);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new System.Drawing.Size(586, 296);
+            this.panel1.TabIndex = 0;
+            // 
+            // txtResendInterval
+            // 
+            this.txtResendInterval.AlwaysInEditMode = true;
+            appearance1.BackColor = System.Drawing.Color.White;
+            this.txtResendInterval.Appearance = appearance1;
+            this.txtResendInterval.BackColor = System.Drawing.Color.White;
+            this.txtResendInterval.DisplayStyle = Infragistics.Win.EmbeddableElementDisplayStyle.FlatBorderless;
+            this.txtResendInterval.Location = new System.Drawing.Point(243, 236);
+            this.txtResendInterval.MaskInput = "nnn";
+            this.txtResendInterval.MaxValue = 999;
+            this.txtResendInterval.MinValue = 0;
+            this.txtResendInterval.Name = "txtResendInterval";
+            this.txtResendInterval.Nullable = true;
+            this.txtResendInterval.PromptChar = ' ';
+            this.txtResendInterval.Size = new System.Drawing.Size(27, 21);
+            this.txtResendInterval.TabIndex = 85;
+            this.txtResendInterval.Value = null;
+            this.txtResendInterval.ValueChanged += new System.EventHandler(this.ValueChangedControl);
+            // 
+            // lblSegundosResends
+            // 
+            this.lblSegundosResends.AutoSize = true;
+            this.lblSegundosResends.Location = new System.Drawing.Point(276, 240);
+            this.lblSegundosResends.Name = "lblSegundosResends";
+            this.lblSegundosResends.Size = new System.Drawing.Size(61, 15);
+            this.lblSegundosResends.TabIndex = 87;
+            this.lblSegundosResends.Text = "segundos";
+            // 
+            // lblIntervalBetweenResends
+            // 
+            this.lblIntervalBetweenResends.AutoSize = true;
+            this.lblIntervalBetweenResends.Location = new System.Drawing.Point(12, 240);
+            this.lblIntervalBetweenResends.Name = "lblIntervalBetweenResends";
+            this.lblIntervalBetweenResends.Size = new System.Drawing.Size(221, 15);
+            this.lblIntervalBetweenResends.TabIndex = 86;
+            this.lblIntervalBetweenResends.Text = "Intervalo entre reenvio no WS de envio: ";
+            // 
+            // txtReconsultInterval
+            // 
+            this.txtReconsultInterval.AlwaysInEditMode = true;
+            appearance3.BackColor = System.Drawing.Color.White;
+            this.txtReconsultInterval.Appearance = appearance3;
+            this.txtReconsultInterval.BackColor = System.Drawing.Color.White;
+            this.txtReconsultInterval.DisplayStyle = Infragistics.Win.EmbeddableElementDisplayStyle.FlatBorderless;
+            this.txtReconsultInterval.Location = new System.Drawing.Point(243, 213);
+            this.txtReconsultInterval.MaskInput = "nnn";
+            this.txtReconsultInterval.MaxValue = 999;
+            this.txtReconsultInterval.MinValue = 0;
+            this.txtReconsultInterval.Name = "txtReconsultInterval";
+            this.txtReconsultInterval.Nullable = true;
+            this.txtReconsultInterval.PromptChar = ' ';
+            this.txtReconsultInterval.Size = new System.Drawing.Size(27, 21);
+            this.txtReconsultInterval.TabIndex = 84;
+            this.txtReconsultInterval.Value = null;
+            this.txtReconsultInterval.ValueChanged += new System.EventHandler(this.ValueChangedControl);
+            // 
+            // lblSegundos
+            // 
+            this.lblSegundos.AutoSize = true;
+            this.lblSegundos.Location = new System.Drawing.Point(276, 217);
+            this.lblSegundos.Name = "lblSegundos";
+            this.lblSegundos.Size = new System.Drawing.Size(61, 15);
+            this.lblSegundos.TabIndex = 83;
+            this.lblSegundos.Text = "segundos";
+            // 
+            // btnCleanSVC
+            // 
+            this.btnCleanSVC.Location = new System.Drawing.Point(515, 265);
+            this.btnCleanSVC.Name = "btnCleanSVC";
+            this.btnCleanSVC.Size = new System.Drawing.Size(55, 22);
+            this.btnCleanSVC.TabIndex = 69;
+            this.btnCleanSVC.Text = "Limpar";
+            this.btnCleanSVC.Click += new System.EventHandler(this.btnCleanSVC_Click);
+            // 
+            // lblIntervalBetweenReconsults
+            // 
+            this.lblIntervalBetweenReconsults.AutoSize = true;
+            this.lblIntervalBetweenReconsults.Location = new System.Drawing.Point(12, 217);
+            this.lblIntervalBetweenReconsults.Name = "lblIntervalBetweenReconsults";
+            this.lblIntervalBetweenReconsults.Size = new System.Drawing.Size(254, 15);
+            this.lblIntervalBetweenReconsults.TabIndex = 82;
+            this.lblIntervalBetweenReconsults.Text = "Intervalo entre reconsultas no WS de retorno: ";
+            // 
+            // btnSVC
+            // 
+            this.btnSVC.Location = new System.Drawing.Point(484, 265);
+            this.btnSVC.Name = "btnSVC";
+            this.btnSVC.Size = new System.Drawing.Size(24, 22);
+            this.btnSVC.TabIndex = 12;
+            this.btnSVC.Text = "...";
+            this.btnSVC.Click += new System.EventHandler(this.btnSVC_Click);
+            // 
+            // ultraGroupBox1
+            // 
+            this.ultraGroupBox1.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Rounded;
+            this.ultraGroupBox1.Controls.Add(this.btnRemotePrint);
+            this.ultraGroupBox1.Controls.Add(this.removeButton);
+            this.ultraGroupBox1.Controls.Add(this.chkUseOnlyFormsOutput);
+            this.ultraGroupBox1.Controls.Add(this.editButton);
+            this.ultraGroupBox1.Controls.Add(this.btnAddOutput);
+            this.ultraGroupBox1.Controls.Add(this.treeOutputConn);
+            this.ultraGroupBox1.Location = new System.Drawing.Point(14, 42);
+            this.ultraGroupBox1.Name = "ultraGroupBox1";
+            this.ultraGroupBox1.Size = new System.Drawing.Size(562, 165);
+            this.ultraGroupBox1.TabIndex = 10;
+            this.ultraGroupBox1.Text = "Conexões de Saída";
+            // 
+            // btnRemotePrint
+            // 
+            this.btnRemotePrint.Location = new System.Drawing.Point(470, 86);
+            this.btnRemotePrint.Name = "btnRemotePrint";
+            this.btnRemotePrint.Size = new System.Drawing.Size(86, 20);
+            this.btnRemotePrint.TabIndex = 5;
+            this.btnRemotePrint.Text = "Remote Print";
+            this.btnRemotePrint.Visible = false;
+            this.btnRemotePrint.Click += new System.EventHandler(this.btnRemotePrint_Click);
+            // 
+            // removeButton
+            // 
+            this.removeButton.Location = new System.Drawing.Point(470, 63);
+            this.removeButton.Name = "removeButton";
+            this.removeButton.Size = new System.Drawing.Size(86, 20);
+            this.removeButton.TabIndex = 3;
+            this.removeButton.Text = "Remover";
+            this.removeButton.Click += new System.EventHandler(this.removeButton_Click);
+            // 
+            // chkUseOnlyFormsOutput
+            // 
+            this.chkUseOnlyFormsOutput.GlyphInfo = Infragistics.Win.UIElementDrawParams.Office2007CheckBoxGlyphInfo;
+            this.chkUseOnlyFormsOutput.Location = new System.Drawing.Point(1, 144);
+            this.chkUseOnlyFormsOutput.Name = "chkUseOnlyFormsOutput";
+            this.chkUseOnlyFormsOutput.Size = new System.Drawing.Size(282, 20);
+            this.chkUseOnlyFormsOutput.TabIndex = 4;
+            this.chkUseOnlyFormsOutput.Text = "Utilizar somente conexão de saída do Forms";
+            this.chkUseOnlyFormsOutput.Visible = false;
+            this.chkUseOnlyFormsOutput.CheckedChanged += new System.EventHandler(this.ValueChangedControl);
+            // 
+            // editButton
+            // 
+            this.editButton.Location = new System.Drawing.Point(470, 41);
+            this.editButton.Name = "editButton";
+            this.editButton.Size = new System.Drawing.Size(86, 20);
+            this.editButton.TabIndex = 2;
+            this.editButton.Text = "Editar";
+            this.editButton.Click += new System.EventHandler(this.editButton_Click);
+            // 
+            // btnAddOutput
+            // 
+            this.btnAddOutput.Location = new System.Drawing.Point(470, 19);
+            this.btnAddOutput.Name = "btnAddOutput";
+            this.btnAddOutput.Size = new System.Drawing.Size(86, 20);
+            this.btnAddOutput.TabIndex = 1;
+            this.btnAddOutput.Text = "Adicionar";
+            this.btnAddOutput.Click += new System.EventHandler(this.btnAddOutput_Click);
+            // 
+            // treeOutputConn
+            // 
+            this.treeOutputConn.Location = new System.Drawing.Point(1, 19);
+            this.treeOutputConn.Name = "treeOutputConn";
+            this.treeOutputConn.Size = new System.Drawing.Size(463, 115);
+            this.treeOutputConn.TabIndex = 0;
+            this.treeOutputConn.AfterSelect += new Infragistics.Win.UltraWinTree.AfterNodeSelectEventHandler(this.treeOutputConn_AfterSelect);
+            // 
+            // btnInput
+            // 
+            this.btnInput.Location = new System.Drawing.Point(484, 15);
+            this.btnInput.Name = "btnInput";
+            this.btnInput.Size = new System.Drawing.Size(86, 23);
+            this.btnInput.TabIndex = 1;
+            this.btnInput.Text = "Selecionar";
+            this.btnInput.Click += new System.EventHandler(this.btnInput_Click);
+            // 
+            // txtSVC
+            // 
+            appearance2.BackColor = System.Drawing.Color.DarkSeaGreen;
+            appearance2.BackColorDisabled = System.Drawing.Color.DarkSeaGreen;
+            appearance2.ForeColorDisabled = System.Drawing.Color.White;
+            this.txtSVC.Appearance = appearance2;
+            this.txtSVC.BackColor = System.Drawing.Color.DarkSeaGreen;
+            this.txtSVC.DisplayStyle = Infragistics.Win.EmbeddableElementDisplayStyle.FlatBorderless;
+            this.txtSVC.Enabled = false;
+            this.txtSVC.Location = new System.Drawing.Point(98, 266);
+            this.txtSVC.Name = "txtSVC";
+            this.txtSVC.ReadOnly = true;
+            this.txtSVC.Size = new System.Drawing.Size(380, 21);
+            this.txtSVC.TabIndex = 11;
+            this.txtSVC.TabStop = false;
+            this.txtSVC.ValueChanged += new System.EventHandler(this.ValueChangedControl1);
+            // 
+            // lblSVC
+            // 
+            this.lblSVC.AutoSize = true;
+            this.lblSVC.Location = new System.Drawing.Point(13, 270);
+            this.lblSVC.Name = "lblSVC";
+            this.lblSVC.Size = new System.Drawing.Size(79, 14);
+            this.lblSVC.TabIndex = 13;
+            this.lblSVC.Text = "Conexão SVC:";
+            // 
+            // txtInputConn
+            // 
+            appearance4.BackColor = System.Drawing.Color.DarkSeaGreen;
+            appearance4.BackColorDisabled = System.Drawing.Color.DarkSeaGreen;
+            appearance4.ForeColorDisabled = System.Drawing.Color.White;
+            this.txtInputConn.Appearance = appearance4;
+            this.txtInputConn.BackColor = System.Drawing.Color.DarkSeaGreen;
+            this.txtInputConn.DisplayStyle = Infragistics.Win.EmbeddableElementDisplayStyle.FlatBorderless;
+            this.txtInputConn.Enabled = false;
+            this.txtInputConn.Location = new System.Drawing.Point(67, 15);
+            this.txtInputConn.Name = "txtInputConn";
+            this.txtInputConn.ReadOnly = true;
+            this.txtInputConn.Size = new System.Drawing.Size(411, 21);
+            this.txtInputConn.TabIndex = 0;
+            this.txtInputConn.TabStop = false;
+            this.txtInputConn.ValueChanged += new System.EventHandler(this.txtInputConn_ValueChanged);
+            // 
+            // ultraLabel6
+            // 
+            this.ultraLabel6.AutoSize = true;
+            this.ultraLabel6.Location = new System.Drawing.Point(14, 18);
+            this.ultraLabel6.Name = "ultraLabel6";
+            this.ultraLabel6.Size = new System.Drawing.Size(47, 14);
+            this.ultraLabel6.TabIndex = 6;
+            this.ultraLabel6.Text = "Entrada:";
+            // 
+            // ultraTabPageControl15
+            // 
+            this.ultraTabPageControl15.Controls.Add(this.chkIntegrateCodeBarFsda);
+            this.ultraTabPageControl15.Controls.Add(this.chkGenerateErrorIntegrationOnSchemaFail);
+            this.ultraTabPageControl15.Controls.Add(this.chkHandleResentDocumentAsIntegration);
+            this.ultraTabPageControl15.Controls.Add(this.chkIntegrateProc);
+            this.ultraTabPageControl15.Location = new System.Drawing.Point(-10000, -10000);
+            this.ultraTabPageControl15.Name = "ultraTabPageControl15";
+            this.ultraTabPageControl15.Size = new System.Drawing.Size(600, 297);
+            // 
+            // chkIntegrateCodeBarFsda
+            // 
+            this.chkIntegrateCodeBarFsda.AutoSize = true;
+            this.InitializeComponentPart2();
+            this.InitializeComponentPart3();
+            this.InitializeComponentPart4();
+            this.InitializeComponentPart5();
+            this.InitializeComponentPart6();
+        }
+    }
+}

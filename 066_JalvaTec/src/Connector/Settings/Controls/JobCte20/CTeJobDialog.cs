@@ -1,0 +1,1346 @@
+namespace JalvaTec.Connector.Settings.Controls.JobCte20
+{
+    using Infragistics.Win.Misc;
+    using Infragistics.Win.UltraWinEditors;
+    using Infragistics.Win.UltraWinGrid;
+    using Infragistics.Win.UltraWinTabControl;
+    using Infragistics.Win.UltraWinTree;
+    using TORRELIO.Certificado.Sdk.Consulta.Dto;
+    using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
+    using JalvaTec.eForms.VO.Connection.OutputConnection;
+    using JalvaTec.eForms.VO.Connection.SchemaDefault;
+    using JalvaTec.eForms.VO.Job;
+    using JalvaTec.Services.Business.Cold;
+    using JalvaTec.eForms.Services.Business.Datacenter;
+    using JalvaTec.eForms.Services.Business.ExportFileFormat;
+    using JalvaTec.Services.Business.Formulary;
+    using JalvaTec.Services.Business.TorrelioJob;
+    using JalvaTec.Services.Business.OutputConnection;
+    using JalvaTec.Services.Business.Printer;
+    using JalvaTec.eForms.VO.Printer;
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Data;
+    using System.Linq;
+    using System.Windows.Forms;
+
+    using Connection;
+    using Job;
+
+    using Services.Business.Email;
+
+    using Settings.Controls.Job;
+
+    public partial class CTeJobDialog : Form
+    {
+        #region Attributes
+        private ITorrelioJobService _service = null;
+        private IEmailService _emailService = null;
+        private bool _setting = false;
+        private TorrelioJobVO _job = null;
+        private FormControl _formControl = null;
+        private OutputConnectionEnum _typeConnection = OutputConnectionEnum.Folder;
+
+        private IFormularyService _serviceFormulary;
+        private FormularyCTe _formularyCTe;
+        private FormularyCTe _contingencyFormularyCTe;
+        private FormularyCTe _formularyCTeLandscape;
+        private FormularyCTe _contingencyFormularyCTeLandscape;
+
+        private IPrinterService _servicePrinter;
+        private PrinterVO _printer = null;
+        private PrinterVO _printerContingency = null;
+        private bool _confirmFormClosing = false;
+        private IOutputConnectionService _outputConnectionService;
+        private IDatacenterService _datacenterService;
+        private IColdService _coldService;
+        
+        private int _currentInputConnection = 0;
+         
+        private IExportFileFormatService _exportFileFormatService;
+        private CertificadoSdk _certificate = null;
+
+        private ToolTip _offlineInfoToolTip;
+        private OutputConnectionVO oldOutput;
+        #endregion
+
+        #region Controls
+        private IContainer components;
+        private UltraButton btnSave;
+        private UltraButton btnClose;
+        private UltraLabel ultraLabel2;
+        private UltraLabel ultraLabel1;
+        private UltraLabel ultraLabel3;
+        private UltraTextEditor txtId;
+        private UltraTextEditor txtName;
+        private UltraNumericEditor txtLotSize;
+        private UltraLabel labFileSize;
+        private UltraNumericEditor txtFileSize;
+        private UltraGroupBox ultraGroupBox2;
+        private UltraTextEditor txtPJLFooter;
+        private UltraTextEditor txtPJLHeader;
+        private UltraLabel ultraLabel5;
+        private UltraLabel ultraLabel4;
+        private UltraLabel lbDLL;
+        private UltraButton btnDllFind;
+        private UltraTextEditor txtDll;
+        private OpenFileDialog openFileDialog;
+        private DataSet dsTorrelioJob;
+        private DataTable tbAutomaticFields;
+        private DataColumn dcName;
+        private DataColumn dcValue;
+        private UltraLabel ultraLabel7;
+        private UltraNumericEditor txtETimeOut;
+        private ToolStripButton toolStripButton1;
+        private ToolStripButton toolStripButton2;
+        private UltraTabPageControl ultraTabPageControl3;
+        private ToolStrip toolStrip1;
+        private ToolStripButton btnAddAutomaticFields;
+        private ToolStripButton btnRemoveAutomaticFields;
+        private UltraGrid automaticFieldsGrid;
+        private UltraTabPageControl ultraTabPageControl2;
+        private Panel formPanel;
+        private ToolStrip toolStrip;
+        private ToolStripButton btnAddForm;
+        private ToolStripButton btnEditForm;
+        private ToolStripButton btnRemoveForm;
+        private UltraTabPageControl ultraTabPageControl1;
+        private Panel panel1;
+        private UltraGroupBox ultraGroupBox1;
+        private UltraButton removeButton;
+        private UltraButton editButton;
+        private UltraButton btnAddOutput;
+        private UltraTree treeOutputConn;
+        private UltraButton btnInput;
+        private UltraTextEditor txtInputConn;
+        private UltraLabel ultraLabel6;
+        private UltraTabSharedControlsPage ultraTabSharedControlsPage1;
+        private UltraTabControl tabCtrlJob;
+        private UltraTabPageControl ultraTabPageControl4;
+        private ToolStripButton toolStripButton3;
+        private ToolStripButton toolStripButton4;
+        private DataTable dtFormularyCte;
+        private DataColumn dataColumn1;
+        private DataColumn dataColumn2;
+        private Panel panel2;
+        private UltraGroupBox ultraGroupBox9;
+        private UltraTextEditor txtRawDataContingency;
+        private UltraLabel ultraLabel12;
+        private UltraTextEditor txtPrinterContingency;
+        private UltraButton btnFindPrinterContingencia;
+        private UltraLabel ultraLabel11;
+        private UltraLabel ultraLabel10;
+        private UltraGroupBox ultraGroupBox8;
+        private UltraTextEditor txtRawData;
+        private UltraLabel ultraLabel13;
+        private UltraLabel ultraLabel14;
+        private UltraTextEditor txtPrinter;
+        private UltraButton btnFindPrinter;
+        private UltraTextEditor txtFinalTag;
+        private UltraLabel ultraLabel15;
+        private UltraTextEditor txtInitialTag;
+        private UltraButton btnCTeForm;
+        private UltraTextEditor txtFormularyCTe;
+        private UltraLabel lblCTeForm;
+        private UltraNumericEditor txtNPrint;
+        private UltraLabel ultraLabel18;
+        private DataTable dtEncodeType;
+        private DataColumn dataColumn3;
+        private DataColumn dataColumn4;
+        private DataSet dataSet1;
+        private DataTable dtFormularys;
+        private DataColumn dataColumn5;
+        private DataColumn dataColumn6;
+        private DataColumn dataColumn7;
+        private DataColumn dataColumn8;
+        private DataTable dtFormularysDetails;
+        private DataColumn dataColumn9;
+        private DataColumn dataColumn10;
+        private DataColumn dataColumn11;
+        private UltraTabPageControl ultraTabPageControl5;
+        private Panel panel3;
+        private UltraTextEditor txtB2BEmail;
+        private UltraLabel ultraLabel17;
+        private UltraButton btnFindBodySubject;
+        private UltraButton btnFindEmail;
+        private UltraTextEditor txtB2BBodySubject;
+        private UltraLabel ultraLabel19;
+        private UltraGroupBox ultraGroupBox3;
+        private UltraTextEditor txtPJLFooterCTe;
+        private UltraTextEditor txtPJLHeaderCTe;
+        private UltraLabel ultraLabel20;
+        private UltraLabel ultraLabel21;
+        private UltraButton btnClearBodySubject;
+        private UltraButton btnClearEmail;
+        private UltraCheckEditor chkUseOnlyFormsOutput;
+        private UltraButton btnFindIntegration;
+        private UltraTextEditor txtIntegration;
+        private UltraLabel ultraLabel24;
+        private UltraButton btnCleanDLL;
+        private UltraButton btnCleanIntegration;
+        private UltraCheckEditor chkValidateDocuments;
+        private UltraTabPageControl ultraTabPageControl8;
+        private UltraGroupBox grpClearableFields;
+        private UltraLabel ultraLabel25;
+        private UltraCheckEditor chkGrouped;
+        private UltraCheckEditor chkIgnoreFirstMedicalLine;
+        private UltraTextEditor txtClearableFields;
+        private UltraButton btnClearClearableFields;
+        private UltraButton btnFindClearableFields;
+        private DataSet dsContingencyType;
+        private DataTable dataTable1;
+        private DataColumn dataColumn12;
+        private DataColumn dataColumn13;
+        private UltraCheckEditor chkNotPrintDetVag;
+        private UltraCheckEditor chkHideRemDocuments;
+        private UltraCheckEditor chkSendPDFWithXML;
+        private UltraCheckEditor chkSendOtherDocumentsWithDacte;
+        private UltraCheckEditor chkGenerateErrorIntegration;
+        private UltraTabPageControl ultraTabPageControl6;
+        private UltraLabel ultraLabel8;
+        private UltraCheckEditor chkAutomateNullify;
+        private UltraLabel ultraLabel27;
+        private UltraCheckEditor chkReuseSerieNDoc;
+        private UltraCheckEditor chkAutomateContingDocGenSend;
+        private DataSet dsCert;
+        private DataTable dtCertificate;
+        private DataColumn dataColumn14;
+        private UltraNumericEditor txtSendTimeout;
+        private UltraGroupBox ultraGroupBox4;
+        private UltraButton btnClearFormatFields;
+        private UltraTextEditor txtFormatFields;
+        private UltraButton btnFindFormatFields;
+        private UltraLabel ultraLabel22;
+        private UltraTabPageControl ultraTabPageControl7;
+        private UltraLabel ultraLabel23;
+        private UltraTextEditor txtFileFinalTag;
+        private UltraLabel lblJobKey;
+        private UltraTextEditor txtJobKey;
+        private UltraCheckEditor chkSequentialPrint;
+        private UltraCheckEditor chkIgnoreAccessKeyChanges;
+        private UltraTextEditor txtCertificatesDests;
+        private UltraLabel ultraLabel61;
+        private UltraCheckEditor chkGenerateErrorIntegrationOnSchemaFail;
+        private UltraCheckEditor chkSendB2BOneToOne;
+        private UltraTabPageControl ultraTabPageControl9;
+        private UltraTabPageControl ultraTabPageControl10;
+        private UltraGroupBox groupBoxReturn;
+        private UltraCheckEditor chkAutomateContingDocGenReturn;
+        private UltraCheckEditor chkAutomateCanInu;
+        private UltraNumericEditor txtReceiveTimeout;
+        private UltraLabel lblReceiveTimeout;
+        private UltraGroupBox groupBoxNormal;
+        private UltraGroupBox ultraGroupBox6;
+        private UltraCheckEditor chkCalculateContingencyDate;
+        private UltraTextEditor txtEventsJobKey;
+        private UltraLabel lblEventsJobKey;
+        private UltraTabPageControl ultraTabPageControl11;
+        private UltraNumericEditor txtLotSizeEvents;
+        private UltraNumericEditor txtTimeoutEvents;
+        private UltraLabel ultraLabel30;
+        private UltraLabel ultraLabel28;
+        private UltraNumericEditor txtFileSizeEvents;
+        private UltraLabel ultraLabel29;
+        private UltraButton btnCTeFormContingency;
+        private UltraTextEditor txtContingencyFormularyCTe;
+        private UltraLabel lblCTeFormContingency;
+        private UltraCheckEditor chkUseSVC;
+        private UltraCheckEditor chkUseOffline;
+        private RadioButton rbSVCRS;
+        private RadioButton rbSVCSP;
+        private UltraButton btnCleanSVC;
+        private UltraButton btnSVC;
+        private UltraTextEditor txtSVC;
+        private UltraLabel lblSVC;
+        private UltraGroupBox groupBoxSVC;
+        private UltraCheckEditor chkAutomateContingencyDocumentsGenerationSendSVC;
+        private UltraGroupBox groupBoxSVCReturn;
+        private UltraCheckEditor chkAutomateContingencyDocumentsGenerationReturnSVC;
+        private UltraCheckEditor chkAutomateCanInuCSV;
+        private UltraNumericEditor txtSVCReceiveTimeout;
+        private UltraLabel ultraLabel33;
+        private UltraCheckEditor chkReuseSerieNDocSVC;
+        private UltraCheckEditor chkAutomateNullifySVC;
+        private UltraTextEditor txtB2bCopyDests;
+        private UltraLabel ultraLabel34;
+        private UltraTabPageControl ultraTabPageControl12;
+        private UltraGroupBox grpContingencyADe;
+        private RadioButton rbIgnoreADe;
+        private RadioButton rbRejectDocuments;
+        private RadioButton rbWaitADe;
+        private UltraLabel lblADeToken;
+        private UltraTextEditor txtADeToken;
+        private UltraCheckEditor chkIntegrateADe;
+        private UltraCheckEditor chkUseADe;
+        private UltraTabPageControl ultraTabPageControl13;
+        private UltraGroupBox ultraGroupBox5;
+        private UltraCheckEditor chkDontIntegrateEventsCstats;
+        private UltraCheckEditor chkIntegrateCancEventsAsCanc;
+        private UltraCheckEditor chkSimplifiedHeader;
+        private UltraGroupBox groupBoxEPEC;
+        private UltraCheckEditor chkReuseSerieNDocEPEC;
+        private UltraCheckEditor chkAutomateAlternativeDocumentGenEPEC;
+        private UltraCheckEditor chkAutomateNullifyEPEC;
+        private Panel pnlAutEnvScroll;
+        private UltraCheckEditor chkPrintCCe;
+        private UltraCheckEditor chkHandleResentDocumentAsReprint;
+        private UltraCheckEditor chkUseEPEC;
+        private UltraLabel ultraLabel26;
+        private UltraCombo cmbEncodeCompactType;
+        private UltraLabel ultraLabel16;
+        private UltraCombo cmbEncodeType;
+        private DataTable dtEncodeCompactType;
+        private DataColumn dataColumn15;
+        private DataColumn dataColumn16;
+        private UltraCheckEditor chkSendPdfB2bShortName;
+        private Panel panel5;
+        private Panel pnlADe;
+        private UltraTabPageControl ultraTabPageControl14;
+        private ToolStrip toolStrip2;
+        private ToolStripButton btnAddAdditionalData;
+        private ToolStripButton batnRemoveAdditionalData;
+        private UltraGrid gridDadosAdic;
+        private DataTable tbDadosAdic;
+        private DataColumn dataColumn17;
+        private DataColumn dataColumn18;
+        private UltraCheckEditor chkHandleResentDocumentAsIntegration;
+        private UltraCheckEditor chkSearchAutomaticallyB2BForCancel;
+        private UltraCheckEditor chkIntegrateProc;
+        private UltraButton btnRemotePrint;
+        private Panel panel4;
+        private UltraGroupBox ultraGroupBox7;
+        private UltraNumericEditor txtConnectionOfflineTime;
+        private UltraLabel ultraLabel36;
+        private UltraNumericEditor txtReconsultInterval;
+        private Label lblSegundos;
+        private Label lblIntervalBetweenReconsults;
+        private UltraButton btnPublishConfigs;
+        private UltraButton btnPublishForms;
+        private UltraCheckEditor chkAlwaysWaitReceptionTime;
+        private UltraGroupBox ultraGroupBox12;
+        private UltraCheckEditor chkIntegrateSubWhenAuthorizeOrForbidContingency;
+        private UltraCheckEditor chkEnableSefazUnstableControl;
+        private UltraCheckEditor chkUseDirectPrintConfigFromOutputConn;
+        private UltraButton btnClearCancBodySubject;
+        private UltraButton btnFindCancBodySubject;
+        private UltraTextEditor txtB2BCancBodySubject;
+        private UltraLabel ultraLabel37;
+        private UltraGroupBox ultraGroupBoxCTe11;
+        private UltraCheckEditor chkChangeHourOnDhEmi;
+        private UltraCombo cmbNomenclature;
+        private UltraLabel ultraLabel39;
+        private DataTable dtNomenclature;
+        private DataColumn dataColumn19;
+        private DataColumn dataColumn20;
+        private UltraTabPageControl ultraTabPageControl15;
+        private UltraCheckEditor chkIntegrateCodeBarFsda;
+        private UltraCheckEditor chkValidateSchemasBeforeSend;
+        private UltraCheckEditor chkAutomateIfOnlySvcIsActive;
+        private UltraNumericEditor txtResendInterval;
+        private Label lblSegundosResends;
+        private Label lblIntervalBetweenResends;
+        private UltraCheckEditor chkRemoveSpecialAndAccentedCharacters;
+        private UltraCheckEditor chkCreateUserForRem;
+        private UltraTabPageControl ultraTabPageControl16;
+        private Panel panel6;
+        private UltraCheckEditor chkCreateUserForDest;
+        private UltraCheckEditor chkCreateUserForReceb;
+        private UltraCheckEditor chkCreateUserForExped;
+        private UltraCheckEditor chkUseB2BLegacyDefaultName;
+        private UltraButton btnSelecJobCertificate;
+        private UltraTextEditor txtCertificateName;
+        private Panel panel7;
+        private UltraGroupBox ultraGroupBox10;
+        private UltraTextEditor txtLogoName;
+        private UltraButton btnClearLogo;
+        private UltraButton btnSelectLogo;
+        private UltraLabel ultraLabel38;
+        private UltraGroupBox ultraGroupBox11;
+        private UltraTextEditor txtInfCteComplxObsLineBreakerCharacters;
+        private UltraLabel ultraLabel40;
+        private UltraCheckEditor chkUseFSDA;
+        private UltraLabel lbContingencyTypeCTe;
+        private UltraCheckEditor chkSearchAutomaticallyB2BForCCe;
+        private UltraCheckEditor chkAddValueQRCode;
+        private UltraCheckEditor chkAddvICMSSTOnEPEC;
+        private UltraCheckEditor chkSendDeliveryReceiptImageByB2B;
+        private UltraCheckEditor chkValidateUFBeforeSend;
+        private UltraCheckEditor chkSearchColdDoc;
+        private UltraTabPageControl ultraTabPageControl17;
+        private Panel panel8;
+        private GroupBox groupBox2;
+        private UltraLabel ultraLabel41;
+        private UltraTextEditor txtClientSecret;
+        private UltraLabel ultraLabel42;
+        private UltraTextEditor txtClientId;
+        private UltraCheckEditor chkAnaliseDeDados;
+        private UltraButton btnCTeFormContingencyLandscape;
+        private UltraButton btnCTeFormLandscape;
+        private UltraTextEditor txtContingencyFormularyCTeLandscape;
+        private UltraLabel lblCTeFormContingencyLandscape;
+        private UltraTextEditor txtFormularyCTeLandscape;
+        private UltraLabel lblCTeFormLandscape;
+        private RadioButton rbPortraitLandscape;
+        private RadioButton rbLandscape;
+        private RadioButton rbPortrait;
+        private UltraTextEditor txtXObsPrintBreaker;
+        private UltraLabel lbXObsLandscape;
+        private UltraGroupBox grpEpecContingencySeries;
+        private UltraTextEditor txtEpecContingencySeries;
+        private UltraLabel ultraLabel90;
+        private PictureBox picOfflineInfo;
+        #endregion
+
+        #region Constructor
+        public CTeJobDialog(ITorrelioJobService service, TorrelioJobVO job, IPrinterService servicePrinter, 
+                            IEmailService emailService, IFormularyService serviceFormulary, IOutputConnectionService outputConnectionService, 
+                            FormControl fControl, IDatacenterService datacenterService, IColdService coldService, IExportFileFormatService exportFileFormatService)
+        {
+            InitializeComponent();
+            _service = service;
+            _job = job;
+            _servicePrinter = servicePrinter;
+            _emailService = emailService;
+            _serviceFormulary = serviceFormulary;
+            _outputConnectionService = outputConnectionService;
+            _formControl = fControl;
+            _datacenterService = datacenterService;
+            _coldService = coldService;
+            _exportFileFormatService = exportFileFormatService;
+
+            // The label is re-parented onto the radio button so its transparent background takes
+            // on the button's colours.
+            this.lbContingencyTypeCTe.Parent = rbSVCRS;
+            this.lbContingencyTypeCTe.BackColor = System.Drawing.Color.Transparent;
+
+            FillTabControlAutomaticFields();
+            this.fillCert();
+            // The id, name and both job-key fields are shown only for an existing job with a
+            // positive id. A new job keeps them hidden.
+            this.txtId.Visible = txtName.Visible = lblJobKey.Visible = txtJobKey.Visible = lblEventsJobKey.Visible = txtEventsJobKey.Visible = (job != null && job.idJob > 0);                                  
+       
+            InicializeOffLineInfoToolTip();
+        }
+        #endregion
+
+        #region Methods
+
+        #region FillTabControl
+        private void FillTabControlAutomaticFields()
+        {
+            var sourceAuxAutomaticFields = this.tbAutomaticFields;
+            var sourceAuxDadosAdic = this.tbDadosAdic;
+            this.automaticFieldsGrid.DataSource = sourceAuxAutomaticFields;
+            this.gridDadosAdic.DataSource = sourceAuxDadosAdic;
+        }
+
+        public void fillCert()
+        {
+            dtCertificate.Rows.Clear();
+
+            // The first row, with an empty id, is the "do not use a job certificate" choice. It is
+            // added again on every call because the table is cleared first.
+            dtCertificate.Rows.Add(new object[] { "", "Não utilizar certificado do Job" });
+
+            // An empty filter VO with a null second argument asks for the unfiltered certificate
+            // list. A null result leaves only the default row.
+            var tmpserv = _outputConnectionService.GetCertificateByFilter(new eForms.VO.Connection.OutputConnection.OutputCertificateVO(), null);
+            if (tmpserv != null)
+            {
+                foreach (var item in tmpserv)
+                {
+                    dtCertificate.Rows.Add(new object[] { item.id, item.descricao });
+                }
+            }
+        }
+
+        #endregion
+
+        #region ConfirmeCehange
+        private bool ConfirmedFormChanges()
+        {
+            return true;
+        }
+        #endregion
+
+        #region SaveForm
+        /// <summary>
+        /// Returns true only when child validation passes, the user answers Yes, and the service
+        /// saves the job. Every other path returns false without writing _job.
+        /// </summary>
+        private bool SaveForm()
+        {
+            bool saveOk = false;
+            // This flag is set for the whole save. If the dialog is closed while it is set,
+            // OnClosing asks _formControl.ConfirmQuit first. It is cleared again before returning.
+            _confirmFormClosing = true;
+            if (_formControl.ValidateChildren())
+            {
+
+                if (MessageBox.Show("Deseja realmente alterar as configurações do job?", "Alterar Configurações", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+                {
+                    // The form control is saved before the user confirms the job fields are
+                    // written. A later exception in the mapping below leaves the form saved but
+                    // the job not saved.
+                    _formControl.Save();
+
+                    _job.nome = txtName.Value.ToString();
+
+
+                    _job.lotSize = Convert.ToInt32(txtLotSize.Value);
+
+                    _job.fileSize = Convert.ToInt32(txtFileSize.Value);
+
+                    _job.eTimeOut = Convert.ToInt32(txtETimeOut.Value);
+
+                    _job.isSimplifiedHeader = Convert.ToBoolean(chkSimplifiedHeader.Value);
+
+                    _job.ignoreFirstMedicalLine = Convert.ToBoolean(chkIgnoreFirstMedicalLine.Value);
+                    
+                    // The clearable-fields XML is kept only when the group is visible, "grouped"
+                    // is ticked and the text is non-empty. Otherwise it is stored as null.
+                    // Unticking "grouped" discards the text on save.
+                    _job.omissionXml = (grpClearableFields.Visible && Convert.ToBoolean(chkGrouped.Value) && !String.IsNullOrEmpty(txtClearableFields.Text)) ? txtClearableFields.Text.Trim() : null;
+
+                    _job.formatadorXml = (txtFormatFields.Value != null) ? txtFormatFields.Text : null;
+
+
+                    _job.pjlHeader = txtPJLHeader.Value.ToString();
+                    _job.pjlFooter = txtPJLFooter.Value.ToString();
+                    _job.pjlHeaderCTe = txtPJLHeaderCTe.Value.ToString();
+                    _job.pjlFooterCTe = txtPJLFooterCTe.Value.ToString();
+
+
+                    // automaticFieldsXml is filled from txtFormatFields, the same source as
+                    // formatadorXml above. Both fields end up with identical values.
+                    _job.automaticFieldsXml = (txtFormatFields.Value != null) ? txtFormatFields.Text : null;
+
+                    _job.dll = txtDll.Text;
+                    _job.EncodeType = Convert.ToInt32(cmbEncodeType.Value);
+                    _job.EncodeCompactType = Convert.ToInt32(cmbEncodeCompactType.Value);
+
+                    _job.IntegrationDLL = txtIntegration.Text;
+                    _job.formulary = _formularyCTe;
+                    _job.contingencyFormulary = _contingencyFormularyCTe;
+                    _job.formularyLandscape = _formularyCTeLandscape;
+                    _job.contingencyFormularyLandscape = _contingencyFormularyCTeLandscape;
+
+                    _job.printLandscape = rbLandscape.Checked;
+                    _job.printPortraitLandscape = rbPortraitLandscape.Checked;
+
+                    // A printer id of 0 means "none". ApplyData uses the same 0 to skip the
+                    // printer lookup.
+                    _job.printOption = _printer == null ? 0 : _printer.id;
+                    _job.printContingencyOption = _printerContingency == null ? 0 : _printerContingency.id;
+
+                    _job.validateD = Convert.ToInt32(chkValidateDocuments.Value);
+                    _job.useOnlyFormsOutput = Convert.ToInt32(chkUseOnlyFormsOutput.Value);
+                    _job.accessKeyChange = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
+
+
+                    // Only two contingency types are stored: 2 when SVCSP is checked, otherwise 1.
+                    // So rbSVCRS, or neither button checked, both save as 1.
+                    _job.contingencyType = Convert.ToInt32(rbSVCSP.Checked? 2 : 1);
+                    
+
+                    _job.sendTimeout = Convert.ToInt32(txtSendTimeout.Value);
+                    _job.receiveTimeout = Convert.ToInt32(txtReceiveTimeout.Value);
+                    _job.reconsultInterval = Convert.ToInt32(txtReconsultInterval.Value);
+                    _job.ignoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
+                    
+                       
+
+                    _job.useOffLine = Convert.ToInt32(chkUseOffline.Value);
+                    _job.useFSDA = Convert.ToInt32(chkUseFSDA.Value);
+                    _job.sequentialPrint = Convert.ToInt32(chkSequentialPrint.Value);
+                    _job.connectionOfflineTime = Convert.ToInt32(txtConnectionOfflineTime.Value);
+                   
+                    _job.fileName = txtFileFinalTag.Text;
+                    _job.finalTag = txtFinalTag.Text;
+                    _job.initialTag = txtInitialTag.Text;
+                    _job.nPrint = Convert.ToInt32(txtNPrint.Value);
+                    
+                    _job.useSVC = Convert.ToInt32(chkUseSVC.Value);
+                    _job.useEPEC = Convert.ToInt32(chkUseEPEC.Value);
+                    _job.automateNullify = Convert.ToInt32(chkAutomateNullify.Value);
+                    _job.automateNullifySVC = Convert.ToInt32(chkAutomateNullifySVC.Value);
+                    _job.automateNullifyEPEC = Convert.ToInt32(chkAutomateNullifyEPEC.Value);
+                    _job.reuseSerieNDoc = Convert.ToInt32(chkReuseSerieNDoc.Value);
+                    _job.reuseSerieNDocEPEC = Convert.ToInt32(chkReuseSerieNDocEPEC.Value);
+                    _job.reuseSerieNDocSVC =  Convert.ToInt32(chkReuseSerieNDocSVC.Value);
+                    _job.automateContingDocGenSend = Convert.ToInt32(chkAutomateContingDocGenSend.Value);
+                    _job.automateContingencyDocumentsGenerationSendSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationSendSVC.Value);
+                    _job.automateContingDocGenReturn = Convert.ToInt32(chkAutomateContingDocGenReturn.Value);
+                    _job.automateAlternativeDocumentGenEPEC = Convert.ToInt32(chkAutomateAlternativeDocumentGenEPEC.Value);
+                    _job.automateContingencyDocumentsGenerationReturnSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationReturnSVC.Value);
+                    _job.automateCanIn = Convert.ToInt32(chkAutomateCanInu.Value);
+
+                    _job.automateCanInCSV = Convert.ToInt32(chkAutomateCanInuCSV.Value);
+                    _job.notPrintDetVag = Convert.ToInt32(chkNotPrintDetVag.Value);
+                    _job.hideRemDocuments = Convert.ToInt32(chkHideRemDocuments.Value);
+                    _job.sendXmlWithPdf = Convert.ToInt32(chkSendPDFWithXML.Value);
+                    _job.sendOtherDocumentsWithDacte = Convert.ToInt32(chkSendOtherDocumentsWithDacte.Value);
+
+                    _job.textBreak = txtXObsPrintBreaker.Text;
+
+                    _job.email = txtB2BEmail.Text;
+                    _job.bodySubject = txtB2BBodySubject.Text;
+
+                    _job.clientID = txtClientId.Text;
+                    _job.clientSecret = txtClientSecret.Text;
+
+                    _job.generateErrorIntegration = Convert.ToInt32(chkGenerateErrorIntegration.Value);
+                    _job.generateErrorIntegrationOnSchemaFail = Convert.ToInt32(this.chkGenerateErrorIntegrationOnSchemaFail.Value);
+
+                    // The automatic fields list is rebuilt from the grid on every save. Rows
+                    // deleted in the grid do not survive.
+                    _job.dadosAdicionais = new eForms.VO.Job.dadosAdicionaisVO()
+                    {
+                        automaticFields = new List<eForms.VO.Connection.SchemaDefault.AutomaticFieldVO>()
+                    };
+
+
+                    _job.eventsLotSize = Convert.ToInt32(txtLotSizeEvents.Value);
+
+                    _job.eventsFileSize = Convert.ToInt32(txtFileSizeEvents.Value);
+
+                    _job.eventsETimeOut = Convert.ToInt32(txtTimeoutEvents.Value);
+
+
+                    // An empty events job key falls back to the main job key. After saving,
+                    // eventsJobKey is therefore never empty when jobKey has a value.
+                    if (string.IsNullOrEmpty(txtEventsJobKey.Text))
+                    {
+                        _job.eventsJobKey = txtJobKey.Text;
+                    }
+                    else
+                    {
+                        _job.eventsJobKey = txtEventsJobKey.Text;
+                    }
+
+
+                    // Every grid row needs non-null Name and Value cells. A null cell makes
+                    // ToString throw, and the job is then left partly updated.
+                    foreach (UltraGridRow item in automaticFieldsGrid.Rows)
+                    {
+                        _job.dadosAdicionais.automaticFields.Add(new eForms.VO.Connection.SchemaDefault.AutomaticFieldVO()
+                        {
+                            Name = item.Cells["dcName"].Value.ToString(),
+                            Value = item.Cells["dcValue"].Value.ToString()
+                        });
+                    }
+
+                    _job.outputName = txtInputConn.Text;
+
+
+                    _job.useB2bLegacyDefaultName = Convert.ToInt32(chkUseB2BLegacyDefaultName.Value);
+                    _job.sendPdfB2bShortName = Convert.ToInt32(chkSendPdfB2bShortName.Value);
+                    _job.HandleResentDocumentAsReprint = Convert.ToInt32(chkHandleResentDocumentAsReprint.Value);
+                    _job.calculateContingencyDate = Convert.ToInt32(chkCalculateContingencyDate.Value);
+                    // 0 means no destination certificate was chosen in this dialog.
+                    _job.certificadoDestinoId = _certificate == null ? 0 : _certificate.CertificadoId;
+                    _job.certificadosDestinos = txtCertificatesDests.Text;
+
+                    _job.ignoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
+                    _job.sendB2BOneToOne = Convert.ToInt32(this.chkSendB2BOneToOne.Value);
+                    _job.useDefaultNameFromJobForDhEmi = Convert.ToInt32(this.chkChangeHourOnDhEmi.Value);
+                    // This cast assumes the combo value is either null or a boxed int. Any other
+                    // type stored in it would throw InvalidCastException.
+                    _job.nomenclatureType = (Int32?)cmbNomenclature.Value;
+
+                    _job.errorIntegrationDir = null;
+
+                    // The ADe token is stored only while ADe is enabled. Otherwise it is saved as
+                    // an empty string and is lost on the next load.
+                    _job.ADeToken = Convert.ToInt32(chkUseADe.Value) > 0 ? txtADeToken.Text : "";
+                    _job.useADe = Convert.ToInt32(chkUseADe.Value);
+                    _job.integrateADe = Convert.ToInt32(chkIntegrateADe.Value);
+                    // The three ADe radio buttons map to 1 = wait, 2 = reject, 3 = ignore.
+                    // ApplyData reads them back with 1 and 2 explicit, and every other value,
+                    // including 0 from a new job, shown as ignore.
+                    _job.contingencyIntegrationAuthorizationTimeADe = rbWaitADe.Checked ? 1 : rbRejectDocuments.Checked ? 2 : 3;
+
+                    _job.hideMessages = false;
+
+                    _job.dontIntegrateEventsCstats = Convert.ToInt32(chkDontIntegrateEventsCstats.Value);
+                    _job.integrateCancEventsAsCanc = Convert.ToInt32(chkIntegrateCancEventsAsCanc.Value);
+                    _job.integrateLogo = false;
+                    _job.integrateLogoFsda = Convert.ToInt32(chkIntegrateCodeBarFsda.Value);
+                    _job.validateSchemaBeforeSend = Convert.ToBoolean(chkValidateSchemasBeforeSend.Value);
+                    _job.automaticallyUseSVC = Convert.ToBoolean(chkAutomateIfOnlySvcIsActive.Value);
+
+                    _job.AlwaysWaitReceptionTime = Convert.ToInt32(this.chkAlwaysWaitReceptionTime.Value);
+                    _job.resendInterval = Convert.ToInt32(txtResendInterval.Value);
+
+                    _job.removeSpecialAndAccentedCharacters = Convert.ToInt32(this.chkRemoveSpecialAndAccentedCharacters.Value);
+                    _job.IntegrateProc = Convert.ToInt32(this.chkIntegrateProc.Value);
+
+                    _job.createUserForRem = Convert.ToInt32(this.chkCreateUserForRem.Value);
+                    _job.createUserForDest = Convert.ToInt32(this.chkCreateUserForDest.Value);
+                    _job.createUserForReceb = Convert.ToInt32(this.chkCreateUserForReceb.Value);
+                    _job.createUserForExped = Convert.ToInt32(this.chkCreateUserForExped.Value);
+                    _job.logoName = this.txtLogoName.Text;
+                    _job.ufOptionsActivated = false;
+
+                    _job.searchAutomaticallyB2bForCancel = Convert.ToInt32(chkSearchAutomaticallyB2BForCancel.Value);
+                    _job.searchAutomaticallyB2bForCce = Convert.ToInt32(chkSearchAutomaticallyB2BForCCe.Value);
+                    _job.windowsCheckUpdatesInterval = 0;
+
+                    _job.validateUFBeforeSend = Convert.ToInt32(chkValidateUFBeforeSend.Value);
+                    _job.searchColdDoc = Convert.ToInt32(chkSearchColdDoc.Value);
+
+                    // This flag is read from Checked rather than Value. ApplyData treats only 1 as
+                    // true, and Convert.ToInt32(bool) gives exactly 0 or 1.
+                    _job.useDirectPrintCfgFromOutputConn = Convert.ToInt32(this.chkUseDirectPrintConfigFromOutputConn.Checked);
+
+                    _job.sendDeliveryReceiptImageByB2b = Convert.ToInt32(this.chkSendDeliveryReceiptImageByB2B.Value);
+                    _job.enableSEFAZUnstableControl = Convert.ToInt32(this.chkEnableSefazUnstableControl.Value);
+
+                    _job.createDeliveryReceiptImageWhenMdfeOrDacteSentByEmailSupport = false;
+                    _job.automateDacteInAccordanceWithCte = false;
+                    _job.printFewNDocContingencyDocs = false;
+
+                    _job.integrateSubWhenAuthorizeOrForbidContingency = Convert.ToInt32(this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value);
+                    _job.analiseDeDados = Convert.ToInt32(this.chkAnaliseDeDados.Value);
+
+                    _job.xObsPrintBreaker = txtXObsPrintBreaker.Text;
+
+                    _job.integrateLogoURLType = 0;
+                    _job.useServerLogo = false;
+
+                    _job.in_epecContingencySeries = txtEpecContingencySeries.Text.Trim();
+                    _job.infCteComplxObsLineBreakerCharacters = txtInfCteComplxObsLineBreakerCharacters.Text.Trim();
+
+                    _job.addValueInQRCodeTag = Convert.ToInt32(chkAddValueQRCode.Value);
+                    _job.addVICMSSTOnEPEC = Convert.ToBoolean(chkAddvICMSSTOnEPEC.Value);
+                    // ConfigurationUpdated is raised only when the service reports success. A
+                    // failed insert or update leaves the flag untouched and the dialog open.
+                    saveOk = _service.InsertOrUpdateTorrelioJob(_job);
+
+                    if(saveOk)
+                    {
+                        _service.ConfigurationUpdated = true;
+                    }
+
+                    
+                }
+                else
+                {
+                    saveOk = false;
+                }
+            }
+            else
+            {
+                saveOk = false;
+            }
+
+
+            _confirmFormClosing = false;
+
+            return saveOk;
+        }
+        #endregion
+
+        #region Gets
+        
+        private bool ValidateFormularyCTe()
+        {
+            var hasValidationError = false;
+
+            // "(Nenhum definido)" is the placeholder ApplyData writes when there is no form. It is
+            // treated the same as empty text.
+            if (
+                txtFormularyCTe.Text == "" || 
+                txtFormularyCTe.Text == "(Nenhum definido)")
+            {
+                hasValidationError = true;
+            }
+            else if (_formularyCTe == null) // Caso seja validado por outra tab e necessitar retornar para esse topico apenas confere se não está nulo
+            {
+                // The cached form is looked up by edit path only when nothing is cached yet. Once
+                // a form is set, later text edits are not re-resolved here. A direct cast throws
+                // if the service returns a form of another type.
+                _formularyCTe = (FormularyCTe)_serviceFormulary.GetFormularyByEditPath(txtFormularyCTe.Text);
+                hasValidationError = _formularyCTe == null;
+            }
+
+            if (hasValidationError)
+            {
+                lblCTeForm.Appearance.ForeColor = System.Drawing.Color.Red;
+            }
+            else
+            {
+                lblCTeForm.Appearance.ForeColor = System.Drawing.Color.Black;
+                tabCtrlJob.SelectedTab = tabCtrlJob.Tabs[0];
+            }
+
+            return !hasValidationError;
+        }
+        
+        /// <summary>
+        /// The landscape main form is always required, whatever layout is chosen, just like the
+        /// portrait main form.
+        /// </summary>
+        private bool ValidateFormularyCTeLandscape()
+        {
+            var hasValidationError = false;
+
+            if (
+                txtFormularyCTeLandscape.Text == "" || 
+                txtFormularyCTeLandscape.Text == "(Nenhum definido)")
+            {
+                hasValidationError = true;
+            }
+            else if (_formularyCTeLandscape == null) // Caso seja validado por outra tab e necessitar retornar para esse topico apenas confere se não está nulo
+            {
+                _formularyCTeLandscape = (FormularyCTe)_serviceFormulary.GetFormularyByEditPath(txtFormularyCTeLandscape.Text);
+                hasValidationError = _formularyCTeLandscape == null;
+            }
+
+            if (hasValidationError)
+            {
+                lblCTeFormLandscape.Appearance.ForeColor = System.Drawing.Color.Red;
+            }
+            else
+            {
+                lblCTeFormLandscape.Appearance.ForeColor = System.Drawing.Color.Black;
+                tabCtrlJob.SelectedTab = tabCtrlJob.Tabs[0];
+            }
+
+            return !hasValidationError;
+        }
+
+        /// <summary>
+        /// The portrait contingency form is required only when the portrait-only layout is chosen.
+        /// With landscape or both layouts it always passes.
+        /// </summary>
+        private bool ValidateContingencyFormularyCTe()
+        {
+            var hasValidationError = false;
+
+            // Se no Portrait/Landscape estiver selecionado
+            // o Landscape ou o formulario de cte normal, sem ser o de contingência
+            // Retornar true para apenas o normal ser necessário
+            if (
+                this.rbPortraitLandscape.Checked ||
+                this.rbLandscape.Checked)
+            {
+                // Para a tab para poder clicar no outro componente
+                tabCtrlJob.SelectedTab = tabCtrlJob.Tabs[0];
+
+
+                lblCTeFormContingency.Appearance.ForeColor = System.Drawing.Color.Black;
+                return true;
+            }
+
+
+            if (
+                txtContingencyFormularyCTe.Text == "" || 
+                txtContingencyFormularyCTe.Text == "(Nenhum definido)")
+            {
+                hasValidationError = true;
+            }
+            else if (_contingencyFormularyCTe == null) // Caso seja validado por outra tab e necessitar retornar para esse topico apenas confere se não está nulo
+            {
+                _contingencyFormularyCTe = (FormularyCTe)_serviceFormulary.GetFormularyByEditPath(txtContingencyFormularyCTe.Text);
+                hasValidationError = _contingencyFormularyCTe == null;
+            }
+
+            if (hasValidationError)
+            {
+                lblCTeFormContingency.Appearance.ForeColor = System.Drawing.Color.Red;
+            }
+            else
+            {
+                lblCTeFormContingency.Appearance.ForeColor = System.Drawing.Color.Black;
+                tabCtrlJob.SelectedTab = tabCtrlJob.Tabs[0];
+            }
+
+            return !hasValidationError;
+        }
+
+        /// <summary>
+        /// The landscape contingency form is required only when the landscape-only layout is
+        /// chosen. With portrait or both layouts it always passes.
+        /// </summary>
+        private bool ValidateContingencyFormularyCTeLandscape()
+        {
+            var hasValidationError = false;
+
+            // Se no Portrait/Landscape estiver selecionado
+            // o Landscape ou o formulario de cte normal, sem ser o de contingência
+            // Retornar true para apenas o normal ser necessário
+            if (
+                this.rbPortraitLandscape.Checked ||
+                this.rbPortrait.Checked)
+            {
+                // Para a tab para poder clicar no outro componente
+                tabCtrlJob.SelectedTab = tabCtrlJob.Tabs[0];
+
+                lblCTeFormContingencyLandscape.Appearance.ForeColor = System.Drawing.Color.Black;
+                return true;
+            }
+
+            if (
+                txtContingencyFormularyCTeLandscape.Text == "" ||
+                txtContingencyFormularyCTeLandscape.Text == "(Nenhum definido)")
+            {
+                hasValidationError = true;
+            }
+            else if (_contingencyFormularyCTeLandscape == null) // Caso seja validado por outra tab e necessitar retornar para esse topico apenas confere se não está nulo
+            {
+                _contingencyFormularyCTeLandscape = (FormularyCTe)_serviceFormulary.GetFormularyByEditPath(txtContingencyFormularyCTeLandscape.Text);
+                hasValidationError = _contingencyFormularyCTeLandscape == null;
+            }
+
+            if (hasValidationError)
+            {
+                lblCTeFormContingencyLandscape.Appearance.ForeColor = System.Drawing.Color.Red;
+            }
+            else
+            {
+                lblCTeFormContingencyLandscape.Appearance.ForeColor = System.Drawing.Color.Black;
+                tabCtrlJob.SelectedTab = tabCtrlJob.Tabs[0];
+            }
+
+
+
+            return !hasValidationError;
+        }
+
+        #endregion
+
+        #region GetData
+        private void GetData()
+        {
+            this._coldService.SetComboTypeBox(txtB2BEmail, this._emailService.GetEmailData, "b2bEmail", _datacenterService);
+            this._coldService.SetComboTypeBox(txtB2BBodySubject, this._service.GetB2BBodySubject, "b2bBodySubject", _datacenterService);
+            this._coldService.SetComboTypeBox(txtClearableFields, this._service.GetClearableFields, "clearableFields", _datacenterService);
+            this._coldService.SetComboTypeBox(txtFormatFields, this._service.GetTemplateFields, "templateFields", _datacenterService);
+            this._coldService.SetComboTypeFile(txtDll, this._service.GetCTeDll, "dll", _datacenterService);
+            this._coldService.SetComboTypeFile(txtIntegration, _service.GetCTeIntegrationDll, "IntegrationDLL", _datacenterService);
+            this._coldService.SetComboTypeBox(txtClientId, this._outputConnectionService.GetRestClientIDList, "clientId", _datacenterService);
+           
+            this._coldService.SetComboTypeBox(txtClientSecret, this._outputConnectionService.GetRestClientSecretList, "clientSecret", _datacenterService);
+
+            txtEpecContingencySeries.Text = _job.in_epecContingencySeries;
+            
+            // The EPEC series group is shown only while one of the two SVC radio buttons is
+            // checked.
+            this.grpEpecContingencySeries.Visible = this.rbSVCRS.Checked || this.rbSVCSP.Checked;
+        }
+        #endregion
+
+        #region ApplyData
+        /// <summary>
+        /// ApplyData assumes _job is not null. The null checks here guard only the automatic-field
+        /// block, and every line after them dereferences _job.
+        /// </summary>
+        private void ApplyData()
+        {
+            #region Edit Job
+            if (_job != null)
+            {
+                if (_job.idJob > 0)
+                {
+                    #region "AUTOMATICFIELDS"
+                    var dtAuxAutomaticFields = new DataTable("AUTOMATICFIELDS");
+                    dtAuxAutomaticFields.Columns.Add(new DataColumn("Name", typeof(string)));
+                    dtAuxAutomaticFields.Columns.Add(new DataColumn("Value", typeof(string)));
+                    // For an existing job, dadosAdicionais and its automaticFields list must not
+                    // be null, or this loop throws.
+                    var automaticFieldsObj = _job.dadosAdicionais.automaticFields;
+                    foreach (var obj in automaticFieldsObj)
+                    {
+                        var drP = dtAuxAutomaticFields.NewRow();
+                        drP["Name"] = obj.Name;
+                        drP["Value"] = obj.Value;
+                        dtAuxAutomaticFields.Rows.Add(drP);
+                    }
+
+                    dtAuxAutomaticFields.AcceptChanges();
+                    // This replaces the field with a new table, but the grid stays bound to the
+                    // previous tbAutomaticFields set in FillTabControlAutomaticFields. The loaded
+                    // rows are not shown unless the binding is refreshed elsewhere.
+                    tbAutomaticFields = dtAuxAutomaticFields;
+                    #endregion
+                }
+            }
+            #endregion
+
+            #region Fill Data
+            #region Job Information
+            this.txtName.Value = _job.nome;
+            this.txtId.Value = _job.idJob;
+            this.txtLotSize.Value = _job.lotSize;
+            this.txtFileSize.Value = _job.fileSize;
+            this.txtETimeOut.Value = _job.eTimeOut;
+            this.chkSimplifiedHeader.Value = _job.isSimplifiedHeader;
+            this.chkIgnoreFirstMedicalLine.Value = _job.ignoreFirstMedicalLine;
+                        
+            this.btnAddAdditionalData.Enabled = false;
+            this.batnRemoveAdditionalData.Enabled = false;
+            this.gridDadosAdic.Enabled = false;
+
+
+            this.chkGrouped.Value = !string.IsNullOrEmpty(_job.omissionXml);
+            this.grpClearableFields.Visible = true;
+            this.txtClearableFields.Text = _job.omissionXml == null ? null : _job.omissionXml.Trim();
+
+            this.txtFormatFields.Text = _job.automaticFieldsXml;
+
+            this.txtPJLHeader.Value = _job.pjlHeader;
+            this.txtPJLFooter.Value = _job.pjlFooter;
+            this.txtPJLHeaderCTe.Value = _job.pjlHeaderCTe;
+            this.txtPJLFooterCTe.Value = _job.pjlFooterCTe;
+
+            this.txtDll.Text = _job.dll;
+            this.cmbEncodeType.Value = _job.EncodeType;
+            this.cmbEncodeCompactType.Value = _job.EncodeCompactType;
+            this.txtIntegration.Text = _job.IntegrationDLL;
+            
+            this.rbLandscape.Checked = _job.printLandscape;
+            this.rbPortraitLandscape.Checked = _job.printPortraitLandscape;
+
+            this.chkValidateDocuments.Value = _job.validateD;
+            this.chkUseOnlyFormsOutput.Value = _job.useOnlyFormsOutput;
+            this.chkIgnoreAccessKeyChanges.Value = _job.accessKeyChange;
+
+            // The SVCSP radio button is forced on only when the job has no EPEC contingency series
+            // and contingencyType is below 2. This line throws if in_epecContingencySeries is
+            // null. Nothing here ever checks rbSVCRS. Its state comes from the designer default or
+            // from other handlers.
+            if(_job.in_epecContingencySeries.Length == 0 && _job.contingencyType < 2)
+            {
+                this.rbSVCSP.Checked = true;
+            }
+
+            this.txtSendTimeout.Value = _job.sendTimeout;
+            this.txtReceiveTimeout.Value = _job.receiveTimeout;
+            this.txtReconsultInterval.Value = _job.reconsultInterval;
+            this.chkIgnoreAccessKeyChanges.Value = _job.ignoreAccessKeyChanges;
+
+            this.chkUseOffline.Value = _job.useOffLine;
+            this.chkUseFSDA.Value = _job.useFSDA;
+            this.chkSequentialPrint.Value = _job.sequentialPrint;
+            this.txtConnectionOfflineTime.Value = _job.connectionOfflineTime;
+
+
+
+            this.txtFileFinalTag.Text = _job.fileName;
+            this.txtFinalTag.Text = _job.finalTag;
+            this.txtInitialTag.Text = _job.initialTag;
+            this.txtNPrint.Value = _job.nPrint;
+
+            this.chkUseSVC.Value = _job.useSVC;
+            this.chkUseEPEC.Value = _job.useEPEC;
+
+            this.chkAutomateNullify.Value = _job.automateNullify;
+            this.chkAutomateNullifySVC.Value = _job.automateNullifySVC;
+            this.chkAutomateNullifyEPEC.Value = _job.automateNullifyEPEC;
+            this.chkReuseSerieNDoc.Value = _job.reuseSerieNDoc;
+            this.chkReuseSerieNDocEPEC.Value = _job.reuseSerieNDocEPEC;
+            this.chkReuseSerieNDocSVC.Value = _job.reuseSerieNDocSVC;
+            this.chkAutomateContingDocGenSend.Value = _job.automateContingDocGenSend;
+            this.chkAutomateContingencyDocumentsGenerationSendSVC.Value = _job.automateContingencyDocumentsGenerationSendSVC;
+            this.chkAutomateContingDocGenReturn.Value = _job.automateContingDocGenReturn;
+            this.chkAutomateAlternativeDocumentGenEPEC.Value = _job.automateAlternativeDocumentGenEPEC;
+            this.chkAutomateContingencyDocumentsGenerationReturnSVC.Value = _job.automateContingencyDocumentsGenerationReturnSVC;
+            this.chkAutomateCanInu.Value = _job.automateCanIn;
+            this.chkAutomateCanInuCSV.Value = _job.automateCanInCSV;
+            this.chkNotPrintDetVag.Value = _job.notPrintDetVag;
+            this.chkHideRemDocuments.Value = _job.hideRemDocuments;
+            this.chkSendPDFWithXML.Value = _job.sendXmlWithPdf;
+            this.chkSendOtherDocumentsWithDacte.Value = _job.sendOtherDocumentsWithDacte;
+
+            this.txtXObsPrintBreaker.Text = _job.textBreak;
+
+            this.txtB2BEmail.Text = _job.email;
+            this.txtB2BBodySubject.Text = _job.bodySubject;
+            this.txtClientId.Text = _job.clientID;
+            this.txtClientSecret.Text = _job.clientSecret;
+
+            this.chkGenerateErrorIntegration.Value = _job.generateErrorIntegration;
+            this.chkGenerateErrorIntegrationOnSchemaFail.Value = _job.generateErrorIntegrationOnSchemaFail;
+
+
+            this.txtLotSizeEvents.Value = _job.eventsLotSize;
+            this.txtFileSizeEvents.Value = _job.eventsFileSize;
+            this.txtTimeoutEvents.Value = _job.eventsETimeOut;
+            this.txtJobKey.Text = _job.jobKey;
+            this.txtEventsJobKey.Text = _job.eventsJobKey;
+
+
+
+            this.txtInputConn.Text = _job.outputName;
+
+            this.chkUseB2BLegacyDefaultName.Value = _job.useB2bLegacyDefaultName;
+            this.chkSendPdfB2bShortName.Value = _job.sendPdfB2bShortName;
+            this.chkHandleResentDocumentAsReprint.Value = _job.HandleResentDocumentAsReprint;
+            this.chkCalculateContingencyDate.Value = _job.calculateContingencyDate;
+            this.txtCertificatesDests.Text = _job.certificadosDestinos;
+
+            this.chkIgnoreAccessKeyChanges.Value = _job.ignoreAccessKeyChanges;
+            this.chkSendB2BOneToOne.Value = _job.sendB2BOneToOne;
+            this.chkChangeHourOnDhEmi.Value = _job.useDefaultNameFromJobForDhEmi;
+            this.cmbNomenclature.Value = _job.nomenclatureType;
+
+
+            this.chkUseADe.Value = _job.useADe;
+            this.txtADeToken.Text = _job.ADeToken;
+            this.chkIntegrateADe.Value = _job.integrateADe;
+
+            // Wait is checked first as the baseline. Case 1 only needs to break, and the other
+            // cases move the group's checked state to their own button.
+            rbWaitADe.Checked = true;
+
+            switch (_job.contingencyIntegrationAuthorizationTimeADe)
+            {
+                case 1:
+                    break;
+                case 2:
+                    rbRejectDocuments.Checked = true;
+                    break;
+                default:
+                    rbIgnoreADe.Checked = true;
+                    break;
+            }
+
+            this.chkDontIntegrateEventsCstats.Value = _job.dontIntegrateEventsCstats;
+            this.chkIntegrateCancEventsAsCanc.Value = _job.integrateCancEventsAsCanc;
+            this.chkSimplifiedHeader.Value = _job.isSimplifiedHeader;
+
+            this.chkIntegrateCodeBarFsda.Value = _job.integrateLogoFsda;
+            this.chkAutomateIfOnlySvcIsActive.Value = _job.automaticallyUseSVC;
+            this.chkValidateSchemasBeforeSend.Value = _job.validateSchemaBeforeSend;
+
+            this.chkAlwaysWaitReceptionTime.Value = _job.AlwaysWaitReceptionTime;
+            // A stored resend interval of zero or less is shown as 60. Saving writes that 60 back,
+            // so a non-positive value never survives a load-and-save round trip.
+            this.txtResendInterval.Value = (_job.resendInterval <= 0) ? 60 : _job.resendInterval;
+
+            this.chkRemoveSpecialAndAccentedCharacters.Value = _job.removeSpecialAndAccentedCharacters;
+            this.chkIntegrateProc.Value = _job.IntegrateProc;
+            this.txtLogoName.Text = _job.logoName;
+
+            this.chkCreateUserForDest.Value = _job.createUserForDest;
+            this.chkCreateUserForReceb.Value = _job.createUserForReceb;
+            this.chkCreateUserForExped.Value = _job.createUserForExped;
+            this.chkCreateUserForRem.Value = _job.createUserForRem;
+
+            this.chkSearchAutomaticallyB2BForCancel.Value = _job.searchAutomaticallyB2bForCancel;
+            this.chkSearchAutomaticallyB2BForCCe.Value = _job.searchAutomaticallyB2bForCce;
+
+            this.chkValidateUFBeforeSend.Value = _job.validateUFBeforeSend;
+            this.chkSearchColdDoc.Value = _job.searchColdDoc;
+
+            this.chkSendDeliveryReceiptImageByB2B.Value = _job.sendDeliveryReceiptImageByB2b;
+            this.chkEnableSefazUnstableControl.Value = _job.enableSEFAZUnstableControl;
+
+            this.chkUseDirectPrintConfigFromOutputConn.Checked = _job.useDirectPrintCfgFromOutputConn == 1;
+
+            this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value = _job.integrateSubWhenAuthorizeOrForbidContingency;
+            this.chkAnaliseDeDados.Value = _job.analiseDeDados;
+
+
+            this.chkAddValueQRCode.Value = _job.addValueInQRCodeTag;
+            
+            this.chkAddvICMSSTOnEPEC.Value = _job.addVICMSSTOnEPEC;
+
+            // These calls run after the Text values are assigned. This lets the datacenter service
+            // check each stored value against that combo's item list.
+            this._datacenterService.CheckComboBoxItemList(_job, txtB2BEmail, _job.email, "b2bEmail");
+            this._datacenterService.CheckComboBoxItemList(_job, txtB2BBodySubject, _job.bodySubject, "b2bBodySubject");
+            this._datacenterService.CheckComboBoxItemList(_job, txtFormatFields, _job.formatadorXml, "templateFields");
+            this._datacenterService.CheckComboBoxItemList(_job, txtClearableFields, _job.omissionXml, "clearableFields");
+            this._datacenterService.CheckComboBoxItemList(_job, txtDll, _job.dll, "dll");
+            this._datacenterService.CheckComboBoxItemList(_job, txtIntegration, _job.IntegrationDLL, "IntegrationDLL");
+            this._datacenterService.CheckComboBoxItemList(_job, this.txtClientId, _job.clientID, "clientId");
+            this._datacenterService.CheckComboBoxItemList(_job, this.txtClientSecret, _job.clientSecret, "clientSecret");
+
+            this.txtLogoName.Text = _job.logoName;
+
+            txtInfCteComplxObsLineBreakerCharacters.Text = _job.infCteComplxObsLineBreakerCharacters;
+
+            this.grpEpecContingencySeries.Visible =  this.rbSVCRS.Checked || this.rbSVCSP.Checked;
+            #endregion
+
+            #region Form Tab
+            // Lista os formularios nas TextBox
+            if (_job.formulary != null)
+            {
+                // The stored form is reloaded by id. If the lookup returns null, the field shows
+                // the placeholder and the cached form is also null, so validation fails until a
+                // form is chosen.
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.formulary.idForm);
+                this._formularyCTe = form;
+                this.txtFormularyCTe.Text = form == null ? "(Nenhum definido)" : form.formPath;
+            }
+            else
+            {
+                this.txtFormularyCTe.Text = "(Nenhum definido)";
+            }
+            if (_job.contingencyFormulary != null)
+            {
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.contingencyFormulary.idForm);
+                this._contingencyFormularyCTe = form;
+                this.txtContingencyFormularyCTe.Text = form == null ? "(Nenhum definido)" : form.formPath;
+            }
+            else
+            {
+                this.txtContingencyFormularyCTe.Text = "(Nenhum definido)";
+            }
+
+            if (_job.formularyLandscape != null)
+            {
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.formularyLandscape.idForm);
+                this._formularyCTeLandscape = form;
+                this.txtFormularyCTeLandscape.Text = form == null ? "(Nenhum definido)" : form.formPath;
+            }
+            else
+            {
+                this.txtFormularyCTeLandscape.Text = "(Nenhum definido)";
+            }
+            if (_job.contingencyFormularyLandscape != null)
+            {
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.contingencyFormularyLandscape.idForm);
+                this._contingencyFormularyCTeLandscape = form;
+                this.txtContingencyFormularyCTeLandscape.Text = form == null ? "(Nenhum definido)" : form.formPath;
+            }
+            else
+            {
+                this.txtContingencyFormularyCTeLandscape.Text = "(Nenhum definido)";
+            }
+            #endregion
+
+            #region Printer Tab
+            // Lista as impressoras nas TextBox
+            if (_job.printOption != 0)
+            {
+                // GetPrinterById must return a printer for any non-zero id. A null result makes
+                // .name throw.
+                var printer = _servicePrinter.GetPrinterById(_job.printOption);
+                txtPrinter.Text = printer.name;
+                _printer = (PrinterVO)printer;
+            }
+            if (_job.printContingencyOption != 0)
+            {
+                var printer = _servicePrinter.GetPrinterById(_job.printContingencyOption);
+                txtPrinterContingency.Text = printer.name;
+                _printerContingency = (PrinterVO)printer;
+
+            }
+            #endregion
+
+            #region Event Return Tab
+            // Só lista os outputs nas TreeBox, sem nada selecionado
+            _currentInputConnection = txtInputConn.Text.Contains("SQL") ? 4 : (Int32)(_job.outputConnection == null ? 0 : _job.outputConnection.typeId);
+
+            // The tree is updated only when it already has nodes. With an empty tree the type is
+            // computed but not applied.
+            if (treeOutputConn.Nodes.Count > 0)
+                TreeOutputControl(_currentInputConnection);
+            #endregion
+            #endregion
+
+            #region On focus go to the first tab
+            if (_job != null)
+            {
+                if (_job.idJob > 0)
+                {
+                    this.tabCtrlJob.SelectedTab = this.tabCtrlJob.Tabs[0];
+                }
+
+            }
+            #endregion
+        }
+        #endregion
+        #endregion
+        
+        #region Events
+        #region OnClosing
+        /// <summary>
+        /// Closing is vetoed only while a save is in progress and the form control refuses to quit.
+        /// In every other case the form is created, a chosen certificate is pushed into the job,
+        /// and the dialog disposes itself.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs evArg)
+        {
+            if (_confirmFormClosing && _formControl != null && !_formControl.ConfirmQuit())
+            {
+                evArg.Cancel = true;
+            }
+            else
+            {
+                if (_formControl != null)
+                {
+                    _formControl.CreateForm();
+                }
+
+                if (_certificate != null)
+                {
+                    // _job goes by ref so the service can replace the job instance. After a
+                    // successful save _job is already null at this point.
+                    _service.SetCertificate(this._certificate, ref this._job);
+                }
+                // Dispose is called inside OnClosing, before the base handler runs. The dialog
+                // object must not be reused after it closes.
+                this.Dispose();
+            }
+            base.OnClosing(evArg);
+        }
+        #endregion
+
+        #region AcceptButton_Click
+        private void AcceptButton_Click(object sender, EventArgs e)
+        {
+            // Each validator that passes sets the selected tab to index 0. Whichever runs last
+            // decides the tab the user sees. A failing validator leaves the selection as it was.
+            bool validateFormularyCTe = ValidateFormularyCTe();
+            bool validateContingencyFormularyCTe = ValidateContingencyFormularyCTe();
+            bool validateFormularyCTeLandscape = ValidateFormularyCTeLandscape();
+            bool validateContingencyFormularyCTeLandscape = ValidateContingencyFormularyCTeLandscape();
+
+            if (this.rbSVCSP.Checked)
+            {
+                // With SVCSP selected, any text at all in the EPEC series box stops the save. The
+                // user is sent to tab index 6 and nothing is validated further or saved. The text
+                // "0" also has length greater than zero, so it is rejected here as well, whatever
+                // the message says.
+                if (this.txtEpecContingencySeries.Text.Length > 0)
+                {
+                    MessageBox.Show("Para o SVCSP funcionar, as séries de contingência do EPEC devem estar em branco ou 0!!",
+                        "Configurações do Job", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    tabCtrlJob.SelectedTab = tabCtrlJob.Tabs[6];
+
+                    return;
+                }
+                else
+                {
+                    // When SVCSP is chosen and the EPEC series box is empty, it is filled with the
+                    // fixed list "1,2,3". SaveForm then stores that list as
+                    // in_epecContingencySeries. The next ApplyData sees a non-empty series and so
+                    // does not force rbSVCSP back on by itself.
+                    this.txtEpecContingencySeries.Text = "1,2,3";
+                }
+            }
+
+            // All four form validations run before this check and are not short-circuited. Each
+            // one recolours its own label, so every failing field turns red at once. SaveForm is
+            // reached only when all four pass.
+            if (validateFormularyCTe && validateContingencyFormularyCTe && validateFormularyCTeLandscape && validateContingencyFormularyCTeLandscape && SaveForm())
+            {
+                // _job is cleared before Close. A successful save therefore skips SetCertificate
+                // in OnClosing only if that path reads _job. OnClosing still passes the field by
+                // ref, so after this line it receives null.
+                _job = null;
+                this.Close();
+            }
+
+
+        }
+        #endregion
+        #endregion
+    }
+}

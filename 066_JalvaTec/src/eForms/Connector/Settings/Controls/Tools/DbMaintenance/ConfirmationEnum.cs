@@ -1,0 +1,14 @@
+using System.Windows.Forms;
+
+namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
+{
+    /// <summary>
+    /// Execute is 0, so an unassigned value of this type reads as Execute.
+    /// </summary>
+    public enum ConfirmationEnum
+    {
+        Execute,
+        Export,
+        closed
+    }
+}

@@ -1,0 +1,14 @@
+namespace JalvaTec.Services.Business.Cold
+{
+    /// <summary>
+    /// Referente ao os modelos de documentos suportados na NFe.
+    /// </summary>
+    public enum DocumentType
+    {
+        FDF,        
+        /// <summary>
+        /// UNKNOWN is fixed at 5, while FDF takes 0 implicitly.
+        /// </summary>
+        UNKNOWN = 5,
+    }
+}

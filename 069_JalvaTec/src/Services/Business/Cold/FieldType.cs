@@ -1,0 +1,21 @@
+namespace JalvaTec.Services.Business.Cold
+{
+    /// <summary>
+    /// Tipo de dados de um campo na xmldata
+    /// </summary>
+    public enum FieldType
+    {
+        /// <summary>
+        /// Values are implicit from 0, so UNKNOWN is 6 and TIMESTAMP is 7. Inserting a member
+        /// shifts the values after it.
+        /// </summary>
+        INTEGER,
+        DOUBLE,
+        STRING,
+        BLOB,
+        LONGTEXT,
+        DATETIME,
+        UNKNOWN,
+        TIMESTAMP
+    }
+}

@@ -1,0 +1,3 @@
+namespace JalvaTec.Services.Business.LogDocument
+{
+}

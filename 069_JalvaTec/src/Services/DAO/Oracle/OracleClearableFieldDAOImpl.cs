@@ -1,0 +1,18 @@
+using JalvaTec.Services.DAO.Core;
+using JalvaTec.Core.DAL;
+using JalvaTec.Core.Exceptions;
+using JalvaTec.VO.Core;
+using System.Data.OracleClient;
+
+
+namespace JalvaTec.Services.DAO.Oracle {
+    /// <summary>
+    /// Adds nothing; every member is inherited from AbstractClearableFieldDAOImpl.
+    /// </summary>
+    public class OracleClearableFieldDAOImpl : AbstractClearableFieldDAOImpl {
+        public OracleClearableFieldDAOImpl() {
+
+        }
+
+    }
+}

@@ -1,0 +1,23 @@
+using JalvaTec.Core.DAL;
+using JalvaTec.Services.DAO.Core;
+using System.Data;
+using JalvaTec.eForms.Services.Modules;
+using Oblato.XmlManipulation;
+using JalvaTec.eForms.Services.JobDefinitions.LogWriters;
+
+namespace JalvaTec.Services.DAO.Oracle
+{
+   public class OracleLogDAOImpl : AbstractLogDAOImpl
+    {
+        /// <summary>
+        /// Draws the next lot number from TBLOT_SEQ. Each call uses up one value, and gaps are
+        /// possible.
+        /// </summary>
+        public override long GetNewLotID()
+        {
+            string sSQL = "SELECT TBLOT_SEQ.NEXTVAL FROM DUAL";
+
+            return GetLong(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sSQL));
+        }
+    }
+}

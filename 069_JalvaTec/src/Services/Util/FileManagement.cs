@@ -1,0 +1,43 @@
+using System.Text;
+
+using JalvaTec.eForms.Core;
+using JalvaTec.eForms.VO.Job;
+using JalvaTec.Validation;
+using JalvaTec.eFormsMessages;
+using JalvaTec.eForms.DataServices.Core;
+using JalvaTec.eForms.DataServices.Factories;
+
+using JalvaTec.Util.Log;
+
+namespace JalvaTec.Services.Util
+{
+    public class FileManagement
+    {
+        /// <summary>
+        /// Maps a job's configured text encoding. DEFAULT shares the UTF8 branch, and any value not
+        /// listed here returns null.
+        /// </summary>
+        public static Encoding getEncode(JobEncodeType encodeType)
+        {
+            Encoding e = null;
+
+            switch (encodeType)
+            {
+                case JobEncodeType.ANSI:
+                    // On .NET Framework this is the host's ANSI code page, so the bytes depend on
+                    // the machine.
+                    e = Encoding.Default;
+                    break;
+                case JobEncodeType.DEFAULT:
+                case JobEncodeType.UTF8:
+                    e = Encoding.UTF8;
+                    break;
+                case JobEncodeType.UNICODE:
+                    e = Encoding.Unicode;
+                    break;
+            }
+
+            return e;
+        }
+    }
+}

@@ -1,0 +1,649 @@
+using System;
+using System.Globalization;
+using System.Xml.Linq;
+using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
+using JalvaTec.eForms.VO.Job;
+using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Business.Processor.Core;
+using JalvaTec.Util;
+using Oblato.Parser;
+
+namespace JalvaTec.eForms.Services.Business.Events
+{
+    public static partial class EventsHelper
+    {
+        /// <summary>
+        /// Not the inverse of the lookup tables. Enum values not listed here, such as CCeCTe or
+        /// CancelMDFe, return an empty string, which means no code is known.
+        /// </summary>
+        public static string GetEventCodeByEventType(EventEnum enumType)
+        {
+            switch (enumType)
+            {
+                case EventEnum.CCeNFe:
+                    return "110110";
+                case EventEnum.CancelNFe:
+                    return "110111";
+                case EventEnum.Aware:
+                    return "210200";
+                case EventEnum.NotConfirmed:
+                    return "210210";
+                case EventEnum.OperationKnowledge:
+                    return "210220";
+                case EventEnum.OperationNotMade:
+                    return "210240";
+                case EventEnum.InteressedPlayer:
+                    return "110140";
+                case EventEnum.FreeAttachmentOrPostage:
+                    return "110150";
+                case EventEnum.GreeningTax:
+                    return "111500";
+                case EventEnum.Tobacco:
+                    return "111501";
+                case EventEnum.Alcoholic:
+                    return "111502";
+                case EventEnum.Other:
+                    return "111503";
+                case EventEnum.RetTobacco:
+                    return "411500";
+                case EventEnum.RetAlcoholic:
+                    return "411501";
+                case EventEnum.RetOther:
+                    return "411502";
+                case EventEnum.OtherMDF:
+                    return "411503";
+                case EventEnum.EPEC:
+                    return "110750";
+                case EventEnum.CancelEPEC:
+                    return "110751";
+                case EventEnum.FinancialConciliation:
+                    return "112110";
+                case EventEnum.CancelFinancialConciliation:
+                    return "212110";
+                case EventEnum.Insucess:
+                    return "212120";
+
+                case EventEnum.ListCancellation:
+                    return "110001";
+                case EventEnum.DeliveryEffected:
+                    return "112120";
+                case EventEnum.LossOrTheftBySupplier:
+                return "211130";
+                case EventEnum.EffectivePayment:
+                    return "112140";
+                case EventEnum.IBSTransfer:
+                    return "112130";
+                case EventEnum.EstimatedDelivery:
+                    return "112150";
+                case EventEnum.CTePaymentLink: 
+                    return "110300";
+                // An empty return means no code exists for this value.
+                default:
+                    return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Reads tpEvento through GetTpEvento, so regSaida and infCanc documents and unknown codes
+        /// all give ProcessorEnum.Empty.
+        /// </summary>
+        public static ProcessorEnum GetSpecificCTeEventProcessType(string xmlEvent)
+        {
+            var tpEvento = GetTpEvento(xmlEvent);
+
+            switch (tpEvento)
+            {
+                case "110110":
+                    return ProcessorEnum.CTeCCeEvent;
+                case "110111":
+                    return ProcessorEnum.CTeCancEvent;
+                case "110160":
+                    return ProcessorEnum.CTeMultimodalEvent;
+                case "610110":
+                    return ProcessorEnum.CTeServiceDeliveryInDisagreementEvent;
+                case "610111":
+                    return ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent;
+                case "110180":
+                    return ProcessorEnum.CTeDeliveryReceiptEvent;
+                case "110181":
+                    return ProcessorEnum.CTeCancDeliveryReceiptEvent;
+                case "110190":
+                    return ProcessorEnum.CTeInsuccessEvent;
+                case "110191":
+                    return ProcessorEnum.CTeCancelInsuccessEvent;
+                case "110300":
+                    return ProcessorEnum.CTePaymentLinkEvent;
+                case "110301":
+                    return ProcessorEnum.CTeCancelPaymentLinkEvent;                
+                default:
+                    return ProcessorEnum.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Reads tpEvento through GetTpEvento. Codes not listed, including the fixed regSaida and
+        /// infCanc codes, give ProcessorEnum.Empty.
+        /// </summary>
+        public static ProcessorEnum GetMDFeSpecificEventProcessType(string xmlEvent)
+        {
+            var tpEvento = GetTpEvento(xmlEvent);
+
+            switch (tpEvento)
+            {
+                case "110111":
+                    return ProcessorEnum.MDFeCancelEvent;
+                case "110112":
+                // Both codes map to the same close process type. The general and MDFe tables map
+                // "310112" to CancelCloseMDFe instead.
+                case "310112":
+                    return ProcessorEnum.MDFeCloseEvent;
+                case "110114":
+                    return ProcessorEnum.MDFeConductorInclusionEvent;
+                case "110115":
+                    return ProcessorEnum.MDFeDFeInclusionEvent;
+                case "110116":
+                    return ProcessorEnum.MDFeTransportPaymentEvent;
+                case "110117":
+                    return ProcessorEnum.MDFeOperationConfirmEvent;
+                case "110118":
+                    return ProcessorEnum.MDFePaymentAlterationEvent;
+                default:
+                    return ProcessorEnum.Empty;
+            }
+        }
+
+        public static string GetTpEventoCode(ProcessorEnum eventProcessType)
+        {
+            return GetTpEventoCode(GetEventTypeByProcessType(eventProcessType));
+        }
+
+        public static EventEnum GetEventTypeByTpEventoCode(string tpEvento)
+        {
+            // Without a job, the general table is used, so a CTe or MDFe code is read with its
+            // general meaning. For example, "110110" gives CCeNFe, not CCeCTe.
+            return GetEventTypeByTpEventoCode(tpEvento, new TorrelioNfeJobVO());
+        }
+
+        public static EventEnum GetEventTypeByTpEventoCode(string tpEvento, TorrelioJobVO job)
+        {
+            // The same code means different events per document type, so CTe and MDFe jobs use
+            // their own tables. Any other job, including null, falls through to the general table.
+            if (job is TorrelioCteJobVO)
+                return GetCTeEventTypeByTpEventoCode(tpEvento);
+            
+            if (job is TorrelioMDFeJobVO)
+                return GetMDFeEventTypeByTpEventoCode(tpEvento);
+
+            // The general table also holds some CTe and MDFe codes, such as "110112" → CloseMDFe.
+            // It has no entry for "700700" or "700710", so those give Empty.
+            switch (tpEvento)
+            {
+                case "110110":
+                    return EventEnum.CCeNFe;
+                case "110111":
+                    return EventEnum.CancelNFe;
+                case "110130":
+                    return EventEnum.CTeMultimodal;
+                case "110131":
+                    return EventEnum.CTeInsuccessRegistration;
+                case "110192":
+                    return EventEnum.CTeDeliveryReceipt;
+                case "110193":
+                    return EventEnum.CTeCancellationOfDeliveryReceipt;
+                case "210200":
+                    return EventEnum.Aware;
+                case "210210":
+                    return EventEnum.NotConfirmed;
+                case "210220":
+                    return EventEnum.OperationKnowledge;
+                case "210240":
+                    return EventEnum.OperationNotMade;
+                case "110001":
+                    return EventEnum.ListCancellation;
+                case "112110":
+                    return EventEnum.FinancialConciliation;
+                case "112140":
+                    return EventEnum.EffectivePayment;
+                case "211110":
+                    return EventEnum.ImportALCZFM;
+                case "211124":
+                    return EventEnum.DebitAcceptanceByCreditNote;
+                case "211128":
+                    return EventEnum.ItemImmobilization;
+                case "211130":
+                    return EventEnum.LossOrTheftBySupplier;
+                case "211140":
+                    return EventEnum.FuelCreditAppropriation;
+                case "211150":
+                    return EventEnum.DependentActivityCreditAppropriation;
+                case "212110":
+                    return EventEnum.CancelFinancialConciliation;
+                case "212120":
+                    return EventEnum.Insucess;
+                case "412120":
+                    return EventEnum.CancelInsuccess;
+                case "412130":
+                    return EventEnum.CancelGenericCancellation;
+                case "112120":
+                    return EventEnum.DeliveryEffected;
+                case "112130":
+                    return EventEnum.IBSTransfer;
+                case "112150":
+                    return EventEnum.EstimatedDelivery;
+                case "110112":
+                    return EventEnum.CloseMDFe;
+                case "310112":
+                    return EventEnum.CancelCloseMDFe;
+                case "110114":
+                    return EventEnum.NewDrivers;
+                case "110115":
+                    return EventEnum.DFeInclusion;
+                case "110140":
+                    return EventEnum.InteressedPlayer;
+                case "111500":
+                    return EventEnum.GreeningTax;
+                case "111501":
+                    return EventEnum.Tobacco;
+                case "111502":
+                    return EventEnum.Alcoholic;
+                case "111503":
+                    return EventEnum.Other;
+                case "110750":
+                    return EventEnum.EPEC;
+                case "110751":
+                    return EventEnum.CancelEPEC;
+                case "310620":
+                    return EventEnum.CancelRequestFirstExtension;
+                case "411500":
+                    return EventEnum.RetTobacco;
+                case "411501":
+                    return EventEnum.RetAlcoholic;
+                case "411502":
+                    return EventEnum.RetOther;
+                case "411503":
+                    return EventEnum.OtherMDF;
+                case "510620":
+                    return EventEnum.CancelRequestSecondExtension;
+                case "610500":
+                    return EventEnum.AppointmentSchedulingForDelivery;
+                case "610501":
+                    return EventEnum.AppointmentSchedulingForCancellation;
+                case "610510":
+                    return EventEnum.ConfirmationOfAppointmentSchedulingForDelivery;
+                case "610514":
+                    return EventEnum.CancellingConfirmationOfAppointmentSchedulingForDelivery;
+                case "610515":
+                    return EventEnum.ConfirmationOfAppointmentSchedulingForCancellation;
+                case "610550":
+                    return EventEnum.TermsOfResponsibilityAssumed;
+                case "610552":
+                    return EventEnum.CancelTheConfirmationOfTermsOfResponsibilityAssumed;
+                case "610554":
+                    return EventEnum.CancellationOfAcceptanceOfTermsOfResponsibilityAssumed;
+                case "610600":
+                    return EventEnum.CTeServiceDeliveryInDisagreement;
+                case "610601":
+                    return EventEnum.CTeCancelServiceDeliveryInDisagreement;
+                case "610610":
+                    return EventEnum.CTeServiceDeliveryInDisagreementAppointment;
+                case "610611":
+                    return EventEnum.CTeServiceDeliveryInDisagreementAppointmentCancellation;
+                case "610614":
+                    return EventEnum.CTeAcceptanceOfTheAppointmentOfServiceDeliveryInDisagreement;
+                case "610615":
+                    return EventEnum.CTeCancellingTheAppointmentForServiceDeliveryInDisagreement;
+                case "790700":
+                    return EventEnum.CTeRegistrationOfDeparture;
+                case "990900":
+                    return EventEnum.CTeInformGTVe;
+                case "990910":
+                    return EventEnum.CTeCancelInformGTVe;
+                case "110300":
+                    return EventEnum.CTePaymentLink;
+                default:
+                    return EventEnum.Empty;
+            }
+        }
+
+        public static EventEnum GetCTeEventTypeByTpEventoCode(string tpEvento)
+        {
+            switch (tpEvento)
+            {
+                case "110110":
+                    return EventEnum.CCeCTe;
+                case "110111":
+                    return EventEnum.CancelCTe;
+                case "110113":
+                    return EventEnum.GTVe;
+                case "110160":
+                    return EventEnum.Multimodal;
+                case "110170":
+                    return EventEnum.EPECCTe;
+                case "110180":
+                    return EventEnum.SevicesProvided;
+                case "110181":
+                    return EventEnum.CancelSevicesProvided;
+                case "310610":
+                    return EventEnum.RegisteredMultimodal;
+                case "310611":
+                    return EventEnum.CancelRegisteredMultimodal;
+                case "310620":
+                    return EventEnum.CancelRequestFirstExtension;
+                case "510620":
+                    return EventEnum.CancelRequestSecondExtension;
+                case "610110":
+                    return EventEnum.InServicePerformedCTe;
+                case "610111":
+                    return EventEnum.CancelInServicePerformedCTe;
+                case "110190":
+                    return EventEnum.InsuccessCTE;
+                case "110191":
+                    return EventEnum.CancelInsuccessCTE;
+                case "110300":
+                    return EventEnum.PaymentLink;
+                case "110301":
+                    return EventEnum.CancelPaymentLink;
+                default:
+                    return EventEnum.Empty;
+            }
+        }
+
+        public static EventEnum GetMDFeEventTypeByTpEventoCode(string tpEvento)
+        {
+            switch (tpEvento)
+            {
+                case "110111":
+                    return EventEnum.CancelMDFe;
+                case "110112":
+                    return EventEnum.CloseMDFe;
+                case "110114":
+                    return EventEnum.NewDrivers;
+                case "110115":
+                    return EventEnum.DFeInclusion;
+                case "110116":
+                    return EventEnum.PaymentTransportServices;
+                case "110117":
+                    return EventEnum.OperationConfirm;
+                case "110118":
+                    return EventEnum.OperationAlterPayment;
+                case "310112":
+                    return EventEnum.CancelCloseMDFe;
+                case "310620":
+                    return EventEnum.CancelRequestFirstExtension;
+                default:
+                    return EventEnum.Empty;
+            }
+        }
+
+        public static bool IsEventProcessType(ProcessorEnum processType)
+        {
+              // A process type missing from this list returns false, so a new event processor type
+              // has to be added here to count as an event.
+              return processType.IsEqualsAny(new ProcessorEnum[] {  ProcessorEnum.NFeCCe,
+                  ProcessorEnum.NFeDeliveryReceiptEvent,
+                  ProcessorEnum.NFeCancelOfDeliveryReceiptEvent, 
+                  ProcessorEnum.NFeCancelEvent,
+                  ProcessorEnum.NFeOperationConfirmEvent, 
+                  ProcessorEnum.NFeOperationKnowledgeEvent,
+                  ProcessorEnum.NFeOperationNotConfirmedEvent,
+                  ProcessorEnum.NFeOperationUnknownEvent,
+                  ProcessorEnum.NFeCheckout,
+                  ProcessorEnum.NFeCancCheckout,
+                  ProcessorEnum.NFePaymentLinkEvent,
+                  ProcessorEnum.MDFeCancelEvent,
+                  ProcessorEnum.MDFeCloseEvent,
+                  ProcessorEnum.CTeCCeEvent,
+                  ProcessorEnum.CTeCancEvent,
+                  ProcessorEnum.CTeMultimodalEvent,
+                  ProcessorEnum.CTeDeliveryReceiptEvent,
+                  ProcessorEnum.CTeCancDeliveryReceiptEvent,
+                  ProcessorEnum.CTeInsuccessEvent,
+                  ProcessorEnum.CTeCancelInsuccessEvent,
+                  ProcessorEnum.MDFeConductorInclusionEvent,
+                  ProcessorEnum.MDFeDFeInclusionEvent,
+                  ProcessorEnum.MDFeTransportPaymentEvent,
+                  ProcessorEnum.NFeEPECEvent,
+                  ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent,
+                  ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent,
+                  ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent,
+                  ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent,
+                  ProcessorEnum.NFeResponseOfRequestOfExtensionFirstTimeEvent,
+                  ProcessorEnum.NFeResponseOfRequestOfExtensionSecondTimeEvent,
+                  ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTimeEvent,
+                  ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTimeEvent,
+                  ProcessorEnum.CTeServiceDeliveryInDisagreementEvent,
+                  ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent,
+                  ProcessorEnum.NFeInterestedPlayer,
+                  ProcessorEnum.MDFeOperationConfirmEvent,
+                  ProcessorEnum.MDFePaymentAlterationEvent,
+                  ProcessorEnum.NFeFinancialConciliationEvent,
+                  ProcessorEnum.NFeCancelFinancialConciliationEvent,
+                  ProcessorEnum.NFeInsuccessEvent,
+                  ProcessorEnum.NFeCancelInsuccessEvent,
+                  ProcessorEnum.NFeGenericCancellationEvent,
+                  ProcessorEnum.NFeEffectivePaymentEvent,
+                  ProcessorEnum.NFeImportALCZFMEvent,
+                  ProcessorEnum.NFeLossOrTheftBySupplierEvent,
+                  ProcessorEnum.NFeNoSupplyWithAdvancePaymentEvent,
+                  ProcessorEnum.NFePresumedCreditAppropriationEvent,
+                  ProcessorEnum.NFeLossOrTheftByAcquirerEvent,
+                  ProcessorEnum.NFeDebitAcceptanceByCreditNoteEvent,
+                  ProcessorEnum.NFeItemImmobilizationEvent,
+                  ProcessorEnum.NFeFuelCreditAppropriationEvent,
+                  ProcessorEnum.NFeDependentActivityCreditAppropriationEvent,
+                  ProcessorEnum.NFeIBSTransferEvent,
+                  ProcessorEnum.NFeCBSTransferEvent,
+                  ProcessorEnum.NFeUpdateEstimatedDeliveryDateEvent,
+                  ProcessorEnum.CTePaymentLinkEvent,
+                  ProcessorEnum.CTeCancelPaymentLinkEvent
+                  });
+        }
+        
+        public static short GetEventSequentialNumber(string xmlEvent)
+        {
+            try
+            {
+                // regSaida documents number their sequence in nSeqRegSaida. Every other document
+                // uses nSeqEvento.
+                if (xmlEvent.IndexOf("<regSaida") > -1)
+                {
+                    return Convert.ToInt16(new XmlManipulation().TagSeek(xmlEvent, "nSeqRegSaida"));
+                }
+
+                return Convert.ToInt16(new XmlManipulation().TagSeek(xmlEvent, "nSeqEvento"));
+            }
+            catch
+            {
+                // Also reached when the value is above 32767 or not numeric, because
+                // Convert.ToInt16 throws. A result of 0 therefore means either "none" or
+                // "unreadable".
+                return 0;
+            }
+        }
+
+        public static DateTime GetEventDate(string xmlEvent)
+        {
+            try
+            {
+                DateTime eventDate;
+
+                // The first 19 characters cover date and time to the second. A trailing offset
+                // such as "-03:00" is dropped and the wall-clock time is kept unconverted. A value
+                // shorter than 19 characters throws and the method returns the current time.
+                string dhEvento = new XmlManipulation().TagSeek(xmlEvent, "dhEvento").Substring(0, 19);
+                eventDate = Convert.ToDateTime(dhEvento, CultureInfo.GetCultureInfo("pt-BR"));
+
+                // Clamps any earlier parsed date up to 1900-01-01 00:00:00, so the result is never
+                // before that.
+                if (eventDate < Convert.ToDateTime("01-01-1900 00:00:00", CultureInfo.GetCultureInfo("pt-BR")))
+                    eventDate = Convert.ToDateTime("1900-01-01 00:00:00", CultureInfo.GetCultureInfo("pt-BR"));
+
+                return eventDate;
+            }
+            catch
+            {
+                // Any failure, including a missing dhEvento or null input, gives the local current
+                // time, so callers cannot tell a fallback from a real date.
+                return DateTime.Now;
+            }
+        }
+
+        public static DateTime GetDHRegEvento(string xmlRetEvent)
+        {
+            try
+            {
+                var dhEvent = string.Empty;
+
+                // regSaida documents carry their registration time in dtHrRegSaida instead of
+                // dhRegEvento.
+                if (xmlRetEvent.IndexOf("<regSaida") > -1)
+                    dhEvent = new XmlManipulation().TagSeek(xmlRetEvent, "dtHrRegSaida").Substring(0, 19);
+                else
+                    dhEvent = new XmlManipulation().TagSeek(xmlRetEvent, "dhRegEvento").Substring(0, 19);
+
+                // Parses with the current thread culture, unlike GetEventDate, which uses pt-BR.
+                // Failures return the local current time.
+                return Convert.ToDateTime(dhEvent);
+            }
+            catch
+            {
+                return DateTime.Now;
+            }
+        }
+
+        public static bool IsValidNFeEventID(string xmlEvent)
+        {
+            try
+            {
+                var parser = new XmlManipulation();
+                var idEvent = string.Empty;
+
+                var event_chNFe = parser.TagSeek(xmlEvent, "chNFe");
+
+                // For regSaida and infCanc, the Id attribute must equal chNFe exactly, with no
+                // prefix or sequence added.
+                if (xmlEvent.IndexOf("<regSaida") > - 1)
+                {
+                    idEvent = parser.TagSeekAttribute(xmlEvent, "regSaida", "Id");
+                    return event_chNFe == idEvent;
+                }
+                
+                if (xmlEvent.IndexOf("<infCanc") > -1)
+                {
+                    idEvent = parser.TagSeekAttribute(xmlEvent, "infCanc", "Id");
+                    return event_chNFe == idEvent;
+                }
+
+                idEvent = parser.TagSeekAttribute(xmlEvent, "infEvento", "Id");
+                var event_tpEvento = parser.TagSeek(xmlEvent, "tpEvento");
+                var event_nSeqEvento = parser.TagSeek(xmlEvent, "nSeqEvento");
+
+                // Expected form: "ID", then tpEvento, then chNFe, then nSeqEvento padded to two
+                // digits. For example, tpEvento "110111" with seq "1" ends in "…01".
+                var validEventID = string.Format("ID{0}{1}{2}", event_tpEvento, event_chNFe,
+                                                 event_nSeqEvento.PadLeft(2, '0'));
+
+                return idEvent == validEventID;
+            }
+            catch
+            {
+                // Any exception, such as null input or a missing tag, counts as an invalid Id.
+                return false;
+            }
+        }
+
+        public static bool IsValidMDFeEventID(string xmlEvent)
+        {
+            try
+            {
+                var parser = new XmlManipulation();
+                var idEvent = string.Empty;
+
+                // Unlike the NFe check, this has no regSaida or infCanc branch, so the Id always
+                // comes from infEvento.
+                idEvent = parser.TagSeekAttribute(xmlEvent, "infEvento", "Id");
+                var event_tpEvento = parser.TagSeek(xmlEvent, "tpEvento");
+                var event_chMDFe = parser.TagSeek(xmlEvent, "chMDFe");
+                var event_nSeqEvento = parser.TagSeek(xmlEvent, "nSeqEvento");
+                // Everything after the first 52 characters of Id is treated as the sequence part:
+                // "ID", a six-digit tpEvento and a 44-character key. A three-character tail gives
+                // 3-digit padding and anything else gives 2. For example, seq "1" becomes "001"
+                // against a 55-character Id and "01" against a 54-character one. An Id shorter
+                // than 52 characters throws and returns false.
+                int val = idEvent.Substring(52).Length == 3 ? 3 : 2;
+                var validEventID = string.Format("ID{0}{1}{2}", event_tpEvento, event_chMDFe, event_nSeqEvento.PadLeft(val, '0'));
+
+                return idEvent == validEventID;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public static bool IsValidCTeEventID(string xmlEvent)
+        {
+            try
+            {
+                var parser = new XmlManipulation();
+                var idEvent = string.Empty;
+
+                // Like the MDFe check, this always builds the Id from infEvento.
+                idEvent = parser.TagSeekAttribute(xmlEvent, "infEvento", "Id");
+                var event_tpEvento = parser.TagSeek(xmlEvent, "tpEvento");
+                var event_chCTe = parser.TagSeek(xmlEvent, "chCTe");
+                var event_nSeqEvento = parser.TagSeek(xmlEvent, "nSeqEvento");
+                var versaoDetEvento = parser.TagSeekAttribute(xmlEvent, "detEvento", "versaoEvento");
+
+                // Only the exact string "4.00" in versaoEvento gives 3-digit padding. PadLeft
+                // never truncates, so a sequence longer than the width is compared as it stands.
+                var validEventID = string.Format("ID{0}{1}{2}", event_tpEvento, event_chCTe,
+                                                 versaoDetEvento.Equals("4.00") ? event_nSeqEvento.PadLeft(3, '0') : event_nSeqEvento.PadLeft(2, '0'));
+
+                return idEvent == validEventID;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public static EventEnum GeCTeEventTypeEnum(string xmlEvent, TorrelioJobVO job)
+        {
+            var tpEvento = GetTpEvento(xmlEvent);
+
+            // An empty tpEvento skips the table lookup. The fixed regSaida and infCanc codes still
+            // reach the tables and come back as Empty.
+            return string.IsNullOrEmpty(tpEvento) ? EventEnum.Empty : GetEventTypeByTpEventoCode(tpEvento, job);
+        }
+
+        /// <summary>
+        /// Returns tpEvento, except that documents with a regSaida or infCanc element get the fixed
+        /// codes "700700" and "700710", which are not read from the XML. Any other failure,
+        /// including null or malformed input, yields an empty string.
+        /// </summary>
+        public static string GetTpEvento(string xmlEvent)
+        {
+            try
+            {
+                // This is a plain substring test on the raw text, and regSaida is checked before
+                // infCanc. A document containing both tags therefore gets "700700".
+                if (xmlEvent.IndexOf("<regSaida") > -1)
+                {
+                    return "700700";
+                }
+
+                if (xmlEvent.IndexOf("<infCanc") > -1)
+                {
+                    return "700710";
+                }
+
+                return (XDocument.Parse(xmlEvent).FindElement("tpEvento").ValueOrDefault());
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using log4net;
+using Torrelio.SignatureValidator;
+using TORRELIO.Certificado.Sdk.Consulta.Dto;
+using JalvaTec.eFormsMessages;
+using JalvaTec.Framework;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.FilterProcessor.VO;
+using JalvaTec.Services.Business.PassiveVault;
+using JalvaTec.Services.Business.Printer;
+using JalvaTec.Services.Business.Processor;
+using JalvaTec.Services.Business.Processor.Core;
+using JalvaTec.Services.Business.Processor.Impl;
+using JalvaTec.Services.Business.QueueContent;
+using JalvaTec.Services.Business.Sector;
+using JalvaTec.Services.Business.Standard;
+using JalvaTec.eForms.EntryDocuments.ERPIntegration.Event;
+using JalvaTec.eForms.Services.Business.ContingencySeries;
+using JalvaTec.eForms.Services.Business.Integration.ErrorIntegration;
+using JalvaTec.eForms.Services.Business.Processor.Helper;
+using JalvaTec.eForms.Services.VO.eStorage;
+using JalvaTec.Util;
+using JalvaTec.eForms.Utilities;
+using JalvaTec.Services.Business.Action.Exceptions;
+using JalvaTec.eForms.Utilities.VO;
+using JalvaTec.eForms.Extractor.VO;
+using JalvaTec.eForms.Services.VO.Cluster;
+
+namespace JalvaTec.eForms.Services.Business.Processor.Impl {
+	public partial class ConnectorFilterProcessor : JalvaTec.Services.Business.Processor.Impl.FilterProcessor {
+
+		private string _inputFileName;
+		/// <summary>
+		/// C# runs field initializers before the base constructor, so both services are fetched
+		/// from the factory first. A wrong service type throws InvalidCastException during
+		/// construction, while a null result passes the cast unchanged.
+		/// </summary>
+		private IContingencySeriesService _contingencySeriesService = (IContingencySeriesService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.ContingencySeries);
+		private JalvaTec.Services.Business.Printer.IPrinterService printService = (IPrinterService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Printer);
+		private Messages _checkFileContentError = JalvaTec.eFormsMessages.Messages.CheckFileContentError;
+		/// <summary>
+		/// Starts as Empty and holds that value until an integration error sets a processing type.
+		/// </summary>
+		private ProcessorEnum _errorIntegrationProcessType = ProcessorEnum.Empty;
+
+		/// <summary>
+		/// Adds no setup of its own; the fields above are already set when the base constructor
+		/// runs.
+		/// </summary>
+		public ConnectorFilterProcessor(ProcessorVO processorVO) : base(processorVO) {
+		}
+	}
+}

@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using log4net;
+using Oblato.Parser;
+using JalvaTec.eFormsMessages;
+using JalvaTec.eForms.Services.Business.Processor.Core;
+using JalvaTec.Services.Business.Processor.Core;
+using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.Services.Business.Process;
+using JalvaTec.eForms.Services.Business.Events;
+using JalvaTec.Services.Util;
+using JalvaTec.eForms.Services.Business.B2BService;
+
+namespace JalvaTec.eForms.Services.Business.Processor.Impl
+{
+	/// <summary>
+	/// Handles the tax authority's response to a lot of item immobilization events. All database
+	/// changes for the lot are gathered in sameTransactionMethods and run in one call after every
+	/// result is read.
+	/// </summary>
+	internal class NFeItemImmobilizationEventLotProcessor : AbstractNFeEventLotProcessor
+	{
+		// Properties
+		public override string Name { get { return "Imobilização de Item"; } }
+        public override string Code { get { return "211130"; } }
+
+        // Constructor
+        public NFeItemImmobilizationEventLotProcessor(JalvaTec.Services.Business.Processor.Core.ProcessorVO processorVO) : base(processorVO) { }
+
+		// Methods
+		protected override string GetSchemaFilePath()
+		{
+			// The schema version picks both the folder and the file name. For example, if
+			// CabEvents is 1.00, the path ends in schemas\NFe\1.00\e211130_v1.00.xsd.
+			return RegConfig.Instance.ConnectorFolder + "\\schemas\\NFe\\" + _connection.CabEvents + "\\e211130_v" + _connection.CabEvents + ".xsd";
+		}
+
+		protected override JalvaTec.eFormsMessages.Messages GetSendingEventMessage()
+		{
+			return JalvaTec.eFormsMessages.Messages.SENDING_NFE_ITEM_IMMOBILIZATION_EVENT;
+		}
+
+		protected override void ProcessReturn(string xmlReturned)
+		{
+			// Loads the XML of each event in the lot for the handlers to read. FreeMemory at the
+			// end of the method releases it.
+			HelperXml.FillXmlDocuments(this._processor, this._processor.DicProcessors.Values.ToList());
+
+			Dictionary<JalvaTec.Services.Business.Processor.Core.ProcessorVO, NewProcessVO> coldProcessDictionary = new Dictionary<JalvaTec.Services.Business.Processor.Core.ProcessorVO, NewProcessVO>();
+			List<DAOMethodInvocationItem> sameTransactionMethods = new List<DAOMethodInvocationItem>();
+			List<MethodInvocationItem> writeRepositoryFilesMethods = new List<MethodInvocationItem>();
+			// Collects every id in the response, including ids outside this lot, so only ids the
+			// response omitted are treated as missing.
+			List<string> returnedEventIds = new List<string>();
+
+			_log.DebugFormat("Varrendo os {0} eventos de {1} do lote: {2}", _processor.IdentifyList.Count, this.Name, _processor.LotID);
+
+			XmlManipulation xMan = new XmlManipulation();
+			xMan.ExecuteXMLReader(xmlReturned, "retEvento", "infEvento", true);
+
+			while (xMan.Read())
+			{
+				string infEventoXml = xMan.XMLResult;
+				string eventIdAttr = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventIdAttribute(infEventoXml);
+
+				returnedEventIds.Add(eventIdAttr);
+
+				// An id outside this lot is only logged. Nothing is recorded for it.
+				if (!_processor.DicProcessors.ContainsKey(eventIdAttr))
+				{
+					_log.DebugFormat("Evento de {0}: {1} - lote: {2} - não consta na lista de processos. Retorno: {3}", this.Name, eventIdAttr, _processor.LotID, infEventoXml);
+					continue;
+				}
+
+				JalvaTec.Services.Business.Processor.Core.IProcessor eventProcessor = _processor.DicProcessors[eventIdAttr];
+				JalvaTec.eForms.Services.Business.Processor.Core.EventProcessorVO evtProcessor = (JalvaTec.eForms.Services.Business.Processor.Core.EventProcessorVO)eventProcessor.ProcessorData;
+
+				// A missing or non-numeric cStat makes int.Parse throw before the database call,
+				// so none of this lot's results are saved.
+				int cStat = int.Parse(xMan.TagSeek(infEventoXml, "cStat"));
+				string xMotivo = xMan.TagSeek(infEventoXml, "xMotivo");
+
+				_log.DebugFormat("Evento de {0}: {1} - lote: {2} - CSTAT: {3} - Motivo: {4}", this.Name, eventIdAttr, _processor.LotID, cStat, xMotivo);
+
+				switch (cStat)
+				{
+					// Only 135 and 136 take the received path. Any other code is handled as a
+					// rejection.
+					case 135:
+					case 136:
+						//Evento recebido
+						this.HandleReceivedReturn(coldProcessDictionary, sameTransactionMethods, writeRepositoryFilesMethods, xMan, infEventoXml, eventIdAttr, eventProcessor, evtProcessor, cStat);
+						break;
+					default:
+						//Evento rejeitado
+						this.HandleRejectedReturn(sameTransactionMethods, infEventoXml, eventIdAttr, eventProcessor, evtProcessor, cStat, xMotivo);
+						break;
+				}
+
+				// Each matched event's document is finalized whatever the outcome, after the
+				// handler's items in the same list.
+				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, new object[] { evtProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
+			}
+
+			_log.DebugFormat("Terminou de varrer os {0} eventos de {1} do lote: {2}", _processor.IdentifyList.Count, this.Name, _processor.LotID);
+
+			// This needs the complete returnedEventIds, so it runs after the loop.
+			CheckKeysWithoutReturn(xmlReturned, sameTransactionMethods, returnedEventIds);
+			// The lot is marked Sent even when events were rejected or missing.
+			this.SetEventLot(JalvaTec.Services.Business.Log.LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);
+
+			//Atualizando o DB
+			_processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
+			// Files are written only once the database call returns. If writing files fails, the
+			// database changes have already run.
+			Repository.WriteFiles(writeRepositoryFilesMethods);
+			_log.DebugFormat("Lote de eventos de {0}: {1} atualizado no banco de dados", this.Name, _processor.LotID);
+
+			// Cleanup
+			HelperXml.FreeMemory(this._processor.DicProcessors.Values.ToList());
+		}
+
+		// Process retorno methods
+		private void HandleReceivedReturn(Dictionary<JalvaTec.Services.Business.Processor.Core.ProcessorVO, NewProcessVO> coldProcessDictionary, List<DAOMethodInvocationItem> sameTransactionMethods, List<MethodInvocationItem> writeRepositoryFilesMethods, XmlManipulation xMan, string infEventoXml, string eventIdAttr, JalvaTec.Services.Business.Processor.Core.IProcessor eventProcessor, JalvaTec.eForms.Services.Business.Processor.Core.EventProcessorVO evtProcessor, int cStat)
+		{
+			_log.DebugFormat("Evento de {0}: {1} - lote: {2} - RECEBIDO", this.Name, eventIdAttr, _processor.LotID);
+
+			evtProcessor.eAutXml = infEventoXml;
+			// Builds the document that is saved and given to the cold event process from the
+			// original event XML plus the returned infEvento.
+			string xmlB2B = B2BHelper.GetXmlEventB2BNFe(evtProcessor.eXml, infEventoXml, _connection.CabEvents);
+			SaveProcEvent(writeRepositoryFilesMethods, evtProcessor, xmlB2B);
+
+			//Atualizando o processo
+			NewProcessVO procFinalized = UpdateProcess(sameTransactionMethods, evtProcessor);
+
+			//Criando um processo de evento frio
+			CreateColdEventProcess(xmlB2B, evtProcessor, sameTransactionMethods);
+
+			//Grava os status do documento
+			MessagesManager.AddLogStatus(evtProcessor.ProcessID, evtProcessor.LogDocID, LogDocumentStatusEnum.NFeItemImmobilization, sameTransactionMethods);
+			// The immobilization status is added before EventAuthorized.
+			MessagesManager.AddLogStatus(evtProcessor.ProcessID, evtProcessor.LogDocID, LogDocumentStatusEnum.EventAuthorized, sameTransactionMethods);
+
+			//Cria o processo de integração
+			ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventFromEventProcessRetXml, sameTransactionMethods, NewProcessStatus.NotProcessed);
+
+			//Inserindo os dados do retorno
+			string nProt = xMan.TagSeek(infEventoXml, "nProt");
+			// nProt is recorded only on this path. The rejected and missing paths store null.
+			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt }));
+
+			//Insere a mensagem de Evento registrado e vinculado a NFe
+			MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.OK, MessageType.System, cStat, null);
+		}
+
+		/// <summary>
+		/// A rejection stores no file and starts no cold process. It queues only the message, the
+		/// integration process and the event update.
+		/// </summary>
+		private void HandleRejectedReturn(List<DAOMethodInvocationItem> sameTransactionMethods, string infEventoXml, string eventIdAttr, JalvaTec.Services.Business.Processor.Core.IProcessor eventProcessor, JalvaTec.eForms.Services.Business.Processor.Core.EventProcessorVO evtProcessor, int cStat, string xMotivo)
+		{
+			_log.DebugFormat("Evento de {0}: {1} - lote: {2} - REJEITADO", this.Name, eventIdAttr, _processor.LotID);
+
+			string message = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
+
+			//Insere a mensagem
+			MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Error, cStat, sameTransactionMethods, message, MessageType.System);
+
+			//Cria o processo de integração
+			ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
+
+			//Inserindo os dados do retorno
+			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null }));
+		}
+
+		/// <summary>
+		/// Each IdentifyList id must be present in DicProcessors, or the lookup throws. Missing
+		/// events get code 999, with the registration time taken from the full response.
+		/// </summary>
+		private void CheckKeysWithoutReturn(string xmlReturned, List<DAOMethodInvocationItem> sameTransactionMethods, List<string> returnedEventIds)
+		{
+			foreach (string key in _processor.IdentifyList.Where(key => !returnedEventIds.Contains(key)))
+			{
+				_log.DebugFormat("Evento de {0} {1} não estava presente no retorno do lote", this.Name, key);
+
+				JalvaTec.Services.Business.Processor.Core.IProcessor processor = _processor.DicProcessors[key];
+
+				MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.Messages.Sending_NFe_Result_Event_eventIdAttribute_NULL, StatusMessages.Error, 999, sameTransactionMethods, null);
+
+				//Cria o processo de integração
+				ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
+
+				//Inserindo os dados do retorno
+				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { processor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null }));
+				MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Error, MessageType.System, 999, null);
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using JalvaTec.eForms.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.Informix
+{
+    /// <summary>
+    /// No Informix-specific overrides. Everything is inherited from AbstractAuthenticationDAOImpl.
+    /// </summary>
+    public class IfxAuthenticationDAOImpl : AbstractAuthenticationDAOImpl
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using JalvaTec.eForms.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.Informix
+{
+    public class IfxColdInstanceDAOImpl : AbstractColdInstanceDAOImpl
+    {
+        public IfxColdInstanceDAOImpl()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using JalvaTec.Core.DAL;
+using JalvaTec.Core.Validation;
+using JalvaTec.eForms.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.Informix
+{
+    public class IfxDatacenterDAOImpl : AbstractDatacenterDAOImpl
+    {
+        public IfxDatacenterDAOImpl()
+        {
+            
+        }
+    }
+}

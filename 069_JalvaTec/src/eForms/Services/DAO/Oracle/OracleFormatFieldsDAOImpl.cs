@@ -1,0 +1,11 @@
+using JalvaTec.eForms.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.Oracle
+{
+    /// <summary>
+    /// Adds nothing to AbstractFormatFieldsDAOImpl. All behaviour is inherited unchanged.
+    /// </summary>
+    public class OracleFormatFieldsDAOImpl : AbstractFormatFieldsDAOImpl
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using JalvaTec.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.Oracle
+{
+    /// <summary>
+    /// Adds nothing to AbstractIntegrationDAOImpl. All behaviour is inherited unchanged.
+    /// </summary>
+    public class OracleIntegrationDAOImpl : AbstractIntegrationDAOImpl
+    {
+    }
+}

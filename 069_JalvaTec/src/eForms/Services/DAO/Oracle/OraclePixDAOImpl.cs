@@ -1,0 +1,8 @@
+using JalvaTec.eForms.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.Oracle
+{
+    class OraclePixDAOImpl : AbstractPixDAOImpl
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using JalvaTec.eForms.Services.DAO.Core;
+
+
+namespace JalvaTec.eForms.Services.DAO.Oracle
+{
+    /// <summary>
+    /// No Oracle-specific overrides; all behaviour comes from AbstractTaskRunnerDAOImpl.
+    /// </summary>
+    public class OracleTaskRunnerDAOImpl : AbstractTaskRunnerDAOImpl
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using JalvaTec.eForms.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.SqlServer
+{
+	/// <summary>
+	/// SQL Server variant with no overrides; all behavior comes from AbstractAutomateDAOImpl.
+	/// </summary>
+	public class SQLAutomateDAOImpl : AbstractAutomateDAOImpl
+	{
+    }
+}

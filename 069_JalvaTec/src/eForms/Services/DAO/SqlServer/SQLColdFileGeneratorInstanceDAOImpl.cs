@@ -1,0 +1,12 @@
+using JalvaTec.eForms.Services.DAO.Core;
+
+namespace JalvaTec.eForms.Services.DAO.SqlServer
+{
+    /// <summary>
+    /// SQL Server variant with no overrides; behavior comes from
+    /// AbstractColdFileGeneratorInstanceDAOImpl.
+    /// </summary>
+    public class SQLColdFileGeneratorInstanceDAOImpl : AbstractColdFileGeneratorInstanceDAOImpl
+    {
+    }
+}

@@ -1,0 +1,16 @@
+#region NAMESPACES
+
+using JalvaTec.eForms.Services.DAO.Core;
+using JalvaTec.eForms.VO.ExportDatabaseConfig;
+
+#endregion
+
+namespace JalvaTec.eForms.Services.DAO.SqlServer
+{
+	/// <summary>
+	/// All behaviour comes from the base class; this SQL Server variant overrides nothing.
+	/// </summary>
+	public class SQLExportDatabaseConfigDAOImpl : AbstractExportDatabaseConfigDAOImpl
+    {
+    }
+}

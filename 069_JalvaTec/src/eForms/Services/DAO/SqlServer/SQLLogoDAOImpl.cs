@@ -1,0 +1,14 @@
+using log4net;
+using JalvaTec.eForms.Services.DAO.Core;
+using JalvaTec.eForms.VO.DanfeTag;
+using System.Data.SqlClient;
+
+namespace JalvaTec.eForms.Services.DAO.SqlServer
+{
+	/// <summary>
+	/// SQL Server variant with no overrides; all behavior comes from AbstractLogoDAO.
+	/// </summary>
+	public class SQLLogoDAOImpl : AbstractLogoDAO
+	{        
+    }
+}

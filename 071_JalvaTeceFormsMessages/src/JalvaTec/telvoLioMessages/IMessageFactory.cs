@@ -1,0 +1,30 @@
+namespace JalvaTec.telvoLioMessages
+{
+    public enum MessageType
+    {
+        Geral = 0,
+        Evento = 1,
+    }
+
+    public enum MessageFactoryType
+    {
+        NFe = 0,
+        CTe = 1,
+        DPEC = 2,
+
+        Geral = 3,
+
+        ADe = 4,
+        MDFe = 5,
+
+        /// <summary>
+        /// Values are explicit and 6 is skipped; renumbering changes what stored integers map to.
+        /// </summary>
+        CTe200 = 7
+    }
+
+    public interface IMessageFactory
+    {
+        string GetMessage(int messageID);
+    }
+}

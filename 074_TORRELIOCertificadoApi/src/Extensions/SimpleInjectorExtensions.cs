@@ -1,0 +1,31 @@
+using System.Diagnostics.CodeAnalysis;
+using TORRELIO.Certificado.Api.ExecutionContextProvider;
+using TORRELIO.Certificado.Application.Common.Interfaces;
+using TORRELIO.Certificado.Base;
+using TORRELIO.Certificado.Base.Configuracoes;
+using TORRELIO.Certificado.Infra.Data;
+using SimpleInjector;
+using SimpleInjector.Integration.AspNetCore;
+using SimpleInjector.Lifestyles;
+using Microsoft.Extensions.DependencyInjection;
+using SimpleInjector.Integration.ServiceCollection;
+
+namespace TORRELIO.Certificado.Api.Extensions
+{
+    [ExcludeFromCodeCoverage]
+    public static class SimpleInjectorExtensions
+    {
+        public static void AddSimpleInjector(this IServiceCollection services, Container container)
+        {
+            container.Options.DefaultScopedLifestyle = new AsyncScopedLifestyle();
+            services.AddSimpleInjector(container, options => { options.AddAspNetCore().AddControllerActivation(); });
+            services.UseSimpleInjectorAspNetRequestScoping(container);
+        }
+
+        public static void AdicionarDependenciasBanco(this IServiceCollection services, Container container,
+            GerenciamentoConfiguracoes configuration)
+        {
+            Inicializacao.AdicionarDependencias(services, container, configuration);
+        }
+    }
+}

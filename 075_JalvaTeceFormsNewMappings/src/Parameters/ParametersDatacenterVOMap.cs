@@ -1,0 +1,16 @@
+using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
+using JalvaTec.eForms.New.Mappings.Abstract;
+
+namespace JalvaTec.eForms.New.Mappings.Parameters
+{
+    /// <summary>
+    /// TYPE value 14 selects this subclass; changing it orphans rows already stored.
+    /// </summary>
+    public class ParametersDatacenterVOMap : AbstractParametersMap<ParametersDatacenterVO, ParametersDatacenterXmlConfigVO>
+    {
+        public ParametersDatacenterVOMap()
+        {
+            DiscriminatorValue(14);
+        }
+    }
+}

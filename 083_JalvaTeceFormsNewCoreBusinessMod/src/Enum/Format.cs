@@ -1,0 +1,10 @@
+namespace JalvaTec.eForms.New.Core.Business.Model.Enum {
+    /// <summary>
+    /// Values start at 1, so default(Format), which is 0, matches no member.
+    /// </summary>
+    public enum Format {
+        UTF8=1,
+        ANSI=2,
+        ASCII=3
+    }
+}

@@ -1,0 +1,15 @@
+namespace JalvaTec.eForms.New.Core.Business.Model.Enum
+{
+    public enum StatisticsStatusEnum
+    {
+        /// <summary>
+        /// Explicit values 0 to 5; keep them fixed when adding statuses.
+        /// </summary>
+        Authorized = 0,
+        Cancelled = 1,
+        Forbidden = 2,
+        Nullified = 3,
+        Closed = 4,
+        Rejected = 5
+    }
+}

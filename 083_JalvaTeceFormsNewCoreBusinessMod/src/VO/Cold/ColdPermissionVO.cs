@@ -1,0 +1,39 @@
+namespace JalvaTec.eForms.New.Core.Business.Model.VO.Cold
+{
+    public class ColdPermissionVO : JalvaTec.eForms.New.Core.VO.Entity
+    {
+        public virtual long UserId { get; set; }
+
+        public virtual long ColdConnectionId { get; set; }
+
+        public virtual string FieldName { get; set; }
+
+        public virtual string Expression { get; set; }
+
+        public virtual short Denied { get; set; }
+
+        public virtual long? ProfileId { get; set; }
+
+        /// <summary>
+        /// Equals compares the user, connection, field and Denied, but GetHashCode uses Id, so two
+        /// equal permissions with different Ids get different hash codes in hashed collections.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if(obj == null)
+                return false;
+
+            var other = obj as ColdPermissionVO;
+            if (other == null)
+                return false;
+
+            return UserId == other.UserId && ColdConnectionId == other.ColdConnectionId && 
+                FieldName == other.FieldName && Denied == other.Denied;
+        }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace JalvaTec.eForms.New.Core.Business.Model.VO.DocSearch
+{
+    
+    /// <summary>
+    /// Has no members of its own; it only marks CTe search records.
+    /// </summary>
+    public class DocSearchCTeVO : DocSearchVO
+    {        
+    }
+}

@@ -1,0 +1,10 @@
+namespace JalvaTec.eForms.New.Core.Business.Model.VO.Formulary.Modal_MDFe
+{
+    /// <summary>
+    /// Classe que controla o modal de Aquaviario
+    /// </summary>
+    public class MDFeWayWaterModalVO : MDFeModalDataVO
+    {
+
+    }
+}

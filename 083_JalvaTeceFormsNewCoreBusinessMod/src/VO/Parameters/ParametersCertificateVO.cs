@@ -1,0 +1,14 @@
+using JalvaTec.eForms.New.Core.VO;
+using System.Security;
+using System.Security.Cryptography.X509Certificates;
+using System.Xml.Serialization;
+using JalvaTec.eForms.New.Core.Model.Util;
+
+
+namespace JalvaTec.eForms.New.Core.Business.Model.VO.Parameters
+{
+    /// <summary>
+    /// Binds the certificate-expiry settings type to the generic parameter base.
+    /// </summary>
+    public class ParametersCertificateVO : AbstractParametersVO<ParametersCertificateXmlConfigVO> { }
+}

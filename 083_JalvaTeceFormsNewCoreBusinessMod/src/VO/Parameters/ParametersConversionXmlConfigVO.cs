@@ -1,0 +1,55 @@
+using System;
+using System.Xml.Serialization;
+
+namespace JalvaTec.eForms.New.Core.Business.Model.VO.Parameters
+{
+    [XmlRoot("ConfigConversionParametersVO")]
+    public class ParametersConversionXmlConfigVO
+    {
+        #region - Propriedades da classe -
+
+        public bool RemoveSpecialAndAccentedCharEnabled { get; set; }
+
+        public bool RemoveEmptySpacesEnabled { get; set; }
+
+        public bool DigitVerifierEnabled { get; set; }
+
+        public bool RemoveSpecialCharEnabled { get; set; }
+        
+        public bool InsertAutomaticFields { get; set; }
+
+        public bool DigitVerifierXMLEnabled { get; set; }
+
+
+        /// <summary>
+        /// The char is not serialized directly; it goes through SeparatorString.
+        /// </summary>
+        [XmlIgnore]
+        public Char Separator { get; set; }
+
+        [XmlElement(ElementName = "Separator")]
+        public string SeparatorString
+        {
+            // The default char is '\0', so it is written as a one-character string holding that
+            // control character.
+            get { return this.Separator.ToString(); }
+            // Convert.ToChar on a string needs exactly one character. An empty or longer value
+            // throws FormatException, and so does a null value.
+            set { this.Separator = Convert.ToChar(value); }
+        }
+        #endregion
+
+        #region - Construtores -
+
+        public ParametersConversionXmlConfigVO() 
+        {
+            this.InsertAutomaticFields = false;
+            this.RemoveSpecialCharEnabled = false;
+            this.DigitVerifierEnabled = false;
+            this.RemoveEmptySpacesEnabled = false;
+            this.RemoveSpecialAndAccentedCharEnabled = false;
+            this.DigitVerifierXMLEnabled = false;
+        }
+        #endregion
+    }
+}

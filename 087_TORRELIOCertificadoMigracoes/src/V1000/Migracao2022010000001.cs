@@ -1,0 +1,69 @@
+using System;
+using TORRELIO.Space.Base.Domain.SharedKernel;
+
+namespace TORRELIO.Certificado.Migracoes.V1000;
+
+/// <summary>
+/// The version is the number in the attribute, not the class name; the runner orders and records
+/// migrations by it.
+/// </summary>
+[FluentMigrator.Migration(2023010000001)]
+public class Migracao2022010000001 : FluentMigrator.Migration
+{
+	public override void Up()
+	{
+		CriarSchema(this);
+		CriarTabela_IndiceCertificado(this);
+		CriarTabela_CertificadoEmpresa(this);
+	}
+
+	/// <summary>
+	/// Down is empty, so rolling back this version removes nothing.
+	/// </summary>
+	public override void Down()
+	{
+	}
+
+	private static Result<Exception, FluentMigrator.Migration> CriarSchema(FluentMigrator.Migration migration)
+	{
+		if (!migration.Schema.Schema("certificadodigital").Exists())
+		{
+			migration.Create.Schema("certificadodigital");
+		}
+
+		return migration;
+	}
+
+	private static Result<Exception, FluentMigrator.Migration> CriarTabela_IndiceCertificado(FluentMigrator.Migration migration)
+	{
+		// The index is only added when the Certificado table already exists, so a fresh database
+		// without that table skips it and is not revisited by this version.
+		if (migration.Schema.Schema("certificadodigital").Table("Certificado").Exists() &&
+			!migration.Schema.Schema("certificadodigital").Table("Certificado").Index("IX_Certificado_NumeroSerie").Exists())
+		{
+			migration.Create.Index("IX_Certificado_NumeroSerie")
+				.OnTable("Certificado").InSchema("certificadodigital")
+				.OnColumn("NumeroSerie");
+		}
+
+		return migration;
+	}
+
+	private static Result<Exception, FluentMigrator.Migration> CriarTabela_CertificadoEmpresa(FluentMigrator.Migration migration)
+	{
+		// Each step checks existence first, so running against a database that already has these
+		// objects creates nothing twice.
+		if (!migration.Schema.Schema("certificadodigital").Table("CertificadoEmpresa").Exists())
+		{
+			migration
+				.Create.Table("CertificadoEmpresa")
+				.InSchema("certificadodigital")
+				.WithColumn("Id").AsInt64().Identity().NotNullable().PrimaryKey().WithColumnDescription("Identificador auto incremento")
+				.WithColumn("IdCertificado").AsGuid().NotNullable().WithColumnDescription("Identifica se o certificado está ativo")
+				.WithColumn("CnpjEmpresa").AsInt64().NotNullable().WithColumnDescription("conteudo do certificado digital")
+				.Indexed("IX_CertificadoEmpresa_CnpjEmpresa");
+		}
+
+		return migration;
+	}
+}
