@@ -1,0 +1,29 @@
+#!/usr/bin/env bash
+# The one test command: builds and runs both test projects (net48 under Mono, net10.0 with dotnet test)
+# and ends on a line "N passed, N failed". Exits non-zero when a test fails or a project does not build.
+set -u
+cd "$(dirname "$0")/.."
+export MONO_IOMAP=all
+out=$(mktemp -d)
+status=0
+pkgs=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+if dotnet build tests/JalvaTec.Tests/JalvaTec.Tests.csproj -nologo -v q -clp:ErrorsOnly; then
+  mono "$pkgs/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+    tests/JalvaTec.Tests/bin/Debug/net48/JalvaTec.Tests.dll -noshadow -xml "$out/jalvatec.xml" || status=1
+else
+  status=1
+fi
+dotnet test tests/TORRELIO.Tests/TORRELIO.Tests.csproj -nologo -v q --logger "trx;LogFileName=$out/torrelio.trx" || status=1
+python3 - "$out" <<'PY'
+import glob, sys, xml.etree.ElementTree as ET
+p = f = 0
+for x in glob.glob(sys.argv[1] + '/*.xml'):
+    for a in ET.parse(x).getroot().iter('assembly'):
+        p += int(a.get('passed', 0)); f += int(a.get('failed', 0)) + int(a.get('errors', 0))
+for x in glob.glob(sys.argv[1] + '/*.trx'):
+    for c in ET.parse(x).getroot().iter():
+        if c.tag.endswith('Counters'):
+            p += int(c.get('passed', 0)); f += int(c.get('failed', 0)) + int(c.get('error', 0))
+print(f'{p} passed, {f} failed')
+PY
+exit $status
