@@ -1,4 +1,6 @@
+#if !NO_INFORMIX_DRIVER
 using IBM.Data.Informix;
+#endif
 using System;
 using System.Data;
 
@@ -188,10 +190,12 @@ namespace JalvaTec.License.Core.DAL
 
             command.CommandType = commandType;
 
+#if !NO_INFORMIX_DRIVER
             if (dbconnection is IfxConnection)
             {
                 commandText = PrepareInformixCommand(dbconnection, transaction, commandType, commandText, timeout);
             }
+#endif
 
             command.CommandText = commandText;
 

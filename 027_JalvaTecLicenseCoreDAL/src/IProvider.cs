@@ -28,7 +28,9 @@ namespace JalvaTec.License.Core.DAL
         [Description("ODBC")]
         ODBC,
         [Description("Informix")]
-        INFORMIX
+        INFORMIX,
+        [Description("MySql")]
+        MySql
     }
 
     /// <summary>

@@ -71,18 +71,18 @@ namespace JalvaTec.License.Util
 
         private static Totals GenerateTotals(List<StatisticsVO> productInOut)
         {
-            var listAuthor = FindStatistcsBy(productInOut, StatisticsKindEnum.Author);
-            var listCan = FindStatistcsBy(productInOut, StatisticsKindEnum.Can);
+            var listAuthor = FindStatistcsBy(productInOut, StatisticsKindEnum.Autorizado);
+            var listCan = FindStatistcsBy(productInOut, StatisticsKindEnum.Cancelado);
 
             var total = new Totals()
             {
                 TotalCan = listCan.Count,
                 TotalAuthor = listAuthor.Where(x => !x.Aborted).Count(),
-                TotalDen = FindStatistcsBy(productInOut, StatisticsKindEnum.Den).Count,
-                TotalInut = FindStatistcsBy(productInOut, StatisticsKindEnum.Inut).Count,
+                TotalDen = FindStatistcsBy(productInOut, StatisticsKindEnum.Denegado).Count,
+                TotalInut = FindStatistcsBy(productInOut, StatisticsKindEnum.Inutilizado).Count,
                 TotalAbort = productInOut.Where(vo => vo.Aborted).Count(),
-                TotalAuthorTransfer = listAuthor.Where(x => GetCnpjRaiz(x.Cnpj) == GetCnpjRaiz(x.CnpjDest) && x.DocumentType == DocumentTypeEnum.CTe).Count(),
-                TotalCanTransfer = listCan.Where(x => x.Cnpj == x.CnpjDest && x.DocumentType == DocumentTypeEnum.CTe).Count()
+                TotalAuthorTransfer = listAuthor.Where(x => GetCnpjRaiz(x.Cnpj) == GetCnpjRaiz(x.CnpjDest) && x.DocumentType == DocumentTypeEnum.In).Count(),
+                TotalCanTransfer = listCan.Where(x => x.Cnpj == x.CnpjDest && x.DocumentType == DocumentTypeEnum.In).Count()
             };
 
             return total;
@@ -104,7 +104,7 @@ namespace JalvaTec.License.Util
                     cidades.Add(new Cidade
                     {
                         cMun = cidade.Key.ToString(),
-                        Value = cidade.Where(y => y.Kind == StatisticsKindEnum.Author).Count()
+                        Value = cidade.Where(y => y.Kind == StatisticsKindEnum.Autorizado).Count()
                     });
                 }
             }

@@ -9,7 +9,7 @@ namespace JalvaTec.License.VO.Enum
   public enum ProductCode
   {
     [Description("NF-e")]
-    Nfe = 1,
+    NFe = 1,
 
     [Description("NF-e de Entrada")]
     NFeEntrada = 2,
