@@ -86,7 +86,7 @@ namespace JalvaTec.License.Client.CTe.Controller
 
         #region Private Methods
         /// <summary>
-        /// CTe rows go under CTeIn grouped by destination CNPJ; NFe rows go under CTeOut grouped by
+        /// Incoming (In) rows go under CTeIn grouped by destination CNPJ; outgoing (Out) rows go under CTeOut grouped by
         /// issuer CNPJ. Rows of any other document type are left out of both lists.
         /// </summary>
         private StatisticsXml CreateStatisticsXml(List<StatisticsVO> statistics, LicenseVO license, string token)
@@ -95,7 +95,7 @@ namespace JalvaTec.License.Client.CTe.Controller
             { 
                 _log.Debug("Nenhum registro novo de estatistica encontrado para CTe");
                 // With no rows, both tags are still produced, built as empty entries for the CTe
-                // and CTg product codes.
+                // and CTeEntrada product codes.
                 return GenerateProductNFeEmpty(license, token);
             }
             
@@ -121,7 +121,7 @@ namespace JalvaTec.License.Client.CTe.Controller
             statisticXml.StatisticID = statistics.LastOrDefault().StatisticsId;
 
             // Where never returns null, so the null check that follows is always true.
-            var CTeHostList = statistics.Where(x => x.DocumentType == DocumentTypeEnum.CTe)?.ToList();
+            var CTeHostList = statistics.Where(x => x.DocumentType == DocumentTypeEnum.In)?.ToList();
             if (CTeHostList != null && CTeHostList.Count > 0)
             {
                 foreach (var Cnpjs in CTeHostList.GroupBy(x => x.CnpjDest))
@@ -132,7 +132,7 @@ namespace JalvaTec.License.Client.CTe.Controller
                 }
             }
 
-            var CTeGuestList = statistics.Where(x => x.DocumentType == DocumentTypeEnum.NFe)?.ToList();
+            var CTeGuestList = statistics.Where(x => x.DocumentType == DocumentTypeEnum.Out)?.ToList();
             if (CTeGuestList != null && CTeGuestList.Count > 0)
             {
                 //Group CNPJs
@@ -148,7 +148,7 @@ namespace JalvaTec.License.Client.CTe.Controller
         }
 
         /// <summary>
-        /// Builds CTeOut under product code CTe and CTeIn under product code CTg, with no CNPJ
+        /// Builds CTeOut under product code CTe and CTeIn under product code CTeEntrada, with no CNPJ
         /// entries.
         /// </summary>
         private StatisticsXml GenerateProductNFeEmpty(LicenseVO license, string token)
@@ -157,16 +157,16 @@ namespace JalvaTec.License.Client.CTe.Controller
 
             statisticsXml.CTeOut = StatisticCreator.GenerateProductInOutEmpty(license, token, ProductCode.CTe);
 
-            statisticsXml.CTeIn = StatisticCreator.GenerateProductInOutEmpty(license, token, ProductCode.CTg);
+            statisticsXml.CTeIn = StatisticCreator.GenerateProductInOutEmpty(license, token, ProductCode.CTeEntrada);
 
             return statisticsXml;
         }
 
         private CrossTalkMessage CreateCrossTalkMessage(StatisticsXml xmlStatistic, LicenseVO license, string lastToken)
         {
-            // Takes the first enterprise of the first CTe or CTg product. If there is no such
+            // Takes the first enterprise of the first CTe or CTeEntrada product. If there is no such
             // product, the id is an empty string.
-            var productPreMake = license.Products.Where(p => p.Code == (int)ProductCode.CTe || p.Code == (int)ProductCode.CTg);
+            var productPreMake = license.Products.Where(p => p.Code == (int)ProductCode.CTe || p.Code == (int)ProductCode.CTeEntrada);
 
             var vlEnterpriseId = productPreMake != null && productPreMake.Count() > 0
                                 ? productPreMake.FirstOrDefault().Enterprises.FirstOrDefault().Identification
@@ -186,9 +186,9 @@ namespace JalvaTec.License.Client.CTe.Controller
             {
                 ResponseCode = (Byte)HttpStatusCode.OK,
                 ResponseCodeMessage = "Processamento realizado com sucesso",
-                ProcessCode = (int)ProcessCodesEnum.StatisticsReceipt,
-                MessageType = (int)MessageTypesEnum.License,
-                ExchangePattern = (Byte)ExchangePatternsEnum.Request,
+                ProcessCode = (int)ProcessCodeEnum.StatisticsSend,
+                MessageType = (int)MessageTypeEnum.License,
+                ExchangePattern = (Byte)ExchangePatternEnum.Request,
                 ContentType = "text/xml",
                 GUID = Guid.NewGuid(),
                 DateTime = DateTime.Now,

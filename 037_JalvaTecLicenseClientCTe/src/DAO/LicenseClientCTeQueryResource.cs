@@ -20,6 +20,8 @@ namespace JalvaTec.License.Client.CTe.DAO
 
         public const string ConsultStatisticFirebird = "SELECT FIRST {0}LOTCOUNT\r\n\t                        STAT.STATISTICSID, STAT.CNPJSTR, STAT.CNPJDESTSTR, STAT.DOCTYPE, STAT.ABORTED, STAT.STATISTICSDATE, STAT.TPAMB, STAT.KIND\r\n                        FROM \r\n\t                        TBSTATISTICS STAT \r\n                        WHERE\r\n\t                        STAT.PROCESSED = 0 AND \r\n\t                        STAT.TPAMB = 1 AND\r\n\t                        STAT.MODEL = {0}STATMODEL \r\n                        ORDER BY STAT.STATISTICSID";
 
+        public const string ConsultStatisticMySql = "SELECT STAT.STATISTICSID, STAT.CNPJSTR, STAT.CNPJDESTSTR, STAT.DOCTYPE, STAT.ABORTED, STAT.STATISTICSDATE, STAT.TPAMB, STAT.KIND FROM TBSTATISTICS STAT WHERE STAT.PROCESSED = 0 AND STAT.TPAMB = 1 AND STAT.MODEL = {0}STATMODEL ORDER BY STAT.STATISTICSID LIMIT {0}LOTCOUNT";
+
         /// <summary>
         /// Only the first TYPE = 8 row is read; with several such rows, which one comes back is not
         /// fixed because there is no ORDER BY.
@@ -29,5 +31,7 @@ namespace JalvaTec.License.Client.CTe.DAO
         public const string GetProxyOracle = "SELECT * FROM (SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8) WHERE ROWNUM = 1";
 
         public const string GetProxyFirebird = "SELECT FIRST 1 PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8";
+
+        public const string GetProxyMySql = "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8 LIMIT 1";
     }
 }

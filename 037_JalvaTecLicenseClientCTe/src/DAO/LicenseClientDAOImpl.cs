@@ -37,14 +37,17 @@ namespace JalvaTec.License.Client.CTe.DAO
 
             switch (provider.DBProvider())
             {
-                case DBProviders.SQLSERV:
+                case DBProviders.SqlServer:
                     sql = LicenseClientCTeQueryResource.ConsultStatisticSQLServ;
                     break;
-                case DBProviders.FIREBIRD:
+                case DBProviders.Firebird:
                     sql = LicenseClientCTeQueryResource.ConsultStatisticFirebird;
                     break;
-                case DBProviders.ORACLE:
+                case DBProviders.Oracle:
                     sql = LicenseClientCTeQueryResource.ConsultStatisticOracle;
+                    break;
+                case DBProviders.MySql:
+                    sql = LicenseClientCTeQueryResource.ConsultStatisticMySql;
                     break;
             }
             // This must run before string.Format: "{0}LOTCOUNT" would otherwise become the prefix
@@ -55,7 +58,7 @@ namespace JalvaTec.License.Client.CTe.DAO
             DataBaseParameters parameters = new DataBaseParameters(provider);
             // GetHashCode on an enum returns its underlying integer value, so this binds the model
             // number.
-            parameters.Add("STATMODEL", StatisticModelEnum.LICENSECTE.GetHashCode());
+            parameters.Add("STATMODEL", StatisticModelEnum.CTe.GetHashCode());
 
             sql = string.Format(sql, provider.DBParameterPrefix());
 
@@ -90,14 +93,14 @@ namespace JalvaTec.License.Client.CTe.DAO
         {
             var provider = DataBaseContextManager.GetProvider();
             // ROWLOCK applies only on SQL Server; other providers get no hint.
-            string fastCommit = provider.DBProvider() == DBProviders.SQLSERV ? "WITH(ROWLOCK)" : string.Empty;
+            string fastCommit = provider.DBProvider() == DBProviders.SqlServer ? "WITH(ROWLOCK)" : string.Empty;
             string parameterPrefix = provider.DBParameterPrefix();
             string sql = "UPDATE TBSTATISTICS " + fastCommit + " SET PROCESSED = 1 WHERE STATISTICSID <= " + parameterPrefix + "LASTID AND PROCESSED = 0 AND MODEL = " + parameterPrefix + "MODEL";
 
             DataBaseParameters parameters = new DataBaseParameters(provider);
 
             parameters.Add("LASTID", lastId);
-            parameters.Add("MODEL", StatisticModelEnum.LICENSECTE.GetHashCode());
+            parameters.Add("MODEL", StatisticModelEnum.CTe.GetHashCode());
             DataBaseContextManager.ExecuteNonQuery(sql, parameters, 600);
         }
 
@@ -107,14 +110,17 @@ namespace JalvaTec.License.Client.CTe.DAO
 
             switch (DataBaseContextManager.GetProvider().DBProvider())
             {
-                case DBProviders.SQLSERV:
+                case DBProviders.SqlServer:
                     sql = LicenseClientCTeQueryResource.GetProxySQLServ;
                     break;
-                case DBProviders.FIREBIRD:
+                case DBProviders.Firebird:
                     sql = LicenseClientCTeQueryResource.GetProxyFirebird;
                     break;
-                case DBProviders.ORACLE:
+                case DBProviders.Oracle:
                     sql = LicenseClientCTeQueryResource.GetProxyOracle;
+                    break;
+                case DBProviders.MySql:
+                    sql = LicenseClientCTeQueryResource.GetProxyMySql;
                     break;
             }
 

@@ -36,22 +36,22 @@ namespace JalvaTec.License.SupportComponent.Controller
                 if (string.IsNullOrEmpty(file))
                 {
                     _log.Warn("Não foi possivel concluir o processo de ativação de licença.");
-                    return ActivateLicenseStatusEnum.ErrorToDecrypt;
+                    return ActivateLicenseStatusEnum.LicenseErrorDecrypt;
                 }
 
                 License      = DeserializeLicenseXml(file);
                 if (License == null)
                 {
                     _log.Debug("Não foi possivel salvar a licença. Erro ao carregar objeto.");
-                    return ActivateLicenseStatusEnum.ErrorToSaveLicenseXml;
+                    return ActivateLicenseStatusEnum.LicenseErrorDeserialize;
                 }
 
                 _log.Debug("Salvando licença em banco.");
                 var saveResult = _service.SaveLicenseXml(licenseXml, License.LicenseId);
-                if (saveResult != ActivateLicenseStatusEnum.Success)
+                if (saveResult != ActivateLicenseStatusEnum.LicenseLoad)
                 {
                     _log.Debug("Licença não pode ser salva. Removendo a mesma da memoria.");
-                    // Clearing the license makes a later ActivateLicense return NotLoaded instead
+                    // Clearing the license makes a later ActivateLicense return LicenseNotFoundInMemory instead
                     // of activating an unsaved license.
                     License = null;
                 }
@@ -66,7 +66,7 @@ namespace JalvaTec.License.SupportComponent.Controller
             {
                 _log.Debug("Ocorreu um erro ao salvar a Licença.");
                 _log.ErrorFormat("Não foi possivel carregar a licença.\nErro reportado: {0}", ex.Message);
-                return ActivateLicenseStatusEnum.Exception;
+                return ActivateLicenseStatusEnum.LicenseErrorOnLoad;
             }
         }
 
@@ -80,7 +80,7 @@ namespace JalvaTec.License.SupportComponent.Controller
             if (License == null)
             {
                 _log.Debug("Não é possivel ativar uma licença que não esteja em memoria.");
-                return ActivateLicenseStatusEnum.NotLoaded;
+                return ActivateLicenseStatusEnum.LicenseNotFoundInMemory;
             }
 
             try
@@ -94,12 +94,12 @@ namespace JalvaTec.License.SupportComponent.Controller
                 _log.Info(string.Format("Removendo licença do banco com o guid {0}.", License.LicenseId));
                 _service.RemoveObsoleteLicense(License);
                 
-                return ActivateLicenseStatusEnum.ErrorToActivate;
+                return ActivateLicenseStatusEnum.LicenseErrorOnActivate;
             }
         }
 
         /// <summary>
-        /// Any exception is logged and reported as 1.
+        /// Any exception is logged and reported as ProductNotRegistered (1), a refusal.
         /// </summary>
         public int ValidateCnpj(string cnpj, ProductCode productCode, DateTime date)
         {
@@ -110,7 +110,7 @@ namespace JalvaTec.License.SupportComponent.Controller
             catch (Exception ex)
             {
                 _log.ErrorFormat("Erro ao validar CNPJ. Mensagem: {0}, ST: {1}", ex.Message, ex.StackTrace);
-                return 1;
+                return (int)CnpjStatusEnum.ProductNotRegistered;
             }
         }
 
@@ -135,7 +135,7 @@ namespace JalvaTec.License.SupportComponent.Controller
         }
 
         /// <summary>
-        /// Returns null on failure so Load can report ErrorToDecrypt rather than Exception.
+        /// Returns null on failure so Load can report LicenseErrorDecrypt rather than LicenseErrorOnLoad.
         /// </summary>
         private string DecryptLicense(string licenseXml)
         {
@@ -151,7 +151,7 @@ namespace JalvaTec.License.SupportComponent.Controller
         }
 
         /// <summary>
-        /// Returns null on failure so Load can report ErrorToSaveLicenseXml.
+        /// Returns null on failure so Load can report LicenseErrorDeserialize.
         /// </summary>
         private LicenseVO DeserializeLicenseXml(string licenseXml)
         {

@@ -27,17 +27,21 @@ namespace JalvaTec.License.SupportComponent.DAO
             var provider = DataBaseContextManager.GetProvider();
             switch (provider.DBProvider())
             {
-                case DBProviders.SQLServer:
+                case DBProviders.SqlServer:
                     strSql = @"INSERT INTO TBLICENSE (LICENSEXML, LASTUPDATE, LASTSTATISTICID, LASTTRANSMISSION, LICENSEGUID)
                         VALUES ({0}LICENSEXML, GETDATE(), 'AQ==', {0}LASTTRANSMISSION, {0}LICENSEGUID)";
                     break;
-                case DBProviders.ORACLE:
+                case DBProviders.Oracle:
                     strSql = @"INSERT INTO TBLICENSE (LICENSEXML, LASTUPDATE, LASTSTATISTICID, LASTTRANSMISSION, LICENSEGUID)
                         VALUES ({0}LICENSEXML, SYSDATE, 'AQ==', {0}LASTTRANSMISSION, {0}LICENSEGUID)";
                     break;
-                case DBProviders.PERVASIVE:
+                case DBProviders.INFORMIX:
                     strSql = @"INSERT INTO TBLICENSE (LICENSEXML, LASTUPDATE, LASTSTATISTICID, LASTTRANSMISSION, LICENSEGUID)
                         VALUES ({0}LICENSEXML, TODAY, 'AQ==', {0}LASTTRANSMISSION, {0}LICENSEGUID)";
+                    break;
+                case DBProviders.MySql:
+                    strSql = @"INSERT INTO TBLICENSE (LICENSEXML, LASTUPDATE, LASTSTATISTICID, LASTTRANSMISSION, LICENSEGUID)
+                        VALUES ({0}LICENSEXML, NOW(), 'AQ==', {0}LASTTRANSMISSION, {0}LICENSEGUID)";
                     break;
             }
 
@@ -180,14 +184,17 @@ namespace JalvaTec.License.SupportComponent.DAO
 
             switch (DataBaseContextManager.GetProvider().DBProvider())
             {
-                case DBProviders.SQLServer:
+                case DBProviders.SqlServer:
                     strSql = @"SELECT TOP 1 LICENSEXML FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC";
                     break;
-                case DBProviders.ORACLE:
+                case DBProviders.Oracle:
                     strSql = @"SELECT LICENSEXML FROM (SELECT LICENSEXML FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC) WHERE ROWNUM <= 1";
                     break;
-                case DBProviders.PERVASIVE:
+                case DBProviders.INFORMIX:
                     strSql = @"SELECT FIRST 1 LICENSEXML FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC";
+                    break;
+                case DBProviders.MySql:
+                    strSql = @"SELECT LICENSEXML FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC LIMIT 1";
                     break;
             }
 
@@ -197,13 +204,13 @@ namespace JalvaTec.License.SupportComponent.DAO
         }
 
         /// <summary>
-        /// NFSe and CTeOS read TBPROXY; every other product reads the first type-8 parameter XML.
+        /// NFSe and NFSe de Entrada read TBPROXY; every other product reads the first type-8 parameter XML.
         /// NFCe parses that XML in its own format, and all others return null when it is missing or
         /// reports no proxy use.
         /// </summary>
         public ConnectorProxy GetConnectorProxy(ProductCode product)
         {
-            if (product == ProductCode.NFSe || product == ProductCode.CTeOS)
+            if (product == ProductCode.NFSe || product == ProductCode.NFSeEntrada)
             {
                 return GetNFSeProxy();
             }
@@ -211,14 +218,17 @@ namespace JalvaTec.License.SupportComponent.DAO
             var strSql = string.Empty;
             switch (DataBaseContextManager.GetProvider().DBProvider())
             {
-                case DBProviders.SQLServer:
+                case DBProviders.SqlServer:
                     strSql = @"SELECT TOP 1 PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8";
                     break;
-                case DBProviders.ORACLE:
+                case DBProviders.Oracle:
                     strSql = @"SELECT * FROM (SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8) WHERE ROWNUM = 1";
                     break;
-                case DBProviders.PERVASIVE:
+                case DBProviders.INFORMIX:
                     strSql = @"SELECT FIRST 1 PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8";
+                    break;
+                case DBProviders.MySql:
+                    strSql = @"SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8 LIMIT 1";
                     break;
             }
 

@@ -36,7 +36,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 	{
 
-		private const string EncryptionKey = "<ENCRYPTION_KEY>";
+		private const string EncryptionKey = "ENCRYPTION_KEY_PLACEHOLDER";
 
 
 
@@ -100,7 +100,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 					_log.Info("Esta licença ja se encontra salva no banco de dados.");
 
-					return ActivateLicenseStatusEnum.LICENSE_ALREADY_INSTALLED;
+					return ActivateLicenseStatusEnum.LicenseAlreadyInDataBase;
 
 				}
 
@@ -120,7 +120,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 
 
-				return ActivateLicenseStatusEnum.LICENSE_SUCCESS_INSTALLED;
+				return ActivateLicenseStatusEnum.LicenseLoad;
 
 			}
 
@@ -132,7 +132,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 
 
-				return ActivateLicenseStatusEnum.LICENSE_INSTALLATION_ERROR;
+				return ActivateLicenseStatusEnum.LicenseErrorSavingInDataBase;
 
 			}
 
@@ -162,7 +162,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 
 
-				if (status != ActivateLicenseStatusEnum.LICENSE_ACTIVATED)
+				if (status != ActivateLicenseStatusEnum.LicenseActivate)
 
 				{
 
@@ -216,7 +216,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 
 
-				return ActivateLicenseStatusEnum.LICENSE_ACTIVATED;
+				return ActivateLicenseStatusEnum.LicenseActivate;
 
 			}
 
@@ -228,7 +228,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 				RemoveObsoleteLicense(license);
 
-				return ActivateLicenseStatusEnum.LICENSE_ERROR_ACTIVATED;
+				return ActivateLicenseStatusEnum.LicenseErrorOnActivate;
 
 			}
 
@@ -250,7 +250,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			{
 
-				return LogValidationReturn(CnpjStatusEnum.ERROR, "Não foi encontrada nenhuma licença no banco de dados.");
+				return LogValidationReturn(CnpjStatusEnum.ProductNotRegistered, "Não foi encontrada nenhuma licença no banco de dados.");
 
 			}
 
@@ -259,12 +259,12 @@ namespace JalvaTec.License.SupportComponent.Service
 			var lastTransmission = GetLastTransmission(license.LicenseId);
 
 			// A missing transmission record yields DateTime.MinValue, which makes the elapsed days
-			// far exceed the limit, so validation returns OVERTIME.
+			// far exceed the limit, so validation returns SendStatisticExpired.
 			if (date.Subtract(lastTransmission).Days > license.LimitForValidation)
 
 			{
 
-				return LogValidationReturn(CnpjStatusEnum.OVERTIME, "Período limite de envio entre estatísticas foi atingido.");
+				return LogValidationReturn(CnpjStatusEnum.SendStatisticExpired, "Período limite de envio entre estatísticas foi atingido.");
 
 			}
 
@@ -276,7 +276,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			{
 
-				return LogValidationReturn(CnpjStatusEnum.ERROR, $"Produto não está cadastrado na licença.");
+				return LogValidationReturn(CnpjStatusEnum.ProductNotRegistered, $"Produto não está cadastrado na licença.");
 
 			}
 
@@ -300,13 +300,13 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			{
 
-				return LogValidationReturn(CnpjStatusEnum.EXPIRED, "Licença expirou.");
+				return LogValidationReturn(CnpjStatusEnum.ExpiredLicense, "Licença expirou.");
 
 			}
 
 
 
-			return LogValidationReturn(CnpjStatusEnum.VALID, "Licença valida.");
+			return LogValidationReturn(CnpjStatusEnum.ValidCNPJ, "Licença valida.");
 
 		}
 
@@ -621,7 +621,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			if (product is null)
 
-				return ActivateLicenseStatusEnum.LICENSE_PRODUCT_NOT_EXISTS;
+				return ActivateLicenseStatusEnum.LicenseWithoutProducts;
 
 
 
@@ -629,7 +629,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			if (crossTalkMessage is null)
 
-				return ActivateLicenseStatusEnum.CROSSTALK_NOT_CREATED;
+				return ActivateLicenseStatusEnum.LicenseErrorCreatingCrosstalk;
 
 
 
@@ -639,9 +639,9 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			// The proxy must be configured on _webServer before the call. A null proxy clears any
 			// proxy left over from an earlier activation.
-			if (CreateProxy((ProductCode)product.Code) == ActivateLicenseStatusEnum.PROXY_ERROR)
+			if (CreateProxy((ProductCode)product.Code) == ActivateLicenseStatusEnum.LicenseErrorProxyNotFound)
 
-				return ActivateLicenseStatusEnum.PROXY_ERROR;
+				return ActivateLicenseStatusEnum.LicenseErrorProxyNotFound;
 
 
 
@@ -649,7 +649,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			if (ret is null)
 
-				return ActivateLicenseStatusEnum.CROSSTALK_NOT_SENDED;
+				return ActivateLicenseStatusEnum.LicenseErrorInvokingWebService;
 
 
 
@@ -685,7 +685,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 
 
-					return ActivateLicenseStatusEnum.LICENSE_ACTIVATED;
+					return ActivateLicenseStatusEnum.LicenseActivate;
 
 				}
 
@@ -706,33 +706,33 @@ namespace JalvaTec.License.SupportComponent.Service
 
 				{
 
-					case MessageCodeEnum.LICENSE_GUID_NOT_FOUND:
+					case MessageCodeEnum.LicenseNotFound:
 
-						return ActivateLicenseStatusEnum.LICENSE_GUID_NOT_FOUND;
-
-
-
-					case MessageCodeEnum.LICENSE_LIMIT_EXCEEDED:
-
-						return ActivateLicenseStatusEnum.LICENSE_LIMIT_EXCEEDED;
+						return ActivateLicenseStatusEnum.LicenseNotFound;
 
 
 
-					case MessageCodeEnum.LICENSE_BAD_REQUEST:
+					case MessageCodeEnum.LicenseAlreadyActive:
 
-						return ActivateLicenseStatusEnum.LICENSE_BAD_REQUEST;
+						return ActivateLicenseStatusEnum.LicenseAlreadyActive;
 
 
 
-					case MessageCodeEnum.LICENSE_INTERNAL_ERROR:
+					case MessageCodeEnum.LicensePendingOrCancelled:
 
-						return ActivateLicenseStatusEnum.LICENSE_SERVER_INTERNAL_ERROR;
+						return ActivateLicenseStatusEnum.LicensePendingOrCancelled;
+
+
+
+					case MessageCodeEnum.LicenseExpired:
+
+						return ActivateLicenseStatusEnum.LicenseExpired;
 
 
 
 					default:
 
-						return ActivateLicenseStatusEnum.LICENSE_NOT_APROVED;
+						return ActivateLicenseStatusEnum.LicenseNotActivate;
 
 				}
 
@@ -742,7 +742,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 			_log.Debug("Objeto de CrossTalkMessage não carregou. Não foi possivel aprovar a licença.");
 
-			return ActivateLicenseStatusEnum.LICENSE_NOT_APROVED;
+			return ActivateLicenseStatusEnum.LicenseNotActivate;
 
 		}
 
@@ -757,7 +757,7 @@ namespace JalvaTec.License.SupportComponent.Service
 			{
 
 				// A product with no enterprises throws here, and the exception is turned into a
-				// null return, which the caller reports as CROSSTALK_NOT_CREATED.
+				// null return, which the caller reports as LicenseErrorCreatingCrosstalk.
 				var cnpj = product.Enterprises.FirstOrDefault().Identification;
 
 
@@ -786,11 +786,11 @@ namespace JalvaTec.License.SupportComponent.Service
 
 					{
 
-						ProcessCode = (int)ProcessCodeEnum.LOAD_NEW_LICENSE,
+						ProcessCode = (int)ProcessCodeEnum.ActivateLicense,
 
-						MessageType = (int)MessageTypeEnum.LICENSE_ACTIVATION_REQUEST,
+						MessageType = (int)MessageTypeEnum.License,
 
-						ExchangePattern = (byte)ExchangePatternEnum.EXCHANGE_REQUEST,
+						ExchangePattern = (byte)ExchangePatternEnum.Request,
 
 						ResponseCode = (byte)0,
 
@@ -907,9 +907,9 @@ namespace JalvaTec.License.SupportComponent.Service
 
 					_webServer.Proxy = null;
 
-					// LICENSE_ACTIVATED here only means that no proxy error occurred. The caller
-					// checks for PROXY_ERROR alone.
-					return ActivateLicenseStatusEnum.LICENSE_ACTIVATED;
+					// LicenseActivate here only means that no proxy error occurred. The caller
+					// checks for LicenseErrorProxyNotFound alone.
+					return ActivateLicenseStatusEnum.LicenseActivate;
 
 				}
 
@@ -923,7 +923,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 					_webServer.Proxy = null;
 
-					return ActivateLicenseStatusEnum.LICENSE_ACTIVATED;
+					return ActivateLicenseStatusEnum.LicenseActivate;
 
 				}
 
@@ -959,7 +959,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 
 
-				return ActivateLicenseStatusEnum.LICENSE_ACTIVATED;
+				return ActivateLicenseStatusEnum.LicenseActivate;
 
 			}
 
@@ -969,7 +969,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 				_log.ErrorFormat("Erro ao criar conexão proxy.\nErro: {0}", ex.Message);
 
-				return ActivateLicenseStatusEnum.PROXY_ERROR;
+				return ActivateLicenseStatusEnum.LicenseErrorProxyNotFound;
 
 			}
 
@@ -1105,7 +1105,7 @@ namespace JalvaTec.License.SupportComponent.Service
 
 				{
 
-					return LogValidationReturn(CnpjStatusEnum.NOTFOUND, "CNPJ não cadastrado na licença.");
+					return LogValidationReturn(CnpjStatusEnum.NotRegisteredCNPJ, "CNPJ não cadastrado na licença.");
 
 				}
 
@@ -1180,13 +1180,13 @@ namespace JalvaTec.License.SupportComponent.Service
 
 				{
 
-					return LogValidationReturn(CnpjStatusEnum.VALID, "Licença valida.");
+					return LogValidationReturn(CnpjStatusEnum.ValidCNPJ, "Licença valida.");
 
 				}
 
 
 
-				return LogValidationReturn(CnpjStatusEnum.NOTFOUND, "CNPJ não cadastrado na licença.");
+				return LogValidationReturn(CnpjStatusEnum.NotRegisteredCNPJ, "CNPJ não cadastrado na licença.");
 
 			}
 

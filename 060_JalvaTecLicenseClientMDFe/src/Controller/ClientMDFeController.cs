@@ -93,7 +93,7 @@ namespace JalvaTec.License.Client.MDFe.Controller
                 StatisticID = statistics.LastOrDefault().StatisticsId
             };
 
-            var statisticsIn = statistics.Where(x => x.DocumentType == DocumentTypeEnum.MDFeIn).ToList();
+            var statisticsIn = statistics.Where(x => x.DocumentType == DocumentTypeEnum.In).ToList();
 
             if (!(statisticsIn is null) && statisticsIn.Count > 0)
             {
@@ -104,7 +104,7 @@ namespace JalvaTec.License.Client.MDFe.Controller
                     item.MDFeIn.CNPJ.Add(cnpj);
                 }
             }
-            var statisticsOut = statistics.Where(x => x.DocumentType == DocumentTypeEnum.MDFeOut).ToList();
+            var statisticsOut = statistics.Where(x => x.DocumentType == DocumentTypeEnum.Out).ToList();
 
             if (!(statisticsOut is null) && statisticsOut.Count > 0)
             {
@@ -123,7 +123,7 @@ namespace JalvaTec.License.Client.MDFe.Controller
         {
             return new StatisticsXml
             {
-                MDFeIn = StatisticCreator.GenerateProductInOutEmpty(license, token, ProductCode.MDFeNoPaper),
+                MDFeIn = StatisticCreator.GenerateProductInOutEmpty(license, token, ProductCode.MDFeEntrada),
                 MDFeOut = StatisticCreator.GenerateProductInOutEmpty(license, token, ProductCode.MDFe)
             };
         }

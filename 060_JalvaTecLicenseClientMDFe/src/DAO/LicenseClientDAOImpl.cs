@@ -75,6 +75,20 @@ namespace JalvaTec.License.Client.MDFe.DAO
 	                        STAT.MODEL = {0}STATMODEL 
                         ORDER BY STAT.STATISTICSID";
                     break;
+
+                case DBProviders.MySql:
+                    // MDFe
+                    stringBuilder = @"SELECT
+                            STAT.STATISTICSID, STAT.CNPJSTR, STAT.CNPJDESTSTR, STAT.DOCTYPE, STAT.ABORTED, STAT.STATISTICSDATE, STAT.TPAMB, STAT.KIND
+                        FROM
+                            TBSTATISTICS STAT
+                        WHERE
+                            STAT.PROCESSED = 0 AND
+                            STAT.TPAMB = 1 AND
+                            STAT.MODEL = {0}STATMODEL
+                        ORDER BY STAT.STATISTICSID
+                        LIMIT {0}LOTCOUNT";
+                    break;
             }
 
             stringBuilder = stringBuilder.Replace("{0}LOTCOUNT", statisticLot.ToString());
@@ -141,6 +155,9 @@ namespace JalvaTec.License.Client.MDFe.DAO
                     break;
                 case DBProviders.Firebird:
                     stringBuilder = "SELECT FIRST 1 PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8";
+                    break;
+                case DBProviders.MySql:
+                    stringBuilder = "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 8 LIMIT 1";
                     break;
             }
 

@@ -24,11 +24,11 @@ namespace JalvaTec.License.Client.DAO
                 var connectionString = Util.Util.RegistryUtil.GetConnectionString();
                 var dbProvider = (DBProviders)Util.Util.RegistryUtil.GetProvider();
 
-                DataBaseContextManager.Instance.CreateContext("LicenseContext", connectionString, dbProvider);
+                DataBaseContextManager.Instance.CreateContext("LicenseContext", connectionString, dbProvider, true);
             }
             else
             {
-                DataBaseContextManager.Instance.SetContext("LicenseContext");
+                DataBaseContextManager.Instance.SetContext("LicenseContext", true);
             }
         }
 
@@ -121,7 +121,7 @@ namespace JalvaTec.License.Client.DAO
         public String GetLastLicense()
         {
             string query = string.Empty;
-            // A provider other than the three listed leaves the query empty.
+            // A provider other than the four listed leaves the query empty.
             switch (DataBaseContextManager.GetProvider().DBProvider())
             {
                 case DBProviders.SqlServer:
@@ -130,8 +130,11 @@ namespace JalvaTec.License.Client.DAO
                 case DBProviders.Oracle:
                     query = "SELECT LICENSEXML FROM (SELECT LICENSEXML FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC) WHERE ROWNUM <= 1";
                     break;
-                case DBProviders.Informix:
+                case DBProviders.INFORMIX:
                     query = "SELECT FIRST 1 LICENSEXML FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC";
+                    break;
+                case DBProviders.MySql:
+                    query = "SELECT LICENSEXML FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC LIMIT 1";
                     break;
             }
 
@@ -154,8 +157,11 @@ namespace JalvaTec.License.Client.DAO
                 case DBProviders.Oracle:
                     query = "SELECT TOKEN FROM (SELECT TOKEN FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC) WHERE ROWNUM <= 1";
                     break;
-                case DBProviders.Informix:
+                case DBProviders.INFORMIX:
                     query = "SELECT FIRST 1 TOKEN FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC";
+                    break;
+                case DBProviders.MySql:
+                    query = "SELECT TOKEN FROM TBLICENSE WHERE TOKEN IS NOT NULL ORDER BY LICENSEID DESC LIMIT 1";
                     break;
             }
 
@@ -178,8 +184,11 @@ namespace JalvaTec.License.Client.DAO
                 case DBProviders.Oracle:
                     query = "SELECT BANNER VERSION FROM V$VERSION WHERE ROWNUM = 1";
                     break;
-                case DBProviders.Informix:
+                case DBProviders.INFORMIX:
                     query = "select first 1 dbinfo('version', 'full') from systables";
+                    break;
+                case DBProviders.MySql:
+                    query = "SELECT VERSION() VERSION";
                     break;
             }
 
@@ -203,8 +212,11 @@ namespace JalvaTec.License.Client.DAO
                     // Oracle has no TOP or FIRST, so ROWNUM limits the result to one row.
                     query = "SELECT * FROM (SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 90) WHERE ROWNUM = 1";
                     break;
-                case DBProviders.Informix:
+                case DBProviders.INFORMIX:
                     query = "SELECT FIRST 1 PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 90";
+                    break;
+                case DBProviders.MySql:
+                    query = "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = 90 LIMIT 1";
                     break;
             }
 
@@ -246,8 +258,11 @@ namespace JalvaTec.License.Client.DAO
                         case DBProviders.Oracle:
                             query = "SELECT * FROM " + tbl.Name + " WHERE ROWNUM <= 30000";
                             break;
-                        case DBProviders.Informix:
+                        case DBProviders.INFORMIX:
                             query = "SELECT FIRST 30000 * FROM " + tbl.Name;
+                            break;
+                        case DBProviders.MySql:
+                            query = "SELECT * FROM " + tbl.Name + " LIMIT 30000";
                             break;
                     }
 
@@ -288,8 +303,11 @@ namespace JalvaTec.License.Client.DAO
                 case DBProviders.Oracle:
                     query = "SELECT COUNT(*) FROM USER_TABLES WHERE UPPER(TABLE_NAME) = '" + tableName + "'";
                     break;
-                case DBProviders.Informix:
+                case DBProviders.INFORMIX:
                     query = "SELECT COUNT(*) FROM SYSTABLES WHERE UPPER(TABNAME) = UPPER('" + tableName + "')";
+                    break;
+                case DBProviders.MySql:
+                    query = "SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_SCHEMA = DATABASE() AND UPPER(TABLE_NAME) = UPPER('" + tableName + "')";
                     break;
             }
 

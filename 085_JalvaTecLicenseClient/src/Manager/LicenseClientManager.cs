@@ -338,7 +338,7 @@ namespace JalvaTec.License.Client.Manager
                 case "ClientNFCeController":
                     return ProductCode.NFCe;
                 case "ClientNFSeController":
-                    return ProductCode.NFSeRJ;
+                    return ProductCode.NFSe;
                 default:
                     return ProductCode.NFe;
             }
