@@ -4,6 +4,8 @@ namespace JalvaTec.License.VO.Enum
 {
   /// <summary>
   /// Values are explicit from 0, so reordering members must keep their numbers.
+  /// The one result of ILicense.ValidateCnpj: ValidCNPJ alone accepts; every other value, the
+  /// exception value 1 included, is a refusal.
   /// </summary>
   public enum CnpjStatusEnum
   {
