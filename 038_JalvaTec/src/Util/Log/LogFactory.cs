@@ -170,7 +170,7 @@ namespace JalvaTec.Util.Log
             // up beside the assembly file and not beside the host process working directory.
             Assembly asm = Assembly.GetExecutingAssembly();
             var codeBase = new Uri(asm.CodeBase).LocalPath;
-            ChangeLogPath(Path.GetDirectoryName(codeBase) + "\\logger.xml");
+            ChangeLogPath(Path.Combine(Path.GetDirectoryName(codeBase), "logger.xml"));
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace JalvaTec.Util.Log
                             // file is kept next to logger.xml.
                             if(CurrentService.IsEqualsAny(CurrentService.ConnectorService, CurrentService.ConnectorServices, CurrentService.ConnectorSettings, CurrentService.EntryDocumentsService))
                             {
-                                ChangeRollingFileLicense(Path.GetDirectoryName(fileName) + "\\LicenseLogger.xml", logFile);
+                                ChangeRollingFileLicense(Path.Combine(Path.GetDirectoryName(fileName), "LicenseLogger.xml"), logFile);
                             }
 
                             Dictionary.Add(rolling, rolling);
