@@ -1,4 +1,4 @@
-namespace JalvaTec.telvoLioMessages
+namespace JalvaTec.eFormsMessages
 {
     public enum MessageType
     {
