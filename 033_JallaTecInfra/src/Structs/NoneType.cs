@@ -1,0 +1,9 @@
+namespace JallaTec.Infra.Structs
+{
+    /// <summary>
+    /// Type of Helpers.None: converts to the empty Option of any type.
+    /// </summary>
+    public struct NoneType
+    {
+    }
+}
