@@ -55,12 +55,13 @@ namespace JalvaTec.eForms.Utilities.PDF
                         // A missing field is skipped silently rather than reported.
                         if (!stamp.AcroFields.Fields.ContainsKey(type)) continue;
 
-                        var fieldPositions = stamp.AcroFields.GetFieldPositions(type).ToList();
+                        // One group of five values per field box: page, llx, lly, urx, ury.
+                        var fieldPositions = stamp.AcroFields.GetFieldPositions(type);
                         if (fieldPositions == null) continue;
 
-                        foreach (var renderPlaceCoordinatesTag in fieldPositions)
+                        for (var box = 0; box + 4 < fieldPositions.Length; box += 5)
                         {
-                            var rectangle = renderPlaceCoordinatesTag.position;
+                            var rectangle = new iTextSharp.text.Rectangle(fieldPositions[box + 1], fieldPositions[box + 2], fieldPositions[box + 3], fieldPositions[box + 4]);
 
                             // The image is stretched to the exact field rectangle, so its aspect
                             // ratio is not preserved.
@@ -68,7 +69,7 @@ namespace JalvaTec.eForms.Utilities.PDF
                             image.SetAbsolutePosition(rectangle.Left, rectangle.Bottom);
                             // The image is drawn on the page the field belongs to, on top of the
                             // existing content.
-                            stamp.GetOverContent(renderPlaceCoordinatesTag.page).AddImage(image);
+                            stamp.GetOverContent((int)fieldPositions[box]).AddImage(image);
                         }
                     }
                 else
