@@ -187,7 +187,7 @@ namespace DCSCLIENTCOMPONENTLib
         
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             System.GC.SuppressFinalize(this);
         }
     }
