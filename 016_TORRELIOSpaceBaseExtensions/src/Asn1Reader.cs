@@ -4,7 +4,7 @@ namespace TORRELIO.Space.Base.Extensions
     /// These are the top two bits of an ASN.1 identifier octet, so masking with 0xC0 gives the
     /// class.
     /// </summary>
-    enum TagClass
+    public enum TagClass
     {
         Universal = 0x00,
         Application = 0x40,
@@ -15,7 +15,7 @@ namespace TORRELIO.Space.Base.Extensions
     /// <summary>
     /// Low five bits of the identifier octet; 0x01 also names the rfc822Name context tag.
     /// </summary>
-    enum TagID
+    public enum TagID
     {
         RFC822NAME = 0x01,
         INTEGER = 0x02,

@@ -18,6 +18,9 @@ namespace TORRELIO.Space.Base.Domain.Exceptions
         ServiceUnavailable = 503,
         RequestInProcess = 901,
         SynchronousRequestInProcess = 902,
-        PaymentRequired = 402
+        PaymentRequired = 402,
+        CampoInvalido = 422,
+        Status400BadRequest = 400,
+        InternalServer = 500
     }
 }
