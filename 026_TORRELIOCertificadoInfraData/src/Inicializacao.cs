@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Pomelo.EntityFrameworkCore.MySql.Infrastructure;
 using Microsoft.Extensions.DependencyInjection;
 using TORRELIO.Certificado.Base.Configuracoes;
 using TORRELIO.Certificado.Domain.Features.CertificadoDigital;
@@ -67,6 +68,24 @@ public static class Inicializacao
                 container.Register<ICertificadoRepository, CertificadoRepository>(Lifestyle.Scoped);
                 container.Register<ICertificadoEmpresaRepository, CertificadoEmpresaRepository>(Lifestyle.Scoped);
                 break;
+            // MariaDB (or MySQL) through Pomelo's EF Core provider; the database is the schema, so
+            // the mapping's "certificadodigital" schema is ignored.
+            case "mariadb":
+            case "mysql":
+                services.AddScoped<CertificadoDbContext>(ctx =>
+                {
+                    var optionsBuilder = new DbContextOptionsBuilder<CertificadoDbContext>()
+                        .UseMySql(configuration.ConnectionStringBancoCertificado, MariaDbServerVersion.LatestSupportedServerVersion, opts =>
+                        {
+                            opts.CommandTimeout((int)TimeSpan.FromMinutes(10).TotalSeconds);
+                            opts.SchemaBehavior(MySqlSchemaBehavior.Ignore);
+                        });
+                    return new CertificadoDbContext(optionsBuilder.Options);
+                });
+
+                container.Register<ICertificadoRepository, CertificadoRepository>(Lifestyle.Scoped);
+                container.Register<ICertificadoEmpresaRepository, CertificadoEmpresaRepository>(Lifestyle.Scoped);
+                break;
             // Informix uses the Dapper repositories and registers no CertificadoDbContext in this
             // method.
             case "informix":
@@ -75,7 +94,7 @@ public static class Inicializacao
                 container.Register<ICertificadoEmpresaRepository, CertificadoEmpresaRepositoryDapper>(Lifestyle.Scoped);
                 break;
             default:
-                throw new NotSupportedException($"Banco de dados não suportado: {configuration.DataBaseProvider}. Somente são suportados 'Oracle', 'SqlServer' ou 'Informix'");
+                throw new NotSupportedException($"Banco de dados não suportado: {configuration.DataBaseProvider}. Somente são suportados 'Oracle', 'SqlServer', 'Informix' ou 'MariaDB'");
         }
 
     }

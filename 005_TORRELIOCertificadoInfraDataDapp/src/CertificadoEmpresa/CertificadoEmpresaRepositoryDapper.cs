@@ -123,6 +123,10 @@ public class CertificadoEmpresaRepositoryDapper : ICertificadoEmpresaRepository
         }
     }
 
+    /// <summary>Inserts (Id = 0) or updates the link, as the overload below does.</summary>
+    public Task<Result<Exception, Unit>> AtualizarAsync(CertificadoEmpresaVo entity)
+        => AtualizarAsync(entity, Array.Empty<Expression<Func<CertificadoEmpresaVo, object>>>());
+
     public async Task<Result<Exception, Unit>> AtualizarAsync(CertificadoEmpresaVo entity, params Expression<Func<CertificadoEmpresaVo, object>>[] updatedProperties)
     {
         try

@@ -1,11 +1,11 @@
 namespace TORRELIO.Space.Base.Domain.SharedKernel
 {
     /// <summary>
-    /// Base of the aggregates kept by the repositories. The long identity of IEntity is implemented
-    /// explicitly, so an aggregate may declare its own public Id of another type (e.g. Guid).
+    /// Base of the aggregates kept by the repositories, with the long identity of IEntity. An
+    /// aggregate keyed otherwise (e.g. by a Guid) declares its own Id over it.
     /// </summary>
     public abstract class Entity : IEntity
     {
-        long IEntity.Id { get; set; }
+        public long Id { get; set; }
     }
 }

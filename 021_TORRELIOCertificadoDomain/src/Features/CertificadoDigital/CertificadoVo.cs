@@ -3,6 +3,8 @@ using System.Security.Cryptography.X509Certificates;
 using TORRELIO.Space.Base.Domain.SharedKernel;
 using TORRELIO.Space.Base.Domain.TiposDados;
 using TORRELIO.Space.Base.Extensions;
+using TORRELIO.Certificado.Domain.Exceptions;
+using TORRELIO.Space.Base.Domain.Exceptions;
 
 namespace TORRELIO.Certificado.Domain.Features.CertificadoDigital;
 
@@ -99,7 +101,8 @@ public class CertificadoVo : Entity
                 // password throw here and nothing is filled in.
                 x509 = new X509Certificate2(resultado.Certificado!, resultado.SenhaDescriptografada, X509KeyStorageFlags.Exportable);
 
-                ValidarCertificado();
+                if (ValidarCertificado())
+                    throw new CertificadoException(ErrorCodes.BadRequest, "O certificado informado não possui chave privada.");
 
                 resultado.Nome = x509.GetNameInfo(X509NameType.SimpleName, false);
                 resultado.NomeAmigavel = x509.FriendlyName;
