@@ -7,9 +7,8 @@ using SimpleInjector;
 using TORRELIO.Space.Base.Telemetria;
 using TORRELIO.Space.Base.Logs;
 using TORRELIO.Certificado.Migracoes;
-using TORRELIO.Space.Base.Criptografia.CriptografiaAES;
-using TORRELIO.Space.Base.CredenciaisWindows;
-using NServiceBus.SimpleInjector;
+using TORRELIO.MicroServico.Base.Criptografia.CriptografiaAES;
+using TORRELIO.MicroServico.Base.CredentialManagement;
 
 namespace TORRELIO.Certificado.Api;
 
@@ -48,6 +47,7 @@ public class Startup
         services.AddMVC();
         services.AddAutoMapper();
         services.AddCors();
+        services.AddAuthentication();
         services.AddSimpleInjector(Container);
         services.AddMediator(Container);
         services.AddValidators(Container);
@@ -59,8 +59,8 @@ public class Startup
         services.AddHttpClient();
 
         services.AdicionarDependenciasBanco(Container, _configuracoesApi);
-        services.AdicionarCriptografiaAES("CHAVE_AES_16_CHR");
-        services.AdicionarGerenciadorCredenciaisWindows();
+        services.AdicionarCriptografiaAES(_configuracoesApi.ChaveCriptografiaAES);
+        Container.AdicionarGerenciadorCredenciaisWindows();
 
         Container.RegisterInstance(_configuracoes);
         Container.RegisterInstance(_configuracoesApi);
@@ -95,8 +95,8 @@ public class Startup
         
         app.UseSimpleInjector(Container);
         app.UseAuthentication();
-        app.UseMvc();
         app.UseCORS(_configuracoes);
+        app.UseMvc();
         app.ConfigSwagger();
         app.UseStaticFiles();
     }

@@ -1,7 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using TORRELIO.Certificado.Api.ExecutionContextProvider;
-using TORRELIO.Certificado.Application.Common.Interfaces;
-using TORRELIO.Certificado.Base;
 using TORRELIO.Certificado.Base.Configuracoes;
 using TORRELIO.Certificado.Infra.Data;
 using SimpleInjector;
@@ -19,7 +16,6 @@ namespace TORRELIO.Certificado.Api.Extensions
         {
             container.Options.DefaultScopedLifestyle = new AsyncScopedLifestyle();
             services.AddSimpleInjector(container, options => { options.AddAspNetCore().AddControllerActivation(); });
-            services.UseSimpleInjectorAspNetRequestScoping(container);
         }
 
         public static void AdicionarDependenciasBanco(this IServiceCollection services, Container container,

@@ -1,9 +1,9 @@
 using MediatR;
 using TORRELIO.Certificado.Base.Configuracoes;
-using TORRELIO.Space.Base.Criptografia.CriptografiaAES;
+using TORRELIO.MicroServico.Base.Criptografia.CriptografiaAES;
 using TORRELIO.Certificado.Domain.Features.CertificadoDigital;
 using TORRELIO.Certificado.Domain.Features.CertificadoEmpresa;
-using TORRELIO.Space.Base.Criptografia;
+using TORRELIO.MicroServico.Base.Criptografia;
 using TORRELIO.Space.Base.Domain.Exceptions;
 using TORRELIO.Space.Base.Domain.SharedKernel;
 using TORRELIO.Space.Base.Domain.TiposDados;

@@ -7,8 +7,8 @@ using AutoMapper;
 using TORRELIO.Space.Base.Domain.Exceptions;
 using TORRELIO.Certificado.Domain.Features.CertificadoDigital;
 using TORRELIO.Space.Base.Logs;
-using TORRELIO.Space.Base.Criptografia.CriptografiaAES;
-using TORRELIO.Space.Base.Criptografia;
+using TORRELIO.MicroServico.Base.Criptografia.CriptografiaAES;
+using TORRELIO.MicroServico.Base.Criptografia;
 using System.ComponentModel.DataAnnotations;
 using System.Security.Cryptography.X509Certificates;
 

@@ -6,7 +6,7 @@ using MediatR;
 using TORRELIO.Space.Base.Domain.Exceptions;
 using TORRELIO.Space.Base.Domain.SharedKernel;
 using TORRELIO.Space.Base.Logs;
-using TORRELIO.Space.Base.Criptografia;
+using TORRELIO.MicroServico.Base.Criptografia;
 using TORRELIO.Certificado.Domain.Features.CertificadoDigital;
 using TORRELIO.Certificado.Application.Dto.SalvarCertificado;
 using TORRELIO.Space.Base.Domain.TiposDados;

@@ -10,7 +10,6 @@ using TORRELIO.Certificado.Api.Exceptions;
 using TORRELIO.Certificado.Api.Features.Compartilhados.BuscarCertificados;
 using TORRELIO.Certificado.Api.Features.Compartilhados.BuscarCertificadoPorCnpj;
 using TORRELIO.Certificado.Api.Features.Compartilhados.BuscarCertificadoPorCnpjRaiz;
-using TORRELIO.Certificado.Api.Features.Compartilhados.BuscarCertificadoPorCnpjCertificado;
 using TORRELIO.Certificado.Api.Features.Compartilhados.BuscarCredenciaisHsm;
 using TORRELIO.Certificado.Api.Features.Compartilhados.BuscarCertificadosExpirando;
 using TORRELIO.Certificado.Api.Features.Compartilhados.SalvarCertificado;

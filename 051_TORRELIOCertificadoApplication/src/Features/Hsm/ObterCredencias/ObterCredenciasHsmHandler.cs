@@ -1,7 +1,7 @@
 using MediatR;
 using TORRELIO.Certificado.Application.Dto.Hsm.ObterCredencias;
-using TORRELIO.Space.Base.Criptografia;
-using TORRELIO.Space.Base.CredenciaisWindows;
+using TORRELIO.MicroServico.Base.Criptografia;
+using TORRELIO.MicroServico.Base.GerenciadorCredenciaisWindows;
 using TORRELIO.Space.Base.Domain.Exceptions;
 using TORRELIO.Space.Base.Domain.SharedKernel;
 using TORRELIO.Space.Base.Logs;
