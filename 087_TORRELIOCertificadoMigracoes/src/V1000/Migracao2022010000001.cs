@@ -72,8 +72,8 @@ public class Migracao2022010000001 : FluentMigrator.Migration
 
 	private static Result<Exception, FluentMigrator.Migration> CriarTabela_IndiceCertificado(FluentMigrator.Migration migration)
 	{
-		// The index is only added when the Certificado table already exists, so a fresh database
-		// without that table skips it and is not revisited by this version.
+		// The index is only added when the Certificado table already exists; a fresh database gets
+		// it with the table in CriarTabela_Certificado.
 		if (migration.Schema.Schema("certificadodigital").Table("Certificado").Exists() &&
 			!migration.Schema.Schema("certificadodigital").Table("Certificado").Index("IX_Certificado_NumeroSerie").Exists())
 		{
