@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Extensions.Caching.Redis;
+using Microsoft.Extensions.Caching.StackExchangeRedis;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace TORRELIO.MicroServico.Base.Cache
@@ -39,7 +39,7 @@ namespace TORRELIO.MicroServico.Base.Cache
         public static IServiceCollection AdicionarServicoCacheRedis(this IServiceCollection services, string nomeInstancia,
             Action<RedisCacheOptions> setupAction)
         {
-            services.AddDistributedRedisCache(setupAction);
+            services.AddStackExchangeRedisCache(setupAction);
             services.AddSingleton<IDataCache>(c => new DataCacheDistributed(c.GetService<Microsoft.Extensions.Caching.Distributed.IDistributedCache>()));
             return services;
         }
