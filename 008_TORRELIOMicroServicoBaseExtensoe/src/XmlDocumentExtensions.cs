@@ -71,6 +71,7 @@ namespace TORRELIO.MicroServico.Base.Extensoes
                 // enveloped transform then excludes the signature from the digest, and this is
                 // what allows the signature to sit inside the signed content.
                 Reference reference = new Reference(string.Format("#{0}", id));
+                reference.DigestMethod = SignedXml.XmlDsigSHA1Url;
                 reference.AddTransform(new XmlDsigEnvelopedSignatureTransform(false));
                 reference.AddTransform(new XmlDsigC14NTransform(false));
 
@@ -89,6 +90,8 @@ namespace TORRELIO.MicroServico.Base.Extensoes
                 // The SignedInfo is canonicalized with inclusive C14N without comments, the same
                 // method as the reference transform.
                 signedXml.SignedInfo.CanonicalizationMethod = "http://www.w3.org/TR/2001/REC-xml-c14n-20010315";
+                // NFe and its kin take RSA-SHA1 with SHA-1 digests; the library default is SHA-256.
+                signedXml.SignedInfo.SignatureMethod = SignedXml.XmlDsigRSASHA1Url;
 
                 signedXml.ComputeSignature();
 
@@ -369,6 +372,7 @@ namespace TORRELIO.MicroServico.Base.Extensoes
             // If the element has no id attribute, the reference becomes "#", which is unlike the
             // ArgumentException raised by AssinarDocumentoXml.
             Reference reference = new Reference("#" + id);
+            reference.DigestMethod = SignedXml.XmlDsigSHA1Url;
 
             reference.AddTransform(new XmlDsigEnvelopedSignatureTransform());
             reference.AddTransform(new XmlDsigC14NTransform());
@@ -384,6 +388,8 @@ namespace TORRELIO.MicroServico.Base.Extensoes
 
             signedXml.AddReference(reference);
             signedXml.SignedInfo.CanonicalizationMethod = "http://www.w3.org/TR/2001/REC-xml-c14n-20010315";
+            // NFe and its kin take RSA-SHA1 with SHA-1 digests; the library default is SHA-256.
+            signedXml.SignedInfo.SignatureMethod = SignedXml.XmlDsigRSASHA1Url;
             signedXml.ComputeSignature();
 
             var signXml = signedXml.GetXml();

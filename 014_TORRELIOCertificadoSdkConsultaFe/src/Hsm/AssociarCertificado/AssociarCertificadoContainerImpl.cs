@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Crypt32 = TORRELIO.Certificado.Sdk.Consulta.Features.Window.AssociarCertificado.Crypt32;
+using Crypt32 = TORRELIO.Certificado.Sdk.Consulta.Features.Hsm.AssociarCertificado.Crypt32;
 using TORRELIO.MicroServico.Base.Criptografia;
 
 namespace TORRELIO.Certificado.Sdk.Consulta.Features.Hsm.AssociarCertificado

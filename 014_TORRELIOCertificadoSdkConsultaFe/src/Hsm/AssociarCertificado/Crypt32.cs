@@ -10,6 +10,11 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Hsm.AssociarCertificado
     internal static class Crypt32
     {
         /// <summary>
+        /// CertAddCertificateContextToStore keeps a certificate already in the store.
+        /// </summary>
+        internal const uint CERT_STORE_ADD_USE_EXISTING = 2;
+
+        /// <summary>
         /// Field order and types must stay as declared, because the native side reads this struct
         /// by sequential layout.
         /// </summary>

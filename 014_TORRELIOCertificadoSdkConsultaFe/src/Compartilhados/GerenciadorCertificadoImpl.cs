@@ -1,0 +1,81 @@
+using System;
+using System.Security.Cryptography.X509Certificates;
+using TORRELIO.Certificado.Sdk.Consulta.Dto;
+using TORRELIO.MicroServico.Base.Criptografia;
+using TORRELIO.MicroServico.Base.Criptografia.CriptografiaAES;
+
+namespace TORRELIO.Certificado.Sdk.Consulta.Compartilhados
+{
+    public class GerenciadorCertificadoImpl : IGerenciadorCertificado
+    {
+        private readonly ICriptografiaAES _criptografiaAES;
+
+        public GerenciadorCertificadoImpl(ICriptografiaAES criptografiaAES)
+        {
+            _criptografiaAES = criptografiaAES;
+        }
+
+        /// <summary>
+        /// The API sends no PFX for a certificate kept in the HSM, only the names of its keys there.
+        /// </summary>
+        public bool UtilizaHsm(CertificadoSdk certificado)
+        {
+            return string.IsNullOrEmpty(certificado.CertificadoCriptografado) && !string.IsNullOrEmpty(certificado.ChaveCertificado);
+        }
+
+        /// <summary>
+        /// Builds the X509 from the encrypted PFX and password of the API answer: AES first, the
+        /// legacy format when that fails. False when it can't be built or has no private key.
+        /// </summary>
+        public bool ConstruirCertificado(CertificadoSdk certificado)
+        {
+            try
+            {
+                byte[] pfx;
+                string senha;
+                try
+                {
+                    pfx = _criptografiaAES.DecryptBytes(Convert.FromBase64String(certificado.CertificadoCriptografado));
+                    senha = _criptografiaAES.DecryptString(certificado.Senha);
+                    certificado.CertificadoX509 = new X509Certificate2(pfx, senha, X509KeyStorageFlags.Exportable);
+                }
+                catch (Exception)
+                {
+                    pfx = Convert.FromBase64String(CriptografiaPadrao.Descriptografar(certificado.CertificadoCriptografado));
+                    senha = CriptografiaPadrao.Descriptografar(certificado.Senha);
+                    certificado.CertificadoX509 = new X509Certificate2(pfx, senha, X509KeyStorageFlags.Exportable);
+                }
+
+                certificado.CertificadoOrigem = CertificadoOrigemEnum.API.ToString();
+                return certificado.CertificadoX509.HasPrivateKey;
+            }
+            catch (Exception)
+            {
+                certificado.CertificadoX509 = null;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// HSM certificate: the public certificate read from the HSM; its private key stays there.
+        /// </summary>
+        public bool ConstruirCertificado(CertificadoSdk certificado, byte[] bytesCertificado)
+        {
+            if (bytesCertificado == null || bytesCertificado.Length == 0)
+            {
+                return false;
+            }
+
+            try
+            {
+                certificado.CertificadoX509 = new X509Certificate2(bytesCertificado);
+                certificado.CertificadoOrigem = CertificadoOrigemEnum.API.ToString();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+}
