@@ -6,13 +6,21 @@ namespace TORRELIO.CertificadoDigital.Store
 	public static class Crypt32
 	{
 		/// <summary>
+		/// Certificate context property ids.
+		/// </summary>
+		internal enum CertSet : uint
+		{
+			CERT_KEY_PROV_INFO_PROP_ID = 2
+		}
+
+		/// <summary>
 		/// SetLastError lets a caller read the Win32 error through Marshal.GetLastWin32Error when
 		/// this returns false.
 		/// </summary>
 		[DllImport("CRYPT32.DLL", CharSet = CharSet.Auto, SetLastError = true)]
 		internal static extern bool CertSetCertificateContextProperty(
 			IntPtr pCertContext,
-			int dwPropId,
+			uint dwPropId,
 			int dwFlags,
 			IntPtr pvData
 			);

@@ -245,6 +245,38 @@ namespace TORRELIO.CertificadoDigital.Cliente
 
         #endregion
 
+        #region DESATIVAR CERTIFICADO DIGITAL
+
+        public void DesativarCertificadoPorCnpj(long cnpj)
+        {
+            try
+            {
+                _log?.Debug("Inicio da desativação do certificado por CNPJ");
+                _serviceProvider.GetService<IDesativarCertificado>().DesativarCertificadoPorCnpj(cnpj.ToString().PadLeft(14, '0'));
+            }
+            catch (Exception ex)
+            {
+                _log?.Error("Erro ao desativar o certificado por CNPJ " + ex.Message);
+                throw new Exception(ex.Message);
+            }
+        }
+
+        public void DesativarCertificadoPorNome(string nome)
+        {
+            try
+            {
+                _log?.Debug("Inicio da desativação do certificado por nome");
+                _serviceProvider.GetService<IDesativarCertificado>().DesativarCertificadoPorNome(nome);
+            }
+            catch (Exception ex)
+            {
+                _log?.Error("Erro ao desativar o certificado por nome " + ex.Message);
+                throw new Exception(ex.Message);
+            }
+        }
+
+        #endregion
+
         #region VALIDAR CONEXAO API
 
         //FUNCIONALIDADE PARA QUE A LIB POSSA VALIZAR SE EXISTE CONEXÃO COM A API
