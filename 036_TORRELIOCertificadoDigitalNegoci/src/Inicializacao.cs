@@ -5,7 +5,6 @@ using TORRELIO.CertificadoDigital.Negocio.RNA;
 using TORRELIO.CertificadoDigital.Negocio.Repositorios;
 using TORRELIO.CertificadoDigital.Negocio.X509;
 using TORRELIO.MicroServico.Base.Logs;
-using TORRELIO.MicroServico.Base.LogAcoesNaoRecorrentes;
 using TORRELIO.MicroServico.Base.Repositorios;
 using SimpleInjector;
 using System;
