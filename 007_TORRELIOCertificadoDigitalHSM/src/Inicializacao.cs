@@ -48,7 +48,7 @@ namespace TORRELIO.CertificadoDigital.HSM
             services.AddSingleton<IHsmIntegracao>(serviceProvider =>
             {
                 return new HsmIntegracaoImpl(
-                    null,
+                    _configuracaoHsm,
                     serviceProvider.GetService<IGerenciadorCredenciaisWindows>(),
                     serviceProvider.GetService<IGestorLog>()
                 );

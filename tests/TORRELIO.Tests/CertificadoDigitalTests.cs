@@ -1,0 +1,36 @@
+using System.Security.Cryptography.X509Certificates;
+using Microsoft.Extensions.DependencyInjection;
+using TORRELIO.CertificadoDigital.Negocio;
+using TORRELIO.CertificadoDigital.Negocio.X509;
+using TORRELIO.CertificadoDigital.Store;
+using TORRELIO.MicroServico.Base;
+using Xunit;
+
+namespace TORRELIO.Tests
+{
+    /// <summary>A10: the older certificate business layer (036) and store (006) as they register.</summary>
+    public class CertificadoDigitalTests
+    {
+        [Fact] // A10
+        public void A10_negocio_abre_o_pfx_e_le_o_CNPJ_e_a_raiz_do_certificado()
+        {
+            using var certificado = CertificadoSdkTeste.Criar("11444777000161");
+            var x509 = new ServiceCollection().AdicionarNegocioCertificadoDigital().BuildServiceProvider().GetRequiredService<IX509>();
+
+            var aberto = x509.RetornarCertificado(CertificadoSdkTeste.Pfx(certificado, "senha"), "senha");
+
+            Assert.Equal("11444777000161", x509.CapturarCNPJDeCerticado(aberto));
+            Assert.Equal("11444777", x509.CapturarCNPJRaizDeCerticado(aberto));
+            Assert.Equal("11444777000161", new X509().CapturarCNPJDeCerticado(aberto));
+        }
+
+        [Fact]
+        public void A10_store_fora_do_Windows_nao_acha_certificado()
+        {
+            var store = new ServiceCollection().AdicionarServicosBaseLog().AdicionarServicosCertificadoStore()
+                .BuildServiceProvider().GetRequiredService<IBuscarCertificadoDigitalX509Store>();
+
+            Assert.Null(store.BuscarCertificadoPorCnpj(11444777000161));
+        }
+    }
+}
