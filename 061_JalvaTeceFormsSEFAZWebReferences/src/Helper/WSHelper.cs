@@ -8,7 +8,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Helper
     /// Shared helpers for the web service callers: the root element names of each request, lookup
     /// of the request node and checks on the reply and on the installed runtime.
     /// </summary>
-    internal class WSHelper
+    internal static class WSHelper
     {
         #region Const
 
@@ -61,7 +61,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Helper
         /// <param name="xml">XML a ser pesquisado</param>
         /// <param name="group">No a ser pesquisado</param>
         /// <returns>Nó do XML</returns>
-        public static XmlNode GetXmlNode(string xml, string group)
+        public static XmlNode GetXmlNode(this string xml, string group)
         {
             // LoadXml throws XmlException on malformed or empty input, so a bad request string
             // fails here before any service is contacted.
@@ -78,7 +78,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Helper
         /// </summary>
         /// <param name="ret">Nó de retorno do WebService</param>
         /// <returns>Xml do retorno do WebService</returns>
-        public static string VerifyWSReturn(XmlNode ret)
+        public static string VerifyWSReturn(this XmlNode ret)
         {
             // A null reply node is turned into an exception so callers always receive either the
             // reply's outer XML or an error, never null.
@@ -106,9 +106,11 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Helper
                 // Checking the version using >= enables forward compatibility.
                 if (key != null && key.GetValue("Release") != null)
                     isValid = CheckDotVersion((int)key.GetValue("Release"));
+                // Runtimes without the setup key (Mono) are judged by their own version: 4.0.30319.17001
+                // and later are 4.5 or newer.
+                else
+                    isValid = System.Environment.Version >= new System.Version(4, 0, 30319, 17001);
             }
-            // Stays false when the key or its Release value is absent, so a machine without a full
-            // 4.x install is reported as invalid.
             return isValid;
         }
         private static bool CheckDotVersion(int releaseKey)
