@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Web.Services;
 using System.Web.Services.Protocols;
 using System.Xml;
 
@@ -13,6 +14,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Soap
     /// document inside the service's data message element (nfeDadosMsg, cteDadosMsg, mdfeDadosMsg)
     /// with the optional header, and returns the document the service answers with.
     /// </summary>
+    [WebServiceBinding(Namespace = "http://www.portalfiscal.inf.br/")]
     public abstract class SefazSoapClient : SoapHttpClientProtocol
     {
         private const string Soap12 = "http://www.w3.org/2003/05/soap-envelope";
@@ -73,7 +75,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Soap
             ns.AddNamespace("s", answer.DocumentElement.NamespaceURI);
             var fault = answer.SelectSingleNode("/s:Envelope/s:Body/s:Fault", ns);
             if (fault != null)
-                throw new SoapException(fault.InnerText, SoapException.ServerFaultCode);
+            {
+                var reason = fault.SelectSingleNode("s:Reason/s:Text|faultstring", ns) ?? fault;
+                throw new SoapException(reason.InnerText, SoapException.ServerFaultCode);
+            }
 
             var result = answer.SelectSingleNode("/s:Envelope/s:Body/*", ns);
             if (result == null)
