@@ -46,6 +46,12 @@ namespace SefazStandIn
                 case "enviCTe":
                 case "enviMDFe":
                     return Batch(request, family);
+                case "CTe":
+                case "MDFe":
+                    // Synchronous reception: one document, answered at once.
+                    var tpAmb = Text(request, "tpAmb") ?? "2";
+                    return Ret(request, family, Tag("tpAmb", tpAmb) + Tag("verAplic", VerAplic) + Tag("cStat", "104") + Tag("xMotivo", "Lote processado")
+                        + Tag("cUF", Text(request, "cUF")) + Tag("dhRecbto", Now()) + Authorise(request, family, tpAmb));
                 case "consReciNFe":
                 case "consReciCTe":
                 case "consReciMDFe":
@@ -277,7 +283,8 @@ namespace SefazStandIn
         private static string Ret(XmlElement request, Family family, string content)
         {
             var name = "ret" + char.ToUpperInvariant(request.LocalName[0]) + request.LocalName.Substring(1);
-            return "<" + name + " xmlns=\"" + family.Ns + "\" versao=\"" + request.GetAttribute("versao") + "\">" + content + "</" + name + ">";
+            var versao = request.HasAttribute("versao") ? request.GetAttribute("versao") : request.SelectSingleNode(".//@versao")?.Value;
+            return "<" + name + " xmlns=\"" + family.Ns + "\" versao=\"" + versao + "\">" + content + "</" + name + ">";
         }
 
         private static string Text(XmlNode parent, string localName)

@@ -62,10 +62,10 @@ namespace SefazStandIn
                     throw new InvalidOperationException("Corpo SOAP vazio.");
 
                 XmlElement request;
-                if (wrapper.LocalName.EndsWith("Zip"))
-                    request = Unzip(wrapper.InnerText);
-                else
-                    request = FirstElement(wrapper);
+                // Text messages carry the document as XML text, or compressed (…Zip, synchronous
+                // reception) in GZip and Base64.
+                var text = wrapper.InnerText.Trim();
+                request = FirstElement(wrapper) ?? (text.StartsWith("<") ? Parse(text) : text.Length > 0 ? Unzip(text) : null);
                 if (request == null)
                     throw new InvalidOperationException("Mensagem sem documento.");
 
@@ -97,11 +97,14 @@ namespace SefazStandIn
         {
             using (var gzip = new GZipStream(new MemoryStream(Convert.FromBase64String(base64.Trim())), CompressionMode.Decompress))
             using (var reader = new StreamReader(gzip, Encoding.UTF8))
-            {
-                var doc = new XmlDocument { PreserveWhitespace = true };
-                doc.LoadXml(reader.ReadToEnd());
-                return doc.DocumentElement;
-            }
+                return Parse(reader.ReadToEnd());
+        }
+
+        private static XmlElement Parse(string xml)
+        {
+            var doc = new XmlDocument { PreserveWhitespace = true };
+            doc.LoadXml(xml);
+            return doc.DocumentElement;
         }
 
         internal static XmlElement Child(XmlNode parent, string localName)
