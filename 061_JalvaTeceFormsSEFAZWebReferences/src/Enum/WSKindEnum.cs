@@ -133,6 +133,52 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Enum
         WSCTeEpecReceipt,
 
         WSCTeSynchronous,
-        WSMDFeSynchronous
+        WSMDFeSynchronous,
+
+        /// <summary>
+        /// The connector's names for the same services.
+        /// </summary>
+        NfeReceiptRts = WSAuthorize,
+        NfeReceiptPre = WSReceipt,
+        NfeReceiptRetRts = WSRetAuthorize,
+        NfeReceiptRetPre = WSRetReceipt,
+        NfeCancel = WSCancel,
+        NfeConsult = WSConsult,
+        NfeConsulta = WSConsult,
+        NFeConsultation = WSConsult,
+        Consult = WSConsult,
+        Consulta = WSConsult,
+        NfeNullify = WSNullify,
+        NfeRegisterConsult = WSRegisterConsult,
+        NfeStatus = WSServiceStatus,
+        NfeEvent = WSEventReceipt,
+        NfeDFeConsult = WSDFeConsult,
+        NfeRecopi = WSRecopi,
+        CheckoutSend = WSCheckout,
+        CancelCheckout = WSCancCheckout,
+        CTeReceipt = WSCTeReceipt,
+        CTeRegress = WSCTeRetReceipt,
+        CTeSynchronous = WSCTeSynchronous,
+        CTeConsultation = WSCTeConsult,
+        CTeNullify = WSCTeNullify,
+        CTeReceiptEvents = WSCTeEventReceipt,
+        CTeDistributionDFe = WSCTeDFeConsult,
+        DistDFeInt = WSCTeDFeConsult,
+        MDFeReceipt = WSMDFeReceipt,
+        MDFeSynchronous = WSMDFeSynchronous,
+        MDFeRegress = WSMDFeRetReceipt,
+        MDFeConsultation = WSMDFeConsult,
+        consMDFe = WSMDFeConsult,
+        MDFeEvent = WSMDFeEventReceipt,
+        MDFeResultQueryClosed = WSMDFeConsultDocNotClosed,
+        consMDFeNaoEnc = WSMDFeConsultDocNotClosed,
+        MDFeDistributionDFe = WSMDFEDFe,
+        distDFeInteresse = WSMDFEDFe,
+
+        /// <summary>
+        /// Kinds the connector names that no facade method dispatches.
+        /// </summary>
+        InutilizacaoNFe = WSMDFeSynchronous + 1,
+        SupportAutXml
     }
 }
