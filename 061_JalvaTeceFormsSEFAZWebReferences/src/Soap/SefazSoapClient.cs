@@ -36,7 +36,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Soap
 
         protected XmlNode SendZip(string operation, string compressed, SefazCabecMsg header = null)
         {
-            return Send(operation, _dataMsg + "Zip", SecurityElement(compressed), header);
+            return Send(operation, _dataMsg + "Zip", Escape(compressed), header);
         }
 
         /// <summary>Posts the envelope and returns the answered document (the first element inside the result message).</summary>
@@ -94,7 +94,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.Soap
             return node == null ? new XmlNode[] { null } : new[] { node };
         }
 
-        private static string SecurityElement(string text)
+        private static string Escape(string text)
         {
             return System.Security.SecurityElement.Escape(text ?? string.Empty);
         }

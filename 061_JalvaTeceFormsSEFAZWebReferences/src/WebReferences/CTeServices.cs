@@ -3,7 +3,6 @@ using System;
 using System.Xml;
 using JalvaTec.eForms.SEFAZ.WebReferences.Soap;
 
-
 namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeRecepcao
 {
     public class cteCabecMsg : SefazCabecMsg { }
@@ -21,7 +20,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeRecepcao
         public cteCabecMsg cteCabecMsgValue { get; set; }
 
         public XmlNode cteRecepcaoLote(XmlNode dadosMsg) => Send("cteRecepcaoLote", dadosMsg, cteCabecMsgValue);
-
     }
 }
 
@@ -42,7 +40,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeRetRecepcao
         public cteCabecMsg cteCabecMsgValue { get; set; }
 
         public XmlNode cteRetRecepcao(XmlNode dadosMsg) => Send("cteRetRecepcao", dadosMsg, cteCabecMsgValue);
-
     }
 }
 
@@ -63,7 +60,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeInutilização
         public cteCabecMsg cteCabecMsgValue { get; set; }
 
         public XmlNode cteInutilizacaoCT(XmlNode dadosMsg) => Send("cteInutilizacaoCT", dadosMsg, cteCabecMsgValue);
-
     }
 }
 
@@ -84,7 +80,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeConsulta
         public cteCabecMsg cteCabecMsgValue { get; set; }
 
         public XmlNode cteConsultaCT(XmlNode dadosMsg) => Send("cteConsultaCT", dadosMsg, cteCabecMsgValue);
-
     }
 }
 
@@ -105,7 +100,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeStatusServico
         public cteCabecMsg cteCabecMsgValue { get; set; }
 
         public XmlNode cteStatusServicoCT(XmlNode dadosMsg) => Send("cteStatusServicoCT", dadosMsg, cteCabecMsgValue);
-
     }
 }
 
@@ -126,7 +120,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeRecepcaoEvento
         public cteCabecMsg cteCabecMsgValue { get; set; }
 
         public XmlNode cteRecepcaoEvento(XmlNode dadosMsg) => Send("cteRecepcaoEvento", dadosMsg, cteCabecMsgValue);
-
     }
 }
 
@@ -147,6 +140,5 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.CTeDistribuicaoDFe
         public cteCabecMsg cteCabecMsgValue { get; set; }
 
         public XmlNode cteDistDFeInteresse(XmlNode dadosMsg) => Send("cteDistDFeInteresse", dadosMsg, cteCabecMsgValue);
-
     }
 }

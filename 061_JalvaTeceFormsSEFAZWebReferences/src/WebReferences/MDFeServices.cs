@@ -3,7 +3,6 @@ using System;
 using System.Xml;
 using JalvaTec.eForms.SEFAZ.WebReferences.Soap;
 
-
 namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeRecepcao
 {
     public class mdfeCabecMsg : SefazCabecMsg { }
@@ -21,7 +20,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeRecepcao
         public mdfeCabecMsg mdfeCabecMsgValue { get; set; }
 
         public XmlNode mdfeRecepcaoLote(XmlNode dadosMsg) => Send("mdfeRecepcaoLote", dadosMsg, mdfeCabecMsgValue);
-
     }
 }
 
@@ -42,7 +40,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeRetRecepcao
         public mdfeCabecMsg mdfeCabecMsgValue { get; set; }
 
         public XmlNode mdfeRetRecepcao(XmlNode dadosMsg) => Send("mdfeRetRecepcao", dadosMsg, mdfeCabecMsgValue);
-
     }
 }
 
@@ -63,7 +60,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeConsulta
         public mdfeCabecMsg mdfeCabecMsgValue { get; set; }
 
         public XmlNode mdfeConsultaMDF(XmlNode dadosMsg) => Send("mdfeConsultaMDF", dadosMsg, mdfeCabecMsgValue);
-
     }
 }
 
@@ -78,7 +74,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeStatusServico
         public mdfeCabecMsg mdfeCabecMsgValue { get; set; }
 
         public XmlNode mdfeStatusServicoMDF(XmlNode dadosMsg) => Send("mdfeStatusServicoMDF", dadosMsg, mdfeCabecMsgValue);
-
     }
 }
 
@@ -99,7 +94,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeRecepcaoEvento
         public mdfeCabecMsg mdfeCabecMsgValue { get; set; }
 
         public XmlNode mdfeRecepcaoEvento(XmlNode dadosMsg) => Send("mdfeRecepcaoEvento", dadosMsg, mdfeCabecMsgValue);
-
     }
 }
 
@@ -120,7 +114,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeDistribuicaoDFe
         public mdfeCabecMsg mdfeCabecMsgValue { get; set; }
 
         public XmlNode mdfeDistDFeInteresse(XmlNode dadosMsg) => Send("mdfeDistDFeInteresse", dadosMsg, mdfeCabecMsgValue);
-
     }
 }
 
@@ -141,6 +134,5 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.MDFeConsNaoEnc
         public mdfeCabecMsg mdfeCabecMsgValue { get; set; }
 
         public XmlNode mdfeConsNaoEnc(XmlNode dadosMsg) => Send("mdfeConsNaoEnc", dadosMsg, mdfeCabecMsgValue);
-
     }
 }

@@ -1,9 +1,7 @@
 // Web references to the NF-e 4.00 services of the default caller: the operations take and return
 // the message objects holding the documents.
-using System;
 using System.Xml;
 using JalvaTec.eForms.SEFAZ.WebReferences.Soap;
-
 
 namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeAutorizacao400
 {

@@ -1,9 +1,7 @@
 // Web references to the NF-e services before 4.00 (national, Paraná 3.10, Bahia 3.10) and the
 // national download, recipient, distribution, RECOPI and exit-register services.
-using System;
 using System.Xml;
 using JalvaTec.eForms.SEFAZ.WebReferences.Soap;
-
 
 namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeAutorizacao
 {
@@ -18,7 +16,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeAutorizacao
         public XmlNode nfeAutorizacaoLote(XmlNode dadosMsg) => Send("nfeAutorizacaoLote", dadosMsg, nfeCabecMsgValue);
 
         public XmlNode nfeAutorizacaoLoteZip(string nfeDadosMsgZip) => SendZip("nfeAutorizacaoLoteZip", nfeDadosMsgZip, nfeCabecMsgValue);
-
     }
 }
 
@@ -33,7 +30,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeRetAutorizacao
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeRetAutorizacaoLote(XmlNode dadosMsg) => Send("nfeRetAutorizacaoLote", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -48,7 +44,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeRecepcao
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeRecepcaoLote2(XmlNode dadosMsg) => Send("nfeRecepcaoLote2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -63,7 +58,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeRetRecepcao
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeRetRecepcao2(XmlNode dadosMsg) => Send("nfeRetRecepcao2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -78,7 +72,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeCancelamento
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeCancelamentoNF2(XmlNode dadosMsg) => Send("nfeCancelamentoNF2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -93,7 +86,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeConsulta
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeConsultaNF2(XmlNode dadosMsg) => Send("nfeConsultaNF2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -108,7 +100,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeInutilizacao
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeInutilizacaoNF2(XmlNode dadosMsg) => Send("nfeInutilizacaoNF2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -123,7 +114,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeConsultaCadastro
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode consultaCadastro2(XmlNode dadosMsg) => Send("consultaCadastro2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -138,7 +128,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeStatusServico
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeStatusServicoNF2(XmlNode dadosMsg) => Send("nfeStatusServicoNF2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -153,7 +142,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeRecepcaoEvento
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeRecepcaoEvento(XmlNode dadosMsg) => Send("nfeRecepcaoEvento", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -168,7 +156,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeDownload
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeDownloadNF(XmlNode dadosMsg) => Send("nfeDownloadNF", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -183,7 +170,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeConsultaDest
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeConsultaNFDest(XmlNode dadosMsg) => Send("nfeConsultaNFDest", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -198,7 +184,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeRegistrarSaida
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode registrarSaida(XmlNode dadosMsg) => Send("registrarSaida", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -213,7 +198,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeCancRegSaida
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode cancRegSaida2(XmlNode dadosMsg) => Send("cancRegSaida2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -228,7 +212,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFePRAutorizacaoHom310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeAutorizacaoLote(XmlNode dadosMsg) => Send("nfeAutorizacaoLote", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -243,7 +226,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFePRRetAutorizacaoHom310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeRetAutorizacao(XmlNode dadosMsg) => Send("nfeRetAutorizacao", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -258,7 +240,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFePRConsultaHom310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeConsultaNF(XmlNode dadosMsg) => Send("nfeConsultaNF", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -273,7 +254,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFePRInutilizacaoHom310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeInutilizacaoNF(XmlNode dadosMsg) => Send("nfeInutilizacaoNF", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -288,7 +268,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFePRConsultaCadastroHom310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode consultaCadastro2(XmlNode dadosMsg) => Send("consultaCadastro2", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -303,7 +282,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFePRStatusServicoHom310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeStatusServicoNF(XmlNode dadosMsg) => Send("nfeStatusServicoNF", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -318,7 +296,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeBAConsulta310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeConsultaNF(XmlNode dadosMsg) => Send("nfeConsultaNF", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -333,7 +310,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeBAInutilizacao310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeInutilizacaoNF(XmlNode dadosMsg) => Send("nfeInutilizacaoNF", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -348,7 +324,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeBAStatusServico310
         public nfeCabecMsg nfeCabecMsgValue { get; set; }
 
         public XmlNode nfeStatusServicoNF(XmlNode dadosMsg) => Send("nfeStatusServicoNF", dadosMsg, nfeCabecMsgValue);
-
     }
 }
 
@@ -359,7 +334,6 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.NFeDistribuicaoDFe
         public NFeDistribuicaoDFe() : base(SefazNs.NFe + "NFeDistribuicaoDFe") { }
 
         public XmlNode nfeDistDFeInteresse(XmlNode dadosMsg) => Send("nfeDistDFeInteresse", dadosMsg);
-
     }
 }
 
