@@ -1,8 +1,6 @@
 #region
 
-#if CERTIFICADO_SDK // until 014 (TORRELIO.Certificado.Sdk.Consulta) is merged
 using TORRELIO.Certificado.Sdk.Consulta.Dto;
-#endif
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -28,7 +26,6 @@ namespace JalvaTec.Util
     {
         #region "Expressão Lambda"
 
-#if CERTIFICADO_SDK
         public static CertificadoSdk GetByJobIdentifier(this List<CertificadoSdk> list, string identifier)
         {
             try
@@ -40,7 +37,6 @@ namespace JalvaTec.Util
                 return list.Where(x => x.Nome == identifier).FirstOrDefault();
             }
         }
-#endif
 
         public static DateTime ToSafeDateTime(this object date)
         {
