@@ -17,8 +17,8 @@ namespace JalvaTec.eForms.CreateConnections
                 conn.Open();
                 using (IDbCommand cmd = conn.CreateCommand())
                 {
-                    // Only CTePost reads TBCTECONNECTION; every other kind reads TBMDFECONNECTION.
-                    cmd.CommandText = string.Format("SELECT COUNT(ID) FROM {0} WHERE CABVERSIONRECEIPT = '3.00'", kind == ConnectionKind.CTePost ? "TBCTECONNECTION" : "TBMDFECONNECTION");
+                    // Only CTe reads TBCTECONNECTION; every other kind reads TBMDFECONNECTION.
+                    cmd.CommandText = string.Format("SELECT COUNT(ID) FROM {0} WHERE CABVERSIONRECEIPT = '3.00'", kind == ConnectionKind.CTe ? "TBCTECONNECTION" : "TBMDFECONNECTION");
                     return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
                 }
             }
@@ -35,8 +35,8 @@ namespace JalvaTec.eForms.CreateConnections
                 try
                 {
                     // Statements run in the order the command source returns them; any kind other
-                    // than CTePost takes the MDFe list.
-                    foreach (string s in (kind == ConnectionKind.CTePost ? ((IEnumerable<string>)CTeCommands.GetCommands()) : ((IEnumerable<string>)MDFeCommands.GetCommands())))
+                    // than CTe takes the MDFe list.
+                    foreach (string s in (kind == ConnectionKind.CTe ? ((IEnumerable<string>)CTeCommands.GetCommands()) : ((IEnumerable<string>)MDFeCommands.GetCommands())))
                     {
                         cmd.Transaction = t;
                         cmd.CommandText = s;

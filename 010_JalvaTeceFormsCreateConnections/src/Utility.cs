@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.OracleClient;
+using MySql.Data.MySqlClient;
 using System.Diagnostics;
 using Microsoft.Win32;
 
@@ -14,7 +15,7 @@ namespace JalvaTec.eForms.CreateConnections
         public static int Provider { get; private set; }
 
         /// <summary>
-        /// Returns null for any provider code other than 2 or 3, and callers then fail on Open or
+        /// Returns null for any provider code other than 2, 3 or 6, and callers then fail on Open or
         /// inside using.
         /// </summary>
         public static IDbConnection CreateConnection()
@@ -32,6 +33,8 @@ namespace JalvaTec.eForms.CreateConnections
                     return new SqlConnection(connString);
                 case 3:
                     return new OracleConnection(connString);
+                case 6:
+                    return new MySqlConnection(connString);
                 default:
                     return null;
             }
@@ -44,8 +47,8 @@ namespace JalvaTec.eForms.CreateConnections
         public static string Decrypt(string str)
         {
             using (var rijndaelManaged = new RijndaelManaged())
-            using (var decryptor = rijndaelManaged.CreateDecryptor(Encoding.UTF8.GetBytes("__ENCRYPTION_KEY__")
-                        , Encoding.UTF8.GetBytes("__ENCRYPTION_IV__")))
+            using (var decryptor = rijndaelManaged.CreateDecryptor(Encoding.UTF8.GetBytes("__ENCRYPTION_KEY")
+                        , Encoding.UTF8.GetBytes("__ENCRYPTION_IV_")))
             {
                 var cryptedBytes = Convert.FromBase64String(str);
                 var plainBytes = Operation(decryptor, cryptedBytes);
