@@ -14,6 +14,7 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Connection
                 case DbProviderKind.SqlServer: return SqlServerConnectionFactory.Create(connectionString);
                 case DbProviderKind.Oracle: return OracleConnectionFactory.Create(connectionString);
                 case DbProviderKind.Informix: return InformixConnectionFactory.Create(connectionString);
+                case DbProviderKind.MySql: return MySqlConnectionFactory.Create(connectionString);
                 default: throw new NotSupportedException("Provider não suportado: " + provider);
             }
         }
@@ -24,6 +25,7 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Connection
             {
                 case DbProviderKind.Oracle: return OracleConnectionFactory.ParameterPrefix;
                 case DbProviderKind.Informix: return InformixConnectionFactory.ParameterPrefix;
+                case DbProviderKind.MySql: return MySqlConnectionFactory.ParameterPrefix;
                 default: return SqlServerConnectionFactory.ParameterPrefix;
             }
         }

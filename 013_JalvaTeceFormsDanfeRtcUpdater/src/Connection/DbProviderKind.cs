@@ -7,6 +7,7 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Connection
     {
         SqlServer = 2,
         Oracle = 3,
-        Informix = 4
+        Informix = 4,
+        MySql = 6
     }
 }

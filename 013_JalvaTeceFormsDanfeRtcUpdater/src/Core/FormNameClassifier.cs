@@ -38,7 +38,7 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Core
             return FormLayoutKind.Portrait;
         }
 
-        public static FormPageKind ClassifyPage(string pathOrFileName, int nOrder, long? parentId)
+        public static FormPageKind ClassifyPage(string pathOrFileName, int nOrder = 0, long? parentId = null)
         {
             string fileName = GetFileName(pathOrFileName) ?? string.Empty;
 

@@ -13,10 +13,10 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.UpdateServices
         private readonly UpdateExecutionContext _ctx;
         public FormsDeployCoordinator(UpdateExecutionContext ctx) { _ctx = ctx; }
 
-        public string ResolveFallbackFolder(IEnumerable<string> jobPaths, bool hasConnector)
+        public string ResolveFallbackFolder(IEnumerable<string> jobPaths, bool enforceClusterRtcPath)
         {
             var resolver = new FormsFolderResolver(_ctx.Registry, _ctx.Logger, _ctx.BaseDirectory);
-            return resolver.Resolve(hasConnector, _ctx.IsDataCenter, jobPaths);
+            return resolver.Resolve(enforceClusterRtcPath, _ctx.IsDataCenter, jobPaths);
         }
 
         public int Deploy(HashSet<string> deployDirs, bool dryRun, ManualFormSources manualSources,

@@ -7,6 +7,7 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Data.Dialects
         private static readonly IDbDialect SqlServer = new SqlServerDialect();
         private static readonly IDbDialect Oracle = new OracleDialect();
         private static readonly IDbDialect Informix = new InformixDialect();
+        private static readonly IDbDialect MySql = new MySqlDialect();
 
         public static IDbDialect For(DbProviderKind provider)
         {
@@ -14,7 +15,8 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Data.Dialects
             {
                 case DbProviderKind.Oracle: return Oracle;
                 case DbProviderKind.Informix: return Informix;
-                // Any provider other than Oracle or Informix, including unknown values, uses the
+                case DbProviderKind.MySql: return MySql;
+                // Any provider other than Oracle, Informix or MySql, including unknown values, uses the
                 // SQL Server dialect.
                 default: return SqlServer;
             }
