@@ -13,7 +13,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Utils
     {
         static SymmetricAlgorithm symAlg = new RijndaelManaged();
         static string strChaveVI = "IV_PLACEHOLDER_0";
-        public static string DefaultKey = "DEFAULT_KEY_PLACEHOLDER";
+        public static string DefaultKey = "DEFAULT_KEY_PLACEHOLDER_";
         public static string DefaultKeyApi = "DEFAULT_KEY_API_PLACEHOLDER";
 
         /// <summary>
