@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
         /// <param name="updConfig"></param>
         /// <param name="toPatch"></param>
         /// <returns></returns>
-        public static UpdateDatabaseConfiguration GetUpdatedColdExportConfig(UpdateDatabaseConfiguration updConfig, int toPatch)
+        public static UpdateDatabaseConfiguration GetUpdatedColdExportConfig(UpdateDatabaseConfiguration updConfig, int toPatch = 0)
         {
             try
             {

@@ -24,12 +24,12 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Factory
         /// from the database and, when a target patch is given, keeps only the patches of the
         /// target version up to that patch.
         /// </summary>
-        public UpdateDatabaseConfiguration GetUpdateConfiguration(int provider, string connectionString, int toVersion, int toPatch = 0)
+        public UpdateDatabaseConfiguration GetUpdateConfiguration(int dbType, string connectionString, int toVersion = 0, int toPatch = 0)
         {
             try
             {
                 UpdateDatabaseConfiguration config = null;
-                switch (provider)
+                switch (dbType)
                 {
                     case 2:
                         config = new SqlServerDatabaseConfiguration
@@ -83,10 +83,10 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Factory
         /// provider code leaves config null, so setting its properties throws.
         /// </summary>
         public static UpdateDatabaseConfiguration GetUpdateConfigurationCertificate(
-            int provider, string connectionStringCertificate, int toVersion, int actualVersion, int toPatch, int actualPatch)
+            int dbType, string connectionStringCertificate, int toVersion, int actualVersion, int toPatch = 0, int actualPatch = 0)
         {
             UpdateDatabaseConfiguration config = null;
-            switch (provider)
+            switch (dbType)
             {
                 case 2:
                     config = new SqlServerCertificateConfiguration

@@ -1,6 +1,3 @@
-using JalvaTec.eForms.UpdateDatabase.Business.CommandExecutors;
-using JalvaTec.eForms.UpdateDatabase.Business.CommandExecutors.SQLServer;
-using JalvaTec.eForms.UpdateDatabase.Business.Commands.Config;
 using System.Data;
 using System.Data.SqlClient;
 
