@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using JalvaTec.eForms.TotalInstanceUpdate.Services;
-using JalvaTec.eForms.UpdateDatabase.Business.Utils;
 using Microsoft.Win32;
 using Xunit;
 
@@ -15,13 +14,21 @@ namespace JalvaTec.Tests
         public TotalInstanceUpdateTests(ToolsDatabase db)
         {
             db.Reset();
-            ToolsDatabase.SetConnector(CryptographyHelper.Encrypt(CryptographyHelper.DefaultKey, ToolsDatabase.ConnectionString), 6);
+            ToolsDatabase.SetConnector(Encrypt(ToolsDatabase.ConnectionString), 6);
         }
 
         private static int RunMain(params string[] args)
         {
             var program = typeof(TotalInstanceUpdateServices).Assembly.GetType("JalvaTec.eForms.TotalInstanceUpdate.Program");
             return (int)program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+        }
+
+        /// <summary>The tool's own CryptographyHelper (002's file, built into 070 too).</summary>
+        private static string Encrypt(string text)
+        {
+            var helper = typeof(TotalInstanceUpdateServices).Assembly.GetType("JalvaTec.eForms.UpdateDatabase.Business.Utils.CryptographyHelper");
+            var key = (string)helper.GetField("DefaultKey").GetValue(null);
+            return (string)helper.GetMethod("Encrypt").Invoke(null, new object[] { key, text });
         }
 
         private static string Connector(string name)
@@ -65,7 +72,7 @@ namespace JalvaTec.Tests
         [Fact]
         public void UnreachableDatabaseEndsWithConnectionError()
         {
-            ToolsDatabase.SetConnector(CryptographyHelper.Encrypt(CryptographyHelper.DefaultKey, ToolsDatabase.ConnectionString.Replace("Pwd=backend", "Pwd=wrong")), 6);
+            ToolsDatabase.SetConnector(Encrypt(ToolsDatabase.ConnectionString.Replace("Pwd=backend", "Pwd=wrong")), 6);
 
             Assert.Equal(2, RunMain("1"));
         }
