@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                         dbParameters.Add(parameterElement, parameterValue);
                     }
 
-                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, query, dbParameters);
+                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, query, dbParameters, false);
                     break;
             }
         }
@@ -203,7 +203,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                     parameters.Add("METADATAFILE", xmlMetadata);
                     parameters.Add("ID", protocoloAplicacao);
 
-                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters);
+                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters, false);
                 }
             }
         }
@@ -241,7 +241,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                 parameters.Add("CONFIGXML", xmlConfig);
                 parameters.Add("ID", id);
 
-                DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters);
+                DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters, false);
             }
         }
 
@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                     var parameters = new DataBaseParameters(new InformixProvider());
                     parameters.Add("PARAMETERSXML", xmlParameters);
                     
-                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, queryUpdateParameters, parameters);
+                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, queryUpdateParameters, parameters, false);
                 }
             }
             catch (Exception)
@@ -306,7 +306,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                     parameters.Add("XML", xmlFormatField);
                     parameters.Add("ID", id);
 
-                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters);
+                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters, false);
                 }
             }
             catch (Exception)
@@ -400,7 +400,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                             var parameters = new DataBaseParameters(new InformixProvider());
                             parameters.Add("XML", newXmlFormatField);
                             parameters.Add("ID", id);
-                            DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters);
+                            DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters, false);
                         }
                     }
                 }
@@ -442,7 +442,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                     parameters.Add("CONFIGXML", xmlConfig);
                     parameters.Add("ID", id);
 
-                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters);
+                    DataBaseHelper.ExecuteNonQuery(conn, trans, CommandType.Text, updateQuery, parameters, false);
                 }
             }
             catch (Exception)
