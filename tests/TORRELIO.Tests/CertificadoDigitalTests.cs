@@ -1,5 +1,10 @@
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Extensions.DependencyInjection;
+using System.Security.Cryptography.Xml;
+using System.Xml;
+using TORRELIO.CertificadoDigital.AcessoApi;
+using TORRELIO.CertificadoDigital.Cliente;
+using TORRELIO.CertificadoDigital.Cliente.VO;
 using TORRELIO.CertificadoDigital.Negocio;
 using TORRELIO.CertificadoDigital.Negocio.X509;
 using TORRELIO.CertificadoDigital.Store;
@@ -31,6 +36,23 @@ namespace TORRELIO.Tests
                 .BuildServiceProvider().GetRequiredService<IBuscarCertificadoDigitalX509Store>();
 
             Assert.Null(store.BuscarCertificadoPorCnpj(11444777000161));
+        }
+
+        [Fact]
+        public void A10_cliente_registrado_assina_documento_com_o_certificado_local()
+        {
+            using var certificado = CertificadoSdkTeste.Criar("11444777000161");
+            var assinatura = new ServiceCollection().AdicionarAcessoApiCertificadoDigital("http://127.0.0.1:9")
+                .BuildServiceProvider().GetRequiredService<IGerarAssinatura>();
+
+            var assinado = assinatura.AssinarDocumento(new CertificadoCache { Certificado = certificado }, null,
+                "<CTe xmlns=\"http://www.portalfiscal.inf.br/cte\"><infCte Id=\"CTe1\"><ide/></infCte></CTe>", "infCte", "Id", null);
+
+            var documento = new XmlDocument { PreserveWhitespace = true };
+            documento.LoadXml(assinado);
+            var signedXml = new SignedXml(documento);
+            signedXml.LoadXml((XmlElement)documento.GetElementsByTagName("Signature", SignedXml.XmlDsigNamespaceUrl)[0]);
+            Assert.True(signedXml.CheckSignature(certificado, true));
         }
     }
 }
