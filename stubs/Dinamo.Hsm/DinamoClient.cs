@@ -86,6 +86,24 @@ namespace Dinamo.Hsm
             File.AppendAllText(Caminho(Associacoes), certId + "\t" + keyId + Environment.NewLine);
         }
 
+        /// <summary>
+        /// Removes a key or certificate and its associations; nothing happens when it isn't there.
+        /// </summary>
+        public void RemoveObjectIfExists(string objectId)
+        {
+            if (string.IsNullOrEmpty(objectId) || !File.Exists(Caminho(objectId)))
+            {
+                return;
+            }
+
+            File.Delete(Caminho(objectId));
+            var arquivo = Caminho(Associacoes);
+            if (File.Exists(arquivo))
+            {
+                File.WriteAllLines(arquivo, File.ReadAllLines(arquivo).Where(l => !l.Split('\t').Contains(objectId)));
+            }
+        }
+
         public List<CertAssociation> ListCertAssociations(bool showInvalid)
         {
             var arquivo = Caminho(Associacoes);
