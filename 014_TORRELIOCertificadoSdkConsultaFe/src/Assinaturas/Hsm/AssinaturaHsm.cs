@@ -20,7 +20,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas.Hsm
             try
             {
                 var assinado = cliente.SignXML(chaveSenha, DinamoClient.HASH_ALG.ALG_SHA1, chaveCertificado, documento, filtro);
-                return Encoding.ASCII.GetString(assinado);
+                return Encoding.UTF8.GetString(assinado);
             }
             finally
             {
