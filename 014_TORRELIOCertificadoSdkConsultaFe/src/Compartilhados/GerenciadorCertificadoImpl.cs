@@ -25,10 +25,16 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Compartilhados
 
         /// <summary>
         /// Builds the X509 from the encrypted PFX and password of the API answer: AES first, the
-        /// legacy format when that fails. False when it can't be built or has no private key.
+        /// legacy format when that fails. False when it can't be built or has no private key. An
+        /// HSM certificate has nothing to build here: it signs in the HSM by its key names.
         /// </summary>
         public bool ConstruirCertificado(CertificadoSdk certificado)
         {
+            if (UtilizaHsm(certificado))
+            {
+                return true;
+            }
+
             try
             {
                 byte[] pfx;
