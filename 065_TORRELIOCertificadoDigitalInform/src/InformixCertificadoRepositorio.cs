@@ -288,11 +288,11 @@ namespace TORRELIO.CertificadoDigital.Informix
                     cmd.Parameters.Add("SENHA", IfxType.Char, 100, "senha").Value = senha;
                 }
                 
-                cmd.Parameters.Add("DATAEXPIRACAO", IfxType.Datetime, 3594, "dataexpiracao").Value = certificado.DataExpiracaoCertificado;
-                cmd.Parameters.Add("ALERTA7DIAS", IfxType.Datetime, 3594, "alerta7dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice7Dias].Data;
-                cmd.Parameters.Add("ALERTA15DIAS", IfxType.Datetime, 3594, "alerta15dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice15Dias].Data;
-                cmd.Parameters.Add("ALERTA30DIAS", IfxType.Datetime, 3594, "alerta30dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice30Dias].Data;
-                cmd.Parameters.Add("ALERTA45DIAS", IfxType.Datetime, 3594, "alerta45dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice45Dias].Data;
+                cmd.Parameters.Add("DATAEXPIRACAO", IfxType.DateTime, 3594, "dataexpiracao").Value = certificado.DataExpiracaoCertificado;
+                cmd.Parameters.Add("ALERTA7DIAS", IfxType.DateTime, 3594, "alerta7dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice7Dias].Data;
+                cmd.Parameters.Add("ALERTA15DIAS", IfxType.DateTime, 3594, "alerta15dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice15Dias].Data;
+                cmd.Parameters.Add("ALERTA30DIAS", IfxType.DateTime, 3594, "alerta30dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice30Dias].Data;
+                cmd.Parameters.Add("ALERTA45DIAS", IfxType.DateTime, 3594, "alerta45dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice45Dias].Data;
                 // Every save, whether update or insert, marks the row as active again.
                 cmd.Parameters.Add("ATIVO", IfxType.SmallInt, 4, "ativo").Value = 1;
                 // A null EstadoAtual is stored as 0.
@@ -345,11 +345,11 @@ namespace TORRELIO.CertificadoDigital.Informix
                     cmd.Parameters.Add("SENHA", IfxType.Char, 100, "senha").Value = senha;
                 }
 
-                cmd.Parameters.Add("DATAEXPIRACAO", IfxType.Datetime, 3594, "dataexpiracao").Value = certificado.DataExpiracaoCertificado;
-                cmd.Parameters.Add("ALERTA7DIAS", IfxType.Datetime, 3594, "alerta7dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice7Dias].Data;
-                cmd.Parameters.Add("ALERTA15DIAS", IfxType.Datetime, 3594, "alerta15dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice15Dias].Data;
-                cmd.Parameters.Add("ALERTA30DIAS", IfxType.Datetime, 3594, "alerta30dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice30Dias].Data;
-                cmd.Parameters.Add("ALERTA45DIAS", IfxType.Datetime, 3594, "alerta45dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice45Dias].Data;
+                cmd.Parameters.Add("DATAEXPIRACAO", IfxType.DateTime, 3594, "dataexpiracao").Value = certificado.DataExpiracaoCertificado;
+                cmd.Parameters.Add("ALERTA7DIAS", IfxType.DateTime, 3594, "alerta7dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice7Dias].Data;
+                cmd.Parameters.Add("ALERTA15DIAS", IfxType.DateTime, 3594, "alerta15dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice15Dias].Data;
+                cmd.Parameters.Add("ALERTA30DIAS", IfxType.DateTime, 3594, "alerta30dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice30Dias].Data;
+                cmd.Parameters.Add("ALERTA45DIAS", IfxType.DateTime, 3594, "alerta45dias").Value = certificado.AlertaDeExpiracao[CertificadoDigitalEntity.Indice45Dias].Data;
                 cmd.Parameters.Add("ATIVO", IfxType.SmallInt, 4, "ativo").Value = 1;
                 cmd.Parameters.Add("CNPJ", IfxType.Decimal, 8, "cnpj").Value = cnpjRequisicao;
                 cmd.Parameters.Add("ESTADOATUAL", IfxType.SmallInt, 4, "estadoatual").Value = certificado.EstadoAtual.GetValueOrDefault();

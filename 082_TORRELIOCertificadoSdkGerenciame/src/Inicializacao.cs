@@ -26,8 +26,8 @@ namespace TORRELIO.Certificado.Sdk.Gerenciamento
             // Registered as transient, but the factory always returns the one instance passed in,
             // so every consumer shares it.
             services.AddTransient<ConfiguracaoSdkGerenciamento>((c) => configuracoes);
-            // The server must decrypt the certificate and password with this same key.
-            services.AdicionarCriptografiaAES("CHAVE_AES_PLACEHOLDER");
+            // The certificate API decrypts the certificate and password with this same key (its ChaveCriptografiaAES setting).
+            services.AdicionarCriptografiaAES("CHAVE_AES_16_CHR");
 
             return services;
         }

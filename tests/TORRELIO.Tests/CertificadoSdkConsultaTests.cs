@@ -34,7 +34,6 @@ namespace TORRELIO.Tests
         {
             var services = new ServiceCollection();
             inicializar(services);
-            services.AdicionarCriptografiaAES(CertificadoApiFixture.ChaveAES);
             services.ConfigureAll<HttpClientFactoryOptions>(o => o.HttpMessageHandlerBuilderActions.Add(b => b.PrimaryHandler = api.Server.CreateHandler()));
             return services.BuildServiceProvider();
         }

@@ -41,7 +41,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta
             // copies its own configuration.
             services.AddSingleton(c => configuracoes);
             services.AddTransient<IGerenciadorCertificado, GerenciadorCertificadoImpl>();
-            services.AdicionarCriptografiaAES("<chave-aes-aqui>");
+            services.AdicionarCriptografiaAES("CHAVE_AES_16_CHR");
 
             // The name "clientCertificado" must match the name used in CreateClient by the HSM
             // credential lookup, or that call gets an unconfigured client with no base address.
