@@ -1,6 +1,4 @@
-using Kentor.AuthServices.WebHelpers;
 using ICSharpCode.SharpZipLib.Zip;
-using Microsoft.Practices.Unity;
 using TORRELIO.Core.Service;
 using TORRELIO.eForms.Core.Security.DataServices;
 using TORRELIO.eForms.Core.Security.Manager;

@@ -1,4 +1,3 @@
-using Kentor.AuthServices.Saml2P;
 using TORRELIO.FileGenerator;
 using TORRELIO.FileGenerator.Settings;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
