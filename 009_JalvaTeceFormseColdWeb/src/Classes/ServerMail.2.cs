@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes
 				// arrives wrapped in an AggregateException.
 				_graphClient.Users[EmailAccount.Email].SendMail(message, null).Request().PostResponseAsync().Wait();
 			}
-			else if (_emailAccount.Server.Protocol == Protocol.Google)
+			else if (_emailAccount.Server.Protocol == Protocol.GmailOAuth)
 			{
 				GmailAccount gmailAccount = new GmailAccount
 				{

@@ -1,8 +1,5 @@
 using JalvaTec.eForms.eColdWeb.Classes;
-using JalvaTec.eForms.eColdWeb.Filters;
 using JalvaTec.eForms.eColdWeb.Helpers;
-using JalvaTec.eForms.eColdWeb.Helpers.Session;
-using JalvaTec.eForms.eColdWeb.Helpers.Session.Wrappers;
 using JalvaTec.eForms.eColdWeb.Models;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Security;

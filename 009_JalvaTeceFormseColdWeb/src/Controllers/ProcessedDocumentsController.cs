@@ -38,11 +38,6 @@ using JalvaTec.eForms.VO.Operation;
 using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.EmailerQueue;
 using ICSharpCode.SharpZipLib.Zip;
-using DialogBoxes = JalvaTec.eForms.eColdWeb.Classes.DialogBoxes;
-using ExceptionHelper = JalvaTec.eForms.eColdWeb.Helpers.ExceptionHandling.ExceptionHelper;
-using JalvaTec.eForms.eColdWeb.Helpers.Mapping.Controller;
-using JalvaTec.eForms.eColdWeb.Helpers.ExceptionHandling;
-using JalvaTec.eForms.eColdWeb.Helpers.Mapping.Model;
 using JalvaTec.eForms.Utilities;
 
 namespace JalvaTec.eForms.eColdWeb.Controllers

@@ -1,4 +1,3 @@
-using JalvaTec.eForms.eColdWeb.Filters;
 using System.ComponentModel;
 using System.Web;
 
