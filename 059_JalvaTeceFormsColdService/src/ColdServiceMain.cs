@@ -13,14 +13,14 @@ namespace JalvaTec.eForms.Cold.Service
             InitializeComponent();
         }
 
-        Services.Business.Cold.ColdManager _manager = null;
+        JalvaTec.Services.Business.Cold.ColdManager _manager = null;
 
         protected override void OnStart(string[] args)
         {
             // The handler is attached on every start, so a restart within the same process would
             // add it again and log each crash twice.
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
-            _manager = new Services.Business.Cold.ColdManager();
+            _manager = new JalvaTec.Services.Business.Cold.ColdManager();
             _manager.Start();
         }
 
@@ -31,7 +31,7 @@ namespace JalvaTec.eForms.Cold.Service
         void  CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             EventLog log = new EventLog();
-            log.Source = Util.Manager.DomainManager.AddDomainToEventLog("JalvaTec eForms Cold Processor Service");
+            log.Source = JalvaTec.Util.Manager.DomainManager.AddDomainToEventLog("JalvaTec eForms Cold Processor Service");
             // A failure to write the log is swallowed so the handler never throws while the
             // process is already failing.
             try
