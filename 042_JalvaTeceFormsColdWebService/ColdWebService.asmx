@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="JalvaTec.eForms.ColdWebService.ColdWebService, JalvaTec.eForms.ColdWebService" %>
