@@ -44,7 +44,7 @@ using eMonitor.Filter;
 
 namespace eMonitor.Controllers
 {
-    public class EntryDocumentsController : AbstractController
+    public partial class EntryDocumentsController : AbstractController
     {
         /// <summary>
         /// Resolves one stored record of a received document and returns its content as a string,

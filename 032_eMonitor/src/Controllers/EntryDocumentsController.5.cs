@@ -20,7 +20,7 @@ namespace eMonitor.Controllers
     /// Back-office actions on received documents. The selection is handed from each GET action to
     /// its POST through Session["Params"], so the GET must run first in the same session.
     /// </summary>
-    public class EntryDocumentsController : AbstractController
+    public partial class EntryDocumentsController : AbstractController
     {
         public ActionResult OperationNotConfirmed(long[] documentIds, bool allSearch)
         {

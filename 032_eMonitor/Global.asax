@@ -1,0 +1,1 @@
+<%@ Application Codebehind="src/Global.asax.cs" Inherits="eMonitor.MvcApplication" Language="C#" %>
