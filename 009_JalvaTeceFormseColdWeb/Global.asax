@@ -1,0 +1,1 @@
+<%@ Application Codebehind="src/Global.asax.cs" Inherits="JalvaTec.eForms.eColdWeb.MvcApplication" Language="C#" %>
