@@ -1,7 +1,7 @@
 using JalvaTec.eForms.DataServices.ConvertData.Chains.CTe;
 using JalvaTec.eForms.DataServices.ConvertData.Chains.Generics;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300;
-using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Canc;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Canc;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.CanInu;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Inut;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send;

@@ -9,7 +9,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
     /// the innermost link outward: the first constructor argument is the next link, and a null
     /// argument ends the chain.
     /// </summary>
-    public static class NFe400ChainSingleton
+    public static partial class NFe400ChainSingleton
     {
         #region Impostos
         #region ICMS

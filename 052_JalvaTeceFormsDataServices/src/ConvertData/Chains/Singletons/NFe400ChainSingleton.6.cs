@@ -8,7 +8,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
     /// Holds the check chains for the version 4.00 item tax records. Each method builds one chain
     /// and registers it against the command type whose records it checks.
     /// </summary>
-    public static class NFe400ChainSingleton
+    public static partial class NFe400ChainSingleton
     {
 		
 		private static void RegisterNFeDetImpostoIcmsIcmsSN101Command()

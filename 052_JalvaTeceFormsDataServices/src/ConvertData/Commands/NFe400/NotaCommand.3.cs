@@ -12,12 +12,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400
     public partial class NotaCommand : AbstractTransformToXmlNFe400, ITransformToXmlCommand
     {
         /// <summary>
-        /// Ordered list of commands that the parse methods fill in; header and footer commands are
-        /// paired so the emitted XML elements stay nested.
-        /// </summary>
-        private TransformToXmlCommandList commands;
-
-        /// <summary>
         /// Only the first file-name record is taken; once fileNameExists is true, later ones are
         /// returned untouched for the caller to handle.
         /// </summary>

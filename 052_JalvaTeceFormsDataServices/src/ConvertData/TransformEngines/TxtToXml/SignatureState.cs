@@ -17,5 +17,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         /// Sem assinatura
         /// </summary>
         SignatureNone,
+        /// <summary>
+        /// Mantém o XML como veio (sem inserir nem remover assinatura)
+        /// </summary>
+        Default,
     }
 }

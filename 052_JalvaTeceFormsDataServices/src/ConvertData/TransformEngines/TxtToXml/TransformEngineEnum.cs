@@ -64,6 +64,37 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         /// <summary>
         /// Impressão DAMDFE
         /// </summary>
-        Print
+        Print,
+        // Names the engine callers pass (assinatura, retornos, conversões genéricas para a SEFAZ)
+        NFeEnvAssinar,
+        XML,
+        XMLCAN,
+        XMLEVENT,
+        XMLINU,
+        XMLCONS,
+        XMLCANINU,
+        XMLABT,
+        XMLRECOPI,
+        XMLADJ,
+        XMLPRINT,
+        XMLLIST,
+        XMLDOWN,
+        XMLDFE,
+        XMLCONSNAOENC,
+        XMLBoleto,
+        TransformToGenericSefaz,
+        TransformCancToGenericSefaz,
+        TransformInuToGenericSefaz,
+        TransformCancInutToGenericSefaz,
+        TransformToGenericEvent,
+        TransformToGenericAjusteSefaz,
+        TransformToGenericAbortSefaz,
+        TransformConsultToGenericSefaz,
+        TransformReturnTxt,
+        TransformToXml,
+        VerifyFile,
+        Generate,
+        Sign,
+        Homolog
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Xml.Serialization;
-using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
 
 namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
 
 namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
 {

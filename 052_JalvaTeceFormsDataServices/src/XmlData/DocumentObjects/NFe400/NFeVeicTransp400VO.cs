@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using static JalvaTec.eForms.DataServices.XmlData.XmlDocument;
 
 namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe400
 {

@@ -7,6 +7,7 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTeSimp;
+using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe;
 
 namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Event
 {

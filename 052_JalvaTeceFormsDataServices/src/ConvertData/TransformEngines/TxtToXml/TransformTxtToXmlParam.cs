@@ -1,0 +1,12 @@
+namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
+{
+    /// <summary>
+    /// The settings one TXT to XML conversion runs with (see AbstractTransformToXmlParans).
+    /// </summary>
+    public class TransformTxtToXmlParam : AbstractTransformToXmlParans
+    {
+        public JobType JobType { get; set; } = JobType.JobTypeNone;
+        public ProcessType ProcessType { get; set; } = ProcessType.ProcessTypeNone;
+        public FileType FileType { get; set; } = FileType.FileTypeNone;
+    }
+}
