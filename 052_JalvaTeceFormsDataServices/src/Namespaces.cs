@@ -81,3 +81,4 @@ namespace JalvaTec.eForms.DataServices.XmlData.ValueObjects.Documents.CTe { }
 namespace JalvaTec.eForms.DataServices.XmlData.ValueObjects.Groups { }
 namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe { }
 namespace JalvaTec.eForms.DataServices.XmlData.Exceptions { }
+namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTeSimp { }

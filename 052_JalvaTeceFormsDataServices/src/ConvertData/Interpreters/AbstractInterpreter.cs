@@ -7,7 +7,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters
     /// One interpreter checks one kind of line. A null return from Check appears to mean the line
     /// passed.
     /// </summary>
-    public abstract class AbstractInterpreter
+    public abstract partial class AbstractInterpreter
     {
         public abstract TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx);
     }

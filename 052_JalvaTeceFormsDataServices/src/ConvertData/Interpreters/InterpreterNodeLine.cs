@@ -2,6 +2,8 @@ using log4net;
 using JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300;
 using JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeSimp400;
 using JalvaTec.eForms.DataServices.ConvertData.Interpreters.MDFe300;
+using CTe00000Interpreter = JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeSimp400.CTe00000Interpreter;
+using CTe10000Interpreter = JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300.CTe10000Interpreter;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using System;

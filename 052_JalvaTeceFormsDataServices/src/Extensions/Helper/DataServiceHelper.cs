@@ -11,13 +11,13 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
     /// Static helpers for fiscal XML and delimited text: signature insertion and removal, namespace
     /// injection, check digits, time-zone suffixes and event-log output.
     /// </summary>
-    public class DataServiceHelper
+    public static class DataServiceHelper
     {
         /// <summary>
         /// Places a copy of the fixed signature block directly after every infEvento element. The
         /// XML is reparsed, so its formatting is normalised on output.
         /// </summary>
-        public static string InsertSignature(string xmlToSign)
+        public static string InsertSignature(this string xmlToSign)
         {
             try
             {
@@ -52,7 +52,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
         /// the exact tag name, so longer names sharing the prefix are left alone. A tag that
         /// already carries xmlns gets a second one.
         /// </summary>
-        public static string InsertXmlnsNFeTags(string xml)
+        public static string InsertXmlnsNFeTags(this string xml)
         {
             xml = xml.Replace("<procEventoNFe ", "<procEventoNFe xmlns='http://www.portalfiscal.inf.br/nfe' ");
             xml = xml.Replace("<envEvento ", "<envEvento xmlns='http://www.portalfiscal.inf.br/nfe' ");
@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
             return xml;
         }
 
-        public static string InsertXmlnsCTeTags(string xml)
+        public static string InsertXmlnsCTeTags(this string xml)
         {
             xml = xml.Replace("<envEventoCTe ", "<envEventoCTe xmlns='http://www.portalfiscal.inf.br/cte' ");
             xml = xml.Replace("<eventoCTe ", "<eventoCTe xmlns='http://www.portalfiscal.inf.br/cte' ");
@@ -75,7 +75,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
             return xml;
         }
 
-        public static string InsertXmlnsMDFeTags(string xml)
+        public static string InsertXmlnsMDFeTags(this string xml)
         {
             // With no trailing delimiter, "<evEncMDFe" also matches longer tags that start with
             // the same text, such as "<evEncMDFeX".
@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
             return xml;
         }
 
-        public static string RemoveSignature(string xml)
+        public static string RemoveSignature(this string xml)
         {
             var sb = new StringBuilder(xml);
             var temp = xml.ToString();
@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
         /// Returns the access-key check digit as a string, or an error message if the key holds an
         /// invalid character or is too long.
         /// </summary>
-        public static string CheckVerifierDigit(string accessKey)
+        public static string CheckVerifierDigit(this string accessKey)
         {
             try
             {

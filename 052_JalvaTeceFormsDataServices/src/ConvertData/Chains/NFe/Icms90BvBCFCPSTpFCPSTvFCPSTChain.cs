@@ -49,11 +49,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
             {
                 // An index past the end of the line ends up here as a missing-field error instead
                 // of stopping the conversion.
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgFieldMissed), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgFieldMissed), ex.Message));
             }
             catch (Exception ex)
             {
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgProblemUnidentified), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgProblemUnidentified), ex.Message));
             }
         }
     }

@@ -48,11 +48,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
             {
                 // A missing field that throws ArgumentOutOfRangeException is turned into a
                 // missing-field error for this tag.
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgFieldMissed), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgFieldMissed), ex.Message));
             }
             catch (Exception ex)
             {
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgProblemUnidentified), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgProblemUnidentified), ex.Message));
             }
         }
     }

@@ -47,11 +47,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
             {
                 // An index error from a short line is reported as a missing field, not as an
                 // unknown problem.
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgFieldMissed), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgFieldMissed), ex.Message));
             }
             catch (Exception ex)
             {
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgProblemUnidentified), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgProblemUnidentified), ex.Message));
             }
         }
     }

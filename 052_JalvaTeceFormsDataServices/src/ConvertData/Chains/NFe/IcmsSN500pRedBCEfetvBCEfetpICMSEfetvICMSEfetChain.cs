@@ -47,11 +47,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
             catch (ArgumentOutOfRangeException ex)
             {
                 // A short line that throws on an index is reported as a missing field.
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgFieldMissed), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgFieldMissed), ex.Message));
             }
             catch (Exception ex)
             {
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgProblemUnidentified), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgProblemUnidentified), ex.Message));
             }
         }
     }

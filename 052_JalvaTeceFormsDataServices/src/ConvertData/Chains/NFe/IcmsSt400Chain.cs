@@ -57,16 +57,16 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                                 // error naming that field.
                                 if (string.IsNullOrEmpty(line[0]))
                                 {
-                                    command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "vBCSTRet", string.Format(_zero ? Geral.ChainsConstants.msgNumericDecimal : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, line[0])));
+                                    command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "vBCSTRet", string.Format(_zero ? ChainsConstants.msgNumericDecimal : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, line[0])));
                                 }
                                 if (string.IsNullOrEmpty(line[1]))
                                 {
-                                    command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "pST", string.Format(_zero ? Geral.ChainsConstants.msgNumericDecimal : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, line[1]
+                                    command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "pST", string.Format(_zero ? ChainsConstants.msgNumericDecimal : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, line[1]
                                         )));
                                 }
                                 if (string.IsNullOrEmpty(line[2]))
                                 {
-                                    command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "vICMSSTRet", string.Format(_zero ? Geral.ChainsConstants.msgNumericDecimal : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, line[2]
+                                    command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "vICMSSTRet", string.Format(_zero ? ChainsConstants.msgNumericDecimal : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, line[2]
                                         )));
                                 }
                             }
@@ -74,7 +74,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                             // Verify, so a fully blank group raises no error.
                             if (Verify(p1))
                             {
-                                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(_zero ? Geral.ChainsConstants.msgNumericDecimal : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, p1)));
+                                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(_zero ? ChainsConstants.msgNumericDecimal : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces, p1)));
                             }
                         }
 
@@ -94,11 +94,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
             {
                 // Example: a group with two or more fields where the third is expected still comes
                 // here if some index is missing.
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgFieldMissed), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgFieldMissed), ex.Message));
             }
             catch (Exception ex)
             {
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgProblemUnidentified), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgProblemUnidentified), ex.Message));
             }
         }
         #region Private Methods

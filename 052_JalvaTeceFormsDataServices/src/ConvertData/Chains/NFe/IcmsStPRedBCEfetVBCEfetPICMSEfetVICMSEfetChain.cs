@@ -69,8 +69,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                                     command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo,
                                         "pRedBCEfet",
                                         string.Format(_zero
-                                            ? Geral.ChainsConstants.msgNumericDecimal
-                                            : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
+                                            ? ChainsConstants.msgNumericDecimal
+                                            : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
                                             line[0])));
                                 }
 
@@ -79,8 +79,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                                     command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo,
                                         "vBCEfet",
                                         string.Format(_zero
-                                            ? Geral.ChainsConstants.msgNumericDecimal
-                                            : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
+                                            ? ChainsConstants.msgNumericDecimal
+                                            : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
                                             line[1]
                                         )));
                                 }
@@ -90,8 +90,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                                     command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo,
                                         "pICMSEfet",
                                         string.Format(_zero
-                                            ? Geral.ChainsConstants.msgNumericDecimal
-                                            : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
+                                            ? ChainsConstants.msgNumericDecimal
+                                            : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
                                             line[2]
                                         )));
                                 }
@@ -101,8 +101,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                                     command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo,
                                         "vICMSEfet",
                                         string.Format(_zero
-                                            ? Geral.ChainsConstants.msgNumericDecimal
-                                            : Geral.ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
+                                            ? ChainsConstants.msgNumericDecimal
+                                            : ChainsConstants.msgNumericDecimalZero, _max, _decimalPlaces,
                                             line[3]
                                         )));
                                 }
@@ -123,7 +123,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                 // The error detail includes the raw line, the stack trace, the working directory
                 // and the assembly name, to help find where the problem occurred.
                 command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag,
-                    string.Format(Geral.ChainsConstants.msgFieldMissed),
+                    string.Format(ChainsConstants.msgFieldMissed),
                     "Erro Chain - Linha: " + ex.Message + " - " + string.Join(",", line) + " - " + ex.StackTrace +
                     " - Diretório: " + Environment.CurrentDirectory + " - Dll: " +
                     System.Reflection.Assembly.GetExecutingAssembly().FullName));
@@ -131,7 +131,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
             catch (Exception ex)
             {
                 command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag,
-                    string.Format(Geral.ChainsConstants.msgProblemUnidentified), ex.Message));
+                    string.Format(ChainsConstants.msgProblemUnidentified), ex.Message));
             }
         }
     }

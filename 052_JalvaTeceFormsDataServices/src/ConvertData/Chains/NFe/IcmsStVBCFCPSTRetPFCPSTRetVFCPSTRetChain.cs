@@ -62,11 +62,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
             {
                 // The error detail carries the line contents and the stack trace to help find
                 // where a short line failed.
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgFieldMissed), "Erro Chain - Linha: " + ex.Message + " - " + string.Join(",", line) + " - " + ex.StackTrace + " - Diretório: " + Environment.CurrentDirectory + " - Dll: " + System.Reflection.Assembly.GetExecutingAssembly().FullName));                
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgFieldMissed), "Erro Chain - Linha: " + ex.Message + " - " + string.Join(",", line) + " - " + ex.StackTrace + " - Diretório: " + Environment.CurrentDirectory + " - Dll: " + System.Reflection.Assembly.GetExecutingAssembly().FullName));                
             }
             catch (Exception ex)
             {
-                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(Geral.ChainsConstants.msgProblemUnidentified), ex.Message));
+                command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag, string.Format(ChainsConstants.msgProblemUnidentified), ex.Message));
             }
         }
     }

@@ -22,22 +22,22 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.CharactersChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3462",
-                        recordName: "<IS>",
-                        field: "qTrib",
-                        optional: false,
-                        maxLength: ChainsConstants.Length15,
-                        decimalPlaces: ChainsConstants.Length4,
-                        decimalPointMandatory: false, //Tamanho máximo desse campo é 11, mas como estamos usando ZERO(s) estourará
+                        "3462",
+                        "<IS>",
+                        "qTrib",
+                        false,
+                        ChainsConstants.Length15,
+                        ChainsConstants.Length4,
+                        false, //Tamanho máximo desse campo é 11, mas como estamos usando ZERO(s) estourará
                         ChainsConstants.Length11,
-                        minLength: ChainsConstants.Length0                       
+                        ChainsConstants.Length0                       
                     ),
-                    recordType: "3462",
-                    recordName: "<IS>",
-                    field: "uTrib",
-                    optional: false,
-                    maxLength: ChainsConstants.Length1,
-                    minLength: ChainsConstants.Length6
+                    "3462",
+                    "<IS>",
+                    "uTrib",
+                    false,
+                    ChainsConstants.Length1,
+                    ChainsConstants.Length6
                 )
             );
 
@@ -58,14 +58,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.JumpRecordChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3461",
-                    recordName: "<IS>",
-                    field: "vIS",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3461",
+                    "<IS>",
+                    "vIS",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 ),
-                totalChainsJumping: 4);
+                4);
 
             ChainSingleton.Instance.Register(typeof(NFeDetImpostoISFooterCommand), verifyChain);
         }
@@ -83,25 +83,25 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                     new Generic.NumericIntegerWithZeroChain(
                         new Generic.EnumChain(
                             null,
-                            recordType: "3466",
-                            recordName: "<IBSCBS>",
-                            field: "indDoacao",
-                            optional: true,
-                            e: ChainsConstants.TindDoacaoEnum
+                            "3466",
+                            "<IBSCBS>",
+                            "indDoacao",
+                            true,
+                            ChainsConstants.TindDoacaoEnum
                         ),
-                        recordType: "3466",
-                        recordName: "<IBSCBS>",
-                        field: "cClassTrib",
-                        optional: false,
-                        maxLength: ChainsConstants.Length6,
-                        minLength: ChainsConstants.Length6
+                        "3466",
+                        "<IBSCBS>",
+                        "cClassTrib",
+                        false,
+                        ChainsConstants.Length6,
+                        ChainsConstants.Length6
                     ),
-                    recordType: "3466",
-                    recordName: "<IBSCBS>",
-                    field: "CST",
-                    optional: false,
-                    maxLength: ChainsConstants.Length3,
-                    minLength: ChainsConstants.Length3
+                    "3466",
+                    "<IBSCBS>",
+                    "CST",
+                    false,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length3
                 )
             );
 
@@ -120,12 +120,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.RecordNumberChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3467",
-                    recordName: "<gIBSCBS>",
-                    field: "vBC",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3467",
+                    "<gIBSCBS>",
+                    "vBC",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -143,15 +143,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.RecordNumberChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3468",
-                    recordName: "<gIBSUF>",
-                    field: "pIBSUF",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3468",
+                    "<gIBSUF>",
+                    "pIBSUF",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -170,14 +170,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.JumpRecordChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3468",
-                    recordName: "<gIBSUF>",
-                    field: "vIBSUF",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3468",
+                    "<gIBSUF>",
+                    "vIBSUF",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 ),
-                totalChainsJumping: 2
+                2
             );
 
             // This registers the footer under its own command type, separate from the 3468 header
@@ -197,22 +197,22 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3469",
-                        recordName: "<gDif>",
-                        field: "vDif",
-                        optional: false,
-                        maxLength: ChainsConstants.Length15,
-                        decimalPlaces: ChainsConstants.Length2
+                        "3469",
+                        "<gDif>",
+                        "vDif",
+                        false,
+                        ChainsConstants.Length15,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3469",
-                    recordName: "<gDif>",
-                    field: "pDif",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3469",
+                    "<gDif>",
+                    "pDif",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -232,22 +232,22 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3470",
-                        recordName: "<gDevTrib>",
-                        field: "pDevTrib",
-                        optional: true,
-                        maxLength: ChainsConstants.Length7,
-                        decimalPlaces: ChainsConstants.Length4,
-                        isReplaceCommaByPoint: true,
-                        proportionLength: ChainsConstants.Length3,
-                        calculationLength: ChainsConstants.Length2
+                        "3470",
+                        "<gDevTrib>",
+                        "pDevTrib",
+                        true,
+                        ChainsConstants.Length7,
+                        ChainsConstants.Length4,
+                        true,
+                        ChainsConstants.Length3,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3470",
-                    recordName: "<gDevTrib>",
-                    field: "vDevTrib",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3470",
+                    "<gDevTrib>",
+                    "vDevTrib",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -267,25 +267,25 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3471",
-                        recordName: "<gRed>",
-                        field: "pAliqEfet",
-                        optional: false,
-                        maxLength: ChainsConstants.Length7,
-                        decimalPlaces: ChainsConstants.Length4,
-                        isReplaceCommaByPoint: true,
-                        proportionLength: ChainsConstants.Length3,
-                        calculationLength: ChainsConstants.Length2
+                        "3471",
+                        "<gRed>",
+                        "pAliqEfet",
+                        false,
+                        ChainsConstants.Length7,
+                        ChainsConstants.Length4,
+                        true,
+                        ChainsConstants.Length3,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3471",
-                    recordName: "<gRed>",
-                    field: "pRedAliq",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3471",
+                    "<gRed>",
+                    "pRedAliq",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -303,15 +303,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.RecordNumberChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3474",
-                    recordName: "<gIBSMun>",
-                    field: "pIBSMun",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3474",
+                    "<gIBSMun>",
+                    "pIBSMun",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -329,14 +329,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.JumpRecordChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3474",
-                    recordName: "<gIBSMun>",
-                    field: "vIBSMun",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3474",
+                    "<gIBSMun>",
+                    "vIBSMun",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 ),
-                totalChainsJumping: 2
+                2
             );
 
             // This registers the municipal footer under its own command type.
@@ -354,22 +354,22 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3475",
-                        recordName: "<gDif>",
-                        field: "vDif",
-                        optional: false,
-                        maxLength: ChainsConstants.Length15,
-                        decimalPlaces: ChainsConstants.Length2
+                        "3475",
+                        "<gDif>",
+                        "vDif",
+                        false,
+                        ChainsConstants.Length15,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3475",
-                    recordName: "<gDif>",
-                    field: "pDif",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3475",
+                    "<gDif>",
+                    "pDif",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -388,22 +388,22 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3476",
-                        recordName: "<gDevTrib>",
-                        field: "pDevTrib",
-                        optional: true,
-                        maxLength: ChainsConstants.Length7,
-                        decimalPlaces: ChainsConstants.Length4,
-                        isReplaceCommaByPoint: true,
-                        proportionLength: ChainsConstants.Length3,
-                        calculationLength: ChainsConstants.Length2
+                        "3476",
+                        "<gDevTrib>",
+                        "pDevTrib",
+                        true,
+                        ChainsConstants.Length7,
+                        ChainsConstants.Length4,
+                        true,
+                        ChainsConstants.Length3,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3476",
-                    recordName: "<gDevTrib>",
-                    field: "vDevTrib",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3476",
+                    "<gDevTrib>",
+                    "vDevTrib",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -421,25 +421,25 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3477",
-                        recordName: "<gRed>",
-                        field: "pAliqEfet",
-                        optional: false,
-                        maxLength: ChainsConstants.Length7,
-                        decimalPlaces: ChainsConstants.Length4,
-                        isReplaceCommaByPoint: true,
-                        proportionLength: ChainsConstants.Length3,
-                        calculationLength: ChainsConstants.Length2
+                        "3477",
+                        "<gRed>",
+                        "pAliqEfet",
+                        false,
+                        ChainsConstants.Length7,
+                        ChainsConstants.Length4,
+                        true,
+                        ChainsConstants.Length3,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3477",
-                    recordName: "<gRed>",
-                    field: "pRedAliq",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3477",
+                    "<gRed>",
+                    "pRedAliq",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -458,12 +458,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.RecordNumberChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3478",
-                    recordName: "<gIBSCBS>",
-                    field: "vIBS",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3478",
+                    "<gIBSCBS>",
+                    "vIBS",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -482,15 +482,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.RecordNumberChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3480",
-                    recordName: "<gCBS>",
-                    field: "pCBS",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3480",
+                    "<gCBS>",
+                    "pCBS",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -508,14 +508,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             Generic.IVerifyChain verifyChain = new Generic.JumpRecordChain(
                 new Generic.NumericDecimalPlacesChain(
                     null,
-                    recordType: "3480",
-                    recordName: "<gCBS>",
-                    field: "vCBS",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3480",
+                    "<gCBS>",
+                    "vCBS",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 ),
-                totalChainsJumping: 2
+                2
             );
 
             // This registers the contribution footer under its own command type.
@@ -532,22 +532,22 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3481",
-                        recordName: "<gDif>",
-                        field: "vDif",
-                        optional: false,
-                        maxLength: ChainsConstants.Length15,
-                        decimalPlaces: ChainsConstants.Length2
+                        "3481",
+                        "<gDif>",
+                        "vDif",
+                        false,
+                        ChainsConstants.Length15,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3481",
-                    recordName: "<gDif>",
-                    field: "pDif",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3481",
+                    "<gDif>",
+                    "pDif",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -565,22 +565,22 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3482",
-                        recordName: "<gDevTrib>",
-                        field: "pDevTrib",
-                        optional: true,
-                        maxLength: ChainsConstants.Length7,
-                        decimalPlaces: ChainsConstants.Length4,
-                        isReplaceCommaByPoint: true,
-                        proportionLength: ChainsConstants.Length3,
-                        calculationLength: ChainsConstants.Length2
+                        "3482",
+                        "<gDevTrib>",
+                        "pDevTrib",
+                        true,
+                        ChainsConstants.Length7,
+                        ChainsConstants.Length4,
+                        true,
+                        ChainsConstants.Length3,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3482",
-                    recordName: "<gDevTrib>",
-                    field: "vDevTrib",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3482",
+                    "<gDevTrib>",
+                    "vDevTrib",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -598,25 +598,25 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3483",
-                        recordName: "<gRed>",
-                        field: "pAliqEfet",
-                        optional: false,
-                        maxLength: ChainsConstants.Length7,
-                        decimalPlaces: ChainsConstants.Length4,
-                        isReplaceCommaByPoint: true,
-                        proportionLength: ChainsConstants.Length3,
-                        calculationLength: ChainsConstants.Length2
+                        "3483",
+                        "<gRed>",
+                        "pAliqEfet",
+                        false,
+                        ChainsConstants.Length7,
+                        ChainsConstants.Length4,
+                        true,
+                        ChainsConstants.Length3,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3483",
-                    recordName: "<gRed>",
-                    field: "pRedAliq",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3483",
+                    "<gRed>",
+                    "pRedAliq",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -638,35 +638,35 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                         new Generic.NumericDecimalPlacesChain(
                             new Generic.NumericDecimalPlacesChain(
                                 null,
-                                recordType: "3484",
-                                recordName: "<gALCZFMCBS>",
-                                field: "vTribRegCBS",
-                                optional: false,
-                                maxLength: ChainsConstants.Length15,
-                                decimalPlaces: ChainsConstants.Length2
+                                "3484",
+                                "<gALCZFMCBS>",
+                                "vTribRegCBS",
+                                false,
+                                ChainsConstants.Length15,
+                                ChainsConstants.Length2
                             ),
-                            recordType: "3484",
-                            recordName: "<gALCZFMCBS>",
-                            field: "pAliqEfetRegCBS",
-                            optional: false,
-                            maxLength: ChainsConstants.Length7,
-                            decimalPlaces: ChainsConstants.Length4,
-                            isReplaceCommaByPoint: true,
-                            proportionLength: ChainsConstants.Length3,
-                            calculationLength: ChainsConstants.Length2
+                            "3484",
+                            "<gALCZFMCBS>",
+                            "pAliqEfetRegCBS",
+                            false,
+                            ChainsConstants.Length7,
+                            ChainsConstants.Length4,
+                            true,
+                            ChainsConstants.Length3,
+                            ChainsConstants.Length2
                         ),
-                        recordType: "3484",
-                        recordName: "<gALCZFMCBS>",
-                        field: "nProcSuframa",
-                        optional: true,
-                        maxLength: ChainsConstants.Length8,
-                        minLength: ChainsConstants.Length12
+                        "3484",
+                        "<gALCZFMCBS>",
+                        "nProcSuframa",
+                        true,
+                        ChainsConstants.Length8,
+                        ChainsConstants.Length12
                     ),
-                    recordType: "3484",
-                    recordName: "<gALCZFMCBS>",
-                    field: "tpALCZFMCBS",
-                    optional: false,
-                    e: ChainsConstants.TtpALCZFMCBSEnum
+                    "3484",
+                    "<gALCZFMCBS>",
+                    "tpALCZFMCBS",
+                    false,
+                    ChainsConstants.TtpALCZFMCBSEnum
                 )
             );
 
@@ -693,70 +693,70 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                                         new Generic.NumericDecimalPlacesChain(
                                             new Generic.NumericDecimalPlacesChain(
                                                 null,
-                                                recordType: "1486",
-                                                recordName: "<gTribRegular>",
-                                                field: "vTribRegCBS",
-                                                optional: false,
-                                                maxLength: ChainsConstants.Length15,
-                                                decimalPlaces: ChainsConstants.Length2
+                                                "1486",
+                                                "<gTribRegular>",
+                                                "vTribRegCBS",
+                                                false,
+                                                ChainsConstants.Length15,
+                                                ChainsConstants.Length2
                                             ),
-                                            recordType: "1486",
-                                            recordName: "<gTribRegular>",
-                                            field: "pAliqEfetRegCBS",
-                                            optional: false,
-                                            maxLength: ChainsConstants.Length7,
-                                            decimalPlaces: ChainsConstants.Length4,
-                                            isReplaceCommaByPoint: true,
-                                            proportionLength: ChainsConstants.Length3,
-                                            calculationLength: ChainsConstants.Length2
+                                            "1486",
+                                            "<gTribRegular>",
+                                            "pAliqEfetRegCBS",
+                                            false,
+                                            ChainsConstants.Length7,
+                                            ChainsConstants.Length4,
+                                            true,
+                                            ChainsConstants.Length3,
+                                            ChainsConstants.Length2
                                         ),
-                                        recordType: "1486",
-                                        recordName: "<gTribRegular>",
-                                        field: "vTribRegIBSMun",
-                                        optional: false,
-                                        maxLength: ChainsConstants.Length15,
-                                        decimalPlaces: ChainsConstants.Length2
+                                        "1486",
+                                        "<gTribRegular>",
+                                        "vTribRegIBSMun",
+                                        false,
+                                        ChainsConstants.Length15,
+                                        ChainsConstants.Length2
                                     ),
-                                    recordType: "1486",
-                                    recordName: "<gTribRegular>",
-                                    field: "pAliqEfetRegIBSMun",
-                                    optional: false,
-                                    maxLength: ChainsConstants.Length7,
-                                    decimalPlaces: ChainsConstants.Length4,
-                                    isReplaceCommaByPoint: true,
-                                    proportionLength: ChainsConstants.Length3,
-                                    calculationLength: ChainsConstants.Length2
+                                    "1486",
+                                    "<gTribRegular>",
+                                    "pAliqEfetRegIBSMun",
+                                    false,
+                                    ChainsConstants.Length7,
+                                    ChainsConstants.Length4,
+                                    true,
+                                    ChainsConstants.Length3,
+                                    ChainsConstants.Length2
                                 ),
-                                recordType: "1486",
-                                recordName: "<gTribRegular>",
-                                field: "vTribRegIBSUF",
-                                optional: false,
-                                maxLength: ChainsConstants.Length15,
-                                decimalPlaces: ChainsConstants.Length2
+                                "1486",
+                                "<gTribRegular>",
+                                "vTribRegIBSUF",
+                                false,
+                                ChainsConstants.Length15,
+                                ChainsConstants.Length2
                             ),
-                            recordType: "1486",
-                            recordName: "<gTribRegular>",
-                            field: "pAliqEfetRegIBSUF",
-                            optional: false,
-                            maxLength: ChainsConstants.Length7,
-                            decimalPlaces: ChainsConstants.Length4,
-                            isReplaceCommaByPoint: true,
-                            proportionLength: ChainsConstants.Length3,
-                            calculationLength: ChainsConstants.Length2
+                            "1486",
+                            "<gTribRegular>",
+                            "pAliqEfetRegIBSUF",
+                            false,
+                            ChainsConstants.Length7,
+                            ChainsConstants.Length4,
+                            true,
+                            ChainsConstants.Length3,
+                            ChainsConstants.Length2
                         ),
-                        recordType: "1486",
-                        recordName: "<gTribRegular>",
-                        field: "cClassTribReg",
-                        optional: false,
-                        maxLength: ChainsConstants.Length6,
-                        minLength: ChainsConstants.Length6
+                        "1486",
+                        "<gTribRegular>",
+                        "cClassTribReg",
+                        false,
+                        ChainsConstants.Length6,
+                        ChainsConstants.Length6
                     ),
-                    recordType: "1486",
-                    recordName: "<gTribRegular>",
-                    field: "CSTReg",
-                    optional: false,
-                    maxLength: ChainsConstants.Length3,
-                    minLength: ChainsConstants.Length3
+                    "1486",
+                    "<gTribRegular>",
+                    "CSTReg",
+                    false,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length3
                 )
             );
 
@@ -781,56 +781,56 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                                 new Generic.NumericDecimalPlacesChain(
                                     new Generic.NumericDecimalPlacesChain(
                                         null,
-                                        recordType: "3487",
-                                        recordName: "<gTribCompraGov>",
-                                        field: "vTribCBS",
-                                        optional: false,
-                                        maxLength: ChainsConstants.Length15,
-                                        decimalPlaces: ChainsConstants.Length2
+                                        "3487",
+                                        "<gTribCompraGov>",
+                                        "vTribCBS",
+                                        false,
+                                        ChainsConstants.Length15,
+                                        ChainsConstants.Length2
                                     ),
-                                    recordType: "3487",
-                                    recordName: "<gTribCompraGov>",
-                                    field: "pAliqCBS",
-                                    optional: false,
-                                    maxLength: ChainsConstants.Length7,
-                                    decimalPlaces: ChainsConstants.Length4,
-                                    isReplaceCommaByPoint: true,
-                                    proportionLength: ChainsConstants.Length3,
-                                    calculationLength: ChainsConstants.Length2
+                                    "3487",
+                                    "<gTribCompraGov>",
+                                    "pAliqCBS",
+                                    false,
+                                    ChainsConstants.Length7,
+                                    ChainsConstants.Length4,
+                                    true,
+                                    ChainsConstants.Length3,
+                                    ChainsConstants.Length2
                                 ),
-                                recordType: "3487",
-                                recordName: "<gTribCompraGov>",
-                                field: "vTribIBSMun",
-                                optional: false,
-                                maxLength: ChainsConstants.Length15,
-                                decimalPlaces: ChainsConstants.Length2
+                                "3487",
+                                "<gTribCompraGov>",
+                                "vTribIBSMun",
+                                false,
+                                ChainsConstants.Length15,
+                                ChainsConstants.Length2
                             ),
-                            recordType: "3487",
-                            recordName: "<gTribCompraGov>",
-                            field: "pAliqIBSMun",
-                            optional: false,
-                            maxLength: ChainsConstants.Length7,
-                            decimalPlaces: ChainsConstants.Length4,
-                            isReplaceCommaByPoint: true,
-                            proportionLength: ChainsConstants.Length3,
-                            calculationLength: ChainsConstants.Length2
+                            "3487",
+                            "<gTribCompraGov>",
+                            "pAliqIBSMun",
+                            false,
+                            ChainsConstants.Length7,
+                            ChainsConstants.Length4,
+                            true,
+                            ChainsConstants.Length3,
+                            ChainsConstants.Length2
                         ),
-                        recordType: "3487",
-                        recordName: "<gTribCompraGov>",
-                        field: "vTribIBSUF",
-                        optional: false,
-                        maxLength: ChainsConstants.Length15,
-                        decimalPlaces: ChainsConstants.Length2
+                        "3487",
+                        "<gTribCompraGov>",
+                        "vTribIBSUF",
+                        false,
+                        ChainsConstants.Length15,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3487",
-                    recordName: "<gTribCompraGov>",
-                    field: "pAliqIBSUF",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3487",
+                    "<gTribCompraGov>",
+                    "pAliqIBSUF",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -851,19 +851,19 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new Generic.NumericDecimalPlacesChain(
                     new Generic.NumericDecimalPlacesChain(
                         null,
-                        recordType: "3488",
-                        recordName: "<gIBSCBSMono>",
-                        field: "vTotCBSMonoItem",
-                        optional: false,
-                        maxLength: ChainsConstants.Length15,
-                        decimalPlaces: ChainsConstants.Length2
+                        "3488",
+                        "<gIBSCBSMono>",
+                        "vTotCBSMonoItem",
+                        false,
+                        ChainsConstants.Length15,
+                        ChainsConstants.Length2
                     ),
-                    recordType: "3488",
-                    recordName: "<gIBSCBSMono>",
-                    field: "vTotIBSMonoItem",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3488",
+                    "<gIBSCBSMono>",
+                    "vTotIBSMonoItem",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                 )
             );
 
@@ -887,49 +887,49 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                 new IBSCBSgIBSCBSMonoChain(
                 new IBSCBSgIBSCBSMonoChain(
                     null,
-                    recordType: "3489",
-                    recordName: "<gMonoPadrao>",
-                    field: "vCBSMono",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3489",
+                    "<gMonoPadrao>",
+                    "vCBSMono",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                     ),
-                    recordType: "3489",
-                    recordName: "<gMonoPadrao>",
-                    field: "vIBSMono",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length2
+                    "3489",
+                    "<gMonoPadrao>",
+                    "vIBSMono",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length2
                     ),
-                    recordType: "3489",
-                    recordName: "<gMonoPadrao>",
-                    field: "adRemCBS",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3489",
+                    "<gMonoPadrao>",
+                    "adRemCBS",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                     ),
-                    recordType: "3489",
-                    recordName: "<gMonoPadrao>",
-                    field: "adRemIBS",
-                    optional: false,
-                    maxLength: ChainsConstants.Length7,
-                    decimalPlaces: ChainsConstants.Length4,
-                    isReplaceCommaByPoint: true,
-                    proportionLength: ChainsConstants.Length3,
-                    calculationLength: ChainsConstants.Length2
+                    "3489",
+                    "<gMonoPadrao>",
+                    "adRemIBS",
+                    false,
+                    ChainsConstants.Length7,
+                    ChainsConstants.Length4,
+                    true,
+                    ChainsConstants.Length3,
+                    ChainsConstants.Length2
                     ),
-                    recordType: "3489",
-                    recordName: "<gMonoPadrao>",
-                    field: "qBCMono",
-                    optional: false,
-                    maxLength: ChainsConstants.Length15,
-                    decimalPlaces: ChainsConstants.Length4,
-                    decimalPointMandatory: false, //Tamanho máximo desse campo é 11, mas como o primeiro caractere é ZERO ficamos apenas com 12
+                    "3489",
+                    "<gMonoPadrao>",
+                    "qBCMono",
+                    false,
+                    ChainsConstants.Length15,
+                    ChainsConstants.Length4,
+                    false, //Tamanho máximo desse campo é 11, mas como o primeiro caractere é ZERO ficamos apenas com 12
                     ChainsConstants.Length11,
-                    minLength: ChainsConstants.Length0
+                    ChainsConstants.Length0
                     )
             );
 

@@ -45,6 +45,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
       };
 
     protected readonly string formatedTag = "<{0}>{1}</{0}>";
+
+    /// <summary>
+    /// Values of Tag.Optional: a member that may stay blank inside a filled group, and one that
+    /// must be filled once any member of its group is.
+    /// </summary>
+    protected const bool OptionalTag = true;
+    protected const bool OptionalMandatoryTag = false;
     private const int Modulo11 = 11;
 
     #endregion
@@ -90,10 +97,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
     /// A blank value records "Campo em Branco" but the tag is still written, so the XML keeps its
     /// shape.
     /// </summary>
-    protected void AddTag(string tag, string value, StringBuilder sb, string id, string grupo)
+    protected void AddTag(string tag, string value, StringBuilder sb, string id, string headerReference)
     {
       if (string.IsNullOrEmpty(value))
-        Engine.CreateError(new TransformError(NumberLine, id, grupo, tag, "Campo em Branco", ""));
+        Engine.CreateError(new TransformError(NumberLine, id, headerReference, tag, "Campo em Branco", ""));
       sb.Append(string.Format(formatedTag, tag, value));
     }
 
@@ -116,15 +123,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
     /// A position past the end of the split line counts as absent, so shorter lines from older
     /// layouts are accepted.
     /// </summary>
-    protected void AddOptionalTag(string tag, string[] values, int position, StringBuilder sb)
+    protected void AddOptionalTag(string optionalPropertyName, string[] values, int optionalPropertyIndex, StringBuilder sb)
     {
-      if (values.Length - 1 < position)
+      if (values.Length - 1 < optionalPropertyIndex)
         return;
       string value = null;
 
       try
       {
-        value = values[position];
+        value = values[optionalPropertyIndex];
       }
       catch
       {
@@ -132,7 +139,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
       }
 
       if (value.Trim().Length > 0)
-        sb.Append(string.Format(formatedTag, tag, value));
+        sb.Append(string.Format(formatedTag, optionalPropertyName, value));
     }
 
     protected void AddTagEmpty(string tag, string value, StringBuilder sb)
@@ -338,8 +345,76 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
 
     #region Classes
 
+    /// <summary>
+    /// Opening elements of the groups the commands write.
+    /// </summary>
+    protected static class OpenTag
+    {
+      public const string ConhecimentoInfAdFiscoTag = "<infAdFisco>";
+      public const string IcmsIcms20Tag = "<ICMS20>";
+      public const string IcmsIcms45Tag = "<ICMS45>";
+      public const string IcmsIcms60Tag = "<ICMS60>";
+      public const string IcmsIcms90Tag = "<ICMS90>";
+      public const string IcmsIcmsDifalUfFimTag = "<ICMSUFFim>";
+      public const string IcmsIcmsOutraUfTag = "<ICMSOutraUF>";
+      public const string IcmsIcmsSnTag = "<ICMSSN>";
+      public const string InfCargaTag = "<infCarga>";
+      public const string ProPredTag = "<proPred>";
+    }
+
+    /// <summary>
+    /// Closing elements matching OpenTag.
+    /// </summary>
+    protected static class CloseTag
+    {
+      public const string ConhecimentoInfAdFiscoTag = "</infAdFisco>";
+      public const string IcmsIcms20Tag = "</ICMS20>";
+      public const string IcmsIcms45Tag = "</ICMS45>";
+      public const string IcmsIcms60Tag = "</ICMS60>";
+      public const string IcmsIcms90Tag = "</ICMS90>";
+      public const string IcmsIcmsDifalUfFimTag = "</ICMSUFFim>";
+      public const string IcmsIcmsOutraUfTag = "</ICMSOutraUF>";
+      public const string IcmsIcmsSnTag = "</ICMSSN>";
+      public const string InfCargaTag = "</infCarga>";
+      public const string ProPredTag = "</proPred>";
+    }
+
     protected class Tag
     {
+      #region Names
+
+      // Element names the commands write through AddTag.
+      public const string CBenef = "cBenef";
+      public const string CST = "CST";
+      public const string IndSN = "indSN";
+      public const string InfAdFisco = "infAdFisco";
+      public const string PFCPUFFim = "pFCPUFFim";
+      public const string PICMS = "pICMS";
+      public const string PICMSInter = "pICMSInter";
+      public const string PICMSOutraUF = "pICMSOutraUF";
+      public const string PICMSSTRet = "pICMSSTRet";
+      public const string PICMSUFFim = "pICMSUFFim";
+      public const string PRedBC = "pRedBC";
+      public const string PRedBCOutraUF = "pRedBCOutraUF";
+      public const string VBC = "vBC";
+      public const string VBCOutraUF = "vBCOutraUF";
+      public const string VBCSTRet = "vBCSTRet";
+      public const string VBCUFFim = "vBCUFFim";
+      public const string VCarga = "vCarga";
+      public const string VCargaAverb = "vCargaAverb";
+      public const string VCred = "vCred";
+      public const string VFCPUFFim = "vFCPUFFim";
+      public const string VICMS = "vICMS";
+      public const string VICMSDeson = "vICMSDeson";
+      public const string VICMSOutraUF = "vICMSOutraUF";
+      public const string VICMSSTRet = "vICMSSTRet";
+      public const string VICMSUFFim = "vICMSUFFim";
+      public const string VICMSUFIni = "vICMSUFIni";
+      public const string VTotTrib = "vTotTrib";
+      public const string XOutCat = "xOutCat";
+
+      #endregion
+
       #region Properties
 
       public string Name { get; set; }

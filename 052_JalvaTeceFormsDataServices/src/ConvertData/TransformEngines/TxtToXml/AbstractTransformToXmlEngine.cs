@@ -13,6 +13,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
   /// </summary>
   public abstract class AbstractTransformToXmlEngine
   {
+    /// <summary>
+    /// Field separator of the TXT records (the layout's, see AbstractTransformToXml.Separator).
+    /// </summary>
+    protected static char Separator => AbstractTransformToXml.Separator;
+
 
     /// <summary>
     /// Gets or sets the document numbers.

@@ -11,6 +11,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
 {
   public abstract class AbstractTransformToXmlEvent
   {
+    /// <summary>
+    /// Field separator of the TXT records (the layout's, see AbstractTransformToXml.Separator).
+    /// </summary>
+    protected static char Separator => AbstractTransformToXml.Separator;
+
     #region Methods
 
     /// <summary>

@@ -6,21 +6,18 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
     /// </summary>
     public abstract class AbstractTransformToXmlParans
     {
-        /// <summary>
-        /// Who signs the produced XML.
-        /// </summary>
-        public enum SignatureType
-        {
-            INTERNAL,
-            EXTERNAL,
-            NONE
-        }
-
         /// <summary>TXT content to convert.</summary>
         public string StringTxt { get; set; } = string.Empty;
 
-        /// <summary>Field separator of the TXT layout.</summary>
-        public char SplitterCharacter { get; set; } = '|';
+        /// <summary>
+        /// Field separator of the TXT layout: the commands split their records on
+        /// AbstractTransformToXml.Separator, so this setting is kept there.
+        /// </summary>
+        public char SplitterCharacter
+        {
+            get => AbstractTransformToXml.Separator;
+            set => AbstractTransformToXml.Separator = value;
+        }
 
         /// <summary>Fill empty automatic fields (version, verProc, tpAmb, mod, lote...) from the values below.</summary>
         public bool InsertAutomaticFields { get; set; }
@@ -49,6 +46,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         public string AutomaticTpEmis { get; set; } = string.Empty;
 
         /// <summary>IBGE code of the ERP's state.</summary>
-        public string ERPUfCode { get; set; } = string.Empty;
+        public int ERPUfCode { get; set; }
     }
 }

@@ -18,8 +18,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         /// </summary>
         SignatureNone,
         /// <summary>
-        /// Mantém o XML como veio (sem inserir nem remover assinatura)
+        /// Estado padrão: insere os caracteres referente a assinatura (o mesmo que InsertAssign)
         /// </summary>
-        Default,
+        Default = InsertAssign,
     }
 }

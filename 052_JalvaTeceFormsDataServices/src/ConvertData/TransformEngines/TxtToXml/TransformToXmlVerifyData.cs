@@ -14,6 +14,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
     /// </summary>
     public abstract class TransformToXmlVerifyData
     {
+        /// <summary>Field separator of the TXT records (see AbstractTransformToXml.Separator).</summary>
+        protected static char Separator => AbstractTransformToXml.Separator;
+
         /// <summary>Lines of the event TXT being checked.</summary>
         protected string[] _lines = new string[0];
 

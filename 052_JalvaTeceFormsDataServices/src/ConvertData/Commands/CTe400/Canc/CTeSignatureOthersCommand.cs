@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Canc
         {
             string signature = string.Empty;
 
-            if (Engine.Parans.Signature == DFeSignature.InfCte)
+            if (Engine.Parans.Signature == SignatureState.InsertAssign)
             {
                 // This block is a constant and never depends on the line's data or keys. Any edit
                 // must keep it well-formed XML, because it is appended verbatim.

@@ -14,7 +14,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
         public void Execute(StringBuilder sb)
         {
             // Insere a assinatura do XML
-            if (Engine.Parans.Signature == TransformEngines.SignatureType.No)
+            if (Engine.Parans.Signature == SignatureState.InsertAssign)
             {
                 sb.Append(DataServiceHelper.AssinarNFe());
             }

@@ -1,3 +1,4 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
 using System;
 using System.IO;
 using System.Text;

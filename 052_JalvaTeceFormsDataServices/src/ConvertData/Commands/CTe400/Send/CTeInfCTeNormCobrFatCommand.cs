@@ -1,3 +1,4 @@
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
 using System;
 using System.Text;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;

@@ -19,7 +19,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
         public void Execute(StringBuilder sb)
         {
             sb.Append("</infCte>");
-            if (this.Engine.Parans.Signature == Parans.ParansSignature.Inside)
+            if (this.Engine.Parans.Signature == SignatureState.InsertAssign)
             {
                 sb.Append(DataServiceHelper.AssinarNFe());
             }

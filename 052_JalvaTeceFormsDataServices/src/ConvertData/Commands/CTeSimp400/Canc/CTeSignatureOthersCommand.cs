@@ -23,7 +23,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Canc
         {
             var retorno = string.Empty;
             // In any other mode the method returns an empty string, so Execute appends nothing.
-            if (Engine.Parans.Signature == enumSignContent.Others)
+            if (Engine.Parans.Signature == SignatureState.InsertAssign)
             {
                 // This is a literal block of text. Nothing from the current document is inserted
                 // into it.

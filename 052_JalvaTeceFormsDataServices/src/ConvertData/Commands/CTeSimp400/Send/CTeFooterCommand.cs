@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
         {
             // The signature is inserted only for internal signing; otherwise the document is
             // closed without one.
-            if (Engine.Parans.Signature == AbstractTransformToXmlParans.SignatureType.INTERNAL)
+            if (Engine.Parans.Signature == SignatureState.InsertAssign)
             {
                 sb.Append(DataServiceHelper.AssinarNFe());
             }

@@ -10,7 +10,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
     /// Writes one &lt;det&gt; item of the document from a single delimited record. The item number
     /// comes from the caller, not from the record.
     /// </summary>
-    public class CTeHeaderCommand : AbstractTransformToXmlCTeSimp400, ITransformToXmlCommand
+    public class CTeDetHeaderCommand : AbstractTransformToXmlCTeSimp400, ITransformToXmlCommand
     {
         /// <summary>
         /// Field positions in the split record. Position 0 is never read, so a record needs at
@@ -25,7 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
 
         private int _itemNota;
         String grupo;
-        public CTeHeaderCommand(string data, int itemNota) : base(data)
+        public CTeDetHeaderCommand(string data, int itemNota) : base(data)
         {
             _itemNota = itemNota;
         }

@@ -22,7 +22,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
 
             // The signature block is inserted only when the signature type is SEFAZ. It precedes
             // the root closing tag.
-            if (Engine.Parans.Signature == TxtParans.SignatureType.SEFAZ)
+            if (Engine.Parans.Signature == SignatureState.InsertAssign)
                 sb.Append(DataServiceHelper.AssinarNFe());
 
             // This closes the root opened by MDFeHeaderCommand and must come last.

@@ -17,7 +17,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
         {
             sb.Append("</infNFe>");
             // The signature must come after infNFe closes and before NFe closes.
-            if(Engine.Parans.Signature == TransformEngines.Parans.SignatureForm.OnWriteXml)
+            if(Engine.Parans.Signature == SignatureState.InsertAssign)
             {
                 sb.Append(DataServiceHelper.AssinarNFe());
             }

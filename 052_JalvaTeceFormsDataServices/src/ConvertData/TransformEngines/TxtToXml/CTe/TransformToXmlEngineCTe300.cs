@@ -778,9 +778,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                         if (cteEventVo.infEvento.detEvento != null)
                         {
-                            if (string.IsNullOrEmpty(cteEventVo.infEvento.detEvento.versao))
+                            dynamic detEvento = cteEventVo.infEvento.detEvento;
+                            if (string.IsNullOrEmpty(detEvento.versao))
                             {
-                                cteEventVo.infEvento.detEvento.versao = Parans.AutomaticVersion;
+                                detEvento.versao = Parans.AutomaticVersion;
                             }
                         }
 
@@ -811,7 +812,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                 #region Insert Signature
 
-                if (Parans.Signature == SignatureState.InsertAssing)
+                if (Parans.Signature == SignatureState.InsertAssign)
                 {
                     xml = xml.InsertSignature();
                 }

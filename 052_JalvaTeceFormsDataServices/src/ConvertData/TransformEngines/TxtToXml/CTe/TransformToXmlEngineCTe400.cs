@@ -746,7 +746,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                 // afterwards.
                 xml = DataServiceHelper.InsertXmlnsCTeTags(xml);
 
-                if (Parans.Signature == SignatureState.Yes)
+                if (Parans.Signature == SignatureState.InsertAssign)
                 {
                     xml = DataServiceHelper.InsertSignature(xml);
                 }

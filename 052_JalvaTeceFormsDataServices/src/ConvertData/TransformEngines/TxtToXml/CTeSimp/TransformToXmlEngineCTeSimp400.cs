@@ -14,6 +14,7 @@ using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Abort;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Ajuste;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.DFe;
 using JalvaTec.eForms.DataServices.ConvertData.Commands;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400;
 using JalvaTec.eForms.DataServices.ConvertData.Chains;
 using System.Text.RegularExpressions;
 using JalvaTec.eForms.DataServices.ConvertData.Trees;
@@ -22,6 +23,8 @@ using JalvaTec.eForms.DataServices.Extensions.Helper;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Event;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTeSimp;
+using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe;
+using static JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp.AbstractTransformToXmlCTeSimp400;
 
 namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp
 {
@@ -597,7 +600,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
             {
                 var _xmlEvent = cteEvent.SerializeWithoutNamespace();
                 _xmlEvent = _xmlEvent.InsertXmlnsCTeTags();
-                if (Parans.Signature == SignatureState.Insert)
+                if (Parans.Signature == SignatureState.InsertAssign)
                 {
                     _xmlEvent = _xmlEvent.InsertSignature();
                 }

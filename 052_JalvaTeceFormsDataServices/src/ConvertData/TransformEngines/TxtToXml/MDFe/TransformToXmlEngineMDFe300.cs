@@ -319,7 +319,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
                     // the batch that the header command opened.
                     if (string.IsNullOrEmpty(txtManifTag) && firtLine.StartsWith(AbstractTransformToXmlMDFe300.MDFe))
                     {
-                        CommandList.AddCommand(new EnviMDFeFooterCommand());
+                        CommandList.AddCommand(new EnviMDFeFooterCommand(null));
                     }
                 }
 
@@ -354,7 +354,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
             {
                 // The first line is read but not used. The cancel header is built without it.
                 var textCancelTag = reader.ReadLine();
-                CommandList.AddCommand(new MDFeAbortHeaderCommand());
+                CommandList.AddCommand(new MDFeAbortHeaderCommand(null));
 
                 textCancelTag = reader.ReadLine();
 
@@ -367,7 +367,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
                     textCancelTag = reader.ReadLine();
                 }
 
-                CommandList.AddCommand(new MDFeAbortFooterCommand());
+                CommandList.AddCommand(new MDFeAbortFooterCommand(null));
 
             }
         }
@@ -403,7 +403,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
             }
             // Added after the reader is disposed, but it still runs on every path that reaches
             // this point.
-            CommandList.AddCommand(new MDFeConsultFooterCommand());
+            CommandList.AddCommand(new MDFeConsultFooterCommand(null));
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
             {
                 string XMLEventMDFe = xmlVO.SerializeWithoutNamespace();
                 XMLEventMDFe = XMLEventMDFe.InsertXmlnsMDFeTags();
-                if (Parans.Signature == SignatureState.Sign)
+                if (Parans.Signature == SignatureState.InsertAssign)
                 {
                     XMLEventMDFe = XMLEventMDFe.InsertSignature();
                 }
@@ -584,7 +584,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
                 }
             }
 
-            CommandList.AddCommand(new MDFeConsultDocNotClosedFooterCommand());
+            CommandList.AddCommand(new MDFeConsultDocNotClosedFooterCommand(null));
         }
 
         /// <summary>
@@ -605,7 +605,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
             {
                 string ajusteTag = reader.ReadLine();
                 // The first line is read but not passed to the adjust header.
-                CommandList.AddCommand(new MDFeAjusteHeaderCommand());
+                CommandList.AddCommand(new MDFeAjusteHeaderCommand(null));
 
                 ajusteTag = reader.ReadLine();
 
@@ -623,7 +623,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
                     ajusteTag = reader.ReadLine();
                 }
 
-                CommandList.AddCommand(new MDFeAjusteFooterCommand());
+                CommandList.AddCommand(new MDFeAjusteFooterCommand(null));
 
             }
         }

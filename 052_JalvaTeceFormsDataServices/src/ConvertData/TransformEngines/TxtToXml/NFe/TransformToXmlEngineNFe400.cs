@@ -26,6 +26,7 @@ using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send;
 using System.Text.RegularExpressions;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Sit;
+using static JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe.AbstractTransformToXmlNFe400;
 
 namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe
 {
@@ -335,11 +336,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe
                     var line = ReadLineWithCont(sr);
                     var firstLine = line;
 
-                    if (!string.IsNullOrEmpty(line) && line.StartsWith(NFe))
+                    if (!string.IsNullOrEmpty(line) && line.StartsWith(AbstractTransformToXmlNFe400.NFe))
                     {
                         CommandList.AddCommand(new EnviNFeHeaderCommand(line));
                         line = ReadLineWithCont(sr);
-                        AddContext(NFe);
+                        AddContext(AbstractTransformToXmlNFe400.NFe);
                         if (!string.IsNullOrEmpty(line) && line.StartsWith(Lote + Separator))
                         {
                             CommandList.AddCommand(new NFeLoteCommand(line));
@@ -359,7 +360,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe
                     else
                     {
                         return string.Empty + NumberLine + Separator + Separator + "<NFe>" + Separator + Separator +
-                               "Incorreto. Esperando por um registro ID " + NFe;
+                               "Incorreto. Esperando por um registro ID " + AbstractTransformToXmlNFe400.NFe;
                     }
 
                     // Each pass collects one invoice block, starting at a Nota or DadosAdic
@@ -397,7 +398,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe
 
                     // The batch footer is added only after the whole text has been read. Both
                     // conditions hold on every path that reaches this point.
-                    if (string.IsNullOrEmpty(line) && firstLine.StartsWith(NFe))
+                    if (string.IsNullOrEmpty(line) && firstLine.StartsWith(AbstractTransformToXmlNFe400.NFe))
                     {
                         CommandList.AddCommand(new EnviNFeFooterCommand(null));
                     }
