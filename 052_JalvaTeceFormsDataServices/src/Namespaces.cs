@@ -82,3 +82,4 @@ namespace JalvaTec.eForms.DataServices.XmlData.ValueObjects.Groups { }
 namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe { }
 namespace JalvaTec.eForms.DataServices.XmlData.Exceptions { }
 namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTeSimp { }
+namespace JalvaTec.eForms.DataServices.Util { }

@@ -5,7 +5,6 @@ using JalvaTec.eForms.DataServices.ConvertData.Chains;
 using JalvaTec.eForms.DataServices.Util;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
-using JalvaTec.eForms.Exception;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeOS;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send;
