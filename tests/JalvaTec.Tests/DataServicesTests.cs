@@ -1,0 +1,96 @@
+using System.Linq;
+using System.Xml.Linq;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    // D1: the NF-e 4.00 TXT layout (records 0000..6510, ';' separated) converted to the enviNFe XML,
+    // and the verification (field chains and record-order tree) the engine runs before sending.
+    [Collection("DataServices")]
+    public class DataServicesTests
+    {
+        private const string NFe400Txt =
+            "0000;4.00;1\n" +
+            "1000;000000000000001\n" +
+            "2000;4.00;NFe35240112345678000195550010000000011000000019\n" +
+            "2100;35;00000001;VENDA;55;1;1;2024-01-15T10:00:00-03:00;;1;1;3550308;1;1;9;2;1;1;1;0;1.0;;;;;;\n" +
+            "2200;12345678000195;EMPRESA TESTE LTDA;TESTE;123456789012;;;;3;;\n" +
+            "2210;RUA A;100;;CENTRO;3550308;SAO PAULO;SP;01001000;1058;BRASIL;1133334444\n" +
+            "2300;98765432000198;CLIENTE TESTE SA;9;;;;cliente@teste.com\n" +
+            "2310;RUA B;200;;JARDIM;3550308;SAO PAULO;SP;01002000;1058;BRASIL;1144445555\n" +
+            "3000;P001;SEM GTIN;PRODUTO TESTE;61091000;;;;;;;5102;UN;2.0000;50.0000000000;100.00;SEM GTIN;UN;2.0000;50.0000000000;;;;;1;;;\n" +
+            "3100;0;00;3;100.00;18.00;18.00;;\n" +
+            "3200;01;100.00;1.65;1.65\n" +
+            "3300;01;100.00;7.60;7.60\n" +
+            "4000;100.00;18.00;0.00;;;;0.00;0.00;0.00;0.00;0.00;100.00;0.00;0.00;0.00;0.00;0.00;0.00;1.65;7.60;0.00;100.00\n" +
+            "5000;9\n" +
+            "6500\n" +
+            "6510;01;100.00";
+
+        private static TransformToXmlEngineNFe400 Engine(string txt)
+        {
+            var engine = new TransformToXmlEngineNFe400();
+            engine.Parans.StringTxt = txt;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            return engine;
+        }
+
+        [Fact]
+        public void NFe400_txt_is_converted_to_the_enviNFe_xml()
+        {
+            var engine = Engine(NFe400Txt);
+
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+
+            Assert.Empty(engine.ListError);
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            var infNFe = xml.Descendants(nfe + "infNFe").Single();
+            Assert.Equal("NFe35240112345678000195550010000000011000000019", (string)infNFe.Attribute("Id"));
+            Assert.Equal("1", (string)infNFe.Element(nfe + "det").Attribute("nItem"));
+            Assert.Equal("18.00", infNFe.Descendants(nfe + "ICMS00").Single().Element(nfe + "vICMS").Value);
+            Assert.Equal("100.00", infNFe.Element(nfe + "total").Element(nfe + "ICMSTot").Element(nfe + "vNF").Value);
+            Assert.Equal("01", infNFe.Element(nfe + "pag").Element(nfe + "detPag").Element(nfe + "tPag").Value);
+        }
+
+        [Fact]
+        public void NFe400_verification_passes_a_well_formed_txt()
+        {
+            var engine = Engine(NFe400Txt);
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Empty(engine.ListError);
+        }
+
+        [Fact]
+        public void NFe400_verification_reports_a_bad_field_and_a_wrong_check_digit()
+        {
+            var txt = NFe400Txt.Replace(";5102;", ";51X2;").Replace("1000000019", "1000000012");
+            var engine = Engine(txt);
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "3000" && e.Tag == "CFOP");
+            Assert.Contains(engine.ListError, e => e.IdGroup == "2000" && e.Description.Contains("'9'"));
+        }
+
+        [Fact]
+        public void NFe400_verification_reports_records_out_of_order()
+        {
+            var lines = NFe400Txt.Split('\n').ToList();
+            var emit = lines.GetRange(4, 2);
+            lines.RemoveRange(4, 2);
+            lines.InsertRange(6, emit); // emitente after destinatario
+
+            var engine = Engine(string.Join("\n", lines));
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "2300");
+            Assert.Contains(engine.ListError, e => e.IdGroup == "2200");
+        }
+    }
+}
