@@ -2,11 +2,13 @@ using System.Linq;
 using System.Xml.Linq;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe;
+using JalvaTec.eForms.DataServices.Extensions;
 using Xunit;
 
 namespace JalvaTec.Tests
 {
-    // D1: the NF-e 4.00 TXT layout (records 0000..6510, ';' separated) converted to the enviNFe XML,
+    // D1/D2: the NF-e 4.00 TXT layout (records 0000..6510, ';' separated) converted to the enviNFe XML,
     // and the verification (field chains and record-order tree) the engine runs before sending.
     [Collection("DataServices")]
     public class DataServicesTests
@@ -91,6 +93,20 @@ namespace JalvaTec.Tests
 
             Assert.Contains(engine.ListError, e => e.IdGroup == "2300");
             Assert.Contains(engine.ListError, e => e.IdGroup == "2200");
+        }
+
+        [Fact]
+        public void NFe400_xml_is_converted_back_to_the_txt_layout()
+        {
+            var xml = Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send);
+
+            var txt = new TransformToTxtNFe400().ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+
+            var lines = txt.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+            var source = NFe400Txt.Split('\n');
+            foreach (var record in new[] { "2000", "2100", "2200", "2210", "2300", "2310", "3100", "3200", "3300", "5000" })
+                Assert.Equal(source.Single(l => l.StartsWith(record + ";")), lines.Single(l => l.StartsWith(record + ";")));
+            Assert.StartsWith("6510;01;100.00", lines.Single(l => l.StartsWith("6510;")));
         }
     }
 }
