@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Xml.Linq;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe;
 using JalvaTec.eForms.DataServices.Extensions;
@@ -8,7 +9,7 @@ using Xunit;
 
 namespace JalvaTec.Tests
 {
-    // D1/D2: the NF-e 4.00 TXT layout (records 0000..6510, ';' separated) converted to the enviNFe XML,
+    // D1/D2: the NF-e 4.00 and CT-e 3.00/4.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
     // and the verification (field chains and record-order tree) the engine runs before sending.
     [Collection("DataServices")]
     public class DataServicesTests
@@ -30,6 +31,32 @@ namespace JalvaTec.Tests
             "5000;9\n" +
             "6500\n" +
             "6510;01;100.00";
+
+        // CT-e 4.00 layout (records 00000..16000); the 3.00 layout takes the same records.
+        private const string CTe400Txt =
+            "00000;4.00;1\n" +
+            "00001;000000000000001\n" +
+            "10000\n" +
+            "11000;4.00;CTe35240112345678000195570010000000011000000016\n" +
+            "11100;35;00000001;5353;PRESTACAO DE SERVICO DE TRANSPORTE;57;1;1;2024-01-15T10:00:00-03:00;1;1;6;2;0;0;1.0;;3550308;SAO PAULO;SP;01;0;3550308;SAO PAULO;SP;3304557;RIO DE JANEIRO;RJ;1;;1;\n" +
+            "11110;0\n" +
+            "12000;12345678000195;123456789012;;TRANSPORTADORA TESTE LTDA;TRANSP;3;\n" +
+            "12010;RUA A;100;;CENTRO;3550308;SAO PAULO;01001000;SP;1133334444\n" +
+            "12100;98765432000198;ISENTO;REMETENTE TESTE SA;;;\n" +
+            "12110;RUA B;200;;JARDIM;3550308;SAO PAULO;01002000;SP;1058;BRASIL\n" +
+            "12400;11222333000181;ISENTO;DESTINATARIO TESTE SA;;;\n" +
+            "12410;RUA C;300;;CENTRO;3304557;RIO DE JANEIRO;20010000;RJ;1058;BRASIL\n" +
+            "13000;100.00;100.00\n" +
+            "13110;FRETE PESO;100.00\n" +
+            "14000\n" +
+            "14100;00;100.00;12.00;12.00\n" +
+            "15000\n" +
+            "15100;5000.00;PRODUTOS DIVERSOS;;\n" +
+            "15110;01;PESO BRUTO;100.0000\n" +
+            "15200\n" +
+            "15240;35240198765432000198550010000000011000000019;;\n" +
+            "15900;4.00\n" +
+            "16000;12345678";
 
         private static TransformToXmlEngineNFe400 Engine(string txt)
         {
@@ -107,6 +134,39 @@ namespace JalvaTec.Tests
             foreach (var record in new[] { "2000", "2100", "2200", "2210", "2300", "2310", "3100", "3200", "3300", "5000" })
                 Assert.Equal(source.Single(l => l.StartsWith(record + ";")), lines.Single(l => l.StartsWith(record + ";")));
             Assert.StartsWith("6510;01;100.00", lines.Single(l => l.StartsWith("6510;")));
+        }
+
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.00")]
+        public void CTe_txt_is_converted_to_the_enviCTe_xml_and_passes_verification(string version)
+        {
+            var txt = CTe400Txt.Replace("4.00", version);
+            AbstractTransformToXmlEngine Create() => version == "4.00"
+                ? new TransformToXmlEngineCTe400()
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300();
+            AbstractTransformToXmlEngine Setup(AbstractTransformToXmlEngine e)
+            {
+                e.Parans.StringTxt = txt;
+                e.Parans.SplitterCharacter = ';';
+                e.Parans.Signature = SignatureState.SignatureNone;
+                e.Parans.AutomaticVerProc = "1.0";
+                return e;
+            }
+
+            var verify = Setup(Create());
+            verify.VerifyText(TransformEngineEnum.Send);
+            Assert.Empty(verify.ListError);
+
+            var convert = Setup(Create());
+            var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(convert.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            var infCte = xml.Descendants(cte + "infCte").Single();
+            Assert.Equal("CTe35240112345678000195570010000000011000000016", (string)infCte.Attribute("Id"));
+            Assert.Equal("0", infCte.Element(cte + "ide").Element(cte + "toma3").Element(cte + "toma").Value);
+            Assert.Equal("12.00", infCte.Descendants(cte + "ICMS00").Single().Element(cte + "vICMS").Value);
+            Assert.Equal("12345678", infCte.Descendants(cte + "rodo").Single().Element(cte + "RNTRC").Value);
         }
     }
 }
