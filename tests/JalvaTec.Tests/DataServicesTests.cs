@@ -2,6 +2,7 @@ using System.Linq;
 using System.Xml.Linq;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe;
 using JalvaTec.eForms.DataServices.Extensions;
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace JalvaTec.Tests
 {
-    // D1/D2: the NF-e 4.00 and CT-e 3.00/4.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
+    // D1/D2: the NF-e 4.00, CT-e 3.00/4.00 and MDF-e 3.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
     // and the verification (field chains and record-order tree) the engine runs before sending.
     [Collection("DataServices")]
     public class DataServicesTests
@@ -57,6 +58,25 @@ namespace JalvaTec.Tests
             "15240;35240198765432000198550010000000011000000019;;\n" +
             "15900;4.00\n" +
             "16000;12345678";
+
+        // MDF-e 3.00 layout (records 00000..19000).
+        private const string MDFe300Txt =
+            "00000;3.00;1\n" +
+            "00001;000000000000001\n" +
+            "10000\n" +
+            "11000;3.00;MDFe35240112345678000195580010000000011000000010\n" +
+            "12000;35;2;2;;58;1;1;00000001;0;1;2024-01-15T10:00:00-03:00;1;0;1.0;SP;RJ;;;\n" +
+            "12100;3550308;SAO PAULO\n" +
+            "13000;12345678000195;123456789012;TRANSPORTADORA TESTE LTDA;TRANSP\n" +
+            "13100;RUA A;100;;CENTRO;3550308;SAO PAULO;01001000;SP;1133334444;\n" +
+            "13900;3.00\n" +
+            "14000;\n" +
+            "14200;001;ABC1D23;;10000;20000;100;02;02;SP\n" +
+            "14220;MOTORISTA TESTE;12345678909\n" +
+            "18000\n" +
+            "18100;3304557;RIO DE JANEIRO\n" +
+            "18130;35240198765432000198550010000000011000000019;;\n" +
+            "19000;;1;;5000.00;01;100.0000";
 
         private static TransformToXmlEngineNFe400 Engine(string txt)
         {
@@ -167,6 +187,46 @@ namespace JalvaTec.Tests
             Assert.Equal("0", infCte.Element(cte + "ide").Element(cte + "toma3").Element(cte + "toma").Value);
             Assert.Equal("12.00", infCte.Descendants(cte + "ICMS00").Single().Element(cte + "vICMS").Value);
             Assert.Equal("12345678", infCte.Descendants(cte + "rodo").Single().Element(cte + "RNTRC").Value);
+        }
+
+        [Fact]
+        public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
+        {
+            AbstractTransformToXmlEngine Setup()
+            {
+                var e = new TransformToXmlEngineMDFe300();
+                e.Parans.StringTxt = MDFe300Txt;
+                e.Parans.SplitterCharacter = ';';
+                e.Parans.Signature = SignatureState.SignatureNone;
+                e.Parans.AutomaticVerProc = "1.0";
+                return e;
+            }
+
+            var verify = Setup();
+            verify.VerifyText(TransformEngineEnum.Send);
+            Assert.Empty(verify.ListError);
+
+            var convert = Setup();
+            var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(convert.ListError);
+            XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
+            var infMDFe = xml.Descendants(mdfe + "infMDFe").Single();
+            Assert.Equal("ABC1D23", infMDFe.Descendants(mdfe + "veicTracao").Single().Element(mdfe + "placa").Value);
+            Assert.Equal("35240198765432000198550010000000011000000019", infMDFe.Descendants(mdfe + "chNFe").Single().Value);
+            Assert.Equal("1", infMDFe.Element(mdfe + "tot").Element(mdfe + "qNFe").Value);
+        }
+
+        [Fact]
+        public void MDFe300_verification_reports_a_document_outside_its_unloading_town()
+        {
+            // The NF-e record (18130) must hang under an unloading-town record (18100).
+            var engine = new TransformToXmlEngineMDFe300();
+            engine.Parans.StringTxt = MDFe300Txt.Replace("18100;3304557;RIO DE JANEIRO\n", "");
+            engine.Parans.SplitterCharacter = ';';
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "18130");
         }
     }
 }
