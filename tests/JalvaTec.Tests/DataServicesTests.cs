@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Xml.Linq;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
@@ -227,6 +228,18 @@ namespace JalvaTec.Tests
             engine.VerifyText(TransformEngineEnum.Send);
 
             Assert.Contains(engine.ListError, e => e.IdGroup == "18130");
+        }
+
+        [Fact]
+        public void NFe_event_verification_reports_records_out_of_order()
+        {
+            var verify = new VerifyNFeEvent();
+            verify.Lines = new[] { "1000;1", "0000;1.00" };
+
+            verify.Validate();
+
+            Assert.Contains(verify.ErrorList, e => e.IdGroup == "1000" && e.NumberLine == 1);
+            Assert.Contains(verify.ErrorList, e => e.IdGroup == "0000" && e.NumberLine == 2);
         }
     }
 }
