@@ -7,6 +7,7 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe;
 using JalvaTec.eForms.DataServices.Extensions;
+using JalvaTec.eForms.DataServices.Extensions.Helper;
 using Xunit;
 
 namespace JalvaTec.Tests
@@ -240,6 +241,15 @@ namespace JalvaTec.Tests
 
             Assert.Contains(verify.ErrorList, e => e.IdGroup == "1000" && e.NumberLine == 1);
             Assert.Contains(verify.ErrorList, e => e.IdGroup == "0000" && e.NumberLine == 2);
+        }
+
+        [Fact]
+        public void Emission_dates_are_moved_to_the_state_time_zone()
+        {
+            var utc = new System.DateTime(2024, 1, 15, 13, 0, 0, System.DateTimeKind.Utc);
+
+            Assert.Equal("2024-01-15T10:00:00-03:00", DataServiceHelper.ChangeDate(utc, 35)); // SP
+            Assert.StartsWith("2024-01-15T08:00:00", DataServiceHelper.ChangeDate(utc, 12)); // AC
         }
     }
 }

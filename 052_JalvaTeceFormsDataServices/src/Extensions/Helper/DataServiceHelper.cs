@@ -391,22 +391,34 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
         }
 
         /// <summary>
-        /// These Windows time-zone IDs are looked up by name. On hosts without them,
-        /// FindSystemTimeZoneById throws.
+        /// The zones are looked up by their Windows IDs; hosts that only know the IANA IDs (Mono on
+        /// Linux) get the same zone by its IANA name.
         /// </summary>
+        private static TimeZoneInfo FindTimeZone(string windowsId, string ianaId)
+        {
+            try
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById(windowsId);
+            }
+            catch (TimeZoneNotFoundException)
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById(ianaId);
+            }
+        }
+
         private static TimeZoneInfo GetTimeZoneInfo(int ufCode)
         {
             switch ((StateEnum)ufCode)
             {
                 case StateEnum.Acre:
-                    return TimeZoneInfo.FindSystemTimeZoneById("SA Pacific Standard Time");
+                    return FindTimeZone("SA Pacific Standard Time", "America/Rio_Branco");
                 case StateEnum.Rondonia:
                 case StateEnum.Amazonas:
                 case StateEnum.Roraima:
-                    return TimeZoneInfo.FindSystemTimeZoneById("SA Western Standard Time");
+                    return FindTimeZone("SA Western Standard Time", "America/Manaus");
                 case StateEnum.MatoGrossoDoSul:
                 case StateEnum.MatoGrosso:
-                    return TimeZoneInfo.FindSystemTimeZoneById("Central Brazilian Standard Time");
+                    return FindTimeZone("Central Brazilian Standard Time", "America/Cuiaba");
                 case StateEnum.Para:
                 case StateEnum.Amapa:
                 case StateEnum.Tocantins:
@@ -419,7 +431,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
                 case StateEnum.Alagoas:
                 case StateEnum.Sergipe:
                 case StateEnum.Bahia:
-                    return TimeZoneInfo.FindSystemTimeZoneById("SA Eastern Standard Time");
+                    return FindTimeZone("SA Eastern Standard Time", "America/Fortaleza");
                 case StateEnum.MinasGerais:
                 case StateEnum.EspiritoSanto:
                 case StateEnum.RioDeJaneiro:
@@ -429,7 +441,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
                 case StateEnum.RioGrandeDoSul:
                 case StateEnum.Goias:
                 case StateEnum.DistritoFederal:
-                    return TimeZoneInfo.FindSystemTimeZoneById("E. South America Standard Time");
+                    return FindTimeZone("E. South America Standard Time", "America/Sao_Paulo");
             }
             throw new ArgumentOutOfRangeException("ufCode");
         }
