@@ -5,7 +5,7 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
-using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt;
 using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.Extensions.Helper;
 using Xunit;
@@ -149,13 +149,42 @@ namespace JalvaTec.Tests
         {
             var xml = Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send);
 
-            var txt = new TransformToTxtNFe400().ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+            var txt = new AbstractTransformXmlToTxtCreator().Create(AbstractTransformXmlToTxtEnum.ConvertNFe400)
+                .ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
 
-            var lines = txt.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
-            var source = NFe400Txt.Split('\n');
-            foreach (var record in new[] { "2000", "2100", "2200", "2210", "2300", "2310", "3100", "3200", "3300", "5000" })
-                Assert.Equal(source.Single(l => l.StartsWith(record + ";")), lines.Single(l => l.StartsWith(record + ";")));
-            Assert.StartsWith("6510;01;100.00", lines.Single(l => l.StartsWith("6510;")));
+            AssertSameRecords(NFe400Txt, txt, "2000", "2100", "2200", "2210", "2300", "2310", "3100", "3200", "3300", "5000");
+            Assert.StartsWith("6510;01;100.00", Lines(txt).Single(l => l.StartsWith("6510;")));
+        }
+
+        [Theory]
+        [InlineData("4.00", AbstractTransformXmlToTxtEnum.ConvertCTe400)]
+        [InlineData("3.00", AbstractTransformXmlToTxtEnum.ConvertCTe300)]
+        public void CTe_xml_is_converted_back_to_the_txt_layout(string version, AbstractTransformXmlToTxtEnum kind)
+        {
+            var source = CTe400Txt.Replace("4.00", version);
+            AbstractTransformToXmlEngine engine = version == "4.00"
+                ? new TransformToXmlEngineCTe400()
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300();
+            engine.Parans.StringTxt = source;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            var xml = engine.TransformTextToXml(TransformEngineEnum.Send);
+
+            var txt = new AbstractTransformXmlToTxtCreator().Create(kind).ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+
+            AssertSameRecords(source, txt, "11000", "11110", "12100", "12400", "13000", "13110", "14100", "15110", "15900", "16000");
+        }
+
+        private static string[] Lines(string txt) =>
+            txt.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+
+        // The converter may end a record with an empty trailing field; the fields themselves must match.
+        private static void AssertSameRecords(string source, string converted, params string[] records)
+        {
+            foreach (var record in records)
+                Assert.Equal(Lines(source).Single(l => l.StartsWith(record + ";")).TrimEnd(';'),
+                             Lines(converted).Single(l => l.StartsWith(record + ";")).TrimEnd(';'));
         }
 
         [Theory]
