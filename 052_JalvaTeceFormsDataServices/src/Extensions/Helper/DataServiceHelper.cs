@@ -11,13 +11,13 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
     /// Static helpers for fiscal XML and delimited text: signature insertion and removal, namespace
     /// injection, check digits, time-zone suffixes and event-log output.
     /// </summary>
-    public class DataServiceHelper
+    public static class DataServiceHelper
     {
         /// <summary>
         /// Places a copy of the fixed signature block directly after every infEvento element. The
         /// XML is reparsed, so its formatting is normalised on output.
         /// </summary>
-        public static string InsertSignature(string xmlToSign)
+        public static string InsertSignature(this string xmlToSign)
         {
             try
             {
@@ -52,7 +52,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
         /// the exact tag name, so longer names sharing the prefix are left alone. A tag that
         /// already carries xmlns gets a second one.
         /// </summary>
-        public static string InsertXmlnsNFeTags(string xml)
+        public static string InsertXmlnsNFeTags(this string xml)
         {
             xml = xml.Replace("<procEventoNFe ", "<procEventoNFe xmlns='http://www.portalfiscal.inf.br/nfe' ");
             xml = xml.Replace("<envEvento ", "<envEvento xmlns='http://www.portalfiscal.inf.br/nfe' ");
@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
             return xml;
         }
 
-        public static string InsertXmlnsCTeTags(string xml)
+        public static string InsertXmlnsCTeTags(this string xml)
         {
             xml = xml.Replace("<envEventoCTe ", "<envEventoCTe xmlns='http://www.portalfiscal.inf.br/cte' ");
             xml = xml.Replace("<eventoCTe ", "<eventoCTe xmlns='http://www.portalfiscal.inf.br/cte' ");
@@ -75,7 +75,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
             return xml;
         }
 
-        public static string InsertXmlnsMDFeTags(string xml)
+        public static string InsertXmlnsMDFeTags(this string xml)
         {
             // With no trailing delimiter, "<evEncMDFe" also matches longer tags that start with
             // the same text, such as "<evEncMDFeX".
@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
             return xml;
         }
 
-        public static string RemoveSignature(string xml)
+        public static string RemoveSignature(this string xml)
         {
             var sb = new StringBuilder(xml);
             var temp = xml.ToString();
@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
         /// Returns the access-key check digit as a string, or an error message if the key holds an
         /// invalid character or is too long.
         /// </summary>
-        public static string CheckVerifierDigit(string accessKey)
+        public static string CheckVerifierDigit(this string accessKey)
         {
             try
             {
@@ -391,22 +391,34 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
         }
 
         /// <summary>
-        /// These Windows time-zone IDs are looked up by name. On hosts without them,
-        /// FindSystemTimeZoneById throws.
+        /// The zones are looked up by their Windows IDs; hosts that only know the IANA IDs (Mono on
+        /// Linux) get the same zone by its IANA name.
         /// </summary>
+        private static TimeZoneInfo FindTimeZone(string windowsId, string ianaId)
+        {
+            try
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById(windowsId);
+            }
+            catch (TimeZoneNotFoundException)
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById(ianaId);
+            }
+        }
+
         private static TimeZoneInfo GetTimeZoneInfo(int ufCode)
         {
             switch ((StateEnum)ufCode)
             {
                 case StateEnum.Acre:
-                    return TimeZoneInfo.FindSystemTimeZoneById("SA Pacific Standard Time");
+                    return FindTimeZone("SA Pacific Standard Time", "America/Rio_Branco");
                 case StateEnum.Rondonia:
                 case StateEnum.Amazonas:
                 case StateEnum.Roraima:
-                    return TimeZoneInfo.FindSystemTimeZoneById("SA Western Standard Time");
+                    return FindTimeZone("SA Western Standard Time", "America/Manaus");
                 case StateEnum.MatoGrossoDoSul:
                 case StateEnum.MatoGrosso:
-                    return TimeZoneInfo.FindSystemTimeZoneById("Central Brazilian Standard Time");
+                    return FindTimeZone("Central Brazilian Standard Time", "America/Cuiaba");
                 case StateEnum.Para:
                 case StateEnum.Amapa:
                 case StateEnum.Tocantins:
@@ -419,7 +431,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
                 case StateEnum.Alagoas:
                 case StateEnum.Sergipe:
                 case StateEnum.Bahia:
-                    return TimeZoneInfo.FindSystemTimeZoneById("SA Eastern Standard Time");
+                    return FindTimeZone("SA Eastern Standard Time", "America/Fortaleza");
                 case StateEnum.MinasGerais:
                 case StateEnum.EspiritoSanto:
                 case StateEnum.RioDeJaneiro:
@@ -429,7 +441,7 @@ namespace JalvaTec.eForms.DataServices.Extensions.Helper
                 case StateEnum.RioGrandeDoSul:
                 case StateEnum.Goias:
                 case StateEnum.DistritoFederal:
-                    return TimeZoneInfo.FindSystemTimeZoneById("E. South America Standard Time");
+                    return FindTimeZone("E. South America Standard Time", "America/Sao_Paulo");
             }
             throw new ArgumentOutOfRangeException("ufCode");
         }

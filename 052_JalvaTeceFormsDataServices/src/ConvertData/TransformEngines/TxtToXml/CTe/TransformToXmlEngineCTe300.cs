@@ -6,12 +6,12 @@ using System.IO;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Event;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Inut;
-using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Canc;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Canc;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.CanInu;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Sit;
-using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Abort;
-using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Ajuste;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Abort;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Ajuste;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.DFe;
 using JalvaTec.eForms.DataServices.ConvertData.Trees;
 using JalvaTec.eForms.DataServices.ConvertData.Chains;
@@ -778,9 +778,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                         if (cteEventVo.infEvento.detEvento != null)
                         {
-                            if (string.IsNullOrEmpty(cteEventVo.infEvento.detEvento.versao))
+                            dynamic detEvento = cteEventVo.infEvento.detEvento;
+                            if (string.IsNullOrEmpty(detEvento.versao))
                             {
-                                cteEventVo.infEvento.detEvento.versao = Parans.AutomaticVersion;
+                                detEvento.versao = Parans.AutomaticVersion;
                             }
                         }
 
@@ -811,7 +812,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                 #region Insert Signature
 
-                if (Parans.Signature == SignatureState.InsertAssing)
+                if (Parans.Signature == SignatureState.InsertAssign)
                 {
                     xml = xml.InsertSignature();
                 }
