@@ -1,0 +1,10 @@
+namespace JalvaTec.Validation.Core
+{
+    /// <summary>
+    /// Checks a value against the list of values the schema allows.
+    /// </summary>
+    public interface IEnumerationValidable
+    {
+        void ValidateEnumeration();
+    }
+}
