@@ -169,6 +169,8 @@ namespace JalvaTec.Validation.Xml
         private void ValidationCallback(object source, ValidationEventArgs e)
         {
             AbstractXElement invalidElement = null;
+            // Any schema error makes the document invalid, even one the detail checks cannot explain.
+            result.IsValid = false;
 
             // Attribute and element sources are converted to the same wrapper; other sources are
             // ignored.
