@@ -16,8 +16,8 @@ namespace JalvaTec.eForms.VO.DbMaintenance
             // and Table must also be set.
             get { return DateTime.Now > StatisticDate.Value.AddDays(14) ?
                          (Table.Critical ?
-                          StatisticStatus.Critical : StatisticStatus.Alert) :
-                         StatisticStatus.Healthy; }
+                          StatisticStatus.Critical : StatisticStatus.Warning) :
+                         StatisticStatus.Normal; }
         }
     }
 }
