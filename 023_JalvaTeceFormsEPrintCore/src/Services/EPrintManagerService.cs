@@ -22,7 +22,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
         /// </summary>
         public EPrintManagerService()
         {
-            LogFactoryService.CurrentService = CurrentServiceEnum.Prefix;
+            LogFactoryService.CurrentService = CurrentServiceEnum.FormsService;
             Log = LogFactoryService.Instance.GetLogger(LogKeys.EPrintManagerService);
             EventViewer = new EventViewerService();
             ConfigService = new ConfigService();

@@ -4,7 +4,6 @@ using JalvaTec.eForms.EPrint.Core.Domain.Configs;
 using JalvaTec.eForms.EPrint.Core.Domain.Xmls;
 using JalvaTec.eForms.EPrint.Core.Domain.Formularies;
 using JalvaTec.eForms.EPrint.Core.Domain.PrintFiles;
-using JalvaTec.eForms.EPrint.Core.Domain.PrintFiles.DataFiles;
 using JalvaTec.eForms.EPrint.Core.Utils;
 using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.eForms.Utilities.IO;

@@ -2,7 +2,6 @@ using log4net;
 using JalvaTec.eForms.EPrint.Core.Domain.Configs;
 using JalvaTec.eForms.EPrint.Core.Domain.Formularies;
 using JalvaTec.eForms.EPrint.Core.Domain.PrintFiles;
-using JalvaTec.eForms.EPrint.Core.Extensions;
 using JalvaTec.eForms.EPrint.Core.Services;
 using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.eForms.Utilities.IO;

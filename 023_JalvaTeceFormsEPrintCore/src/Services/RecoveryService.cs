@@ -2,7 +2,6 @@ using JalvaTec.eForms.EPrint.Core.Domain.Nups;
 using JalvaTec.eForms.EPrint.Core.Domain.Xmls;
 using log4net;
 using JalvaTec.eForms.Utilities.EventViewer;
-using JalvaTec.eForms.Utilities.Exceptions;
 using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.eForms.Utilities.IO;
 using JalvaTec.eForms.Utilities.Logger.Domain;
