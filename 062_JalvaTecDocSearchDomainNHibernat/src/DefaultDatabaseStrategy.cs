@@ -32,7 +32,7 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Context
             return autoMap;
         }
 
-        public virtual void ExposeConfiguration(Configuration config)
+        public virtual void ExposeConfiguration(global::NHibernate.Cfg.Configuration config)
         {
             //Do Nothing
         }

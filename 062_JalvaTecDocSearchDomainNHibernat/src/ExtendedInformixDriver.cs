@@ -2,6 +2,7 @@ using IBM.Data.Informix;
 using NHibernate.Driver;
 using System;
 using System.Data;
+using System.Data.Common;
 
 namespace JalvaTec.DocSearch.Domain.NHibernate.Context
 {
@@ -10,7 +11,7 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Context
     /// </summary>
     public class ExtendedInformixDriver : IfxDriver
     {
-        public override void AdjustCommand(IDbCommand command)
+        public override void AdjustCommand(DbCommand command)
         {
             // Skip is handled before first because, when both appear, the skip value sits in the
             // first parameter slot.

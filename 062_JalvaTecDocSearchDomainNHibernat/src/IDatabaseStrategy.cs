@@ -14,6 +14,6 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Context
 
         AutoPersistenceModel GetPersistenceMapping(string tableName);
 
-        void ExposeConfiguration(Configuration config);
+        void ExposeConfiguration(global::NHibernate.Cfg.Configuration config);
     }
 }

@@ -75,6 +75,9 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Context
                 case DBProvidersEnum.Informix:
                     _strategy = new InformixDatabaseStrategy();
                     break;
+                case DBProvidersEnum.MySql:
+                    _strategy = new MySqlDatabaseStrategy();
+                    break;
                 default:
                     break;
             }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using JalvaTec.Util;
+using JalvaTec.Security;
 
 namespace JalvaTec.DocSearch.Domain.Configuration
 {

@@ -65,15 +65,15 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Repository
                         // can be claimed again.
                         String commandResetString = "update DocSearchRequest as req set req.Status = :p0 where req.Status = :p1";
                         session.CreateQuery(commandResetString)
-                                .SetParameter("p0", DocSearchRequestStatusEnum.PENDING)
-                                .SetParameter("p1", DocSearchRequestStatusEnum.PROCESSING)
+                                .SetParameter("p0", DocSearchRequestStatusEnum.Unprocessed)
+                                .SetParameter("p1", DocSearchRequestStatusEnum.Processing)
                                 .ExecuteUpdate();
 
                         // Only SUCCESS requests created at least one day ago are removed; pending,
                         // processing and other statuses are kept whatever their age.
                         String commandDeleteString = "delete DocSearchRequest as req where req.Status = :p0 and req.Created <= :p1";
                         session.CreateQuery(commandDeleteString)
-                                .SetParameter("p0", DocSearchRequestStatusEnum.SUCCESS)
+                                .SetParameter("p0", DocSearchRequestStatusEnum.Finished)
                                 .SetParameter("p1", DateTime.Now.AddDays(-1))
                                 .ExecuteUpdate();
 
@@ -101,7 +101,7 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Repository
                 {
                     try
                     {
-                        newRequestsCount = session.Query<DocSearchRequest>().Where(request => request.Status == DocSearchRequestStatusEnum.PENDING).Select(request => request.ProtocolID).Count();
+                        newRequestsCount = session.Query<DocSearchRequest>().Where(request => request.Status == DocSearchRequestStatusEnum.Unprocessed).Select(request => request.ProtocolID).Count();
 
                         transaction.Commit();
                     }
@@ -130,7 +130,7 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Repository
                     {
                         // Ordering by ProtocolID keeps the batch deterministic, so the oldest
                         // identifiers are claimed first when ids grow over time.
-                        List<long> protocols = session.Query<DocSearchRequest>().Where(request => request.Status == DocSearchRequestStatusEnum.PENDING).OrderBy(request => request.ProtocolID).Select(request => request.ProtocolID).Take(recordsCount).ToList();
+                        List<long> protocols = session.Query<DocSearchRequest>().Where(request => request.Status == DocSearchRequestStatusEnum.Unprocessed).OrderBy(request => request.ProtocolID).Select(request => request.ProtocolID).Take(recordsCount).ToList();
 
                         // Skipping the update on an empty list avoids building an IN clause with
                         // no values.
@@ -139,7 +139,7 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Repository
                             // The status change happens before the reload so the returned entities
                             // already carry PROCESSING.
                             session.CreateQuery("update DocSearchRequest as req set req.Status = :p0 where req.ProtocolID IN (:p1)")
-                                    .SetParameter("p0", DocSearchRequestStatusEnum.PROCESSING)
+                                    .SetParameter("p0", DocSearchRequestStatusEnum.Processing)
                                     .SetParameterList("p1", protocols)
                                     .ExecuteUpdate();
 

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using JalvaTec.Util;
+using Microsoft.Extensions.DependencyInjection;
+using TORRELIO.Certificado.Sdk.Consulta;
+using TORRELIO.Certificado.Sdk.Consulta.Configuracoes;
+using TORRELIO.Certificado.Sdk.Consulta.Dto;
+using TORRELIO.Certificado.Sdk.Consulta.Features.Consultas;
+
+namespace JalvaTec.Security
+{
+    /// <summary>
+    /// Settings of the certificate API the certificates come from (registry values of the Connector).
+    /// </summary>
+    public class CertificatesConfigVO
+    {
+        public string UrlWebApi { get; set; }
+
+        public string ArquivoConfiguracaoDinamo { get; set; }
+
+        public int ObjectExpirationTimeInMinutes { get; set; }
+    }
+
+    /// <summary>
+    /// The certificates of the installation, read through the certificate SDK (014): from the
+    /// certificate API, or the machine's store where the API does not answer.
+    /// </summary>
+    public class CertificatesManager
+    {
+        private static readonly CertificatesManager _instance = new CertificatesManager();
+        private IConsultarCertificado _consulta;
+
+        public static CertificatesManager Instance => _instance;
+
+        public CertificatesConfigVO Configuration { get; private set; }
+
+        public void LoadConfiguration(CertificatesConfigVO config)
+        {
+            var url = config.UrlWebApi.EndsWith("/") ? config.UrlWebApi : config.UrlWebApi + "/";
+            var services = new ServiceCollection();
+            services.InicializarCertificadoSdkConsulta(new ConfiguracaoSdkConsulta
+            {
+                UrlApiCertificado = url,
+                TempoLimiteRequisicaoEmSegundos = 30,
+                ArmazenamentoCacheEmMinutos = config.ObjectExpirationTimeInMinutes
+            });
+            _consulta = services.BuildServiceProvider().GetRequiredService<IConsultarCertificado>();
+            Configuration = config;
+        }
+
+        public List<CertificadoSdk> GetAllCertificates()
+        {
+            if (_consulta == null)
+                throw new InvalidOperationException("A configuração dos certificados não foi carregada.");
+            var answer = _consulta.ConsultarTodosOsCertificadosSync();
+            return answer?.RespostaSdk?.Certificados ?? new List<CertificadoSdk>();
+        }
+
+        /// <summary>
+        /// The certificate whose CNPJ, name, friendly name or id is the identifier; null when none.
+        /// </summary>
+        public X509Certificate2 GetCertificateByIdOrNameOrCnpj(string identifier, bool onlyActive)
+        {
+            var certificates = GetAllCertificates();
+            var found = certificates.GetByJobIdentifier(identifier)
+                ?? certificates.FirstOrDefault(c => c.Nome == identifier || c.NomeAmigavel == identifier || c.Id.ToString() == identifier);
+            if (found != null && onlyActive && !found.Ativo)
+                return null;
+            return found?.CertificadoX509;
+        }
+
+        public bool TestConnection()
+        {
+            return _consulta != null && _consulta.ValidarConexaoApiCertificadoSync();
+        }
+    }
+}
