@@ -26,7 +26,7 @@ namespace JalvaTec.eForms.FormsSettings
 		string result;
 		try
 		{
-			string xml = File.ReadAllText("printer.config");
+			string xml = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printer.config"));
 			// A missing element or bad XML lands in the catch below and yields an empty name,
 			// meaning no default.
 			string text = XDocument.Parse(xml).FindElement("ePrintPrinterDefault").ValueOrDefault();
@@ -113,9 +113,8 @@ namespace JalvaTec.eForms.FormsSettings
 			// Escaping keeps names with &, < or > from breaking the XML; an empty name yields an
 			// empty element, read back as no default.
 			string contents = string.Format("<ePrintSettings><ePrintPrinterDefault>{0}</ePrintPrinterDefault></ePrintSettings>", global::System.Security.SecurityElement.Escape(printerName));
-			// Relative path, so the file is resolved against the current working directory, not
-			// the executable's folder.
-			File.WriteAllText("printer.config", contents);
+			// Written in the application's folder, where ePrint (installed beside it) reads it.
+			File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printer.config"), contents);
 			this.changesNotSaved = false;
 		}
 

@@ -17,9 +17,9 @@ namespace JalvaTec.DocSearch.Domain.Service
             Repository = repository;
         }
 
-        public virtual DocSearchAbstractRepository Repository { get; set; }
+        public DocSearchAbstractRepository Repository { get; set; }
 
-        public virtual DocSearchConfigurationItem ConfigurationItem { get; set; }
+        public DocSearchConfigurationItem ConfigurationItem { get; set; }
 
         public abstract void ResetProcessingRequests();
 
