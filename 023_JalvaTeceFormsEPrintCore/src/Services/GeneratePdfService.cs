@@ -94,16 +94,18 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                         if (fdf.Logo?.Length > 0)
                             PdfUtil.GenerateLogoImage(reader, stamper, fdf.Logo);
 
+                        // The page size is read before the stamper closes: closing it releases the
+                        // reader's pages.
+                        var rectangle = reader.GetPageSize(1);
+                        result.Landscape = rectangle.Width > rectangle.Height || reader.GetPageRotation(1) == 90;
+                        result.Width = (int) reader.GetPageSizeWithRotation(1).Width;
+                        result.Height = (int) reader.GetPageSizeWithRotation(1).Height;
                         stamper.Close();
                         outputPdf.Close();
                         reader.Close();
                         result.NumberOfPages = reader.NumberOfPages;
 
                         result.Value = outputPdf.ToArray();
-                        var rectangle = reader.GetPageSize(1);
-                        result.Landscape = rectangle.Width > rectangle.Height || reader.GetPageRotation(1) == 90;
-                        result.Width = (int) reader.GetPageSizeWithRotation(1).Width;
-                        result.Height = (int) reader.GetPageSizeWithRotation(1).Height;
                         result.Sucess = true;
                         stamper = null;
                         outputPdf = null;
