@@ -85,6 +85,20 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void GenerationApi_FillsTheMaskAndReturnsTheCompressedPdf()
+        {
+            var work = Path.Combine(Path.GetTempPath(), "eprint-api-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            var service = new GeradorPdfPlataformaService(work, work, Path.Combine(RepoRoot(), "stubs", "Ghostscript", "gswinc.exe"));
+            var masks = new System.Collections.Generic.List<FormularyMask> { new FormularyMask { Name = "CCE", MaskBuffer = MaskWithField("NOME") } };
+
+            var pdf = service.Process("<XMLDataFile><Groups><Form name=\"cce\"/></Groups><registers><register><attribute>NOME</attribute><value>Carta</value></register></registers></XMLDataFile>", masks, "Carta de correção");
+
+            Assert.NotNull(pdf);
+            Assert.Equal(1, new PdfReader(pdf).NumberOfPages);
+        }
+
+        [Fact]
         public void PrintCommand_PdfRepositoryWinsOverPcl5AndArchivesByYear()
         {
             var command = new PrintCommand("#pcl5:device=ljet4#pdfrepository=/arch", "NFe_1.xml");
