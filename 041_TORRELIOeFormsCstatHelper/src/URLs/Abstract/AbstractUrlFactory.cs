@@ -1,6 +1,5 @@
 using TORRELIO.eForms.CstatHelper.Interfaces;
 using JalvaTec.eForms.Services.Business.CstatUrl;
-using JalvaTec.eForms.Services.Interfaces.Business;
 using System.Collections.Generic;
 
 namespace TORRELIO.eForms.CstatHelper.URLs.Abstract

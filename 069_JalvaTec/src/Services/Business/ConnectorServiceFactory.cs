@@ -4,20 +4,13 @@ using JalvaTec.Core.Service;
 using JalvaTec.eForms.Services.Business.SELDERIX;
 using JalvaTec.eForms.Services.Business.ColdInstance;
 using JalvaTec.eForms.Services.Business.ConnectorInstance;
-using JalvaTec.eForms.Services.Business.Connectors;
 using JalvaTec.eForms.Services.Business.ConsultRegister;
-using JalvaTec.eForms.Services.Business.DestConsult;
-using JalvaTec.eForms.Services.Business.Download;
-using JalvaTec.eForms.Services.Business.EletronicEntry;
-using JalvaTec.eForms.Services.Business.Event;
 using JalvaTec.eForms.Services.Business.EventsExecutor;
-using JalvaTec.eForms.Services.Business.Hermes;
 using JalvaTec.eForms.Services.Business.MDFeControl;
 using JalvaTec.eForms.Services.Business.Pix;
 using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.eForms.Services.Business.UserNotification;
-using JalvaTec.eForms.Services.Business.Xdoc;
 using JalvaTec.Services.Business.ClearableField;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.Config;
@@ -30,7 +23,6 @@ using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Printer;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.ThreadTORRELIOJob;
-using JalvaTec.Services.Exceptions;
 
 namespace JalvaTec.Services.Business
 {

@@ -1,4 +1,3 @@
-using JalvaTec.eForms.Core.Business;
 using JalvaTec.eForms.Services.Business.TechnicalManager;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.Core.Service;

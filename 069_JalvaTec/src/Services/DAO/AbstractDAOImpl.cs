@@ -1,8 +1,6 @@
 using System;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
-using JalvaTec.Core.Exceptions;
-using JalvaTec.VO.Core;
 using System.Data;
 
 namespace JalvaTec.Services.DAO {

@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAO;
-using JalvaTec.VO.Core;
 using System;
 
 namespace JalvaTec.Services.DAO {

@@ -7,20 +7,11 @@ using System.Data.OleDb;
 
 using Ionic.Zlib;
 
-using JalvaTec.Binarios;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.EntryDocuments.Core.Business.Content.DomainObjectValue;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Business.Config;
-using JalvaTec.eForms.Messages;
-using JalvaTec.eForms.Messages.Cold;
 using JalvaTec.eForms.New.Core;
-using JalvaTec.eForms.New.Core.DAL;
-using JalvaTec.eForms.Security;
 using JalvaTec.eForms.Services.Business.Cold.MigrateColdData;
-using JalvaTec.eForms.Services.Business.Core.Cold;
-using JalvaTec.eForms.Services.Business.Core.Cold.Enumeration;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.ExportCold;

@@ -5,7 +5,6 @@ using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.New.Core;
-using JalvaTec.eForms.New.Core.DAL;
 using JalvaTec.eForms.Services.Business.Config;
 using JalvaTec.eForms.VO.Job;
 

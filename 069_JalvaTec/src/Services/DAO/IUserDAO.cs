@@ -6,7 +6,6 @@ using JalvaTec.Core.DAO;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.Services.Business.Cold;
-using JalvaTec.Services.Business.Login;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.User;
 

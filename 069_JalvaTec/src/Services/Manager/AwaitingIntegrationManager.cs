@@ -4,7 +4,6 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.ClientFX;
 using JalvaTec.Util;
 
 namespace JalvaTec.Services.Manager

@@ -7,7 +7,6 @@ using System.Runtime.Remoting.Lifetime;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Util.Log;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.ClientFX;
 
 namespace JalvaTec.Services.Manager
 {

@@ -8,7 +8,6 @@ using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Core;
 using JalvaTec.Services.Business.Config;
 using JalvaTec.eForms.Services.Cache.OutDocuments;
-using JalvaTec.Services.Acquirer;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
@@ -18,13 +17,9 @@ using JalvaTec.Services.Util;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using JalvaTec.eForms.Services.Business.InputConnection;
-using JalvaTec.eForms.Services.Cache.OutDocuments.Enum;
-using JalvaTec.eForms.Services.Business.AppsConfig;
-using JalvaTec.eForms.Services.Business.Email;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using System.Runtime.Remoting;
-using JalvaTec.Services.Business.BATCH;
 using JalvaTec.eForms.Services.Business.EPEC;
 using JalvaTec.eForms.Services.Business.FSDA;
 using JalvaTec.eForms.Services.Business.Processor.Impl;
@@ -43,8 +38,6 @@ using JalvaTec.eForms.Services.Cache.GlobalSettings;
 using JalvaTec.eForms.Services.Business.RegisterConsult;
 using JalvaTec.eForms.Services.Business.SefazServiceStatusManager;
 using JalvaTec.eForms.Services.Business.Recopi;
-using JalvaTec.eForms.Services.Business.XmlSchemaValidation;
-using JalvaTec.eForms.Services.Business.ManufacturingNumberService;
 
 namespace JalvaTec.Services.Manager
 {

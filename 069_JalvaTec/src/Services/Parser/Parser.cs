@@ -1,4 +1,3 @@
-using JalvaTec.eForms.Services.Parser.XML;
 using JalvaTec.Services.Parser.CTE;
 using JalvaTec.Services.Parser.MDFE;
 using JalvaTec.Services.Parser.NFE;

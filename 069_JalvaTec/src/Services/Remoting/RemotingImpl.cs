@@ -1,5 +1,5 @@
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Remoting;
+using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Job;
@@ -736,7 +736,7 @@ namespace JalvaTec.Services.Remoting
 			{
 				logger.DebugFormat("Iniciando remoting");
 				// Any type other than Authorized filters by EPECAuthorized.
-				LogDocumentStatusEnum filterLogDocumentStatus = processRemotingType == ProcessRemotingType.Authorized ? LogDocumentStatusEnum.Authorized : LogDocumentStatusEnum.EPECAuthorized;
+				LogDocumentStatusEnum filterLogDocumentStatus = processRemotingType == ProcessRemotingType.Print ? LogDocumentStatusEnum.Authorized : LogDocumentStatusEnum.EPECAuthorized;
 				int countInitialLogDocId = logDocIDList.Count;
 				logger.DebugFormat("Iniciando validação de impressão/reimpressão para {0} documentos ", countInitialLogDocId);
 				// The list is filtered in place. After each removal the index steps back so the

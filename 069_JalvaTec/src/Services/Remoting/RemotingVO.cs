@@ -1,5 +1,5 @@
-using System;
 using JalvaTec.eForms.Remoting;
+using System;
 
 namespace JalvaTec.Services.Remoting
 {

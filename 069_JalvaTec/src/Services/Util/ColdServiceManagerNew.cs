@@ -1,8 +1,6 @@
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Core;
-using JalvaTec.Services.Core.Cold;
-using JalvaTec.Services.Manager.Cold;
 using JalvaTec.Util;
 using System;
 using System.Collections.Generic;
@@ -10,7 +8,6 @@ using System.Collections.Specialized;
 using JalvaTec.eForms.Services.Business.Cold;
 using System.Linq;
 using System.Xml.Linq;
-using JalvaTec.eForms.Services.wsCold;
 using JalvaTec.eForms.VO.Job;
 
 

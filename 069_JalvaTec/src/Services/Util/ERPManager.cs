@@ -1,6 +1,5 @@
 using log4net;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
-using JalvaTec.eForms.Services.Exception;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services;
 using JalvaTec.Services.Business;

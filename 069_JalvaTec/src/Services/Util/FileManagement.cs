@@ -4,8 +4,6 @@ using JalvaTec.eForms.Core;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Validation;
 using JalvaTec.eFormsMessages;
-using JalvaTec.eForms.DataServices.Core;
-using JalvaTec.eForms.DataServices.Factories;
 
 using JalvaTec.Util.Log;
 

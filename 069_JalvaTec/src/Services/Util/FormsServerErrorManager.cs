@@ -9,8 +9,6 @@ using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using log4net;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.DataServices.Core;
-using JalvaTec.eForms.DataServices.Factories;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Printer;
 using JalvaTec.eFormsMessages;

@@ -1,15 +1,12 @@
 using System;
 using System.Xml.Serialization;
 using JalvaTec.eForms.DataServices.XmlData;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Manager.FlatData;
 using JalvaTec.eForms.Services.Business.SELDERIX;
 using JalvaTec.eForms.Services.Business.Config;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.SELDERIX;
 using JalvaTec.Services.Business.Config;
 using JalvaTec.Services.Business.Email;
 using JalvaTec.Core;
-using JalvaTec.Services.Manager.Cold;
 using JalvaTec.Util.Log;
 using System.Collections.Generic;
 using JalvaTec.eForms.VO.Config;

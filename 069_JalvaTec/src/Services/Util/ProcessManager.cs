@@ -3,25 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using JalvaTec.Services.Business.Processor.Impl;
-using JalvaTec.Services.Business.Processor.Result;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.MicroService;
 using JalvaTec.eForms.Util;
-using JalvaTec.eForms.Security.Common;
 using JalvaTec.Util;
 using log4net;
-using JalvaTec.Util.Cryptography;
-using JalvaTec.eForms.Messages;
-using JalvaTec.eForms.Messages.Received;
 using JalvaTec.eForms.EntryDocuments;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.VO.Security;
 using JalvaTec.Services.Business.Process;
-using JalvaTec.Services.Business.Processor.Core.ConsoleProcessor;
-using JalvaTec.Exceptions;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.Services.Business;
@@ -29,8 +20,6 @@ using JalvaTec.Services.Business.TORRELIOLinkComponent;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using OutputConnectionVO = JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionVO;
 using NfeConnectionVO=JalvaTec.eForms.VO.Connection.OutputConnection.NfeConnectionVO;
-using JalvaTec.eForms.Util.Extensions;
-using JalvaTec.Services.Business.Process.Exceptions;
 
 namespace JalvaTec.Services.Util
 {

@@ -6,7 +6,6 @@ using JalvaTec.Util;
 using JalvaTec.Services.DAO.Core;
 using System.Net;
 using JalvaTec.Services.Manager;
-using JalvaTec.eForms.Security.Common;
 
 namespace JalvaTec.Services.Util
 {

@@ -23,14 +23,14 @@ namespace JalvaTec.Services.Util
             DatabaseContext.RegisterProvider(DBProviders.Oracle, new ConnectorOracleProvider());
             DatabaseContext.RegisterProvider(DBProviders.DB2, new ConnectorDB2Provider());
             DatabaseContext.RegisterProvider(DBProviders.Informix, new ConnectorInformixProvider());
-            DatabaseContext.RegisterProvider(DBProviders.MySQL, new ConnectorMySqlProvider());
+            DatabaseContext.RegisterProvider(DBProviders.MySql, new ConnectorMySqlProvider());
 
             // Registra-se os provedores que nao necessitam da estrutura antiga
             DatabaseContext.RegisterProvider(DBProviders.Oracle, _newProviders.CreateOracleProvider);
             DatabaseContext.RegisterProvider(DBProviders.SQLServer, _newProviders.CreateSQLServerProvider);
             DatabaseContext.RegisterProvider(DBProviders.DB2, _newProviders.CreateDB2Provider);
             DatabaseContext.RegisterProvider(DBProviders.Informix, _newProviders.CreateInformixProvider);
-            DatabaseContext.RegisterProvider(DBProviders.MySQL, _newProviders.CreateMySqlProvider);
+            DatabaseContext.RegisterProvider(DBProviders.MySql, _newProviders.CreateMySqlProvider);
         }
 
         /// <summary>

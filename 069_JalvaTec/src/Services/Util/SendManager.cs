@@ -1,8 +1,8 @@
+using JalvaTec.eForms.Remoting;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using log4net;
-using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Log;

@@ -28,7 +28,6 @@ using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.eForms.New.Core;
 using JalvaTec.eFormsMessages;
-using JalvaTec.Services.Business.Context;
 using JalvaTec.eForms.SEFAZ.WebReferences.CTeConsultaSPV4;
 using JalvaTec.eForms.SEFAZ.WebReferences.CTeRecepcaoEventoSPV4;
 using JalvaTec.eForms.SEFAZ.WebReferences.CTeRecepcaoEventoMSV4;

@@ -7,22 +7,12 @@ using JalvaTec.Core.DAL;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Cold;
-using JalvaTec.eForms.VO.Metadata;
-using JalvaTec.Logging;
 using JalvaTec.Services.DAO;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using TORRELIO.Space.Adapter;
-using JalvaTec.eForms.SEFAZ.WebReferences.SefazWSAdapter;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO.ExportCold;
-using JalvaTec.eForms.VO.Service;
-using JalvaTec.eForms.VO.Sistemas;
-using JalvaTec.eForms.Security.Service;
 using JalvaTec.Services.Business.OutputConnection;
-using Oblato.XmlManipulation;
-using JalvaTec.eForms.VO.Advanced;
-using JalvaTec.eForms.VO.Cold.Enums;
 
 namespace JalvaTec.Services.Business.Cold
 {

@@ -8,7 +8,6 @@ using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.Config;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Util;
-using JalvaTec.Framework.Util;
 using JalvaTec.Util;
 using JalvaTec.eForms.VO.Cold;
 using System.Xml.Serialization;

@@ -1,22 +1,13 @@
-using Interop.DCSCLIENTCOMPONENTLib;
+using JalvaTec.eForms.Remoting;
 using log4net;
 using JalvaTec.eForms.DataServices;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
-using JalvaTec.eForms.Security;
-using JalvaTec.eForms.ImpressionControl.Interface;
-using JalvaTec.eForms.Messages;
-using JalvaTec.eForms.Remoting;
 using JalvaTec.Services.DAO;
 using JalvaTec.eForms.Services.Business.Cold;
-using JalvaTec.eForms.Services.Business.SearchService;
-using JalvaTec.eForms.Services.Entity;
 using JalvaTec.eForms.Utilities;
 using JalvaTec.eForms.Util;
-using JalvaTec.eForms.SEFAZ.Impl;
-using JalvaTec.eForms.SEFAZ.VO;
 using JalvaTec.eForms.VO;
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Core.Utilitarios;
 using JalvaTec.Validation;
 using Oblato.Parser;
 using System;
@@ -32,7 +23,6 @@ using System.Xml.Linq;
 using JalvaTec.eForms.Core;
 using System.Diagnostics.Contracts;
 using System.Runtime.CompilerServices;
-using JalvaTec.eForms.PowerBIReport.VO;
 using JalvaTec.eForms.PowerBIReport;
 
 namespace JalvaTec.Services.Business.Cold

@@ -1,28 +1,22 @@
+using JalvaTec.Security;
 using System;
 using System.Collections.Generic;
 using System.Net;
 using Microsoft.Win32;
 
-using JalvaTec.Core.Business;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO;
 using JalvaTec.Services.DAO.Core;
-using JalvaTec.Services.VO;
 using JalvaTec.eForms.Services.Business.ADFS;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.Services.Business.CFe;
 using JalvaTec.Util;
 using JalvaTec.Util.Manager;
 using System.Threading;
 using System.Data;
 using System.Text.RegularExpressions;
-using JalvaTec.eForms.VO.Agencia;
-using JalvaTec.eForms.Services.Business.Util;
-using JalvaTec.eForms.Services.Business.EmailAccount;
-using JalvaTec.eForms.Services.Business.ProcState;
 using JalvaTec.eForms.Services.Business.Config;
 
 namespace JalvaTec.Services.Business.Config

@@ -2,19 +2,11 @@ using System.Data.SqlClient;
 using System.Xml.Serialization;
 
 using JalvaTec.Util.Manager;
-using JalvaTec.eForms.Services.Services;
 using JalvaTec.Util;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.eFormsMessages;
-using JalvaTec.eFormsMessages.StatusMessage;
-using JalvaTec.eFormsMessages.ReceiveMessage;
-using JalvaTec.eFormsMessages.OSMessage;
-using JalvaTec.eForms.Core.SEFAZ;
-using JalvaTec.eForms.VO.Synchronise;
 using Microsoft.Win32;
-using JalvaTec.eForms.VO.Certification;
 using JalvaTec.eForms.Services.Business;
-using JalvaTec.eForms.Services.Messages;
 
 namespace JalvaTec.Services.Business.Config
 {

@@ -6,11 +6,7 @@ using System.Xml.Serialization;
 using JalvaTec.Util.Manager;
 using JalvaTec.Util;
 using JalvaTec.eForms.VO.Util;
-using JalvaTec.eForms.VO.Certification;
 using Microsoft.Win32;
-using JalvaTec.eForms.Security;
-using JalvaTec.eForms.Services.Services;
-using JalvaTec.eForms.Services.Messages;
 
 namespace JalvaTec.Services.Business.Config
 {

@@ -1,10 +1,6 @@
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
-using JalvaTec.eForms.VO.Connection.ConvertData;
-using JalvaTec.eForms.VO.Integration;
-using JalvaTec.eForms.Services.Business.ConvertData.ValueObjectes;
-using JalvaTec.eForms.Services.Business.App.VO;
 
 namespace JalvaTec.Services.Business.ConvertData {
     /// <summary>

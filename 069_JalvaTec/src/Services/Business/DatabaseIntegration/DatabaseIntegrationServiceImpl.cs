@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.Service;
-using JalvaTec.Core.Business;
 using JalvaTec.Services.DAO;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.Util;

@@ -1,5 +1,4 @@
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Services.Business.Email;
 using System.ComponentModel;
 
 namespace JalvaTec.Services.Business.Email {

@@ -1,6 +1,5 @@
 namespace JalvaTec.Services.Business.InputConnection
 {
-    using JalvaTec.eForms.VO.Base;
     using JalvaTec.eForms.VO.Connection.InputConnection;
     /// <summary>
     /// Watched-folder connection, KIND 0. It adds no members, because its type alone selects file

@@ -4,22 +4,15 @@ using System.Collections.Generic;
 using System.Text;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.Util;
-using JalvaTec.Services.Business.Security;
 using JalvaTec.Core.Service;
-using JalvaTec.Services.Business.Error;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO;
 using JalvaTec.Util;
-using JalvaTec.eForms.Services.Business.Encode;
-using JalvaTec.Services.Business.Tool;
 using System.Text.RegularExpressions;
 using JalvaTec.eForms.VO.Connection.InputConnection;
-using JalvaTec.eForms.Services.Business.Tool.ERP;
-using JalvaTec.eForms.VO.Connection.Util;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.Nullify;
 using System.IO;
-using JalvaTec.eForms.VO.Base;
 using JalvaTec.eForms.VO.Job;
 namespace JalvaTec.Services.Business.InputConnection
 {

@@ -1,6 +1,5 @@
 namespace JalvaTec.Services.Business.InputConnection
 {
-    using JalvaTec.eForms.VO.Base;
     using JalvaTec.eForms.VO.Connection.InputConnection;
     /// <summary>
     /// Print-spool connection, KIND 1. It adds no members, because its type alone selects spool

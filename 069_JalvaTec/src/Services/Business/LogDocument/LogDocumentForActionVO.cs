@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using JalvaTec.eForms.Services.Business.Com;
 using JalvaTec.eForms.VO.Job;
 
 namespace JalvaTec.Services.Business.LogDocument

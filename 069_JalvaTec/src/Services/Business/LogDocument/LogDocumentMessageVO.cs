@@ -5,7 +5,6 @@ using JalvaTec.Util;
 using JalvaTec.eFormsMessages;
 
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.Security;
 using JalvaTec.Services.Business.Process;
 
 namespace JalvaTec.Services.Business.LogDocument {

@@ -1,19 +1,13 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
-using JalvaTec.eForms.Code.VO.General;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.DataServices.CrudGeneric;
-using JalvaTec.eForms.DataServices.DataAccess.Manager;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
-using JalvaTec.eForms.DataServices.XmlData.Manager;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.ADe;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments;
 using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.VO;
 using JalvaTec.Util;
-using JalvaTec.eForms.Security;
 
 
 namespace JalvaTec.Services.Business.LogDocument {

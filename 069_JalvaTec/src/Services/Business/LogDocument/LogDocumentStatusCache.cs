@@ -5,8 +5,6 @@ using System.Linq;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.Util;
-using JalvaTec.eForms.Security;
-using JalvaTec.eForms.Services.Util.Filter;
 using JalvaTec.eForms.Services.Business.LogDocument;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 

@@ -1,5 +1,4 @@
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.eForms.Util.Reflection;
 using JalvaTec.eForms.VO.Job;
 using System;
 using System.Collections.Generic;

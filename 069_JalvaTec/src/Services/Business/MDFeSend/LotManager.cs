@@ -1,13 +1,11 @@
 using log4net;
 using TORRELIO.Space.Base.Domain;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.VO.PrinterControl;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Printer;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.SaaS;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;

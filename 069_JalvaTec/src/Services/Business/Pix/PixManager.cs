@@ -8,14 +8,11 @@ namespace JalvaTec.Services.Business.Pix
     using JalvaTec.eForms.Services.Business.Pix.Api.Dto;
     using JalvaTec.eForms.Services.Business.Pix.Api.Exceptions;
     using JalvaTec.eForms.Services.Business.Pix.Api.Util.TORRELIO.CentralSolucoes.Base.DocumentoEletronicos;
-    using JalvaTec.eForms.Services.Business.Pix.Functionalities;
     using JalvaTec.eForms.VO.Pix;
     using JalvaTec.Services.Business.Config;
     using JalvaTec.Services.DAO.Core;
     using JalvaTec.Services.Manager;
-    using JalvaTec.Services.Utility;
     using JalvaTec.Util.Log;
-    using JalvaTec.Util.Threads.Executer;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -6,13 +6,8 @@ using System.Data.SqlClient;
 using JalvaTec.eForms.VO;
 using JalvaTec.Services.DAO;
 
-using JalvaTec.eForms.Core.Base;
-using JalvaTec.eForms.Core.DAO;
-using JalvaTec.eForms.Core.VO;
-using JalvaTec.eForms.Core.Context;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.VO.Connection.InputConnection;
-using JalvaTec.eForms.Core.ExceptionHandler;
 using JalvaTec.eForms.Util;
 
 using JalvaTec.eForms.Utilities;

@@ -4,8 +4,6 @@ using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.eForms.DataServices.XmlData;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.JobSend;
-using JalvaTec.eForms.Security;
 using JalvaTec.Services.Business.Email;
 
 namespace JalvaTec.Services.Business.TorrelioJob

@@ -1,21 +1,13 @@
 using System.Collections.Generic;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.Services.Business.EDoc.EDocEntities.DanfeEntity.DanfeCTE.UsersInfo;
 using JalvaTec.eForms.VO.EventsExecutor;
 using log4net;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.Services.Business.EDoc.EDocEntities.DAMDFE;
 using JalvaTec.eForms.DataServices.XmlData;
 using JalvaTec.eForms.Services.Business.ADe;
-using JalvaTec.Services.Business.CTeSend;
 using JalvaTec.Services.Business.MDFeSend;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Os;
-using JalvaTec.Services.Business.MDFeProc.VersionMDFe100;
-using JalvaTec.Services.Business.VersionMDFe100;
-using JalvaTec.eForms.Security;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
-using JalvaTec.eForms.DataServices.Dao;
 using JalvaTec.Services.Business.Integration;
 
 namespace JalvaTec.Services.Business.TorrelioJob

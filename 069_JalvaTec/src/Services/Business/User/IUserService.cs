@@ -3,33 +3,19 @@ using System.Linq;
 
 using System.Data;
 
-using JalvaTec.eForms.Core.DAO;
 
 using JalvaTec.eForms.Util;
 
-using JalvaTec.eForms.VO.IJob;
-using JalvaTec.eForms.VO.IXmlDocMonitor;
-using JalvaTec.eForms.VO.IDocSearch;
-using JalvaTec.eForms.VO.IXmlDocReport;
 using System.Collections;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.eForms.VO.XmlDocMonitor;
 using JalvaTec.eForms.VO.Log;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.DAO;
-using JalvaTec.eForms.Core.Exception;
-using JalvaTec.eForms.Core.Service;
-using JalvaTec.eForms.Core.Util;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.eForms.Services.Business.Destination;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.Cold;
-using JalvaTec.eForms.VO.Util.DictionaryDOC;
-using JalvaTec.eForms.VO.Vdm;
-using JalvaTec.eForms.Services.Business.Logon;
-using JalvaTec.eForms.Core.VO;
 using JalvaTec.eForms.Services.Business.User;
 
 namespace JalvaTec.Services.Business.User

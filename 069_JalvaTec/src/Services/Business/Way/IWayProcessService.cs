@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Core.Core;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Connection.InputConnection;
-using JalvaTec.eForms.VO.Util.DictionaryDOC;
-using JalvaTec.eForms.VO.LicenseManager;
 
 namespace JalvaTec.Services.Business.Way
 {

@@ -1,5 +1,4 @@
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Core.DAO;
 using JalvaTec.eForms.VO;
 
 namespace JalvaTec.Services.Business.WebValidator

@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.DataServices.JobData;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Util;

@@ -1,7 +1,4 @@
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.DataServices.VO.LogEvent;
-using JalvaTec.eForms.DataServices.VO.LogEvent.EventArgs;
-using JalvaTec.eForms.VO.Request;
 using JalvaTec.eForms.VO.Util;
 using System;
 using System.Data.Common;

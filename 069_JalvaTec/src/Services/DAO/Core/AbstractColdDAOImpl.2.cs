@@ -1,8 +1,6 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.DataServices.DAO.Cold;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.CData;
-using JalvaTec.eForms.VO.IO;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.OutputConnection;

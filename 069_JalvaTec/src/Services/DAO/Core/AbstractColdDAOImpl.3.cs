@@ -6,16 +6,11 @@ using System.Linq.Expressions;
 using System.Text;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.Business.VO;
-using JalvaTec.eForms.EntryDocuments.VO.Cold;
-using JalvaTec.eForms.Services.DataBase;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Cold;
-using JalvaTec.eForms.VO.Cold.Index;
 using JalvaTec.eForms.VO.ExportCold;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.Services.Business.OutputConnection.Hash;
 using JalvaTec.Util;
 using Group = JalvaTec.Services.Business.ACL.Group;
 

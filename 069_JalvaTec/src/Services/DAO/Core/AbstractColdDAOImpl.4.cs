@@ -7,17 +7,14 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.Remoting.Core;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.Logo;
 using JalvaTec.eForms.VO.Util;
-using JalvaTec.Remoting.Core;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business;
 using JalvaTec.eForms.Services.Cache.Logos;
-using JalvaTec.Services.DAO.Cold;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 

@@ -1,14 +1,10 @@
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
-using JalvaTec.Core.DAL.Connection;
 using JalvaTec.eForms.Services;
-using JalvaTec.eForms.Util.exception;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.Exceptions;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.Services.Business.Sync;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Provider;
 using JalvaTec.Services.Util;

@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Fields;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.Events;
 using JalvaTec.Services.Business.Cold;
@@ -13,7 +12,6 @@ using System.Xml.Linq;
 using System.Collections;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.Util;
-using JalvaTec.eForms.Utilities.Services;
 using System.Data.Common;
 using System.Data.OracleClient;
 

@@ -1,5 +1,4 @@
 using JalvaTec.eForms.VO.Util;
-using JalvaTec.eForms.VO.DocGenerator;
 using System;
 using System.Data;
 using System.Text;
@@ -93,7 +92,7 @@ namespace JalvaTec.Services.DAO.Core
         /// </summary>
         public virtual List<Tuple<int, string>> FindColdConnectionIdsByUserAndPassword(string user, string password)
         {
-            var pswCrypt = JalvaTec.Util.Cryptography.Encrypt(JalvaTec.Util.Cryptography.DefaultKey, password);
+            var pswCrypt = JalvaTec.Security.Cryptography.Encrypt(JalvaTec.Security.Cryptography.DefaultKey, password);
             var sqlCond = @"
                     SELECT DISTINCT TBCOLDCONNECTION.ID, TBCOLDCONNECTION.TABLENAME 
                     FROM TBCOLDPERMISSION

@@ -12,11 +12,9 @@ using JalvaTec.eForms.VO.Util;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Printer;
-using JalvaTec.eForms.VO.VOLogger;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.DAO;
-using JalvaTec.eForms.VO.RemoteConnection;
 
 namespace JalvaTec.Services.DAO.Core
 {

@@ -7,11 +7,9 @@ using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Services.Utilities;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.VO.Job;
 using System.Linq;
-using JalvaTec.eForms.Core.Util;
 using JalvaTec.Core.DAO;
 
 namespace JalvaTec.Services.DAO.Core

@@ -9,7 +9,6 @@ using JalvaTec.Core.DAO;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.Services.Business.Config;
 
-using JalvaTec.eForms.Remoting.Manager;
 using System;
 using JalvaTec.Services.Business.OutputConnection;
 using System.Linq;

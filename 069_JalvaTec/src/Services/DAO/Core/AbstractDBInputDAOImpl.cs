@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using JalvaTec.Core.DAO;
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.Transaction;
 using JalvaTec.Services.Util;
 
 namespace JalvaTec.Services.DAO.Core

@@ -2,16 +2,10 @@ using System;
 using JalvaTec.Core.DAO;
 using JalvaTec.Core.DAL;
 using System.Data;
-using JalvaTec.Core.VO;
-using JalvaTec.Exceptions.Business;
 using JalvaTec.Services.Business.DatabaseIntegration;
-using JalvaTec.Services.Business.Document;
 using JalvaTec.Services.Business.Integration;
 using System.Text;
-using JalvaTec.Services.Business.CompanyAdmin;
-using JalvaTec.Resources;
 using JalvaTec.Util;
-using JalvaTec.Xml;
 using System.Linq;
 
 namespace JalvaTec.Services.DAO.Core

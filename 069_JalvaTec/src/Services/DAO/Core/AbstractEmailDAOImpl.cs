@@ -1,5 +1,6 @@
 namespace JalvaTec.Services.DAO.Core
 {
+    using JalvaTec.Security;
     using JalvaTec.Core.DAL;
     using JalvaTec.Core.DAO;
     using JalvaTec.eForms.VO.Util;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using JalvaTec.eForms.DataServices;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
-using JalvaTec.eForms.VO.Document;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.ThreadJob;
 using JalvaTec.eForms.VO.Formulary;
@@ -22,13 +21,11 @@ using JalvaTec.Services.Business.TORRELIOLinkComponent;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.ExportFileFormat;
 using JalvaTec.eForms.Services.Business.Logos;
-using JalvaTec.eForms.VO.Connection.Logo;
 using JalvaTec.eForms.Services.Business.ConnectorInstance;
 using JalvaTec.eForms.Services.Business.ColdInstance;
 using JalvaTec.eForms.Services.Business.FormatFields;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.VO.Job.Report;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.EventsExecutor;
 using JalvaTec.eForms.Services.Business.PowerBI;
@@ -40,13 +37,6 @@ namespace JalvaTec.Services.DAO.Core
     {
        
         
-        /// <summary>
-        /// Read only by the CTe and CTe OS entry branches. Derived code must assign it before those
-        /// rows are filled.
-        /// </summary>
-        protected IFormularyService FormularyService;
-        protected ILogoService _logoService;
-
         /// <summary>
         /// Builds one job from a stored row according to its kind. executor, when given, is
         /// attached instead of being looked up. getExecutor decides whether any executor is

@@ -1,10 +1,5 @@
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.Services.Business.ERP;
-using JalvaTec.eForms.Services.Business.FormularyCTe;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
-using JalvaTec.eForms.Services.Business.ReceiveMail;
-using JalvaTec.eForms.Services.Business.Schedule;
-using JalvaTec.eForms.Services.Util.InversaFile;
 using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Util;
@@ -23,14 +18,8 @@ namespace JalvaTec.Services.DAO.Core
     /// Conversions follow one rule throughout: a value that is present must parse, and a missing
     /// one takes the default given at each assignment.
     /// </summary>
-    public abstract class AbstractJobDAOImpl : AbstractDAOImpl, IJobDAO, IDatabaseDAO
+    public abstract partial class AbstractJobDAOImpl : AbstractDAOImpl, IJobDAO, IDatabaseDAO
     {
-        /// <summary>
-        /// Used only when an event input connection ID other than empty or "-1" is configured. It
-        /// must be assigned before either decoder runs in that case, since the lookup calls it
-        /// directly.
-        /// </summary>
-        protected IInputConnectionService inputConnectionService;
         /// <summary>
         /// Builds a new freight document config from the job's XML and attaches it to the job.
         /// Single values are read by tag name through XmlManipulation, while notifications and

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.TorrelioJob;

@@ -4,8 +4,6 @@ using System.Collections;
 using JalvaTec.Core.DAO;
 using System.Collections.Generic;
 using System.Data;
-using JalvaTec.Util.DataAccess.Database;
-using JalvaTec.Util.DataAccess.Database.Xml;
 using System.Xml.Linq;
 using JalvaTec.Util;
 using JalvaTec.Services.Business.TorrelioJob;
@@ -14,9 +12,6 @@ using JalvaTec.eForms.VO.Logo;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.Services.Util;
 using Newtonsoft.Json;
-using JalvaTec.Security.Crypto;
-using JalvaTec.eForms.VO.Standard;
-using JalvaTec.eForms.VO.Standard.Extensions;
 using JalvaTec.Services.DAO.Core;
 
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using IBM.Data.Informix;
 using IBM.Data.DB2;
 
-using JalvaTec.Core.Util;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Provider;
 using JalvaTec.eForms.VO.Formulary;
@@ -15,12 +14,9 @@ using JalvaTec.eForms.VO.Util;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using JalvaTec.Framework;
-using JalvaTec.eForms.VO.Connection.ColdConnection;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.eForms.Core.DAO;
 using System.Security.Policy;
-using JalvaTec.eForms.Remoting.Serialization.Job;
 using System.Data.OleDb;
 
 namespace JalvaTec.Services.DAO.Core

@@ -1,12 +1,9 @@
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Services.Business.Reports;
-using JalvaTec.eForms.Services.Business.TransactionLog;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.PowerBI;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using System;

@@ -14,7 +14,7 @@ namespace JalvaTec.Services.DAO.Core
     /// row has a null PARENTID and its children point to the root's ID. Connection, transaction and
     /// provider come from the base class.
     /// </summary>
-    public abstract class AbstractLogDocumentDAOImpl : AbstractDAOImpl, ILogDocumentDAO
+    public abstract partial class AbstractLogDocumentDAOImpl : AbstractDAOImpl, ILogDocumentDAO
     {
         /// <summary>
         /// Adds the matches to the caller's list without clearing it. Here ThreadId holds the entry

@@ -1,10 +1,5 @@
-using TORRELIO.Space.Base.Domain.Enumerations;
-using TORRELIO.Space.Base.Domain.Security.Authorization;
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.Domain;
-using JalvaTec.Core.Domain.Query;
 using JalvaTec.eFormsMessages;
-using JalvaTec.Services.Business.Corporative.FED;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;

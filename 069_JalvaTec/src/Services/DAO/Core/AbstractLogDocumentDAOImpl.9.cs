@@ -3,13 +3,7 @@ using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO;
 using System;
 using System.Linq;
-using JalvaTec.eForms.VO.LogView;
-using JalvaTec.eForms.VO.FilterVO;
 using JalvaTec.Util;
-using JalvaTec.Services.DAO.V_LogView;
-using JalvaTec.eForms.VO.Main;
-using JalvaTec.eForms.VO.Commands;
-using JalvaTec.eForms.Core.Util;
 using System.Data.SqlClient;
 using System.Diagnostics.Contracts;
 

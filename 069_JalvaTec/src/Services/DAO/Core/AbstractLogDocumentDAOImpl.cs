@@ -4,7 +4,6 @@ using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Util;
-using JalvaTec.Services.Business.Base.Core;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;

@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.Messages.Interface;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.SOAP;

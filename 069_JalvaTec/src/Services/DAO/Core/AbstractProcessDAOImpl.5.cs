@@ -1,15 +1,10 @@
 using log4net;
-using TORRELIO.Space.Base.Adapters;
 using TORRELIO.Space.Base.Domain;
-using JalvaTec.Core.Configuration;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Services.Business.Registro.IEventExecutor;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.eForms.VO.Util;
-using JalvaTec.eForms.VO.Util.EntryVO;
-using JalvaTec.Services.Business.Core.Log4Net;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;

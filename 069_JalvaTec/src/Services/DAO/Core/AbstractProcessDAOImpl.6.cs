@@ -4,18 +4,10 @@ using System.Linq;
 using System.Text;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.Utilities;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.Services.Business.Catalog;
-using JalvaTec.Services.Business.Enum;
-using JalvaTec.Services.Business.Job;
-using JalvaTec.Services.Business.Logging;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Scheduler;
-using JalvaTec.Services.Search.Rules;
-using JalvaTec.Services.Search.Rules.Core;
 
 namespace JalvaTec.Services.DAO.Core
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.Localizations;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;

@@ -81,7 +81,6 @@ namespace JalvaTec.Services.DAO.Core
 
     public abstract Queue<NewProcessVO> GetPendingB2BDirectoryProcess();
 
-    public abstract string GetPendingEntryQuery();
 
     public abstract List<NewProcessVO> GetPendingEntryStatusValidationProcess(long jobId);
 

@@ -1,3 +1,4 @@
+using JalvaTec.Security;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.User;

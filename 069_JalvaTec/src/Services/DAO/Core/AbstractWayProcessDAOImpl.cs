@@ -10,7 +10,6 @@ using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.Services.Business.Way;
-using JalvaTec.Util.Extensions;
 
 namespace JalvaTec.Services.DAO.Core
 {

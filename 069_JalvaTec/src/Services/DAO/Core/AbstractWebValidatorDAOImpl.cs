@@ -1,7 +1,7 @@
+using JalvaTec.Security;
 using System;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.Ticket;
 using JalvaTec.Services.Business.WebValidator;
 using System.Data;
 using JalvaTec.Util;

@@ -109,7 +109,7 @@ namespace JalvaTec.Services.DAO.MySql
         {
             string sqlText = $"insert into {tableName}(DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND) values(?DOCUMENTDATA,?STATUS,?JOB,?DOCUMENTUSER,?KIND)";
 
-            var SQLProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SqlServer);
+            var SQLProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.MySql);
 
             // The document string is converted to bytes with the caller's encoding and stored as
             // binary.

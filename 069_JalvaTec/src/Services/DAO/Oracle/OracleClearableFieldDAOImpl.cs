@@ -1,7 +1,5 @@
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.Exceptions;
-using JalvaTec.VO.Core;
 using System.Data.OracleClient;
 
 

@@ -11,7 +11,6 @@ using JalvaTec.Util;
 using Oblato.Parser;
 using JalvaTec.License.Util;
 using System.Text.RegularExpressions;
-using JalvaTec.Core.Log;
 using System.Globalization;
 
 namespace JalvaTec.Services.DAO.Oracle

@@ -3,24 +3,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OracleClient;
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.VO.Menu;
 using JalvaTec.eForms.VO.Connection.InputConnection;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.Util;
-using JalvaTec.Framework.Data;
-using JalvaTec.Framework.Services;
-using JalvaTec.eForms.VO.Task;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Validation;
 using JalvaTec.Security;
-using JalvaTec.eForms.VO.Service;
-using JalvaTec.Services.BLL.Manager;
 using log4net;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.Services.Business.EntryDocument;
-using JalvaTec.eForms.VO.Form.Entry;
 
 namespace JalvaTec.Services.DAO.Oracle
 {

@@ -2,7 +2,6 @@ using JalvaTec.Core.DAL;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.VO.Formulary;
-using JalvaTec.eForms.VO.MDFe;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.DAO.Core;
 using System;

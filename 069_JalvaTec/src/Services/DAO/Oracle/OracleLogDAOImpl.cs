@@ -1,9 +1,6 @@
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO.Core;
 using System.Data;
-using JalvaTec.eForms.Services.Modules;
-using Oblato.XmlManipulation;
-using JalvaTec.eForms.Services.JobDefinitions.LogWriters;
 
 namespace JalvaTec.Services.DAO.Oracle
 {

@@ -1,7 +1,6 @@
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO.Core;
-using JalvaTec.Services.Types;
 using JalvaTec.Util;
 
 namespace JalvaTec.Services.DAO.SqlServer

@@ -13,7 +13,6 @@ using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.VO.EventsExecutor;
 using JalvaTec.eForms.VO.ThreadJob;
-using TorrelioCore.Enum;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.Business.TORRELIOLinkComponent;
 using JalvaTec.Util;

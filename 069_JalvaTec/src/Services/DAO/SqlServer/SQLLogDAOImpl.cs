@@ -4,8 +4,6 @@ using System.Data.SqlClient;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.DAO.Core;
-using JalvaTec.Core.ExceptionHandling;
-using JalvaTec.Core.ExceptionHandling.Exceptions;
 using JalvaTec.Services;
 
 namespace JalvaTec.Services.DAO.SqlServer

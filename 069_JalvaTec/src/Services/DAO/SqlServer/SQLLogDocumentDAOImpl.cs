@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.Util;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.DAO.Core;
-using JalvaTec.Core.ExceptionHandling;
-using JalvaTec.Core.ExceptionHandling.Exceptions;
 using JalvaTec.Util;
 
 namespace JalvaTec.Services.DAO.SqlServer

@@ -36,7 +36,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             if (user.Kind == UserComponentKindEnum.User)
             {
                 EndUserVO endUser = (EndUserVO)user;
-                endUser.Password = JalvaTec.Util.Cryptography.Encrypt(JalvaTec.Util.Cryptography.DefaultKey, endUser.Password);
+                endUser.Password = JalvaTec.Security.Cryptography.Encrypt(JalvaTec.Security.Cryptography.DefaultKey, endUser.Password);
                 pwd = endUser.Password;
                 chgpwd = (Int16)(endUser.ChangePwd ? 1 : 0);
                 tabmon = Convert.ToInt16(endUser.TabMonitor);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.Services.Business.DataBase;
 using JalvaTec.eForms.VO.DbCleaning;
 using JalvaTec.eForms.VO.DbMaintenance;
 

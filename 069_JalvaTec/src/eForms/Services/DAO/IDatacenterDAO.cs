@@ -5,9 +5,6 @@ using JalvaTec.Services.Business.TorrelioJob;
 using System.Collections.Generic;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Datacenter;
-using JalvaTec.Core.GenericFileOperations.Ftp;
-using JalvaTec.Core.GenericFileOperations;
-using JalvaTec.eForms.VO.Instance;
 
 namespace JalvaTec.eForms.Services.DAO
 {

@@ -4,9 +4,7 @@ using JalvaTec.Core.DAO;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using System.Data;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.XmlManipulation.XmlFileObjects;
 
 namespace JalvaTec.eForms.Services.DAO
 {

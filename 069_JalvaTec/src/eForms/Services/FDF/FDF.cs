@@ -1,5 +1,4 @@
 using JalvaTec.eForms.VO.Util;
-using Oblato.XmlManipulation;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,5 @@
 using log4net;
 using JalvaTec.eForms.Utilities.Extensions;
-using JalvaTec.eForms.VO.Base;
 using JalvaTec.eForms.VO.Util;
 using System;
 using System.Collections.Generic;

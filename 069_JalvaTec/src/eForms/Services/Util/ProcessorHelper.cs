@@ -5,10 +5,7 @@ using JalvaTec.Services.Util;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Processor.Impl;
-using JalvaTec.eForms.DataServices.DAO;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
-using JalvaTec.Services.Business.TorrelioJob.XMLConfiguration;
-using JalvaTec.Services.Business.Entry;
 using log4net;
 using JalvaTec.Util.Log;
 using Oblato.Parser;
@@ -20,7 +17,6 @@ using JalvaTec.Services.Manager;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Security;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Util;
 

@@ -9,7 +9,6 @@ using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.New.Core.Util;
 using System.Text;
-using JalvaTec.eForms.VO.Enum;
 using JalvaTec.Util;
 
 namespace JalvaTec.eForms.Services.Util

@@ -1,14 +1,8 @@
-using JalvaTec.eForms.VO.TORRELIOPrintingLabel;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.MaliciousFile;
 using JalvaTec.Services.Business.Printer;
-using JalvaTec.Services.Business.Printing;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Impl;
-using JalvaTec.Services.Business.SaaS;
-using JalvaTec.Services.Business.SendMdfeQueue;
-using JalvaTec.Services.Business.Slip;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using System;

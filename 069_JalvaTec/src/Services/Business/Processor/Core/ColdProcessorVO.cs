@@ -1,4 +1,3 @@
-using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.Services.Business.Processor.Core
 {

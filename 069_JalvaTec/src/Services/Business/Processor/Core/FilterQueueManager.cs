@@ -1,7 +1,5 @@
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Processor.Database;
-using JalvaTec.Services.Business.Processor.Factory;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;

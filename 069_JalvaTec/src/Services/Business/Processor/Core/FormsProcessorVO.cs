@@ -1,6 +1,4 @@
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.New;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.eForms.VO.Processor;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.Business.Processor.Impl;
 using JalvaTec.Services.Util;

@@ -11,7 +11,6 @@ using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Impl;
-using JalvaTec.Services.Business.SaaS;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using Oblato.Parser;

@@ -14,7 +14,6 @@ using JalvaTec.Services.Util;
 using JalvaTec.Validation;
 using Oblato.Parser;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.eForms.Services.wsCold;
 using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.Services.Business.TorrelioJob;

@@ -6,14 +6,12 @@ namespace JalvaTec.Services.Business.Processor.Impl
     using JalvaTec.eForms.DataServices.XmlData;
     using JalvaTec.eForms.DataServices.XmlData.Parameters;
     using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
-    using JalvaTec.eForms.TorrelioJob.BusinessLayer.Jobs.Interface;
     using JalvaTec.eForms.Services.Business.Cold;
     using JalvaTec.eForms.Services.Business.ColdInstance;
     using JalvaTec.eForms.Services.Business.TorrelioJob;
     using JalvaTec.eForms.Services.Business.OutputConnection;
     using JalvaTec.eForms.Services.Business.Process;
     using JalvaTec.eForms.Services.Business.Processor.Core;
-    using JalvaTec.eForms.Services.Manager;
     using JalvaTec.eForms.Services.Util;
     using JalvaTec.eForms.VO.ColdInstance;
     using JalvaTec.eForms.VO.Connection;

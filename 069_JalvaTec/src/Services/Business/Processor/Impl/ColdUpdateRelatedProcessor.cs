@@ -1,9 +1,7 @@
 using JalvaTec.eForms.Core;
 using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Services.wsCold;
 using JalvaTec.eForms.VO;
-using JalvaTec.LANtime.Core.Log;
 
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.TorrelioJob;

@@ -5,7 +5,6 @@ using JalvaTec.eForms.Services.Business.ColdUpdateReport;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.VO.Util;
-using JalvaTec.LANtime.Core.Log;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;

@@ -8,7 +8,6 @@ using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Services.wsCold;
 using JalvaTec.eForms.VO.ThreadJob;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Manager;

@@ -14,7 +14,6 @@ using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Formulary;
 using JalvaTec.eForms.VO.Printer;
 using JalvaTec.eForms.VO.ThreadJob;
-using Oblato.Parser.language;
 using System;
 using System.Text;
 

@@ -7,7 +7,6 @@ using TORRELIO.Space.Base.Domain;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
 using JalvaTec.eForms.Services;
-using JalvaTec.eForms.Services.Business.ColdDocuments;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.eForms.Services.Business.EntryDocuments.EntryConsultAlert;
 using JalvaTec.eForms.Services.Business.Events;
@@ -18,8 +17,6 @@ using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.DataBase;
-using JalvaTec.eForms.VO.DataBase.Return;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Process;
@@ -27,7 +24,6 @@ using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
-using JalvaTec.Util.Typesafe;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

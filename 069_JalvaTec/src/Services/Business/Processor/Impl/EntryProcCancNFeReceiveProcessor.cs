@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using log4net;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
-using JalvaTec.eForms.Services.Business.EntryDocuments.ERPIntegration;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.Statistics;

@@ -13,7 +13,6 @@ using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.XmlEngines;
 using JalvaTec.Services.Remoting;
 using JalvaTec.Services.Util;
 using Oblato.Parser;
@@ -34,7 +33,6 @@ using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.Services.Parser;
-using JalvaTec.Services.Business.Integration.AbstractClasses;
 using Parser = JalvaTec.Services.Parser.Parser;
 using ParserType = JalvaTec.Services.Parser.ParserType;
 

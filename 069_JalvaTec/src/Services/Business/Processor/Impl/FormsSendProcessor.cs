@@ -33,7 +33,6 @@ using JalvaTec.Util;
 using DCSCLIENTCOMPONENTLib;
 using DCSClient = DCSCLIENTCOMPONENTLib;
 using System.Text.RegularExpressions;
-using JalvaTec.eForms.Services.Business.ZPL;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

@@ -12,8 +12,6 @@ using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Processor.Database;
-using JalvaTec.Services.Business.Processor.Factory;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;

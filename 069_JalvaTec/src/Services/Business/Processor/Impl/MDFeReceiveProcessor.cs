@@ -11,18 +11,12 @@ using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.DataServices;
-using JalvaTec.eForms.DataServices.Events;
-using JalvaTec.eForms.Entries;
-using JalvaTec.eForms.Result.Impressao;
 using JalvaTec.eForms.Services.Business.Abort;
 using JalvaTec.eForms.Services.Business.Cold;
-using JalvaTec.eForms.Services.Business.ColdProcess;
 using JalvaTec.eForms.Services.Business.Log;
-using JalvaTec.eForms.Services.Business.TORRELIOLinkComponent;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.Process;
 using JalvaTec.eForms.Services.Business.Processor;
-using JalvaTec.eForms.Services.Business.Repository;
 using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
@@ -36,17 +30,13 @@ using JalvaTec.Services.Business.TORRELIOLinkComponent;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Repository;
 using JalvaTec.Services.Parser.TXT;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
-using JalvaTec.Util.Lote;
 using Oblato.Parser;
 using JalvaTec.eForms.SEFAZ.WebReferences.MDFeRetRecepcao;
-using JalvaTec.eForms.Util.Xml;
 using JalvaTec.Services.Business.Processor.Impl;
-using JalvaTec.eForms.EntryDocuments.Import;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

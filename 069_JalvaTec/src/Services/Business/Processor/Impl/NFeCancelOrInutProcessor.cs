@@ -4,21 +4,17 @@ using System.Linq;
 using System.Xml.Linq;
 using log4net;
 using JalvaTec.eForms.Services.Business.B2BService;
-using JalvaTec.eForms.Services.Business.Event;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.InputConnection;
-using JalvaTec.eForms.Services.Business.TORRELIOLinkComponent;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.Statistics;
-using JalvaTec.eForms.Services.Business.Statistics.New;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
-using JalvaTec.Services.Business.Process.New;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
@@ -26,11 +22,8 @@ using JalvaTec.Util.Log;
 using Oblato.Parser;
 
 using TORRELIO.Certificado.Sdk.Gerenciamento;
-using JalvaTec.eForms.Services.Business.Json;
 using JalvaTec.eForms.VO.PowerBI.Enum;
 using JalvaTec.eForms.Services.Business.PowerBI.Context.NFe;
-using JalvaTec.eForms.VO.Job.New;
-using JalvaTec.eForms.Services.Util.New;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

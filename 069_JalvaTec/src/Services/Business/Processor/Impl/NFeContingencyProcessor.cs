@@ -1,15 +1,12 @@
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.Security;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.SefazStatusConsult;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.eForms.VO.SignatureCard;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.NFeSend;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Processor.Error;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;

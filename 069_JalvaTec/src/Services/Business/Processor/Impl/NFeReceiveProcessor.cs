@@ -5,8 +5,6 @@ using JalvaTec.Services.Business.Config;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.LogDocument.Core;
-using JalvaTec.Services.Business.Message;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.TORRELIOLinkComponent;
 using JalvaTec.Services.Business.NFeSend;
@@ -20,7 +18,6 @@ using JalvaTec.eForms.Services;
 using JalvaTec.eForms.Services.Business.FSDA;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Services.Business.SAC;
 using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.eForms.Services.Cache.OutDocuments;
@@ -34,8 +31,6 @@ using JalvaTec.Util.Log;
 using log4net;
 using JalvaTec.eForms.Services.Business.Abort;
 using JalvaTec.eForms.Services.Business.SELDERIX;
-using JalvaTec.eForms.Services.Business.ExternalIntegration.Log;
-using JalvaTec.eForms.Services.Core.Business.Settings.Email.SendTimes;
 using JalvaTec.eForms.ServicesManager;
 using System;
 using System.Collections.Generic;
@@ -51,7 +46,6 @@ using JalvaTec.eForms.Services.Business.PowerBI.Context.NFe;
 using JalvaTec.eForms.Services.ConciliacaoFiscalFinanceira;
 using JalvaTec.eForms.VO.PowerBI.Enum;
 using System.Xml;
-using JalvaTec.Services.Business.ERPIntegration;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

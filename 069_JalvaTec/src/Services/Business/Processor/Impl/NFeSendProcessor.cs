@@ -1,5 +1,6 @@
 namespace JalvaTec.Services.Business.Processor.Impl
 {
+  using JalvaTec.eForms.Remoting;
   using System;
   using System.Collections.Generic;
   using System.IO;
@@ -8,7 +9,6 @@ namespace JalvaTec.Services.Business.Processor.Impl
   using log4net;
   using JalvaTec.eForms.Core;
   using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-  using JalvaTec.eForms.Remoting;
   using JalvaTec.eForms.Services.Business.SELDERIX;
   using JalvaTec.eForms.Services.Business.B2BService;
   using JalvaTec.eForms.Services.Business.ContingencySeries;

@@ -3,8 +3,6 @@ using JalvaTec.eForms.Core;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.ConsultaADe;
-using JalvaTec.eForms.Services.EnvioADe;
-using JalvaTec.eForms.Services.RetornoADe;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;

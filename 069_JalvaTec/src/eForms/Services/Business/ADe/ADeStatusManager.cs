@@ -1,7 +1,6 @@
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using log4net;
-using JalvaTec.eForms.Services.StatusADe;
 using System;
 using System.Threading;
 

@@ -1,8 +1,5 @@
 using JalvaTec.Services.Util;
 using JalvaTec.eForms.Services.ConsultaADe;
-using JalvaTec.eForms.Services.EnvioADe;
-using JalvaTec.eForms.Services.RetornoADe;
-using JalvaTec.eForms.Services.StatusADe;
 using System;
 using System.Text;
 

@@ -1,7 +1,6 @@
 using System.Data;
 
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;

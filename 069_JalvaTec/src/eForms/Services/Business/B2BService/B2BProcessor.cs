@@ -1,11 +1,8 @@
 using Amib.Threading;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.Config;
-using JalvaTec.eForms.Services.Business.ERPIntegration;
-using JalvaTec.eForms.Services.Business.Integrations;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Services.Business.Reports;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.VO.Connection.OutputConnection;

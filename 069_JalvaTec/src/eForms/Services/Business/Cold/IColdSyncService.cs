@@ -1,6 +1,5 @@
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.VO.Cold;
-using JalvaTec.Services.Transferencia.Folder.eForms;
 using JalvaTec.Util;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using log4net;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.Services.EntryManager;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO.ColdUpdateManager;

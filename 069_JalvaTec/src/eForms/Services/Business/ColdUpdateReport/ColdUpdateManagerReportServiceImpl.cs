@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.ORM;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.DAO;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.VO.ColdUpdateManager;
-using JalvaTec.eForms.VO.Instance;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.TorrelioJob;

@@ -1,3 +1,4 @@
+using JalvaTec.Security;
 using JalvaTec.Core.DAL;
 using JalvaTec.Util;
 using JalvaTec.Util.Manager;

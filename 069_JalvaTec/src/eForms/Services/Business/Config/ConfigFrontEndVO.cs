@@ -1,6 +1,5 @@
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
-using JalvaTec.eForms.Services.Business.Enum;
 using JalvaTec.eForms.VO.Logo;
 using JalvaTec.eForms.VO.Util;
 using System;

@@ -5,7 +5,6 @@ using System.Linq;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.Framework.VO;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.DAO;
 using JalvaTec.Services.Util;
@@ -14,7 +13,6 @@ using JalvaTec.eForms.Services.Business.RegisterConsult;
 using JalvaTec.eForms.Services.DAO;
 using JalvaTec.eForms.VO.Util;
 
-using JalvaTec.eForms.VO.NFe;
 
 namespace JalvaTec.eForms.Services.Business.ConsultRegister
 {

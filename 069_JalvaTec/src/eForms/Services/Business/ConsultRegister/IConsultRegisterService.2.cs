@@ -1,8 +1,5 @@
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Services.Business.ConsultRegister.Sefaz;
-using JalvaTec.eForms.VO.ConsultRegister;
 using System.Collections.Generic;
-using JalvaTec.eForms.VO.Instance;
 using System.ComponentModel;
 using JalvaTec.eForms.Services.Business.RegisterConsult;
 using JalvaTec.eForms.Services.Business.User;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.VO.ContingencySeries;
 
 namespace JalvaTec.eForms.Services.Business.ContingencySeries
 {

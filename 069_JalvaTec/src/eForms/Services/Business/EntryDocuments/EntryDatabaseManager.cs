@@ -1,5 +1,4 @@
 using log4net;
-using TORRELIO.Space.Domain.Util;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eFormsMessages;
@@ -31,7 +30,6 @@ using System.Linq;
 using System.Threading;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.Util;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Common.Core.CWork.Base;
 using JalvaTec.Services.Business.Processor.Core;
 
 namespace JalvaTec.eForms.Services.Business.EntryDocuments

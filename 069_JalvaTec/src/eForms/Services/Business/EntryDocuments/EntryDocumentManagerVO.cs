@@ -1,6 +1,5 @@
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
-using JalvaTec.eForms.Services.DataServices;
 using JalvaTec.Services.Business.LogDocument;
 using System;
 

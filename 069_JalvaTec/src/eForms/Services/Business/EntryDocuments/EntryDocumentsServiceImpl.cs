@@ -2,7 +2,6 @@ using log4net;
 using TORRELIO.Space.Base.Domain;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.Services.Business.EntryDocuments.Filter;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.DAO;
 using JalvaTec.Util;

@@ -3,21 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
-using JalvaTec.eForms.DataServices.Action;
-using JalvaTec.eForms.DataServices.Action.Contracts;
-using JalvaTec.eForms.DataServices.BusRule;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
-using JalvaTec.eForms.Messages;
-using JalvaTec.eForms.Messages.Precess;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.Services.Util;
-using JalvaTec.eForms.VO.EntryDocument;
-using JalvaTec.eForms.VO.General;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.eForms.VO.Messages;
 using JalvaTec.eForms.Util;
 using JalvaTec.Util;
 
@@ -26,17 +18,11 @@ using JalvaTec.Util;
 /// </summary>
 namespace JalvaTec.eForms.Services.Business.EntryDocuments
 {
-    using EF.Domain.Impl.Log4Net;
 
     using log4net;
 
     using JalvaTec.eForms.SEFAZ.WebReferences;
-    using JalvaTec.eForms.VO.Generic;
-    using JalvaTec.eForms.VO.MsgSec;
-    using JalvaTec.eForms.VO.Nfe;
-    using JalvaTec.eForms.VO.SpacegModels;
     using JalvaTec.Services.Business.LogDocument;
-    using JalvaTec.Services.Business.StorageConfigurationEntity;
 
     using TorrelioEntryCTeJobVO = JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO;
     using TorrelioEntryCTeOSJobVO = JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeOSJobVO;

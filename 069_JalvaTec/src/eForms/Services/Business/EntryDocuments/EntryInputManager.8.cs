@@ -1,4 +1,5 @@
 #region using format
+using JalvaTec.eForms.Remoting;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -8,11 +9,9 @@ using System.Xml.Linq;
 
 using log4net;
 
-using JalvaTec.eForms.VO.Messages;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 
-using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.DataServices;
 using Ionic.Zip;
 
@@ -24,27 +23,17 @@ using JalvaTec.Services.Util;
 using JalvaTec.Util;
 
 using JalvaTec.eForms.Services.Util;
-using JalvaTec.SEFAZ.WebReferences;
 using JalvaTec.eForms.SEFAZ.WebReferences;
 using JalvaTec.eForms.SEFAZ.WebReferences.VO;
 using JalvaTec.eForms.SEFAZ.WebReferences.Enum;
 
-using JalvaTec.eForms.ImpressionControl.Interface;
-using JalvaTec.eForms.ImpressionControl.Interface.DocumentControlManager;
 
-using JalvaTec.eForms.Services.Business.Enumerator;
 
 using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
-using JalvaTec.eForms.Services.Business.SecondaryCnpj;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.ColdUpdateReport;
-using JalvaTec.eForms.Services.Util.SAT;
-using JalvaTec.eForms.Services.Business.SAT;
-using JalvaTec.eForms.Services.Util.Email;
-using JalvaTec.eForms.Util.Emitter;
 using System.Globalization;
-using JalvaTec.eForms.UF.Decoder;
 using System.Xml.XPath;
 using System.Xml.Serialization;
 

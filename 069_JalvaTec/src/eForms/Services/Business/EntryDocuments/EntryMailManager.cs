@@ -1,5 +1,4 @@
 using Azure.Identity;
-using EAGetMail;
 using log4net;
 using Microsoft.Graph;
 using MimeKit;

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Core.Config;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.DataServices.XmlData.ValueObjects.NFe;
-using JalvaTec.eForms.Messages.Remoting;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.VO.Config;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.eForms.DataServices.XmlData.ValueObjects.CTe;
 
 namespace JalvaTec.eForms.Services.Business.EntryDocuments
 {

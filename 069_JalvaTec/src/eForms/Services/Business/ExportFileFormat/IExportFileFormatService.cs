@@ -1,4 +1,3 @@
-using JalvaTec.VO;
 using System.Collections.Generic;
 using System;
 using JalvaTec.Core.Service;

@@ -1,4 +1,3 @@
-using JalvaTec.eForms.Services.Business.IndexTool.Domain;
 
 namespace JalvaTec.eForms.Services.Business.IndexTool
 {

@@ -12,9 +12,7 @@ using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.eForms.Services.Util;
-using JalvaTec.Services.Extension;
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.VO.BusinessRule;
 using JalvaTec.eForms.Services.Business.LogDocument;
 using JalvaTec.eForms.Services.Cache.EntryDocuments;
 

@@ -9,7 +9,6 @@ namespace JalvaTec.eForms.Services.Business.OutputConnection
     using JalvaTec.eForms.VO;
 
     using LightVO = JalvaTec.eForms.VO.Light;
-    using JalvaTec.eForms.Services.Cache.TypedConnection;
 
     /// <summary>
     /// Singleton holding, per connection ID, the certificate names currently marked offline; the

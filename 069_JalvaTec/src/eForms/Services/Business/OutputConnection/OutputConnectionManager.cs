@@ -1,9 +1,9 @@
+using JalvaTec.eForms.Remoting;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Linq;
 using log4net;
-using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Log;

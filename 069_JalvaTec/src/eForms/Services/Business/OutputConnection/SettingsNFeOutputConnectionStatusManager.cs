@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.Messages;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.Services.Exception;
 
 
 namespace JalvaTec.eForms.Services.Business.OutputConnection

@@ -1,5 +1,4 @@
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.VO.Filters.DataManager;
 using JalvaTec.eForms.VO.PowerBI;
 using JalvaTec.eForms.VO.PowerBI.CTe;
 using JalvaTec.eForms.VO.PowerBI.NFe;

@@ -1,5 +1,4 @@
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.eForms.VO.Recopi;
 using System;
 using System.Collections.Generic;
 

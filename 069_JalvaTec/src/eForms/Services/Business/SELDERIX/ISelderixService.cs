@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using JalvaTec.Core.Service;
-using JalvaTec.Core.Util;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.User;
 

@@ -1,5 +1,4 @@
 using JalvaTec.eForms.Services.Business.TorrelioJob;
-using JalvaTec.eForms.VO.TorrelioXmlStandard.v340;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Security;
 using JalvaTec.Services.Business;

@@ -6,7 +6,6 @@ using JalvaTec.eForms.Services.Cache.EntryDocuments;
 using JalvaTec.eForms.Services.Cache.OutDocuments;
 using JalvaTec.eForms.VO.Cache;
 using JalvaTec.eForms.VO.TaskRunner;
-using JalvaTec.Framework.Services;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Util;

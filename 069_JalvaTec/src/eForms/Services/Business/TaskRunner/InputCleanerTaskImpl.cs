@@ -1,5 +1,4 @@
 using JalvaTec.eForms.VO.TaskRunner;
-using JalvaTec.Framework.Services;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.Util;

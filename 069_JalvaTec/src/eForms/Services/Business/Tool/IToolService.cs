@@ -11,7 +11,6 @@ using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.VO.ColdInstance;
-using JalvaTec.eForms.Services.Business.Procedure;
 
 namespace JalvaTec.eForms.Services.Business.Tool
 {

@@ -2,7 +2,6 @@ using JalvaTec.Core.DAL;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.Services.DAO;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.Importer;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.Business.InputConnection;

@@ -1,6 +1,5 @@
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.eForms.VO.Component;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using JalvaTec.eForms.Services.Business.PowerBI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using JalvaTec.eForms.Services.Business.PowerBI;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.eForms.VO.HighAvailabilityGroup;
 
 namespace JalvaTec.eForms.Services.Business.TorrelioJob
 {

@@ -1,6 +1,5 @@
 using log4net;
 using JalvaTec.eForms.Services.Business.DFeService;
-using JalvaTec.eForms.Services.Business.DFeService.Impl;
 using JalvaTec.eForms.Services.Business.DFeService.Manager;
 using JalvaTec.eForms.VO.DFeService;
 using JalvaTec.Services.Manager;

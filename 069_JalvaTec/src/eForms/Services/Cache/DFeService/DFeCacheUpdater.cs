@@ -1,5 +1,4 @@
 using JalvaTec.eForms.Services.Business.DFeService;
-using JalvaTec.eForms.Services.Business.DFeService.Impl;
 using JalvaTec.eForms.Services.Business.DFeService.Manager;
 using JalvaTec.eForms.VO.DFeService;
 

@@ -9,8 +9,6 @@ using JalvaTec.Security;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.Util.Log;
-using JalvaTec.Util.Log.Impl.B2B.Document;
-using JalvaTec.Util.Log.Impl.B2B.Job;
 using System;
 using System.Linq;
 using System.Threading;

@@ -10,7 +10,6 @@ using System.Security.Principal;
 using System.Threading;
 using JalvaTec.eForms.Services.Business.ColdInstance;
 using JalvaTec.eForms.Services.Business.ConnectorInstance;
-using JalvaTec.eForms.Services.Manager;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.Business.ThreadTORRELIOJob;

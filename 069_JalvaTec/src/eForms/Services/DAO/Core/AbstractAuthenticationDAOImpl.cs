@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.DataServices.DAO;
 using JalvaTec.eForms.VO.Authentication;
 using JalvaTec.Services.DAO;
 using System;

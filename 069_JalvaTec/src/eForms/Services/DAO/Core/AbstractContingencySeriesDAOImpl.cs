@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 
 using JalvaTec.eForms.Services.Business.ContingencySeries;
-using JalvaTec.eForms.Services.DAO.Exceptions;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;

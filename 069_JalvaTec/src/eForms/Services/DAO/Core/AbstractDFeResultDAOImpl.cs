@@ -5,7 +5,6 @@ using System.Text;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO;
 using JalvaTec.eForms.VO.DFeService;
-using JalvaTec.eForms.Services.Properties;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.Util;
 using JalvaTec.Services.Util;

@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.EmissionPoint;
 
 namespace JalvaTec.eForms.Services.DAO.Core
 {

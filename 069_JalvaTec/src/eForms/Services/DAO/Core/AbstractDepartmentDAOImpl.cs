@@ -6,7 +6,6 @@ using System.Data;
 using JalvaTec.Core;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
-using JalvaTec.Core.VO;
 using JalvaTec.eForms.VO.Department;
 
 namespace JalvaTec.eForms.Services.DAO.Core

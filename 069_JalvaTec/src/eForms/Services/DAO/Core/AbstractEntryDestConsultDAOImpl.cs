@@ -1,8 +1,6 @@
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.Services.Business.Integration;
-using JalvaTec.eForms.Services.Business.Logic.Contingency.Core;
-using JalvaTec.eForms.Services.DataQueries;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO.EntryDestConsult;
@@ -12,7 +10,6 @@ using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services;
 using JalvaTec.Services.DAO;
-using JalvaTec.Services.Exceptions;
 using JalvaTec.Services.Util;
 using System;
 using System.Collections;

@@ -1,12 +1,10 @@
 using System;
 using System.Data;
 using System.Text;
-using JalvaTec.eForms.Services.DAO.Util;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.SELDERIX;
-using JalvaTec.eForms.WebServices.Proxy;
 using System.Collections.Generic;
 using JalvaTec.Services.Business.LogDocument;
 using System.Linq;

@@ -6,7 +6,6 @@ using JalvaTec.Services.DAO;
 using JalvaTec.Services.Provider;
 using System.Collections.Generic;
 using System.Globalization;
-using JalvaTec.cte.Core.Interfaces;
 using JalvaTec.Services.Util;
 using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Business.Processor.Core;

@@ -1,9 +1,9 @@
+using JalvaTec.Security;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
-using JalvaTec.eForms.VO.ConsultationIDFPJ;
 using JalvaTec.eForms.VO.Enterprise;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.TechnicalManager;

@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.Validation;
 using JalvaTec.eForms.Services.DAO.Core;
 
 namespace JalvaTec.eForms.Services.DAO.Informix

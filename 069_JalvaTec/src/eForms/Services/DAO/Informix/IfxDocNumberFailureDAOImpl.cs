@@ -1,7 +1,6 @@
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.DocNumberFailure;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Services.Business.TaxOffice;
 using JalvaTec.eForms.Services.DAO.Core;
 using JalvaTec.eForms.VO.DocNumberFailure;
 using JalvaTec.Services.Util;

@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.Log4;
 using JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO.Job;

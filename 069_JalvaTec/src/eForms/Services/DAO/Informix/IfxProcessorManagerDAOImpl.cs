@@ -1,16 +1,11 @@
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.DataServices.XmlData.FieldDefs;
 using JalvaTec.Services.Business.Config;
-using JalvaTec.Services.Business.Event;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Processor.EntryJob;
-using JalvaTec.Services.Business.Processor.OutputJob;
-using JalvaTec.Services.Business.Tax;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.eForms.Services.DAO.Core;
 using JalvaTec.eForms.VO.Util;

@@ -2,7 +2,6 @@ using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.DAO.Core;
 using JalvaTec.eForms.Services.DAO.Informix;
 using JalvaTec.eForms.Services.Util;
-using JalvaTec.eForms.VO.DataBase;
 
 namespace JalvaTec.eForms.Services.DAO.Informix
 {

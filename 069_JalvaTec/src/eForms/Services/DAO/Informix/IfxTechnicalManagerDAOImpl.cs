@@ -1,3 +1,4 @@
+using JalvaTec.Security;
 using System;
 using System.Collections.Generic;
 using System.Data;

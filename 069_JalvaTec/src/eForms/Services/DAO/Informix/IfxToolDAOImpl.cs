@@ -1,6 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.Core.Messages;
-using JalvaTec.Core.Util;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.eForms.Services.DAO.Core;

@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             parameters.Add("IDCSRT", technicalManagers.IdCSRT);
             // A blank CSRT is stored as NULL. Otherwise only the form encrypted under the default
             // key is stored.
-            parameters.Add("CSRT", string.IsNullOrWhiteSpace(technicalManagers.CSRT) ? null : JalvaTec.Util.Cryptography.Encrypt(JalvaTec.Util.Cryptography.DefaultKey, technicalManagers.CSRT));
+            parameters.Add("CSRT", string.IsNullOrWhiteSpace(technicalManagers.CSRT) ? null : JalvaTec.Security.Cryptography.Encrypt(JalvaTec.Security.Cryptography.DefaultKey, technicalManagers.CSRT));
             // Boolean.GetHashCode gives 1 for true and 0 for false.
             parameters.Add("ISDEFAULT", technicalManagers.IsDefault.GetHashCode());
 

@@ -1,9 +1,7 @@
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.Services.DAO.Core;
-using JalvaTec.Services.Business.Hardware;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Tool;
-using JalvaTec.Services.Business.TaxFinancialReconciliation;
 using JalvaTec.Util;
 
 namespace JalvaTec.eForms.Services.DAO.Oracle

@@ -3,7 +3,6 @@ using JalvaTec.eForms.Services.DAO.Core;
 using JalvaTec.eForms.VO.Department;
 using JalvaTec.Core.DAL;
 using System.Data;
-using JalvaTec.eForms.VO.Auxiliaries;
 
 namespace JalvaTec.eForms.Services.DAO.SqlServer
 {

@@ -1,7 +1,6 @@
 #region NAMESPACES
 
 using JalvaTec.eForms.Services.DAO.Core;
-using JalvaTec.eForms.VO.ExportDatabaseConfig;
 
 #endregion
 

@@ -3,8 +3,6 @@
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.DAO.Core;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.Archive;
-using JalvaTec.eForms.VO.FormatField;
 using JalvaTec.Services.Business.Process;
 
 #endregion

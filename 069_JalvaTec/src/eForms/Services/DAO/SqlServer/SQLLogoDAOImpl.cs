@@ -1,6 +1,5 @@
 using log4net;
 using JalvaTec.eForms.Services.DAO.Core;
-using JalvaTec.eForms.VO.DanfeTag;
 using System.Data.SqlClient;
 
 namespace JalvaTec.eForms.Services.DAO.SqlServer

@@ -2,7 +2,6 @@
 
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.DAO.Core;
-using JalvaTec.eForms.VO.Statistics;
 
 #endregion
 

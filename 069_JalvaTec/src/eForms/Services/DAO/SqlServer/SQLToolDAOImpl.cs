@@ -4,13 +4,11 @@ using System.Text;
 using System.Data;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.Services.DAO.Core;
-using JalvaTec.Services.Business.Hardware;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.Util;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
-using JalvaTec.Services.Business.GenericTable;
 using JalvaTec.Services.Business.Processor.Core;
 
 namespace JalvaTec.eForms.Services.DAO.SqlServer

@@ -11,9 +11,6 @@ using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Tools.ToolsVO;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Nfe;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Cte;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Mdfe;
 
 namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
 {

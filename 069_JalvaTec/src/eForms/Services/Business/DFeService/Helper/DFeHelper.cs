@@ -12,8 +12,6 @@ using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.eForms.VO.EntryDestConsult.DFeConsult;
 using JalvaTec.eForms.DataServices;
-using JalvaTec.eForms.DataServices.DFe;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.Imported;
 
 namespace JalvaTec.eForms.Services.Business.DFeService.Helper
 {

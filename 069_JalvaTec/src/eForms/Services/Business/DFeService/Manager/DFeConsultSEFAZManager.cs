@@ -1,6 +1,4 @@
 using log4net;
-using JalvaTec.eForms.Core.Util.Cache;
-using JalvaTec.eForms.DataServices.Util.Cache;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.DFe;
 using JalvaTec.eForms.SEFAZ.WebReferences.CTeDistribuicaoDFe;
 using JalvaTec.eForms.SEFAZ.WebReferences.MDFeDistribuicaoDFe;
@@ -19,27 +17,21 @@ using JalvaTec.Services.Util;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.Services.Util.Cache;
 using JalvaTec.Util;
-using JalvaTec.Util.Cache.ConfigXml;
 using JalvaTec.Util.Log;
 using System;
 using JalvaTec.eForms.Services.Business.DFeService.Manager;
-using JalvaTec.eForms.VO.Enum;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
-using JalvaTec.eForms.Core.Manager;
 using JalvaTec.eForms.Services.Business.Events;
 using System.Security.Cryptography.X509Certificates;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Cache.DFeService;
 using JalvaTec.eForms.Services;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.Services.Business.DFeService.VO;
-using JalvaTec.eForms.Services.Cache.MasterData;
 
 namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 {

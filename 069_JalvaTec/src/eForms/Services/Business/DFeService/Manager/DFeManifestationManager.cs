@@ -1,5 +1,6 @@
 #region
 
+using JalvaTec.eForms.Remoting;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +9,6 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using log4net;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.Services.Business.EntryDestConsult.DestConsultManager;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.PowerBI;

@@ -6,21 +6,18 @@ using System.Threading;
 
 using System.Xml.Linq;
 
-using JalvaTec.eForms.DataServices.DFeData;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.Processor.Impl;
 using JalvaTec.eForms.Services.Cache.DFeService;
 using JalvaTec.eForms.Services.EntryManager;
 using JalvaTec.eForms.VO.DFeService;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.DFeReceiptPublisher;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
-using JalvaTec.Util.uExceptions;
 
 namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 {

@@ -3,34 +3,23 @@ using System.Threading;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
 using System.Diagnostics;
-using JalvaTec.Validation.NSpec;
 using JalvaTec.Services.Util;
 using JalvaTec.Services.Business;
-using JalvaTec.eForms.Services.XmlData;
 using JalvaTec.eForms.Services.Business;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.eForms.DataServices.Context;
-using JalvaTec.eForms.Services.Services;
 using JalvaTec.Services.Business.LogDocument;
-using TORRELIO.eForms.License;
-using JalvaTec.Services.Business.LogMessage;
-using JalvaTec.eForms.Services.Manager;
 using JalvaTec.eFormsMessages;
-using JalvaTec.eFormsMessages.DocMessages;
 using JalvaTec.eForms.SEFAZ.WebReferences;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.VO.Connection;
-using JalvaTec.eForms.Util.Bean;
 using JalvaTec.eForms.SEFAZ.WebReferences.VO;
 using JalvaTec.eForms.SEFAZ.WebReferences.Enum;
 using JalvaTec.eForms.Core;
-using JalvaTec.Services.Util.Tag;
-using JalvaTec.eForms.Security;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Core
 {

@@ -2,7 +2,6 @@ using log4net;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Services.wsCold;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.OutputConnection;

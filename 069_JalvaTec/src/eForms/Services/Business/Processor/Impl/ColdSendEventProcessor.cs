@@ -8,9 +8,7 @@ using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Logger;
 using JalvaTec.Services.Manager;
-using JalvaTec.Services.Manager.Core;
 using System;
 using JalvaTec.Util.Log;
 using JalvaTec.eForms.Services.Business.B2BService;
@@ -19,7 +17,6 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Util;
 using JalvaTec.eForms.Services;
 using JalvaTec.eForms.VO.ThreadJob;
-using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {

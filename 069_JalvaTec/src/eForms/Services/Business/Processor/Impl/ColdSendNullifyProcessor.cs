@@ -1,6 +1,5 @@
 using log4net;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.Services.wsCold;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.OutputConnection;

@@ -1,6 +1,6 @@
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {
-    using JalvaTec.eForms.Services.Business.ConvertedDocumentsLog;
+    using JalvaTec.eForms.Remoting;
     using JalvaTec.eForms.Services.Business.Integration;
     using JalvaTec.eForms.Services.Business.LogDocument;
     using JalvaTec.eForms.Services.Business.MDFeConsultNotClosed;
@@ -10,7 +10,6 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
     using JalvaTec.eForms.Services.Util;
     using JalvaTec.eFormsMessages;
     using JalvaTec.Security;
-    using JalvaTec.Services.Business.Parser.Core;
     using JalvaTec.Services.Business.Processor.Core;
     using JalvaTec.Services.Business.Processor.Impl;
     using JalvaTec.Services.Business.Process;
@@ -19,7 +18,6 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
     using JalvaTec.Services.Util;
     using JalvaTec.Util;
     using Oblato.Parser;
-    using Oblato.XmlManipulation;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -27,33 +25,23 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
     using System.Text;
     using JalvaTec.eForms.Services.Util;
     using log4net;
-    using JalvaTec.eForms.SEFAZ.Soap;
     using System.Xml.Serialization;
     using System.Xml.Linq;
-    using JalvaTec.eForms.VO.Report.ImpressionModel.ModelWithXmlData;
     using JalvaTec.eForms.VO.Connection;
-    using JalvaTec.eForms.ImpressionControl.Interface;
-    using JalvaTec.eForms.Remoting;
-    using JalvaTec.eForms.Services.Business.API.VO;
-    using JalvaTec.eForms.Services.Business.Api;
     using JalvaTec.eForms.Util;
     using JalvaTec.eForms.Services.Business.Processor.Impl;
     using JalvaTec.eForms.VO.Connection.OutputConnection;
     using JalvaTec.eForms.VO.Job;
     using JalvaTec.eForms.Services.Business.Events;
-    using JalvaTec.eForms.VO.Impression;
     using JalvaTec.eForms.Core;
     using System.Net.Http;
     using System.IO;
     using System.Threading;
     using System.Net.Http.Headers;
     using JalvaTec.eForms.Services.Business.TorrelioJob;
-    using JalvaTec.Services.Parser.Core;
     using BusinessException = eForms.VO.BusinessException;
-    using JalvaTec.Services.Business.Poller;
     using JalvaTec.eForms.EntryDocuments;
     using JalvaTec.eForms.Services.Business.Pix;
-    using TORRELIO.Security.Certificate;
     using ClosedXML.Excel;
 
     /// <summary>

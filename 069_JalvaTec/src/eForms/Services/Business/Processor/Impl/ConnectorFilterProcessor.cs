@@ -1,29 +1,15 @@
 using log4net;
-using Torrelio.SignatureValidator;
 using TORRELIO.Certificado.Sdk.Consulta.Dto;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Framework;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.FilterProcessor.VO;
-using JalvaTec.Services.Business.PassiveVault;
 using JalvaTec.Services.Business.Printer;
 using JalvaTec.Services.Business.Processor;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.Processor.Impl;
-using JalvaTec.Services.Business.QueueContent;
-using JalvaTec.Services.Business.Sector;
-using JalvaTec.Services.Business.Standard;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Event;
 using JalvaTec.eForms.Services.Business.ContingencySeries;
-using JalvaTec.eForms.Services.Business.Integration.ErrorIntegration;
-using JalvaTec.eForms.Services.Business.Processor.Helper;
-using JalvaTec.eForms.Services.VO.eStorage;
 using JalvaTec.Util;
 using JalvaTec.eForms.Utilities;
-using JalvaTec.Services.Business.Action.Exceptions;
-using JalvaTec.eForms.Utilities.VO;
-using JalvaTec.eForms.Extractor.VO;
-using JalvaTec.eForms.Services.VO.Cluster;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl {
 	public partial class ConnectorFilterProcessor : JalvaTec.Services.Business.Processor.Impl.FilterProcessor {

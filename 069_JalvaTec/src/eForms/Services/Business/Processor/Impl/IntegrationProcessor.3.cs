@@ -1,9 +1,6 @@
   using System;
   using System.Xml.Serialization;
-  using JalvaTec.DataMessageAccess;
-  using JalvaTec.DataMessageAccess.Messages;
   using JalvaTec.eForms.DataServices;
-  using JalvaTec.eForms.DataServices.Common;
   using JalvaTec.eForms.DataServices.Extensions.Helper;
   using JalvaTec.eForms.DataServices.XmlData;
   using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
@@ -11,29 +8,16 @@
   using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe;
   using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.MDFe;
   using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.NFe;
-  using JalvaTec.eForms.ERPIntegration;
-  using JalvaTec.eForms.Remoting.Impl;
-  using JalvaTec.eForms.Services.Business.Manager;
   using JalvaTec.eForms.Services.Business.Processor.Core;
-  using JalvaTec.eForms.Services.Working;
   using JalvaTec.eForms.Util;
   using JalvaTec.eForms.VO;
   using JalvaTec.eForms.VO.Connection.InputConnection;
   using JalvaTec.eForms.VO.Connection.OutputConnection;
-  using JalvaTec.eForms.VO.Core;
-  using JalvaTec.eForms.VO.Core.BusinessObjects;
-  using JalvaTec.eForms.VO.DataSetObjects;
-  using JalvaTec.eForms.VO.Enums;
-  using JalvaTec.eForms.VO.Exceptions;
-  using JalvaTec.eForms.Remoting.Impl.ObjectHandler;
   using JalvaTec.eForms.VO.Util;
   using JalvaTec.eFormsMessages;
   using JalvaTec.Services.Business.Processor.Core;
   using JalvaTec.Services.Util;
   using JalvaTec.eForms.Services.Util;
-  using JalvaTec.eForms.Services.Core.Base;
-  using JalvaTec.eForms.VO.Connection.InputConnection.NFe;
-  using JalvaTec.eForms.VO.Connection.OutputConnection.NFe;
   namespace JalvaTec.eForms.Services.Business.Processor.Impl
   {
       public partial class IntegrationProcessor : AbstractProcessor, IProcessor

@@ -9,7 +9,6 @@ using JalvaTec.eForms.Services.Business.Abort;
 using JalvaTec.eForms.Core;
 using System;
 using System.Collections.Generic;
-using JalvaTec.eForms.Core.Util;
 using eFormsMessages = JalvaTec.eFormsMessages.Messages;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl {

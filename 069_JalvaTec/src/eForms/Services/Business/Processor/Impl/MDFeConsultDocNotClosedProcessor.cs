@@ -1,7 +1,6 @@
 using JalvaTec.eForms.SEFAZ.WebReferences.MDFeConsNaoEnc;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Processor.Core.Exceptions;
 using JalvaTec.Services.Util;
 using log4net;
 using JalvaTec.eForms.Core;

@@ -9,16 +9,13 @@ using JalvaTec.Util.Log;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.Event;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.Services.Business;
 
 using System.Collections;
-using JalvaTec.eForms.DataServices.XmlConverters.OutputConverter.Core;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Events.Validation;
 using JalvaTec.eForms.Util;
 using System.Net.Http;
 using System.Web;

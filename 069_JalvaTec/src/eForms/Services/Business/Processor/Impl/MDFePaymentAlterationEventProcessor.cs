@@ -3,8 +3,6 @@ using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
-using JalvaTec.Framework.Exceptions;
-using JalvaTec.Framework.PlataformMessages;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.Process;

@@ -3,26 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 
 using JalvaTec.Services.Business.TorrelioJob;
-using JalvaTec.Services.Business.Entry;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.eForms.VO.Status;
 using JalvaTec.Services.Manager;
 using JalvaTec.eForms.DataServices;
 using JalvaTec.eForms.DataServices.XmlData;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.BusinessObjects.Fiscal;
-using JalvaTec.eForms.DataServices.XmlConverters.ObjectXmlContentReplacer.Core;
-using JalvaTec.eForms.DataServices.XmlConverters.OutputConverter.Core;
-using JalvaTec.eForms.DataServices.XmlConverters.Serializers;
 using JalvaTec.eForms.Services.Business.Abort;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.eForms.Services.Business.SefazStatusConsult;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Services.Business.TorrelioContingency;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.Util;
 using JalvaTec.Services.Util;
-using JalvaTec.Services.Business.Event;
 
 using ParserUtil = JalvaTec.eForms.Util.ParserUtil;
 using Extensions = JalvaTec.eForms.Util.Extensions;
@@ -35,11 +27,7 @@ using log4net;
 using JalvaTec.eForms.Core;
 using Oblato.Parser;
 using XmlConstants = JalvaTec.Services.Business.Processor.Core.XmlConstants;
-using JalvaTec.eForms.DataServices.XmlConverters.OutputConverter.Impl.NFe.version400B;
-using JalvaTec.eForms.DataServices.XmlConverters.OutputConverter.Impl.CTe.version300;
-using JalvaTec.eForms.DataServices.XmlConverters.OutputConverter.Impl.MDFe.version300;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Events.DocumentEvents;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl

@@ -16,12 +16,7 @@ using JalvaTec.eFormsMessages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JalvaTec.eForms.Services.Business.Events.Facade;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.Services.Business.Processor.Core.Facade;
-using JalvaTec.eForms.Services.Business.Events.Util.Facade;
-using JalvaTec.eForms.Services.Business.Events.Util;
-using JalvaTec.eForms.Services.Business.Log.Facade;
 using JalvaTec.eForms.Services.Business.Log;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl

@@ -18,12 +18,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using JalvaTec.eForms.Services.Business.Log.Facade;
-using JalvaTec.eForms.Services.Business.Events.Facade;
-using JalvaTec.eForms.Services.Business.FSDA.Facade;
-using JalvaTec.eForms.Services.Business.B2BService.Facade;
-using JalvaTec.eForms.Services.Business.Events.Util.Facade;
-using JalvaTec.eForms.Services.Business.Events.Util;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {

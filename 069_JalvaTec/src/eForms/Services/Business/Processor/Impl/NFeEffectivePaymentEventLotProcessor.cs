@@ -9,7 +9,6 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
     using JalvaTec.Services.Business.Process;
     using JalvaTec.Services.Business.Processor;
     using JalvaTec.Services.Business.Processor.Core;
-    using JalvaTec.Services.Business.Processor.Parser;
     using JalvaTec.Services.Util;
     using Oblato.Parser;
     using System;

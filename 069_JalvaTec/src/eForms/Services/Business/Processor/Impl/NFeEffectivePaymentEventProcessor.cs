@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using log4net;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.Services.Business.ERPIntegration.VO;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.LogDocument;
 using JalvaTec.eForms.Services.Business.Processor.Core;

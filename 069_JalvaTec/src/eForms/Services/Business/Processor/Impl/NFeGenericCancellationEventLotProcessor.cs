@@ -1,14 +1,11 @@
 using log4net;
 using Oblato.Parser;
-using Oblato.Parser.Gateway;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Events.Connector;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.VO.Connector;
 using JalvaTec.eForms.Core;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.Process;

@@ -1,4 +1,3 @@
-using DCSCLIENTLib;
 using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.Events;
@@ -13,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using JalvaTec.eForms.Utilities.Business.Processor;
 using JalvaTec.eForms.Services.Business.FSDA;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl

@@ -2,13 +2,8 @@ using log4net;
 
 using JalvaTec.eForms.DataServices;
 using JalvaTec.eForms.DataServices.Extensions;
-using JalvaTec.eForms.DataServices.Service;
-using JalvaTec.eForms.DataServices.Service.Interface;
-using JalvaTec.eForms.DataServices.ValueObject;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
-using JalvaTec.eForms.Services.Business.TORRELIOType;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Services.Remoting;
 using JalvaTec.eForms.VO;
 
 using System;
@@ -16,9 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.Event;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.eForms.New.Core.ValueObject.XmlValueObject;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.eForms.Services.Business.Events;
 

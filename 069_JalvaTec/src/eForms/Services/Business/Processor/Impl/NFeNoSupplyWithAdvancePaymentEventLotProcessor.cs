@@ -4,7 +4,6 @@ using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.FSDA;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Util;
-using JalvaTec.eForms.VO.Model;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;

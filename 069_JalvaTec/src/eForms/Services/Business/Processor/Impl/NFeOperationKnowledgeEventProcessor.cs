@@ -1,10 +1,8 @@
 using JalvaTec.Services.Business.Process;
 using JalvaTec.eForms.Util;
 using JalvaTec.eFormsMessages;
-using JalvaTec.Services.Business.Messages;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.EntryDocument.NFe.VFinalAmbient;
 using log4net;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
@@ -14,8 +12,6 @@ using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.Processor.Impl;
 using Oblato.Parser;
 using JalvaTec.eForms.Services.Business.B2BService;
-using JalvaTec.Services.Util.Log.Interfaces;
-using JalvaTec.eForms.Core.Log;
 using JalvaTec.Services.Business.Processor.Impl;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl

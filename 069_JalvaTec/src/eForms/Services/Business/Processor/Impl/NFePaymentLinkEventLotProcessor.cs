@@ -1,11 +1,9 @@
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Manutencao;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.Manutencao;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;

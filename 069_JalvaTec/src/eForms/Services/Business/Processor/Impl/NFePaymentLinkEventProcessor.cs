@@ -1,16 +1,12 @@
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.Core.Lote;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Manutencao;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.Manutencao;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Exceptions;
 using JalvaTec.Services.Util;
 using JalvaTec.Util.Log;
 using System;

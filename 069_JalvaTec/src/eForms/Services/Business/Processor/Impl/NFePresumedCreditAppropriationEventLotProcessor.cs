@@ -2,7 +2,6 @@ using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Utilities.Business.Processor;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;

@@ -2,16 +2,10 @@ using log4net;
 
 using JalvaTec.eForms.DataServices;
 using JalvaTec.eForms.DataServices.Extensions;
-using JalvaTec.eForms.DataServices.Service;
-using JalvaTec.eForms.DataServices.Service.Interface;
-using JalvaTec.eForms.DataServices.ValueObject;
 using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
-using JalvaTec.eForms.Services.Business.TORRELIOType;
 using JalvaTec.eForms.Services.Business.Processor.Core;
-using JalvaTec.eForms.Services.Remoting;
 using JalvaTec.eForms.VO;
-using JalvaTec.Services.Business.Event;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;

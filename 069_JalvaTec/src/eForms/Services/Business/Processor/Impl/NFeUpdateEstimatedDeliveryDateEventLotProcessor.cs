@@ -1,4 +1,3 @@
-using JalvaTec.Services.Util.Log;
 using JalvaTec.Util.Log;
 using log4net;
 using JalvaTec.Services.Business.Processor.Core;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using log4net;
 using Oblato.Parser;
-using JalvaTec.Services.Exceptions.LogDocument;
 using JalvaTec.eForms.Services.Business.Processor.Core ;
 using JalvaTec.eForms.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Log;
