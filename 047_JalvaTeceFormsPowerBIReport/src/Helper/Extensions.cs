@@ -117,7 +117,7 @@ namespace JalvaTec.eForms.PowerBIReport.Helper
         /// Gravar log no console de eventos do sistema operacional
         /// </summary>
         /// <param name="ex">Classe de exceção</param>
-        public static void WriteExceptionOnEventViewer(Exception ex)
+        public static void WriteExceptionOnEventViewer(this Exception ex)
             => WriteMessageOnEventViewer(
                 $"Sc={ex.Source}" +
                 "\nMessage=" + ex.Message +
@@ -129,7 +129,7 @@ namespace JalvaTec.eForms.PowerBIReport.Helper
         /// <param name="message">Mensagem que será gravada no console de eventos</param>
         /// <param name="type">Tipo da mensagem</param>
         /// <param name="source">Fonte do evento</param>
-        public static void WriteMessageOnEventViewer(string message, EventLogEntryType type, string source)
+        public static void WriteMessageOnEventViewer(this string message, EventLogEntryType type, string source)
         {
             // Default source, used when no source is passed.
             var eventSource = "JalvaTec eForms";

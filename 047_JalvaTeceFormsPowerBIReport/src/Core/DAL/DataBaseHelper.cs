@@ -96,6 +96,11 @@ namespace JalvaTec.eForms.PowerBIReport.Core.DAL
             return ExecuteNonQuery(dbconnection, transaction, commandType, commandText, parameters, returnIdentity, 0);
         }
 
+        public static int ExecuteNonQuery(IDbConnection dbconnection, IDbTransaction transaction, CommandType commandType, string commandText, DataBaseParameters parameters)
+        {
+            return ExecuteNonQuery(dbconnection, transaction, commandType, commandText, parameters, false, 0);
+        }
+
         public static int ExecuteNonQuery(IDbConnection dbconnection, IDbTransaction transaction, CommandType commandType, string commandText)
         {
             return ExecuteNonQuery(dbconnection, transaction, commandType, commandText, null, false, 0);

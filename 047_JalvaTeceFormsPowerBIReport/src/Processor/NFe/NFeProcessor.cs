@@ -5,7 +5,7 @@ using TORRELIO.PowerBI.NFe.Sdk.Api.Features.Envios.NFeRecepcao;
 using TORRELIO.PowerBI.NFe.Sdk.Api.Features.Internalizar;
 using TORRELIO.PowerBI.NFe.Sdk.Api.Features.InternalizarImportacaoNFeEnvio;
 using TORRELIO.PowerBI.NFe.Sdk.Api.Features.Respostas;
-using JalvaTec.eForms.Messages;
+using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.PowerBIReport.Domain.NFe;
 using JalvaTec.eForms.PowerBIReport.Helper;
 using JalvaTec.eForms.PowerBIReport.Log;
@@ -301,7 +301,7 @@ namespace JalvaTec.eForms.PowerBIReport.Processor.NFe
                     CnpjAtores = null,
                     ClientId = nfe.ClientId,
                     ClientSecret = nfe.ClientSecret,
-                    TipoDeFilial = TipoDocumentoEnum.NFeEmissaoEvento,
+                    TipoDeFilial = TipoDocumentoEnum.NFeEmissaoEventos,
                     ChaveDocumento = nfe.DocKey,
                     Documento = documentoCompactado,
                     NomeArquivo = $"{nfe.DocKey}procEventoNFe.xml"
@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.PowerBIReport.Processor.NFe
                     CnpjAtores = CNPJAtores,
                     ClientId = nfe.ClientId,
                     ClientSecret = nfe.ClientSecret,
-                    TipoDeFilial = TipoDocumentoEnum.NFeRecepcao,
+                    TipoDeFilial = TipoDocumentoEnum.NFeEntrada,
                     ChaveDocumento = nfe.DocKey,
                     Documento = documentoCompactado,
                     NomeArquivo = $"{nfe.DocKey}_procNFe.xml"
@@ -392,7 +392,7 @@ namespace JalvaTec.eForms.PowerBIReport.Processor.NFe
                     CnpjAtores = CNPJAtores,
                     ClientId = nfe.ClientId,
                     ClientSecret = nfe.ClientSecret,
-                    TipoDeFilial = TipoDocumentoEnum.NFeRecepcaoEvento,
+                    TipoDeFilial = TipoDocumentoEnum.NFeEntradaEventos,
                     ChaveDocumento = nfe.DocKey,
                     Documento = documentoCompactado,
                     NomeArquivo = $"{nfe.DocKey}procEventoNFe.xml"
