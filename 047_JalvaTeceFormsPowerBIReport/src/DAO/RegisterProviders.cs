@@ -19,6 +19,7 @@ namespace JalvaTec.eForms.PowerBIReport.DAO
             DataBaseContext.RegisterProvider(DBProviderEnum.SQLServer, new PowerBISQLServerProvider());
             DataBaseContext.RegisterProvider(DBProviderEnum.Oracle, new PowerBIOracleProvider());
             DataBaseContext.RegisterProvider(DBProviderEnum.Informix, new PowerBIInformixProvider());
+            DataBaseContext.RegisterProvider(DBProviderEnum.MySql, new PowerBIMySqlProvider());
         }
     }
 }
