@@ -26,8 +26,7 @@ namespace JalvaTec.Tests
     public sealed class PowerBIReportDatabase : IDisposable
     {
         public const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=powerbi_test;Uid=backend;Pwd=backend;SslMode=Disabled";
-        // The manager reads BaseDirectory + "appsettings.json" (under the xunit runner BaseDirectory has no final separator).
-        private static readonly string Settings = AppDomain.CurrentDomain.BaseDirectory + "appsettings.json";
+        private static readonly string Settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json");
 
         public PowerBIReportDatabase()
         {

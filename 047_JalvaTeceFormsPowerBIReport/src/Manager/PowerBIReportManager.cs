@@ -359,9 +359,9 @@ namespace JalvaTec.eForms.PowerBIReport.Manager
         {
             try
             {
-                // BaseDirectory ends with a separator here, so plain concatenation builds a valid
-                // path.
-                var filePath = AppDomain.CurrentDomain.BaseDirectory + "appsettings.json";
+                // BaseDirectory does not always end with a separator (mono-service, test runners),
+                // so the path is combined.
+                var filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json");
                 if (File.Exists(filePath))
                 {
                     var json = File.ReadAllText(filePath);
