@@ -46,7 +46,7 @@ namespace TORRELIO.Space.Base.CTe.Conversao.Features.TransformacaoCTeSimplificad
                     .Bind(ValidarRequisicaoDocumento)
                     .Bind(ValidarTipoDocumento)
                     .Bind(ConverterDocumento)
-                    .Match(
+                    .Match<Result<RespostaDeRequisicao, RespostaTransformacao>>(
                         falha =>
                         {
                             _log?.Info(

@@ -1,0 +1,59 @@
+using System.Linq;
+using System.Xml.Linq;
+using TORRELIO.MicroServico.Base.Logs;
+using TORRELIO.Space.Base.CTe.Conversao.Features.TransformacaoCTeSimplificado;
+using TORRELIO.Space.Base.CTe.Conversao.Requisicao;
+using Xunit;
+
+namespace TORRELIO.Tests
+{
+    /// <summary>D9: the simplified-CTe proc (cteSimpProc) turned into a CTe 4.00 proc (055).</summary>
+    public class CTeConversaoTests
+    {
+        private const string Chave = "42261211222333000181570010000000771123456785";
+        private static readonly string CTeSimpProc =
+            "<cteSimpProc xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"4.00\"><CTeSimp><infCte versao=\"4.00\" Id=\"CTe" + Chave + "\">" +
+            "<ide><cUF>42</cUF><cCT>12345678</cCT><CFOP>5353</CFOP><natOp>Transporte</natOp><mod>57</mod><serie>1</serie><nCT>77</nCT>" +
+            "<dhEmi>2026-12-01T10:00:00-03:00</dhEmi><tpImp>1</tpImp><tpEmis>1</tpEmis><cDV>5</cDV><tpAmb>2</tpAmb><tpCTe>5</tpCTe><procEmi>0</procEmi>" +
+            "<verProc>1.0</verProc><cMunEnv>4205407</cMunEnv><xMunEnv>Florianopolis</xMunEnv><UFEnv>SC</UFEnv><modal>01</modal><tpServ>0</tpServ>" +
+            "<UFIni>SC</UFIni><UFFim>PR</UFFim><retira>1</retira></ide>" +
+            "<toma><toma>0</toma><indIEToma>1</indIEToma><CNPJ>11222333000181</CNPJ><IE>123</IE><xNome>Tomador</xNome>" +
+            "<enderToma><xLgr>Rua A</xLgr><nro>1</nro><xBairro>Centro</xBairro><cMun>4205407</cMun><xMun>Florianopolis</xMun><UF>SC</UF></enderToma></toma>" +
+            "<det><cMunIni>4205407</cMunIni><xMunIni>Florianopolis</xMunIni><cMunFim>4106902</cMunFim><xMunFim>Curitiba</xMunFim><vPrest>100.00</vPrest></det>" +
+            "<det><cMunIni>4106902</cMunIni><xMunIni>Curitiba</xMunIni><cMunFim>3550308</cMunFim><xMunFim>Sao Paulo</xMunFim><vPrest>50.00</vPrest></det>" +
+            "<infModal versaoModal=\"4.00\"><rodo><RNTRC>12345678</RNTRC></rodo></infModal></infCte></CTeSimp>" +
+            "<protCTe versao=\"4.00\"><infProt><tpAmb>2</tpAmb><chCTe>" + Chave + "</chCTe><nProt>342260000000001</nProt><cStat>100</cStat><xMotivo>Autorizado</xMotivo></infProt></protCTe></cteSimpProc>";
+
+        private static ITranformarLayout Conversor() => new TranformarLayoutImpl(new GestorLog4Net());
+
+        [Fact] // D9
+        public void D9_CTe_simplificado_vira_proc_CTe_4_00()
+        {
+            var resultado = Conversor().Processar(new RequisicaoTransformacao { IdentificadorConversao = "cte.xml", DocumentoOriginalDescompactado = CTeSimpProc });
+
+            Assert.True(resultado.IsSuccess, resultado.Failure?.Mensagem);
+            var proc = XElement.Parse(resultado.Success.DocumentoTransformado);
+            Assert.Equal("cteProc", proc.Name.LocalName);
+            var ide = proc.Element("CTe").Element("infCte").Element("ide");
+            Assert.Equal("CTe" + Chave, (string)proc.Element("CTe").Element("infCte").Attribute("Id"));
+            Assert.Equal("Florianopolis", (string)ide.Element("xMunIni"));   // first det
+            Assert.Equal("Sao Paulo", (string)ide.Element("xMunFim"));       // last det
+            Assert.Equal("11222333000181", (string)ide.Element("toma4").Element("CNPJ"));
+            Assert.Equal("12345678", (string)proc.Descendants("infModal").Single().Element("rodo").Element("RNTRC"));
+            Assert.Equal("100", (string)proc.Element("protCTe").Element("infProt").Element("cStat"));
+            Assert.Empty(proc.Descendants("cobr"));                          // empty groups are pruned
+            Assert.Null(ide.Element("xDetRetira"));
+        }
+
+        [Fact]
+        public void Documento_vazio_ou_que_nao_e_cteSimpProc_volta_com_codigo()
+        {
+            var vazio = Conversor().Processar(new RequisicaoTransformacao { IdentificadorConversao = "a.xml" });
+            var outro = Conversor().Processar(new RequisicaoTransformacao { IdentificadorConversao = "b.xml", DocumentoOriginalDescompactado = "<cteProc versao=\"4.00\"/>" });
+
+            Assert.Equal(501, vazio.Failure.Codigo);
+            Assert.Contains("Documento", vazio.Failure.Mensagem);
+            Assert.Equal(502, outro.Failure.Codigo);
+        }
+    }
+}
