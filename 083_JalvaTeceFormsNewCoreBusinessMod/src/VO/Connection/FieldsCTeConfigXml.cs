@@ -44,7 +44,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Connection
             // Written as the numeric value, e.g. Online is stored as "1". Enum.Parse accepts
             // either "1" or "Online" when reading back, but an unknown name throws.
             get { return ((int)CurrentStatus).ToString(); }
-            set { CurrentStatus = (ConnectionStatusEnum)Enum.Parse(typeof(ConnectionStatusEnum), value); }
+            set { CurrentStatus = (ConnectionStatusEnum)System.Enum.Parse(typeof(ConnectionStatusEnum), value); }
         }
 
         [XmlElement(ElementName = "USEONLYDEFAULTNAMESPACE")]

@@ -1,5 +1,4 @@
 using System;
-using JalvaTec.eForms.New.Core.Attribute;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.VO;
 
