@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.New.SpringFactory
             {
                 // Failures are only written to the event log; the instance is still built, so
                 // later contexts get default provider and connection values.
-                EventViewerHelper.WriteExceptionOnEventViewer(ex);
+                EventViewerHelper.WriteExceptionOnEventViewer(ex, string.Empty);
             }
         }
 
