@@ -10,7 +10,7 @@ namespace JalvaTec.eForms.New.NHibernateSessionFactory.SessionFactory.InformixSt
         /// the SQL text. The skip value is expected to be parameter 0, then first becomes parameter
         /// 0 once skip is removed.
         /// </summary>
-        public override void AdjustCommand(IDbCommand command)
+        public override void AdjustCommand(System.Data.Common.DbCommand command)
         {
             if (command.CommandText.Contains("skip ?"))
             {

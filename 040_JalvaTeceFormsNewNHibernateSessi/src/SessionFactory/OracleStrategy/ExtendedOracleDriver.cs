@@ -11,7 +11,7 @@ namespace JalvaTec.eForms.New.NHibernateSessionFactory.SessionFactory.OracleStra
     /// </summary>
     public class ExtendedOracleDriver : OracleClientDriver
     {
-        protected override void InitializeParameter(IDbDataParameter dbParam, string name, SqlType sqlType)
+        protected override void InitializeParameter(System.Data.Common.DbParameter dbParam, string name, SqlType sqlType)
         {
             base.InitializeParameter(dbParam, name, sqlType);
 
