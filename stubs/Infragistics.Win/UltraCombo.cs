@@ -1,0 +1,124 @@
+// Stand-in for Infragistics.Win.UltraWinGrid.UltraCombo (not served): a ComboBox over the bound list,
+// Value is the ValueMember of the chosen row, SelectedRow that row.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+    public enum EditorWithComboValueSource { SelectedItem, CheckedItems }
+
+    public class CheckedListSettings
+    {
+        public string CheckStateMember { get; set; }
+        public EditorWithComboValueSource EditorValueSource { get; set; }
+        public string ListSeparator { get; set; } = ", ";
+        public object ItemCheckArea { get; set; }
+    }
+
+    public class UltraCombo : ComboBox, UltraGridBase, ISupportInitialize
+    {
+        bool allowNull = true;
+        public UltraCombo()
+        {
+            DisplayLayout = new UltraGridLayout(this);
+            Rows = new RowsCollection(this);
+            base.DropDownStyle = ComboBoxStyle.DropDown;
+            SelectedIndexChanged += (s, e) =>
+            {
+                ValueChanged?.Invoke(this, EventArgs.Empty);
+                RowSelected?.Invoke(this, new RowSelectedEventArgs(SelectedRow));
+            };
+            TextChanged += (s, e) => { if (SelectedIndex < 0) ValueChanged?.Invoke(this, EventArgs.Empty); };
+        }
+        public UltraGridLayout DisplayLayout { get; }
+        public RowsCollection Rows { get; }
+        public bool IsBound => DataSource != null;
+        public event EventHandler ValueChanged;
+        public event RowSelectedEventHandler RowSelected;
+        public event InitializeLayoutEventHandler InitializeLayout;
+        public CheckedListSettings CheckedListSettings { get; } = new CheckedListSettings();
+        public string DataMember { get; set; }
+        public bool AllowNull { get => allowNull; set => allowNull = value; }
+        public bool LimitToList { get; set; }
+        public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
+        public AutoSuggestFilterMode AutoSuggestFilterMode { get; set; }
+        public new Infragistics.Win.AutoCompleteMode AutoCompleteMode
+        {
+            get => base.AutoCompleteMode == System.Windows.Forms.AutoCompleteMode.None ? Infragistics.Win.AutoCompleteMode.None : Infragistics.Win.AutoCompleteMode.SuggestAppend;
+            set
+            {
+                base.AutoCompleteSource = value == Infragistics.Win.AutoCompleteMode.None ? AutoCompleteSource.None : AutoCompleteSource.ListItems;
+                base.AutoCompleteMode = value == Infragistics.Win.AutoCompleteMode.None ? System.Windows.Forms.AutoCompleteMode.None : value == Infragistics.Win.AutoCompleteMode.Suggest ? System.Windows.Forms.AutoCompleteMode.Suggest : System.Windows.Forms.AutoCompleteMode.SuggestAppend;
+            }
+        }
+        Appearance appearance = new Appearance();
+        public Appearance Appearance { get => appearance; set { appearance = value; value?.ApplyTo(this); } }
+        public bool UseAppStyling { get; set; }
+        public bool UseOsThemes { get; set; }
+        public string NullText { get; set; }
+        public CharacterCasing CharacterCasing { get; set; }
+        public bool ReadOnly { get => !Enabled; set => Enabled = !value; }
+        public new UltraComboStyle DropDownStyle
+        {
+            get => base.DropDownStyle == ComboBoxStyle.DropDownList ? UltraComboStyle.DropDownList : UltraComboStyle.DropDown;
+            set => base.DropDownStyle = value == UltraComboStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
+        }
+
+        public new object DataSource
+        {
+            get => base.DataSource;
+            set
+            {
+                var list = value is DataSet ds && !string.IsNullOrEmpty(DataMember) ? ds.Tables[DataMember] : value is DataSet ds0 && ds0.Tables.Count > 0 ? ds0.Tables[0] : value;
+                base.DataSource = list;
+                if (list != null) SelectedIndex = -1;
+                InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
+            }
+        }
+        public void DataBind() { var ds = base.DataSource; base.DataSource = null; DataSource = ds; }
+
+        /// <summary>The chosen row's ValueMember value (the text when nothing in the list matches and the list is not enforced).</summary>
+        public object Value
+        {
+            get
+            {
+                if (SelectedIndex >= 0) return string.IsNullOrEmpty(ValueMember) ? SelectedItem : UltraGridRow.ReadFrom(SelectedItem, ValueMember);
+                return LimitToList || string.IsNullOrEmpty(Text) ? null : Text;
+            }
+            set
+            {
+                if (value == null || value == DBNull.Value) { SelectedIndex = -1; if (base.DropDownStyle != ComboBoxStyle.DropDownList) Text = ""; return; }
+                for (int i = 0; i < Items.Count; i++)
+                {
+                    var v = string.IsNullOrEmpty(ValueMember) ? Items[i] : UltraGridRow.ReadFrom(Items[i], ValueMember);
+                    if (Equals(v, value) || Convert.ToString(v) == Convert.ToString(value)) { SelectedIndex = i; return; }
+                }
+                SelectedIndex = -1;
+                if (base.DropDownStyle != ComboBoxStyle.DropDownList) Text = Convert.ToString(value);
+            }
+        }
+
+        public UltraGridRow SelectedRow
+        {
+            get => SelectedIndex >= 0 ? new UltraGridRow(this, SelectedItem, SelectedIndex) : null;
+            set => SelectedIndex = value == null ? -1 : value.Index;
+        }
+
+        public bool IsItemInList() => SelectedIndex >= 0 || FindStringExact(Text) >= 0;
+        public bool IsItemInList(string text) => FindStringExact(text) >= 0;
+
+        public IReadOnlyList<UltraGridRow> CurrentRows() => Items.Cast<object>().Select((o, i) => new UltraGridRow(this, o, i)).ToList();
+        public DataGridViewColumn FindDgvColumn(string key) => null;
+        public void AddUnboundColumn(UltraGridColumn column) { }
+        public void RemoveColumn(UltraGridColumn column) { }
+        public bool IsSelectedListRow(UltraGridRow row) => row.Index == SelectedIndex;
+        public void SelectListRow(UltraGridRow row) { SelectedIndex = row.Index; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+}
