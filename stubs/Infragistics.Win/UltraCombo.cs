@@ -43,7 +43,7 @@ namespace Infragistics.Win.UltraWinGrid
         public event InitializeLayoutEventHandler InitializeLayout;
         public CheckedListSettings CheckedListSettings { get; } = new CheckedListSettings();
         public string DataMember { get; set; }
-        public bool AllowNull { get => allowNull; set => allowNull = value; }
+        public DefaultableBoolean AllowNull { get => allowNull ? DefaultableBoolean.True : DefaultableBoolean.False; set => allowNull = value != DefaultableBoolean.False; }
         public bool LimitToList { get; set; }
         public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
         public AutoSuggestFilterMode AutoSuggestFilterMode { get; set; }

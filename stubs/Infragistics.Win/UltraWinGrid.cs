@@ -536,7 +536,7 @@ namespace Infragistics.Win.UltraWinGrid
             return true;
         }
         public bool Update() { DgvRow?.DataGridView?.EndEdit(); return true; }
-        public bool Activated => DgvRow != null && DgvRow.DataGridView?.CurrentRow == DgvRow;
+        public bool Activated { get => DgvRow != null && DgvRow.DataGridView?.CurrentRow == DgvRow; set { if (value) Activate(); } }
         public void ExpandAll() { }
         public void ExpandAncestors() { }
         /// <summary>The next or previous row of the same list.</summary>

@@ -33,6 +33,7 @@ namespace Telerik.WinControls.UI
         public bool AllowHide { get; set; }
         public bool AllowSort { get; set; } = true;
         public bool EnableExpressionEditor { get; set; }
+        public bool VisibleInColumnChooser { get; set; } = true;
         public int MaxLength { get; set; }
         public object Tag2 { get; set; }
         public override object Clone()
@@ -74,6 +75,13 @@ namespace Telerik.WinControls.UI
 
     public class TableViewDefinition { }
 
+    public class GridTableElement
+    {
+        readonly DataGridView grid;
+        internal GridTableElement(DataGridView grid) { this.grid = grid; }
+        public int RowHeight { get => grid.RowTemplate.Height; set => grid.RowTemplate.Height = value; }
+    }
+
     public class GridViewColumnCollection : IEnumerable<GridViewDataColumn>, IEnumerable
     {
         readonly RadGridView grid;
@@ -83,7 +91,7 @@ namespace Telerik.WinControls.UI
         public GridViewDataColumn this[int index] => (GridViewDataColumn)Inner[index];
         public GridViewDataColumn this[string name] => Inner.Cast<GridViewDataColumn>().FirstOrDefault(c => c.Name == name);
         public bool Contains(string name) => this[name] != null;
-        public GridViewDataColumn GetColumnByFieldName(string fieldName) => Inner.Cast<GridViewDataColumn>().FirstOrDefault(c => c.FieldName == fieldName);
+        public GridViewDataColumn[] GetColumnByFieldName(string fieldName) => Inner.Cast<GridViewDataColumn>().Where(c => c.FieldName == fieldName).ToArray();
         public void Add(GridViewDataColumn column) => Inner.Add(column);
         public void AddRange(params GridViewDataColumn[] columns) => Inner.AddRange(columns);
         public IEnumerator<GridViewDataColumn> GetEnumerator() => Inner.Cast<GridViewDataColumn>().ToList().GetEnumerator();
@@ -143,6 +151,7 @@ namespace Telerik.WinControls.UI
         public GridViewRowInfo Add(params object[] values) { int i = Inner.Add(values); return new GridViewRowInfo(Inner[i]); }
         public GridViewRowInfo AddNew() { int i = Inner.Add(); return new GridViewRowInfo(Inner[i]); }
         public void RemoveAt(int index) => Inner.RemoveAt(index);
+        public int IndexOf(GridViewRowInfo row) => row == null ? -1 : row.Row.Index;
         public void Remove(GridViewRowInfo row) => Inner.Remove(row.Row);
         public void Clear() { if (grid.DataSource == null) Inner.Clear(); }
         public IEnumerator<GridViewRowInfo> GetEnumerator() => Data.Select(r => new GridViewRowInfo(r)).ToList().GetEnumerator();
@@ -159,6 +168,7 @@ namespace Telerik.WinControls.UI
         public bool AllowDeleteRow { get => grid.AllowUserToDeleteRows; set => grid.AllowUserToDeleteRows = value; }
         public bool AllowEditRow { get => !grid.ReadOnly; set => grid.ReadOnly = !value; }
         public bool EnableGrouping { get; set; }
+        public bool EnableSorting { get; set; } = true;
         public bool EnableFiltering { get; set; }
         public bool ShowGroupPanel { get; set; }
         public TableViewDefinition ViewDefinition { get; set; }
@@ -226,6 +236,9 @@ namespace Telerik.WinControls.UI
         public GridViewTemplate MasterTemplate { get; }
         public GridNavigator GridNavigator { get; }
         public string ThemeName { get; set; }
+        public GridTableElement TableElement => new GridTableElement(this);
+        public new GridViewRowInfo CurrentRow => base.CurrentRow == null ? null : new GridViewRowInfo(base.CurrentRow);
+        public bool BeginEdit() => BeginEdit(true);
         public RadGridViewBeginEditMode BeginEditMode
         {
             get => EditMode == DataGridViewEditMode.EditOnEnter ? RadGridViewBeginEditMode.BeginEditOnEnter : RadGridViewBeginEditMode.BeginEditOnKeystroke;
