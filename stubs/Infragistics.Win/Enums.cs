@@ -55,7 +55,7 @@ namespace Infragistics.Win.UltraWinGrid
     public enum AllowMultiCellOperation { Default, None }
     public enum AllowRowSummaries { False, True }
     public enum AutoFitStyle { None, ExtendLastColumn, ResizeAllColumns }
-    public enum ButtonDisplayStyle { Always }
+    public enum ButtonDisplayStyle { Always, OnCellActivate }
     public enum CellClickAction { Default, CellSelect, Edit, EditAndSelectText, RowSelect }
     public enum ColumnAutoSizeMode { SiblingRowsOnly }
     public enum ColumnSizingArea { AllColumnHeaders, EntireColumn }

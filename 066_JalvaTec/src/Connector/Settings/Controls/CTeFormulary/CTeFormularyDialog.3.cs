@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using JalvaTec.eForms.DataServices.XmlData.Formularies.CTe;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.Modals;
-using JalvaTec.Connector.Settings.Properties;
+using JalvaTec.eForms.Connector.Settings.Properties;
 using JalvaTec.eForms.DataServices.XmlData.IO.Enumerators;
 using JalvaTec.Connector.Settings.Controls.Misc;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;

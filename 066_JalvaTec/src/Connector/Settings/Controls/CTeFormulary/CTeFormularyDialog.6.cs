@@ -7,7 +7,6 @@ using JalvaTec.eForms.New.Core.Business.Model;
 using JalvaTec.Net.New.Services.Settings.DataTableAdapters;
 using Infragistics.Win.UltraWinEditors;
 using System.Text.RegularExpressions;
-using SettingsServices.Resources.Messages;
 using System.ComponentModel;
 using System.IO;
 

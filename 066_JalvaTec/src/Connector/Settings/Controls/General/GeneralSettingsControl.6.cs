@@ -6,7 +6,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinMaskedEdit;
 using Microsoft.Win32;
 using JalvaTec.Connector.Settings.Main;
-using JalvaTec.Connector.Settings.Properties;
+using JalvaTec.eForms.Connector.Settings.Properties;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.Core.Application;
 using JalvaTec.Core.DAL;

@@ -1,6 +1,5 @@
 using System;
 using JalvaTec.Connector.Settings.Controls.Job;
-using JalvaTec.Connector.Settings.Resources.Language;
 
 namespace JalvaTec.Connector.Settings.Controls.Job
 {

@@ -330,7 +330,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             int num2 = collection.Count((System.ServiceProcess.ServiceControllerStatus x) => x.Equals(System.ServiceProcess.ServiceControllerStatus.Stopped));
             // The message is positive when at least one service is running. It is a warning when
             // none is, including when there are no registered services at all.
-            JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.ShowMessage(string.Format(text, num, num2), num > 0 ? JalvaTec.Connector.Settings.Main.MessageEnum.positive : JalvaTec.Connector.Settings.Main.MessageEnum.warning);
+            JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.ShowMessage(string.Format(text, num, num2), num > 0 ? JalvaTec.Connector.Settings.Main.MessageEnum.Information : JalvaTec.Connector.Settings.Main.MessageEnum.Warning);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinSchedule;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win;
+using Appearance = Infragistics.Win.Appearance;
 using System.ComponentModel;
 using Telerik.WinControls.UI;
 using System.Drawing;

@@ -64,7 +64,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using JalvaTec.Connector.Settings.Properties;
+using JalvaTec.eForms.Connector.Settings.Properties;
 using System.Security.Cryptography.X509Certificates;
 using JalvaTec.eForms.Services.Serialization;
 using System.ServiceProcess;

@@ -10,7 +10,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinListView;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTree;
-using JalvaTec.Connector.Settings.Properties;
+using JalvaTec.eForms.Connector.Settings.Properties;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.eForms.Connector.Settings.Controls.User;
 using JalvaTec.eForms.Services.Business.SELDERIX;

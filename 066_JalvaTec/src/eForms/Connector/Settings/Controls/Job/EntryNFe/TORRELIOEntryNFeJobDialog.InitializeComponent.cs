@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
+using ButtonDisplayStyle = Infragistics.Win.ButtonDisplayStyle;
 
 namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe {
     public partial class TORRELIOEntryNFeJobDialog : Form {
