@@ -1,0 +1,284 @@
+using System.Linq;
+using System.Xml.Linq;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt;
+using JalvaTec.eForms.DataServices.Extensions;
+using JalvaTec.eForms.DataServices.Extensions.Helper;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    // D1/D2: the NF-e 4.00, CT-e 3.00/4.00 and MDF-e 3.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
+    // and the verification (field chains and record-order tree) the engine runs before sending.
+    [Collection("DataServices")]
+    public class DataServicesTests
+    {
+        private const string NFe400Txt =
+            "0000;4.00;1\n" +
+            "1000;000000000000001\n" +
+            "2000;4.00;NFe35240112345678000195550010000000011000000019\n" +
+            "2100;35;00000001;VENDA;55;1;1;2024-01-15T10:00:00-03:00;;1;1;3550308;1;1;9;2;1;1;1;0;1.0;;;;;;\n" +
+            "2200;12345678000195;EMPRESA TESTE LTDA;TESTE;123456789012;;;;3;;\n" +
+            "2210;RUA A;100;;CENTRO;3550308;SAO PAULO;SP;01001000;1058;BRASIL;1133334444\n" +
+            "2300;98765432000198;CLIENTE TESTE SA;9;;;;cliente@teste.com\n" +
+            "2310;RUA B;200;;JARDIM;3550308;SAO PAULO;SP;01002000;1058;BRASIL;1144445555\n" +
+            "3000;P001;SEM GTIN;PRODUTO TESTE;61091000;;;;;;;5102;UN;2.0000;50.0000000000;100.00;SEM GTIN;UN;2.0000;50.0000000000;;;;;1;;;\n" +
+            "3100;0;00;3;100.00;18.00;18.00;;\n" +
+            "3200;01;100.00;1.65;1.65\n" +
+            "3300;01;100.00;7.60;7.60\n" +
+            "4000;100.00;18.00;0.00;;;;0.00;0.00;0.00;0.00;0.00;100.00;0.00;0.00;0.00;0.00;0.00;0.00;1.65;7.60;0.00;100.00\n" +
+            "5000;9\n" +
+            "6500\n" +
+            "6510;01;100.00";
+
+        // CT-e 4.00 layout (records 00000..16000); the 3.00 layout takes the same records.
+        private const string CTe400Txt =
+            "00000;4.00;1\n" +
+            "00001;000000000000001\n" +
+            "10000\n" +
+            "11000;4.00;CTe35240112345678000195570010000000011000000016\n" +
+            "11100;35;00000001;5353;PRESTACAO DE SERVICO DE TRANSPORTE;57;1;1;2024-01-15T10:00:00-03:00;1;1;6;2;0;0;1.0;;3550308;SAO PAULO;SP;01;0;3550308;SAO PAULO;SP;3304557;RIO DE JANEIRO;RJ;1;;1;\n" +
+            "11110;0\n" +
+            "12000;12345678000195;123456789012;;TRANSPORTADORA TESTE LTDA;TRANSP;3;\n" +
+            "12010;RUA A;100;;CENTRO;3550308;SAO PAULO;01001000;SP;1133334444\n" +
+            "12100;98765432000198;ISENTO;REMETENTE TESTE SA;;;\n" +
+            "12110;RUA B;200;;JARDIM;3550308;SAO PAULO;01002000;SP;1058;BRASIL\n" +
+            "12400;11222333000181;ISENTO;DESTINATARIO TESTE SA;;;\n" +
+            "12410;RUA C;300;;CENTRO;3304557;RIO DE JANEIRO;20010000;RJ;1058;BRASIL\n" +
+            "13000;100.00;100.00\n" +
+            "13110;FRETE PESO;100.00\n" +
+            "14000\n" +
+            "14100;00;100.00;12.00;12.00\n" +
+            "15000\n" +
+            "15100;5000.00;PRODUTOS DIVERSOS;;\n" +
+            "15110;01;PESO BRUTO;100.0000\n" +
+            "15200\n" +
+            "15240;35240198765432000198550010000000011000000019;;\n" +
+            "15900;4.00\n" +
+            "16000;12345678";
+
+        // MDF-e 3.00 layout (records 00000..19000).
+        private const string MDFe300Txt =
+            "00000;3.00;1\n" +
+            "00001;000000000000001\n" +
+            "10000\n" +
+            "11000;3.00;MDFe35240112345678000195580010000000011000000010\n" +
+            "12000;35;2;2;;58;1;1;00000001;0;1;2024-01-15T10:00:00-03:00;1;0;1.0;SP;RJ;;;\n" +
+            "12100;3550308;SAO PAULO\n" +
+            "13000;12345678000195;123456789012;TRANSPORTADORA TESTE LTDA;TRANSP\n" +
+            "13100;RUA A;100;;CENTRO;3550308;SAO PAULO;01001000;SP;1133334444;\n" +
+            "13900;3.00\n" +
+            "14000;\n" +
+            "14200;001;ABC1D23;;10000;20000;100;02;02;SP\n" +
+            "14220;MOTORISTA TESTE;12345678909\n" +
+            "18000\n" +
+            "18100;3304557;RIO DE JANEIRO\n" +
+            "18130;35240198765432000198550010000000011000000019;;\n" +
+            "19000;;1;;5000.00;01;100.0000";
+
+        private static TransformToXmlEngineNFe400 Engine(string txt)
+        {
+            var engine = new TransformToXmlEngineNFe400();
+            engine.Parans.StringTxt = txt;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            return engine;
+        }
+
+        [Fact]
+        public void NFe400_txt_is_converted_to_the_enviNFe_xml()
+        {
+            var engine = Engine(NFe400Txt);
+
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+
+            Assert.Empty(engine.ListError);
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            var infNFe = xml.Descendants(nfe + "infNFe").Single();
+            Assert.Equal("NFe35240112345678000195550010000000011000000019", (string)infNFe.Attribute("Id"));
+            Assert.Equal("1", (string)infNFe.Element(nfe + "det").Attribute("nItem"));
+            Assert.Equal("18.00", infNFe.Descendants(nfe + "ICMS00").Single().Element(nfe + "vICMS").Value);
+            Assert.Equal("100.00", infNFe.Element(nfe + "total").Element(nfe + "ICMSTot").Element(nfe + "vNF").Value);
+            Assert.Equal("01", infNFe.Element(nfe + "pag").Element(nfe + "detPag").Element(nfe + "tPag").Value);
+        }
+
+        [Fact]
+        public void NFe400_verification_passes_a_well_formed_txt()
+        {
+            var engine = Engine(NFe400Txt);
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Empty(engine.ListError);
+        }
+
+        [Fact]
+        public void NFe400_verification_reports_a_bad_field_and_a_wrong_check_digit()
+        {
+            var txt = NFe400Txt.Replace(";5102;", ";51X2;").Replace("1000000019", "1000000012");
+            var engine = Engine(txt);
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "3000" && e.Tag == "CFOP");
+            Assert.Contains(engine.ListError, e => e.IdGroup == "2000" && e.Description.Contains("'9'"));
+        }
+
+        [Fact]
+        public void NFe400_verification_reports_records_out_of_order()
+        {
+            var lines = NFe400Txt.Split('\n').ToList();
+            var emit = lines.GetRange(4, 2);
+            lines.RemoveRange(4, 2);
+            lines.InsertRange(6, emit); // emitente after destinatario
+
+            var engine = Engine(string.Join("\n", lines));
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "2300");
+            Assert.Contains(engine.ListError, e => e.IdGroup == "2200");
+        }
+
+        [Fact]
+        public void NFe400_xml_is_converted_back_to_the_txt_layout()
+        {
+            var xml = Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send);
+
+            var txt = new AbstractTransformXmlToTxtCreator().Create(AbstractTransformXmlToTxtEnum.ConvertNFe400)
+                .ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+
+            AssertSameRecords(NFe400Txt, txt, "2000", "2100", "2200", "2210", "2300", "2310", "3100", "3200", "3300", "5000");
+            Assert.StartsWith("6510;01;100.00", Lines(txt).Single(l => l.StartsWith("6510;")));
+        }
+
+        [Theory]
+        [InlineData("4.00", AbstractTransformXmlToTxtEnum.ConvertCTe400)]
+        [InlineData("3.00", AbstractTransformXmlToTxtEnum.ConvertCTe300)]
+        public void CTe_xml_is_converted_back_to_the_txt_layout(string version, AbstractTransformXmlToTxtEnum kind)
+        {
+            var source = CTe400Txt.Replace("4.00", version);
+            AbstractTransformToXmlEngine engine = version == "4.00"
+                ? new TransformToXmlEngineCTe400()
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300();
+            engine.Parans.StringTxt = source;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            var xml = engine.TransformTextToXml(TransformEngineEnum.Send);
+
+            var txt = new AbstractTransformXmlToTxtCreator().Create(kind).ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+
+            AssertSameRecords(source, txt, "11000", "11110", "12100", "12400", "13000", "13110", "14100", "15110", "15900", "16000");
+        }
+
+        private static string[] Lines(string txt) =>
+            txt.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+
+        // The converter may end a record with an empty trailing field; the fields themselves must match.
+        private static void AssertSameRecords(string source, string converted, params string[] records)
+        {
+            foreach (var record in records)
+                Assert.Equal(Lines(source).Single(l => l.StartsWith(record + ";")).TrimEnd(';'),
+                             Lines(converted).Single(l => l.StartsWith(record + ";")).TrimEnd(';'));
+        }
+
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.00")]
+        public void CTe_txt_is_converted_to_the_enviCTe_xml_and_passes_verification(string version)
+        {
+            var txt = CTe400Txt.Replace("4.00", version);
+            AbstractTransformToXmlEngine Create() => version == "4.00"
+                ? new TransformToXmlEngineCTe400()
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300();
+            AbstractTransformToXmlEngine Setup(AbstractTransformToXmlEngine e)
+            {
+                e.Parans.StringTxt = txt;
+                e.Parans.SplitterCharacter = ';';
+                e.Parans.Signature = SignatureState.SignatureNone;
+                e.Parans.AutomaticVerProc = "1.0";
+                return e;
+            }
+
+            var verify = Setup(Create());
+            verify.VerifyText(TransformEngineEnum.Send);
+            Assert.Empty(verify.ListError);
+
+            var convert = Setup(Create());
+            var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(convert.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            var infCte = xml.Descendants(cte + "infCte").Single();
+            Assert.Equal("CTe35240112345678000195570010000000011000000016", (string)infCte.Attribute("Id"));
+            Assert.Equal("0", infCte.Element(cte + "ide").Element(cte + "toma3").Element(cte + "toma").Value);
+            Assert.Equal("12.00", infCte.Descendants(cte + "ICMS00").Single().Element(cte + "vICMS").Value);
+            Assert.Equal("12345678", infCte.Descendants(cte + "rodo").Single().Element(cte + "RNTRC").Value);
+        }
+
+        [Fact]
+        public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
+        {
+            AbstractTransformToXmlEngine Setup()
+            {
+                var e = new TransformToXmlEngineMDFe300();
+                e.Parans.StringTxt = MDFe300Txt;
+                e.Parans.SplitterCharacter = ';';
+                e.Parans.Signature = SignatureState.SignatureNone;
+                e.Parans.AutomaticVerProc = "1.0";
+                return e;
+            }
+
+            var verify = Setup();
+            verify.VerifyText(TransformEngineEnum.Send);
+            Assert.Empty(verify.ListError);
+
+            var convert = Setup();
+            var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(convert.ListError);
+            XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
+            var infMDFe = xml.Descendants(mdfe + "infMDFe").Single();
+            Assert.Equal("ABC1D23", infMDFe.Descendants(mdfe + "veicTracao").Single().Element(mdfe + "placa").Value);
+            Assert.Equal("35240198765432000198550010000000011000000019", infMDFe.Descendants(mdfe + "chNFe").Single().Value);
+            Assert.Equal("1", infMDFe.Element(mdfe + "tot").Element(mdfe + "qNFe").Value);
+        }
+
+        [Fact]
+        public void MDFe300_verification_reports_a_document_outside_its_unloading_town()
+        {
+            // The NF-e record (18130) must hang under an unloading-town record (18100).
+            var engine = new TransformToXmlEngineMDFe300();
+            engine.Parans.StringTxt = MDFe300Txt.Replace("18100;3304557;RIO DE JANEIRO\n", "");
+            engine.Parans.SplitterCharacter = ';';
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "18130");
+        }
+
+        [Fact]
+        public void NFe_event_verification_reports_records_out_of_order()
+        {
+            var verify = new VerifyNFeEvent();
+            verify.Lines = new[] { "1000;1", "0000;1.00" };
+
+            verify.Validate();
+
+            Assert.Contains(verify.ErrorList, e => e.IdGroup == "1000" && e.NumberLine == 1);
+            Assert.Contains(verify.ErrorList, e => e.IdGroup == "0000" && e.NumberLine == 2);
+        }
+
+        [Fact]
+        public void Emission_dates_are_moved_to_the_state_time_zone()
+        {
+            var utc = new System.DateTime(2024, 1, 15, 13, 0, 0, System.DateTimeKind.Utc);
+
+            Assert.Equal("2024-01-15T10:00:00-03:00", DataServiceHelper.ChangeDate(utc, 35)); // SP
+            Assert.StartsWith("2024-01-15T08:00:00", DataServiceHelper.ChangeDate(utc, 12)); // AC
+        }
+    }
+}
