@@ -29,7 +29,9 @@ namespace Telerik.Web.Mvc
             else return;
 
             GridModel grid = model as GridModel;
-            if (grid == null)
+            if (model == null && view != null)
+                grid = new GridModel(); // an action that found no rows returns View() with no model
+            else if (grid == null)
             {
                 var list = model as IEnumerable;
                 if (list == null || model is string) return;
