@@ -20,12 +20,12 @@ using Xunit;
 namespace JalvaTec.Tests
 {
     /// <summary>
-    /// 047 on MariaDB (database powerbi_test, schema setup/schema/eforms_powerbi.sql) through its MySQL
+    /// 047 on MariaDB (database powerbi_test, the eForms schema of setup/schema) through its MySQL
     /// provider, sending to the PowerBI data API stand-in on 127.0.0.1:5093 as appsettings.json says.
     /// </summary>
     public sealed class PowerBIReportDatabase : IDisposable
     {
-        public const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=powerbi_test;Uid=backend;Pwd=backend;SslMode=Disabled";
+        public const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=powerbi_test;Uid=backend;Pwd=backend;SslMode=Disabled;AllowUserVariables=true";
         private static readonly string Settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json");
 
         public PowerBIReportDatabase()
@@ -44,7 +44,8 @@ namespace JalvaTec.Tests
             Execute("Server=127.0.0.1;Port=3306;Uid=backend;Pwd=backend;SslMode=Disabled", "DROP DATABASE IF EXISTS powerbi_test; CREATE DATABASE powerbi_test CHARACTER SET utf8mb4");
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!Directory.Exists(Path.Combine(dir.FullName, "setup", "schema"))) dir = dir.Parent;
-            Execute(ConnectionString, File.ReadAllText(Path.Combine(dir.FullName, "setup", "schema", "eforms_powerbi.sql")));
+            foreach (var arquivo in new[] { "eforms_tables.sql", "eforms_updates.sql", "eforms_powerbi.sql" })
+                Execute(ConnectionString, File.ReadAllText(Path.Combine(dir.FullName, "setup", "schema", arquivo)));
         }
 
         public static void Execute(string sql, params object[] valores) { Execute(ConnectionString, sql, valores); }
