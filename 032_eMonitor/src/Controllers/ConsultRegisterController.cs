@@ -1,5 +1,6 @@
 using eMonitor.Helpers;
 using eMonitor.Models;
+using Microsoft.Practices.Unity;
 using JalvaTec.eForms.Services.Business.ConsultRegister;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Job;

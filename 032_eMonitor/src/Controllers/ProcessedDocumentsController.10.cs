@@ -1,4 +1,5 @@
 using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.Practices.Unity;
 using TORRELIO.Core.Service;
 using TORRELIO.eForms.Core.Security.DataServices;
 using TORRELIO.eForms.Core.Security.Manager;
