@@ -17,14 +17,27 @@ namespace Telerik.Web.Mvc
             Total = list.Count;
         }
 
-        /// <summary>The rows of a table, each as a column name to value map, so they serialize to JSON.</summary>
+        /// <summary>The rows of a table, each read as a column name to value map when Data is read (so
+        /// changes made to the table after this call still show), which serializes to JSON.</summary>
         public GridModel(DataTable table)
-            : this(table == null ? null : table.Rows.Cast<DataRow>().Select(row =>
-                table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => row.IsNull(c) ? null : row[c])))
         {
+            this.table = table;
+            Total = table == null ? 0 : table.Rows.Count;
         }
 
-        public IEnumerable Data { get; set; }
+        private IEnumerable data;
+        private DataTable table;
+
+        public IEnumerable Data
+        {
+            get
+            {
+                if (data != null || table == null) return data;
+                return table.Rows.Cast<DataRow>().Select(row =>
+                    table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => row.IsNull(c) ? null : row[c])).ToList();
+            }
+            set { data = value; table = null; }
+        }
         public int Total { get; set; }
     }
 
