@@ -21,9 +21,9 @@ namespace JalvaTec.eForms.eColdWeb.Helpers
     {
         public static AdfsConfig GetAdfsConfig()
         {
-            var configFacade = (Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var configFacade = (JalvaTec.Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
 
-            var config = configFacade.GetConfig<AdfsConfig>(ParametersType.Cold) ?? new AdfsConfig();
+            var config = configFacade.GetConfig<AdfsConfig>(ParametersType.ParamatersADFS) ?? new AdfsConfig();
 
             return config;
         }

@@ -8,9 +8,9 @@ namespace JalvaTec.eForms.eColdWeb.Helpers
 	{
 		public static ConfigOktaVO GetOktaConfig()
 		{
-			var configFacade = (Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+			var configFacade = (JalvaTec.Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
 
-			var config = configFacade.GetConfig<ConfigOktaVO>(ParametersType.Okta) ?? new ConfigOktaVO();
+			var config = configFacade.GetConfig<ConfigOktaVO>(ParametersType.ParametersOkta) ?? new ConfigOktaVO();
 
 			return config;
 		}

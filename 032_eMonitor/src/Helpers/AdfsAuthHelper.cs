@@ -22,7 +22,7 @@ namespace eMonitor.Helpers
             IConfigService configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
             // A missing stored ADFS configuration yields a default-constructed object rather than
             // null.
-            AdfsConfig config = configService.GetConfig<AdfsConfig>(ParametersType.adfsConfigurationSso) ?? new AdfsConfig();
+            AdfsConfig config = configService.GetConfig<AdfsConfig>(ParametersType.ParamatersADFS) ?? new AdfsConfig();
 
             return config;
         }

@@ -22,7 +22,7 @@ namespace eMonitor.Helpers
             IConfigService configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
             // A missing stored Okta configuration yields a default-constructed object rather than
             // null, so callers can read its properties without a null check.
-            ConfigOktaVO config = configService.GetConfig<ConfigOktaVO>(ParametersType.oktaConfigurationSso) ?? new ConfigOktaVO();
+            ConfigOktaVO config = configService.GetConfig<ConfigOktaVO>(ParametersType.ParametersOkta) ?? new ConfigOktaVO();
             return config;
         }
     }
