@@ -84,7 +84,7 @@ namespace Xsp4
                      || string.Equals(name, "Keep-Alive", StringComparison.OrdinalIgnoreCase))
                 return;
             else
-                context.Response.AddHeader(name, value);
+                context.Response.Headers.Add(name, value); // Add keeps every Set-Cookie; AddHeader would keep only the last
         }
 
         public override void SendResponseFromMemory(byte[] data, int length)
