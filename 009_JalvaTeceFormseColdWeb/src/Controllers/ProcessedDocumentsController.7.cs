@@ -28,7 +28,6 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Text;
-using System.Web.Http;
 using System.Web.Mvc;
 using System.Xml;
 using System.Xml.Linq;
