@@ -159,8 +159,7 @@ namespace JalvaTec.Mapper
 			this.ResumeLayout(false);
 		}
 		/// <summary>
-		/// The printers are listed first; ShowInputFile then runs InitializeComponent a second
-		/// time.
+		/// The printers are listed first, then the input connections are read.
 		/// </summary>
 		private void Printer_Load(object sender, System.EventArgs e)
 		{
@@ -183,7 +182,6 @@ namespace JalvaTec.Mapper
 		}
 		private void ShowInputFile()
 		{
-			InitializeComponent();
 			if (this.inputService == null) 
 			{
 				// The service is resolved once through the connector factory and reused on later
