@@ -13,6 +13,8 @@ namespace JalvaTec.Tests
     /// 050/062/084 DocSearch (S10): a CT-e search is queued in MariaDB (database docsearch), the
     /// executor calls the SEFAZ stand-in for it, and the answer is read back by protocol.
     /// </summary>
+    // Writes the Connector key, which the tools tests save and restore: it runs in their collection.
+    [Collection("Tools database")]
     public class DocSearchTests : IClassFixture<SefazFixture>
     {
         private readonly SefazFixture _sefaz;

@@ -17,6 +17,9 @@ namespace JalvaTec.Tests
     /// 023/057 ePrint (T6): a print job dropped in the XML folder is filled into its form mask and
     /// archived as a PDF through Ghostscript (stubs/Ghostscript hands on to Debian's gs).
     /// </summary>
+    // Mono's registry is not safe for two threads opening and closing one key at once: the tests
+    // that write HKLM\...\eForms\Forms run one after the other.
+    [Collection("Forms registry")]
     public class EPrintTests
     {
         private class StayAlive : WindowsComponentsService

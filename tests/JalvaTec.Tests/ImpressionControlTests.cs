@@ -16,6 +16,7 @@ namespace JalvaTec.Tests
     /// 086 ImpressionControl (T7): the service started by mono-service reports, over .NET Remoting,
     /// a print the spooler confirmed (stubs/TORRELIOReadEventLog reads the spooler's event log).
     /// </summary>
+    [Collection("Forms registry")]
     public class ImpressionControlTests
     {
         private static readonly object ChannelLock = new object();
