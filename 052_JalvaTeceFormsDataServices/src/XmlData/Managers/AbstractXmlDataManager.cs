@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers
                     }
 
                     Type itemType;
-                    if (!ArrayListTypes.TryGetValue(elementName, out itemType))
+                    if (ArrayListTypes == null || !ArrayListTypes.TryGetValue(elementName, out itemType))
                         itemType = ItemType(field);
 
                     foreach (var child in Children(element, elementName))
@@ -142,7 +142,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers
                 if (field.FieldType == typeof(string))
                 {
                     string attr;
-                    if (Attributes.TryGetValue(parentName + "." + elementName, out attr))
+                    if (Attributes != null && Attributes.TryGetValue(parentName + "." + elementName, out attr))
                     {
                         var text = (string)value;
                         if (text.Length == 0)
@@ -181,7 +181,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers
         protected void GetRegisterValue(StringBuilder sb, string attr, string value, int index = -1, int counter = -1)
         {
             Hashtable codes;
-            if (ConvertCodesToString && value != null && CodeFields.TryGetValue(attr, out codes) && codes.ContainsKey(value))
+            if (ConvertCodesToString && value != null && CodeFields != null && CodeFields.TryGetValue(attr, out codes) && codes.ContainsKey(value))
                 value = Convert.ToString(codes[value]);
 
             var name = attr;

@@ -73,6 +73,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
         public static IDictionary<string, MaskTypeEnum> MaskedFields { get => _maskedFields; set => _maskedFields = value; }
         public static IDictionary<string, string> DangerousAttributes { get => _dangerousAttributes; set => _dangerousAttributes = value; }
 
+        /// <summary>
+        /// The 1.04 dangerous-product group (peri) has no repeated groups of its own.
+        /// </summary>
+        public static IDictionary<string, Type> DangerousArrayListTypes { get; } = new Dictionary<string, Type>();
+
         public static IDictionary<string, string> SupplementedAttributes { get => _supplementedAttributes; set => _supplementedAttributes = value; }
         public static IDictionary<string, Type> SupplementedArrayListTypes { get => _supplementedArrayListTypes; set => _supplementedArrayListTypes = value; }
 

@@ -124,12 +124,12 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
             LoadGlodalDefinitions();
             LoadAdditionals();
             generateAdditionals();
-            // Item paging applies only to Complement and SubstitutionAcessory documents. Any other
+            // Item paging applies only to simplified (5) and simplified-substitute (6) documents. Any other
             // type prints with only the global, additional and automatic fields.
             switch (_cteType)
             {
-                case CTeTypeEnum.Complement:
-                case CTeTypeEnum.SubstitutionAcessory:
+                case CTeTypeEnum.Simplificado:
+                case CTeTypeEnum.SubstitutoSimplificado:
                     _originalDocumentManager.Execute(convert.XmlDocument, _additionals, _tpServ, _convert.HideRemDocuments);
                     switch (_modalType)
                     {
@@ -608,8 +608,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
             bool haveWayWaterItem = false;
             switch (_cteType)
             {
-                case CTeTypeEnum.Complement:
-                case CTeTypeEnum.SubstitutionAcessory:
+                case CTeTypeEnum.Simplificado:
+                case CTeTypeEnum.SubstitutoSimplificado:
                     // Only page 1 uses the first-page limits; every later page uses the
                     // second-page limits. This relies on _currentPage having been incremented at
                     // the top of this method.
@@ -1043,8 +1043,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
             FormularyCTe formulary = (_contingency == true && _convert.ContingencyFormularyCTe?.Id > 0) ? _convert.ContingencyFormularyCTe : _convert.FormularyCTe;
             switch (_cteType)
             {
-                case CTeTypeEnum.Complement:
-                case CTeTypeEnum.SubstitutionAcessory:
+                case CTeTypeEnum.Simplificado:
+                case CTeTypeEnum.SubstitutoSimplificado:
                     switch (_modalType)
                     {
                         case ModalTypeEnum.Road:

@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 
         private IDictionary<String, FormatField> _formatFields;
 		private NFeXmlDataParameters _convert;
-		private IDictionary<String, IDictionary<String, MaskTypeEnum>> _maskedFields = NFe200Mapper.MaskedFields;
+		private IDictionary<String, MaskTypeEnum> _maskedFields = NFe200Mapper.MaskedFields;
 		private IDictionary<String, List<AdditionalField>> _additionals;
 		private static String NormalAdditional = "normal";
 		private static String NormalBoleto = "normalboleto";

@@ -307,7 +307,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                 }
 
                 int index2 = 0;
-                foreach (var dup in _globalManager.NfeData.cobr.dup)
+                foreach (JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe310.NFeDuplicata310VO dup in _globalManager.NfeData.cobr.dup)
                 {
                     // Installment keys are zero-based and padded, so the first duplicate reads key
                     // "00000".

@@ -421,7 +421,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         }
                     }
 
-                    foreach (var additional in fullItem.Additionals)
+                    foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in fullItem.Additionals)
                     {
                         // The suffix from the first dot onward is stripped, and the stored name is
                         // overwritten. Generating the same item again would call Substring with -1

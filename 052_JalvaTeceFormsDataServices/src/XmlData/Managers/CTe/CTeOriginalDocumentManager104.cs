@@ -391,7 +391,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         }
                     }
 
-                    foreach (var additional in currentObject.Additionals)
+                    foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in currentObject.Additionals)
                     {
                         var dotIndex = additional.Name.IndexOf(".");
                         // Keeps only the part before the first dot; a name without a dot makes

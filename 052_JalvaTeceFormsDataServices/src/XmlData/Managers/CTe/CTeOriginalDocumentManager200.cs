@@ -317,7 +317,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         }
                     }
 
-                    foreach (var field in fullItem.Additionals)
+                    foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField field in fullItem.Additionals)
                     {
                         // Keeps only the part of the name before the first dot. This changes the
                         // stored name, so a later call on the same item finds no dot.

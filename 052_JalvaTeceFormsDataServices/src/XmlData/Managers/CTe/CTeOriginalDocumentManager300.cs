@@ -241,7 +241,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe {
 								break;
 						}
 					}
-					foreach (var additional in fullItem.Additionals) {
+					foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in fullItem.Additionals) {
 						// Cuts each additional name at its first "." before writing it. A name
 						// without "." gives an index of -1, and Substring then throws. Because the
 						// name is changed in place, printing the same item again cuts it again.

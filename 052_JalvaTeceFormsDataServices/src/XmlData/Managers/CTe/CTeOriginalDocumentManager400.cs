@@ -357,7 +357,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
 
                     }
 
-                    foreach (var additional in item.Additionals)
+                    foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in item.Additionals)
                     {
                         // Names are cut at the first dot; a name without a dot makes IndexOf
                         // return -1 and Substring throw.

@@ -305,7 +305,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
 
                     ProcessGenerateType(item.GetType(), string.Empty, "ferrov", item, sb, (i - startIndex), -1);
 
-                    foreach (var additionalField in fullItem.Additionals)
+                    foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additionalField in fullItem.Additionals)
                     {
                         // Keeps only the part of the name before the first dot. A name without a
                         // dot gives IndexOf -1, and Substring then throws.

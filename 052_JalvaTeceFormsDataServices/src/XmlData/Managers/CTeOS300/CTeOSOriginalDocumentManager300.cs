@@ -119,7 +119,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS300
 
                     ProcessGenerateType(d.GetType(), string.Empty, "infDocRef", d, sb, (i - _startIndex));
 
-                    foreach (var additional in item.Additionals)
+                    foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in item.Additionals)
                     {
                         // Cuts each name at the first dot. A name without a dot gives -1 and
                         // throws. Because the name is overwritten in place, calling this again on

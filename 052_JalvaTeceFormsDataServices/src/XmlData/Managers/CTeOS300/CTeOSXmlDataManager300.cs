@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS300
             var lstUFPer = new List<string>();
             
             if (CteData.ide.infPercurso != null) {
-                foreach (var infPercurso in CteData.ide.infPercurso)
+                foreach (JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTeOS300.CTeOS_300_infCTe_ide_infPercurso_VO infPercurso in CteData.ide.infPercurso)
                 {
                     lstUFPer.Add(infPercurso.UFPer);
                 }

@@ -82,7 +82,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS400
             var listUFPer = new List<string>();
             if (CteData.ide.infPercurso != null)
             {
-                foreach (var infPercurso in CteData.ide.infPercurso)
+                foreach (JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTeOS400.CTeOS_400_infCTe_ide_infPercurso_VO infPercurso in CteData.ide.infPercurso)
                 {
                     listUFPer.Add(infPercurso.UFPer);
                 }

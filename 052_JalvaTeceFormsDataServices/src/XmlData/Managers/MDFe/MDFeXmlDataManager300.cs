@@ -101,7 +101,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.MDFe
             // appends again, so this must run only once per filled VO.
             MdfeInfMDFeData.infModal.rodo.veicTracao.placa = MdfeInfMDFeData.infModal.rodo.veicTracao.placa + " RENAVAM " + MdfeInfMDFeData.infModal.rodo.veicTracao.RENAVAM;
 
-            foreach (var veicReboque in MdfeInfMDFeData.infModal.rodo.veicReboque)
+            foreach (JalvaTec.eForms.DataServices.XmlData.DocumentObjects.MDFe300.MDFeVeicReboque300VO veicReboque in MdfeInfMDFeData.infModal.rodo.veicReboque)
             {
                 veicReboque.placa = veicReboque.placa + " RENAVAM " + veicReboque.RENAVAM;
             }

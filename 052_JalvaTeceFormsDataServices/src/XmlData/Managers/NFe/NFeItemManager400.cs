@@ -810,7 +810,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                         listMandadoryList.Add(i - startIndex);
                     }
 
-                    foreach (var extraField in fullItem.Additionals)
+                    foreach (AdditionalField extraField in fullItem.Additionals)
                     {
                         var index2 = extraField.Name.IndexOf(".");
                         // Additional field names are cut at the first "." before writing; a name
