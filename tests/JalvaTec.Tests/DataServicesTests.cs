@@ -8,11 +8,14 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt;
 using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.Extensions.Helper;
+using JalvaTec.eForms.DataServices.XmlData;
+using JalvaTec.eForms.DataServices.XmlData.Parameters;
+using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using Xunit;
 
 namespace JalvaTec.Tests
 {
-    // D1/D2: the NF-e 4.00, CT-e 3.00/4.00 and MDF-e 3.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
+    // D1/D2/D3: the NF-e 4.00, CT-e 3.00/4.00 and MDF-e 3.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
     // and the verification (field chains and record-order tree) the engine runs before sending.
     [Collection("DataServices")]
     public class DataServicesTests
@@ -279,6 +282,42 @@ namespace JalvaTec.Tests
 
             Assert.Equal("2024-01-15T10:00:00-03:00", DataServiceHelper.ChangeDate(utc, 35)); // SP
             Assert.StartsWith("2024-01-15T08:00:00", DataServiceHelper.ChangeDate(utc, 12)); // AC
+        }
+
+        // D3: print data (the register list the forms are filled from) of an authorised NF-e 4.00.
+        [Fact]
+        public void NFe400_print_data_is_built_from_the_authorised_xml()
+        {
+            var xml = XDocument.Parse(Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            var proc = new XElement(nfe + "nfeProc", new XAttribute("versao", "4.00"),
+                xml.Descendants(nfe + "NFe").Single(),
+                new XElement(nfe + "protNFe", new XAttribute("versao", "4.00"),
+                    new XElement(nfe + "infProt",
+                        new XElement(nfe + "tpAmb", "2"),
+                        new XElement(nfe + "chNFe", "35240112345678000195550010000000011000000019"),
+                        new XElement(nfe + "nProt", "135240000000001"),
+                        new XElement(nfe + "cStat", "100"))));
+
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new NFeXmlDataParameters
+            {
+                Xml = proc.ToString(),
+                DocumentKey = "35240112345678000195550010000000011000000019",
+                FilePath = "nota.xml"
+            };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, IsDanfe = true, Path = "danfe.frm" });
+
+            var data = XmlDataService.GetXmlDataNFe(parameters);
+
+            string Register(string name) =>
+                System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
+            Assert.Equal("1", Register("IDE_NNF"));
+            Assert.Equal("12.345.678/0001-95", Register("EMIT_CNPJ"));
+            Assert.Equal("PRODUTO TESTE", Register("DET_PROD_XPROD.0"));
+            Assert.Equal("18.00", Register("DET_IMPOSTO_ICMS_ICMS_VICMS.0"));
+            Assert.Equal("9 - Sem Frete", Register("TRANSP_MODFRETE"));
+            Assert.Equal("100.00", Register("TOTAL_ICMSTOT_VNF"));
         }
     }
 }
