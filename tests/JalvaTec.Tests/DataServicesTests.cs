@@ -319,5 +319,75 @@ namespace JalvaTec.Tests
             Assert.Equal("9 - Sem Frete", Register("TRANSP_MODFRETE"));
             Assert.Equal("100.00", Register("TOTAL_ICMSTOT_VNF"));
         }
+
+        [Fact]
+        public void CTe400_print_data_is_built_from_the_authorised_xml()
+        {
+            var engine = new TransformToXmlEngineCTe400();
+            engine.Parans.StringTxt = CTe400Txt;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            var proc = new XElement(cte + "cteProc", new XAttribute("versao", "4.00"),
+                xml.Descendants(cte + "CTe").Single(),
+                new XElement(cte + "protCTe", new XElement(cte + "infProt", new XElement(cte + "tpAmb", "2"), new XElement(cte + "cStat", "100"))));
+
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new CTeXmlDataParameters
+            {
+                Xml = proc.ToString(),
+                DocumentKey = "35240112345678000195570010000000011000000016",
+                FilePath = "cte.xml",
+                FormularyCTe = new FormularyCTe { Id = 1 }
+            };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "dacte.frm" });
+            parameters.FormularyCTe.RoadModal.FileNameFirstPage = "dacte_rodo.frm";
+            parameters.FormularyCTe.RoadModal300.Burden.FileNameFirstPage = "dacte_carga.frm";
+
+            var data = XmlDataService.GetXmlDataCTe(parameters);
+
+            Assert.Equal("1", Register(data, "IDE_NCT"));
+            Assert.Equal("SAO PAULO SP", Register(data, "IDE_ORIGEM"));
+            Assert.Equal("98.765.432/0001-98", Register(data, "REM_CPFCNPJ"));
+            Assert.Equal("FRETE PESO", Register(data, "VPREST_COMP_XNOME.0"));
+        }
+
+        [Fact]
+        public void MDFe300_print_data_is_built_from_the_authorised_xml()
+        {
+            var engine = new TransformToXmlEngineMDFe300();
+            engine.Parans.StringTxt = MDFe300Txt;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
+            var proc = new XElement(mdfe + "mdfeProc", new XAttribute("versao", "3.00"),
+                xml.Descendants(mdfe + "MDFe").Single(),
+                new XElement(mdfe + "protMDFe", new XElement(mdfe + "infProt", new XElement(mdfe + "tpAmb", "2"), new XElement(mdfe + "cStat", "100"))));
+
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new MDFeXmlDataParameters
+            {
+                Xml = proc.ToString(),
+                DocumentKey = "35240112345678000195580010000000011000000010",
+                FilePath = "mdfe.xml",
+                FormularyMDFe = new FormularyMDFe { Id = 1 }
+            };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "damdfe.frm" });
+            parameters.FormularyMDFe.RoadModal.FileNameFirstPage = "damdfe_rodo.frm";
+
+            var data = XmlDataService.GetXmlDataMDFe(parameters);
+
+            Assert.Equal("ABC1D23", Register(data, "INFMODAL_RODO_VEICTRACAO_PLACA"));
+            Assert.Equal("123.456.789-09", Register(data, "INFMODAL_RODO_VEICTRACAO_CONDUTOR_CPF.0"));
+            Assert.Equal("RIO DE JANEIRO", Register(data, "INFDOC_INFMUNDESCARGA_XMUNDESCARGA.0"));
+            Assert.Equal("EMITIDO EM AMBIENTE DE HOMOLOGAÇÃO - SEM VALOR FISCAL", Register(data, "IDE_HOMOLOG_INFO"));
+        }
+
+        private static string Register(string data, string name) =>
+            System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
     }
 }
