@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt;
@@ -82,6 +83,25 @@ namespace JalvaTec.Tests
             "18100;3304557;RIO DE JANEIRO\n" +
             "18130;35240198765432000198550010000000011000000019;;\n" +
             "19000;;1;;5000.00;01;100.0000";
+
+        // Simplified CT-e 4.00 layout (records 00000..22000).
+        private const string CTeSimp400Txt =
+            "00000;4.00;1;CTe35240112345678000195570010000000011000000016\n" +
+            "10000;35;00000001;5353;PRESTACAO DE SERVICO DE TRANSPORTE;57;1;1;2024-01-15T10:00:00-03:00;1;1;6;2;5;0;1.0;3550308;SAO PAULO;SP;01;0;SP;RJ;1;;\n" +
+            "12000;12345678000195;123456789012;;TRANSPORTADORA TESTE LTDA;TRANSP;3;\n" +
+            "12010;RUA A;100;;CENTRO;3550308;SAO PAULO;01001000;SP;1133334444\n" +
+            "13000;0;1;98765432000198;ISENTO;TOMADOR TESTE SA;;;\n" +
+            "13010;RUA B;200;;JARDIM;3550308;SAO PAULO;01002000;SP;1058;BRASIL\n" +
+            "14000;5000.00;PRODUTOS DIVERSOS;;\n" +
+            "14010;01;PESO BRUTO;100.0000\n" +
+            "15000;3550308;SAO PAULO;3304557;RIO DE JANEIRO;100.00;100.00\n" +
+            "15010;FRETE PESO;100.00\n" +
+            "15100;35240198765432000198550010000000011000000019;;\n" +
+            "15900;4.00\n" +
+            "16000;12345678\n" +
+            "21000\n" +
+            "21100;00;100.00;12.00;12.00\n" +
+            "22000;100.00;100.00;";
 
         private static TransformToXmlEngineNFe400 Engine(string txt)
         {
@@ -389,5 +409,36 @@ namespace JalvaTec.Tests
 
         private static string Register(string data, string name) =>
             System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
+
+        [Fact]
+        public void CTeSimp400_txt_is_converted_to_the_CTeSimp_xml_and_verified()
+        {
+            AbstractTransformToXmlEngine Setup(string txt)
+            {
+                var e = new TransformToXmlEngineCTeSimp400();
+                e.Parans.StringTxt = txt;
+                e.Parans.SplitterCharacter = ';';
+                e.Parans.Signature = SignatureState.SignatureNone;
+                e.Parans.AutomaticVerProc = "1.0";
+                return e;
+            }
+
+            var verify = Setup(CTeSimp400Txt);
+            verify.VerifyText(TransformEngineEnum.Send);
+            Assert.Empty(verify.ListError);
+
+            var badCfop = Setup(CTeSimp400Txt.Replace(";5353;", ";53X3;"));
+            badCfop.VerifyText(TransformEngineEnum.Send);
+            Assert.Contains(badCfop.ListError, e => e.IdGroup == "10000" && e.Tag == "CFOP");
+
+            var convert = Setup(CTeSimp400Txt);
+            var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(convert.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            var det = xml.Descendants(cte + "det").Single();
+            Assert.Equal("1", (string)det.Attribute("nItem"));
+            Assert.Equal("RIO DE JANEIRO", det.Element(cte + "xMunFim").Value);
+            Assert.Equal("100.00", xml.Descendants(cte + "total").Single().Element(cte + "vTRec").Value);
+        }
     }
 }
