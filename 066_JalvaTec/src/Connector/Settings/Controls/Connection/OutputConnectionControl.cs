@@ -62,54 +62,6 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         private DataSet _databaseConnection;
 
         private IContainer components;
-        private UltraExplorerBar expOutput;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl1;
-        private UltraGrid nfeGrid;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl2;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl3;
-        private UltraGrid formsGrid;
-        private UltraGrid coldGrid;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl4;
-        private UltraGrid dpsGrid;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl5;
-        private UltraGrid fpsGrid;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl6;
-        private DataSet dsConnections;
-        private DataTable tbColdConnection;
-        private DataColumn dataColumn1;
-        private DataColumn dataColumn2;
-        private DataColumn dataColumn3;
-        private DataColumn dataColumn4;
-        private DataColumn dataColumn5;
-        private DataColumn dataColumn6;
-        private DataColumn dataColumn7;
-        private DataColumn dataColumn8;
-        private DataColumn dataColumn9;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl7;
-        private UltraGrid cteGrid;
-        private DataTable tbWayConnection;
-        private DataColumn dtWayId;
-        private DataColumn dtWayName;
-        private UltraGrid wayGrid;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl8;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl9;
-        private DataTable dataTable1;
-        private DataColumn dataColumn10;
-        private DataColumn dataColumn11;
-        private UltraGrid fileGrid;
-        private UltraGrid databaseGrid;
-        private DataTable dataTable2;
-        private DataColumn dataColumn12;
-        private DataColumn dataColumn13;
-        private DataColumn dataColumn15;
-        private UltraTextEditor txtFilterRegistersNFe;
-        private UltraTextEditor txtFilterRegistersCTe;
-        private UltraTextEditor txtFilterRegistersForms;
-        private UltraTextEditor txtFilterRegistersCold;
-        private UltraExplorerBarContainerControl ultraExplorerBarContainerControl10;
-        private JalvaTec.Mapper.Grid grid1;
-        private UltraTextEditor txtFilterRegistersMDFe;
-        private UltraGrid mdfeGrid;
 
 
         public OutputConnectionControl(bool OnlyNFeWithEventsConnection = false, bool OnlyColdCompiledConnection = false)

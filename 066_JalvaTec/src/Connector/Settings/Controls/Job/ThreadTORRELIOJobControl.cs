@@ -8,6 +8,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
     using Infragistics.Win.UltraWinExplorerBar;
     using Infragistics.Win.UltraWinGrid;
 
+    using JalvaTec.Connector.Settings.Controls.JobCte20.Executor;
     using JalvaTec.Connector.Settings.Main;
     using JalvaTec.Connector.Settings.Util;
     using JalvaTec.eForms.Connector.Settings.Controls.Job;

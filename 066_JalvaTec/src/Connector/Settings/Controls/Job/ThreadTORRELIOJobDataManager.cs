@@ -1,4 +1,5 @@
 using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.JobCte20.Executor;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.eForms.Connector.Settings.Controls.Job;
 using JalvaTec.eForms.Services.Business.ColdInstance;

@@ -67,7 +67,6 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 
         #region Controls
 
-        private System.ComponentModel.IContainer components;
         private Infragistics.Win.Misc.UltraButton btnSave;
         private Infragistics.Win.Misc.UltraButton btnClose;
         private Infragistics.Win.Misc.UltraLabel ultraLabel2;

@@ -103,7 +103,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private List<ExportFileFormatVO> _exportFileFormatList;
         private CertificadoSdk _certificate;
 
-        private IContainer components;
         private UltraLabel ultraLabel8;
         private UltraButton btnCleanIntegration;
         private UltraButton btnCleanDLL;
@@ -131,8 +130,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private UltraButton btnAddOutput;
         private UltraTree treeOutputConn;
         private UltraTextEditor txtInputConn;
-        private UltraButton btnClose;
-        public UltraButton btnSave;
         private DataSet dataSet1;
         private DataTable dtFormularys;
         private DataColumn dataColumn5;
@@ -143,7 +140,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private DataColumn dataColumn9;
         private DataColumn dataColumn10;
         private DataColumn dataColumn11;
-        private OpenFileDialog openFileDialog;
         private DataSet dsTorrelioJob;
         private DataTable tbAutomaticFields;
         private DataColumn dcName;
@@ -161,15 +157,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private UltraGroupBox ultraGroupBox2;
         private UltraLabel ultraLabel6;
         private UltraLabel ultraLabel10;
-        private UltraButton btnERPReturn;
-        private UltraLabel ultraLabel4;
-        private UltraTextEditor txtConfirmationErpDirectory;
-        private UltraGroupBox grpErpReturn;
-        private UltraCheckEditor chkReplaceSemicolon;
         private UltraTabPageControl ultraTabPageControl3;
         private UltraTextEditor txtCertificatesDests;
         private UltraLabel ultraLabel61;
-        private UltraCheckEditor chkProcessEvents;
         private UltraTabPageControl ultraTabPageControl4;
         private UltraGroupBox ultraGroupBox3;
         private UltraGroupBox groupNotificacao;
@@ -182,7 +172,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private ToolStripButton btnAddEmail;
         private ToolStripButton btnEditEmail;
         private ToolStripButton btnRemoveEmail;
-        private UltraCheckEditor chkValidateDocuments;
         private Panel panel1;
         private RadioButton rbEmailShared;
         private RadioButton rbEmailExclusive;
@@ -223,7 +212,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private DataColumn dataColumn13;
         private DataColumn dataColumn15;
         private DataColumn dataColumn16;
-        private UltraToolTipManager toolTipManager;
         private UltraTabPageControl ultraTabPageControl6;
         private UltraCheckEditor chkDontIntegrateEventsCstats;
         private UltraGroupBox ultraGroupBox6;
@@ -243,9 +231,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private UltraLabel labelFormulary;
         private UltraButton btnSelectFormulary;
         private UltraTextEditor txtFormularyCTe;
-        private UltraCheckEditor chkProcessForbiddenDocuments;
-        private UltraCheckEditor chkIgnoreCstat217;
-        private UltraCheckEditor chkIgnoreDigestValueValidation;
         private UltraCheckEditor chkDFeConsultNotReceivedDocuments;
         private GroupBox gboxDownloadDFe;
         private RadioButton rdbAuthDate;
@@ -255,7 +240,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private DataTable dtAmbientKinds;
         private DataColumn dataColumn22;
         private DataColumn dataColumn21;
-        private UltraLabel ultraLabel26;
         private UltraTabPageControl ultraTabPageControl13;
         private Panel panel9;
         private CheckBox chkIntegrateADeRejections;
@@ -263,28 +247,21 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private Label label20;
         private UltraTextEditor txtADeToken;
         private CustomPanel panel7;
-        private UltraCheckEditor chkDontValidateDocumentOnSefaz;
         private DataTable dtDocumentType;
         private DataColumn dataColumn23;
         private DataColumn dataColumn24;
-        private UltraCheckEditor chkValidateContent;
         private UltraGroupBox ultraGroupBox10;
         private UltraTextEditor txtDFeOutput;
         private UltraButton btnCleanDFeOutput;
         private UltraLabel ultraLabel3;
         private UltraButton btnDFeOutput;
-        private UltraCombo cmbAmbientKind;
         private UltraTabPageControl ultraTabPageControl2;
         private Panel panel6;
         private UltraCheckEditor chkIgnoreAccessKeyChanges;
         private UltraDateTimeEditor dateAuth;
-        private UltraCombo cmbNomenclature;
-        private UltraLabel ultraLabel39;
         private DataTable dtNomenclature;
         private DataColumn dataColumn25;
         private DataColumn dataColumn26;
-        private UltraButton btnSelecJobCertificate;
-        private UltraTextEditor txtCertificateName;
         private UltraTabPageControl ultraTabPageControl7;
         private Panel logoPanelCTe;
         private UltraGroupBox ultraGroupBox7;
@@ -293,8 +270,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private UltraButton btnSelectLogo;
         private UltraLabel ultraLabel14;
         private Panel panel8;
-        private UltraCheckEditor chkDontInsertColdTransferDocuments;
-        private UltraCheckEditor chkDontIntegrateTransferDocuments;
         private UltraTabControl ultraTabControl1;
         private UltraTabSharedControlsPage ultraTabSharedControlsPage1;
         private UltraTabPageControl ultraTabPageControl9;
@@ -310,7 +285,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private ToolStripButton btnEditCNPJBlock;
         private ToolStripButton btnRemoveCNPJBlock;
         private Label labelAlertConsultDocuments;
-        private UltraCheckEditor chxBlockDocumentsDuplicate;
         private UltraTabPageControl ultraTabPageControl12;
         private Panel panel13;
         private UltraCheckEditor chkIntegrateProcEvt;
@@ -324,8 +298,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         private RadioButton rbDatabase;
         private UltraLabel lblJobKeyEntry;
         private UltraTextEditor txtJobKeyEntry;
-        private UltraCheckEditor chkAnaliseDeDados;
-        private UltraCheckEditor chkUtilizeManualDfe;
         private UltraGroupBox groupBoxPrintBreaks;
         private UltraLabel lbinfAdic;
         private UltraNumericEditor txtXObsPrintBreaker;

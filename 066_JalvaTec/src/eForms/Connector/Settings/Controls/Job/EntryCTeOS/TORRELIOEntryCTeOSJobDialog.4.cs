@@ -33,16 +33,5 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
             DoOperation();
         }
 
-
-        protected override void Dispose(bool disposing)
-        {
-            // Managed components are released only when disposing explicitly, not from the
-            // finalizer.
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
     }
 }

@@ -72,7 +72,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
         private CertificadoSdk _certificate;
         private CentralFormularyCTeOSControl _centralFormularyControl;
 
-        private System.ComponentModel.IContainer components;
         private UltraLabel ultraLabel8;
         private UltraButton btnCleanIntegration;
         private UltraButton btnCleanDLL;
