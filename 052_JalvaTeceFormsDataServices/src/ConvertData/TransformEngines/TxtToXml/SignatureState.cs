@@ -17,5 +17,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         /// Sem assinatura
         /// </summary>
         SignatureNone,
+        /// <summary>
+        /// Estado padrão: insere os caracteres referente a assinatura (o mesmo que InsertAssign)
+        /// </summary>
+        Default = InsertAssign,
     }
 }
