@@ -12,7 +12,8 @@ namespace Infragistics.Win.UltraWinEditors
 
     public class ValidationErrorEventArgs : EventArgs
     {
-        public ValidationErrorEventArgs(string errorMessage, object invalidValue) { ErrorMessage = errorMessage; InvalidValue = invalidValue; }
+        public ValidationErrorEventArgs(string errorMessage, object invalidValue, object lastValidValue) { ErrorMessage = errorMessage; InvalidValue = invalidValue; LastValidValue = lastValidValue; }
+        public object LastValidValue { get; }
         public string ErrorMessage { get; set; }
         public object InvalidValue { get; }
         public bool RetainFocus { get; set; }
@@ -81,7 +82,7 @@ namespace Infragistics.Win.UltraWinEditors
                 decimal d = Convert.ToDecimal(value, CultureInfo.CurrentCulture);
                 if (d < Minimum || d > Maximum)
                 {
-                    ValidationError?.Invoke(this, new ValidationErrorEventArgs("Value out of range", value));
+                    ValidationError?.Invoke(this, new ValidationErrorEventArgs("Value out of range", value, Value));
                     d = Math.Max(Minimum, Math.Min(Maximum, d));
                 }
                 isNull = false;

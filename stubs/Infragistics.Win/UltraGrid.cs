@@ -155,7 +155,9 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 if (CurrentCell == null || !IsCurrentCellDirty) return;
                 if (CurrentCell is DataGridViewCheckBoxCell || CurrentCell is DataGridViewComboBoxCell) CommitEdit(DataGridViewDataErrorContexts.Commit);
-                CellChange?.Invoke(this, new CellEventArgs(CellAt(CurrentCell.RowIndex, CurrentCell.ColumnIndex)));
+                var changed = CellAt(CurrentCell.RowIndex, CurrentCell.ColumnIndex);
+                CellChange?.Invoke(this, new CellEventArgs(changed));
+                changed.Column.Editor.RaiseValueChanged(CurrentCell.EditedFormattedValue);
             };
             CellValidating += (s, e) =>
             {

@@ -204,7 +204,7 @@ namespace Infragistics.Win.UltraWinGrid
         public bool ColHeadersVisible { get; set; } = true;
         public bool HeaderVisible { get; set; }
         public bool CardView { get; set; }
-        public string Header { get; set; }
+        public BandHeader Header { get; } = new BandHeader();
         public SortedColumnsCollection SortedColumns { get; } = new SortedColumnsCollection();
         public SummarySettingsCollection Summaries { get; } = new SummarySettingsCollection();
         public bool UseRowLayout { get; set; }
@@ -213,6 +213,13 @@ namespace Infragistics.Win.UltraWinGrid
         public bool GroupHeadersVisible { get; set; }
         public string SummaryFooterCaption { get; set; }
         internal UltraGridBase Grid => Layout?.Grid;
+    }
+
+    public class BandHeader
+    {
+        public string Caption { get; set; }
+        public bool Enabled { get; set; } = true;
+        public Appearance Appearance { get; set; } = new Appearance();
     }
 
     public class SortedColumnsCollection : List<UltraGridColumn>
@@ -361,7 +368,7 @@ namespace Infragistics.Win.UltraWinGrid
         public ExcludeFromColumnChooser ExcludeFromColumnChooser { get; set; }
         public SortIndicator SortIndicator { get; set; }
         public bool LockedWidth { get; set; }
-        public object Editor { get; set; }
+        public EmbeddableEditorBase Editor { get; set; } = new EmbeddableEditorBase();
         public Control EditorComponent { get; set; }
         public void PerformAutoResize() { Bound?.DataGridView?.AutoResizeColumn(Bound.Index); }
         public void PerformAutoResize(PerformAutoSizeType type) => PerformAutoResize();

@@ -179,6 +179,14 @@ namespace Infragistics.Win
         public delegate void BeforeCheckStateChangedHandler(object sender, BeforeCheckStateChangedEventArgs e);
     }
 
+    /// <summary>The editor a grid column edits its cells with; ValueChanged fires when a cell of the column changes.</summary>
+    public class EmbeddableEditorBase
+    {
+        public event EventHandler ValueChanged;
+        public object Value { get; private set; }
+        public void RaiseValueChanged(object value) { Value = value; ValueChanged?.Invoke(this, EventArgs.Empty); }
+    }
+
     public class GlyphInfoBase { public string Name { get; set; } }
 
     public static class UIElementDrawParams
