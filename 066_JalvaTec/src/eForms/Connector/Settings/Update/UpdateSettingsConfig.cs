@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
+using JalvaTec.Security;
 using JalvaTec.Util;
 
 namespace JalvaTec.eForms.Connector.Settings.Update {
