@@ -31,9 +31,9 @@ namespace JalvaTec.Connector.Settings.Main
         }
 
         /// <summary>
-        /// Shows the message in the main window's status bar; None clears it.
+        /// Shows the message in the main window's status bar; None, or no message at all, clears it.
         /// </summary>
-        public void ShowMessage(string message, MessageEnum kind)
+        public void ShowMessage(string message = "", MessageEnum kind = MessageEnum.None)
         {
             if (MainForm == null || MainForm.IsDisposed)
             {

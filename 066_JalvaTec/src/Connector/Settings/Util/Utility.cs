@@ -52,6 +52,11 @@ namespace JalvaTec.Connector.Settings.Util
             return ShowMessageBox(message, MessageEnum.Question);
         }
 
+        public static DialogResult ShowQuestion(string message, MessageBoxIcon icon)
+        {
+            return MessageBox.Show(message, Caption, MessageBoxButtons.YesNo, icon);
+        }
+
         /// <summary>
         /// Asks before a dialog closes without saving; answering no keeps it open.
         /// </summary>
@@ -93,6 +98,23 @@ namespace JalvaTec.Connector.Settings.Util
             foreach (UltraGridRow row in grid.Selected.Rows)
             {
                 rows.Add(row);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// The rows whose check column is ticked.
+        /// </summary>
+        public static ArrayList RowsSelecteds(this UltraGrid grid, string checkColumn)
+        {
+            var rows = new ArrayList();
+            foreach (UltraGridRow row in grid.Rows)
+            {
+                object value = row.Cells[checkColumn].Value;
+                if (value != null && value != DBNull.Value && Convert.ToBoolean(value))
+                {
+                    rows.Add(row);
+                }
             }
             return rows;
         }

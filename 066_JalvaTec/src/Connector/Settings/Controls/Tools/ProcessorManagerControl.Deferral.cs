@@ -1,0 +1,159 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using JalvaTec.Connector.Settings.Main;
+using JalvaTec.Connector.Settings.Util;
+using JalvaTec.Services.Business.Processor.Core;
+
+namespace JalvaTec.Connector.Settings.Controls.Tools
+{
+    public partial class ProcessorManagerControl : UserControl
+    {
+        /// <summary>
+        /// Defers the pending processes of the selected output job, per checked kind and up to its
+        /// count, as the entry tab does for entry jobs.
+        /// </summary>
+        private void btnDefer_Click(object sender, System.EventArgs e)
+        {
+            if (chkSend.Checked || chkCancel.Checked || chkInut.Checked || chkCancInut.Checked || chkCancInutCTe.Checked || chkColdAut.Checked || chkColdCanc.Checked || chkColdUpdateVoided.Checked || chkColdUpdateReplaced.Checked || chkColdRelated.Checked || chkB2B.Checked || chkB2BDirectory.Checked || chkForms.Checked || chkImprControl.Checked || chkRetRec.Checked || chkRec.Checked || chkRegistry.Checked || chkAdjust.Checked || chkB2BEvent.Checked || chkB2BEventDirectory.Checked || chkEvento.Checked || chkColdSendEvent.Checked || chkLoteEvento.Checked || chkDocEvento.Checked)
+            {
+                string ret = VerifyServicesToStop(new List<int> { _pendingJobId });
+                if (!string.IsNullOrEmpty(ret))
+                {
+                    Utility.ShowError(ret);
+                    return;
+                }
+            }
+
+            if (Utility.ShowQuestion("Deseja realmente adiar o processamento dos processos selecionados?") == DialogResult.No)
+                return;
+
+            var excludeDeferred = new List<NewProcessStatus> { NewProcessStatus.AtSending, NewProcessStatus.Processing };
+
+            if (chkSend.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Send, (int)txtCountSend.Value);
+            if (chkCancel.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Cancel, (int)txtCountCancel.Value);
+            if (chkInut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Inut, (int)txtCountInut.Value);
+            if (chkCancInut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.CancInut, (int)txtCountCancInut.Value);
+            if (chkCancInutCTe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTe.Value);
+            if (chkColdAut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdAut, (int)txtCountColdAut.Value);
+            if (chkColdCanc.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCanc.Value);
+            if (chkColdUpdateVoided.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoided.Value);
+            if (chkColdUpdateReplaced.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplaced.Value);
+            if (chkColdRelated.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelated.Value);
+            if (chkB2B.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2B, (int)txtCountB2B.Value);
+            if (chkB2BDirectory.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectory.Value);
+            if (chkForms.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Forms, (int)txtCountForms.Value);
+            if (chkImprControl.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ImprControl, (int)txtCountImprControl.Value);
+            if (chkRetRec.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.RetRec, (int)txtCountRetRec.Value);
+            if (chkRec.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Rec, (int)txtCountRec.Value);
+            if (chkRegistry.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Registry, (int)txtCountRegistry.Value);
+            if (chkAdjust.Checked)
+            {
+                var processors = new List<ProcessorEnum> { ProcessorEnum.Adjust, ProcessorEnum.AdjustLawson, ProcessorEnum.AdjustMapperSped };
+                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, processors, (int)txtCountAdjust.Value);
+            }
+            if (chkB2BEvent.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEvent.Value);
+            if (chkB2BEventDirectory.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectory.Value);
+            if (chkEvento.Checked)
+            {
+                var processors = new List<ProcessorEnum> { ProcessorEnum.Evento, ProcessorEnum.EventoGenerico, ProcessorEnum.EventoDFe, ProcessorEnum.EventoInutDFe, ProcessorEnum.EventoNFSe, ProcessorEnum.EventoInutNFSe, ProcessorEnum.EventoCTe, ProcessorEnum.EventoInutCTe, ProcessorEnum.EventoMDFe, ProcessorEnum.EventoInutMDFe, ProcessorEnum.EventoNFe, ProcessorEnum.EventoInutNFe, ProcessorEnum.EventoCCe };
+                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, processors, (int)txtCountEvento.Value);
+            }
+            if (chkColdSendEvent.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEvent.Value);
+            if (chkLoteEvento.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEvento.Value);
+            if (chkDocEvento.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.DocEvento, (int)txtCountDocEvento.Value);
+
+            RefreshGrids();
+            Utility.ShowMessageBox("Processos adiados com sucesso", MessageEnum.Information);
+        }
+
+        /// <summary>
+        /// Puts the deferred processes of the selected output job back to pending.
+        /// </summary>
+        private void btnCancelDefer_Click(object sender, System.EventArgs e)
+        {
+            if (Utility.ShowQuestion("Deseja realmente colocar em processamento os processos selecionados?") == DialogResult.No)
+                return;
+
+            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Send, (int)txtCountSendDef.Value);
+            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Cancel, (int)txtCountCancelDef.Value);
+            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Inut, (int)txtCountInutDef.Value);
+            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.CancInut, (int)txtCountCancInutDef.Value);
+            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTeDef.Value);
+            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdAut, (int)txtCountColdAutDef.Value);
+            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCancDef.Value);
+            if (chkColdUpdateVoidedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoidedDef.Value);
+            if (chkColdUpdateReplacedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplacedDef.Value);
+            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelatedDef.Value);
+            if (chkB2BDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2B, (int)txtCountB2BDef.Value);
+            if (chkB2BDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectoryDef.Value);
+            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Forms, (int)txtCountFormsDef.Value);
+            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ImprControl, (int)txtCountImprControlDef.Value);
+            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.RetRec, (int)txtCountRetRecDef.Value);
+            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Rec, (int)txtCountRecDef.Value);
+            if (chkRegistryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Registry, (int)txtCountRegistryDef.Value);
+            if (chkAdjustDef.Checked)
+            {
+                var processors = new List<ProcessorEnum> { ProcessorEnum.Adjust, ProcessorEnum.AdjustLawson, ProcessorEnum.AdjustMapperSped };
+                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, processors, (int)txtCountAdjustDef.Value);
+            }
+            if (chkB2BEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEventDef.Value);
+            if (chkB2BEventDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectoryDef.Value);
+            if (chkEventoDef.Checked)
+            {
+                var processors = new List<ProcessorEnum> { ProcessorEnum.Evento, ProcessorEnum.EventoGenerico, ProcessorEnum.EventoDFe, ProcessorEnum.EventoInutDFe, ProcessorEnum.EventoNFSe, ProcessorEnum.EventoInutNFSe, ProcessorEnum.EventoCTe, ProcessorEnum.EventoInutCTe, ProcessorEnum.EventoMDFe, ProcessorEnum.EventoInutMDFe, ProcessorEnum.EventoNFe, ProcessorEnum.EventoInutNFe, ProcessorEnum.EventoCCe };
+                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, processors, (int)txtCountEventoDef.Value);
+            }
+            if (chkColdSendEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventDef.Value);
+            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEventoDef.Value);
+            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.DocEvento, (int)txtCountDocEventoDef.Value);
+
+            RefreshGrids();
+            Utility.ShowMessageBox("Processos colocados em processamento com sucesso", MessageEnum.Information);
+        }
+
+        /// <summary>
+        /// Aborts the deferred processes of the selected output job.
+        /// </summary>
+        private void btnAbort_Click(object sender, System.EventArgs e)
+        {
+            if (Utility.ShowQuestion("Deseja realmente abortar os processos selecionados?") == DialogResult.No)
+                return;
+
+            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.Send, (int)txtCountSendDef.Value);
+            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.Cancel, (int)txtCountCancelDef.Value);
+            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.Inut, (int)txtCountInutDef.Value);
+            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.CancInut, (int)txtCountCancInutDef.Value);
+            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTeDef.Value);
+            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.ColdAut, (int)txtCountColdAutDef.Value);
+            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCancDef.Value);
+            if (chkColdUpdateVoidedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoidedDef.Value);
+            if (chkColdUpdateReplacedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplacedDef.Value);
+            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelatedDef.Value);
+            if (chkB2BDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.B2B, (int)txtCountB2BDef.Value);
+            if (chkB2BDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectoryDef.Value);
+            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.Forms, (int)txtCountFormsDef.Value);
+            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.ImprControl, (int)txtCountImprControlDef.Value);
+            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.RetRec, (int)txtCountRetRecDef.Value);
+            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.Rec, (int)txtCountRecDef.Value);
+            if (chkRegistryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.Registry, (int)txtCountRegistryDef.Value);
+            if (chkAdjustDef.Checked)
+            {
+                var processors = new List<ProcessorEnum> { ProcessorEnum.Adjust, ProcessorEnum.AdjustLawson, ProcessorEnum.AdjustMapperSped };
+                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, processors, (int)txtCountAdjustDef.Value);
+            }
+            if (chkB2BEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEventDef.Value);
+            if (chkB2BEventDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectoryDef.Value);
+            if (chkEventoDef.Checked)
+            {
+                var processors = new List<ProcessorEnum> { ProcessorEnum.Evento, ProcessorEnum.EventoGenerico, ProcessorEnum.EventoDFe, ProcessorEnum.EventoInutDFe, ProcessorEnum.EventoNFSe, ProcessorEnum.EventoInutNFSe, ProcessorEnum.EventoCTe, ProcessorEnum.EventoInutCTe, ProcessorEnum.EventoMDFe, ProcessorEnum.EventoInutMDFe, ProcessorEnum.EventoNFe, ProcessorEnum.EventoInutNFe, ProcessorEnum.EventoCCe };
+                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, processors, (int)txtCountEventoDef.Value);
+            }
+            if (chkColdSendEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventDef.Value);
+            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEventoDef.Value);
+            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobId, ProcessorEnum.DocEvento, (int)txtCountDocEventoDef.Value);
+
+            RefreshGrids();
+            Utility.ShowMessageBox("Processos abortados com sucesso", MessageEnum.Information);
+        }
+    }
+}
