@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Connector.Settings.Util;
+using JalvaTec.Services.Business.Pending;
+using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 
 namespace JalvaTec.Connector.Settings.Controls.Tools
