@@ -160,7 +160,7 @@ namespace Infragistics.Win.UltraWinEditors
         }
         public event EventHandler ValueChanged;
         public ValueListItemsCollection Items { get; } = new ValueListItemsCollection();
-        public ValueList ValueList { get { var v = new ValueList(); v.ValueListItems.AddRange(Items); return v; } }
+        public ValueList ValueList => Items.ValueList;
         public new UIElementBorderStyle BorderStyle { get; set; }
         public int ItemSpacingVertical { get; set; }
         public int ItemSpacingHorizontal { get; set; }

@@ -111,7 +111,7 @@ namespace Infragistics.Win.UltraWinSchedule
 namespace Infragistics.Win.UltraWinStatusBar
 {
     public enum PanelSizingMode { Automatic, Spring }
-    public enum PanelStyle { Progress }
+    public enum PanelStyle { Default, Progress, Text }
     public enum ViewStyle { Office2007 }
 }
 

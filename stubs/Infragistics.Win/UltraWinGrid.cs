@@ -528,7 +528,12 @@ namespace Infragistics.Win.UltraWinGrid
         public bool Selected
         {
             get => DgvRow != null ? DgvRow.Selected || (DgvRow.DataGridView != null && DgvRow.DataGridView.SelectionMode != DataGridViewSelectionMode.FullRowSelect && DgvRow.Cells.Cast<DataGridViewCell>().Any(c => c.Selected)) : owner.IsSelectedListRow(this);
-            set { if (DgvRow != null) DgvRow.Selected = value; else if (value) owner.SelectListRow(this); }
+            set
+            {
+                if (DgvRow == null) { if (value) owner.SelectListRow(this); return; }
+                if (value && DgvRow.DataGridView != null && !DgvRow.DataGridView.MultiSelect) DgvRow.DataGridView.ClearSelection();
+                DgvRow.Selected = value;
+            }
         }
         public Appearance Appearance
         {

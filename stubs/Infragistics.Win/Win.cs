@@ -123,7 +123,8 @@ namespace Infragistics.Win
     public class ValueListItemsCollection : List<ValueListItem>
     {
         /// <summary>The list these items form, with the selection an option set keeps.</summary>
-        public ValueList ValueList { get; } = new ValueList();
+        ValueList valueList;
+        public ValueList ValueList => valueList ?? (valueList = new ValueList(this));
         public event EventHandler Changed;
         public ValueListItem Add(object dataValue, string displayText) { var i = new ValueListItem(dataValue, displayText); Add(i); return i; }
         public ValueListItem Add(object dataValue) { var i = new ValueListItem(dataValue); Add(i); return i; }
@@ -138,10 +139,11 @@ namespace Infragistics.Win
 
     public class ValueList
     {
-        public ValueList() { }
-        public ValueList(int key, string name) { Key = name; }
+        public ValueList() { ValueListItems = new ValueListItemsCollection(); }
+        public ValueList(int key, string name) : this() { Key = name; }
         public string Key { get; set; }
-        public ValueListItemsCollection ValueListItems { get; } = new ValueListItemsCollection();
+        internal ValueList(ValueListItemsCollection items) { ValueListItems = items; }
+        public ValueListItemsCollection ValueListItems { get; }
         public int SelectedIndex { get; set; } = -1;
         public ValueListItem SelectedItem => SelectedIndex >= 0 && SelectedIndex < ValueListItems.Count ? ValueListItems[SelectedIndex] : null;
         public ValueListItem FindByDataValue(object value)
