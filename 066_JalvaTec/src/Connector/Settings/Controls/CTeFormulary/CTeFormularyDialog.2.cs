@@ -9,6 +9,8 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
         public CTeFormularyDialog()
         {
             InitializeComponent();
+            InitializeComponentValues();
+            _cteFormularyService = CteFormularyServicesFactory.Create();
             // The cast throws InvalidCastException if the factory returns something other than an
             // IFormularyService for this key.
             service = (IFormularyService)ConnectorMain.Instance

@@ -10,6 +10,7 @@ using JalvaTec.eForms.VO;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.Services.Business.Formulary;
 using System;
+using System.Text.RegularExpressions;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -76,6 +77,7 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
             {
                 _confirmFormClosing = true;
             }
+            _formularioDefaultEditado = true;
 
             DoOperation();
         }
@@ -369,6 +371,39 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                         ConnectorMain.Instance.ShowMessage("", MessageEnum.None);
                     }
                 }
+            }
+
+            // The keys "name" and "value" must match the column names of dtAutomaticFields set in
+            // InitializeComponentPart2.
+            if (e.Cell.Column.Key == "name")
+            {
+                string nameAutomaticField = e.NewValue == null ? String.Empty : e.NewValue.ToString();
+
+                // Names must be one or more ASCII letters, digits or dots. "cte.numero" passes,
+                // while an empty cell, a space or an accented letter such as "ç" cancels the edit.
+                bool isValid = Regex.IsMatch(nameAutomaticField, @"^[a-zA-Z0-9.]+$");
+
+                if (!isValid)
+                    e.Cancel = true;
+            }
+
+            if (e.Cell.Column.Key == "value")
+            {
+                // Reads the name already stored in the row, not a pending edit. A value can
+                // therefore be entered only after a valid name has been committed.
+                string nameAutomaticField = e.Cell.Row.Cells["name"].Value == null ? String.Empty : e.Cell.Row.Cells["name"].Value.ToString();
+                string valueAutomaticField = e.NewValue == null ? String.Empty : e.NewValue.ToString();
+
+                if (nameAutomaticField == String.Empty)
+                    e.Cancel = true;
+
+                // The empty name check above does not return, so both checks run and either one
+                // cancels. Values follow the same pattern as names, so spaces and accented letters
+                // are refused here too.
+                bool isValid = Regex.IsMatch(valueAutomaticField, @"^[a-zA-Z0-9.]+$");
+
+                if (!isValid)
+                    e.Cancel = true;
             }
         }
 

@@ -70,21 +70,6 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 
         #region Construtores
 
-        /// <summary>
-        /// Order matters here. InitializeComponent creates the controls that
-        /// InitializeComponentPart2 lays out and hooks events to. patternList is loaded before
-        /// either service is used, and an exception from GetAllPatterns stops the dialog from being
-        /// created.
-        /// </summary>
-        public CTeFormularyDialog()
-        {
-            InitializeComponent();
-
-            InitializeComponentValues();
-
-            _cteFormularyService = CteFormularyServicesFactory.Create();
-            InitializeComponentPart2();
-        }
 
         #endregion
 
@@ -124,172 +109,6 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 
         //Controles abertura de arquivo
 
-        private void btnFindFileClick(object sender, EventArgs e)
-        {
-
-            // This is an exact type comparison, so a control derived from Button would not match.
-            // The branches key on designer Name strings, so renaming a button silently drops its
-            // file picker.
-            if (sender.GetType() == typeof(Button))
-            {
-                Button enviador = (Button)sender;
-                // SELETCT CARGA FRACIONADA
-                if (enviador.Name == "btnNewVeicFrac1")
-                {
-                    #region Veículos NOVOS - CARGA FRACIONADA 1ª VIA
-                    // Only OK writes the path, and Cancel leaves the previously chosen file in the
-                    // box. All buttons share the one OpenFileDialog, so it keeps the last FileName
-                    // between calls.
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtNewVehiclesFractioned.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnNewVeicFrac2")
-                {
-                    #region Veículos NOVOS - CARGA FRACIONADA 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtNewVehiclesFractioned2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                //SELETECT CARGA FECAHDA
-                else if (enviador.Name == "btnVeic1")
-                {
-                    #region Veículos NOVOS - CARGA FECHADA - 1ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtNewVehiclesClosed.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnVeic2")
-                {
-                    #region Veículos NOVOS - CARGA FECHADA - 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtNewVehiclesClosed2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                //SELECT CARGA FECHADA (PERIGOSOS)
-                else if (enviador.Name == "btnNewVeicFechadoPeri")
-                {
-                    #region  Veículos NOVOS - CARGA FECHADA (PERIGOSOS) - 1ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormNewVehiclesClosedDangerous.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnNewVeicFechadoPeri2")
-                {
-                    #region Veículos NOVOS - CARGA FECHADA (PERIGOSOS) - 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormNewVehiclesClosedDangerous2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                //SELECT CARGA FRACIONADA (PERIGOSOS)
-                else if (enviador.Name == "btnNewVeicDangerousFrac1")
-                {
-                    #region Veículos NOVOS - CARGA FRACIONADA (PERIGOSOS) - 1ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormNewVehiclesDangerousFractioned.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnNewVeicDangerousFrac2")
-                {
-                    #region Veículos NOVOS - CARGA FRACIONADA (PERIGOSOS) - 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormNewVehiclesDangerousFractioned2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                //SELECT CARGA FECHADA
-                else if (enviador.Name == "btnCFECT1")
-                {
-                    #region CARGA FECHADA - 1ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormClosedBurden.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnCFECT2")
-                {
-                    #region CARGA FECHADA - 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormClosedBurden2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                //SELECT CARGA FECHADA (PERIGOSOS)
-                else if (enviador.Name == "btnCFECT1PERI")
-                {
-                    #region CARGA FECHADA (PERIGOSOS) - 1ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormDangerousClosedBurden.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnCFECT2PERI")
-                {
-                    #region CARGA FECHADA (PERIGOSOS) - 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormDangerousClosedBurden2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                //SELECT CARGA FRACIONADA (PERIGOSOS)
-                else if (enviador.Name == "btnCFRACT1PERI")
-                {
-                    #region CARGA FRACIONADA (PERIGOSOS) - 1ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormDangerousBurden.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnCFRACT2PERI")
-                {
-                    #region CARGA FRACIONADA (PERIGOSOS) - 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormDangerousBurden2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                //SELECT CARGA FRACIONADA
-                else if (enviador.Name == "btnCFRACT1")
-                {
-                    #region CARGA FRACIONADA - 1ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormFractionedBurden.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-                else if (enviador.Name == "btnCFRACT2")
-                {
-                    #region CARGA FRACIONADA - 2ª VIA
-                    if (OpenFileDialog.ShowDialog() == DialogResult.OK)
-                    {
-                        txtFormFractionedBurden2.Text = OpenFileDialog.FileName;
-                    }
-                    #endregion
-                }
-            }
-        }
 
 
         //Funções de Validação
@@ -833,48 +652,9 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 
 
 
-        private void NumericTxtValidationError(object sender, ValidationErrorEventArgs e)
-        {
-
-        }
 
         #endregion
 
-        private void automaticFieldsGrid_BeforeCellUpdate(object sender, Infragistics.Win.UltraWinGrid.BeforeCellUpdateEventArgs e)
-        {
-            // The keys "name" and "value" must match the column names of dtAutomaticFields set in
-            // InitializeComponentPart2.
-            if (e.Cell.Column.Key == "name")
-            {
-                string nameAutomaticField = e.NewValue == null ? String.Empty : e.NewValue.ToString();
-
-                // Names must be one or more ASCII letters, digits or dots. "cte.numero" passes,
-                // while an empty cell, a space or an accented letter such as "ç" cancels the edit.
-                bool isValid = Regex.IsMatch(nameAutomaticField, @"^[a-zA-Z0-9.]+$");
-
-                if (!isValid)
-                    e.Cancel = true;
-            }
-
-            if (e.Cell.Column.Key == "value")
-            {
-                // Reads the name already stored in the row, not a pending edit. A value can
-                // therefore be entered only after a valid name has been committed.
-                string nameAutomaticField = e.Cell.Row.Cells["name"].Value == null ? String.Empty : e.Cell.Row.Cells["name"].Value.ToString();
-                string valueAutomaticField = e.NewValue == null ? String.Empty : e.NewValue.ToString();
-
-                if (nameAutomaticField == String.Empty)
-                    e.Cancel = true;
-
-                // The empty name check above does not return, so both checks run and either one
-                // cancels. Values follow the same pattern as names, so spaces and accented letters
-                // are refused here too.
-                bool isValid = Regex.IsMatch(valueAutomaticField, @"^[a-zA-Z0-9.]+$");
-
-                if (!isValid)
-                    e.Cancel = true;
-            }
-        }
 
         public string pathFormulary = "";
         /// <summary>
@@ -888,14 +668,6 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 
         }
 
-        /// <summary>
-        /// Any change marks the template as edited. The handler cannot tell user edits from values
-        /// set by code, such as a duplex handler clearing a path box that is hooked here.
-        /// </summary>
-        private void ValueChangedEvent(object sender, EventArgs e)
-        {
-            _formularioDefaultEditado = true;
-        }
 
         /// <summary>
         /// Sets up the general tab, the automatic fields grid and the new vehicles groups on
