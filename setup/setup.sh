@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Creates the databases the programs open (eForms, Cold, licence, certificate API, PowerBI, DocSearch) on the local
 # MariaDB, a user for them, and loads the schema files: setup/schema/<database>*.sql goes into <database>.
+# Then writes the registry settings (Mono registry emulation) the JalvaTec programs read at start.
 set -eu
 cd "$(dirname "$0")"
 DB_USER=${DB_USER:-backend}
@@ -16,3 +17,14 @@ for f in schema/*.sql; do
   db=$(basename "$f" .sql); db=${db%%_*}
   mysql -uroot "$db" < "$f"
 done
+# The settings the JalvaTec programs read at start, in Mono's registry emulation (HKLM). The connection string is
+# kept as plain text: DatabaseContext takes the raw value when it does not decrypt.
+WORK=${EFORMS_WORK:-/var/lib/eforms}
+mkdir -p "$WORK"
+csharp -e "
+var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\");
+key.SetValue(\"Provider\", \"6\");
+key.SetValue(\"ConnectionString\", \"Server=127.0.0.1;Port=3306;Database=eforms;Uid=$DB_USER;Pwd=$DB_PASSWORD;SslMode=Disabled\");
+key.SetValue(\"PathWorkFolder\", \"$WORK\");
+Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Forms\").SetValue(\"PathWorkFolder\", \"$WORK\");
+"
