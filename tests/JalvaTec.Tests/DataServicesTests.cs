@@ -3,16 +3,20 @@ using System.Xml.Linq;
 using JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt;
 using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.Extensions.Helper;
+using JalvaTec.eForms.DataServices.XmlData;
+using JalvaTec.eForms.DataServices.XmlData.Parameters;
+using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using Xunit;
 
 namespace JalvaTec.Tests
 {
-    // D1/D2: the NF-e 4.00, CT-e 3.00/4.00 and MDF-e 3.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
+    // D1/D2/D3: the NF-e 4.00, CT-e 3.00/4.00 and MDF-e 3.00 TXT layouts (records 0000..6510, ';' separated) converted to the enviNFe XML,
     // and the verification (field chains and record-order tree) the engine runs before sending.
     [Collection("DataServices")]
     public class DataServicesTests
@@ -79,6 +83,25 @@ namespace JalvaTec.Tests
             "18100;3304557;RIO DE JANEIRO\n" +
             "18130;35240198765432000198550010000000011000000019;;\n" +
             "19000;;1;;5000.00;01;100.0000";
+
+        // Simplified CT-e 4.00 layout (records 00000..22000).
+        private const string CTeSimp400Txt =
+            "00000;4.00;1;CTe35240112345678000195570010000000011000000016\n" +
+            "10000;35;00000001;5353;PRESTACAO DE SERVICO DE TRANSPORTE;57;1;1;2024-01-15T10:00:00-03:00;1;1;6;2;5;0;1.0;3550308;SAO PAULO;SP;01;0;SP;RJ;1;;\n" +
+            "12000;12345678000195;123456789012;;TRANSPORTADORA TESTE LTDA;TRANSP;3;\n" +
+            "12010;RUA A;100;;CENTRO;3550308;SAO PAULO;01001000;SP;1133334444\n" +
+            "13000;0;1;98765432000198;ISENTO;TOMADOR TESTE SA;;;\n" +
+            "13010;RUA B;200;;JARDIM;3550308;SAO PAULO;01002000;SP;1058;BRASIL\n" +
+            "14000;5000.00;PRODUTOS DIVERSOS;;\n" +
+            "14010;01;PESO BRUTO;100.0000\n" +
+            "15000;3550308;SAO PAULO;3304557;RIO DE JANEIRO;100.00;100.00\n" +
+            "15010;FRETE PESO;100.00\n" +
+            "15100;35240198765432000198550010000000011000000019;;\n" +
+            "15900;4.00\n" +
+            "16000;12345678\n" +
+            "21000\n" +
+            "21100;00;100.00;12.00;12.00\n" +
+            "22000;100.00;100.00;";
 
         private static TransformToXmlEngineNFe400 Engine(string txt)
         {
@@ -279,6 +302,143 @@ namespace JalvaTec.Tests
 
             Assert.Equal("2024-01-15T10:00:00-03:00", DataServiceHelper.ChangeDate(utc, 35)); // SP
             Assert.StartsWith("2024-01-15T08:00:00", DataServiceHelper.ChangeDate(utc, 12)); // AC
+        }
+
+        // D3: print data (the register list the forms are filled from) of an authorised NF-e 4.00.
+        [Fact]
+        public void NFe400_print_data_is_built_from_the_authorised_xml()
+        {
+            var xml = XDocument.Parse(Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            var proc = new XElement(nfe + "nfeProc", new XAttribute("versao", "4.00"),
+                xml.Descendants(nfe + "NFe").Single(),
+                new XElement(nfe + "protNFe", new XAttribute("versao", "4.00"),
+                    new XElement(nfe + "infProt",
+                        new XElement(nfe + "tpAmb", "2"),
+                        new XElement(nfe + "chNFe", "35240112345678000195550010000000011000000019"),
+                        new XElement(nfe + "nProt", "135240000000001"),
+                        new XElement(nfe + "cStat", "100"))));
+
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new NFeXmlDataParameters
+            {
+                Xml = proc.ToString(),
+                DocumentKey = "35240112345678000195550010000000011000000019",
+                FilePath = "nota.xml"
+            };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, IsDanfe = true, Path = "danfe.frm" });
+
+            var data = XmlDataService.GetXmlDataNFe(parameters);
+
+            string Register(string name) =>
+                System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
+            Assert.Equal("1", Register("IDE_NNF"));
+            Assert.Equal("12.345.678/0001-95", Register("EMIT_CNPJ"));
+            Assert.Equal("PRODUTO TESTE", Register("DET_PROD_XPROD.0"));
+            Assert.Equal("18.00", Register("DET_IMPOSTO_ICMS_ICMS_VICMS.0"));
+            Assert.Equal("9 - Sem Frete", Register("TRANSP_MODFRETE"));
+            Assert.Equal("100.00", Register("TOTAL_ICMSTOT_VNF"));
+        }
+
+        [Fact]
+        public void CTe400_print_data_is_built_from_the_authorised_xml()
+        {
+            var engine = new TransformToXmlEngineCTe400();
+            engine.Parans.StringTxt = CTe400Txt;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            var proc = new XElement(cte + "cteProc", new XAttribute("versao", "4.00"),
+                xml.Descendants(cte + "CTe").Single(),
+                new XElement(cte + "protCTe", new XElement(cte + "infProt", new XElement(cte + "tpAmb", "2"), new XElement(cte + "cStat", "100"))));
+
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new CTeXmlDataParameters
+            {
+                Xml = proc.ToString(),
+                DocumentKey = "35240112345678000195570010000000011000000016",
+                FilePath = "cte.xml",
+                FormularyCTe = new FormularyCTe { Id = 1 }
+            };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "dacte.frm" });
+            parameters.FormularyCTe.RoadModal.FileNameFirstPage = "dacte_rodo.frm";
+            parameters.FormularyCTe.RoadModal300.Burden.FileNameFirstPage = "dacte_carga.frm";
+
+            var data = XmlDataService.GetXmlDataCTe(parameters);
+
+            Assert.Equal("1", Register(data, "IDE_NCT"));
+            Assert.Equal("SAO PAULO SP", Register(data, "IDE_ORIGEM"));
+            Assert.Equal("98.765.432/0001-98", Register(data, "REM_CPFCNPJ"));
+            Assert.Equal("FRETE PESO", Register(data, "VPREST_COMP_XNOME.0"));
+        }
+
+        [Fact]
+        public void MDFe300_print_data_is_built_from_the_authorised_xml()
+        {
+            var engine = new TransformToXmlEngineMDFe300();
+            engine.Parans.StringTxt = MDFe300Txt;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
+            var proc = new XElement(mdfe + "mdfeProc", new XAttribute("versao", "3.00"),
+                xml.Descendants(mdfe + "MDFe").Single(),
+                new XElement(mdfe + "protMDFe", new XElement(mdfe + "infProt", new XElement(mdfe + "tpAmb", "2"), new XElement(mdfe + "cStat", "100"))));
+
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new MDFeXmlDataParameters
+            {
+                Xml = proc.ToString(),
+                DocumentKey = "35240112345678000195580010000000011000000010",
+                FilePath = "mdfe.xml",
+                FormularyMDFe = new FormularyMDFe { Id = 1 }
+            };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "damdfe.frm" });
+            parameters.FormularyMDFe.RoadModal.FileNameFirstPage = "damdfe_rodo.frm";
+
+            var data = XmlDataService.GetXmlDataMDFe(parameters);
+
+            Assert.Equal("ABC1D23", Register(data, "INFMODAL_RODO_VEICTRACAO_PLACA"));
+            Assert.Equal("123.456.789-09", Register(data, "INFMODAL_RODO_VEICTRACAO_CONDUTOR_CPF.0"));
+            Assert.Equal("RIO DE JANEIRO", Register(data, "INFDOC_INFMUNDESCARGA_XMUNDESCARGA.0"));
+            Assert.Equal("EMITIDO EM AMBIENTE DE HOMOLOGAÇÃO - SEM VALOR FISCAL", Register(data, "IDE_HOMOLOG_INFO"));
+        }
+
+        private static string Register(string data, string name) =>
+            System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
+
+        [Fact]
+        public void CTeSimp400_txt_is_converted_to_the_CTeSimp_xml_and_verified()
+        {
+            AbstractTransformToXmlEngine Setup(string txt)
+            {
+                var e = new TransformToXmlEngineCTeSimp400();
+                e.Parans.StringTxt = txt;
+                e.Parans.SplitterCharacter = ';';
+                e.Parans.Signature = SignatureState.SignatureNone;
+                e.Parans.AutomaticVerProc = "1.0";
+                return e;
+            }
+
+            var verify = Setup(CTeSimp400Txt);
+            verify.VerifyText(TransformEngineEnum.Send);
+            Assert.Empty(verify.ListError);
+
+            var badCfop = Setup(CTeSimp400Txt.Replace(";5353;", ";53X3;"));
+            badCfop.VerifyText(TransformEngineEnum.Send);
+            Assert.Contains(badCfop.ListError, e => e.IdGroup == "10000" && e.Tag == "CFOP");
+
+            var convert = Setup(CTeSimp400Txt);
+            var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(convert.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            var det = xml.Descendants(cte + "det").Single();
+            Assert.Equal("1", (string)det.Attribute("nItem"));
+            Assert.Equal("RIO DE JANEIRO", det.Element(cte + "xMunFim").Value);
+            Assert.Equal("100.00", xml.Descendants(cte + "total").Single().Element(cte + "vTRec").Value);
         }
     }
 }
