@@ -1,0 +1,78 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using JalvaTec.Mapper;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// Starts a virtual X server (Debian's Xvfb) when the run has no display, so the mapper's WinForms
+    /// controls can be created; stopped again when the tests end.
+    /// </summary>
+    public class MapperDisplay : IDisposable
+    {
+        private readonly Process _xvfb;
+
+        public MapperDisplay()
+        {
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;
+            _xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -nolisten tcp -screen 0 1024x768x24")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            });
+            Environment.SetEnvironmentVariable("DISPLAY", ":" + _xvfb.StandardOutput.ReadLine().Trim());
+        }
+
+        public void Dispose()
+        {
+            if (_xvfb != null && !_xvfb.HasExited) _xvfb.Kill();
+        }
+    }
+
+    /// <summary>
+    /// 001 Mapper (T1): a TXT print file is laid on the mapper's grid, one character per 13 x 15 px cell,
+    /// and a form field (Item) placed over it reports its line, column, length and the text under it.
+    /// </summary>
+    public class MapperTests : IClassFixture<MapperDisplay>
+    {
+        [Fact]
+        public void T1_FieldPlacedOnPrintFileReadsItsCells()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "NOTA FISCAL DE SERVICO\nNUMERO    123456  SERIE 1\nEMISSAO   14/12/2026\n", Encoding.GetEncoding(28591));
+            var grid = new Grid();
+            grid.setDocument(File.ReadAllText(file, Encoding.GetEncoding(28591)));
+            File.Delete(file);
+
+            // the field NUMERO dropped on line 1, column 10, six cells wide
+            var field = new Item { Name = "NUMERO", DataType = "NUMERO", Top = 1 * 15, Left = 10 * 13, Width = 6 * 13 };
+            grid.Controls.Add(field);
+            ButtonPosition position = null;
+            grid.GetPosition += p => position = p;
+            typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(field, new object[] { EventArgs.Empty });
+
+            Assert.Equal("1", position.Line);
+            Assert.Equal("10", position.Column);
+            Assert.Equal("6", position.Lenght);
+            Assert.Equal("123456", position.Value);
+        }
+
+        [Fact]
+        public void MaskAcceptsOnlyValuesOfItsShape()
+        {
+            var mask = new Mask();
+            Assert.True(mask.ValidateMask("14/12/2026", "##/##/####"));
+            Assert.False(mask.ValidateMask("14-12-2026", "##/##/####"));
+            // characters left over after the mask make the value invalid
+            Assert.False(mask.ValidateMask("123", "##"));
+            // '*' runs up to a separator, which the mask must then name
+            Assert.True(mask.ValidateMask("1.234,56", "*.*,*"));
+            Assert.False(mask.ValidateMask("1234/56", "*,*"));
+        }
+    }
+}
