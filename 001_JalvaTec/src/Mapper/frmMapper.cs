@@ -525,7 +525,7 @@ namespace JalvaTec.Mapper
             try
             {
                 // Abre o arquivo texto para fazer a leitura.
-                StreamReader sr = new StreamReader(this.strFileName);
+                StreamReader sr = new StreamReader(this.FilePath);
 
                 int intLine = 0;
 
