@@ -87,8 +87,7 @@ namespace JalvaTec.eForms.Mapper.Util {
 
             JOB_INFO_1[] Jobs = new JOB_INFO_1[cJob];
 
-            // Converting the pointer with ToInt32 overflows for addresses above 32 bits.
-            int offset = pJobs.ToInt32();
+            long offset = pJobs.ToInt64();
             for (int i = 0; i < cJob; i++) {
                 Jobs[i] = (JOB_INFO_1)Marshal.PtrToStructure(new IntPtr(offset), typeof(JOB_INFO_1));
                 offset += Marshal.SizeOf(typeof(JOB_INFO_1));
