@@ -1,5 +1,6 @@
 using System.Xml.Linq;
 using JalvaTec.Util;
+using JalvaTec.Security;
 
 namespace JalvaTec.eForms.VO.TechnicalManager
 {
