@@ -1,7 +1,7 @@
 namespace JalvaTec.eForms.VO.DbMaintenance
 {
     /// <summary>
-    /// Critical raises index and statistic problems from Alert to Critical.
+    /// Critical raises index and statistic problems from Warning to Critical.
     /// </summary>
     public class TableVO : Entity
     {
