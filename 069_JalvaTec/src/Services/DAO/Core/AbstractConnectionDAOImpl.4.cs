@@ -95,7 +95,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // Runs on the current connection and transaction, so the insert commits or rolls back
             // with the caller's work.
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlCommand, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlCommand, parameters, false);
         }
 
         /// <summary>
@@ -554,7 +554,7 @@ namespace JalvaTec.Services.DAO.Core
             // FillNFeConnection reads any value above zero as enabled.
             parameters.Add("ACTIVEDSVRS", objNfeConnection.IsSVRSEnabled ? 1 : 0);
             parameters.Add("ID", objNfeConnection.id);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
 
         /// <summary>

@@ -147,7 +147,7 @@ namespace JalvaTec.Services.DAO.Core
             // not fail here.
             parameters.Add("ID", objMdfeConnection.id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, SQL, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, SQL, parameters, false);
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace JalvaTec.Services.DAO.Core
             parametersSQL.Add("OUTPUTFILEPATH", objConnection.OutputFilePath);
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text,
-                                           SQL, parametersSQL);
+                                           SQL, parametersSQL, false);
         }
 
         public FileOutputConnectionVO FindFileOutputByCode(int id)
@@ -405,7 +405,7 @@ namespace JalvaTec.Services.DAO.Core
             parametersSQL.Add("ID", obj.id);
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text,
-                                           SQL, parametersSQL);
+                                           SQL, parametersSQL, false);
 
         }
 
@@ -453,7 +453,7 @@ namespace JalvaTec.Services.DAO.Core
             parametersSQL.Add("USEJOBENCODING", objConnection.UseJobEncoding.GetHashCode());
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text,
-                                           SQL, parametersSQL);
+                                           SQL, parametersSQL, false);
         }
 
         public DataBaseOutputConnectionVO FindDatabaseOutputByCode(int id)
@@ -546,7 +546,7 @@ namespace JalvaTec.Services.DAO.Core
             parametersSQL.Add("USEJOBENCODING", obj.UseJobEncoding.GetHashCode());
             parametersSQL.Add("ID", obj.id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, SQL, parametersSQL);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, SQL, parametersSQL, false);
         }
 
         #endregion
@@ -726,7 +726,7 @@ namespace JalvaTec.Services.DAO.Core
             }
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction,
-                                           CommandType.Text, stmt, parametersSQL);
+                                           CommandType.Text, stmt, parametersSQL, false);
         }
 
         #endregion

@@ -176,7 +176,7 @@ namespace JalvaTec.Services.DAO.Core
             objListParam.Add("JOBKEYRECEPCAO", objEntryTorrelioJob.JobKeyEntry?.Trim());
 
             // The insert runs inside the caller's transaction, and nothing here commits it.
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strCmd, objListParam);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strCmd, objListParam, false);
             // The identity is read on the same connection and transaction straight after the
             // insert. The job's id is set before its formularies are saved.
             objEntryTorrelioJob.id = (int)dbProvider.GetIdentity("TBNDDJOB", dbConnection, dbTransaction);
@@ -268,7 +268,7 @@ namespace JalvaTec.Services.DAO.Core
             else
                 objListParam.Add("INPUTCONNECTIONID", DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strCmd, objListParam);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strCmd, objListParam, false);
 
             // The new id is only returned. job.id is not updated, unlike in AddTorrelioEntryJob.
             return (int)dbProvider.GetIdentity("TBNDDJOB", dbConnection, dbTransaction);

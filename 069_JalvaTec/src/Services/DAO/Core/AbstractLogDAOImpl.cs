@@ -572,7 +572,7 @@ namespace JalvaTec.Services.DAO.Core
                                            dbTransaction,
                                            CommandType.Text,
                                            sql, parameters,
-                                           useTransaction: false);
+                                           false);
 
             // Removes the lot's process links that are not in EventProcessIdList. A null or empty
             // list removes nothing, not everything.
@@ -597,7 +597,7 @@ namespace JalvaTec.Services.DAO.Core
                                                dbTransaction,
                                                CommandType.Text,
                                                sql, parameters,
-                                               useTransaction: false);                
+                                               false);                
             }
         }
 
@@ -615,7 +615,7 @@ namespace JalvaTec.Services.DAO.Core
                                             CommandType.Text,
                                             sql,
                                             parameters,
-                                            useTransaction: false);
+                                            false);
         }
 
         /// <summary>
@@ -661,7 +661,7 @@ namespace JalvaTec.Services.DAO.Core
                                             CommandType.Text,
                                             sqlFinal,
                                             parameters, 
-                                            useTransaction:false);
+                                            false);
         }
         #endregion
     }

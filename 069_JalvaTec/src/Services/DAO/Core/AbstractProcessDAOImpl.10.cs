@@ -78,7 +78,7 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add("MSGDESCRIPTION", request.ErrorDescription);
             parameters.Add("ID", request.Id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add("STATUS", RecopiStatusEnum.NotProcessed.GetHashCode());
             parameters.Add("OLDSTATUS", RecopiStatusEnum.InProcess.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
 
         public void UpdateRecopiStatus(long id, RecopiStatusEnum status)
@@ -108,7 +108,7 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add("STATUS", status.GetHashCode());
             parameters.Add("ID", id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
 
         protected RecopiVO BuildRecopiRegister(DataRow row)
@@ -486,7 +486,7 @@ namespace JalvaTec.Services.DAO.Core
             parametros.Add("CNPJORDEM", cnpjNumbers.CnpjOrdem.HasValue ? (object)cnpjNumbers.CnpjOrdem.Value : DBNull.Value);
             parametros.Add("CNPJDV", cnpjNumbers.CnpjDv.HasValue ? (object)Convert.ToInt32(cnpjNumbers.CnpjDv.Value) : DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parametros);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parametros, false);
         }
 
         public MdfeConsultNotClosedVO FindRegisterPendingConsultByRegistryProcessId(long processId)
@@ -533,7 +533,7 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add("ID", consult.Id);
             parameters.Add("DESCRIPTIONERROR", consult.DescriptionError);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
     }
 }

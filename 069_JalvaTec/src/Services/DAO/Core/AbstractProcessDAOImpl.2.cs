@@ -79,7 +79,7 @@ namespace JalvaTec.Services.DAO.Core
                 parameters.Add("CNPJORDEM", cnpj.CnpjOrdem);
                 parameters.Add("CNPJDV", cnpj.CnpjDv == null ? (int?)null : cnpj.CnpjDv);
 
-                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
             }
         }
 
@@ -122,7 +122,7 @@ namespace JalvaTec.Services.DAO.Core
                 parameters.Add("STATUS", consult.Status.GetHashCode());
                 parameters.Add("ID", consult.Id);
 
-                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
             }
         }
 

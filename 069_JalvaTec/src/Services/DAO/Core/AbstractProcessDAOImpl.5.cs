@@ -55,7 +55,7 @@ namespace JalvaTec.Services.DAO.Core
             // other status are left unchanged.
             commandParameters.Add("PROCESSSTATUS", NewProcessStatus.InProcessing.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, commandParameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, commandParameters, false);
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace JalvaTec.Services.DAO.Core
             bool useSqlServer = DatabaseContext.Instance.Provider is ConnectorSqlServerProvider;
             sql = string.Format(sql, useSqlServer ? "WITH(ROWLOCK)" : string.Empty, dbProvider.DBParameterPrefix(), useSqlServer ? "WITH(NOLOCK)" : string.Empty, arrayExecutorParamsWithPrefix); 
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, comandParams);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, comandParams, false);
         }
 
         /// <summary>
@@ -487,7 +487,7 @@ namespace JalvaTec.Services.DAO.Core
             commandParameters.Add("JOBID", jobId);
             commandParameters.Add("PROCESSSTATUS", NewProcessStatus.InProcessing.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, commandParameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, commandParameters, false);
         }
 
         /// <summary>

@@ -188,7 +188,7 @@ namespace JalvaTec.Services.DAO.Core
             dbParams.Add("EMAIL", user.Email);
 
             // Inserir no banco de dados.
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, dbParams);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, dbParams, false);
             user.ID = (int)dbProvider.GetIdentity("TBUSER", dbConnection, dbTransaction);
 
             if (user.Kind == UserComponentKindEnum.Group)
@@ -290,7 +290,7 @@ namespace JalvaTec.Services.DAO.Core
             sql = String.Format(sql, dbProvider.DBParameterPrefix());
             param.Add("ID", user.ID);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, param, false);
 
             if (user.Kind == UserComponentKindEnum.Group)
             {
@@ -942,7 +942,7 @@ namespace JalvaTec.Services.DAO.Core
                 parameters.Add("PROFILEID", monitorPermission.Profile.ID);
             }
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
         #endregion
 
@@ -960,7 +960,7 @@ namespace JalvaTec.Services.DAO.Core
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("PWD", user.Password);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -987,7 +987,7 @@ namespace JalvaTec.Services.DAO.Core
             else
                 parameters.Add("PROFILEID", DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -1041,7 +1041,7 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add("EMAILACCOUNTID", permission.EmailAccount.Id);
             parameters.Add("DENIED", permission.Denied ? 1 : 0);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
 
         }
 
@@ -1296,7 +1296,7 @@ namespace JalvaTec.Services.DAO.Core
             param.Add("FIELDNAME", userPermissions.FieldName);
             param.Add("DENIED", denied.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, param, false);
         }
 
         /// <summary>
@@ -1317,7 +1317,7 @@ namespace JalvaTec.Services.DAO.Core
                 sql = String.Format(@"DELETE FROM TBCOLDPERMISSION WHERE USERID = {0} AND COLDCONNECTIONID = {1} AND FIELDNAME = {2}FIELDNAME AND DENIED = {3}", userPermissions.UserID, 
                     userPermissions.ConnectionID, dbProvider.DBParameterPrefix(), denied ? 1 : 0);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -1825,7 +1825,7 @@ namespace JalvaTec.Services.DAO.Core
             DataBaseParameters parameters = new DataBaseParameters();
 
             parameters.Add("USERID", userId);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -1851,7 +1851,7 @@ namespace JalvaTec.Services.DAO.Core
                 {
                     parameters.Add("PROFILEID", null);
                 }
-                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
             }
         }
 
@@ -1878,7 +1878,7 @@ namespace JalvaTec.Services.DAO.Core
                 parameters.Add("USERID", item.UserID);
                 parameters.Add("COLDCONNECTIONID", item.ColdId);
 
-                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
             }
         }
 
@@ -1923,7 +1923,7 @@ namespace JalvaTec.Services.DAO.Core
                         {
                             parameters.Add("PROFILEID", System.DBNull.Value);
                         }
-                        DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+                        DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
                     }
                 }
                 else
@@ -1940,7 +1940,7 @@ namespace JalvaTec.Services.DAO.Core
                     else
                         parameters.Add("PROFILEID", System.DBNull.Value);
 
-                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
                 }
 
 

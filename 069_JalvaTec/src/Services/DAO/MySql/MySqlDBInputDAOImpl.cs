@@ -126,7 +126,7 @@ namespace JalvaTec.Services.DAO.MySql
             sqlParams.Add(paramDOCUMENTUSER);
             sqlParams.Add(paramKIND);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlText, sqlParams);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlText, sqlParams, false);
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace JalvaTec.Services.DAO.MySql
             sqlParams.Add(paramStatus);
             sqlParams.Add(paramKind);
 
-            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, sqlParams);
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, sqlParams, false);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace JalvaTec.Services.DAO.MySql
                 paramInputId
             };
 
-            result = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlText, sqlParams);
+            result = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlText, sqlParams, false);
 
             return result;
         }
@@ -109,7 +109,7 @@ namespace JalvaTec.Services.DAO.MySql
             sqlParams.Add(paramFileName);
             sqlParams.Add(paramInputId);
 
-            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, sqlParams);
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, sqlParams, false);
         }
     }
 }

@@ -121,7 +121,7 @@ namespace JalvaTec.Services.DAO.Oracle
 			param.Add("CNPJEMITDV", cnpjAlfaParams.CnpjDv);
 			if (!insert)
 				param.Add("LOGDOCID", document.DocumentId);
-			DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, behavior, param);
+			DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, behavior, param, false);
 		}
 
 		public override void InsertLogMessage(LogDocumentMessageVO message)
@@ -146,7 +146,7 @@ namespace JalvaTec.Services.DAO.Oracle
 			param.Add("MSGDESCRIPTION", message.MessageDesc);
 			param.Add("MSGTYPE", (int)message.MessageType);
 
-			DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, behavior, param);
+			DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, behavior, param, false);
 		}
 
 		public override void RemoveAllLogStatusByLogDocId(long logDocId, LogDocumentStatusEnum kind)
@@ -162,7 +162,7 @@ namespace JalvaTec.Services.DAO.Oracle
 			param.Add("KIND", kind.GetHashCode());
 			param.Add("DATESEARCH", DateTime.Now);
 
-			DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+			DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
 		}
 
 		public override string FindExtraDocByDocumentNumberCutAndJobID(DocNumberFields docNumberCutParams, long jobId)

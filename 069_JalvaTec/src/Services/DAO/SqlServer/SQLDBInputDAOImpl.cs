@@ -35,7 +35,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             prms.Add(prmUser);
             prms.Add(prmKind);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQL, prms);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQL, prms, false);
         }
 
         public DataSet GetDocument(string query)
@@ -56,7 +56,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             string strSQLUpdateInputStatus = "UPDATE " + tableName + " WITH(ROWLOCK)" + " SET STATUS = 1 WHERE ID = {0}ID";
             strSQLUpdateInputStatus = string.Format(strSQLUpdateInputStatus, strPrefixoParametro);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQLUpdateInputStatus, prmsUpdateInputStatus);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQLUpdateInputStatus, prmsUpdateInputStatus, false);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             prmsDeleteInput.Add(prmInsertdate);
             string strSQLDelete = string.Format("DELETE TOP({0}) FROM {1} WHERE INSERTDATE < (GETDATE() - {2})", maxRegs, tableName, retentionDays);
 
-            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQLDelete, prmsDeleteInput);
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQLDelete, prmsDeleteInput, false);
         }
 
         /// <summary>

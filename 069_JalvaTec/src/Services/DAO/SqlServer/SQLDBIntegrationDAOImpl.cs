@@ -227,7 +227,7 @@ namespace JalvaTec.Services.DAO.SqlServer
                 prmInputId
             };
 
-            intAdd = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQLSecure, prmsInsertDatabaseIntegrationOutPut);
+            intAdd = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, strSQLSecure, prmsInsertDatabaseIntegrationOutPut, false);
             return intAdd;
         }
 

@@ -123,7 +123,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             }
             else
             {
-                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, cmdText, dbParameters);
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, cmdText, dbParameters, false);
             }
         }
 
@@ -188,7 +188,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             dbParameters.Add("KIND", kind.GetHashCode());
             dbParameters.Add("DATESEARCH", DateTime.Now);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, cmdText, dbParameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, cmdText, dbParameters, false);
         }
     }
 }

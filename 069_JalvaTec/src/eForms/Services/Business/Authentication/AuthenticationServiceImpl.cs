@@ -3,6 +3,7 @@ using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.Services.DAO;
+using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Authentication;
 using JalvaTec.Services.DAO;
 

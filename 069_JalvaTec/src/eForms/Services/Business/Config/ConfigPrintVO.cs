@@ -25,16 +25,16 @@ namespace JalvaTec.eForms.Services.Business.Config
         public long LogotipoIdEntryMDFe { get; set; }
 
         [XmlIgnore()]
-        public FormatFields FormatFieldsNFe { get; set; }
+        public JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.FormatFields FormatFieldsNFe { get; set; }
 
         [XmlIgnore()]
-        public FormatFields FormatFieldsCTe { get; set; }
+        public JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.FormatFields FormatFieldsCTe { get; set; }
 
         [XmlIgnore()]
-        public FormatFields FormatFieldsCTeOS { get; set; }
+        public JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.FormatFields FormatFieldsCTeOS { get; set; }
 
         [XmlIgnore()]
-        public FormatFields FormatFieldsMDFe { get; set; }
+        public JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.FormatFields FormatFieldsMDFe { get; set; }
 
 
         [XmlIgnore()]

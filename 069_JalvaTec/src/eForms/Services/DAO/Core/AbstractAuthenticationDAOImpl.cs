@@ -24,7 +24,7 @@ namespace JalvaTec.eForms.Services.DAO.Core {
             dbParameters.Add("AUTHENTICATIONURL", authentication.AuthenticationUrl);
             dbParameters.Add("ADDOMAIN", authentication.AdDomain);            
 
-            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sqlInsert, dbParameters);
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sqlInsert, dbParameters, false);
             // The id is read on the same connection and transaction straight after the insert so
             // that it belongs to this row; keep other statements out of between.
             authentication.Id = dbProvider.GetIdentity("TBAUTHORGANIZATION", this.dbConnection, this.dbTransaction);
@@ -40,7 +40,7 @@ namespace JalvaTec.eForms.Services.DAO.Core {
             dbParameters.Add("AUTHENTICATIONURL", authentication.AuthenticationUrl);
             dbParameters.Add("ADDOMAIN", authentication.AdDomain);
             dbParameters.Add("ID", authentication.Id);
-            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sqlUpdate, dbParameters);
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sqlUpdate, dbParameters, false);
         }
 
         public void DeleteAuthentication(long id) {

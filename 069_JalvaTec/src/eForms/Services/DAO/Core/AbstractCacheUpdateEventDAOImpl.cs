@@ -39,7 +39,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             string sql = string.Format("DELETE FROM TBCACHEUPDATES WHERE ID = {0}ID", dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("ID", id);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
     }
 }

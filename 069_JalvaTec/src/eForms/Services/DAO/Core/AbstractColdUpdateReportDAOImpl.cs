@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add(dbProvider.CreateParameter("IDE_ID", IDE_ID, ParameterDirection.Input, DbType.AnsiString));
 
             // Returns true only if at least one target row matched all three key values.
-            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, parameters) > 0;
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, parameters, false) > 0;
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             DataBaseParameters updateParameters = new DataBaseParameters();
             updateParameters.Add("STATUS", status.GetHashCode());
             updateParameters.Add("ID", id);
-            int rowsAffected = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, updateParameters);
+            int rowsAffected = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, updateParameters, false);
             return rowsAffected > 0;
         }
 
@@ -250,7 +250,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("DOCUMENTKEY", coldUpdate.DocumentKey);
             parameters.Add("KIND", coldUpdate.Kind);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // Status 1 rows are removed once STARTDATE is more than 24 hours old.
             parameters.Add("ThresholdDate", DateTime.Now.AddHours(-24));
 
-            var rowsDeleted = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, queryDelete, parameters);
+            var rowsDeleted = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, queryDelete, parameters, false);
             // Clearing is needed because both statements bind the same parameter name with
             // different values.
             parameters.Clear();
@@ -279,7 +279,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // Delete records in status 4 older than the configured timeout
             parameters.Add("ThresholdDate", DateTime.Now.AddHours(-coldTimeoutNotInserted));
 
-            var rowsDeletedCancelledDocs = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, queryDeleteCancelledDocs, parameters);
+            var rowsDeletedCancelledDocs = DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, queryDeleteCancelledDocs, parameters, false);
 
             // Returns true if either delete removed at least one row.
             return rowsDeleted > 0 || rowsDeletedCancelledDocs > 0;

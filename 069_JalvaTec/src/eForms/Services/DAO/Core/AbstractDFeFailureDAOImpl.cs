@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 // stored and searched values have the same type.
                 parameters.Add("CNPJDV", cnpjAlfa.CnpjDv.HasValue ? (object)System.Convert.ToInt32(cnpjAlfa.CnpjDv.Value) : System.DBNull.Value);
 
-                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, insertQuery, parameters);
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, insertQuery, parameters, false);
             }
         }
 
@@ -130,7 +130,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             updateParameters.Add("STATUS", dFeFailure.Status.GetHashCode());
             updateParameters.Add(dbProvider.CreateParameter("LASTCONSULTATION", now, ParameterDirection.Input, DbType.DateTime));
             updateParameters.Add("ID", dFeFailure.Id);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, updateParameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, updateParameters, false);
         }
     }
 }

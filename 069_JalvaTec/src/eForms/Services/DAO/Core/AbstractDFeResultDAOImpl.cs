@@ -123,7 +123,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJORDEM", cnpjAlfanumerico.CnpjOrdem.HasValue ? cnpjAlfanumerico.CnpjOrdem.Value : (object)DBNull.Value);
             parameters.Add("CNPJDV", cnpjAlfanumerico.CnpjDv.HasValue ? Convert.ToInt32(cnpjAlfanumerico.CnpjDv.Value) : (object)DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJDV", cnpjAlfanumerico.CnpjDv.HasValue ? Convert.ToInt32(cnpjAlfanumerico.CnpjDv.Value) : (object)DBNull.Value);
             parameters.Add("NSU", NSU);
             
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("STATUS", DFeManifestationStatusEnum.PendingCreation.GetHashCode());
             parameters.Add("INSTANCEID", instanceId);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public virtual void AddDFeManifestationResult(DFeManifestationResultVO manifestation)
@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJORDEM", cnpjAlfanumerico.CnpjOrdem.HasValue ? cnpjAlfanumerico.CnpjOrdem.Value : (object)DBNull.Value);
             parameters.Add("CNPJDV", cnpjAlfanumerico.CnpjDv.HasValue ? Convert.ToInt32(cnpjAlfanumerico.CnpjDv.Value) : (object)DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public void UpdateDFeManifestationStatus(List<long> idList, DFeManifestationStatusEnum newStatus, long instanceId)
@@ -265,7 +265,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("STATUS", newStatus.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public void UpdateDFeManifestationStatus(long id, DFeManifestationStatusEnum newStatus)
@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("STATUS", newStatus.GetHashCode());
             parameters.Add("ID", id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public void RemoveDFeMAnifestation(long id)
@@ -288,7 +288,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("ID", id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         #endregion
@@ -385,7 +385,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJORDEM", cnpjAlfanumerico.CnpjOrdem.HasValue ? cnpjAlfanumerico.CnpjOrdem.Value : (object)DBNull.Value);
             parameters.Add("CNPJDV", cnpjAlfanumerico.CnpjDv.HasValue ? Convert.ToInt32(cnpjAlfanumerico.CnpjDv.Value) : (object)DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
     }
 }

@@ -203,7 +203,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // Every {0} becomes the provider's parameter prefix, so the statement must hold no
             // other braces.
             sqlCommand = string.Format(sqlCommand, dbProvider.DBParameterPrefix());
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlCommand, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlCommand, parameters, false);
         }
 
         /// <summary>
@@ -296,7 +296,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJDESTORDEM", paramsDestAlfa != null && paramsDestAlfa.CnpjOrdem.HasValue ? (object)paramsDestAlfa.CnpjOrdem.Value : DBNull.Value);
             parameters.Add("CNPJDESTDV", paramsDestAlfa != null && paramsDestAlfa.CnpjDv.HasValue ? (object)Convert.ToInt32(paramsDestAlfa.CnpjDv.Value) : DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, parameters, false);
         }
 
         public List<LogDocumentSelectedDocEntryVO> FindAllLogDocumentStatusDocEntry(LogDocumentMonitorEntryFilterVO filter)

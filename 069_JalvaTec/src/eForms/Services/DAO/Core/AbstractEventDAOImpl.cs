@@ -79,7 +79,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // New events always start with COLDED 0.
             param.Add("COLDED", 0);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
             eventProcessor.EventID = NewEventID;
         }
 
@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             param.Add("DHREGEVENTO", eventsVO.DHRegEvento);
             param.Add("COLDED", 0);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
             eventsVO.EventID = newEventID;
         }
 
@@ -140,7 +140,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // The prefix is applied last, after every piece containing {0} has been appended.
             query = string.Format(query, dbProvider.DBParameterPrefix());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
             query = string.Format(query, dbProvider.DBParameterPrefix(), paramString);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             param.Add("CREATEDATE", DateTime.Now);
             param.Add("LOTSTATUS", LotStatus.Created.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
 
             foreach (IProcessor item in lotGroup.ReadyProcessors)
             {
@@ -511,7 +511,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 param.Add("PROCESSID", item.ProcessorData.ProcessID);
                 param.Add("LOTID", NewEventLotID);
 
-                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
             }
 
             // LotId is set only after the lot and all links are written. An empty ReadyProcessors
@@ -1401,7 +1401,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             param.Add("DHREGEVENTO", adjustedEvent.DHRegEvento);
             param.Add("EVENTID", adjustedEvent.EventId);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, param, false);
         }
 
         protected string CreateCNPJFilterWhere(string cnpj, DataBaseParameters parameters, string alias = null)

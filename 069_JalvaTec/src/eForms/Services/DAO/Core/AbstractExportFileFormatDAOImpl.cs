@@ -25,7 +25,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             var parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
             parameters.Add("ID", id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("NAME", exportFile.Name);
             parameters.Add("CONFIGXML", exportFile.Config.Serialize());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
 
         public void Update(ExportFileFormatVO exportFile)
@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CONFIGXML", exportFile.Config.Serialize());
             parameters.Add("ID", exportFile.Id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
     }
 }

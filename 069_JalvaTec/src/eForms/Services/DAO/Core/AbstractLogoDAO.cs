@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 parameters.Add(dbProvider.CreateParameter("DATA", logo.Data.Compress(), ParameterDirection.Input, DbType.Binary));
 
                 // False when no row was affected, e.g. an update whose Id matches no row.
-                return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters) > 0 ? true : false;
+                return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false) > 0 ? true : false;
             }
 
             string updateQuery = "UPDATE TBLOGO SET NAME = {0}NAME, DATA = {0}DATA WHERE ID = {0}ID";
@@ -40,7 +40,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             updateParameters.Add(dbProvider.CreateParameter("DATA", logo.Data.Compress(), ParameterDirection.Input, DbType.Binary));
             updateParameters.Add(dbProvider.CreateParameter("ID", logo.Id, ParameterDirection.Input, DbType.Int64));
 
-            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, updateParameters) > 0 ? true : false;
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, updateParameters, false) > 0 ? true : false;
         }
 
         public bool DeleteLogo(long id)
@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             var parameters = new DataBaseParameters();
             parameters.Add("ID", id);
 
-            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters) > 0 ? true : false;
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false) > 0 ? true : false;
         }
 
         public IEnumerable<LogoVO> GetLogos()

@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJORDEM", cnpjs.CnpjOrdem != null ? cnpjs.CnpjOrdem.Value : (object)DBNull.Value);
             parameters.Add("CNPJDV", cnpjs.CnpjDv != null ? (object)Convert.ToInt32(cnpjs.CnpjDv.Value) : DBNull.Value);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
             // Read after the insert, on the same connection and transaction, so the identity is
             // this row's. The new ID is written back into pix, which UpdatePix later uses as its
             // only row filter.
@@ -190,7 +190,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJDV", cnpjs.CnpjDv != null ? (object)Convert.ToInt32(cnpjs.CnpjDv.Value) : DBNull.Value);
             parameters.Add("ID", pix.Id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
     }
 }

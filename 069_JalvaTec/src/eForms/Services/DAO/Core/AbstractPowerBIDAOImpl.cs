@@ -31,7 +31,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("DOCUMENTTYPE", (int)nfe.DocumentType);
             parameters.Add("CLIENTID", nfe.ClientId);
             parameters.Add("CLIENTSECRET", nfe.ClientSecret);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public void InsertNFeReceptionPowerBI(NFeReceptionPowerBIVO nfe)
@@ -55,7 +55,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("DOCUMENTTYPE", (int)nfe.DocumentType);
             parameters.Add("CLIENTID", nfe.ClientId);
             parameters.Add("CLIENTSECRET", nfe.ClientSecret);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             sql = String.Format(sql, dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("PROCNFE", procNFe);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public void InsertCTeEmissionPowerBI(CTeEmissionPowerBIVO cte)
@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("DOCUMENTTYPE", (int)cte.DocumentType);
             parameters.Add("CLIENTID", cte.ClientId);
             parameters.Add("CLIENTSECRET", cte.ClientSecret);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public void InsertCTeReceptionPowerBI(CTeReceptionPowerBIVO cte)
@@ -128,7 +128,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("DOCUMENTTYPE", (int)cte.DocumentType);
             parameters.Add("CLIENTID", cte.ClientId);
             parameters.Add("CLIENTSECRET", cte.ClientSecret);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             sql = String.Format(sql, dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("PROCCTE", procCTe);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("UPDATED", updated);
             parameters.Add("TYPE", type.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false);
         }
         private Boolean HasData(TaskRunnerTypeEnum type)
         {

@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CLIENTSECRET", nfe.ClientSecret);
             // INSERTDATE comes from the server's local clock at insert time, not from the VO.
             parameters.Add("INSERTDATE", DateTime.Now);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
 
         public void InsertNFeReceptionCFF(NFeReceptionTaxFinancialReconciliationVO nfeReception)
@@ -46,7 +46,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CLIENTSECRET", nfeReception.ClientSecret);
             // Same local-clock timestamp as the emission insert.
             parameters.Add("INSERTDATE", DateTime.Now);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
     }
 }

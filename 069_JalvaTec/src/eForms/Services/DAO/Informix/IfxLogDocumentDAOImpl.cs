@@ -212,7 +212,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             if (!isInsert)
                 dbParameters.Add("LOGDOCID", document.DocumentId);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, dbParameters);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, dbParameters, false);
         }
 
         /// <summary>

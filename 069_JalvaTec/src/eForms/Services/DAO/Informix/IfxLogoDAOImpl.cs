@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 
                     string sqlInsert = "INSERT INTO TBLOGO(NAME, DATA) VALUES(@NAME, @DATA)";
 
-                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, paramsQuery);
+                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlInsert, paramsQuery, false);
                 }
                 else
                 {
@@ -40,7 +40,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     paramsQuery.Add(dbProvider.CreateParameter("@DATA", Compression.Compress(logo.Data), ParameterDirection.Input, DbType.Binary));
                     paramsQuery.Add(dbProvider.CreateParameter("@ID", logo.Id, ParameterDirection.Input, DbType.Int64));
 
-                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlUpate, paramsQuery);
+                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlUpate, paramsQuery, false);
                 }
             }
             catch(Exception)

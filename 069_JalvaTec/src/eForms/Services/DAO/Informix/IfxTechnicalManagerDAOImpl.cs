@@ -36,7 +36,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             // Boolean.GetHashCode gives 1 for true and 0 for false.
             paramsQuery.Add("ISDEFAULT", (object)technicalManagers.IsDefault.GetHashCode());
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery, false);
 
             // The new ID is taken as the table's largest ID. This relies on no other row being
             // inserted between the insert and this read.
@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 
             paramsQuery.Add("TECHNICALMANAGERID", (object)technicalManagers.Id);
 
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery, false);
             
             // A null list leaves the manager without links. Duplicate companies in the list insert
             // duplicate link rows.
@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     paramsQuery.Add("ENTERPRISEID", (object)item.Id);
                     paramsQuery.Add("TECHNICALMANAGERID", (object)technicalManagers.Id);
 
-                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery);
+                    DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery, false);
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             paramsQuery.Add("CREATEDATE", (object)userNotification.CreateDate);
             paramsQuery.Add("EXPIRATIONDATE", (object)userNotification.ExpirationDate);
             
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery, false);
 
             userNotification.Id = dbProvider.GetIdentity("TBUSERNOTIFICATION", dbConnection, dbTransaction);
         }

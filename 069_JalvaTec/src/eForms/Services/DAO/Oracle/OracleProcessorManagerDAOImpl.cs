@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             dbParameters.Add("JOBID", jobId);
             dbParameters.Add("NUMROWS", numRowsToChange);
 
-            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters);
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters, false);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             dbParameters.Add("OLDSTATUS", statusLot.GetHashCode());
             dbParameters.Add("JOBID", jobId);
             dbParameters.Add("NUMROWS", numLotToChanges);
-            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters);
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters, false);
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             dbParameters.Add("OLDSTATUS", statusLot.GetHashCode());
             dbParameters.Add("JOBID", jobId);
             dbParameters.Add("NUMROWS", numLotToChanges);
-            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters);
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters, false);
         }
 		
 		/// <summary>
@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
 				dbParameters.Add("JOBID", jobId);
 				dbParameters.Add("NUMROWS", numRowsToChange);
 
-				DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters);
+				DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters, false);
 			}
 			else
 			{
@@ -190,7 +190,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
 				dbParameters.Add("JOBID", jobId);
 				dbParameters.Add("NUMROWS", numRowsToChange);
 
-				DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters);
+				DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, updateCmd, dbParameters, false);
 			}
 		}
 

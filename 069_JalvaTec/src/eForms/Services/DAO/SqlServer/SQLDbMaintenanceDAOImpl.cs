@@ -107,7 +107,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
             string query = string.Format("EXEC msdb.dbo.sp_delete_job @job_name = {0}JOBNAME", dbProvider.DBParameterPrefix());
             DataBaseParameters dbParams = new DataBaseParameters(DatabaseContext.Instance.Provider);
             dbParams.Add("JOBNAME", jobName ?? string.Empty);
-            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, dbParams);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, dbParams, false);
         }
 
         public override string GetUpdateJobScript(DbMaintenanceJobVO job, string connectorUser, JobTypeEnum jobType)
