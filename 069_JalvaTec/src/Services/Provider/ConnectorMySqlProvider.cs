@@ -8,7 +8,7 @@ using JalvaTec.Services.DAO.MySql;
 
 namespace JalvaTec.Services.Provider
 {
-    public class ConnectorMySqlProvider : MySqlProvider, IProvider
+    public partial class ConnectorMySqlProvider : MySqlProvider, IProvider
     {
         public ConnectorMySqlProvider(string connectionString)
             : base(connectionString)
@@ -20,6 +20,11 @@ namespace JalvaTec.Services.Provider
         {
             RegisterAllDAOS();
         }
+
+        /// <summary>
+        /// The DAOs whose shared classes do not compile yet (ConnectorMySqlProvider.2.cs, left out by the csproj).
+        /// </summary>
+        partial void RegisterWaitingDAOS();
 
         /// <summary>
         /// The connection MySqlProvider makes, with the session in ANSI_QUOTES mode once it opens:
@@ -45,153 +50,20 @@ namespace JalvaTec.Services.Provider
         /// </summary>
         private void RegisterAllDAOS()
         {
-            RegisterDAO(new MySqlCreateDBInputDAO());
-            RegisterDAO(new MySqlCreateColdDAO());
-            RegisterDAO(new MySqlCreateDBIntegrationDAO());
-            RegisterDAO(new MySqlCreateUserDAO());
-            RegisterDAO(new MySqlCreateConnectionDAO());
-            RegisterDAO(new MySqlCreateJobDAO());
-            RegisterDAO(new MySqlCreateLogDAO());
+            RegisterWaitingDAOS();
             RegisterDAO(new MySqlCreateConfigDAO());
-            RegisterDAO(new MySqlCreateProcessDAO());
-            RegisterDAO(new MySqlCreateLogDocumentDAO());
             RegisterDAO(new MySqlCreateClearableFieldDAO());
-            RegisterDAO(new MySqlCreateWayProcessDAO());
-            RegisterDAO(new MySqlCreateEmailDAO());
-            RegisterDAO(new MySqlCreateDynamicFieldDAO());
-            RegisterDAO(new MySqlCreateStatisticsDAO());
-            RegisterDAO(new MySqlCreateIntegrationDAO());
-            RegisterDAO(new MySqlCreateProcessorManagerDAO());
-            RegisterDAO(new MySqlCreateToolDAO());
             RegisterDAO(new MySqlCreateConnectorInstanceDAO());
-            RegisterDAO(new MySqlCreateColdInstanceDAO());
-            RegisterDAO(new MySqlCreateExportDatabaseConfigDAO());
-            RegisterDAO(new MySqlCreateFormatFieldsDAO());
-            RegisterDAO(new MySqlCreateContingencySeriesDAO());
-            RegisterDAO(new MySqlCreateEventReasonsDAO());
-            RegisterDAO(new MySqlCreateDatacenterDAO());
             RegisterDAO(new MySqlCreateAutomateDAO());
             RegisterDAO(new MySqlCreateEntryInstanceDAO());
-            RegisterDAO(new MySqlCreateEntryDocumentDAO());
-            RegisterDAO(new MySqlCreateColdSyncDAO());
             RegisterDAO(new MySqlCreateColdFileGeneratorInstanceDAO());
-            RegisterDAO(new MySqlCreateEventDAO());
-            RegisterDAO(new MySqlCreateDestConsultDAO());
             RegisterDAO(new MySqlCreateDepartmentDAO());
-            RegisterDAO(new MySqlCreateConsultRegisterDAO());
-            RegisterDAO(new MySqlCreateDFeConfigDAO());
             RegisterDAO(new MySqlCreateDFeInstanceDAO());
-            RegisterDAO(new MySqlCreateDFeResultDAO());
-            RegisterDAO(new MySqlCreateDFeFailureDAO());
             RegisterDAO(new MySqlCreateAuthenticationDAO());
-            RegisterDAO(new MySqlCreateMDFeControlDAO());
             RegisterDAO(new MySqlCreateExportFileFormatDAO());
-            RegisterDAO(new MySqlCreateDocNumberFailureDAO());
-            RegisterDAO(new MySqlCreateTaskRunnerDAO());
-            RegisterDAO(new MySqlCreateTechnicalManagerDAO());
-            RegisterDAO(new MySqlCreateLogoDAO());
             RegisterDAO(new MySqlCreateCacheUpdateEventDAO());
-            RegisterDAO(new MySqlCreateUserNotificationDAO());
-            RegisterDAO(new MySqlCreatePixDAO());
             RegisterDAO(new MySqlCreatePowerBIDAO());
             RegisterDAO(new MySqlCreateCstatUrlDAO());
-            RegisterDAO(new MySqlCreateColdUpdateReportDAO());
-            RegisterDAO(new MySqlCreateTaxFinancialReconciliationDAO());
-        }
-
-        /// <summary>
-        /// Same DAOConst keys as the DB2 provider, mapped to MySQL implementations; each call
-        /// returns a new instance.
-        /// </summary>
-        internal class MySqlCreateDBInputDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DBInputDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDBInputDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDBIntegrationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DatabaseIntegrationDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDBIntegrationDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateColdDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ColdDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlColdDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateUserDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.UserDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlUserDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateConnectionDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ConnectionDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlConnectionDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateJobDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.JobDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlJobDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateLogDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.LogDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlLogDAOImpl();
-            }
         }
 
         internal class MySqlCreateConfigDAO : IDatabaseDAOCreate
@@ -204,32 +76,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlConfigDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateProcessDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ProcessDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlProcessDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateLogDocumentDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.LogDocumentDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlLogDocumentDAOImpl();
             }
         }
 
@@ -246,97 +92,6 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateWayProcessDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.WayProcessDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlWayProcessDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateEmailDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.EmailDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlEmailDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDynamicFieldDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DynamicFieldDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDynamicFieldDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateStatisticsDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.StatisticsDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlStatisticsDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateIntegrationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.IntegrationDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlIntegrationDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateProcessorManagerDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ProcessorManagerDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlProcessorManagerDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateToolDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ToolDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlToolDAOImpl();
-            }
-        }
-
         internal class MySqlCreateConnectorInstanceDAO : IDatabaseDAOCreate
         {
             public string GetKey()
@@ -347,84 +102,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlConnectorInstanceDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateColdInstanceDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ColdInstanceDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlColdInstanceDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateExportDatabaseConfigDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ExportDatabaseConfigDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlExportDatabaseConfigDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateFormatFieldsDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.FormatFieldsDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlFormatFieldsDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateContingencySeriesDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ContingencySeriesDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlContingencySeriesDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateEventReasonsDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.EventReasonsDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlEventReasonsDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDatacenterDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DatacenterDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDatacenterDAOImpl();
             }
         }
 
@@ -454,32 +131,6 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateEntryDocumentDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.EntryDocumentDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlEntryDocumentDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateColdSyncDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ColdSyncDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlColdSyncDAOImpl();
-            }
-        }
-
         internal class MySqlCreateColdFileGeneratorInstanceDAO : IDatabaseDAOCreate
         {
             public string GetKey()
@@ -490,32 +141,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlColdFileGeneratorInstanceDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateEventDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.EventDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlEventDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDestConsultDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DestConsultDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlEntryDestConsultDAOImpl();
             }
         }
 
@@ -532,32 +157,6 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateConsultRegisterDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ConsultRegisterDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlConsultRegisterDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDFeConfigDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DFeConfigDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDFeConfigDAOImpl();
-            }
-        }
-
         internal class MySqlCreateDFeInstanceDAO : IDatabaseDAOCreate
         {
             public string GetKey()
@@ -568,32 +167,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlDFeInstanceDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDFeResultDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DFeResultDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDFeResultDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDFeFailureDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DFeFailureDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDFeFailureDAOImpl();
             }
         }
 
@@ -610,19 +183,6 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateMDFeControlDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.MDFeControlDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlMDFeControlDAOImpl();
-            }
-        }
-
         internal class MySqlCreateExportFileFormatDAO : IDatabaseDAOCreate
         {
             public string GetKey()
@@ -636,58 +196,6 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateDocNumberFailureDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DocNumberFailureDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDocNumberFailureDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateTaskRunnerDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.TaskRunnerDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlTaskRunnerDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateTechnicalManagerDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.TechnicalManagerDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlTechnicalManagerDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateLogoDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.LogoDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlLogoDAOImpl();
-            }
-        }
-
         internal class MySqlCreateCacheUpdateEventDAO : IDatabaseDAOCreate
         {
             public string GetKey()
@@ -698,32 +206,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlCacheUpdateEventDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateUserNotificationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.UserNotificationDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlUserNotificationDAOImpl();
-            }
-        }
-
-        internal class MySqlCreatePixDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.PixDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlPixDAOImpl();
             }
         }
 
@@ -753,30 +235,5 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateColdUpdateReportDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.ColdUpdateReport;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new eForms.Services.DAO.Core.AbstractColdUpdateReportDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateTaxFinancialReconciliationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.TaxAndFinancialReconciliation;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlTaxFinancialReconciliationDAOImpl();
-            }
-        }
     }
 }

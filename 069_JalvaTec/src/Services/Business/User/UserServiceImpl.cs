@@ -35,17 +35,10 @@ namespace JalvaTec.Services.Business.User
             using (IDbConnection cnn = provider.CreateConnection())
             {
                 provider.OpenConnection(cnn);
+                // If the DAO throws, the commit is skipped and disposing the connection drops the transaction.
                 IDbTransaction tran = provider.BeginTransaction(cnn);
-                try
-                {
-                    write((IUserDAO)provider.GetDAO(DAOConst.UserDAO, cnn, tran));
-                    provider.CommitTransaction(tran);
-                }
-                catch
-                {
-                    provider.RollbackTransaction(tran);
-                    throw;
-                }
+                write((IUserDAO)provider.GetDAO(DAOConst.UserDAO, cnn, tran));
+                provider.CommitTransaction(tran);
             }
         }
 
