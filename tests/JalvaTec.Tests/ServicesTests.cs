@@ -1,0 +1,73 @@
+using System;
+using JalvaTec.Core.DAL;
+using JalvaTec.Services.Provider;
+using Microsoft.Win32;
+using MySql.Data.MySqlClient;
+using TORRELIO.eForms.CstatHelper.URLs.CTe;
+using TORRELIO.eForms.CstatHelper.URLs.NFe;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// The eForms database settings a program reads at start (Connector key of the registry), the
+    /// MySQL provider registered for them (as RegisterProviders does) and the help links looked up.
+    /// </summary>
+    public class ServicesFixture
+    {
+        public const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=eforms;Uid=backend;Pwd=backend;SslMode=Disabled";
+
+        public ServicesFixture()
+        {
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+            {
+                key.SetValue("Provider", ((int)DBProviders.MySql).ToString());
+                key.SetValue("ConnectionString", ConnectionString);
+            }
+            DatabaseContext.RegisterProvider(DBProviders.MySql, new ConnectorMySqlProvider());
+            DatabaseContext.Instance = null;
+
+            Execute("DELETE FROM TBKNOWLEDGEBASENFE; DELETE FROM TBKNOWLEDGEBASECTE;" +
+                    "INSERT INTO TBKNOWLEDGEBASENFE (CSTAT, URL) VALUES (539, 'https://help.example/nfe/539'), (225, '');" +
+                    "INSERT INTO TBKNOWLEDGEBASECTE (CSTAT, URL) VALUES (539, 'https://help.example/cte/539');");
+        }
+
+        private static void Execute(string sql)
+        {
+            using (var connection = new MySqlConnection(ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+    }
+
+    // Run alone, after the parallel collections: the registry write must not race the licence fixture's.
+    [CollectionDefinition("eForms", DisableParallelization = true)]
+    public class ServicesCollection : ICollectionFixture<ServicesFixture>
+    {
+    }
+
+    /// <summary>
+    /// 041's cStat help links through 069's CstatUrl service, DatabaseContext and MySQL provider on MariaDB.
+    /// </summary>
+    [Collection("eForms")]
+    public class ServicesTests
+    {
+        [Fact]
+        public void D7_CstatHelpLink_ComesFromTheKnowledgeBaseOfItsFamily()
+        {
+            Assert.Equal("https://help.example/nfe/539", NFeUrlFactory.Instance.GetUrl(539));
+            Assert.Equal("https://help.example/cte/539", CTeUrlFactory.Instance.GetUrl(539));
+        }
+
+        [Fact]
+        public void CstatHelpLink_MissingOrEmptyFallsBackToTheGeneralPage_AndNoneBelow200()
+        {
+            string general = NFeUrlFactory.Instance.GetUrl(999);
+            Assert.StartsWith("https://", general);
+            Assert.Equal(general, NFeUrlFactory.Instance.GetUrl(225));
+            Assert.Null(NFeUrlFactory.Instance.GetUrl(100));
+        }
+    }
+}
