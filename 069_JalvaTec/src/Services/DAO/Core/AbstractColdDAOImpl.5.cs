@@ -241,7 +241,7 @@ namespace JalvaTec.Services.DAO.Core
                 if (param != null && param.ParameterName != "IDEID1" && param.ParameterName != "IDEID2" && param.ParameterName != "IDEID3") parameters.Add(param);
             }
 
-            if (metadata.SpecialKind != SpecialMetadataKind.NONE)
+            if (metadata.SpecialKind != SpecialMetadataKind.None)
             {
                 IDataParameter extraDocsTextParameter = CreateInsertLogTextParameter("EXTRADOCS");
                 parameters.Add(extraDocsTextParameter);
@@ -423,7 +423,7 @@ namespace JalvaTec.Services.DAO.Core
             // Special kinds number their pages by access key; the data must include EXTRADOCS and
             // IDE_ID entries, and an empty EXTRADOCS is stored as NULL. Plain multi-page layouts
             // number their pages by the metadata identifier fields instead.
-            if (metadata.SpecialKind != SpecialMetadataKind.NONE)
+            if (metadata.SpecialKind != SpecialMetadataKind.None)
             {
                 var extraDocsEIVO = dict["EXTRADOCS"];
                 var accessKeyEIVO = dict["IDE_ID"];

@@ -312,7 +312,7 @@ namespace JalvaTec.Services.DAO.Core
                 DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, indexCommand);
             }
 
-            if (metadata.SpecialKind != SpecialMetadataKind.NONE)
+            if (metadata.SpecialKind != SpecialMetadataKind.None)
             {
                 indexCommand = "create index IDX_" + coldTableName + "_ideid on " + coldTableName + "(IDE_SERIE, " + serieNumber + ", IDE_ID)";
                 DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, indexCommand);
