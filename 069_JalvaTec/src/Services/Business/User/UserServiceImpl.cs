@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.Service;
+using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.User;
+using JalvaTec.eForms.VO;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.DAO;
@@ -33,17 +35,10 @@ namespace JalvaTec.Services.Business.User
             using (IDbConnection cnn = provider.CreateConnection())
             {
                 provider.OpenConnection(cnn);
+                // If the DAO throws, the commit is skipped and disposing the connection drops the transaction.
                 IDbTransaction tran = provider.BeginTransaction(cnn);
-                try
-                {
-                    write((IUserDAO)provider.GetDAO(DAOConst.UserDAO, cnn, tran));
-                    provider.CommitTransaction(tran);
-                }
-                catch
-                {
-                    provider.RollbackTransaction(tran);
-                    throw;
-                }
+                write((IUserDAO)provider.GetDAO(DAOConst.UserDAO, cnn, tran));
+                provider.CommitTransaction(tran);
             }
         }
 
