@@ -24,7 +24,7 @@ namespace JalvaTec.eForms.New.NHibernate.Mappings.Mappings.Integration
             // of the object being saved.
             this.Map(x => x.Type)
                 .Column("INTEGRATIONTYPE")
-                .Nullable();
+                .Nullable().ReadOnly();
                             
             // Cached read-write in the shared "Configuration" region, so reads may come from the
             // second-level cache rather than the table.

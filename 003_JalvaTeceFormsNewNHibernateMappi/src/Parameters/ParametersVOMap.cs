@@ -16,7 +16,7 @@ namespace JalvaTec.eForms.New.NHibernate.Mappings.Mappings.Parameters
 
             this.Id(x => x.Id).GeneratedBy.Native("TBPARAMETERS_SEQ");
 
-            Map(x => x.Type).Column("TYPE").Nullable();
+            Map(x => x.Type).Column("TYPE").Nullable().ReadOnly();
             this.Cache.ReadWrite().Region("Configuration").IncludeAll();
         }
     }

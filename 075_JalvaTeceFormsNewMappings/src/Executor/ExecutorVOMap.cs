@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.New.Mappings.Executor
             Map(x => x.IsEvent)
                 .CustomType<bool>()
                 .Column("EVENT")
-                .Nullable();
+                .Nullable().ReadOnly();
 
             Map(x => x.VersionDll)
                 .Column("VERSIONDLL");

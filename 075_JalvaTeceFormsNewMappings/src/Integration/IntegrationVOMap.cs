@@ -16,7 +16,7 @@ namespace JalvaTec.eForms.New.Mappings.Integration
                 .GeneratedBy.Native("TBINTEGRATION_SEQ");
 
             Map(x => x.Name).Length(500);
-            Map(x => x.Type).Column("INTEGRATIONTYPE");
+            Map(x => x.Type).Column("INTEGRATIONTYPE").ReadOnly();
 
             // Entries are shared through the "Configuration" second-level cache region, so direct
             // database edits may not be seen until that region is cleared.

@@ -20,7 +20,7 @@ namespace JalvaTec.eForms.New.Mappings.Parameters
             Id(x => x.Id).GeneratedBy.Native("TBPARAMETERS_SEQ");
             
             //Attributes
-            Map(x => x.Type).Column("TYPE").Nullable();
+            Map(x => x.Type).Column("TYPE").Nullable().ReadOnly();
 
             Cache.ReadWrite().Region("Configuration").IncludeAll();
         }
