@@ -33,11 +33,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor {
     #endregion
     #endregion
 
-    public class CTeReceiveProcessor : AbstractReceiveProcessor {
+    public partial class CTeReceiveProcessor : AbstractReceiveProcessor {
 
-        private CTeProcessorDTO _cteProcessor;
-        private CteConnectionVO _cteConnection;
-        private ILog _log;
 
         public override bool Abort() {
             List<Object> documentsToFakeReturn = new List<Object>();

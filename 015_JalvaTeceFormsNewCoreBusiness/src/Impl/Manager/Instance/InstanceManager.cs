@@ -259,6 +259,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance
 
             ConnectorServiceThreadManager.Instance.CreateThread("ReprocessRejectedDococumentsManager", "TRRDS", ThreadPriority.Lowest, true);
 
+            _formsBatchQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
+
             IThreadManager garbageCollectorManager = (IThreadManager)SpringContextManager.Instance.GetObject("GarbageCollectorManager");
             garbageCollectorManager.Start();
 

@@ -33,18 +33,8 @@ using TransactionContextManager = JalvaTec.eForms.New.Core.Business.Context.Tran
 
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
-    public abstract class AbstractBatchProcessor : AbstractProcessor, IBatchProcessor
+    public abstract partial class AbstractBatchProcessor : AbstractProcessor, IBatchProcessor
     {
-        protected EletronicSendProcessorDTO _processor;
-        private CteConnectionVO _cteConnection;
-        protected abstract bool ValidSchemaXML(ref string batchXml, BatchVO batch, int cstat, List<IProcessor> processors, bool inContingency, ITransactionMethodsManager transactionMethodsManager);
-        protected ILog log;
-
-        protected IXmlHelperCTe _xmlHelperCTe;
-
-        protected IProcessorHelper _processorHelper;
-        protected IIntegrationHelper _integrationHelper;
-        protected IStatisticsHelperCTe _statisticsHelperCTe;
 
         public void ValidSchemaXML(string batchXml, int cStat, string strRecRecepcao, BatchVO batch)
         {

@@ -148,7 +148,6 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             formsProcessor.ProcessID = formsProcess.Id;
         }
 
-        protected abstract void CreateReceiveProcess(string xmlBatch, BatchVO batch, string strRetorno, List<IProcessor> processors, int cstat);
 
         protected virtual void CreateReceiveProcess(string xmlBatch, BatchVO batch, string strRetorno, List<IProcessor> processors, int cstat, ProcessorEnum processorType)
         {
