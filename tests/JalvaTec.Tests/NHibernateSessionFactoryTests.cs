@@ -1,6 +1,6 @@
 using FluentNHibernate.Cfg;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
-using JalvaTec.eForms.New.Mappings.Parameters;
+using JalvaTec.eForms.New.Mappings.Message;
 using JalvaTec.eForms.New.NHibernate.Proxy;
 using JalvaTec.eForms.New.NHibernateSessionFactory.SessionFactory.MySqlStrategy;
 using NHibernate;
@@ -10,8 +10,8 @@ namespace JalvaTec.Tests
 {
     /// <summary>
     /// 040/075: NHibernate on MariaDB (database eforms) through MySqlDatabaseStrategy, configured as
-    /// FluentNhibernateLocalSessionFactoryObject does (that object waits on the receive-context
-    /// mappings), with the parameter mappings of 075 (its whole assembly still lacks the connection maps).
+    /// FluentNhibernateLocalSessionFactoryObject does for a non-receive context (that object waits on
+    /// the receive-context mappings): every mapping of 075.
     /// </summary>
     public class NHibernateSessionFactoryTests
     {
@@ -25,7 +25,7 @@ namespace JalvaTec.Tests
                 .Mappings(m =>
                 {
                     m.FluentMappings.Conventions.Add(strategy.GetConventions());
-                    m.FluentMappings.Add<ParametersVOMap>().Add<ParametersGeneralSettingsVOMap>();
+                    m.FluentMappings.AddFromAssemblyOf<CStatMessagesVOMap>();
                 })
                 .ProxyFactoryFactory<ProxyFactoryFactory>()
                 .ExposeConfiguration(cfg => strategy.ExposeConfiguration(cfg))

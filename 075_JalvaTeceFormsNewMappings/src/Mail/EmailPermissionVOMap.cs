@@ -24,8 +24,8 @@ namespace JalvaTec.eForms.New.Mappings.Mail
 
             // These references reuse the key columns, so both mappings read and write
             // EMAILACCOUNTID and USERID.
-            References(x => x.EmailAccount).Column("EMAILACCOUNTID").Cascade.None();
-            References(x => x.User).Column("USERID").Cascade.None();
+            References(x => x.EmailAccount).Column("EMAILACCOUNTID").Cascade.None().ReadOnly();
+            References(x => x.User).Column("USERID").Cascade.None().ReadOnly();
 
             Cache.ReadWrite().Region("Configuration").IncludeAll();
         }

@@ -19,16 +19,16 @@ namespace JalvaTec.eForms.New.Mappings.Print
             Id(x => x.PrinterId);
             
             //Attributes
-            Map(x => x.PrinterId).Not.Nullable();
+            Map(x => x.PrinterId).Not.Nullable().ReadOnly();
             Map(x => x.UserId).Nullable();
             Map(x => x.PrinterKey).Length(256).Nullable();
 
 
             //Associations
-            References(x => x.Printer).Column("PRINTERID").Cascade.None();
+            References(x => x.Printer).Column("PRINTERID").Cascade.None().ReadOnly();
             // PRINTERID and USERID are each mapped twice, once as a scalar and once as a
             // reference, so both write to the same column.
-            References(x => x.User).Column("USERID");
+            References(x => x.User).Column("USERID").ReadOnly();
 
             Cache.ReadWrite().Region("Configuration").IncludeAll();
         }

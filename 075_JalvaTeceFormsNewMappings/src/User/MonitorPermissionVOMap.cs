@@ -13,11 +13,11 @@ namespace JalvaTec.eForms.New.Mappings.User
             this.CompositeId().KeyReference(x => x.User, "USERID")
                                 .KeyReference(x => x.Job, "NDDJOBID")
                                 .KeyProperty(x => x.Denied);
-            Map(x => x.Denied).Not.Nullable();
+            Map(x => x.Denied).Not.Nullable().ReadOnly();
             // User and Job share their columns with the composite key and cascade nothing, so both
             // must already be saved.
-            References(x => x.User).Column("USERID").LazyLoad().Cascade.None().Not.Nullable();
-            References(x => x.Job).Column("NDDJOBID").LazyLoad().Cascade.None().Not.Nullable();
+            References(x => x.User).Column("USERID").LazyLoad().Cascade.None().Not.Nullable().ReadOnly();
+            References(x => x.Job).Column("NDDJOBID").LazyLoad().Cascade.None().Not.Nullable().ReadOnly();
             Cache.ReadWrite().Region("Configuration").IncludeAll();
         }
     }
