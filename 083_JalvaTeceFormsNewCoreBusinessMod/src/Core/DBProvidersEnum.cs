@@ -1,8 +1,9 @@
 namespace JalvaTec.eForms.New.Core.Enum
 {
     /// <summary>
-    /// Database engine kept in the Connector registry key "Provider" (the numbers of
-    /// JalvaTec.Core.DAL.DBProviders, which reads the same key). Callers use both spellings.
+    /// Database engine kept in the Connector registry key "Provider"; the numbers index
+    /// ApplicationContextData.DBProvidersName (063): 4 "DB2-9.1.0.2", 5 "IfxDRDA-9.0.0.2".
+    /// Callers use both spellings.
     /// </summary>
     public enum DBProvidersEnum
     {
@@ -12,9 +13,9 @@ namespace JalvaTec.eForms.New.Core.Enum
         sqlServer = SQLServer,
         Oracle = 3,
         oracle = Oracle,
-        Informix = 4,
+        DB2 = 4,
+        Informix = 5,
         informix = Informix,
-        DB2 = 5,
         MySql = 6,
         mysql = MySql
     }
