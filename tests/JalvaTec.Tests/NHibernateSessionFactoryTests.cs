@@ -13,11 +13,12 @@ namespace JalvaTec.Tests
     /// FluentNhibernateLocalSessionFactoryObject does for a non-receive context (that object waits on
     /// the receive-context mappings): every mapping of 075.
     /// </summary>
+    [Collection("eforms TBPARAMETERS")]
     public class NHibernateSessionFactoryTests
     {
         private const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=eforms;Uid=backend;Pwd=backend;SslMode=Disabled";
 
-        private static ISessionFactory BuildSessionFactory()
+        internal static ISessionFactory BuildSessionFactory()
         {
             var strategy = new MySqlDatabaseStrategy();
             return Fluently.Configure()

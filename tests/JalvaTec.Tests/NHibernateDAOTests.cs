@@ -1,0 +1,40 @@
+using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
+using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Parameters;
+using Spring.Data.NHibernate;
+using Spring.Data.NHibernate.Support;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>022: a DAO of the New Connector on MariaDB, in the session a scope binds to the thread.</summary>
+    [Collection("eforms TBPARAMETERS")]
+    public class NHibernateDAOTests
+    {
+        [Fact]
+        public void ParametersDaoStoresAConfigAndReadsItBackByType()
+        {
+            using (var factory = NHibernateSessionFactoryTests.BuildSessionFactory())
+            using (new SessionScope(factory, true))
+            {
+                var dao = new ParametersDAOImpl { SessionFactory = factory };
+                var cold = new ParametersColdVO();
+                cold.XmlObject.ServerId = "cte-cold-server";
+                cold.XmlObject.CompactCold = true;
+                dao.Create(cold);
+
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                session.Flush();
+                session.Clear();
+
+                var loaded = dao.GetConfig<ParametersColdVO>();
+                Assert.Equal(cold.Id, loaded.Id);
+                Assert.Equal("cte-cold-server", loaded.XmlObject.ServerId);
+                Assert.True(loaded.XmlObject.CompactCold);
+
+                dao.Delete(loaded);
+                session.Flush();
+                Assert.Null(dao.GetConfig<ParametersColdVO>());
+            }
+        }
+    }
+}
