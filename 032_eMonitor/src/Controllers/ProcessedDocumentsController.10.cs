@@ -1,4 +1,3 @@
-using Kentor.AuthServices.WebHelpers;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Practices.Unity;
 using TORRELIO.Core.Service;
