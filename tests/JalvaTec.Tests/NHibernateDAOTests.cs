@@ -7,7 +7,7 @@ using Xunit;
 namespace JalvaTec.Tests
 {
     /// <summary>022: a DAO of the New Connector on MariaDB, in the session a scope binds to the thread.</summary>
-    [Collection("eforms TBPARAMETERS")]
+    [Collection("New Core database")]
     public class NHibernateDAOTests
     {
         [Fact]

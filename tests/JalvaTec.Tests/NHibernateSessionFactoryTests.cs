@@ -9,20 +9,18 @@ using Xunit;
 namespace JalvaTec.Tests
 {
     /// <summary>
-    /// 040/075: NHibernate on MariaDB (database eforms) through MySqlDatabaseStrategy, configured as
+    /// 040/075: NHibernate on MariaDB (the eforms schema) through MySqlDatabaseStrategy, configured as
     /// FluentNhibernateLocalSessionFactoryObject does for a non-receive context (that object waits on
     /// the receive-context mappings): every mapping of 075.
     /// </summary>
-    [Collection("eforms TBPARAMETERS")]
+    [Collection("New Core database")]
     public class NHibernateSessionFactoryTests
     {
-        private const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=eforms;Uid=backend;Pwd=backend;SslMode=Disabled";
-
         internal static ISessionFactory BuildSessionFactory()
         {
             var strategy = new MySqlDatabaseStrategy();
             return Fluently.Configure()
-                .Database(strategy.GetPersistenceConfigurer(ConnectionString))
+                .Database(strategy.GetPersistenceConfigurer(NewCoreDatabase.ConnectionString))
                 .Mappings(m =>
                 {
                     m.FluentMappings.Conventions.Add(strategy.GetConventions());
