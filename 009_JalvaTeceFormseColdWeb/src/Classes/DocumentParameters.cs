@@ -1,14 +1,9 @@
 using iTextSharp.text.pdf;
 using Telerik.Web.Mvc.Extensions;
-using JalvaTec.eForms.Core.Resources;
-using JalvaTec.eForms.DataServices.DataServices.Resolution;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Cold;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Cold.NFe;
 using JalvaTec.eForms.GoogleMail;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.eForms.Services.Util;
-using JalvaTec.eForms.Util.Constants;
 using JalvaTec.eForms.Utilities;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Cold;

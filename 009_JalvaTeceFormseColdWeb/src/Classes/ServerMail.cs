@@ -1,5 +1,4 @@
 using JalvaTec.eForms.GoogleMail;
-using JalvaTec.eForms.Services.Business.Email;
 using JalvaTec.eForms.VO;
 using JalvaTec.Services.Business.Email;
 using System.Net.Mail;

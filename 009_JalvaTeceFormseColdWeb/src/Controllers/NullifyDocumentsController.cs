@@ -25,7 +25,6 @@ using JalvaTec.eForms.Services.Business.B2BService;
 using System.Data;
 using System.Xml;
 using System.Xml.Linq;
-using JalvaTec.eForms.DataServices.Core;
 using System.Text;
 using JalvaTec.eForms.Core;
 

@@ -8,7 +8,6 @@ using JalvaTec.eForms.Services.Business.ColdInstance;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.Base;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.Config;
 using JalvaTec.Services.Business;

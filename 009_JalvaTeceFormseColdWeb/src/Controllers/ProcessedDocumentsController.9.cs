@@ -1,14 +1,10 @@
 using ICSharpCode.SharpZipLib.Zip;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Cold;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Cold.NFe;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.eColdWeb.Classes;
 using JalvaTec.eForms.eColdWeb.Models;
-using JalvaTec.eForms.Security.Identity;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.eForms.Services.Util;
-using JalvaTec.eForms.Util.Constants;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.Services.Business;

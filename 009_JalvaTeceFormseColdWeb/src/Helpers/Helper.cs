@@ -1,8 +1,5 @@
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Services.Business.Data;
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.eForms.Services.DataServices.Processor.VO;
-using JalvaTec.eForms.Services.DataServices.VO;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO;
 using JalvaTec.Services.Business;
@@ -16,7 +13,6 @@ using System.Security.Claims;
 using System.Web;
 using System.Web.Mvc;
 using System.Xml;
-using ExceptionHandler = JalvaTec.eForms.Services.Business.Log.ExceptionHandler;
 
 namespace JalvaTec.eForms.eColdWeb.Helpers
 {

@@ -35,7 +35,7 @@ namespace JalvaTec.eForms.eColdWeb.Models
 
         [Required]
         [DataType(DataType.Password)]
-        [Compare("NewPassword")]
+        [System.Web.Mvc.Compare("NewPassword")]
         public string ConfirmPassword { get; set; }
 
         public string ErrorMessage { get; set; }
