@@ -1,5 +1,9 @@
 using System;
+using System.Linq;
 using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Services.Business.Authentication;
+using JalvaTec.eForms.VO;
+using JalvaTec.eForms.VO.Authentication;
 using JalvaTec.Services.Provider;
 using Microsoft.Win32;
 using MySql.Data.MySqlClient;
@@ -27,7 +31,7 @@ namespace JalvaTec.Tests
             DatabaseContext.RegisterProvider(DBProviders.MySql, new ConnectorMySqlProvider());
             DatabaseContext.Instance = null;
 
-            Execute("DELETE FROM TBKNOWLEDGEBASENFE; DELETE FROM TBKNOWLEDGEBASECTE;" +
+            Execute("DELETE FROM TBKNOWLEDGEBASENFE; DELETE FROM TBKNOWLEDGEBASECTE; DELETE FROM TBAUTHORGANIZATION WHERE NAME LIKE 'test-%';" +
                     "INSERT INTO TBKNOWLEDGEBASENFE (CSTAT, URL) VALUES (539, 'https://help.example/nfe/539'), (225, '');" +
                     "INSERT INTO TBKNOWLEDGEBASECTE (CSTAT, URL) VALUES (539, 'https://help.example/cte/539');");
         }
@@ -68,6 +72,24 @@ namespace JalvaTec.Tests
             Assert.StartsWith("https://", general);
             Assert.Equal(general, NFeUrlFactory.Instance.GetUrl(225));
             Assert.Null(NFeUrlFactory.Instance.GetUrl(100));
+        }
+
+        // The service ConnectorServiceFactory registers under ServiceConst.Authentication, taken directly until the
+        // factory itself compiles (it registers every service of 069).
+        [Fact]
+        public void G12_AuthenticationSource_SavedAndRead_AndItsDomainIsTakenOnce()
+        {
+            var service = new AuthenticationServiceImpl();
+            var source = new AuthenticationVO { Name = "test-corp", Kind = AuthenticationKind.ActiveDirectory, AdDomain = "corp.example" };
+
+            service.CheckAuthentication(source);
+            service.InsertAuthentication(source);
+
+            AuthenticationVO saved = service.FindAllAuthentication().Single(a => a.Name == "test-corp");
+            Assert.Equal("corp.example", saved.AdDomain);
+            Assert.Equal(saved.AdDomain, service.FindAuthenticationById(saved.Id).AdDomain);
+            var sameDomain = new AuthenticationVO { Name = "test-other", Kind = AuthenticationKind.ActiveDirectory, AdDomain = "corp.example" };
+            Assert.Throws<BusinessException>(() => service.CheckAuthentication(sameDomain));
         }
     }
 }
