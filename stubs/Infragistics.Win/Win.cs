@@ -123,7 +123,8 @@ namespace Infragistics.Win
     public class ValueListItemsCollection : List<ValueListItem>
     {
         /// <summary>The list these items form, with the selection an option set keeps.</summary>
-        public ValueList ValueList { get; } = new ValueList();
+        ValueList valueList;
+        public ValueList ValueList => valueList ?? (valueList = new ValueList(this));
         public event EventHandler Changed;
         public ValueListItem Add(object dataValue, string displayText) { var i = new ValueListItem(dataValue, displayText); Add(i); return i; }
         public ValueListItem Add(object dataValue) { var i = new ValueListItem(dataValue); Add(i); return i; }
@@ -138,10 +139,11 @@ namespace Infragistics.Win
 
     public class ValueList
     {
-        public ValueList() { }
-        public ValueList(int key, string name) { Key = name; }
+        public ValueList() { ValueListItems = new ValueListItemsCollection(); }
+        public ValueList(int key, string name) : this() { Key = name; }
         public string Key { get; set; }
-        public ValueListItemsCollection ValueListItems { get; } = new ValueListItemsCollection();
+        internal ValueList(ValueListItemsCollection items) { ValueListItems = items; }
+        public ValueListItemsCollection ValueListItems { get; }
         public int SelectedIndex { get; set; } = -1;
         public ValueListItem SelectedItem => SelectedIndex >= 0 && SelectedIndex < ValueListItems.Count ? ValueListItems[SelectedIndex] : null;
         public ValueListItem FindByDataValue(object value)
@@ -177,6 +179,14 @@ namespace Infragistics.Win
     public class CheckEditor
     {
         public delegate void BeforeCheckStateChangedHandler(object sender, BeforeCheckStateChangedEventArgs e);
+    }
+
+    /// <summary>The editor a grid column edits its cells with; ValueChanged fires when a cell of the column changes.</summary>
+    public class EmbeddableEditorBase
+    {
+        public event EventHandler ValueChanged;
+        public object Value { get; private set; }
+        public void RaiseValueChanged(object value) { Value = value; ValueChanged?.Invoke(this, EventArgs.Empty); }
     }
 
     public class GlyphInfoBase { public string Name { get; set; } }
