@@ -37,7 +37,7 @@ namespace JalvaTec.Services.Util
             MessageFactories[MessageFactoryType.CTe] = MessageFactory.CTe;
             MessageFactories[MessageFactoryType.CTe200] = MessageFactory.CTe200;
             MessageFactories[MessageFactoryType.DPEC] = MessageFactory.DPEC;
-            MessageFactories[MessageFactoryType.General] = MessageFactory.Geral;
+            MessageFactories[MessageFactoryType.Geral] = MessageFactory.Geral;
             MessageFactories[MessageFactoryType.ADe] = MessageFactory.ADe;
             MessageFactories[MessageFactoryType.MDFe] = MessageFactory.MDFe;
         }

@@ -615,7 +615,7 @@ namespace JalvaTec.Services.Business.Cold
 			{
 			case DBProviders.OLEDB:
 			case DBProviders.SQLServer:
-			case DBProviders.MySQL:
+			case DBProviders.MySql:
 				arg = "@";
 				break;
 			case DBProviders.Oracle:

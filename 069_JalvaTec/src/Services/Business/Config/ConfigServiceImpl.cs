@@ -267,7 +267,7 @@ namespace JalvaTec.Services.Business.Config
 		public void CheckDatabaseConnectionSettings(ConfigDatabaseConnectionVO config)
 		{
 			// Server is required for every provider except Firebird.
-			if (config.Provider != DBProviders.FIREBIRD && string.IsNullOrEmpty(config.Server))
+			if (config.Provider != DBProviders.Firebird && string.IsNullOrEmpty(config.Server))
 				throw new BusinessException("O campo Servidor deve estar preenchido ");
 
 			if (string.IsNullOrEmpty(config.Database))
@@ -282,7 +282,7 @@ namespace JalvaTec.Services.Business.Config
 
 		public void CheckDestDatabaseConnectionSettings(ConfigDatabaseConnectionVO config)
 		{
-			if (config.DestProvider != DBProviders.FIREBIRD && string.IsNullOrEmpty(config.Server))
+			if (config.DestProvider != DBProviders.Firebird && string.IsNullOrEmpty(config.Server))
 				throw new BusinessException("O campo Servidor deve estar preenchido ");
 
 			if (string.IsNullOrEmpty(config.Database))
@@ -295,7 +295,7 @@ namespace JalvaTec.Services.Business.Config
 				throw new BusinessException("O campo Senha deve estar preenchido ");
 
 			// Besides the shared field checks, the destination accepts only Oracle or Firebird.
-			if (config.DestProvider != DBProviders.ORACLE && config.DestProvider != DBProviders.FIREBIRD)
+			if (config.DestProvider != DBProviders.Oracle && config.DestProvider != DBProviders.Firebird)
 				throw new BusinessException("O campo SGBD deve estar preenchido ");
 
 		}

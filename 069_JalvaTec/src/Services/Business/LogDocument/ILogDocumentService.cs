@@ -326,8 +326,8 @@ namespace JalvaTec.Services.Business.LogDocument
         /// When omitted, kind defaults to Base and type to Neutral, here and in
         /// InsertLogMessageIfNotEqualsLast.
         /// </summary>
-        void InsertLogMessageIfNotExists(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.Base, MessageType type = MessageType.Neutral);
-        void InsertLogMessageIfNotEqualsLast(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.Base, MessageType type = MessageType.Neutral);
+        void InsertLogMessageIfNotExists(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.Geral, MessageType type = MessageType.Geral);
+        void InsertLogMessageIfNotEqualsLast(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.Geral, MessageType type = MessageType.Geral);
         void InsertLogStatusIfNotEqualsLast(long logdocid, long processid, LogDocumentStatusEnum status);
     }
 }

@@ -48,8 +48,8 @@ namespace JalvaTec.Services.DAO.Core
 
             switch (coldConnection.providerKind)
             {
-                case DBProviders.ORACLE:
-                case DBProviders.MSSQL:
+                case DBProviders.Oracle:
+                case DBProviders.SQLServer:
                 case DBProviders.DB2:
                     createLogCommand = "INSERT INTO {0} (CUF, YEAR, CNPJ, MODEL, SERIE, NNFINI, NNFFIN, XJUST, DHRECEIVE, NPROT, XML_INUT, CNPJ_STR) VALUES ({1}CUF, {1}YEAR, {1}CNPJ, {1}MODEL, {1}SERIE, {1}NNFINI, {1}NNFFIN, {1}XJUST, {1}DHRECEIVE, {1}NPROT, {1}XML_INUT, {1}CNPJ_STR)";
                     break;
@@ -101,12 +101,12 @@ namespace JalvaTec.Services.DAO.Core
             String prefix = String.Empty;
             switch (kind)
             {
-                case DBProviders.MSSQL:
+                case DBProviders.SQLServer:
                 case DBProviders.DB2:
-                case DBProviders.INFORMIX:
+                case DBProviders.Informix:
                     prefix = "@";
                     break;
-                case DBProviders.ORACLE:
+                case DBProviders.Oracle:
                     prefix = ":";
                     break;
             }

@@ -492,7 +492,7 @@ namespace JalvaTec.Services.DAO.Core
             {
                 switch (provider)
                 {
-                    case DBProviders.Odbc:
+                    case DBProviders.Informix:
 
                         string[] splitConnString = connectionString.ToUpper().Split(';');
 
@@ -548,9 +548,9 @@ namespace JalvaTec.Services.DAO.Core
                         }
 
                         break;
-                    case DBProviders.SqlServer:
-                    case DBProviders.Db2:
-                    case DBProviders.Mysql:
+                    case DBProviders.SQLServer:
+                    case DBProviders.DB2:
+                    case DBProviders.MySql:
 
                         string[] splitConStr1 = connectionString.ToUpper().Split(';');
 

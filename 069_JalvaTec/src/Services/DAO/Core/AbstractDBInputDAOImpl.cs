@@ -274,7 +274,7 @@ $" WITH (NOLOCK) WHERE STATUS = 0 AND LOWER(JOB) in ({filters})";
 
             // Parameters come from a new SQL Server provider, while the prefix in the SQL text
             // comes from dbProvider. The two must agree.
-            IProvider providerLocal = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLSERVER_DBPROVIDER);
+            IProvider providerLocal = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
 
             IDataParameter paramDocument = providerLocal.CreateParameter("DOCUMENT", JalvaTec.Util.uUtil.ConvertStringByteArray(document), ParameterDirection.Input, DbType.Binary);
             IDataParameter paramStatus = providerLocal.CreateParameter("STATUS", status, ParameterDirection.Input, DbType.Int16);

@@ -431,7 +431,7 @@ namespace JalvaTec.Services.DAO.Core
                     dtbIntegration.DataBaseProvider = DBProviders.Informix;
                     break;
                 case "mysql":
-                    dtbIntegration.DataBaseProvider = DBProviders.MYSQL;
+                    dtbIntegration.DataBaseProvider = DBProviders.MySql;
                     break;
             }
 
@@ -616,7 +616,7 @@ namespace JalvaTec.Services.DAO.Core
                 case DBProviders.Informix:
                     provider = "informix";
                     break;
-                case DBProviders.MYSQL:
+                case DBProviders.MySql:
                     provider = "mysql";
                     break;
             }

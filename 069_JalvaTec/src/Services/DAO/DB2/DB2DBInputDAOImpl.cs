@@ -117,7 +117,7 @@ namespace JalvaTec.Services.DAO.DB2
                 "(DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND) " +
                 "values(@DOCUMENTDATA,@STATUS,@JOB,@DOCUMENTUSER,@KIND)";
 
-            IProvider provider = DatabaseContext.Instance.GetNewProvider(DBProviders.ORACLEODP);
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(DBProviders.Oracle);
 
             // The document text is stored as bytes in the given encoding.
             IDataParameter documentDataParameter = provider.CreateParameter("@DOCUMENTDATA", uUtil.ConvertStringByteArray(document, encoding), ParameterDirection.Input, DbType.Binary);

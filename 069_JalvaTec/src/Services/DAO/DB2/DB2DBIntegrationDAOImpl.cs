@@ -18,7 +18,7 @@ namespace JalvaTec.Services.DAO.DB2
             // The document text is converted to bytes with the configured EncodingType and stored
             // as binary. The return value is the affected row count.
             var sql = $"INSERT INTO {configDatabaseIntegration.TableName} (DOCUMENTDATA, STATUS, KIND) VALUES (@DOCUMENTDATA, @STATUS, @KIND)";
-            IProvider provider = DatabaseContext.Instance.GetNewProvider(DBProviders.ORACLEODP);
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(DBProviders.Oracle);
 
             IDataParameter documentDataParameter = provider.CreateParameter("@DOCUMENTDATA", uUtil.ConvertStringByteArray(databaseIntegration.DocumentData, configDatabaseIntegration.EncodingType), ParameterDirection.Input, DbType.Binary);
             IDataParameter statusParameter = provider.CreateParameter("@STATUS", databaseIntegration.Status, ParameterDirection.Input, DbType.Int16);

@@ -22,7 +22,7 @@ namespace JalvaTec.Services.DAO.SqlServer
                 + "(documentData, status, job, documentUser, kind)"
                 + " values(@DOCUMENT,@STATUS,@JOB,@USER,@KIND)";
 
-            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServerProvider);
+            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             IDataParameter prmDOCUMENT = objProvider.CreateParameter("DOCUMENT", document.ConvertStringByteArray(encoding), ParameterDirection.Input, DbType.Binary);
             IDataParameter prmStatus = objProvider.CreateParameter("STATUS", status, ParameterDirection.Input, DbType.Int16);
             IDataParameter prmJob = objProvider.CreateParameter("JOB", job, ParameterDirection.Input, DbType.String);

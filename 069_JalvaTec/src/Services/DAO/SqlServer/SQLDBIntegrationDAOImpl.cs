@@ -26,7 +26,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             StringBuilder strSQL = new StringBuilder();
             strSQL.AppendFormat("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND) VALUES (@DOCUMENTDATA, @STATUS, @KIND)", configDatabaseIntegration.TableName);
             int intAdd;
-            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServerProvider);
+            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             IDataParameter prmDocumentdata;
             // Output rows store the document as bytes in the configured EncodingType. Every other
             // type stores it as text.
@@ -83,7 +83,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             StringBuilder strSQL = new StringBuilder();
             strSQL.AppendFormat("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND, DOCUMENTKEY) VALUES (@DOCUMENTDATA, @STATUS, @KIND, @DOCUMENTKEY)", configDatabaseIntegration.TableName);
             int intAdd = 0;
-            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServerProvider);
+            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             IDataParameter prmDocumentdata;
             if (type == DBIntegrationType.OutPut)
             {
@@ -128,7 +128,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             StringBuilder strSQL = new StringBuilder();
             strSQL.AppendFormat("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND, DOCUMENTKEY, CONTROLID) VALUES (@DOCUMENTDATA, @STATUS, @KIND, @DOCUMENTKEY, @CONTROLID)", configDatabaseIntegration.TableName);
             int intAdd = 0;
-            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServerProvider);
+            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             IDataParameter prmDocumentdata;
             if (type == DBIntegrationType.OutPut)
             {
@@ -178,7 +178,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             // example, a maximum of 41 gives 42.
             strSQL.AppendFormat("INSERT INTO {0} (RTGPTX, RTCDCSTAT, RTPBCT, RTBBRCD, RTSEQ) VALUES (@DOCUMENTDATA, @STATUS, @KIND, @KEY, (SELECT COALESCE(MAX(RTSEQ) + 1,1) FROM {0}))", configDatabaseIntegration.TableName);
             int intAdd = 0;
-            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServerProvider);
+            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             string documentDataTruncated = databaseIntegration.DocumentData;
             // Only non-blank text longer than 1500 characters is cut. A 2000-character document
             // keeps its first 1500 characters. Null, empty and whitespace-only values pass through
@@ -239,7 +239,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             StringBuilder strSQL = new StringBuilder();
             strSQL.AppendFormat("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND, JOBKEY) VALUES (@DOCUMENTDATA, @STATUS, @KIND, @JOBKEY)", configDatabaseIntegration.TableName);
             int intAdd = 0;
-            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServerProvider);
+            IProvider objProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             IDataParameter prmDocumentdata;
             if (type == DBIntegrationType.OutPut)
             {

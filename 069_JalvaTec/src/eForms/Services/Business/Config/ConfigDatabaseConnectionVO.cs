@@ -61,7 +61,7 @@ namespace JalvaTec.eForms.Services.Business.Config
         /// <summary>
         /// DestProvider starts as SqlServer, while Provider starts at the enum's zero value.
         /// </summary>
-        public DBProviders DestProvider { get; set; } = DBProviders.SqlServer;
+        public DBProviders DestProvider { get; set; } = DBProviders.SQLServer;
         public string ConnectionString { get; set; }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace JalvaTec.eForms.Services.Business.Config
                         }
                         break;
 
-                    case DBProviders.SqlServer:
+                    case DBProviders.SQLServer:
                         switch (fieldSplit[0].ToLower())
                         {
                             case "user id": this.User = fieldSplit[1]; break;
@@ -171,7 +171,7 @@ namespace JalvaTec.eForms.Services.Business.Config
             switch (this.DestProvider)
             {
                 case DBProviders.Firebird: this.ConnectionString = this.CreateFirebirdString(); break;
-                case DBProviders.SqlServer: this.ConnectionString = this.CreateSqlServerString(); break;
+                case DBProviders.SQLServer: this.ConnectionString = this.CreateSqlServerString(); break;
                 case DBProviders.Informix: this.ConnectionString = this.CreateInformixString(); break;
                 case DBProviders.Oracle: this.ConnectionString = this.CreateOracleString(); break;
                 case DBProviders.DB2: this.ConnectionString = this.CreateDB2String(); break;
@@ -183,7 +183,7 @@ namespace JalvaTec.eForms.Services.Business.Config
             switch (Provider)
             {
                 case DBProviders.Firebird: this.ConnectionString = this.CreateFirebirdString(); break;
-                case DBProviders.SqlServer: this.ConnectionString = this.CreateSqlServerString(); break;
+                case DBProviders.SQLServer: this.ConnectionString = this.CreateSqlServerString(); break;
                 case DBProviders.Informix: this.ConnectionString = this.CreateInformixString(); break;
                 case DBProviders.Oracle: this.ConnectionString = this.CreateOracleString(); break;
                 case DBProviders.DB2: this.ConnectionString = this.CreateDB2String(); break;

@@ -129,7 +129,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
             // The character rule applies only when the registry-configured provider is Informix,
             // whatever config.Provider says. Under it "Job1" passes, while "Job 1" (space),
             // "Job_1" (underscore) and names with accented letters such as "ç" are rejected.
-            if((regex.IsMatch(job.JobName) || job.JobName.Contains(" ")) && JalvaTec.Services.Util.RegConfig.Instance.Provider == DBProviders.INFORMIX)
+            if((regex.IsMatch(job.JobName) || job.JobName.Contains(" ")) && JalvaTec.Services.Util.RegConfig.Instance.Provider == DBProviders.Informix)
                 throw new BusinessException("O nome do job deve conter somente caracteres alfanuméricos");
             // This runs after the local checks, so the database is only queried for a name that is
             // otherwise valid. It opens a separate connection through JobNameExists, using the

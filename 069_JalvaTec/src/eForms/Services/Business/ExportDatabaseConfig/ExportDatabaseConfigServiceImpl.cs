@@ -978,8 +978,8 @@ namespace JalvaTec.eForms.Services.Business.ExportDatabaseConfig
         /// </summary>
         public void RemoveTableToExport(ExportDatabaseConfigVO config)
         {
-            if (config.DestDBConnection.DestProvider == DBProviders.MS_SQLSERVER ||
-                config.DestDBConnection.Provider == DBProviders.MS_SQLSERVER)
+            if (config.DestDBConnection.DestProvider == DBProviders.SQLServer ||
+                config.DestDBConnection.Provider == DBProviders.SQLServer)
                 _exportTables.Remove("TBPARMANDB");
 
             if(!config.DestDBConnection.DestProvider.Equals(config.DestDBConnection.Provider))

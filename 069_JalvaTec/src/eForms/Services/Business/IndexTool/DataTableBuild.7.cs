@@ -311,7 +311,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
         {
             // This must be set before any Add call, since each one picks its script by it. Any
             // provider other than SQLProvider gets the generic CREATE INDEX scripts.
-            IsSQLServer = (connection.Provider == JalvaTec.Core.DAL.DBProviders.SQLProvider);
+            IsSQLServer = (connection.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer);
 
             // The connection is serialized once and stored on every DataTableVO, so each table
             // carries its own connection. IndexCommandVO turns this XML back into a

@@ -30,7 +30,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
         /// instance built with another connection string changes it for all code that reads
         /// DatabaseContext.Instance.
         /// </summary>
-        public PlataformaXmlDataService(string connectionString, DBProviders provider = DBProviders.MSSQLServer)
+        public PlataformaXmlDataService(string connectionString, DBProviders provider = DBProviders.SQLServer)
         {
             DatabaseContext.Instance.SetNewConnection(connectionString, provider);
 

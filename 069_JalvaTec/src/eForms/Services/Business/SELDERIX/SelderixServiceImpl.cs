@@ -41,7 +41,7 @@ namespace JalvaTec.eForms.Services.Business.SELDERIX
 
             // The cast exposes StringConnection and throws InvalidCastException if the context
             // returns another provider type.
-            var provider = (DataBaseProvider)DatabaseContext.Instance.GetNewProvider(DBProviders.SqlServer);
+            var provider = (DataBaseProvider)DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             provider.StringConnection = SelderixReg.Instance.ConnectionString;
             _provider = provider;
         }

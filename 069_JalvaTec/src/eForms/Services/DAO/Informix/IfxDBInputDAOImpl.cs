@@ -60,7 +60,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             string query = "insert into " + tableName + "(DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND) " +
                            "values(@DOCUMENTDATA,@STATUS,@JOB,@DOCUMENTUSER,@KIND)";
 
-            IProvider provider = DatabaseContext.Instance.GetNewProvider(DBProviders.INFORMIX);
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(DBProviders.Informix);
 
             IDataParameter paramDocument = provider.CreateParameter("DOCUMENTDATA", uUtil.ConvertStringByteArray(document, encoding),
                 ParameterDirection.Input, DbType.Binary);

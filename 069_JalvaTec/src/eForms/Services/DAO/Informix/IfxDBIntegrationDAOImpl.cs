@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             int iResult = 0;
             // The parameters are built by a new ODBC provider, but the command runs on
             // dbConnection and dbTransaction.
-            IProvider db = DatabaseContext.Instance.GetNewProvider(DBProviders.ODBC);
+            IProvider db = DatabaseContext.Instance.GetNewProvider(DBProviders.Informix);
             // DocumentData is stored as bytes in the configured Encoding, so readers must decode
             // it with that same encoding.
             IDataParameter param1 = db.CreateParameter("DOCUMENTDATA", uUtil.ConvertStringToByteArrayByEncoding(databaseIntegration.DocumentData, configDatabaseIntegration.Encoding), ParameterDirection.Input, DbType.Binary);
@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             sb.AppendFormat("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND, DOCUMENTKEY) VALUES ({1}DOCUMENTDATA, {1}STATUS, {1}KIND, {1}DOCUMENTKEY)", configDatabaseIntegration.TableName, dbProvider.DBParameterPrefix());
             string strSql = sb.ToString();
             int iResult = 0;
-            IProvider db = DatabaseContext.Instance.GetNewProvider(DBProviders.ODBC);
+            IProvider db = DatabaseContext.Instance.GetNewProvider(DBProviders.Informix);
             IDataParameter param1 = db.CreateParameter("DOCUMENTDATA", uUtil.ConvertStringToByteArrayByEncoding(databaseIntegration.DocumentData, configDatabaseIntegration.Encoding), ParameterDirection.Input, DbType.Binary);
             IDataParameter param2 = db.CreateParameter("STATUS", databaseIntegration.Status, ParameterDirection.Input, DbType.Int32);
             IDataParameter param3 = db.CreateParameter("KIND", databaseIntegration.Kind, ParameterDirection.Input, DbType.Int32);
@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             sb.AppendFormat("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND, DOCUMENTKEY, CONTROLID) VALUES ({1}DOCUMENTDATA, {1}STATUS, {1}KIND, {1}DOCUMENTKEY, {1}CONTROLID)", configDatabaseIntegration.TableName, dbProvider.DBParameterPrefix());
             string strSql = sb.ToString();
             int iResult = 0;
-            IProvider db = DatabaseContext.Instance.GetNewProvider(DBProviders.ODBC);
+            IProvider db = DatabaseContext.Instance.GetNewProvider(DBProviders.Informix);
             IDataParameter param1 = db.CreateParameter("DOCUMENTDATA", uUtil.ConvertStringToByteArrayByEncoding(databaseIntegration.DocumentData, configDatabaseIntegration.Encoding), ParameterDirection.Input, DbType.Binary);
             IDataParameter param2 = db.CreateParameter("STATUS", databaseIntegration.Status, ParameterDirection.Input, DbType.Int32);
             IDataParameter param3 = db.CreateParameter("KIND", databaseIntegration.Kind, ParameterDirection.Input, DbType.Int32);

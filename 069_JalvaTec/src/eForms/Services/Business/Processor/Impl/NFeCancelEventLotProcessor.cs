@@ -504,7 +504,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             MessagesManager.AddLogMessageAndStatus(eventProcessor.ProcessorData.ProcessID,
                 eventProcessor.ProcessorData.LogDocID,
                 LogDocumentStatusEnum.EventRequeuedForSending,
-                MessageFactoryType.General,
+                MessageFactoryType.Geral,
                 eFormsMessages.StatusMessages.Error,
                 cstat,
                 eFormsMessages.Messages.EventReschedulled.GetHashCode(),
