@@ -934,7 +934,7 @@ namespace JalvaTec.Services.Manager
 
                 decryptedProcessVO.EventID = processvo.EventID;
                 decryptedProcessVO.EventType = processvo.EventType;
-                if (decryptedProcessVO.EventType == EventEnum.NoValue)
+                if (decryptedProcessVO.EventType == EventEnum.Unknown)
                     decryptedProcessVO.EventType = EventsHelper.GetEventTypeByProcessType(processvo.ProcessorType);
 
                 decryptedProcessVO.EventSequentialNumber = processvo.EventSequentialNumber;

@@ -42,7 +42,7 @@ namespace JalvaTec.Services.Business.Cold
         /// Defaults describe a freshly queued item: event type Unknow, operation SendAuth, not yet
         /// in the archive and not yet processed.
         /// </summary>
-        public EventEnum EventType = EventEnum.Unknow;
+        public EventEnum EventType = EventEnum.Unknown;
 
         public ColdSyncOperation OperationType = ColdSyncOperation.SendAuth;
 

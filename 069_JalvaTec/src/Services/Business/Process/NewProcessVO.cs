@@ -50,7 +50,7 @@ namespace JalvaTec.Services.Business.Process
 		public NewProcessVO()
 		{
 			DocSearchProtocol = string.Empty;
-			EventType = EventEnum.Undefined;
+			EventType = EventEnum.Unknown;
 			EventID = InitField.iNumberOpt;
 			ExtraDoc = string.Empty;
 			ProcessorType = ProcessorEnum.Registry;

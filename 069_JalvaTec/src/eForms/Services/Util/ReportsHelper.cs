@@ -71,7 +71,7 @@ namespace JalvaTec.eForms.Services.Util
                                                 LogDocumentStatusEnum.EPECRejected))
                         dpecSt = document.DPECEPEC.GetDescription();
                     writer.Write($"{dpecSt};");
-                    writer.Write($"{(document.LastManifestation == DataServices.XmlData.DocumentObjects.Events.EventEnum.None ? string.Empty : document.LastManifestation.GetDescription())};");
+                    writer.Write($"{(document.LastManifestation == DataServices.XmlData.DocumentObjects.Events.EventEnum.Unknown ? string.Empty : document.LastManifestation.GetDescription())};");
                     writer.Write($"{(document.TotalValue is null ? string.Empty : document.TotalValue.ToString())};");
                     if (displayTotalValueDFeColumn)
                         writer.Write($"{(document.TotalValueDFe is null ? string.Empty : document.TotalValueDFe.ToString())};");
@@ -128,7 +128,7 @@ namespace JalvaTec.eForms.Services.Util
                     writer.Write($"{document.Status};");
                     writer.Write($"{((document.LastEventStatus.IsIn("false", string.Empty)) ? (string.Empty) : (document.LastEventStatus == "error" ? "Rejeitado" : "Vinculado"))};");
                     writer.Write($"{(document.Cold ? "Sim" : "Não")};");
-                    writer.Write($"{(document.LastManifestation == DataServices.XmlData.DocumentObjects.Events.EventEnum.None ? string.Empty : document.LastManifestation.GetDescription())};");
+                    writer.Write($"{(document.LastManifestation == DataServices.XmlData.DocumentObjects.Events.EventEnum.Unknown ? string.Empty : document.LastManifestation.GetDescription())};");
                     writer.Write($"{document.TotalValue.ToString()};");
                     if (addTotalValueDFe) writer.Write($"{document.TotalValueDFe.ToString()};");
                     writer.Write($"{document.LastInteraction.ToString("dd/MM/yyyy HH:mm:ss")};");

@@ -415,7 +415,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                             // When the stored event type is None, it is derived from the processor
                             // type.
-                            if (processorData.EventType == EventEnum.None)
+                            if (processorData.EventType == EventEnum.Unknown)
                                 processorData.EventType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventTypeByProcessType(processvo.ProcessorType);
 
                             if (processvo.ProcessorType == ProcessorEnum.EntryColdSendEvent)

@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             // falls through to ProcessorEnum.Empty instead of throwing.
             switch (singleEventType)
             {
-                case EventEnum.NFeCorrectionLetter:
+                case EventEnum.NFeCCe:
                     {
                         return ProcessorEnum.NFeCCe;
                     }
@@ -262,7 +262,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             {
                 case ProcessorEnum.NFeCCe:
                     {
-                        return EventEnum.NFeCorrectionLetter;
+                        return EventEnum.NFeCCe;
                     }
                 case ProcessorEnum.NFeCancelEvent:
                     {

@@ -20,7 +20,7 @@ namespace JalvaTec.eForms.Services.Business.Events
         {
             switch (enumType)
             {
-                case EventEnum.CCeNFe:
+                case EventEnum.NFeCCe:
                     return "110110";
                 case EventEnum.CancelNFe:
                     return "110111";
@@ -179,7 +179,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             switch (tpEvento)
             {
                 case "110110":
-                    return EventEnum.CCeNFe;
+                    return EventEnum.NFeCCe;
                 case "110111":
                     return EventEnum.CancelNFe;
                 case "110130":

@@ -1538,7 +1538,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 doc.LastEventStatus = (dr["LASTEVENTSTATUS"] != null && !(dr["LASTEVENTSTATUS"] is DBNull)) ? dr["LASTEVENTSTATUS"].ToString() : null;
                 doc.Integration = (dr["LASTINTEGRATIONSTATUS"] != null && !(dr["LASTINTEGRATIONSTATUS"] is DBNull)) ? dr["LASTINTEGRATIONSTATUS"].ToString() : null;
                 doc.DhIntegration = (dr["DHINTEGRATION"] != null && !(dr["DHINTEGRATION"] is DBNull)) ? Convert.ToDateTime(dr["DHINTEGRATION"]) : DateTime.MinValue;
-                doc.LastManifestation = (dr["LASTMANIFESTATION"] != null && !(dr["LASTMANIFESTATION"] is DBNull)) ? (EventEnum)Convert.ToInt32(dr["LASTMANIFESTATION"]) : EventEnum.Unknow;
+                doc.LastManifestation = (dr["LASTMANIFESTATION"] != null && !(dr["LASTMANIFESTATION"] is DBNull)) ? (EventEnum)Convert.ToInt32(dr["LASTMANIFESTATION"]) : EventEnum.Unknown;
                 doc.CnpjEmit = !string.IsNullOrEmpty(Convert.ToString(dr["CNPJEMITSTR"])) ? Convert.ToString(dr["CNPJEMITSTR"]).PadLeft(14, '0') : string.Empty;
                 doc.CnpjDest = !string.IsNullOrEmpty(Convert.ToString(dr["CNPJDESTSTR"])) ? Convert.ToString(dr["CNPJDESTSTR"]).PadLeft(14, '0') : string.Empty;
                 doc.CorporateName = Convert.ToString(dr["CORPORATENAME"]);
