@@ -29,5 +29,7 @@ namespace JalvaTec.Util.Log
         UpdateDatabase = 22,
         TaskRunner = 23,
         PowerBIReport = 24,
+        Administrator = 25,
+        TIC_WayThread = 26,
     }
 }

@@ -88,7 +88,7 @@ namespace JalvaTec.Services.Manager
 
                             // Only an active connection is sent a status request; any other status
                             // counts as offline without a remote call.
-                            if (currentConnectionRecord.CurrentStatus == ConnectionStatus.Active)
+                            if (currentConnectionRecord.CurrentStatus == ConnectionStatus.Online)
                             {
                                 try
                                 {

@@ -104,7 +104,7 @@ namespace JalvaTec.Services.Util {
         }
 
         public static void AddLogMessageAndStatus(IProcessor processor, LogDocumentStatusEnum status, MessageFactoryType kind,
-                                                          StatusMessages messageStatus, int cStat, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription = null, MessageType messageType = MessageType.Normal) {
+                                                          StatusMessages messageStatus, int cStat, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription = null, MessageType messageType = MessageType.Geral) {
             // cStat doubles as the message code here as well.
             AddLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, status, kind, messageStatus, cStat, cStat, sameTransactionMethods, msgDescription, messageType);
         }
@@ -133,7 +133,7 @@ namespace JalvaTec.Services.Util {
         /// the rejection code may already have been stored.
         /// </summary>
         public static void AddLogMessageAndStatus(long processID, long logDocID, LogDocumentStatusEnum status, MessageFactoryType kind,
-                                                 StatusMessages messageStatus, int cStat, int msgCode, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription,MessageType messageType = MessageType.Normal) {
+                                                 StatusMessages messageStatus, int cStat, int msgCode, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription,MessageType messageType = MessageType.Geral) {
             // This write goes straight through the service, outside sameTransactionMethods. It
             // happens now, regardless of when or whether the queued items are run.
             InsertLastRejectionAndRejectionKind(logDocID, status, kind, cStat);
@@ -217,7 +217,7 @@ namespace JalvaTec.Services.Util {
         /// Writes only a message. No status is inserted and no rejection code is stored, whatever
         /// the message says.
         /// </summary>
-        public static void InsertLogMessage(long processID, long logDocID, MessageFactoryType kind, StatusMessages messageStatus, int msgCode, string msgDescription = null, MessageType messageType = MessageType.Normal) {
+        public static void InsertLogMessage(long processID, long logDocID, MessageFactoryType kind, StatusMessages messageStatus, int msgCode, string msgDescription = null, MessageType messageType = MessageType.Geral) {
             msgDescription = GetMsgDescription(kind, msgCode, msgDescription);
             ILogDocumentService logDocumentService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
             LogDocumentMessageVO logDocMessage = new LogDocumentMessageVO {
@@ -302,7 +302,7 @@ namespace JalvaTec.Services.Util {
         /// Queues only a message insert onto the caller's list. No status is queued and no
         /// rejection code is stored.
         /// </summary>
-        public static void AddLogMessage(long processID, long logDocID, MessageFactoryType kind, StatusMessages messageStatus, int msgCode, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription = null, MessageType messageType = MessageType.Normal)
+        public static void AddLogMessage(long processID, long logDocID, MessageFactoryType kind, StatusMessages messageStatus, int msgCode, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription = null, MessageType messageType = MessageType.Geral)
         {
             msgDescription = GetMsgDescription(kind, msgCode, msgDescription);
             LogDocumentMessageVO logDocMessage = new LogDocumentMessageVO {

@@ -117,7 +117,7 @@ namespace JalvaTec.Services.Business.Cold
 		public void Start()
 		{
 			RegisterProviders.RegisterAllProviders();
-			JalvaTec.Util.Log.LogFactory.CurrentService = JalvaTec.Util.Log.CurrentService.Cold;
+			JalvaTec.Util.Log.LogFactory.CurrentService = JalvaTec.Util.Log.CurrentService.ColdService;
 			// Verifica se o serviço existe mais de uma vez e aguarda o encerramento do mesmo
 			string serviceProcessName;
 			// Verifica se é uma instância pelo nome do executável

@@ -388,7 +388,7 @@ namespace JalvaTec.Services.Business.Cold
         }
 
         /// <summary>
-        /// Matching is exact and case-sensitive, so "pdf" gives Undefined.
+        /// Matching is exact and case-sensitive, so "pdf" gives UNKNOWN.
         /// </summary>
         private DocumentType GetDocumentType(string strDocType)
         {
@@ -412,7 +412,7 @@ namespace JalvaTec.Services.Business.Cold
                     type = DocumentType.XML;
                     break;
                 default:
-                    type = DocumentType.Undefined;
+                    type = DocumentType.UNKNOWN;
                     break;
             }
 
@@ -522,29 +522,29 @@ namespace JalvaTec.Services.Business.Cold
             switch (strType.ToLower())
             {
                 case "integer":
-                    fieldType = FieldType.Integer;
+                    fieldType = FieldType.INTEGER;
                     break;
                 case "double":
-                    fieldType = FieldType.Double;
+                    fieldType = FieldType.DOUBLE;
                     break;
                 case "string":
-                    fieldType = FieldType.String;
+                    fieldType = FieldType.STRING;
                     break;
                 case "blob":
-                    fieldType = FieldType.Blob;
+                    fieldType = FieldType.BLOB;
                     break;
                 case "longtext":
-                    fieldType = FieldType.LongText;
+                    fieldType = FieldType.LONGTEXT;
                     break;
                 case "datetime":
-                    fieldType = FieldType.Datetime;
+                    fieldType = FieldType.DATETIME;
                     break;
 
                 case "timestamp":
-                    fieldType = FieldType.Timestamp;
+                    fieldType = FieldType.TIMESTAMP;
                     break;
                 default:
-                    fieldType = FieldType.String;
+                    fieldType = FieldType.STRING;
                     break;
             }
 

@@ -6,6 +6,10 @@ namespace JalvaTec.Services.Business.Cold
     public enum DocumentType
     {
         FDF,        
+        PDF,
+        PCL5,
+        Text,
+        XML,
         /// <summary>
         /// UNKNOWN is fixed at 5, while FDF takes 0 implicitly.
         /// </summary>

@@ -18,7 +18,7 @@ namespace JalvaTec.Services.Business.OutputConnection
         public CteConnectionVO()
         {
             ConnectionType = OutputConnectionType.CTe;
-            CurrentStatus = ConnectionStatus.Active;
+            CurrentStatus = ConnectionStatus.Online;
             // -1 is stored here, but NumberLotsToOffline reads it back as 1.
             NumberLotsToOffline = -1;
             NumberCstatTolerated = 3;

@@ -23,10 +23,10 @@ namespace JalvaTec.Services.Business.Way
             Field = field;
             switch (field.DataType)
             {
-                case DataTypeEnum.Numeric :
+                case DataTypeEnum.Number :
                         Type = DbType.Int64;
                         break;
-                case DataTypeEnum.DateTime :
+                case DataTypeEnum.Date :
                         Type = DbType.DateTime;
                         break;
                 case DataTypeEnum.String :

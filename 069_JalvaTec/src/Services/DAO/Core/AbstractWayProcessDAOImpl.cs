@@ -284,13 +284,13 @@ namespace JalvaTec.Services.DAO.Core
 
                 switch (field.DataType)
                 {
-                    case DataTypeEnum.Numerico:
+                    case DataTypeEnum.Number:
                         create.Append(" BIGINT NOT NULL");
                         break;
-                    case DataTypeEnum.Data:
+                    case DataTypeEnum.Date:
                         create.Append(" DATE NOT NULL");
                         break;
-                    case DataTypeEnum.Alfanumerico:
+                    case DataTypeEnum.String:
                         create.Append(" VARCHAR(255) NOT NULL");
                         break;
                 }
@@ -347,13 +347,13 @@ namespace JalvaTec.Services.DAO.Core
 
                 switch (field.DataType)
                 {
-                    case DataTypeEnum.Numerico:
+                    case DataTypeEnum.Number:
                         sql.Append(" BIGINT NOT NULL");
                         break;
-                    case DataTypeEnum.Data:
+                    case DataTypeEnum.Date:
                         sql.Append(" DATE NOT NULL");
                         break;
-                    case DataTypeEnum.Alfanumerico:
+                    case DataTypeEnum.String:
                         sql.Append(" VARCHAR(255) NOT NULL");
                         break;
                 }

@@ -56,13 +56,13 @@ namespace JalvaTec.Services.DAO.SqlServer
 
                     switch (field.DataType)
                     {
-                        case DataTypeEnum.Numeric:
+                        case DataTypeEnum.Number:
                             sql.Append(" BIGINT NOT NULL");
                             break;
                         case DataTypeEnum.Date:
                             sql.Append(" DATETIME NOT NULL");
                             break;
-                        case DataTypeEnum.AlphaNumeric:
+                        case DataTypeEnum.String:
                             sql.Append(" VARCHAR(255) NOT NULL");
                             break;
                     }
@@ -124,13 +124,13 @@ namespace JalvaTec.Services.DAO.SqlServer
 
                     switch (field.DataType)
                     {
-                        case DataTypeEnum.Numeric:
+                        case DataTypeEnum.Number:
                             sql.Append(" BIGINT NOT NULL");
                             break;
                         case DataTypeEnum.Date:
                             sql.Append(" DATETIME NOT NULL");
                             break;
-                        case DataTypeEnum.AlphaNumeric:
+                        case DataTypeEnum.String:
                             sql.Append(" VARCHAR(255) NOT NULL");
                             break;
                     }

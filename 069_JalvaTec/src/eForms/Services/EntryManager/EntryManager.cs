@@ -53,7 +53,7 @@ namespace JalvaTec.eForms.Services.EntryManager
         public void Start()
         {
             #region Log Factory.
-            LogFactory.CurrentService = CurrentService.ENTRYDOCUMENTSSERVICE;
+            LogFactory.CurrentService = CurrentService.EntryDocumentsService;
             // Pega instancia de criação de arquivos de log.
             _log = LogFactory.Instance.GetLogger(LogFactory.ManagementLog);
             #endregion

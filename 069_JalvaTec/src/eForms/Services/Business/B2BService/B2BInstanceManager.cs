@@ -61,7 +61,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         {
             JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
 
-            LogFactory.CurrentService = CurrentService.B2B;
+            LogFactory.CurrentService = CurrentService.B2BService;
 
             _log = LogFactory.Instance.GetLogger(LogFactory.B2B);
             threadList = new List<Thread>();

@@ -442,7 +442,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                                                     var error = $"Erro ao enviar o(s) documento(s) por email para o(s) endereço(s): {destEmail}";
                                                     foreach (var processNFe in processNFeList)
                                                     {
-                                                        MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Error, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Normal);
+                                                        MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Error, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Geral);
                                                     }
                                                     uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms B2B Service");
                                                     _log.ErrorFormat("Erro solicitando envio de e-mail B2B de boleto para o processo {0} - Detalhes: {1}", processId, ex.FormatExceptionMsg());
@@ -458,7 +458,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                                                 var success = $"B2B enviado para o e-mail: {destEmail}";
                                                 foreach (var processNFe in processNFeList)
                                                 {
-                                                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Normal, (int)JalvaTec.eFormsMessages.Messages.HasSent, success, JalvaTec.eFormsMessages.MessageType.Normal);
+                                                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Normal, (int)JalvaTec.eFormsMessages.Messages.HasSent, success, JalvaTec.eFormsMessages.MessageType.Geral);
                                                 }
                                                 anErroOccoured = false;
                                             }
@@ -487,7 +487,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                             var error = $"Erro ao enviar B2B para o(s) e-mail(s): {FillDestEmail(sendingEmail, toCCEmail, "; ")}";
                             foreach (var processNFe in processNFeList)
                             {
-                                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Error, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Normal);
+                                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Error, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Geral);
                             }
                             uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms B2B Service");
                         }
@@ -1498,7 +1498,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         status,
                         (int)message,
                         messageInsert,
-                        JalvaTec.eFormsMessages.MessageType.Normal);
+                        JalvaTec.eFormsMessages.MessageType.Geral);
                 }
             }
         }

@@ -82,7 +82,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
         public ColdRequestDistributor()
         {
             RegisterProviders.RegisterAllProviders();
-            JalvaTec.Util.Log.LogFactory.CurrentService = JalvaTec.Util.Log.CurrentService.ColdRequestDistributor;
+            JalvaTec.Util.Log.LogFactory.CurrentService = JalvaTec.Util.Log.CurrentService.ColdRequestDistributorService;
             this._log = JalvaTec.Util.Log.LogFactory.Instance.GetLogger(JalvaTec.Util.Log.LogFactory.ColdRequestDistributor);
             this._instancesService = (IColdFileGeneratorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ColdFileGeneratorInstance);
             this._coldService = (JalvaTec.Services.Business.Cold.IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);

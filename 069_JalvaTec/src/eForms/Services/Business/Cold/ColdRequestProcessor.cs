@@ -57,7 +57,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
         public ColdRequestProcessor()
         {
             RegisterProviders.RegisterAllProviders();
-            LogFactory.CurrentService = CurrentService.ColdFileGenerator;
+            LogFactory.CurrentService = CurrentService.ColdFileGeneratorService;
             _log = LogFactory.Instance.GetLogger(LogFactory.ColdFileGenerator);
             _instancesService = (IColdFileGeneratorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ColdFileGeneratorInstance);
             _coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);

@@ -26,7 +26,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
         public TaskRunnerManager()
         {
             JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
-            LogFactory.CurrentService = CurrentService.TaskRunnerService;
+            LogFactory.CurrentService = CurrentService.TaskRunner;
             _log = LogFactory.Instance.GetLogger(LogFactory.TaskRunnerService);
             _taskRunnerService = (ITaskRunnerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TaskRunnerService);
             _SchedulledTasks = new Dictionary<long, ITask>();

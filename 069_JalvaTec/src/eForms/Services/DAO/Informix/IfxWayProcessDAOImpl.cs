@@ -51,8 +51,8 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     create_sql.Append(field.ColumnName.ToUpper());
                     switch (field.DataType)
                     {
-                        case DataTypeEnum.Int64: create_sql.Append(" INT8 NOT NULL"); break;
-                        case DataTypeEnum.DateTime: create_sql.Append(" DATETIME YEAR TO SECOND NOT NULL"); break;
+                        case DataTypeEnum.Number: create_sql.Append(" INT8 NOT NULL"); break;
+                        case DataTypeEnum.Date: create_sql.Append(" DATETIME YEAR TO SECOND NOT NULL"); break;
                         case DataTypeEnum.String: create_sql.Append(" VARCHAR(255) NOT NULL"); break;
                     }
                 }
@@ -98,8 +98,8 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 create_sql.Append(field.ColumnName.ToUpper());
                 switch (field.DataType)
                 {
-                    case DataTypeEnum.Int64: create_sql.Append(" INT8 NOT NULL"); break;
-                    case DataTypeEnum.DateTime: create_sql.Append(" DATETIME YEAR TO SECOND NOT NULL"); break;
+                    case DataTypeEnum.Number: create_sql.Append(" INT8 NOT NULL"); break;
+                    case DataTypeEnum.Date: create_sql.Append(" DATETIME YEAR TO SECOND NOT NULL"); break;
                     case DataTypeEnum.String: create_sql.Append(" VARCHAR(255) NOT NULL"); break;
                 }
             }

@@ -57,13 +57,13 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
 
                 switch (field.DataType)
                 {
-                    case DataTypeEnum.INTEIRO:
+                    case DataTypeEnum.Number:
                         SQLCreateWayTable.Append(" NUMBER(20,0) NOT NULL");
                         break;
-                    case DataTypeEnum.DATA:
+                    case DataTypeEnum.Date:
                         SQLCreateWayTable.Append(" DATE NOT NULL");
                         break;
-                    case DataTypeEnum.TEXTO:
+                    case DataTypeEnum.String:
                         SQLCreateWayTable.Append(" VARCHAR2(255) NOT NULL");
                         break;
                     default:
@@ -137,13 +137,13 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
                 SQLCreateWayTable.Append(field.ColumnName.ToUpper());
                 switch (field.DataType)
                 {
-                    case DataTypeEnum.INTEIRO:
+                    case DataTypeEnum.Number:
                         SQLCreateWayTable.Append(" NUMBER(20,0) NOT NULL");
                         break;
-                    case DataTypeEnum.DATA:
+                    case DataTypeEnum.Date:
                         SQLCreateWayTable.Append(" DATE NOT NULL");
                         break;
-                    case DataTypeEnum.TEXTO:
+                    case DataTypeEnum.String:
                         SQLCreateWayTable.Append(" VARCHAR2(255) NOT NULL");
                         break;
                     default:
