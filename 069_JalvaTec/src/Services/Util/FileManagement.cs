@@ -12,7 +12,7 @@ namespace JalvaTec.Services.Util
     public class FileManagement
     {
         /// <summary>
-        /// Maps a job's configured text encoding. DEFAULT shares the UTF8 branch, and any value not
+        /// Maps a job's configured text encoding. None shares the UTF8 branch, and any value not
         /// listed here returns null.
         /// </summary>
         public static Encoding getEncode(JobEncodeType encodeType)
@@ -21,16 +21,16 @@ namespace JalvaTec.Services.Util
 
             switch (encodeType)
             {
-                case JobEncodeType.ANSI:
+                case JobEncodeType.Default:
                     // On .NET Framework this is the host's ANSI code page, so the bytes depend on
                     // the machine.
                     e = Encoding.Default;
                     break;
-                case JobEncodeType.DEFAULT:
+                case JobEncodeType.None:
                 case JobEncodeType.UTF8:
                     e = Encoding.UTF8;
                     break;
-                case JobEncodeType.UNICODE:
+                case JobEncodeType.Unicode:
                     e = Encoding.Unicode;
                     break;
             }

@@ -343,7 +343,7 @@ namespace JalvaTec.Services.Business.InputConnection
             {
                 // Windows-1252 content is decoded by uUtil, and every other job encoding is
                 // decoded through FileManagement.getEncode.
-                string conteudo = inputJob.EncodeType != JalvaTec.eForms.VO.Job.JobEncodeType.windows1252 ?
+                string conteudo = inputJob.EncodeType != JalvaTec.eForms.VO.Job.JobEncodeType.Default ?
                     FileManagement.getEncode(inputJob.EncodeType).GetString((byte[])dataSet.Tables[0].Rows[0]["DOCUMENTDATA"]) :
                     uUtil.ConvertByteArrayString((byte[])dataSet.Tables[0].Rows[0]["DOCUMENTDATA"]);
 

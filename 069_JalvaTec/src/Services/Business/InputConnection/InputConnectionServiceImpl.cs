@@ -324,7 +324,7 @@ namespace JalvaTec.Services.Business.InputConnection
             Encoding encoding = Encoding.Default;
             if (job.EncodeType == JobEncodeType.UTF8)
                 encoding = Encoding.UTF8;
-            else if (job.EncodeType == JobEncodeType.UTF16)
+            else if (job.EncodeType == JobEncodeType.Unicode)
                 encoding = Encoding.Unicode;
 
             // Any connection that is not a file connection is treated as a database connection.
@@ -364,7 +364,7 @@ namespace JalvaTec.Services.Business.InputConnection
             Encoding encoding = Encoding.Default;
             if (job.EncodeType == JobEncodeType.UTF8)
                 encoding = Encoding.UTF8;
-            else if (job.EncodeType == JobEncodeType.UTF16)
+            else if (job.EncodeType == JobEncodeType.Unicode)
                 encoding = Encoding.Unicode;
 
             if (job.InputConnectionToERPFiles is FileInputConnectionVO)
@@ -391,7 +391,7 @@ namespace JalvaTec.Services.Business.InputConnection
             Encoding encoding = Encoding.Default;
             if (job.EncodeType == JobEncodeType.UTF8)
                 encoding = Encoding.UTF8;
-            else if (job.EncodeType == JobEncodeType.UTF16)
+            else if (job.EncodeType == JobEncodeType.Unicode)
                 encoding = Encoding.Unicode;
 
             if (job.InputConnection is FileInputConnectionVO)
@@ -433,7 +433,7 @@ namespace JalvaTec.Services.Business.InputConnection
             Encoding encoding = Encoding.Default;
             if (job.EncodeType == JobEncodeType.UTF8)
                 encoding = Encoding.UTF8;
-            else if (job.EncodeType == JobEncodeType.UTF16)
+            else if (job.EncodeType == JobEncodeType.Unicode)
                 encoding = Encoding.Unicode;
 
             if (job.InputConnection is FileInputConnectionVO)
@@ -459,7 +459,7 @@ namespace JalvaTec.Services.Business.InputConnection
             Encoding encoding = Encoding.Default;
             if (job.EncodeType == JobEncodeType.UTF8)
                 encoding = Encoding.UTF8;
-            else if (job.EncodeType == JobEncodeType.UTF16)
+            else if (job.EncodeType == JobEncodeType.Unicode)
                 encoding = Encoding.Unicode;
 
             // This branches on the path, not on the connection type. Any connection with a

@@ -14,7 +14,7 @@ namespace JalvaTec.Services.Business.OutputConnection
         /// </summary>
         public FileOutputConnectionVO()
         {
-            this.ConnectionType = OutputConnectionType.Files;
+            this.ConnectionType = OutputConnectionType.File;
         }
 
         public String OutputFilePath { get { return _outputFilePath; } set { _outputFilePath = value; } }

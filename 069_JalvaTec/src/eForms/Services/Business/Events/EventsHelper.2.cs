@@ -32,7 +32,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.NFeCCe;
                     }
-                case EventEnum.NFeCancel:
+                case EventEnum.NFeCanc:
                     {
                         return ProcessorEnum.NFeCancelEvent;
                     }
@@ -266,7 +266,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeCancelEvent:
                     {
-                        return EventEnum.NFeCancel;
+                        return EventEnum.NFeCanc;
                     }
                 case ProcessorEnum.NFeOperationConfirmEvent:
                     {

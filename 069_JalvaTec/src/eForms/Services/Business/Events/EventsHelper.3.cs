@@ -22,7 +22,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             {
                 case EventEnum.NFeCCe:
                     return "110110";
-                case EventEnum.CancelNFe:
+                case EventEnum.NFeCanc:
                     return "110111";
                 case EventEnum.Aware:
                     return "210200";
@@ -181,7 +181,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110110":
                     return EventEnum.NFeCCe;
                 case "110111":
-                    return EventEnum.CancelNFe;
+                    return EventEnum.NFeCanc;
                 case "110130":
                     return EventEnum.CTeMultimodal;
                 case "110131":

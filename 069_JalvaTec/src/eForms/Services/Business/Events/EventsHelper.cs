@@ -609,7 +609,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             {
                 case EventEnum.CCe:
                     return ProcessorEnum.NFeCCeLot;
-                case EventEnum.CancelNFe:
+                case EventEnum.NFeCanc:
                     return ProcessorEnum.NFeCancelEventLot;
                 case EventEnum.OperationConfirm:
                     return ProcessorEnum.NFeOperationConfirmEventLot;

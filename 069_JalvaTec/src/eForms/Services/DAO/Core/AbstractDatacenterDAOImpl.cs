@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // For an int-backed enum, GetHashCode returns the underlying value, so KIND is matched
             // against the enum's numbers. Renumbering TorrelioJobType would change which stored
             // jobs match.
-            selectStatement = String.Format(selectStatement, TorrelioJobType.notaFiscalTxt.GetHashCode(), TorrelioJobType.conhecimentoTxt.GetHashCode(), TorrelioJobType.manifestoTxt.GetHashCode());
+            selectStatement = String.Format(selectStatement, TorrelioJobType.NFe.GetHashCode(), TorrelioJobType.CTe.GetHashCode(), TorrelioJobType.MDFe.GetHashCode());
 
             DataSet resultSet = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, selectStatement);
             var jobService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
