@@ -19,7 +19,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         /// <summary>
         /// Propriedade que contém o Log da classe
         /// </summary>
-        private static readonly ILog _log = LogFactory.Instance.GetLogger(LogFactory.B2BWorkerFDF);
+        private static readonly ILog _log = LogFactory.Instance.GetLogger(LogFactory.B2B);
         /// <summary>
         /// Field names per form name, read from the PDF only the first time a name is seen; a mask
         /// changed under the same name keeps its old list until restart.
