@@ -12,7 +12,7 @@ namespace JalvaTec.eForms.Services.DAO
     internal interface IColdUpdateReportDAO: IDatabaseDAO
     {
         IEnumerable<ColdUpdateManagerReportVO> GetColdToUpdate(ColdUpdateReportStatusEnum status);
-        (string ServerFormsKey, string AcessUser, string AcessPassword, bool IsActive)? GetColdConnectionInfo(long coldId);
+        (string TableName, string DatabaseConnection, string ProviderKind, bool result)? GetColdConnectionInfo(long coldId);
         /// <summary>
         /// Takes the table name as a string, as ExistsColumnsColdUpdateRecords does.
         /// </summary>
