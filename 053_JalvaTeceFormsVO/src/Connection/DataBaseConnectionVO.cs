@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.VO.Connection
         /// </summary>
         private string MaskPassword()
         {
-            string passwordTag = this.Provider == DBProviders.ODBC ? "Pwd=" : "Password=";
+            string passwordTag = this.Provider == DBProviders.Informix ? "Pwd=" : "Password=";
 
             if (string.IsNullOrEmpty(this.ConnectionString))
                 return string.Empty;
@@ -38,9 +38,9 @@ namespace JalvaTec.eForms.VO.Connection
             if (ConnectionString.IndexOf(passwordTag) < 0)
                 return this.ConnectionString;
 
-            int beginIndex = (this.Provider == DBProviders.ODBC ? 4 : 9) + ConnectionString.IndexOf(passwordTag);
+            int beginIndex = (this.Provider == DBProviders.Informix ? 4 : 9) + ConnectionString.IndexOf(passwordTag);
 
-            int finalIndex = this.Provider == DBProviders.ODBC ? ConnectionString.Length : ConnectionString.IndexOf(";", beginIndex);
+            int finalIndex = this.Provider == DBProviders.Informix ? ConnectionString.Length : ConnectionString.IndexOf(";", beginIndex);
 
             if (finalIndex < 0)
                 finalIndex = ConnectionString.Length;
