@@ -494,7 +494,7 @@ namespace JalvaTec.eForms.ColdWebService
         public byte[] GetPDFFiles(long coldId, string keyNFe)
         {
             JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
-            RegistryRoot HKEY = RegistryRoot.HKEY_LOCAL_MACHINE;
+            RegistryRoot HKEY = RegistryRoot.LocalMachine;
             string subKey = @"Software\JalvaTec\eForms\Cold";
 
             string printPDFTemp = ((object)Registry.Read(HKEY, subKey, "PDFWorkFolder", null)).ToString();

@@ -146,9 +146,9 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
         }
 
         private void SetParameters() {
-            var key = Registry.Read(RegistryRoot.Local_Machine, "Software\\JalvaTec\\eForms\\Cold", "PDFFormWorkFolder", null).ToString();
+            var key = Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\eForms\\Cold", "PDFFormWorkFolder", null).ToString();
             DocumentParameters.PDFFormWorkFolder = key;
-            key = Registry.Read(RegistryRoot.Local_Machine, "Software\\JalvaTec\\eForms\\Cold", "PDFWorkFolder", null).ToString();
+            key = Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\eForms\\Cold", "PDFWorkFolder", null).ToString();
             DocumentParameters.PDFWorkFolder = key;
         }
 

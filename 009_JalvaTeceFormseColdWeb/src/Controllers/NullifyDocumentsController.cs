@@ -1195,7 +1195,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         {
             string m_sPath = @"Software\JalvaTec\eForms\Cold";
             string m_sFilename = "PDFFormWorkFolder";
-            return Registry.Read(RegistryRoot.USER, m_sPath, m_sFilename, null).ToString();
+            return Registry.Read(RegistryRoot.CurrentUser, m_sPath, m_sFilename, null).ToString();
         }
 
         private List<ColdRequestDocumentVO> GetAllSearchData()
