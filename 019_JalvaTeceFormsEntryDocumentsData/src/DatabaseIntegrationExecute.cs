@@ -18,7 +18,6 @@ using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.DAO;
-using JalvaTec.Services.Util.Configuration;
 using JalvaTec.Util.Log;
 using Oblato.Parser;
 using JalvaTec.Services.Util;

@@ -7,7 +7,6 @@ using JalvaTec.Services.Util;
 using Oblato.Parser;
 using System.Xml.Linq;
 using JalvaTec.Util.Log;
-using JalvaTec.Services.Connector.Integration;
 using log4net;
 using JalvaTec.Util;
 

@@ -4,13 +4,9 @@ using System.Text;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
 using log4net;
-using JalvaTec.Services.Templates;
-using JalvaTec.Services.Entities;
 using JalvaTec.Services.Util;
 using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.Business.Integration;
-using JalvaTec.Services.Connector.Integration;
-using JalvaTec.Services.Core;
 using Oblato.Parser;
 
 namespace JalvaTec.NFe.DatabaseIntegration

@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.Util.Log;
-using JalvaTec.Services.Connector.Integration;
 using JalvaTec.Util;
 using log4net;
 

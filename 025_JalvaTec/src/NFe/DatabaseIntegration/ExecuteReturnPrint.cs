@@ -6,7 +6,6 @@ using System.Text;
 using log4net;
 using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.Business.Integration;
-using JalvaTec.Services.Connector.Integration;
 using IO = System.IO;
 
 namespace JalvaTec.NFe.DatabaseIntegration

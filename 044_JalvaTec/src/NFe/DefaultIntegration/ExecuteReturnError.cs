@@ -126,7 +126,7 @@ namespace JalvaTec.NFe.DefaultIntegration
                 // default.
                 _objDefault.RecordFile(path, cName, strb, _config, true);
                 if (!String.IsNullOrEmpty(_objDefault.RepositoryPath)) _objDefault.RecordFile(_objDefault.RepositoryPath, cName, strb, _config, true);
-                _objDefault.SaveIntegrationToAdditionalRepositories(cName, strb, _config);
+                _objDefault.SaveIntegrationToAdditionalRepositories(cName, strb, _config, true);
             }
             catch (Exception ex)
             {

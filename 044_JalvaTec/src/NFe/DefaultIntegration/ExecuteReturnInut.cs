@@ -107,12 +107,12 @@ namespace JalvaTec.NFe.DefaultIntegration
                 {
                     path = _objDefault.GetFolder(cnpj, serie, _config);
 
-                    _objDefault.RecordFile(path, cName, strb, _config);
-                    if (!String.IsNullOrEmpty(_objDefault.RepositoryPath)) _objDefault.RecordFile(_objDefault.RepositoryPath, cName, strb, _config);
+                    _objDefault.RecordFile(path, cName, strb, _config, false);
+                    if (!String.IsNullOrEmpty(_objDefault.RepositoryPath)) _objDefault.RecordFile(_objDefault.RepositoryPath, cName, strb, _config, false);
                 }
 
                 // Runs on both paths, including the error path.
-                _objDefault.SaveIntegrationToAdditionalRepositories(cName, strb, _config);
+                _objDefault.SaveIntegrationToAdditionalRepositories(cName, strb, _config, false);
             }
             catch (Exception ex)
             {

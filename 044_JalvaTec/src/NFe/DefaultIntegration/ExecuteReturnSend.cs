@@ -69,9 +69,9 @@ namespace JalvaTec.NFe.DefaultIntegration
 
                 var path = _objDefault.GetFolder(cnpj, serie, _config);
 
-                _objDefault.RecordFile(path, cName, strb, _config);
-                if (!String.IsNullOrEmpty(_objDefault.RepositoryPath)) _objDefault.RecordFile(_objDefault.RepositoryPath, cName, strb, _config);
-                _objDefault.SaveIntegrationToAdditionalRepositories(cName, strb, _config);
+                _objDefault.RecordFile(path, cName, strb, _config, false);
+                if (!String.IsNullOrEmpty(_objDefault.RepositoryPath)) _objDefault.RecordFile(_objDefault.RepositoryPath, cName, strb, _config, false);
+                _objDefault.SaveIntegrationToAdditionalRepositories(cName, strb, _config, false);
             }
             catch (Exception ex)
             {

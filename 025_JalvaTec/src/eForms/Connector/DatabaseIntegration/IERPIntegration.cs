@@ -1,4 +1,3 @@
-using JalvaTec.eForms.Model.Business.Integration.Database;
 
 namespace JalvaTec.eForms.Connector.DatabaseIntegration
 {

@@ -51,9 +51,9 @@ namespace JalvaTec.eForms.Connector.DefaultIntegration
 
                 var cName = nameGenerator.Format();
 
-                _defaultIntegration.RecordFile(_config.FilePath, cName, strb, _config);
-                if (!String.IsNullOrEmpty(_defaultIntegration.RepositoryPath)) _defaultIntegration.RecordFile(_defaultIntegration.RepositoryPath, cName, strb, _config);
-                _defaultIntegration.SaveIntegrationToAdditionalRepositories(cName, strb, _config);
+                _defaultIntegration.RecordFile(_config.FilePath, cName, strb, _config, false);
+                if (!String.IsNullOrEmpty(_defaultIntegration.RepositoryPath)) _defaultIntegration.RecordFile(_defaultIntegration.RepositoryPath, cName, strb, _config, false);
+                _defaultIntegration.SaveIntegrationToAdditionalRepositories(cName, strb, _config, false);
             }
             catch (Exception ex)
             {
