@@ -98,7 +98,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 _log.DebugFormat("Iniciando integração de erro do documento {0}", chave);
 
                 if (_objdb.IsConnected(_config))
-                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(outputObject, 0, OutputKind.Erro), _config, DBIntegrationType.Execute);
+                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(outputObject, 0, OutputKind.Error), _config, DBIntegrationType.Execute);
 
                 if (result > 0)
                 {

@@ -60,7 +60,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
 
                 if (_objdb.IsConnected(_config))
                     id = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(),
-                        0, OutputKind.RetornoAdeCte), _config);
+                        0, OutputKind.RejectionADe), _config);
 
                 if (id > 0)
                 {
