@@ -1,5 +1,6 @@
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.Util.Log;
 using System;
 using System.Text;

@@ -8,6 +8,7 @@ using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.DAO;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.Util.Log;
 
 namespace JalvaTec.eForms.Connector.DatabaseIntegration
