@@ -9,7 +9,6 @@ using System.Xml.Linq;
 using JalvaTec.Util.Log;
 using log4net;
 using JalvaTec.Util;
-using JalvaTec.eForms.Utilities.Extensions;
 
 namespace JalvaTec.NFe.DatabaseIntegration
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using JalvaTec.Util;
-using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.Util.Log;
 using log4net;
 using JalvaTec.Services.Util;

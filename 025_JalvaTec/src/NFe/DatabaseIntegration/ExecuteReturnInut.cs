@@ -8,7 +8,6 @@ using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.Util.Log;
 using JalvaTec.Util;
-using JalvaTec.eForms.Utilities.Extensions;
 using log4net;
 
 namespace JalvaTec.NFe.DatabaseIntegration

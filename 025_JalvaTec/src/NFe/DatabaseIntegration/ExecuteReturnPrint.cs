@@ -1,6 +1,5 @@
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.Util.Log;
 using System;
 using System.Text;

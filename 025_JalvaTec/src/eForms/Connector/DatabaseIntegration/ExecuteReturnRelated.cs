@@ -8,7 +8,6 @@ using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.DAO;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using JalvaTec.eForms.Utilities.Extensions;
 using JalvaTec.Util.Log;
 using Oblato.Parser;
 
