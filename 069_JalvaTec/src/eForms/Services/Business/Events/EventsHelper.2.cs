@@ -28,11 +28,11 @@ namespace JalvaTec.eForms.Services.Business.Events
             // falls through to ProcessorEnum.Empty instead of throwing.
             switch (singleEventType)
             {
-                case EventEnum.NFeCorrectionLetter:
+                case EventEnum.NFeCCe:
                     {
                         return ProcessorEnum.NFeCCe;
                     }
-                case EventEnum.NFeCancel:
+                case EventEnum.NFeCanc:
                     {
                         return ProcessorEnum.NFeCancelEvent;
                     }
@@ -262,11 +262,11 @@ namespace JalvaTec.eForms.Services.Business.Events
             {
                 case ProcessorEnum.NFeCCe:
                     {
-                        return EventEnum.NFeCorrectionLetter;
+                        return EventEnum.NFeCCe;
                     }
                 case ProcessorEnum.NFeCancelEvent:
                     {
-                        return EventEnum.NFeCancel;
+                        return EventEnum.NFeCanc;
                     }
                 case ProcessorEnum.NFeOperationConfirmEvent:
                     {

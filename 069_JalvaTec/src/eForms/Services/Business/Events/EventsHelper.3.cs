@@ -20,9 +20,9 @@ namespace JalvaTec.eForms.Services.Business.Events
         {
             switch (enumType)
             {
-                case EventEnum.CCeNFe:
+                case EventEnum.NFeCCe:
                     return "110110";
-                case EventEnum.CancelNFe:
+                case EventEnum.NFeCanc:
                     return "110111";
                 case EventEnum.Aware:
                     return "210200";
@@ -179,9 +179,9 @@ namespace JalvaTec.eForms.Services.Business.Events
             switch (tpEvento)
             {
                 case "110110":
-                    return EventEnum.CCeNFe;
+                    return EventEnum.NFeCCe;
                 case "110111":
-                    return EventEnum.CancelNFe;
+                    return EventEnum.NFeCanc;
                 case "110130":
                     return EventEnum.CTeMultimodal;
                 case "110131":
