@@ -4,13 +4,9 @@ using System.Text;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
 using log4net;
-using JalvaTec.Services.Templates;
-using JalvaTec.Services.Entities;
 using JalvaTec.Services.Util;
 using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.Business.Integration;
-using JalvaTec.Services.Connector.Integration;
-using JalvaTec.Services.Core;
 using Oblato.Parser;
 
 namespace JalvaTec.NFe.DatabaseIntegration
@@ -63,7 +59,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 }
            
                 if (_objdb.IsConnected(_config))
-                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.RetornoDPEC), _config, JalvaTec.Services.DAO.DBIntegrationType.Execute);
+                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.DPEC), _config, JalvaTec.Services.DAO.DBIntegrationType.Execute);
 
                 if (result > 0)
                 {
