@@ -4,9 +4,9 @@ using JalvaTec.eForms.DanfeRtcUpdater.Connection;
 
 namespace JalvaTec.eForms.DanfeRtcUpdater.Data.Dialects
 {
-    public sealed class SqlServerDialect : IDbDialect
+    public class SqlServerDialect : IDbDialect
     {
-        public DbProviderKind Provider { get { return DbProviderKind.SqlServer; } }
+        public virtual DbProviderKind Provider { get { return DbProviderKind.SqlServer; } }
         public int MaxIdsPerInClause { get { return 1000; } }
         public IDbDataParameter CreateParameter(IDbCommand command, string name, object value) { return DialectParameterHelper.CreateNamed(command, Provider, name, value); }
         public string AppendInClause(IDbCommand command, string parameterBaseName, IList<long> ids) { return DialectParameterHelper.AppendNamedInClause(command, Provider, parameterBaseName, ids); }
@@ -33,7 +33,7 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Data.Dialects
         public string SelectParametersXmlSql { get { return "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = @TYPE"; } }
         public string InsertParametersSql { get { return "INSERT INTO TBPARAMETERS (TYPE, PARAMETERSXML) VALUES (@TYPE, @PARAMETERSXML)"; } }
         public string UpdateParametersSql { get { return "UPDATE TBPARAMETERS SET PARAMETERSXML = @PARAMETERSXML WHERE TYPE = @TYPE"; } }
-        public string SelectLatestDocumentXmlSql { get { return "SELECT TOP 1 DOCUMENTXML FROM TBPROCESSEDDOCUMENT WHERE NDDJOBID = @JOBID ORDER BY ID DESC"; } }
+        public virtual string SelectLatestDocumentXmlSql { get { return "SELECT TOP 1 DOCUMENTXML FROM TBPROCESSEDDOCUMENT WHERE NDDJOBID = @JOBID ORDER BY ID DESC"; } }
         public string InsertCacheUpdateEventSql { get { return "INSERT INTO TBCACHEUPDATES (ENTITYID, ENTITYKIND, OPERATIONKIND, INSTANCEID, CREATEDATE) VALUES (@ENTITYID, @ENTITYKIND, @OPERATIONKIND, @INSTANCEID, @CREATEDATE)"; } }
         public string SelectMaskFileSql { get { return "SELECT ARQUIVO FROM MASCARAS WHERE NOME = @NOME"; } }
         public string UpdateMaskFileSql { get { return "UPDATE MASCARAS SET ARQUIVO = @ARQUIVO, DATA = @DATA WHERE NOME = @NOME"; } }
