@@ -28,3 +28,14 @@ key.SetValue(\"ConnectionString\", \"Server=127.0.0.1;Port=3306;Database=eforms;
 key.SetValue(\"PathWorkFolder\", \"$WORK\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Forms\").SetValue(\"PathWorkFolder\", \"$WORK\");
 "
+# The licence client's settings (HKLM SOFTWARE\JalvaTec\License), stored encrypted the way 077's RegistryUtil reads
+# them: the local "licence" database and the licence server stand-in. Written once 077 is built (run this again then).
+LIC=../077_JalvaTecLicenseUtil/bin/Debug/net48/JalvaTec.License.Util.dll
+if [ -e "$LIC" ]; then
+csharp -r:"$LIC" -e "
+var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"SOFTWARE\\JalvaTec\\License\");
+key.SetValue(\"ConnectionString\", JalvaTec.License.Util.Encryption.Encrypt(\"ENCRYPTION_KEY_PLACEHOLDER\", \"Server=127.0.0.1;Port=3306;Database=licence;Uid=$DB_USER;Pwd=$DB_PASSWORD;SslMode=Disabled\"));
+key.SetValue(\"Provider\", \"7\");
+key.SetValue(\"ServerURL\", JalvaTec.License.Util.Encryption.Encrypt(\"ENCRYPTION_KEY_PLACEHOLDER\", \"${LICENSE_SERVER_URL:-http://127.0.0.1:59796/}WebServer.asmx\"));
+"
+fi
