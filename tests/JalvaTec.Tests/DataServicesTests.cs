@@ -199,6 +199,32 @@ namespace JalvaTec.Tests
             AssertSameRecords(source, txt, "11000", "11110", "12100", "12400", "13000", "13110", "14100", "15110", "15900", "16000");
         }
 
+        [Theory]
+        [InlineData("MDFe300")]
+        [InlineData("CTeSimp400")]
+        public void MDFe_and_simplified_CTe_xml_are_converted_back_to_the_txt_layout(string kind)
+        {
+            var mdfe = kind == "MDFe300";
+            var source = mdfe ? MDFe300Txt : CTeSimp400Txt;
+            AbstractTransformToXmlEngine engine = mdfe
+                ? new TransformToXmlEngineMDFe300()
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTeSimp400();
+            engine.Parans.StringTxt = source;
+            engine.Parans.SplitterCharacter = ';';
+            engine.Parans.Signature = SignatureState.SignatureNone;
+            engine.Parans.AutomaticVerProc = "1.0";
+            var xml = engine.TransformTextToXml(TransformEngineEnum.Send);
+
+            var txt = new AbstractTransformXmlToTxtCreator()
+                .Create(mdfe ? AbstractTransformXmlToTxtEnum.ConvertMDFe300 : AbstractTransformXmlToTxtEnum.ConvertCTeSimp400)
+                .ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
+
+            if (mdfe)
+                AssertSameRecords(source, txt, "12100", "13000", "14200", "14220", "18100", "18130");
+            else
+                AssertSameRecords(source, txt, "12000", "14010", "15000", "15010", "15100", "21100");
+        }
+
         private static string[] Lines(string txt) =>
             txt.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
