@@ -6,7 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Microsoft.Win32;
-using JalvaTec.eForms.DataServices.Extensions;
+using DataServiceExtensions = JalvaTec.eForms.DataServices.Extensions.DataServiceExtensions;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.Business.Cold;
