@@ -1,5 +1,6 @@
 using log4net;
 using JalvaTec.eForms.Utilities.Extensions;
+using JalvaTec.eForms.EPrint.Core.Domain.Formularies;
 using JalvaTec.eForms.VO.Util;
 using System;
 using System.Collections.Generic;

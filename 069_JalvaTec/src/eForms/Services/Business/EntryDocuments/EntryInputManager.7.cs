@@ -34,15 +34,8 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
     /// against the job's configured list, and derives the document's access key from its
     /// authorisation protocol.
     /// </summary>
-    public class EntryInputManager
+    public partial class EntryInputManager
     {
-        /// <summary>
-        /// Both fields must be assigned before the validation methods run, because they are used
-        /// without null checks.
-        /// </summary>
-        private ILogDocumentService _logDocumentService;
-        public ILog _log;
-
         /// <summary>
         /// Método Genérico para validação de CNPJ de acordo o tipo de job
         /// </summary>

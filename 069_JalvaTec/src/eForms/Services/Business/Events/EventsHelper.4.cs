@@ -6,7 +6,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
     /// Static lookup of display labels for the detail fields of each event type. It has no fields
     /// and touches only locals, so each call is independent of every other.
     /// </summary>
-    public static class EventsHelper {
+    public static partial class EventsHelper {
         public static Dictionary<string, string> GetEventDetEventDisplayName(EventEnum tpEvento) {
             // A fresh dictionary per call, so a caller may add or remove entries without affecting
             // any other caller.

@@ -11,6 +11,7 @@ using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Tools.ToolsVO;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
+using JalvaTec.eForms.VO.Datacenter;
 
 namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
 {
