@@ -66,7 +66,7 @@ namespace JalvaTec.Services.Util
         /// Drops the namespace prefixes of element names (ns2:, ds:...) and the declarations of
         /// those prefixes, leaving default namespaces as they are.
         /// </summary>
-        public static string RemovePrefixesFromXml(string xml)
+        public static string RemovePrefixesFromXml(this string xml)
         {
             if (string.IsNullOrEmpty(xml)) return xml;
             xml = Regex.Replace(xml, @"\sxmlns:\w+\s*=\s*(""[^""]*""|'[^']*')", string.Empty);

@@ -24,7 +24,7 @@ namespace JalvaTec.Services.Util
 
         #region Exceptions and runtime
 
-        public static string FormatExceptionMsg(Exception ex)
+        public static string FormatExceptionMsg(this Exception ex)
         {
             return uUtil.FormatExceptionMsg(ex);
         }
@@ -261,7 +261,7 @@ namespace JalvaTec.Services.Util
             return emissionDate;
         }
 
-        public static string GetTagValue(string xml, string tag)
+        public static string GetTagValue(this string xml, string tag)
         {
             if (string.IsNullOrEmpty(xml)) return string.Empty;
             int i1 = xml.IndexOf("<" + tag + ">", StringComparison.Ordinal);
@@ -322,7 +322,7 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// Line breaks and tabs become spaces, so that a text compares line-independent.
         /// </summary>
-        public static string MakeCanonical(string value)
+        public static string MakeCanonical(this string value)
         {
             return value.Replace("\r", " ").Replace("\t", " ").Replace("\n", " ");
         }
@@ -362,7 +362,7 @@ namespace JalvaTec.Services.Util
             return strippedString.ToString().Normalize(NormalizationForm.FormC).Replace('–', '-');
         }
 
-        public static string RemoveHTMLCharacter(string xml)
+        public static string RemoveHTMLCharacter(this string xml)
         {
             xml = xml.Replace(@"&quot;", "");
             xml = xml.Replace(@"&amp;", "");
