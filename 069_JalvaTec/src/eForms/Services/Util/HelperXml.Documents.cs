@@ -242,9 +242,14 @@ namespace JalvaTec.Services.Util
                 + numIni.PadLeft(9, '0') + numFin.PadLeft(9, '0');
         }
 
+        /// <summary>
+        /// The CTe nullification Id has no year: ID + cUF + CNPJ + model + series + numbers.
+        /// </summary>
         public static string GetInutIDCTe(string documentKey, string numIni, string numFin)
         {
-            return GetInutIDNFe(documentKey, numIni, numFin);
+            string key = DataServiceExtensions.RemoveDocumentKeyPrefix(documentKey);
+            return "ID" + key.Substring(0, 2) + key.Substring(6, 14) + key.Substring(20, 2) + key.Substring(22, 3)
+                + numIni.PadLeft(9, '0') + numFin.PadLeft(9, '0');
         }
 
         #endregion
