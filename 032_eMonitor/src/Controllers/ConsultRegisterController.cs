@@ -4,7 +4,6 @@ using Microsoft.Practices.Unity;
 using JalvaTec.eForms.Services.Business.ConsultRegister;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.Security.Util;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Util;

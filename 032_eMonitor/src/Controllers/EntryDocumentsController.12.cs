@@ -1,32 +1,14 @@
 using eMonitor.Helpers;
 using eMonitor.Models;
-using eMonitor.Views.Shared.EditorTemplates;
 using log4net;
-using TORRELIO.Certificado.Sdk.Core.Validators;
 using TORRELIO.Certificado.Sdk.Gerenciamento;
-using JalvaTec.eForms.Core.Service;
-using JalvaTec.eForms.DataServices.Query;
-using JalvaTec.eForms.DataServices.Query.Data;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.EFI;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.EFI.Orchestrator;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.EFI.Processors;
-using JalvaTec.eForms.eventscertificate;
 using JalvaTec.eForms.New.Core;
-using JalvaTec.eForms.Remoting.ExecutorManagement;
 using JalvaTec.eForms.Services.Business;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.ExternalRequestManager.CNPJExternal;
-using JalvaTec.eForms.Util.Config;
-using JalvaTec.eForms.Util.eFormXml;
-using JalvaTec.eForms.VO.XmlData;
-using JalvaTec.eForms.VO.XmlData.DocumentObjects;
-using JalvaTec.eForms.VO.XmlData.DocumentObjects.CTe;
-using JalvaTec.eForms.VO.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.VO.XmlData.DocumentObjects.NFe;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Manager;
@@ -34,8 +16,6 @@ using JalvaTec.Util;
 using System;
 using System.Web.Mvc;
 using Telerik.Web.Mvc;
-using Util.Utils;
-using Constants = eMonitor.Helpers.Constants;
 
 namespace eMonitor.Controllers
 {

@@ -1,13 +1,9 @@
 using eMonitor.App_GlobalResources;
 using eMonitor.Helpers;
 using eMonitor.Models;
-using JalvaTec.eForms.Services.Business.Configuration;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
-using JalvaTec.eForms.Services.Security;
-using JalvaTec.eForms.VO.DocumentVO;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Remote;
 using JalvaTec.Util;
 using System;
 using System.Collections.Generic;

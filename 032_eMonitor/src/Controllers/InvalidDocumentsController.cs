@@ -4,14 +4,10 @@ namespace eMonitor.Controllers
     using eMonitor.Helpers;
     using eMonitor.Models;
     using ICSharpCode.SharpZipLib.Zip;
-    using JalvaTec.eForms.EntryDocuments.ERPIntegration.Common;
-    using JalvaTec.eForms.EntryDocuments.ERPIntegration.ModuleFactory;
     using JalvaTec.Services.Business;
     using JalvaTec.Services.Business.Log;
     using JalvaTec.Services.Business.LogDocument;
-    using JalvaTec.Services.Business.MandatoryData;
     using JalvaTec.Services.Business.Process;
-    using JalvaTec.Services.Messages.LogDocument;
     using JalvaTec.Services.Util;
     using JalvaTec.Util;
     using System;

@@ -8,14 +8,11 @@ using System.Collections.Generic;
 using Telerik.Web.Mvc;
 
 using JalvaTec.Util;
-using JalvaTec.Messages;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
-using JalvaTec.eForms.Services.Business.SystemConfigs;
 using JalvaTec.Security;
 using JalvaTec.Services.Business;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
-using eMonitor.Config;
 using eMonitor.Helpers;
 using eMonitor.Models;
 using JalvaTec.Services.Util;

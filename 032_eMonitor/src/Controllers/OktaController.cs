@@ -4,7 +4,6 @@ using System.Security.Claims;
 using System.Web;
 using System.Web.Mvc;
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.eForms.Services.User;
 using eMonitor.Helpers;
 using Newtonsoft.Json;
 using JalvaTec.eForms.Services.Business.Config;

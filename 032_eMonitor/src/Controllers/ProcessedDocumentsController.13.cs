@@ -1,5 +1,3 @@
-using TORRELIO.FileGenerator;
-using TORRELIO.FileGenerator.Settings;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Services.Business.User;
@@ -9,11 +7,8 @@ using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using eMonitor.Extensions;
 using eMonitor.Helpers;
 using eMonitor.Models;
-using eMonitor.Util;
-using Oblato.XmlManipulation;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -16,13 +16,9 @@ namespace eMonitor.Controllers
     using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
     using JalvaTec.eForms.VO.Connection.OutputConnection;
     using JalvaTec.Services.Business.LogDocument;
-    using JalvaTec.Services.Exceptions;
     using JalvaTec.Services.Util;
     using JalvaTec.Util;
     using TORRELIO.eForms.CstatHelper;
-    using Oblato.XmlManipulation;
-    using eMonitor.Util;
-    using eMonitor.Util.Constants;
     using Telerik.Web.Mvc;
     using Telerik.Web.Mvc.UI;
 

@@ -1,15 +1,11 @@
 using eMonitor.Helpers;
 using eMonitor.Models;
-using TORRELIO.eForms.CstatHelper.Model;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
 using JalvaTec.eForms.New.Core.Util;
-using JalvaTec.eForms.Security.Services;
-using JalvaTec.eForms.Services.Business.DataService;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.LogDocument;
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.Library.Message;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.TorrelioJob;

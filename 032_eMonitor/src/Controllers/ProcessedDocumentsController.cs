@@ -4,11 +4,8 @@ using eMonitor.Models;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.eForms.VO.ToolsDto;
 using JalvaTec.Security;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.Cte;
-using JalvaTec.Services.Business.Helpers;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Util;
 using System.Collections.Generic;
@@ -23,9 +20,7 @@ using JalvaTec.Core.DAL;
 using JalvaTec.Services.Provider;
 using JalvaTec.eForms.VO.Config;
 using JalvaTec.Services.Business.Config;
-using eMonitor.Helpers.Extension;
 using System;
-using JalvaTec.eForms.VO.Job.TargetClient;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 
 namespace eMonitor.Controllers

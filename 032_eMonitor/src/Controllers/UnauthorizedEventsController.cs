@@ -13,14 +13,10 @@ namespace eMonitor.Controllers
     using log4net;
     using JalvaTec.eForms.Remoting;
     using JalvaTec.eForms.Services.Business.Events;
-    using JalvaTec.eForms.Services.Business.Job;
     using JalvaTec.Services.Business.TorrelioJob;
-    using JalvaTec.eForms.Util.Config;
     using JalvaTec.eForms.VO.Config;
     using JalvaTec.eForms.VO.Job;
     using JalvaTec.eForms.VO.Log;
-    using JalvaTec.eForms.VO.Security;
-    using JalvaTec.eForms.VO.Security.Interface;
     using JalvaTec.Services.Business;
     using JalvaTec.Services.Business.Process;
     using JalvaTec.Services.Manager;

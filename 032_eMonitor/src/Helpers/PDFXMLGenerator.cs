@@ -3,29 +3,14 @@ using System.IO;
 using System.Web;
 
 using JalvaTec.Util.Manager;
-using JalvaTec.eForms.VO.Paramethers;
-using JalvaTec.eForms.VO.Document.FormData;
-using JalvaTec.eForms.VO.Document;
-using JalvaTec.eForms.VO.Helpers.Parser;
-using JalvaTec.eForms.VO.Task;
 using System.Web.Mvc;
 using JalvaTec.Core.Service;
 using JalvaTec.Services.Business;
 using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.VO.Util;
-using JalvaTec.Services.Business.TaskThread;
-using JalvaTec.Services.Business.Periodicaly;
-using JalvaTec.eForms.Services.Business.Document.FormData;
-using JalvaTec.eForms.Services.Business.TaskThread;
-using JalvaTec.eForms.Services.Business.Periodicaly;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.Services.Business.Cold;
-using JalvaTec.Core.Factory;
 using JalvaTec.Services.Util;
-using JalvaTec.eMailSender;
-using JalvaTec.eForms.PowerBIReport.VO;
-using JalvaTec.eForms.VO.Paramethers.Server;
-using JalvaTec.eForms.Services.Business.Paramethers.Server;
 
 namespace eMonitor.Helpers
 {

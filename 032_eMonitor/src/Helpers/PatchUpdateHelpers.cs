@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Provider;
 using JalvaTec.Util.Manager;
-using JalvaTec.eForms.VO.Paramethers;
 using System.Xml.Serialization;
 using eMonitor.Models.UserNotification;
 

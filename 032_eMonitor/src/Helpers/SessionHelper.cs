@@ -1,7 +1,5 @@
 using System.Web;
-using eMonitor.Models.Management;
 using JalvaTec.eForms.VO.Job;
-using JalvaTec.eForms.VO.User;
 
 namespace eMonitor.Helpers
 {

@@ -1,7 +1,4 @@
 using System.Web;
-using eMonitor.Models.Management;
-using JalvaTec.eForms.VO.Helpers.Parser;
-using JalvaTec.eForms.VO.User;
 
 namespace eMonitor.Helpers
 {

@@ -1,6 +1,3 @@
-using JalvaTec.eForms.VO.DTO.Document;
-using JalvaTec.eForms.VO.DTO.ModalConnection;
-using JalvaTec.eForms.VO.Enum;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Web;
 using System.Web.Mvc;
-using JalvaTec.eForms.VO.Messages;
 
 namespace eMonitor.Models
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Web;
 using System.Web.Mvc;
-using JalvaTec.eForms.VO.Messages;
 
 namespace eMonitor.Models
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Web;
 using System.Web.Mvc;
-using JalvaTec.eForms.VO.Messages;
 
 namespace eMonitor.Models
 {

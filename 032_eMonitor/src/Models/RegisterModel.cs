@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
-using JalvaTec.eForms.VO.Enum;
 using Foolproof;
 
 namespace eMonitor.Models
