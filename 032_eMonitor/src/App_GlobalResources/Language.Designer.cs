@@ -2994,5 +2994,58 @@ namespace eMonitor.App_GlobalResources {
                 return ResourceManager.GetString("XMLBadFormat", resourceCulture);
             }
         }
+        public static string AllDisplayName {
+            get {
+                return ResourceManager.GetString("AllDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string EntryJobs {
+            get {
+                return ResourceManager.GetString("EntryJobs", resourceCulture);
+            }
+        }
+        
+        public static string ExpiredCertificate {
+            get {
+                return ResourceManager.GetString("ExpiredCertificate", resourceCulture);
+            }
+        }
+        
+        public static string FilterEntryPageTitle {
+            get {
+                return ResourceManager.GetString("FilterEntryPageTitle", resourceCulture);
+            }
+        }
+        
+        public static string FormsDisplayName {
+            get {
+                return ResourceManager.GetString("FormsDisplayName", resourceCulture);
+            }
+        }
+        
+        public static string JobsFormSat {
+            get {
+                return ResourceManager.GetString("JobsFormSat", resourceCulture);
+            }
+        }
+        
+        public static string WillExpireInNinetyDays {
+            get {
+                return ResourceManager.GetString("WillExpireInNinetyDays", resourceCulture);
+            }
+        }
+        
+        public static string WillExpireInSixtyDays {
+            get {
+                return ResourceManager.GetString("WillExpireInSixtyDays", resourceCulture);
+            }
+        }
+        
+        public static string WillExpireInThirtyDays {
+            get {
+                return ResourceManager.GetString("WillExpireInThirtyDays", resourceCulture);
+            }
+        }
     }
 }

@@ -92,15 +92,15 @@ namespace eMonitor.Models
                         return "Em processamento";
                     case RequestStatus.Finished:
                         return "Finalizado";
-                    case RequestStatus.Cancelled:
+                    case RequestStatus.Canceled:
                         return "Cancelado";
-                    case RequestStatus.Generating_Email:
+                    case RequestStatus.GeneratingEmail:
                         return "Gerando e-mail";
-                    case RequestStatus.Mailed:
+                    case RequestStatus.EmailSended:
                         return "Enviado";
-                    case RequestStatus.Send_EMailError:
+                    case RequestStatus.ErrorSending:
                         return "Erro no envio";
-                    case RequestStatus.RequestError:
+                    case RequestStatus.ErrorRequest:
                         return "Erro na solicitação";
                     default:
                         return "Em processamento";
@@ -142,7 +142,7 @@ namespace eMonitor.Models
             {
                 switch (_requestType)
                 {
-                    case RequestType.Csv: return "CSV";
+                    case RequestType.CSV: return "CSV";
                     case RequestType.Email: return "E-mail";
                     default: return "Download";
                 }

@@ -63,19 +63,19 @@ namespace eMonitor.Models
             {
                 switch (_requestStatus)
                 {
-                    case RequestStatus.Requested:
+                    case RequestStatus.Processing:
                         return "Em processamento";
-                    case RequestStatus.Concluded:
+                    case RequestStatus.Finished:
                         return "Finalizado";
                     case RequestStatus.Canceled:
                         return "Cancelado";
                     case RequestStatus.GeneratingEmail:
                         return "Gerando e-mail";
-                    case RequestStatus.Sent:
+                    case RequestStatus.EmailSended:
                         return "Enviado";
-                    case RequestStatus.SendError:
+                    case RequestStatus.ErrorSending:
                         return "Erro no envio";
-                    case RequestStatus.RequestError:
+                    case RequestStatus.ErrorRequest:
                         return "Erro na solicitação";
                     default:
                         return "Em processamento";
