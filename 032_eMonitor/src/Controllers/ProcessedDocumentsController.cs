@@ -58,7 +58,7 @@ namespace eMonitor.Controllers
             if (Session[SessionKeys.EnviromentName] == null)
             {
                 var configImpl = NDeForms.Config();
-                var generalSettings = configImpl.GetConfig<ConfigGeneralSettingsVO>();
+                var generalSettings = configImpl.GetConfig<ConfigGeneralSettingsVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersGeneralSettings);
                 // Without an environment name, the plain product title is used with no trailing
                 // separator.
                 var enviromentName = string.IsNullOrWhiteSpace(generalSettings?.EnviromentName) ? "e-Forms | e-Monitor" : "e-Forms | e-Monitor - " + generalSettings.EnviromentName;
