@@ -11,6 +11,7 @@ using JalvaTec.Services.Business.User;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using JalvaTec.Security;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -920,6 +920,14 @@ namespace eMonitor.Controllers
 
       
         #endregion
+        /// <summary>
+        /// An entry job is one whose settings load as an entry job (TorrelioEntryJobVO).
+        /// </summary>
+        private bool IsEntryJob(int jobId)
+        {
+            return Helper.GetJob(jobId) is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO;
+        }
+
         private JsonResult JsonValidationSucess(string key, string message)
         {
             return new JsonResult()

@@ -29,6 +29,7 @@ using JalvaTec.Services.Manager;
 using JalvaTec.Services.Provider;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using JalvaTec.Security;
 using JalvaTec.Util.Manager;
 using Newtonsoft.Json;
 using System;
