@@ -568,7 +568,7 @@ namespace eMonitor.Helpers
         {
             try
             {
-                string decrypted = JalvaTec.Util.Cryptography.Decrypt(JalvaTec.Util.Cryptography.DefaultKey, value);
+                string decrypted = JalvaTec.Security.Cryptography.Decrypt(JalvaTec.Security.Cryptography.DefaultKey, value);
                 if (!string.IsNullOrWhiteSpace(decrypted))
                     return decrypted;
             }
