@@ -27,6 +27,7 @@ using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using Telerik.Web.Mvc;
+using Events = JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 
 
 namespace eMonitor.Controllers

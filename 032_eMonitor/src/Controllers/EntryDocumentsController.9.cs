@@ -223,7 +223,7 @@ namespace eMonitor.Controllers
 
             if (request.RequestStatus == RequestStatus.Processing)
             {
-                coldService.UpdateRequestStatus(id, RequestStatus.Cancelled);
+                coldService.UpdateRequestStatus(id, RequestStatus.Canceled);
                 resultado.Add("success", string.Empty);
             }
             else

@@ -203,7 +203,7 @@ namespace eMonitor.Controllers
             {
                 FileName = "DownloadPackage",
                 FilePath = string.Empty,
-                Type = InvalidEntries.FileDownloadType.Download
+                Type = Models.InvalidEntries.FileDownloadType.Download
             };
 
             InvalidEntriesModel document = null;
@@ -240,7 +240,7 @@ namespace eMonitor.Controllers
             var model = new InvalidEntriesDownloadModel()
             {
                 DocumentIds = documentIds,
-                Type = InvalidEntries.FileDownloadType.Export,
+                Type = Models.InvalidEntries.FileDownloadType.Export,
                 Selection = (documentIds != null && documentIds.Length > 0) ? 0 : 1
             };
 
@@ -277,7 +277,7 @@ namespace eMonitor.Controllers
                         FilePath = doc.FilePath
                     });
 
-                if (document.Type == InvalidEntries.FileDownloadType.Download)
+                if (document.Type == Models.InvalidEntries.FileDownloadType.Download)
                 {
                     // A single positive id serves that file directly from disk. Any other
                     // selection, including a null id list, goes to the zip branch.

@@ -223,7 +223,7 @@ namespace eMonitor.Controllers
                 var model = new InvalidEntriesDownloadModel()
                 {
                     DocumentIds = documentIds == null ? new long[] { } : documentIds,
-                    Type = InvalidEntries.FileDownloadType.Export,
+                    Type = Models.InvalidEntries.FileDownloadType.Export,
                 };
                 return PartialView("_Download", model);
             }
@@ -260,7 +260,7 @@ namespace eMonitor.Controllers
 
             // VisibleFields exports only the ids passed in. Any other selection exports the whole
             // last search from session, whatever ids were sent.
-            if (document.Selection == InvalidEntries.FileDownloadExportSelection.VisibleFields)
+            if (document.Selection == Models.InvalidEntries.FileDownloadExportSelection.VisibleFields)
                 toExport = helperData.Where(doc => document.DocumentIds.Contains(doc.DocumentId)).ToList();
             else
                 toExport = helperData;
