@@ -46,7 +46,7 @@ namespace eMonitor.Controllers
             }
 
             var _configService = JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config) as JalvaTec.Services.Business.Config.IConfigService;
-            var outConfigGeneral = _configService.GetConfig<JalvaTec.Services.Business.Config.ConfigGeneralSettingsVO>(JalvaTec.Services.DAO.Core.ParametersType.GeneralSettings);
+            var outConfigGeneral = _configService.GetConfig<JalvaTec.Services.Business.Config.ConfigGeneralSettingsVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersGeneralSettings);
 
             var enviromentName = String.IsNullOrWhiteSpace(outConfigGeneral?.EnviromentName) ? "e-Forms | e-Monitor" : "e-Forms | e-Monitor - " + outConfigGeneral.EnviromentName;
             ViewBag.EnviromentName = enviromentName;

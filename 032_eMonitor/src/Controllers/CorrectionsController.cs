@@ -739,7 +739,7 @@ namespace eMonitor.Controllers
                 NFeSendFactory nsf = new NFeSendFactory();
                 nsf.RegisterMessages();
                 var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config);
-                var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.RejectionCodeSELDERIX);
+                var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX);
 
                 if (configRejeitionCodeSELDERIX != null)
                 {
@@ -1157,7 +1157,7 @@ namespace eMonitor.Controllers
                 if (!Convert.ToBoolean(Session[SessionKeys.UseSecondModelFrontEnd]))
                 {
                     var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config);
-                    configService.UpdateConfig(JalvaTec.Services.DAO.Core.ParametersType.RejectionCodeSELDERIX, rejectionCodeSelderix);
+                    configService.UpdateConfig(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX, rejectionCodeSelderix);
                 }
                 else if (Convert.ToBoolean(((JalvaTec.Services.Business.User.UserComponent)((UserEntityDTO)Session[SessionKeys.CurrentUser]).ConnectorUser).IsMaster))
                 {
@@ -1682,7 +1682,7 @@ namespace eMonitor.Controllers
         private bool CheckCStatCodeToDiscard(List<SELDERIXFrontEndDocumentVO> docs)
         {
             var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config);
-            var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.RejectionCodeSELDERIX);
+            var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX);
 
             if (configRejeitionCodeSELDERIX == null)
                 return false;

@@ -46,7 +46,7 @@ namespace eMonitor.Controllers
             NumberFailureFilterModel filter = LoadFilter(_cnpjs);
             
             IConfigService configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
-            var configNumberFailureVO = configService.GetConfig<ConfigNumberFailureVO>(ParametersType.GerenciamentoFalhaNumeracaoConfig);
+            var configNumberFailureVO = configService.GetConfig<ConfigNumberFailureVO>(ParametersType.ParametersNumberFailure);
             var DisableRejectedDocuments = configNumberFailureVO != null && configNumberFailureVO.DisableRejectedDocuments;
             Session[SessionKeys.DisableRejectedDocuments] = DisableRejectedDocuments;
 
@@ -365,7 +365,7 @@ namespace eMonitor.Controllers
             if (Session[SessionKeys.EnviromentName] == null)
             {
                 IConfigService _ConfigService = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
-                var generalSettingsConfig = _ConfigService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.ConfigGeneral);
+                var generalSettingsConfig = _ConfigService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.ParametersGeneralSettings);
                 var title = string.IsNullOrWhiteSpace(generalSettingsConfig?.EnviromentName) ? "e-Forms | e-Monitor" : "e-Forms | e-Monitor - " + generalSettingsConfig.EnviromentName;
                 Session[SessionKeys.EnviromentName] = title;
             }

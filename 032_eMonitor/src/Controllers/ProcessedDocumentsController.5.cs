@@ -347,7 +347,7 @@ namespace eMonitor.Controllers
             var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
             // If no general settings are stored, a default ConfigGeneralSettingsVO is used in
             // their place. Its UseEventReason value then decides whether the reasons are fetched.
-            var config = configService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.CONFIG_GENERAL) ?? new ConfigGeneralSettingsVO();
+            var config = configService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.ParametersGeneralSettings) ?? new ConfigGeneralSettingsVO();
             // Reasons count as in use only if the setting is on and at least one reason exists.
             // Either condition alone returns false.
             if (config.UseEventReason)
