@@ -62,7 +62,7 @@ namespace JalvaTec.Services.Business
             // Register(new CreateFormService());  // waiting: its service does not compile yet
             // Register(new CreateColdService());  // waiting: its service does not compile yet
             // Register(new CreateLogService());  // waiting: its service does not compile yet
-            // Register(new CreateConfigService());  // waiting: its service does not compile yet
+            Register(new CreateConfigService());
             Register(new CreateUserService());
             // Register(new CreateProcessService());  // waiting: its service does not compile yet
             // Register(new CreateLogDocumentService());  // waiting: its service does not compile yet
@@ -264,7 +264,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateConfigService: its service does not compile yet
     class CreateConfigService : ICreateService
     {
         public string Key()
@@ -273,7 +272,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ConfigServiceImpl(); }
     }
-#endif
 
     class CreateUserService : ICreateService
     {
