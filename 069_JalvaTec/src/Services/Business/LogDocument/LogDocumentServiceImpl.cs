@@ -15,7 +15,6 @@ using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.VO.Job;
 using ClosedXML.Excel;
-using ExceptionManager = JalvaTec.Core.Exceptions.ExceptionManager;
 using JalvaTec.eFormsMessages;
 
 namespace JalvaTec.Services.Business.LogDocument
@@ -1629,7 +1628,7 @@ namespace JalvaTec.Services.Business.LogDocument
 			}
 		}
 
-        public void InsertLogMessageIfNotExists(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.eFormsManager, MessageType type = MessageType.System)
+        public void InsertLogMessageIfNotExists(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.Geral, MessageType type = MessageType.Geral)
         {
 			using (IDbConnection conn = JalvaTec.Core.DAL.DatabaseContext.Instance.Provider.CreateConnection())
 			{
@@ -1654,7 +1653,7 @@ namespace JalvaTec.Services.Business.LogDocument
 			}
 		}
 
-        public void InsertLogMessageIfNotEqualsLast(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.eFormsManager, MessageType type = MessageType.System)
+        public void InsertLogMessageIfNotEqualsLast(long logdocid, long processid, Messages message, StatusMessages status, MessageFactoryType kind = MessageFactoryType.Geral, MessageType type = MessageType.Geral)
         {
                         using (IDbConnection conn = JalvaTec.Core.DAL.DatabaseContext.Instance.Provider.CreateConnection())
                         {
