@@ -42,14 +42,14 @@ namespace JalvaTec.Services.Business.Processor.Core
                 switch ((JalvaTec.License.VO.Enum.CnpjStatusEnum)cnpjStatus)
                 {
                     // Not found and not authorized both map to rule 110.
-                    case License.VO.Enum.CnpjStatusEnum.CnpjNotFound:
-                    case License.VO.Enum.CnpjStatusEnum.NotAuthorized:
+                    case License.VO.Enum.CnpjStatusEnum.NotRegisteredCNPJ:
+                    case License.VO.Enum.CnpjStatusEnum.ProductNotRegistered:
                         //REGRA 110
                         CreateIntegrationProcessor(processor, ProcessorEnum.IntegrationLicenseRejectRule110, eFormsMessages.Messages.LicenseCnpjNotFoundRule110, sameTransactionMethods);
                         return false;
                     // Expired and temporarily expired both map to rule 56.
-                    case License.VO.Enum.CnpjStatusEnum.CnpjExpired:
-                    case License.VO.Enum.CnpjStatusEnum.CnpjTempExpired:
+                    case License.VO.Enum.CnpjStatusEnum.ExpiredLicense:
+                    case License.VO.Enum.CnpjStatusEnum.SendStatisticExpired:
                         //REGRA 056
                         CreateIntegrationProcessor(processor, ProcessorEnum.IntegrationLicenseRejectRule56, eFormsMessages.Messages.LicenseCnpjExpiredRule56, sameTransactionMethods);
                         return false;

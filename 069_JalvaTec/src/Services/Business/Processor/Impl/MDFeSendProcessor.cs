@@ -92,7 +92,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 // The license is checked only in environment "1". A failed license marks the
                 // process Processed and drops the document without finalizing it.
-                if (tpAmb == "1" && !VerifyLicense(procVO, cnpjEmitente, ProductCode.MDFeSend, sameTransactionMethods))
+                if (tpAmb == "1" && !VerifyLicense(procVO, cnpjEmitente, ProductCode.MDFe, sameTransactionMethods))
                 {
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, procVO.ProcessID, NewProcessStatus.Processed));
                     procVO.ProcessService.InvokeDAOMethods(sameTransactionMethods);

@@ -596,14 +596,14 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     // already recorded the rejection before false is returned.
                     switch (status)
                     {
-                        case CnpjStatusEnum.NotFound:
-                        case CnpjStatusEnum.LicenseExpired:
+                        case CnpjStatusEnum.ExpiredLicense:
+                        case CnpjStatusEnum.SendStatisticExpired:
                             {
                                 CreateCode159IntegrationProcessor(job, process);
                                 return false;
                             }
-                        case CnpjStatusEnum.ProductNotAssociated:
-                        case CnpjStatusEnum.ProductQuantityExpired:
+                        case CnpjStatusEnum.ProductNotRegistered:
+                        case CnpjStatusEnum.NotRegisteredCNPJ:
                             {
                                 CreateCode160IntegrationProcessor(job, process);
                                 return false;

@@ -823,7 +823,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
             // The license is checked only when the ambient kind is 1; for any other kind, the CNPJ
             // is accepted.
-            return GetAmbientKind() == 1 ? License.SupportComponent.Manager.LicenseManager.Instance.ValidateCnpj(cnpj, License.VO.Enum.ProductCode.CTe, DateTime.Now) == License.VO.Enum.CnpjStatusEnum.Licensed.GetHashCode() : true;
+            return GetAmbientKind() == 1 ? License.SupportComponent.Manager.LicenseManager.Instance.ValidateCnpj(cnpj, License.VO.Enum.ProductCode.CTe, DateTime.Now) == License.VO.Enum.CnpjStatusEnum.ValidCNPJ.GetHashCode() : true;
         }
 
         public override string Name

@@ -1129,7 +1129,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         protected override bool IsLicenseValid(string cnpj)
         {
             // Only ambient kind 1 checks the license; any other ambient always passes.
-            return (GetAmbientKind() == 1) ? LicenseManager.Instance.ValidateCnpj(cnpj, ProductCode.EntryCte, DateTime.Now) == CnpjStatusEnum.Valid.GetHashCode() : true;
+            return (GetAmbientKind() == 1) ? LicenseManager.Instance.ValidateCnpj(cnpj, ProductCode.CTeEntrada, DateTime.Now) == CnpjStatusEnum.ValidCNPJ.GetHashCode() : true;
         }
 
         #region Mocks

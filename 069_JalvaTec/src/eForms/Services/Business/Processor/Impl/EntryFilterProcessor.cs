@@ -532,29 +532,29 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 // Nfe is only the starting value. Every caller reaches here with one of the three
                 // send types.
-                ProductCode productCode = ProductCode.Nfe;
+                ProductCode productCode = ProductCode.NFe;
                 switch (process.ProcessorType)
                 {
-                    case ProcessorEnum.NFeSend: productCode = ProductCode.Nfe; break;
-                    case ProcessorEnum.CTeSend: productCode = ProductCode.Cte; break;
-                    case ProcessorEnum.MDFeSend: productCode = ProductCode.Mdfe; break;
+                    case ProcessorEnum.NFeSend: productCode = ProductCode.NFe; break;
+                    case ProcessorEnum.CTeSend: productCode = ProductCode.CTe; break;
+                    case ProcessorEnum.MDFeSend: productCode = ProductCode.MDFe; break;
                 }
 
                 string cnpj = uUtil.GetCNPJFromDocumentKey(process.DocumentKey);
                 int cnpjStatus = LicenseManager.Instance.ValidateCnpj(cnpj, productCode, DateTime.Now);
 
-                // NotFound and Disabled report code 110, Expired and AutorizationNotFound report
-                // code 56. Any other status lets the document through.
+                // NotRegisteredCNPJ and ProductNotRegistered report code 110, ExpiredLicense and
+                // SendStatisticExpired report code 56. Any other status lets the document through.
                 switch ((CnpjStatusEnum)cnpjStatus)
                 {
-                    case CnpjStatusEnum.NotFound: //CNPJ não encontrado.
-                    case CnpjStatusEnum.Disabled: //CNPJ desabilitado.
+                    case CnpjStatusEnum.NotRegisteredCNPJ: //CNPJ não encontrado.
+                    case CnpjStatusEnum.ProductNotRegistered: //CNPJ desabilitado.
                         {
                             CreateCode110IntegrationProcessor(process, eventProcessType);
                             return false;
                         }
-                    case CnpjStatusEnum.Expired: //CNPJ expirado.
-                    case CnpjStatusEnum.AutorizationNotFound: // CNPJ sem autorização para consultar o documento.
+                    case CnpjStatusEnum.ExpiredLicense: //CNPJ expirado.
+                    case CnpjStatusEnum.SendStatisticExpired: // CNPJ sem autorização para consultar o documento.
                         {
                             CreateCode56IntegrationProcessor(process, eventProcessType);
                             return false;

@@ -398,7 +398,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
         protected override bool IsLicenseValid(string cnpj) {
             return GetAmbientKind() == 1 ?
                 License.SupportComponent.Manager.LicenseManager.Instance.ValidateCnpj(cnpj,
-                    License.VO.Enum.ProductCode.eFormsCCe, DateTime.Now) == License.VO.Enum.CnpjStatusEnum.Blocked.GetHashCode() : true;
+                    License.VO.Enum.ProductCode.MDFeEntrada, DateTime.Now) == License.VO.Enum.CnpjStatusEnum.ValidCNPJ.GetHashCode() : true;
         }
 
         public override string Name {

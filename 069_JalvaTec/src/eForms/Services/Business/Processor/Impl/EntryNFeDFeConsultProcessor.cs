@@ -329,7 +329,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
             // Only ambient kind 1 is checked against the license. Every other ambient kind passes.
             return GetAmbientKind() != 1 || 
-                   LicenseManager.Instance.ValidateCnpj(cnpj, ProductCode.DistDFe, DateTime.Now) == (int)CnpjStatusEnum.Valid;
+                   LicenseManager.Instance.ValidateCnpj(cnpj, ProductCode.NFeEntrada, DateTime.Now) == (int)CnpjStatusEnum.ValidCNPJ;
         }
 
         /// <summary>

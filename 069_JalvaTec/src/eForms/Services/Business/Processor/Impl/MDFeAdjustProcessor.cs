@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // finalizes the process without consulting.
             if (_connection.AmbientType == 1)
             {
-                if (!VerifyLicense(_processor, cnpj, ProductCode.MDFeProducao, _sameTransactionMethods))
+                if (!VerifyLicense(_processor, cnpj, ProductCode.MDFe, _sameTransactionMethods))
                 {
                     FinalizeProcess();
                     return;

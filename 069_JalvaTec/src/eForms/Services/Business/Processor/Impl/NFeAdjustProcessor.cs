@@ -194,7 +194,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             //License
             if (_connection.ambientType == 1)
             {
-                if (!VerifyLicense(_processor, cnpjEmit, ProductCode.NFeSignCertAIKit, _sameTransactionMethods))
+                if (!VerifyLicense(_processor, cnpjEmit, ProductCode.NFe, _sameTransactionMethods))
                 {
                     this.FinalizeProcess();
                     return;
