@@ -47,7 +47,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
         }
 
-        public override void Process()
+        public void Process()
         {
             try
             {

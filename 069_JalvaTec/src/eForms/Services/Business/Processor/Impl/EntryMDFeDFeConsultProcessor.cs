@@ -128,6 +128,22 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
             throw new NotImplementedException("Implementação não disponível para MDFe");
         }
 
+        /// <summary>
+        /// MDF-e documents and events stored by the DFe service, as the NF-e and CT-e consults read theirs.
+        /// </summary>
+        protected override JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.DFe.RetDistDFeVO GetDFeDocumentsFromDFeService(DFeConsultTypeEnum consultType) {
+            return DFeHelper.GetDFeDocuments(DFeConsultItem.CnpjDest, DFeDocumentKindEnum.MDFe, DFeConsultItem.Nsu, consultType, DFeConsultItem.UtilizeManualDfe,
+                DFeReturnKindEnum.procMDFe, DFeReturnKindEnum.MDFeCancelEvent, DFeReturnKindEnum.MDFeClosingEvent, DFeReturnKindEnum.MDFeConductorInclusionEvent, DFeReturnKindEnum.MDFeDFeInclusionEvent);
+        }
+
+        protected override JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.DFe.RetDistDFeVO DoManualConsultByDockey(string sendXml) {
+            throw new NotImplementedException("Implementação não disponível para MDFe");
+        }
+
+        protected override JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.DFe.RetDistDFeVO GetDFeDocumentsFromDFeServiceByDockey() {
+            throw new NotImplementedException("Implementação não disponível para MDFe");
+        }
+
         protected override JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.DFe.RetDistDFeVO DoManualConsult(string sendXml, string cacheConsultKey) {
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) {
                 return DoManualConsultCentralAmbient(sendXml, cacheConsultKey);

@@ -26,7 +26,6 @@ using JalvaTec.Util.Log;
 using log4net;
 using JalvaTec.eForms.Core;
 using Oblato.Parser;
-using XmlConstants = JalvaTec.Services.Business.Processor.Core.XmlConstants;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 
