@@ -12,7 +12,6 @@ using JalvaTec.eForms.VO.ExportCold;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Util;
-using Group = JalvaTec.Services.Business.ACL.Group;
 
 namespace JalvaTec.Services.DAO.Core
 {

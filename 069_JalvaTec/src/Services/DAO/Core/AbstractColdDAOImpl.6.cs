@@ -118,6 +118,11 @@ namespace JalvaTec.Services.DAO.Core
             DataBaseHelper.ExecutePreparedCommand(command, parameters);
         }
 
+        public void ExecuteDeliveryReceiptInsertCommand(IDbCommand command, DataBaseParameters parameters, String tableName, Int64 oid)
+        {
+            DataBaseHelper.ExecutePreparedCommand(command, parameters);
+        }
+
         public Int32 ExecuteCancelCommand(IDbCommand command, DataBaseParameters parameters)
         {
             return DataBaseHelper.ExecutePreparedCommand(command, parameters);
@@ -401,6 +406,12 @@ namespace JalvaTec.Services.DAO.Core
         public virtual void AddColumn(String tableName, String columnName, String sqlDataType, String oraDataType, String ifxDataType)
         {
             throw new Exception("The method or operation is not implemented.");
+        }
+
+        public virtual void DropColumn(String tableName, String columnName)
+        {
+            String command = "ALTER TABLE " + tableName + " DROP COLUMN " + columnName;
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, command);
         }
 
         public void AddIdeIdIndexes(String tableName)

@@ -6,7 +6,6 @@ using JalvaTec.eForms.VO.Util;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using static JalvaTec.eForms.VO.Connection.ConnectionConstants;
 
 namespace JalvaTec.Services.DAO.Core
 {

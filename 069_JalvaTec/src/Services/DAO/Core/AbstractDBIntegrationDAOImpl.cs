@@ -332,6 +332,35 @@ namespace JalvaTec.Services.DAO.Core
         }
 
         /// <summary>
+        /// Routes through the OutPut insert, as AddDatabaseIntegrationEAC does.
+        /// </summary>
+        public virtual int AddDatabaseIntegrationZalsavik(DatabaseIntegrationDataVO databaseIntegration, DatabaseIntegrationVO configDatabaseIntegration)
+        {
+            return AddDatabaseIntegration(databaseIntegration, configDatabaseIntegration, DBIntegrationType.OutPut);
+        }
+
+        /// <summary>
+        /// Also stores document number, series, emission date and both CNPJ values (bound as Int64).
+        /// </summary>
+        public virtual int AddDatabaseIntegrationVelretia(DatabaseIntegrationDataVO databaseIntegration, DatabaseIntegrationVO configDatabaseIntegration)
+        {
+            string sql = string.Format("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND, DOCUMENTNUMBER, SERIE, EMISSIONDATE, CNPJEMIT, CNPJDEST) VALUES ({1}DOCUMENTDATA, {1}STATUS, {1}KIND, {1}DOCUMENTNUMBER, {1}SERIE, {1}EMISSIONDATE, {1}CNPJEMIT, {1}CNPJDEST)",
+                configDatabaseIntegration.TableName, dbProvider.DBParameterPrefix());
+
+            DataBaseParameters param = new DataBaseParameters();
+            param.Add(dbProvider.CreateParameter("DOCUMENTDATA", uUtil.ConvertStringToByteArrayByEncoding(databaseIntegration.DocumentData, configDatabaseIntegration.Encoding), ParameterDirection.Input, DbType.Binary));
+            param.Add(dbProvider.CreateParameter("STATUS", databaseIntegration.Status, ParameterDirection.Input, DbType.Int16));
+            param.Add(dbProvider.CreateParameter("KIND", databaseIntegration.Kind, ParameterDirection.Input, DbType.Int16));
+            param.Add(dbProvider.CreateParameter("DOCUMENTNUMBER", databaseIntegration.documentNumber, ParameterDirection.Input, DbType.Int32));
+            param.Add(dbProvider.CreateParameter("SERIE", databaseIntegration.serie, ParameterDirection.Input, DbType.Int16));
+            param.Add(dbProvider.CreateParameter("EMISSIONDATE", databaseIntegration.EmissionDate, ParameterDirection.Input, DbType.DateTime));
+            param.Add(dbProvider.CreateParameter("CNPJEMIT", databaseIntegration.CNPJNullable, ParameterDirection.Input, DbType.Int64));
+            param.Add(dbProvider.CreateParameter("CNPJDEST", databaseIntegration.CNPJDest, ParameterDirection.Input, DbType.Int64));
+
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, param, false);
+        }
+
+        /// <summary>
         /// O método efetua a inserção do Documento Enviado para a Tabela TDOCDATAOUT
         /// </summary>
         /// <param name="databaseIntegration">Objeto contendo os dados da integração com database para envio</param>

@@ -1,7 +1,6 @@
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.DAO;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.DataServices.Base;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO;

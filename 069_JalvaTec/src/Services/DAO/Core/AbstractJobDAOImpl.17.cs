@@ -25,7 +25,6 @@ using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using Oblato.Parser;
-using RemoteSciFile = JalvaTec.eForms.Core.WebSite.Connection.RemoteSciFile;
 
 namespace JalvaTec.Services.DAO.Core
 {

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using static JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments;
+using JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments;
 
 namespace JalvaTec.Services.DAO.Core
 {

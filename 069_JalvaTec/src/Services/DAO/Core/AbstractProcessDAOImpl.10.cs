@@ -22,6 +22,14 @@ namespace JalvaTec.Services.DAO.Core
 {
     public abstract partial class AbstractProcessDAOImpl : AbstractDAOImpl, IProcessDAO, IDatabaseDAO
     {      
+        /// <summary>
+        /// Whether B2B processes in error may be queued again; engines that lack what the reprocess needs override it.
+        /// </summary>
+        public virtual bool AllowReprocessB2BErrorStatus()
+        {
+            return true;
+        }
+
         public virtual List<RecopiVO> FindRecopiRequestsToProcess(int documentQuantity, List<Int32> jobIdList)
         {
             // An empty or null job list returns an empty list without querying, because IN() with

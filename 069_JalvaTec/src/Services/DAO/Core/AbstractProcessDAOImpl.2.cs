@@ -467,11 +467,27 @@ namespace JalvaTec.Services.DAO.Core
             return GetLong(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, "SELECT GEN_ID(GEN_TBPROCESSDATA_ID,1) FROM RDB$DATABASE"));
         }
 
-        public abstract void UpdateProcessData(NewProcessVO process);
+        public virtual void UpdateProcessData(NewProcessVO process)
+        {
+            ThreadIntervalManager.Instance.Pulse(ProcessTypeEnum.Integration);
+            string sql = string.Format("UPDATE TBPROCESSDATA SET DOCUMENTLEGACY = {0}DOCUMENTLEGACY, EXTRADOC = {0}EXTRADOC WHERE PROCESSDATAID = {0}PROCESSDATAID", dbProvider.DBParameterPrefix());
+            DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider) { { "DOCUMENTLEGACY", process.Document }, { "EXTRADOC", process.ExtraDoc }, { "PROCESSDATAID", process.ProcessDataID } };
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
+        }
 
-        public abstract void UpdateProcess(NewProcessVO process);
+        public virtual void UpdateProcess(NewProcessVO process)
+        {
+            ThreadIntervalManager.Instance.Pulse(ProcessTypeEnum.Integration);
+            string sql = string.Format("UPDATE TBPROCESS SET REGISTRYPROCESSID = {0} WHERE PROCESSID = {1}", process.RegistryProcessID, process.ProcessID);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, false);
+        }
 
-        public abstract void UpdateEventProcess(EventProcessorVO process);
+        public virtual void UpdateEventProcess(EventProcessorVO process)
+        {
+            ThreadIntervalManager.Instance.Pulse(ProcessTypeEnum.Integration);
+            string sql = string.Format("UPDATE TBPROCESS SET REGISTRYPROCESSID = {0} WHERE PROCESSID = {1}", process.RegistryProcessID, process.ProcessID);
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, false);
+        }
         
         public virtual long AddProcess(NewProcessVO process)
         {

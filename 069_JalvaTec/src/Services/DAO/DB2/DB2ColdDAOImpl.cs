@@ -1101,7 +1101,7 @@ namespace JalvaTec.Services.DAO.DB2
             }            
         }
 
-        public override bool MigrateColdRegisters(string tableName, DataSet sourceRegisters, DataSet sourceRegistersEvents, Util.IProgressBarAndLogObserver observer, bool compact)
+        public override bool MigrateColdRegisters(string tableName, DataSet sourceRegisters, DataSet sourceRegistersEvents, JalvaTec.Util.IProgressBarAndLogObserver observer, bool compact)
         {
             DataBaseParameters dbParameters = new DataBaseParameters(dbProvider);
 

@@ -23,7 +23,7 @@ namespace JalvaTec.Services.DAO.MySql
         {
             string sqlInsert = string.Format("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND) VALUES (?DOCUMENTDATA, ?STATUS, ?KIND)", configDatabaseIntegration.TableName);
 
-            var SQLProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
+            var SQLProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.MySql);
 
             // DocumentData is converted to bytes with the configured EncodingType and stored as
             // binary.
@@ -83,7 +83,7 @@ namespace JalvaTec.Services.DAO.MySql
             // The input ID column is IDINPUT here, whereas the central table uses INPUTID.
             string sqlInsert = string.Format("INSERT INTO {0} (DOCUMENTDATA, STATUS, KIND, DOCUMENTKEY, PROTOCOL, CODRETURN, MSGRETURN, CONTINGENCY, FILENAME, IDINPUT) VALUES (?DOCUMENTDATA, ?STATUS, ?KIND, ?DOCUMENTKEY, ?PROTOCOL, ?CODRETURN, ?MSGRETURN, ?CONTINGENCY, ?FILENAME, ?IDINPUT)", configDatabaseIntegration.TableName);
 
-            var SQLProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
+            var SQLProvider = DatabaseContext.Instance.GetNewProvider(DBProviders.MySql);
 
             IDataParameter paramDocumentData = SQLProvider.CreateParameter("?DOCUMENTDATA", uUtil.ConvertStringByteArray(databaseIntegration.DocumentData, configDatabaseIntegration.EncodingType), ParameterDirection.Input, DbType.Binary);
             IDataParameter paramStatus = SQLProvider.CreateParameter("?STATUS", databaseIntegration.Status, ParameterDirection.Input, DbType.Int16);

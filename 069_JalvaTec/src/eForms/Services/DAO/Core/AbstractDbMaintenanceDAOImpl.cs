@@ -491,6 +491,43 @@ namespace JalvaTec.eForms.Services.DAO.Core
             return statistics;
         }
 
+        /// <summary>
+        /// Every named index of the current database with its table, without the fragmentation
+        /// scan (Fragmentation stays 0).
+        /// </summary>
+        public List<IndexVO> GetAllIndexes()
+        {
+            string strSql = @"SELECT idx.name as index_name, obj.name, 0 as avg_fragmentation_in_percent
+                            FROM sys.indexes AS idx
+                            JOIN sys.objects AS obj ON idx.object_id = obj.object_id AND obj.type = 'U'
+                            where idx.name is not null order by obj.name, idx.name";
+
+            DataSet dsResult = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, strSql);
+            if (dsResult == null) return null;
+
+            List<IndexVO> indexes = new List<IndexVO>();
+            foreach (DataRow row in dsResult.Tables[0].Rows)
+                indexes.Add(FillIndex(row));
+
+            return indexes;
+        }
+
+        /// <summary>
+        /// The user tables of the current database, marked critical as the index list marks them.
+        /// </summary>
+        public List<TableVO> GetAllDatabaseUserTables()
+        {
+            List<string> criticalTables = JalvaTec.eForms.Services.Util.MaintenanceHelper.GetConnectorCriticalTables();
+            criticalTables.AddRange(GetColdTableNames());
+
+            DataSet dsResult = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, "SELECT name FROM sys.tables ORDER BY name");
+            if (dsResult == null) return null;
+
+            return dsResult.Tables[0].Rows.Cast<DataRow>()
+                .Select(row => new TableVO() { Name = row["name"].ToString(), Critical = criticalTables.Contains(row["name"].ToString()) })
+                .ToList();
+        }
+
         public List<string> GetAllDatabaseUserTableNames()
         {
             string strSql = "SELECT name from sys.tables";

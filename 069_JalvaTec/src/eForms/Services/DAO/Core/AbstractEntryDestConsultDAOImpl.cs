@@ -25,6 +25,22 @@ namespace JalvaTec.eForms.Services.DAO.Core
     public abstract partial class AbstractEntryDestConsultDAOImpl : AbstractDAOImpl, IEntryDestConsultDAO
     {
         /// <summary>
+        /// The id of a new consultation row of tableName, for providers whose inserts draw it beforehand.
+        /// </summary>
+        public virtual long GetNewConsultId(string tableName)
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        /// <summary>
+        /// The id of a new TBLISTDATA row, for providers that draw it before the insert.
+        /// </summary>
+        public virtual long GetNewTORRELIOConnectIntegrationId()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        /// <summary>
         /// The destination tax ID is stored both as the raw string and split into base, order and
         /// check-digit columns. Every lookup in this class matches on the split columns, not on the
         /// string.

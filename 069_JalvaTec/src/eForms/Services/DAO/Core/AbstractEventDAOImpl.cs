@@ -24,6 +24,22 @@ namespace JalvaTec.eForms.Services.DAO.Core
     public partial class AbstractEventDAOImpl : AbstractDAOImpl, IEventDAO
     {
         /// <summary>
+        /// The EVENTID of a new TBEVENT row, for providers whose inserts draw it beforehand.
+        /// </summary>
+        public virtual long GetNewEventID()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        /// <summary>
+        /// The LOTID of a new TBLOTS row, for providers whose inserts draw it beforehand.
+        /// </summary>
+        public virtual long GetNewEventLotID()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        /// <summary>
         /// Rank for each status KIND. The status row with the lowest rank becomes the document's
         /// KIND. CASE takes the first WHEN that matches, so the order of the branches is part of
         /// the rule. Branches that read DOC.DOCUMENTSTATUS need a DOC alias in scope wherever this

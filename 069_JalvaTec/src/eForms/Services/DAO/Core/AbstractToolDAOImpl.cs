@@ -599,7 +599,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// <summary>
         /// Lists pending documents whose process is not already held in an active lot.
         /// </summary>
-        public List<JalvaTec.eForms.VO.Util.SearchPendingDocumentsResultVO> GetPendingDocuments()
+        public List<JalvaTec.eForms.VO.SearchPendingDocumentsResultVO> GetPendingDocuments()
         {
             //Obtém os processos pendentes de lotes ativos
             string commandText = @"SELECT PROCESSIDLIST FROM TBLOT WHERE LOTSTATUS in (0,1)";
@@ -617,7 +617,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             commandText = @"SELECT TP.PROCESSID, TL.LOGDOCID, TL.JOBID, TL.ACCESSKEY, TL.EMISSIONDATE FROM TBLOGDOCUMENT TL
                     INNER JOIN TBPROCESS TP ON TL.LOGDOCID = TP.LOGDOCID WHERE TL.DOCUMENTSTATUS = 1 AND TP.KIND IN (2, 13) ORDER BY TP.PROCESSID ASC";
             reader = DataBaseHelper.ExecuteReader(dbConnection, dbTransaction, CommandType.Text, commandText);
-            var docularPendentes = new List<JalvaTec.eForms.VO.Util.SearchPendingDocumentsResultVO>();
+            var docularPendentes = new List<JalvaTec.eForms.VO.SearchPendingDocumentsResultVO>();
 
             while (reader.Read())
             {
@@ -626,7 +626,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 // Membership is tested on the id's decimal text, matching the split list.
                 if (!activeLotsProcess.Contains(processid.ToString()))
                 {
-                    JalvaTec.eForms.VO.Util.SearchPendingDocumentsResultVO documentoEmPendente = new JalvaTec.eForms.VO.Util.SearchPendingDocumentsResultVO();
+                    JalvaTec.eForms.VO.SearchPendingDocumentsResultVO documentoEmPendente = new JalvaTec.eForms.VO.SearchPendingDocumentsResultVO();
                     documentoEmPendente.ProcessId = processid;
                     documentoEmPendente.LogDocId = reader.GetInt64(1);
                     documentoEmPendente.JobId = reader.GetInt64(2);
