@@ -64,6 +64,8 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateCacheUpdateEventDAO());
             RegisterDAO(new MySqlCreatePowerBIDAO());
             RegisterDAO(new MySqlCreateCstatUrlDAO());
+            RegisterDAO(new MySqlCreateSelderixDAO());
+            RegisterDAO(new MySqlCreateWebValidatorDAO());
         }
 
         internal class MySqlCreateConfigDAO : IDatabaseDAOCreate
@@ -235,5 +237,30 @@ namespace JalvaTec.Services.Provider
             }
         }
 
+        internal class MySqlCreateSelderixDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.SelderixDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlSelderixDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateWebValidatorDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.WebValidatorDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlWebValidatorDAOImpl();
+            }
+        }
     }
 }
