@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter
+{
+    /// <summary>
+    /// ConvertXML Adapter, as AbstractConvertXMLAdapter (015) implements it.
+    /// </summary>
+    public interface IConvertXMLAdapter
+    {
+        string DocumentPath { get; set; }
+        List<string> xmlData { get; set; }
+        ProcessorEnum ProcessorType { get; set; }
+        TorrelioJobVO TorrelioJob { get; set; }
+        IEventsHelper eventsHelper { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
+{
+    /// <summary>
+    /// Batch To SendDTO, as BatchToSendDTO (015) implements it.
+    /// </summary>
+    public interface IBatchToSendDTO
+    {
+        string LotID { get; set; }
+        string XmlLot { get; set; }
+        List<IProcessor> processors { get; set; }
+        DateTime LotDate { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Abort
+{
+    /// <summary>
+    /// Abort Manager, as AbortManager (015) implements it.
+    /// </summary>
+    public interface IAbortManager
+    {
+        bool Abort(IProcessor processor, ProcessorEnum processorType);
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using JalvaTec.eForms.New.Core.Business.Model.VO;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Integration
+{
+    /// <summary>
+    /// ERP Integration Manager, as ERPIntegrationManager (015) implements it.
+    /// </summary>
+    public interface IERPIntegrationManager
+    {
+        bool IntegratePrint(TorrelioEletronicJobVO job, string documentKey, bool printed, int tpImp, int tpOp, long integrationID, ILog log);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues
+{
+    /// <summary>
+    /// Abstract Queue Manager, as AbstractQueueManager (015) implements it.
+    /// </summary>
+    public interface IAbstractQueueManager
+    {
+        void EnqueueOnTop(IProcessor processor);
+        IProcessor Dequeue();
+        IEnumerable<IProcessor> DequeueTop(int quantity);
+        Boolean ExistProcess();
+        void WriteIdleMessage(ILog log);
+    }
+}

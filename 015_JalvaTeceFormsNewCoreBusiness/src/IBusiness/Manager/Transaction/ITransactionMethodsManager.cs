@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction
+{
+    /// <summary>
+    /// Transaction Methods Manager, as TransactionMethodsManager (015) implements it.
+    /// </summary>
+    public interface ITransactionMethodsManager
+    {
+        void Invoke(FlushMode flushmode = FlushMode.Auto);
+        void AddMethod(Action action);
+        void AddMethodOnTop(Action action);
+    }
+}

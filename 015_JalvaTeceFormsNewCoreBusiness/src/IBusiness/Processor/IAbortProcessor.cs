@@ -1,0 +1,13 @@
+using System;
+using System.Threading;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
+{
+    /// <summary>
+    /// Abort Processor, as AbstractAbortProcessor (015) implements it.
+    /// </summary>
+    public interface IAbortProcessor : IProcessor
+    {
+        void Abort();
+    }
+}

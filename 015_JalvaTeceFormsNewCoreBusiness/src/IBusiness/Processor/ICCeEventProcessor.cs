@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
+{
+    /// <summary>
+    /// C Ce Event Processor, as AbstractCCeEventProcessor (015) implements it.
+    /// </summary>
+    public interface ICCeEventProcessor : IProcessor
+    {
+        string Code { get; }
+    }
+}

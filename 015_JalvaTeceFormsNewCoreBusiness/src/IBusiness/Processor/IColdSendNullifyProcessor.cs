@@ -1,0 +1,14 @@
+using System;
+using System.Threading;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Cold;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
+{
+    /// <summary>
+    /// Cold Send Nullify Processor, as AbstractColdSendNullifyProcessor (015) implements it.
+    /// </summary>
+    public interface IColdSendNullifyProcessor : IProcessor
+    {
+        ColdInstanceVO GetColdProcessorInstance();
+    }
+}

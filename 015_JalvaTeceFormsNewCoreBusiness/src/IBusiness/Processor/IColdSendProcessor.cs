@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
+{
+    /// <summary>
+    /// Cold Send Processor, as ColdSendProcessor (015) implements it.
+    /// </summary>
+    public interface IColdSendProcessor : IProcessor
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Xml;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
+{
+    /// <summary>
+    /// Forms Batch Send Processor, as FormsBatchSendProcessor (015) implements it.
+    /// </summary>
+    public interface IFormsBatchSendProcessor : IProcessor
+    {
+        List<IProcessorDTO> ProcessorsList { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Threading;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
+{
+    /// <summary>
+    /// Nullify Processor, as AbstractNullifyProcessor (015) implements it.
+    /// </summary>
+    public interface INullifyProcessor : IProcessor
+    {
+        bool Nullify();
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.Services;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.OutputConnection
+{
+    /// <summary>
+    /// Output Connection Service, as OutputConnectionServiceImpl (015) implements it.
+    /// </summary>
+    public interface IOutputConnectionService<OutputConnectionVO> : IServiceBase<OutputConnectionVO>
+    {
+        List<OutputConnectionVO> GetEletronicOutputConnections();
+        List<OutputConnectionVO> GetOfflineConnections();
+        List<CteConnectionVO> GetAllCTeConnection();
+        CteConnectionVO GetCTeConnectionById(long id);
+        CteConnectionVO FindByCabUFAmbient(string version, int ufCode, int tpAmb);
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.IO;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+{
+    /// <summary>
+    /// Integration Helper, as IntegrationHelper (015) implements it.
+    /// </summary>
+    public interface IIntegrationHelper
+    {
+        void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, ITransactionMethodsManager transactionMethodsManager, LogDocumentVO logDoc, ProcessStatusEnum processStatus = ProcessStatusEnum.None);
+        void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None);
+        void CreateIntegrationProcess(TorrelioJobVO job, ProcessVO baseProcess, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None);
+        void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ProcessDataVO processData, LogDocumentVO logDocument, ProcessVO registryProcess, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None);
+        void CreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None);
+        ERPCallEnum GetERPIntegrationType(ProcessorEnum processType);
+    }
+}

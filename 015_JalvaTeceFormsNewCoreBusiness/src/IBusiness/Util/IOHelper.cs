@@ -1,0 +1,11 @@
+using System.Text;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+{
+    /// <summary>
+    /// O Helper, as IOBusinessHelper (015) implements it.
+    /// </summary>
+    public interface IOHelper
+    {
+    }
+}

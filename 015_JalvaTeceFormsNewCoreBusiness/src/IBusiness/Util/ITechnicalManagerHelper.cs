@@ -1,0 +1,14 @@
+using System;
+using System.Xml.Linq;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+{
+    /// <summary>
+    /// Technical Manager Helper, as TechnicalManagerHelperCTe (017) implements it.
+    /// </summary>
+    public interface ITechnicalManagerHelper
+    {
+        string AddTechnicalManagerTags(string xml, TorrelioJobTypeEnum jobKind, int estateCode, ILog log, bool keepTechnicalManager);
+    }
+}
