@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
 {

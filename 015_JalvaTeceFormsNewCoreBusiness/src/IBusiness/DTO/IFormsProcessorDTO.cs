@@ -1,4 +1,3 @@
-using JalvaTec.Services.Util;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
@@ -10,6 +9,5 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
     {
         FormConnectionVO AlternativeFormsConnection { get; set; }
         int EventID { get; set; }
-        DCSManager DCSManager = new DCSManager();
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
+using NHibernate;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Facade
 {

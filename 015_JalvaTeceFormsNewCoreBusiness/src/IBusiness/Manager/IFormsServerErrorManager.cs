@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager
 {
@@ -10,7 +11,5 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager
     public interface IThreadManager
     {
         void Start();
-        void EnqueueProcessor(IProcessor formsProcessor);
-        void EnqueueProcessor(IProcessorDTO formsProcessor);
     }
 }

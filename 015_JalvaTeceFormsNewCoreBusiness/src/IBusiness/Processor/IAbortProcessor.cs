@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

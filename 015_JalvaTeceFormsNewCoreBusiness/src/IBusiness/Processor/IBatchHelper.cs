@@ -4,6 +4,9 @@ using System.Text;
 using System.Threading;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

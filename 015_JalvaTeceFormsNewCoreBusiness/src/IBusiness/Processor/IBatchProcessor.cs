@@ -5,6 +5,9 @@ using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Batch;
+using NHibernate;
+using Spring.Transaction;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

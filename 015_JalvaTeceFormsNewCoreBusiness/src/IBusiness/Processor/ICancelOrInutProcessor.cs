@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Cold;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

@@ -2,6 +2,7 @@ using System;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Cold;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Cold;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

@@ -4,6 +4,10 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Xml;
+using DCSCLIENTCOMPONENTLib;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using NHibernate;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

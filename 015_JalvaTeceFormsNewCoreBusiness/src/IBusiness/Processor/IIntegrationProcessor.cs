@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using JalvaTec.License.VO.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

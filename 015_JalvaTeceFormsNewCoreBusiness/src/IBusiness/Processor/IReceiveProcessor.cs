@@ -4,6 +4,7 @@ using System.Threading;
 using JalvaTec.eForms.New.Core.Business.DTO.SendPedingBatch;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Batch;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

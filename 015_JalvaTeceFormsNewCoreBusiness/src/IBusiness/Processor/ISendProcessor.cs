@@ -5,6 +5,7 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {

@@ -2,6 +2,8 @@ using System;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {

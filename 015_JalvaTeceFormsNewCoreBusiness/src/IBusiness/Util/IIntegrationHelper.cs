@@ -4,6 +4,9 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {

@@ -1,6 +1,6 @@
 using System.Text;
 
-namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+namespace JalvaTec.eForms.New.Core.Util
 {
     /// <summary>
     /// O Helper, as IOBusinessHelper (015) implements it.

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Cold;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {

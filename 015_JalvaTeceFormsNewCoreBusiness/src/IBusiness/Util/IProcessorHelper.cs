@@ -7,6 +7,12 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Cold;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using Spring.Core;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {

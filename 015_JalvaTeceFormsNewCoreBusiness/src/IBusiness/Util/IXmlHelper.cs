@@ -10,6 +10,9 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Formulary;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using Microsoft.Win32;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {

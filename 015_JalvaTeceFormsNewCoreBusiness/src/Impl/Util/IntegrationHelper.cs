@@ -20,8 +20,6 @@ using JalvaTec.eForms.New.Core.Business.Model.Util;
 using JalvaTec.eForms.New.Core.Business.Impl.Util.Validation;
 using JalvaTec.eForms.New.Core.Business.Model.Util.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.Exception;
-using JalvaTec.eForms.New.Core.Exception.Impl;
-using JalvaTec.eForms.New.Core.Exception;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Facade;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;

@@ -1,6 +1,5 @@
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
-using JalvaTec.eForms.Messages.Interface;
 using JalvaTec.eForms.New.Core.Exceptions;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 

@@ -1,6 +1,5 @@
 using JalvaTec.Services.Util;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
-using JalvaTec.eForms.Messages.Interface;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 

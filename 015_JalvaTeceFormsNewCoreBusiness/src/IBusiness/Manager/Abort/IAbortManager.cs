@@ -1,4 +1,5 @@
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Abort
 {

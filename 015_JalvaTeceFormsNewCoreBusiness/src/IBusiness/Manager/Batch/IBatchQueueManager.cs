@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using JalvaTec.Util.Log;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Batch
 {
@@ -13,16 +14,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Batch
     /// </summary>
     public interface IBatchQueueManager
     {
-        ILog Log = LogFactory.Instance.GetLogger(LogFactory.SendLog);
-        List<IProcessor> NormalProcessorsList = new List<IProcessor>();
-        List<IProcessor> NormalInsertedInBatchProcessorsList = new List<IProcessor>();
-        List<IProcessor> ContingencyProcessorsList = new List<IProcessor>();
-        List<IProcessor> NormalCurrentProcessorList = new List<IProcessor>();
-        List<IProcessor> NormalInsertedInBatchCurrentProcessorList = new List<IProcessor>();
-        List<IProcessor> ContingencyCurrentProcessorList = new List<IProcessor>();
-        object LockNormal = new object();
-        object LockNormalInsertedInBatch = new object();
-        object LockContingency = new object();
         void AddProcessorsList(List<IProcessor> processors);
         void VerifyAbortToContingencyTypes(TorrelioEletronicJobVO job);
         void KillAllCTeSendThreads(JalvaTec.eForms.New.Core.Business.Model.VO.Job.TorrelioCteJobVO job);

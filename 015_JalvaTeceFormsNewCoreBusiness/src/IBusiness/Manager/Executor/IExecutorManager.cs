@@ -5,6 +5,8 @@ using System.Threading;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Executor;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Executor
 {

@@ -1,5 +1,6 @@
 using System;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Integration
 {

@@ -5,6 +5,9 @@ using System.Data;
 using System.IO;
 using System.Threading;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.PrintManager
 {

@@ -4,6 +4,9 @@ using System.Threading;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using Spring.Data.NHibernate.Support;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.SendPendingBatch
 {

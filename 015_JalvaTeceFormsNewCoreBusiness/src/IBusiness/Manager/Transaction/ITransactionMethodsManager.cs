@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using NHibernate;
+using Spring.Transaction;
+using Spring.Transaction.Interceptor;
+using log4net;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction
 {

@@ -1,4 +1,32 @@
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Automate;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Batch;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Cold;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.ContingencySeries;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Dynamic;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Email;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Event;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Formulary;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.FormularySettings;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.InputConnection;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Instance;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Integration;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogDocument;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogFilterDocument;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Logo;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Messages;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.OutputConnection;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Parameters;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Printer;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.ProcessData;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.RelatedDocument;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.SefazServiceStatus;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.SefazStatusConsult;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Statistics;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.TechnicalManager;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.User;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Pools.Services
 {

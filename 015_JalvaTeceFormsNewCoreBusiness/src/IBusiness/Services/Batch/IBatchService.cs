@@ -4,6 +4,7 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Batch;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 using JalvaTec.eForms.New.Core.Services;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Batch

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Batch;
 using JalvaTec.eForms.New.Core.Services;
+using NHibernate;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Batch
 {

@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Win32;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Domain
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 using JalvaTec.eForms.New.Core.Services;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogDocument

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 using JalvaTec.eForms.New.Core.Services;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogDocument

@@ -7,7 +7,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.OutputConnectio
     /// <summary>
     /// Output Connection Service, as OutputConnectionServiceImpl (015) implements it.
     /// </summary>
-    public interface IOutputConnectionService<OutputConnectionVO> : IServiceBase<OutputConnectionVO>
+    public interface IOutputConnectionService<T> : IServiceBase<T>
     {
         List<OutputConnectionVO> GetEletronicOutputConnections();
         List<OutputConnectionVO> GetOfflineConnections();

@@ -6,7 +6,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.OutputConnectio
     /// <summary>
     /// Output Connection Status Service, as OutputConnectionStatusServiceImpl (015) implements it.
     /// </summary>
-    public interface IOutputConnectionStatusService<OutputConnectionStatusVO> : IServiceBase<OutputConnectionStatusVO>
+    public interface IOutputConnectionStatusService<T> : IServiceBase<T>
     {
         void InsertConnectionStatus(long connectionId, string cnpj, int status, string connectionName);
     }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Print;
 using JalvaTec.eForms.New.Core.Services;
+using NHibernate;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Printer
 {

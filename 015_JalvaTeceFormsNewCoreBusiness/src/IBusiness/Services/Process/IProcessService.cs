@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 using JalvaTec.eForms.New.Core.Services;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Process

@@ -16,7 +16,6 @@ using JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Log;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
-using JalvaTec.eForms.New.Core.Exception;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Facade;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.ADe;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Job;

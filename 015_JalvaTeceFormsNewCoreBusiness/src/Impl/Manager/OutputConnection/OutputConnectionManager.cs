@@ -10,7 +10,6 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.Config.Fields;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.Config.Fields.Email;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments;
-using JalvaTec.eForms.New.Core.Exception;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Connection.Email;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.ADE;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using JalvaTec.eForms.DataServices;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;

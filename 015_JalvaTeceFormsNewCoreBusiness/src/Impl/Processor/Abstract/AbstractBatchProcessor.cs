@@ -17,6 +17,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.Business.Model.VO.SefazCommunication;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eForms.New.Core.Interfaces;
 using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;

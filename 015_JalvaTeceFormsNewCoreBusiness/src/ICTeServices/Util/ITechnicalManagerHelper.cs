@@ -1,8 +1,11 @@
 using System;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using log4net;
 
-namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+
+namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
 {
     /// <summary>
     /// Technical Manager Helper, as TechnicalManagerHelperCTe (017) implements it.

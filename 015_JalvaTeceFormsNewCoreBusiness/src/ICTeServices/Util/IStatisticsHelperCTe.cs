@@ -4,8 +4,11 @@ using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Statistics;
+using log4net;
 
-namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+
+namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
 {
     /// <summary>
     /// Statistics HelperC Te, as StatisticsHelperCTe (017) implements it.

@@ -8,8 +8,12 @@ using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using log4net;
 
-namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+
+namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
 {
     /// <summary>
     /// Xml HelperC Te, as XmlHelperCTe (017) implements it.

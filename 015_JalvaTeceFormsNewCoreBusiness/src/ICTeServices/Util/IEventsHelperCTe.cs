@@ -5,7 +5,9 @@ using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 
-namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+
+namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
 {
     /// <summary>
     /// Events HelperC Te, as EventsHelperCTe (017) implements it.

@@ -1,5 +1,7 @@
 
-namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+
+namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
 {
     /// <summary>
     /// (no implementation in the repository)
