@@ -85,15 +85,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // through and the method returns true without logging anything.
                 switch ((CnpjStatusEnum)status)
                 {
-                    case CnpjStatusEnum.Active:
-                    case CnpjStatusEnum.NotFound:
+                    case CnpjStatusEnum.ProductNotRegistered:
+                    case CnpjStatusEnum.NotRegisteredCNPJ:
                         {
                             CreateLicenseIntegrationProcess(process, ProcessorEnum.ProcCnpjNaoLicenciadoEficcia, Messages.CnpjNotAccessble);
 
                             return false;
                         }
-                    case CnpjStatusEnum.Blocked:
-                    case CnpjStatusEnum.Expired:
+                    case CnpjStatusEnum.SendStatisticExpired:
+                    case CnpjStatusEnum.ExpiredLicense:
                         {
                             CreateLicenseIntegrationProcess(process, ProcessorEnum.ProcCnpjSemPermissaoEficacia, Messages.CnpjNotPermissioned);
 
