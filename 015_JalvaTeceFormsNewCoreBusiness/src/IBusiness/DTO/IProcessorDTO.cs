@@ -4,6 +4,8 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Event;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 
+using JalvaTec.eForms.New.Core.Exceptions;
+
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
 {
     /// <summary>

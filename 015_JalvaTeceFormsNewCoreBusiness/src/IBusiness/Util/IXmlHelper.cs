@@ -14,6 +14,8 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 using Microsoft.Win32;
 using log4net;
 
+using JalvaTec.eForms.New.Core.Business.Util;
+
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {
     /// <summary>

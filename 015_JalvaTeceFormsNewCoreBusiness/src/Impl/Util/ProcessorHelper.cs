@@ -4,6 +4,7 @@ using JalvaTec.eForms.DataServices.XmlData.Parameters;
 using JalvaTec.eForms.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.ImpressionControl.Interface;
 using JalvaTec.eForms.New.Core.Business.Constants;
+using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.New.Core.Business.DTO;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.CTe;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Cold;
