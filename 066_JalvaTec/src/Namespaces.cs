@@ -10,8 +10,6 @@ namespace JalvaTec.Connector.Settings.Common { }
 namespace JalvaTec.Connector.Settings.Component.Mask { }
 namespace JalvaTec.Connector.Settings.Components { }
 namespace JalvaTec.Connector.Settings.Components.Mail { }
-namespace JalvaTec.Connector.Settings.Configuration { }
-namespace JalvaTec.Connector.Settings.Connection { }
 namespace JalvaTec.Connector.Settings.Constants { }
 namespace JalvaTec.Connector.Settings.Controls.Acquirer { }
 namespace JalvaTec.Connector.Settings.Controls.BarCode { }
@@ -33,7 +31,6 @@ namespace JalvaTec.Connector.Settings.Controls.FormEditor.Design.Mapping { }
 namespace JalvaTec.Connector.Settings.Controls.FormEditor.Model { }
 namespace JalvaTec.Connector.Settings.Controls.FormEditor.Utils { }
 namespace JalvaTec.Connector.Settings.Controls.Formularies { }
-namespace JalvaTec.Connector.Settings.Controls.Formulary { }
 namespace JalvaTec.Connector.Settings.Controls.General.ExportFileFormat { }
 namespace JalvaTec.Connector.Settings.Controls.Job.DuplicateJob { }
 namespace JalvaTec.Connector.Settings.Controls.Job.EntryCTe { }
@@ -47,10 +44,6 @@ namespace JalvaTec.Connector.Settings.Controls.OutputConnection { }
 namespace JalvaTec.Connector.Settings.Controls.PrinterDriver { }
 namespace JalvaTec.Connector.Settings.Controls.Redir { }
 namespace JalvaTec.Connector.Settings.Controls.Service { }
-namespace JalvaTec.Connector.Settings.Controls.Settings { }
-namespace JalvaTec.Connector.Settings.Controls.Settings.RegistrationLot { }
-namespace JalvaTec.Connector.Settings.Controls.Settings.RegistrationLot.Entities { }
-namespace JalvaTec.Connector.Settings.Controls.Settings.RegistrationLot.Model { }
 namespace JalvaTec.Connector.Settings.Controls.Shared { }
 namespace JalvaTec.Connector.Settings.Controls.Tools.Model { }
 namespace JalvaTec.Connector.Settings.Controls.Tools.Model.Processes { }
@@ -71,8 +64,6 @@ namespace JalvaTec.Connector.Settings.Enums { }
 namespace JalvaTec.Connector.Settings.ExceptionLog { }
 namespace JalvaTec.Connector.Settings.Exceptions { }
 namespace JalvaTec.Connector.Settings.Extensions { }
-namespace JalvaTec.Connector.Settings.Forms { }
-namespace JalvaTec.Connector.Settings.Grid { }
 namespace JalvaTec.Connector.Settings.Helper.Process { }
 namespace JalvaTec.Connector.Settings.Images { }
 namespace JalvaTec.Connector.Settings.Jobs { }
@@ -82,7 +73,6 @@ namespace JalvaTec.Connector.Settings.Messages { }
 namespace JalvaTec.Connector.Settings.ORM.Session { }
 namespace JalvaTec.Connector.Settings.Reports.Viewer { }
 namespace JalvaTec.Connector.Settings.Repositories.LocalHost { }
-namespace JalvaTec.Connector.Settings.Settings { }
 namespace JalvaTec.Connector.Settings.Src.Controls.Connection { }
 namespace JalvaTec.Connector.Settings.Src.Controls.FormEditor { }
 namespace JalvaTec.Connector.Settings.Util.Framework.Src.Wizard { }
@@ -228,11 +218,9 @@ namespace JalvaTec.eForms.Business { }
 namespace JalvaTec.eForms.Business.B2B { }
 namespace JalvaTec.eForms.Business.Impl.JOB { }
 namespace JalvaTec.eForms.Connector.Settings.Base { }
-namespace JalvaTec.eForms.Connector.Settings.Control.Tools { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.Additionals { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.Base { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.CnpjObj { }
-namespace JalvaTec.eForms.Connector.Settings.Controls.Controls { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.DynamicField { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.EEIntegration { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.EEStatus { }
@@ -255,13 +243,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.PrintingTemplates { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.Redir { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.SchemaForm { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.SchemaForm.ProofOfDelivery { }
-namespace JalvaTec.eForms.Connector.Settings.Controls.Services.TORRELIOEmail { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.Sign { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.Certificates { }
 namespace JalvaTec.eForms.Connector.Settings.Controls.Visualize { }
-namespace JalvaTec.eForms.Connector.Settings.Main { }
 namespace JalvaTec.eForms.Connector.Settings.Model { }
-namespace JalvaTec.eForms.Connector.Settings.Services.Jobs { }
 namespace JalvaTec.eForms.Connector.Settings.Settings { }
 namespace JalvaTec.eForms.Constants { }
 namespace JalvaTec.eForms.Core.Battery { }
@@ -342,10 +327,6 @@ namespace JalvaTec.eForms.Mapper.Business.Applications { }
 namespace JalvaTec.eForms.Mapper.EFormsObject.VO_Model { }
 namespace JalvaTec.eForms.Mapper.Enums { }
 namespace JalvaTec.eForms.Mapper.TorrelioJob { }
-namespace JalvaTec.eForms.Messages { }
-namespace JalvaTec.eForms.Messages.Contingency { }
-namespace JalvaTec.eForms.Messages.Data { }
-namespace JalvaTec.eForms.Messages.Processs.ProcessFile { }
 namespace JalvaTec.eForms.New.Core.Business.Dialog { }
 namespace JalvaTec.eForms.New.Core.Business.Extractor.SdkCertificado { }
 namespace JalvaTec.eForms.New.Core.Business.Interface { }

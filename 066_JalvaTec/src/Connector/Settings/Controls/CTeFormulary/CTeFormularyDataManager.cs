@@ -160,6 +160,16 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
             throw new Exception("The method or operation is not implemented.");
         }
 
+        public void ConvertCTe()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        public void CreateEmissionPoint()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
         /// <summary>
         /// Método usado para solicitar o controle que será usado para gerenciar os dados selecionados pelo usuário em uma aba
         /// </summary>

@@ -12,7 +12,6 @@ using JalvaTec.eForms.Core.VO.Connector.Formulario;
 using JalvaTec.eForms.Core.VO.Email;
 using JalvaTec.eForms.Core.VO.Report;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.Services.Business.Formulario;
 using JalvaTec.eForms.Services.Business.Formulary;
 using JalvaTec.eForms.Services.Pooling;

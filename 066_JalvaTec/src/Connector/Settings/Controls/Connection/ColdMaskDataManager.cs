@@ -64,7 +64,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         /// Each call builds a new control and replaces _control, so EditData works on the control
         /// returned last. Neither parameter is read.
         /// </summary>
-        public UserControl GetControl(Main.OutputConnectionEnum type, bool coldConpiledConnection = false)
+        public UserControl GetControl(OutputConnectionEnum type, bool coldConpiledConnection = false)
         {
             _control = new ColdMaskControl();
             return _control;

@@ -1098,6 +1098,16 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         {
         }
 
+        public void ConvertCTe()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        public void CreateEmissionPoint()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
         #endregion
 
         public bool HideNationalAmbient { get; set; }

@@ -13,14 +13,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using JalvaTec.eForms.Core.Configuration;
 using JalvaTec.eForms.DataServices;
-using JalvaTec.eForms.Messages.Processs.ProcessFile;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO;
 using TORRELIO.Certificado.Sdk.Consulta;
 using TORRELIO.Certificado.Sdk.Gerenciamento;
 using TORRELIO.Certificado.Sdk.Gerenciamento.Certificates;
 using TORRELIO.Certificado.Sdk.Units;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.Services;
 using JalvaTec.Connector.Settings.Images;
 

@@ -31,6 +31,16 @@ namespace JalvaTec.Connector.Settings.Controls.Document
         {
         }
 
+        public void ConvertCTe()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        public void CreateEmissionPoint()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
         /// <summary>
         /// Both arguments are ignored, and each call builds a fresh ExtractDocumentControl.
         /// </summary>

@@ -8,7 +8,6 @@ using JalvaTec.Services.Business.Integration;
 using JalvaTec.Connector.Settings.i18n;
 using JalvaTec.Connector.Settings.Controls.Transmission.Pane;
 using JalvaTec.Connector.Settings.Controls.Documents;
-using JalvaTec.Connector.Settings.Configuration;
 using JalvaTec.Connector.Settings.Controls.ConnectionMonitor;
 using JalvaTec.Services.Business;
 using JalvaTec.Core.Message;

@@ -9,7 +9,6 @@ using TORRELIO.Certificado.Sdk.Gerenciamento.DTO;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.eForms.Core.Util;
 using JalvaTec.eForms.GoogleMail;
-using JalvaTec.eForms.Messages.Contingency;
 using JalvaTec.eForms.Security.Business.Model;
 using JalvaTec.eForms.Services.Business.Entity;
 using JalvaTec.eForms.Services.Messages.Validations;

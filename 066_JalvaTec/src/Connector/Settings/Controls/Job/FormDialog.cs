@@ -26,7 +26,6 @@ using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.Services.Pool.Exceptions;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.VO.Configurations;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.Services.Business.ConnectionDevice;

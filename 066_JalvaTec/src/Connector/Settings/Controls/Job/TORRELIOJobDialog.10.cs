@@ -10,7 +10,6 @@ using Infragistics.Win.UltraWinTabControl;
 using log4net;
 using JalvaTec.Connector.Settings.Controls.Job;
 using JalvaTec.eForms.Connector.Settings.Controls.PrintingTemplates;
-using JalvaTec.eForms.Connector.Settings.Controls.Services.TORRELIOEmail;
 using JalvaTec.eForms.Connector.Settings.Model;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.DataServices.Repository.NHibernate.TORRELIOJob;

@@ -19,7 +19,6 @@ using JalvaTec.Connector.Settings.Controls.Connection;
 using JalvaTec.eForms.VO.Util;
 using Infragistics.Win.UltraWinEditors;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.Modals;
-using JalvaTec.Connector.Settings.Controls.Formulary;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.Datacenter;
 using JalvaTec.eForms.Services.Business.PackageOrder;

@@ -12,7 +12,6 @@ using Infragistics.Win.UltraWinTree;
 using TORRELIO.Certificado.Sdk.Consulta.Dto;
 using JalvaTec.Connector.Settings.Controls.Connection;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.Messages.Data;
 using JalvaTec.eForms.Services.Business.Datacenter;
 using JalvaTec.eForms.Services.Business.ExportFileFormat;
 using JalvaTec.eForms.Util.Files;

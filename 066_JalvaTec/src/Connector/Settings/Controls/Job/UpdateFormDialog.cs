@@ -1,4 +1,3 @@
-using JalvaTec.Connector.Settings.Controls.Settings;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.eForms.VO;

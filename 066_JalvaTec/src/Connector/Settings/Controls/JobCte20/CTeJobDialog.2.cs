@@ -8,7 +8,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using JalvaTec.BusinessObjectIntegration.Adapter.Utils;
 using JalvaTec.Connector.Settings.Controls.Connection;
-using JalvaTec.Connector.Settings.Controls.Formulary;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.DataServices;

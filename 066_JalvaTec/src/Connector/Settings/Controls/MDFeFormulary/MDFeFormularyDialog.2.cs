@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using JalvaTec.Connector.Settings.Grid;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using JalvaTec.Connector.Settings.Main;

@@ -15,7 +15,6 @@ using JalvaTec.eForms.Services;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.Security;
 using JalvaTec.eForms.GoogleMail;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.DataServices;
 using JalvaTec.eForms.Remoting;
 using TORRELIO.Certificado.Sdk.Consulta;

@@ -17,9 +17,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 {
     public partial class ProcessorManagerControl : System.Windows.Forms.UserControl
     {
-        private JalvaTec.eForms.Services.Business.Tool.DatabaseManagementFilterVO _filterData = new JalvaTec.eForms.Services.Business.Tool.DatabaseManagementFilterVO();
+        private JalvaTec.Services.Business.Process.DatabaseManagementFilterVO _filterData = new JalvaTec.Services.Business.Process.DatabaseManagementFilterVO();
 
-        private JalvaTec.eForms.Services.Business.Tool.DatabaseManagementFilterVO _filterAdvanced = new JalvaTec.eForms.Services.Business.Tool.DatabaseManagementFilterVO();
+        private JalvaTec.Services.Business.Process.DatabaseManagementFilterVO _filterAdvanced = new JalvaTec.Services.Business.Process.DatabaseManagementFilterVO();
 
         /// <summary>
         /// Status maps are keyed by service name and hold only registered instances. The polling

@@ -12,7 +12,6 @@ using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.eForms.Connector.Settings.Controls.Tools;
-using JalvaTec.Connector.Settings.Forms;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe;

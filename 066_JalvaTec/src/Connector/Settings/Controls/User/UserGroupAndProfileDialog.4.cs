@@ -25,7 +25,6 @@ using JalvaTec.Services.Business.User;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using ColumnHeader = Infragistics.Win.UltraWinListView.ColumnHeader;
-using GroupComponent = JalvaTec.Services.Business.Group.GroupComponent;
 using UserGroupVO = JalvaTec.Services.Business.User.UserGroupVO;
 #endregion
 

@@ -23,7 +23,6 @@ using Button = Infragistics.Win.Misc.UltraButton;
 using CheckBox = Infragistics.Win.UltraWinEditors.UltraCheckEditor;
 using Label = Infragistics.Win.Misc.UltraLabel;
 using TextBox = Infragistics.Win.UltraWinEditors.UltraTextEditor;
-using FormSettingsJobVO = JalvaTec.eForms.VO.FormSettingsJobVO;
 
 namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 {

@@ -184,6 +184,16 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 			throw new Exception("The method or operation is not implemented.");
 		}
 
+		public void ConvertCTe()
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+
+		public void CreateEmissionPoint()
+		{
+			throw new Exception("The method or operation is not implemented.");
+		}
+
         public System.Windows.Forms.UserControl GetControl(OutputConnectionEnum type, bool coldConpiledConnection = false)
 		{
             // A new control is created on each call, and this manager only acts on the most recent

@@ -1,7 +1,6 @@
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinSchedule;
-using JalvaTec.Connector.Settings.Connection;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.Core.DAL;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using TORRELIO.Certificado.Sdk.Consulta;
 using JalvaTec.Connector.Settings.Main;
-using JalvaTec.eForms.Connector.Settings.Control.Tools;
 using JalvaTec.eForms.New.Core.Business.Services.OutputConnection;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.ExportCold;

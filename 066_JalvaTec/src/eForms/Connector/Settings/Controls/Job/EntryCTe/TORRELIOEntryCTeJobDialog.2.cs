@@ -6,7 +6,6 @@ using TORRELIO.Certificado.Sdk.Consulta.Dto;
 using JalvaTec.eForms.Core.Job.Entry.CTe.Power;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Connector.Settings.Util;
-using JalvaTec.eForms.Connector.Settings.Controls.Controls;
 using JalvaTec.eForms.Connector.Settings.Controls.EmailsAlerts;
 using JalvaTec.eForms.Core.Battery;
 using JalvaTec.eForms.Services;

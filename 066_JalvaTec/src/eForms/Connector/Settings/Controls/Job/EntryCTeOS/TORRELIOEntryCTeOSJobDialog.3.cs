@@ -12,7 +12,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 	using JalvaTec.eForms.Connector.Settings.Controls.ERPJob;
 	using JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe;
 	using JalvaTec.eForms.Connector.Settings.Controls.Job.Generic;
-	using JalvaTec.eForms.Connector.Settings.Main;
 	using JalvaTec.eForms.Connector.Settings.Util;
 	using JalvaTec.eForms.DataServices.XmlData.ValueObjects;
 	using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;

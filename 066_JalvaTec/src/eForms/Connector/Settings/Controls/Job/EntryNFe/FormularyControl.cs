@@ -2,7 +2,6 @@ using JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO;
 using JalvaTec.eForms.VO;
 using System;
 using System.Windows.Forms;
-using JalvaTec.eForms.Connector.Settings.Main  ;
 using JalvaTec.Connector.Settings.Main;
 
 namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe

@@ -1,4 +1,3 @@
-using JalvaTec.eForms.Connector.Settings.Services.Jobs;
 using JalvaTec.eForms.Services.Business.Job;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Interfaces;

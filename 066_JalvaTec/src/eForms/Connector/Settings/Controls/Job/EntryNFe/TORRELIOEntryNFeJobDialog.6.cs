@@ -21,7 +21,6 @@ using JalvaTec.Connector.Settings.Util;
 using JalvaTec.eForms.Connector.Settings.Controls.Job.NFe;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO.Connection.OutputConnection;

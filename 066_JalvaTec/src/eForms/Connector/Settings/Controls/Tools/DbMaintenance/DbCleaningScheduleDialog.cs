@@ -5,6 +5,7 @@ using JalvaTec.eForms.Services.Business.Common;
 using JalvaTec.eForms.Services.Business.Config;
 using JalvaTec.eForms.Services.Business.DbMaintenance;
 using JalvaTec.eForms.VO;
+using DbCleaning = JalvaTec.eForms.VO.DbCleaning;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using System;
