@@ -385,7 +385,7 @@ namespace JalvaTec.eForms.ColdWebService
             var coldConnection = GetColdConnection(coldConnectionId);
             var _coldService = (IColdService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             _coldService.ConnectionData = coldConnection;
-            return _coldService.GetDocumentStatus(documentKey, coldConnection.tablename);
+            return _coldService.GetDocumentStatus(documentKey, coldConnection.Tablename);
         }
 
         #region Update Status
@@ -513,7 +513,7 @@ namespace JalvaTec.eForms.ColdWebService
             try
             {
                 coldConnection = conn.FindColdByCode((int)coldId);
-                cmd.LoadFields(coldConnection.metadataFile, false);
+                cmd.LoadFields(coldConnection.MetadataFile, false);
             }
             catch (Exception ex)
             {
@@ -541,7 +541,7 @@ namespace JalvaTec.eForms.ColdWebService
                 if (docs.Count == 0)
                     throw new JalvaTec.eForms.VO.BusinessException("Documento não disponível, pois ainda não foi inserido na base do Cold.");
 
-                bool isCancell = _cService.isCancell(coldConnection.tablename, keyNFe, cmd, out int nInternalERPStatus );
+                bool isCancell = _cService.isCancell(coldConnection.Tablename, keyNFe, cmd, out int nInternalERPStatus );
 
                 foreach (DocumentPage doc in docs)
                 {
@@ -754,7 +754,7 @@ namespace JalvaTec.eForms.ColdWebService
             var coldService = (IColdService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             coldService.ConnectionData = conn;
 
-            listPage = coldService.RetrieveAllDocumentPages(metadata, documentField.databaseName, conn.tablename, keyNFe, true);
+            listPage = coldService.RetrieveAllDocumentPages(metadata, documentField.databaseName, conn.Tablename, keyNFe, true);
 
             return listPage;
         }

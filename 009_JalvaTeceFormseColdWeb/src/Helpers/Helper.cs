@@ -35,7 +35,7 @@ namespace JalvaTec.eForms.eColdWeb.Helpers
             if (loggedUser == null)
             {
                 var service = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
-                loggedUser = service.FindByName(HttpContext.Current.User.Identity.Name);
+                loggedUser = service.FindByName(HttpContext.Current.User.Identity.Name) as EndUserVO;
 
                 HttpContext.Current.Session.Add(SessionKeys.CurrentUser, loggedUser);
             }

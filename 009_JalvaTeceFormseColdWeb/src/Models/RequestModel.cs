@@ -53,10 +53,10 @@ namespace JalvaTec.eForms.eColdWeb.Models
                     case RequestStatus.Finished: return "Finalizado";
                     case RequestStatus.Canceled: return "Cancelado";
                     case RequestStatus.GeneratingEmail: return "Gerando e-mail";
-                    case RequestStatus.Sent: return "Enviado";
-                    case RequestStatus.SendError: return "Erro no envio";
-                    case RequestStatus.Erro: return "Erro na solicitação";
-                    case RequestStatus.ExcelError: return "Erro no Excel";
+                    case RequestStatus.EmailSended: return "Enviado";
+                    case RequestStatus.ErrorSending: return "Erro no envio";
+                    case RequestStatus.ErrorRequest: return "Erro na solicitação";
+                    case RequestStatus.ErrorExcel: return "Erro no Excel";
                     default: return "Em processamento";
                 }
             }
@@ -80,7 +80,7 @@ namespace JalvaTec.eForms.eColdWeb.Models
             {
                 switch (_requestType)
                 {
-                    case RequestType.Csv:
+                    case RequestType.CSV:
                         return "CSV";
 
                     case RequestType.Email:
