@@ -39,3 +39,13 @@ key.SetValue(\"Provider\", \"7\");
 key.SetValue(\"ServerURL\", JalvaTec.License.Util.Encryption.Encrypt(\"ENCRYPTION_KEY_PLACEHOLDER\", \"${LICENSE_SERVER_URL:-http://127.0.0.1:59796/}WebServer.asmx\"));
 "
 fi
+# The Cold archive's settings (HKLM Software\JalvaTec\eForms\Cold): the work folder ColdWebService (042) writes the
+# Document_* request files into and the Cold service (059) archives from, its commit block, and the solution version
+# the Cold service logs at start (Connector\Version).
+mkdir -p "$WORK/cold"
+csharp -e "
+var cold = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Cold\");
+cold.SetValue(\"FileSaveDirectory\", \"$WORK/cold/\");
+cold.SetValue(\"CommitBlock\", \"100\");
+Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\").SetValue(\"Version\", \"${EFORMS_VERSION:-1.0.0}\");
+"
