@@ -1124,11 +1124,11 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                         //Case is a DANFE, DACTE or DAMDFE
                         var accessKeyfield = metadata.findFieldByName(metadata.AdditionalAttributes["accesskeyfield"]);
                         var accessKeyValue = row[accessKeyfield.databaseName].ToString();
-                        pagelist = service.RetrieveAllDocumentPages(metadata, docField.databaseName, connection.tablename, accessKeyValue, false);
+                        pagelist = service.RetrieveAllDocumentPages(metadata, docField.databaseName, connection.Tablename, accessKeyValue, false);
                     } else {
                         //Case it's a generic document.
                         List<QueryItemVO> itemList = CreateQueryItems(metadata, row);
-                        pagelist = service.RetrieveAllDocumentPages(metadata, docField.databaseName, connection.tablename, itemList);
+                        pagelist = service.RetrieveAllDocumentPages(metadata, docField.databaseName, connection.Tablename, itemList);
                     }
                 }
             }
@@ -1283,7 +1283,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                 if (field is DocumentFieldVO) {
                     DocumentFieldVO docField = (DocumentFieldVO)field;
 
-                    if (docField.typedoc == DocumentType.FDF) {
+                    if (docField.typedoc == JalvaTec.Services.Business.Cold.DocumentType.FDF) {
                         i = data.Table.Columns.IndexOf(docField.databaseName);
                     }
                 }
@@ -1345,7 +1345,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
         private DataTable GetDocument(ColdConnectionVO conn) {
             var service = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             service.ConnectionData = conn;
-            var resultTable = service.GetDocument(conn.tablename, _oid);
+            var resultTable = service.GetDocument(conn.Tablename, _oid);
             return resultTable;
         }
 

@@ -273,7 +273,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes
                 ColdConnectionVO conn = service.FindColdByCode((int)Id);
 
                 ColdMetadataVO metadata = new ColdMetadataVO();
-                metadata.LoadFields(conn.metadataFile, false);
+                metadata.LoadFields(conn.MetadataFile, false);
                 name = metadata.name;
 
                 metaDatas = new List<ColdMetadataVO>();

@@ -32,6 +32,7 @@ using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.User;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Util;
+using JalvaTec.Security;
 using Newtonsoft.Json;
 using JalvaTec.Core;
 using Microsoft.IdentityModel.Tokens;

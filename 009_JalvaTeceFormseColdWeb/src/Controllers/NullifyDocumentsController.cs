@@ -249,7 +249,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 string msg = ex.Message;
                 if (msg.Contains("root level is invalid")) msg = "XML mal formado";
                 else if (msg.Contains("Root element is missing")) msg = "Registro sem XML.";
-                ex.WriteExceptionOnEventViewer("JalvaTec e-ColdWeb");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-ColdWeb");
                 _alerts = "Um erro ocorreu ao carregar a visualização do documento: " + msg;
             }
 
@@ -390,7 +390,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 string sortExpression = "ID";
                 if (!string.IsNullOrEmpty(_sortSearch)) sortExpression = _sortSearch;
 
-                CSVQueryVO csvQuery = coldService.GetQueryToExecuteExportCSVNullify(args, permissions, coldConnection.tablename, metadataVO, sortExpression);
+                CSVQueryVO csvQuery = coldService.GetQueryToExecuteExportCSVNullify(args, permissions, coldConnection.Tablename, metadataVO, sortExpression);
 
                 IColdService requestColdService = GetRequestColdService();
 
@@ -983,29 +983,29 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             {
                 if (Ids.Count == 0)
                 {
-                    queryResultSet = coldService.RetrieveNullify(sqvos, filterdPermissions, coldConnectionVO.tablename, metadataVO, sortExpression, sortClause, page, count);
+                    queryResultSet = coldService.RetrieveNullify(sqvos, filterdPermissions, coldConnectionVO.Tablename, metadataVO, sortExpression, sortClause, page, count);
                     Helper.AdjustXmlNullify(queryResultSet.Tables[0]);
                     _recordsCount = coldService.RetrieveNullifyCount(csvQueryVOfVOs, filterdPermissions, coldService.ConnectionData.tablename, metadataVO);
                 }
                 else
                 {
-                    queryResultSet = coldService.RetrieveNullify(coldConnectionVO.tablename, sortExpression, Ids, sortClause, page, count);
+                    queryResultSet = coldService.RetrieveNullify(coldConnectionVO.Tablename, sortExpression, Ids, sortClause, page, count);
                     _recordsCount = Ids.Count;
                 }
             }
             catch (JalvaTec.Core.DataBaseConnectionCoreException ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-ColdWeb");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-ColdWeb");
                 throw new BusinessException("Não foi possível realizar a pesquisa.\\nO servidor de banco de dados encontra-se indisponível.");
             }
             catch (ExecuteCommandException ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-ColdWeb");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-ColdWeb");
                 throw new BusinessException("Não foi possível realizar a pesquisa.\\nO servidor de banco de dados encontra-se indisponível.");
             }
             catch (Exception ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-ColdWeb");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-ColdWeb");
                 throw new BusinessException("Não foi possível realizar a pesquisa.\\nO servidor de banco de dados encontra-se indisponível.");
             }
 
@@ -1220,7 +1220,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 }
             }
 
-            DataSet queryResultSet = coldService.RetrieveAllNullify(args, filterdPermissions, coldConnectionVO.tablename, metadataVO);
+            DataSet queryResultSet = coldService.RetrieveAllNullify(args, filterdPermissions, coldConnectionVO.Tablename, metadataVO);
 
             var ids = new List<ColdRequestDocumentVO>();
             foreach (DataRow row in queryResultSet.Tables[0].Rows)

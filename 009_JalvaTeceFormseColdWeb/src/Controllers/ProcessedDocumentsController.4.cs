@@ -285,7 +285,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 var sortField = "OID";
                 if (!String.IsNullOrEmpty(_sortSearch))
                     sortField = _sortSearch;
-                var csvQueryVO = fIColdService.GetQueryToExecuteExportCSV(fQueryItem, fPermissionFilter, fConnectionVO.tablename, this_Metadata, sortField, manifestationDocumentFilter);
+                var csvQueryVO = fIColdService.GetQueryToExecuteExportCSV(fQueryItem, fPermissionFilter, fConnectionVO.Tablename, this_Metadata, sortField, manifestationDocumentFilter);
                 var fIColdService2 = GetRequestColdService();
 
 

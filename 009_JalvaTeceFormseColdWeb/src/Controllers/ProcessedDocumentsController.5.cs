@@ -260,7 +260,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             IColdService coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             var emails = string.Empty;
 
-            var ds = coldService.GetXmlAdditionalData(key, conn.tablename);
+            var ds = coldService.GetXmlAdditionalData(key, conn.Tablename);
 
             var dataAdditional = Compression.DeCompress(ds.Tables[0].Rows[0]["XML_DADOSADIC"].ToString());
 
@@ -377,7 +377,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 if (firstPass)
                 {
                     ColdMetadataVO metaData = new ColdMetadataVO();
-                    metaData.LoadFields(c.metadataFile, false);
+                    metaData.LoadFields(c.MetadataFile, false);
 
                     // Armazena o metadado atualmente selecionado, precisa
                     // vir antes de SetSelectedMetadataXml

@@ -460,13 +460,13 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 {
                     // The page query and the count query use the same filters and permissions so
                     // the total matches the pages.
-                    ds = coldService.Retrieve(queryArguments, permFilter, conn.tablename, metadata, primaryKeyFieldName, orderBy, page, count, filter);
+                    ds = coldService.Retrieve(queryArguments, permFilter, conn.Tablename, metadata, primaryKeyFieldName, orderBy, page, count, filter);
                     Helper.AdjustXmlDocuments(ds.Tables[0]);
                     _recordsCount = coldService.RetrieveCount(queryArguments2, permFilter, coldService.ConnectionData.tablename, metadata, filter);
                 }
                 else
                 {
-                    ds = coldService.Retrieve(conn.tablename, primaryKeyFieldName, Ids, orderBy, page, count, filter);
+                    ds = coldService.Retrieve(conn.Tablename, primaryKeyFieldName, Ids, orderBy, page, count, filter);
                     Helper.AdjustXmlDocuments(ds.Tables[0]);
                     // For a lookup by id list the total is the number of ids requested, not the
                     // number of rows found.

@@ -304,7 +304,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 if (field is DocumentFieldVO)
                 {
                     DocumentFieldVO docField = (DocumentFieldVO)field;
-                    if (docField.typedoc == DocumentType.EXTERNAL_DOCUMENT_FDF)
+                    if (docField.typedoc == JalvaTec.Services.Business.Cold.DocumentType.EXTERNAL_DOCUMENT_FDF)
                     {
                         columnFDFIndex = data.Columns.IndexOf(docField.databaseName);
                     }

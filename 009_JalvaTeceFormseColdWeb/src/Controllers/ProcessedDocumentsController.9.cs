@@ -54,7 +54,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             // at least one entry; the same name as an existing zip there is overwritten.
             string returnOfWork = Path.Combine(Path.GetDirectoryName(fileList[0]),
                                                Path.GetFileNameWithoutExtension(fileList[0]) + ".zip");
-            using (var zip = new ZipOutputStream(File.Create(returnOfWork)))
+            using (var zip = new ZipOutputStream(System.IO.File.Create(returnOfWork)))
             {
                 // Level 9 is maximum compression, trading CPU for smaller mail attachments.
                 zip.SetLevel(9);
@@ -67,14 +67,14 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         var zipEntry = new ZipEntry(Path.GetFileName(fileName));
                         zipEntry.DateTime = DateTime.Now;
                         zip.PutNextEntry(zipEntry);
-                        var buffer = File.ReadAllBytes(fileName);
+                        var buffer = System.IO.File.ReadAllBytes(fileName);
                         zip.Write(buffer, 0, buffer.Length);
                     }
                     else
                     {
                         // Text files are re-encoded as UTF-8 with a byte-order mark prepended, so
                         // the zipped XML always starts with the BOM whatever the source file held.
-                        byte[] byteArray = Encoding.UTF8.GetBytes(File.ReadAllText(fileName));
+                        byte[] byteArray = Encoding.UTF8.GetBytes(System.IO.File.ReadAllText(fileName));
                         int count = Encoding.UTF8.GetPreamble().Length + byteArray.Length;
                         // The stream wraps a fixed array sized exactly to BOM plus content, so
                         // GetBuffer returns no trailing padding; a growable MemoryStream could add
