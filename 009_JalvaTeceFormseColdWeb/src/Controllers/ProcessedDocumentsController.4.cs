@@ -404,7 +404,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             }
             ViewData["lblID"] = String.Format(" (ID {0})", id.ToString());
             ViewData["requestFinished"] = (documents.RequestStatus == eForms.VO.Cold.RequestStatus.Finished);
-            ViewData["errorExcel"] = (documents.RequestStatus == eForms.VO.Cold.RequestStatus.ErrorToGenerate);
+            ViewData["errorExcel"] = (documents.RequestStatus == eForms.VO.Cold.RequestStatus.ErrorExcel);
             return View(returnListItem);
         }
 
@@ -427,9 +427,9 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             var fService = GetRequestColdService();
             var fReq = fService.FindRequestById(id);
             Dictionary<string, string> fDict = new Dictionary<string, string>();
-            if (fReq.RequestStatus == eForms.VO.Cold.RequestStatus.Running)
+            if (fReq.RequestStatus == eForms.VO.Cold.RequestStatus.Processing)
             {
-                fService.UpdateRequestStatus(id, eForms.VO.Cold.RequestStatus.CancelledByUser);
+                fService.UpdateRequestStatus(id, eForms.VO.Cold.RequestStatus.Canceled);
                 fDict.Add("success", String.Empty);
             }
             else
