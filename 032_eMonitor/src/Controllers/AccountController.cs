@@ -775,7 +775,7 @@ namespace eMonitor.Controllers
                 var dataBaseProvider = (JalvaTec.Core.DAL.DataBaseProvider)JalvaTec.Core.DAL.DatabaseContext.Instance.GetProviderByKind(provider1);
 
                 dataBaseProvider.StringConnection = connectionString;
-                JalvaTec.Core.DAL.DatabaseContext.Instance.Provider = dataBaseProvider;
+                JalvaTec.Core.DAL.DatabaseContext.Instance.Provider = (JalvaTec.Core.DAL.IProvider)dataBaseProvider;
                 Session[SessionKeys.IsWorkingOffline] = true;
             }
             else
@@ -796,26 +796,26 @@ namespace eMonitor.Controllers
 
             switch (tabMonitor)
             {
-                case TabMonitor.Processed:
+                case TabMonitor.ProcessedDocuments:
                     tabKey = "processed";
                     break;
-                case TabMonitor.Invalid:
+                case TabMonitor.InvalidDocuments:
                     tabKey = "invalid";
                     break;
-                case TabMonitor.Controlled:
+                case TabMonitor.ControlledPrint:
                     var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.OutputConnection);
                     tabKey = service.HasWayConnectionByJobIds(jobIds.ToArray()) ? "controlled" : "processed";
                     break;
-                case TabMonitor.DocumentEntry:
+                case TabMonitor.Entries:
                     tabKey = "documentEntry";
                     break;
-                case TabMonitor.InvalidEntry:
+                case TabMonitor.InvalidEntries:
                     tabKey = "invalidEntry";
                     break;
                 case TabMonitor.ProcessManager:
                     tabKey = "ProcessManager";
                     break;
-                case TabMonitor.ConsultRegister:
+                case TabMonitor.DestConsult:
                     tabKey = "ConsultRegister";
                     break;
                 case TabMonitor.UnauthorizedEvents:

@@ -309,29 +309,29 @@ namespace eMonitor.Controllers
             string menuKey = "processed";
             switch (tabMonitor)
             {
-                case TabMonitor.Processed:
+                case TabMonitor.ProcessedDocuments:
                     menuKey = "processed";
                     break;
-                case TabMonitor.Invalid:
+                case TabMonitor.InvalidDocuments:
                     menuKey = "invalid";
                     break;
                 // The controlled tab is used only when some job has a controlled-print connection;
                 // otherwise it falls back to processed.
-                case TabMonitor.Controlled:
+                case TabMonitor.ControlledPrint:
                     var outPutConnectionService = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
                     var hasJobToControllPrint = outPutConnectionService.HasWayConnectionByJobIds(jobIds.ToArray());
                     menuKey = hasJobToControllPrint ? "controlled" : "processed";
                     break;
-                case TabMonitor.DocumentEntry:
+                case TabMonitor.Entries:
                     menuKey = "documentEntry";
                     break;
-                case TabMonitor.InvalidEntry:
+                case TabMonitor.InvalidEntries:
                     menuKey = "invalidEntry";
                     break;
                 case TabMonitor.ProcessManager:
                     menuKey = "ProcessManager";
                     break;
-                case TabMonitor.ConsultRegister:
+                case TabMonitor.DestConsult:
                     menuKey = "ConsultRegister";
                     break;
                 case TabMonitor.UnauthorizedEvents:
