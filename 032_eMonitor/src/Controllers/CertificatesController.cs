@@ -139,7 +139,7 @@ namespace eMonitor.Controllers
             catch (Exception ex)
             {
                 ModelState.AddModelError("", Language.CertificatesDefaultErrorMessage);
-                ex.WriteExceptionOnEventViewer("e-Monitor");
+                uUtil.WriteExceptionOnEventViewer(ex, "e-Monitor");
                 return ModelState.JsonValidation();
             }
 
@@ -206,7 +206,7 @@ namespace eMonitor.Controllers
             }
             catch (Exception ex)
             {
-                ex.WriteExceptionOnEventViewer("e-Monitor");
+                uUtil.WriteExceptionOnEventViewer(ex, "e-Monitor");
                 return JsonValidationError(string.Empty, Language.CertificatesDefaultErrorMessage);
             }
         }

@@ -58,9 +58,9 @@ namespace eMonitor.Controllers
                             CorporateName = x.CorporateName,
                             DocNumber = x.DocNumber.PadLeft(9, '0'),
                             DocumentId = x.DocumentId,
-                            EmissionDate = x.EmissionDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                            EmissionDate = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.EmissionDate, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                             LastEventStatus = x.LastEventStatus,
-                            LastInteraction = x.LastInteraction.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                            LastInteraction = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.LastInteraction, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                             Serie = x.Serie.PadLeft(3, '0'),
                             Status = x.Status,
                             Value = x.TotalValue,
@@ -73,10 +73,10 @@ namespace eMonitor.Controllers
                             StatusURL = (x.LastEventStatus == "error" ? FindCstatUrl(Convert.ToInt32(x.LastEventStatusCode), x.DocModel) : null),
                             Integration = x.Integration,
                             DhIntegration = x.Integration.Equals("true") ?
-                                x.DhIntegration.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
+                                JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.DhIntegration, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
                                 : String.Empty,
                             Origin = x.Origin.GetDescription(),
-                            DhProcess = x.DhProcess.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
+                            DhProcess = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.DhProcess, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
                         };
                         // The manifestation is worked out after the model is built, because it
                         // writes two more fields onto that same model.

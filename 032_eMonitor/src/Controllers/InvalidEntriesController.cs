@@ -133,7 +133,7 @@ namespace eMonitor.Controllers
             catch (Exception e)
             {
                 ModelState.AddModelError("", Language._FilterDefaultErrorMessage);
-                e.WriteOnEventViewer();
+                uUtil.WriteExceptionOnEventViewer(e);
                 return ModelState.JsonValidation();
             }
         }

@@ -255,7 +255,7 @@ namespace eMonitor.Controllers
             }
             catch (Exception ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-Monitor");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-Monitor");
                 // This catches errors from the lookup, from the outgoing path, which rethrows, and
                 // from the entry path. Counts gathered before the failure are lost, and only the
                 // generic error is returned.
