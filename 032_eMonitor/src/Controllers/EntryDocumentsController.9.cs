@@ -74,7 +74,7 @@ namespace eMonitor.Controllers
             }
             catch (Exception ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-Monitor");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-Monitor");
                 return JsonValidationError(string.Empty, Language.ProcessedDocumentsDownloadActionMsg_006);
             }
         }
@@ -157,7 +157,7 @@ namespace eMonitor.Controllers
             }
             catch (Exception ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-Monitor");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-Monitor");
                 return JsonValidationError(string.Empty, Language.ProcessedDocumentsDownloadActionMsg_006);
             }
         }

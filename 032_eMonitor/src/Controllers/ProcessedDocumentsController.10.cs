@@ -132,7 +132,7 @@ namespace eMonitor.Controllers
                 // authorized process, the failure surfaces as a generic error.
                 var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
                 var autorized = processService.GetProcess(documentProcessId);
-                XDocument automXml = XDocument.Parse(autorized.AutXml.RemoveNamespaceFromXml());
+                XDocument automXml = XDocument.Parse(uUtil.RemoveNamespaceFromXml(autorized.AutXml));
                 var protNumber = automXml.FindElement("nProt").ValueOrDefault();
 
                 // Keys are validated after the authorization lookup, so a document that was never
@@ -198,7 +198,7 @@ namespace eMonitor.Controllers
 
                 // Parsed after the nProtIE check, so a missing insuccess event is reported before
                 // the authorization XML is parsed.
-                XDocument automXml = XDocument.Parse(autorized.AutXml.RemoveNamespaceFromXml());
+                XDocument automXml = XDocument.Parse(uUtil.RemoveNamespaceFromXml(autorized.AutXml));
                 var protNumber = automXml.FindElement("nProt").ValueOrDefault();
 
                 var xmlEvent = EventsHelper.ConvertInsuccessCancelToEvt(job, documentKey,

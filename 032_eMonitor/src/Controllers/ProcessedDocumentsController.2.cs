@@ -158,7 +158,7 @@ namespace eMonitor.Controllers
             var processService = (IProcessService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Process);
             var documentLegacyXml = processService.GetDocumentLegacyFromProcessData(processDataId); 
 
-            var doc = XDocument.Parse(documentLegacyXml.RemoveNamespaceFromXml());
+            var doc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(documentLegacyXml));
             switch (eventType)
             {
                 case 15:

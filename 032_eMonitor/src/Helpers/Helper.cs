@@ -747,6 +747,14 @@ namespace eMonitor.Helpers
         }
 
         /// <summary>
+        /// The process of a document (its authorized XML and job), as the entry documents manager reads it.
+        /// </summary>
+        public static NewProcessVO GetDocumentProcess(long logDocId)
+        {
+            return JalvaTec.eForms.Services.Business.EntryDocuments.eMonitorActionManager.GetDocumentProcess(logDocId);
+        }
+
+        /// <summary>
         /// Recupera a conexão do job
         /// </summary>
         /// <param name="logDocId"></param>
