@@ -1,63 +1,30 @@
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Practices.Unity;
-using TORRELIO.Core.Service;
-using TORRELIO.eForms.Core.Security.DataServices;
-using TORRELIO.eForms.Core.Security.Manager;
-using TORRELIO.eForms.Security.Manager;
-using JalvaTec.eForms.DataServices.Exceptions;
 using JalvaTec.eForms.DataServices.Extensions.Helper;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe;
 using JalvaTec.eForms.Services.Business;
-using JalvaTec.eForms.Services.Business.Configurations;
 using JalvaTec.eForms.Services.Business.EventReasons;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Prioritys;
-using JalvaTec.eForms.Services.Business.Product;
-using JalvaTec.eForms.Services.Business.SatEsbReports;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.eForms.Services.Util;
-using JalvaTec.eForms.VO.Fixity;
-using JalvaTec.eForms.VO.ImportingMap;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Log;
-using JalvaTec.eForms.VO.Scanner;
-using JalvaTec.eForms.VO.User;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.Base;
-using JalvaTec.Services.Business.Counter;
-using JalvaTec.Services.Business.ControlHashing;
 using JalvaTec.Services.Business.Email;
-using JalvaTec.Services.Business.Group;
 using JalvaTec.Services.Business.InputConnection;
-using JalvaTec.Services.Business.InputConnection.Maps;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.TorrelioJob;
-using JalvaTec.Services.Business.TorrelioJob.XmlNode;
-using JalvaTec.Services.Business.NFeImpl;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.Business.Report;
-using JalvaTec.Services.Business.Sap;
-using JalvaTec.Services.Business.SatEsb;
-using JalvaTec.Services.Business.Xml;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using JalvaTec.eForms.VO.ConfigurationHelper;
-using eMonitor.Controllers.Products.Base;
-using eMonitor.Filter;
-using eMonitor.Filters;
 using eMonitor.Helpers;
 using eMonitor.Models;
-using eMonitor.Models.Report;
-using eMonitor.Report.Util;
-using eMonitor.Services.Eletronic;
-using eMonitor.Services.Job;
-using eMonitor.Util;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -72,14 +39,6 @@ using System.Xml;
 using System.Xml.Linq;
 using Telerik.Web.Mvc.UI;
 using static JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.B2BEmailFields;
-using static JalvaTec.Services.Business.LogDocument.LogDocumentModel;
-using static JalvaTec.Services.Business.TorrelioJob.XmlNode.xBodyConsult;
-using static JalvaTec.Services.Business.TorrelioJob.XmlNode.xBodyReport;
-using static JalvaTec.Services.Business.TorrelioJob.XmlNode.xBodyValidate;
-using static JalvaTec.Services.Business.TorrelioJob.XmlNode.xBodyXml;
-using static JalvaTec.Services.Business.TorrelioJob.XmlNode.xBodyXmlEsb;
-using static JalvaTec.Services.Business.TorrelioJob.XmlNode.xHeader;
-using static JalvaTec.Services.Business.TorrelioJob.XmlNode.xSubmit;
 
 namespace eMonitor.Controllers
 {
@@ -173,7 +132,7 @@ namespace eMonitor.Controllers
                 // authorized process, the failure surfaces as a generic error.
                 var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
                 var autorized = processService.GetProcess(documentProcessId);
-                XDocument automXml = XDocument.Parse(autorized.AutXml.RemoveNamespaceFromXml());
+                XDocument automXml = XDocument.Parse(uUtil.RemoveNamespaceFromXml(autorized.AutXml));
                 var protNumber = automXml.FindElement("nProt").ValueOrDefault();
 
                 // Keys are validated after the authorization lookup, so a document that was never
@@ -239,7 +198,7 @@ namespace eMonitor.Controllers
 
                 // Parsed after the nProtIE check, so a missing insuccess event is reported before
                 // the authorization XML is parsed.
-                XDocument automXml = XDocument.Parse(autorized.AutXml.RemoveNamespaceFromXml());
+                XDocument automXml = XDocument.Parse(uUtil.RemoveNamespaceFromXml(autorized.AutXml));
                 var protNumber = automXml.FindElement("nProt").ValueOrDefault();
 
                 var xmlEvent = EventsHelper.ConvertInsuccessCancelToEvt(job, documentKey,

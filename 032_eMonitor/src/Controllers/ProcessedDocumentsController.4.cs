@@ -16,13 +16,9 @@ namespace eMonitor.Controllers
     using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
     using JalvaTec.eForms.VO.Connection.OutputConnection;
     using JalvaTec.Services.Business.LogDocument;
-    using JalvaTec.Services.Exceptions;
     using JalvaTec.Services.Util;
     using JalvaTec.Util;
     using TORRELIO.eForms.CstatHelper;
-    using Oblato.XmlManipulation;
-    using eMonitor.Util;
-    using eMonitor.Util.Constants;
     using Telerik.Web.Mvc;
     using Telerik.Web.Mvc.UI;
 
@@ -49,7 +45,7 @@ namespace eMonitor.Controllers
                     DocNumber = x.DocNumber.PadLeft(9, '0'), 
                     Dest = x.Dest,
                     TypeEmission = x.TypeEmission,
-                    EmissionDate = x.EmissionDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    EmissionDate = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.EmissionDate, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     Status = x.Status,
                     Cold = x.Cold,
                     LastEventStatus = x.LastEventStatus,
@@ -59,7 +55,7 @@ namespace eMonitor.Controllers
                     TotalValue = !string.IsNullOrWhiteSpace(x.TotalValue) ? (double?)Convert.ToDouble(x.TotalValue) : null,
                     TotalValueDFe = !string.IsNullOrWhiteSpace(x.TotalValueDFe) ? (double?)Convert.ToDouble(x.TotalValueDFe) : null,
                     DPECEPEC = this.GetDepecStatus(x.DPECEPEC),
-                    LastInteraction = x.LastInteraction.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    LastInteraction = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.LastInteraction, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastRejection = x.LastRejection,
                     ErpControl = x.ErpControl,
                     XPed = x.XPed,

@@ -1,39 +1,18 @@
 using eMonitor.Helpers;
 using eMonitor.Models;
-using eMonitor.PowerBIRestService;
-using eMonitor.ProcessedDocumentsManager.App_Strings;
-using eMonitor.Properties;
-using TORRELIO.Certificado.Sdk.domain.entity;
-using TORRELIO.Certificado.Sdk.exception;
 using JalvaTec.Core.Service;
-using JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary.Models;
-using JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary.Models.Enums;
-using JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary.Utils;
 using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.Services.Business.EventReasons;
-using JalvaTec.eForms.Services.Business.Services.Integration;
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.eForms.Services.Services.Print;
 using JalvaTec.eForms.Util;
-using JalvaTec.eForms.VO.Document;
-using JalvaTec.eForms.VO.Entry;
 using JalvaTec.eForms.VO.Printer;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.AccountLimit;
 using JalvaTec.Services.Business.Config;
-using JalvaTec.Services.Business.Dashboards.DashboardDocument;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.ModuleProfile;
 using JalvaTec.Services.Business.OutputConnection;
-using JalvaTec.Services.Business.OutputFormat;
 using JalvaTec.Services.Business.Printer;
-using JalvaTec.Services.Business.SchedulerRouting;
-using JalvaTec.Services.Business.WebserviceProtheus;
-using TORRELIO.eForms.CstatHelper.DataObjects;
-using TORRELIO.eForms.CstatHelper.Serializer;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Util;
-using Oblato.XmlManipulation;
 using Telerik.Web.Mvc;
 using System;
 using System.Collections;
@@ -45,35 +24,12 @@ using System.Security.Cryptography;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using System.Data;
-using TORRELIO.Certificado.Sdk.domain.configuration;
-using TORRELIO.eForms.CstatHelper.Enum;
-using JalvaTec.eForms.New.Core.Transactions;
-using TORRELIO.Certificado.Sdk.util;
-using JalvaTec.eForms.Services.Business.EntryDocument.BLL;
-using JalvaTec.eForms.Services.Business.Integration.TOTVSProtheus12.Service;
-using JalvaTec.eForms.PowerBIReport.Reports;
-using JalvaTec.Services.Business.URLController;
-using JalvaTec.eForms.New.Core.Transactions.Domain.Sy002;
-using JalvaTec.eForms.Security;
-using JalvaTec.Services.Business.Export;
 using System.Dynamic;
 using Newtonsoft.Json;
 using ICSharpCode.SharpZipLib.Zip;
-using JalvaTec.eForms.Services.Business.AuthorizedDocument;
-using JalvaTec.eForms.Services.Business.ElectronicDocument.BLL.DownloadXMLBLL;
-using JalvaTec.eForms.Services.Business.ListOfServer;
-using JalvaTec.eForms.Util.Smtp;
-using JalvaTec.eForms.Util.Smtp.VO;
-using JalvaTec.eForms.Messages.Validator;
-using JalvaTec.eForms.Messages;
-using JalvaTec.eForms.Services.Business.Disregard;
 using System.Security.Claims;
-using JalvaTec.eForms.VO.Info;
 using JalvaTec.eForms.Services;
 using Microsoft.Owin.Security;
-using eMonitor.Extensions;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Senior.Services;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Senior.Utils;
 using TORRELIO.eForms.CstatHelper;
 
 namespace eMonitor.Controllers
@@ -391,7 +347,7 @@ namespace eMonitor.Controllers
             var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
             // If no general settings are stored, a default ConfigGeneralSettingsVO is used in
             // their place. Its UseEventReason value then decides whether the reasons are fetched.
-            var config = configService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.CONFIG_GENERAL) ?? new ConfigGeneralSettingsVO();
+            var config = configService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.ParametersGeneralSettings) ?? new ConfigGeneralSettingsVO();
             // Reasons count as in use only if the setting is on and at least one reason exists.
             // Either condition alone returns false.
             if (config.UseEventReason)

@@ -1,49 +1,22 @@
 using eMonitor.Helpers.Actions;
 using eMonitor.Models;
 using TORRELIO.Certificado.Sdk;
-using TORRELIO.Certificado.Sdk.Band;
-using TORRELIO.Certificado.Sdk.Exceptions;
 using TORRELIO.Certificado.Sdk.Gerenciamento;
-using TORRELIO.Certificado.Sdk.Storage;
-using JalvaTec.eForms.Core.Connection.Management;
-using JalvaTec.eForms.Core.Email.Model;
-using JalvaTec.eForms.Core.OS;
-using JalvaTec.eForms.DataServices.Service.Entry;
-using JalvaTec.eForms.DataServices.Service.Log;
-using JalvaTec.eForms.Eletronic.DAL;
-using JalvaTec.eForms.New.Core.Connectors.Nfe;
-using JalvaTec.eForms.Security;
-using JalvaTec.eForms.Security.PGP;
 using JalvaTec.eForms.Services.Business;
 using JalvaTec.eForms.Services.Business.ConnectorInstance;
-using JalvaTec.eForms.Services.Business.CorrectionDocument;
-using JalvaTec.eForms.Services.Business.EntryDocument;
-using JalvaTec.eForms.Services.Business.EntryDocument.EntryEventRequest;
-using JalvaTec.eForms.Services.Business.EntryDocument.EntryEvents;
-using JalvaTec.eForms.Services.Business.EntryDocument.EventsFilter;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.EventsExecutor;
-using JalvaTec.eForms.Services.Business.EventsExecutor.DTO;
-using JalvaTec.eForms.Services.Business.Local;
 using JalvaTec.eForms.Services.Business.Log;
 using JalvaTec.eForms.Services.Business.LogDocument;
-using JalvaTec.eForms.Services.Business.Msg;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.Process;
-using JalvaTec.eForms.Services.Business.Reprocess;
-using JalvaTec.eForms.Services.Business.SimpleReprocess.Types;
-using JalvaTec.eForms.Services.Business.StatusRequest;
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.eForms.Services.Manager;
 using JalvaTec.eForms.VO.ConnectorInstance;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Log;
 using JalvaTec.eForms.VO.ThreadJob;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.ConnectorInstance;
-using JalvaTec.Services.Business.Connectors.Operation;
-using JalvaTec.Services.Business.EventOutputConnection;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.OutputConnection;
@@ -53,10 +26,7 @@ using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.ThreadTORRELIOJob;
 using JalvaTec.Services.Provider;
 using JalvaTec.Util;
-using JalvaTec.Util.Crypto;
 using JalvaTec.Validation;
-using NFe.Components;
-using Oblato.XmlManipulation;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -774,6 +744,14 @@ namespace eMonitor.Helpers
         public static void ClearConnections()
         {
             OutputConnectionManager.Instance.ClearConnections();
+        }
+
+        /// <summary>
+        /// The process of a document (its authorized XML and job), as the entry documents manager reads it.
+        /// </summary>
+        public static NewProcessVO GetDocumentProcess(long logDocId)
+        {
+            return JalvaTec.eForms.Services.Business.EntryDocuments.eMonitorActionManager.GetDocumentProcess(logDocId);
         }
 
         /// <summary>
