@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using log4net;
+
+namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
+{
+    /// <summary>
+    /// C Ce Event Processor, as AbstractCCeEventProcessor (015) implements it.
+    /// </summary>
+    public interface ICCeEventProcessor : IProcessor
+    {
+        string Code { get; }
+    }
+}
