@@ -67,7 +67,7 @@ namespace JalvaTec.Services.Business
             // Register(new CreateProcessService());  // waiting: its service does not compile yet
             // Register(new CreateLogDocumentService());  // waiting: its service does not compile yet
 
-            // Register(new CreateDatabaseIntegrationService());  // waiting: its service does not compile yet
+            Register(new CreateDatabaseIntegrationService());
             // Register(new CreateWayProcessService());  // waiting: its service does not compile yet
             // Register(new CreateEmailService());  // waiting: its service does not compile yet
             Register(new CreateWebValidatorService());
@@ -304,7 +304,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateDatabaseIntegrationService: its service does not compile yet
     class CreateDatabaseIntegrationService : ICreateService
     {
         public string Key()
@@ -313,7 +312,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new DatabaseIntegration.DatabaseIntegrationServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreateWayProcessService: its service does not compile yet
     class CreateWayProcessService : ICreateService

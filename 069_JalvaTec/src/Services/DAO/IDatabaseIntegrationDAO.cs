@@ -52,6 +52,8 @@ namespace JalvaTec.Services.DAO
     /// </summary>
     /// <param name="databaseIntegration"></param>
     int AddDatabaseIntegrationEAC(DatabaseIntegrationDataVO databaseIntegration, DatabaseIntegrationVO configDatabaseIntegration);
+    int AddDatabaseIntegrationDiplomata(DatabaseIntegrationDataVO databaseIntegration, DatabaseIntegrationVO configDatabaseIntegration);
+    int AddDatabaseIntegrationNissei(DatabaseIntegrationDataVO databaseIntegration, DatabaseIntegrationVO configDatabaseIntegration);
 
     /// <summary>
     /// Functions for database integration.

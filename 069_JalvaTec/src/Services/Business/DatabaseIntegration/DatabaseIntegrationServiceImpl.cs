@@ -275,6 +275,32 @@ namespace JalvaTec.Services.Business.DatabaseIntegration
             }
         }
 
+        public int AddDatabaseIntegrationVelretia(DatabaseIntegrationDataVO databaseIntegration, DatabaseIntegrationVO configDatabaseIntegration)
+        {
+            int result = 0;
+
+            IProvider provider = this.GetProvider(configDatabaseIntegration);
+
+            using (IDbConnection conn = provider.CreateConnection())
+            {
+                IDatabaseIntegrationDAO databaseIntegrationDAO = (IDatabaseIntegrationDAO)provider.GetDAO(DAOConst.DatabaseIntegrationDAO, conn);
+
+                try
+                {
+                    databaseIntegrationDAO.DBProvider = provider;
+                    result = databaseIntegrationDAO.AddDatabaseIntegrationVelretia(databaseIntegration, configDatabaseIntegration);
+                }
+                catch (Exception exc)
+                {
+                    ILog logIntegration = LogFactory.Instance.GetLogger(LogFactory.IntegrationLog);
+                    logIntegration.ErrorFormat("Erro inserindo integração. Detalhes {0}", HelperXml.FormatExceptionMsg(exc));
+                    uUtil.WriteExceptionOnEventViewer(exc, "JalvaTec DataBaseIntegration");
+                }
+
+                return result;
+            }
+        }
+
         public int AddDatabaseIntegrationADM(DatabaseIntegrationDataVO databaseIntegration, DatabaseIntegrationVO configDatabaseIntegration)
         {
             int result = 0;
@@ -377,7 +403,7 @@ namespace JalvaTec.Services.Business.DatabaseIntegration
                 // This must be set before the caller calls CreateConnection, so that the
                 // connection opens against the customer's database.
                 newProvider.StringConnection = configDatabaseIntegration.ConnectionString;
-                _provider = newProvider;
+                _provider = (IProvider)newProvider;
             }
             return _provider;
         }
