@@ -3,6 +3,8 @@ using JalvaTec.eForms.VO;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Config;
 using JalvaTec.Services.DAO.Core;
+using JalvaTec.Services.Util;
+using JalvaTec.Core.DAL;
 using Xunit;
 
 namespace JalvaTec.Tests
@@ -14,6 +16,13 @@ namespace JalvaTec.Tests
     [Collection("eForms")]
     public class ServiceFactoryTests
     {
+        // As the programs start: the providers registered, the context built from the Connector settings.
+        public ServiceFactoryTests()
+        {
+            RegisterProviders.RegisterAllProviders();
+            DatabaseContext.Instance = null;
+        }
+
         // G13: the print-block warning settings, checked, saved and read back through the config service.
         [Fact]
         public void G13_PrintBlockSettings_CheckedSavedAndReadBack()
