@@ -72,6 +72,7 @@ namespace JalvaTec.Services.Business.Process
             IProvider provider = DatabaseContext.Instance.Provider;
             using (IDbConnection cnn = provider.CreateConnection())
             {
+                provider.OpenConnection(cnn);
                 IDbTransaction tran = provider.BeginTransaction(cnn);
                 call(provider, cnn, tran);
                 provider.CommitTransaction(tran);
