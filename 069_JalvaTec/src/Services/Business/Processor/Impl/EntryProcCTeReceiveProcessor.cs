@@ -388,7 +388,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             }
         }
 
-        public bool VerifyAndInsertSEFAZConsultAlert(eForms.Services.Util.RetConsult retConsult, CteConnectionVO connection)
+        public bool VerifyAndInsertSEFAZConsultAlert(eForms.Services.Util.RetConsult retConsult, JalvaTec.Services.Business.OutputConnection.CteConnectionVO connection)
         {
             // A null result is treated as cStat 999 for the alert check.
             if (retConsult == null)

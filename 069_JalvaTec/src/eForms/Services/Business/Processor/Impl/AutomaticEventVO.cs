@@ -16,7 +16,6 @@ using Microsoft.SqlServer.Server;
 using JalvaTec.eForms.SEFAZ.WebReferences;
 using JalvaTec.eForms.New.Core;
 using JalvaTec.eForms.Core;
-using CustomValidationContainer = JalvaTec.eForms.Services.Business.CustomValidation.CustomValidationContainer;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl {
 	/// <summary>

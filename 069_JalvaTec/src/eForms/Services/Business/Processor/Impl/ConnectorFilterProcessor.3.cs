@@ -23,7 +23,6 @@ using JalvaTec.eForms.Services.Business.SefazStatusConsult;
 using JalvaTec.eForms.Services.Business.MDFeConsultNotClosed;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.Services.Business;
-using Signature = JalvaTec.eForms.Core.Rules.Signature;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using System.Xml.XPath;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;

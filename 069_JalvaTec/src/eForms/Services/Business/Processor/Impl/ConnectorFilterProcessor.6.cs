@@ -30,7 +30,6 @@ using JalvaTec.Services.Business.Processor.Impl;
 using JalvaTec.Services.Remoting;
 using JalvaTec.Util;
 using System.Net.Http.Headers;
-using FiscalResume = JalvaTec.eForms.VO.Process.FiscalResume;
 using JalvaTec.eFormsMessages;
 using System.Security.Cryptography.X509Certificates;
 using JalvaTec.eForms.Services;

@@ -41,7 +41,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 
-using StringUtils = Oblato.Utilities.StringUtils;
 using JalvaTec.eForms.SEFAZ.WebReferences;
 using JalvaTec.eForms.VO.EntryDestConsult;
 using JalvaTec.eForms.Services.Business.Processor.Impl;

@@ -14,6 +14,7 @@ using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
+using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using System;

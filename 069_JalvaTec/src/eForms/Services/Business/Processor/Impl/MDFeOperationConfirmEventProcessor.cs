@@ -13,7 +13,6 @@ using JalvaTec.Services.Util;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.LogDocument;
-using TorrelioDocument = JalvaTec.Services.Business.Document.Document;
 using JalvaTec.Util.Log;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl

@@ -18,7 +18,6 @@ using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using JalvaTec.eForms.VO.Connection;
-using static JalvaTec.eForms.VO.Receive.ReceiveEnum;
 using JalvaTec.eForms.Services.Business.Processor.Impl;
 using System.Threading;
 using System.IO;

@@ -16,10 +16,7 @@ using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.Util;
 using JalvaTec.Services.Util;
 
-using ParserUtil = JalvaTec.eForms.Util.ParserUtil;
-using Extensions = JalvaTec.eForms.Util.Extensions;
 using JalvaTec.License.Util;
-using ContingencyType = JalvaTec.Services.Util.GeneralSettings.ContingencyEnum;
 using JalvaTec.Services.Business;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using eFormsService = JalvaTec.Services;
-using eFormsVoLote = JalvaTec.eForms.Core.Lote;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {
