@@ -1,3 +1,4 @@
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.Services.Business.Processor.Core
 {

@@ -1,3 +1,4 @@
+using JalvaTec.eForms.Services.wsCold;
 using log4net;
 using TORRELIO.Space.Base.Domain;
 using JalvaTec.eForms.Core;

@@ -1,3 +1,4 @@
+using JalvaTec.eForms.Services.wsCold;
 using JalvaTec.eForms.Core;
 using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.Services.Business.Processor.Core;

@@ -1,3 +1,4 @@
+using JalvaTec.eForms.Services.wsCold;
 using System;
 using System.Threading;
 using log4net;

@@ -1,3 +1,4 @@
+using JalvaTec.eForms.Services.wsCold;
 using log4net;
 using JalvaTec.eForms.Core;
 using JalvaTec.eForms.Services.Business.Cold;
