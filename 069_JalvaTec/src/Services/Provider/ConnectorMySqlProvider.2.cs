@@ -46,10 +46,8 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateTaskRunnerDAO());
             RegisterDAO(new MySqlCreateTechnicalManagerDAO());
             RegisterDAO(new MySqlCreateLogoDAO());
-            RegisterDAO(new MySqlCreateUserNotificationDAO());
             RegisterDAO(new MySqlCreatePixDAO());
             RegisterDAO(new MySqlCreateColdUpdateReportDAO());
-            RegisterDAO(new MySqlCreateTaxFinancialReconciliationDAO());
         }
 
         /// <summary>
@@ -511,19 +509,6 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateUserNotificationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.UserNotificationDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlUserNotificationDAOImpl();
-            }
-        }
-
         internal class MySqlCreatePixDAO : IDatabaseDAOCreate
         {
             public string GetKey()
@@ -547,19 +532,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new eForms.Services.DAO.Core.AbstractColdUpdateReportDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateTaxFinancialReconciliationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.TaxAndFinancialReconciliation;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlTaxFinancialReconciliationDAOImpl();
             }
         }
     }

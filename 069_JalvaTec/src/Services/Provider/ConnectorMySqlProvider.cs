@@ -66,6 +66,8 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateCstatUrlDAO());
             RegisterDAO(new MySqlCreateSelderixDAO());
             RegisterDAO(new MySqlCreateWebValidatorDAO());
+            RegisterDAO(new MySqlCreateTaxFinancialReconciliationDAO());
+            RegisterDAO(new MySqlCreateUserNotificationDAO());
         }
 
         internal class MySqlCreateConfigDAO : IDatabaseDAOCreate
@@ -260,6 +262,32 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlWebValidatorDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateUserNotificationDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.UserNotificationDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlUserNotificationDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateTaxFinancialReconciliationDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.TaxAndFinancialReconciliation;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlTaxFinancialReconciliationDAOImpl();
             }
         }
     }
