@@ -22,7 +22,6 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateLogDocumentDAO());
             RegisterDAO(new MySqlCreateWayProcessDAO());
             RegisterDAO(new MySqlCreateEmailDAO());
-            RegisterDAO(new MySqlCreateDynamicFieldDAO());
             RegisterDAO(new MySqlCreateStatisticsDAO());
             RegisterDAO(new MySqlCreateIntegrationDAO());
             RegisterDAO(new MySqlCreateProcessorManagerDAO());
@@ -44,7 +43,6 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateMDFeControlDAO());
             RegisterDAO(new MySqlCreateDocNumberFailureDAO());
             RegisterDAO(new MySqlCreateTaskRunnerDAO());
-            RegisterDAO(new MySqlCreateTechnicalManagerDAO());
             RegisterDAO(new MySqlCreateLogoDAO());
             RegisterDAO(new MySqlCreatePixDAO());
             RegisterDAO(new MySqlCreateColdUpdateReportDAO());
@@ -194,19 +192,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlEmailDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDynamicFieldDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DynamicFieldDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDynamicFieldDAOImpl();
             }
         }
 
@@ -480,19 +465,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlTaskRunnerDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateTechnicalManagerDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.TechnicalManagerDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlTechnicalManagerDAOImpl();
             }
         }
 

@@ -66,7 +66,10 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateCstatUrlDAO());
             RegisterDAO(new MySqlCreateSelderixDAO());
             RegisterDAO(new MySqlCreateWebValidatorDAO());
+            RegisterDAO(new MySqlCreateIndexCompareDAO());
             RegisterDAO(new MySqlCreateTaxFinancialReconciliationDAO());
+            RegisterDAO(new MySqlCreateTechnicalManagerDAO());
+            RegisterDAO(new MySqlCreateDynamicFieldDAO());
             RegisterDAO(new MySqlCreateUserNotificationDAO());
         }
 
@@ -288,6 +291,45 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlTaxFinancialReconciliationDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateDynamicFieldDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.DynamicFieldDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlDynamicFieldDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateTechnicalManagerDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.TechnicalManagerDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlTechnicalManagerDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateIndexCompareDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.IndexCompareDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlIndexCompareDAOImpl();
             }
         }
     }

@@ -1,5 +1,4 @@
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.DAO.Core;
