@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Text;
+using System.Xml;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.DAO.Core;
@@ -141,6 +143,150 @@ namespace JalvaTec.Services.DAO.MySql
         public override void AddColumn(string tableName, string columnName, string sqlDataType, string oraDataType, string ifxDataType)
         {
             DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, "ALTER TABLE " + tableName + " ADD " + columnName + " " + sqlDataType);
+        }
+
+        public override int CountMetadataRows(string tablename)
+        {
+            return Convert.ToInt32(DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, "SELECT COUNT(*) FROM " + tablename));
+        }
+
+        /// <summary>
+        /// The layouts (masks) table the cold tables refer to; created only if missing.
+        /// </summary>
+        public override void CreateBasicDBStructure()
+        {
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE TABLE IF NOT EXISTS Mascaras (Nome VARCHAR(50) NOT NULL PRIMARY KEY, Arquivo LONGBLOB NOT NULL, Data DATETIME NOT NULL, Descricao VARCHAR(255))");
+        }
+
+        public override void InsertDocumentLayout(DocumentLayoutVO documentLayout)
+        {
+            string prefix = this.dbProvider.DBParameterPrefix();
+            DataBaseParameters dbParameters = new DataBaseParameters();
+            dbParameters.Add(this.dbProvider.CreateParameter("Nome", documentLayout.Name, ParameterDirection.Input, DbType.String));
+            dbParameters.Add(this.dbProvider.CreateParameter("Arquivo", documentLayout.FileBuffer, ParameterDirection.Input, DbType.Binary));
+            dbParameters.Add(this.dbProvider.CreateParameter("Data", documentLayout.Date, ParameterDirection.Input, DbType.DateTime));
+            dbParameters.Add(this.dbProvider.CreateParameter("Descricao", documentLayout.Description ?? string.Empty, ParameterDirection.Input, DbType.String));
+            string sql = string.Format("INSERT INTO Mascaras (Nome, Arquivo, Data, Descricao) VALUES ({0}Nome, {0}Arquivo, {0}Data, {0}Descricao)", prefix);
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sql, dbParameters, false);
+        }
+
+        /// <summary>
+        /// layoutID is the layout name (Nome); null when no layout has that name.
+        /// </summary>
+        public override byte[] RetrieveLayoutFile(object layoutID)
+        {
+            DataBaseParameters dbParameters = new DataBaseParameters();
+            dbParameters.Add(this.dbProvider.CreateParameter("ID", layoutID, ParameterDirection.Input, DbType.String));
+            string sql = "SELECT Arquivo FROM Mascaras WHERE Nome = " + this.dbProvider.DBParameterPrefix() + "ID";
+            return DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, sql, dbParameters) as byte[];
+        }
+
+        /// <summary>
+        /// The table of a metadata XML, as the SQL Server form builds it: an OID key, one column per
+        /// distinct databasename, the extra columns of the special kinds, HashCode and MascaraID, then
+        /// the indexes. blob and longtext fields become LONGTEXT.
+        /// </summary>
+        public override void CreateMetadataTable(string metadataFile, string tableName, bool allowMultiplePages)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(new StringReader(metadataFile));
+            XmlElement element = doc.DocumentElement;
+
+            StringBuilder query = new StringBuilder();
+            StringBuilder identifierFieldOrder = new StringBuilder();
+            HashSet<string> dbNames = new HashSet<string>();
+
+            query.AppendLine("CREATE TABLE " + tableName + "(OID BIGINT AUTO_INCREMENT PRIMARY KEY NOT NULL");
+
+            foreach (XmlNode field in element["fields"].ChildNodes)
+            {
+                string dbName = field.Attributes["databasename"].Value;
+                if (!dbNames.Add(dbName))
+                    continue;
+
+                string fieldKind = field.Attributes["fieldkind"].Value;
+                string size = field.Attributes["size"].Value;
+                string required = field.Attributes["required"].Value == "true" ? "NOT NULL" : "NULL";
+
+                string type = null;
+                if (fieldKind == "integer") type = "INT";
+                if (fieldKind == "string") type = "VARCHAR(" + size + ")";
+                if (fieldKind == "blob" || fieldKind == "longtext") type = "LONGTEXT";
+                if (fieldKind == "datetime") type = "DATETIME";
+                if (fieldKind == "double") type = "DECIMAL(" + size + "," + field.Attributes["decimal"].Value + ")";
+
+                query.AppendLine("," + dbName + " " + type + " " + required);
+
+                if (field.Attributes["isidentifier"].Value.ToUpper() == "TRUE")
+                {
+                    if (identifierFieldOrder.Length > 0)
+                        identifierFieldOrder.Append(",");
+                    identifierFieldOrder.Append(dbName + " ASC");
+                }
+            }
+
+            if (allowMultiplePages)
+                query.AppendLine(",DocSequence SMALLINT NOT NULL DEFAULT 1");
+
+            var metadataObj = new ColdMetadataVO();
+            metadataObj.LoadFields(metadataFile, false);
+            if (metadataObj.SpecialKind != SpecialMetadataKind.None) query.Append(",EXTRADOCS LONGTEXT, IDE_ID_RELATED VARCHAR(48)");
+            if (metadataObj.SpecialKind == SpecialMetadataKind.CTe) query.Append(",IDE_ID_ANNULMENT VARCHAR(48), IDE_ID_SUBSTITUTE VARCHAR(48)");
+            if (metadataObj.SpecialKind != SpecialMetadataKind.CTeEntrada)
+                query.Append(",HashCode INTEGER NOT NULL, MascaraID VARCHAR(50) NOT NULL, FOREIGN KEY(MascaraID) REFERENCES Mascaras(Nome)");
+            query.AppendLine(")");
+
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, query.ToString());
+
+            // Only tables with no special kind get the identifier index (tableName_IX, which
+            // RemoveOldIdeIdIndexes drops); the special kinds get theirs from CreateIndexes.
+            if (metadataObj.SpecialKind == SpecialMetadataKind.None && identifierFieldOrder.Length > 0)
+                DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                    "CREATE INDEX " + tableName + "_IX ON " + tableName + " (" + identifierFieldOrder + ")");
+
+            CreateIndexes(metadataObj, tableName);
+        }
+
+        /// <summary>
+        /// tableName_EVT, with a foreign key to the cold table's OID, so the cold table must exist first.
+        /// </summary>
+        public override void CreateEventTable(string coldTableName)
+        {
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE TABLE " + coldTableName + "_EVT (EVENTID BIGINT AUTO_INCREMENT NOT NULL PRIMARY KEY, OID BIGINT NOT NULL, XML_PROCEVENTO LONGTEXT NOT NULL, " +
+                "TPEVENTO TINYINT NOT NULL, NSEQ TINYINT NOT NULL, NPROT BIGINT NOT NULL, DHREGEVENTO DATETIME NOT NULL, " +
+                "CONSTRAINT FK_" + coldTableName + "_EVT_1 FOREIGN KEY (OID) REFERENCES " + coldTableName + " (OID))");
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE INDEX IX_" + coldTableName + "_EVT_1 ON " + coldTableName + "_EVT (OID)");
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE INDEX IX_" + coldTableName + "_EVT_2 ON " + coldTableName + "_EVT (TPEVENTO, EVENTID, OID)");
+        }
+
+        public override string CreateNullifyTableScript(string coldTableName)
+        {
+            return "CREATE TABLE " + coldTableName + "_INUT (ID BIGINT AUTO_INCREMENT NOT NULL PRIMARY KEY, CUF SMALLINT NOT NULL, YEAR SMALLINT NOT NULL, " +
+                   "CNPJ BIGINT NOT NULL, MODEL SMALLINT NOT NULL, SERIE INT NOT NULL, NNFINI INT NOT NULL, NNFFIN INT NOT NULL, XJUST VARCHAR(255) NOT NULL, " +
+                   "DHRECEIVE DATETIME NOT NULL, NPROT BIGINT NOT NULL, XML_INUT LONGTEXT NOT NULL, CNPJ_STR VARCHAR(14))";
+        }
+
+        public override void CreateNullifyTable(string coldTableName)
+        {
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, CreateNullifyTableScript(coldTableName));
+        }
+
+        /// <summary>
+        /// tableName_COMP and its foreign key to the _EVT table (EVENTID may stay null).
+        /// </summary>
+        public override string CreateDeliveryReceiptTableScript(string coldTableName)
+        {
+            return "CREATE TABLE " + coldTableName + "_COMP (ID BIGINT AUTO_INCREMENT NOT NULL PRIMARY KEY, EVENTID BIGINT NULL, COMP LONGBLOB NOT NULL, " +
+                   "CONSTRAINT FK_" + coldTableName + "_TB" + coldTableName + " FOREIGN KEY (EVENTID) REFERENCES " + coldTableName + "_EVT (EVENTID))";
+        }
+
+        public override void CreateDeliveryReceiptTable(string coldTableName)
+        {
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, CreateDeliveryReceiptTableScript(coldTableName));
         }
     }
 }
