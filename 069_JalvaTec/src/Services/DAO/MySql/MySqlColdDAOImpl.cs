@@ -288,5 +288,37 @@ namespace JalvaTec.Services.DAO.MySql
         {
             DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, CreateDeliveryReceiptTableScript(coldTableName));
         }
+        /// <summary>
+        /// The file generator's request tables (tbRequest, tbRequestInstance, tbRequestDocument) with
+        /// their keys; no existence checks, so a second run fails.
+        /// </summary>
+        public override void CreateFileGeneratorTables()
+        {
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE TABLE tbRequest (requestId BIGINT AUTO_INCREMENT NOT NULL PRIMARY KEY, requestname VARCHAR(100) NULL, coldConnectionId BIGINT NULL, " +
+                "requestDate DATETIME NULL, finishDate DATETIME NULL, username VARCHAR(50) NULL, domain VARCHAR(255) NULL, requestStatus TINYINT NULL, " +
+                "requestData LONGBLOB NULL, requestDistributed BIT NULL)");
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE TABLE tbRequestInstance (requestinstanceid BIGINT AUTO_INCREMENT NOT NULL PRIMARY KEY, requestid BIGINT NULL, instanceid BIGINT NULL, " +
+                "filename VARCHAR(255) NULL, requestInstanceStatus TINYINT NOT NULL, requestData LONGBLOB NULL, " +
+                "CONSTRAINT FK_tbRequestInstance_tbRequest FOREIGN KEY (requestid) REFERENCES tbRequest (requestId))");
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE TABLE tbRequestDocument (requestDocumentId BIGINT AUTO_INCREMENT NOT NULL PRIMARY KEY, requestInstanceId BIGINT NOT NULL, " +
+                "documentData LONGBLOB NOT NULL, documentId BIGINT NOT NULL, fileName VARCHAR(255) NOT NULL, " +
+                "CONSTRAINT FK_tbRequestDocument_tbRequestInstance FOREIGN KEY (requestInstanceId) REFERENCES tbRequestInstance (requestinstanceid))");
+        }
+
+        /// <summary>
+        /// TBCOLDUPDATEREPORT; STARTDATE defaults to the insert time.
+        /// </summary>
+        public override void CreateColdUpdateReportTables()
+        {
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE TABLE TBCOLDUPDATEREPORT (ID BIGINT AUTO_INCREMENT NOT NULL, TYPEENTRY VARCHAR(20) NOT NULL, ERPINTEGRATION VARCHAR(20) NULL, " +
+                "DHINTEGRATION DATETIME NULL, DHPROCESS DATETIME NULL, COLDID BIGINT NOT NULL, PROCESSID BIGINT NOT NULL, DOCUMENTKEY VARCHAR(44) NOT NULL, " +
+                "STATUS SMALLINT NOT NULL, KIND SMALLINT NOT NULL, STARTDATE DATETIME DEFAULT CURRENT_TIMESTAMP, PRIMARY KEY (ID))");
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "CREATE INDEX IDX_TBCOLDUPDATEREPORT_STATUS ON TBCOLDUPDATEREPORT (STATUS)");
+        }
     }
 }
