@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using JalvaTec.Core.DAL;
+using JalvaTec.eForms.DataServices.XmlData.Masks;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.DAO.Core;
 
@@ -39,7 +40,7 @@ namespace JalvaTec.Services.DAO.MySql
             int i = 0;
             foreach (EntryItemVO item in parameters)
             {
-                this.FormatValueToQuerySintax(item, null, documentTableName, metadata);
+                FormatValueToQuerySintax(item, metadata);
                 if (i > 0)
                 {
                     fields.Append(",");
@@ -319,6 +320,128 @@ namespace JalvaTec.Services.DAO.MySql
                 "STATUS SMALLINT NOT NULL, KIND SMALLINT NOT NULL, STARTDATE DATETIME DEFAULT CURRENT_TIMESTAMP, PRIMARY KEY (ID))");
             DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
                 "CREATE INDEX IDX_TBCOLDUPDATEREPORT_STATUS ON TBCOLDUPDATEREPORT (STATUS)");
+        }
+        public override bool ValidateDocumentLayoutInsert(DocumentLayoutVO documentLayout)
+        {
+            DataBaseParameters dbParameters = new DataBaseParameters();
+            dbParameters.Add(this.dbProvider.CreateParameter("LAYOUTNAME", documentLayout.Name, ParameterDirection.Input, DbType.String));
+            string sql = "SELECT COUNT(*) FROM Mascaras WHERE Nome = " + this.dbProvider.DBParameterPrefix() + "LAYOUTNAME";
+            return Convert.ToInt32(DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, sql, dbParameters)) <= 0;
+        }
+
+        public override void UpdateDocumentLayout(DocumentLayoutVO documentLayout)
+        {
+            string prefix = this.dbProvider.DBParameterPrefix();
+            DataBaseParameters dbParameters = new DataBaseParameters();
+            dbParameters.Add(this.dbProvider.CreateParameter("Nome", documentLayout.Name, ParameterDirection.Input, DbType.String));
+            dbParameters.Add(this.dbProvider.CreateParameter("Arquivo", documentLayout.FileBuffer, ParameterDirection.Input, DbType.Binary));
+            dbParameters.Add(this.dbProvider.CreateParameter("Data", documentLayout.Date, ParameterDirection.Input, DbType.DateTime));
+            dbParameters.Add(this.dbProvider.CreateParameter("Descricao", documentLayout.Description ?? string.Empty, ParameterDirection.Input, DbType.String));
+            string sql = string.Format("UPDATE Mascaras SET Data = {0}Data, Arquivo = {0}Arquivo, Descricao = {0}Descricao WHERE Nome = {0}Nome", prefix);
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sql, dbParameters, false);
+        }
+
+        public override List<DocumentLayoutVO> RetrieveDocumentLayoutList(bool retrieveMask)
+        {
+            List<DocumentLayoutVO> layoutList = new List<DocumentLayoutVO>();
+            DataSet dataSet = DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, CommandType.Text, "SELECT Nome, Data, Descricao FROM Mascaras");
+            foreach (DataRow row in dataSet.Tables[0].Rows)
+            {
+                DocumentLayoutVO documentLayout = new DocumentLayoutVO();
+                documentLayout.Name = Convert.ToString(row["Nome"]);
+                documentLayout.Date = Convert.ToDateTime(row["Data"]);
+                documentLayout.Description = Convert.ToString(row["Descricao"]);
+                if (retrieveMask)
+                    documentLayout.FileBuffer = RetrieveLayoutFile(documentLayout.Name);
+                layoutList.Add(documentLayout);
+            }
+            return layoutList;
+        }
+
+        /// <summary>
+        /// True when no stored row has the same HashCode and the same value in every identifier field.
+        /// </summary>
+        public override bool ValidateDocumentHashCode(int hashCode, List<ColdFieldVO> identifierFields, IDictionary<string, object> identifierValues, string tableName)
+        {
+            string prefix = this.dbProvider.DBParameterPrefix();
+            DataBaseParameters dbParameters = new DataBaseParameters(this.dbProvider);
+            StringBuilder sql = new StringBuilder("SELECT COUNT(*) FROM " + tableName + " WHERE HashCode = " + prefix + "HASHCODE");
+            dbParameters.Add(this.dbProvider.CreateParameter("HASHCODE", hashCode, ParameterDirection.Input, DbType.Int32));
+
+            foreach (ColdFieldVO field in identifierFields)
+            {
+                dbParameters.Add(this.CreateParameterColdFieldBased(field, identifierValues[field.name]));
+                sql.Append(" AND ").Append(field.databaseName).Append(" = ").Append(prefix).Append(field.databaseName);
+            }
+
+            return Convert.ToInt32(DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, sql.ToString(), dbParameters)) <= 0;
+        }
+
+        /// <summary>
+        /// Updates only the first page (DOCSEQUENCE = 1) of the row whose key matches.
+        /// </summary>
+        public override void UpdateField(ColdFieldVO field, object value, string tableName, ColdFieldVO keyField, object keyValue)
+        {
+            EntryItemVO itemValue = new EntryItemVO { FieldName = field.databaseName, QueryValue = value.ToString() };
+            FormatValueToQuerySintax(itemValue, field);
+            EntryItemVO itemKey = new EntryItemVO { FieldName = keyField.databaseName, QueryValue = keyValue.ToString() };
+            FormatValueToQuerySintax(itemKey, keyField);
+
+            string prefix = this.dbProvider.DBParameterPrefix();
+            DataBaseParameters dbParameters = new DataBaseParameters();
+            dbParameters.Add(this.dbProvider.CreateParameter("ITEMVALUE", itemValue.QueryValue.Replace("'", ""), ParameterDirection.Input, DbType.String));
+            dbParameters.Add(this.dbProvider.CreateParameter("KEYVALUE", itemKey.QueryValue.Replace("'", "").Replace("\"", ""), ParameterDirection.Input, DbType.String));
+
+            string sql = "UPDATE " + tableName + " SET " + itemValue.FieldName + " = " + prefix + "ITEMVALUE WHERE " + itemKey.FieldName + " = " + prefix + "KEYVALUE AND DOCSEQUENCE = 1";
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sql, dbParameters, false);
+        }
+
+        /// <summary>
+        /// Rewrites the value of the metadata field the item names into query syntax, as the other
+        /// engines do: dates from the input format to the database format, decimals with a dot.
+        /// </summary>
+        private void FormatValueToQuerySintax(EntryItemVO item, ColdMetadataVO metadata)
+        {
+            if (item.FieldName == "MASCARAID")
+            {
+                item.QueryValue = "'" + item.QueryValue + "'";
+                return;
+            }
+
+            foreach (ColdFieldVO field in metadata.fields)
+            {
+                if (item.FieldName.ToUpper() == field.databaseName.ToUpper())
+                    FormatValueToQuerySintax(item, field);
+            }
+        }
+
+        private void FormatValueToQuerySintax(EntryItemVO item, ColdFieldVO field)
+        {
+            if (item.FieldName == "MASCARAID")
+            {
+                item.QueryValue = "'" + item.QueryValue + "'";
+            }
+            else if (field.type == FieldType.DATETIME)
+            {
+                string format = item is QueryItemVO ? ColdMetadataConstants.DefaultDateTimeFormat : field.InputFormat;
+                item.QueryValue = "'" + DateTime.ParseExact(item.QueryValue, format, MaskManager.pt_BR).ToString(field.DatabaseFormat) + "'";
+            }
+            else if (field.type == FieldType.STRING || field.type == FieldType.LONGTEXT || field.type == FieldType.BLOB)
+            {
+                item.QueryValue = "'" + item.QueryValue.Replace("'", "''") + "'";
+            }
+            else if (field.type == FieldType.DOUBLE)
+            {
+                // Whichever separator comes last is the decimal one: "1.234,56" and "1,234.56" give "1234.56".
+                if (item.QueryValue.LastIndexOf(".") > item.QueryValue.LastIndexOf(","))
+                    item.QueryValue = item.QueryValue.Replace(",", "");
+                else
+                    item.QueryValue = item.QueryValue.Replace(".", "").Replace(",", ".");
+            }
+            else if (field.type == FieldType.INTEGER)
+            {
+                item.QueryValue = item.QueryValue.Replace(".", "").Replace("-", "").Replace("/", "");
+            }
         }
     }
 }
