@@ -31,7 +31,6 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
     public abstract partial class AbstractBatchProcessor : AbstractProcessor, IBatchProcessor
     {
-        protected abstract String SendBatchReceipt(String xmlBatch, String uf);
 
         /// <summary>
         /// Records pending (and, for synchronous delivery, unstable) messages for each processor,

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.InputConnection;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+
+namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
+{
+    public partial class DefaultExecutorManager
+    {
+        /// <summary>
+        /// Maps each existing input folder of the executor's file jobs to its job (DefaultReadFiles polls these
+        /// folders); files a previous run left claimed (.filter) go back to their names first.
+        /// </summary>
+        public override void LoadFileEntries()
+        {
+            _fileEntries = new Dictionary<string, TorrelioJobVO>();
+
+            foreach (var job in _executor.TorrelioJobs)
+            {
+                var connection = job.InputConnection as XmlTxtInputConnectionVO;
+                if (connection == null)
+                    continue;
+
+                if (Directory.Exists(connection.InputFilePath))
+                {
+                    if (connection.InputFilePath.EndsWith(@"\")) connection.InputFilePath = connection.InputFilePath.Substring(0, connection.InputFilePath.Length - 1);
+
+                    _fileEntries[connection.InputFilePath] = job;
+
+                    FinishFilterFiles(new List<string>(Directory.GetFiles(connection.InputFilePath, "*.filter")));
+                }
+                else
+                {
+                    string msg = "O diretório de entrada: {0} - do Job: {1} - não existe.";
+                    EventLog.WriteEntry("JalvaTec Connector Service " + InstanceManager.InstanceId.ToString(), String.Format(msg, connection.InputFilePath, job.JobName.ToUpper()), EventLogEntryType.Warning);
+                }
+            }
+        }
+    }
+}
