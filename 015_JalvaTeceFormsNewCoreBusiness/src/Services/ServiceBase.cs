@@ -11,6 +11,7 @@ namespace JalvaTec.eForms.New.Core.Services
         T Create(T entity);
         T GetById(long id);
         T GetByIdHQL(long id);
+        T LoadById(long id);
         T SaveOrUpdate(T entity);
         T Update(T entity);
         void UpdateById(T entity, params PropertyInfo[] properties);
@@ -35,6 +36,12 @@ namespace JalvaTec.eForms.New.Core.Services
         }
 
         public virtual T GetById(long id)
+        {
+            return _dao.GetById(id);
+        }
+
+        /// <summary>The entity by its id, as GetById reads it (the name the processors call).</summary>
+        public virtual T LoadById(long id)
         {
             return _dao.GetById(id);
         }

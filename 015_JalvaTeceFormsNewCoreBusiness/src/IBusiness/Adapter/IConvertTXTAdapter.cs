@@ -17,5 +17,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter
         ProcessorEnum ProcessorType { get; set; }
         bool ValidateSendDocuments { get; set; }
         IXmlHelper xmlHelper { get; set; }
+        string Document { get; set; }
+        void Parse();
     }
 }

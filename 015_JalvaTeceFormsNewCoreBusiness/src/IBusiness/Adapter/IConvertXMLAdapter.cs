@@ -16,5 +16,8 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter
         ProcessorEnum ProcessorType { get; set; }
         TorrelioJobVO TorrelioJob { get; set; }
         IEventsHelper eventsHelper { get; set; }
+        string Document { get; set; }
+        IXmlHelper xmlHelper { get; set; }
+        void Parse();
     }
 }

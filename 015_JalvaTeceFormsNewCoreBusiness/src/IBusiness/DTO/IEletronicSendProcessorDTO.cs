@@ -26,5 +26,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
         DateTime StartDateReQueue { get; set; }
         DateTime LastDateSetMessageInProcessing { get; set; }
         bool Sended { get; set; }
+        DateTime FirstTimeExecution { get; set; }
     }
 }

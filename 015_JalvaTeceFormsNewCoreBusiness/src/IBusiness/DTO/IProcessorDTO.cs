@@ -5,6 +5,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Event;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 
 using JalvaTec.eForms.New.Core.Exceptions;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
 {
@@ -53,5 +54,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO
         string ExtraDoc { get; set; }
         string TpEmis { get; }
         object Clone();
+        IQueueManager QueueManager { get; set; }
     }
 }

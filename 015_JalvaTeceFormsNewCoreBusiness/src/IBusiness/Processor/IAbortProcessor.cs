@@ -10,5 +10,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     public interface IAbortProcessor : IProcessor
     {
         void Abort();
+        void Process();
+        void Recovery();
     }
 }

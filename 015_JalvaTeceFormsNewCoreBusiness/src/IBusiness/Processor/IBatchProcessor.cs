@@ -20,5 +20,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
         void RejectProcessors(int cstat, string strRecRecepcao, BatchVO batch);
         bool SendBatch();
         bool SendBatch(string xmlBatch, List<IProcessor> processors, bool isContingency, long batchId, DateTime batchDate);
+        void ProcessReturnConsultDuplicity(string strRec, bool IsFakeReturn, BatchVO batch);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using log4net;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {
@@ -11,5 +12,9 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     public interface ICCeEventProcessor : IProcessor
     {
         string Code { get; }
+        void Process();
+        void Recovery(Exception ex);
+        void CCeEvent();
+        FormConnectionVO GetFormsConnection(IProcessor processor);
     }
 }

@@ -14,5 +14,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
         JalvaTec.eFormsMessages.Messages GetSendingEventMessage();
         string GetSchemaFilePath();
         string Code { get; }
+        void Process();
+        bool CheckAbortedDocuments();
     }
 }

@@ -17,5 +17,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
         bool CancelOrInut();
         void FinishProcess(int cStat);
         void FinishProcessWithErrors();
+        void Process();
+        void Recovery(Exception ex);
     }
 }

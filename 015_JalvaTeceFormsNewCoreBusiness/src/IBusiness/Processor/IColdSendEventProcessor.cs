@@ -13,5 +13,8 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     {
         string GetXmlEventB2B(ProcessVO process);
         ColdInstanceVO GetColdProcessorInstance();
+        string Name { get; }
+        void Process();
+        void Recovery(Exception ex);
     }
 }

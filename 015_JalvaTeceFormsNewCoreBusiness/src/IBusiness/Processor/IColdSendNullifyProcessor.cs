@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Cold;
 using log4net;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
 {
@@ -11,5 +12,9 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     public interface IColdSendNullifyProcessor : IProcessor
     {
         ColdInstanceVO GetColdProcessorInstance();
+        void Process();
+        string Name { get; }
+        void Recovery(Exception ex);
+        string GetXmlNullifyB2B(ProcessVO process);
     }
 }

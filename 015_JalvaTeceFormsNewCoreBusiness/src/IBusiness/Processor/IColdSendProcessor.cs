@@ -12,5 +12,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     /// </summary>
     public interface IColdSendProcessor : IProcessor
     {
+        void Process();
+        void Recovery(Exception ex);
     }
 }

@@ -10,5 +10,8 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     public interface IColdUpdateProcessor : IProcessor
     {
         bool AllowUpdate();
+        void Process();
+        void Recovery(Exception ex);
+        string Name { get; }
     }
 }

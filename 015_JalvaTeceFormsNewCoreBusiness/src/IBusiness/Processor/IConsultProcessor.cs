@@ -6,5 +6,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     /// </summary>
     public interface IConsultProcessor : IProcessor
     {
+        void Consult();
     }
 }

@@ -10,5 +10,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     {
         IBatchProcessor GetBatchProcessor();
         OutputConnectionVO GetOutputConnection();
+        void Process();
     }
 }

@@ -10,5 +10,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     public interface IEPECEventProcessor : IProcessor
     {
         string Code { get; }
+        void Process();
+        void Recovery(Exception ex);
     }
 }

@@ -17,5 +17,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     public interface IFormsBatchSendProcessor : IProcessor
     {
         List<IProcessorDTO> ProcessorsList { get; set; }
+        void Process();
+        void Recovery(Exception ex);
     }
 }

@@ -18,5 +18,8 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
         string GetTpEmis(string documentKey);
         bool CallIntegration();
         IList<string> GetIntegrationData(ref ERPCallEnum erpIntegrationType, string documentkey);
+        void Process();
+        void Recovery(Exception ex);
+        string Name { get; }
     }
 }

@@ -11,5 +11,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     {
         string Code { get; }
         void ProcessMultiModalEvent();
+        void Process();
     }
 }

@@ -10,5 +10,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
     public interface INullifyProcessor : IProcessor
     {
         bool Nullify();
+        void Process();
+        void Recovery(Exception ex);
     }
 }

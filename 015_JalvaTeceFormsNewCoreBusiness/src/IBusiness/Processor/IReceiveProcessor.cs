@@ -22,5 +22,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
         OutputConnectionVO GetConnection();
         void RejectProcessors(int cstat, string strRecRecepcao);
         void SetStatusErrorAndAttemptStatus(PartialPendingBatchDTO batch);
+        void Process();
     }
 }

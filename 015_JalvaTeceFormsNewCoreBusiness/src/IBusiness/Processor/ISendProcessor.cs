@@ -17,5 +17,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor
         void Send(List<IProcessor> processors);
         void CreateFormsProcessToDocumentsAlreadyPrinted(IProcessor processor, TorrelioEletronicJobVO job, ProcessVO process, LogDocumentVO logDocument);
         void CreateFormsProcess(IProcessor processor, List<LogDocumentStatusEnum> documentStatus, TorrelioEletronicJobVO job, ProcessVO process, string tpEmis, LogDocumentVO logDocument);
+        void Process();
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml.Linq;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {
@@ -18,5 +19,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
         bool IsValidDocument(string xmlDocument, string xmlData, string autXml, string xmlDadosAdic, out string errorMessage, bool isEntryDocument);
         string CreateExtraDocProcessFile(long connectionId, string extraDocXmlData, string documentKey, long logDocId, long processId);
         string CreateNullifyProcessFile(long connectionId, string inutlXml, string documentKey, long logDocId, long processId);
+        string CreateEventProcessFile(long connectionId, string eventXml, long eventId, string documentKey, EventEnum tpEvento, short nSeq, long logDocId, long processId, string extraDoc);
     }
 }

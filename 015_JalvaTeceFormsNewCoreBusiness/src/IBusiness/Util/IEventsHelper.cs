@@ -31,5 +31,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
         string InsertDetEventType(string xml);
         string GetEventBatchHeader(string schemaVersion, string lotID);
         bool ValidateSchemaXML(string xml, ProcessVO processor, ITransactionMethodsManager transactionManager, ILog log, CteConnectionVO connection, TorrelioCteJobVO job);
+        string InsertInfEventoType(string xml);
     }
 }

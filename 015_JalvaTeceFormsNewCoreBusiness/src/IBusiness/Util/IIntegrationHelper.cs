@@ -7,6 +7,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using log4net;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Integration;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {
@@ -21,5 +22,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
         void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ProcessDataVO processData, LogDocumentVO logDocument, ProcessVO registryProcess, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None);
         void CreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None);
         ERPCallEnum GetERPIntegrationType(ProcessorEnum processType);
+        void CreatePrintIntegrationProcess(string pathFile, bool printed, int tpOp, ProcessVO baseProcess, ITransactionMethodsManager _transactionManager = null);
+        bool CheckDefaultIntegrationFields(ERPCallEnum eERP, DefaultIntegrationVO integration);
     }
 }

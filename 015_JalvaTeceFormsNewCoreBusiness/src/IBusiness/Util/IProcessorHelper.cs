@@ -47,5 +47,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
         T CreateDefaultProcessorDTOByProcess<T>(ProcessVO process, IQueueManager queueManager) where T : IProcessorDTO;
         void VerifyProcessForAutoReprocessHQL(long processId, int cStat, long logDocId, ILog log);
         void VerifyProcessForAutoReprocess(int cStat, ILog log, ProcessVO process, LogDocumentVO logDocument);
+        IProcessorDTO GetSpecificProcessor(ProcessorEnum type, IProcessorDTO processor, OutputConnectionVO connection = null, long connectionId = -1);
+        void CreatePendingProcessors(ProcessVO processvo, JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues.IQueueManager queueManager, ILog log);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Linq;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Formulary;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {
@@ -8,5 +9,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
     /// </summary>
     public interface IXmlDataHelper
     {
+        bool HasModalFormularyCTe(string eXml, FormularyCTeVO formularyCTe);
     }
 }

@@ -15,6 +15,7 @@ using Microsoft.Win32;
 using log4net;
 
 using JalvaTec.eForms.New.Core.Business.Util;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
 {
@@ -84,5 +85,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
         string GetConversionErrorIntegrationXml(string documentKey, string inputFileName, ProcessorEnum integrationProcessType);
         string GetEntryDocumentRejectionXml(string fileName, string documentKey, RejectMessagesEnum msg);
         string GetEntryDocumentRejectionXml(string fileName, string documentKey, int code, string xMotivo);
+        void FillXmlDocuments(List<IBusiness.Interfaces.Processor.IProcessor> processorList);
     }
 }

@@ -20,5 +20,6 @@ namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
         bool IsValidCTeEventID(string xmlEvent);
         string ConvertCTeCancToEvt(string cancCTeXml, string cOrgao, string CNPJ, TorrelioCteJobVO job);
         bool IsEventProcessTypeCTe(ProcessorEnum processType);
+        string GetEventIdAttribute(string xmlRetEvento, int nSeqLenght = 2);
     }
 }

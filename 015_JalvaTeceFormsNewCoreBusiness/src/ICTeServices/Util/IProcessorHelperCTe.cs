@@ -16,5 +16,6 @@ namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
     {
         IProcessor CreateConsultProcess(IProcessorDTO processor, ProcessVO process, ProcessorEnum consultProcessKind, string kindConsult);
         CteConnectionVO GetConnectionForCanInu(IProcessorDTO processor, string typeProcess);
+        CteConnectionVO GetConnection(IProcessorDTO processor);
     }
 }

@@ -22,5 +22,8 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Executor
         void UpdateExecutor(ExecutorVO updatedExecutor);
         void Stop();
         void CreateFilterProcessor(string foundFile, TorrelioJobVO torrelioJob);
+        IList<TorrelioJobVO> TORRELIOJobs { get; }
+        string ExecutorName { get; }
+        void Start();
     }
 }

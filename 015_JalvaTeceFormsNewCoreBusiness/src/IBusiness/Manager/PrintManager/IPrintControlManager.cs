@@ -18,5 +18,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.PrintManager
     {
         void Start();
         void CallPrint(IReceivePrintProcessDTO pp, bool printed, ProcessVO baseProcess, ITransactionMethodsManager transactionManager = null);
+        void AddPrintJob(IReceivePrintProcessDTO printProcess);
     }
 }

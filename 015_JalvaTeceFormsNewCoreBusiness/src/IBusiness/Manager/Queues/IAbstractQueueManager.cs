@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 using log4net;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues
 {
@@ -16,5 +17,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues
         IEnumerable<IProcessor> DequeueTop(int quantity);
         Boolean ExistProcess();
         void WriteIdleMessage(ILog log);
+        void Enqueue(IProcessor processor);
+        void UpdateJob(IList<TorrelioJobVO> jobs);
     }
 }

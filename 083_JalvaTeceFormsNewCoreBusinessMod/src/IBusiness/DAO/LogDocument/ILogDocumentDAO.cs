@@ -26,5 +26,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.LogDocument
         long IsPendingDocument(long logDocId);
         void ResetProcess(long jobId);
         LogDocumentVO FindLogDocumentByLogDocId(long logDocId);
+        LogDocumentVO FindLogDocumentByKeyHQL(long jobID, string documentKey);
     }
 }

@@ -52,5 +52,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Process
         void UpdateAwaitingIntegration(List<long> logDocIdList, ProcessStatusEnum newProcessStatus);
         ProcessVO GetLastReceptEventIntegationProcess(long logDocId, EventEnum eventType, int nSeq);
         List<ProcessVO> GetProcessRejectedForAutomaticReprocess(long executorId);
+        ProcessVO GetSendProcessByProcessDataId(long processDataID);
     }
 }
