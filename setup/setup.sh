@@ -28,3 +28,24 @@ key.SetValue(\"ConnectionString\", \"Server=127.0.0.1;Port=3306;Database=eforms;
 key.SetValue(\"PathWorkFolder\", \"$WORK\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Forms\").SetValue(\"PathWorkFolder\", \"$WORK\");
 "
+# The licence client's settings (HKLM SOFTWARE\JalvaTec\License), stored encrypted the way 077's RegistryUtil reads
+# them: the local "licence" database and the licence server stand-in. Written once 077 is built (run this again then).
+LIC=../077_JalvaTecLicenseUtil/bin/Debug/net48/JalvaTec.License.Util.dll
+if [ -e "$LIC" ]; then
+csharp -r:"$LIC" -e "
+var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"SOFTWARE\\JalvaTec\\License\");
+key.SetValue(\"ConnectionString\", JalvaTec.License.Util.Encryption.Encrypt(\"ENCRYPTION_KEY_PLACEHOLDER\", \"Server=127.0.0.1;Port=3306;Database=licence;Uid=$DB_USER;Pwd=$DB_PASSWORD;SslMode=Disabled\"));
+key.SetValue(\"Provider\", \"7\");
+key.SetValue(\"ServerURL\", JalvaTec.License.Util.Encryption.Encrypt(\"ENCRYPTION_KEY_PLACEHOLDER\", \"${LICENSE_SERVER_URL:-http://127.0.0.1:59796/}WebServer.asmx\"));
+"
+fi
+# The Cold archive's settings (HKLM Software\JalvaTec\eForms\Cold): the work folder ColdWebService (042) writes the
+# Document_* request files into and the Cold service (059) archives from, its commit block, and the solution version
+# the Cold service logs at start (Connector\Version).
+mkdir -p "$WORK/cold"
+csharp -e "
+var cold = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Cold\");
+cold.SetValue(\"FileSaveDirectory\", \"$WORK/cold/\");
+cold.SetValue(\"CommitBlock\", \"100\");
+Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\").SetValue(\"Version\", \"${EFORMS_VERSION:-1.0.0}\");
+"

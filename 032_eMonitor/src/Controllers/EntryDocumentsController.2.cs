@@ -1,24 +1,12 @@
-using eMonitor.Components.Kentor.Authentication;
 using eMonitor.Helpers;
 using eMonitor.Models;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.DataServices.Extensions.Helper;
-using JalvaTec.eForms.New.Core.VO;
-using JalvaTec.eForms.Security.Business.Login;
-using JalvaTec.eForms.Security.Core.Controller.Security;
-using JalvaTec.eForms.Security.Services.Business.Menu;
-using JalvaTec.eForms.Security.Services.Business.Security;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Output;
-using JalvaTec.eForms.Services.Business.SystemGeneratedDocument;
 using JalvaTec.eForms.Util;
-using JalvaTec.eForms.VO.SystemGeneratedDocument;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.Configuration;
 using JalvaTec.Services.Business.LogDocument;
-using JalvaTec.Services.Business.Output;
-using JalvaTec.Services.Business.Output.XmlGenerator;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Util;
 using System;
@@ -30,36 +18,16 @@ using System.Web.Mvc;
 using System.IdentityModel.Tokens;
 using System.Xml.XPath;
 using Newtonsoft.Json;
-using static JalvaTec.eForms.Services.Business.Output.OutputDataServices;
 using System.Web;
-using JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary.VO;
-using JalvaTec.eForms.Services.Business.Output.Pdf;
 using JalvaTec.eForms.DataServices.XmlData;
-using JalvaTec.eForms.VO.Output;
-using JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary.VO.EventManifestation;
-using JalvaTec.eForms.DataServices.Infra.Json;
-using eMonitor.Infra.LogDocument;
 using TORRELIO.Certificado.Sdk.Gerenciamento;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.Services.Business.ERPIntegration;
-using JalvaTec.eForms.EntryDocuments.ERPIntegration.Business.Entries;
-using JalvaTec.eForms.Services.Business.Output.RuleGeneratorSyntax;
 using TORRELIO.eForms.CstatHelper;
-using JalvaTec.eForms.VO.XmlData.Document.Complements.Inut.ConsultReceipt;
-using TORRELIO.Certificado.Sdk.Consulta.Classes.Request;
-using static eMonitor.Helpers.SystemConfigurationHelper;
-using JalvaTec.eForms.VO.OutputConnection.Money;
 using Newtonsoft.Json.Linq;
-using JalvaTec.eForms.Services.Business.EDocsFileControl;
-using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Complements;
-using JalvaTec.eForms.VO.XmlData.Document.Complements.Inut.Request.V4;
-using JalvaTec.eForms.VO.XmlData.Document.Complements;
 using System.Xml.Schema;
 using System.Runtime.Serialization.Json;
 using System.Web.Script.Serialization;
-using JalvaTec.eForms.Services.Business.Monitor.Phoneme;
 using Microsoft.IdentityModel.Tokens;
-using TORRELIO.eForms.Util.FileControl;
 
 namespace eMonitor.Controllers
 {
@@ -204,14 +172,14 @@ namespace eMonitor.Controllers
                     CorporateName = doc.CorporateName,
                     Value = doc.TotalValue,
                     TotalValueDFe = doc.TotalValueDFe,
-                    EmissionDate = doc.EmissionDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    EmissionDate = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(doc.EmissionDate, Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     Status = doc.Status,
                     Cold = (bool)doc.Colded,
                     Authorized = (bool)doc.Authorized,
                     Cancelled = (bool)doc.Cancelled,
                     RowColor = doc.MonitorRowColor.ToKnownColor().ToString(),
                     IsBold = false,
-                    LastInteraction = doc.ShowDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    LastInteraction = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(doc.ShowDate, Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastEventStatus = cstatStatus.Equals("success") ? "true" : cstatStatus.Equals("error") ? "errorsymbol" : "false",
                     DocKey = doc.DocKey,
                     XPed = doc.XPed,

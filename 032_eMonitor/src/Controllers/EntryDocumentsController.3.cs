@@ -1,6 +1,4 @@
 using eMonitor.App_GlobalResources;
-using eMonitor.Enums;
-using eMonitor.Exceptions;
 using eMonitor.Helpers;
 using eMonitor.Helpers.Actions;
 using eMonitor.Models;
@@ -13,20 +11,13 @@ using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.eForms.Services;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Services.Exceptions;
-using JalvaTec.eForms.Services.ERPIntegration;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.eForms.Web.Core.Setup;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.EntryDocuments;
-using JalvaTec.Services.Business.EntryDocuments.Enum;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.ERPIntegration;
 using JalvaTec.Util;
-using JalvaTec.Util.Extensions.File;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -36,6 +27,7 @@ using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using Telerik.Web.Mvc;
+using Events = JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 
 
 namespace eMonitor.Controllers
@@ -66,9 +58,9 @@ namespace eMonitor.Controllers
                             CorporateName = x.CorporateName,
                             DocNumber = x.DocNumber.PadLeft(9, '0'),
                             DocumentId = x.DocumentId,
-                            EmissionDate = x.EmissionDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                            EmissionDate = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.EmissionDate, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                             LastEventStatus = x.LastEventStatus,
-                            LastInteraction = x.LastInteraction.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                            LastInteraction = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.LastInteraction, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                             Serie = x.Serie.PadLeft(3, '0'),
                             Status = x.Status,
                             Value = x.TotalValue,
@@ -81,10 +73,10 @@ namespace eMonitor.Controllers
                             StatusURL = (x.LastEventStatus == "error" ? FindCstatUrl(Convert.ToInt32(x.LastEventStatusCode), x.DocModel) : null),
                             Integration = x.Integration,
                             DhIntegration = x.Integration.Equals("true") ?
-                                x.DhIntegration.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
+                                JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.DhIntegration, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
                                 : String.Empty,
                             Origin = x.Origin.GetDescription(),
-                            DhProcess = x.DhProcess.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
+                            DhProcess = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.DhProcess, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString()
                         };
                         // The manifestation is worked out after the model is built, because it
                         // writes two more fields onto that same model.

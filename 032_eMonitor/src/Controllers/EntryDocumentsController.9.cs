@@ -74,7 +74,7 @@ namespace eMonitor.Controllers
             }
             catch (Exception ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-Monitor");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-Monitor");
                 return JsonValidationError(string.Empty, Language.ProcessedDocumentsDownloadActionMsg_006);
             }
         }
@@ -157,7 +157,7 @@ namespace eMonitor.Controllers
             }
             catch (Exception ex)
             {
-                ex.WriteExceptionOnEventViewer("JalvaTec e-Monitor");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec e-Monitor");
                 return JsonValidationError(string.Empty, Language.ProcessedDocumentsDownloadActionMsg_006);
             }
         }
@@ -223,7 +223,7 @@ namespace eMonitor.Controllers
 
             if (request.RequestStatus == RequestStatus.Processing)
             {
-                coldService.UpdateRequestStatus(id, RequestStatus.Cancelled);
+                coldService.UpdateRequestStatus(id, RequestStatus.Canceled);
                 resultado.Add("success", string.Empty);
             }
             else

@@ -8,14 +8,11 @@ using System.Collections.Generic;
 using Telerik.Web.Mvc;
 
 using JalvaTec.Util;
-using JalvaTec.Messages;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
-using JalvaTec.eForms.Services.Business.SystemConfigs;
 using JalvaTec.Security;
 using JalvaTec.Services.Business;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
-using eMonitor.Config;
 using eMonitor.Helpers;
 using eMonitor.Models;
 using JalvaTec.Services.Util;
@@ -136,7 +133,7 @@ namespace eMonitor.Controllers
             catch (Exception e)
             {
                 ModelState.AddModelError("", Language._FilterDefaultErrorMessage);
-                e.WriteOnEventViewer();
+                uUtil.WriteExceptionOnEventViewer(e);
                 return ModelState.JsonValidation();
             }
         }
@@ -206,7 +203,7 @@ namespace eMonitor.Controllers
             {
                 FileName = "DownloadPackage",
                 FilePath = string.Empty,
-                Type = InvalidEntries.FileDownloadType.Download
+                Type = Models.InvalidEntries.FileDownloadType.Download
             };
 
             InvalidEntriesModel document = null;
@@ -243,7 +240,7 @@ namespace eMonitor.Controllers
             var model = new InvalidEntriesDownloadModel()
             {
                 DocumentIds = documentIds,
-                Type = InvalidEntries.FileDownloadType.Export,
+                Type = Models.InvalidEntries.FileDownloadType.Export,
                 Selection = (documentIds != null && documentIds.Length > 0) ? 0 : 1
             };
 
@@ -280,7 +277,7 @@ namespace eMonitor.Controllers
                         FilePath = doc.FilePath
                     });
 
-                if (document.Type == InvalidEntries.FileDownloadType.Download)
+                if (document.Type == Models.InvalidEntries.FileDownloadType.Download)
                 {
                     // A single positive id serves that file directly from disk. Any other
                     // selection, including a null id list, goes to the zip branch.

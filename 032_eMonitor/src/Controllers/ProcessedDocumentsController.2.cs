@@ -1,51 +1,27 @@
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Zip;
 using TORRELIO.Certificado.Sdk.Gerenciamento;
-using TORRELIODigital.Services.Business.CNABConversion;
 using JalvaTec.Core.DAO;
-using JalvaTec.Core.Framework.Messaging;
-using JalvaTec.eForms.DataServices.XmlData.Builder;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
-using JalvaTec.eForms.DataServices.XmlData.Monitor;
-using JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary.Utilitarios;
-using JalvaTec.eForms.New.Core.Services.Events;
 using JalvaTec.eForms.PowerBIReport;
-using JalvaTec.eForms.Remoting.Entries;
-using JalvaTec.eForms.Remoting.Monitor;
-using JalvaTec.eForms.Remoting.Util;
-using JalvaTec.eForms.Resource.Util;
-using JalvaTec.eForms.Security.cryptography;
 using JalvaTec.eForms.Services;
-using JalvaTec.eForms.Services.Business.Entries;
 using JalvaTec.eForms.Services.Business.Events;
-using JalvaTec.eForms.Services.Business.Monitor;
-using JalvaTec.eForms.Services.Business.ReExecution;
-using JalvaTec.eForms.Services.Business.Stations;
 using JalvaTec.eForms.Services.Business.User;
-using JalvaTec.eForms.Services.Manager;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
-using JalvaTec.eForms.VO.Builder;
 using JalvaTec.eForms.VO.Config;
-using JalvaTec.eForms.VO.Filter;
 using JalvaTec.eForms.VO.Monitor;
-using JalvaTec.eForms.VO.ProcessData;
-using JalvaTec.eForms.VO.Stations;
-using JalvaTec.eForms.VO.StatusType;
 using JalvaTec.Services;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Manager;
-using JalvaTec.Services.Presentation;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using JalvaTec.Util.BizRuleAPI;
 using JalvaTec.Validation;
 using System.Text;
 using eMonitor.Models;
 using eMonitor.Helpers;
-using static eMonitor.Util.Util;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Security;
@@ -57,10 +33,7 @@ using System.Linq;
 using System.Web.Mvc;
 using Telerik.Web.Mvc;
 using Telerik.Web.Mvc.UI;
-using Group = JalvaTec.eForms.Services.Business.User.Group;
-using JalvaTec.eForms.Services.Business.SaftRetificadors;
 using Newtonsoft.Json;
-using JalvaTec.eForms.VO.NewEntry;
 using System.Xml.Linq;
 using System.Xml.XPath;
 
@@ -185,7 +158,7 @@ namespace eMonitor.Controllers
             var processService = (IProcessService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Process);
             var documentLegacyXml = processService.GetDocumentLegacyFromProcessData(processDataId); 
 
-            var doc = XDocument.Parse(documentLegacyXml.RemoveNamespaceFromXml());
+            var doc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(documentLegacyXml));
             switch (eventType)
             {
                 case 15:
