@@ -166,7 +166,6 @@ namespace JalvaTec.Services.Business.Pending { }
 namespace JalvaTec.Services.Business.ProcessedDocument { }
 namespace JalvaTec.Services.Business.SchedulerMachine { }
 namespace JalvaTec.Services.Business.Server { }
-namespace JalvaTec.Services.Business.ServiceConst { }
 namespace JalvaTec.Services.Business.Tool.VO { }
 namespace JalvaTec.Services.Business.TorrelioClientConn { }
 namespace JalvaTec.Services.Business.TorrelioDocType { }
@@ -402,7 +401,6 @@ namespace JalvaTec.eForms.Services.Business.Template.VO.CTe.Template200 { }
 namespace JalvaTec.eForms.Services.Business.Template.VO.MDFe { }
 namespace JalvaTec.eForms.Services.Business.TorrelioConnection { }
 namespace JalvaTec.eForms.Services.Business.TorrelioJob.CTe110 { }
-namespace JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO { }
 namespace JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioProcessingInterface.CTeProcessing { }
 namespace JalvaTec.eForms.Services.Business.Warning { }
 namespace JalvaTec.eForms.Services.Business.Workflow { }

@@ -9,7 +9,7 @@ using JalvaTec.Connector.Settings.Util;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
 using JalvaTec.eForms.VO;
 using JalvaTec.Services.Business.ClearableField;
-using JalvaTec.Services.Business.ServiceConst;
+using static JalvaTec.Services.Business.ServiceConst;
 
 namespace JalvaTec.Connector.Settings.Controls.General
 {

@@ -9,6 +9,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
+using CustomPanel = JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe.CustomPanel;
 namespace JalvaTec.Connector.Settings.Controls.General
 {
     using System.Threading.Tasks;

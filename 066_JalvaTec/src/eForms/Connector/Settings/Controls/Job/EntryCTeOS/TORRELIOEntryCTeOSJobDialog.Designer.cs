@@ -1,3 +1,5 @@
+using CustomPanel = JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe.CustomPanel;
+
 namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 {
     partial class TORRELIOEntryCTeOSJobDialog

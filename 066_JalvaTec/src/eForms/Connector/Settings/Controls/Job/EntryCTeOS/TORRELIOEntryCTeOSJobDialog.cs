@@ -40,6 +40,7 @@ using System.Windows.Forms;
 using ComboBox = System.Windows.Forms.ComboBox;
 using Control = System.Windows.Forms.Control;
 
+using CustomPanel = JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe.CustomPanel;
 namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 {
     public partial class TORRELIOEntryCTeOSJobDialog : Form

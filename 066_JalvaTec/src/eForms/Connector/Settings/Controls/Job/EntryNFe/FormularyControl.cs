@@ -1,4 +1,4 @@
-using JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO;
+using static JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO;
 using JalvaTec.eForms.VO;
 using System;
 using System.Windows.Forms;
