@@ -9,6 +9,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
     {
         Execute,
         Export,
-        closed
+        closed,
+        // the callers read the execute choice under these names too
+        Confirm = Execute,
+        OK = Execute,
+        Yes = Execute
     }
 }
