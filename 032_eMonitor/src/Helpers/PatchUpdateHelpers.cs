@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Provider;
 using JalvaTec.Util.Manager;
-using JalvaTec.eForms.VO.Paramethers;
 using System.Xml.Serialization;
 using eMonitor.Models.UserNotification;
 
@@ -569,7 +568,7 @@ namespace eMonitor.Helpers
         {
             try
             {
-                string decrypted = JalvaTec.Util.Cryptography.Decrypt(JalvaTec.Util.Cryptography.DefaultKey, value);
+                string decrypted = JalvaTec.Security.Cryptography.Decrypt(JalvaTec.Security.Cryptography.DefaultKey, value);
                 if (!string.IsNullOrWhiteSpace(decrypted))
                     return decrypted;
             }
