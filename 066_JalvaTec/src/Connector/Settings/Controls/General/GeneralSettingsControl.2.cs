@@ -407,7 +407,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
     {
         // A missing stored configuration falls back to a default object, so the fields below never
         // read through null. The same pattern is used by the other loaders.
-        _remotePrintConfig = _service.GetConfig<ConfigRemotePrintVO>(ParametersType.RemotePrint) ?? new ConfigRemotePrintVO();
+        _remotePrintConfig = _service.GetConfig<ConfigRemotePrintVO>(ParametersType.ParametersRemotePrint) ?? new ConfigRemotePrintVO();
         chkUseRemotePrint.Checked = _remotePrintConfig.UseRemotePrint;
         txtWorkingPath.Text = _remotePrintConfig.WorkingPath;
         txtPackageBasePath.Text = _remotePrintConfig.PackageBasePath;
@@ -418,7 +418,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadAutomaticReprocessing()
     {
-        _automaticReprocessingConfig = _service.GetConfig<ConfigAutomaticReprocessingVO>(ParametersType.AutomaticReprocessing) ?? new ConfigAutomaticReprocessingVO();
+        _automaticReprocessingConfig = _service.GetConfig<ConfigAutomaticReprocessingVO>(ParametersType.ParametersAutomaticReprocessing) ?? new ConfigAutomaticReprocessingVO();
         chkSyncPendingEPEC.Checked = _automaticReprocessingConfig.SyncPendingEPEC;
         // The counts are shown as text. Convert.ToString renders a numeric value with the current
         // culture.
@@ -442,7 +442,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadADeConfig()
     {
-        _adeConfig = _service.GetConfig<ConfigADeVO>(ParametersType.AceConfigWebService) ?? new ConfigADeVO();
+        _adeConfig = _service.GetConfig<ConfigADeVO>(ParametersType.ParametersADe) ?? new ConfigADeVO();
         txtWSADeStatusHomolog.Text = _adeConfig.WebServicesHomolog.StatusUrl;
         txtVersionADeStatusHomolog.Text = _adeConfig.WebServicesHomolog.StatusVersion;
         txtWSADeSendHomolog.Text = _adeConfig.WebServicesHomolog.SendUrl;
@@ -494,7 +494,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         txtCertificatesBodySubject20Days.Text = string.Empty;
         txtCertificatesBodySubject10Days.Text = string.Empty;
 
-        _certificatesConfig = _service.GetConfig<ConfigCertificatesVO>(ParametersType.ExpirationCertificates) ?? new ConfigCertificatesVO();
+        _certificatesConfig = _service.GetConfig<ConfigCertificatesVO>(ParametersType.ParametersCertificates) ?? new ConfigCertificatesVO();
         txtCertificatesUrlWebApi.Text = _certificatesConfig.UrlWebApi;
         txtExpirationTime.Value = _certificatesConfig.ObjectExpirationTimeInMinutes;
 
@@ -539,7 +539,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadDataBaseConnectionDC()
     {
-        _databaseConnectionDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.DatabaseConnectionDC);
+        _databaseConnectionDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.ParametersDatacenter);
 
         if (_databaseConnectionDC == null) {
             // Without stored configuration, the default provider is SQL Server. This matches the
@@ -559,7 +559,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadDataBaseConnectionConfigDC()
     {
-        _databaseConnectionConfigDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.DatabaseConnectionConfigDC);
+        _databaseConnectionConfigDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.ParametersDatacenterConfig);
 
         if (_databaseConnectionConfigDC == null)
         {
@@ -575,7 +575,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadContingencyConfig()
     {
-        _contingencyConfig = _service.GetConfig<ConfigContingencyVO>(ParametersType.Contingency) ?? new ConfigContingencyVO();
+        _contingencyConfig = _service.GetConfig<ConfigContingencyVO>(ParametersType.ParametersContingency) ?? new ConfigContingencyVO();
 
         // The contingency connections are looked up by stored code. When no connection matches,
         // the field shows InitField.iTextOpt instead of a name.

@@ -25,7 +25,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadEntryDocumentsConfig]
         private void LoadEntryDocumentsConfig()
         {
-            _entryDocumentsConfig = _service.GetConfig<ConfigEntryDocumentsVO>(JalvaTec.Services.DAO.Core.ParametersType.ENTRY_XML);
+            _entryDocumentsConfig = _service.GetConfig<ConfigEntryDocumentsVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersEntryDocuments);
             // Without a stored config, an empty default object is used so the directory field is
             // still filled.
             if (_entryDocumentsConfig == null)
@@ -127,7 +127,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
             // A missing stored config falls back to defaults, so the controls below always have
             // values to bind.
-            _numberFailure = _service.GetConfig<ConfigNumberFailureVO>(JalvaTec.Services.DAO.Core.ParametersType.MONITOR_NUMBER_FAILURE) ?? new ConfigNumberFailureVO();
+            _numberFailure = _service.GetConfig<ConfigNumberFailureVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersNumberFailure) ?? new ConfigNumberFailureVO();
 
             chkActiveNumberFailure.Checked = _numberFailure.ActiveMonitorNumberFailure;
             chkDisableRejections.Checked = _numberFailure.DisableRejectedDocuments;
@@ -175,7 +175,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadB2B]
         private void LoadB2B()
         {
-            _b2bConfig = _service.GetConfig<ConfigB2BVO>(JalvaTec.Services.DAO.Core.ParametersType.B2B);
+            _b2bConfig = _service.GetConfig<ConfigB2BVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersB2B);
             if (_b2bConfig == null)
             {
                 _b2bConfig = new ConfigB2BVO();
@@ -230,7 +230,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadDFe]
         private void LoadDFe()
         {
-            _configDFe = _service.GetConfig<ConfigDFeVO>(JalvaTec.Services.DAO.Core.ParametersType.DFE);
+            _configDFe = _service.GetConfig<ConfigDFeVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersDFe);
             if (_configDFe == null)
             {
                 _configDFe = new ConfigDFeVO();
@@ -340,7 +340,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadCold]
         private void LoadCold()
         {
-            _coldConfig = _service.GetConfig<ConfigColdVO>(JalvaTec.Services.DAO.Core.ParametersType.COLD) ?? new ConfigColdVO();
+            _coldConfig = _service.GetConfig<ConfigColdVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersCold) ?? new ConfigColdVO();
 
             if (_coldConfig.EmailAccountId > 0)
             {
@@ -410,7 +410,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadPrint]
         private void LoadPrint()
         {
-            _printConfig = _service.GetConfig<ConfigPrintVO>(JalvaTec.Services.DAO.Core.ParametersType.DANFE_REIMPRESSAO);
+            _printConfig = _service.GetConfig<ConfigPrintVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersPrint);
             if (_printConfig == null)
                 _printConfig = new ConfigPrintVO();
             else
@@ -466,7 +466,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadCentral]
         private void LoadCentral()
         {
-            _centralConfig = _service.GetConfig<ConfigCentralVO>(JalvaTec.Services.DAO.Core.ParametersType.CENTRAL);
+            _centralConfig = _service.GetConfig<ConfigCentralVO>(JalvaTec.Services.DAO.Core.ParametersType.ParameterCentral);
             if (_centralConfig == null)
                 _centralConfig = new ConfigCentralVO();
             chkIsCentralAmbient.Checked = _centralConfig.IsCentralAmbient;
@@ -475,7 +475,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadPix]
         public void LoadPix()
         {
-            _pixConfig = _service.GetConfig<ConfigPixVO>(JalvaTec.Services.DAO.Core.ParametersType.PIX);
+            _pixConfig = _service.GetConfig<ConfigPixVO>(JalvaTec.Services.DAO.Core.ParametersType.ParameterPix);
             if (_pixConfig == null)
                 _pixConfig = new ConfigPixVO();
             chkUsePix.Checked = _pixConfig.UsePix;
@@ -497,7 +497,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
         private void LoadParametersConversion()
         {
-            _conversionParametersConfig = _service.GetConfig<ConfigConversionParametersVO>(JalvaTec.Services.DAO.Core.ParametersType.PARAMETERS_CONVERTION);
+            _conversionParametersConfig = _service.GetConfig<ConfigConversionParametersVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersConversion);
             if (_conversionParametersConfig == null)
                 _conversionParametersConfig = new ConfigConversionParametersVO();
 
@@ -517,7 +517,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadProxy]
         private void LoadProxy()
         {
-            _proxyConfig = _service.GetConfig<ConfigProxyVO>(JalvaTec.Services.DAO.Core.ParametersType.PROXY);
+            _proxyConfig = _service.GetConfig<ConfigProxyVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersProxy);
             if (_proxyConfig == null)
                 _proxyConfig = new ConfigProxyVO();
 
@@ -536,7 +536,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
         private void LoadGeneralSettings()
         {
-            _generalSettings = _service.GetConfig<ConfigGeneralSettingsVO>(JalvaTec.Services.DAO.Core.ParametersType.GENERAL);
+            _generalSettings = _service.GetConfig<ConfigGeneralSettingsVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersGeneralSettings);
             if (_generalSettings == null)
                 _generalSettings = new ConfigGeneralSettingsVO();
 
@@ -609,7 +609,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         private void LoadDataBaseConnections()
         {
             ConfigDataBaseConnectionsVO configDataBaseConnections = _service.GetConfig<ConfigDataBaseConnectionsVO>(
-                    JalvaTec.Services.DAO.Core.ParametersType.DATA_BASE_CONNECTIONS);
+                    JalvaTec.Services.DAO.Core.ParametersType.ParametersConnectionString);
 
             // No stored config adds no rows; the table is not cleared here, so a second call would
             // add the rows again.
@@ -634,7 +634,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         #region[LoadColdImportXml]
         private void LoadColdImportXml()
         {
-            _coldImportXml = _service.GetConfig<ConfigColdImportXmlVO>(JalvaTec.Services.DAO.Core.ParametersType.COLD_IMPORT);
+            _coldImportXml = _service.GetConfig<ConfigColdImportXmlVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersColdImportXml);
             if (_coldImportXml == null)
                 _coldImportXml = new ConfigColdImportXmlVO();
 

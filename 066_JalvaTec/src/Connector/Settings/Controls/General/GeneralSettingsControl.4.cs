@@ -18,7 +18,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 		/// </summary>
 		private void LoadADFSConfig()
 		{
-			_adfsConfig = _service.GetConfig<AdfsConfig>(ParametersType.ADFS_JSON_CONFIG) ?? new AdfsConfig();
+			_adfsConfig = _service.GetConfig<AdfsConfig>(ParametersType.ParamatersADFS) ?? new AdfsConfig();
 
 			chkEnableFederation.Checked = _adfsConfig.EnableFederation;
 			// Reads IdentityProvider and ServiceProvider without null checks, so every AdfsConfig,
@@ -51,7 +51,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 		/// </summary>
 		public void LoadOkta()
 		{
-			_oktaConfig = _service.GetConfig<ConfigOktaVO>(ParametersType.OKTA_PARAMETERS);
+			_oktaConfig = _service.GetConfig<ConfigOktaVO>(ParametersType.ParametersOkta);
 
 			if (_oktaConfig == null)
 			{

@@ -289,7 +289,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 if (tabB2B.Tab.Selected)
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover as configurações B2B?") == DialogResult.Yes)
-                        _service.RemoveSettings(ParametersType.B2BConfig);
+                        _service.RemoveSettings(ParametersType.ParametersB2B);
                     else
                         return;
                 }
@@ -306,7 +306,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
                     if (Utility.ShowQuestion("Tem certeza que deseja remover as configurações DFe?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.DFe);
+                        _service.RemoveSettings(ParametersType.ParametersDFe);
                         ClearDFeForm();
                     }
                     else
@@ -325,7 +325,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                     }
 
                     if (Utility.ShowQuestion("Tem certeza que deseja remover as configurações Cold?") == DialogResult.Yes)
-                        _service.RemoveSettings(ParametersType.ColdConfig);
+                        _service.RemoveSettings(ParametersType.ParametersCold);
                     else
                         return;
                 }
@@ -333,7 +333,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 if (tabConversionParameters.Tab.Selected)
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover as configurações de Parâmetros de Conversão?") == DialogResult.Yes)
-                        _service.RemoveSettings(ParametersType.ConversionParametersConfig);
+                        _service.RemoveSettings(ParametersType.ParametersConversion);
                     else
                         return;
                 }
@@ -341,7 +341,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 if (tabProxy.Tab.Selected)
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover as configurações de Acesso via Proxy?") == DialogResult.Yes)
-                        _service.RemoveSettings(ParametersType.ProxyConfig);
+                        _service.RemoveSettings(ParametersType.ParametersProxy);
                     else
                         return;
                 }
@@ -349,7 +349,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 if (tabGeneralSettings.Tab.Selected)
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de Configurações Gerais?") == DialogResult.Yes)
-                        _service.RemoveSettings(ParametersType.GeneralSettings);
+                        _service.RemoveSettings(ParametersType.ParametersGeneralSettings);
                     else
                         return;
                 }
@@ -364,7 +364,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover a configuração de conexão com o banco de dados do Datacenter?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.Database);
+                        _service.RemoveSettings(ParametersType.ParametersDatacenter);
                         // With the Datacenter database connection removed, Save stays disabled
                         // until LoadData re-enables it.
                         btnSave.Enabled = false;
@@ -377,7 +377,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover a configuração de Documentos de Entrada?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.EntryDocuments);
+                        _service.RemoveSettings(ParametersType.ParametersEntryDocuments);
                     }
                     else
                         return;
@@ -387,7 +387,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover a configuração de alertas de certificados?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.CertificatesAlertsConfig);
+                        _service.RemoveSettings(ParametersType.ParametersCertificates);
                     }
                     else
                         return;
@@ -397,7 +397,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover as configurações do auditor de documentos eletrônicos?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.ConfigurationADe);
+                        _service.RemoveSettings(ParametersType.ParametersADe);
                         btnSave.Enabled = false;
                     }
                     else
@@ -408,7 +408,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de configuração do remote print?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.RemotePrint);
+                        _service.RemoveSettings(ParametersType.ParametersRemotePrint);
                     }
                     else
                         return;
@@ -426,7 +426,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de Contingência?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.Contingency);
+                        _service.RemoveSettings(ParametersType.ParametersContingency);
                     }
                     else
                         return;
@@ -436,7 +436,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de Reprocessamento Automático?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.AutomaticReprocessing);
+                        _service.RemoveSettings(ParametersType.ParametersAutomaticReprocessing);
                     }
                     else
                         return;
@@ -446,7 +446,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de configuração do Front-End?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.FrontEnd);
+                        _service.RemoveSettings(ParametersType.ParametersFrontEnd);
                     }
                     else
                         return;
@@ -456,7 +456,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de configuração da Federação?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.Adfs);
+                        _service.RemoveSettings(ParametersType.ParamatersADFS);
                     }
                     else
                         return;
@@ -470,7 +470,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                     if (_existNumberFailureConfig)
                     {
                         if (RemoveNumberFailureRegisters())
-                            _service.RemoveSettings(ParametersType.NumberFailure);
+                            _service.RemoveSettings(ParametersType.ParametersNumberFailure);
                         else
                             return;
                     }
@@ -478,7 +478,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                     {
                         if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de configuração do monitoramento de falha de numeração?") == DialogResult.Yes)
                         {
-                            _service.RemoveSettings(ParametersType.NumberFailure);
+                            _service.RemoveSettings(ParametersType.ParametersNumberFailure);
                         }
                         else
                             return;
@@ -489,7 +489,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de configuração de conexões com banco de dados?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.Connections);
+                        _service.RemoveSettings(ParametersType.ParametersConnectionString);
                         dtConnections.Rows.Clear();                        
                     }                    
                     else
@@ -500,7 +500,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados da aba Central de Soluções?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.Central);
+                        _service.RemoveSettings(ParametersType.ParameterCentral);
                         // This clears the database connections table even though it is on the
                         // Central tab. The same happens for PIX and OKTA below.
                         dtConnections.Rows.Clear();
@@ -517,7 +517,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                     {
                         // The e-Monitor tab removes the GeneralSettings parameter, the same entry
                         // as the Configurações Gerais tab.
-                        _service.RemoveSettings(ParametersType.GeneralSettings);
+                        _service.RemoveSettings(ParametersType.ParametersGeneralSettings);
                     }
                     else
                         return;
@@ -527,7 +527,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de configuração de conexões com banco de dados?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.PIXConfig);
+                        _service.RemoveSettings(ParametersType.ParameterPix);
                         dtConnections.Rows.Clear();
                     }
                     else
@@ -538,7 +538,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     if (Utility.ShowQuestion("Tem certeza que deseja remover os dados de configuração do OKTA?") == DialogResult.Yes)
                     {
-                        _service.RemoveSettings(ParametersType.OKTA);
+                        _service.RemoveSettings(ParametersType.ParametersOkta);
                         dtConnections.Rows.Clear();
                     }
                     else

@@ -972,7 +972,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             }
 
             // The Datacenter config may be missing; Validate reports this case.
-            var databaseConnectionDC = _configService.GetConfig<ConfigDatacenterVO>(ParametersType.Datacenter);
+            var databaseConnectionDC = _configService.GetConfig<ConfigDatacenterVO>(ParametersType.ParametersDatacenter);
 
             if (Validate(jobSelected, databaseConnectionDC))
             {

@@ -59,7 +59,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
             dtConnections.Clear();
 
             ConfigDataBaseConnectionsVO configConnections =
-                this._service.GetConfig<ConfigDataBaseConnectionsVO>(ParametersType.DataBaseConnection);
+                this._service.GetConfig<ConfigDataBaseConnectionsVO>(ParametersType.ParametersConnectionString);
 
             if (configConnections != null)
             {

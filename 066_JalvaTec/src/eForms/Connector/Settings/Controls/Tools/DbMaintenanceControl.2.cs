@@ -684,7 +684,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             compare.Version = version.ToString();
             compare.LastExecution = DateTime.Now;
 
-            _configService.UpdateConfig(ParametersType.DBIndexCompare, compare);
+            _configService.UpdateConfig(ParametersType.ParametersLastIndexCompare, compare);
         }
         #region index methods
 

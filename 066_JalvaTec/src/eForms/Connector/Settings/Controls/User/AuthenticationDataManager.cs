@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
         /// </summary>
         private bool VerifyOkta()
         {
-            var okta = _configService.GetConfig<ConfigOktaVO>(ParametersType.OktaConfiguration);
+            var okta = _configService.GetConfig<ConfigOktaVO>(ParametersType.ParametersOkta);
             if (okta != null && okta.UseOkta)
             {
                 Utility.ShowMessageBox("Não é possível realizar a ação pois a autenticação com OKTA está habilitada", MessageEnum.Warning);

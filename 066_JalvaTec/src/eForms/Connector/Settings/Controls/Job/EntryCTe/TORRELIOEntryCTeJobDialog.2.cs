@@ -596,7 +596,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             // blank or whitespace text skips the check.
             if (!string.IsNullOrWhiteSpace(txtCertificatesDests.Text))
             {
-                var configCertificatesVo = _configService.GetConfig<ConfigCertificatesVO>(ParametersType.CONFIG_CERTIFICATES);
+                var configCertificatesVo = _configService.GetConfig<ConfigCertificatesVO>(ParametersType.ParametersCertificates);
                 _configService.CheckEmailConfigCertificates(configCertificatesVo);
             }
         }

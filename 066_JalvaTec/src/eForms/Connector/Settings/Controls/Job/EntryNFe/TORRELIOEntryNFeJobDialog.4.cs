@@ -334,7 +334,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
             // typed; an empty or whitespace field skips the check.
             if (!string.IsNullOrWhiteSpace(txtCertificatesDests.Text))
             {
-                var certConfg = _configService.GetConfig<ConfigCertificatesVO>(ParametersType.PARAMETER_GROUP_CERTIFICATE);
+                var certConfg = _configService.GetConfig<ConfigCertificatesVO>(ParametersType.ParametersCertificates);
                 _configService.CheckEmailConfigCertificates(certConfg);
             }
         }
