@@ -327,7 +327,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // Firebird limits the table name to 12 characters here and every other provider to
             // 255. The limit is set again on every change because the provider can change after a
             // new connection is picked.
-            this.txttablename.MaxLength = this._provider == DBProviders.FirebirdDB ? 12 : 255;
+            this.txttablename.MaxLength = this._provider == DBProviders.Firebird ? 12 : 255;
 
             // Every call copies the whole form into _cold, so _cold always reflects the current
             // control state and not only the control that changed.

@@ -151,7 +151,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 		{
 			switch (type)
 			{
-				case DBProviders.SqlServer:
+				case DBProviders.SQLServer:
 					return "SQL Server";
 				case DBProviders.Oracle:
 					return "Oracle";

@@ -544,7 +544,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         if (_databaseConnectionDC == null) {
             // Without stored configuration, the default provider is SQL Server. This matches the
             // only option in the datacenter provider list.
-            _databaseConnectionDC = new ConfigDatacenterVO {Provider = DBProviders.SQLSERVER };
+            _databaseConnectionDC = new ConfigDatacenterVO {Provider = DBProviders.SQLServer };
         } 
         // The combo value is the provider's hash code. For an enum this is its underlying integer,
         // so it lines up with the numeric list values, for example 2 for SQL Server.
@@ -563,7 +563,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
         if (_databaseConnectionConfigDC == null)
         {
-            _databaseConnectionConfigDC = new ConfigDatacenterVO { Provider = DBProviders.SQLSERVER };
+            _databaseConnectionConfigDC = new ConfigDatacenterVO { Provider = DBProviders.SQLServer };
         }
         cmbSGBDDC_Config.Value = _databaseConnectionConfigDC.Provider.GetHashCode();
         txtServerDC_Config.Text = _databaseConnectionConfigDC.Server;

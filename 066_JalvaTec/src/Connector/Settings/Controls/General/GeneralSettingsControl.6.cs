@@ -111,7 +111,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
             switch (providerStr)
             {
                 case "Sql Server":
-                    return DBProviders.SqlServer;
+                    return DBProviders.SQLServer;
                 case "Oracle":
                     return DBProviders.Oracle;
                 case "Informix":
@@ -126,7 +126,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
             // Any label not matched above, including an empty one, falls back to SqlServer, so an
             // unknown provider never raises an error here.
-            return DBProviders.SqlServer;
+            return DBProviders.SQLServer;
         }
 
         private void CheckRegeditValues(int port)

@@ -303,7 +303,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
                     // The EPEC-sync block option is offered only when the configured database
                     // provider is SQL Server.
-                    if (RegConfig.Instance.Provider == DBProviders.SqlServer)
+                    if (RegConfig.Instance.Provider == DBProviders.SQLServer)
                     {
                         chkBlockCanInuUntilEpecSync.Visible = true;
                     }

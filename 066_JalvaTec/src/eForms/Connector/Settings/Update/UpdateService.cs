@@ -197,7 +197,7 @@ namespace JalvaTec.eForms.Connector.Settings.Update {
             try {
                 if (JalvaTec.Connector.Settings.Main.ConnectorMain.Instance != null &&
                     JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.MainForm != null &&
-                    JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.MainForm.Provider == JalvaTec.Core.DAL.DBProviders.INFORMIX) {
+                    JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.MainForm.Provider == JalvaTec.Core.DAL.DBProviders.Informix) {
                     return true;
                 }
             }

@@ -117,15 +117,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
             // what GetDescription returns for each provider.
             switch (provider)
             {
-                case "Sql Server": return DBProviders.MSSQL;
-                case "Oracle": return DBProviders.ORACLE;
-                case "Informix": return DBProviders.INFORMIX;
+                case "Sql Server": return DBProviders.SQLServer;
+                case "Oracle": return DBProviders.Oracle;
+                case "Informix": return DBProviders.Informix;
                 case "DB2": return DBProviders.DB2;
-                case "MySql": return DBProviders.MYSQL;
-                case "Firebird": return DBProviders.FIREBIRD;
+                case "MySql": return DBProviders.MySql;
+                case "Firebird": return DBProviders.Firebird;
             }
             // Any unmatched description, including an empty one, falls back to MSSQL.
-            return DBProviders.MSSQL;
+            return DBProviders.SQLServer;
         }
 
         private void txtFilterRegisters_ValueChanged(object sender, EventArgs e)

@@ -221,7 +221,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 			enabled.Duplicate = false;
 
 			// Add, remove and sync are enabled only for Oracle and SQL Server providers.
-			bool enabledBase = (RegConfig.Instance.Provider == DBProviders.ORACLE ||
+			bool enabledBase = (RegConfig.Instance.Provider == DBProviders.Oracle ||
 								RegConfig.Instance.Provider == DBProviders.SQLServer);
 
 			enabled.Add = enabledBase;			

@@ -40,7 +40,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             //
             InitializeComponent();
 
-            if (RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.MYSQL)
+            if (RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.MySql)
             {
                 panelInfo.Visible = true;
                 this.pictureInfo.Visible = true;

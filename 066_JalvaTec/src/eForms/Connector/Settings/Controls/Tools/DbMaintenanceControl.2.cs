@@ -535,7 +535,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                 string scriptComplete = string.Empty;
 
-                if (_databaseConnectionConfig.Provider == DBProviders.ORACLE)
+                if (_databaseConnectionConfig.Provider == DBProviders.Oracle)
                 {
                     scriptComplete = GetIndexesCommandsOracle(commands);
                 }
@@ -566,7 +566,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         private string GetIndexesCommands(List<IndexCommandVO> scripts)
         {
             string divider = "/";
-            if (_databaseConnectionConfig.Provider == DBProviders.MSSQL)
+            if (_databaseConnectionConfig.Provider == DBProviders.SQLServer)
             {
                 divider = "GO";
             }

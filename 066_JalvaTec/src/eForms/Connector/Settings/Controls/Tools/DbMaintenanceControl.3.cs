@@ -76,7 +76,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                                 // SQL Server's DROP INDEX needs "ON <table>", while the Oracle
                                 // form takes the index name alone.
-                                var dropScript = "DROP INDEX " + indice.Name + (RegConfig.Instance.Provider == DBProviders.SqlServer ? " ON " + valuesIndice.Name : string.Empty);
+                                var dropScript = "DROP INDEX " + indice.Name + (RegConfig.Instance.Provider == DBProviders.SQLServer ? " ON " + valuesIndice.Name : string.Empty);
                                 dsDbMaintenance.Tables[0].Rows.Add(new object[] {
                                 true, valuesIndice.Name, indice.Name, string.Join(", ", indice.Columns.Select(x => x.Name)), message, indice.ScriptCreate, true, valuesIndice.ConnectionXml, dropScript
                             });
@@ -534,7 +534,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
         private void ShowLogControls()
         {
-            chkLimTLog.Enabled = chkBulkLogged.Enabled =labelDirBackup.Enabled = (RegConfig.Instance.Provider == DBProviders.SqlServer);
+            chkLimTLog.Enabled = chkBulkLogged.Enabled =labelDirBackup.Enabled = (RegConfig.Instance.Provider == DBProviders.SQLServer);
 
             // Oracle forces both log options off before the dependent controls are enabled below,
             // so those controls end up disabled.

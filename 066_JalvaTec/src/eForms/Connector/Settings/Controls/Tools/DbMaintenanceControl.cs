@@ -362,8 +362,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // The scripts are grouped by provider, and within each provider they must run in list
             // order. Every later statement refers to INSERTDATE, which only the first ALTER of
             // that provider creates.
-            _inputUpdateScripts.Add(new KeyValuePair<JalvaTec.Core.DAL.DBProviders, string>(JalvaTec.Core.DAL.DBProviders.MSSQLServer, "ALTER TABLE TBDATABASEINPUT ADD INSERTDATE [DATETIME] DEFAULT GETDATE()"));
-            _inputUpdateScripts.Add(new KeyValuePair<JalvaTec.Core.DAL.DBProviders, string>(JalvaTec.Core.DAL.DBProviders.MSSQLServer, "CREATE NONCLUSTERED INDEX [IX_TBDATABASEINPUT_2] ON [TBDATABASEINPUT] ([INSERTDATE]) WITH (PAD_INDEX  = OFF, IGNORE_DUP_KEY = OFF) ON [PRIMARY]"));
+            _inputUpdateScripts.Add(new KeyValuePair<JalvaTec.Core.DAL.DBProviders, string>(JalvaTec.Core.DAL.DBProviders.SQLServer, "ALTER TABLE TBDATABASEINPUT ADD INSERTDATE [DATETIME] DEFAULT GETDATE()"));
+            _inputUpdateScripts.Add(new KeyValuePair<JalvaTec.Core.DAL.DBProviders, string>(JalvaTec.Core.DAL.DBProviders.SQLServer, "CREATE NONCLUSTERED INDEX [IX_TBDATABASEINPUT_2] ON [TBDATABASEINPUT] ([INSERTDATE]) WITH (PAD_INDEX  = OFF, IGNORE_DUP_KEY = OFF) ON [PRIMARY]"));
             _inputUpdateScripts.Add(new KeyValuePair<JalvaTec.Core.DAL.DBProviders, string>(JalvaTec.Core.DAL.DBProviders.Oracle, "ALTER TABLE TBDATABASEINPUT ADD INSERTDATE TIMESTAMP (6)"));
             // Oracle needs two steps: the column is added as TIMESTAMP, then redefined as DATE
             // with a SYSDATE default. Swapping these two entries makes the MODIFY fail because the
@@ -414,7 +414,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // Express detection matches "express edition" anywhere in the reported edition name,
             // ignoring case. Because of the && short-circuit, the edition is queried only when the
             // provider is SQL Server, so other providers never reach GetSqlServerEdition.
-            blockEditor = ((JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.MSSQLServer && _dbMaintenanceService.GetSqlServerEdition().ToLower().Contains("express edition")));
+            blockEditor = ((JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer && _dbMaintenanceService.GetSqlServerEdition().ToLower().Contains("express edition")));
             // Tabs are addressed by position. Reordering tabs in the designer changes which page
             // these two lines hide. Tab 1 has no provider check, so on a non-SQL Server provider
             // it can still be shown to an advanced user; only an Express SQL Server hides it.
@@ -422,7 +422,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // Unlike tab 1, tab 3 needs the provider to be SQL Server as well as a non-Express
             // edition and advanced access. The edition is queried a second time here rather than
             // reusing blockEditor.
-            tabDbMaintenance.Tabs[3].Visible = (((JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.MSSQLServer && !_dbMaintenanceService.GetSqlServerEdition().ToLower().Contains("express edition"))) && advancedConfig);
+            tabDbMaintenance.Tabs[3].Visible = (((JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer && !_dbMaintenanceService.GetSqlServerEdition().ToLower().Contains("express edition"))) && advancedConfig);
             // LoadFields runs before the icons below are assigned. Any code reached from it sees
             // _warningIcon, _validIcon and _criticalIcon as null.
             LoadFields();
@@ -445,7 +445,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             LoadCriticalTables();
             // Index and statistics adjustment is SQL Server only. For other providers its fields,
             // job grid and history tables are left unfilled.
-            if (JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.MSSQLServer)
+            if (JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer)
             {
                 LoadAdjustFields();
                 LoadAdjustJobsGrid();

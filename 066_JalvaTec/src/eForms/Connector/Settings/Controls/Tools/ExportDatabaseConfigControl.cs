@@ -114,7 +114,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             _configVO.DestDBConnection.Password = txtPassword.Text;
             _configVO.DestDBConnection.ExtraInfo = txtExtraInfo.Text;
             // Any text other than "SQLServer", including an empty selection, maps to Oracle.
-            _configVO.DestDBConnection.DestProvider = cbProvider.Text == "SQLServer" ? DBProviders.SQLSERVER : DBProviders.ORACLE;
+            _configVO.DestDBConnection.DestProvider = cbProvider.Text == "SQLServer" ? DBProviders.SQLServer : DBProviders.Oracle;
             _configVO.OldLiteral = txtOldLiteral.Text;
             _configVO.NewLiteral = txtNewLiteral.Text;
             _configVO.ReplaceJobName = cbJobName.Checked;
