@@ -209,13 +209,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 			System.Collections.ArrayList selecteds = null;
 			switch (type)
 			{
-				case InputConnectionType.File:
+				case InputConnectionType.FileInput:
 					selecteds = Utility.RowsSelecteds(inputFileGrid);
 					break;
-				case InputConnectionType.Spool:
+				case InputConnectionType.SpoolInput:
 					selecteds = Utility.RowsSelecteds(inputSpoolGrid);
 					break;
-				case InputConnectionType.Database:
+				case InputConnectionType.DataBaseInput:
 					selecteds = Utility.RowsSelecteds(inputDatabaseGrid);
 					break;
 			}
@@ -365,13 +365,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
 			switch (type)
 			{
-				case InputConnectionType.File:
+				case InputConnectionType.FileInput:
 					grid = inputFileGrid;
 					break;
-				case InputConnectionType.Spool:
+				case InputConnectionType.SpoolInput:
 					grid = inputSpoolGrid;
 					break;
-				case InputConnectionType.Database:
+				case InputConnectionType.DataBaseInput:
 					grid = inputDatabaseGrid;
 					break;
 			}
@@ -406,10 +406,10 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 			// as pickers, a double click does not open it.
 			if (this.ParentForm is MainForm)
 			{
-				InputConnectionVO input = SelectedConnection(InputConnectionType.File);
+				InputConnectionVO input = SelectedConnection(InputConnectionType.FileInput);
 				if (input != null)
 				{
-					InputConnectionDialog ItemDialog = new InputConnectionDialog(InputConnectionType.File);
+					InputConnectionDialog ItemDialog = new InputConnectionDialog(InputConnectionType.FileInput);
 					ItemDialog.InputConnection = input;
 
 					if (ItemDialog.ShowDialog(this) == DialogResult.OK)
@@ -430,10 +430,10 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 		{
 			if (this.ParentForm is MainForm)
 			{
-				InputConnectionVO input = SelectedConnection(InputConnectionType.Spool);
+				InputConnectionVO input = SelectedConnection(InputConnectionType.SpoolInput);
 				if (input != null)
 				{
-					InputConnectionDialog ItemDialog = new InputConnectionDialog(InputConnectionType.Spool);
+					InputConnectionDialog ItemDialog = new InputConnectionDialog(InputConnectionType.SpoolInput);
 					ItemDialog.InputConnection = input;
 
 					if (ItemDialog.ShowDialog(this) == DialogResult.OK)
@@ -451,7 +451,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 		{
 			if (this.ParentForm is MainForm)
 			{
-				InputConnectionVO input = SelectedConnection(InputConnectionType.Database);
+				InputConnectionVO input = SelectedConnection(InputConnectionType.DataBaseInput);
 				if (input != null)
 				{
 					InputConnectionDatabaseDialog ItemDialog = new InputConnectionDatabaseDialog();

@@ -35,13 +35,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // nothing happens.
             switch (control.ConnectionSelected())
             {
-                case (InputConnectionType.File):
+                case (InputConnectionType.FileInput):
                     AddFileConnection();
                     break;
-                case (InputConnectionType.Spool):
+                case (InputConnectionType.SpoolInput):
                     AddSpoolConnection();
                     break;
-                case (InputConnectionType.DataBase):
+                case (InputConnectionType.DataBaseInput):
                     AddDatabaseConnection();
                     break;
                 default:
@@ -67,7 +67,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         private void AddSpoolConnection()
         {
             InputConnectionVO inputConnectionVO = new SpoolInputConnectionVO();
-            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.Spool);
+            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.SpoolInput);
             dlg.InputConnection = inputConnectionVO;
             if (dlg.ShowDialog(control) == DialogResult.OK)
             {
@@ -79,7 +79,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         private void AddFileConnection()
         {
             InputConnectionVO inputConnectionVO = new FileInputConnectionVO();
-            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.File);
+            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.FileInput);
             dlg.InputConnection = inputConnectionVO;
             if (dlg.ShowDialog(control) == DialogResult.OK)
             {
@@ -92,13 +92,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         {
             switch (control.ConnectionSelected())
             {
-                case (InputConnectionType.File):
+                case (InputConnectionType.FileInput):
                     RemoveFileConnection();
                     break;
-                case (InputConnectionType.Spool):
+                case (InputConnectionType.SpoolInput):
                     RemoveSpoolConnection();
                     break;
-                case (InputConnectionType.DataBase):
+                case (InputConnectionType.DataBaseInput):
                     RemoveDatabaseConnection();
                     break;
                 default:
@@ -112,7 +112,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         /// </summary>
         private void RemoveDatabaseConnection()
         {
-            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.DataBase);
+            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.DataBaseInput);
 
             // The task runner service comes from ConnectorServiceFactory, not from the
             // ConnectorMain factory that supplies the connection service.
@@ -133,7 +133,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     // RemoveInputConnections takes an array, so a single id is wrapped in a
                     // one-element array.
                     service.RemoveInputConnections(new int[] { inputConnection.id });
-                    control.Delete(InputConnectionType.DataBase);
+                    control.Delete(InputConnectionType.DataBaseInput);
 
                     //Remove conexão do limpador de conexões
                     var cleaningConnectionTask = taskRunnerService.GetTaskByType<InputCleaningTaskVO>(TaskRunnerTypeEnum.INPUT_CLEANING);
@@ -160,7 +160,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
         private void RemoveSpoolConnection()
         {
-            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.Spool);
+            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.SpoolInput);
             if (inputConnection == null)
             {
                 Utility.ShowMessageBox("Nenhuma conexão selecionada. Selecionar uma conexão antes de solicitar a exclusão", MessageEnum.Warning);
@@ -171,7 +171,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 try
                 {
                     service.RemoveInputConnections(new int[] { inputConnection.id });
-                    control.Delete(InputConnectionType.Spool);
+                    control.Delete(InputConnectionType.SpoolInput);
                 }
                 catch (eForms.VO.BusinessException ex)
                 {
@@ -183,7 +183,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
         private void RemoveFileConnection()
         {
-            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.File);
+            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.FileInput);
             if (inputConnection == null)
             {
                 Utility.ShowMessageBox("Nenhuma conexão selecionada. Selecionar uma conexão antes de solicitar a exclusão", MessageEnum.Warning);
@@ -194,7 +194,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 try
                 {
                     service.RemoveInputConnections(new int[] { inputConnection.id});
-                    control.Delete(InputConnectionType.File);
+                    control.Delete(InputConnectionType.FileInput);
                 }
                 catch (eForms.VO.BusinessException ex)
                 {
@@ -208,13 +208,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         {
             switch (control.ConnectionSelected())
             {
-                case (InputConnectionType.File):
+                case (InputConnectionType.FileInput):
                     EditFileConnection();
                     break;
-                case (InputConnectionType.Spool):
+                case (InputConnectionType.SpoolInput):
                     EditSpoolConnection();
                     break;
-                case (InputConnectionType.DataBase):
+                case (InputConnectionType.DataBaseInput):
                     EditDatabaseConnection();
                     break;
                 default:
@@ -228,7 +228,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         /// </summary>
         private void EditDatabaseConnection()
         {
-            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.DataBase);
+            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.DataBaseInput);
             if (inputConnection == null)
             {
                 Utility.ShowMessageBox("Nenhuma conexão selecionada. Selecionar uma conexão antes de solicitar a edição", MessageEnum.Warning);
@@ -247,13 +247,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
         private void EditSpoolConnection()
         {
-            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.Spool);
+            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.SpoolInput);
             if (inputConnection == null)
             {
                 Utility.ShowMessageBox("Nenhuma conexão selecionada. Selecionar uma conexão antes de solicitar a edição", MessageEnum.Warning);
                 return;
             }
-            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.Spool);
+            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.SpoolInput);
             dlg.InputConnection = inputConnection;
             if (dlg.ShowDialog(control) == DialogResult.OK)
             {
@@ -264,13 +264,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
         private void EditFileConnection()
         {
-            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.File);
+            InputConnectionVO inputConnection = control.SelectedConnection(InputConnectionType.FileInput);
             if (inputConnection == null)
             {
                 Utility.ShowMessageBox("Nenhuma conexão selecionada. Selecionar uma conexão antes de solicitar a edição", MessageEnum.Warning);
                 return;
             }
-            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.File);
+            InputConnectionDialog dlg = new InputConnectionDialog(InputConnectionType.FileInput);
             dlg.InputConnection = inputConnection;
             if (dlg.ShowDialog(control) == DialogResult.OK)
             {
@@ -283,7 +283,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         {
             // Duplication is offered only for database connections. Any other type shows an
             // information message instead.
-            if (this.control.ConnectionSelected() == InputConnectionType.DataBase)
+            if (this.control.ConnectionSelected() == InputConnectionType.DataBaseInput)
             {
                 this.DuplicateDatabaseConnection();
             }
@@ -295,7 +295,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
         private void DuplicateDatabaseConnection()
         {
-            InputConnectionVO input = this.control.SelectedConnection(InputConnectionType.DataBase);
+            InputConnectionVO input = this.control.SelectedConnection(InputConnectionType.DataBaseInput);
 
             if (input == null)
             {

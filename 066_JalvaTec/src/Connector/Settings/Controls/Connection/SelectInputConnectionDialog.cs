@@ -107,8 +107,8 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 case InputConnectionType.NTS:
                     _connection = inputConnection.SelectedConnection(InputConnectionType.NTS);
                     break;
-                case InputConnectionType.DataBase:
-                    _connection = inputConnection.SelectedConnection(InputConnectionType.DataBase);
+                case InputConnectionType.DataBaseInput:
+                    _connection = inputConnection.SelectedConnection(InputConnectionType.DataBaseInput);
                     break;
             }
         }

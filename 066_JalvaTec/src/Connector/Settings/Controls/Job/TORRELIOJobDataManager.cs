@@ -599,7 +599,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             {
                 // A Spool input cannot be duplicated for these kinds; InputConnection is assumed
                 // not null here.
-                if (jobSelected.InputConnection.kind == (int)InputConnectionType.Spool)
+                if (jobSelected.InputConnection.kind == (int)InputConnectionType.SpoolInput)
                 {
                     Utility.ShowMessageBox("Não é possível duplicar jobs com entradas do tipo Spool.", MessageEnum.Warning);
                     return;
@@ -881,7 +881,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
                 // A job with no input connection counts as non-database, so its keys are cleared
                 // in the copy.
-                bool isDbInput = sourceJobCTe.InputConnection != null && sourceJobCTe.InputConnection.kind == (int)InputConnectionType.DataBase;
+                bool isDbInput = sourceJobCTe.InputConnection != null && sourceJobCTe.InputConnection.kind == (int)InputConnectionType.DataBaseInput;
 
                 newJobCTe = FillJobCTe200(sourceJobCTe, isDbInput);
 

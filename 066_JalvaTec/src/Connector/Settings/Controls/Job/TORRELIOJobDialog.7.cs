@@ -374,7 +374,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     {
                         Print = true,
                         destAddress = "localhost",
-                        LocalDirectory = dirBase + @"\" + (_job.InputConnection.kind == (int)InputConnectionType.InputConnectionDatabase ? this._job.JobKey : this.Job.jobName)
+                        LocalDirectory = dirBase + @"\" + (_job.InputConnection.kind == (int)InputConnectionType.DataBaseInput ? this._job.JobKey : this.Job.jobName)
                     };
                     FormsDialog formsDialog = new FormsDialog
                     {
@@ -460,7 +460,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private void RunOldPrintServiceAction()
         {
-            var rpd = new RemotePrintDialog(_job.InputConnection.kind == (int)InputConnectionType.InputConnectionDatabase ? this._job.JobKey : this.Job.jobName, this.Job.jobName);
+            var rpd = new RemotePrintDialog(_job.InputConnection.kind == (int)InputConnectionType.DataBaseInput ? this._job.JobKey : this.Job.jobName, this.Job.jobName);
             rpd.ShowDialog();
             if (rpd != null && rpd.TaskSucessfulyCompleted)
             {
@@ -484,7 +484,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             }
             if (_job.InputConnection != null)
             {
-                if (_job.InputConnection.kind == (int)InputConnectionType.InputConnectionDatabase && string.IsNullOrWhiteSpace(_job.JobKey))
+                if (_job.InputConnection.kind == (int)InputConnectionType.DataBaseInput && string.IsNullOrWhiteSpace(_job.JobKey))
                 {
                     MessageBox.Show("Por favor, preencha o campo “chave do job” na aba “Conversão” antes de seguir.");
                     return false;

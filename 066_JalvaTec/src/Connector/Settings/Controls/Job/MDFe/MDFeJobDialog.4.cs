@@ -336,7 +336,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 					{
 						Print = true,
 						destAddress = "localhost",
-						LocalDirectory = localdir + "\\" + ((_job.InputConnection.kind == InputConnectionType.Http.GetHashCode()) ? _job.JobKey : this.Job.jobName)
+						LocalDirectory = localdir + "\\" + ((_job.InputConnection.kind == InputConnectionType.DataBaseInput.GetHashCode()) ? _job.JobKey : this.Job.jobName)
 					};
 
 					FormsDialog dlg = new FormsDialog { FormConn = conn };
@@ -417,7 +417,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 
 		private void RunOldPrintServiceAction()
 		{
-			RemotePrintDialog dlg = new RemotePrintDialog(_job.InputConnection.kind == InputConnectionType.Http.GetHashCode() ? _job.JobKey : this.Job.jobName, this.Job.jobName);
+			RemotePrintDialog dlg = new RemotePrintDialog(_job.InputConnection.kind == InputConnectionType.DataBaseInput.GetHashCode() ? _job.JobKey : this.Job.jobName, this.Job.jobName);
 			dlg.ShowDialog();
 			if (dlg != null && dlg.TaskSucessfulyCompleted)
 			{
@@ -437,7 +437,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 
 			if (_job.InputConnection != null)
 			{
-				if (_job.InputConnection.kind == InputConnectionType.Http.GetHashCode() && string.IsNullOrWhiteSpace(_job.JobKey))
+				if (_job.InputConnection.kind == InputConnectionType.DataBaseInput.GetHashCode() && string.IsNullOrWhiteSpace(_job.JobKey))
 				{
 					System.Windows.Forms.MessageBox.Show("Por favor, preencha o campo “chave do job” na aba “Conversão” antes de seguir.");
 					return false;
