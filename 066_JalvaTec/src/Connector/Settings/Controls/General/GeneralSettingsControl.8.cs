@@ -13,6 +13,7 @@ using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Connection;
 using JalvaTec.eForms.VO.DFeService;
 using JalvaTec.eForms.VO.EntryDestConsult;
+using DFeConsult = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult;
 using JalvaTec.eForms.VO.EntryInstance;
 using JalvaTec.eForms.VO.Job;
 

@@ -1,6 +1,7 @@
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.eForms.Services.Business.Config;
 using JalvaTec.eForms.VO.EntryDestConsult;
+using DFeConsult = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult;
 using JalvaTec.eForms.VO.EntryExecutor;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.DAO.Core;
@@ -392,17 +393,17 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
 
             if (rdbFirstNSU.Checked)
             {
-                _job.DFeConsultKind = DFeConsult.DFeConsultKindEnum.FIRST_NSU;
+                _job.DFeConsultKind = DFeConsult.DFeConsultKindEnum.FirstNSU;
             }
             else if (rdbLastNSU.Checked)
             {
-                _job.DFeConsultKind = DFeConsult.DFeConsultKindEnum.LAST_NSU;
+                _job.DFeConsultKind = DFeConsult.DFeConsultKindEnum.LastNSU;
             }
             else if (rdbAuthDate.Checked)
             {
                 // Authorization date mode is stored with the same kind as first NSU; the date
                 // itself goes into AuthDateDFeConsult.
-                _job.DFeConsultKind = DFeConsult.DFeConsultKindEnum.FIRST_NSU;
+                _job.DFeConsultKind = DFeConsult.DFeConsultKindEnum.FirstNSU;
             }
 
             _job.AuthDateDFeConsult = Convert.ToDateTime(dateAuth.Value);
