@@ -1,6 +1,4 @@
 using eMonitor.App_GlobalResources;
-using eMonitor.Enums;
-using eMonitor.Exceptions;
 using eMonitor.Helpers;
 using eMonitor.Helpers.Actions;
 using eMonitor.Models;
@@ -13,20 +11,13 @@ using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.eForms.Services;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.Services.Exceptions;
-using JalvaTec.eForms.Services.ERPIntegration;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
-using JalvaTec.eForms.Web.Core.Setup;
 using JalvaTec.Services.Business;
-using JalvaTec.Services.Business.EntryDocuments;
-using JalvaTec.Services.Business.EntryDocuments.Enum;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Processor.Core;
-using JalvaTec.Services.ERPIntegration;
 using JalvaTec.Util;
-using JalvaTec.Util.Extensions.File;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -36,6 +27,7 @@ using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using Telerik.Web.Mvc;
+using Events = JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 
 
 namespace eMonitor.Controllers
