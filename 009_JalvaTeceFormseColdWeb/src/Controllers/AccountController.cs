@@ -56,7 +56,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
             var serviceFactory = ConnectorServiceFactory.Instance;
             var configService = (IConfigService)serviceFactory.GetService(ServiceConst.Config);
-            var generalConfig = configService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.GeneralSettings);
+            var generalConfig = configService.GetConfig<ConfigGeneralSettingsVO>(ParametersType.ParametersGeneralSettings);
             string title = string.IsNullOrWhiteSpace(generalConfig?.EnviromentName) == false ?
                 $"e-Forms | e-ColdWeb - {generalConfig.EnviromentName}" : "e-Forms | e-ColdWeb";
             Session[SessionKeys.EnviromentName] = title;

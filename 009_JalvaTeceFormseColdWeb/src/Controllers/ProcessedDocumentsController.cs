@@ -333,7 +333,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 			if (Session[SessionKeys.EnviromentName] == null)
 			{
 				IConfigService svc = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
-				ConfigGeneralSettingsVO generalSettings = svc.GetConfig<ConfigGeneralSettingsVO>(ParametersType.GeneralSettings);
+				ConfigGeneralSettingsVO generalSettings = svc.GetConfig<ConfigGeneralSettingsVO>(ParametersType.ParametersGeneralSettings);
 				string title = (string.IsNullOrWhiteSpace(generalSettings?.EnviromentName)) ? "e-Forms | e-ColdWeb" : ("e-Forms | e-ColdWeb - " + generalSettings.EnviromentName);
 				Session[SessionKeys.EnviromentName] = title;
 			}
