@@ -748,7 +748,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                 var xmlName = GenerateFinalName(accessKey, "default", metadata.SpecialKind, FormatFile.ProcEventXML).Replace(".xml", String.Empty);
                 var oid = 0L;
                 long.TryParse(row["OID"].ToString(), out oid);
-                var events = service.FindEventsByOid(oid, service.ConnectionData.tablename);
+                var events = service.FindEventsByOid(oid, service.ConnectionData.Tablename);
                 var hashCodeEvents = new Dictionary<byte, ColdNFeEventVO>();
                 int eventFilesCounter = 1;
 
@@ -807,7 +807,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                     var connection = StoreContext.GetColdConnection(_page, metadata.name);
                     var service = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
                     service.ConnectionData = connection;
-                    var cancel = service.FindEventsByOid(oid, service.ConnectionData.tablename).LastOrDefault(e => e.TpEvento == (int)EventEnum.CancelamentoPorEventoDeCancelamento
+                    var cancel = service.FindEventsByOid(oid, service.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == (int)EventEnum.CancelamentoPorEventoDeCancelamento
                                                                                                                 || e.TpEvento == (int)EventEnum.CancelamentoPorSubstituicao);
                     if (cancel != null) {
 

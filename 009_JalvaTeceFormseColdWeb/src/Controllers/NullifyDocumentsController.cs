@@ -750,7 +750,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         {
             ColdMetadataVO metadataVO = StoreContext.GetMetadataByName(this, StoreContext.GetSelectedMetadataName(this));
             ColdConnectionVO coldConnection = StoreContext.GetColdConnection(this, metadataVO.name);
-            _gridColumns = ColdHelper.LoadNullifyGridColumns(coldConnection.providerKind);
+            _gridColumns = ColdHelper.LoadNullifyGridColumns(coldConnection.ProviderKind);
         }
 
         private List<QueryItemVO> GetSearchArguments()
@@ -985,7 +985,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 {
                     queryResultSet = coldService.RetrieveNullify(sqvos, filterdPermissions, coldConnectionVO.Tablename, metadataVO, sortExpression, sortClause, page, count);
                     Helper.AdjustXmlNullify(queryResultSet.Tables[0]);
-                    _recordsCount = coldService.RetrieveNullifyCount(csvQueryVOfVOs, filterdPermissions, coldService.ConnectionData.tablename, metadataVO);
+                    _recordsCount = coldService.RetrieveNullifyCount(csvQueryVOfVOs, filterdPermissions, coldService.ConnectionData.Tablename, metadataVO);
                 }
                 else
                 {
@@ -1061,8 +1061,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
             IColdService coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             coldService.ConnectionData = (ColdConnectionVO)coldConnection.Clone();
-            coldService.ConnectionData.databaseConnection = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.ConnectionString;
-            coldService.ConnectionData.providerKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
+            coldService.ConnectionData.DatabaseConnection = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.ConnectionString;
+            coldService.ConnectionData.ProviderKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
 
             return coldService;
         }

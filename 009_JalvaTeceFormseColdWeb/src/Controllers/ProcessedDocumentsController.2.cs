@@ -134,7 +134,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             IColdService service = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
                             service.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
                             cancellEvent = service
-                                .FindEventsByOid(oid, service.ConnectionData.tablename).LastOrDefault(e => e.TpEvento == 1);
+                                .FindEventsByOid(oid, service.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == 1);
                         }
 
                         //Cancelada
@@ -294,7 +294,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             // For CTe kinds, TpEvento 8 is the event type treated as the
                             // cancellation.
                             cancellEvent = service
-                                .FindEventsByOid(oid, service.ConnectionData.tablename).LastOrDefault(e => e.TpEvento == 8);
+                                .FindEventsByOid(oid, service.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == 8);
                         }
 
                         //Cancelada
@@ -388,7 +388,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         IColdService service = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
                         service.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
                         // TpEvento 6 is the event type treated as the MDFe cancellation.
-                        ColdNFeEventVO cancellEvent = service.FindEventsByOid(oid, service.ConnectionData.tablename)
+                        ColdNFeEventVO cancellEvent = service.FindEventsByOid(oid, service.ConnectionData.Tablename)
                                                              .LastOrDefault(e => e.TpEvento == 6);
 
 
@@ -425,7 +425,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         }
 
                         //Encerrada
-                        cancellEvent = service.FindEventsByOid(oid, service.ConnectionData.tablename)
+                        cancellEvent = service.FindEventsByOid(oid, service.ConnectionData.Tablename)
                                                              .LastOrDefault(e => e.TpEvento == 26 || e.TpEvento == 7);
                         if (statusContent == "132"  || cancellEvent!=null)
                         {

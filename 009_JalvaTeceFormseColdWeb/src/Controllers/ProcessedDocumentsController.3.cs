@@ -79,7 +79,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             {
                                 var docList = ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold) as IColdService;
                                 docList.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-                                var eventCanc = docList.FindEventsByOid(documentOid, docList.ConnectionData.tablename).LastOrDefault(e => e.TpEvento == 1);
+                                var eventCanc = docList.FindEventsByOid(documentOid, docList.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == 1);
 
                                 if (eventCanc != null)
                                 {
@@ -162,7 +162,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             {
                                 var docList = ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold) as IColdService;
                                 docList.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-                                var eventCanc = docList.FindEventsByOid(documentOid, docList.ConnectionData.tablename).LastOrDefault(e => e.TpEvento == 8);
+                                var eventCanc = docList.FindEventsByOid(documentOid, docList.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == 8);
 
                                 if (eventCanc != null)
                                 {
@@ -235,7 +235,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             var elInfCanc = new XElement("infCanc");
                             var docList = ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold) as IColdService;
                             docList.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-                            var eventCanc = docList.FindEventsByOid(documentOid, docList.ConnectionData.tablename).LastOrDefault(e => e.TpEvento == 6);
+                            var eventCanc = docList.FindEventsByOid(documentOid, docList.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == 6);
 
                             if (eventCanc != null)
                             {
@@ -273,7 +273,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             var elInfEnc = new XElement("infEnc");
                             var docList = ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold) as IColdService;
                             docList.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-                            var eventFinalizado = docList.FindEventsByOid(documentOid, docList.ConnectionData.tablename).LastOrDefault(e => e.TpEvento == 7 || e.TpEvento == 26);
+                            var eventFinalizado = docList.FindEventsByOid(documentOid, docList.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == 7 || e.TpEvento == 26);
                             if (eventFinalizado != null)
                             {
                                 eventFinalizado.XmlProcEvento = JalvaTec.Util.uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(eventFinalizado.XmlProcEvento));

@@ -378,7 +378,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     fieldsToRetieveAddons += ",STATUS_CTE,XML_CTE";
                     break;
             }
-            DataTable dt = coldService.GetExtraFields(oid, fieldsToRetieveAddons, coldService.ConnectionData.tablename).Tables[0];
+            DataTable dt = coldService.GetExtraFields(oid, fieldsToRetieveAddons, coldService.ConnectionData.Tablename).Tables[0];
 
             Helper.AdjustXmlDocuments(dt);
 
@@ -462,7 +462,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     // the total matches the pages.
                     ds = coldService.Retrieve(queryArguments, permFilter, conn.Tablename, metadata, primaryKeyFieldName, orderBy, page, count, filter);
                     Helper.AdjustXmlDocuments(ds.Tables[0]);
-                    _recordsCount = coldService.RetrieveCount(queryArguments2, permFilter, coldService.ConnectionData.tablename, metadata, filter);
+                    _recordsCount = coldService.RetrieveCount(queryArguments2, permFilter, coldService.ConnectionData.Tablename, metadata, filter);
                 }
                 else
                 {

@@ -318,7 +318,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         {
             IColdService coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             coldService.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-            return coldService.HaveEventsByOid(oid, coldService.ConnectionData.tablename);
+            return coldService.HaveEventsByOid(oid, coldService.ConnectionData.Tablename);
         }
 
         private int GetXmlColumnIndex(DataTable data)
@@ -618,7 +618,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             //busca pelos eventos associados à nota
             IColdService coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             coldService.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-            IList<ColdNFeEventVO> events = coldService.FindEventsByOid(oid, coldService.ConnectionData.tablename);
+            IList<ColdNFeEventVO> events = coldService.FindEventsByOid(oid, coldService.ConnectionData.Tablename);
             // The filter runs before the null check below, so a null list from FindEventsByOid
             // with tpEvento > -1 would throw here.
             if (tpEvento > -1)
@@ -661,7 +661,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                                     // it is missing, IndexOf returns -1 and the insert lands at
                                     // offset -1 + length, inside the text.
                                     int position = eventWithGTV.IndexOf("</dhHashEntrega>") + "</dhHashEntrega>".Length;
-                                    var hasImgComprovanteEntrega = coldService.EVTHasImgCom(evento.EventId, coldService.ConnectionData.tablename) ? "Sim" : "Não";
+                                    var hasImgComprovanteEntrega = coldService.EVTHasImgCom(evento.EventId, coldService.ConnectionData.Tablename) ? "Sim" : "Não";
                                     eventWithGTV = eventWithGTV.Insert(position, "<ComprovanteEntrega>" + hasImgComprovanteEntrega + "</ComprovanteEntrega>");
                                 }
                                 // Must run after the ComprovanteEntrega insert above, because

@@ -470,8 +470,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             // generator's database does not alter the one held by StoreContext.
             var coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Cold);
             coldService.ConnectionData = (ColdConnectionVO)connection.Clone();
-            coldService.ConnectionData.databaseConnection = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.ConnectionString;
-            coldService.ConnectionData.providerKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
+            coldService.ConnectionData.DatabaseConnection = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.ConnectionString;
+            coldService.ConnectionData.ProviderKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
 
             return coldService;
         }
@@ -658,7 +658,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             }
 
             // Only queryArgsTelerikFilter is passed on. queryArgs holds the same items.
-            return coldService.RetrieveDocumentDataToRequest(queryArgsTelerikFilter, perms, coldService.ConnectionData.tablename, metadata, mdf);
+            return coldService.RetrieveDocumentDataToRequest(queryArgsTelerikFilter, perms, coldService.ConnectionData.Tablename, metadata, mdf);
         }
 
         private void CreateSimpleRequestDownload(DownloadModel download)

@@ -120,7 +120,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             // Each selected id is "oid_suffix"; only the part before the first underscore is
             // parsed, e.g. "1234_5" gives 1234. A non-numeric prefix throws FormatException.
             var oids = selectIds.Select(x => Convert.ToInt64(x.Split('_')[0])).ToArray();
-            var resultado = coldService.HaveEventsByOid(coldService.ConnectionData.tablename, oids);
+            var resultado = coldService.HaveEventsByOid(coldService.ConnectionData.Tablename, oids);
 
             return resultado;
         }
