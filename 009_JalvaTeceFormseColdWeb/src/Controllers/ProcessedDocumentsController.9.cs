@@ -278,7 +278,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         private string GetLastTpEventInCold(long oid, IColdService coldService)
         {
             var coldConnection = coldService.ConnectionData;
-            var existEvent = coldService.HaveEventsByOid(oid, connectionData: coldConnection);
+            var existEvent = coldService.HaveEventsByOid(oid, coldConnection.Tablename);
             if (existEvent)
             {
                 // Newest event first, skipping type 0; empty when only type-0 events exist.
