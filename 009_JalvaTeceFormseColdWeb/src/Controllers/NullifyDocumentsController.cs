@@ -215,7 +215,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         return View();
                     }
                     string xml = Compression.DeCompress(row["XML_INUT"].ToString());
-                    xml = JalvaTec.Services.Util.HelperXml.RemovePrefixesFromXml(xml).RemoveNamespaceFromXml();
+                    xml = uUtil.RemoveNamespaceFromXml(JalvaTec.Services.Util.HelperXml.RemovePrefixesFromXml(xml));
 
                     XDocument document = XDocument.Parse(xml);
                     var elements = document.FindElements("infInut");
@@ -1039,7 +1039,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         {
             try
             {
-                _xmlDocument.LoadXml(eXml.RemoveNamespaceFromXml());
+                _xmlDocument.LoadXml(uUtil.RemoveNamespaceFromXml(eXml));
                 StoreContext.SetInSession(this, SessionKeys.XmlDisplayComplete, eXml);
             }
             catch (Exception)

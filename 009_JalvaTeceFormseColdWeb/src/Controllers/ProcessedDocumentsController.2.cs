@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                         // Prefixes and namespaces are removed so later lookups by plain tag name
                         // and the stylesheet match the elements.
-                        xmlContent = xmlContent.RemovePrefixesFromXml().RemoveNamespaceFromXml();
+                        xmlContent = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(xmlContent));
 
                         objean.ExecuteXMLReader(xmlContent, "NFe", "NFe", true);
                         xmlContent = objean.XMLResult;
@@ -153,7 +153,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             }
                             else if (cancellEvent != null)
                             {
-                                cancellEvent.XmlProcEvento = cancellEvent.XmlProcEvento.RemovePrefixesFromXml().RemoveNamespaceFromXml();
+                                cancellEvent.XmlProcEvento = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(cancellEvent.XmlProcEvento));
                                 element.Add(new XElement("nProt", cancellEvent.NProt));
                                 element.Add(new XElement("dhRecbto", cancellEvent.DhRegEvento.ToString("s")));
                                 XDocument docElement = XDocument.Parse(cancellEvent.XmlProcEvento);
@@ -249,7 +249,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         if (!string.IsNullOrEmpty(contentAuthorization))
                             contentAuthorization = Compression.DeCompress(contentAuthorization);
 
-                        xmlContent = xmlContent.RemovePrefixesFromXml().RemoveNamespaceFromXml();
+                        xmlContent = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(xmlContent));
 
                         // The check looks for "CTeSimp" anywhere in the XML text, not just in the
                         // root name.
@@ -310,7 +310,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             }
                             else if (cancellEvent != null)
                             {
-                                cancellEvent.XmlProcEvento = cancellEvent.XmlProcEvento.RemovePrefixesFromXml().RemoveNamespaceFromXml();
+                                cancellEvent.XmlProcEvento = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(cancellEvent.XmlProcEvento));
                                 element.Add(new XElement("nProt", cancellEvent.NProt));
                                 element.Add(new XElement("dhRecbto", cancellEvent.DhRegEvento.ToString("s")));
                                 XDocument docElement = XDocument.Parse(cancellEvent.XmlProcEvento);
@@ -374,7 +374,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         if (!string.IsNullOrEmpty(contentAuthorization))
                             contentAuthorization = Compression.DeCompress(contentAuthorization);
 
-                        xmlContent = xmlContent.RemovePrefixesFromXml().RemoveNamespaceFromXml();
+                        xmlContent = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(xmlContent));
 
                         objean.ExecuteXMLReader(xmlContent, "MDFe", "MDFe", true);
                         xmlContent = objean.XMLResult;
@@ -400,7 +400,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             // only from the event. Status 101 with no event adds an empty infCanc.
                             if (cancellEvent != null)
                             {
-                                cancellEvent.XmlProcEvento = cancellEvent.XmlProcEvento.RemovePrefixesFromXml().RemoveNamespaceFromXml();
+                                cancellEvent.XmlProcEvento = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(cancellEvent.XmlProcEvento));
                                 element.Add(new XElement("nProt", cancellEvent.NProt));
                                 element.Add(new XElement("dhRecbto", cancellEvent.DhRegEvento.ToString("s")));
                                 XDocument docElement = XDocument.Parse(cancellEvent.XmlProcEvento);
@@ -432,7 +432,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                             XElement element = new XElement("infEnc");
                             if (cancellEvent != null)
                             {
-                                cancellEvent.XmlProcEvento = cancellEvent.XmlProcEvento.RemovePrefixesFromXml().RemoveNamespaceFromXml();
+                                cancellEvent.XmlProcEvento = uUtil.RemoveNamespaceFromXml(HelperXml.RemovePrefixesFromXml(cancellEvent.XmlProcEvento));
                                 element.Add(new XElement("nProt", cancellEvent.NProt));
                                 element.Add(new XElement("dhRecbto", cancellEvent.DhRegEvento.ToString("s")));
                                 XDocument docElement = XDocument.Parse(cancellEvent.XmlProcEvento);

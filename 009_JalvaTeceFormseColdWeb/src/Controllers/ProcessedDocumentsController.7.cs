@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             {
                 // The namespace-free XML is loaded for display while the original string is kept
                 // in session. On a parse failure nothing is stored and only the alert is set.
-                _xmlDocument.LoadXml(eXml.RemoveNamespaceFromXml());
+                _xmlDocument.LoadXml(uUtil.RemoveNamespaceFromXml(eXml));
                 StoreContext.SetInSession(this, SessionKeys.XmlDisplayComplete, eXml);
             }
             catch
@@ -384,7 +384,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         private string AdjustEventMDFe(string xml)
         {
             //Oblato Ajusta, se desmontar o xml como oblato e inverter o valor de dados, tipos e id fica errado por ter duas tags true e false no parseData 
-            xml = xml.RemoveNamespaceFromXml();
+            xml = uUtil.RemoveNamespaceFromXml(xml);
             int startIndex = xml.IndexOf("<evento" + "MDFe");
             int endindex = xml.IndexOf("</evento" + "MDFe>") + ("</evento" + "MDFe>").Length;
             string textParse = xml.Substring(startIndex, endindex - startIndex);
@@ -513,7 +513,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         /// </summary>
         private string AdjustEventGeneric(string xml)
         {
-            xml = xml.RemoveNamespaceFromXml();
+            xml = uUtil.RemoveNamespaceFromXml(xml);
 
             // Documentação usada Padrões de Tag do Grupo de Valores de Local da Carga (infLocalCarrega) e de Local da Descarga (infLocalDescarrega).pdf
             XDocument xDoc = XDocument.Parse(xml);
@@ -704,7 +704,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         private static string AdjustNFeAverbationForExport(string xmlEvent)
         {
             //Remove Namespace or else the Descendants method wont be able to find the desired elements
-            string xmlStr = xmlEvent.RemoveNamespaceFromXml();
+            string xmlStr = uUtil.RemoveNamespaceFromXml(xmlEvent);
 
             //Extract the evento tag
             int startIndex = xmlStr.IndexOf("<evento");
