@@ -236,7 +236,7 @@ namespace eMonitor.Controllers
                         {
                             var frontEndDocument = selderixService.FindFrontEndDocuments(doc.Id).First();
 
-                            processService.SetProcessStatus(frontEndDocument.ProcessId, NewProcessStatus.STATUS_NOT_PROCESSED);
+                            processService.SetProcessStatus(frontEndDocument.ProcessId, NewProcessStatus.NotProcessed);
                         }
 
                         return new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet, Data = new { Information = "Documento(s) adicionados(s) à fila de processamento com sucesso" } };
@@ -283,7 +283,7 @@ namespace eMonitor.Controllers
                 if (correction.ProcessId != InitField.iNumberOpt)
                 {
                     var processNormal = processService.GetProcessWithoutLogDocument(correction.ProcessId);
-                    if (processNormal.Status == NewProcessStatus.STATUS_NOT_PROCESSED)
+                    if (processNormal.Status == NewProcessStatus.NotProcessed)
                     {
                         ModelState.AddModelError("", "Não é possível corrigir o documento selecionado. Já há um processo reenviado em execução para o mesmo.");
                         return ModelState.JsonValidation();
@@ -352,7 +352,7 @@ namespace eMonitor.Controllers
             if (correction.ProcessId != InitField.iNumberOpt)
             {
                 processNormal = processService.GetProcessWithoutLogDocument(correction.ProcessId);
-                if (processNormal.Status == NewProcessStatus.STATUS_NOT_PROCESSED)
+                if (processNormal.Status == NewProcessStatus.NotProcessed)
                 {
                     ModelState.AddModelError("", "Não é possível corrigir o documento selecionado. Já há um processo reenviado em execução para o mesmo.");
                     return ModelState.JsonValidation();
@@ -513,7 +513,7 @@ namespace eMonitor.Controllers
 
                 if (frontEndDocument.Status != SELDERIXFrontEndStatusVO.Corrected)
                 {
-                    process.Status = NewProcessStatus.STATUS_CONVERTED;
+                    process.Status = NewProcessStatus.NotProcessed;
                     frontEndDocument.ProcessId = process.ProcessID;
                     frontEndDocument.Status = SELDERIXFrontEndStatusVO.Corrected;
                     selderixService.UpdateFrontEndDocument(frontEndDocument);
@@ -719,7 +719,7 @@ namespace eMonitor.Controllers
                     var processIdsForDiscard = processService.GetProcessIdsDiscardForIntegration(discardsForNotify);
 
                     if (processIdsForDiscard.Count > 0)
-                        processService.SetProcessStatus(processIdsForDiscard, NewProcessStatus.STATUS_NOT_PROCESSED);
+                        processService.SetProcessStatus(processIdsForDiscard, NewProcessStatus.NotProcessed);
                 }
 
                 return new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet, Data = new { Information = "Documento(s) descartado(s) com sucesso." } };
@@ -846,7 +846,7 @@ namespace eMonitor.Controllers
                 if (frontEndDocument.Status != SELDERIXFrontEndStatusVO.Corrected)
                 {
                     process.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorHtml;
-                    process.Status = NewProcessStatus.STATUS_CONVERTED;
+                    process.Status = NewProcessStatus.NotProcessed;
 
                     var newProcessId = processService.AddProcess(process);
 
@@ -1025,7 +1025,7 @@ namespace eMonitor.Controllers
                 if (frontEndDocument.Status != SELDERIXFrontEndStatusVO.Corrected)
                 {
                     process.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorHtml;
-                    process.Status = NewProcessStatus.STATUS_CONVERTED;
+                    process.Status = NewProcessStatus.NotProcessed;
 
                     var newProcessId = processService.AddProcess(process);
 

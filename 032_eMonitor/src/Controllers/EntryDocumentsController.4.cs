@@ -42,7 +42,7 @@ namespace eMonitor.Controllers
             if (documentIds == null || documentIds.Length == 0) return JsonValidationError(string.Empty, Language.ProcessDocumentSelectLeastOneDocument);
 
             LoadDataAndSetViewBag(documentIds, allSearch, filters,
-                "Confirmação da operação", Url.Action("OperationConfirmed", "EntryDocuments"),EventEnum.Received);
+                "Confirmação da operação", Url.Action("OperationConfirmed", "EntryDocuments"),EventEnum.NFeOperationConfirm);
             
             // Session["Params"] is read after LoadDataAndSetViewBag, which this code relies on to
             // have filled it for the current selection.
@@ -70,7 +70,7 @@ namespace eMonitor.Controllers
             if (documentIds.Length == 1)
             {
                 //verifica quantas manifestações do mesmo tipo foram feitas, para ver se permite postar
-                var seqNextTypeManifestation = GetNseqLastEspecificEvent(documentIds[0], EventEnum.Received);
+                var seqNextTypeManifestation = GetNseqLastEspecificEvent(documentIds[0], EventEnum.NFeOperationConfirm);
 
                 // Zero means no event of this type exists yet, so the first manifestation form is
                 // shown with sequence "1" and the current time including offset.
@@ -80,10 +80,10 @@ namespace eMonitor.Controllers
                     {
                         DocumentId = documentIds.FirstOrDefault(),
                         DocumentKey = actionParam[0].DocKey,
-                        EventDescription = EventEnum.Received.GetDescription(),
+                        EventDescription = EventEnum.NFeOperationConfirm.GetDescription(),
                         DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
                         SequenceNumber = "1",
-                        EventType = EventEnum.Received
+                        EventType = EventEnum.NFeOperationConfirm
                     };
 
                     return PartialView("_Manifestation", manifestationModel);
@@ -106,13 +106,13 @@ namespace eMonitor.Controllers
                     // Only when the latest manifestation on the document is this same type does
                     // the confirmation partial replace the manifestation form; otherwise it falls
                     // through to the batch path.
-                    if (doc.LastManifestation == EventEnum.Received)
+                    if (doc.LastManifestation == EventEnum.NFeOperationConfirm)
                     {
                         var model = new EntryDocumentManifestationModel()
                         {
                             DocumentId = documentIds[0],
-                            EventDescription = EventEnum.Received.GetDescription(),
-                            EventType = EventEnum.Received
+                            EventDescription = EventEnum.NFeOperationConfirm.GetDescription(),
+                            EventType = EventEnum.NFeOperationConfirm
                         };
 
                         return PartialView("_ActionConfirmation", model);
@@ -134,10 +134,10 @@ namespace eMonitor.Controllers
         {
             // Received and UnknowledgedOperation route to their own handlers; every other event
             // type is treated as operation not confirmed and gets the justification.
-            if (EventType == EventEnum.Received)
+            if (EventType == EventEnum.NFeOperationConfirm)
                 return OperationConfirmed(false, null, SequenceEvent, DateNewEvent);
 
-            if (EventType == EventEnum.UnknowledgedOperation)
+            if (EventType == EventEnum.NFeOperationUnknown)
                 return UnknownOperation(null, SequenceEvent, DateNewEvent);
 
             return OperationNotConfirmed(Justification, null, SequenceEvent, DateNewEvent);
@@ -170,7 +170,7 @@ namespace eMonitor.Controllers
             // The title, post-back URL and event type passed here decide which manifestation the
             // shared view bag prepares.
             LoadDataAndSetViewBag(documentIds, allSearch, filters,
-                "Desconhecimento da operação", Url.Action("UnknownOperation", "EntryDocuments"), EventEnum.UnknowledgedOperation);
+                "Desconhecimento da operação", Url.Action("UnknownOperation", "EntryDocuments"), EventEnum.NFeOperationUnknown);
 
             var actionParam = (List<LogDocumentForActionVO>)Session["Params"];
 
@@ -188,7 +188,7 @@ namespace eMonitor.Controllers
             {
                 // Counts only prior UnknowledgedOperation events, so confirmations already
                 // recorded do not use up this type's two allowed entries.
-                var seqNextTypeManifestation = GetNseqLastEspecificEvent(documentIds[0], EventEnum.UnknowledgedOperation);
+                var seqNextTypeManifestation = GetNseqLastEspecificEvent(documentIds[0], EventEnum.NFeOperationUnknown);
 
                 if (seqNextTypeManifestation == 0)
                 {
@@ -196,10 +196,10 @@ namespace eMonitor.Controllers
                     {
                         DocumentId = documentIds.FirstOrDefault(),
                         DocumentKey = actionParam[0].DocKey,
-                        EventDescription = EventEnum.UnknowledgedOperation.GetDescription(),
+                        EventDescription = EventEnum.NFeOperationUnknown.GetDescription(),
                         DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
                         SequenceNumber = "1",
-                        EventType = EventEnum.UnknowledgedOperation
+                        EventType = EventEnum.NFeOperationUnknown
                     };
 
                     return PartialView("_Manifestation", manifestationModel);
@@ -218,13 +218,13 @@ namespace eMonitor.Controllers
                     var doc = (Session[SessionKeys.Data] as List<EntryDocumentManagerVO>).Find(x => x.DocumentId == documentIds[0]);
                     // The confirmation partial is chosen only when the last manifestation was also
                     // unknown operation.
-                    if (doc.LastManifestation == EventEnum.UnknowledgedOperation)
+                    if (doc.LastManifestation == EventEnum.NFeOperationUnknown)
                     {
                         var model = new EntryDocumentManifestationModel()
                         {
                             DocumentId = documentIds[0],
-                            EventDescription = EventEnum.UnknowledgedOperation.GetDescription(),
-                            EventType = EventEnum.UnknowledgedOperation
+                            EventDescription = EventEnum.NFeOperationUnknown.GetDescription(),
+                            EventType = EventEnum.NFeOperationUnknown
                         };
 
                         return PartialView("_ActionConfirmation", model);

@@ -33,7 +33,7 @@ namespace eMonitor.Controllers
             IEnumerable<UserNotificationVO> userNotifications = (IEnumerable<UserNotificationVO>)Session[SessionKeys.UserNotifications];
             if (userNotifications == null)
             {
-                userNotifications = userNotificationService.GetAll(NotificationReceiverKindEnum.FUNCTIONALLY, usuarioDto.Id, default(NotificationModuleEnum));
+                userNotifications = userNotificationService.GetAll(NotificationReceiverKindEnum.User, usuarioDto.Id, default(NotificationModuleEnum));
                 Session[SessionKeys.UserNotifications] = userNotifications;
             }
 

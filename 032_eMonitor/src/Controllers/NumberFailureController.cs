@@ -101,7 +101,7 @@ namespace eMonitor.Controllers
 
             NumberFailureFilterModel previousFilter = (NumberFailureFilterModel)Helper.GetPreviousFilter("NumberFailureFilterModel");
 
-            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.ALLREQUESTED)
+            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.Rejected)
                 return JsonValidationError(string.Empty, "Realize a pesquisa com o status de rejeitado para ter acesso a esta ação.");
 
 
@@ -137,7 +137,7 @@ namespace eMonitor.Controllers
                     processSalve.JobID = process.JobID;
                     processSalve.LogDocId = process.LogDocId;
                     processSalve.ProcessorType = Helper.GetProcessorKindByJobKind(jobs[process.JobID].kind);
-                    processSalve.Status = NewProcessStatus.Success;
+                    processSalve.Status = NewProcessStatus.Processed;
 
                     _ProcessService.AddProcess(processSalve);
 
@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
 
             NumberFailureFilterModel previousFilter = (NumberFailureFilterModel)Helper.GetPreviousFilter("NumberFailureFilterModel");
 
-            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.ALLREQUESTED)
+            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.Rejected)
                 return JsonValidationError(string.Empty, "Realize a pesquisa com o status de rejeitado para ter acesso a esta ação.");
 
             var model = new NumberFailureCanInuModel();

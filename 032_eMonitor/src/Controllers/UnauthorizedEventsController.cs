@@ -671,7 +671,7 @@ namespace eMonitor.Controllers
                     // The document's ProcessId is passed to a parameter named logDocId. This code
                     // passes the ProcessId through.
                     var process = GetProcessToReprocess(document.ProcessId);
-                    processService.SetProcessStatus(process.ProcessID, NewProcessStatus.Reprocess);
+                    processService.SetProcessStatus(process.ProcessID, NewProcessStatus.NotProcessed);
 
                     // Success here means only that the status was set. No outcome of the
                     // reprocessing is checked.

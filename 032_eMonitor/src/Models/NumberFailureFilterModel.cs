@@ -42,12 +42,12 @@ namespace eMonitor.Models
             get
             {
                 var list = new[] {
-                    new { Text = DocNumberFailureStatusEnum.Processing.GetDescription(), Value = DocNumberFailureStatusEnum.Processing.GetHashCode(), Order = 0 },
-                    new { Text = DocNumberFailureStatusEnum.Cancelled.GetDescription(), Value = DocNumberFailureStatusEnum.Cancelled.GetHashCode(), Order = 1 },
-                    new { Text = DocNumberFailureStatusEnum.Nullified.GetDescription(), Value = DocNumberFailureStatusEnum.Nullified.GetHashCode(), Order = 2 }
+                    new { Text = DocNumberFailureStatusEnum.All.GetDescription(), Value = DocNumberFailureStatusEnum.All.GetHashCode(), Order = 0 },
+                    new { Text = DocNumberFailureStatusEnum.Rejected.GetDescription(), Value = DocNumberFailureStatusEnum.Rejected.GetHashCode(), Order = 1 },
+                    new { Text = DocNumberFailureStatusEnum.DocumentNotOnDatabase.GetDescription(), Value = DocNumberFailureStatusEnum.DocumentNotOnDatabase.GetHashCode(), Order = 2 }
                 }.ToList().OrderBy(x => x.Order).ThenBy(x => x.Text);
 
-                return new SelectList(list, "Value", "Text", new { Text = DocNumberFailureStatusEnum.Processing.GetDescription(), Value = DocNumberFailureStatusEnum.Processing.GetHashCode(), Order = 0 });
+                return new SelectList(list, "Value", "Text", new { Text = DocNumberFailureStatusEnum.All.GetDescription(), Value = DocNumberFailureStatusEnum.All.GetHashCode(), Order = 0 });
             }
         }
 

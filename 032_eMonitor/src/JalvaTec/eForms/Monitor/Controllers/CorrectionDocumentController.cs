@@ -233,8 +233,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     foreach (var correctionId in processIdByLogDocId.Keys)
                     {
                         var processId = processIdByLogDocId[correctionId];
-                        logDocumentService.ChangeCorrectionStatus(correctionId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING);
-                        processService.SetProcessStatus(processId, JalvaTec.Services.Business.Process.NewProcessStatus.PENDING);
+                        logDocumentService.ChangeCorrectionStatus(correctionId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent);
+                        processService.SetProcessStatus(processId, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
                         logService.AddAction(correctionId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_RESEND, currentLocalUser.UserName, currentLocalUser.Domain);
                     }
 
@@ -298,7 +298,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 DocumentKey = fileName.GetHashCode().ToString(),
                 JobID = jobID,
                 ProcessorType = fileName.Contains("-ped-evt.") ? JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EVENT_EXPORTER : JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER_NO_PROCESSOR,
-                Status = JalvaTec.Services.Business.Process.NewProcessStatus.PENDING
+                Status = JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed
             };
 
             return vo;
@@ -386,7 +386,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
 
                 if (process != null)
                 {
-                    if (process.Status == JalvaTec.Services.Business.Process.NewProcessStatus.PENDING)
+                    if (process.Status == JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed)
                     {
                         ModelState.AddModelError("", "Não é possível corrigir o documento selecionado. Já há um processo reenviado em execução para o mesmo.");
                         return ModelStateDictionaryExtension.JsonValidation(ModelState);
@@ -696,8 +696,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     Status = x.Status,
                     LastInteraction = eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.LastInteraction, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastRejection = x.LastRejection,
-                    Corrected = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.CORRECTED,
-                    Resended = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING,
+                    Corrected = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Corrected,
+                    Resended = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent,
                     RowColor = Color.Red.Name,
                     CorrectionType = GetCorrectionType(x.LogDocumentCorrectionType)
                 };
@@ -710,11 +710,11 @@ namespace JalvaTec.eForms.Monitor.Controllers
         {
             switch (type)
             {
-                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.CANCELLING:
+                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.Cancel:
                     return "Cancelamento NF-e";
-                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.CANCELLING_DEPRECATED:
+                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.Nullify:
                     return "Inutilização NF-e";
-                 case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.CORRECTION_LETTER:
+                 case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.NFeCCe:
                     return "Carta de Correção NF-e";
                 default:
                     return "NF-e";
@@ -859,8 +859,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     Status = doc.Status,
                     LastInteraction = eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(doc.ShowDate, Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastRejection = doc.LastRejection,
-                    Corrected = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.CORRECTED,
-                    Resended = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING,
+                    Corrected = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Corrected,
+                    Resended = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent,
                     RowColor = Color.Red.Name,
                     IsBold = false,
                     DocKey = doc.DocKey,
@@ -1033,7 +1033,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 processVO.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER_NO_PROCESSOR;
                 processService.SetProcessData(processVO);
 
-                logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.CORRECTED);
+                logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Corrected);
 
                 if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER)
                 {
@@ -1136,7 +1136,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 if (resuted)
                 {
                     var currentLocalUser = Helper.GetCurrentUser();
-                    logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING);
+                    logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent);
                     logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_RESEND, currentLocalUser.UserName, currentLocalUser.Domain);
                     return Helper.JsonValidationSucess("Documento adicionados à fila de processamento com sucesso", "");
                 }

@@ -25,8 +25,8 @@ namespace JalvaTec.eForms.Monitor.Models
         public CorrectionDocumentFilterModel(SelectList userJobs)
         {
             UserJobs = userJobs;
-            CorrectionStatusId = LogDocumentCorrectionStatusEnum.NONE.GetHashCode();
-            CorrectionTypeId = LogDocumentCorrectionType.NONE.GetHashCode();
+            CorrectionStatusId = LogDocumentCorrectionStatusEnum.All.GetHashCode();
+            CorrectionTypeId = LogDocumentCorrectionType.All.GetHashCode();
         }
 
         /// <summary>
