@@ -64,7 +64,7 @@ namespace eMonitor.Controllers
             // null key. So a bad key surfaces as an exception, not as an empty download.
             switch ((EntryDownloadKindEnum)Enum.Parse(typeof(EntryDownloadKindEnum), downloadDocument.FormatKey))
             {
-                case EntryDownloadKindEnum.XmlAutorizacao:
+                case EntryDownloadKindEnum.ProcAuthorization:
                     {
                         // The authorization XML is the process record logged with status
                         // AUTORIZACAO_ENVIO for this document. The "1" and "2" branches both read
@@ -98,7 +98,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlCancelamento:
+                case EntryDownloadKindEnum.ProcCancel:
                     {
                         // Same pattern as authorization, but reads the record logged with status
                         // CANCELAMENTO_ENVIO, and names a configured file with the
@@ -125,7 +125,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlCancelamentoEvento:
+                case EntryDownloadKindEnum.ProcEventCancel:
                     {
                         // Starts as a fresh EventsVO instead of null. If the document key begins
                         // with none of the prefixes tested below, the lookup further on reads
@@ -167,7 +167,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlEncerramentoEvento:
+                case EntryDownloadKindEnum.ProcEventClose:
                     {
                         // From here on, each case looks up the most recent event of one fixed type
                         // for the document. It then loads that event's XML through its
@@ -200,7 +200,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlInclusaoCondutor:
+                case EntryDownloadKindEnum.ProcEventConductorInclusion:
                     {
                         // Driver-inclusion event of an MDF-e. The type is fixed, so no key-prefix
                         // check is done here.
@@ -225,7 +225,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlInclusaoDFe:
+                case EntryDownloadKindEnum.ProcEventDFeInclusion:
                     {
                         // DF-e inclusion event of an MDF-e. Its fallback name starts with
                         // "Evento-" rather than "Proc-Evento-".
@@ -250,7 +250,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlEnvioCCe:
+                case EntryDownloadKindEnum.ProcEventCCe:
                     {
                         // Same default-object approach as the cancellation event case. Only NF-e
                         // and CT-e keys select a correction-letter event type; any other prefix
@@ -284,7 +284,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlMultiModal:
+                case EntryDownloadKindEnum.ProcEventMultimodal:
                     {
                         // Multimodal event of a CT-e. Its lookup is fixed to the CT-e event type
                         // whatever the key prefix.
@@ -309,7 +309,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlPrestacaoServicoDesacordo:
+                case EntryDownloadKindEnum.ProcEventServiceDeliveryInDisagreement:
                     {
                         // From here the cases read events by fixed NF-e or CT-e event types, never
                         // by key prefix.
@@ -333,7 +333,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelamentoPrestacaoServicoDesacordo:
+                case EntryDownloadKindEnum.ProcEventCancelServiceDeliveryInDisagreement:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANC_PRESTACAO_SERVICO_EM_DESACORDO);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -356,7 +356,7 @@ namespace eMonitor.Controllers
 
                     }
                     break;
-                case EntryDownloadKindEnum.XmlInsucessoEntrega:
+                case EntryDownloadKindEnum.ProcEventInsuccess:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INSUCESSO_ENTREGA);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -378,7 +378,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelarInsucessoEntrega:
+                case EntryDownloadKindEnum.ProcEventCancelInsuccess:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAR_INSUCESSO_ENTREGA);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -400,7 +400,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlOperacaoConfirmada:
+                case EntryDownloadKindEnum.ProcEventOperationConfirmed:
                     {
                         // NF-e recipient manifestation events (confirmation, awareness, not
                         // performed, unawareness) each map to their own event type. Each has its
@@ -425,7 +425,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCienciaDaOperacao:
+                case EntryDownloadKindEnum.ProcEventOperationKnowledge:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CIENCIA_OPERACAO_E);
                         var cienciaOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -448,7 +448,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlOperacaoNaoRealizada:
+                case EntryDownloadKindEnum.ProcEventOperationNotRealized:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_OPERACAO_NAO_REALIZADA_E);
                         var operacaoNaoRealizadaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -472,7 +472,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlDesconhecimentoOperacao:
+                case EntryDownloadKindEnum.ProcEventOperationUnknown:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_DESCONHECIMENTO_OPERACAO_E);
                         var desconhecimentoOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -495,7 +495,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlAverbacaoExportacao:
+                case EntryDownloadKindEnum.ProcEventAverbationForExport:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_AVERBACAO_PARA_EXPORTACAO);
                         var averbacaoParaExportacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -517,7 +517,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlConfirmacaoComprovanteEntrega:
+                case EntryDownloadKindEnum.ProcEventDeliveryReceipt:
                     {
                         // Delivery-proof events use "Proc-Evento-" defaults like the
                         // authorization-style names, while most other events use plain "Evento-".
@@ -541,7 +541,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelamentoComprovanteEnregaComNFe:
+                case EntryDownloadKindEnum.ProcEventCancDeliveryReceipt:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_COMPROVANTE_ENTREGA);
                         var cancelamentoComprovanteEntregaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -563,7 +563,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlSuframa:
+                case EntryDownloadKindEnum.ProcEventSuframaSurvey:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SUFRAMA);
                         var suframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -585,7 +585,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlInternalizacaoSuframa:
+                case EntryDownloadKindEnum.ProcEventSuframaInternalization:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INTERNALIZACAO_SUFRAMA);
                         var internalizacaoSuframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -608,7 +608,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlEnviConfirmacaoServicoTransporte:
+                case EntryDownloadKindEnum.ProcEventTransportOperationConfirm:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CONFIRMACAO_SERVICO_TRANSPORTE);
                         var enviConfirmacaoServicoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -629,7 +629,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlEfetivoPagamentoIntegral:
+                case EntryDownloadKindEnum.ProcEventNFeEffectivePayment:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_EFETIVO_PAGAMENTO_INTEGRAL);
                         var pagamentoIntegral = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -651,7 +651,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlImportacaoNMFAndCZFM:
+                case EntryDownloadKindEnum.ProcEventNFeImportALCZFM:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMPORTACAO_NMF_E_CZFM);
                         var ImportacaoNMFCZF = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -673,7 +673,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlPerdaRouboDuranteTransporte:
+                case EntryDownloadKindEnum.ProcEventNFeLossOrTheftEventBySupplier:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -694,7 +694,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlNaoOcorrenciaFornecimentoTransporte:
+                case EntryDownloadKindEnum.ProcEventNFeNoSupplyWithAdvancePayment:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_NAO_OCORRENCIA_NO_FORNECIMENTO);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -717,7 +717,7 @@ namespace eMonitor.Controllers
                     break;
                 // General event cancellation reads the CT-e cancellation-of-event type, not the
                 // document cancellation handled in the earlier cases.
-                case EntryDownloadKindEnum.XmlCancelamentoEventoGeral:
+                case EntryDownloadKindEnum.ProcEventNFeGenericCancellationEvent:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_EVENTO);
                         var Cancelamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -740,7 +740,7 @@ namespace eMonitor.Controllers
                     break;
                 // The CBS and IBS transfer requests are separate event types, with distinct
                 // fallback prefixes "Evento-TransferenciaCBS-" and "Evento-TransferenciaIBS-".
-                case EntryDownloadKindEnum.XmlTransferenciaCBS:
+                case EntryDownloadKindEnum.ProcEventNFeCBSTransfer:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_CBS);
                         var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -761,7 +761,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlTransferenciaIBS:
+                case EntryDownloadKindEnum.ProcEventNFeIBSTransfer:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_IBS);
                         var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -782,7 +782,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlApropriacaoCreditoPresumido:
+                case EntryDownloadKindEnum.ProcEventNFePresumedCreditAppropriation:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_PRESUMIDO);
                         var ApropriacaoCreditoPresumido = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -803,7 +803,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlPerdaRouboDuranteTransporteGeral:
+                case EntryDownloadKindEnum.ProcEventNFeLossOrTheftEventByAcquirer:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE_GERAL);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -824,7 +824,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlAceiteDebito:
+                case EntryDownloadKindEnum.ProcEventNFeDebitAcceptanceByCreditNote:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ACEITE_DEBITO);
                         var aceiteDebito = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -845,7 +845,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlImobilizacaoItem:
+                case EntryDownloadKindEnum.ProcEventNFeItemImmobilization:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMOBILIZACAO_ITEM);
                         var imobilizacaoItem = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -866,7 +866,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlApropriacaoCreditoCombustivel:
+                case EntryDownloadKindEnum.ProcEventNFeFuelCreditAppropriation:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_COMBUSTIVEL);
                         var apropriacaoCreditoCombustivel = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -887,7 +887,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlApropriacaoCreditoAtividadeAdquirente:
+                case EntryDownloadKindEnum.ProcEventNFeDependentActivityCreditAppropriation:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_ATIVIDADE_ADQUIRENTE);
                         var apropriacaoCreditoAtividadeAdquirente = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -910,7 +910,7 @@ namespace eMonitor.Controllers
                     break;
                 // The IBS and CBS origin-tax-authority transfers are separate event types from the
                 // plain transfer requests above. Each has its own fallback prefix.
-                case EntryDownloadKindEnum.XmlTransferenciaIBSFiscoOrigem:
+                case EntryDownloadKindEnum.ProcEventNFeIBSTransferFisco:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_IBS_FISCO_ORIGEM);
                         var TransferenciaIBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -931,7 +931,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlTransferenciaCBSFiscoOrigem:
+                case EntryDownloadKindEnum.ProcEventNFeCBSTransferFisco:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_CBS_FISCO_ORIGEM);
                         var TransferenciaCBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -954,7 +954,7 @@ namespace eMonitor.Controllers
                     break;
                 // Payment linking and its cancellation are distinct event types. Each case reads
                 // only the latest event of its own type.
-                case EntryDownloadKindEnum.XmlVinculacaoPagamento:
+                case EntryDownloadKindEnum.ProcEventCTePaymentLink:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_VINCULACAO_PAGAMENTO);
                         var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
@@ -975,7 +975,7 @@ namespace eMonitor.Controllers
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelamentoVinculacaoPagamento:
+                case EntryDownloadKindEnum.ProcEventCTeCancelPaymentLink:
                     {
                         var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_VINCULACAO_PAGAMENTO);
                         var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);

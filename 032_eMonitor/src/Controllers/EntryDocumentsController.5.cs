@@ -236,7 +236,7 @@ namespace eMonitor.Controllers
                             {
                                 logger.DebugFormat("Documento (LogDocId: {0}) confirmado {1}ignorando a SEFAZ com sucesso.", doc.DocumentId, ignoreSefaz ? string.Empty : "Não ");
 
-                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.ConfirmDocument);
+                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.Confirm);
                             }
                             else
                             {
@@ -277,7 +277,7 @@ namespace eMonitor.Controllers
 
                                 logger.DebugFormat("Evento de 'Prestação de Serviço em Desacordo' gerado com sucesso para o LogDocId: {0}.", doc.DocumentId);
 
-                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.RegExEvtSrvInDisagreement);
+                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.ServiceInDisagreement);
                             }
                             catch (Exception e)
                             {
@@ -408,7 +408,7 @@ namespace eMonitor.Controllers
                             {
                                 logger.DebugFormat("Documento (LogDocId: {0}) confirmado {1}ignorando a SEFAZ com sucesso.", doc.DocumentId, ignoreSefaz ? string.Empty : "Não ");
 
-                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.ConfirmDocument);
+                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.Confirm);
                             }
                             else
                             {
@@ -444,7 +444,7 @@ namespace eMonitor.Controllers
 
                                 logger.DebugFormat("Evento de 'Cancelamento Prestação de Serviço em Desacordo' gerado com sucesso para o LogDocId: {0}.", doc.DocumentId);
 
-                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.CancelRegExEvtSrvInDisagree);
+                                Helper.LogAction(doc.DocumentId, JalvaTec.eForms.VO.Log.ActionEnum.CancelServiceInDisagreement);
                             }
                             catch (Exception e)
                             {

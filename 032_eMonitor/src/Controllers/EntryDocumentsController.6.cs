@@ -53,17 +53,17 @@ namespace eMonitor.Controllers
                 switch (tpEvent)
                 {
                     case "211110":
-                        logDocumentService.AddAction(documentId, ActionEnum.GeneratePresumedCreditAppropriationEvent, user.UserName, user.Domain);
+                        logDocumentService.AddAction(documentId, ActionEnum.NFePresumedCreditAppropriationEventAction, user.UserName, user.Domain);
                         result = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFePresumedCreditAppropriationEvent(torrelioEntryJob, connection, documentId, documentKey,
                                 processVO.Document, ufCode, cnpjDest);
                         break;
                     case "211130":
-                        logDocumentService.AddAction(documentId, ActionEnum.GenerateItemImmobilizationEvent, user.UserName, user.Domain);
+                        logDocumentService.AddAction(documentId, ActionEnum.NFeItemImmobilizationEventAction, user.UserName, user.Domain);
                         result = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeItemImmobilizationEvent(torrelioEntryJob, connection, documentId, documentKey,
                                 processVO.Document, ufCode, cnpjDest);
                         break;
                     case "211140":
-                        logDocumentService.AddAction(documentId, ActionEnum.GenerateFuelCreditAppropriationEvent, user.UserName, user.Domain);
+                        logDocumentService.AddAction(documentId, ActionEnum.NFeFuelCreditAppropriationEventAction, user.UserName, user.Domain);
                         result = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeFuelCreditAppropriationEvent(torrelioEntryJob, connection, documentId, documentKey,
                                 processVO.Document, ufCode, cnpjDest);
                         break;
@@ -97,7 +97,7 @@ namespace eMonitor.Controllers
                 var processVO = Helpers.Helper.GetDocumentProcess(documentId);
                 var connection = Helpers.Helper.GetDocumentConnection(processVO);
 
-                logDocumentService.AddAction(documentId, ActionEnum.GenerateEvent, user.UserName, user.Domain);
+                logDocumentService.AddAction(documentId, ActionEnum.NFeGenericCancellationEventAction, user.UserName, user.Domain);
 
                 JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeGenericCancellationEvent(torrelioEntryJob, connection, documentId, documentKey, tpEventToCancel, nSeqEventToCancel, protocolEventToCancel, ufCode, cnpjDest);
                 return JsonValidationSucess(String.Empty, "Evento criado com sucesso.");
@@ -125,7 +125,7 @@ namespace eMonitor.Controllers
                 var processVO = Helpers.Helper.GetDocumentProcess(documentId);
                 var connection = Helpers.Helper.GetDocumentConnection(processVO);
 
-                logDocumentService.AddAction(documentId, ActionEnum.FISCONFIRM, user.UserName, user.Domain);
+                logDocumentService.AddAction(documentId, ActionEnum.NFeDebitAcceptanceByCreditNoteEventAction, user.UserName, user.Domain);
 
                 JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeDebitAcceptanceByCreditNoteEvent(torrelioEntryJob, connection, documentId, documentKey, processVO.Document, indAceitacao, ufCode, cnpjDest);
 

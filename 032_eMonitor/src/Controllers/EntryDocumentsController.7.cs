@@ -80,7 +80,7 @@ namespace eMonitor.Controllers
                             log.DebugFormat("Documento (LogDocId: {0}) alterado para aguardando cancelamento com sucesso.", doc.DocumentId);
                             // The user action is recorded only when the document really moved to
                             // awaiting cancellation.
-                            Helper.LogAction(doc.DocumentId, ActionEnum.CancelamentoAguardando);
+                            Helper.LogAction(doc.DocumentId, ActionEnum.WaitingCancelling);
                         }
                         else
                         {
@@ -152,7 +152,7 @@ namespace eMonitor.Controllers
                             {
                                 contSucess++;
                                 log.DebugFormat("Documento (LogDocId: {0}) reprocessado com sucesso.", doc.DocumentId);
-                                Helper.LogAction(doc.DocumentId, ActionEnum.Reprocessamento);
+                                Helper.LogAction(doc.DocumentId, ActionEnum.Reprocess);
                             }
                             else
                             {
@@ -295,7 +295,7 @@ namespace eMonitor.Controllers
                         {
                             cont++;
                             log.DebugFormat("Busca de eventos para o documento (LogDocId: {0}) gerada com sucesso.", doc.DocumentId);
-                            Helper.LogAction(doc.DocumentId, ActionEnum.BuscaEventos);
+                            Helper.LogAction(doc.DocumentId, ActionEnum.SearchEvents);
                         }
                         else
                         {

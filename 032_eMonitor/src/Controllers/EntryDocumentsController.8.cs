@@ -136,7 +136,7 @@ namespace eMonitor.Controllers
                             if (eMonitorActionManager.Confirm(vo.DocumentId, ignoreSefaz))
                             {
                                 log.DebugFormat("Documento (LogDocId: {0}) confirmado {1}ignorando a SEFAZ com sucesso.", vo.DocumentId, ignoreSefaz ? string.Empty : "Não ");
-                                Helper.LogAction(vo.DocumentId, ActionEnum.ConfirmDocument);
+                                Helper.LogAction(vo.DocumentId, ActionEnum.Confirm);
                             }
                             else
                             {
@@ -192,7 +192,7 @@ namespace eMonitor.Controllers
                                     EventsHelper.CreateOperationConfirmEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest, vo.DocKey, conn, true, dateEvent, seqReq);
                                     totSuccess++;
                                     log.DebugFormat("Evento de manifestação de 'Confirmação da Operação' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationConfirmedManifestation);
+                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationConfirm);
                                     // A sent event or a failure ends this document's loop. A
                                     // failure is not retried with the next sequence number.
                                     break;
@@ -292,7 +292,7 @@ namespace eMonitor.Controllers
                                     EventsHelper.CreateOperationUnknownEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest ?? vo.DocKey.RemoveDocumentKeyPrefix().Substring(6, 14), vo.DocKey, conn, true, dateEvent, seqReq);
                                     totSuccess++;
                                     log.DebugFormat("Evento de manifestação de 'Desconhecimento da Operação' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                    Helper.LogAction(vo.DocumentId, ActionEnum.UnknownOperationManifestation);
+                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationUnknow);
                                     break;
                                 }
                                 catch (Exception ex)
@@ -375,7 +375,7 @@ namespace eMonitor.Controllers
                                     EventsHelper.CreateOperationNotConfirmedEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest ?? vo.DocKey.RemoveDocumentKeyPrefix().Substring(6, 14), vo.DocKey, conn, justification, true, dateEvent, seqReq);
                                     totSuccess++;
                                     log.DebugFormat("Evento de manifestação de 'Operação não Confirmada' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationNotConfirmedManifestation);
+                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationNotConfirmed);
                                     break;
                                 }
                                 catch (Exception ex)
@@ -451,7 +451,7 @@ namespace eMonitor.Controllers
                                 EventsHelper.CreateOperationKnowledgeEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest, vo.DocKey, conn, true, "", 1);
                                 totSuccess++;
                                 log.DebugFormat("Evento de manifestação de 'Ciência da Operação' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                Helper.LogAction(vo.DocumentId, ActionEnum.OperationKnowledgeManifestation);
+                                Helper.LogAction(vo.DocumentId, ActionEnum.OperationKnowledge);
                             }
                             catch (Exception ex)
                             {
@@ -474,7 +474,7 @@ namespace eMonitor.Controllers
                             {
                                 totSuccess++;
                                 log.DebugFormat("Documento (LogDocId: {0}) confirmado {1}ignorando a SEFAZ com sucesso.", vo.DocumentId, ignoreSefaz ? string.Empty : "Não ");
-                                Helper.LogAction(vo.DocumentId, ActionEnum.ConfirmDocument);
+                                Helper.LogAction(vo.DocumentId, ActionEnum.Confirm);
                             }
                             else
                             {

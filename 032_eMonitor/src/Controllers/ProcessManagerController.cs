@@ -579,13 +579,13 @@ namespace eMonitor.Controllers
 
         public ActionResult ActionAuthorization(long[] documentIds, bool allSearch)
         {
-            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.Autorization.GetHashCode(), "_ActionConfirmation", false,
+            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.IntegrationAuthorization.GetHashCode(), "_ActionConfirmation", false,
                 new ProcessorEnum[] { ProcessorEnum.Sincronizacao, ProcessorEnum.Authorization });
         }
 
         public ActionResult ActionNullify(long[] documentIds, bool allSearch)
         {
-            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.Nullification.GetHashCode(), "_ActionConfirmation", false,
+            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.IntegrationNullify.GetHashCode(), "_ActionConfirmation", false,
                 new ProcessorEnum[] { ProcessorEnum.Nullify, ProcessorEnum.NullifyDistribution });
         }
 
@@ -594,7 +594,7 @@ namespace eMonitor.Controllers
             var model = new ProcessManagerActionConfirmationModel()
             {
                 ConfirmationAction = "ProcessManager/ExecuteActionCreatePedAjust",
-                LogActionEnum = ActionEnum.PedAjust.GetHashCode()
+                LogActionEnum = ActionEnum.CreatePedAjust.GetHashCode()
             };
 
 

@@ -62,7 +62,7 @@ namespace eMonitor.Controllers
 
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
             // The action is recorded before validation, so rejected requests are logged too.
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateEvento, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateCCe, User.UserName, User.Domain);
 
             try
             {
@@ -121,7 +121,7 @@ namespace eMonitor.Controllers
             var eventReasonsService = (IEventReasonsService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventReasons);
             var User = eMonitor.Helpers.Helper.GetCurrentUser();
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateEventoInsucesso, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateInsuccess, User.UserName, User.Domain);
 
             try
             {
@@ -179,7 +179,7 @@ namespace eMonitor.Controllers
 
             var User = eMonitor.Helpers.Helper.GetCurrentUser();
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateCancelEventoInsucesso, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateCancelInsuccess, User.UserName, User.Domain);
 
             try
             {
@@ -369,7 +369,7 @@ namespace eMonitor.Controllers
                 // Logged after the document id is known, because here the id may come from the row
                 // that was just inserted. In the other actions the action is logged before the try
                 // block, so it is recorded even when generation fails.
-                logService.AddAction(documentId, ActionEnum.EMonitorGenerateEvento, User.UserName, User.Domain);
+                logService.AddAction(documentId, ActionEnum.CreateCCe, User.UserName, User.Domain);
 
                 var job = jobService.FindTorrelioJobByCode(jobId);
 
@@ -459,7 +459,7 @@ namespace eMonitor.Controllers
             var User = eMonitor.Helpers.Helper.GetCurrentUser();
 
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateCancelManifestation, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateCancel, User.UserName, User.Domain);
 
             try
             {

@@ -51,7 +51,7 @@ namespace eMonitor.Controllers
 			ILogService logService = (ILogService)((AbstractServiceFactory)ServiceFactory.Instance.Factory).GetService(ServiceConst.Log);
 			// The action is logged before the event is built, so it is recorded even when creating
 			// the event fails.
-			logService.AddAction(documentId, ActionEnum.GenerateInterestedActor, usuariologonado.UserName, usuariologonado.Domain);
+			logService.AddAction(documentId, ActionEnum.CreateInterestedActor, usuariologonado.UserName, usuariologonado.Domain);
 			try
 			{
 				TorrelioJobVO torrelioJob = jobService.FindTorrelioJobByCode(jobId);
@@ -553,7 +553,7 @@ namespace eMonitor.Controllers
 				long[] jobs = Helper.GetSelectedJob(model.ReprintJobId, LoadJobs());
 				string csvResult = String.Empty;
 
-				DataSet dataSet = logService.GetActions(jobs, model.ReprintStartDate, finalDate, ActionEnum.Reprint);
+				DataSet dataSet = logService.GetActions(jobs, model.ReprintStartDate, finalDate, ActionEnum.Print);
 
 				// An empty result leaves the session buffer as it was and reports no records, so
 				// GetReprintLogFile has nothing new to serve.

@@ -399,7 +399,7 @@ namespace eMonitor.Controllers
                     {
                         foreach (var i in items)
                         {
-                            logServ.AddAction(i.LogDocID, ActionEnum.DocumentPrint, userLogon.UserName, userLogon.Domain);
+                            logServ.AddAction(i.LogDocID, ActionEnum.Print, userLogon.UserName, userLogon.Domain);
                         }
                     }
 
@@ -470,7 +470,7 @@ namespace eMonitor.Controllers
                             else
                             {
                                 valid++;
-                                Helper.LogAction(d.DocumentId, ActionEnum.DocumentAbort);
+                                Helper.LogAction(d.DocumentId, ActionEnum.Abort);
                             }
                         }
                         catch
@@ -557,7 +557,7 @@ namespace eMonitor.Controllers
                             int id = ((Dictionary<int, int>)Session[SessionKeys.JobThreads])[documentJobId];
 
                             if (!remotings[id].Reprocess(d.DocumentId)) invalid++;
-                            else Helper.LogAction(d.DocumentId, ActionEnum.DocumentReprocess);
+                            else Helper.LogAction(d.DocumentId, ActionEnum.Reprocess);
                         }
                         catch
                         {
@@ -638,7 +638,7 @@ namespace eMonitor.Controllers
                         }
                         else
                         {
-                            Helper.LogAction(d.DocumentId, ActionEnum.DocumentReprocess);
+                            Helper.LogAction(d.DocumentId, ActionEnum.Reprocess);
                         }
                     }
 

@@ -399,24 +399,24 @@ namespace eMonitor.Controllers
                     case "112110":
                         // Every generation is logged with the user's name and domain before the
                         // XML is built, so the log entry exists even when building fails.
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoCE, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeEffectivePaymentEventAction, user.UserName, user.Domain);
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeEffectivePaymentEvent(iTorrelioJobVO, documentKey);
                         break;
                     case "112120":
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoCNLTV, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeImportALCZFMEventAction, user.UserName, user.Domain);
                         // A null document is passed on when no authorized XML was found; a null
                         // result is then handled by the check below.
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeImportALCZFMEvent(iTorrelioJobVO, documentKey, processXml == null ? null : processXml.Document);
                         break;
                     case "112140":
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoCSRPCAD, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeNoSupplyWithAdvancePaymentEventAction, user.UserName, user.Domain);
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeNoSupplyWithAdvancePaymentEvent(iTorrelioJobVO, documentKey, processXml == null ? null : processXml.Document);
                         break;
                     case "211110":
                         // The "as" cast yields null when the job's output connection is not an
                         // NfeConnectionVO.
                         var connection = iTorrelioJobVO.TORRELIOLinkComponent.OutputConnection as JalvaTec.eForms.VO.Connection.OutputConnection.NfeConnectionVO;
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoAAPCS, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFePresumedCreditAppropriationEventAction, user.UserName, user.Domain);
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFePresumedCreditAppropriationEvent((TorrelioEntryJobVO)null, connection, documentId, documentKey, processXml.Document, null, null);
                         break;
                 }

@@ -48,7 +48,7 @@ namespace eMonitor.Controllers
 
                 // The action is logged before the event XML is built. A generation failure after
                 // this point still leaves the log entry.
-                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GENERATE_EVENT_CANCELLATION, user.UserName, user.Domain);
+                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeGenericCancellationEventAction, user.UserName, user.Domain);
 
                 string EventCancellation = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeGenericCancellationEvent(torrelioJobVo, documentKey, tpEventToCancel, nSeqEventToCancel, protocolEventToCancel);
 
@@ -88,7 +88,7 @@ namespace eMonitor.Controllers
 
                 // The action is logged before the event is generated, so failures below are logged
                 // as attempted actions.
-                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GENERATE_DELIVERY_DATE, user.UserName, user.Domain);
+                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeUpdateEstimatedDeliveryDateEventAction, user.UserName, user.Domain);
 
                 string deliveryDateEvent = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeUpdateEstimatedDeliveryDateEvent(torrelioJobVo, documentKey, estimatedDeliveryDate);
 
@@ -389,7 +389,7 @@ namespace eMonitor.Controllers
             JalvaTec.eForms.Services.Business.User.UserEntityDTO user = Helper.GetCurrentUser();
 
             // The attempt is logged before the event type is validated and before any sending.
-            logService.AddAction(documentId, ActionEnum.GENERATE_CANCEL_REQUEST_OF_EXTENSION, user.UserName, user.Domain);
+            logService.AddAction(documentId, ActionEnum.RequestOfExtensionCancel, user.UserName, user.Domain);
             
             var events = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST, EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT };
 
@@ -525,7 +525,7 @@ namespace eMonitor.Controllers
                 return this.JsonValidationError("Erro ao gerar a prorrogação de ICMS. Informe os itens para a prorroção.");
             }
 
-            logService.AddAction(documentId, ActionEnum.GENERATE_REQUEST_OF_EXTENSION, user.UserName, user.Domain);
+            logService.AddAction(documentId, ActionEnum.RequestOfExtension, user.UserName, user.Domain);
 
             #region BUSCA ULTIMO ID QUE O USUARIO GEROU PARA PREENCHER
             EventEnum[] events;

@@ -118,5 +118,11 @@ namespace JalvaTec.eForms.VO.Monitor
         /// </summary>
         [Description("Evento de Vinculação do Pagamento")] //nfe
         ProcEventNFePaymentLink = 42,
+
+        [Description("Evento de Aceite de Débito na Apuração por Emissão de Nota de Crédito pelo Fisco de Origem")]
+        XmlAceiteDebitoFiscoOrigem = 43,
+
+        [Description("Retorno da Consulta DF-e")]
+        CstatMDeRecepcaoXml = 44,
     }
 }

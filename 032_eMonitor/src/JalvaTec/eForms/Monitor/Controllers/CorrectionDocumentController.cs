@@ -235,7 +235,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                         var processId = processIdByLogDocId[correctionId];
                         logDocumentService.ChangeCorrectionStatus(correctionId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent);
                         processService.SetProcessStatus(processId, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
-                        logService.AddAction(correctionId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_RESEND, currentLocalUser.UserName, currentLocalUser.Domain);
+                        logService.AddAction(correctionId, JalvaTec.eForms.VO.Log.ActionEnum.ResendDocumentCorrected, currentLocalUser.UserName, currentLocalUser.Domain);
                     }
 
                     var resuteMessage = new JsonResult();
@@ -1041,7 +1041,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     logDocumentService.UpdateDestName(logDocId, destName);
                 }
              
-                logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_SAVE, currentLocalUser.UserName, currentLocalUser.Domain);
+                logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.DocumentCorrection, currentLocalUser.UserName, currentLocalUser.Domain);
             }
             catch (System.Xml.XmlException exc)
             {
@@ -1137,7 +1137,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 {
                     var currentLocalUser = Helper.GetCurrentUser();
                     logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent);
-                    logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_RESEND, currentLocalUser.UserName, currentLocalUser.Domain);
+                    logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.ResendDocumentCorrected, currentLocalUser.UserName, currentLocalUser.Domain);
                     return Helper.JsonValidationSucess("Documento adicionados à fila de processamento com sucesso", "");
                 }
                 else
