@@ -533,15 +533,15 @@ namespace eMonitor.Controllers
                 {
                     //Verificamos os status das mensagens selecionados pelo usuário no filtro.
                     if (model.Authorized)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.AUTHORIZED);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.Authorized);
                     if (model.Forbidden)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.FORBIDDEN);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.Forbidden);
                     if (model.Rejected)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.REJECTED);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.Rejected);
                     if (model.SendPendency)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.SEND_PENDENCY);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.SendPendency);
                     if (model.ReturnPendency)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.RETURN_PENDENCY);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.ReturnPendency);
                     //Tivemos que utilizar a clausula "where" pois como os status selecionados foram adicionados a uma lista deferida, não pudemos utilizar os operadores
                     //IQueryable.
                     documents = documents.Where(doc => docStatus.Contains(doc.StatusKind));
@@ -651,7 +651,7 @@ namespace eMonitor.Controllers
             }
 
             var logDocumentStatusEnum = logDocumentServie.FindLatestLogDocumentStatus(documentId);
-            ViewBag.HasError = logDocumentStatusEnum == LogDocumentStatusEnum.NOT_LOADED_DUE_TO_ERROR;
+            ViewBag.HasError = logDocumentStatusEnum == LogDocumentStatusEnum.Failed;
             return PartialView("_Detail", model);
         }
 
@@ -706,8 +706,8 @@ namespace eMonitor.Controllers
                 var dict = outputConnectionService.GetMasterTableItemStatus(Convert.ToInt64(dr["ID"]), wayConnectionVO);
                 foreach (var item in dict)
                 {
-                    if (!item.Value.Contains(LogDocumentStatusEnum.CANCELLED) &&
-                        !item.Value.Contains(LogDocumentStatusEnum.IS_BEING_PROCESSED) &&
+                    if (!item.Value.Contains(LogDocumentStatusEnum.Cancelled) &&
+                        !item.Value.Contains(LogDocumentStatusEnum.DocumentInProcessing) &&
                         !item.Value.Contains(LogDocumentStatusEnum.WAITING_PROVIDER_RESPONSE) &&
                         !item.Value.Contains(LogDocumentStatusEnum.PENDING_JOB_PROCESSING))
                     {
@@ -727,7 +727,7 @@ namespace eMonitor.Controllers
 
                     if (String.IsNullOrEmpty(error))
                     {
-                        if (item.Value.Contains(LogDocumentStatusEnum.AUTHORIZED))
+                        if (item.Value.Contains(LogDocumentStatusEnum.Authorized))
                             selectQuantity++;
                     }
                 }
@@ -1076,10 +1076,10 @@ namespace eMonitor.Controllers
             //Esse foreach retira da contagem os documentos que não devem ser considerados
             foreach (var item in dict)
             {
-                if (!item.Value.Contains(LogDocumentStatusEnum.CANCELLED) &&
-                    !item.Value.Contains(LogDocumentStatusEnum.IS_BEING_PROCESSED) &&
+                if (!item.Value.Contains(LogDocumentStatusEnum.Cancelled) &&
+                    !item.Value.Contains(LogDocumentStatusEnum.DocumentInProcessing) &&
                     !item.Value.Contains(LogDocumentStatusEnum.WAITING_PROVIDER_RESPONSE) &&
-                    (!item.Value.Contains(LogDocumentStatusEnum.PENDING_JOB_PROCESSING) || item.Value.Contains(LogDocumentStatusEnum.AUTHORIZED)))
+                    (!item.Value.Contains(LogDocumentStatusEnum.PENDING_JOB_PROCESSING) || item.Value.Contains(LogDocumentStatusEnum.Authorized)))
                 {
                     documentStatusList.Add(item.Key, item.Value);
                 }
@@ -1100,17 +1100,17 @@ namespace eMonitor.Controllers
 
                 if (String.IsNullOrEmpty(error))
                 {
-                    if (item.Value.Contains(LogDocumentStatusEnum.AUTHORIZED))
+                    if (item.Value.Contains(LogDocumentStatusEnum.Authorized))
                         totalDocuments++;
 
-                    if (item.Value.Contains(LogDocumentStatusEnum.PRINTED) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_FS_CONTINGENCY_MODE) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_FSDA) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_DPEC_CONTINGENCY_MODE) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_SVC_CONTINGENCY_MODE) ||
+                    if (item.Value.Contains(LogDocumentStatusEnum.Printed) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInFS) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInFSDA) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInDPEC) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInSVC) ||
                         item.Value.Contains(LogDocumentStatusEnum.CORRECTED_BY_AUTHORIZED) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_MDFE_CONTINGENCY_MODE) ||
-                        item.Value.Contains(LogDocumentStatusEnum.REPRINTED))
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInMDFeContingency) ||
+                        item.Value.Contains(LogDocumentStatusEnum.Reprinted))
                         printed++;
 
                     dict.Add(item.Key, item.Value);
@@ -1260,11 +1260,11 @@ namespace eMonitor.Controllers
                     return false;
             }
 
-            LogDocumentStatusEnum logDocumentStatusEnum = LogDocumentStatusEnum.ALL;
+            LogDocumentStatusEnum logDocumentStatusEnum = LogDocumentStatusEnum.All;
 
             logDocumentStatusEnum = (LogDocumentStatusEnum)statusId;
 
-            if ((logDocumentStatusEnum != LogDocumentStatusEnum.ALL) && (document.GetStatusKind() != logDocumentStatusEnum))
+            if ((logDocumentStatusEnum != LogDocumentStatusEnum.All) && (document.GetStatusKind() != logDocumentStatusEnum))
                 return false;
 
             return true;

@@ -69,7 +69,7 @@ namespace eMonitor.Controllers
                         // The authorization XML is the process record logged with status
                         // AUTORIZACAO_ENVIO for this document. The "1" and "2" branches both read
                         // its Document property.
-                        var entryData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.AUTORIZACAO_ENVIO);
+                        var entryData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.EntryAuthorized);
 
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -103,7 +103,7 @@ namespace eMonitor.Controllers
                         // Same pattern as authorization, but reads the record logged with status
                         // CANCELAMENTO_ENVIO, and names a configured file with the
                         // CancellationName template.
-                        var cancelData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.CANCELAMENTO_ENVIO);
+                        var cancelData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.EntryCancelled);
                         if (downloadDocument.DownloadType == "1")
                         {
                             // Default name example: key "ABC" gives "Proc-Cancelamento-ABC".

@@ -62,12 +62,12 @@ namespace eMonitor.Controllers {
                 if (eventType.IsEqualsAny(EventEnum.Manifestation_DeclaresManuallyNFE_LogDocument1_56)) {
                     // A blocked document always needs the manifestation, whatever other statuses
                     // it has.
-                    if (serviceLogDocument.HasStatus(process.LogDocId, LogDocumentStatusEnum.DOCUMENT_IS_BLOCKED_BY_NF_DOGUITO_42))
+                    if (serviceLogDocument.HasStatus(process.LogDocId, LogDocumentStatusEnum.EntryAuthorized))
                         return true;
                     else
                         return !(serviceLogDocument.HasStatus(process.LogDocId,
-                            LogDocumentStatusEnum.SUFFICIENT_DOCUMENT_RECEIVED_TO_START_MONITORING_USER_DOCUMENT_ALLOW_NFE_MANIFESTATION_44.GetHashCode(),
-                            LogDocumentStatusEnum.WAITING_FOR_RECEIPT_OF_MEND_47.GetHashCode()));
+                            LogDocumentStatusEnum.EntryFailed.GetHashCode(),
+                            LogDocumentStatusEnum.EntryRejectedConfirmation.GetHashCode()));
                 }
             }
 
@@ -241,11 +241,11 @@ namespace eMonitor.Controllers {
                     // Blocked documents always get the event. Otherwise it is generated only when
                     // neither status 44 nor status 47 is present.
                     if (serviceLogDocument.HasStatus(process.LogDocId,
-                        LogDocumentStatusEnum.DOCUMENT_IS_BLOCKED_BY_NF_DOGUITO_42)) return true;
+                        LogDocumentStatusEnum.EntryAuthorized)) return true;
                     else
                         return !(serviceLogDocument.HasStatus(process.LogDocId,
-                            LogDocumentStatusEnum.SUFFICIENT_DOCUMENT_RECEIVED_TO_START_MONITORING_USER_DOCUMENT_ALLOW_NFE_MANIFESTATION_44.GetHashCode(),
-                            LogDocumentStatusEnum.WAITING_FOR_RECEIPT_OF_MEND_47.GetHashCode()));
+                            LogDocumentStatusEnum.EntryFailed.GetHashCode(),
+                            LogDocumentStatusEnum.EntryRejectedConfirmation.GetHashCode()));
                 }
             }
 
@@ -275,11 +275,11 @@ namespace eMonitor.Controllers {
                 // Only Cancellation_of_ServiceProvision_58 can give true here.
                 if (eventType == EventEnum.Cancellation_of_ServiceProvision_58) {
                     if (serviceLogDocument.HasStatus(process.LogDocId,
-                        LogDocumentStatusEnum.DOCUMENT_IS_BLOCKED_BY_NF_DOGUITO_42)) return true;
+                        LogDocumentStatusEnum.EntryAuthorized)) return true;
                     else
                         return !(serviceLogDocument.HasStatus(process.LogDocId,
-                            LogDocumentStatusEnum.SUFFICIENT_DOCUMENT_RECEIVED_TO_START_MONITORING_USER_DOCUMENT_ALLOW_NFE_MANIFESTATION_44.GetHashCode(),
-                            LogDocumentStatusEnum.WAITING_FOR_RECEIPT_OF_MEND_47.GetHashCode()));
+                            LogDocumentStatusEnum.EntryFailed.GetHashCode(),
+                            LogDocumentStatusEnum.EntryRejectedConfirmation.GetHashCode()));
                 }
             }
 

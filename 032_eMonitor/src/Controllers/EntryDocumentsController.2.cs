@@ -216,21 +216,21 @@ namespace eMonitor.Controllers
                         var hist = EventsHelper.ChooseLogDocumentStatusEnumByTpEvento((EventEnum)(int)doc.ManifestationHistory.Last().TpEvento);
                         switch (hist)
                         {
-                            case LogDocumentStatusEnum.ConfirmedOperation:
+                            case LogDocumentStatusEnum.OperationConfirm:
                                 entryDocumentsGrid.Manifestation = "status_green";
-                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.ConfirmedOperation.GetDescription();
+                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.OperationConfirm.GetDescription();
                                 break;
-                            case LogDocumentStatusEnum.NotPerformed:
+                            case LogDocumentStatusEnum.OperationNotConfirmed:
                                 entryDocumentsGrid.Manifestation = "status_red";
-                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.NotPerformed.GetDescription();
+                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                                 break;
                             case LogDocumentStatusEnum.IncompleteDocument:
                                 entryDocumentsGrid.Manifestation = "status_orange";
                                 entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.IncompleteDocument.GetDescription();
                                 break;
-                            case LogDocumentStatusEnum.UnknowOperation:
+                            case LogDocumentStatusEnum.OperationUnknown:
                                 entryDocumentsGrid.Manifestation = "status_yellow";
-                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.UnknowOperation.GetDescription();
+                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.OperationUnknown.GetDescription();
                                 break;
                         }
                     }

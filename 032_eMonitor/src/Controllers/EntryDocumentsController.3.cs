@@ -121,19 +121,19 @@ namespace eMonitor.Controllers
                 {
                     case Events.EventEnum.Ciência:
                         documentGrid.Manifestation = "status_green";
-                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.RejeitadaByMonitor);
+                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationKnowledge);
                         break;
                     case Events.EventEnum.NãoRealizada:
                         documentGrid.Manifestation = "status_red";
-                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.RejectedOperation);
+                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationNotConfirmed);
                         break;
                     case Events.EventEnum.OperaçãoDesconhecida:
                         documentGrid.Manifestation = "status_orange";
-                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.UnknowingOperation);
+                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationUnknown);
                         break;
                     case Events.EventEnum.Confirmação:
                         documentGrid.Manifestation = "status_yellow";
-                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationConfirmed);   
+                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationConfirm);   
                         break;
                     default:
                         documentGrid.Manifestation = "status_gray";
@@ -171,11 +171,11 @@ namespace eMonitor.Controllers
                 {
                     case Events.EventEnum.CTeEventManifesto:
                         documentGrid.Manifestation = "status_blue";
-                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.CTeUnknowingOperation);
+                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.ServiceInDisagreement);
                         break;
                     case Events.EventEnum.CTeEventCancelamento:
                         documentGrid.Manifestation = "status_red";
-                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.CTeRejectedOperation);
+                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.CancelServiceInDisagreement);
                         break;
                     default:
                         documentGrid.Manifestation = "status_gray";
@@ -211,7 +211,7 @@ namespace eMonitor.Controllers
                 {
                     case Events.EventEnum.MDFeEventMDFeTerminadoCompra:
                         documentGrid.Manifestation = "status_darkblue";
-                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.MDFeTerminadoCompra);
+                        documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.Closed);
                         break;
                     default:
                         documentGrid.Manifestation = "status_gray";

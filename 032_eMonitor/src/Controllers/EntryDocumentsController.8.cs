@@ -556,7 +556,7 @@ namespace eMonitor.Controllers
                 // filter, a new one on authorized entries is used.
                 var filter = (EntryDocumentsFilterModel)Helper.GetObjectInSession("EntryDocumentsFilterModel") ?? new EntryDocumentsFilterModel(LoadJobs())
                 {
-                    StatusId = (int)LogDocumentStatusEnum.EntradaAutorizada
+                    StatusId = (int)LogDocumentStatusEnum.EntryAuthorized
                 };
 
                 var model = filter;

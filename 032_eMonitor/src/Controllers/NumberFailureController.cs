@@ -180,7 +180,7 @@ namespace eMonitor.Controllers
             DataTable dtJobs = Helper.GetJobs(true);
 
             //jobs
-            var jobsOut = new SelectList(dtJobs.Select($"KIND = {(int)TorrelioJobType.OUTPUT}", "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
+            var jobsOut = new SelectList(dtJobs.Select($"KIND = {(int)TorrelioJobType.NFe}", "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
 
             model.LoadJobs(jobsOut);
             model.SelectedIds = documentIds;
@@ -481,7 +481,7 @@ namespace eMonitor.Controllers
             {
                 for (int i = 0; i < set.Rows.Count; i++)
                 {
-                    if (Convert.ToInt32(set.Rows[i]["KIND"]).IsIn((int)JalvaTec.eForms.VO.Job.TorrelioJobType.OUTPUT))
+                    if (Convert.ToInt32(set.Rows[i]["KIND"]).IsIn((int)JalvaTec.eForms.VO.Job.TorrelioJobType.NFe))
                     {
                         string certName = set.Rows[i]["CERTNAME"].ToString();
 

@@ -130,7 +130,7 @@ namespace eMonitor.Controllers
                 // the process in Autorizado status. Namespaces are removed first so that
                 // FindElement can match "nProt" by its plain name. If the document has no
                 // authorized process, the failure surfaces as a generic error.
-                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
+                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
                 var autorized = processService.GetProcess(documentProcessId);
                 XDocument automXml = XDocument.Parse(uUtil.RemoveNamespaceFromXml(autorized.AutXml));
                 var protNumber = automXml.FindElement("nProt").ValueOrDefault();
@@ -184,8 +184,8 @@ namespace eMonitor.Controllers
             try
             {
                 var job = jobService.FindTorrelioJobByCode(jobId);
-                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
-                var documentProcessIdInsucesso = processService.GetProcessId(documentId, LogDocumentStatusEnum.EntregaInsucesso);
+                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
+                var documentProcessIdInsucesso = processService.GetProcessId(documentId, LogDocumentStatusEnum.Insuccess);
                 var autorized = processService.GetProcess(documentProcessId);
 
                 // The given nProtIE is passed in and may be replaced by the protocol found for the

@@ -160,9 +160,9 @@ namespace eMonitor.Controllers
 						DocKey = process.DocumentKey,
 						JobId = process.JobID,
 						DocumentId = process.LogDocId,
-						Canceled = service.HasStatus(process.LogDocId, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.Canceled, LogDocumentStatusEnum.CanceledAsyncronously }),
+						Canceled = service.HasStatus(process.LogDocId, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.Cancelled, LogDocumentStatusEnum.CanceledAsyncronously }),
 						Closed = service.HasStatus(process.LogDocId, LogDocumentStatusEnum.Closed),
-						Forbidden = service.HasStatus(process.LogDocId, LogDocumentStatusEnum.AutorizedException)
+						Forbidden = service.HasStatus(process.LogDocId, LogDocumentStatusEnum.Forbidden)
 					};
 
 					// GetPdfDocument is expected to leave the PDF bytes in Session[TempBuffer] for
@@ -584,7 +584,7 @@ namespace eMonitor.Controllers
 
 				// Status filters 108 and 109 keep only documents in the blocked state.
 				if(form.StatusId == 108 || form.StatusId == 109)
-					docsFiltered = docsFiltered.Where(x => x.DocumentStatus == (int)LogDocumentStatusEnum.DocumentBlocked);
+					docsFiltered = docsFiltered.Where(x => x.DocumentStatus == (int)LogDocumentStatusEnum.Blocked);
 
 				return docsFiltered.Select(x => new LogDocumentForActionVO()
 				{

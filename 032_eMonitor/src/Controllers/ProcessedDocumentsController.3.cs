@@ -257,21 +257,21 @@ namespace eMonitor.Controllers
                             LogDocumentStatusEnum statusEvent = EventsHelper.ChooseLogDocumentStatusEnumByTpEvento((JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum)content.ManifestationHistory.Last().TpEvento);                        
                             switch (statusEvent)
                             {
-                                case LogDocumentStatusEnum.OnAir:
+                                case LogDocumentStatusEnum.OperationConfirm:
                                     docModel.Manifestation = "status_green";
-                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.OnAir);
+                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.OperationConfirm);
                                     break;
-                                case LogDocumentStatusEnum.NotDone:
+                                case LogDocumentStatusEnum.OperationNotConfirmed:
                                     docModel.Manifestation = "status_red";
-                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.NotDone);
+                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.OperationNotConfirmed);
                                     break;
-                                case LogDocumentStatusEnum.WarningNfe:
+                                case LogDocumentStatusEnum.OperationKnowledge:
                                     docModel.Manifestation = "status_orange";
-                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.WarningNfe);
+                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.OperationKnowledge);
                                     break;
-                                case LogDocumentStatusEnum.Success:
+                                case LogDocumentStatusEnum.OperationUnknown:
                                     docModel.Manifestation = "status_yellow";
-                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.Success);
+                                    docModel.ManifestationTitle = JalvaTec.Util.Extension.GetDescription(LogDocumentStatusEnum.OperationUnknown);
                                     break;
                                 default:
                                     break;

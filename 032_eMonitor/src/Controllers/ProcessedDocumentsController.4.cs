@@ -110,19 +110,19 @@ namespace eMonitor.Controllers
                 {
                     case EventEnum.RespostaConfirmacaoOperacao:
                         documentGrid.Manifestation = "status_green";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.Confirmado.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationConfirm.GetDescription();
                         break;
                     case EventEnum.RespostaNaoRealizada:
                         documentGrid.Manifestation = "status_red";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.NaoRealizado.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                         break;
                     case EventEnum.RespostaOperacaoNaoRealizada:
                         documentGrid.Manifestation = "status_orange";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperacaoNaoRealizada.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                         break;
                     case EventEnum.RespostaDesconhecimentoOperacao:
                         documentGrid.Manifestation = "status_yellow";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.Desconhecimento.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationUnknown.GetDescription();
                         break;
                     case EventEnum.Desconhecida:
                     default:
@@ -143,25 +143,25 @@ namespace eMonitor.Controllers
         {
             switch (logDocumentStatusEnum)
             {
-                case LogDocumentStatusEnum.PendenteDPEC:
+                case LogDocumentStatusEnum.DPECCreated:
                     return "stop";
-                case LogDocumentStatusEnum.Transmitir_Evento_DPEC:
+                case LogDocumentStatusEnum.EPECPendingSync:
                     return "true";
-                case LogDocumentStatusEnum.Aguardando_DPEC:
+                case LogDocumentStatusEnum.ContingencyInProcess:
                     return "warningsymbol";
-                case LogDocumentStatusEnum.Erro_DPEC:
+                case LogDocumentStatusEnum.DPECRejected:
                     return "errorsymbol";
-                case LogDocumentStatusEnum.Gerado_EPEC:
+                case LogDocumentStatusEnum.EPECCreated:
                     return "stop";
-                case LogDocumentStatusEnum.Sucesso_EPEC_Evento:
+                case LogDocumentStatusEnum.EPECAuthorized:
                     return "true";
-                case LogDocumentStatusEnum.Sucesso_DPEC_Evento:
+                case LogDocumentStatusEnum.DPECAuthorized:
                     return "warningsymbol";
-                case LogDocumentStatusEnum.Insucesso_EPEC_Evento:
+                case LogDocumentStatusEnum.EPECRejected:
                     return "errorsymbol";
-                case LogDocumentStatusEnum.Sucesso_DPEC:
-                case LogDocumentStatusEnum.Insucesso_DPEC:
-                case LogDocumentStatusEnum.Sucesso_EPEC:
+                case LogDocumentStatusEnum.PrintedInDPEC:
+                case LogDocumentStatusEnum.DPECAborted:
+                case LogDocumentStatusEnum.PrintedInEPEC:
                 default:
                     return "false";
             }

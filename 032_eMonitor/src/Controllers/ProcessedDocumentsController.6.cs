@@ -73,9 +73,9 @@ namespace eMonitor.Controllers
                     // first document that fails these checks rejects the whole request.
                     if (
                         document.Kind != LogDocumentStatusEnum.SignatureSuccess &&
-                        document.Kind != LogDocumentStatusEnum.ContingencyByOut &&
+                        document.Kind != LogDocumentStatusEnum.Contingency &&
                         document.Kind != LogDocumentStatusEnum.SignatureFail &&
-                        document.Kind != LogDocumentStatusEnum.ERPSucceeded &&
+                        document.Kind != LogDocumentStatusEnum.Integrated &&
                         document.Kind != LogDocumentStatusEnum.ERPFail &&
                         document.Kind != LogDocumentStatusEnum.PrintServerIdentified &&
                         document.Kind != LogDocumentStatusEnum.PrintServerNotIdentified &&
@@ -364,14 +364,14 @@ namespace eMonitor.Controllers
                 var documents = this.GetDocumentsFromAction(documentIds, allSearch, filter);
 
                 //Verificando se em algum documento está sendo cancelado. Documentos que estão com status cancelados não podem ser impressos
-                int cancelledDocuments = documents.Count(x => x.Kind == LogDocumentStatusEnum.Canceled);
+                int cancelledDocuments = documents.Count(x => x.Kind == LogDocumentStatusEnum.Cancelled);
                 if (cancelledDocuments > 0) return JsonValidationError(string.Empty, Language.ProcessedDocumentsCannotPrintCancelled);
 
                 List<PDFPrintingItemVO> items = new List<PDFPrintingItemVO>();
                 // This check uses the status of the search filter, not of each document. When the
                 // filter status is not in the list, every selected document must have emission
                 // type "2" or "5". An empty selection never passes that second branch.
-                Boolean printColdCondition = ((LogDocumentStatusEnum)filter.StatusId).IsIn(LogDocumentStatusEnum.SignatureSuccess, LogDocumentStatusEnum.ContingencyByOut, LogDocumentStatusEnum.SignatureFail, LogDocumentStatusEnum.ERPSucceeded, LogDocumentStatusEnum.ERPFail, LogDocumentStatusEnum.PrintServerNotIdentified, LogDocumentStatusEnum.CSTATReportDocSend, (LogDocumentStatusEnum)233, LogDocumentStatusEnum.PrintServerIdentified)
+                Boolean printColdCondition = ((LogDocumentStatusEnum)filter.StatusId).IsIn(LogDocumentStatusEnum.SignatureSuccess, LogDocumentStatusEnum.Contingency, LogDocumentStatusEnum.SignatureFail, LogDocumentStatusEnum.Integrated, LogDocumentStatusEnum.ERPFail, LogDocumentStatusEnum.PrintServerNotIdentified, LogDocumentStatusEnum.CSTATReportDocSend, (LogDocumentStatusEnum)233, LogDocumentStatusEnum.PrintServerIdentified)
                                             || documents.Count > 0 && documents.All(d => DocKeyHelper.GetEmissionTypeFromDocumentKey(d.DocKey).IsEqualsAny("2", "5"));
 
                 if (!printColdCondition)
@@ -526,11 +526,11 @@ namespace eMonitor.Controllers
                     // A single document outside these kinds, without a CSTAT error, rejects the
                     // whole batch before any remoting is called.
                     if (document.Kind != LogDocumentStatusEnum.PrintServerFail &&
-                        document.Kind != LogDocumentStatusEnum.ERPIntegrationFail &&
-                        document.Kind != LogDocumentStatusEnum.ContingencyByOut &&
+                        document.Kind != LogDocumentStatusEnum.ERPFail &&
+                        document.Kind != LogDocumentStatusEnum.Contingency &&
                         document.Kind != LogDocumentStatusEnum.RecoveryToBackup &&
                         document.Kind != LogDocumentStatusEnum.BatchFileGeneration &&
-                        document.Kind != LogDocumentStatusEnum.ContingencyByTimeOut &&
+                        document.Kind != LogDocumentStatusEnum.Contingency &&
                         !status.Equals("error") &&
                         !(document.Kind == LogDocumentStatusEnum.BatchFileRemotingResponse))
                     {

@@ -41,7 +41,7 @@ namespace eMonitor.Controllers
                 var reprocInfo = service.FindReprocessInformationsByDocId(docId);
                 var reprocType =Convert.ToInt32(reprocInfo.ElementAtOrDefault(3));
                
-                if ((LogDocumentStatusEnum?)service.GetParentStatusByDocumentKey(docId) ==  LogDocumentStatusEnum.Autorizado && reprocType != (int) ReprocType.EPEC)
+                if ((LogDocumentStatusEnum?)service.GetParentStatusByDocumentKey(docId) ==  LogDocumentStatusEnum.Authorized && reprocType != (int) ReprocType.EPEC)
                 {
 
                     var mailFrom = uUtil.ObterConfiguracao("From");
@@ -97,7 +97,7 @@ namespace eMonitor.Controllers
             var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
             switch ((LogDocumentStatusEnum)filter.StatusId)
             {
-                case LogDocumentStatusEnum.Autorizado:
+                case LogDocumentStatusEnum.Authorized:
                     break;
                 default:
                     return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
             var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
             switch ((LogDocumentStatusEnum)filter.StatusId)
             {
-                case LogDocumentStatusEnum.Autorizado:
+                case LogDocumentStatusEnum.Authorized:
                     break;
                 default:
                     return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
@@ -170,7 +170,7 @@ namespace eMonitor.Controllers
             // Buscando informações para tela proPedido
             var documentId = documentIds.FirstOrDefault();
             // Properly get the ProcessId from the document id and what is the last process registered for processing outcome
-            var processId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
+            var processId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
             var process = processService.GetProcess(processId);
             var xmlDoc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(process.AutXml));
             var protNfe = xmlDoc.FindElement("nProt").ValueOrDefault();
@@ -222,9 +222,9 @@ namespace eMonitor.Controllers
             var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
             switch ((LogDocumentStatusEnum)filter.StatusId)
             {
-                case LogDocumentStatusEnum.Autorizado:
-                case LogDocumentStatusEnum.AuthorizedEvent:
-                case LogDocumentStatusEnum.CorrectionLetter:
+                case LogDocumentStatusEnum.Authorized:
+                case LogDocumentStatusEnum.EventAuthorized:
+                case LogDocumentStatusEnum.CCe:
                     break;
                 default:
                     return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado, Evento Autorizado ou Carta de Correção para ter acesso a esta ação.");
@@ -382,7 +382,7 @@ namespace eMonitor.Controllers
             var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel") ?? new DocumentsFilterModel(LoadJobs()) { StatusId = 21 };
             switch ((LogDocumentStatusEnum)filter.StatusId)
             {
-                case LogDocumentStatusEnum.Autorizado:
+                case LogDocumentStatusEnum.Authorized:
                     break;
                 default:
                     return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
@@ -402,7 +402,7 @@ namespace eMonitor.Controllers
             }
 
             // Properly get the ProcessId from the document id and what is the last process registered for processing outcome
-            var processId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
+            var processId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
             var process = processService.GetProcess(processId);
 
             var xmlDoc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(process.AutXml));

@@ -270,7 +270,7 @@ namespace eMonitor.Controllers
                     break;
                 case TorrelioJobType.Product:
                 case TorrelioJobType.Service:
-                case TorrelioJobType.Cte:
+                case TorrelioJobType.CTe:
                 case TorrelioJobType.Invoice:
                     result[MonitorActionConstants.ProcessedDocumentsNullify] = "hide";
                     result[MonitorActionConstants.ProcessedDocumentsRequestOfExtension] = "hide";
@@ -378,7 +378,7 @@ namespace eMonitor.Controllers
 
             // Only the latest status counts, so an earlier error that was later resolved does not
             // set HasError.
-            ViewBag.HasError = (logDocumentService.FindLatestLogDocumentStatus(documentId) == LogDocumentStatusEnum.ERROR);
+            ViewBag.HasError = (logDocumentService.FindLatestLogDocumentStatus(documentId) == LogDocumentStatusEnum.Failed);
             return PartialView("_Detail", model);
         }
 

@@ -53,7 +53,7 @@ namespace eMonitor.Controllers
                 model.DocumentNumber = logDocument.DocumentNumber;
                 model.DocumentKey = logDocument.DocumentKey;
 
-                process = processService.GetProcess(processService.GetProcessId(model.DocumentId, LogDocumentStatusEnum.Todos));
+                process = processService.GetProcess(processService.GetProcessId(model.DocumentId, LogDocumentStatusEnum.All));
             }
             else
             {

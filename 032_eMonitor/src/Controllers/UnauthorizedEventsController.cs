@@ -69,7 +69,7 @@ namespace eMonitor.Controllers
             // then NAME). The value field is the row's first column and the text field is its
             // second.
             SelectList lstJobs = new SelectList(jobs.Select(
-            jobType == -1 ? string.Format("(KIND NOT IN ({0},{1},{2},{3},{4},{5},{6},{7})) OR KIND = -1 OR SORTER = 0", 0, 2, 3, 5, (int)TorrelioJobType.EntryNFe, (int)TorrelioJobType.EntryCTe, (int)TorrelioJobType.EntryMDFe, (int)TorrelioJobType.CTeOs) : jobType == 6 ? string.Format("KIND IN ({0},{1},{2},{3}) OR SORTER = 0", (int)TorrelioJobType.EntryNFe, (int)TorrelioJobType.EntryCTe, (int)TorrelioJobType.EntryMDFe, (int)TorrelioJobType.CTeOs) : string.Format("KIND = {0} OR SORTER = 0", jobType), "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
+            jobType == -1 ? string.Format("(KIND NOT IN ({0},{1},{2},{3},{4},{5},{6},{7})) OR KIND = -1 OR SORTER = 0", 0, 2, 3, 5, (int)TorrelioJobType.EntryNFe, (int)TorrelioJobType.EntryCTe, (int)TorrelioJobType.EntryMDFe, (int)TorrelioJobType.EntryCTeOS) : jobType == 6 ? string.Format("KIND IN ({0},{1},{2},{3}) OR SORTER = 0", (int)TorrelioJobType.EntryNFe, (int)TorrelioJobType.EntryCTe, (int)TorrelioJobType.EntryMDFe, (int)TorrelioJobType.EntryCTeOS) : string.Format("KIND = {0} OR SORTER = 0", jobType), "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
             return new JsonResult { Data = lstJobs, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }
         #endregion
@@ -120,7 +120,7 @@ namespace eMonitor.Controllers
                         statusJobGrid.AddRange(LoadStatusEntryCTeJob());
                         break;
 
-                    case TorrelioJobType.CTeOs:
+                    case TorrelioJobType.EntryCTeOS:
                         statusJobGrid.AddRange(LoadStatusCTeOSJob());
                         break;
 
@@ -310,7 +310,7 @@ namespace eMonitor.Controllers
             // Only jobs of these seven kinds are offered for this page. This is stricter than
             // GetJobsByJobType, which also adds SORTER 0 rows.
             return new SelectList(jobs.Select(string.Format("KIND IN ({0},{1},{2},{3},{4},{5},{6})",
-                (int)TorrelioJobType.CTe, (int)TorrelioJobType.MDFe, (int)TorrelioJobType.NFe, (int)TorrelioJobType.EntryNFe, (int)TorrelioJobType.EntryCTe, (int)TorrelioJobType.EntryMDFe, (int)TorrelioJobType.CTeOs)).ToList(), "ItemArray[0]", "ItemArray[1]");
+                (int)TorrelioJobType.CTe, (int)TorrelioJobType.MDFe, (int)TorrelioJobType.NFe, (int)TorrelioJobType.EntryNFe, (int)TorrelioJobType.EntryCTe, (int)TorrelioJobType.EntryMDFe, (int)TorrelioJobType.EntryCTeOS)).ToList(), "ItemArray[0]", "ItemArray[1]");
         }
         #endregion
 

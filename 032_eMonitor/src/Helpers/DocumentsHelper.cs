@@ -144,7 +144,7 @@ namespace eMonitor.Helpers
 
                 // A document already processed by ColdPrint is never regenerated; the user gets
                 // Msg007 instead of a file.
-                if (logDocumentService.HasStatus(vo.LogDocID, LogDocumentStatusEnum.Processed_by_ColdPrint))
+                if (logDocumentService.HasStatus(vo.LogDocID, LogDocumentStatusEnum.Colded))
                 {
                     return SetActionResult(controller, vo.AccessKey, string.Empty, string.Format(Language.ProcessedDocumentsGetFileCold_Msg007));
                 }

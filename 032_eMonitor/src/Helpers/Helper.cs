@@ -364,11 +364,11 @@ namespace eMonitor.Helpers
             IDictionary<int, string> JobKinds = new Dictionary<int, string>();
 
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Forms, "Forms");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Nfe, "NFe");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Dps, "DPS");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Fps, "FPS");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.NFe, "NFe");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.DPS, "DPS");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.FPS, "FPS");
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.CTe, "CTe");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.FilterApplication, "Filter");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Filter, "Filter");
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Entry, "Entry");
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.MDFe, "MDFe");
             // These kinds are offsets from MDFe. Each resulting value must differ from every other
@@ -1121,7 +1121,7 @@ namespace eMonitor.Helpers
         {
             switch (kind)
             {
-                case TorrelioJobType.Nfe:
+                case TorrelioJobType.NFe:
                     return ProcessorEnum.TORRELIORule;
                 case TorrelioJobType.CTe:
                     return ProcessorEnum.CTEProcessor;
@@ -1188,10 +1188,10 @@ namespace eMonitor.Helpers
             // KIND = -1 is included so that the "All" row is counted on purpose. The threshold
             // above removes it again.
             if (jobs.Select(string.Format("KIND = {0} OR KIND = {1} OR KIND = {2} OR KIND = {3} OR KIND = -1",
-                (int)TorrelioJobType.EntryNfe,
-                (int)TorrelioJobType.EntryCte,
+                (int)TorrelioJobType.EntryNFe,
+                (int)TorrelioJobType.EntryCTe,
                 (int)TorrelioJobType.EntryMDFe,
-                (int)TorrelioJobType.EntryOSCte)).Length <= defaultRowCount)
+                (int)TorrelioJobType.EntryCTeOS)).Length <= defaultRowCount)
             {
                 menus.Remove(menus.Find(m => m.Key == "documentEntry"));
                 menus.Remove(menus.Find(m => m.Key == "invalidEntry"));

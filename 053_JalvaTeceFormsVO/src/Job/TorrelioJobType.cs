@@ -59,7 +59,19 @@ namespace JalvaTec.eForms.VO.Job
         /// Entry CT-e OS
         /// </summary>
         [Description("Entry CT-e OS")]
-        EntryCTeOS = 12
+        EntryCTeOS = 12,
+        // Kinds the eMonitor screens read; their stored KIND values are not known from the code.
+        Product = 13,
+        Service = 14,
+        Invoice = 15,
+        OCR = 16,
+        Contingency = 17,
+        ProductBranch = 18,
+        ServiceBranch = 19,
+        CteBranch = 20,
+        NfseBranch = 21,
+        POSIntegrador = 22,
+        Event = 23
 
     }
 }

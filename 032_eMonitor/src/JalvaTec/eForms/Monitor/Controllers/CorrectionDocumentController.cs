@@ -61,8 +61,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
             try
             {
                 _command = command;
-                form.JobType = JalvaTec.eForms.VO.Job.TorrelioJobType.EXPORTATION.GetHashCode();
-                form.StatusId = LogDocumentStatusEnum.AUTHORIZED.GetHashCode();
+                form.JobType = JalvaTec.eForms.VO.Job.TorrelioJobType.NFe.GetHashCode();
+                form.StatusId = LogDocumentStatusEnum.Authorized.GetHashCode();
                 form.OnlyCurrentStatus = true;
                 var service = ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument) as ILogDocumentService;
 
@@ -635,7 +635,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
             var dtResult = Helper.GetJobs(true);
 
             var jobList = dtResult.Select(string.Format("KIND = {0} OR KIND = -1",
-                JalvaTec.eForms.VO.Job.TorrelioJobType.EXPORTATION.GetHashCode()), "SORTER ASC, NAME ASC").ToList();
+                JalvaTec.eForms.VO.Job.TorrelioJobType.NFe.GetHashCode()), "SORTER ASC, NAME ASC").ToList();
             var jobs = new SelectList(jobList, "ItemArray[0]", "ItemArray[1]");
             return jobs;
         }
@@ -757,7 +757,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 filterModel.CNPJRange = form.CNPJ;
                 filterModel.SeriesRange = form.Serie != null ? form.Serie.Replace(".", string.Empty) : string.Empty;
                 filterModel.DocNumberRange = form.DocumentNumber != null ? form.DocumentNumber.Replace(".", string.Empty) : string.Empty;
-                filterModel.StatusKind = LogDocumentStatusEnum.AUTHORIZED;
+                filterModel.StatusKind = LogDocumentStatusEnum.Authorized;
                 filterModel.CorrectionStatusKind = (eForms.Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum)Convert.ToInt16(form.CorrectionStatusId);
                 filterModel.CurrentStatus = form.OnlyCurrentStatus;
                 filterModel.DocKey = form.DocKey;
@@ -895,21 +895,21 @@ namespace JalvaTec.eForms.Monitor.Controllers
                             var status = Services.Business.Events.EventsHelper.ChooseLogDocumentStatusEnumByTpEvento((eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum)doc.ManifestationHistory.Last().TpEvento);
                             switch (status)
                             {
-                                case LogDocumentStatusEnum.CONFIRMED_OPERATION:
+                                case LogDocumentStatusEnum.OperationConfirm:
                                     vo.Manifestation = "status_green";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.CONFIRMED_OPERATION.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationConfirm.GetDescription();
                                     break;
-                                case LogDocumentStatusEnum.NOT_DONE_OPERATION:
+                                case LogDocumentStatusEnum.OperationNotConfirmed:
                                     vo.Manifestation = "status_red";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.NOT_DONE_OPERATION.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                                     break;
-                                case LogDocumentStatusEnum.UNKNOWN_OPERATION:
+                                case LogDocumentStatusEnum.OperationUnknown:
                                     vo.Manifestation = "status_orange";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.UNKNOWN_OPERATION.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationUnknown.GetDescription();
                                     break;
-                                case LogDocumentStatusEnum.AWARE:
+                                case LogDocumentStatusEnum.OperationKnowledge:
                                     vo.Manifestation = "status_yellow";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.AWARE.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationKnowledge.GetDescription();
                                     break;
                             }
                         }
