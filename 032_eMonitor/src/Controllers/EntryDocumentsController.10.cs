@@ -136,11 +136,11 @@ namespace eMonitor.Controllers
                         // case, so "MDFe...", "NFe..." and "CTe..." keys all match. For example, a
                         // key "CTe123" becomes "cte123" and selects the CT-e cancel event.
                         if (downloadDocument.DocumentKey.ToLower().StartsWith("mdfe"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_CANCEL_MDFE);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeCancel);
                         else if (downloadDocument.DocumentKey.ToLower().StartsWith("nfe"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CANCEL);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc);
                         else if (downloadDocument.DocumentKey.ToLower().StartsWith("cte"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCEL);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc);
 
                         // Cancellation events are read from the event's own process data, not from
                         // the document's process record. The "Event" call type in the "2" branch
@@ -173,7 +173,7 @@ namespace eMonitor.Controllers
                         // for the document. It then loads that event's XML through its
                         // ProcessDataID. Only the event type, the variable name and the default
                         // file prefix differ between cases.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_CLOSURE_MDFE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeClosing);
 
                         // The content served is the event's legacy document, so the "1" and "2"
                         // branches both work on the event XML and not on the document XML.
@@ -204,7 +204,7 @@ namespace eMonitor.Controllers
                     {
                         // Driver-inclusion event of an MDF-e. The type is fixed, so no key-prefix
                         // check is done here.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_INCLUSAO_CONDUTOR);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeConductorInclusion);
                         var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -229,7 +229,7 @@ namespace eMonitor.Controllers
                     {
                         // DF-e inclusion event of an MDF-e. Its fallback name starts with
                         // "Evento-" rather than "Proc-Evento-".
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_INCLUSAO_DFE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeDFeInclusion);
                         var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -259,9 +259,9 @@ namespace eMonitor.Controllers
                         // Keys are lower-cased before the prefix test, so "NFe" and "nfe" keys
                         // behave the same.
                         if (downloadDocument.DocumentKey.ToLower().StartsWith("nfe"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CC_E);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe);
                         else if (downloadDocument.DocumentKey.ToLower().StartsWith("cte"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CC_E);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe);
 
                         // The event XML is loaded from whatever ProcessDataID the chosen event
                         // carries.
@@ -288,7 +288,7 @@ namespace eMonitor.Controllers
                     {
                         // Multimodal event of a CT-e. Its lookup is fixed to the CT-e event type
                         // whatever the key prefix.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ENV_MULTI_MODAL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeMultimodal);
                         var multiModalData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -313,7 +313,7 @@ namespace eMonitor.Controllers
                     {
                         // From here the cases read events by fixed NF-e or CT-e event types, never
                         // by key prefix.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PRESTACAO_SERVICO_EM_DESACORDO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeServiceDeliveryInDisagreement);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -335,7 +335,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventCancelServiceDeliveryInDisagreement:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANC_PRESTACAO_SERVICO_EM_DESACORDO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeCancelServiceDeliveryInDisagreement);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -358,7 +358,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventInsuccess:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INSUCESSO_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeInsuccess);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -380,7 +380,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventCancelInsuccess:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAR_INSUCESSO_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancelInsuccess);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -405,7 +405,7 @@ namespace eMonitor.Controllers
                         // NF-e recipient manifestation events (confirmation, awareness, not
                         // performed, unawareness) each map to their own event type. Each has its
                         // own fallback prefix.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_OPERACAO_CONFIRMADA_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm);
                         var operacaoConfirmadaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -427,7 +427,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventOperationKnowledge:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CIENCIA_OPERACAO_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationKnowledge);
                         var cienciaOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -450,7 +450,7 @@ namespace eMonitor.Controllers
 
                 case EntryDownloadKindEnum.ProcEventOperationNotRealized:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_OPERACAO_NAO_REALIZADA_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationNotConfirmed);
                         var operacaoNaoRealizadaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -474,7 +474,7 @@ namespace eMonitor.Controllers
 
                 case EntryDownloadKindEnum.ProcEventOperationUnknown:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_DESCONHECIMENTO_OPERACAO_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationUnknown);
                         var desconhecimentoOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -497,7 +497,7 @@ namespace eMonitor.Controllers
 
                 case EntryDownloadKindEnum.ProcEventAverbationForExport:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_AVERBACAO_PARA_EXPORTACAO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeAverbationForExport);
                         var averbacaoParaExportacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -521,7 +521,7 @@ namespace eMonitor.Controllers
                     {
                         // Delivery-proof events use "Proc-Evento-" defaults like the
                         // authorization-style names, while most other events use plain "Evento-".
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CONFIRMACAO_COMPROVANTE_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeDeliveryReceipt);
                         var confirmacaoComprovanteEntregaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -543,7 +543,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventCancDeliveryReceipt:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_COMPROVANTE_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancDeliveryReceipt);
                         var cancelamentoComprovanteEntregaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -565,7 +565,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventSuframaSurvey:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SUFRAMA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeSuframaSurvey);
                         var suframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -587,7 +587,7 @@ namespace eMonitor.Controllers
 
                 case EntryDownloadKindEnum.ProcEventSuframaInternalization:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INTERNALIZACAO_SUFRAMA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeSuframaInternalization);
                         var internalizacaoSuframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -610,7 +610,7 @@ namespace eMonitor.Controllers
 
                 case EntryDownloadKindEnum.ProcEventTransportOperationConfirm:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CONFIRMACAO_SERVICO_TRANSPORTE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeOperationConfirm);
                         var enviConfirmacaoServicoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -631,7 +631,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeEffectivePayment:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_EFETIVO_PAGAMENTO_INTEGRAL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEffectivePayment);
                         var pagamentoIntegral = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -653,7 +653,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeImportALCZFM:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMPORTACAO_NMF_E_CZFM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeImportALCZFM);
                         var ImportacaoNMFCZF = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -675,7 +675,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeLossOrTheftEventBySupplier:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeLossOrTheftEventBySupplier);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -696,7 +696,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeNoSupplyWithAdvancePayment:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_NAO_OCORRENCIA_NO_FORNECIMENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeNoSupplyWithAdvancePayment);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -719,7 +719,7 @@ namespace eMonitor.Controllers
                 // document cancellation handled in the earlier cases.
                 case EntryDownloadKindEnum.ProcEventNFeGenericCancellationEvent:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_EVENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc);
                         var Cancelamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -742,7 +742,7 @@ namespace eMonitor.Controllers
                 // fallback prefixes "Evento-TransferenciaCBS-" and "Evento-TransferenciaIBS-".
                 case EntryDownloadKindEnum.ProcEventNFeCBSTransfer:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_CBS);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCBSTransfer);
                         var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -763,7 +763,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeIBSTransfer:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_IBS);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeIBSTransfer);
                         var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -784,7 +784,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFePresumedCreditAppropriation:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_PRESUMIDO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePresumedCreditAppropriation);
                         var ApropriacaoCreditoPresumido = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -805,7 +805,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeLossOrTheftEventByAcquirer:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE_GERAL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeLossOrTheftEventByAcquirer);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -826,7 +826,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeDebitAcceptanceByCreditNote:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ACEITE_DEBITO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeDebitAcceptanceByCreditNote);
                         var aceiteDebito = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -847,7 +847,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeItemImmobilization:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMOBILIZACAO_ITEM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeItemImmobilization);
                         var imobilizacaoItem = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -868,7 +868,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeFuelCreditAppropriation:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_COMBUSTIVEL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeFuelCreditAppropriation);
                         var apropriacaoCreditoCombustivel = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -889,7 +889,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeDependentActivityCreditAppropriation:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_ATIVIDADE_ADQUIRENTE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeDependentActivityCreditAppropriation);
                         var apropriacaoCreditoAtividadeAdquirente = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -912,7 +912,7 @@ namespace eMonitor.Controllers
                 // plain transfer requests above. Each has its own fallback prefix.
                 case EntryDownloadKindEnum.ProcEventNFeIBSTransferFisco:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_IBS_FISCO_ORIGEM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeIBSTransferFisco);
                         var TransferenciaIBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -933,7 +933,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventNFeCBSTransferFisco:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_CBS_FISCO_ORIGEM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCBSTransferFisco);
                         var TransferenciaCBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -956,7 +956,7 @@ namespace eMonitor.Controllers
                 // only the latest event of its own type.
                 case EntryDownloadKindEnum.ProcEventCTePaymentLink:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_VINCULACAO_PAGAMENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTePaymentLink);
                         var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -977,7 +977,7 @@ namespace eMonitor.Controllers
                     break;
                 case EntryDownloadKindEnum.ProcEventCTeCancelPaymentLink:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_VINCULACAO_PAGAMENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeCancelPaymentLink);
                         var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {

@@ -59,7 +59,7 @@ namespace eMonitor.Controllers {
 
                 // Only the manual-declaration event can give true; every other event type falls
                 // through to the final false.
-                if (eventType.IsEqualsAny(EventEnum.Manifestation_DeclaresManuallyNFE_LogDocument1_56)) {
+                if (eventType.IsEqualsAny(EventEnum.NFeOperationConfirm)) {
                     // A blocked document always needs the manifestation, whatever other statuses
                     // it has.
                     if (serviceLogDocument.HasStatus(process.LogDocId, LogDocumentStatusEnum.EntryAuthorized))
@@ -237,7 +237,7 @@ namespace eMonitor.Controllers {
 
                 // Any other event type returns false, even though the connection has already been
                 // loaded.
-                if (eventType == EventEnum.CCE_CTE_23) {
+                if (eventType == EventEnum.CTeCCe) {
                     // Blocked documents always get the event. Otherwise it is generated only when
                     // neither status 44 nor status 47 is present.
                     if (serviceLogDocument.HasStatus(process.LogDocId,
@@ -273,7 +273,7 @@ namespace eMonitor.Controllers {
                     ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument) as ILogDocumentService;
 
                 // Only Cancellation_of_ServiceProvision_58 can give true here.
-                if (eventType == EventEnum.Cancellation_of_ServiceProvision_58) {
+                if (eventType == EventEnum.CTeCancelServiceDeliveryInDisagreement) {
                     if (serviceLogDocument.HasStatus(process.LogDocId,
                         LogDocumentStatusEnum.EntryAuthorized)) return true;
                     else

@@ -44,7 +44,7 @@ namespace eMonitor.Controllers
 
                 ILogDocumentService service = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
 
-                if (eventType == EventEnum.Cancel)
+                if (eventType == EventEnum.NFeCanc)
                 {
                     // An authorized document can always be cancelled, even if other statuses are
                     // also recorded.

@@ -119,19 +119,19 @@ namespace eMonitor.Controllers
                 // "Nenhum" state.
                 switch (document.LastManifestation)
                 {
-                    case Events.EventEnum.Ciência:
+                    case Events.EventEnum.NFeOperationKnowledge:
                         documentGrid.Manifestation = "status_green";
                         documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationKnowledge);
                         break;
-                    case Events.EventEnum.NãoRealizada:
+                    case Events.EventEnum.NFeOperationNotConfirmed:
                         documentGrid.Manifestation = "status_red";
                         documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationNotConfirmed);
                         break;
-                    case Events.EventEnum.OperaçãoDesconhecida:
+                    case Events.EventEnum.NFeOperationUnknown:
                         documentGrid.Manifestation = "status_orange";
                         documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationUnknown);
                         break;
-                    case Events.EventEnum.Confirmação:
+                    case Events.EventEnum.NFeOperationConfirm:
                         documentGrid.Manifestation = "status_yellow";
                         documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.OperationConfirm);   
                         break;
@@ -169,11 +169,11 @@ namespace eMonitor.Controllers
 
                 switch (document.LastManifestation)
                 {
-                    case Events.EventEnum.CTeEventManifesto:
+                    case Events.EventEnum.CTeServiceDeliveryInDisagreement:
                         documentGrid.Manifestation = "status_blue";
                         documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.ServiceInDisagreement);
                         break;
-                    case Events.EventEnum.CTeEventCancelamento:
+                    case Events.EventEnum.CTeCancelServiceDeliveryInDisagreement:
                         documentGrid.Manifestation = "status_red";
                         documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.CancelServiceInDisagreement);
                         break;
@@ -209,7 +209,7 @@ namespace eMonitor.Controllers
 
                 switch (document.LastManifestation)
                 {
-                    case Events.EventEnum.MDFeEventMDFeTerminadoCompra:
+                    case Events.EventEnum.MDFeClosing:
                         documentGrid.Manifestation = "status_darkblue";
                         documentGrid.ManifestationTitle = Extension.GetDescription(LogDocumentStatusEnum.Closed);
                         break;

@@ -39,7 +39,7 @@ namespace eMonitor.Controllers
 
             else
             {
-                this.LoadDataAndSetViewBag(documentIds, allSearch, filter, "Operação não confirmada", Url.Action("OperationNotConfirmed", "EntryDocuments"), Events.EventEnum.OPERATION_UNDONE);
+                this.LoadDataAndSetViewBag(documentIds, allSearch, filter, "Operação não confirmada", Url.Action("OperationNotConfirmed", "EntryDocuments"), Events.EventEnum.NFeOperationNotConfirmed);
 
                 // Reads the document list kept under "Params" after LoadDataAndSetViewBag. The
                 // rest of this action relies on it being a non-null list that lines up with
@@ -58,7 +58,7 @@ namespace eMonitor.Controllers
                         // nSeq is the sequence of the last OPERATION_UNDONE event for this
                         // document. 0 means none exists yet, so the next manifestation is sequence
                         // 1.
-                        int nSeq = GetNseqLastEspecificEvent(documentIds[0], Events.EventEnum.OPERATION_UNDONE);
+                        int nSeq = GetNseqLastEspecificEvent(documentIds[0], Events.EventEnum.NFeOperationNotConfirmed);
                         if (nSeq == 0)
                         {
                             var model =
@@ -66,10 +66,10 @@ namespace eMonitor.Controllers
                                 {
                                     DocumentId = documentIds[0],
                                     DocumentKey = param[0].DocKey,
-                                    EventDescription = Events.EventEnum.OPERATION_UNDONE.GetDescription(),
+                                    EventDescription = Events.EventEnum.NFeOperationNotConfirmed.GetDescription(),
                                     DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
                                     SequenceNumber = "1",
-                                    EventType = Events.EventEnum.OPERATION_UNDONE
+                                    EventType = Events.EventEnum.NFeOperationNotConfirmed
                                 };
 
                             return PartialView("_Justification", model);
@@ -96,13 +96,13 @@ namespace eMonitor.Controllers
                                 // If the latest manifestation is already "operation not
                                 // confirmed", the action view is shown instead of a justification
                                 // for a second one.
-                                if (modelMDFe.LastManifestation == Events.EventEnum.OPERATION_UNDONE) {
+                                if (modelMDFe.LastManifestation == Events.EventEnum.NFeOperationNotConfirmed) {
                                     var model =
                                         new EntryDocumentManifestationModel
                                         {
                                             DocumentId = documentIds[0],
-                                            EventDescription = Events.EventEnum.OPERATION_UNDONE.GetDescription(),
-                                            EventType = Events.EventEnum.OPERATION_UNDONE
+                                            EventDescription = Events.EventEnum.NFeOperationNotConfirmed.GetDescription(),
+                                            EventType = Events.EventEnum.NFeOperationNotConfirmed
                                         };
                                     return PartialView("_ActionOperationNotConfirmed", model);
                                 }
@@ -114,10 +114,10 @@ namespace eMonitor.Controllers
                                         {
                                             DocumentId = documentIds[0],
                                             DocumentKey = param[0].DocKey,
-                                            EventDescription = Events.EventEnum.OPERATION_UNDONE.GetDescription(),
+                                            EventDescription = Events.EventEnum.NFeOperationNotConfirmed.GetDescription(),
                                             DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
                                             SequenceNumber = "2",
-                                            EventType = Events.EventEnum.OPERATION_UNDONE
+                                            EventType = Events.EventEnum.NFeOperationNotConfirmed
                                         };
 
                                     return PartialView("_Justification", model);
@@ -137,9 +137,9 @@ namespace eMonitor.Controllers
                                 new EntryDocumentManifestationModel
                                 {
                                     SequenceNumber = "1",
-                                    EventDescription = Events.EventEnum.OPERATION_UNDONE.GetDescription(),
+                                    EventDescription = Events.EventEnum.NFeOperationNotConfirmed.GetDescription(),
                                     DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
-                                    EventType = Events.EventEnum.OPERATION_UNDONE
+                                    EventType = Events.EventEnum.NFeOperationNotConfirmed
                                 };
 
 
@@ -258,11 +258,11 @@ namespace eMonitor.Controllers
                     // Short-circuit order matters here. The generation check runs only after a
                     // successful or unneeded confirmation, and it also fills cte. The document is
                     // skipped if its job does not process events.
-                    if (confirmIgnoreSefaz && this.GenerateEventServiceInDisagreement(doc.DocumentId, Events.EventEnum.EVT_SERVICE_IN_DISAGREEMENT, out cte) && job.ProcessEvents)
+                    if (confirmIgnoreSefaz && this.GenerateEventServiceInDisagreement(doc.DocumentId, Events.EventEnum.CTeServiceDeliveryInDisagreement, out cte) && job.ProcessEvents)
                     {
                         // An existing disagreement event counts as "already had it", not as an
                         // error.
-                        if (!this.HasEvent(doc.DocumentId, Events.EventEnum.EVT_SERVICE_IN_DISAGREEMENT, 1))
+                        if (!this.HasEvent(doc.DocumentId, Events.EventEnum.CTeServiceDeliveryInDisagreement, 1))
                         {
                             logger.DebugFormat("Gerando evento de 'Prestação de Serviço em Desacordo' para o LogDocId: {0}. Usuário: {1}.", doc.DocumentId, HttpContext.User.Identity.Name);
 
@@ -336,14 +336,14 @@ namespace eMonitor.Controllers
                     return this.JsonValidationError(String.Empty, "Está ação está disponível apenas para documentos de entrada CT-e, atualize ou refaça a pesquisa.");
                 else if (documentIds.Length > 1)
                     return this.JsonValidationError(String.Empty, "Selecione apenas um documento para fazer o evento canc. da prestação de serv. em desacordo.");
-                else if (!this.HasEvent(response[0].DocumentId, Events.EventEnum.EVT_SERVICE_IN_DISAGREEMENT, 1))
+                else if (!this.HasEvent(response[0].DocumentId, Events.EventEnum.CTeServiceDeliveryInDisagreement, 1))
                     return this.JsonValidationError(String.Empty, "Evento não possui uma prestação de desacordo vinculado.");
                 else
                 {
                     Session.Add("Params", response);
 
                     var eventService = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
-                    var events = eventService.FindEventsWithDocumentLegacyByLog(response[0].DocumentId, new Events.EventEnum[] { Events.EventEnum.EVT_SERVICE_IN_DISAGREEMENT });
+                    var events = eventService.FindEventsWithDocumentLegacyByLog(response[0].DocumentId, new Events.EventEnum[] { Events.EventEnum.CTeServiceDeliveryInDisagreement });
 
                     var model = new EntryDocumentsCancelServiceInDisagreementModel();
 
@@ -425,12 +425,12 @@ namespace eMonitor.Controllers
                         }
                     }
 
-                    if (confirmIgnoreSefaz && this.GenerateEventCancelServiceInDisagreement(doc.DocumentId, Events.EventEnum.EVT_CANCEL_SERVICE_IN_DISAGREEMENT, out cte) && job.ProcessEvents)
+                    if (confirmIgnoreSefaz && this.GenerateEventCancelServiceInDisagreement(doc.DocumentId, Events.EventEnum.CTeCancelServiceDeliveryInDisagreement, out cte) && job.ProcessEvents)
                     {
                         // Generation needs no prior cancellation and an existing disagreement
                         // event. If either fails, the document is counted as "already had it",
                         // even when the disagreement event is missing.
-                        if (!this.HasEvent(doc.DocumentId, Events.EventEnum.EVT_CANCEL_SERVICE_IN_DISAGREEMENT, 1) && this.HasEvent(doc.DocumentId, Events.EventEnum.EVT_SERVICE_IN_DISAGREEMENT, 1))
+                        if (!this.HasEvent(doc.DocumentId, Events.EventEnum.CTeCancelServiceDeliveryInDisagreement, 1) && this.HasEvent(doc.DocumentId, Events.EventEnum.CTeServiceDeliveryInDisagreement, 1))
                         {
                             logger.DebugFormat("Gerando evento de 'Cancelamento da Prestação de Serviço em Desacordo' para o LogDocId: {0}. Usuário: {1}.", doc.DocumentId, HttpContext.User.Identity.Name);
 

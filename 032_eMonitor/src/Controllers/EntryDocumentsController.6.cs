@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
                 };
             }
 
-            LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Ciência da operação", Url.Action("KnowledgeOperation", "EntryDocuments"), EventEnum.CiencOp);
+            LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Ciência da operação", Url.Action("KnowledgeOperation", "EntryDocuments"), EventEnum.NFeOperationKnowledge);
 
             var selectedDocuments = (List<LogDocumentForActionVO>)Session["Params"];
 
@@ -201,7 +201,7 @@ namespace eMonitor.Controllers
                 if (documentIds.Length > 1)
                     return JsonValidationError(string.Empty, eMonitor.App_GlobalResources.Language.ProcessDocumentOnlyOneDocument);
 
-                LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Confirmação do Serviço de Transporte", Url.Action("TransportOperationConfirm", "EntryDocuments"), EventEnum.CancelSubst);
+                LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Confirmação do Serviço de Transporte", Url.Action("TransportOperationConfirm", "EntryDocuments"), EventEnum.MDFeOperationConfirm);
 
                 var selectedDocuments = (List<LogDocumentForActionVO>)Session["Params"];
 
@@ -227,7 +227,7 @@ namespace eMonitor.Controllers
                 var xDocument = XDocument.Parse(processVO.Document);
 
                 IList<EventsVO> eventsVo = eventService.FindEventsWithDocumentLegacyByLog(selectedDocumentId,
-                    EventEnum.CancelSubst);
+                    EventEnum.MDFeOperationConfirm);
 
                 var sequenceNumber = eventsVo.OrderBy(x => x.DHRegEvento).Select(x => x.NSeq).LastOrDefault();
 
@@ -274,7 +274,7 @@ namespace eMonitor.Controllers
 
                 var torrelioEntryJob = Helpers.Helper.GetTorrelioEntryJob(new long[] { logDocumentVO.JobId }).First();
 
-                if (GenerateEventTransportOperationConfirm(selectedDocuments.First().DocumentId, EventEnum.CancelSubst, out connectionMdfe))
+                if (GenerateEventTransportOperationConfirm(selectedDocuments.First().DocumentId, EventEnum.MDFeOperationConfirm, out connectionMdfe))
                 {
                     log.DebugFormat("Gerando evento de 'Confirmação do Serviço de Transporte' para o LogDocId: {0}. Usuário: {1}.",
                             selectedDocuments.First().DocumentId, HttpContext.User.Identity.Name);

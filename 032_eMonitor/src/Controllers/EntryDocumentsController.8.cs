@@ -165,7 +165,7 @@ namespace eMonitor.Controllers
                             totSuccess++;
                         }
                     }
-                    else if (ok && GenerateManifestation(vo.DocumentId, EventEnum.ConfirmOperation, out conn))
+                    else if (ok && GenerateManifestation(vo.DocumentId, EventEnum.NFeOperationConfirm, out conn))
                     {
                         short seqReq = 1;
 
@@ -182,7 +182,7 @@ namespace eMonitor.Controllers
                         // above 2, the loop never runs and the document is counted nowhere.
                         while (seqReq <= 2)
                         {
-                            if (!HasEvent(vo.DocumentId, EventEnum.ConfirmOperation, seqReq))
+                            if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationConfirm, seqReq))
                             {
                                 log.DebugFormat("Gerando manifestação de 'Confirmação da Operação' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 
@@ -277,7 +277,7 @@ namespace eMonitor.Controllers
                         while (seqReq <= 2)
                         {
 
-                            if (!HasEvent(vo.DocumentId, EventEnum.UnknownOperation, seqReq))
+                            if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationUnknown, seqReq))
                             {
                                 log.DebugFormat("Gerando manifestação de 'Desconhecimento da Operação' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 
@@ -365,7 +365,7 @@ namespace eMonitor.Controllers
                         while (seqReq <= 2)
                         {
 
-                            if (!HasEvent(vo.DocumentId, EventEnum.OperationNotConfirmed, seqReq))
+                            if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationNotConfirmed, seqReq))
                             {
                                 log.DebugFormat("Gerando manifestação de 'Operação não Confirmada' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 
@@ -435,11 +435,11 @@ namespace eMonitor.Controllers
 
                     // When no awareness manifestation is to be generated, this action falls back
                     // to confirming the document, just like OperationConfirmed does.
-                    if (GenerateManifestation(vo.DocumentId, EventEnum.OperationAwareness, out conn))
+                    if (GenerateManifestation(vo.DocumentId, EventEnum.NFeOperationKnowledge, out conn))
                     {
                         // Awareness uses only sequence 1. An existing event counts the document as
                         // processed instead of moving on to sequence 2.
-                        if (!HasEvent(vo.DocumentId, EventEnum.OperationAwareness, 1))
+                        if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationKnowledge, 1))
                         {
                             log.DebugFormat("Gerando manifestação de 'Ciência da Operação' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 

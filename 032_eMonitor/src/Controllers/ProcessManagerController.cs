@@ -653,14 +653,14 @@ namespace eMonitor.Controllers
 
                 switch (eventEnum)
                 {
-                    case EventEnum.CorrecaoReenvio:
-                    case EventEnum.CorrecaoReenvioAutomatica:
+                    case EventEnum.NFeCCe:
+                    case EventEnum.CTeCCe:
                         eventConfirmationModel.EventName = "Carta de correção";
                         eventConfirmationModel.EventValue = eventEnum.GetHashCode();
                         break;
-                    case EventEnum.CancelamentoReenvio:
-                    case EventEnum.Cancelamento:
-                    case EventEnum.CancelamentoAutomatica:
+                    case EventEnum.CTeCanc:
+                    case EventEnum.NFeCanc:
+                    case EventEnum.NFCeCanc:
                         eventConfirmationModel.EventName = "Cancelamento";
                         eventConfirmationModel.EventValue = eventEnum.GetHashCode();
                         break;

@@ -112,7 +112,7 @@ namespace eMonitor.Controllers
         [HttpPost]
         public ActionResult GenerateInsuccess(long documentId, int jobId, string documentKey, string dateEvent, int sequenceEvent, string justification, string nTentativa, string tpMotivo, string dhTentativaEntrega, string nfKeys, string latitude, string longitude, string hashTentativaEntrega, string dhHashTentativaEntrega)
         {
-            var evDescription = EventEnum.cteInsuccentrega.GetDescription();
+            var evDescription = EventEnum.CTeInsuccess.GetDescription();
             var tpEvent = 110190;
 
             var inputConnection = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
@@ -168,7 +168,7 @@ namespace eMonitor.Controllers
         /// </summary>
         public ActionResult GenerateCancelInsuccess(long documentId, int jobId, string documentKey, string dateEvent, int sequenceEvent, string nProtIE)
         {
-            var evDescription = EventEnum.cteCanceleEntregaDocumento.GetDescription();
+            var evDescription = EventEnum.CTeCancDeliveryReceipt.GetDescription();
             var tpEvent = 110191;
 
             var inputConnection = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);

@@ -610,9 +610,9 @@ namespace eMonitor.Controllers
 		{
 			// All three loss and unidentified events must be pending or received; one missing
 			// event makes the result false.
-			return eventService.HasPendingOrReceivedEvent(docId, EventEnum.EventLegislationLosses, 1) &&
-			 eventService.HasPendingOrReceivedEvent(docId, EventEnum.EventUnidentified, 1) &&
-			 eventService.HasPendingOrReceivedEvent(docId, EventEnum.EventSufferedLosses, 1);
+			return eventService.HasPendingOrReceivedEvent(docId, EventEnum.NFeLossOrTheftEventBySupplier, 1) &&
+			 eventService.HasPendingOrReceivedEvent(docId, EventEnum.Unknown, 1) &&
+			 eventService.HasPendingOrReceivedEvent(docId, EventEnum.NFeLossOrTheftEventByAcquirer, 1);
 		}
 
 		#region [METODOS RELACIONADOS AO CSV]

@@ -440,7 +440,7 @@ namespace eMonitor.Controllers
                     {
                         var statusEvent = doc.ManifestationHistory.LastOrDefault() != null
                             ? doc.ManifestationHistory.LastOrDefault().TpEvento
-                            : (int)EventEnum.MD___UNKNOW;
+                            : (int)EventEnum.Unknown;
                         var newDoc = new LogDocumentManagerVO
                         {
                             DocumentId = doc.DocumentId,

@@ -95,28 +95,28 @@ namespace eMonitor.Controllers
                 case 15:
                     eventsTypes = new EventEnum[]
                     {
-                        EventEnum.ExtensionIcmsRequest,
-                        EventEnum.ExtensionIcmsRequestAnswer
+                        EventEnum.NFeRequestOfExtensionFirstTime,
+                        EventEnum.NFeResponseOfRequestOfExtensionFirstTime
                     };
                     break;
                 case 16:
                     eventsTypes = new EventEnum[]
                     {
-                        EventEnum.ExportingCompanyExtensionIcmsRequest,
-                        EventEnum.ExportingCompanyExtensionIcmsRequestAnswer
+                        EventEnum.NFeRequestOfExtensionSecondTime,
+                        EventEnum.NFeResponseOfRequestOfExtensionSecondTime
                     };
                     break;
                 case 17:
                     eventsTypes = new EventEnum[]
                     {
-                        EventEnum.ExtensionIcmsCancelRequest, 
-                        EventEnum.ExtensionIcmsCancelRequestAnswer
+                        EventEnum.NFeCancelOfRequestOfExtensionFirstTime, 
+                        EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime
                     };
                     break;
                 case 18:
                     eventsTypes = new EventEnum[]{
-                        EventEnum.ExportingCompanyICMSExtensionCancelRequest, 
-                        EventEnum.ExportingCompanyICMSExtensionCancelRequestAnswer
+                        EventEnum.NFeCancelOfRequestOfExtensionSecondTime, 
+                        EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime
                     };
                     break;
                 default:

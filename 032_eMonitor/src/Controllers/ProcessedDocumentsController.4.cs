@@ -108,23 +108,23 @@ namespace eMonitor.Controllers
                 // "Nenhum".
                 switch (document.LastManifestation)
                 {
-                    case EventEnum.RespostaConfirmacaoOperacao:
+                    case EventEnum.NFeOperationConfirm:
                         documentGrid.Manifestation = "status_green";
                         documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationConfirm.GetDescription();
                         break;
-                    case EventEnum.RespostaNaoRealizada:
+                    case EventEnum.NFeOperationNotConfirmed:
                         documentGrid.Manifestation = "status_red";
                         documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                         break;
-                    case EventEnum.RespostaOperacaoNaoRealizada:
+                    case EventEnum.NFeOperationKnowledge:
                         documentGrid.Manifestation = "status_orange";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationKnowledge.GetDescription();
                         break;
-                    case EventEnum.RespostaDesconhecimentoOperacao:
+                    case EventEnum.NFeOperationUnknown:
                         documentGrid.Manifestation = "status_yellow";
                         documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationUnknown.GetDescription();
                         break;
-                    case EventEnum.Desconhecida:
+                    case EventEnum.Unknown:
                     default:
                         documentGrid.Manifestation = "status_gray";
                         documentGrid.ManifestationTitle = "Nenhum";

@@ -104,13 +104,13 @@ namespace eMonitor.Controllers
             }
 
             // Buscando informações para tela proPedido
-            var prorrogacaoProrrogacao = EventEnum.Prorrogacao;
-            var desistenciaProrrogacao = EventEnum.DesistenciaProrrogacao;
+            var prorrogacaoProrrogacao = EventEnum.NFeRequestOfExtensionFirstTime;
+            var desistenciaProrrogacao = EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
             var events = new EventEnum[] { prorrogacaoProrrogacao, desistenciaProrrogacao };
             var documentId = documentIds.FirstOrDefault();
             var eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events).Where(x => x.EventDate != null).OrderBy(x => x.EventDate).Select(x => new ExtensionListModel
             {
-                ExtensaoCancelamento = x.EventType == EventEnum.DesistenciaProrrogacao ? "Desisténcia da Prorrogação" : "Prorrogação",
+                ExtensaoCancelamento = x.EventType == EventEnum.NFeCancelOfRequestOfExtensionFirstTime ? "Desisténcia da Prorrogação" : "Prorrogação",
                 IdRegistroEvento = x.Id,
                 Sequencia = x.NSeq,
                 FusoHorario = null,
@@ -244,7 +244,7 @@ namespace eMonitor.Controllers
                 return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado e de Evento Autorizado.");
             }
 
-            var ev = eventService.FindEventsWithDocumentLegacyByLog(documentId, EventEnum.CartaCorrecao);
+            var ev = eventService.FindEventsWithDocumentLegacyByLog(documentId, EventEnum.NFeCCe);
 
             List<ProcessedDocumentsCCeModel> eventList = new List<ProcessedDocumentsCCeModel>();
 
@@ -307,7 +307,7 @@ namespace eMonitor.Controllers
 
             var logDocMonitorData = logDocService.FindLogDocumentStatus(documentId, userJobs);
 
-            var ev = eventService.FindEventsWithDocumentLegacyByLog(documentId, EventEnum.CartaCorrecao);
+            var ev = eventService.FindEventsWithDocumentLegacyByLog(documentId, EventEnum.NFeCCe);
 
             List<ProcessedDocumentsCCeModel> eventList = new List<ProcessedDocumentsCCeModel>();
 

@@ -52,7 +52,7 @@ namespace eMonitor.Controllers
             long documentId = documentIds.FirstOrDefault();
 
             //Buscar o número da sequencia
-            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.Insuccess);
+            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeInsuccess);
 
             var eventLst = new List<Models.ProcessedDocumentsInsuccessModel>();
 
@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
                 return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado e de Evento Autorizado.");
 
             //Buscar o número da sequencia
-            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CancelInsuccess);
+            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancelInsuccess);
             // The next cancellation sequence comes from earlier cancellations: none gives 1, two
             // earlier ones give 3.
             var nextSequence = events.OrderBy(x => x.DHRegEvento).Select(x => x.NSeq).LastOrDefault();
@@ -203,7 +203,7 @@ namespace eMonitor.Controllers
         private static string getnProtEventInsuccess(JalvaTec.eForms.Services.Business.Events.IEventService eventService, long logDocId, short nextSequence, string nProtIE)
         {
             //Pegar o número de protocolo do evento de insucesso da sequência informada
-            var events = eventService.FindEventsWithDocumentLegacyByLog(logDocId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.Insuccess);
+            var events = eventService.FindEventsWithDocumentLegacyByLog(logDocId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeInsuccess);
             // If several delivery-failure events share the sequence, the most recently registered
             // one supplies the protocol.
             var outputEvent = events.Where(x => x.NSeq == nextSequence).OrderBy(x => x.DHRegEvento).LastOrDefault();

@@ -391,7 +391,7 @@ namespace eMonitor.Controllers
             // The attempt is logged before the event type is validated and before any sending.
             logService.AddAction(documentId, ActionEnum.RequestOfExtensionCancel, user.UserName, user.Domain);
             
-            var events = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST, EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT };
+            var events = new List<EventEnum> { EventEnum.NFeRequestOfExtensionFirstTime, EventEnum.NFeRequestOfExtensionSecondTime };
 
             List<ExtensionListModel> eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events.ToArray())
                                                         .Where(e => e.StatusCode == (int)EventStatusCode.EVENT_DOCUMENT_FOUND_IN_GFX)
@@ -423,10 +423,10 @@ namespace eMonitor.Controllers
             // before the sequence is looked up or anything is queued.
             switch (selectedEvent.EventType)
             {
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST:
+                case (int)EventEnum.NFeRequestOfExtensionFirstTime:
                     tpOutputConnection = 111502;
                     break;
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT:
+                case (int)EventEnum.NFeRequestOfExtensionSecondTime:
                     tpOutputConnection = 111503;
                     break;
                 default:
@@ -443,11 +443,11 @@ namespace eMonitor.Controllers
 
             switch (selectedEvent.EventType)
             {
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST:
-                    events1 = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION }.ToArray();
+                case (int)EventEnum.NFeRequestOfExtensionFirstTime:
+                    events1 = new List<EventEnum> { EventEnum.NFeCancelOfRequestOfExtensionFirstTime }.ToArray();
                     break;
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT:
-                    events1 = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT_J }.ToArray();
+                case (int)EventEnum.NFeRequestOfExtensionSecondTime:
+                    events1 = new List<EventEnum> { EventEnum.NFeCancelOfRequestOfExtensionSecondTime }.ToArray();
                     break;
                 default:
                     // This case cannot be reached, because the switch above has already returned
@@ -533,10 +533,10 @@ namespace eMonitor.Controllers
             switch (requestType)
             {
                 case "0":
-                    events = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST }.ToArray();
+                    events = new List<EventEnum> { EventEnum.NFeRequestOfExtensionFirstTime }.ToArray();
                     break;
                 case "1":
-                    events = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT }.ToArray();
+                    events = new List<EventEnum> { EventEnum.NFeRequestOfExtensionSecondTime }.ToArray();
                     break;
                 default:
                     // An unknown type still reaches the query with no event types. It is rejected

@@ -285,6 +285,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events
         [EventType(Code = "110300")]
         [Description("Vinculação do Pagamento")]
         NFePaymentLink,
+
+        // Debit acceptance by the origin fisco, read by the eMonitor entry download; its event code is not known from the code.
+        [Description("Aceite de Débito pelo Fisco de Origem")]
+        CT_E_EVENT_ACEITE_DEBITO_FISCO_ORIGEM,
         /// <summary>
         /// Fixed at 100 so it stays apart from the implicit sequence; the sequence must not grow
         /// far enough to reach 100.
