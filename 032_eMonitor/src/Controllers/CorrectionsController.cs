@@ -291,7 +291,7 @@ namespace eMonitor.Controllers
                 }
 
                 var sendProcess = processService.GetProcessWithoutLogDocument(correction.ProcessId != InitField.iNumberOpt ? correction.ProcessId : correction.OriginalProcessId);
-                var correctionProcess = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe);
+                var correctionProcess = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend);
 
                 if (sendProcess == null)
                 {
@@ -359,7 +359,7 @@ namespace eMonitor.Controllers
                 }
             }
 
-            var process = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe);
+            var process = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend);
 
             try
             {
@@ -504,7 +504,7 @@ namespace eMonitor.Controllers
                 IProcessService processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Process);
                 ISelderixService selderixService = (ISelderixService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Selderix);
                 var frontEndDocument = selderixService.FindFrontEndDocuments(Id).First();
-                var process = processService.GetProcess(processService.GetProcess(logDocId, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe));
+                var process = processService.GetProcess(processService.GetProcess(logDocId, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend));
                 ITorrelioJobService torrelioJobService = (ITorrelioJobService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.TorrelioJob);
                 var job = torrelioJobService.FindTorrelioJobByCode(process.JobID);
 
@@ -577,7 +577,7 @@ namespace eMonitor.Controllers
                     else
                     {
                         IProcessService processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Process);
-                        var process = processService.GetProcess(frontEndDocument.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe);
+                        var process = processService.GetProcess(frontEndDocument.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend);
 
                         selderixService.SetFrontEndDocumentStatus(frontEndDocument.JobId, frontEndDocument.DocumentKey, SELDERIXFrontEndStatusVO.Corrected, process.ProcessID);
                     }

@@ -272,7 +272,7 @@ namespace eMonitor.Controllers {
                 var serviceLogDocument =
                     ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument) as ILogDocumentService;
 
-                // Only Cancellation_of_ServiceProvision_58 can give true here.
+                // Only CTeCancelServiceDeliveryInDisagreement can give true here.
                 if (eventType == EventEnum.CTeCancelServiceDeliveryInDisagreement) {
                     if (serviceLogDocument.HasStatus(process.LogDocId,
                         LogDocumentStatusEnum.EntryAuthorized)) return true;

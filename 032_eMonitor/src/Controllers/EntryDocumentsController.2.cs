@@ -195,7 +195,7 @@ namespace eMonitor.Controllers
                 nfe = outputConnectionService.FindNfeByCode(outputConnectionService.FindNfeConnectionByLogDocId(doc.DocumentId));
                 if (nfe != null)
                 {
-                    connection = outputConnectionService.FindNfeByCabUFAmbient(nfe.CabEvents, 91, nfe.ambientType, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ManifestUnitary);
+                    connection = outputConnectionService.FindNfeByCabUFAmbient(nfe.CabEvents, 91, nfe.ambientType, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeEvent);
                 }
 
                 if (connection is null)

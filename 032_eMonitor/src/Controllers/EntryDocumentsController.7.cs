@@ -280,7 +280,7 @@ namespace eMonitor.Controllers
                                 else
                                 {
                                     var processServiceVerify = (IProcessService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Process);
-                                    var hasCheckEvent = processServiceVerify.HasProcess(doc.DocumentId, ProcessorEnum.ConsultModalProcessor, NewProcessStatus.Waiting);
+                                    var hasCheckEvent = processServiceVerify.HasProcess(doc.DocumentId, ProcessorEnum.EntrySearchEventsCTe, NewProcessStatus.Waiting);
 
                                     if (hasCheckEvent)
                                         success = EventsHelper.CreateSearchEventsProcessCTe(vo, doc.DocumentId, -1, string.Empty, string.Empty, false, true);

@@ -120,7 +120,7 @@ namespace eMonitor.Controllers
             List<long> logDocIds = docIDsChave.Select(x => serviceLog.FindAllLogDocIdByDocumentKeyInOutJobs(x).FirstOrDefault()).ToList();
             logDocIds.RemoveAll(x => (x == 0));
 
-            List<NewProcessVO> processList = logDocIds.Select(x => _ProcessService.GetProcessList(x, new ProcessorEnum[] { ProcessorEnum.SENDING }).FirstOrDefault()).ToList();
+            List<NewProcessVO> processList = logDocIds.Select(x => _ProcessService.GetProcessList(x, new ProcessorEnum[] { ProcessorEnum.NFeSend }).FirstOrDefault()).ToList();
             processList.RemoveAll(x => x == null);
 
             try

@@ -580,13 +580,13 @@ namespace eMonitor.Controllers
         public ActionResult ActionAuthorization(long[] documentIds, bool allSearch)
         {
             return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.IntegrationAuthorization.GetHashCode(), "_ActionConfirmation", false,
-                new ProcessorEnum[] { ProcessorEnum.Sincronizacao, ProcessorEnum.Authorization });
+                new ProcessorEnum[] { ProcessorEnum.NFeAdjust, ProcessorEnum.NFeSend });
         }
 
         public ActionResult ActionNullify(long[] documentIds, bool allSearch)
         {
             return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.IntegrationNullify.GetHashCode(), "_ActionConfirmation", false,
-                new ProcessorEnum[] { ProcessorEnum.Nullify, ProcessorEnum.NullifyDistribution });
+                new ProcessorEnum[] { ProcessorEnum.NFeNullify, ProcessorEnum.ColdSendNullify });
         }
 
         public ActionResult ActionCreatePedAjust(long[] documentIds, bool allSearch)

@@ -272,7 +272,7 @@ namespace eMonitor.Controllers
 
             if ((job as TORRELIOEletronicJobVO).SearchAutomaticallyB2BForCCe)
             {
-                var process = processService.GetProcess(documentKey, ProcessorEnum.NfeAutorizacao);
+                var process = processService.GetProcess(documentKey, ProcessorEnum.NFeSend);
 
                 if (process != null && !string.IsNullOrWhiteSpace(process.ExtraDoc) && process.ExtraDoc.ToLower().Contains("<b2b"))
                 {
@@ -300,7 +300,7 @@ namespace eMonitor.Controllers
             {
                 // NF-e jobs use the NF-e authorization process; every other job type uses the
                 // NFS-e process.
-                var process = job is TorrelioNfeJobVO ? processService.GetProcess(documentKey, ProcessorEnum.NfeAutorizacao) : processService.GetProcess(documentKey, ProcessorEnum.NFSeAutorizacao);
+                var process = job is TorrelioNfeJobVO ? processService.GetProcess(documentKey, ProcessorEnum.NFeSend) : processService.GetProcess(documentKey, ProcessorEnum.DPSSend);
 
                 if (process != null && !string.IsNullOrWhiteSpace(process.ExtraDoc) && process.ExtraDoc.ToLower().Contains("<b2b"))
                 {

@@ -245,39 +245,39 @@ namespace eMonitor.Controllers
 				case "env":
 					if(document.DocumentKey.Contains("NFe"))
 					{
-						enums.Add(ProcessorEnum.SendCTeB2B);
+						enums.Add(ProcessorEnum.NFeSend);
 					}
 					else if(document.DocumentKey.Contains("CTe"))
 					{
-						enums.Add(ProcessorEnum.SendCTe);
+						enums.Add(ProcessorEnum.CTeSend);
 					}
 					else
 					{
-						enums.Add(ProcessorEnum.SendMDFe);
+						enums.Add(ProcessorEnum.MDFeSend);
 					}
 					break;
 				case "canc":
 					if(document.DocumentKey.Contains("NFe"))
 					{
-						enums.Add(ProcessorEnum.SendEntryDocumentCancellationB2B);
+						enums.Add(ProcessorEnum.NFeCancel);
 					}
 					else if(document.DocumentKey.Contains("CTe"))
 					{
-						enums.Add(ProcessorEnum.SendCancellationCteB2B);
+						enums.Add(ProcessorEnum.CTeCancel);
 					}
 					else
 					{
-						enums.Add(ProcessorEnum.SendMdfeCancellation);
+						enums.Add(ProcessorEnum.MDFeCancelEvent);
 					}
 					break;
 				case "cce":
 					if(document.DocumentKey.Contains("NFe"))
 					{
-						enums.Add(ProcessorEnum.SendCCeB2B);
+						enums.Add(ProcessorEnum.NFeCCe);
 					}
 					else
 					{
-						enums.Add(ProcessorEnum.ProcessSendCCeCTe);
+						enums.Add(ProcessorEnum.CTeCCeEvent);
 					}
 					break;
 				case "inu":
@@ -286,13 +286,13 @@ namespace eMonitor.Controllers
 				case "peds":
 					if(document.DocumentKey.Contains("NFe"))
 					{
-						enums.Add(ProcessorEnum.SendEntryDocumentDisablingNumberingB2B);
-						enums.Add(ProcessorEnum.SendInuB2B);
+						enums.Add(ProcessorEnum.NFeNullify);
+						enums.Add(ProcessorEnum.NFeCancelOrInut);
 					}
 					else
 					{
-						enums.Add(ProcessorEnum.SendCteDisablingNumbering);
-						enums.Add(ProcessorEnum.SendCteDisablingNumberingRequest);
+						enums.Add(ProcessorEnum.CTeNullify);
+						enums.Add(ProcessorEnum.CTeCancelOrInut);
 					}
 					break;
 				case "block":
@@ -304,128 +304,128 @@ namespace eMonitor.Controllers
 					enums.Add(ProcessorEnum.SendCTeDesblock);
 					break;
 				case "firstTimeEvent":
-					enums.Add(ProcessorEnum.Send1stTimeEventB2B);
+					enums.Add(ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent);
 					break;
 				case "secondTimeEvent":
-					enums.Add(ProcessorEnum.Send2ndTimeEventB2B);
+					enums.Add(ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent);
 					break;
 				case "firstCancelTimeEvent":
-					enums.Add(ProcessorEnum.Send1stTimeCancelationEventB2B);
+					enums.Add(ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent);
 					break;
 				case "secondCancelTimeEvent":
-					enums.Add(ProcessorEnum.Send2ndTimeCancellationEventB2B);
+					enums.Add(ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent);
 					break;
 				case "operationConfirm":
-					enums.Add(ProcessorEnum.SendOperationFinishEvent);
+					enums.Add(ProcessorEnum.NFeOperationConfirmEvent);
 					break;
 				case "operationKnowledge":
-					enums.Add(ProcessorEnum.SendOperationKnowledgeEvent);
+					enums.Add(ProcessorEnum.NFeOperationKnowledgeEvent);
 					break;
 				case "operationNotConfirmed":
-					enums.Add(ProcessorEnum.SendOperationNotConfirmedEvent);
+					enums.Add(ProcessorEnum.NFeOperationNotConfirmedEvent);
 					break;
 				case "operationUnknown":
-					enums.Add(ProcessorEnum.SendOperationUnknownEvent);
+					enums.Add(ProcessorEnum.NFeOperationUnknownEvent);
 					break;
 				case "multimodal":
-					enums.Add(ProcessorEnum.SendMultimodalB2B);
+					enums.Add(ProcessorEnum.CTeMultimodalEvent);
 					break;
 				case "disagreement":
-					enums.Add(ProcessorEnum.SendCteRegistryDisagree);
-					enums.Add(ProcessorEnum.SendMdfeRegistryDisagree);
+					enums.Add(ProcessorEnum.CTeServiceDeliveryInDisagreementEvent);
+					enums.Add(ProcessorEnum.CTeServiceDeliveryInDisagreementEventLot);
 					break;
 				case "disagreementcanc":
-					enums.Add(ProcessorEnum.SendDisagreementCancel);
+					enums.Add(ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent);
 					break;
 				case "deliveryreceipt":
-					enums.Add(ProcessorEnum.SendElectronicDeliveryReceiptB2B);
+					enums.Add(ProcessorEnum.CTeDeliveryReceiptEvent);
 					break;
 				case "deliverycanc":
-					enums.Add(ProcessorEnum.SendDeliveryCanceled);
+					enums.Add(ProcessorEnum.CTeCancDeliveryReceiptEvent);
 					break;
 				case "insucess":
-					enums.Add(ProcessorEnum.SendEventInsucess);
+					enums.Add(ProcessorEnum.CTeInsuccessEvent);
 					break;
 				case "cancelinsucess":
-					enums.Add(ProcessorEnum.SendCancelEventInsucess);
+					enums.Add(ProcessorEnum.CTeCancelInsuccessEvent);
 					break;
 				case "closing":
-					enums.Add(ProcessorEnum.SendEventClosing);
+					enums.Add(ProcessorEnum.MDFeCloseEvent);
 					break;
 				case "conductorInclusion":
-					enums.Add(ProcessorEnum.SendConductorInclusion);
+					enums.Add(ProcessorEnum.MDFeConductorInclusionEvent);
 					break;
 				case "dFeInclusion":
-					enums.Add(ProcessorEnum.SendDFeInclusion);
+					enums.Add(ProcessorEnum.MDFeDFeInclusionEvent);
 					break;
 				case "transportPayment":
-					enums.Add(ProcessorEnum.SendTransportPayment);
+					enums.Add(ProcessorEnum.MDFeTransportPaymentEvent);
 					break;
 				case "checkout":
-					enums.Add(ProcessorEnum.SendMdfeCheckout);
+					enums.Add(ProcessorEnum.NFeCheckout);
 					break;
 				case "cancCheckout":
-					enums.Add(ProcessorEnum.SendMdfeCancelationCheckout);
+					enums.Add(ProcessorEnum.NFeCancCheckout);
 					break;
 				case "deliveryReceipt":
-					enums.Add(ProcessorEnum.SendEventDeliveryReceipt);
+					enums.Add(ProcessorEnum.NFeDeliveryReceiptEvent);
 					break;
 				case "cancDeliveryReceipt":
-					enums.Add(ProcessorEnum.SendEventCancelDeliveryReceipt);
+					enums.Add(ProcessorEnum.NFeCancelOfDeliveryReceiptEvent);
 					break;
 				case "interestedPlayer":
-					enums.Add(ProcessorEnum.SendInterestedActorCancelation);
+					enums.Add(ProcessorEnum.NFeInterestedPlayer);
 					break;
 				case "financialconciliation":
-					enums.Add(ProcessorEnum.SendFinancialConciliation);
+					enums.Add(ProcessorEnum.NFeFinancialConciliationEvent);
 					break;
 				case "cancelfinancialconciliation":
-					enums.Add(ProcessorEnum.SendRejectionFinancialConciliation);
+					enums.Add(ProcessorEnum.NFeCancelFinancialConciliationEvent);
 					break;
 				case "insucessnfe":
-					enums.Add(ProcessorEnum.SendInsuccessNfe);
+					enums.Add(ProcessorEnum.NFeInsuccessEvent);
 					break;
 				case "cancelinsucessnfe":
-					enums.Add(ProcessorEnum.SendCancelInsuccessNfe);
+					enums.Add(ProcessorEnum.NFeCancelInsuccessEvent);
 					break;
 				case "transportPaymentAlteration":
-					enums.Add(ProcessorEnum.SendEventTransportPaymentAlteration);
+					enums.Add(ProcessorEnum.MDFePaymentAlterationEvent);
 					break;
 				case "NFeGenericCancellationEvent":
-					enums.Add(ProcessorEnum.SendNFeGenericCancellationEvent);
+					enums.Add(ProcessorEnum.NFeGenericCancellationEvent);
 					break;
 		   		case "NFeImportALCZFM":
-		   			enums.Add(ProcessorEnum.SendNFeImportALCZFM);
+		   			enums.Add(ProcessorEnum.NFeImportALCZFMEvent);
 		   			break;
 		   		case "NFeEffectivePayment":
-		   			enums.Add(ProcessorEnum.SendNFeEffectivePayment);
+		   			enums.Add(ProcessorEnum.NFeEffectivePaymentEvent);
 		   			break;
 		   		case "NFeCBSTransfer":
-		   			enums.Add(ProcessorEnum.SendNFeCBSTransfer);
+		   			enums.Add(ProcessorEnum.NFeCBSTransferEvent);
 		   			break;
 		   		case "NFeIBSTransfer":
-		   			enums.Add(ProcessorEnum.SendNFeIBSTransfer);
+		   			enums.Add(ProcessorEnum.NFeIBSTransferEvent);
 		   			break;
 		   		case "NFeNoSupplyWithAdvancePayment":
-		   			enums.Add(ProcessorEnum.SendNFeNoSupplyWithAdvancePayment);
+		   			enums.Add(ProcessorEnum.NFeNoSupplyWithAdvancePaymentEvent);
 		   			break;
 		   		case "NFeLossOrTheftEventBySupplier":
-		   			enums.Add(ProcessorEnum.SendNFeLossOrTheftEventBySupplier);
+		   			enums.Add(ProcessorEnum.NFeLossOrTheftBySupplierEvent);
 		   			break;
 		   		case "NFeUpdateEstimatedDeliveryDate":
-		   			enums.Add(ProcessorEnum.SendNFeUpdateEstimatedDeliveryDate);
+		   			enums.Add(ProcessorEnum.NFeUpdateEstimatedDeliveryDateEvent);
 		   			break;
 		   		case "NFePresumedCreditAppropriation":
-		   			enums.Add(ProcessorEnum.SendNFePresumedCreditAppropriation);
+		   			enums.Add(ProcessorEnum.NFePresumedCreditAppropriationEvent);
 		   			break;
 				case "CTePaymentLink":
-					enums.Add(ProcessorEnum.SendCTePaymentLink);
+					enums.Add(ProcessorEnum.CTePaymentLinkEvent);
 					break;
 				case "CTeCancelPaymentLink":
-					enums.Add(ProcessorEnum.SendCancelCTePaymentLink);
+					enums.Add(ProcessorEnum.CTeCancelPaymentLinkEvent);
 					break;
 				case "NFePaymentLink":
-					enums.Add(ProcessorEnum.SendNFePaymentLink);
+					enums.Add(ProcessorEnum.NFePaymentLinkEvent);
 					break;
 			}
 
@@ -457,7 +457,7 @@ namespace eMonitor.Controllers
 				// content.
 				string xml = B2BHelper.GetXmlB2B(process.Document, process.AutXml, process.JobID, false);
 
-				result = B2BHelper.GetJobFileNameCustom(eventDocument ? ProcessorEnum.SendEventB2B : ProcessorEnum.SendB2B, xml, process.DocumentKey, exportFileFormatVO);
+				result = B2BHelper.GetJobFileNameCustom(eventDocument ? ProcessorEnum.B2BEvent : ProcessorEnum.B2B, xml, process.DocumentKey, exportFileFormatVO);
 			}
 			return result;
 		}

@@ -388,7 +388,7 @@ namespace eMonitor.Controllers
                 var iTorrelioJobVO = torrelioJobService.FindTorrelioJobByCode(jobId);
                 // Only XmlAuthorization processes are read, and the first one with a non-empty
                 // authorization XML supplies the document content.
-                var processes = processService.GetProcessList(documentId, new[] { ProcessorEnum.XmlAuthorization });
+                var processes = processService.GetProcessList(documentId, new[] { ProcessorEnum.NFeSend });
                 var processXml = processes?.FirstOrDefault(x => !string.IsNullOrEmpty(x.AutXml));
 
                 string eventXml = null;

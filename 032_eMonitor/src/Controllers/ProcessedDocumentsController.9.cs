@@ -437,8 +437,8 @@ namespace eMonitor.Controllers
             #region BUSCA ULTIMO QUE O USUARIO MANDOU PARA PREENCHER
             // The sequence for a cancellation is counted over the events that match the type being
             // cancelled, not over the requests themselves. A plain request maps to
-            // TP_RECEIPT_UNMOBILIZATION and a court request maps to
-            // TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT_J.
+            // NFeCancelOfRequestOfExtensionFirstTime and a second-term request maps to
+            // NFeCancelOfRequestOfExtensionSecondTime.
             EventEnum[] events1;
 
             switch (selectedEvent.EventType)

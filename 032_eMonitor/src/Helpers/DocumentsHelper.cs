@@ -225,7 +225,7 @@ namespace eMonitor.Helpers
             // Only the CTe and NFe job kinds get their own processor; every other kind, MDFe
             // included, falls back to the generic Transmiter processor when the process is looked
             // up.
-            var kind = job.kind == TorrelioJobType.CTe.GetHashCode() ? ProcessorEnum.Transmiter_CTe : job.kind == TorrelioJobType.NFe.GetHashCode() ? ProcessorEnum.Transmiter_NFe : ProcessorEnum.Transmiter;
+            var kind = job.kind == TorrelioJobType.CTe.GetHashCode() ? ProcessorEnum.CTeSend : job.kind == TorrelioJobType.NFe.GetHashCode() ? ProcessorEnum.NFeSend : ProcessorEnum.FormsSend;
             var process = processService.GetProcessAuthorized(logDocument.DocumentKey, kind);
 
             // Prefer the authorized process; if none exists for this key, fall back to any process
@@ -233,7 +233,7 @@ namespace eMonitor.Helpers
             if (process == null)
                 process = processService.GetProcess(logDocument.DocumentKey, kind);
 
-            if (kind == ProcessorEnum.Transmiter_NFe)
+            if (kind == ProcessorEnum.NFeSend)
             {
                 var calcelSubstitutionEvent = logDocService.FindAllLogDocumentStatusByKind(logDocument.DocumentId, LogDocumentStatusEnum.Evento_cancelamento_por_substituicao_de_NFe_sob_contigencia_EPEC_Autorizado)?.FirstOrDefault();
 

@@ -1122,15 +1122,15 @@ namespace eMonitor.Helpers
             switch (kind)
             {
                 case TorrelioJobType.NFe:
-                    return ProcessorEnum.TORRELIORule;
+                    return ProcessorEnum.NFeSend;
                 case TorrelioJobType.CTe:
-                    return ProcessorEnum.CTEProcessor;
+                    return ProcessorEnum.CTeSend;
                 case TorrelioJobType.MDFe:
-                    return ProcessorEnum.MDFeProcessor;
+                    return ProcessorEnum.MDFeSend;
                 default:
                     // Every job kind other than Nfe, CTe and MDFe, Forms included, maps to the XML
                     // processor.
-                    return ProcessorEnum.XMLProcessor;
+                    return ProcessorEnum.FormsSend;
             }
         }
 

@@ -297,7 +297,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 OriginalDocument = fileContent.StartsWith("Qlpo") || fileContent.StartsWith("{0}Qlpo") ? fileContent : Compression.Compress(fileContent, Services.Util.EncodingManager.GetEncodingToCompress(jobID)),
                 DocumentKey = fileName.GetHashCode().ToString(),
                 JobID = jobID,
-                ProcessorType = fileName.Contains("-ped-evt.") ? JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EVENT_EXPORTER : JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER_NO_PROCESSOR,
+                ProcessorType = fileName.Contains("-ped-evt.") ? JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeEvent : JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend,
                 Status = JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed
             };
 
@@ -400,7 +400,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
 
                     var htmlDocument = HtmlGeneratorHelper.GetHtmlFromXml(xmlProcess, user.Config.Fields.AllowEditAllFieldsForCorrectionsOfDocument);
                     var lastRejection = document.LastRejection;
-                    if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER)
+                    if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend)
                     {
                         var mostRecenteRrejection = logDocumentService.GetLastRejectionForProcess(process.ProcessID);
                         if (!string.IsNullOrEmpty(mostRecenteRrejection))
@@ -556,13 +556,13 @@ namespace JalvaTec.eForms.Monitor.Controllers
         private JalvaTec.Services.Business.Processor.Core.ProcessorEnum GetProcessorType(string correctionType, bool isForceSend)
         {
             if (correctionType == "Cancelamento NF-e")
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel;
             else if (correctionType == "Carta de Correção NF-e")
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe;
             else if (correctionType == "Inutilização NF-e" && !isForceSend)
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify;
             else
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend;
         }
 
         private JalvaTec.Services.Business.Processor.Core.ProcessorEnum GetProcessorTypeFromXml(string xml)
@@ -570,30 +570,30 @@ namespace JalvaTec.eForms.Monitor.Controllers
             if (xml.IndexOf("infEvento") > -1)
             {
                 if (xml.IndexOf("<descEvento>Carta de Correcao</descEvento>") > -1)
-                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER;
+                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe;
                 else
-                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING;
+                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel;
             }
             else if (xml.IndexOf("inutNFe") > -1)
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify;
             else
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend;
         }
 
         private string GetCorrectXml(string xml, JalvaTec.Services.Business.Processor.Core.ProcessorEnum processorEnum)
         {
             xml = xml.Replace("<Signature>", "<Signature xmlns=\"http://www.w3.org/2000/09/xmldsig#\">");
-            if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER)
+            if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend)
             {
                 xml = UpdateDocumentKey(xml);
                 xml = xml.Replace("<NFe>", "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\">");
             }
-            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED)
+            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify)
             {
                 xml = xml.Replace("<inutNFe versao", "<inutNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao");
             }
-            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING ||
-                     processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER)
+            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel ||
+                     processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe)
             {
                 xml = xml.Replace("<evento versao", "<evento xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao");
             }
@@ -1011,31 +1011,31 @@ namespace JalvaTec.eForms.Monitor.Controllers
 
                 switch (processorType)
                 {
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignXmlNullifyNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignXmlEventNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignXmlEventNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
                 }
 
 
-                processVO.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER_NO_PROCESSOR;
+                processVO.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend;
                 processService.SetProcessData(processVO);
 
                 logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Corrected);
 
-                if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER)
+                if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend)
                 {
                     var destName = GetDestNameFromXml(xml);
                     logDocumentService.UpdateDestName(logDocId, destName);

@@ -638,6 +638,14 @@ namespace JalvaTec.Services.Business.Processor.Core
         , CTeEvent = 301
         , Reception = 755
         , RetReception = 756
+        // Processors the eMonitor screens read that no member above means; their stored values are not known from the code.
+        , ProcessorHtml = 757
+        , SendManifestationDestinationB2B = 758
+        , SendDiscardReceiveB2B = 759
+        , SendOperacaoNaoRealizadaB2B = 760
+        , SendTicketRefundCteRegistry = 761
+        , SendEntryDocumentsBlocked = 762
+        , SendCTeDesblock = 763
     }
 
 }
