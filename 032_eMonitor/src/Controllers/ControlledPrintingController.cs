@@ -90,17 +90,17 @@ namespace eMonitor.Controllers
             columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings() { Member = "ID", Width = "35px", Title = "Id", });
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.FILTER)
+                if (field.FieldType == WayFieldType.Filter)
                 {
                     columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings()
                     {
                         Member = field.ColumnName.ToUpper(),
                         Title = field.DisplayName,
-                        Format = field.DataType == DataTypeEnum.DATE ? "{0:d}" : string.Empty,
+                        Format = field.DataType == DataTypeEnum.Date ? "{0:d}" : string.Empty,
                         Width = "100px"
                     });
                 }
-                else if (field.FieldType == WayFieldType.COUNTER_DOCUMENTS)
+                else if (field.FieldType == WayFieldType.Counter)
                 {
                     masterIdColumn = field.FieldName;
                 }
@@ -154,13 +154,13 @@ namespace eMonitor.Controllers
             columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings() { Member = "sys_CREATEDATE", Title = "Data", Format = "{0:d}", Width = "13%" });
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.SUMMARY
-                    || field.FieldType == WayFieldType.FILTER)
+                if (field.FieldType == WayFieldType.Group
+                    || field.FieldType == WayFieldType.Filter)
                     columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings()
                     {
                         Member = field.ColumnName.ToUpper(),
                         Title = field.DisplayName,
-                        Format = field.DataType == DataTypeEnum.DATE ? "{0:d}" : string.Empty
+                        Format = field.DataType == DataTypeEnum.Date ? "{0:d}" : string.Empty
                     });
             }
 
@@ -182,7 +182,7 @@ namespace eMonitor.Controllers
             bool hasSummaryField = false; // Varável que vai informar se na Conexão de Saída existe algum campo tipo Sumário
             foreach (var field in model.WayFields)
             {
-                if (field.FieldType == WayFieldType.FILTER && field.DataType != DataTypeEnum.DATE)
+                if (field.FieldType == WayFieldType.Filter && field.DataType != DataTypeEnum.Date)
                 {
                     List<SelectListItem> selectList = new List<SelectListItem>();
                     selectList.Add(new SelectListItem
@@ -205,7 +205,7 @@ namespace eMonitor.Controllers
                     _selectLists.Add(field.ColumnName, selectList);
                 }
                 
-                if (field.FieldType == WayFieldType.SUMMARY)
+                if (field.FieldType == WayFieldType.Group)
                     hasSummaryField = true;
             }
 
@@ -270,14 +270,14 @@ namespace eMonitor.Controllers
                 Session[SessionKeys.ControlledPrintingFilterModel] = model;
 
                 var masterData = wayService.FindFromMasterTable(currentWay, values, model.StartDate, model.EndDate, Helper.GetSelectedJob(0, LoadJobs()));
-                bool hasSummary = currentWay.WayFields.Any(field => field.FieldType == WayFieldType.SUMMARY);
+                bool hasSummary = currentWay.WayFields.Any(field => field.FieldType == WayFieldType.Group);
                 if (masterData.Tables.Count > 0)
                 {
                     var view = new DataView(masterData.Tables[0]);
 
                     // TThe columns desired to remove duplicate elements, This columns are the same shown in DataTable
                     var columns = new List<string> { "ID", "HASHCODE", "JOBID", "CREATEDATE" };
-                    columns.AddRange(currentWay.WayFields.Where(field => field.FieldType == WayFieldType.FILTER || field.FieldType == WayFieldType.COUNTER_DOCUMENTS).Select(field => field.ColumnName.ToUpper()));
+                    columns.AddRange(currentWay.WayFields.Where(field => field.FieldType == WayFieldType.Filter || field.FieldType == WayFieldType.Counter).Select(field => field.ColumnName.ToUpper()));
                     var dtMaster = view.ToTable(true, columns.ToArray());
                     ChangeAllColumnNameToUpper(dtMaster);
                     dtMaster.PrimaryKey = new DataColumn[] { dtMaster.Columns["ID"] };
@@ -323,7 +323,7 @@ namespace eMonitor.Controllers
                         dtDocuments.Columns.Add("IsBold");
                         dtDocuments.PrimaryKey = new DataColumn[] { dtDocuments.Columns["ID"] };
 
-                        var fields = currentWay.WayFields.Where(field => field.FieldType == WayFieldType.FILTER || field.FieldType == WayFieldType.SUMMARY);
+                        var fields = currentWay.WayFields.Where(field => field.FieldType == WayFieldType.Filter || field.FieldType == WayFieldType.Group);
 
                         statusList.ForEach(doc =>
                         {
@@ -692,7 +692,7 @@ namespace eMonitor.Controllers
             string selectColQuantity = String.Empty;
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.COUNTER_DOCUMENTS)
+                if (field.FieldType == WayFieldType.Counter)
                 {
                     selectColQuantity = field.FieldName.ToUpper();
                 }
@@ -1004,9 +1004,9 @@ namespace eMonitor.Controllers
         {
             string fieldName = String.IsNullOrEmpty(customFieldName) ? field.ColumnName : customFieldName;
 
-            if (field.FieldType == WayFieldType.FILTER)
+            if (field.FieldType == WayFieldType.Filter)
             {
-                if (field.DataType == DataTypeEnum.DATE)
+                if (field.DataType == DataTypeEnum.Date)
                 {
                     if (string.IsNullOrEmpty(values[fieldName]))
                         return null;
@@ -1014,15 +1014,15 @@ namespace eMonitor.Controllers
                 }
                 else
                 {
-                    if (field.FilterType == FilterTypeEnum.UNIQUE_SELECTION)
+                    if (field.FilterType == FilterTypeEnum.Selection)
                     {
                         if (string.IsNullOrEmpty(values[fieldName]))
                             return null;
 
                         switch (field.DataType)
                         {
-                            case DataTypeEnum.NUMERIC: return Convert.ToInt64(values[fieldName]);
-                            case DataTypeEnum.TEXT: return Convert.ToString(values[fieldName]);
+                            case DataTypeEnum.Number: return Convert.ToInt64(values[fieldName]);
+                            case DataTypeEnum.String: return Convert.ToString(values[fieldName]);
                         }
                     }
                     else
@@ -1032,12 +1032,12 @@ namespace eMonitor.Controllers
                     }
                 }
             }
-            else if (field.FieldType == WayFieldType.SUMMARY)
+            else if (field.FieldType == WayFieldType.Group)
             {
                 if (string.IsNullOrEmpty(values[fieldName]))
                     return null;
 
-                if (field.DataType == DataTypeEnum.DATE)
+                if (field.DataType == DataTypeEnum.Date)
                 {
                     return Convert.ToDateTime(values[fieldName]);
                 }
@@ -1067,7 +1067,7 @@ namespace eMonitor.Controllers
 
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.COUNTER_DOCUMENTS)
+                if (field.FieldType == WayFieldType.Counter)
                 {
                     selectColQuantity = field.FieldName.ToUpper();
                 }

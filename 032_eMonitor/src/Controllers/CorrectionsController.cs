@@ -885,9 +885,9 @@ namespace eMonitor.Controllers
 
                 engine.Parans = new TransformTxtToXmlParam
                 {
-                    JobType = JobType.Dsf,
-                    ProcessType = ProcessType.ConvertIntegrate,
-                    FileType = FileType.Other,
+                    JobType = JobType.JobTypeNone,
+                    ProcessType = ProcessType.ProcessTypeSend,
+                    FileType = FileType.FileTypeNone,
                     StringTxt = content
                 };
 
@@ -1323,7 +1323,7 @@ namespace eMonitor.Controllers
 
         private SelectList LoadReason()
         {
-            return LoadReason(SELDERIXFrontEndStatusVO.None);
+            return LoadReason(SELDERIXFrontEndStatusVO.All);
         }
 
         private SelectList LoadReason(SELDERIXFrontEndStatusVO status)
@@ -1491,7 +1491,7 @@ namespace eMonitor.Controllers
         private bool ExportAll(StringBuilder sb, SELDERIXFrontEndDocumentFilterVO filter)
         {
             SELDERIXFrontEndStatusVO status = filter.Status;
-            filter.Status = SELDERIXFrontEndStatusVO.None;
+            filter.Status = SELDERIXFrontEndStatusVO.All;
 
             var selderixService = (ISelderixService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Selderix);
 
@@ -1588,7 +1588,7 @@ namespace eMonitor.Controllers
                         isCorrected = true;
                         break;
                     case "Reenvio":
-                        isCorrected = rowStatus.IsEqualsAny(SELDERIXFrontEndStatusVO.Resent, SELDERIXFrontEndStatusVO.Authorized);
+                        isCorrected = rowStatus.IsEqualsAny(SELDERIXFrontEndStatusVO.Resent, SELDERIXFrontEndStatusVO.AuthorizedOrForbidden);
                         break;
                 }
 

@@ -51,7 +51,7 @@ namespace eMonitor.Controllers
             // This initial value is overwritten in every "2" branch before use. The call type a
             // branch passes is what the integration handler receives: Authorization, Cancellation
             // or Event.
-            var typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Authorization;
+            var typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Send;
             AbstractEntryDocuments abstractEntryDocument = null;
             // The integration handler is built only for DownloadType "2", so it stays null for
             // "1". Every GetIntegrationData call below sits inside a "2" branch, which is why that
@@ -88,7 +88,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Authorization;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Send;
                             // The handler fills fileName itself through its out parameter, so the
                             // export-format templates above do not apply to integration downloads.
                             return abstractEntryDocument.GetIntegrationData(entryData.Document,
@@ -116,9 +116,9 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            // Cancellation is the only case passing CallType.Cancellation. Every
-                            // event case passes CallType.Event.
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Cancellation;
+                            // Cancellation is the only case passing CallType.Canc. Every
+                            // event case passes CallType.ProcEvent.
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Canc;
 
                             return abstractEntryDocument.GetIntegrationData(cancelData.Document, job.Id, out fileName, typeCall);
                         }
@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
                     }
@@ -193,7 +193,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
@@ -217,7 +217,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
@@ -242,7 +242,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
@@ -277,7 +277,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(CCeEventData, job.Id, out fileName, typeCall);
                         }
@@ -302,7 +302,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(multiModalData, job.Id, out fileName, typeCall);
                         }
@@ -327,7 +327,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
@@ -349,7 +349,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
@@ -372,7 +372,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
@@ -394,7 +394,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
@@ -419,7 +419,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(operacaoConfirmadaData, job.Id, out fileName, typeCall);
                         }
@@ -441,7 +441,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cienciaOperacaoData, job.Id, out fileName, typeCall);
                         }
@@ -464,7 +464,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(operacaoNaoRealizadaData, job.Id, out fileName, typeCall);
                         }
@@ -488,7 +488,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(desconhecimentoOperacaoData, job.Id, out fileName, typeCall);
                         }
@@ -511,7 +511,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(averbacaoParaExportacaoData, job.Id, out fileName, typeCall);
                         }
@@ -535,7 +535,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(confirmacaoComprovanteEntregaData, job.Id, out fileName, typeCall);
                         }
@@ -557,7 +557,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelamentoComprovanteEntregaData, job.Id, out fileName, typeCall);
                         }
@@ -578,7 +578,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(suframaData, job.Id, out fileName, typeCall);
                         }
@@ -601,7 +601,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(internalizacaoSuframaData, job.Id, out fileName, typeCall);
                         }
@@ -623,7 +623,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(enviConfirmacaoServicoData, job.Id, out fileName, typeCall);
                         }
@@ -645,7 +645,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(pagamentoIntegral, job.Id, out fileName, typeCall);
                         }
@@ -667,7 +667,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(ImportacaoNMFCZF, job.Id, out fileName, typeCall);
                         }
@@ -688,7 +688,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
                         }
@@ -709,7 +709,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
                         }
@@ -732,7 +732,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(Cancelamento, job.Id, out fileName, typeCall);
                         }
@@ -755,7 +755,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaCBS, job.Id, out fileName, typeCall);
                         }
@@ -776,7 +776,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaCBS, job.Id, out fileName, typeCall);
                         }
@@ -797,7 +797,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(ApropriacaoCreditoPresumido, job.Id, out fileName, typeCall);
                         }
@@ -818,7 +818,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
                         }
@@ -839,7 +839,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(aceiteDebito, job.Id, out fileName, typeCall);
                         }
@@ -860,7 +860,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(imobilizacaoItem, job.Id, out fileName, typeCall);
                         }
@@ -881,7 +881,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(apropriacaoCreditoCombustivel, job.Id, out fileName, typeCall);
                         }
@@ -902,7 +902,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(apropriacaoCreditoAtividadeAdquirente, job.Id, out fileName, typeCall);
                         }
@@ -925,7 +925,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaIBSFisco, job.Id, out fileName, typeCall);
                         }
@@ -946,7 +946,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaCBSFisco, job.Id, out fileName, typeCall);
                         }
@@ -969,7 +969,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
                         }
@@ -990,7 +990,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
                         }
@@ -1011,7 +1011,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
                         }

@@ -79,7 +79,7 @@ namespace eMonitor.Controllers
 
                 string xmlDfeReq = strBld.ToString();
 
-                const DFeDocumentKindEnum docKind = DFeDocumentKindEnum.NotaFiscalEletronica;
+                const DFeDocumentKindEnum docKind = DFeDocumentKindEnum.NFe;
                 // The key is per CNPJ and document kind. Leading zeros are trimmed, so a CNPJ
                 // written with or without them maps to the same limit counter.
                 var cacheKey = $"{Cnpj}_{docKind}".TrimStart('0');
@@ -213,9 +213,9 @@ namespace eMonitor.Controllers
                                 {
                                     totProcess++;
                                     var processVO = Helper.GetDocumentProcess(vo.DocumentId);
-                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.EventSameSeqNSUAlreadySent,
-                                        eFormsMessages.StatusMessages.Error,
-                                        eFormsMessages.MessageType.Document,
+                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.SequencialDoEventoNaoPermitido,
+                                        eFormsMessages.StatusMessages.Erro,
+                                        eFormsMessages.MessageType.Evento,
                                         null);
                                 }
 
@@ -308,9 +308,9 @@ namespace eMonitor.Controllers
                                 if (seqReq == 2)
                                 {
                                     totProcess++;
-                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.EventSameSeqNSUAlreadySent,
-                                      eFormsMessages.StatusMessages.Error,
-                                      eFormsMessages.MessageType.Document,
+                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.SequencialDoEventoNaoPermitido,
+                                      eFormsMessages.StatusMessages.Erro,
+                                      eFormsMessages.MessageType.Evento,
                                       null);
                                 }
                                 seqReq++;
@@ -390,9 +390,9 @@ namespace eMonitor.Controllers
                                 if (seqReq == 2)
                                 {
                                     totProcess++;
-                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.EventSameSeqNSUAlreadySent,
-                                      eFormsMessages.StatusMessages.Error,
-                                      eFormsMessages.MessageType.Document,
+                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.SequencialDoEventoNaoPermitido,
+                                      eFormsMessages.StatusMessages.Erro,
+                                      eFormsMessages.MessageType.Evento,
                                       null);
                                 }
                                 seqReq++;

@@ -102,7 +102,7 @@ namespace eMonitor.Controllers
                     RequestName = exportData.RequestName
                 };
 
-                request.RequestData.RequestSource = RequestSource.Entry;
+                request.RequestData.RequestSource = RequestSource.MonitorEntry;
                 request.RequestData.MonitorFilter = monitorData;
                 request.RequestData.Options.IsCSV = true;
                 request.RequestData.ShowDestColumn = currentUser.Config.Fields.AllowDisplayColumnFilterDest;
@@ -190,7 +190,7 @@ namespace eMonitor.Controllers
             {
                 request.DeserializeXmlData();
 
-                if (request.RequestData.RequestSource == RequestSource.Entry)
+                if (request.RequestData.RequestSource == RequestSource.MonitorEntry)
                 {
 
                     var model = new EntryDocumentsRequestModel();

@@ -208,7 +208,7 @@ namespace eMonitor.Controllers
                 Date = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(message.MessageDate, uf).ToString(),
                 MessageCode = message.MessageCode.ToString(),
                 MessageType = message.MessageType,
-                CodeURL = message.Kind != MessageFactoryType.CSTAT ? FindCstatUrl(message.MessageCode, model) : null
+                CodeURL = message.Kind != MessageFactoryType.Cstat ? FindCstatUrl(message.MessageCode, model) : null
 
             }).ToList();
 

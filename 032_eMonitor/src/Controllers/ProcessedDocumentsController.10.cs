@@ -357,7 +357,7 @@ namespace eMonitor.Controllers
                     // Characters 26 to 34 of the key (index 25, length 9) are stored as the
                     // document number. This assumes the key is at least 34 characters long; a
                     // shorter key throws and falls into the catch, with mustRemove still false.
-                    documentId = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, Convert.ToDateTime(dateEvent), LogDocumentPendingStatusEnum.PendingArchive, null, 0, true);
+                    documentId = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, Convert.ToDateTime(dateEvent), LogDocumentPendingStatusEnum.SendPending, null, 0, true);
                     // Set only when this call inserted the log document. Both catch blocks delete
                     // the row only in that case, so a failed event never removes a document that
                     // already existed.

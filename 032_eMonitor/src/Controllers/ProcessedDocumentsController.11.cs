@@ -513,7 +513,7 @@ namespace eMonitor.Controllers
 				JalvaTec.eForms.Services.Business.ColdInstance.IColdFileGeneratorInstanceService coldFileGeneratorInstanceService = (JalvaTec.eForms.Services.Business.ColdInstance.IColdFileGeneratorInstanceService)((AbstractServiceFactory)JalvaTec.Services.Business.ConnectorServiceFactory.Instance).GetService(ServiceConst.ColdFileGeneratorInstance);
 
 				//Verifica se existe uma instancia do colder para o modelo de documento.
-				bool hasFileGenerator = coldFileGeneratorInstanceService.FindAllColdFileGeneratorInstances().Where(x => x.Registered == true && x.Kind == ColdFileGeneratorFileType.Csv).Any();
+				bool hasFileGenerator = coldFileGeneratorInstanceService.FindAllColdFileGeneratorInstances().Where(x => x.Registered == true && x.Kind == ColdFileGeneratorFileType.Report).Any();
 				if(!hasFileGenerator)
 				{
 					return JsonValidationError(string.Empty, "Não será possível solicitar o relatório pois não existe uma instância do Cold File Generator para este tipo de documento");

@@ -113,9 +113,9 @@ namespace eMonitor.Controllers
         private bool ValidateAction(ProcessRemotingType processType, List<int> threadIds, bool useAllDocuments, int docStatus, int selectedJobID, out IDictionary<int, IRemoting> clients)
         {
             string msgError = string.Empty;
-            if (processType == ProcessRemotingType.REPRINT)
+            if (processType == ProcessRemotingType.Print)
                 msgError = eMonitor.App_GlobalResources.Language.ProcessedDocumentsValidateActionErrorRePrint;
-            if (processType == ProcessRemotingType.ABORT)
+            if (processType == ProcessRemotingType.Abort)
                 msgError = eMonitor.App_GlobalResources.Language.ProcessedDocumentsValidateActionErrorAbort;
             clients = new Dictionary<int, IRemoting>();
             if (!ValidateRemoting(threadIds, msgError, out clients))
@@ -134,7 +134,7 @@ namespace eMonitor.Controllers
                         return AddModelStateError(string.Empty, string.Format(eMonitor.App_GlobalResources.Language.ProcessedDocumentsValidateActionError_004, msgError));
                 }
                 var status = (LogDocumentStatusEnum)Convert.ToInt16(docStatus);
-                if (processType == ProcessRemotingType.ABORT && !(status == LogDocumentStatusEnum.UnavailableAbortation || status == LogDocumentStatusEnum.PossibleFailureInAbort))
+                if (processType == ProcessRemotingType.Abort && !(status == LogDocumentStatusEnum.UnavailableAbortation || status == LogDocumentStatusEnum.PossibleFailureInAbort))
                     return AddModelStateError(string.Empty, eMonitor.App_GlobalResources.Language.ProcessedDocumentsValidateActionError_006);
                 else
                     return true;

@@ -105,13 +105,13 @@ namespace eMonitor.Controllers {
                 {
                     // The status check uses the filter of the last grid refresh, not the
                     // document's own status; with no saved filter it falls back to
-                    // CIENTE_OPERACAO, which the next check refuses.
-                    RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetPreviousFilter("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(LoadJobs()) { StatusId = (long)RecopiStatusEnum.CIENTE_OPERACAO };
+                    // NotProcessed, which the next check refuses.
+                    RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetPreviousFilter("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(LoadJobs()) { StatusId = (long)RecopiStatusEnum.NotProcessed };
                     RecopiStatusEnum status = (RecopiStatusEnum)filter.StatusId;
 
                     // Only authorised or refused documents have a return file to offer, so any
                     // other status filter stops the download here.
-                    if (status != RecopiStatusEnum.AUTORIZADO && status != RecopiStatusEnum.RECUSADO)
+                    if (status != RecopiStatusEnum.Processed && status != RecopiStatusEnum.Rejected)
                         return JsonValidationError(string.Empty, Language.RecopiDocumentsDownloadActionMsg_003);
 
                     IProcessService processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
@@ -248,8 +248,8 @@ namespace eMonitor.Controllers {
         private RecopiDocumentsFilterModel LoadFilter(SelectList jobs)
         {
             // A filter saved in session is used again; otherwise the default opens on
-            // CIENTE_OPERACAO.
-            RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetObjectInSession("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(jobs) { StatusId = (long)RecopiStatusEnum.CIENTE_OPERACAO };
+            // NotProcessed.
+            RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetObjectInSession("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(jobs) { StatusId = (long)RecopiStatusEnum.NotProcessed };
             // A filter read from session may have no job list, so the current one is set.
             if (filter.UserJobs == null) filter.UserJobs = jobs;
 

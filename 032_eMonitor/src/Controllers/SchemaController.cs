@@ -526,14 +526,14 @@ namespace eMonitor.Controllers
 
                 switch (paramVO.ProcessType)
                 {
-                    case ProcessType.Authorize:
-                        transformEngine.VerifyText(TransformEngineEnum.Authorize);
+                    case ProcessType.ProcessTypeSend:
+                        transformEngine.VerifyText(TransformEngineEnum.Send);
                         break;
-                    case ProcessType.Nullify:
-                        transformEngine.VerifyText(TransformEngineEnum.Nullify);
+                    case ProcessType.ProcessTypeInut:
+                        transformEngine.VerifyText(TransformEngineEnum.Inut);
                         break;
-                    case ProcessType.Cancellation:
-                        transformEngine.VerifyText(TransformEngineEnum.Cancellation);
+                    case ProcessType.ProcessTypeCanc:
+                        transformEngine.VerifyText(TransformEngineEnum.Canc);
                         break;
                     default:
                         return;
@@ -570,24 +570,24 @@ namespace eMonitor.Controllers
         {
             TransformTxtToXmlParam paramVo = new TransformTxtToXmlParam();
 
-            paramVo.ProcessType = ProcessType.Authorize;
+            paramVo.ProcessType = ProcessType.ProcessTypeSend;
             if (fileName.ToLower().IndexOf("-ped-inu.txt") > 0)
             {
-                paramVo.ProcessType = ProcessType.Nullify;
+                paramVo.ProcessType = ProcessType.ProcessTypeInut;
             }
             else if (fileName.ToLower().IndexOf("-ped-can.txt") > 0)
             {
-                paramVo.ProcessType = ProcessType.Cancellation;
+                paramVo.ProcessType = ProcessType.ProcessTypeCanc;
             }
 
-            paramVo.FileType = FileType.Envio;
+            paramVo.FileType = FileType.FileTypeTxt;
             paramVo.RemoveSpecialCharEnabled = GeneralSettings.Instance.ConversionParametersConfig.RemoveSpecialCharEnabled
                                              || job.RemoveSpecialAndAccentedCharacters;
             paramVo.RemoveSpacesEmpty = GeneralSettings.Instance.ConversionParametersConfig.RemoveEmptySpacesEnabled;
             paramVo.CalcDigitVerifier = GeneralSettings.Instance.ConversionParametersConfig.DigitVerifierEnabled;
             paramVo.InsertAutomaticFields = GeneralSettings.Instance.ConversionParametersConfig.InsertAutomaticFields;
             paramVo.SplitterCharacter = GeneralSettings.Instance.ConversionParametersConfig.Separator;
-            paramVo.Signature = SignatureState.NotSigned;
+            paramVo.Signature = SignatureState.SignatureNone;
 
             paramVo.AutomaticLote = "000000000000001";
             paramVo.AutomaticTpEmis = "1";
@@ -599,7 +599,7 @@ namespace eMonitor.Controllers
 
             if (job is TorrelioNfeJobVO)
             {
-                paramVo.JobType = JobType.Nfe;
+                paramVo.JobType = JobType.JobTypeNFe;
                 paramVo.AutomaticMod = "55";
                 if (job.TORRELIOLinkComponent != null && job.TORRELIOLinkComponent.OutputConnection != null)
                 {
@@ -612,13 +612,13 @@ namespace eMonitor.Controllers
                     {
                         switch (paramVo.ProcessType)
                         {
-                            case ProcessType.Authorize:
+                            case ProcessType.ProcessTypeSend:
                                 paramVo.AutomaticVersion = Convert.ToString(((NfeConnectionVO)((TorrelioNfeJobVO)job).TORRELIOLinkComponent.OutputConnection).CabReceipt);
                                 break;
-                            case ProcessType.Nullify:
+                            case ProcessType.ProcessTypeInut:
                                 paramVo.AutomaticVersion = Convert.ToString(((NfeConnectionVO)((TorrelioNfeJobVO)job).TORRELIOLinkComponent.OutputConnection).CabNullify);
                                 break;
-                            case ProcessType.Cancellation:
+                            case ProcessType.ProcessTypeCanc:
                                 paramVo.AutomaticVersion = Convert.ToString(((NfeConnectionVO)((TorrelioNfeJobVO)job).TORRELIOLinkComponent.OutputConnection).CabCanceling);
                                 break;
                         }
@@ -627,7 +627,7 @@ namespace eMonitor.Controllers
             }
             else if (job is TorrelioMDFeJobVO)
             {
-                paramVo.JobType = JobType.Mdfe;
+                paramVo.JobType = JobType.JobTypeMDFe;
                 paramVo.AutomaticMod = "58";
 
                 if (paramVo.InsertAutomaticFields)
@@ -636,13 +636,13 @@ namespace eMonitor.Controllers
                     {
                         switch (paramVo.ProcessType)
                         {
-                            case ProcessType.Authorize:
+                            case ProcessType.ProcessTypeSend:
                                 paramVo.AutomaticVersion = Convert.ToString(((JalvaTec.eForms.Services.Business.OutputConnection.MdfeConnectionVO)((TorrelioMDFeJobVO)job).TORRELIOLinkComponent.OutputConnection).CabSynchronous);
                                 break;
-                            case ProcessType.Cancellation:
+                            case ProcessType.ProcessTypeCanc:
                                 paramVo.AutomaticVersion = Convert.ToString(((JalvaTec.eForms.Services.Business.OutputConnection.MdfeConnectionVO)((TorrelioMDFeJobVO)job).TORRELIOLinkComponent.OutputConnection).CabEvents);
                                 break;
-                            case ProcessType.Close:
+                            case ProcessType.ProcessTypeEvent:
                                 paramVo.AutomaticVersion = Convert.ToString(((JalvaTec.eForms.Services.Business.OutputConnection.MdfeConnectionVO)((TorrelioMDFeJobVO)job).TORRELIOLinkComponent.OutputConnection).CabEvents);
                                 break;
                         }
@@ -651,7 +651,7 @@ namespace eMonitor.Controllers
             }
             else if (job is TorrelioCteJobVO)
             {
-                paramVo.JobType = JobType.Cte;
+                paramVo.JobType = JobType.JobTypeCTe;
                 paramVo.AutomaticMod = "57";
 
                 if (paramVo.InsertAutomaticFields)
@@ -660,13 +660,13 @@ namespace eMonitor.Controllers
                     {
                         switch (paramVo.ProcessType)
                         {
-                            case ProcessType.Authorize:
+                            case ProcessType.ProcessTypeSend:
                                 paramVo.AutomaticVersion = Convert.ToString(((CteConnectionVO)((TorrelioCteJobVO)job).TORRELIOLinkComponent.OutputConnection).CabSynchronous);
                                 break;
-                            case ProcessType.Nullify:
+                            case ProcessType.ProcessTypeInut:
                                 paramVo.AutomaticVersion = Convert.ToString(((CteConnectionVO)((TorrelioCteJobVO)job).TORRELIOLinkComponent.OutputConnection).CabNullify);
                                 break;
-                            case ProcessType.Cancellation:
+                            case ProcessType.ProcessTypeCanc:
                                 paramVo.AutomaticVersion = Convert.ToString(((CteConnectionVO)((TorrelioCteJobVO)job).TORRELIOLinkComponent.OutputConnection).CabCanceling);
                                 break;
                         }

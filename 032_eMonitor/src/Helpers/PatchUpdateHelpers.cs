@@ -194,13 +194,13 @@ namespace eMonitor.Helpers
                         return false;
 
                     var userNotificationService = (JalvaTec.eForms.Services.Business.UserNotification.IUserNotificationService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.UserNotificationService);
-                    notifications = userNotificationService.GetAll(JalvaTec.eForms.VO.UserNotification.NotificationReceiverKindEnum.User, currentUser.Id, JalvaTec.eForms.VO.UserNotification.NotificationModuleEnum.Monitor);
+                    notifications = userNotificationService.GetAll(JalvaTec.eForms.VO.UserNotification.NotificationReceiverKindEnum.User, currentUser.Id, JalvaTec.eForms.VO.UserNotification.NotificationModuleEnum.eMonitor);
                     // The loaded list is kept even when empty. Later calls then skip the service
                     // until the session value is replaced.
                     context.Session[SessionKeys.UserNotifications] = notifications;
                 }
 
-                return notifications != null && notifications.Any(x => x.Status == JalvaTec.eForms.VO.UserNotification.NotificationStatusEnum.Unread);
+                return notifications != null && notifications.Any(x => x.Status == JalvaTec.eForms.VO.UserNotification.NotificationStatusEnum.Created);
             }
             catch
             {
