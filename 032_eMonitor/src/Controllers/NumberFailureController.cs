@@ -101,7 +101,7 @@ namespace eMonitor.Controllers
 
             NumberFailureFilterModel previousFilter = (NumberFailureFilterModel)Helper.GetPreviousFilter("NumberFailureFilterModel");
 
-            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.ALLREQUESTED)
+            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.Rejected)
                 return JsonValidationError(string.Empty, "Realize a pesquisa com o status de rejeitado para ter acesso a esta ação.");
 
 
@@ -120,7 +120,7 @@ namespace eMonitor.Controllers
             List<long> logDocIds = docIDsChave.Select(x => serviceLog.FindAllLogDocIdByDocumentKeyInOutJobs(x).FirstOrDefault()).ToList();
             logDocIds.RemoveAll(x => (x == 0));
 
-            List<NewProcessVO> processList = logDocIds.Select(x => _ProcessService.GetProcessList(x, new ProcessorEnum[] { ProcessorEnum.SENDING }).FirstOrDefault()).ToList();
+            List<NewProcessVO> processList = logDocIds.Select(x => _ProcessService.GetProcessList(x, new ProcessorEnum[] { ProcessorEnum.NFeSend }).FirstOrDefault()).ToList();
             processList.RemoveAll(x => x == null);
 
             try
@@ -137,7 +137,7 @@ namespace eMonitor.Controllers
                     processSalve.JobID = process.JobID;
                     processSalve.LogDocId = process.LogDocId;
                     processSalve.ProcessorType = Helper.GetProcessorKindByJobKind(jobs[process.JobID].kind);
-                    processSalve.Status = NewProcessStatus.Success;
+                    processSalve.Status = NewProcessStatus.Processed;
 
                     _ProcessService.AddProcess(processSalve);
 
@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
 
             NumberFailureFilterModel previousFilter = (NumberFailureFilterModel)Helper.GetPreviousFilter("NumberFailureFilterModel");
 
-            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.ALLREQUESTED)
+            if (previousFilter.DocumentStatus != DocNumberFailureStatusEnum.Rejected)
                 return JsonValidationError(string.Empty, "Realize a pesquisa com o status de rejeitado para ter acesso a esta ação.");
 
             var model = new NumberFailureCanInuModel();
@@ -180,7 +180,7 @@ namespace eMonitor.Controllers
             DataTable dtJobs = Helper.GetJobs(true);
 
             //jobs
-            var jobsOut = new SelectList(dtJobs.Select($"KIND = {(int)TorrelioJobType.OUTPUT}", "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
+            var jobsOut = new SelectList(dtJobs.Select($"KIND = {(int)TorrelioJobType.NFe}", "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
 
             model.LoadJobs(jobsOut);
             model.SelectedIds = documentIds;
@@ -481,7 +481,7 @@ namespace eMonitor.Controllers
             {
                 for (int i = 0; i < set.Rows.Count; i++)
                 {
-                    if (Convert.ToInt32(set.Rows[i]["KIND"]).IsIn((int)JalvaTec.eForms.VO.Job.TorrelioJobType.OUTPUT))
+                    if (Convert.ToInt32(set.Rows[i]["KIND"]).IsIn((int)JalvaTec.eForms.VO.Job.TorrelioJobType.NFe))
                     {
                         string certName = set.Rows[i]["CERTNAME"].ToString();
 

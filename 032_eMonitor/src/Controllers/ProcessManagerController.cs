@@ -579,14 +579,14 @@ namespace eMonitor.Controllers
 
         public ActionResult ActionAuthorization(long[] documentIds, bool allSearch)
         {
-            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.Autorization.GetHashCode(), "_ActionConfirmation", false,
-                new ProcessorEnum[] { ProcessorEnum.Sincronizacao, ProcessorEnum.Authorization });
+            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.IntegrationAuthorization.GetHashCode(), "_ActionConfirmation", false,
+                new ProcessorEnum[] { ProcessorEnum.NFeAdjust, ProcessorEnum.NFeSend });
         }
 
         public ActionResult ActionNullify(long[] documentIds, bool allSearch)
         {
-            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.Nullification.GetHashCode(), "_ActionConfirmation", false,
-                new ProcessorEnum[] { ProcessorEnum.Nullify, ProcessorEnum.NullifyDistribution });
+            return ExecuteActionCount(documentIds, allSearch, "ProcessManager/ExecuteActionReprocess", ActionEnum.IntegrationNullify.GetHashCode(), "_ActionConfirmation", false,
+                new ProcessorEnum[] { ProcessorEnum.NFeNullify, ProcessorEnum.ColdSendNullify });
         }
 
         public ActionResult ActionCreatePedAjust(long[] documentIds, bool allSearch)
@@ -594,7 +594,7 @@ namespace eMonitor.Controllers
             var model = new ProcessManagerActionConfirmationModel()
             {
                 ConfirmationAction = "ProcessManager/ExecuteActionCreatePedAjust",
-                LogActionEnum = ActionEnum.PedAjust.GetHashCode()
+                LogActionEnum = ActionEnum.CreatePedAjust.GetHashCode()
             };
 
 
@@ -653,14 +653,14 @@ namespace eMonitor.Controllers
 
                 switch (eventEnum)
                 {
-                    case EventEnum.CorrecaoReenvio:
-                    case EventEnum.CorrecaoReenvioAutomatica:
+                    case EventEnum.NFeCCe:
+                    case EventEnum.CTeCCe:
                         eventConfirmationModel.EventName = "Carta de correção";
                         eventConfirmationModel.EventValue = eventEnum.GetHashCode();
                         break;
-                    case EventEnum.CancelamentoReenvio:
-                    case EventEnum.Cancelamento:
-                    case EventEnum.CancelamentoAutomatica:
+                    case EventEnum.CTeCanc:
+                    case EventEnum.NFeCanc:
+                    case EventEnum.NFCeCanc:
                         eventConfirmationModel.EventName = "Cancelamento";
                         eventConfirmationModel.EventValue = eventEnum.GetHashCode();
                         break;

@@ -48,7 +48,7 @@ namespace eMonitor.Controllers
 
                 // The action is logged before the event XML is built. A generation failure after
                 // this point still leaves the log entry.
-                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GENERATE_EVENT_CANCELLATION, user.UserName, user.Domain);
+                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeGenericCancellationEventAction, user.UserName, user.Domain);
 
                 string EventCancellation = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeGenericCancellationEvent(torrelioJobVo, documentKey, tpEventToCancel, nSeqEventToCancel, protocolEventToCancel);
 
@@ -88,7 +88,7 @@ namespace eMonitor.Controllers
 
                 // The action is logged before the event is generated, so failures below are logged
                 // as attempted actions.
-                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GENERATE_DELIVERY_DATE, user.UserName, user.Domain);
+                logService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeUpdateEstimatedDeliveryDateEventAction, user.UserName, user.Domain);
 
                 string deliveryDateEvent = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeUpdateEstimatedDeliveryDateEvent(torrelioJobVo, documentKey, estimatedDeliveryDate);
 
@@ -389,9 +389,9 @@ namespace eMonitor.Controllers
             JalvaTec.eForms.Services.Business.User.UserEntityDTO user = Helper.GetCurrentUser();
 
             // The attempt is logged before the event type is validated and before any sending.
-            logService.AddAction(documentId, ActionEnum.GENERATE_CANCEL_REQUEST_OF_EXTENSION, user.UserName, user.Domain);
+            logService.AddAction(documentId, ActionEnum.RequestOfExtensionCancel, user.UserName, user.Domain);
             
-            var events = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST, EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT };
+            var events = new List<EventEnum> { EventEnum.NFeRequestOfExtensionFirstTime, EventEnum.NFeRequestOfExtensionSecondTime };
 
             List<ExtensionListModel> eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events.ToArray())
                                                         .Where(e => e.StatusCode == (int)EventStatusCode.EVENT_DOCUMENT_FOUND_IN_GFX)
@@ -423,10 +423,10 @@ namespace eMonitor.Controllers
             // before the sequence is looked up or anything is queued.
             switch (selectedEvent.EventType)
             {
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST:
+                case (int)EventEnum.NFeRequestOfExtensionFirstTime:
                     tpOutputConnection = 111502;
                     break;
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT:
+                case (int)EventEnum.NFeRequestOfExtensionSecondTime:
                     tpOutputConnection = 111503;
                     break;
                 default:
@@ -437,17 +437,17 @@ namespace eMonitor.Controllers
             #region BUSCA ULTIMO QUE O USUARIO MANDOU PARA PREENCHER
             // The sequence for a cancellation is counted over the events that match the type being
             // cancelled, not over the requests themselves. A plain request maps to
-            // TP_RECEIPT_UNMOBILIZATION and a court request maps to
-            // TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT_J.
+            // NFeCancelOfRequestOfExtensionFirstTime and a second-term request maps to
+            // NFeCancelOfRequestOfExtensionSecondTime.
             EventEnum[] events1;
 
             switch (selectedEvent.EventType)
             {
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST:
-                    events1 = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION }.ToArray();
+                case (int)EventEnum.NFeRequestOfExtensionFirstTime:
+                    events1 = new List<EventEnum> { EventEnum.NFeCancelOfRequestOfExtensionFirstTime }.ToArray();
                     break;
-                case (int)EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT:
-                    events1 = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT_J }.ToArray();
+                case (int)EventEnum.NFeRequestOfExtensionSecondTime:
+                    events1 = new List<EventEnum> { EventEnum.NFeCancelOfRequestOfExtensionSecondTime }.ToArray();
                     break;
                 default:
                     // This case cannot be reached, because the switch above has already returned
@@ -525,7 +525,7 @@ namespace eMonitor.Controllers
                 return this.JsonValidationError("Erro ao gerar a prorrogação de ICMS. Informe os itens para a prorroção.");
             }
 
-            logService.AddAction(documentId, ActionEnum.GENERATE_REQUEST_OF_EXTENSION, user.UserName, user.Domain);
+            logService.AddAction(documentId, ActionEnum.RequestOfExtension, user.UserName, user.Domain);
 
             #region BUSCA ULTIMO ID QUE O USUARIO GEROU PARA PREENCHER
             EventEnum[] events;
@@ -533,10 +533,10 @@ namespace eMonitor.Controllers
             switch (requestType)
             {
                 case "0":
-                    events = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_REQUEST }.ToArray();
+                    events = new List<EventEnum> { EventEnum.NFeRequestOfExtensionFirstTime }.ToArray();
                     break;
                 case "1":
-                    events = new List<EventEnum> { EventEnum.TP_RECEIPT_UNMOBILIZATION_WITHIN_COURT }.ToArray();
+                    events = new List<EventEnum> { EventEnum.NFeRequestOfExtensionSecondTime }.ToArray();
                     break;
                 default:
                     // An unknown type still reaches the query with no event types. It is rejected

@@ -61,8 +61,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
             try
             {
                 _command = command;
-                form.JobType = JalvaTec.eForms.VO.Job.TorrelioJobType.EXPORTATION.GetHashCode();
-                form.StatusId = LogDocumentStatusEnum.AUTHORIZED.GetHashCode();
+                form.JobType = JalvaTec.eForms.VO.Job.TorrelioJobType.NFe.GetHashCode();
+                form.StatusId = LogDocumentStatusEnum.Authorized.GetHashCode();
                 form.OnlyCurrentStatus = true;
                 var service = ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument) as ILogDocumentService;
 
@@ -233,9 +233,9 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     foreach (var correctionId in processIdByLogDocId.Keys)
                     {
                         var processId = processIdByLogDocId[correctionId];
-                        logDocumentService.ChangeCorrectionStatus(correctionId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING);
-                        processService.SetProcessStatus(processId, JalvaTec.Services.Business.Process.NewProcessStatus.PENDING);
-                        logService.AddAction(correctionId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_RESEND, currentLocalUser.UserName, currentLocalUser.Domain);
+                        logDocumentService.ChangeCorrectionStatus(correctionId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent);
+                        processService.SetProcessStatus(processId, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
+                        logService.AddAction(correctionId, JalvaTec.eForms.VO.Log.ActionEnum.ResendDocumentCorrected, currentLocalUser.UserName, currentLocalUser.Domain);
                     }
 
                     var resuteMessage = new JsonResult();
@@ -297,8 +297,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 OriginalDocument = fileContent.StartsWith("Qlpo") || fileContent.StartsWith("{0}Qlpo") ? fileContent : Compression.Compress(fileContent, Services.Util.EncodingManager.GetEncodingToCompress(jobID)),
                 DocumentKey = fileName.GetHashCode().ToString(),
                 JobID = jobID,
-                ProcessorType = fileName.Contains("-ped-evt.") ? JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EVENT_EXPORTER : JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER_NO_PROCESSOR,
-                Status = JalvaTec.Services.Business.Process.NewProcessStatus.PENDING
+                ProcessorType = fileName.Contains("-ped-evt.") ? JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeEvent : JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend,
+                Status = JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed
             };
 
             return vo;
@@ -386,7 +386,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
 
                 if (process != null)
                 {
-                    if (process.Status == JalvaTec.Services.Business.Process.NewProcessStatus.PENDING)
+                    if (process.Status == JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed)
                     {
                         ModelState.AddModelError("", "Não é possível corrigir o documento selecionado. Já há um processo reenviado em execução para o mesmo.");
                         return ModelStateDictionaryExtension.JsonValidation(ModelState);
@@ -400,7 +400,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
 
                     var htmlDocument = HtmlGeneratorHelper.GetHtmlFromXml(xmlProcess, user.Config.Fields.AllowEditAllFieldsForCorrectionsOfDocument);
                     var lastRejection = document.LastRejection;
-                    if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER)
+                    if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend)
                     {
                         var mostRecenteRrejection = logDocumentService.GetLastRejectionForProcess(process.ProcessID);
                         if (!string.IsNullOrEmpty(mostRecenteRrejection))
@@ -556,13 +556,13 @@ namespace JalvaTec.eForms.Monitor.Controllers
         private JalvaTec.Services.Business.Processor.Core.ProcessorEnum GetProcessorType(string correctionType, bool isForceSend)
         {
             if (correctionType == "Cancelamento NF-e")
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel;
             else if (correctionType == "Carta de Correção NF-e")
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe;
             else if (correctionType == "Inutilização NF-e" && !isForceSend)
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify;
             else
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend;
         }
 
         private JalvaTec.Services.Business.Processor.Core.ProcessorEnum GetProcessorTypeFromXml(string xml)
@@ -570,30 +570,30 @@ namespace JalvaTec.eForms.Monitor.Controllers
             if (xml.IndexOf("infEvento") > -1)
             {
                 if (xml.IndexOf("<descEvento>Carta de Correcao</descEvento>") > -1)
-                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER;
+                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe;
                 else
-                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING;
+                    return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel;
             }
             else if (xml.IndexOf("inutNFe") > -1)
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify;
             else
-                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER;
+                return JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend;
         }
 
         private string GetCorrectXml(string xml, JalvaTec.Services.Business.Processor.Core.ProcessorEnum processorEnum)
         {
             xml = xml.Replace("<Signature>", "<Signature xmlns=\"http://www.w3.org/2000/09/xmldsig#\">");
-            if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER)
+            if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend)
             {
                 xml = UpdateDocumentKey(xml);
                 xml = xml.Replace("<NFe>", "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\">");
             }
-            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED)
+            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify)
             {
                 xml = xml.Replace("<inutNFe versao", "<inutNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao");
             }
-            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING ||
-                     processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER)
+            else if (processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel ||
+                     processorEnum == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe)
             {
                 xml = xml.Replace("<evento versao", "<evento xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao");
             }
@@ -635,7 +635,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
             var dtResult = Helper.GetJobs(true);
 
             var jobList = dtResult.Select(string.Format("KIND = {0} OR KIND = -1",
-                JalvaTec.eForms.VO.Job.TorrelioJobType.EXPORTATION.GetHashCode()), "SORTER ASC, NAME ASC").ToList();
+                JalvaTec.eForms.VO.Job.TorrelioJobType.NFe.GetHashCode()), "SORTER ASC, NAME ASC").ToList();
             var jobs = new SelectList(jobList, "ItemArray[0]", "ItemArray[1]");
             return jobs;
         }
@@ -696,8 +696,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     Status = x.Status,
                     LastInteraction = eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.LastInteraction, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastRejection = x.LastRejection,
-                    Corrected = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.CORRECTED,
-                    Resended = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING,
+                    Corrected = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Corrected,
+                    Resended = x.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent,
                     RowColor = Color.Red.Name,
                     CorrectionType = GetCorrectionType(x.LogDocumentCorrectionType)
                 };
@@ -710,11 +710,11 @@ namespace JalvaTec.eForms.Monitor.Controllers
         {
             switch (type)
             {
-                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.CANCELLING:
+                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.Cancel:
                     return "Cancelamento NF-e";
-                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.CANCELLING_DEPRECATED:
+                case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.Nullify:
                     return "Inutilização NF-e";
-                 case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.CORRECTION_LETTER:
+                 case Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionType.NFeCCe:
                     return "Carta de Correção NF-e";
                 default:
                     return "NF-e";
@@ -757,7 +757,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 filterModel.CNPJRange = form.CNPJ;
                 filterModel.SeriesRange = form.Serie != null ? form.Serie.Replace(".", string.Empty) : string.Empty;
                 filterModel.DocNumberRange = form.DocumentNumber != null ? form.DocumentNumber.Replace(".", string.Empty) : string.Empty;
-                filterModel.StatusKind = LogDocumentStatusEnum.AUTHORIZED;
+                filterModel.StatusKind = LogDocumentStatusEnum.Authorized;
                 filterModel.CorrectionStatusKind = (eForms.Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum)Convert.ToInt16(form.CorrectionStatusId);
                 filterModel.CurrentStatus = form.OnlyCurrentStatus;
                 filterModel.DocKey = form.DocKey;
@@ -859,8 +859,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     Status = doc.Status,
                     LastInteraction = eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(doc.ShowDate, Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastRejection = doc.LastRejection,
-                    Corrected = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.CORRECTED,
-                    Resended = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING,
+                    Corrected = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Corrected,
+                    Resended = doc.LogDocumentAdjustStatus == Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent,
                     RowColor = Color.Red.Name,
                     IsBold = false,
                     DocKey = doc.DocKey,
@@ -895,21 +895,21 @@ namespace JalvaTec.eForms.Monitor.Controllers
                             var status = Services.Business.Events.EventsHelper.ChooseLogDocumentStatusEnumByTpEvento((eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum)doc.ManifestationHistory.Last().TpEvento);
                             switch (status)
                             {
-                                case LogDocumentStatusEnum.CONFIRMED_OPERATION:
+                                case LogDocumentStatusEnum.OperationConfirm:
                                     vo.Manifestation = "status_green";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.CONFIRMED_OPERATION.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationConfirm.GetDescription();
                                     break;
-                                case LogDocumentStatusEnum.NOT_DONE_OPERATION:
+                                case LogDocumentStatusEnum.OperationNotConfirmed:
                                     vo.Manifestation = "status_red";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.NOT_DONE_OPERATION.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                                     break;
-                                case LogDocumentStatusEnum.UNKNOWN_OPERATION:
+                                case LogDocumentStatusEnum.OperationUnknown:
                                     vo.Manifestation = "status_orange";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.UNKNOWN_OPERATION.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationUnknown.GetDescription();
                                     break;
-                                case LogDocumentStatusEnum.AWARE:
+                                case LogDocumentStatusEnum.OperationKnowledge:
                                     vo.Manifestation = "status_yellow";
-                                    vo.ManifestationTitle = LogDocumentStatusEnum.AWARE.GetDescription();
+                                    vo.ManifestationTitle = LogDocumentStatusEnum.OperationKnowledge.GetDescription();
                                     break;
                             }
                         }
@@ -1011,37 +1011,37 @@ namespace JalvaTec.eForms.Monitor.Controllers
 
                 switch (processorType)
                 {
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING_DEPRECATED:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeNullify:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignXmlNullifyNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CANCELLING:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCancel:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignXmlEventNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
-                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.CORRECTION_LETTER:
+                    case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeCCe:
                         processVO.OriginalDocument = Compression.Compress(JalvaTec.Services.Util.HelperXml.SignXmlEventNFe(xml, job.CertName, false),
                         job.GetEncodingCompressType);
                         break;
                 }
 
 
-                processVO.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER_NO_PROCESSOR;
+                processVO.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend;
                 processService.SetProcessData(processVO);
 
-                logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.CORRECTED);
+                logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Corrected);
 
-                if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EXPORTER)
+                if (processorType == JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend)
                 {
                     var destName = GetDestNameFromXml(xml);
                     logDocumentService.UpdateDestName(logDocId, destName);
                 }
              
-                logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_SAVE, currentLocalUser.UserName, currentLocalUser.Domain);
+                logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.DocumentCorrection, currentLocalUser.UserName, currentLocalUser.Domain);
             }
             catch (System.Xml.XmlException exc)
             {
@@ -1136,8 +1136,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 if (resuted)
                 {
                     var currentLocalUser = Helper.GetCurrentUser();
-                    logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.PENDING);
-                    logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.CORRECTION_RESEND, currentLocalUser.UserName, currentLocalUser.Domain);
+                    logDocumentService.ChangeCorrectionStatus(logDocId, Services.Business.LogDocument.LogDocumentAdjustments.LogDocumentCorrectionStatusEnum.Resent);
+                    logService.AddAction(logDocId, JalvaTec.eForms.VO.Log.ActionEnum.ResendDocumentCorrected, currentLocalUser.UserName, currentLocalUser.Domain);
                     return Helper.JsonValidationSucess("Documento adicionados à fila de processamento com sucesso", "");
                 }
                 else
