@@ -59,15 +59,15 @@ namespace eMonitor.Controllers {
 
                 // Only the manual-declaration event can give true; every other event type falls
                 // through to the final false.
-                if (eventType.IsEqualsAny(EventEnum.Manifestation_DeclaresManuallyNFE_LogDocument1_56)) {
+                if (eventType.IsEqualsAny(EventEnum.NFeOperationConfirm)) {
                     // A blocked document always needs the manifestation, whatever other statuses
                     // it has.
-                    if (serviceLogDocument.HasStatus(process.LogDocId, LogDocumentStatusEnum.DOCUMENT_IS_BLOCKED_BY_NF_DOGUITO_42))
+                    if (serviceLogDocument.HasStatus(process.LogDocId, LogDocumentStatusEnum.EntryAuthorized))
                         return true;
                     else
                         return !(serviceLogDocument.HasStatus(process.LogDocId,
-                            LogDocumentStatusEnum.SUFFICIENT_DOCUMENT_RECEIVED_TO_START_MONITORING_USER_DOCUMENT_ALLOW_NFE_MANIFESTATION_44.GetHashCode(),
-                            LogDocumentStatusEnum.WAITING_FOR_RECEIPT_OF_MEND_47.GetHashCode()));
+                            LogDocumentStatusEnum.EntryFailed.GetHashCode(),
+                            LogDocumentStatusEnum.EntryRejectedConfirmation.GetHashCode()));
                 }
             }
 
@@ -237,15 +237,15 @@ namespace eMonitor.Controllers {
 
                 // Any other event type returns false, even though the connection has already been
                 // loaded.
-                if (eventType == EventEnum.CCE_CTE_23) {
+                if (eventType == EventEnum.CTeCCe) {
                     // Blocked documents always get the event. Otherwise it is generated only when
                     // neither status 44 nor status 47 is present.
                     if (serviceLogDocument.HasStatus(process.LogDocId,
-                        LogDocumentStatusEnum.DOCUMENT_IS_BLOCKED_BY_NF_DOGUITO_42)) return true;
+                        LogDocumentStatusEnum.EntryAuthorized)) return true;
                     else
                         return !(serviceLogDocument.HasStatus(process.LogDocId,
-                            LogDocumentStatusEnum.SUFFICIENT_DOCUMENT_RECEIVED_TO_START_MONITORING_USER_DOCUMENT_ALLOW_NFE_MANIFESTATION_44.GetHashCode(),
-                            LogDocumentStatusEnum.WAITING_FOR_RECEIPT_OF_MEND_47.GetHashCode()));
+                            LogDocumentStatusEnum.EntryFailed.GetHashCode(),
+                            LogDocumentStatusEnum.EntryRejectedConfirmation.GetHashCode()));
                 }
             }
 
@@ -272,14 +272,14 @@ namespace eMonitor.Controllers {
                 var serviceLogDocument =
                     ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument) as ILogDocumentService;
 
-                // Only Cancellation_of_ServiceProvision_58 can give true here.
-                if (eventType == EventEnum.Cancellation_of_ServiceProvision_58) {
+                // Only CTeCancelServiceDeliveryInDisagreement can give true here.
+                if (eventType == EventEnum.CTeCancelServiceDeliveryInDisagreement) {
                     if (serviceLogDocument.HasStatus(process.LogDocId,
-                        LogDocumentStatusEnum.DOCUMENT_IS_BLOCKED_BY_NF_DOGUITO_42)) return true;
+                        LogDocumentStatusEnum.EntryAuthorized)) return true;
                     else
                         return !(serviceLogDocument.HasStatus(process.LogDocId,
-                            LogDocumentStatusEnum.SUFFICIENT_DOCUMENT_RECEIVED_TO_START_MONITORING_USER_DOCUMENT_ALLOW_NFE_MANIFESTATION_44.GetHashCode(),
-                            LogDocumentStatusEnum.WAITING_FOR_RECEIPT_OF_MEND_47.GetHashCode()));
+                            LogDocumentStatusEnum.EntryFailed.GetHashCode(),
+                            LogDocumentStatusEnum.EntryRejectedConfirmation.GetHashCode()));
                 }
             }
 

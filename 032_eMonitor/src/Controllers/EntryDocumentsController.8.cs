@@ -79,7 +79,7 @@ namespace eMonitor.Controllers
 
                 string xmlDfeReq = strBld.ToString();
 
-                const DFeDocumentKindEnum docKind = DFeDocumentKindEnum.NotaFiscalEletronica;
+                const DFeDocumentKindEnum docKind = DFeDocumentKindEnum.NFe;
                 // The key is per CNPJ and document kind. Leading zeros are trimmed, so a CNPJ
                 // written with or without them maps to the same limit counter.
                 var cacheKey = $"{Cnpj}_{docKind}".TrimStart('0');
@@ -136,7 +136,7 @@ namespace eMonitor.Controllers
                             if (eMonitorActionManager.Confirm(vo.DocumentId, ignoreSefaz))
                             {
                                 log.DebugFormat("Documento (LogDocId: {0}) confirmado {1}ignorando a SEFAZ com sucesso.", vo.DocumentId, ignoreSefaz ? string.Empty : "Não ");
-                                Helper.LogAction(vo.DocumentId, ActionEnum.ConfirmDocument);
+                                Helper.LogAction(vo.DocumentId, ActionEnum.Confirm);
                             }
                             else
                             {
@@ -165,7 +165,7 @@ namespace eMonitor.Controllers
                             totSuccess++;
                         }
                     }
-                    else if (ok && GenerateManifestation(vo.DocumentId, EventEnum.ConfirmOperation, out conn))
+                    else if (ok && GenerateManifestation(vo.DocumentId, EventEnum.NFeOperationConfirm, out conn))
                     {
                         short seqReq = 1;
 
@@ -182,7 +182,7 @@ namespace eMonitor.Controllers
                         // above 2, the loop never runs and the document is counted nowhere.
                         while (seqReq <= 2)
                         {
-                            if (!HasEvent(vo.DocumentId, EventEnum.ConfirmOperation, seqReq))
+                            if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationConfirm, seqReq))
                             {
                                 log.DebugFormat("Gerando manifestação de 'Confirmação da Operação' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 
@@ -192,7 +192,7 @@ namespace eMonitor.Controllers
                                     EventsHelper.CreateOperationConfirmEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest, vo.DocKey, conn, true, dateEvent, seqReq);
                                     totSuccess++;
                                     log.DebugFormat("Evento de manifestação de 'Confirmação da Operação' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationConfirmedManifestation);
+                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationConfirm);
                                     // A sent event or a failure ends this document's loop. A
                                     // failure is not retried with the next sequence number.
                                     break;
@@ -213,9 +213,9 @@ namespace eMonitor.Controllers
                                 {
                                     totProcess++;
                                     var processVO = Helper.GetDocumentProcess(vo.DocumentId);
-                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.EventSameSeqNSUAlreadySent,
-                                        eFormsMessages.StatusMessages.Error,
-                                        eFormsMessages.MessageType.Document,
+                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.SequencialDoEventoNaoPermitido,
+                                        eFormsMessages.StatusMessages.Erro,
+                                        eFormsMessages.MessageType.Evento,
                                         null);
                                 }
 
@@ -277,7 +277,7 @@ namespace eMonitor.Controllers
                         while (seqReq <= 2)
                         {
 
-                            if (!HasEvent(vo.DocumentId, EventEnum.UnknownOperation, seqReq))
+                            if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationUnknown, seqReq))
                             {
                                 log.DebugFormat("Gerando manifestação de 'Desconhecimento da Operação' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 
@@ -292,7 +292,7 @@ namespace eMonitor.Controllers
                                     EventsHelper.CreateOperationUnknownEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest ?? vo.DocKey.RemoveDocumentKeyPrefix().Substring(6, 14), vo.DocKey, conn, true, dateEvent, seqReq);
                                     totSuccess++;
                                     log.DebugFormat("Evento de manifestação de 'Desconhecimento da Operação' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                    Helper.LogAction(vo.DocumentId, ActionEnum.UnknownOperationManifestation);
+                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationUnknow);
                                     break;
                                 }
                                 catch (Exception ex)
@@ -308,9 +308,9 @@ namespace eMonitor.Controllers
                                 if (seqReq == 2)
                                 {
                                     totProcess++;
-                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.EventSameSeqNSUAlreadySent,
-                                      eFormsMessages.StatusMessages.Error,
-                                      eFormsMessages.MessageType.Document,
+                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.SequencialDoEventoNaoPermitido,
+                                      eFormsMessages.StatusMessages.Erro,
+                                      eFormsMessages.MessageType.Evento,
                                       null);
                                 }
                                 seqReq++;
@@ -365,7 +365,7 @@ namespace eMonitor.Controllers
                         while (seqReq <= 2)
                         {
 
-                            if (!HasEvent(vo.DocumentId, EventEnum.OperationNotConfirmed, seqReq))
+                            if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationNotConfirmed, seqReq))
                             {
                                 log.DebugFormat("Gerando manifestação de 'Operação não Confirmada' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 
@@ -375,7 +375,7 @@ namespace eMonitor.Controllers
                                     EventsHelper.CreateOperationNotConfirmedEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest ?? vo.DocKey.RemoveDocumentKeyPrefix().Substring(6, 14), vo.DocKey, conn, justification, true, dateEvent, seqReq);
                                     totSuccess++;
                                     log.DebugFormat("Evento de manifestação de 'Operação não Confirmada' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationNotConfirmedManifestation);
+                                    Helper.LogAction(vo.DocumentId, ActionEnum.OperationNotConfirmed);
                                     break;
                                 }
                                 catch (Exception ex)
@@ -390,9 +390,9 @@ namespace eMonitor.Controllers
                                 if (seqReq == 2)
                                 {
                                     totProcess++;
-                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.EventSameSeqNSUAlreadySent,
-                                      eFormsMessages.StatusMessages.Error,
-                                      eFormsMessages.MessageType.Document,
+                                    MessagesManager.InsertLogMessage(processVO.ProcessID, vo.DocumentId, eFormsMessages.Messages.SequencialDoEventoNaoPermitido,
+                                      eFormsMessages.StatusMessages.Erro,
+                                      eFormsMessages.MessageType.Evento,
                                       null);
                                 }
                                 seqReq++;
@@ -435,11 +435,11 @@ namespace eMonitor.Controllers
 
                     // When no awareness manifestation is to be generated, this action falls back
                     // to confirming the document, just like OperationConfirmed does.
-                    if (GenerateManifestation(vo.DocumentId, EventEnum.OperationAwareness, out conn))
+                    if (GenerateManifestation(vo.DocumentId, EventEnum.NFeOperationKnowledge, out conn))
                     {
                         // Awareness uses only sequence 1. An existing event counts the document as
                         // processed instead of moving on to sequence 2.
-                        if (!HasEvent(vo.DocumentId, EventEnum.OperationAwareness, 1))
+                        if (!HasEvent(vo.DocumentId, EventEnum.NFeOperationKnowledge, 1))
                         {
                             log.DebugFormat("Gerando manifestação de 'Ciência da Operação' para o LogDocId: {0}. Usuário: {1}.", vo.DocumentId, HttpContext.User.Identity.Name);
 
@@ -451,7 +451,7 @@ namespace eMonitor.Controllers
                                 EventsHelper.CreateOperationKnowledgeEventProcess(vo.DocumentId, job, cnpjDest ?? vo.CNPJDest, vo.DocKey, conn, true, "", 1);
                                 totSuccess++;
                                 log.DebugFormat("Evento de manifestação de 'Ciência da Operação' gerado com sucesso para o LogDocId: {0}.", vo.DocumentId);
-                                Helper.LogAction(vo.DocumentId, ActionEnum.OperationKnowledgeManifestation);
+                                Helper.LogAction(vo.DocumentId, ActionEnum.OperationKnowledge);
                             }
                             catch (Exception ex)
                             {
@@ -474,7 +474,7 @@ namespace eMonitor.Controllers
                             {
                                 totSuccess++;
                                 log.DebugFormat("Documento (LogDocId: {0}) confirmado {1}ignorando a SEFAZ com sucesso.", vo.DocumentId, ignoreSefaz ? string.Empty : "Não ");
-                                Helper.LogAction(vo.DocumentId, ActionEnum.ConfirmDocument);
+                                Helper.LogAction(vo.DocumentId, ActionEnum.Confirm);
                             }
                             else
                             {
@@ -556,7 +556,7 @@ namespace eMonitor.Controllers
                 // filter, a new one on authorized entries is used.
                 var filter = (EntryDocumentsFilterModel)Helper.GetObjectInSession("EntryDocumentsFilterModel") ?? new EntryDocumentsFilterModel(LoadJobs())
                 {
-                    StatusId = (int)LogDocumentStatusEnum.EntradaAutorizada
+                    StatusId = (int)LogDocumentStatusEnum.EntryAuthorized
                 };
 
                 var model = filter;

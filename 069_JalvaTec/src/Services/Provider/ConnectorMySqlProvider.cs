@@ -66,6 +66,11 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateCstatUrlDAO());
             RegisterDAO(new MySqlCreateSelderixDAO());
             RegisterDAO(new MySqlCreateWebValidatorDAO());
+            RegisterDAO(new MySqlCreateIndexCompareDAO());
+            RegisterDAO(new MySqlCreateTaxFinancialReconciliationDAO());
+            RegisterDAO(new MySqlCreateTechnicalManagerDAO());
+            RegisterDAO(new MySqlCreateDynamicFieldDAO());
+            RegisterDAO(new MySqlCreateUserNotificationDAO());
         }
 
         internal class MySqlCreateConfigDAO : IDatabaseDAOCreate
@@ -260,6 +265,71 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlWebValidatorDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateUserNotificationDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.UserNotificationDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlUserNotificationDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateTaxFinancialReconciliationDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.TaxAndFinancialReconciliation;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlTaxFinancialReconciliationDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateDynamicFieldDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.DynamicFieldDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlDynamicFieldDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateTechnicalManagerDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.TechnicalManagerDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlTechnicalManagerDAOImpl();
+            }
+        }
+
+        internal class MySqlCreateIndexCompareDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.IndexCompareDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlIndexCompareDAOImpl();
             }
         }
     }
