@@ -1,11 +1,18 @@
+using System.Data;
+using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO.Core;
 
 namespace JalvaTec.Services.DAO.MySql
 {
     /// <summary>
-    /// MySQL (MariaDB) form of the LogDocument DAO: the shared SQL of AbstractLogDocumentDAOImpl runs as it stands.
+    /// MySQL (MariaDB) form of the LogDocument DAO: the shared SQL of AbstractLogDocumentDAOImpl, with the
+    /// document ids drawn from the TBLOGDOCUMENT_SEQ sequence where the base class reads a Firebird generator.
     /// </summary>
     public class MySqlLogDocumentDAOImpl : AbstractLogDocumentDAOImpl
     {
+        public override long GetNewLogDocID()
+        {
+            return GetLong(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, "SELECT NEXTVAL(TBLOGDOCUMENT_SEQ)"));
+        }
     }
 }
