@@ -324,9 +324,9 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                     downloadDocumentModel.PdfFileName = filePath;
                     downloadDocumentModel.DocumentType = "Documento Fiscal";
                     switch (metadata.SpecialKind) {
-                        case SpecialMetadataKind.Nfe: downloadDocumentModel.Name = "DANFE"; break;
-                        case SpecialMetadataKind.Cte: downloadDocumentModel.Name = "DACTE"; break;
-                        case SpecialMetadataKind.Mdfe: downloadDocumentModel.Name = "DAMDFE"; break;
+                        case SpecialMetadataKind.NFe: downloadDocumentModel.Name = "DANFE"; break;
+                        case SpecialMetadataKind.CTe: downloadDocumentModel.Name = "DACTE"; break;
+                        case SpecialMetadataKind.MDFe: downloadDocumentModel.Name = "DAMDFE"; break;
                     }
 
                     int fullNumberOfPages = 0;
@@ -630,7 +630,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                 }
 
                 xml = Compression.DeCompress(xml);
-                if (metadata.SpecialKind == SpecialMetadataKind.Mdfe) {
+                if (metadata.SpecialKind == SpecialMetadataKind.MDFe) {
                     if (xml.Contains("qrCodMDFe")) {
                         //get infMDFeSupl from XML
                         var xDoc = System.Xml.Linq.XDocument.Parse(xml);
@@ -640,7 +640,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                     }
                 }
 
-                if (metadata.SpecialKind == SpecialMetadataKind.Cte) {
+                if (metadata.SpecialKind == SpecialMetadataKind.CTe) {
                     if (xml.Contains("qrCodCTe")) {
                         //get infCTeSupl from XML
                         var xDoc = System.Xml.Linq.XDocument.Parse(xml);
@@ -650,11 +650,11 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                     }
                 }
 
-                if (metadata.SpecialKind == SpecialMetadataKind.Nfe) {
+                if (metadata.SpecialKind == SpecialMetadataKind.NFe) {
                     var parser = new XmlManipulation();
                     parser.ExecuteXMLReader(xml, "NFe", "NFe", true);
                     xml = parser.XMLResult;
-                } else if (metadata.SpecialKind == SpecialMetadataKind.Cte || metadata.SpecialKind == SpecialMetadataKind.CteOS) {
+                } else if (metadata.SpecialKind == SpecialMetadataKind.CTe || metadata.SpecialKind == SpecialMetadataKind.CTeOS) {
                     xmlCTe = xml;
                 }
 
@@ -734,7 +734,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
             var fileContent = row[fieldNameXML].ToString();
             fileContent = Compression.DeCompress(fileContent);
 
-            if (metadata.SpecialKind == SpecialMetadataKind.Nfe) {
+            if (metadata.SpecialKind == SpecialMetadataKind.NFe) {
                 parser.ExecuteXMLReader(fileContent, "NFe", "NFe", true);
                 fileContent = parser.XMLResult;
             }
@@ -835,7 +835,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                 if (!string.IsNullOrEmpty(authorization))
                     authorization = Compression.DeCompress(authorization);
 
-                if (metadata.SpecialKind == SpecialMetadataKind.Nfe) {
+                if (metadata.SpecialKind == SpecialMetadataKind.NFe) {
                     parser.ExecuteXMLReader(fileContent, "NFe", "NFe", true);
                     fileContent = parser.XMLResult;
                     if (authorization.Trim() != "") {
@@ -901,7 +901,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
             if (!string.IsNullOrEmpty(fileAuth))
                 fileAuth = Compression.DeCompress(fileAuth);
 
-            if (metadata.SpecialKind == SpecialMetadataKind.Nfe) {
+            if (metadata.SpecialKind == SpecialMetadataKind.NFe) {
                 parser.ExecuteXMLReader(aux, "NFe", "NFe", true);
                 aux = parser.XMLResult;
 
@@ -1030,42 +1030,42 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                     break;
 
                 case FormatFile.ProcXML:
-                    if (kind == SpecialMetadataKind.Nfe)
+                    if (kind == SpecialMetadataKind.NFe)
                         result = XMLProcNFeName;
-                    else if (kind == SpecialMetadataKind.Cte || kind == SpecialMetadataKind.CteSimp)
+                    else if (kind == SpecialMetadataKind.CTe || kind == SpecialMetadataKind.CTeSimp)
                         result = XMLProcCTeName;
-                    else if (kind == SpecialMetadataKind.CteOS)
+                    else if (kind == SpecialMetadataKind.CTeOS)
                         result = XMLProcCTeOSName;
-                    else if (kind == SpecialMetadataKind.Mdfe)
+                    else if (kind == SpecialMetadataKind.MDFe)
                         result = XMLProcMDFeName;
                     else
                         result = "{0}_default.xml";
                     break;
 
                 case FormatFile.ProcCancXML:
-                    if (kind == SpecialMetadataKind.Nfe)
+                    if (kind == SpecialMetadataKind.NFe)
                         result = XMLProcCancNFeName;
-                    else if (kind == SpecialMetadataKind.Cte || kind == SpecialMetadataKind.CteSimp || kind == SpecialMetadataKind.CteOS)
+                    else if (kind == SpecialMetadataKind.CTe || kind == SpecialMetadataKind.CTeSimp || kind == SpecialMetadataKind.CTeOS)
                         result = XMLProcCancCTeName;
                     else
                         result = "{0}_default.xml";
                     break;
 
                 case FormatFile.ProcEventXML:
-                    if (kind == SpecialMetadataKind.Nfe)
+                    if (kind == SpecialMetadataKind.NFe)
                         result = XMLProcEventNFeName;
-                    else if (kind == SpecialMetadataKind.Mdfe)
+                    else if (kind == SpecialMetadataKind.MDFe)
                         result = XMLProcEventMDFeName;
                     else
                         result = XMLProcEventCTeName;
                     break;
 
                 case FormatFile.ProcEventCancXML:
-                    if (kind == SpecialMetadataKind.Nfe)
+                    if (kind == SpecialMetadataKind.NFe)
                         result = XMLProcEventCancName;
-                    else if (kind == SpecialMetadataKind.Cte || kind == SpecialMetadataKind.CteSimp)
+                    else if (kind == SpecialMetadataKind.CTe || kind == SpecialMetadataKind.CTeSimp)
                         result = XMLProcEventCancCTeName;
-                    else if (kind == SpecialMetadataKind.CteOS)
+                    else if (kind == SpecialMetadataKind.CTeOS)
                         result = XMLProcEventCancCTeOSName;
                     else
                         result = "{0}_default.xml";
@@ -1077,7 +1077,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
         }
 
         private bool IsNullifyCTe(ColdMetadataVO metadata, DataRow row) {
-            if (metadata.SpecialKind == SpecialMetadataKind.Cte || metadata.SpecialKind == SpecialMetadataKind.CteSimp || metadata.SpecialKind == SpecialMetadataKind.CteOS) {
+            if (metadata.SpecialKind == SpecialMetadataKind.CTe || metadata.SpecialKind == SpecialMetadataKind.CTeSimp || metadata.SpecialKind == SpecialMetadataKind.CTeOS) {
                 var parser = new XmlManipulation();
                 string fieldNameXML = GetXmlFieldName(metadata);
 
@@ -1196,9 +1196,9 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
 
         private string GetXmlFieldName(ColdMetadataVO metadata) {
             string name = "nfefield";
-            if (metadata.SpecialKind == SpecialMetadataKind.Cte || metadata.SpecialKind == SpecialMetadataKind.CteSimp || metadata.SpecialKind == SpecialMetadataKind.CteOS)
+            if (metadata.SpecialKind == SpecialMetadataKind.CTe || metadata.SpecialKind == SpecialMetadataKind.CTeSimp || metadata.SpecialKind == SpecialMetadataKind.CTeOS)
                 name = "ctefield";
-            else if (metadata.SpecialKind == SpecialMetadataKind.Mdfe)
+            else if (metadata.SpecialKind == SpecialMetadataKind.MDFe)
                 name = "mdfefield";
             var xmlFieldName = metadata.AdditionalAttributes[name];
             var xmlField = metadata.findFieldByName(xmlFieldName);
@@ -1262,9 +1262,9 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
             var root = xmlDoc.DocumentElement;
             var nodes = root.ChildNodes;
             string name = "infNFe";
-            if (metadata.SpecialKind == SpecialMetadataKind.Cte || metadata.SpecialKind == SpecialMetadataKind.CteSimp || metadata.SpecialKind == SpecialMetadataKind.CteOS)
+            if (metadata.SpecialKind == SpecialMetadataKind.CTe || metadata.SpecialKind == SpecialMetadataKind.CTeSimp || metadata.SpecialKind == SpecialMetadataKind.CTeOS)
                 name = "infCte";
-            else if (metadata.SpecialKind == SpecialMetadataKind.Mdfe)
+            else if (metadata.SpecialKind == SpecialMetadataKind.MDFe)
                 name = "infMDFe";
 
             foreach (XmlNode node in nodes) {

@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     }
 
                     if (metadata.SpecialKind == SpecialMetadataKind.CTe || metadata.SpecialKind == SpecialMetadataKind.CTeSimp ||
-                        metadata.SpecialKind == SpecialMetadataKind.CTeOs)
+                        metadata.SpecialKind == SpecialMetadataKind.CTeOS)
                     {
                         string xmlfield = GetXmlFieldName(metadata);
                         string xmlContent = selRow[xmlfield].ToString();
@@ -264,7 +264,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                         // The CTeOs kind overrides the stylesheet chosen above, whatever the text
                         // check decided.
-                        if (metadata.SpecialKind == SpecialMetadataKind.CTeOs)
+                        if (metadata.SpecialKind == SpecialMetadataKind.CTeOS)
                             _xslUrl = _cteOSTransformSourcePrefixP + GetDocumentVersion(xmlContent, "infCte") + ".xslt";
 
                         string idKeyField = objean.TagSeekAttribute(xmlContent, "infCte", "Id");

@@ -56,13 +56,13 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             string lblProcCanc = "Cancelamento ";
             string lblEvent = "Eventos ";
 
-            if (metaData.SpecialKind != SpecialMetadataKind.NoSpecial)
+            if (metaData.SpecialKind != SpecialMetadataKind.None)
             {
                 ViewData["ShowCanc"] = true;
 
                 switch (metaData.SpecialKind)
                 {
-                    case SpecialMetadataKind.NFE:
+                    case SpecialMetadataKind.NFe:
                         danfeDacte = "DANFE";
                         lblProc += "(procNFe)";
                         lblProcCanc += "(procCanc/procEventoCanc)";
@@ -71,7 +71,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         break;
 
                     case SpecialMetadataKind.CTe:
-                    case SpecialMetadataKind.CTeOs:
+                    case SpecialMetadataKind.CTeOS:
                         danfeDacte = "DACTE";
                         lblProc += "(procCTe)"; 
                         lblProcCanc += "(procCancCTe/procEventoCancCTe)";
@@ -506,7 +506,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 };
                 _statusComboBoxVisible = true;
             }
-            else if (metadata.SpecialKind == SpecialMetadataKind.NFE)
+            else if (metadata.SpecialKind == SpecialMetadataKind.NFe)
             {
                 _statusComboBox = new List<SelectListItem>()
                 {
@@ -535,7 +535,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 };
                 _statusComboBoxVisible = true;
             }
-            else if (metadata.SpecialKind == SpecialMetadataKind.NoSpecial)
+            else if (metadata.SpecialKind == SpecialMetadataKind.None)
             {
                 _statusComboBoxVisible = false;
             }

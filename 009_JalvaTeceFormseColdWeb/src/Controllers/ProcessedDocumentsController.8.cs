@@ -631,7 +631,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             if (metadata.GetAllowebleFieldList().Count > 0 && perms.Count == 0)
                 return null;
 
-            ManifestationDocumentFilter mdf = ManifestationDocumentFilter.none;
+            ManifestationDocumentFilter mdf = ManifestationDocumentFilter.None;
 
 
             System.Collections.Generic.List<JalvaTec.Services.Business.Cold.QueryItemVO> arguments = StoreContext.GetFromSession(this, SessionKeys.QueryArguments) as List<QueryItemVO>;
