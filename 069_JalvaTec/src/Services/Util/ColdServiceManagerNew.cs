@@ -9,6 +9,7 @@ using JalvaTec.eForms.Services.Business.Cold;
 using System.Linq;
 using System.Xml.Linq;
 using JalvaTec.eForms.VO.Job;
+using JalvaTec.eForms.Services.wsCold;
 
 
 namespace JalvaTec.Services.Util

@@ -22,7 +22,7 @@ using System.Linq;
 using System.Runtime.Remoting.Lifetime;
 using System.Text;
 using System.Xml;
-using static JalvaTec.eForms.VO.Job;
+using JalvaTec.eForms.VO.Job;
 
 namespace JalvaTec.Services.Business.Cold
 {

@@ -54,7 +54,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using TORRELIO.Certificado.Sdk.Consulta;
 using log4net;
-using static JalvaTec.eForms.VO.Job;
+using JalvaTec.eForms.VO.Job;
 
 namespace JalvaTec.Services.Business.Cold
 {

@@ -5,6 +5,7 @@ using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Util;
 using JalvaTec.eForms.VO.Connection;
+using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eFormsMessages;
 using JalvaTec.License.Util;

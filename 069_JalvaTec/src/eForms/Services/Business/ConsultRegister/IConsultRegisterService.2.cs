@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using JalvaTec.eForms.Services.Business.RegisterConsult;
 using JalvaTec.eForms.Services.Business.User;
-using static JalvaTec.eForms.Services.Business.ConsultRegister.ConsultRegisterService;
 
 namespace JalvaTec.eForms.Services.Business.ConsultRegister
 {

@@ -1,4 +1,5 @@
 using JalvaTec.Core.Service;
+using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.Services.Business.Processor.Core;

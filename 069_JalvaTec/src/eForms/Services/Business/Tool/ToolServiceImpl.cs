@@ -5,6 +5,7 @@ using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.Business.InputConnection;
+using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.DAO;
 using JalvaTec.Util;
 using System;
