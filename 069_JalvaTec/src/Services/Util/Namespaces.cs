@@ -2,3 +2,4 @@
 // Declared empty here so the usings resolve, as 052 and 083 do; any type really needed from them is written
 // where its callers look for it.
 namespace JalvaTec.eForms.DataServices.Base { }
+namespace JalvaTec.eForms.VO.Light { }
