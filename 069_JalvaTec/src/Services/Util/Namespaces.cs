@@ -3,3 +3,6 @@
 // where its callers look for it.
 namespace JalvaTec.eForms.DataServices.Base { }
 namespace JalvaTec.eForms.VO.Light { }
+namespace PowerBI { }
+namespace JalvaTec.eForms.gov.MT { }
+namespace JalvaTec.eForms.Protheus.Service { }

@@ -28,7 +28,6 @@ using Consultar = TORRELIO.Certificado.Sdk.Consulta;
 using Gerenciar = TORRELIO.Certificado.Sdk.Gerenciamento;
 using JalvaTecProtheus = JalvaTec.eForms.Protheus.Service;
 using TORRELIO.Certificado.Sdk.Consulta;
-using ScreenResolution = JalvaTec.Security.ScreenResolution;
 using CteConnectionVO = JalvaTec.Services.Business.OutputConnection.CteConnectionVO;
 
 

@@ -27,7 +27,6 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
     using TorrelioEntryCTeJobVO = JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO;
     using TorrelioEntryCTeOSJobVO = JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeOSJobVO;
     using TorrelioEntryNFeJobVO = JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO;
-    using TorrelioEntryNFSeJobVO = JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFSeJobVO;
 
     /// <summary>
     /// Decides whether an incoming document belongs to an entry job by matching its tax numbers
