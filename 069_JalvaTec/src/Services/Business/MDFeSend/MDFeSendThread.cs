@@ -31,7 +31,6 @@ namespace JalvaTec.Services.Business.MDFeSend
 
         private ILog _log = LogFactory.Instance.GetLogger(LogFactory.SendLog);
 
-        private ProcessorManager _processor;
         private int _processLimit = 50;
 
         private EletronicSendVO _processorVO;
