@@ -64,6 +64,10 @@ namespace JalvaTec.Services.Business.Cold
     /// </summary>
     public interface IColdService : IBusinessService
     {
+        ColdConnectionVO ConnectionData { get; set; }
+        string WorkPath { get; set; }
+        bool ColumnExists(string tableName, string fieldName);
+        void AddColumn(string tableName, string columnName, string sqlDataType, string oraDataType, string ifxDataType);
         string GetDocumentCSTAT(string documentKey, int jobID, ColdMetadataVO metadata);
         long GetEventID(long OID, int tpEvento, short nSeq, string tableName);
         void InsertDocumentLayout(DocumentLayoutVO documentLayout);
