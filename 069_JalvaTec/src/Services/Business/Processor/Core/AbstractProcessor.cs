@@ -45,13 +45,13 @@ namespace JalvaTec.Services.Business.Processor.Core
                     case License.VO.Enum.CnpjStatusEnum.NotRegisteredCNPJ:
                     case License.VO.Enum.CnpjStatusEnum.ProductNotRegistered:
                         //REGRA 110
-                        CreateIntegrationProcessor(processor, ProcessorEnum.IntegrationLicenseRejectRule110, eFormsMessages.Messages.LicenseCnpjNotFoundRule110, sameTransactionMethods);
+                        CreateIntegrationProcessor(processor, ProcessorEnum.IntegrationLicenseRejectRule110, eFormsMessages.Messages.LicencaInexistente, sameTransactionMethods);
                         return false;
                     // Expired and temporarily expired both map to rule 56.
                     case License.VO.Enum.CnpjStatusEnum.ExpiredLicense:
                     case License.VO.Enum.CnpjStatusEnum.SendStatisticExpired:
                         //REGRA 056
-                        CreateIntegrationProcessor(processor, ProcessorEnum.IntegrationLicenseRejectRule56, eFormsMessages.Messages.LicenseCnpjExpiredRule56, sameTransactionMethods);
+                        CreateIntegrationProcessor(processor, ProcessorEnum.IntegrationLicenseRejectRule56, eFormsMessages.Messages.LicencaExpirada, sameTransactionMethods);
                         return false;
                 }
             }

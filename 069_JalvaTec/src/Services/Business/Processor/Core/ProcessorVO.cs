@@ -56,7 +56,7 @@ namespace JalvaTec.Services.Business.Processor.Core
         public string FileName;
         public string Tracking;
         public long EventID = InitField.iNumberOpt;
-        public EventEnum EventType = EventEnum.NenhumEvento;
+        public EventEnum EventType = EventEnum.Unknown;
 
         public ProcessorVO()
         {
