@@ -90,17 +90,17 @@ namespace eMonitor.Controllers
             columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings() { Member = "ID", Width = "35px", Title = "Id", });
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.FILTER)
+                if (field.FieldType == WayFieldType.Filter)
                 {
                     columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings()
                     {
                         Member = field.ColumnName.ToUpper(),
                         Title = field.DisplayName,
-                        Format = field.DataType == DataTypeEnum.DATE ? "{0:d}" : string.Empty,
+                        Format = field.DataType == DataTypeEnum.Date ? "{0:d}" : string.Empty,
                         Width = "100px"
                     });
                 }
-                else if (field.FieldType == WayFieldType.COUNTER_DOCUMENTS)
+                else if (field.FieldType == WayFieldType.Counter)
                 {
                     masterIdColumn = field.FieldName;
                 }
@@ -154,13 +154,13 @@ namespace eMonitor.Controllers
             columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings() { Member = "sys_CREATEDATE", Title = "Data", Format = "{0:d}", Width = "13%" });
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.SUMMARY
-                    || field.FieldType == WayFieldType.FILTER)
+                if (field.FieldType == WayFieldType.Group
+                    || field.FieldType == WayFieldType.Filter)
                     columns.Add(new Telerik.Web.Mvc.UI.GridColumnSettings()
                     {
                         Member = field.ColumnName.ToUpper(),
                         Title = field.DisplayName,
-                        Format = field.DataType == DataTypeEnum.DATE ? "{0:d}" : string.Empty
+                        Format = field.DataType == DataTypeEnum.Date ? "{0:d}" : string.Empty
                     });
             }
 
@@ -182,7 +182,7 @@ namespace eMonitor.Controllers
             bool hasSummaryField = false; // Varável que vai informar se na Conexão de Saída existe algum campo tipo Sumário
             foreach (var field in model.WayFields)
             {
-                if (field.FieldType == WayFieldType.FILTER && field.DataType != DataTypeEnum.DATE)
+                if (field.FieldType == WayFieldType.Filter && field.DataType != DataTypeEnum.Date)
                 {
                     List<SelectListItem> selectList = new List<SelectListItem>();
                     selectList.Add(new SelectListItem
@@ -205,7 +205,7 @@ namespace eMonitor.Controllers
                     _selectLists.Add(field.ColumnName, selectList);
                 }
                 
-                if (field.FieldType == WayFieldType.SUMMARY)
+                if (field.FieldType == WayFieldType.Group)
                     hasSummaryField = true;
             }
 
@@ -270,14 +270,14 @@ namespace eMonitor.Controllers
                 Session[SessionKeys.ControlledPrintingFilterModel] = model;
 
                 var masterData = wayService.FindFromMasterTable(currentWay, values, model.StartDate, model.EndDate, Helper.GetSelectedJob(0, LoadJobs()));
-                bool hasSummary = currentWay.WayFields.Any(field => field.FieldType == WayFieldType.SUMMARY);
+                bool hasSummary = currentWay.WayFields.Any(field => field.FieldType == WayFieldType.Group);
                 if (masterData.Tables.Count > 0)
                 {
                     var view = new DataView(masterData.Tables[0]);
 
                     // TThe columns desired to remove duplicate elements, This columns are the same shown in DataTable
                     var columns = new List<string> { "ID", "HASHCODE", "JOBID", "CREATEDATE" };
-                    columns.AddRange(currentWay.WayFields.Where(field => field.FieldType == WayFieldType.FILTER || field.FieldType == WayFieldType.COUNTER_DOCUMENTS).Select(field => field.ColumnName.ToUpper()));
+                    columns.AddRange(currentWay.WayFields.Where(field => field.FieldType == WayFieldType.Filter || field.FieldType == WayFieldType.Counter).Select(field => field.ColumnName.ToUpper()));
                     var dtMaster = view.ToTable(true, columns.ToArray());
                     ChangeAllColumnNameToUpper(dtMaster);
                     dtMaster.PrimaryKey = new DataColumn[] { dtMaster.Columns["ID"] };
@@ -323,7 +323,7 @@ namespace eMonitor.Controllers
                         dtDocuments.Columns.Add("IsBold");
                         dtDocuments.PrimaryKey = new DataColumn[] { dtDocuments.Columns["ID"] };
 
-                        var fields = currentWay.WayFields.Where(field => field.FieldType == WayFieldType.FILTER || field.FieldType == WayFieldType.SUMMARY);
+                        var fields = currentWay.WayFields.Where(field => field.FieldType == WayFieldType.Filter || field.FieldType == WayFieldType.Group);
 
                         statusList.ForEach(doc =>
                         {
@@ -533,15 +533,15 @@ namespace eMonitor.Controllers
                 {
                     //Verificamos os status das mensagens selecionados pelo usuário no filtro.
                     if (model.Authorized)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.AUTHORIZED);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.Authorized);
                     if (model.Forbidden)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.FORBIDDEN);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.Forbidden);
                     if (model.Rejected)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.REJECTED);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.Rejected);
                     if (model.SendPendency)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.SEND_PENDENCY);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.SendPendency);
                     if (model.ReturnPendency)
-                        docStatus.Add((Int32)LogDocumentStatusEnum.RETURN_PENDENCY);
+                        docStatus.Add((Int32)LogDocumentStatusEnum.ReturnPendency);
                     //Tivemos que utilizar a clausula "where" pois como os status selecionados foram adicionados a uma lista deferida, não pudemos utilizar os operadores
                     //IQueryable.
                     documents = documents.Where(doc => docStatus.Contains(doc.StatusKind));
@@ -651,7 +651,7 @@ namespace eMonitor.Controllers
             }
 
             var logDocumentStatusEnum = logDocumentServie.FindLatestLogDocumentStatus(documentId);
-            ViewBag.HasError = logDocumentStatusEnum == LogDocumentStatusEnum.NOT_LOADED_DUE_TO_ERROR;
+            ViewBag.HasError = logDocumentStatusEnum == LogDocumentStatusEnum.Failed;
             return PartialView("_Detail", model);
         }
 
@@ -692,7 +692,7 @@ namespace eMonitor.Controllers
             string selectColQuantity = String.Empty;
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.COUNTER_DOCUMENTS)
+                if (field.FieldType == WayFieldType.Counter)
                 {
                     selectColQuantity = field.FieldName.ToUpper();
                 }
@@ -706,8 +706,8 @@ namespace eMonitor.Controllers
                 var dict = outputConnectionService.GetMasterTableItemStatus(Convert.ToInt64(dr["ID"]), wayConnectionVO);
                 foreach (var item in dict)
                 {
-                    if (!item.Value.Contains(LogDocumentStatusEnum.CANCELLED) &&
-                        !item.Value.Contains(LogDocumentStatusEnum.IS_BEING_PROCESSED) &&
+                    if (!item.Value.Contains(LogDocumentStatusEnum.Cancelled) &&
+                        !item.Value.Contains(LogDocumentStatusEnum.DocumentInProcessing) &&
                         !item.Value.Contains(LogDocumentStatusEnum.WAITING_PROVIDER_RESPONSE) &&
                         !item.Value.Contains(LogDocumentStatusEnum.PENDING_JOB_PROCESSING))
                     {
@@ -727,7 +727,7 @@ namespace eMonitor.Controllers
 
                     if (String.IsNullOrEmpty(error))
                     {
-                        if (item.Value.Contains(LogDocumentStatusEnum.AUTHORIZED))
+                        if (item.Value.Contains(LogDocumentStatusEnum.Authorized))
                             selectQuantity++;
                     }
                 }
@@ -1004,9 +1004,9 @@ namespace eMonitor.Controllers
         {
             string fieldName = String.IsNullOrEmpty(customFieldName) ? field.ColumnName : customFieldName;
 
-            if (field.FieldType == WayFieldType.FILTER)
+            if (field.FieldType == WayFieldType.Filter)
             {
-                if (field.DataType == DataTypeEnum.DATE)
+                if (field.DataType == DataTypeEnum.Date)
                 {
                     if (string.IsNullOrEmpty(values[fieldName]))
                         return null;
@@ -1014,15 +1014,15 @@ namespace eMonitor.Controllers
                 }
                 else
                 {
-                    if (field.FilterType == FilterTypeEnum.UNIQUE_SELECTION)
+                    if (field.FilterType == FilterTypeEnum.Selection)
                     {
                         if (string.IsNullOrEmpty(values[fieldName]))
                             return null;
 
                         switch (field.DataType)
                         {
-                            case DataTypeEnum.NUMERIC: return Convert.ToInt64(values[fieldName]);
-                            case DataTypeEnum.TEXT: return Convert.ToString(values[fieldName]);
+                            case DataTypeEnum.Number: return Convert.ToInt64(values[fieldName]);
+                            case DataTypeEnum.String: return Convert.ToString(values[fieldName]);
                         }
                     }
                     else
@@ -1032,12 +1032,12 @@ namespace eMonitor.Controllers
                     }
                 }
             }
-            else if (field.FieldType == WayFieldType.SUMMARY)
+            else if (field.FieldType == WayFieldType.Group)
             {
                 if (string.IsNullOrEmpty(values[fieldName]))
                     return null;
 
-                if (field.DataType == DataTypeEnum.DATE)
+                if (field.DataType == DataTypeEnum.Date)
                 {
                     return Convert.ToDateTime(values[fieldName]);
                 }
@@ -1067,7 +1067,7 @@ namespace eMonitor.Controllers
 
             foreach (var field in wayConnectionVO.WayFields)
             {
-                if (field.FieldType == WayFieldType.COUNTER_DOCUMENTS)
+                if (field.FieldType == WayFieldType.Counter)
                 {
                     selectColQuantity = field.FieldName.ToUpper();
                 }
@@ -1076,10 +1076,10 @@ namespace eMonitor.Controllers
             //Esse foreach retira da contagem os documentos que não devem ser considerados
             foreach (var item in dict)
             {
-                if (!item.Value.Contains(LogDocumentStatusEnum.CANCELLED) &&
-                    !item.Value.Contains(LogDocumentStatusEnum.IS_BEING_PROCESSED) &&
+                if (!item.Value.Contains(LogDocumentStatusEnum.Cancelled) &&
+                    !item.Value.Contains(LogDocumentStatusEnum.DocumentInProcessing) &&
                     !item.Value.Contains(LogDocumentStatusEnum.WAITING_PROVIDER_RESPONSE) &&
-                    (!item.Value.Contains(LogDocumentStatusEnum.PENDING_JOB_PROCESSING) || item.Value.Contains(LogDocumentStatusEnum.AUTHORIZED)))
+                    (!item.Value.Contains(LogDocumentStatusEnum.PENDING_JOB_PROCESSING) || item.Value.Contains(LogDocumentStatusEnum.Authorized)))
                 {
                     documentStatusList.Add(item.Key, item.Value);
                 }
@@ -1100,17 +1100,17 @@ namespace eMonitor.Controllers
 
                 if (String.IsNullOrEmpty(error))
                 {
-                    if (item.Value.Contains(LogDocumentStatusEnum.AUTHORIZED))
+                    if (item.Value.Contains(LogDocumentStatusEnum.Authorized))
                         totalDocuments++;
 
-                    if (item.Value.Contains(LogDocumentStatusEnum.PRINTED) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_FS_CONTINGENCY_MODE) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_FSDA) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_DPEC_CONTINGENCY_MODE) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_SVC_CONTINGENCY_MODE) ||
+                    if (item.Value.Contains(LogDocumentStatusEnum.Printed) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInFS) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInFSDA) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInDPEC) ||
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInSVC) ||
                         item.Value.Contains(LogDocumentStatusEnum.CORRECTED_BY_AUTHORIZED) ||
-                        item.Value.Contains(LogDocumentStatusEnum.PRINTED_IN_MDFE_CONTINGENCY_MODE) ||
-                        item.Value.Contains(LogDocumentStatusEnum.REPRINTED))
+                        item.Value.Contains(LogDocumentStatusEnum.PrintedInMDFeContingency) ||
+                        item.Value.Contains(LogDocumentStatusEnum.Reprinted))
                         printed++;
 
                     dict.Add(item.Key, item.Value);
@@ -1260,11 +1260,11 @@ namespace eMonitor.Controllers
                     return false;
             }
 
-            LogDocumentStatusEnum logDocumentStatusEnum = LogDocumentStatusEnum.ALL;
+            LogDocumentStatusEnum logDocumentStatusEnum = LogDocumentStatusEnum.All;
 
             logDocumentStatusEnum = (LogDocumentStatusEnum)statusId;
 
-            if ((logDocumentStatusEnum != LogDocumentStatusEnum.ALL) && (document.GetStatusKind() != logDocumentStatusEnum))
+            if ((logDocumentStatusEnum != LogDocumentStatusEnum.All) && (document.GetStatusKind() != logDocumentStatusEnum))
                 return false;
 
             return true;

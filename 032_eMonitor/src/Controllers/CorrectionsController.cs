@@ -236,7 +236,7 @@ namespace eMonitor.Controllers
                         {
                             var frontEndDocument = selderixService.FindFrontEndDocuments(doc.Id).First();
 
-                            processService.SetProcessStatus(frontEndDocument.ProcessId, NewProcessStatus.STATUS_NOT_PROCESSED);
+                            processService.SetProcessStatus(frontEndDocument.ProcessId, NewProcessStatus.NotProcessed);
                         }
 
                         return new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet, Data = new { Information = "Documento(s) adicionados(s) à fila de processamento com sucesso" } };
@@ -283,7 +283,7 @@ namespace eMonitor.Controllers
                 if (correction.ProcessId != InitField.iNumberOpt)
                 {
                     var processNormal = processService.GetProcessWithoutLogDocument(correction.ProcessId);
-                    if (processNormal.Status == NewProcessStatus.STATUS_NOT_PROCESSED)
+                    if (processNormal.Status == NewProcessStatus.NotProcessed)
                     {
                         ModelState.AddModelError("", "Não é possível corrigir o documento selecionado. Já há um processo reenviado em execução para o mesmo.");
                         return ModelState.JsonValidation();
@@ -291,7 +291,7 @@ namespace eMonitor.Controllers
                 }
 
                 var sendProcess = processService.GetProcessWithoutLogDocument(correction.ProcessId != InitField.iNumberOpt ? correction.ProcessId : correction.OriginalProcessId);
-                var correctionProcess = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe);
+                var correctionProcess = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend);
 
                 if (sendProcess == null)
                 {
@@ -352,14 +352,14 @@ namespace eMonitor.Controllers
             if (correction.ProcessId != InitField.iNumberOpt)
             {
                 processNormal = processService.GetProcessWithoutLogDocument(correction.ProcessId);
-                if (processNormal.Status == NewProcessStatus.STATUS_NOT_PROCESSED)
+                if (processNormal.Status == NewProcessStatus.NotProcessed)
                 {
                     ModelState.AddModelError("", "Não é possível corrigir o documento selecionado. Já há um processo reenviado em execução para o mesmo.");
                     return ModelState.JsonValidation();
                 }
             }
 
-            var process = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe);
+            var process = processService.GetProcess(correction.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend);
 
             try
             {
@@ -504,7 +504,7 @@ namespace eMonitor.Controllers
                 IProcessService processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Process);
                 ISelderixService selderixService = (ISelderixService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Selderix);
                 var frontEndDocument = selderixService.FindFrontEndDocuments(Id).First();
-                var process = processService.GetProcess(processService.GetProcess(logDocId, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe));
+                var process = processService.GetProcess(processService.GetProcess(logDocId, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend));
                 ITorrelioJobService torrelioJobService = (ITorrelioJobService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.TorrelioJob);
                 var job = torrelioJobService.FindTorrelioJobByCode(process.JobID);
 
@@ -513,7 +513,7 @@ namespace eMonitor.Controllers
 
                 if (frontEndDocument.Status != SELDERIXFrontEndStatusVO.Corrected)
                 {
-                    process.Status = NewProcessStatus.STATUS_CONVERTED;
+                    process.Status = NewProcessStatus.NotProcessed;
                     frontEndDocument.ProcessId = process.ProcessID;
                     frontEndDocument.Status = SELDERIXFrontEndStatusVO.Corrected;
                     selderixService.UpdateFrontEndDocument(frontEndDocument);
@@ -577,7 +577,7 @@ namespace eMonitor.Controllers
                     else
                     {
                         IProcessService processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Process);
-                        var process = processService.GetProcess(frontEndDocument.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorNFe);
+                        var process = processService.GetProcess(frontEndDocument.DocumentKey, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeSend);
 
                         selderixService.SetFrontEndDocumentStatus(frontEndDocument.JobId, frontEndDocument.DocumentKey, SELDERIXFrontEndStatusVO.Corrected, process.ProcessID);
                     }
@@ -719,7 +719,7 @@ namespace eMonitor.Controllers
                     var processIdsForDiscard = processService.GetProcessIdsDiscardForIntegration(discardsForNotify);
 
                     if (processIdsForDiscard.Count > 0)
-                        processService.SetProcessStatus(processIdsForDiscard, NewProcessStatus.STATUS_NOT_PROCESSED);
+                        processService.SetProcessStatus(processIdsForDiscard, NewProcessStatus.NotProcessed);
                 }
 
                 return new JsonResult { JsonRequestBehavior = JsonRequestBehavior.AllowGet, Data = new { Information = "Documento(s) descartado(s) com sucesso." } };
@@ -739,7 +739,7 @@ namespace eMonitor.Controllers
                 NFeSendFactory nsf = new NFeSendFactory();
                 nsf.RegisterMessages();
                 var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config);
-                var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.RejectionCodeSELDERIX);
+                var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX);
 
                 if (configRejeitionCodeSELDERIX != null)
                 {
@@ -846,7 +846,7 @@ namespace eMonitor.Controllers
                 if (frontEndDocument.Status != SELDERIXFrontEndStatusVO.Corrected)
                 {
                     process.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorHtml;
-                    process.Status = NewProcessStatus.STATUS_CONVERTED;
+                    process.Status = NewProcessStatus.NotProcessed;
 
                     var newProcessId = processService.AddProcess(process);
 
@@ -885,9 +885,9 @@ namespace eMonitor.Controllers
 
                 engine.Parans = new TransformTxtToXmlParam
                 {
-                    JobType = JobType.Dsf,
-                    ProcessType = ProcessType.ConvertIntegrate,
-                    FileType = FileType.Other,
+                    JobType = JobType.JobTypeNone,
+                    ProcessType = ProcessType.ProcessTypeSend,
+                    FileType = FileType.FileTypeNone,
                     StringTxt = content
                 };
 
@@ -1025,7 +1025,7 @@ namespace eMonitor.Controllers
                 if (frontEndDocument.Status != SELDERIXFrontEndStatusVO.Corrected)
                 {
                     process.ProcessorType = JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ProcessorHtml;
-                    process.Status = NewProcessStatus.STATUS_CONVERTED;
+                    process.Status = NewProcessStatus.NotProcessed;
 
                     var newProcessId = processService.AddProcess(process);
 
@@ -1157,7 +1157,7 @@ namespace eMonitor.Controllers
                 if (!Convert.ToBoolean(Session[SessionKeys.UseSecondModelFrontEnd]))
                 {
                     var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config);
-                    configService.UpdateConfig(JalvaTec.Services.DAO.Core.ParametersType.RejectionCodeSELDERIX, rejectionCodeSelderix);
+                    configService.UpdateConfig(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX, rejectionCodeSelderix);
                 }
                 else if (Convert.ToBoolean(((JalvaTec.Services.Business.User.UserComponent)((UserEntityDTO)Session[SessionKeys.CurrentUser]).ConnectorUser).IsMaster))
                 {
@@ -1323,7 +1323,7 @@ namespace eMonitor.Controllers
 
         private SelectList LoadReason()
         {
-            return LoadReason(SELDERIXFrontEndStatusVO.None);
+            return LoadReason(SELDERIXFrontEndStatusVO.All);
         }
 
         private SelectList LoadReason(SELDERIXFrontEndStatusVO status)
@@ -1491,7 +1491,7 @@ namespace eMonitor.Controllers
         private bool ExportAll(StringBuilder sb, SELDERIXFrontEndDocumentFilterVO filter)
         {
             SELDERIXFrontEndStatusVO status = filter.Status;
-            filter.Status = SELDERIXFrontEndStatusVO.None;
+            filter.Status = SELDERIXFrontEndStatusVO.All;
 
             var selderixService = (ISelderixService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Selderix);
 
@@ -1588,7 +1588,7 @@ namespace eMonitor.Controllers
                         isCorrected = true;
                         break;
                     case "Reenvio":
-                        isCorrected = rowStatus.IsEqualsAny(SELDERIXFrontEndStatusVO.Resent, SELDERIXFrontEndStatusVO.Authorized);
+                        isCorrected = rowStatus.IsEqualsAny(SELDERIXFrontEndStatusVO.Resent, SELDERIXFrontEndStatusVO.AuthorizedOrForbidden);
                         break;
                 }
 
@@ -1682,7 +1682,7 @@ namespace eMonitor.Controllers
         private bool CheckCStatCodeToDiscard(List<SELDERIXFrontEndDocumentVO> docs)
         {
             var configService = (IConfigService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config);
-            var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.RejectionCodeSELDERIX);
+            var configRejeitionCodeSELDERIX = configService.GetConfig<ConfigRejectionCodeSELDERIX>(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX);
 
             if (configRejeitionCodeSELDERIX == null)
                 return false;

@@ -51,7 +51,7 @@ namespace eMonitor.Controllers
             // This initial value is overwritten in every "2" branch before use. The call type a
             // branch passes is what the integration handler receives: Authorization, Cancellation
             // or Event.
-            var typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Authorization;
+            var typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Send;
             AbstractEntryDocuments abstractEntryDocument = null;
             // The integration handler is built only for DownloadType "2", so it stays null for
             // "1". Every GetIntegrationData call below sits inside a "2" branch, which is why that
@@ -64,12 +64,12 @@ namespace eMonitor.Controllers
             // null key. So a bad key surfaces as an exception, not as an empty download.
             switch ((EntryDownloadKindEnum)Enum.Parse(typeof(EntryDownloadKindEnum), downloadDocument.FormatKey))
             {
-                case EntryDownloadKindEnum.XmlAutorizacao:
+                case EntryDownloadKindEnum.ProcAuthorization:
                     {
                         // The authorization XML is the process record logged with status
                         // AUTORIZACAO_ENVIO for this document. The "1" and "2" branches both read
                         // its Document property.
-                        var entryData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.AUTORIZACAO_ENVIO);
+                        var entryData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.EntryAuthorized);
 
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -88,7 +88,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Authorization;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Send;
                             // The handler fills fileName itself through its out parameter, so the
                             // export-format templates above do not apply to integration downloads.
                             return abstractEntryDocument.GetIntegrationData(entryData.Document,
@@ -98,12 +98,12 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlCancelamento:
+                case EntryDownloadKindEnum.ProcCancel:
                     {
                         // Same pattern as authorization, but reads the record logged with status
                         // CANCELAMENTO_ENVIO, and names a configured file with the
                         // CancellationName template.
-                        var cancelData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.CANCELAMENTO_ENVIO);
+                        var cancelData = processService.GetProcess(downloadDocument.DocumentId, LogDocumentStatusEnum.EntryCancelled);
                         if (downloadDocument.DownloadType == "1")
                         {
                             // Default name example: key "ABC" gives "Proc-Cancelamento-ABC".
@@ -116,16 +116,16 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            // Cancellation is the only case passing CallType.Cancellation. Every
-                            // event case passes CallType.Event.
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Cancellation;
+                            // Cancellation is the only case passing CallType.Canc. Every
+                            // event case passes CallType.ProcEvent.
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Canc;
 
                             return abstractEntryDocument.GetIntegrationData(cancelData.Document, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlCancelamentoEvento:
+                case EntryDownloadKindEnum.ProcEventCancel:
                     {
                         // Starts as a fresh EventsVO instead of null. If the document key begins
                         // with none of the prefixes tested below, the lookup further on reads
@@ -136,11 +136,11 @@ namespace eMonitor.Controllers
                         // case, so "MDFe...", "NFe..." and "CTe..." keys all match. For example, a
                         // key "CTe123" becomes "cte123" and selects the CT-e cancel event.
                         if (downloadDocument.DocumentKey.ToLower().StartsWith("mdfe"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_CANCEL_MDFE);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeCancel);
                         else if (downloadDocument.DocumentKey.ToLower().StartsWith("nfe"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CANCEL);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc);
                         else if (downloadDocument.DocumentKey.ToLower().StartsWith("cte"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCEL);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc);
 
                         // Cancellation events are read from the event's own process data, not from
                         // the document's process record. The "Event" call type in the "2" branch
@@ -161,19 +161,19 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlEncerramentoEvento:
+                case EntryDownloadKindEnum.ProcEventClose:
                     {
                         // From here on, each case looks up the most recent event of one fixed type
                         // for the document. It then loads that event's XML through its
                         // ProcessDataID. Only the event type, the variable name and the default
                         // file prefix differ between cases.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_CLOSURE_MDFE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeClosing);
 
                         // The content served is the event's legacy document, so the "1" and "2"
                         // branches both work on the event XML and not on the document XML.
@@ -193,18 +193,18 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlInclusaoCondutor:
+                case EntryDownloadKindEnum.ProcEventConductorInclusion:
                     {
                         // Driver-inclusion event of an MDF-e. The type is fixed, so no key-prefix
                         // check is done here.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_INCLUSAO_CONDUTOR);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeConductorInclusion);
                         var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -217,7 +217,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
@@ -225,11 +225,11 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlInclusaoDFe:
+                case EntryDownloadKindEnum.ProcEventDFeInclusion:
                     {
                         // DF-e inclusion event of an MDF-e. Its fallback name starts with
                         // "Evento-" rather than "Proc-Evento-".
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDF_E_EVENT_INCLUSAO_DFE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeDFeInclusion);
                         var cancelationEventData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -242,7 +242,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelationEventData, job.Id, out fileName, typeCall);
                         }
@@ -250,7 +250,7 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlEnvioCCe:
+                case EntryDownloadKindEnum.ProcEventCCe:
                     {
                         // Same default-object approach as the cancellation event case. Only NF-e
                         // and CT-e keys select a correction-letter event type; any other prefix
@@ -259,9 +259,9 @@ namespace eMonitor.Controllers
                         // Keys are lower-cased before the prefix test, so "NFe" and "nfe" keys
                         // behave the same.
                         if (downloadDocument.DocumentKey.ToLower().StartsWith("nfe"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CC_E);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe);
                         else if (downloadDocument.DocumentKey.ToLower().StartsWith("cte"))
-                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CC_E);
+                            lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe);
 
                         // The event XML is loaded from whatever ProcessDataID the chosen event
                         // carries.
@@ -277,18 +277,18 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(CCeEventData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlMultiModal:
+                case EntryDownloadKindEnum.ProcEventMultimodal:
                     {
                         // Multimodal event of a CT-e. Its lookup is fixed to the CT-e event type
                         // whatever the key prefix.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ENV_MULTI_MODAL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeMultimodal);
                         var multiModalData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -302,18 +302,18 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(multiModalData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlPrestacaoServicoDesacordo:
+                case EntryDownloadKindEnum.ProcEventServiceDeliveryInDisagreement:
                     {
                         // From here the cases read events by fixed NF-e or CT-e event types, never
                         // by key prefix.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PRESTACAO_SERVICO_EM_DESACORDO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeServiceDeliveryInDisagreement);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -327,15 +327,15 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelamentoPrestacaoServicoDesacordo:
+                case EntryDownloadKindEnum.ProcEventCancelServiceDeliveryInDisagreement:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANC_PRESTACAO_SERVICO_EM_DESACORDO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeCancelServiceDeliveryInDisagreement);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -349,16 +349,16 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
 
                     }
                     break;
-                case EntryDownloadKindEnum.XmlInsucessoEntrega:
+                case EntryDownloadKindEnum.ProcEventInsuccess:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INSUCESSO_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeInsuccess);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -372,15 +372,15 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelarInsucessoEntrega:
+                case EntryDownloadKindEnum.ProcEventCancelInsuccess:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAR_INSUCESSO_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancelInsuccess);
                         var prestacaoServicoDesacordoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -394,18 +394,18 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(prestacaoServicoDesacordoData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlOperacaoConfirmada:
+                case EntryDownloadKindEnum.ProcEventOperationConfirmed:
                     {
                         // NF-e recipient manifestation events (confirmation, awareness, not
                         // performed, unawareness) each map to their own event type. Each has its
                         // own fallback prefix.
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_OPERACAO_CONFIRMADA_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm);
                         var operacaoConfirmadaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -419,15 +419,15 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(operacaoConfirmadaData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCienciaDaOperacao:
+                case EntryDownloadKindEnum.ProcEventOperationKnowledge:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_CIENCIA_OPERACAO_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationKnowledge);
                         var cienciaOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -441,16 +441,16 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cienciaOperacaoData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlOperacaoNaoRealizada:
+                case EntryDownloadKindEnum.ProcEventOperationNotRealized:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_OPERACAO_NAO_REALIZADA_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationNotConfirmed);
                         var operacaoNaoRealizadaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -464,7 +464,7 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(operacaoNaoRealizadaData, job.Id, out fileName, typeCall);
                         }
@@ -472,9 +472,9 @@ namespace eMonitor.Controllers
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlDesconhecimentoOperacao:
+                case EntryDownloadKindEnum.ProcEventOperationUnknown:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NF_E_EVENT_DESCONHECIMENTO_OPERACAO_E);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationUnknown);
                         var desconhecimentoOperacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -488,16 +488,16 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(desconhecimentoOperacaoData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlAverbacaoExportacao:
+                case EntryDownloadKindEnum.ProcEventAverbationForExport:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_AVERBACAO_PARA_EXPORTACAO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeAverbationForExport);
                         var averbacaoParaExportacaoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -511,17 +511,17 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(averbacaoParaExportacaoData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlConfirmacaoComprovanteEntrega:
+                case EntryDownloadKindEnum.ProcEventDeliveryReceipt:
                     {
                         // Delivery-proof events use "Proc-Evento-" defaults like the
                         // authorization-style names, while most other events use plain "Evento-".
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CONFIRMACAO_COMPROVANTE_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeDeliveryReceipt);
                         var confirmacaoComprovanteEntregaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -535,15 +535,15 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(confirmacaoComprovanteEntregaData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelamentoComprovanteEnregaComNFe:
+                case EntryDownloadKindEnum.ProcEventCancDeliveryReceipt:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_COMPROVANTE_ENTREGA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancDeliveryReceipt);
                         var cancelamentoComprovanteEntregaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -557,15 +557,15 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(cancelamentoComprovanteEntregaData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlSuframa:
+                case EntryDownloadKindEnum.ProcEventSuframaSurvey:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SUFRAMA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeSuframaSurvey);
                         var suframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -578,16 +578,16 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(suframaData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlInternalizacaoSuframa:
+                case EntryDownloadKindEnum.ProcEventSuframaInternalization:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_INTERNALIZACAO_SUFRAMA);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeSuframaInternalization);
                         var internalizacaoSuframaData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -601,16 +601,16 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(internalizacaoSuframaData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
 
-                case EntryDownloadKindEnum.XmlEnviConfirmacaoServicoTransporte:
+                case EntryDownloadKindEnum.ProcEventTransportOperationConfirm:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CONFIRMACAO_SERVICO_TRANSPORTE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeOperationConfirm);
                         var enviConfirmacaoServicoData = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -623,15 +623,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(enviConfirmacaoServicoData, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlEfetivoPagamentoIntegral:
+                case EntryDownloadKindEnum.ProcEventNFeEffectivePayment:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_EFETIVO_PAGAMENTO_INTEGRAL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEffectivePayment);
                         var pagamentoIntegral = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -645,15 +645,15 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(pagamentoIntegral, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlImportacaoNMFAndCZFM:
+                case EntryDownloadKindEnum.ProcEventNFeImportALCZFM:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMPORTACAO_NMF_E_CZFM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeImportALCZFM);
                         var ImportacaoNMFCZF = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -667,15 +667,15 @@ namespace eMonitor.Controllers
 
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(ImportacaoNMFCZF, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlPerdaRouboDuranteTransporte:
+                case EntryDownloadKindEnum.ProcEventNFeLossOrTheftEventBySupplier:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeLossOrTheftEventBySupplier);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -688,15 +688,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlNaoOcorrenciaFornecimentoTransporte:
+                case EntryDownloadKindEnum.ProcEventNFeNoSupplyWithAdvancePayment:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_NAO_OCORRENCIA_NO_FORNECIMENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeNoSupplyWithAdvancePayment);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -709,7 +709,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
                         }
@@ -717,9 +717,9 @@ namespace eMonitor.Controllers
                     break;
                 // General event cancellation reads the CT-e cancellation-of-event type, not the
                 // document cancellation handled in the earlier cases.
-                case EntryDownloadKindEnum.XmlCancelamentoEventoGeral:
+                case EntryDownloadKindEnum.ProcEventNFeGenericCancellationEvent:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_EVENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc);
                         var Cancelamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -732,7 +732,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(Cancelamento, job.Id, out fileName, typeCall);
                         }
@@ -740,9 +740,9 @@ namespace eMonitor.Controllers
                     break;
                 // The CBS and IBS transfer requests are separate event types, with distinct
                 // fallback prefixes "Evento-TransferenciaCBS-" and "Evento-TransferenciaIBS-".
-                case EntryDownloadKindEnum.XmlTransferenciaCBS:
+                case EntryDownloadKindEnum.ProcEventNFeCBSTransfer:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_CBS);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCBSTransfer);
                         var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -755,15 +755,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaCBS, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlTransferenciaIBS:
+                case EntryDownloadKindEnum.ProcEventNFeIBSTransfer:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_SOLICITACAO_TRANFERENCIA_IBS);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeIBSTransfer);
                         var TransferenciaCBS = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -776,15 +776,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaCBS, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlApropriacaoCreditoPresumido:
+                case EntryDownloadKindEnum.ProcEventNFePresumedCreditAppropriation:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_PRESUMIDO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePresumedCreditAppropriation);
                         var ApropriacaoCreditoPresumido = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -797,15 +797,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(ApropriacaoCreditoPresumido, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlPerdaRouboDuranteTransporteGeral:
+                case EntryDownloadKindEnum.ProcEventNFeLossOrTheftEventByAcquirer:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_PERDA_ROUBO_TRANSPORTE_GERAL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeLossOrTheftEventByAcquirer);
                         var PerdaRouboDuranteTransporte = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -818,15 +818,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(PerdaRouboDuranteTransporte, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlAceiteDebito:
+                case EntryDownloadKindEnum.ProcEventNFeDebitAcceptanceByCreditNote:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_ACEITE_DEBITO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeDebitAcceptanceByCreditNote);
                         var aceiteDebito = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -839,15 +839,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(aceiteDebito, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlImobilizacaoItem:
+                case EntryDownloadKindEnum.ProcEventNFeItemImmobilization:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_IMOBILIZACAO_ITEM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeItemImmobilization);
                         var imobilizacaoItem = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -860,15 +860,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(imobilizacaoItem, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlApropriacaoCreditoCombustivel:
+                case EntryDownloadKindEnum.ProcEventNFeFuelCreditAppropriation:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_COMBUSTIVEL);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeFuelCreditAppropriation);
                         var apropriacaoCreditoCombustivel = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -881,15 +881,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(apropriacaoCreditoCombustivel, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlApropriacaoCreditoAtividadeAdquirente:
+                case EntryDownloadKindEnum.ProcEventNFeDependentActivityCreditAppropriation:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_APROPRIACAO_CREDITO_ATIVIDADE_ADQUIRENTE);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeDependentActivityCreditAppropriation);
                         var apropriacaoCreditoAtividadeAdquirente = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -902,7 +902,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(apropriacaoCreditoAtividadeAdquirente, job.Id, out fileName, typeCall);
                         }
@@ -910,9 +910,9 @@ namespace eMonitor.Controllers
                     break;
                 // The IBS and CBS origin-tax-authority transfers are separate event types from the
                 // plain transfer requests above. Each has its own fallback prefix.
-                case EntryDownloadKindEnum.XmlTransferenciaIBSFiscoOrigem:
+                case EntryDownloadKindEnum.ProcEventNFeIBSTransferFisco:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_IBS_FISCO_ORIGEM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeIBSTransferFisco);
                         var TransferenciaIBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -925,15 +925,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaIBSFisco, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlTransferenciaCBSFiscoOrigem:
+                case EntryDownloadKindEnum.ProcEventNFeCBSTransferFisco:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_TRANSFERENCIA_CBS_FISCO_ORIGEM);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCBSTransferFisco);
                         var TransferenciaCBSFisco = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -946,7 +946,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(TransferenciaCBSFisco, job.Id, out fileName, typeCall);
                         }
@@ -954,9 +954,9 @@ namespace eMonitor.Controllers
                     break;
                 // Payment linking and its cancellation are distinct event types. Each case reads
                 // only the latest event of its own type.
-                case EntryDownloadKindEnum.XmlVinculacaoPagamento:
+                case EntryDownloadKindEnum.ProcEventCTePaymentLink:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_VINCULACAO_PAGAMENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTePaymentLink);
                         var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -969,15 +969,15 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
                         }
                     }
                     break;
-                case EntryDownloadKindEnum.XmlCancelamentoVinculacaoPagamento:
+                case EntryDownloadKindEnum.ProcEventCTeCancelPaymentLink:
                     {
-                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CT_E_EVENT_CANCELAMENTO_VINCULACAO_PAGAMENTO);
+                        var lastEvent = eventsServices.GetLastEventByEventType(downloadDocument.DocumentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeCancelPaymentLink);
                         var VinculacaoPagamento = processService.GetDocumentLegacyFromProcessData(lastEvent.ProcessDataID);
                         if (downloadDocument.DownloadType == "1")
                         {
@@ -990,7 +990,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
                         }
@@ -1011,7 +1011,7 @@ namespace eMonitor.Controllers
                         }
                         else if (downloadDocument.DownloadType == "2")
                         {
-                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.Event;
+                            typeCall = JalvaTec.eForms.EntryDocuments.ERPIntegration.CallType.ProcEvent;
 
                             return abstractEntryDocument.GetIntegrationData(VinculacaoPagamento, job.Id, out fileName, typeCall);
                         }

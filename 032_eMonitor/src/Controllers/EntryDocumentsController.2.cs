@@ -172,14 +172,14 @@ namespace eMonitor.Controllers
                     CorporateName = doc.CorporateName,
                     Value = doc.TotalValue,
                     TotalValueDFe = doc.TotalValueDFe,
-                    EmissionDate = doc.EmissionDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    EmissionDate = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(doc.EmissionDate, Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     Status = doc.Status,
                     Cold = (bool)doc.Colded,
                     Authorized = (bool)doc.Authorized,
                     Cancelled = (bool)doc.Cancelled,
                     RowColor = doc.MonitorRowColor.ToKnownColor().ToString(),
                     IsBold = false,
-                    LastInteraction = doc.ShowDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    LastInteraction = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(doc.ShowDate, Convert.ToInt32(doc.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastEventStatus = cstatStatus.Equals("success") ? "true" : cstatStatus.Equals("error") ? "errorsymbol" : "false",
                     DocKey = doc.DocKey,
                     XPed = doc.XPed,
@@ -195,7 +195,7 @@ namespace eMonitor.Controllers
                 nfe = outputConnectionService.FindNfeByCode(outputConnectionService.FindNfeConnectionByLogDocId(doc.DocumentId));
                 if (nfe != null)
                 {
-                    connection = outputConnectionService.FindNfeByCabUFAmbient(nfe.CabEvents, 91, nfe.ambientType, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.ManifestUnitary);
+                    connection = outputConnectionService.FindNfeByCabUFAmbient(nfe.CabEvents, 91, nfe.ambientType, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.NFeEvent);
                 }
 
                 if (connection is null)
@@ -216,21 +216,21 @@ namespace eMonitor.Controllers
                         var hist = EventsHelper.ChooseLogDocumentStatusEnumByTpEvento((EventEnum)(int)doc.ManifestationHistory.Last().TpEvento);
                         switch (hist)
                         {
-                            case LogDocumentStatusEnum.ConfirmedOperation:
+                            case LogDocumentStatusEnum.OperationConfirm:
                                 entryDocumentsGrid.Manifestation = "status_green";
-                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.ConfirmedOperation.GetDescription();
+                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.OperationConfirm.GetDescription();
                                 break;
-                            case LogDocumentStatusEnum.NotPerformed:
+                            case LogDocumentStatusEnum.OperationNotConfirmed:
                                 entryDocumentsGrid.Manifestation = "status_red";
-                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.NotPerformed.GetDescription();
+                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                                 break;
                             case LogDocumentStatusEnum.IncompleteDocument:
                                 entryDocumentsGrid.Manifestation = "status_orange";
                                 entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.IncompleteDocument.GetDescription();
                                 break;
-                            case LogDocumentStatusEnum.UnknowOperation:
+                            case LogDocumentStatusEnum.OperationUnknown:
                                 entryDocumentsGrid.Manifestation = "status_yellow";
-                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.UnknowOperation.GetDescription();
+                                entryDocumentsGrid.ManifestationTitle = LogDocumentStatusEnum.OperationUnknown.GetDescription();
                                 break;
                         }
                     }

@@ -53,17 +53,17 @@ namespace eMonitor.Controllers
                 switch (tpEvent)
                 {
                     case "211110":
-                        logDocumentService.AddAction(documentId, ActionEnum.GeneratePresumedCreditAppropriationEvent, user.UserName, user.Domain);
+                        logDocumentService.AddAction(documentId, ActionEnum.NFePresumedCreditAppropriationEventAction, user.UserName, user.Domain);
                         result = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFePresumedCreditAppropriationEvent(torrelioEntryJob, connection, documentId, documentKey,
                                 processVO.Document, ufCode, cnpjDest);
                         break;
                     case "211130":
-                        logDocumentService.AddAction(documentId, ActionEnum.GenerateItemImmobilizationEvent, user.UserName, user.Domain);
+                        logDocumentService.AddAction(documentId, ActionEnum.NFeItemImmobilizationEventAction, user.UserName, user.Domain);
                         result = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeItemImmobilizationEvent(torrelioEntryJob, connection, documentId, documentKey,
                                 processVO.Document, ufCode, cnpjDest);
                         break;
                     case "211140":
-                        logDocumentService.AddAction(documentId, ActionEnum.GenerateFuelCreditAppropriationEvent, user.UserName, user.Domain);
+                        logDocumentService.AddAction(documentId, ActionEnum.NFeFuelCreditAppropriationEventAction, user.UserName, user.Domain);
                         result = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeFuelCreditAppropriationEvent(torrelioEntryJob, connection, documentId, documentKey,
                                 processVO.Document, ufCode, cnpjDest);
                         break;
@@ -97,7 +97,7 @@ namespace eMonitor.Controllers
                 var processVO = Helpers.Helper.GetDocumentProcess(documentId);
                 var connection = Helpers.Helper.GetDocumentConnection(processVO);
 
-                logDocumentService.AddAction(documentId, ActionEnum.GenerateEvent, user.UserName, user.Domain);
+                logDocumentService.AddAction(documentId, ActionEnum.NFeGenericCancellationEventAction, user.UserName, user.Domain);
 
                 JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeGenericCancellationEvent(torrelioEntryJob, connection, documentId, documentKey, tpEventToCancel, nSeqEventToCancel, protocolEventToCancel, ufCode, cnpjDest);
                 return JsonValidationSucess(String.Empty, "Evento criado com sucesso.");
@@ -125,7 +125,7 @@ namespace eMonitor.Controllers
                 var processVO = Helpers.Helper.GetDocumentProcess(documentId);
                 var connection = Helpers.Helper.GetDocumentConnection(processVO);
 
-                logDocumentService.AddAction(documentId, ActionEnum.FISCONFIRM, user.UserName, user.Domain);
+                logDocumentService.AddAction(documentId, ActionEnum.NFeDebitAcceptanceByCreditNoteEventAction, user.UserName, user.Domain);
 
                 JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeDebitAcceptanceByCreditNoteEvent(torrelioEntryJob, connection, documentId, documentKey, processVO.Document, indAceitacao, ufCode, cnpjDest);
 
@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
                 };
             }
 
-            LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Ciência da operação", Url.Action("KnowledgeOperation", "EntryDocuments"), EventEnum.CiencOp);
+            LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Ciência da operação", Url.Action("KnowledgeOperation", "EntryDocuments"), EventEnum.NFeOperationKnowledge);
 
             var selectedDocuments = (List<LogDocumentForActionVO>)Session["Params"];
 
@@ -201,7 +201,7 @@ namespace eMonitor.Controllers
                 if (documentIds.Length > 1)
                     return JsonValidationError(string.Empty, eMonitor.App_GlobalResources.Language.ProcessDocumentOnlyOneDocument);
 
-                LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Confirmação do Serviço de Transporte", Url.Action("TransportOperationConfirm", "EntryDocuments"), EventEnum.CancelSubst);
+                LoadDataAndSetViewBag(documentIds, allSearch, filterModel, "Confirmação do Serviço de Transporte", Url.Action("TransportOperationConfirm", "EntryDocuments"), EventEnum.MDFeOperationConfirm);
 
                 var selectedDocuments = (List<LogDocumentForActionVO>)Session["Params"];
 
@@ -227,7 +227,7 @@ namespace eMonitor.Controllers
                 var xDocument = XDocument.Parse(processVO.Document);
 
                 IList<EventsVO> eventsVo = eventService.FindEventsWithDocumentLegacyByLog(selectedDocumentId,
-                    EventEnum.CancelSubst);
+                    EventEnum.MDFeOperationConfirm);
 
                 var sequenceNumber = eventsVo.OrderBy(x => x.DHRegEvento).Select(x => x.NSeq).LastOrDefault();
 
@@ -274,7 +274,7 @@ namespace eMonitor.Controllers
 
                 var torrelioEntryJob = Helpers.Helper.GetTorrelioEntryJob(new long[] { logDocumentVO.JobId }).First();
 
-                if (GenerateEventTransportOperationConfirm(selectedDocuments.First().DocumentId, EventEnum.CancelSubst, out connectionMdfe))
+                if (GenerateEventTransportOperationConfirm(selectedDocuments.First().DocumentId, EventEnum.MDFeOperationConfirm, out connectionMdfe))
                 {
                     log.DebugFormat("Gerando evento de 'Confirmação do Serviço de Transporte' para o LogDocId: {0}. Usuário: {1}.",
                             selectedDocuments.First().DocumentId, HttpContext.User.Identity.Name);

@@ -62,7 +62,7 @@ namespace eMonitor.Controllers
 
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
             // The action is recorded before validation, so rejected requests are logged too.
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateEvento, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateCCe, User.UserName, User.Domain);
 
             try
             {
@@ -112,7 +112,7 @@ namespace eMonitor.Controllers
         [HttpPost]
         public ActionResult GenerateInsuccess(long documentId, int jobId, string documentKey, string dateEvent, int sequenceEvent, string justification, string nTentativa, string tpMotivo, string dhTentativaEntrega, string nfKeys, string latitude, string longitude, string hashTentativaEntrega, string dhHashTentativaEntrega)
         {
-            var evDescription = EventEnum.cteInsuccentrega.GetDescription();
+            var evDescription = EventEnum.CTeInsuccess.GetDescription();
             var tpEvent = 110190;
 
             var inputConnection = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
@@ -121,7 +121,7 @@ namespace eMonitor.Controllers
             var eventReasonsService = (IEventReasonsService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventReasons);
             var User = eMonitor.Helpers.Helper.GetCurrentUser();
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateEventoInsucesso, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateInsuccess, User.UserName, User.Domain);
 
             try
             {
@@ -130,9 +130,9 @@ namespace eMonitor.Controllers
                 // the process in Autorizado status. Namespaces are removed first so that
                 // FindElement can match "nProt" by its plain name. If the document has no
                 // authorized process, the failure surfaces as a generic error.
-                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
+                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
                 var autorized = processService.GetProcess(documentProcessId);
-                XDocument automXml = XDocument.Parse(autorized.AutXml.RemoveNamespaceFromXml());
+                XDocument automXml = XDocument.Parse(uUtil.RemoveNamespaceFromXml(autorized.AutXml));
                 var protNumber = automXml.FindElement("nProt").ValueOrDefault();
 
                 // Keys are validated after the authorization lookup, so a document that was never
@@ -168,7 +168,7 @@ namespace eMonitor.Controllers
         /// </summary>
         public ActionResult GenerateCancelInsuccess(long documentId, int jobId, string documentKey, string dateEvent, int sequenceEvent, string nProtIE)
         {
-            var evDescription = EventEnum.cteCanceleEntregaDocumento.GetDescription();
+            var evDescription = EventEnum.CTeCancDeliveryReceipt.GetDescription();
             var tpEvent = 110191;
 
             var inputConnection = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
@@ -179,13 +179,13 @@ namespace eMonitor.Controllers
 
             var User = eMonitor.Helpers.Helper.GetCurrentUser();
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateCancelEventoInsucesso, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateCancelInsuccess, User.UserName, User.Domain);
 
             try
             {
                 var job = jobService.FindTorrelioJobByCode(jobId);
-                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Autorizado);
-                var documentProcessIdInsucesso = processService.GetProcessId(documentId, LogDocumentStatusEnum.EntregaInsucesso);
+                var documentProcessId = processService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
+                var documentProcessIdInsucesso = processService.GetProcessId(documentId, LogDocumentStatusEnum.Insuccess);
                 var autorized = processService.GetProcess(documentProcessId);
 
                 // The given nProtIE is passed in and may be replaced by the protocol found for the
@@ -198,7 +198,7 @@ namespace eMonitor.Controllers
 
                 // Parsed after the nProtIE check, so a missing insuccess event is reported before
                 // the authorization XML is parsed.
-                XDocument automXml = XDocument.Parse(autorized.AutXml.RemoveNamespaceFromXml());
+                XDocument automXml = XDocument.Parse(uUtil.RemoveNamespaceFromXml(autorized.AutXml));
                 var protNumber = automXml.FindElement("nProt").ValueOrDefault();
 
                 var xmlEvent = EventsHelper.ConvertInsuccessCancelToEvt(job, documentKey,
@@ -272,7 +272,7 @@ namespace eMonitor.Controllers
 
             if ((job as TORRELIOEletronicJobVO).SearchAutomaticallyB2BForCCe)
             {
-                var process = processService.GetProcess(documentKey, ProcessorEnum.NfeAutorizacao);
+                var process = processService.GetProcess(documentKey, ProcessorEnum.NFeSend);
 
                 if (process != null && !string.IsNullOrWhiteSpace(process.ExtraDoc) && process.ExtraDoc.ToLower().Contains("<b2b"))
                 {
@@ -300,7 +300,7 @@ namespace eMonitor.Controllers
             {
                 // NF-e jobs use the NF-e authorization process; every other job type uses the
                 // NFS-e process.
-                var process = job is TorrelioNfeJobVO ? processService.GetProcess(documentKey, ProcessorEnum.NfeAutorizacao) : processService.GetProcess(documentKey, ProcessorEnum.NFSeAutorizacao);
+                var process = job is TorrelioNfeJobVO ? processService.GetProcess(documentKey, ProcessorEnum.NFeSend) : processService.GetProcess(documentKey, ProcessorEnum.DPSSend);
 
                 if (process != null && !string.IsNullOrWhiteSpace(process.ExtraDoc) && process.ExtraDoc.ToLower().Contains("<b2b"))
                 {
@@ -357,7 +357,7 @@ namespace eMonitor.Controllers
                     // Characters 26 to 34 of the key (index 25, length 9) are stored as the
                     // document number. This assumes the key is at least 34 characters long; a
                     // shorter key throws and falls into the catch, with mustRemove still false.
-                    documentId = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, Convert.ToDateTime(dateEvent), LogDocumentPendingStatusEnum.PendingArchive, null, 0, true);
+                    documentId = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, Convert.ToDateTime(dateEvent), LogDocumentPendingStatusEnum.SendPending, null, 0, true);
                     // Set only when this call inserted the log document. Both catch blocks delete
                     // the row only in that case, so a failed event never removes a document that
                     // already existed.
@@ -369,7 +369,7 @@ namespace eMonitor.Controllers
                 // Logged after the document id is known, because here the id may come from the row
                 // that was just inserted. In the other actions the action is logged before the try
                 // block, so it is recorded even when generation fails.
-                logService.AddAction(documentId, ActionEnum.EMonitorGenerateEvento, User.UserName, User.Domain);
+                logService.AddAction(documentId, ActionEnum.CreateCCe, User.UserName, User.Domain);
 
                 var job = jobService.FindTorrelioJobByCode(jobId);
 
@@ -459,7 +459,7 @@ namespace eMonitor.Controllers
             var User = eMonitor.Helpers.Helper.GetCurrentUser();
 
             var logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
-            logService.AddAction(documentId, ActionEnum.EMonitorGenerateCancelManifestation, User.UserName, User.Domain);
+            logService.AddAction(documentId, ActionEnum.CreateCancel, User.UserName, User.Domain);
 
             try
             {

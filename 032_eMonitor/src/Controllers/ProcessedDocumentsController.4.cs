@@ -45,7 +45,7 @@ namespace eMonitor.Controllers
                     DocNumber = x.DocNumber.PadLeft(9, '0'), 
                     Dest = x.Dest,
                     TypeEmission = x.TypeEmission,
-                    EmissionDate = x.EmissionDate.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    EmissionDate = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.EmissionDate, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     Status = x.Status,
                     Cold = x.Cold,
                     LastEventStatus = x.LastEventStatus,
@@ -55,7 +55,7 @@ namespace eMonitor.Controllers
                     TotalValue = !string.IsNullOrWhiteSpace(x.TotalValue) ? (double?)Convert.ToDouble(x.TotalValue) : null,
                     TotalValueDFe = !string.IsNullOrWhiteSpace(x.TotalValueDFe) ? (double?)Convert.ToDouble(x.TotalValueDFe) : null,
                     DPECEPEC = this.GetDepecStatus(x.DPECEPEC),
-                    LastInteraction = x.LastInteraction.ChangeDateToSpecificTimeZone(Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
+                    LastInteraction = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.LastInteraction, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
                     LastRejection = x.LastRejection,
                     ErpControl = x.ErpControl,
                     XPed = x.XPed,
@@ -108,23 +108,23 @@ namespace eMonitor.Controllers
                 // "Nenhum".
                 switch (document.LastManifestation)
                 {
-                    case EventEnum.RespostaConfirmacaoOperacao:
+                    case EventEnum.NFeOperationConfirm:
                         documentGrid.Manifestation = "status_green";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.Confirmado.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationConfirm.GetDescription();
                         break;
-                    case EventEnum.RespostaNaoRealizada:
+                    case EventEnum.NFeOperationNotConfirmed:
                         documentGrid.Manifestation = "status_red";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.NaoRealizado.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationNotConfirmed.GetDescription();
                         break;
-                    case EventEnum.RespostaOperacaoNaoRealizada:
+                    case EventEnum.NFeOperationKnowledge:
                         documentGrid.Manifestation = "status_orange";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperacaoNaoRealizada.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationKnowledge.GetDescription();
                         break;
-                    case EventEnum.RespostaDesconhecimentoOperacao:
+                    case EventEnum.NFeOperationUnknown:
                         documentGrid.Manifestation = "status_yellow";
-                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.Desconhecimento.GetDescription();
+                        documentGrid.ManifestationTitle = LogDocumentStatusEnum.OperationUnknown.GetDescription();
                         break;
-                    case EventEnum.Desconhecida:
+                    case EventEnum.Unknown:
                     default:
                         documentGrid.Manifestation = "status_gray";
                         documentGrid.ManifestationTitle = "Nenhum";
@@ -143,25 +143,25 @@ namespace eMonitor.Controllers
         {
             switch (logDocumentStatusEnum)
             {
-                case LogDocumentStatusEnum.PendenteDPEC:
+                case LogDocumentStatusEnum.DPECCreated:
                     return "stop";
-                case LogDocumentStatusEnum.Transmitir_Evento_DPEC:
+                case LogDocumentStatusEnum.EPECPendingSync:
                     return "true";
-                case LogDocumentStatusEnum.Aguardando_DPEC:
+                case LogDocumentStatusEnum.ContingencyInProcess:
                     return "warningsymbol";
-                case LogDocumentStatusEnum.Erro_DPEC:
+                case LogDocumentStatusEnum.DPECRejected:
                     return "errorsymbol";
-                case LogDocumentStatusEnum.Gerado_EPEC:
+                case LogDocumentStatusEnum.EPECCreated:
                     return "stop";
-                case LogDocumentStatusEnum.Sucesso_EPEC_Evento:
+                case LogDocumentStatusEnum.EPECAuthorized:
                     return "true";
-                case LogDocumentStatusEnum.Sucesso_DPEC_Evento:
+                case LogDocumentStatusEnum.DPECAuthorized:
                     return "warningsymbol";
-                case LogDocumentStatusEnum.Insucesso_EPEC_Evento:
+                case LogDocumentStatusEnum.EPECRejected:
                     return "errorsymbol";
-                case LogDocumentStatusEnum.Sucesso_DPEC:
-                case LogDocumentStatusEnum.Insucesso_DPEC:
-                case LogDocumentStatusEnum.Sucesso_EPEC:
+                case LogDocumentStatusEnum.PrintedInDPEC:
+                case LogDocumentStatusEnum.DPECAborted:
+                case LogDocumentStatusEnum.PrintedInEPEC:
                 default:
                     return "false";
             }

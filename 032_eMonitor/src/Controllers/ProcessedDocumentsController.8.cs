@@ -52,7 +52,7 @@ namespace eMonitor.Controllers
             long documentId = documentIds.FirstOrDefault();
 
             //Buscar o número da sequencia
-            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.Insuccess);
+            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeInsuccess);
 
             var eventLst = new List<Models.ProcessedDocumentsInsuccessModel>();
 
@@ -161,7 +161,7 @@ namespace eMonitor.Controllers
                 return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado e de Evento Autorizado.");
 
             //Buscar o número da sequencia
-            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CancelInsuccess);
+            var events = iEventService.FindEventsWithDocumentLegacyByLog(documentId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancelInsuccess);
             // The next cancellation sequence comes from earlier cancellations: none gives 1, two
             // earlier ones give 3.
             var nextSequence = events.OrderBy(x => x.DHRegEvento).Select(x => x.NSeq).LastOrDefault();
@@ -203,7 +203,7 @@ namespace eMonitor.Controllers
         private static string getnProtEventInsuccess(JalvaTec.eForms.Services.Business.Events.IEventService eventService, long logDocId, short nextSequence, string nProtIE)
         {
             //Pegar o número de protocolo do evento de insucesso da sequência informada
-            var events = eventService.FindEventsWithDocumentLegacyByLog(logDocId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.Insuccess);
+            var events = eventService.FindEventsWithDocumentLegacyByLog(logDocId, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeInsuccess);
             // If several delivery-failure events share the sequence, the most recently registered
             // one supplies the protocol.
             var outputEvent = events.Where(x => x.NSeq == nextSequence).OrderBy(x => x.DHRegEvento).LastOrDefault();
@@ -388,7 +388,7 @@ namespace eMonitor.Controllers
                 var iTorrelioJobVO = torrelioJobService.FindTorrelioJobByCode(jobId);
                 // Only XmlAuthorization processes are read, and the first one with a non-empty
                 // authorization XML supplies the document content.
-                var processes = processService.GetProcessList(documentId, new[] { ProcessorEnum.XmlAuthorization });
+                var processes = processService.GetProcessList(documentId, new[] { ProcessorEnum.NFeSend });
                 var processXml = processes?.FirstOrDefault(x => !string.IsNullOrEmpty(x.AutXml));
 
                 string eventXml = null;
@@ -399,24 +399,24 @@ namespace eMonitor.Controllers
                     case "112110":
                         // Every generation is logged with the user's name and domain before the
                         // XML is built, so the log entry exists even when building fails.
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoCE, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeEffectivePaymentEventAction, user.UserName, user.Domain);
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeEffectivePaymentEvent(iTorrelioJobVO, documentKey);
                         break;
                     case "112120":
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoCNLTV, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeImportALCZFMEventAction, user.UserName, user.Domain);
                         // A null document is passed on when no authorized XML was found; a null
                         // result is then handled by the check below.
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeImportALCZFMEvent(iTorrelioJobVO, documentKey, processXml == null ? null : processXml.Document);
                         break;
                     case "112140":
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoCSRPCAD, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFeNoSupplyWithAdvancePaymentEventAction, user.UserName, user.Domain);
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFeNoSupplyWithAdvancePaymentEvent(iTorrelioJobVO, documentKey, processXml == null ? null : processXml.Document);
                         break;
                     case "211110":
                         // The "as" cast yields null when the job's output connection is not an
                         // NfeConnectionVO.
                         var connection = iTorrelioJobVO.TORRELIOLinkComponent.OutputConnection as JalvaTec.eForms.VO.Connection.OutputConnection.NfeConnectionVO;
-                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.GerarEventoAAPCS, user.UserName, user.Domain);
+                        iLogService.AddAction(documentId, JalvaTec.eForms.VO.Log.ActionEnum.NFePresumedCreditAppropriationEventAction, user.UserName, user.Domain);
                         eventXml = JalvaTec.eForms.Services.Business.Events.EventsHelper.GenerateNFePresumedCreditAppropriationEvent((TorrelioEntryJobVO)null, connection, documentId, documentKey, processXml.Document, null, null);
                         break;
                 }

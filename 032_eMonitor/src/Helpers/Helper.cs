@@ -364,11 +364,11 @@ namespace eMonitor.Helpers
             IDictionary<int, string> JobKinds = new Dictionary<int, string>();
 
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Forms, "Forms");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Nfe, "NFe");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Dps, "DPS");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Fps, "FPS");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.NFe, "NFe");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.DPS, "DPS");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.FPS, "FPS");
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.CTe, "CTe");
-            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.FilterApplication, "Filter");
+            JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Filter, "Filter");
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Entry, "Entry");
             JobKinds.Add((int)JalvaTec.eForms.VO.Job.TorrelioJobType.MDFe, "MDFe");
             // These kinds are offsets from MDFe. Each resulting value must differ from every other
@@ -747,6 +747,14 @@ namespace eMonitor.Helpers
         }
 
         /// <summary>
+        /// The process of a document (its authorized XML and job), as the entry documents manager reads it.
+        /// </summary>
+        public static NewProcessVO GetDocumentProcess(long logDocId)
+        {
+            return JalvaTec.eForms.Services.Business.EntryDocuments.eMonitorActionManager.GetDocumentProcess(logDocId);
+        }
+
+        /// <summary>
         /// Recupera a conexão do job
         /// </summary>
         /// <param name="logDocId"></param>
@@ -1113,16 +1121,16 @@ namespace eMonitor.Helpers
         {
             switch (kind)
             {
-                case TorrelioJobType.Nfe:
-                    return ProcessorEnum.TORRELIORule;
+                case TorrelioJobType.NFe:
+                    return ProcessorEnum.NFeSend;
                 case TorrelioJobType.CTe:
-                    return ProcessorEnum.CTEProcessor;
+                    return ProcessorEnum.CTeSend;
                 case TorrelioJobType.MDFe:
-                    return ProcessorEnum.MDFeProcessor;
+                    return ProcessorEnum.MDFeSend;
                 default:
                     // Every job kind other than Nfe, CTe and MDFe, Forms included, maps to the XML
                     // processor.
-                    return ProcessorEnum.XMLProcessor;
+                    return ProcessorEnum.FormsSend;
             }
         }
 
@@ -1180,10 +1188,10 @@ namespace eMonitor.Helpers
             // KIND = -1 is included so that the "All" row is counted on purpose. The threshold
             // above removes it again.
             if (jobs.Select(string.Format("KIND = {0} OR KIND = {1} OR KIND = {2} OR KIND = {3} OR KIND = -1",
-                (int)TorrelioJobType.EntryNfe,
-                (int)TorrelioJobType.EntryCte,
+                (int)TorrelioJobType.EntryNFe,
+                (int)TorrelioJobType.EntryCTe,
                 (int)TorrelioJobType.EntryMDFe,
-                (int)TorrelioJobType.EntryOSCte)).Length <= defaultRowCount)
+                (int)TorrelioJobType.EntryCTeOS)).Length <= defaultRowCount)
             {
                 menus.Remove(menus.Find(m => m.Key == "documentEntry"));
                 menus.Remove(menus.Find(m => m.Key == "invalidEntry"));

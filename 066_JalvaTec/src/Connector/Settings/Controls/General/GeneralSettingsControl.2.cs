@@ -407,7 +407,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
     {
         // A missing stored configuration falls back to a default object, so the fields below never
         // read through null. The same pattern is used by the other loaders.
-        _remotePrintConfig = _service.GetConfig<ConfigRemotePrintVO>(ParametersType.RemotePrint) ?? new ConfigRemotePrintVO();
+        _remotePrintConfig = _service.GetConfig<ConfigRemotePrintVO>(ParametersType.ParametersRemotePrint) ?? new ConfigRemotePrintVO();
         chkUseRemotePrint.Checked = _remotePrintConfig.UseRemotePrint;
         txtWorkingPath.Text = _remotePrintConfig.WorkingPath;
         txtPackageBasePath.Text = _remotePrintConfig.PackageBasePath;
@@ -418,7 +418,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadAutomaticReprocessing()
     {
-        _automaticReprocessingConfig = _service.GetConfig<ConfigAutomaticReprocessingVO>(ParametersType.AutomaticReprocessing) ?? new ConfigAutomaticReprocessingVO();
+        _automaticReprocessingConfig = _service.GetConfig<ConfigAutomaticReprocessingVO>(ParametersType.ParametersAutomaticReprocessing) ?? new ConfigAutomaticReprocessingVO();
         chkSyncPendingEPEC.Checked = _automaticReprocessingConfig.SyncPendingEPEC;
         // The counts are shown as text. Convert.ToString renders a numeric value with the current
         // culture.
@@ -442,7 +442,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadADeConfig()
     {
-        _adeConfig = _service.GetConfig<ConfigADeVO>(ParametersType.AceConfigWebService) ?? new ConfigADeVO();
+        _adeConfig = _service.GetConfig<ConfigADeVO>(ParametersType.ParametersADe) ?? new ConfigADeVO();
         txtWSADeStatusHomolog.Text = _adeConfig.WebServicesHomolog.StatusUrl;
         txtVersionADeStatusHomolog.Text = _adeConfig.WebServicesHomolog.StatusVersion;
         txtWSADeSendHomolog.Text = _adeConfig.WebServicesHomolog.SendUrl;
@@ -494,7 +494,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         txtCertificatesBodySubject20Days.Text = string.Empty;
         txtCertificatesBodySubject10Days.Text = string.Empty;
 
-        _certificatesConfig = _service.GetConfig<ConfigCertificatesVO>(ParametersType.ExpirationCertificates) ?? new ConfigCertificatesVO();
+        _certificatesConfig = _service.GetConfig<ConfigCertificatesVO>(ParametersType.ParametersCertificates) ?? new ConfigCertificatesVO();
         txtCertificatesUrlWebApi.Text = _certificatesConfig.UrlWebApi;
         txtExpirationTime.Value = _certificatesConfig.ObjectExpirationTimeInMinutes;
 
@@ -539,12 +539,12 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadDataBaseConnectionDC()
     {
-        _databaseConnectionDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.DatabaseConnectionDC);
+        _databaseConnectionDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.ParametersDatacenter);
 
         if (_databaseConnectionDC == null) {
             // Without stored configuration, the default provider is SQL Server. This matches the
             // only option in the datacenter provider list.
-            _databaseConnectionDC = new ConfigDatacenterVO {Provider = DBProviders.SQLSERVER };
+            _databaseConnectionDC = new ConfigDatacenterVO {Provider = DBProviders.SQLServer };
         } 
         // The combo value is the provider's hash code. For an enum this is its underlying integer,
         // so it lines up with the numeric list values, for example 2 for SQL Server.
@@ -559,11 +559,11 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadDataBaseConnectionConfigDC()
     {
-        _databaseConnectionConfigDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.DatabaseConnectionConfigDC);
+        _databaseConnectionConfigDC = _service.GetConfig<ConfigDatacenterVO>(ParametersType.ParametersDatacenterConfig);
 
         if (_databaseConnectionConfigDC == null)
         {
-            _databaseConnectionConfigDC = new ConfigDatacenterVO { Provider = DBProviders.SQLSERVER };
+            _databaseConnectionConfigDC = new ConfigDatacenterVO { Provider = DBProviders.SQLServer };
         }
         cmbSGBDDC_Config.Value = _databaseConnectionConfigDC.Provider.GetHashCode();
         txtServerDC_Config.Text = _databaseConnectionConfigDC.Server;
@@ -575,7 +575,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
     private void LoadContingencyConfig()
     {
-        _contingencyConfig = _service.GetConfig<ConfigContingencyVO>(ParametersType.Contingency) ?? new ConfigContingencyVO();
+        _contingencyConfig = _service.GetConfig<ConfigContingencyVO>(ParametersType.ParametersContingency) ?? new ConfigContingencyVO();
 
         // The contingency connections are looked up by stored code. When no connection matches,
         // the field shows InitField.iTextOpt instead of a name.
