@@ -1227,10 +1227,15 @@ namespace JalvaTec.eFormsMessages
         [Description("Documento impresso em contingência OFFLINE")]
         DocumentoImpressoContingenciaOFFLINE = 562,
         /// <summary>
-        /// Highest value in the enum, 563. Code that sizes arrays or checks ranges on the numeric
+        /// Value 563, followed only by Failed (564). Code that sizes arrays or checks ranges on the numeric
         /// value must allow for the unused gaps at 261 and 524 to 526.
         /// </summary>
         [Description("Doc. enviado para impressão em contingência OFFLINE")]
         DocumentoEnviadoImpressaoContingenciaOFFLINE = 563,
+        /// <summary>
+        /// The entry consult's request to DocSearch failed (EntryProcessor logs it and goes on without DocSearch).
+        /// </summary>
+        [Description("Falha")]
+        Failed = 564,
     }
 }
