@@ -956,7 +956,7 @@ namespace eMonitor.Controllers
         private SelectList LoadJobs()
         {
             var dt = Helper.GetJobs(true);
-            return new SelectList(dt.Select(string.Format("KIND <> {0} AND KIND <> {1} AND KIND <> {2}", (int)JobKindEnum.NF5_SERVICES_LOW_VOLUME, (int)JobKindEnum.NF8_STATEMENT_ACCOUNT_NEGOT, (int)JobKindEnum.NF6_SERVICES_HIGH_VOLUME)).ToList(), "ItemArray[0]", "ItemArray[1]");
+            return new SelectList(dt.Select(string.Format("KIND <> {0} AND KIND <> {1} AND KIND <> {2}", (int)TorrelioJobType.NF5_SERVICES_LOW_VOLUME, (int)TorrelioJobType.NF8_STATEMENT_ACCOUNT_NEGOT, (int)TorrelioJobType.NF6_SERVICES_HIGH_VOLUME)).ToList(), "ItemArray[0]", "ItemArray[1]");
         }
 
         private List<DocumentActionModel> LoadActions()

@@ -327,7 +327,7 @@ namespace eMonitor.Controllers
             var dt = Helpers.Helper.GetJobs(true);
             // DataTable.Select takes a filter expression and a sort expression, so jobs are
             // ordered by SORTER and then by NAME.
-            return new SelectList(dt.Select($"KIND = {(int)JobKind.EntryReceiveDFE} OR KIND = {(int)JobKind.ConsultDFe} OR KIND = {(int)JobKind.CTeReceiveDFe} OR KIND = {(int)JobKind.ReceiveMGVAN} OR KIND = -1", "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
+            return new SelectList(dt.Select($"KIND = {(int)JalvaTec.eForms.VO.Job.TorrelioJobType.EntryNFe} OR KIND = {(int)JalvaTec.eForms.VO.Job.TorrelioJobType.ConsultDFe} OR KIND = {(int)JalvaTec.eForms.VO.Job.TorrelioJobType.EntryCTe} OR KIND = {(int)JalvaTec.eForms.VO.Job.TorrelioJobType.ReceiveMGVAN} OR KIND = -1", "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
         }
 
         /// <summary>

@@ -435,8 +435,8 @@ namespace eMonitor.Controllers
                 // then NAME. The first and second columns of each row become the value and the
                 // text.
                 return new SelectList(jobs.Select(string.Format("KIND <> {0} AND KIND <> {1} AND KIND <> {2} AND KIND <> {3}",
-                    (int)WorkerKind.ImportadorSAT, (int)WorkerKind.ImportadorSPED,
-                    (int)WorkerKind.ImportadorNFCOM, (int)WorkerKind.ImportadorBPETSS), "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
+                    (int)JalvaTec.eForms.VO.Job.TorrelioJobType.ImportadorSAT, (int)JalvaTec.eForms.VO.Job.TorrelioJobType.ImportadorSPED,
+                    (int)JalvaTec.eForms.VO.Job.TorrelioJobType.ImportadorNFCOM, (int)JalvaTec.eForms.VO.Job.TorrelioJobType.ImportadorBPETSS), "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
             }
             catch
             {
@@ -452,7 +452,7 @@ namespace eMonitor.Controllers
 
             try
             {
-                return new SelectList(jobs.Select(string.Format("KIND = {0}", (int)WorkerKind.GerenciamentoNFe), "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
+                return new SelectList(jobs.Select(string.Format("KIND = {0}", (int)JalvaTec.eForms.VO.Job.TorrelioJobType.NFe), "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
             }
             catch
             {

@@ -113,7 +113,7 @@ namespace eMonitor.Controllers
             // The DataTable filter keeps only NFe and Nest jobs, sorted by SORTER and then NAME.
             // The SelectList reads the value from column 0 and the text from column 1 of each row.
             SelectList jobList = new SelectList(Helper.GetJobs(true)
-                                            .Select(String.Format("KIND = {0} OR KIND = {1}", (int)TorrelioTypeJobEnum.TorrelioNfeJob, (int)TorrelioTypeJobEnum.TorrelioNestJob), "SORTER ASC, NAME ASC").ToList(),
+                                            .Select(String.Format("KIND = {0} OR KIND = {1}", (int)TorrelioJobType.NFe, (int)TorrelioJobType.TorrelioNestJob), "SORTER ASC, NAME ASC").ToList(),
                                             "ItemArray[0]",
                                             "ItemArray[1]");
 

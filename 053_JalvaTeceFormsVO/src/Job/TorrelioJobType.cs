@@ -71,7 +71,17 @@ namespace JalvaTec.eForms.VO.Job
         CteBranch = 20,
         NfseBranch = 21,
         POSIntegrador = 22,
-        Event = 23
+        Event = 23,
+        TorrelioNestJob = 24,
+        ImportadorSAT = 25,
+        ImportadorSPED = 26,
+        ImportadorNFCOM = 27,
+        ImportadorBPETSS = 28,
+        ConsultDFe = 29,
+        ReceiveMGVAN = 30,
+        NF5_SERVICES_LOW_VOLUME = 31,
+        NF6_SERVICES_HIGH_VOLUME = 32,
+        NF8_STATEMENT_ACCOUNT_NEGOT = 33
 
     }
 }
