@@ -26,8 +26,8 @@ namespace eMonitor.Models
         public SelectList StatusList { get; set; }
 
         /// <summary>
-        /// Holds the numeric value of an Enumerados.DocumentStatus member; ProcessManagerModel
-        /// starts it at AllStatus.
+        /// Holds the numeric value of a LogDocumentStatusEnum member; ProcessManagerModel
+        /// starts it at All.
         /// </summary>
         [Display(Name = "Situação")]
         public int Status { get; set; }

@@ -17,7 +17,7 @@ namespace eMonitor.Models
         {
             // The search starts with every status selected, so the first query is not narrowed by
             // status.
-            Filter = new ProcessManagerFilterFormatPage(jobList) { Status = (int)Enumerados.DocumentStatus.AllStatus };
+            Filter = new ProcessManagerFilterFormatPage(jobList) { Status = (int)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.All };
 
             Actions = new List<ProcessManagerActionModel>();
         }

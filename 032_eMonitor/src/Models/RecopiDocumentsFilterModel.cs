@@ -75,12 +75,12 @@ namespace eMonitor.Models
 
             status.AddRange(new[]
             {
-                new DocumentStatusModel() { Id = (int)Enumerados.DocumentStatus.AllStatus, Description = "Todos" },
-                new DocumentStatusModel() { Id = (int)Enumerados.DocumentStatus.Processing, Description = "Em processamento" },
-                new DocumentStatusModel() { Id = (int)Enumerados.DocumentStatus.Error, Description = "Erro no processamento" },
-                new DocumentStatusModel() { Id = (int)Enumerados.DocumentStatus.Rejected, Description = "Rejeitado" },
-                new DocumentStatusModel() { Id = (int)Enumerados.DocumentStatus.NoProcessed, Description = "Não processado" },
-                new DocumentStatusModel() { Id = (int)Enumerados.DocumentStatus.Processed, Description = "Processado" },
+                new DocumentStatusModel() { Id = (int)JalvaTec.eForms.Services.Business.Recopi.RecopiStatusEnum.All, Description = "Todos" },
+                new DocumentStatusModel() { Id = (int)JalvaTec.eForms.Services.Business.Recopi.RecopiStatusEnum.InProcess, Description = "Em processamento" },
+                new DocumentStatusModel() { Id = (int)JalvaTec.eForms.Services.Business.Recopi.RecopiStatusEnum.Error, Description = "Erro no processamento" },
+                new DocumentStatusModel() { Id = (int)JalvaTec.eForms.Services.Business.Recopi.RecopiStatusEnum.Rejected, Description = "Rejeitado" },
+                new DocumentStatusModel() { Id = (int)JalvaTec.eForms.Services.Business.Recopi.RecopiStatusEnum.NotProcessed, Description = "Não processado" },
+                new DocumentStatusModel() { Id = (int)JalvaTec.eForms.Services.Business.Recopi.RecopiStatusEnum.Processed, Description = "Processado" },
             });
 
             // Id becomes the option value and Description the visible text; no item is

@@ -16,6 +16,9 @@ namespace JalvaTec.eForms.Services.Business.Recopi
         [Description("Rejeitado")]
         Rejected = 3,
         [Description("Em processamento")]
-        InProcess = 5
+        InProcess = 5,
+        // Filter value for "all statuses" (the eMonitor screens use 21 for "all"); never stored.
+        [Description("Todos")]
+        All = 21
     }
 }
