@@ -132,7 +132,7 @@ namespace eMonitor.Controllers
         /// </summary>
         public ActionResult ManifestationRquestSimple(long DocumentId, EventEnum EventType, short SequenceEvent = 1, string DateNewEvent = "", string Justification = "")
         {
-            // Received and UnknowledgedOperation route to their own handlers; every other event
+            // NFeOperationConfirm and NFeOperationUnknown route to their own handlers; every other event
             // type is treated as operation not confirmed and gets the justification.
             if (EventType == EventEnum.NFeOperationConfirm)
                 return OperationConfirmed(false, null, SequenceEvent, DateNewEvent);
