@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             {
                 // The namespace-free XML is loaded for display while the original string is kept
                 // in session. On a parse failure nothing is stored and only the alert is set.
-                _xmlDocument.LoadXml(eXml.RemoveNamespaceFromXml());
+                _xmlDocument.LoadXml(uUtil.RemoveNamespaceFromXml(eXml));
                 StoreContext.SetInSession(this, SessionKeys.XmlDisplayComplete, eXml);
             }
             catch
@@ -318,7 +318,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         {
             IColdService coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             coldService.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-            return coldService.HaveEventsByOid(oid, coldService.ConnectionData.tablename);
+            return coldService.HaveEventsByOid(oid, coldService.ConnectionData.Tablename);
         }
 
         private int GetXmlColumnIndex(DataTable data)
@@ -384,7 +384,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         private string AdjustEventMDFe(string xml)
         {
             //Oblato Ajusta, se desmontar o xml como oblato e inverter o valor de dados, tipos e id fica errado por ter duas tags true e false no parseData 
-            xml = xml.RemoveNamespaceFromXml();
+            xml = uUtil.RemoveNamespaceFromXml(xml);
             int startIndex = xml.IndexOf("<evento" + "MDFe");
             int endindex = xml.IndexOf("</evento" + "MDFe>") + ("</evento" + "MDFe>").Length;
             string textParse = xml.Substring(startIndex, endindex - startIndex);
@@ -513,7 +513,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         /// </summary>
         private string AdjustEventGeneric(string xml)
         {
-            xml = xml.RemoveNamespaceFromXml();
+            xml = uUtil.RemoveNamespaceFromXml(xml);
 
             // Documentação usada Padrões de Tag do Grupo de Valores de Local da Carga (infLocalCarrega) e de Local da Descarga (infLocalDescarrega).pdf
             XDocument xDoc = XDocument.Parse(xml);
@@ -618,7 +618,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             //busca pelos eventos associados à nota
             IColdService coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             coldService.ConnectionData = StoreContext.GetColdConnection(this, metadata.name);
-            IList<ColdNFeEventVO> events = coldService.FindEventsByOid(oid, coldService.ConnectionData.tablename);
+            IList<ColdNFeEventVO> events = coldService.FindEventsByOid(oid, coldService.ConnectionData.Tablename);
             // The filter runs before the null check below, so a null list from FindEventsByOid
             // with tpEvento > -1 would throw here.
             if (tpEvento > -1)
@@ -661,7 +661,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                                     // it is missing, IndexOf returns -1 and the insert lands at
                                     // offset -1 + length, inside the text.
                                     int position = eventWithGTV.IndexOf("</dhHashEntrega>") + "</dhHashEntrega>".Length;
-                                    var hasImgComprovanteEntrega = coldService.EVTHasImgCom(evento.EventId, coldService.ConnectionData.tablename) ? "Sim" : "Não";
+                                    var hasImgComprovanteEntrega = coldService.EVTHasImgCom(evento.EventId, coldService.ConnectionData.Tablename) ? "Sim" : "Não";
                                     eventWithGTV = eventWithGTV.Insert(position, "<ComprovanteEntrega>" + hasImgComprovanteEntrega + "</ComprovanteEntrega>");
                                 }
                                 // Must run after the ComprovanteEntrega insert above, because
@@ -704,7 +704,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         private static string AdjustNFeAverbationForExport(string xmlEvent)
         {
             //Remove Namespace or else the Descendants method wont be able to find the desired elements
-            string xmlStr = xmlEvent.RemoveNamespaceFromXml();
+            string xmlStr = uUtil.RemoveNamespaceFromXml(xmlEvent);
 
             //Extract the evento tag
             int startIndex = xmlStr.IndexOf("<evento");

@@ -22,7 +22,6 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateLogDocumentDAO());
             RegisterDAO(new MySqlCreateWayProcessDAO());
             RegisterDAO(new MySqlCreateEmailDAO());
-            RegisterDAO(new MySqlCreateDynamicFieldDAO());
             RegisterDAO(new MySqlCreateStatisticsDAO());
             RegisterDAO(new MySqlCreateIntegrationDAO());
             RegisterDAO(new MySqlCreateProcessorManagerDAO());
@@ -44,12 +43,9 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateMDFeControlDAO());
             RegisterDAO(new MySqlCreateDocNumberFailureDAO());
             RegisterDAO(new MySqlCreateTaskRunnerDAO());
-            RegisterDAO(new MySqlCreateTechnicalManagerDAO());
             RegisterDAO(new MySqlCreateLogoDAO());
-            RegisterDAO(new MySqlCreateUserNotificationDAO());
             RegisterDAO(new MySqlCreatePixDAO());
             RegisterDAO(new MySqlCreateColdUpdateReportDAO());
-            RegisterDAO(new MySqlCreateTaxFinancialReconciliationDAO());
         }
 
         /// <summary>
@@ -196,19 +192,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlEmailDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDynamicFieldDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DynamicFieldDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDynamicFieldDAOImpl();
             }
         }
 
@@ -485,19 +468,6 @@ namespace JalvaTec.Services.Provider
             }
         }
 
-        internal class MySqlCreateTechnicalManagerDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.TechnicalManagerDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlTechnicalManagerDAOImpl();
-            }
-        }
-
         internal class MySqlCreateLogoDAO : IDatabaseDAOCreate
         {
             public string GetKey()
@@ -508,19 +478,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlLogoDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateUserNotificationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.UserNotificationDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlUserNotificationDAOImpl();
             }
         }
 
@@ -547,19 +504,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new eForms.Services.DAO.Core.AbstractColdUpdateReportDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateTaxFinancialReconciliationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.TaxAndFinancialReconciliation;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlTaxFinancialReconciliationDAOImpl();
             }
         }
     }

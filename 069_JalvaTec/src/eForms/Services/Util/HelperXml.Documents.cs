@@ -66,7 +66,7 @@ namespace JalvaTec.Services.Util
         /// Drops the namespace prefixes of element names (ns2:, ds:...) and the declarations of
         /// those prefixes, leaving default namespaces as they are.
         /// </summary>
-        public static string RemovePrefixesFromXml(string xml)
+        public static string RemovePrefixesFromXml(this string xml)
         {
             if (string.IsNullOrEmpty(xml)) return xml;
             xml = Regex.Replace(xml, @"\sxmlns:\w+\s*=\s*(""[^""]*""|'[^']*')", string.Empty);
@@ -242,9 +242,14 @@ namespace JalvaTec.Services.Util
                 + numIni.PadLeft(9, '0') + numFin.PadLeft(9, '0');
         }
 
+        /// <summary>
+        /// The CTe nullification Id has no year: ID + cUF + CNPJ + model + series + numbers.
+        /// </summary>
         public static string GetInutIDCTe(string documentKey, string numIni, string numFin)
         {
-            return GetInutIDNFe(documentKey, numIni, numFin);
+            string key = DataServiceExtensions.RemoveDocumentKeyPrefix(documentKey);
+            return "ID" + key.Substring(0, 2) + key.Substring(6, 14) + key.Substring(20, 2) + key.Substring(22, 3)
+                + numIni.PadLeft(9, '0') + numFin.PadLeft(9, '0');
         }
 
         #endregion
