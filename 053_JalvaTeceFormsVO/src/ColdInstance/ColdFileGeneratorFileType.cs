@@ -5,6 +5,6 @@ namespace JalvaTec.eForms.VO.ColdInstance
         /// <summary>
         /// Implicit values 0..5; appending is safe, inserting shifts the numbers of later members.
         /// </summary>
-        XML, PDF, Outros, XMLSmallRequests, PDFSmallRequests, Report
+        XML, PDF, Outros, XMLSmallRequests, PDFSmallRequests, Report, Entry
     }
 }

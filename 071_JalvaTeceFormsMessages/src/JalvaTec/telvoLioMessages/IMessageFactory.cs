@@ -20,7 +20,10 @@ namespace JalvaTec.eFormsMessages
         /// <summary>
         /// Values are explicit and 6 is skipped; renumbering changes what stored integers map to.
         /// </summary>
-        CTe200 = 7
+        CTe200 = 7,
+
+        // Messages the eMonitor reads as CSTAT messages (no CSTAT URL for them); the stored value is not known from the code.
+        Cstat = 8
     }
 
     public interface IMessageFactory
