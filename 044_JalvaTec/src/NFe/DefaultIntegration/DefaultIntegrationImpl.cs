@@ -475,7 +475,7 @@ namespace JalvaTec.NFe.DefaultIntegration
                 // Error integrations follow SchemaErrorIntegrationType and ignore FileType.
                 if (isErrorIntegration)
                 {
-                    if (config.SchemaErrorIntegrationType == SchemaErrorIntegrationType.XML)
+                    if (config.SchemaErrorIntegrationType == SchemaErrorIntegrationType.Xml)
                         fileType = "xml";
                     else
                         fileType = "txt";

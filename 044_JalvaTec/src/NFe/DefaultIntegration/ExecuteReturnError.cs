@@ -91,9 +91,9 @@ namespace JalvaTec.NFe.DefaultIntegration
                 var path = _objDefault.GetFolder(cnpj, serie, _config);
 
                 StringBuilder strb = new StringBuilder(document);
-                // Only the CHAVE_FILA setting with a DocumentErrors payload is reshaped into pipe
+                // Only the Text setting with a DocumentErrors payload is reshaped into pipe
                 // text; every other case writes the document unchanged.
-                if (_config.SchemaErrorIntegrationType == SchemaErrorIntegrationType.CHAVE_FILA)
+                if (_config.SchemaErrorIntegrationType == SchemaErrorIntegrationType.Text)
                 {
                     if (document.IndexOf("<DocumentErrors>") > -1)
                     {

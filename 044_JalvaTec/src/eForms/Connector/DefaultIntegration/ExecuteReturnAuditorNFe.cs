@@ -92,7 +92,7 @@ namespace JalvaTec.eForms.Connector.DefaultIntegration
         {
             _log.Debug("Convertendo integração para formato texto");
             StringBuilder txt = new StringBuilder();
-            XDocument xDocument = XDocument.Parse(xml.ToString().RemoveNamespaceFromXml());
+            XDocument xDocument = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml.ToString()));
             string status = xDocument.FindElement("status").ValueOrDefault();
 
             txt.AppendLine(string.Format("0000;AUDITORNFE;{0}", status));
