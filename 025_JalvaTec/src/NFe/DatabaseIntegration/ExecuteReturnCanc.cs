@@ -66,7 +66,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 // A result of 0 covers both "not connected" and "insert affected no rows"; either
                 // way the code falls through to the file fallback.
                 if (_objdb.IsConnected(_config))
-                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.Cancel), _config, JalvaTec.Services.DAO.DBIntegrationType.Execute);
+                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.Cancel), _config, JalvaTec.Services.DAO.DBIntegrationType.Input);
 
                 if (result > 0)
                 {

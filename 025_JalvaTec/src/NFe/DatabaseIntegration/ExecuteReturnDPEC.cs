@@ -59,7 +59,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 }
            
                 if (_objdb.IsConnected(_config))
-                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.DPEC), _config, JalvaTec.Services.DAO.DBIntegrationType.Execute);
+                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.DPEC), _config, JalvaTec.Services.DAO.DBIntegrationType.Input);
 
                 if (result > 0)
                 {

@@ -81,7 +81,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                                                                                         0,
                                                                                         OutputKind.EPEC),
                                                                                         _config,
-                                                                                        DBIntegrationType.PROCEDURE);
+                                                                                        DBIntegrationType.Input);
 
                 // InsertId stays 0 both when the database is unreachable and when the insert
                 // returns no id. Both cases end up written to a file.

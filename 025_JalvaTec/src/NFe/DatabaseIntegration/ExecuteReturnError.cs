@@ -69,7 +69,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 }
 
                 int result = 0;
-                if ((this._config.SchemaErrorIntegrationType == SchemaErrorIntegrationType.File) && outputObject.IndexOf("<DocumentErrors>") > -1)
+                if ((this._config.SchemaErrorIntegrationType == SchemaErrorIntegrationType.Text) && outputObject.IndexOf("<DocumentErrors>") > -1)
                 {
                     StringBuilder builder = new StringBuilder(outputObject);
                     builder = new StringBuilder();
@@ -98,7 +98,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 _log.DebugFormat("Iniciando integração de erro do documento {0}", chave);
 
                 if (_objdb.IsConnected(_config))
-                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(outputObject, 0, OutputKind.Error), _config, DBIntegrationType.Execute);
+                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(outputObject, 0, OutputKind.Error), _config, DBIntegrationType.Input);
 
                 if (result > 0)
                 {

@@ -61,7 +61,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 _log.DebugFormat("Iniciando integração de impressão do documento {0}", chave);
                
                 if (_objdb.IsConnected(_config))
-                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.Print), _config, JalvaTec.Services.DAO.DBIntegrationType.Execute);
+                    result = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(tmp.ToString(), 0, OutputKind.Print), _config, JalvaTec.Services.DAO.DBIntegrationType.Input);
 
                 if (result > 0)
                 {

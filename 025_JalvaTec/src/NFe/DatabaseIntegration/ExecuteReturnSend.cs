@@ -72,7 +72,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 // insert both take the file path below.
                 int ReturnExit = 0;
                 if (_objdb.IsConnected(_config))
-                    ReturnExit = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sbxmlreturn.ToString(), 0, OutputKind.Send), _config);
+                    ReturnExit = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sbxmlreturn.ToString(), 0, OutputKind.Send), _config, DBIntegrationType.OutPut);
 
                 if (ReturnExit > 0)
                     _log.DebugFormat("Integração de envio do documento {0} inserida no BD", currentKey);

@@ -60,7 +60,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
 
                 if (_objdb.IsConnected(_config))
                     id = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(),
-                        0, OutputKind.RejectionADe), _config);
+                        0, OutputKind.RejectionADe), _config, JalvaTec.Services.DAO.DBIntegrationType.OutPut);
 
                 if (id > 0)
                 {

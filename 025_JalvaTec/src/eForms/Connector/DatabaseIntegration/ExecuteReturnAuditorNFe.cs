@@ -61,7 +61,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
                 var id = 0;
                 if (_databaseIntegration.IsConnected(_config))
                     id = _integrationService.AddDatabaseIntegration(
-                        new DatabaseIntegrationDataVO(data.ToString(), 0, OutputKind.AuditorNFe), _config, DBIntegrationType.Read);
+                        new DatabaseIntegrationDataVO(data.ToString(), 0, OutputKind.AuditorNFe), _config, DBIntegrationType.Input);
 
                 if (id > 0)
                 {

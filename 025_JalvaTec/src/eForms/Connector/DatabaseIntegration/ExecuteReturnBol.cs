@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
                 // offline path as a failed insert.
                 if (_objdb.IsConnected(_config))
                     id = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(),
-                        0, OutputKind.Bol), _config);
+                        0, OutputKind.Bol), _config, JalvaTec.Services.DAO.DBIntegrationType.OutPut);
 
                 if (id > 0)
                 {

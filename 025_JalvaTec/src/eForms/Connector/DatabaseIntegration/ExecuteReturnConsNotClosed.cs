@@ -52,7 +52,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
                 int id = 0;
                 if (_databaseIntegration.IsConnected(_config))
                     id = _integrationService.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(),
-                        0, OutputKind.ConsultDocNotClosed), _config);
+                        0, OutputKind.ConsultDocNotClosed), _config, JalvaTec.Services.DAO.DBIntegrationType.OutPut);
 
                 if (id > 0)
                 {

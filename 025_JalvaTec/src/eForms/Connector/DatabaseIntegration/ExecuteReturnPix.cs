@@ -68,7 +68,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
 
                 if (_objdb.IsConnected(_config))
                     id = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(),
-                        0, OutputKind.Pix), _config);
+                        0, OutputKind.Pix), _config, JalvaTec.Services.DAO.DBIntegrationType.OutPut);
 
                 if (id > 0)
                 {

@@ -60,7 +60,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
 
                 if (_objdb.IsConnected(_config))
                     id = _service.AddDatabaseIntegration(
-                        new DatabaseIntegrationDataVO(data.ToString(), 0, OutputKind.Recopi), _config, DBIntegrationType.Read);
+                        new DatabaseIntegrationDataVO(data.ToString(), 0, OutputKind.Recopi), _config, DBIntegrationType.Input);
 
                 // An id of zero means either the database was not connected or the insert returned
                 // no id; both cases go to the file queue.

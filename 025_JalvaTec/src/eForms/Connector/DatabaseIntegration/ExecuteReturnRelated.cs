@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
 
                 if (_objdb.IsConnected(_config))
                     id = _service.AddDatabaseIntegration(
-                        new DatabaseIntegrationDataVO(data.ToString(), 0, OutputKind.NFSeA), _config, DBIntegrationType.Read);
+                        new DatabaseIntegrationDataVO(data.ToString(), 0, OutputKind.Related), _config, DBIntegrationType.Input);
 
                 if (id > 0)
                 {

@@ -25,7 +25,8 @@ namespace JalvaTec.Services.Business.DatabaseIntegration {
         AuditorNFe,
         ConsultDocNotClosed,
         Bol,
-        Recopi
+        Recopi,
+        Pix
     }
 
     /// <summary>
