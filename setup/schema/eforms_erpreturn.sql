@@ -1,0 +1,9 @@
+-- ERP return table for the database integration plugin (025): the columns its DAOs insert.
+CREATE TABLE IF NOT EXISTS TBERPRETURN (
+  ID INT AUTO_INCREMENT PRIMARY KEY,
+  DOCUMENTDATA LONGBLOB,
+  STATUS SMALLINT,
+  KIND SMALLINT,
+  CNPJ BIGINT,
+  INPUTID BIGINT
+);
