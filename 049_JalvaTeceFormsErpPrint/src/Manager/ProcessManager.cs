@@ -41,7 +41,7 @@ namespace JalvaTec.eForms.ErpPrint.Manager
 
         public bool Start()
         {
-            LogFactory.CurrentService = CurrentService.eForms_ERPPrint;
+            LogFactory.CurrentService = CurrentService.ERPPrintService;
             RegisterProviders.RegisterAllProviders();
 
             // The startup work runs on its own thread so Start returns at once while it waits for
