@@ -134,13 +134,13 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
             docAndID.ConfigVO = this.GetIntegration(entryJobId);
             switch (callType)
             {
-                case CallType.CallType_Send:
+                case CallType.Send:
                     return new ExecuteEntryDocumentSend(this).GetIntegrationData(docAndID, out fileName);
-                case CallType.CallType_Cancel:
+                case CallType.Canc:
                     return new ExecuteEntryDocumentCanc(this).GetIntegrationData(docAndID, out fileName);
-                case CallType.CallType_CancelCut:
+                case CallType.CancCut:
                     return new ExecuteEntryDocumentCanc2(this).GetIntegrationData(docAndID, out fileName);
-                case CallType.CallType_Event:
+                case CallType.ProcEvent:
                     return new ExecuteEntryDocumentProcEvent(this).GetIntegrationData(docAndID, out fileName);
                 default:
                     return (string) null;
@@ -322,7 +322,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                     return Encoding.UTF8;
                 // Encoding.Default is the machine's ANSI code page on .NET Framework, so the bytes
                 // written depend on the server's settings.
-                case Format.Default:
+                case Format.ANSI:
                     return Encoding.Default;
                 case Format.ASCII:
                     return Encoding.ASCII;
