@@ -60,6 +60,38 @@ namespace JalvaTec.Tests
             return null;
         }
 
+        private static string WaitForFile(string folder, string namePart)
+        {
+            // The plugin joins folder and file name with a backslash (a Windows path): here that may land beside the folder.
+            string parent = Path.GetDirectoryName(folder);
+            return WaitFor(() => Directory.GetFiles(parent, Path.GetFileName(folder) + "*" + namePart + "*").FirstOrDefault()
+                                 ?? (Directory.Exists(folder) ? Directory.GetFiles(folder, "*" + namePart + "*", SearchOption.AllDirectories).FirstOrDefault() : null));
+        }
+
+        [Fact]
+        public void SchemaErrorsReturn_WithTheTextSetting_IsWrittenAsKeyAndPipeSeparatedLines()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "e8-errors-" + Guid.NewGuid().ToString("N"));
+            var settings = new DefaultIntegrationVO
+            {
+                Id = 4402,
+                FilePath = folder,
+                FileType = "xml",
+                SchemaErrorIntegrationType = SchemaErrorIntegrationType.Text,
+                PatternFileNameError = "{chave}_erro"
+            };
+            object plugin = LoadPlugin(typeof(JalvaTec.NFe.DefaultIntegration.DefaultIntegrationImpl), settings);
+            string errors = "<DocumentErrors><DocumentKey>" + Key + "</DocumentKey><Type>Schema</Type><ValidationErrors><LineNumber>3</LineNumber>" +
+                            "<GroupId>B02</GroupId><GroupName>ide</GroupName><TagName>cUF</TagName><ErrorDescription>cUF invalido</ErrorDescription></ValidationErrors></DocumentErrors>";
+
+            plugin.GetType().GetMethod("CallReturnError", new[] { typeof(string), typeof(long) }).Invoke(plugin, new object[] { errors, 4402L });
+
+            string file = WaitForFile(folder, Key + "_erro");
+            Assert.NotNull(file);
+            Assert.EndsWith(".txt", file);
+            Assert.Equal(Key + "|Schema" + Environment.NewLine + "3|B02|ide|cUF|cUF invalido", File.ReadAllText(file, Encoding.UTF8).TrimStart('\uFEFF'));
+        }
+
         [Fact]
         public void E8_AuthorisedNFeReturn_IsWrittenAsAFileByTheDefaultIntegration()
         {
@@ -76,10 +108,7 @@ namespace JalvaTec.Tests
 
             plugin.GetType().GetMethod("CallReturnSend", new[] { typeof(string), typeof(long) }).Invoke(plugin, new object[] { AuthorisedNFe, 4401L });
 
-            // The plugin joins folder and file name with a backslash (a Windows path): here that lands beside the folder.
-            string parent = Path.GetDirectoryName(folder);
-            string file = WaitFor(() => Directory.GetFiles(parent, Path.GetFileName(folder) + "*" + Key + "_envi*").FirstOrDefault()
-                                        ?? (Directory.Exists(folder) ? Directory.GetFiles(folder, "*" + Key + "_envi*", SearchOption.AllDirectories).FirstOrDefault() : null));
+            string file = WaitForFile(folder, Key + "_envi");
             Assert.NotNull(file);
             string written = File.ReadAllText(file, Encoding.UTF8);
             Assert.Contains("<nProt>135200000000001</nProt>", written);
