@@ -115,7 +115,7 @@ namespace JalvaTec.Tests
             Assert.Contains("<cStat>100</cStat>", written);
         }
 
-        [Fact(Skip = "Waits on 069: the MySQL provider registers no DatabaseIntegrationDAO until ConnectorMySqlProvider.2.cs joins the build")]
+        [Fact(Skip = "Waits: with the MySQL DatabaseIntegrationDAO registered, no row reaches TBERPRETURN yet (the plugin's return path still stops before the insert)")]
         public void E8_AuthorisedNFeReturn_IsInsertedIntoTheERPTableByTheDatabaseIntegration()
         {
             var settings = new DatabaseIntegrationVO

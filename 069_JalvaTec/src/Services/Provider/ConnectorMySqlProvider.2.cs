@@ -13,7 +13,6 @@ namespace JalvaTec.Services.Provider
         {
             RegisterDAO(new MySqlCreateDBInputDAO());
             RegisterDAO(new MySqlCreateColdDAO());
-            RegisterDAO(new MySqlCreateDBIntegrationDAO());
             RegisterDAO(new MySqlCreateUserDAO());
             RegisterDAO(new MySqlCreateConnectionDAO());
             RegisterDAO(new MySqlCreateJobDAO());
@@ -75,19 +74,6 @@ namespace JalvaTec.Services.Provider
             public IDatabaseDAO GetIDatabaseDAO()
             {
                 return new MySqlColdDAOImpl();
-            }
-        }
-
-        internal class MySqlCreateDBIntegrationDAO : IDatabaseDAOCreate
-        {
-            public string GetKey()
-            {
-                return DAOConst.DatabaseIntegrationDAO;
-            }
-
-            public IDatabaseDAO GetIDatabaseDAO()
-            {
-                return new MySqlDBIntegrationDAOImpl();
             }
         }
 

@@ -71,6 +71,20 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateTechnicalManagerDAO());
             RegisterDAO(new MySqlCreateDynamicFieldDAO());
             RegisterDAO(new MySqlCreateUserNotificationDAO());
+            RegisterDAO(new MySqlCreateDBIntegrationDAO());
+        }
+
+        internal class MySqlCreateDBIntegrationDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.DatabaseIntegrationDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlDBIntegrationDAOImpl();
+            }
         }
 
         internal class MySqlCreateConfigDAO : IDatabaseDAOCreate
