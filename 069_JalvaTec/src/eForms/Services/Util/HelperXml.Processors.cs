@@ -7,8 +7,8 @@ using log4net;
 namespace JalvaTec.Services.Util
 {
     /// <summary>
-    /// Processor helpers of HelperXml: the documents of a lot loaded on demand, released after use,
-    /// and a processor's failure logged with the document it was working on.
+    /// Processor helpers of HelperXml: the documents of a lot loaded on demand and released after use
+    /// (a processor's failure is logged by HelperXml.LogException in HelperXml.Queue.cs).
     /// </summary>
     public static partial class HelperXml
     {
@@ -45,16 +45,6 @@ namespace JalvaTec.Services.Util
                 p.ProcessorData.eAutXml = null;
                 p.ProcessorData.XmlData = null;
             }
-        }
-
-        /// <summary>
-        /// Logs a processor's failure with its name, process and document key.
-        /// </summary>
-        public static void LogException(IProcessor processor, Exception ex, ILog log, string source = null)
-        {
-            ProcessorVO data = processor?.ProcessorData;
-            log.ErrorFormat("{0}Erro no processador {1} (processo {2}, documento {3}). Detalhes: {4}",
-                string.IsNullOrEmpty(source) ? string.Empty : source + " - ", processor?.Name, data?.ProcessID, data?.DocumentKey, FormatExceptionMsg(ex));
         }
     }
 }
