@@ -28,5 +28,14 @@ namespace JalvaTec.Services.Business.OutputConnection
         public bool SortDocuments { get; set; }
 
         public FormsSortEnum SortKind { get; set; }
+
+        // The service layer and the connection DAO read and write these settings under these names; they are the same values.
+        public string destAddress { get { return DestAddress; } set { DestAddress = value; } }
+
+        public bool Print { get { return PrintDirect; } set { PrintDirect = value; } }
+
+        public int MaxDocumentsOnLot { get { return MaxDocumentsOnBatch; } set { MaxDocumentsOnBatch = value; } }
+
+        public int LotTimeout { get { return BatchTimeout; } set { BatchTimeout = value; } }
     }
 }
