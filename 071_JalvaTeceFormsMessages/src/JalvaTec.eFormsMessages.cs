@@ -1237,5 +1237,1476 @@ namespace JalvaTec.eFormsMessages
         /// </summary>
         [Description("Falha")]
         Failed = 564,
+        // Names the service layer logs under; the stored numbers of these messages are not known from the code.
+        [Description("MSG 0266")]
+        MSG_0266 = 565,
+        [Description("EVENTO RECEBIDO")]
+        EVENTO_RECEBIDO = 566,
+        [Description("142")]
+        _142 = 567,
+        [Description("MSG 0101")]
+        MSG_0101 = 568,
+        [Description("MSG 0135")]
+        MSG_0135 = 569,
+        [Description("Entrada Autorizada")]
+        EntradaAutorizada = 570,
+        [Description("N099")]
+        N099 = 571,
+        [Description("Doc Search Unavailalble")]
+        DocSearchUnavailalble = 572,
+        [Description("Event Already Completed")]
+        EventAlreadyCompleted = 573,
+        [Description("Business Message19")]
+        BusinessMessage19 = 574,
+        [Description("TORRELIO Floating Document Abort")]
+        TORRELIOFloatingDocumentAbort = 575,
+        [Description("N Fe Return Aborted")]
+        NFeReturnAborted = 576,
+        [Description("Not Send")]
+        NotSend = 577,
+        [Description("Envio Protocolo By ID Doc")]
+        EnvioProtocoloByIDDoc = 578,
+        [Description("Process Failed")]
+        ProcessFailed = 579,
+        [Description("Document Already Sent")]
+        DocumentAlreadySent = 580,
+        [Description("Document Received Again In The System")]
+        DocumentReceivedAgainInTheSystem = 581,
+        [Description("Opportunity Send Event Duplicated E Docs")]
+        OpportunitySendEventDuplicatedEDocs = 582,
+        [Description("E Forms Event Servico004 2")]
+        eFormsEventServico004_2 = 583,
+        [Description("Event Not Processed")]
+        EventNotProcessed = 584,
+        [Description("Event Reset Status")]
+        Event_Reset_Status = 585,
+        [Description("Processing Duplicated Event")]
+        ProcessingDuplicatedEvent = 586,
+        [Description("MSG DF FS DOCUMENTO IMPRESSO")]
+        MSG_DF_FS_DOCUMENTO_IMPRESSO = 587,
+        [Description("FSDA Print Blocked")]
+        FSDAPrintBlocked = 588,
+        [Description("Interrupção Temporaria WS Cons Cad Se Ativo")]
+        InterrupçãoTemporariaWSConsCadSeAtivo = 589,
+        [Description("Cold Validation Error")]
+        ColdValidationError = 590,
+        [Description("Cold Error")]
+        ColdError = 591,
+        [Description("Transfer Document Dont Integrate ERP")]
+        TransferDocumentDontIntegrateERP = 592,
+        [Description("Transfer Document Cant Be Integrated")]
+        TransferDocumentCantBeIntegrated = 593,
+        [Description("Information330")]
+        Information330 = 594,
+        [Description("Document FSDA Print Blocked")]
+        DocumentFSDAPrintBlocked = 595,
+        [Description("Msg0016")]
+        Msg0016 = 596,
+        [Description("Invalid Email")]
+        InvalidEmail = 597,
+        [Description("Has Sent")]
+        HasSent = 598,
+        [Description("472 METODOS")]
+        _472_METODOS = 599,
+        [Description("Document Received Is Duplicated Third Parties")]
+        DocumentReceivedIsDuplicatedThirdParties = 600,
+        [Description("MSG FALHA NA COMUNICACAO COM O DOCSEARCH")]
+        MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH = 601,
+        [Description("Import Is Not Allowed")]
+        ImportIsNotAllowed = 602,
+        [Description("ERP Error Inserting Document")]
+        ERPErrorInsertingDocument = 603,
+        [Description("ERRO INTERNO")]
+        ERRO_INTERNO = 604,
+        [Description("CHECK FILE CONTENT ERROR INVALID PROCEMI")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_PROCEMI = 605,
+        [Description("New Document Log OK")]
+        NewDocumentLogOK = 606,
+        [Description("CTE165 001 Authorized")]
+        CTE165_001_Authorized = 607,
+        [Description("Document Authorized")]
+        DocumentAuthorized = 608,
+        [Description("MSG 0165")]
+        MSG_0165 = 609,
+        [Description("MSG 0402")]
+        MSG_0402 = 610,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE = 611,
+        [Description("M307")]
+        m307 = 612,
+        [Description("Lot Event Not Found")]
+        LotEventNotFound = 613,
+        [Description("Xml Not Exist")]
+        XmlNotExist = 614,
+        [Description("In Lot Result Not Present")]
+        in_LotResultNotPresent = 615,
+        [Description("COLD UPDATE RELATED")]
+        COLD_UPDATE_RELATED = 616,
+        [Description("MSG DF DOCUMENTO IMPRESSO")]
+        MSG_DF_DOCUMENTO_IMPRESSO = 617,
+        [Description("ERRO AO RECEBER RETORNO DA SEFAZ")]
+        ERRO_AO_RECEBER_RETORNO_DA_SEFAZ = 618,
+        [Description("PROCESSO NAO FOI LOCALIZADO NO BANCO DE DADOS")]
+        PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS = 619,
+        [Description("INVALID DOCUMENT XML SCHEMA")]
+        INVALID_DOCUMENT_XML_SCHEMA = 620,
+        [Description("Interrupção Temporaria WS Cons Cad")]
+        InterrupçãoTemporariaWSConsCad = 621,
+        [Description("Cold Ok")]
+        ColdOk = 622,
+        [Description("COLD ANULADA ERROR")]
+        COLD_ANULADA_ERROR = 623,
+        [Description("COLD SUBSTITUIDO ERROR")]
+        COLD_SUBSTITUIDO_ERROR = 624,
+        [Description("COLD UPDATE RELATED ERROR")]
+        COLD_UPDATE_RELATED_ERROR = 625,
+        [Description("366")]
+        _366 = 626,
+        [Description("367")]
+        _367 = 627,
+        [Description("Processing Ended")]
+        ProcessingEnded = 628,
+        [Description("EVENTO ADD DESVINCULAR INTEGRACAO")]
+        EVENTO_ADD_DESVINCULAR_INTEGRACAO = 629,
+        [Description("EVENTO ADD INTEGRACAO CANCELAMENTO")]
+        EVENTO_ADD_INTEGRACAO_CANCELAMENTO = 630,
+        [Description("EVENTO VINCULAR FATURA INTEGRACAO")]
+        EVENTO_VINCULAR_FATURA_INTEGRACAO = 631,
+        [Description("EVENTO VINCULAR DUPLICATA INTEGRACAO")]
+        EVENTO_VINCULAR_DUPLICATA_INTEGRACAO = 632,
+        [Description("EVENTO CEAE ADD INTEGRACAO")]
+        EVENTO_CEAE_ADD_INTEGRACAO = 633,
+        [Description("EVENTO CCEAE ADD INTEGRACAO")]
+        EVENTO_CCEAE_ADD_INTEGRACAO = 634,
+        [Description("EVENTO EPPII GANHO ALIQ ADERENTE INTEGRACAO")]
+        EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO = 635,
+        [Description("EVENTO IMPORTACAO NAO EFETIVADO EM ISENCAO INTEGRACAO")]
+        EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO = 636,
+        [Description("EVENTO PERECIMENTO PERDA ROUBO FURTO TRANSP PAG FORN INTEGRACAO")]
+        EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO = 637,
+        [Description("EVENTO FNR PAGAMENTO ANTECIPADO INTEGRACAO")]
+        EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO = 638,
+        [Description("EVENTO CE ADD INTEGRACAO")]
+        EVENTO_CE_ADD_INTEGRACAO = 639,
+        [Description("EVENTO MSPTCI INTEGRACAO")]
+        EVENTO_MSPTCI_INTEGRACAO = 640,
+        [Description("EVENTO MSPTCC INTEGRACAO")]
+        EVENTO_MSPTCC_INTEGRACAO = 641,
+        [Description("EVENTO MFSPTCI INTEGRACAO")]
+        EVENTO_MFSPTCI_INTEGRACAO = 642,
+        [Description("EVENTO MFSPTCC INTEGRACAO")]
+        EVENTO_MFSPTCC_INTEGRACAO = 643,
+        [Description("EVENTO SAPC INTEGRACAO")]
+        EVENTO_SAPC_INTEGRACAO = 644,
+        [Description("EVENTO Vd P INTEGRACAO")]
+        EVENTO_VdP_INTEGRACAO = 645,
+        [Description("M00132")]
+        M00132 = 646,
+        [Description("Blocked Document In Process")]
+        BlockedDocumentInProcess = 647,
+        [Description("MSG0024")]
+        MSG0024 = 648,
+        [Description("MSG0065")]
+        MSG0065 = 649,
+        [Description("Reprocessing Document")]
+        ReprocessingDocument = 650,
+        [Description("Print Confirmation")]
+        PrintConfirmation = 651,
+        [Description("Print Error")]
+        PrintError = 652,
+        [Description("N139")]
+        N139 = 653,
+        [Description("N140")]
+        N140 = 654,
+        [Description("ERROR IN SCHEMA XML")]
+        ERROR_IN_SCHEMA_XML = 655,
+        [Description("INVALID SERVER RETURN")]
+        INVALID_SERVER_RETURN = 656,
+        [Description("IE Sincronizacao Descricao")]
+        IESincronizacaoDescricao = 657,
+        [Description("MSG22")]
+        MSG22 = 658,
+        [Description("OPERATION NOT AUTHORIZED")]
+        OPERATION_NOT_AUTHORIZED = 659,
+        [Description("OC ERROR")]
+        OC_ERROR = 660,
+        [Description("Information030")]
+        Information030 = 661,
+        [Description("Information122")]
+        Information122 = 662,
+        [Description("Epec Rejection Connection N Fe National Environment")]
+        EpecRejectionConnectionNFeNationalEnvironment = 663,
+        [Description("Re Integration Of Authorized Note")]
+        ReIntegrationOfAuthorizedNote = 664,
+        [Description("Xml Schema Validate")]
+        xmlSchemaValidate = 665,
+        [Description("XML Document With Errors On Schema")]
+        XMLDocumentWithErrorsOnSchema = 666,
+        [Description("M INCONSISTENTDOCUMENT DETAIL")]
+        M_INCONSISTENTDOCUMENT_DETAIL = 667,
+        [Description("MESSAGE ERROR CONNECT SERVER FORMS")]
+        MESSAGE_ERROR_CONNECT_SERVER_FORMS = 668,
+        [Description("Low Memory Attempt")]
+        LowMemoryAttempt = 669,
+        [Description("Sending")]
+        Sending = 670,
+        [Description("Msg483")]
+        Msg483 = 671,
+        [Description("CONSULTANDO FISCO")]
+        CONSULTANDO_FISCO = 672,
+        [Description("CONSULTANDO FISCO SERVIDOR OFF")]
+        CONSULTANDO_FISCO_SERVIDOR_OFF = 673,
+        [Description("CONSULTANDO FISCO ERRO")]
+        CONSULTANDO_FISCO_ERRO = 674,
+        [Description("Auditor N Fe Validation Result With Issues")]
+        AuditorNFeValidationResultWithIssues = 675,
+        [Description("Not Forward")]
+        NotForward = 676,
+        [Description("Event Notification Not Sent")]
+        EventNotificationNotSent = 677,
+        [Description("266")]
+        _266 = 678,
+        [Description("Missing Certificate")]
+        MissingCertificate = 679,
+        [Description("MD Fe Web Service Report Error")]
+        MDFeWebServiceReportError = 680,
+        [Description("N Fe Schema Error")]
+        NFeSchemaError = 681,
+        [Description("Entry Document Colded With Success")]
+        EntryDocumentColdedWithSuccess = 682,
+        [Description("Forms Config Server Sent")]
+        FormsConfigServerSent = 683,
+        [Description("Document Set On Hold")]
+        DocumentSetOnHold = 684,
+        [Description("Pending Event Already Received")]
+        PendingEventAlreadyReceived = 685,
+        [Description("Event Already Received")]
+        EventAlreadyReceived = 686,
+        [Description("Event Already Processed")]
+        EventAlreadyProcessed = 687,
+        [Description("Request Import Event")]
+        RequestImportEvent = 688,
+        [Description("CHECK FILE CONTENT ERROR MODAL FORM NOT CADASTRED")]
+        CHECK_FILE_CONTENT_ERROR_MODAL_FORM_NOT_CADASTRED = 689,
+        [Description("CHECK FILE CONTENT ERROR INVALID MDFE EVENT ID")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_MDFE_EVENT_ID = 690,
+        [Description("Transfer Document Dont Insert In Cold")]
+        TransferDocumentDontInsertInCold = 691,
+        [Description("New Document Cancel Log OK")]
+        NewDocumentCancelLogOK = 692,
+        [Description("CTEAUTHCENTRALIZED167 001 Authorized Canceled")]
+        CTEAUTHCENTRALIZED167_001_AuthorizedCanceled = 693,
+        [Description("Cancelled")]
+        Cancelled = 694,
+        [Description("Message0472")]
+        Message0472 = 695,
+        [Description("MSG 0424")]
+        MSG_0424 = 696,
+        [Description("MSG 0423")]
+        MSG_0423 = 697,
+        [Description("EFOR0099")]
+        EFOR0099 = 698,
+        [Description("EFOR0182")]
+        EFOR0182 = 699,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE CANC")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC = 700,
+        [Description("Attachment MDF Authorization")]
+        AttachmentMDFAuthorization = 701,
+        [Description("MD Fe Canceled Event Already Received")]
+        MDFeCanceledEventAlreadyReceived = 702,
+        [Description("M00212")]
+        M00212 = 703,
+        [Description("MDFE CLOSURE EVENT REJECTED DUPLICATED")]
+        MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED = 704,
+        [Description("EVENTO NAO RETORNADO")]
+        EVENTO_NAO_RETORNADO = 705,
+        [Description("MD Fe Event Resent")]
+        MDFeEventResent = 706,
+        [Description("MD Fe Event Not Sent")]
+        MDFeEventNotSent = 707,
+        [Description("Event Already Sent")]
+        EventAlreadySent = 708,
+        [Description("MD Fe Event Processor Treat Duplicity")]
+        MDFeEventProcessorTreatDuplicity = 709,
+        [Description("M212")]
+        M212 = 710,
+        [Description("Event Job Return Error")]
+        Event_JobReturnError = 711,
+        [Description("N Fe Event SEFAZ Created From ERP M00179")]
+        NFeEventSEFAZCreatedFromERP_M00179 = 712,
+        [Description("M342")]
+        m342 = 713,
+        [Description("Keep Print")]
+        KeepPrint = 714,
+        [Description("Event N Fe Lot Reject")]
+        EventNFeLotReject = 715,
+        [Description("NCE203")]
+        NCE203 = 716,
+        [Description("Event Not Returned")]
+        EventNotReturned = 717,
+        [Description("PED CANC RESENT")]
+        PED_CANC_RESENT = 718,
+        [Description("Already Received Using Other UF")]
+        AlreadyReceivedUsingOtherUF = 719,
+        [Description("E Forms Retorno Lote Canc Insucesso Vazio")]
+        eFormsRetornoLoteCancInsucessoVazio = 720,
+        [Description("Message203")]
+        Message203 = 721,
+        [Description("Event Ret Was Not Found In Sefaz")]
+        EventRetWasNotFoundInSefaz = 722,
+        [Description("NCE212")]
+        NCE212 = 723,
+        [Description("Permmision Denied To Send Document")]
+        PermmisionDeniedToSendDocument = 724,
+        [Description("SERV CHAVENAORETORNO")]
+        SERV_CHAVENAORETORNO = 725,
+        [Description("Business Rule03")]
+        BusinessRule03 = 726,
+        [Description("SEFAZ EVENT RESENT BY ERP")]
+        SEFAZ_EVENT_RESENT_BY_ERP = 727,
+        [Description("Sending N Fe Result Event event Id Attribute NULL")]
+        Sending_NFe_Result_Event_eventIdAttribute_NULL = 728,
+        [Description("JALVATEC 695")]
+        JALVATEC_695 = 729,
+        [Description("Event Not Permitted")]
+        Event_Not_Permitted = 730,
+        [Description("NFE SEFAZ NOT RETURNED EVENT")]
+        NFE_SEFAZ_NOT_RETURNED_EVENT = 731,
+        [Description("RESENT DOCUMENT")]
+        RESENT_DOCUMENT = 732,
+        [Description("Message212")]
+        Message212 = 733,
+        [Description("Out Event Received Success")]
+        out_EventReceivedSuccess = 734,
+        [Description("Event Not Permitted By Sefaz")]
+        EventNotPermittedBySefaz = 735,
+        [Description("Aut Dfe")]
+        AutDfe = 736,
+        [Description("Evento Ja Cadastrado")]
+        EventoJaCadastrado = 737,
+        [Description("Event Not Returned In Lot")]
+        EventNotReturnedInLot = 738,
+        [Description("Events In Queue")]
+        EventsInQueue = 739,
+        [Description("RESENT EVENT SEND")]
+        RESENT_EVENT_SEND = 740,
+        [Description("Authorized")]
+        Authorized = 741,
+        [Description("Denied")]
+        Denied = 742,
+        [Description("Layout No Registered")]
+        LayoutNoRegistered = 743,
+        [Description("Document Into Cold")]
+        DocumentIntoCold = 744,
+        [Description("CANCELED DOCUMENT ARCHIVED")]
+        CANCELED_DOCUMENT_ARCHIVED = 745,
+        [Description("Document Colded")]
+        DocumentColded = 746,
+        [Description("MSG DF RE DOCUMENTO IMPRESSO")]
+        MSG_DF_RE_DOCUMENTO_IMPRESSO = 747,
+        [Description("MSG DF DPEC DOCUMENTO IMPRESSO")]
+        MSG_DF_DPEC_DOCUMENTO_IMPRESSO = 748,
+        [Description("MSG DF FSDA DOCUMENTO IMPRESSO")]
+        MSG_DF_FSDA_DOCUMENTO_IMPRESSO = 749,
+        [Description("MSG DF SVC DOCUMENTO IMPRESSO")]
+        MSG_DF_SVC_DOCUMENTO_IMPRESSO = 750,
+        [Description("COLOCANDO DOCUMENTO NA FILA DE ENVIO")]
+        COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO = 751,
+        [Description("ERRO AO ENVIAR DOCUMENTO PARA SEFAZ")]
+        ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ = 752,
+        [Description("TEMPO LIMITE DE CONSULTA EXCEDIDO")]
+        TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO = 753,
+        [Description("CONSULTANDO DOCUMENTO EM SEFAZ APOS DENEGACAO")]
+        CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO = 754,
+        [Description("ERRO CONSULTAR DOCUMENTO DUP CENTRAL")]
+        ERRO_CONSULTAR_DOCUMENTO_DUP_CENTRAL = 755,
+        [Description("NAO FOI POSSIVEL VERIFICAR SE O PROCESSO EH AUTORIZADO")]
+        NAO_FOI_POSSIVEL_VERIFICAR_SE_O_PROCESSO_EH_AUTORIZADO = 756,
+        [Description("DOCUMENTO COM IMPRESSAO BLOQUEADA PELO ERP")]
+        DOCUMENTO_COM_IMPRESSAO_BLOQUEADA_PELO_ERP = 757,
+        [Description("ENVIANDO DOCUMENTO PARA SEFAZ")]
+        ENVIANDO_DOCUMENTO_PARA_SEFAZ = 758,
+        [Description("ENVIANDO DOCUMENTO PARA UNIDADE DE ANALISE")]
+        ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE = 759,
+        [Description("MDFE CENTRAL AMBIENT START PROCESSING")]
+        MDFE_CENTRAL_AMBIENT_START_PROCESSING = 760,
+        [Description("EVENT WAITING")]
+        EVENT_WAITING = 761,
+        [Description("MDFE START PROCESSING")]
+        MDFE_START_PROCESSING = 762,
+        [Description("EVENT IS WAITING IN FILTER")]
+        EVENT_IS_WAITING_IN_FILTER = 763,
+        [Description("WAITING FINISH EVENT ON PROCESSING")]
+        WAITING_FINISH_EVENT_ON_PROCESSING = 764,
+        [Description("Consulta Divergente Retornada")]
+        ConsultaDivergenteRetornada = 765,
+        [Description("Consulta Protocolo Sincrono Ativo Retornou Conexão Fechada")]
+        ConsultaProtocoloSincronoAtivoRetornouConexãoFechada = 766,
+        [Description("Consulta Protocolo Retornou Conexão Fechada")]
+        ConsultaProtocoloRetornouConexãoFechada = 767,
+        [Description("Print Blocked By ERP")]
+        PrintBlockedByERP = 768,
+        [Description("Tentativas Pendencia EPEC Esgotadas")]
+        TentativasPendenciaEPECEsgotadas = 769,
+        [Description("Iniciando Envio Lote")]
+        IniciandoEnvioLote = 770,
+        [Description("Envio Sincrono")]
+        EnvioSincrono = 771,
+        [Description("Envio Assincrono")]
+        EnvioAssincrono = 772,
+        [Description("Pendencias")]
+        Pendencias = 773,
+        [Description("Certificado Nao Encontrado")]
+        CertificadoNaoEncontrado = 774,
+        [Description("Encontrado XML Retorno Recebido")]
+        EncontradoXMLRetornoRecebido = 775,
+        [Description("Encontrado XML Retorno Recebido Assincrono")]
+        EncontradoXMLRetornoRecebidoAssincrono = 776,
+        [Description("Falha Schema")]
+        FalhaSchema = 777,
+        [Description("Documento Denegado Sem Protocolo")]
+        DocumentoDenegadoSemProtocolo = 778,
+        [Description("BE044")]
+        BE044 = 779,
+        [Description("BE049")]
+        BE049 = 780,
+        [Description("BE071")]
+        BE071 = 781,
+        [Description("BE114")]
+        BE114 = 782,
+        [Description("BE045")]
+        BE045 = 783,
+        [Description("Validation Error Cancellation Cold Insertions")]
+        ValidationErrorCancellationColdInsertions = 784,
+        [Description("Insert Successful Cancellation Cold Insertions")]
+        InsertSuccessfulCancellationColdInsertions = 785,
+        [Description("Error Insert Cancellation In Cold Recovery Processor")]
+        ErrorInsertCancellationInColdRecoveryProcessor = 786,
+        [Description("Send Cold Ok")]
+        SendColdOk = 787,
+        [Description("Cold Layout Error")]
+        ColdLayoutError = 788,
+        [Description("COLD ANULADA")]
+        COLD_ANULADA = 789,
+        [Description("COLD SUBSTITUIDO")]
+        COLD_SUBSTITUIDO = 790,
+        [Description("Print Authorize Successful")]
+        PrintAuthorizeSuccessful = 791,
+        [Description("Print Authorize Error")]
+        PrintAuthorizeError = 792,
+        [Description("Recovery Process Dest Error")]
+        RecoveryProcessDestError = 793,
+        [Description("Open Channel Error")]
+        OpenChannelError = 794,
+        [Description("Open Channel Successful")]
+        OpenChannelSuccessful = 795,
+        [Description("ERP EVENT WITH ERROR")]
+        ERP_EVENT_WITH_ERROR = 796,
+        [Description("EVENT BEING INTEGRATED")]
+        EVENT_BEING_INTEGRATED = 797,
+        [Description("213")]
+        _213 = 798,
+        [Description("197")]
+        _197 = 799,
+        [Description("160")]
+        _160 = 800,
+        [Description("215")]
+        _215 = 801,
+        [Description("280")]
+        _280 = 802,
+        [Description("214")]
+        _214 = 803,
+        [Description("220")]
+        _220 = 804,
+        [Description("418")]
+        _418 = 805,
+        [Description("489")]
+        _489 = 806,
+        [Description("417")]
+        _417 = 807,
+        [Description("490")]
+        _490 = 808,
+        [Description("491")]
+        _491 = 809,
+        [Description("558")]
+        _558 = 810,
+        [Description("561")]
+        _561 = 811,
+        [Description("365")]
+        _365 = 812,
+        [Description("217")]
+        _217 = 813,
+        [Description("Mdfe Entry Fetchdata")]
+        mdfeEntryFetchdata = 814,
+        [Description("Busy Web Service")]
+        BusyWebService = 815,
+        [Description("Events Not Found In Sefaz")]
+        EventsNotFoundInSefaz = 816,
+        [Description("Events Not Authorized")]
+        EventsNotAuthorized = 817,
+        [Description("Evento Importado")]
+        eventoImportado = 818,
+        [Description("Evento C Te Desacordo Autorizado")]
+        EventoCTeDesacordoAutorizado = 819,
+        [Description("Evento C Te Cancelado Autorizado")]
+        EventoCTeCanceladoAutorizado = 820,
+        [Description("Evento Registro Multimodal Autorizado")]
+        eventoRegistroMultimodalAutorizado = 821,
+        [Description("Evento Entrega Autorizado")]
+        eventoEntregaAutorizado = 822,
+        [Description("Evento Nota Tecnica Autorizado")]
+        eventoNotaTecnicaAutorizado = 823,
+        [Description("Evento GVT Autorizado")]
+        eventoGVTAutorizado = 824,
+        [Description("Evento MD Fe Autorizado")]
+        eventoMDFeAutorizado = 825,
+        [Description("Evento Carta Correcao Autorizado")]
+        eventoCartaCorrecaoAutorizado = 826,
+        [Description("Evento Dados Insuficientes")]
+        eventoDadosInsuficientes = 827,
+        [Description("Evento Prestacao Desacordo OS Autorizado")]
+        eventoPrestacaoDesacordoOSAutorizado = 828,
+        [Description("Evento Insucesso Entrega Autorizado")]
+        eventoInsucessoEntregaAutorizado = 829,
+        [Description("Evento Cancelamento Insucesso Entrega Autorizado")]
+        eventoCancelamentoInsucessoEntregaAutorizado = 830,
+        [Description("Autorizado Operacao Nao Realizada")]
+        AutorizadoOperacaoNaoRealizada = 831,
+        [Description("Rejected SEFAZ Consult")]
+        RejectedSEFAZConsult = 832,
+        [Description("Cold Invalid Collumns N Fe")]
+        ColdInvalidCollumnsNFe = 833,
+        [Description("Cold Insert Processed")]
+        ColdInsertProcessed = 834,
+        [Description("Unprocessed Cold Cancel")]
+        UnprocessedColdCancel = 835,
+        [Description("Cold Unprocessed Event")]
+        ColdUnprocessedEvent = 836,
+        [Description("DONT SEND ERP INTEGRATION FOR WRONG TRANSFER")]
+        DONT_SEND_ERP_INTEGRATION_FOR_WRONG_TRANSFER = 837,
+        [Description("RGE EVENTO SEFAZ CONSULTA RETORNO")]
+        RGE_EVENTO_SEFAZ_CONSULTA_RETORNO = 838,
+        [Description("EVENTO PROCESS START")]
+        EVENTO_PROCESS_START = 839,
+        [Description("NFE ID TAG ATTRIBUTE NOT FOUND")]
+        NFE_ID_TAG_ATTRIBUTE_NOT_FOUND = 840,
+        [Description("EVENT ZERO IGNORE")]
+        EVENT_ZERO_IGNORE = 841,
+        [Description("EVENT NOT SELECT FROM SEFAZ")]
+        EVENT_NOT_SELECT_FROM_SEFAZ = 842,
+        [Description("EVENTO DESVINCULAR PAG INTEGRACAO")]
+        EVENTO_DESVINCULAR_PAG_INTEGRACAO = 843,
+        [Description("EVENTO DESVINCULAR FATURA INTEGRACAO")]
+        EVENTO_DESVINCULAR_FATURA_INTEGRACAO = 844,
+        [Description("EVENTO INTERNALIZACAO SUFRAMA RECEBIDO")]
+        EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO = 845,
+        [Description("EVENTO VISTORIA SUFRAMA RECEBIDO")]
+        EVENTO_VISTORIA_SUFRAMA_RECEBIDO = 846,
+        [Description("PRORROGACAO PENDENTE RECEBIDO")]
+        PRORROGACAO_PENDENTE_RECEBIDO = 847,
+        [Description("CANCELAMENTO PENDENTE RECEBIDO")]
+        CANCELAMENTO_PENDENTE_RECEBIDO = 848,
+        [Description("DESCONHECIMENTO OPERACAO RECEBIDO")]
+        DESCONHECIMENTO_OPERACAO_RECEBIDO = 849,
+        [Description("CANCELAMENTO DUPLICATA RECEBIDO")]
+        CANCELAMENTO_DUPLICATA_RECEBIDO = 850,
+        [Description("DA OPERACAO RECEBIDO")]
+        DA_OPERACAO_RECEBIDO = 851,
+        [Description("CONFIRMACAO OPERACAO RECEBIDO")]
+        CONFIRMACAO_OPERACAO_RECEBIDO = 852,
+        [Description("OPERACAO NAO REALIZADA EVENTO RECEBIDO")]
+        OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO = 853,
+        [Description("EVENTO CM RECEBIDO")]
+        EVENTO_CM_RECEBIDO = 854,
+        [Description("DONT INSERT EVENT TRANSFER FOR WRONG DOCUMENTS")]
+        DONT_INSERT_EVENT_TRANSFER_FOR_WRONG_DOCUMENTS = 855,
+        [Description("Entry Auto Validation Marked As Not Validate")]
+        EntryAutoValidationMarkedAsNotValidate = 856,
+        [Description("C Te200 Status Validated")]
+        CTe200StatusValidated = 857,
+        [Description("Entry Document Xml Not Contains Dig Val")]
+        EntryDocumentXmlNotContainsDigVal = 858,
+        [Description("Entry Xml Status Authorized Without Dig Val")]
+        EntryXmlStatusAuthorizedWithoutDigVal = 859,
+        [Description("Entry Xml Status With Dig Val Divergent From Consult")]
+        EntryXmlStatusWithDigValDivergentFromConsult = 860,
+        [Description("Entry Xml Status Authorized")]
+        EntryXmlStatusAuthorized = 861,
+        [Description("Entry Doc Waiting Confirmation")]
+        EntryDocWaitingConfirmation = 862,
+        [Description("Entry Xml Status Canceled")]
+        EntryXmlStatusCanceled = 863,
+        [Description("N Fe Lower Cte Has Ignored")]
+        NFeLowerCteHasIgnored = 864,
+        [Description("Entry C Te Autor Rec Used For Proc C Te")]
+        EntryCTeAutorRecUsedForProcCTe = 865,
+        [Description("Waiting To Consult SEFAZ")]
+        WaitingToConsultSEFAZ = 866,
+        [Description("Rejection Dig Val Not Found")]
+        RejectionDigValNotFound = 867,
+        [Description("Query Not Returned Dig Val")]
+        QueryNotReturnedDigVal = 868,
+        [Description("Rejection Dig Val Divergence")]
+        RejectionDigValDivergence = 869,
+        [Description("Entry C Te Authorized")]
+        EntryCTeAuthorized = 870,
+        [Description("Entry Waiting Confirmation Save Return")]
+        EntryWaitingConfirmationSaveReturn = 871,
+        [Description("N Fe Entry Cancelled Message")]
+        NFeEntryCancelledMessage = 872,
+        [Description("Transfer Document Dont Insert In Cold Msg")]
+        TransferDocumentDontInsertInColdMsg = 873,
+        [Description("Entry Return Tolerated")]
+        EntryReturnTolerated = 874,
+        [Description("Entry Prot Canc Document Canceled Summary")]
+        EntryProtCancDocumentCanceledSummary = 875,
+        [Description("Tolerated Return")]
+        ToleratedReturn = 876,
+        [Description("Authorized Request Canc")]
+        AuthorizedRequestCanc = 877,
+        [Description("Document Has Status Ignored Cant Reprocess")]
+        DocumentHasStatusIgnoredCantReprocess = 878,
+        [Description("Create Automatic Validation Entry")]
+        CreateAutomaticValidationEntry = 879,
+        [Description("Document Try Web Search")]
+        DocumentTryWebSearch = 880,
+        [Description("Document Digest Value Is Not Found")]
+        DocumentDigestValueIsNotFound = 881,
+        [Description("Consult Digest Value Is Not Found")]
+        ConsultDigestValueIsNotFound = 882,
+        [Description("Divergence In The Document Digest Value")]
+        DivergenceInTheDocumentDigestValue = 883,
+        [Description("Created Process For Send To Auditor N Fe")]
+        CreatedProcessForSendToAuditorNFe = 884,
+        [Description("Document Was Authorized")]
+        DocumentWasAuthorized = 885,
+        [Description("Authorized Document Is Waiting For Confirmation")]
+        AuthorizedDocumentIsWaitingForConfirmation = 886,
+        [Description("Document Cancelled")]
+        DocumentCancelled = 887,
+        [Description("Transfer Document Cant Be Inserted In Cold")]
+        TransferDocumentCantBeInsertedInCold = 888,
+        [Description("M00134")]
+        M00134 = 889,
+        [Description("M00135")]
+        M00135 = 890,
+        [Description("M00131")]
+        M00131 = 891,
+        [Description("M00004")]
+        M00004 = 892,
+        [Description("Blocked License")]
+        BlockedLicense = 893,
+        [Description("Request Refused")]
+        RequestRefused = 894,
+        [Description("Event Without Hash And Image Error")]
+        EventWithoutHashAndImageError = 895,
+        [Description("Event Registered Error")]
+        EventRegisteredError = 896,
+        [Description("Event MDF Error")]
+        EventMDFError = 897,
+        [Description("Event Event Sequential Number Error")]
+        EventEventSequentialNumberError = 898,
+        [Description("Document Blocked")]
+        DocumentBlocked = 899,
+        [Description("MSG0132")]
+        MSG0132 = 900,
+        [Description("MSG0025")]
+        MSG0025 = 901,
+        [Description("MSG0126")]
+        MSG0126 = 902,
+        [Description("MSG0310")]
+        MSG0310 = 903,
+        [Description("MSG0008")]
+        MSG0008 = 904,
+        [Description("Forms Send Error")]
+        FormsSendError = 905,
+        [Description("Forms Not Available")]
+        FormsNotAvailable = 906,
+        [Description("No Connection Server Forms")]
+        NoConnectionServerForms = 907,
+        [Description("Printed Document")]
+        PrintedDocument = 908,
+        [Description("ERROR IN PROCESSING")]
+        ERROR_IN_PROCESSING = 909,
+        [Description("SUCESS")]
+        SUCESS = 910,
+        [Description("BLOCK PRINT BY ERP")]
+        BLOCK_PRINT_BY_ERP = 911,
+        [Description("TORRELIO NOT PRESENT ON LOT")]
+        TORRELIO_NOT_PRESENT_ON_LOT = 912,
+        [Description("Lote Processado Descricao")]
+        LoteProcessadoDescricao = 913,
+        [Description("CNPJ Emitente Invalido")]
+        CNPJEmitenteInvalido = 914,
+        [Description("IE Series Contigencia Descricao")]
+        IESeriesContigenciaDescricao = 915,
+        [Description("TE ERP MSG 0006")]
+        TE_ERP_MSG_0006 = 916,
+        [Description("Schema Validado Com Sucesso")]
+        SchemaValidadoComSucesso = 917,
+        [Description("TE ERP 048")]
+        TE_ERP_048 = 918,
+        [Description("Recebimento Sucesso Descricao")]
+        RecebimentoSucessoDescricao = 919,
+        [Description("TE ERP 016")]
+        TE_ERP_016 = 920,
+        [Description("RE30")]
+        RE30 = 921,
+        [Description("RE415")]
+        RE415 = 922,
+        [Description("RE51")]
+        RE51 = 923,
+        [Description("RE273")]
+        RE273 = 924,
+        [Description("RE192")]
+        RE192 = 925,
+        [Description("RE66")]
+        RE66 = 926,
+        [Description("RE31")]
+        RE31 = 927,
+        [Description("RE32")]
+        RE32 = 928,
+        [Description("RE177")]
+        RE177 = 929,
+        [Description("RE18")]
+        RE18 = 930,
+        [Description("DOCUMENT CURRENTLY DENIED")]
+        DOCUMENT_CURRENTLY_DENIED = 931,
+        [Description("REQUESTED CANCELLATION")]
+        REQUESTED_CANCELLATION = 932,
+        [Description("SEND WS ERROR")]
+        SEND_WS_ERROR = 933,
+        [Description("PROCESSING FINISH")]
+        PROCESSING_FINISH = 934,
+        [Description("SUCCESS PROCESS INTEGRATION CSTAT 999 MISSING")]
+        SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING = 935,
+        [Description("SUCCESS PROCESS INTEGRATION WS NOT FOUND")]
+        SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND = 936,
+        [Description("NFE CENTRAL CONSULTA SUCESSO")]
+        NFE_CENTRAL_CONSULTA_SUCESSO = 937,
+        [Description("NFE CENTRAL CONSULTA ERRO")]
+        NFE_CENTRAL_CONSULTA_ERRO = 938,
+        [Description("Information105")]
+        Information105 = 939,
+        [Description("Information032")]
+        Information032 = 940,
+        [Description("Information031")]
+        Information031 = 941,
+        [Description("N Fe FSDA Ret AE My In Communications Try")]
+        NFeFSDARetAEMyInCommunicationsTry = 942,
+        [Description("Print Blocked ERP")]
+        PrintBlockedERP = 943,
+        [Description("Completed EPEC Sync Attempts")]
+        CompletedEPECSyncAttempts = 944,
+        [Description("E Document Not Found")]
+        EDocumentNotFound = 945,
+        [Description("N Fe Central Retry Connection Receipt")]
+        NFeCentralRetryConnectionReceipt = 946,
+        [Description("N Fe Retry Connection Receipt")]
+        NFeRetryConnectionReceipt = 947,
+        [Description("Preparing To Send")]
+        PreparingToSend = 948,
+        [Description("N Fe Invalid Schema Sefaz")]
+        NFeInvalidSchemaSefaz = 949,
+        [Description("N Fe Status Processing Deny Status Exception Missing Prot")]
+        NFeStatusProcessing_Deny_StatusExceptionMissingProt = 950,
+        [Description("Received B2 B Process Send From Receive Not Found")]
+        ReceivedB2BProcessSendFromReceiveNotFound = 951,
+        [Description("N Fe Central Re Consult Not Ok")]
+        NFeCentralReConsultNotOk = 952,
+        [Description("N Fe Re Consult Not Ok")]
+        NFeReConsultNotOk = 953,
+        [Description("Note Not Will Printed ERP")]
+        NoteNotWillPrintedERP = 954,
+        [Description("Base Document Queue FSDA Print")]
+        BaseDocumentQueueFSDAPrint = 955,
+        [Description("Base Document Queue FS Print")]
+        BaseDocumentQueueFSPrint = 956,
+        [Description("Base Document Queue Reprint")]
+        BaseDocumentQueueReprint = 957,
+        [Description("Not Exists Rule For Note Integration")]
+        NotExistsRuleForNoteIntegration = 958,
+        [Description("Invalid Access Key")]
+        InvalidAccessKey = 959,
+        [Description("Contingency Series Not Cadastred")]
+        ContingencySeriesNotCadastred = 960,
+        [Description("Cannott Subscribe EPECXML")]
+        CannottSubscribeEPECXML = 961,
+        [Description("Inconsistent Information In The XML Document Note Sent To SEFAZ Process Rejected By Business Rules")]
+        InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules = 962,
+        [Description("Created XML Contingency EPECNDB")]
+        CreatedXMLContingencyEPECNDB = 963,
+        [Description("Note Sent To Audit")]
+        NoteSentToAudit = 964,
+        [Description("MSGSENDB2 BERROR")]
+        MSGSENDB2BERROR = 965,
+        [Description("MSGNOTIFICATIONSENDB2 BERROR")]
+        MSGNOTIFICATIONSENDB2BERROR = 966,
+        [Description("Msg0150")]
+        Msg0150 = 967,
+        [Description("Msg0019")]
+        Msg0019 = 968,
+        [Description("Msg0035")]
+        Msg0035 = 969,
+        [Description("Msg0565")]
+        Msg0565 = 970,
+        [Description("Msg0017")]
+        Msg0017 = 971,
+        [Description("Msg0018")]
+        Msg0018 = 972,
+        [Description("Msg0225")]
+        Msg0225 = 973,
+        [Description("Not Found Confirmation Forms Print")]
+        NotFoundConfirmationFormsPrint = 974,
+        [Description("Low Memory Search Document Ret")]
+        LowMemorySearchDocumentRet = 975,
+        [Description("Status Send Cancel")]
+        StatusSendCancel = 976,
+        [Description("Low Memory Send Error")]
+        LowMemorySendError = 977,
+        [Description("Msg438")]
+        Msg438 = 978,
+        [Description("Processing Consulting Sefaz")]
+        Processing_ConsultingSefaz = 979,
+        [Description("Error Message")]
+        ErrorMessage = 980,
+        [Description("Consult Web Service Error")]
+        ConsultWebServiceError = 981,
+        [Description("Error Generate Request Doc Search")]
+        ErrorGenerateRequestDocSearch = 982,
+        [Description("SEFAZ INDISPONIBILIZADA")]
+        SEFAZ_INDISPONIBILIZADA = 983,
+        [Description("Entry To A De Sent")]
+        EntryToADeSent = 984,
+        [Description("Entry To A De Authorized Received")]
+        EntryToADeAuthorizedReceived = 985,
+        [Description("Entry Returned By A De")]
+        EntryReturnedByADe = 986,
+        [Description("A De Audit Single Reject")]
+        ADeAuditSingleReject = 987,
+        [Description("Temporarily Unavailable Information")]
+        TemporarilyUnavailableInformation = 988,
+        [Description("Generic Message")]
+        GenericMessage = 989,
+        [Description("Event Notification Sent")]
+        EventNotificationSent = 990,
+        [Description("Process Document Authorization")]
+        ProcessDocumentAuthorization = 991,
+        [Description("Process Cancel Processed")]
+        ProcessCancelProcessed = 992,
+        [Description("N Fe Event Received In Dest Events Input Folder Because Changed")]
+        NFeEventReceivedInDestEventsInputFolderBecauseChanged = 993,
+        [Description("N Fe Event Received In Dest Events Input First Time Extension Request")]
+        NFeEventReceivedInDestEventsInputFirstTimeExtensionRequest = 994,
+        [Description("N Fe Event Received In Dest Events Input First Time Extension Cancel Request")]
+        NFeEventReceivedInDestEventsInputFirstTimeExtensionCancelRequest = 995,
+        [Description("N Fe Event Received In Dest Events Input Second Time Extension Request")]
+        NFeEventReceivedInDestEventsInputSecondTimeExtensionRequest = 996,
+        [Description("N Fe Event Received In Dest Events Input Second Time Extension Cancel Request")]
+        NFeEventReceivedInDestEventsInputSecondTimeExtensionCancelRequest = 997,
+        [Description("N Fe Event Received In Dest Events Input N Fe Averbation For Export")]
+        NFeEventReceivedInDestEventsInputNFeAverbationForExport = 998,
+        [Description("N Fe Event Received In Dest Events Input Operation Confirm")]
+        NFeEventReceivedInDestEventsInputOperationConfirm = 999,
+        [Description("N Fe Event Received In Dest Events Input Knowledge")]
+        NFeEventReceivedInDestEventsInputKnowledge = 1000,
+        [Description("N Fe Event Received In Dest Events Input Not Realized")]
+        NFeEventReceivedInDestEventsInputNotRealized = 1001,
+        [Description("N Fe Event Received In Dest Events Input Unknown")]
+        NFeEventReceivedInDestEventsInputUnknown = 1002,
+        [Description("N Fe Processed Event")]
+        NFeProcessedEvent = 1003,
+        [Description("380")]
+        _380 = 1004,
+        [Description("382")]
+        _382 = 1005,
+        [Description("377")]
+        _377 = 1006,
+        [Description("379")]
+        _379 = 1007,
+        [Description("381")]
+        _381 = 1008,
+        [Description("335")]
+        _335 = 1009,
+        [Description("378")]
+        _378 = 1010,
+        [Description("319")]
+        _319 = 1011,
+        [Description("320")]
+        _320 = 1012,
+        [Description("321")]
+        _321 = 1013,
+        [Description("322")]
+        _322 = 1014,
+        [Description("394")]
+        _394 = 1015,
+        [Description("396")]
+        _396 = 1016,
+        [Description("395")]
+        _395 = 1017,
+        [Description("403")]
+        _403 = 1018,
+        [Description("404")]
+        _404 = 1019,
+        [Description("405")]
+        _405 = 1020,
+        [Description("406")]
+        _406 = 1021,
+        [Description("407")]
+        _407 = 1022,
+        [Description("408")]
+        _408 = 1023,
+        [Description("409")]
+        _409 = 1024,
+        [Description("410")]
+        _410 = 1025,
+        [Description("411")]
+        _411 = 1026,
+        [Description("502")]
+        _502 = 1027,
+        [Description("503")]
+        _503 = 1028,
+        [Description("236")]
+        _236 = 1029,
+        [Description("235")]
+        _235 = 1030,
+        [Description("237")]
+        _237 = 1031,
+        [Description("238")]
+        _238 = 1032,
+        [Description("351")]
+        _351 = 1033,
+        [Description("N345 NAO IMPRIMIR DOCUMENTO ENTRADA")]
+        N345_NAO_IMPRIMIR_DOCUMENTO_ENTRADA = 1034,
+        [Description("N0015 IMPRESSO EM TRANSMISSAO EPEC")]
+        N0015_IMPRESSO_EM_TRANSMISSAO_EPEC = 1035,
+        [Description("Processo Nao Finalizado falta licenca Por favor entre em contato na contingencia da Jalva Tec")]
+        Processo_Nao_Finalizado_falta_licenca_Por_favor_entre_em_contato_na_contingencia_da_JalvaTec = 1036,
+        [Description("Processo rejeitado pela regra de certificado expirado")]
+        Processo_rejeitado_pela_regra_de_certificado_expirado = 1037,
+        [Description("ERP INTEGRATION CONFIRMATION OK")]
+        ERP_INTEGRATION_CONFIRMATION_OK = 1038,
+        [Description("ERP INTEGRATION CONFIRMATION CANCELED")]
+        ERP_INTEGRATION_CONFIRMATION_CANCELED = 1039,
+        [Description("ERP INTEGRATION IGNORE SEFAZ")]
+        ERP_INTEGRATION_IGNORE_SEFAZ = 1040,
+        [Description("ERP INTEGRATION CONFIRMATION PROCESS EXECUTION CREATED")]
+        ERP_INTEGRATION_CONFIRMATION_PROCESS_EXECUTION_CREATED = 1041,
+        [Description("Imported Document")]
+        ImportedDocument = 1042,
+        [Description("MSG PROCESSO NAO INSERIDO")]
+        MSG_PROCESSO_NAO_INSERIDO = 1043,
+        [Description("MSG DOCUMENTO RECEBIDO COM SUCESSO")]
+        MSG_DOCUMENTO_RECEBIDO_COM_SUCESSO = 1044,
+        [Description("MSG RECEBIDO DOCUMENTOS")]
+        MSG_RECEBIDO_DOCUMENTOS = 1045,
+        [Description("Error Generating Proc C Te OS")]
+        ErrorGeneratingProcCTeOS = 1046,
+        [Description("Failed To Initialize Doc Search")]
+        FailedToInitializeDocSearch = 1047,
+        [Description("Documento Cancelado SEFAZ")]
+        DocumentoCanceladoSEFAZ = 1048,
+        [Description("Importacao Consulta Automatica Sefaz")]
+        ImportacaoConsultaAutomaticaSefaz = 1049,
+        [Description("MSG0163")]
+        MSG0163 = 1050,
+        [Description("MSG0175")]
+        MSG0175 = 1051,
+        [Description("MSG0162")]
+        MSG0162 = 1052,
+        [Description("MSG0160")]
+        MSG0160 = 1053,
+        [Description("MSG0161")]
+        MSG0161 = 1054,
+        [Description("MSG0159")]
+        MSG0159 = 1055,
+        [Description("Processing Event Confirm Op")]
+        ProcessingEventConfirmOp = 1056,
+        [Description("Processing Event Op Knowledge")]
+        ProcessingEventOpKnowledge = 1057,
+        [Description("Processing Event Op Unknown")]
+        ProcessingEventOpUnknown = 1058,
+        [Description("Processing Event Op Not Completed")]
+        ProcessingEventOpNotCompleted = 1059,
+        [Description("Processing Event Op Unknown Recipient")]
+        ProcessingEventOpUnknownRecipient = 1060,
+        [Description("Processing Event")]
+        ProcessingEvent = 1061,
+        [Description("Event Xml Size Exceeds Value")]
+        EventXmlSizeExceedsValue = 1062,
+        [Description("Event Classified")]
+        EventClassified = 1063,
+        [Description("Sign Document Time Out")]
+        SignDocumentTimeOut = 1064,
+        [Description("MD Fe Web Service Report Registered Rejection Event")]
+        MDFeWebServiceReportRegisteredRejectionEvent = 1065,
+        [Description("Lot Answer")]
+        LotAnswer = 1066,
+        [Description("XML Transmitted For Central Ambient")]
+        XMLTransmittedForCentralAmbient = 1067,
+        [Description("ERP Rejection")]
+        ERPRejection = 1068,
+        [Description("D Fe Consult Limit Reached")]
+        DFeConsultLimitReached = 1069,
+        [Description("Note Formatted By ENTRY Formula Handler")]
+        NoteFormattedBy_ENTRY_FormulaHandler = 1070,
+        [Description("Object Layout Not Found")]
+        ObjectLayoutNotFound = 1071,
+        [Description("Process Error Send Formulary Server")]
+        ProcessErrorSendFormularyServer = 1072,
+        [Description("Entry Document Sent")]
+        EntryDocumentSent = 1073,
+        [Description("Print Completed")]
+        PrintCompleted = 1074,
+        [Description("DCS Attempting Connection")]
+        DCS_AttemptingConnection = 1075,
+        [Description("Forms Server Unavailable")]
+        FormsServerUnavailable = 1076,
+        [Description("Document Not Sent")]
+        DocumentNotSent = 1077,
+        [Description("Central Log Alert Process Event Execution Error")]
+        CentralLog_AlertProcessEventExecutionError = 1078,
+        [Description("Processing Batch")]
+        ProcessingBatch = 1079,
+        [Description("Error Sending C Te")]
+        ErrorSendingCTe = 1080,
+        [Description("Message Failed Send Status")]
+        MessageFailedSendStatus = 1081,
+        [Description("Message Web Service Communication Error")]
+        MessageWebServiceCommunicationError = 1082,
+        [Description("Geracao Cold Integracao N Fe")]
+        GeracaoColdIntegracaoNFe = 1083,
+        [Description("INUTILIZACAO DOCUMENTO EXISTE MENSAGEM PROCESSADA")]
+        INUTILIZACAO_DOCUMENTO_EXISTE_MENSAGEM_PROCESSADA = 1084,
+        [Description("INTERN COLD STATUS NAO DETERMINADO")]
+        INTERN_COLD_STATUS_NAO_DETERMINADO = 1085,
+        [Description("EXP Conversao Certificado Vencido")]
+        EXP_Conversao_Certificado_Vencido = 1086,
+        [Description("E0121")]
+        E0121 = 1087,
+        [Description("Data Envio Usada Na Busca Converted Document")]
+        DataEnvioUsadaNaBusca_ConvertedDocument = 1088,
+        [Description("Converted Document Problem Filter Process")]
+        ConvertedDocument_ProblemFilterProcess = 1089,
+        [Description("Request Validate UF Send")]
+        RequestValidateUFSend = 1090,
+        [Description("Status Billet Wrong Operation")]
+        StatusBilletWrongOperation = 1091,
+        [Description("DOCUMENTO ANTERIOR COM STATUS PENDENTE DE RETORNO")]
+        DOCUMENTO_ANTERIOR_COM_STATUS_PENDENTE_DE_RETORNO = 1092,
+        [Description("Couldnt Get Parser")]
+        CouldntGetParser = 1093,
+        [Description("TAG Finalizacao Nao Encontrada")]
+        TAGFinalizacaoNaoEncontrada = 1094,
+        [Description("Nfe Job Cnpj Not Registered")]
+        NfeJobCnpjNotRegistered = 1095,
+        [Description("Process Ignore By Series Reserved For Contingency")]
+        ProcessIgnoreBySeriesReservedForContingency = 1096,
+        [Description("Event Type Not Allowed")]
+        EventTypeNotAllowed = 1097,
+        [Description("CHECK FILE CONTENT ERROR INVALID CTEKEY")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_CTEKEY = 1098,
+        [Description("CHECK FILE CONTENT ERROR INVALID MDFEKEY")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_MDFEKEY = 1099,
+        [Description("CHECK FILE CONTENT ERROR INVALID EVENT ID")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_EVENT_ID = 1100,
+        [Description("CHECK FILE CONTENT ERROR")]
+        CHECK_FILE_CONTENT_ERROR = 1101,
+        [Description("CHECK FILE CONTENT ERROR BAD FORM XML")]
+        CHECK_FILE_CONTENT_ERROR_BAD_FORM_XML = 1102,
+        [Description("CHECK FILE CONTENT ERROR INVALID TPEMIS")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_TPEMIS = 1103,
+        [Description("CHECK FILE CONTENT ERROR DUPLICATED")]
+        CHECK_FILE_CONTENT_ERROR_DUPLICATED = 1104,
+        [Description("CHECK FILE CONTENT ERROR INVALID NFEKEY")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_NFEKEY = 1105,
+        [Description("BOL Integration Fail 338")]
+        BOL_IntegrationFail_338 = 1106,
+        [Description("FSDA Print Blocked 342")]
+        FSDA_PrintBlocked_342 = 1107,
+        [Description("ERP Print Blocked 345")]
+        ERP_PrintBlocked_345 = 1108,
+        [Description("ERP SVC Print Ready 223")]
+        ERP_SVCPrintReady_223 = 1109,
+        [Description("ERP FSDA Print Ready 16")]
+        ERP_FSDAPrintReady_16 = 1110,
+        [Description("ERP OFFLINE Print Ready 563")]
+        ERP_OFFLINEPrintReady_563 = 1111,
+        [Description("ERP DPEC Print Ready 15")]
+        ERP_DPECPrintReady_15 = 1112,
+        [Description("ERP FS Print Ready 14")]
+        ERP_FSPrintReady_14 = 1113,
+        [Description("ERP Print Ready 25")]
+        ERP_PrintReady_25 = 1114,
+        [Description("Transfer Document Dont Integrate")]
+        TransferDocumentDontIntegrate = 1115,
+        [Description("Update Kind Job Manual")]
+        UpdateKindJobManual = 1116,
+        [Description("Document Confirmated")]
+        DocumentConfirmated = 1117,
+        [Description("D Fe With Problems Received")]
+        DFeWithProblemsReceived = 1118,
+        [Description("CTEAUTHCENTRALIZED423 002 Document Authorized")]
+        CTEAUTHCENTRALIZED423_002_DocumentAuthorized = 1119,
+        [Description("CTEAUTHCENTRALIZED443 001 Authorized Proc C Te Taker")]
+        CTEAUTHCENTRALIZED443_001_AuthorizedProcCTeTaker = 1120,
+        [Description("CTEAUTHCENTRALIZED419 003 Forbidden Document")]
+        CTEAUTHCENTRALIZED419_003_ForbiddenDocument = 1121,
+        [Description("CTE352 001 Transfer Document Dont Insert In Cold")]
+        CTE352_001_TransferDocumentDontInsertInCold = 1122,
+        [Description("CTE353 001 Transfer Document Dont Integrate")]
+        CTE353_001_TransferDocumentDontIntegrate = 1123,
+        [Description("Transfer Document Dont Integrate In ERP Integration")]
+        TransferDocumentDontIntegrateInERPIntegration = 1124,
+        [Description("Asking Waiting Confirmation")]
+        AskingWaitingConfirmation = 1125,
+        [Description("Authorized Translate To Entry Proc")]
+        AuthorizedTranslateToEntryProc = 1126,
+        [Description("Forbidden")]
+        Forbidden = 1127,
+        [Description("ERP Rejected Rule24")]
+        ERP_RejectedRule24 = 1128,
+        [Description("SEFAZ Consult Manual Status Consult")]
+        SEFAZConsult_ManualStatusConsult = 1129,
+        [Description("ERP Rejected Rule196")]
+        ERP_RejectedRule196 = 1130,
+        [Description("ERP Rejected Rule195")]
+        ERP_RejectedRule195 = 1131,
+        [Description("Message0224")]
+        Message0224 = 1132,
+        [Description("Message0225")]
+        Message0225 = 1133,
+        [Description("Message0203")]
+        Message0203 = 1134,
+        [Description("Message0309")]
+        Message0309 = 1135,
+        [Description("Entry Processed")]
+        Entry_Processed = 1136,
+        [Description("MSG 0352")]
+        MSG_0352 = 1137,
+        [Description("MSG 0353")]
+        MSG_0353 = 1138,
+        [Description("MSG 0397")]
+        MSG_0397 = 1139,
+        [Description("MSG 0421")]
+        MSG_0421 = 1140,
+        [Description("MSG 0422")]
+        MSG_0422 = 1141,
+        [Description("MSG 0335")]
+        MSG_0335 = 1142,
+        [Description("MSG 0375")]
+        MSG_0375 = 1143,
+        [Description("MSG 0376")]
+        MSG_0376 = 1144,
+        [Description("MSG 0379")]
+        MSG_0379 = 1145,
+        [Description("MSG 0380")]
+        MSG_0380 = 1146,
+        [Description("MSG 0381")]
+        MSG_0381 = 1147,
+        [Description("MSG 0382")]
+        MSG_0382 = 1148,
+        [Description("MSG 0502")]
+        MSG_0502 = 1149,
+        [Description("MSG 0503")]
+        MSG_0503 = 1150,
+        [Description("MSG 0394")]
+        MSG_0394 = 1151,
+        [Description("MSG 0395")]
+        MSG_0395 = 1152,
+        [Description("MSG 0396")]
+        MSG_0396 = 1153,
+        [Description("MSG 0403")]
+        MSG_0403 = 1154,
+        [Description("MSG 0404")]
+        MSG_0404 = 1155,
+        [Description("MSG 0405")]
+        MSG_0405 = 1156,
+        [Description("MSG 0406")]
+        MSG_0406 = 1157,
+        [Description("MSG 0407")]
+        MSG_0407 = 1158,
+        [Description("MSG 0408")]
+        MSG_0408 = 1159,
+        [Description("MSG 0409")]
+        MSG_0409 = 1160,
+        [Description("MSG 0410")]
+        MSG_0410 = 1161,
+        [Description("MSG 0411")]
+        MSG_0411 = 1162,
+        [Description("MSG 0390")]
+        MSG_0390 = 1163,
+        [Description("MSG 0319")]
+        MSG_0319 = 1164,
+        [Description("MSG 0392")]
+        MSG_0392 = 1165,
+        [Description("MSG 0321")]
+        MSG_0321 = 1166,
+        [Description("MSG 0391")]
+        MSG_0391 = 1167,
+        [Description("MSG 0320")]
+        MSG_0320 = 1168,
+        [Description("MSG 0322")]
+        MSG_0322 = 1169,
+        [Description("MSG 0393")]
+        MSG_0393 = 1170,
+        [Description("MSG 0389")]
+        MSG_0389 = 1171,
+        [Description("MSG 0448")]
+        MSG_0448 = 1172,
+        [Description("MSG 0399")]
+        MSG_0399 = 1173,
+        [Description("MSG 0294")]
+        MSG_0294 = 1174,
+        [Description("EFOR0188")]
+        EFOR0188 = 1175,
+        [Description("EFOR0186")]
+        EFOR0186 = 1176,
+        [Description("EFOR0184")]
+        EFOR0184 = 1177,
+        [Description("EFOR0180")]
+        EFOR0180 = 1178,
+        [Description("EFOR0258")]
+        EFOR0258 = 1179,
+        [Description("EFOR0201")]
+        EFOR0201 = 1180,
+        [Description("EFOR0239")]
+        EFOR0239 = 1181,
+        [Description("EFOR0246")]
+        EFOR0246 = 1182,
+        [Description("EFOR0291")]
+        EFOR0291 = 1183,
+        [Description("EFOR0241")]
+        EFOR0241 = 1184,
+        [Description("EFOR0299")]
+        EFOR0299 = 1185,
+        [Description("EFOR0339")]
+        EFOR0339 = 1186,
+        [Description("EFOR0142")]
+        EFOR0142 = 1187,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE EPEC EVENT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EPEC_EVENT = 1188,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE EVENT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EVENT = 1189,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE PROC")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PROC = 1190,
+        [Description("FAILER WHILE INTEGRATING OPERATION ADE REJECTION")]
+        FAILER_WHILE_INTEGRATING_OPERATION_ADE_REJECTION = 1191,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE SEARCH")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_SEARCH = 1192,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE REJECT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_REJECT = 1193,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE LICENSE")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_LICENSE = 1194,
+        [Description("IMPOSSIBLE WRITE BOL DATA TO BASE")]
+        IMPOSSIBLE_WRITE_BOL_DATA_TO_BASE = 1195,
+        [Description("FAILURE WHILE INTEGRATING PROCESS")]
+        FAILURE_WHILE_INTEGRATING_PROCESS = 1196,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE PRINT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PRINT = 1197,
+        [Description("IMPOSSIBLE TO INSERT DATA FROM ABORTED PROCESS")]
+        IMPOSSIBLE_TO_INSERT_DATA_FROM_ABORTED_PROCESS = 1198,
+        [Description("FAILURE WHILE INTEGRATING SUBSTITUTION PROCESS")]
+        FAILURE_WHILE_INTEGRATING_SUBSTITUTION_PROCESS = 1199,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE NULLIFY")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_NULLIFY = 1200,
+        [Description("Retorno ajuste")]
+        retorno_ajuste = 1201,
+        [Description("Documento nao encontrado na sefaz")]
+        documento_nao_encontrado_na_sefaz = 1202,
+        [Description("Impressao bloqueada")]
+        impressao_bloqueada = 1203,
+        [Description("Documento atualizado pelo ajuste")]
+        documento_atualizado_pelo_ajuste = 1204,
+        [Description("MD Fe Sending Cancel Event Lote")]
+        MDFeSendingCancelEventLote = 1205,
+        [Description("Process MD Fe Events")]
+        ProcessMDFeEvents = 1206,
+        [Description("Document Authorized But Not Received")]
+        DocumentAuthorizedButNotReceived = 1207,
+        [Description("Canceled Document Expired Time")]
+        CanceledDocumentExpiredTime = 1208,
+        [Description("M00264")]
+        M00264 = 1209,
+        [Description("M00265")]
+        M00265 = 1210,
+        [Description("M00350")]
+        M00350 = 1211,
+        [Description("M00260")]
+        M00260 = 1212,
+        [Description("DOCUMENT LOTE ENVIADO")]
+        DOCUMENT_LOTE_ENVIADO = 1213,
+        [Description("EVENTO RETORNO ABORTADO NAO AUTORIZADO")]
+        EVENTO_RETORNO_ABORTADO_NAO_AUTORIZADO = 1214,
+        [Description("MD Fe Event Blocked")]
+        MDFeEventBlocked = 1215,
+        [Description("Save Sefaz Result M00447")]
+        SaveSefazResult_M00447 = 1216,
+        [Description("Error Save Sefaz Result M00446")]
+        ErrorSaveSefazResult_M00446 = 1217,
+        [Description("MD Fe Aborted Returnafter Event Attempt")]
+        MDFeAbortedReturnafterEventAttempt = 1218,
+        [Description("MDFINCLUSÃO DFE")]
+        MDFINCLUSÃO_DFE = 1219,
+        [Description("Document Already Canceled")]
+        DocumentAlreadyCanceled = 1220,
+        [Description("MD Fe General Event Integration Messages Log")]
+        MDFeGeneralEventIntegrationMessagesLog = 1221,
+        [Description("MD Fe Event Process Generic Failure Rule Send")]
+        MDFeEventProcessGenericFailureRuleSend = 1222,
+        [Description("M476")]
+        M476 = 1223,
+        [Description("M260")]
+        M260 = 1224,
+        [Description("Event Return Aborted Not Authorized")]
+        Event_ReturnAbortedNotAuthorized = 1225,
+        [Description("MD Fe Transport Payment")]
+        MDFeTransportPayment = 1226,
+        [Description("Document Flow Not Allow Event")]
+        DocumentFlowNotAllowEvent = 1227,
+        [Description("M195")]
+        m195 = 1228,
+        [Description("M345")]
+        m345 = 1229,
+        [Description("M306")]
+        m306 = 1230,
+        [Description("M18")]
+        m18 = 1231,
+        [Description("Boleto Linked")]
+        BoletoLinked = 1232,
+        [Description("Man CBS Transfer Lot Sent")]
+        ManCBSTransferLotSent = 1233,
+        [Description("Waiting Digital Signature")]
+        WaitingDigitalSignature = 1234,
+        [Description("Event N Fe Queue")]
+        EventNFeQueue = 1235,
+        [Description("NCE204")]
+        NCE204 = 1236,
+        [Description("Get Status Sefaz Desc")]
+        GetStatusSefazDesc = 1237,
+        [Description("N Fe Canc Checkout")]
+        NFeCancCheckout = 1238,
+        [Description("Sending N Fe Cancel Event")]
+        SendingNFeCancelEvent = 1239,
+        [Description("Cancel N Fe")]
+        CancelNFe = 1240,
+        [Description("Event Reschedulled")]
+        EventReschedulled = 1241,
+        [Description("Consult Document N Fe Event")]
+        ConsultDocumentNFeEvent = 1242,
+        [Description("PED CANCEL DENIED")]
+        PED_CANCEL_DENIED = 1243,
+        [Description("No Proc Response Cannot Process")]
+        NoProcResponseCannotProcess = 1244,
+        [Description("Cancel Financial Conciliation Event Send")]
+        CancelFinancialConciliationEventSend = 1245,
+        [Description("Envelope Evento Successfully Created")]
+        EnvelopeEventoSuccessfullyCreated = 1246,
+        [Description("E Forms Evento Canc Inscuesso")]
+        eFormsEventoCancInscuesso = 1247,
+        [Description("Checkout N Fe Lot Sent")]
+        CheckoutNFeLotSent = 1248,
+        [Description("Return212")]
+        Return212 = 1249,
+        [Description("SEFAZ Lote Sending Event N Fe Debit Acceptance By Credit Note")]
+        SEFAZLoteSendingEventNFeDebitAcceptanceByCreditNote = 1250,
+        [Description("Dispatching Event")]
+        DispatchingEvent = 1251,
+        [Description("Ignored Event Not Returned By Batch")]
+        IgnoredEventNotReturnedByBatch = 1252,
+        [Description("Event Message Sent X sequential number Y for access key Z")]
+        EventMessageSent_X_sequential_number_Y_for_access_key_Z = 1253,
+        [Description("NCE304")]
+        NCE304 = 1254,
+        [Description("NCE210")]
+        NCE210 = 1255,
+        [Description("NCE256")]
+        NCE256 = 1256,
+        [Description("NET SND S NFE EVENT 214 Effective Payment Info")]
+        NET_SND_S_NFE_EVENT_214_EffectivePaymentInfo = 1257,
+        [Description("Business Rule04")]
+        BusinessRule04 = 1258,
+        [Description("SEFAZ LOT NOT RETURNED")]
+        SEFAZ_LOT_NOT_RETURNED = 1259,
+        [Description("SEFAZ SENDING NFE EVENT FINANCIAL CONCILIATION")]
+        SEFAZ_SENDING_NFE_EVENT_FINANCIAL_CONCILIATION = 1260,
+        [Description("SENDING NFE FUEL CREDIT APPROPRIATION EVENT")]
+        SENDING_NFE_FUEL_CREDIT_APPROPRIATION_EVENT = 1261,
+        [Description("Event Not In List Of Processors Because Of Missing Return")]
+        Event_NotIn_ListOfProcessors_BecauseOfMissingReturn = 1262,
+        [Description("SENT GENERIC CANCELLATION EVENT")]
+        SENT_GENERIC_CANCELLATION_EVENT = 1263,
+        [Description("Sending Receipt Event212")]
+        SendingReceiptEvent212 = 1264,
+        [Description("Sending20 Event212110")]
+        Sending20Event212110 = 1265,
+        [Description("Event Not Permitted For Document")]
+        EventNotPermittedForDocument = 1266,
+        [Description("NET SND S NFE EVENT 216 Import ALCZFM Info")]
+        NET_SND_S_NFE_EVENT_216_ImportALCZFMInfo = 1267,
+        [Description("Out Event Insucess N Fe")]
+        out_EventInsucessNFe = 1268,
+        [Description("EVENT LOT RETURN ERROR")]
+        EVENT_LOT_RETURN_ERROR = 1269,
+        [Description("INTERESTED PLAYER SENDING NFE EVENT")]
+        INTERESTED_PLAYER_SENDING_NFE_EVENT = 1270,
+        [Description("SENDING NFE ITEM IMMOBILIZATION EVENT")]
+        SENDING_NFE_ITEM_IMMOBILIZATION_EVENT = 1271,
+        [Description("Message527")]
+        Message527 = 1272,
+        [Description("Message515")]
+        Message515 = 1273,
+        [Description("Nfe No Supply With Advance Payment Event Envelope Successfully Created")]
+        Nfe_NoSupplyWithAdvancePaymentEventEnvelopeSuccessfullyCreated = 1274,
+        [Description("Event Lot Or Event Not Received Error Info")]
+        EventLotOrEventNotReceivedErrorInfo = 1275,
+        [Description("Sending N Fe Event Operation Confirm Message")]
+        SendingNFeEventOperationConfirmMessage = 1276,
+        [Description("Live Dxe Authorized")]
+        LiveDxeAuthorized = 1277,
+        [Description("Info Message Not Returned In Lot")]
+        InfoMessageNotReturnedInLot = 1278,
+        [Description("Info Message Operation Knowledge Seffaz")]
+        InfoMessageOperationKnowledgeSeffaz = 1279,
+        [Description("Retorno N Fe Event Operacao Nao Realizada")]
+        RetornoNFeEventOperacaoNaoRealizada = 1280,
+        [Description("Envio Lote Event N Fe Operacao Nao Realizada")]
+        EnvioLoteEventNFeOperacaoNaoRealizada = 1281,
+        [Description("Envio Lote Event N Fe Operacao Desconhecida")]
+        EnvioLoteEventNFeOperacaoDesconhecida = 1282,
+        [Description("Event Not Found On Lote")]
+        EventNotFoundOnLote = 1283,
+        [Description("Envio Vinculacao Pagamento")]
+        EnvioVinculacaoPagamento = 1284,
+        [Description("Out Presumed Credit Appropriation Event")]
+        out_PresumedCreditAppropriationEvent = 1285,
+        [Description("Business Message20")]
+        BusinessMessage20 = 1286,
+        [Description("Extension First Time Request Submitted")]
+        ExtensionFirstTimeRequestSubmitted = 1287,
+        [Description("Extension Second Time Request Submitted")]
+        ExtensionSecondTimeRequestSubmitted = 1288,
+        [Description("Cancel Of Request Of Extension First Time Request Submitted")]
+        CancelOfRequestOfExtensionFirstTimeRequestSubmitted = 1289,
+        [Description("Cancel Of Request Of Extension Second Time Request Submitted")]
+        CancelOfRequestOfExtensionSecondTimeRequestSubmitted = 1290,
+        [Description("Event Submitted")]
+        EventSubmitted = 1291,
+        [Description("Cannot Send Event")]
+        CannotSendEvent = 1292,
+        [Description("EVENT KEY IS MISSING IN BATCH RETURN")]
+        EVENT_KEY_IS_MISSING_IN_BATCH_RETURN = 1293,
+        [Description("NFE UPDATE ESTIMATED DELIVERY DATE SENDING EVENT")]
+        NFE_UPDATE_ESTIMATED_DELIVERY_DATE_SENDING_EVENT = 1294,
+        [Description("EVENT REJECTED DOCUMENT ON BAD STATUS")]
+        EVENT_REJECTED_DOCUMENT_ON_BAD_STATUS = 1295,
+        [Description("MSG029 CONSULTANDO NOTA SEFAZ")]
+        MSG029_CONSULTANDO_NOTA_SEFAZ = 1296,
+        [Description("MSG446 FALHA COMUNICACAO SEFAZ")]
+        MSG446_FALHA_COMUNICACAO_SEFAZ = 1297,
+        [Description("MSG106 FALHA COMUNICACAO SEFAZ")]
+        MSG106_FALHA_COMUNICACAO_SEFAZ = 1298,
+        [Description("MSG250 TENTATIVA INCIA ENVIO REQUISICAO DOCSEARCH")]
+        MSG250_TENTATIVA_INCIA_ENVIO_REQUISICAO_DOCSEARCH = 1299,
     }
 }

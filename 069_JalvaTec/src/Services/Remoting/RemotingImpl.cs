@@ -348,9 +348,9 @@ namespace JalvaTec.Services.Remoting
 				//Marcar como reimpressão, caso seja o caso
 				if ((documentStatusList.Contains(LogDocumentStatusEnum.Printed) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInDPEC) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInEPEC) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInFSDA) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInFS) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInSVC) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInMDFeContingency)) && !documentStatusList.Contains(LogDocumentStatusEnum.Reprinted))
 				{
-					InsertLogMessageAndStatus(currentFormsProcessor, LogDocumentStatusEnum.Reprinted, Messages.Msg0019, StatusMessages.INFO);
+					InsertLogMessageAndStatus(currentFormsProcessor, LogDocumentStatusEnum.Reprinted, Messages.Msg0019, StatusMessages.Informativo);
 				}
-				InsertLogMessageAndStatus(currentFormsProcessor, stat, message, StatusMessages.INFO);
+				InsertLogMessageAndStatus(currentFormsProcessor, stat, message, StatusMessages.Informativo);
 				_log.DebugFormat("Adicionando o processo remoto de ID: {0} - para execução", formsProcessorvo.ProcessID);
 				// useFormsLotManager picks the shared FormsLotManager queue; otherwise the
 				// processor goes to the job's thread.
@@ -1165,7 +1165,7 @@ namespace JalvaTec.Services.Remoting
 				}
 				// The AbortRequested status and message are written before the request is handed
 				// to AbortRequestsManager.
-				InsertLogMessageAndStatus(process, logDocID, LogDocumentStatusEnum.AbortRequested, Messages.Msg0150, StatusMessages.INFO);
+				InsertLogMessageAndStatus(process, logDocID, LogDocumentStatusEnum.AbortRequested, Messages.Msg0150, StatusMessages.Informativo);
 				JalvaTec.eForms.Services.Business.Abort.AbortRequestsManager.Instance.AddAbortRequest(logDocID);
 				return true;
 			}

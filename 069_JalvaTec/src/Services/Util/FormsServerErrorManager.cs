@@ -288,8 +288,8 @@ namespace JalvaTec.Services.Util
                     return;
 
                 proc.ProcessorData.LastLogEntry = DateTime.Now;
-                MessagesManager.InsertLogMessage(proc, Messages.M_INCONSISTENTDOCUMENT_DETAIL, StatusMessages.STATUS_ERROR, null);
-                MessagesManager.InsertLogMessage(proc, Messages.MESSAGE_ERROR_CONNECT_SERVER_FORMS, StatusMessages.STATUS_WAITING, null);
+                MessagesManager.InsertLogMessage(proc, Messages.M_INCONSISTENTDOCUMENT_DETAIL, StatusMessages.Erro, null);
+                MessagesManager.InsertLogMessage(proc, Messages.MESSAGE_ERROR_CONNECT_SERVER_FORMS, StatusMessages.Aguardando, null);
             }
             else if (proc is FormsLotSendProcessor)
             {
@@ -303,8 +303,8 @@ namespace JalvaTec.Services.Util
                         continue;
 
                     pVO.LastLogEntry = DateTime.Now;
-                    MessagesManager.InsertLogMessage(pVO, Messages.M_INCONSISTENTDOCUMENT_DETAIL, StatusMessages.STATUS_ERROR, null);
-                    MessagesManager.InsertLogMessage(pVO, Messages.MESSAGE_ERROR_CONNECT_SERVER_FORMS, StatusMessages.STATUS_WAITING, null);
+                    MessagesManager.InsertLogMessage(pVO, Messages.M_INCONSISTENTDOCUMENT_DETAIL, StatusMessages.Erro, null);
+                    MessagesManager.InsertLogMessage(pVO, Messages.MESSAGE_ERROR_CONNECT_SERVER_FORMS, StatusMessages.Aguardando, null);
                 }
             }
         }

@@ -194,7 +194,7 @@ namespace JalvaTec.Services.Util
             oldJobs.ForEach(pj => 
            
             {
-                MessagesManager.InsertLogMessage(pj.ProcessID, pj.LogDocID, Messages.NotFoundConfirmationFormsPrint, StatusMessages.Error, null);
+                MessagesManager.InsertLogMessage(pj.ProcessID, pj.LogDocID, Messages.NotFoundConfirmationFormsPrint, StatusMessages.Erro, null);
                 _processService.SetProcessStatus(pj.ProcessID, NewProcessStatus.Error);
                 // printed is false here, so any pending integration is created with a not-printed
                 // result.

@@ -56,8 +56,8 @@ namespace JalvaTec.Services.Util
             processor.IdentifyList.ForEach(delegate (string key)
             {
                 IProcessor processorCore = processor.DicProcessors[key];
-                MessagesManager.AddLogMessage(processorCore, JalvaTec.eFormsMessages.Messages.LowMemorySearchDocumentRet, JalvaTec.eFormsMessages.StatusMessages.Process, sameTransactionMethods, null);
-                MessagesManager.AddLogMessageAndStatus(processorCore, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Rejected, messageFactory, JalvaTec.eFormsMessages.Messages.StatusSendCancel, JalvaTec.eFormsMessages.StatusMessages.Error, cStat, sameTransactionMethods, null);
+                MessagesManager.AddLogMessage(processorCore, JalvaTec.eFormsMessages.Messages.LowMemorySearchDocumentRet, JalvaTec.eFormsMessages.StatusMessages.Processing, sameTransactionMethods, null);
+                MessagesManager.AddLogMessageAndStatus(processorCore, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Rejected, messageFactory, JalvaTec.eFormsMessages.Messages.StatusSendCancel, JalvaTec.eFormsMessages.StatusMessages.Erro, cStat, sameTransactionMethods, null);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.SetDocumentStatus, new object[] { processorCore.ProcessorData.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized }));
             });
         }
@@ -71,7 +71,7 @@ namespace JalvaTec.Services.Util
             processor.IdentifyList.ForEach(delegate (string key)
             {
                 IProcessor processorCore = processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(processorCore, JalvaTec.eFormsMessages.Messages.LowMemoryAttempt, JalvaTec.eFormsMessages.StatusMessages.Process, null);
+                MessagesManager.InsertLogMessage(processorCore, JalvaTec.eFormsMessages.Messages.LowMemoryAttempt, JalvaTec.eFormsMessages.StatusMessages.Processing, null);
                 MessagesManager.InsertLogMessage(processorCore, JalvaTec.eFormsMessages.Messages.Sending, JalvaTec.eFormsMessages.StatusMessages.Normal, null);
             });
         }
@@ -81,7 +81,7 @@ namespace JalvaTec.Services.Util
             processor.IdentifyList.ForEach(delegate (string key)
             {
                 IProcessor processorCore = processor.DicProcessors[key];
-                MessagesManager.AddLogMessage(processorCore, Messages.LowMemoryAttempt, StatusMessages.Process, sameTransactionMethods, null);
+                MessagesManager.AddLogMessage(processorCore, Messages.LowMemoryAttempt, StatusMessages.Processing, sameTransactionMethods, null);
                 MessagesManager.AddLogMessage(processorCore, Messages.Sending, StatusMessages.Normal, sameTransactionMethods, null);
             });
         }

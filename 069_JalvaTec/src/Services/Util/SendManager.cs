@@ -115,7 +115,7 @@ namespace JalvaTec.Services.Util
             List<String> indentifyList = new List<String>();
             processors.ForEach(delegate (IProcessor processor)
             {
-                MessagesManager.AddLogMessage(processor, MessageFactoryType.NfeMessages, StatusMessages.MSG, wsCStat, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, MessageFactoryType.NFe, StatusMessages.MSG, wsCStat, sameTransactionMethods);
                 // Keyed by DocumentKey: a repeated key keeps only the last processor while
                 // IdentifyList keeps every entry, so the two can differ in count.
                 dicProcessors[processor.ProcessorData.DocumentKey] = processor;
@@ -146,7 +146,7 @@ namespace JalvaTec.Services.Util
                 {
                     // The pending-return status is added before InvokeDAOMethods so it is written
                     // in the same batch as the earlier log messages.
-                    MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.Msg483, StatusMessages.OK, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.Msg483, StatusMessages.Sucesso, sameTransactionMethods);
                     proc.ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                 });
                 // Queued only after the DAO methods run, so the retry worker never sees a lot
@@ -163,7 +163,7 @@ namespace JalvaTec.Services.Util
                     var processor = ProcessorFactory.Instance.CreateProcessor(ProcessorEnum.NFeContingency, nfeContingencyProcessor);
                     processors.ForEach(delegate (IProcessor proc)
                     {
-                        MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.Msg483, StatusMessages.OK, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.Msg483, StatusMessages.Sucesso, sameTransactionMethods);
                         proc.ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                     });
                     SendPendingLotsManager.Instance.Add(processor, nfeConnection, processorMain.TorrelioJob.CertName);
@@ -191,7 +191,7 @@ namespace JalvaTec.Services.Util
             List<String> indentifyList = new List<String>();
             processors.ForEach(delegate (IProcessor processor)
             {
-                MessagesManager.AddLogMessage(processor, MessageFactoryType.CTeMessages, StatusMessages.MSG, wsCStat, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, MessageFactoryType.CTe, StatusMessages.MSG, wsCStat, sameTransactionMethods);
                 dicProcessors[processor.ProcessorData.DocumentKey] = processor;
                 indentifyList.Add(processor.ProcessorData.DocumentKey);
             });
@@ -231,7 +231,7 @@ namespace JalvaTec.Services.Util
             List<String> indentifyList = new List<String>();
             processors.ForEach(delegate (IProcessor processor)
             {
-                MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFeMessages, StatusMessages.MSG, wsCStat, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.MSG, wsCStat, sameTransactionMethods);
                 dicProcessors[processor.ProcessorData.DocumentKey] = processor;
                 indentifyList.Add(processor.ProcessorData.DocumentKey);
             });

@@ -489,7 +489,7 @@ namespace JalvaTec.Services.Util
                 {
                     if (processor.ProcessorData.LogDocID > 0)
                     {
-                        MessagesManager.InsertLogMessage(processor, Messages.Processing_ConsultingSefaz, StatusMessages.Process, null);
+                        MessagesManager.InsertLogMessage(processor, Messages.Processing_ConsultingSefaz, StatusMessages.Processing, null);
                     }
 
                     _logConsult.DebugFormat("Consultando na SEFAZ o documento {0}", documentKey);
@@ -521,9 +521,9 @@ namespace JalvaTec.Services.Util
                     if (processor.ProcessorData.LogDocID > 0)
                     {
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            MessagesManager.InsertLogMessage(processor, Messages.ErrorMessage, StatusMessages.Problem, null);
+                            MessagesManager.InsertLogMessage(processor, Messages.ErrorMessage, StatusMessages.Erro, null);
                         else
-                            MessagesManager.InsertLogMessage(processor, Messages.ConsultWebServiceError, StatusMessages.Problem, null);
+                            MessagesManager.InsertLogMessage(processor, Messages.ConsultWebServiceError, StatusMessages.Erro, null);
                     }
 
                     _logConsult.ErrorFormat("Erro Consultando na SEFAZ o documento {0} - Detalhes: {1}", documentKey, HelperXml.FormatExceptionMsg(e));

@@ -479,10 +479,10 @@ namespace JalvaTec.Services.Util
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             MessagesManager.InsertLogMessage(processID, logDocId, Messages.CONSULTANDO_FISCO_SERVIDOR_OFF,
-                                                             StatusMessages.Critica);
+                                                             StatusMessages.Critical);
                         else
                             MessagesManager.InsertLogMessage(processID, logDocId, Messages.CONSULTANDO_FISCO_ERRO,
-                                                             StatusMessages.Critica);
+                                                             StatusMessages.Critical);
                     }
 
                     log.ErrorFormat("Erro Consultando na SEFAZ o documento {0} - Detalhes: {1}", documentKey, HelperXml.FormatExceptionMsg(ex));
@@ -564,10 +564,10 @@ namespace JalvaTec.Services.Util
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             MessagesManager.InsertLogMessage(processID, logDocId, Messages.CONSULTANDO_FISCO_SERVIDOR_OFF,
-                                                             StatusMessages.Critica);
+                                                             StatusMessages.Critical);
                         else
                             MessagesManager.InsertLogMessage(processID, logDocId, Messages.CONSULTANDO_FISCO_ERRO,
-                                                             StatusMessages.Critica);
+                                                             StatusMessages.Critical);
                     }
 
                     log.ErrorFormat("Erro Consultando na SEFAZ o documento {0} - Detalhes: {1}", documentKey, HelperXml.FormatExceptionMsg(ex));

@@ -264,7 +264,7 @@ namespace JalvaTec.Services.Business.Cold
 
                                 // Any status other than Authorized is logged as Denied, not only
                                 // an explicit denial.
-                                MessagesManager.InsertLogMessage(documentState.ProcessId, documentState.LogDocId, messageType, StatusMessages.INFORMATIVE);
+                                MessagesManager.InsertLogMessage(documentState.ProcessId, documentState.LogDocId, messageType, StatusMessages.Informativo);
                                 _logDocumentService.SetAllowDelete(documentState.LogDocId, true);
                             }
                         }

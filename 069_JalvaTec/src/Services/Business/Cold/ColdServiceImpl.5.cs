@@ -953,7 +953,7 @@ namespace JalvaTec.Services.Business.Cold
 								logger.Debug("Documento inserido no banco: " + item2.FileName);
 								if (item2.LogDocId > 0 && item2.ProcessId > 0)
 								{
-									MessagesManager.InsertLogMessage(item2.ProcessId, item2.LogDocId, Messages.CANCELED_DOCUMENT_ARCHIVED, StatusMessages.Good, null);
+									MessagesManager.InsertLogMessage(item2.ProcessId, item2.LogDocId, Messages.CANCELED_DOCUMENT_ARCHIVED, StatusMessages.Sucesso, null);
 									this._logDocumentService.SetAllowDelete(item2.LogDocId, true);
 								}
 								list.Add(item2);

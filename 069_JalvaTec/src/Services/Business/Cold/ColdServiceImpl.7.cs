@@ -479,7 +479,7 @@ internal partial class ColdServiceImpl : IColdService, IBusinessService
             {
                 // The message is recorded under the processId argument, not under the process id
                 // found above.
-                MessagesManager.InsertLogMessageAndStatus(processId, logDocId1, LogDocumentStatusEnum.Colded, JalvaTec.eFormsMessages.Messages.DocumentColded, JalvaTec.eFormsMessages.StatusMessages.Success);
+                MessagesManager.InsertLogMessageAndStatus(processId, logDocId1, LogDocumentStatusEnum.Colded, JalvaTec.eFormsMessages.Messages.DocumentColded, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
                 this._logDocumentService.SetAllowDelete(logDocId1, true);
             }
         }

@@ -431,10 +431,10 @@ namespace JalvaTec.Services.Business.Log
 
             ldm.DocumentId = pj.LogDocID;
             ldm.MessageDate = datePrinted;
-            ldm.Kind = JalvaTec.eFormsMessages.MessageFactoryType.DocFiscal;
+            ldm.Kind = JalvaTec.eFormsMessages.MessageFactoryType.DFE;
             ldm.MessageCode = msg.GetHashCode();
             ldm.ProcessId = pj.ProcessID;
-            ldm.Status = StatusMessages.OK;
+            ldm.Status = StatusMessages.Sucesso;
             ldm.MessageDesc = message;
         }
 

@@ -86,9 +86,9 @@ namespace JalvaTec.Services.Business.MDFeSend {
             try {
 	            processors.ForEach(processor => {
 		            if (!processorVO.IsContingency)
-			            MessagesManager.InsertLogMessage(processor, Messages.ENVIANDO_DOCUMENTO_PARA_SEFAZ, StatusMessages.Information);
+			            MessagesManager.InsertLogMessage(processor, Messages.ENVIANDO_DOCUMENTO_PARA_SEFAZ, StatusMessages.Informativo);
 
-		            MessagesManager.InsertLogMessage(processor, Messages.ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE, StatusMessages.Information);
+		            MessagesManager.InsertLogMessage(processor, Messages.ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE, StatusMessages.Informativo);
 
 		            // Documents without their XML are reloaded from the stored process, along with
 		            // ExtraDoc when it has content.
@@ -149,10 +149,10 @@ namespace JalvaTec.Services.Business.MDFeSend {
 
 		            processors.ForEach(processor => {
 			            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected,
-				            MessageFactoryType.MDFe_Send, StatusMessages.Critical, cstat,
+				            MessageFactoryType.MDFe, StatusMessages.Critical, cstat,
 				            sameTransactionMethods);
 			            MessagesManager.InsertLogMessage(processor, Messages.COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO,
-				            StatusMessages.Information);
+				            StatusMessages.Informativo);
 		            });
 
 		            if(cstat == 999 && processorVO.TorrelioJob.UseSyncWS)
@@ -186,7 +186,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 
 				            if (cstat == 678 && enumerator < 2)
 					            processors.ForEach(processor => MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected,
-						            MessageFactoryType.SEFAZ_Send, StatusMessages.Critical, cstat, sameTransactionMethods, _msgDescription));
+						            MessageFactoryType.Cstat, StatusMessages.Critical, cstat, sameTransactionMethods, _msgDescription));
 
 				            enumerator++;
 			            }
@@ -211,7 +211,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 			            processor.ProcessorData.ProcessID, NewProcessStatus.Error));
 						
 						MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected,
-							MessageFactoryType.MDFe_Send, StatusMessages.Critical, cstat, sameTransactionMethods, _msgDescription);
+							MessageFactoryType.MDFe, StatusMessages.Critical, cstat, sameTransactionMethods, _msgDescription);
 
 					    sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus,
 			            processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
@@ -304,7 +304,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 	        processors.ForEach(new Action<IProcessor>(processor => {
 		        // This message is written for every document, including those still under the time
 		        // limit.
-		        MessagesManager.InsertLogMessage(processor, Messages.TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO, StatusMessages.Information);
+		        MessagesManager.InsertLogMessage(processor, Messages.TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO, StatusMessages.Informativo);
 		        var timeToCheckLimit = DateTime.Now.Subtract(processor.ProcessorData.StartDateInSendQueue);
 		        var timeToCheck = 20; //20 minutos
 				log.DebugFormat("#### Envio Tempo do Documento {0} é {1}", processor.ProcessorData.DocumentKey, timeToCheckLimit.TotalMinutes);
@@ -326,7 +326,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 						        processor.ProcessorData.ProcessID, NewProcessStatus.Error));
 				            
 							MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected,
-				            MessageFactoryType.MDFe_Send, StatusMessages.Critical, cstat, sameTransactionMethods, _msgDescription);
+				            MessageFactoryType.MDFe, StatusMessages.Critical, cstat, sameTransactionMethods, _msgDescription);
 
 					        if (!_continueProcess)
 						        sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus,
@@ -469,7 +469,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 	        var xmlAut = protMdfe?.ToString(SaveOptions.DisableFormatting);
 
 			if(denied) {
-				MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe_SendRetEnv, StatusMessages.Critical, Messages.CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO.GetHashCode());
+				MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Critical, Messages.CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO.GetHashCode());
 				log.DebugFormat("Documento Denegado com protocolo não retornado pela SEFAZ, consultando status do documento " + mdfekey);
 				var autInfo = this.ConsultDocument(mdfekey, processor, connection);
 				if(!string.IsNullOrWhiteSpace(autInfo)) {
@@ -498,7 +498,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 
                     if (!(statusList.Contains(LogDocumentStatusEnum.Authorized))) {
 
-                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Duplicated, MessageFactoryType.MDFe_Send, StatusMessages.Information, cstat, sameTransactionMethods, msgCode);
+                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Duplicated, MessageFactoryType.MDFe, StatusMessages.Informativo, cstat, sameTransactionMethods, msgCode);
 
                         // Cria processo de integração para o ERP
                         ERPManager.CreateIntegrationProcess(processor.ProcessorData,
@@ -546,7 +546,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
                                     log.DebugFormat("Rejeição: {0}", MessageFactory.Geral.GetMessage(Messages.PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS.GetHashCode()));
                                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) {
                                         MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected,
-						                        MessageFactoryType.MDFe_Send, StatusMessages.Information, cstat, sameTransactionMethods,
+						                        MessageFactoryType.MDFe, StatusMessages.Informativo, cstat, sameTransactionMethods,
 						                        MessageFactory.Geral.GetMessage(Messages.PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS.GetHashCode()));
                                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus,
 						                        processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
@@ -556,8 +556,8 @@ namespace JalvaTec.Services.Business.MDFeSend {
                             else if (autInfo.IndexOf("<cStat>999</cStat>") < 0) {
                                 // A consult that answers with any code other than 999 is only
                                 // logged; cstat does not change.
-                                MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe_Send,
-                                    StatusMessages.Information,
+                                MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe,
+                                    StatusMessages.Informativo,
                                     int.Parse(AutDocument.FindElement("cStat").ValueOrDefault()), sameTransactionMethods);
                             }
                         }
@@ -591,7 +591,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcess, process));
 
                 MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Authorized,
-                    MessageFactoryType.MDFe_Send, StatusMessages.Information, cstat, sameTransactionMethods, msgCode);
+                    MessageFactoryType.MDFe, StatusMessages.Informativo, cstat, sameTransactionMethods, msgCode);
 
                 processorVO.eXml = docIsqlChilText;
                 processorVO.eAutXml = xmlAut;
@@ -613,7 +613,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 								process.LogDocId,
 								LogDocumentStatusEnum.PrintBlockedByERP,
 								Messages.DOCUMENTO_COM_IMPRESSAO_BLOQUEADA_PELO_ERP,
-								StatusMessages.Information
+								StatusMessages.Informativo
 								);
 							cteDenied = true;
 							log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", process.DocumentKey);
@@ -645,13 +645,13 @@ namespace JalvaTec.Services.Business.MDFeSend {
                 processorVO.ProcessService.SetProcess(process);
 
                 MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Forbidden,
-                    MessageFactoryType.MDFe_Send, StatusMessages.Information, cstat, sameTransactionMethods, msgCode);
+                    MessageFactoryType.MDFe, StatusMessages.Informativo, cstat, sameTransactionMethods, msgCode);
             } else {
 
                 // Caso o documento tenha sido rejeitado.
                 log.DebugFormat("Documento: {0} - lote: {1} - REJEITADO", mdfekey, lotId);
                 MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected,
-                    MessageFactoryType.MDFe_Send, StatusMessages.Information, cstat, sameTransactionMethods, msgCode);
+                    MessageFactoryType.MDFe, StatusMessages.Informativo, cstat, sameTransactionMethods, msgCode);
 				
 				if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient) {
 					// Cria processo de integração para o ERP
@@ -886,13 +886,13 @@ namespace JalvaTec.Services.Business.MDFeSend {
 								xmlTemp = xmlTemp.Replace(mdfestr, "");
 								MessagesManager.AddLogMessageAndStatus(processor,
 									LogDocumentStatusEnum.SchemaFail,
-									MessageFactoryType.NFe_SendRetEnv,
+									MessageFactoryType.NFe,
 									Messages.INVALID_DOCUMENT_XML_SCHEMA,
 									StatusMessages.Critical,
 									cstat,
 									sameTransactionMethods
 										);
-								MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe_Send,
+								MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe,
 										StatusMessages.Critical, cstat, sameTransactionMethods);
 
 								CreateERPIntegrationProcessForSchemaFail(docKey, processor, sameTransactionMethods);
@@ -905,13 +905,13 @@ namespace JalvaTec.Services.Business.MDFeSend {
 							xmlTemp = xmlTemp.Replace(mdfestr, "");
 							MessagesManager.AddLogMessageAndStatus(processor,
 								LogDocumentStatusEnum.SchemaFail,
-								MessageFactoryType.MDFe_Send,
+								MessageFactoryType.MDFe,
 								Messages.INVALID_DOCUMENT_XML_SCHEMA,
 								StatusMessages.Critical,
 								cstat,
 								sameTransactionMethods
 									);
-							MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe_Send, StatusMessages.Critical,
+							MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Critical,
 									cstat, sameTransactionMethods);
 							
 							CreateERPIntegrationProcessForSchemaFail(docKey, processor, sameTransactionMethods);
@@ -1013,7 +1013,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
             foreach (var processor in processors)
             {
                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected,
-				   MessageFactoryType.MDFe_Send, StatusMessages.Critical, cstat, sameTransactionMethods);
+				   MessageFactoryType.MDFe, StatusMessages.Critical, cstat, sameTransactionMethods);
 
                    // Cria processo de integração para o ERP
                    ERPManager.CreateIntegrationProcess(processor.ProcessorData,

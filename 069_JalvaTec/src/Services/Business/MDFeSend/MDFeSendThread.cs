@@ -1239,14 +1239,14 @@ namespace JalvaTec.Services.Business.MDFeSend
                 {
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(processor, eFormsMessages.Messages.MDFE_CENTRAL_AMBIENT_START_PROCESSING, eFormsMessages.StatusMessages.Processed, methods);
+                        MessagesManager.AddLogMessage(processor, eFormsMessages.Messages.MDFE_CENTRAL_AMBIENT_START_PROCESSING, eFormsMessages.StatusMessages.Sucesso, methods);
 
                         // In the central environment, a contingency document ("2") without a
                         // related document also gets EVENT_WAITING.
                         if (!processor.ProcessorData.LogDocumentService.HasRelatedDocument(processor.ProcessorData.LogDocID) && processor.ProcessorData.TpEmis == "2")
-                            MessagesManager.AddLogMessage(processor, eFormsMessages.Messages.EVENT_WAITING, eFormsMessages.StatusMessages.Processed, methods);
+                            MessagesManager.AddLogMessage(processor, eFormsMessages.Messages.EVENT_WAITING, eFormsMessages.StatusMessages.Sucesso, methods);
                     }
-                    else MessagesManager.AddLogMessage(processor, eFormsMessages.Messages.MDFE_START_PROCESSING, eFormsMessages.StatusMessages.Processed, methods);
+                    else MessagesManager.AddLogMessage(processor, eFormsMessages.Messages.MDFE_START_PROCESSING, eFormsMessages.StatusMessages.Sucesso, methods);
 
                     // TpEmis "1" is split by whether the document already has the InsertedInALot
                     // status, and "2" goes to contingency. Any other value gets its start message

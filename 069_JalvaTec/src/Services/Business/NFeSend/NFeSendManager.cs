@@ -156,13 +156,13 @@ namespace JalvaTec.Services.Business.NFeSend
                 processors.ForEach(processor =>
                 {
                     if (!processorVO.IsContingency)
-                        MessagesManager.InsertLogMessage(processor, Messages.IniciandoEnvioLote, StatusMessages.SemProblemas);
+                        MessagesManager.InsertLogMessage(processor, Messages.IniciandoEnvioLote, StatusMessages.Sucesso);
 
                    // status de envio em sincrono ou assincrono
                     if (syncLot)
-                        MessagesManager.InsertLogMessage(processor, Messages.EnvioSincrono, StatusMessages.SemProblemas);
+                        MessagesManager.InsertLogMessage(processor, Messages.EnvioSincrono, StatusMessages.Sucesso);
                     else
-                        MessagesManager.InsertLogMessage(processor, Messages.EnvioAssincrono, StatusMessages.SemProblemas);
+                        MessagesManager.InsertLogMessage(processor, Messages.EnvioAssincrono, StatusMessages.Sucesso);
 
                     if (string.IsNullOrEmpty(processor.ProcessorData.eXml))
                     {
@@ -278,7 +278,7 @@ namespace JalvaTec.Services.Business.NFeSend
                             if (cstat == 999)
                             {
                                 if (processorVO.TorrelioJob.UseSyncWS)
-                                    processors.ForEach(processor => MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCadSeAtivo, StatusMessages.AtençãoAvisos));
+                                    processors.ForEach(processor => MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCadSeAtivo, StatusMessages.Warning));
                             }
                         }
                     }
@@ -358,7 +358,7 @@ namespace JalvaTec.Services.Business.NFeSend
 
                     SendManager.AddUpdateLotMethod(strRetorno, lotId, LotStatus.Error, sameTransactionMethods, processorVO.TorrelioJob.GetEncodingCompressType);
 
-                    processors.ForEach(processor => MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.Rejeicao, cstat, sameTransactionMethods, _msgDescription));
+                    processors.ForEach(processor => MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.Rejected, cstat, sameTransactionMethods, _msgDescription));
 
                     processorVO.ProcessService.InvokeDAOMethods(sameTransactionMethods);
 
@@ -407,11 +407,11 @@ namespace JalvaTec.Services.Business.NFeSend
                                 {
                                     if (!(GeneralSettings.Instance.CentralConfig.IsCentralAmbient))
                                     {
-                                        processorsGetLot.ForEach(processor => MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCadSeAtivo, StatusMessages.AtençãoAvisos));
+                                        processorsGetLot.ForEach(processor => MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCadSeAtivo, StatusMessages.Warning));
                                     }
                                     else
                                     {
-                                        processorsGetLot.ForEach(processor => MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCad, StatusMessages.AtençãoAvisos));
+                                        processorsGetLot.ForEach(processor => MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCad, StatusMessages.Warning));
                                     }
                                 }
                             }
@@ -426,7 +426,7 @@ namespace JalvaTec.Services.Business.NFeSend
                         {
                             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.ReceivePending));
 
-                            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnPendency, Messages.Pendencias, StatusMessages.SemProblemas, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnPendency, Messages.Pendencias, StatusMessages.Sucesso, sameTransactionMethods);
                         }
 
 
@@ -459,7 +459,7 @@ namespace JalvaTec.Services.Business.NFeSend
                 {
                     processors.ForEach(processor =>
                     {
-                        MessagesManager.InsertLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.Certificado, StatusMessages.Rejeicao, ((int)Messages.CertificadoNaoEncontrado));
+                        MessagesManager.InsertLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.Certificado, StatusMessages.Rejected, ((int)Messages.CertificadoNaoEncontrado));
                         processor.ProcessorData.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                     });
                     success = true;
@@ -602,7 +602,7 @@ namespace JalvaTec.Services.Business.NFeSend
         {
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessorData.ProcessID, NewProcessStatus.Error));
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
-            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.Rejeicao, cstatTimeLimit, sameTransactionMethods, _msgDescription);
+            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.Rejected, cstatTimeLimit, sameTransactionMethods, _msgDescription);
         }
 
         /// <summary>
@@ -616,15 +616,15 @@ namespace JalvaTec.Services.Business.NFeSend
             #region Mensagens de controle do WS
             if (syncLot)
             {
-                MessagesManager.InsertLogMessage(processor, Messages.EncontradoXMLRetornoRecebido, StatusMessages.SemProblemas);
+                MessagesManager.InsertLogMessage(processor, Messages.EncontradoXMLRetornoRecebido, StatusMessages.Sucesso);
 
                 if (cstat == 999)
-                    MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCadSeAtivo, StatusMessages.AtençãoAvisos);
+                    MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCadSeAtivo, StatusMessages.Warning);
                 else
-                    MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCad, StatusMessages.AtençãoAvisos);
+                    MessagesManager.InsertLogMessage(processor, Messages.InterrupçãoTemporariaWSConsCad, StatusMessages.Warning);
             }
             else
-                MessagesManager.InsertLogMessage(processor, Messages.EncontradoXMLRetornoRecebidoAssincrono, StatusMessages.SemProblemas);
+                MessagesManager.InsertLogMessage(processor, Messages.EncontradoXMLRetornoRecebidoAssincrono, StatusMessages.Sucesso);
             #endregion
         }
 
@@ -732,7 +732,7 @@ namespace JalvaTec.Services.Business.NFeSend
 
                         #region Mensagem de reotrno
                         const Messages msgCodeFalhaSchema = Messages.FalhaSchema;
-                        const StatusMessages msgCodeFalhaSchemaStatus = StatusMessages.Rejeicao;
+                        const StatusMessages msgCodeFalhaSchemaStatus = StatusMessages.Rejected;
 
                         MessagesManager.AddLogMessageAndStatus(processor, 
                             LogDocumentStatusEnum.SchemaFail, MessageFactoryType.Certificado, 
@@ -846,7 +846,7 @@ namespace JalvaTec.Services.Business.NFeSend
         {
             foreach (var processor in processors)
             {
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.Rejeicao, cstat, sameTransactionMethods, _msgDescription);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.Rejected, cstat, sameTransactionMethods, _msgDescription);
                 ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationSendRejected, sameTransactionMethods, NewProcessStatus.NotProcessed);
             }
 
@@ -931,7 +931,7 @@ namespace JalvaTec.Services.Business.NFeSend
 
             if (forbiddenWithoutProtocol)
             {
-                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Certificado, StatusMessages.Rejeicao, (int)Messages.DocumentoDenegadoSemProtocolo);
+                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Certificado, StatusMessages.Rejected, (int)Messages.DocumentoDenegadoSemProtocolo);
                 log.DebugFormat("Documento Denegado com protocolo não retornado pela SEFAZ, consultando status do documento " + key);
 
                 string consultReturn = ConsultDocument(key, processor, connection);
@@ -967,7 +967,7 @@ namespace JalvaTec.Services.Business.NFeSend
             {
                 if (!processLogStatus.Contains(LogDocumentStatusEnum.Authorized))
                 {
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Duplicated, MessageFactoryType.Geral, StatusMessages.SemProblemas, cstat, save, msgDescription);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Duplicated, MessageFactoryType.Geral, StatusMessages.Sucesso, cstat, save, msgDescription);
 
                     String RetConsSettings = ConsultDocument(key, processor, connection);
                     var RetXML = string.IsNullOrEmpty(RetConsSettings) ? null : XDocument.Parse(RetConsSettings);
@@ -1014,7 +1014,7 @@ namespace JalvaTec.Services.Business.NFeSend
                         }
                         else if (RetConsSettings.IndexOf("<cStat>999</cStat>") < 0)
                         {
-                            MessagesManager.AddLogMessage(processor, MessageFactoryType.Geral, StatusMessages.SemProblemas, int.Parse(RetXML.FindElement("cStat").ValueOrDefault()), save);
+                            MessagesManager.AddLogMessage(processor, MessageFactoryType.Geral, StatusMessages.Sucesso, int.Parse(RetXML.FindElement("cStat").ValueOrDefault()), save);
                         }
                     }
                     else
@@ -1059,7 +1059,7 @@ namespace JalvaTec.Services.Business.NFeSend
 
                 FSDAPrintBlockerManager.Instance.InformComunicationsOnline(process.JobID, process);
 
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Authorized, MessageFactoryType.Geral, StatusMessages.SemProblemas, cstat, save, msgDescription);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Authorized, MessageFactoryType.Geral, StatusMessages.Sucesso, cstat, save, msgDescription);
 
                 if (ContingencyHelper.IsContingency(processor.ProcessorData.TpEmis, processor.ProcessorData.TorrelioJob) && ContingencyHelper.ShouldAwaitAuthorizationOrForbidden(processor.ProcessorData.TorrelioJob, processor.ProcessorData.LogDocID)
                     && !processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECAuthorized))
@@ -1089,7 +1089,7 @@ namespace JalvaTec.Services.Business.NFeSend
                     var noprint = false;
                     if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.id))
                     {
-                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.FSDAPrintBlocked, StatusMessages.SemProblemas, save);
+                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.FSDAPrintBlocked, StatusMessages.Sucesso, save);
                         noprint = true;
                     }
 
@@ -1191,7 +1191,7 @@ namespace JalvaTec.Services.Business.NFeSend
                 process.Status = NewProcessStatus.Processed;
                 processorVO.ProcessService.SetProcess(process);
 
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Forbidden, MessageFactoryType.Geral, StatusMessages.SemProblemas, cstat, save, msgDescription);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Forbidden, MessageFactoryType.Geral, StatusMessages.Sucesso, cstat, save, msgDescription);
 
                 string targetName = nfeId + "-nfe.xml";
                 Repository.AddWriteFileMethod(nfe, targetName, processor.ProcessorData.TorrelioJob.id, processor.ProcessorData.DocumentKey, processor.ProcessorData.LogDocID, fileMethods);
@@ -1235,7 +1235,7 @@ namespace JalvaTec.Services.Business.NFeSend
                     AwaitingIntegrationManager.UpdateAwaitingIntegration(processor.ProcessorData.LogDocID, NewProcessStatus.NotProcessed, save);
                 }
 
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Forbidden, MessageFactoryType.Geral, StatusMessages.SemProblemas, cstat, save, msgDescription);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Forbidden, MessageFactoryType.Geral, StatusMessages.Sucesso, cstat, save, msgDescription);
                 ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationSendForbidden, save, NewProcessStatus.NotProcessed);
                 StatisticsItemVO statisticItem = new StatisticsItemVO(
                     processor.ProcessorData.eXml, processor.ProcessorData.DocumentKey, StatisticsStatus.Forbidden, true,
@@ -1283,7 +1283,7 @@ namespace JalvaTec.Services.Business.NFeSend
                         }
                     }
 
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.SemProblemas, cstat, save, msgDescription);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, MessageFactoryType.Geral, StatusMessages.Sucesso, cstat, save, msgDescription);
                     if (ContingencyHelper.IsContingency(processor.ProcessorData.TpEmis, processor.ProcessorData.TorrelioJob) && ContingencyHelper.ShouldAwaitAuthorizationOrForbidden(processor.ProcessorData.TorrelioJob, processor.ProcessorData.LogDocID)
                         && !processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECAuthorized))
                     {
@@ -1490,7 +1490,7 @@ namespace JalvaTec.Services.Business.NFeSend
                 {
                     log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
                     MessagesManager.InsertLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.CompletedEPECSyncAttempts,
-                        Messages.TentativasPendenciaEPECEsgotadas, StatusMessages.AtençãoAvisos);
+                        Messages.TentativasPendenciaEPECEsgotadas, StatusMessages.Warning);
                     ERPManager.CreateIntegrationProcess(recProcessor.ProcessorData, ProcessorEnum.IntegrationSendRejected, sameTransactionMethods, processStatus);
                 }
             }

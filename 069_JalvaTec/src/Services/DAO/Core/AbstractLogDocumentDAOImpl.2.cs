@@ -301,7 +301,7 @@ namespace JalvaTec.Services.DAO.Core {
             // that result is returned as is.
             string msg = MessageFactory.MessageFactories[messageType].GetMessage(code);
             if (msg.Contains("Mensagem não catalogada"))
-                msg = MessageFactory.MessageFactories[MessageFactoryType.Generic].GetMessage(code);
+                msg = MessageFactory.MessageFactories[MessageFactoryType.Geral].GetMessage(code);
 
             return msg;
         }

@@ -321,7 +321,7 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add("PROCESSEDWITHERROR", NewProcessStatus.Error.GetHashCode());
             parameters.Add("MSGSENDB2BERROR", JalvaTec.eFormsMessages.Messages.MSGSENDB2BERROR.GetHashCode());
             parameters.Add("MSGNOTIFICATIONSENDB2BERROR", JalvaTec.eFormsMessages.Messages.MSGNOTIFICATIONSENDB2BERROR.GetHashCode());
-            parameters.Add("PROCESSOB2BDIRETORIOERRO", JalvaTec.eFormsMessages.Messages.PROCESSOB2BDIRETORIOERRO.GetHashCode());
+            parameters.Add("PROCESSOB2BDIRETORIOERRO", JalvaTec.eFormsMessages.Messages.ProcessoB2BDiretorioErro.GetHashCode());
             parameters.Add("B2BMAXATTEMPT", B2BErrorMaxAttempt);
 
             sql = string.Format(sql, dbProvider.DBParameterPrefix(), nolock, option);

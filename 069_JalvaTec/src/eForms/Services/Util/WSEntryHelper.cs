@@ -441,7 +441,7 @@ namespace JalvaTec.eForms.Services.Util
                 // Message 446 is logged against the document only in a central environment. The
                 // rethrown exception carries only the original message.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.InsertLogMessage(processor, (eFormsMessages.Messages)446, eFormsMessages.StatusMessages.Error);
+                    MessagesManager.InsertLogMessage(processor, (eFormsMessages.Messages)446, eFormsMessages.StatusMessages.Erro);
 
                 throw new SEFAZConsultException(e.Message);
             }
@@ -475,7 +475,7 @@ namespace JalvaTec.eForms.Services.Util
                     if (logDocId > 0)
                         processor.LogDocID = logDocId;
 
-                    MessagesManager.InsertLogMessage(processor, (eFormsMessages.Messages)446, eFormsMessages.StatusMessages.Error);
+                    MessagesManager.InsertLogMessage(processor, (eFormsMessages.Messages)446, eFormsMessages.StatusMessages.Erro);
                     retConsult.xMotivo = "Falha na consulta da situação atual do documento";
                 }
             }

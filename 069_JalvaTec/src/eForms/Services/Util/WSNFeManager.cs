@@ -414,7 +414,7 @@ namespace JalvaTec.eForms.Services.Util
                 {
                     //Registra que está consultando a nota na sefaz, para dar andamento ao processamento
                     if (logDocId > 0 && processID > 0)
-                        JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processID, logDocId, JalvaTec.eFormsMessages.Messages.MSG029_CONSULTANDO_NOTA_SEFAZ, StatusMessages.Information, null);
+                        JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processID, logDocId, JalvaTec.eFormsMessages.Messages.MSG029_CONSULTANDO_NOTA_SEFAZ, StatusMessages.Informativo, null);
 
                     logger.DebugFormat("Consultando na SEFAZ o documento {0}", documentKey);
                     wslogger.DebugFormat("disparando consulta para a nota de chave: {0}", documentKey);
@@ -450,9 +450,9 @@ namespace JalvaTec.eForms.Services.Util
                     {
                         //Registra o fato de falha na comunicacao com a sefaz
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processID, logDocId, JalvaTec.eFormsMessages.Messages.MSG446_FALHA_COMUNICACAO_SEFAZ, StatusMessages.Exception, null);
+                            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processID, logDocId, JalvaTec.eFormsMessages.Messages.MSG446_FALHA_COMUNICACAO_SEFAZ, StatusMessages.Erro, null);
                         else
-                            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processID, logDocId, JalvaTec.eFormsMessages.Messages.MSG106_FALHA_COMUNICACAO_SEFAZ, StatusMessages.Exception, null);
+                            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processID, logDocId, JalvaTec.eFormsMessages.Messages.MSG106_FALHA_COMUNICACAO_SEFAZ, StatusMessages.Erro, null);
                     }
 
                     logger.ErrorFormat("Erro Consultando na SEFAZ o documento {0} - Detalhes: {1}", documentKey, JalvaTec.Services.Util.HelperXml.FormatExceptionMsg(ex));

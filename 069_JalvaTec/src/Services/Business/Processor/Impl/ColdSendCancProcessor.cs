@@ -149,7 +149,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 log.ErrorFormat("documento: {0} não será inserido pelo(s) seguinte(s) motivo(s): {1}", processor.DocumentKey, msg);
                 daoMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, process.ProcessID, NewProcessStatus.Error));
-                MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.ValidationErrorCancellationColdInsertions, JalvaTec.eFormsMessages.StatusMessages.Error, daoMethods);
+                MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.ValidationErrorCancellationColdInsertions, JalvaTec.eFormsMessages.StatusMessages.Erro, daoMethods);
                 processor.ProcessService.InvokeDAOMethods(daoMethods);
             }
             else
@@ -244,7 +244,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         case OperationStatusEnum.Success:
                             {
-                                MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.InsertSuccessfulCancellationColdInsertions, JalvaTec.eFormsMessages.StatusMessages.Success, daoMethods);
+                                MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.InsertSuccessfulCancellationColdInsertions, JalvaTec.eFormsMessages.StatusMessages.Sucesso, daoMethods);
                                 daoMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, process.ProcessID, NewProcessStatus.Processed));
                                 daoMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetAllowDelete, processor.LogDocID, true));
                                 log.DebugFormat("Cancelamento atualizado no cold com sucesso para o processo {0} - documento - {1}", processor.ProcessID, processor.DocumentKey);
@@ -314,7 +314,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 log.Error(message, ex);
 
-                MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.ErrorInsertCancellationInColdRecoveryProcessor, JalvaTec.eFormsMessages.StatusMessages.Error);
+                MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.ErrorInsertCancellationInColdRecoveryProcessor, JalvaTec.eFormsMessages.StatusMessages.Erro);
 
                 processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Error);
             }

@@ -164,11 +164,11 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     addData = addData.Replace("</dadosAdic>", this.processor.PrintControlXml + "</dadosAdic>");
             }
 
-            MessageType msgType = this.processor.DocumentsXml.Contains("<EVENTO_ID>") ? MessageType.Event : MessageType.Document;
+            MessageType msgType = this.processor.DocumentsXml.Contains("<EVENTO_ID>") ? MessageType.Evento : MessageType.Document;
 
             // The send message is logged only on the first pass. Retries run with ReProcess set.
             if (!this.processor.ReProcess)
-                MessagesManager.InsertLogMessage(this.processor.ProcessID, this.processor.LogDocID, Messages.SendColdOk, StatusMessages.Information, msgType);
+                MessagesManager.InsertLogMessage(this.processor.ProcessID, this.processor.LogDocID, Messages.SendColdOk, StatusMessages.Informativo, msgType);
 
             #region Gerar Xml de Cold/Xmldata
             // Gera o xmlData apenas se ainda não tiver sido gerado
@@ -353,7 +353,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 log.ErrorFormat("documento: {0} não será inserido pelo(s) seguinte(s) motivo(s): {1}", this.processor.DocumentKey, validateMessage);
                 lstCommands.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, this.processor.ProcessID, NewProcessStatus.Error));
-                MessagesManager.AddLogMessage(this, Messages.ColdValidationError, StatusMessages.Error, lstCommands);
+                MessagesManager.AddLogMessage(this, Messages.ColdValidationError, StatusMessages.Erro, lstCommands);
                 this.processor.ProcessService.InvokeDAOMethods(lstCommands);
                 return;
             }
@@ -471,7 +471,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // A failure writing the file ends in Error status with no retry.
                     log.ErrorFormat("documento: {0} do processo {1} não teve o arquivo criado. Detalhes: {2}", this.processor.DocumentKey, this.processor.ProcessID, HelperXml.FormatExceptionMsg(ex));
                     lstCommands.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, process.ProcessID, NewProcessStatus.Error));
-                    MessagesManager.AddLogMessage(this, Messages.ColdValidationError, StatusMessages.Error, lstCommands);
+                    MessagesManager.AddLogMessage(this, Messages.ColdValidationError, StatusMessages.Erro, lstCommands);
                 }
 
                 this.processor.ProcessService.InvokeDAOMethods(lstCommands);
@@ -575,7 +575,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         }
                         lstCommands.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, newProcess.ProcessID, NewProcessStatus.Processed));
                         lstCommands.Add(new DAOMethodInvocationItem(DAOMethod.SetAllowDelete, this.processor.LogDocID, true));
-                        MessagesManager.AddLogMessageAndStatus(this, LogDocument.LogDocumentStatusEnum.Colded, Messages.ColdOk, StatusMessages.Success, lstCommands);
+                        MessagesManager.AddLogMessageAndStatus(this, LogDocument.LogDocumentStatusEnum.Colded, Messages.ColdOk, StatusMessages.Sucesso, lstCommands);
                         break;
 
                     case eForms.Services.wsCold.OperationStatusEnum.DataBaseConnectionError:
@@ -608,7 +608,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 log.ErrorFormat("documento: {0} não será inserido pelo(s) seguinte(s) motivo(s): {1}", operationSummary.DocumentKey, operationSummary.InsertQuery);
                             }
                             lstCommands.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, newProcess.ProcessID, NewProcessStatus.Error));
-                            MessagesManager.AddLogMessage(this, Messages.ColdValidationError, StatusMessages.Error, lstCommands);
+                            MessagesManager.AddLogMessage(this, Messages.ColdValidationError, StatusMessages.Erro, lstCommands);
                             this.processor.ProcessService.InvokeDAOMethods(lstCommands);
                             return;
                         }
@@ -630,7 +630,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         // SetAllowDelete is not issued as in the Success case.
                         if (errors.IndexOf("Hash Code inválido. O documento já existe.") != -1)
                         {
-                            MessagesManager.AddLogMessageAndStatus(this, LogDocument.LogDocumentStatusEnum.Colded, Messages.ColdOk, StatusMessages.Success, lstCommands);
+                            MessagesManager.AddLogMessageAndStatus(this, LogDocument.LogDocumentStatusEnum.Colded, Messages.ColdOk, StatusMessages.Sucesso, lstCommands);
                             lstCommands.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, newProcess.ProcessID, NewProcessStatus.Processed));
                             this.processor.ProcessService.InvokeDAOMethods(lstCommands);
                             return;
@@ -689,7 +689,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     if (errors.IndexOf("O layout informado não foi cadastrado.") != -1 ||
                         errors.IndexOf("O arquivo de layout referente a este documento") != -1)
                     {
-                        MessagesManager.AddLogMessage(this, Messages.ColdLayoutError, StatusMessages.Error, lstCommands);
+                        MessagesManager.AddLogMessage(this, Messages.ColdLayoutError, StatusMessages.Erro, lstCommands);
                     }
                     else // Caso Contrário envia a mensagem padrão
                     {
@@ -706,7 +706,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                         log.Error(messageText);
 
-                        MessagesManager.AddLogMessage(this, Messages.ColdError, StatusMessages.Error, lstCommands);
+                        MessagesManager.AddLogMessage(this, Messages.ColdError, StatusMessages.Erro, lstCommands);
                         lstCommands.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, this.processor.ProcessID, NewProcessStatus.Error));
                     }
                 }
@@ -735,7 +735,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // ReProcess must be read before it is set on the line below, otherwise the first
             // failure would log nothing.
             if (!this.processor.ReProcess)
-                MessagesManager.InsertLogMessage(this, Messages.ColdError, StatusMessages.Error);
+                MessagesManager.InsertLogMessage(this, Messages.ColdError, StatusMessages.Erro);
 
             log.DebugFormat("Tentando novamente a inserção do documento: {0} do processo {1}", this.processor.InputFileName, this.processor.ProcessID);
             this.processor.ReProcess = true;
@@ -761,7 +761,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     string message = string.Format("Erro no processo de inserção no cold do processo: {0} - documento: {1} - Detalhes: {2}", processor.ProcessID, processor.InputFileName, ex.Message);
                     log.Error(message, ex);
 
-                    MessagesManager.InsertLogMessage(this, Messages.ColdError, StatusMessages.Error);
+                    MessagesManager.InsertLogMessage(this, Messages.ColdError, StatusMessages.Erro);
                     this.processor.ProcessService.SetProcessStatus(this.processor.ProcessID, NewProcessStatus.Error);
                 }
                 catch (Exception e)

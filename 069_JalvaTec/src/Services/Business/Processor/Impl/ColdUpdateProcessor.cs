@@ -140,7 +140,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 Messages.COLD_ANULADA_ERROR :
                                 Messages.COLD_SUBSTITUIDO_ERROR);
 
-                            MessagesManager.AddLogMessage(this, message, StatusMessages.FAILED, dao);
+                            MessagesManager.AddLogMessage(this, message, StatusMessages.Erro, dao);
                             dao.Add(new Services.Business.Process.DAOMethodInvocationItem(Services.Business.Process.DAOMethod.SetProcessStatus, _processor.ProcessID, Services.Business.Process.NewProcessStatus.Error));
                         }
                         else
@@ -225,7 +225,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 string msg = String.Format("Erro no processo de atualização do status {0} no cold - processID: {1} - documento: {2} - Detalhes: {3}", _statusStr, _processor.ProcessID, _processor.DocumentKey, ex.Message);
                 _log.Error(msg, ex);
                 Messages message = _processor.NewStatus == JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Voided ? Messages.COLD_ANULADA_ERROR : Messages.COLD_SUBSTITUIDO_ERROR;
-                MessagesManager.InsertLogMessage(this, message, StatusMessages.FAILED);
+                MessagesManager.InsertLogMessage(this, message, StatusMessages.Erro);
                 _processor.ProcessService.SetProcessStatus(_processor.ProcessID, Services.Business.Process.NewProcessStatus.Error);
 
             }

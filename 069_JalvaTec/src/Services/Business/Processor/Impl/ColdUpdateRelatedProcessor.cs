@@ -146,7 +146,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (retStatus.Status == OperationStatusEnum.Error)
                         {
                             _log.ErrorFormat("Erro atualizando relacionamento via ColdServiceWeb para o processo {0} - documento - {1}", _processorVO.ProcessID, _processorVO.DocumentKey);
-                            MessagesManager.AddLogMessage(this, Messages.COLD_UPDATE_RELATED_ERROR, StatusMessages.FAILED, dao);
+                            MessagesManager.AddLogMessage(this, Messages.COLD_UPDATE_RELATED_ERROR, StatusMessages.Erro, dao);
                             dao.Add(new Services.Business.Process.DAOMethodInvocationItem(Services.Business.Process.DAOMethod.SetProcessStatus, _processorVO.ProcessID, Services.Business.Process.NewProcessStatus.Error));
                         }
                         else
@@ -215,7 +215,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 string msg = String.Format("Erro no processo de atualização de relacionamento no cold - processID: {0} - documento: {1} - Detalhes: {2}", _processorVO.ProcessID, _processorVO.DocumentKey, HelperXml.FormatExceptionMsg(ex));
                 _log.Error(msg);
-                MessagesManager.InsertLogMessage(this, Messages.COLD_UPDATE_RELATED_ERROR, StatusMessages.FAILED);
+                MessagesManager.InsertLogMessage(this, Messages.COLD_UPDATE_RELATED_ERROR, StatusMessages.Erro);
                 _processorVO.ProcessService.SetProcessStatus(_processorVO.ProcessID, Services.Business.Process.NewProcessStatus.Error);
             }
             catch (Exception ex2)

@@ -47,13 +47,13 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 bret = vo.DCSManager.OpenChannel(dpsConnectionVO.DestAddress);
                 if (!bret)
                 {
-                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.OpenChannelError, JalvaTec.eFormsMessages.StatusMessages.Error);
+                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.OpenChannelError, JalvaTec.eFormsMessages.StatusMessages.Erro);
                     // Recovery acts only on this exception type. It records the Error status for
                     // the process.
                     throw new DPSException("Não conseguiu abrir conexão DCS com destino: " + dpsConnectionVO.DestAddress);
                 }
                 else
-                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.OpenChannelSuccessful, JalvaTec.eFormsMessages.StatusMessages.Success);
+                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.OpenChannelSuccessful, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
 
                 // For example, C:\out\a.spl_7 gives remote name a.spl and local copy
                 // C:\out\a.spl.lock.
@@ -119,14 +119,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     if (bret)
                     {
                         MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.PrintAuthorizeSuccessful, 
-                            JalvaTec.eFormsMessages.StatusMessages.Success, itemQueue);
+                            JalvaTec.eFormsMessages.StatusMessages.Sucesso, itemQueue);
                         log.DebugFormat("comando de impressão recebido para: {0}. Título do job: {1}",docName, documentTitle);
                         itemQueue.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { vo.ProcessID, NewProcessStatus.Processed }));
                     }
                     else
                     {
                         MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.PrintAuthorizeError,
-                            JalvaTec.eFormsMessages.StatusMessages.Error, itemQueue);
+                            JalvaTec.eFormsMessages.StatusMessages.Erro, itemQueue);
                         log.DebugFormat("comando de impressão não recebido para: {0}. Título do job: {1}", docName, documentTitle);
                         itemQueue.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { vo.ProcessID, NewProcessStatus.Error }));
                     }
@@ -157,7 +157,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     log.DebugFormat("fim do processo de envio DPS para: {0} - Processo: {1} - envio não realizado",  vo.InputFileName, vo.ProcessID);
                     vo.ProcessService.SetProcessStatus(vo.ProcessID, NewProcessStatus.Error);
                     MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.RecoveryProcessDestError,
-                            JalvaTec.eFormsMessages.StatusMessages.Error);
+                            JalvaTec.eFormsMessages.StatusMessages.Erro);
                 }
                 catch (Exception exception)
                 {

@@ -110,7 +110,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			// Both counters are zero only on the first attempt, so requeued runs do not log
 			// message 213 again.
 			if (processor.CountReprocessConsultInAlert == 0 && processor.CountReprocessTolerated == 0)
-				MessagesManager.InsertLogMessage(this, Messages._213, StatusMessages.Information);
+				MessagesManager.InsertLogMessage(this, Messages._213, StatusMessages.Informativo);
 
 			if (!string.IsNullOrEmpty(processor.eXml) && processor.eXml.Contains("<cteProc"))
 			{
@@ -213,7 +213,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				else
 				{
 					log.DebugFormat("Retorno tolerado, reenfileirando processo {0} para tentativa posterior", processor.ProcessID);
-					MessagesManager.InsertLogMessage(this, Messages._197, StatusMessages.Success);
+					MessagesManager.InsertLogMessage(this, Messages._197, StatusMessages.Sucesso);
 					_job.ProcessManager.Enqueue(this);
 				}
 			}
@@ -251,7 +251,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					if (_job.XMLConfig.IgnoreCstat217 && cStatText.IsEqualsAny(new string[] { "217", "731" })
 						&& !string.IsNullOrEmpty(processor.eXml))
 					{
-						MessagesManager.AddLogMessage(this, Messages._160, StatusMessages.Information, sameTransactionMethods);
+						MessagesManager.AddLogMessage(this, Messages._160, StatusMessages.Informativo, sameTransactionMethods);
 
 						log.DebugFormat("Não foi possível encontrar eventos na SEFAZ para o documento {0}. Motivo: {1}. Será adicionado o procEvento sem as verificações.",
 							processor.DocumentKey, MessageFactory.CTe200.GetMessage(_retConsult.cStat));
@@ -266,7 +266,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						if (!cStatText.IsEqualsAny(new string[] { "100" }))
 							FinalizeProcessWithError(sameTransactionMethods);
 						log.DebugFormat("Não foram encontrados novos eventos válidos para o documento {0} ProcessID {1}", processor.DocumentKey, processor.ProcessID);
-						MessagesManager.AddLogMessage(this, Messages._215, StatusMessages.Information, sameTransactionMethods);
+						MessagesManager.AddLogMessage(this, Messages._215, StatusMessages.Informativo, sameTransactionMethods);
 					}
 				}
 				else
@@ -295,7 +295,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			}
 			if (ProcessorData.eXml.IndexOf("<origem>10") != -1)
 			{
-				MessagesManager.InsertLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.ImportedDocument, MessageFactoryType.CTe, StatusMessages.Information, 0, 147, "Evento Importado");
+				MessagesManager.InsertLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.ImportedDocument, MessageFactoryType.CTe, StatusMessages.Informativo, 0, 147, "Evento Importado");
 			}
 		}
 		public bool VerifyAndInsertSEFAZConsultAlert()
@@ -448,12 +448,12 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			// For 217 and 731 only the RejectedEvent status message is written, and message 217 is
 			// skipped.
 			if (!_retConsult.cStat.IsEqualsAny(new int[] { 217, 731 }))
-				MessagesManager.InsertLogMessage(this, Messages._217, StatusMessages.Error);
+				MessagesManager.InsertLogMessage(this, Messages._217, StatusMessages.Erro);
 
 			MessagesManager.AddLogMessageAndStatus(this,
 				LogDocumentStatusEnum.RejectedEvent,
 				MessageFactoryType.CTe,
-				StatusMessages.Error,
+				StatusMessages.Erro,
 				_retConsult.cStat,
 				sameTransactionMethods);
 

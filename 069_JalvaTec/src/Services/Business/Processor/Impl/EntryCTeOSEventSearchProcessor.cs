@@ -250,7 +250,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // the authority.
                     if (_job.XMLConfig.IgnoreCstat217 && cStat.IsEqualsAny("217", "731") && !string.IsNullOrEmpty(processor.eXml))
                     {
-                        MessagesManager.AddLogMessage(this, Messages.EventsNotFoundInSefaz, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(this, Messages.EventsNotFoundInSefaz, StatusMessages.Informativo, sameTransactionMethods);
                         log.DebugFormat("Não foi possível encontrar eventos na SEFAZ para o documento {0}. Motivo: {1}. Será adicionado o procEvento sem as verificações.", processor.DocumentKey, MessageFactory.CTe200.GetMessage(_retConsult.cStat));
                         var cStatEvent = Convert.ToInt32(xmlManipulation.TagSeek(processor.eXml, "cStat"));
                         EventAuthorized(processor.eXml, sameTransactionMethods, cStatEvent);
@@ -260,7 +260,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         // A "100" answer is not finalized as an error, but it is still logged as
                         // not authorized and marked Processed below.
                         if (!cStat.IsEqualsAny("100")) FinalizeProcessWithError(sameTransactionMethods);
-                        MessagesManager.AddLogMessage(this, Messages.EventsNotAuthorized, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(this, Messages.EventsNotAuthorized, StatusMessages.Informativo, sameTransactionMethods);
                     }
                 }
                 else
@@ -294,7 +294,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // the rest of the flow.
             if (ProcessorData.eXml.IndexOf("<origem>10") != -1)
             {
-                MessagesManager.InsertLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.ImportedDocument, MessageFactoryType.PattanElement, StatusMessages.Information, 0, (int)Messages.eventoImportado, "Evento Importado");
+                MessagesManager.InsertLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.ImportedDocument, MessageFactoryType.PattanElement, StatusMessages.Informativo, 0, (int)Messages.eventoImportado, "Evento Importado");
             }
         }
 
@@ -451,10 +451,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EventoCTeDesacordoAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EventoCTeDesacordoAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
 
                     break;
                 case EventEnum.CanceladoCTe:
@@ -466,11 +466,11 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EventoCTeCanceladoAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EventoCTeCanceladoAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
 
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
 
                     // An out-of-date cancellation gets its own log status, so the two cases stay
                     // apart.
@@ -489,9 +489,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
 
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoRegistroMultimodalAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoRegistroMultimodalAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     break;
                 case EventEnum.ComprovanteEntregaCTe:
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
@@ -500,9 +500,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
 
                     break;
@@ -513,9 +513,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoNotaTecnicaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoNotaTecnicaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                     break;
 
@@ -526,10 +526,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoGVTAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoGVTAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     break;
 
                 case EventEnum.MDFeAutorizadoCTe:
@@ -539,17 +539,17 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoMDFeAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoMDFeAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     break;
 
                 case EventEnum.CartaCorrecaoCTe:
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoCartaCorrecaoAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoCartaCorrecaoAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                        MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     break;
 
                 case EventEnum.CTePrestadoEmbarcadorNaoInformado:
@@ -559,9 +559,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoDadosInsuficientes.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoDadosInsuficientes.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
 
                     break;
@@ -574,27 +574,27 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoPrestacaoDesacordoOSAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoPrestacaoDesacordoOSAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                     break;
 
                 case EventEnum.InsucessoEntregaCTe:
                     integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoInsucessoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoInsucessoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                     break;
 
                 case EventEnum.CancelamentoInsucessoEntregaCTe:
                     integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoCancelamentoInsucessoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.eventoCancelamentoInsucessoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                     break;
 
@@ -606,7 +606,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             // This is set by VerifyTagsXml when the document carried an AutoRecebimento tag, and
             // it adds one message per inserted event.
-            if (_autoRecebimento) MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.AutorizadoOperacaoNaoRealizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+            if (_autoRecebimento) MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, Messages.AutorizadoOperacaoNaoRealizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
 
             MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EventAuthorized, sameTransactionMethods);
 
@@ -665,8 +665,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             // Codes 217 and 731 skip the rejection log message, but they still record the
             // RejectedEvent status.
-            if (!_retConsult.cStat.IsEqualsAny(217, 731)) MessagesManager.InsertLogMessage(this, Messages.RejectedSEFAZConsult, StatusMessages.Error);
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.PattanElement, StatusMessages.Error, _retConsult.cStat, sameTransactionMethods);
+            if (!_retConsult.cStat.IsEqualsAny(217, 731)) MessagesManager.InsertLogMessage(this, Messages.RejectedSEFAZConsult, StatusMessages.Erro);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.PattanElement, StatusMessages.Erro, _retConsult.cStat, sameTransactionMethods);
             
             var rejectionXml = HelperXml.GetEntryDocumentRejectionXml(processor.InputFileName, processor.DocumentKey, _retConsult.cStat, MessageFactory.CTe.GetMessage(_retConsult.cStat));
 

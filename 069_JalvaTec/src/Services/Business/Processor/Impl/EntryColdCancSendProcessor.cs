@@ -155,7 +155,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                                                     new object[] { newProcess.ProcessID, NewProcessStatus.Error }));
 
                 //Salvo log de erro de colunas da lot nfe
-                MessagesManager.AddLogMessage(this, Messages.ColdInvalidCollumnsNFe, StatusMessages.Error, _daoInvocation);
+                MessagesManager.AddLogMessage(this, Messages.ColdInvalidCollumnsNFe, StatusMessages.Erro, _daoInvocation);
 
                 processor.ProcessService.InvokeDAOMethods(_daoInvocation);
             }
@@ -243,7 +243,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         case OperationStatusEnum.Success:
                             //Salvo log de sucesso do processamento do arquivo lot só ( não salvo de tudo o que for nota, processos )
-                            MessagesManager.AddLogMessage(this, Messages.ColdInsertProcessed, StatusMessages.Success, _daoInvocation);
+                            MessagesManager.AddLogMessage(this, Messages.ColdInsertProcessed, StatusMessages.Sucesso, _daoInvocation);
 
                             // On Success the process is marked Processed and the log document is
                             // allowed for deletion, both in the same batch.
@@ -321,7 +321,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     string messageError = string.Format("Erro no processo de atualização de cancelamento no cold do processo: {0} - documento: {1} - Detalhes: {2}", processor.ProcessID, processor.DocumentKey, ex.Message);
                     log.Error(messageError, ex);
 
-                    MessagesManager.InsertLogMessage(this, Messages.UnprocessedColdCancel, StatusMessages.Error, null);
+                    MessagesManager.InsertLogMessage(this, Messages.UnprocessedColdCancel, StatusMessages.Erro, null);
 
                     processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Error);
                 }

@@ -234,7 +234,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 _log.Error(messageError, ex);
 
 
-                MessagesManager.InsertLogMessage(this, Messages.ColdUnprocessedEvent, StatusMessages.Error, null);
+                MessagesManager.InsertLogMessage(this, Messages.ColdUnprocessedEvent, StatusMessages.Erro, null);
 
                 _processorVO.ProcessService.SetProcessStatus(_processorVO.ProcessID, NewProcessStatus.Error);
             }

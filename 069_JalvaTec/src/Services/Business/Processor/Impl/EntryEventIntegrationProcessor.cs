@@ -212,7 +212,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 // Processed is set only after Integrate returns without throwing.
                 processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Processed);
-                MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, Messages.ProcessingEnded, StatusMessages.Ok, MessageType.Info, null);
+                MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, Messages.ProcessingEnded, StatusMessages.Sucesso, MessageType.Informative, null);
             }
             catch (OperationCanceledException)
             {
@@ -223,7 +223,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             catch (Exception ex)
             {
                 MessagesManager.InsertLogStatus(process.ProcessID, process.LogDocId, 999, Business.LogDocument.LogDocumentStatusEnum.Integrated);
-                MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, Messages.ProcessingEnded, StatusMessages.Error, MessageType.Info, null);
+                MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, Messages.ProcessingEnded, StatusMessages.Erro, MessageType.Informative, null);
                 string msg = "Erro disparando integração de evento";
                 // Wrapping in EntryException is what makes Recovery mark the process as Error.
                 throw new EntryException(msg, ex);

@@ -346,7 +346,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             //Marca status com evento de importação
             if (ProcessorData.eXml.IndexOf("<origem>10") != -1)
             {
-                MessagesManager.InsertLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.ImportedDocument, MessageFactoryType.Default, StatusMessages.Sucesso, 0, (int)Messages.EVENTO_IMPORTADO, "Evento Importado");
+                MessagesManager.InsertLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.ImportedDocument, MessageFactoryType.Geral, StatusMessages.Sucesso, 0, (int)Messages.eventoImportado, "Evento Importado");
             }
         }
 
@@ -543,7 +543,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_ADD_DESVINCULAR_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         // The second message uses the event's cStat as its message code.
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.CANCELAMENTO:
                         eventProcVO.ConnectionID = processor.ConnectionID;
@@ -569,109 +569,109 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         // This message takes no list, so it is written at once with the event's
                         // cStat as message code.
-                        MessagesManager.InsertLogMessage(this, MessageFactoryType.Default, StatusMessages.Sucesso, MessageType.Outbound, cStat);
+                        MessagesManager.InsertLogMessage(this, MessageFactoryType.Geral, StatusMessages.Sucesso, MessageType.Outbound, cStat);
                         break;
                     case EventEnum.DESVINCULAR_PAGAMENTO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_DESVINCULAR_PAG_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.VINCULAR_FATURA:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_VINCULAR_FATURA_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.VINCULAR_DUPLICATA:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_VINCULAR_DUPLICATA_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.DESVINCULAR_FATURA:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_DESVINCULAR_FATURA_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.COMPROVANTE_ENTREGA:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CEAE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.CANCELAMENTO_COMPROVANTE_ENTREGA:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CCEAE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.INFO_EFETIVO_PAGAMENTO_INTEGRAL_ISENCAO_GANHO_ALIQ_ADERENTE:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.FORNECIMENTO_NAO_REALIZADO_COM_PAGAMENTO_ANTECIPADO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.CANCELAMENTO_EVENTO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MSPTCI_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MSPTCC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MFSPTCI_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MFSPTCC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.SOLICITACAO_DE_APROPRIACAO_DE_CREDITO_PRESUMIDO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_SAPC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     case EventEnum.VINCULACAO_DE_PAGAMENTO:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_VdP_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
                     default: // Nenhuma das opções acima; é o comportamento default
                         break;
@@ -688,16 +688,16 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_ADD_DESVINCULAR_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_ADD_DESVINCULAR_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
                     case EventEnum.CANCELAMENTO:
                         log.DebugFormat("Processando evento de cancelamento para o documento: " + processor.DocumentKey);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_ADD_INTEGRACAO_CANCELAMENTO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_ADD_INTEGRACAO_CANCELAMENTO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
 
@@ -713,8 +713,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_CEAE_ADD_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_CEAE_ADD_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -724,8 +724,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_CCEAE_ADD_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_CCEAE_ADD_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -735,8 +735,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -746,8 +746,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_VISTORIA_SUFRAMA_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_VISTORIA_SUFRAMA_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -757,8 +757,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.PRORROGACAO_PENDENTE_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.PRORROGACAO_PENDENTE_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -768,8 +768,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.CANCELAMENTO_PENDENTE_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.CANCELAMENTO_PENDENTE_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -779,8 +779,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.DESCONHECIMENTO_OPERACAO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.DESCONHECIMENTO_OPERACAO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -790,8 +790,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.CANCELAMENTO_DUPLICATA_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.CANCELAMENTO_DUPLICATA_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -801,8 +801,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.DA_OPERACAO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.DA_OPERACAO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -812,8 +812,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.CONFIRMACAO_OPERACAO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.CONFIRMACAO_OPERACAO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -823,8 +823,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -834,8 +834,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_CM_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_CM_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -845,8 +845,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_VINCULAR_FATURA_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_VINCULAR_FATURA_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -856,8 +856,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_VINCULAR_DUPLICATA_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_VINCULAR_DUPLICATA_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -867,8 +867,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -878,8 +878,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -889,8 +889,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -900,8 +900,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -911,8 +911,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_CE_ADD_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_CE_ADD_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -922,8 +922,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_MSPTCI_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_MSPTCI_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -933,8 +933,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_MSPTCC_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_MSPTCC_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -944,8 +944,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_MFSPTCI_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_MFSPTCI_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -955,8 +955,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_MFSPTCC_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_MFSPTCC_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -966,8 +966,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_SAPC_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_SAPC_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -977,8 +977,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_VdP_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
-                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_VdP_INTEGRACAO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                        MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
@@ -990,7 +990,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             // The flag is only ever set by VerifyTagsXml in the central environment.
             if (_autoRecebimento)
-                MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_AUTORECEBIMENTO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
+                MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EventoAutoRecebimento.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
 
             if (transferDoc)
             {
@@ -1111,7 +1111,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             MessagesManager.AddLogMessageAndStatus(this,
                 LogDocumentStatusEnum.RejectedEvent,
-                processor.DocumentKey.Contains("NFe") ? MessageFactoryType.Default : MessageFactoryType.CTe,
+                processor.DocumentKey.Contains("NFe") ? MessageFactoryType.Geral : MessageFactoryType.CTe,
                 StatusMessages.Erro, _retConsult.cStat, sameTransactionMethods, null, MessageType.Inbound);
 
             string rejectXML = HelperXml.GetEntryDocumentRejectionXml(processor.InputFileName, processor.DocumentKey, _retConsult.cStat,

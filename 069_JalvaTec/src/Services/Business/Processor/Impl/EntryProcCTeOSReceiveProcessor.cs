@@ -167,7 +167,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryIgnored))
             {
                 log.DebugFormat("Documento {0} está com o status de ignorado e não pode ser reprocessado", processor.DocumentKey);
-                MessagesManager.AddLogMessage(this, Messages.EntryDocumentIgnored, StatusMessages.Error, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, Messages.EntryDocumentIgnored, StatusMessages.Erro, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
                 processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                 return;
@@ -184,7 +184,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     _createAutoValidation = true;
 
-                    MessagesManager.AddLogMessage(this, Messages.EntryAutoValidationMarkedAsNotValidate, StatusMessages.Informative, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(this, Messages.EntryAutoValidationMarkedAsNotValidate, StatusMessages.Informativo, sameTransactionMethods);
                 }
             }
 
@@ -208,7 +208,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     log.Debug($"Consultando na SEFAZ o documento {processor.DocumentKey}.");                    
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessage(processor as ProcessorVO, Messages.CTe200StatusValidated, StatusMessages.Informative, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor as ProcessorVO, Messages.CTe200StatusValidated, StatusMessages.Informativo, sameTransactionMethods);
 
                     // While this connection and certificate are in alert, no consult is made and
                     // the process goes back to the tail.
@@ -247,7 +247,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     return;
                 }
 
-                _messageType = MessageFactoryType.CORE_CTe200;
+                _messageType = MessageFactoryType.CTe200;
 
                 #region Verifica e envia para a geração de consulta de erro SEFAZ
 
@@ -307,7 +307,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // whichever branch below matches that code, with xMotivo rebuilt for it.
             if (_entryJob.XMLConfig.IgnoreCstat217 && retConsult.cStat.IsIn(217, 731))
             {
-                MessagesManager.AddLogMessage(this, _messageType, StatusMessages.Error, retConsult.cStat, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, _messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
                 var cStat1 = docCTeOS.FindElement("cStat").ValueOrDefault();
                 retConsult.cStat = Convert.ToInt32(cStat1);
                 retConsult.xMotivo = MessageFactory.CTe.GetMessage(retConsult.cStat);
@@ -324,13 +324,13 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 if (string.IsNullOrEmpty(processor.digValDoc))
                 {
                     log.DebugFormat("Documento {0} não possui valor de digVal no proc", processor.DocumentKey);
-                    MessagesManager.AddLogMessage(processor as ProcessorVO, Messages.EntryDocumentXmlNotContainsDigVal, StatusMessages.Informative, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(processor as ProcessorVO, Messages.EntryDocumentXmlNotContainsDigVal, StatusMessages.Informativo, sameTransactionMethods);
                 }
 
                 if (string.IsNullOrEmpty(retConsult.digVal))
                 {
                     log.Debug("XML de retorno da consulta não possui valor de digVal");
-                    MessagesManager.AddLogMessage(processor as ProcessorVO, Messages.EntryXmlStatusAuthorizedWithoutDigVal, StatusMessages.Informative, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(processor as ProcessorVO, Messages.EntryXmlStatusAuthorizedWithoutDigVal, StatusMessages.Informativo, sameTransactionMethods);
                 }
 
                 // The digest check runs only when both digVal values are present. If either is
@@ -348,7 +348,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (processor.digValDoc != retConsult.digVal)
                         {
                             log.DebugFormat("digVal documento {0} diverge do digVal da consulta {1}", processor.digValDoc, retConsult.digVal);
-                            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, Messages.EntryXmlStatusWithDigValDivergentFromConsult, StatusMessages.Error, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, Messages.EntryXmlStatusWithDigValDivergentFromConsult, StatusMessages.Erro, sameTransactionMethods);
                             if (_entryJob.UseErrorIntegration)
                             {
                                 var xmlReject = HelperXml.GetEntryDocumentRejectionXml(processor.InputFileName, processor.DocumentKey, RejectMessages.DivergenceInDigVal);
@@ -542,7 +542,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         {
             var xMotivoReplacedFields = HelperXml.GetDynamicMessage(new CTe200SendFactory(), cStat, xMotivo, string.Empty);
 
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, this._messageType, StatusMessages.Error, retConsult.cStat, sameTransactionMethods, xMotivoReplacedFields);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, this._messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods, xMotivoReplacedFields);
 
             if (_entryJob.UseErrorIntegration)
             {
@@ -573,7 +573,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         /// </summary>
         private void FinalizeForbiddenProcess(List<DAOMethodInvocationItem> sameTransactionMethods)
         {
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, this._messageType, StatusMessages.Error, retConsult.cStat, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, this._messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
             var errorMessage = MessageFactory.CTe.GetMessage(retConsult.cStat);
 
             var xmlReject = HelperXml.GetEntryDocumentRejectionXml(processor.InputFileName, processor.DocumentKey, retConsult.cStat, errorMessage);
@@ -593,14 +593,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // AuthorizedOutOfDate adds its own status only when both sends are immediate.
             if (status == cStats.Authorized || status == cStats.AuthorizedOutOfDate)
             {
-                MessagesManager.AddLogMessage(processor, Messages.EntryXmlStatusAuthorized, StatusMessages.Informative, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, Messages.EntryXmlStatusAuthorized, StatusMessages.Informativo, sameTransactionMethods);
 
                 // Unless both cold and ERP sends are immediate, the document waits for
                 // confirmation instead of being marked authorized.
                 if (!_entryJob.XMLConfig.SendImmediatelyToCold || !_entryJob.XMLConfig.SendImmediatelyToERP)
                 {
                     MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryWaitingConfirmation,
-                                    Messages.EntryDocWaitingConfirmation, StatusMessages.Informative, sameTransactionMethods);
+                                    Messages.EntryDocWaitingConfirmation, StatusMessages.Informativo, sameTransactionMethods);
                 }
                 else
                 {
@@ -618,7 +618,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // order, in the same transaction.
                 MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
                 MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled,
-                                Messages.EntryXmlStatusCanceled, StatusMessages.Informative, sameTransactionMethods);
+                                Messages.EntryXmlStatusCanceled, StatusMessages.Informativo, sameTransactionMethods);
             }
         }
         /// <summary>

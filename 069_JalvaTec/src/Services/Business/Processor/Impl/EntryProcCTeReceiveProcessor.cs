@@ -115,7 +115,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryIgnored))
             {
                 log.DebugFormat("Documento {0} está com o status de ignorado e não pode ser reprocessado", processor.DocumentKey);
-                MessagesManager.AddLogMessage(this, eFormsMessages.Messages.NFeLowerCteHasIgnored, StatusMessages.Errored, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, eFormsMessages.Messages.NFeLowerCteHasIgnored, StatusMessages.Erro, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { processor.ProcessID, Services.Business.Process.NewProcessStatus.Processed }));
                 processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                 return;
@@ -220,7 +220,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     _entryJob.ProcessManager.Enqueue(this);
                     return;
                 }
-                _messageType = retConsult.RetXml.Contains("versao=\"2.00\"") ? MessageFactoryType.CTeRecEventWsReceive : MessageFactoryType.CTeWsReceive;
+                _messageType = retConsult.RetXml.Contains("versao=\"2.00\"") ? MessageFactoryType.CTe : MessageFactoryType.CTe;
 
                 // When the returned cStat is in the alert list, the process has already been
                 // requeued, so nothing else may run in this attempt.
@@ -266,7 +266,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             if (_entryJob.XMLConfig.IgnoreCstat217 && retConsult.cStat.IsIn(217, 731))
             {
-                MessagesManager.AddLogMessage(this, _messageType, StatusMessages.Errored, retConsult.cStat, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, _messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
 
                 // The decision continues with the cStat stored in the received document, not the
                 // 217/731 returned by the query. The query's error has already been logged above,
@@ -306,7 +306,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (processor.digValDoc != retConsult.digVal)
                         {
                             log.DebugFormat("digVal documento {0} diverge do digVal da consulta {1}", processor.digValDoc, retConsult.digVal);
-                            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, eFormsMessages.Messages.RejectionDigValDivergence, StatusMessages.Errored, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, eFormsMessages.Messages.RejectionDigValDivergence, StatusMessages.Erro, sameTransactionMethods);
 
                             if (_entryJob.UseErrorIntegration)
                             {
@@ -520,7 +520,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         private void FinalizeProcessWithError(List<DAOMethodInvocationItem> sameTransactionMethods, string xMotivo, int cStat)
         {
             var message = HelperXml.GetDynamicMessage(new eFormsMessages.NFeSendFactory(), cStat, xMotivo, string.Empty, false);
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, _messageType, StatusMessages.Errored, retConsult.cStat, sameTransactionMethods, message);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, _messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods, message);
 
             if (_entryJob.UseErrorIntegration)
             {
@@ -561,7 +561,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         {
             bool isTransferDocument = false;
 
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, _messageType, StatusMessages.Errored, retConsult.cStat, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, _messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
 
             if (_entryJob.XMLConfig.DontIntegrateTransferDocuments)
                 isTransferDocument = VerifyTransferDocument();

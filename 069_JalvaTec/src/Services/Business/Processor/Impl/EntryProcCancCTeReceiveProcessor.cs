@@ -190,7 +190,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 NewProcessVO process = processor.ProcessService.GetProcessWithoutLogDocument(processor.ProcessID);
                 // The original cStat is logged here because the next lines overwrite it with the
                 // value stored in the process document.
-                MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.MessageFactoryType.DocSearch, JalvaTec.eFormsMessages.StatusMessages.Error, retConsult.cStat, sameTransactionMethods, null);
+                MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.MessageFactoryType.DocSearch, JalvaTec.eFormsMessages.StatusMessages.Erro, retConsult.cStat, sameTransactionMethods, null);
                 // The process is read again because DocSearch may have rewritten the document
                 // during the consult. The final status comes from that document, not from the
                 // authority's 217 or 731 reply.
@@ -216,16 +216,16 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // third at 12:00 ends the process with an error.
                 if (processor.CountReprocessTolerated == 3)
                 {
-                    MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.MessageFactoryType.DocSearch, JalvaTec.eFormsMessages.StatusMessages.Error, retConsult.cStat, sameTransactionMethods, null);
+                    MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.MessageFactoryType.DocSearch, JalvaTec.eFormsMessages.StatusMessages.Erro, retConsult.cStat, sameTransactionMethods, null);
                     log.DebugFormat("Processo {0} atingiu o limite de 3 tentativa para erro tolerado", processor.ProcessID);
                     FinalizeProcessWithError(sameTransactionMethods, retConsult.xMotivo, retConsult.cStat);
                 }
                 else
                 {
-                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.MessageFactoryType.DocSearch, JalvaTec.eFormsMessages.StatusMessages.Error, retConsult.cStat);
+                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.MessageFactoryType.DocSearch, JalvaTec.eFormsMessages.StatusMessages.Erro, retConsult.cStat);
 
                     log.DebugFormat("Retorno tolerado, reenfileirando processo {0} para tentativa posterior", processor.ProcessID);
-                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.EntryReturnTolerated, JalvaTec.eFormsMessages.StatusMessages.Information);
+                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.EntryReturnTolerated, JalvaTec.eFormsMessages.StatusMessages.Informativo);
                     // This returns before the batched invocation at the end of the method, so
                     // nothing gathered in sameTransactionMethods so far is written on this path.
                     _entryJob.ProcessManager.Enqueue(this);
@@ -346,7 +346,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 this,
                 JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.EntryFailed,
                 JalvaTec.eFormsMessages.MessageFactoryType.DocSearch,
-                JalvaTec.eFormsMessages.StatusMessages.Error,
+                JalvaTec.eFormsMessages.StatusMessages.Erro,
                 retConsult.cStat,
                 sameTransactionMethods,
                 xml,
@@ -447,7 +447,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         private void InsertStatusAndMessages(List<DAOMethodInvocationItem> sameTransactionMethods)
         {
             // Insere o evento na tabela LOG_DOCUMENT_MESSAGE e update no status da tabela LOG_DOCUMENT para finalizar o processo
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.EntryCancelled, JalvaTec.eFormsMessages.Messages.EntryProtCancDocumentCanceledSummary, JalvaTec.eFormsMessages.StatusMessages.Success, sameTransactionMethods, null);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.EntryCancelled, JalvaTec.eFormsMessages.Messages.EntryProtCancDocumentCanceledSummary, JalvaTec.eFormsMessages.StatusMessages.Sucesso, sameTransactionMethods, null);
 
             // Status order: cancelled with its summary message, then confirmation OK, then
             // confirmed.

@@ -188,7 +188,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (_entryJob.XMLConfig.IgnoreCstat217 && retConsult.cStat.IsIn(217, 526)) // 217 ou 526
             {
                 NewProcessVO process = processor.ProcessService.GetProcessWithoutLogDocument(processor.ProcessID);
-                MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Failure, retConsult.cStat, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
                 var cstat = XDocument.Parse(process.Document).FindElement("cStat").ValueOrDefault();
                 retConsult.cStat = Convert.ToInt32(cstat);
                 retConsult.xMotivo = MessageFactory.NFe.GetMessage(retConsult.cStat);
@@ -211,14 +211,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 processor.CountReprocessTolerated++;
                 if(processor.CountReprocessTolerated == 3)
                 {
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Failure, retConsult.cStat, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
 
                     log.DebugFormat("Processo {0} atingiu o limite de 3 tentativa para erro tolerado", processor.ProcessID);
                     FinalizeProcessWithError(sameTransactionMethods, retConsult.xMotivo, retConsult.cStat);
                 }
                 else
                 {
-                    MessagesManager.InsertLogMessage(this, MessageFactoryType.NFe, StatusMessages.Failure, retConsult.cStat);
+                    MessagesManager.InsertLogMessage(this, MessageFactoryType.NFe, StatusMessages.Erro, retConsult.cStat);
                     log.DebugFormat("Retorno tolerado, reenfileirando processo {0} para tentativa posterior", processor.ProcessID);
 
                     MessagesManager.InsertLogMessage(this, Messages.ToleratedReturn);
@@ -290,7 +290,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // retConsult.cStat.
             string msg = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, string.Empty, false);
 
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, MessageFactoryType.NFe, StatusMessages.Failure, retConsult.cStat, sameTransactionMethods, msg);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, MessageFactoryType.NFe, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods, msg);
 
             var rejectXML = HelperXml.GetEntryDocumentRejectionXml(
                 processor.InputFileName, 
@@ -370,7 +370,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         private void InsertStatusAndMessages(List<DAOMethodInvocationItem> sameTransactionMethods, int cstat)
         {
 
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled, Messages.AuthorizedRequestCanc, StatusMessages.Sucess, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled, Messages.AuthorizedRequestCanc, StatusMessages.Sucesso, sameTransactionMethods);
             
             // OutOfDate is added only for that cStat, between the cancelled status and the two
             // confirmation statuses.

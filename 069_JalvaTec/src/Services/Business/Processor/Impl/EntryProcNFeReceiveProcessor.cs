@@ -135,7 +135,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryIgnored))
             {
                 log.DebugFormat("Documento {0} está com o status de ignorado e não pode ser reprocessado", processor.DocumentKey);
-                MessagesManager.AddLogMessage(this, Messages.DocumentHasStatusIgnoredCantReprocess, StatusMessages.Error, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, Messages.DocumentHasStatusIgnoredCantReprocess, StatusMessages.Erro, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { processor.ProcessID, NewProcessStatus.Processed }));
                 processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
             }
@@ -152,7 +152,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     if (!String.IsNullOrEmpty(legacyText) && (legacyText.IndexOf("<AutoRecebimento") != -1))
                     {
                         _createAutoValidation = true;
-                        MessagesManager.AddLogMessage(this, Messages.CreateAutomaticValidationEntry, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(this, Messages.CreateAutomaticValidationEntry, StatusMessages.Informativo, sameTransactionMethods);
                     }
                 }
 
@@ -213,7 +213,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         log.Debug("Consultando na SEFAZ o documento " + processor.DocumentKey + ".");
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            MessagesManager.AddLogMessage(processor, Messages.DocumentTryWebSearch, StatusMessages.Information, sameTransactionMethods);
+                            MessagesManager.AddLogMessage(processor, Messages.DocumentTryWebSearch, StatusMessages.Informativo, sameTransactionMethods);
 
                         retConsult = null;
                         retConsult = WSEntryHelper.GetRetConsultWithSVRSFallback(processor, log, connection);
@@ -315,7 +315,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // text taken from 100.
                 if (_entryJob.XMLConfig.IgnoreCstat217 && retConsult.cStat.IsIn(217, 526))
                 {
-                    MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Error, retConsult.cStat, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
 
                     var cStat = Extension.FindElement(XDocument.Parse(process.Document), "cStat");
 
@@ -341,14 +341,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         log.DebugFormat($"Documento {processor.DocumentKey} não possui valor de digVal no proc");
 
-                        MessagesManager.AddLogMessage(processor, Messages.DocumentDigestValueIsNotFound, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, Messages.DocumentDigestValueIsNotFound, StatusMessages.Informativo, sameTransactionMethods);
                     }
 
                     if (string.IsNullOrEmpty(retConsult.digVal))
                     {
                         log.Debug("XML de retorno da consulta não possui valor de digVal");
 
-                        MessagesManager.AddLogMessage(processor, Messages.ConsultDigestValueIsNotFound, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, Messages.ConsultDigestValueIsNotFound, StatusMessages.Informativo, sameTransactionMethods);
                     }
 
                     // Digests are compared only when both are present, as an exact string match. A
@@ -367,7 +367,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             {
                                 log.DebugFormat("digVal documento {0} diverge do digVal da consulta {1}", processor.digValDoc, retConsult.digVal);
 
-                                MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, Messages.DivergenceInTheDocumentDigestValue, StatusMessages.Error, sameTransactionMethods);
+                                MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, Messages.DivergenceInTheDocumentDigestValue, StatusMessages.Erro, sameTransactionMethods);
 
                                 // CreateIntegrationRejectProcess also inserts Rejected statistics,
                                 // so both branches count the rejection once.
@@ -542,7 +542,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 process.ProcessorType = ProcessorEnum.EntrySendAuditorNFeProcNFe;
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, new object[] { process }));
-                MessagesManager.AddLogMessage(processor, Messages.CreatedProcessForSendToAuditorNFe, StatusMessages.Information, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, Messages.CreatedProcessForSendToAuditorNFe, StatusMessages.Informativo, sameTransactionMethods);
             }
         }
 
@@ -655,7 +655,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         {
             var messageComplement = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo);
 
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, MessageFactoryType.NFe, StatusMessages.Error,
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, MessageFactoryType.NFe, StatusMessages.Erro,
                 retConsult.cStat, sameTransactionMethods, messageComplement);
 
             if (_entryJob.UseErrorIntegration)
@@ -672,7 +672,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 if (dontIntegrateTransferDocuments)
                 {
                     MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                        LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentCantBeIntegrated, StatusMessages.Information, sameTransactionMethods);
+                        LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentCantBeIntegrated, StatusMessages.Informativo, sameTransactionMethods);
 
                     log.DebugFormat($"Documento de transferência, não será criado processo de integração de rejeição para o documento {processor.DocumentKey}");
                 }
@@ -701,7 +701,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             if (_entryJob.XMLConfig.PrintEntryDocuments) CreateFormsProcess(sameTransactionMethods);
 
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, MessageFactoryType.NFe, StatusMessages.Error, retConsult.cStat, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, MessageFactoryType.NFe, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
 
             if (_entryJob.XMLConfig.DontIntegrateTransferDocuments) dontIntegrateTransferDocuments = VerifyTransferDocument();
 
@@ -714,7 +714,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (dontIntegrateTransferDocuments)
             {
                 MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                    LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentCantBeIntegrated, StatusMessages.Information, sameTransactionMethods);
+                    LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentCantBeIntegrated, StatusMessages.Informativo, sameTransactionMethods);
 
                 log.DebugFormat($"Documento de transferência, não será criado processo de integração para o documento {processor.DocumentKey}");
             }
@@ -732,14 +732,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 if (hasEPECEvent) MessagesManager.InsertLogStatus(0, processor.LogDocID, LogDocumentStatusEnum.NFeEPEC);
 
-                MessagesManager.AddLogMessage(processor, Messages.DocumentWasAuthorized, StatusMessages.Information, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, Messages.DocumentWasAuthorized, StatusMessages.Informativo, sameTransactionMethods);
 
                 // An authorized document waits for confirmation unless both SendImmediatelyToCold
                 // and SendImmediatelyToERP are set.
                 if (!_entryJob.XMLConfig.SendImmediatelyToCold || !_entryJob.XMLConfig.SendImmediatelyToERP)
                 {
                     MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                        LogDocumentStatusEnum.EntryWaitingConfirmation, Messages.AuthorizedDocumentIsWaitingForConfirmation, StatusMessages.Information, sameTransactionMethods);
+                        LogDocumentStatusEnum.EntryWaitingConfirmation, Messages.AuthorizedDocumentIsWaitingForConfirmation, StatusMessages.Informativo, sameTransactionMethods);
                 }
                 else
                 {
@@ -758,7 +758,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
                 MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                    LogDocumentStatusEnum.EntryCancelled, Messages.DocumentCancelled, StatusMessages.Information, sameTransactionMethods);
+                    LogDocumentStatusEnum.EntryCancelled, Messages.DocumentCancelled, StatusMessages.Informativo, sameTransactionMethods);
 
                 if (status == cStats.CanceletOutOfDate) MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelledOutOfDate, sameTransactionMethods);
             }
@@ -837,7 +837,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // Marking the log document deletable is a direct write, outside the batch.
                     processor.LogDocumentService.SetAllowDelete(processor.LogDocID, true);
                     MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                        LogDocumentStatusEnum.TransferDocumentDontInsertInCold, Messages.TransferDocumentCantBeInsertedInCold, StatusMessages.Information, sameTransactionMethods);
+                        LogDocumentStatusEnum.TransferDocumentDontInsertInCold, Messages.TransferDocumentCantBeInsertedInCold, StatusMessages.Informativo, sameTransactionMethods);
 
                     log.DebugFormat($"Documento de transferência, não será criado processo para o Cold para o documento {processor.DocumentKey}");
                 }
@@ -867,7 +867,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (dontIntegrateInERP)
             {
                 MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                    LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentCantBeIntegrated, StatusMessages.Information, sameTransactionMethods);
+                    LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentCantBeIntegrated, StatusMessages.Informativo, sameTransactionMethods);
 
                 log.DebugFormat("Documento de transferência, não será criado processo de integração Proc para o documento " + processor.DocumentKey);
             }

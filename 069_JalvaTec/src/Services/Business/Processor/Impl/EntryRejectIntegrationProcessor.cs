@@ -36,7 +36,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 this.processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Processed);
                 // The success message is written only when a log document exists for this process.
                 if(this.processor.LogDocID > 0)
-                    MessagesManager.InsertLogMessage(this.processor, Messages.N099, StatusMessages.Success);
+                    MessagesManager.InsertLogMessage(this.processor, Messages.N099, StatusMessages.Sucesso);
             }
             catch (DataBaseException dbe)
             {
@@ -50,7 +50,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 // Any other failure is logged as an N099 error and wrapped in EntryException, the
                 // only type Recovery acts on.
-                MessagesManager.InsertLogMessage(this.processor, Messages.N099, StatusMessages.Error);
+                MessagesManager.InsertLogMessage(this.processor, Messages.N099, StatusMessages.Erro);
                 string msg = string.Format("Erro disparando integração de rejeição para o documento {0} processo {1}", processor.DocumentKey, processor.ProcessID);
                 log.Error(msg);
                 throw new EntryException(msg, e);

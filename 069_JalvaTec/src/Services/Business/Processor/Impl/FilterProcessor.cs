@@ -232,7 +232,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, integrationProcessor, NewProcessStatus.NotProcessed);
 
-                MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.EventRegisteredError, StatusMessages.Error, null);
+                MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.EventRegisteredError, StatusMessages.Erro, null);
 
                 return false;
             }
@@ -276,7 +276,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de {0} do arquivo {1} será bloqueado devido o documento já estar cancelado, ou encerrado{2}.", eventProcessType, _filterProcessor.InputFileName, errodoc);
                     ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, ProcessorEnum.IntegrationEventRule30, NewProcessStatus.NotProcessed);
 
-                    MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.EventMDFError, StatusMessages.Error, MessageType.InfringementOfRule, null);
+                    MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.EventMDFError, StatusMessages.Erro, MessageType.InfringementOfRule, null);
                     return false;
                 }
             }
@@ -333,7 +333,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, integrationProcessor, NewProcessStatus.NotProcessed);
 
-                MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.EventEventSequentialNumberError, StatusMessages.Error, MessageType.InfringementOfRule, null);
+                MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.EventEventSequentialNumberError, StatusMessages.Erro, MessageType.InfringementOfRule, null);
                 return false;
             }
 
@@ -568,7 +568,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             {
                                 _filterProcessor.LogDocumentService.SetDocumentStatus(process.LogDocId, LogDocumentPendingStatusEnum.Finalized);
                             }
-                            MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.DocumentBlocked, StatusMessages.Error);
+                            MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.DocumentBlocked, StatusMessages.Erro);
 
                             // Outside the central ambient the Blocked and BlockedDocumentKey
                             // statuses are recorded. The second one is what removes this document
@@ -1041,9 +1041,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (process.ProcessorType.IsEqualsAny(ProcessorEnum.NFeEvent,
                                                               ProcessorEnum.CTeEvent,
                                                               ProcessorEnum.MDFeEvent) && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.BlockedDocumentInProcess, StatusMessages.Error, MessageType.InfringementOfRule, null);
+                            MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.BlockedDocumentInProcess, StatusMessages.Erro, MessageType.InfringementOfRule, null);
                         else
-                            MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.BlockedDocumentInProcess, StatusMessages.Error, null);
+                            MessagesManager.InsertLogMessage(_filterProcessID, process.LogDocId, Messages.BlockedDocumentInProcess, StatusMessages.Erro, null);
 
                         return false;
                     }
@@ -1324,7 +1324,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (process.LogDocId > 0)
             {
                 _filterProcessor.LogDocumentService.SetDocumentStatus(process.LogDocId, LogDocumentPendingStatusEnum.Finalized);
-                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Blocked, Messages.BlockedLicense, StatusMessages.Error);
+                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Blocked, Messages.BlockedLicense, StatusMessages.Erro);
             }
 
             ProcessorEnum sendIntegrationProcessor = ProcessorEnum.IntegrationLicenseRejectRule110;
@@ -1345,7 +1345,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (process.LogDocId > 0)
             {
                 _filterProcessor.LogDocumentService.SetDocumentStatus(process.LogDocId, LogDocumentPendingStatusEnum.Finalized);
-                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Blocked, Messages.RequestRefused, StatusMessages.Error);
+                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Blocked, Messages.RequestRefused, StatusMessages.Erro);
             }
 
             ProcessorEnum sendIntegrationProcessor = ProcessorEnum.IntegrationLicenseRejectRule56;
@@ -1779,7 +1779,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 _log.DebugFormat("Evento sem hash da entrega e sem imagem {0}", process.DocumentKey);
                 VerifyEventProcessLogDocIdAndStatus(process, true);
-                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.EventWithoutHashAndImageError, StatusMessages.Error);
+                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.EventWithoutHashAndImageError, StatusMessages.Erro);
                 return false;
             }
         }

@@ -75,13 +75,13 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 try
                 {
                     SaveFileOnFolder(processor, processor.TorrelioJob.TORRELIOLinkComponent.OutputConnection);
-                    MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N139, StatusMessages.Success, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N139, StatusMessages.Sucesso, sameTransactionMethods);
                 }
                 catch(Exception ex)
                 {
                     // The error message is inserted at once because the collected batch never runs
                     // once this exception is rethrown.
-                    MessagesManager.InsertLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N139, StatusMessages.Error);
+                    MessagesManager.InsertLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N139, StatusMessages.Erro);
                     throw ex;
                 }
             }
@@ -90,11 +90,11 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 try
                 {
                     SaveFileOnDataBase(processor, processor.TorrelioJob.TORRELIOLinkComponent.OutputConnection);
-                    MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N140, StatusMessages.Success, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N140, StatusMessages.Sucesso, sameTransactionMethods);
                 }
                 catch (Exception ex)
                 {
-                    MessagesManager.InsertLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N140, StatusMessages.Error);
+                    MessagesManager.InsertLogMessageAndStatus(this, LogDocumentStatusEnum.Processed, Messages.N140, StatusMessages.Erro);
                     throw ex;
                 }
             }

@@ -168,7 +168,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				catch (Exception ex)
 				{
 					processor.IdentifyList.ForEach(key => {
-						MessagesManager.InsertLogMessage(processor.DicProcessors[key], JalvaTec.eFormsMessages.Messages.ERROR_IN_PROCESSING, StatusMessages.ERROR_AUTOMATIC);
+						MessagesManager.InsertLogMessage(processor.DicProcessors[key], JalvaTec.eFormsMessages.Messages.ERROR_IN_PROCESSING, StatusMessages.Erro);
 					});
 					processor.LastLogEntry = DateTime.Now;
 					log.ErrorFormat("Erro consultando resultado de processamento do lote {0} na URL {1}. Detalhes: {2}",
@@ -183,7 +183,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				{
 					log.DebugFormat("CSTAT tolerado");
 					string xMotivo = HelperXml.GetDynamicMessage(new MDFeSendFactory(), cstat, string.Empty, strRec);
-					processor.IdentifyList.ForEach(key => MessagesManager.InsertLogMessage(processor.DicProcessors[key], JalvaTec.eFormsMessages.MessageFactoryType.MDFe, StatusMessages.ERROR_AUTOMATIC, cstat, xMotivo));
+					processor.IdentifyList.ForEach(key => MessagesManager.InsertLogMessage(processor.DicProcessors[key], JalvaTec.eFormsMessages.MessageFactoryType.MDFe, StatusMessages.Erro, cstat, xMotivo));
 					HelperXml.FreeMemory(new List<IProcessor>(processor.DicProcessors.Values));
 
 					int timeOut = ((TorrelioMDFeJobVO)processor.TorrelioJob).ReturnReceiptTimeout > 0 ? ((TorrelioMDFeJobVO)processor.TorrelioJob).ReturnReceiptTimeout + 1 : 20;
@@ -326,8 +326,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Saida, processor.TorrelioJob, connection.AmbientType, -1);
 				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertOrUpdateStatisticsItem, statItem));
 
-				MessagesManager.AddLogMessage(recProcessor, JalvaTec.eFormsMessages.Messages.SUCESS, StatusMessages.OK, sameTransactionMethods);
-				MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.ERROR_AUTOMATIC, cstat, sameTransactionMethods, msgDescription);
+				MessagesManager.AddLogMessage(recProcessor, JalvaTec.eFormsMessages.Messages.SUCESS, StatusMessages.Sucesso, sameTransactionMethods);
+				MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.Erro, cstat, sameTransactionMethods, msgDescription);
 
 				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, recProcessor.ProcessorData.LogDocID,
 						JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized));
@@ -460,8 +460,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             strLoteTmp = strLoteTmp.Replace(strXML, string.Empty);
 
 							MessagesManager.AddLogMessageAndStatus(p, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.SchemaFail, JalvaTec.eFormsMessages.MessageFactoryType.MDFe,
-								JalvaTec.eFormsMessages.Messages.ERROR_IN_SCHEMA_XML, StatusMessages.ERROR_AUTOMATIC, cStat, sameTransactionMethods);
-							MessagesManager.AddLogMessage(p, MessageFactoryType.MDFe, StatusMessages.ERROR_AUTOMATIC, cStat, sameTransactionMethods);
+								JalvaTec.eFormsMessages.Messages.ERROR_IN_SCHEMA_XML, StatusMessages.Erro, cStat, sameTransactionMethods);
+							MessagesManager.AddLogMessage(p, MessageFactoryType.MDFe, StatusMessages.Erro, cStat, sameTransactionMethods);
 							CreateERPIntegrationProcessForSchemaFail(key, p, sameTransactionMethods);
 							sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, p.ProcessorData.LogDocID,
 								JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized));
@@ -490,8 +490,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						strLoteTmp = strLoteTmp.Replace(strXML, string.Empty);
 
 						MessagesManager.AddLogMessageAndStatus(p, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.SchemaFail, MessageFactoryType.MDFe,
-							JalvaTec.eFormsMessages.Messages.ERROR_IN_SCHEMA_XML, StatusMessages.ERROR_AUTOMATIC, cStat, sameTransactionMethods);
-						MessagesManager.AddLogMessage(p, MessageFactoryType.MDFe, StatusMessages.ERROR_AUTOMATIC, cStat, sameTransactionMethods);
+							JalvaTec.eFormsMessages.Messages.ERROR_IN_SCHEMA_XML, StatusMessages.Erro, cStat, sameTransactionMethods);
+						MessagesManager.AddLogMessage(p, MessageFactoryType.MDFe, StatusMessages.Erro, cStat, sameTransactionMethods);
 						CreateERPIntegrationProcessForSchemaFail(key, p, sameTransactionMethods);
 						sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, p.ProcessorData.LogDocID,
 								JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized));
@@ -628,7 +628,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
 				if (cStat.Equals(204) && !ldseList.Contains(JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Authorized))
 				{
-					MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Duplicated, MessageFactoryType.MDFe, StatusMessages.SUCESS, cStat, sameTransactionMethods, xMotivoTratado);
+					MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Duplicated, MessageFactoryType.MDFe, StatusMessages.Sucesso, cStat, sameTransactionMethods, xMotivoTratado);
 					string dadosConsulta = string.Empty;
                     if (JalvaTec.Services.Util.GeneralSettings.Instance.GeneralSettingsConfig != null && JalvaTec.Services.Util.GeneralSettings.Instance.GeneralSettingsConfig.UseEformsDocSearch)
                     {
@@ -675,10 +675,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					else
 					{
 						if (!string.IsNullOrEmpty(dadosConsulta))
-							MessagesManager.AddLogMessage(recProcessor, MessageFactoryType.MDFe, StatusMessages.SUCESS, int.Parse(xmlManip.TagSeek(dadosConsulta, "cStat")), sameTransactionMethods);
+							MessagesManager.AddLogMessage(recProcessor, MessageFactoryType.MDFe, StatusMessages.Sucesso, int.Parse(xmlManip.TagSeek(dadosConsulta, "cStat")), sameTransactionMethods);
 
 						else
-							MessagesManager.AddLogMessage(recProcessor, JalvaTec.eFormsMessages.Messages.INVALID_SERVER_RETURN, StatusMessages.ERROR_AUTOMATIC, sameTransactionMethods);
+							MessagesManager.AddLogMessage(recProcessor, JalvaTec.eFormsMessages.Messages.INVALID_SERVER_RETURN, StatusMessages.Erro, sameTransactionMethods);
 					}
 
 					Thread.Sleep(10);
@@ -711,7 +711,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
 
 
-					MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Authorized, MessageFactoryType.MDFe, StatusMessages.SUCESS, cStat, sameTransactionMethods, xMotivoTratado);
+					MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Authorized, MessageFactoryType.MDFe, StatusMessages.Sucesso, cStat, sameTransactionMethods, xMotivoTratado);
 					ERPManager.CreateIntegrationProcess(recProcessor.ProcessorData, ProcessorEnum.IntegrationSendFromSendProcessRetXml, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
 					StatisticsItemVO statItem = new StatisticsItemVO(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatus.Authorized, false, 
@@ -728,7 +728,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					{
 						if (process.ExtraDoc.Contains("<BloquearImpressao"))
 						{
-							MessagesManager.InsertLogMessageAndStatus(process.ProcessID, process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP, Messages.BLOCK_PRINT_BY_ERP, StatusMessages.OK);
+							MessagesManager.InsertLogMessageAndStatus(process.ProcessID, process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP, Messages.BLOCK_PRINT_BY_ERP, StatusMessages.Sucesso);
 							naoImprimir = true;
 							log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", process.DocumentKey);
 						}
@@ -825,7 +825,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					}
 					else
 					{
-						MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.SUCESS,
+						MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.Sucesso,
 							cStat, sameTransactionMethods, xMotivoTratado);
 						ERPManager.CreateIntegrationProcess(recProcessor.ProcessorData, ProcessorEnum.IntegrationSendRejected, sameTransactionMethods, NewProcessStatus.NotProcessed);
 					}
@@ -926,7 +926,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					log.DebugFormat("Documento {0} não estava presente no retorno da recepção", key);
 					IProcessor recProcessor = processor.DicProcessors[key];
 
-					MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, Messages.TORRELIO_NOT_PRESENT_ON_LOT, StatusMessages.ERROR_AUTOMATIC, 999, sameTransactionMethods);
+					MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, Messages.TORRELIO_NOT_PRESENT_ON_LOT, StatusMessages.Erro, 999, sameTransactionMethods);
 					sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, recProcessor.ProcessorData.LogDocID,
 						JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized));
 

@@ -180,7 +180,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                             ProcessManager.CreateConsultProcess(processor.ProcessorData, ProcessorEnum.MDFeConsult, "1", sameTransactionMethods);
 
-                            MessagesManager.AddLogMessage(processor, Messages.IESincronizacaoDescricao, StatusMessages.Error, sameTransactionMethods);
+                            MessagesManager.AddLogMessage(processor, Messages.IESincronizacaoDescricao, StatusMessages.Erro, sameTransactionMethods);
 
                             processor.ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
 
@@ -242,9 +242,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         // Only a missing contingency serie also sets the document status to
                         // Blocked. The other rules only add the message.
                         if (errorResult == ProcessorEnum.IntegrationSendRule16)
-                            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Blocked, messageResult, StatusMessages.Error, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Blocked, messageResult, StatusMessages.Erro, sameTransactionMethods);
                         else
-                            MessagesManager.AddLogMessage(processor, messageResult, StatusMessages.Error, sameTransactionMethods);
+                            MessagesManager.AddLogMessage(processor, messageResult, StatusMessages.Erro, sameTransactionMethods);
 
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, procVO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, procVO.ProcessID, NewProcessStatus.Error));
@@ -347,7 +347,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 if (!string.IsNullOrWhiteSpace(xmlModalMDFe) && SchemaValidationManager.GetInstance().ValidateSchema(path, xmlModalMDFe, schemaFile, null))
                 {
                     log.DebugFormat("Documento {0} com schema válido", processor.ProcessorData.DocumentKey);
-                    MessagesManager.InsertLogMessage(processor, Messages.SchemaValidadoComSucesso, StatusMessages.Ok);
+                    MessagesManager.InsertLogMessage(processor, Messages.SchemaValidadoComSucesso, StatusMessages.Sucesso);
 
                     schemaValido = true;
                 }
@@ -356,8 +356,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     int messageId = 215;
 
                     log.DebugFormat("Documento {0} com schema inválido", processor.ProcessorData.DocumentKey);
-                    MessagesManager.InsertLogMessage(processor, Messages.MSG22, StatusMessages.Error);
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.MDFe, StatusMessages.Error, messageId, sameTransactionMethods);
+                    MessagesManager.InsertLogMessage(processor, Messages.MSG22, StatusMessages.Erro);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.MDFe, StatusMessages.Erro, messageId, sameTransactionMethods);
 
                     CreateERPIntegrationProcessForSchemaFail(processor, sameTransactionMethods, log);
 
@@ -374,7 +374,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 int messageId = 215;
 
                 log.DebugFormat("Documento {0} com schema inválido", processor.ProcessorData.DocumentKey);
-                MessagesManager.InsertLogMessage(processor, Messages.MSG22, StatusMessages.Error);
+                MessagesManager.InsertLogMessage(processor, Messages.MSG22, StatusMessages.Erro);
 
                 string description = string.Empty;
                 XmlValidation validator = new XmlNFeEventValidation();
@@ -396,7 +396,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     description = ex.Message;
                 }
 
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.MDFe, StatusMessages.Error, messageId, sameTransactionMethods, description);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.MDFe, StatusMessages.Erro, messageId, sameTransactionMethods, description);
 
                 CreateERPIntegrationProcessForSchemaFail(processor, sameTransactionMethods, log);
 
@@ -508,7 +508,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (processor.ProcessorData.AddDataXml.InvariantContains("<BloquearImpressao"))
             {
                 _log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", processor.ProcessorData.DocumentKey);
-                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.TE_ERP_048, StatusMessages.Ok);
+                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.TE_ERP_048, StatusMessages.Sucesso);
                 return;
             }
 
@@ -538,7 +538,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 if (newProcVO == null)
                     return;
 
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInMDFeContingency, Messages.RecebimentoSucessoDescricao, StatusMessages.Ok, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInMDFeContingency, Messages.RecebimentoSucessoDescricao, StatusMessages.Sucesso, sameTransactionMethods);
 
                 NewProcessVO newProc = ReceiveManager.GetNewProcessVO(formsConnection, ProcessorEnum.FormsSend, processor);
                 // The print job's file name keeps the base name with "-imp.xml" added. For
@@ -611,7 +611,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     if (newProcVO == null)
                         return;
 
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.TE_ERP_016, StatusMessages.Ok, sameTransactionMethods, null);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.TE_ERP_016, StatusMessages.Sucesso, sameTransactionMethods, null);
 
                     NewProcessVO newProc = ReceiveManager.GetNewProcessVO(formsConnection, ProcessorEnum.FormsSend, processor);
                     newProc.InputFileName = Path.GetFileNameWithoutExtension(newProc.InputFileName) + "-imp.xml";

@@ -147,7 +147,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     string msgIntegracao = MessageFactory.NFe.GetMessage(215)
                         + " (Elemento inválido " + xMotivoInut + " " + xMotivoCanc + ")";
-                    MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.SEFAZ, StatusMessages.Validation, (int)Messages.RE30, sameTransactionMethods, null, MessageType.Error);
+                    MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.Cstat, StatusMessages.Validation, (int)Messages.RE30, sameTransactionMethods, null, MessageType.Error);
                     MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.NFe, StatusMessages.Validation, 215, sameTransactionMethods, msgIntegracao);
                     MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, 215, sameTransactionMethods, MessageFactoryType.NFe);
                     ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationSendSchemaFail, sameTransactionMethods);

@@ -198,11 +198,11 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                        LogDocumentStatusEnum.Failed, MessageFactoryType.NFe, StatusMessages.Error, -1,
+                        LogDocumentStatusEnum.Failed, MessageFactoryType.NFe, StatusMessages.Erro, -1,
                         Messages.DOCUMENT_CURRENTLY_DENIED.GetHashCode(), sameTransactionMethods);
                 else
                     MessagesManager.AddLogMessage(processor, Messages.OPERATION_NOT_AUTHORIZED,
-                        StatusMessages.Error, sameTransactionMethods);
+                        StatusMessages.Erro, sameTransactionMethods);
 
                 // With this job flag set, a consult process is queued and the status changes are
                 // handed to it. Otherwise an IntegrationCancelRule15 integration is created and
@@ -332,7 +332,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             logger.DebugFormat("Solicitando cancelamento do documento {0}", key);
             MessagesManager.InsertLogMessage(this, Messages.REQUESTED_CANCELLATION,
-              StatusMessages.Succes, null);
+              StatusMessages.Sucesso, null);
 
             var retornoxml = string.Empty;
             int retcStat;
@@ -375,7 +375,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // not a number. The generated 999 XML is used in its place.
                 WSNFeManager.VerifyTimeoutExceptionAlert(ex, "cancelamento", connection);
                 logger.ErrorFormat("Erro solicitando cancelamento do documento {0} - Detalhes {1}", key, JalvaTec.Services.Util.HelperXml.FormatExceptionMsg(ex));
-                MessagesManager.InsertLogMessage(this, Messages.SEND_WS_ERROR, StatusMessages.Error, null);
+                MessagesManager.InsertLogMessage(this, Messages.SEND_WS_ERROR, StatusMessages.Erro, null);
                 retcStat = 999;
                 retornoxml = HelperXml.GetCancelXmlERP(key, retcStat, DocumentType.NFe, connection.CabCanceling, connection.ambientType.ToString());
             }
@@ -440,18 +440,18 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // including 999 and any value left over from the 218/420 replacement.
             if (retcStat != 101 && retcStat != 151)
             {
-                MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Error, retcStat, sameTransactionMethods, descMsg);
+                MessagesManager.AddLogMessage(this, MessageFactoryType.NFe, StatusMessages.Erro, retcStat, sameTransactionMethods, descMsg);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Error));
                 
                 // In the central environment the status is RejectedEvent. Elsewhere it is
                 // Rejected.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.RejectedEvent,
-                        MessageFactoryType.NFe, Messages.OC_ERROR, StatusMessages.Error, retcStat,
+                        MessageFactoryType.NFe, Messages.OC_ERROR, StatusMessages.Erro, retcStat,
                         sameTransactionMethods, descMsg);
                 else
                     MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Rejected,
-                        MessageFactoryType.NFe, Messages.OC_ERROR, StatusMessages.Error, retcStat,
+                        MessageFactoryType.NFe, Messages.OC_ERROR, StatusMessages.Erro, retcStat,
                         sameTransactionMethods, descMsg);
 
                 ERPManager.CreateIntegrationProcess(processor,
@@ -481,7 +481,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcess, _sendProcess));
                     }
 
-                    MessagesManager.AddLogMessageAndStatus(_sendProcess.ProcessID, _sendProcess.LogDocId, LogDocumentStatusEnum.Authorized, MessageFactoryType.NFe, StatusMessages.Succes, 100, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(_sendProcess.ProcessID, _sendProcess.LogDocId, LogDocumentStatusEnum.Authorized, MessageFactoryType.NFe, StatusMessages.Sucesso, 100, sameTransactionMethods);
                     
                     // A cold authorization process is created for each ColdPersist link, unless
                     // the document already has the Colded status.
@@ -552,9 +552,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcess, currentProcess));
 
-                MessagesManager.AddLogMessage(this, Messages.PROCESSING_FINISH, StatusMessages.Succes, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, Messages.PROCESSING_FINISH, StatusMessages.Sucesso, sameTransactionMethods);
                 MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Cancelled, MessageFactoryType.NFe,
-                    StatusMessages.Succes, retcStat, sameTransactionMethods, descMsg);
+                    StatusMessages.Sucesso, retcStat, sameTransactionMethods, descMsg);
 
                 ERPManager.CreateIntegrationProcess(processor,
                     ProcessorEnum.IntegrationCancelFromCancelProcessRetXml,
@@ -671,7 +671,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus,
                                                       processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.CancelAborted, Messages.OPERATION_NOT_AUTHORIZED, StatusMessages.Succes, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.CancelAborted, Messages.OPERATION_NOT_AUTHORIZED, StatusMessages.Sucesso, sameTransactionMethods);
 
             ERPManager.CreateIntegrationProcess(processor,
                     ProcessorEnum.IntegrationCancelRule1,
@@ -699,11 +699,11 @@ namespace JalvaTec.Services.Business.Processor.Impl
             logger.DebugFormat("Finalizando processo de cancelamento {0} do documento {1} - cStat {2}", processor.ProcessID, processor.DocumentKey, cStat);
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.RejectedEvent,
-                    MessageFactoryType.NFe, StatusMessages.Error, cStat,
+                    MessageFactoryType.NFe, StatusMessages.Erro, cStat,
                     sameTransactionMethods);
             else
                 MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Rejected,
-                    MessageFactoryType.NFe, StatusMessages.Error, cStat,
+                    MessageFactoryType.NFe, StatusMessages.Erro, cStat,
                     sameTransactionMethods);
 
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus,
@@ -740,7 +740,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                                       processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
 
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING, StatusMessages.Error, 999, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING, StatusMessages.Erro, 999, sameTransactionMethods);
 
             ERPManager.CreateIntegrationProcess(processor,
                     ProcessorEnum.IntegrationCancelSpecificCStat,
@@ -763,7 +763,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                                       processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
 
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND, StatusMessages.Error, 297, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND, StatusMessages.Erro, 297, sameTransactionMethods);
 
             ERPManager.CreateIntegrationProcess(processor,
                     ProcessorEnum.IntegrationCancelRule46,

@@ -218,7 +218,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.InsertLogMessage(
                         this.processor,
                         Messages.NFE_CENTRAL_CONSULTA_SUCESSO,
-                        StatusMessages.Sucess);
+                        StatusMessages.Sucesso);
 
                 this.processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Processed);
             }
@@ -231,7 +231,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.InsertLogMessage(
                         this.processor,
                         Messages.NFE_CENTRAL_CONSULTA_ERRO,
-                        StatusMessages.Error);
+                        StatusMessages.Erro);
             }
         }
 

@@ -235,9 +235,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                         //Antigo mecanismo de atualização de mensagem durante timeout.
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            MessagesManager.InsertLogMessage(recProcessor, Messages.NFeCentralRetryConnectionReceipt, StatusMessages.Error);
+                            MessagesManager.InsertLogMessage(recProcessor, Messages.NFeCentralRetryConnectionReceipt, StatusMessages.Erro);
                         else
-                            MessagesManager.InsertLogMessage(recProcessor, Messages.NFeRetryConnectionReceipt, StatusMessages.Error);
+                            MessagesManager.InsertLogMessage(recProcessor, Messages.NFeRetryConnectionReceipt, StatusMessages.Erro);
                     });
 
                     processor.LastLogEntry = DateTime.Now;
@@ -274,7 +274,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     processor.IdentifyList.ForEach(delegate (String key)
                     {
                         IProcessor recProcessor = processor.DicProcessors[key];
-                        MessagesManager.InsertLogMessage(recProcessor, MessageFactoryType.NFe, StatusMessages.Error, cstat, xMotivo);
+                        MessagesManager.InsertLogMessage(recProcessor, MessageFactoryType.NFe, StatusMessages.Erro, cstat, xMotivo);
                     });
 
                     //Liberação de variavel para não estourar o limite de memória
@@ -423,7 +423,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     IProcessor recProcessor = processor.DicProcessors[key];
 
                     //Mensagens de sucesso apresentadas na sefaz no ret rep
-                    MessagesManager.InsertLogMessage(recProcessor, MessageFactoryType.Unknown, StatusMessages.Success, MessageType.Success, globalSefazMessageCode, globalSefazMessage);
+                    MessagesManager.InsertLogMessage(recProcessor, MessageFactoryType.Unknown, StatusMessages.Sucesso, MessageType.Success, globalSefazMessageCode, globalSefazMessage);
                 });
             }
         }
@@ -450,7 +450,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 IProcessor recProcessor = processor.DicProcessors[key];
 
                 //Mensagens de sucesso apresentadas na sefaz no ret rep
-                MessagesManager.InsertLogMessage(recProcessor, MessageFactoryType.Unknown, StatusMessages.Success, MessageType.Success, sefazCodeMessage, sefazMessage);
+                MessagesManager.InsertLogMessage(recProcessor, MessageFactoryType.Unknown, StatusMessages.Sucesso, MessageType.Success, sefazCodeMessage, sefazMessage);
             }
         }
 
@@ -477,7 +477,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 MessagesManager.AddLogMessage(recProcessor, Messages.PreparingToSend, StatusMessages.Warning, sameTransactionMethods);
                 var logStatus = (LogDocumentStatusEnum)(cstat.GetHashCode().IsEqualsAny(215, 225) ? LogDocumentStatusEnum.SchemaFail : LogDocumentStatusEnum.Rejected);
 
-                MessagesManager.AddLogMessageAndStatus(recProcessor, logStatus, MessageFactoryType.NFe, StatusMessages.Error, cstat, sameTransactionMethods, msgDescription);
+                MessagesManager.AddLogMessageAndStatus(recProcessor, logStatus, MessageFactoryType.NFe, StatusMessages.Erro, cstat, sameTransactionMethods, msgDescription);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
                 var processStatus = (RegConfig.Instance.IsSELDERIX && GeneralSettings.Instance.FrontEndConfig.UseFrontEndSecondModel && GeneralSettings.Instance.FixableCstats.Any(x => x.FixableCstat == cstat.ToString()) ? NewProcessStatus.Deferred : NewProcessStatus.NotProcessed);
@@ -580,8 +580,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         resendLotXml = resendLotXml.Replace(lotNFeIndividual, string.Empty);
 
                         //A atualização do status também está na mesmaTransação, mas dentro da validação pelo fato de ter que inserir em mais de um lugar, caso rejeição de schema
-                        MessagesManager.AddLogMessageAndStatus(currentProcessor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.NFe, Messages.NFeInvalidSchemaSefaz, StatusMessages.Error, cStat, sameTransactionMethods);
-                        MessagesManager.AddLogMessage(currentProcessor, MessageFactoryType.NFe, StatusMessages.Error, cStat, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(currentProcessor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.NFe, Messages.NFeInvalidSchemaSefaz, StatusMessages.Erro, cStat, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(currentProcessor, MessageFactoryType.NFe, StatusMessages.Erro, cStat, sameTransactionMethods);
                         CreateERPIntegrationProcessForSchemaFail(currentProcessor, sameTransactionMethods, cStat);
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, currentProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
@@ -886,7 +886,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 if (isDenialMissingProt) //Consulta a nota na sefaz para pegar o retorno correto
                 {
-                    MessagesManager.InsertLogMessage(proc, MessageFactoryType.Unknown, StatusMessages.Error, Messages.NFeStatusProcessing_Deny_StatusExceptionMissingProt.GetHashCode());
+                    MessagesManager.InsertLogMessage(proc, MessageFactoryType.Unknown, StatusMessages.Erro, Messages.NFeStatusProcessing_Deny_StatusExceptionMissingProt.GetHashCode());
 
                     log.DebugFormat("Documento Denegado com protocolo não retornado pela SEFAZ, consultando status do documento " + xmlChNFe);
                     string strXmlConsult = ConsultDocument(xmlChNFe, proc);
@@ -969,9 +969,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         else if (string.IsNullOrEmpty(strXmlConsult))
                         {
                             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                                MessagesManager.AddLogMessage(proc, Messages.NFeCentralReConsultNotOk, StatusMessages.Error, sameTransactionMethods);
+                                MessagesManager.AddLogMessage(proc, Messages.NFeCentralReConsultNotOk, StatusMessages.Erro, sameTransactionMethods);
                             else
-                                MessagesManager.AddLogMessage(proc, Messages.NFeReConsultNotOk, StatusMessages.Error, sameTransactionMethods);
+                                MessagesManager.AddLogMessage(proc, Messages.NFeReConsultNotOk, StatusMessages.Erro, sameTransactionMethods);
                         }
 
                         Thread.Sleep(10);
@@ -1318,7 +1318,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 if (rejectedCount == GeneralSettings.Instance.AutomaticReprocessingConfig.NumberOfAttemptsEPEC)
                 {
                     log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
-                    MessagesManager.InsertLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.CompletedEPECSyncAttempts, Messages.CompletedEPECSyncAttempts, StatusMessages.Error);
+                    MessagesManager.InsertLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.CompletedEPECSyncAttempts, Messages.CompletedEPECSyncAttempts, StatusMessages.Erro);
                     ERPManager.CreateIntegrationProcess(recProcessor.ProcessorData, ProcessorEnum.IntegrationSendRejected, sameTransactionMethods, processStatus);
                 }
             }
@@ -1450,7 +1450,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     log.DebugFormat("Documento {0} não estava presente no retorno da recepção", key);
                     IProcessor recProcessor = processor.DicProcessors[key];
-                    MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.NFe, Messages.EDocumentNotFound, StatusMessages.Error, 999, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(recProcessor, LogDocumentStatusEnum.Rejected, MessageFactoryType.NFe, Messages.EDocumentNotFound, StatusMessages.Erro, 999, sameTransactionMethods);
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                     ERPManager.CreateIntegrationProcess(recProcessor.ProcessorData, ProcessorEnum.IntegrationSendRejected, sameTransactionMethods);
                 }

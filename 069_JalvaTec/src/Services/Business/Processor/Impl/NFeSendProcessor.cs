@@ -292,7 +292,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Error));
                 ProcessManager.CreateConsultProcess(sendProcessor.ProcessorData, ProcessorEnum.NFeConsult, "1", transactionMethods);
-                MessagesManager.AddLogMessage(sendProcessor, Messages.ReIntegrationOfAuthorizedNote, StatusMessages.WITH_ERROR, transactionMethods);
+                MessagesManager.AddLogMessage(sendProcessor, Messages.ReIntegrationOfAuthorizedNote, StatusMessages.Erro, transactionMethods);
                 sendProcessor.ProcessorData.ProcessService.InvokeDAOMethods(transactionMethods);
                 removeProcs.Add(processor.LogDocID);
                 // Everything for this document is committed and it is listed for removal before
@@ -408,9 +408,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
               // Only Rule16, a missing contingency series, also blocks the document. Other rules
               // only log the message.
               if (processorToExecute == ProcessorEnum.IntegrationSendRule16)
-                MessagesManager.AddLogMessageAndStatus(sendProcessor, LogDocumentStatusEnum.Blocked, messageToLog, StatusMessages.WITH_ERROR, transactionMethods);
+                MessagesManager.AddLogMessageAndStatus(sendProcessor, LogDocumentStatusEnum.Blocked, messageToLog, StatusMessages.Erro, transactionMethods);
               else
-                MessagesManager.AddLogMessage(sendProcessor, messageToLog, StatusMessages.WITH_ERROR, transactionMethods);
+                MessagesManager.AddLogMessage(sendProcessor, messageToLog, StatusMessages.Erro, transactionMethods);
 
               transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
               transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Error));
@@ -480,7 +480,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                   {
                     _log.DebugFormat("Não foi possível assinar o XML EPEC NFe do documento {0}", processor.DocumentKey);
                     MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected,
-                                                              MessageFactoryType.Platform, StatusMessages.WITH_ERROR, (int)Messages.CannottSubscribeEPECXML);
+                                                              MessageFactoryType.Platform, StatusMessages.Erro, (int)Messages.CannottSubscribeEPECXML);
                     transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
                     transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                     processor.ProcessService.InvokeDAOMethods(transactionMethods);
@@ -532,7 +532,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                   transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                   transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Error));
                   transactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, epecProcessVO.ProcessID, NewProcessStatus.Error));
-                  MessagesManager.InsertLogMessage(processor, Messages.InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules, StatusMessages.WITH_ERROR);
+                  MessagesManager.InsertLogMessage(processor, Messages.InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules, StatusMessages.Erro);
                   MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, 10, transactionMethods);
                   ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationSendRejected, transactionMethods);
                   processor.ProcessService.InvokeDAOMethods(transactionMethods);
@@ -549,7 +549,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                       // When printing is blocked for the job, the block is recorded instead of
                       // creating EPEC print processes.
-                      MessagesManager.AddLogMessageAndStatus(sendProcessor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.WITHOUT_ERROR, transactionMethods);
+                      MessagesManager.AddLogMessageAndStatus(sendProcessor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.Sucesso, transactionMethods);
                     }
                     else
                     {
@@ -583,7 +583,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                   }
 
                   // This is committed immediately, whether or not any print process was created.
-                  MessagesManager.InsertLogMessageAndStatus(sendProcessor, LogDocumentStatusEnum.EPECCreated, Messages.CreatedXMLContingencyEPECNDB, StatusMessages.WITHOUT_ERROR);
+                  MessagesManager.InsertLogMessageAndStatus(sendProcessor, LogDocumentStatusEnum.EPECCreated, Messages.CreatedXMLContingencyEPECNDB, StatusMessages.Sucesso);
                 }
               }
               else if (typeEmissionKeyPos35 == "4" && eventos.Contains(LogDocumentStatusEnum.EPECAuthorized))
@@ -682,7 +682,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
           var newProcessor = ProcessorFactory.Instance.CreateProcessor(ProcessorEnum.SendAuditorNFe, newProcessorVO);
 
           // Adiciona o log plataforma informando que a nota foi para o auditor NF-e
-          MessagesManager.InsertLogMessage(processor, Messages.NoteSentToAudit, StatusMessages.WITHOUT_ERROR);
+          MessagesManager.InsertLogMessage(processor, Messages.NoteSentToAudit, StatusMessages.Sucesso);
           _log.DebugFormat("Enfileirando processo de envio para o Auditor NF-e. Process: {0}", sendAuditorNFeProcess.ProcessID);
           processor.ProcessorData.QueueManager.AuditingQueue.Enqueue(newProcessor);
 
@@ -808,7 +808,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       if (SchemaValidationManager.GetInstance().ValidateSchema(schemaPath, xml, schemaName))
       {
         log.DebugFormat("Documento {0} com schema válido", processor.ProcessorData.DocumentKey);
-        MessagesManager.InsertLogMessage(processor, Messages.xmlSchemaValidate, StatusMessages.WITHOUT_ERROR);
+        MessagesManager.InsertLogMessage(processor, Messages.xmlSchemaValidate, StatusMessages.Sucesso);
         return true;
       }
 
@@ -816,7 +816,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       int cStat = (int)Messages.XMLDocumentWithErrorsOnSchema;
 
       log.DebugFormat("Documento {0} com schema inválido", processor.ProcessorData.DocumentKey);
-      MessagesManager.InsertLogMessage(processor, Messages.xmlSchemaValidate, StatusMessages.WITH_ERROR);
+      MessagesManager.InsertLogMessage(processor, Messages.xmlSchemaValidate, StatusMessages.Erro);
       string reason = string.Empty;
 
       XmlValidation xmlValidator = new XmlNFeEventValidation();
@@ -880,7 +880,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
       MessagesManager.AddLogMessageAndStatus(
           processor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.NFe,
-          StatusMessages.WITH_ERROR, (int)cStat, sameTransactionMethods, reason);
+          StatusMessages.Erro, (int)cStat, sameTransactionMethods, reason);
 
       CreateERPIntegrationProcessForSchemaFail(processor, sameTransactionMethods, cStat, log);
       sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
@@ -1013,7 +1013,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       {
         log.DebugFormat("Não será criado o XML de Evento EPEC para o documento {0}, pois não existe uma conexão de saída cadastrada para o Ambiente Nacional com os seguintes critérios: Versão do cabeçalho de eventos = {1}, Ambiente = {2}.",
                                                            processor.DocumentKey, nfeConnection.CabEvents, nfeConnection.ambientType);
-        MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, Messages.EpecRejectionConnectionNFeNationalEnvironment, StatusMessages.WITHOUT_ERROR, sameTransactionMethods);
+        MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, Messages.EpecRejectionConnectionNFeNationalEnvironment, StatusMessages.Sucesso, sameTransactionMethods);
         removeEpec = true;
       }
       else if (nfeJob.EventsExecutor == null)
@@ -1087,7 +1087,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       // #45624 - Para impressão de EPEC na ausência de autorização.
       if (!FSDAPrintBlockerManager.Instance.CanPrint(job.id))
       {
-        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.WITHOUT_ERROR, sameTransactionMethods);
+        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.Sucesso, sameTransactionMethods);
         return;
       }
 
@@ -1097,7 +1097,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       if (processor.ProcessorData.AddDataXml.InvariantContains("<BloquearImpressao"))
       {
         _log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", processor.ProcessorData.DocumentKey);
-        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.NoteNotWillPrintedERP, StatusMessages.WITHOUT_ERROR);
+        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.NoteNotWillPrintedERP, StatusMessages.Sucesso);
         return;
       }
 
@@ -1135,9 +1135,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
           return;
 
         if (tpEmis == "5")
-          MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFSDA, Messages.BaseDocumentQueueFSDAPrint, StatusMessages.WITHOUT_ERROR, sameTransactionMethods);
+          MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFSDA, Messages.BaseDocumentQueueFSDAPrint, StatusMessages.Sucesso, sameTransactionMethods);
         else
-          MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFS, Messages.BaseDocumentQueueFSPrint, StatusMessages.WITHOUT_ERROR, sameTransactionMethods);
+          MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFS, Messages.BaseDocumentQueueFSPrint, StatusMessages.Sucesso, sameTransactionMethods);
 
         // A contingency document still waiting for authorization has its awaiting integration
         // reset to NotProcessed.
@@ -1182,7 +1182,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       // #45624 - Para impressão de EPEC na ausência de autorização.
       if (!FSDAPrintBlockerManager.Instance.CanPrint(job.id))
       {
-        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.WITHOUT_ERROR, sameTransactionMethods);
+        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.DocumentFSDAPrintBlocked, StatusMessages.Sucesso, sameTransactionMethods);
         return;
       }
 
@@ -1213,7 +1213,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         if (newFormsProcessor == null)
           return;
 
-        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.BaseDocumentQueueReprint, StatusMessages.WITHOUT_ERROR, sameTransactionMethods);
+        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.BaseDocumentQueueReprint, StatusMessages.Sucesso, sameTransactionMethods);
         var newProcessVO = ReceiveManager.GetNewProcessVO(outputConnectionVO, ProcessorEnum.FormsSend, processor);
 
         newProcessVO.InputFileName = Path.GetFileNameWithoutExtension(newProcessVO.InputFileName) + "-imp.xml";

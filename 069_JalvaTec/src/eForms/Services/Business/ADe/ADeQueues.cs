@@ -192,7 +192,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
                             _log.DebugFormat("Enviando CT-e {0} ao WS de envio AD-e", processor.ProcessorData.DocumentKey);
                             // This message is inserted before the call, once per attempt. Every
                             // retry after a failure or offline wait adds another entry.
-                            MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.EntryToADeSent, eFormsMessages.StatusMessages.Success, null);
+                            MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.EntryToADeSent, eFormsMessages.StatusMessages.Sucesso, null);
                             // tpAmb "1" selects the production web service and its version. Any
                             // other value selects the homologation ones.
                             EnviADe enviADeService = WSADeManager.GetEnvio(((EntryProcessorVO)processor.ProcessorData).tpAmb == "1");
@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
                             if (status == "001")
                             {
                                 MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.SentToADe, sameTransactionMethods);
-                                MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.EntryToADeAuthorizedReceived, eFormsMessages.StatusMessages.Information, null);
+                                MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.EntryToADeAuthorizedReceived, eFormsMessages.StatusMessages.Informativo, null);
                                 // Registro do processo de consulta
                                 NewProcessVO cp = new NewProcessVO();
                                 cp.ProcessDataID = processor.ProcessorData.ProcessDataID;
@@ -279,7 +279,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
                                 MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, sameTransactionMethods);
                                 // Salvando a mensagem no banco de dados
                                 MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedByADe,
-                                    eFormsMessages.MessageFactoryType.SefazCTeAuthorizationRejection, eFormsMessages.StatusMessages.Information,
+                                    eFormsMessages.MessageFactoryType.CTe, eFormsMessages.StatusMessages.Informativo,
                                     int.Parse(status), sameTransactionMethods);
 
                                 // The ERP integration step is created only when the job enables
@@ -438,7 +438,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
 
                                 // Salvando a mensagem no banco de dados
                                 MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedByADe,
-                                    eFormsMessages.MessageFactoryType.SefazCTeAuthorizationRejection, eFormsMessages.StatusMessages.Information,
+                                    eFormsMessages.MessageFactoryType.CTe, eFormsMessages.StatusMessages.Informativo,
                                     int.Parse(status), sameTransactionMethods);
 
                                 if (_entryJob.XMLConfig.IntegrateADeReject)
@@ -553,7 +553,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
                             if (status == "000" || ((version == "3.00" || version == "4.00") && (status == "002" || status == "003")))
                             {
                                 MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnedByADe,
-                                    eFormsMessages.Messages.EntryReturnedByADe, eFormsMessages.StatusMessages.Information, sameTransactionMethods);
+                                    eFormsMessages.Messages.EntryReturnedByADe, eFormsMessages.StatusMessages.Informativo, sameTransactionMethods);
 
                                 // Indica que o retorno foi processado com sucesso e já pode ser processado outro retorno
                                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus,
@@ -573,7 +573,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
                                 MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, sameTransactionMethods);
                                 // Salvando a mensagem no banco de dados
                                 MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedByADe,
-                                    eFormsMessages.MessageFactoryType.ADeSingleAudit, eFormsMessages.Messages.ADeAuditSingleReject, eFormsMessages.StatusMessages.Information,
+                                    eFormsMessages.MessageFactoryType.ADe, eFormsMessages.Messages.ADeAuditSingleReject, eFormsMessages.StatusMessages.Informativo,
                                     int.Parse(status), sameTransactionMethods);
                                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus,
                                     processor.ProcessorData.LogDocID,

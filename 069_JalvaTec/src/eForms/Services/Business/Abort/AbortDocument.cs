@@ -176,7 +176,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
             {
                 if (processorType == ProcessorEnum.MDFeSend)
                 {
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Success);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Sucesso);
                     // Here true is passed where the automatic send path passes the job's reuse
                     // flag, together with the requested type and justification.
                     automateService.Insert(Cache.OutDocuments.OutCacheManager.Instance.ConnectorInstance.Id, processor.ProcessorData.ProcessDataID, true, automateType, xJust, false);
@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
                 }
                 else
                 {
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Success);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
                     // In the forced return path the process status and the MDFe control entry are
                     // left unchanged.
                     automateService.Insert(Cache.OutDocuments.OutCacheManager.Instance.ConnectorInstance.Id, processor.ProcessorData.ProcessDataID, true, automateType, xJust, false);
@@ -199,7 +199,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
 
         private static void AbortAndAutomateMDFeReturnDocument(IProcessor processor, ILog log, IAutomateService automateService, TORRELIOEletronicJobVO job, MDFeProcessorVO sendProcessor)
         {
-            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Success);
+            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
             // Removal from MdfeControlService happens only when no cancellation process is queued.
             if (job.AutomateCanInu)
             {
@@ -219,7 +219,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
 
         private static void AbortAndAutomateMDFeSendDocument(IProcessor processor, IAutomateService automateService, TORRELIOEletronicJobVO job, MDFeProcessorVO sendProcessor)
         {
-            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Success);
+            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Sucesso);
             // Unlike the NFe paths, MDFe send contingency depends only on this job flag, with no
             // check of allowed contingency modes.
             if (job.AutomateContingencyDocumentsGenerationSend)
@@ -248,13 +248,13 @@ namespace JalvaTec.eForms.Services.Business.Abort
                         if (!processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected))
                         {
                             log.Debug($"Inserindo mensagem e status de EPEC abortado para o processo {processor.ProcessorData.ProcessID} e logdocid {processor.ProcessorData.LogDocID}.");
-                            MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.EPECAborted, StatusMessages.Success);
+                            MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.EPECAborted, StatusMessages.Sucesso);
                             MessagesManager.InsertLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECAborted);
                         }
                     }
 
                     log.Debug($"Inserindo mensagem e status de envio abortado para o processo {processor.ProcessorData.ProcessID} e logdocid {processor.ProcessorData.LogDocID}.");
-                    MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Success);
+                    MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Sucesso);
                     MessagesManager.InsertLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.SendAborted);
                     // Here forceEpec comes from the abort request. The automatic paths always pass
                     // false.
@@ -265,7 +265,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
                 else
                 {
                     log.Debug($"Inserindo mensagem e status de retorno abortado para o processo {processor.ProcessorData.ProcessID} e logdocid {processor.ProcessorData.LogDocID}.");
-                    MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.NFeReturnAborted, StatusMessages.Success);
+                    MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.NFeReturnAborted, StatusMessages.Sucesso);
                     MessagesManager.InsertLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ReturnAborted);
                     automateService.Insert(Cache.OutDocuments.OutCacheManager.Instance.ConnectorInstance.Id, processor.ProcessorData.ProcessDataID, true, automateType, xJust, forceEpec);
                 }
@@ -289,23 +289,23 @@ namespace JalvaTec.eForms.Services.Business.Abort
                 {
                     if (!pro.LogDocumentService.HasStatus(pro.LogDocID, LogDocumentStatusEnum.EPECRejected))
                     {
-                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.EPECAborted, Messages.EPECAborted, StatusMessages.Success);
+                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.EPECAborted, Messages.EPECAborted, StatusMessages.Sucesso);
                     }
                 }
                 else
                 {
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Success);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Sucesso);
                 }
             }
             else
             {
-                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Success);
+                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
             }
         }
 
         private static void AbortAndAutomateReturnDocument(IProcessor processor, ProcessorEnum processorType, ILog log, IAutomateService automateService, TORRELIOEletronicJobVO job, TorrelioNfeJobVO nfeJob)
         {
-            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Success);
+            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
             // The values "6", "7" and "8" are the SVC emission types. Here cancellation uses the
             // SVC flag, and a contingency is generated only if FSDA or EPEC is enabled.
             if (processor.ProcessorData.TpEmis.IsIn("6", "7", "8"))
@@ -341,7 +341,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
             // SendAborted is written before the switch, so for EPEC the later EPECAborted becomes
             // the latest status. The check at the top of Abort reads the latest status, so keep
             // this order.
-            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Success);
+            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.SendAborted, Messages.TORRELIOFloatingDocumentAbort, StatusMessages.Sucesso);
             switch (processor.ProcessorData.TpEmis)
             {
                 case "4": //if EPEC
@@ -355,7 +355,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
                     if (nfeJob.AutomateAlternativeContingencyDocumentsGenerationEPEC && (nfeJob.UseSVC || nfeJob.UseFSDA))
                         automateService.Insert(Cache.OutDocuments.OutCacheManager.Instance.ConnectorInstance.Id, processor.ProcessorData.ProcessDataID, nfeJob.ReuseSerieAndNDocEPEC, 0, null, false);
                     if(!processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected))
-                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.EPECAborted, Messages.EPECAborted, StatusMessages.Success);
+                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.EPECAborted, Messages.EPECAborted, StatusMessages.Sucesso);
 
                     break;
                 case "6":

@@ -30,8 +30,8 @@ namespace JalvaTec.eForms.Services.Business.AuditorNFe
 
             if ((!(string.IsNullOrWhiteSpace(auditorNFeModelCriticVO) || auditorNFeModelCriticVO.Equals("0"))) || (!string.IsNullOrWhiteSpace(auditorNFeModelSugVO) && !auditorNFeModelSugVO.Equals("0")))
             {
-                MessagesManager.InsertLogStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, (int)eFormsMessages.Messages.AuditorNFeValidationResultWithIssues, InconsistencyStatus, eFormsMessages.MessageFactoryType.Normal);
-                MessagesManager.InsertLogMessage(ProcessorData.ProcessID, ProcessorData.LogDocID, eFormsMessages.Messages.AuditorNFeValidationResultWithIssues, eFormsMessages.StatusMessages.Error);
+                MessagesManager.InsertLogStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, (int)eFormsMessages.Messages.AuditorNFeValidationResultWithIssues, InconsistencyStatus, eFormsMessages.MessageFactoryType.Geral);
+                MessagesManager.InsertLogMessage(ProcessorData.ProcessID, ProcessorData.LogDocID, eFormsMessages.Messages.AuditorNFeValidationResultWithIssues, eFormsMessages.StatusMessages.Erro);
 
                 return true;
             }

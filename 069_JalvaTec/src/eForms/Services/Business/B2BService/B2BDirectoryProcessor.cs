@@ -105,7 +105,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                                         _log.ErrorFormat("Erro processando B2B em diretório para o documento {0}, processo {1} - Detalhes: {2}", process.DocumentKey, process.ProcessID, HelperXml.FormatExceptionMsg(ex));
                                         // On failure a generic log message is recorded and the
                                         // process status becomes Error.
-                                        MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.GenericMessage, StatusMessages.Error);
+                                        MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.GenericMessage, StatusMessages.Erro);
                                         _processService.SetProcessStatus(process.ProcessID, NewProcessStatus.Error);
                                     }
                                 });

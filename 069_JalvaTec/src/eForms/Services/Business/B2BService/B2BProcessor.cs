@@ -160,7 +160,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                                     // Any handler that throws ends here: NotForward is written to
                                     // the document log and the process is set to Error.
                                     _log.ErrorFormat("Erro processando B2B para o documento {0}, processo {1} - Detalhes: {2}", process.DocumentKey, process.ProcessID, ex.FormatExceptionMsg());
-                                    MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.NotForward, StatusMessages.Error);
+                                    MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.NotForward, StatusMessages.Erro);
                                     _processService.SetProcessStatus(process.ProcessID, NewProcessStatus.Error);
                                 }
                             });
@@ -234,7 +234,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                             catch (Exception ex)
                             {
                                 _log.ErrorFormat("Erro processando B2B de alerta para o processo {0} - Detalhes: {1}", process.ProcessID, ex.FormatExceptionMsg());
-                                MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.NotForward, StatusMessages.Error);
+                                MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.NotForward, StatusMessages.Erro);
                                 _processService.SetProcessStatus(process.ProcessID, NewProcessStatus.Error);
                             }
                         });
@@ -443,7 +443,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                                                     var error = $"Erro ao enviar o(s) documento(s) por email para o(s) endereço(s): {destEmail}";
                                                     foreach (var processNFe in processNFeList)
                                                     {
-                                                        MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Error, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Geral);
+                                                        MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Geral);
                                                     }
                                                     uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms B2B Service");
                                                     _log.ErrorFormat("Erro solicitando envio de e-mail B2B de boleto para o processo {0} - Detalhes: {1}", processId, ex.FormatExceptionMsg());
@@ -488,7 +488,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                             var error = $"Erro ao enviar B2B para o(s) e-mail(s): {FillDestEmail(sendingEmail, toCCEmail, "; ")}";
                             foreach (var processNFe in processNFeList)
                             {
-                                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Error, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Geral);
+                                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, JalvaTec.eFormsMessages.MessageFactoryType.T005, JalvaTec.eFormsMessages.StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.NotSend, error, JalvaTec.eFormsMessages.MessageType.Geral);
                             }
                             uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms B2B Service");
                         }
@@ -504,7 +504,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                     uUtil.WriteWarningOnEventViewer("E-mail para B2B inválido: " + destEMails, "JalvaTec eForms B2B Service");
                     foreach (var processNFe in processNFeList)
                     {
-                        MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.InvalidEmail, StatusMessages.Error);
+                        MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.InvalidEmail, StatusMessages.Erro);
                     }
                     _log.DebugFormat("Finalizando o processo {0} com erro na base devido ao e-mail inválido {1}", processId, destEMails);
                     _processService.SetProcessStatus(processId, NewProcessStatus.Error);
@@ -963,7 +963,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         else
                         {
                             uUtil.WriteWarningOnEventViewer("E-mail para B2B inválido: " + emailsRecebidos, "JalvaTec eForms B2B Service");
-                            MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.InvalidEmail, StatusMessages.Error);
+                            MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.InvalidEmail, StatusMessages.Erro);
                             _log.DebugFormat("Finalizando o processo {0} com erro na base devido ao e-mail inválido {1}", b2bData.ProcessId, emailsRecebidos);
                             _processService.SetProcessStatus(b2bData.ProcessId, NewProcessStatus.Error);
                         }
@@ -1054,7 +1054,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         else
                         {
                             uUtil.WriteWarningOnEventViewer("E-mail para B2B inválido: " + emailsRecebidos, "JalvaTec eForms B2B Service");
-                            MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.InvalidEmail, StatusMessages.Error);
+                            MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.InvalidEmail, StatusMessages.Erro);
                             _log.DebugFormat("Finalizando o processo {0} com erro na base devido ao e-mail inválido {1}", b2bData.ProcessId, emailsRecebidos);
                             _processService.SetProcessStatus(b2bData.ProcessId, NewProcessStatus.Error);
                         }
@@ -1115,7 +1115,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                                 b2bData.ValidEmail,
                                 b2bData.ProcessId, b2bData.LogDocId,
                                 MessageFactoryType.T005,
-                                StatusMessages.Error,
+                                StatusMessages.Erro,
                                 Messages.NotSend,
                                 false,
                                 "Erro ao enviar o(s) documento(s) por email para o(s) endereço(s): ");
@@ -1367,7 +1367,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                                             InsertLogMessageB2B(
                                                 messageAdress,
                                                 b2bData.ProcessId, b2bData.LogDocId,
-                                                MessageFactoryType.T005, StatusMessages.Error,
+                                                MessageFactoryType.T005, StatusMessages.Erro,
                                                 Messages.NotSend,
                                                 false,
                                                 "Erro ao enviar o(s) documento(s) por email para o(s) endereço(s): ");
@@ -1432,7 +1432,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         b2bData.ProcessId,
                         b2bData.LogDocId,
                         MessageFactoryType.T005,
-                        StatusMessages.Error,
+                        StatusMessages.Erro,
                         Messages.NotSend,
                         false,
                         "Erro ao enviar B2B para o(s) e-mail(s): ");
@@ -1486,7 +1486,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         status,
                         (int)message,
                         eventMessage,
-                        JalvaTec.eFormsMessages.MessageType.Event);
+                        JalvaTec.eFormsMessages.MessageType.Evento);
                 }
                 else
                 {
@@ -1713,7 +1713,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         {
                             if (!(ex is ThreadAbortException))
                             {
-                                MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.EventNotificationNotSent, StatusMessages.Error);
+                                MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.EventNotificationNotSent, StatusMessages.Erro);
                                 uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms B2B Service");
                                 _log.ErrorFormat("Erro solicitando envio de e-mail de notificação de recebimento de evento para o documento {0}, processo {1} - Detalhes: {2}", b2bData.DocumentKey, b2bData.ProcessId, ex.FormatExceptionMsg());
 
@@ -1739,7 +1739,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                     _log.ErrorFormat("Erro enviando e-mail de notificação de recebimento de evento para o documento {0} processo {1} Detalhes: {2}", b2bData.DocumentKey, b2bData.ProcessId, ex.Message);
                     if (!(ex is ThreadAbortException))
                     {
-                        MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.EventNotificationNotSent, StatusMessages.Error);
+                        MessagesManager.InsertLogMessage(b2bData.ProcessId, b2bData.LogDocId, Messages.EventNotificationNotSent, StatusMessages.Erro);
                         uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms B2B Service");
                     }
                 }

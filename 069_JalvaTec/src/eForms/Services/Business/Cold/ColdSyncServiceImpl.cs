@@ -570,7 +570,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                             if (listLogDocIdToFlag.Contains(item.LogDocId) == false)
                                                 listLogDocIdToFlag.Add(item.LogDocId);
 
-                                            MessagesManager.InsertLogMessageAndStatus(item.ProcessIds[0], item.LogDocId, LogDocumentStatusEnum.Colded, eFormsMessages.Messages.ProcessDocumentAuthorization, eFormsMessages.StatusMessages.DocumentAuthorized);
+                                            MessagesManager.InsertLogMessageAndStatus(item.ProcessIds[0], item.LogDocId, LogDocumentStatusEnum.Colded, eFormsMessages.Messages.ProcessDocumentAuthorization, eFormsMessages.StatusMessages.Sucesso);
                                         }
                                         item.SyncResult = ColdSyncResult.AuthInserted;
                                     }
@@ -641,7 +641,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         if (listLogDocIdToFlag.Contains(item.LogDocId) == false)
                                             listLogDocIdToFlag.Add(item.LogDocId);
 
-                                        MessagesManager.InsertLogMessageAndStatus(item.ProcessIds[0], item.LogDocId, LogDocumentStatusEnum.Cancelled, eFormsMessages.Messages.ProcessCancelProcessed, eFormsMessages.StatusMessages.DocumentAuthorized);
+                                        MessagesManager.InsertLogMessageAndStatus(item.ProcessIds[0], item.LogDocId, LogDocumentStatusEnum.Cancelled, eFormsMessages.Messages.ProcessCancelProcessed, eFormsMessages.StatusMessages.Sucesso);
                                     }
                                 }
                                 catch (Exception ex)

@@ -173,7 +173,7 @@ namespace JalvaTec.eForms.Services.Business.EPEC
                                 else if (processor.AddDataXml.InvariantContains("<BloquearImpressao"))
                                 {
                                     _log.DebugFormat("Documento {0} não será criado o processo de impressão porque tem a Tag 'BloquearImpressao'", processor.DocumentKey);
-                                    MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP, Messages.N345_NAO_IMPRIMIR_DOCUMENTO_ENTRADA, StatusMessages.Info);
+                                    MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP, Messages.N345_NAO_IMPRIMIR_DOCUMENTO_ENTRADA, StatusMessages.Informativo);
                                 }
                                 else
                                 {
@@ -333,7 +333,7 @@ namespace JalvaTec.eForms.Services.Business.EPEC
 
             // Recorded once after all connections have been handled, and reached only when at
             // least one Forms connection exists.
-            MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.PrintedInEPEC, Messages.N0015_IMPRESSO_EM_TRANSMISSAO_EPEC, StatusMessages.Info);
+            MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.PrintedInEPEC, Messages.N0015_IMPRESSO_EM_TRANSMISSAO_EPEC, StatusMessages.Informativo);
         }
     }
 }

@@ -481,7 +481,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 catch (JalvaTec.Security.MissingCertificateException ex)
                 {
                     _log.DebugFormat("Processo rejeitando pelo motivo: {0}", ex.Message);
-                    MessagesManager.InsertLogMessageAndStatus(processvo.ProcessID, processvo.LogDocId, LogDocumentStatusEnum.EntryFailed, Messages.Certificado_Invalido, StatusMessages.Error);
+                    MessagesManager.InsertLogMessageAndStatus(processvo.ProcessID, processvo.LogDocId, LogDocumentStatusEnum.EntryFailed, Messages.CertificadoInvalido, StatusMessages.Erro);
                     _processService.SetProcessStatus(processvo.ProcessID, NewProcessStatus.Processed);
                     // The certificate rejection is also sent on as an ERP reject process, whatever
                     // UseErrorIntegration is set to.
@@ -619,7 +619,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             _log.Debug("A licença está expirada ou o limite de tempo  de envio de estatísticas foi excedido");
             _log.Debug("Finalizando o processo com erro");
             _processService.SetProcessStatus(process.ProcessID, NewProcessStatus.Processed);
-            MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.Certificado_Invalido, StatusMessages.Error, null);
+            MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.CertificadoInvalido, StatusMessages.Erro, null);
             MessagesManager.InsertLogStatus(process.ProcessID, process.LogDocId, LogDocumentStatusEnum.EntryFailed);
 
             var processorType = ProcessorEnum.IntegrationLicenseRejectRule159;
@@ -634,7 +634,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             _log.Debug("A licença não foi encontrada ou o produto não foi registrado");
             _log.Debug("Finalizando o processo com erro");
             _processService.SetProcessStatus(process.ProcessID, NewProcessStatus.Processed);
-            MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.Processo_Nao_Finalizado_falta_licenca_Por_favor_entre_em_contato_na_contingencia_da_JalvaTec, StatusMessages.Error, null);
+            MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.Processo_Nao_Finalizado_falta_licenca_Por_favor_entre_em_contato_na_contingencia_da_JalvaTec, StatusMessages.Erro, null);
             MessagesManager.InsertLogStatus(process.ProcessID, process.LogDocId, LogDocumentStatusEnum.EntryFailed);
 
             var processorType = ProcessorEnum.IntegrationLicenseRejectRule160;
@@ -645,7 +645,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         protected void CreateIntegrationRejectProcess(TorrelioJobVO job, NewProcessVO process)
         {
             _processService.SetProcessStatus(process.ProcessID, NewProcessStatus.Processed);
-            MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.Processo_rejeitado_pela_regra_de_certificado_expirado, StatusMessages.Error, null);
+            MessagesManager.InsertLogMessage(process.ProcessID, process.LogDocId, Messages.Processo_rejeitado_pela_regra_de_certificado_expirado, StatusMessages.Erro, null);
             var processorType = ProcessorEnum.EntryERPIntegrationReject;
             ERPManager.CreateIntegrationProcess(job, process, processorType, NewProcessStatus.NotProcessed);
         }

@@ -199,13 +199,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
             // Written for both outcomes, so a later line for this document no longer passes the
             // waiting-confirmation branch of the check in ProcessFile.
-            MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, TORRELIOMessages.ERP_INTEGRATION_CONFIRMATION_OK, TORRELIOStatus.OK);
+            MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryConfirmationOK, TORRELIOMessages.ERP_INTEGRATION_CONFIRMATION_OK, TORRELIOStatus.Sucesso);
 
             // 0 means cancelled: the document is marked for cancellation and no new process is
             // queued.
             if (confirm.Confirmated == 0)
             {
-                MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryWaitingCancellation, TORRELIOMessages.ERP_INTEGRATION_CONFIRMATION_CANCELED, TORRELIOStatus.OK);
+                MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryWaitingCancellation, TORRELIOMessages.ERP_INTEGRATION_CONFIRMATION_CANCELED, TORRELIOStatus.Sucesso);
                 _logService.AddAction(confirm.LogDocID, VO.Log.ActionEnum.AbortOperation, "Integração", null);
             }
             else
@@ -213,7 +213,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 _logService.AddAction(confirm.LogDocID, VO.Log.ActionEnum.ProcessDocument, "Integração", null);
 
                 if (confirm.IgnoreSEFAZ == 1)
-                    MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryIgnoredSefaz, TORRELIOMessages.ERP_INTEGRATION_IGNORE_SEFAZ, TORRELIOStatus.OK);
+                    MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryIgnoredSefaz, TORRELIOMessages.ERP_INTEGRATION_IGNORE_SEFAZ, TORRELIOStatus.Sucesso);
 
                 // The EntryAuthConfirm process reuses the original process's document and starts
                 // as NotProcessed to run the post-confirmation flow.
@@ -230,7 +230,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                 _processService.AddProcess(process);
 
-                MessagesManager.InsertLogMessage(origProcessID, confirm.LogDocID, TORRELIOMessages.ERP_INTEGRATION_CONFIRMATION_PROCESS_EXECUTION_CREATED, TORRELIOStatus.OK, null);
+                MessagesManager.InsertLogMessage(origProcessID, confirm.LogDocID, TORRELIOMessages.ERP_INTEGRATION_CONFIRMATION_PROCESS_EXECUTION_CREATED, TORRELIOStatus.Sucesso, null);
             }
         }
 

@@ -327,7 +327,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             // id. Clearing _protocoloEnvio afterwards means each protocol is written once.
             if (!string.IsNullOrEmpty(_protocoloEnvio) && currentFile.LogDocID > 0)
             {
-                MessagesManager.InsertLogMessage(currentFile.processId, currentFile.LogDocID, eFormsMessages.Messages._472_METODOS, eFormsMessages.StatusMessages.CONCLUIDA, String.Format(JalvaTec.Util.Extension.GetDescription(eFormsMessages.Messages._472_METODOS), _protocoloEnvio));
+                MessagesManager.InsertLogMessage(currentFile.processId, currentFile.LogDocID, eFormsMessages.Messages._472_METODOS, eFormsMessages.StatusMessages.Sucesso, String.Format(JalvaTec.Util.Extension.GetDescription(eFormsMessages.Messages._472_METODOS), _protocoloEnvio));
                 _protocoloEnvio = string.Empty;
             }
         }

@@ -558,7 +558,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                         currentFile.LogDocID,
                         LogDocumentStatusEnum.ImportedDocument,
                         factoryType,
-                        JalvaTec.eFormsMessages.StatusMessages.Success,
+                        JalvaTec.eFormsMessages.StatusMessages.Sucesso,
                         0,
                         (int)JalvaTec.eFormsMessages.Messages.ImportedDocument,
                         "Documento Importado"
@@ -576,7 +576,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                     if (isCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(previousLog.DocumentId, currentProcess?.ProcessID ?? 0, JalvaTec.eFormsMessages.Messages.DocumentReceivedIsDuplicatedThirdParties, JalvaTec.eFormsMessages.StatusMessages.Information, null);
+                        MessagesManager.InsertLogMessage(previousLog.DocumentId, currentProcess?.ProcessID ?? 0, JalvaTec.eFormsMessages.Messages.DocumentReceivedIsDuplicatedThirdParties, JalvaTec.eFormsMessages.StatusMessages.Informativo, null);
 
                         // When the file has no process yet, a specific process is created so the
                         // rejection is recorded under one. The branches below reuse currentProcess
@@ -607,7 +607,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                         if (isCentralAmbient)
                         {
-                            MessagesManager.InsertLogMessage(currentProcess.ProcessID, previousLog.DocumentId, JalvaTec.eFormsMessages.Messages.DocumentReceivedIsDuplicatedThirdParties, JalvaTec.eFormsMessages.StatusMessages.Information, null);
+                            MessagesManager.InsertLogMessage(currentProcess.ProcessID, previousLog.DocumentId, JalvaTec.eFormsMessages.Messages.DocumentReceivedIsDuplicatedThirdParties, JalvaTec.eFormsMessages.StatusMessages.Informativo, null);
 
                             if (currentFile.processId == 0)
                                 currentFile.processId = currentProcess.ProcessID;
@@ -629,7 +629,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                         if (isCentralAmbient)
                         {
-                            MessagesManager.InsertLogMessage(previousLog.DocumentId, currentProcess.ProcessID, JalvaTec.eFormsMessages.Messages.DocumentReceivedIsDuplicatedThirdParties, JalvaTec.eFormsMessages.StatusMessages.Information, null);
+                            MessagesManager.InsertLogMessage(previousLog.DocumentId, currentProcess.ProcessID, JalvaTec.eFormsMessages.Messages.DocumentReceivedIsDuplicatedThirdParties, JalvaTec.eFormsMessages.StatusMessages.Informativo, null);
 
                             if (currentFile.processId == 0)
                                 currentFile.processId = currentProcess.ProcessID;

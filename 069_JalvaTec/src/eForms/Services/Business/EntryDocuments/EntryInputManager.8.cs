@@ -546,7 +546,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     // event.
                     if (currentFile.XmlContent.IndexOf("<origem>10") != -1) // Central de documentos
                     {
-                        MessageFactoryType messageFactoryType = currentFile.AcessKey.Contains("NFe") ? MessageFactoryType.Geral : MessageFactoryType.Cte;
+                        MessageFactoryType messageFactoryType = currentFile.AcessKey.Contains("NFe") ? MessageFactoryType.Geral : MessageFactoryType.CTe;
 
                         if(currentFile.XmlContent.Contains("procEvento"))
                         {

@@ -408,7 +408,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             {
                 _log.ErrorFormat("Erro consultando documento {0} na SEFAZ. Detalhes: {1}", currentFile.AcessKey, HelperXml.FormatExceptionMsg(ex));
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.InsertLogMessage(currentFile.processId, currentFile.LogDocID,Messages.ErrorGeneratingProcCTeOS, StatusMessages.Error);
+                    MessagesManager.InsertLogMessage(currentFile.processId, currentFile.LogDocID,Messages.ErrorGeneratingProcCTeOS, StatusMessages.Erro);
             }
             return false;
         }

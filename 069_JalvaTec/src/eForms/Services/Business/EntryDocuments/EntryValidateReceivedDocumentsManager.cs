@@ -260,7 +260,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                     // when the time limit ends the document.
                                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                                         MessagesManager.AddLogMessageAndStatus(nfc1.ProcessID, nfc1.LogDocID, LogDocumentStatusEnum.AutomaticStatusConsult, eFormsMessages.Messages.DocumentoCanceladoSEFAZ,
-                                            eFormsMessages.StatusMessages.Processamento, sameTransactionMethods, null);
+                                            eFormsMessages.StatusMessages.Processing, sameTransactionMethods, null);
                                     logWS.DebugFormat("Verificando se o cStat: {0} é Cancelado: {1} ou Cancelado Fora de Prazo: {2}", obj.cStat, cStats.Canceled.GetHashCode(), cStats.CanceletOutOfDate.GetHashCode());
 
                                     // For an int-based enum, GetHashCode returns its numeric
@@ -520,7 +520,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                           processor.LogDocID,
                           LogDocumentStatusEnum.EntryCancelled,
                           eFormsMessages.Messages.ImportacaoConsultaAutomaticaSefaz,
-                          eFormsMessages.StatusMessages.Processamento,
+                          eFormsMessages.StatusMessages.Processing,
                           sameTransactionMethods, null);
 
             // The out-of-date status is added before the confirmation statuses.

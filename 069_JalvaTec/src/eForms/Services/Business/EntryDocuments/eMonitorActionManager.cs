@@ -46,10 +46,10 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 NewProcessVO process = GetProcProcess(logDocID);
                 // ConfirmationOK is written before the process is queued, so a second call is
                 // refused by the check above.
-                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryConfirmationOK, Messages.MSG0162, StatusMessages.Sucess);
+                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryConfirmationOK, Messages.MSG0162, StatusMessages.Sucesso);
 
                 if (ignoreSEFAZ)
-                    MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnoredSefaz, Messages.MSG0160, StatusMessages.Sucess);
+                    MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnoredSefaz, Messages.MSG0160, StatusMessages.Sucesso);
 
                 // The queued request reuses the job, document and registry of the proc process,
                 // and NotProcessed leaves it waiting to be picked up.
@@ -63,7 +63,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 newProcess.RegistryProcessID = process.RegistryProcessID;
                 _processService.AddProcess(newProcess);
 
-                MessagesManager.InsertLogMessage(process.ProcessID, logDocID, Messages.MSG0161, StatusMessages.Sucess);
+                MessagesManager.InsertLogMessage(process.ProcessID, logDocID, Messages.MSG0161, StatusMessages.Sucesso);
 
                 processed = true;
             }
@@ -83,7 +83,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             {
                 // Nothing here blocks a repeat call, so each call adds another WaitingCancellation
                 // entry.
-                MessagesManager.InsertLogMessageAndStatus(GetProcProcess(logDocID).ProcessID, logDocID, LogDocumentStatusEnum.EntryWaitingCancellation, Messages.MSG0159, StatusMessages.Sucess);
+                MessagesManager.InsertLogMessageAndStatus(GetProcProcess(logDocID).ProcessID, logDocID, LogDocumentStatusEnum.EntryWaitingCancellation, Messages.MSG0159, StatusMessages.Sucesso);
 
                 processed = true;
             }
@@ -128,7 +128,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             {
                 NewProcessVO process = GetDocumentProcess(logDocID);
                 
-                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnored, Messages.MSG0163, StatusMessages.Sucess);
+                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnored, Messages.MSG0163, StatusMessages.Sucesso);
                 // Processes of this document still waiting are closed as Error, so none of them
                 // runs after the document is ignored.
                 _processService.FinalizeWaitingProcess(logDocID, NewProcessStatus.Error);

@@ -521,18 +521,18 @@ namespace JalvaTec.eForms.Services.Business.Events
                     if (!SchemaValidationManager.GetInstance().ValidateSchema(pathSchemaEvent, detEvento, schemaEvent))
                     {
                         log.DebugFormat("Documento {0} com schema específico inválido", processor.DocumentKey);
-                        MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFeIntegration, StatusMessages.Insucesso, IntegrationMessageFactory.NFe.Schemas_Invalido.GetHashCode(), sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFeIntegration, StatusMessages.Erro, IntegrationMessageFactory.NFe.Schemas_Invalido.GetHashCode(), sameTransactionMethods);
 
                         // In a central ambient the event is marked RejectedEvent. Otherwise the
                         // document gets SpecificCStatForIntegration and then Rejected.
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Insucesso, StatusCode, sameTransactionMethods);
+                            MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, StatusCode, sameTransactionMethods);
                             MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, StatusCode, sameTransactionMethods, MessageFactoryType.MDFe);
                         }
                         else
                         {
-                            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Insucesso, StatusCode, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Erro, StatusCode, sameTransactionMethods);
                             MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, StatusCode, sameTransactionMethods, MessageFactoryType.MDFe);
                         }
                         // Order matters. The event is inserted first, then the integration process
@@ -548,7 +548,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 }
 
-                MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFeIntegration, StatusMessages.Insucesso, IntegrationMessageFactory.NFe.Schemas_Invalido.GetHashCode(), sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFeIntegration, StatusMessages.Erro, IntegrationMessageFactory.NFe.Schemas_Invalido.GetHashCode(), sameTransactionMethods);
                 // Runs every DAO method queued in sameTransactionMethods, including those the
                 // caller added, before reporting success.
                 processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
@@ -584,18 +584,18 @@ namespace JalvaTec.eForms.Services.Business.Events
                     erros = ex.Message;
                 }
 
-                MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFeIntegration, StatusMessages.Insucesso, IntegrationMessageFactory.NFe.Schemas_Invalido.GetHashCode(), sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFeIntegration, StatusMessages.Erro, IntegrationMessageFactory.NFe.Schemas_Invalido.GetHashCode(), sameTransactionMethods);
 
                 // Same split as the cancellation branch, using the NFe factory and attaching the
                 // collected error text in the central case.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFe, StatusMessages.Insucesso, StatusCode, sameTransactionMethods, erros);
+                    MessagesManager.AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.NFe, StatusMessages.Erro, StatusCode, sameTransactionMethods, erros);
                     MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, StatusCode, sameTransactionMethods, MessageFactoryType.NFe);
                 }
                 else
                 {
-                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.NFe, StatusMessages.Insucesso, StatusCode, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.NFe, StatusMessages.Erro, StatusCode, sameTransactionMethods);
                     MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, StatusCode, sameTransactionMethods, MessageFactoryType.NFe);
                 }
 

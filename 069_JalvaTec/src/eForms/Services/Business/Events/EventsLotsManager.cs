@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                             MessagesManager.InsertLogMessageAndStatus(eventProcessor,
                                 LogDocumentStatusEnum.SpecificCStatForIntegration,
                                 eFormsMessages.Messages.EventXmlSizeExceedsValue,
-                                eFormsMessages.StatusMessages.Error,
+                                eFormsMessages.StatusMessages.Erro,
                                 214);
 
                             ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, NewProcessStatus.NotProcessed);

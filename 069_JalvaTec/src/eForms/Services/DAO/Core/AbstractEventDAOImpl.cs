@@ -1050,7 +1050,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 // description.
                 MessageFactoryType MessageFactoryType = unauthorizedEventsManagerVO.DocKey.StartsWith("NFe")
                      ? MessageFactoryType.NFe
-                     : unauthorizedEventsManagerVO.DocKey.StartsWith("CTe") ? MessageFactoryType.CTe : MessageFactoryType.outro;
+                     : unauthorizedEventsManagerVO.DocKey.StartsWith("CTe") ? MessageFactoryType.CTe : MessageFactoryType.Geral;
 
                 // Rejection reads "CSTAT - description", for example "215 - " followed by the
                 // text. It is null when CSTAT is null. Each row with a CSTAT runs one more query.

@@ -179,10 +179,10 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                         var specific = CreateSpecificProcess(EventsHelper.GetEventProcessorTypeByEventType(eventType), NewProcessStatus.Processed, job.id, logDocument.DocumentId, 0, job.TORRELIOLinkComponent.OutputConnection.id, eventType, item.Document, fileName);
 
                                                         //Salva Log de Evento Recebido
-                                                        MessagesManager.InsertLogMessage(specific.ProcessID, specific.LogDocId, GetMessageByEventType(eventType), JalvaTec.eFormsMessages.StatusMessages.Information, JalvaTec.eFormsMessages.MessageType.Sefaz, null);
+                                                        MessagesManager.InsertLogMessage(specific.ProcessID, specific.LogDocId, GetMessageByEventType(eventType), JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Sefaz, null);
                                                         
                                                         //Salva Log de Log Document
-                                                        MessagesManager.InsertLogMessage(specific.ProcessID, specific.LogDocId, TORRELIOMessages.NFeEventReceivedInDestEventsInputFolderBecauseChanged, JalvaTec.eFormsMessages.StatusMessages.Information, JalvaTec.eFormsMessages.MessageType.Sefaz, null);
+                                                        MessagesManager.InsertLogMessage(specific.ProcessID, specific.LogDocId, TORRELIOMessages.NFeEventReceivedInDestEventsInputFolderBecauseChanged, JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Sefaz, null);
                                                         // AddLogStatus only collects the status update into
                                                         // this list. The update is applied when
                                                         // InvokeDAOMethods runs.

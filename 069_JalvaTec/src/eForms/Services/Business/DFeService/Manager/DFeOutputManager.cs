@@ -208,8 +208,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                                                            documentLogData.DocumentId, 0, job.TORRELIOLinkComponent.OutputConnection.id,
                                                                                            dfeResult.Document, eventFileName);
 
-                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, GetMessageByEventType(eventEnum), JalvaTec.eFormsMessages.StatusMessages.Information, JalvaTec.eFormsMessages.MessageType.Informative);
-                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages._266, JalvaTec.eFormsMessages.StatusMessages.Information, JalvaTec.eFormsMessages.MessageType.Informative);
+                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, GetMessageByEventType(eventEnum), JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
+                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages._266, JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
 
                                                         //Seta o status correspondente de acordo com o evento recebido
                                                         MessagesManager.InsertLogStatus(specificProcess.ProcessID, specificProcess.LogDocId, LogDocumentStatusEnum.ProcessedEvent);
@@ -234,8 +234,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                                                            documentLogData.DocumentId, 0, job.TORRELIOLinkComponent.OutputConnection.id,
                                                                                            dfeResult.Document, eventFileName);
 
-                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, GetMessageByEventType(eventEnum), JalvaTec.eFormsMessages.StatusMessages.Information, JalvaTec.eFormsMessages.MessageType.Informative);
-                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages._266, JalvaTec.eFormsMessages.StatusMessages.Information, JalvaTec.eFormsMessages.MessageType.Informative);
+                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, GetMessageByEventType(eventEnum), JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
+                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages._266, JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
 
                                                         //Seta o status correspondente de acordo com o evento recebido
                                                         var daoMethods = new List<DAOMethodInvocationItem>();

@@ -140,7 +140,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 IProcessor eventProcessor = _processor.DicProcessors[key];                
                 // This runs before the send, so every event shows the sending message even when
                 // the call fails.
-                MessagesManager.InsertLogMessage(eventProcessor, GetSendingEventMessage(), StatusMessages.Success, MessageType.System);
+                MessagesManager.InsertLogMessage(eventProcessor, GetSendingEventMessage(), StatusMessages.Sucesso, MessageType.System);
             });
 
             XmlManipulation xml = new XmlManipulation();
@@ -197,7 +197,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                         _log.Error(message);
                         _processor.ProcessService.SetProcessStatus(evtProcessor.ProcessID, NewProcessStatus.Error);
                         _processor.LogDocumentService.SetDocumentStatus(evtProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
-                        MessagesManager.InsertLogMessage(evtProcessor.ProcessID, evtProcessor.LogDocID, Messages.MissingCertificate, StatusMessages.Error, MessageType.System);
+                        MessagesManager.InsertLogMessage(evtProcessor.ProcessID, evtProcessor.LogDocID, Messages.MissingCertificate, StatusMessages.Erro, MessageType.System);
                         MessagesManager.InsertLogStatus(evtProcessor.ProcessID, evtProcessor.LogDocID, (int)Messages.MissingCertificate, LogDocumentStatusEnum.RejectedEvent);
                     });
                     return;
@@ -206,7 +206,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 _processor.IdentifyList.ForEach(key =>
                 {
                     IProcessor eventProcessor = _processor.DicProcessors[key];
-                    MessagesManager.InsertLogMessage(eventProcessor, Messages.MDFeWebServiceReportError, StatusMessages.Error, MessageType.System);
+                    MessagesManager.InsertLogMessage(eventProcessor, Messages.MDFeWebServiceReportError, StatusMessages.Erro, MessageType.System);
                 });
                 _log.ErrorFormat("Erro enviando lote de eventos de {3} MDFe ID {0} na URL {1}. Detalhes: {2}",
                                     _processor.LotID, _connection.MdfeEvent, certEx.FormatExceptionMsg(), Name);
@@ -251,7 +251,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 _processor.IdentifyList.ForEach(key =>
                 {
                     IProcessor eventProcessor = _processor.DicProcessors[key];
-                    MessagesManager.InsertLogMessage(eventProcessor, Messages.MDFeWebServiceReportError, StatusMessages.Error, MessageType.System);
+                    MessagesManager.InsertLogMessage(eventProcessor, Messages.MDFeWebServiceReportError, StatusMessages.Erro, MessageType.System);
                 });
                 _log.ErrorFormat("Erro enviando lote de eventos de {3} MDFe ID {0} na URL {1}. Detalhes: {2}",
                                  _processor.LotID, _connection.MdfeEvent, ex.FormatExceptionMsg(), Name);
@@ -268,7 +268,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 _processor.IdentifyList.ForEach(key =>
                 {
                     IProcessor eventProcessor = _processor.DicProcessors[key];
-                    MessagesManager.InsertLogMessage(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, MessageFactoryType.MDF, StatusMessages.Error, statusCode: cStat, messageType: MessageType.System);
+                    MessagesManager.InsertLogMessage(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, statusCode: cStat, messageType: MessageType.System);
                 });
                 _countReSend += 1;
 
@@ -369,12 +369,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 MessagesManager.AddLogMessage(eventProcessor, Messages.MDFeWebServiceReportRegisteredRejectionEvent, StatusMessages.Warning, sameTransactionMethods);
                 MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, 
                                              LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods, 
-                                             MessageFactoryType.MDF);
+                                             MessageFactoryType.MDFe);
 
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.MDF,
-                                                       StatusMessages.Error, cStat, sameTransactionMethods, message);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.MDFe,
+                                                       StatusMessages.Erro, cStat, sameTransactionMethods, message);
                 MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID,
-                                             LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDF);
+                                             LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, 
                     new object[]{
@@ -454,7 +454,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
         /// </summary>
         protected void ConsultDuplicateEvent(IProcessor eventProcessor, ref string eventIdAttr, ref int cStat, ref string infEventoXml, List<DAOMethodInvocationItem> sameTransactionMethods)
         {
-            MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.MDF, StatusMessages.Warning, cStat, sameTransactionMethods);
+            MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.MDFe, StatusMessages.Warning, cStat, sameTransactionMethods);
 
             string xml = string.Empty;
             try

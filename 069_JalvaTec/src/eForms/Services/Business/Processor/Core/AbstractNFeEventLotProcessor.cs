@@ -407,7 +407,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                 string reason = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, "", xmlReturned, false);
                 MessagesManager.AddLogMessage(processor, Messages.LotAnswer, StatusMessages.Warning, sameTransactionMethods);
                 MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.MessageFactory, StatusMessages.Error, cStat, sameTransactionMethods, reason);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.MessageFactory, StatusMessages.Erro, cStat, sameTransactionMethods, reason);
                 MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, DateTime.Now, null));
 
@@ -491,7 +491,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                             // and send that to the ERP.
                             if (!pix.retXml.Contains("Rejeição : Falha ao obter dados do pix")) {
                                 _log.Debug("Pix ou retorno do pix falhou para o documento : " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
-                                MessagesManager.InsertLogMessage(pixProcessor, MessageFactoryType.MessageFactory, StatusMessages.Error, 46);
+                                MessagesManager.InsertLogMessage(pixProcessor, MessageFactoryType.MessageFactory, StatusMessages.Erro, 46);
                                 pix.retXml = pix.retXml.Replace("cstatCode", "46").Replace("reason", MessageFactory.NFe.GetMessage(46));
                                 ERPManager.Integrate(_processor.TorrelioJob, (_processor.TorrelioJob as TorrelioNfeJobVO).FileIntegration, pix.retXml, ERPCall.ReturnPix, (_processor.TorrelioJob as TorrelioNfeJobVO).Integration.Id, _log);
                                 this.CheckPixRejection(_processor.TorrelioJob as TorrelioNfeJobVO, currentProcessorsList, pixProcessor);
@@ -589,11 +589,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                 // In the central ambient, messages are written only if they differ from the last
                 // one, so resends do not repeat them.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && Code.Equals("110140")) {
-                    _logDocumentService.InsertLogMessageIfNotEqualsLast(processor.ProcessorData.LogDocID, processor.ProcessorData.ProcessID, Messages.XMLTransmittedForCentralAmbient, StatusMessages.Information);
+                    _logDocumentService.InsertLogMessageIfNotEqualsLast(processor.ProcessorData.LogDocID, processor.ProcessorData.ProcessID, Messages.XMLTransmittedForCentralAmbient, StatusMessages.Informativo);
                     _logDocumentService.InsertLogStatusIfNotEqualsLast(processor.ProcessorData.LogDocID, processor.ProcessorData.ProcessID, LogDocumentStatusEnum.ContingencyInProcess);
                 }
                 else {
-                    MessagesManager.InsertLogMessage(processor, GetSendingEventMessage(), StatusMessages.Information);
+                    MessagesManager.InsertLogMessage(processor, GetSendingEventMessage(), StatusMessages.Informativo);
 
                     if (Code.Equals("110140")) {
                         MessagesManager.InsertLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyInProcess);
@@ -725,7 +725,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
 
                 _processor.IdentifyList.ForEach(delegate (string key) {
                     IProcessor processor = _processor.DicProcessors[key];
-                    MessagesManager.InsertLogMessage(processor, Messages.ERPRejection, StatusMessages.Error);
+                    MessagesManager.InsertLogMessage(processor, Messages.ERPRejection, StatusMessages.Erro);
                 });
 
                 _log.ErrorFormat("Erro enviando lote de eventos de {3} NFe ID {0} na URL {1}. Detalhes: {2}", _processor.LotID, _connection.NFeEvents, HelperXml.FormatExceptionMsg(e), Name);
@@ -861,7 +861,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
         protected virtual void InsertToleratedCStatMessage(int cStat) {
             _processor.IdentifyList.ForEach(delegate (string key) {
                 IProcessor processor = _processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, MessageFactoryType.MessageFactory, StatusMessages.Error, cStat);
+                MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, MessageFactoryType.MessageFactory, StatusMessages.Erro, cStat);
             });
         }
 
@@ -978,13 +978,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                         xmlWithError = xmlWithError.Replace(openEvt, "");
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) {
-                            MessagesManager.AddLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, MessageFactoryType.ERPIntegration, StatusMessages.Error, Messages.NFeSchemaError.GetHashCode(), sameTransactionMethods);
-                            MessagesManager.AddLogMessage(processor, MessageFactoryType.MessageFactory, StatusMessages.Error, cStat, sameTransactionMethods);
+                            MessagesManager.AddLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, MessageFactoryType.ERP, StatusMessages.Erro, Messages.NFeSchemaError.GetHashCode(), sameTransactionMethods);
+                            MessagesManager.AddLogMessage(processor, MessageFactoryType.MessageFactory, StatusMessages.Erro, cStat, sameTransactionMethods);
                             MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods);
                         }
                         else {
-                            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.NFeSchemaError, StatusMessages.Error, cStat, sameTransactionMethods);
-                            MessagesManager.AddLogMessage(processor, MessageFactoryType.MessageFactory, StatusMessages.Error, cStat, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.NFeSchemaError, StatusMessages.Erro, cStat, sameTransactionMethods);
+                            MessagesManager.AddLogMessage(processor, MessageFactoryType.MessageFactory, StatusMessages.Erro, cStat, sameTransactionMethods);
                             MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods);
                         }
 

@@ -563,7 +563,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 						long documentId = (logDocumentVO != null) ? logDocumentVO.DocumentId : 0L;
 						if (documentId > 0L)
 						{
-							MessagesManager.InsertLogMessage(logDocumentVO.ProcessID, logDocumentVO.DocumentId, MessageFactoryType.ERP, StatusMessages.DFeServiceDocumentNotFound, Convert.ToInt32(objectReturned.cStat), null, MessageType.Information);
+							MessagesManager.InsertLogMessage(logDocumentVO.ProcessID, logDocumentVO.DocumentId, MessageFactoryType.ERP, StatusMessages.DFeServiceDocumentNotFound, Convert.ToInt32(objectReturned.cStat), null, MessageType.Informative);
 						}
 					}
 				}

@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             // Por hora esse log aqui será assim. Se o processo da fórmula for feito novamente, vai ficar errado, visto que vai aparecer o recalculo, quando na verdade é outro processo.
             if (!processor.ReProcess)
-                MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.NoteFormattedBy_ENTRY_FormulaHandler, JalvaTec.eFormsMessages.StatusMessages.ProcessSuccessDone);
+                MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.NoteFormattedBy_ENTRY_FormulaHandler, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
 
             // XmlData is kept on the processor, so a re-queued run reuses it instead of calling
             // GetXmlData again. The second check catches GetXmlData returning null or empty.
@@ -154,7 +154,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var methodInvocationItems = new List<DAOMethodInvocationItem>();
                 this.log.ErrorFormat("documento: {0} não será inserido pelo(s) seguinte(s) motivo(s): {1}", processor.DocumentKey, error);
                 methodInvocationItems.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Error));
-                MessagesManager.AddLogMessage(this, Messages.ImportIsNotAllowed, JalvaTec.eFormsMessages.StatusMessages.ProcessError, methodInvocationItems);
+                MessagesManager.AddLogMessage(this, Messages.ImportIsNotAllowed, JalvaTec.eFormsMessages.StatusMessages.Erro, methodInvocationItems);
                 processor.ProcessService.InvokeDAOMethods(methodInvocationItems);
 
                 return false;
@@ -213,7 +213,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     log.ErrorFormat("documento: {0} do processo {1} não teve o arquivo criado. Detalhes: {2}", processor.DocumentKey, processor.ProcessID, HelperXml.FormatExceptionMsg(e));
                     methodInvocationItems.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, process.ProcessID, NewProcessStatus.Error));
-                    MessagesManager.AddLogMessage(this, Messages.ImportIsNotAllowed, JalvaTec.eFormsMessages.StatusMessages.ProcessError, methodInvocationItems);
+                    MessagesManager.AddLogMessage(this, Messages.ImportIsNotAllowed, JalvaTec.eFormsMessages.StatusMessages.Erro, methodInvocationItems);
                 }
 
                 processor.ProcessService.InvokeDAOMethods(methodInvocationItems);
@@ -306,7 +306,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         log.DebugFormat("Documento: {0} inserido com sucesso", result.DocumentKey);
                         methodInvocationItems.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, process.ProcessID, NewProcessStatus.Processed));
                         methodInvocationItems.Add(new DAOMethodInvocationItem(DAOMethod.SetAllowDelete, processor.LogDocID, true));
-                        MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryColded, Messages.EntryDocumentColdedWithSuccess, JalvaTec.eFormsMessages.StatusMessages.ProcessSuccessDone, methodInvocationItems); // change status to Colded
+                        MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryColded, Messages.EntryDocumentColdedWithSuccess, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItems); // change status to Colded
                         break;
 
                     // This retry skips the ERPErrorInsertingDocument message that Enqueue adds on
@@ -332,7 +332,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         {
                             log.ErrorFormat("documento: {0} não será inserido pelo(s) seguinte(s) motivo(s): {1}", result.DocumentKey, result.InsertQuery);
                             methodInvocationItems.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, process.ProcessID, NewProcessStatus.Error));
-                            MessagesManager.AddLogMessage(this, Messages.ImportIsNotAllowed, JalvaTec.eFormsMessages.StatusMessages.ProcessError, methodInvocationItems);
+                            MessagesManager.AddLogMessage(this, Messages.ImportIsNotAllowed, JalvaTec.eFormsMessages.StatusMessages.Erro, methodInvocationItems);
                             processor.ProcessService.InvokeDAOMethods(methodInvocationItems);
                             return;
                         }
@@ -348,7 +348,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // Processed, as for Success.
                         if (messageErp.IndexOf("Hash Code inválido. O documento já existe.") != -1)
                         {
-                            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryColded, Messages.EntryDocumentColdedWithSuccess, JalvaTec.eFormsMessages.StatusMessages.ProcessSuccessDone, methodInvocationItems); // change status to Colded
+                            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryColded, Messages.EntryDocumentColdedWithSuccess, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItems); // change status to Colded
                             methodInvocationItems.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, process.ProcessID, NewProcessStatus.Processed));
                             processor.ProcessService.InvokeDAOMethods(methodInvocationItems);
                             return;
@@ -393,7 +393,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (messageErp.IndexOf("O layout informado não foi cadastrado.") != -1 ||
                         messageErp.IndexOf("O arquivo de layout referente a este documento") != -1)
                     {
-                        MessagesManager.AddLogMessage(this, Messages.ObjectLayoutNotFound, StatusMessages.ProcessError, methodInvocationItems); // change status to Error
+                        MessagesManager.AddLogMessage(this, Messages.ObjectLayoutNotFound, StatusMessages.Erro, methodInvocationItems); // change status to Error
                     }
                     else
                     {
@@ -401,7 +401,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         processor.ProcessID, processor.InputFileName, messageErp);
 
                         JalvaTec.eFormsMessages.Messages message = JalvaTec.eFormsMessages.Messages.ERPErrorInsertingDocument;
-                        MessagesManager.AddLogMessage(this, message, JalvaTec.eFormsMessages.StatusMessages.ProcessError, methodInvocationItems); // change status to Error
+                        MessagesManager.AddLogMessage(this, message, JalvaTec.eFormsMessages.StatusMessages.Erro, methodInvocationItems); // change status to Error
                         methodInvocationItems.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Error));
 
                     }
@@ -447,7 +447,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             ILog log = LogFactory.Instance.GetLogger(LogFactory.ColdLog);
 
             if (!processor.ReProcess)
-                MessagesManager.InsertLogMessage(this, Messages.ERPErrorInsertingDocument, JalvaTec.eFormsMessages.StatusMessages.ProcessError);
+                MessagesManager.InsertLogMessage(this, Messages.ERPErrorInsertingDocument, JalvaTec.eFormsMessages.StatusMessages.Erro);
 
             log.DebugFormat("Tentando novamente a inserção do documento: {0} do processo {1}",
                     processor.InputFileName, processor.ProcessID);
@@ -487,7 +487,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     log.Error(messageErp, ex);
 
-                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.ERPErrorInsertingDocument, JalvaTec.eFormsMessages.StatusMessages.ProcessError);
+                    MessagesManager.InsertLogMessage(this, JalvaTec.eFormsMessages.Messages.ERPErrorInsertingDocument, JalvaTec.eFormsMessages.StatusMessages.Erro);
 
                     processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Error);
                 }

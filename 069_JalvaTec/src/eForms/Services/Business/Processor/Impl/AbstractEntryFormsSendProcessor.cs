@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // often it is requeued.
                     if (!_formsProcessor.ReProcess)
                     {
-                        MessagesManager.InsertLogMessage(this, eFormsMessages.Messages.FormsConfigServerSent, eFormsMessages.StatusMessages.Info);
+                        MessagesManager.InsertLogMessage(this, eFormsMessages.Messages.FormsConfigServerSent, eFormsMessages.StatusMessages.Informativo);
                         MessagesManager.InsertLogMessage(this, eFormsMessages.Messages.DocumentSetOnHold, eFormsMessages.StatusMessages.Warning);
                         _formsProcessor.ReProcess = true;
                     }
@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             string filePath = Repository.WriteFile(_formsProcessor.XmlData, zipName, _formsProcessor.TorrelioJob.InputConnection == null ? "email" : _formsProcessor.TorrelioJob.InputConnection.name);
 
             if (!_formsProcessor.ReProcess)
-                MessagesManager.InsertLogMessage(this, eFormsMessages.Messages.FormsConfigServerSent, eFormsMessages.StatusMessages.Info);
+                MessagesManager.InsertLogMessage(this, eFormsMessages.Messages.FormsConfigServerSent, eFormsMessages.StatusMessages.Informativo);
 
             _log.DebugFormat("Enviando documento: {0} para Forms Principal: {1}", _processorVO.DocumentNumber, _formsConnection.destAddress);
             List<DAOMethodInvocationItem> items = new List<DAOMethodInvocationItem>();
@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 if (!_formsProcessor.ReProcess)
                 {
-                    MessagesManager.AddLogMessage(this, eFormsMessages.Messages.EntryDocumentSent, eFormsMessages.StatusMessages.Success, items);
+                    MessagesManager.AddLogMessage(this, eFormsMessages.Messages.EntryDocumentSent, eFormsMessages.StatusMessages.Sucesso, items);
                 }
 
                 _log.DebugFormat("Documento {0} enviado com sucesso para forms: {1}", _processorVO.DocumentNumber, _formsConnection.destAddress);
@@ -226,7 +226,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (_formsProcessor.TorrelioJob.FormsSequentialControl[_formsConnection.destAddress] != null)
                     _formsProcessor.TorrelioJob.FormsSequentialControl[_formsConnection.destAddress] = null;
 
-                MessagesManager.InsertLogMessageAndStatus(_formsProcessor.ProcessID, _formsProcessor.LogDocID, LogDocumentStatusEnum.Printed, eFormsMessages.Messages.PrintCompleted, eFormsMessages.StatusMessages.Success);
+                MessagesManager.InsertLogMessageAndStatus(_formsProcessor.ProcessID, _formsProcessor.LogDocID, LogDocumentStatusEnum.Printed, eFormsMessages.Messages.PrintCompleted, eFormsMessages.StatusMessages.Sucesso);
                 _formsProcessor.ProcessService.SetProcessStatus(_formsProcessor.ProcessID, NewProcessStatus.Processed);
                 _log.DebugFormat("Documento {0} atualizado na base de processamento", _processorVO.DocumentNumber);
                 HelperXml.FreeMemory(new List<IProcessor> { this });
@@ -308,7 +308,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 if (count < 2)
                 {
-                    MessagesManager.InsertLogMessage(this, eFormsMessages.Messages.DCS_AttemptingConnection, eFormsMessages.StatusMessages.Info);
+                    MessagesManager.InsertLogMessage(this, eFormsMessages.Messages.DCS_AttemptingConnection, eFormsMessages.StatusMessages.Informativo);
                     Thread.Sleep(1000);
                     return TryDCSCommunication(processor, log, destAddress, filePath, count + 1);
                 }

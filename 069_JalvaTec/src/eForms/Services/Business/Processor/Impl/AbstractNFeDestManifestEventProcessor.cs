@@ -76,7 +76,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             catch (Exception ex)
             {
                 var msg = string.Format("Erro executando processo de evento de {0}, ProcessID {1}", Name, _processor.ProcessID);
-                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) MessagesManager.InsertLogMessage(_processor, Messages.CentralLog_AlertProcessEventExecutionError, StatusMessages.Error);
+                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) MessagesManager.InsertLogMessage(_processor, Messages.CentralLog_AlertProcessEventExecutionError, StatusMessages.Erro);
                 throw new EntryException(msg, ex);
             }
         }
@@ -138,8 +138,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         _processor.LogDocumentService.SetDocumentStatus(_processor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                         _processor.ProcessService.SetProcessStatus(_processor.ProcessID, NewProcessStatus.Processed);
                         _processor.LogDocumentService.RemoveAllLogStatusByLogDocId(_processor.LogDocID, LogDocumentStatusEnum.AutoReprocess);
-						if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, eFormsMessages.MessageFactoryType.Geral, eFormsMessages.StatusMessages.Error, -1, (int)Messages.PendingEventAlreadyReceived, lstDao, null, MessageType.Log);
-						else MessagesManager.AddLogMessage(_processor, Messages.PendingEventAlreadyReceived, StatusMessages.Error, lstDao, null);
+						if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, eFormsMessages.MessageFactoryType.Geral, eFormsMessages.StatusMessages.Erro, -1, (int)Messages.PendingEventAlreadyReceived, lstDao, null, MessageType.Log);
+						else MessagesManager.AddLogMessage(_processor, Messages.PendingEventAlreadyReceived, StatusMessages.Erro, lstDao, null);
 
 						// The DAO calls queued by the message step must run here, because the
 						// early return skips the later InvokeDAOMethods.
@@ -340,7 +340,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
             if (processor.LogDocID > 0)
             {
-                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Centralizador, StatusMessages.Error, msgCode);
+                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Central, StatusMessages.Erro, msgCode);
             }
             processor.LogDocumentService.SetDocumentStatus(processor.LogDocID, newStatusLogDocument);
             processor.ProcessService.SetProcessStatus(processor.ProcessID, newStatusProcess);

@@ -140,7 +140,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             catch (Exception ex)
             {
                 _log.ErrorFormat("Erro enviando evento de {3} ID {0} na URL {1}. Detalhes: {2}", _processor.LotID, _connection.cteReceiptEvents, ex.FormatExceptionMsg(), Name);
-                MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, Messages.ErrorSendingCTe, eFormsMessages.StatusMessages.Exception);
+                MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, Messages.ErrorSendingCTe, eFormsMessages.StatusMessages.Erro);
 
                 // 999 marks a send that got no reply. ProcessAllowedReturn then uses a fixed
                 // rejection text instead of parsing the empty return string.
@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (_countResend < 2)
                 {
                     _log.DebugFormat("CSTAT tolerado para evento de {0}", Name);
-                    MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTeStatus, eFormsMessages.StatusMessages.Exception, cStat);
+                    MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTe, eFormsMessages.StatusMessages.Erro, cStat);
                     _countResend++;
                     Enqueue();
                 }
@@ -253,7 +253,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, _eventProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
 
             //Status Autorizado Cancelamento Serviço Desacordo registrar status e mensagem
-            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTeStatus, eFormsMessages.StatusMessages.Success, cStat, sameTransactionMethods);
+            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTe, eFormsMessages.StatusMessages.Sucesso, cStat, sameTransactionMethods);
             MessagesManager.AddLogStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.CancelServiceInDisagreement, sameTransactionMethods);
             MessagesManager.AddLogStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.EventAuthorized, sameTransactionMethods);
 
@@ -327,7 +327,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Evento de {0}: {1} - ID: {2} - REJEITADO", Name, _eventId, _processor.LotID);
             string msg = HelperXml.GetDynamicMessage(new CTe200SendFactory(), cStat, xMotivo);
 
-            MessagesManager.AddLogMessageAndStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.CTeStatus, eFormsMessages.StatusMessages.Exception, cStat, cStat, sameTransactionMethods, msg);
+            MessagesManager.AddLogMessageAndStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.CTe, eFormsMessages.StatusMessages.Erro, cStat, cStat, sameTransactionMethods, msg);
 
             // Without reply XML (the path where resends are used up), the current time stands in
             // for the registration date.
@@ -355,7 +355,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         /// </summary>
         private void ConsultDuplicateEvent(ref int cStat, ref string infEventoXml, List<DAOMethodInvocationItem> sameTransactionMethods)
         {
-            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTeStatus, eFormsMessages.StatusMessages.Success, cStat, sameTransactionMethods);
+            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTe, eFormsMessages.StatusMessages.Sucesso, cStat, sameTransactionMethods);
 
             string autXml = string.Empty;
             try

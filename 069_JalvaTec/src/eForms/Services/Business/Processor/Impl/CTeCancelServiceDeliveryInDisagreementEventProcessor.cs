@@ -117,10 +117,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _processor.ProcessService.SetProcessStatus(_processor.ProcessID, NewProcessStatus.Processed);
                     _processor.LogDocumentService.RemoveAllLogStatusByLogDocId(_processor.LogDocID, LogDocumentStatusEnum.AutoReprocess);
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Translation, StatusMessages.Exception, -1, Messages.EventAlreadyReceived.GetHashCode(), sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Translation, StatusMessages.Erro, -1, Messages.EventAlreadyReceived.GetHashCode(), sameTransactionMethods);
                     else
                     {
-                        MessagesManager.AddLogMessage(_processor, Messages.EventAlreadyReceived, StatusMessages.Exception, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(_processor, Messages.EventAlreadyReceived, StatusMessages.Erro, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods);
                     }
 

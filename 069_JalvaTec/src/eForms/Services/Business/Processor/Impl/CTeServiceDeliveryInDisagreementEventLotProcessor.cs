@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private void SendEvent()
         {
             _log.DebugFormat("Enviando evento de {1} ID {0}", _processor.LotID, Name);
-            MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, Messages.MessageFailedSendStatus, StatusMessages.Information, MessageType.Information);
+            MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, Messages.MessageFailedSendStatus, StatusMessages.Informativo, MessageType.Informative);
 
             var cStat = 0;
             string xmlReturned = string.Empty;
@@ -130,7 +130,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             catch (Exception ex)
             {
                 _log.ErrorFormat("Erro enviando evento de {3} ID {0} na URL {1}. Detalhes: {2}", _processor.LotID, _connection.cteReceiptEvents, HelperXml.FormatExceptionMsg(ex), Name);
-                MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, Messages.MessageWebServiceCommunicationError, StatusMessages.Error, MessageType.Information);
+                MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, Messages.MessageWebServiceCommunicationError, StatusMessages.Erro, MessageType.Informative);
                 // 999 marks a failed call, so ProcessAllowedReturn uses a fixed message instead of
                 // parsing the empty reply.
                 cStat = 999;
@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (_countResend < 2)
                 {
                     _log.DebugFormat("CSTAT tolerado para evento de {0}", Name);
-                    MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.EntryCTeSendFactory, StatusMessages.Error, cStat, null, MessageType.Information);
+                    MessagesManager.InsertLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTe, StatusMessages.Erro, cStat, null, MessageType.Informative);
                     _countResend += 1;
                     Enqueue();
                 }
@@ -245,7 +245,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             CreateColdEventProcess(procEvent, _eventProcessor, sameTransactionMethods);
 
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, _eventProcessor.EventID, cStat, Services.Business.Events.EventsHelper.GetDHRegEvento(infEventoXml), nProt));
-            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.EntryCTeSendFactory, StatusMessages.Success, cStat, sameTransactionMethods, null, MessageType.Information);
+            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTe, StatusMessages.Sucesso, cStat, sameTransactionMethods, null, MessageType.Informative);
             // ServiceInDisagreement is added before EventAuthorized. The process is marked
             // Processed last.
             MessagesManager.AddLogStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.ServiceInDisagreement, sameTransactionMethods);
@@ -319,9 +319,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             var message = HelperXml.GetDynamicMessage(new CTe200SendFactory(), cStat, xMotivo, processId: null, toAddCStatInMessage: false);
 
-            MessagesManager.AddLogStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods, MessageFactoryType.EntryCTeSendFactory);
-            MessagesManager.AddLogMessageAndStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.EntryCTeSendFactory, StatusMessages.Error, cStat, cStat, sameTransactionMethods, message, MessageType.Information);
-            MessagesManager.AddLogStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.EntryCTeSendFactory);
+            MessagesManager.AddLogStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods, MessageFactoryType.CTe);
+            MessagesManager.AddLogMessageAndStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.CTe, StatusMessages.Erro, cStat, cStat, sameTransactionMethods, message, MessageType.Informative);
+            MessagesManager.AddLogStatus(_eventProcessor.ProcessID, _eventProcessor.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.CTe);
             // infEventoXml is null when tolerated retries ran out, and then now is used as the
             // receipt time.
             var dhRecebimento = string.IsNullOrEmpty(infEventoXml) ? DateTime.Now : Services.Business.Events.EventsHelper.GetDHRegEvento(infEventoXml);
@@ -339,7 +339,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private void ConsultDuplicateEvent(ref int cStat, ref string infEventoXml, List<DAOMethodInvocationItem> sameTransactionMethods)
         {
             // Logs the original duplicate code before the consult.
-            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.EntryCTeSendFactory, StatusMessages.Success, cStat, sameTransactionMethods, null, MessageType.Information);
+            MessagesManager.AddLogMessage(_eventProcessor.ProcessID, _eventProcessor.LogDocID, MessageFactoryType.CTe, StatusMessages.Sucesso, cStat, sameTransactionMethods, null, MessageType.Informative);
 
             string xmlConsult = string.Empty;
 

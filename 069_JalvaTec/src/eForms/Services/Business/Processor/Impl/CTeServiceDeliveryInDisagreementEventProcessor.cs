@@ -100,13 +100,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // message is added along with a rule-15 ERP integration process.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID,
-                            LogDocumentStatusEnum.Failed, MessageFactoryType.EntryLogMessageFactory,
-                            StatusMessages.Error, -1, Messages.EventAlreadyProcessed.GetHashCode(),
-                            sameTransactionMethods, null, MessageType.Information);
+                            LogDocumentStatusEnum.Failed, MessageFactoryType.Entry,
+                            StatusMessages.Erro, -1, Messages.EventAlreadyProcessed.GetHashCode(),
+                            sameTransactionMethods, null, MessageType.Informative);
                     else
                     {
                         MessagesManager.AddLogMessage(_processor, Messages.EventAlreadyProcessed,
-                            StatusMessages.Error, sameTransactionMethods, null);
+                            StatusMessages.Erro, sameTransactionMethods, null);
                         ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15,
                             sameTransactionMethods, NewProcessStatus.NotProcessed);
                     }

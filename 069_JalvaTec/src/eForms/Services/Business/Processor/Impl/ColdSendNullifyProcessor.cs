@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         List<long> logDocIds = processor.LogDocumentService.FindAllLogDocIDsByProcessId(processIds.OrderByDescending(x => x).FirstOrDefault());
 
                         logDocIds.ForEach(x => MessagesManager.InsertLogMessage(processor.ProcessID, x, Messages.INUTILIZACAO_DOCUMENTO_EXISTE_MENSAGEM_PROCESSADA
-                                            , StatusMessages.Information, MessageType.eDoc));
+                                            , StatusMessages.Informativo, MessageType.Document));
                     }
                 }
 
@@ -240,7 +240,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 switch (coldResult.Status)
                 {
                     case OperationStatusEnum.Success:
-                        MessagesManager.AddLogMessage(this, Messages.INUTILIZACAO_INSERIDA_COLD, StatusMessages.Success, daoMethods);
+                        MessagesManager.AddLogMessage(this, Messages.InutilizacaoInseridaCold, StatusMessages.Sucesso, daoMethods);
 
                         daoMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { processVO.ProcessID, NewProcessStatus.Processed }));
                         daoMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetAllowDelete, new object[] { processor.LogDocID, true }));
@@ -301,7 +301,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // Recovery records an undetermined Cold status and marks the process Error. If
                 // this itself fails, only a log line is written.
-                MessagesManager.InsertLogMessage(this, Messages.INTERN_COLD_STATUS_NAO_DETERMINADO, StatusMessages.Error,(string)null);
+                MessagesManager.InsertLogMessage(this, Messages.INTERN_COLD_STATUS_NAO_DETERMINADO, StatusMessages.Erro,(string)null);
 
                 processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Error);
             }

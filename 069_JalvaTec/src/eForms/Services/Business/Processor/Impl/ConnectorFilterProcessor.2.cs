@@ -663,7 +663,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 // The message family follows the access key: "NFe", then "CTe",
                                 // and anything else is treated as MDFe.
                                 MessageFactoryType typeMessage = especific.DocumentKey.Contains("NFe") ? MessageFactoryType.NFe : especific.DocumentKey.Contains("CTe") ? MessageFactoryType.CTe : MessageFactoryType.MDFe;
-                                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, especific.LogDocId, LogDocumentStatusEnum.Rejected, typeMessage, StatusMessages.Information, 290);
+                                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, especific.LogDocId, LogDocumentStatusEnum.Rejected, typeMessage, StatusMessages.Informativo, 290);
                                 if (especific.ProcessorType == ProcessorEnum.NFeSend) InsertPowerBIReport(especific, Messages.EXP_Conversao_Certificado_Vencido.GetHashCode());
                             }
 
@@ -758,7 +758,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 _log.Debug("Rejeitando documento pois está sem informações do PIX.");
 
                                 MessagesManager.InsertLogMessageAndStatus(especific.ProcessID, especific.LogDocId,
-                                    LogDocumentStatusEnum.Rejected, MessageFactoryType.NFe, StatusMessages.Error, 45);
+                                    LogDocumentStatusEnum.Rejected, MessageFactoryType.NFe, StatusMessages.Erro, 45);
 
                                 _processorVO.ProcessService.SetProcessStatus(especific.ProcessID,
                                     NewProcessStatus.Error);
@@ -809,7 +809,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         if (GetTagsPaths().Count > 0)
                         {
-                            MessagesManager.InsertLogMessage(especific.ProcessID, especific.LogDocId, Messages.DataEnvioUsadaNaBusca_ConvertedDocument, StatusMessages.Information, null);
+                            MessagesManager.InsertLogMessage(especific.ProcessID, especific.LogDocId, Messages.DataEnvioUsadaNaBusca_ConvertedDocument, StatusMessages.Informativo, null);
                         }
                     }
 

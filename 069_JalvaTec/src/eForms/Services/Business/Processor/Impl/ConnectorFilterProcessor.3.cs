@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     especific.LogDocId,
                     LogDocumentStatusEnum.ImportedDocument,
                     MensFactoryType,
-                    StatusMessages.Success,
+                    StatusMessages.Sucesso,
                     0,
                     (int)Messages.RequestImportEvent,
                     "Evento Importado");
@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         especific.LogDocId,
                         LogDocumentStatusEnum.ImportedDocument,
                         MensFactoryType,
-                        StatusMessages.Success,
+                        StatusMessages.Sucesso,
                         0,
                         (int)Messages.RequestImportEvent,
                         "Documento Importado");
@@ -105,7 +105,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         especific.ProcessID,
                         especific.LogDocId,
                         Messages.EnvioProtocoloByIDDoc,
-                        StatusMessages.Success,
+                        StatusMessages.Sucesso,
                         MessageType.Success,
                         String.Format(((Messages)Messages.EnvioProtocoloByIDDoc).GetDescription(), protocoloEnvio));
                 }
@@ -115,8 +115,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         especific.ProcessID,
                         especific.LogDocId,
                         Messages.EnvioProtocoloByIDDoc,
-                        StatusMessages.Success,
-                        MessageType.Event,
+                        StatusMessages.Sucesso,
+                        MessageType.Evento,
                         String.Format(((Messages)Messages.EnvioProtocoloByIDDoc).GetDescription(), protocoloEnvio));
                 }
 
@@ -357,7 +357,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (process.LogDocId > 0)
                     {
                         _filterProcessor.LogDocumentService.SetDocumentStatus(process.LogDocId, LogDocumentPendingStatusEnum.Finalized);
-                        MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Blocked, Messages.RequestValidateUFSend, StatusMessages.Error);
+                        MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Blocked, Messages.RequestValidateUFSend, StatusMessages.Erro);
                     }
 
                     _log.DebugFormat("Documento {0} processado com UF diferente do configurado no job, não será processado", process.DocumentKey);
@@ -538,7 +538,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // including those with no process.
             if (chaves.Count > processBoletoList.Count || invalidStructure)
             {
-                processBoletoList.ForEach(x => { MessagesManager.InsertLogMessage(x.ProcessID, x.LogDocId, Messages.StatusBilletWrongOperation, StatusMessages.Error); });
+                processBoletoList.ForEach(x => { MessagesManager.InsertLogMessage(x.ProcessID, x.LogDocId, Messages.StatusBilletWrongOperation, StatusMessages.Erro); });
                 chaves.ForEach(x => CreateDirectPedBolIntegration(x, StatusBoleto.Falha));
                 return false;
             }

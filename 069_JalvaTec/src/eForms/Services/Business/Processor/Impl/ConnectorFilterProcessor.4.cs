@@ -198,9 +198,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // In the central environment NFe and CTe nullifications are marked RejectedNullify;
             // every other case is marked Rejected.
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && process.ProcessorType.IsEqualsAny(ProcessorEnum.NFeNullify, ProcessorEnum.CTeNullify))
-                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.RejectedNullify, eFormsMessages.MessageFactoryType.NFe, eFormsMessages.StatusMessages.ERROR, eFormsMessages.Messages.ERRO_INTERNO.GetHashCode());
+                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.RejectedNullify, eFormsMessages.MessageFactoryType.NFe, eFormsMessages.StatusMessages.Erro, eFormsMessages.Messages.ERRO_INTERNO.GetHashCode());
             else
-                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Rejected, eFormsMessages.MessageFactoryType.NFe, eFormsMessages.StatusMessages.ERROR, eFormsMessages.Messages.ERRO_INTERNO.GetHashCode());
+                MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Rejected, eFormsMessages.MessageFactoryType.NFe, eFormsMessages.StatusMessages.Erro, eFormsMessages.Messages.ERRO_INTERNO.GetHashCode());
 
             // Analytics reports are fed only for NFe emissions.
             if (process.ProcessorType == ProcessorEnum.NFeSend)
@@ -237,7 +237,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Documento de contingência bloqueado, pois o documento anterior com chave: {0} está pendente de retorno", lastSavedDoc.DocumentKey);
 
                     MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, lastSavedDoc.DocumentId, eFormsMessages.Messages.DOCUMENTO_ANTERIOR_COM_STATUS_PENDENTE_DE_RETORNO,
-                        eFormsMessages.StatusMessages.ERROR, null);
+                        eFormsMessages.StatusMessages.Erro, null);
 
                     MessagesManager.InsertLogStatus(_filterProcessor.ProcessID, lastSavedDoc.DocumentId, LogDocumentStatusEnum.DocumentInProcessing);
 

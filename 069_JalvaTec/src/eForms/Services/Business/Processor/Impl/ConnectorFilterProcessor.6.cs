@@ -94,7 +94,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // call.
                 VerifyEventProcessLogDocIdAndStatus(process, true);
                 ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, ProcessorEnum.IntegrationEventRule33, NewProcessStatus.NotProcessed);
-                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID,process.LogDocId, Messages.EventTypeNotAllowed, StatusMessages.Error);
+                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID,process.LogDocId, Messages.EventTypeNotAllowed, StatusMessages.Erro);
                 return false;
             }
 
@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     VerifyEventProcessLogDocIdAndStatus(process, true);
                     ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, ProcessorEnum.IntegrationEventRule39, NewProcessStatus.NotProcessed);
-                    MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.NfeJobCnpjNotRegistered, StatusMessages.Error, MessageType.JobViolation);
+                    MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.NfeJobCnpjNotRegistered, StatusMessages.Erro, MessageType.JobViolation);
                     return false;
                 }
             }
@@ -195,7 +195,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         _filterProcessor.LogDocumentService.SetDocumentStatus(process.LogDocId, LogDocumentPendingStatusEnum.Finalized);
                         MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Blocked,
-                            Messages.ProcessIgnoreBySeriesReservedForContingency, StatusMessages.Error);
+                            Messages.ProcessIgnoreBySeriesReservedForContingency, StatusMessages.Erro);
                     }
 
                     ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, ProcessorEnum.IntegrationSendRule21, NewProcessStatus.NotProcessed);

@@ -22,7 +22,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
 		/// </summary>
 		private IContingencySeriesService _contingencySeriesService = (IContingencySeriesService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.ContingencySeries);
 		private JalvaTec.Services.Business.Printer.IPrinterService printService = (IPrinterService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Printer);
-		private Messages _checkFileContentError = JalvaTec.eFormsMessages.Messages.CheckFileContentError;
+		private Messages _checkFileContentError = JalvaTec.eFormsMessages.Messages.CHECK_FILE_CONTENT_ERROR;
 		/// <summary>
 		/// Starts as Empty and holds that value until an integration error sets a processing type.
 		/// </summary>

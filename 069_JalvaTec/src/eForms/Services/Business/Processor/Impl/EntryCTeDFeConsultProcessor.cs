@@ -695,7 +695,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (dontInsertColdTransferDocuments)
             {
                 ProcessorData.LogDocumentService.SetAllowDelete(ProcessorData.LogDocID, true);
-                MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.TransferDocumentDontInsertInCold, Messages.TransferDocumentDontInsertInCold, StatusMessages.LogOk, ProcessItems);
+                MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.TransferDocumentDontInsertInCold, Messages.TransferDocumentDontInsertInCold, StatusMessages.Sucesso, ProcessItems);
             }
 
             if (EntryCTeJob.XMLConfig.DontIntegrateTransferDocuments)
@@ -706,7 +706,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 CreateSpecificProcess(ProcessorEnum.EntryERPIntegrationProc, processProcVO, CteConnection.id, NewProcessStatus.NotProcessed);
 
             if (dontIntegrateTransferDocuments)
-                MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentDontIntegrate, StatusMessages.LogOk, ProcessItems);
+                MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.TransferDocumentDontIntegrate, StatusMessages.Sucesso, ProcessItems);
 
             ChangePendingProcess();
 
@@ -721,13 +721,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 //Registrar nos logs que foi confirmado
-                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.UpdateKindJobManual, StatusMessages.LogInfo);
+                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.UpdateKindJobManual, StatusMessages.Informativo);
                 // The status history is written in this order: processing, confirmation OK,
                 // confirmated, and then a final status taken from cStat.
                 MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryProcessing);
                 MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryConfirmationOK);
                 MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryConfirmated);
-                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.DocumentConfirmated, StatusMessages.LogOk);
+                MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.DocumentConfirmated, StatusMessages.Sucesso);
 
                 var cStat = xDoc.FindElement("infProt").FindChild("cStat").ValueOrDefault();
                 // cStat is compared with the decimal text of each enum value. Any value not listed
@@ -735,28 +735,28 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (cStat == cStats.AuthorizedOutOfDate.GetHashCode().ToString())
                 {
                     MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorizedOutOfDate);
-                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentLogOK, StatusMessages.LogOk);
+                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentLogOK, StatusMessages.Sucesso);
 
                 }
                 else if (cStat.IsIn(new[] { cStats.Forbidden.GetHashCode().ToString(), cStats.ForbiddenEmitIrregularity.GetHashCode().ToString(), cStats.ForbiddenDestIrregularity.GetHashCode().ToString(), cStats.ForbiddenDestUfDisabled.GetHashCode().ToString() }))
                 {
                     MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.Forbidden);
-                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.DFeWithProblemsReceived, StatusMessages.LogOk);
+                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.DFeWithProblemsReceived, StatusMessages.Sucesso);
                 }
                 else if (cStat == cStats.Canceled.GetHashCode().ToString())
                 {
                     MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryCancelled);
-                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentCancelLogOK, StatusMessages.LogOk);
+                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentCancelLogOK, StatusMessages.Sucesso);
                 }
                 else if (cStat == cStats.CanceletOutOfDate.GetHashCode().ToString())
                 {
                     MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryCancelledOutOfDate);
-                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentCancelLogOK, StatusMessages.LogOk);
+                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentCancelLogOK, StatusMessages.Sucesso);
                 }
                 else
                 {
                     MessagesManager.InsertLogStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorized);
-                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentLogOK, StatusMessages.LogOk);
+                    MessagesManager.InsertLogMessage(processNFe.ProcessID, processNFe.LogDocId, Messages.NewDocumentLogOK, StatusMessages.Sucesso);
                 }
 
             }
@@ -764,7 +764,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 // Outside the central ambient, the document is always recorded as authorized,
                 // whatever its cStat.
-                MessagesManager.InsertLogMessageAndStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorized, Messages.NewDocumentLogOK, StatusMessages.LogOk);
+                MessagesManager.InsertLogMessageAndStatus(processNFe.ProcessID, processNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorized, Messages.NewDocumentLogOK, StatusMessages.Sucesso);
             }
 
             if (EntryCTeJob.XMLConfig.TORRELIOSpaceDataAnalysis)

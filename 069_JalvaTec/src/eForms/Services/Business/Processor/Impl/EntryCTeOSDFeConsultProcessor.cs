@@ -950,7 +950,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcessorData.LogDocID,
                     LogDocumentStatusEnum.TransferDocumentDontInsertInCold,
                     Messages.CTE352_001_TransferDocumentDontInsertInCold,
-                    StatusMessages.Info,
+                    StatusMessages.Informativo,
                     msgLogMethods);
             }
 
@@ -970,7 +970,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcessorData.LogDocID,
                     LogDocumentStatusEnum.TransferDocumentDontIntegrate,
                     Messages.CTE353_001_TransferDocumentDontIntegrate,
-                    StatusMessages.Info,
+                    StatusMessages.Informativo,
                     msgLogMethods);
 
             ChangePendingProcess();
@@ -1023,7 +1023,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     entryProc.ProcessID,
                     entryProc.LogDocId,
                     Messages.CTEAUTHCENTRALIZED443_001_AuthorizedProcCTeTaker,
-                    StatusMessages.Info);
+                    StatusMessages.Informativo);
 
                 var cstat = xmlDistDFeDocument
                     .FindElement("infProt")
@@ -1043,7 +1043,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     entryProc.ProcessID,
                     entryProc.LogDocId,
                     Messages.CTE165_001_Authorized,
-                    StatusMessages.Info);
+                    StatusMessages.Informativo);
                 }
                 else if (cstat
                     .IsIn(
@@ -1065,7 +1065,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     entryProc.ProcessID,
                     entryProc.LogDocId,
                     Messages.CTEAUTHCENTRALIZED419_003_ForbiddenDocument,
-                    StatusMessages.Info);
+                    StatusMessages.Informativo);
                 }
                 else if (cstat == (int.Parse(
                     cStats.Canceled.GetHashCode().ToString())).ToString())
@@ -1078,7 +1078,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     entryProc.ProcessID,
                     entryProc.LogDocId,
                     Messages.CTEAUTHCENTRALIZED167_001_AuthorizedCanceled,
-                    StatusMessages.Info);
+                    StatusMessages.Informativo);
                 }
                 else if (cstat == (int.Parse(
                     cStats.CanceletOutOfDate.GetHashCode().ToString())).ToString())
@@ -1091,7 +1091,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     entryProc.ProcessID,
                     entryProc.LogDocId,
                     Messages.CTEAUTHCENTRALIZED167_001_AuthorizedCanceled,
-                    StatusMessages.Info);
+                    StatusMessages.Informativo);
                 }
                 else
                 {
@@ -1103,7 +1103,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     entryProc.ProcessID,
                     entryProc.LogDocId,
                     Messages.CTE165_001_Authorized,
-                    StatusMessages.Info);
+                    StatusMessages.Informativo);
                 }
             }
             else
@@ -1113,7 +1113,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     entryProc.LogDocId,
                     LogDocumentStatusEnum.EntryAuthorized,
                     Messages.CTE165_001_Authorized,
-                    StatusMessages.Info);
+                    StatusMessages.Informativo);
             }
         }
 

@@ -526,7 +526,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // The status is given the same methodInvocations list that InvokeDAOMethods runs
                 // further down.
                 MessagesManager.AddLogMessageAndStatus(mProcessID: _processorData.ProcessID, mLogDocId: _processorData.LogDocID, logStatus: LogDocumentStatusEnum.TransferDocumentDontInsertInCold,
-                    message: Messages.TransferDocumentDontInsertInCold, eLogMessageType: StatusMessages.INFO, methodInvocations: methodInvocations);
+                    message: Messages.TransferDocumentDontInsertInCold, eLogMessageType: StatusMessages.Informativo, methodInvocations: methodInvocations);
             }
             // When this is true, the ERP integration process below is skipped and the transfer
             // status is logged instead.
@@ -539,7 +539,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             if (integrateTransferDocument)
                 MessagesManager.AddLogMessageAndStatus(mProcessID: _processorData.ProcessID, mLogDocId: _processorData.LogDocID, logStatus: LogDocumentStatusEnum.TransferDocumentDontIntegrate,
-                    message: Messages.TransferDocumentDontIntegrateInERPIntegration, eLogMessageType: StatusMessages.INFO, methodInvocations: methodInvocations);
+                    message: Messages.TransferDocumentDontIntegrateInERPIntegration, eLogMessageType: StatusMessages.Informativo, methodInvocations: methodInvocations);
             /**
              * Mudando os processos pendentes
              **/
@@ -559,47 +559,47 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.AskingWaitingConfirmation,
-                    eLogMessageType: StatusMessages.WARNING);
+                    eLogMessageType: StatusMessages.Warning);
                 MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryProcessing);
                 MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryConfirmationOK);
                 MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryConfirmated);
                 MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.AuthorizedTranslateToEntryProc,
-                    eLogMessageType: StatusMessages.INFO);
+                    eLogMessageType: StatusMessages.Informativo);
                 string cStat = xmlDocCTeSimp.FindElement("infProt").FindChild("cStat").ValueOrDefault();
                 // For an enum, GetHashCode returns its underlying value, so cStat is compared with
                 // the numeric code as text. Any code not listed ends as EntryAuthorized.
                 if (cStat == cStats.AuthorizedOutOfDate.GetHashCode().ToString())
                 {
                     MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryAuthorizedOutOfDate);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.INFO);
+                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.Informativo);
                 }
                 else if (cStat.IsIn(cStats.Forbidden.GetHashCode().ToString(), cStats.ForbiddenEmitIrregularity.GetHashCode().ToString(),
                 cStats.ForbiddenDestIrregularity.GetHashCode().ToString(), cStats.ForbiddenDestUfDisabled.GetHashCode().ToString()))
                 {
                     MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.Forbidden);
                     MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Forbidden,
-                    eLogMessageType: StatusMessages.INFO);
+                    eLogMessageType: StatusMessages.Informativo);
                 }
                 else if (cStat == cStats.Canceled.GetHashCode().ToString())
                 {
                     MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryCancelled);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Cancelled, eLogMessageType: StatusMessages.INFO);
+                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Cancelled, eLogMessageType: StatusMessages.Informativo);
                 }
                 else if (cStat == cStats.CanceletOutOfDate.GetHashCode().ToString())
                 {
                     MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryCancelledOutOfDate);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Cancelled, eLogMessageType: StatusMessages.INFO);
+                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Cancelled, eLogMessageType: StatusMessages.Informativo);
                 }
                 else
                 {
                     MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryAuthorized);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.INFO);
+                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.Informativo);
                 }
             }
             else
             {
                 MessagesManager.InsertLogMessageAndStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, logStatus: LogDocumentStatusEnum.EntryAuthorized,
-                    message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.INFO);
+                    message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.Informativo);
             }
 
             if (this.EntryCTeJob.XMLConfig.TORRELIOSpaceDataAnalysis)

@@ -320,7 +320,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 GenerateError10IntegrationAndFinalizeProcess(documentKey, docType, _processorVO.ProcessID);
 
                                 if (_entryProcessorVO.LogDocID > 0)
-                                    MessagesManager.InsertLogMessage(_entryProcessorVO.ProcessID, _entryProcessorVO.LogDocID, JalvaTec.eFormsMessages.Messages.ERP_RejectedRule24, JalvaTec.eFormsMessages.StatusMessages.Information);
+                                    MessagesManager.InsertLogMessage(_entryProcessorVO.ProcessID, _entryProcessorVO.LogDocID, JalvaTec.eFormsMessages.Messages.ERP_RejectedRule24, JalvaTec.eFormsMessages.StatusMessages.Informativo);
 
                                 return;
                             }
@@ -777,9 +777,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Não foi encontrado na base processo de envio com o com DigestValue correspondente ao digVal da consulta para o documento {0}.", _entryProcessorVO.DocumentKey);
 
                     if (prot.ElementExists("<chCTe"))
-                        MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.ERP_RejectedRule196, JalvaTec.eFormsMessages.StatusMessages.Information, _sameTransactionMethods);
+                        MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.ERP_RejectedRule196, JalvaTec.eFormsMessages.StatusMessages.Informativo, _sameTransactionMethods);
                     else
-                        MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.ERP_RejectedRule195, JalvaTec.eFormsMessages.StatusMessages.Information, _sameTransactionMethods);
+                        MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.ERP_RejectedRule195, JalvaTec.eFormsMessages.StatusMessages.Informativo, _sameTransactionMethods);
                 }
                 else
                 {

@@ -386,12 +386,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
 
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) {
                 _log.DebugFormat("Inserindo mensagem de distribuição DFe, chave {0}", ProcessorData.DocumentKey);
-                MessagesManager.InsertLogMessage(processMDFeVO.ProcessID, processMDFeVO.LogDocId, eFormsMessages.Messages.DistribuicaoDFe, eFormsMessages.StatusMessages.Informacao, null);
+                MessagesManager.InsertLogMessage(processMDFeVO.ProcessID, processMDFeVO.LogDocId, eFormsMessages.Messages.DistribuicaoDFe, eFormsMessages.StatusMessages.Informativo, null);
             }
 
             // EntryAuthorized is set last; this is the status that makes later returns of the same
             // key skip processing.
-            MessagesManager.InsertLogMessageAndStatus(processMDFeVO.ProcessID, processMDFeVO.LogDocId, LogDocumentStatusEnum.EntryAuthorized, eFormsMessages.Messages.Entry_Processed, eFormsMessages.StatusMessages.SucessoOperacao);
+            MessagesManager.InsertLogMessageAndStatus(processMDFeVO.ProcessID, processMDFeVO.LogDocId, LogDocumentStatusEnum.EntryAuthorized, eFormsMessages.Messages.Entry_Processed, eFormsMessages.StatusMessages.Sucesso);
         }
 
         private void CompressXmls(NewProcessVO process) {

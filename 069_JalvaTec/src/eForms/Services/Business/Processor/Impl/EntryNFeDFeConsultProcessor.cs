@@ -569,8 +569,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 string registryName = "resNFe_" + ProcessorData.DocumentKey;
                                                 var registrySummaryNFe = CreateRegistryProcess(ProcessorEnum.SummaryNFe, EntryJob.id, ProcessorData.LogDocID, item, registryName);
                                                 MessagesManager.InsertLogStatus(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, LogDocumentStatusEnum.RegistrySummaryNFe);
-                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int)Messages.MSG_0389);
-                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int)Messages.MSG_0424);
+                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0389);
+                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0424);
 
                                                 //22933 - incluido mensagens e status para document no modo central
                                                 if (IsManualConsult)
@@ -585,18 +585,18 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                     if (processDfeManual != null && processDfeManual.InputFileName.Contains("consChNFe"))
                                                     {
                                                         MessagesManager.InsertLogStatus(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, LogDocumentStatusEnum.ManualReceptionByAccessKey);
-                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int) Messages.MSG_0402);
+                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.MSG_0402);
 
                                                         // The message depends on whether the manual
                                                         // request's original document contains an <ERP> tag
                                                         // past its first character.
                                                         if (processDfeManual.OriginalDocument.IndexOf("<ERP>") > 0)
                                                         {
-                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int)Messages.MSG_0448);
+                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0448);
                                                         }
                                                         else
                                                         {
-                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int)Messages.MSG_0402);
+                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0402);
                                                         }
 
                                                         ProcessorData.ProcessService.RemoveProcess(processDfeManual.ProcessID);
@@ -606,7 +606,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 {
                                                     if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
                                                     {                                                    
-                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int) Messages.MSG_0399);
+                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.MSG_0399);
                                                     }
                                                 }
                                                 //fim 22933
@@ -987,7 +987,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 process.Status = NewProcessStatus.NotProcessed;
                 process.ProcessorType = ProcessorEnum.EntrySendAuditorNFeProcNFe;
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, process));
-                MessagesManager.AddLogMessage(ProcessorData, Messages.MSG_0294, StatusMessages.Success, sameTransactionMethods);
+                MessagesManager.AddLogMessage(ProcessorData, Messages.MSG_0294, StatusMessages.Sucesso, sameTransactionMethods);
                 ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
             }
         }
@@ -1073,7 +1073,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcessorData.LogDocumentService.SetAllowDelete(ProcessorData.LogDocID, true);
                     MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID,
                                                 LogDocumentStatusEnum.TransferDocumentDontInsertInCold, Messages.MSG_0352,
-                                                StatusMessages.Success, sameTransactionMethods);
+                                                StatusMessages.Sucesso, sameTransactionMethods);
                 }
 
                 // Printing needs all three settings: the option enabled, a printer id and a forms
@@ -1093,7 +1093,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (dontInsertThisDocInERP)
                     MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID,
                                                 LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.MSG_0353,
-                                                StatusMessages.Success, sameTransactionMethods);
+                                                StatusMessages.Sucesso, sameTransactionMethods);
                
                 this.ChangePendingProcess();
 
@@ -1114,16 +1114,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (hasAuthorized && hasStatusConsultAuto || !hasAuthorized)
                     {
                         _log.Debug($"Inserindo mensagem e status de autorização para o logdocid {registryProc.LogDocId}.");
-                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int)Messages.MSG_0165);
+                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0165);
                     }
                 }
                 else
-                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorized, Messages.MSG_0165, StatusMessages.Success);
+                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorized, Messages.MSG_0165, StatusMessages.Sucesso);
 
                 // Only a cStat of exactly "150" adds the out-of-date authorization status, on top
                 // of the regular one.
                 if (stat == "150")
-                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorizedOutOfDate, Messages.MSG_0165, StatusMessages.Success);
+                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorizedOutOfDate, Messages.MSG_0165, StatusMessages.Sucesso);
 
                 // In central mode with a manual consult, the reception-by-key statuses are added
                 // at most once per log document, as guarded by the HasStatus checks.
@@ -1137,7 +1137,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {                        
                         _log.Debug($"Adicionando status e mensagem de recebimento manual por chave de acesso com logdocid {registryProc.LogDocId} e processid {registryProc.ProcessID} da chave {documentKey}.");
                         MessagesManager.InsertLogStatus(registryProc.ProcessID, registryProc.LogDocId, LogDocumentStatusEnum.ManualReceptionByAccessKey);
-                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int)Messages.MSG_0402);
+                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0402);
                         ProcessorData.ProcessService.RemoveProcess(processDfeManual.ProcessID);
                     }
 
@@ -1145,7 +1145,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         _log.Debug($"Adicionando status e mensagem de recebimento automática por chave de acesso com logdocid {registryProc.LogDocId} e processid {registryProc.ProcessID} da chave {documentKey}.");
                         MessagesManager.InsertLogStatus(registryProc.ProcessID, registryProc.LogDocId, LogDocumentStatusEnum.AutomaticReceptionByAccessKey);
-                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Success, (int)Messages.MSG_0397);
+                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0397);
                     }
                 }
 
@@ -1344,9 +1344,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0421,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1357,9 +1357,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0422,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1370,17 +1370,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0335,
-                                            StatusMessages.Success, MessageType.Informative);
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                                            StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, 135, LogDocumentStatusEnum.ProcessedEvent);
                     }
 
                     break;
                 case EventEnum.GtvEvento:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0375,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                     MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                         LogDocumentStatusEnum.ProcessedEvent);
@@ -1388,9 +1388,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     break;
                 case EventEnum.CTeEvento:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0376,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                     MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                         LogDocumentStatusEnum.ProcessedEvent);
@@ -1398,9 +1398,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     break;
                 case EventEnum.ComprEntrEvento:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0379,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                     MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                         LogDocumentStatusEnum.ProcessedEvent);
@@ -1408,9 +1408,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     break;
                 case EventEnum.CancComprEntrEvento:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0380,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                     MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                         LogDocumentStatusEnum.ProcessedEvent);
@@ -1418,9 +1418,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     break;
                 case EventEnum.ComprContribuinEvento:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0381,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                     MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                         LogDocumentStatusEnum.ProcessedEvent);
@@ -1428,9 +1428,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     break;
                 case EventEnum.ComprNFNEvento:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0382,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                     MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                         LogDocumentStatusEnum.ProcessedEvent);
@@ -1440,9 +1440,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0502,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1453,9 +1453,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0503,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1466,9 +1466,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0394,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1479,9 +1479,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0395,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1492,9 +1492,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0396,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1505,9 +1505,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0403,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1518,9 +1518,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0404,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1531,9 +1531,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0405,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1544,9 +1544,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0406,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1557,9 +1557,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0407,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1570,9 +1570,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0408,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1583,9 +1583,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0409,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1596,9 +1596,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0410,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1609,9 +1609,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0411,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1622,9 +1622,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0390,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1635,9 +1635,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0319,
-                            StatusMessages.Success, MessageType.Informative);
+                            StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1648,9 +1648,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0392,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1661,9 +1661,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0321,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1674,9 +1674,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0391,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1687,9 +1687,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0320,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1700,9 +1700,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0322,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1713,9 +1713,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0393,
-                        StatusMessages.Success, MessageType.Informative);
+                        StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Success, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
 
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
                             LogDocumentStatusEnum.ProcessedEvent);
@@ -1727,7 +1727,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Written for every stored event in central mode, after the event-specific messages.
             if(GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0424,
-                    StatusMessages.Success, MessageType.Informative);
+                    StatusMessages.Sucesso, MessageType.Informative);
 
             // Runs for every supported, non-duplicate event in both modes.
             CreateResEvent(newEvent, docZip, specificProc);

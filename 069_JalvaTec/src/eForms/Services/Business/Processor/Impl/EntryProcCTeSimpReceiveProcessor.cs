@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryIgnored))
             {
                 log.DebugFormat("Documento {0} está com o status de ignorado e não pode ser reprocessado", processor.DocumentKey);
-                MessagesManager.AddLogMessage(this, 176, StatusMessages.Error, sameTransactionMethods);
+                MessagesManager.AddLogMessage(this, 176, StatusMessages.Erro, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { processor.ProcessID, NewProcessStatus.Processed }));
                 processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
             }
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!string.IsNullOrEmpty(documentNFE) && documentNFE.IndexOf("<AutoRecebimento") != -1)
                     {
                         _createAutoValidation = true;
-                        MessagesManager.AddLogMessage(this, 459, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(this, 459, StatusMessages.Informativo, sameTransactionMethods);
                     }
                 }
 
@@ -190,7 +190,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         }
 
                         log.Debug("Consultando na SEFAZ o documento " + processor.DocumentKey + ".");
-                        MessagesManager.AddLogMessage(processor, 29, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, 29, StatusMessages.Informativo, sameTransactionMethods);
 
                         // In the central ambient, FileName and Tracking are copied from the stored
                         // log document before the consult.
@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // runs after the infProt step, so for these replies the stored infProt is kept.
                 if (_entryJob.XMLConfig.IgnoreCstat217 && retConsult.cStat.IsIn(217, 731))
                 {
-                    MessagesManager.AddLogMessage(this, _messageType, StatusMessages.Error, retConsult.cStat, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(this, _messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SefazDocumentNotFound, sameTransactionMethods);
@@ -294,13 +294,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (string.IsNullOrEmpty(processor.digValDoc))
                     {
                         log.DebugFormat("Documento {0} não possui valor de digVal no proc", processor.DocumentKey);
-                        MessagesManager.AddLogMessage(processor, 170, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, 170, StatusMessages.Informativo, sameTransactionMethods);
                     }
 
                     if (string.IsNullOrEmpty(retConsult.digVal))
                     {
                         log.Debug("XML de retorno da consulta não possui valor de digVal");
-                        MessagesManager.AddLogMessage(processor, 171, StatusMessages.Information, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, 171, StatusMessages.Informativo, sameTransactionMethods);
                     }
 
                     // The digest check runs only when both values are present. A missing value
@@ -317,7 +317,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             if (processor.digValDoc != retConsult.digVal)
                             {
                                 log.DebugFormat("digVal documento {0} diverge do digVal da consulta {1}", processor.digValDoc, retConsult.digVal);
-                                MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, 169, StatusMessages.Error, sameTransactionMethods);
+                                MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, 169, StatusMessages.Erro, sameTransactionMethods);
 
                                 if (_entryJob.UseErrorIntegration)
                                 {
@@ -555,7 +555,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private void FinalizeProcessWithError(List<DAOMethodInvocationItem> sameTransactionMethods, string xMotivo, int cStat)
         {
             string rejectMessage = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, string.Empty);
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, _messageType, StatusMessages.Error, retConsult.cStat, sameTransactionMethods, rejectMessage);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.EntryFailed, _messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods, rejectMessage);
 
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient && _entryJob.UseErrorIntegration)
             {
@@ -572,7 +572,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 if (hasTransferDocument)
                 {
-                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, 353, StatusMessages.Information, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, 353, StatusMessages.Informativo, sameTransactionMethods);
                     log.DebugFormat("Documento de transferência, não será criado processo de integração de rejeição para o documento " + processor.DocumentKey);
                 }
             }
@@ -599,7 +599,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private void FinalizeForbiddenProcess(List<DAOMethodInvocationItem> sameTransactionMethods)
         {
             bool hasTransferDocument = false;
-            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, _messageType, StatusMessages.Error, retConsult.cStat, sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(this, LogDocumentStatusEnum.Forbidden, _messageType, StatusMessages.Erro, retConsult.cStat, sameTransactionMethods);
 
             if (_entryJob.XMLConfig.DontIntegrateTransferDocuments)
                 hasTransferDocument = VerifyTransferDocument();
@@ -612,7 +612,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             if (hasTransferDocument)
             {
-                MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, 353, StatusMessages.Information, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, 353, StatusMessages.Informativo, sameTransactionMethods);
                 log.DebugFormat("Documento de transferência, não será criado processo de integração para o documento " + processor.DocumentKey);
             }
 
@@ -629,10 +629,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
             if (status == cStats.Authorized || status == cStats.AuthorizedOutOfDate)
             {
-                MessagesManager.AddLogMessage(processor, 165, StatusMessages.Information, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, 165, StatusMessages.Informativo, sameTransactionMethods);
 
                 if (!_entryJob.XMLConfig.SendImmediatelyToCold || !_entryJob.XMLConfig.SendImmediatelyToERP)
-                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryWaitingConfirmation, 166, StatusMessages.Information, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryWaitingConfirmation, 166, StatusMessages.Informativo, sameTransactionMethods);
 
                 else
                 {
@@ -645,7 +645,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             else
             {
                 MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
-                MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled, 167, StatusMessages.Information, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled, 167, StatusMessages.Informativo, sameTransactionMethods);
             }
         }
 
@@ -712,7 +712,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // Written at once, not with the queued writes.
                     processor.LogDocumentService.SetAllowDelete(processor.LogDocID, true);
 
-                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontInsertInCold, 352, StatusMessages.Information, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontInsertInCold, 352, StatusMessages.Informativo, sameTransactionMethods);
                     log.DebugFormat("Documento de transferência, não será criado processo para o Cold para o documento " + processor.DocumentKey);
 
                 }
@@ -737,7 +737,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             if (hasTransferDocumentInvalidToERP)
             {
-                MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, 353, StatusMessages.Information, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.TransferDocumentDontIntegrate, 353, StatusMessages.Informativo, sameTransactionMethods);
                 log.DebugFormat("Documento de transferência, não será criado processo de integração Proc para o documento " + processor.DocumentKey);
             }
 

@@ -1297,7 +1297,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         case TorrelioJobType.TorrelioCteJob:
                         case TorrelioJobType.TorrelioEntryCTeJob:
                         case TorrelioJobType.TorrelioEntryCTeOSJob:
-                            msgTypeEvent = MessageFactoryType.CTeV4;
+                            msgTypeEvent = MessageFactoryType.CTe;
                             break;
                         default:
                             if (_processor.DocumentKey.StartsWith("NFe"))
@@ -1306,7 +1306,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             }
                             else if (_processor.DocumentKey.StartsWith("CTe"))
                             {
-                                msgTypeEvent = MessageFactoryType.CTeV4;
+                                msgTypeEvent = MessageFactoryType.CTe;
                             }
                             else
                             {

@@ -70,7 +70,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
       var processType = _processor.ProcessType.GetEnumDescription();
       // The trailing space in "<infEvento " requires the element to have attributes. ";EVENTO"
       // matches text files in any case.
-      var messageType = (_processor.eXml.Contains("<infEvento ") || _processor.eXml.ToUpper().Contains(";EVENTO")) ? MessageType.EvtMDFe : MessageType.NFeMDFe;
+      var messageType = (_processor.eXml.Contains("<infEvento ") || _processor.eXml.ToUpper().Contains(";EVENTO")) ? MessageType.Evento : MessageType.NFeMDFe;
 
       // This must run first, because GetDocumentKeys reads DocumentKey and may return it as the
       // only key.
@@ -200,7 +200,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                   // After that, integrationStatus stays true.
                   if (!integrationStatus) {
                     foreach (var logDocId in logDocIDs.Where(logdocid => logdocid > 0)) {
-                      MessagesManager.AddLogMessage(_processor.ProcessID, logDocId, MessageFactoryType.ERP, StatusMessages.SUCCESS, GetSucessMessage(integrationCall).GetHashCode(), daoMethods, null, messageType);
+                      MessagesManager.AddLogMessage(_processor.ProcessID, logDocId, MessageFactoryType.ERP, StatusMessages.Sucesso, GetSucessMessage(integrationCall).GetHashCode(), daoMethods, null, messageType);
                     }
                   }
                 }
@@ -208,7 +208,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                   processStatus = false;
                   foreach (var logDocId in logDocIDs) {
                     if (logDocId > 0)
-                      MessagesManager.AddLogMessage(_processor.ProcessID, logDocId, MessageFactoryType.ERP, StatusMessages.ERROR, GetErrorMessage(integrationCall).GetHashCode(), daoMethods, null, messageType);
+                      MessagesManager.AddLogMessage(_processor.ProcessID, logDocId, MessageFactoryType.ERP, StatusMessages.Erro, GetErrorMessage(integrationCall).GetHashCode(), daoMethods, null, messageType);
                   }
                 }
               }

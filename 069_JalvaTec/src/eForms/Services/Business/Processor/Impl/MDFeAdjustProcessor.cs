@@ -672,7 +672,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     MessagesManager.InsertLogMessageAndStatus(correctSendProcess.ProcessID,
                         correctSendProcess.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP,
-                        JalvaTec.eFormsMessages.Messages.impressao_bloqueada, StatusMessages.sucesso);
+                        JalvaTec.eFormsMessages.Messages.impressao_bloqueada, StatusMessages.Sucesso);
                     hasPrint = true;
                     _log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", correctSendProcess.DocumentKey);
                 }
@@ -833,11 +833,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 
                 _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertOrUpdateStatisticsItem, statsVO));
                 MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, _processor.LogDocID,
-                    LogDocumentStatusEnum.Authorized, MessageFactoryType.aut, StatusMessages.sucesso, 100,
+                    LogDocumentStatusEnum.Authorized, MessageFactoryType.aut, StatusMessages.Sucesso, 100,
                     _sameTransactionMethods);
                 
                 CreateIntegration(ProcessorEnum.IntegrationSendFromSendProcessRetXml, correctSendProcess);
-                MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.autorizada_pelo_ajuste, StatusMessages.sucesso, 100, JalvaTec.eFormsMessages.Messages.documento_atualizado_pelo_ajuste.GetHashCode(), _sameTransactionMethods, null, MessageType.NFe);
+                MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.autorizada_pelo_ajuste, StatusMessages.Sucesso, 100, JalvaTec.eFormsMessages.Messages.documento_atualizado_pelo_ajuste.GetHashCode(), _sameTransactionMethods, null, MessageType.NFe);
             }
         }
         #endregion

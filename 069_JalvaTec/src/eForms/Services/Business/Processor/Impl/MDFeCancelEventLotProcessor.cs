@@ -225,8 +225,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 dynamicObj.Process.ProcessID,
                                                 dynamicObj.Process.LogDocId,
                                                 LogDocumentStatusEnum.Authorized,
-                                                MessageFactoryType.MDFeReceiving,
-                                                StatusMessages.BusinessRule,
+                                                MessageFactoryType.MDFe,
+                                                StatusMessages.Rule,
                                                 100,
                                                 sameTransactionMethods);
 
@@ -301,14 +301,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     MessagesManager.AddLogMessage(lotProcessor,
                             Messages.ProcessMDFeEvents,
-                            StatusMessages.BusinessRule,
+                            StatusMessages.Rule,
                             sameTransactionMethods);
 
                     MessagesManager.AddLogMessageAndStatus(
                         lotProcessor,
                         LogDocumentStatusEnum.Cancelled,
-                        MessageFactoryType.MDFeReceiving,
-                        StatusMessages.BusinessRule,
+                        MessageFactoryType.MDFe,
+                        StatusMessages.Rule,
                         cstat,
                         sameTransactionMethods);
 
@@ -327,8 +327,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     string statusDescription = HelperXml.GetDynamicMessage(new MDFeSendFactory(), cstat, xMotive);
 
                     MessagesManager.InsertLogMessage(lotProcessor,
-                                                     MessageFactoryType.MDFeReceiving,
-                                                     StatusMessages.ProcessError,
+                                                     MessageFactoryType.MDFe,
+                                                     StatusMessages.Erro,
                                                      MessageType.Error,
                                                      cstat,
                                                      statusDescription);
@@ -344,8 +344,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessageAndStatus(
                             lotProcessor,
                             LogDocumentStatusEnum.SpecificCStatForIntegration,
-                            MessageFactoryType.MDFeReceiving,
-                            StatusMessages.ProcessError,
+                            MessageFactoryType.MDFe,
+                            StatusMessages.Erro,
                             cstat, sameTransactionMethods,
                             statusDescription);
 
@@ -413,12 +413,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(lotProcessor, Messages.AttachmentMDFAuthorization, StatusMessages.ProcessError,
+                        MessagesManager.AddLogMessage(lotProcessor, Messages.AttachmentMDFAuthorization, StatusMessages.Erro,
                                                       sameTransactionMethods);
 
                         MessagesManager.AddLogMessage(lotProcessor,
-                                        MessageFactoryType.MDFeReceiving,
-                                        StatusMessages.ProcessError,
+                                        MessageFactoryType.MDFe,
+                                        StatusMessages.Erro,
                                         999,
                                         sameTransactionMethods);
 
@@ -432,7 +432,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             lotProcessor,
                             LogDocumentStatusEnum.SpecificCStatForIntegration,
                             Messages.AttachmentMDFAuthorization,
-                            StatusMessages.ProcessError,
+                            StatusMessages.Erro,
                             999, sameTransactionMethods);
                     }
 
@@ -450,8 +450,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus,
                         new object[] { lotProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
 
-                    MessagesManager.InsertLogMessage(lotProcessor, MessageFactoryType.MDFeReceiving,
-                                                     StatusMessages.ProcessError, MessageType.Error,
+                    MessagesManager.InsertLogMessage(lotProcessor, MessageFactoryType.MDFe,
+                                                     StatusMessages.Erro, MessageType.Error,
                                                      999, null);
                 }
             });
@@ -736,8 +736,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 processor.ProcessID,
                 processor.LogDocID,
                 LogDocumentStatusEnum.Rejected,
-                MessageFactoryType.MDFeReceiving,
-                StatusMessages.ProcessError,
+                MessageFactoryType.MDFe,
+                StatusMessages.Erro,
                 999,
                 999,
                 methods);
@@ -745,8 +745,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             MessagesManager.InsertLogMessage(
                 processor.ProcessID,
                 processor.LogDocID,
-                MessageFactoryType.MDFeReceiving,
-                StatusMessages.ProcessError,
+                MessageFactoryType.MDFe,
+                StatusMessages.Erro,
                 999,
                 null);
 
@@ -784,15 +784,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 processor.LogDocID,
                 LogDocumentStatusEnum.SpecificCStatForIntegration,
                 Messages.DocumentAuthorizedButNotReceived,
-                StatusMessages.ProcessError,
+                StatusMessages.Erro,
                 999,
                 methods);
 
             MessagesManager.InsertLogMessage(
                 processor.ProcessID,
                 processor.LogDocID,
-                MessageFactoryType.MDFeReceiving,
-                StatusMessages.ProcessError,
+                MessageFactoryType.MDFe,
+                StatusMessages.Erro,
                 999,
                 null);
 

@@ -126,8 +126,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         _processor.ProcessID,
                         _processor.LogDocID,
                         LogDocumentStatusEnum.Failed,
-                        JalvaTec.eFormsMessages.MessageFactoryType.MDFeTransmission,
-                        JalvaTec.eFormsMessages.StatusMessages.Failed,
+                        JalvaTec.eFormsMessages.MessageFactoryType.MDFe,
+                        JalvaTec.eFormsMessages.StatusMessages.Erro,
                         -1,
                         Messages.MDFeCanceledEventAlreadyReceived.GetHashCode(),
                         lstMethodToCommit );
@@ -135,7 +135,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     AddLogMessage(
                         _processor,
                         Messages.MDFeCanceledEventAlreadyReceived,
-                        StatusMessages.Failed,
+                        StatusMessages.Erro,
                         lstMethodToCommit );
 
                 // The resend branch never calls InvokeDAOMethods itself. Its pending status
@@ -190,7 +190,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _processor.LogDocID,
                     LogDocumentStatusEnum.CancelAborted,
                     JalvaTec.eFormsMessages.Messages.CanceledDocumentExpiredTime,
-                    JalvaTec.eFormsMessages.StatusMessages.Failed,
+                    JalvaTec.eFormsMessages.StatusMessages.Erro,
                     lstMethodToCommit);
 
                 lstMethodToCommit.Add( new DAOMethodInvocationItem( DAOMethod.SetProcessStatus, new object[] { _processor.ProcessID, NewProcessStatus.Error } ) );

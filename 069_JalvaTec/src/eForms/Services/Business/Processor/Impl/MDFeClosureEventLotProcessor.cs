@@ -233,14 +233,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // CCe events get M00265, all others M00350.
                     Messages messageToAdd = processor.ProcessorData.EventType == EventEnum.CCe ? Messages.M00265 : Messages.M00350;
 
-                    MessagesManager.AddLogMessage(processor, messageToAdd, StatusMessages.Information, sameTransactionMethods, MessageType.Sistema);
+                    MessagesManager.AddLogMessage(processor, messageToAdd, StatusMessages.Informativo, sameTransactionMethods, MessageType.System);
 
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Closed, MessageFactoryType.Mdfe, StatusMessages.Information, cStatEvent, sameTransactionMethods, null, MessageType.Sistema);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Closed, MessageFactoryType.MDFe, StatusMessages.Informativo, cStatEvent, sameTransactionMethods, null, MessageType.System);
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertStatisticsCloseStatus, new object[] { processorVO.eAutXml, processorVO.DocumentKey, false, StatisticsDocumentType.Saida, processorVO.TorrelioJob, processorVO.LogDocID, this._connection.AmbientType }));
 
                     MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cStatEvent,
-                       sameTransactionMethods, MessageFactoryType.Mdfe);
+                       sameTransactionMethods, MessageFactoryType.MDFe);
 
                     string nProt = xmlManipulation.TagSeek(eventXml, "nProt");
 
@@ -252,17 +252,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     string reasonText = HelperXml.GetDynamicMessage(new MDFeSendFactory(), cStatEvent, xMotivoEvent);
 
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.Mdfe, StatusMessages.Error, MessageType.Sistema, cStatEvent, reasonText);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Erro, MessageType.System, cStatEvent, reasonText);
 
                     // In a central environment a rejection only records RejectedEvent. Otherwise
                     // the document is marked Rejected and an ERP integration task is created.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStatEvent,
-                            sameTransactionMethods, MessageFactoryType.Mdfe);
+                            sameTransactionMethods, MessageFactoryType.MDFe);
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.Mdfe, StatusMessages.Error, cStatEvent, sameTransactionMethods, reasonText, default(MessageType));
-                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStatEvent, sameTransactionMethods, MessageFactoryType.Mdfe);
+                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Erro, cStatEvent, sameTransactionMethods, reasonText, default(MessageType));
+                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStatEvent, sameTransactionMethods, MessageFactoryType.MDFe);
                         ERPManager.CreateIntegrationProcess(processorVO, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
                     }
 
@@ -301,15 +301,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            MessagesManager.AddLogMessage(eventProcessor, Messages.M00212, StatusMessages.Error, sameTransactionMethods, MessageType.Sistema);
-                            MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.Mdfe, StatusMessages.Error, 999, sameTransactionMethods, MessageType.Sistema);
+                            MessagesManager.AddLogMessage(eventProcessor, Messages.M00212, StatusMessages.Erro, sameTransactionMethods, MessageType.System);
+                            MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.MDFe, StatusMessages.Erro, 999, sameTransactionMethods, MessageType.System);
                             MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                         }
                         else
                         {
-                            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M00212, StatusMessages.Error, 999, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M00212, StatusMessages.Erro, 999, sameTransactionMethods);
                             ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
-                            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Mdfe, StatusMessages.Error, MessageType.Sistema, 999);
+                            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MDFe, StatusMessages.Erro, MessageType.System, 999);
                         }
 
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null }));
@@ -578,9 +578,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             methodList.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, new object[] { processor.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
             methodList.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { processor.EventID, 999, DateTime.Now, null }));
 
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.Mdfe, StatusMessages.Error, 999, 999, methodList, null, default(MessageType));
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.Erro, 999, 999, methodList, null, default(MessageType));
 
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.Mdfe, StatusMessages.Error, 999, null, MessageType.Sistema);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, 999, null, MessageType.System);
 
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, methodList, NewProcessStatus.NotProcessed);
 
@@ -604,11 +604,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 processor.LogDocID,
                 LogDocumentStatusEnum.SpecificCStatForIntegration,
                 Messages.M00260,
-                StatusMessages.Error,
+                StatusMessages.Erro,
                 999, methodList
             );
 
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.Mdfe, StatusMessages.Error, 999, null, MessageType.Sistema);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, 999, null, MessageType.System);
 
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, methodList, NewProcessStatus.NotProcessed);
 

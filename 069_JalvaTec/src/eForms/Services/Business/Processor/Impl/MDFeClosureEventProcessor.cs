@@ -85,11 +85,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID,
-                        LogDocumentStatusEnum.Failed, MessageFactoryType.TORRELIO_MESSAGE, StatusMessages.PROC_FAILED,
+                        LogDocumentStatusEnum.Failed, MessageFactoryType.TORRELIO, StatusMessages.Erro,
                          -1, (int)JalvaTec.eFormsMessages.Messages.MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED, daoMethodItens);
                 else
                     MessagesManager.AddLogMessage((ProcessorVO)_processor, JalvaTec.eFormsMessages.Messages.MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED, 
-                        StatusMessages.PROC_FAILED, daoMethodItens);
+                        StatusMessages.Erro, daoMethodItens);
 
 
                 // TorrelioJob must be a TORRELIOEletronicJobVO, because the as cast gives null for

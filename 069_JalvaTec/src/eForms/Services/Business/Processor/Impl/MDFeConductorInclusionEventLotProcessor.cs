@@ -230,9 +230,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(
                         new DAOMethodInvocationItem(DAOMethod.UpdateEvent,
                             new object[] {evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(eventRes), nProt }));
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFeSendFactory, StatusMessages.INFO, MessageType.PROCESSING, cStat);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Informativo, MessageType.Processing, cStat);
 
-                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cStat, sameTransactionMethods, MessageFactoryType.MDFeSendFactory);
+                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                     
                 }
                 else
@@ -240,16 +240,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de Inclusão de Condutor MDFe: {0} - lote: {1} - REJEITADO", eID, _processor.LotID);
 
                     String message = HelperXml.GetDynamicMessage(new MDFeSendFactory(), cStat, motivo);
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFeSendFactory, StatusMessages.ERROR_SEFAZ, MessageType.PROCESSING, cStat, message);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.ERROR_SEFAZ, MessageType.Processing, cStat, message);
                     // In the central environment only RejectedEvent is recorded. Otherwise a
                     // rejected status and an integration process for the specific cStat are added.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) //Caso seja central é gerado um status diferenciado
-                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.MDFeSendFactory);
+                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                     else
                     { //Gera um status comum de rejeitado e um processo de integração de CStat não previsto
                         MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration,
-                            MessageFactoryType.MDFeSendFactory, StatusMessages.ERROR_SEFAZ, cStat, sameTransactionMethods, message);
-                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDFeSendFactory);
+                            MessageFactoryType.MDFe, StatusMessages.ERROR_SEFAZ, cStat, sameTransactionMethods, message);
+                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                         ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods); 
                     }
 
@@ -280,7 +280,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.AddLogMessage(processor, Messages.EVENTO_NAO_RETORNADO, StatusMessages.ERROR_SEFAZ, sameTransactionMethods);
-                        MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFeSendFactory, StatusMessages.ERROR_SEFAZ, (int)CStatTORRELIO.EventoNaoRetornado, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.ERROR_SEFAZ, (int)CStatTORRELIO.EventoNaoRetornado, sameTransactionMethods);
                         MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID,
                             LogDocumentStatusEnum.RejectedEvent, (int)CStatTORRELIO.EventoNaoRetornado, sameTransactionMethods);
                     }
@@ -291,7 +291,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             Messages.EVENTO_NAO_RETORNADO, StatusMessages.ERROR_SEFAZ, (int)CStatTORRELIO.EventoNaoRetornado, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                         MessagesManager.InsertLogMessage(
-                            processor, MessageFactoryType.MDFeSendFactory, StatusMessages.ERROR_SEFAZ, MessageType.PROCESSING, (int)CStatTORRELIO.EventoNaoRetornado);
+                            processor, MessageFactoryType.MDFe, StatusMessages.ERROR_SEFAZ, MessageType.Processing, (int)CStatTORRELIO.EventoNaoRetornado);
                     }
 
                     sameTransactionMethods.Add(
@@ -544,10 +544,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             methods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, new object[] { processor.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
             methods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { processor.EventID, 999, DateTime.Now, null }));
             MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected,
-                MessageFactoryType.MDFeSendFactory, StatusMessages.ERROR_SEFAZ, 999, 999, methods);
+                MessageFactoryType.MDFe, StatusMessages.ERROR_SEFAZ, 999, 999, methods);
 
             MessagesManager.InsertLogMessage(
-                processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeSendFactory, StatusMessages.ERROR_SEFAZ, 999, null, MessageType.PROCESSING);
+                processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.ERROR_SEFAZ, 999, null, MessageType.Processing);
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, methods);
             _processor.ProcessService.InvokeDAOMethods(methods);
         }
@@ -566,7 +566,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 Messages.EVENTO_RETORNO_ABORTADO_NAO_AUTORIZADO, StatusMessages.ERROR_SEFAZ, (int)CStatTORRELIO.EventoNaoRetornado, methods);
 
             MessagesManager.InsertLogMessage(
-                 processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeSendFactory, StatusMessages.ERROR_SEFAZ, (int)CStatTORRELIO.EventoNaoRetornado, null, MessageType.PROCESSING);
+                 processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.ERROR_SEFAZ, (int)CStatTORRELIO.EventoNaoRetornado, null, MessageType.Processing);
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, methods);
             _processor.ProcessService.InvokeDAOMethods(methods);
         }

@@ -96,9 +96,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de Inclusão de Condutor MDFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.MDFe, StatusMessages.Error, -1, Messages.MDFeEventResent.GetHashCode(), sameTransactionMethods, null, MessageType.Error);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.MDFe, StatusMessages.Erro, -1, Messages.MDFeEventResent.GetHashCode(), sameTransactionMethods, null, MessageType.Error);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.MDFeEventResent, StatusMessages.Error, sameTransactionMethods, null);
+                    MessagesManager.AddLogMessage(_processor, Messages.MDFeEventResent, StatusMessages.Erro, sameTransactionMethods, null);
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, new object[] { _processorVO.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { _processorVO.ProcessID, NewProcessStatus.Error }));
@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // This status change runs at once, outside the batch collected in
                 // sameTransactionMethods.
                 _processor.LogDocumentService.SetDocumentStatus(process.LogDocID, LogDocumentPendingStatusEnum.Finalized);
-                MessagesManager.AddLogStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, 24, sameTransactionMethods, MessageFactoryType.Default);
+                MessagesManager.AddLogStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, 24, sameTransactionMethods, MessageFactoryType.Geral);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { _processor.EventID, 24, DateTime.Now, null }));
                 _processor.EventService.InsertEvent(_processor);
                 return false;
@@ -196,8 +196,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de {0} do arquivo {1} será bloqueado devido o documento já estar cancelado, ou encerrado{2}.", eventProcessType, _processor.InputFileName, modalMessage);
                 // The blocked message is written directly. Rejection status 30 joins the batch,
                 // and the event is still inserted.
-                MessagesManager.InsertLogMessage(_processor.ProcessID, _processor.LogDocID, Messages.MDFeEventBlocked, StatusMessages.Error, MessageType.Error, null);
-                MessagesManager.AddLogStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, 30, sameTransactionMethods, MessageFactoryType.Default);
+                MessagesManager.InsertLogMessage(_processor.ProcessID, _processor.LogDocID, Messages.MDFeEventBlocked, StatusMessages.Erro, MessageType.Error, null);
+                MessagesManager.AddLogStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, 30, sameTransactionMethods, MessageFactoryType.Geral);
                 _processor.EventService.InsertEvent(_processor);
                 return false;
             }

@@ -381,7 +381,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 processor.ProcessService.UpdateSefazStatusConsult(registerPendingConsult);
 
                 if (processor.LogDocID > 0L && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.SaveSefazResult_M00447, eFormsMessages.StatusMessages.Information);
+                    MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.SaveSefazResult_M00447, eFormsMessages.StatusMessages.Informativo);
 
                 processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Processed);
             }
@@ -389,7 +389,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 _log.Error(string.Format("Erro ao processar o pedido de consulta do tipo {0} ID {1} para o documento {2}. Ex: {3}.", consultType.GetHashCode(), processor.ProcessID, documentKey, ex.Message));
                 if (processor.LogDocID > 0L && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.ErrorSaveSefazResult_M00446, eFormsMessages.StatusMessages.Error);
+                    MessagesManager.InsertLogMessage(processor, eFormsMessages.Messages.ErrorSaveSefazResult_M00446, eFormsMessages.StatusMessages.Erro);
             }
         }
 

@@ -316,8 +316,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
 
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFeSend, StatusMessages.Error, 999, 999, sameTransactionMethods);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeSend, StatusMessages.Error, 999, null, MessageType.Infos);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.Erro, 999, 999, sameTransactionMethods);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, 999, null, MessageType.Informative);
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
             this._processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
@@ -331,8 +331,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
 
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.MDFeAbortedReturnafterEventAttempt, StatusMessages.Error, 999, sameTransactionMethods);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeSend, StatusMessages.Error, 999, null, MessageType.Infos);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.MDFeAbortedReturnafterEventAttempt, StatusMessages.Erro, 999, sameTransactionMethods);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, 999, null, MessageType.Informative);
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
             this._processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
@@ -450,24 +450,24 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     );
 
                     //Inserimos as mensagens de descrição da ação executada
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFeSend, StatusMessages.Success, MessageType.Infos, cStat);
-                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cStat, sameTransactionMethods, MessageFactoryType.MDFeSend);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Sucesso, MessageType.Informative, cStat);
+                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                 }
                 else
                 {
                     _log.DebugFormat("Evento MDF-e de Inclusão de DF-e: {0} - lote: {1} - REJEITADO", eventId, _processor.LotID);
 
                     string mensagem = HelperXml.GetDynamicMessage(new MDFeSendFactory(), cStat, xMotivo);
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFeSend, StatusMessages.Error, MessageType.Infos, cStat, mensagem);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Erro, MessageType.Informative, cStat, mensagem);
                     // In the central ambient a rejection records only RejectedEvent. Elsewhere it
                     // also records SpecificCStatForIntegration and Rejected and creates an
                     // integration process.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.MDFeSend);
+                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFeSend, StatusMessages.Error, cStat, sameTransactionMethods, mensagem, MessageType.Reject);
-                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDFeSend);
+                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Erro, cStat, sameTransactionMethods, mensagem, MessageType.Reject);
+                        MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                         ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                     }
                     //Atualizamos o evento
@@ -497,16 +497,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(processor, Messages.MDFeEventNotSent, StatusMessages.Error, sameTransactionMethods, MessageType.Infos);
-                        MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFeSend, StatusMessages.Error, 999, sameTransactionMethods, MessageType.Infos);
+                        MessagesManager.AddLogMessage(processor, Messages.MDFeEventNotSent, StatusMessages.Erro, sameTransactionMethods, MessageType.Informative);
+                        MessagesManager.AddLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Erro, 999, sameTransactionMethods, MessageType.Informative);
                         MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.MDFeEventNotSent, StatusMessages.Error, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.MDFeEventNotSent, StatusMessages.Erro, 999, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
-                        MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFeSend, StatusMessages.Error, MessageType.Infos, 999);
+                        MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Erro, MessageType.Informative, 999);
                     }
 
                     //Atualizamos o evento

@@ -92,10 +92,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // In the central ambient, a Failed status is recorded along with the message.
                 // Elsewhere only the log message is added.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Integration, StatusMessages.Error,
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Integration, StatusMessages.Erro,
                     -1, Messages.EventAlreadySent.GetHashCode(), daoMethodsToExecuteSameTransaction, null, MessageType.Both);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.EventAlreadySent, StatusMessages.Error, daoMethodsToExecuteSameTransaction, null);
+                    MessagesManager.AddLogMessage(_processor, Messages.EventAlreadySent, StatusMessages.Erro, daoMethodsToExecuteSameTransaction, null);
 
                 daoMethodsToExecuteSameTransaction.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processorVO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 daoMethodsToExecuteSameTransaction.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processorVO.ProcessID, NewProcessStatus.Error));
@@ -204,7 +204,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de {0} do arquivo {1} será bloqueado devido o documento já estar cancelado, ou encerrado{2}.",
                     eventProcessType, _processor.InputFileName, adicionalModal);
 
-                MessagesManager.InsertLogMessage(_processor.ProcessID, _processor.LogDocID, Messages.DocumentAlreadyCanceled, StatusMessages.Error, MessageType.Both, null);
+                MessagesManager.InsertLogMessage(_processor.ProcessID, _processor.LogDocID, Messages.DocumentAlreadyCanceled, StatusMessages.Erro, MessageType.Both, null);
                 MessagesManager.AddLogStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, 30, sameTransactionMethods);
                 _processor.EventService.InsertEvent(_processor);
 

@@ -197,8 +197,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ERPManager.CreateIntegrationProcess(processEventProc, ProcessorEnum.IntegrationEventFromEventProcessRetXml, sameTransactionMethods);
                     string prot = m.TagSeek(eventXmlReturn, "nProt");
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processEventProc.EventID, cstat, EventsHelper.GetDHRegEvento(eventXmlReturn), prot));
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFeReceiveFactory, StatusMessages.Authorized, MessageType.ApplicationMap, cstat, null);
-                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cstat, sameTransactionMethods, MessageFactoryType.MDFeReceiveFactory);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Sucesso, MessageType.ApplicationMap, cstat, null);
+                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cstat, sameTransactionMethods, MessageFactoryType.MDFe);
                     MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.MDFeTransportConfirmOperation, sameTransactionMethods);
 
                 }
@@ -208,9 +208,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     string xMessage = HelperXml.GetDynamicMessage(new MDFeSendFactory(), cstat, xMotivo);
 
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFeReceiveFactory, StatusMessages.Rejected, MessageType.ApplicationMap, cstat, xMessage);
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFeReceiveFactory, StatusMessages.Rejected, cstat, sameTransactionMethods, null, MessageType.ApplicationError);
-                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cstat, sameTransactionMethods, MessageFactoryType.MDFeReceiveFactory);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.MDFe, StatusMessages.Rejected, MessageType.ApplicationMap, cstat, xMessage);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Rejected, cstat, sameTransactionMethods, null, MessageType.ApplicationError);
+                    MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cstat, sameTransactionMethods, MessageFactoryType.MDFe);
                     ERPManager.CreateIntegrationProcess(processEventProc, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processEventProc.EventID, cstat, EventsHelper.GetDHRegEvento(eventXmlReturn), null));
                 }
@@ -244,10 +244,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethodsCommon.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             sameTransactionMethodsCommon.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
             MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected,
-                                                   MessageFactoryType.MDFeReceiveFactory, StatusMessages.Rejected,
+                                                   MessageFactoryType.MDFe, StatusMessages.Rejected,
                                                    999, 999,
                                                    sameTransactionMethodsCommon, null, MessageType.ApplicationError);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeReceiveFactory, StatusMessages.Rejected,
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Rejected,
                                             999, null,
                                             MessageType.ApplicationMap);
 
@@ -270,7 +270,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                    Messages.MDFeGeneralEventIntegrationMessagesLog, StatusMessages.Rejected,
                                                    999,
                                                    sameTransactionMethodsCommon, null);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeReceiveFactory, StatusMessages.Rejected,
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Rejected,
                                             999, null,
                                             MessageType.ApplicationMap);
 

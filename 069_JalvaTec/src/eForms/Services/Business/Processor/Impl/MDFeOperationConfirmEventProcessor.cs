@@ -125,7 +125,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // In a central environment a Failed status is logged; otherwise only the duplicity
                 // message is logged.
-                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.SEFAZFactory, StatusMessages.Rejected, -1, (int)Messages.MDFeEventProcessorTreatDuplicity, sameTransactionMethods, null, MessageType.ApplicationMap);
+                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Cstat, StatusMessages.Rejected, -1, (int)Messages.MDFeEventProcessorTreatDuplicity, sameTransactionMethods, null, MessageType.ApplicationMap);
                 else MessagesManager.AddLogMessage(_processor, Messages.MDFeEventProcessorTreatDuplicity, StatusMessages.Rejected, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processorVO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processorVO.ProcessID, NewProcessStatus.Error));

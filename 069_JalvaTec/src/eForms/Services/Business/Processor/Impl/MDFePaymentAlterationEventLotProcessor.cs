@@ -234,7 +234,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, eventStat, EventsHelper.GetDHRegEvento(eventReturned), nProt));
 
                     // Log de Status e Mensagens
-                    MessagesManager.InsertLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Accept, MessageType.ReturnOfConsult, eventStat);
+                    MessagesManager.InsertLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Sucesso, MessageType.ReturnOfConsult, eventStat);
                     MessagesManager.AddLogStatus(evtProc.ProcessorData.ProcessID, evtProc.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, eventStat, sameTransactionMethods, MessageFactoryType.MDFe);
                     MessagesManager.AddLogStatus(evtProc.ProcessorData.ProcessID, evtProc.ProcessorData.LogDocID, LogDocumentStatusEnum.MDFePaymentAlteration, sameTransactionMethods);
                 }
@@ -250,7 +250,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     else
                     {
                         // Log de Status e Mensagens
-                        MessagesManager.AddLogMessageAndStatus(evtProc, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Reject, eventStat, sameTransactionMethods, null);
+                        MessagesManager.AddLogMessageAndStatus(evtProc, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Rejected, eventStat, sameTransactionMethods, null);
                         MessagesManager.AddLogStatus(evtProc.ProcessorData.ProcessID, evtProc.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, eventStat, sameTransactionMethods, MessageFactoryType.MDFe);
 
                         // Enfileira o processo de integração
@@ -282,18 +282,18 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         // Log de Status e Mensagens
-                        MessagesManager.AddLogMessage(evtProc, Messages.M212, StatusMessages.Reject, sameTransactionMessageInvoke: sameTransactionMethods);
-                        MessagesManager.AddLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Reject, 999, sameTransactionMessageInvoke: sameTransactionMethods);
+                        MessagesManager.AddLogMessage(evtProc, Messages.M212, StatusMessages.Rejected, sameTransactionMessageInvoke: sameTransactionMethods);
+                        MessagesManager.AddLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Rejected, 999, sameTransactionMessageInvoke: sameTransactionMethods);
                         MessagesManager.AddLogStatus(evtProc.ProcessorData.ProcessID, evtProc.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
                         // Log de Status e Mensagens
-                        MessagesManager.AddLogMessageAndStatus(evtProc, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M212, StatusMessages.Reject, 999, sameTransactionMethods, null);
+                        MessagesManager.AddLogMessageAndStatus(evtProc, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M212, StatusMessages.Rejected, 999, sameTransactionMethods, null);
 
                         // Enfileira o processo de integração
                         ERPManager.CreateIntegrationProcess(evtProc.ProcessorData, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
-                        MessagesManager.InsertLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Reject, MessageType.ReturnOfConsult, 999);
+                        MessagesManager.InsertLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Rejected, MessageType.ReturnOfConsult, 999);
                     }
 
                     // 999 é o cStat de "Rejeição: Erro não catalogado" que é utilizado quando nao encontramos o retorno do evento.
@@ -346,8 +346,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
 
             // Log de Status e Mensagens
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.Reject, 999, 999, sameTransactionMethods);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Reject, 999);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected, MessageFactoryType.MDFe, StatusMessages.Rejected, 999, 999, sameTransactionMethods);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Rejected, 999);
 
             // Enfileira o processo de integração
             ERPManager.CreateIntegrationProcess(processor, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
@@ -369,8 +369,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
 
             // Log de Status e Mensagens
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M260, StatusMessages.Reject, 999, sameTransactionMethods, null);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Reject, 999);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M260, StatusMessages.Rejected, 999, sameTransactionMethods, null);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Rejected, 999);
 
             // Enfileira o processo de integração
             ERPManager.CreateIntegrationProcess(processor, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);

@@ -92,7 +92,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 				_log.DebugFormat("Evento de Alteração do Pagamento do Serviço de Transporte MDFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
 
 				if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Failed, MessageFactoryType.torrelio, StatusMessages.Warning, -1, (int)JalvaTec.eFormsMessages.Messages.DocumentAlreadySent, daoMethodsInvocation);
+					MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Failed, MessageFactoryType.TORRELIO, StatusMessages.Warning, -1, (int)JalvaTec.eFormsMessages.Messages.DocumentAlreadySent, daoMethodsInvocation);
 				else
 					MessagesManager.AddLogMessage(_processor, Messages.DocumentAlreadySent, StatusMessages.Warning, daoMethodsInvocation);
 

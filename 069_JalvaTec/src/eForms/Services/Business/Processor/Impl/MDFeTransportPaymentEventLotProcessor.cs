@@ -206,8 +206,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     string numProt = xml.TagSeek(xmlRetEvento, "nProt");
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessorVO.EventID, cStat, EventsHelper.GetDHRegEvento(xmlRetEvento), numProt));
 
-                    MessagesManager.InsertLogMessage(evtProcessor, MessageFactoryType.MDFeEvent, StatusMessages.Success, MessageType.CStat, cStat, null);
-                    MessagesManager.AddLogStatus(evtProcessor.ProcessorData.ProcessID, evtProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cStat, sameTransactionMethods, MessageFactoryType.MDFeEvent);
+                    MessagesManager.InsertLogMessage(evtProcessor, MessageFactoryType.MDFe, StatusMessages.Sucesso, MessageType.CStat, cStat, null);
+                    MessagesManager.AddLogStatus(evtProcessor.ProcessorData.ProcessID, evtProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                     MessagesManager.AddLogStatus(evtProcessor.ProcessorData.ProcessID, evtProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.MDFeTransportPayment, sameTransactionMethods);
                 }
                 else
@@ -215,17 +215,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de Pagamento da Operação de Transporte MDFe: {0} - lote: {1} - REJEITADO", eventId, _processor.LotID);
 
                     string dynamicMsg = HelperXml.GetDynamicMessage(new MDFeSendFactory(), cStat, motivo);
-                    MessagesManager.InsertLogMessage(evtProcessor, MessageFactoryType.MDFeEvent, StatusMessages.Error, MessageType.CStat, cStat, dynamicMsg);
+                    MessagesManager.InsertLogMessage(evtProcessor, MessageFactoryType.MDFe, StatusMessages.Erro, MessageType.CStat, cStat, dynamicMsg);
                     
                     // In the central environment a rejection gets only the RejectedEvent status.
                     // Elsewhere it also gets the integration status, the Rejected status and an
                     // integration process.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogStatus(evtProcessor.ProcessorData.ProcessID, evtProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.MDFeEvent);
+                        MessagesManager.AddLogStatus(evtProcessor.ProcessorData.ProcessID, evtProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(evtProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFeEvent, StatusMessages.Error, cStat, sameTransactionMethods, dynamicMsg);
-                        MessagesManager.AddLogStatus(evtProcessor.ProcessorData.ProcessID, evtProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDFeEvent);
+                        MessagesManager.AddLogMessageAndStatus(evtProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.MDFe, StatusMessages.Erro, cStat, sameTransactionMethods, dynamicMsg);
+                        MessagesManager.AddLogStatus(evtProcessor.ProcessorData.ProcessID, evtProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MDFe);
 
                         ERPManager.CreateIntegrationProcess(evtProcessorVO, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                     }
@@ -253,18 +253,18 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     IProcessor eventProcessor = this._processor.DicProcessors[key];
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(eventProcessor, Messages.Event_JobReturnError, StatusMessages.Error,
+                        MessagesManager.AddLogMessage(eventProcessor, Messages.Event_JobReturnError, StatusMessages.Erro,
                                                       sameTransactionMethods, MessageType.CStat);
-                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.MDFeEvent, StatusMessages.Error, 999, sameTransactionMethods, MessageType.CStat);
+                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.MDFe, StatusMessages.Erro, 999, sameTransactionMethods, MessageType.CStat);
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID,
                                                      eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.Event_JobReturnError, StatusMessages.Error, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.Event_JobReturnError, StatusMessages.Erro, 999, sameTransactionMethods);
 
                         ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
-                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MDFeEvent, StatusMessages.Error, MessageType.CStat, 999, null);
+                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MDFe, StatusMessages.Erro, MessageType.CStat, 999, null);
                     }
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999,
@@ -495,8 +495,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             daoMethodsItem.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             daoMethodsItem.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
             MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Rejected,
-                                                   MessageFactoryType.MDFeEvent, StatusMessages.Error, 999, 999, daoMethodsItem);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeEvent, StatusMessages.Error, 999, null, MessageType.CStat);
+                                                   MessageFactoryType.MDFe, StatusMessages.Erro, 999, 999, daoMethodsItem);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, 999, null, MessageType.CStat);
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, daoMethodsItem);
             _processor.ProcessService.InvokeDAOMethods(daoMethodsItem);
         }
@@ -514,8 +514,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             daoMethodsItem.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             daoMethodsItem.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
             MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration,
-                                                    Messages.Event_ReturnAbortedNotAuthorized, StatusMessages.Error, 999, daoMethodsItem);
-            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFeEvent, StatusMessages.Error, 999, null, MessageType.CStat);
+                                                    Messages.Event_ReturnAbortedNotAuthorized, StatusMessages.Erro, 999, daoMethodsItem);
+            MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, 999, null, MessageType.CStat);
             ERPManager.CreateIntegrationProcess(processor, ProcessorEnum.IntegrationEventSpecificCStat, daoMethodsItem);
             _processor.ProcessService.InvokeDAOMethods(daoMethodsItem);
         }

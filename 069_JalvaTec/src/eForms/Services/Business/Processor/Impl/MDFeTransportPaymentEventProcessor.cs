@@ -131,7 +131,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                _processor.LogDocID,
                                                LogDocumentStatusEnum.Failed,
                                                                         JalvaTec.eFormsMessages.MessageFactoryType.Central,
-                                                                        JalvaTec.eFormsMessages.StatusMessages.Error,
+                                                                        JalvaTec.eFormsMessages.StatusMessages.Erro,
                                                                         -1,
                                                                         JalvaTec.eFormsMessages.Messages.DocumentReceivedAgainInTheSystem.GetHashCode(),
                                                                         DAOInvocationListGlobal,
@@ -139,7 +139,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                                         JalvaTec.eFormsMessages.MessageType.Error);
                 else
                     MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.DocumentReceivedAgainInTheSystem,
-                                                                        JalvaTec.eFormsMessages.StatusMessages.Error,
+                                                                        JalvaTec.eFormsMessages.StatusMessages.Erro,
                                                                         DAOInvocationListGlobal,
                                                                         null);
 
@@ -262,7 +262,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 string addComplement = eventProcessType == ProcessorEnum.MDFeConductorInclusionEvent ? " ou o modal diverge de Rodoviário" : string.Empty;
 
                 _log.DebugFormat("Evento de {0} do arquivo {1} será bloqueado devido o documento já estar cancelado, ou encerrado{2}.", eventProcessType, _processor.InputFileName, addComplement);
-                MessagesManager.InsertLogMessage(_processor.ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.DocumentFlowNotAllowEvent, JalvaTec.eFormsMessages.StatusMessages.Error, JalvaTec.eFormsMessages.MessageType.Error);
+                MessagesManager.InsertLogMessage(_processor.ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.DocumentFlowNotAllowEvent, JalvaTec.eFormsMessages.StatusMessages.Erro, JalvaTec.eFormsMessages.MessageType.Error);
                 MessagesManager.AddLogStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.RejectedEvent, 30, sameTransactionMethods);
 
                 // The event is still inserted, so the rejection is recorded against it.

@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             processorType = ProcessorEnum.NFeSend;
 
                         MessagesManager.AddLogMessageAndStatus(this.processor.ProcessID, logDocId,
-                            LogDocumentStatusEnum.AbortRequested, eFormsMessages.Messages.NFeEventSEFAZCreatedFromERP_M00179, eFormsMessages.StatusMessages.Sucess, daoItens);
+                            LogDocumentStatusEnum.AbortRequested, eFormsMessages.Messages.NFeEventSEFAZCreatedFromERP_M00179, eFormsMessages.StatusMessages.Sucesso, daoItens);
                             
                         AbortDocument.Abort(proc, processorType);
                     } else {
@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 processor.DocumentKey, logDocId);
 
                             MessagesManager.AddLogMessageAndStatus(this.processor.ProcessID, logDocId,
-                                LogDocumentStatusEnum.AbortRequested, eFormsMessages.Messages.NFeEventSEFAZCreatedFromERP_M00179, eFormsMessages.StatusMessages.Sucess, daoItens);
+                                LogDocumentStatusEnum.AbortRequested, eFormsMessages.Messages.NFeEventSEFAZCreatedFromERP_M00179, eFormsMessages.StatusMessages.Sucesso, daoItens);
 
                             jobAbort = true;
                         }

@@ -261,7 +261,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             NewProcessVO correctSendProcess = null;
             // The query message is logged against the first send process whatever process is
             // matched later.
-            MessagesManager.AddLogMessage(sendProcessList[0].ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.m306, JalvaTec.eFormsMessages.StatusMessages.Information, _sameTransactionMethods);
+            MessagesManager.AddLogMessage(sendProcessList[0].ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.m306, JalvaTec.eFormsMessages.StatusMessages.Informativo, _sameTransactionMethods);
 
             var xmlRetorno = XDocument.Parse(autXml);
             var protNFe = xmlRetorno.FindElement("protNFe")?.FindChild("infProt");
@@ -467,7 +467,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!FSDAPrintBlockerManager.Instance.CanPrint(this._processor.TorrelioJob.id))
                     {
                         var methodInvocationItens = new List<DAOMethodInvocationItem>();
-                        MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.m342, JalvaTec.eFormsMessages.StatusMessages.Sucess, methodInvocationItens);
+                        MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.m342, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItens);
                         hasEFormsPrint = false;
                         _processor.ProcessService.InvokeDAOMethods(methodInvocationItens);
                     }
@@ -731,7 +731,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // Insert calls here take no transaction list and are not part of
                     // _sameTransactionMethods.
                     _updatedStatus = true;
-                    MessagesManager.InsertLogMessage(eventProcess.ProcessID, eventProcess.LogDocId, JalvaTec.eFormsMessages.Messages.m18, JalvaTec.eFormsMessages.StatusMessages.Sucess);
+                    MessagesManager.InsertLogMessage(eventProcess.ProcessID, eventProcess.LogDocId, JalvaTec.eFormsMessages.Messages.m18, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
                     MessagesManager.InsertLogStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.Cancelled);
 
                     // Code 155 also records CancelledOutOfDate alongside Cancelled.
@@ -760,7 +760,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             }
 
             MessagesManager.InsertLogStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.ProcessedEvent);
-            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, JalvaTec.eFormsMessages.MessageFactoryType.Constant1, JalvaTec.eFormsMessages.StatusMessages.Sucess, (int)cStat, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, JalvaTec.eFormsMessages.MessageFactoryType.CTe, JalvaTec.eFormsMessages.StatusMessages.Sucesso, (int)cStat, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
         }
 
         private void SearchAutomaticallyB2BForCancel(NewProcessVO process)
@@ -940,7 +940,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             var fileName = _processor.DocumentKey + "-can.xml";
             Repository.AddWriteFileMethod(xmlB2B, fileName, _processor.TorrelioJob.id, _processor.DocumentKey, _processor.LogDocID, _writeRepositoryFilesMethods);
 
-            MessagesManager.AddLogMessageAndStatus(correctCancelProcess.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Cancelled, MessageFactoryType.Constant0, StatusMessages.Sucess, 101, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(correctCancelProcess.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Cancelled, MessageFactoryType.NFe, StatusMessages.Sucesso, 101, _sameTransactionMethods);
             correctCancelProcess.AutXml = retCancNFe.ToString();
 
             _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcess, correctCancelProcess));
@@ -955,7 +955,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 processorType = ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml;
 
             CreateIntegration(processorType, correctCancelProcess);
-            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.Constant1, StatusMessages.Sucess, 101, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.CTe, StatusMessages.Sucesso, 101, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
         }
 
         private void VerifyAndCreateRetCancColdProcess(NewProcessVO correctCancelProcess, XElement retCancNFe)
@@ -1037,7 +1037,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     _changeAllowDelete = false;
                     _log.DebugFormat("Não foi encontrado na base processo de envio com o com DigestValue correspondente ao digVal da consulta para o documento {0}. Será integrado 999", _processor.DocumentKey);
-                    MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.m195, JalvaTec.eFormsMessages.StatusMessages.Error, _sameTransactionMethods);
+                    MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.m195, JalvaTec.eFormsMessages.StatusMessages.Erro, _sameTransactionMethods);
                     return;
                 }
 
@@ -1090,7 +1090,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var item = new StatisticsItemVO(correctSendProcess.Document, _processor.DocumentKey, StatisticsStatus.Authorized, true, StatisticsDocumentType.Saida, _processor.TorrelioJob, _connection.ambientType);
                 _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertOrUpdateStatisticsItem, item));
 
-                MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Authorized, MessageFactoryType.Constant0, StatusMessages.Sucess, 100, _sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Authorized, MessageFactoryType.NFe, StatusMessages.Sucesso, 100, _sameTransactionMethods);
 
                 nfeFileName = _processor.DocumentKey + "-aut.xml";
                 Repository.AddWriteFileMethod(protNFe.ToString(), nfeFileName, _processor.TorrelioJob.id, _processor.DocumentKey, _processor.LogDocID, _writeRepositoryFilesMethods);
@@ -1100,7 +1100,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             }
             else
             {
-                MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Forbidden, MessageFactoryType.Constant0, StatusMessages.Sucess, cstat, _sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Forbidden, MessageFactoryType.NFe, StatusMessages.Sucesso, cstat, _sameTransactionMethods);
                 var item = new StatisticsItemVO(correctSendProcess.Document, _processor.DocumentKey, StatisticsStatus.Forbidden, true, StatisticsDocumentType.Saida, _processor.TorrelioJob, _connection.ambientType);
                 _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertOrUpdateStatisticsItem, item));
 
@@ -1110,7 +1110,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 CreateIntegration(ProcessorEnum.IntegrationSendForbidden, correctSendProcess);
             }
 
-            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.Constant1, StatusMessages.Sucess, cstat, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.CTe, StatusMessages.Sucesso, cstat, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
         }
 
         private void CompressXmls(NewProcessVO process)
@@ -1135,7 +1135,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // The FSDA-blocked status uses its own list and is invoked immediately, so it
                     // is saved even if the main batch never runs.
                     var methodInvocationItens = new List<DAOMethodInvocationItem>();
-                    MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.m342, JalvaTec.eFormsMessages.StatusMessages.Sucess, methodInvocationItens);
+                    MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.m342, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItens);
                     hasEFormsPrint = true;
                     _processor.ProcessService.InvokeDAOMethods(methodInvocationItens);
                 }
@@ -1144,7 +1144,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     if (correctSendProcess.ExtraDoc.InvariantContains("<BloquearImpressao"))
                     {
-                        MessagesManager.InsertLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP, JalvaTec.eFormsMessages.Messages.m345, JalvaTec.eFormsMessages.StatusMessages.Sucess);
+                        MessagesManager.InsertLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP, JalvaTec.eFormsMessages.Messages.m345, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
                         hasEFormsPrint = true;
                         _log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", correctSendProcess.DocumentKey);
                     }

@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         // The blocked status is added to sameTransactionMethods, so it is stored
                         // with the rest of the job's transaction.
-                        MessagesManager.AddLogMessageAndStatus(sendProcess.ProcessID, sendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.FSDAPrintBlocked, StatusMessages.InfoMessage, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(sendProcess.ProcessID, sendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.FSDAPrintBlocked, StatusMessages.Informativo, sameTransactionMethods);
                         canPrint = false;
                     }
 
@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         _log.DebugFormat("O documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", sendProcess.DocumentKey);
 
-                        MessagesManager.InsertLogMessage(sendProcess.ProcessID, sendProcess.LogDocId, Messages.FSDAPrintBlocked, StatusMessages.InfoMessage);
+                        MessagesManager.InsertLogMessage(sendProcess.ProcessID, sendProcess.LogDocId, Messages.FSDAPrintBlocked, StatusMessages.Informativo);
 
                         //Impressão bloqueada pelo ERP.  Não imprimir!
                         canPrint = false;
@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // This status is written at once, unlike the entries collected in
                 // sameTransactionMethods.
-                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, process.LogDocId, LogDocumentStatusEnum.BoletoLinked, Messages.BoletoLinked, StatusMessages.InfoMessage);
+                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, process.LogDocId, LogDocumentStatusEnum.BoletoLinked, Messages.BoletoLinked, StatusMessages.Informativo);
 
                 //Final da transação do job
                 bool isLastProcess = countProcess == sendProcesslist.Count;

@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             var dhRegEvento = xMan.TagSeek(infEventoXml, "nProt");
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), dhRegEvento));
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Success, MessageType.Xml, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Sucesso, MessageType.Xml, cStat);
         }
 
         private void HandleRejectedReturn(
@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Evento de {0}: {1} - lote: {2} - REJEITADO", Name, eventIdAttr, _processor.LotID);
             
             var rejectionMessageToLog = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo);
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, sender: MessageFactoryType.Native, statusMessage: StatusMessages.Error, messageCode: cStat, transactionMethods: sameTransactionMethods, messageFromText: rejectionMessageToLog, messageType: MessageType.Xml);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, sender: MessageFactoryType.Native, statusMessage: StatusMessages.Erro, messageCode: cStat, transactionMethods: sameTransactionMethods, messageFromText: rejectionMessageToLog, messageType: MessageType.Xml);
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
             // A rejected event is stored with no protocol number.
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null));
@@ -168,14 +168,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de {0} {1} não estava presente no retorno do lote", Name, key);
                 var eventProcessor = _processor.DicProcessors[key];
 
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.LotEventNotFound, StatusMessages.Error, 999, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.LotEventNotFound, StatusMessages.Erro, 999, sameTransactionMethods);
                 ProcessorEnum processorEnum = ProcessorEnum.IntegrationEventSpecificCStat;
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, processorEnum, sameTransactionMethods);
 
                 // With no entry of its own, the event's date and time are taken from the whole
                 // reply.
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Error, MessageType.Xml, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Erro, MessageType.Xml, 999);
             }
         }
     }

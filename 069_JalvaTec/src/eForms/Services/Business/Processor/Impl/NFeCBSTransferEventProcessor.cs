@@ -122,10 +122,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         _processor.LogDocumentService.RemoveAllLogStatusByLogDocId(_processor.LogDocID, LogDocumentStatusEnum.AutoReprocess);
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Entry, StatusMessages.StatusError, -1, ((int)Messages.OpportunitySendEventDuplicatedEDocs), eventMethodList, null);
+                            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Entry, StatusMessages.Erro, -1, ((int)Messages.OpportunitySendEventDuplicatedEDocs), eventMethodList, null);
                         else
                         {
-                            MessagesManager.AddLogMessage(_processor, Messages.OpportunitySendEventDuplicatedEDocs, StatusMessages.StatusError, eventMethodList);
+                            MessagesManager.AddLogMessage(_processor, Messages.OpportunitySendEventDuplicatedEDocs, StatusMessages.Erro, eventMethodList);
                             ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, eventMethodList, NewProcessStatus.NotProcessed);
                         }
                             
@@ -142,9 +142,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de {0} reenviado pelo ERP: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Entry, StatusMessages.StatusError, -1, ((int)Messages.OpportunitySendEventDuplicatedEDocs), eventMethodList, null);
+                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Entry, StatusMessages.Erro, -1, ((int)Messages.OpportunitySendEventDuplicatedEDocs), eventMethodList, null);
                     else
-                        MessagesManager.AddLogMessage(_processor, Messages.OpportunitySendEventDuplicatedEDocs, StatusMessages.StatusError, eventMethodList);
+                        MessagesManager.AddLogMessage(_processor, Messages.OpportunitySendEventDuplicatedEDocs, StatusMessages.Erro, eventMethodList);
 
                     eventMethodList.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                     eventMethodList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));
@@ -171,7 +171,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento {0} não permitido: Documento: {1} - Sequencial: {2}", Name,
                         _processor.DocumentKey, _processor.EventSequentialNumber);
 
-                    MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Entry, StatusMessages.StatusError, Messages.EventNotPermitted.GetHashCode(), eventMethodList, null);
+                    MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Entry, StatusMessages.Erro, Messages.Event_Not_Permitted.GetHashCode(), eventMethodList, null);
 
                     eventMethodList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));
                     eventMethodList.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));

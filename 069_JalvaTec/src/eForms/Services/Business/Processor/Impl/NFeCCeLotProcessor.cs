@@ -201,12 +201,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 // the FORM case alone, so COLD output is still created.
                                 if (!FSDAPrintBlockerManager.Instance.CanPrint(_processor.TorrelioJob.id))
                                 {
-                                    MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.FSDAPrintBlocked, eFormsMessages.Messages.KeepPrint, eFormsMessages.StatusMessages.Success, sameTransactionMethods);
+                                    MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.FSDAPrintBlocked, eFormsMessages.Messages.KeepPrint, eFormsMessages.StatusMessages.Sucesso, sameTransactionMethods);
                                     canPrintEvent = false;
                                 }
                                 if (_processor.LogDocumentService.HasStatus(procEvent.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP))
                                 {
-                                    MessagesManager.AddLogMessage(procEvent.ProcessID, procEvent.LogDocId, eFormsMessages.Messages.KeepPrint, eFormsMessages.StatusMessages.Success, sameTransactionMethods);
+                                    MessagesManager.AddLogMessage(procEvent.ProcessID, procEvent.LogDocId, eFormsMessages.Messages.KeepPrint, eFormsMessages.StatusMessages.Sucesso, sameTransactionMethods);
                                     _log.DebugFormat("O evento de CC-e do documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", idKey);
                                     canPrintEvent = false;
                                 }
@@ -272,7 +272,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                         string nProt = xml.TagSeek(infEventoXml, "nProt");
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventData.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
-                        MessagesManager.AddLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Success, cStat, sameTransactionMethods, eFormsMessages.MessageType.TORRELIO);
+                        MessagesManager.AddLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Sucesso, cStat, sameTransactionMethods, eFormsMessages.MessageType.TORRELIO);
 
                         TorrelioNfeJobVO torrelioNFeJob = _processor.TorrelioJob as TorrelioNfeJobVO;
                         // Analytics run only when the job enables TORRELIOSpaceDataAnalysis. They are
@@ -306,7 +306,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(eventData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                         string msgDescription = HelperXml.GetDynamicMessage(new eFormsMessages.NFeSendFactory(), cStat, reason, null);
-                        MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Fail, eFormsMessages.MessageType.TORRELIO, cStat, msgDescription);
+                        MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Erro, eFormsMessages.MessageType.TORRELIO, cStat, msgDescription);
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventData.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null));
                     }
                     // Every matched event is finalized, whether authorized or rejected.
@@ -334,14 +334,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         var evento = _processor.DicProcessors[key];
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            MessagesManager.AddLogMessage(evento, eFormsMessages.Messages.EventNFeLotReject, eFormsMessages.StatusMessages.Fail, sameTransactionMethods, eFormsMessages.MessageType.TORRELIO);
-                            MessagesManager.AddLogMessage(evento, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Fail, 999, sameTransactionMethods, eFormsMessages.MessageType.TORRELIO);
+                            MessagesManager.AddLogMessage(evento, eFormsMessages.Messages.EventNFeLotReject, eFormsMessages.StatusMessages.Erro, sameTransactionMethods, eFormsMessages.MessageType.TORRELIO);
+                            MessagesManager.AddLogMessage(evento, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Erro, 999, sameTransactionMethods, eFormsMessages.MessageType.TORRELIO);
                             MessagesManager.AddLogStatus(evento.ProcessorData.ProcessID, evento.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                         }
                         else
                         {
-                            MessagesManager.AddLogMessageAndStatus(evento, LogDocumentStatusEnum.SpecificCStatForIntegration, eFormsMessages.Messages.EventNFeLotReject, eFormsMessages.StatusMessages.Fail, 999, sameTransactionMethods);
-                            MessagesManager.InsertLogMessage(evento, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Fail, eFormsMessages.MessageType.TORRELIO, 999);
+                            MessagesManager.AddLogMessageAndStatus(evento, LogDocumentStatusEnum.SpecificCStatForIntegration, eFormsMessages.Messages.EventNFeLotReject, eFormsMessages.StatusMessages.Erro, 999, sameTransactionMethods);
+                            MessagesManager.InsertLogMessage(evento, eFormsMessages.MessageFactoryType.Internal, eFormsMessages.StatusMessages.Erro, eFormsMessages.MessageType.TORRELIO, 999);
                             ERPManager.CreateIntegrationProcess(evento.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                         }
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evento.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
@@ -405,7 +405,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
         private static void AddLogMessageAndStatus(List<DAOMethodInvocationItem> sameTransactionMethods, IProcessor eventProcessor, int cstat, string msgDescription = null)
         {
-            MessagesManager.AddLogMessageAndStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventRequeuedForSending, eFormsMessages.MessageFactoryType.EventCCeNFeReceive, eFormsMessages.StatusMessages.Fail, cstat, eFormsMessages.Messages.WaitingDigitalSignature.GetHashCode(), sameTransactionMethods, msgDescription, eFormsMessages.MessageType.TORRELIO);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventRequeuedForSending, eFormsMessages.MessageFactoryType.NFe, eFormsMessages.StatusMessages.Erro, cstat, eFormsMessages.Messages.WaitingDigitalSignature.GetHashCode(), sameTransactionMethods, msgDescription, eFormsMessages.MessageType.TORRELIO);
         }
 
         /// <summary>

@@ -104,12 +104,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         _processor.LogDocID,
                         LogDocumentStatusEnum.Failed,
                         MessageFactoryType.NotCatalog,
-                        StatusMessages.Error,
+                        StatusMessages.Erro,
                         -1,
                         Messages.NCE203.GetHashCode(),
                         columns);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.NCE203, StatusMessages.Error, columns);
+                    MessagesManager.AddLogMessage(_processor, Messages.NCE203, StatusMessages.Erro, columns);
 
                 //Não envia para a SEFAZ pois já existe um processo que obteve/tentou obter sucesso
                 columns.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { _processor.ProcessID, NewProcessStatus.Error }));
@@ -161,7 +161,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         _processor.ProcessID,
                         _processor.LogDocID,
                         MessageFactoryType.NotCatalog,
-                        StatusMessages.Error,
+                        StatusMessages.Erro,
                         Messages.NCE204.GetHashCode(),
                         columns);
 

@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, process.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), infprotCStat));
 
-                    MessagesManager.InsertLogMessage(processor, JalvaTec.eFormsMessages.MessageFactoryType.JalvaTec, JalvaTec.eFormsMessages.StatusMessages.Succeeded, JalvaTec.eFormsMessages.MessageType.Error, cStat, message);
+                    MessagesManager.InsertLogMessage(processor, JalvaTec.eFormsMessages.MessageFactoryType.JalvaTec, JalvaTec.eFormsMessages.StatusMessages.Sucesso, JalvaTec.eFormsMessages.MessageType.Error, cStat, message);
                 }
                 else
                 {
@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     string rejectionMsg = HelperXml.GetDynamicMessage(new JalvaTec.eFormsMessages.NFeSendFactory(), cStat, message);
 
                     // CSTAT não autorizado
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.MessageFactoryType.JalvaTec, JalvaTec.eFormsMessages.StatusMessages.Error, cStat, sameTransactionMethods, rejectionMsg, JalvaTec.eFormsMessages.MessageType.Error);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.MessageFactoryType.JalvaTec, JalvaTec.eFormsMessages.StatusMessages.Erro, cStat, sameTransactionMethods, rejectionMsg, JalvaTec.eFormsMessages.MessageType.Error);
 
                     
                     // Gerando o processo de integração
@@ -183,7 +183,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         processor,
                         LogDocumentStatusEnum.RejectedEvent,
                         JalvaTec.eFormsMessages.Messages.GetStatusSefazDesc,
-                        JalvaTec.eFormsMessages.StatusMessages.Error,
+                        JalvaTec.eFormsMessages.StatusMessages.Erro,
                         999,
                         sameTransactionMethods
                     );
@@ -199,7 +199,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                     
-                    MessagesManager.InsertLogMessage(processor, JalvaTec.eFormsMessages.MessageFactoryType.JalvaTec, JalvaTec.eFormsMessages.StatusMessages.Error, JalvaTec.eFormsMessages.MessageType.Error, 999);
+                    MessagesManager.InsertLogMessage(processor, JalvaTec.eFormsMessages.MessageFactoryType.JalvaTec, JalvaTec.eFormsMessages.StatusMessages.Erro, JalvaTec.eFormsMessages.MessageType.Error, 999);
                     
                 }
             });

@@ -99,7 +99,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                _processor.LogDocID,
                                                LogDocumentStatusEnum.Failed,
                                                                         JalvaTec.eFormsMessages.MessageFactoryType.Central,
-                                                                        JalvaTec.eFormsMessages.StatusMessages.Error,
+                                                                        JalvaTec.eFormsMessages.StatusMessages.Erro,
                                                                         -1,
                                                                         JalvaTec.eFormsMessages.Messages.DocumentReceivedAgainInTheSystem.GetHashCode(),
                                                                         DAOInvocationListGlobal,
@@ -107,7 +107,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                                         JalvaTec.eFormsMessages.MessageType.Error);
                 else
                     MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.DocumentReceivedAgainInTheSystem,
-                                                                        JalvaTec.eFormsMessages.StatusMessages.Error,
+                                                                        JalvaTec.eFormsMessages.StatusMessages.Erro,
                                                                         DAOInvocationListGlobal,
                                                                         null);
 

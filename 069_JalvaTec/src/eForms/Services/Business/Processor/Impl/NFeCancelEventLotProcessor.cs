@@ -328,7 +328,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     var protNfe = manipulador.TagSeek(infEventoXml, "nProt");
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), protNfe));
 
-                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Nfe, eFormsMessages.StatusMessages.WellFormed, eFormsMessages.MessageType.Evento, cStat);
+                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, eFormsMessages.StatusMessages.WellFormed, eFormsMessages.MessageType.Evento, cStat);
 
                     #region Atualiza dados PowerBI
                         var job = _processor.TorrelioJob as TorrelioNfeJobVO;
@@ -358,16 +358,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     var dynamicMessage = HelperXml.GetDynamicMessage(new eFormsMessages.NFeSendFactory(), cStat, xMotivo);
 
-                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Nfe, eFormsMessages.StatusMessages.Error, eFormsMessages.MessageType.Evento, cStat, dynamicMessage);
+                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, eFormsMessages.StatusMessages.Erro, eFormsMessages.MessageType.Evento, cStat, dynamicMessage);
 
                     // A central ambient records RejectedEvent. Otherwise
                     // SpecificCStatForIntegration is recorded first, then Rejected.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.Nfe);
+                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.NFe);
                     else
                     {
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
-                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.Nfe);
+                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.NFe);
                     }
 
                     var erpStep = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCancEventRejectedIntegration : ProcessorEnum.NFeCancRejectedIntegration;
@@ -402,16 +402,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration,
-                            eFormsMessages.Messages.EventNotReturned, eFormsMessages.StatusMessages.Error, 999, sameTransactionMethods);
+                            eFormsMessages.Messages.EventNotReturned, eFormsMessages.StatusMessages.Erro, 999, sameTransactionMethods);
 
                         var erpStep = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCancEventRejectedIntegration : ProcessorEnum.NFeCancRejectedIntegration;
                         ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, erpStep, sameTransactionMethods);
-                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Nfe, eFormsMessages.StatusMessages.Error, eFormsMessages.MessageType.Evento, 999);
+                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, eFormsMessages.StatusMessages.Erro, eFormsMessages.MessageType.Evento, 999);
                     }
                     else
                     {
-                        MessagesManager.AddLogMessage(eventProcessor, eFormsMessages.Messages.EventNotReturned, eFormsMessages.StatusMessages.Error, sameTransactionMethods, eFormsMessages.MessageType.Evento);
-                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.Nfe, eFormsMessages.StatusMessages.Error, 999, sameTransactionMethods, eFormsMessages.MessageType.Evento);
+                        MessagesManager.AddLogMessage(eventProcessor, eFormsMessages.Messages.EventNotReturned, eFormsMessages.StatusMessages.Erro, sameTransactionMethods, eFormsMessages.MessageType.Evento);
+                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.NFe, eFormsMessages.StatusMessages.Erro, 999, sameTransactionMethods, eFormsMessages.MessageType.Evento);
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
 
                         //Atualiza o evento no repositório para o último status sem o DHEvento
@@ -505,7 +505,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 eventProcessor.ProcessorData.LogDocID,
                 LogDocumentStatusEnum.EventRequeuedForSending,
                 MessageFactoryType.Geral,
-                eFormsMessages.StatusMessages.Error,
+                eFormsMessages.StatusMessages.Erro,
                 cstat,
                 eFormsMessages.Messages.EventReschedulled.GetHashCode(),
                 sameTransactionMethods, msgDesc, eFormsMessages.MessageType.Evento);
@@ -803,8 +803,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 MessagesManager.AddLogMessageAndStatus(processor.ProcessID,
                                                         processor.LogDocID,
                                                         LogDocumentStatusEnum.RejectedEvent,
-                                                        MessageFactoryType.Nfe,
-                                                        eFormsMessages.StatusMessages.Error,
+                                                        MessageFactoryType.NFe,
+                                                        eFormsMessages.StatusMessages.Erro,
                                                         cstat,
                                                         cstat,
                                                         sameTransactionMethods, null);
@@ -812,16 +812,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 MessagesManager.AddLogMessageAndStatus(processor.ProcessID,
                                                         processor.LogDocID,
                                                         LogDocumentStatusEnum.Rejected,
-                                                        MessageFactoryType.Nfe,
-                                                        eFormsMessages.StatusMessages.Error,
+                                                        MessageFactoryType.NFe,
+                                                        eFormsMessages.StatusMessages.Erro,
                                                         cstat,
                                                         cstat,
                                                         sameTransactionMethods, null);
 
             MessagesManager.InsertLogMessage(processor.ProcessID,
                                             processor.LogDocID,
-                                            MessageFactoryType.Nfe,
-                                            eFormsMessages.StatusMessages.Error,
+                                            MessageFactoryType.NFe,
+                                            eFormsMessages.StatusMessages.Erro,
                                             (int)eFormsMessages.Statuscstat.NAO_CATALOGADO, null,
                                             eFormsMessages.MessageType.Evento);
 
@@ -867,14 +867,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                     processor.LogDocID,
                                                     LogDocumentStatusEnum.SpecificCStatForIntegration,
                                                     eFormsMessages.Messages.ConsultDocumentNFeEvent,
-                                                    eFormsMessages.StatusMessages.Error,
+                                                    eFormsMessages.StatusMessages.Erro,
                                                     cStat,
                                                     sameTransactionMethods, null);
 
             MessagesManager.InsertLogMessage(processor.ProcessID,
                                             processor.LogDocID,
-                                            MessageFactoryType.Nfe,
-                                            eFormsMessages.StatusMessages.Error,
+                                            MessageFactoryType.NFe,
+                                            eFormsMessages.StatusMessages.Erro,
                                             cStat, null,
                                             eFormsMessages.MessageType.Evento);
 
@@ -899,7 +899,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             }
 
             MessagesManager.AddLogMessageAndStatus(sendProcess.ProcessID, sendProcess.LogDocId, LogDocumentStatusEnum.Authorized,
-                                                   MessageFactoryType.Nfe, eFormsMessages.StatusMessages.WellFormed, 100,
+                                                   MessageFactoryType.NFe, eFormsMessages.StatusMessages.WellFormed, 100,
                                                    sameTransactionMethods);
 
 

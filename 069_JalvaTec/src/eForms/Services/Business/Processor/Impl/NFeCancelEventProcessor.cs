@@ -93,11 +93,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
                     MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed,
-                        MessageFactoryType.SEFAZ, StatusMessages.Error, -1, Messages.PED_CANC_RESENT.GetHashCode(), daoMethodInvocations);
+                        MessageFactoryType.Cstat, StatusMessages.Erro, -1, Messages.PED_CANC_RESENT.GetHashCode(), daoMethodInvocations);
                 }
                 else
                 {
-                    MessagesManager.AddLogMessage(_processor, Messages.PED_CANC_RESENT, StatusMessages.Error, daoMethodInvocations);
+                    MessagesManager.AddLogMessage(_processor, Messages.PED_CANC_RESENT, StatusMessages.Erro, daoMethodInvocations);
                 }
 
                 var el = _processor.TorrelioJob as TorrelioNfeJobVO;
@@ -127,7 +127,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de Cancelamento NFe não permitido: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
 
                 MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.CancelAborted,
-                    Messages.PED_CANCEL_DENIED, StatusMessages.Error, daoMethodInvocations);
+                    Messages.PED_CANCEL_DENIED, StatusMessages.Erro, daoMethodInvocations);
 
                 daoMethodInvocations.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));
                 daoMethodInvocations.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));

@@ -160,7 +160,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 				MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.NoProcResponseCannotProcess, StatusMessages.Rule, 999, sameTransactionMethods);
 				ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
 				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null }));
-				MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFeSend, StatusMessages.Rule, MessageType.LogDocument, 999);
+				MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Rule, MessageType.LogDocument, 999);
 			}
 		}
 
@@ -177,14 +177,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			_log.DebugFormat(
 					$"Evento de cancelamento da conciliação financeira NFe: {eventIdAttr} - lote: {_processor.LotID} - REJEITADO");
 
-			MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.NFeSend);
+			MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.NFe);
 			MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
 
 			ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
 			var messageReturn = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo);
 
-			MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFeSend, StatusMessages.Rule, MessageType.LogDocument, cStat, messageReturn);
+			MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Rule, MessageType.LogDocument, cStat, messageReturn);
 			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null }));
 		}
 
@@ -214,7 +214,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			var nProt = xMan.TagSeek(infEventoXml, "nProt");
 
 			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt }));
-			MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFeSend, StatusMessages.CStat, MessageType.LogDocument, cStat);
+			MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.CStat, MessageType.LogDocument, cStat);
 
 			SaveProcEvent(writeRepositoryFilesMethods, evtProcessor, procEventXmlB2B);
 		}

@@ -82,7 +82,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // In the central environment, the document also gets a Failed status with code -1.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.EventSend, StatusMessages.Rule, -1, Messages.AlreadyReceivedUsingOtherUF.GetHashCode(), sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Rule, -1, Messages.AlreadyReceivedUsingOtherUF.GetHashCode(), sameTransactionMethods);
                 else
                     MessagesManager.AddLogMessage(_processor, Messages.AlreadyReceivedUsingOtherUF, StatusMessages.Rule, sameTransactionMethods);
 

@@ -146,7 +146,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXmlSt), infEventoXml.FindChild("nProt").ValueOrDefault()));
 
-                    MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Sucessfully, eFormsMessages.MessageType.Processing, cStat);
+                    MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Sucesso, eFormsMessages.MessageType.Processing, cStat);
                     SaveProcEvent(writeRepositoryFilesMethods, evtProcessor, eventB2b);
                     #endregion
                 }
@@ -158,16 +158,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // Central environments record only RejectedEvent. Elsewhere the rejection also
                     // gets SpecificCStatForIntegration and an ERP integration process.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.SEFAZ);
+                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.Cstat);
                     else
                     {
-                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.SEFAZ);
+                        MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.Cstat);
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                     }
 
                     string dynamicMessage = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
-                    MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Rejection, eFormsMessages.MessageType.Processing, cStat, dynamicMessage);
+                    MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Rejected, eFormsMessages.MessageType.Processing, cStat, dynamicMessage);
 
                     // A rejection stores no protocol number.
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXmlSt), null));
@@ -192,15 +192,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                    {
-                        MessagesManager.AddLogMessage(eventProcessor, Messages.XmlNotExist, StatusMessages.Rejection, sameTransactionMethods);
-                        MessagesManager.AddLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Rejection, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(eventProcessor, Messages.XmlNotExist, StatusMessages.Rejected, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Rejected, 999, sameTransactionMethods);
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                    }
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.XmlNotExist, StatusMessages.Rejection, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.XmlNotExist, StatusMessages.Rejected, 999, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
-                        MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Rejection, eFormsMessages.MessageType.Processing, 999);
+                        MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Rejected, eFormsMessages.MessageType.Processing, 999);
                     }
 
                     // An omitted event has no infEvento, so its registration time is read from the
@@ -244,7 +244,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _processor.IdentifyList.ForEach(key =>
             {
                 var confirmOperationProcessor = _processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(confirmOperationProcessor, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Rejection, cStat);
+                MessagesManager.InsertLogMessage(confirmOperationProcessor, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Rejected, cStat);
             });
         }
         #endregion

@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // The event row keeps the cStat, the registration time and the protocol number
                     // from the reply entry.
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(xmlRetEvento), infEventoXml.FindChild("nProt").ValueOrDefault()));
-                    MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.SEFAZ, StatusMessages.Success, MessageType.Provider, cStat);
+                    MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.Cstat, StatusMessages.Sucesso, MessageType.Provider, cStat);
 
                     SaveProcEvent(filesProcInvocationItem, eventProcessor, xmlB2B);
                 }                
@@ -158,10 +158,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // Rejected and SpecificCStatForIntegration are recorded and an integration
                     // process is created.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogStatus(processorInIdentifyList.ProcessorData.ProcessID, processorInIdentifyList.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.SEFAZ);
+                        MessagesManager.AddLogStatus(processorInIdentifyList.ProcessorData.ProcessID, processorInIdentifyList.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.Cstat);
                     else
                     {
-                        MessagesManager.AddLogStatus(processorInIdentifyList.ProcessorData.ProcessID, processorInIdentifyList.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.SEFAZ);
+                        MessagesManager.AddLogStatus(processorInIdentifyList.ProcessorData.ProcessID, processorInIdentifyList.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.Cstat);
                         MessagesManager.AddLogStatus(processorInIdentifyList.ProcessorData.ProcessID, processorInIdentifyList.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
 
                         ERPManager.CreateIntegrationProcess(processorInIdentifyList.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     #endregion
 
                     string message = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null);
-                    MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.SEFAZ, StatusMessages.Error, MessageType.Provider, cStat, message);
+                    MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.Cstat, StatusMessages.Erro, MessageType.Provider, cStat, message);
 
                     // A rejected event is stored without a protocol number.
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(xmlRetEvento), null));
@@ -195,15 +195,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     #region [EF-262] - eManager - eforms-2783: Status 999 estava sendo adicionado na SPECIFIC_STATUS.. ao inves de ser 'Rejected'
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(processorInIdentifyList, Messages.eFormsRetornoLoteCancInsucessoVazio, StatusMessages.Error, sameTransactionMethods, MessageType.Provider);
-                        MessagesManager.AddLogMessage(processorInIdentifyList, MessageFactoryType.SEFAZ, StatusMessages.Error, 999, sameTransactionMethods, MessageType.Provider);
+                        MessagesManager.AddLogMessage(processorInIdentifyList, Messages.eFormsRetornoLoteCancInsucessoVazio, StatusMessages.Erro, sameTransactionMethods, MessageType.Provider);
+                        MessagesManager.AddLogMessage(processorInIdentifyList, MessageFactoryType.Cstat, StatusMessages.Erro, 999, sameTransactionMethods, MessageType.Provider);
                         MessagesManager.AddLogStatus(processorInIdentifyList.ProcessorData.ProcessID, processorInIdentifyList.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(processorInIdentifyList, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.eFormsRetornoLoteCancInsucessoVazio, StatusMessages.Error, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(processorInIdentifyList, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.eFormsRetornoLoteCancInsucessoVazio, StatusMessages.Erro, 999, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(processorInIdentifyList.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
-                        MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.SEFAZ, StatusMessages.Error, MessageType.Provider, 999);
+                        MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.Cstat, StatusMessages.Erro, MessageType.Provider, 999);
                     }
                     #endregion
 
@@ -256,7 +256,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _processor.IdentifyList.ForEach(delegate(string key)
             {
                 JalvaTec.Services.Business.Processor.Core.IProcessor processorInIdentifyList = _processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.SEFAZ, StatusMessages.Error, cStat);
+                MessagesManager.InsertLogMessage(processorInIdentifyList, MessageFactoryType.Cstat, StatusMessages.Erro, cStat);
             });
         }
     }

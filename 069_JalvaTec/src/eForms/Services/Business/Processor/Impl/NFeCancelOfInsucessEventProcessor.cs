@@ -146,9 +146,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de Cancelamento do insucesso na entrega NFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Error, -1, Messages.eFormsEventServico004_2.GetHashCode(), daoMethodListUpdate, null, MessageType.Provider);
+                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Erro, -1, Messages.eFormsEventServico004_2.GetHashCode(), daoMethodListUpdate, null, MessageType.Provider);
                     else 
-                        MessagesManager.AddLogMessage(_processor, Messages.eFormsEventServico004_2, StatusMessages.Error, daoMethodListUpdate);
+                        MessagesManager.AddLogMessage(_processor, Messages.eFormsEventServico004_2, StatusMessages.Erro, daoMethodListUpdate);
 
                     if (((TorrelioNfeJobVO)_processor.TorrelioJob).HandleResentDocumentAsStatusFinalIntegration)
                     {

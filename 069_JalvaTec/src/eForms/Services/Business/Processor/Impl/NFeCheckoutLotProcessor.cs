@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // The value stored as the event's protocol is the nProt tag.
                         var dhRegEvento = xMan.TagSeek(retCheckoutXml, "nProt");
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(retCheckoutXml), dhRegEvento));
-                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Success, MessageType.Xml, cStat);
+                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Sucesso, MessageType.Xml, cStat);
 
                         break;
 
@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         }
 
                         var rejectionMessageToLog = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, message);
-                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Error, MessageType.Xml, cStat, rejectionMessageToLog);
+                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Erro, MessageType.Xml, cStat, rejectionMessageToLog);
                         // A rejected event is stored with no protocol number.
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(retCheckoutXml), null));
                         break;
@@ -163,16 +163,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(eventProcessor, Messages.LotEventNotFound, StatusMessages.Error, sameTransactionMethods, MessageType.Xml);
-                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Error, 999, sameTransactionMethods, MessageType.Xml);
+                        MessagesManager.AddLogMessage(eventProcessor, Messages.LotEventNotFound, StatusMessages.Erro, sameTransactionMethods, MessageType.Xml);
+                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Erro, 999, sameTransactionMethods, MessageType.Xml);
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.LotEventNotFound, StatusMessages.Error, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.LotEventNotFound, StatusMessages.Erro, 999, sameTransactionMethods);
                         var processorEnum = ProcessorEnum.IntegrationEventSpecificCStat;
                         ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, processorEnum, sameTransactionMethods);
-                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Error, MessageType.Xml, 999);
+                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Native, StatusMessages.Erro, MessageType.Xml, 999);
                     }
 
                     // With no entry of its own, the event's date is taken from the whole reply.

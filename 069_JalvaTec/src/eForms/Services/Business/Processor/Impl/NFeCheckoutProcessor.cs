@@ -85,9 +85,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento Registro NFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
                 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, sender: MessageFactoryType.Authorizer, statusMessage: StatusMessages.Error, messageCode: -1, customMessageCode: (int)Messages.DocumentAlreadySent, transactionMethods: sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, sender: MessageFactoryType.Cstat, statusMessage: StatusMessages.Erro, messageCode: -1, customMessageCode: (int)Messages.DocumentAlreadySent, transactionMethods: sameTransactionMethods);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.DocumentAlreadySent, StatusMessages.Error, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(_processor, Messages.DocumentAlreadySent, StatusMessages.Erro, sameTransactionMethods);
 
                 // The resent event's process ends in Error and its document is Finalized.
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));

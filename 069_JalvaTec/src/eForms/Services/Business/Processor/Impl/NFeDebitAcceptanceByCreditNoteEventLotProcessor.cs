@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Only accepted events store the protocol number. Rejections pass null.
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
 
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Success, MessageType.Technical, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Sucesso, MessageType.Technical, cStat);
         }
 
         private void HandleRejectedReturn(List<DAOMethodInvocationItem> sameTransactionMethods, string infEventoXml, string eventIdAttr, IProcessor eventProcessor, EventProcessorVO evtProcessor, int cStat, string xMotivo)
@@ -157,7 +157,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Evento de {0}: {1} - lote: {2} - REJEITADO", Name, eventIdAttr, _processor.LotID);
 
             var dynamicMessage = HelperXml.GetDynamicMessage(new NFeSendFactory(), (int)cStat, xMotivo, null, false);
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Error, cStat, sameTransactionMethods, dynamicMessage);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Erro, cStat, sameTransactionMethods, dynamicMessage);
 
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
@@ -175,14 +175,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var eventProcessor = _processor.DicProcessors[key];
 
                 // Events absent from the return are marked rejected with the fixed code 999.
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.Return212, StatusMessages.Error, 999, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.Return212, StatusMessages.Erro, 999, sameTransactionMethods);
                 
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
                 // The registration date is read from the whole return rather than from an
                 // infEvento, since this event has none.
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
 
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Error, MessageType.Technical, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Erro, MessageType.Technical, 999);
             }
         }
     }

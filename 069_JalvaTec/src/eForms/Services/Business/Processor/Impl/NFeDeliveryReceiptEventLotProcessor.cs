@@ -115,7 +115,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(
                         new DAOMethodInvocationItem(DAOMethod.UpdateEvent, childData.EventID, cStat, infEvent.GetDHRegEvento(), retEvent.FindChild("nProt").ValueOrDefault()));
 
-                    MessagesManager.InsertLogMessage(child, MessageFactoryType.EventsFactory, StatusMessages.Authorized, MessageType.AutoMessage, cStat, null);
+                    MessagesManager.InsertLogMessage(child, MessageFactoryType.Event, StatusMessages.Sucesso, MessageType.AutoMessage, cStat, null);
 
                     SaveProcEvent(sameTransactionMethodsWithReturn, childData, b2bXml);
                 }
@@ -124,17 +124,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de Comprovante de Entrega NFe: {0} - Lote: {1} - REJEITADO", key, _processor.LotID);
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.EventsFactory);
+                        MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.Event);
                     else
                     {
-                        MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.EventsFactory);
+                        MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.Event);
                         MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
 
                         Util.ERPManager.CreateIntegrationProcess(childData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                     }
 
                     string dynamicErrorMsg = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
-                    MessagesManager.InsertLogMessage(child, MessageFactoryType.EventsFactory, StatusMessages.TreatedError, MessageType.AutoMessage, cStat, dynamicErrorMsg);
+                    MessagesManager.InsertLogMessage(child, MessageFactoryType.Event, StatusMessages.TreatedError, MessageType.AutoMessage, cStat, dynamicErrorMsg);
 
                     sameTransactionMethods.Add(
                         new DAOMethodInvocationItem(DAOMethod.UpdateEvent, childData.EventID, cStat, infEvent.GetDHRegEvento(), null));
@@ -162,14 +162,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.AddLogMessage(child, Messages.EventRetWasNotFoundInSefaz, StatusMessages.TreatedError, sameTransactionMethods);
-                        MessagesManager.AddLogMessage(child, MessageFactoryType.EventsFactory, StatusMessages.TreatedError, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(child, MessageFactoryType.Event, StatusMessages.TreatedError, 999, sameTransactionMethods);
                         MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
                         MessagesManager.AddLogMessageAndStatus(child, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.EventRetWasNotFoundInSefaz, StatusMessages.TreatedError, 999, sameTransactionMethods);
                         Util.ERPManager.CreateIntegrationProcess(child.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
-                        MessagesManager.InsertLogMessage(child, MessageFactoryType.EventsFactory, StatusMessages.TreatedError, MessageType.AutoMessage, 999, null);
+                        MessagesManager.InsertLogMessage(child, MessageFactoryType.Event, StatusMessages.TreatedError, MessageType.AutoMessage, 999, null);
                     }
                     sameTransactionMethods.Add(
                         new DAOMethodInvocationItem(DAOMethod.UpdateEvent, child.ProcessorData.EventID, 999, xmlReturned.GetDHRegEvento(), null));
@@ -208,7 +208,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _processor.IdentifyList.ForEach(key =>
             {
                 IProcessor childProcessor = _processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(childProcessor, MessageFactoryType.EventsFactory, StatusMessages.TreatedError, cStat, null);
+                MessagesManager.InsertLogMessage(childProcessor, MessageFactoryType.Event, StatusMessages.TreatedError, cStat, null);
             });
         }
     }

@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID,
                         LogDocumentStatusEnum.Failed,
-                        eFormsMessages.MessageFactoryType.IntegrationFactory,
+                        eFormsMessages.MessageFactoryType.Integration,
                         eFormsMessages.StatusMessages.TreatedError, -1, (int)eFormsMessages.Messages.EventNotProcessed, sameTransactionMethods);
                 else
                     MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.EventNotProcessed, eFormsMessages.StatusMessages.TreatedError, sameTransactionMethods);

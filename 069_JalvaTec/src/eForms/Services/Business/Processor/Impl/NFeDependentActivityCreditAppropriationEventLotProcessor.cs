@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(
                 new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, GetDHRegEvento(infEventoXml), nProt));
 
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Info, MessageType.AuthorizationEvent, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Informativo, MessageType.Evento, cStat);
         }
 
 
@@ -162,7 +162,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             string msg = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo);
 
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Error, cStat, sameTransactionMethods, msg);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Erro, cStat, sameTransactionMethods, msg);
 
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
@@ -181,12 +181,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 IProcessor eventProcessor = _processor.DicProcessors[key];
 
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.Messages.IgnoredEventNotReturnedByBatch, StatusMessages.Error, 999, sameTransactionMethods, null);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.Messages.IgnoredEventNotReturnedByBatch, StatusMessages.Erro, 999, sameTransactionMethods, null);
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed); 
                 // There is no infEvento for this key, so the event time is read from the whole
                 // return XML.
                 sameTransactionMethods.Add(new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, GetDHRegEvento(xmlReturned), null)); 
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Error, MessageType.AuthorizationEvent, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Erro, MessageType.Evento, 999);
 
             }
         }

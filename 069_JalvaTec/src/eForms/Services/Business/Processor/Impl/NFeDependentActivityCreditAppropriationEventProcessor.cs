@@ -127,10 +127,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _processor.LogDocumentService.RemoveAllLogStatusByLogDocId(_processor.LogDocID, LogDocumentStatusEnum.AutoReprocess);
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Error, -1, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted.GetHashCode(), sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Erro, -1, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted.GetHashCode(), sameTransactionMethods);
                     else
                     {
-                        MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted, StatusMessages.Error, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted, StatusMessages.Erro, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods, NewProcessStatus.NotProcessed);
                     }
 

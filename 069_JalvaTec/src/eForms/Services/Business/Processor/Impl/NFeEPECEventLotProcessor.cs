@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // rejected branch stores null instead.
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { procVO.EventID, cStat, EventsHelper.GetDHRegEvento(retEventoAux), infEvento.FindChild("nProt").ValueOrDefault() }));
 
-                    MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Success, MessageType.Moved, cStat);
+                    MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Sucesso, MessageType.Moved, cStat);
 
                     // The files queued here are written by Repository.WriteFiles only after the
                     // lot's changes are applied.
@@ -195,7 +195,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     var message = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo);
 
-                    MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Error, MessageType.Moved, cStat, message);
+                    MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Erro, MessageType.Moved, cStat, message);
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { procVO.EventID, cStat, EventsHelper.GetDHRegEvento(retEventoAux), null }));
 
@@ -233,7 +233,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     if (epecProcessID > 0)
                                         MessagesManager.AddLogMessageAndStatus(
                                             epecProcessID, pendLogDocID, LogDocumentStatusEnum.EPECBlocked,
-                                            Messages.NCE304, StatusMessages.Error, sameTransactionMethods);
+                                            Messages.NCE304, StatusMessages.Erro, sameTransactionMethods);
                                 }
                             }
                         }
@@ -262,19 +262,19 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(proc, Messages.NCE212, StatusMessages.Error, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(proc, Messages.NCE212, StatusMessages.Erro, sameTransactionMethods);
 
-                        MessagesManager.AddLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Error, 999, sameTransactionMethods, messageType: MessageType.Moved);
+                        MessagesManager.AddLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Erro, 999, sameTransactionMethods, messageType: MessageType.Moved);
 
                         MessagesManager.AddLogStatus(proc.ProcessorData.ProcessID, proc.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.NCE212, StatusMessages.Error, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.NCE212, StatusMessages.Erro, 999, sameTransactionMethods);
 
                         JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess((ProcessorVO)proc.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
-                        MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Error, MessageType.Moved, 999);
+                        MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Erro, MessageType.Moved, 999);
                     }
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { proc.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null }));
@@ -330,9 +330,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var proc = this._processor.DicProcessors[key];
                 var procVO = (EventProcessorVO)proc.ProcessorData;
 
-                MessagesManager.AddLogMessage(proc, Messages.NCE210, StatusMessages.Success, sameTransactionMethods);
+                MessagesManager.AddLogMessage(proc, Messages.NCE210, StatusMessages.Sucesso, sameTransactionMethods);
 
-                MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.NotCatalog, StatusMessages.Error, cStat, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.NotCatalog, StatusMessages.Erro, cStat, sameTransactionMethods);
 
                 //Insere o status do documento
                 MessagesManager.AddLogStatus(proc.ProcessorData.ProcessID, proc.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, messageFactoryType: MessageFactoryType.NotCatalog);
@@ -340,7 +340,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 //Atualiza a "tabela" EVENT
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { procVO.EventID, cStat, DateTime.Now, null }));
 
-                MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Error, MessageType.Moved, cStat);
+                MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Erro, MessageType.Moved, cStat);
 
                 if (ContingencyHelper.ShouldAwaitAuthorizationOrForbidden(proc.ProcessorData.TorrelioJob, proc.ProcessorData.LogDocID))
                 {
@@ -371,7 +371,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             this._processor.IdentifyList.ForEach(key =>
             {
                 var proc = this._processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Error, cStat);
+                MessagesManager.InsertLogMessage(proc, MessageFactoryType.NotCatalog, StatusMessages.Erro, cStat);
             });
         }
     }

@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de EPEC NFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, JalvaTec.eFormsMessages.MessageFactoryType.SendMessageFactory, StatusMessages.Warning, -1, Messages.PermmisionDeniedToSendDocument.GetHashCode(), sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, JalvaTec.eFormsMessages.MessageFactoryType.Send, StatusMessages.Warning, -1, Messages.PermmisionDeniedToSendDocument.GetHashCode(), sameTransactionMethods);
                 else
                     MessagesManager.AddLogMessage(_processor, Messages.PermmisionDeniedToSendDocument, StatusMessages.Warning, sameTransactionMethods);
 

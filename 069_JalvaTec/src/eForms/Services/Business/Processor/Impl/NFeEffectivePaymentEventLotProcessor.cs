@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 nProt));
 
             // Cria log message
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Info, MessageType.Sefaz, messageCode: cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, messageCode: cStat);
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             eventProcessor,
                             LogDocumentStatusEnum.RejectedEvent,
                             MessageFactoryType.TORRELIOSegurancaMensagem,
-                            StatusMessages.Error,
+                            StatusMessages.Erro,
                             messageCode: cStat,
                             sameTransactionMethods,
                             messageReason: returnConfigMessage,
@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // 999 stands in for a cStat on events that got no individual return. It is used
                 // again in the event update and log message below.
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.SERV_CHAVENAORETORNO, StatusMessages.Error, 999, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.SERV_CHAVENAORETORNO, StatusMessages.Erro, 999, sameTransactionMethods);
 
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
@@ -285,7 +285,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // reply.
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned)));
 
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Error, MessageType.Sefaz, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Erro, MessageType.Sefaz, 999);
             }
         }
     }

@@ -96,9 +96,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed,
-                        MessageFactoryType.Business, StatusMessages.Error, -1, Messages.BusinessRule03.GetHashCode(), sameTransactionMethods);
+                        MessageFactoryType.Business, StatusMessages.Erro, -1, Messages.BusinessRule03.GetHashCode(), sameTransactionMethods);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.BusinessRule03, StatusMessages.Error, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(_processor, Messages.BusinessRule03, StatusMessages.Erro, sameTransactionMethods);
 
                 // The job setting chooses how a resend ends: either with a consult process, or
                 // with an ERP integration under rule 15.
@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 _log.DebugFormat("Evento {0} não permitido: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
-                MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Business, StatusMessages.Error, Messages.BusinessRule04.GetHashCode(), sameTransactionMethods);
+                MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Business, StatusMessages.Erro, Messages.BusinessRule04.GetHashCode(), sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 ERPManager.CreateIntegrationProcess(_processorVO, ProcessorEnum.IntegrationEventRule30, sameTransactionMethods, NewProcessStatus.NotProcessed);

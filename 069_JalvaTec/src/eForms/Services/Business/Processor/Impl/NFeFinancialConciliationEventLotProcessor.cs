@@ -152,14 +152,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 var eventProcessor = _processor.DicProcessors[key];
 
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedEvent, eFormsMessages.Messages.SEFAZ_LOT_NOT_RETURNED, eFormsMessages.StatusMessages.LOG_STATE_ERROR, 999, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedEvent, eFormsMessages.Messages.SEFAZ_LOT_NOT_RETURNED, eFormsMessages.StatusMessages.Erro, 999, sameTransactionMethods);
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat,
                     sameTransactionMethods, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
                 // The registration time comes from the whole reply, since there is no infEvento
                 // for this event. No protocol is stored.
                 sameTransactionMethods.Add(new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.UpdateEvent,
                     new object[] { eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null }));
-                MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, eFormsMessages.StatusMessages.LOG_STATE_ERROR, eFormsMessages.MessageType.ERROR, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, eFormsMessages.StatusMessages.Erro, eFormsMessages.MessageType.Error, 999);
             }
         }
 
@@ -178,15 +178,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Evento de conciliação financeira NFe: {0} - lote: {1} - REJEITADO", eventIdAttr, _processor.LotID);
 
             MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Rejected,
-                cStat, sameTransactionMethods, eFormsMessages.MessageFactoryType.SEFAZ);
+                cStat, sameTransactionMethods, eFormsMessages.MessageFactoryType.Cstat);
             MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.SpecificCStatForIntegration,
                 cStat, sameTransactionMethods);
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat,
                 sameTransactionMethods, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
 
             string message = HelperXml.GetDynamicMessage(new eFormsMessages.NFeSendFactory(), cStat, xMotivo);
-            MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, eFormsMessages.StatusMessages.LOG_STATE_ERROR,
-                eFormsMessages.MessageType.ERROR, cStat, message);
+            MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, eFormsMessages.StatusMessages.Erro,
+                eFormsMessages.MessageType.Error, cStat, message);
 
             sameTransactionMethods.Add(new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.UpdateEvent,
                 new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null }));
@@ -224,8 +224,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.UpdateEvent,
                 new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), protocoloEvento }));
 
-            MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, eFormsMessages.StatusMessages.LOG_STATE_EVENT,
-                eFormsMessages.MessageType.ERROR, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, eFormsMessages.StatusMessages.LOG_STATE_EVENT,
+                eFormsMessages.MessageType.Error, cStat);
             SaveProcEvent(writeRepositoryFilesMethods, evtProcessor, eventB2BXml);
         }
 

@@ -85,10 +85,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de {0} reenviado pelo ERP. Documento: {1}, Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.EFORMS, StatusMessages.LOG_STATE_ERROR, -1,
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.EFORMS, StatusMessages.Erro, -1,
                         Messages.SEFAZ_EVENT_RESENT_BY_ERP.GetHashCode(), sameTransactionMethods);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.SEFAZ_EVENT_RESENT_BY_ERP, StatusMessages.LOG_STATE_ERROR, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(_processor, Messages.SEFAZ_EVENT_RESENT_BY_ERP, StatusMessages.Erro, sameTransactionMethods);
 
                 sameTransactionMethods.Add(new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.SetDocumentStatus,
                     new object[] {_processor.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized}));

@@ -106,11 +106,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 					if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
 					{
-						MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Internal, StatusMessages.Error, -1, (int)JalvaTec.eFormsMessages.Messages.JALVATEC_695, daoMethods, null, MessageType.System);
+						MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Internal, StatusMessages.Erro, -1, (int)JalvaTec.eFormsMessages.Messages.JALVATEC_695, daoMethods, null, MessageType.System);
 					}
 					else
 					{
-						MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.JALVATEC_695, StatusMessages.Error, daoMethods, null);
+						MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.JALVATEC_695, StatusMessages.Erro, daoMethods, null);
 						ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, daoMethods, NewProcessStatus.NotProcessed);
 					}
 

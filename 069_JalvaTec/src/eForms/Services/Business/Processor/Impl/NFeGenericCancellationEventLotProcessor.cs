@@ -223,7 +223,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }));
 
             //Adiciona mensagem de log
-            MessagesManager.InsertLogMessage(eventProcessor, JalvaTec.eFormsMessages.MessageFactoryType.ConnectorDefaultMessages, JalvaTec.eFormsMessages.StatusMessages.EventReceived, JalvaTec.eFormsMessages.MessageType.Sucess, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, JalvaTec.eFormsMessages.MessageFactoryType.ConnectorDefaultMessages, JalvaTec.eFormsMessages.StatusMessages.Received, JalvaTec.eFormsMessages.MessageType.Success, cStat);
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             // The log text combines cStat with the reason text returned by the authority.
             var description = HelperXml.GetDynamicMessage(new JalvaTec.eFormsMessages.NFeSendFactory(), cStat, xMotivo, null, false);
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.MessageFactoryType.ConnectorDefaultMessages, JalvaTec.eFormsMessages.StatusMessages.EventRejected, cStat, sameTransactionMethods, description, JalvaTec.eFormsMessages.MessageType.Sucess);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.MessageFactoryType.ConnectorDefaultMessages, JalvaTec.eFormsMessages.StatusMessages.Rejected, cStat, sameTransactionMethods, description, JalvaTec.eFormsMessages.MessageType.Success);
 
             //Cria processo de integração
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var proc = _processor.DicProcessors[key];
 
                 //Atualiza o status da transação p/ "Evento Rejeitado"
-                MessagesManager.AddLogMessageAndStatus(proc, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.Messages.Event_NotIn_ListOfProcessors_BecauseOfMissingReturn, JalvaTec.eFormsMessages.StatusMessages.EventRejected, 999, sameTransactionDAOMethods);
+                MessagesManager.AddLogMessageAndStatus(proc, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.Messages.Event_NotIn_ListOfProcessors_BecauseOfMissingReturn, JalvaTec.eFormsMessages.StatusMessages.Rejected, 999, sameTransactionDAOMethods);
 
                 //Cria processo de integração
                 ERPManager.CreateIntegrationProcess(proc.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionDAOMethods, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
@@ -300,7 +300,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         }));
                 // Unlike events that are in the reply, these keys get no Finalized document
                 // status.
-                MessagesManager.InsertLogMessage(proc, JalvaTec.eFormsMessages.MessageFactoryType.ConnectorDefaultMessages, JalvaTec.eFormsMessages.StatusMessages.EventRejected, JalvaTec.eFormsMessages.MessageType.Sucess, 999);
+                MessagesManager.InsertLogMessage(proc, JalvaTec.eFormsMessages.MessageFactoryType.ConnectorDefaultMessages, JalvaTec.eFormsMessages.StatusMessages.Rejected, JalvaTec.eFormsMessages.MessageType.Success, 999);
             }
         }
     }

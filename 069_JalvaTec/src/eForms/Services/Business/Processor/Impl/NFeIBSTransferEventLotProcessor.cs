@@ -156,8 +156,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             string nProt = xMan.TagSeek(infEventoXml, "nProt");
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
 
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Default, StatusMessages.StatusSuccess,
-                MessageType.Information, cStat, null);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Sucesso,
+                MessageType.Informative, cStat, null);
         }
 
         private void HandleRejectedReturn(List<DAOMethodInvocationItem> sameTransactionMethods, string infEventoXml, string eventIdAttr, IProcessor eventProcessor, EventProcessorVO evtProcessor, int cStat, string xMotivo)
@@ -168,7 +168,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // reason given in the reply.
             string messageCode = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
 
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.Default, StatusMessages.StatusError, cStat, sameTransactionMethods, messageCode);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.Geral, StatusMessages.Erro, cStat, sameTransactionMethods, messageCode);
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null));
 
@@ -188,12 +188,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // throws KeyNotFoundException.
                 IProcessor eventProcessor = _processor.DicProcessors[eventIdAttr];
                                 
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.SendingReceiptEvent212, StatusMessages.StatusError, 999, sameTransactionMethods, null);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.SendingReceiptEvent212, StatusMessages.Erro, 999, sameTransactionMethods, null);
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
                 // The registration time is read from the whole reply, since there is no event
                 // element for these ids.
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Default, StatusMessages.StatusError, MessageType.Information, 999, null);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Erro, MessageType.Informative, 999, null);
             }
         }
 

@@ -144,10 +144,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         _processor.LogDocumentService.RemoveAllLogStatusByLogDocId(_processor.LogDocID, LogDocumentStatusEnum.AutoReprocess);
                         
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Error, -1, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted.GetHashCode(), sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Erro, -1, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted.GetHashCode(), sameTransactionMethods);
                         else
                         {
-                            MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted, StatusMessages.Error, sameTransactionMethods);
+                            MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted, StatusMessages.Erro, sameTransactionMethods);
                             ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods, NewProcessStatus.NotProcessed);
                         }
 
@@ -168,9 +168,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de {0} reenviado pelo ERP: Documento: {1} - Sequencial: {2}", this.Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Error, -1, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted.GetHashCode(), sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Erro, -1, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted.GetHashCode(), sameTransactionMethods);
                     else
-                        MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted, StatusMessages.Error, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.EventAlreadyCompleted, StatusMessages.Erro, sameTransactionMethods);
 
                     sameTransactionMethods.Add(
                         new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
@@ -200,7 +200,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     _log.DebugFormat("Evento {0} não permitido: Documento: {1} - Sequencial: {2}", this.Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
-                    MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Event, StatusMessages.Error, JalvaTec.eFormsMessages.Messages.EventNotPermittedForDocument.GetHashCode(), sameTransactionMethods);
+                    MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Event, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.EventNotPermittedForDocument.GetHashCode(), sameTransactionMethods);
 
                     sameTransactionMethods.Add(
                         new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));

@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 nProt));
 
             // Cria log message
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Info, MessageType.Sefaz, messageCode: cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, messageCode: cStat);
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             eventProcessor,
                             LogDocumentStatusEnum.RejectedEvent,
                             MessageFactoryType.TORRELIOSegurancaMensagem,
-                            StatusMessages.Error,
+                            StatusMessages.Erro,
                             messageCode: cStat,
                             sameTransactionMethods,
                             messageReason: returnConfigMessage,
@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // 999 is the code used when an event got no individual return. The update and log
                 // message below repeat it.
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.SERV_CHAVENAORETORNO, StatusMessages.Error, 999, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.SERV_CHAVENAORETORNO, StatusMessages.Erro, 999, sameTransactionMethods);
 
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
@@ -279,7 +279,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // batch reply.
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned)));
 
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Error, MessageType.Sefaz, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Erro, MessageType.Sefaz, 999);
             }
         }
     }

@@ -119,7 +119,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat,
                         EventsHelper.GetDHRegEvento(infEvento), infEventoElement.FindChild("nProt").ValueOrDefault()));
-                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MessageStd, StatusMessages.Authorized, MessageType.Done, cStat, null);
+                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Sucesso, MessageType.Done, cStat, null);
                     SaveProcEvent(writeRepositoryFilesMethods, evtProcessor, xmlEvent);
                 }
                 else //rejeição
@@ -132,11 +132,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // SpecificCStatForIntegration and an integration process.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID,
-                            LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.MessageStd);
+                            LogDocumentStatusEnum.RejectedEvent, cStat, sameTransactionMethods, MessageFactoryType.Geral);
                     else
                     {
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID,
-                            LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.MessageStd);
+                            LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.Geral);
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID,
                             LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
 
@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     string messageDescription = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
-                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MessageStd, StatusMessages.Rejected, MessageType.Done,
+                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Rejected, MessageType.Done,
                     cStat, messageDescription);
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat,
                         EventsHelper.GetDHRegEvento(infEvento), null));
@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.AddLogMessage(eventProcessor, Messages.in_LotResultNotPresent, StatusMessages.Rejected, sameTransactionMethods, MessageType.Done);
-                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.MessageStd, StatusMessages.Rejected, 999, sameTransactionMethods, MessageType.Done);
+                        MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Rejected, 999, sameTransactionMethods, MessageType.Done);
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
@@ -173,7 +173,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         StatusMessages.Rejected, 999, sameTransactionMethods);
 
                         ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
-                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MessageStd, StatusMessages.Rejected, MessageType.Done, 999, null);
+                        MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Rejected, MessageType.Done, 999, null);
                     }
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999,
                         EventsHelper.GetDHRegEvento(xmlReturned), null));
@@ -208,7 +208,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
             _processor.IdentifyList.ForEach(key => {
                 var eventProcessor = _processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MessageStd, StatusMessages.Rejected, cStat);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Rejected, cStat);
             });
         }
 

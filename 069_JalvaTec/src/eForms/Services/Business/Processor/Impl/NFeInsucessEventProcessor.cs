@@ -88,9 +88,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de Insucesso na Entrega da NFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
                 if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     JalvaTec.Services.Util.MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed,
-                        eFormsMessages.MessageFactoryType.Business, eFormsMessages.StatusMessages.Error, -1, eFormsMessages.Messages.BusinessMessage19.GetHashCode(), items);
+                        eFormsMessages.MessageFactoryType.Business, eFormsMessages.StatusMessages.Erro, -1, eFormsMessages.Messages.BusinessMessage19.GetHashCode(), items);
                 else
-                    JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Error, items);
+                    JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Erro, items);
 
                 // Either way the process ends in Error and the document in Finalized, committed in
                 // one batch. The flag chooses between a consultation process and an ERP

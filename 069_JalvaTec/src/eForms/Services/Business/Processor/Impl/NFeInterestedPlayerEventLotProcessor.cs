@@ -132,7 +132,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // null.
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.EventID, cStat, eventRetXml.GetDHRegEvento(), infEvento.FindChild("nProt").ValueOrDefault()));
 
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.INFORMATIVE, MessageType.Error, cStat);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.Informativo, MessageType.Error, cStat);
                     SaveProcEvent(procEvents, eventProcessor, eXmlB2B);
                 }
                 else
@@ -150,7 +150,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     string msg = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, motivo, null, false);
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.REJECTED, MessageType.Error, cStat, msg);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.Rejected, MessageType.Error, cStat, msg);
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.EventID, cStat, eventRetXml.GetDHRegEvento(), null));
                 }
 
@@ -174,15 +174,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.AddLogMessage(processor, Messages.NFE_SEFAZ_NOT_RETURNED_EVENT, StatusMessages.REJECTED, sameTransactionMethods);
-                        MessagesManager.AddLogMessage(processor, MessageFactoryType.Send, StatusMessages.REJECTED, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, Messages.NFE_SEFAZ_NOT_RETURNED_EVENT, StatusMessages.Rejected, sameTransactionMethods);
+                        MessagesManager.AddLogMessage(processor, MessageFactoryType.Send, StatusMessages.Rejected, 999, sameTransactionMethods);
                         MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
-                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.NFE_SEFAZ_NOT_RETURNED_EVENT, StatusMessages.REJECTED, 999, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.NFE_SEFAZ_NOT_RETURNED_EVENT, StatusMessages.Rejected, 999, sameTransactionMethods);
                         ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
-                        MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.REJECTED, MessageType.Error, 999);
+                        MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.Rejected, MessageType.Error, 999);
                     }
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
@@ -226,11 +226,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 IProcessor processor = this._processor.DicProcessors[key];
                 EventProcessorVO eventProcessor = (EventProcessorVO)processor.ProcessorData;
 
-                MessagesManager.AddLogMessage(processor, Messages.EVENT_LOT_RETURN_ERROR, StatusMessages.INFORMATIVE, sameTransactionMethods);
-                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.Send, StatusMessages.REJECTED, cStat, sameTransactionMethods);
+                MessagesManager.AddLogMessage(processor, Messages.EVENT_LOT_RETURN_ERROR, StatusMessages.Informativo, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.Send, StatusMessages.Rejected, cStat, sameTransactionMethods);
                 MessagesManager.AddLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.EventID, cStat, DateTime.Now, null));
-                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.REJECTED, MessageType.Error, cStat);
+                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.Rejected, MessageType.Error, cStat);
 
                 // A job that awaits authorization or a forbidden status gets the rejected-awaiting
                 // integration. Otherwise it gets the specific-cStat integration.
@@ -261,7 +261,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             this._processor.IdentifyList.ForEach(key =>
             {
                 IProcessor processor = this._processor.DicProcessors[key];
-                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.REJECTED, cStat);
+                MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.Rejected, cStat);
             });
         }
     }

@@ -86,9 +86,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 this._log.DebugFormat("Evento de Ator Interessado NFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", this._processor.DocumentKey, this._processor.EventSequentialNumber);
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(this._processor.ProcessID, this._processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.REJECTED, -1, Messages.RESENT_DOCUMENT.GetHashCode(), sameTransaction);
+                    MessagesManager.AddLogMessageAndStatus(this._processor.ProcessID, this._processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Event, StatusMessages.Rejected, -1, Messages.RESENT_DOCUMENT.GetHashCode(), sameTransaction);
                 else
-                    MessagesManager.AddLogMessage(this._processor, Messages.RESENT_DOCUMENT, StatusMessages.REJECTED, sameTransaction);
+                    MessagesManager.AddLogMessage(this._processor, Messages.RESENT_DOCUMENT, StatusMessages.Rejected, sameTransaction);
 
                 if (((TorrelioNfeJobVO)_processor.TorrelioJob).HandleResentDocumentAsStatusFinalIntegration)
                 {

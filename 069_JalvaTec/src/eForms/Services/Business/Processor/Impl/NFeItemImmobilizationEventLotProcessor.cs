@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt }));
 
 			//Insere a mensagem de Evento registrado e vinculado a NFe
-			MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.OK, MessageType.System, cStat, null);
+			MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Sucesso, MessageType.System, cStat, null);
 		}
 
 		/// <summary>
@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			string message = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
 
 			//Insere a mensagem
-			MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Error, cStat, sameTransactionMethods, message, MessageType.System);
+			MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Erro, cStat, sameTransactionMethods, message, MessageType.System);
 
 			//Cria o processo de integração
 			ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
@@ -187,14 +187,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 				JalvaTec.Services.Business.Processor.Core.IProcessor processor = _processor.DicProcessors[key];
 
-				MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.Messages.Sending_NFe_Result_Event_eventIdAttribute_NULL, StatusMessages.Error, 999, sameTransactionMethods, null);
+				MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, JalvaTec.eFormsMessages.Messages.Sending_NFe_Result_Event_eventIdAttribute_NULL, StatusMessages.Erro, 999, sameTransactionMethods, null);
 
 				//Cria o processo de integração
 				ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
 				//Inserindo os dados do retorno
 				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { processor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null }));
-				MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Error, MessageType.System, 999, null);
+				MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Erro, MessageType.System, 999, null);
 			}
 		}
 	}

@@ -101,7 +101,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID,
                             LogDocumentStatusEnum.Failed,
-                            eFormsMessages.MessageFactoryType.IntegrationFactory,
+                            eFormsMessages.MessageFactoryType.Integration,
                             eFormsMessages.StatusMessages.TreatedError, -1, (int)eFormsMessages.Messages.EventNotProcessed, sameTransactionMethods);
                     else
                     {

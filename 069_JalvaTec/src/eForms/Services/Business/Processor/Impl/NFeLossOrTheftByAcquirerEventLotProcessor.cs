@@ -179,8 +179,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
 
 			MessagesManager.InsertLogMessage(   eventProcessor,
-												MessageFactoryType.NFeSend,
-												StatusMessages.SefazAuthorizedWithWarnings,
+												MessageFactoryType.NFe,
+												StatusMessages.Warning,
 												MessageType.Log,
 												cStat
 											);
@@ -203,7 +203,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 			MessagesManager.AddLogMessageAndStatus( eventProcessor,
 													LogDocumentStatusEnum.RejectedEvent,
-													MessageFactoryType.NFeSend,
+													MessageFactoryType.NFe,
 													StatusMessages.SefazNonAuthorized,
 													cStat,
 													sameTransactionMethods,
@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 				// fragment of its own.
 				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, currentProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
 				MessagesManager.InsertLogMessage(   currentProcessor,
-													MessageFactoryType.NFeSend,
+													MessageFactoryType.NFe,
 													StatusMessages.SefazNonAuthorized,
 													MessageType.Log,
 													999

@@ -184,8 +184,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
 
 			MessagesManager.InsertLogMessage(   eventProcessor,
-												MessageFactoryType.NFeSend,
-												StatusMessages.SefazAuthorizedWithWarnings,
+												MessageFactoryType.NFe,
+												StatusMessages.Warning,
 												MessageType.Log,
 												cStat
 											);
@@ -208,7 +208,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 			MessagesManager.AddLogMessageAndStatus( eventProcessor,
 													LogDocumentStatusEnum.RejectedEvent,
-													MessageFactoryType.NFeSend,
+													MessageFactoryType.NFe,
 													StatusMessages.SefazNonAuthorized,
 													cStat,
 													sameTransactionMethods,
@@ -257,7 +257,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 				// fragment for a missing event.
 				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, currentProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
 				MessagesManager.InsertLogMessage(   currentProcessor,
-													MessageFactoryType.NFeSend,
+													MessageFactoryType.NFe,
 													StatusMessages.SefazNonAuthorized,
 													MessageType.Log,
 													999

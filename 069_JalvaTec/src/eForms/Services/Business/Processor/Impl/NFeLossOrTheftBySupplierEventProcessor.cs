@@ -93,9 +93,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento de {0} reenviado pelo ERP: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.NFe, StatusMessages.WARNING, -1, ((int)Messages.ProcessingDuplicatedEvent), sameTransactionMethods, null, MessageType.ERROR);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.NFe, StatusMessages.Warning, -1, ((int)Messages.ProcessingDuplicatedEvent), sameTransactionMethods, null, MessageType.Error);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.ProcessingDuplicatedEvent, StatusMessages.WARNING, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(_processor, Messages.ProcessingDuplicatedEvent, StatusMessages.Warning, sameTransactionMethods);
 
                 // With this job setting, the two status changes go into the list passed to
                 // CreateConsultProcess. No InvokeDAOMethods call follows in this branch.
@@ -120,7 +120,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 _log.DebugFormat("Evento {0} não permitido: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
-                MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.NFe, StatusMessages.WARNING, ((int)Messages.EventNotPermittedBySefaz), sameTransactionMethods, null, MessageType.ERROR);
+                MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.NFe, StatusMessages.Warning, ((int)Messages.EventNotPermittedBySefaz), sameTransactionMethods, null, MessageType.Error);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 

@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
 
-            MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Sucessfully, eFormsMessages.MessageType.Processing, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Sucesso, eFormsMessages.MessageType.Processing, cStat);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             string dynamicMessage = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
 
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Rejection, cStat, sameTransactionMethods, dynamicMessage);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Rejected, cStat, sameTransactionMethods, dynamicMessage);
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null));
 
@@ -212,11 +212,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 IProcessor eventProcessor = _processor.DicProcessors[key];
 
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.XmlNotExist, StatusMessages.Rejection, 999, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.XmlNotExist, StatusMessages.Rejected, 999, sameTransactionMethods);
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
-                MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.SEFAZ, StatusMessages.Rejection, eFormsMessages.MessageType.Processing, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.MessageFactoryType.Cstat, StatusMessages.Rejected, eFormsMessages.MessageType.Processing, 999);
                 #endregion
             }
         }

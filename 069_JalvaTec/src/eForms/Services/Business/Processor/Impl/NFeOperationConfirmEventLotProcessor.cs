@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     string protocol = xmlManipulation.TagSeek(retEvent, "nProt");
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, _processorEvent.EventID, eventCStat, Events.EventsHelper.GetDHRegEvento(retEvent), protocol));
 
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.SendMessageFactory, StatusMessages.Success, MessageType.FromSefaz, eventCStat);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.Sucesso, MessageType.Sefaz, eventCStat);
 
                     #region Remove o bloqueio do envio
 
@@ -161,7 +161,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de confirmação da operação NFe: {0} - lote: {1} - REJEITADO", key, _processor.LotID);
                     var message = HelperXml.GetDynamicMessage(new NFeSendFactory(), eventCStat, eventMotivo, null, false);
 
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.SendMessageFactory, StatusMessages.Error, eventCStat, sameTransactionMethods, message);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.Send, StatusMessages.Erro, eventCStat, sameTransactionMethods, message);
                     ERPManager.CreateIntegrationProcess(_processorEvent, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, _processorEvent.EventID, eventCStat, Events.EventsHelper.GetDHRegEvento(retEvent), null));
                 }
@@ -187,14 +187,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // KeyNotFoundException.
                     IProcessor processor = _processor.DicProcessors[key];
 
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, Messages.EventLotOrEventNotReceivedErrorInfo, StatusMessages.Error, 999, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, Messages.EventLotOrEventNotReceivedErrorInfo, StatusMessages.Erro, 999, sameTransactionMethods);
 
                     ERPManager.CreateIntegrationProcess(processor.ProcessorData as ProcessorVO, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.ProcessorData.EventID, 999, Events.EventsHelper.GetDHRegEvento(xmlReturned), null));
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
-                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.SendMessageFactory, StatusMessages.Error, MessageType.FromSefaz, 999);
+                    MessagesManager.InsertLogMessage(processor, MessageFactoryType.Send, StatusMessages.Erro, MessageType.Sefaz, 999);
                 }
             });
 

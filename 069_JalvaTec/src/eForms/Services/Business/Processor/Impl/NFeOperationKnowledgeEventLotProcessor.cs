@@ -130,7 +130,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
               processorData.EventID, cstat, EventsHelper.GetDHRegEvento(detEvento), nProt
           }));
 
-          JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Success, MessageType.General, cstat);
+          JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Sucesso, MessageType.Geral, cstat);
 
           List<long> idList = _processor.ProcessService.GetProcessIdList(processorData.LogDocID, JalvaTec.Services.Business.Process.NewProcessStatus.Waiting, new ProcessorEnum[] {
             ProcessorEnum.NFeOperationUnknownEvent,
@@ -149,8 +149,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
           if (ConnectorGeneralSettings.Instance.CentralConfig.IsCentralAmbient && processorData.InputFileName.StartsWith("eForms-automatic"))
           {
             JalvaTec.Services.Util.MessagesManager.InsertLogStatus(processorData.ProcessID, processorData.LogDocID, cstat, LogDocumentStatusEnum.AutomaticOperationKnowledge);
-            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processorData.ProcessID, processorData.LogDocID, MessageFactoryType.DFE, StatusMessages.Success, JalvaTec.eFormsMessages.Messages.AutDfe.GetHashCode(), messageType: MessageType.General);
-            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processorData.ProcessID, processorData.LogDocID, MessageFactoryType.DFE, StatusMessages.Success, JalvaTec.eFormsMessages.Messages.LiveDxeAuthorized.GetHashCode(), messageType: MessageType.General);
+            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processorData.ProcessID, processorData.LogDocID, MessageFactoryType.DFE, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.AutDfe.GetHashCode(), messageType: MessageType.Geral);
+            JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processorData.ProcessID, processorData.LogDocID, MessageFactoryType.DFE, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.LiveDxeAuthorized.GetHashCode(), messageType: MessageType.Geral);
           }
 
           // Must run before RemoveStatus below, which clears the flag this call checks.
@@ -195,7 +195,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
           #region Reject
           string messageError = JalvaTec.Services.Util.HelperXml.GetDynamicMessage(new NFeSendFactory(), cstat, xmotivo, null, false);
-          JalvaTec.Services.Util.MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.SuccessWithReject, cstat, sameTransactionMethods, messageError, MessageType.General);
+          JalvaTec.Services.Util.MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.SuccessWithReject, cstat, sameTransactionMethods, messageError, MessageType.Geral);
 
           JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(processorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
 
@@ -216,7 +216,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
               sameTransactionMethods.Add(new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.UpdateEvent, new object[] {
                   processorData.EventID, cstat, EventsHelper.GetDHRegEvento(detEvento), nProt
               }));
-              MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Success, MessageType.General, cstat);
+              MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.Sucesso, MessageType.Geral, cstat);
               // Logged with a fixed 101 rather than the event's cStat.
               MessagesManager.InsertLogStatus(processorData.ProcessID, processorData.LogDocID, 101, LogDocumentStatusEnum.EntryCancelled);
               #endregion
@@ -227,7 +227,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (processorData.InputFileName.StartsWith("eForms-automatic"))
             {
               JalvaTec.Services.Util.MessagesManager.InsertLogStatus(processorData.ProcessID, processorData.LogDocID, cstat, LogDocumentStatusEnum.AutomaticOperationKnowledge);
-              JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processorData.ProcessID, processorData.LogDocID, MessageFactoryType.DFE, StatusMessages.Success, JalvaTec.eFormsMessages.Messages.AutDfe.GetHashCode(), messageType: MessageType.General);
+              JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processorData.ProcessID, processorData.LogDocID, MessageFactoryType.DFE, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.AutDfe.GetHashCode(), messageType: MessageType.Geral);
             }
           }
 
@@ -279,7 +279,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
           }));
           sameTransactionMethods.Add(new JalvaTec.Services.Business.Process.DAOMethodInvocationItem(JalvaTec.Services.Business.Process.DAOMethod.SetDocumentStatus, new object[] { processor.ProcessorData.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized }));
 
-          JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.SuccessWithReject, MessageType.General, 999);
+          JalvaTec.Services.Util.MessagesManager.InsertLogMessage(processor, MessageFactoryType.NFe, StatusMessages.SuccessWithReject, MessageType.Geral, 999);
         }
       });
 

@@ -112,11 +112,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent
                         , new object[] { eventProcessorVO.EventID, cStat, EventsHelper.GetDHRegEvento(eventReturned), protNumber }));
 
-                    MessagesManager.InsertLogMessage(nInstProcessor, MessageFactoryType.NFeEvent, StatusMessages.Sucesso, MessageType.Final, cStat, null);
+                    MessagesManager.InsertLogMessage(nInstProcessor, MessageFactoryType.NFe, StatusMessages.Sucesso, MessageType.Final, cStat, null);
 
                     // An extra ERP success message is written only in the central environment.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        MessagesManager.InsertLogMessage(eventProcessorVO.ProcessID, eventProcessorVO.LogDocID, MessageFactoryType.Erp, StatusMessages.Sucesso,
+                        MessagesManager.InsertLogMessage(eventProcessorVO.ProcessID, eventProcessorVO.LogDocID, MessageFactoryType.ERP, StatusMessages.Sucesso,
                             Messages.RetornoNFeEventOperacaoNaoRealizada.GetHashCode(), null, MessageType.Final);
 
                     var torrelioJob = _processor.TorrelioJob as TorrelioEntryNFeJobVO;
@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     string sMessage = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null);
 
-                    MessagesManager.AddLogMessageAndStatus(nInstProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFeEvent, StatusMessages.Erro, cStat, sameTransactionMethods, sMessage);
+                    MessagesManager.AddLogMessageAndStatus(nInstProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Erro, cStat, sameTransactionMethods, sMessage);
                     
                     ERPManager.CreateIntegrationProcess(eventProcessorVO, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
@@ -192,7 +192,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus
                         , new object[] { item.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
 
-                    MessagesManager.InsertLogMessage(item, MessageFactoryType.NFeEvent, StatusMessages.Erro, MessageType.Final, 999, null);
+                    MessagesManager.InsertLogMessage(item, MessageFactoryType.NFe, StatusMessages.Erro, MessageType.Final, 999, null);
                 }
             });
 

@@ -110,7 +110,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent
                         , new object[] { eventProcessorVO.EventID, cStat, EventsHelper.GetDHRegEvento(eventReturned), protNumber }));
 
-                    MessagesManager.InsertLogMessage(nInstProcessor, MessageFactoryType.NFeEvent, StatusMessages.Sucesso, MessageType.Final, cStat, null);
+                    MessagesManager.InsertLogMessage(nInstProcessor, MessageFactoryType.NFe, StatusMessages.Sucesso, MessageType.Final, cStat, null);
 
                     var torrelioJob = _processor.TorrelioJob as TorrelioEntryNFeJobVO;
                     // The analytics insert runs only with the job's data-analysis flag on. It does
@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     string sMessage = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null);
 
-                    MessagesManager.AddLogMessageAndStatus(nInstProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFeEvent, StatusMessages.Erro, cStat, sameTransactionMethods, sMessage);
+                    MessagesManager.AddLogMessageAndStatus(nInstProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.NFe, StatusMessages.Erro, cStat, sameTransactionMethods, sMessage);
 
                     ERPManager.CreateIntegrationProcess(eventProcessorVO, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
 
@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus
                                             , new object[] { item.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
 
-                    MessagesManager.InsertLogMessage(item, MessageFactoryType.NFeEvent, StatusMessages.Erro, MessageType.Final, 999, null);
+                    MessagesManager.InsertLogMessage(item, MessageFactoryType.NFe, StatusMessages.Erro, MessageType.Final, 999, null);
                 }
             });
 

@@ -154,7 +154,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             // Only received events store the protocol number. The rejection path stores null.
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), nProt));
-            MessagesManager.InsertLogMessage(eventProcessor, default(MessageFactoryType), StatusMessages.SUCESS, MessageType.ERROR, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, default(MessageFactoryType), StatusMessages.Sucesso, MessageType.Error, cStat);
         }
 
         private void HandleRejectedReturn(
@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Evento de {0}: {1} - lote: {2} - REJEITADO", Name, eventIdAttr, _processor.LotID);
 
             string dynamicMessage = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, default(MessageFactoryType), StatusMessages.WARNING, cStat, sameTransactionMethods, dynamicMessage, MessageType.ERROR);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, default(MessageFactoryType), StatusMessages.Warning, cStat, sameTransactionMethods, dynamicMessage, MessageType.Error);
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null));
         }
@@ -192,11 +192,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // Every key in IdentifyList must have an entry in DicProcessors, or this indexer
                 // throws KeyNotFoundException.
                 var eventProcessor = _processor.DicProcessors[key];
-                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.EventNotFoundOnLote, StatusMessages.WARNING, 999, sameTransactionMethods);
+                MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, Messages.EventNotFoundOnLote, StatusMessages.Warning, 999, sameTransactionMethods);
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem
                     (DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999, EventsHelper.GetDHRegEvento(xmlReturned), null));
-                MessagesManager.InsertLogMessage(eventProcessor, default(MessageFactoryType), StatusMessages.WARNING, MessageType.ERROR, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, default(MessageFactoryType), StatusMessages.Warning, MessageType.Error, 999);
             }
         }
     }

@@ -109,13 +109,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     MessagesManager.AddLogMessageAndStatus(this._processor.ProcessID,
                         this._processor.LogDocID, eFormsService.Business.LogDocument.LogDocumentStatusEnum.Failed,
-                        eFormsMessages.MessageFactoryType.NFe, eFormsMessages.StatusMessages.WARNING,
+                        eFormsMessages.MessageFactoryType.NFe, eFormsMessages.StatusMessages.Warning,
                         -1, (int)eFormsMessages.Messages.ProcessingDuplicatedEvent,
-                        sameTransactionMethods, null, eFormsMessages.MessageType.ERROR);
+                        sameTransactionMethods, null, eFormsMessages.MessageType.Error);
                 }
                 else
                 {
-                    MessagesManager.AddLogMessage(this._processor, eFormsMessages.Messages.ProcessingDuplicatedEvent, eFormsMessages.StatusMessages.WARNING, sameTransactionMethods);
+                    MessagesManager.AddLogMessage(this._processor, eFormsMessages.Messages.ProcessingDuplicatedEvent, eFormsMessages.StatusMessages.Warning, sameTransactionMethods);
                 }
 
                 // SERÃO INSERIDOS NA BASE HISTÓRICO, WORKFLOW E ERP EM EVENTOS SENDO RESETADOS E ENVIAR ESSES EVENTOS RESETADOS COMO "FINALIZADOS"
@@ -148,7 +148,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 this._log.DebugFormat("Evento {0} não permitido: Documento: {1} - Sequencial: {2}", this.Name, this._processor.DocumentKey, this._processor.EventSequentialNumber);
 
                 // GRUPO DE MENSAGENS NFe = 3
-                MessagesManager.AddLogMessage(this._processor.ProcessID, this._processor.LogDocID, MessageFactoryType.NFe, StatusMessages.WARNING, (int)Messages.EventNotPermittedBySefaz, sameTransactionMethods, null, MessageType.ERROR);
+                MessagesManager.AddLogMessage(this._processor.ProcessID, this._processor.LogDocID, MessageFactoryType.NFe, StatusMessages.Warning, (int)Messages.EventNotPermittedBySefaz, sameTransactionMethods, null, MessageType.Error);
 
                 // The message, both status changes and the ERP integration are committed through a
                 // single InvokeDAOMethods call.

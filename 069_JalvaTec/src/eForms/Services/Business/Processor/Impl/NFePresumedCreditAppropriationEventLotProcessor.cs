@@ -142,7 +142,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             string nProt = xMan.TagSeek(infEventoXml, "nProt");
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat,
                 EventsHelper.GetDHRegEvento(infEventoXml), nProt));
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MessageStd, StatusMessages.Authorized, MessageType.Done, cStat, null);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Sucesso, MessageType.Done, cStat, null);
         }
 
         private void HandleRejectedReturn(List<DAOMethodInvocationItem> sameTransactionMethods, string infEventoXml, string eventIdAttr,
@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Evento de {0}: {1} - lote: {2} - REJEITADO", Name, eventIdAttr, _processor.LotID);
 
             string messageDescription = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.MessageStd, StatusMessages.Rejected,
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, MessageFactoryType.Geral, StatusMessages.Rejected,
                 cStat, sameTransactionMethods, messageDescription, MessageType.Done);
 
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods,
@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     NewProcessStatus.NotProcessed);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessor.ProcessorData.EventID, 999,
                     EventsHelper.GetDHRegEvento(xmlReturned), null));
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MessageStd, StatusMessages.Rejected, MessageType.Done, 999, null);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Geral, StatusMessages.Rejected, MessageType.Done, 999, null);
             }
         }
     }

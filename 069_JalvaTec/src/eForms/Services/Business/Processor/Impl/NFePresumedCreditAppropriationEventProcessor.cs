@@ -134,12 +134,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
                             JalvaTec.Services.Util.MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed,
-                                eFormsMessages.MessageFactoryType.Business, eFormsMessages.StatusMessages.Error, -1, eFormsMessages.Messages.BusinessMessage19.GetHashCode(), items);
+                                eFormsMessages.MessageFactoryType.Business, eFormsMessages.StatusMessages.Erro, -1, eFormsMessages.Messages.BusinessMessage19.GetHashCode(), items);
                         }
 
                         else
                         {
-                            JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Error, items);
+                            JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Erro, items);
                             JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, items, JalvaTec.Services.Business.Process.NewProcessStatus.NotProcessed);
                         }
 
@@ -156,9 +156,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _log.DebugFormat("Evento de {0} reenviado pelo ERP: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
 
                     if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Error, items);
+                        JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Erro, items);
                     else
-                        JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Error, items, eFormsMessages.MessageType.Business);
+                        JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.BusinessMessage19, eFormsMessages.StatusMessages.Erro, items, eFormsMessages.MessageType.Business);
 
                     // The status changes are queued in items so they commit in the same
                     // InvokeDAOMethods batch as the message and the follow-up process.
@@ -182,7 +182,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 else if (EventNotPermitted())
                 {
                     _log.DebugFormat("Evento {0} não permitido: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
-                    JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, eFormsMessages.MessageFactoryType.Business, eFormsMessages.StatusMessages.Error,
+                    JalvaTec.Services.Util.MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, eFormsMessages.MessageFactoryType.Business, eFormsMessages.StatusMessages.Erro,
                         (int)eFormsMessages.Messages.BusinessMessage20, items);
                     items.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { _processor.ProcessID, NewProcessStatus.Error }));
                     items.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, new object[] { _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized }));

@@ -150,7 +150,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // Only the success path stores a protocol number; the rejection path passes
                     // null.
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, eventProcessorData.EventID, cStat, EventsHelper.GetDHRegEvento(eventXml), protocolNumber));
-                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Authorized, MessageType.Default, cStat, null);
+                    MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, StatusMessages.Sucesso, MessageType.Geral, cStat, null);
                 }
                 else
                 {
@@ -195,15 +195,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    MessagesManager.AddLogMessage(missingProcessor, Messages.EventNotReturnedInLot, StatusMessages.Rejected, sameTransactionMethods, MessageType.Default, null);
-                    MessagesManager.AddLogMessage(missingProcessor, MessageFactoryType.NFe, StatusMessages.Rejected, 999, sameTransactionMethods, MessageType.Default, null);
+                    MessagesManager.AddLogMessage(missingProcessor, Messages.EventNotReturnedInLot, StatusMessages.Rejected, sameTransactionMethods, MessageType.Geral, null);
+                    MessagesManager.AddLogMessage(missingProcessor, MessageFactoryType.NFe, StatusMessages.Rejected, 999, sameTransactionMethods, MessageType.Geral, null);
                     MessagesManager.AddLogStatus(missingProcessor.ProcessorData.ProcessID, missingProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                 }
                 else
                 {
                     MessagesManager.AddLogMessageAndStatus(missingProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.EventNotReturnedInLot, StatusMessages.Rejected, 999, sameTransactionMethods, null);
                     ERPManager.CreateIntegrationProcess(missingProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
-                    MessagesManager.InsertLogMessage(missingProcessor, MessageFactoryType.NFe, StatusMessages.Rejected, MessageType.Default, 999, null);
+                    MessagesManager.InsertLogMessage(missingProcessor, MessageFactoryType.NFe, StatusMessages.Rejected, MessageType.Geral, 999, null);
                 }
 
                 // The registration time comes from the whole lot reply, because there is no

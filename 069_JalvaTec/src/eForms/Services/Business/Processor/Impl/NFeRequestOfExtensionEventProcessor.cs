@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 this._log.DebugFormat("Evento de {0} reenviado pelo ERP. Documento: {1}, Sequencial: {2}", this.Name, this._processor.DocumentKey, this._processor.EventSequentialNumber);
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(this._processor.ProcessID, this._processor.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Failed, eFormsMessages.MessageFactoryType.Send, eFormsMessages.StatusMessages.Rejected, -1, eFormsMessages.Messages.EventsInQueue.GetHashCode(), sameTransactionMethods, null, eFormsMessages.MessageType.Default);
+                    MessagesManager.AddLogMessageAndStatus(this._processor.ProcessID, this._processor.LogDocID, JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Failed, eFormsMessages.MessageFactoryType.Send, eFormsMessages.StatusMessages.Rejected, -1, eFormsMessages.Messages.EventsInQueue.GetHashCode(), sameTransactionMethods, null, eFormsMessages.MessageType.Geral);
                 else
                     MessagesManager.AddLogMessage(this._processor, eFormsMessages.Messages.EventsInQueue, eFormsMessages.StatusMessages.Rejected, sameTransactionMethods, null);
 
@@ -135,7 +135,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     this._log.DebugFormat("Evento de {0} não permitido. Documento: {1}, Sequencial: {2}", this.Name, this._processor.DocumentKey, this._processor.EventSequentialNumber);
 
-                    MessagesManager.AddLogMessage(this._processor.ProcessID, this._processor.LogDocID, eFormsMessages.MessageFactoryType.Send, eFormsMessages.StatusMessages.Rejected, eFormsMessages.Messages.CannotSendEvent.GetHashCode(), sameTransactionMethods, null, eFormsMessages.MessageType.Default);
+                    MessagesManager.AddLogMessage(this._processor.ProcessID, this._processor.LogDocID, eFormsMessages.MessageFactoryType.Send, eFormsMessages.StatusMessages.Rejected, eFormsMessages.Messages.CannotSendEvent.GetHashCode(), sameTransactionMethods, null, eFormsMessages.MessageType.Geral);
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, this._processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, this._processor.ProcessID, JalvaTec.Services.Business.Process.NewProcessStatus.Error));
 

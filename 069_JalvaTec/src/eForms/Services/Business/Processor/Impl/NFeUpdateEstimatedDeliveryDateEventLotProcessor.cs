@@ -153,7 +153,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // protocol.
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), protocoloEvento }));
 
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.SEFAZReturn, StatusMessages.Ok, MessageType.SEFAZ, cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Cstat, StatusMessages.Sucesso, MessageType.Sefaz, cStat);
         }
         private void HandleRejectedReturn(List<DAOMethodInvocationItem> sameTransactionMethods, string infEventoXml, string eventIdAttr,
                                              IProcessor eventProcessor, EventProcessorVO evtProcessor, int cStat, string xMotivo)
@@ -162,7 +162,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             string messageText = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo);
             MessagesManager.AddLogMessageAndStatus(eventProcessor,
                                                    LogDocumentStatusEnum.RejectedEvent,
-                                                   MessageFactoryType.SEFAZReturn, StatusMessages.Error,
+                                                   MessageFactoryType.Cstat, StatusMessages.Erro,
                                                    cStat, sameTransactionMethods, messageText);
 
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // otherwise.
                 var eventProcessor = _processor.DicProcessors[keyWithoutReturn];
                 MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent,
-                                                    Messages.EVENT_KEY_IS_MISSING_IN_BATCH_RETURN, StatusMessages.Error, 999,
+                                                    Messages.EVENT_KEY_IS_MISSING_IN_BATCH_RETURN, StatusMessages.Erro, 999,
                                                     sameTransactionMethods);
 
                 ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
@@ -196,8 +196,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                                            EventsHelper.GetDHRegEvento(xmlReturned), null
                                                                        }));
 
-                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.SEFAZReturn,
-                    StatusMessages.Error, MessageType.SEFAZ, 999);
+                MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.Cstat,
+                    StatusMessages.Erro, MessageType.Sefaz, 999);
             }
         } 
         #endregion

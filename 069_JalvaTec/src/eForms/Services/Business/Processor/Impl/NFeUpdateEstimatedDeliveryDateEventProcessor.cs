@@ -130,9 +130,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 _log.DebugFormat("Evento de {0} reenviado pelo ERP: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Internal, StatusMessages.Error, -1, Messages.RESENT_EVENT_SEND.GetHashCode(), daoMethodInvocationList);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Internal, StatusMessages.Erro, -1, Messages.RESENT_EVENT_SEND.GetHashCode(), daoMethodInvocationList);
                 else
-                    MessagesManager.AddLogMessage(_processor, Messages.RESENT_EVENT_SEND, StatusMessages.Error, daoMethodInvocationList);
+                    MessagesManager.AddLogMessage(_processor, Messages.RESENT_EVENT_SEND, StatusMessages.Erro, daoMethodInvocationList);
 
                 TorrelioNfeJobVO torrelioNfeJob = (TorrelioNfeJobVO)_processor.TorrelioJob;
                 // With this flag, the resend finalizes the document and the queued changes go to
@@ -158,7 +158,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 // Same outcome as a resend, but recorded under integration rule 30.
                 _log.DebugFormat("Evento {0} não permitido: Documento: {1} - Sequencial: {2}", Name, _processor.DocumentKey, _processor.EventSequentialNumber);
-                MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Internal, StatusMessages.Error, Messages.EVENT_REJECTED_DOCUMENT_ON_BAD_STATUS.GetHashCode(), daoMethodInvocationList);
+                MessagesManager.AddLogMessage(_processor.ProcessID, _processor.LogDocID, MessageFactoryType.Internal, StatusMessages.Erro, Messages.EVENT_REJECTED_DOCUMENT_ON_BAD_STATUS.GetHashCode(), daoMethodInvocationList);
                 daoMethodInvocationList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { _processor.ProcessID, NewProcessStatus.Error }));
                 daoMethodInvocationList.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, new object[] { _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized }));
                 ERPManager.CreateIntegrationProcess(_processorVO, ProcessorEnum.IntegrationEventRule30, daoMethodInvocationList, NewProcessStatus.NotProcessed);
