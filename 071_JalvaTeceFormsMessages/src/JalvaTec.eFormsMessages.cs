@@ -1238,16 +1238,8 @@ namespace JalvaTec.eFormsMessages
         [Description("Falha")]
         Failed = 564,
         // Names the service layer logs under; the stored numbers of these messages are not known from the code.
-        [Description("MSG 0266")]
-        MSG_0266 = 565,
         [Description("EVENTO RECEBIDO")]
         EVENTO_RECEBIDO = 566,
-        [Description("142")]
-        _142 = 567,
-        [Description("MSG 0101")]
-        MSG_0101 = 568,
-        [Description("MSG 0135")]
-        MSG_0135 = 569,
         [Description("Entrada Autorizada")]
         EntradaAutorizada = 570,
         [Description("N099")]
@@ -1282,8 +1274,6 @@ namespace JalvaTec.eFormsMessages
         Event_Reset_Status = 585,
         [Description("Processing Duplicated Event")]
         ProcessingDuplicatedEvent = 586,
-        [Description("MSG DF FS DOCUMENTO IMPRESSO")]
-        MSG_DF_FS_DOCUMENTO_IMPRESSO = 587,
         [Description("FSDA Print Blocked")]
         FSDAPrintBlocked = 588,
         [Description("Interrupção Temporaria WS Cons Cad Se Ativo")]
@@ -1296,18 +1286,12 @@ namespace JalvaTec.eFormsMessages
         TransferDocumentDontIntegrateERP = 592,
         [Description("Transfer Document Cant Be Integrated")]
         TransferDocumentCantBeIntegrated = 593,
-        [Description("Information330")]
-        Information330 = 594,
         [Description("Document FSDA Print Blocked")]
         DocumentFSDAPrintBlocked = 595,
-        [Description("Msg0016")]
-        Msg0016 = 596,
         [Description("Invalid Email")]
         InvalidEmail = 597,
         [Description("Has Sent")]
         HasSent = 598,
-        [Description("472 METODOS")]
-        _472_METODOS = 599,
         [Description("Document Received Is Duplicated Third Parties")]
         DocumentReceivedIsDuplicatedThirdParties = 600,
         [Description("MSG FALHA NA COMUNICACAO COM O DOCSEARCH")]
@@ -1324,16 +1308,8 @@ namespace JalvaTec.eFormsMessages
         NewDocumentLogOK = 606,
         [Description("CTE165 001 Authorized")]
         CTE165_001_Authorized = 607,
-        [Description("Document Authorized")]
-        DocumentAuthorized = 608,
-        [Description("MSG 0165")]
-        MSG_0165 = 609,
-        [Description("MSG 0402")]
-        MSG_0402 = 610,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE")]
         IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE = 611,
-        [Description("M307")]
-        m307 = 612,
         [Description("Lot Event Not Found")]
         LotEventNotFound = 613,
         [Description("Xml Not Exist")]
@@ -1342,8 +1318,6 @@ namespace JalvaTec.eFormsMessages
         in_LotResultNotPresent = 615,
         [Description("COLD UPDATE RELATED")]
         COLD_UPDATE_RELATED = 616,
-        [Description("MSG DF DOCUMENTO IMPRESSO")]
-        MSG_DF_DOCUMENTO_IMPRESSO = 617,
         [Description("ERRO AO RECEBER RETORNO DA SEFAZ")]
         ERRO_AO_RECEBER_RETORNO_DA_SEFAZ = 618,
         [Description("PROCESSO NAO FOI LOCALIZADO NO BANCO DE DADOS")]
@@ -1360,10 +1334,6 @@ namespace JalvaTec.eFormsMessages
         COLD_SUBSTITUIDO_ERROR = 624,
         [Description("COLD UPDATE RELATED ERROR")]
         COLD_UPDATE_RELATED_ERROR = 625,
-        [Description("366")]
-        _366 = 626,
-        [Description("367")]
-        _367 = 627,
         [Description("Processing Ended")]
         ProcessingEnded = 628,
         [Description("EVENTO ADD DESVINCULAR INTEGRACAO")]
@@ -1400,14 +1370,8 @@ namespace JalvaTec.eFormsMessages
         EVENTO_SAPC_INTEGRACAO = 644,
         [Description("EVENTO Vd P INTEGRACAO")]
         EVENTO_VdP_INTEGRACAO = 645,
-        [Description("M00132")]
-        M00132 = 646,
         [Description("Blocked Document In Process")]
         BlockedDocumentInProcess = 647,
-        [Description("MSG0024")]
-        MSG0024 = 648,
-        [Description("MSG0065")]
-        MSG0065 = 649,
         [Description("Reprocessing Document")]
         ReprocessingDocument = 650,
         [Description("Print Confirmation")]
@@ -1424,16 +1388,10 @@ namespace JalvaTec.eFormsMessages
         INVALID_SERVER_RETURN = 656,
         [Description("IE Sincronizacao Descricao")]
         IESincronizacaoDescricao = 657,
-        [Description("MSG22")]
-        MSG22 = 658,
         [Description("OPERATION NOT AUTHORIZED")]
         OPERATION_NOT_AUTHORIZED = 659,
         [Description("OC ERROR")]
         OC_ERROR = 660,
-        [Description("Information030")]
-        Information030 = 661,
-        [Description("Information122")]
-        Information122 = 662,
         [Description("Epec Rejection Connection N Fe National Environment")]
         EpecRejectionConnectionNFeNationalEnvironment = 663,
         [Description("Re Integration Of Authorized Note")]
@@ -1450,8 +1408,6 @@ namespace JalvaTec.eFormsMessages
         LowMemoryAttempt = 669,
         [Description("Sending")]
         Sending = 670,
-        [Description("Msg483")]
-        Msg483 = 671,
         [Description("CONSULTANDO FISCO")]
         CONSULTANDO_FISCO = 672,
         [Description("CONSULTANDO FISCO SERVIDOR OFF")]
@@ -1464,8 +1420,6 @@ namespace JalvaTec.eFormsMessages
         NotForward = 676,
         [Description("Event Notification Not Sent")]
         EventNotificationNotSent = 677,
-        [Description("266")]
-        _266 = 678,
         [Description("Missing Certificate")]
         MissingCertificate = 679,
         [Description("MD Fe Web Service Report Error")]
@@ -1498,12 +1452,6 @@ namespace JalvaTec.eFormsMessages
         CTEAUTHCENTRALIZED167_001_AuthorizedCanceled = 693,
         [Description("Cancelled")]
         Cancelled = 694,
-        [Description("Message0472")]
-        Message0472 = 695,
-        [Description("MSG 0424")]
-        MSG_0424 = 696,
-        [Description("MSG 0423")]
-        MSG_0423 = 697,
         [Description("EFOR0099")]
         EFOR0099 = 698,
         [Description("EFOR0182")]
@@ -1514,8 +1462,6 @@ namespace JalvaTec.eFormsMessages
         AttachmentMDFAuthorization = 701,
         [Description("MD Fe Canceled Event Already Received")]
         MDFeCanceledEventAlreadyReceived = 702,
-        [Description("M00212")]
-        M00212 = 703,
         [Description("MDFE CLOSURE EVENT REJECTED DUPLICATED")]
         MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED = 704,
         [Description("EVENTO NAO RETORNADO")]
@@ -1528,14 +1474,10 @@ namespace JalvaTec.eFormsMessages
         EventAlreadySent = 708,
         [Description("MD Fe Event Processor Treat Duplicity")]
         MDFeEventProcessorTreatDuplicity = 709,
-        [Description("M212")]
-        M212 = 710,
         [Description("Event Job Return Error")]
         Event_JobReturnError = 711,
         [Description("N Fe Event SEFAZ Created From ERP M00179")]
         NFeEventSEFAZCreatedFromERP_M00179 = 712,
-        [Description("M342")]
-        m342 = 713,
         [Description("Keep Print")]
         KeepPrint = 714,
         [Description("Event N Fe Lot Reject")]
@@ -1550,8 +1492,6 @@ namespace JalvaTec.eFormsMessages
         AlreadyReceivedUsingOtherUF = 719,
         [Description("E Forms Retorno Lote Canc Insucesso Vazio")]
         eFormsRetornoLoteCancInsucessoVazio = 720,
-        [Description("Message203")]
-        Message203 = 721,
         [Description("Event Ret Was Not Found In Sefaz")]
         EventRetWasNotFoundInSefaz = 722,
         [Description("NCE212")]
@@ -1574,8 +1514,6 @@ namespace JalvaTec.eFormsMessages
         NFE_SEFAZ_NOT_RETURNED_EVENT = 731,
         [Description("RESENT DOCUMENT")]
         RESENT_DOCUMENT = 732,
-        [Description("Message212")]
-        Message212 = 733,
         [Description("Out Event Received Success")]
         out_EventReceivedSuccess = 734,
         [Description("Event Not Permitted By Sefaz")]
@@ -1602,14 +1540,6 @@ namespace JalvaTec.eFormsMessages
         CANCELED_DOCUMENT_ARCHIVED = 745,
         [Description("Document Colded")]
         DocumentColded = 746,
-        [Description("MSG DF RE DOCUMENTO IMPRESSO")]
-        MSG_DF_RE_DOCUMENTO_IMPRESSO = 747,
-        [Description("MSG DF DPEC DOCUMENTO IMPRESSO")]
-        MSG_DF_DPEC_DOCUMENTO_IMPRESSO = 748,
-        [Description("MSG DF FSDA DOCUMENTO IMPRESSO")]
-        MSG_DF_FSDA_DOCUMENTO_IMPRESSO = 749,
-        [Description("MSG DF SVC DOCUMENTO IMPRESSO")]
-        MSG_DF_SVC_DOCUMENTO_IMPRESSO = 750,
         [Description("COLOCANDO DOCUMENTO NA FILA DE ENVIO")]
         COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO = 751,
         [Description("ERRO AO ENVIAR DOCUMENTO PARA SEFAZ")]
@@ -1704,38 +1634,6 @@ namespace JalvaTec.eFormsMessages
         ERP_EVENT_WITH_ERROR = 796,
         [Description("EVENT BEING INTEGRATED")]
         EVENT_BEING_INTEGRATED = 797,
-        [Description("213")]
-        _213 = 798,
-        [Description("197")]
-        _197 = 799,
-        [Description("160")]
-        _160 = 800,
-        [Description("215")]
-        _215 = 801,
-        [Description("280")]
-        _280 = 802,
-        [Description("214")]
-        _214 = 803,
-        [Description("220")]
-        _220 = 804,
-        [Description("418")]
-        _418 = 805,
-        [Description("489")]
-        _489 = 806,
-        [Description("417")]
-        _417 = 807,
-        [Description("490")]
-        _490 = 808,
-        [Description("491")]
-        _491 = 809,
-        [Description("558")]
-        _558 = 810,
-        [Description("561")]
-        _561 = 811,
-        [Description("365")]
-        _365 = 812,
-        [Description("217")]
-        _217 = 813,
         [Description("Mdfe Entry Fetchdata")]
         mdfeEntryFetchdata = 814,
         [Description("Busy Web Service")]
@@ -1882,18 +1780,8 @@ namespace JalvaTec.eFormsMessages
         DocumentWasAuthorized = 885,
         [Description("Authorized Document Is Waiting For Confirmation")]
         AuthorizedDocumentIsWaitingForConfirmation = 886,
-        [Description("Document Cancelled")]
-        DocumentCancelled = 887,
         [Description("Transfer Document Cant Be Inserted In Cold")]
         TransferDocumentCantBeInsertedInCold = 888,
-        [Description("M00134")]
-        M00134 = 889,
-        [Description("M00135")]
-        M00135 = 890,
-        [Description("M00131")]
-        M00131 = 891,
-        [Description("M00004")]
-        M00004 = 892,
         [Description("Blocked License")]
         BlockedLicense = 893,
         [Description("Request Refused")]
@@ -1908,16 +1796,6 @@ namespace JalvaTec.eFormsMessages
         EventEventSequentialNumberError = 898,
         [Description("Document Blocked")]
         DocumentBlocked = 899,
-        [Description("MSG0132")]
-        MSG0132 = 900,
-        [Description("MSG0025")]
-        MSG0025 = 901,
-        [Description("MSG0126")]
-        MSG0126 = 902,
-        [Description("MSG0310")]
-        MSG0310 = 903,
-        [Description("MSG0008")]
-        MSG0008 = 904,
         [Description("Forms Send Error")]
         FormsSendError = 905,
         [Description("Forms Not Available")]
@@ -1940,16 +1818,10 @@ namespace JalvaTec.eFormsMessages
         CNPJEmitenteInvalido = 914,
         [Description("IE Series Contigencia Descricao")]
         IESeriesContigenciaDescricao = 915,
-        [Description("TE ERP MSG 0006")]
-        TE_ERP_MSG_0006 = 916,
         [Description("Schema Validado Com Sucesso")]
         SchemaValidadoComSucesso = 917,
-        [Description("TE ERP 048")]
-        TE_ERP_048 = 918,
         [Description("Recebimento Sucesso Descricao")]
         RecebimentoSucessoDescricao = 919,
-        [Description("TE ERP 016")]
-        TE_ERP_016 = 920,
         [Description("RE30")]
         RE30 = 921,
         [Description("RE415")]
@@ -1986,12 +1858,6 @@ namespace JalvaTec.eFormsMessages
         NFE_CENTRAL_CONSULTA_SUCESSO = 937,
         [Description("NFE CENTRAL CONSULTA ERRO")]
         NFE_CENTRAL_CONSULTA_ERRO = 938,
-        [Description("Information105")]
-        Information105 = 939,
-        [Description("Information032")]
-        Information032 = 940,
-        [Description("Information031")]
-        Information031 = 941,
         [Description("N Fe FSDA Ret AE My In Communications Try")]
         NFeFSDARetAEMyInCommunicationsTry = 942,
         [Description("Print Blocked ERP")]
@@ -2042,20 +1908,8 @@ namespace JalvaTec.eFormsMessages
         MSGSENDB2BERROR = 965,
         [Description("MSGNOTIFICATIONSENDB2 BERROR")]
         MSGNOTIFICATIONSENDB2BERROR = 966,
-        [Description("Msg0150")]
-        Msg0150 = 967,
-        [Description("Msg0019")]
-        Msg0019 = 968,
-        [Description("Msg0035")]
-        Msg0035 = 969,
         [Description("Msg0565")]
         Msg0565 = 970,
-        [Description("Msg0017")]
-        Msg0017 = 971,
-        [Description("Msg0018")]
-        Msg0018 = 972,
-        [Description("Msg0225")]
-        Msg0225 = 973,
         [Description("Not Found Confirmation Forms Print")]
         NotFoundConfirmationFormsPrint = 974,
         [Description("Low Memory Search Document Ret")]
@@ -2064,8 +1918,6 @@ namespace JalvaTec.eFormsMessages
         StatusSendCancel = 976,
         [Description("Low Memory Send Error")]
         LowMemorySendError = 977,
-        [Description("Msg438")]
-        Msg438 = 978,
         [Description("Processing Consulting Sefaz")]
         Processing_ConsultingSefaz = 979,
         [Description("Error Message")]
@@ -2116,66 +1968,6 @@ namespace JalvaTec.eFormsMessages
         NFeEventReceivedInDestEventsInputUnknown = 1002,
         [Description("N Fe Processed Event")]
         NFeProcessedEvent = 1003,
-        [Description("380")]
-        _380 = 1004,
-        [Description("382")]
-        _382 = 1005,
-        [Description("377")]
-        _377 = 1006,
-        [Description("379")]
-        _379 = 1007,
-        [Description("381")]
-        _381 = 1008,
-        [Description("335")]
-        _335 = 1009,
-        [Description("378")]
-        _378 = 1010,
-        [Description("319")]
-        _319 = 1011,
-        [Description("320")]
-        _320 = 1012,
-        [Description("321")]
-        _321 = 1013,
-        [Description("322")]
-        _322 = 1014,
-        [Description("394")]
-        _394 = 1015,
-        [Description("396")]
-        _396 = 1016,
-        [Description("395")]
-        _395 = 1017,
-        [Description("403")]
-        _403 = 1018,
-        [Description("404")]
-        _404 = 1019,
-        [Description("405")]
-        _405 = 1020,
-        [Description("406")]
-        _406 = 1021,
-        [Description("407")]
-        _407 = 1022,
-        [Description("408")]
-        _408 = 1023,
-        [Description("409")]
-        _409 = 1024,
-        [Description("410")]
-        _410 = 1025,
-        [Description("411")]
-        _411 = 1026,
-        [Description("502")]
-        _502 = 1027,
-        [Description("503")]
-        _503 = 1028,
-        [Description("236")]
-        _236 = 1029,
-        [Description("235")]
-        _235 = 1030,
-        [Description("237")]
-        _237 = 1031,
-        [Description("238")]
-        _238 = 1032,
-        [Description("351")]
-        _351 = 1033,
         [Description("N345 NAO IMPRIMIR DOCUMENTO ENTRADA")]
         N345_NAO_IMPRIMIR_DOCUMENTO_ENTRADA = 1034,
         [Description("N0015 IMPRESSO EM TRANSMISSAO EPEC")]
@@ -2208,18 +2000,6 @@ namespace JalvaTec.eFormsMessages
         DocumentoCanceladoSEFAZ = 1048,
         [Description("Importacao Consulta Automatica Sefaz")]
         ImportacaoConsultaAutomaticaSefaz = 1049,
-        [Description("MSG0163")]
-        MSG0163 = 1050,
-        [Description("MSG0175")]
-        MSG0175 = 1051,
-        [Description("MSG0162")]
-        MSG0162 = 1052,
-        [Description("MSG0160")]
-        MSG0160 = 1053,
-        [Description("MSG0161")]
-        MSG0161 = 1054,
-        [Description("MSG0159")]
-        MSG0159 = 1055,
         [Description("Processing Event Confirm Op")]
         ProcessingEventConfirmOp = 1056,
         [Description("Processing Event Op Knowledge")]
@@ -2320,24 +2100,6 @@ namespace JalvaTec.eFormsMessages
         CHECK_FILE_CONTENT_ERROR_DUPLICATED = 1104,
         [Description("CHECK FILE CONTENT ERROR INVALID NFEKEY")]
         CHECK_FILE_CONTENT_ERROR_INVALID_NFEKEY = 1105,
-        [Description("BOL Integration Fail 338")]
-        BOL_IntegrationFail_338 = 1106,
-        [Description("FSDA Print Blocked 342")]
-        FSDA_PrintBlocked_342 = 1107,
-        [Description("ERP Print Blocked 345")]
-        ERP_PrintBlocked_345 = 1108,
-        [Description("ERP SVC Print Ready 223")]
-        ERP_SVCPrintReady_223 = 1109,
-        [Description("ERP FSDA Print Ready 16")]
-        ERP_FSDAPrintReady_16 = 1110,
-        [Description("ERP OFFLINE Print Ready 563")]
-        ERP_OFFLINEPrintReady_563 = 1111,
-        [Description("ERP DPEC Print Ready 15")]
-        ERP_DPECPrintReady_15 = 1112,
-        [Description("ERP FS Print Ready 14")]
-        ERP_FSPrintReady_14 = 1113,
-        [Description("ERP Print Ready 25")]
-        ERP_PrintReady_25 = 1114,
         [Description("Transfer Document Dont Integrate")]
         TransferDocumentDontIntegrate = 1115,
         [Description("Update Kind Job Manual")]
@@ -2372,92 +2134,8 @@ namespace JalvaTec.eFormsMessages
         ERP_RejectedRule196 = 1130,
         [Description("ERP Rejected Rule195")]
         ERP_RejectedRule195 = 1131,
-        [Description("Message0224")]
-        Message0224 = 1132,
-        [Description("Message0225")]
-        Message0225 = 1133,
-        [Description("Message0203")]
-        Message0203 = 1134,
-        [Description("Message0309")]
-        Message0309 = 1135,
         [Description("Entry Processed")]
         Entry_Processed = 1136,
-        [Description("MSG 0352")]
-        MSG_0352 = 1137,
-        [Description("MSG 0353")]
-        MSG_0353 = 1138,
-        [Description("MSG 0397")]
-        MSG_0397 = 1139,
-        [Description("MSG 0421")]
-        MSG_0421 = 1140,
-        [Description("MSG 0422")]
-        MSG_0422 = 1141,
-        [Description("MSG 0335")]
-        MSG_0335 = 1142,
-        [Description("MSG 0375")]
-        MSG_0375 = 1143,
-        [Description("MSG 0376")]
-        MSG_0376 = 1144,
-        [Description("MSG 0379")]
-        MSG_0379 = 1145,
-        [Description("MSG 0380")]
-        MSG_0380 = 1146,
-        [Description("MSG 0381")]
-        MSG_0381 = 1147,
-        [Description("MSG 0382")]
-        MSG_0382 = 1148,
-        [Description("MSG 0502")]
-        MSG_0502 = 1149,
-        [Description("MSG 0503")]
-        MSG_0503 = 1150,
-        [Description("MSG 0394")]
-        MSG_0394 = 1151,
-        [Description("MSG 0395")]
-        MSG_0395 = 1152,
-        [Description("MSG 0396")]
-        MSG_0396 = 1153,
-        [Description("MSG 0403")]
-        MSG_0403 = 1154,
-        [Description("MSG 0404")]
-        MSG_0404 = 1155,
-        [Description("MSG 0405")]
-        MSG_0405 = 1156,
-        [Description("MSG 0406")]
-        MSG_0406 = 1157,
-        [Description("MSG 0407")]
-        MSG_0407 = 1158,
-        [Description("MSG 0408")]
-        MSG_0408 = 1159,
-        [Description("MSG 0409")]
-        MSG_0409 = 1160,
-        [Description("MSG 0410")]
-        MSG_0410 = 1161,
-        [Description("MSG 0411")]
-        MSG_0411 = 1162,
-        [Description("MSG 0390")]
-        MSG_0390 = 1163,
-        [Description("MSG 0319")]
-        MSG_0319 = 1164,
-        [Description("MSG 0392")]
-        MSG_0392 = 1165,
-        [Description("MSG 0321")]
-        MSG_0321 = 1166,
-        [Description("MSG 0391")]
-        MSG_0391 = 1167,
-        [Description("MSG 0320")]
-        MSG_0320 = 1168,
-        [Description("MSG 0322")]
-        MSG_0322 = 1169,
-        [Description("MSG 0393")]
-        MSG_0393 = 1170,
-        [Description("MSG 0389")]
-        MSG_0389 = 1171,
-        [Description("MSG 0448")]
-        MSG_0448 = 1172,
-        [Description("MSG 0399")]
-        MSG_0399 = 1173,
-        [Description("MSG 0294")]
-        MSG_0294 = 1174,
         [Description("EFOR0188")]
         EFOR0188 = 1175,
         [Description("EFOR0186")]
@@ -2526,14 +2204,6 @@ namespace JalvaTec.eFormsMessages
         DocumentAuthorizedButNotReceived = 1207,
         [Description("Canceled Document Expired Time")]
         CanceledDocumentExpiredTime = 1208,
-        [Description("M00264")]
-        M00264 = 1209,
-        [Description("M00265")]
-        M00265 = 1210,
-        [Description("M00350")]
-        M00350 = 1211,
-        [Description("M00260")]
-        M00260 = 1212,
         [Description("DOCUMENT LOTE ENVIADO")]
         DOCUMENT_LOTE_ENVIADO = 1213,
         [Description("EVENTO RETORNO ABORTADO NAO AUTORIZADO")]
@@ -2554,24 +2224,12 @@ namespace JalvaTec.eFormsMessages
         MDFeGeneralEventIntegrationMessagesLog = 1221,
         [Description("MD Fe Event Process Generic Failure Rule Send")]
         MDFeEventProcessGenericFailureRuleSend = 1222,
-        [Description("M476")]
-        M476 = 1223,
-        [Description("M260")]
-        M260 = 1224,
         [Description("Event Return Aborted Not Authorized")]
         Event_ReturnAbortedNotAuthorized = 1225,
         [Description("MD Fe Transport Payment")]
         MDFeTransportPayment = 1226,
         [Description("Document Flow Not Allow Event")]
         DocumentFlowNotAllowEvent = 1227,
-        [Description("M195")]
-        m195 = 1228,
-        [Description("M345")]
-        m345 = 1229,
-        [Description("M306")]
-        m306 = 1230,
-        [Description("M18")]
-        m18 = 1231,
         [Description("Boleto Linked")]
         BoletoLinked = 1232,
         [Description("Man CBS Transfer Lot Sent")]
@@ -2652,10 +2310,6 @@ namespace JalvaTec.eFormsMessages
         INTERESTED_PLAYER_SENDING_NFE_EVENT = 1270,
         [Description("SENDING NFE ITEM IMMOBILIZATION EVENT")]
         SENDING_NFE_ITEM_IMMOBILIZATION_EVENT = 1271,
-        [Description("Message527")]
-        Message527 = 1272,
-        [Description("Message515")]
-        Message515 = 1273,
         [Description("Nfe No Supply With Advance Payment Event Envelope Successfully Created")]
         Nfe_NoSupplyWithAdvancePaymentEventEnvelopeSuccessfullyCreated = 1274,
         [Description("Event Lot Or Event Not Received Error Info")]
@@ -2670,14 +2324,10 @@ namespace JalvaTec.eFormsMessages
         InfoMessageOperationKnowledgeSeffaz = 1279,
         [Description("Retorno N Fe Event Operacao Nao Realizada")]
         RetornoNFeEventOperacaoNaoRealizada = 1280,
-        [Description("Envio Lote Event N Fe Operacao Nao Realizada")]
-        EnvioLoteEventNFeOperacaoNaoRealizada = 1281,
         [Description("Envio Lote Event N Fe Operacao Desconhecida")]
         EnvioLoteEventNFeOperacaoDesconhecida = 1282,
         [Description("Event Not Found On Lote")]
         EventNotFoundOnLote = 1283,
-        [Description("Envio Vinculacao Pagamento")]
-        EnvioVinculacaoPagamento = 1284,
         [Description("Out Presumed Credit Appropriation Event")]
         out_PresumedCreditAppropriationEvent = 1285,
         [Description("Business Message20")]

@@ -348,7 +348,7 @@ namespace JalvaTec.Services.Remoting
 				//Marcar como reimpressão, caso seja o caso
 				if ((documentStatusList.Contains(LogDocumentStatusEnum.Printed) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInDPEC) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInEPEC) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInFSDA) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInFS) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInSVC) || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInMDFeContingency)) && !documentStatusList.Contains(LogDocumentStatusEnum.Reprinted))
 				{
-					InsertLogMessageAndStatus(currentFormsProcessor, LogDocumentStatusEnum.Reprinted, Messages.Msg0019, StatusMessages.Informativo);
+					InsertLogMessageAndStatus(currentFormsProcessor, LogDocumentStatusEnum.Reprinted, Messages.DocumentoSaindoContingencia, StatusMessages.Informativo);
 				}
 				InsertLogMessageAndStatus(currentFormsProcessor, stat, message, StatusMessages.Informativo);
 				_log.DebugFormat("Adicionando o processo remoto de ID: {0} - para execução", formsProcessorvo.ProcessID);
@@ -403,7 +403,7 @@ namespace JalvaTec.Services.Remoting
 			documentStatusList = _logDocumentService.FindAllLogDocumentStatusEnum(logDocID);
 			string tpEmis = xMan.TagSeek(sendProcess.Document, "tpEmis");
 			stat = LogDocumentStatusEnum.Printed;
-			message = Messages.Msg0035;
+			message = Messages.EnvioAbortado;
 			formsProcessorvo = null;
 
 			string ruleMessage = JalvaTec.eForms.Services.Util.PrintRules.ValidatePrintRules(documentStatusList, tpEmis, documentKey, documentNumber, logDocID, torrelioJob, sendProcess.ProcessID, sendProcess.Document);
@@ -430,7 +430,7 @@ namespace JalvaTec.Services.Remoting
 					{
 						printName = GetFileNameWithoutExtension(printName) + "-imp.xml";
 						stat = LogDocumentStatusEnum.PrintedInMDFeContingency;
-						message = Messages.Msg0016;
+						message = Messages.DocumentoEnviadoImpressaoContingenciaFSDA;
 					}
 					else if (torrelioJob is TorrelioCteJobVO)
 					{
@@ -442,7 +442,7 @@ namespace JalvaTec.Services.Remoting
 					{
 						printName = GetFileNameWithoutExtension(printName) + "-imp.xml";
 						stat = LogDocumentStatusEnum.PrintedInFS;
-						message = Messages.Msg0016;
+						message = Messages.DocumentoEnviadoImpressaoContingenciaFSDA;
 					}
 					break;
 				case "4":
@@ -467,24 +467,24 @@ namespace JalvaTec.Services.Remoting
 							stat = LogDocumentStatusEnum.PrintedInDPEC;
 						}
 					}
-					message = Messages.Msg0017;
+					message = Messages.DocumentoReImpresso;
 					break;
 				case "5":
 					printName = GetFileNameWithoutExtension(printName) + "-fsda-imp.xml";
 					stat = LogDocumentStatusEnum.PrintedInFSDA;
-					message = Messages.Msg0018;
+					message = Messages.DocumentoCancelado;
 					break;
 				case "6":
 				case "7":
 				case "8":
 					printName = GetFileNameWithoutExtension(printName) + "-svc-imp.xml";
 					stat = LogDocumentStatusEnum.PrintedInSVC;
-					message = Messages.Msg0225;
+					message = Messages.CadastroDeConexaoDeSaidaInexistente;
 					break;
 				default:
 					printName = GetFileNameWithoutExtension(printName) + "-imp.xml";
 					stat = LogDocumentStatusEnum.PrintedInFS;
-					message = Messages.Msg0016;
+					message = Messages.DocumentoEnviadoImpressaoContingenciaFSDA;
 					break;
 			}
 			process.InputFileName = printName;
@@ -1165,7 +1165,7 @@ namespace JalvaTec.Services.Remoting
 				}
 				// The AbortRequested status and message are written before the request is handed
 				// to AbortRequestsManager.
-				InsertLogMessageAndStatus(process, logDocID, LogDocumentStatusEnum.AbortRequested, Messages.Msg0150, StatusMessages.Informativo);
+				InsertLogMessageAndStatus(process, logDocID, LogDocumentStatusEnum.AbortRequested, Messages.RealacionamentoAtualizadoCold, StatusMessages.Informativo);
 				JalvaTec.eForms.Services.Business.Abort.AbortRequestsManager.Instance.AddAbortRequest(logDocID);
 				return true;
 			}

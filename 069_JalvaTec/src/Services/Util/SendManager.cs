@@ -146,7 +146,7 @@ namespace JalvaTec.Services.Util
                 {
                     // The pending-return status is added before InvokeDAOMethods so it is written
                     // in the same batch as the earlier log messages.
-                    MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.Msg483, StatusMessages.Sucesso, sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.EnviandoEventoCancelamentoPrestacaoDeServicoEmDesacordo, StatusMessages.Sucesso, sameTransactionMethods);
                     proc.ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                 });
                 // Queued only after the DAO methods run, so the retry worker never sees a lot
@@ -163,7 +163,7 @@ namespace JalvaTec.Services.Util
                     var processor = ProcessorFactory.Instance.CreateProcessor(ProcessorEnum.NFeContingency, nfeContingencyProcessor);
                     processors.ForEach(delegate (IProcessor proc)
                     {
-                        MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.Msg483, StatusMessages.Sucesso, sameTransactionMethods);
+                        MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.ReturnPendency, Messages.EnviandoEventoCancelamentoPrestacaoDeServicoEmDesacordo, StatusMessages.Sucesso, sameTransactionMethods);
                         proc.ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                     });
                     SendPendingLotsManager.Instance.Add(processor, nfeConnection, processorMain.TorrelioJob.CertName);
@@ -174,7 +174,7 @@ namespace JalvaTec.Services.Util
                     var processor = ProcessorFactory.Instance.CreateProcessor(ProcessorEnum.NFeSend, nfeContingencyProcessor);
                     processors.ForEach(delegate (IProcessor proc)
                     {
-                        MessagesManager.InsertLogMessage(proc, Messages.Msg438, StatusMessages.MSG);
+                        MessagesManager.InsertLogMessage(proc, Messages.FalhaEnvioLote, StatusMessages.MSG);
                         proc.ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                     });
                     SendPendingLotsManager.Instance.Add(processor, nfeConnection, processorMain.TorrelioJob.CertName);

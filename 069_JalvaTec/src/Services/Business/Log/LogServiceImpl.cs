@@ -390,37 +390,37 @@ namespace JalvaTec.Services.Business.Log
         private void FillLogDocumentMessage(LogDocumentMessageVO ldm, PrintJobVO pj, ILog log, DateTime datePrinted)
         {
             // This default covers Printed and any kind the switch does not list.
-            Messages msg = Messages.MSG_DF_DOCUMENTO_IMPRESSO;
+            Messages msg = Messages.DocumentoImpresso;
             // Day/month/year with 24-hour time. This text goes only into the debug log, not into
             // MessageDesc.
             string dateStr = " às " + datePrinted.ToString("dd/MM/yyyy HH:mm:ss");
             switch ((LogDocumentStatusEnum)pj.Kind)
             {
                 case LogDocumentStatusEnum.Printed:
-                    msg = Messages.MSG_DF_DOCUMENTO_IMPRESSO;    
+                    msg = Messages.DocumentoImpresso;    
                     break;
                 case LogDocumentStatusEnum.Reprinted:
-                    msg = Messages.MSG_DF_RE_DOCUMENTO_IMPRESSO;
+                    msg = Messages.DocumentoReImpresso;
                     break;
                 case LogDocumentStatusEnum.PrintedInFS:
-                    msg = Messages.MSG_DF_FS_DOCUMENTO_IMPRESSO;
+                    msg = Messages.DocumentoImpressoContingencia;
                     break;
                 case LogDocumentStatusEnum.PrintedInDPEC:
-                    msg = Messages.MSG_DF_DPEC_DOCUMENTO_IMPRESSO;
+                    msg = Messages.DocumentoImpressoContingenciaEletronica;
                     break;
                 case LogDocumentStatusEnum.PrintedInFSDA:
-                    msg = Messages.MSG_DF_FSDA_DOCUMENTO_IMPRESSO;
+                    msg = Messages.DocumentoImpressoContingenciaFSDA;
                     break;
                 case LogDocumentStatusEnum.PrintedInSVC:
-                    msg = Messages.MSG_DF_SVC_DOCUMENTO_IMPRESSO;
+                    msg = Messages.DocumentoImpressoContingenciaSVC;
                     break;
                 // MDF-e contingency and offline prints reuse the FS message, so their log rows
                 // share its message code.
                 case LogDocumentStatusEnum.PrintedInMDFeContingency:
-                    msg = Messages.MSG_DF_FS_DOCUMENTO_IMPRESSO;
+                    msg = Messages.DocumentoImpressoContingencia;
                     break;
                 case LogDocumentStatusEnum.PrintedInOffline:
-                    msg = Messages.MSG_DF_FS_DOCUMENTO_IMPRESSO;
+                    msg = Messages.DocumentoImpressoContingencia;
                     break;
             }
 

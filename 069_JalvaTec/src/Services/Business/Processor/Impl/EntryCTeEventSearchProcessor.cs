@@ -110,7 +110,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			// Both counters are zero only on the first attempt, so requeued runs do not log
 			// message 213 again.
 			if (processor.CountReprocessConsultInAlert == 0 && processor.CountReprocessTolerated == 0)
-				MessagesManager.InsertLogMessage(this, Messages._213, StatusMessages.Informativo);
+				MessagesManager.InsertLogMessage(this, Messages.BuscandoEventosDoDocumento, StatusMessages.Informativo);
 
 			if (!string.IsNullOrEmpty(processor.eXml) && processor.eXml.Contains("<cteProc"))
 			{
@@ -213,7 +213,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				else
 				{
 					log.DebugFormat("Retorno tolerado, reenfileirando processo {0} para tentativa posterior", processor.ProcessID);
-					MessagesManager.InsertLogMessage(this, Messages._197, StatusMessages.Sucesso);
+					MessagesManager.InsertLogMessage(this, Messages.NovaTentativaEmUmaHora, StatusMessages.Sucesso);
 					_job.ProcessManager.Enqueue(this);
 				}
 			}
@@ -251,7 +251,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					if (_job.XMLConfig.IgnoreCstat217 && cStatText.IsEqualsAny(new string[] { "217", "731" })
 						&& !string.IsNullOrEmpty(processor.eXml))
 					{
-						MessagesManager.AddLogMessage(this, Messages._160, StatusMessages.Informativo, sameTransactionMethods);
+						MessagesManager.AddLogMessage(this, Messages.EntryIgnorarSEFAZ, StatusMessages.Informativo, sameTransactionMethods);
 
 						log.DebugFormat("Não foi possível encontrar eventos na SEFAZ para o documento {0}. Motivo: {1}. Será adicionado o procEvento sem as verificações.",
 							processor.DocumentKey, MessageFactory.CTe200.GetMessage(_retConsult.cStat));
@@ -266,7 +266,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						if (!cStatText.IsEqualsAny(new string[] { "100" }))
 							FinalizeProcessWithError(sameTransactionMethods);
 						log.DebugFormat("Não foram encontrados novos eventos válidos para o documento {0} ProcessID {1}", processor.DocumentKey, processor.ProcessID);
-						MessagesManager.AddLogMessage(this, Messages._215, StatusMessages.Informativo, sameTransactionMethods);
+						MessagesManager.AddLogMessage(this, Messages.NaoForamEncontradosEventosNovos, StatusMessages.Informativo, sameTransactionMethods);
 					}
 				}
 				else
@@ -326,47 +326,47 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			switch (eventEnum)
 			{
 				case EventEnum.CCe:
-					message = Messages._280;
+					message = Messages.ProcessandoEventoMultimodal;
 					break;
 				case EventEnum.EmissaoEPEC:
-					message = Messages._214;
+					message = Messages.ProcessandoEventoCCe;
 					break;
 				case EventEnum.Cancelament:
 					// The configuration decides whether a cancel event is integrated as ProcCanc
 					// or as a plain cancel.
 					integrationProcessType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationProcCanc : ProcessorEnum.EntryCTeIntegrationCanc;
-					message = Messages._220;
+					message = Messages.ProcessandoEventoCancel;
 					break;
 				case EventEnum.PrestDesacordo:
-					message = Messages._366;
+					message = Messages.ProcessandoEventoComprovanteEntrega;
 					break;
 				case EventEnum.EncerrMDFe:
-					message = Messages._367;
+					message = Messages.ProcessandoEventoCancComprovanteEntrega;
 					break;
 				case EventEnum.Aprovacao:
-					message = Messages._418;
+					message = Messages.ProcessandoRetornoDePrestacaoDeServicoEmDesacordo;
 					break;
 				case EventEnum.Resolvida:
-					message = Messages._489;
+					message = Messages.ProcessandoRetornoDeCancelamentoDePrestacaoDeServicoEmDesacordo;
 					break;
 				case EventEnum.Cancelada:
-					message = Messages._417;
+					message = Messages.ProcessandoRetornoDeEpecCTe;
 					break;
 				case EventEnum.SolicDocDigitalizado:
-					message = Messages._490;
+					message = Messages.ProcessandoRetornoDeInsucesso;
 					break;
 				case EventEnum.DocDigitalizado:
-					message = Messages._491;
+					message = Messages.ProcessandoRetornoDeCancelamentoDeInsucesso;
 					break;
 				case EventEnum.CienciaOperacao:
-					message = Messages._558;
+					message = Messages.ProcessandoEventoVinculacaoPagamento;
 					break;
 				case EventEnum.OperNaoRealizada:
-					message = Messages._561;
+					message = Messages.ProcessandoEventoCancelamentoVinculacaoPagamento;
 					break;
 				default:
 					integrationProcessType = ProcessorEnum.EntryCTeIntegrationEvent;
-					message = Messages._365;
+					message = Messages.ProcessandoEvento;
 					break;
 			}
 		}
@@ -448,7 +448,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			// For 217 and 731 only the RejectedEvent status message is written, and message 217 is
 			// skipped.
 			if (!_retConsult.cStat.IsEqualsAny(new int[] { 217, 731 }))
-				MessagesManager.InsertLogMessage(this, Messages._217, StatusMessages.Erro);
+				MessagesManager.InsertLogMessage(this, Messages.ProcessoEventoAbortado, StatusMessages.Erro);
 
 			MessagesManager.AddLogMessageAndStatus(this,
 				LogDocumentStatusEnum.RejectedEvent,

@@ -758,7 +758,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
 
                 MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID,
-                    LogDocumentStatusEnum.EntryCancelled, Messages.DocumentCancelled, StatusMessages.Informativo, sameTransactionMethods);
+                    LogDocumentStatusEnum.EntryCancelled, Messages.DocumentoCancelado, StatusMessages.Informativo, sameTransactionMethods);
 
                 if (status == cStats.CanceletOutOfDate) MessagesManager.AddLogStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelledOutOfDate, sameTransactionMethods);
             }

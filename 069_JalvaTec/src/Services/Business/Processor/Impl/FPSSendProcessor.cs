@@ -88,11 +88,11 @@ namespace JalvaTec.Services.Business.Processor.Impl {
 
                 // Throwing FPSException here hands the job to Recovery, which marks it as Error.
                 if (!success) {
-                    MessagesManager.InsertLogMessage(this, Messages.M00131, StatusMessages.Erro);
+                    MessagesManager.InsertLogMessage(this, Messages.ErroAbrindoConexaoDCS, StatusMessages.Erro);
                     throw new FPSException("Não conseguiu abrir conexão DCS com destino: " + fpsConn.DestAddress);
                 }
                 
-                MessagesManager.InsertLogMessage(this, Messages.M00004, StatusMessages.Informativo);
+                MessagesManager.InsertLogMessage(this, Messages.EnviandoDocumento, StatusMessages.Informativo);
                
                 #endregion
 
@@ -142,11 +142,11 @@ namespace JalvaTec.Services.Business.Processor.Impl {
                 #region error logging and process treatment
 
                 if (errorMessage) {
-                    MessagesManager.AddLogMessage(this, Messages.M00132, StatusMessages.Erro, invokeList);
+                    MessagesManager.AddLogMessage(this, Messages.ErroEnviandoDocumentoDCS, StatusMessages.Erro, invokeList);
                     log.DebugFormat("Erro enviando documento para o DCS. Documento: {0}", inputFileName);
                     invokeList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processorData.ProcessID, NewProcessStatus.Error));    
                 } else if (errorMessagePrintJob) {
-                    MessagesManager.AddLogMessage(this, Messages.M00134, StatusMessages.Erro, invokeList);
+                    MessagesManager.AddLogMessage(this, Messages.ErroEnviandoComandoImpressao, StatusMessages.Erro, invokeList);
                     log.DebugFormat("comando de impressão não recebido para: {0}. Título do job: {1}", inputFileName, printJobTitle);                    
                     invokeList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processorData.ProcessID, NewProcessStatus.Error));    
                 }
@@ -160,7 +160,7 @@ namespace JalvaTec.Services.Business.Processor.Impl {
 
                     invokeList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processorData.ProcessID, NewProcessStatus.Processed));
                 } else {
-                    MessagesManager.AddLogMessage(this, Messages.M00135, StatusMessages.Sucesso, invokeList);
+                    MessagesManager.AddLogMessage(this, Messages.DocumentoEnviadoDCS, StatusMessages.Sucesso, invokeList);
                     invokeList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processorData.ProcessID, NewProcessStatus.Processed));    
                 }
                 // All queued status changes and messages are applied in one call.
@@ -227,7 +227,7 @@ namespace JalvaTec.Services.Business.Processor.Impl {
                     log.DebugFormat("fim do processo de envio FPS para: {0} - Processo: {1} - envio não realizado", processorData.InputFileName, processorData.ProcessID);
                     processorData.ProcessService.SetProcessStatus(processorData.ProcessID, NewProcessStatus.Error);
 
-                    MessagesManager.InsertLogMessage(this, Messages.M00132, StatusMessages.Erro);
+                    MessagesManager.InsertLogMessage(this, Messages.ErroEnviandoDocumentoDCS, StatusMessages.Erro);
                 } catch (Exception erro) {
                     string strMsgError = string.Format("Erro no processo de recuperação do processo: {0} - documento: {1}", processorData.ProcessID, processorData.InputFileName);
                     log.Error(strMsgError, erro);

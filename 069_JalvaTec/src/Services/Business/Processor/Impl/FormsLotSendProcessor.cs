@@ -82,8 +82,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         // same messages twice.
                         if (!processor.ReProcess)
                         {
-                            MessagesManager.InsertLogMessage(processor, Messages.MSG0024, StatusMessages.Sucesso, null);
-                            MessagesManager.InsertLogMessage(processor, Messages.MSG0065, StatusMessages.Erro, null); // Registra erro de impressao de comunicação, pois foi encontrado forms aberto de acordo com a configuração Operacao-Sequencial
+                            MessagesManager.InsertLogMessage(processor, Messages.EnviandoDocumentoForms, StatusMessages.Sucesso, null);
+                            MessagesManager.InsertLogMessage(processor, Messages.ErroComunicacaoServidorForms, StatusMessages.Erro, null); // Registra erro de impressao de comunicação, pois foi encontrado forms aberto de acordo com a configuração Operacao-Sequencial
                             processor.ReProcess = true;
                         }
                     }
@@ -366,7 +366,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 MessageType messageType = (processor.DocumentsXml.Contains("<EVENTO_ID>")) ? MessageType.B2B : MessageType.NONE;
                 if (!processor.ReProcess)
-                    MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, Messages.MSG0024, StatusMessages.Sucesso, messageType, null);
+                    MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, Messages.EnviandoDocumentoForms, StatusMessages.Sucesso, messageType, null);
             }
 
             log.DebugFormat("Enviando {0} documentos para Forms Principal: {1}", _processorsList.Count, connection.destAddress);
@@ -519,7 +519,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 foreach (var processor in _processorsList)
                 {
                     if (!processor.ReProcess)
-                        MessagesManager.InsertLogMessage(processor, Messages.MSG0132, StatusMessages.Erro, null);
+                        MessagesManager.InsertLogMessage(processor, Messages.ErroEnviandoDocumentoDCS, StatusMessages.Erro, null);
                     processor.ReProcess = true;
                 }
 
@@ -546,7 +546,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     MessageType messageType = (processor.DocumentsXml.Contains("<EVENTO_ID>")) ? MessageType.B2B : MessageType.NONE;
                     if (!processor.ReProcess)
-                        MessagesManager.AddLogMessage(processor, Messages.MSG0025, StatusMessages.Sucesso, sameTransactionMethods, messageType, null);
+                        MessagesManager.AddLogMessage(processor, Messages.DocumentoEnviadoParaForms, StatusMessages.Sucesso, sameTransactionMethods, messageType, null);
 
                     log.DebugFormat("envio do documento {0} realizado para forms: {1} - LogDocId: {2}", processor.DocumentNumber, forms, processor.LogDocID);
 
@@ -618,12 +618,12 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     log.DebugFormat("Documento {0} não foi enviado para servidor Forms de endereço: {1} o mesmo encontra-se indisponivel.", processor.DocumentNumber, destAddress);
                     processor.LastLogEntry = DateTime.Now;
-                    MessagesManager.InsertLogMessage(processor, Messages.MSG0065, StatusMessages.Erro, null);
+                    MessagesManager.InsertLogMessage(processor, Messages.ErroComunicacaoServidorForms, StatusMessages.Erro, null);
 
                     if (count < 2)
-                        MessagesManager.InsertLogMessage(processor, Messages.MSG0126, StatusMessages.MSG0126TRUE, null);
+                        MessagesManager.InsertLogMessage(processor, Messages.TentandoComunicarNovamente, StatusMessages.MSG0126TRUE, null);
                     else
-                        MessagesManager.InsertLogMessage(processor, Messages.MSG0310, StatusMessages.Erro, null);
+                        MessagesManager.InsertLogMessage(processor, Messages.ConexaoDCSNaoEncontrada, StatusMessages.Erro, null);
 
                 }
 
@@ -709,7 +709,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 try
                 {
                     logService.InsertPrintedDocument(logDocPrintedVO);
-                    MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Printed, Messages.MSG0008, StatusMessages.Sucesso);
+                    MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Printed, Messages.DocumentoImpresso, StatusMessages.Sucesso);
                 }
                 catch (Exception ex)
                 {

@@ -232,7 +232,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             logDocStatus.Contains(LogDocumentStatusEnum.SendAborted))
                         {
                             _log.DebugFormat("Documento já abortado: {0}", procVO.DocumentKey);
-                            messageResult = Messages.TE_ERP_MSG_0006;
+                            messageResult = Messages.EnviandoCancelamento;
                             errorResult = ProcessorEnum.IntegrationSendRule17;
                         }
                     }
@@ -356,7 +356,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     int messageId = 215;
 
                     log.DebugFormat("Documento {0} com schema inválido", processor.ProcessorData.DocumentKey);
-                    MessagesManager.InsertLogMessage(processor, Messages.MSG22, StatusMessages.Erro);
+                    MessagesManager.InsertLogMessage(processor, Messages.DocumentoSalvoDataBase, StatusMessages.Erro);
                     MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.SchemaFail, MessageFactoryType.MDFe, StatusMessages.Erro, messageId, sameTransactionMethods);
 
                     CreateERPIntegrationProcessForSchemaFail(processor, sameTransactionMethods, log);
@@ -374,7 +374,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 int messageId = 215;
 
                 log.DebugFormat("Documento {0} com schema inválido", processor.ProcessorData.DocumentKey);
-                MessagesManager.InsertLogMessage(processor, Messages.MSG22, StatusMessages.Erro);
+                MessagesManager.InsertLogMessage(processor, Messages.DocumentoSalvoDataBase, StatusMessages.Erro);
 
                 string description = string.Empty;
                 XmlValidation validator = new XmlNFeEventValidation();
@@ -508,7 +508,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (processor.ProcessorData.AddDataXml.InvariantContains("<BloquearImpressao"))
             {
                 _log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", processor.ProcessorData.DocumentKey);
-                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.TE_ERP_048, StatusMessages.Sucesso);
+                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.AbortandoEnvioDPEC, StatusMessages.Sucesso);
                 return;
             }
 
@@ -611,7 +611,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     if (newProcVO == null)
                         return;
 
-                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.TE_ERP_016, StatusMessages.Sucesso, sameTransactionMethods, null);
+                    MessagesManager.AddLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.DocumentoEnviadoImpressaoContingenciaFSDA, StatusMessages.Sucesso, sameTransactionMethods, null);
 
                     NewProcessVO newProc = ReceiveManager.GetNewProcessVO(formsConnection, ProcessorEnum.FormsSend, processor);
                     newProc.InputFileName = Path.GetFileNameWithoutExtension(newProc.InputFileName) + "-imp.xml";

@@ -103,7 +103,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 MessagesManager.InsertLogMessage(
                     _processor.ProcessID,
                     _processor.LogDocID,
-                    JalvaTec.eFormsMessages.Messages.Information330,
+                    JalvaTec.eFormsMessages.Messages.NumeracaoInutilizacaoInicialMariorQueFinal,
                     JalvaTec.eFormsMessages.StatusMessages.Rejected
                 );
 
@@ -112,8 +112,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // batched.
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    MessagesManager.InsertLogStatus(_processor.ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.Information330.GetHashCode(), LogDocumentStatusEnum.RejectedNullify);
-                    MessagesManager.InsertLogStatus(_processor.ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.Information330.GetHashCode(), LogDocumentStatusEnum.Rejected);
+                    MessagesManager.InsertLogStatus(_processor.ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.NumeracaoInutilizacaoInicialMariorQueFinal.GetHashCode(), LogDocumentStatusEnum.RejectedNullify);
+                    MessagesManager.InsertLogStatus(_processor.ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.NumeracaoInutilizacaoInicialMariorQueFinal.GetHashCode(), LogDocumentStatusEnum.Rejected);
                 }
                 else
                 {
@@ -227,7 +227,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             MessagesManager.InsertLogMessage(
                                 _processor.ProcessID,
                                 dicDocuments[i.ToString().PadLeft(9, '0')],
-                                JalvaTec.eFormsMessages.Messages.Information105,
+                                JalvaTec.eFormsMessages.Messages.ErroComunicacaoServidorInutilizacao,
                                 JalvaTec.eFormsMessages.StatusMessages.Rejected
                             );
                     }
@@ -319,7 +319,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(
                             _processor.ProcessID,
                             dicDocuments[i.ToString().PadLeft(9, '0')],
-                            JalvaTec.eFormsMessages.Messages.Information032,
+                            JalvaTec.eFormsMessages.Messages.InutilizacaoHomologada,
                             JalvaTec.eFormsMessages.StatusMessages.Processing,
                             daoList
                         );
@@ -492,7 +492,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.InsertLogMessage(
                             _processor.ProcessID,
                             dicDocuments[i.ToString().PadLeft(9, '0')],
-                            JalvaTec.eFormsMessages.Messages.Information030,
+                            JalvaTec.eFormsMessages.Messages.ValidacaoSchemaRealizado,
                             JalvaTec.eFormsMessages.StatusMessages.Processing
                         );
                     else
@@ -500,7 +500,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.InsertLogMessage(
                             _processor.ProcessID,
                             dicDocuments[i.ToString().PadLeft(9, '0')],
-                            JalvaTec.eFormsMessages.Messages.Information030,
+                            JalvaTec.eFormsMessages.Messages.ValidacaoSchemaRealizado,
                             JalvaTec.eFormsMessages.StatusMessages.Rejected);
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, dicDocuments[i.ToString().PadLeft(9, '0')],
@@ -522,7 +522,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.InsertLogMessage(
                         _processor.ProcessID,
                         docId,
-                        JalvaTec.eFormsMessages.Messages.Information031,
+                        JalvaTec.eFormsMessages.Messages.EnviandoInutilizacao,
                         JalvaTec.eFormsMessages.StatusMessages.None
                     );
             }
@@ -558,8 +558,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (allowReject)
             {
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed,
-                     JalvaTec.eFormsMessages.Messages.Information122, JalvaTec.eFormsMessages.StatusMessages.Rejected, daoList);
-                else MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.Information122, JalvaTec.eFormsMessages.StatusMessages.Rejected, daoList);
+                     JalvaTec.eFormsMessages.Messages.ErroDocumentoReenviadoPeloERP, JalvaTec.eFormsMessages.StatusMessages.Rejected, daoList);
+                else MessagesManager.AddLogMessage(_processor, JalvaTec.eFormsMessages.Messages.ErroDocumentoReenviadoPeloERP, JalvaTec.eFormsMessages.StatusMessages.Rejected, daoList);
                 daoList.Add(new DAOMethodInvocationItem(Business.Process.DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 daoList.Add(new DAOMethodInvocationItem(Business.Process.DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));
                 // With HandleResentDocumentAsStatusFinalIntegration set, a consult process is

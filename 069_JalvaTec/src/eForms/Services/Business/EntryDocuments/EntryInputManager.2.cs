@@ -321,13 +321,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         /// </summary>
         private void InsertProtocolMessage(FileItem currentFile)
         {
-            var mensagem = String.Format(JalvaTec.Util.Extension.GetDescription(eFormsMessages.Messages._472_METODOS), _protocoloEnvio);
+            var mensagem = String.Format(JalvaTec.Util.Extension.GetDescription(eFormsMessages.Messages.RealizadaRequisicaoEnvioEventoProtocolo), _protocoloEnvio);
 
             // The message is written only when a protocol is pending and the document has a log
             // id. Clearing _protocoloEnvio afterwards means each protocol is written once.
             if (!string.IsNullOrEmpty(_protocoloEnvio) && currentFile.LogDocID > 0)
             {
-                MessagesManager.InsertLogMessage(currentFile.processId, currentFile.LogDocID, eFormsMessages.Messages._472_METODOS, eFormsMessages.StatusMessages.Sucesso, String.Format(JalvaTec.Util.Extension.GetDescription(eFormsMessages.Messages._472_METODOS), _protocoloEnvio));
+                MessagesManager.InsertLogMessage(currentFile.processId, currentFile.LogDocID, eFormsMessages.Messages.RealizadaRequisicaoEnvioEventoProtocolo, eFormsMessages.StatusMessages.Sucesso, String.Format(JalvaTec.Util.Extension.GetDescription(eFormsMessages.Messages.RealizadaRequisicaoEnvioEventoProtocolo), _protocoloEnvio));
                 _protocoloEnvio = string.Empty;
             }
         }

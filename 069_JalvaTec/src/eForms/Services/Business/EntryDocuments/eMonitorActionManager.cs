@@ -46,10 +46,10 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 NewProcessVO process = GetProcProcess(logDocID);
                 // ConfirmationOK is written before the process is queued, so a second call is
                 // refused by the check above.
-                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryConfirmationOK, Messages.MSG0162, StatusMessages.Sucesso);
+                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryConfirmationOK, Messages.EntryConfirmacaoDocumentoRecebidaMonitor, StatusMessages.Sucesso);
 
                 if (ignoreSEFAZ)
-                    MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnoredSefaz, Messages.MSG0160, StatusMessages.Sucesso);
+                    MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnoredSefaz, Messages.EntryIgnorarSEFAZ, StatusMessages.Sucesso);
 
                 // The queued request reuses the job, document and registry of the proc process,
                 // and NotProcessed leaves it waiting to be picked up.
@@ -63,7 +63,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 newProcess.RegistryProcessID = process.RegistryProcessID;
                 _processService.AddProcess(newProcess);
 
-                MessagesManager.InsertLogMessage(process.ProcessID, logDocID, Messages.MSG0161, StatusMessages.Sucesso);
+                MessagesManager.InsertLogMessage(process.ProcessID, logDocID, Messages.EntryConfirmacaoCriada, StatusMessages.Sucesso);
 
                 processed = true;
             }
@@ -83,7 +83,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             {
                 // Nothing here blocks a repeat call, so each call adds another WaitingCancellation
                 // entry.
-                MessagesManager.InsertLogMessageAndStatus(GetProcProcess(logDocID).ProcessID, logDocID, LogDocumentStatusEnum.EntryWaitingCancellation, Messages.MSG0159, StatusMessages.Sucesso);
+                MessagesManager.InsertLogMessageAndStatus(GetProcProcess(logDocID).ProcessID, logDocID, LogDocumentStatusEnum.EntryWaitingCancellation, Messages.EntryConfirmacaoNegada, StatusMessages.Sucesso);
 
                 processed = true;
             }
@@ -128,7 +128,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             {
                 NewProcessVO process = GetDocumentProcess(logDocID);
                 
-                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnored, Messages.MSG0163, StatusMessages.Sucesso);
+                MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnored, Messages.EntryDocumentoIgnorado, StatusMessages.Sucesso);
                 // Processes of this document still waiting are closed as Error, so none of them
                 // runs after the document is ignored.
                 _processService.FinalizeWaitingProcess(logDocID, NewProcessStatus.Error);
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 NewProcessVO process = GetProcProcess(logDocID);
                 // Falls back to the first processed proc or event process when the proc process
                 // lookup returns null.
-                MessagesManager.InsertLogMessage(process == null ? GetDocumentProcess(logDocID).ProcessID : process.ProcessID, logDocID, Messages.MSG0175, StatusMessages.Warning);
+                MessagesManager.InsertLogMessage(process == null ? GetDocumentProcess(logDocID).ProcessID : process.ProcessID, logDocID, Messages.EntryIgnoreForbidden, StatusMessages.Warning);
             }
 
             return retorno;

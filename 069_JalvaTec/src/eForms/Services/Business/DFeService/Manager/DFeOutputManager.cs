@@ -209,7 +209,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                                                            dfeResult.Document, eventFileName);
 
                                                         MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, GetMessageByEventType(eventEnum), JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
-                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages._266, JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
+                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages.EventoVinculadoComSucesso, JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
 
                                                         //Seta o status correspondente de acordo com o evento recebido
                                                         MessagesManager.InsertLogStatus(specificProcess.ProcessID, specificProcess.LogDocId, LogDocumentStatusEnum.ProcessedEvent);
@@ -235,7 +235,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                                                            dfeResult.Document, eventFileName);
 
                                                         MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, GetMessageByEventType(eventEnum), JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
-                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages._266, JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
+                                                        MessagesManager.InsertLogMessage(specificProcess.ProcessID, specificProcess.LogDocId, JalvaTec.eFormsMessages.Messages.EventoVinculadoComSucesso, JalvaTec.eFormsMessages.StatusMessages.Informativo, JalvaTec.eFormsMessages.MessageType.Informative);
 
                                                         //Seta o status correspondente de acordo com o evento recebido
                                                         var daoMethods = new List<DAOMethodInvocationItem>();
@@ -394,78 +394,78 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             switch (eventEnum)
             {
                 case EventEnum.MDFeEncerramentoRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._380 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeCancelamentoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.MDFeEncerramentoAceito:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._382 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeCancelamentoMDFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.MDFeCancelamentoAceito:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._377 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeVistoriaSuframa : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.MDFeCancelamentoRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._379 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeAutorizacaoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.MDFeInclusaoCondutorRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._381 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeAutorizacaoMDFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
                 case EventEnum.NFeEncerramentoAverbacao:
-                    return JalvaTec.eFormsMessages.Messages._335;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoAverbacaoParaExportacao;
                 case EventEnum.MDFeCancelamentoCronologicoAceito:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._378 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeInternalizacaoSuframa : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.NFePrimeiraProrrogacao:
-                    return JalvaTec.eFormsMessages.Messages._319;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo;
                 case EventEnum.NFeSegundaProrrogacao:
-                    return JalvaTec.eFormsMessages.Messages._320;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoSegundoPrazo;
                 case EventEnum.NFeCancelamentoPrimeiraProrrogacao:
-                    return JalvaTec.eFormsMessages.Messages._321;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo;
                 case EventEnum.NFeCancelamentoSegundaProrrogacao:
-                    return JalvaTec.eFormsMessages.Messages._322;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo;
 
                 case EventEnum.EPECCancelamentoRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._394 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.EPECRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._396 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.EPECCancelamentoAceito:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._395 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.ManifestacaoNaoRealizadaRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._403 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.ManifestacaoConfirmacaoRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._404 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.ManifestacaoCienciaRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._405 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.ManifestacaoDesconhecimentoRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._406 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.EPECRejeitadoDestinatario:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._407 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.CTeCancelamentoForaPrazoRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._408 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.CTeCancelamentoSubstituicaoRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._409 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.CTeInsucessoEntregaRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._410 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeMDFeAutorizadoComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.CTeCancelamentoInsucessoEntregaRejeitado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._411 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeMDFeCanceladoComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
                 case EventEnum.EventoInformacaoComplementarDeImportacao:
-                    return JalvaTec.eFormsMessages.Messages._502;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoInsucessoEntrega;
                 case EventEnum.EventoCancelamentoInformacaoComplementarDeImportacao:
-                    return JalvaTec.eFormsMessages.Messages._503;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCancInsucessoEntrega;
 
                 case EventEnum.NFeCancelamento:
-                    return JalvaTec.eFormsMessages.Messages._236;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoConfirmacaoDaOperacao;
                 case EventEnum.DeletaNfe:
-                    return JalvaTec.eFormsMessages.Messages._235;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCienciaDaOperacao;
                 case EventEnum.NFeCartaDeCorrecao:
-                    return JalvaTec.eFormsMessages.Messages._237;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoDesconhecimentoDaOperacao;
                 case EventEnum.NFeAtorInteressado:
-                    return JalvaTec.eFormsMessages.Messages._238;
+                    return JalvaTec.eFormsMessages.Messages.ProcessandoEventoOperacaoNaoRealizada;
 
                 case EventEnum.CTeAutorizado:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._366 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoComprovanteEntrega : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.CTeCancelada:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._367 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoCancComprovanteEntrega : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
                 case EventEnum.CTeRemovidoDoSistema:
-                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._351 : JalvaTec.eFormsMessages.Messages._142;
+                    return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoEncerramentoFisco : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
                 default:
-                    return JalvaTec.eFormsMessages.Messages._142;
+                    return JalvaTec.eFormsMessages.Messages.MensagemVazia;
             }
         }
 

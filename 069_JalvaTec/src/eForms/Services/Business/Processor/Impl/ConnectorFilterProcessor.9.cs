@@ -27,7 +27,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
             if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.id))
             {
-                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.FSDA_PrintBlocked_342, StatusMessages.Informativo);
+                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.FSDAPrintBlocked, Messages.ImpressaoAutomaticaFSDABloqueada, StatusMessages.Informativo);
             }
             else if(processor.ProcessorData.AddDataXml.InvariantContains("<NaoImprimirDocumento"))
             {
@@ -38,7 +38,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             else if (processor.ProcessorData.AddDataXml.InvariantContains("<BloquearImpressao"))
             {
                 _log.DebugFormat("Não será gerado processo de impressão para o documento {0} pois foi informada a tag de bloqueio de impressão", processor.ProcessorData.DocumentKey);
-                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.ERP_PrintBlocked_345, StatusMessages.Informativo);
+                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintBlockedByERP, Messages.ImpressaoAutomaticaBloqueadaPeloERP, StatusMessages.Informativo);
             }
             else
             {
@@ -63,27 +63,27 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if ((processor.ProcessorData.TorrelioJob is TorrelioCteJobVO && (processor.ProcessorData.eXml.Contains("<tpEmis>7") || processor.ProcessorData.eXml.Contains("<tpEmis>8"))) ||
                         (processor.ProcessorData.TorrelioJob is TorrelioNfeJobVO && (processor.ProcessorData.eXml.Contains("<tpEmis>6") || processor.ProcessorData.eXml.Contains("<tpEmis>7"))))
                     {
-                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInSVC, Messages.ERP_SVCPrintReady_223);
+                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInSVC, Messages.DocumentoEnviadoImpressaoContingenciaSVC);
                     }
                     else if ((processor.ProcessorData.TorrelioJob is TorrelioNfeJobVO || processor.ProcessorData.TorrelioJob is TorrelioCteJobVO) && processor.ProcessorData.eXml.Contains("<tpEmis>5"))
                     {
-                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFSDA, Messages.ERP_FSDAPrintReady_16);
+                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFSDA, Messages.DocumentoEnviadoImpressaoContingenciaFSDA);
                     }
                     else if (processor.ProcessorData.TorrelioJob is TorrelioCteJobVO && processor.ProcessorData.eXml.Contains("<tpEmis>2"))
                     {
-                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInOffline, Messages.ERP_OFFLINEPrintReady_563);
+                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInOffline, Messages.DocumentoEnviadoImpressaoContingenciaOFFLINE);
                     }
                     else if (processor.ProcessorData.TorrelioJob is TorrelioNfeJobVO && processor.ProcessorData.eXml.Contains("<tpEmis>4"))
                     {
                         var statusLog = ((TorrelioNfeJobVO)processor.ProcessorData.TorrelioJob).UseEPEC ? LogDocumentStatusEnum.PrintedInOfflineEPEC : LogDocumentStatusEnum.PrintedInOfflineDPEC;
-                        MessagesManager.InsertLogMessageAndStatus(processor, statusLog, Messages.ERP_DPECPrintReady_15);
+                        MessagesManager.InsertLogMessageAndStatus(processor, statusLog, Messages.DocumentoEnviadoImpressaoContingenciaEletronica);
                     }
                     else
-                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFS, Messages.ERP_FSPrintReady_14);
+                        MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.PrintedInFS, Messages.DocumentoEnviadoImpressaoContingencia);
                 }
                 else
                 {
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.ERP_PrintReady_25);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Printed, Messages.DocumentoEnviadoParaForms);
                 }
 
                 // The status is logged before the process record exists, so a failure from here on
@@ -258,7 +258,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 MessagesManager.InsertLogMessage(process.ProcessID
                     , process.LogDocId
-                    , Messages.BOL_IntegrationFail_338
+                    , Messages.ErrorAddingBoletoToDocument
                     , StatusMessages.Erro);
             }
             TORRELIOEletronicJobVO torrelioEletronicJob = (TORRELIOEletronicJobVO)_filterProcessor.TorrelioJob;

@@ -571,7 +571,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (cStat == cStats.AuthorizedOutOfDate.GetHashCode().ToString())
                 {
                     MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryAuthorizedOutOfDate);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.Informativo);
+                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentoAutorizado, eLogMessageType: StatusMessages.Informativo);
                 }
                 else if (cStat.IsIn(cStats.Forbidden.GetHashCode().ToString(), cStats.ForbiddenEmitIrregularity.GetHashCode().ToString(),
                 cStats.ForbiddenDestIrregularity.GetHashCode().ToString(), cStats.ForbiddenDestUfDisabled.GetHashCode().ToString()))
@@ -593,13 +593,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 else
                 {
                     MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryAuthorized);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.Informativo);
+                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentoAutorizado, eLogMessageType: StatusMessages.Informativo);
                 }
             }
             else
             {
                 MessagesManager.InsertLogMessageAndStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, logStatus: LogDocumentStatusEnum.EntryAuthorized,
-                    message: Messages.DocumentAuthorized, eLogMessageType: StatusMessages.Informativo);
+                    message: Messages.DocumentoAutorizado, eLogMessageType: StatusMessages.Informativo);
             }
 
             if (this.EntryCTeJob.XMLConfig.TORRELIOSpaceDataAnalysis)

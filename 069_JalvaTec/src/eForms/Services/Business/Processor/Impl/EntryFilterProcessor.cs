@@ -388,7 +388,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     XDocument docOrigin = XDocument.Parse(_filterProcessor.OriginalDocument);
                                     string protKey = docOrigin.FindElement("protocoloEnvio")?.Value;
                                     if (!string.IsNullOrEmpty(protKey))
-                                        MessagesManager.InsertLogMessage(item.ProcessID, item.LogDocId, Messages.Message0472, StatusMessages.Informativo, string.Format(Messages.Message0472.GetDescription(), protKey));
+                                        MessagesManager.InsertLogMessage(item.ProcessID, item.LogDocId, Messages.RealizadaRequisicaoEnvioEventoProtocolo, StatusMessages.Informativo, string.Format(Messages.RealizadaRequisicaoEnvioEventoProtocolo.GetDescription(), protKey));
                                 }
 
                                 #endregion
@@ -602,7 +602,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (process.LogDocId > 0)
                 {
                     _filterProcessor.LogDocumentService.SetDocumentStatus(process.LogDocId, LogDocumentPendingStatusEnum.Finalized);
-                    MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Rejected, Messages.Message0309, StatusMessages.Erro);
+                    MessagesManager.InsertLogMessageAndStatus(_filterProcessID, process.LogDocId, LogDocumentStatusEnum.Rejected, Messages.AmbienteNaoAutorizado, StatusMessages.Erro);
                 }
 
                 // The rejection XML replaces process.Document before the ERP reject integration is
@@ -1417,7 +1417,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 VerifyEventProcessLogDocIdAndStatus(process, true);
 
                 ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, ProcessorEnum.IntegrationEventRule33, NewProcessStatus.NotProcessed);
-                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.Message0224, StatusMessages.Erro);
+                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.TipoDoEventoNaoPermitido, StatusMessages.Erro);
 
                 return false;
             }
@@ -1448,7 +1448,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // A missing connection is reported as IntegrationEventRule3, with Message0225 in
                 // the log.
                 ERPManager.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, ProcessorEnum.IntegrationEventRule3, NewProcessStatus.NotProcessed);
-                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.Message0225, StatusMessages.Erro);
+                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.CadastroDeConexaoDeSaidaInexistente, StatusMessages.Erro);
 
                 return false;
             }
@@ -1516,7 +1516,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 _log.DebugFormat("Evento de {0} reenviado pelo ERP: Documento: {1} - Sequencial: {2}", process.EventType, process.DocumentKey, process.EventSequentialNumber);
 
-                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.Message0203, StatusMessages.Erro, MessageType.Document);
+                MessagesManager.InsertLogMessage(_filterProcessor.ProcessID, process.LogDocId, Messages.EventoReenviadoPeloERP, StatusMessages.Erro, MessageType.Document);
 
                 // Tratamento para cenários em que a manifestação de ciência é enviada por outro meio e também pelo
                 // Portal da Fazenda; se a ciência for enviada e em seguida a confirmação da operação, haverá problema

@@ -569,8 +569,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 string registryName = "resNFe_" + ProcessorData.DocumentKey;
                                                 var registrySummaryNFe = CreateRegistryProcess(ProcessorEnum.SummaryNFe, EntryJob.id, ProcessorData.LogDocID, item, registryName);
                                                 MessagesManager.InsertLogStatus(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, LogDocumentStatusEnum.RegistrySummaryNFe);
-                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0389);
-                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0424);
+                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.RecepcaoResumoNFe);
+                                                MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.DistribuicaoDFeResumo);
 
                                                 //22933 - incluido mensagens e status para document no modo central
                                                 if (IsManualConsult)
@@ -585,18 +585,18 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                     if (processDfeManual != null && processDfeManual.InputFileName.Contains("consChNFe"))
                                                     {
                                                         MessagesManager.InsertLogStatus(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, LogDocumentStatusEnum.ManualReceptionByAccessKey);
-                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.MSG_0402);
+                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.RealizadoDownloadNFeChaveAcesso);
 
                                                         // The message depends on whether the manual
                                                         // request's original document contains an <ERP> tag
                                                         // past its first character.
                                                         if (processDfeManual.OriginalDocument.IndexOf("<ERP>") > 0)
                                                         {
-                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0448);
+                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.SolicitadoDownloadNFePorChaveViaErp);
                                                         }
                                                         else
                                                         {
-                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0402);
+                                                            MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.RealizadoDownloadNFeChaveAcesso);
                                                         }
 
                                                         ProcessorData.ProcessService.RemoveProcess(processDfeManual.ProcessID);
@@ -606,7 +606,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 {
                                                     if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
                                                     {                                                    
-                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.MSG_0399);
+                                                        MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.ProcessandoManifestacaoAutomaticaDeCienciaDaOperacao);
                                                     }
                                                 }
                                                 //fim 22933
@@ -625,7 +625,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                         #region Inserindo arquivo recebido sem ser por Dfe
 
                                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && ProcessorData.ProcessID > 0 && ProcessorData.LogDocID > 0)
-                                            MessagesManager.InsertLogMessage(ProcessorData.ProcessID, ProcessorData.LogDocID, Messages.MSG_0423, StatusMessages.Warning);
+                                            MessagesManager.InsertLogMessage(ProcessorData.ProcessID, ProcessorData.LogDocID, Messages.DistribuicaoDFe, StatusMessages.Warning);
                                         #endregion
 
                                         bool setStatusTransporter = false;
@@ -761,7 +761,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 else if (item.Contains("<procEventoNFe"))
                                 {
                                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && ProcessorData.ProcessID > 0 && ProcessorData.LogDocID > 0)
-                                        MessagesManager.InsertLogMessage(ProcessorData.ProcessID, ProcessorData.LogDocID, Messages.MSG_0423, StatusMessages.Warning);
+                                        MessagesManager.InsertLogMessage(ProcessorData.ProcessID, ProcessorData.LogDocID, Messages.DistribuicaoDFe, StatusMessages.Warning);
 
                                     _log.DebugFormat("Processando procEvento para o documento {0}", ProcessorData.DocumentKey);
                                     HandleProcEventoNFe(docZip, item, consult.CNPJ);
@@ -987,7 +987,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 process.Status = NewProcessStatus.NotProcessed;
                 process.ProcessorType = ProcessorEnum.EntrySendAuditorNFeProcNFe;
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, process));
-                MessagesManager.AddLogMessage(ProcessorData, Messages.MSG_0294, StatusMessages.Sucesso, sameTransactionMethods);
+                MessagesManager.AddLogMessage(ProcessorData, Messages.DocumentoEnfileiradoNaFilaDeEnvioAuditorNFe, StatusMessages.Sucesso, sameTransactionMethods);
                 ProcessorData.ProcessService.InvokeDAOMethods(sameTransactionMethods);
             }
         }
@@ -1072,7 +1072,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     ProcessorData.LogDocumentService.SetAllowDelete(ProcessorData.LogDocID, true);
                     MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID,
-                                                LogDocumentStatusEnum.TransferDocumentDontInsertInCold, Messages.MSG_0352,
+                                                LogDocumentStatusEnum.TransferDocumentDontInsertInCold, Messages.DocumentoTransferenciaNaoInseridoCold,
                                                 StatusMessages.Sucesso, sameTransactionMethods);
                 }
 
@@ -1092,7 +1092,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 if (dontInsertThisDocInERP)
                     MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID,
-                                                LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.MSG_0353,
+                                                LogDocumentStatusEnum.TransferDocumentDontIntegrate, Messages.IntegracaoDocumentoTransferenciaNaoRealizada,
                                                 StatusMessages.Sucesso, sameTransactionMethods);
                
                 this.ChangePendingProcess();
@@ -1114,16 +1114,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (hasAuthorized && hasStatusConsultAuto || !hasAuthorized)
                     {
                         _log.Debug($"Inserindo mensagem e status de autorização para o logdocid {registryProc.LogDocId}.");
-                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0165);
+                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.EntryAutConfirmadaNaSefaz);
                     }
                 }
                 else
-                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorized, Messages.MSG_0165, StatusMessages.Sucesso);
+                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorized, Messages.EntryAutConfirmadaNaSefaz, StatusMessages.Sucesso);
 
                 // Only a cStat of exactly "150" adds the out-of-date authorization status, on top
                 // of the regular one.
                 if (stat == "150")
-                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorizedOutOfDate, Messages.MSG_0165, StatusMessages.Sucesso);
+                    MessagesManager.InsertLogMessageAndStatus(entryProcNFe.ProcessID, entryProcNFe.LogDocId, LogDocumentStatusEnum.EntryAuthorizedOutOfDate, Messages.EntryAutConfirmadaNaSefaz, StatusMessages.Sucesso);
 
                 // In central mode with a manual consult, the reception-by-key statuses are added
                 // at most once per log document, as guarded by the HasStatus checks.
@@ -1137,7 +1137,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {                        
                         _log.Debug($"Adicionando status e mensagem de recebimento manual por chave de acesso com logdocid {registryProc.LogDocId} e processid {registryProc.ProcessID} da chave {documentKey}.");
                         MessagesManager.InsertLogStatus(registryProc.ProcessID, registryProc.LogDocId, LogDocumentStatusEnum.ManualReceptionByAccessKey);
-                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0402);
+                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.RealizadoDownloadNFeChaveAcesso);
                         ProcessorData.ProcessService.RemoveProcess(processDfeManual.ProcessID);
                     }
 
@@ -1145,7 +1145,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         _log.Debug($"Adicionando status e mensagem de recebimento automática por chave de acesso com logdocid {registryProc.LogDocId} e processid {registryProc.ProcessID} da chave {documentKey}.");
                         MessagesManager.InsertLogStatus(registryProc.ProcessID, registryProc.LogDocId, LogDocumentStatusEnum.AutomaticReceptionByAccessKey);
-                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.MSG_0397);
+                        MessagesManager.InsertLogMessage(registryProc.ProcessID, registryProc.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int)Messages.RecebimentoAutomaticoPorChaveDeAcesso);
                     }
                 }
 
@@ -1343,12 +1343,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0421,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoCartaCorrecaoNFe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1356,12 +1356,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CancelEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0422,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoCancelamentoNFe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1369,82 +1369,82 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.PedagioEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0335,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoAverbacaoParaExportacao,
                                             StatusMessages.Sucesso, MessageType.Informative);
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
                         MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, 135, LogDocumentStatusEnum.ProcessedEvent);
                     }
 
                     break;
                 case EventEnum.GtvEvento:
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0375,
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeAutorizadoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
                 case EventEnum.CTeEvento:
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0376,
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeCanceladoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
                 case EventEnum.ComprEntrEvento:
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0379,
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
                 case EventEnum.CancComprEntrEvento:
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0380,
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
                 case EventEnum.ComprContribuinEvento:
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0381,
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
                 case EventEnum.ComprNFNEvento:
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0382,
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                    MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                    MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
                 case EventEnum.CienciaOpEvento:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0502,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoInsucessoEntrega,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1452,12 +1452,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.DesconhecOpEvento:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0503,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancInsucessoEntrega,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1465,12 +1465,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.EncComprovEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0394,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1478,12 +1478,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CancEncComprovEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0395,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1491,12 +1491,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.EncNaoRealizEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0396,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1504,12 +1504,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CancEncNaoRealizEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0403,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1517,12 +1517,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.InsucessoEntregaEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0404,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1530,12 +1530,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CancInsucessoEntregaEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0405,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1543,12 +1543,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.ConfirmaoEntregaEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0406,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1556,12 +1556,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CancConfirmaoEntregaEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0407,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1569,12 +1569,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.RemessaEmailEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0408,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemCTe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1582,12 +1582,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.RemessaResultEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0409,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1595,12 +1595,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.RetornoCienciaEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0410,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeAutorizadoComCTe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1608,12 +1608,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CancRetornoCienciaEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0411,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeCanceladoComCTe,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1621,12 +1621,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.NFeEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0390,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoPrimeiroPrazo,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1634,12 +1634,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CCeEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0319,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo,
                             StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1647,12 +1647,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.CteEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0392,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1660,12 +1660,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.GtveventoEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0321,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1673,12 +1673,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.MdfeEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0391,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoSegundoPrazo,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1686,12 +1686,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.MdfeeventoEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0320,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoSegundoPrazo,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0135,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.DocumentoEnviadoDCS,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1699,12 +1699,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.RevendaveicAutoproeventoeEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0322,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1712,12 +1712,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case EventEnum.RevendaveicautoproEvento:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0393,
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoSegundoPrazo,
                         StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0266, StatusMessages.Sucesso, MessageType.Informative);
+                        MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.EventoVinculadoComSucesso, StatusMessages.Sucesso, MessageType.Informative);
 
-                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MSG_0101,
+                        MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, (int)Messages.MensagemRetornadaNaoEncontrada,
                             LogDocumentStatusEnum.ProcessedEvent);
                     }
 
@@ -1726,7 +1726,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             // Written for every stored event in central mode, after the event-specific messages.
             if(GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.MSG_0424,
+                MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.DistribuicaoDFeResumo,
                     StatusMessages.Sucesso, MessageType.Informative);
 
             // Runs for every supported, non-duplicate event in both modes.

@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
         protected override Messages GetSendingEventMessage()
         {
-            return Messages.M00264;
+            return Messages.EnviandoEventoEncerramento;
         }
 
         protected override string GetSchemaFilePath()
@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ERPManager.CreateIntegrationProcess(processorVO, ProcessorEnum.IntegrationEventFromEventProcessRetXml, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
                     // CCe events get M00265, all others M00350.
-                    Messages messageToAdd = processor.ProcessorData.EventType == EventEnum.CCe ? Messages.M00265 : Messages.M00350;
+                    Messages messageToAdd = processor.ProcessorData.EventType == EventEnum.CCe ? Messages.DocumentoEncerrado : Messages.DocumentoEncerradoPeloFisco;
 
                     MessagesManager.AddLogMessage(processor, messageToAdd, StatusMessages.Informativo, sameTransactionMethods, MessageType.System);
 
@@ -301,13 +301,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            MessagesManager.AddLogMessage(eventProcessor, Messages.M00212, StatusMessages.Erro, sameTransactionMethods, MessageType.System);
+                            MessagesManager.AddLogMessage(eventProcessor, Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote, StatusMessages.Erro, sameTransactionMethods, MessageType.System);
                             MessagesManager.AddLogMessage(eventProcessor, MessageFactoryType.MDFe, StatusMessages.Erro, 999, sameTransactionMethods, MessageType.System);
                             MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                         }
                         else
                         {
-                            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M00212, StatusMessages.Erro, 999, sameTransactionMethods);
+                            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote, StatusMessages.Erro, 999, sameTransactionMethods);
                             ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
                             MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.MDFe, StatusMessages.Erro, MessageType.System, 999);
                         }
@@ -603,7 +603,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 processor.ProcessID,
                 processor.LogDocID,
                 LogDocumentStatusEnum.SpecificCStatForIntegration,
-                Messages.M00260,
+                Messages.ErroNaoEncontradoDocumentoMDFeReferenteAutorizacao,
                 StatusMessages.Erro,
                 999, methodList
             );

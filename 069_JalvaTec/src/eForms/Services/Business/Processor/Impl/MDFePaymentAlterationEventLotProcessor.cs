@@ -107,7 +107,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         /// <returns></returns>
         protected override Messages GetSendingEventMessage()
         {
-            return Messages.M476;
+            return Messages.EnviandoEventoAlteracaoPagamentoServicoDeTransporte;
         }
 
         /// <summary>
@@ -282,14 +282,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         // Log de Status e Mensagens
-                        MessagesManager.AddLogMessage(evtProc, Messages.M212, StatusMessages.Rejected, sameTransactionMessageInvoke: sameTransactionMethods);
+                        MessagesManager.AddLogMessage(evtProc, Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote, StatusMessages.Rejected, sameTransactionMessageInvoke: sameTransactionMethods);
                         MessagesManager.AddLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Rejected, 999, sameTransactionMessageInvoke: sameTransactionMethods);
                         MessagesManager.AddLogStatus(evtProc.ProcessorData.ProcessID, evtProc.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
                     {
                         // Log de Status e Mensagens
-                        MessagesManager.AddLogMessageAndStatus(evtProc, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M212, StatusMessages.Rejected, 999, sameTransactionMethods, null);
+                        MessagesManager.AddLogMessageAndStatus(evtProc, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote, StatusMessages.Rejected, 999, sameTransactionMethods, null);
 
                         // Enfileira o processo de integração
                         ERPManager.CreateIntegrationProcess(evtProc.ProcessorData, JalvaTec.Services.Business.Processor.Core.ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods, NewProcessStatus.NotProcessed);
@@ -369,7 +369,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, processor.EventID, 999, DateTime.Now, null));
 
             // Log de Status e Mensagens
-            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.M260, StatusMessages.Rejected, 999, sameTransactionMethods, null);
+            MessagesManager.AddLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.ErroNaoEncontradoDocumentoMDFeReferenteAutorizacao, StatusMessages.Rejected, 999, sameTransactionMethods, null);
             MessagesManager.InsertLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.MDFe, StatusMessages.Rejected, 999);
 
             // Enfileira o processo de integração

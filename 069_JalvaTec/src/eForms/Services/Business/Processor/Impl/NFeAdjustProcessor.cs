@@ -261,7 +261,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             NewProcessVO correctSendProcess = null;
             // The query message is logged against the first send process whatever process is
             // matched later.
-            MessagesManager.AddLogMessage(sendProcessList[0].ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.m306, JalvaTec.eFormsMessages.StatusMessages.Informativo, _sameTransactionMethods);
+            MessagesManager.AddLogMessage(sendProcessList[0].ProcessID, _processor.LogDocID, JalvaTec.eFormsMessages.Messages.RealizandoProcessoDeAjuste, JalvaTec.eFormsMessages.StatusMessages.Informativo, _sameTransactionMethods);
 
             var xmlRetorno = XDocument.Parse(autXml);
             var protNFe = xmlRetorno.FindElement("protNFe")?.FindChild("infProt");
@@ -467,7 +467,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!FSDAPrintBlockerManager.Instance.CanPrint(this._processor.TorrelioJob.id))
                     {
                         var methodInvocationItens = new List<DAOMethodInvocationItem>();
-                        MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.m342, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItens);
+                        MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.ImpressaoAutomaticaFSDABloqueada, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItens);
                         hasEFormsPrint = false;
                         _processor.ProcessService.InvokeDAOMethods(methodInvocationItens);
                     }
@@ -731,7 +731,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // Insert calls here take no transaction list and are not part of
                     // _sameTransactionMethods.
                     _updatedStatus = true;
-                    MessagesManager.InsertLogMessage(eventProcess.ProcessID, eventProcess.LogDocId, JalvaTec.eFormsMessages.Messages.m18, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
+                    MessagesManager.InsertLogMessage(eventProcess.ProcessID, eventProcess.LogDocId, JalvaTec.eFormsMessages.Messages.DocumentoCancelado, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
                     MessagesManager.InsertLogStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.Cancelled);
 
                     // Code 155 also records CancelledOutOfDate alongside Cancelled.
@@ -760,7 +760,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             }
 
             MessagesManager.InsertLogStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.ProcessedEvent);
-            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, JalvaTec.eFormsMessages.MessageFactoryType.CTe, JalvaTec.eFormsMessages.StatusMessages.Sucesso, (int)cStat, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, JalvaTec.eFormsMessages.MessageFactoryType.CTe, JalvaTec.eFormsMessages.StatusMessages.Sucesso, (int)cStat, (int)JalvaTec.eFormsMessages.Messages.AtualizadoAutomaticamente, _sameTransactionMethods);
         }
 
         private void SearchAutomaticallyB2BForCancel(NewProcessVO process)
@@ -955,7 +955,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 processorType = ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml;
 
             CreateIntegration(processorType, correctCancelProcess);
-            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.CTe, StatusMessages.Sucesso, 101, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.CTe, StatusMessages.Sucesso, 101, (int)JalvaTec.eFormsMessages.Messages.AtualizadoAutomaticamente, _sameTransactionMethods);
         }
 
         private void VerifyAndCreateRetCancColdProcess(NewProcessVO correctCancelProcess, XElement retCancNFe)
@@ -1037,7 +1037,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     _changeAllowDelete = false;
                     _log.DebugFormat("Não foi encontrado na base processo de envio com o com DigestValue correspondente ao digVal da consulta para o documento {0}. Será integrado 999", _processor.DocumentKey);
-                    MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.m195, JalvaTec.eFormsMessages.StatusMessages.Erro, _sameTransactionMethods);
+                    MessagesManager.AddLogMessage(this, JalvaTec.eFormsMessages.Messages.ErroNaoEncontradoDocumentoNFeReferenteAutorizacao, JalvaTec.eFormsMessages.StatusMessages.Erro, _sameTransactionMethods);
                     return;
                 }
 
@@ -1110,7 +1110,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 CreateIntegration(ProcessorEnum.IntegrationSendForbidden, correctSendProcess);
             }
 
-            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.CTe, StatusMessages.Sucesso, cstat, (int)JalvaTec.eFormsMessages.Messages.m307, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.CTe, StatusMessages.Sucesso, cstat, (int)JalvaTec.eFormsMessages.Messages.AtualizadoAutomaticamente, _sameTransactionMethods);
         }
 
         private void CompressXmls(NewProcessVO process)
@@ -1135,7 +1135,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // The FSDA-blocked status uses its own list and is invoked immediately, so it
                     // is saved even if the main batch never runs.
                     var methodInvocationItens = new List<DAOMethodInvocationItem>();
-                    MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.m342, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItens);
+                    MessagesManager.AddLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.FSDAPrintBlocked, JalvaTec.eFormsMessages.Messages.ImpressaoAutomaticaFSDABloqueada, JalvaTec.eFormsMessages.StatusMessages.Sucesso, methodInvocationItens);
                     hasEFormsPrint = true;
                     _processor.ProcessService.InvokeDAOMethods(methodInvocationItens);
                 }
@@ -1144,7 +1144,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     if (correctSendProcess.ExtraDoc.InvariantContains("<BloquearImpressao"))
                     {
-                        MessagesManager.InsertLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP, JalvaTec.eFormsMessages.Messages.m345, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
+                        MessagesManager.InsertLogMessageAndStatus(correctSendProcess.ProcessID, correctSendProcess.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP, JalvaTec.eFormsMessages.Messages.ImpressaoAutomaticaBloqueadaPeloERP, JalvaTec.eFormsMessages.StatusMessages.Sucesso);
                         hasEFormsPrint = true;
                         _log.DebugFormat("O documento {0} não será impresso pois possui a tag BloquearImpressao nos dados adicionais", correctSendProcess.DocumentKey);
                     }

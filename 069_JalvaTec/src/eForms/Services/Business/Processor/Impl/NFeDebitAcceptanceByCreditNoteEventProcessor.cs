@@ -96,10 +96,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 					_processor.LogDocumentService.RemoveAllLogStatusByLogDocId(_processor.LogDocID, LogDocumentStatusEnum.AutoReprocess);
 
 					if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-						MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Failure, StatusMessages.SefazNonAuthorized, -1, Messages.Message203.GetHashCode(), invokeMethodList, null, MessageType.Log);
+						MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, MessageFactoryType.Failure, StatusMessages.SefazNonAuthorized, -1, Messages.EventoReenviadoPeloERP.GetHashCode(), invokeMethodList, null, MessageType.Log);
 					else
 					{
-						MessagesManager.AddLogMessage(_processor, Messages.Message203, StatusMessages.SefazNonAuthorized, invokeMethodList, null);
+						MessagesManager.AddLogMessage(_processor, Messages.EventoReenviadoPeloERP, StatusMessages.SefazNonAuthorized, invokeMethodList, null);
 						ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, invokeMethodList);
 					}
 					// The return below skips both the insert and the lot hand-off.

@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         /// </summary>
         protected override string GetSchemaFilePath() => $"{RegConfig.Instance.ConnectorFolder}\\schemas\\NFe\\{_connection.CabEvents}\\e211124_v{_connection.CabEvents}.xsd";
 
-		protected override Messages GetSendingEventMessage() => Messages.Message527;
+		protected override Messages GetSendingEventMessage() => Messages.EnviandoEventoPerdaRouboAdquirente;
 
 		protected override void ProcessReturn(string xmlReturned)
         {
@@ -236,7 +236,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 				MessagesManager.AddLogMessageAndStatus( currentProcessor,
 														LogDocumentStatusEnum.RejectedEvent,
-														Messages.Message212,
+														Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote,
 														StatusMessages.SefazNonAuthorized,
 														999,
 														sameTransactionMethods,

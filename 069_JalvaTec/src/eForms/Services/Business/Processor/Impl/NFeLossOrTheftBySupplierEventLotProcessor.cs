@@ -30,7 +30,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         /// </summary>
         protected override string GetSchemaFilePath() => $"{RegConfig.Instance.ConnectorFolder}\\schemas\\NFe\\{_connection.CabEvents}\\e112130_v{_connection.CabEvents}.xsd";
 
-		protected override Messages GetSendingEventMessage() => Messages.Message515;
+		protected override Messages GetSendingEventMessage() => Messages.EnviandoEventoPerdaRouboFornecedor;
 
 		protected override void ProcessReturn(string xmlReturned)
         {
@@ -241,7 +241,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 				MessagesManager.AddLogMessageAndStatus( currentProcessor,
 														LogDocumentStatusEnum.RejectedEvent,
-														Messages.Message212,
+														Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote,
 														StatusMessages.SefazNonAuthorized,
 														999,
 														sameTransactionMethods,

@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
         protected override Messages GetSendingEventMessage()
         {
-            return Messages.EnvioLoteEventNFeOperacaoNaoRealizada;
+            return Messages.EnviandoEventoOperacaoNaoRealizada;
         }
     }
 }

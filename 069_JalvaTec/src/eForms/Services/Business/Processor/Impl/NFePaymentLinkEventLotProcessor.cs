@@ -43,7 +43,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
         protected override Messages GetSendingEventMessage()
         {
-            return Messages.EnvioVinculacaoPagamento;
+            return Messages.EnviandoEventoVinculacaoPagamento;
         }
 
         /// <summary>
