@@ -1239,1124 +1239,1122 @@ namespace JalvaTec.eFormsMessages
         Failed = 564,
         // Names the service layer logs under; the stored numbers of these messages are not known from the code.
         [Description("EVENTO RECEBIDO")]
-        EVENTO_RECEBIDO = 566,
+        EVENTO_RECEBIDO = 565,
         [Description("Entrada Autorizada")]
-        EntradaAutorizada = 570,
+        EntradaAutorizada = 566,
         [Description("N099")]
-        N099 = 571,
+        N099 = 567,
         [Description("Doc Search Unavailalble")]
-        DocSearchUnavailalble = 572,
+        DocSearchUnavailalble = 568,
         [Description("Event Already Completed")]
-        EventAlreadyCompleted = 573,
+        EventAlreadyCompleted = 569,
         [Description("Business Message19")]
-        BusinessMessage19 = 574,
+        BusinessMessage19 = 570,
         [Description("TORRELIO Floating Document Abort")]
-        TORRELIOFloatingDocumentAbort = 575,
-        [Description("N Fe Return Aborted")]
-        NFeReturnAborted = 576,
+        TORRELIOFloatingDocumentAbort = 571,
         [Description("Not Send")]
-        NotSend = 577,
+        NotSend = 572,
         [Description("Envio Protocolo By ID Doc")]
-        EnvioProtocoloByIDDoc = 578,
+        EnvioProtocoloByIDDoc = 573,
         [Description("Process Failed")]
-        ProcessFailed = 579,
+        ProcessFailed = 574,
         [Description("Document Already Sent")]
-        DocumentAlreadySent = 580,
+        DocumentAlreadySent = 575,
         [Description("Document Received Again In The System")]
-        DocumentReceivedAgainInTheSystem = 581,
-        [Description("Opportunity Send Event Duplicated E Docs")]
-        OpportunitySendEventDuplicatedEDocs = 582,
+        DocumentReceivedAgainInTheSystem = 576,
+        [Description("Opportunity Send Event Duplicated EDocs")]
+        OpportunitySendEventDuplicatedEDocs = 577,
         [Description("E Forms Event Servico004 2")]
-        eFormsEventServico004_2 = 583,
+        eFormsEventServico004_2 = 578,
         [Description("Event Not Processed")]
-        EventNotProcessed = 584,
+        EventNotProcessed = 579,
         [Description("Event Reset Status")]
-        Event_Reset_Status = 585,
+        Event_Reset_Status = 580,
         [Description("Processing Duplicated Event")]
-        ProcessingDuplicatedEvent = 586,
+        ProcessingDuplicatedEvent = 581,
         [Description("FSDA Print Blocked")]
-        FSDAPrintBlocked = 588,
+        FSDAPrintBlocked = 582,
         [Description("Interrupção Temporaria WS Cons Cad Se Ativo")]
-        InterrupçãoTemporariaWSConsCadSeAtivo = 589,
+        InterrupçãoTemporariaWSConsCadSeAtivo = 583,
         [Description("Cold Validation Error")]
-        ColdValidationError = 590,
+        ColdValidationError = 584,
         [Description("Cold Error")]
-        ColdError = 591,
+        ColdError = 585,
         [Description("Transfer Document Dont Integrate ERP")]
-        TransferDocumentDontIntegrateERP = 592,
+        TransferDocumentDontIntegrateERP = 586,
         [Description("Transfer Document Cant Be Integrated")]
-        TransferDocumentCantBeIntegrated = 593,
+        TransferDocumentCantBeIntegrated = 587,
         [Description("Document FSDA Print Blocked")]
-        DocumentFSDAPrintBlocked = 595,
+        DocumentFSDAPrintBlocked = 588,
         [Description("Invalid Email")]
-        InvalidEmail = 597,
+        InvalidEmail = 589,
         [Description("Has Sent")]
-        HasSent = 598,
+        HasSent = 590,
         [Description("Document Received Is Duplicated Third Parties")]
-        DocumentReceivedIsDuplicatedThirdParties = 600,
+        DocumentReceivedIsDuplicatedThirdParties = 591,
         [Description("MSG FALHA NA COMUNICACAO COM O DOCSEARCH")]
-        MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH = 601,
+        MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH = 592,
         [Description("Import Is Not Allowed")]
-        ImportIsNotAllowed = 602,
+        ImportIsNotAllowed = 593,
         [Description("ERP Error Inserting Document")]
-        ERPErrorInsertingDocument = 603,
+        ERPErrorInsertingDocument = 594,
         [Description("ERRO INTERNO")]
-        ERRO_INTERNO = 604,
+        ERRO_INTERNO = 595,
         [Description("CHECK FILE CONTENT ERROR INVALID PROCEMI")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_PROCEMI = 605,
+        CHECK_FILE_CONTENT_ERROR_INVALID_PROCEMI = 596,
         [Description("New Document Log OK")]
-        NewDocumentLogOK = 606,
+        NewDocumentLogOK = 597,
         [Description("CTE165 001 Authorized")]
-        CTE165_001_Authorized = 607,
+        CTE165_001_Authorized = 598,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE = 611,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE = 599,
         [Description("Lot Event Not Found")]
-        LotEventNotFound = 613,
+        LotEventNotFound = 600,
         [Description("Xml Not Exist")]
-        XmlNotExist = 614,
+        XmlNotExist = 601,
         [Description("In Lot Result Not Present")]
-        in_LotResultNotPresent = 615,
+        in_LotResultNotPresent = 602,
         [Description("COLD UPDATE RELATED")]
-        COLD_UPDATE_RELATED = 616,
+        COLD_UPDATE_RELATED = 603,
         [Description("ERRO AO RECEBER RETORNO DA SEFAZ")]
-        ERRO_AO_RECEBER_RETORNO_DA_SEFAZ = 618,
+        ERRO_AO_RECEBER_RETORNO_DA_SEFAZ = 604,
         [Description("PROCESSO NAO FOI LOCALIZADO NO BANCO DE DADOS")]
-        PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS = 619,
+        PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS = 605,
         [Description("INVALID DOCUMENT XML SCHEMA")]
-        INVALID_DOCUMENT_XML_SCHEMA = 620,
+        INVALID_DOCUMENT_XML_SCHEMA = 606,
         [Description("Interrupção Temporaria WS Cons Cad")]
-        InterrupçãoTemporariaWSConsCad = 621,
+        InterrupçãoTemporariaWSConsCad = 607,
         [Description("Cold Ok")]
-        ColdOk = 622,
+        ColdOk = 608,
         [Description("COLD ANULADA ERROR")]
-        COLD_ANULADA_ERROR = 623,
+        COLD_ANULADA_ERROR = 609,
         [Description("COLD SUBSTITUIDO ERROR")]
-        COLD_SUBSTITUIDO_ERROR = 624,
+        COLD_SUBSTITUIDO_ERROR = 610,
         [Description("COLD UPDATE RELATED ERROR")]
-        COLD_UPDATE_RELATED_ERROR = 625,
+        COLD_UPDATE_RELATED_ERROR = 611,
         [Description("Processing Ended")]
-        ProcessingEnded = 628,
+        ProcessingEnded = 612,
         [Description("EVENTO ADD DESVINCULAR INTEGRACAO")]
-        EVENTO_ADD_DESVINCULAR_INTEGRACAO = 629,
+        EVENTO_ADD_DESVINCULAR_INTEGRACAO = 613,
         [Description("EVENTO ADD INTEGRACAO CANCELAMENTO")]
-        EVENTO_ADD_INTEGRACAO_CANCELAMENTO = 630,
+        EVENTO_ADD_INTEGRACAO_CANCELAMENTO = 614,
         [Description("EVENTO VINCULAR FATURA INTEGRACAO")]
-        EVENTO_VINCULAR_FATURA_INTEGRACAO = 631,
+        EVENTO_VINCULAR_FATURA_INTEGRACAO = 615,
         [Description("EVENTO VINCULAR DUPLICATA INTEGRACAO")]
-        EVENTO_VINCULAR_DUPLICATA_INTEGRACAO = 632,
+        EVENTO_VINCULAR_DUPLICATA_INTEGRACAO = 616,
         [Description("EVENTO CEAE ADD INTEGRACAO")]
-        EVENTO_CEAE_ADD_INTEGRACAO = 633,
+        EVENTO_CEAE_ADD_INTEGRACAO = 617,
         [Description("EVENTO CCEAE ADD INTEGRACAO")]
-        EVENTO_CCEAE_ADD_INTEGRACAO = 634,
+        EVENTO_CCEAE_ADD_INTEGRACAO = 618,
         [Description("EVENTO EPPII GANHO ALIQ ADERENTE INTEGRACAO")]
-        EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO = 635,
+        EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO = 619,
         [Description("EVENTO IMPORTACAO NAO EFETIVADO EM ISENCAO INTEGRACAO")]
-        EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO = 636,
+        EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO = 620,
         [Description("EVENTO PERECIMENTO PERDA ROUBO FURTO TRANSP PAG FORN INTEGRACAO")]
-        EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO = 637,
+        EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO = 621,
         [Description("EVENTO FNR PAGAMENTO ANTECIPADO INTEGRACAO")]
-        EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO = 638,
+        EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO = 622,
         [Description("EVENTO CE ADD INTEGRACAO")]
-        EVENTO_CE_ADD_INTEGRACAO = 639,
+        EVENTO_CE_ADD_INTEGRACAO = 623,
         [Description("EVENTO MSPTCI INTEGRACAO")]
-        EVENTO_MSPTCI_INTEGRACAO = 640,
+        EVENTO_MSPTCI_INTEGRACAO = 624,
         [Description("EVENTO MSPTCC INTEGRACAO")]
-        EVENTO_MSPTCC_INTEGRACAO = 641,
+        EVENTO_MSPTCC_INTEGRACAO = 625,
         [Description("EVENTO MFSPTCI INTEGRACAO")]
-        EVENTO_MFSPTCI_INTEGRACAO = 642,
+        EVENTO_MFSPTCI_INTEGRACAO = 626,
         [Description("EVENTO MFSPTCC INTEGRACAO")]
-        EVENTO_MFSPTCC_INTEGRACAO = 643,
+        EVENTO_MFSPTCC_INTEGRACAO = 627,
         [Description("EVENTO SAPC INTEGRACAO")]
-        EVENTO_SAPC_INTEGRACAO = 644,
+        EVENTO_SAPC_INTEGRACAO = 628,
         [Description("EVENTO Vd P INTEGRACAO")]
-        EVENTO_VdP_INTEGRACAO = 645,
+        EVENTO_VdP_INTEGRACAO = 629,
         [Description("Blocked Document In Process")]
-        BlockedDocumentInProcess = 647,
+        BlockedDocumentInProcess = 630,
         [Description("Reprocessing Document")]
-        ReprocessingDocument = 650,
+        ReprocessingDocument = 631,
         [Description("Print Confirmation")]
-        PrintConfirmation = 651,
+        PrintConfirmation = 632,
         [Description("Print Error")]
-        PrintError = 652,
+        PrintError = 633,
         [Description("N139")]
-        N139 = 653,
+        N139 = 634,
         [Description("N140")]
-        N140 = 654,
+        N140 = 635,
         [Description("ERROR IN SCHEMA XML")]
-        ERROR_IN_SCHEMA_XML = 655,
+        ERROR_IN_SCHEMA_XML = 636,
         [Description("INVALID SERVER RETURN")]
-        INVALID_SERVER_RETURN = 656,
+        INVALID_SERVER_RETURN = 637,
         [Description("IE Sincronizacao Descricao")]
-        IESincronizacaoDescricao = 657,
+        IESincronizacaoDescricao = 638,
         [Description("OPERATION NOT AUTHORIZED")]
-        OPERATION_NOT_AUTHORIZED = 659,
+        OPERATION_NOT_AUTHORIZED = 639,
         [Description("OC ERROR")]
-        OC_ERROR = 660,
-        [Description("Epec Rejection Connection N Fe National Environment")]
-        EpecRejectionConnectionNFeNationalEnvironment = 663,
+        OC_ERROR = 640,
+        [Description("Epec Rejection Connection NFe National Environment")]
+        EpecRejectionConnectionNFeNationalEnvironment = 641,
         [Description("Re Integration Of Authorized Note")]
-        ReIntegrationOfAuthorizedNote = 664,
+        ReIntegrationOfAuthorizedNote = 642,
         [Description("Xml Schema Validate")]
-        xmlSchemaValidate = 665,
+        xmlSchemaValidate = 643,
         [Description("XML Document With Errors On Schema")]
-        XMLDocumentWithErrorsOnSchema = 666,
+        XMLDocumentWithErrorsOnSchema = 644,
         [Description("M INCONSISTENTDOCUMENT DETAIL")]
-        M_INCONSISTENTDOCUMENT_DETAIL = 667,
+        M_INCONSISTENTDOCUMENT_DETAIL = 645,
         [Description("MESSAGE ERROR CONNECT SERVER FORMS")]
-        MESSAGE_ERROR_CONNECT_SERVER_FORMS = 668,
+        MESSAGE_ERROR_CONNECT_SERVER_FORMS = 646,
         [Description("Low Memory Attempt")]
-        LowMemoryAttempt = 669,
+        LowMemoryAttempt = 647,
         [Description("Sending")]
-        Sending = 670,
+        Sending = 648,
         [Description("CONSULTANDO FISCO")]
-        CONSULTANDO_FISCO = 672,
+        CONSULTANDO_FISCO = 649,
         [Description("CONSULTANDO FISCO SERVIDOR OFF")]
-        CONSULTANDO_FISCO_SERVIDOR_OFF = 673,
+        CONSULTANDO_FISCO_SERVIDOR_OFF = 650,
         [Description("CONSULTANDO FISCO ERRO")]
-        CONSULTANDO_FISCO_ERRO = 674,
-        [Description("Auditor N Fe Validation Result With Issues")]
-        AuditorNFeValidationResultWithIssues = 675,
+        CONSULTANDO_FISCO_ERRO = 651,
+        [Description("Auditor NFe Validation Result With Issues")]
+        AuditorNFeValidationResultWithIssues = 652,
         [Description("Not Forward")]
-        NotForward = 676,
+        NotForward = 653,
         [Description("Event Notification Not Sent")]
-        EventNotificationNotSent = 677,
+        EventNotificationNotSent = 654,
         [Description("Missing Certificate")]
-        MissingCertificate = 679,
-        [Description("MD Fe Web Service Report Error")]
-        MDFeWebServiceReportError = 680,
-        [Description("N Fe Schema Error")]
-        NFeSchemaError = 681,
+        MissingCertificate = 655,
+        [Description("MDFe Web Service Report Error")]
+        MDFeWebServiceReportError = 656,
+        [Description("NFe Schema Error")]
+        NFeSchemaError = 657,
         [Description("Entry Document Colded With Success")]
-        EntryDocumentColdedWithSuccess = 682,
+        EntryDocumentColdedWithSuccess = 658,
         [Description("Forms Config Server Sent")]
-        FormsConfigServerSent = 683,
+        FormsConfigServerSent = 659,
         [Description("Document Set On Hold")]
-        DocumentSetOnHold = 684,
+        DocumentSetOnHold = 660,
         [Description("Pending Event Already Received")]
-        PendingEventAlreadyReceived = 685,
+        PendingEventAlreadyReceived = 661,
         [Description("Event Already Received")]
-        EventAlreadyReceived = 686,
+        EventAlreadyReceived = 662,
         [Description("Event Already Processed")]
-        EventAlreadyProcessed = 687,
+        EventAlreadyProcessed = 663,
         [Description("Request Import Event")]
-        RequestImportEvent = 688,
+        RequestImportEvent = 664,
         [Description("CHECK FILE CONTENT ERROR MODAL FORM NOT CADASTRED")]
-        CHECK_FILE_CONTENT_ERROR_MODAL_FORM_NOT_CADASTRED = 689,
+        CHECK_FILE_CONTENT_ERROR_MODAL_FORM_NOT_CADASTRED = 665,
         [Description("CHECK FILE CONTENT ERROR INVALID MDFE EVENT ID")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_MDFE_EVENT_ID = 690,
+        CHECK_FILE_CONTENT_ERROR_INVALID_MDFE_EVENT_ID = 666,
         [Description("Transfer Document Dont Insert In Cold")]
-        TransferDocumentDontInsertInCold = 691,
+        TransferDocumentDontInsertInCold = 667,
         [Description("New Document Cancel Log OK")]
-        NewDocumentCancelLogOK = 692,
+        NewDocumentCancelLogOK = 668,
         [Description("CTEAUTHCENTRALIZED167 001 Authorized Canceled")]
-        CTEAUTHCENTRALIZED167_001_AuthorizedCanceled = 693,
+        CTEAUTHCENTRALIZED167_001_AuthorizedCanceled = 669,
         [Description("Cancelled")]
-        Cancelled = 694,
+        Cancelled = 670,
         [Description("EFOR0099")]
-        EFOR0099 = 698,
+        EFOR0099 = 671,
         [Description("EFOR0182")]
-        EFOR0182 = 699,
+        EFOR0182 = 672,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE CANC")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC = 700,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC = 673,
         [Description("Attachment MDF Authorization")]
-        AttachmentMDFAuthorization = 701,
-        [Description("MD Fe Canceled Event Already Received")]
-        MDFeCanceledEventAlreadyReceived = 702,
+        AttachmentMDFAuthorization = 674,
+        [Description("MDFe Canceled Event Already Received")]
+        MDFeCanceledEventAlreadyReceived = 675,
         [Description("MDFE CLOSURE EVENT REJECTED DUPLICATED")]
-        MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED = 704,
+        MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED = 676,
         [Description("EVENTO NAO RETORNADO")]
-        EVENTO_NAO_RETORNADO = 705,
-        [Description("MD Fe Event Resent")]
-        MDFeEventResent = 706,
-        [Description("MD Fe Event Not Sent")]
-        MDFeEventNotSent = 707,
+        EVENTO_NAO_RETORNADO = 677,
+        [Description("MDFe Event Resent")]
+        MDFeEventResent = 678,
+        [Description("MDFe Event Not Sent")]
+        MDFeEventNotSent = 679,
         [Description("Event Already Sent")]
-        EventAlreadySent = 708,
-        [Description("MD Fe Event Processor Treat Duplicity")]
-        MDFeEventProcessorTreatDuplicity = 709,
+        EventAlreadySent = 680,
+        [Description("MDFe Event Processor Treat Duplicity")]
+        MDFeEventProcessorTreatDuplicity = 681,
         [Description("Event Job Return Error")]
-        Event_JobReturnError = 711,
-        [Description("N Fe Event SEFAZ Created From ERP M00179")]
-        NFeEventSEFAZCreatedFromERP_M00179 = 712,
+        Event_JobReturnError = 682,
+        [Description("NFe Event SEFAZ Created From ERP M00179")]
+        NFeEventSEFAZCreatedFromERP_M00179 = 683,
         [Description("Keep Print")]
-        KeepPrint = 714,
-        [Description("Event N Fe Lot Reject")]
-        EventNFeLotReject = 715,
+        KeepPrint = 684,
+        [Description("Event NFe Lot Reject")]
+        EventNFeLotReject = 685,
         [Description("NCE203")]
-        NCE203 = 716,
+        NCE203 = 686,
         [Description("Event Not Returned")]
-        EventNotReturned = 717,
+        EventNotReturned = 687,
         [Description("PED CANC RESENT")]
-        PED_CANC_RESENT = 718,
+        PED_CANC_RESENT = 688,
         [Description("Already Received Using Other UF")]
-        AlreadyReceivedUsingOtherUF = 719,
+        AlreadyReceivedUsingOtherUF = 689,
         [Description("E Forms Retorno Lote Canc Insucesso Vazio")]
-        eFormsRetornoLoteCancInsucessoVazio = 720,
+        eFormsRetornoLoteCancInsucessoVazio = 690,
         [Description("Event Ret Was Not Found In Sefaz")]
-        EventRetWasNotFoundInSefaz = 722,
+        EventRetWasNotFoundInSefaz = 691,
         [Description("NCE212")]
-        NCE212 = 723,
+        NCE212 = 692,
         [Description("Permmision Denied To Send Document")]
-        PermmisionDeniedToSendDocument = 724,
+        PermmisionDeniedToSendDocument = 693,
         [Description("SERV CHAVENAORETORNO")]
-        SERV_CHAVENAORETORNO = 725,
+        SERV_CHAVENAORETORNO = 694,
         [Description("Business Rule03")]
-        BusinessRule03 = 726,
+        BusinessRule03 = 695,
         [Description("SEFAZ EVENT RESENT BY ERP")]
-        SEFAZ_EVENT_RESENT_BY_ERP = 727,
-        [Description("Sending N Fe Result Event event Id Attribute NULL")]
-        Sending_NFe_Result_Event_eventIdAttribute_NULL = 728,
+        SEFAZ_EVENT_RESENT_BY_ERP = 696,
+        [Description("Sending NFe Result Event event Id Attribute NULL")]
+        Sending_NFe_Result_Event_eventIdAttribute_NULL = 697,
         [Description("JALVATEC 695")]
-        JALVATEC_695 = 729,
+        JALVATEC_695 = 698,
         [Description("Event Not Permitted")]
-        Event_Not_Permitted = 730,
+        Event_Not_Permitted = 699,
         [Description("NFE SEFAZ NOT RETURNED EVENT")]
-        NFE_SEFAZ_NOT_RETURNED_EVENT = 731,
+        NFE_SEFAZ_NOT_RETURNED_EVENT = 700,
         [Description("RESENT DOCUMENT")]
-        RESENT_DOCUMENT = 732,
+        RESENT_DOCUMENT = 701,
         [Description("Out Event Received Success")]
-        out_EventReceivedSuccess = 734,
+        out_EventReceivedSuccess = 702,
         [Description("Event Not Permitted By Sefaz")]
-        EventNotPermittedBySefaz = 735,
+        EventNotPermittedBySefaz = 703,
         [Description("Aut Dfe")]
-        AutDfe = 736,
+        AutDfe = 704,
         [Description("Evento Ja Cadastrado")]
-        EventoJaCadastrado = 737,
+        EventoJaCadastrado = 705,
         [Description("Event Not Returned In Lot")]
-        EventNotReturnedInLot = 738,
+        EventNotReturnedInLot = 706,
         [Description("Events In Queue")]
-        EventsInQueue = 739,
+        EventsInQueue = 707,
         [Description("RESENT EVENT SEND")]
-        RESENT_EVENT_SEND = 740,
+        RESENT_EVENT_SEND = 708,
         [Description("Authorized")]
-        Authorized = 741,
+        Authorized = 709,
         [Description("Denied")]
-        Denied = 742,
+        Denied = 710,
         [Description("Layout No Registered")]
-        LayoutNoRegistered = 743,
+        LayoutNoRegistered = 711,
         [Description("Document Into Cold")]
-        DocumentIntoCold = 744,
+        DocumentIntoCold = 712,
         [Description("CANCELED DOCUMENT ARCHIVED")]
-        CANCELED_DOCUMENT_ARCHIVED = 745,
+        CANCELED_DOCUMENT_ARCHIVED = 713,
         [Description("Document Colded")]
-        DocumentColded = 746,
+        DocumentColded = 714,
         [Description("COLOCANDO DOCUMENTO NA FILA DE ENVIO")]
-        COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO = 751,
+        COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO = 715,
         [Description("ERRO AO ENVIAR DOCUMENTO PARA SEFAZ")]
-        ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ = 752,
+        ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ = 716,
         [Description("TEMPO LIMITE DE CONSULTA EXCEDIDO")]
-        TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO = 753,
+        TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO = 717,
         [Description("CONSULTANDO DOCUMENTO EM SEFAZ APOS DENEGACAO")]
-        CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO = 754,
+        CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO = 718,
         [Description("ERRO CONSULTAR DOCUMENTO DUP CENTRAL")]
-        ERRO_CONSULTAR_DOCUMENTO_DUP_CENTRAL = 755,
+        ERRO_CONSULTAR_DOCUMENTO_DUP_CENTRAL = 719,
         [Description("NAO FOI POSSIVEL VERIFICAR SE O PROCESSO EH AUTORIZADO")]
-        NAO_FOI_POSSIVEL_VERIFICAR_SE_O_PROCESSO_EH_AUTORIZADO = 756,
+        NAO_FOI_POSSIVEL_VERIFICAR_SE_O_PROCESSO_EH_AUTORIZADO = 720,
         [Description("DOCUMENTO COM IMPRESSAO BLOQUEADA PELO ERP")]
-        DOCUMENTO_COM_IMPRESSAO_BLOQUEADA_PELO_ERP = 757,
+        DOCUMENTO_COM_IMPRESSAO_BLOQUEADA_PELO_ERP = 721,
         [Description("ENVIANDO DOCUMENTO PARA SEFAZ")]
-        ENVIANDO_DOCUMENTO_PARA_SEFAZ = 758,
+        ENVIANDO_DOCUMENTO_PARA_SEFAZ = 722,
         [Description("ENVIANDO DOCUMENTO PARA UNIDADE DE ANALISE")]
-        ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE = 759,
+        ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE = 723,
         [Description("MDFE CENTRAL AMBIENT START PROCESSING")]
-        MDFE_CENTRAL_AMBIENT_START_PROCESSING = 760,
+        MDFE_CENTRAL_AMBIENT_START_PROCESSING = 724,
         [Description("EVENT WAITING")]
-        EVENT_WAITING = 761,
+        EVENT_WAITING = 725,
         [Description("MDFE START PROCESSING")]
-        MDFE_START_PROCESSING = 762,
+        MDFE_START_PROCESSING = 726,
         [Description("EVENT IS WAITING IN FILTER")]
-        EVENT_IS_WAITING_IN_FILTER = 763,
+        EVENT_IS_WAITING_IN_FILTER = 727,
         [Description("WAITING FINISH EVENT ON PROCESSING")]
-        WAITING_FINISH_EVENT_ON_PROCESSING = 764,
+        WAITING_FINISH_EVENT_ON_PROCESSING = 728,
         [Description("Consulta Divergente Retornada")]
-        ConsultaDivergenteRetornada = 765,
+        ConsultaDivergenteRetornada = 729,
         [Description("Consulta Protocolo Sincrono Ativo Retornou Conexão Fechada")]
-        ConsultaProtocoloSincronoAtivoRetornouConexãoFechada = 766,
+        ConsultaProtocoloSincronoAtivoRetornouConexãoFechada = 730,
         [Description("Consulta Protocolo Retornou Conexão Fechada")]
-        ConsultaProtocoloRetornouConexãoFechada = 767,
+        ConsultaProtocoloRetornouConexãoFechada = 731,
         [Description("Print Blocked By ERP")]
-        PrintBlockedByERP = 768,
+        PrintBlockedByERP = 732,
         [Description("Tentativas Pendencia EPEC Esgotadas")]
-        TentativasPendenciaEPECEsgotadas = 769,
+        TentativasPendenciaEPECEsgotadas = 733,
         [Description("Iniciando Envio Lote")]
-        IniciandoEnvioLote = 770,
+        IniciandoEnvioLote = 734,
         [Description("Envio Sincrono")]
-        EnvioSincrono = 771,
+        EnvioSincrono = 735,
         [Description("Envio Assincrono")]
-        EnvioAssincrono = 772,
+        EnvioAssincrono = 736,
         [Description("Pendencias")]
-        Pendencias = 773,
+        Pendencias = 737,
         [Description("Certificado Nao Encontrado")]
-        CertificadoNaoEncontrado = 774,
+        CertificadoNaoEncontrado = 738,
         [Description("Encontrado XML Retorno Recebido")]
-        EncontradoXMLRetornoRecebido = 775,
+        EncontradoXMLRetornoRecebido = 739,
         [Description("Encontrado XML Retorno Recebido Assincrono")]
-        EncontradoXMLRetornoRecebidoAssincrono = 776,
+        EncontradoXMLRetornoRecebidoAssincrono = 740,
         [Description("Falha Schema")]
-        FalhaSchema = 777,
+        FalhaSchema = 741,
         [Description("Documento Denegado Sem Protocolo")]
-        DocumentoDenegadoSemProtocolo = 778,
+        DocumentoDenegadoSemProtocolo = 742,
         [Description("BE044")]
-        BE044 = 779,
+        BE044 = 743,
         [Description("BE049")]
-        BE049 = 780,
+        BE049 = 744,
         [Description("BE071")]
-        BE071 = 781,
+        BE071 = 745,
         [Description("BE114")]
-        BE114 = 782,
+        BE114 = 746,
         [Description("BE045")]
-        BE045 = 783,
+        BE045 = 747,
         [Description("Validation Error Cancellation Cold Insertions")]
-        ValidationErrorCancellationColdInsertions = 784,
+        ValidationErrorCancellationColdInsertions = 748,
         [Description("Insert Successful Cancellation Cold Insertions")]
-        InsertSuccessfulCancellationColdInsertions = 785,
+        InsertSuccessfulCancellationColdInsertions = 749,
         [Description("Error Insert Cancellation In Cold Recovery Processor")]
-        ErrorInsertCancellationInColdRecoveryProcessor = 786,
+        ErrorInsertCancellationInColdRecoveryProcessor = 750,
         [Description("Send Cold Ok")]
-        SendColdOk = 787,
+        SendColdOk = 751,
         [Description("Cold Layout Error")]
-        ColdLayoutError = 788,
+        ColdLayoutError = 752,
         [Description("COLD ANULADA")]
-        COLD_ANULADA = 789,
+        COLD_ANULADA = 753,
         [Description("COLD SUBSTITUIDO")]
-        COLD_SUBSTITUIDO = 790,
+        COLD_SUBSTITUIDO = 754,
         [Description("Print Authorize Successful")]
-        PrintAuthorizeSuccessful = 791,
+        PrintAuthorizeSuccessful = 755,
         [Description("Print Authorize Error")]
-        PrintAuthorizeError = 792,
+        PrintAuthorizeError = 756,
         [Description("Recovery Process Dest Error")]
-        RecoveryProcessDestError = 793,
+        RecoveryProcessDestError = 757,
         [Description("Open Channel Error")]
-        OpenChannelError = 794,
+        OpenChannelError = 758,
         [Description("Open Channel Successful")]
-        OpenChannelSuccessful = 795,
+        OpenChannelSuccessful = 759,
         [Description("ERP EVENT WITH ERROR")]
-        ERP_EVENT_WITH_ERROR = 796,
+        ERP_EVENT_WITH_ERROR = 760,
         [Description("EVENT BEING INTEGRATED")]
-        EVENT_BEING_INTEGRATED = 797,
+        EVENT_BEING_INTEGRATED = 761,
         [Description("Mdfe Entry Fetchdata")]
-        mdfeEntryFetchdata = 814,
+        mdfeEntryFetchdata = 762,
         [Description("Busy Web Service")]
-        BusyWebService = 815,
+        BusyWebService = 763,
         [Description("Events Not Found In Sefaz")]
-        EventsNotFoundInSefaz = 816,
+        EventsNotFoundInSefaz = 764,
         [Description("Events Not Authorized")]
-        EventsNotAuthorized = 817,
+        EventsNotAuthorized = 765,
         [Description("Evento Importado")]
-        eventoImportado = 818,
-        [Description("Evento C Te Desacordo Autorizado")]
-        EventoCTeDesacordoAutorizado = 819,
-        [Description("Evento C Te Cancelado Autorizado")]
-        EventoCTeCanceladoAutorizado = 820,
+        eventoImportado = 766,
+        [Description("Evento CTe Desacordo Autorizado")]
+        EventoCTeDesacordoAutorizado = 767,
+        [Description("Evento CTe Cancelado Autorizado")]
+        EventoCTeCanceladoAutorizado = 768,
         [Description("Evento Registro Multimodal Autorizado")]
-        eventoRegistroMultimodalAutorizado = 821,
+        eventoRegistroMultimodalAutorizado = 769,
         [Description("Evento Entrega Autorizado")]
-        eventoEntregaAutorizado = 822,
+        eventoEntregaAutorizado = 770,
         [Description("Evento Nota Tecnica Autorizado")]
-        eventoNotaTecnicaAutorizado = 823,
+        eventoNotaTecnicaAutorizado = 771,
         [Description("Evento GVT Autorizado")]
-        eventoGVTAutorizado = 824,
-        [Description("Evento MD Fe Autorizado")]
-        eventoMDFeAutorizado = 825,
+        eventoGVTAutorizado = 772,
+        [Description("Evento MDFe Autorizado")]
+        eventoMDFeAutorizado = 773,
         [Description("Evento Carta Correcao Autorizado")]
-        eventoCartaCorrecaoAutorizado = 826,
+        eventoCartaCorrecaoAutorizado = 774,
         [Description("Evento Dados Insuficientes")]
-        eventoDadosInsuficientes = 827,
+        eventoDadosInsuficientes = 775,
         [Description("Evento Prestacao Desacordo OS Autorizado")]
-        eventoPrestacaoDesacordoOSAutorizado = 828,
+        eventoPrestacaoDesacordoOSAutorizado = 776,
         [Description("Evento Insucesso Entrega Autorizado")]
-        eventoInsucessoEntregaAutorizado = 829,
+        eventoInsucessoEntregaAutorizado = 777,
         [Description("Evento Cancelamento Insucesso Entrega Autorizado")]
-        eventoCancelamentoInsucessoEntregaAutorizado = 830,
+        eventoCancelamentoInsucessoEntregaAutorizado = 778,
         [Description("Autorizado Operacao Nao Realizada")]
-        AutorizadoOperacaoNaoRealizada = 831,
+        AutorizadoOperacaoNaoRealizada = 779,
         [Description("Rejected SEFAZ Consult")]
-        RejectedSEFAZConsult = 832,
-        [Description("Cold Invalid Collumns N Fe")]
-        ColdInvalidCollumnsNFe = 833,
+        RejectedSEFAZConsult = 780,
+        [Description("Cold Invalid Collumns NFe")]
+        ColdInvalidCollumnsNFe = 781,
         [Description("Cold Insert Processed")]
-        ColdInsertProcessed = 834,
+        ColdInsertProcessed = 782,
         [Description("Unprocessed Cold Cancel")]
-        UnprocessedColdCancel = 835,
+        UnprocessedColdCancel = 783,
         [Description("Cold Unprocessed Event")]
-        ColdUnprocessedEvent = 836,
+        ColdUnprocessedEvent = 784,
         [Description("DONT SEND ERP INTEGRATION FOR WRONG TRANSFER")]
-        DONT_SEND_ERP_INTEGRATION_FOR_WRONG_TRANSFER = 837,
+        DONT_SEND_ERP_INTEGRATION_FOR_WRONG_TRANSFER = 785,
         [Description("RGE EVENTO SEFAZ CONSULTA RETORNO")]
-        RGE_EVENTO_SEFAZ_CONSULTA_RETORNO = 838,
+        RGE_EVENTO_SEFAZ_CONSULTA_RETORNO = 786,
         [Description("EVENTO PROCESS START")]
-        EVENTO_PROCESS_START = 839,
+        EVENTO_PROCESS_START = 787,
         [Description("NFE ID TAG ATTRIBUTE NOT FOUND")]
-        NFE_ID_TAG_ATTRIBUTE_NOT_FOUND = 840,
+        NFE_ID_TAG_ATTRIBUTE_NOT_FOUND = 788,
         [Description("EVENT ZERO IGNORE")]
-        EVENT_ZERO_IGNORE = 841,
+        EVENT_ZERO_IGNORE = 789,
         [Description("EVENT NOT SELECT FROM SEFAZ")]
-        EVENT_NOT_SELECT_FROM_SEFAZ = 842,
+        EVENT_NOT_SELECT_FROM_SEFAZ = 790,
         [Description("EVENTO DESVINCULAR PAG INTEGRACAO")]
-        EVENTO_DESVINCULAR_PAG_INTEGRACAO = 843,
+        EVENTO_DESVINCULAR_PAG_INTEGRACAO = 791,
         [Description("EVENTO DESVINCULAR FATURA INTEGRACAO")]
-        EVENTO_DESVINCULAR_FATURA_INTEGRACAO = 844,
+        EVENTO_DESVINCULAR_FATURA_INTEGRACAO = 792,
         [Description("EVENTO INTERNALIZACAO SUFRAMA RECEBIDO")]
-        EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO = 845,
+        EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO = 793,
         [Description("EVENTO VISTORIA SUFRAMA RECEBIDO")]
-        EVENTO_VISTORIA_SUFRAMA_RECEBIDO = 846,
+        EVENTO_VISTORIA_SUFRAMA_RECEBIDO = 794,
         [Description("PRORROGACAO PENDENTE RECEBIDO")]
-        PRORROGACAO_PENDENTE_RECEBIDO = 847,
+        PRORROGACAO_PENDENTE_RECEBIDO = 795,
         [Description("CANCELAMENTO PENDENTE RECEBIDO")]
-        CANCELAMENTO_PENDENTE_RECEBIDO = 848,
+        CANCELAMENTO_PENDENTE_RECEBIDO = 796,
         [Description("DESCONHECIMENTO OPERACAO RECEBIDO")]
-        DESCONHECIMENTO_OPERACAO_RECEBIDO = 849,
+        DESCONHECIMENTO_OPERACAO_RECEBIDO = 797,
         [Description("CANCELAMENTO DUPLICATA RECEBIDO")]
-        CANCELAMENTO_DUPLICATA_RECEBIDO = 850,
+        CANCELAMENTO_DUPLICATA_RECEBIDO = 798,
         [Description("DA OPERACAO RECEBIDO")]
-        DA_OPERACAO_RECEBIDO = 851,
+        DA_OPERACAO_RECEBIDO = 799,
         [Description("CONFIRMACAO OPERACAO RECEBIDO")]
-        CONFIRMACAO_OPERACAO_RECEBIDO = 852,
+        CONFIRMACAO_OPERACAO_RECEBIDO = 800,
         [Description("OPERACAO NAO REALIZADA EVENTO RECEBIDO")]
-        OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO = 853,
+        OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO = 801,
         [Description("EVENTO CM RECEBIDO")]
-        EVENTO_CM_RECEBIDO = 854,
+        EVENTO_CM_RECEBIDO = 802,
         [Description("DONT INSERT EVENT TRANSFER FOR WRONG DOCUMENTS")]
-        DONT_INSERT_EVENT_TRANSFER_FOR_WRONG_DOCUMENTS = 855,
+        DONT_INSERT_EVENT_TRANSFER_FOR_WRONG_DOCUMENTS = 803,
         [Description("Entry Auto Validation Marked As Not Validate")]
-        EntryAutoValidationMarkedAsNotValidate = 856,
+        EntryAutoValidationMarkedAsNotValidate = 804,
         [Description("C Te200 Status Validated")]
-        CTe200StatusValidated = 857,
+        CTe200StatusValidated = 805,
         [Description("Entry Document Xml Not Contains Dig Val")]
-        EntryDocumentXmlNotContainsDigVal = 858,
+        EntryDocumentXmlNotContainsDigVal = 806,
         [Description("Entry Xml Status Authorized Without Dig Val")]
-        EntryXmlStatusAuthorizedWithoutDigVal = 859,
+        EntryXmlStatusAuthorizedWithoutDigVal = 807,
         [Description("Entry Xml Status With Dig Val Divergent From Consult")]
-        EntryXmlStatusWithDigValDivergentFromConsult = 860,
+        EntryXmlStatusWithDigValDivergentFromConsult = 808,
         [Description("Entry Xml Status Authorized")]
-        EntryXmlStatusAuthorized = 861,
+        EntryXmlStatusAuthorized = 809,
         [Description("Entry Doc Waiting Confirmation")]
-        EntryDocWaitingConfirmation = 862,
+        EntryDocWaitingConfirmation = 810,
         [Description("Entry Xml Status Canceled")]
-        EntryXmlStatusCanceled = 863,
-        [Description("N Fe Lower Cte Has Ignored")]
-        NFeLowerCteHasIgnored = 864,
-        [Description("Entry C Te Autor Rec Used For Proc C Te")]
-        EntryCTeAutorRecUsedForProcCTe = 865,
+        EntryXmlStatusCanceled = 811,
+        [Description("NFe Lower Cte Has Ignored")]
+        NFeLowerCteHasIgnored = 812,
+        [Description("Entry CTe Autor Rec Used For Proc CTe")]
+        EntryCTeAutorRecUsedForProcCTe = 813,
         [Description("Waiting To Consult SEFAZ")]
-        WaitingToConsultSEFAZ = 866,
+        WaitingToConsultSEFAZ = 814,
         [Description("Rejection Dig Val Not Found")]
-        RejectionDigValNotFound = 867,
+        RejectionDigValNotFound = 815,
         [Description("Query Not Returned Dig Val")]
-        QueryNotReturnedDigVal = 868,
+        QueryNotReturnedDigVal = 816,
         [Description("Rejection Dig Val Divergence")]
-        RejectionDigValDivergence = 869,
-        [Description("Entry C Te Authorized")]
-        EntryCTeAuthorized = 870,
+        RejectionDigValDivergence = 817,
+        [Description("Entry CTe Authorized")]
+        EntryCTeAuthorized = 818,
         [Description("Entry Waiting Confirmation Save Return")]
-        EntryWaitingConfirmationSaveReturn = 871,
-        [Description("N Fe Entry Cancelled Message")]
-        NFeEntryCancelledMessage = 872,
+        EntryWaitingConfirmationSaveReturn = 819,
+        [Description("NFe Entry Cancelled Message")]
+        NFeEntryCancelledMessage = 820,
         [Description("Transfer Document Dont Insert In Cold Msg")]
-        TransferDocumentDontInsertInColdMsg = 873,
+        TransferDocumentDontInsertInColdMsg = 821,
         [Description("Entry Return Tolerated")]
-        EntryReturnTolerated = 874,
+        EntryReturnTolerated = 822,
         [Description("Entry Prot Canc Document Canceled Summary")]
-        EntryProtCancDocumentCanceledSummary = 875,
+        EntryProtCancDocumentCanceledSummary = 823,
         [Description("Tolerated Return")]
-        ToleratedReturn = 876,
+        ToleratedReturn = 824,
         [Description("Authorized Request Canc")]
-        AuthorizedRequestCanc = 877,
+        AuthorizedRequestCanc = 825,
         [Description("Document Has Status Ignored Cant Reprocess")]
-        DocumentHasStatusIgnoredCantReprocess = 878,
+        DocumentHasStatusIgnoredCantReprocess = 826,
         [Description("Create Automatic Validation Entry")]
-        CreateAutomaticValidationEntry = 879,
+        CreateAutomaticValidationEntry = 827,
         [Description("Document Try Web Search")]
-        DocumentTryWebSearch = 880,
+        DocumentTryWebSearch = 828,
         [Description("Document Digest Value Is Not Found")]
-        DocumentDigestValueIsNotFound = 881,
+        DocumentDigestValueIsNotFound = 829,
         [Description("Consult Digest Value Is Not Found")]
-        ConsultDigestValueIsNotFound = 882,
+        ConsultDigestValueIsNotFound = 830,
         [Description("Divergence In The Document Digest Value")]
-        DivergenceInTheDocumentDigestValue = 883,
-        [Description("Created Process For Send To Auditor N Fe")]
-        CreatedProcessForSendToAuditorNFe = 884,
+        DivergenceInTheDocumentDigestValue = 831,
+        [Description("Created Process For Send To Auditor NFe")]
+        CreatedProcessForSendToAuditorNFe = 832,
         [Description("Document Was Authorized")]
-        DocumentWasAuthorized = 885,
+        DocumentWasAuthorized = 833,
         [Description("Authorized Document Is Waiting For Confirmation")]
-        AuthorizedDocumentIsWaitingForConfirmation = 886,
+        AuthorizedDocumentIsWaitingForConfirmation = 834,
         [Description("Transfer Document Cant Be Inserted In Cold")]
-        TransferDocumentCantBeInsertedInCold = 888,
+        TransferDocumentCantBeInsertedInCold = 835,
         [Description("Blocked License")]
-        BlockedLicense = 893,
+        BlockedLicense = 836,
         [Description("Request Refused")]
-        RequestRefused = 894,
+        RequestRefused = 837,
         [Description("Event Without Hash And Image Error")]
-        EventWithoutHashAndImageError = 895,
+        EventWithoutHashAndImageError = 838,
         [Description("Event Registered Error")]
-        EventRegisteredError = 896,
+        EventRegisteredError = 839,
         [Description("Event MDF Error")]
-        EventMDFError = 897,
+        EventMDFError = 840,
         [Description("Event Event Sequential Number Error")]
-        EventEventSequentialNumberError = 898,
+        EventEventSequentialNumberError = 841,
         [Description("Document Blocked")]
-        DocumentBlocked = 899,
+        DocumentBlocked = 842,
         [Description("Forms Send Error")]
-        FormsSendError = 905,
+        FormsSendError = 843,
         [Description("Forms Not Available")]
-        FormsNotAvailable = 906,
+        FormsNotAvailable = 844,
         [Description("No Connection Server Forms")]
-        NoConnectionServerForms = 907,
+        NoConnectionServerForms = 845,
         [Description("Printed Document")]
-        PrintedDocument = 908,
+        PrintedDocument = 846,
         [Description("ERROR IN PROCESSING")]
-        ERROR_IN_PROCESSING = 909,
+        ERROR_IN_PROCESSING = 847,
         [Description("SUCESS")]
-        SUCESS = 910,
+        SUCESS = 848,
         [Description("BLOCK PRINT BY ERP")]
-        BLOCK_PRINT_BY_ERP = 911,
+        BLOCK_PRINT_BY_ERP = 849,
         [Description("TORRELIO NOT PRESENT ON LOT")]
-        TORRELIO_NOT_PRESENT_ON_LOT = 912,
+        TORRELIO_NOT_PRESENT_ON_LOT = 850,
         [Description("Lote Processado Descricao")]
-        LoteProcessadoDescricao = 913,
+        LoteProcessadoDescricao = 851,
         [Description("CNPJ Emitente Invalido")]
-        CNPJEmitenteInvalido = 914,
+        CNPJEmitenteInvalido = 852,
         [Description("IE Series Contigencia Descricao")]
-        IESeriesContigenciaDescricao = 915,
+        IESeriesContigenciaDescricao = 853,
         [Description("Schema Validado Com Sucesso")]
-        SchemaValidadoComSucesso = 917,
+        SchemaValidadoComSucesso = 854,
         [Description("Recebimento Sucesso Descricao")]
-        RecebimentoSucessoDescricao = 919,
+        RecebimentoSucessoDescricao = 855,
         [Description("RE30")]
-        RE30 = 921,
+        RE30 = 856,
         [Description("RE415")]
-        RE415 = 922,
+        RE415 = 857,
         [Description("RE51")]
-        RE51 = 923,
+        RE51 = 858,
         [Description("RE273")]
-        RE273 = 924,
+        RE273 = 859,
         [Description("RE192")]
-        RE192 = 925,
+        RE192 = 860,
         [Description("RE66")]
-        RE66 = 926,
+        RE66 = 861,
         [Description("RE31")]
-        RE31 = 927,
+        RE31 = 862,
         [Description("RE32")]
-        RE32 = 928,
+        RE32 = 863,
         [Description("RE177")]
-        RE177 = 929,
+        RE177 = 864,
         [Description("RE18")]
-        RE18 = 930,
+        RE18 = 865,
         [Description("DOCUMENT CURRENTLY DENIED")]
-        DOCUMENT_CURRENTLY_DENIED = 931,
+        DOCUMENT_CURRENTLY_DENIED = 866,
         [Description("REQUESTED CANCELLATION")]
-        REQUESTED_CANCELLATION = 932,
+        REQUESTED_CANCELLATION = 867,
         [Description("SEND WS ERROR")]
-        SEND_WS_ERROR = 933,
+        SEND_WS_ERROR = 868,
         [Description("PROCESSING FINISH")]
-        PROCESSING_FINISH = 934,
+        PROCESSING_FINISH = 869,
         [Description("SUCCESS PROCESS INTEGRATION CSTAT 999 MISSING")]
-        SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING = 935,
+        SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING = 870,
         [Description("SUCCESS PROCESS INTEGRATION WS NOT FOUND")]
-        SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND = 936,
+        SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND = 871,
         [Description("NFE CENTRAL CONSULTA SUCESSO")]
-        NFE_CENTRAL_CONSULTA_SUCESSO = 937,
+        NFE_CENTRAL_CONSULTA_SUCESSO = 872,
         [Description("NFE CENTRAL CONSULTA ERRO")]
-        NFE_CENTRAL_CONSULTA_ERRO = 938,
-        [Description("N Fe FSDA Ret AE My In Communications Try")]
-        NFeFSDARetAEMyInCommunicationsTry = 942,
+        NFE_CENTRAL_CONSULTA_ERRO = 873,
+        [Description("NFe FSDA Ret AE My In Communications Try")]
+        NFeFSDARetAEMyInCommunicationsTry = 874,
         [Description("Print Blocked ERP")]
-        PrintBlockedERP = 943,
+        PrintBlockedERP = 875,
         [Description("Completed EPEC Sync Attempts")]
-        CompletedEPECSyncAttempts = 944,
+        CompletedEPECSyncAttempts = 876,
         [Description("E Document Not Found")]
-        EDocumentNotFound = 945,
-        [Description("N Fe Central Retry Connection Receipt")]
-        NFeCentralRetryConnectionReceipt = 946,
-        [Description("N Fe Retry Connection Receipt")]
-        NFeRetryConnectionReceipt = 947,
+        EDocumentNotFound = 877,
+        [Description("NFe Central Retry Connection Receipt")]
+        NFeCentralRetryConnectionReceipt = 878,
+        [Description("NFe Retry Connection Receipt")]
+        NFeRetryConnectionReceipt = 879,
         [Description("Preparing To Send")]
-        PreparingToSend = 948,
-        [Description("N Fe Invalid Schema Sefaz")]
-        NFeInvalidSchemaSefaz = 949,
-        [Description("N Fe Status Processing Deny Status Exception Missing Prot")]
-        NFeStatusProcessing_Deny_StatusExceptionMissingProt = 950,
+        PreparingToSend = 880,
+        [Description("NFe Invalid Schema Sefaz")]
+        NFeInvalidSchemaSefaz = 881,
+        [Description("NFe Status Processing Deny Status Exception Missing Prot")]
+        NFeStatusProcessing_Deny_StatusExceptionMissingProt = 882,
         [Description("Received B2 B Process Send From Receive Not Found")]
-        ReceivedB2BProcessSendFromReceiveNotFound = 951,
-        [Description("N Fe Central Re Consult Not Ok")]
-        NFeCentralReConsultNotOk = 952,
-        [Description("N Fe Re Consult Not Ok")]
-        NFeReConsultNotOk = 953,
+        ReceivedB2BProcessSendFromReceiveNotFound = 883,
+        [Description("NFe Central Re Consult Not Ok")]
+        NFeCentralReConsultNotOk = 884,
+        [Description("NFe Re Consult Not Ok")]
+        NFeReConsultNotOk = 885,
         [Description("Note Not Will Printed ERP")]
-        NoteNotWillPrintedERP = 954,
+        NoteNotWillPrintedERP = 886,
         [Description("Base Document Queue FSDA Print")]
-        BaseDocumentQueueFSDAPrint = 955,
+        BaseDocumentQueueFSDAPrint = 887,
         [Description("Base Document Queue FS Print")]
-        BaseDocumentQueueFSPrint = 956,
+        BaseDocumentQueueFSPrint = 888,
         [Description("Base Document Queue Reprint")]
-        BaseDocumentQueueReprint = 957,
+        BaseDocumentQueueReprint = 889,
         [Description("Not Exists Rule For Note Integration")]
-        NotExistsRuleForNoteIntegration = 958,
+        NotExistsRuleForNoteIntegration = 890,
         [Description("Invalid Access Key")]
-        InvalidAccessKey = 959,
+        InvalidAccessKey = 891,
         [Description("Contingency Series Not Cadastred")]
-        ContingencySeriesNotCadastred = 960,
+        ContingencySeriesNotCadastred = 892,
         [Description("Cannott Subscribe EPECXML")]
-        CannottSubscribeEPECXML = 961,
+        CannottSubscribeEPECXML = 893,
         [Description("Inconsistent Information In The XML Document Note Sent To SEFAZ Process Rejected By Business Rules")]
-        InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules = 962,
+        InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules = 894,
         [Description("Created XML Contingency EPECNDB")]
-        CreatedXMLContingencyEPECNDB = 963,
+        CreatedXMLContingencyEPECNDB = 895,
         [Description("Note Sent To Audit")]
-        NoteSentToAudit = 964,
+        NoteSentToAudit = 896,
         [Description("MSGSENDB2 BERROR")]
-        MSGSENDB2BERROR = 965,
+        MSGSENDB2BERROR = 897,
         [Description("MSGNOTIFICATIONSENDB2 BERROR")]
-        MSGNOTIFICATIONSENDB2BERROR = 966,
+        MSGNOTIFICATIONSENDB2BERROR = 898,
         [Description("Msg0565")]
-        Msg0565 = 970,
+        Msg0565 = 899,
         [Description("Not Found Confirmation Forms Print")]
-        NotFoundConfirmationFormsPrint = 974,
+        NotFoundConfirmationFormsPrint = 900,
         [Description("Low Memory Search Document Ret")]
-        LowMemorySearchDocumentRet = 975,
+        LowMemorySearchDocumentRet = 901,
         [Description("Status Send Cancel")]
-        StatusSendCancel = 976,
+        StatusSendCancel = 902,
         [Description("Low Memory Send Error")]
-        LowMemorySendError = 977,
+        LowMemorySendError = 903,
         [Description("Processing Consulting Sefaz")]
-        Processing_ConsultingSefaz = 979,
+        Processing_ConsultingSefaz = 904,
         [Description("Error Message")]
-        ErrorMessage = 980,
+        ErrorMessage = 905,
         [Description("Consult Web Service Error")]
-        ConsultWebServiceError = 981,
+        ConsultWebServiceError = 906,
         [Description("Error Generate Request Doc Search")]
-        ErrorGenerateRequestDocSearch = 982,
+        ErrorGenerateRequestDocSearch = 907,
         [Description("SEFAZ INDISPONIBILIZADA")]
-        SEFAZ_INDISPONIBILIZADA = 983,
-        [Description("Entry To A De Sent")]
-        EntryToADeSent = 984,
-        [Description("Entry To A De Authorized Received")]
-        EntryToADeAuthorizedReceived = 985,
-        [Description("Entry Returned By A De")]
-        EntryReturnedByADe = 986,
-        [Description("A De Audit Single Reject")]
-        ADeAuditSingleReject = 987,
+        SEFAZ_INDISPONIBILIZADA = 908,
+        [Description("Entry To ADe Sent")]
+        EntryToADeSent = 909,
+        [Description("Entry To ADe Authorized Received")]
+        EntryToADeAuthorizedReceived = 910,
+        [Description("Entry Returned By ADe")]
+        EntryReturnedByADe = 911,
+        [Description("ADe Audit Single Reject")]
+        ADeAuditSingleReject = 912,
         [Description("Temporarily Unavailable Information")]
-        TemporarilyUnavailableInformation = 988,
+        TemporarilyUnavailableInformation = 913,
         [Description("Generic Message")]
-        GenericMessage = 989,
+        GenericMessage = 914,
         [Description("Event Notification Sent")]
-        EventNotificationSent = 990,
+        EventNotificationSent = 915,
         [Description("Process Document Authorization")]
-        ProcessDocumentAuthorization = 991,
+        ProcessDocumentAuthorization = 916,
         [Description("Process Cancel Processed")]
-        ProcessCancelProcessed = 992,
-        [Description("N Fe Event Received In Dest Events Input Folder Because Changed")]
-        NFeEventReceivedInDestEventsInputFolderBecauseChanged = 993,
-        [Description("N Fe Event Received In Dest Events Input First Time Extension Request")]
-        NFeEventReceivedInDestEventsInputFirstTimeExtensionRequest = 994,
-        [Description("N Fe Event Received In Dest Events Input First Time Extension Cancel Request")]
-        NFeEventReceivedInDestEventsInputFirstTimeExtensionCancelRequest = 995,
-        [Description("N Fe Event Received In Dest Events Input Second Time Extension Request")]
-        NFeEventReceivedInDestEventsInputSecondTimeExtensionRequest = 996,
-        [Description("N Fe Event Received In Dest Events Input Second Time Extension Cancel Request")]
-        NFeEventReceivedInDestEventsInputSecondTimeExtensionCancelRequest = 997,
-        [Description("N Fe Event Received In Dest Events Input N Fe Averbation For Export")]
-        NFeEventReceivedInDestEventsInputNFeAverbationForExport = 998,
-        [Description("N Fe Event Received In Dest Events Input Operation Confirm")]
-        NFeEventReceivedInDestEventsInputOperationConfirm = 999,
-        [Description("N Fe Event Received In Dest Events Input Knowledge")]
-        NFeEventReceivedInDestEventsInputKnowledge = 1000,
-        [Description("N Fe Event Received In Dest Events Input Not Realized")]
-        NFeEventReceivedInDestEventsInputNotRealized = 1001,
-        [Description("N Fe Event Received In Dest Events Input Unknown")]
-        NFeEventReceivedInDestEventsInputUnknown = 1002,
-        [Description("N Fe Processed Event")]
-        NFeProcessedEvent = 1003,
+        ProcessCancelProcessed = 917,
+        [Description("NFe Event Received In Dest Events Input Folder Because Changed")]
+        NFeEventReceivedInDestEventsInputFolderBecauseChanged = 918,
+        [Description("NFe Event Received In Dest Events Input First Time Extension Request")]
+        NFeEventReceivedInDestEventsInputFirstTimeExtensionRequest = 919,
+        [Description("NFe Event Received In Dest Events Input First Time Extension Cancel Request")]
+        NFeEventReceivedInDestEventsInputFirstTimeExtensionCancelRequest = 920,
+        [Description("NFe Event Received In Dest Events Input Second Time Extension Request")]
+        NFeEventReceivedInDestEventsInputSecondTimeExtensionRequest = 921,
+        [Description("NFe Event Received In Dest Events Input Second Time Extension Cancel Request")]
+        NFeEventReceivedInDestEventsInputSecondTimeExtensionCancelRequest = 922,
+        [Description("NFe Event Received In Dest Events Input NFe Averbation For Export")]
+        NFeEventReceivedInDestEventsInputNFeAverbationForExport = 923,
+        [Description("NFe Event Received In Dest Events Input Operation Confirm")]
+        NFeEventReceivedInDestEventsInputOperationConfirm = 924,
+        [Description("NFe Event Received In Dest Events Input Knowledge")]
+        NFeEventReceivedInDestEventsInputKnowledge = 925,
+        [Description("NFe Event Received In Dest Events Input Not Realized")]
+        NFeEventReceivedInDestEventsInputNotRealized = 926,
+        [Description("NFe Event Received In Dest Events Input Unknown")]
+        NFeEventReceivedInDestEventsInputUnknown = 927,
+        [Description("NFe Processed Event")]
+        NFeProcessedEvent = 928,
         [Description("N345 NAO IMPRIMIR DOCUMENTO ENTRADA")]
-        N345_NAO_IMPRIMIR_DOCUMENTO_ENTRADA = 1034,
+        N345_NAO_IMPRIMIR_DOCUMENTO_ENTRADA = 929,
         [Description("N0015 IMPRESSO EM TRANSMISSAO EPEC")]
-        N0015_IMPRESSO_EM_TRANSMISSAO_EPEC = 1035,
+        N0015_IMPRESSO_EM_TRANSMISSAO_EPEC = 930,
         [Description("Processo Nao Finalizado falta licenca Por favor entre em contato na contingencia da Jalva Tec")]
-        Processo_Nao_Finalizado_falta_licenca_Por_favor_entre_em_contato_na_contingencia_da_JalvaTec = 1036,
+        Processo_Nao_Finalizado_falta_licenca_Por_favor_entre_em_contato_na_contingencia_da_JalvaTec = 931,
         [Description("Processo rejeitado pela regra de certificado expirado")]
-        Processo_rejeitado_pela_regra_de_certificado_expirado = 1037,
+        Processo_rejeitado_pela_regra_de_certificado_expirado = 932,
         [Description("ERP INTEGRATION CONFIRMATION OK")]
-        ERP_INTEGRATION_CONFIRMATION_OK = 1038,
+        ERP_INTEGRATION_CONFIRMATION_OK = 933,
         [Description("ERP INTEGRATION CONFIRMATION CANCELED")]
-        ERP_INTEGRATION_CONFIRMATION_CANCELED = 1039,
+        ERP_INTEGRATION_CONFIRMATION_CANCELED = 934,
         [Description("ERP INTEGRATION IGNORE SEFAZ")]
-        ERP_INTEGRATION_IGNORE_SEFAZ = 1040,
+        ERP_INTEGRATION_IGNORE_SEFAZ = 935,
         [Description("ERP INTEGRATION CONFIRMATION PROCESS EXECUTION CREATED")]
-        ERP_INTEGRATION_CONFIRMATION_PROCESS_EXECUTION_CREATED = 1041,
+        ERP_INTEGRATION_CONFIRMATION_PROCESS_EXECUTION_CREATED = 936,
         [Description("Imported Document")]
-        ImportedDocument = 1042,
+        ImportedDocument = 937,
         [Description("MSG PROCESSO NAO INSERIDO")]
-        MSG_PROCESSO_NAO_INSERIDO = 1043,
+        MSG_PROCESSO_NAO_INSERIDO = 938,
         [Description("MSG DOCUMENTO RECEBIDO COM SUCESSO")]
-        MSG_DOCUMENTO_RECEBIDO_COM_SUCESSO = 1044,
+        MSG_DOCUMENTO_RECEBIDO_COM_SUCESSO = 939,
         [Description("MSG RECEBIDO DOCUMENTOS")]
-        MSG_RECEBIDO_DOCUMENTOS = 1045,
-        [Description("Error Generating Proc C Te OS")]
-        ErrorGeneratingProcCTeOS = 1046,
+        MSG_RECEBIDO_DOCUMENTOS = 940,
+        [Description("Error Generating Proc CTe OS")]
+        ErrorGeneratingProcCTeOS = 941,
         [Description("Failed To Initialize Doc Search")]
-        FailedToInitializeDocSearch = 1047,
+        FailedToInitializeDocSearch = 942,
         [Description("Documento Cancelado SEFAZ")]
-        DocumentoCanceladoSEFAZ = 1048,
+        DocumentoCanceladoSEFAZ = 943,
         [Description("Importacao Consulta Automatica Sefaz")]
-        ImportacaoConsultaAutomaticaSefaz = 1049,
+        ImportacaoConsultaAutomaticaSefaz = 944,
         [Description("Processing Event Confirm Op")]
-        ProcessingEventConfirmOp = 1056,
+        ProcessingEventConfirmOp = 945,
         [Description("Processing Event Op Knowledge")]
-        ProcessingEventOpKnowledge = 1057,
+        ProcessingEventOpKnowledge = 946,
         [Description("Processing Event Op Unknown")]
-        ProcessingEventOpUnknown = 1058,
+        ProcessingEventOpUnknown = 947,
         [Description("Processing Event Op Not Completed")]
-        ProcessingEventOpNotCompleted = 1059,
+        ProcessingEventOpNotCompleted = 948,
         [Description("Processing Event Op Unknown Recipient")]
-        ProcessingEventOpUnknownRecipient = 1060,
+        ProcessingEventOpUnknownRecipient = 949,
         [Description("Processing Event")]
-        ProcessingEvent = 1061,
+        ProcessingEvent = 950,
         [Description("Event Xml Size Exceeds Value")]
-        EventXmlSizeExceedsValue = 1062,
+        EventXmlSizeExceedsValue = 951,
         [Description("Event Classified")]
-        EventClassified = 1063,
+        EventClassified = 952,
         [Description("Sign Document Time Out")]
-        SignDocumentTimeOut = 1064,
-        [Description("MD Fe Web Service Report Registered Rejection Event")]
-        MDFeWebServiceReportRegisteredRejectionEvent = 1065,
+        SignDocumentTimeOut = 953,
+        [Description("MDFe Web Service Report Registered Rejection Event")]
+        MDFeWebServiceReportRegisteredRejectionEvent = 954,
         [Description("Lot Answer")]
-        LotAnswer = 1066,
+        LotAnswer = 955,
         [Description("XML Transmitted For Central Ambient")]
-        XMLTransmittedForCentralAmbient = 1067,
+        XMLTransmittedForCentralAmbient = 956,
         [Description("ERP Rejection")]
-        ERPRejection = 1068,
-        [Description("D Fe Consult Limit Reached")]
-        DFeConsultLimitReached = 1069,
+        ERPRejection = 957,
+        [Description("DFe Consult Limit Reached")]
+        DFeConsultLimitReached = 958,
         [Description("Note Formatted By ENTRY Formula Handler")]
-        NoteFormattedBy_ENTRY_FormulaHandler = 1070,
+        NoteFormattedBy_ENTRY_FormulaHandler = 959,
         [Description("Object Layout Not Found")]
-        ObjectLayoutNotFound = 1071,
+        ObjectLayoutNotFound = 960,
         [Description("Process Error Send Formulary Server")]
-        ProcessErrorSendFormularyServer = 1072,
+        ProcessErrorSendFormularyServer = 961,
         [Description("Entry Document Sent")]
-        EntryDocumentSent = 1073,
+        EntryDocumentSent = 962,
         [Description("Print Completed")]
-        PrintCompleted = 1074,
+        PrintCompleted = 963,
         [Description("DCS Attempting Connection")]
-        DCS_AttemptingConnection = 1075,
+        DCS_AttemptingConnection = 964,
         [Description("Forms Server Unavailable")]
-        FormsServerUnavailable = 1076,
+        FormsServerUnavailable = 965,
         [Description("Document Not Sent")]
-        DocumentNotSent = 1077,
+        DocumentNotSent = 966,
         [Description("Central Log Alert Process Event Execution Error")]
-        CentralLog_AlertProcessEventExecutionError = 1078,
+        CentralLog_AlertProcessEventExecutionError = 967,
         [Description("Processing Batch")]
-        ProcessingBatch = 1079,
-        [Description("Error Sending C Te")]
-        ErrorSendingCTe = 1080,
+        ProcessingBatch = 968,
+        [Description("Error Sending CTe")]
+        ErrorSendingCTe = 969,
         [Description("Message Failed Send Status")]
-        MessageFailedSendStatus = 1081,
+        MessageFailedSendStatus = 970,
         [Description("Message Web Service Communication Error")]
-        MessageWebServiceCommunicationError = 1082,
-        [Description("Geracao Cold Integracao N Fe")]
-        GeracaoColdIntegracaoNFe = 1083,
+        MessageWebServiceCommunicationError = 971,
+        [Description("Geracao Cold Integracao NFe")]
+        GeracaoColdIntegracaoNFe = 972,
         [Description("INUTILIZACAO DOCUMENTO EXISTE MENSAGEM PROCESSADA")]
-        INUTILIZACAO_DOCUMENTO_EXISTE_MENSAGEM_PROCESSADA = 1084,
+        INUTILIZACAO_DOCUMENTO_EXISTE_MENSAGEM_PROCESSADA = 973,
         [Description("INTERN COLD STATUS NAO DETERMINADO")]
-        INTERN_COLD_STATUS_NAO_DETERMINADO = 1085,
+        INTERN_COLD_STATUS_NAO_DETERMINADO = 974,
         [Description("EXP Conversao Certificado Vencido")]
-        EXP_Conversao_Certificado_Vencido = 1086,
+        EXP_Conversao_Certificado_Vencido = 975,
         [Description("E0121")]
-        E0121 = 1087,
+        E0121 = 976,
         [Description("Data Envio Usada Na Busca Converted Document")]
-        DataEnvioUsadaNaBusca_ConvertedDocument = 1088,
+        DataEnvioUsadaNaBusca_ConvertedDocument = 977,
         [Description("Converted Document Problem Filter Process")]
-        ConvertedDocument_ProblemFilterProcess = 1089,
+        ConvertedDocument_ProblemFilterProcess = 978,
         [Description("Request Validate UF Send")]
-        RequestValidateUFSend = 1090,
+        RequestValidateUFSend = 979,
         [Description("Status Billet Wrong Operation")]
-        StatusBilletWrongOperation = 1091,
+        StatusBilletWrongOperation = 980,
         [Description("DOCUMENTO ANTERIOR COM STATUS PENDENTE DE RETORNO")]
-        DOCUMENTO_ANTERIOR_COM_STATUS_PENDENTE_DE_RETORNO = 1092,
+        DOCUMENTO_ANTERIOR_COM_STATUS_PENDENTE_DE_RETORNO = 981,
         [Description("Couldnt Get Parser")]
-        CouldntGetParser = 1093,
+        CouldntGetParser = 982,
         [Description("TAG Finalizacao Nao Encontrada")]
-        TAGFinalizacaoNaoEncontrada = 1094,
+        TAGFinalizacaoNaoEncontrada = 983,
         [Description("Nfe Job Cnpj Not Registered")]
-        NfeJobCnpjNotRegistered = 1095,
+        NfeJobCnpjNotRegistered = 984,
         [Description("Process Ignore By Series Reserved For Contingency")]
-        ProcessIgnoreBySeriesReservedForContingency = 1096,
+        ProcessIgnoreBySeriesReservedForContingency = 985,
         [Description("Event Type Not Allowed")]
-        EventTypeNotAllowed = 1097,
+        EventTypeNotAllowed = 986,
         [Description("CHECK FILE CONTENT ERROR INVALID CTEKEY")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_CTEKEY = 1098,
+        CHECK_FILE_CONTENT_ERROR_INVALID_CTEKEY = 987,
         [Description("CHECK FILE CONTENT ERROR INVALID MDFEKEY")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_MDFEKEY = 1099,
+        CHECK_FILE_CONTENT_ERROR_INVALID_MDFEKEY = 988,
         [Description("CHECK FILE CONTENT ERROR INVALID EVENT ID")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_EVENT_ID = 1100,
+        CHECK_FILE_CONTENT_ERROR_INVALID_EVENT_ID = 989,
         [Description("CHECK FILE CONTENT ERROR")]
-        CHECK_FILE_CONTENT_ERROR = 1101,
+        CHECK_FILE_CONTENT_ERROR = 990,
         [Description("CHECK FILE CONTENT ERROR BAD FORM XML")]
-        CHECK_FILE_CONTENT_ERROR_BAD_FORM_XML = 1102,
+        CHECK_FILE_CONTENT_ERROR_BAD_FORM_XML = 991,
         [Description("CHECK FILE CONTENT ERROR INVALID TPEMIS")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_TPEMIS = 1103,
+        CHECK_FILE_CONTENT_ERROR_INVALID_TPEMIS = 992,
         [Description("CHECK FILE CONTENT ERROR DUPLICATED")]
-        CHECK_FILE_CONTENT_ERROR_DUPLICATED = 1104,
+        CHECK_FILE_CONTENT_ERROR_DUPLICATED = 993,
         [Description("CHECK FILE CONTENT ERROR INVALID NFEKEY")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_NFEKEY = 1105,
+        CHECK_FILE_CONTENT_ERROR_INVALID_NFEKEY = 994,
         [Description("Transfer Document Dont Integrate")]
-        TransferDocumentDontIntegrate = 1115,
+        TransferDocumentDontIntegrate = 995,
         [Description("Update Kind Job Manual")]
-        UpdateKindJobManual = 1116,
+        UpdateKindJobManual = 996,
         [Description("Document Confirmated")]
-        DocumentConfirmated = 1117,
-        [Description("D Fe With Problems Received")]
-        DFeWithProblemsReceived = 1118,
+        DocumentConfirmated = 997,
+        [Description("DFe With Problems Received")]
+        DFeWithProblemsReceived = 998,
         [Description("CTEAUTHCENTRALIZED423 002 Document Authorized")]
-        CTEAUTHCENTRALIZED423_002_DocumentAuthorized = 1119,
-        [Description("CTEAUTHCENTRALIZED443 001 Authorized Proc C Te Taker")]
-        CTEAUTHCENTRALIZED443_001_AuthorizedProcCTeTaker = 1120,
+        CTEAUTHCENTRALIZED423_002_DocumentAuthorized = 999,
+        [Description("CTEAUTHCENTRALIZED443 001 Authorized Proc CTe Taker")]
+        CTEAUTHCENTRALIZED443_001_AuthorizedProcCTeTaker = 1000,
         [Description("CTEAUTHCENTRALIZED419 003 Forbidden Document")]
-        CTEAUTHCENTRALIZED419_003_ForbiddenDocument = 1121,
+        CTEAUTHCENTRALIZED419_003_ForbiddenDocument = 1001,
         [Description("CTE352 001 Transfer Document Dont Insert In Cold")]
-        CTE352_001_TransferDocumentDontInsertInCold = 1122,
+        CTE352_001_TransferDocumentDontInsertInCold = 1002,
         [Description("CTE353 001 Transfer Document Dont Integrate")]
-        CTE353_001_TransferDocumentDontIntegrate = 1123,
+        CTE353_001_TransferDocumentDontIntegrate = 1003,
         [Description("Transfer Document Dont Integrate In ERP Integration")]
-        TransferDocumentDontIntegrateInERPIntegration = 1124,
+        TransferDocumentDontIntegrateInERPIntegration = 1004,
         [Description("Asking Waiting Confirmation")]
-        AskingWaitingConfirmation = 1125,
+        AskingWaitingConfirmation = 1005,
         [Description("Authorized Translate To Entry Proc")]
-        AuthorizedTranslateToEntryProc = 1126,
+        AuthorizedTranslateToEntryProc = 1006,
         [Description("Forbidden")]
-        Forbidden = 1127,
+        Forbidden = 1007,
         [Description("ERP Rejected Rule24")]
-        ERP_RejectedRule24 = 1128,
+        ERP_RejectedRule24 = 1008,
         [Description("SEFAZ Consult Manual Status Consult")]
-        SEFAZConsult_ManualStatusConsult = 1129,
+        SEFAZConsult_ManualStatusConsult = 1009,
         [Description("ERP Rejected Rule196")]
-        ERP_RejectedRule196 = 1130,
+        ERP_RejectedRule196 = 1010,
         [Description("ERP Rejected Rule195")]
-        ERP_RejectedRule195 = 1131,
+        ERP_RejectedRule195 = 1011,
         [Description("Entry Processed")]
-        Entry_Processed = 1136,
+        Entry_Processed = 1012,
         [Description("EFOR0188")]
-        EFOR0188 = 1175,
+        EFOR0188 = 1013,
         [Description("EFOR0186")]
-        EFOR0186 = 1176,
+        EFOR0186 = 1014,
         [Description("EFOR0184")]
-        EFOR0184 = 1177,
+        EFOR0184 = 1015,
         [Description("EFOR0180")]
-        EFOR0180 = 1178,
+        EFOR0180 = 1016,
         [Description("EFOR0258")]
-        EFOR0258 = 1179,
+        EFOR0258 = 1017,
         [Description("EFOR0201")]
-        EFOR0201 = 1180,
+        EFOR0201 = 1018,
         [Description("EFOR0239")]
-        EFOR0239 = 1181,
+        EFOR0239 = 1019,
         [Description("EFOR0246")]
-        EFOR0246 = 1182,
+        EFOR0246 = 1020,
         [Description("EFOR0291")]
-        EFOR0291 = 1183,
+        EFOR0291 = 1021,
         [Description("EFOR0241")]
-        EFOR0241 = 1184,
+        EFOR0241 = 1022,
         [Description("EFOR0299")]
-        EFOR0299 = 1185,
+        EFOR0299 = 1023,
         [Description("EFOR0339")]
-        EFOR0339 = 1186,
+        EFOR0339 = 1024,
         [Description("EFOR0142")]
-        EFOR0142 = 1187,
+        EFOR0142 = 1025,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE EPEC EVENT")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EPEC_EVENT = 1188,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EPEC_EVENT = 1026,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE EVENT")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EVENT = 1189,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EVENT = 1027,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE PROC")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PROC = 1190,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PROC = 1028,
         [Description("FAILER WHILE INTEGRATING OPERATION ADE REJECTION")]
-        FAILER_WHILE_INTEGRATING_OPERATION_ADE_REJECTION = 1191,
+        FAILER_WHILE_INTEGRATING_OPERATION_ADE_REJECTION = 1029,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE SEARCH")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_SEARCH = 1192,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_SEARCH = 1030,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE REJECT")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_REJECT = 1193,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_REJECT = 1031,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE LICENSE")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_LICENSE = 1194,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_LICENSE = 1032,
         [Description("IMPOSSIBLE WRITE BOL DATA TO BASE")]
-        IMPOSSIBLE_WRITE_BOL_DATA_TO_BASE = 1195,
+        IMPOSSIBLE_WRITE_BOL_DATA_TO_BASE = 1033,
         [Description("FAILURE WHILE INTEGRATING PROCESS")]
-        FAILURE_WHILE_INTEGRATING_PROCESS = 1196,
+        FAILURE_WHILE_INTEGRATING_PROCESS = 1034,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE PRINT")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PRINT = 1197,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PRINT = 1035,
         [Description("IMPOSSIBLE TO INSERT DATA FROM ABORTED PROCESS")]
-        IMPOSSIBLE_TO_INSERT_DATA_FROM_ABORTED_PROCESS = 1198,
+        IMPOSSIBLE_TO_INSERT_DATA_FROM_ABORTED_PROCESS = 1036,
         [Description("FAILURE WHILE INTEGRATING SUBSTITUTION PROCESS")]
-        FAILURE_WHILE_INTEGRATING_SUBSTITUTION_PROCESS = 1199,
+        FAILURE_WHILE_INTEGRATING_SUBSTITUTION_PROCESS = 1037,
         [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE NULLIFY")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_NULLIFY = 1200,
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_NULLIFY = 1038,
         [Description("Retorno ajuste")]
-        retorno_ajuste = 1201,
+        retorno_ajuste = 1039,
         [Description("Documento nao encontrado na sefaz")]
-        documento_nao_encontrado_na_sefaz = 1202,
+        documento_nao_encontrado_na_sefaz = 1040,
         [Description("Impressao bloqueada")]
-        impressao_bloqueada = 1203,
+        impressao_bloqueada = 1041,
         [Description("Documento atualizado pelo ajuste")]
-        documento_atualizado_pelo_ajuste = 1204,
-        [Description("MD Fe Sending Cancel Event Lote")]
-        MDFeSendingCancelEventLote = 1205,
-        [Description("Process MD Fe Events")]
-        ProcessMDFeEvents = 1206,
+        documento_atualizado_pelo_ajuste = 1042,
+        [Description("MDFe Sending Cancel Event Lote")]
+        MDFeSendingCancelEventLote = 1043,
+        [Description("Process MDFe Events")]
+        ProcessMDFeEvents = 1044,
         [Description("Document Authorized But Not Received")]
-        DocumentAuthorizedButNotReceived = 1207,
+        DocumentAuthorizedButNotReceived = 1045,
         [Description("Canceled Document Expired Time")]
-        CanceledDocumentExpiredTime = 1208,
+        CanceledDocumentExpiredTime = 1046,
         [Description("DOCUMENT LOTE ENVIADO")]
-        DOCUMENT_LOTE_ENVIADO = 1213,
+        DOCUMENT_LOTE_ENVIADO = 1047,
         [Description("EVENTO RETORNO ABORTADO NAO AUTORIZADO")]
-        EVENTO_RETORNO_ABORTADO_NAO_AUTORIZADO = 1214,
-        [Description("MD Fe Event Blocked")]
-        MDFeEventBlocked = 1215,
+        EVENTO_RETORNO_ABORTADO_NAO_AUTORIZADO = 1048,
+        [Description("MDFe Event Blocked")]
+        MDFeEventBlocked = 1049,
         [Description("Save Sefaz Result M00447")]
-        SaveSefazResult_M00447 = 1216,
+        SaveSefazResult_M00447 = 1050,
         [Description("Error Save Sefaz Result M00446")]
-        ErrorSaveSefazResult_M00446 = 1217,
-        [Description("MD Fe Aborted Returnafter Event Attempt")]
-        MDFeAbortedReturnafterEventAttempt = 1218,
+        ErrorSaveSefazResult_M00446 = 1051,
+        [Description("MDFe Aborted Returnafter Event Attempt")]
+        MDFeAbortedReturnafterEventAttempt = 1052,
         [Description("MDFINCLUSÃO DFE")]
-        MDFINCLUSÃO_DFE = 1219,
+        MDFINCLUSÃO_DFE = 1053,
         [Description("Document Already Canceled")]
-        DocumentAlreadyCanceled = 1220,
-        [Description("MD Fe General Event Integration Messages Log")]
-        MDFeGeneralEventIntegrationMessagesLog = 1221,
-        [Description("MD Fe Event Process Generic Failure Rule Send")]
-        MDFeEventProcessGenericFailureRuleSend = 1222,
+        DocumentAlreadyCanceled = 1054,
+        [Description("MDFe General Event Integration Messages Log")]
+        MDFeGeneralEventIntegrationMessagesLog = 1055,
+        [Description("MDFe Event Process Generic Failure Rule Send")]
+        MDFeEventProcessGenericFailureRuleSend = 1056,
         [Description("Event Return Aborted Not Authorized")]
-        Event_ReturnAbortedNotAuthorized = 1225,
-        [Description("MD Fe Transport Payment")]
-        MDFeTransportPayment = 1226,
+        Event_ReturnAbortedNotAuthorized = 1057,
+        [Description("MDFe Transport Payment")]
+        MDFeTransportPayment = 1058,
         [Description("Document Flow Not Allow Event")]
-        DocumentFlowNotAllowEvent = 1227,
+        DocumentFlowNotAllowEvent = 1059,
         [Description("Boleto Linked")]
-        BoletoLinked = 1232,
+        BoletoLinked = 1060,
         [Description("Man CBS Transfer Lot Sent")]
-        ManCBSTransferLotSent = 1233,
+        ManCBSTransferLotSent = 1061,
         [Description("Waiting Digital Signature")]
-        WaitingDigitalSignature = 1234,
-        [Description("Event N Fe Queue")]
-        EventNFeQueue = 1235,
+        WaitingDigitalSignature = 1062,
+        [Description("Event NFe Queue")]
+        EventNFeQueue = 1063,
         [Description("NCE204")]
-        NCE204 = 1236,
+        NCE204 = 1064,
         [Description("Get Status Sefaz Desc")]
-        GetStatusSefazDesc = 1237,
-        [Description("N Fe Canc Checkout")]
-        NFeCancCheckout = 1238,
-        [Description("Sending N Fe Cancel Event")]
-        SendingNFeCancelEvent = 1239,
-        [Description("Cancel N Fe")]
-        CancelNFe = 1240,
+        GetStatusSefazDesc = 1065,
+        [Description("NFe Canc Checkout")]
+        NFeCancCheckout = 1066,
+        [Description("Sending NFe Cancel Event")]
+        SendingNFeCancelEvent = 1067,
+        [Description("Cancel NFe")]
+        CancelNFe = 1068,
         [Description("Event Reschedulled")]
-        EventReschedulled = 1241,
-        [Description("Consult Document N Fe Event")]
-        ConsultDocumentNFeEvent = 1242,
+        EventReschedulled = 1069,
+        [Description("Consult Document NFe Event")]
+        ConsultDocumentNFeEvent = 1070,
         [Description("PED CANCEL DENIED")]
-        PED_CANCEL_DENIED = 1243,
+        PED_CANCEL_DENIED = 1071,
         [Description("No Proc Response Cannot Process")]
-        NoProcResponseCannotProcess = 1244,
+        NoProcResponseCannotProcess = 1072,
         [Description("Cancel Financial Conciliation Event Send")]
-        CancelFinancialConciliationEventSend = 1245,
+        CancelFinancialConciliationEventSend = 1073,
         [Description("Envelope Evento Successfully Created")]
-        EnvelopeEventoSuccessfullyCreated = 1246,
+        EnvelopeEventoSuccessfullyCreated = 1074,
         [Description("E Forms Evento Canc Inscuesso")]
-        eFormsEventoCancInscuesso = 1247,
-        [Description("Checkout N Fe Lot Sent")]
-        CheckoutNFeLotSent = 1248,
+        eFormsEventoCancInscuesso = 1075,
+        [Description("Checkout NFe Lot Sent")]
+        CheckoutNFeLotSent = 1076,
         [Description("Return212")]
-        Return212 = 1249,
-        [Description("SEFAZ Lote Sending Event N Fe Debit Acceptance By Credit Note")]
-        SEFAZLoteSendingEventNFeDebitAcceptanceByCreditNote = 1250,
+        Return212 = 1077,
+        [Description("SEFAZ Lote Sending Event NFe Debit Acceptance By Credit Note")]
+        SEFAZLoteSendingEventNFeDebitAcceptanceByCreditNote = 1078,
         [Description("Dispatching Event")]
-        DispatchingEvent = 1251,
+        DispatchingEvent = 1079,
         [Description("Ignored Event Not Returned By Batch")]
-        IgnoredEventNotReturnedByBatch = 1252,
+        IgnoredEventNotReturnedByBatch = 1080,
         [Description("Event Message Sent X sequential number Y for access key Z")]
-        EventMessageSent_X_sequential_number_Y_for_access_key_Z = 1253,
+        EventMessageSent_X_sequential_number_Y_for_access_key_Z = 1081,
         [Description("NCE304")]
-        NCE304 = 1254,
+        NCE304 = 1082,
         [Description("NCE210")]
-        NCE210 = 1255,
+        NCE210 = 1083,
         [Description("NCE256")]
-        NCE256 = 1256,
+        NCE256 = 1084,
         [Description("NET SND S NFE EVENT 214 Effective Payment Info")]
-        NET_SND_S_NFE_EVENT_214_EffectivePaymentInfo = 1257,
+        NET_SND_S_NFE_EVENT_214_EffectivePaymentInfo = 1085,
         [Description("Business Rule04")]
-        BusinessRule04 = 1258,
+        BusinessRule04 = 1086,
         [Description("SEFAZ LOT NOT RETURNED")]
-        SEFAZ_LOT_NOT_RETURNED = 1259,
+        SEFAZ_LOT_NOT_RETURNED = 1087,
         [Description("SEFAZ SENDING NFE EVENT FINANCIAL CONCILIATION")]
-        SEFAZ_SENDING_NFE_EVENT_FINANCIAL_CONCILIATION = 1260,
+        SEFAZ_SENDING_NFE_EVENT_FINANCIAL_CONCILIATION = 1088,
         [Description("SENDING NFE FUEL CREDIT APPROPRIATION EVENT")]
-        SENDING_NFE_FUEL_CREDIT_APPROPRIATION_EVENT = 1261,
+        SENDING_NFE_FUEL_CREDIT_APPROPRIATION_EVENT = 1089,
         [Description("Event Not In List Of Processors Because Of Missing Return")]
-        Event_NotIn_ListOfProcessors_BecauseOfMissingReturn = 1262,
+        Event_NotIn_ListOfProcessors_BecauseOfMissingReturn = 1090,
         [Description("SENT GENERIC CANCELLATION EVENT")]
-        SENT_GENERIC_CANCELLATION_EVENT = 1263,
+        SENT_GENERIC_CANCELLATION_EVENT = 1091,
         [Description("Sending Receipt Event212")]
-        SendingReceiptEvent212 = 1264,
+        SendingReceiptEvent212 = 1092,
         [Description("Sending20 Event212110")]
-        Sending20Event212110 = 1265,
+        Sending20Event212110 = 1093,
         [Description("Event Not Permitted For Document")]
-        EventNotPermittedForDocument = 1266,
+        EventNotPermittedForDocument = 1094,
         [Description("NET SND S NFE EVENT 216 Import ALCZFM Info")]
-        NET_SND_S_NFE_EVENT_216_ImportALCZFMInfo = 1267,
-        [Description("Out Event Insucess N Fe")]
-        out_EventInsucessNFe = 1268,
+        NET_SND_S_NFE_EVENT_216_ImportALCZFMInfo = 1095,
+        [Description("Out Event Insucess NFe")]
+        out_EventInsucessNFe = 1096,
         [Description("EVENT LOT RETURN ERROR")]
-        EVENT_LOT_RETURN_ERROR = 1269,
+        EVENT_LOT_RETURN_ERROR = 1097,
         [Description("INTERESTED PLAYER SENDING NFE EVENT")]
-        INTERESTED_PLAYER_SENDING_NFE_EVENT = 1270,
+        INTERESTED_PLAYER_SENDING_NFE_EVENT = 1098,
         [Description("SENDING NFE ITEM IMMOBILIZATION EVENT")]
-        SENDING_NFE_ITEM_IMMOBILIZATION_EVENT = 1271,
+        SENDING_NFE_ITEM_IMMOBILIZATION_EVENT = 1099,
         [Description("Nfe No Supply With Advance Payment Event Envelope Successfully Created")]
-        Nfe_NoSupplyWithAdvancePaymentEventEnvelopeSuccessfullyCreated = 1274,
+        Nfe_NoSupplyWithAdvancePaymentEventEnvelopeSuccessfullyCreated = 1100,
         [Description("Event Lot Or Event Not Received Error Info")]
-        EventLotOrEventNotReceivedErrorInfo = 1275,
-        [Description("Sending N Fe Event Operation Confirm Message")]
-        SendingNFeEventOperationConfirmMessage = 1276,
+        EventLotOrEventNotReceivedErrorInfo = 1101,
+        [Description("Sending NFe Event Operation Confirm Message")]
+        SendingNFeEventOperationConfirmMessage = 1102,
         [Description("Live Dxe Authorized")]
-        LiveDxeAuthorized = 1277,
+        LiveDxeAuthorized = 1103,
         [Description("Info Message Not Returned In Lot")]
-        InfoMessageNotReturnedInLot = 1278,
+        InfoMessageNotReturnedInLot = 1104,
         [Description("Info Message Operation Knowledge Seffaz")]
-        InfoMessageOperationKnowledgeSeffaz = 1279,
-        [Description("Retorno N Fe Event Operacao Nao Realizada")]
-        RetornoNFeEventOperacaoNaoRealizada = 1280,
-        [Description("Envio Lote Event N Fe Operacao Desconhecida")]
-        EnvioLoteEventNFeOperacaoDesconhecida = 1282,
+        InfoMessageOperationKnowledgeSeffaz = 1105,
+        [Description("Retorno NFe Event Operacao Nao Realizada")]
+        RetornoNFeEventOperacaoNaoRealizada = 1106,
+        [Description("Envio Lote Event NFe Operacao Desconhecida")]
+        EnvioLoteEventNFeOperacaoDesconhecida = 1107,
         [Description("Event Not Found On Lote")]
-        EventNotFoundOnLote = 1283,
+        EventNotFoundOnLote = 1108,
         [Description("Out Presumed Credit Appropriation Event")]
-        out_PresumedCreditAppropriationEvent = 1285,
+        out_PresumedCreditAppropriationEvent = 1109,
         [Description("Business Message20")]
-        BusinessMessage20 = 1286,
+        BusinessMessage20 = 1110,
         [Description("Extension First Time Request Submitted")]
-        ExtensionFirstTimeRequestSubmitted = 1287,
+        ExtensionFirstTimeRequestSubmitted = 1111,
         [Description("Extension Second Time Request Submitted")]
-        ExtensionSecondTimeRequestSubmitted = 1288,
+        ExtensionSecondTimeRequestSubmitted = 1112,
         [Description("Cancel Of Request Of Extension First Time Request Submitted")]
-        CancelOfRequestOfExtensionFirstTimeRequestSubmitted = 1289,
+        CancelOfRequestOfExtensionFirstTimeRequestSubmitted = 1113,
         [Description("Cancel Of Request Of Extension Second Time Request Submitted")]
-        CancelOfRequestOfExtensionSecondTimeRequestSubmitted = 1290,
+        CancelOfRequestOfExtensionSecondTimeRequestSubmitted = 1114,
         [Description("Event Submitted")]
-        EventSubmitted = 1291,
+        EventSubmitted = 1115,
         [Description("Cannot Send Event")]
-        CannotSendEvent = 1292,
+        CannotSendEvent = 1116,
         [Description("EVENT KEY IS MISSING IN BATCH RETURN")]
-        EVENT_KEY_IS_MISSING_IN_BATCH_RETURN = 1293,
+        EVENT_KEY_IS_MISSING_IN_BATCH_RETURN = 1117,
         [Description("NFE UPDATE ESTIMATED DELIVERY DATE SENDING EVENT")]
-        NFE_UPDATE_ESTIMATED_DELIVERY_DATE_SENDING_EVENT = 1294,
+        NFE_UPDATE_ESTIMATED_DELIVERY_DATE_SENDING_EVENT = 1118,
         [Description("EVENT REJECTED DOCUMENT ON BAD STATUS")]
-        EVENT_REJECTED_DOCUMENT_ON_BAD_STATUS = 1295,
+        EVENT_REJECTED_DOCUMENT_ON_BAD_STATUS = 1119,
         [Description("MSG029 CONSULTANDO NOTA SEFAZ")]
-        MSG029_CONSULTANDO_NOTA_SEFAZ = 1296,
+        MSG029_CONSULTANDO_NOTA_SEFAZ = 1120,
         [Description("MSG446 FALHA COMUNICACAO SEFAZ")]
-        MSG446_FALHA_COMUNICACAO_SEFAZ = 1297,
+        MSG446_FALHA_COMUNICACAO_SEFAZ = 1121,
         [Description("MSG106 FALHA COMUNICACAO SEFAZ")]
-        MSG106_FALHA_COMUNICACAO_SEFAZ = 1298,
+        MSG106_FALHA_COMUNICACAO_SEFAZ = 1122,
         [Description("MSG250 TENTATIVA INCIA ENVIO REQUISICAO DOCSEARCH")]
-        MSG250_TENTATIVA_INCIA_ENVIO_REQUISICAO_DOCSEARCH = 1299,
+        MSG250_TENTATIVA_INCIA_ENVIO_REQUISICAO_DOCSEARCH = 1123,
     }
 }

@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
                 }
                 else
                 {
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.ProcessoDeRetornoAbortado, StatusMessages.Sucesso);
                     // In the forced return path the process status and the MDFe control entry are
                     // left unchanged.
                     automateService.Insert(Cache.OutDocuments.OutCacheManager.Instance.ConnectorInstance.Id, processor.ProcessorData.ProcessDataID, true, automateType, xJust, false);
@@ -199,7 +199,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
 
         private static void AbortAndAutomateMDFeReturnDocument(IProcessor processor, ILog log, IAutomateService automateService, TORRELIOEletronicJobVO job, MDFeProcessorVO sendProcessor)
         {
-            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
+            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.ProcessoDeRetornoAbortado, StatusMessages.Sucesso);
             // Removal from MdfeControlService happens only when no cancellation process is queued.
             if (job.AutomateCanInu)
             {
@@ -265,7 +265,7 @@ namespace JalvaTec.eForms.Services.Business.Abort
                 else
                 {
                     log.Debug($"Inserindo mensagem e status de retorno abortado para o processo {processor.ProcessorData.ProcessID} e logdocid {processor.ProcessorData.LogDocID}.");
-                    MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.NFeReturnAborted, StatusMessages.Sucesso);
+                    MessagesManager.InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, Messages.ProcessoDeRetornoAbortado, StatusMessages.Sucesso);
                     MessagesManager.InsertLogStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ReturnAborted);
                     automateService.Insert(Cache.OutDocuments.OutCacheManager.Instance.ConnectorInstance.Id, processor.ProcessorData.ProcessDataID, true, automateType, xJust, forceEpec);
                 }
@@ -299,13 +299,13 @@ namespace JalvaTec.eForms.Services.Business.Abort
             }
             else
             {
-                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
+                MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.ProcessoDeRetornoAbortado, StatusMessages.Sucesso);
             }
         }
 
         private static void AbortAndAutomateReturnDocument(IProcessor processor, ProcessorEnum processorType, ILog log, IAutomateService automateService, TORRELIOEletronicJobVO job, TorrelioNfeJobVO nfeJob)
         {
-            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.NFeReturnAborted, StatusMessages.Sucesso);
+            MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.ReturnAborted, Messages.ProcessoDeRetornoAbortado, StatusMessages.Sucesso);
             // The values "6", "7" and "8" are the SVC emission types. Here cancellation uses the
             // SVC flag, and a contingency is generated only if FSDA or EPEC is enabled.
             if (processor.ProcessorData.TpEmis.IsIn("6", "7", "8"))
