@@ -1237,677 +1237,677 @@ namespace JalvaTec.eFormsMessages
         /// </summary>
         [Description("Falha")]
         Failed = 564,
-        // Names the service layer logs under; the stored numbers of these messages are not known from the code.
-        [Description("EVENTO RECEBIDO")]
-        EVENTO_RECEBIDO = 565,
-        [Description("Entrada Autorizada")]
-        EntradaAutorizada = 566,
-        [Description("N099")]
-        N099 = 567,
-        [Description("Doc Search Unavailalble")]
-        DocSearchUnavailalble = 568,
-        [Description("Event Already Completed")]
-        EventAlreadyCompleted = 569,
-        [Description("Business Message19")]
-        BusinessMessage19 = 570,
-        [Description("TORRELIO Floating Document Abort")]
-        TORRELIOFloatingDocumentAbort = 571,
-        [Description("Not Send")]
-        NotSend = 572,
-        [Description("Envio Protocolo By ID Doc")]
-        EnvioProtocoloByIDDoc = 573,
-        [Description("Process Failed")]
-        ProcessFailed = 574,
-        [Description("Document Already Sent")]
-        DocumentAlreadySent = 575,
-        [Description("Document Received Again In The System")]
-        DocumentReceivedAgainInTheSystem = 576,
-        [Description("Opportunity Send Event Duplicated EDocs")]
-        OpportunitySendEventDuplicatedEDocs = 577,
-        [Description("E Forms Event Servico004 2")]
-        eFormsEventServico004_2 = 578,
-        [Description("Event Not Processed")]
-        EventNotProcessed = 579,
-        [Description("Event Reset Status")]
-        Event_Reset_Status = 580,
-        [Description("Processing Duplicated Event")]
-        ProcessingDuplicatedEvent = 581,
-        [Description("FSDA Print Blocked")]
-        FSDAPrintBlocked = 582,
-        [Description("Interrupção Temporaria WS Cons Cad Se Ativo")]
-        InterrupçãoTemporariaWSConsCadSeAtivo = 583,
-        [Description("Cold Validation Error")]
-        ColdValidationError = 584,
-        [Description("Cold Error")]
-        ColdError = 585,
-        [Description("Transfer Document Dont Integrate ERP")]
-        TransferDocumentDontIntegrateERP = 586,
-        [Description("Transfer Document Cant Be Integrated")]
-        TransferDocumentCantBeIntegrated = 587,
-        [Description("Document FSDA Print Blocked")]
-        DocumentFSDAPrintBlocked = 588,
-        [Description("Invalid Email")]
-        InvalidEmail = 589,
-        [Description("Has Sent")]
-        HasSent = 590,
-        [Description("Document Received Is Duplicated Third Parties")]
-        DocumentReceivedIsDuplicatedThirdParties = 591,
-        [Description("MSG FALHA NA COMUNICACAO COM O DOCSEARCH")]
-        MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH = 592,
-        [Description("Import Is Not Allowed")]
-        ImportIsNotAllowed = 593,
-        [Description("ERP Error Inserting Document")]
-        ERPErrorInsertingDocument = 594,
-        [Description("ERRO INTERNO")]
-        ERRO_INTERNO = 595,
-        [Description("CHECK FILE CONTENT ERROR INVALID PROCEMI")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_PROCEMI = 596,
-        [Description("New Document Log OK")]
-        NewDocumentLogOK = 597,
-        [Description("CTE165 001 Authorized")]
-        CTE165_001_Authorized = 598,
-        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE = 599,
-        [Description("Lot Event Not Found")]
-        LotEventNotFound = 600,
-        [Description("Xml Not Exist")]
-        XmlNotExist = 601,
-        [Description("In Lot Result Not Present")]
-        in_LotResultNotPresent = 602,
-        [Description("COLD UPDATE RELATED")]
-        COLD_UPDATE_RELATED = 603,
-        [Description("ERRO AO RECEBER RETORNO DA SEFAZ")]
-        ERRO_AO_RECEBER_RETORNO_DA_SEFAZ = 604,
-        [Description("PROCESSO NAO FOI LOCALIZADO NO BANCO DE DADOS")]
-        PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS = 605,
-        [Description("INVALID DOCUMENT XML SCHEMA")]
-        INVALID_DOCUMENT_XML_SCHEMA = 606,
-        [Description("Interrupção Temporaria WS Cons Cad")]
-        InterrupçãoTemporariaWSConsCad = 607,
-        [Description("Cold Ok")]
-        ColdOk = 608,
-        [Description("COLD ANULADA ERROR")]
-        COLD_ANULADA_ERROR = 609,
-        [Description("COLD SUBSTITUIDO ERROR")]
-        COLD_SUBSTITUIDO_ERROR = 610,
-        [Description("COLD UPDATE RELATED ERROR")]
-        COLD_UPDATE_RELATED_ERROR = 611,
-        [Description("Processing Ended")]
-        ProcessingEnded = 612,
-        [Description("EVENTO ADD DESVINCULAR INTEGRACAO")]
-        EVENTO_ADD_DESVINCULAR_INTEGRACAO = 613,
-        [Description("EVENTO ADD INTEGRACAO CANCELAMENTO")]
-        EVENTO_ADD_INTEGRACAO_CANCELAMENTO = 614,
-        [Description("EVENTO VINCULAR FATURA INTEGRACAO")]
-        EVENTO_VINCULAR_FATURA_INTEGRACAO = 615,
-        [Description("EVENTO VINCULAR DUPLICATA INTEGRACAO")]
-        EVENTO_VINCULAR_DUPLICATA_INTEGRACAO = 616,
-        [Description("EVENTO CEAE ADD INTEGRACAO")]
-        EVENTO_CEAE_ADD_INTEGRACAO = 617,
-        [Description("EVENTO CCEAE ADD INTEGRACAO")]
-        EVENTO_CCEAE_ADD_INTEGRACAO = 618,
-        [Description("EVENTO EPPII GANHO ALIQ ADERENTE INTEGRACAO")]
-        EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO = 619,
-        [Description("EVENTO IMPORTACAO NAO EFETIVADO EM ISENCAO INTEGRACAO")]
-        EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO = 620,
-        [Description("EVENTO PERECIMENTO PERDA ROUBO FURTO TRANSP PAG FORN INTEGRACAO")]
-        EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO = 621,
-        [Description("EVENTO FNR PAGAMENTO ANTECIPADO INTEGRACAO")]
-        EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO = 622,
-        [Description("EVENTO CE ADD INTEGRACAO")]
-        EVENTO_CE_ADD_INTEGRACAO = 623,
-        [Description("EVENTO MSPTCI INTEGRACAO")]
-        EVENTO_MSPTCI_INTEGRACAO = 624,
-        [Description("EVENTO MSPTCC INTEGRACAO")]
-        EVENTO_MSPTCC_INTEGRACAO = 625,
-        [Description("EVENTO MFSPTCI INTEGRACAO")]
-        EVENTO_MFSPTCI_INTEGRACAO = 626,
-        [Description("EVENTO MFSPTCC INTEGRACAO")]
-        EVENTO_MFSPTCC_INTEGRACAO = 627,
-        [Description("EVENTO SAPC INTEGRACAO")]
-        EVENTO_SAPC_INTEGRACAO = 628,
-        [Description("EVENTO Vd P INTEGRACAO")]
-        EVENTO_VdP_INTEGRACAO = 629,
-        [Description("Blocked Document In Process")]
-        BlockedDocumentInProcess = 630,
-        [Description("Reprocessing Document")]
-        ReprocessingDocument = 631,
-        [Description("Print Confirmation")]
-        PrintConfirmation = 632,
-        [Description("Print Error")]
-        PrintError = 633,
-        [Description("N139")]
-        N139 = 634,
-        [Description("N140")]
-        N140 = 635,
-        [Description("ERROR IN SCHEMA XML")]
-        ERROR_IN_SCHEMA_XML = 636,
-        [Description("INVALID SERVER RETURN")]
-        INVALID_SERVER_RETURN = 637,
-        [Description("IE Sincronizacao Descricao")]
-        IESincronizacaoDescricao = 638,
-        [Description("OPERATION NOT AUTHORIZED")]
-        OPERATION_NOT_AUTHORIZED = 639,
-        [Description("OC ERROR")]
-        OC_ERROR = 640,
-        [Description("Epec Rejection Connection NFe National Environment")]
-        EpecRejectionConnectionNFeNationalEnvironment = 641,
-        [Description("Re Integration Of Authorized Note")]
-        ReIntegrationOfAuthorizedNote = 642,
-        [Description("Xml Schema Validate")]
-        xmlSchemaValidate = 643,
-        [Description("XML Document With Errors On Schema")]
-        XMLDocumentWithErrorsOnSchema = 644,
-        [Description("M INCONSISTENTDOCUMENT DETAIL")]
-        M_INCONSISTENTDOCUMENT_DETAIL = 645,
-        [Description("MESSAGE ERROR CONNECT SERVER FORMS")]
-        MESSAGE_ERROR_CONNECT_SERVER_FORMS = 646,
-        [Description("Low Memory Attempt")]
-        LowMemoryAttempt = 647,
-        [Description("Sending")]
-        Sending = 648,
-        [Description("CONSULTANDO FISCO")]
-        CONSULTANDO_FISCO = 649,
-        [Description("CONSULTANDO FISCO SERVIDOR OFF")]
-        CONSULTANDO_FISCO_SERVIDOR_OFF = 650,
-        [Description("CONSULTANDO FISCO ERRO")]
-        CONSULTANDO_FISCO_ERRO = 651,
-        [Description("Auditor NFe Validation Result With Issues")]
-        AuditorNFeValidationResultWithIssues = 652,
-        [Description("Not Forward")]
-        NotForward = 653,
-        [Description("Event Notification Not Sent")]
-        EventNotificationNotSent = 654,
-        [Description("Missing Certificate")]
-        MissingCertificate = 655,
-        [Description("MDFe Web Service Report Error")]
-        MDFeWebServiceReportError = 656,
-        [Description("NFe Schema Error")]
-        NFeSchemaError = 657,
-        [Description("Entry Document Colded With Success")]
-        EntryDocumentColdedWithSuccess = 658,
-        [Description("Forms Config Server Sent")]
-        FormsConfigServerSent = 659,
-        [Description("Document Set On Hold")]
-        DocumentSetOnHold = 660,
-        [Description("Pending Event Already Received")]
-        PendingEventAlreadyReceived = 661,
-        [Description("Event Already Received")]
-        EventAlreadyReceived = 662,
-        [Description("Event Already Processed")]
-        EventAlreadyProcessed = 663,
-        [Description("Request Import Event")]
-        RequestImportEvent = 664,
-        [Description("CHECK FILE CONTENT ERROR MODAL FORM NOT CADASTRED")]
-        CHECK_FILE_CONTENT_ERROR_MODAL_FORM_NOT_CADASTRED = 665,
-        [Description("CHECK FILE CONTENT ERROR INVALID MDFE EVENT ID")]
-        CHECK_FILE_CONTENT_ERROR_INVALID_MDFE_EVENT_ID = 666,
-        [Description("Transfer Document Dont Insert In Cold")]
-        TransferDocumentDontInsertInCold = 667,
-        [Description("New Document Cancel Log OK")]
-        NewDocumentCancelLogOK = 668,
-        [Description("CTEAUTHCENTRALIZED167 001 Authorized Canceled")]
-        CTEAUTHCENTRALIZED167_001_AuthorizedCanceled = 669,
-        [Description("Cancelled")]
-        Cancelled = 670,
-        [Description("EFOR0099")]
-        EFOR0099 = 671,
-        [Description("EFOR0182")]
-        EFOR0182 = 672,
-        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE CANC")]
-        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC = 673,
-        [Description("Attachment MDF Authorization")]
-        AttachmentMDFAuthorization = 674,
-        [Description("MDFe Canceled Event Already Received")]
-        MDFeCanceledEventAlreadyReceived = 675,
-        [Description("MDFE CLOSURE EVENT REJECTED DUPLICATED")]
-        MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED = 676,
-        [Description("EVENTO NAO RETORNADO")]
-        EVENTO_NAO_RETORNADO = 677,
-        [Description("MDFe Event Resent")]
-        MDFeEventResent = 678,
-        [Description("MDFe Event Not Sent")]
-        MDFeEventNotSent = 679,
-        [Description("Event Already Sent")]
-        EventAlreadySent = 680,
-        [Description("MDFe Event Processor Treat Duplicity")]
-        MDFeEventProcessorTreatDuplicity = 681,
-        [Description("Event Job Return Error")]
-        Event_JobReturnError = 682,
-        [Description("NFe Event SEFAZ Created From ERP M00179")]
-        NFeEventSEFAZCreatedFromERP_M00179 = 683,
-        [Description("Keep Print")]
-        KeepPrint = 684,
-        [Description("Event NFe Lot Reject")]
-        EventNFeLotReject = 685,
-        [Description("NCE203")]
-        NCE203 = 686,
-        [Description("Event Not Returned")]
-        EventNotReturned = 687,
-        [Description("PED CANC RESENT")]
-        PED_CANC_RESENT = 688,
-        [Description("Already Received Using Other UF")]
-        AlreadyReceivedUsingOtherUF = 689,
-        [Description("E Forms Retorno Lote Canc Insucesso Vazio")]
-        eFormsRetornoLoteCancInsucessoVazio = 690,
-        [Description("Event Ret Was Not Found In Sefaz")]
-        EventRetWasNotFoundInSefaz = 691,
-        [Description("NCE212")]
-        NCE212 = 692,
-        [Description("Permmision Denied To Send Document")]
-        PermmisionDeniedToSendDocument = 693,
-        [Description("SERV CHAVENAORETORNO")]
-        SERV_CHAVENAORETORNO = 694,
-        [Description("Business Rule03")]
-        BusinessRule03 = 695,
-        [Description("SEFAZ EVENT RESENT BY ERP")]
-        SEFAZ_EVENT_RESENT_BY_ERP = 696,
-        [Description("Sending NFe Result Event event Id Attribute NULL")]
-        Sending_NFe_Result_Event_eventIdAttribute_NULL = 697,
-        [Description("JALVATEC 695")]
-        JALVATEC_695 = 698,
-        [Description("Event Not Permitted")]
-        Event_Not_Permitted = 699,
-        [Description("NFE SEFAZ NOT RETURNED EVENT")]
-        NFE_SEFAZ_NOT_RETURNED_EVENT = 700,
-        [Description("RESENT DOCUMENT")]
-        RESENT_DOCUMENT = 701,
-        [Description("Out Event Received Success")]
-        out_EventReceivedSuccess = 702,
-        [Description("Event Not Permitted By Sefaz")]
-        EventNotPermittedBySefaz = 703,
-        [Description("Aut Dfe")]
-        AutDfe = 704,
-        [Description("Evento Ja Cadastrado")]
-        EventoJaCadastrado = 705,
-        [Description("Event Not Returned In Lot")]
-        EventNotReturnedInLot = 706,
-        [Description("Events In Queue")]
-        EventsInQueue = 707,
-        [Description("RESENT EVENT SEND")]
-        RESENT_EVENT_SEND = 708,
-        [Description("Authorized")]
-        Authorized = 709,
-        [Description("Denied")]
-        Denied = 710,
-        [Description("Layout No Registered")]
-        LayoutNoRegistered = 711,
-        [Description("Document Into Cold")]
-        DocumentIntoCold = 712,
-        [Description("CANCELED DOCUMENT ARCHIVED")]
-        CANCELED_DOCUMENT_ARCHIVED = 713,
-        [Description("Document Colded")]
-        DocumentColded = 714,
-        [Description("COLOCANDO DOCUMENTO NA FILA DE ENVIO")]
-        COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO = 715,
-        [Description("ERRO AO ENVIAR DOCUMENTO PARA SEFAZ")]
-        ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ = 716,
-        [Description("TEMPO LIMITE DE CONSULTA EXCEDIDO")]
-        TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO = 717,
-        [Description("CONSULTANDO DOCUMENTO EM SEFAZ APOS DENEGACAO")]
-        CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO = 718,
-        [Description("ERRO CONSULTAR DOCUMENTO DUP CENTRAL")]
-        ERRO_CONSULTAR_DOCUMENTO_DUP_CENTRAL = 719,
-        [Description("NAO FOI POSSIVEL VERIFICAR SE O PROCESSO EH AUTORIZADO")]
-        NAO_FOI_POSSIVEL_VERIFICAR_SE_O_PROCESSO_EH_AUTORIZADO = 720,
-        [Description("DOCUMENTO COM IMPRESSAO BLOQUEADA PELO ERP")]
-        DOCUMENTO_COM_IMPRESSAO_BLOQUEADA_PELO_ERP = 721,
-        [Description("ENVIANDO DOCUMENTO PARA SEFAZ")]
-        ENVIANDO_DOCUMENTO_PARA_SEFAZ = 722,
-        [Description("ENVIANDO DOCUMENTO PARA UNIDADE DE ANALISE")]
-        ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE = 723,
-        [Description("MDFE CENTRAL AMBIENT START PROCESSING")]
-        MDFE_CENTRAL_AMBIENT_START_PROCESSING = 724,
-        [Description("EVENT WAITING")]
-        EVENT_WAITING = 725,
-        [Description("MDFE START PROCESSING")]
-        MDFE_START_PROCESSING = 726,
-        [Description("EVENT IS WAITING IN FILTER")]
-        EVENT_IS_WAITING_IN_FILTER = 727,
-        [Description("WAITING FINISH EVENT ON PROCESSING")]
-        WAITING_FINISH_EVENT_ON_PROCESSING = 728,
-        [Description("Consulta Divergente Retornada")]
-        ConsultaDivergenteRetornada = 729,
-        [Description("Consulta Protocolo Sincrono Ativo Retornou Conexão Fechada")]
-        ConsultaProtocoloSincronoAtivoRetornouConexãoFechada = 730,
-        [Description("Consulta Protocolo Retornou Conexão Fechada")]
-        ConsultaProtocoloRetornouConexãoFechada = 731,
-        [Description("Print Blocked By ERP")]
-        PrintBlockedByERP = 732,
-        [Description("Tentativas Pendencia EPEC Esgotadas")]
-        TentativasPendenciaEPECEsgotadas = 733,
-        [Description("Iniciando Envio Lote")]
-        IniciandoEnvioLote = 734,
-        [Description("Envio Sincrono")]
-        EnvioSincrono = 735,
-        [Description("Envio Assincrono")]
-        EnvioAssincrono = 736,
-        [Description("Pendencias")]
-        Pendencias = 737,
-        [Description("Certificado Nao Encontrado")]
-        CertificadoNaoEncontrado = 738,
-        [Description("Encontrado XML Retorno Recebido")]
-        EncontradoXMLRetornoRecebido = 739,
-        [Description("Encontrado XML Retorno Recebido Assincrono")]
-        EncontradoXMLRetornoRecebidoAssincrono = 740,
-        [Description("Falha Schema")]
-        FalhaSchema = 741,
-        [Description("Documento Denegado Sem Protocolo")]
-        DocumentoDenegadoSemProtocolo = 742,
-        [Description("BE044")]
-        BE044 = 743,
-        [Description("BE049")]
-        BE049 = 744,
-        [Description("BE071")]
-        BE071 = 745,
-        [Description("BE114")]
-        BE114 = 746,
-        [Description("BE045")]
-        BE045 = 747,
-        [Description("Validation Error Cancellation Cold Insertions")]
-        ValidationErrorCancellationColdInsertions = 748,
-        [Description("Insert Successful Cancellation Cold Insertions")]
-        InsertSuccessfulCancellationColdInsertions = 749,
-        [Description("Error Insert Cancellation In Cold Recovery Processor")]
-        ErrorInsertCancellationInColdRecoveryProcessor = 750,
-        [Description("Send Cold Ok")]
-        SendColdOk = 751,
-        [Description("Cold Layout Error")]
-        ColdLayoutError = 752,
-        [Description("COLD ANULADA")]
-        COLD_ANULADA = 753,
-        [Description("COLD SUBSTITUIDO")]
-        COLD_SUBSTITUIDO = 754,
-        [Description("Print Authorize Successful")]
-        PrintAuthorizeSuccessful = 755,
-        [Description("Print Authorize Error")]
-        PrintAuthorizeError = 756,
-        [Description("Recovery Process Dest Error")]
-        RecoveryProcessDestError = 757,
-        [Description("Open Channel Error")]
-        OpenChannelError = 758,
-        [Description("Open Channel Successful")]
-        OpenChannelSuccessful = 759,
-        [Description("ERP EVENT WITH ERROR")]
-        ERP_EVENT_WITH_ERROR = 760,
-        [Description("EVENT BEING INTEGRATED")]
-        EVENT_BEING_INTEGRATED = 761,
-        [Description("Mdfe Entry Fetchdata")]
-        mdfeEntryFetchdata = 762,
-        [Description("Busy Web Service")]
-        BusyWebService = 763,
-        [Description("Events Not Found In Sefaz")]
-        EventsNotFoundInSefaz = 764,
-        [Description("Events Not Authorized")]
-        EventsNotAuthorized = 765,
-        [Description("Evento Importado")]
-        eventoImportado = 766,
-        [Description("Evento CTe Desacordo Autorizado")]
-        EventoCTeDesacordoAutorizado = 767,
-        [Description("Evento CTe Cancelado Autorizado")]
-        EventoCTeCanceladoAutorizado = 768,
-        [Description("Evento Registro Multimodal Autorizado")]
-        eventoRegistroMultimodalAutorizado = 769,
-        [Description("Evento Entrega Autorizado")]
-        eventoEntregaAutorizado = 770,
-        [Description("Evento Nota Tecnica Autorizado")]
-        eventoNotaTecnicaAutorizado = 771,
-        [Description("Evento GVT Autorizado")]
-        eventoGVTAutorizado = 772,
-        [Description("Evento MDFe Autorizado")]
-        eventoMDFeAutorizado = 773,
-        [Description("Evento Carta Correcao Autorizado")]
-        eventoCartaCorrecaoAutorizado = 774,
-        [Description("Evento Dados Insuficientes")]
-        eventoDadosInsuficientes = 775,
-        [Description("Evento Prestacao Desacordo OS Autorizado")]
-        eventoPrestacaoDesacordoOSAutorizado = 776,
-        [Description("Evento Insucesso Entrega Autorizado")]
-        eventoInsucessoEntregaAutorizado = 777,
-        [Description("Evento Cancelamento Insucesso Entrega Autorizado")]
-        eventoCancelamentoInsucessoEntregaAutorizado = 778,
-        [Description("Autorizado Operacao Nao Realizada")]
-        AutorizadoOperacaoNaoRealizada = 779,
-        [Description("Rejected SEFAZ Consult")]
-        RejectedSEFAZConsult = 780,
-        [Description("Cold Invalid Collumns NFe")]
-        ColdInvalidCollumnsNFe = 781,
-        [Description("Cold Insert Processed")]
-        ColdInsertProcessed = 782,
-        [Description("Unprocessed Cold Cancel")]
-        UnprocessedColdCancel = 783,
-        [Description("Cold Unprocessed Event")]
-        ColdUnprocessedEvent = 784,
-        [Description("DONT SEND ERP INTEGRATION FOR WRONG TRANSFER")]
-        DONT_SEND_ERP_INTEGRATION_FOR_WRONG_TRANSFER = 785,
-        [Description("RGE EVENTO SEFAZ CONSULTA RETORNO")]
-        RGE_EVENTO_SEFAZ_CONSULTA_RETORNO = 786,
-        [Description("EVENTO PROCESS START")]
-        EVENTO_PROCESS_START = 787,
-        [Description("NFE ID TAG ATTRIBUTE NOT FOUND")]
-        NFE_ID_TAG_ATTRIBUTE_NOT_FOUND = 788,
-        [Description("EVENT ZERO IGNORE")]
-        EVENT_ZERO_IGNORE = 789,
-        [Description("EVENT NOT SELECT FROM SEFAZ")]
-        EVENT_NOT_SELECT_FROM_SEFAZ = 790,
-        [Description("EVENTO DESVINCULAR PAG INTEGRACAO")]
-        EVENTO_DESVINCULAR_PAG_INTEGRACAO = 791,
-        [Description("EVENTO DESVINCULAR FATURA INTEGRACAO")]
-        EVENTO_DESVINCULAR_FATURA_INTEGRACAO = 792,
-        [Description("EVENTO INTERNALIZACAO SUFRAMA RECEBIDO")]
-        EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO = 793,
-        [Description("EVENTO VISTORIA SUFRAMA RECEBIDO")]
-        EVENTO_VISTORIA_SUFRAMA_RECEBIDO = 794,
-        [Description("PRORROGACAO PENDENTE RECEBIDO")]
-        PRORROGACAO_PENDENTE_RECEBIDO = 795,
-        [Description("CANCELAMENTO PENDENTE RECEBIDO")]
-        CANCELAMENTO_PENDENTE_RECEBIDO = 796,
-        [Description("DESCONHECIMENTO OPERACAO RECEBIDO")]
-        DESCONHECIMENTO_OPERACAO_RECEBIDO = 797,
-        [Description("CANCELAMENTO DUPLICATA RECEBIDO")]
-        CANCELAMENTO_DUPLICATA_RECEBIDO = 798,
-        [Description("DA OPERACAO RECEBIDO")]
-        DA_OPERACAO_RECEBIDO = 799,
-        [Description("CONFIRMACAO OPERACAO RECEBIDO")]
-        CONFIRMACAO_OPERACAO_RECEBIDO = 800,
-        [Description("OPERACAO NAO REALIZADA EVENTO RECEBIDO")]
-        OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO = 801,
-        [Description("EVENTO CM RECEBIDO")]
-        EVENTO_CM_RECEBIDO = 802,
-        [Description("DONT INSERT EVENT TRANSFER FOR WRONG DOCUMENTS")]
-        DONT_INSERT_EVENT_TRANSFER_FOR_WRONG_DOCUMENTS = 803,
-        [Description("Entry Auto Validation Marked As Not Validate")]
-        EntryAutoValidationMarkedAsNotValidate = 804,
-        [Description("C Te200 Status Validated")]
-        CTe200StatusValidated = 805,
-        [Description("Entry Document Xml Not Contains Dig Val")]
-        EntryDocumentXmlNotContainsDigVal = 806,
-        [Description("Entry Xml Status Authorized Without Dig Val")]
-        EntryXmlStatusAuthorizedWithoutDigVal = 807,
-        [Description("Entry Xml Status With Dig Val Divergent From Consult")]
-        EntryXmlStatusWithDigValDivergentFromConsult = 808,
-        [Description("Entry Xml Status Authorized")]
-        EntryXmlStatusAuthorized = 809,
-        [Description("Entry Doc Waiting Confirmation")]
-        EntryDocWaitingConfirmation = 810,
-        [Description("Entry Xml Status Canceled")]
-        EntryXmlStatusCanceled = 811,
-        [Description("NFe Lower Cte Has Ignored")]
-        NFeLowerCteHasIgnored = 812,
-        [Description("Entry CTe Autor Rec Used For Proc CTe")]
-        EntryCTeAutorRecUsedForProcCTe = 813,
-        [Description("Waiting To Consult SEFAZ")]
-        WaitingToConsultSEFAZ = 814,
-        [Description("Rejection Dig Val Not Found")]
-        RejectionDigValNotFound = 815,
-        [Description("Query Not Returned Dig Val")]
-        QueryNotReturnedDigVal = 816,
-        [Description("Rejection Dig Val Divergence")]
-        RejectionDigValDivergence = 817,
-        [Description("Entry CTe Authorized")]
-        EntryCTeAuthorized = 818,
-        [Description("Entry Waiting Confirmation Save Return")]
-        EntryWaitingConfirmationSaveReturn = 819,
-        [Description("NFe Entry Cancelled Message")]
-        NFeEntryCancelledMessage = 820,
-        [Description("Transfer Document Dont Insert In Cold Msg")]
-        TransferDocumentDontInsertInColdMsg = 821,
-        [Description("Entry Return Tolerated")]
-        EntryReturnTolerated = 822,
-        [Description("Entry Prot Canc Document Canceled Summary")]
-        EntryProtCancDocumentCanceledSummary = 823,
-        [Description("Tolerated Return")]
-        ToleratedReturn = 824,
-        [Description("Authorized Request Canc")]
-        AuthorizedRequestCanc = 825,
-        [Description("Document Has Status Ignored Cant Reprocess")]
-        DocumentHasStatusIgnoredCantReprocess = 826,
-        [Description("Create Automatic Validation Entry")]
-        CreateAutomaticValidationEntry = 827,
-        [Description("Document Try Web Search")]
-        DocumentTryWebSearch = 828,
-        [Description("Document Digest Value Is Not Found")]
-        DocumentDigestValueIsNotFound = 829,
-        [Description("Consult Digest Value Is Not Found")]
-        ConsultDigestValueIsNotFound = 830,
-        [Description("Divergence In The Document Digest Value")]
-        DivergenceInTheDocumentDigestValue = 831,
-        [Description("Created Process For Send To Auditor NFe")]
-        CreatedProcessForSendToAuditorNFe = 832,
-        [Description("Document Was Authorized")]
-        DocumentWasAuthorized = 833,
-        [Description("Authorized Document Is Waiting For Confirmation")]
-        AuthorizedDocumentIsWaitingForConfirmation = 834,
-        [Description("Transfer Document Cant Be Inserted In Cold")]
-        TransferDocumentCantBeInsertedInCold = 835,
-        [Description("Blocked License")]
-        BlockedLicense = 836,
-        [Description("Request Refused")]
-        RequestRefused = 837,
-        [Description("Event Without Hash And Image Error")]
-        EventWithoutHashAndImageError = 838,
-        [Description("Event Registered Error")]
-        EventRegisteredError = 839,
-        [Description("Event MDF Error")]
-        EventMDFError = 840,
-        [Description("Event Event Sequential Number Error")]
-        EventEventSequentialNumberError = 841,
-        [Description("Document Blocked")]
-        DocumentBlocked = 842,
-        [Description("Forms Send Error")]
-        FormsSendError = 843,
-        [Description("Forms Not Available")]
-        FormsNotAvailable = 844,
-        [Description("No Connection Server Forms")]
-        NoConnectionServerForms = 845,
-        [Description("Printed Document")]
-        PrintedDocument = 846,
-        [Description("ERROR IN PROCESSING")]
-        ERROR_IN_PROCESSING = 847,
-        [Description("SUCESS")]
-        SUCESS = 848,
-        [Description("BLOCK PRINT BY ERP")]
-        BLOCK_PRINT_BY_ERP = 849,
-        [Description("TORRELIO NOT PRESENT ON LOT")]
-        TORRELIO_NOT_PRESENT_ON_LOT = 850,
-        [Description("Lote Processado Descricao")]
-        LoteProcessadoDescricao = 851,
-        [Description("CNPJ Emitente Invalido")]
-        CNPJEmitenteInvalido = 852,
-        [Description("IE Series Contigencia Descricao")]
-        IESeriesContigenciaDescricao = 853,
-        [Description("Schema Validado Com Sucesso")]
-        SchemaValidadoComSucesso = 854,
-        [Description("Recebimento Sucesso Descricao")]
-        RecebimentoSucessoDescricao = 855,
-        [Description("RE30")]
-        RE30 = 856,
-        [Description("RE415")]
-        RE415 = 857,
-        [Description("RE51")]
-        RE51 = 858,
-        [Description("RE273")]
-        RE273 = 859,
-        [Description("RE192")]
-        RE192 = 860,
-        [Description("RE66")]
-        RE66 = 861,
-        [Description("RE31")]
-        RE31 = 862,
-        [Description("RE32")]
-        RE32 = 863,
-        [Description("RE177")]
-        RE177 = 864,
-        [Description("RE18")]
-        RE18 = 865,
-        [Description("DOCUMENT CURRENTLY DENIED")]
-        DOCUMENT_CURRENTLY_DENIED = 866,
-        [Description("REQUESTED CANCELLATION")]
-        REQUESTED_CANCELLATION = 867,
-        [Description("SEND WS ERROR")]
-        SEND_WS_ERROR = 868,
-        [Description("PROCESSING FINISH")]
-        PROCESSING_FINISH = 869,
-        [Description("SUCCESS PROCESS INTEGRATION CSTAT 999 MISSING")]
-        SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING = 870,
-        [Description("SUCCESS PROCESS INTEGRATION WS NOT FOUND")]
-        SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND = 871,
-        [Description("NFE CENTRAL CONSULTA SUCESSO")]
-        NFE_CENTRAL_CONSULTA_SUCESSO = 872,
-        [Description("NFE CENTRAL CONSULTA ERRO")]
-        NFE_CENTRAL_CONSULTA_ERRO = 873,
-        [Description("NFe FSDA Ret AE My In Communications Try")]
-        NFeFSDARetAEMyInCommunicationsTry = 874,
-        [Description("Print Blocked ERP")]
-        PrintBlockedERP = 875,
-        [Description("Completed EPEC Sync Attempts")]
-        CompletedEPECSyncAttempts = 876,
-        [Description("E Document Not Found")]
-        EDocumentNotFound = 877,
-        [Description("NFe Central Retry Connection Receipt")]
-        NFeCentralRetryConnectionReceipt = 878,
-        [Description("NFe Retry Connection Receipt")]
-        NFeRetryConnectionReceipt = 879,
-        [Description("Preparing To Send")]
-        PreparingToSend = 880,
-        [Description("NFe Invalid Schema Sefaz")]
-        NFeInvalidSchemaSefaz = 881,
-        [Description("NFe Status Processing Deny Status Exception Missing Prot")]
-        NFeStatusProcessing_Deny_StatusExceptionMissingProt = 882,
-        [Description("Received B2 B Process Send From Receive Not Found")]
-        ReceivedB2BProcessSendFromReceiveNotFound = 883,
-        [Description("NFe Central Re Consult Not Ok")]
-        NFeCentralReConsultNotOk = 884,
-        [Description("NFe Re Consult Not Ok")]
-        NFeReConsultNotOk = 885,
-        [Description("Note Not Will Printed ERP")]
-        NoteNotWillPrintedERP = 886,
-        [Description("Base Document Queue FSDA Print")]
-        BaseDocumentQueueFSDAPrint = 887,
-        [Description("Base Document Queue FS Print")]
-        BaseDocumentQueueFSPrint = 888,
-        [Description("Base Document Queue Reprint")]
-        BaseDocumentQueueReprint = 889,
-        [Description("Not Exists Rule For Note Integration")]
-        NotExistsRuleForNoteIntegration = 890,
-        [Description("Invalid Access Key")]
-        InvalidAccessKey = 891,
-        [Description("Contingency Series Not Cadastred")]
-        ContingencySeriesNotCadastred = 892,
-        [Description("Cannott Subscribe EPECXML")]
-        CannottSubscribeEPECXML = 893,
-        [Description("Inconsistent Information In The XML Document Note Sent To SEFAZ Process Rejected By Business Rules")]
-        InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules = 894,
-        [Description("Created XML Contingency EPECNDB")]
-        CreatedXMLContingencyEPECNDB = 895,
-        [Description("Note Sent To Audit")]
-        NoteSentToAudit = 896,
-        [Description("MSGSENDB2 BERROR")]
-        MSGSENDB2BERROR = 897,
-        [Description("MSGNOTIFICATIONSENDB2 BERROR")]
-        MSGNOTIFICATIONSENDB2BERROR = 898,
+        // Names the service layer logs under; the stored numbers of these messages are not known from the code (Msg0565 and JALVATEC_695 take the number their names carry).
         [Description("Msg0565")]
-        Msg0565 = 899,
+        Msg0565 = 565,
+        [Description("EVENTO RECEBIDO")]
+        EVENTO_RECEBIDO = 566,
+        [Description("Entrada Autorizada")]
+        EntradaAutorizada = 567,
+        [Description("N099")]
+        N099 = 568,
+        [Description("Doc Search Unavailalble")]
+        DocSearchUnavailalble = 569,
+        [Description("Event Already Completed")]
+        EventAlreadyCompleted = 570,
+        [Description("Business Message19")]
+        BusinessMessage19 = 571,
+        [Description("TORRELIO Floating Document Abort")]
+        TORRELIOFloatingDocumentAbort = 572,
+        [Description("Not Send")]
+        NotSend = 573,
+        [Description("Envio Protocolo By ID Doc")]
+        EnvioProtocoloByIDDoc = 574,
+        [Description("Process Failed")]
+        ProcessFailed = 575,
+        [Description("Document Already Sent")]
+        DocumentAlreadySent = 576,
+        [Description("Document Received Again In The System")]
+        DocumentReceivedAgainInTheSystem = 577,
+        [Description("Opportunity Send Event Duplicated EDocs")]
+        OpportunitySendEventDuplicatedEDocs = 578,
+        [Description("E Forms Event Servico004 2")]
+        eFormsEventServico004_2 = 579,
+        [Description("Event Not Processed")]
+        EventNotProcessed = 580,
+        [Description("Event Reset Status")]
+        Event_Reset_Status = 581,
+        [Description("Processing Duplicated Event")]
+        ProcessingDuplicatedEvent = 582,
+        [Description("FSDA Print Blocked")]
+        FSDAPrintBlocked = 583,
+        [Description("Interrupção Temporaria WS Cons Cad Se Ativo")]
+        InterrupçãoTemporariaWSConsCadSeAtivo = 584,
+        [Description("Cold Validation Error")]
+        ColdValidationError = 585,
+        [Description("Cold Error")]
+        ColdError = 586,
+        [Description("Transfer Document Dont Integrate ERP")]
+        TransferDocumentDontIntegrateERP = 587,
+        [Description("Transfer Document Cant Be Integrated")]
+        TransferDocumentCantBeIntegrated = 588,
+        [Description("Document FSDA Print Blocked")]
+        DocumentFSDAPrintBlocked = 589,
+        [Description("Invalid Email")]
+        InvalidEmail = 590,
+        [Description("Has Sent")]
+        HasSent = 591,
+        [Description("Document Received Is Duplicated Third Parties")]
+        DocumentReceivedIsDuplicatedThirdParties = 592,
+        [Description("MSG FALHA NA COMUNICACAO COM O DOCSEARCH")]
+        MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH = 593,
+        [Description("Import Is Not Allowed")]
+        ImportIsNotAllowed = 594,
+        [Description("ERP Error Inserting Document")]
+        ERPErrorInsertingDocument = 595,
+        [Description("ERRO INTERNO")]
+        ERRO_INTERNO = 596,
+        [Description("CHECK FILE CONTENT ERROR INVALID PROCEMI")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_PROCEMI = 597,
+        [Description("New Document Log OK")]
+        NewDocumentLogOK = 598,
+        [Description("CTE165 001 Authorized")]
+        CTE165_001_Authorized = 599,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE = 600,
+        [Description("Lot Event Not Found")]
+        LotEventNotFound = 601,
+        [Description("Xml Not Exist")]
+        XmlNotExist = 602,
+        [Description("In Lot Result Not Present")]
+        in_LotResultNotPresent = 603,
+        [Description("COLD UPDATE RELATED")]
+        COLD_UPDATE_RELATED = 604,
+        [Description("ERRO AO RECEBER RETORNO DA SEFAZ")]
+        ERRO_AO_RECEBER_RETORNO_DA_SEFAZ = 605,
+        [Description("PROCESSO NAO FOI LOCALIZADO NO BANCO DE DADOS")]
+        PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS = 606,
+        [Description("INVALID DOCUMENT XML SCHEMA")]
+        INVALID_DOCUMENT_XML_SCHEMA = 607,
+        [Description("Interrupção Temporaria WS Cons Cad")]
+        InterrupçãoTemporariaWSConsCad = 608,
+        [Description("Cold Ok")]
+        ColdOk = 609,
+        [Description("COLD ANULADA ERROR")]
+        COLD_ANULADA_ERROR = 610,
+        [Description("COLD SUBSTITUIDO ERROR")]
+        COLD_SUBSTITUIDO_ERROR = 611,
+        [Description("COLD UPDATE RELATED ERROR")]
+        COLD_UPDATE_RELATED_ERROR = 612,
+        [Description("Processing Ended")]
+        ProcessingEnded = 613,
+        [Description("EVENTO ADD DESVINCULAR INTEGRACAO")]
+        EVENTO_ADD_DESVINCULAR_INTEGRACAO = 614,
+        [Description("EVENTO ADD INTEGRACAO CANCELAMENTO")]
+        EVENTO_ADD_INTEGRACAO_CANCELAMENTO = 615,
+        [Description("EVENTO VINCULAR FATURA INTEGRACAO")]
+        EVENTO_VINCULAR_FATURA_INTEGRACAO = 616,
+        [Description("EVENTO VINCULAR DUPLICATA INTEGRACAO")]
+        EVENTO_VINCULAR_DUPLICATA_INTEGRACAO = 617,
+        [Description("EVENTO CEAE ADD INTEGRACAO")]
+        EVENTO_CEAE_ADD_INTEGRACAO = 618,
+        [Description("EVENTO CCEAE ADD INTEGRACAO")]
+        EVENTO_CCEAE_ADD_INTEGRACAO = 619,
+        [Description("EVENTO EPPII GANHO ALIQ ADERENTE INTEGRACAO")]
+        EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO = 620,
+        [Description("EVENTO IMPORTACAO NAO EFETIVADO EM ISENCAO INTEGRACAO")]
+        EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO = 621,
+        [Description("EVENTO PERECIMENTO PERDA ROUBO FURTO TRANSP PAG FORN INTEGRACAO")]
+        EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO = 622,
+        [Description("EVENTO FNR PAGAMENTO ANTECIPADO INTEGRACAO")]
+        EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO = 623,
+        [Description("EVENTO CE ADD INTEGRACAO")]
+        EVENTO_CE_ADD_INTEGRACAO = 624,
+        [Description("EVENTO MSPTCI INTEGRACAO")]
+        EVENTO_MSPTCI_INTEGRACAO = 625,
+        [Description("EVENTO MSPTCC INTEGRACAO")]
+        EVENTO_MSPTCC_INTEGRACAO = 626,
+        [Description("EVENTO MFSPTCI INTEGRACAO")]
+        EVENTO_MFSPTCI_INTEGRACAO = 627,
+        [Description("EVENTO MFSPTCC INTEGRACAO")]
+        EVENTO_MFSPTCC_INTEGRACAO = 628,
+        [Description("EVENTO SAPC INTEGRACAO")]
+        EVENTO_SAPC_INTEGRACAO = 629,
+        [Description("EVENTO Vd P INTEGRACAO")]
+        EVENTO_VdP_INTEGRACAO = 630,
+        [Description("Blocked Document In Process")]
+        BlockedDocumentInProcess = 631,
+        [Description("Reprocessing Document")]
+        ReprocessingDocument = 632,
+        [Description("Print Confirmation")]
+        PrintConfirmation = 633,
+        [Description("Print Error")]
+        PrintError = 634,
+        [Description("N139")]
+        N139 = 635,
+        [Description("N140")]
+        N140 = 636,
+        [Description("ERROR IN SCHEMA XML")]
+        ERROR_IN_SCHEMA_XML = 637,
+        [Description("INVALID SERVER RETURN")]
+        INVALID_SERVER_RETURN = 638,
+        [Description("IE Sincronizacao Descricao")]
+        IESincronizacaoDescricao = 639,
+        [Description("OPERATION NOT AUTHORIZED")]
+        OPERATION_NOT_AUTHORIZED = 640,
+        [Description("OC ERROR")]
+        OC_ERROR = 641,
+        [Description("Epec Rejection Connection NFe National Environment")]
+        EpecRejectionConnectionNFeNationalEnvironment = 642,
+        [Description("Re Integration Of Authorized Note")]
+        ReIntegrationOfAuthorizedNote = 643,
+        [Description("Xml Schema Validate")]
+        xmlSchemaValidate = 644,
+        [Description("XML Document With Errors On Schema")]
+        XMLDocumentWithErrorsOnSchema = 645,
+        [Description("M INCONSISTENTDOCUMENT DETAIL")]
+        M_INCONSISTENTDOCUMENT_DETAIL = 646,
+        [Description("MESSAGE ERROR CONNECT SERVER FORMS")]
+        MESSAGE_ERROR_CONNECT_SERVER_FORMS = 647,
+        [Description("Low Memory Attempt")]
+        LowMemoryAttempt = 648,
+        [Description("Sending")]
+        Sending = 649,
+        [Description("CONSULTANDO FISCO")]
+        CONSULTANDO_FISCO = 650,
+        [Description("CONSULTANDO FISCO SERVIDOR OFF")]
+        CONSULTANDO_FISCO_SERVIDOR_OFF = 651,
+        [Description("CONSULTANDO FISCO ERRO")]
+        CONSULTANDO_FISCO_ERRO = 652,
+        [Description("Auditor NFe Validation Result With Issues")]
+        AuditorNFeValidationResultWithIssues = 653,
+        [Description("Not Forward")]
+        NotForward = 654,
+        [Description("Event Notification Not Sent")]
+        EventNotificationNotSent = 655,
+        [Description("Missing Certificate")]
+        MissingCertificate = 656,
+        [Description("MDFe Web Service Report Error")]
+        MDFeWebServiceReportError = 657,
+        [Description("NFe Schema Error")]
+        NFeSchemaError = 658,
+        [Description("Entry Document Colded With Success")]
+        EntryDocumentColdedWithSuccess = 659,
+        [Description("Forms Config Server Sent")]
+        FormsConfigServerSent = 660,
+        [Description("Document Set On Hold")]
+        DocumentSetOnHold = 661,
+        [Description("Pending Event Already Received")]
+        PendingEventAlreadyReceived = 662,
+        [Description("Event Already Received")]
+        EventAlreadyReceived = 663,
+        [Description("Event Already Processed")]
+        EventAlreadyProcessed = 664,
+        [Description("Request Import Event")]
+        RequestImportEvent = 665,
+        [Description("CHECK FILE CONTENT ERROR MODAL FORM NOT CADASTRED")]
+        CHECK_FILE_CONTENT_ERROR_MODAL_FORM_NOT_CADASTRED = 666,
+        [Description("CHECK FILE CONTENT ERROR INVALID MDFE EVENT ID")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_MDFE_EVENT_ID = 667,
+        [Description("Transfer Document Dont Insert In Cold")]
+        TransferDocumentDontInsertInCold = 668,
+        [Description("New Document Cancel Log OK")]
+        NewDocumentCancelLogOK = 669,
+        [Description("CTEAUTHCENTRALIZED167 001 Authorized Canceled")]
+        CTEAUTHCENTRALIZED167_001_AuthorizedCanceled = 670,
+        [Description("Cancelled")]
+        Cancelled = 671,
+        [Description("EFOR0099")]
+        EFOR0099 = 672,
+        [Description("EFOR0182")]
+        EFOR0182 = 673,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE CANC")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC = 674,
+        [Description("Attachment MDF Authorization")]
+        AttachmentMDFAuthorization = 675,
+        [Description("MDFe Canceled Event Already Received")]
+        MDFeCanceledEventAlreadyReceived = 676,
+        [Description("MDFE CLOSURE EVENT REJECTED DUPLICATED")]
+        MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED = 677,
+        [Description("EVENTO NAO RETORNADO")]
+        EVENTO_NAO_RETORNADO = 678,
+        [Description("MDFe Event Resent")]
+        MDFeEventResent = 679,
+        [Description("MDFe Event Not Sent")]
+        MDFeEventNotSent = 680,
+        [Description("Event Already Sent")]
+        EventAlreadySent = 681,
+        [Description("MDFe Event Processor Treat Duplicity")]
+        MDFeEventProcessorTreatDuplicity = 682,
+        [Description("Event Job Return Error")]
+        Event_JobReturnError = 683,
+        [Description("NFe Event SEFAZ Created From ERP M00179")]
+        NFeEventSEFAZCreatedFromERP_M00179 = 684,
+        [Description("Keep Print")]
+        KeepPrint = 685,
+        [Description("Event NFe Lot Reject")]
+        EventNFeLotReject = 686,
+        [Description("NCE203")]
+        NCE203 = 687,
+        [Description("Event Not Returned")]
+        EventNotReturned = 688,
+        [Description("PED CANC RESENT")]
+        PED_CANC_RESENT = 689,
+        [Description("Already Received Using Other UF")]
+        AlreadyReceivedUsingOtherUF = 690,
+        [Description("E Forms Retorno Lote Canc Insucesso Vazio")]
+        eFormsRetornoLoteCancInsucessoVazio = 691,
+        [Description("Event Ret Was Not Found In Sefaz")]
+        EventRetWasNotFoundInSefaz = 692,
+        [Description("NCE212")]
+        NCE212 = 693,
+        [Description("Permmision Denied To Send Document")]
+        PermmisionDeniedToSendDocument = 694,
+        [Description("SERV CHAVENAORETORNO")]
+        SERV_CHAVENAORETORNO = 696,
+        [Description("Business Rule03")]
+        BusinessRule03 = 697,
+        [Description("SEFAZ EVENT RESENT BY ERP")]
+        SEFAZ_EVENT_RESENT_BY_ERP = 698,
+        [Description("Sending NFe Result Event event Id Attribute NULL")]
+        Sending_NFe_Result_Event_eventIdAttribute_NULL = 699,
+        [Description("JALVATEC 695")]
+        JALVATEC_695 = 695,
+        [Description("Event Not Permitted")]
+        Event_Not_Permitted = 700,
+        [Description("NFE SEFAZ NOT RETURNED EVENT")]
+        NFE_SEFAZ_NOT_RETURNED_EVENT = 701,
+        [Description("RESENT DOCUMENT")]
+        RESENT_DOCUMENT = 702,
+        [Description("Out Event Received Success")]
+        out_EventReceivedSuccess = 703,
+        [Description("Event Not Permitted By Sefaz")]
+        EventNotPermittedBySefaz = 704,
+        [Description("Aut Dfe")]
+        AutDfe = 705,
+        [Description("Evento Ja Cadastrado")]
+        EventoJaCadastrado = 706,
+        [Description("Event Not Returned In Lot")]
+        EventNotReturnedInLot = 707,
+        [Description("Events In Queue")]
+        EventsInQueue = 708,
+        [Description("RESENT EVENT SEND")]
+        RESENT_EVENT_SEND = 709,
+        [Description("Authorized")]
+        Authorized = 710,
+        [Description("Denied")]
+        Denied = 711,
+        [Description("Layout No Registered")]
+        LayoutNoRegistered = 712,
+        [Description("Document Into Cold")]
+        DocumentIntoCold = 713,
+        [Description("CANCELED DOCUMENT ARCHIVED")]
+        CANCELED_DOCUMENT_ARCHIVED = 714,
+        [Description("Document Colded")]
+        DocumentColded = 715,
+        [Description("COLOCANDO DOCUMENTO NA FILA DE ENVIO")]
+        COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO = 716,
+        [Description("ERRO AO ENVIAR DOCUMENTO PARA SEFAZ")]
+        ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ = 717,
+        [Description("TEMPO LIMITE DE CONSULTA EXCEDIDO")]
+        TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO = 718,
+        [Description("CONSULTANDO DOCUMENTO EM SEFAZ APOS DENEGACAO")]
+        CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO = 719,
+        [Description("ERRO CONSULTAR DOCUMENTO DUP CENTRAL")]
+        ERRO_CONSULTAR_DOCUMENTO_DUP_CENTRAL = 720,
+        [Description("NAO FOI POSSIVEL VERIFICAR SE O PROCESSO EH AUTORIZADO")]
+        NAO_FOI_POSSIVEL_VERIFICAR_SE_O_PROCESSO_EH_AUTORIZADO = 721,
+        [Description("DOCUMENTO COM IMPRESSAO BLOQUEADA PELO ERP")]
+        DOCUMENTO_COM_IMPRESSAO_BLOQUEADA_PELO_ERP = 722,
+        [Description("ENVIANDO DOCUMENTO PARA SEFAZ")]
+        ENVIANDO_DOCUMENTO_PARA_SEFAZ = 723,
+        [Description("ENVIANDO DOCUMENTO PARA UNIDADE DE ANALISE")]
+        ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE = 724,
+        [Description("MDFE CENTRAL AMBIENT START PROCESSING")]
+        MDFE_CENTRAL_AMBIENT_START_PROCESSING = 725,
+        [Description("EVENT WAITING")]
+        EVENT_WAITING = 726,
+        [Description("MDFE START PROCESSING")]
+        MDFE_START_PROCESSING = 727,
+        [Description("EVENT IS WAITING IN FILTER")]
+        EVENT_IS_WAITING_IN_FILTER = 728,
+        [Description("WAITING FINISH EVENT ON PROCESSING")]
+        WAITING_FINISH_EVENT_ON_PROCESSING = 729,
+        [Description("Consulta Divergente Retornada")]
+        ConsultaDivergenteRetornada = 730,
+        [Description("Consulta Protocolo Sincrono Ativo Retornou Conexão Fechada")]
+        ConsultaProtocoloSincronoAtivoRetornouConexãoFechada = 731,
+        [Description("Consulta Protocolo Retornou Conexão Fechada")]
+        ConsultaProtocoloRetornouConexãoFechada = 732,
+        [Description("Print Blocked By ERP")]
+        PrintBlockedByERP = 733,
+        [Description("Tentativas Pendencia EPEC Esgotadas")]
+        TentativasPendenciaEPECEsgotadas = 734,
+        [Description("Iniciando Envio Lote")]
+        IniciandoEnvioLote = 735,
+        [Description("Envio Sincrono")]
+        EnvioSincrono = 736,
+        [Description("Envio Assincrono")]
+        EnvioAssincrono = 737,
+        [Description("Pendencias")]
+        Pendencias = 738,
+        [Description("Certificado Nao Encontrado")]
+        CertificadoNaoEncontrado = 739,
+        [Description("Encontrado XML Retorno Recebido")]
+        EncontradoXMLRetornoRecebido = 740,
+        [Description("Encontrado XML Retorno Recebido Assincrono")]
+        EncontradoXMLRetornoRecebidoAssincrono = 741,
+        [Description("Falha Schema")]
+        FalhaSchema = 742,
+        [Description("Documento Denegado Sem Protocolo")]
+        DocumentoDenegadoSemProtocolo = 743,
+        [Description("BE044")]
+        BE044 = 744,
+        [Description("BE049")]
+        BE049 = 745,
+        [Description("BE071")]
+        BE071 = 746,
+        [Description("BE114")]
+        BE114 = 747,
+        [Description("BE045")]
+        BE045 = 748,
+        [Description("Validation Error Cancellation Cold Insertions")]
+        ValidationErrorCancellationColdInsertions = 749,
+        [Description("Insert Successful Cancellation Cold Insertions")]
+        InsertSuccessfulCancellationColdInsertions = 750,
+        [Description("Error Insert Cancellation In Cold Recovery Processor")]
+        ErrorInsertCancellationInColdRecoveryProcessor = 751,
+        [Description("Send Cold Ok")]
+        SendColdOk = 752,
+        [Description("Cold Layout Error")]
+        ColdLayoutError = 753,
+        [Description("COLD ANULADA")]
+        COLD_ANULADA = 754,
+        [Description("COLD SUBSTITUIDO")]
+        COLD_SUBSTITUIDO = 755,
+        [Description("Print Authorize Successful")]
+        PrintAuthorizeSuccessful = 756,
+        [Description("Print Authorize Error")]
+        PrintAuthorizeError = 757,
+        [Description("Recovery Process Dest Error")]
+        RecoveryProcessDestError = 758,
+        [Description("Open Channel Error")]
+        OpenChannelError = 759,
+        [Description("Open Channel Successful")]
+        OpenChannelSuccessful = 760,
+        [Description("ERP EVENT WITH ERROR")]
+        ERP_EVENT_WITH_ERROR = 761,
+        [Description("EVENT BEING INTEGRATED")]
+        EVENT_BEING_INTEGRATED = 762,
+        [Description("Mdfe Entry Fetchdata")]
+        mdfeEntryFetchdata = 763,
+        [Description("Busy Web Service")]
+        BusyWebService = 764,
+        [Description("Events Not Found In Sefaz")]
+        EventsNotFoundInSefaz = 765,
+        [Description("Events Not Authorized")]
+        EventsNotAuthorized = 766,
+        [Description("Evento Importado")]
+        eventoImportado = 767,
+        [Description("Evento CTe Desacordo Autorizado")]
+        EventoCTeDesacordoAutorizado = 768,
+        [Description("Evento CTe Cancelado Autorizado")]
+        EventoCTeCanceladoAutorizado = 769,
+        [Description("Evento Registro Multimodal Autorizado")]
+        eventoRegistroMultimodalAutorizado = 770,
+        [Description("Evento Entrega Autorizado")]
+        eventoEntregaAutorizado = 771,
+        [Description("Evento Nota Tecnica Autorizado")]
+        eventoNotaTecnicaAutorizado = 772,
+        [Description("Evento GVT Autorizado")]
+        eventoGVTAutorizado = 773,
+        [Description("Evento MDFe Autorizado")]
+        eventoMDFeAutorizado = 774,
+        [Description("Evento Carta Correcao Autorizado")]
+        eventoCartaCorrecaoAutorizado = 775,
+        [Description("Evento Dados Insuficientes")]
+        eventoDadosInsuficientes = 776,
+        [Description("Evento Prestacao Desacordo OS Autorizado")]
+        eventoPrestacaoDesacordoOSAutorizado = 777,
+        [Description("Evento Insucesso Entrega Autorizado")]
+        eventoInsucessoEntregaAutorizado = 778,
+        [Description("Evento Cancelamento Insucesso Entrega Autorizado")]
+        eventoCancelamentoInsucessoEntregaAutorizado = 779,
+        [Description("Autorizado Operacao Nao Realizada")]
+        AutorizadoOperacaoNaoRealizada = 780,
+        [Description("Rejected SEFAZ Consult")]
+        RejectedSEFAZConsult = 781,
+        [Description("Cold Invalid Collumns NFe")]
+        ColdInvalidCollumnsNFe = 782,
+        [Description("Cold Insert Processed")]
+        ColdInsertProcessed = 783,
+        [Description("Unprocessed Cold Cancel")]
+        UnprocessedColdCancel = 784,
+        [Description("Cold Unprocessed Event")]
+        ColdUnprocessedEvent = 785,
+        [Description("DONT SEND ERP INTEGRATION FOR WRONG TRANSFER")]
+        DONT_SEND_ERP_INTEGRATION_FOR_WRONG_TRANSFER = 786,
+        [Description("RGE EVENTO SEFAZ CONSULTA RETORNO")]
+        RGE_EVENTO_SEFAZ_CONSULTA_RETORNO = 787,
+        [Description("EVENTO PROCESS START")]
+        EVENTO_PROCESS_START = 788,
+        [Description("NFE ID TAG ATTRIBUTE NOT FOUND")]
+        NFE_ID_TAG_ATTRIBUTE_NOT_FOUND = 789,
+        [Description("EVENT ZERO IGNORE")]
+        EVENT_ZERO_IGNORE = 790,
+        [Description("EVENT NOT SELECT FROM SEFAZ")]
+        EVENT_NOT_SELECT_FROM_SEFAZ = 791,
+        [Description("EVENTO DESVINCULAR PAG INTEGRACAO")]
+        EVENTO_DESVINCULAR_PAG_INTEGRACAO = 792,
+        [Description("EVENTO DESVINCULAR FATURA INTEGRACAO")]
+        EVENTO_DESVINCULAR_FATURA_INTEGRACAO = 793,
+        [Description("EVENTO INTERNALIZACAO SUFRAMA RECEBIDO")]
+        EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO = 794,
+        [Description("EVENTO VISTORIA SUFRAMA RECEBIDO")]
+        EVENTO_VISTORIA_SUFRAMA_RECEBIDO = 795,
+        [Description("PRORROGACAO PENDENTE RECEBIDO")]
+        PRORROGACAO_PENDENTE_RECEBIDO = 796,
+        [Description("CANCELAMENTO PENDENTE RECEBIDO")]
+        CANCELAMENTO_PENDENTE_RECEBIDO = 797,
+        [Description("DESCONHECIMENTO OPERACAO RECEBIDO")]
+        DESCONHECIMENTO_OPERACAO_RECEBIDO = 798,
+        [Description("CANCELAMENTO DUPLICATA RECEBIDO")]
+        CANCELAMENTO_DUPLICATA_RECEBIDO = 799,
+        [Description("DA OPERACAO RECEBIDO")]
+        DA_OPERACAO_RECEBIDO = 800,
+        [Description("CONFIRMACAO OPERACAO RECEBIDO")]
+        CONFIRMACAO_OPERACAO_RECEBIDO = 801,
+        [Description("OPERACAO NAO REALIZADA EVENTO RECEBIDO")]
+        OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO = 802,
+        [Description("EVENTO CM RECEBIDO")]
+        EVENTO_CM_RECEBIDO = 803,
+        [Description("DONT INSERT EVENT TRANSFER FOR WRONG DOCUMENTS")]
+        DONT_INSERT_EVENT_TRANSFER_FOR_WRONG_DOCUMENTS = 804,
+        [Description("Entry Auto Validation Marked As Not Validate")]
+        EntryAutoValidationMarkedAsNotValidate = 805,
+        [Description("C Te200 Status Validated")]
+        CTe200StatusValidated = 806,
+        [Description("Entry Document Xml Not Contains Dig Val")]
+        EntryDocumentXmlNotContainsDigVal = 807,
+        [Description("Entry Xml Status Authorized Without Dig Val")]
+        EntryXmlStatusAuthorizedWithoutDigVal = 808,
+        [Description("Entry Xml Status With Dig Val Divergent From Consult")]
+        EntryXmlStatusWithDigValDivergentFromConsult = 809,
+        [Description("Entry Xml Status Authorized")]
+        EntryXmlStatusAuthorized = 810,
+        [Description("Entry Doc Waiting Confirmation")]
+        EntryDocWaitingConfirmation = 811,
+        [Description("Entry Xml Status Canceled")]
+        EntryXmlStatusCanceled = 812,
+        [Description("NFe Lower Cte Has Ignored")]
+        NFeLowerCteHasIgnored = 813,
+        [Description("Entry CTe Autor Rec Used For Proc CTe")]
+        EntryCTeAutorRecUsedForProcCTe = 814,
+        [Description("Waiting To Consult SEFAZ")]
+        WaitingToConsultSEFAZ = 815,
+        [Description("Rejection Dig Val Not Found")]
+        RejectionDigValNotFound = 816,
+        [Description("Query Not Returned Dig Val")]
+        QueryNotReturnedDigVal = 817,
+        [Description("Rejection Dig Val Divergence")]
+        RejectionDigValDivergence = 818,
+        [Description("Entry CTe Authorized")]
+        EntryCTeAuthorized = 819,
+        [Description("Entry Waiting Confirmation Save Return")]
+        EntryWaitingConfirmationSaveReturn = 820,
+        [Description("NFe Entry Cancelled Message")]
+        NFeEntryCancelledMessage = 821,
+        [Description("Transfer Document Dont Insert In Cold Msg")]
+        TransferDocumentDontInsertInColdMsg = 822,
+        [Description("Entry Return Tolerated")]
+        EntryReturnTolerated = 823,
+        [Description("Entry Prot Canc Document Canceled Summary")]
+        EntryProtCancDocumentCanceledSummary = 824,
+        [Description("Tolerated Return")]
+        ToleratedReturn = 825,
+        [Description("Authorized Request Canc")]
+        AuthorizedRequestCanc = 826,
+        [Description("Document Has Status Ignored Cant Reprocess")]
+        DocumentHasStatusIgnoredCantReprocess = 827,
+        [Description("Create Automatic Validation Entry")]
+        CreateAutomaticValidationEntry = 828,
+        [Description("Document Try Web Search")]
+        DocumentTryWebSearch = 829,
+        [Description("Document Digest Value Is Not Found")]
+        DocumentDigestValueIsNotFound = 830,
+        [Description("Consult Digest Value Is Not Found")]
+        ConsultDigestValueIsNotFound = 831,
+        [Description("Divergence In The Document Digest Value")]
+        DivergenceInTheDocumentDigestValue = 832,
+        [Description("Created Process For Send To Auditor NFe")]
+        CreatedProcessForSendToAuditorNFe = 833,
+        [Description("Document Was Authorized")]
+        DocumentWasAuthorized = 834,
+        [Description("Authorized Document Is Waiting For Confirmation")]
+        AuthorizedDocumentIsWaitingForConfirmation = 835,
+        [Description("Transfer Document Cant Be Inserted In Cold")]
+        TransferDocumentCantBeInsertedInCold = 836,
+        [Description("Blocked License")]
+        BlockedLicense = 837,
+        [Description("Request Refused")]
+        RequestRefused = 838,
+        [Description("Event Without Hash And Image Error")]
+        EventWithoutHashAndImageError = 839,
+        [Description("Event Registered Error")]
+        EventRegisteredError = 840,
+        [Description("Event MDF Error")]
+        EventMDFError = 841,
+        [Description("Event Event Sequential Number Error")]
+        EventEventSequentialNumberError = 842,
+        [Description("Document Blocked")]
+        DocumentBlocked = 843,
+        [Description("Forms Send Error")]
+        FormsSendError = 844,
+        [Description("Forms Not Available")]
+        FormsNotAvailable = 845,
+        [Description("No Connection Server Forms")]
+        NoConnectionServerForms = 846,
+        [Description("Printed Document")]
+        PrintedDocument = 847,
+        [Description("ERROR IN PROCESSING")]
+        ERROR_IN_PROCESSING = 848,
+        [Description("SUCESS")]
+        SUCESS = 849,
+        [Description("BLOCK PRINT BY ERP")]
+        BLOCK_PRINT_BY_ERP = 850,
+        [Description("TORRELIO NOT PRESENT ON LOT")]
+        TORRELIO_NOT_PRESENT_ON_LOT = 851,
+        [Description("Lote Processado Descricao")]
+        LoteProcessadoDescricao = 852,
+        [Description("CNPJ Emitente Invalido")]
+        CNPJEmitenteInvalido = 853,
+        [Description("IE Series Contigencia Descricao")]
+        IESeriesContigenciaDescricao = 854,
+        [Description("Schema Validado Com Sucesso")]
+        SchemaValidadoComSucesso = 855,
+        [Description("Recebimento Sucesso Descricao")]
+        RecebimentoSucessoDescricao = 856,
+        [Description("RE30")]
+        RE30 = 857,
+        [Description("RE415")]
+        RE415 = 858,
+        [Description("RE51")]
+        RE51 = 859,
+        [Description("RE273")]
+        RE273 = 860,
+        [Description("RE192")]
+        RE192 = 861,
+        [Description("RE66")]
+        RE66 = 862,
+        [Description("RE31")]
+        RE31 = 863,
+        [Description("RE32")]
+        RE32 = 864,
+        [Description("RE177")]
+        RE177 = 865,
+        [Description("RE18")]
+        RE18 = 866,
+        [Description("DOCUMENT CURRENTLY DENIED")]
+        DOCUMENT_CURRENTLY_DENIED = 867,
+        [Description("REQUESTED CANCELLATION")]
+        REQUESTED_CANCELLATION = 868,
+        [Description("SEND WS ERROR")]
+        SEND_WS_ERROR = 869,
+        [Description("PROCESSING FINISH")]
+        PROCESSING_FINISH = 870,
+        [Description("SUCCESS PROCESS INTEGRATION CSTAT 999 MISSING")]
+        SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING = 871,
+        [Description("SUCCESS PROCESS INTEGRATION WS NOT FOUND")]
+        SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND = 872,
+        [Description("NFE CENTRAL CONSULTA SUCESSO")]
+        NFE_CENTRAL_CONSULTA_SUCESSO = 873,
+        [Description("NFE CENTRAL CONSULTA ERRO")]
+        NFE_CENTRAL_CONSULTA_ERRO = 874,
+        [Description("NFe FSDA Ret AE My In Communications Try")]
+        NFeFSDARetAEMyInCommunicationsTry = 875,
+        [Description("Print Blocked ERP")]
+        PrintBlockedERP = 876,
+        [Description("Completed EPEC Sync Attempts")]
+        CompletedEPECSyncAttempts = 877,
+        [Description("E Document Not Found")]
+        EDocumentNotFound = 878,
+        [Description("NFe Central Retry Connection Receipt")]
+        NFeCentralRetryConnectionReceipt = 879,
+        [Description("NFe Retry Connection Receipt")]
+        NFeRetryConnectionReceipt = 880,
+        [Description("Preparing To Send")]
+        PreparingToSend = 881,
+        [Description("NFe Invalid Schema Sefaz")]
+        NFeInvalidSchemaSefaz = 882,
+        [Description("NFe Status Processing Deny Status Exception Missing Prot")]
+        NFeStatusProcessing_Deny_StatusExceptionMissingProt = 883,
+        [Description("Received B2 B Process Send From Receive Not Found")]
+        ReceivedB2BProcessSendFromReceiveNotFound = 884,
+        [Description("NFe Central Re Consult Not Ok")]
+        NFeCentralReConsultNotOk = 885,
+        [Description("NFe Re Consult Not Ok")]
+        NFeReConsultNotOk = 886,
+        [Description("Note Not Will Printed ERP")]
+        NoteNotWillPrintedERP = 887,
+        [Description("Base Document Queue FSDA Print")]
+        BaseDocumentQueueFSDAPrint = 888,
+        [Description("Base Document Queue FS Print")]
+        BaseDocumentQueueFSPrint = 889,
+        [Description("Base Document Queue Reprint")]
+        BaseDocumentQueueReprint = 890,
+        [Description("Not Exists Rule For Note Integration")]
+        NotExistsRuleForNoteIntegration = 891,
+        [Description("Invalid Access Key")]
+        InvalidAccessKey = 892,
+        [Description("Contingency Series Not Cadastred")]
+        ContingencySeriesNotCadastred = 893,
+        [Description("Cannott Subscribe EPECXML")]
+        CannottSubscribeEPECXML = 894,
+        [Description("Inconsistent Information In The XML Document Note Sent To SEFAZ Process Rejected By Business Rules")]
+        InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules = 895,
+        [Description("Created XML Contingency EPECNDB")]
+        CreatedXMLContingencyEPECNDB = 896,
+        [Description("Note Sent To Audit")]
+        NoteSentToAudit = 897,
+        [Description("MSGSENDB2 BERROR")]
+        MSGSENDB2BERROR = 898,
+        [Description("MSGNOTIFICATIONSENDB2 BERROR")]
+        MSGNOTIFICATIONSENDB2BERROR = 899,
         [Description("Not Found Confirmation Forms Print")]
         NotFoundConfirmationFormsPrint = 900,
         [Description("Low Memory Search Document Ret")]
