@@ -28,7 +28,7 @@ namespace JalvaTec.Services.Util
         /// The root element of a request document when it is named group (null otherwise), as the
         /// SEFAZ clients send it.
         /// </summary>
-        public static XmlNode GetXmlNode(string xml, string group)
+        public static XmlNode GetXmlNode(this string xml, string group)
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xml);
@@ -95,7 +95,7 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// Whether the text holds an XML document (and not a TXT layout).
         /// </summary>
-        public static bool IsXmlContent(string content)
+        public static bool IsXmlContent(this string content)
         {
             if (string.IsNullOrWhiteSpace(content)) return false;
             return RemoveByteOrderMarks(content.Trim()).StartsWith("<") && CheckWellFormedness(RemoveByteOrderMarks(content.Trim()));
@@ -142,7 +142,7 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// Ids of the documents (infNFe/infCte/infMDFe) a file or lot holds.
         /// </summary>
-        public static List<string> GetKeysFromXml(string xmlContent, DocumentType docType)
+        public static List<string> GetKeysFromXml(this string xmlContent, DocumentType docType)
         {
             string infTag = docType == DocumentType.CTe ? "infCte" : docType == DocumentType.MDFe ? "infMDFe" : "infNFe";
             var keys = new List<string>();
@@ -158,7 +158,7 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// Ids of the documents of a file whose key fails its check digit.
         /// </summary>
-        public static List<string> GetInvalidKeysFromXml(string xmlContent, DocumentType docType)
+        public static List<string> GetInvalidKeysFromXml(this string xmlContent, DocumentType docType)
         {
             return GetKeysFromXml(xmlContent, docType).Where(x => !IsValidKeyDigit(DataServiceExtensions.RemoveDocumentKeyPrefix(x))).ToList();
         }
@@ -438,7 +438,7 @@ namespace JalvaTec.Services.Util
         /// Drops the DANFE formularies (IsDanfe 1) from an XmlData: whole Groups when there are
         /// several, else the Formulary blocks of the single one.
         /// </summary>
-        public static string RemoveDanfeFormulary(string xmlData)
+        public static string RemoveDanfeFormulary(this string xmlData)
         {
             return FilterFormularies(xmlData, x => x.Contains("<IsDanfe>1</IsDanfe>"));
         }
@@ -451,7 +451,7 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// Keeps only the formularies of the correction letter (event 110110).
         /// </summary>
-        public static string GetCCeFormularyFromXmlData(string xmlData)
+        public static string GetCCeFormularyFromXmlData(this string xmlData)
         {
             return FilterFormularies(xmlData, x => !x.Contains("<attribute>DOCUMENTO_DOCUMENTO_EVENTO_TPEVENTO</attribute><value>110110</value>"));
         }

@@ -14,7 +14,7 @@ namespace JalvaTec.Services.Util
         /// Escapes the field values of an FDF again (parentheses and a trailing unpaired
         /// backslash) after its escapes were taken off, so the print form reads every value whole.
         /// </summary>
-        public static string ReplaceFDFCSTAndTpDocValues(string fdf, string xmlCTe)
+        public static string ReplaceFDFCSTAndTpDocValues(this string fdf, string xmlCTe)
         {
             fdf = fdf.Replace(@"\\", "_Barras_");
             fdf = fdf.Replace(@"\(", "(");

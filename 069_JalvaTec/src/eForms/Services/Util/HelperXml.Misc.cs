@@ -115,7 +115,7 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// The FDF as its reader takes it: from its %FDF header on.
         /// </summary>
-        public static string ValidateFdf(string content)
+        public static string ValidateFdf(this string content)
         {
             if (string.IsNullOrEmpty(content)) return content;
             int pos = content.IndexOf("%FDF", System.StringComparison.Ordinal);
@@ -126,7 +126,7 @@ namespace JalvaTec.Services.Util
         /// Takes the contents of the extra groups (additional data, controlled printing, boleto,
         /// documents, dynamic items) out of a document before it is archived or compared.
         /// </summary>
-        public static string RemoveExtraDocuments(string xml)
+        public static string RemoveExtraDocuments(this string xml)
         {
             XDocument xDoc = XDocument.Parse(xml);
             foreach (string tag in new[] { "dadosAdic", "impressaoControlada", "boleto", "documentos" })

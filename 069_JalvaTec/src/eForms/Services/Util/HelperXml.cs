@@ -327,7 +327,7 @@ namespace JalvaTec.Services.Util
             return value.Replace("\r", " ").Replace("\t", " ").Replace("\n", " ");
         }
 
-        public static string ReplaceCharactersInXML(string xml)
+        public static string ReplaceCharactersInXML(this string xml)
         {
             return DataServiceExtensions.ReplaceCharactersInXML(xml);
         }

@@ -11,6 +11,7 @@ using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services;
 using JalvaTec.Services.DAO;
 using JalvaTec.Services.Util;
+using JalvaTec.Util;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,6 +2,7 @@ using JalvaTec.Core.DAL;
 using JalvaTec.eForms.VO.TaskRunner;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.Services.DAO;
+using JalvaTec.Util;
 using System;
 using System.Collections.Generic;
 using System.Data;
