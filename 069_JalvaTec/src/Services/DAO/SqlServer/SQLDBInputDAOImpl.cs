@@ -2,6 +2,7 @@ using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Util;
+using JalvaTec.Services.Util;
 
 namespace JalvaTec.Services.DAO.SqlServer
 {

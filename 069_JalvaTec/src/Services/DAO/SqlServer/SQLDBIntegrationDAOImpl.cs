@@ -6,6 +6,7 @@ using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Util;
+using JalvaTec.Services.Util;
 
 namespace JalvaTec.Services.DAO.SqlServer
 {

@@ -476,7 +476,7 @@ namespace JalvaTec.Services.Util
         /// groups (document, identification, issuer, recipient...); a body with none of them is
         /// left as it is.
         /// </summary>
-        public static string RemoveDanfeInfoFromCceXmlData(string xmlData)
+        public static string RemoveDanfeInfoFromCceXmlData(this string xmlData)
         {
             string[] danfeTags = { "DOCUMENTO", "IDE", "EMIT", "DEST" };
 

@@ -13,6 +13,7 @@ using JalvaTec.eForms.Services.EntryManager;
 using JalvaTec.Util;
 using System.Xml.Linq;
 using JalvaTec.eForms.VO.ThreadJob;
+using JalvaTec.Services.Util;
 
 namespace JalvaTec.eForms.Services.Business.EntryDestManifestation
 {

@@ -6,6 +6,7 @@ using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO;
 using JalvaTec.Util;
 using System.Text.RegularExpressions;
+using JalvaTec.Services.Util;
 
 namespace JalvaTec.eForms.Services.Business.Cold.MigrateColdData
 {
