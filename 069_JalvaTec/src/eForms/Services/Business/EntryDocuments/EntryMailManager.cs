@@ -1,4 +1,5 @@
 using Azure.Identity;
+using EAGetMail;
 using log4net;
 using Microsoft.Graph;
 using MimeKit;
@@ -65,7 +66,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             // Protocol.None falls back to POP3. Any other value is cast by number to
             // ServerProtocol, so the Protocol values must match EAGetMail's ServerProtocol values.
             int portProtocol = _account.Server.Protocol == Protocol.None ? (int)Protocol.Pop3 : _account.Server.Protocol.GetHashCode();
-            _server = new MailServer(_account.Server.Address, _account.User, _account.Password, _account.Server.EnableSsl, _account.Server.Authentication, (ServerProtocol) portProtocol);
+            _server = new MailServer(_account.Server.Address, _account.User, _account.Password, _account.Server.EnableSsl, (ServerAuthType) _account.Server.Authentication, (ServerProtocol) portProtocol);
             _server.Port = _account.Server.Port;
             _client.Timeout = 300;
         }
