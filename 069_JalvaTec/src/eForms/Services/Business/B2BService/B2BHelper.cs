@@ -8,7 +8,9 @@ using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Email;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
+using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Manager;
+using TorrelioJobVO = JalvaTec.eForms.VO.Job.TorrelioJobVO;
 
 namespace JalvaTec.eForms.Services.Business.B2BService
 {
@@ -61,7 +63,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             return Finish(Proc("procInutNFe", cab, FindElement(doc, "inutNFe"), retXml, "retInutNFe"), true);
         }
 
-        public static string GetXmlEventB2BNFe(string eventXml, string retEventXml, string cab)
+        public static string GetXmlEventB2BNFe(string eventXml, string retEventXml, string cab = "")
         {
             return Finish(Proc("procEventoNFe", cab, FindElement(XElement.Parse(eventXml), "evento"), retEventXml, "retEvento"), true);
         }
@@ -185,6 +187,12 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         /// </summary>
         public static void CreateB2BProcess(string documentXml, string additionalDataXml, NewProcessVO baseProcess, bool events, List<DAOMethodInvocationItem> sameTransactionMethods, ILog log)
         {
+            CreateB2BProcess(documentXml, additionalDataXml, baseProcess, events, sameTransactionMethods, log, null);
+        }
+
+        /// <summary>As above; the job's own B2B e-mail account, when it has one, spares the lookup.</summary>
+        public static void CreateB2BProcess(string documentXml, string additionalDataXml, NewProcessVO baseProcess, bool events, List<DAOMethodInvocationItem> sameTransactionMethods, ILog log, TorrelioJobVO job)
+        {
             log.Debug("Iniciando criação do processo de B2B");
             additionalDataXml = RemoveEmptyTags(additionalDataXml);
 
@@ -193,7 +201,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             if (!hasDirectory)
             {
                 // Sem conta de e-mail no job, não deverá ser criado o processo.
-                if (GetB2BEmailAccount(baseProcess.JobID) == null)
+                if (((job as TORRELIOEletronicJobVO)?.B2BEmailAccount ?? GetB2BEmailAccount(baseProcess.JobID)) == null)
                     return;
 
                 if (GetEmailsFromDadosAdic(additionalDataXml).Length > 0)
