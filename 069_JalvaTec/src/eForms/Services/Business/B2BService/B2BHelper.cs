@@ -11,6 +11,10 @@ using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Manager;
 using TorrelioJobVO = JalvaTec.eForms.VO.Job.TorrelioJobVO;
+using JalvaTec.eForms.VO.Job;
+using JalvaTec.eForms.VO.Connection.OutputConnection;
+using JalvaTec.Services.Business.OutputConnection;
+using MdfeConnectionVO = JalvaTec.eForms.Services.Business.OutputConnection.MdfeConnectionVO;
 
 namespace JalvaTec.eForms.Services.Business.B2BService
 {
@@ -63,8 +67,14 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             return Finish(Proc("procInutNFe", cab, FindElement(doc, "inutNFe"), retXml, "retInutNFe"), true);
         }
 
+        /// <summary>The NFe event layout; CTe and MDFe events handed here (Cold sends) go to their own.</summary>
         public static string GetXmlEventB2BNFe(string eventXml, string retEventXml, string cab = "")
         {
+            var doc = XElement.Parse(eventXml);
+            if (FindElement(doc, "eventoCTe") != null)
+                return GetXmlEventB2BCTe(eventXml, retEventXml, cab);
+            if (FindElement(doc, "eventoMDFe") != null)
+                return GetXmlEventB2BMDFe(eventXml, retEventXml, cab);
             return Finish(Proc("procEventoNFe", cab, FindElement(XElement.Parse(eventXml), "evento"), retEventXml, "retEvento"), true);
         }
 
@@ -76,6 +86,16 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         public static string GetXmlEventB2BMDFe(string eventXml, string retEventXml, string cab)
         {
             return Finish(Proc("procEventoMDFe", cab, FindElement(XElement.Parse(eventXml), "eventoMDFe"), retEventXml, "retEventoMDFe"), true);
+        }
+
+        /// <summary>The authorized XML of an event process (its document and returned event) in the layout of the job's kind.</summary>
+        public static string GetEventProcXml(NewProcessVO process, TorrelioJobVO job, OutputConnectionVO output)
+        {
+            if (job.kind == (int)TorrelioJobType.CTe)
+                return GetXmlEventB2BCTe(process.Document, process.AutXml, (output as CteConnectionVO)?.CabEvents);
+            if (job.kind == (int)TorrelioJobType.MDFe)
+                return GetXmlEventB2BMDFe(process.Document, process.AutXml, (output as MdfeConnectionVO)?.CabEvents);
+            return GetXmlEventB2BNFe(process.Document, process.AutXml, (output as NfeConnectionVO)?.CabEvents);
         }
 
         /// <summary>
