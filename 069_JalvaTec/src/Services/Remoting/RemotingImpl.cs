@@ -611,7 +611,7 @@ namespace JalvaTec.Services.Remoting
 				processVo.ExtraDoc = processToReprocessvo.ExtraDoc;
 			}
 			processVo.eXml = HelperXml.ReplaceCharactersInXML(processVo.eXml);
-			processVo.DocumentNumber = GetIdentifyRegister(processVo.eXml, true, JalvaTec.eForms.VO.Job.TorrelioJobType.Nfe).Value;
+			processVo.DocumentNumber = GetIdentifyRegister(processVo.eXml, true, JalvaTec.eForms.VO.Job.TorrelioJobType.NFe).Value;
 
 			ProcessorVO newProcessorvo = ProcessManager.GetSpecificProcessor(processToReprocessvo.ProcessorType, processVo);
 			IProcessor processor = ProcessorFactory.Instance.CreateProcessor(processToReprocessvo.ProcessorType, newProcessorvo);
@@ -676,29 +676,29 @@ namespace JalvaTec.Services.Remoting
 					break;
 				case MDFeCancelEvent:
 					eventVo =
-						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeCancellation);
+						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeCancel);
 					break;
 				case MDFeCloseEvent:
 					eventVo =
-						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeCloseure);
+						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeClosing);
 					break;
 				case MDFeConductorInclusionEvent:
 					eventVo =
 						_eventService.GetLastEventByEventType(logDocId,
-							EventEnum.MDFeCondutorInclusion);
+							EventEnum.MDFeConductorInclusion);
 					break;
 				case MDFeTransportPaymentEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.MDFePayment);
 					break;
 				case CTeCancEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCancelation);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCanc);
 					break;
 				case CTeMultimodalEvent:
 					eventVo =
 						_eventService.GetLastEventByEventType(logDocId, EventEnum.MultimodalInclusion);
 					break;
 				case CTeCCeEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCce);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCCe);
 					break;
 				case CTeDeliveryReceiptEvent:
 					eventVo =

@@ -57,21 +57,21 @@ namespace JalvaTec.Services.Util
                                   ProcessorEnum.CTeCancelOrInut, ProcessorEnum.CTeAbort))
             {
                 value = new CTeProcessorVO();
-                connectionType = OutputConnectionType.Cte;
+                connectionType = OutputConnectionType.CTe;
             }
             else if (type.IsEqualsAny(ProcessorEnum.NFeSend, ProcessorEnum.NFeNullify, ProcessorEnum.NFeCancel,
                                   ProcessorEnum.NFeReceive, ProcessorEnum.NFeContingency, ProcessorEnum.NFeConsult,
                                   ProcessorEnum.NFeCancelOrInut, ProcessorEnum.NFeAbort, ProcessorEnum.NFeAdjust, ProcessorEnum.BoletoNFe))
             {
                 value = new NFeProcessorVO();
-                connectionType = OutputConnectionType.Nfe;
+                connectionType = OutputConnectionType.NFe;
             }
             else if (type.IsEqualsAny(ProcessorEnum.MDFeSend, ProcessorEnum.MDFeReceive, 
                                   ProcessorEnum.MDFeContingency, ProcessorEnum.MDFeConsult, ProcessorEnum.MDFeAbort,
                                   ProcessorEnum.MDFeConsultDocNotClosed, ProcessorEnum.MDFeAdjust))
             {
                 value = new MDFeProcessorVO();
-                connectionType = OutputConnectionType.Mdfe;
+                connectionType = OutputConnectionType.MDFe;
             }
             else if (type.IsEqualsAny(ProcessorEnum.MDFeCancelEvent, ProcessorEnum.MDFeCancelEventLot, ProcessorEnum.MDFeCloseEvent, ProcessorEnum.MDFeCloseEventLot,
                                       ProcessorEnum.MDFeConductorInclusionEvent, ProcessorEnum.MDFeConductorInclusionEventLot,
@@ -90,23 +90,23 @@ namespace JalvaTec.Services.Util
                         ((EventProcessorVO)value).EventType = EventEnum.CloseEvent;
                         break;
                     case ProcessorEnum.MDFeConductorInclusionEvent:
-                        ((EventProcessorVO)value).EventType = EventEnum.MDFeConductorInclusioEvent;
+                        ((EventProcessorVO)value).EventType = EventEnum.MDFeConductorInclusion;
                         break;
                     case ProcessorEnum.MDFeDFeInclusionEvent:
-                        ((EventProcessorVO)value).EventType = EventEnum.MDFeDfeInclusioEvent;
+                        ((EventProcessorVO)value).EventType = EventEnum.MDFeDFeInclusion;
                         break;
                     case ProcessorEnum.MDFeTransportPaymentEvent:
-                        ((EventProcessorVO)value).EventType = EventEnum.MDFeTransportPaymentEvent;
+                        ((EventProcessorVO)value).EventType = EventEnum.MDFeTransportPayment;
                         break;
                     case ProcessorEnum.MDFeOperationConfirmEvent:
-                        ((EventProcessorVO)value).EventType = EventEnum.MDFeOperationConfirmEvent;
+                        ((EventProcessorVO)value).EventType = EventEnum.MDFeOperationConfirm;
                         break;
                     case ProcessorEnum.MDFePaymentAlterationEvent:
-                        ((EventProcessorVO)value).EventType = EventEnum.MDFePaymentAlterationEvent;
+                        ((EventProcessorVO)value).EventType = EventEnum.MDFePaymentAlteration;
                         break;
                     default: break;
                 }
-                connectionType = OutputConnectionType.Mdfe;
+                connectionType = OutputConnectionType.MDFe;
             }
             else if (type.IsEqualsAny(ProcessorEnum.FormsSend, ProcessorEnum.FormsReceive))
             {
@@ -148,13 +148,13 @@ namespace JalvaTec.Services.Util
                 else if (type == ProcessorEnum.NFeEPECEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.EPECEvent;
                 else if (type == ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.RequestExtensionFirstTimeEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeRequestOfExtensionFirstTime;
                 else if (type == ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.RequestExtensionSecondEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeRequestOfExtensionSecondTime;
                 else if (type == ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.CancelRequestExtensionFirstTimeEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 else if (type == ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.CancelRequestExtensionSecondEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 else if (type == ProcessorEnum.NFeInterestedPlayer)
                     ((EventProcessorVO)value).EventType = EventEnum.InterestedPlayer;
                 else if (type == ProcessorEnum.NFeDeliveryReceiptEvent)
@@ -162,35 +162,35 @@ namespace JalvaTec.Services.Util
                 else if (type == ProcessorEnum.NFeCancelOfDeliveryReceiptEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.CancelDeliveryReceiptEvent;
                 else if (type == ProcessorEnum.NFeFinancialConciliationEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.FinancialConciliationEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeFinancialConciliation;
                 else if (type == ProcessorEnum.NFeCancelFinancialConciliationEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.CancelFinancialConciliationEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeCancelFinancialConciliation;
                 else if (type == ProcessorEnum.NFeInsuccessEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.InsuccessEvent;
                 else if (type == ProcessorEnum.NFeCancelInsuccessEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.CancelInsuccessEvent;
                 else if (type == ProcessorEnum.NFeEffectivePaymentEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.EffectivePaymentEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeEffectivePayment;
                 else if (type == ProcessorEnum.NFeCBSTransferEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.CBSTransferEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeCBSTransfer;
                 else if (type == ProcessorEnum.NFeIBSTransferEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.IBSTransferEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeIBSTransfer;
                 else if (type == ProcessorEnum.NFeGenericCancellationEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.GenericDocumentCancellation;
                 else if (type == ProcessorEnum.NFeImportALCZFMEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.ImportALCZFM;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeImportALCZFM;
                 else if (type == ProcessorEnum.NFeLossOrTheftBySupplierEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.LossOrTheftBySupplier;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeLossOrTheftEventBySupplier;
                 else if (type == ProcessorEnum.NFeNoSupplyWithAdvancePaymentEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.NoSupplyWithAdvancePayment;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeNoSupplyWithAdvancePayment;
                 else if (type == ProcessorEnum.NFeUpdateEstimatedDeliveryDateEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.UpdateEstimatedDeliveryDate;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeUpdateEstimatedDeliveryDate;
                 else if (type == ProcessorEnum.NFePresumedCreditAppropriationEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.PresumedCreditAppropriation;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFePresumedCreditAppropriation;
                 else if (type == ProcessorEnum.NFePaymentLinkEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.PaymentLinkEvent;
 
-                connectionType = OutputConnectionType.Nfe;
+                connectionType = OutputConnectionType.NFe;
             }
             else
             {

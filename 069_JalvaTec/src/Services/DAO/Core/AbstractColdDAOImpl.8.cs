@@ -72,7 +72,7 @@ namespace JalvaTec.Services.DAO.Core
             // leaves the stored date unchanged.
             switch (status)
             {
-                case RequestStatus.FINISHED:
+                case RequestStatus.Finished:
                 case RequestStatus.FINISHED_ERROR:
                 case RequestStatus.FINISHED_INCOMPLETE:
                     sb.Append(", FINISHDATE = {0}FINISHDATE");
@@ -112,7 +112,7 @@ namespace JalvaTec.Services.DAO.Core
             sql = String.Format(sql, dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("REQUESTID", vo.RequestId);
-            parameters.Add("STATUS", RequestInstanceStatus.FINISHED.GetHashCode());
+            parameters.Add("STATUS", RequestInstanceStatus.Finished.GetHashCode());
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters, dbProvider);
             if (ds != null)
             {
@@ -140,7 +140,7 @@ namespace JalvaTec.Services.DAO.Core
             sql = String.Format(sql, dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("REQUESTID", requestId);
-            parameters.Add("STATUS", RequestInstanceStatus.FINISHED.GetHashCode());
+            parameters.Add("STATUS", RequestInstanceStatus.Finished.GetHashCode());
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters, dbProvider);
             if (ds != null)
             {
@@ -435,11 +435,11 @@ namespace JalvaTec.Services.DAO.Core
                 (
 	                select distinct requestid from tbRequestInstance where requestInstanceStatus IN ({3},{4})
                 )";
-            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.READY.GetHashCode(), RequestInstanceStatus.FINISHED.GetHashCode(), RequestInstanceStatus.READY.GetHashCode(), RequestInstanceStatus.RUNNING.GetHashCode());
+            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.READY.GetHashCode(), RequestInstanceStatus.Finished.GetHashCode(), RequestInstanceStatus.READY.GetHashCode(), RequestInstanceStatus.RUNNING.GetHashCode());
 
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
 
-            parameters.Add("NEWSTATUS", RequestStatus.FINISHED.GetHashCode());
+            parameters.Add("NEWSTATUS", RequestStatus.Finished.GetHashCode());
             parameters.Add("NEWDATE", DateTime.Now);
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, System.Data.CommandType.Text, sql, parameters, false);
@@ -457,7 +457,7 @@ namespace JalvaTec.Services.DAO.Core
 
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
 
-            parameters.Add("NEWSTATUS", RequestStatus.CANCELED.GetHashCode());
+            parameters.Add("NEWSTATUS", RequestStatus.Canceled.GetHashCode());
             parameters.Add("REQUESTID", requestId);
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
@@ -514,8 +514,8 @@ namespace JalvaTec.Services.DAO.Core
                             ORDER BY REQUESTID";
 
             sql = string.Format(sql,
-                RequestStatus.FINISHED.GetHashCode(),
-                RequestInstanceStatus.FINISHED.GetHashCode(),
+                RequestStatus.Finished.GetHashCode(),
+                RequestInstanceStatus.Finished.GetHashCode(),
                 RequestInstanceStatus.READY.GetHashCode(),
                 RequestInstanceStatus.RUNNING.GetHashCode()
             );

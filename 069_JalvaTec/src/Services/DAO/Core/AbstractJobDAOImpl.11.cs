@@ -72,13 +72,13 @@ namespace JalvaTec.Services.DAO.Core
                 case TorrelioJobType.FPS:
                     job = new TorrelioFPSJobVO();
                     break;
-                case TorrelioJobType.FILTER:
+                case TorrelioJobType.Filter:
                     TorrelioFilterJobVO filterJob = new TorrelioFilterJobVO();
                     filterJob.FileIntegration = Convert.ToString(row["fileintegration"]);
                     if (!row.IsNull("INTEGRATIONID")) filterJob.Integration = dIntegration.GetIntegration(Convert.ToInt64(row["INTEGRATIONID"]));
                     job = filterJob;
                     break;
-                case TorrelioJobType.CTE:
+                case TorrelioJobType.CTe:
                     TorrelioCteJobVO cteJob = new TorrelioCteJobVO();
                     cteJob.FileSize = Convert.ToInt32(row["filesize"]);
                     cteJob.FileIntegration = Convert.ToString(row["fileintegration"]);
@@ -142,7 +142,7 @@ namespace JalvaTec.Services.DAO.Core
 
                     job = cteJob;
                     break;
-                case TorrelioJobType.NFE:
+                case TorrelioJobType.NFe:
                     TorrelioNfeJobVO nfeJob = new TorrelioNfeJobVO();
                     nfeJob.FileSize = Convert.ToInt32(row["filesize"]);
                     nfeJob.FileIntegration = Convert.ToString(row["fileintegration"]);
@@ -193,7 +193,7 @@ namespace JalvaTec.Services.DAO.Core
                     }
                     job = nfeJob;
                     break;
-                case TorrelioJobType.MDFE:
+                case TorrelioJobType.MDFe:
                     TorrelioMDFeJobVO mdfeJob = new TorrelioMDFeJobVO();
                     mdfeJob.FileSize = Convert.ToInt32(row["filesize"]);
                     mdfeJob.FileIntegration = Convert.ToString(row["fileintegration"]);

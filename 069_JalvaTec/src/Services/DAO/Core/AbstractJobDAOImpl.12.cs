@@ -69,7 +69,7 @@ namespace JalvaTec.Services.DAO.Core
         public List<TorrelioJobVO> FindAllNFeCTeAndMDFeJobByInputConnectionId(int inputConnectionId)
         {
             List<TorrelioJobVO> jobList = new List<TorrelioJobVO>();
-            string query = $"SELECT ID FROM TBNDDJOB WHERE INPUTCONNECTIONID = {inputConnectionId} AND KIND IN ({TorrelioJobType.NFE.GetHashCode()}, {TorrelioJobType.CTE.GetHashCode()}, {TorrelioJobType.MDFE.GetHashCode()})";
+            string query = $"SELECT ID FROM TBNDDJOB WHERE INPUTCONNECTIONID = {inputConnectionId} AND KIND IN ({TorrelioJobType.NFe.GetHashCode()}, {TorrelioJobType.CTe.GetHashCode()}, {TorrelioJobType.MDFe.GetHashCode()})";
 
             // Only one id is read, so the returned list holds at most one job even when several
             // rows match. No match gives an empty list.
@@ -86,7 +86,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // Only jobs with print blocking switched on are returned, and each is fully loaded by
             // id.
-            string query = $"SELECT ID FROM TBNDDJOB WHERE BLOCKPRINTFSDA = 1 AND KIND IN ({TorrelioJobType.NFE.GetHashCode()}, {TorrelioJobType.CTE.GetHashCode()})";
+            string query = $"SELECT ID FROM TBNDDJOB WHERE BLOCKPRINTFSDA = 1 AND KIND IN ({TorrelioJobType.NFe.GetHashCode()}, {TorrelioJobType.CTe.GetHashCode()})";
             DataSet result = DataBaseHelper.ExecuteDataSet(this.dbConnection, dbTransaction, CommandType.Text, query);
             if (result.Tables[0].Rows.Count > 0)
             {
@@ -166,7 +166,7 @@ namespace JalvaTec.Services.DAO.Core
         {
             //primeiro consulta na coluna AUTOMATECONTINGDOCGEN e AUTOMATECONTINGDOCGENRET
             string query = "SELECT COUNT(*) FROM TBNDDJOB WHERE KIND IN ({0}, {1}, {2}) AND (AUTOMATECONTINGDOCGEN = 1 OR AUTOMATECONTINGDOCGENRET = 1)";
-            query = string.Format(query, TorrelioJobType.NFE.GetHashCode(), TorrelioJobType.CTE.GetHashCode(), TorrelioJobType.MDFE.GetHashCode());
+            query = string.Format(query, TorrelioJobType.NFe.GetHashCode(), TorrelioJobType.CTe.GetHashCode(), TorrelioJobType.MDFe.GetHashCode());
             int count = Convert.ToInt32(DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, query));
 
             // Zero here also covers bases where the columns were left null, so the CONFIGXML text
@@ -177,7 +177,7 @@ namespace JalvaTec.Services.DAO.Core
                 //se retornar 0 registro, o código abaixo verifica no configXML se existe o NFe/CTeAutomateContingencyDocumentsGenerationSendSVC ou
                 //o NFe/CTeAutomateContingencyDocumentsGenerationReturnSVC definido como true.
 
-                query = string.Format("SELECT CONFIGXML FROM TBNDDJOB WHERE KIND in ({0}, {1})", TorrelioJobType.CTE.GetHashCode(), TorrelioJobType.NFE.GetHashCode());
+                query = string.Format("SELECT CONFIGXML FROM TBNDDJOB WHERE KIND in ({0}, {1})", TorrelioJobType.CTe.GetHashCode(), TorrelioJobType.NFe.GetHashCode());
                 // This fallback reads only NFe and CTe jobs, so MDFe jobs count only through the
                 // columns above.
                 DataSet dataSetJob = DataBaseHelper.ExecuteDataSet(this.dbConnection, dbTransaction, CommandType.Text, query);
@@ -229,7 +229,7 @@ namespace JalvaTec.Services.DAO.Core
             // AND binds tighter than OR, so a row with ENTRYEXECUTORID set is returned whatever
             // its KIND or THREADID; the KIND filter applies only to rows matched through THREADID.
             string query = "SELECT ID, CERTNAME, CONFIGXML FROM TBNDDJOB WHERE KIND IN ({0}, {1}, {2}, {3}, {4}, {5}) AND THREADID IS NOT NULL OR ENTRYEXECUTORID IS NOT NULL";
-            query = string.Format(query, TorrelioJobType.NFE.GetHashCode(), TorrelioJobType.CTE.GetHashCode(), TorrelioJobType.MDFE.GetHashCode(), TorrelioJobType.POST_EVENT.GetHashCode(), TorrelioJobType.PRE_EVENT.GetHashCode(), TorrelioJobType.PULL_EVENT.GetHashCode());
+            query = string.Format(query, TorrelioJobType.NFe.GetHashCode(), TorrelioJobType.CTe.GetHashCode(), TorrelioJobType.MDFe.GetHashCode(), TorrelioJobType.POST_EVENT.GetHashCode(), TorrelioJobType.PRE_EVENT.GetHashCode(), TorrelioJobType.PULL_EVENT.GetHashCode());
 
             DataSet dataSet = DataBaseHelper.ExecuteDataSet(this.dbConnection, CommandType.Text, query);
 
@@ -241,7 +241,7 @@ namespace JalvaTec.Services.DAO.Core
             List<TorrelioJobVO> jobList = new List<TorrelioJobVO>();
             // A form is linked to a CTe job either as its main form or as the contingency form
             // inside CTEFORMULARYXML. At most one job is returned.
-            string query = $"SELECT ID FROM TBNDDJOB WHERE (FORMULARYSETTINGSID = {formularyCteId} OR CTEFORMULARYXML LIKE '%<contingencyFormularyId>{formularyCteId}</contingencyFormularyId>%') AND KIND = {TorrelioJobType.CTE.GetHashCode()} ";
+            string query = $"SELECT ID FROM TBNDDJOB WHERE (FORMULARYSETTINGSID = {formularyCteId} OR CTEFORMULARYXML LIKE '%<contingencyFormularyId>{formularyCteId}</contingencyFormularyId>%') AND KIND = {TorrelioJobType.CTe.GetHashCode()} ";
 
             var jobId = DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, query);
             if (jobId != null)
@@ -255,7 +255,7 @@ namespace JalvaTec.Services.DAO.Core
             List<TorrelioJobVO> jobList = new List<TorrelioJobVO>();
             // MDFe jobs also keep the contingency form id in the CTEFORMULARYXML column, so the
             // same text search is used with the MDFe kind.
-            string query = $"SELECT ID FROM TBNDDJOB WHERE (FORMULARYSETTINGSID = {formularyMdfeId} OR CTEFORMULARYXML LIKE '%<contingencyFormularyId>{formularyMdfeId}</contingencyFormularyId>%') AND KIND = {TorrelioJobType.MDFE.GetHashCode()}";
+            string query = $"SELECT ID FROM TBNDDJOB WHERE (FORMULARYSETTINGSID = {formularyMdfeId} OR CTEFORMULARYXML LIKE '%<contingencyFormularyId>{formularyMdfeId}</contingencyFormularyId>%') AND KIND = {TorrelioJobType.MDFe.GetHashCode()}";
 
             var jobId = DataBaseHelper.ExecuteScalar(this.dbConnection, dbTransaction, CommandType.Text, query);
             if (jobId != null)
@@ -359,7 +359,7 @@ namespace JalvaTec.Services.DAO.Core
             query = string.Format(query, dbProvider.DBParameterPrefix());
 
             DataBaseParameters dbParams = new DataBaseParameters();
-            dbParams.Add("KIND", TorrelioJobType.NFE.GetHashCode());
+            dbParams.Add("KIND", TorrelioJobType.NFe.GetHashCode());
 
             DataSet dataSet = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query, dbParams);
 

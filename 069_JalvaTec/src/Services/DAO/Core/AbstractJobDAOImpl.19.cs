@@ -106,7 +106,7 @@ namespace JalvaTec.Services.DAO.Core
                 // type-specific config at its defaults.
                 switch ((TorrelioJobType)Convert.ToInt16(_Row["KIND"]))
                 {
-                    case TorrelioJobType.Nfe:
+                    case TorrelioJobType.NFe:
                         nnddEntryJobVO = new TorrelioEntryNFeJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                             DecodeEntryNFeDocumentsConfigFields((TorrelioEntryNFeJobVO)nnddEntryJobVO, Convert.ToString(_Row["ENTRYXML"]));
@@ -155,7 +155,7 @@ namespace JalvaTec.Services.DAO.Core
                 // ENTRYXML, not the full config.
                 switch ((TorrelioJobType)Convert.ToInt16(_Row["KIND"]))
                 {
-                    case TorrelioJobType.Nfe:
+                    case TorrelioJobType.NFe:
                         nnddEntryJobVO = new TorrelioEntryNFeJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                         {

@@ -625,7 +625,7 @@ namespace JalvaTec.Services.DAO.Core
         {
             // The KIND filter is built from the numeric values of the Nfe and Cte enum members, so
             // it follows any change to those values.
-            string query = "SELECT ID, JOBNAME FROM TBNDDJOB WHERE KIND IN (" + TorrelioJobType.Nfe.GetHashCode().ToString() + "," + TorrelioJobType.Cte.GetHashCode().ToString() + ")";
+            string query = "SELECT ID, JOBNAME FROM TBNDDJOB WHERE KIND IN (" + TorrelioJobType.NFe.GetHashCode().ToString() + "," + TorrelioJobType.CTe.GetHashCode().ToString() + ")";
             DataSet dataJobs = DataBaseHelper.ExecuteDataSet(dbConnection, CommandType.Text, query);
             List<SimpleJobVO> objListSimpleJob = new List<SimpleJobVO>();
             foreach (DataRow row in dataJobs.Tables[0].Rows)

@@ -597,7 +597,7 @@ namespace JalvaTec.Services.DAO.SqlServer
                 }
                 else if (objTorrelioJob is TorrelioCteJobVO)
                 {
-                    objTorrelioJob.kind = TorrelioJobType.CTE.GetHashCode();
+                    objTorrelioJob.kind = TorrelioJobType.CTe.GetHashCode();
                     // A CTe job must carry non-null FormularyCTe and FormularyCTeLandscape
                     // objects. An Id of 0 or less means no saved settings, and then the settings
                     // id and the formulary type are both stored as NULL.

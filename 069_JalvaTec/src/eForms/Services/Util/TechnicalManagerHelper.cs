@@ -43,7 +43,7 @@ namespace JalvaTec.eForms.Services.Util
                     tagmaster = "infNFe";
                     version = 2;
                     break;
-                case TorrelioJobType.CTE:
+                case TorrelioJobType.CTe:
                     tagmaster = "infCte";
                     version = 3;
                     break;

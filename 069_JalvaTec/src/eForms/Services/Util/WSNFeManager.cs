@@ -378,9 +378,9 @@ namespace JalvaTec.eForms.Services.Util
                 case NFeStatesEnum.PI:
                 case NFeStatesEnum.PB:
                 case NFeStatesEnum.AL:
-                case NFeStatesEnum.MATO_GROSSO_DO_SUL:
-                case NFeStatesEnum.MATO_GROSSO:
-                case NFeStatesEnum.RIO_GRANDE_DO_SUL:
+                case NFeStatesEnum.MS:
+                case NFeStatesEnum.MT:
+                case NFeStatesEnum.RS:
                     return "2.00";
                 default:
                     return version;

@@ -340,7 +340,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				case EventEnum.PrestDesacordo:
 					message = Messages._366;
 					break;
-				case EventEnum.EncerrMDFe:
+				case EventEnum.MDFeClosing:
 					message = Messages._367;
 					break;
 				case EventEnum.Aprovacao:
@@ -358,7 +358,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				case EventEnum.DocDigitalizado:
 					message = Messages._491;
 					break;
-				case EventEnum.CienciaOperacao:
+				case EventEnum.NFeOperationKnowledge:
 					message = Messages._558;
 					break;
 				case EventEnum.OperNaoRealizada:

@@ -444,7 +444,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // some types.
             switch (eventType)
             {
-                case EventEnum.CTeDesacordo:
+                case EventEnum.CTeServiceDeliveryInDisagreement:
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
                         integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
@@ -480,7 +480,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled, sameTransactionMethods);
 
                     break;
-                case EventEnum.CTeRegMultiModal:
+                case EventEnum.CTeMultimodal:
 
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
@@ -493,7 +493,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
                     MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
                     break;
-                case EventEnum.ComprovanteEntregaCTe:
+                case EventEnum.CTeDeliveryReceipt:
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
                         integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
@@ -545,7 +545,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Information, cStat, sameTransactionMethods, MessageType.Email, null);
                     break;
 
-                case EventEnum.CartaCorrecaoCTe:
+                case EventEnum.CTeCCe:
                     MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoCartaCorrecaoAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
                     MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.EntradaAutorizada.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
@@ -580,7 +580,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                     break;
 
-                case EventEnum.InsucessoEntregaCTe:
+                case EventEnum.CTeInsuccess:
                     integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                     MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoInsucessoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
@@ -589,7 +589,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                     break;
 
-                case EventEnum.CancelamentoInsucessoEntregaCTe:
+                case EventEnum.CTeCancelInsuccess:
                     integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                     MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Information, Messages.eventoCancelamentoInsucessoEntregaAutorizado.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
@@ -619,7 +619,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // Every notification entry whose EventType contains "Cancelamento" maps to
                     // cancellation and every other entry maps to disagreement. Only those two
                     // event types can therefore queue an e-mail notification.
-                    EventEnum idEvent = item.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.CanceladoCTe : EventEnum.CTeDesacordo;
+                    EventEnum idEvent = item.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.CanceladoCTe : EventEnum.CTeServiceDeliveryInDisagreement;
                     if (eventType == idEvent)
                     {
                         isContainsEvent = true;

@@ -595,13 +595,13 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_DESVINCULAR_FATURA_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.COMPROVANTE_ENTREGA:
+                    case EventEnum.NFeDeliveryReceipt:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CEAE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.CANCELAMENTO_COMPROVANTE_ENTREGA:
+                    case EventEnum.NFeCancDeliveryReceipt:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CCEAE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
@@ -625,7 +625,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.FORNECIMENTO_NAO_REALIZADO_COM_PAGAMENTO_ANTECIPADO:
+                    case EventEnum.NFeNoSupplyWithAdvancePayment:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
@@ -637,31 +637,31 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransfer:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MSPTCI_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransfer:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MSPTCC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransferFisco:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MFSPTCI_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransferFisco:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MFSPTCC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.SOLICITACAO_DE_APROPRIACAO_DE_CREDITO_PRESUMIDO:
+                    case EventEnum.NFePresumedCreditAppropriation:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_SAPC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
@@ -708,7 +708,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         else
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled, sameTransactionMethods);
                         break;
-                    case EventEnum.COMPROVANTE_ENTREGA_CTE:
+                    case EventEnum.CTeDeliveryReceipt:
                         log.DebugFormat("Processando evento de comprovante de entrega para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -719,7 +719,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CANCELAMENTO_COMPROVANTE_ENTREGA_CTE:
+                    case EventEnum.CTeCancDeliveryReceipt:
                         log.DebugFormat("Processando evento de cancelamento do comprovante de entrega para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -730,7 +730,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.INTERNALIZACAO_SUFRAMA:
+                    case EventEnum.NFeSuframaInternalization:
                         log.DebugFormat("Processando evento de internalização do SUFRAMA para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -741,7 +741,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.VISTORIA_SUFRAMA:
+                    case EventEnum.NFeSuframaSurvey:
                         log.DebugFormat("Processando evento de vistoria do SUFRAMA para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -774,7 +774,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.DESCONHECIMENTO_OPERACAO:
+                    case EventEnum.NFeOperationUnknown:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -796,7 +796,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CIENCIA_OPERACAO:
+                    case EventEnum.NFeOperationKnowledge:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -807,7 +807,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CONFIRMACAO_OPERACAO:
+                    case EventEnum.NFeOperationConfirm:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -818,7 +818,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.OPERACAO_NAO_REALIZADA:
+                    case EventEnum.NFeOperationNotConfirmed:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -895,7 +895,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.FORNECIMENTO_NAO_REALIZADO_COM_PAGAMENTO_ANTECIPADO:
+                    case EventEnum.NFeNoSupplyWithAdvancePayment:
                         log.DebugFormat("Processando evento 'Fornecimento não realizado com pagamento antecipado' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -917,7 +917,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransfer:
                         log.DebugFormat("Processando evento 'Manifestação sobre Pedido de Transferência de Crédito de IBS em Operações de Sucessão ' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -928,7 +928,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransfer:
                         log.DebugFormat("Processando evento 'Manifestação sobre Pedido de Transferência de Crédito de CBS em Operações de Sucessão ' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -939,7 +939,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransferFisco:
                         log.DebugFormat("Processando evento 'Manifestação do Fisco sobre Pedido de Transferência de Crédito de IBS em Operações de Sucessão' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -950,7 +950,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransferFisco:
                         log.DebugFormat("Processando evento 'Manifestação do Fisco sobre Pedido de Transferência de Crédito de CBS em Operações de Sucessão' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -961,7 +961,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.SOLICITACAO_DE_APROPRIACAO_DE_CREDITO_PRESUMIDO:
+                    case EventEnum.NFePresumedCreditAppropriation:
                         log.DebugFormat("Processando evento 'Solicitação de Apropriação de crédito presumido' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);

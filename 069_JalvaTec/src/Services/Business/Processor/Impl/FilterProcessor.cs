@@ -1096,7 +1096,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         // The UF code given to AddTechnicalManagerTags is the first two digits of
                         // the key without its prefix. Tags go in before signing, since anything
                         // changed after SignXML is not covered by the signature.
-                        process.DocumentDeCompressed = helper.AddTechnicalManagerTags(process.DocumentDeCompressed, TorrelioJobType.Nfe, int.Parse(process.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, true);
+                        process.DocumentDeCompressed = helper.AddTechnicalManagerTags(process.DocumentDeCompressed, TorrelioJobType.NFe, int.Parse(process.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, true);
                         process.DocumentDeCompressed = HelperXml.SignXML(process.DocumentDeCompressed, _filterProcessor.TorrelioJob.CertName,
                             SettingsNFeOutputConnectionStatusManager.Instance.IsOnline(_filterProcessor.TorrelioJob.CertName, _filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection.id),
                             HelperXml.SignNFe);
@@ -1123,7 +1123,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         process.DocumentDeCompressed = HelperXml.SignXML(process.DocumentDeCompressed, _filterProcessor.TorrelioJob.CertName, false, HelperXml.SignXmlEventCTe);
                         break;
                     case ProcessorEnum.CTeSend:
-                        process.DocumentDeCompressed = helper.AddTechnicalManagerTags(process.DocumentDeCompressed, TorrelioJobType.Cte, ((CteConnectionVO)_filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection).uf, _log, true);
+                        process.DocumentDeCompressed = helper.AddTechnicalManagerTags(process.DocumentDeCompressed, TorrelioJobType.CTe, ((CteConnectionVO)_filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection).uf, _log, true);
                         process.DocumentDeCompressed = HelperXml.SignXML(process.DocumentDeCompressed, _filterProcessor.TorrelioJob.CertName,
                             SettingsCTeOutputConnectionStatusManager.Instance.IsOnline(_filterProcessor.TorrelioJob.CertName, _filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection.id), HelperXml.SignCTe);
                         break;
@@ -1136,7 +1136,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                                                       HelperXml.SignXmlNullifyCTe);
                         break;
                     case ProcessorEnum.MDFeSend:
-                        process.DocumentDeCompressed = helper.AddTechnicalManagerTags(process.DocumentDeCompressed, TorrelioJobType.Mdfe, ((MdfeConnectionVO)_filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection).Uf, _log, true);
+                        process.DocumentDeCompressed = helper.AddTechnicalManagerTags(process.DocumentDeCompressed, TorrelioJobType.MDFe, ((MdfeConnectionVO)_filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection).Uf, _log, true);
                         // The QR code link is inserted before signing for the same reason.
                         AddQRCodeLink(process);
                         

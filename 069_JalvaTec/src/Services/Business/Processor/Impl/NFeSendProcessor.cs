@@ -447,7 +447,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
               // authorized, no pending or received event, and no unprocessed EPEC process.
               // Reprocessing the same document therefore does not queue a second event.
               bool haveNFeEPEC = processor.LogDocumentService.HasStatus(processor.LogDocID, processor.ProcessID, LogDocumentStatusEnum.EPECAuthorized);
-              bool haveNFeEPECEventPending = processor.EventService.HasPendingOrReceivedEvent(processor.LogDocID, EventEnum.Nfe_Epec, 1);
+              bool haveNFeEPECEventPending = processor.EventService.HasPendingOrReceivedEvent(processor.LogDocID, EventEnum.NFeEPEC, 1);
               bool haveNFeEPECProcessPending = processor.ProcessService.HasProcess(processor.LogDocID, ProcessorEnum.NFeEPECEvent, NewProcessStatus.NotProcessed);
 
               if (typeEmissionKeyPos35 == "4" && !haveNFeEPEC && !haveNFeEPECEventPending && !haveNFeEPECProcessPending)

@@ -556,7 +556,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 }
                 else
                 {
-                    if (_coldService.HasRequestStatus(requestId, RequestStatus.Cancelled))
+                    if (_coldService.HasRequestStatus(requestId, RequestStatus.Canceled))
                     {
                         hasCancelled = true;
                         var requestInstanceIdList = _processingPackages
@@ -745,11 +745,11 @@ namespace JalvaTec.eForms.Services.Business.Cold
         {
             switch (JobType)
             {
-                case VO.Job.TorrelioJobType.NFE:
+                case VO.Job.TorrelioJobType.NFe:
                     return "NFe";
-                case VO.Job.TorrelioJobType.CTE:
+                case VO.Job.TorrelioJobType.CTe:
                     return "CTe";
-                case VO.Job.TorrelioJobType.MDFE:
+                case VO.Job.TorrelioJobType.MDFe:
                     return "MDFe";
                 default:
                     return string.Empty;

@@ -300,7 +300,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             if (currentRequest.RequestStatus == RequestStatus.Processing)
             {
                 _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.Error);
-                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Cancelled);
+                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Canceled);
                 _coldService.DeleteRequestDocuments(_processedPackage.RequestInstanceId);
             }
             currentRequest = null;

@@ -452,7 +452,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                             // ADe items on CTe entry jobs bypass EnqueueProcessor and go to the
                             // job's own ADe queues. Those queues are created on first use and kept
                             // on the job.
-                            if (torrelioJobVO.kind == (int)TorrelioJobType.Entry_Cte && processvo.ProcessorType.IsIn(ProcessorEnum.EntrySendADe, ProcessorEnum.EntryConsultADe, ProcessorEnum.EntryReturnADe))
+                            if (torrelioJobVO.kind == (int)TorrelioJobType.EntryCTe && processvo.ProcessorType.IsIn(ProcessorEnum.EntrySendADe, ProcessorEnum.EntryConsultADe, ProcessorEnum.EntryReturnADe))
                             {
                                 TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO)torrelioJobVO;
                                 // Marked InProcessing before being handed to a queue, as every

@@ -32,15 +32,15 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             var ignoreDigestValueValidation = false;
             switch ((TorrelioJobType)currentFile.Job.kind)
             {
-                case TorrelioJobType.ENTRY_NFE:
+                case TorrelioJobType.EntryNFe:
                     ignoreDigestValueValidation= ((TorrelioEntryNFeJobVO)currentFile.Job).XMLConfig
                         .IgnoreDigestValueValidation;
                     break;
-                case TorrelioJobType.ENTRY_CTE:
+                case TorrelioJobType.EntryCTe:
                     ignoreDigestValueValidation = ((TorrelioEntryCTeJobVO) currentFile.Job).XMLConfig
                         .IgnoreDigestValueValidation;
                     break;
-                case TorrelioJobType.ENTRY_CTEOS:
+                case TorrelioJobType.EntryCTeOS:
                     ignoreDigestValueValidation = ((TorrelioEntryCTeOSJobVO) currentFile.Job).XMLConfig
                         .IgnoreDigestValueValidation;
                     break;
@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         {
             _log.DebugFormat("Validando o tipo do documento.");
 
-            var kind = isNFeProcess ? TorrelioJobType.ENTRY_NFE : (isCTeOSPRocess && currentFile.Job is TorrelioEntryCTeOSJobVO ? TorrelioJobType.ENTRY_CTEOS : TorrelioJobType.ENTRY_CTE);
+            var kind = isNFeProcess ? TorrelioJobType.EntryNFe : (isCTeOSPRocess && currentFile.Job is TorrelioEntryCTeOSJobVO ? TorrelioJobType.EntryCTeOS : TorrelioJobType.EntryCTe);
 
             var exists = listJobs.Exists(x => x.kind == (int)kind);
 
@@ -157,13 +157,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 var validateContent = false;
                 switch ((TorrelioJobType)currentFile.Job.kind)
                 {
-                    case TorrelioJobType.ENTRY_NFE:
+                    case TorrelioJobType.EntryNFe:
                         validateContent = ((TorrelioEntryNFeJobVO)currentFile.Job).XMLConfig.ValidateContent;
                         break;
-                    case TorrelioJobType.ENTRY_CTE:
+                    case TorrelioJobType.EntryCTe:
                         validateContent = ((TorrelioEntryCTeJobVO)currentFile.Job).XMLConfig.ValidateContent;
                         break;
-                    case TorrelioJobType.ENTRY_CTEOS:
+                    case TorrelioJobType.EntryCTeOS:
                         validateContent = ((TorrelioEntryCTeOSJobVO)currentFile.Job).XMLConfig.ValidateContent;
                         break;
                 }
@@ -603,21 +603,21 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         {
             _log.DebugFormat("Validando o tipo do Job.");
 
-            if ((isNFeProcess | isCTeOSProcess) && currentFile.Job.kind == (int)TorrelioJobType.ENTRY_CTE)
+            if ((isNFeProcess | isCTeOSProcess) && currentFile.Job.kind == (int)TorrelioJobType.EntryCTe)
             {
                 currentFile.RejectReason = RejectMessages.InvalidDocumentType;
                 _log.DebugFormat("O documento processado não é um EntryCTe");
                 return false;
             }
            
-            if (!isCTeOSProcess && currentFile.Job.kind == (int)TorrelioJobType.ENTRY_CTEOS)
+            if (!isCTeOSProcess && currentFile.Job.kind == (int)TorrelioJobType.EntryCTeOS)
             {
                 currentFile.RejectReason = RejectMessages.InvalidDocumentType;
                 _log.DebugFormat("O documento processado não é um EntryCTeOS");
                 return false;
             }
 
-            if (!isNFeProcess && currentFile.Job.kind == (int)TorrelioJobType.ENTRY_NFE)
+            if (!isNFeProcess && currentFile.Job.kind == (int)TorrelioJobType.EntryNFe)
             {
                 currentFile.RejectReason = RejectMessages.InvalidDocumentType;
                 _log.DebugFormat("O documento processado não é um EntryNFe");

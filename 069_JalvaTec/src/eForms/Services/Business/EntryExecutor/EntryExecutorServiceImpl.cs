@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.Services.Business.EntryExecutor
                     // equals its numeric value. Any job that is not MDF-e is cast to
                     // TorrelioEntryJobVO, and the cast throws InvalidCastException if it is not
                     // one. A null TorrelioJobs list throws NullReferenceException here.
-                    if(x.kind == TorrelioJobType.MDFE.GetHashCode())
+                    if(x.kind == TorrelioJobType.MDFe.GetHashCode())
                     {
                         ((TorrelioEntryMDFeJobVO)x).EntryExecutor = newexecutor;
                     }

@@ -36,15 +36,15 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.NFeCancelEvent;
                     }
-                case EventEnum.ManifestOperationConfirmed:
+                case EventEnum.NFeOperationConfirm:
                     {
                         return ProcessorEnum.NFeOperationConfirmEvent;
                     }
-                case EventEnum.ManifestOperationKnowledge:
+                case EventEnum.NFeOperationKnowledge:
                     {
                         return ProcessorEnum.NFeOperationKnowledgeEvent;
                     }
-                case EventEnum.ManifestOperationUnconfirmed:
+                case EventEnum.NFeOperationUnknown:
                     {
                         return ProcessorEnum.NFeOperationNotConfirmedEvent;
                     }
@@ -52,7 +52,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 // NFeOperationUnknownEvent, and ManifestOperationUnconfirmed (above) goes to
                 // NFeOperationNotConfirmedEvent. GetEventTypeByProcessType pairs them back the
                 // same way, so if either side is renamed, keep both switches in step.
-                case EventEnum.ManifestOperationNotPerformed:
+                case EventEnum.NFeOperationNotConfirmed:
                     {
                         return ProcessorEnum.NFeOperationUnknownEvent;
                     }
@@ -101,7 +101,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 // Both close kinds share one processor. The reverse lookup returns MDFeClose for
                 // MDFeCloseEvent, so MDFeUnclosed does not survive a round trip: MDFeUnclosed ->
                 // MDFeCloseEvent -> MDFeClose.
-                case EventEnum.MDFeClose:
+                case EventEnum.MDFeClosing:
                 case EventEnum.MDFeUnclosed:
                     {
                         return ProcessorEnum.MDFeCloseEvent;
@@ -122,19 +122,19 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.MDFePaymentAlterationEvent;
                     }
-                case EventEnum.MDFeOperationConfirmation:
+                case EventEnum.MDFeOperationConfirm:
                     {
                         return ProcessorEnum.MDFeOperationConfirmEvent;
                     }
-                case EventEnum.CTeCorrectionLetter:
+                case EventEnum.CTeCCe:
                     {
                         return ProcessorEnum.CTeCCeEvent;
                     }
-                case EventEnum.CTeCancel:
+                case EventEnum.CTeCanc:
                     {
                         return ProcessorEnum.CTeCancEvent;
                     }
-                case EventEnum.CTeMultimodalRequest:
+                case EventEnum.CTeMultimodal:
                     {
                         return ProcessorEnum.CTeMultimodalEvent;
                     }
@@ -150,7 +150,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.CTeDeliveryReceiptEvent;
                     }
-                case EventEnum.CTeCancelOfDeliveryReceipt:
+                case EventEnum.CTeCancDeliveryReceipt:
                     {
                         return ProcessorEnum.CTeCancDeliveryReceiptEvent;
                     }
@@ -181,7 +181,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.NFeCancelFinancialConciliationEvent;
                     }
-                case EventEnum.NFeGenericCancellation:
+                case EventEnum.NFeGenericCancellationEvent:
                     {
                         return ProcessorEnum.NFeGenericCancellationEvent;
                     }
@@ -193,7 +193,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.NFeImportALCZFMEvent;
                     }
-                case EventEnum.NFeLossOrTheftSupplier:
+                case EventEnum.NFeLossOrTheftEventBySupplier:
                     {
                         return ProcessorEnum.NFeLossOrTheftBySupplierEvent;
                     }
@@ -205,11 +205,11 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.NFePresumedCreditAppropriationEvent;
                     }
-                case EventEnum.NFeLossOrTheftAcquirer:
+                case EventEnum.NFeLossOrTheftEventByAcquirer:
                     {
                         return ProcessorEnum.NFeLossOrTheftByAcquirerEvent;
                     }
-                case EventEnum.NFeDebitAcceptanceCreditNote:
+                case EventEnum.NFeDebitAcceptanceByCreditNote:
                     {
                         return ProcessorEnum.NFeDebitAcceptanceByCreditNoteEvent;
                     }
@@ -270,19 +270,19 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeOperationConfirmEvent:
                     {
-                        return EventEnum.ManifestOperationConfirmed;
+                        return EventEnum.NFeOperationConfirm;
                     }
                 case ProcessorEnum.NFeOperationKnowledgeEvent:
                     {
-                        return EventEnum.ManifestOperationKnowledge;
+                        return EventEnum.NFeOperationKnowledge;
                     }
                 case ProcessorEnum.NFeOperationNotConfirmedEvent:
                     {
-                        return EventEnum.ManifestOperationUnconfirmed;
+                        return EventEnum.NFeOperationUnknown;
                     }
                 case ProcessorEnum.NFeOperationUnknownEvent:
                     {
-                        return EventEnum.ManifestOperationNotPerformed;
+                        return EventEnum.NFeOperationNotConfirmed;
                     }
                 // This pair, the checkout and interested-player cases, and the NFe insuccess cases
                 // below have no matching case in GetEventProcessorTypeByEventType. Passing the
@@ -293,7 +293,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeCancelOfDeliveryReceiptEvent:
                     {
-                        return EventEnum.NCeCancelOfDeliveryReceipt;
+                        return EventEnum.NFeCancDeliveryReceipt;
                     }
                 case ProcessorEnum.NFeEPECEvent:
                     {
@@ -338,7 +338,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 // Always MDFeClose, never MDFeUnclosed, because both kinds share this processor.
                 case ProcessorEnum.MDFeCloseEvent:
                     {
-                        return EventEnum.MDFeClose;
+                        return EventEnum.MDFeClosing;
                     }
                 case ProcessorEnum.MDFeConductorInclusionEvent:
                     {
@@ -354,7 +354,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.MDFeOperationConfirmEvent:
                     {
-                        return EventEnum.MDFeOperationConfirmation;
+                        return EventEnum.MDFeOperationConfirm;
                     }
                 case ProcessorEnum.MDFePaymentAlterationEvent:
                     {
@@ -362,15 +362,15 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.CTeCCeEvent:
                     {
-                        return EventEnum.CTeCorrectionLetter;
+                        return EventEnum.CTeCCe;
                     }
                 case ProcessorEnum.CTeCancEvent:
                     {
-                        return EventEnum.CTeCancel;
+                        return EventEnum.CTeCanc;
                     }
                 case ProcessorEnum.CTeMultimodalEvent:
                     {
-                        return EventEnum.CTeMultimodalRequest;
+                        return EventEnum.CTeMultimodal;
                     }
                 case ProcessorEnum.CTeServiceDeliveryInDisagreementEvent:
                     {
@@ -386,7 +386,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.CTeCancDeliveryReceiptEvent:
                     {
-                        return EventEnum.CTeCancelOfDeliveryReceipt;
+                        return EventEnum.CTeCancDeliveryReceipt;
                     }
                 case ProcessorEnum.NFeCheckout:
                     {
@@ -426,7 +426,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeGenericCancellationEvent:
                     {
-                        return EventEnum.NFeGenericCancellation;
+                        return EventEnum.NFeGenericCancellationEvent;
                     }
                 case ProcessorEnum.NFeEffectivePaymentEvent:
                     {
@@ -438,7 +438,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeLossOrTheftBySupplierEvent:
                     {
-                        return EventEnum.NFeLossOrTheftSupplier;
+                        return EventEnum.NFeLossOrTheftEventBySupplier;
                     }
                 case ProcessorEnum.NFeNoSupplyWithAdvancePaymentEvent:
                     {
@@ -450,11 +450,11 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeLossOrTheftByAcquirerEvent:
                     {
-                        return EventEnum.NFeLossOrTheftAcquirer;
+                        return EventEnum.NFeLossOrTheftEventByAcquirer;
                     }
                 case ProcessorEnum.NFeDebitAcceptanceByCreditNoteEvent:
                     {
-                        return EventEnum.NFeDebitAcceptanceCreditNote;
+                        return EventEnum.NFeDebitAcceptanceByCreditNote;
                     }
                 case ProcessorEnum.NFeItemImmobilizationEvent:
                     {

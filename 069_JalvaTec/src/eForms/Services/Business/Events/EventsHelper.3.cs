@@ -56,9 +56,9 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return "110750";
                 case EventEnum.CancelEPEC:
                     return "110751";
-                case EventEnum.FinancialConciliation:
+                case EventEnum.NFeFinancialConciliation:
                     return "112110";
-                case EventEnum.CancelFinancialConciliation:
+                case EventEnum.NFeCancelFinancialConciliation:
                     return "212110";
                 case EventEnum.Insucess:
                     return "212120";
@@ -67,13 +67,13 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return "110001";
                 case EventEnum.DeliveryEffected:
                     return "112120";
-                case EventEnum.LossOrTheftBySupplier:
+                case EventEnum.NFeLossOrTheftEventBySupplier:
                 return "211130";
-                case EventEnum.EffectivePayment:
+                case EventEnum.NFeEffectivePayment:
                     return "112140";
-                case EventEnum.IBSTransfer:
+                case EventEnum.NFeIBSTransfer:
                     return "112130";
-                case EventEnum.EstimatedDelivery:
+                case EventEnum.NFeUpdateEstimatedDeliveryDate:
                     return "112150";
                 case EventEnum.CTePaymentLink: 
                     return "110300";
@@ -189,7 +189,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110192":
                     return EventEnum.CTeDeliveryReceipt;
                 case "110193":
-                    return EventEnum.CTeCancellationOfDeliveryReceipt;
+                    return EventEnum.CTeCancDeliveryReceipt;
                 case "210200":
                     return EventEnum.Aware;
                 case "210210":
@@ -201,23 +201,23 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110001":
                     return EventEnum.ListCancellation;
                 case "112110":
-                    return EventEnum.FinancialConciliation;
+                    return EventEnum.NFeFinancialConciliation;
                 case "112140":
-                    return EventEnum.EffectivePayment;
+                    return EventEnum.NFeEffectivePayment;
                 case "211110":
-                    return EventEnum.ImportALCZFM;
+                    return EventEnum.NFeImportALCZFM;
                 case "211124":
-                    return EventEnum.DebitAcceptanceByCreditNote;
+                    return EventEnum.NFeDebitAcceptanceByCreditNote;
                 case "211128":
-                    return EventEnum.ItemImmobilization;
+                    return EventEnum.NFeItemImmobilization;
                 case "211130":
-                    return EventEnum.LossOrTheftBySupplier;
+                    return EventEnum.NFeLossOrTheftEventBySupplier;
                 case "211140":
-                    return EventEnum.FuelCreditAppropriation;
+                    return EventEnum.NFeFuelCreditAppropriation;
                 case "211150":
-                    return EventEnum.DependentActivityCreditAppropriation;
+                    return EventEnum.NFeDependentActivityCreditAppropriation;
                 case "212110":
-                    return EventEnum.CancelFinancialConciliation;
+                    return EventEnum.NFeCancelFinancialConciliation;
                 case "212120":
                     return EventEnum.Insucess;
                 case "412120":
@@ -227,11 +227,11 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "112120":
                     return EventEnum.DeliveryEffected;
                 case "112130":
-                    return EventEnum.IBSTransfer;
+                    return EventEnum.NFeIBSTransfer;
                 case "112150":
-                    return EventEnum.EstimatedDelivery;
+                    return EventEnum.NFeUpdateEstimatedDeliveryDate;
                 case "110112":
-                    return EventEnum.CloseMDFe;
+                    return EventEnum.MDFeClosing;
                 case "310112":
                     return EventEnum.CancelCloseMDFe;
                 case "110114":
@@ -253,7 +253,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110751":
                     return EventEnum.CancelEPEC;
                 case "310620":
-                    return EventEnum.CancelRequestFirstExtension;
+                    return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 case "411500":
                     return EventEnum.RetTobacco;
                 case "411501":
@@ -263,7 +263,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "411503":
                     return EventEnum.OtherMDF;
                 case "510620":
-                    return EventEnum.CancelRequestSecondExtension;
+                    return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 case "610500":
                     return EventEnum.AppointmentSchedulingForDelivery;
                 case "610501":
@@ -295,7 +295,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "790700":
                     return EventEnum.CTeRegistrationOfDeparture;
                 case "990900":
-                    return EventEnum.CTeInformGTVe;
+                    return EventEnum.CTeGTV;
                 case "990910":
                     return EventEnum.CTeCancelInformGTVe;
                 case "110300":
@@ -310,15 +310,15 @@ namespace JalvaTec.eForms.Services.Business.Events
             switch (tpEvento)
             {
                 case "110110":
-                    return EventEnum.CCeCTe;
+                    return EventEnum.CTeCCe;
                 case "110111":
-                    return EventEnum.CancelCTe;
+                    return EventEnum.CTeCanc;
                 case "110113":
                     return EventEnum.GTVe;
                 case "110160":
                     return EventEnum.Multimodal;
                 case "110170":
-                    return EventEnum.EPECCTe;
+                    return EventEnum.CTeEPEC;
                 case "110180":
                     return EventEnum.SevicesProvided;
                 case "110181":
@@ -328,17 +328,17 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "310611":
                     return EventEnum.CancelRegisteredMultimodal;
                 case "310620":
-                    return EventEnum.CancelRequestFirstExtension;
+                    return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 case "510620":
-                    return EventEnum.CancelRequestSecondExtension;
+                    return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 case "610110":
                     return EventEnum.InServicePerformedCTe;
                 case "610111":
                     return EventEnum.CancelInServicePerformedCTe;
                 case "110190":
-                    return EventEnum.InsuccessCTE;
+                    return EventEnum.CTeInsuccess;
                 case "110191":
-                    return EventEnum.CancelInsuccessCTE;
+                    return EventEnum.CTeCancelInsuccess;
                 case "110300":
                     return EventEnum.PaymentLink;
                 case "110301":
@@ -353,9 +353,9 @@ namespace JalvaTec.eForms.Services.Business.Events
             switch (tpEvento)
             {
                 case "110111":
-                    return EventEnum.CancelMDFe;
+                    return EventEnum.MDFeCancel;
                 case "110112":
-                    return EventEnum.CloseMDFe;
+                    return EventEnum.MDFeClosing;
                 case "110114":
                     return EventEnum.NewDrivers;
                 case "110115":
@@ -369,7 +369,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "310112":
                     return EventEnum.CancelCloseMDFe;
                 case "310620":
-                    return EventEnum.CancelRequestFirstExtension;
+                    return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 default:
                     return EventEnum.Empty;
             }

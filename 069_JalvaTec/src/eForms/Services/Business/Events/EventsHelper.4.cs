@@ -34,17 +34,17 @@ namespace JalvaTec.eForms.Services.Business.Events {
 
                 // Only the event description is labelled for these confirmation and notification
                 // events.
-                case EventEnum.NFe_ConfirmedOperation:
+                case EventEnum.NFeOperationConfirm:
                     returnValue.Add("descEvento", "Descrição do evento");
                     break;
                 case EventEnum.NFe_Notification:
                     returnValue.Add("descEvento", "Descrição do evento");
                     break;
-                case EventEnum.NFe_NotExecutedOperation:
+                case EventEnum.NFeOperationNotConfirmed:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xJust", "Justificativa");
                     break;
-                case EventEnum.NFe_UnconfirmedOperation:
+                case EventEnum.NFeOperationUnknown:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xJust", "Justificativa");
                     break;

@@ -444,13 +444,13 @@ namespace JalvaTec.eForms.Services.Business.Events
         {
             switch (tpEvento)
             {
-                case EventEnum.Confirmacao_Operacao:
+                case EventEnum.NFeOperationConfirm:
                     return LogDocumentStatusEnum.OperationConfirm;
                 case EventEnum.Ciencia_OperacaoDesTransportadorCTe:
                     return LogDocumentStatusEnum.OperationKnowledge;
-                case EventEnum.Desconhecimento_Operacao:
+                case EventEnum.NFeOperationUnknown:
                     return LogDocumentStatusEnum.OperationUnknown;
-                case EventEnum.Operacao_nao_Realizada:
+                case EventEnum.NFeOperationNotConfirmed:
                     return LogDocumentStatusEnum.OperationNotConfirmed;
                 // Any other event, including Desconhecimento_Destinatario_MDFe, maps to All.
                 default:
@@ -461,13 +461,13 @@ namespace JalvaTec.eForms.Services.Business.Events
         {
             switch (tpEvento)
             {
-                case EventEnum.Confirmacao_Operacao:
+                case EventEnum.NFeOperationConfirm:
                     return Messages.ProcessingEventConfirmOp;
                 case EventEnum.Ciencia_OperacaoDesTransportadorCTe:
                     return Messages.ProcessingEventOpKnowledge;
-                case EventEnum.Desconhecimento_Operacao:
+                case EventEnum.NFeOperationUnknown:
                     return Messages.ProcessingEventOpUnknown;
-                case EventEnum.Operacao_nao_Realizada:
+                case EventEnum.NFeOperationNotConfirmed:
                     return Messages.ProcessingEventOpNotCompleted;
                 case EventEnum.Desconhecimento_Destinatario_MDFe:
                     return Messages.ProcessingEventOpUnknownRecipient;

@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.Services.Business.Events
 
                 // isCTeOS takes precedence over isCTeSimp if both are true.
                 if (isCTeOS)
-                    parentProc = svcProcess.GetProcess(svcProcess.GetProcess(logDocId, ProcessorEnum.EntryProcCTeOs));
+                    parentProc = svcProcess.GetProcess(svcProcess.GetProcess(logDocId, ProcessorEnum.EntryProcCTeOS));
                 else if (isCTeSimp)
                     parentProc = svcProcess.GetProcess(svcProcess.GetProcess(logDocId, ProcessorEnum.EntryProcCTeSimp));
                 else
@@ -171,7 +171,7 @@ namespace JalvaTec.eForms.Services.Business.Events
 
             // A simplified CTe is queued with the plain CTe search type; only CTe-OS has its own.
             proc.ProcessorType = isCTeOS
-                                    ? ProcessorEnum.EntrySearchEventsCTeOs
+                                    ? ProcessorEnum.EntrySearchEventsCTeOS
                                     : ProcessorEnum.EntrySearchEventsCTe;
 
             proc.Status = NewProcessStatus.NotProcessed;
@@ -629,42 +629,42 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEventLot;
                 case EventEnum.CancelOfExtensionSecondTime:
                     return ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEventLot;
-                case EventEnum.MDFeCancelEvent:
+                case EventEnum.MDFeCancel:
                     return ProcessorEnum.MDFeCancelEventLot;
-                case EventEnum.MDFeCloseEvent:
+                case EventEnum.MDFeClosing:
                     return ProcessorEnum.MDFeCloseEventLot;
-                case EventEnum.MDFeConductorInclusionEvent:
+                case EventEnum.MDFeConductorInclusion:
                     return ProcessorEnum.MDFeConductorInclusionEventLot;
-                case EventEnum.MDFeTransportPaymentEvent:
+                case EventEnum.MDFeTransportPayment:
                     return ProcessorEnum.MDFeTransportPaymentEventLot;
-                case EventEnum.MDFeDFeInclusionEvent:
+                case EventEnum.MDFeDFeInclusion:
                     return ProcessorEnum.MDFeDFeInclusionEventLot;
-                case EventEnum.MDFeOperationConfirmEvent:
+                case EventEnum.MDFeOperationConfirm:
                     return ProcessorEnum.MDFeOperationConfirmEventLot;
-                case EventEnum.MDFePaymentAlterationEvent:
+                case EventEnum.MDFePaymentAlteration:
                     return ProcessorEnum.MDFePaymentAlterationEventLot;
-                case EventEnum.CTeServiceDeliveryInDisagreementEvent:
+                case EventEnum.CTeServiceDeliveryInDisagreement:
                     return ProcessorEnum.CTeServiceDeliveryInDisagreementEventLot;
-                case EventEnum.CTeCancelServiceDeliveryInDisagreementEvent:
+                case EventEnum.CTeCancelServiceDeliveryInDisagreement:
                     return ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEventLot;
-                case EventEnum.CTeInsuccessEvent:
+                case EventEnum.CTeInsuccess:
                     return ProcessorEnum.CTeInsuccessEventLot;
-                case EventEnum.CTeCancelInsuccessEvent:
+                case EventEnum.CTeCancelInsuccess:
                     return ProcessorEnum.CTeCancelInsuccessEventLot;
-                case EventEnum.CTePaymentLinkEvent:
+                case EventEnum.CTePaymentLink:
                     return ProcessorEnum.CTePaymentLinkEventLot;
-                case EventEnum.CTeCancelPaymentLinkEvent:
+                case EventEnum.CTeCancelPaymentLink:
                     return ProcessorEnum.CTeCancelPaymentLinkEventLot;
 
                 case EventEnum.CheckoutEventLot:
                     return ProcessorEnum.NFeCheckoutLot;
                 case EventEnum.CancCheckoutEventLot:
                     return ProcessorEnum.NFeCancCheckoutLot;
-                case EventEnum.NFeInterestedPlayerEvent:
+                case EventEnum.NFeInterestedPlayer:
                     return ProcessorEnum.NFeInterestedPlayerEventLot;
                 case EventEnum.NFeDeliveryReceipt:
                     return ProcessorEnum.NFeDeliveryReceiptEventLot;
-                case EventEnum.NFeCancelOfDeliveryReceipt:
+                case EventEnum.NFeCancDeliveryReceipt:
                     return ProcessorEnum.NFeCancelOfDeliveryReceiptEventLot;
                 case EventEnum.NFeFinancialConciliation:
                     return ProcessorEnum.NFeFinancialConciliationEventLot;
@@ -680,13 +680,13 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return ProcessorEnum.NFeEffectivePaymentEventLot;
                 case EventEnum.NFeImportALCZFM:
                     return ProcessorEnum.NFeImportALCZFMEventLot;
-                case EventEnum.NFeLossOrTheftBySupplier:
+                case EventEnum.NFeLossOrTheftEventBySupplier:
                     return ProcessorEnum.NFeLossOrTheftBySupplierEventLot;
                 case EventEnum.NFeNoSupplyWithAdvancePayment:
                     return ProcessorEnum.NFeNoSupplyWithAdvancePaymentEventLot;
                 case EventEnum.NFePresumedCreditAppropriation:
                     return ProcessorEnum.NFePresumedCreditAppropriationEventLot;
-                case EventEnum.NFeLossOrTheftByAcquirer:
+                case EventEnum.NFeLossOrTheftEventByAcquirer:
                     return ProcessorEnum.NFeLossOrTheftByAcquirerEventLot;
                 case EventEnum.NFeDebitAcceptanceByCreditNote:
                     return ProcessorEnum.NFeDebitAcceptanceByCreditNoteEventLot;
@@ -702,7 +702,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return ProcessorEnum.NFeCBSTransferEventLot;
                 case EventEnum.NFeUpdateEstimatedDeliveryDate:
                     return ProcessorEnum.NFeUpdateEstimatedDeliveryDateEventLot;
-                case EventEnum.NFePaymentLinkEvent:
+                case EventEnum.NFePaymentLink:
                     return ProcessorEnum.NFePaymentLinkEventLot;
                 default:
                     return ProcessorEnum.Empty;

@@ -86,7 +86,7 @@ namespace JalvaTec.eForms.Services.Business.OutputConnection
             connectionIDList = _outputConnectionService.FindAllConnectionIDsByTable("TBCTECONNECTION");
             foreach (long connectionId in connectionIDList) _connectionsTypes[connectionId] = OutputConnectionType.CTe;
             connectionIDList = _outputConnectionService.FindAllConnectionIDsByTable("TBDATABASECONNECTION");
-            foreach (long connectionId in connectionIDList) _connectionsTypes[connectionId] = OutputConnectionType.Database;
+            foreach (long connectionId in connectionIDList) _connectionsTypes[connectionId] = OutputConnectionType.DataBase;
             connectionIDList = _outputConnectionService.FindAllConnectionIDsByTable("TBDPSCONNECTION");
             foreach (long connectionId in connectionIDList) _connectionsTypes[connectionId] = OutputConnectionType.DPS;
             connectionIDList = _outputConnectionService.FindAllConnectionIDsByTable("TBFILECONNECTION");
@@ -154,7 +154,7 @@ namespace JalvaTec.eForms.Services.Business.OutputConnection
 
                             case OutputConnectionType.Way: _outputConnections[outputId] = _outputConnectionService.FindWayConnectionByCode((int)outputId); break;
                             case OutputConnectionType.File: _outputConnections[outputId] = (OutputConnectionVO)_outputConnectionService.FindFileOutputByCode((int)outputId); break;
-                            case OutputConnectionType.Database: _outputConnections[outputId] = (OutputConnectionVO)_outputConnectionService.FindDatabaseOutputByCode((int)outputId); break;
+                            case OutputConnectionType.DataBase: _outputConnections[outputId] = (OutputConnectionVO)_outputConnectionService.FindDatabaseOutputByCode((int)outputId); break;
                             case OutputConnectionType.MDFe:
                                 MdfeConnectionVO mdfe = _outputConnectionService.FindMdfeByCode((int)outputId);
                                 _outputConnections[outputId] = (OutputConnectionVO)mdfe;

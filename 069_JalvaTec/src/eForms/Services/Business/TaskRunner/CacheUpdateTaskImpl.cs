@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
             // Updated is cleared and the config saved on every call, even when the task is
             // inactive and nothing is scheduled.
             _task.Updated = false;
-            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CacheUpdateService, _task, false);
+            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CacheUpdate, _task, false);
 
             if (_task.Active)
             {

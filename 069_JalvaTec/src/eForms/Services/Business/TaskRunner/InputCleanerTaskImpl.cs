@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
         public void Schedule()
         {
-            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.InputCleaningService, _inputCleaningTask, false);
+            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.InputCleaning, _inputCleaningTask, false);
 
             if (_inputCleaningTask.Active)
             {
@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
                             _inputCleaningTask.Updated = false;
 
-                            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.InputCleaningService, _inputCleaningTask, false);
+                            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.InputCleaning, _inputCleaningTask, false);
 
                             _isRunning = false;
                         }, _log,

@@ -70,7 +70,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
         {
             // Saved with updated = false before scheduling, so the manager's polling loop does not
             // treat this task as changed and reschedule it again.
-            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.JobCleaningTask, _jobCleaningTask, false);
+            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.JobCleaning, _jobCleaningTask, false);
             if (_jobCleaningTask.Active)
             {
                 // Fires at StartTime's hour and minute, with 24 as the repeat argument.
@@ -83,7 +83,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
                     // Clears Updated and saves it after each run, so a run never causes a
                     // reschedule by itself.
                     _jobCleaningTask.Updated = false;
-                    _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.JobCleaningTask, _jobCleaningTask,false);
+                    _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.JobCleaning, _jobCleaningTask,false);
                     _isRunning = false;
                 }, _log, _jobCleaningTask.Type.GetDescription());
                 _log.Debug(string.Format("{0} - Task {1} agendada com sucesso", ((TaskRunnerTypeEnum)_jobCleaningTask.Type).GetDescription(), _jobCleaningTask.Id));

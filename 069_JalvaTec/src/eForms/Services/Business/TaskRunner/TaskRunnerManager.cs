@@ -74,17 +74,17 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
         /// </summary>
         private void InitilizeMandatoryTask()
         {
-            if (_taskRunnerService.GetTaskByType<CacheUpdateTaskVO>(TaskRunnerTypeEnum.CacheUpdateTask) == null)
+            if (_taskRunnerService.GetTaskByType<CacheUpdateTaskVO>(TaskRunnerTypeEnum.CacheUpdate) == null)
             {
-                _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CacheUpdateTask, new CacheUpdateTaskVO(), true);
+                _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CacheUpdate, new CacheUpdateTaskVO(), true);
             }
-            if (_taskRunnerService.GetTaskByType<JobCleaningTaskVO>(TaskRunnerTypeEnum.JobCleaningTask) == null)
+            if (_taskRunnerService.GetTaskByType<JobCleaningTaskVO>(TaskRunnerTypeEnum.JobCleaning) == null)
             {
-                _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.JobCleaningTask, new JobCleaningTaskVO(), true);
+                _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.JobCleaning, new JobCleaningTaskVO(), true);
             }
-            if (_taskRunnerService.GetTaskByType<CertificatesNotificationTaskVO>(TaskRunnerTypeEnum.CertificatesNotificationTask) == null)
+            if (_taskRunnerService.GetTaskByType<CertificatesNotificationTaskVO>(TaskRunnerTypeEnum.CertificatesNotification) == null)
             {
-                _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CertificatesNotificationTask, new CertificatesNotificationTaskVO(), true);
+                _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CertificatesNotification, new CertificatesNotificationTaskVO(), true);
             }
         }
 
@@ -154,19 +154,19 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
             switch (task.Type)
             {
                 //Tarefa de limpeza de entradas
-                case TaskRunnerTypeEnum.InputCleaningTask:
+                case TaskRunnerTypeEnum.InputCleaning:
                     newTask = new InputCleanerTaskImpl((InputCleaningTaskVO)task);
                     break;
                 //Tarefa de atualização do cache
-                case TaskRunnerTypeEnum.CacheUpdateTask:
+                case TaskRunnerTypeEnum.CacheUpdate:
                     newTask = new CacheUpdateTaskImpl((CacheUpdateTaskVO)task);
                     break;
                 //Tarefa de exclusões de jobs
-                case TaskRunnerTypeEnum.JobCleaningTask:
+                case TaskRunnerTypeEnum.JobCleaning:
                     newTask = new JobCleanerTaskImpl((JobCleaningTaskVO)task);
                     break;
                 //Tarefa de notificação de certificado
-                case TaskRunnerTypeEnum.CertificatesNotificationTask:
+                case TaskRunnerTypeEnum.CertificatesNotification:
                     newTask = new CertificatesNotificationTaskImpl((CertificatesNotificationTaskVO)task);
                     break;
             }

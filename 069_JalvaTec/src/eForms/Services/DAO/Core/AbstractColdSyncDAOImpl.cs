@@ -113,7 +113,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                             item.OperationType = ColdSyncOperation.SendAuthAndCancEvent;
                             // Only keys starting with "cte" in any case get the CTe cancellation
                             // type. Every other key gets CancelamentoNFe.
-                            item.EventType = (item.DocumentKey.ToLower().StartsWith("cte")) ? EventEnum.CancelamentoCTe : EventEnum.CancelamentoNFe;
+                            item.EventType = (item.DocumentKey.ToLower().StartsWith("cte")) ? EventEnum.CTeCanc : EventEnum.NFeCanc;
                             item.ProcessDataId = Convert.ToInt64(row["PROCESSDATAID"]);
                         }
                         else
@@ -127,7 +127,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
                             if (kindProcess == ProcessorEnum.RegistryEvent)
                             {
-                                item.EventType = (item.DocumentKey.ToLower().StartsWith("cte")) ? EventEnum.CancelamentoCTe : EventEnum.CancelamentoNFe;
+                                item.EventType = (item.DocumentKey.ToLower().StartsWith("cte")) ? EventEnum.CTeCanc : EventEnum.NFeCanc;
                                 item.ProcessDataId = Convert.ToInt64(row["PROCESSDATAID"]);
                             }
                         }

@@ -29,16 +29,16 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 // the table needs a case here.
                 switch ((TaskRunnerTypeEnum)Convert.ToInt16(row["TYPE"]))
                 {
-                    case TaskRunnerTypeEnum.INPUT_CLEANING:
+                    case TaskRunnerTypeEnum.InputCleaning:
                         task = row["XMLCONFIG"].ToString().Deserialize<InputCleaningTaskVO>();
                         break;
-                    case TaskRunnerTypeEnum.CACHE_UPDATE:
+                    case TaskRunnerTypeEnum.CacheUpdate:
                         task = row["XMLCONFIG"].ToString().Deserialize<CacheUpdateTaskVO>();
                         break;
-                    case TaskRunnerTypeEnum.JOB_CLEANING:
+                    case TaskRunnerTypeEnum.JobCleaning:
                         task = row["XMLCONFIG"].ToString().Deserialize<JobCleaningTaskVO>();
                         break;
-                    case TaskRunnerTypeEnum.CERTIFICATES_NOTIFICATION:
+                    case TaskRunnerTypeEnum.CertificatesNotification:
                         task = row["XMLCONFIG"].ToString().Deserialize<CertificatesNotificationTaskVO>();
                         break;
                 }

@@ -557,8 +557,8 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text,
                                     string.Format(sql, string.Join(",", new[] {
-                                                                    TorrelioJobType.Nfe.GetHashCode(),
-                                                                    TorrelioJobType.Cte.GetHashCode(),
+                                                                    TorrelioJobType.NFe.GetHashCode(),
+                                                                    TorrelioJobType.CTe.GetHashCode(),
                                                                     TorrelioJobType.Ccg.GetHashCode(),
                                                                     TorrelioJobType.Writer.GetHashCode(),
                                                                     TorrelioJobType.PrintManager.GetHashCode(),
@@ -653,7 +653,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 var sql = string.Format("select outputid from tbnddlinkcomponent where id = (select nddlinkcomponentid from tbnddjob where id = {0})", job.Id);
                 var idConn = Convert.ToInt64(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sql));
 
-                if (job.Kind == TorrelioJobType.Cte)
+                if (job.Kind == TorrelioJobType.CTe)
                     sql = "select AMBIENTTYPE from tbcteconnection where id = " + idConn;
                 else
                     sql = "select AMBIENTTYPE from tbnfeconnection where id = " + idConn;

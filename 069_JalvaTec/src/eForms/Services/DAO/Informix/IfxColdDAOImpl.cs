@@ -1833,9 +1833,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             // inserted. The query selects finished requests with at least one finished instance
             // and none still processing or waiting.
             strQuery = string.Format(strQuery,
-                ((int)RequestStatus.FINISHED).GetHashCode(),
-                ((int)RequestInstanceStatus.FINISHED).GetHashCode(),
-                ((int)RequestInstanceStatus.PROCESSING).GetHashCode(),
+                ((int)RequestStatus.Finished).GetHashCode(),
+                ((int)RequestInstanceStatus.Finished).GetHashCode(),
+                ((int)RequestInstanceStatus.Processing).GetHashCode(),
                 ((int)RequestInstanceStatus.WAITING).GetHashCode());
 
             DataSet resultDS = DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, CommandType.Text, strQuery, this.dbProvider);

@@ -442,67 +442,67 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
         {
             switch (eventKind)
             {
-                case EventEnum.NFeCCE:
+                case EventEnum.NFeCCe:
                     return ProcessorEnum.NFeCCe.GetHashCode();
-                case EventEnum.NFeCancelEvent:
+                case EventEnum.NFeCanc:
                     return ProcessorEnum.NFeCancelEvent.GetHashCode();
-                case EventEnum.NFeOperationConfirmEvent:
+                case EventEnum.NFeOperationConfirm:
                     return ProcessorEnum.NFeOperationConfirmEvent.GetHashCode();
-                case EventEnum.NFeOperationKnowledgeEvent:
+                case EventEnum.NFeOperationKnowledge:
                     return ProcessorEnum.NFeOperationKnowledgeEvent.GetHashCode();
-                case EventEnum.NFeOperationUnknownEvent:
+                case EventEnum.NFeOperationUnknown:
                     return ProcessorEnum.NFeOperationUnknownEvent.GetHashCode();
-                case EventEnum.NFeOperationNotConfirmationEvent:
+                case EventEnum.NFeOperationNotConfirmed:
                     return ProcessorEnum.NFeOperationNotConfirmedEvent.GetHashCode();
-                case EventEnum.MDFeCancelEvent:
+                case EventEnum.MDFeCancel:
                     return ProcessorEnum.MDFeCancelEvent.GetHashCode();
-                case EventEnum.MDFeCloseEvent:
+                case EventEnum.MDFeClosing:
                     return ProcessorEnum.MDFeCloseEvent.GetHashCode();
-                case EventEnum.CteCancEvent:
+                case EventEnum.CTeCanc:
                     return ProcessorEnum.CTeCancEvent.GetHashCode();
-                case EventEnum.CteCceEvent:
+                case EventEnum.CTeCCe:
                     return ProcessorEnum.CTeCCeEvent.GetHashCode();
-                case EventEnum.CteEPECEvent:
+                case EventEnum.CTeEPEC:
                     return ProcessorEnum.CTeEPECEvent.GetHashCode();
-                case EventEnum.CteMultimodalEvent:
+                case EventEnum.CTeMultimodal:
                     return ProcessorEnum.CTeMultimodalEvent.GetHashCode();
-                case EventEnum.MDFeConductorInclusionEvent:
+                case EventEnum.MDFeConductorInclusion:
                     return ProcessorEnum.MDFeConductorInclusionEvent.GetHashCode();
-                case EventEnum.MDFeTransportPaymentEvent:
+                case EventEnum.MDFeTransportPayment:
                     return ProcessorEnum.MDFeTransportPaymentEvent.GetHashCode();
-                case EventEnum.MDFeDFeInclusionEvent:
+                case EventEnum.MDFeDFeInclusion:
                     return ProcessorEnum.MDFeDFeInclusionEvent.GetHashCode();
-                case EventEnum.NFeEPECEvent:
+                case EventEnum.NFeEPEC:
                     return ProcessorEnum.NFeEPECEvent.GetHashCode();
-                case EventEnum.NFeRequestOfExtensionFirstTimeEvent:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent.GetHashCode();
-                case EventEnum.NFeRequestOfExtensionSecondTimeEvent:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent.GetHashCode();
-                case EventEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent.GetHashCode();
-                case EventEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent.GetHashCode();
-                case EventEnum.NFeResponseOfRequestOfExtensionFirstTimeEvent:
+                case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
                     return ProcessorEnum.NFeResponseOfRequestOfExtensionFirstTimeEvent.GetHashCode();
-                case EventEnum.NFeResponseOfRequestOfExtensionSecondTimeEvent:
+                case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeResponseOfRequestOfExtensionSecondTimeEvent.GetHashCode();
-                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTimeEvent:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
                     return ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTimeEvent.GetHashCode();
-                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTimeEvent:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTimeEvent.GetHashCode();
                 case EventEnum.CTeNotDeliveryEvent:
                     return ProcessorEnum.CTeServiceDeliveryInDisagreementEvent.GetHashCode();
                 case EventEnum.CTeCancelNotDeliveryEvent:
                     return ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent.GetHashCode();
-                case EventEnum.CTeInsuccessEvent:
+                case EventEnum.CTeInsuccess:
                     return ProcessorEnum.CTeInsuccessEvent.GetHashCode();
-                case EventEnum.CTeCancelInsuccessEvent:
+                case EventEnum.CTeCancelInsuccess:
                     return ProcessorEnum.CTeCancelInsuccessEvent.GetHashCode();
-                case EventEnum.CTePaymentLinkEvent:
+                case EventEnum.CTePaymentLink:
                     return ProcessorEnum.CTePaymentLinkEvent.GetHashCode();
-                case EventEnum.CTeCancelPaymentLinkEvent:
+                case EventEnum.CTeCancelPaymentLink:
                     return ProcessorEnum.CTeCancelPaymentLinkEvent.GetHashCode();
-                case EventEnum.NFePaymentLinkEvent:
+                case EventEnum.NFePaymentLink:
                     return ProcessorEnum.NFePaymentLinkEvent.GetHashCode();
                 default:
                     throw new ArgumentOutOfRangeException("eventKind");

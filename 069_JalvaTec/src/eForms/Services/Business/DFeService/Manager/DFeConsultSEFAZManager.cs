@@ -173,13 +173,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                             switch (dfeConfig.DocumentKind)
                             {
-                                case DFeDocumentKindEnum.NFE:
+                                case DFeDocumentKindEnum.NFe:
                                     parameters = _parametersNFe;
                                     break;
-                                case DFeDocumentKindEnum.CTE:
+                                case DFeDocumentKindEnum.CTe:
                                     parameters = _parametersCTe;
                                     break;
-                                case DFeDocumentKindEnum.MDFE:
+                                case DFeDocumentKindEnum.MDFe:
                                     parameters = _parametersMDFe;
                                     break;
                             }
@@ -607,7 +607,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         {
                             return DFeReturnKindEnum.PROCEVENTOATUALIZAXMLAUTCANCELAMENTONFCOM;
                         }
-                    case EventEnum.EVENTOINCLUSAODFE:
+                    case EventEnum.MDFeDFeInclusion:
                         {
                             return DFeReturnKindEnum.EVENTOINCLUSAODFE;
                         }
@@ -628,37 +628,37 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                             return DFeReturnKindEnum.PROCEVENTOCANCELINCLUSAODFE;
                         }
 
-                    case EventEnum.PEDIDO_PRORROGACAO_1:
+                    case EventEnum.NFeRequestOfExtensionFirstTime:
                         return DFeReturnKindEnum.EVENTOPEDIDOPRORROGACAO1;
-                    case EventEnum.CANCELAMENTO_PEDIDO_PRORROGACAO_1:
+                    case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                         return DFeReturnKindEnum.PROCEVENTOCANCELPEDIDOPRORROGACAO1;
                     case EventEnum.CREDITO_OUTORGADO:
                         return DFeReturnKindEnum.PROCEVENTOCREDITOOUTORGADO;
                     case EventEnum.CANCELAMENTO_CREDITO_OUTORGADO:
                         return DFeReturnKindEnum.PROCEVENTOCANCELCREDITOOUTORGADO;
-                    case EventEnum.INFORMACAO_EFETIVO_PAGAMENTO:
+                    case EventEnum.NFeEffectivePayment:
                         return DFeReturnKindEnum.PROCEVENTOINFORMACAOEFETIVOPAGAMENTO;
-                    case EventEnum.IMPORTACAO_ALC_ZFM:
+                    case EventEnum.NFeImportALCZFM:
                         return DFeReturnKindEnum.PROCEVENTOIMPORTACAOALCZFM;
-                    case EventEnum.PERECIMENTO_FORNECEDOR:
+                    case EventEnum.NFeLossOrTheftEventBySupplier:
                         return DFeReturnKindEnum.PROCEVENTOPERECIMENTOFORNECEDOR;
                     case EventEnum.FORNECIMENTO_NAO_REALIZADO:
                         return DFeReturnKindEnum.PROCEVENTOFORNECIMENTONAOREALIZADO;
-                    case EventEnum.ATUALIZACAO_PREVISAO_ENTREGA:
+                    case EventEnum.NFeUpdateEstimatedDeliveryDate:
                         return DFeReturnKindEnum.PROCEVENTOATUALIZACAOPREVISAOENTREGA;
-                    case EventEnum.APROPRIACAO_CREDITO_PRESUMIDO:
+                    case EventEnum.NFePresumedCreditAppropriation:
                         return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOPRESUMIDO;
                     case EventEnum.DESTINACAO_CONSUMO_PESSOAL:
                         return DFeReturnKindEnum.PROCEVENTODESTINACAOCONSUMOPESSOAL;
-                    case EventEnum.PERECIMENTO_ADQUIRENTE:
+                    case EventEnum.NFeLossOrTheftEventByAcquirer:
                         return DFeReturnKindEnum.PROCEVENTOPERECIMENTOADQUIRENTE;
                     case EventEnum.ACEITE_DEBITO_APURACAO:
                         return DFeReturnKindEnum.PROCEVENTOACEITEDEBITOAPURACAO;
-                    case EventEnum.IMOBILIZACAO_ITEM:
+                    case EventEnum.NFeItemImmobilization:
                         return DFeReturnKindEnum.PROCEVENTOIMOBILIZACAOITEM;
-                    case EventEnum.APROPRIACAO_CREDITO_COMBUSTIVEL:
+                    case EventEnum.NFeFuelCreditAppropriation:
                         return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOCOMBUSTIVEL;
-                    case EventEnum.APROPRIACAO_CREDITO_BENS_SERVICOS:
+                    case EventEnum.NFeDependentActivityCreditAppropriation:
                         return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOBENSSERVICOS;
                     case EventEnum.TRANSFERENCIA_CREDITO_SUCESSAO:
                         return DFeReturnKindEnum.PROCEVENTOTRANSFERENCIACREDITOSUCESSAO;
@@ -706,13 +706,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         {
                             case EventEnum.EVENTOCCE:
                                 return DFeReturnKindEnum.PROCEVENTOCCECTEOS;
-                            case EventEnum.EVENTOCANCELAMENTOCTE:
+                            case EventEnum.CTeCanc:
                                 return DFeReturnKindEnum.PROCEVENTOCANCELAMENTOCTEOS;
-                            case EventEnum.EVENTOGTV_CTE:
+                            case EventEnum.CTeGTV:
                                 return DFeReturnKindEnum.PROCEVENTOGTVCTE;
-                            case EventEnum.EVENTOEPEC_CTE:
+                            case EventEnum.CTeEPEC:
                                 return DFeReturnKindEnum.EVENTOEPECCTE;
-                            case EventEnum.EVENTOMULTIMODAL_CTE:
+                            case EventEnum.CTeMultimodal:
                                 return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
                             case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
                                 return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
@@ -756,13 +756,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         case EventEnum.EVENTOCCE:
                             return DFeReturnKindEnum.PROCEVENTOCCECTE;
 
-                        case EventEnum.EVENTOCANCELAMENTOCTE:
+                        case EventEnum.CTeCanc:
                             return DFeReturnKindEnum.PROCEVENTOCANCELAMENTOCTE;
 
-                        case EventEnum.EVENTOEPEC_CTE:
+                        case EventEnum.CTeEPEC:
                             return DFeReturnKindEnum.EVENTOEPECCTE;
 
-                        case EventEnum.EVENTOMULTIMODAL_CTE:
+                        case EventEnum.CTeMultimodal:
                             return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
 
                         case EventEnum.EVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA_AUT:
@@ -771,7 +771,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         case EventEnum.EVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA:
                             return DFeReturnKindEnum.PROCEVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA;
 
-                        case EventEnum.EVENTOGTV_CTE:
+                        case EventEnum.CTeGTV:
                             return DFeReturnKindEnum.PROCEVENTOGTVCTE;
 
                         case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
@@ -822,11 +822,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                 switch (eventType)
                 {
-                    case EventEnum.MDFECANCELATION:
+                    case EventEnum.MDFeCancel:
                         {
                             return DFeReturnKindEnum.PROCEVENTOCANCMDFE;
                         }
-                    case EventEnum.MDFEENCERRAMENTO:
+                    case EventEnum.MDFeClosing:
                         {
                             return DFeReturnKindEnum.PROCEVENTOENCERRAMENTOMDFE;
                         }
@@ -856,7 +856,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             varConsDistDFe.versao = parameters.CabConsultDFe;
             varConsDistDFe.tpAmb = parameters.AmbientType.ToString();
             // cUFAutor is left null for MDF-e.
-            varConsDistDFe.cUFAutor = dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFE ? null : dfeConfig.UF.ToString();
+            varConsDistDFe.cUFAutor = dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe ? null : dfeConfig.UF.ToString();
             // CNPJ is sent as 14 digits and NSUs as 15, left-padded with zeros.
             varConsDistDFe.CNPJ = dfeConfig.Cnpj.ToString().PadLeft(14, '0');
 
@@ -1121,7 +1121,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             foreach (DocZip docZip in retDeserialized.loteDistDFeInt.docZip)
             {
                 var xmlItem = docZip.Value.ToString();
-                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFE)
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe)
                 {
                     // For NF-e only summary documents carry the dhRecbto used as the date.
                     if (xmlItem.Contains("<resNFe") || xmlItem.Contains("<resEvento") || xmlItem.Contains("<resMDFe"))
@@ -1130,7 +1130,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return Convert.ToDateTime(xDocZip.FindElement("dhRecbto").ValueOrDefault());
                     }
                 }
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTe)
                 {
                     if (xmlItem.Contains("<cteProc"))
                     {
@@ -1147,7 +1147,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return Convert.ToDateTime(retCTe.FindChild("dhRegEvento").ValueOrDefault());
                     }
                 }
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe)
                 {
                     if (xmlItem.Contains("<mdfeProc"))
                     {
@@ -1261,7 +1261,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     Thread.Sleep(1500);
                 }
 
-                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFE)
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe)
                 {
                     if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -1285,7 +1285,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         this._log.DebugFormat("Tempo de execução da chamada WS: {0} ms", tsExecucao.TotalMilliseconds);
                     }
                 }
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTe)
                 {
                     var cteDistribuicaoDFe = WSCTeManager.GetDistribuicaoDFe(parameters.ConsultDFeAddress, dfeConfig.Certificate, dfeConfig.UF.ToString(), parameters.CabConsultDFe);
                     try
@@ -1316,7 +1316,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                 }
 
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe)
                 {
                     using (var mdfeDistribuicaoDFe = WSMDFeManager.GetDistribuicaoDFe(parameters.ConsultDFeAddress, dfeConfig.Certificate, dfeConfig.UF.ToString(), parameters.CabConsultDFe))
                     {

@@ -314,15 +314,15 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         {
             switch (eventEnum)
             {
-                case EventEnum.NFeFirstTimeExtension:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputFirstTimeExtensionRequest;
-                case EventEnum.NFeFirstTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputFirstTimeExtensionCancelRequest;
-                case EventEnum.NFeSecondTimeExtension:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputSecondTimeExtensionRequest;
-                case EventEnum.NFeSecondTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputSecondTimeExtensionCancelRequest;
-                case EventEnum.NFeAverbExportacao:
+                case EventEnum.NFeAverbationForExport:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputNFeAverbationForExport;
                 case EventEnum.OperationConfirm:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputOperationConfirm;
@@ -344,15 +344,15 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         {
             switch (eventEnum)
             {
-                case EventEnum.NFeFirstTimeExtension:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
-                case EventEnum.NFeSecondTimeExtension:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.ExtensionSecondTimeRealized;
-                case EventEnum.NFeFirstTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.CancelOfExtensionFirstTimeRealized;
-                case EventEnum.NFeSecondTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.CancelOfExtensionSecondTimeRealized;
-                case EventEnum.NFeAverbExportacao:
+                case EventEnum.NFeAverbationForExport:
                     return LogDocumentStatusEnum.NFeAverbationForExportProcessed;
                 case EventEnum.OperationConfirm:
                     return LogDocumentStatusEnum.OperationConfirm;

@@ -408,13 +408,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return JalvaTec.eFormsMessages.Messages._335;
                 case EventEnum.MDFeCancelamentoCronologicoAceito:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages._378 : JalvaTec.eFormsMessages.Messages._142;
-                case EventEnum.NFePrimeiraProrrogacao:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return JalvaTec.eFormsMessages.Messages._319;
-                case EventEnum.NFeSegundaProrrogacao:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return JalvaTec.eFormsMessages.Messages._320;
-                case EventEnum.NFeCancelamentoPrimeiraProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return JalvaTec.eFormsMessages.Messages._321;
-                case EventEnum.NFeCancelamentoSegundaProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return JalvaTec.eFormsMessages.Messages._322;
 
                 case EventEnum.EPECCancelamentoRejeitado:
@@ -447,13 +447,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 case EventEnum.EventoCancelamentoInformacaoComplementarDeImportacao:
                     return JalvaTec.eFormsMessages.Messages._503;
 
-                case EventEnum.NFeCancelamento:
+                case EventEnum.NFeCanc:
                     return JalvaTec.eFormsMessages.Messages._236;
                 case EventEnum.DeletaNfe:
                     return JalvaTec.eFormsMessages.Messages._235;
-                case EventEnum.NFeCartaDeCorrecao:
+                case EventEnum.NFeCCe:
                     return JalvaTec.eFormsMessages.Messages._237;
-                case EventEnum.NFeAtorInteressado:
+                case EventEnum.NFeInterestedPlayer:
                     return JalvaTec.eFormsMessages.Messages._238;
 
                 case EventEnum.CTeAutorizado:
@@ -489,13 +489,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
                 case EventEnum.MDFeInclusaoCondutorRejeitado:
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.NFePrimeiraProrrogacao:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
-                case EventEnum.NFeSegundaProrrogacao:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.ExtensionSecondTimeRealized;
-                case EventEnum.NFeCancelamentoPrimeiraProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.CancelOfExtensionFirstTimeRealized;
-                case EventEnum.NFeCancelamentoSegundaProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.CancelOfExtensionSecondTimeRealized;
                 case EventEnum.NFeEncerramentoAverbacao:
                     return LogDocumentStatusEnum.NFeAverbationForExportProcessed;

@@ -502,16 +502,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                             // The cancellation code in the returned ID is swapped for the closure
                             // code before comparing, so a registered cancellation also matches a
                             // closure event of the same document.
-                            if (currentEventIdAttr.Replace(EventsHelper.GetTpEventoCode(EventEnum.CancelamentoMDFe), EventsHelper.GetTpEventoCode(EventEnum.EncerramentoMDFe)) == eventIdAttr)
+                            if (currentEventIdAttr.Replace(EventsHelper.GetTpEventoCode(EventEnum.MDFeCancel), EventsHelper.GetTpEventoCode(EventEnum.MDFeClosing)) == eventIdAttr)
                             {
                                 cStat = 135;
                                 infEventoXml = oneRetEvento;
 
-                                if (currentEventIdAttr.StartsWith("ID" + EventsHelper.GetTpEventoCode(EventEnum.CancelamentoMDFe)))
+                                if (currentEventIdAttr.StartsWith("ID" + EventsHelper.GetTpEventoCode(EventEnum.MDFeCancel)))
                                 {
                                     eventIdAttr = currentEventIdAttr;
-                                    eventProcessor.ProcessorData.eXml = HelperXml.GetMDfeEventFromRetXml(xml, EventEnum.CancelamentoMDFe).FirstOrDefault();
-                                    ((EventProcessorVO)eventProcessor.ProcessorData).EventType = EventEnum.CancelamentoMDFe;
+                                    eventProcessor.ProcessorData.eXml = HelperXml.GetMDfeEventFromRetXml(xml, EventEnum.MDFeCancel).FirstOrDefault();
+                                    ((EventProcessorVO)eventProcessor.ProcessorData).EventType = EventEnum.MDFeCancel;
                                 }
                                 // The first match ends both loops.
                                 break;

@@ -452,7 +452,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 					consultType = 2;
 				}
 				// Any processor that is neither NFe nor MDFe is recorded as CTe, including CTeOS.
-				DFeDocumentKindEnum dFeDocKind = (this is EntryNFeDFeConsultProcessor) ? DFeDocumentKindEnum.Nfe : ((this is EntryMDFeDFeConsultProcessor) ? DFeDocumentKindEnum.MDFe : DFeDocumentKindEnum.Cte);
+				DFeDocumentKindEnum dFeDocKind = (this is EntryNFeDFeConsultProcessor) ? DFeDocumentKindEnum.NFe : ((this is EntryMDFeDFeConsultProcessor) ? DFeDocumentKindEnum.MDFe : DFeDocumentKindEnum.CTe);
 				// distNSU consults always pass true. Other consults take the value from the
 				// per-CNPJ configuration.
 				bool tpEnvio = consultType == 2 || ProcessorData.ProcessService.FindConfigDFeByCnpj(ConsultItem.CNPJ, dFeDocKind);

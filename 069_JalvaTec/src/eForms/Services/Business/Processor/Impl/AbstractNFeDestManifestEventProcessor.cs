@@ -103,16 +103,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             switch (_processor.ProcessType)
             {
                 case ProcessorEnum.NFeOperationKnowledgeEvent:
-                    eventType = EventEnum.CienciaDaOperacao;
+                    eventType = EventEnum.NFeOperationKnowledge;
                     break;
                 case ProcessorEnum.NFeOperationConfirmEvent:
-                    eventType = EventEnum.ConfirmacaoDaOperacao;
+                    eventType = EventEnum.NFeOperationConfirm;
                     break;
                 case ProcessorEnum.NFeOperationNotConfirmedEvent:
                     eventType = EventEnum.Desconhecimento;
                     break;
                 case ProcessorEnum.NFeOperationUnknownEvent:
-                    eventType = EventEnum.OperacaoNaoRealizada;
+                    eventType = EventEnum.NFeOperationNotConfirmed;
                     break;
             }
 

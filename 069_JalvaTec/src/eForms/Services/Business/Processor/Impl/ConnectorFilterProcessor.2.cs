@@ -822,7 +822,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _filterProcessor.DocumentKey = especific.DocumentKey;
                     // The identifying register is always read with the NFe job type, whatever the
                     // item's type.
-                    _filterProcessor.DocumentNumber = JalvaTec.Services.Util.HelperXml.GetIdentifyRegister(_filterProcessor.eXml, true, TorrelioJobType.NFE).Value;
+                    _filterProcessor.DocumentNumber = JalvaTec.Services.Util.HelperXml.GetIdentifyRegister(_filterProcessor.eXml, true, TorrelioJobType.NFe).Value;
                     _filterProcessor.LogDocID = especific.LogDocId;
 
                     if (especific.ProcessorType == ProcessorEnum.FilterSend)

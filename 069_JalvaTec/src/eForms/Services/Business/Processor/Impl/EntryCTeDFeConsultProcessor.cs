@@ -803,7 +803,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private EventEnum[] GetSuportedEvents()
         {
             // These six base events are always included; the central ambient adds seven more.
-            var enumeradorDeEventos = new List<EventEnum>() { EventEnum.CceCte, EventEnum.CancCte, EventEnum.EPECCte, EventEnum.AtorInt, EventEnum.PrestDesacordo, EventEnum.ComprPgtoDesacordo };
+            var enumeradorDeEventos = new List<EventEnum>() { EventEnum.CTeCCe, EventEnum.CTeCanc, EventEnum.CTeEPEC, EventEnum.AtorInt, EventEnum.PrestDesacordo, EventEnum.ComprPgtoDesacordo };
 
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {

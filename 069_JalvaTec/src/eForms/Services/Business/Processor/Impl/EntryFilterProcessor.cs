@@ -143,16 +143,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         {
                             switch ((TorrelioJobType)_filterProcessor.TorrelioJob.kind)
                             {
-                                case TorrelioJobType.Nfe:
+                                case TorrelioJobType.NFe:
                                     if (!this.ProcessPedDFeNFe(eXml, parser)) continue;
                                     break;
-                                case TorrelioJobType.Cte:
+                                case TorrelioJobType.CTe:
                                     if (!this.ProcessPedDFeCTe(eXml, parser)) continue;
                                     break;
                                 case TorrelioJobType.CteOs:
                                     if (!this.ProcessPedDFeCTeOS(eXml, parser)) continue;
                                     break;
-                                case TorrelioJobType.Mdfe:
+                                case TorrelioJobType.MDFe:
                                     // MDFe DFe queries are handled only in the central
                                     // environment. Elsewhere they are counted without being
                                     // queued.
@@ -571,10 +571,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             int ambientKind = 1;
             switch ((TorrelioJobType)((TorrelioEntryJobVO)_filterProcessor.TorrelioJob).kind)
             {
-                case TorrelioJobType.Nfe:
+                case TorrelioJobType.NFe:
                     ambientKind = ((TorrelioEntryNFeJobVO)_filterProcessor.TorrelioJob).XMLConfig.AmbientKind;
                     break;
-                case TorrelioJobType.Cte:
+                case TorrelioJobType.CTe:
                     ambientKind = ((TorrelioEntryCTeJobVO)_filterProcessor.TorrelioJob).XMLConfig.AmbientKind;
                     break;
                 case TorrelioJobType.CteOs:
@@ -1058,7 +1058,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         switch ((TorrelioJobType)parser.TorrelioJob.kind)
                         {
-                            case TorrelioJobType.Mdfe:
+                            case TorrelioJobType.MDFe:
                                 if (!tpEmis.Substring(34, 1).IsEqualsAny("1", "2"))
                                 {
                                     string msg = string.Format("Tipo de emissão não permitido: {0}. Arquivo: {1} - Job: {2}", tpEmis.Substring(34, 1), _filterProcessor.InputFileName, _filterProcessor.TorrelioJob.jobName);
@@ -1070,7 +1070,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     throw new FilterException(msg);
                                 }
                                 break;
-                            case TorrelioJobType.Nfe:
+                            case TorrelioJobType.NFe:
                                 if (!tpEmis.Substring(34, 1).IsEqualsAny("1", "2", "3", "4", "5", "6", "7"))
                                 {
                                     string msg = string.Format("Tipo de emissão não permitido: {0}. Arquivo: {1} - Job: {2}", tpEmis.Substring(34, 1), _filterProcessor.InputFileName, _filterProcessor.TorrelioJob.jobName);
@@ -1080,7 +1080,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     throw new FilterException(msg);
                                 }
                                 break;
-                            case TorrelioJobType.Cte:
+                            case TorrelioJobType.CTe:
                                 if (!tpEmis.Substring(34, 1).IsEqualsAny("1", "2", "5", "7", "8"))
                                 {
                                     string msg = string.Format("Tipo de emissão não permitido: {0}. Arquivo: {1} - Job: {2}", tpEmis.Substring(34, 1), _filterProcessor.InputFileName, _filterProcessor.TorrelioJob.jobName);
@@ -1389,7 +1389,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             bool isEventAllowed = false;
             TorrelioJobType torrelioJobKind = (TorrelioJobType)job.kind;
 
-            if (process.ProcessorType == ProcessorEnum.NFeEvent && torrelioJobKind == TorrelioJobType.Nfe)
+            if (process.ProcessorType == ProcessorEnum.NFeEvent && torrelioJobKind == TorrelioJobType.NFe)
             {
                 // Eventos permitidos de NFe
                 isEventAllowed = eventProcessType.IsEqualsAny(ProcessorEnum.NFeOperationConfirmEvent, ProcessorEnum.NFeOperationKnowledgeEvent,
@@ -1399,12 +1399,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcessorEnum.NFeItemImmobilizationEvent, ProcessorEnum.NFeFuelCreditAppropriationEvent, ProcessorEnum.NFeDependentActivityCreditAppropriationEvent,
                     ProcessorEnum.NFeIBSTransferEvent, ProcessorEnum.NFeCBSTransferEvent, ProcessorEnum.NFeGenericCancellationEvent);
             }
-            if (process.ProcessorType == ProcessorEnum.CTeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.Cte, TorrelioJobType.CteOs))
+            if (process.ProcessorType == ProcessorEnum.CTeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.CTe, TorrelioJobType.CteOs))
             {
                 // Eventos permitidos de CTe
                 isEventAllowed = eventProcessType.IsEqualsAny(ProcessorEnum.CTeServiceDeliveryInDisagreementEvent, ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent);
             }
-            if (process.ProcessorType == ProcessorEnum.MDFeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.Mdfe))
+            if (process.ProcessorType == ProcessorEnum.MDFeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.MDFe))
             {
                 // Eventos permitidos de MDFe
                 isEventAllowed = eventProcessType.IsEqualsAny(ProcessorEnum.MDFeOperationConfirmEvent);

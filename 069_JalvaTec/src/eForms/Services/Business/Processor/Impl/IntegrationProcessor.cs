@@ -159,7 +159,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                         eventType = EventEnum.NotifyBuyer;
                       }                                  
                       else if ((document.FindElement("cancRegSaida") != null || document.FindElement("infCanc") != null) && document.FindElement("retCanc") == null) {
-                        eventType = EventEnum.NfeCancellation;
+                        eventType = EventEnum.NFeCanc;
                       }
                       else {
                         eventType = EventsHelper.GetEventTypeByTpEventoCode(document.FindElement("tpEvento").Value);
@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                     if (_processor.TorrelioJob is TorrelioMDFeJobVO) {
                       XDocument document = XDocument.Parse(innerIntegrationData.RemoveNamespaceFromXml());
                       EventEnum eventType = EventsHelper.GetEventTypeByTpEventoCode(document.FindElement("tpEvento").Value,_processor.TorrelioJob);
-                      if (eventType == EventEnum.MDFeNonEncerramento || eventType == EventEnum.MDFeInclusaoCondutor) {
+                      if (eventType == EventEnum.MDFeNonEncerramento || eventType == EventEnum.MDFeConductorInclusion) {
                         if (consultMethod == ConsultTypeVO.WebServiceIntegrateStatus && _processor.ProcessType == ProcessorEnum.IntegrationConsultEvent) {
                           continue;
                         }

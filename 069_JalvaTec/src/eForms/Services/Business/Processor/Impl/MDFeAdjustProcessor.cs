@@ -442,9 +442,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // Only these four event kinds are sent to Cold, one process per Cold connection.
                 // Each one sent clears _changeAllowDelete.
-                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.CancellationMDFe),
-                    EventsHelper.GetTpEventoCode(EventEnum.CloseMDFe),
-                    EventsHelper.GetTpEventoCode(EventEnum.IncludeDriver),
+                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.MDFeCancel),
+                    EventsHelper.GetTpEventoCode(EventEnum.MDFeClosing),
+                    EventsHelper.GetTpEventoCode(EventEnum.MDFeConductorInclusion),
                     EventsHelper.GetTpEventoCode(EventEnum.IncludeDFeOut)))
                 {
                     _log.DebugFormat("TpEvento {0} não será enviado para o Cold", tpEvento);

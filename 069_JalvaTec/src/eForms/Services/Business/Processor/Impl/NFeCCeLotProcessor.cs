@@ -219,7 +219,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 {
                                     switch (torrelioLink.OutputConnection.ConnectionType)
                                     {
-                                        case OutputConnectionType.FORM:
+                                        case OutputConnectionType.Form:
                                             if (!canPrintEvent) break;
                                             FormConnectionVO fcvo = (FormConnectionVO)torrelioLink.OutputConnection;
                                             if (fcvo.Print)
@@ -247,7 +247,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 }
                                             }
                                             break;
-                                        case OutputConnectionType.COLD:
+                                        case OutputConnectionType.Cold:
                                             ColdProcessorVO newColdProcessor = ReceiveManager.GetColdProcessorVO(this, torrelioLink.OutputConnection, ref cce_res_evento, true);
                                             //só retira caso contenha DANFE
                                             if (nfeProcessVO != null)
