@@ -81,7 +81,10 @@ namespace JalvaTec.eForms.VO.Job
         ReceiveMGVAN = 30,
         NF5_SERVICES_LOW_VOLUME = 31,
         NF6_SERVICES_HIGH_VOLUME = 32,
-        NF8_STATEMENT_ACCOUNT_NEGOT = 33
+        NF8_STATEMENT_ACCOUNT_NEGOT = 33,
+        // CT-e OS issuing kind the job DAOs read beside NFe and CTe; its stored KIND value is not known from the code.
+        [Description("CT-e OS")]
+        CTeOS = 34
 
     }
 }

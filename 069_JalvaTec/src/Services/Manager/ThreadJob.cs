@@ -913,7 +913,7 @@ namespace JalvaTec.Services.Manager
             // When the job's own output is a form connection, both values are filled here first.
             // For a group, the first form link found overrides them; a group with no form link
             // keeps whatever this step set.
-            if (nddjob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.FormConnection)
+            if (nddjob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
             {
                 pj.ConnectionID = ((ConnectionVO)nddjob.TORRELIOLinkComponent.OutputConnection).id;
                 pj.DestAddress = ((FormConnectionVO)nddjob.TORRELIOLinkComponent.OutputConnection).destAddress;
@@ -922,7 +922,7 @@ namespace JalvaTec.Services.Manager
             {
                 foreach (TORRELIOLinkComponentVO nddlink in ((TORRELIOLinkGroupVO)nddjob.TORRELIOLinkComponent).TORRELIOLinkComponent)
                 {
-                    if (nddlink.OutputConnection.ConnectionType == OutputConnectionType.FormConnection)
+                    if (nddlink.OutputConnection.ConnectionType == OutputConnectionType.Form)
                     {
                         pj.ConnectionID = ((ConnectionVO)nddlink.OutputConnection).id;
                         pj.DestAddress = ((FormConnectionVO)nddlink.OutputConnection).destAddress;

@@ -222,7 +222,7 @@ namespace JalvaTec.Services.Remoting
 			}
 			if (localFormConnection == null)
 			{
-				if (torrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Forms)
+				if (torrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Form)
 				{
 					localFormConnection = (JalvaTec.Services.Business.OutputConnection.FormConnectionVO)torrelioJob.TORRELIOLinkComponent.OutputConnection;
 				}
@@ -232,7 +232,7 @@ namespace JalvaTec.Services.Remoting
 					// group wins and replaces any connection taken from the group itself.
 					foreach (TORRELIOLinkComponentVO component in ((TORRELIOLinkGroupVO)torrelioJob.TORRELIOLinkComponent).TORRELIOLinkComponent)
 					{
-						if (component.OutputConnection.ConnectionType != JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Forms)
+						if (component.OutputConnection.ConnectionType != JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Form)
 						{
 							continue;
 						}

@@ -111,7 +111,7 @@ namespace JalvaTec.Services.Util
             else if (type.IsEqualsAny(ProcessorEnum.FormsSend, ProcessorEnum.FormsReceive))
             {
                 value = new FormsProcessorVO();
-                connectionType = OutputConnectionType.Forms;
+                connectionType = OutputConnectionType.Form;
             }
             else if (type == ProcessorEnum.FilterSend)
             {

@@ -1114,7 +1114,7 @@ namespace JalvaTec.Services.Business.NFeSend
                     {
                         switch (connectionVO.OutputConnection.ConnectionType)
                         {
-                            case OutputConnectionType.Forms:
+                            case OutputConnectionType.Form:
                                 if (!processLogStatus.Contains(LogDocumentStatusEnum.Printed) &&
                                     !processLogStatus.Contains(LogDocumentStatusEnum.PrintedInFS) &&
                                     !processLogStatus.Contains(LogDocumentStatusEnum.PrintedInDPEC) &&

@@ -1878,7 +1878,7 @@ namespace JalvaTec.Services.Business.NFeSend
                             // rejected only when BlockSendWithoutPix is set.
                             CheckPixRejection(nfeJob, currentProcessorsList, pixProcessor);
                         }
-                        else if (!String.IsNullOrEmpty(pixVO.retXml) && pixVO?.ProcessStatus == PixStatusEnum.Success)
+                        else if (!String.IsNullOrEmpty(pixVO.retXml) && pixVO?.ProcessStatus == PixStatusEnum.Processado)
                         {
                             XDocument pixExtraDoc = XDocument.Parse(pixProcessor.ProcessorData.ExtraDoc);
 
@@ -1924,7 +1924,7 @@ namespace JalvaTec.Services.Business.NFeSend
                             }
 
                         }
-                        else if (pixVO?.ProcessStatus == PixStatusEnum.Failed || pixVO?.ProcessStatus == PixStatusEnum.Waiting)
+                        else if (pixVO?.ProcessStatus == PixStatusEnum.Falha || pixVO?.ProcessStatus == PixStatusEnum.Waiting)
                         {
                             // Remove o pix do processo que foi rejeitado pois estava enviando sem os dados
                             if (!pixVO.retXml.Contains(Messages.BE049.GetDescription())

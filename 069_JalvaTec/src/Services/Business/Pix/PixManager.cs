@@ -118,7 +118,7 @@ namespace JalvaTec.Services.Business.Pix
                     //O Processo de emissão encerrou e nunca trocou o status
                     if (pix.ProcessStatus != PixStatusEnum.ACTIVE && pix.ConsultCount >= _pixConfig.NumberOfAttempts)
                     {
-                        pix.ProcessStatus = PixStatusEnum.FAIL;
+                        pix.ProcessStatus = PixStatusEnum.Falha;
                         pix.Remove = true;
                         MountReturn(pix);
                         _pixService.UpdatePixToProcess(pix);

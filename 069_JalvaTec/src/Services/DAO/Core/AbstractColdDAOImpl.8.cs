@@ -435,7 +435,7 @@ namespace JalvaTec.Services.DAO.Core
                 (
 	                select distinct requestid from tbRequestInstance where requestInstanceStatus IN ({3},{4})
                 )";
-            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.READY.GetHashCode(), RequestInstanceStatus.Finished.GetHashCode(), RequestInstanceStatus.READY.GetHashCode(), RequestInstanceStatus.RUNNING.GetHashCode());
+            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.READY.GetHashCode(), RequestInstanceStatus.Finished.GetHashCode(), RequestInstanceStatus.READY.GetHashCode(), RequestInstanceStatus.Processing.GetHashCode());
 
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
 
@@ -517,7 +517,7 @@ namespace JalvaTec.Services.DAO.Core
                 RequestStatus.Finished.GetHashCode(),
                 RequestInstanceStatus.Finished.GetHashCode(),
                 RequestInstanceStatus.READY.GetHashCode(),
-                RequestInstanceStatus.RUNNING.GetHashCode()
+                RequestInstanceStatus.Processing.GetHashCode()
             );
 
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, dbProvider);

@@ -387,7 +387,7 @@ namespace JalvaTec.Services.DAO.Core
         {
             VerifyExistProcess(id);
 
-            string sql = string.Format($"SELECT ID, ENTRYXML FROM TBNDDJOB WHERE KIND = {TorrelioJobType.NfeEntry.GetHashCode()}");
+            string sql = string.Format($"SELECT ID, ENTRYXML FROM TBNDDJOB WHERE KIND = {TorrelioJobType.EntryNFe.GetHashCode()}");
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
             foreach (DataRow row in ds.Tables[0].Rows)
             {

@@ -27,7 +27,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // The KIND filter uses the enum's GetHashCode, so stored KIND values must equal that
             // number for EntryNFeJob.
-            query = $"SELECT ENTRYXML FROM TBNDDJOB WHERE KIND = {TorrelioJobType.EntryNFeJob.GetHashCode()}";
+            query = $"SELECT ENTRYXML FROM TBNDDJOB WHERE KIND = {TorrelioJobType.EntryNFe.GetHashCode()}";
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query);
             foreach (DataRow row in ds.Tables[0].Rows)
             {

@@ -685,7 +685,7 @@ namespace JalvaTec.Services.DAO.Core
 			way.name = (string) row["NAME"];
 			way.XmlData = (string) row["XMLDATA"];
 			// The connection type is not stored in these tables, so it is set here.
-			way.ConnectionType = OutputConnectionType.NDDWAY;
+			way.ConnectionType = OutputConnectionType.Way;
 			
 			DecodeWayFields(way.XmlData, way);
 

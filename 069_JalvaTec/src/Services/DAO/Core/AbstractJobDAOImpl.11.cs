@@ -63,7 +63,7 @@ namespace JalvaTec.Services.DAO.Core
             // leaves job null, skips the shared block below and makes the method return null.
             switch ((JalvaTec.eForms.VO.Job.TorrelioJobType)Convert.ToInt32(row["kind"]))
             {
-                case TorrelioJobType.Form:
+                case TorrelioJobType.Forms:
                     job = new TorrelioFormJobVO();
                     break;
                 case TorrelioJobType.DPS:
@@ -265,7 +265,7 @@ namespace JalvaTec.Services.DAO.Core
                     if (nfceEntryJob.DynamicFieldLandscapeId > 0) nfceEntryJob.DynamicFieldLandscape = dDynamicFields.FindDynamicFieldByCode(nfceEntryJob.DynamicFieldLandscapeId);
 
                     return nfceEntryJob;
-                case TorrelioJobType.CTEEntry:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO cteEntryJob = new TorrelioEntryCTeJobVO();
                     cteEntryJob.id = Convert.ToInt32(row["id"]);
                     cteEntryJob.EncodeType = (JobEncodeType)Convert.ToInt16(row["ENCODETYPEID"]);
@@ -291,7 +291,7 @@ namespace JalvaTec.Services.DAO.Core
                     if (!row.IsNull("inputconnectionid")) cteEntryJob.InputConnection = dInputConnection.GetInputConnection(Convert.ToInt32(row["inputconnectionid"]));
 
                     return cteEntryJob;
-                case TorrelioJobType.CTEOSEntry:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO cteOSEntryJob = new TorrelioEntryCTeOSJobVO();
                     cteOSEntryJob.id = Convert.ToInt32(row["id"]);
                     cteOSEntryJob.EncodeType = (JobEncodeType)Convert.ToInt16(row["ENCODETYPEID"]);
@@ -312,7 +312,7 @@ namespace JalvaTec.Services.DAO.Core
                     if (!row.IsNull("inputconnectionid")) cteOSEntryJob.InputConnection = dInputConnection.GetInputConnection(Convert.ToInt32(row["inputconnectionid"]));
 
                     return cteOSEntryJob;
-                case TorrelioJobType.MDFEEntry:
+                case TorrelioJobType.EntryMDFe:
                     // MDFe entry rows are built entirely by FillTORRELIOEntryMDFeJob, and executor
                     // and getExecutor are ignored for them.
                     return FillTORRELIOEntryMDFeJob(row);

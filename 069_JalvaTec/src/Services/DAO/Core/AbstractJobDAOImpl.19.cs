@@ -116,7 +116,7 @@ namespace JalvaTec.Services.DAO.Core
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                             DecodeEntryCTeDocumentsConfigFields((TorrelioEntryCTeJobVO)nnddEntryJobVO, Convert.ToString(_Row["ENTRYXML"]));
                         break;
-                    case TorrelioJobType.CTeOs:
+                    case TorrelioJobType.CTeOS:
                         nnddEntryJobVO = new TorrelioEntryCTeOSJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                             DecodeEntryCTeOSDocumentsConfigFields((TorrelioEntryCTeOSJobVO)nnddEntryJobVO, Convert.ToString(_Row["ENTRYXML"]));
@@ -180,7 +180,7 @@ namespace JalvaTec.Services.DAO.Core
                             ((TorrelioEntryCTeJobVO)nnddEntryJobVO).XMLConfig = xmlConfig;
                         }
                         break;
-                    case TorrelioJobType.CTeOs:
+                    case TorrelioJobType.CTeOS:
                         nnddEntryJobVO = new TorrelioEntryCTeOSJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                         {

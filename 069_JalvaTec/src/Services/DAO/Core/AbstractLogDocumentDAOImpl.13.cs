@@ -259,12 +259,12 @@ namespace JalvaTec.Services.DAO.Core
                 // requested kind, the highest LOGDOCSTATUSID. Documents with no status row of that
                 // kind fall out of the result. The other branch reaches the same row through
                 // TOP(1) in place of FIRST_VALUE.
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Cold && filter.Status != (int)LogDocumentStatusEnum.RetrievedForwarded)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded && filter.Status != (int)LogDocumentStatusEnum.RetrievedForwarded)
                     status = $" join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select DISTINCT First_Value(LOGDOCSTATUSID) OVER (ORDER BY LOGDOCSTATUSID DESC) from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = {filter.Status}) ";
             }
             else
             {
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Cold && filter.Status != (int)LogDocumentStatusEnum.RetrievedForwarded)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded && filter.Status != (int)LogDocumentStatusEnum.RetrievedForwarded)
                     status = $" join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select TOP(1) LOGDOCSTATUSID from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = {filter.Status} order by LOGDOCSTATUSID DESC) ";
             }
 

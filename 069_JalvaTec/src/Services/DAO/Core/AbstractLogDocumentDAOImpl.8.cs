@@ -454,7 +454,7 @@ namespace JalvaTec.Services.DAO.Core
                     // document with no CCe gets Cancel even when HAVENULLIFY is above zero. A null
                     // LastEventStatus is not equal to "false", so it does not block the Cancel
                     // branches.
-                    if (document.Kind == LogDocumentStatusEnum.AuthorizedNFe && document.LastEventStatus != "false" && !haveNFeCCe)
+                    if (document.Kind == LogDocumentStatusEnum.Authorized && document.LastEventStatus != "false" && !haveNFeCCe)
                     {
                         document.LogDocumentCorrectionType = LogDocumentCorrectionType.Cancel;
                     }

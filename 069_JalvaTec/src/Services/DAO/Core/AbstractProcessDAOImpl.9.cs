@@ -179,7 +179,7 @@ namespace JalvaTec.Services.DAO.Core
             // Entry jobs and emission jobs are disjoint sets of job kinds, so isEntryjob decides
             // which side of the system is searched.
             var jobtypes = isEntryjob ? String.Join(",", new List<String> { TorrelioJobType.EntryNFe.GetHashCode().ToString(), TorrelioJobType.EntryCTe.GetHashCode().ToString(), TorrelioJobType.EntryMDFe.GetHashCode().ToString() }) :
-                                    String.Join(",", new List<String> { TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTE_ANUL.GetHashCode().ToString(), TorrelioJobType.CTe.GetHashCode().ToString(), TorrelioJobType.CTE_MULTIMODAL.GetHashCode().ToString(), TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTE_OS.GetHashCode().ToString(), TorrelioJobType.MDFe.GetHashCode().ToString(), TorrelioJobType.NFe.GetHashCode().ToString() });
+                                    String.Join(",", new List<String> { TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTE_ANUL.GetHashCode().ToString(), TorrelioJobType.CTe.GetHashCode().ToString(), TorrelioJobType.CTE_MULTIMODAL.GetHashCode().ToString(), TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTeOS.GetHashCode().ToString(), TorrelioJobType.MDFe.GetHashCode().ToString(), TorrelioJobType.NFe.GetHashCode().ToString() });
 
             string cnpjEmit;
             string model;
@@ -250,7 +250,7 @@ namespace JalvaTec.Services.DAO.Core
                 sbProcessTypeParam.Append(processTypeList[i].GetHashCode());
             }
 
-            var jobtypes = String.Join(",", new List<String> { TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTE_ANUL.GetHashCode().ToString(), TorrelioJobType.CTe.GetHashCode().ToString(), TorrelioJobType.CTE_MULTIMODAL.GetHashCode().ToString(), TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTE_OS.GetHashCode().ToString(), TorrelioJobType.MDFe.GetHashCode().ToString(), TorrelioJobType.NFe.GetHashCode().ToString() });
+            var jobtypes = String.Join(",", new List<String> { TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTE_ANUL.GetHashCode().ToString(), TorrelioJobType.CTe.GetHashCode().ToString(), TorrelioJobType.CTE_MULTIMODAL.GetHashCode().ToString(), TorrelioJobType.CCe.GetHashCode().ToString(), TorrelioJobType.CTeOS.GetHashCode().ToString(), TorrelioJobType.MDFe.GetHashCode().ToString(), TorrelioJobType.NFe.GetHashCode().ToString() });
 
             string sql = @"SELECT PROCESSFILENAME FROM 
 	                                    (SELECT MAX(TP.PROCESSDATAID) PROCESSDATAID

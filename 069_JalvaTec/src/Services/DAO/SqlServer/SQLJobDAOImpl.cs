@@ -858,9 +858,9 @@ namespace JalvaTec.Services.DAO.SqlServer
             if (objEntryTorrelioJob.Integration != null)
                 integrationId = objEntryTorrelioJob.Integration.Id;
 
-            bool IsNFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.NFE_RECEPCAO;
-            bool IsCTeOSRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.CTEOS;
-            bool IsMDFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.MDFE_RECEPCAO;
+            bool IsNFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.EntryNFe;
+            bool IsCTeOSRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.EntryCTeOS;
+            bool IsMDFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.EntryMDFe;
 
 
             String commandText = String.Empty;

@@ -119,7 +119,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 foreach (var linkComponent in (processor.TorrelioJob.TORRELIOLinkComponent as TORRELIOLinkGroupVO).TORRELIOLinkComponent)
                     if (linkComponent.OutputConnection.id == parentConnectionId)
-                        if (linkComponent.OutputConnection.ConnectionType == OutputConnectionType.FORMS)
+                        if (linkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                             return (FormConnectionVO)linkComponent.OutputConnection;
             }
             return null;

@@ -131,7 +131,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             // gets its own process with its own ConnectionID.
                             CreateColdProcess(processorVOO, item.OutputConnection, sameTransactionMethods, coldProcessDic);
                             break;
-                        case eForms.VO.Connection.OutputConnection.OutputConnectionType.FileSystem:
+                        case eForms.VO.Connection.OutputConnection.OutputConnectionType.File:
                             SaveFileOnFolder(processor, item.OutputConnection);
                             break;
                         case eForms.VO.Connection.OutputConnection.OutputConnectionType.DataBase:

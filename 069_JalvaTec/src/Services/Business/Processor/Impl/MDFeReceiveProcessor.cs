@@ -748,7 +748,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						{
 							switch (torrelioLinkComponent.OutputConnection.ConnectionType)
 							{
-								case OutputConnectionType.Forms:
+								case OutputConnectionType.Form:
 									if (!ldseList.Contains(LogDocumentStatusEnum.PrintedInMDFeContingency) && !naoImprimir)
 									{
 										var connection = OutputConnectionManager.Instance.GetFormsConnectionByExtraDoc(recProcessor.ProcessorData.AddDataXml) ?? (FormConnectionVO)torrelioLinkComponent.OutputConnection;

@@ -483,7 +483,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             {
                 foreach (var item in ((TORRELIOLinkGroupVO)processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent).TORRELIOLinkComponent)
                 {
-                    if (item.OutputConnection.ConnectionType == OutputConnectionType.Forms)
+                    if (item.OutputConnection.ConnectionType == OutputConnectionType.Form)
                     {
                         FormConnectionVO connection = OutputConnectionManager.Instance.GetFormsConnectionByExtraDoc(processor.ProcessorData.AddDataXml);
                         connection = connection ?? (FormConnectionVO)item.OutputConnection;
@@ -492,7 +492,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 }
             }
 
-            if (processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Forms)
+            if (processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                 retList.Add((FormConnectionVO)processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent.OutputConnection);
 
             return retList.Count >= 1 ? retList : new List<FormConnectionVO>();

@@ -1254,7 +1254,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         var pixVO = new eFormsClass.Pix.PixVO();
         // The loop only runs if a freshly constructed PixVO starts with ProcessStatus InProgress.
         // It keeps calling GetPix for as long as that status comes back.
-        while (pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.InProgress)
+        while (pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.EmProcessamento)
         {
           _log.Debug("Buscando retorno do pix para a chave: " + pixProcessor.DocumentKey);
           pixVO = service.GetPix(pixProcessor.DocumentKey.RemoveDocumentKeyPrefix());

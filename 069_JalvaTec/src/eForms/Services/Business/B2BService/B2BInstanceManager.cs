@@ -155,7 +155,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 }
 
                 _log.Debug("Atualizando as informações dos Jobs para envio de e-mail com os valores em cache...");
-                JobList = _jobService.GetAllActiveTorrelioJobsByKind(new int[] { (int)TorrelioJobType.Archive, (int)TorrelioJobType.Pdf, (int)TorrelioJobType.ALL, (int)TorrelioJobType.Map, (int)TorrelioJobType.NfeEntry });
+                JobList = _jobService.GetAllActiveTorrelioJobsByKind(new int[] { (int)TorrelioJobType.Archive, (int)TorrelioJobType.Pdf, (int)TorrelioJobType.ALL, (int)TorrelioJobType.Map, (int)TorrelioJobType.EntryNFe });
                 _log.Debug("Lista de Jobs atualizada com os valores em cache.");
 
                 // The flag is cleared before UpdateServerList, which starts the processors only

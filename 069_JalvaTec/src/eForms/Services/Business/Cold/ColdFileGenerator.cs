@@ -1120,7 +1120,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             catch (Exception ex)
             {
                 _log.DebugFormat("Error na geração do xlsx: Message: {0} - StackTrace: {1}", ex.Message, ex.StackTrace);
-                _coldFileGeneratorService.UpdateRequestInstanceStatus(docToGenerate.RequestInstanceId, RequestInstanceStatus.Error);
+                _coldFileGeneratorService.UpdateRequestInstanceStatus(docToGenerate.RequestInstanceId, RequestInstanceStatus.FinishedByError);
             }
             _log.DebugFormat("Finalizada geração do pacote xlsx {0}, requisição {1}", docToGenerate.RequestInstanceId, docToGenerate.RequestId);
 

@@ -349,7 +349,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                     {
                         lock (this._lockDB)
                         {
-                            this._coldService.DeleteDownloadRequests(RequestStatus.Done, DateTime.MinValue);
+                            this._coldService.DeleteDownloadRequests(RequestStatus.Finished, DateTime.MinValue);
                         }
                         // The 48-hour cutoff is taken from the current time. A purge at 10:00 uses
                         // 10:00 two days earlier. Done requests are passed DateTime.MinValue as
@@ -358,8 +358,8 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         lock (this._lockDB)
                         {
                             this._coldService.DeleteDownloadRequests(RequestStatus.FinishedOnDemand, limitDate);
-                            this._coldService.DeleteDownloadRequests(RequestStatus.SendedEmail, limitDate);
-                            this._coldService.DeleteDownloadRequests(RequestStatus.ErrorEmail, limitDate);
+                            this._coldService.DeleteDownloadRequests(RequestStatus.EmailSended, limitDate);
+                            this._coldService.DeleteDownloadRequests(RequestStatus.ErrorSending, limitDate);
                             this._coldService.DeleteDownloadRequests(RequestStatus.ErrorEmailTry, limitDate);
                         }
                         this._lastCleanRequests = DateTime.Now;
@@ -1233,7 +1233,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         {
                             lock (this._lockDB)
                             {
-                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.SendedEmail);
+                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.EmailSended);
                             }
                             this._log.DebugFormat("Finalizado envio de e-mail para requisição ID {0}", request.RequestId);
                         }
@@ -1241,7 +1241,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         {
                             lock (this._lockDB)
                             {
-                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.ErrorEmail);
+                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.ErrorSending);
                             }
                             this._log.DebugFormat("Não foi possivel enviar e-mail para requisição ID {0}", request.RequestId);
                         }

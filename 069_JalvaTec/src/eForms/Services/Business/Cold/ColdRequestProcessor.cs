@@ -307,7 +307,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         // and dropped. No file is written for them here.
                         if (package.RequestDataXML.Contains(new[] { "<emailOptions>", "<directoryRequest>true</directoryRequest>" }))
                         {
-                            _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Done);
+                            _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Finished);
                             lock (_lockProcessingPackages)
                             {
                                 _processingPackages.Remove(package.RequestInstanceId);
@@ -366,12 +366,12 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 _log.DebugFormat("Arquivo {0} salvo em disco para pacote {1}", fileNameByPath, package.RequestInstanceId);
                                 // The path is recorded with the Done status before the request
                                 // documents are deleted.
-                                _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Done, fileNameByPath);
+                                _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Finished, fileNameByPath);
                                 _coldService.DeleteRequestDocuments(package.RequestInstanceId);
                             }
                             else if (package.RequestData.Options.IsReport) 
                             {
-                                _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Done);
+                                _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Finished);
                             }
                             else
                             {
@@ -431,7 +431,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         }
                                     }
                                     _log.DebugFormat("Arquivo {0} salvo em disco para pacote {1}", fileNameByPath, package.RequestInstanceId);
-                                    _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Done, fileNameByPath);
+                                    _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Finished, fileNameByPath);
 
                                 }
                                 else
@@ -506,7 +506,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             var _remainingRequestInstances = _coldService.GetRequestInstanceTotal(_processedPackage.RequestId);
 
             if (_remainingRequestInstances == 0)
-                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Done);
+                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Finished);
         }
         
         /// <summary>

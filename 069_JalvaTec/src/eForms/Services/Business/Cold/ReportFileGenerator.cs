@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
 
                 // Any exception from here on, including the deletes after Completed is set,
                 // reaches the catch below, which marks the instance Error.
-                _coldService.UpdateRequestInstanceStatusAndFileName(request.RequestInstanceId, RequestInstanceStatus.Completed, fileName);
+                _coldService.UpdateRequestInstanceStatusAndFileName(request.RequestInstanceId, RequestInstanceStatus.Finished, fileName);
                 
                 List<long> requestInstanceIds = _coldService.FindRequestInstanceIdByRequestId(request.RequestId);
                 // Temporary records are removed for every instance of the request, not just this
@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             catch (Exception ex)
             {
                 _log.DebugFormat("Falha ao gerar arquivo Relatório {0} para pacote {1} - Error: {2}", request.FileName, request.RequestInstanceId, ex.Message);
-                _coldService.UpdateRequestInstanceStatus(request.RequestInstanceId, RequestInstanceStatus.Error);
+                _coldService.UpdateRequestInstanceStatus(request.RequestInstanceId, RequestInstanceStatus.FinishedByError);
                 _coldService.UpdateRequestStatus(request.RequestId, RequestStatus.ErrorExporting);
             }
         }
@@ -299,7 +299,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             // records are left unchanged.
             if (currentRequest.RequestStatus == RequestStatus.Processing)
             {
-                _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.Error);
+                _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.FinishedByError);
                 _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Canceled);
                 _coldService.DeleteRequestDocuments(_processedPackage.RequestInstanceId);
             }

@@ -273,7 +273,7 @@ namespace JalvaTec.eForms.Services.Business.EPEC
             {
                 foreach (TORRELIOLinkComponentVO torrelioLinkCompVO in ((TORRELIOLinkGroupVO)processor.TorrelioJob.TORRELIOLinkComponent).TORRELIOLinkComponent)
                 {
-                    if (torrelioLinkCompVO.OutputConnection.ConnectionType == OutputConnectionType.Forms)
+                    if (torrelioLinkCompVO.OutputConnection.ConnectionType == OutputConnectionType.Form)
                     {
                         // A connection chosen from the document's additional data takes precedence
                         // over the component's own. It is looked up once per Forms component, so

@@ -304,19 +304,19 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         {
             switch (jobKind)
             {
-                case TorrelioJobType.JobNFEEntry:
+                case TorrelioJobType.EntryNFe:
                     // The cast relies on kind matching the VO type. A mismatch throws
                     // InvalidCastException.
                     emailAccount           = ((TorrelioEntryNFeJobVO)job).XMLConfig.EmailAccount;
                     sharedEmailAccountId   = ((TorrelioEntryNFeJobVO)job).XMLConfig.SharedEmailAccountId;
                     break;
 
-                case TorrelioJobType.JobCTeEntry:
+                case TorrelioJobType.EntryCTe:
                     emailAccount = ((TorrelioEntryCTeJobVO)job).XMLConfig.EmailAccount;
                     sharedEmailAccountId = ((TorrelioEntryCTeJobVO)job).XMLConfig.SharedEmailAccountId;
                     break;
 
-                case TorrelioJobType.JobCTeOSEntry:
+                case TorrelioJobType.EntryCTeOS:
                     emailAccount = ((TorrelioEntryCTeOSJobVO)job).XMLConfig.EmailAccount;
                     sharedEmailAccountId = ((TorrelioEntryCTeOSJobVO)job).XMLConfig.SharedEmailAccountId;
                     break;

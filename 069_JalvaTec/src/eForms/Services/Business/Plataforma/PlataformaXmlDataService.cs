@@ -57,23 +57,23 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
             string cnpjFilial = parametros.CnpjFilial.PadLeft(14, '0');
             switch (parametros.TipoJob)
             {
-                case TorrelioJobType.NFeEmissao:
+                case TorrelioJobType.NFe:
                     var nfe = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioNfeJobVO>(cnpjFilial, parametros.TipoJob, _provider);
                     return GenerateXmlDataCartaCorrecaoNFeEmissao(parametros, nfe);
 
-                case TorrelioJobType.NFeRecepcao:
+                case TorrelioJobType.EntryNFe:
                     var entryNfe = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryNFeJobVO>(cnpjFilial, parametros.TipoJob, _provider);
                     return GenerateXmlDataCartaCorrecaoNFeRecepcao(parametros, entryNfe);
 
-                case TorrelioJobType.CTeEmissao:
+                case TorrelioJobType.CTe:
                     var cte = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioCteJobVO>(cnpjFilial, parametros.TipoJob, _provider);
                     return GenerateXmlDataCartaCorrecaoCTeEmissao(parametros, cte);
 
-                case TorrelioJobType.CTeRecepcao:
+                case TorrelioJobType.EntryCTe:
                     var entryCte = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryCTeJobVO>(cnpjFilial, parametros.TipoJob, _provider);
                     return GenerateXmlDataCartaCorrecaoCTeRecepcao(parametros, entryCte);
 
-                case TorrelioJobType.CTeOSRecepcao:
+                case TorrelioJobType.EntryCTeOS:
                     var entryCTeOS = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryCTeOSJobVO>(cnpjFilial, parametros.TipoJob, _provider);
                     return GenerateXmlDataCartaCorrecaoCTeOsRecepcao(parametros, entryCTeOS);
             }
@@ -314,7 +314,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
             switch (parametros.TipoJob)
             {
-                case TorrelioJobType.NFeEmissao:
+                case TorrelioJobType.NFe:
                 {
                     var job = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioNfeJobVO>(cnpjFilial, parametros.TipoJob, _provider);
                     job.CertName = null;
@@ -575,7 +575,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
                     break;
                 }
-                case TorrelioJobType.NFeRecepcao:
+                case TorrelioJobType.EntryNFe:
                 {
                     var job = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryNFeJobVO>(cnpjFilial, parametros.TipoJob, _provider);
 
@@ -642,7 +642,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
                     break;
                 }
-                case TorrelioJobType.CTeEmissao:
+                case TorrelioJobType.CTe:
                 {
                     var job = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioCteJobVO>(cnpjFilial, parametros.TipoJob, _provider);
 
@@ -712,7 +712,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
                     break;
                 }
-                case TorrelioJobType.CTeRecepcao:
+                case TorrelioJobType.EntryCTe:
                 {
                     var job = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryCTeJobVO>(cnpjFilial, parametros.TipoJob, _provider);
 
@@ -764,7 +764,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
                     break;
                 }
-                case TorrelioJobType.CTeOSRecepcao:
+                case TorrelioJobType.EntryCTeOS:
                 {
                     var job = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryCTeOSJobVO>(cnpjFilial, parametros.TipoJob, _provider);
 
@@ -804,7 +804,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
                     break;
                 }
-                case TorrelioJobType.MDFeEmissao:
+                case TorrelioJobType.MDFe:
                 {
                     var job = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioMDFeJobVO>(cnpjFilial, parametros.TipoJob, this._provider);
                     job.CertName = null;
@@ -849,7 +849,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
                     break;
                 }
-                case TorrelioJobType.MDFeRecepcao:
+                case TorrelioJobType.EntryMDFe:
                 {
                     var job = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryMDFeJobVO>(cnpjFilial, parametros.TipoJob, this._provider);
 
@@ -905,7 +905,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
 
             switch (tipoJob)
             {
-                case TorrelioJobType.NFeEmissao:
+                case TorrelioJobType.NFe:
                     var nfeEmissao = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioNfeJobVO>(cnpjFilial, tipoJob, _provider);
 
                     foreach (var formulary in nfeEmissao.Formulary)
@@ -914,7 +914,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
                     }
 
                     break;
-                case TorrelioJobType.NFeRecepcao:
+                case TorrelioJobType.EntryNFe:
                     var nfeRecepcao = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryNFeJobVO>(cnpjFilial, tipoJob, _provider);
 
                     // NFe reception keeps its templates as separate XMLConfig paths. Each one is
@@ -965,7 +965,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
                     }
 
                     break;
-                case TorrelioJobType.CTeEmissao:
+                case TorrelioJobType.CTe:
                     var cteEmissao = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioCteJobVO>(cnpjFilial, tipoJob, _provider);
 
                     if (cteEmissao.FormularyCTe != null)
@@ -1000,7 +1000,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
                     }
 
                     break;
-                case TorrelioJobType.CTeRecepcao:
+                case TorrelioJobType.EntryCTe:
                     var cteRecepcao = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryCTeJobVO>(cnpjFilial, tipoJob, _provider);
 
                     if (cteRecepcao.FormularyCTe != null)
@@ -1019,7 +1019,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
                     }
 
                     break;
-                case TorrelioJobType.CTeOSRecepcao:
+                case TorrelioJobType.EntryCTeOS:
                     var cteosRecepcao = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryCTeOSJobVO>(cnpjFilial, tipoJob, _provider);
 
                     if (cteosRecepcao.FormularyCTeOS != null)
@@ -1038,7 +1038,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
                     }
 
                     break;
-                case TorrelioJobType.MDFeEmissao:
+                case TorrelioJobType.MDFe:
                     var mdfeEmissao = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioMDFeJobVO>(cnpjFilial, tipoJob, _provider);
                     foreach (var formulary in mdfeEmissao.Formulary)
                     {
@@ -1073,7 +1073,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
                     }
 
                     break;
-                case TorrelioJobType.MDFeRecepcao:
+                case TorrelioJobType.EntryMDFe:
                     var mdfeRecepcao = PlataformaJobCacheManager.Instance.FindJobByCnpjAndKind<TorrelioEntryMDFeJobVO>(cnpjFilial, tipoJob, _provider);
                     if (mdfeRecepcao.FormularyMDFe != null)
                     {

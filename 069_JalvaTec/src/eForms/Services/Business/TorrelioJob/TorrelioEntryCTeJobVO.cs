@@ -18,7 +18,7 @@ namespace JalvaTec.eForms.Services.Business.TorrelioJob
             : base()
         {
             // As in the other job types, kind stores the enum value through GetHashCode.
-            kind = TorrelioJobType.TorrelioJobTypeEntryCTe.GetHashCode();
+            kind = TorrelioJobType.EntryCTe.GetHashCode();
             XMLConfig = new XMLEntryCTeConfigVO();
         }
 

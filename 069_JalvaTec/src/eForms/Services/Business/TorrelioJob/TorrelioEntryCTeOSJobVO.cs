@@ -16,7 +16,7 @@ namespace JalvaTec.eForms.Services.Business.TorrelioJob
         public TorrelioEntryCTeOSJobVO()
             : base()
         {
-            kind = TorrelioJobType.TorrelioJobTypeEntryCTeOS.GetHashCode();
+            kind = TorrelioJobType.EntryCTeOS.GetHashCode();
             ProcessEvents = true;
             XMLConfig = new XMLEntryCTeOSConfigVO();
             XMLConfig.SendImmediatelyToCold = true;

@@ -369,7 +369,7 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
                      // CTe and CTe OS jobs go on to the checks below.
                      var jobs = entryInstance.EntryExecutors
                        .SelectMany(x => x.TorrelioJobs)
-                       .Where(x => ((TorrelioJobType)x.kind).IsIn(TorrelioJobType.TorrelioEntryCTeJob, TorrelioJobType.TorrelioEntryCTeOSJob))
+                       .Where(x => ((TorrelioJobType)x.kind).IsIn(TorrelioJobType.EntryCTe, TorrelioJobType.EntryCTeOS))
                        .ToList();
                      // dynamic lets the same three connection properties be reached on both CTe
                      // job types.
@@ -417,7 +417,7 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
                      var instanceChanged = false;
                      // Jobs are selected by their kind value, and the cast below relies on that
                      // value matching the job's actual type.
-                     var jobs = entryInstance.EntryExecutors.SelectMany(x => x.TorrelioJobs).Where(y => y.kind == (int)TorrelioJobType.TorrelioEntryNFeJob).ToList();
+                     var jobs = entryInstance.EntryExecutors.SelectMany(x => x.TorrelioJobs).Where(y => y.kind == (int)TorrelioJobType.EntryNFe).ToList();
                      jobs.ForEach(job =>
                      {
                          TorrelioEntryNFeJobVO nfeJob = (TorrelioEntryNFeJobVO)job;

@@ -665,7 +665,7 @@ namespace JalvaTec.eForms.Services.Cache.OutDocuments
                                     }
                                 });
                                 break;
-                            case TorrelioJobType.TorrelioMDFe:
+                            case TorrelioJobType.MDFe:
                                 TorrelioMDFeJobVO mdfeJob = (TorrelioMDFeJobVO)job;
                                 if (mdfeJob.Printer?.id == printer.id)
                                 {

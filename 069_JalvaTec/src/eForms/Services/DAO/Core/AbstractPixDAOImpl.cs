@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             // Only rows still in Searching status are picked up. The list is empty when there are
             // none.
-            parameters.Add("PROCESSSTATUS", (int)PixStatusEnum.Searching);
+            parameters.Add("PROCESSSTATUS", (int)PixStatusEnum.EmProcessamento);
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
             foreach (DataRow row in ds.Tables[0].Rows)
             {

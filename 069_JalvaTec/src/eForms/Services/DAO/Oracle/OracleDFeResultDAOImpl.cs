@@ -117,10 +117,10 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
         /// </summary>
         public override List<DFeManifestationResultVO> FindNFeManifestationResults(long instanceId)
         {
-            int[] kinds = { DFeReturnKindEnum.MANIFESTACAO_NFE_CIENCIA_DA_OPERACAO.GetHashCode(),
-                          DFeReturnKindEnum.MANIFESTACAO_NFE_CONFIRMACAO_DA_OPERACAO.GetHashCode(),
-                          DFeReturnKindEnum.MANIFESTACAO_NFE_DESCONHECIMENTO_DA_OPERACAO.GetHashCode(),
-                          DFeReturnKindEnum.MANIFESTACAO_NFE_OPERACAO_NAO_REALIZADA.GetHashCode() };
+            int[] kinds = { DFeReturnKindEnum.NFeOperationKnowledgeEvent.GetHashCode(),
+                          DFeReturnKindEnum.NFeOperationConfirmEvent.GetHashCode(),
+                          DFeReturnKindEnum.NFeOperationUnknownEvent.GetHashCode(),
+                          DFeReturnKindEnum.NFeOperationNotConfirmedEvent.GetHashCode() };
             string prefix = dbProvider.DBParameterPrefix();
             // Kinds are written inline as integer enum values, while status and instance are bound
             // as parameters.

@@ -35,7 +35,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
                 DFeReturnKindEnum.erpEventConfirmUSA,
                 DFeReturnKindEnum.erpEventIgnore,
                 DFeReturnKindEnum.erpEventUnconfirm,
-                DFeReturnKindEnum.NFeResumo,
+                DFeReturnKindEnum.resNFe,
                 DFeReturnKindEnum.NFeResumoItem,
                 DFeReturnKindEnum.erpEventBuyerNoticeErp,
                 DFeReturnKindEnum.erpEventLocalManifestation,

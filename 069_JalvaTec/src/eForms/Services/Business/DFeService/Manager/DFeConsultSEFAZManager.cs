@@ -537,11 +537,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         {
             if (xmlItem.Contains("<resNFe"))
             {
-                return DFeReturnKindEnum.RESNFE;
+                return DFeReturnKindEnum.resNFe;
             }
             else if (xmlItem.Contains("<nfeProc"))
             {
-                return DFeReturnKindEnum.NFEPROC;
+                return DFeReturnKindEnum.procNFe;
             }
             else if (xmlItem.Contains("<procEventoNFe") || xmlItem.Contains("<resEvento"))
             {
@@ -555,11 +555,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 {
                     case EventEnum.CCE:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOCCENFE;
+                            return DFeReturnKindEnum.NFeCCeEvent;
                         }
                     case EventEnum.CONFIRMATION:
                         {
-                            return DFeReturnKindEnum.EVENTOCONFIRMACAONFE;
+                            return DFeReturnKindEnum.NFeOperationConfirmEvent;
                         }
 
                     case EventEnum.MANIFESTACAODESTINATARIO_EVENTO_NAO_REALIZADO:
@@ -568,24 +568,24 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         }
                     case EventEnum.CANCELATION:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOCANCNFE;
+                            return DFeReturnKindEnum.NFeCancEvent;
                         }
                     case EventEnum.MANIFESTACAODESTINATARIO_DESCONHECIMENTO_DA_OPERACAO:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIODESCONNFE;
+                            return DFeReturnKindEnum.NFeOperationUnknownEvent;
 
                         }
                     case EventEnum.MANIFESTACAODESTINATARIO_OPERACAO_NAO_REALIZADA:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIOOPNAOREALIZADANFE;
+                            return DFeReturnKindEnum.NFeOperationNotConfirmedEvent;
                         }
                     case EventEnum.EPEC:
                         {
-                            return DFeReturnKindEnum.EVENTOEPECNFE;
+                            return DFeReturnKindEnum.NFeEPECEvent;
                         }
                     case EventEnum.MANIFESTACAODESTINATARIO_CIENCIA_DA_OPERACAO:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIOCIENCIANFE;
+                            return DFeReturnKindEnum.NFeOperationKnowledgeEvent;
                         }
                     case EventEnum.INUTILIZACAO:
                         {
@@ -609,11 +609,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         }
                     case EventEnum.MDFeDFeInclusion:
                         {
-                            return DFeReturnKindEnum.EVENTOINCLUSAODFE;
+                            return DFeReturnKindEnum.MDFeDFeInclusionEvent;
                         }
                     case EventEnum.PROCINCLUSAODFE:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOINCLUSAODFE;
+                            return DFeReturnKindEnum.MDFeDFeInclusionEvent;
                         }
                     case EventEnum.EVENTODESCONHECIMENTOTRANSPORTE:
                         {
@@ -629,37 +629,37 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         }
 
                     case EventEnum.NFeRequestOfExtensionFirstTime:
-                        return DFeReturnKindEnum.EVENTOPEDIDOPRORROGACAO1;
+                        return DFeReturnKindEnum.NFeRequestOfExtensionFirstTime;
                     case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
-                        return DFeReturnKindEnum.PROCEVENTOCANCELPEDIDOPRORROGACAO1;
+                        return DFeReturnKindEnum.NFeCancelOfRequestOfExtensionFirstTime;
                     case EventEnum.CREDITO_OUTORGADO:
                         return DFeReturnKindEnum.PROCEVENTOCREDITOOUTORGADO;
                     case EventEnum.CANCELAMENTO_CREDITO_OUTORGADO:
                         return DFeReturnKindEnum.PROCEVENTOCANCELCREDITOOUTORGADO;
                     case EventEnum.NFeEffectivePayment:
-                        return DFeReturnKindEnum.PROCEVENTOINFORMACAOEFETIVOPAGAMENTO;
+                        return DFeReturnKindEnum.NFeEffectivePaymentEvent;
                     case EventEnum.NFeImportALCZFM:
-                        return DFeReturnKindEnum.PROCEVENTOIMPORTACAOALCZFM;
+                        return DFeReturnKindEnum.NFeImportALCZFMEvent;
                     case EventEnum.NFeLossOrTheftEventBySupplier:
-                        return DFeReturnKindEnum.PROCEVENTOPERECIMENTOFORNECEDOR;
+                        return DFeReturnKindEnum.NFeLossOrTheftEventBySupplierEvent;
                     case EventEnum.FORNECIMENTO_NAO_REALIZADO:
-                        return DFeReturnKindEnum.PROCEVENTOFORNECIMENTONAOREALIZADO;
+                        return DFeReturnKindEnum.NFeNoSupplyWithAdvancePaymentEvent;
                     case EventEnum.NFeUpdateEstimatedDeliveryDate:
                         return DFeReturnKindEnum.PROCEVENTOATUALIZACAOPREVISAOENTREGA;
                     case EventEnum.NFePresumedCreditAppropriation:
-                        return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOPRESUMIDO;
+                        return DFeReturnKindEnum.NFePresumedCreditAppropriationEvent;
                     case EventEnum.DESTINACAO_CONSUMO_PESSOAL:
                         return DFeReturnKindEnum.PROCEVENTODESTINACAOCONSUMOPESSOAL;
                     case EventEnum.NFeLossOrTheftEventByAcquirer:
-                        return DFeReturnKindEnum.PROCEVENTOPERECIMENTOADQUIRENTE;
+                        return DFeReturnKindEnum.NFeLossOrTheftEventByAcquirerEvent;
                     case EventEnum.ACEITE_DEBITO_APURACAO:
-                        return DFeReturnKindEnum.PROCEVENTOACEITEDEBITOAPURACAO;
+                        return DFeReturnKindEnum.NFeDebitAcceptanceByCreditNoteEvent;
                     case EventEnum.NFeItemImmobilization:
-                        return DFeReturnKindEnum.PROCEVENTOIMOBILIZACAOITEM;
+                        return DFeReturnKindEnum.NFeItemImmobilizationEvent;
                     case EventEnum.NFeFuelCreditAppropriation:
-                        return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOCOMBUSTIVEL;
+                        return DFeReturnKindEnum.NFeFuelCreditAppropriationEvent;
                     case EventEnum.NFeDependentActivityCreditAppropriation:
-                        return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOBENSSERVICOS;
+                        return DFeReturnKindEnum.NFeDependentActivityCreditAppropriationEvent;
                     case EventEnum.TRANSFERENCIA_CREDITO_SUCESSAO:
                         return DFeReturnKindEnum.PROCEVENTOTRANSFERENCIACREDITOSUCESSAO;
                 }
@@ -679,15 +679,15 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
             if (xmlItem.Contains("<cteSimpProc"))
             {
-                return DFeReturnKindEnum.CTESIMPPROC;
+                return DFeReturnKindEnum.procCTeSimp;
             }
             else if (xmlItem.Contains("<cteProc"))
             {
-                return DFeReturnKindEnum.CTEPROC;
+                return DFeReturnKindEnum.procCTe;
             }
             else if (xmlItem.Contains("<cteOSProc"))
             {
-                return DFeReturnKindEnum.CTEOSPROC;
+                return DFeReturnKindEnum.ProcCTeOS;
             }
             else
             {
@@ -705,13 +705,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         switch (eventType)
                         {
                             case EventEnum.EVENTOCCE:
-                                return DFeReturnKindEnum.PROCEVENTOCCECTEOS;
+                                return DFeReturnKindEnum.CTeOSCCeEvent;
                             case EventEnum.CTeCanc:
-                                return DFeReturnKindEnum.PROCEVENTOCANCELAMENTOCTEOS;
+                                return DFeReturnKindEnum.CTeOSCancEvent;
                             case EventEnum.CTeGTV:
                                 return DFeReturnKindEnum.PROCEVENTOGTVCTE;
                             case EventEnum.CTeEPEC:
-                                return DFeReturnKindEnum.EVENTOEPECCTE;
+                                return DFeReturnKindEnum.CTeEPECEvent;
                             case EventEnum.CTeMultimodal:
                                 return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
                             case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
@@ -754,13 +754,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     switch (eventType)
                     {
                         case EventEnum.EVENTOCCE:
-                            return DFeReturnKindEnum.PROCEVENTOCCECTE;
+                            return DFeReturnKindEnum.CTeCCeEvent;
 
                         case EventEnum.CTeCanc:
-                            return DFeReturnKindEnum.PROCEVENTOCANCELAMENTOCTE;
+                            return DFeReturnKindEnum.CTeCancEvent;
 
                         case EventEnum.CTeEPEC:
-                            return DFeReturnKindEnum.EVENTOEPECCTE;
+                            return DFeReturnKindEnum.CTeEPECEvent;
 
                         case EventEnum.CTeMultimodal:
                             return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
@@ -810,7 +810,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         {
             if (xmlItem.Contains("<mdfeProc"))
             {
-                return DFeReturnKindEnum.MDFEPROC;
+                return DFeReturnKindEnum.procMDFe;
             }
             else if (xmlItem.Contains("<procEventoMDFe"))
             {
@@ -824,11 +824,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 {
                     case EventEnum.MDFeCancel:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOCANCMDFE;
+                            return DFeReturnKindEnum.MDFeCancelEvent;
                         }
                     case EventEnum.MDFeClosing:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOENCERRAMENTOMDFE;
+                            return DFeReturnKindEnum.MDFeClosingEvent;
                         }
                     case EventEnum.EVENTOPENDINC_MDFE:
                         {

@@ -88,10 +88,10 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 DFeReturnKindEnum.EventoCancelamentoPagamentoOperacaoRejeitado,
                 DFeReturnKindEnum.EventoValePedagioAceito,
                 DFeReturnKindEnum.EventoValePedagioRejeitado,
-                DFeReturnKindEnum.ManifestacaoConfirmacao,
-                DFeReturnKindEnum.ManifestacaoCiencia,
-                DFeReturnKindEnum.ManifestacaoDesconhecimento,
-                DFeReturnKindEnum.ManifestacaoNaoRealizada,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
                 DFeReturnKindEnum.CienciLiberacaoPrazoCancelamentoPendente,
                 DFeReturnKindEnum.CanceladaForaPrazo,
                 DFeReturnKindEnum.CiencLibDispAutPrPermProrroPend,
@@ -345,7 +345,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 // Every component whose ConnectionType is ColdConnection must be a
                 // ColdConnectionVO, or the cast throws InvalidCastException.
                 return ((TORRELIOLinkGroupVO)job.TORRELIOLinkComponent).TORRELIOLinkComponent
-                    .Where(component => component.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.ColdConnection)
+                    .Where(component => component.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Cold)
                     .Select(component => (ColdConnectionVO)component.OutputConnection).ToList();
             }
 

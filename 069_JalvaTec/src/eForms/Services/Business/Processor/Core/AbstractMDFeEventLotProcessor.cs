@@ -568,7 +568,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 if (linkGroupsVO != null && linkGroupsVO.TORRELIOLinkComponent.Count > 0)
                 {
                     return linkGroupsVO.TORRELIOLinkComponent
-                        .Where(component => component.OutputConnection.ConnectionType == OutputConnectionType.ColdConnection)
+                        .Where(component => component.OutputConnection.ConnectionType == OutputConnectionType.Cold)
                         .Select(component => (ColdConnectionVO)component.OutputConnection)
                         .ToList();
                 }

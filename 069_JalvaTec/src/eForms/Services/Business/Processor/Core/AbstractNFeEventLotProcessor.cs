@@ -466,7 +466,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                             this.CheckPixRejection(_processor.TorrelioJob as TorrelioNfeJobVO, currentProcessorsList, pixProcessor);
                         }
 
-                        if (!string.IsNullOrEmpty(pix?.retXml) && pix?.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Concluded) {
+                        if (!string.IsNullOrEmpty(pix?.retXml) && pix?.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Processado) {
                             var dados = XDocument.Parse(pixProcessor.ProcessorData.ExtraDoc);
                             // Pix data is added to ExtraDoc only once. An existing copiacola
                             // element means it is already there. The new ExtraDoc is persisted and
@@ -484,7 +484,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
 
                                 _log.Debug("Informações do pix adicionadas com sucesso ao extradoc para impressão de contingência. " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
                             }
-                        } else if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Failed || pix?.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Rejected) {
+                        } else if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Falha || pix?.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Rejected) {
                             // Replies that already carry the "Falha ao obter dados do pix" text
                             // are not reported again. Other failures log message 46, put 46 and
                             // its text into the "cstatCode" and "reason" placeholders of retXml,

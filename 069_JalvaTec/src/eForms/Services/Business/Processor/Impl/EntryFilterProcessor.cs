@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 case TorrelioJobType.CTe:
                                     if (!this.ProcessPedDFeCTe(eXml, parser)) continue;
                                     break;
-                                case TorrelioJobType.CteOs:
+                                case TorrelioJobType.CTeOS:
                                     if (!this.ProcessPedDFeCTeOS(eXml, parser)) continue;
                                     break;
                                 case TorrelioJobType.MDFe:
@@ -577,7 +577,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case TorrelioJobType.CTe:
                     ambientKind = ((TorrelioEntryCTeJobVO)_filterProcessor.TorrelioJob).XMLConfig.AmbientKind;
                     break;
-                case TorrelioJobType.CteOs:
+                case TorrelioJobType.CTeOS:
                     ambientKind = ((TorrelioEntryCTeOSJobVO)_filterProcessor.TorrelioJob).XMLConfig.AmbientKind;
                     break;
             }
@@ -1399,7 +1399,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcessorEnum.NFeItemImmobilizationEvent, ProcessorEnum.NFeFuelCreditAppropriationEvent, ProcessorEnum.NFeDependentActivityCreditAppropriationEvent,
                     ProcessorEnum.NFeIBSTransferEvent, ProcessorEnum.NFeCBSTransferEvent, ProcessorEnum.NFeGenericCancellationEvent);
             }
-            if (process.ProcessorType == ProcessorEnum.CTeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.CTe, TorrelioJobType.CteOs))
+            if (process.ProcessorType == ProcessorEnum.CTeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.CTe, TorrelioJobType.CTeOS))
             {
                 // Eventos permitidos de CTe
                 isEventAllowed = eventProcessType.IsEqualsAny(ProcessorEnum.CTeServiceDeliveryInDisagreementEvent, ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent);

@@ -133,7 +133,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         eEnvironment = cteConnectionVO.ambientType.ToString();
                         // Only entry CTe jobs can turn on event wrapping, and it comes from their
                         // XML configuration.
-                        if (_processor.TorrelioJob.kind == (int)TorrelioJobType.TorrelioEntryCTeJob)
+                        if (_processor.TorrelioJob.kind == (int)TorrelioJobType.EntryCTe)
                             integrateProcEvt = ((TorrelioEntryCTeJobVO)_processor.TorrelioJob).XMLConfig.IntegrateProcEvt;
                     }
                 }
@@ -1287,16 +1287,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // other than NFe or CTe is treated as MDFe.
                     switch ((TorrelioJobType)_processor.TorrelioJob.kind)
                     {
-                        case TorrelioJobType.TorrelioNFeJob:
-                        case TorrelioJobType.TorrelioEntryNFeJob:
+                        case TorrelioJobType.NFe:
+                        case TorrelioJobType.EntryNFe:
                             msgTypeEvent = MessageFactoryType.NFe;
                             break;
-                        case TorrelioJobType.TorrelioMDFeJob:
+                        case TorrelioJobType.MDFe:
                             msgTypeEvent = MessageFactoryType.MDFe;
                             break;
-                        case TorrelioJobType.TorrelioCteJob:
-                        case TorrelioJobType.TorrelioEntryCTeJob:
-                        case TorrelioJobType.TorrelioEntryCTeOSJob:
+                        case TorrelioJobType.CTe:
+                        case TorrelioJobType.EntryCTe:
+                        case TorrelioJobType.EntryCTeOS:
                             msgTypeEvent = MessageFactoryType.CTeV4;
                             break;
                         default:

@@ -717,7 +717,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 CreateColdAuthProcess(protMDFe.ToString(), outputConn.OutputConnection as ColdConnectionVO, correctSendProcess, ProcessorEnum.ColdSend);
                             }
                             break;
-                        case OutputConnectionType.Forms:
+                        case OutputConnectionType.Form:
                             if (!statusList.Contains(new[]
                             {
                                 LogDocumentStatusEnum.Printed, LogDocumentStatusEnum.PrintedInMDFeContingency
