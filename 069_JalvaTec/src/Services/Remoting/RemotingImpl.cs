@@ -666,13 +666,13 @@ namespace JalvaTec.Services.Remoting
 			switch (processToReprocessvo.ProcessorType)
 			{
 				case NFeCancelEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.Cancelation);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.NFeCanc);
 					break;
 				case NFeCCe:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.Cce);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.NFeCCe);
 					break;
 				case NFePaymentLinkEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.PaymentLink);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.NFePaymentLink);
 					break;
 				case MDFeCancelEvent:
 					eventVo =
@@ -688,7 +688,7 @@ namespace JalvaTec.Services.Remoting
 							EventEnum.MDFeConductorInclusion);
 					break;
 				case MDFeTransportPaymentEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.MDFePayment);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeTransportPayment);
 					break;
 				case CTeCancEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCanc);
@@ -702,18 +702,18 @@ namespace JalvaTec.Services.Remoting
 					break;
 				case CTeDeliveryReceiptEvent:
 					eventVo =
-						_eventService.GetLastEventByEventType(logDocId, EventEnum.DeliveryReceipt);
+						_eventService.GetLastEventByEventType(logDocId, EventEnum.CTeDeliveryReceipt);
 					break;
 				case CTeCancDeliveryReceiptEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId,
-						EventEnum.CancelOfDeliveryReceipt);
+						EventEnum.CTeCancDeliveryReceipt);
 					break;
 				case CTeInsuccessEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.Insuccess);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeInsuccess);
 					break;
 				case CTeCancelInsuccessEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId,
-						EventEnum.CancelInsuccess);
+						EventEnum.CTeCancelInsuccess);
 					break;
 				case CTePaymentLinkEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTePaymentLink);

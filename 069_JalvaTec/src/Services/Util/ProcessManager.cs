@@ -84,10 +84,10 @@ namespace JalvaTec.Services.Util
                 switch (type)
                 {
                     case ProcessorEnum.MDFeCancelEvent:
-                        ((EventProcessorVO)value).EventType = EventEnum.CancellationEvent;
+                        ((EventProcessorVO)value).EventType = EventEnum.MDFeCancel;
                         break;
                     case ProcessorEnum.MDFeCloseEvent:
-                        ((EventProcessorVO)value).EventType = EventEnum.CloseEvent;
+                        ((EventProcessorVO)value).EventType = EventEnum.MDFeClosing;
                         break;
                     case ProcessorEnum.MDFeConductorInclusionEvent:
                         ((EventProcessorVO)value).EventType = EventEnum.MDFeConductorInclusion;
@@ -144,9 +144,9 @@ namespace JalvaTec.Services.Util
                 // its initial value.
                 value = new JalvaTec.eForms.Services.Business.Processor.Core.EventProcessorVO();
                 if (type == ProcessorEnum.NFeCancelEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.CancellationEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeCanc;
                 else if (type == ProcessorEnum.NFeEPECEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.EPECEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeEPEC;
                 else if (type == ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFeRequestOfExtensionFirstTime;
                 else if (type == ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent)
@@ -156,11 +156,11 @@ namespace JalvaTec.Services.Util
                 else if (type == ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 else if (type == ProcessorEnum.NFeInterestedPlayer)
-                    ((EventProcessorVO)value).EventType = EventEnum.InterestedPlayer;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeInterestedPlayer;
                 else if (type == ProcessorEnum.NFeDeliveryReceiptEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.DeliveryReceiptEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeDeliveryReceipt;
                 else if (type == ProcessorEnum.NFeCancelOfDeliveryReceiptEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.CancelDeliveryReceiptEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeCancDeliveryReceipt;
                 else if (type == ProcessorEnum.NFeFinancialConciliationEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFeFinancialConciliation;
                 else if (type == ProcessorEnum.NFeCancelFinancialConciliationEvent)

@@ -325,7 +325,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 		{
 			switch (eventEnum)
 			{
-				case EventEnum.CCe:
+				case EventEnum.CTeCCe:
 					message = Messages._280;
 					break;
 				case EventEnum.EmissaoEPEC:

@@ -466,7 +466,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             // A cancellation puts a cold authorization send that is still waiting for confirmation
             // back to not processed. GetProcess returns -1 when there is none.
-            if (eventType == EventEnum.CANCELAMENTO)
+            if (eventType == EventEnum.NFeCanc)
             {
                 long idProcess = processor.ProcessService.GetProcess(processor.LogDocID, ProcessorEnum.EntryColdNFeCteAuthSend);
                 if (idProcess > -1)
@@ -538,14 +538,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // side.
                 switch (eventType)
                 {
-                    case EventEnum.CARTA_DE_CORRECAO:
+                    case EventEnum.NFeCCe:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_ADD_DESVINCULAR_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         // The second message uses the event's cStat as its message code.
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.CANCELAMENTO:
+                    case EventEnum.NFeCanc:
                         eventProcVO.ConnectionID = processor.ConnectionID;
                         // With IntegrateCancelEventAsProcCanc the cancellation is integrated by
                         // the dedicated cancel processor. Without SendImmediatelyToERP it is
@@ -683,7 +683,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // EntryAuthorized is added only when the log document does not have it yet.
                 switch (eventType)
                 {
-                    case EventEnum.CARTA_DE_CORRECAO:
+                    case EventEnum.NFeCCe:
                         log.DebugFormat("Processando evento de carta de correção para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -694,7 +694,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CANCELAMENTO:
+                    case EventEnum.NFeCanc:
                         log.DebugFormat("Processando evento de cancelamento para o documento: " + processor.DocumentKey);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_ADD_INTEGRACAO_CANCELAMENTO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Information, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
@@ -1018,7 +1018,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // Every other notification counts as a correction letter, so only those two
                     // event types can trigger an e-mail. Several matching entries still queue a
                     // single process.
-                    EventEnum eventType_ = notification.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.CANCELAMENTO : EventEnum.CARTA_DE_CORRECAO;
+                    EventEnum eventType_ = notification.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.NFeCanc : EventEnum.NFeCCe;
                     if (eventType == eventType_)
                     {
                         sendNotification = true;
@@ -1065,7 +1065,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 // Data analysis receives only cancellations and correction letters. Reconciliation
                 // receives every recorded event.
-                if (_job.XMLConfig.TORRELIOSpaceDataAnalysis && (eventType == EventEnum.CANCELAMENTO || eventType == EventEnum.CARTA_DE_CORRECAO))
+                if (_job.XMLConfig.TORRELIOSpaceDataAnalysis && (eventType == EventEnum.NFeCanc || eventType == EventEnum.NFeCCe))
                 {
                     log.DebugFormat("Iniciando processo de Análise de dados para o documento {0}",nfeReceptionContext.DocumentKey);
                     PowerBIManager.InsertNFeReception(nfeReceptionContext);

@@ -53,7 +53,7 @@ namespace JalvaTec.eForms.Services.Business.Events
 
             // Criaçña da VO de evento
             var detalheEvento = CreateEventVO(cnpjDest, documentKey, nfeConnection,
-                GetTpEventoCode(EventEnum.OperationNotConfirmed), nSeq, dateEvent, fromWeb);
+                GetTpEventoCode(EventEnum.NFeOperationNotConfirmed), nSeq, dateEvent, fromWeb);
 
             // Gerar conteúdo do evento
             var detEvento = new DetEventoNFeOperationNotConfirmed

@@ -607,17 +607,17 @@ namespace JalvaTec.eForms.Services.Business.Events
             // check for it.
             switch (singleEventType)
             {
-                case EventEnum.CCe:
+                case EventEnum.NFeCCe:
                     return ProcessorEnum.NFeCCeLot;
                 case EventEnum.NFeCanc:
                     return ProcessorEnum.NFeCancelEventLot;
-                case EventEnum.OperationConfirm:
+                case EventEnum.NFeOperationConfirm:
                     return ProcessorEnum.NFeOperationConfirmEventLot;
-                case EventEnum.OperationKnowledge:
+                case EventEnum.NFeOperationKnowledge:
                     return ProcessorEnum.NFeOperationKnowledgeEventLot;
-                case EventEnum.OperationNotConfirmed:
+                case EventEnum.NFeOperationNotConfirmed:
                     return ProcessorEnum.NFeOperationNotConfirmedEventLot;
-                case EventEnum.OperationUnknown:
+                case EventEnum.NFeOperationUnknown:
                     return ProcessorEnum.NFeOperationUnknownEventLot;
                 case EventEnum.EPEC_215:
                     return ProcessorEnum.NFeEPECEventLot;

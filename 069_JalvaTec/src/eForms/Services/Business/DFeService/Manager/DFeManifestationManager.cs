@@ -324,13 +324,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputSecondTimeExtensionCancelRequest;
                 case EventEnum.NFeAverbationForExport:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputNFeAverbationForExport;
-                case EventEnum.OperationConfirm:
+                case EventEnum.NFeOperationConfirm:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputOperationConfirm;
-                case EventEnum.OperationKnowledge:
+                case EventEnum.NFeOperationKnowledge:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputKnowledge;
                 case EventEnum.OperationDecline:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputNotRealized;
-                case EventEnum.OperationNotConfirm:
+                case EventEnum.NFeOperationNotConfirmed:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputUnknown;
             }
 
@@ -354,13 +354,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return LogDocumentStatusEnum.CancelOfExtensionSecondTimeRealized;
                 case EventEnum.NFeAverbationForExport:
                     return LogDocumentStatusEnum.NFeAverbationForExportProcessed;
-                case EventEnum.OperationConfirm:
+                case EventEnum.NFeOperationConfirm:
                     return LogDocumentStatusEnum.OperationConfirm;
-                case EventEnum.OperationKnowledge:
+                case EventEnum.NFeOperationKnowledge:
                     return LogDocumentStatusEnum.OperationKnowledge;
                 case EventEnum.OperationDecline:
                     return LogDocumentStatusEnum.OperationUnknown;
-                case EventEnum.OperationNotConfirm:
+                case EventEnum.NFeOperationNotConfirmed:
                     return LogDocumentStatusEnum.OperationNotConfirmed;
             }
 

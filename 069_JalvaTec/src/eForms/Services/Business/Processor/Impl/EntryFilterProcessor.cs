@@ -1169,7 +1169,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 // Only confirm-operation and unknown-operation events can get a status other than
                 // NotProcessed, and only when a connection exists.
-                if (process.EventType.IsEqualsAny(EventEnum.ConfirmOperation, EventEnum.UnknownOperation))
+                if (process.EventType.IsEqualsAny(EventEnum.NFeOperationConfirm, EventEnum.NFeOperationUnknown))
                 {
                     // Aborted when the log document already has a Waiting process of the same
                     // event type.
@@ -1179,12 +1179,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     NfeConnectionVO nfeConnection = (NfeConnectionVO)connection;
-                    string requestingEvent = EventsHelper.GetTpEventoCode(EventEnum.Knowledge);
+                    string requestingEvent = EventsHelper.GetTpEventoCode(EventEnum.NFeOperationKnowledge);
 
                     // A LogDocId of 0 or less counts as no knowledge event sent or received, so a
                     // new one may be requested.
                     bool requestingEventProcessed = process.LogDocId > 0 ? _filterProcessor.LogDocumentService.HasStatus(process.LogDocId, LogDocumentStatusEnum.EntryAuthorized) : false;
-                    bool requestingEventPendingOrReceived = process.LogDocId > 0 ? _filterProcessor.EventService.HasPendingOrReceivedEvent(process.LogDocId, EventEnum.Knowledge, 1) : false;
+                    bool requestingEventPendingOrReceived = process.LogDocId > 0 ? _filterProcessor.EventService.HasPendingOrReceivedEvent(process.LogDocId, EventEnum.NFeOperationKnowledge, 1) : false;
 
                     if (!requestingEventProcessed && !requestingEventPendingOrReceived)
                     {
@@ -1204,7 +1204,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
         private bool IsToGenerateKnowledge(TorrelioEntryNFeJobVO entryJob, EventEnum eventType)
         {
-            return entryJob.AutomaticKnowledgeForNegatives && eventType.IsEqualsAny(EventEnum.ConfirmOperation, EventEnum.UnknownOperation);
+            return entryJob.AutomaticKnowledgeForNegatives && eventType.IsEqualsAny(EventEnum.NFeOperationConfirm, EventEnum.NFeOperationUnknown);
         }
 
         #region Obter conexão de saída (Networks)

@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                       else {
                         eventType = EventsHelper.GetEventTypeByTpEventoCode(document.FindElement("tpEvento").Value);
                       }
-                      if (eventType == EventEnum.cCe) {
+                      if (eventType == EventEnum.NFeCCe) {
                         // continue skips only this data item. The remaining items and keys are
                         // still integrated.
                         if (!documentKey.ToUpper().Contains("NFE") && consultMethod == ConsultTypeVO.WebServiceIntegrateStatus && _processor.ProcessType == ProcessorEnum.IntegrationConsultEvent) {

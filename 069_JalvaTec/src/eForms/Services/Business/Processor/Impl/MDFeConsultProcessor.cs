@@ -294,7 +294,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // created for them.
                         hasEvent = true;
 
-                        if (!integrateCancelAndClosingEvent && tpEvent.IsIn(DataServices.XmlData.DocumentObjects.Events.EventEnum.Cancel, DataServices.XmlData.DocumentObjects.Events.EventEnum.Closing))
+                        if (!integrateCancelAndClosingEvent && tpEvent.IsIn(DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeCancel, DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeClosing))
                             continue;
 
                         _log.DebugFormat("Criando processo de integração para o evento de {0} do documento {1}", tpEvent, documentKey);

@@ -350,7 +350,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // Only events whose kind maps to default(EventEnum), EPEC or Cancellation get past
                 // this point; every other kind is skipped before any lookup, Cold job or extradoc
                 // work.
-                if (!eventKind.IsEqualsAny(default(EventEnum), EventEnum.EPEC, EventEnum.Cancellation))
+                if (!eventKind.IsEqualsAny(default(EventEnum), EventEnum.NFeEPEC, EventEnum.NFeCanc))
                 {
                     continue;
                 }
@@ -633,7 +633,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var id = procEvento.FindChild("evento").FindChild("infEvento").FindAttribute("Id").ValueOrDefault();
                 // Only these event kinds are sent to Cold; any other tpEvento is logged and
                 // skipped.
-                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.Cancellation), EventsHelper.GetTpEventoCode(EventEnum.LetterOfCorrection), EventsHelper.GetTpEventoCode(EventEnum.EPEC), EventsHelper.GetTpEventoCode(EventEnum.DescEvento), EventsHelper.GetTpEventoCode(EventEnum.Internal), EventsHelper.GetTpEventoCode(EventEnum.NFTC), EventsHelper.GetTpEventoCode(EventEnum.ModNFTC)))
+                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.NFeCanc), EventsHelper.GetTpEventoCode(EventEnum.NFeCCe), EventsHelper.GetTpEventoCode(EventEnum.NFeEPEC), EventsHelper.GetTpEventoCode(EventEnum.DescEvento), EventsHelper.GetTpEventoCode(EventEnum.Internal), EventsHelper.GetTpEventoCode(EventEnum.NFTC), EventsHelper.GetTpEventoCode(EventEnum.ModNFTC)))
                 {
                     this._log.DebugFormat("TpEvento {0} não será enviado para o Cold", tpEvento);
                     continue;
@@ -716,17 +716,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             // The B2B lookup runs before SetProcessData is queued, so a copied B2B extradoc is
             // saved with the event process.
-            if (eventKind == EventEnum.Cancellation)
+            if (eventKind == EventEnum.NFeCanc)
                 SearchAutomaticallyB2BForCancel(eventProcess);
 
-            if (eventKind == EventEnum.LetterOfCorrection)
+            if (eventKind == EventEnum.NFeCCe)
                 SearchAutomaticallyB2BForCCe(eventProcess);
 
             _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessData, eventProcess));
 
             switch (eventKind)
             {
-                case EventEnum.Cancellation:
+                case EventEnum.NFeCanc:
                     _log.Debug("Inserindo evento de cancelamento na base de processamento.");
                     // Insert calls here take no transaction list and are not part of
                     // _sameTransactionMethods.
@@ -746,13 +746,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertStatisticsCancelStatus, processor.eAutXml, _processor.DocumentKey, true, StatisticsDocumentType.Saida, _processor.TorrelioJob, _processor.LogDocID, _connection.ambientType));
                     break;
 
-                case EventEnum.LetterOfCorrection:
+                case EventEnum.NFeCCe:
                     _log.Debug("Inserindo evento de carta de correção na base de processamento.");
                     JalvaTec.eForms.Services.Business.B2BService.B2BHelper.CreateB2BProcess(xmlB2BForEvent, eventProcess.ExtraDoc, eventProcess, true, _sameTransactionMethods, _log);
                     ERPManager.CreateIntegrationProcess(_processor.TorrelioJob, eventProcess, ProcessorEnum.IntegrationEventFromEventProcessRetXml, _sameTransactionMethods);
                     break;
 
-                case EventEnum.EPEC:
+                case EventEnum.NFeEPEC:
                     _log.Debug("Inserindo evento de EPEC na base de processamento.");
                     MessagesManager.AddLogStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.EPECAuthorized, _sameTransactionMethods);
                     ERPManager.CreateIntegrationProcess(_processor.TorrelioJob, eventProcess, ProcessorEnum.IntegrationEPECAuthorized, _sameTransactionMethods);
