@@ -11,5 +11,7 @@ namespace JalvaTec.eForms.VO.DFeService
         NFe,
         CTe,
         MDFe,
+        // Every document kind at once, as the NF-e distribution consult stores it; its stored value is not known from the code.
+        ALL,
     }
 }

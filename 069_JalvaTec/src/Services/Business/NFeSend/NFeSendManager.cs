@@ -1349,7 +1349,7 @@ namespace JalvaTec.Services.Business.NFeSend
                     DocumentKey = processor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix(),
                     DocumentLegacy = processor.ProcessorData.eXml,
                     RetXml = !string.IsNullOrEmpty(retFinal) ? retFinal : HelperPowerBI.MontarRetornoNFe(processor.ProcessorData.eXml, cstat, DateTime.Now),
-                    DocumentType = DocumentTypeEnum.NFe
+                    DocumentType = DocumentTypeEnum.Documento
                 };
 
                 if (_torrelioJob.TORRELIOSpaceDataAnalysis)

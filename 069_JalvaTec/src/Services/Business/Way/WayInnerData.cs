@@ -83,7 +83,7 @@ namespace JalvaTec.Services.Business.Way
         {
             get
             {
-                return Field.FieldType == WayFieldType.Sequence ? true : false;
+                return Field.FieldType == WayFieldType.PrintSequence ? true : false;
             }
         }
 

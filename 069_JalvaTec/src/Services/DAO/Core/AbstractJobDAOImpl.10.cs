@@ -41,7 +41,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // GetHashCode on these enum members gives their numeric values, so KIND is compared
             // with the stored numbers of NFEIN and HTTPTOFTPIN.
-            string sqlCommand = string.Concat("SELECT ID, JOBNAME, nddlinkcomponentid, KIND FROM TBNDDJOB WHERE KIND IN (", TorrelioJobType.NFEIN.GetHashCode(), ",", TorrelioJobType.HTTPTOFTPIN.GetHashCode(), ")");
+            string sqlCommand = string.Concat("SELECT ID, JOBNAME, nddlinkcomponentid, KIND FROM TBNDDJOB WHERE KIND IN (", TorrelioJobType.EntryNFe.GetHashCode(), ",", TorrelioJobType.HTTPTOFTPIN.GetHashCode(), ")");
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, CommandType.Text, sqlCommand);
             List<SimpleJobVO> jobsList = new List<SimpleJobVO>();
             foreach (DataRow row in ds.Tables[0].Rows)
@@ -67,7 +67,7 @@ namespace JalvaTec.Services.DAO.Core
         {
             INDDLinkComponentService nddlcSvc = ConnectorServiceFactory.Instance.GetService(ServiceConst.TORRELIOLinkComponent) as INDDLinkComponentService;
 
-            string sqlCommand = string.Format("SELECT ID, JOBNAME, nddlinkcomponentid, KIND FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.NFEIN.GetHashCode());
+            string sqlCommand = string.Format("SELECT ID, JOBNAME, nddlinkcomponentid, KIND FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.EntryNFe.GetHashCode());
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, CommandType.Text, sqlCommand);
             List<SimpleJobVO> jobsList = new List<SimpleJobVO>();
             foreach (DataRow row in ds.Tables[0].Rows)

@@ -476,7 +476,7 @@ namespace JalvaTec.Services.DAO.Core
                 // CT-e jobs can also name a layout as their contingency layout inside
                 // CTEFORMULARYXML, which no column exposes. So every CT-e job's XML is parsed and
                 // searched.
-                string sql2 = string.Format("SELECT CTEFORMULARYXML FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.JOB_CTE.GetHashCode());
+                string sql2 = string.Format("SELECT CTEFORMULARYXML FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.CTe.GetHashCode());
                 DataSet dataSet2 = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql2);
 
                 foreach (DataRow dataRow2 in dataSet2.Tables[0].Rows)

@@ -384,19 +384,19 @@ namespace JalvaTec.Services.DAO.Core
 				var kind = (TorrelioJobType)Convert.ToInt16(dr["KIND"]);
 				switch (kind)
 				{
-					case TorrelioJobType.TORRELIO_WORKER_NFE:
+					case TorrelioJobType.EntryNFe:
 						var dto = FillTORRELIOEntryJob(dr);
 						// An entry job is kept when it has either a B2B account or an events
 						// notification account; a null XMLConfig makes the comparison false.
 						if (dto.B2BEmailAccountId > 0 || ((TorrelioEntryNFeJobVO)dto)?.XMLConfig?.EventsNotificationsEmailAccountId > 0)
 							lista.Add(dto);
 						break;
-					case TorrelioJobType.TORRELIO_WORKER_CTE:
+					case TorrelioJobType.EntryCTe:
 						var dtoCte = FillTORRELIOEntryJob(dr);
 						if (dtoCte.B2BEmailAccountId > 0 || ((TorrelioEntryCTeJobVO)dtoCte)?.XMLConfig?.EventsNotificationsEmailAccountId > 0)
 							lista.Add(dtoCte);
 						break;
-					case TorrelioJobType.TORRELIO_WORKER_CTE_OS:
+					case TorrelioJobType.EntryCTeOS:
 						var dtoPerson = FillTORRELIOEntryJob(dr);
 						if (dtoPerson.B2BEmailAccountId > 0 || ((TorrelioEntryCTeOSJobVO)dtoPerson)?.XMLConfig?.EventsNotificationsEmailAccountId > 0)
 							lista.Add(dtoPerson);

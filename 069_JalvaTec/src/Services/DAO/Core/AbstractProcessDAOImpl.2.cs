@@ -98,7 +98,7 @@ namespace JalvaTec.Services.DAO.Core
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             // Only checks still at New, for the two NFe job types, are returned.
             parameters.Add("STATUS", ConsultServiceStatusEnum.New.GetHashCode());
-            parameters.Add("KINDFILIALNFEEMISSAO", TorrelioJobType.NFE_MODEL_55);
+            parameters.Add("KINDFILIALNFEEMISSAO", TorrelioJobType.NFe);
             parameters.Add("KINDFILIALNFERECEPCAO", TorrelioJobType.NFE_MODEL_55_SERVICE);
 
             DataSet result = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters);

@@ -58,9 +58,9 @@ namespace JalvaTec.Services.DAO.Core
 
         private void MountChildTable(WayConnectionVO wcvo)
         {
-            if (wcvo.WayFields.Any(f => f.FieldType == WayFieldType.SEQUENCENUMBER))
+            if (wcvo.WayFields.Any(f => f.FieldType == WayFieldType.PrintSequence))
             {
-                IEnumerable<TORRELIOWayFieldVO> wayFields = wcvo.WayFields.Where(f => f.FieldType == WayFieldType.SEQUENCENUMBER || f.FieldType == WayFieldType.AUTOMATICSEQUENCENUMBER);
+                IEnumerable<TORRELIOWayFieldVO> wayFields = wcvo.WayFields.Where(f => f.FieldType == WayFieldType.PrintSequence || f.FieldType == WayFieldType.Counter);
 
                 StringBuilder insert = new StringBuilder("INSERT INTO ").Append("{0} (MASTERID, LOGDOCID");
                 StringBuilder update = new StringBuilder("UPDATE ").Append("{0} SET ");
@@ -101,7 +101,7 @@ namespace JalvaTec.Services.DAO.Core
             StringBuilder insert = new StringBuilder("INSERT INTO ").Append(wcvo.MasterTableName);
             insert.Append(" (HASHCODE, CREATEDATE, JOBID");
 
-            IEnumerable<TORRELIOWayFieldVO> wayFields = wcvo.WayFields.Where(f => f.FieldType != WayFieldType.SEQUENCENUMBER && f.FieldType != WayFieldType.AUTOMATICSEQUENCENUMBER);
+            IEnumerable<TORRELIOWayFieldVO> wayFields = wcvo.WayFields.Where(f => f.FieldType != WayFieldType.PrintSequence && f.FieldType != WayFieldType.Counter);
 
             foreach (TORRELIOWayFieldVO field in wayFields)
             {
@@ -148,7 +148,7 @@ namespace JalvaTec.Services.DAO.Core
 
             foreach (TORRELIOWayFieldVO field in wcvo.WayFields)
             {
-                if (field.FieldType == WayFieldType.SEQUENCENUMBER || field.FieldType == WayFieldType.AUTOMATICSEQUENCENUMBER) continue;
+                if (field.FieldType == WayFieldType.PrintSequence || field.FieldType == WayFieldType.Counter) continue;
 
                 WayInnerData winnerData = wdd.GetWayData(field.FieldName);
 
@@ -269,7 +269,7 @@ namespace JalvaTec.Services.DAO.Core
 
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType == WayFieldType.SEQUENCENUMBER || field.FieldType == WayFieldType.AUTOMATICSEQUENCENUMBER) continue;
+                if (field.FieldType == WayFieldType.PrintSequence || field.FieldType == WayFieldType.Counter) continue;
 
                 if (first)
                     first = false;
@@ -336,7 +336,7 @@ namespace JalvaTec.Services.DAO.Core
 
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType != WayFieldType.SEQUENCENUMBER && field.FieldType != WayFieldType.AUTOMATICSEQUENCENUMBER) continue;
+                if (field.FieldType != WayFieldType.PrintSequence && field.FieldType != WayFieldType.Counter) continue;
 
                 if (first)
                     first = false;

@@ -34,7 +34,7 @@ namespace JalvaTec.Services.DAO.MySql
 
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType == WayFieldType.SEQUENCENUMBER || field.FieldType == WayFieldType.AUTOMATICSEQUENCENUMBER) continue;
+                if (field.FieldType == WayFieldType.PrintSequence || field.FieldType == WayFieldType.Counter) continue;
 
                 create.Append(", ").Append(field.ColumnName.ToUpper());
                 index.Append(field.ColumnName.ToUpper()).Append(",");

@@ -1058,7 +1058,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     ProcNFe = doc,
                     ProcEventoNFe = procNFe.OriginalDocument,
                     EntryDate = entryDate,
-                    DocumentType = DocumentTypeEnum.Event,
+                    DocumentType = DocumentTypeEnum.Evento,
                     EventType = tpEvento,
                     Origin = origin
                 };

@@ -374,7 +374,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         DocumentKey = processor.DocKeyWithoutPrefix,
                         ProcCTe = procProcess.Document,
                         EntryDate = DateTime.Now,
-                        DocumentType = eForms.VO.PowerBI.Enum.DocumentTypeEnum.Input,
+                        DocumentType = eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento,
                         Origin = originType
                     };
 

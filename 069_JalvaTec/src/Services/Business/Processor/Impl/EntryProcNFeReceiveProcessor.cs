@@ -448,7 +448,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 DocumentKey = processor.DocKeyWithoutPrefix,
                                 ProcNFe = process.Document,
                                 EntryDate = DateTime.Now,
-                                DocumentType = DocumentTypeEnum.NFe,
+                                DocumentType = DocumentTypeEnum.Documento,
                                 Origin = origin
                             };
 

@@ -405,7 +405,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 DocumentLegacy = inuf,
                                 RetXml = retInuFString,
                                 EventType = "990999",
-                                DocumentType = DocumentTypeEnum.NFe
+                                DocumentType = DocumentTypeEnum.Documento
                             };
 
                             log.DebugFormat("Iniciando processo de Análise de dados para o documento {0}", nFeEmissionContext.DocumentKey);

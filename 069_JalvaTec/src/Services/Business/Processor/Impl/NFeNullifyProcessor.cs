@@ -383,7 +383,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 DocumentKey = documentKey,
                                 DocumentLegacy = retXML,
                                 RetXml = retInut,
-                                DocumentType = DocumentTypeEnum.SAIDA
+                                DocumentType = DocumentTypeEnum.Documento
                             };
 
                             if (torrelioNfeJobVO.TORRELIOSpaceDataAnalysis)

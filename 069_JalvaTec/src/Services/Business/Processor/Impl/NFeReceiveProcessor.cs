@@ -620,7 +620,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 DocumentKey = docKey,
                                 DocumentLegacy = docLegacy,
                                 RetXml = rejectRetXml,
-                                DocumentType = DocumentTypeEnum.NFe
+                                DocumentType = DocumentTypeEnum.Documento
                             };
 
                             if (job.TORRELIOSpaceDataAnalysis)
@@ -1240,7 +1240,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         DocumentKey = proc.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix(),
                         DocumentLegacy = proc.ProcessorData.eXml,
                         RetXml = strRetWS,
-                        DocumentType = DocumentTypeEnum.NFe
+                        DocumentType = DocumentTypeEnum.Documento
                     };
 
                     if (job.TORRELIOSpaceDataAnalysis)

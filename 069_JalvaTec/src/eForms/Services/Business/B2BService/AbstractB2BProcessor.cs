@@ -212,9 +212,9 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             {
                 // GetHashCode on an enum returns its underlying integer, so this compares the
                 // numeric job kind. Other kinds leave value null.
-                if (job.kind == TorrelioJobType.NotaFiscal.GetHashCode()) value = _connectionService.FindNfeByCode(process.ConnectionID);
-                else if (job.kind == TorrelioJobType.ConhecimentoTransporteEletronico.GetHashCode()) value = _connectionService.FindCteByCode(process.ConnectionID);
-                else if (job.kind == TorrelioJobType.ManifestoDocumentoFiscalEletronico.GetHashCode()) value = _connectionService.FindMdfeByCode(process.ConnectionID);
+                if (job.kind == TorrelioJobType.NFe.GetHashCode()) value = _connectionService.FindNfeByCode(process.ConnectionID);
+                else if (job.kind == TorrelioJobType.CTe.GetHashCode()) value = _connectionService.FindCteByCode(process.ConnectionID);
+                else if (job.kind == TorrelioJobType.MDFe.GetHashCode()) value = _connectionService.FindMdfeByCode(process.ConnectionID);
 
                 _connectionDictionary[process.ConnectionID] = value;
             }

@@ -81,11 +81,11 @@ namespace JalvaTec.eForms.Services.Business.PowerBI
 
             // The date comes from dhEmi for NFe documents and from dhEvento for events other than
             // type "990999". In every other case it comes from the receipt's dhRecbto.
-            if (nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.NFe)
+            if (nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Documento)
             {
                 emissionDateString = xDocumentLegacy.FindElement("dhEmi")?.Value;
             }
-            else if (nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Event && nfePowerBIVO.EventType != "990999")
+            else if (nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Evento && nfePowerBIVO.EventType != "990999")
             {
                 emissionDateString = xDocumentLegacy.FindElement("dhEvento")?.Value;
             }        
@@ -145,12 +145,12 @@ namespace JalvaTec.eForms.Services.Business.PowerBI
 
             // Only the XML that matches DocumentType is parsed. An NFe without ProcNFe, or an
             // event without ProcEventoNFe, keeps the default EmissionDate.
-            if (nfePowerBIVO.ProcNFe != null && nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.NFe)
+            if (nfePowerBIVO.ProcNFe != null && nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Documento)
             {
                 XDocument xDocument = XDocument.Parse(nfePowerBIVO.ProcNFe);
                 nfePowerBIVO.EmissionDate = Convert.ToDateTime(xDocument.FindElement("dhEmi")?.Value);
             }
-            else if (nfePowerBIVO.ProcEventoNFe != null && nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Event)
+            else if (nfePowerBIVO.ProcEventoNFe != null && nfePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Evento)
             {
                 XDocument xDocument = XDocument.Parse(nfePowerBIVO.ProcEventoNFe);
                 nfePowerBIVO.EmissionDate = Convert.ToDateTime(xDocument.FindElement("dhEvento")?.Value);
@@ -220,9 +220,9 @@ namespace JalvaTec.eForms.Services.Business.PowerBI
 
             XDocument xDocumentLegacy = XDocument.Parse(cteePowerBIVO.DocumentLegacy);
 
-            // DocumentTypeEnum.NFe reads dhEmi. Every other type, including events, reads
+            // DocumentTypeEnum.Documento reads dhEmi. Every other type, including events, reads
             // dhEvento.
-            if (cteePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.NFe)
+            if (cteePowerBIVO.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Documento)
             {
 
                 emissionDateString = xDocumentLegacy.FindElement("dhEmi")?.Value;
@@ -258,12 +258,12 @@ namespace JalvaTec.eForms.Services.Business.PowerBI
 
             // Namespaces are stripped from ProcCTe before it is parsed. The event XML is parsed as
             // it is.
-            if (cte.ProcCTe != null && cte.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.NFe)
+            if (cte.ProcCTe != null && cte.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Documento)
             {
                 XDocument xDocument = XDocument.Parse(cte.ProcCTe.RemoveNamespaceFromXml());
                 cte.EmissionDate = Convert.ToDateTime(xDocument.FindElement("dhEmi")?.Value);
             }
-            else if (cte.ProcEventoCTe != null && cte.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Event)
+            else if (cte.ProcEventoCTe != null && cte.DocumentType == VO.PowerBI.Enum.DocumentTypeEnum.Evento)
             {
                 XDocument xDocument = XDocument.Parse(cte.ProcEventoCTe);
                 cte.EmissionDate = Convert.ToDateTime(xDocument.FindElement("dhEvento")?.Value);

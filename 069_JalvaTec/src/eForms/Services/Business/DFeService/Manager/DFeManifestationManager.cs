@@ -219,7 +219,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                                 DocumentLegacy = nFeXML,
                                                                 RetXml = retEventoXml,                                                                                                                               
                                                                 EventType = tpEvento,
-                                                                DocumentType = VO.PowerBI.Enum.DocumentTypeEnum.NFe
+                                                                DocumentType = VO.PowerBI.Enum.DocumentTypeEnum.Documento
                                                             };
 
                                                             _log.DebugFormat("Iniciando processo de Análise de dados para o documento {0}", powerBIContext.DocumentKey);

@@ -270,7 +270,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                     DocumentLegacy = evtProcessor.eXml,
                     RetXml = procEventNFe, 
                     EventType = tpEvento,
-                    DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.PowerBINFe
+                    DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento
                 };
                 _log.DebugFormat("Iniciando processo de Conciliação Fiscal-Financeira para o documento {0}", _nNFeEmissionContext.DocumentKey);
                 TaxFinancialReconciliationManager.InsertNFeEmissionCFF(_nNFeEmissionContext);
@@ -283,7 +283,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                     DocumentKey = evtProcessor.DocumentKey.RemoveDocumentKeyPrefix(),
                     ProcNFe = this.GetProcNFe(evtProcessor),
                     ProcEventoNFe = procEventNFe,
-                    DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.PowerBINFe
+                    DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento
                 };
                 _log.DebugFormat("Iniciando processo de Conciliação Fiscal-Financeira para o documento {0}", _nNFeReceptionContext.DocumentKey);
                 TaxFinancialReconciliationManager.InsertNFeReceptionCFF(_nNFeReceptionContext);

@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcCTe = cteProc,
                     ProcEventoCTe = cteProcEvento,
                     EntryDate = DateTime.Now,
-                    DocumentType = eForms.VO.PowerBI.Enum.DocumentTypeEnum.CTe,
+                    DocumentType = eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento,
                     EventType = "610111",
                     Origin = eForms.VO.PowerBI.Enum.OriginEnum.Eform
                 };

@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcCTe = procCTE,
                     ProcEventoCTe = procEventoCTe,
                     EntryDate = DateTime.Now,
-                    DocumentType = DocumentTypeEnum.Outbound,
+                    DocumentType = DocumentTypeEnum.Documento,
                     EventType = "610110",
                     Origin = OriginEnum.Event
                 };

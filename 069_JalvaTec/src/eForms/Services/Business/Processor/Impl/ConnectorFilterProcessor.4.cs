@@ -269,7 +269,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         Job = job,
                         DocumentKey = documentKey,
                         DocumentLegacy = xml,
-                        DocumentType = eForms.VO.PowerBI.Enum.DocumentTypeEnum.NFe,
+                        DocumentType = eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento,
                         RetXml = retXml
                     };
 

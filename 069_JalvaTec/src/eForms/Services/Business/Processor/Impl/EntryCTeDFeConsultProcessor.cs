@@ -777,7 +777,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     DocumentKey = docKey,
                     ProcCTe = xmlItem,
                     EntryDate = dataHora,
-                    DocumentType = DocumentTypeEnum.CTe,
+                    DocumentType = DocumentTypeEnum.Documento,
                     Origin = OriginEnum.Integration
                 };
 

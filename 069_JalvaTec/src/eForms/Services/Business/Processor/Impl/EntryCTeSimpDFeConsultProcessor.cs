@@ -610,7 +610,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     DocumentKey = _documentKey,
                                     ProcCTe = xmlItem,
                                     EntryDate = entryDate,
-                                    DocumentType = DocumentTypeEnum.CTe,
+                                    DocumentType = DocumentTypeEnum.Documento,
                                     Origin = VO.PowerBI.Enum.OriginEnum.Query
                                 };
                 // The reception is inserted first and then updated with the same XML.

@@ -393,7 +393,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             DocumentKey = processor.DocKeyWithoutPrefix,
                             ProcCTe = currentProcess.Document,
                             EntryDate = DateTime.Now,
-                            DocumentType = DocumentTypeEnum.NFE,
+                            DocumentType = DocumentTypeEnum.Documento,
                             Origin = origin
                         };
 

@@ -342,7 +342,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 DocumentLegacy = eventProcessor.ProcessorData.eXml,
                                 RetXml = infEventoXml,
                                 EventType = "110111",
-                                DocumentType = DocumentTypeEnum.NFe
+                                DocumentType = DocumentTypeEnum.Documento
                             };
 
                             _log.DebugFormat("Iniciando processo de Análise de dados para o documento {0}",

@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             ProcEventoNFe = procEventoNFe,
                             EntryDate = DateTime.Now,
                             EventType = eventType,
-                            DocumentType = DocumentTypeEnum.NFe,
+                            DocumentType = DocumentTypeEnum.Documento,
                             Origin = OriginEnum.Connector,
                         };
                         PowerBIManager.InsertNFeReception(context);

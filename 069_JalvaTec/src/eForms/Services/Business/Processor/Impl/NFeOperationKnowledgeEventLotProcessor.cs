@@ -182,7 +182,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
               ProcEventoNFe = procEventoNFe,
               EntryDate = DateTime.Now,
               EventType = eventType,
-              DocumentType = DocumentTypeEnum.Nfe,
+              DocumentType = DocumentTypeEnum.Documento,
               Origin = OriginEnum.OCKey
             };
 

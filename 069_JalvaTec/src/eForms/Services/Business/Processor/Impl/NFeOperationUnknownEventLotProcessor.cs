@@ -132,7 +132,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             ProcEventoNFe = eventXml,
                             EntryDate = DateTime.Now,
                             EventType = typeEvent,
-                            DocumentType = DocumentTypeEnum.NFe,
+                            DocumentType = DocumentTypeEnum.Documento,
                             Origin = OriginEnum.EventLote_Automatico
                         };
                         PowerBIManager.InsertNFeReception(context);                    
