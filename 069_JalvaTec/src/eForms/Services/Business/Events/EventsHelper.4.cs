@@ -20,13 +20,13 @@ namespace JalvaTec.eForms.Services.Business.Events {
             // added in the order they are meant to be read, with group members between their
             // markers.
             switch (tpEvento) {
-                case EventEnum.CCE:
+                case EventEnum.NFeCCe:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xCorrecao", "Correção");
                     returnValue.Add("xCondUso", "Condições de uso");
                     break;
 
-                case EventEnum.Cancellation:
+                case EventEnum.NFeCanc:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("xJust", "Justificativa");

@@ -553,11 +553,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                 switch (eventType)
                 {
-                    case EventEnum.CCE:
+                    case EventEnum.NFeCCe:
                         {
                             return DFeReturnKindEnum.NFeCCeEvent;
                         }
-                    case EventEnum.CONFIRMATION:
+                    case EventEnum.NFeOperationConfirm:
                         {
                             return DFeReturnKindEnum.NFeOperationConfirmEvent;
                         }
@@ -566,24 +566,24 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         {
                             return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIONFE;
                         }
-                    case EventEnum.CANCELATION:
+                    case EventEnum.NFeCanc:
                         {
                             return DFeReturnKindEnum.NFeCancEvent;
                         }
-                    case EventEnum.MANIFESTACAODESTINATARIO_DESCONHECIMENTO_DA_OPERACAO:
+                    case EventEnum.NFeOperationUnknown:
                         {
                             return DFeReturnKindEnum.NFeOperationUnknownEvent;
 
                         }
-                    case EventEnum.MANIFESTACAODESTINATARIO_OPERACAO_NAO_REALIZADA:
+                    case EventEnum.NFeOperationNotConfirmed:
                         {
                             return DFeReturnKindEnum.NFeOperationNotConfirmedEvent;
                         }
-                    case EventEnum.EPEC:
+                    case EventEnum.NFeEPEC:
                         {
                             return DFeReturnKindEnum.NFeEPECEvent;
                         }
-                    case EventEnum.MANIFESTACAODESTINATARIO_CIENCIA_DA_OPERACAO:
+                    case EventEnum.NFeOperationKnowledge:
                         {
                             return DFeReturnKindEnum.NFeOperationKnowledgeEvent;
                         }
