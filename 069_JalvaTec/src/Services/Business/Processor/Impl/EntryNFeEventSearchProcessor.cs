@@ -607,19 +607,19 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CCEAE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.INFO_EFETIVO_PAGAMENTO_INTEGRAL_ISENCAO_GANHO_ALIQ_ADERENTE:
+                    case EventEnum.NFeEffectivePayment:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO:
+                    case EventEnum.NFeImportALCZFM:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN:
+                    case EventEnum.NFeLossOrTheftEventBySupplier:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
@@ -631,7 +631,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Default, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.CANCELAMENTO_EVENTO:
+                    case EventEnum.NFeGenericCancellationEvent:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
@@ -862,7 +862,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.INFO_EFETIVO_PAGAMENTO_INTEGRAL_ISENCAO_GANHO_ALIQ_ADERENTE:
+                    case EventEnum.NFeEffectivePayment:
                         log.DebugFormat("Processando evento 'Informação de efetivo pagamento integral para liberar crédito presumido do adquirente' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -873,7 +873,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO:
+                    case EventEnum.NFeImportALCZFM:
                         log.DebugFormat("Processando evento 'Importação em ALC/ZFM não convertida em isenção' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -884,7 +884,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN:
+                    case EventEnum.NFeLossOrTheftEventBySupplier:
                         log.DebugFormat("Processando evento 'Perecimento, perda, roubo ou furto durante o transporte contratado pelo fornecedor' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -906,7 +906,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CANCELAMENTO_EVENTO:
+                    case EventEnum.NFeGenericCancellationEvent:
                         log.DebugFormat("Processando evento 'Cancelamento de Evento' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
