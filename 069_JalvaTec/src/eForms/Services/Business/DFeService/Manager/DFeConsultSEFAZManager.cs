@@ -667,7 +667,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
             }
 
-            return DFeReturnKindEnum.NENHUM;
+            return DFeReturnKindEnum.Empty;
         }
 
         /// <summary>
@@ -804,7 +804,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 }
             }
 
-            return DFeReturnKindEnum.NENHUM;
+            return DFeReturnKindEnum.Empty;
         }
         private DFeReturnKindEnum GetMDFeResultKind(string xmlItem, XDocument xDocZip)
         {
@@ -845,7 +845,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 }
             }
 
-            return DFeReturnKindEnum.NENHUM;
+            return DFeReturnKindEnum.Empty;
         }
 
         private string GetDFeSendXml(DFeConfigVO dfeConfig, DFeConsultManagerParameters parameters, long nsu = -1, bool recap = false)
