@@ -411,7 +411,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 							if (cteJob.TORRELIOLinkComponent != null) {
 								if (cteJob.TORRELIOLinkComponent is TORRELIOLinkGroupVO) {
 									foreach (TORRELIOLinkComponentVO linkComponentVO in ((TORRELIOLinkGroupVO)cteJob.TORRELIOLinkComponent).TORRELIOLinkComponent) {
-										if (linkComponentVO.OutputConnection.ConnectionType == OutputConnectionType.ColdServer) {
+										if (linkComponentVO.OutputConnection.ConnectionType == OutputConnectionType.Cold) {
 											// The metadata is parsed as XML. Malformed metadata
 											// makes XDocument.Parse throw XmlException instead of
 											// BusinessException.
@@ -436,7 +436,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 									}
 								}
 								else {
-									if (cteJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.ColdServer) {
+									if (cteJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Cold) {
 										var doc = System.Xml.Linq.XDocument.Parse((cteJob.TORRELIOLinkComponent.OutputConnection as ColdConnectionVO).metadataFile);
 										if (cteJob.CreateUserForRem) {
 											if (!doc.FindElements("search").Any(x => x.Attribute("name").ValueOrDefault() == "REM_CNPJ" && x.Attribute("allowable").ValueOrDefault() == "True"))
@@ -546,7 +546,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 							if (mdfeJob.TORRELIOLinkComponent != null) {
 								if (mdfeJob.TORRELIOLinkComponent is TORRELIOLinkGroupVO) {
 									foreach (TORRELIOLinkComponentVO linkComponentVO in ((TORRELIOLinkGroupVO)mdfeJob.TORRELIOLinkComponent).TORRELIOLinkComponent) {
-										if (linkComponentVO.OutputConnection.ConnectionType == OutputConnectionType.ColdServer) {
+										if (linkComponentVO.OutputConnection.ConnectionType == OutputConnectionType.Cold) {
 											var doc = System.Xml.Linq.XDocument.Parse((linkComponentVO.OutputConnection as ColdConnectionVO).metadataFile);
 											if (!doc.FindElements("search").Any(x => x.Attribute("name").ValueOrDefault() == "INFMODAL_RODO_VEICTRACAO_PROP_CNPJ" && x.Attribute("allowable").ValueOrDefault() == "True"))
 												throw new BusinessException("Uma ou mais conexão(ões) Cold não possui(em) o campo restritivo 'INFMODAL_RODO_VEICTRACAO_PROP_CNPJ' para a opção de criação de usuário automático");
@@ -554,7 +554,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 									}
 								}
 								else {
-									if (mdfeJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.ColdServer) {
+									if (mdfeJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Cold) {
 										var doc = System.Xml.Linq.XDocument.Parse((mdfeJob.TORRELIOLinkComponent.OutputConnection as ColdConnectionVO).metadataFile);
 										if (!doc.FindElements("search").Any(x => x.Attribute("name").ValueOrDefault() == "PROP_CNPJ" && x.Attribute("allowable").ValueOrDefault() == "True"))
 											throw new BusinessException("Uma ou mais conexão(ões) Cold não possui(em) o campo restritivo 'PROP_CNPJ' para a opção de criação de usuário automático");
@@ -807,7 +807,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 
 
 			if (!(job is TorrelioFormJobVO) && !(job is TorrelioFilterJobVO))
-				if ((kind == OutputConnectionType.ColdServer) || (kind == OutputConnectionType.FormsServer))
+				if ((kind == OutputConnectionType.Cold) || (kind == OutputConnectionType.Form))
 					throw new BusinessException("Deve haver pelo menos uma conexão de saída com a SEFAZ");
 
 			// The finalization tag must not be blank, must not have leading or trailing

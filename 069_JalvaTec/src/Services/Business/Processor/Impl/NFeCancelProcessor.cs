@@ -493,7 +493,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             {
                                 switch (torrelioLinkComponent.OutputConnection.ConnectionType)
                                 {
-                                    case OutputConnectionType.ColdPersist:
+                                    case OutputConnectionType.Cold:
                                         CreateColdAuthProcess((ColdConnectionVO)torrelioLinkComponent.OutputConnection, sameTransactionMethods, coldProcessDic);
                                         break;
                                 }
@@ -527,7 +527,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         switch (torrelioLinkComponent.OutputConnection.ConnectionType)
                         {
-                            case OutputConnectionType.ColdPersist:
+                            case OutputConnectionType.Cold:
                                 // For return-aborted documents, an update-related cold process is
                                 // also queued first, but only when the job automates contingency
                                 // return generation.

@@ -1062,7 +1062,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       {
         foreach (eFormsClass.Connection.OutputConnection.TORRELIOLinkComponentVO torrelio in ((TORRELIOLinkGroupVO)processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent).TORRELIOLinkComponent)
         {
-          if (torrelio.OutputConnection.ConnectionType == eFormsClass.Connection.OutputConnection.OutputConnectionType.FormsDocument)
+          if (torrelio.OutputConnection.ConnectionType == eFormsClass.Connection.OutputConnection.OutputConnectionType.Form)
           {
             // A connection resolved from AddDataXml replaces the group member's own connection.
             var formConnection = OutputConnectionManager.Instance.GetFormsConnectionByExtraDoc(processor.ProcessorData.AddDataXml);

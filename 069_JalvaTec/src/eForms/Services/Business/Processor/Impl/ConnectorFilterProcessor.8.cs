@@ -446,7 +446,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         // Both forms printers and paper connections need a formulary check on the
                         // modal.
-                        case OutputConnectionType.FormsPrinter:
+                        case OutputConnectionType.Form:
                         case OutputConnectionType.Paper:
                             return true;
                     }
@@ -483,7 +483,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     switch (component.OutputConnection.ConnectionType)
                     {
-                        case OutputConnectionType.FormsPrinter:
+                        case OutputConnectionType.Form:
                             //no caso de grupo de conecão sempre pega a primeira conexão do lik component
                             //verifica se tem uma conexão especifica de acordo com o extra doc
                             var conn = OutputConnectionManager.Instance.GetFormsConnectionByExtraDoc(processor.ProcessorData.AddDataXml);
@@ -492,7 +492,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 }
             }
             //no caso de simples conexão sempre pega o azsociado a conexão do linkcomp.. nao tem logica de extra doc nesse caso
-            if (processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.FormsPrinter)
+            if (processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                 return (FormConnectionVO)processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent.OutputConnection;
 
             // Null when no forms printer connection exists.

@@ -178,7 +178,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         int printerId = boletoPrinter != null ? boletoPrinter.id : 0;
                         switch (component.OutputConnection.ConnectionType)
                         {
-                            case OutputConnectionType.FormPrint:
+                            case OutputConnectionType.Form:
                                 if (!canPrint)
                                 {
                                     break;
@@ -205,7 +205,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     }
                                 }
                                 break;
-                            case OutputConnectionType.ColdStorage:
+                            case OutputConnectionType.Cold:
                                 ColdProcessorVO coldProcessorVO;
                                 NewProcessVO coldProcess;
                                 this.GetColdProcessor(_processor.TorrelioJob, component.OutputConnection, sendProcess, out coldProcessorVO, out coldProcess, printerId);
