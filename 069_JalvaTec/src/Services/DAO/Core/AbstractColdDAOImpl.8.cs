@@ -435,7 +435,7 @@ namespace JalvaTec.Services.DAO.Core
                 (
 	                select distinct requestid from tbRequestInstance where requestInstanceStatus IN ({3},{4})
                 )";
-            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.READY.GetHashCode(), RequestInstanceStatus.Finished.GetHashCode(), RequestInstanceStatus.READY.GetHashCode(), RequestInstanceStatus.Processing.GetHashCode());
+            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.READY.GetHashCode(), RequestInstanceStatus.Finished.GetHashCode(), RequestInstanceStatus.Created.GetHashCode(), RequestInstanceStatus.Processing.GetHashCode());
 
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
 
@@ -516,7 +516,7 @@ namespace JalvaTec.Services.DAO.Core
             sql = string.Format(sql,
                 RequestStatus.Finished.GetHashCode(),
                 RequestInstanceStatus.Finished.GetHashCode(),
-                RequestInstanceStatus.READY.GetHashCode(),
+                RequestInstanceStatus.Created.GetHashCode(),
                 RequestInstanceStatus.Processing.GetHashCode()
             );
 

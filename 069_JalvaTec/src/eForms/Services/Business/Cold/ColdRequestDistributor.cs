@@ -647,7 +647,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 insInstance.FileName = string.Format(basePackageName, kindOfPDF, iCurrPack);
                                 if (iCurrPack == 1 && docsToProcess.Count == 0 && !_downloadExternal)
                                     insInstance.FileName = insInstance.FileName.Replace("_parte1", "");
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -714,7 +714,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 insInstance.FileName = string.Format(basePackageName, kindOfProc, iCurrPack);
                                 if (iCurrPack == 1 && docsToProcess.Count == 0 && !_downloadExternal)
                                     insInstance.FileName = insInstance.FileName.Replace("_parte1", "");
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -774,7 +774,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         RequestId = request.RequestId,
                                         InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest, xmlInstancesWithoutProcess),
                                         FileName = string.Format(basePackageName, kindOfProc, iCurrPack),
-                                        RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration,
+                                        RequestInstanceStatus = RequestInstanceStatus.Created,
                                         RequestData = new ColdRequestDataVO
                                         {
                                             Versao = request.RequestData.Versao,
@@ -845,7 +845,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         RequestId = request.RequestId,
                                         InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest, xmlInstancesWithoutProcess),
                                         FileName = string.Format(basePackageName, kindOfProc, iCurrPack),
-                                        RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration,
+                                        RequestInstanceStatus = RequestInstanceStatus.Created,
                                         RequestData = new ColdRequestDataVO
                                         {
                                             Versao = request.RequestData.Versao,
@@ -917,7 +917,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                     if (iCurrPack == 1 && docsToProcess.Count == 0 && !_downloadExternal)
                                         insInstance.FileName = insInstance.FileName.Replace("_parte1", "");
 
-                                    insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                    insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                     insInstance.RequestData = new ColdRequestDataVO();
                                     insInstance.RequestData.Versao = request.RequestData.Versao;
                                     // A procInut package's options carry only ProcInutXml plus the
@@ -965,7 +965,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 // is registered, the package is stored with instance id -1.
                                 insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Others);
                                 insInstance.FileName = "ID" + request.RequestId.ToString() + "_CSV.ZIP";
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -983,7 +983,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 insInstance.RequestId = request.RequestId;
                                 insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Others);
                                 insInstance.FileName = string.Format(basePackageName, "CSV", "1").Replace("_parte1", "");
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -1090,7 +1090,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 RequestId = request.RequestId,
                 InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Report),
                 FileName = basePackageName,
-                RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration,
+                RequestInstanceStatus = RequestInstanceStatus.Created,
                 RequestData = new ColdRequestDataVO()
                 {
                     Versao = request.RequestData.Versao,

@@ -251,7 +251,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 try
                 {
                     _log.Debug("Buscando pacotes na base para processamento");
-                    System.Collections.Generic.List<RequestInstance> PackagesToProcess = _coldService.FindRequestInstancesByStatus(_instance.Id, RequestInstanceStatus.Ready);
+                    System.Collections.Generic.List<RequestInstance> PackagesToProcess = _coldService.FindRequestInstancesByStatus(_instance.Id, RequestInstanceStatus.Created);
                     _log.DebugFormat("{0} pacotes encontrados", PackagesToProcess.Count);
 
                     foreach (var package in PackagesToProcess)
@@ -486,7 +486,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             if (_outerRequest.RequestStatus == RequestStatus.Processing) 
             {
                 _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.Cancelled);
-                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Error);
+                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.ErrorRequest);
                 _coldService.DeleteRequestDocuments(_processedPackage.RequestInstanceId);
 
                 lock (_lockProcessingPackages)

@@ -200,7 +200,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
         {
             // The config is written back before scheduling, and again after each run with Updated
             // reset to false.
-            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.NotificacoesDocumentosExpirados, _task, false);
+            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CertificatesNotification, _task, false);
             // An inactive task gets no timer, although its config is still written.
             if (_task.Active)
             {
@@ -211,7 +211,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
                     this._isRunning = true;
                     this.Execute(null);
                     this._task.Updated = false;
-                    _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.NotificacoesDocumentosExpirados, _task, false);
+                    _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.CertificatesNotification, _task, false);
                     this._isRunning = false;
                 }, _log, this._task.Type.GetDescription());
 

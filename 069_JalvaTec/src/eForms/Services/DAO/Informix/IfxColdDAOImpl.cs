@@ -1836,7 +1836,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 ((int)RequestStatus.Finished).GetHashCode(),
                 ((int)RequestInstanceStatus.Finished).GetHashCode(),
                 ((int)RequestInstanceStatus.Processing).GetHashCode(),
-                ((int)RequestInstanceStatus.WAITING).GetHashCode());
+                ((int)RequestInstanceStatus.Created).GetHashCode());
 
             DataSet resultDS = DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, CommandType.Text, strQuery, this.dbProvider);
             List<ColdRequestVO> resultVO = new List<ColdRequestVO>();
