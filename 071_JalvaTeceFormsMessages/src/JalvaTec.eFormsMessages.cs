@@ -1237,5 +1237,1124 @@ namespace JalvaTec.eFormsMessages
         /// </summary>
         [Description("Falha")]
         Failed = 564,
+        // Names the service layer logs under; the stored numbers of these messages are not known from the code (Msg0565 and JALVATEC_695 take the number their names carry).
+        [Description("Msg0565")]
+        Msg0565 = 565,
+        [Description("EVENTO RECEBIDO")]
+        EVENTO_RECEBIDO = 566,
+        [Description("Entrada Autorizada")]
+        EntradaAutorizada = 567,
+        [Description("N099")]
+        N099 = 568,
+        [Description("Doc Search Unavailalble")]
+        DocSearchUnavailalble = 569,
+        [Description("Event Already Completed")]
+        EventAlreadyCompleted = 570,
+        [Description("Business Message19")]
+        BusinessMessage19 = 571,
+        [Description("TORRELIO Floating Document Abort")]
+        TORRELIOFloatingDocumentAbort = 572,
+        [Description("Not Send")]
+        NotSend = 573,
+        [Description("Envio Protocolo By ID Doc")]
+        EnvioProtocoloByIDDoc = 574,
+        [Description("Process Failed")]
+        ProcessFailed = 575,
+        [Description("Document Already Sent")]
+        DocumentAlreadySent = 576,
+        [Description("Document Received Again In The System")]
+        DocumentReceivedAgainInTheSystem = 577,
+        [Description("Opportunity Send Event Duplicated EDocs")]
+        OpportunitySendEventDuplicatedEDocs = 578,
+        [Description("E Forms Event Servico004 2")]
+        eFormsEventServico004_2 = 579,
+        [Description("Event Not Processed")]
+        EventNotProcessed = 580,
+        [Description("Event Reset Status")]
+        Event_Reset_Status = 581,
+        [Description("Processing Duplicated Event")]
+        ProcessingDuplicatedEvent = 582,
+        [Description("FSDA Print Blocked")]
+        FSDAPrintBlocked = 583,
+        [Description("Interrupção Temporaria WS Cons Cad Se Ativo")]
+        InterrupçãoTemporariaWSConsCadSeAtivo = 584,
+        [Description("Cold Validation Error")]
+        ColdValidationError = 585,
+        [Description("Cold Error")]
+        ColdError = 586,
+        [Description("Transfer Document Dont Integrate ERP")]
+        TransferDocumentDontIntegrateERP = 587,
+        [Description("Transfer Document Cant Be Integrated")]
+        TransferDocumentCantBeIntegrated = 588,
+        [Description("Document FSDA Print Blocked")]
+        DocumentFSDAPrintBlocked = 589,
+        [Description("Invalid Email")]
+        InvalidEmail = 590,
+        [Description("Has Sent")]
+        HasSent = 591,
+        [Description("Document Received Is Duplicated Third Parties")]
+        DocumentReceivedIsDuplicatedThirdParties = 592,
+        [Description("MSG FALHA NA COMUNICACAO COM O DOCSEARCH")]
+        MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH = 593,
+        [Description("Import Is Not Allowed")]
+        ImportIsNotAllowed = 594,
+        [Description("ERP Error Inserting Document")]
+        ERPErrorInsertingDocument = 595,
+        [Description("ERRO INTERNO")]
+        ERRO_INTERNO = 596,
+        [Description("CHECK FILE CONTENT ERROR INVALID PROCEMI")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_PROCEMI = 597,
+        [Description("New Document Log OK")]
+        NewDocumentLogOK = 598,
+        [Description("CTE165 001 Authorized")]
+        CTE165_001_Authorized = 599,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE = 600,
+        [Description("Lot Event Not Found")]
+        LotEventNotFound = 601,
+        [Description("Xml Not Exist")]
+        XmlNotExist = 602,
+        [Description("In Lot Result Not Present")]
+        in_LotResultNotPresent = 603,
+        [Description("COLD UPDATE RELATED")]
+        COLD_UPDATE_RELATED = 604,
+        [Description("ERRO AO RECEBER RETORNO DA SEFAZ")]
+        ERRO_AO_RECEBER_RETORNO_DA_SEFAZ = 605,
+        [Description("PROCESSO NAO FOI LOCALIZADO NO BANCO DE DADOS")]
+        PROCESSO_NAO_FOI_LOCALIZADO_NO_BANCO_DE_DADOS = 606,
+        [Description("INVALID DOCUMENT XML SCHEMA")]
+        INVALID_DOCUMENT_XML_SCHEMA = 607,
+        [Description("Interrupção Temporaria WS Cons Cad")]
+        InterrupçãoTemporariaWSConsCad = 608,
+        [Description("Cold Ok")]
+        ColdOk = 609,
+        [Description("COLD ANULADA ERROR")]
+        COLD_ANULADA_ERROR = 610,
+        [Description("COLD SUBSTITUIDO ERROR")]
+        COLD_SUBSTITUIDO_ERROR = 611,
+        [Description("COLD UPDATE RELATED ERROR")]
+        COLD_UPDATE_RELATED_ERROR = 612,
+        [Description("Processing Ended")]
+        ProcessingEnded = 613,
+        [Description("EVENTO ADD DESVINCULAR INTEGRACAO")]
+        EVENTO_ADD_DESVINCULAR_INTEGRACAO = 614,
+        [Description("EVENTO ADD INTEGRACAO CANCELAMENTO")]
+        EVENTO_ADD_INTEGRACAO_CANCELAMENTO = 615,
+        [Description("EVENTO VINCULAR FATURA INTEGRACAO")]
+        EVENTO_VINCULAR_FATURA_INTEGRACAO = 616,
+        [Description("EVENTO VINCULAR DUPLICATA INTEGRACAO")]
+        EVENTO_VINCULAR_DUPLICATA_INTEGRACAO = 617,
+        [Description("EVENTO CEAE ADD INTEGRACAO")]
+        EVENTO_CEAE_ADD_INTEGRACAO = 618,
+        [Description("EVENTO CCEAE ADD INTEGRACAO")]
+        EVENTO_CCEAE_ADD_INTEGRACAO = 619,
+        [Description("EVENTO EPPII GANHO ALIQ ADERENTE INTEGRACAO")]
+        EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO = 620,
+        [Description("EVENTO IMPORTACAO NAO EFETIVADO EM ISENCAO INTEGRACAO")]
+        EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO = 621,
+        [Description("EVENTO PERECIMENTO PERDA ROUBO FURTO TRANSP PAG FORN INTEGRACAO")]
+        EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO = 622,
+        [Description("EVENTO FNR PAGAMENTO ANTECIPADO INTEGRACAO")]
+        EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO = 623,
+        [Description("EVENTO CE ADD INTEGRACAO")]
+        EVENTO_CE_ADD_INTEGRACAO = 624,
+        [Description("EVENTO MSPTCI INTEGRACAO")]
+        EVENTO_MSPTCI_INTEGRACAO = 625,
+        [Description("EVENTO MSPTCC INTEGRACAO")]
+        EVENTO_MSPTCC_INTEGRACAO = 626,
+        [Description("EVENTO MFSPTCI INTEGRACAO")]
+        EVENTO_MFSPTCI_INTEGRACAO = 627,
+        [Description("EVENTO MFSPTCC INTEGRACAO")]
+        EVENTO_MFSPTCC_INTEGRACAO = 628,
+        [Description("EVENTO SAPC INTEGRACAO")]
+        EVENTO_SAPC_INTEGRACAO = 629,
+        [Description("EVENTO Vd P INTEGRACAO")]
+        EVENTO_VdP_INTEGRACAO = 630,
+        [Description("Blocked Document In Process")]
+        BlockedDocumentInProcess = 631,
+        [Description("Reprocessing Document")]
+        ReprocessingDocument = 632,
+        [Description("Print Confirmation")]
+        PrintConfirmation = 633,
+        [Description("Print Error")]
+        PrintError = 634,
+        [Description("N139")]
+        N139 = 635,
+        [Description("N140")]
+        N140 = 636,
+        [Description("ERROR IN SCHEMA XML")]
+        ERROR_IN_SCHEMA_XML = 637,
+        [Description("INVALID SERVER RETURN")]
+        INVALID_SERVER_RETURN = 638,
+        [Description("IE Sincronizacao Descricao")]
+        IESincronizacaoDescricao = 639,
+        [Description("OPERATION NOT AUTHORIZED")]
+        OPERATION_NOT_AUTHORIZED = 640,
+        [Description("OC ERROR")]
+        OC_ERROR = 641,
+        [Description("Epec Rejection Connection NFe National Environment")]
+        EpecRejectionConnectionNFeNationalEnvironment = 642,
+        [Description("Re Integration Of Authorized Note")]
+        ReIntegrationOfAuthorizedNote = 643,
+        [Description("Xml Schema Validate")]
+        xmlSchemaValidate = 644,
+        [Description("XML Document With Errors On Schema")]
+        XMLDocumentWithErrorsOnSchema = 645,
+        [Description("M INCONSISTENTDOCUMENT DETAIL")]
+        M_INCONSISTENTDOCUMENT_DETAIL = 646,
+        [Description("MESSAGE ERROR CONNECT SERVER FORMS")]
+        MESSAGE_ERROR_CONNECT_SERVER_FORMS = 647,
+        [Description("Low Memory Attempt")]
+        LowMemoryAttempt = 648,
+        [Description("Sending")]
+        Sending = 649,
+        [Description("CONSULTANDO FISCO")]
+        CONSULTANDO_FISCO = 650,
+        [Description("CONSULTANDO FISCO SERVIDOR OFF")]
+        CONSULTANDO_FISCO_SERVIDOR_OFF = 651,
+        [Description("CONSULTANDO FISCO ERRO")]
+        CONSULTANDO_FISCO_ERRO = 652,
+        [Description("Auditor NFe Validation Result With Issues")]
+        AuditorNFeValidationResultWithIssues = 653,
+        [Description("Not Forward")]
+        NotForward = 654,
+        [Description("Event Notification Not Sent")]
+        EventNotificationNotSent = 655,
+        [Description("Missing Certificate")]
+        MissingCertificate = 656,
+        [Description("MDFe Web Service Report Error")]
+        MDFeWebServiceReportError = 657,
+        [Description("NFe Schema Error")]
+        NFeSchemaError = 658,
+        [Description("Entry Document Colded With Success")]
+        EntryDocumentColdedWithSuccess = 659,
+        [Description("Forms Config Server Sent")]
+        FormsConfigServerSent = 660,
+        [Description("Document Set On Hold")]
+        DocumentSetOnHold = 661,
+        [Description("Pending Event Already Received")]
+        PendingEventAlreadyReceived = 662,
+        [Description("Event Already Received")]
+        EventAlreadyReceived = 663,
+        [Description("Event Already Processed")]
+        EventAlreadyProcessed = 664,
+        [Description("Request Import Event")]
+        RequestImportEvent = 665,
+        [Description("CHECK FILE CONTENT ERROR MODAL FORM NOT CADASTRED")]
+        CHECK_FILE_CONTENT_ERROR_MODAL_FORM_NOT_CADASTRED = 666,
+        [Description("CHECK FILE CONTENT ERROR INVALID MDFE EVENT ID")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_MDFE_EVENT_ID = 667,
+        [Description("Transfer Document Dont Insert In Cold")]
+        TransferDocumentDontInsertInCold = 668,
+        [Description("New Document Cancel Log OK")]
+        NewDocumentCancelLogOK = 669,
+        [Description("CTEAUTHCENTRALIZED167 001 Authorized Canceled")]
+        CTEAUTHCENTRALIZED167_001_AuthorizedCanceled = 670,
+        [Description("Cancelled")]
+        Cancelled = 671,
+        [Description("EFOR0099")]
+        EFOR0099 = 672,
+        [Description("EFOR0182")]
+        EFOR0182 = 673,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE CANC")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC = 674,
+        [Description("Attachment MDF Authorization")]
+        AttachmentMDFAuthorization = 675,
+        [Description("MDFe Canceled Event Already Received")]
+        MDFeCanceledEventAlreadyReceived = 676,
+        [Description("MDFE CLOSURE EVENT REJECTED DUPLICATED")]
+        MDFE_CLOSURE_EVENT_REJECTED_DUPLICATED = 677,
+        [Description("EVENTO NAO RETORNADO")]
+        EVENTO_NAO_RETORNADO = 678,
+        [Description("MDFe Event Resent")]
+        MDFeEventResent = 679,
+        [Description("MDFe Event Not Sent")]
+        MDFeEventNotSent = 680,
+        [Description("Event Already Sent")]
+        EventAlreadySent = 681,
+        [Description("MDFe Event Processor Treat Duplicity")]
+        MDFeEventProcessorTreatDuplicity = 682,
+        [Description("Event Job Return Error")]
+        Event_JobReturnError = 683,
+        [Description("NFe Event SEFAZ Created From ERP M00179")]
+        NFeEventSEFAZCreatedFromERP_M00179 = 684,
+        [Description("Keep Print")]
+        KeepPrint = 685,
+        [Description("Event NFe Lot Reject")]
+        EventNFeLotReject = 686,
+        [Description("NCE203")]
+        NCE203 = 687,
+        [Description("Event Not Returned")]
+        EventNotReturned = 688,
+        [Description("PED CANC RESENT")]
+        PED_CANC_RESENT = 689,
+        [Description("Already Received Using Other UF")]
+        AlreadyReceivedUsingOtherUF = 690,
+        [Description("E Forms Retorno Lote Canc Insucesso Vazio")]
+        eFormsRetornoLoteCancInsucessoVazio = 691,
+        [Description("Event Ret Was Not Found In Sefaz")]
+        EventRetWasNotFoundInSefaz = 692,
+        [Description("NCE212")]
+        NCE212 = 693,
+        [Description("Permmision Denied To Send Document")]
+        PermmisionDeniedToSendDocument = 694,
+        [Description("SERV CHAVENAORETORNO")]
+        SERV_CHAVENAORETORNO = 696,
+        [Description("Business Rule03")]
+        BusinessRule03 = 697,
+        [Description("SEFAZ EVENT RESENT BY ERP")]
+        SEFAZ_EVENT_RESENT_BY_ERP = 698,
+        [Description("Sending NFe Result Event event Id Attribute NULL")]
+        Sending_NFe_Result_Event_eventIdAttribute_NULL = 699,
+        [Description("JALVATEC 695")]
+        JALVATEC_695 = 695,
+        [Description("Event Not Permitted")]
+        Event_Not_Permitted = 700,
+        [Description("NFE SEFAZ NOT RETURNED EVENT")]
+        NFE_SEFAZ_NOT_RETURNED_EVENT = 701,
+        [Description("RESENT DOCUMENT")]
+        RESENT_DOCUMENT = 702,
+        [Description("Out Event Received Success")]
+        out_EventReceivedSuccess = 703,
+        [Description("Event Not Permitted By Sefaz")]
+        EventNotPermittedBySefaz = 704,
+        [Description("Aut Dfe")]
+        AutDfe = 705,
+        [Description("Evento Ja Cadastrado")]
+        EventoJaCadastrado = 706,
+        [Description("Event Not Returned In Lot")]
+        EventNotReturnedInLot = 707,
+        [Description("Events In Queue")]
+        EventsInQueue = 708,
+        [Description("RESENT EVENT SEND")]
+        RESENT_EVENT_SEND = 709,
+        [Description("Authorized")]
+        Authorized = 710,
+        [Description("Denied")]
+        Denied = 711,
+        [Description("Layout No Registered")]
+        LayoutNoRegistered = 712,
+        [Description("Document Into Cold")]
+        DocumentIntoCold = 713,
+        [Description("CANCELED DOCUMENT ARCHIVED")]
+        CANCELED_DOCUMENT_ARCHIVED = 714,
+        [Description("Document Colded")]
+        DocumentColded = 715,
+        [Description("COLOCANDO DOCUMENTO NA FILA DE ENVIO")]
+        COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO = 716,
+        [Description("ERRO AO ENVIAR DOCUMENTO PARA SEFAZ")]
+        ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ = 717,
+        [Description("TEMPO LIMITE DE CONSULTA EXCEDIDO")]
+        TEMPO_LIMITE_DE_CONSULTA_EXCEDIDO = 718,
+        [Description("CONSULTANDO DOCUMENTO EM SEFAZ APOS DENEGACAO")]
+        CONSULTANDO_DOCUMENTO_EM_SEFAZ_APOS_DENEGACAO = 719,
+        [Description("ERRO CONSULTAR DOCUMENTO DUP CENTRAL")]
+        ERRO_CONSULTAR_DOCUMENTO_DUP_CENTRAL = 720,
+        [Description("NAO FOI POSSIVEL VERIFICAR SE O PROCESSO EH AUTORIZADO")]
+        NAO_FOI_POSSIVEL_VERIFICAR_SE_O_PROCESSO_EH_AUTORIZADO = 721,
+        [Description("DOCUMENTO COM IMPRESSAO BLOQUEADA PELO ERP")]
+        DOCUMENTO_COM_IMPRESSAO_BLOQUEADA_PELO_ERP = 722,
+        [Description("ENVIANDO DOCUMENTO PARA SEFAZ")]
+        ENVIANDO_DOCUMENTO_PARA_SEFAZ = 723,
+        [Description("ENVIANDO DOCUMENTO PARA UNIDADE DE ANALISE")]
+        ENVIANDO_DOCUMENTO_PARA_UNIDADE_DE_ANALISE = 724,
+        [Description("MDFE CENTRAL AMBIENT START PROCESSING")]
+        MDFE_CENTRAL_AMBIENT_START_PROCESSING = 725,
+        [Description("EVENT WAITING")]
+        EVENT_WAITING = 726,
+        [Description("MDFE START PROCESSING")]
+        MDFE_START_PROCESSING = 727,
+        [Description("EVENT IS WAITING IN FILTER")]
+        EVENT_IS_WAITING_IN_FILTER = 728,
+        [Description("WAITING FINISH EVENT ON PROCESSING")]
+        WAITING_FINISH_EVENT_ON_PROCESSING = 729,
+        [Description("Consulta Divergente Retornada")]
+        ConsultaDivergenteRetornada = 730,
+        [Description("Consulta Protocolo Sincrono Ativo Retornou Conexão Fechada")]
+        ConsultaProtocoloSincronoAtivoRetornouConexãoFechada = 731,
+        [Description("Consulta Protocolo Retornou Conexão Fechada")]
+        ConsultaProtocoloRetornouConexãoFechada = 732,
+        [Description("Print Blocked By ERP")]
+        PrintBlockedByERP = 733,
+        [Description("Tentativas Pendencia EPEC Esgotadas")]
+        TentativasPendenciaEPECEsgotadas = 734,
+        [Description("Iniciando Envio Lote")]
+        IniciandoEnvioLote = 735,
+        [Description("Envio Sincrono")]
+        EnvioSincrono = 736,
+        [Description("Envio Assincrono")]
+        EnvioAssincrono = 737,
+        [Description("Pendencias")]
+        Pendencias = 738,
+        [Description("Certificado Nao Encontrado")]
+        CertificadoNaoEncontrado = 739,
+        [Description("Encontrado XML Retorno Recebido")]
+        EncontradoXMLRetornoRecebido = 740,
+        [Description("Encontrado XML Retorno Recebido Assincrono")]
+        EncontradoXMLRetornoRecebidoAssincrono = 741,
+        [Description("Falha Schema")]
+        FalhaSchema = 742,
+        [Description("Documento Denegado Sem Protocolo")]
+        DocumentoDenegadoSemProtocolo = 743,
+        [Description("BE044")]
+        BE044 = 744,
+        [Description("BE049")]
+        BE049 = 745,
+        [Description("BE071")]
+        BE071 = 746,
+        [Description("BE114")]
+        BE114 = 747,
+        [Description("BE045")]
+        BE045 = 748,
+        [Description("Validation Error Cancellation Cold Insertions")]
+        ValidationErrorCancellationColdInsertions = 749,
+        [Description("Insert Successful Cancellation Cold Insertions")]
+        InsertSuccessfulCancellationColdInsertions = 750,
+        [Description("Error Insert Cancellation In Cold Recovery Processor")]
+        ErrorInsertCancellationInColdRecoveryProcessor = 751,
+        [Description("Send Cold Ok")]
+        SendColdOk = 752,
+        [Description("Cold Layout Error")]
+        ColdLayoutError = 753,
+        [Description("COLD ANULADA")]
+        COLD_ANULADA = 754,
+        [Description("COLD SUBSTITUIDO")]
+        COLD_SUBSTITUIDO = 755,
+        [Description("Print Authorize Successful")]
+        PrintAuthorizeSuccessful = 756,
+        [Description("Print Authorize Error")]
+        PrintAuthorizeError = 757,
+        [Description("Recovery Process Dest Error")]
+        RecoveryProcessDestError = 758,
+        [Description("Open Channel Error")]
+        OpenChannelError = 759,
+        [Description("Open Channel Successful")]
+        OpenChannelSuccessful = 760,
+        [Description("ERP EVENT WITH ERROR")]
+        ERP_EVENT_WITH_ERROR = 761,
+        [Description("EVENT BEING INTEGRATED")]
+        EVENT_BEING_INTEGRATED = 762,
+        [Description("Mdfe Entry Fetchdata")]
+        mdfeEntryFetchdata = 763,
+        [Description("Busy Web Service")]
+        BusyWebService = 764,
+        [Description("Events Not Found In Sefaz")]
+        EventsNotFoundInSefaz = 765,
+        [Description("Events Not Authorized")]
+        EventsNotAuthorized = 766,
+        [Description("Evento Importado")]
+        eventoImportado = 767,
+        [Description("Evento CTe Desacordo Autorizado")]
+        EventoCTeDesacordoAutorizado = 768,
+        [Description("Evento CTe Cancelado Autorizado")]
+        EventoCTeCanceladoAutorizado = 769,
+        [Description("Evento Registro Multimodal Autorizado")]
+        eventoRegistroMultimodalAutorizado = 770,
+        [Description("Evento Entrega Autorizado")]
+        eventoEntregaAutorizado = 771,
+        [Description("Evento Nota Tecnica Autorizado")]
+        eventoNotaTecnicaAutorizado = 772,
+        [Description("Evento GVT Autorizado")]
+        eventoGVTAutorizado = 773,
+        [Description("Evento MDFe Autorizado")]
+        eventoMDFeAutorizado = 774,
+        [Description("Evento Carta Correcao Autorizado")]
+        eventoCartaCorrecaoAutorizado = 775,
+        [Description("Evento Dados Insuficientes")]
+        eventoDadosInsuficientes = 776,
+        [Description("Evento Prestacao Desacordo OS Autorizado")]
+        eventoPrestacaoDesacordoOSAutorizado = 777,
+        [Description("Evento Insucesso Entrega Autorizado")]
+        eventoInsucessoEntregaAutorizado = 778,
+        [Description("Evento Cancelamento Insucesso Entrega Autorizado")]
+        eventoCancelamentoInsucessoEntregaAutorizado = 779,
+        [Description("Autorizado Operacao Nao Realizada")]
+        AutorizadoOperacaoNaoRealizada = 780,
+        [Description("Rejected SEFAZ Consult")]
+        RejectedSEFAZConsult = 781,
+        [Description("Cold Invalid Collumns NFe")]
+        ColdInvalidCollumnsNFe = 782,
+        [Description("Cold Insert Processed")]
+        ColdInsertProcessed = 783,
+        [Description("Unprocessed Cold Cancel")]
+        UnprocessedColdCancel = 784,
+        [Description("Cold Unprocessed Event")]
+        ColdUnprocessedEvent = 785,
+        [Description("DONT SEND ERP INTEGRATION FOR WRONG TRANSFER")]
+        DONT_SEND_ERP_INTEGRATION_FOR_WRONG_TRANSFER = 786,
+        [Description("RGE EVENTO SEFAZ CONSULTA RETORNO")]
+        RGE_EVENTO_SEFAZ_CONSULTA_RETORNO = 787,
+        [Description("EVENTO PROCESS START")]
+        EVENTO_PROCESS_START = 788,
+        [Description("NFE ID TAG ATTRIBUTE NOT FOUND")]
+        NFE_ID_TAG_ATTRIBUTE_NOT_FOUND = 789,
+        [Description("EVENT ZERO IGNORE")]
+        EVENT_ZERO_IGNORE = 790,
+        [Description("EVENT NOT SELECT FROM SEFAZ")]
+        EVENT_NOT_SELECT_FROM_SEFAZ = 791,
+        [Description("EVENTO DESVINCULAR PAG INTEGRACAO")]
+        EVENTO_DESVINCULAR_PAG_INTEGRACAO = 792,
+        [Description("EVENTO DESVINCULAR FATURA INTEGRACAO")]
+        EVENTO_DESVINCULAR_FATURA_INTEGRACAO = 793,
+        [Description("EVENTO INTERNALIZACAO SUFRAMA RECEBIDO")]
+        EVENTO_INTERNALIZACAO_SUFRAMA_RECEBIDO = 794,
+        [Description("EVENTO VISTORIA SUFRAMA RECEBIDO")]
+        EVENTO_VISTORIA_SUFRAMA_RECEBIDO = 795,
+        [Description("PRORROGACAO PENDENTE RECEBIDO")]
+        PRORROGACAO_PENDENTE_RECEBIDO = 796,
+        [Description("CANCELAMENTO PENDENTE RECEBIDO")]
+        CANCELAMENTO_PENDENTE_RECEBIDO = 797,
+        [Description("DESCONHECIMENTO OPERACAO RECEBIDO")]
+        DESCONHECIMENTO_OPERACAO_RECEBIDO = 798,
+        [Description("CANCELAMENTO DUPLICATA RECEBIDO")]
+        CANCELAMENTO_DUPLICATA_RECEBIDO = 799,
+        [Description("DA OPERACAO RECEBIDO")]
+        DA_OPERACAO_RECEBIDO = 800,
+        [Description("CONFIRMACAO OPERACAO RECEBIDO")]
+        CONFIRMACAO_OPERACAO_RECEBIDO = 801,
+        [Description("OPERACAO NAO REALIZADA EVENTO RECEBIDO")]
+        OPERACAO_NAO_REALIZADA_EVENTO_RECEBIDO = 802,
+        [Description("EVENTO CM RECEBIDO")]
+        EVENTO_CM_RECEBIDO = 803,
+        [Description("DONT INSERT EVENT TRANSFER FOR WRONG DOCUMENTS")]
+        DONT_INSERT_EVENT_TRANSFER_FOR_WRONG_DOCUMENTS = 804,
+        [Description("Entry Auto Validation Marked As Not Validate")]
+        EntryAutoValidationMarkedAsNotValidate = 805,
+        [Description("C Te200 Status Validated")]
+        CTe200StatusValidated = 806,
+        [Description("Entry Document Xml Not Contains Dig Val")]
+        EntryDocumentXmlNotContainsDigVal = 807,
+        [Description("Entry Xml Status Authorized Without Dig Val")]
+        EntryXmlStatusAuthorizedWithoutDigVal = 808,
+        [Description("Entry Xml Status With Dig Val Divergent From Consult")]
+        EntryXmlStatusWithDigValDivergentFromConsult = 809,
+        [Description("Entry Xml Status Authorized")]
+        EntryXmlStatusAuthorized = 810,
+        [Description("Entry Doc Waiting Confirmation")]
+        EntryDocWaitingConfirmation = 811,
+        [Description("Entry Xml Status Canceled")]
+        EntryXmlStatusCanceled = 812,
+        [Description("NFe Lower Cte Has Ignored")]
+        NFeLowerCteHasIgnored = 813,
+        [Description("Entry CTe Autor Rec Used For Proc CTe")]
+        EntryCTeAutorRecUsedForProcCTe = 814,
+        [Description("Waiting To Consult SEFAZ")]
+        WaitingToConsultSEFAZ = 815,
+        [Description("Rejection Dig Val Not Found")]
+        RejectionDigValNotFound = 816,
+        [Description("Query Not Returned Dig Val")]
+        QueryNotReturnedDigVal = 817,
+        [Description("Rejection Dig Val Divergence")]
+        RejectionDigValDivergence = 818,
+        [Description("Entry CTe Authorized")]
+        EntryCTeAuthorized = 819,
+        [Description("Entry Waiting Confirmation Save Return")]
+        EntryWaitingConfirmationSaveReturn = 820,
+        [Description("NFe Entry Cancelled Message")]
+        NFeEntryCancelledMessage = 821,
+        [Description("Transfer Document Dont Insert In Cold Msg")]
+        TransferDocumentDontInsertInColdMsg = 822,
+        [Description("Entry Return Tolerated")]
+        EntryReturnTolerated = 823,
+        [Description("Entry Prot Canc Document Canceled Summary")]
+        EntryProtCancDocumentCanceledSummary = 824,
+        [Description("Tolerated Return")]
+        ToleratedReturn = 825,
+        [Description("Authorized Request Canc")]
+        AuthorizedRequestCanc = 826,
+        [Description("Document Has Status Ignored Cant Reprocess")]
+        DocumentHasStatusIgnoredCantReprocess = 827,
+        [Description("Create Automatic Validation Entry")]
+        CreateAutomaticValidationEntry = 828,
+        [Description("Document Try Web Search")]
+        DocumentTryWebSearch = 829,
+        [Description("Document Digest Value Is Not Found")]
+        DocumentDigestValueIsNotFound = 830,
+        [Description("Consult Digest Value Is Not Found")]
+        ConsultDigestValueIsNotFound = 831,
+        [Description("Divergence In The Document Digest Value")]
+        DivergenceInTheDocumentDigestValue = 832,
+        [Description("Created Process For Send To Auditor NFe")]
+        CreatedProcessForSendToAuditorNFe = 833,
+        [Description("Document Was Authorized")]
+        DocumentWasAuthorized = 834,
+        [Description("Authorized Document Is Waiting For Confirmation")]
+        AuthorizedDocumentIsWaitingForConfirmation = 835,
+        [Description("Transfer Document Cant Be Inserted In Cold")]
+        TransferDocumentCantBeInsertedInCold = 836,
+        [Description("Blocked License")]
+        BlockedLicense = 837,
+        [Description("Request Refused")]
+        RequestRefused = 838,
+        [Description("Event Without Hash And Image Error")]
+        EventWithoutHashAndImageError = 839,
+        [Description("Event Registered Error")]
+        EventRegisteredError = 840,
+        [Description("Event MDF Error")]
+        EventMDFError = 841,
+        [Description("Event Event Sequential Number Error")]
+        EventEventSequentialNumberError = 842,
+        [Description("Document Blocked")]
+        DocumentBlocked = 843,
+        [Description("Forms Send Error")]
+        FormsSendError = 844,
+        [Description("Forms Not Available")]
+        FormsNotAvailable = 845,
+        [Description("No Connection Server Forms")]
+        NoConnectionServerForms = 846,
+        [Description("Printed Document")]
+        PrintedDocument = 847,
+        [Description("ERROR IN PROCESSING")]
+        ERROR_IN_PROCESSING = 848,
+        [Description("SUCESS")]
+        SUCESS = 849,
+        [Description("BLOCK PRINT BY ERP")]
+        BLOCK_PRINT_BY_ERP = 850,
+        [Description("TORRELIO NOT PRESENT ON LOT")]
+        TORRELIO_NOT_PRESENT_ON_LOT = 851,
+        [Description("Lote Processado Descricao")]
+        LoteProcessadoDescricao = 852,
+        [Description("CNPJ Emitente Invalido")]
+        CNPJEmitenteInvalido = 853,
+        [Description("IE Series Contigencia Descricao")]
+        IESeriesContigenciaDescricao = 854,
+        [Description("Schema Validado Com Sucesso")]
+        SchemaValidadoComSucesso = 855,
+        [Description("Recebimento Sucesso Descricao")]
+        RecebimentoSucessoDescricao = 856,
+        [Description("RE30")]
+        RE30 = 857,
+        [Description("RE415")]
+        RE415 = 858,
+        [Description("RE51")]
+        RE51 = 859,
+        [Description("RE273")]
+        RE273 = 860,
+        [Description("RE192")]
+        RE192 = 861,
+        [Description("RE66")]
+        RE66 = 862,
+        [Description("RE31")]
+        RE31 = 863,
+        [Description("RE32")]
+        RE32 = 864,
+        [Description("RE177")]
+        RE177 = 865,
+        [Description("RE18")]
+        RE18 = 866,
+        [Description("DOCUMENT CURRENTLY DENIED")]
+        DOCUMENT_CURRENTLY_DENIED = 867,
+        [Description("REQUESTED CANCELLATION")]
+        REQUESTED_CANCELLATION = 868,
+        [Description("SEND WS ERROR")]
+        SEND_WS_ERROR = 869,
+        [Description("PROCESSING FINISH")]
+        PROCESSING_FINISH = 870,
+        [Description("SUCCESS PROCESS INTEGRATION CSTAT 999 MISSING")]
+        SUCCESS_PROCESS_INTEGRATION_CSTAT_999_MISSING = 871,
+        [Description("SUCCESS PROCESS INTEGRATION WS NOT FOUND")]
+        SUCCESS_PROCESS_INTEGRATION_WS_NOT_FOUND = 872,
+        [Description("NFE CENTRAL CONSULTA SUCESSO")]
+        NFE_CENTRAL_CONSULTA_SUCESSO = 873,
+        [Description("NFE CENTRAL CONSULTA ERRO")]
+        NFE_CENTRAL_CONSULTA_ERRO = 874,
+        [Description("NFe FSDA Ret AE My In Communications Try")]
+        NFeFSDARetAEMyInCommunicationsTry = 875,
+        [Description("Print Blocked ERP")]
+        PrintBlockedERP = 876,
+        [Description("Completed EPEC Sync Attempts")]
+        CompletedEPECSyncAttempts = 877,
+        [Description("E Document Not Found")]
+        EDocumentNotFound = 878,
+        [Description("NFe Central Retry Connection Receipt")]
+        NFeCentralRetryConnectionReceipt = 879,
+        [Description("NFe Retry Connection Receipt")]
+        NFeRetryConnectionReceipt = 880,
+        [Description("Preparing To Send")]
+        PreparingToSend = 881,
+        [Description("NFe Invalid Schema Sefaz")]
+        NFeInvalidSchemaSefaz = 882,
+        [Description("NFe Status Processing Deny Status Exception Missing Prot")]
+        NFeStatusProcessing_Deny_StatusExceptionMissingProt = 883,
+        [Description("Received B2 B Process Send From Receive Not Found")]
+        ReceivedB2BProcessSendFromReceiveNotFound = 884,
+        [Description("NFe Central Re Consult Not Ok")]
+        NFeCentralReConsultNotOk = 885,
+        [Description("NFe Re Consult Not Ok")]
+        NFeReConsultNotOk = 886,
+        [Description("Note Not Will Printed ERP")]
+        NoteNotWillPrintedERP = 887,
+        [Description("Base Document Queue FSDA Print")]
+        BaseDocumentQueueFSDAPrint = 888,
+        [Description("Base Document Queue FS Print")]
+        BaseDocumentQueueFSPrint = 889,
+        [Description("Base Document Queue Reprint")]
+        BaseDocumentQueueReprint = 890,
+        [Description("Not Exists Rule For Note Integration")]
+        NotExistsRuleForNoteIntegration = 891,
+        [Description("Invalid Access Key")]
+        InvalidAccessKey = 892,
+        [Description("Contingency Series Not Cadastred")]
+        ContingencySeriesNotCadastred = 893,
+        [Description("Cannott Subscribe EPECXML")]
+        CannottSubscribeEPECXML = 894,
+        [Description("Inconsistent Information In The XML Document Note Sent To SEFAZ Process Rejected By Business Rules")]
+        InconsistentInformationInTheXMLDocumentNoteSentToSEFAZProcessRejectedByBusinessRules = 895,
+        [Description("Created XML Contingency EPECNDB")]
+        CreatedXMLContingencyEPECNDB = 896,
+        [Description("Note Sent To Audit")]
+        NoteSentToAudit = 897,
+        [Description("MSGSENDB2 BERROR")]
+        MSGSENDB2BERROR = 898,
+        [Description("MSGNOTIFICATIONSENDB2 BERROR")]
+        MSGNOTIFICATIONSENDB2BERROR = 899,
+        [Description("Not Found Confirmation Forms Print")]
+        NotFoundConfirmationFormsPrint = 900,
+        [Description("Low Memory Search Document Ret")]
+        LowMemorySearchDocumentRet = 901,
+        [Description("Status Send Cancel")]
+        StatusSendCancel = 902,
+        [Description("Low Memory Send Error")]
+        LowMemorySendError = 903,
+        [Description("Processing Consulting Sefaz")]
+        Processing_ConsultingSefaz = 904,
+        [Description("Error Message")]
+        ErrorMessage = 905,
+        [Description("Consult Web Service Error")]
+        ConsultWebServiceError = 906,
+        [Description("Error Generate Request Doc Search")]
+        ErrorGenerateRequestDocSearch = 907,
+        [Description("SEFAZ INDISPONIBILIZADA")]
+        SEFAZ_INDISPONIBILIZADA = 908,
+        [Description("Entry To ADe Sent")]
+        EntryToADeSent = 909,
+        [Description("Entry To ADe Authorized Received")]
+        EntryToADeAuthorizedReceived = 910,
+        [Description("Entry Returned By ADe")]
+        EntryReturnedByADe = 911,
+        [Description("ADe Audit Single Reject")]
+        ADeAuditSingleReject = 912,
+        [Description("Temporarily Unavailable Information")]
+        TemporarilyUnavailableInformation = 913,
+        [Description("Generic Message")]
+        GenericMessage = 914,
+        [Description("Event Notification Sent")]
+        EventNotificationSent = 915,
+        [Description("Process Document Authorization")]
+        ProcessDocumentAuthorization = 916,
+        [Description("Process Cancel Processed")]
+        ProcessCancelProcessed = 917,
+        [Description("NFe Event Received In Dest Events Input Folder Because Changed")]
+        NFeEventReceivedInDestEventsInputFolderBecauseChanged = 918,
+        [Description("NFe Event Received In Dest Events Input First Time Extension Request")]
+        NFeEventReceivedInDestEventsInputFirstTimeExtensionRequest = 919,
+        [Description("NFe Event Received In Dest Events Input First Time Extension Cancel Request")]
+        NFeEventReceivedInDestEventsInputFirstTimeExtensionCancelRequest = 920,
+        [Description("NFe Event Received In Dest Events Input Second Time Extension Request")]
+        NFeEventReceivedInDestEventsInputSecondTimeExtensionRequest = 921,
+        [Description("NFe Event Received In Dest Events Input Second Time Extension Cancel Request")]
+        NFeEventReceivedInDestEventsInputSecondTimeExtensionCancelRequest = 922,
+        [Description("NFe Event Received In Dest Events Input NFe Averbation For Export")]
+        NFeEventReceivedInDestEventsInputNFeAverbationForExport = 923,
+        [Description("NFe Event Received In Dest Events Input Operation Confirm")]
+        NFeEventReceivedInDestEventsInputOperationConfirm = 924,
+        [Description("NFe Event Received In Dest Events Input Knowledge")]
+        NFeEventReceivedInDestEventsInputKnowledge = 925,
+        [Description("NFe Event Received In Dest Events Input Not Realized")]
+        NFeEventReceivedInDestEventsInputNotRealized = 926,
+        [Description("NFe Event Received In Dest Events Input Unknown")]
+        NFeEventReceivedInDestEventsInputUnknown = 927,
+        [Description("NFe Processed Event")]
+        NFeProcessedEvent = 928,
+        [Description("N345 NAO IMPRIMIR DOCUMENTO ENTRADA")]
+        N345_NAO_IMPRIMIR_DOCUMENTO_ENTRADA = 929,
+        [Description("N0015 IMPRESSO EM TRANSMISSAO EPEC")]
+        N0015_IMPRESSO_EM_TRANSMISSAO_EPEC = 930,
+        [Description("Processo Nao Finalizado falta licenca Por favor entre em contato na contingencia da Jalva Tec")]
+        Processo_Nao_Finalizado_falta_licenca_Por_favor_entre_em_contato_na_contingencia_da_JalvaTec = 931,
+        [Description("Processo rejeitado pela regra de certificado expirado")]
+        Processo_rejeitado_pela_regra_de_certificado_expirado = 932,
+        [Description("ERP INTEGRATION CONFIRMATION OK")]
+        ERP_INTEGRATION_CONFIRMATION_OK = 933,
+        [Description("ERP INTEGRATION CONFIRMATION CANCELED")]
+        ERP_INTEGRATION_CONFIRMATION_CANCELED = 934,
+        [Description("ERP INTEGRATION IGNORE SEFAZ")]
+        ERP_INTEGRATION_IGNORE_SEFAZ = 935,
+        [Description("ERP INTEGRATION CONFIRMATION PROCESS EXECUTION CREATED")]
+        ERP_INTEGRATION_CONFIRMATION_PROCESS_EXECUTION_CREATED = 936,
+        [Description("Imported Document")]
+        ImportedDocument = 937,
+        [Description("MSG PROCESSO NAO INSERIDO")]
+        MSG_PROCESSO_NAO_INSERIDO = 938,
+        [Description("MSG DOCUMENTO RECEBIDO COM SUCESSO")]
+        MSG_DOCUMENTO_RECEBIDO_COM_SUCESSO = 939,
+        [Description("MSG RECEBIDO DOCUMENTOS")]
+        MSG_RECEBIDO_DOCUMENTOS = 940,
+        [Description("Error Generating Proc CTe OS")]
+        ErrorGeneratingProcCTeOS = 941,
+        [Description("Failed To Initialize Doc Search")]
+        FailedToInitializeDocSearch = 942,
+        [Description("Documento Cancelado SEFAZ")]
+        DocumentoCanceladoSEFAZ = 943,
+        [Description("Importacao Consulta Automatica Sefaz")]
+        ImportacaoConsultaAutomaticaSefaz = 944,
+        [Description("Processing Event Confirm Op")]
+        ProcessingEventConfirmOp = 945,
+        [Description("Processing Event Op Knowledge")]
+        ProcessingEventOpKnowledge = 946,
+        [Description("Processing Event Op Unknown")]
+        ProcessingEventOpUnknown = 947,
+        [Description("Processing Event Op Not Completed")]
+        ProcessingEventOpNotCompleted = 948,
+        [Description("Processing Event Op Unknown Recipient")]
+        ProcessingEventOpUnknownRecipient = 949,
+        [Description("Processing Event")]
+        ProcessingEvent = 950,
+        [Description("Event Xml Size Exceeds Value")]
+        EventXmlSizeExceedsValue = 951,
+        [Description("Event Classified")]
+        EventClassified = 952,
+        [Description("Sign Document Time Out")]
+        SignDocumentTimeOut = 953,
+        [Description("MDFe Web Service Report Registered Rejection Event")]
+        MDFeWebServiceReportRegisteredRejectionEvent = 954,
+        [Description("Lot Answer")]
+        LotAnswer = 955,
+        [Description("XML Transmitted For Central Ambient")]
+        XMLTransmittedForCentralAmbient = 956,
+        [Description("ERP Rejection")]
+        ERPRejection = 957,
+        [Description("DFe Consult Limit Reached")]
+        DFeConsultLimitReached = 958,
+        [Description("Note Formatted By ENTRY Formula Handler")]
+        NoteFormattedBy_ENTRY_FormulaHandler = 959,
+        [Description("Object Layout Not Found")]
+        ObjectLayoutNotFound = 960,
+        [Description("Process Error Send Formulary Server")]
+        ProcessErrorSendFormularyServer = 961,
+        [Description("Entry Document Sent")]
+        EntryDocumentSent = 962,
+        [Description("Print Completed")]
+        PrintCompleted = 963,
+        [Description("DCS Attempting Connection")]
+        DCS_AttemptingConnection = 964,
+        [Description("Forms Server Unavailable")]
+        FormsServerUnavailable = 965,
+        [Description("Document Not Sent")]
+        DocumentNotSent = 966,
+        [Description("Central Log Alert Process Event Execution Error")]
+        CentralLog_AlertProcessEventExecutionError = 967,
+        [Description("Processing Batch")]
+        ProcessingBatch = 968,
+        [Description("Error Sending CTe")]
+        ErrorSendingCTe = 969,
+        [Description("Message Failed Send Status")]
+        MessageFailedSendStatus = 970,
+        [Description("Message Web Service Communication Error")]
+        MessageWebServiceCommunicationError = 971,
+        [Description("Geracao Cold Integracao NFe")]
+        GeracaoColdIntegracaoNFe = 972,
+        [Description("INUTILIZACAO DOCUMENTO EXISTE MENSAGEM PROCESSADA")]
+        INUTILIZACAO_DOCUMENTO_EXISTE_MENSAGEM_PROCESSADA = 973,
+        [Description("INTERN COLD STATUS NAO DETERMINADO")]
+        INTERN_COLD_STATUS_NAO_DETERMINADO = 974,
+        [Description("EXP Conversao Certificado Vencido")]
+        EXP_Conversao_Certificado_Vencido = 975,
+        [Description("E0121")]
+        E0121 = 976,
+        [Description("Data Envio Usada Na Busca Converted Document")]
+        DataEnvioUsadaNaBusca_ConvertedDocument = 977,
+        [Description("Converted Document Problem Filter Process")]
+        ConvertedDocument_ProblemFilterProcess = 978,
+        [Description("Request Validate UF Send")]
+        RequestValidateUFSend = 979,
+        [Description("Status Billet Wrong Operation")]
+        StatusBilletWrongOperation = 980,
+        [Description("DOCUMENTO ANTERIOR COM STATUS PENDENTE DE RETORNO")]
+        DOCUMENTO_ANTERIOR_COM_STATUS_PENDENTE_DE_RETORNO = 981,
+        [Description("Couldnt Get Parser")]
+        CouldntGetParser = 982,
+        [Description("TAG Finalizacao Nao Encontrada")]
+        TAGFinalizacaoNaoEncontrada = 983,
+        [Description("Nfe Job Cnpj Not Registered")]
+        NfeJobCnpjNotRegistered = 984,
+        [Description("Process Ignore By Series Reserved For Contingency")]
+        ProcessIgnoreBySeriesReservedForContingency = 985,
+        [Description("Event Type Not Allowed")]
+        EventTypeNotAllowed = 986,
+        [Description("CHECK FILE CONTENT ERROR INVALID CTEKEY")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_CTEKEY = 987,
+        [Description("CHECK FILE CONTENT ERROR INVALID MDFEKEY")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_MDFEKEY = 988,
+        [Description("CHECK FILE CONTENT ERROR INVALID EVENT ID")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_EVENT_ID = 989,
+        [Description("CHECK FILE CONTENT ERROR")]
+        CHECK_FILE_CONTENT_ERROR = 990,
+        [Description("CHECK FILE CONTENT ERROR BAD FORM XML")]
+        CHECK_FILE_CONTENT_ERROR_BAD_FORM_XML = 991,
+        [Description("CHECK FILE CONTENT ERROR INVALID TPEMIS")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_TPEMIS = 992,
+        [Description("CHECK FILE CONTENT ERROR DUPLICATED")]
+        CHECK_FILE_CONTENT_ERROR_DUPLICATED = 993,
+        [Description("CHECK FILE CONTENT ERROR INVALID NFEKEY")]
+        CHECK_FILE_CONTENT_ERROR_INVALID_NFEKEY = 994,
+        [Description("Transfer Document Dont Integrate")]
+        TransferDocumentDontIntegrate = 995,
+        [Description("Update Kind Job Manual")]
+        UpdateKindJobManual = 996,
+        [Description("Document Confirmated")]
+        DocumentConfirmated = 997,
+        [Description("DFe With Problems Received")]
+        DFeWithProblemsReceived = 998,
+        [Description("CTEAUTHCENTRALIZED423 002 Document Authorized")]
+        CTEAUTHCENTRALIZED423_002_DocumentAuthorized = 999,
+        [Description("CTEAUTHCENTRALIZED443 001 Authorized Proc CTe Taker")]
+        CTEAUTHCENTRALIZED443_001_AuthorizedProcCTeTaker = 1000,
+        [Description("CTEAUTHCENTRALIZED419 003 Forbidden Document")]
+        CTEAUTHCENTRALIZED419_003_ForbiddenDocument = 1001,
+        [Description("CTE352 001 Transfer Document Dont Insert In Cold")]
+        CTE352_001_TransferDocumentDontInsertInCold = 1002,
+        [Description("CTE353 001 Transfer Document Dont Integrate")]
+        CTE353_001_TransferDocumentDontIntegrate = 1003,
+        [Description("Transfer Document Dont Integrate In ERP Integration")]
+        TransferDocumentDontIntegrateInERPIntegration = 1004,
+        [Description("Asking Waiting Confirmation")]
+        AskingWaitingConfirmation = 1005,
+        [Description("Authorized Translate To Entry Proc")]
+        AuthorizedTranslateToEntryProc = 1006,
+        [Description("Forbidden")]
+        Forbidden = 1007,
+        [Description("ERP Rejected Rule24")]
+        ERP_RejectedRule24 = 1008,
+        [Description("SEFAZ Consult Manual Status Consult")]
+        SEFAZConsult_ManualStatusConsult = 1009,
+        [Description("ERP Rejected Rule196")]
+        ERP_RejectedRule196 = 1010,
+        [Description("ERP Rejected Rule195")]
+        ERP_RejectedRule195 = 1011,
+        [Description("Entry Processed")]
+        Entry_Processed = 1012,
+        [Description("EFOR0188")]
+        EFOR0188 = 1013,
+        [Description("EFOR0186")]
+        EFOR0186 = 1014,
+        [Description("EFOR0184")]
+        EFOR0184 = 1015,
+        [Description("EFOR0180")]
+        EFOR0180 = 1016,
+        [Description("EFOR0258")]
+        EFOR0258 = 1017,
+        [Description("EFOR0201")]
+        EFOR0201 = 1018,
+        [Description("EFOR0239")]
+        EFOR0239 = 1019,
+        [Description("EFOR0246")]
+        EFOR0246 = 1020,
+        [Description("EFOR0291")]
+        EFOR0291 = 1021,
+        [Description("EFOR0241")]
+        EFOR0241 = 1022,
+        [Description("EFOR0299")]
+        EFOR0299 = 1023,
+        [Description("EFOR0339")]
+        EFOR0339 = 1024,
+        [Description("EFOR0142")]
+        EFOR0142 = 1025,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE EPEC EVENT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EPEC_EVENT = 1026,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE EVENT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_EVENT = 1027,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE PROC")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PROC = 1028,
+        [Description("FAILER WHILE INTEGRATING OPERATION ADE REJECTION")]
+        FAILER_WHILE_INTEGRATING_OPERATION_ADE_REJECTION = 1029,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE SEARCH")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_SEARCH = 1030,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE REJECT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_REJECT = 1031,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE LICENSE")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_LICENSE = 1032,
+        [Description("IMPOSSIBLE WRITE BOL DATA TO BASE")]
+        IMPOSSIBLE_WRITE_BOL_DATA_TO_BASE = 1033,
+        [Description("FAILURE WHILE INTEGRATING PROCESS")]
+        FAILURE_WHILE_INTEGRATING_PROCESS = 1034,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE PRINT")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_PRINT = 1035,
+        [Description("IMPOSSIBLE TO INSERT DATA FROM ABORTED PROCESS")]
+        IMPOSSIBLE_TO_INSERT_DATA_FROM_ABORTED_PROCESS = 1036,
+        [Description("FAILURE WHILE INTEGRATING SUBSTITUTION PROCESS")]
+        FAILURE_WHILE_INTEGRATING_SUBSTITUTION_PROCESS = 1037,
+        [Description("IMPOSSIBLE TO INSERT DATA IN INTEGRATION BASE TABLE NULLIFY")]
+        IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_NULLIFY = 1038,
+        [Description("Retorno ajuste")]
+        retorno_ajuste = 1039,
+        [Description("Documento nao encontrado na sefaz")]
+        documento_nao_encontrado_na_sefaz = 1040,
+        [Description("Impressao bloqueada")]
+        impressao_bloqueada = 1041,
+        [Description("Documento atualizado pelo ajuste")]
+        documento_atualizado_pelo_ajuste = 1042,
+        [Description("MDFe Sending Cancel Event Lote")]
+        MDFeSendingCancelEventLote = 1043,
+        [Description("Process MDFe Events")]
+        ProcessMDFeEvents = 1044,
+        [Description("Document Authorized But Not Received")]
+        DocumentAuthorizedButNotReceived = 1045,
+        [Description("Canceled Document Expired Time")]
+        CanceledDocumentExpiredTime = 1046,
+        [Description("DOCUMENT LOTE ENVIADO")]
+        DOCUMENT_LOTE_ENVIADO = 1047,
+        [Description("EVENTO RETORNO ABORTADO NAO AUTORIZADO")]
+        EVENTO_RETORNO_ABORTADO_NAO_AUTORIZADO = 1048,
+        [Description("MDFe Event Blocked")]
+        MDFeEventBlocked = 1049,
+        [Description("Save Sefaz Result M00447")]
+        SaveSefazResult_M00447 = 1050,
+        [Description("Error Save Sefaz Result M00446")]
+        ErrorSaveSefazResult_M00446 = 1051,
+        [Description("MDFe Aborted Returnafter Event Attempt")]
+        MDFeAbortedReturnafterEventAttempt = 1052,
+        [Description("MDFINCLUSÃO DFE")]
+        MDFINCLUSÃO_DFE = 1053,
+        [Description("Document Already Canceled")]
+        DocumentAlreadyCanceled = 1054,
+        [Description("MDFe General Event Integration Messages Log")]
+        MDFeGeneralEventIntegrationMessagesLog = 1055,
+        [Description("MDFe Event Process Generic Failure Rule Send")]
+        MDFeEventProcessGenericFailureRuleSend = 1056,
+        [Description("Event Return Aborted Not Authorized")]
+        Event_ReturnAbortedNotAuthorized = 1057,
+        [Description("MDFe Transport Payment")]
+        MDFeTransportPayment = 1058,
+        [Description("Document Flow Not Allow Event")]
+        DocumentFlowNotAllowEvent = 1059,
+        [Description("Boleto Linked")]
+        BoletoLinked = 1060,
+        [Description("Man CBS Transfer Lot Sent")]
+        ManCBSTransferLotSent = 1061,
+        [Description("Waiting Digital Signature")]
+        WaitingDigitalSignature = 1062,
+        [Description("Event NFe Queue")]
+        EventNFeQueue = 1063,
+        [Description("NCE204")]
+        NCE204 = 1064,
+        [Description("Get Status Sefaz Desc")]
+        GetStatusSefazDesc = 1065,
+        [Description("NFe Canc Checkout")]
+        NFeCancCheckout = 1066,
+        [Description("Sending NFe Cancel Event")]
+        SendingNFeCancelEvent = 1067,
+        [Description("Cancel NFe")]
+        CancelNFe = 1068,
+        [Description("Event Reschedulled")]
+        EventReschedulled = 1069,
+        [Description("Consult Document NFe Event")]
+        ConsultDocumentNFeEvent = 1070,
+        [Description("PED CANCEL DENIED")]
+        PED_CANCEL_DENIED = 1071,
+        [Description("No Proc Response Cannot Process")]
+        NoProcResponseCannotProcess = 1072,
+        [Description("Cancel Financial Conciliation Event Send")]
+        CancelFinancialConciliationEventSend = 1073,
+        [Description("Envelope Evento Successfully Created")]
+        EnvelopeEventoSuccessfullyCreated = 1074,
+        [Description("E Forms Evento Canc Inscuesso")]
+        eFormsEventoCancInscuesso = 1075,
+        [Description("Checkout NFe Lot Sent")]
+        CheckoutNFeLotSent = 1076,
+        [Description("Return212")]
+        Return212 = 1077,
+        [Description("SEFAZ Lote Sending Event NFe Debit Acceptance By Credit Note")]
+        SEFAZLoteSendingEventNFeDebitAcceptanceByCreditNote = 1078,
+        [Description("Dispatching Event")]
+        DispatchingEvent = 1079,
+        [Description("Ignored Event Not Returned By Batch")]
+        IgnoredEventNotReturnedByBatch = 1080,
+        [Description("Event Message Sent X sequential number Y for access key Z")]
+        EventMessageSent_X_sequential_number_Y_for_access_key_Z = 1081,
+        [Description("NCE304")]
+        NCE304 = 1082,
+        [Description("NCE210")]
+        NCE210 = 1083,
+        [Description("NCE256")]
+        NCE256 = 1084,
+        [Description("NET SND S NFE EVENT 214 Effective Payment Info")]
+        NET_SND_S_NFE_EVENT_214_EffectivePaymentInfo = 1085,
+        [Description("Business Rule04")]
+        BusinessRule04 = 1086,
+        [Description("SEFAZ LOT NOT RETURNED")]
+        SEFAZ_LOT_NOT_RETURNED = 1087,
+        [Description("SEFAZ SENDING NFE EVENT FINANCIAL CONCILIATION")]
+        SEFAZ_SENDING_NFE_EVENT_FINANCIAL_CONCILIATION = 1088,
+        [Description("SENDING NFE FUEL CREDIT APPROPRIATION EVENT")]
+        SENDING_NFE_FUEL_CREDIT_APPROPRIATION_EVENT = 1089,
+        [Description("Event Not In List Of Processors Because Of Missing Return")]
+        Event_NotIn_ListOfProcessors_BecauseOfMissingReturn = 1090,
+        [Description("SENT GENERIC CANCELLATION EVENT")]
+        SENT_GENERIC_CANCELLATION_EVENT = 1091,
+        [Description("Sending Receipt Event212")]
+        SendingReceiptEvent212 = 1092,
+        [Description("Sending20 Event212110")]
+        Sending20Event212110 = 1093,
+        [Description("Event Not Permitted For Document")]
+        EventNotPermittedForDocument = 1094,
+        [Description("NET SND S NFE EVENT 216 Import ALCZFM Info")]
+        NET_SND_S_NFE_EVENT_216_ImportALCZFMInfo = 1095,
+        [Description("Out Event Insucess NFe")]
+        out_EventInsucessNFe = 1096,
+        [Description("EVENT LOT RETURN ERROR")]
+        EVENT_LOT_RETURN_ERROR = 1097,
+        [Description("INTERESTED PLAYER SENDING NFE EVENT")]
+        INTERESTED_PLAYER_SENDING_NFE_EVENT = 1098,
+        [Description("SENDING NFE ITEM IMMOBILIZATION EVENT")]
+        SENDING_NFE_ITEM_IMMOBILIZATION_EVENT = 1099,
+        [Description("Nfe No Supply With Advance Payment Event Envelope Successfully Created")]
+        Nfe_NoSupplyWithAdvancePaymentEventEnvelopeSuccessfullyCreated = 1100,
+        [Description("Event Lot Or Event Not Received Error Info")]
+        EventLotOrEventNotReceivedErrorInfo = 1101,
+        [Description("Sending NFe Event Operation Confirm Message")]
+        SendingNFeEventOperationConfirmMessage = 1102,
+        [Description("Live Dxe Authorized")]
+        LiveDxeAuthorized = 1103,
+        [Description("Info Message Not Returned In Lot")]
+        InfoMessageNotReturnedInLot = 1104,
+        [Description("Info Message Operation Knowledge Seffaz")]
+        InfoMessageOperationKnowledgeSeffaz = 1105,
+        [Description("Retorno NFe Event Operacao Nao Realizada")]
+        RetornoNFeEventOperacaoNaoRealizada = 1106,
+        [Description("Envio Lote Event NFe Operacao Desconhecida")]
+        EnvioLoteEventNFeOperacaoDesconhecida = 1107,
+        [Description("Event Not Found On Lote")]
+        EventNotFoundOnLote = 1108,
+        [Description("Out Presumed Credit Appropriation Event")]
+        out_PresumedCreditAppropriationEvent = 1109,
+        [Description("Business Message20")]
+        BusinessMessage20 = 1110,
+        [Description("Extension First Time Request Submitted")]
+        ExtensionFirstTimeRequestSubmitted = 1111,
+        [Description("Extension Second Time Request Submitted")]
+        ExtensionSecondTimeRequestSubmitted = 1112,
+        [Description("Cancel Of Request Of Extension First Time Request Submitted")]
+        CancelOfRequestOfExtensionFirstTimeRequestSubmitted = 1113,
+        [Description("Cancel Of Request Of Extension Second Time Request Submitted")]
+        CancelOfRequestOfExtensionSecondTimeRequestSubmitted = 1114,
+        [Description("Event Submitted")]
+        EventSubmitted = 1115,
+        [Description("Cannot Send Event")]
+        CannotSendEvent = 1116,
+        [Description("EVENT KEY IS MISSING IN BATCH RETURN")]
+        EVENT_KEY_IS_MISSING_IN_BATCH_RETURN = 1117,
+        [Description("NFE UPDATE ESTIMATED DELIVERY DATE SENDING EVENT")]
+        NFE_UPDATE_ESTIMATED_DELIVERY_DATE_SENDING_EVENT = 1118,
+        [Description("EVENT REJECTED DOCUMENT ON BAD STATUS")]
+        EVENT_REJECTED_DOCUMENT_ON_BAD_STATUS = 1119,
+        [Description("MSG029 CONSULTANDO NOTA SEFAZ")]
+        MSG029_CONSULTANDO_NOTA_SEFAZ = 1120,
+        [Description("MSG446 FALHA COMUNICACAO SEFAZ")]
+        MSG446_FALHA_COMUNICACAO_SEFAZ = 1121,
+        [Description("MSG106 FALHA COMUNICACAO SEFAZ")]
+        MSG106_FALHA_COMUNICACAO_SEFAZ = 1122,
+        [Description("MSG250 TENTATIVA INCIA ENVIO REQUISICAO DOCSEARCH")]
+        MSG250_TENTATIVA_INCIA_ENVIO_REQUISICAO_DOCSEARCH = 1123,
     }
 }
