@@ -222,7 +222,7 @@ namespace JalvaTec.Services.Remoting
 			}
 			if (localFormConnection == null)
 			{
-				if (torrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Forms)
+				if (torrelioJob.TORRELIOLinkComponent.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Form)
 				{
 					localFormConnection = (JalvaTec.Services.Business.OutputConnection.FormConnectionVO)torrelioJob.TORRELIOLinkComponent.OutputConnection;
 				}
@@ -232,7 +232,7 @@ namespace JalvaTec.Services.Remoting
 					// group wins and replaces any connection taken from the group itself.
 					foreach (TORRELIOLinkComponentVO component in ((TORRELIOLinkGroupVO)torrelioJob.TORRELIOLinkComponent).TORRELIOLinkComponent)
 					{
-						if (component.OutputConnection.ConnectionType != JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Forms)
+						if (component.OutputConnection.ConnectionType != JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Form)
 						{
 							continue;
 						}
@@ -611,7 +611,7 @@ namespace JalvaTec.Services.Remoting
 				processVo.ExtraDoc = processToReprocessvo.ExtraDoc;
 			}
 			processVo.eXml = HelperXml.ReplaceCharactersInXML(processVo.eXml);
-			processVo.DocumentNumber = GetIdentifyRegister(processVo.eXml, true, JalvaTec.eForms.VO.Job.TorrelioJobType.Nfe).Value;
+			processVo.DocumentNumber = GetIdentifyRegister(processVo.eXml, true, JalvaTec.eForms.VO.Job.TorrelioJobType.NFe).Value;
 
 			ProcessorVO newProcessorvo = ProcessManager.GetSpecificProcessor(processToReprocessvo.ProcessorType, processVo);
 			IProcessor processor = ProcessorFactory.Instance.CreateProcessor(processToReprocessvo.ProcessorType, newProcessorvo);
@@ -666,54 +666,54 @@ namespace JalvaTec.Services.Remoting
 			switch (processToReprocessvo.ProcessorType)
 			{
 				case NFeCancelEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.Cancelation);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.NFeCanc);
 					break;
 				case NFeCCe:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.Cce);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.NFeCCe);
 					break;
 				case NFePaymentLinkEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.PaymentLink);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.NFePaymentLink);
 					break;
 				case MDFeCancelEvent:
 					eventVo =
-						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeCancellation);
+						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeCancel);
 					break;
 				case MDFeCloseEvent:
 					eventVo =
-						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeCloseure);
+						_eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeClosing);
 					break;
 				case MDFeConductorInclusionEvent:
 					eventVo =
 						_eventService.GetLastEventByEventType(logDocId,
-							EventEnum.MDFeCondutorInclusion);
+							EventEnum.MDFeConductorInclusion);
 					break;
 				case MDFeTransportPaymentEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.MDFePayment);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.MDFeTransportPayment);
 					break;
 				case CTeCancEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCancelation);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCanc);
 					break;
 				case CTeMultimodalEvent:
 					eventVo =
 						_eventService.GetLastEventByEventType(logDocId, EventEnum.MultimodalInclusion);
 					break;
 				case CTeCCeEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCce);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCCe);
 					break;
 				case CTeDeliveryReceiptEvent:
 					eventVo =
-						_eventService.GetLastEventByEventType(logDocId, EventEnum.DeliveryReceipt);
+						_eventService.GetLastEventByEventType(logDocId, EventEnum.CTeDeliveryReceipt);
 					break;
 				case CTeCancDeliveryReceiptEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId,
-						EventEnum.CancelOfDeliveryReceipt);
+						EventEnum.CTeCancDeliveryReceipt);
 					break;
 				case CTeInsuccessEvent:
-					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.Insuccess);
+					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeInsuccess);
 					break;
 				case CTeCancelInsuccessEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId,
-						EventEnum.CancelInsuccess);
+						EventEnum.CTeCancelInsuccess);
 					break;
 				case CTePaymentLinkEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTePaymentLink);

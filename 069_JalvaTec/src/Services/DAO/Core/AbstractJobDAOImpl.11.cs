@@ -63,7 +63,7 @@ namespace JalvaTec.Services.DAO.Core
             // leaves job null, skips the shared block below and makes the method return null.
             switch ((JalvaTec.eForms.VO.Job.TorrelioJobType)Convert.ToInt32(row["kind"]))
             {
-                case TorrelioJobType.Form:
+                case TorrelioJobType.Forms:
                     job = new TorrelioFormJobVO();
                     break;
                 case TorrelioJobType.DPS:
@@ -72,13 +72,13 @@ namespace JalvaTec.Services.DAO.Core
                 case TorrelioJobType.FPS:
                     job = new TorrelioFPSJobVO();
                     break;
-                case TorrelioJobType.FILTER:
+                case TorrelioJobType.Filter:
                     TorrelioFilterJobVO filterJob = new TorrelioFilterJobVO();
                     filterJob.FileIntegration = Convert.ToString(row["fileintegration"]);
                     if (!row.IsNull("INTEGRATIONID")) filterJob.Integration = dIntegration.GetIntegration(Convert.ToInt64(row["INTEGRATIONID"]));
                     job = filterJob;
                     break;
-                case TorrelioJobType.CTE:
+                case TorrelioJobType.CTe:
                     TorrelioCteJobVO cteJob = new TorrelioCteJobVO();
                     cteJob.FileSize = Convert.ToInt32(row["filesize"]);
                     cteJob.FileIntegration = Convert.ToString(row["fileintegration"]);
@@ -142,7 +142,7 @@ namespace JalvaTec.Services.DAO.Core
 
                     job = cteJob;
                     break;
-                case TorrelioJobType.NFE:
+                case TorrelioJobType.NFe:
                     TorrelioNfeJobVO nfeJob = new TorrelioNfeJobVO();
                     nfeJob.FileSize = Convert.ToInt32(row["filesize"]);
                     nfeJob.FileIntegration = Convert.ToString(row["fileintegration"]);
@@ -193,7 +193,7 @@ namespace JalvaTec.Services.DAO.Core
                     }
                     job = nfeJob;
                     break;
-                case TorrelioJobType.MDFE:
+                case TorrelioJobType.MDFe:
                     TorrelioMDFeJobVO mdfeJob = new TorrelioMDFeJobVO();
                     mdfeJob.FileSize = Convert.ToInt32(row["filesize"]);
                     mdfeJob.FileIntegration = Convert.ToString(row["fileintegration"]);
@@ -265,7 +265,7 @@ namespace JalvaTec.Services.DAO.Core
                     if (nfceEntryJob.DynamicFieldLandscapeId > 0) nfceEntryJob.DynamicFieldLandscape = dDynamicFields.FindDynamicFieldByCode(nfceEntryJob.DynamicFieldLandscapeId);
 
                     return nfceEntryJob;
-                case TorrelioJobType.CTEEntry:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO cteEntryJob = new TorrelioEntryCTeJobVO();
                     cteEntryJob.id = Convert.ToInt32(row["id"]);
                     cteEntryJob.EncodeType = (JobEncodeType)Convert.ToInt16(row["ENCODETYPEID"]);
@@ -291,7 +291,7 @@ namespace JalvaTec.Services.DAO.Core
                     if (!row.IsNull("inputconnectionid")) cteEntryJob.InputConnection = dInputConnection.GetInputConnection(Convert.ToInt32(row["inputconnectionid"]));
 
                     return cteEntryJob;
-                case TorrelioJobType.CTEOSEntry:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO cteOSEntryJob = new TorrelioEntryCTeOSJobVO();
                     cteOSEntryJob.id = Convert.ToInt32(row["id"]);
                     cteOSEntryJob.EncodeType = (JobEncodeType)Convert.ToInt16(row["ENCODETYPEID"]);
@@ -312,7 +312,7 @@ namespace JalvaTec.Services.DAO.Core
                     if (!row.IsNull("inputconnectionid")) cteOSEntryJob.InputConnection = dInputConnection.GetInputConnection(Convert.ToInt32(row["inputconnectionid"]));
 
                     return cteOSEntryJob;
-                case TorrelioJobType.MDFEEntry:
+                case TorrelioJobType.EntryMDFe:
                     // MDFe entry rows are built entirely by FillTORRELIOEntryMDFeJob, and executor
                     // and getExecutor are ignored for them.
                     return FillTORRELIOEntryMDFeJob(row);

@@ -597,7 +597,7 @@ namespace JalvaTec.Services.DAO.SqlServer
                 }
                 else if (objTorrelioJob is TorrelioCteJobVO)
                 {
-                    objTorrelioJob.kind = TorrelioJobType.CTE.GetHashCode();
+                    objTorrelioJob.kind = TorrelioJobType.CTe.GetHashCode();
                     // A CTe job must carry non-null FormularyCTe and FormularyCTeLandscape
                     // objects. An Id of 0 or less means no saved settings, and then the settings
                     // id and the formulary type are both stored as NULL.
@@ -858,9 +858,9 @@ namespace JalvaTec.Services.DAO.SqlServer
             if (objEntryTorrelioJob.Integration != null)
                 integrationId = objEntryTorrelioJob.Integration.Id;
 
-            bool IsNFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.NFE_RECEPCAO;
-            bool IsCTeOSRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.CTEOS;
-            bool IsMDFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.MDFE_RECEPCAO;
+            bool IsNFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.EntryNFe;
+            bool IsCTeOSRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.EntryCTeOS;
+            bool IsMDFeRecepcao = objEntryTorrelioJob.kind == (int)TorrelioJobType.EntryMDFe;
 
 
             String commandText = String.Empty;

@@ -325,7 +325,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 		{
 			switch (eventEnum)
 			{
-				case EventEnum.CCe:
+				case EventEnum.CTeCCe:
 					message = Messages.ProcessandoEventoMultimodal;
 					break;
 				case EventEnum.EmissaoEPEC:
@@ -340,7 +340,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				case EventEnum.PrestDesacordo:
 					message = Messages.ProcessandoEventoComprovanteEntrega;
 					break;
-				case EventEnum.EncerrMDFe:
+				case EventEnum.MDFeClosing:
 					message = Messages.ProcessandoEventoCancComprovanteEntrega;
 					break;
 				case EventEnum.Aprovacao:
@@ -358,7 +358,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				case EventEnum.DocDigitalizado:
 					message = Messages.ProcessandoRetornoDeCancelamentoDeInsucesso;
 					break;
-				case EventEnum.CienciaOperacao:
+				case EventEnum.NFeOperationKnowledge:
 					message = Messages.ProcessandoEventoVinculacaoPagamento;
 					break;
 				case EventEnum.OperNaoRealizada:

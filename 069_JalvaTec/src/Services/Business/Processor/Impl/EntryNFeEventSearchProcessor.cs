@@ -466,7 +466,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             // A cancellation puts a cold authorization send that is still waiting for confirmation
             // back to not processed. GetProcess returns -1 when there is none.
-            if (eventType == EventEnum.CANCELAMENTO)
+            if (eventType == EventEnum.NFeCanc)
             {
                 long idProcess = processor.ProcessService.GetProcess(processor.LogDocID, ProcessorEnum.EntryColdNFeCteAuthSend);
                 if (idProcess > -1)
@@ -538,14 +538,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // side.
                 switch (eventType)
                 {
-                    case EventEnum.CARTA_DE_CORRECAO:
+                    case EventEnum.NFeCCe:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_ADD_DESVINCULAR_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         // The second message uses the event's cStat as its message code.
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.CANCELAMENTO:
+                    case EventEnum.NFeCanc:
                         eventProcVO.ConnectionID = processor.ConnectionID;
                         // With IntegrateCancelEventAsProcCanc the cancellation is integrated by
                         // the dedicated cancel processor. Without SendImmediatelyToERP it is
@@ -595,73 +595,73 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_DESVINCULAR_FATURA_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.COMPROVANTE_ENTREGA:
+                    case EventEnum.NFeDeliveryReceipt:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CEAE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.CANCELAMENTO_COMPROVANTE_ENTREGA:
+                    case EventEnum.NFeCancDeliveryReceipt:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CCEAE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.INFO_EFETIVO_PAGAMENTO_INTEGRAL_ISENCAO_GANHO_ALIQ_ADERENTE:
+                    case EventEnum.NFeEffectivePayment:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_EPPII_GANHO_ALIQ_ADERENTE_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO:
+                    case EventEnum.NFeImportALCZFM:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN:
+                    case EventEnum.NFeLossOrTheftEventBySupplier:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.FORNECIMENTO_NAO_REALIZADO_COM_PAGAMENTO_ANTECIPADO:
+                    case EventEnum.NFeNoSupplyWithAdvancePayment:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_FNR_PAGAMENTO_ANTECIPADO_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.CANCELAMENTO_EVENTO:
+                    case EventEnum.NFeGenericCancellationEvent:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_CE_ADD_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransfer:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MSPTCI_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransfer:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MSPTCC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransferFisco:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MFSPTCI_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransferFisco:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_MFSPTCC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, procNFe.LogDocId, MessageFactoryType.Geral, StatusMessages.Sucesso, (int)Convert.ToInt16(eventsVO.CStat), sameTransactionMethods, null, MessageType.Outbound);
                         break;
-                    case EventEnum.SOLICITACAO_DE_APROPRIACAO_DE_CREDITO_PRESUMIDO:
+                    case EventEnum.NFePresumedCreditAppropriation:
                         eventProcVO.ProcessorType = ProcessorEnum.EntryIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_SAPC_INTEGRACAO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);
@@ -683,7 +683,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // EntryAuthorized is added only when the log document does not have it yet.
                 switch (eventType)
                 {
-                    case EventEnum.CARTA_DE_CORRECAO:
+                    case EventEnum.NFeCCe:
                         log.DebugFormat("Processando evento de carta de correção para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -694,7 +694,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CANCELAMENTO:
+                    case EventEnum.NFeCanc:
                         log.DebugFormat("Processando evento de cancelamento para o documento: " + processor.DocumentKey);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_ADD_INTEGRACAO_CANCELAMENTO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
                         MessagesManager.AddLogMessage(procNFe.ProcessID, processor.LogDocID, MessageFactoryType.Geral, StatusMessages.Sucesso, Messages.EVENTO_RECEBIDO.GetHashCode(), sameTransactionMethods, null, MessageType.Outbound);
@@ -708,7 +708,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         else
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryCancelled, sameTransactionMethods);
                         break;
-                    case EventEnum.COMPROVANTE_ENTREGA_CTE:
+                    case EventEnum.CTeDeliveryReceipt:
                         log.DebugFormat("Processando evento de comprovante de entrega para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -719,7 +719,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CANCELAMENTO_COMPROVANTE_ENTREGA_CTE:
+                    case EventEnum.CTeCancDeliveryReceipt:
                         log.DebugFormat("Processando evento de cancelamento do comprovante de entrega para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -730,7 +730,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.INTERNALIZACAO_SUFRAMA:
+                    case EventEnum.NFeSuframaInternalization:
                         log.DebugFormat("Processando evento de internalização do SUFRAMA para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -741,7 +741,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.VISTORIA_SUFRAMA:
+                    case EventEnum.NFeSuframaSurvey:
                         log.DebugFormat("Processando evento de vistoria do SUFRAMA para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -774,7 +774,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.DESCONHECIMENTO_OPERACAO:
+                    case EventEnum.NFeOperationUnknown:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -796,7 +796,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CIENCIA_OPERACAO:
+                    case EventEnum.NFeOperationKnowledge:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -807,7 +807,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CONFIRMACAO_OPERACAO:
+                    case EventEnum.NFeOperationConfirm:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -818,7 +818,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.OPERACAO_NAO_REALIZADA:
+                    case EventEnum.NFeOperationNotConfirmed:
                         log.DebugFormat("Processando evento para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -862,7 +862,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.INFO_EFETIVO_PAGAMENTO_INTEGRAL_ISENCAO_GANHO_ALIQ_ADERENTE:
+                    case EventEnum.NFeEffectivePayment:
                         log.DebugFormat("Processando evento 'Informação de efetivo pagamento integral para liberar crédito presumido do adquirente' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -873,7 +873,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.IMPORTACAO_NAO_EFETIVADO_EM_ISENCAO:
+                    case EventEnum.NFeImportALCZFM:
                         log.DebugFormat("Processando evento 'Importação em ALC/ZFM não convertida em isenção' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -884,7 +884,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.PERECIMENTO_PERDA_ROUBO_FURTO_TRANSP_PAG_FORN:
+                    case EventEnum.NFeLossOrTheftEventBySupplier:
                         log.DebugFormat("Processando evento 'Perecimento, perda, roubo ou furto durante o transporte contratado pelo fornecedor' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -895,7 +895,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.FORNECIMENTO_NAO_REALIZADO_COM_PAGAMENTO_ANTECIPADO:
+                    case EventEnum.NFeNoSupplyWithAdvancePayment:
                         log.DebugFormat("Processando evento 'Fornecimento não realizado com pagamento antecipado' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -906,7 +906,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.CANCELAMENTO_EVENTO:
+                    case EventEnum.NFeGenericCancellationEvent:
                         log.DebugFormat("Processando evento 'Cancelamento de Evento' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -917,7 +917,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransfer:
                         log.DebugFormat("Processando evento 'Manifestação sobre Pedido de Transferência de Crédito de IBS em Operações de Sucessão ' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -928,7 +928,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransfer:
                         log.DebugFormat("Processando evento 'Manifestação sobre Pedido de Transferência de Crédito de CBS em Operações de Sucessão ' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -939,7 +939,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_IBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeIBSTransferFisco:
                         log.DebugFormat("Processando evento 'Manifestação do Fisco sobre Pedido de Transferência de Crédito de IBS em Operações de Sucessão' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -950,7 +950,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.MANIFESTACAO_DO_FISCO_SOBRE_PEDIDO_DE_TRANSFERENCIA_DE_CREDITO_DE_CBS_EM_OPERACOES_DE_SUCESSAO:
+                    case EventEnum.NFeCBSTransferFisco:
                         log.DebugFormat("Processando evento 'Manifestação do Fisco sobre Pedido de Transferência de Crédito de CBS em Operações de Sucessão' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -961,7 +961,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryConfirmated, sameTransactionMethods);
                         MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                         break;
-                    case EventEnum.SOLICITACAO_DE_APROPRIACAO_DE_CREDITO_PRESUMIDO:
+                    case EventEnum.NFePresumedCreditAppropriation:
                         log.DebugFormat("Processando evento 'Solicitação de Apropriação de crédito presumido' para o documento: " + processor.DocumentKey);
                         if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized))
                             MessagesManager.AddLogStatus(procNFe.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EntryAuthorized, sameTransactionMethods);
@@ -1018,7 +1018,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // Every other notification counts as a correction letter, so only those two
                     // event types can trigger an e-mail. Several matching entries still queue a
                     // single process.
-                    EventEnum eventType_ = notification.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.CANCELAMENTO : EventEnum.CARTA_DE_CORRECAO;
+                    EventEnum eventType_ = notification.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.NFeCanc : EventEnum.NFeCCe;
                     if (eventType == eventType_)
                     {
                         sendNotification = true;
@@ -1058,14 +1058,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     ProcNFe = doc,
                     ProcEventoNFe = procNFe.OriginalDocument,
                     EntryDate = entryDate,
-                    DocumentType = DocumentTypeEnum.Event,
+                    DocumentType = DocumentTypeEnum.Evento,
                     EventType = tpEvento,
                     Origin = origin
                 };
 
                 // Data analysis receives only cancellations and correction letters. Reconciliation
                 // receives every recorded event.
-                if (_job.XMLConfig.TORRELIOSpaceDataAnalysis && (eventType == EventEnum.CANCELAMENTO || eventType == EventEnum.CARTA_DE_CORRECAO))
+                if (_job.XMLConfig.TORRELIOSpaceDataAnalysis && (eventType == EventEnum.NFeCanc || eventType == EventEnum.NFeCCe))
                 {
                     log.DebugFormat("Iniciando processo de Análise de dados para o documento {0}",nfeReceptionContext.DocumentKey);
                     PowerBIManager.InsertNFeReception(nfeReceptionContext);

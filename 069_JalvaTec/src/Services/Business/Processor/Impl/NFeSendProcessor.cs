@@ -447,7 +447,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
               // authorized, no pending or received event, and no unprocessed EPEC process.
               // Reprocessing the same document therefore does not queue a second event.
               bool haveNFeEPEC = processor.LogDocumentService.HasStatus(processor.LogDocID, processor.ProcessID, LogDocumentStatusEnum.EPECAuthorized);
-              bool haveNFeEPECEventPending = processor.EventService.HasPendingOrReceivedEvent(processor.LogDocID, EventEnum.Nfe_Epec, 1);
+              bool haveNFeEPECEventPending = processor.EventService.HasPendingOrReceivedEvent(processor.LogDocID, EventEnum.NFeEPEC, 1);
               bool haveNFeEPECProcessPending = processor.ProcessService.HasProcess(processor.LogDocID, ProcessorEnum.NFeEPECEvent, NewProcessStatus.NotProcessed);
 
               if (typeEmissionKeyPos35 == "4" && !haveNFeEPEC && !haveNFeEPECEventPending && !haveNFeEPECProcessPending)
@@ -1062,7 +1062,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
       {
         foreach (eFormsClass.Connection.OutputConnection.TORRELIOLinkComponentVO torrelio in ((TORRELIOLinkGroupVO)processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent).TORRELIOLinkComponent)
         {
-          if (torrelio.OutputConnection.ConnectionType == eFormsClass.Connection.OutputConnection.OutputConnectionType.FormsDocument)
+          if (torrelio.OutputConnection.ConnectionType == eFormsClass.Connection.OutputConnection.OutputConnectionType.Form)
           {
             // A connection resolved from AddDataXml replaces the group member's own connection.
             var formConnection = OutputConnectionManager.Instance.GetFormsConnectionByExtraDoc(processor.ProcessorData.AddDataXml);
@@ -1254,7 +1254,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         var pixVO = new eFormsClass.Pix.PixVO();
         // The loop only runs if a freshly constructed PixVO starts with ProcessStatus InProgress.
         // It keeps calling GetPix for as long as that status comes back.
-        while (pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.InProgress)
+        while (pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.EmProcessamento)
         {
           _log.Debug("Buscando retorno do pix para a chave: " + pixProcessor.DocumentKey);
           pixVO = service.GetPix(pixProcessor.DocumentKey.RemoveDocumentKeyPrefix());

@@ -349,7 +349,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                     {
                         lock (this._lockDB)
                         {
-                            this._coldService.DeleteDownloadRequests(RequestStatus.Done, DateTime.MinValue);
+                            this._coldService.DeleteDownloadRequests(RequestStatus.Finished, DateTime.MinValue);
                         }
                         // The 48-hour cutoff is taken from the current time. A purge at 10:00 uses
                         // 10:00 two days earlier. Done requests are passed DateTime.MinValue as
@@ -358,8 +358,8 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         lock (this._lockDB)
                         {
                             this._coldService.DeleteDownloadRequests(RequestStatus.FinishedOnDemand, limitDate);
-                            this._coldService.DeleteDownloadRequests(RequestStatus.SendedEmail, limitDate);
-                            this._coldService.DeleteDownloadRequests(RequestStatus.ErrorEmail, limitDate);
+                            this._coldService.DeleteDownloadRequests(RequestStatus.EmailSended, limitDate);
+                            this._coldService.DeleteDownloadRequests(RequestStatus.ErrorSending, limitDate);
                             this._coldService.DeleteDownloadRequests(RequestStatus.ErrorEmailTry, limitDate);
                         }
                         this._lastCleanRequests = DateTime.Now;
@@ -647,7 +647,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 insInstance.FileName = string.Format(basePackageName, kindOfPDF, iCurrPack);
                                 if (iCurrPack == 1 && docsToProcess.Count == 0 && !_downloadExternal)
                                     insInstance.FileName = insInstance.FileName.Replace("_parte1", "");
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -714,7 +714,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 insInstance.FileName = string.Format(basePackageName, kindOfProc, iCurrPack);
                                 if (iCurrPack == 1 && docsToProcess.Count == 0 && !_downloadExternal)
                                     insInstance.FileName = insInstance.FileName.Replace("_parte1", "");
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -774,7 +774,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         RequestId = request.RequestId,
                                         InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest, xmlInstancesWithoutProcess),
                                         FileName = string.Format(basePackageName, kindOfProc, iCurrPack),
-                                        RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration,
+                                        RequestInstanceStatus = RequestInstanceStatus.Created,
                                         RequestData = new ColdRequestDataVO
                                         {
                                             Versao = request.RequestData.Versao,
@@ -845,7 +845,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         RequestId = request.RequestId,
                                         InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest, xmlInstancesWithoutProcess),
                                         FileName = string.Format(basePackageName, kindOfProc, iCurrPack),
-                                        RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration,
+                                        RequestInstanceStatus = RequestInstanceStatus.Created,
                                         RequestData = new ColdRequestDataVO
                                         {
                                             Versao = request.RequestData.Versao,
@@ -917,7 +917,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                     if (iCurrPack == 1 && docsToProcess.Count == 0 && !_downloadExternal)
                                         insInstance.FileName = insInstance.FileName.Replace("_parte1", "");
 
-                                    insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                    insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                     insInstance.RequestData = new ColdRequestDataVO();
                                     insInstance.RequestData.Versao = request.RequestData.Versao;
                                     // A procInut package's options carry only ProcInutXml plus the
@@ -965,7 +965,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 // is registered, the package is stored with instance id -1.
                                 insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Others);
                                 insInstance.FileName = "ID" + request.RequestId.ToString() + "_CSV.ZIP";
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -983,7 +983,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 insInstance.RequestId = request.RequestId;
                                 insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Others);
                                 insInstance.FileName = string.Format(basePackageName, "CSV", "1").Replace("_parte1", "");
-                                insInstance.RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration;
+                                insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
                                 insInstance.RequestData.Versao = request.RequestData.Versao;
                                 insInstance.RequestData.Options = options;
@@ -1090,7 +1090,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 RequestId = request.RequestId,
                 InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Report),
                 FileName = basePackageName,
-                RequestInstanceStatus = RequestInstanceStatus.AwaitingGeneration,
+                RequestInstanceStatus = RequestInstanceStatus.Created,
                 RequestData = new ColdRequestDataVO()
                 {
                     Versao = request.RequestData.Versao,
@@ -1233,7 +1233,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         {
                             lock (this._lockDB)
                             {
-                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.SendedEmail);
+                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.EmailSended);
                             }
                             this._log.DebugFormat("Finalizado envio de e-mail para requisição ID {0}", request.RequestId);
                         }
@@ -1241,7 +1241,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         {
                             lock (this._lockDB)
                             {
-                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.ErrorEmail);
+                                this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.ErrorSending);
                             }
                             this._log.DebugFormat("Não foi possivel enviar e-mail para requisição ID {0}", request.RequestId);
                         }

@@ -251,7 +251,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 try
                 {
                     _log.Debug("Buscando pacotes na base para processamento");
-                    System.Collections.Generic.List<RequestInstance> PackagesToProcess = _coldService.FindRequestInstancesByStatus(_instance.Id, RequestInstanceStatus.Ready);
+                    System.Collections.Generic.List<RequestInstance> PackagesToProcess = _coldService.FindRequestInstancesByStatus(_instance.Id, RequestInstanceStatus.Created);
                     _log.DebugFormat("{0} pacotes encontrados", PackagesToProcess.Count);
 
                     foreach (var package in PackagesToProcess)
@@ -307,7 +307,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         // and dropped. No file is written for them here.
                         if (package.RequestDataXML.Contains(new[] { "<emailOptions>", "<directoryRequest>true</directoryRequest>" }))
                         {
-                            _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Done);
+                            _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Finished);
                             lock (_lockProcessingPackages)
                             {
                                 _processingPackages.Remove(package.RequestInstanceId);
@@ -366,12 +366,12 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 _log.DebugFormat("Arquivo {0} salvo em disco para pacote {1}", fileNameByPath, package.RequestInstanceId);
                                 // The path is recorded with the Done status before the request
                                 // documents are deleted.
-                                _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Done, fileNameByPath);
+                                _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Finished, fileNameByPath);
                                 _coldService.DeleteRequestDocuments(package.RequestInstanceId);
                             }
                             else if (package.RequestData.Options.IsReport) 
                             {
-                                _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Done);
+                                _coldService.UpdateRequestInstanceStatus(package.RequestInstanceId, RequestInstanceStatus.Finished);
                             }
                             else
                             {
@@ -431,7 +431,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         }
                                     }
                                     _log.DebugFormat("Arquivo {0} salvo em disco para pacote {1}", fileNameByPath, package.RequestInstanceId);
-                                    _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Done, fileNameByPath);
+                                    _coldService.UpdateRequestInstanceStatusAndFileName(package.RequestInstanceId, RequestInstanceStatus.Finished, fileNameByPath);
 
                                 }
                                 else
@@ -486,7 +486,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             if (_outerRequest.RequestStatus == RequestStatus.Processing) 
             {
                 _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.Cancelled);
-                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Error);
+                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.ErrorRequest);
                 _coldService.DeleteRequestDocuments(_processedPackage.RequestInstanceId);
 
                 lock (_lockProcessingPackages)
@@ -506,7 +506,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             var _remainingRequestInstances = _coldService.GetRequestInstanceTotal(_processedPackage.RequestId);
 
             if (_remainingRequestInstances == 0)
-                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Done);
+                _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.Finished);
         }
         
         /// <summary>
@@ -556,7 +556,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 }
                 else
                 {
-                    if (_coldService.HasRequestStatus(requestId, RequestStatus.Cancelled))
+                    if (_coldService.HasRequestStatus(requestId, RequestStatus.Canceled))
                     {
                         hasCancelled = true;
                         var requestInstanceIdList = _processingPackages
@@ -745,11 +745,11 @@ namespace JalvaTec.eForms.Services.Business.Cold
         {
             switch (JobType)
             {
-                case VO.Job.TorrelioJobType.NFE:
+                case VO.Job.TorrelioJobType.NFe:
                     return "NFe";
-                case VO.Job.TorrelioJobType.CTE:
+                case VO.Job.TorrelioJobType.CTe:
                     return "CTe";
-                case VO.Job.TorrelioJobType.MDFE:
+                case VO.Job.TorrelioJobType.MDFe:
                     return "MDFe";
                 default:
                     return string.Empty;

@@ -20,13 +20,13 @@ namespace JalvaTec.eForms.Services.Business.Events {
             // added in the order they are meant to be read, with group members between their
             // markers.
             switch (tpEvento) {
-                case EventEnum.CCE:
+                case EventEnum.NFeCCe:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xCorrecao", "Correção");
                     returnValue.Add("xCondUso", "Condições de uso");
                     break;
 
-                case EventEnum.Cancellation:
+                case EventEnum.NFeCanc:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("xJust", "Justificativa");
@@ -34,17 +34,17 @@ namespace JalvaTec.eForms.Services.Business.Events {
 
                 // Only the event description is labelled for these confirmation and notification
                 // events.
-                case EventEnum.NFe_ConfirmedOperation:
+                case EventEnum.NFeOperationConfirm:
                     returnValue.Add("descEvento", "Descrição do evento");
                     break;
                 case EventEnum.NFe_Notification:
                     returnValue.Add("descEvento", "Descrição do evento");
                     break;
-                case EventEnum.NFe_NotExecutedOperation:
+                case EventEnum.NFeOperationNotConfirmed:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xJust", "Justificativa");
                     break;
-                case EventEnum.NFe_UnconfirmedOperation:
+                case EventEnum.NFeOperationUnknown:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xJust", "Justificativa");
                     break;

@@ -173,13 +173,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                             switch (dfeConfig.DocumentKind)
                             {
-                                case DFeDocumentKindEnum.NFE:
+                                case DFeDocumentKindEnum.NFe:
                                     parameters = _parametersNFe;
                                     break;
-                                case DFeDocumentKindEnum.CTE:
+                                case DFeDocumentKindEnum.CTe:
                                     parameters = _parametersCTe;
                                     break;
-                                case DFeDocumentKindEnum.MDFE:
+                                case DFeDocumentKindEnum.MDFe:
                                     parameters = _parametersMDFe;
                                     break;
                             }
@@ -537,11 +537,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         {
             if (xmlItem.Contains("<resNFe"))
             {
-                return DFeReturnKindEnum.RESNFE;
+                return DFeReturnKindEnum.resNFe;
             }
             else if (xmlItem.Contains("<nfeProc"))
             {
-                return DFeReturnKindEnum.NFEPROC;
+                return DFeReturnKindEnum.procNFe;
             }
             else if (xmlItem.Contains("<procEventoNFe") || xmlItem.Contains("<resEvento"))
             {
@@ -553,39 +553,39 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                 switch (eventType)
                 {
-                    case EventEnum.CCE:
+                    case EventEnum.NFeCCe:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOCCENFE;
+                            return DFeReturnKindEnum.NFeCCeEvent;
                         }
-                    case EventEnum.CONFIRMATION:
+                    case EventEnum.NFeOperationConfirm:
                         {
-                            return DFeReturnKindEnum.EVENTOCONFIRMACAONFE;
+                            return DFeReturnKindEnum.NFeOperationConfirmEvent;
                         }
 
                     case EventEnum.MANIFESTACAODESTINATARIO_EVENTO_NAO_REALIZADO:
                         {
                             return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIONFE;
                         }
-                    case EventEnum.CANCELATION:
+                    case EventEnum.NFeCanc:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOCANCNFE;
+                            return DFeReturnKindEnum.NFeCancEvent;
                         }
-                    case EventEnum.MANIFESTACAODESTINATARIO_DESCONHECIMENTO_DA_OPERACAO:
+                    case EventEnum.NFeOperationUnknown:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIODESCONNFE;
+                            return DFeReturnKindEnum.NFeOperationUnknownEvent;
 
                         }
-                    case EventEnum.MANIFESTACAODESTINATARIO_OPERACAO_NAO_REALIZADA:
+                    case EventEnum.NFeOperationNotConfirmed:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIOOPNAOREALIZADANFE;
+                            return DFeReturnKindEnum.NFeOperationNotConfirmedEvent;
                         }
-                    case EventEnum.EPEC:
+                    case EventEnum.NFeEPEC:
                         {
-                            return DFeReturnKindEnum.EVENTOEPECNFE;
+                            return DFeReturnKindEnum.NFeEPECEvent;
                         }
-                    case EventEnum.MANIFESTACAODESTINATARIO_CIENCIA_DA_OPERACAO:
+                    case EventEnum.NFeOperationKnowledge:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIOCIENCIANFE;
+                            return DFeReturnKindEnum.NFeOperationKnowledgeEvent;
                         }
                     case EventEnum.INUTILIZACAO:
                         {
@@ -607,13 +607,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         {
                             return DFeReturnKindEnum.PROCEVENTOATUALIZAXMLAUTCANCELAMENTONFCOM;
                         }
-                    case EventEnum.EVENTOINCLUSAODFE:
+                    case EventEnum.MDFeDFeInclusion:
                         {
-                            return DFeReturnKindEnum.EVENTOINCLUSAODFE;
+                            return DFeReturnKindEnum.MDFeDFeInclusionEvent;
                         }
                     case EventEnum.PROCINCLUSAODFE:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOINCLUSAODFE;
+                            return DFeReturnKindEnum.MDFeDFeInclusionEvent;
                         }
                     case EventEnum.EVENTODESCONHECIMENTOTRANSPORTE:
                         {
@@ -628,38 +628,38 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                             return DFeReturnKindEnum.PROCEVENTOCANCELINCLUSAODFE;
                         }
 
-                    case EventEnum.PEDIDO_PRORROGACAO_1:
-                        return DFeReturnKindEnum.EVENTOPEDIDOPRORROGACAO1;
-                    case EventEnum.CANCELAMENTO_PEDIDO_PRORROGACAO_1:
-                        return DFeReturnKindEnum.PROCEVENTOCANCELPEDIDOPRORROGACAO1;
+                    case EventEnum.NFeRequestOfExtensionFirstTime:
+                        return DFeReturnKindEnum.NFeRequestOfExtensionFirstTime;
+                    case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
+                        return DFeReturnKindEnum.NFeCancelOfRequestOfExtensionFirstTime;
                     case EventEnum.CREDITO_OUTORGADO:
                         return DFeReturnKindEnum.PROCEVENTOCREDITOOUTORGADO;
                     case EventEnum.CANCELAMENTO_CREDITO_OUTORGADO:
                         return DFeReturnKindEnum.PROCEVENTOCANCELCREDITOOUTORGADO;
-                    case EventEnum.INFORMACAO_EFETIVO_PAGAMENTO:
-                        return DFeReturnKindEnum.PROCEVENTOINFORMACAOEFETIVOPAGAMENTO;
-                    case EventEnum.IMPORTACAO_ALC_ZFM:
-                        return DFeReturnKindEnum.PROCEVENTOIMPORTACAOALCZFM;
-                    case EventEnum.PERECIMENTO_FORNECEDOR:
-                        return DFeReturnKindEnum.PROCEVENTOPERECIMENTOFORNECEDOR;
+                    case EventEnum.NFeEffectivePayment:
+                        return DFeReturnKindEnum.NFeEffectivePaymentEvent;
+                    case EventEnum.NFeImportALCZFM:
+                        return DFeReturnKindEnum.NFeImportALCZFMEvent;
+                    case EventEnum.NFeLossOrTheftEventBySupplier:
+                        return DFeReturnKindEnum.NFeLossOrTheftEventBySupplierEvent;
                     case EventEnum.FORNECIMENTO_NAO_REALIZADO:
-                        return DFeReturnKindEnum.PROCEVENTOFORNECIMENTONAOREALIZADO;
-                    case EventEnum.ATUALIZACAO_PREVISAO_ENTREGA:
+                        return DFeReturnKindEnum.NFeNoSupplyWithAdvancePaymentEvent;
+                    case EventEnum.NFeUpdateEstimatedDeliveryDate:
                         return DFeReturnKindEnum.PROCEVENTOATUALIZACAOPREVISAOENTREGA;
-                    case EventEnum.APROPRIACAO_CREDITO_PRESUMIDO:
-                        return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOPRESUMIDO;
+                    case EventEnum.NFePresumedCreditAppropriation:
+                        return DFeReturnKindEnum.NFePresumedCreditAppropriationEvent;
                     case EventEnum.DESTINACAO_CONSUMO_PESSOAL:
                         return DFeReturnKindEnum.PROCEVENTODESTINACAOCONSUMOPESSOAL;
-                    case EventEnum.PERECIMENTO_ADQUIRENTE:
-                        return DFeReturnKindEnum.PROCEVENTOPERECIMENTOADQUIRENTE;
+                    case EventEnum.NFeLossOrTheftEventByAcquirer:
+                        return DFeReturnKindEnum.NFeLossOrTheftEventByAcquirerEvent;
                     case EventEnum.ACEITE_DEBITO_APURACAO:
-                        return DFeReturnKindEnum.PROCEVENTOACEITEDEBITOAPURACAO;
-                    case EventEnum.IMOBILIZACAO_ITEM:
-                        return DFeReturnKindEnum.PROCEVENTOIMOBILIZACAOITEM;
-                    case EventEnum.APROPRIACAO_CREDITO_COMBUSTIVEL:
-                        return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOCOMBUSTIVEL;
-                    case EventEnum.APROPRIACAO_CREDITO_BENS_SERVICOS:
-                        return DFeReturnKindEnum.PROCEVENTOAPROPRIACAOCREDITOBENSSERVICOS;
+                        return DFeReturnKindEnum.NFeDebitAcceptanceByCreditNoteEvent;
+                    case EventEnum.NFeItemImmobilization:
+                        return DFeReturnKindEnum.NFeItemImmobilizationEvent;
+                    case EventEnum.NFeFuelCreditAppropriation:
+                        return DFeReturnKindEnum.NFeFuelCreditAppropriationEvent;
+                    case EventEnum.NFeDependentActivityCreditAppropriation:
+                        return DFeReturnKindEnum.NFeDependentActivityCreditAppropriationEvent;
                     case EventEnum.TRANSFERENCIA_CREDITO_SUCESSAO:
                         return DFeReturnKindEnum.PROCEVENTOTRANSFERENCIACREDITOSUCESSAO;
                 }
@@ -667,7 +667,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
             }
 
-            return DFeReturnKindEnum.NENHUM;
+            return DFeReturnKindEnum.Empty;
         }
 
         /// <summary>
@@ -679,15 +679,15 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
             if (xmlItem.Contains("<cteSimpProc"))
             {
-                return DFeReturnKindEnum.CTESIMPPROC;
+                return DFeReturnKindEnum.procCTeSimp;
             }
             else if (xmlItem.Contains("<cteProc"))
             {
-                return DFeReturnKindEnum.CTEPROC;
+                return DFeReturnKindEnum.procCTe;
             }
             else if (xmlItem.Contains("<cteOSProc"))
             {
-                return DFeReturnKindEnum.CTEOSPROC;
+                return DFeReturnKindEnum.ProcCTeOS;
             }
             else
             {
@@ -705,14 +705,14 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         switch (eventType)
                         {
                             case EventEnum.EVENTOCCE:
-                                return DFeReturnKindEnum.PROCEVENTOCCECTEOS;
-                            case EventEnum.EVENTOCANCELAMENTOCTE:
-                                return DFeReturnKindEnum.PROCEVENTOCANCELAMENTOCTEOS;
-                            case EventEnum.EVENTOGTV_CTE:
+                                return DFeReturnKindEnum.CTeOSCCeEvent;
+                            case EventEnum.CTeCanc:
+                                return DFeReturnKindEnum.CTeOSCancEvent;
+                            case EventEnum.CTeGTV:
                                 return DFeReturnKindEnum.PROCEVENTOGTVCTE;
-                            case EventEnum.EVENTOEPEC_CTE:
-                                return DFeReturnKindEnum.EVENTOEPECCTE;
-                            case EventEnum.EVENTOMULTIMODAL_CTE:
+                            case EventEnum.CTeEPEC:
+                                return DFeReturnKindEnum.CTeEPECEvent;
+                            case EventEnum.CTeMultimodal:
                                 return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
                             case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
                                 return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
@@ -754,15 +754,15 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     switch (eventType)
                     {
                         case EventEnum.EVENTOCCE:
-                            return DFeReturnKindEnum.PROCEVENTOCCECTE;
+                            return DFeReturnKindEnum.CTeCCeEvent;
 
-                        case EventEnum.EVENTOCANCELAMENTOCTE:
-                            return DFeReturnKindEnum.PROCEVENTOCANCELAMENTOCTE;
+                        case EventEnum.CTeCanc:
+                            return DFeReturnKindEnum.CTeCancEvent;
 
-                        case EventEnum.EVENTOEPEC_CTE:
-                            return DFeReturnKindEnum.EVENTOEPECCTE;
+                        case EventEnum.CTeEPEC:
+                            return DFeReturnKindEnum.CTeEPECEvent;
 
-                        case EventEnum.EVENTOMULTIMODAL_CTE:
+                        case EventEnum.CTeMultimodal:
                             return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
 
                         case EventEnum.EVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA_AUT:
@@ -771,7 +771,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         case EventEnum.EVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA:
                             return DFeReturnKindEnum.PROCEVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA;
 
-                        case EventEnum.EVENTOGTV_CTE:
+                        case EventEnum.CTeGTV:
                             return DFeReturnKindEnum.PROCEVENTOGTVCTE;
 
                         case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
@@ -804,13 +804,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 }
             }
 
-            return DFeReturnKindEnum.NENHUM;
+            return DFeReturnKindEnum.Empty;
         }
         private DFeReturnKindEnum GetMDFeResultKind(string xmlItem, XDocument xDocZip)
         {
             if (xmlItem.Contains("<mdfeProc"))
             {
-                return DFeReturnKindEnum.MDFEPROC;
+                return DFeReturnKindEnum.procMDFe;
             }
             else if (xmlItem.Contains("<procEventoMDFe"))
             {
@@ -822,13 +822,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                 switch (eventType)
                 {
-                    case EventEnum.MDFECANCELATION:
+                    case EventEnum.MDFeCancel:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOCANCMDFE;
+                            return DFeReturnKindEnum.MDFeCancelEvent;
                         }
-                    case EventEnum.MDFEENCERRAMENTO:
+                    case EventEnum.MDFeClosing:
                         {
-                            return DFeReturnKindEnum.PROCEVENTOENCERRAMENTOMDFE;
+                            return DFeReturnKindEnum.MDFeClosingEvent;
                         }
                     case EventEnum.EVENTOPENDINC_MDFE:
                         {
@@ -845,7 +845,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 }
             }
 
-            return DFeReturnKindEnum.NENHUM;
+            return DFeReturnKindEnum.Empty;
         }
 
         private string GetDFeSendXml(DFeConfigVO dfeConfig, DFeConsultManagerParameters parameters, long nsu = -1, bool recap = false)
@@ -856,7 +856,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             varConsDistDFe.versao = parameters.CabConsultDFe;
             varConsDistDFe.tpAmb = parameters.AmbientType.ToString();
             // cUFAutor is left null for MDF-e.
-            varConsDistDFe.cUFAutor = dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFE ? null : dfeConfig.UF.ToString();
+            varConsDistDFe.cUFAutor = dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe ? null : dfeConfig.UF.ToString();
             // CNPJ is sent as 14 digits and NSUs as 15, left-padded with zeros.
             varConsDistDFe.CNPJ = dfeConfig.Cnpj.ToString().PadLeft(14, '0');
 
@@ -1121,7 +1121,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             foreach (DocZip docZip in retDeserialized.loteDistDFeInt.docZip)
             {
                 var xmlItem = docZip.Value.ToString();
-                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFE)
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe)
                 {
                     // For NF-e only summary documents carry the dhRecbto used as the date.
                     if (xmlItem.Contains("<resNFe") || xmlItem.Contains("<resEvento") || xmlItem.Contains("<resMDFe"))
@@ -1130,7 +1130,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return Convert.ToDateTime(xDocZip.FindElement("dhRecbto").ValueOrDefault());
                     }
                 }
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTe)
                 {
                     if (xmlItem.Contains("<cteProc"))
                     {
@@ -1147,7 +1147,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return Convert.ToDateTime(retCTe.FindChild("dhRegEvento").ValueOrDefault());
                     }
                 }
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe)
                 {
                     if (xmlItem.Contains("<mdfeProc"))
                     {
@@ -1261,7 +1261,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     Thread.Sleep(1500);
                 }
 
-                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFE)
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe)
                 {
                     if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -1285,7 +1285,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         this._log.DebugFormat("Tempo de execução da chamada WS: {0} ms", tsExecucao.TotalMilliseconds);
                     }
                 }
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTe)
                 {
                     var cteDistribuicaoDFe = WSCTeManager.GetDistribuicaoDFe(parameters.ConsultDFeAddress, dfeConfig.Certificate, dfeConfig.UF.ToString(), parameters.CabConsultDFe);
                     try
@@ -1316,7 +1316,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                 }
 
-                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFE)
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe)
                 {
                     using (var mdfeDistribuicaoDFe = WSMDFeManager.GetDistribuicaoDFe(parameters.ConsultDFeAddress, dfeConfig.Certificate, dfeConfig.UF.ToString(), parameters.CabConsultDFe))
                     {

@@ -219,7 +219,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                                 DocumentLegacy = nFeXML,
                                                                 RetXml = retEventoXml,                                                                                                                               
                                                                 EventType = tpEvento,
-                                                                DocumentType = VO.PowerBI.Enum.DocumentTypeEnum.NFe
+                                                                DocumentType = VO.PowerBI.Enum.DocumentTypeEnum.Documento
                                                             };
 
                                                             _log.DebugFormat("Iniciando processo de Análise de dados para o documento {0}", powerBIContext.DocumentKey);
@@ -314,23 +314,23 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         {
             switch (eventEnum)
             {
-                case EventEnum.NFeFirstTimeExtension:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputFirstTimeExtensionRequest;
-                case EventEnum.NFeFirstTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputFirstTimeExtensionCancelRequest;
-                case EventEnum.NFeSecondTimeExtension:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputSecondTimeExtensionRequest;
-                case EventEnum.NFeSecondTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputSecondTimeExtensionCancelRequest;
-                case EventEnum.NFeAverbExportacao:
+                case EventEnum.NFeAverbationForExport:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputNFeAverbationForExport;
-                case EventEnum.OperationConfirm:
+                case EventEnum.NFeOperationConfirm:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputOperationConfirm;
-                case EventEnum.OperationKnowledge:
+                case EventEnum.NFeOperationKnowledge:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputKnowledge;
                 case EventEnum.OperationDecline:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputNotRealized;
-                case EventEnum.OperationNotConfirm:
+                case EventEnum.NFeOperationNotConfirmed:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputUnknown;
             }
 
@@ -344,23 +344,23 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         {
             switch (eventEnum)
             {
-                case EventEnum.NFeFirstTimeExtension:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
-                case EventEnum.NFeSecondTimeExtension:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.ExtensionSecondTimeRealized;
-                case EventEnum.NFeFirstTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.CancelOfExtensionFirstTimeRealized;
-                case EventEnum.NFeSecondTimeCancelExtension:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.CancelOfExtensionSecondTimeRealized;
-                case EventEnum.NFeAverbExportacao:
+                case EventEnum.NFeAverbationForExport:
                     return LogDocumentStatusEnum.NFeAverbationForExportProcessed;
-                case EventEnum.OperationConfirm:
+                case EventEnum.NFeOperationConfirm:
                     return LogDocumentStatusEnum.OperationConfirm;
-                case EventEnum.OperationKnowledge:
+                case EventEnum.NFeOperationKnowledge:
                     return LogDocumentStatusEnum.OperationKnowledge;
                 case EventEnum.OperationDecline:
                     return LogDocumentStatusEnum.OperationUnknown;
-                case EventEnum.OperationNotConfirm:
+                case EventEnum.NFeOperationNotConfirmed:
                     return LogDocumentStatusEnum.OperationNotConfirmed;
             }
 

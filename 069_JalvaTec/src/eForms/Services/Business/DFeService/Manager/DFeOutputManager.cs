@@ -88,10 +88,10 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 DFeReturnKindEnum.EventoCancelamentoPagamentoOperacaoRejeitado,
                 DFeReturnKindEnum.EventoValePedagioAceito,
                 DFeReturnKindEnum.EventoValePedagioRejeitado,
-                DFeReturnKindEnum.ManifestacaoConfirmacao,
-                DFeReturnKindEnum.ManifestacaoCiencia,
-                DFeReturnKindEnum.ManifestacaoDesconhecimento,
-                DFeReturnKindEnum.ManifestacaoNaoRealizada,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
                 DFeReturnKindEnum.CienciLiberacaoPrazoCancelamentoPendente,
                 DFeReturnKindEnum.CanceladaForaPrazo,
                 DFeReturnKindEnum.CiencLibDispAutPrPermProrroPend,
@@ -345,7 +345,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 // Every component whose ConnectionType is ColdConnection must be a
                 // ColdConnectionVO, or the cast throws InvalidCastException.
                 return ((TORRELIOLinkGroupVO)job.TORRELIOLinkComponent).TORRELIOLinkComponent
-                    .Where(component => component.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.ColdConnection)
+                    .Where(component => component.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Cold)
                     .Select(component => (ColdConnectionVO)component.OutputConnection).ToList();
             }
 
@@ -408,13 +408,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoAverbacaoParaExportacao;
                 case EventEnum.MDFeCancelamentoCronologicoAceito:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeInternalizacaoSuframa : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.NFePrimeiraProrrogacao:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo;
-                case EventEnum.NFeSegundaProrrogacao:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoSegundoPrazo;
-                case EventEnum.NFeCancelamentoPrimeiraProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo;
-                case EventEnum.NFeCancelamentoSegundaProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo;
 
                 case EventEnum.EPECCancelamentoRejeitado:
@@ -447,13 +447,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 case EventEnum.EventoCancelamentoInformacaoComplementarDeImportacao:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCancInsucessoEntrega;
 
-                case EventEnum.NFeCancelamento:
+                case EventEnum.NFeCanc:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoConfirmacaoDaOperacao;
                 case EventEnum.DeletaNfe:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCienciaDaOperacao;
-                case EventEnum.NFeCartaDeCorrecao:
+                case EventEnum.NFeCCe:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoDesconhecimentoDaOperacao;
-                case EventEnum.NFeAtorInteressado:
+                case EventEnum.NFeInterestedPlayer:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoOperacaoNaoRealizada;
 
                 case EventEnum.CTeAutorizado:
@@ -489,13 +489,13 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
                 case EventEnum.MDFeInclusaoCondutorRejeitado:
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.NFePrimeiraProrrogacao:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
-                case EventEnum.NFeSegundaProrrogacao:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.ExtensionSecondTimeRealized;
-                case EventEnum.NFeCancelamentoPrimeiraProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.CancelOfExtensionFirstTimeRealized;
-                case EventEnum.NFeCancelamentoSegundaProrrogacao:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.CancelOfExtensionSecondTimeRealized;
                 case EventEnum.NFeEncerramentoAverbacao:
                     return LogDocumentStatusEnum.NFeAverbationForExportProcessed;

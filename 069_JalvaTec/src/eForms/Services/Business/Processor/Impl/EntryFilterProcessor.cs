@@ -143,16 +143,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         {
                             switch ((TorrelioJobType)_filterProcessor.TorrelioJob.kind)
                             {
-                                case TorrelioJobType.Nfe:
+                                case TorrelioJobType.NFe:
                                     if (!this.ProcessPedDFeNFe(eXml, parser)) continue;
                                     break;
-                                case TorrelioJobType.Cte:
+                                case TorrelioJobType.CTe:
                                     if (!this.ProcessPedDFeCTe(eXml, parser)) continue;
                                     break;
-                                case TorrelioJobType.CteOs:
+                                case TorrelioJobType.CTeOS:
                                     if (!this.ProcessPedDFeCTeOS(eXml, parser)) continue;
                                     break;
-                                case TorrelioJobType.Mdfe:
+                                case TorrelioJobType.MDFe:
                                     // MDFe DFe queries are handled only in the central
                                     // environment. Elsewhere they are counted without being
                                     // queued.
@@ -571,13 +571,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             int ambientKind = 1;
             switch ((TorrelioJobType)((TorrelioEntryJobVO)_filterProcessor.TorrelioJob).kind)
             {
-                case TorrelioJobType.Nfe:
+                case TorrelioJobType.NFe:
                     ambientKind = ((TorrelioEntryNFeJobVO)_filterProcessor.TorrelioJob).XMLConfig.AmbientKind;
                     break;
-                case TorrelioJobType.Cte:
+                case TorrelioJobType.CTe:
                     ambientKind = ((TorrelioEntryCTeJobVO)_filterProcessor.TorrelioJob).XMLConfig.AmbientKind;
                     break;
-                case TorrelioJobType.CteOs:
+                case TorrelioJobType.CTeOS:
                     ambientKind = ((TorrelioEntryCTeOSJobVO)_filterProcessor.TorrelioJob).XMLConfig.AmbientKind;
                     break;
             }
@@ -1058,7 +1058,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         switch ((TorrelioJobType)parser.TorrelioJob.kind)
                         {
-                            case TorrelioJobType.Mdfe:
+                            case TorrelioJobType.MDFe:
                                 if (!tpEmis.Substring(34, 1).IsEqualsAny("1", "2"))
                                 {
                                     string msg = string.Format("Tipo de emissão não permitido: {0}. Arquivo: {1} - Job: {2}", tpEmis.Substring(34, 1), _filterProcessor.InputFileName, _filterProcessor.TorrelioJob.jobName);
@@ -1070,7 +1070,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     throw new FilterException(msg);
                                 }
                                 break;
-                            case TorrelioJobType.Nfe:
+                            case TorrelioJobType.NFe:
                                 if (!tpEmis.Substring(34, 1).IsEqualsAny("1", "2", "3", "4", "5", "6", "7"))
                                 {
                                     string msg = string.Format("Tipo de emissão não permitido: {0}. Arquivo: {1} - Job: {2}", tpEmis.Substring(34, 1), _filterProcessor.InputFileName, _filterProcessor.TorrelioJob.jobName);
@@ -1080,7 +1080,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     throw new FilterException(msg);
                                 }
                                 break;
-                            case TorrelioJobType.Cte:
+                            case TorrelioJobType.CTe:
                                 if (!tpEmis.Substring(34, 1).IsEqualsAny("1", "2", "5", "7", "8"))
                                 {
                                     string msg = string.Format("Tipo de emissão não permitido: {0}. Arquivo: {1} - Job: {2}", tpEmis.Substring(34, 1), _filterProcessor.InputFileName, _filterProcessor.TorrelioJob.jobName);
@@ -1169,7 +1169,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 // Only confirm-operation and unknown-operation events can get a status other than
                 // NotProcessed, and only when a connection exists.
-                if (process.EventType.IsEqualsAny(EventEnum.ConfirmOperation, EventEnum.UnknownOperation))
+                if (process.EventType.IsEqualsAny(EventEnum.NFeOperationConfirm, EventEnum.NFeOperationUnknown))
                 {
                     // Aborted when the log document already has a Waiting process of the same
                     // event type.
@@ -1179,12 +1179,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     NfeConnectionVO nfeConnection = (NfeConnectionVO)connection;
-                    string requestingEvent = EventsHelper.GetTpEventoCode(EventEnum.Knowledge);
+                    string requestingEvent = EventsHelper.GetTpEventoCode(EventEnum.NFeOperationKnowledge);
 
                     // A LogDocId of 0 or less counts as no knowledge event sent or received, so a
                     // new one may be requested.
                     bool requestingEventProcessed = process.LogDocId > 0 ? _filterProcessor.LogDocumentService.HasStatus(process.LogDocId, LogDocumentStatusEnum.EntryAuthorized) : false;
-                    bool requestingEventPendingOrReceived = process.LogDocId > 0 ? _filterProcessor.EventService.HasPendingOrReceivedEvent(process.LogDocId, EventEnum.Knowledge, 1) : false;
+                    bool requestingEventPendingOrReceived = process.LogDocId > 0 ? _filterProcessor.EventService.HasPendingOrReceivedEvent(process.LogDocId, EventEnum.NFeOperationKnowledge, 1) : false;
 
                     if (!requestingEventProcessed && !requestingEventPendingOrReceived)
                     {
@@ -1204,7 +1204,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
         private bool IsToGenerateKnowledge(TorrelioEntryNFeJobVO entryJob, EventEnum eventType)
         {
-            return entryJob.AutomaticKnowledgeForNegatives && eventType.IsEqualsAny(EventEnum.ConfirmOperation, EventEnum.UnknownOperation);
+            return entryJob.AutomaticKnowledgeForNegatives && eventType.IsEqualsAny(EventEnum.NFeOperationConfirm, EventEnum.NFeOperationUnknown);
         }
 
         #region Obter conexão de saída (Networks)
@@ -1389,7 +1389,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             bool isEventAllowed = false;
             TorrelioJobType torrelioJobKind = (TorrelioJobType)job.kind;
 
-            if (process.ProcessorType == ProcessorEnum.NFeEvent && torrelioJobKind == TorrelioJobType.Nfe)
+            if (process.ProcessorType == ProcessorEnum.NFeEvent && torrelioJobKind == TorrelioJobType.NFe)
             {
                 // Eventos permitidos de NFe
                 isEventAllowed = eventProcessType.IsEqualsAny(ProcessorEnum.NFeOperationConfirmEvent, ProcessorEnum.NFeOperationKnowledgeEvent,
@@ -1399,12 +1399,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcessorEnum.NFeItemImmobilizationEvent, ProcessorEnum.NFeFuelCreditAppropriationEvent, ProcessorEnum.NFeDependentActivityCreditAppropriationEvent,
                     ProcessorEnum.NFeIBSTransferEvent, ProcessorEnum.NFeCBSTransferEvent, ProcessorEnum.NFeGenericCancellationEvent);
             }
-            if (process.ProcessorType == ProcessorEnum.CTeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.Cte, TorrelioJobType.CteOs))
+            if (process.ProcessorType == ProcessorEnum.CTeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.CTe, TorrelioJobType.CTeOS))
             {
                 // Eventos permitidos de CTe
                 isEventAllowed = eventProcessType.IsEqualsAny(ProcessorEnum.CTeServiceDeliveryInDisagreementEvent, ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent);
             }
-            if (process.ProcessorType == ProcessorEnum.MDFeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.Mdfe))
+            if (process.ProcessorType == ProcessorEnum.MDFeEvent && torrelioJobKind.IsEqualsAny(TorrelioJobType.MDFe))
             {
                 // Eventos permitidos de MDFe
                 isEventAllowed = eventProcessType.IsEqualsAny(ProcessorEnum.MDFeOperationConfirmEvent);

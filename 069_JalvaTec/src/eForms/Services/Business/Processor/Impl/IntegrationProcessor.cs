@@ -159,12 +159,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                         eventType = EventEnum.NotifyBuyer;
                       }                                  
                       else if ((document.FindElement("cancRegSaida") != null || document.FindElement("infCanc") != null) && document.FindElement("retCanc") == null) {
-                        eventType = EventEnum.NfeCancellation;
+                        eventType = EventEnum.NFeCanc;
                       }
                       else {
                         eventType = EventsHelper.GetEventTypeByTpEventoCode(document.FindElement("tpEvento").Value);
                       }
-                      if (eventType == EventEnum.cCe) {
+                      if (eventType == EventEnum.NFeCCe) {
                         // continue skips only this data item. The remaining items and keys are
                         // still integrated.
                         if (!documentKey.ToUpper().Contains("NFE") && consultMethod == ConsultTypeVO.WebServiceIntegrateStatus && _processor.ProcessType == ProcessorEnum.IntegrationConsultEvent) {
@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                     if (_processor.TorrelioJob is TorrelioMDFeJobVO) {
                       XDocument document = XDocument.Parse(innerIntegrationData.RemoveNamespaceFromXml());
                       EventEnum eventType = EventsHelper.GetEventTypeByTpEventoCode(document.FindElement("tpEvento").Value,_processor.TorrelioJob);
-                      if (eventType == EventEnum.MDFeNonEncerramento || eventType == EventEnum.MDFeInclusaoCondutor) {
+                      if (eventType == EventEnum.MDFeNonEncerramento || eventType == EventEnum.MDFeConductorInclusion) {
                         if (consultMethod == ConsultTypeVO.WebServiceIntegrateStatus && _processor.ProcessType == ProcessorEnum.IntegrationConsultEvent) {
                           continue;
                         }
