@@ -13,5 +13,7 @@ namespace JalvaTec.eForms.VO.DFeService
         MDFe,
         // Every document kind at once, as the NF-e distribution consult stores it; its stored value is not known from the code.
         ALL,
+        // Manifestation results read from the DFe service (only NSUs above the one asked for); its stored value is not known from the code.
+        Manifestacao,
     }
 }

@@ -1862,7 +1862,7 @@ namespace JalvaTec.Services.Business.NFeSend
                     // the remaining entries without a lookup.
                     pixProcessor = pixProcessors.Dequeue();
                     // para caso o pix esteja 1 dentro do envio ele não prossegue pois essa lógica seria desnecessária
-                    if (pixVO != null && pixVO.ProcessStatus == PixStatusEnum.Created && pixProcessor != null)
+                    if (pixVO != null && pixVO.ProcessStatus == PixStatusEnum.EmProcessamento && pixProcessor != null)
                     {
                         _log.Debug("Buscando retorno do pix para a chave: " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
 
@@ -1924,7 +1924,7 @@ namespace JalvaTec.Services.Business.NFeSend
                             }
 
                         }
-                        else if (pixVO?.ProcessStatus == PixStatusEnum.Falha || pixVO?.ProcessStatus == PixStatusEnum.Waiting)
+                        else if (pixVO?.ProcessStatus == PixStatusEnum.Falha || pixVO?.ProcessStatus == PixStatusEnum.NaoEncontrado)
                         {
                             // Remove o pix do processo que foi rejeitado pois estava enviando sem os dados
                             if (!pixVO.retXml.Contains(Messages.BE049.GetDescription())
@@ -1941,7 +1941,7 @@ namespace JalvaTec.Services.Business.NFeSend
                             }                            
                         }
                         // Reenfileirar o processo, se não a aplicação vai liberar o registro sem nem processar o pix
-                        else if (pixVO?.ProcessStatus == PixStatusEnum.Created)
+                        else if (pixVO?.ProcessStatus == PixStatusEnum.EmProcessamento)
                         {                            
                             _log.Debug("Reenfilerando para processamento do pix : " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
 

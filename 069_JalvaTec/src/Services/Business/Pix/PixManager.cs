@@ -97,7 +97,7 @@ namespace JalvaTec.Services.Business.Pix
 
                         _log.DebugFormat("Retorno Pix: {0}, tentativa: {1} - Status: {2}", pix.DocumentKey, pix.ConsultCount, pix.ProcessStatus);
 
-                        if (pix.ProcessStatus == PixStatusEnum.ACTIVE)
+                        if (pix.ProcessStatus == PixStatusEnum.Processado)
                         {
                             pix.Remove = true;
                             MountReturn(pix);
@@ -106,7 +106,7 @@ namespace JalvaTec.Services.Business.Pix
                         //O Processo de emissão encerrou e nunca trocou o status
                         else if (pix.ConsultCount >= _pixConfig.NumberOfAttempts)
                         {
-                            pix.ProcessStatus = PixStatusEnum.EXPIRED;
+                            pix.ProcessStatus = PixStatusEnum.Falha;
                             pix.Remove = true;
                             MountReturn(pix);
                             _pixService.UpdatePixToProcess(pix);
@@ -116,7 +116,7 @@ namespace JalvaTec.Services.Business.Pix
                 catch (Exception ex)
                 {
                     //O Processo de emissão encerrou e nunca trocou o status
-                    if (pix.ProcessStatus != PixStatusEnum.ACTIVE && pix.ConsultCount >= _pixConfig.NumberOfAttempts)
+                    if (pix.ProcessStatus != PixStatusEnum.Processado && pix.ConsultCount >= _pixConfig.NumberOfAttempts)
                     {
                         pix.ProcessStatus = PixStatusEnum.Falha;
                         pix.Remove = true;
@@ -175,9 +175,9 @@ namespace JalvaTec.Services.Business.Pix
                 _log.Debug($"Retorno da API... Null: {response == null} IdPix: {response?.IdPedido} CopiaCola: {response?.QrCodeTexto} QrCode: {response?.QrCodeImagem}");                
 
                 pix.IdPix = response?.IdPedido;
-                // Any call that returns without throwing marks the charge ACTIVE, even when the
+                // Any call that returns without throwing marks the charge Processado, even when the
                 // response is null.
-                pix.ProcessStatus = PixStatusEnum.ACTIVE;
+                pix.ProcessStatus = PixStatusEnum.Processado;
                 pix.CopiaCola = response?.QrCodeTexto;
                 pix.QrCode = response?.QrCodeImagem;
                 pix.StatusDescription = response != null ? response.DescricaoStatus.ToString(): null;

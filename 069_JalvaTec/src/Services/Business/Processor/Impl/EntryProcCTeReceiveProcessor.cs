@@ -366,7 +366,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     // The origin is Folders when the file name contains "_email" or the job has no
                     // input connection; otherwise it is WebService.
-                    var originType = processor.InputFileName?.Contains("_email") == true || job.InputConnection is null ? eForms.VO.PowerBI.Enum.OriginEnum.Folders : eForms.VO.PowerBI.Enum.OriginEnum.WebService;
+                    var originType = processor.InputFileName?.Contains("_email") == true || job.InputConnection is null ? eForms.VO.PowerBI.Enum.OriginEnum.Email : eForms.VO.PowerBI.Enum.OriginEnum.Others;
 
                     var contextPowerBI = new CTeReceptionContext
                     {

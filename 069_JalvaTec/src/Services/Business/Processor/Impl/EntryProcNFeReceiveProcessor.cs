@@ -439,7 +439,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (processor.InputFileName?.Contains("_email") == true || job.InputConnection == null)
                             origin = OriginEnum.Email;
                         else
-                            origin = OriginEnum.Ftp;
+                            origin = OriginEnum.Others;
 
                         NFeReceptionContext context =
                             new NFeReceptionContext()

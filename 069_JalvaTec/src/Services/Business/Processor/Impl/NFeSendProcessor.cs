@@ -1262,13 +1262,13 @@ namespace JalvaTec.Services.Business.Processor.Impl
           _log.Debug($"Status retornado : pixVO : {pixVO == null}  Desc: {pixVO?.ProcessStatus.GetDescription()} Hash: {pixVO?.ProcessStatus.GetHashCode()}" + " para chave " + pixProcessor?.DocumentKey);
 
           //Se não retornou status, manter em processamento.
-          if (pixVO == null || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.Authorized || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.NotAuthorized)
+          if (pixVO == null || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.ProcessadoPeloExtrator || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.Falha)
           {
             // A null result, Authorized or NotAuthorized ends polling without touching ExtraDoc. A
             // status other than InProgress ends it through the loop condition.
             break;
           }
-          else if (!string.IsNullOrEmpty(pixVO.retXml) && pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.ReturnedFromComplianceAnalysis)
+          else if (!string.IsNullOrEmpty(pixVO.retXml) && pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.Processado)
           {
             // Adiciona informações de pix no extradoc somente se o Base autorizar
             var extraDocPix = XDocument.Parse(pixProcessor.ExtraDoc);

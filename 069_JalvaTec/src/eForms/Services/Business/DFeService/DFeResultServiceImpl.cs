@@ -97,7 +97,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService
         }
 
         /// <summary>
-        /// Reads the manifestations for instanceId and sets each one to EM_PROCESSAMENTO in the
+        /// Reads the manifestations for instanceId and sets each one to Processing in the
         /// same transaction, so the read and the status change commit together. The empty list
         /// created first is always replaced by the DAO's result.
         /// </summary>
@@ -114,7 +114,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService
                 // With no rows there is nothing to mark, so the update is skipped. The transaction
                 // still commits.
                 if (manifestations.Count > 0)
-                    dao.UpdateDFeManifestationStatus(manifestations.Select(x => x.Id).ToList(), DFeManifestationStatusEnum.EM_PROCESSAMENTO, instanceId);
+                    dao.UpdateDFeManifestationStatus(manifestations.Select(x => x.Id).ToList(), DFeManifestationStatusEnum.Processing, instanceId);
                 provider.CommitTransaction(transaction);
             }
             return manifestations;

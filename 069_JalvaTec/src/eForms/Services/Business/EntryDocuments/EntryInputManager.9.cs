@@ -737,7 +737,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             string fullPath = dirFinal;
 
             //Caso seja email
-            if ((int)currentFile.Origin == (int)EntryOriginEnum.Email && !nomeFinal.Contains("_email"))
+            if ((int)currentFile.Origin == (int)OriginKindEnum.Email && !nomeFinal.Contains("_email"))
             {
                 //Convertendo a data
                 string emailDate = String.Empty;

@@ -116,18 +116,18 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
                     foreach (var userId in usersIds)
                     {
-                        NotificationMessageKindEnum msgKind = NotificationMessageKindEnum.Nenhuma;
+                        NotificationMessageKindEnum msgKind = NotificationMessageKindEnum.None;
                         switch (days)
                         {
-                            case -1: msgKind = NotificationMessageKindEnum.Vencido; break;
-                            case 7: msgKind = NotificationMessageKindEnum.MenosOuIgualASeteDias; break;
-                            case 15: msgKind = NotificationMessageKindEnum.MenosOuIgualAQuinzeDias; break;
-                            case 30: msgKind = NotificationMessageKindEnum.MenosOuIgualATrintaDias; break;
+                            case -1: msgKind = NotificationMessageKindEnum.CertificateExpired; break;
+                            case 7: msgKind = NotificationMessageKindEnum.CertificateExpiresIn7Days; break;
+                            case 15: msgKind = NotificationMessageKindEnum.CertificateExpiresIn15Days; break;
+                            case 30: msgKind = NotificationMessageKindEnum.CertificateExpiresIn30Days; break;
                         }
 
-                        if (msgKind != NotificationMessageKindEnum.Nenhuma)
+                        if (msgKind != NotificationMessageKindEnum.None)
                         {
-                            var notifications = this._notificationService.GetAll(NotificationReceiverKindEnum.Usuario, userId, NotificationModuleEnum.Certificados);
+                            var notifications = this._notificationService.GetAll(NotificationReceiverKindEnum.User, userId, NotificationModuleEnum.eMonitor);
 
                             // Notices are deduplicated per user by message kind and certificate
                             // name. An expired certificate yields -1 on every later run, so this
@@ -158,12 +158,12 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
             switch (messageKind)
             {
-                case NotificationMessageKindEnum.MenosOuIgualASeteDias:
-                case NotificationMessageKindEnum.MenosOuIgualAQuinzeDias:
-                case NotificationMessageKindEnum.MenosOuIgualATrintaDias:
+                case NotificationMessageKindEnum.CertificateExpiresIn7Days:
+                case NotificationMessageKindEnum.CertificateExpiresIn15Days:
+                case NotificationMessageKindEnum.CertificateExpiresIn30Days:
                     body = string.Format("Atenção, o seguinte certificado irá expirar em {0} dias: {1}. Providencie a atualização do mesmo.", days, certName);
                     break;
-                case NotificationMessageKindEnum.Vencido:
+                case NotificationMessageKindEnum.CertificateExpired:
                     body = $"Atenção, o seguinte certificado está expirado: {certName}. Providencie a atualização do mesmo.";
                     break;
             }
@@ -172,9 +172,9 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
             // above no longer finds it.
             var userNotificationVO = new UserNotificationVO()
             {
-                Module = NotificationModuleEnum.Certificados,
+                Module = NotificationModuleEnum.eMonitor,
                 ReceiverId = userId,
-                ReceiverKind = NotificationReceiverKindEnum.Usuario,
+                ReceiverKind = NotificationReceiverKindEnum.User,
                 Message = new XmlNotificationMessageVO()
                 {
                     Title = title,
@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
                 },
                 CreateDate = DateTime.Now,
                 ExpirationDate = DateTime.Now.AddDays(60),
-                Status = NotificationStatusEnum.Nao_Lido
+                Status = NotificationStatusEnum.Created
             };
 
             return userNotificationVO;

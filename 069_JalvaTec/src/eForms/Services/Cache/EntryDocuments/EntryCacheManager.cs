@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
                 .GroupBy(x => NormalizeCnpj(x.Cnpj))
                 .ToDictionary(
                     g => g.Key,
-                    g => g.OrderByDescending(c => c.DocumentKind == DFeDocumentKindEnum.ConsultaNFe)
+                    g => g.OrderByDescending(c => c.DocumentKind == DFeDocumentKindEnum.NFe)
                           .First().DFeInstanceId);
 
             // A fully built dictionary replaces the old one under the lock, so readers never see a

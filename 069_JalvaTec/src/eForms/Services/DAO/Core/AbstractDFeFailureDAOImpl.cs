@@ -72,7 +72,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJBASE", cnpjAlfa.CnpjBase.HasValue ? (object)cnpjAlfa.CnpjBase.Value : System.DBNull.Value);
             parameters.Add("CNPJORDEM", cnpjAlfa.CnpjOrdem.HasValue ? (object)cnpjAlfa.CnpjOrdem.Value : System.DBNull.Value);
             parameters.Add("CNPJDV", cnpjAlfa.CnpjDv.HasValue ? (object)System.Convert.ToInt32(cnpjAlfa.CnpjDv.Value) : System.DBNull.Value);
-            parameters.Add("STATUS", DFeFailureStatusEnum.Failure.GetHashCode());
+            parameters.Add("STATUS", DFeFailureStatusEnum.NotProcessed.GetHashCode());
             // Any failure last consulted at or before now qualifies.
             parameters.Add(dbProvider.CreateParameter("LASTCONSULTATION", now, ParameterDirection.Input, System.Data.DbType.DateTime));
             parameters.Add("KIND", dfeConfig.DocumentKind.GetHashCode());

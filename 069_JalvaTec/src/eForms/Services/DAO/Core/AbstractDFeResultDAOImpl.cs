@@ -195,7 +195,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         }
 
         /// <summary>
-        /// Every manifestation of the instance is put back to PendingCreation, whatever its current
+        /// Every manifestation of the instance is put back to Pending, whatever its current
         /// status.
         /// </summary>
         public void ResetPendingDFeManifestations(long instanceId)
@@ -204,7 +204,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             string sql = "UPDATE TBDFEMANIFESTATION SET STATUS = " + parameterPrefix + "STATUS WHERE INSTANCEID = " + parameterPrefix + "INSTANCEID";
 
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
-            parameters.Add("STATUS", DFeManifestationStatusEnum.PendingCreation.GetHashCode());
+            parameters.Add("STATUS", DFeManifestationStatusEnum.Pending.GetHashCode());
             parameters.Add("INSTANCEID", instanceId);
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);

@@ -507,9 +507,9 @@ namespace JalvaTec.eForms.Services.DAO.Core
                         CNPJ = findCnpj.CnpjStr,
                         Serie = docNumberFailureConfig.Serie,
                         DocumentNumber = i,
-                        Status = DocNumberFailureStatusEnum.NotReceived,
+                        Status = DocNumberFailureStatusEnum.DocumentNotOnDatabase,
                         VerifyDate = DateTime.Now,
-                        RejectionReason = uUtil.GetEnumDescription(DocNumberFailureStatusEnum.NotReceived)
+                        RejectionReason = uUtil.GetEnumDescription(DocNumberFailureStatusEnum.DocumentNotOnDatabase)
                     };
                     resultList.Add(failure);
                 }
@@ -525,7 +525,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             failure.CNPJ = docNumberFailureConfig.CNPJ;
             failure.Serie = docNumberFailureConfig.Serie;
             failure.DocumentNumber = Convert.ToInt32(dataRow["DOCNUM"]);
-            failure.Status = DocNumberFailureStatusEnum.Failed;
+            failure.Status = DocNumberFailureStatusEnum.Rejected;
             failure.VerifyDate = DateTime.Now;
 
             if (!dataRow.IsNull("ACCESSKEY"))

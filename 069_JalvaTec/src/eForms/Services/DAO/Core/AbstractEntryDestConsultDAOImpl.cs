@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
 
             // DEST maps to DestConsultVO, and every other kind maps to DFeConsultVO.
-            Type type = kind == WSConsultKindEnum.DEST ? typeof(DestConsultVO) : typeof(DFeConsultVO);
+            Type type = kind == WSConsultKindEnum.WSDestConsult ? typeof(DestConsultVO) : typeof(DFeConsultVO);
 
             // The list is a typed List of the chosen VO, returned as IList. It is empty, never
             // null, when no rows match.
@@ -301,7 +301,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             if (ds.Tables[0].Rows.Count < 1)
                 return null;
 
-            Type type = kind == WSConsultKindEnum.DEST ? typeof(DestConsultVO) : typeof(DFeConsultVO);
+            Type type = kind == WSConsultKindEnum.WSDestConsult ? typeof(DestConsultVO) : typeof(DFeConsultVO);
 
             var entryManualDest = (AbstractEntryConsultVO)Activator.CreateInstance(type);
 
@@ -362,7 +362,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                     dfeConsult.ConnectionId = Convert.ToInt64(row["CONNECTIONID"]);
                     dfeConsult.Nsu = Convert.ToInt64(row["NSU"]);
                     dfeConsult.LastConsultation = Convert.ToDateTime(row["LASTCONSULTATION"]);
-                    dfeConsult.WSKind = WSConsultKindEnum.DFE;
+                    dfeConsult.WSKind = WSConsultKindEnum.WSDFeConsult;
                     dfeConsult.CnpjDest = Convert.ToString(row["CNPJDESTSTR"]);
 
                     list.Add(dfeConsult);

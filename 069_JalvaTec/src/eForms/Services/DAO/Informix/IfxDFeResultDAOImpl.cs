@@ -68,12 +68,12 @@ namespace JalvaTec.eForms.Services.DAO.Informix
         public override List<DFeResultVO> FindResults(string CNPJ, long NSU, DFeConsultTypeEnum consultType, bool utilizeManualDFe, params DFeReturnKindEnum[] returnKinds)
         {
             string nsuComparator;
-            // ByNSU and ByCNF fetch only that exact NSU. Every other consult type fetches it and
+            // NSU and chNFe fetch only that exact NSU. Every other consult type fetches it and
             // all the NSUs that follow.
             switch (consultType)
             {
-                case DFeConsultTypeEnum.ByNSU:
-                case DFeConsultTypeEnum.ByCNF:
+                case DFeConsultTypeEnum.NSU:
+                case DFeConsultTypeEnum.chNFe:
                     nsuComparator = "=";
                     break;
                 default:

@@ -42,9 +42,9 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
         /// </summary>
         public override List<DFeResultVO> FindResults(string CNPJ, long NSU, DFeConsultTypeEnum consultType, bool utilizeManualDFe, params DFeReturnKindEnum[] returnKinds)
         {
-            // Initial and Last consults page forward from NSU. Every other consult type asks for
+            // None and ultNSU consults page forward from NSU. Every other consult type asks for
             // that single NSU.
-            string comparator = consultType == DFeConsultTypeEnum.Initial || consultType == DFeConsultTypeEnum.Last ? ">=" : "=";
+            string comparator = consultType == DFeConsultTypeEnum.None || consultType == DFeConsultTypeEnum.ultNSU ? ">=" : "=";
             int docNumber = !utilizeManualDFe ? 300 : 50;
 
             CNPJCPFAlfanumerico cnpjAlpha = HelperXml.GetParamsCNPJAlfa(CNPJ);
@@ -127,7 +127,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             string strSql = "SELECT * FROM TBDFEMANIFESTATION WHERE KIND IN (" + string.Join(",", kinds) + ") AND STATUS = " + prefix + "STATUS "
                           + "AND INSTANCEID = " + prefix + "INSTANCEID AND ROWNUM <= 100 ORDER BY ID FOR UPDATE";
             DataBaseParameters dataBaseParameters = new DataBaseParameters(dbProvider);
-            dataBaseParameters.Add("STATUS", DFeManifestationStatusEnum.AWAITING_SENDING.GetHashCode());
+            dataBaseParameters.Add("STATUS", DFeManifestationStatusEnum.Pending.GetHashCode());
             dataBaseParameters.Add("INSTANCEID", instanceId);
             DataSet ds = DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, System.Data.CommandType.Text, strSql, dataBaseParameters);
 

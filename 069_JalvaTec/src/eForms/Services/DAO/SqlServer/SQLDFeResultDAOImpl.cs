@@ -53,8 +53,8 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
         {
             // Distribution and download read forward from the given NSU. Any other consult type
             // asks for exactly that NSU.
-            string sOperator = (consultType == DFeConsultTypeEnum.DFeDistribuicao
-                                || consultType == DFeConsultTypeEnum.DFeDownload) ? ">=" : "=";
+            string sOperator = (consultType == DFeConsultTypeEnum.ultNSU
+                                || consultType == DFeConsultTypeEnum.None) ? ">=" : "=";
 
             int iMaxDocQtd = !utilizeManualDFe ? 300 : 50;
 
@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
                 parameters.Add("INSTANCEID", instanceId);
             }
 
-            parameters.Add("STATUS", (int)DFeManifestationStatusEnum.AwaitingManifestation);
+            parameters.Add("STATUS", (int)DFeManifestationStatusEnum.Pending);
 
             DataSet dsResult = DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, CommandType.Text, query, parameters);
             if (dsResult.Tables.Count > 0 && dsResult.Tables[0].Rows.Count > 0)

@@ -420,7 +420,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
             else if (xml.Contains("<chNFe>"))
                 return DFeConsultTypeEnum.chNFe;
             else
-                return DFeConsultTypeEnum.NONE;
+                return DFeConsultTypeEnum.None;
         }
 
     }

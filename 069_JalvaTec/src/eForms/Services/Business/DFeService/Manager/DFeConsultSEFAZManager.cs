@@ -304,7 +304,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                         break;
                                     }
                                     //Ambiente central: Buscar o último NSU do CNPJ, para evitar o processamento de NSUS desnecessário (processo lento).
-                                    else if (isCentralAmbient && dfeConfig.ConsultKind == DFeConsultKindEnum.BY_NSU && dfeConfig.NSU == 0 && Convert.ToInt64(retDeserialized.maxNSU) > 0)
+                                    else if (isCentralAmbient && dfeConfig.ConsultKind == DFeConsultKindEnum.LastNSU && dfeConfig.NSU == 0 && Convert.ToInt64(retDeserialized.maxNSU) > 0)
                                     {
                                         dfeConfig.NSU = Convert.ToInt64(retDeserialized.maxNSU);
                                     }
@@ -885,21 +885,21 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
         private void GetStartNSU(DFeConsultManagerParameters parameters, DFeConfigVO dfeConfig)
         {
-            // FROM_THE_INITIAL_DFE reads from the start, BY_NSU skips straight to the current
-            // maxNSU and BY_DATE estimates. Any other kind leaves the NSU unchanged.
+            // FirstNSU reads from the start, LastNSU skips straight to the current
+            // maxNSU and ConsultByAuthDate estimates. Any other kind leaves the NSU unchanged.
             switch (dfeConfig.ConsultKind)
             {
-                case DFeConsultKindEnum.FROM_THE_INITIAL_DFE:
+                case DFeConsultKindEnum.FirstNSU:
                     {
                         dfeConfig.NSU = 0;
                         break;
                     }
-                case DFeConsultKindEnum.BY_NSU:
+                case DFeConsultKindEnum.LastNSU:
                     {
                         dfeConfig.NSU = this.GetMaxNSU(parameters, dfeConfig);
                         break;
                     }
-                case DFeConsultKindEnum.BY_DATE:
+                case DFeConsultKindEnum.ConsultByAuthDate:
                     {
                         dfeConfig.NSU = GetNSUFromDate(parameters, dfeConfig);
                         break;

@@ -154,12 +154,12 @@ public abstract class DFeNSURecapManager
                     JalvaTec.eForms.Services.Cache.DFeService.DFeConsultCacheManager.AddConsultCache(hashCnpjDocKind);
                     _log.DebugFormat("Retorno da SEFAZ. cStat: {0}, xMotivo: {1}\nCNPJDest: {2}, NSU: {3}", retDistVO.cStat, retDistVO.xMotivo, dfeConfig.Cnpj, document.Nsu);
                     // Only a cStat of "138" processes the returned content and marks the document
-                    // Resolved. Any other status still saves the document with its new count and
+                    // Processed. Any other status still saves the document with its new count and
                     // leaves it pending.
                     if (retDistVO.cStat.Equals("138"))
                     {
                         manager.ProcessReturn(retDistVO, dfeConfig, daoMethodInvocationList, new List<long>(), _log, true);
-                        document.Status = DFeFailureStatusEnum.Resolved;
+                        document.Status = DFeFailureStatusEnum.Processed;
                     }
                     daoMethodInvocationList.Add(new DAOMethodInvocationItem(DAOMethod.UpdateDFeFailure, new object[] { document }));
                     _processService.InvokeDAOMethods(daoMethodInvocationList);

@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     {
                         // Consult items are loaded once per pass for all jobs. Items created by
                         // GetConsultItem are inserted and appended to this same list.
-                        var consultList = _consultService.GetEntryConsultItems(jobs.Select(x => x.id).ToList(), WSConsultKindEnum.ConsultaDFe)
+                        var consultList = _consultService.GetEntryConsultItems(jobs.Select(x => x.id).ToList(), WSConsultKindEnum.WSDFeConsult)
                                                                                         as List<DFeConsultVO>;
                         // Jobs and their CNPJs run in parallel. Each CNPJ has its own try/catch,
                         // so one failing CNPJ does not stop the others.
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                     _log.DebugFormat("Consultando CNPJ '{0}' do Job '{1}'.", cnpj, job.jobName);
                                     var consultItem = GetConsultItem(consultList, job.id, cnpj, job.TORRELIOLinkComponent.OutputConnection.id);
                                     var result = DFeHelper.GetDFeResultDocuments(cnpj, documentKind, consultItem.Nsu,
-                                        DFeConsultTypeEnum.NewDistribuition, dfeReturnItens.ToArray());
+                                        DFeConsultTypeEnum.ultNSU, dfeReturnItens.ToArray());
 
                                     // Nothing is processed unless the highest returned NSU is
                                     // above the stored one.

@@ -175,13 +175,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDestConsult.DFeConsultManager
                 {
                     switch (parameters.DFeConsultKind)
                     {
-                        case DFeConsultKindEnum.LastNsu:
+                        case DFeConsultKindEnum.FirstNSU:
                             item.Nsu = 0;
                             break;
-                        case DFeConsultKindEnum.MaxNsu:
+                        case DFeConsultKindEnum.LastNSU:
                             item.Nsu = GetMaxNSU(parameters);
                             break;
-                        case DFeConsultKindEnum.Date:
+                        case DFeConsultKindEnum.ConsultByAuthDate:
                             item.Nsu = GetNSUFromDate(parameters);
                             break;
                     }

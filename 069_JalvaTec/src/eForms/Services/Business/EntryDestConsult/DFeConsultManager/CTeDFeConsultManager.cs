@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDestConsult.DFeConsultManager
 
                 // Stored items for all loaded jobs are fetched in one call and matched per CNPJ
                 // below.
-                List<DFeConsultVO> dbConsultItems = _consultService.GetEntryConsultItems(jobIds, VO.Util.WSConsultKindEnum.ConsIntrNFe) as List<DFeConsultVO>;
+                List<DFeConsultVO> dbConsultItems = _consultService.GetEntryConsultItems(jobIds, VO.Util.WSConsultKindEnum.WSDFeConsult) as List<DFeConsultVO>;
 
                 foreach (var job in _allEntryCTeJobs)
                 {

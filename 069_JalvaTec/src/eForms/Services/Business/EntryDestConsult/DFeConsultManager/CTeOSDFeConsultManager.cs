@@ -133,7 +133,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDestConsult.DFeConsultManager
                 List<int> allJobs = _allEntryCTeOSJobs.Select(job => job.id).ToList();
                 // One query covers all job ids. The as-cast yields null for any other IList type,
                 // and each lookup below then throws into the catch.
-                List<DFeConsultVO> databaseItems = _consultService.GetEntryConsultItems(allJobs, WSConsultKindEnum.DFE) as List<DFeConsultVO>;
+                List<DFeConsultVO> databaseItems = _consultService.GetEntryConsultItems(allJobs, WSConsultKindEnum.WSDFeConsult) as List<DFeConsultVO>;
                 foreach (TorrelioEntryCTeOSJobVO torrelioEntryCTeOSJob in _allEntryCTeOSJobs)
                 {
                     // Only 14-character entries are consulted. Others are skipped without a log.

@@ -118,7 +118,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDestConsult.DFeConsultManager
             {
                 List<Int32> jobIds = _allEntryMDFeJobs.Select(job => job.id).ToList();
 
-                List<DFeConsultVO> dbConsultItems = _consultService.GetEntryConsultItems(jobIds, VO.Util.WSConsultKindEnum.ConsIntrNFe) as List<DFeConsultVO>;
+                List<DFeConsultVO> dbConsultItems = _consultService.GetEntryConsultItems(jobIds, VO.Util.WSConsultKindEnum.WSDFeConsult) as List<DFeConsultVO>;
 
                 foreach (var job in _allEntryMDFeJobs)
                 {

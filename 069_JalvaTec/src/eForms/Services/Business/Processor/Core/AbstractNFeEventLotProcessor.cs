@@ -458,7 +458,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                 IProcessor pixProcessor = null;
                 while (actions.Any()) {
                     pixProcessor = actions.Dequeue();
-                    if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Pending && pixProcessor != null) {
+                    if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.EmProcessamento && pixProcessor != null) {
                         _log.Debug("Buscando retorno do pix para a chave: " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
                         pix = pixService.GetPix(pixProcessor.ProcessorData.DocKeyWithoutPrefix);
 
@@ -484,7 +484,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
 
                                 _log.Debug("Informações do pix adicionadas com sucesso ao extradoc para impressão de contingência. " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
                             }
-                        } else if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Falha || pix?.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Rejected) {
+                        } else if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Falha || pix?.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.NaoEncontrado) {
                             // Replies that already carry the "Falha ao obter dados do pix" text
                             // are not reported again. Other failures log message 46, put 46 and
                             // its text into the "cstatCode" and "reason" placeholders of retXml,
@@ -496,7 +496,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                                 ERPManager.Integrate(_processor.TorrelioJob, (_processor.TorrelioJob as TorrelioNfeJobVO).FileIntegration, pix.retXml, ERPCall.ReturnPix, (_processor.TorrelioJob as TorrelioNfeJobVO).Integration.Id, _log);
                                 this.CheckPixRejection(_processor.TorrelioJob as TorrelioNfeJobVO, currentProcessorsList, pixProcessor);
                             }
-                        } else if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.Pending) {
+                        } else if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.EmProcessamento) {
                             _log.Debug("Reenfilerando para processamento do pix : " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
 
                             // A pending Pix is requeued. The 2 s sleep happens only when it is the

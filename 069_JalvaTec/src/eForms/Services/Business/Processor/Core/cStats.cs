@@ -17,6 +17,9 @@ namespace JalvaTec.eForms.Services.Util
         ForbiddenExpiredCert = 281,
         ForbiddenEmitIrregularity = 301,
         ForbiddenDestIrregularity = 302,
-        ForbiddenDestUfDisabled = 303
+        ForbiddenDestUfDisabled = 303,
+        // The two answers after which the MDF-e event lot processors consult the event again (631 is the duplicated event).
+        DocumentAlreadyReceived = 609,
+        EventDuplicity = 631
     }
 }

@@ -280,7 +280,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 						else if (GeneralSettings.Instance.DFeConfig.UseDFeServiceToConsultDFe && !IsManualConsult)
 						{
 							_log.DebugFormat("NSU {0} encontrada na tabela TBDESTCONSULTATION para CNPJ {1}", DFeConsultItem.Nsu, DFeConsultItem.CnpjDest);
-							retDistDFeVO = GetDFeDocumentsFromDFeService(DFeConsultTypeEnum.nfe);
+							retDistDFeVO = GetDFeDocumentsFromDFeService(DFeConsultTypeEnum.ultNSU);
 							_log.DebugFormat("Total de NSU retornadas {0} pela tabela TBDFERESULT para CNPJ {1} com o último NSU {2},", retDistDFeVO.loteDistDFeInt.docZip.Count, DFeConsultItem.CnpjDest, retDistDFeVO.ultNSU);
 						}
 						else

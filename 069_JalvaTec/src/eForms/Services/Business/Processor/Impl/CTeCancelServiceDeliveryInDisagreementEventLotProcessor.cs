@@ -289,7 +289,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     EntryDate = DateTime.Now,
                     DocumentType = eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento,
                     EventType = "610111",
-                    Origin = eForms.VO.PowerBI.Enum.OriginEnum.Eform
+                    Origin = eForms.VO.PowerBI.Enum.OriginEnum.Others
                 };
 
                 PowerBIManager.InsertCTeReception(context);

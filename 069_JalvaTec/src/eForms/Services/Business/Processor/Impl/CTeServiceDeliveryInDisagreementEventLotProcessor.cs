@@ -279,7 +279,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     EntryDate = DateTime.Now,
                     DocumentType = DocumentTypeEnum.Documento,
                     EventType = "610110",
-                    Origin = OriginEnum.Event
+                    Origin = OriginEnum.Others
                 };
 
                 PowerBIManager.InsertCTeReception(context);

@@ -150,7 +150,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 Cnpj = key.Length >= 20 ? key.Substring(6, 14) : string.Empty,
                 LogDocId = process.LogDocId,
                 DocumentKey = key,
-                ProcessStatus = PixStatusEnum.Pending,
+                ProcessStatus = PixStatusEnum.EmProcessamento,
                 StartDate = DateTime.Now,
                 EndDate = DateTime.Now,
                 DadosPix = CheckPixData(XDocument.Parse(process.ExtraDoc), GetDocumentForPixData(process)),

@@ -117,11 +117,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 else if (sendXml.IndexOf("consNSU") > 0)
                     consultType = (short)DFeConsultTypeEnum.NSU;
                 else if (sendXml.IndexOf("distNSU") > 0)
-                    consultType = (short)DFeConsultTypeEnum.distNSU;
+                    consultType = (short)DFeConsultTypeEnum.ultNSU;
 
                 // distNSU consults are always recorded as manual. Other kinds are recorded as
                 // manual only when a DFe configuration exists for the job CNPJ.
-                var hasManualConsult = consultType == (short)DFeConsultTypeEnum.distNSU || ProcessorData.ProcessService.FindConfigDFeByCnpj(EntryCTeJob.GetCnpjFromJobName, DFeDocumentKindEnum.CTe);
+                var hasManualConsult = consultType == (short)DFeConsultTypeEnum.ultNSU || ProcessorData.ProcessService.FindConfigDFeByCnpj(EntryCTeJob.GetCnpjFromJobName, DFeDocumentKindEnum.CTe);
 
                 var xDoc = System.Xml.Linq.XDocument.Parse(sendXml);
                 long nsu;
@@ -162,7 +162,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (sendXml.IndexOf("consNSU") > 0)
                         consultTypeShort = (short)DFeConsultTypeEnum.NSU;
                     else if (sendXml.IndexOf("distNSU") > 0)
-                        consultTypeShort = (short)DFeConsultTypeEnum.distNSU;
+                        consultTypeShort = (short)DFeConsultTypeEnum.ultNSU;
 
                     var consultItemVO = new ConsultItemVO();
                     var processData = ProcessorData.ProcessService.GetDocumentLegacyFromProcessData(DFeConsultItem.ProcessDataId);
@@ -778,7 +778,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcCTe = xmlItem,
                     EntryDate = dataHora,
                     DocumentType = DocumentTypeEnum.Documento,
-                    Origin = OriginEnum.Integration
+                    Origin = OriginEnum.DFe
                 };
 
                 // The reception is inserted before its procCTe is updated for the same key.

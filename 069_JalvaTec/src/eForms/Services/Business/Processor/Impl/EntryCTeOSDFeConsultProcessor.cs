@@ -267,7 +267,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 return objectReturned;
             }
 
-            var manual = consultType == DFeConsultTypeEnum.ManualConsultOfSefaz;
+            var manual = consultType == DFeConsultTypeEnum.NSU;
 
             // Manual SEFAZ consults skip AddConsultCache; only the other consult types record the
             // key.

@@ -611,7 +611,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                     ProcCTe = xmlItem,
                                     EntryDate = entryDate,
                                     DocumentType = DocumentTypeEnum.Documento,
-                                    Origin = VO.PowerBI.Enum.OriginEnum.Query
+                                    Origin = VO.PowerBI.Enum.OriginEnum.DFe
                                 };
                 // The reception is inserted first and then updated with the same XML.
                 PowerBI.PowerBIManager.InsertCTeReception(context);

@@ -678,7 +678,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     return true;
                 }
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -761,7 +761,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -847,7 +847,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     return true;
                 }
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -927,7 +927,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 return true;
             }
             // Verifica se não existe consulta para o nsu
-            var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+            var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
             bool create = false;
             if (item == null)

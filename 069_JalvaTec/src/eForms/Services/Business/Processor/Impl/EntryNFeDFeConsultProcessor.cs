@@ -313,7 +313,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             
                 // Only non-NSU consults register a cache key. NSU consults can be repeated without
                 // one.
-                var consultAll = consultType == DFeConsultTypeEnum.ConsultByNSU;
+                var consultAll = consultType == DFeConsultTypeEnum.NSU;
 
                 if (!consultAll)
                 {
@@ -1175,7 +1175,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         ProcNFe      = xmlItem,
                         EntryDate    = logDoc.DocumentDate,
                         DocumentType = DocumentTypeEnum.Nf,
-                        Origin       = OriginEnum.DfeConsultation
+                        Origin       = OriginEnum.DFe
                     };
                     if (EntryJob.XMLConfig.TORRELIOSpaceDataAnalysis)
                     {

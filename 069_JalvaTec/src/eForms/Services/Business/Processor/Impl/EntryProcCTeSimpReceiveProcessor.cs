@@ -385,7 +385,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         if ((processor.InputFileName?.Contains("_email") ?? false) || entryCTeJobVO.InputConnection == null)
                             origin = OriginEnum.Email;
                         else
-                            origin = OriginEnum.Connection;
+                            origin = OriginEnum.Others;
 
                         CTeReceptionContext cteReceptionContext = new CTeReceptionContext
                         {

@@ -168,12 +168,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // ConsultDuplicateEvent may rewrite eventId, cStat and the reply through ref. That
                 // is why the authorization test below runs on its result instead of being an else
                 // branch.
-                if (cStat == (int)ProtocoloRetDistDFe.DocumentJaRecebido || cStat == (int)ProtocoloRetDistDFe.DuplicidadeDeEvento)
+                if (cStat == (int)cStats.DocumentAlreadyReceived || cStat == (int)cStats.EventDuplicity)
                 {
                     ConsultDuplicateEvent(evtProcessor, ref eventId, ref cStat, ref xmlRetEvento, sameTransactionMethods);
                 }
 
-                if (cStat == (int)ProtocoloRetDistDFe.EventoAutorizado)
+                if (cStat == (int)cStats.EventReceived)
                 {
                     _log.DebugFormat("Evento de Pagamento da Operação de Transporte MDFe: {0} - lote: {1} - RECEBIDO", eventId, _processor.LotID);
 

@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             EntryDate = DateTime.Now,
                             EventType = eventType,
                             DocumentType = DocumentTypeEnum.Documento,
-                            Origin = OriginEnum.Connector,
+                            Origin = OriginEnum.Others,
                         };
                         PowerBIManager.InsertNFeReception(context);
                     }

@@ -183,7 +183,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
               EntryDate = DateTime.Now,
               EventType = eventType,
               DocumentType = DocumentTypeEnum.Documento,
-              Origin = OriginEnum.OCKey
+              Origin = OriginEnum.Others
             };
 
             PowerBIManager.InsertNFeReception(nfeReceptionContext);

@@ -140,7 +140,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             EntryDate = DateTime.Now,
                             EventType = typeEvent,
                             DocumentType = DocumentTypeEnum.Documento,
-                            Origin = OriginEnum.EventLote_Automatico
+                            Origin = OriginEnum.Others
                         };
                         PowerBIManager.InsertNFeReception(context);
                     }
