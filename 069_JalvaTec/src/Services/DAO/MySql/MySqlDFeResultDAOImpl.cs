@@ -51,11 +51,11 @@ namespace JalvaTec.Services.DAO.MySql
         }
 
         /// <summary>
-        /// Up to 100 pending cancel, CCe, keep and waiting manifestations of the instance, oldest first.
+        /// Up to 100 pending knowledge, confirm, unknown and not-confirmed manifestations of the instance, oldest first.
         /// </summary>
         public override List<DFeManifestationResultVO> FindNFeManifestationResults(long instanceId)
         {
-            int[] kinds = { DFeReturnKindEnum.Cancel.GetHashCode(), DFeReturnKindEnum.CCe.GetHashCode(), DFeReturnKindEnum.Keep.GetHashCode(), DFeReturnKindEnum.Waiting.GetHashCode() };
+            int[] kinds = { DFeReturnKindEnum.NFeOperationKnowledgeEvent.GetHashCode(), DFeReturnKindEnum.NFeOperationConfirmEvent.GetHashCode(), DFeReturnKindEnum.NFeOperationUnknownEvent.GetHashCode(), DFeReturnKindEnum.NFeOperationNotConfirmedEvent.GetHashCode() };
             string prefix = dbProvider.DBParameterPrefix();
             string sql = "SELECT * FROM TBDFEMANIFESTATION WHERE KIND IN (" + string.Join(",", kinds) + ") AND STATUS = " + prefix + "STATUS AND INSTANCEID = " + prefix + "INSTANCEID ORDER BY DATE LIMIT 100";
             var parameters = new DataBaseParameters(dbProvider);

@@ -142,12 +142,12 @@ namespace JalvaTec.eForms.Services.DAO.Informix
         }
 
         /// <summary>
-        /// Returns up to 100 pending cancel, CCe, keep and waiting manifestations for the instance,
+        /// Returns up to 100 pending knowledge, confirm, unknown and not-confirmed manifestations for the instance,
         /// oldest DATE first.
         /// </summary>
         public override List<DFeManifestationResultVO> FindNFeManifestationResults(long instanceId)
         {
-            int[] manifestationsKinds = new int[] { DFeReturnKindEnum.Cancel.GetHashCode(), DFeReturnKindEnum.CCe.GetHashCode(), DFeReturnKindEnum.Keep.GetHashCode(), DFeReturnKindEnum.Waiting.GetHashCode() };
+            int[] manifestationsKinds = new int[] { DFeReturnKindEnum.NFeOperationKnowledgeEvent.GetHashCode(), DFeReturnKindEnum.NFeOperationConfirmEvent.GetHashCode(), DFeReturnKindEnum.NFeOperationUnknownEvent.GetHashCode(), DFeReturnKindEnum.NFeOperationNotConfirmedEvent.GetHashCode() };
             string paramPrefix = dbProvider.DBParameterPrefix();
             string sql = @"SELECT FIRST 100 * FROM TBDFEMANIFESTATION WHERE KIND IN (" + string.Join(",", manifestationsKinds) + ") AND STATUS = " + paramPrefix + "STATUS AND INSTANCEID = " + paramPrefix + "INSTANCEID ORDER BY DATE";
             var Parameters = new DataBaseParameters(dbProvider);

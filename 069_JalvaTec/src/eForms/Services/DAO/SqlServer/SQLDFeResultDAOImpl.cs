@@ -151,10 +151,10 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
             List<DFeManifestationResultVO> manifestationResult = new List<DFeManifestationResultVO>();
 
             string query = string.Empty;
-            int[] awaitStatusDocKind = { (int)DFeReturnKindEnum.RetNFe,
-                (int)DFeReturnKindEnum.RetOldFormatNFe,
-                (int)DFeReturnKindEnum.CTe,
-                (int)DFeReturnKindEnum.MDFe };
+            int[] awaitStatusDocKind = { (int)DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                (int)DFeReturnKindEnum.NFeOperationConfirmEvent,
+                (int)DFeReturnKindEnum.NFeOperationUnknownEvent,
+                (int)DFeReturnKindEnum.NFeOperationNotConfirmedEvent };
 
             string dbParam = dbProvider.DBParameterPrefix();
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);

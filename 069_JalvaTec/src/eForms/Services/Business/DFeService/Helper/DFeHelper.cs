@@ -29,68 +29,68 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
         {
             var result = new List<DFeReturnKindEnum>
             {
-                DFeReturnKindEnum.erpEventReceiveNFe,
-                DFeReturnKindEnum.erpEventReceiveNFeUSA,
-                DFeReturnKindEnum.erpEventConfirm,
-                DFeReturnKindEnum.erpEventConfirmUSA,
-                DFeReturnKindEnum.erpEventIgnore,
-                DFeReturnKindEnum.erpEventUnconfirm,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
                 DFeReturnKindEnum.resNFe,
-                DFeReturnKindEnum.NFeResumoItem,
-                DFeReturnKindEnum.erpEventBuyerNoticeErp,
-                DFeReturnKindEnum.erpEventLocalManifestation,
-                DFeReturnKindEnum.NFeEvento_statusMDe,
-                DFeReturnKindEnum.NFeEvento_inscricaoMunicipal,
-                DFeReturnKindEnum.NFeEvento_Chave,
-                DFeReturnKindEnum.erpEventBuyerNoticeErpUSA,
-                DFeReturnKindEnum.erpEventLocalManifestationUSA,
-                DFeReturnKindEnum.NFeEvento_status_AguardandoRecebimento,
-                DFeReturnKindEnum.NFeEvento_status_DesconhecimentoUSA,
-                DFeReturnKindEnum.NFeEvento_status_NaoRealizadaUSA,
-                DFeReturnKindEnum.NFeEvento_status_AguardandoRecebimentoUSA,
-                DFeReturnKindEnum.NFeEvento_recebimentoConhecimento,
-                DFeReturnKindEnum.NFeEvento_recebimentoConhecimentoUSA,
-                DFeReturnKindEnum.NFeEvento_ConhecimentoMercadoriaUSA,
-                DFeReturnKindEnum.NFeEvento_status_Desconhecimento,
-                DFeReturnKindEnum.NFeEvento_status_NaoRealizada,
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
             };
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                result.Add(DFeReturnKindEnum.NFe);
-                result.Add(DFeReturnKindEnum.NFeUSA);
-                result.Add(DFeReturnKindEnum.NFe_USA_txt);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
 
-                result.Add(DFeReturnKindEnum.NFeTotvs);
-                result.Add(DFeReturnKindEnum.NFeTotvs_EmitNome);
-                result.Add(DFeReturnKindEnum.NFeTotvs_EmitCnpj);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DestNome);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DestCnpj);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DestCpf);
-                result.Add(DFeReturnKindEnum.NFeTotvs_XNMNTToDTO);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DTOToXNMNT);
-                result.Add(DFeReturnKindEnum.NFeTotvs_IDJUR);
-                result.Add(DFeReturnKindEnum.NFeTotvs_Filial);
-                result.Add(DFeReturnKindEnum.NFeTotvs_NrRecibo);
-                result.Add(DFeReturnKindEnum.NFeTotvs_idNF);
-                result.Add(DFeReturnKindEnum.NFeTotvs_RetFreteEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_ComplementadaEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CIOTEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CTEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CartaCorrecaoEvento);
-                result.Add(DFeReturnKindEnum.Totvs_XNMNTToDTO);
-                result.Add(DFeReturnKindEnum.Totvs_DTOToXNMNT);
-                result.Add(DFeReturnKindEnum.erpEventIgnore);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CancelamentoEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_Event_txt);
-                result.Add(DFeReturnKindEnum.NFeTotvs_VIASEFAZ);
-                result.Add(DFeReturnKindEnum.CNPJDest);
-                result.Add(DFeReturnKindEnum.CreateXmlTOTVidStatus);
-                result.Add(DFeReturnKindEnum.CreateXmlTOTVidStatusUSA);
-                result.Add(DFeReturnKindEnum.NFeTotvs_USA);
-                result.Add(DFeReturnKindEnum.NFeTotvs_EmitCpf);
-                result.Add(DFeReturnKindEnum.NFeTotvs_Event_USA_txt);
-                result.Add(DFeReturnKindEnum.NFeResumoItem);
-                result.Add(DFeReturnKindEnum.erpEventBuyerNoticeErp);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.NFeCTeAuthorization);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.NFeMDFeAuthorization);
+                result.Add(DFeReturnKindEnum.NFeCTeAuthorization);
+                result.Add(DFeReturnKindEnum.NFeCCeEvent);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.NFeOperationUnknownEvent);
+                result.Add(DFeReturnKindEnum.NFeCancEvent);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.resNFe);
+                result.Add(DFeReturnKindEnum.NFeOperationKnowledgeEvent);
             }
             return result.ToArray();
         }
@@ -174,30 +174,30 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
         {
             IList<DFeReturnKindEnum> result = new List<DFeReturnKindEnum>()
             {
-                DFeReturnKindEnum.CTe,
-                DFeReturnKindEnum.DACTE,
-                DFeReturnKindEnum.CTeEvento_Event,
-                DFeReturnKindEnum.CTeEvento_numSeqEvento,
-                DFeReturnKindEnum.CTeEvento_Cancelamento,
-                DFeReturnKindEnum.CTeEvento_infCanc,
-                DFeReturnKindEnum.CTeEvento_DTL,
-                DFeReturnKindEnum.CTeEvento_infPassagem,
-                DFeReturnKindEnum.CTeEvento_infCCe,
-                DFeReturnKindEnum.CTeEvento_infCorrecao,
-                DFeReturnKindEnum.CTeEvento_tpEvento,
-                DFeReturnKindEnum.CTeEvento_descEvento,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.CTeCancEvent,
+                DFeReturnKindEnum.CTeCancEvent,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.CTePassRecord,
+                DFeReturnKindEnum.CTeCCeEvent,
+                DFeReturnKindEnum.CTeCCeEvent,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
             };
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                result.Add(DFeReturnKindEnum.CTeTotvs);
-                result.Add(DFeReturnKindEnum.CTeTotvs_EmitNome);
-                result.Add(DFeReturnKindEnum.Totvs_XNMNTToDTO);
-                result.Add(DFeReturnKindEnum.Totvs_DTOToXNMNT);
-                result.Add(DFeReturnKindEnum.CTeTotvs_DestNome);
-                result.Add(DFeReturnKindEnum.CTeEvento_DTL);
-                result.Add(DFeReturnKindEnum.CTeEvento_infPassagem);
-                result.Add(DFeReturnKindEnum.CTeEvento_infCCe);
-                result.Add(DFeReturnKindEnum.CTeEvento_infCorrecao);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.CTePassRecord);
+                result.Add(DFeReturnKindEnum.CTeCCeEvent);
+                result.Add(DFeReturnKindEnum.CTeCCeEvent);
             }
             return result.ToArray();
         }

@@ -564,7 +564,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                     case EventEnum.MANIFESTACAODESTINATARIO_EVENTO_NAO_REALIZADO:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIONFE;
+                            return DFeReturnKindEnum.NFeOperationNotConfirmedEvent;
                         }
                     case EventEnum.NFeCanc:
                         {
@@ -661,7 +661,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     case EventEnum.NFeDependentActivityCreditAppropriation:
                         return DFeReturnKindEnum.NFeDependentActivityCreditAppropriationEvent;
                     case EventEnum.TRANSFERENCIA_CREDITO_SUCESSAO:
-                        return DFeReturnKindEnum.PROCEVENTOTRANSFERENCIACREDITOSUCESSAO;
+                        return DFeReturnKindEnum.NFeIBSTransferEvent;
                 }
 
 
@@ -715,7 +715,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                             case EventEnum.CTeMultimodal:
                                 return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
                             case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
-                                return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
+                                return DFeReturnKindEnum.CTeInsuccess;
                             case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:
                                 return DFeReturnKindEnum.EVENTOCIENCIAOPERACAOCTE;
                             case EventEnum.EVENTOINUTILIZACAO_CTE:
@@ -775,7 +775,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                             return DFeReturnKindEnum.PROCEVENTOGTVCTE;
 
                         case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
-                            return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
+                            return DFeReturnKindEnum.CTeInsuccess;
 
                         case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:
                             return DFeReturnKindEnum.EVENTOCIENCIAOPERACAOCTE;

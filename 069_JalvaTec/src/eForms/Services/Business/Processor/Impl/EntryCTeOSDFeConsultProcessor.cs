@@ -286,15 +286,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // kinds that call is given.
             var keepKinds = new List<DFeReturnKindEnum>
             {
-                DFeReturnKindEnum.Success,
-                DFeReturnKindEnum.EmptyResult,
-                DFeReturnKindEnum.DocumentNotFound,
-                DFeReturnKindEnum.CertificateExpired,
-                DFeReturnKindEnum.CertificateRevoked,
-                DFeReturnKindEnum.XsdError,
-                DFeReturnKindEnum.EnvelopeError,
-                DFeReturnKindEnum.UnknownError,
-                DFeReturnKindEnum.CnpjError
+                DFeReturnKindEnum.ProcCTeOS,
+                DFeReturnKindEnum.CTeOSCancEvent,
+                DFeReturnKindEnum.CTeOSCCeEvent,
+                DFeReturnKindEnum.CTeEPECEvent,
+                DFeReturnKindEnum.CTeInsuccess,
+                DFeReturnKindEnum.PROCEVENTOGTVCTE,
+                DFeReturnKindEnum.EVENTOMULTIMODALCTE,
+                DFeReturnKindEnum.EVENTOCONFIRMAPRESTACAOCTE,
+                DFeReturnKindEnum.PROCEVENTOCTESUBSTITUICAO
             };
 
             return DFeHelper
