@@ -1049,7 +1049,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 var doc = !String.IsNullOrEmpty(procNFeReception?.Document) ? procNFeReception?.Document : procNFeReception?.OriginalDocument;
                 // A file name containing "_email", or a job without an input connection, counts as
                 // e-mail origin.
-                var origin = processor.InputFileName.Contains("_email") || _job.Others == null ? OriginEnum.Email : OriginEnum.Others;
+                var origin = processor.InputFileName.Contains("_email") || _job.InputConnection == null ? OriginEnum.Email : OriginEnum.Others;
 
                 var nfeReceptionContext = new NFeReceptionContext()
                 {
