@@ -115,7 +115,7 @@ namespace JalvaTec.Tests
             Assert.Contains("<cStat>100</cStat>", written);
         }
 
-        [Fact(Skip = "Waits: with the MySQL DatabaseIntegrationDAO registered, no row reaches TBERPRETURN yet (the plugin's return path still stops before the insert)")]
+        [Fact]
         public void E8_AuthorisedNFeReturn_IsInsertedIntoTheERPTableByTheDatabaseIntegration()
         {
             var settings = new DatabaseIntegrationVO
@@ -133,6 +133,8 @@ namespace JalvaTec.Tests
                 connection.Open();
                 new MySqlCommand("DELETE FROM TBERPRETURN", connection).ExecuteNonQuery();
             }
+            // As the engine's start does: the MySQL DAO builds its parameters on a new provider from the factory registered here.
+            JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
             object plugin = LoadPlugin(typeof(JalvaTec.NFe.DatabaseIntegration.DatabaseIntegrationImpl), settings);
 
             plugin.GetType().GetMethod("CallReturnSend", new[] { typeof(string), typeof(long) }).Invoke(plugin, new object[] { AuthorisedNFe, 2501L });
