@@ -695,7 +695,7 @@ namespace JalvaTec.Services.Remoting
 					break;
 				case CTeMultimodalEvent:
 					eventVo =
-						_eventService.GetLastEventByEventType(logDocId, EventEnum.MultimodalInclusion);
+						_eventService.GetLastEventByEventType(logDocId, EventEnum.CTeMultimodal);
 					break;
 				case CTeCCeEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId, EventEnum.CTeCCe);
@@ -720,7 +720,7 @@ namespace JalvaTec.Services.Remoting
 					break;
 				case CTeCancelPaymentLinkEvent:
 					eventVo = _eventService.GetLastEventByEventType(logDocId,
-						EventEnum.PaymentLinkCancellation);
+						EventEnum.CTeCancelPaymentLink);
 					break;
 			}
 		}

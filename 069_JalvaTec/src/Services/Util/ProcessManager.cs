@@ -166,9 +166,9 @@ namespace JalvaTec.Services.Util
                 else if (type == ProcessorEnum.NFeCancelFinancialConciliationEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFeCancelFinancialConciliation;
                 else if (type == ProcessorEnum.NFeInsuccessEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.InsuccessEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeInsuccess;
                 else if (type == ProcessorEnum.NFeCancelInsuccessEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.CancelInsuccessEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeCancelInsuccess;
                 else if (type == ProcessorEnum.NFeEffectivePaymentEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFeEffectivePayment;
                 else if (type == ProcessorEnum.NFeCBSTransferEvent)
@@ -176,7 +176,7 @@ namespace JalvaTec.Services.Util
                 else if (type == ProcessorEnum.NFeIBSTransferEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFeIBSTransfer;
                 else if (type == ProcessorEnum.NFeGenericCancellationEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.GenericDocumentCancellation;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFeGenericCancellationEvent;
                 else if (type == ProcessorEnum.NFeImportALCZFMEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFeImportALCZFM;
                 else if (type == ProcessorEnum.NFeLossOrTheftBySupplierEvent)
@@ -188,7 +188,7 @@ namespace JalvaTec.Services.Util
                 else if (type == ProcessorEnum.NFePresumedCreditAppropriationEvent)
                     ((EventProcessorVO)value).EventType = EventEnum.NFePresumedCreditAppropriation;
                 else if (type == ProcessorEnum.NFePaymentLinkEvent)
-                    ((EventProcessorVO)value).EventType = EventEnum.PaymentLinkEvent;
+                    ((EventProcessorVO)value).EventType = EventEnum.NFePaymentLink;
 
                 connectionType = OutputConnectionType.NFe;
             }

@@ -405,7 +405,7 @@ namespace JalvaTec.Services.Business.Cold
                     // Cancel, substitution tag and cancel-substitute events get the same status as
                     // a cancellation. CreateDirectoryDocument repeats this mapping, so change both
                     // together.
-                    if (tpEvento == EventEnum.Cancel.GetHashCode() || tpEvento == EventEnum.SubstitutionTag.GetHashCode() || tpEvento == EventEnum.CancelSubstitute.GetHashCode())
+                    if (tpEvento == EventEnum.NFeCanc.GetHashCode() || tpEvento == EventEnum.SubstitutionTag.GetHashCode() || tpEvento == EventEnum.CANCELAMENTO_POR_SUBSTITUICAO.GetHashCode())
                         return 101;
                     else
                         return 135;
@@ -482,7 +482,7 @@ namespace JalvaTec.Services.Business.Cold
                         status = 101;
                         break;
                     case InsertProcessEnum.Event:
-                        if (tpEvento.IsEqualsAny(EventEnum.Cancel.GetHashCode(), EventEnum.SubstitutionTag.GetHashCode(), EventEnum.CancelSubstitute.GetHashCode()))
+                        if (tpEvento.IsEqualsAny(EventEnum.NFeCanc.GetHashCode(), EventEnum.SubstitutionTag.GetHashCode(), EventEnum.CANCELAMENTO_POR_SUBSTITUICAO.GetHashCode()))
                             status = 101;
                         else
                             status = 135;
@@ -543,7 +543,7 @@ namespace JalvaTec.Services.Business.Cold
                     request.RequestData.Options.AllEvents = false;
                     // For events, the fiscal PDF is requested only when the event cancels or
                     // substitutes the document.
-                    if (tpEvento.IsEqualsAny(EventEnum.Cancel.GetHashCode(), EventEnum.SubstitutionTag.GetHashCode(), EventEnum.CancelSubstitute.GetHashCode()))
+                    if (tpEvento.IsEqualsAny(EventEnum.NFeCanc.GetHashCode(), EventEnum.SubstitutionTag.GetHashCode(), EventEnum.CANCELAMENTO_POR_SUBSTITUICAO.GetHashCode()))
                         request.RequestData.Options.FiscalDocuments = coldConnection.coldConfigXml.directoryDocsGeneratorConfig.PdfConfig.DanfeDacteDamdfe;
                     break;
                 case InsertProcessEnum.ExtraDoc:

@@ -440,7 +440,7 @@ namespace JalvaTec.Services.DAO.Core
                     // Only delivery-receipt events get an image, and each one costs an extra
                     // query. The bytes are exposed as Base64 with a jpg extension and a name such
                     // as Comprovante_42 for event 42.
-                    if (ownerVO.TpEvento == EventEnum.NFeProtocoloEntregaConhecimento.GetHashCode())
+                    if (ownerVO.TpEvento == EventEnum.NFeDeliveryReceipt.GetHashCode())
                     {
                         byte[] imgProtocolo = this.GetDeliveryReceiptDataByEventId(ownerVO.EventId, coldTableName);
 

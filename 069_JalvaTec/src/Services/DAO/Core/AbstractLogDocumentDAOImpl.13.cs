@@ -89,7 +89,7 @@ namespace JalvaTec.Services.DAO.Core
             }
 
             //Lista de eventos que se não tiverem no logDoc indica que a grid pode ser manifestada
-            var events = new List<int> { EventEnum.Confirmation.GetHashCode(), EventEnum.ConfirmationOperationNotRealized.GetHashCode(), EventEnum.Disagreement.GetHashCode() };
+            var events = new List<int> { EventEnum.NFeOperationConfirm.GetHashCode(), EventEnum.NFeOperationNotConfirmed.GetHashCode(), EventEnum.NFeOperationUnknown.GetHashCode() };
 
             // Keeps documents whose event list is empty or holds none of the three event types
             // above. A single Confirmation, ConfirmationOperationNotRealized or Disagreement event

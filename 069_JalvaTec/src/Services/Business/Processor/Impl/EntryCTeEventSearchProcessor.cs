@@ -331,37 +331,37 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				case EventEnum.EmissaoEPEC:
 					message = Messages.ProcessandoEventoCCe;
 					break;
-				case EventEnum.Cancelament:
+				case EventEnum.CTeCanc:
 					// The configuration decides whether a cancel event is integrated as ProcCanc
 					// or as a plain cancel.
 					integrationProcessType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationProcCanc : ProcessorEnum.EntryCTeIntegrationCanc;
 					message = Messages.ProcessandoEventoCancel;
 					break;
-				case EventEnum.PrestDesacordo:
+				case EventEnum.CTeDeliveryReceipt:
 					message = Messages.ProcessandoEventoComprovanteEntrega;
 					break;
 				case EventEnum.MDFeClosing:
 					message = Messages.ProcessandoEventoCancComprovanteEntrega;
 					break;
-				case EventEnum.Aprovacao:
+				case EventEnum.CTeServiceDeliveryInDisagreement:
 					message = Messages.ProcessandoRetornoDePrestacaoDeServicoEmDesacordo;
 					break;
-				case EventEnum.Resolvida:
+				case EventEnum.CTeCancelServiceDeliveryInDisagreement:
 					message = Messages.ProcessandoRetornoDeCancelamentoDePrestacaoDeServicoEmDesacordo;
 					break;
-				case EventEnum.Cancelada:
+				case EventEnum.CTeEPEC:
 					message = Messages.ProcessandoRetornoDeEpecCTe;
 					break;
-				case EventEnum.SolicDocDigitalizado:
+				case EventEnum.CTeInsuccess:
 					message = Messages.ProcessandoRetornoDeInsucesso;
 					break;
-				case EventEnum.DocDigitalizado:
+				case EventEnum.CTeCancelInsuccess:
 					message = Messages.ProcessandoRetornoDeCancelamentoDeInsucesso;
 					break;
 				case EventEnum.NFeOperationKnowledge:
 					message = Messages.ProcessandoEventoVinculacaoPagamento;
 					break;
-				case EventEnum.OperNaoRealizada:
+				case EventEnum.CTeCancelPaymentLink:
 					message = Messages.ProcessandoEventoCancelamentoVinculacaoPagamento;
 					break;
 				default:

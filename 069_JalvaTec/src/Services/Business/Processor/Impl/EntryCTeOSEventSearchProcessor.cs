@@ -390,7 +390,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertEvent, ev));
 
-            if (eventType == EventEnum.CanceladoCTe)
+            if (eventType == EventEnum.CTeCanc)
             {
                 // A value of -1 means no cold authorization send exists. A process waiting for
                 // confirmation is set back to NotProcessed, so it runs again after the
@@ -457,7 +457,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
 
                     break;
-                case EventEnum.CanceladoCTe:
+                case EventEnum.CTeCanc:
 
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
@@ -519,7 +519,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                     break;
 
-                case EventEnum.GVT:
+                case EventEnum.CTeGTV:
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
                         integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
@@ -532,7 +532,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
                     break;
 
-                case EventEnum.MDFeAutorizadoCTe:
+                case EventEnum.CTeAuthorizedMDFe:
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
                         integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
@@ -567,7 +567,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     break;
 
 
-                case EventEnum.CTeOS:
+                case EventEnum.CTeServiceDeliveryInDisagreement:
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
                         integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
@@ -619,7 +619,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // Every notification entry whose EventType contains "Cancelamento" maps to
                     // cancellation and every other entry maps to disagreement. Only those two
                     // event types can therefore queue an e-mail notification.
-                    EventEnum idEvent = item.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.CanceladoCTe : EventEnum.CTeServiceDeliveryInDisagreement;
+                    EventEnum idEvent = item.EventType.IndexOf("Cancelamento") != -1 ? EventEnum.CTeCanc : EventEnum.CTeServiceDeliveryInDisagreement;
                     if (eventType == idEvent)
                     {
                         isContainsEvent = true;

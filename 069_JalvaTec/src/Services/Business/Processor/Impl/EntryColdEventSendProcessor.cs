@@ -137,7 +137,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                                                            _processorVO.ProcessID, String.Empty);
 
                     //Gera arquivo extra caso seja uma carta de correção a enviar para os clientes
-                    if (!string.IsNullOrWhiteSpace(formularyCCe) && _processorVO.EventType == eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CartaCorrecao)
+                    if (!string.IsNullOrWhiteSpace(formularyCCe) && _processorVO.EventType == eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe)
                     {
                         //Faz a leitura do arquivo colocando na tag correta :)
                         //Constrói novo arquivo de texto de correção do c500

@@ -903,8 +903,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				bool hasReprocess = processor.LogDocumentService
 					.HasStatus(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.AutoReprocess, LogDocumentStatusEnum.AutoCancReprocess, LogDocumentStatusEnum.MDFeEventWaitingInFilter);
 				bool hasPendingOrReceivedPrePrintEvent =
-					processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.CancSignature, 1)
-					|| processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.PrePrintMdfe, 1);
+					processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.MDFeCancel, 1)
+					|| processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.MDFeClosing, 1);
 
 				if (!hasReprocess && !hasPendingOrReceivedPrePrintEvent)
 				{

@@ -660,7 +660,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             // Default, EPECNFe and DeniedCTe events are looked up under the
                             // RegistryEvent processor. Every other type uses the processor mapped
                             // to its event type.
-                            ProcessorEnum tipoProcesso = item.EventType.IsEqualsAny(EventEnum.Default, EventEnum.NFeEPEC, EventEnum.DeniedCTe)
+                            ProcessorEnum tipoProcesso = item.EventType.IsEqualsAny(EventEnum.Unknown, EventEnum.NFeEPEC, EventEnum.DeniedCTe)
                                           ? ProcessorEnum.RegistryEvent
                                           : EventsHelper.GetEventProcessorTypeByEventType(item.EventType);
 

@@ -88,7 +88,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 eventSend.InputFileName = item.ReadyProcessors[0].ProcessorData.InputFileName;
                 eventSend.LotDate = DateTime.Now;
 
-                EventEnum eventType = EventEnum.Atorizado;
+                EventEnum eventType = EventEnum.Unknown;
                 string eventIdList = string.Empty;
                 string eventId = string.Empty;
 

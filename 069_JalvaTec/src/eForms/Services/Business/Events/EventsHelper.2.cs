@@ -56,7 +56,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.NFeOperationUnknownEvent;
                     }
-                case EventEnum.NFeElectronicContingencyProvision:
+                case EventEnum.NFeEPEC:
                     {
                         return ProcessorEnum.NFeEPECEvent;
                     }
@@ -102,7 +102,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 // MDFeCloseEvent, so MDFeUnclosed does not survive a round trip: MDFeUnclosed ->
                 // MDFeCloseEvent -> MDFeClose.
                 case EventEnum.MDFeClosing:
-                case EventEnum.MDFeUnclosed:
+                case EventEnum.MDFeClosingFisco:
                     {
                         return ProcessorEnum.MDFeCloseEvent;
                     }
@@ -110,7 +110,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     {
                         return ProcessorEnum.MDFeConductorInclusionEvent;
                     }
-                case EventEnum.MDFeNFeInclusion:
+                case EventEnum.MDFeDFeInclusion:
                     {
                         return ProcessorEnum.MDFeDFeInclusionEvent;
                     }
@@ -297,7 +297,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeEPECEvent:
                     {
-                        return EventEnum.NFeElectronicContingencyProvision;
+                        return EventEnum.NFeEPEC;
                     }
                 case ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent:
                     {
@@ -346,7 +346,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.MDFeDFeInclusionEvent:
                     {
-                        return EventEnum.MDFeNFeInclusion;
+                        return EventEnum.MDFeDFeInclusion;
                     }
                 case ProcessorEnum.MDFeTransportPaymentEvent:
                     {
@@ -390,11 +390,11 @@ namespace JalvaTec.eForms.Services.Business.Events
                     }
                 case ProcessorEnum.NFeCheckout:
                     {
-                        return EventEnum.NFeFinancialCheckout;
+                        return EventEnum.NFeCheckout;
                     }
                 case ProcessorEnum.NFeCancCheckout:
                     {
-                        return EventEnum.NFeCancelFinancialCheckout;
+                        return EventEnum.NFeCancCheckout;
                     }
                 case ProcessorEnum.NFeInterestedPlayer:
                     {
@@ -495,7 +495,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             }
             // Default for ProcessorEnum.Empty and for any processor not listed above, including
             // enum members added later without a case here.
-            return EventEnum.EmptyEvent;
+            return EventEnum.Unknown;
         }
 
 

@@ -24,33 +24,33 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return "110110";
                 case EventEnum.NFeCanc:
                     return "110111";
-                case EventEnum.Aware:
+                case EventEnum.NFeOperationConfirm:
                     return "210200";
-                case EventEnum.NotConfirmed:
+                case EventEnum.NFeOperationKnowledge:
                     return "210210";
-                case EventEnum.OperationKnowledge:
+                case EventEnum.NFeOperationUnknown:
                     return "210220";
-                case EventEnum.OperationNotMade:
+                case EventEnum.NFeOperationNotConfirmed:
                     return "210240";
-                case EventEnum.InteressedPlayer:
+                case EventEnum.NFeEPEC:
                     return "110140";
-                case EventEnum.FreeAttachmentOrPostage:
+                case EventEnum.NFeInterestedPlayer:
                     return "110150";
-                case EventEnum.GreeningTax:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return "111500";
-                case EventEnum.Tobacco:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return "111501";
-                case EventEnum.Alcoholic:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return "111502";
-                case EventEnum.Other:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return "111503";
-                case EventEnum.RetTobacco:
+                case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
                     return "411500";
-                case EventEnum.RetAlcoholic:
+                case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                     return "411501";
-                case EventEnum.RetOther:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
                     return "411502";
-                case EventEnum.OtherMDF:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     return "411503";
                 case EventEnum.EPEC:
                     return "110750";
@@ -60,12 +60,12 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return "112110";
                 case EventEnum.NFeCancelFinancialConciliation:
                     return "212110";
-                case EventEnum.Insucess:
+                case EventEnum.NFeCBSTransfer:
                     return "212120";
 
-                case EventEnum.ListCancellation:
+                case EventEnum.NFeGenericCancellationEvent:
                     return "110001";
-                case EventEnum.DeliveryEffected:
+                case EventEnum.NFeImportALCZFM:
                     return "112120";
                 case EventEnum.NFeLossOrTheftEventBySupplier:
                 return "211130";
@@ -185,21 +185,21 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110130":
                     return EventEnum.CTeMultimodal;
                 case "110131":
-                    return EventEnum.CTeInsuccessRegistration;
+                    return EventEnum.NFeCancDeliveryReceipt;
                 case "110192":
                     return EventEnum.CTeDeliveryReceipt;
                 case "110193":
                     return EventEnum.CTeCancDeliveryReceipt;
                 case "210200":
-                    return EventEnum.Aware;
+                    return EventEnum.NFeOperationConfirm;
                 case "210210":
-                    return EventEnum.NotConfirmed;
+                    return EventEnum.NFeOperationKnowledge;
                 case "210220":
-                    return EventEnum.OperationKnowledge;
+                    return EventEnum.NFeOperationUnknown;
                 case "210240":
-                    return EventEnum.OperationNotMade;
+                    return EventEnum.NFeOperationNotConfirmed;
                 case "110001":
-                    return EventEnum.ListCancellation;
+                    return EventEnum.NFeGenericCancellationEvent;
                 case "112110":
                     return EventEnum.NFeFinancialConciliation;
                 case "112140":
@@ -219,13 +219,13 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "212110":
                     return EventEnum.NFeCancelFinancialConciliation;
                 case "212120":
-                    return EventEnum.Insucess;
+                    return EventEnum.NFeCBSTransfer;
                 case "412120":
-                    return EventEnum.CancelInsuccess;
+                    return EventEnum.NFeIBSTransferFisco;
                 case "412130":
-                    return EventEnum.CancelGenericCancellation;
+                    return EventEnum.NFeCBSTransferFisco;
                 case "112120":
-                    return EventEnum.DeliveryEffected;
+                    return EventEnum.NFeImportALCZFM;
                 case "112130":
                     return EventEnum.NFeIBSTransfer;
                 case "112150":
@@ -233,21 +233,21 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110112":
                     return EventEnum.MDFeClosing;
                 case "310112":
-                    return EventEnum.CancelCloseMDFe;
+                    return EventEnum.MDFeClosingFisco;
                 case "110114":
-                    return EventEnum.NewDrivers;
+                    return EventEnum.MDFeConductorInclusion;
                 case "110115":
-                    return EventEnum.DFeInclusion;
+                    return EventEnum.MDFeDFeInclusion;
                 case "110140":
-                    return EventEnum.InteressedPlayer;
+                    return EventEnum.NFeEPEC;
                 case "111500":
-                    return EventEnum.GreeningTax;
+                    return EventEnum.NFeRequestOfExtensionFirstTime;
                 case "111501":
-                    return EventEnum.Tobacco;
+                    return EventEnum.NFeRequestOfExtensionSecondTime;
                 case "111502":
-                    return EventEnum.Alcoholic;
+                    return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 case "111503":
-                    return EventEnum.Other;
+                    return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 case "110750":
                     return EventEnum.EPEC;
                 case "110751":
@@ -255,53 +255,53 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "310620":
                     return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 case "411500":
-                    return EventEnum.RetTobacco;
+                    return EventEnum.NFeResponseOfRequestOfExtensionFirstTime;
                 case "411501":
-                    return EventEnum.RetAlcoholic;
+                    return EventEnum.NFeResponseOfRequestOfExtensionSecondTime;
                 case "411502":
-                    return EventEnum.RetOther;
+                    return EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime;
                 case "411503":
-                    return EventEnum.OtherMDF;
+                    return EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime;
                 case "510620":
                     return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 case "610500":
-                    return EventEnum.AppointmentSchedulingForDelivery;
+                    return EventEnum.NFePassRecord;
                 case "610501":
-                    return EventEnum.AppointmentSchedulingForCancellation;
+                    return EventEnum.NFePassRecordCancel;
                 case "610510":
-                    return EventEnum.ConfirmationOfAppointmentSchedulingForDelivery;
+                    return EventEnum.NFePassRecordMDFe;
                 case "610514":
-                    return EventEnum.CancellingConfirmationOfAppointmentSchedulingForDelivery;
+                    return EventEnum.NFePassRecordMDFeWithCTe;
                 case "610515":
-                    return EventEnum.ConfirmationOfAppointmentSchedulingForCancellation;
+                    return EventEnum.NFeCancPassRecordMDFeWithCTe;
                 case "610550":
-                    return EventEnum.TermsOfResponsibilityAssumed;
+                    return EventEnum.NFePassRecordBRID;
                 case "610552":
-                    return EventEnum.CancelTheConfirmationOfTermsOfResponsibilityAssumed;
+                    return EventEnum.NFeAutomaticPassRecordMDFe;
                 case "610554":
-                    return EventEnum.CancellationOfAcceptanceOfTermsOfResponsibilityAssumed;
+                    return EventEnum.NFeAutomaticPassRecordMDFeWithCTe;
                 case "610600":
                     return EventEnum.CTeServiceDeliveryInDisagreement;
                 case "610601":
                     return EventEnum.CTeCancelServiceDeliveryInDisagreement;
                 case "610610":
-                    return EventEnum.CTeServiceDeliveryInDisagreementAppointment;
+                    return EventEnum.NFeMDFeAuthorization;
                 case "610611":
-                    return EventEnum.CTeServiceDeliveryInDisagreementAppointmentCancellation;
+                    return EventEnum.NFeMDFeCanc;
                 case "610614":
-                    return EventEnum.CTeAcceptanceOfTheAppointmentOfServiceDeliveryInDisagreement;
+                    return EventEnum.NFeMDFeAuthorizationWithCTe;
                 case "610615":
-                    return EventEnum.CTeCancellingTheAppointmentForServiceDeliveryInDisagreement;
+                    return EventEnum.NFeCancMDFeAuthorizationWithCTe;
                 case "790700":
-                    return EventEnum.CTeRegistrationOfDeparture;
+                    return EventEnum.NFeAverbationForExport;
                 case "990900":
                     return EventEnum.CTeGTV;
                 case "990910":
-                    return EventEnum.CTeCancelInformGTVe;
+                    return EventEnum.NFeSuframaInternalization;
                 case "110300":
                     return EventEnum.CTePaymentLink;
                 default:
-                    return EventEnum.Empty;
+                    return EventEnum.Unknown;
             }
         }
 
@@ -314,37 +314,37 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110111":
                     return EventEnum.CTeCanc;
                 case "110113":
-                    return EventEnum.GTVe;
+                    return EventEnum.CTeEPEC;
                 case "110160":
-                    return EventEnum.Multimodal;
+                    return EventEnum.CTeMultimodal;
                 case "110170":
                     return EventEnum.CTeEPEC;
                 case "110180":
-                    return EventEnum.SevicesProvided;
+                    return EventEnum.CTeDeliveryReceipt;
                 case "110181":
-                    return EventEnum.CancelSevicesProvided;
+                    return EventEnum.CTeCancDeliveryReceipt;
                 case "310610":
-                    return EventEnum.RegisteredMultimodal;
+                    return EventEnum.CTeAuthorizedMDFe;
                 case "310611":
-                    return EventEnum.CancelRegisteredMultimodal;
+                    return EventEnum.CTeCanceledMDFe;
                 case "310620":
                     return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 case "510620":
                     return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 case "610110":
-                    return EventEnum.InServicePerformedCTe;
+                    return EventEnum.CTeServiceDeliveryInDisagreement;
                 case "610111":
-                    return EventEnum.CancelInServicePerformedCTe;
+                    return EventEnum.CTeCancelServiceDeliveryInDisagreement;
                 case "110190":
                     return EventEnum.CTeInsuccess;
                 case "110191":
                     return EventEnum.CTeCancelInsuccess;
                 case "110300":
-                    return EventEnum.PaymentLink;
+                    return EventEnum.CTePaymentLink;
                 case "110301":
-                    return EventEnum.CancelPaymentLink;
+                    return EventEnum.CTeCancelPaymentLink;
                 default:
-                    return EventEnum.Empty;
+                    return EventEnum.Unknown;
             }
         }
 
@@ -357,21 +357,21 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110112":
                     return EventEnum.MDFeClosing;
                 case "110114":
-                    return EventEnum.NewDrivers;
+                    return EventEnum.MDFeConductorInclusion;
                 case "110115":
-                    return EventEnum.DFeInclusion;
+                    return EventEnum.MDFeDFeInclusion;
                 case "110116":
-                    return EventEnum.PaymentTransportServices;
+                    return EventEnum.MDFeTransportPayment;
                 case "110117":
-                    return EventEnum.OperationConfirm;
+                    return EventEnum.MDFeOperationConfirm;
                 case "110118":
-                    return EventEnum.OperationAlterPayment;
+                    return EventEnum.MDFePaymentAlteration;
                 case "310112":
-                    return EventEnum.CancelCloseMDFe;
+                    return EventEnum.MDFeClosingFisco;
                 case "310620":
                     return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
                 default:
-                    return EventEnum.Empty;
+                    return EventEnum.Unknown;
             }
         }
 
@@ -614,7 +614,7 @@ namespace JalvaTec.eForms.Services.Business.Events
 
             // An empty tpEvento skips the table lookup. The fixed regSaida and infCanc codes still
             // reach the tables and come back as Empty.
-            return string.IsNullOrEmpty(tpEvento) ? EventEnum.Empty : GetEventTypeByTpEventoCode(tpEvento, job);
+            return string.IsNullOrEmpty(tpEvento) ? EventEnum.Unknown : GetEventTypeByTpEventoCode(tpEvento, job);
         }
 
         /// <summary>

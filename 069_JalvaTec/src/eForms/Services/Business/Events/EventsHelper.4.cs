@@ -37,7 +37,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                 case EventEnum.NFeOperationConfirm:
                     returnValue.Add("descEvento", "Descrição do evento");
                     break;
-                case EventEnum.NFe_Notification:
+                case EventEnum.NFeOperationKnowledge:
                     returnValue.Add("descEvento", "Descrição do evento");
                     break;
                 case EventEnum.NFeOperationNotConfirmed:
@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                 // This event's labels describe the recipient ("UF", "CNPJ", "IE" and so on). The
                 // same keys carry other labels under other event types, which is possible only
                 // because each event type builds its own map.
-                case EventEnum.NFe_VistaForFree:
+                case EventEnum.NFeEPEC:
                     returnValue.Add("descEvento", "Descrição do Evento");
                     returnValue.Add("cOrgaoAutor", "Código do Autor");
                     returnValue.Add("tpAutor", "Tipo de Autor");
@@ -70,7 +70,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                 // back at the event's own level. Because "UF", "CNPJ", "CPF" and "IE" are keys
                 // inside the group, this event type cannot also give those names a different label
                 // outside it.
-                case EventEnum.CTe_MultimodalContingency:
+                case EventEnum.CTeEPEC:
                     returnValue.Add("descEvento", "Descrição do Evento");
                     returnValue.Add("xJust", "Justificativa da contingência");
                     returnValue.Add("vICMS", "Valor Total do ICMS");
@@ -92,14 +92,14 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("TpCTe", "Tipo do CT-e");
                     returnValue.Add("dhEmi", "Data da Emissão");
                     break;
-                case EventEnum.CTe_CancellationByReplacement:
+                case EventEnum.MDFeCancel:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("xJust", "Justificativa");
                     break;
                 // Same three fields as the cancellation above, plus the location and third-party
                 // closing indicator that this cancellation adds.
-                case EventEnum.CTe_CancellationByMultimodalContingency:
+                case EventEnum.MDFeClosing:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("xJust", "Justificativa");
@@ -107,19 +107,19 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("cMun", "Cod Município");
                     returnValue.Add("indEncPorTerceiro", "Ind Encerramento por Terceiro");
                     break;
-                case EventEnum.CTe_ROWCancellation:
+                case EventEnum.MDFeClosingFisco:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("tpEnc", "Tipo de encerramento");
                     returnValue.Add("xJust", "Justificativa");
                     break;
-                case EventEnum.CTe_DriverInfoChange:
+                case EventEnum.MDFeConductorInclusion:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xNome", "Nome do Condutor");
                     returnValue.Add("CPF", "CPF do Condutor");
                     break;
                 // This event has two separate repeated groups, "Comp" and "infPrazo", with single
                 // fields before, between and after them.
-                case EventEnum.CTe_ServPrestation:
+                case EventEnum.MDFeTransportPayment:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("qtdViagens", "Quantidade total de viagens");
@@ -155,7 +155,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                 // Same keys and group layout as the previous case but with different label
                 // wording. Keeping the cases separate lets the two events word their labels
                 // independently.
-                case EventEnum.CTe_ServProtestationChangePayment:
+                case EventEnum.MDFePaymentAlteration:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("xNome", "Razão social");
@@ -180,18 +180,18 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("CNPJIPEF", "CNPJ instituição de pagamento");
                     returnValue.Add("PIX", "Chave PIX");
                     break;
-                case EventEnum.CTe_ReleaseDocumentFiscGTV:
+                case EventEnum.MDFeOperationConfirm:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     break;
-                case EventEnum.CTe_Unimpediment:
+                case EventEnum.CTeCanc:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("xJust", "Justificativa");
                     break;
                 // One repeated "infCorrecao" group for the corrected items. "xCondUso" follows it,
                 // so it is shown once at the event level, not per correction.
-                case EventEnum.NFe_CorrectionLetterOfNFSe:
+                case EventEnum.CTeCCe:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("@FOREACH@", "infCorrecao");
                     returnValue.Add("grupoAlterado", "Grupo Alterado");
@@ -201,14 +201,14 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("@ENDFOREACH@", "infCorrecao");
                     returnValue.Add("xCondUso", "Condições de uso");
                     break;
-                case EventEnum.CTe_DocStorageReference:
+                case EventEnum.CTeMultimodal:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("xRegistro", "Informação complementar sobre o registro");
                     returnValue.Add("nDoc", "Número do documento lançado no CT-e Multimodal");
                     break;
                 // All delivery fields are single values; only the associated "chNFe" repeats, as
                 // the last part of the detail.
-                case EventEnum.CTe_NFe_DeliveryProof:
+                case EventEnum.CTeDeliveryReceipt:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("dhEntrega", "Data da entrega");
@@ -223,25 +223,25 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("chNFe", "NFe associada");
                     returnValue.Add("@ENDFOREACH@", "infEntrega");
                     break;
-                case EventEnum.CTe_NFe_DeliveryProofCancellation:
+                case EventEnum.CTeCancDeliveryReceipt:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("nProtCE", "Protocolo de autorização do evento cancelado");
                     break;
-                case EventEnum.CTe_UnmadeMercantile:
+                case EventEnum.CTeServiceDeliveryInDisagreement:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("indDesacordoOper", "Indicador de operação em desacordo");
                     returnValue.Add("xObs", "Observações do tomador");
                     break;
-                case EventEnum.CTe_CancellationByServiceProvisionReplacement:
+                case EventEnum.CTeCancelServiceDeliveryInDisagreement:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProtEvPrestDes", "Protocolo do evento que será cancelado");
                     break;
                 // Both shuffle event types share this label set through the stacked case labels.
                 // "itemPedido" repeats inside each "respPedido" entry, which makes this a nested
                 // group.
-                case EventEnum.CTe_Shuffle:
-                case EventEnum.CTe_CancellationByShuffle:
+                case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
+                case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("idPedido", "ID do pedido de prorrogação");
                     returnValue.Add("@FOREACH@", "respPedido");
@@ -259,8 +259,8 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // Both tax-credit generation event types share this label set through the stacked
                 // case labels.
-                case EventEnum.CTe_TaxCreditGeneration:
-                case EventEnum.CTe_TaxCreditGenerationCancellation:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("idPedido", "ID do pedido de prorrogação");
                     returnValue.Add("@FOREACH@", "respCancPedido");
@@ -270,7 +270,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // Apart from the author type and application version, every field of this event
                 // belongs to the repeated "itensAverbados" group.
-                case EventEnum.CTe_AmendmentOfImportedOperationDeclaration:
+                case EventEnum.NFeAverbationForExport:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("tpAutor", "Tipo do autor");
                     returnValue.Add("verAplic", "Versão do aplicativo");
@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // The loading municipality is given once for the event, while the unloading
                 // municipality and document key repeat for each "infDoc" entry.
-                case EventEnum.CTe_RegistrationOfTheRDPTransportDocument:
+                case EventEnum.MDFeDFeInclusion:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Número do Protocolo");
                     returnValue.Add("cMunCarrega", "Código do Município de Carregamento");
@@ -298,7 +298,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("chNFe", "Nota Fiscal Eletrônica");
                     returnValue.Add("@ENDFOREACH@", "infDoc");
                     break;
-                case EventEnum.CTe_JalvaTec_AuthorizationAtCFOP:
+                case EventEnum.NFeInterestedPlayer:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do Autor");
                     returnValue.Add("tpAutor", "Tipo de Autor");
@@ -309,8 +309,8 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("xCondUso", "Condição de Uso");
                     break;
                 // Both event types share one label set through the stacked case labels.
-                case EventEnum.CTe_SingleCTe_DamagedRecord:
-                case EventEnum.CTe_SingleCTe_NoRecord:
+                case EventEnum.NFeSuframaSurvey:
+                case EventEnum.NFeSuframaInternalization:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("PINe", "Número do PIN-e");
                     returnValue.Add("dVistoria", "Data de ocorrência");
@@ -321,7 +321,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                 // Similar to the earlier delivery proof, but the position and hash keys are
                 // "latGPS", "longGPS", "hashComprovante" and "dhHashComprovante". Keys must match
                 // this event's own element names, even where the label text is the same.
-                case EventEnum.CTe_JalvaTec_DeliveryProof:
+                case EventEnum.NFeDeliveryReceipt:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do Autor");
                     returnValue.Add("tpAutor", "Tipo de Autor");
@@ -339,7 +339,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                 // The cancelled event is identified by "nProtEvento" here, unlike "nProtCE" in the
                 // other delivery-proof cancellation. Each case must use its own event's element
                 // name.
-                case EventEnum.CTe_JalvaTec_DeliveryProofCancellation:
+                case EventEnum.NFeCancDeliveryReceipt:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do Autor");
                     returnValue.Add("tpAutor", "Tipo de Autor");
@@ -350,7 +350,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                 // Every payment field sits inside the "detPag" group, so each payment entry shows
                 // its own set of values. "indPag" is labelled differently here than in the
                 // service-provision events, which works because each event type has its own map.
-                case EventEnum.CTe_JalvaTec_DetexPayment:
+                case EventEnum.NFeFinancialConciliation:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("verAplic", "Versão do Aplicativo");
                     returnValue.Add("@FOREACH@", "detPag");
@@ -370,14 +370,14 @@ namespace JalvaTec.eForms.Services.Business.Events {
 
                     break;
 
-                case EventEnum.CTe_JalvaTec_DetexPaymentCancellation:
+                case EventEnum.NFeCancelFinancialConciliation:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("verAplic", "Versão do Aplicativo");
                     returnValue.Add("nProtEvento", "Protocolo de autorização do evento cancelado");
                     break;
                 // Single fields for the attempt itself. Only the associated "chNFe" repeats under
                 // "infEntrega", placed after all single fields.
-                case EventEnum.CTe_DeliveryAttempt:
+                case EventEnum.CTeInsuccess:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("dhTentativaEntrega", "Data e hora da tentativa da entrega");
@@ -392,14 +392,14 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("chNFe", "NFe associada");
                     returnValue.Add("@ENDFOREACH@", "infEntrega");
                     break;
-                case EventEnum.CTe_CancellationOfDeliveryAttempt:
+                case EventEnum.CTeCancelInsuccess:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Número do Protocolo de autorização do CT-e");
                     returnValue.Add("nProtIE", "Número do Protocolo de autorização do evento a ser cancelado");
                     break;
                 // Same kind of attempt, but with this event's own element names ("latGPS",
                 // "longGPS") and no repeated group.
-                case EventEnum.CTe_JalvaTec_DeliveryAttempt:
+                case EventEnum.NFeInsuccess:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do Autor");
                     returnValue.Add("verAplic", "Versão do Aplicativo");
@@ -412,20 +412,20 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("hashTentativaEntrega", "Valor do Hash");
                     returnValue.Add("dhHashTentativaEntrega", "Data da geração do Hash");
                     break;
-                case EventEnum.CTe_JalvaTec_DeliveryAttemptCancellation:
+                case EventEnum.NFeCancelInsuccess:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do Autor");
                     returnValue.Add("verAplic", "Versão do Aplicativo");
                     returnValue.Add("nProtEvento", "Protocolo de autorização do evento cancelado");
                     break;
-                case EventEnum.CTe_JalvaTec_AccessKeyCancellation:
+                case EventEnum.NFeGenericCancellationEvent:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("verAplic", "Versão do aplicativo");
                     returnValue.Add("tpEventoAut", "Código do evento autorizado a ser cancelado");
                     returnValue.Add("nProtEvento", "Protocolo de autorização do evento cancelado");
                     break;
-                case EventEnum.CTe_JalvaTec_TomadorConfimation:
+                case EventEnum.NFeEffectivePayment:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -435,7 +435,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
 
                 // The IBS/CBS events that follow share the header fields "cOrgaoAutor", "tpAutor"
                 // and "verAplic" before their per-item group.
-                case EventEnum.CTe_JalvaTec_IBSCBSAceptedCredits:
+                case EventEnum.NFeLossOrTheftEventBySupplier:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -454,7 +454,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // Unlike the neighbouring IBS/CBS events, the item fields here are not wrapped in
                 // group markers, so they are listed as single values of the event.
-                case EventEnum.CTe_JalvaTec_IBSCBSAntecipatedDebit:
+                case EventEnum.NFeNoSupplyWithAdvancePayment:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -467,7 +467,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // Each "gCredPresOper" entry repeats the item number, base value, and the IBS and
                 // CBS percentage/value pairs.
-                case EventEnum.CTe_JalvaTec_IBSCBSOperationalTaxCredit:
+                case EventEnum.NFePresumedCreditAppropriation:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -487,7 +487,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
 
                 // Same group name as the accepted-credits event above, but without the reversal
                 // amounts.
-                case EventEnum.CTe_JalvaTec_IBSCBSAdqCredits:
+                case EventEnum.NFeLossOrTheftEventByAcquirer:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -500,7 +500,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("uPerecimento", "Unidade relativa ao campo Perecimento");
                     returnValue.Add("@ENDFOREACH@", "gPerecimento");
                     break;
-                case EventEnum.CTe_JalvaTec_IBSCBSImmobilization:
+                case EventEnum.NFeItemImmobilization:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -515,7 +515,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // The quantity and unit keys here are "qtde" and "unidade", different from the
                 // "q…"/"u…" pairs of the other IBS/CBS events.
-                case EventEnum.CTe_JalvaTec_IBSCBSExemptionsIn:
+                case EventEnum.NFeImportALCZFM:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -529,7 +529,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("@ENDFOREACH@", "gConsumo");
                     break;
 
-                case EventEnum.CTe_JalvaTec_IBSCBSConverter:
+                case EventEnum.NFeFuelCreditAppropriation:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -542,7 +542,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("uComb", "Unidade relativa ao campo qComb");
                     returnValue.Add("@ENDFOREACH@", "gConsumoComb");
                     break;
-                case EventEnum.CTe_JalvaTec_IBSCBSPresumedCredits:
+                case EventEnum.NFeDependentActivityCreditAppropriation:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -555,7 +555,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // Unlike the tomador confirmation, which labels "indQuitacao", this event labels
                 // "indAceitacao".
-                case EventEnum.CTe_JalvaTec_TomadorConfimationCancellation:
+                case EventEnum.NFeDebitAcceptanceByCreditNote:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -563,8 +563,8 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("indAceitacao", "Indicador de aceitação");
                     break;
                 // Credit and debit transfers share one label set through the stacked case labels.
-                case EventEnum.CTe_JalvaTec_ETOCreditTransfer:
-                case EventEnum.CTe_JalvaTec_ETODebitTransfer:
+                case EventEnum.NFeIBSTransfer:
+                case EventEnum.NFeCBSTransfer:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -573,8 +573,8 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // Both refusal event types share this label set, which adds the manifestation code
                 // and reason to the common header.
-                case EventEnum.CTe_JalvaTec_ETOCreditTransferRefusal:
-                case EventEnum.CTe_JalvaTec_ETODebitTransferRefusal:
+                case EventEnum.NFeIBSTransferFisco:
+                case EventEnum.NFeCBSTransferFisco:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -583,7 +583,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("cMotivo", "Código de manifestação");
                     returnValue.Add("xMotivo", "Motivo de transferência");
                     break;
-                case EventEnum.CTe_JalvaTec_IBSCBSExemptionsOut:
+                case EventEnum.NFeUpdateEstimatedDeliveryDate:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");
@@ -592,7 +592,7 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     break;
                 // A payment-link event with only single fields; the PSP and receiver identifiers
                 // are shown once per event.
-                case EventEnum.CTe_JalvaTec_DebitResponsibilityTransfer:
+                case EventEnum.CTePaymentLink:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo");
                     returnValue.Add("nPag", "Nº Pagamento");
@@ -601,13 +601,13 @@ namespace JalvaTec.eForms.Services.Business.Events {
                     returnValue.Add("CNPJReceb", "CNPJ Recebedor");
                     returnValue.Add("CNPJBasePSP", "CNPJ Base PSP");
                     break;
-                case EventEnum.CTe_JalvaTec_ZeroRatePaymentTransfers:
+                case EventEnum.CTeCancelPaymentLink:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("nProt", "Protocolo do CT-e");
                     returnValue.Add("nProtVincPgto", "Protocolo do evento cancelado");
                     break;
                 // Same payment fields as above plus the author header, minus "nPag".
-                case EventEnum.CTe_JalvaTec_ZeroRatePaymentTransfersForInstitutionsCharged:
+                case EventEnum.NFePaymentLink:
                     returnValue.Add("descEvento", "Descrição do evento");
                     returnValue.Add("cOrgaoAutor", "Código do órgão autor");
                     returnValue.Add("tpAutor", "Tipo de autor");

@@ -446,7 +446,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             {
                 case EventEnum.NFeOperationConfirm:
                     return LogDocumentStatusEnum.OperationConfirm;
-                case EventEnum.Ciencia_OperacaoDesTransportadorCTe:
+                case EventEnum.NFeOperationKnowledge:
                     return LogDocumentStatusEnum.OperationKnowledge;
                 case EventEnum.NFeOperationUnknown:
                     return LogDocumentStatusEnum.OperationUnknown;
@@ -463,7 +463,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             {
                 case EventEnum.NFeOperationConfirm:
                     return Messages.ProcessingEventConfirmOp;
-                case EventEnum.Ciencia_OperacaoDesTransportadorCTe:
+                case EventEnum.NFeOperationKnowledge:
                     return Messages.ProcessingEventOpKnowledge;
                 case EventEnum.NFeOperationUnknown:
                     return Messages.ProcessingEventOpUnknown;

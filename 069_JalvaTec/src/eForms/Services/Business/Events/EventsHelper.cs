@@ -619,15 +619,15 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return ProcessorEnum.NFeOperationNotConfirmedEventLot;
                 case EventEnum.NFeOperationUnknown:
                     return ProcessorEnum.NFeOperationUnknownEventLot;
-                case EventEnum.EPEC_215:
+                case EventEnum.NFeEPEC:
                     return ProcessorEnum.NFeEPECEventLot;
-                case EventEnum.ExtensionFirstTime:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     return ProcessorEnum.NFeRequestOfExtensionFirstTimeEventLot;
-                case EventEnum.ExtensionSecondTime:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeRequestOfExtensionSecondTimeEventLot;
-                case EventEnum.CancelOfExtensionFirstTime:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     return ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEventLot;
-                case EventEnum.CancelOfExtensionSecondTime:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEventLot;
                 case EventEnum.MDFeCancel:
                     return ProcessorEnum.MDFeCancelEventLot;
@@ -656,9 +656,9 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case EventEnum.CTeCancelPaymentLink:
                     return ProcessorEnum.CTeCancelPaymentLinkEventLot;
 
-                case EventEnum.CheckoutEventLot:
+                case EventEnum.NFeCheckout:
                     return ProcessorEnum.NFeCheckoutLot;
-                case EventEnum.CancCheckoutEventLot:
+                case EventEnum.NFeCancCheckout:
                     return ProcessorEnum.NFeCancCheckoutLot;
                 case EventEnum.NFeInterestedPlayer:
                     return ProcessorEnum.NFeInterestedPlayerEventLot;

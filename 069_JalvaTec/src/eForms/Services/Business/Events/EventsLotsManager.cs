@@ -350,7 +350,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             // The empty lot depends on the event kind and connection. CheckIn uses the check-out
             // header and footer, MDFe and CTe use only a header, and the rest use the NFe events
             // header and footer.
-            if (eventType == EventEnum.CheckIn)
+            if (eventType == EventEnum.NFeCheckout)
                 DefaultEmptyLotXml = HelperXml.GetEventCheckoutLotHeader(((NfeConnectionVO)Connection).CabCheckout, "000000000000000", "nfe") + HelperXml.EventCheckouttLotFooter;
             else
              if (connection is MdfeConnectionVO)

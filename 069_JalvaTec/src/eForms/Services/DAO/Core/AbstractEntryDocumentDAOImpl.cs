@@ -1622,11 +1622,11 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // The seven event codes considered for LASTMANIFESTATION, written as their enum
             // numbers.
             string eventsNumbers = string.Format(" {0}, {1}, {2}, {3}, {4}, {5}, {6}",
-                EventEnum.CancellationOfDestinationOperationEvent.GetHashCode(),
-                EventEnum.BuyerNotRecognizesTransactionEvent.GetHashCode(),
-                EventEnum.ManifestationOfDestinationOperationEvent.GetHashCode(),
-                EventEnum.DestinationOperationNotPerformedEvent.GetHashCode(),
-                EventEnum.ArrivalOrDisclaimerEvent.GetHashCode(),
+                EventEnum.NFeGenericCancellationEvent.GetHashCode(),
+                EventEnum.NFeOperationUnknown.GetHashCode(),
+                EventEnum.NFeOperationConfirm.GetHashCode(),
+                EventEnum.NFeOperationNotConfirmed.GetHashCode(),
+                EventEnum.NFeOperationKnowledge.GetHashCode(),
                 EventEnum.EntryRequestEvent.GetHashCode(),
                 EventEnum.ReceiptOrReturnOfEmissionEvent.GetHashCode());
 
@@ -1675,11 +1675,11 @@ namespace JalvaTec.eForms.Services.DAO.Core
         private string MountSqlForConnectorOracle(string orderby, string where, string left, List<int> userPermissions)
         {
             string eventsNumbers = string.Format(" {0}, {1}, {2}, {3}, {4}, {5}, {6}",
-                EventEnum.CancellationOfDestinationOperationEvent.GetHashCode(),
-                EventEnum.BuyerNotRecognizesTransactionEvent.GetHashCode(),
-                EventEnum.ManifestationOfDestinationOperationEvent.GetHashCode(),
-                EventEnum.DestinationOperationNotPerformedEvent.GetHashCode(),
-                EventEnum.ArrivalOrDisclaimerEvent.GetHashCode(),
+                EventEnum.NFeGenericCancellationEvent.GetHashCode(),
+                EventEnum.NFeOperationUnknown.GetHashCode(),
+                EventEnum.NFeOperationConfirm.GetHashCode(),
+                EventEnum.NFeOperationNotConfirmed.GetHashCode(),
+                EventEnum.NFeOperationKnowledge.GetHashCode(),
                 EventEnum.EntryRequestEvent.GetHashCode(),
                 EventEnum.ReceiptOrReturnOfEmissionEvent.GetHashCode());
 

@@ -1298,16 +1298,16 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // at 0.
             switch (eventKind)
             {
-                case EventEnum.NFOpNConclusao:
+                case EventEnum.NFeOperationKnowledge:
                     processKind = ProcessorEnum.NFeOperationKnowledgeEvent.GetHashCode();
                     break;
-                case EventEnum.NFOpNConfirmacao:
+                case EventEnum.NFeOperationConfirm:
                     processKind = ProcessorEnum.NFeOperationConfirmEvent.GetHashCode();
                     break;
-                case EventEnum.NFOpNDesconhecimento:
+                case EventEnum.NFeOperationUnknown:
                     processKind = ProcessorEnum.NFeOperationUnknownEvent.GetHashCode();
                     break;
-                case EventEnum.NFOpNNaoRealizada:
+                case EventEnum.NFeOperationNotConfirmed:
                     processKind = ProcessorEnum.NFeOperationNotConfirmedEvent.GetHashCode();
                     break;
             }

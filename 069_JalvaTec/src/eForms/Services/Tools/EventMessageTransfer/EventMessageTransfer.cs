@@ -490,9 +490,9 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
                     return ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTimeEvent.GetHashCode();
                 case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTimeEvent.GetHashCode();
-                case EventEnum.CTeNotDeliveryEvent:
+                case EventEnum.CTeServiceDeliveryInDisagreement:
                     return ProcessorEnum.CTeServiceDeliveryInDisagreementEvent.GetHashCode();
-                case EventEnum.CTeCancelNotDeliveryEvent:
+                case EventEnum.CTeCancelServiceDeliveryInDisagreement:
                     return ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent.GetHashCode();
                 case EventEnum.CTeInsuccess:
                     return ProcessorEnum.CTeInsuccessEvent.GetHashCode();

@@ -642,7 +642,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.NFeImportALCZFMEvent;
                     case EventEnum.NFeLossOrTheftEventBySupplier:
                         return DFeReturnKindEnum.NFeLossOrTheftEventBySupplierEvent;
-                    case EventEnum.FORNECIMENTO_NAO_REALIZADO:
+                    case EventEnum.NFeNoSupplyWithAdvancePayment:
                         return DFeReturnKindEnum.NFeNoSupplyWithAdvancePaymentEvent;
                     case EventEnum.NFeUpdateEstimatedDeliveryDate:
                         return DFeReturnKindEnum.PROCEVENTOATUALIZACAOPREVISAOENTREGA;
@@ -652,7 +652,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.PROCEVENTODESTINACAOCONSUMOPESSOAL;
                     case EventEnum.NFeLossOrTheftEventByAcquirer:
                         return DFeReturnKindEnum.NFeLossOrTheftEventByAcquirerEvent;
-                    case EventEnum.ACEITE_DEBITO_APURACAO:
+                    case EventEnum.NFeDebitAcceptanceByCreditNote:
                         return DFeReturnKindEnum.NFeDebitAcceptanceByCreditNoteEvent;
                     case EventEnum.NFeItemImmobilization:
                         return DFeReturnKindEnum.NFeItemImmobilizationEvent;
@@ -660,7 +660,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.NFeFuelCreditAppropriationEvent;
                     case EventEnum.NFeDependentActivityCreditAppropriation:
                         return DFeReturnKindEnum.NFeDependentActivityCreditAppropriationEvent;
-                    case EventEnum.TRANSFERENCIA_CREDITO_SUCESSAO:
+                    case EventEnum.NFeIBSTransfer:
                         return DFeReturnKindEnum.PROCEVENTOTRANSFERENCIACREDITOSUCESSAO;
                 }
 
@@ -704,7 +704,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                         switch (eventType)
                         {
-                            case EventEnum.EVENTOCCE:
+                            case EventEnum.CTeCCe:
                                 return DFeReturnKindEnum.CTeOSCCeEvent;
                             case EventEnum.CTeCanc:
                                 return DFeReturnKindEnum.CTeOSCancEvent;
@@ -714,7 +714,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                 return DFeReturnKindEnum.CTeEPECEvent;
                             case EventEnum.CTeMultimodal:
                                 return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
-                            case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
+                            case EventEnum.CTeInsuccess:
                                 return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
                             case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:
                                 return DFeReturnKindEnum.EVENTOCIENCIAOPERACAOCTE;
@@ -753,7 +753,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     EventEnum eventType = EventsHelper.GetCTeEventTypeByTpEventoCode(tpEvento);
                     switch (eventType)
                     {
-                        case EventEnum.EVENTOCCE:
+                        case EventEnum.CTeCCe:
                             return DFeReturnKindEnum.CTeCCeEvent;
 
                         case EventEnum.CTeCanc:
@@ -774,7 +774,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         case EventEnum.CTeGTV:
                             return DFeReturnKindEnum.PROCEVENTOGTVCTE;
 
-                        case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
+                        case EventEnum.CTeInsuccess:
                             return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
 
                         case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:

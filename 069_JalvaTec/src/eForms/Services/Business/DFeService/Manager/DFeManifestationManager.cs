@@ -328,7 +328,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputOperationConfirm;
                 case EventEnum.NFeOperationKnowledge:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputKnowledge;
-                case EventEnum.OperationDecline:
+                case EventEnum.NFeOperationUnknown:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputNotRealized;
                 case EventEnum.NFeOperationNotConfirmed:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputUnknown;
@@ -358,7 +358,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return LogDocumentStatusEnum.OperationConfirm;
                 case EventEnum.NFeOperationKnowledge:
                     return LogDocumentStatusEnum.OperationKnowledge;
-                case EventEnum.OperationDecline:
+                case EventEnum.NFeOperationUnknown:
                     return LogDocumentStatusEnum.OperationUnknown;
                 case EventEnum.NFeOperationNotConfirmed:
                     return LogDocumentStatusEnum.OperationNotConfirmed;

@@ -393,20 +393,20 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             var isCentralAmbient = GeneralSettings.Instance.CentralConfig.IsCentralAmbient;
             switch (eventEnum)
             {
-                case EventEnum.MDFeEncerramentoRejeitado:
+                case EventEnum.NFeCTeCanc:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeCancelamentoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeEncerramentoAceito:
+                case EventEnum.NFeMDFeCanc:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeCancelamentoMDFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeCancelamentoAceito:
+                case EventEnum.NFeSuframaSurvey:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeVistoriaSuframa : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeCancelamentoRejeitado:
+                case EventEnum.NFeCTeAuthorization:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeAutorizacaoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeInclusaoCondutorRejeitado:
+                case EventEnum.NFeMDFeAuthorization:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeAutorizacaoMDFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
-                case EventEnum.NFeEncerramentoAverbacao:
+                case EventEnum.NFeAverbationForExport:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoAverbacaoParaExportacao;
-                case EventEnum.MDFeCancelamentoCronologicoAceito:
+                case EventEnum.NFeSuframaInternalization:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeInternalizacaoSuframa : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.NFeRequestOfExtensionFirstTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo;
@@ -417,51 +417,51 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo;
 
-                case EventEnum.EPECCancelamentoRejeitado:
+                case EventEnum.NFePassRecord:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.EPECRejeitado:
+                case EventEnum.NFePassRecordBRID:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.EPECCancelamentoAceito:
+                case EventEnum.NFePassRecordCancel:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoNaoRealizadaRejeitado:
+                case EventEnum.NFePassRecordMDFe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoConfirmacaoRejeitado:
+                case EventEnum.NFePassRecordMDFeWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoCienciaRejeitado:
+                case EventEnum.NFeCancPassRecordMDFeWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoDesconhecimentoRejeitado:
+                case EventEnum.NFeAutomaticPassRecordMDFe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.EPECRejeitadoDestinatario:
+                case EventEnum.NFeAutomaticPassRecordMDFeWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelamentoForaPrazoRejeitado:
+                case EventEnum.CTePassRecord:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelamentoSubstituicaoRejeitado:
+                case EventEnum.CTeAutomaticPassRecord:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeInsucessoEntregaRejeitado:
+                case EventEnum.NFeMDFeAuthorizationWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeMDFeAutorizadoComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelamentoInsucessoEntregaRejeitado:
+                case EventEnum.NFeCancMDFeAuthorizationWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeMDFeCanceladoComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
-                case EventEnum.EventoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeInsuccess:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoInsucessoEntrega;
-                case EventEnum.EventoCancelamentoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeCancelInsuccess:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCancInsucessoEntrega;
 
                 case EventEnum.NFeCanc:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoConfirmacaoDaOperacao;
-                case EventEnum.DeletaNfe:
+                case EventEnum.NFeOperationKnowledge:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCienciaDaOperacao;
                 case EventEnum.NFeCCe:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoDesconhecimentoDaOperacao;
                 case EventEnum.NFeInterestedPlayer:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoOperacaoNaoRealizada;
 
-                case EventEnum.CTeAutorizado:
+                case EventEnum.NFeDeliveryReceipt:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoComprovanteEntrega : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelada:
+                case EventEnum.NFeCancDeliveryReceipt:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoCancComprovanteEntrega : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
-                case EventEnum.CTeRemovidoDoSistema:
+                case EventEnum.MDFeClosingFisco:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoEncerramentoFisco : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
                 default:
@@ -477,17 +477,17 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             var isCentralAmbient = GeneralSettings.Instance.CentralConfig.IsCentralAmbient;
             switch (eventEnum)
             {
-                case EventEnum.MDFeCancelamentoRejeitado:
+                case EventEnum.NFeCTeAuthorization:
                     return isCentralAmbient ? LogDocumentStatusEnum.CTeRejectedCanceled : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeEncerramentoRejeitado:
+                case EventEnum.NFeCTeCanc:
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureRejected : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeCancelamentoAceito:
+                case EventEnum.NFeSuframaSurvey:
                     return isCentralAmbient ? LogDocumentStatusEnum.AcceptedMDFeCancellation : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeCancelamentoCronologicoAceito:
+                case EventEnum.NFeSuframaInternalization:
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeChronologicalCancellationAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeEncerramentoAceito:
+                case EventEnum.NFeMDFeCanc:
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeInclusaoCondutorRejeitado:
+                case EventEnum.NFeMDFeAuthorization:
                     return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.CancelOfEventRealized;
                 case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
@@ -497,11 +497,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return LogDocumentStatusEnum.CancelOfExtensionFirstTimeRealized;
                 case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.CancelOfExtensionSecondTimeRealized;
-                case EventEnum.NFeEncerramentoAverbacao:
+                case EventEnum.NFeAverbationForExport:
                     return LogDocumentStatusEnum.NFeAverbationForExportProcessed;
-                case EventEnum.EventoCancelamentoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeCancelInsuccess:
                     return LogDocumentStatusEnum.CancelInsuccess;
-                case EventEnum.EventoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeInsuccess:
                     return LogDocumentStatusEnum.Insuccess;
                 default:
                     return LogDocumentStatusEnum.All;

@@ -109,7 +109,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     eventType = EventEnum.NFeOperationConfirm;
                     break;
                 case ProcessorEnum.NFeOperationNotConfirmedEvent:
-                    eventType = EventEnum.Desconhecimento;
+                    eventType = EventEnum.NFeOperationUnknown;
                     break;
                 case ProcessorEnum.NFeOperationUnknownEvent:
                     eventType = EventEnum.NFeOperationNotConfirmed;

@@ -803,17 +803,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private EventEnum[] GetSuportedEvents()
         {
             // These six base events are always included; the central ambient adds seven more.
-            var enumeradorDeEventos = new List<EventEnum>() { EventEnum.CTeCCe, EventEnum.CTeCanc, EventEnum.CTeEPEC, EventEnum.AtorInt, EventEnum.PrestDesacordo, EventEnum.ComprPgtoDesacordo };
+            var enumeradorDeEventos = new List<EventEnum>() { EventEnum.CTeCCe, EventEnum.CTeCanc, EventEnum.CTeEPEC, EventEnum.CTeMultimodal, EventEnum.CTeServiceDeliveryInDisagreement, EventEnum.CTeCancelServiceDeliveryInDisagreement };
 
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                enumeradorDeEventos.Add(EventEnum.Insucesso);
-                enumeradorDeEventos.Add(EventEnum.PttNfseTomador);
-                enumeradorDeEventos.Add(EventEnum.DesacordoTomador);
-                enumeradorDeEventos.Add(EventEnum.ComprPgtoTomador);
-                enumeradorDeEventos.Add(EventEnum.InutilNFe);
-                enumeradorDeEventos.Add(EventEnum.CancPreHomCTe);
-                enumeradorDeEventos.Add(EventEnum.VincCTeComplementar);
+                enumeradorDeEventos.Add(EventEnum.CTeInsuccess);
+                enumeradorDeEventos.Add(EventEnum.CTeCancelInsuccess);
+                enumeradorDeEventos.Add(EventEnum.CTeDeliveryReceipt);
+                enumeradorDeEventos.Add(EventEnum.CTeCancDeliveryReceipt);
+                enumeradorDeEventos.Add(EventEnum.CTeAuthorizedMDFe);
+                enumeradorDeEventos.Add(EventEnum.CTeCanceledMDFe);
+                enumeradorDeEventos.Add(EventEnum.CTePaymentLink);
             }
 
             return enumeradorDeEventos.ToArray();

@@ -224,7 +224,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     // An existing Pedagio status means the knowledge event was already requested,
                     // so no second one is created.
-                    if (!_eventService.HasStatus(chNFe, EventEnum.Pedagio))
+                    if (!_eventService.HasStatus(chNFe, EventEnum.NFeOperationKnowledge))
                     {
                         long documentId = _logService.FindLogDocumentIDByKey((long) EntryJob.id, chNFe);
                         if (ProcessorData.LogDocID == 0 && documentId == 0)
@@ -475,7 +475,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // Pedagio event is pending or received, no log
                                             // document or operation-knowledge event is created for
                                             // the summary.
-                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 InsertLogDocument(ProcessorData.DocumentKey, GetEmissionDate(docZip), EntryJob.id, null, null, DFeConsultItem.CnpjDest, 0, 0, null);
                                                 EventsHelper.CreateOperationKnowledgeEventProcess(ProcessorData.LogDocID, EntryJob, DFeConsultItem.CnpjDest, ProcessorData.DocumentKey, NfeConnection);
@@ -526,7 +526,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // "<cSitNFe>1</cSitNFe>" in the item text. Any other
                                             // situation value skips the log document and event
                                             // creation.
-                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                                                 {
@@ -604,7 +604,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 }
                                                 else
                                                 {
-                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                                     {                                                    
                                                         MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.ProcessandoManifestacaoAutomaticaDeCienciaDaOperacao);
                                                     }
@@ -1339,7 +1339,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Supported events with no case get no messages here.
             switch (newEvent)
             {
-                case EventEnum.CceEvento:
+                case EventEnum.NFeCCe:
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -1353,7 +1353,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancelEvento:
+                case EventEnum.NFeCanc:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoCancelamentoNFe,
@@ -1366,7 +1366,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.PedagioEvento:
+                case EventEnum.NFeAverbationForExport:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoAverbacaoParaExportacao,
@@ -1376,7 +1376,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtvEvento:
+                case EventEnum.CTeAuthorizedMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeAutorizadoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1386,7 +1386,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CTeEvento:
+                case EventEnum.CTeCanceledMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeCanceladoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1396,7 +1396,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprEntrEvento:
+                case EventEnum.NFeCTeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1406,7 +1406,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CancComprEntrEvento:
+                case EventEnum.NFeCTeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1416,7 +1416,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprContribuinEvento:
+                case EventEnum.NFeMDFeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1426,7 +1426,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprNFNEvento:
+                case EventEnum.NFeMDFeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1436,7 +1436,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CienciaOpEvento:
+                case EventEnum.NFeInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoInsucessoEntrega,
@@ -1449,7 +1449,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.DesconhecOpEvento:
+                case EventEnum.NFeCancelInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancInsucessoEntrega,
@@ -1462,7 +1462,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncComprovEvento:
+                case EventEnum.NFePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFe,
@@ -1475,7 +1475,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncComprovEvento:
+                case EventEnum.NFePassRecordCancel:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe,
@@ -1488,7 +1488,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncNaoRealizEvento:
+                case EventEnum.NFePassRecordBRID:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID,
@@ -1501,7 +1501,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncNaoRealizEvento:
+                case EventEnum.NFePassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe,
@@ -1514,7 +1514,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.InsucessoEntregaEvento:
+                case EventEnum.NFePassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe,
@@ -1527,7 +1527,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancInsucessoEntregaEvento:
+                case EventEnum.NFeCancPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe,
@@ -1540,7 +1540,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.ConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe,
@@ -1553,7 +1553,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe,
@@ -1566,7 +1566,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaEmailEvento:
+                case EventEnum.CTePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemCTe,
@@ -1579,7 +1579,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaResultEvento:
+                case EventEnum.CTeAutomaticPassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe,
@@ -1592,7 +1592,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RetornoCienciaEvento:
+                case EventEnum.NFeMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeAutorizadoComCTe,
@@ -1605,7 +1605,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancRetornoCienciaEvento:
+                case EventEnum.NFeCancMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeCanceladoComCTe,
@@ -1618,7 +1618,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.NFeEvento:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoPrimeiroPrazo,
@@ -1631,7 +1631,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CCeEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1644,7 +1644,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CteEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1657,7 +1657,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtveventoEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1670,7 +1670,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeEvento:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoSegundoPrazo,
@@ -1683,7 +1683,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeeventoEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoSegundoPrazo,
@@ -1696,7 +1696,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicAutoproeventoeEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo,
@@ -1709,7 +1709,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicautoproEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoSegundoPrazo,

@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                       XDocument document = XDocument.Parse(innerIntegrationData.RemoveNamespaceFromXml());
                       EventEnum eventType;
                       if (document.FindElement("envRegSaida") != null || document.FindElement("retRegSaida") != null) {
-                        eventType = EventEnum.NotifyBuyer;
+                        eventType = EventEnum.NFeCheckout;
                       }                                  
                       else if ((document.FindElement("cancRegSaida") != null || document.FindElement("infCanc") != null) && document.FindElement("retCanc") == null) {
                         eventType = EventEnum.NFeCanc;
@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                     if (_processor.TorrelioJob is TorrelioMDFeJobVO) {
                       XDocument document = XDocument.Parse(innerIntegrationData.RemoveNamespaceFromXml());
                       EventEnum eventType = EventsHelper.GetEventTypeByTpEventoCode(document.FindElement("tpEvento").Value,_processor.TorrelioJob);
-                      if (eventType == EventEnum.MDFeNonEncerramento || eventType == EventEnum.MDFeConductorInclusion) {
+                      if (eventType == EventEnum.MDFeClosing || eventType == EventEnum.MDFeConductorInclusion) {
                         if (consultMethod == ConsultTypeVO.WebServiceIntegrateStatus && _processor.ProcessType == ProcessorEnum.IntegrationConsultEvent) {
                           continue;
                         }

@@ -445,7 +445,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.MDFeCancel),
                     EventsHelper.GetTpEventoCode(EventEnum.MDFeClosing),
                     EventsHelper.GetTpEventoCode(EventEnum.MDFeConductorInclusion),
-                    EventsHelper.GetTpEventoCode(EventEnum.IncludeDFeOut)))
+                    EventsHelper.GetTpEventoCode(EventEnum.MDFeDFeInclusion)))
                 {
                     _log.DebugFormat("TpEvento {0} não será enviado para o Cold", tpEvento);
                 }

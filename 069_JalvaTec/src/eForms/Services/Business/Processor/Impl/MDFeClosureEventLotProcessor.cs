@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ERPManager.CreateIntegrationProcess(processorVO, ProcessorEnum.IntegrationEventFromEventProcessRetXml, sameTransactionMethods, NewProcessStatus.NotProcessed);
 
                     // CCe events get M00265, all others M00350.
-                    Messages messageToAdd = processor.ProcessorData.EventType == EventEnum.CCe ? Messages.DocumentoEncerrado : Messages.DocumentoEncerradoPeloFisco;
+                    Messages messageToAdd = processor.ProcessorData.EventType == EventEnum.MDFeClosing ? Messages.DocumentoEncerrado : Messages.DocumentoEncerradoPeloFisco;
 
                     MessagesManager.AddLogMessage(processor, messageToAdd, StatusMessages.Informativo, sameTransactionMethods, MessageType.System);
 

@@ -633,7 +633,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var id = procEvento.FindChild("evento").FindChild("infEvento").FindAttribute("Id").ValueOrDefault();
                 // Only these event kinds are sent to Cold; any other tpEvento is logged and
                 // skipped.
-                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.NFeCanc), EventsHelper.GetTpEventoCode(EventEnum.NFeCCe), EventsHelper.GetTpEventoCode(EventEnum.NFeEPEC), EventsHelper.GetTpEventoCode(EventEnum.DescEvento), EventsHelper.GetTpEventoCode(EventEnum.Internal), EventsHelper.GetTpEventoCode(EventEnum.NFTC), EventsHelper.GetTpEventoCode(EventEnum.ModNFTC)))
+                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.NFeCanc), EventsHelper.GetTpEventoCode(EventEnum.NFeCCe), EventsHelper.GetTpEventoCode(EventEnum.NFeEPEC), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationConfirm), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationKnowledge), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationUnknown), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationNotConfirmed)))
                 {
                     this._log.DebugFormat("TpEvento {0} não será enviado para o Cold", tpEvento);
                     continue;

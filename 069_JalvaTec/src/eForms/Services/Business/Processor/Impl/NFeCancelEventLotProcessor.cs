@@ -469,7 +469,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 eventProcessor.ProcessorData.LogDocID,
                 LogDocumentStatusEnum.EventRequeuedForSending,
                 sequenceNumber,
-                EventEnum.Cancelled);
+                EventEnum.NFeCanc);
         }
 
         private void ReprocessCtat578(List<DAOMethodInvocationItem> sameTransactionMethods, string nSeq,

@@ -115,7 +115,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // their EventID.
                 if (_processor.EventID < 1)
                 {
-                    _processor.EventType = EventEnum.Registro;
+                    _processor.EventType = EventEnum.NFeCheckout;
                     _processor.EventService.InsertEvent(_processor);
                     _log.DebugFormat("Evento Registro NFe sequencial {0} para o documento {1} inserido na base. EVENTID: {2}", _processor.EventSequentialNumber, _processor.DocumentKey, _processor.EventID);
                 }
