@@ -70,46 +70,46 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             _log.Debug("Iniciando gerenciador de DF-e de saída...");
             var dfeReturnItens = new List<DFeReturnKindEnum>()
             {
-                DFeReturnKindEnum.Resumo,
-                DFeReturnKindEnum.ResumoSemEvento,
-                DFeReturnKindEnum.Completo,
-                DFeReturnKindEnum.CompletoSemEvento,
-                DFeReturnKindEnum.ResumoENFe
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.resNFe
             };
             var centralDfeReturnItens = new List<DFeReturnKindEnum>()
             {
-                DFeReturnKindEnum.EventoEncerramentoMDFeAceito,
-                DFeReturnKindEnum.EventoEncerramentoMDFeRejeitado,
-                DFeReturnKindEnum.EventoInclusaoCondutorAceito,
-                DFeReturnKindEnum.EventoInclusaoCondutorRejeitado,
-                DFeReturnKindEnum.EventoPagamentoOperacaoAceito,
-                DFeReturnKindEnum.EventoPagamentoOperacaoRejeitado,
-                DFeReturnKindEnum.EventoCancelamentoPagamentoOperacaoAceito,
-                DFeReturnKindEnum.EventoCancelamentoPagamentoOperacaoRejeitado,
-                DFeReturnKindEnum.EventoValePedagioAceito,
-                DFeReturnKindEnum.EventoValePedagioRejeitado,
+                DFeReturnKindEnum.MDFeClosingEvent,
+                DFeReturnKindEnum.MDFeClosingEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.procMDFe,
+                DFeReturnKindEnum.procMDFe,
+                DFeReturnKindEnum.MDFeCancelEvent,
+                DFeReturnKindEnum.MDFeCancelEvent,
+                DFeReturnKindEnum.procMDFe,
+                DFeReturnKindEnum.procMDFe,
                 DFeReturnKindEnum.NFeOperationConfirmEvent,
                 DFeReturnKindEnum.NFeOperationKnowledgeEvent,
                 DFeReturnKindEnum.NFeOperationUnknownEvent,
                 DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
-                DFeReturnKindEnum.CienciLiberacaoPrazoCancelamentoPendente,
-                DFeReturnKindEnum.CanceladaForaPrazo,
-                DFeReturnKindEnum.CiencLibDispAutPrPermProrroPend,
-                DFeReturnKindEnum.CiencLibDispAutPrPermProrroNaoPend,
-                DFeReturnKindEnum.CancLibDispAutPrPermProrrogPend,
-                DFeReturnKindEnum.CancLibDispAutPrPermProrrogNaoPend,
-                DFeReturnKindEnum.DehDuimp,
-                DFeReturnKindEnum.DehDuimpAdi,
-                DFeReturnKindEnum.ComprovanteLibConfigSalvaduasNaveis,
-                DFeReturnKindEnum.ComprovanteLibConfigSalvaRestrita,
-                DFeReturnKindEnum.CienciaEventoRevenda,
-                DFeReturnKindEnum.CienciaEventoRevendaMontadora,
-                DFeReturnKindEnum.InclusaoCondutorMDFeAPI_Aceitacao,
-                DFeReturnKindEnum.InclusaoCondutorMDFeAPI_Rejeicao,
-                DFeReturnKindEnum.EventoConciliacaoFinanceiraAceito,
-                DFeReturnKindEnum.EventoConciliacaoFinanceiraRejeitado,
-                DFeReturnKindEnum.EventoInformacaoComplementarImportacao,
-                DFeReturnKindEnum.EventoCancelamentoInformacaoComplementarImportacao
+                DFeReturnKindEnum.NFeCancEvent,
+                DFeReturnKindEnum.NFeCancEvent,
+                DFeReturnKindEnum.NFeResponseOfRequestOfExtensionFirstTime,
+                DFeReturnKindEnum.NFeResponseOfRequestOfExtensionSecondTime,
+                DFeReturnKindEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime,
+                DFeReturnKindEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe
             };
 
             // The return kinds are fixed when the thread starts. A later change to
@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     {
                         // Consult items are loaded once per pass for all jobs. Items created by
                         // GetConsultItem are inserted and appended to this same list.
-                        var consultList = _consultService.GetEntryConsultItems(jobs.Select(x => x.id).ToList(), WSConsultKindEnum.ConsultaDFe)
+                        var consultList = _consultService.GetEntryConsultItems(jobs.Select(x => x.id).ToList(), WSConsultKindEnum.WSDFeConsult)
                                                                                         as List<DFeConsultVO>;
                         // Jobs and their CNPJs run in parallel. Each CNPJ has its own try/catch,
                         // so one failing CNPJ does not stop the others.
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                     _log.DebugFormat("Consultando CNPJ '{0}' do Job '{1}'.", cnpj, job.jobName);
                                     var consultItem = GetConsultItem(consultList, job.id, cnpj, job.TORRELIOLinkComponent.OutputConnection.id);
                                     var result = DFeHelper.GetDFeResultDocuments(cnpj, documentKind, consultItem.Nsu,
-                                        DFeConsultTypeEnum.NewDistribuition, dfeReturnItens.ToArray());
+                                        DFeConsultTypeEnum.ultNSU, dfeReturnItens.ToArray());
 
                                     // Nothing is processed unless the highest returned NSU is
                                     // above the stored one.
