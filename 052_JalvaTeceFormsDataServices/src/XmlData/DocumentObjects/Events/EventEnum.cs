@@ -293,7 +293,121 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events
         /// Fixed at 100 so it stays apart from the implicit sequence; the sequence must not grow
         /// far enough to reach 100.
         /// </summary>
-        Unknown = 100
+        Unknown = 100,
+
+        // The members below follow Unknown, so they take 101 onwards.
+        // Read by the tpEvento tables of EventsHelper (paired there with 110750/110751, which NFeFinancialConciliation and NFeCancelFinancialConciliation already carry in the same switch); its event code and value are not known from the code.
+        EPEC,
+        // Read by the tpEvento tables of EventsHelper (paired there with 110750/110751, which NFeFinancialConciliation and NFeCancelFinancialConciliation already carry in the same switch); its event code and value are not known from the code.
+        CancelEPEC,
+
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        MANIFESTACAODESTINATARIO_EVENTO_NAO_REALIZADO,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        INUTILIZACAO,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        CANCELAMENTO_POR_SUBSTITUICAO,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        AUTORIZACAO_USO_EXTERNO,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOCANCELNFCOM,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        CANCELAMENTONFCOM,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        PROCINCLUSAODFE,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTODESCONHECIMENTOTRANSPORTE,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        CANCELCANCELAMENTODFE,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        CANCELINCLUSAODFE,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        CREDITO_OUTORGADO,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        CANCELAMENTO_CREDITO_OUTORGADO,
+        // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        DESTINACAO_CONSUMO_PESSOAL,
+
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOCIENCIA_OPERACAO_CTE,
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOINUTILIZACAO_CTE,
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOCTE_SUBSTITUICAO,
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOCONFIRMAPRESTACAO_CTE,
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTORECHAMADAPAGAMENTO_CTE,
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOALTERACAO_CONTRATO_CTE,
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA,
+        // A CT-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOMDFE_VINCULO_NF_MENSAGEM_CARGA_AUT,
+
+        // An MDF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOPENDINC_MDFE,
+        // An MDF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOINCLUSAONFFORAMDFE,
+        // An MDF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
+        EVENTOFORCA_INTERROMPERCONTRATO_MDFE,
+
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        INFO_EFETIVO_PAGAMENTO_INTEGRAL_ISENCAO_GANHO_ALTERNATIVO,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CANCELAMENTO_NEOTRADER,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CONFIRMACAO_OPERACAO_NEOTRADER,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CONFIRMACAO_OPERACAO_OUTROS_MS,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CIENCIA_OPERACAO_OUTROS_MS,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        DESCONHECIMENTO_OPERACAO_NEOTRADER,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        DESCONHECIMENTO_OPERACAO_OUTROS_MS,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        OPERACAO_NAO_REALIZADA_NEOTRADER,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        OPERACAO_NAO_REALIZADA_OUTROS_MS,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CIENCIA_OPERACAO_NEOTRADER,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        DESVINCULAR_PAGAMENTO,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        VINCULAR_FATURA,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        VINCULAR_DUPLICATA,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        DESVINCULAR_FATURA,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        PRORROGACAO_PENDENTE,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CANCELAMENTO_PENDENTE,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CANCELAMENTO_DUPLICATA,
+        // Read by the entry NF-e event search (events the service emits itself and skips, and the invoice/payment/consignment events it integrates); its event code and value are not known from the code.
+        CONSIGNACAO_MERCADORIA,
+
+        // Read by the entry documents grid's last-manifestation filter; its event code and value are not known from the code.
+        EntryRequestEvent,
+        // Read by the entry documents grid's last-manifestation filter; its event code and value are not known from the code.
+        ReceiptOrReturnOfEmissionEvent,
+
+        // Read by the CT-e and CT-e OS event searches; its event code and value are not known from the code.
+        EmissaoEPEC,
+        // Read by the CT-e and CT-e OS event searches; its event code and value are not known from the code.
+        DisponibilizacaoNotaTecnicaCTe,
+        // Read by the CT-e and CT-e OS event searches; its event code and value are not known from the code.
+        CTePrestadoEmbarcadorNaoInformado,
+
+        // Read by Cold (substitution tag, read with the cancellations) and the Cold sync (denied CT-e, read with the registry events); its event code and value are not known from the code.
+        SubstitutionTag,
+        // Read by Cold (substitution tag, read with the cancellations) and the Cold sync (denied CT-e, read with the registry events); its event code and value are not known from the code.
+        DeniedCTe,
+
+        // Read by EventsHelper's choice of processing message (the MDF-e recipient's unknown-operation manifestation); its event code and value are not known from the code.
+        Desconhecimento_Destinatario_MDFe
     }
 
     /// <summary>

@@ -165,7 +165,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                     short nSeqEvento = Convert.ToInt16(xEvento.FindElement("nSeqEvento").ValueOrZero());
                                                     EventEnum eventType = EventsHelper.GetEventTypeByTpEventoCode(tpEvento);
 
-                                                    _log.Debug("Manifestação de destinatário reconhecida como sendo do tipo: " + tpEvento + " - " + eventType.GetEnumDescription());
+                                                    _log.Debug("Manifestação de destinatário reconhecida como sendo do tipo: " + tpEvento + " - " + eventType.GetDescription());
                                                     //Garanto que ainda não existe o evento na database
                                                     if (!_eventService.HasPendingOrReceivedEvent(logDocument.DocumentId, eventType, nSeqEvento))
                                                     {
