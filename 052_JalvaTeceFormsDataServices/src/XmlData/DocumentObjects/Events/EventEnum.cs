@@ -400,6 +400,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events
         DisponibilizacaoNotaTecnicaCTe,
         // Read by the CT-e and CT-e OS event searches; its event code and value are not known from the code.
         CTePrestadoEmbarcadorNaoInformado,
+        // Read by the CT-e OS event search (its service-in-disagreement event, beside the CT-e one); its event code and value are not known from the code.
+        CTeOS,
 
         // Read by Cold (substitution tag, read with the cancellations) and the Cold sync (denied CT-e, read with the registry events); its event code and value are not known from the code.
         SubstitutionTag,

@@ -567,7 +567,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     break;
 
 
-                case EventEnum.CTeServiceDeliveryInDisagreement:
+                case EventEnum.CTeOS:
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
                         integrateProcess.ProcessorType = ProcessorEnum.EntryCTeIntegrationEvent;
