@@ -40,8 +40,8 @@ namespace JalvaTec.Services.DAO.Core
             INDDLinkComponentService nddlcSvc = ConnectorServiceFactory.Instance.GetService(ServiceConst.TORRELIOLinkComponent) as INDDLinkComponentService;
 
             // GetHashCode on these enum members gives their numeric values, so KIND is compared
-            // with the stored numbers of NFEIN and HTTPTOFTPIN.
-            string sqlCommand = string.Concat("SELECT ID, JOBNAME, nddlinkcomponentid, KIND FROM TBNDDJOB WHERE KIND IN (", TorrelioJobType.EntryNFe.GetHashCode(), ",", TorrelioJobType.HTTPTOFTPIN.GetHashCode(), ")");
+            // with the stored numbers of the CT-e and MDF-e kinds, the two the migration tool keeps.
+            string sqlCommand = string.Concat("SELECT ID, JOBNAME, nddlinkcomponentid, KIND FROM TBNDDJOB WHERE KIND IN (", TorrelioJobType.CTe.GetHashCode(), ",", TorrelioJobType.MDFe.GetHashCode(), ")");
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, CommandType.Text, sqlCommand);
             List<SimpleJobVO> jobsList = new List<SimpleJobVO>();
             foreach (DataRow row in ds.Tables[0].Rows)

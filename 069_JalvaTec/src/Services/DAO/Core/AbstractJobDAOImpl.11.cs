@@ -237,7 +237,7 @@ namespace JalvaTec.Services.DAO.Core
                 // Entry kinds (NFCCE, CTEEntry, CTEOSEntry, MDFEEntry) return from inside the
                 // switch. They never get the shared columns, formularies, executor, link component
                 // or sync lot-size rule that other kinds get below.
-                case TorrelioJobType.NFCCE:
+                case TorrelioJobType.EntryNFe:
                     TorrelioEntryNFeJobVO nfceEntryJob = new TorrelioEntryNFeJobVO
                     {
                         id = Convert.ToInt32(row["id"]),

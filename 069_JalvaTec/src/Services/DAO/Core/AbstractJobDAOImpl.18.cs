@@ -305,9 +305,9 @@ namespace JalvaTec.Services.DAO.Core
                 TorrelioJobType kind = (TorrelioJobType)Convert.ToInt16(row["KIND"]);
                 switch (kind)
                 {
-                    case TorrelioJobType.ImpressaoNFE:
-                    case TorrelioJobType.ImpressaoNFSE:
-                    case TorrelioJobType.ImpressaoCTeOS:
+                    case TorrelioJobType.EntryNFe:
+                    case TorrelioJobType.EntryCTe:
+                    case TorrelioJobType.EntryCTeOS:
                         listJobs.Add(FillTORRELIOEntryJob(row));
                         break;
                     default:
@@ -325,9 +325,9 @@ namespace JalvaTec.Services.DAO.Core
             // These flags pick both the UPDATE template and the set of parameters added below.
             // Each template has its own column list, so every placeholder in the chosen text needs
             // a matching Add, and no name should be added that the text lacks.
-            bool isNFE = objTorrelioEntryJob.kind == TorrelioJobType.ImpressaoNFE.GetHashCode();
-            bool isCTEOS = objTorrelioEntryJob.kind == TorrelioJobType.ImpressaoCTeOS.GetHashCode();
-            bool isNFSE = objTorrelioEntryJob.kind == TorrelioJobType.ImpressaoNFSE.GetHashCode();
+            bool isNFE = objTorrelioEntryJob.kind == TorrelioJobType.EntryNFe.GetHashCode();
+            bool isCTEOS = objTorrelioEntryJob.kind == TorrelioJobType.EntryCTeOS.GetHashCode();
+            bool isNFSE = objTorrelioEntryJob.kind == TorrelioJobType.EntryCTe.GetHashCode();
             string lstText = string.Empty;
 
             if (isNFE)

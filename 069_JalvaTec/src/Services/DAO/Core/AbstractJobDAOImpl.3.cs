@@ -129,7 +129,7 @@ namespace JalvaTec.Services.DAO.Core
 
                 //Caso o Id esteja vinculado aos jobs configurados
                 string sqlJobCTeOS = string.Format(@"SELECT CTEFORMULARYXML FROM TBNDDJOB WHERE KIND = {0}",
-                                                   (int)TorrelioJobType.CTeOSDistributionJob);
+                                                   (int)TorrelioJobType.CTeOS);
 
                 DataSet dsJobCTeOS = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction,
                                                                    System.Data.CommandType.Text, sqlJobCTeOS);
@@ -309,7 +309,7 @@ namespace JalvaTec.Services.DAO.Core
 
 				//Caso o Id esteja vinculado aos jobs configurados
 				string sqlJobMDFe = string.Format(@"SELECT MDFEFORMULARYXML FROM TBNDDJOB WHERE KIND = {0}",
-												   (int)TorrelioJobType.MDFeDistributionJob);
+												   (int)TorrelioJobType.MDFe);
 
 				DataSet dsJobMDFe = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction,
 																   System.Data.CommandType.Text, sqlJobMDFe);

@@ -86,7 +86,7 @@ namespace JalvaTec.Services.DAO.Core
 
                 // Only entry-document jobs are scanned here. GetHashCode on the enum gives its
                 // underlying integer value.
-                _sql = string.Format("SELECT ID, ENTRYXML FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.EntryDocuments.GetHashCode());
+                _sql = string.Format("SELECT ID, ENTRYXML FROM TBNDDJOB WHERE KIND = {0}", TorrelioJobType.EntryNFe.GetHashCode());
                 ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, _sql);
 
                 foreach (DataRow dr in ds.Tables[0].Rows)

@@ -180,7 +180,7 @@ namespace JalvaTec.Services.DAO.Core
                 // JobType -1 excludes the listed job kinds instead of selecting one.
                 if (filter.JobType == -1)
                 {
-                    whereClause += $" and JOB.KIND not in ({((int)TorrelioJobType.PedidoWeb_OrderIn)},{((int)TorrelioJobType.ECommerce)},{((int)TorrelioJobType.CONVENIO)},{((int)TorrelioJobType.OUTROS)}) ";
+                    whereClause += $" and JOB.KIND not in ({((int)TorrelioJobType.EntryMDFe)},{((int)TorrelioJobType.EntryNFe)},{((int)TorrelioJobType.EntryCTe)},{((int)TorrelioJobType.EntryCTeOS)}) ";
                 }
                 else if (!string.IsNullOrWhiteSpace(filter.KeyList))
                 {

@@ -415,7 +415,7 @@ namespace JalvaTec.Services.DAO.Core
                                 ) DOC ON JOB.ID = DOC.JOBID
                                 WHERE
                                      JOB.KIND IN (
-                                        {TorrelioJobType.Out.GetHashCode()},
+                                        {TorrelioJobType.NFe.GetHashCode()},
                                         {TorrelioJobType.SEFAZ.GetHashCode()},
                                         {TorrelioJobType.RFB.GetHashCode()})  
                                 ORDER BY LOGDOCID DESC";
@@ -465,7 +465,7 @@ namespace JalvaTec.Services.DAO.Core
                                   AND L.MODEL = {dbProvider.DBParameterPrefix()}MODEL
                                   AND L.EMISSIONTYPE = {dbProvider.DBParameterPrefix()}EMISSIONTYPE
                                   AND J.KIND IN (
-                                        {TorrelioJobType.Out.GetHashCode()},
+                                        {TorrelioJobType.NFe.GetHashCode()},
                                         {TorrelioJobType.SEFAZ.GetHashCode()},
                                         {TorrelioJobType.RFB.GetHashCode()}
                                   )

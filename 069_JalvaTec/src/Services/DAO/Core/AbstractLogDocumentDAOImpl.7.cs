@@ -257,7 +257,7 @@ namespace JalvaTec.Services.DAO.Core
                 dbProvider.CreateParameter("CNPJEMITBASE", paramsCNPJAlfa?.CnpjBase, ParameterDirection.Input, DbType.Int64),
                 dbProvider.CreateParameter("CNPJEMITORDEM", paramsCNPJAlfa?.CnpjOrdem, ParameterDirection.Input, DbType.Int32),
                 dbProvider.CreateParameter("CNPJEMITDV", paramsCNPJAlfa?.CnpjDv, ParameterDirection.Input, DbType.Int16),
-                dbProvider.CreateParameter("JOBKIND", TorrelioJobType.EntryInvoice.GetHashCode(), ParameterDirection.Input, DbType.Int16)
+                dbProvider.CreateParameter("JOBKIND", TorrelioJobType.EntryNFe.GetHashCode(), ParameterDirection.Input, DbType.Int16)
             };
 
             // Uses the row's SQL syntax directly, so both the TOP 1 subquery form and the

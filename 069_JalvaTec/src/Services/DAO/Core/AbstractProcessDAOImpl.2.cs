@@ -99,7 +99,7 @@ namespace JalvaTec.Services.DAO.Core
             // Only checks still at New, for the two NFe job types, are returned.
             parameters.Add("STATUS", ConsultServiceStatusEnum.New.GetHashCode());
             parameters.Add("KINDFILIALNFEEMISSAO", TorrelioJobType.NFe);
-            parameters.Add("KINDFILIALNFERECEPCAO", TorrelioJobType.NFE_MODEL_55_SERVICE);
+            parameters.Add("KINDFILIALNFERECEPCAO", TorrelioJobType.EntryNFe);
 
             DataSet result = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
 

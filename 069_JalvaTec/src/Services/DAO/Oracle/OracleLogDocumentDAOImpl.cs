@@ -240,7 +240,7 @@ namespace JalvaTec.Services.DAO.Oracle
 				dbProvider.CreateParameter("CNPJEMITBASE", (cnpjStrInt?.CnpjBase), ParameterDirection.Input, DbType.Int64),
 				dbProvider.CreateParameter("CNPJEMITORDEM", (cnpjStrInt?.CnpjOrdem), ParameterDirection.Input, DbType.Int32),
 				dbProvider.CreateParameter("CNPJEMITDV", (cnpjStrInt?.CnpjDv), ParameterDirection.Input, DbType.Int16),
-				dbProvider.CreateParameter("JOBKIND", ((int)JalvaTec.eForms.VO.Job.TorrelioJobType.Invoicing).GetHashCode(), ParameterDirection.Input, DbType.Int16)
+				dbProvider.CreateParameter("JOBKIND", ((int)JalvaTec.eForms.VO.Job.TorrelioJobType.EntryNFe).GetHashCode(), ParameterDirection.Input, DbType.Int16)
             };
 
 			// Unlike FindExtraDocByDocumentNumberCutAndJobID, this filters on EMISSIONTYPE and the

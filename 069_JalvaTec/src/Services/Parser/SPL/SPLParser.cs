@@ -221,7 +221,7 @@ namespace JalvaTec.Services.Parser.SPL
                     {
                         string textToParse = match.Groups["Texto"].Value;
                         xmlFormulary = ConvertXml(formulary, textToParse, _Ident);
-                        _Ident = HelperXml.GetIdentifyRegister(xmlFormulary, TorrelioJobType.SPL);
+                        _Ident = HelperXml.GetIdentifyRegister(xmlFormulary, TorrelioJobType.Forms);
                         _Ident.formulary = formulary;
 
                         // A new group starts each time the first tag seen reappears with a

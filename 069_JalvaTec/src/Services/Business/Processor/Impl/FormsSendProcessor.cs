@@ -146,7 +146,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 if (!string.IsNullOrEmpty(process.ExtraDoc)) processor.ExtraDoc = process.ExtraDoc;
 
-                processor.DocumentNumber = HelperXml.GetIdentifyRegister(processor.eXml, true, TorrelioJobType.DFe).Value;
+                processor.DocumentNumber = HelperXml.GetIdentifyRegister(processor.eXml, true, TorrelioJobType.Forms).Value;
             }
             // Form jobs print the document itself as their XML data.
             if (processor.TorrelioJob is TorrelioFormJobVO && string.IsNullOrEmpty(processor.XmlData)) processor.XmlData = processor.eXml;

@@ -606,7 +606,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 var technicalManagerHelp = new TechnicalManagerHelper();
                 // The first two characters of the key without its prefix must be digits, otherwise
                 // int.Parse throws.
-                sendProcessor.ProcessorData.eXml = technicalManagerHelp.AddTechnicalManagerTags(sendProcessor.ProcessorData.eXml, TorrelioJobType.TORRELIOEletronic, int.Parse(sendProcessor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, false);
+                sendProcessor.ProcessorData.eXml = technicalManagerHelp.AddTechnicalManagerTags(sendProcessor.ProcessorData.eXml, TorrelioJobType.NFe, int.Parse(sendProcessor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, false);
 
                 // Signing comes last, after dhEmi and the technical manager tags have changed. Any
                 // edit made after this line would not be covered by the signature.

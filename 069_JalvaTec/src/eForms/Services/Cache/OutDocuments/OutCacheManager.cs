@@ -236,7 +236,7 @@ namespace JalvaTec.eForms.Services.Cache.OutDocuments
         {
             return ConnectorInstance.ThreadTorrelioJobs
                 .SelectMany(x => x.TorrelioJobs)
-                .Where(x => x.kind == (int) TorrelioJobType.Out)
+                .Where(x => x.kind == (int) TorrelioJobType.NFe)
                 .ToList();
         }
 

@@ -1979,8 +1979,8 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 if (filter.JobType == -1)
                 {
                     where += string.Format(" AND (JOB.KIND = {0} OR JOB.KIND = {1} OR JOB.KIND = {2} OR JOB.KIND = {3}) ",
-                        TorrelioJobType.EntryTaker.GetHashCode(), TorrelioJobType.EntryProcessor.GetHashCode(), TorrelioJobType.EntryUpload.GetHashCode(),
-                        TorrelioJobType.WebConnector.GetHashCode());
+                        TorrelioJobType.EntryMDFe.GetHashCode(), TorrelioJobType.EntryNFe.GetHashCode(), TorrelioJobType.EntryCTe.GetHashCode(),
+                        TorrelioJobType.EntryCTeOS.GetHashCode());
                 }
                 else
                 {

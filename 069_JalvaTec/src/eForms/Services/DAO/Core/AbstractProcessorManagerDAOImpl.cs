@@ -315,15 +315,15 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
             if(kind == StatisticsDocumentType.Saida)
                 strIn =
-                    TorrelioJobType.CTeProcess.GetHashCode().ToString() + ',' +
-                    TorrelioJobType.NFeProcess.GetHashCode().ToString() + ',' +
-                    TorrelioJobType.MinuteProcess.GetHashCode().ToString();
+                    TorrelioJobType.CTe.GetHashCode().ToString() + ',' +
+                    TorrelioJobType.NFe.GetHashCode().ToString() + ',' +
+                    TorrelioJobType.MDFe.GetHashCode().ToString();
             else if (kind == StatisticsDocumentType.All)
                 strIn += 
                     ',' +
-                    TorrelioJobType.CTeProcess.GetHashCode().ToString() + "," +
-                    TorrelioJobType.NFeProcess.GetHashCode().ToString() + "," +
-                    TorrelioJobType.MinuteProcess.GetHashCode().ToString();
+                    TorrelioJobType.CTe.GetHashCode().ToString() + "," +
+                    TorrelioJobType.NFe.GetHashCode().ToString() + "," +
+                    TorrelioJobType.MDFe.GetHashCode().ToString();
             
 
             string strSql =
@@ -371,10 +371,10 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 sbSql.Append(" INNER JOIN TBINSTANCE INSTANCE ON INSTANCE.ID = EXECUTOR.INSTANCEID ");
 
                 if (showDPSFormsJob)
-                    strIn = TorrelioJobType.CTeProcess.GetHashCode().ToString() + "," + TorrelioJobType.NFeProcess.GetHashCode().ToString() + "," + TorrelioJobType.MinuteProcess.GetHashCode().ToString()
-                    + "," + TorrelioJobType.NfeDps.GetHashCode().ToString() + "," + TorrelioJobType.CteDps.GetHashCode().ToString() + "," + TorrelioJobType.NFeForms.GetHashCode().ToString() + "," + TorrelioJobType.CTeForms.GetHashCode().ToString();
+                    strIn = TorrelioJobType.CTe.GetHashCode().ToString() + "," + TorrelioJobType.NFe.GetHashCode().ToString() + "," + TorrelioJobType.MDFe.GetHashCode().ToString()
+                    + "," + TorrelioJobType.DPS.GetHashCode().ToString() + "," + TorrelioJobType.FPS.GetHashCode().ToString() + "," + TorrelioJobType.Forms.GetHashCode().ToString() + "," + TorrelioJobType.Filter.GetHashCode().ToString();
                 else
-                    strIn = TorrelioJobType.CTeProcess.GetHashCode().ToString() + "," + TorrelioJobType.NFeProcess.GetHashCode().ToString() + "," + TorrelioJobType.MinuteProcess.GetHashCode().ToString();
+                    strIn = TorrelioJobType.CTe.GetHashCode().ToString() + "," + TorrelioJobType.NFe.GetHashCode().ToString() + "," + TorrelioJobType.MDFe.GetHashCode().ToString();
             }
             else
             {

@@ -329,7 +329,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
         {
             // HIDDEN documents are never listed, and only jobs of kind InvoiceReceipt are
             // included. For an Int32-based enum, GetHashCode returns its numeric value.
-            string where = string.Format("WHERE HIDDEN = 0 AND JOB.KIND = {0}", TorrelioJobType.InvoiceReceipt.GetHashCode());  //14-11-2013: Sempre chumbado para trazer automaticamente apenas documentos fiscais
+            string where = string.Format("WHERE HIDDEN = 0 AND JOB.KIND = {0}", TorrelioJobType.EntryNFe.GetHashCode());  //14-11-2013: Sempre chumbado para trazer automaticamente apenas documentos fiscais
 
             if (!string.IsNullOrWhiteSpace(filter.DocNumberRange))
             {
@@ -596,7 +596,7 @@ ORDER BY DT.PROCESSDATAID ASC";
 
             DataBaseParameters dbParameters = new DataBaseParameters()
             {
-                dbProvider.CreateParameter("JOBKIND", TorrelioJobType.InvoiceReceipt.GetHashCode(), ParameterDirection.Input, DbType.Int16),
+                dbProvider.CreateParameter("JOBKIND", TorrelioJobType.EntryNFe.GetHashCode(), ParameterDirection.Input, DbType.Int16),
                 dbProvider.CreateParameter("EMISSIONTYPE", emissionTypeStr, ParameterDirection.Input, DbType.Int16),
                 dbProvider.CreateParameter("MODEL", modeloStr, ParameterDirection.Input, DbType.Int16),
                 dbProvider.CreateParameter("SERIE", serieStr, ParameterDirection.Input, DbType.Int16),

@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             evo.DocumentKey = processToReprocessvo.DocumentKey;
             // Read from eXml after the character replacement above, so this must stay after that
             // call.
-            evo.DocumentNumber = HelperXml.GetIdentifyRegister(evo.eXml, true, JalvaTec.eForms.VO.Job.TorrelioJobType.OutDocument).Value;
+            evo.DocumentNumber = HelperXml.GetIdentifyRegister(evo.eXml, true, JalvaTec.eForms.VO.Job.TorrelioJobType.NFe).Value;
             evo.TorrelioJob = job;
             evo.InputFileName = processToReprocessvo.InputFileName;
             evo.RegistryProcessID = processToReprocessvo.RegistryProcessID;
