@@ -84,7 +84,35 @@ namespace JalvaTec.eForms.VO.Job
         NF8_STATEMENT_ACCOUNT_NEGOT = 33,
         // CT-e OS issuing kind the job DAOs read beside NFe and CTe; its stored KIND value is not known from the code.
         [Description("CT-e OS")]
-        CTeOS = 34
+        CTeOS = 34,
+        // Kinds the 069 job, log-document, statistics and B2B queries read; no member above means them, and their stored KIND values are not known from the code.
+        POST_EVENT = 35,
+        PRE_EVENT = 36,
+        PULL_EVENT = 37,
+        SEVENTEEN = 38,
+        BatchImporter = 39,
+        RetrievedDocument = 40,
+        Confirmation = 41,
+        SendEntryDestNegativeManifestation = 42,
+        SendEntryDestConfirmation = 43,
+        SEFAZ = 44,
+        RFB = 45,
+        CCe = 46,
+        CTE_ANUL = 47,
+        CTE_MULTIMODAL = 48,
+        Archive = 49,
+        Pdf = 50,
+        ALL = 51,
+        Map = 52,
+        EntryIntegrationXML = 53,
+        EntryIntegrationDB = 54,
+        ReceiveEmail = 55,
+        EntryConfigurationIntegration = 56,
+        Writer = 57,
+        PrintManager = 58,
+        Integration = 59,
+        Ccg = 60,
+        TorrelioPdf = 61
 
     }
 }
