@@ -646,6 +646,12 @@ namespace JalvaTec.Services.Business.Processor.Core
         , SendTicketRefundCteRegistry = 761
         , SendEntryDocumentsBlocked = 762
         , SendCTeDesblock = 763
+        // Integration and print processors the 069 processors create that no member above means; their stored values are not known from the code.
+        , IntegrationCancelRule19 = 764
+        , IntegrationCancEventRule19 = 765
+        , IntegrationCancelAfter720 = 766
+        , IntegrationCancEventAfter720 = 767
+        , PrintHomolog = 768
     }
 
 }

@@ -334,7 +334,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				case EventEnum.Cancelament:
 					// The configuration decides whether a cancel event is integrated as ProcCanc
 					// or as a plain cancel.
-					integrationProcessType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationProcCanc : ProcessorEnum.EntryCTeIntegrationCanc;
+					integrationProcessType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationEventAsProcCanc : ProcessorEnum.EntryCTeIntegrationEvent;
 					message = Messages.ProcessandoEventoCancel;
 					break;
 				case EventEnum.PrestDesacordo:

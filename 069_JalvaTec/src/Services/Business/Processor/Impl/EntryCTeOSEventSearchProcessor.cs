@@ -462,7 +462,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
                     {
                         integrateProcess.ConnectionID = processor.ConnectionID;
-                        integrateProcess.ProcessorType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationProcCancEvent : ProcessorEnum.EntryCTeIntegrationEvent;
+                        integrateProcess.ProcessorType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationEventAsProcCanc : ProcessorEnum.EntryCTeIntegrationEvent;
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, integrateProcess));
                         log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
                     }

@@ -551,7 +551,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         // the dedicated cancel processor. Without SendImmediatelyToERP it is
                         // queued as pending instead of ready.
                         eventProcVO.ProcessorType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ?
-                            ProcessorEnum.EntryIntegrationCancelEvent :
+                            ProcessorEnum.EntryIntegrationEventAsProcCanc :
                             ProcessorEnum.EntryIntegrationEvent;
 
                         eventProcVO.Status = _job.XMLConfig.SendImmediatelyToERP ?

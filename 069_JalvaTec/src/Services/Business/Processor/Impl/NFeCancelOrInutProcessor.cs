@@ -272,7 +272,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
 
-                    var processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelReturnWithError : ProcessorEnum.IntegrationCancEventReturnWithError;
+                    var processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                     processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Error);
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
@@ -281,7 +281,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     processor.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                     MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Blocked, Messages.RE192, StatusMessages.Validation);
-                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancel : ProcessorEnum.IntegrationCancEventReturn;
+                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
                 }
@@ -289,7 +289,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     processor.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                     MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Failed, Messages.RE66, StatusMessages.Validation);
-                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelReturnWithError : ProcessorEnum.IntegrationCancEventReturnWithError;
+                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
                 }

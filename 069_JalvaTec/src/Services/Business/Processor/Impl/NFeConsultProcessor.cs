@@ -292,7 +292,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         // cancellation event. The job setting decides whether it is integrated as
                         // a plain cancellation.
                         if (processVO.AutXml.Contains("<infEvento"))
-                            processorType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCanceProcessRetXmlAsCanc : ProcessorEnum.IntegrationCancelFromCancelEventProcessRetXml;
+                            processorType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
                         else
                             processorType = ProcessorEnum.IntegrationCancelFromCancelProcessRetXml;
                     }
@@ -319,7 +319,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 if (processVO != null)
                 {
                     _log.DebugFormat("Documento {0} inutilizado na base de processamento", documentKey);
-                    ProcessorEnum processorType = processVO.ProcessorType == ProcessorEnum.NFeCancelOrInut ? ProcessorEnum.IntegrationInuFromCanInuProcessRetXml : ProcessorEnum.IntegrationInuFromInutProcessRetXml;
+                    ProcessorEnum processorType = processVO.ProcessorType == ProcessorEnum.NFeCancelOrInut ? ProcessorEnum.IntegrationNullifyFromCanInuProcessRetXml : ProcessorEnum.IntegrationNullifyFromNullifyProcessRetXml;
                     CreateIntegrationProcessAndFinalizeProcess(processorType, processVO);
                     return;
                 }

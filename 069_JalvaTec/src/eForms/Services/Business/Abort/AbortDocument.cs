@@ -395,8 +395,8 @@ namespace JalvaTec.eForms.Services.Business.Abort
             // Only the three receive types map to the receive rule. Every other processor type,
             // including aborts, maps to the send rule.
             var integrProcType = procType.IsEqualsAny(ProcessorEnum.NFeReceive, ProcessorEnum.CTeReceive, ProcessorEnum.MDFeReceive)
-                                 ? ProcessorEnum.IntegrationReceiveRule08
-                                 : ProcessorEnum.IntegrationSendRule08;
+                                 ? ProcessorEnum.IntegrationReturnAborted
+                                 : ProcessorEnum.IntegrationSendAborted;
 
             // For NFe jobs that await authorization and already have another contingency, an
             // AwaitingAuthorizationOrForbidden process is created only if none exists yet. The

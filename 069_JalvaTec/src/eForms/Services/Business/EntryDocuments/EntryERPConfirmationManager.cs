@@ -194,7 +194,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             bool isNfe = confirm.AcessKey.Substring(20, 2) == "55";
             bool isCte = confirm.AcessKey.Substring(20, 2) == "67";
 
-            long origProcessID = _processService.GetProcess(confirm.LogDocID, isNfe ? ProcessorEnum.PrepareDocumentToSend : isCte ? ProcessorEnum.CTE_PrepareDocumentToSend : ProcessorEnum.NFCe_PrepareDocumentToSend);
+            long origProcessID = _processService.GetProcess(confirm.LogDocID, isNfe ? ProcessorEnum.NFeSend : isCte ? ProcessorEnum.CTeSend : ProcessorEnum.NFeSend);
             NewProcessVO processVO = _processService.GetProcess(origProcessID);
 
             // Written for both outcomes, so a later line for this document no longer passes the

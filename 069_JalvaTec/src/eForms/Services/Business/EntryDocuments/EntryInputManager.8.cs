@@ -455,7 +455,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                                                             ProcessorEnum.NFeOperationKnowledgeEvent,
                                                                             ProcessorEnum.NFeOperationUnknownEvent,
                                                                             ProcessorEnum.NFeOperationNotConfirmedEvent,
-                                                                            ProcessorEnum.CTeServiceDeliveryInDisagreementEvent) ? ProcessorEnum.StandardEventProcessor : ProcessorEnum.Standard);
+                                                                            ProcessorEnum.CTeServiceDeliveryInDisagreementEvent) ? ProcessorEnum.RegistryEvent : ProcessorEnum.Registry);
 
                 // In central mode, RemoveAdditionalTags may replace OriginalDocument with a copy
                 // that has the control tags removed. currentFile.XmlContent itself stays

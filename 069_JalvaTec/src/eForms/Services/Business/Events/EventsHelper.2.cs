@@ -253,7 +253,7 @@ namespace JalvaTec.eForms.Services.Business.Events
         /// </summary>
         /// <param name="processType">Process Type</param>
         /// <returns>Event type</returns>
-        public static EventEnum GetEventTypeByProcessType(ProcessorEnum processType)
+        public static EventEnum GetEventTypeByProcessType(this ProcessorEnum processType)
         {
             // Maps a processor back to its event kind. It also covers processors that the forward
             // map never produces from any event kind, so for those the trip event -> processor ->

@@ -375,7 +375,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             }
         }
 
-        public static bool IsEventProcessType(ProcessorEnum processType)
+        public static bool IsEventProcessType(this ProcessorEnum processType)
         {
               // A process type missing from this list returns false, so a new event processor type
               // has to be added here to count as an event.

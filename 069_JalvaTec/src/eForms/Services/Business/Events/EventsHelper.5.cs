@@ -71,7 +71,7 @@ namespace JalvaTec.eForms.Services.Business.Events
 
             // Web-generated events go to EventFromWeb, all others to InsertEventsProcess.
             var process = CreateEventProcess(logDocId, job, nfeConnection, detalheEvento, eventXml,
-                fromWeb ? ProcessorEnum.EventFromWeb : ProcessorEnum.InsertEventsProcess);
+                fromWeb ? ProcessorEnum.NFeOperationNotConfirmedEvent : ProcessorEnum.RegistryEvent);
             log.DebugFormat("Processo de evento de operação não realizada gerado para o documento {0}, job {1} - ID: {2}",
                 documentKey, job.jobName, process.ProcessID);
         }

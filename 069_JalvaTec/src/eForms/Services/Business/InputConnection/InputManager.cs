@@ -77,8 +77,8 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                 // A name containing "-ped-evt." goes to the event processor; every other name goes
                 // to the main-document processor.
                 processVO.ProcessorType = processVO.InputFileName.Contains("-ped-evt.") ?
-                    JalvaTec.Services.Business.Processor.Core.ProcessorEnum.EventDocument :
-                    JalvaTec.Services.Business.Processor.Core.ProcessorEnum.MainDocument;
+                    JalvaTec.Services.Business.Processor.Core.ProcessorEnum.RegistryEvent :
+                    JalvaTec.Services.Business.Processor.Core.ProcessorEnum.Registry;
                 processVO.Status = NewProcessStatus.NotProcessed;
 
                 _log.DebugFormat("inserindo na tabela de processos o arquivo: {0}", inputFileName);

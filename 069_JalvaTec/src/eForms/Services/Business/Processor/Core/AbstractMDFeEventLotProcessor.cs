@@ -604,7 +604,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 };
                 NewProcessVO coldProcess = ReceiveManager.GetNewProcessVO(
                     coldConnection, (evtProcessor.TorrelioJob is TorrelioEntryJobVO) ?
-                    ProcessorEnum.MDFeImportCold : ProcessorEnum.ImportColdOutput,
+                    ProcessorEnum.EntryColdSendEvent : ProcessorEnum.ColdSendEvent,
                     evtProcessor);
                 coldProcessDic[coldEventProc] = coldProcess;
 

@@ -344,7 +344,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                     EventType = evtProcessor.EventType
                 };
                 
-                NewProcessVO coldNewProcess = ReceiveManager.GetNewProcessVO(coldConnection, evtProcessor.TorrelioJob is TorrelioEntryJobVO ? ProcessorEnum.IntegrationCold : ProcessorEnum.ECCold, evtProcessor);
+                NewProcessVO coldNewProcess = ReceiveManager.GetNewProcessVO(coldConnection, evtProcessor.TorrelioJob is TorrelioEntryJobVO ? ProcessorEnum.EntryColdSendEvent : ProcessorEnum.ColdSendEvent, evtProcessor);
 
                 // For entry jobs the cold process waits until the document is authorized. With a
                 // 44-character key, any log document sharing that key counts. Otherwise only this
@@ -413,7 +413,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
 
                 // Cancellations are integrated as cancellation only when the job asks for it and
                 // the code is 110111.
-                var evenProcessorKind = (_processor.TorrelioJob is TorrelioNfeJobVO && ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc && Code == "110111") ? ProcessorEnum.EventIntegrationAsCanc : ProcessorEnum.EventIntegration;
+                var evenProcessorKind = (_processor.TorrelioJob is TorrelioNfeJobVO && ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc && Code == "110111") ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.IntegrationEventFromEventProcessRetXml;
 
                 ERPManager.CreateIntegrationProcess(processor.ProcessorData, evenProcessorKind, sameTransactionMethods);
 

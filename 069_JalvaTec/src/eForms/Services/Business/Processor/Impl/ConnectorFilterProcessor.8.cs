@@ -395,7 +395,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 process.JobID = processor.TorrelioJob.id;
                 // The file is treated as an event when its lowercased name contains "-ped-evt.".
                 // All other files are recorded as rejected documents.
-                process.ProcessorType = processor.InputFileName.ToLower().Contains("-ped-evt.") ? ProcessorEnum.RejectedEntryEvent : ProcessorEnum.RejectedEntryDocument;
+                process.ProcessorType = processor.InputFileName.ToLower().Contains("-ped-evt.") ? ProcessorEnum.RegistryEvent : ProcessorEnum.Registry;
                 process.Status = NewProcessStatus.Aborted;
                 result = processor.ProcessService.AddProcess(process);
                 filterProcessor.ProcessID = result;
@@ -425,7 +425,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             proc.DocumentKey = proc.InputFileName.GetHashCode().ToString();
             proc.JobID = filterProcessor.TorrelioJob.id;
-            proc.ProcessorType = events ? ProcessorEnum.RejectedEntryEvent : ProcessorEnum.RejectedEntryDocument;
+            proc.ProcessorType = events ? ProcessorEnum.RegistryEvent : ProcessorEnum.Registry;
             proc.Status = NewProcessStatus.Processed;
 
             return proc;

@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     // The integration type depends on whether the nullifying process was a
                     // combined cancel-or-nullify request.
-                    ProcessorEnum integrationInutType = inutProcess.ProcessorType == ProcessorEnum.NFeCancelOrInut ? ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml : ProcessorEnum.IntegrationCancelFromInutProcessRetXml;
+                    ProcessorEnum integrationInutType = inutProcess.ProcessorType == ProcessorEnum.NFeCancelOrInut ? ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml : ProcessorEnum.IntegrationNullifyFromNullifyProcessRetXml;
                     this.CreateIntegration(integrationInutType, inutProcess);
                 }
                 this.FinalizeProcess();
@@ -740,7 +740,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     // The job setting decides whether a cancel event is integrated as a plain
                     // cancellation or as an event cancellation.
-                    var processorType = (_processor.TorrelioJob as TorrelioNfeJobVO).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromEventAsCancRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
+                    var processorType = (_processor.TorrelioJob as TorrelioNfeJobVO).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
                     JalvaTec.eForms.Services.Business.B2BService.B2BHelper.CreateB2BProcess(xmlB2BForEvent, eventProcess.ExtraDoc, eventProcess, true, _sameTransactionMethods, _log);
                     ERPManager.CreateIntegrationProcess(_processor.TorrelioJob, eventProcess, processorType, _sameTransactionMethods);
                     _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertStatisticsCancelStatus, processor.eAutXml, _processor.DocumentKey, true, StatisticsDocumentType.Saida, _processor.TorrelioJob, _processor.LogDocID, _connection.ambientType));
@@ -1171,7 +1171,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             _changeAllowDelete = false;
                             // The Cold job kind follows the protocol: 100 gives ColdSendAuthorized
                             // and any accepted denial code gives ColdSendForbidden.
-                            CreateColdAuthProcess(protNFe.ToString(), (ColdConnectionVO)item.OutputConnection, correctSendProcess, (cstat == 100 ? ProcessorEnum.ColdSendAuthorized : ProcessorEnum.ColdSendForbidden));
+                            CreateColdAuthProcess(protNFe.ToString(), (ColdConnectionVO)item.OutputConnection, correctSendProcess, (cstat == 100 ? ProcessorEnum.ColdSend : ProcessorEnum.ColdSendForbidden));
                             break;
                         case OutputConnectionType.Form:
                             // A Forms job is created only if the document was never printed in any

@@ -288,8 +288,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     CreateColdEventProcess(b2bXml, evtProcessor, sameTransactionMethods, coldProcessDic);
 
                     var erpStep = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc
-                        ? ProcessorEnum.NFeCancEventIntegration
-                        : ProcessorEnum.NFeCancIntegration;
+                        ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml
+                        : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
                     MessagesManager.InsertLogMessage(eventProcessor, eFormsMessages.Messages.CancelNFe,
                         eFormsMessages.StatusMessages.WellFormed, eFormsMessages.MessageType.Evento);
 
@@ -370,7 +370,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.NFe);
                     }
 
-                    var erpStep = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCancEventRejectedIntegration : ProcessorEnum.NFeCancRejectedIntegration;
+                    var erpStep = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                     ERPManager.CreateIntegrationProcess(evtProcessor, erpStep, sameTransactionMethods);
 
                     var stat = new StatisticsItemVO(evtProcessor.eXml, evtProcessor.DocumentKey, StatisticsStatus.Rejected, true, StatisticsDocumentType.Saida,
@@ -404,7 +404,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.SpecificCStatForIntegration,
                             eFormsMessages.Messages.EventNotReturned, eFormsMessages.StatusMessages.Erro, 999, sameTransactionMethods);
 
-                        var erpStep = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCancEventRejectedIntegration : ProcessorEnum.NFeCancRejectedIntegration;
+                        var erpStep = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                         ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, erpStep, sameTransactionMethods);
                         MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.NFe, eFormsMessages.StatusMessages.Erro, eFormsMessages.MessageType.Evento, 999);
                     }
@@ -825,8 +825,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             (int)eFormsMessages.Statuscstat.NAO_CATALOGADO, null,
                                             eFormsMessages.MessageType.Evento);
 
-            var erpStep = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCancEventErrorIntegration
-                                                                                     : ProcessorEnum.NFeCancRejectedIntegration;
+            var erpStep = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected
+                                                                                     : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
             ERPManager.CreateIntegrationProcess(processor, erpStep, sameTransactionMethods);
 
             _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
@@ -878,8 +878,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             cStat, null,
                                             eFormsMessages.MessageType.Evento);
 
-            var erpStep = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCancEventRejectedIntegration
-                                                                                     : ProcessorEnum.NFeCancRejectedIntegration;
+            var erpStep = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected
+                                                                                     : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
             ERPManager.CreateIntegrationProcess(processor, erpStep, sameTransactionMethods);
 
             _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);

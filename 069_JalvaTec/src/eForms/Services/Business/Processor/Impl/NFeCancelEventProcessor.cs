@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     // IntegrateCancEventsAsCanc decides whether the ERP receives this result as a
                     // cancellation or as a cancellation event.
-                    var res = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCanceled : ProcessorEnum.NFeCancelEvent;
+                    var res = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.NFeCancelEvent;
                     ERPManager.CreateIntegrationProcess(_processorVO, res, daoMethodInvocations, NewProcessStatus.NotProcessed);
 
                     _processor.ProcessService.InvokeDAOMethods(daoMethodInvocations);
@@ -132,7 +132,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 daoMethodInvocations.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Error));
                 daoMethodInvocations.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
-                var res = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.NFeCancelRejected : ProcessorEnum.NFeCancelEventRejected;
+                var res = ((TorrelioNfeJobVO)_processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                 ERPManager.CreateIntegrationProcess(_processorVO, res, daoMethodInvocations, NewProcessStatus.NotProcessed);
 
                 _processor.ProcessService.InvokeDAOMethods(daoMethodInvocations);
