@@ -836,8 +836,8 @@ namespace JalvaTec.Services.Manager
                 procVO.RegistryProcessID = processvo.RegistryProcessID;
                 procVO.QueueManager = _queueManager;
                 // Only ColdUpdateVoided maps to Voided; every other processor type read here maps
-                // to Disabled.
-                procVO.NewStatus = processvo.ProcessorType == ProcessorEnum.ColdUpdateVoided ? LogDocumentStatusEnum.Voided : LogDocumentStatusEnum.Disabled;
+                // to Replaced.
+                procVO.NewStatus = processvo.ProcessorType == ProcessorEnum.ColdUpdateVoided ? LogDocumentStatusEnum.Voided : LogDocumentStatusEnum.Replaced;
                 procVO.LogDocID = processvo.LogDocId;
                 IProcessor processor = ProcessorFactory.Instance.CreateProcessor(ProcessorEnum.ColdUpdate, procVO);
                 _queueManager.ColdQueue.Enqueue(processor);

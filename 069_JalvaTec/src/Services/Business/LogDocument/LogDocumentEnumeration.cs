@@ -1301,6 +1301,13 @@ namespace JalvaTec.Services.Business.LogDocument
 		WAITING_PROVIDER_RESPONSE = 265,
 		WaitingToBeGeneratedManual = 266,
 		WaitingToGenerate = 267,
+		// Statuses the DF-e output gives MDF-e events in a central ambient; no member above means them, and their stored values are not known from the code.
+		CTeRejectedCanceled = 268,
+		MDFeEventClosureRejected = 269,
+		AcceptedMDFeCancellation = 270,
+		MDFeChronologicalCancellationAccepted = 271,
+		MDFeEventClosureAccepted = 272,
+		MDFeDriverRejected = 273,
 	}
 	#endregion
 	#region OrderEnum

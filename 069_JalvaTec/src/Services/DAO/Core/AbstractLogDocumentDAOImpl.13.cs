@@ -255,16 +255,16 @@ namespace JalvaTec.Services.DAO.Core
             if (DatabaseContext.Instance.Provider is ConnectorOracleProvider)
             {
                 // Applies only to the current-status filter, and not for Cold or
-                // RetrievedForwarded. It joins each document to its newest status row of the
+                // EntryColded. It joins each document to its newest status row of the
                 // requested kind, the highest LOGDOCSTATUSID. Documents with no status row of that
                 // kind fall out of the result. The other branch reaches the same row through
                 // TOP(1) in place of FIRST_VALUE.
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded && filter.Status != (int)LogDocumentStatusEnum.RetrievedForwarded)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
                     status = $" join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select DISTINCT First_Value(LOGDOCSTATUSID) OVER (ORDER BY LOGDOCSTATUSID DESC) from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = {filter.Status}) ";
             }
             else
             {
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded && filter.Status != (int)LogDocumentStatusEnum.RetrievedForwarded)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
                     status = $" join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select TOP(1) LOGDOCSTATUSID from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = {filter.Status} order by LOGDOCSTATUSID DESC) ";
             }
 

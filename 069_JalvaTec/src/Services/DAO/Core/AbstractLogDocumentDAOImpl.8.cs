@@ -66,8 +66,8 @@ namespace JalvaTec.Services.DAO.Core
             var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
             string join = string.Empty;
             //has status OnlyCurrentStatus or new way for agent of interoperability
-            if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.DistRejected
-                && filter.Status != (int)LogDocumentStatusEnum.NewIntegEventError)
+            if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded
+                && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
             {
                 // Oracle takes the newest id with DISTINCT FIRST_VALUE ordered descending. Other
                 // providers get the same single value with TOP(1) ... ORDER BY DESC.
@@ -213,9 +213,9 @@ namespace JalvaTec.Services.DAO.Core
 			string tmpSql = string.Empty;
 
             string where = MountWhereClause(filter, dataBaseParameters, filter.User.JobIdList, true);
-            // Complete applies no correction-status filter, and Unprocessed means the column IS
+            // All applies no correction-status filter, and Unprocessed means the column IS
             // NULL. Any other value is matched by equality.
-            if (filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.Complete && filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.Unprocessed)
+            if (filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.All && filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.Unprocessed)
                 where = where + " AND DOC.CORRECTIONSTATUS = " + filter.CorrectionStatus.ToString();
             else
                 if (filter.CorrectionStatus == (int)LogDocumentCorrectionStatusEnum.Unprocessed)
@@ -267,8 +267,8 @@ namespace JalvaTec.Services.DAO.Core
             if (DatabaseContext.Instance.Provider is JalvaTec.Services.Provider.ConnectorOracleProvider)
             {
                 //has status OnlyCurrentStatus or new way for agent of interoperability
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.DistRejected
-                && filter.Status != (int)LogDocumentStatusEnum.NewIntegEventError)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded
+                && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
                     join = " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select DISTINCT First_Value(LOGDOCSTATUSID) " +
                             "OVER (ORDER BY LOGDOCSTATUSID DESC) " +
                             "from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = " + filter.Status.ToString() + ") ";
@@ -284,8 +284,8 @@ namespace JalvaTec.Services.DAO.Core
             else
             {
                 //has status OnlyCurrentStatus or new way for agent of interoperability
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.DistRejected
-                && filter.Status != (int)LogDocumentStatusEnum.NewIntegEventError)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded
+                && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
                     join = " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select TOP(1) LOGDOCSTATUSID " +
                         "from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = " + filter.Status.ToString() + " order by LOGDOCSTATUSID DESC) ";
 
@@ -325,7 +325,7 @@ namespace JalvaTec.Services.DAO.Core
             string sortingCommand = SortingCommand(filter.ListSorting);
             string where = MountWhereClause(filter, dataBaseParameters, filter.User.JobIdList, true);
             string join = string.Empty;
-            if (filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.Complete && filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.Unprocessed)
+            if (filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.All && filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.Unprocessed)
             {
                 where = where + string.Format(" AND DOC.CORRECTIONSTATUS = {0} ", filter.CorrectionStatus);
             }
@@ -337,8 +337,8 @@ namespace JalvaTec.Services.DAO.Core
             if (DatabaseContext.Instance.Provider is JalvaTec.Services.Provider.ConnectorOracleProvider)
             {
                 //has status OnlyCurrentStatus or new way for agent of interoperability
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.DistRejected
-                    && filter.Status != (int)LogDocumentStatusEnum.NewIntegEventError)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded
+                    && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
                     join = " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select DISTINCT First_Value(LOGDOCSTATUSID) " +
                         "OVER (ORDER BY LOGDOCSTATUSID DESC) " +
                         "from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND IN (" + LogDocumentStatusEnum.Rejected.GetHashCode().ToString() + "," + LogDocumentStatusEnum.SchemaFail.GetHashCode().ToString() + ")) ";
@@ -348,8 +348,8 @@ namespace JalvaTec.Services.DAO.Core
             else
             {
                 //has status OnlyCurrentStatus or new way for agent of interoperability
-                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.DistRejected
-                    && filter.Status != (int)LogDocumentStatusEnum.NewIntegEventError)
+                if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded
+                    && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
                     join = " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select TOP(1) LOGDOCSTATUSID " +
                         "from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND IN (" + LogDocumentStatusEnum.Rejected.GetHashCode().ToString() + "," + LogDocumentStatusEnum.SchemaFail.GetHashCode().ToString() + ") order by LOGDOCSTATUSID DESC) ";
 
@@ -443,7 +443,7 @@ namespace JalvaTec.Services.DAO.Core
 
                 // The correction flags are read only when the query returned HAVENULLIFY. Without
                 // that column no type is assigned, and on the corrections screen every row is then
-                // dropped unless the VO already holds a type other than None.
+                // dropped unless the VO already holds a type other than All.
                 if (ds.Tables[0].Columns.Contains("HAVENULLIFY"))
                 {
                     var haveNullify = r["HAVENULLIFY"] != null && !(r["HAVENULLIFY"] is DBNull) && Convert.ToInt32(r["HAVENULLIFY"]) > 0;
@@ -480,7 +480,7 @@ namespace JalvaTec.Services.DAO.Core
                 // key list first, then by the single DocKey, and otherwise keeps all rows.
                 if (correction)
                 {
-                    if (document.LogDocumentCorrectionType != LogDocumentCorrectionType.None)
+                    if (document.LogDocumentCorrectionType != LogDocumentCorrectionType.All)
                         result.Add(document);
                 }
                 else

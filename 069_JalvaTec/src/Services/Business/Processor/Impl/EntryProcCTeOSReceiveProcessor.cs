@@ -20,6 +20,7 @@ using JalvaTec.eForms.VO;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;

@@ -16,6 +16,7 @@ using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;

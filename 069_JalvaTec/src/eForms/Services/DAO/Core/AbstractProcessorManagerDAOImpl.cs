@@ -974,7 +974,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // Emitted documents use the B2B and B2BDirectory kinds; any other status uses the
             // event kinds.
             strSql.AppendFormat(" AND TP.KIND IN ({0}) ", 
-                                status == LogDocumentStatusEnum.Emitted ? 
+                                status == LogDocumentStatusEnum.Authorized ? 
                                     string.Join(",", ProcessorEnum.B2B.GetHashCode(), ProcessorEnum.B2BDirectory.GetHashCode()) : 
                                     string.Join(",", ProcessorEnum.B2BEvent.GetHashCode(),  ProcessorEnum.B2BEventDirectory.GetHashCode())
                                 );

@@ -443,8 +443,8 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 item.DocKey = HelperXml.GetCompleteDocumentKey(row);
 
                 #region Authorized, Rejected, Colded, Printed
-                // A NULL KIND, meaning the document has no status rows, is treated as Pending.
-                LogDocumentStatusEnum logDocKind = (LogDocumentStatusEnum)((!string.IsNullOrEmpty(Convert.ToString(row["KIND"]))) ? Convert.ToInt32(row["KIND"]) : (Int32)LogDocumentStatusEnum.Pending);
+                // A NULL KIND, meaning the document has no status rows, is treated as InvalidDocument.
+                LogDocumentStatusEnum logDocKind = (LogDocumentStatusEnum)((!string.IsNullOrEmpty(Convert.ToString(row["KIND"]))) ? Convert.ToInt32(row["KIND"]) : (Int32)LogDocumentStatusEnum.InvalidDocument);
                 switch (logDocKind)
                 {
                     case LogDocumentStatusEnum.Authorized:
@@ -487,7 +487,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     : row["LASTEVENTSTATUS"].ToString();
 
                 // The correction type is set only when the count columns are present. Rows whose
-                // type stays None are dropped below.
+                // type stays All are dropped below.
                 if (ds.Tables[0].Columns.Contains("HAVENULLIFY"))
                 {
                     bool haveNullify = row["HAVENULLIFY"] != null && row["HAVENULLIFY"] != DBNull.Value && Convert.ToInt32(row["HAVENULLIFY"]) > 0;
@@ -520,7 +520,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 }
 
                 // Only documents that were classified into a correction type are returned.
-                if (item.LogDocumentCorrectionType != LogDocumentCorrectionType.None) result.Add(item);
+                if (item.LogDocumentCorrectionType != LogDocumentCorrectionType.All) result.Add(item);
             }
 
             return result;

@@ -81,9 +81,9 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             double kind = 0;
             // The list holds doubles because kind is compared as a double after conversion from
             // long.
-            List<double> verifyKinds = new List<double> { (double)LogDocumentStatusKindEnum.PENDENTE_NAO_SENT, (double)LogDocumentStatusKindEnum.CLOSED,
-                (double)LogDocumentStatusKindEnum.RECEIVED, (double)LogDocumentStatusKindEnum.WAITING_PROTOCOL, (double)LogDocumentStatusKindEnum.WAITING_RET_CONS,
-                (double)LogDocumentStatusKindEnum.PENDING_REQUEST_CANCELLATION, (double)LogDocumentStatusKindEnum.CONT_FS_IA_RECEIVED};
+            List<double> verifyKinds = new List<double> { (double)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Authorized, (double)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Rejected,
+                (double)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.DPECRejected, (double)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Rejected999, (double)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedEvent,
+                (double)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.RejectedByADe, (double)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.EPECRejected};
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {

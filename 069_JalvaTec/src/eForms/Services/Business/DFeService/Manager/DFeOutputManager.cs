@@ -478,17 +478,17 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             switch (eventEnum)
             {
                 case EventEnum.MDFeCancelamentoRejeitado:
-                    return isCentralAmbient ? LogDocumentStatusEnum.CTeRejectedCanceled : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.CTeRejectedCanceled : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.MDFeEncerramentoRejeitado:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureRejected : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureRejected : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.MDFeCancelamentoAceito:
-                    return isCentralAmbient ? LogDocumentStatusEnum.AcceptedMDFeCancellation : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.AcceptedMDFeCancellation : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.MDFeCancelamentoCronologicoAceito:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeChronologicalCancellationAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeChronologicalCancellationAccepted : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.MDFeEncerramentoAceito:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.MDFeInclusaoCondutorRejeitado:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
                 case EventEnum.NFeRequestOfExtensionSecondTime:

@@ -15,5 +15,8 @@ namespace JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments
         NotCorrected = 2,
 
         All = 99,
+
+        // Documents with no correction status yet (the column is NULL); the filters read it but never store it, so its value is not known from the code.
+        Unprocessed = 100,
     }
 }

@@ -75,7 +75,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
                     else if (processor.ProcessorData.TorrelioJob is TorrelioNfeJobVO && processor.ProcessorData.eXml.Contains("<tpEmis>4"))
                     {
-                        var statusLog = ((TorrelioNfeJobVO)processor.ProcessorData.TorrelioJob).UseEPEC ? LogDocumentStatusEnum.PrintedInOfflineEPEC : LogDocumentStatusEnum.PrintedInOfflineDPEC;
+                        var statusLog = ((TorrelioNfeJobVO)processor.ProcessorData.TorrelioJob).UseEPEC ? LogDocumentStatusEnum.PrintedInEPEC : LogDocumentStatusEnum.PrintedInDPEC;
                         MessagesManager.InsertLogMessageAndStatus(processor, statusLog, Messages.DocumentoEnviadoImpressaoContingenciaEletronica);
                     }
                     else

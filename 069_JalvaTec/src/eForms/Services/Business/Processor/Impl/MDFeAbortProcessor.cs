@@ -82,7 +82,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
 
                     if (logDoc.PendingStatus == LogDocumentPendingStatusEnum.Finalized){
                         _log.DebugFormat("Documento {0} não pode ser abortado, pois já está finalizado na TBLOGDOCUMENT", processor.DocumentKey.ToString());
-                    }else if (logDoc.PendingStatus == LogDocumentPendingStatusEnum.Pending && processor.LogDocumentService.HasStatus(docID, LogDocumentStatusEnum.InsertedInALot)){
+                    }else if (logDoc.PendingStatus == LogDocumentPendingStatusEnum.SendPending && processor.LogDocumentService.HasStatus(docID, LogDocumentStatusEnum.InsertedInALot)){
                         _log.DebugFormat("Documento {0} não pode ser abortado, pois está pendente de envio mas já foi adicionado a um lote anteriormente", processor.DocumentKey.ToString());
                     }else{
                         _log.DebugFormat("Inserindo mensagem e status de solicitação de Abort pelo ERP para Documento {0} - LOGDOCID {1}", processor.DocumentKey, docID);
