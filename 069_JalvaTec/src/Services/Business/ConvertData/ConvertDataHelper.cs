@@ -49,10 +49,10 @@ namespace JalvaTec.Services.Business.ConvertData
 
             switch ((TransformEngines.TxtToXml.JobType)requisition.DocumentKind)
             {
-                case TransformEngines.TxtToXml.JobType.NFe:
+                case TransformEngines.TxtToXml.JobType.JobTypeNFe:
                     engine = new TransformToXmlEngineNFe400();
                     break;
-                case TransformEngines.TxtToXml.JobType.CTe:
+                case TransformEngines.TxtToXml.JobType.JobTypeCTe:
                     // Only CTe depends on the version. "3.00" selects the 300 engine. Any other
                     // version gets the 400 engine, or the simplified one when "ENVIOSIMP" appears
                     // anywhere in the content.
@@ -68,7 +68,7 @@ namespace JalvaTec.Services.Business.ConvertData
                             engine = new TransformToXmlEngineCTe400();
                     }
                     break;
-                case TransformEngines.TxtToXml.JobType.MDFe:
+                case TransformEngines.TxtToXml.JobType.JobTypeMDFe:
                     engine = new TransformToXmlEngineMDFe300();
                     break;
                 default:
@@ -175,25 +175,25 @@ namespace JalvaTec.Services.Business.ConvertData
             if (vo.InsertAutomaticFields)
             {
                 vo.AutomaticLote = "000000000000001";
-                vo.AutomaticMod = vo.JobType == TransformEngines.TxtToXml.JobType.NFe ? "55" :
-                                        vo.JobType == TransformEngines.TxtToXml.JobType.CTe ? "57" : "58";
+                vo.AutomaticMod = vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeNFe ? "55" :
+                                        vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeCTe ? "57" : "58";
 
                 vo.AutomaticTpEmis = "1";
                 vo.AutomaticTpAmb = "2";
 
                 vo.AutomaticProcEmi = "0";
-                vo.AutomaticVersion = vo.JobType == TransformEngines.TxtToXml.JobType.NFe ? "3.10" :
-                                        vo.JobType == TransformEngines.TxtToXml.JobType.CTe ? "2.00" : "1.00";
+                vo.AutomaticVersion = vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeNFe ? "3.10" :
+                                        vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeCTe ? "2.00" : "1.00";
             }
 
             // VerProc is set whether or not automatic fields are on. In a central ambient it is
             // replaced by the bare job name.
-            vo.AutomaticVerProc = vo.JobType == TransformEngines.TxtToXml.JobType.NFe ? "JalvaTec NFe" :
-                                    vo.JobType == TransformEngines.TxtToXml.JobType.CTe ? "JalvaTec CTe" : "JalvaTec MDFe";
+            vo.AutomaticVerProc = vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeNFe ? "JalvaTec NFe" :
+                                    vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeCTe ? "JalvaTec CTe" : "JalvaTec MDFe";
 
             if (Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                vo.AutomaticVerProc = vo.JobType == TransformEngines.TxtToXml.JobType.NFe ? "NFe" :
-                                        vo.JobType == TransformEngines.TxtToXml.JobType.CTe ? "CTe" : "MDFe";
+                vo.AutomaticVerProc = vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeNFe ? "NFe" :
+                                        vo.JobType == TransformEngines.TxtToXml.JobType.JobTypeCTe ? "CTe" : "MDFe";
 
             return vo;
         }
@@ -213,11 +213,11 @@ namespace JalvaTec.Services.Business.ConvertData
 
                 switch (paramVO.JobType)
                 {
-                    case TransformEngines.TxtToXml.JobType.NFe:
+                    case TransformEngines.TxtToXml.JobType.JobTypeNFe:
                         txtValidation = new TxtNFe400Validation();
                         break;
 
-                    case TransformEngines.TxtToXml.JobType.CTe:
+                    case TransformEngines.TxtToXml.JobType.JobTypeCTe:
                         if (version.Equals("3.00"))
                         {
                             txtValidation = new TxtCTeValidation300();
@@ -231,7 +231,7 @@ namespace JalvaTec.Services.Business.ConvertData
                         }
                         break;
 
-                    case TransformEngines.TxtToXml.JobType.MDFe:
+                    case TransformEngines.TxtToXml.JobType.JobTypeMDFe:
                         txtValidation = new TxtMDFeValidation300();
                         break;
                 }
@@ -305,11 +305,11 @@ namespace JalvaTec.Services.Business.ConvertData
 
             switch (paramVO.JobType)
             {
-                case TransformEngines.TxtToXml.JobType.NFe:
+                case TransformEngines.TxtToXml.JobType.JobTypeNFe:
                     txtValidation = new TxtNFe400Validation();
                     break;
 
-                case TransformEngines.TxtToXml.JobType.CTe:
+                case TransformEngines.TxtToXml.JobType.JobTypeCTe:
                     if (version.Equals("3.00"))
                     {
                         txtValidation = new TxtCTeValidation300();
@@ -323,7 +323,7 @@ namespace JalvaTec.Services.Business.ConvertData
                     }
                     break;
 
-                case TransformEngines.TxtToXml.JobType.MDFe:
+                case TransformEngines.TxtToXml.JobType.JobTypeMDFe:
                     txtValidation = new TxtMDFeValidation300();
                     break;
             }

@@ -26,7 +26,7 @@ namespace JalvaTec.Services.Business.Way
             {
                 WayInnerData wid = new WayInnerData(field);
                 _dictFieldName[field.FieldName] = wid;
-                if (field.FieldType == WayFieldType.Constant || field.FieldType == WayFieldType.Hashed)
+                if (field.FieldType == WayFieldType.Group || field.FieldType == WayFieldType.Identify)
                     _hashList.Add(wid);
             }
         }

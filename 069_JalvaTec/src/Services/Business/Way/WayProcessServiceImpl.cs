@@ -265,9 +265,9 @@ namespace JalvaTec.Services.Business.Way
 
                 // Several grouping fields are allowed; only the last one is kept, and it is used
                 // only to prove that at least one exists.
-                if (field.FieldType == WayFieldType.Master)
+                if (field.FieldType == WayFieldType.Group)
                     masterField = field;
-                if (field.FieldType == WayFieldType.Child)
+                if (field.FieldType == WayFieldType.PrintSequence)
                 {
                     childField = field;
                     nSequenceFields++;
@@ -329,7 +329,7 @@ namespace JalvaTec.Services.Business.Way
                 throw new BusinessException("O nome da coluna está inválido, o campo terá seu tamanho máximo de 19 caracteres");
             }
             // Sequence fields may have no display name; every other type needs one.
-            if (field.FieldType != WayFieldType.Child)
+            if (field.FieldType != WayFieldType.PrintSequence)
             {
                 if (string.IsNullOrEmpty(field.DisplayName))
                     throw new BusinessException("Nome de apresentação do campo não pode estar em branco");

@@ -511,7 +511,7 @@ namespace JalvaTec.Services.DAO.Core
 				// configuration jobs contribute only the event connection from their ENTRYXML, not
 				// their INPUTCONNECTIONID.
 				if (isEntry && !isEvent && !row.IsNull("KIND") && 
-					(Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_EXECUTOR || Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_CONFIGURATION))
+					(Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.Entry || Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.EntryConfigurationIntegration))
 				{
 					if (!row.IsNull("ENTRYXML"))
 					{
@@ -583,7 +583,7 @@ namespace JalvaTec.Services.DAO.Core
 			{
 
 				if (isEntry && ! isEvent && !row.IsNull("KIND") && 
-					(Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_EXECUTOR || Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_CONFIGURATION))
+					(Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.Entry || Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.EntryConfigurationIntegration))
 				{
 					if (!row.IsNull("ENTRYXML"))
 					{
@@ -725,9 +725,9 @@ namespace JalvaTec.Services.DAO.Core
 
 				xmlTextWriter.WriteElementString("datatype", ((short)waytFieldVo.DataType).ToString());
 				
-				// assertment and filterType are written only for REPORT fields. Other field types
+				// assertment and filterType are written only for Filter fields. Other field types
 				// omit both elements.
-				if(waytFieldVo.FieldType == WayFieldType.REPORT)
+				if(waytFieldVo.FieldType == WayFieldType.Filter)
 				{
 					xmlTextWriter.WriteElementString("assertment", waytFieldVo.Assertment);
 					// The "d" format writes the enum's numeric value rather than its name.

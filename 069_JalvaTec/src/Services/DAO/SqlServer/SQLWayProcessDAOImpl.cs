@@ -39,7 +39,7 @@ namespace JalvaTec.Services.DAO.SqlServer
 
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType != WayFieldType.Normal && field.FieldType != WayFieldType.System)
+                if (field.FieldType != WayFieldType.PrintSequence && field.FieldType != WayFieldType.Counter)
                 {
 
                     if (first)
@@ -112,7 +112,7 @@ namespace JalvaTec.Services.DAO.SqlServer
 
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType == WayFieldType.Normal || field.FieldType == WayFieldType.System)
+                if (field.FieldType == WayFieldType.PrintSequence || field.FieldType == WayFieldType.Counter)
                 {
                     if (first)
                         first = false;

@@ -1404,7 +1404,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                     {
                         PopulateReportObject(reportVO, reportColumns, doc, row);
 
-                        if (reportType == ReportType.RELATORIO4) // Se for o tipo de relatório "CTE", processar tomador informações do tomador atráves do metodo "ProcessTomadorInfo".
+                        if (reportType == ReportType.CTe) // Se for o tipo de relatório "CTE", processar tomador informações do tomador atráves do metodo "ProcessTomadorInfo".
                         {
                             ProcessTomadorInfo(doc, reportVO);
                         }
@@ -1487,15 +1487,15 @@ namespace JalvaTec.eForms.Services.Business.Cold
             List<XDocument> documents = new List<XDocument>();
             switch (reportType)
             {
-                case ReportType.RELATORIO0: // CC-e
+                case ReportType.CCe: // CC-e
                     documents.Add(XDocument.Parse((row["XML_PROCEVENTO"].ToString())
                         .DeCompress()
                         .RemovePrefixesAndFixNamespaces()
                         .RemoveNamespaceFromXml()));
                     break;
-                case ReportType.RELATORIO1:
-                case ReportType.RELATORIO3:
-                case ReportType.RELATORIO5:
+                case ReportType.Cover:
+                case ReportType.DetailedItems:
+                case ReportType.Referenced:
                     documents.Add(XDocument.Parse(row["XML_NFE"].ToString()
                         .DeCompress()
                         .RemovePrefixesAndFixNamespaces()
@@ -1508,13 +1508,13 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             .RemoveNamespaceFromXml()));
                     }
                     break;
-                case ReportType.RELATORIO2: // evento
+                case ReportType.Manifestation: // evento
                     documents.Add(XDocument.Parse(row["XML_PROCEVENTO"].ToString()
                         .DeCompress()
                         .RemovePrefixesAndFixNamespaces()
                         .RemoveNamespaceFromXml()));
                     break;
-                case ReportType.RELATORIO4:
+                case ReportType.CTe:
                     documents.Add(XDocument.Parse(row["XML_CTE"].ToString()
                         .DeCompress()
                         .RemovePrefixesAndFixNamespaces()
@@ -1537,17 +1537,17 @@ namespace JalvaTec.eForms.Services.Business.Cold
         {
             switch (reportType)
             {
-                case ReportType.RELATORIO0:
+                case ReportType.CCe:
                     return new ReportCCeVO();
-                case ReportType.RELATORIO1:
+                case ReportType.Cover:
                     return new ReportCoverVO();
-                case ReportType.RELATORIO2:
+                case ReportType.Manifestation:
                     return new ReportManifestationVO();
-                case ReportType.RELATORIO3:
+                case ReportType.DetailedItems:
                     return new ReportDetailedItemsVO();
-                case ReportType.RELATORIO4:
+                case ReportType.CTe:
                     return new ReportCTeVO();
-                case ReportType.RELATORIO5:
+                case ReportType.Referenced:
                     return new ReportReferencedVO();
                 default:
                     return null;
@@ -1667,27 +1667,27 @@ namespace JalvaTec.eForms.Services.Business.Cold
             Dictionary<string, string> reportColumn = new Dictionary<string, string>();
             switch (reportType)
             {
-                case ReportType.RELATORIO0:
+                case ReportType.CCe:
                     ReportCCeVO cce = new ReportCCeVO();
                     reportColumn = cce.GetReportColumns();
                     break;
-                case ReportType.RELATORIO1:
+                case ReportType.Cover:
                     ReportCoverVO cover = new ReportCoverVO();
                     reportColumn = cover.GetReportColumns();
                     break;
-                case ReportType.RELATORIO2:
+                case ReportType.Manifestation:
                     ReportManifestationVO manifestation = new ReportManifestationVO();
                     reportColumn = manifestation.GetReportColumns();
                     break;
-                case ReportType.RELATORIO3:
+                case ReportType.DetailedItems:
                     ReportDetailedItemsVO detailedItem = new ReportDetailedItemsVO();
                     reportColumn = detailedItem.GetReportColumns();
                     break;
-                case ReportType.RELATORIO4:
+                case ReportType.CTe:
                     ReportCTeVO cte = new ReportCTeVO();
                     reportColumn = cte.GetReportColumns();
                     break;
-                case ReportType.RELATORIO5:
+                case ReportType.Referenced:
                     ReportReferencedVO referenced = new ReportReferencedVO();
                     reportColumn = referenced.GetReportColumns();
                     break;

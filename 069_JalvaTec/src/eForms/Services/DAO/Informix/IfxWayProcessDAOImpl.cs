@@ -43,7 +43,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             bool first = true;
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType != WayFieldType.Key && field.FieldType != WayFieldType.ChildPK)
+                if (field.FieldType != WayFieldType.PrintSequence && field.FieldType != WayFieldType.Counter)
                 {
                     // The fixed columns already end with ", ", so a comma goes only between added
                     // fields.
@@ -92,7 +92,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             bool first = true;
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType != WayFieldType.Key && field.FieldType != WayFieldType.ChildPK) { continue; }
+                if (field.FieldType != WayFieldType.PrintSequence && field.FieldType != WayFieldType.Counter) { continue; }
 
                 if (first) first = false; else create_sql.Append(", ");
                 create_sql.Append(field.ColumnName.ToUpper());

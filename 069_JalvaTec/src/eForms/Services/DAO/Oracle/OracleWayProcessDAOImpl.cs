@@ -35,13 +35,13 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             StringBuilder SQLCreateWayTable = new StringBuilder("CREATE TABLE {0} ( ID NUMBER(20,0) NOT NULL, HASHCODE NUMBER(10,0) NOT NULL, JOBID NUMBER(20,0) NOT NULL, CREATEDATE DATE NOT NULL, ");
 
             bool isFirstLoop = true;
-            // NONE and XML_FRAGMENT fields belong to the child table. Every other field becomes a
+            // PrintSequence and Counter fields belong to the child table. Every other field becomes a
             // NOT NULL master column and also joins the group index, which ends with CREATEDATE.
             // At least one such field is expected, since both lists join their parts with commas
             // that assume a preceding column.
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType == WayFieldType.NONE || field.FieldType == WayFieldType.XML_FRAGMENT)
+                if (field.FieldType == WayFieldType.PrintSequence || field.FieldType == WayFieldType.Counter)
                     continue;
 
                 if (isFirstLoop)
@@ -122,11 +122,11 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             string linkLogDocConstraint = "ALTER TABLE {0} ADD CONSTRAINT FK_{0}_LOGDOCID FOREIGN KEY (LOGDOCID) REFERENCES TBLOGDOCUMENT (LOGDOCID)";
             
             bool isFirstLoop = true;
-            // Takes only the NONE and XML_FRAGMENT fields that the master table skipped. Each row
+            // Takes only the PrintSequence and Counter fields that the master table skipped. Each row
             // links a master row to a log document.
             foreach (TORRELIOWayFieldVO field in way.WayFields)
             {
-                if (field.FieldType != WayFieldType.NONE && field.FieldType != WayFieldType.XML_FRAGMENT)
+                if (field.FieldType != WayFieldType.PrintSequence && field.FieldType != WayFieldType.Counter)
                     continue;
 
                 if (isFirstLoop)

@@ -73,13 +73,13 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
             // Saturday = 64. Example: Monday, Wednesday and Friday give 2 + 8 + 32 = 42. An empty
             // list gives 0, and repeated days count once.
             int interval = 0;
-            interval = interval + (days.Contains(WeekDaysEnum.Sunday) ? 1 : 0);
-            interval = interval + (days.Contains(WeekDaysEnum.Monday) ? 2 : 0);
-            interval = interval + (days.Contains(WeekDaysEnum.Tuesday) ? 4 : 0);
-            interval = interval + (days.Contains(WeekDaysEnum.Wednesday) ? 8 : 0);
-            interval = interval + (days.Contains(WeekDaysEnum.Thrusday) ? 16 : 0);
-            interval = interval + (days.Contains(WeekDaysEnum.Friday) ? 32 : 0);
-            interval = interval + (days.Contains(WeekDaysEnum.Saturday) ? 64 : 0);
+            interval = interval + (days.Contains(WeekDaysEnum.SUN) ? 1 : 0);
+            interval = interval + (days.Contains(WeekDaysEnum.MON) ? 2 : 0);
+            interval = interval + (days.Contains(WeekDaysEnum.TUE) ? 4 : 0);
+            interval = interval + (days.Contains(WeekDaysEnum.WED) ? 8 : 0);
+            interval = interval + (days.Contains(WeekDaysEnum.THU) ? 16 : 0);
+            interval = interval + (days.Contains(WeekDaysEnum.FRI) ? 32 : 0);
+            interval = interval + (days.Contains(WeekDaysEnum.SAT) ? 64 : 0);
             return interval;
         }
 
@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
         private List<string> MountAddJobScript(DbMaintenanceJobVO job, JobTypeEnum jobType)
         {
             // Log jobs take the TLogJob command set; every other job type takes StatsJob.
-            List<string> commands = GetCommands(jobType == JobTypeEnum.Log ? DbObjectType.TLogJob : DbObjectType.StatsJob);
+            List<string> commands = GetCommands(jobType == JobTypeEnum.Cleaning ? DbObjectType.TLogJob : DbObjectType.StatsJob);
             List<string> strCommands = new List<string>();
             foreach (string command in commands)
             {
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
                 // once.
                 if (job.Duration <= 0)
                 {
-                    if (jobType == JobTypeEnum.Stats)
+                    if (jobType == JobTypeEnum.Adjust)
                         job.Duration = 168;
                     else
                         sql = sql.Replace("@TempoLimite = #tempoLimite", string.Empty);
@@ -167,7 +167,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
                 // Log durations pass unchanged. Seconds in the start time are forced to zero:
                 // 14:30 -> "143000".
                 sql = sql.Replace("#jobName", EscapeSqlLiteral(job.JobName.ToString()))
-                    .Replace("#tempoLimite", jobType == JobTypeEnum.Stats ? (job.Duration * 60).ToString() : job.Duration.ToString())
+                    .Replace("#tempoLimite", jobType == JobTypeEnum.Adjust ? (job.Duration * 60).ToString() : job.Duration.ToString())
                     .Replace("#freq_interval", GetIntervalFromWeekDaysList(job.WeekDays).ToString())
                     .Replace("#active_start_date", job.StartDateTime.ToString("yyyyMMdd"))
                     .Replace("#active_start_time", job.StartDateTime.ToString("HHmm") + "00");
@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
         {
             // Jobs are recognised only by the prefix of their step command and by the step's
             // database name.
-            string filter = jobType == JobTypeEnum.Log ? "EXEC LIMPA_REGISTROS_EXPIRADOS%" : "exec TK_MAN_STATS%";
+            string filter = jobType == JobTypeEnum.Cleaning ? "EXEC LIMPA_REGISTROS_EXPIRADOS%" : "exec TK_MAN_STATS%";
             List<DbMaintenanceJobVO> jobList = new List<DbMaintenanceJobVO>();
             // Inner joins drop jobs that lack a step or a schedule. A job with several matching
             // steps or schedules yields one entry per combination.
@@ -209,7 +209,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
                     job.StartDateTime = job.StartDateTime.AddMinutes(Convert.ToInt32(row["ACTIVE_START_TIME"].ToString().PadLeft(6, '0').Substring(2, 2)));
 
                     string durationString = row["COMMAND"].ToString();
-                    if (jobType == JobTypeEnum.Stats)
+                    if (jobType == JobTypeEnum.Adjust)
                     {
                         // Stats commands must contain @DIF_MIN with a comma somewhere after it;
                         // only the text between them is kept.
@@ -220,7 +220,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
                     durationString = durationString.OnlyNumerics();
                     if (!string.IsNullOrWhiteSpace(durationString))
                     {
-                        if (jobType == JobTypeEnum.Stats)
+                        if (jobType == JobTypeEnum.Adjust)
                         {
                             int minutes = Convert.ToInt32(durationString);
                             // 10080 minutes is the 168-hour default written by MountAddJobScript,
@@ -243,13 +243,13 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
                     // Characters 0 to 6 of the DecimalParaBinario result are read as Sunday to
                     // Saturday; a shorter string leaves the later days out.
                     string intervalo_bin = uUtil.DecimalParaBinario(intervalo);
-                    if (intervalo_bin.Substring(0, 1) == "1") job.WeekDays.Add(WeekDaysEnum.Sunday);
-                    if (intervalo_bin.Length > 1 && intervalo_bin.Substring(1, 1) == "1") job.WeekDays.Add(WeekDaysEnum.Monday);
-                    if (intervalo_bin.Length > 2 && intervalo_bin.Substring(2, 1) == "1") job.WeekDays.Add(WeekDaysEnum.Tuesday);
-                    if (intervalo_bin.Length > 3 && intervalo_bin.Substring(3, 1) == "1") job.WeekDays.Add(WeekDaysEnum.Wednesday);
-                    if (intervalo_bin.Length > 4 && intervalo_bin.Substring(4, 1) == "1") job.WeekDays.Add(WeekDaysEnum.Thrusday);
-                    if (intervalo_bin.Length > 5 && intervalo_bin.Substring(5, 1) == "1") job.WeekDays.Add(WeekDaysEnum.Friday);
-                    if (intervalo_bin.Length > 6 && intervalo_bin.Substring(6, 1) == "1") job.WeekDays.Add(WeekDaysEnum.Saturday);
+                    if (intervalo_bin.Substring(0, 1) == "1") job.WeekDays.Add(WeekDaysEnum.SUN);
+                    if (intervalo_bin.Length > 1 && intervalo_bin.Substring(1, 1) == "1") job.WeekDays.Add(WeekDaysEnum.MON);
+                    if (intervalo_bin.Length > 2 && intervalo_bin.Substring(2, 1) == "1") job.WeekDays.Add(WeekDaysEnum.TUE);
+                    if (intervalo_bin.Length > 3 && intervalo_bin.Substring(3, 1) == "1") job.WeekDays.Add(WeekDaysEnum.WED);
+                    if (intervalo_bin.Length > 4 && intervalo_bin.Substring(4, 1) == "1") job.WeekDays.Add(WeekDaysEnum.THU);
+                    if (intervalo_bin.Length > 5 && intervalo_bin.Substring(5, 1) == "1") job.WeekDays.Add(WeekDaysEnum.FRI);
+                    if (intervalo_bin.Length > 6 && intervalo_bin.Substring(6, 1) == "1") job.WeekDays.Add(WeekDaysEnum.SAT);
 
                     jobList.Add(job);
                 }
