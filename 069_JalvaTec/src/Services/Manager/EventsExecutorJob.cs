@@ -941,7 +941,7 @@ namespace JalvaTec.Services.Manager
                 // Cold events resolve their B2B connection from the stored ConnectionID, and other
                 // events use the job's output connection. If the result is null, the process is
                 // not enqueued.
-                decryptedProcessVO.OutputConnection = (processvo.ProcessorType == ProcessorEnum.ColdSendEvent) ? ProcessManager.GetOutPutConnection(decryptedProcessVO, OutputConnectionType.B2B, processvo.ConnectionID)
+                decryptedProcessVO.OutputConnection = (processvo.ProcessorType == ProcessorEnum.ColdSendEvent) ? ProcessManager.GetOutPutConnection(decryptedProcessVO, OutputConnectionType.Cold, processvo.ConnectionID)
                                                                                                                 : job.TORRELIOLinkComponent.OutputConnection;
                 //Cria Processador DE Evento mantendo o mesmo ID de Processo
                 if (decryptedProcessVO.OutputConnection != null)

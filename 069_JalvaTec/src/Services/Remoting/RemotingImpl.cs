@@ -174,7 +174,7 @@ namespace JalvaTec.Services.Remoting
 						formsProcessorList.Add(formsProcessorvo);
 						// The reprint action is logged for each document once its processor joins
 						// the list, before the lot runs.
-						formsProcessorvo.LogService.AddAction(batchItem.LogDocId, ActionEnum.Reprint, userLogon, userDomain);
+						formsProcessorvo.LogService.AddAction(batchItem.LogDocId, ActionEnum.Print, userLogon, userDomain);
 					}
 					// If every item was skipped, nothing is sent.
 					if (formsProcessorList.Count > 0)
@@ -370,7 +370,7 @@ namespace JalvaTec.Services.Remoting
 					string[] auxList = userLogon.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
 					userLogon = auxList[0].Trim();
 				}
-				formsProcessorvo.LogService.AddAction(logDocID, ActionEnum.Reprint, userLogon, userDomain);
+				formsProcessorvo.LogService.AddAction(logDocID, ActionEnum.Print, userLogon, userDomain);
 				// Forms jobs get no integration process. Every other job is cast to
 				// TORRELIOEletronicJobVO, and a job that is not one throws InvalidCastException,
 				// caught below.

@@ -37,12 +37,12 @@ namespace JalvaTec.Services.Util
             if (ret == 0)
             {
                 return _DCSClient.SendFile(
-                    DCSCLIENTCOMPONENTLib.DCSCallMode.alwaysMode,
+                    DCSCLIENTCOMPONENTLib.DCSCallMode.DCSCallSync,
                     ref hProcess,
                     localfilePath,
                     fileBox,
                     remoteFilePath,
-                    DCSCLIENTCOMPONENTLib.DCSFileFlags.overwriteFile, 
+                    DCSCLIENTCOMPONENTLib.DCSFileFlags.FLAG_REPLACE_EXISTING, 
                     "policy=smart;method=zip", 
                     ref strProcessResult);
             }
@@ -62,12 +62,12 @@ namespace JalvaTec.Services.Util
             string strProcessResult = string.Empty;
 
             DCSCLIENTCOMPONENTLib.DCSClientRET retorno = _DCSClient.SendFile(
-                    DCSCLIENTCOMPONENTLib.DCSCallMode.alwaysMode,
+                    DCSCLIENTCOMPONENTLib.DCSCallMode.DCSCallSync,
                     ref hProcess,
                     localfilePath,
                     fileBox,
                     remoteFilePath,
-                    DCSCLIENTCOMPONENTLib.DCSFileFlags.overwriteFile,
+                    DCSCLIENTCOMPONENTLib.DCSFileFlags.FLAG_REPLACE_EXISTING,
                     "policy=smart;method=zip",
                     ref strProcessResult);
 
@@ -93,16 +93,16 @@ namespace JalvaTec.Services.Util
             if (ret == 0)
             {
                 DCSCLIENTCOMPONENTLib.DCSClientRET retorno = dcsClientObj.SendFile(
-                    DCSCLIENTCOMPONENTLib.DCSCallMode.alwaysMode,
+                    DCSCLIENTCOMPONENTLib.DCSCallMode.DCSCallSync,
                     ref hProcess, //Processo null ou blanck            
                     "", //Arquivo de origem null ou blanck
                     "", //Box null ou blanck
                     "", //Diretorio da Box null ou blanck
-                    DCSCLIENTCOMPONENTLib.DCSFileFlags.overwriteFile, //Overwrite
+                    DCSCLIENTCOMPONENTLib.DCSFileFlags.FLAG_REPLACE_EXISTING, //Overwrite
                     "policy=smart;method=zip",
                     ref strProcessResult);
 
-                if (retorno == DCSCLIENTCOMPONENTLib.DCSClientRET.DCSClientRET_ErrServer)
+                if (retorno == DCSCLIENTCOMPONENTLib.DCSClientRET.SERVER_NOT_FOUND)
                 {
                     return false;
                 }
@@ -171,7 +171,7 @@ namespace JalvaTec.Services.Util
             if (string.IsNullOrWhiteSpace(errorCode.ToString())) errorCode = "6";
             int erro = Convert.ToInt32(errorCode);
 
-            if (retorno == DCSCLIENTCOMPONENTLib.DCSClientRET.DCSClientRET_OK)
+            if (retorno == DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK)
             {                
                 // A successful call returns true when the server reports a non-zero code, with
                 // serverResult as the message. It returns false when the code is 0, with errorInfo

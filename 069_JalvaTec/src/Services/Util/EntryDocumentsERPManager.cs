@@ -216,14 +216,14 @@ namespace JalvaTec.Services.Util
 
       string xmlOriginal = String.Empty;
       long processID = _processService.GetProcess(logDocID, ProcessorEnum.EntryERPIntegrationProcCanc);
-      CallType type = CallType.Normal;
+      CallType type = CallType.Send;
 
       // A cancellation process takes precedence: if one exists for the document, its Document XML
       // is used with CallType.Cancelamento, and the normal process is never looked up.
       if (processID > 0)
       {
         xmlOriginal = _processService.GetProcess(processID).Document;
-        type = CallType.Cancelamento;
+        type = CallType.Canc;
       }
       else
       {
@@ -240,13 +240,13 @@ namespace JalvaTec.Services.Util
             * o conteúdo da tabela ProcessData na coluna AuthXml */
             dataFileName = String.Empty;
             xmlOriginal = _processService.GetProcess(processID).AutXml;
-            type = CallType.Cancelado;
+            type = CallType.CancCut;
           }
           else
           {
             dataFileName = String.Empty;
             xmlOriginal = _processService.GetProcess(processID).Document;
-            type = CallType.Normal;
+            type = CallType.Send;
           }
         }
       }

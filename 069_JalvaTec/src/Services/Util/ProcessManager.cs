@@ -116,7 +116,7 @@ namespace JalvaTec.Services.Util
             else if (type == ProcessorEnum.FilterSend)
             {
                 value = new FilterProcessorVO();
-                connectionType = OutputConnectionType.Filter;
+                connectionType = OutputConnectionType.File;
             }
             else if (type == ProcessorEnum.DPSSend)
             {

@@ -837,7 +837,7 @@ namespace JalvaTec.Services.Util
                 _log.DebugFormat("Consulta retornada do WS");
 
                 documentSoap.Retorno = new SoapXmlGenerator().GenerateSoapCTe(retDistDFeInt, connection.uf, connection.cteDFeConsultation, connection.CabDFeConsultation);
-                documentSoap.Status = SoapVO.StatusSoap.ProcessedWithSuccess;
+                documentSoap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(documentSoap);
             }
             catch (Exception e)
@@ -865,12 +865,12 @@ namespace JalvaTec.Services.Util
             if (ex.Message.Contains("WebService retornou nulo."))
             {
                 soap.Retorno = ex.Message;
-                soap.Status = SoapVO.StatusSoap.ProcessedWithFailNoReturn;
+                soap.Status = SoapVO.StatusSoap.FalhaRetorno;
             }
             else
             {
                 soap.Envelope = ex.Message;
-                soap.Status = SoapVO.StatusSoap.ProcessedWithFail;
+                soap.Status = SoapVO.StatusSoap.FalhaEnvio;
             }
             processService.AddSoap(soap);
         }

@@ -725,7 +725,7 @@ namespace JalvaTec.Services.Util
 
                 soap.Retorno = new JalvaTec.eForms.Utilities.SOAP.SoapXmlGenerator().GenerateSoapMDFe(result, connection.Uf, connection.MdfeConsultDFe,
                                                      connection.CabConsultDFe, !connection.DontUseSoapHeader);
-                soap.Status = SoapVO.StatusSoap.Received;
+                soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(soap);
             }
             catch (Exception ex)
@@ -757,7 +757,7 @@ namespace JalvaTec.Services.Util
                 retorno = wsConsulta.mdfeConsNaoEnc(HelperXml.GetXmlNode(xmlSend, "consMDFeNaoEnc")).OuterXml;
                 soap.Retorno = new JalvaTec.eForms.Utilities.SOAP.SoapXmlGenerator().GenerateSoapMDFe(retorno, connection.Uf,
                                                      connection.MdfeConsultNotClosed, connection.CabConsultNotClosed, !connection.DontUseSoapHeader);
-                soap.Status = SoapVO.StatusSoap.Received;
+                soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(soap);
             }
             catch (Exception ex)
@@ -775,12 +775,12 @@ namespace JalvaTec.Services.Util
             if (ex.Message.Contains("WebService retornou nulo."))
             {
                 soap.Retorno = ex.Message;
-                soap.Status = SoapVO.StatusSoap.ReceivedWithoutReturn;
+                soap.Status = SoapVO.StatusSoap.FalhaRetorno;
             }
             else
             {
                 soap.Envelope = ex.Message;
-                soap.Status = SoapVO.StatusSoap.NotSend;
+                soap.Status = SoapVO.StatusSoap.FalhaEnvio;
             }
             processService.AddSoap(soap);
         }
@@ -832,7 +832,7 @@ namespace JalvaTec.Services.Util
 
                 soap.Retorno = new JalvaTec.eForms.Utilities.SOAP.SoapXmlGenerator().GenerateSoapMDFe(retorno, connection.Uf, connection.MdfeConsultation,
                                        connection.CabConsultation, !connection.DontUseSoapHeader);
-                soap.Status = SoapVO.StatusSoap.Received;
+                soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(soap);
             }
             catch (Exception ex)

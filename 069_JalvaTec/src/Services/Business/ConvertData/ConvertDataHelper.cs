@@ -86,7 +86,7 @@ namespace JalvaTec.Services.Business.ConvertData
                 case eForms.DataServices.ConvertData.TransformEngines.TxtToXml.ProcessType.Sign:
                     content = engine.TransformTextToXml(TransformEngineEnum.Sign);
                     break;
-                case eForms.DataServices.ConvertData.TransformEngines.TxtToXml.ProcessType.Sending:
+                case eForms.DataServices.ConvertData.TransformEngines.TxtToXml.ProcessType.ProcessTypeSend:
                     content = engine.TransformTextToXml(TransformEngineEnum.Send);
                     break;
                 case eForms.DataServices.ConvertData.TransformEngines.TxtToXml.ProcessType.Homologation:
@@ -157,16 +157,16 @@ namespace JalvaTec.Services.Business.ConvertData
 
             // Only text input goes through special-character removal. XML input is passed
             // unchanged, and any other file type sets neither string.
-            if (vo.FileType == TransformEngines.TxtToXml.FileType.TextFile)
+            if (vo.FileType == TransformEngines.TxtToXml.FileType.FileTypeTxt)
             {
                 vo.StringTxt = vo.RemoveSpecialCharEnabled ? requisition.Content.RemoveSpecialCaracters() : requisition.Content;
             }
-            else if (vo.FileType == TransformEngines.TxtToXml.FileType.XmlFile)
+            else if (vo.FileType == TransformEngines.TxtToXml.FileType.FileTypeXml)
             {
                 vo.StringXml = requisition.Content;
             }
 
-            vo.Signature = SignatureState.NotSigned;
+            vo.Signature = SignatureState.SignatureNone;
 
             vo.InsertAutomaticFields = requisition.InsertAutomaticFields;
 

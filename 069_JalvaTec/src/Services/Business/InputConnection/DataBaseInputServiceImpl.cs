@@ -360,7 +360,7 @@ namespace JalvaTec.Services.Business.InputConnection
                 }
                 else
                 {
-                    var docType = inputJob is TorrelioNfeJobVO ? DocumentType.NFe : DocumentType.CTeMDFe;
+                    var docType = inputJob is TorrelioNfeJobVO ? DocumentType.NFe : DocumentType.CTe;
                     List<string> xmlDocumentKeys = HelperXml.GetKeysFromXml(conteudo, docType);
 
                     documentKey = xmlDocumentKeys.Any() ? xmlDocumentKeys[0] : string.Empty;

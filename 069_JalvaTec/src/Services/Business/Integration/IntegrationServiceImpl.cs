@@ -313,7 +313,7 @@ namespace JalvaTec.Services.Business.Integration
                 if (IsDuplicateFilePath(database))
                     throw new BusinessException("Repositório base utilizado por outra integração baseada em banco de dados.");
 
-                if (database.DataBaseProvider == DBProviders.NONE)
+                if (database.DataBaseProvider == (DBProviders)0)
                     throw new BusinessException("O Sistema Gerenciador de Banco de Dados (SGBD) deve ser selecionado");
 
                 if (string.IsNullOrEmpty(database.ConnectionString))

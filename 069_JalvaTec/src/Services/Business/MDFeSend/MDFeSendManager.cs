@@ -689,7 +689,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
                     var dirCold = string.Empty;
                     foreach (var component in ((TORRELIOLinkGroupVO)processor.ProcessorData.TorrelioJob.TORRELIOLinkComponent).TORRELIOLinkComponent) {
                         switch (component.OutputConnection.ConnectionType) {
-                            case OutputConnectionType.ImpressionControl:
+                            case OutputConnectionType.Form:
 
                                 log.DebugFormat("Criando processo de impressão do documento: {0} - lote: {1}", mdfekey, lotId);
                                 // A document already printed in contingency, or with printing

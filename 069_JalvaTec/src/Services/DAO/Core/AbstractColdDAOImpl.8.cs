@@ -73,7 +73,7 @@ namespace JalvaTec.Services.DAO.Core
             switch (status)
             {
                 case RequestStatus.Finished:
-                case RequestStatus.FINISHED_ERROR:
+                case RequestStatus.ErrorRequest:
                 case RequestStatus.FINISHED_INCOMPLETE:
                     sb.Append(", FINISHDATE = {0}FINISHDATE");
                     parameters.Add("FINISHDATE", DateTime.Now);
@@ -435,7 +435,7 @@ namespace JalvaTec.Services.DAO.Core
                 (
 	                select distinct requestid from tbRequestInstance where requestInstanceStatus IN ({3},{4})
                 )";
-            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.READY.GetHashCode(), RequestInstanceStatus.Finished.GetHashCode(), RequestInstanceStatus.Created.GetHashCode(), RequestInstanceStatus.Processing.GetHashCode());
+            sql = string.Format(sql, dbProvider.DBParameterPrefix(), RequestStatus.Processing.GetHashCode(), RequestInstanceStatus.Finished.GetHashCode(), RequestInstanceStatus.Created.GetHashCode(), RequestInstanceStatus.Processing.GetHashCode());
 
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
 

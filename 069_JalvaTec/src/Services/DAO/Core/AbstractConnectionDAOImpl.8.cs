@@ -151,12 +151,12 @@ namespace JalvaTec.Services.DAO.Core
 
 			InputConnectionVO input;
 			// Any kind other than FILE or DATABASE is built as a spool connection.
-			if (kind == (int) InputConnectionType.FILE)
+			if (kind == (int) InputConnectionType.FileInput)
 			{
 				input = new FileInputConnectionVO();
 				input.inputFilePath = Convert.ToString(row["inputfilepath"]);
 			}
-			else if (kind == (int) InputConnectionType.DATABASE)
+			else if (kind == (int) InputConnectionType.DataBaseInput)
 			{
 				var di = new DataBaseInputConnectionVO();
 				di.ConnectionString = Convert.ToString(row["DBCONNECTIONSTRING"]);
@@ -188,7 +188,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FILE.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FileInput.GetHashCode().ToString();
 
 			return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, cmdSQL);	
 		}
@@ -203,7 +203,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FILE.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FileInput.GetHashCode().ToString();
 
 			int[] usedConnection = GetUsedInputConnections(excludeNFeJob, currentConnectionId, isEvent, isEntry);
 
@@ -250,7 +250,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FILE.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FileInput.GetHashCode().ToString();
 
 			int[] usedConnection = GetUsedInputConnections(excludeNFeJob, currentConnectionId, job, isEvent, isEntry);
 
@@ -292,7 +292,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SPOOL.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SpoolInput.GetHashCode().ToString();
 
 			return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, cmdSQL);	
 		}
@@ -307,7 +307,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SPOOL.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SpoolInput.GetHashCode().ToString();
 
 			int[] usedConnection = GetUsedInputConnections(false, currentConnectionId);
 
@@ -477,7 +477,7 @@ namespace JalvaTec.Services.DAO.Core
 			var row = ds.Tables[0].Rows[0];
 
 			var kind = Convert.ToInt32(row["kind"]);
-			if (kind == (int) InputConnectionType.FILE)
+			if (kind == (int) InputConnectionType.FileInput)
 			{
 				FileInputConnectionVO input = new FileInputConnectionVO();
 				input.inputFilePath = Convert.ToString(row["inputfilepath"]);

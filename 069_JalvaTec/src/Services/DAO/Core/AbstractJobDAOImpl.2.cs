@@ -418,7 +418,7 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add("SETTINGSXML", EncodeFormularyCTeFields(Formulary));
             // Calling GetHashCode on an enum returns its underlying integer, so KIND holds the
             // numeric value of CTE. GetCTeFormularys filters on the same value.
-            parameters.Add("KIND", FormularyKindEnum.CTE.GetHashCode());
+            parameters.Add("KIND", FormularyKindEnum.CTe.GetHashCode());
 
             JalvaTec.Core.DAL.DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
 
@@ -433,7 +433,7 @@ namespace JalvaTec.Services.DAO.Core
             string sql = string.Format("SELECT * FROM TBFORMULARYSETTINGS WHERE KIND = {0}KIND", dbProvider.DBParameterPrefix());
 
             JalvaTec.Core.DAL.DataBaseParameters parameters = new JalvaTec.Core.DAL.DataBaseParameters(JalvaTec.Core.DAL.DatabaseContext.Instance.Provider);
-            parameters.Add("KIND", FormularyKindEnum.CTE.GetHashCode());
+            parameters.Add("KIND", FormularyKindEnum.CTe.GetHashCode());
 
             List<FormularyCTe> configs = new List<FormularyCTe>();
             DataSet dataSet = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters);

@@ -38,7 +38,7 @@ namespace JalvaTec.Services.DAO.Oracle
             sb.Append(Util.uUtil.nullValidate(EncodeFormularyCTeFields(Formulary))).Append(";");
             sb.Append("BEGIN ");
             // CTe and CTeOS settings share TBFORMULARYSETTINGS; the kind column tells them apart.
-            sb.Append(String.Format("INSERT INTO TBFORMULARYSETTINGS (settingsxml, kind) VALUES (vClobVal, {0});", (int)FormularyKindEnum.FormularyCTe));
+            sb.Append(String.Format("INSERT INTO TBFORMULARYSETTINGS (settingsxml, kind) VALUES (vClobVal, {0});", (int)FormularyKindEnum.CTe));
             sb.Append("END;");
 
             string sSQL = sb.ToString();
@@ -89,7 +89,7 @@ namespace JalvaTec.Services.DAO.Oracle
             sb.Append("BEGIN ");
             // The kind is stored as the enum's numeric value, so renumbering FormularyKindEnum
             // changes how existing rows are read.
-            sb.Append(String.Format("INSERT INTO TBFORMULARYSETTINGS (settingsxml, kind) VALUES (vClobVal, {0});", (int)FormularyKindEnum.FormularyCTeOS));
+            sb.Append(String.Format("INSERT INTO TBFORMULARYSETTINGS (settingsxml, kind) VALUES (vClobVal, {0});", (int)FormularyKindEnum.CTeOS));
             sb.Append("END;");
 
             string sSQL = sb.ToString();

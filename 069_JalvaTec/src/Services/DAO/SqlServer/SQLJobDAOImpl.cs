@@ -398,7 +398,7 @@ namespace JalvaTec.Services.DAO.SqlServer
 
             parameters.Add("SETTINGSXML", EncodeFormularyCTeFields(Formulary));
             // The enum's GetHashCode is used as its numeric value for KIND.
-            parameters.Add("KIND", FormularyKindEnum.CTE.GetHashCode());
+            parameters.Add("KIND", FormularyKindEnum.CTe.GetHashCode());
 
             return Convert.ToInt32(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction,
                                                     CommandType.Text,
@@ -414,7 +414,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
 
             parameters.Add("SETTINGSXML", EncodeFormularyCTeOSFields(Formulary));
-            parameters.Add("KIND", FormularyKindEnum.CTEOS.GetHashCode());
+            parameters.Add("KIND", FormularyKindEnum.CTeOS.GetHashCode());
 
             return Convert.ToInt32(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction,
                                                     CommandType.Text,

@@ -935,7 +935,7 @@ namespace JalvaTec.Services.Parser.TXT
 
 			// The text is set last, after every parameter above has been applied.
 			txtEngine.Parans.StringTxt = dataFile;
-			txtEngine.Parans.Signature = SignatureState.New;
+			txtEngine.Parans.Signature = SignatureState.InsertAssign;
 
 			return txtEngine;
 		}

@@ -75,7 +75,7 @@ namespace JalvaTec.eForms.Services.Util
                 if (torrelioJob is TorrelioCteJobVO)
                 {
                     var tpCTe = (CTeTypeEnum)int.Parse(xmlManipulation.TagSeek(documentXml, "tpCTe"));
-                    if (tpCTe == CTeTypeEnum.Annulment)
+                    if (tpCTe == CTeTypeEnum.Anulacao)
                     {
                         return string.Format("Reimpressão não realizada. Processo {0} é de um CTe de anulação, que não deve ser impresso", processID);
                     }

@@ -45,7 +45,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Envio;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Autorizacao;
                     }
 
                     break;
@@ -58,7 +58,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Regresso;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.RetornoAutorizacao;
                     }
                     break;
                 case WSKindEnum.CTeSynchronous:
@@ -73,7 +73,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Envio;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Autorizacao;
                     }
                     break;
                 case WSKindEnum.CTeConsultation: // Consultar Envio
@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Inutilizar;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Inutilizacao;
                     }
                     break;
                 case WSKindEnum.CTeReceiptEvents: // Eventos
@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.DistribuicaoDFe;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.DFe;
                     }
                     break;
 
@@ -198,7 +198,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Envio;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Autorizacao;
                     }
                     break;
                 case WSKindEnum.MDFeSynchronous:
@@ -211,7 +211,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.Value
                             .RemoveDocumentKeyPrefix();
                         // Unlike the CTe synchronous case, this one is tagged Sincrono.
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Sincrono;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.AutorizacaoSinc;
                     }
                     break;
                 case WSKindEnum.MDFeRegress: // Regressar Envio
@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.Regresso;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.RetornoAutorizacao;
                     }
                     break;
                 case WSKindEnum.MDFeConsultation: // Consultar Envio
@@ -246,7 +246,7 @@ namespace JalvaTec.eForms.Services.Util
                     {
                         // No key is taken for this kind, so Chave stays unset.
                         soapObject.Envelope = soapXmlGenerator.GenerateSoapMDFe(xDoc.ToString(), connection.Uf, connection.MdfeConsultNotClosed, connection.CabConsultNotClosed, !connection.DontUseSoapHeader);
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.ConsultaNaoEncerrado;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.ConsultaDocNaoEncerrados;
                     }
                     break;
                 case WSKindEnum.MDFeDistributionDFe:
@@ -257,7 +257,7 @@ namespace JalvaTec.eForms.Services.Util
                             ?.FindAttribute("Id")
                             ?.Value
                             .RemoveDocumentKeyPrefix();
-                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.DistribuicaoDFe;
+                        soapObject.TipoProcesso = SoapVO.TipoProcessoSoap.DFe;
                     }
                     break;
             }

@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.Services.Util
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && !dontUseSOAPHeader)
                 {
                     soap.Retorno = new SoapXmlGenerator().GenerateSoap(xmlRetorno, uf, dfeConsultAddress, dfeConsultCabVersion);
-                    soap.Status = SoapVO.StatusSoap.RetornoNfeComprovanteNfeProcessado;
+                    soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                     processService.AddSoap(soap);
                 }
             }
@@ -750,7 +750,7 @@ namespace JalvaTec.eForms.Services.Util
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && !connection.DontUseSOAPHeader)
                 {
                     soap.Retorno = new SoapXmlGenerator().GenerateSoap(xmlRetorno, uf, connection.NFeDFeConsultation, connection.CabDFeConsultation);
-                    soap.Status = SoapVO.StatusSoap.RetornoNfeComprovanteNfeProcessado;
+                    soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                     processService.AddSoap(soap);
                 }
 
@@ -797,48 +797,48 @@ namespace JalvaTec.eForms.Services.Util
                 case WSKindEnum.NfeReceiptPre:
                     soap.Chave = xDoc.FindElement("infNFe")?.FindAttribute("Id")?.Value.RemoveDocumentKeyPrefix();
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.nfeRegress, connection.CabRegress);
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RecepcaoNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.Autorizacao;
 
                     // An indSinc value of "1" marks the submission as synchronous and switches the
                     // process type accordingly.
                     if (xDoc.FindElement("indSinc")?.Value == "1")
-                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.RecepcaoSincronaNfe;
+                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.AutorizacaoSinc;
                     break;
                 case WSKindEnum.NfeReceiptRts:
                     soap.Chave = xDoc.FindElement("infNFe")?.FindAttribute("Id")?.Value.RemoveDocumentKeyPrefix();
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.nfeReceipt, connection.CabReceipt);
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RecepcaoNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.Autorizacao;
 
                     if (xDoc.FindElement("indSinc")?.Value == "1")
-                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.RecepcaoSincronaNfe;
+                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.AutorizacaoSinc;
                     break;
                 case WSKindEnum.NfeReceiptRetPre:
                     soap.Chave = xDoc.FindElement("infNFe")?.FindAttribute("Id")?.Value.RemoveDocumentKeyPrefix();
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.nfeRegress, connection.CabRegress);
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetRecepcaoNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetornoAutorizacao;
 
                     if (xDoc.FindElement("indSinc")?.Value == "1")
-                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetRecepcaoSincronaNfe;
+                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetornoAutorizacaoSinc;
                     break;
                 case WSKindEnum.NfeReceiptRetRts:
                     soap.Chave = xDoc.FindElement("infNFe")?.FindAttribute("Id")?.Value.RemoveDocumentKeyPrefix();
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.nfeReceipt, connection.CabReceipt);
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetRecepcaoNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetornoAutorizacao;
 
                     if (xDoc.FindElement("indSinc")?.Value == "1")
-                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetRecepcaoSincronaNfe;
+                        soap.TipoProcesso = SoapVO.TipoProcessoSoap.RetornoAutorizacaoSinc;
                     break;
                 case WSKindEnum.NfeConsult:
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.nfeConsultation, connection.CabConsultation);
                     // Unlike the other cases, this has no null check. A consult XML without chNFe
                     // throws NullReferenceException.
                     soap.Chave = xDoc.FindElement("chNFe").Value.RemoveDocumentKeyPrefix();
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.ConsultaProtocoloNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.Consulta;
                     break;
                 case WSKindEnum.NfeNullify:
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.nfeNullify, connection.CabNullify);
                     soap.Chave = xDoc.FindElement("infInut")?.FindAttribute("Id")?.Value.RemoveDocumentKeyPrefix();
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.InutilizacaoNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.Inutilizacao;
                     break;
                 // The kinds with an empty case leave Envelope, Chave and TipoProcesso unset. Only
                 // Cnpj, TipoFilial and Xml are filled for them.
@@ -849,7 +849,7 @@ namespace JalvaTec.eForms.Services.Util
                 case WSKindEnum.NfeEvent:
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.NFeEvents, connection.CabEvents);
                     soap.Chave = xDoc.FindElement("infEvento")?.FindChild("chNFe")?.Value.RemoveDocumentKeyPrefix();
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RecepcaoEventoNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.Evento;
                     break;
                 case WSKindEnum.InutilizacaoNFe:
                     break;
@@ -858,19 +858,19 @@ namespace JalvaTec.eForms.Services.Util
                 case WSKindEnum.NfeDFeConsult:
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.NFeDFeConsultation, connection.CabDFeConsultation);
                     soap.Chave = xDoc.FindElement("infNFe")?.FindAttribute("Id")?.Value.RemoveDocumentKeyPrefix();
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.DistribuicaoDFeNfe;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.DFe;
                     break;
                 case WSKindEnum.NfeRecopi:
                     break;
                 case WSKindEnum.CheckoutSend:
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.NFeCheckout, connection.CabCheckout);
                     soap.Chave = xDoc.FindElement("chNFe")?.Value.RemoveDocumentKeyPrefix();
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RecepcaoNfeCheckout;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.RegistroSaida;
                     break;
                 case WSKindEnum.CancelCheckout:
                     soap.Envelope = soapXmlGenerator.GenerateSoap(xDoc.ToString(), connection.uf, connection.NFeCancelCheckout, connection.CabCancelCheckout);
                     soap.Chave = xDoc.FindElement("chNFe")?.Value.RemoveDocumentKeyPrefix();
-                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.CancelamentoNfeCheckout;
+                    soap.TipoProcesso = SoapVO.TipoProcessoSoap.CancRegistroSaida;
                     break;
                 case WSKindEnum.NfeCancel:
                     break;
@@ -935,7 +935,7 @@ namespace JalvaTec.eForms.Services.Util
             {
                 _log.DebugFormat("Retorno nulo do WS, SOAP de falha no retorno");
                 soap.Retorno = ex.Message;
-                soap.Status = SoapVO.StatusSoap.FalhaConsulta;
+                soap.Status = SoapVO.StatusSoap.FalhaRetorno;
             }
             else
             {

@@ -79,8 +79,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
             try
             {
                 var coldStatus = _processor.NewStatus == JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Voided ?
-                    ColdDocumentStatus.CTE_ANULADA :
-                    ColdDocumentStatus.CTE_SUBSTITUIDO;
+                    ColdDocumentStatus.Voided :
+                    ColdDocumentStatus.Replaced;
 
                 // The file drop is used only when the new service is enabled, a save directory is
                 // set, the connection points to this machine or local mode is forced, and the job

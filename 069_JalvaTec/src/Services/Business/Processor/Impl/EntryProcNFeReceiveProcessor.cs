@@ -600,7 +600,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 CreateColdAndERPProcess(status, hasCancelEvent, sameTransactionMethods);
-                InsertStatistics((status == cStats.Authorized) ? StatisticsStatus.Success : StatisticsStatus.Cancelled, sameTransactionMethods);
+                InsertStatistics((status == cStats.Authorized) ? StatisticsStatus.Authorized : StatisticsStatus.Cancelled, sameTransactionMethods);
             }
 
             if (_entryJob.XMLConfig.PrintEntryDocuments) CreateFormsProcess(sameTransactionMethods);

@@ -378,7 +378,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 var ret = TryDCSCommunication(log, connection.destAddress, filePath, 1);
                 log.DebugFormat("Retorno da comunicação para Forms Principal: {0}", ret);
 
-                if (ret != DCSCLIENTCOMPONENTLib.DCSClientRET.DCSRET_OK)
+                if (ret != DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK)
                 {
                     alternativeConnection = processor1.AlternativeFormsConnection;
                     // The alternative is tried only when it exists and has a different address;
@@ -396,7 +396,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // When both servers fail, every process is marked Error and the file is deleted.
                 // The method then returns without requeueing, unlike a failed local move, which
                 // requeues the lot below.
-                if (ret != DCSCLIENTCOMPONENTLib.DCSClientRET.DCSRET_OK)
+                if (ret != DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK)
                 {
                     var lstdaoIvc = new List<DAOMethodInvocationItem>();
 
@@ -414,7 +414,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     return;
                 }
-                result = ret == DCSCLIENTCOMPONENTLib.DCSClientRET.DCSRET_OK;
+                result = ret == DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK;
             }
             else
             {
@@ -612,7 +612,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         {
             log.DebugFormat("Tentativa {0} de se conectar ao servidor Forms de endereço: {1} ", count, destAddress);
             DCSCLIENTCOMPONENTLib.DCSClientRET result = DCSManager.SendFile(destAddress, filePath, "eFormsXML", String.Empty);
-            if (result != DCSCLIENTCOMPONENTLib.DCSClientRET.DCSRET_OK)
+            if (result != DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK)
             {
                 foreach (var processor in _processorsList)
                 {

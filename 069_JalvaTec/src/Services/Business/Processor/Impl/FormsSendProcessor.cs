@@ -286,7 +286,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     DCSClientRET sendInfo = TryDCSCommunication(processor, log, connection.destAddress, originalFile, 1);
                     log.DebugFormat("Retorno da comunicação para Forms Principal: {0}", sendInfo);
 
-                    if (sendInfo != DCSClient.DCSClientRET.RET_OK)
+                    if (sendInfo != DCSClient.DCSClientRET.DCS_OK)
                     {
                         List<DAOMethodInvocationItem> sameTransaction = new List<DAOMethodInvocationItem>();
                         sameTransaction.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { processor.ProcessID, NewProcessStatus.Error }));
@@ -296,7 +296,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     }
 
                     // This is always true here, since a non-OK result has already returned above.
-                    sended = sendInfo == DCSClientRET.RET_OK;
+                    sended = sendInfo == DCSClientRET.DCS_OK;
                 }
                 else
                 {
@@ -584,7 +584,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             log.DebugFormat("Tentativa {0} de se conectar ao servidor Forms de endereço: {1} ", count, destAddress);
             DCSClientRET sendInfo = processor.DCSManager.SendFile(destAddress, filePath, "eFormsXML", string.Empty);
 
-            if (sendInfo != DCSClient.DCSClientRET.RET_OK)
+            if (sendInfo != DCSClient.DCSClientRET.DCS_OK)
             {
                 log.DebugFormat("Documento {0} não foi enviado para servidor Forms de endereço: {1} o mesmo encontra-se indisponivel.", _processorVO.DocumentNumber, destAddress);
                 _processorVO.LastLogEntry = DateTime.Now;

@@ -834,7 +834,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             b2bData.EmailAccount = emailAccount;
 
             // The job's alert status becomes AlertSentAutorization only if the send succeeds.
-            SendMailPrintBlockAlert(b2bData, BlockPrintAlertStatusEnum.AlertSentAutorization);
+            SendMailPrintBlockAlert(b2bData, BlockPrintAlertStatusEnum.ComunicationOnlineAlertSent);
         }
 
         /// <summary>
@@ -892,7 +892,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             b2bData.EmailAccount = emailAccount;
 
             // The job's alert status becomes AlertSent only if the send succeeds.
-            SendMailPrintBlockAlert(b2bData, BlockPrintAlertStatusEnum.AlertSent);
+            SendMailPrintBlockAlert(b2bData, BlockPrintAlertStatusEnum.PrintBlockAlertSent);
         }
 
         private IEnumerable<IGrouping<string, XElement>> GetAdditionalDataGroupXml(XDocument dadosAdicXml)

@@ -1068,13 +1068,13 @@ namespace JalvaTec.eForms.Services.Business.Cold
             }
 
             ColdRequestDocumentVO newDocToGenerate;
-            if (docToGenerate.RequestData.RequestSource == RequestSource.Monitor_Processed)
+            if (docToGenerate.RequestData.RequestSource == RequestSource.Monitor)
             {
                 _log.DebugFormat("Iniciando criação do arquivo CSV solicitado pelo e-monitor - Processados. Requisição: {0}", docToGenerate.RequestId);
                 newDocToGenerate = CreateMonitorCSVFile(docToGenerate);
                 _log.DebugFormat("Finalizando criação do arquivo CSV solicitado pelo e-monitor - Processados. Requisição: {0}", docToGenerate.RequestId);
             }
-            else if (docToGenerate.RequestData.RequestSource == RequestSource.Monitor_Entry)
+            else if (docToGenerate.RequestData.RequestSource == RequestSource.MonitorEntry)
             {
                 _log.DebugFormat("Iniciando criação do arquivo CSV solicitado pelo e-monitor - Entrada. Requisição: {0}", docToGenerate.RequestId);
                 newDocToGenerate = CreateMonitorCSVEntryFile(docToGenerate);

@@ -265,10 +265,10 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                         case ColdFileGeneratorFileType.PDF:
                                             this._pdfInstancesIds.Add(instance.Id);
                                             break;
-                                        case ColdFileGeneratorFileType.Others:
+                                        case ColdFileGeneratorFileType.Outros:
                                             this._othersInstancesIds.Add(instance.Id);
                                             break;
-                                        case ColdFileGeneratorFileType.XMLSmallRequest:
+                                        case ColdFileGeneratorFileType.XMLSmallRequests:
                                             this._xmlSmalRequestsInstancesIds.Add(instance.Id);
                                             break;
                                         case ColdFileGeneratorFileType.PDFSmallRequests:
@@ -306,7 +306,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             else if (reqInstance.FileName.Contains("_report"))
                                 kindToReassign = ColdFileGeneratorFileType.Report;
                             else if (reqInstance.FileName.Contains("_CSV"))
-                                kindToReassign = ColdFileGeneratorFileType.Others;
+                                kindToReassign = ColdFileGeneratorFileType.Outros;
                             long instanceId = -1;
                             // Only PDF, XML, Others and Report can reach this call. The
                             // instancesWithoutProcess argument is read only by the small-request
@@ -444,7 +444,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 this._nextPdfInstancesIndex = 0;
                         }
                         break;
-                    case ColdFileGeneratorFileType.Others:
+                    case ColdFileGeneratorFileType.Outros:
                         if (this._othersInstancesIds.Count > 0)
                         {
                             instanceId = this._othersInstancesIds[this._nextOthersInstancesIndex];
@@ -454,7 +454,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 this._nextOthersInstancesIndex = 0;
                         }
                         break;
-                    case ColdFileGeneratorFileType.XMLSmallRequest:
+                    case ColdFileGeneratorFileType.XMLSmallRequests:
                         // The small-request pool is used only when no regular XML instance is
                         // idle. Otherwise the first id in the shared idle list is returned, so
                         // that list must hold at least one id whenever instancesWithoutProcess is
@@ -709,7 +709,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                     numOfItemsToAdd = docsToProcess.Count > GeneralSettings.Instance.ColdConfig.nXMLPackage ? GeneralSettings.Instance.ColdConfig.nXMLPackage : docsToProcess.Count;
                                 RequestInstance insInstance = new RequestInstance();
                                 insInstance.RequestId = request.RequestId;
-                                var fileFromKind = ((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest;
+                                var fileFromKind = ((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequests;
                                 insInstance.InstanceId = GetNextInstanceID(fileFromKind, xmlInstancesWithoutProcess);
                                 insInstance.FileName = string.Format(basePackageName, kindOfProc, iCurrPack);
                                 if (iCurrPack == 1 && docsToProcess.Count == 0 && !_downloadExternal)
@@ -772,7 +772,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                     var insInstance = new RequestInstance
                                     {
                                         RequestId = request.RequestId,
-                                        InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest, xmlInstancesWithoutProcess),
+                                        InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequests, xmlInstancesWithoutProcess),
                                         FileName = string.Format(basePackageName, kindOfProc, iCurrPack),
                                         RequestInstanceStatus = RequestInstanceStatus.Created,
                                         RequestData = new ColdRequestDataVO
@@ -843,7 +843,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                     var insInstance = new RequestInstance
                                     {
                                         RequestId = request.RequestId,
-                                        InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest, xmlInstancesWithoutProcess),
+                                        InstanceId = GetNextInstanceID(((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequests, xmlInstancesWithoutProcess),
                                         FileName = string.Format(basePackageName, kindOfProc, iCurrPack),
                                         RequestInstanceStatus = RequestInstanceStatus.Created,
                                         RequestData = new ColdRequestDataVO
@@ -910,7 +910,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
 
                                     RequestInstance insInstance = new RequestInstance();
                                     insInstance.RequestId = request.RequestId;
-                                    var fileFromKind = ((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequest;
+                                    var fileFromKind = ((request.RequestData.Documents.Count > _requestedItems) || (_xmlSmalRequestsInstancesIds.Count <= 0)) ? ColdFileGeneratorFileType.XML : ColdFileGeneratorFileType.XMLSmallRequests;
 
                                     insInstance.InstanceId = GetNextInstanceID(fileFromKind, xmlInstancesWithoutProcess);
                                     insInstance.FileName = string.Format(basePackageName, kindOfProc, iCurrPack);
@@ -958,12 +958,12 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             // and they carry the monitor filter and column flags. Other sources
                             // use the template with part 1 and then drop "_parte1". This gives
                             // "ID57_CSV.ZIP", or "ID57_CSV_<n>.ZIP" when downloads are external.
-                            if (request.RequestData.RequestSource == RequestSource.Monitor || request.RequestData.RequestSource == RequestSource.Movement)
+                            if (request.RequestData.RequestSource == RequestSource.Monitor || request.RequestData.RequestSource == RequestSource.MonitorEntry)
                             {
                                 insInstance.RequestId = request.RequestId;
                                 // CSV packages always go to the Others pool. If no Others instance
                                 // is registered, the package is stored with instance id -1.
-                                insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Others);
+                                insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Outros);
                                 insInstance.FileName = "ID" + request.RequestId.ToString() + "_CSV.ZIP";
                                 insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
@@ -981,7 +981,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             {
                                 options.ProcInutXml = request.RequestData.Options.ProcInutXml;
                                 insInstance.RequestId = request.RequestId;
-                                insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Others);
+                                insInstance.InstanceId = GetNextInstanceID(ColdFileGeneratorFileType.Outros);
                                 insInstance.FileName = string.Format(basePackageName, "CSV", "1").Replace("_parte1", "");
                                 insInstance.RequestInstanceStatus = RequestInstanceStatus.Created;
                                 insInstance.RequestData = new ColdRequestDataVO();
@@ -1134,7 +1134,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         this._log.DebugFormat("Analisando requisição ID {0} de envio de e-mail para o(s) destinatário(s): \"{1}\"", request.RequestId, request.RequestData.Options.EmailOptions.DestinationAddress);
                         lock (this._lockDB)
                         {
-                            this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.SendingEmail);
+                            this._coldService.UpdateRequestStatus(request.RequestId, RequestStatus.GeneratingEmail);
                         }
                         TPEmailOptions options = request.RequestData.Options.EmailOptions;
                         // The account is chosen by the id in the email options. Graph is used when

@@ -485,7 +485,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
 
             if (_outerRequest.RequestStatus == RequestStatus.Processing) 
             {
-                _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.Cancelled);
+                _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.FinishedByError);
                 _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.ErrorRequest);
                 _coldService.DeleteRequestDocuments(_processedPackage.RequestInstanceId);
 

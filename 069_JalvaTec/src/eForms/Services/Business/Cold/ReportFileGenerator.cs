@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             {
                 _log.DebugFormat("Falha ao gerar arquivo Relatório {0} para pacote {1} - Error: {2}", request.FileName, request.RequestInstanceId, ex.Message);
                 _coldService.UpdateRequestInstanceStatus(request.RequestInstanceId, RequestInstanceStatus.FinishedByError);
-                _coldService.UpdateRequestStatus(request.RequestId, RequestStatus.ErrorExporting);
+                _coldService.UpdateRequestStatus(request.RequestId, RequestStatus.ErrorExcel);
             }
         }
 

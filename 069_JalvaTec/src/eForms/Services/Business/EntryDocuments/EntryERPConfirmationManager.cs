@@ -206,11 +206,11 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             if (confirm.Confirmated == 0)
             {
                 MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryWaitingCancellation, TORRELIOMessages.ERP_INTEGRATION_CONFIRMATION_CANCELED, TORRELIOStatus.Sucesso);
-                _logService.AddAction(confirm.LogDocID, VO.Log.ActionEnum.AbortOperation, "Integração", null);
+                _logService.AddAction(confirm.LogDocID, VO.Log.ActionEnum.WaitingCancelling, "Integração", null);
             }
             else
             {
-                _logService.AddAction(confirm.LogDocID, VO.Log.ActionEnum.ProcessDocument, "Integração", null);
+                _logService.AddAction(confirm.LogDocID, VO.Log.ActionEnum.Confirm, "Integração", null);
 
                 if (confirm.IgnoreSEFAZ == 1)
                     MessagesManager.InsertLogMessageAndStatus(origProcessID, confirm.LogDocID, LogDocumentStatusEnum.EntryIgnoredSefaz, TORRELIOMessages.ERP_INTEGRATION_IGNORE_SEFAZ, TORRELIOStatus.Sucesso);

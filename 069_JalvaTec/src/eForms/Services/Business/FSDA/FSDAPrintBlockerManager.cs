@@ -95,7 +95,7 @@ namespace JalvaTec.eForms.Services.Business.FSDA
                 if (job.IsPrintBlocked()) return;
 
                 _log.Debug( string.Format("Definindo o status de 'Impressões bloqueadas' para o job {0} - {1}", job.JobId, job.JobName));
-                job.PrintStatus = BlockPrintStatusEnum.Blocked;
+                job.PrintStatus = BlockPrintStatusEnum.PrintBlocked;
 
                 // The alert is attempted before saving, so the alert status it sets is saved
                 // together with Blocked. If the alert fails, the alert status stays as it was and
@@ -218,11 +218,11 @@ namespace JalvaTec.eForms.Services.Business.FSDA
             {
                 // Each outage gets at most one stop e-mail, because a recorded stop alert makes
                 // this return before sending.
-                if (job.BlockPrintFSDAAlert == BlockPrintAlertStatusEnum.ComunicationStopAlert) return false;
+                if (job.BlockPrintFSDAAlert == BlockPrintAlertStatusEnum.PrintBlockAlertSent) return false;
 
                 if (CreateB2BProcess(baseProcess, ProcessorEnum.FSDAPrintBlockAlert))
                 {
-                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.ComunicationStopAlert;
+                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.PrintBlockAlertSent;
                 }
             }
             catch (Exception ex)
@@ -242,11 +242,11 @@ namespace JalvaTec.eForms.Services.Business.FSDA
             {
                 // A return alert is sent only after a stop alert was recorded, which pairs each
                 // outage with one online e-mail.
-                if (job.BlockPrintFSDAAlert != BlockPrintAlertStatusEnum.ComunicationStopAlert) return false;
+                if (job.BlockPrintFSDAAlert != BlockPrintAlertStatusEnum.PrintBlockAlertSent) return false;
 
                 if (CreateB2BProcess(baseProcess, ProcessorEnum.FSDAPrintBlockComunicationOnlineAlert))
                 {
-                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.ComunicationOnlineAlert;
+                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.ComunicationOnlineAlertSent;
                 }
             }
             catch (Exception ex)

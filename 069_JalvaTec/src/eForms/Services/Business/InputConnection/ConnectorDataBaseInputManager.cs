@@ -203,7 +203,7 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                 _log.DebugFormat("Iniciando processamento do arquivo: {0}", fileName);
                 var result = this.CreateFilterProcessor(fileName, documentData, torrelioJob);
                 _log.DebugFormat("Finalizando processamento do arquivo: {0} com {1}", fileName, result ? "Sucesso" : "Falha");
-                return result ? InputProcessResultEnum.Success : InputProcessResultEnum.Fail;
+                return result ? InputProcessResultEnum.Success : InputProcessResultEnum.Unknown;
             }
             catch (Exception e)
             {

@@ -65,9 +65,9 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
                 {
                     switch (item)
                     {
-                        case EntityKindEnum.Job:
+                        case EntityKindEnum.EntryJob:
 
-                            ProcessEntryJobChantes(cacheData.Where(x => x.EntityKind == EntityKindEnum.Job).ToList());
+                            ProcessEntryJobChantes(cacheData.Where(x => x.EntityKind == EntityKindEnum.EntryJob).ToList());
 
                             break;
 
@@ -105,8 +105,8 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
                 {
                     switch (item.OperationKind)
                     {
-                        case OperationKindEnum.Insert:
-                        case OperationKindEnum.Update:
+                        case OperationKindEnum.Created:
+                        case OperationKindEnum.Updated:
 
                             var jobVO = _jobService.FindTorrelioEntryJobByCode((int)item.EntityId);
 
@@ -138,8 +138,8 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
                             break;
 
-                        case OperationKindEnum.Delete:
-                        case OperationKindEnum.Clear:
+                        case OperationKindEnum.Deleted:
+                        case OperationKindEnum.Disabled:
                             // Clear is handled the same as Delete.
                             if (item.InstanceId != null)
                             {
@@ -190,8 +190,8 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
                 {
                     switch (item.OperationKind)
                     {
-                        case OperationKindEnum.Insert:
-                        case OperationKindEnum.Update:
+                        case OperationKindEnum.Created:
+                        case OperationKindEnum.Updated:
 
                             var jobVO = _jobService.FindTorrelioJobByCode((int)item.EntityId);
 
@@ -223,8 +223,8 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
                             break;
 
-                        case OperationKindEnum.Delete:
-                        case OperationKindEnum.Clear:
+                        case OperationKindEnum.Deleted:
+                        case OperationKindEnum.Disabled:
                             // A null InstanceId is replaced by 0 on the event object itself before
                             // the removal.
                             if (item.InstanceId == null)

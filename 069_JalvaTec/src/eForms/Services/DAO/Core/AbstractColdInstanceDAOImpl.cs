@@ -255,7 +255,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
                 // Every kind other than Document lands in countReport; if more than one such kind
                 // is present, the last row read sets it.
-                if (kind == ColdFileGeneratorFileType.Document)
+                if (kind == ColdFileGeneratorFileType.XML)
                     countDocument = cnt;
                 else
                     countReport = cnt;

@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // Once both attempts fail, the process is marked Error and sending stops. The
                 // document is not held or requeued, and no hold is recorded for the destination.
-                if (retSendFilemain != DCSCLIENTCOMPONENTLib.DCSClientRET.DCSRET_SUCCESS)
+                if (retSendFilemain != DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK)
                 {
                     var centralItem = new List<DAOMethodInvocationItem>();
                     centralItem.Add(
@@ -163,7 +163,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 }
 
                 // Always true here, because a failed send has already returned.
-                isSuccess = retSendFilemain == DCSCLIENTCOMPONENTLib.DCSClientRET.DCSRET_SUCCESS;
+                isSuccess = retSendFilemain == DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK;
             }
             else
             {
@@ -301,7 +301,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             DCSCLIENTCOMPONENTLib.DCSClientRET retSendFilemain = processor.DCSManager.SendFile(destAddress, filePath, "eFormsXML", string.Empty);
 
-            if (retSendFilemain != DCSCLIENTCOMPONENTLib.DCSClientRET.DCSRET_SUCCESS)
+            if (retSendFilemain != DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK)
             {
                 log.DebugFormat("Documento {0} não foi enviado para servidor Forms de endereço: {1} o mesmo encontra-se indisponivel.", _processorVO.DocumentNumber, destAddress);
                 _processorVO.LastLogEntry = DateTime.Now;

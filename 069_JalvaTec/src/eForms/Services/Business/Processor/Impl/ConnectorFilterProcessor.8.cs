@@ -447,7 +447,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // Both forms printers and paper connections need a formulary check on the
                         // modal.
                         case OutputConnectionType.Form:
-                        case OutputConnectionType.Paper:
+                        case OutputConnectionType.Cold:
                             return true;
                     }
                 }

@@ -523,7 +523,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 CreateColdAndERPProcess(status, hasCancelEvent, sameTransactionMethods);
-                InsertStatistics(status == cStats.Authorized ? StatisticsStatus.Authorized : StatisticsStatus.Canceled, sameTransactionMethods);
+                InsertStatistics(status == cStats.Authorized ? StatisticsStatus.Authorized : StatisticsStatus.Cancelled, sameTransactionMethods);
             }
 
             InsertStatusAndMessages(status, sameTransactionMethods);

@@ -167,7 +167,7 @@
                       // IntegrationConsult is the only case that depends on the argument. Import
                       // gives the send message EFOR0099, and any other ERPCall value gives the
                       // cancel message EFOR0182.
-                      return erpIntegrationType == ERPCall.Import ? Messages.EFOR0099 : Messages.EFOR0182;
+                      return erpIntegrationType == ERPCall.ReturnSend ? Messages.EFOR0099 : Messages.EFOR0182;
                   case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.IntegrationNullifyFromNullifyProcessRetXml:
                   case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.IntegrationNullifyFromCanInuProcessRetXml:
                   case JalvaTec.Services.Business.Processor.Core.ProcessorEnum.IntegrationNullifyRejected:

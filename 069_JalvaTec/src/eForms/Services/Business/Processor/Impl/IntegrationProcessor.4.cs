@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 case ProcessorEnum.IntegrationConsult:
                     // Only the consult task reads the argument. ERPCall.Ok gives the plain table
                     // message, and any other value gives the cancel message.
-                    return (erpIntegrationType == ERPCall.Ok) ? Messages.IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE : Messages.IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC;
+                    return (erpIntegrationType == ERPCall.ReturnSend) ? Messages.IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE : Messages.IMPOSSIBLE_TO_INSERT_DATA_IN_INTEGRATION_BASE_TABLE_CANC;
 
                 case ProcessorEnum.IntegrationNullifyFromNullifyProcessRetXml:
                 case ProcessorEnum.IntegrationNullifyFromCanInuProcessRetXml:

@@ -45,20 +45,20 @@ namespace JalvaTec.eForms.Services.Validator.Strategy.TXT
             // Process types without a case here run no verification at all.
             switch (Parameter.ProcessType)
             {
-                case TxtToXml.ProcessType.RetornoConsulta:
-                    _transform.VerifyText(TransformEngineEnum.RetornoConsulta);
+                case ProcessType.ProcessTypeInut:
+                    _transform.VerifyText(TransformEngineEnum.Inut);
                     break;
-                case TxtToXml.ProcessType.RetornoDownload:
-                    _transform.VerifyText(TransformEngineEnum.RetornoDownload);
+                case ProcessType.ProcessTypeCanInu:
+                    _transform.VerifyText(TransformEngineEnum.CanInu);
                     break;
-                case TxtToXml.ProcessType.EnvioMDFe:
-                    _transform.VerifyText(TransformEngineEnum.EnvioMDFe);
+                case ProcessType.ProcessTypeEvent:
+                    _transform.VerifyText(TransformEngineEnum.Event);
                     break;
-                case TxtToXml.ProcessType.Envio:
-                    _transform.VerifyText(TransformEngineEnum.Envio);
+                case ProcessType.ProcessTypeSend:
+                    _transform.VerifyText(TransformEngineEnum.Send);
                     break;
-                case TxtToXml.ProcessType.RetornoCancelarEnvio:
-                    _transform.VerifyText(TransformEngineEnum.RetornoCancelarEnvio);
+                case ProcessType.ProcessTypeCanc:
+                    _transform.VerifyText(TransformEngineEnum.Canc);
                     break;
             }
         }
