@@ -35,7 +35,12 @@ namespace JalvaTec.Core.DAL
 
         [System.Xml.Serialization.XmlEnumAttribute("6")]
         [System.ComponentModel.Description("MySql")]
-        MySql = 6
+        MySql = 6,
+
+        // Providers the 069 Cold insert and nullify-grid code names; their stored values are not known from the code.
+        OLEDB = 7,
+
+        PostgreSQL = 8
     }
 
     public interface IProvider

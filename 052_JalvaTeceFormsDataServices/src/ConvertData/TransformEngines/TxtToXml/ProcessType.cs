@@ -29,5 +29,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         /// Evento do Contribuinte (TEnvEvento)
         /// </summary>
         ProcessTypeEvent,
+        // Conversion steps the 069 conversion service reads from a request's process kind; no member above means them, and their stored values are not known from the code.
+        Generation,
+        Sign,
+        Homologation,
+        ReturnWebServ,
     }
 }
