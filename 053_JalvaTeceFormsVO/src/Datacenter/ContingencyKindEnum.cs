@@ -17,6 +17,8 @@ namespace JalvaTec.eForms.VO.Datacenter
         /// FSDA
         /// </summary>
         [Description("FSDA")]
-        FSDA = 5
+        FSDA = 5,
+        // FSDA together with EPEC, the NF-e job contingency type UseFSDA also accepts; its stored value is not known from the code (10 keeps it clear of the emission types 1-9 ContingencyType also holds).
+        FSDAEPEC = 10
     }
 }

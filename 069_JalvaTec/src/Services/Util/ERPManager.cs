@@ -300,7 +300,7 @@ namespace JalvaTec.Services.Util
             // The file-name pattern is checked only for default-type integrations, which are cast
             // to DefaultIntegrationVO; other types skip the check. A missing pattern drops the
             // process, leaving only the integration log entry.
-            if (integration != null && integration.Type == IntegrationVOType.Default)
+            if (integration != null && integration.Type == IntegrationType.Default)
                 if (!CheckDefaultIntegrationFields(eERP, (DefaultIntegrationVO)integration))
                     return;
 
@@ -330,7 +330,7 @@ namespace JalvaTec.Services.Util
             Business.Integration.AbstractIntegrationVO integration = (baseProcessor.TorrelioJob as TORRELIOEletronicJobVO).Integration;
 
             ERPCall eERP = GetERPIntegrationType(integrationProcessType);
-            if (integration != null && integration.Type == IntegrationVOType.Default)
+            if (integration != null && integration.Type == IntegrationType.Default)
                 if (!CheckDefaultIntegrationFields(eERP, (DefaultIntegrationVO)integration))
                     return;
 
@@ -392,7 +392,7 @@ namespace JalvaTec.Services.Util
                 integrationFile = (job as TORRELIOEletronicJobVO).FileIntegration;
             }
 
-            if (integration != null && integration.Type == IntegrationVOType.Default)
+            if (integration != null && integration.Type == IntegrationType.Default)
                 if (!CheckDefaultIntegrationFields(eERP, (DefaultIntegrationVO)integration))
                     return;
             if (!string.IsNullOrEmpty(integrationFile))
@@ -423,7 +423,7 @@ namespace JalvaTec.Services.Util
             ERPCall eERP = GetERPIntegrationType(integrationProcessType);
             // Integration and FileIntegration are read straight from the job, since the parameter
             // is already a TORRELIOEletronicJobVO.
-            if (job.Integration != null && job.Integration.Type == IntegrationVOType.Default)
+            if (job.Integration != null && job.Integration.Type == IntegrationType.Default)
                 if (!CheckDefaultIntegrationFields(eERP, (DefaultIntegrationVO)job.Integration))
                     return;
 
@@ -462,7 +462,7 @@ namespace JalvaTec.Services.Util
 
             // Unlike Integrate, this path also checks the default-integration pattern, and a blank
             // print pattern counts as done.
-            if (job.Integration != null && job.Integration.Type == IntegrationVOType.Default)
+            if (job.Integration != null && job.Integration.Type == IntegrationType.Default)
                 if (!CheckDefaultIntegrationFields(ERPCall.CallPrint, (DefaultIntegrationVO)job.Integration))
                     return true;
 

@@ -698,8 +698,8 @@ namespace JalvaTec.Services.Business.MDFeSend
                             {
                                 // A pending or received closing or cancellation event on the
                                 // earlier document holds this one.
-                                var isWaitingEventCancClose = sendProcessor.EventService.HasPendingOrReceivedEvent(idLog, eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeClosing, (short)EventTypeEnum.Canc)
-                                                           || sendProcessor.EventService.HasPendingOrReceivedEvent(idLog, eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeCancel, (short)EventTypeEnum.Canc);
+                                var isWaitingEventCancClose = sendProcessor.EventService.HasPendingOrReceivedEvent(idLog, eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeClosing, (short)1)
+                                                           || sendProcessor.EventService.HasPendingOrReceivedEvent(idLog, eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.MDFeCancel, (short)1);
 
                                 // An earlier document whose event is still queued for reprocessing
                                 // or waiting in the filter also holds this one.

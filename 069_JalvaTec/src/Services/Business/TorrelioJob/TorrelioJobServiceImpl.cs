@@ -2110,7 +2110,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 
 			// Unless the job ambient is disabled, every connection used to look up documents not
 			// received must have the same ambient type as the job.
-			if (job.XMLConfig.AmbientKind != AmbientType.Desabilitado &&
+			if (job.XMLConfig.AmbientKind != 0 &&
 					job.EventConnections.Any(x => x.ambientType != job.XMLConfig.AmbientKind))
 				throw new BusinessException("Tipo de ambiente de uma ou mais conexões de consulta de documentos não recebidos difere do tipo de ambiente do job");
 

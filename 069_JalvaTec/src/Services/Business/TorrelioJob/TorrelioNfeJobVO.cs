@@ -360,12 +360,12 @@ namespace JalvaTec.Services.Business.TorrelioJob
         public bool UseFSDA
         {
             // Derived from ContingencyType, not stored. For example, with ContingencyType =
-            // (int)NFeContingencyEnum.FSDAEPEC this returns true; with 0 it returns false unless
+            // (int)ContingencyKindEnum.FSDAEPEC this returns true; with 0 it returns false unless
             // FSDA itself has that value.
             get
             {
-                return ContingencyType == (int)NFeContingencyEnum.FSDA ||
-                       ContingencyType == (int)NFeContingencyEnum.FSDAEPEC;
+                return ContingencyType == (int)JalvaTec.eForms.VO.Datacenter.ContingencyKindEnum.FSDA ||
+                       ContingencyType == (int)JalvaTec.eForms.VO.Datacenter.ContingencyKindEnum.FSDAEPEC;
             }
         }
 

@@ -28,12 +28,12 @@ namespace JalvaTec.Services.DAO.Core
 
             // The reference key goes into IDE_ID_ANNULMENT for a cancellation or IDE_ID_SUBSTITUTE
             // for a substitution.
-            if (status == ((int)ProcessState.CTeCancelled))
+            if (status == ((int)ColdDocumentStatus.Voided))
             {
                 builder.Append("IDE_ID_ANNULMENT = ").Append(dbProvider.DBParameterPrefix()).Append("IDE_ID_ANNULMENT");
                 parameters.Add(dbProvider.CreateParameter("IDE_ID_ANNULMENT", refAccessKey, ParameterDirection.Input, DbType.AnsiString));
             }
-            else if (status == ((int)ProcessState.CTeSubtituted))
+            else if (status == ((int)ColdDocumentStatus.Replaced))
             {
                 builder.Append("IDE_ID_SUBSTITUTE = ").Append(dbProvider.DBParameterPrefix()).Append("IDE_ID_SUBSTITUTE");
                 parameters.Add(dbProvider.CreateParameter("IDE_ID_SUBSTITUTE", refAccessKey, ParameterDirection.Input, DbType.AnsiString));
@@ -69,14 +69,14 @@ namespace JalvaTec.Services.DAO.Core
             // A cancellation does not touch rows already marked as substituted, so a substitution
             // is never overwritten by a later cancellation. A substitution updates every matching
             // row.
-            if (status == ((int)ProcessState.CTeCancelled))
+            if (status == ((int)ColdDocumentStatus.Voided))
             {
                 builder.Append(" WHERE IDE_SERIE = ").Append(dbProvider.DBParameterPrefix()).Append("IDE_SERIE");
                 builder.Append(" AND " + columnDocumentNumber + " = ").Append(dbProvider.DBParameterPrefix()).Append(columnDocumentNumber);
                 builder.Append(" AND IDE_ID = ").Append(dbProvider.DBParameterPrefix()).Append("IDE_ID");
-                builder.Append(" AND STATUS_CTE <> " + ((int)ProcessState.CTeSubtituted));
+                builder.Append(" AND STATUS_CTE <> " + ((int)ColdDocumentStatus.Replaced));
             }
-            else if (status == ((int)ProcessState.CTeSubtituted))
+            else if (status == ((int)ColdDocumentStatus.Replaced))
             {
                 builder.Append(" WHERE IDE_SERIE = ").Append(dbProvider.DBParameterPrefix()).Append("IDE_SERIE");
                 builder.Append(" AND " + columnDocumentNumber + " = ").Append(dbProvider.DBParameterPrefix()).Append(columnDocumentNumber);

@@ -561,7 +561,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 {
                                     OperationSummary returnStatus = _coldManager.ValidateAndInsertColdDocument(item.eXml, item.XmlData, string.Empty, item.RetXML, cm, coldConn, false);
 
-                                    if (returnStatus.Status == OperationStatusEnum.Success)
+                                    if (returnStatus.Status == JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Success)
                                     {
                                         // A LogDocId of zero or less gets no flag and no log
                                         // message.

@@ -157,12 +157,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     if (string.IsNullOrEmpty(coldFilePath))
                     {
-                        summary.Status = OperationStatusEnum.Error;
+                        summary.Status = JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Error;
                         summary.InsertQuery = "Não foi possível gerar o arquivo de evento para o Cold Processor";
                     }
                     else
                     {
-                        summary.Status = OperationStatusEnum.FileCreated;
+                        summary.Status = JalvaTec.eForms.Services.wsCold.OperationStatusEnum.FileCreated;
                     }
                 }
                 else
@@ -182,11 +182,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // as it is and does not requeue it.
                 switch (summary.Status)
                 {
-                    case OperationStatusEnum.Error:
+                    case JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Error:
                         log.ErrorFormat("Erro processando envio de evento de {0} sequencial {1} para o cold para o documento {2} - processo - {3} - Detalhes: {4}", processor.EventType, processor.EventSequentialNumber, processor.DocumentKey, processor.ProcessID, summary.InsertQuery);
                         Enqueue();
                         break;
-                    case OperationStatusEnum.FileCreated:
+                    case JalvaTec.eForms.Services.wsCold.OperationStatusEnum.FileCreated:
                         log.DebugFormat("Arquivo de evento de {0} sequencial {1} do documento {2} gerado com sucesso para posterior inserção.", processor.EventType, processor.EventSequentialNumber, processor.DocumentKey);
                         processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Processed);
                         break;

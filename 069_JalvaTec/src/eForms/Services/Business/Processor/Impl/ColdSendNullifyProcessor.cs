@@ -195,7 +195,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     coldResult = new OperationSummary();
                     // An empty return from CreateInutProcessFile means success. Any returned text
                     // maps to FileCreated.
-                    coldResult.Status = (string.IsNullOrEmpty(ret) ? OperationStatusEnum.Success : OperationStatusEnum.FileCreated);
+                    coldResult.Status = (string.IsNullOrEmpty(ret) ? JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Success : JalvaTec.eForms.Services.wsCold.OperationStatusEnum.FileCreated);
                 }
                 else
                 {
@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // below runs with an empty list.
                 switch (coldResult.Status)
                 {
-                    case OperationStatusEnum.Success:
+                    case JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Success:
                         MessagesManager.AddLogMessage(this, Messages.InutilizacaoInseridaCold, StatusMessages.Sucesso, daoMethods);
 
                         daoMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { processVO.ProcessID, NewProcessStatus.Processed }));
@@ -249,12 +249,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             processor.ProcessID,
                             processor.DocumentKey);
                         break;
-                    case OperationStatusEnum.Error:
+                    case JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Error:
                         log.ErrorFormat("Erro inserindo inutilização no cold para o processo {0} - documento - {1} - Mensagem de Erro: {2}", processor.ProcessID, processor.DocumentKey, coldResult.InsertQuery);
 
                         Enqueue();
                         break;
-                    case OperationStatusEnum.FileCreated:
+                    case JalvaTec.eForms.Services.wsCold.OperationStatusEnum.FileCreated:
                         log.DebugFormat("Arquivo de inutilização do documento {0} gerado com sucesso para posterior inserção.", processor.DocumentKey);
                         daoMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, new object[] { processVO.ProcessID, NewProcessStatus.Processed }));
                         break;

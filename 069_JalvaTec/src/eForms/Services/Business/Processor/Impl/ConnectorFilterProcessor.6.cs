@@ -411,7 +411,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // InvalidCastException. Names are replaced only in the test environment and only when
             // FillDestFieldsNT is set.
             NfeConnectionVO nfeConexao = (NfeConnectionVO)_filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection;
-            if (nfeConexao.ambientType == (int)AmbientType.Tests && nfeConexao.FillDestFieldsNT)
+            if (nfeConexao.ambientType == (int)JalvaTec.eForms.VO.Datacenter.AmbientKindEnum.Homologacao && nfeConexao.FillDestFieldsNT)
             {
                 var manipulacaoXml = new XmlManipulation();
                 string tag = manipulacaoXml.TagSeekWithTagName(process.DocumentDeCompressed, "dest");
@@ -438,7 +438,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // CT-e counterpart. In the test environment, with no further flag, the xNome of every
             // rem, exped, receb and dest is overwritten.
             CteConnectionVO cteConexao = (CteConnectionVO)_filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection;
-            if (cteConexao.ambientType == (int)AmbientType.Tests)
+            if (cteConexao.ambientType == (int)JalvaTec.eForms.VO.Datacenter.AmbientKindEnum.Homologacao)
             {
                 var xml = XDocument.Parse(process.DocumentDeCompressed);
 
