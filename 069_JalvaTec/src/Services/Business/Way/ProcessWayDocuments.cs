@@ -64,12 +64,12 @@ namespace JalvaTec.Services.Business.Way
                     {
                         string value = xmlMan.TagSeek(field.FieldName);
                         
-                        if (field.FieldType == WayFieldType.Counter)
+                        if (field.FieldType == JalvaTec.eForms.VO.Job.WayFieldType.Counter)
                             if (string.IsNullOrEmpty(value))
                                 throw new Exception("Não foi localizado o campo do tipo contador");
                         
                         wdd.SetFieldValue(field.FieldName, value);
-                        if (field.FieldType == WayFieldType.Sequence || field.FieldType == WayFieldType.Unique)
+                        if (field.FieldType == JalvaTec.eForms.VO.Job.WayFieldType.PrintSequence || field.FieldType == JalvaTec.eForms.VO.Job.WayFieldType.Counter)
                             fields.Add(field);
                     }
 
