@@ -478,17 +478,17 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             switch (eventEnum)
             {
                 case EventEnum.NFeCTeAuthorization:
-                    return isCentralAmbient ? LogDocumentStatusEnum.CTeRejectedCanceled : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.CTeRejectedCanceled : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeCTeCanc:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureRejected : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureRejected : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeSuframaSurvey:
-                    return isCentralAmbient ? LogDocumentStatusEnum.AcceptedMDFeCancellation : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.AcceptedMDFeCancellation : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeSuframaInternalization:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeChronologicalCancellationAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeChronologicalCancellationAccepted : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeMDFeCanc:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeMDFeAuthorization:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.CancelOfEventRealized;
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
                 case EventEnum.NFeRequestOfExtensionSecondTime:
