@@ -113,10 +113,10 @@ namespace JalvaTec.eForms.MigrationTool
             _cteJobs = new List<JobMigrateVO>();
             _mdfeJobs = new List<JobMigrateVO>();
 
-            // Only jobs of kind ADD_TO_POOL_CTE_V400 or ADD_TO_POOL_MDFE_V300 are offered for
+            // Only jobs of kind CTe or MDFe (the issuing jobs moved to CT-e 4.00 and MDF-e 3.00) are offered for
             // migration. Other kinds from FindJobsToMigrate are dropped.
-            jobs.Where(x => x.Kind == TorrelioJobType.ADD_TO_POOL_CTE_V400).ToList().ForEach(x => _cteJobs.Add(new JobMigrateVO() { Job = x }));
-            jobs.Where(x => x.Kind == TorrelioJobType.ADD_TO_POOL_MDFE_V300).ToList().ForEach(x => _mdfeJobs.Add(new JobMigrateVO() { Job = x }));
+            jobs.Where(x => x.Kind == TorrelioJobType.CTe).ToList().ForEach(x => _cteJobs.Add(new JobMigrateVO() { Job = x }));
+            jobs.Where(x => x.Kind == TorrelioJobType.MDFe).ToList().ForEach(x => _mdfeJobs.Add(new JobMigrateVO() { Job = x }));
 
             foreach (var item in _cteJobs)
             {
