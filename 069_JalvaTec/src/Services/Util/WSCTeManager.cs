@@ -33,6 +33,7 @@ using JalvaTec.eForms.SEFAZ.WebReferences.CTeRecepcaoEventoSPV4;
 using JalvaTec.eForms.SEFAZ.WebReferences.CTeRecepcaoEventoMSV4;
 using JalvaTec.eForms.SEFAZ.WebReferences.CTeConsulta;
 using JalvaTec.eForms.SEFAZ.WebReferences.CTeConsultaMSV4;
+using ufIdentify = JalvaTec.eForms.VO.Connection.OutputConnection.NFeStatesEnum;
 
 namespace JalvaTec.Services.Util
 {

@@ -50,7 +50,15 @@ namespace JalvaTec.Services.Util
             return eXml;
         }
 
-        public static string GetXmlWithNRegEPEC(ProcessorVO processor, string eXml)
+        /// <summary>
+        /// The processor's document with the protocol of its authorisation answer in ide.
+        /// </summary>
+        public static string GetXmlWithNprot(this ProcessorVO processor)
+        {
+            return GetXmlWithNprot(processor.eXml, processor.eAutXml);
+        }
+
+        public static string GetXmlWithNRegEPEC(this ProcessorVO processor, string eXml)
         {
             return GetXmlWithNRegEPEC(processor.LogDocID, eXml);
         }

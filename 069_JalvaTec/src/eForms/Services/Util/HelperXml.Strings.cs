@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.Util;
 using DataServiceExtensions = JalvaTec.eForms.DataServices.Extensions.DataServiceExtensions;
@@ -93,6 +96,35 @@ namespace JalvaTec.Services.Util
         public static string RemoveCCeFormularyFromXmlData(this string xmlData)
         {
             return FilterFormularies(xmlData, x => x.Contains("<attribute>DOCUMENTO_DOCUMENTO_EVENTO_TPEVENTO</attribute><value>110110</value>"));
+        }
+        /// <summary>
+        /// An object's XML without the xsi/xsd namespace declarations (053's CoreUtil).
+        /// </summary>
+        public static string SerializeWithoutNamespace(this object objToSerial)
+        {
+            return JalvaTec.eForms.VO.Util.CoreUtil.SerializeWithoutNamespace(objToSerial);
+        }
+
+        /// <summary>
+        /// Writes a prefixed XML (ns2:NFe, with xmlns:ns2 declarations) without element prefixes:
+        /// each element keeps its namespace, now declared as the default one where it changes; only
+        /// the prefix declarations still used by attributes (xsi:...) stay.
+        /// </summary>
+        public static string RemovePrefixesAndFixNamespaces(this string xml)
+        {
+            if (string.IsNullOrEmpty(xml) || xml.IndexOf(':') == -1) return xml;
+            XDocument doc = XDocument.Parse(xml);
+            var elements = doc.Descendants().ToList();
+            var attributeNamespaces = new HashSet<string>(elements.SelectMany(e => e.Attributes())
+                .Where(a => !a.IsNamespaceDeclaration && a.Name.Namespace != XNamespace.None)
+                .Select(a => a.Name.NamespaceName));
+            foreach (var declaration in elements.SelectMany(e => e.Attributes()).ToList())
+            {
+                if (declaration.IsNamespaceDeclaration && declaration.Name.Namespace == XNamespace.Xmlns && !attributeNamespaces.Contains(declaration.Value))
+                    declaration.Remove();
+            }
+            string result = doc.ToString(SaveOptions.DisableFormatting);
+            return doc.Declaration != null ? doc.Declaration + result : result;
         }
     }
 }

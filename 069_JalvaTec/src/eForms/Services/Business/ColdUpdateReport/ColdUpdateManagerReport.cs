@@ -3,6 +3,7 @@ using JalvaTec.eForms.Services.EntryManager;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO.ColdUpdateManager;
 using JalvaTec.Services.Business;
+using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
 using System;
