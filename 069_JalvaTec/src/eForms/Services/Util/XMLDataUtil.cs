@@ -256,7 +256,7 @@ namespace JalvaTec.eForms.Services.Util
             string version = xdoc.FindElement("infCte").FindAttribute("versao").ValueOrDefault();
             var tpCTe = (CTeTypeEnum)System.Convert.ToInt32(xdoc.FindElement("ide").FindChild("tpCTe").ValueOrDefault());
 
-            if (tpCTe == CTeTypeEnum.STANDARD_SUBSTITUTION)
+            if (tpCTe == CTeTypeEnum.Complemento)
                 return HasFile(formulary.SupplementedModal?.FileNameFirstPage);
 
             bool v300 = version == "3.00" || version == "4.00";
