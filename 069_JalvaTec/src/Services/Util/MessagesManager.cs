@@ -27,7 +27,7 @@ namespace JalvaTec.Services.Util {
         }
 
         public static void InsertLogMessageAndStatus(IProcessor processor, LogDocumentStatusEnum status, Messages generalMessage,
-                                                    StatusMessages messageStatus) {
+                                                    StatusMessages messageStatus = StatusMessages.Informativo) {
             InsertLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, status, MessageFactoryType.Geral, messageStatus, -1, generalMessage.GetHashCode());
         }
 
@@ -93,6 +93,14 @@ namespace JalvaTec.Services.Util {
             AddLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, status, MessageFactoryType.Geral, messageStatus, -1, generalMessage.GetHashCode(), sameTransactionMethods, msgDescription);
         }
 
+        public static void AddLogMessageAndStatus(IProcessor processor, LogDocumentStatusEnum status, int msgCode, StatusMessages messageStatus, List<DAOMethodInvocationItem> sameTransactionMethods) {
+            AddLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, status, MessageFactoryType.Geral, messageStatus, -1, msgCode, sameTransactionMethods);
+        }
+
+        public static void AddLogMessageAndStatus(long processID, long logDocID, LogDocumentStatusEnum status, int msgCode, StatusMessages messageStatus, List<DAOMethodInvocationItem> sameTransactionMethods) {
+            AddLogMessageAndStatus(processID, logDocID, status, MessageFactoryType.Geral, messageStatus, -1, msgCode, sameTransactionMethods);
+        }
+
         public static void AddLogMessageAndStatus(IProcessor processor, LogDocumentStatusEnum status,Messages generalMessage,
                                                   StatusMessages messageStatus, int cStat, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription = null) {
             AddLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, status, MessageFactoryType.Geral, messageStatus, cStat, generalMessage.GetHashCode(), sameTransactionMethods, msgDescription);
@@ -133,7 +141,7 @@ namespace JalvaTec.Services.Util {
         /// the rejection code may already have been stored.
         /// </summary>
         public static void AddLogMessageAndStatus(long processID, long logDocID, LogDocumentStatusEnum status, MessageFactoryType kind,
-                                                 StatusMessages messageStatus, int cStat, int msgCode, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription,MessageType messageType = MessageType.Geral) {
+                                                 StatusMessages messageStatus, int cStat, int msgCode, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription = null,MessageType messageType = MessageType.Geral) {
             // This write goes straight through the service, outside sameTransactionMethods. It
             // happens now, regardless of when or whether the queued items are run.
             InsertLastRejectionAndRejectionKind(logDocID, status, kind, cStat);
@@ -186,7 +194,7 @@ namespace JalvaTec.Services.Util {
         /// <summary>
         /// Under the Geral family, the message code is generalMessage.GetHashCode().
         /// </summary>
-        public static void InsertLogMessage(IProcessor processor, Messages generalMessage, StatusMessages messageStatus, string msgDescription = null) {
+        public static void InsertLogMessage(IProcessor processor, Messages generalMessage, StatusMessages messageStatus = StatusMessages.Informativo, string msgDescription = null) {
             InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, MessageFactoryType.Geral, messageStatus, generalMessage.GetHashCode(), msgDescription);
         }
 
@@ -204,7 +212,7 @@ namespace JalvaTec.Services.Util {
             InsertLogMessage(processor.ProcessID, processor.LogDocID, kind, messageStatus, msgCode, msgDescription);
         }
 
-        public static void InsertLogMessage(long processID, long logDocID, Messages generalMessage, StatusMessages messageStatus, string msgDescription = null)
+        public static void InsertLogMessage(long processID, long logDocID, Messages generalMessage, StatusMessages messageStatus = StatusMessages.Informativo, string msgDescription = null)
         {
             InsertLogMessage(processID, logDocID, MessageFactoryType.Geral, messageStatus, generalMessage.GetHashCode(), msgDescription);
         }
@@ -288,6 +296,14 @@ namespace JalvaTec.Services.Util {
 
         public static void AddLogMessage(long processID, long logDocID, Messages generalMessage, StatusMessages messageStatus, List<DAOMethodInvocationItem> sameTransactionMethods, string msgDescription = null) {
             AddLogMessage(processID, logDocID, MessageFactoryType.Geral, messageStatus, generalMessage.GetHashCode(), sameTransactionMethods, msgDescription);
+        }
+
+        public static void AddLogMessage(IProcessor processor, int msgCode, StatusMessages messageStatus, List<DAOMethodInvocationItem> sameTransactionMethods) {
+            AddLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, MessageFactoryType.Geral, messageStatus, msgCode, sameTransactionMethods);
+        }
+
+        public static void AddLogMessage(ProcessorVO processor, int msgCode, StatusMessages messageStatus, List<DAOMethodInvocationItem> sameTransactionMethods) {
+            AddLogMessage(processor.ProcessID, processor.LogDocID, MessageFactoryType.Geral, messageStatus, msgCode, sameTransactionMethods);
         }
 
         public static void AddLogMessage(IProcessor processor, MessageFactoryType kind, StatusMessages messageStatus, int msgCode, List<DAOMethodInvocationItem> sameTransactionMethods, MessageType messageType, string msgDescription = null) {
@@ -489,7 +505,7 @@ namespace JalvaTec.Services.Util {
             InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, MessageFactoryType.Geral, messageStatus, generalMessage.GetHashCode(), msgDescription, messageType);
         }
 
-        public static void InsertLogMessage(IProcessor processor, MessageFactoryType kind, StatusMessages messageStatus, MessageType messageType, int msgCode, string msgDescription) {
+        public static void InsertLogMessage(IProcessor processor, MessageFactoryType kind, StatusMessages messageStatus, MessageType messageType, int msgCode, string msgDescription = null) {
             InsertLogMessage(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, kind, messageStatus, msgCode, msgDescription, messageType);
         }
     }

@@ -25,7 +25,6 @@ using JalvaTec.Services.Manager;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Util.Log;
-using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.VO;
 using JalvaTec.eFormsMessages;

@@ -1,7 +1,7 @@
 #region Using
 
 using log4net;
-using JalvaTec.eForms.PowerBIReport.Helper;
+using HelperPowerBI = JalvaTec.eForms.PowerBIReport.Helper.HelperPowerBI;
 using JalvaTec.eForms.Services.Business.SELDERIX;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.FSDA;

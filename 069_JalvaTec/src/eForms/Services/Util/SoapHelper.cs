@@ -7,7 +7,6 @@ using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.SOAP;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.OutputConnection;
-using JalvaTec.eForms.New.Core.Util;
 using System.Text;
 using JalvaTec.Util;
 

@@ -21,7 +21,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
         /// </summary>
         public void Compare(JalvaTec.eForms.Services.Business.Config.ConfigDatabaseConnectionVO config, List<DataTableVO> tables)
         {
-            TORRELIO.IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
+            TORRELIO::IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
             ((JalvaTec.Core.DAL.DataBaseProvider)provider).StringConnection = config.ConnectionString;
             using (IDbConnection connection = provider.CreateConnection(null))
             {
@@ -40,7 +40,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
         /// </summary>
         public List<IndexJobVO> GetSchedules(JalvaTec.eForms.Services.Business.Config.ConfigDatabaseConnectionVO config, bool isCold)
         {
-            TORRELIO.IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
+            TORRELIO::IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
             ((JalvaTec.Core.DAL.DataBaseProvider)provider).StringConnection = config.ConnectionString;
             using (IDbConnection connection = provider.CreateConnection(null))
             {
@@ -80,14 +80,14 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
             // reported as false instead of thrown.
             try
             {
-                TORRELIO.IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
+                TORRELIO::IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
                 ((JalvaTec.Core.DAL.DataBaseProvider)provider).StringConnection = config.ConnectionString;
                 using (IDbConnection connection = provider.CreateConnection(_executionTimeOut.ToString()))
                 {
                     provider.OpenConnection(connection);
                     IDbTransaction transaction = provider.BeginTransaction(connection);
 
-                    TORRELIO.DataBaseHelper.ExecuteNonQuery(connection, transaction, CommandType.Text, commandex);
+                    TORRELIO::DataBaseHelper.ExecuteNonQuery(connection, transaction, CommandType.Text, commandex);
 
                     provider.CommitTransaction(transaction);
                 }
@@ -107,7 +107,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
         /// </summary>
         public void ScheduleJob(JalvaTec.eForms.Services.Business.Config.ConfigDatabaseConnectionVO config, DateTime date, string script, bool isCold)
         {
-            TORRELIO.IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
+            TORRELIO::IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
             ((JalvaTec.Core.DAL.DataBaseProvider)provider).StringConnection = config.ConnectionString;
             using (IDbConnection connection = provider.CreateConnection(null))
             {
@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
 
         public void CancelSchedule(JalvaTec.eForms.Services.Business.Config.ConfigDatabaseConnectionVO config, string scheduleName)
         {
-            TORRELIO.IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
+            TORRELIO::IProvider provider = JalvaTec.Core.DAL.DatabaseContext.Instance.GetNewProvider(config.Provider);
             ((JalvaTec.Core.DAL.DataBaseProvider)provider).StringConnection = config.ConnectionString;
             using (IDbConnection connection = provider.CreateConnection(null))
             {

@@ -6,7 +6,6 @@ using JalvaTec.eForms.Services.Business.PowerBI.Context.NFe;
 using JalvaTec.eForms.Services.DAO;
 using JalvaTec.eForms.VO.PowerBI.CTe;
 using JalvaTec.eForms.VO.PowerBI.NFe;
-using JalvaTec.Util;
 using JalvaTec.Util.Log;
 using JalvaTec.eForms.Services.Business.PowerBI.NFe;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Xml.Linq;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eFormsMessages;

@@ -1,6 +1,5 @@
 using log4net;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Util;

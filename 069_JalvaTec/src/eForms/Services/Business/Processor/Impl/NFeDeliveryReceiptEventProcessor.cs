@@ -6,7 +6,6 @@ using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.LogDocument;
 using System.Linq;

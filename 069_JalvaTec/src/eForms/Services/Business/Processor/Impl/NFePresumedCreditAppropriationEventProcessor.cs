@@ -1,7 +1,6 @@
 using log4net;
 
 using JalvaTec.eForms.DataServices;
-using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.Processor.Core;
