@@ -854,6 +854,15 @@ namespace JalvaTec.Core.DAL
             IDbTransaction transaction,
             CommandType commandType,
             string commandText,
+            DataBaseParameters parameters)
+        {
+            return ExecuteNonQuery(dbconnection, transaction, commandType, commandText, parameters, false, 0);
+        }
+
+        public static int ExecuteNonQuery(IDbConnection dbconnection,
+            IDbTransaction transaction,
+            CommandType commandType,
+            string commandText,
             DataBaseParameters parameters,
             bool returnIdentity)
         {

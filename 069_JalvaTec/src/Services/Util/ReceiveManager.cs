@@ -143,7 +143,7 @@ namespace JalvaTec.Services.Util
         /// document's additional data, then reuses, drops or generates the print data. xmlData is
         /// updated through ref to what was attached.
         /// </summary>
-        public static FormsProcessorVO GetFormsProcessorVO(ProcessorVO processor, OutputConnectionVO outConn, ref string xmlData, bool chooseDynamicPrinter, bool contingencyTpEmis, bool notGenerateXmlData, bool isCancel = false)
+        public static FormsProcessorVO GetFormsProcessorVO(ProcessorVO processor, OutputConnectionVO outConn, ref string xmlData, bool chooseDynamicPrinter, bool contingencyTpEmis, bool notGenerateXmlData = false, bool isCancel = false)
         {
             try
             {

@@ -1274,7 +1274,7 @@ namespace JalvaTec.Services.Business.LogDocument
 				LogDocumentMonitorVO vo = list[i];
 				// Only the last manifestation event counts. A document with no manifestation
 				// history is removed.
-				if (vo.ManifestationHistory.IsEmpty() || EventsHelper.ChooseLogDocumentStatusEnumByTpEvento(vo.ManifestationHistory.Last().TpEvento) != selectedStatus)
+				if (vo.ManifestationHistory.IsEmpty() || EventsHelper.ChooseLogDocumentStatusEnumByTpEvento((EventEnum)vo.ManifestationHistory.Last().TpEvento) != selectedStatus)
 					list.RemoveAt(i);
 			}
 		}

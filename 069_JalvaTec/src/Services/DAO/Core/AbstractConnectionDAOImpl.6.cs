@@ -198,7 +198,7 @@ namespace JalvaTec.Services.DAO.Core
 
                         // Reached only after every reference check above has passed without
                         // throwing.
-                        RemoveConnections(id);
+                        RemoveConnections(new int[] { id });
                         sql = "DELETE FROM TBCTECONNECTION WHERE ID = " + id;
                         DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql);
                     }

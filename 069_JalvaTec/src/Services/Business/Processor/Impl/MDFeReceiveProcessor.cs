@@ -780,7 +780,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						{
 							log.Debug("Iniciando criação do processo de Armazenamento de FDF do documento '" + process.DocumentKey + "'.");
 
-							NewProcessVO fdfProcess = ReceiveManager.CreateFdfProcess(recProcessor);
+							NewProcessVO fdfProcess = ReceiveManager.CreateFdfProcess(recProcessor.ProcessorData);
 							if (fdfProcess == null)
 							{
 								log.Error("O processo de Armazenamento de FDF do documento '" + process.DocumentKey + "' não foi criado corretamente.");

@@ -120,7 +120,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDestManifestation
                         // later starts at MinValue and runs on the next pass.
                         _lastExecution.Keys.ToList().ForEach(x =>
                         {
-                            if (!_entryJobList.Select(y => y.id).ToList().Contains(x))
+                            if (!_entryJobList.Select(y => (long)y.id).ToList().Contains(x))
                             {
                                 _lastExecution.Remove(x);
                             }

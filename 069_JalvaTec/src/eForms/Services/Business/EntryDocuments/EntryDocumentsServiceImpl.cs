@@ -310,7 +310,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
         //Se não for do mesmo status, remove da lista
         if (doc.ManifestationHistory.IsNotEmpty() &&
-            EventsHelper.ChooseLogDocumentStatusEnumByTpEvento(doc.ManifestationHistory.Last().TpEvento) != selectedStatus)
+            EventsHelper.ChooseLogDocumentStatusEnumByTpEvento((EventEnum)doc.ManifestationHistory.Last().TpEvento) != selectedStatus)
           list.RemoveAt(i);
       }
     }

@@ -157,6 +157,14 @@ namespace JalvaTec.eForms.Services.Business.Events
             return GetTpEventoCode(GetEventTypeByProcessType(eventProcessType));
         }
 
+        /// <summary>The tpEvento code of the member's EventType attribute; empty when it has none.</summary>
+        public static string GetTpEventoCode(this EventEnum tpEvent)
+        {
+            var field = typeof(EventEnum).GetField(tpEvent.ToString());
+            var attributes = field == null ? null : (EventTypeAttribute[])field.GetCustomAttributes(typeof(EventTypeAttribute), false);
+            return attributes != null && attributes.Length > 0 ? attributes[0].Code : string.Empty;
+        }
+
         public static EventEnum GetEventTypeByTpEventoCode(string tpEvento)
         {
             // Without a job, the general table is used, so a CTe or MDFe code is read with its

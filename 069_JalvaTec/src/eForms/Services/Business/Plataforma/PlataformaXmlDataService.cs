@@ -1100,7 +1100,7 @@ namespace JalvaTec.eForms.Services.Business.Plataforma
         /// variants, each secondary's masks are appended three times. A formulary must not contain
         /// itself, directly or through a secondary, or the recursion never ends.
         /// </summary>
-        private static void AdicionaFormulario(List<FormularyMask> mascaras, FormularyVO formulario)
+        private static void AdicionaFormulario(List<FormularyMask> mascaras, FormularyDefault formulario)
         {
             // The main Path is looked up without the blank check that the other variants get.
             var name = Path.GetFileNameWithoutExtension(formulario.Path);

@@ -41,7 +41,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 // value. FillEventReasons casts it back the same way.
                 parameters.Add("KIND", reason.Kind.GetHashCode());
 
-                DataBaseHelper.ExecuteNonQuery(dbTransaction,
+                DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction,
                                                 CommandType.Text,
                                                 query,
                                                 parameters,

@@ -135,7 +135,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                         // The search is limited to documents of the outgoing NFe
                                         // jobs in the cache. One key can match several log
                                         // documents, and each one is handled separately.
-                                        var logDocuments = _logDocumentService.FindLogDocumentsByKey(OutCacheManager.Instance.GetAllNFeOutJobs().Select(x => x.id).ToList(), item.DocumentKey);
+                                        var logDocuments = _logDocumentService.FindLogDocumentsByKey(OutCacheManager.Instance.GetAllNFeOutJobs().Select(x => (long)x.id).ToList(), item.DocumentKey);
 
                                         if (logDocuments.Count > 0)
                                         {
