@@ -690,7 +690,7 @@ namespace JalvaTec.Services.Manager
                         Log.Debug("Buscando  processos originais pendentes - Início");
                         jobsToRecovery.ForEach(torrelioJob =>
                         {
-                            List<NewProcessVO> pendingProcess = _processService.GetPendingOriginalProcess(torrelioJob.id);
+                            List<NewProcessVO> pendingProcess = _processService.GetPendingOriginalProcess(torrelioJob.id, false);
 
                             if (pendingProcess.Count > 0)
                             {

@@ -133,10 +133,10 @@ namespace JalvaTec.Services.Business.Cold
         string CreateFormsProcessFile(int connectionId, string xmlData, out string documentKey, long logDocId, long processID);
         string CreateUpdateCteFile(string ide_id, string accessKey, int connectionId, int status, long logDocId, long processId);
         string CreateUpdateRelatedFile(string ide_id, string ide_id_related, int connectionId, long logDocId, long processId);
-        string CreateCancelProcessFile(int connectionId, string cancelXml, string documentKey, long logDocId, long processId);
-        string CreateInutProcessFile(int connectionId, string inutlXml, string documentKey, long logDocId, long processId);
+        string CreateCancelProcessFile(int connectionId, string cancelXml, string documentKey, long logDocId = -1, long processId = -1);
+        string CreateInutProcessFile(int connectionId, string inutlXml, string documentKey, long logDocId = -1, long processId = -1);
         string CreateExtraDocProcessFile(int connectionId, string extraDocXmlData, string documentKey, long logDocId, long processId);
-        string CreateEventProcessFile(int connectionId, string eventXml, long eventId, string documentKey, EventEnum tpEvento, short nSeq, long logDocId, long processId, string extraDoc);
+        string CreateEventProcessFile(int connectionId, string eventXml, long eventId, string documentKey, EventEnum tpEvento, short nSeq, long logDocId = -1, long processId = -1, string extraDoc = null);
         void InsertDocumentInCold(OutputConnection.ColdConnectionVO coldConnection, ColdMetadataVO metadata, string coldInsertQuery, List<InsertProcessVO> toProcess, IDictionary<string, string> filesToUnprocess, bool throwExceptionForEachItem, bool isForbidden);
         bool FormsDocumentDuplicated(ColdMetadataVO metadata, List<EntryItemVO> entryItems, string tableName, IColdDAO dao);
         bool Duplicated(string xmlData, List<EntryItemVO> entryItems, string tableName, IColdDAO dao, short docSequence);

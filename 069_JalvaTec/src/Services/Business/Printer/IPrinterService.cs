@@ -18,7 +18,7 @@ namespace JalvaTec.Services.Business.Printer
         /// GetPrinters(int, string).
         /// </summary>
         List<PrinterVO> GetPrinters(bool requirePrinterSelection = false, bool useErpPrinterService = false, bool displayPrinterOnlyLinkedUser = false, bool isConfigConnector = false);
-        PrinterVO GetPrinter(int id, string name);
+        PrinterVO GetPrinter(int id, string name = "");
         void SetPrinter(PrinterVO objPrinter);
         void RemovePrinter(int id);
         void CheckPrinter(PrinterVO printer);

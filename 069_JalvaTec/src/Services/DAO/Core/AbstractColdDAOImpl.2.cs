@@ -432,7 +432,7 @@ namespace JalvaTec.Services.DAO.Core
                     else
                         query.Append(item.FieldName + CheckComparisonOperator(item.OperationString) + dbProvider.DBParameterPrefix() + item.FieldName);
 
-                    IDataParameter param = CreateParameterColdFieldBased(coldField);
+                    IDataParameter param = CreateParameterColdFieldBased(coldField, null);
 
                     // The else below belongs to the inner if. Range fields get a _MAX or _MIN
                     // suffix on both the parameter and the placeholder, so a from and to pair on

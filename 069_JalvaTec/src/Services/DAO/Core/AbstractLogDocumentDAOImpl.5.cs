@@ -328,7 +328,7 @@ namespace JalvaTec.Services.DAO.Core
                 var ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text,
                                                    sqlCommand, parameters);
 
-                FillLogDocumentStatusList(ds, list);
+                FillLogDocumentStatusList(ds, list, "");
             }
 
 

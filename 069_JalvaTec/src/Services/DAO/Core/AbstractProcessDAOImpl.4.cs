@@ -22,7 +22,7 @@ namespace JalvaTec.Services.DAO.Core
 		/// <param name="dr">Linha do DataTable</param>
 		/// <param name="process">Processo a ser preenchido</param>
 		/// <param name="inRecovery">Ambiente de recuperação ou coleta?</param>
-		protected void FillProcess(DataRow dr, NewProcessVO process, bool inRecovery)
+		protected void FillProcess(DataRow dr, NewProcessVO process, bool inRecovery = false)
 		{
 			//Verifica se os valores foram criados e preenche a classe
 			process.ProcessID = GetLong(dr["PROCESSID"]);

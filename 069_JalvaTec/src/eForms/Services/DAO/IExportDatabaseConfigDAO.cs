@@ -27,7 +27,7 @@ namespace JalvaTec.eForms.Services.DAO
         /// Both write methods take the full table map and a progress observer along with the table
         /// being written.
         /// </summary>
-        void WriteData(ExportTableVO table, IDictionary<string, ExportTableVO> exportTables, IProgressBarObserver prgBar);
+        void WriteData(ExportTableVO table, IDictionary<string, ExportTableVO> exportTables, IProgressBarObserver prgBar = null);
 
         void SimpleWriteData(ExportTableVO table, IDictionary<string, ExportTableVO> exportTables, IProgressBarObserver prgBar);
 
@@ -49,7 +49,7 @@ namespace JalvaTec.eForms.Services.DAO
 
         void InsertConstraints(ExportTableVO exportTable);
         
-        Int32 GetCountFrom(string sql, DataBaseParameters parameters);
+        Int32 GetCountFrom(string sql, DataBaseParameters parameters = null);
 
         String GetColumns(string sql, DataBaseParameters parameters);
         

@@ -217,7 +217,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                           1,
                                           dataBaseOutputService.JobKey,
                                           "Connector Service",
-                                          typeFixedLine);
+                                          typeFixedLine,
+                                          System.Text.Encoding.Default);
         }
 
         /// <summary>

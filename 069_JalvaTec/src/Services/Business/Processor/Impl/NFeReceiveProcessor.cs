@@ -345,7 +345,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                     List<DAOMethodInvocationItem> sameTransactionMethods = new List<DAOMethodInvocationItem>();
 
                                     ReceiveManager.AddAttemptStatus(processor, sameTransactionMethods);
-                                    ReceiveManager.AddCancelSendStatus(processor, cstat, sameTransactionMethods);
+                                    ReceiveManager.AddCancelSendStatus(processor, cstat, sameTransactionMethods, JalvaTec.eFormsMessages.MessageFactoryType.NFe);
                                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetLotStatus, Convert.ToInt64(processor.LotID), LotStatus.Error));
 
                                     processor.IdentifyList.ForEach(delegate (String documentKey)

@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.Services.wsCold
         }
 
         [SoapDocumentMethod("http://tempuri.org/CancelCte", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public OperationSummary CancelCte(string cancelXml, int connectionId, long logDocId, long processId)
+        public OperationSummary CancelCte(string cancelXml, int connectionId, long logDocId = -1, long processId = -1)
         {
             object[] results = this.Invoke("CancelCte", new object[] { cancelXml, connectionId, logDocId, processId });
             return (OperationSummary)results[0];
@@ -64,7 +64,7 @@ namespace JalvaTec.eForms.Services.wsCold
         }
 
         [SoapDocumentMethod("http://tempuri.org/Event", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public OperationSummary Event(int connectionId, string eventXml, long eventId, string documentKey, long tpEvento, short nSeq, long logDocId, long processId, string extraDoc)
+        public OperationSummary Event(int connectionId, string eventXml, long eventId, string documentKey, long tpEvento, short nSeq, long logDocId = -1, long processId = -1, string extraDoc = null)
         {
             object[] results = this.Invoke("Event", new object[] { connectionId, eventXml, eventId, documentKey, tpEvento, nSeq, logDocId, processId, extraDoc });
             return (OperationSummary)results[0];

@@ -9,7 +9,7 @@ namespace JalvaTec.eForms.Services.Business.Automate
 {
     public interface IAutomateService : IBusinessService
     {
-        void Insert(long instanceId, long processDataId, bool keepNumericValues, int type, string xJust, bool forceEpec);
+        void Insert(long instanceId, long processDataId, bool keepNumericValues, int type = 0, string xJust = null, bool forceEpec = false);
 
         DataSet FindDocumentsToGnerateNew(long connectorInstanceId);
 

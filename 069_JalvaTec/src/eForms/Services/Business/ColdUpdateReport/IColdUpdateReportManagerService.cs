@@ -66,6 +66,6 @@ namespace JalvaTec.eForms.Services.Business.ColdUpdateReport
         void InsertColdUpdate(ColdUpdateManagerReportVO coldUpdate);
 
         ColdUpdateManagerReportVO CreateColdUpdateManagerReport(ProcessorVO processorDat,
-            string entryType, bool isIntegration, ColdUpdateReportKindEnum kind, Tuple<TorrelioEntryJobVO, string, long?> currentFileTuple);
+            string entryType, bool isIntegration, ColdUpdateReportKindEnum kind, Tuple<TorrelioEntryJobVO, string, long?> currentFileTuple = null);
     }
 }

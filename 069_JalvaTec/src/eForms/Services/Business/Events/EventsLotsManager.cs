@@ -179,7 +179,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                                 214);
 
                             ERPManager.CreateIntegrationProcess(eventProcessor.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, NewProcessStatus.NotProcessed);
-                            eventProcessorVO.EventService.UpdateEvent(eventProcessorVO.EventID, 214, DateTime.Now);
+                            eventProcessorVO.EventService.UpdateEvent(eventProcessorVO.EventID, 214, DateTime.Now, null);
                             eventProcessorVO.ProcessService.SetProcessStatus(eventProcessorVO.ProcessID, NewProcessStatus.Error);
 
                             iProcessorProcessed.Add(eventProcessor);

@@ -435,6 +435,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
         /// This only adds the lot update to the list. Nothing is written until the caller runs the
         /// list. LotID must parse as a long, or Convert.ToInt64 throws.
         /// </summary>
+        protected void SetEventLot(LotStatus lotStatus, DateTime returnDate, List<DAOMethodInvocationItem> sameTransactionMethods)
+        {
+            SetEventLot(lotStatus, returnDate, null, sameTransactionMethods);
+        }
+
         protected void SetEventLot(LotStatus lotStatus, DateTime returnDate, List<long> processIdList, List<DAOMethodInvocationItem> sameTransactionMethods)
         {
             EventLotVO eventLot = new EventLotVO();

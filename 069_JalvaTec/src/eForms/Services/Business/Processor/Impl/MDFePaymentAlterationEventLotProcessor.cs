@@ -282,8 +282,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         // Log de Status e Mensagens
-                        MessagesManager.AddLogMessage(evtProc, Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote, StatusMessages.Rejected, sameTransactionMessageInvoke: sameTransactionMethods);
-                        MessagesManager.AddLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Rejected, 999, sameTransactionMessageInvoke: sameTransactionMethods);
+                        MessagesManager.AddLogMessage(evtProc, Messages.ErroEventoNaoEstavaPresenteNoRetornoDoLote, StatusMessages.Rejected, sameTransactionMethods: sameTransactionMethods);
+                        MessagesManager.AddLogMessage(evtProc, MessageFactoryType.MDFe, StatusMessages.Rejected, 999, sameTransactionMethods: sameTransactionMethods);
                         MessagesManager.AddLogStatus(evtProc.ProcessorData.ProcessID, evtProc.ProcessorData.LogDocID, LogDocumentStatusEnum.RejectedEvent, 999, sameTransactionMethods);
                     }
                     else
@@ -305,7 +305,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             });
 
             // Altera o status do lote
-            SetEventLot(LotStatus.Sent, DateTime.Now, sameTransactionMessageInvoke: sameTransactionMethods);
+            SetEventLot(LotStatus.Sent, DateTime.Now, sameTransactionMethods: sameTransactionMethods);
 
             // Invoca os métodos no banco de dados
             _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);

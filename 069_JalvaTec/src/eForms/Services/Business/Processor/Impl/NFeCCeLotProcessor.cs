@@ -415,7 +415,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private static bool IsEventAlreadyReprocessed(IProcessor eventProcessor, string nSeq)
         {
 
-            return eventProcessor.ProcessorData.LogDocumentService.HasStatusWithSameNSec(eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventRequeuedForSending, nSeq);
+            return eventProcessor.ProcessorData.LogDocumentService.HasStatusWithSameNSec(eventProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EventRequeuedForSending, nSeq, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe);
         }
 
         private void ResendEventWithUpdatedDHevento(List<DAOMethodInvocationItem> sameTransactionMethods, string returnDate, string infEventoXml, IProcessor eventProcessor)
