@@ -258,9 +258,9 @@ namespace JalvaTec.Services.Manager
                     if (executorsIds.Any())
                     {
                         if (!isEvt)
-                            processPersistenceService.ResetProcessByExecutorId(executorsIds: executorsIds);
+                            processPersistenceService.ResetProcessByExecutorId(executorsIds);
                         else
-                            processPersistenceService.ResetProcessByEventExecutorId(executorsIds: executorsIds);
+                            processPersistenceService.ResetProcessByEventExecutorId(executorsIds);
                     }
                 }
                 catch (DataBaseException dbException)

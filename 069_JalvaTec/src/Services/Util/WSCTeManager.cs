@@ -814,7 +814,7 @@ namespace JalvaTec.Services.Util
             List<ConsultItemVO> consultItems = new List<ConsultItemVO>();
             consultItems.Add(consultItemSoap);
 
-            var documentSoap = SoapHelper.GenerateSoapObjectCTe(WSKindEnum.DistDFeInt, dfeConsultationUrl: null, xmlDocData, connection, consultItems);
+            var documentSoap = SoapHelper.GenerateSoapObjectCTe(WSKindEnum.DistDFeInt, null, xmlDocData, connection, consultItems);
             Task<string> task;
 
             try

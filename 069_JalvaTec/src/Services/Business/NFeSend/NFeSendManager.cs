@@ -1372,8 +1372,8 @@ namespace JalvaTec.Services.Business.NFeSend
             IProcessor processor)
         {
             int cMsg = 0;
-            string xMsg = xDoc.FindElement("xMsg", withWarning: true, returnError: true).ValueOrDefault();
-            string cMsgString = xDoc.FindElement("cMsg", withWarning: true, returnError: true).ValueOrDefault();
+            string xMsg = xDoc.FindElement("xMsg").ValueOrDefault();
+            string cMsgString = xDoc.FindElement("cMsg").ValueOrDefault();
             if (!string.IsNullOrEmpty(cMsgString) && Int32.TryParse(cMsgString, out cMsg))
                 cMsg = Int32.Parse(cMsgString);
 

@@ -87,7 +87,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             // The reader may find several matching groups; they are all concatenated. If none is
             // found, the result is empty.
-            xmap.ExecuteXMLReader(processor.eXml, groupName, groupName, Trim: true);
+            xmap.ExecuteXMLReader(processor.eXml, groupName, groupName, true);
 
             while (xmap.Read())
             {
@@ -106,7 +106,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // Every type other than NFe, CTeOS included, reads the protCTe group.
             string groupName = _entryDocType == EntryDocTypeEnum.NFe ? "protNFe" : "protCTe";
 
-            xmap.ExecuteXMLReader(processor.eXml, groupName, groupName, Trim: true);
+            xmap.ExecuteXMLReader(processor.eXml, groupName, groupName, true);
 
             while (xmap.Read())
             {

@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 process.LogDoc.PendingStatus = LogDocumentPendingStatusEnum.Finalized;
                 var logStatus = LogDocumentStatusEnum.Blocked;
-                _filterProcessor.LogDocumentService.InsertLogDocument(process.LogDoc, addStatus: true, logStatus);
+                _filterProcessor.LogDocumentService.InsertLogDocument(process.LogDoc, true, logStatus);
                 process.LogDocId = process.LogDoc.DocumentId;
             }
 

@@ -115,7 +115,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                         ? xDocParamsConsultDFe.FindElement("ultNSU").ValueOrDefault()
                         : xDocParamsConsultDFe.FindElement("NSU").ValueOrDefault()
                     );
-                ProcessorData.ProcessService.InsertDFeReturns(EntryMDFeJob.GetCnpjFromJobName, numeroSequencialNSU, DFeDocumentKindEnum.MDFe.GetHashCode(), UfCode: 0, enableTransactionConfig, retWS, type, sendXml, consultItemVO?.FileName, consultItemVO?.Identifier);
+                ProcessorData.ProcessService.InsertDFeReturns(EntryMDFeJob.GetCnpjFromJobName, numeroSequencialNSU, DFeDocumentKindEnum.MDFe.GetHashCode(), 0, enableTransactionConfig, retWS, type, sendXml, consultItemVO?.FileName, consultItemVO?.Identifier);
             }
 
             return DFeHelper.DeserializeXmlReturned(retWS);
@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                 dfeItemVO.KindJob = EntryMDFeJob.kind;
                 dfeItemVO.DfeConsultCNPJ = DFeConsultItem.CnpjDest;
 
-                ProcessorData.ProcessService.InsertDFeReturns(EntryMDFeJob.GetCnpjFromJobName, Convert.ToInt64(retDfe.ultNSU), DFeDocumentKindEnum.MDFe.GetHashCode(), UfCode: 0, true, retDecoded, type, sendXml, dfeItemVO?.FileName, dfeItemVO?.Identifier);
+                ProcessorData.ProcessService.InsertDFeReturns(EntryMDFeJob.GetCnpjFromJobName, Convert.ToInt64(retDfe.ultNSU), DFeDocumentKindEnum.MDFe.GetHashCode(), 0, true, retDecoded, type, sendXml, dfeItemVO?.FileName, dfeItemVO?.Identifier);
                 return retDfe;
             } else {
                 // The consult key is cached before the web service call, so it is in the cache

@@ -333,7 +333,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // is no attempt limit here.
                         while (string.IsNullOrEmpty(xmlRetConsulta))
                         {
-                            xmlRetConsulta = WSMDFeManager.GetAutXmlFromDocSearch(eventProcessor.ProcessorData, appliesToEvents: false, useSameContingency: true, retryOnSEFAZError: true);
+                            xmlRetConsulta = WSMDFeManager.GetAutXmlFromDocSearch(eventProcessor.ProcessorData, false, true, true);
                             // A cStat of 000 counts as a failure to reach the tax authority. This
                             // event is closed as an uncatalogued error, the whole lot is marked
                             // Error, and returning false stops the lot from being sent.

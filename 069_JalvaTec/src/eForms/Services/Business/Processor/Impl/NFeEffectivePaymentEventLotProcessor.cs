@@ -84,7 +84,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Each Read below yields one infEvento block from the retEvento entries of the reply.
             xMan.ExecuteXMLReader(xmlReturned, "retEvento",
                                                 "infEvento",
-                                                byChildren: true);
+                                                true);
 
             while (xMan.Read())
             {

@@ -83,7 +83,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Each Read yields one infEvento block under retEvento.
             xMan.ExecuteXMLReader(xmlReturned, "retEvento",
                                                 "infEvento",
-                                                byChildren: true);
+                                                true);
 
             while (xMan.Read())
             {
