@@ -550,10 +550,10 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                         if(currentFile.XmlContent.Contains("procEvento"))
                         {
-                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning,lLogDocNewStatus:LogDocumentStatusEnum.ImportedDocument, lHelperMessageText:"Evento Importado");
+                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning, -1, -1, "Evento Importado");
                         }
                         else
-                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning,lLogDocNewStatus:LogDocumentStatusEnum.ImportedDocument, lHelperMessageText:"Documento Importado");
+                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning, -1, -1, "Documento Importado");
 
                     }
 

@@ -268,7 +268,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 _processor.IdentifyList.ForEach(key =>
                 {
                     IProcessor eventProcessor = _processor.DicProcessors[key];
-                    MessagesManager.InsertLogMessage(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, statusCode: cStat, messageType: MessageType.System);
+                    MessagesManager.InsertLogMessage(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, msgCode: cStat, messageType: MessageType.System);
                 });
                 _countReSend += 1;
 

@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                         // The outsource status is written only after the log
                                         // document exists and the processes are queued.
                                         if (outSource)
-                                            MessagesManager.InsertLogStatus(mLogDocId: _processorData.LogDocID, mStatus: LogDocumentStatusEnum.DFeOfOutSource);
+                                            MessagesManager.InsertLogStatus(processID: _processorData.ProcessID, logDocID: _processorData.LogDocID, status: LogDocumentStatusEnum.DFeOfOutSource);
                                     }
                                     else
                                     {
@@ -300,14 +300,14 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 // Substring(25, 9) needs a key of at least 34 characters. A shorter key throws
                 // ArgumentOutOfRangeException, which reaches the retry loop in ProcessCTeSimp.
-                _processorData.LogDocID = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, emissionDate, LogDocumentPendingStatusEnum.Finalized, xPed, isEntry: false, xDestName: xDestName, destCNPJ: destCnpj, totalValue: EmitCNPJ, emitCNPJ: 0);
+                _processorData.LogDocID = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, emissionDate, LogDocumentPendingStatusEnum.Finalized, xPed, xDestName: xDestName, destCnpj: destCnpj, totalValue: totalValue);
                 _log.DebugFormat("Inserido LogDocument na base para o Job: {0}, CNPJ: {1}, Conexão: {2}, LogDocId: {3}", DFeConsultItem.JobId, DFeConsultItem.CnpjDest, DFeConsultItem.ConnectionId, _processorData.LogDocID);
             }
             else
             {
                 // Passing the existing LogDocID makes this call work on that record instead of
                 // creating one. Emission date and CNPJ are then set again explicitly.
-                _processorData.LogDocID = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, emissionDate, LogDocumentPendingStatusEnum.Finalized, xPed, _processorData.LogDocID, isEntry: false, xDestName: xDestName, destCNPJ: destCnpj, totalValue: totalValue, emitCNPJ: EmitCNPJ);
+                _processorData.LogDocID = MessagesManager.InsertLogDocument(documentKey, documentKey.Substring(25, 9), jobId, emissionDate, LogDocumentPendingStatusEnum.Finalized, xPed, _processorData.LogDocID, xDestName: xDestName, destCnpj: destCnpj, totalValue: totalValue);
                 _processorData.LogDocumentService.SetEmissionDate(_processorData.LogDocID, emissionDate);
                 _processorData.LogDocumentService.SetCnpjDocument(_processorData.LogDocID, destCnpj);
                 _log.DebugFormat("Atualizando LogDocument na base para o Job: {0}, CNPJ: {1}, Conexão: {2}, LogDocId: {3}", DFeConsultItem.JobId, DFeConsultItem.CnpjDest, DFeConsultItem.ConnectionId, _processorData.LogDocID);
@@ -400,7 +400,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             totalDFe = TryParseDoubleFromElement(xDoc, ns, "total", "vTotDFe");
 
             _log.Debug($"Inserido documento na TBENTRYDOCUMENT para o LogDocId: {logDocId}, CNPJToma : {cnpjToma}");
-            _docEntryService.InsertDocumentEntry(logDocId, emitName, total, cnpj, cnpjToma, EntryDocumentsEntryTypeEnum.AutomaticDownload, operationType, vTotDFe: totalDFe);
+            _docEntryService.InsertDocumentEntry(logDocId, emitName, total, cnpj, cnpjToma, EntryDocumentsEntryTypeEnum.AutomaticDownload, operationType, totalValueDFe: totalDFe);
 
             // The COLD update report is written only when ColdConfig.UpdateReport is enabled,
             // after the entry row is inserted.
@@ -522,11 +522,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 // A transfer document kept out of COLD is marked as deletable and receives its own
                 // status on the log document.
-                _processorData.LogDocumentService.SetAllowDelete(LogDocID: _processorData.LogDocID, allow: true);
+                _processorData.LogDocumentService.SetAllowDelete(_processorData.LogDocID, true);
                 // The status is given the same methodInvocations list that InvokeDAOMethods runs
                 // further down.
-                MessagesManager.AddLogMessageAndStatus(mProcessID: _processorData.ProcessID, mLogDocId: _processorData.LogDocID, logStatus: LogDocumentStatusEnum.TransferDocumentDontInsertInCold,
-                    message: Messages.TransferDocumentDontInsertInCold, eLogMessageType: StatusMessages.Informativo, methodInvocations: methodInvocations);
+                MessagesManager.AddLogMessageAndStatus(processID: _processorData.ProcessID, logDocID: _processorData.LogDocID, status: LogDocumentStatusEnum.TransferDocumentDontInsertInCold,
+                    generalMessage: Messages.TransferDocumentDontInsertInCold, messageStatus: StatusMessages.Informativo, sameTransactionMethods: methodInvocations);
             }
             // When this is true, the ERP integration process below is skipped and the transfer
             // status is logged instead.
@@ -538,8 +538,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 CreateSpecificProcess(ProcessorEnum.EntryERPIntegrationProc, NewProcessRegistry, CteConnection.id, NewProcessStatus.NotProcessed);
 
             if (integrateTransferDocument)
-                MessagesManager.AddLogMessageAndStatus(mProcessID: _processorData.ProcessID, mLogDocId: _processorData.LogDocID, logStatus: LogDocumentStatusEnum.TransferDocumentDontIntegrate,
-                    message: Messages.TransferDocumentDontIntegrateInERPIntegration, eLogMessageType: StatusMessages.Informativo, methodInvocations: methodInvocations);
+                MessagesManager.AddLogMessageAndStatus(processID: _processorData.ProcessID, logDocID: _processorData.LogDocID, status: LogDocumentStatusEnum.TransferDocumentDontIntegrate,
+                    generalMessage: Messages.TransferDocumentDontIntegrateInERPIntegration, messageStatus: StatusMessages.Informativo, sameTransactionMethods: methodInvocations);
             /**
              * Mudando os processos pendentes
              **/
@@ -558,48 +558,48 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // environment writes only EntryAuthorized.
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.AskingWaitingConfirmation,
-                    eLogMessageType: StatusMessages.Warning);
-                MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryProcessing);
-                MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryConfirmationOK);
-                MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryConfirmated);
-                MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.AuthorizedTranslateToEntryProc,
-                    eLogMessageType: StatusMessages.Informativo);
+                MessagesManager.InsertLogMessage(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, generalMessage: Messages.AskingWaitingConfirmation,
+                    messageStatus: StatusMessages.Warning);
+                MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryProcessing);
+                MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryConfirmationOK);
+                MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryConfirmated);
+                MessagesManager.InsertLogMessage(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, generalMessage: Messages.AuthorizedTranslateToEntryProc,
+                    messageStatus: StatusMessages.Informativo);
                 string cStat = xmlDocCTeSimp.FindElement("infProt").FindChild("cStat").ValueOrDefault();
                 // For an enum, GetHashCode returns its underlying value, so cStat is compared with
                 // the numeric code as text. Any code not listed ends as EntryAuthorized.
                 if (cStat == cStats.AuthorizedOutOfDate.GetHashCode().ToString())
                 {
-                    MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryAuthorizedOutOfDate);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentoAutorizado, eLogMessageType: StatusMessages.Informativo);
+                    MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryAuthorizedOutOfDate);
+                    MessagesManager.InsertLogMessage(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, generalMessage: Messages.DocumentoAutorizado, messageStatus: StatusMessages.Informativo);
                 }
                 else if (cStat.IsIn(cStats.Forbidden.GetHashCode().ToString(), cStats.ForbiddenEmitIrregularity.GetHashCode().ToString(),
                 cStats.ForbiddenDestIrregularity.GetHashCode().ToString(), cStats.ForbiddenDestUfDisabled.GetHashCode().ToString()))
                 {
-                    MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.Forbidden);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Forbidden,
-                    eLogMessageType: StatusMessages.Informativo);
+                    MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.Forbidden);
+                    MessagesManager.InsertLogMessage(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, generalMessage: Messages.Forbidden,
+                    messageStatus: StatusMessages.Informativo);
                 }
                 else if (cStat == cStats.Canceled.GetHashCode().ToString())
                 {
-                    MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryCancelled);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Cancelled, eLogMessageType: StatusMessages.Informativo);
+                    MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryCancelled);
+                    MessagesManager.InsertLogMessage(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, generalMessage: Messages.Cancelled, messageStatus: StatusMessages.Informativo);
                 }
                 else if (cStat == cStats.CanceletOutOfDate.GetHashCode().ToString())
                 {
-                    MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryCancelledOutOfDate);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.Cancelled, eLogMessageType: StatusMessages.Informativo);
+                    MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryCancelledOutOfDate);
+                    MessagesManager.InsertLogMessage(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, generalMessage: Messages.Cancelled, messageStatus: StatusMessages.Informativo);
                 }
                 else
                 {
-                    MessagesManager.InsertLogStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, mStatus: LogDocumentStatusEnum.EntryAuthorized);
-                    MessagesManager.InsertLogMessage(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, message: Messages.DocumentoAutorizado, eLogMessageType: StatusMessages.Informativo);
+                    MessagesManager.InsertLogStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryAuthorized);
+                    MessagesManager.InsertLogMessage(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, generalMessage: Messages.DocumentoAutorizado, messageStatus: StatusMessages.Informativo);
                 }
             }
             else
             {
-                MessagesManager.InsertLogMessageAndStatus(mProcessID: NewProcessCTe.ProcessID, mLogDocId: NewProcessCTe.LogDocId, logStatus: LogDocumentStatusEnum.EntryAuthorized,
-                    message: Messages.DocumentoAutorizado, eLogMessageType: StatusMessages.Informativo);
+                MessagesManager.InsertLogMessageAndStatus(processID: NewProcessCTe.ProcessID, logDocID: NewProcessCTe.LogDocId, status: LogDocumentStatusEnum.EntryAuthorized,
+                    generalMessage: Messages.DocumentoAutorizado, messageStatus: StatusMessages.Informativo);
             }
 
             if (this.EntryCTeJob.XMLConfig.TORRELIOSpaceDataAnalysis)

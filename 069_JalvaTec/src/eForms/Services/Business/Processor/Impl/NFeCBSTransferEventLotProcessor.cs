@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Evento de {0}: {1} - lote: {2} - REJEITADO", Name, eventIdAttr, _processor.LotID);
             
             var rejectionMessageToLog = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo);
-            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, sender: MessageFactoryType.Native, statusMessage: StatusMessages.Erro, messageCode: cStat, transactionMethods: sameTransactionMethods, messageFromText: rejectionMessageToLog, messageType: MessageType.Xml);
+            MessagesManager.AddLogMessageAndStatus(eventProcessor, LogDocumentStatusEnum.RejectedEvent, kind: MessageFactoryType.Native, messageStatus: StatusMessages.Erro, cStat: cStat, sameTransactionMethods: sameTransactionMethods, msgDescription: rejectionMessageToLog, messageType: MessageType.Xml);
             ERPManager.CreateIntegrationProcess(evtProcessor, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
             // A rejected event is stored with no protocol number.
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, evtProcessor.EventID, cStat, EventsHelper.GetDHRegEvento(infEventoXml), null));

@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento Registro NFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
                 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, sender: MessageFactoryType.Cstat, statusMessage: StatusMessages.Erro, messageCode: -1, customMessageCode: (int)Messages.DocumentAlreadySent, transactionMethods: sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, kind: MessageFactoryType.Cstat, messageStatus: StatusMessages.Erro, cStat: -1, msgCode: (int)Messages.DocumentAlreadySent, sameTransactionMethods: sameTransactionMethods);
                 else
                     MessagesManager.AddLogMessage(_processor, Messages.DocumentAlreadySent, StatusMessages.Erro, sameTransactionMethods);
 

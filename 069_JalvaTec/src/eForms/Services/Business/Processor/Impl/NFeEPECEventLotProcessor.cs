@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     procVO.ProcessService.SetProcessDataRetXml(newProcessVO);
 
                     //Insere o status do documento
-                    MessagesManager.AddLogStatus(proc.ProcessorData.ProcessID, proc.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected, cStat, sameTransactionMethods, messageFactoryType: MessageFactoryType.NotCatalog);
+                    MessagesManager.AddLogStatus(proc.ProcessorData.ProcessID, proc.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected, cStat, sameTransactionMethods, kind: MessageFactoryType.NotCatalog);
 
                     // When the job waits for authorization or forbidden, the ERP gets the
                     // rejected-awaiting integration instead of the EPEC-rejected one.
@@ -335,7 +335,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 MessagesManager.AddLogMessageAndStatus(proc, LogDocumentStatusEnum.SpecificCStatForIntegration, MessageFactoryType.NotCatalog, StatusMessages.Erro, cStat, sameTransactionMethods);
 
                 //Insere o status do documento
-                MessagesManager.AddLogStatus(proc.ProcessorData.ProcessID, proc.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, messageFactoryType: MessageFactoryType.NotCatalog);
+                MessagesManager.AddLogStatus(proc.ProcessorData.ProcessID, proc.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, kind: MessageFactoryType.NotCatalog);
 
                 //Atualiza a "tabela" EVENT
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.UpdateEvent, new object[] { procVO.EventID, cStat, DateTime.Now, null }));
@@ -351,7 +351,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess((ProcessorVO)proc.ProcessorData, ProcessorEnum.IntegrationEPECRejected, sameTransactionMethods, NewProcessStatus.NotProcessed);
                 }
 
-                MessagesManager.AddLogStatus(procVO.ProcessID, procVO.LogDocID, LogDocumentStatusEnum.EPECRejected, cStat, sameTransactionMethods, messageFactoryType: MessageFactoryType.NotCatalog);
+                MessagesManager.AddLogStatus(procVO.ProcessID, procVO.LogDocID, LogDocumentStatusEnum.EPECRejected, cStat, sameTransactionMethods, kind: MessageFactoryType.NotCatalog);
             });
 
             SetEventLot(LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);

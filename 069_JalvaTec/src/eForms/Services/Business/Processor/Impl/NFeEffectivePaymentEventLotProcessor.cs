@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 nProt));
 
             // Cria log message
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, messageCode: cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, msgCode: cStat);
         }
 
         /// <summary>
@@ -247,9 +247,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             LogDocumentStatusEnum.RejectedEvent,
                             MessageFactoryType.TORRELIOSegurancaMensagem,
                             StatusMessages.Erro,
-                            messageCode: cStat,
+                            cStat: cStat,
                             sameTransactionMethods,
-                            messageReason: returnConfigMessage,
+                            msgDescription: returnConfigMessage,
                             messageType: MessageType.Sefaz);
 
             // Rejections use the cStat-specific integration, while accepted events use the

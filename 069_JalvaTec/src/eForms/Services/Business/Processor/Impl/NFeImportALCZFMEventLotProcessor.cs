@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 nProt));
 
             // Cria log message
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, messageCode: cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, msgCode: cStat);
         }
 
         /// <summary>
@@ -242,9 +242,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             LogDocumentStatusEnum.RejectedEvent,
                             MessageFactoryType.TORRELIOSegurancaMensagem,
                             StatusMessages.Erro,
-                            messageCode: cStat,
+                            cStat: cStat,
                             sameTransactionMethods,
-                            messageReason: returnConfigMessage,
+                            msgDescription: returnConfigMessage,
                             messageType: MessageType.Sefaz);
 
             // Rejected events use the cStat-specific integration. Accepted ones use the
