@@ -343,7 +343,7 @@ namespace JalvaTec.Services.Business.Cold
             else
             {
                 provider.StringConnection = ConnectionData.databaseConnection;
-                providerNew = provider;
+                providerNew = (IProvider)provider;
             }
 
             return providerNew;

@@ -59,7 +59,7 @@ namespace JalvaTec.Services.Business.Formulary
             {
                 IJobDAO Dao = (IJobDAO)provider.GetDAO(DAOConst.JobDAO, myConnection);
                 // Only the first table of the DataSet is read, so that table must exist.
-                DataSet Ds = Dao.GetFormulary(TorrelioJob.id);
+                DataSet Ds = Dao.GetFormulary(TorrelioJob.id, null);
                 foreach (DataRow row in Ds.Tables[0].Rows)
                 {
                     FormularyVO Formulary = new FormularyVO();

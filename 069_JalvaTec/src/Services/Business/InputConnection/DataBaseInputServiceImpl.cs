@@ -58,7 +58,7 @@ namespace JalvaTec.Services.Business.InputConnection
                 else
                     buildProvider.StringConnection = ConnectionOutputData.ConnectionString;
 
-                provider = buildProvider;
+                provider = (IProvider)buildProvider;
             }
 
             return provider;

@@ -545,7 +545,7 @@ namespace JalvaTec.Services.DAO.Core
             objDataBaseParameters.Add("ID", objTorrelioEntryJob.id);
 
             DataBaseHelper.ExecuteNonQuery((IDbConnection)dbConnection, (IDbTransaction)dbTransaction, CommandType.Text,
-                lstText, (IDataParameter[])objDataBaseParameters, false);
+                lstText, objDataBaseParameters, false);
 
         }
 
@@ -634,7 +634,7 @@ namespace JalvaTec.Services.DAO.Core
             objDataBaseParameters.Add("ID", job.id);
 
             DataBaseHelper.ExecuteNonQuery((IDbConnection)dbConnection, (IDbTransaction)dbTransaction, CommandType.Text,
-                lstText, (IDataParameter[])objDataBaseParameters, false);
+                lstText, objDataBaseParameters, false);
         }
 
     }

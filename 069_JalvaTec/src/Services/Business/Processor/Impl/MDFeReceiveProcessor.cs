@@ -540,7 +540,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					log.DebugFormat("Enviando novo lote ID {0} com {1} documentos", processor.LotID, listaOK.Count);
 					MDFeSendManager sendManager = new MDFeSendManager();
 
-					sendManager.SendLot(strLoteTmp, listaOK, connection, processor, false, processor.LotID, DateTime.Now);
+					sendManager.SendLot(strLoteTmp, listaOK, connection, false, processor.LotID, DateTime.Now);
 				}
 				else
 				{

@@ -42,7 +42,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService
                 // CreateConnection is called on this provider afterwards, so the connection string
                 // has to be set first.
                 dataBaseProvider.StringConnection = this.ConnectionData.ConnectionString;
-                provider = dataBaseProvider;
+                provider = (IProvider)dataBaseProvider;
             }
             return provider;
         }

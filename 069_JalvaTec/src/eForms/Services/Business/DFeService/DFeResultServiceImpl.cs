@@ -35,7 +35,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService
             else
             {
                 dataBaseProvider.StringConnection = this.ConnectionData.ConnectionString;
-                provider = dataBaseProvider;
+                provider = (IProvider)dataBaseProvider;
             }
             return provider;
         }

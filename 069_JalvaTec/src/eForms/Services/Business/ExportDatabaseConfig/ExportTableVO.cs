@@ -94,6 +94,11 @@ namespace JalvaTec.eForms.Services.Business.ExportDatabaseConfig
 
         #region Constructors
 
+        public ExportTableVO(String tableName)
+            : this(tableName, null)
+        {
+        }
+
         /// <summary>
         /// Base constructor that every overload chains to. The sequence name defaults to the table
         /// name, and a null primary key turns IsSequence off. Foreign keys are indexed by their

@@ -43,7 +43,7 @@ namespace JalvaTec.eForms.Services.Business.SELDERIX
             // returns another provider type.
             var provider = (DataBaseProvider)DatabaseContext.Instance.GetNewProvider(DBProviders.SQLServer);
             provider.StringConnection = SelderixReg.Instance.ConnectionString;
-            _provider = provider;
+            _provider = (IProvider)provider;
         }
 
         #endregion

@@ -110,7 +110,7 @@ namespace JalvaTec.eForms.Services.Business.SefazServiceStatusManager
                     var ufCode = XDocument.Parse(item.ConsultXml).FindElement("cUF")?.ValueOrDefault();
                     // The connection is chosen by header version, UF code and environment
                     // together.
-                    var connection = _connectionService.FindNfeByCabUFAmbient(version, Convert.ToInt32(ufCode), Convert.ToInt32(environment));
+                    var connection = _connectionService.FindNfeByCabUFAmbient(version, Convert.ToInt32(ufCode), Convert.ToInt32(environment), false);
 
                     if (connection == null)
                     {

@@ -46,7 +46,7 @@ namespace JalvaTec.eForms.Services.Business.Tool
             else
             {
                 pr.StringConnection = ConnectionData.ConnectionString;
-                prov = pr;
+                prov = (IProvider)pr;
                 return prov;
             }
         }

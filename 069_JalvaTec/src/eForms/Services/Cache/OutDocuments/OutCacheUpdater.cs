@@ -648,7 +648,7 @@ namespace JalvaTec.eForms.Services.Cache.OutDocuments
                     // PDF and MDFe are left unchanged.
                     printers.ForEach(delegate (PrinterVO printer)
                     {
-                        switch (job.kind)
+                        switch ((TorrelioJobType)job.kind)
                         {
                             case TorrelioJobType.TorrelioPdf:
                                 job.Formulary.ForEach(delegate (FormularyVO x)

@@ -52,7 +52,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 // match.
                 string sqlQuery = "SELECT COUNT(*) FROM SYSTABLES WHERE UPPER(TABNAME) = UPPER('TBMDFECONTROL')";
 
-                DataSet result = DataBaseHelper.ExecuteDataSet(dbConnection, null, CommandType.Text, sqlQuery, dbProvider: dbProvider);
+                DataSet result = DataBaseHelper.ExecuteDataSet(dbConnection, null, CommandType.Text, sqlQuery, provider: dbProvider);
 
                 int count;
                 // An error, an empty result or an unparsable count all report false. In that case

@@ -99,7 +99,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
         try {
           _log.DebugFormat("Fazendo {0} do documento: {1}, processo {2}", processType, documentKey, _processor.ProcessID);
 
-          var integrationId = InitField.iNumberOpt;
+          long integrationId = InitField.iNumberOpt;
           var fileIntegration = InitField.iTextOpt;
 
           if (_processor.TorrelioJob is TorrelioFilterJobVO) {
@@ -248,7 +248,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
       // Nothing catches exceptions in this loop, so one skips the status write.
       foreach (var invalidKey in invalidKeys) {
         IList<string> integrationDataResult = null;
-        var integrationId = InitField.iNumberOpt;
+        long integrationId = InitField.iNumberOpt;
         var fileIntegration = InitField.iTextOpt;
 
         if (_processor.TorrelioJob is TorrelioFilterJobVO) {

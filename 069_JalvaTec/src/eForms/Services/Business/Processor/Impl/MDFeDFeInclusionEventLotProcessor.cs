@@ -365,7 +365,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _log.DebugFormat("Varrendo os {0} eventos de Inclusão de DF-e MDF-e do lote: {1}", this._processor.IdentifyList.Count, this._processor.LotID);
             XDocument document = XDocument.Parse(xmlReturned);
             XDocument docSend = XDocument.Parse(this._processor.eLotXml);
-            List<XElement> elementList = document.FindElements("infEvento");
+            List<XElement> elementList = document.FindElements("infEvento").ToList();
             foreach (XElement element in elementList)
             {
                 string xml = element.ToString();
