@@ -46,5 +46,18 @@ namespace JalvaTec.Services.Util
                 p.ProcessorData.XmlData = null;
             }
         }
+
+        public static void FreeMemory(List<ProcessorVO> processors)
+        {
+            if (!RegConfig.Instance.ShortMemory || processors == null) return;
+
+            foreach (ProcessorVO p in processors)
+            {
+                p.ExtraDoc = null;
+                p.eXml = null;
+                p.eAutXml = null;
+                p.XmlData = null;
+            }
+        }
     }
 }

@@ -23,6 +23,17 @@ namespace JalvaTec.Services.Util
             return ConsultXml("consSitCTe", "http://www.portalfiscal.inf.br/cte", connection.CabConsultation, connection.ambientType, "chCTe", documentKey, tpConsulta);
         }
 
+        /// <summary>The consult request of a TXT consult file, which carries its own environment and layout version.</summary>
+        public static string CreateXmlConsult(string documentKey, string tpConsulta, string tpAmb, string versao)
+        {
+            return ConsultXml("consSitNFe", "http://www.portalfiscal.inf.br/nfe", versao, Convert.ToInt32(tpAmb), "chNFe", documentKey, tpConsulta);
+        }
+
+        public static string CreateXmlConsultCTe(string documentKey, string tpConsulta, string tpAmb, string versao)
+        {
+            return ConsultXml("consSitCTe", "http://www.portalfiscal.inf.br/cte", versao, Convert.ToInt32(tpAmb), "chCTe", documentKey, tpConsulta);
+        }
+
         public static string CreateXmlConsultMDFe(MdfeConnectionVO connection, string documentKey, string tpConsulta = null)
         {
             return ConsultXml("consSitMDFe", "http://www.portalfiscal.inf.br/mdfe", connection.CabConsultation, connection.AmbientType, "chMDFe", documentKey, tpConsulta);

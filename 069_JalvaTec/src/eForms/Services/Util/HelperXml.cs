@@ -106,9 +106,9 @@ namespace JalvaTec.Services.Util
 
         /// <summary>
         /// Reads from an access key (with or without its NFe/CTe/MDFe prefix) the issuer CNPJ,
-        /// model, series, number and emission type. A key too short leaves them empty.
+        /// model, series, number and emission type. A key too short leaves them empty and gives false.
         /// </summary>
-        public static void GetDocumentNumberFields(string documentKey, out string cnpj, out string model, out string serie, out string docNumber, out string tpEmis)
+        public static bool GetDocumentNumberFields(string documentKey, out string cnpj, out string model, out string serie, out string docNumber, out string tpEmis)
         {
             string key = DataServiceExtensions.RemoveDocumentKeyPrefix(documentKey ?? string.Empty);
             try
@@ -118,6 +118,7 @@ namespace JalvaTec.Services.Util
                 serie = key.Substring(22, 3);
                 docNumber = key.Substring(25, 9);
                 tpEmis = key.Substring(34, 1);
+                return true;
             }
             catch (ArgumentOutOfRangeException)
             {
@@ -126,6 +127,7 @@ namespace JalvaTec.Services.Util
                 serie = string.Empty;
                 docNumber = string.Empty;
                 tpEmis = string.Empty;
+                return false;
             }
         }
 

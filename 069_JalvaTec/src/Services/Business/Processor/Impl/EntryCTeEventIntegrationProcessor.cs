@@ -119,7 +119,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // Only the cancCTe element is signed. Its start position is taken from the
                     // unsigned text before the splice.
                     string cancCte = Convert.ToString(XDocument.Parse(xmlEvento).FindElement("cancCTe"));
-                    string cancCteAssinado = HelperXml.SignXML(cancCte, processor.TorrelioJob.CertName, useGenericSigner: false, overrideFunc: HelperXml.SignXmlCancCTe);
+                    string cancCteAssinado = HelperXml.SignXML(cancCte, processor.TorrelioJob.CertName, false, HelperXml.SignXmlCancCTe);
 
                     // The signed element replaces the unsigned one. The text before it and after
                     // the closing tag is kept.
