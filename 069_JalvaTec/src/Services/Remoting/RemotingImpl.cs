@@ -822,7 +822,7 @@ namespace JalvaTec.Services.Remoting
 						case B2B:
 						case B2BEvent:
 						case B2BTicket:
-						case B2BDirectory:
+						case ProcessorEnum.B2BDirectory:
 						case B2BEventDirectory:
 							NewProcessVO currentProcess = _processService.GetProcess(processId);
 							logger.DebugFormat("Reprocessando {0} para o documento {1}", processorType, currentProcess.DocumentKey);
