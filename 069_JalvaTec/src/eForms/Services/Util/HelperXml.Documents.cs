@@ -275,12 +275,6 @@ namespace JalvaTec.Services.Util
 
             return eXml.Replace("<ide>", "<ide><nProt>" + nProt + dhRecbto + "</nProt>");
         }
-
-        public static string GetXmlWithNprot(JalvaTec.Services.Business.Processor.Core.ProcessorVO processor)
-        {
-            return GetXmlWithNprot(processor.eXml, processor.eAutXml);
-        }
-
         /// <summary>
         /// The protocol group (infProt) of an authorisation or consult answer, field by field.
         /// </summary>
