@@ -1,9 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.Mail;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 using log4net;
+using JalvaTec.eForms.EPrint.Core.Domain.Formularies;
+using JalvaTec.eForms.Services.FDF;
+using JalvaTec.eForms.VO.Events;
+using JalvaTec.eForms.VO.ExportFileFormat;
+using JalvaTec.eForms.VO.Formulary;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Email;
 using JalvaTec.Services.Business.Process;
@@ -23,7 +33,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
     /// reading and checking the B2B addresses, sending, and queueing the B2B processes of a document
     /// (the engine's counterpart of the New core's B2BHelper).
     /// </summary>
-    public static class B2BHelper
+    public static partial class B2BHelper
     {
         #region Authorized XML
 
@@ -289,6 +299,365 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             var root = XElement.Parse(xml);
             root.Descendants().Where(e => !e.HasElements && string.IsNullOrWhiteSpace(e.Value)).ToList().ForEach(e => e.Remove());
             return root.ToString(SaveOptions.DisableFormatting);
+        }
+
+        #endregion
+
+        #region Dynamic data
+
+        // "[tag]" in a subject, body or file name mask stands for the value of the tag of that name
+        // (letter case ignored) in the XML: the first element without children, else the first
+        // attribute, e.g. [nNF], [chNFe], [Id]. With several XMLs the distinct values are joined
+        // with ", "; a tag no XML holds stays as written.
+        private static readonly Regex DynamicTag = new Regex(@"\[(\w+)\]");
+
+        public static string ReplaceDynamicData(this string text, params string[] xmls)
+        {
+            if (string.IsNullOrEmpty(text) || xmls == null)
+                return text;
+            var documents = xmls.Select(ParseOrNull).Where(x => x != null).ToList();
+            return DynamicTag.Replace(text, match =>
+            {
+                var values = documents.Select(x => DynamicValue(x, match.Groups[1].Value)).Where(x => x != null).Distinct().ToList();
+                return values.Count == 0 ? match.Value : string.Join(", ", values);
+            });
+        }
+
+        public static string ReplaceDynamicDataForEvent(this string text, params string[] xmls)
+        {
+            return ReplaceDynamicData(text, xmls);
+        }
+
+        public static string ReplaceDynamicDataForEvent(string text, B2BDataVO b2bData)
+        {
+            return ReplaceDynamicData(text, b2bData.ProcXML ?? b2bData.XML);
+        }
+
+        public static string ReplaceDynamicDataForNullify(this string text, params string[] xmls)
+        {
+            return ReplaceDynamicData(text, xmls);
+        }
+
+        public static string ReplaceDynamicDataForB2BBoleto(string text, List<string> procXmls)
+        {
+            return ReplaceDynamicData(text, procXmls?.ToArray());
+        }
+
+        public static void ReplaceDynamicData(MailMessage message, params string[] xmls)
+        {
+            message.Subject = ReplaceDynamicData(message.Subject, xmls);
+            message.Body = ReplaceDynamicData(message.Body, xmls);
+        }
+
+        public static void ReplaceDynamicDataGmail(MimeKit.MimeMessage message, params string[] xmls)
+        {
+            message.Subject = ReplaceDynamicData(message.Subject, xmls);
+            if (message.Body is MimeKit.TextPart textPart)
+                textPart.Text = ReplaceDynamicData(textPart.Text, xmls);
+        }
+
+        public static void ReplaceDynamicDataForGraphApi(Microsoft.Graph.Message message, params string[] xmls)
+        {
+            message.Subject = ReplaceDynamicData(message.Subject, xmls);
+            if (message.Body != null)
+                message.Body.Content = ReplaceDynamicData(message.Body.Content, xmls);
+        }
+
+        private static XElement ParseOrNull(string xml)
+        {
+            if (string.IsNullOrWhiteSpace(xml))
+                return null;
+            try
+            {
+                return XElement.Parse(xml);
+            }
+            catch (System.Xml.XmlException)
+            {
+                return null;
+            }
+        }
+
+        private static string DynamicValue(XElement root, string tag)
+        {
+            var element = root.DescendantsAndSelf().FirstOrDefault(e => !e.HasElements && string.Equals(e.Name.LocalName, tag, StringComparison.OrdinalIgnoreCase));
+            if (element != null)
+                return element.Value;
+            var attribute = root.DescendantsAndSelf().Attributes().FirstOrDefault(a => string.Equals(a.Name.LocalName, tag, StringComparison.OrdinalIgnoreCase));
+            return attribute?.Value;
+        }
+
+        #endregion
+
+        #region Additional data, file names and extra documents
+
+        /// <summary>
+        /// Adds the job's copy addresses (B2BCopyEmails, ';'-separated) as B2B elements of every
+        /// FileType the additional data already sends to; without B2B elements (recipients in infCpl)
+        /// it stays as it is.
+        /// </summary>
+        public static string GetB2BCopyEmails(string extraDoc, TorrelioJobVO job)
+        {
+            if (string.IsNullOrWhiteSpace(extraDoc) || string.IsNullOrWhiteSpace(job?.B2BCopyEmails))
+                return extraDoc;
+            var doc = XDocument.Parse(extraDoc);
+            var b2bElements = doc.Descendants().Where(e => e.Name.LocalName == "B2B").ToList();
+            if (b2bElements.Count == 0)
+                return extraDoc;
+            var copies = job.B2BCopyEmails.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).Where(x => x.Length > 0).ToList();
+            foreach (var fileType in b2bElements.Select(e => (string)e.Attribute("FileType")).Distinct().ToList())
+            {
+                var last = b2bElements.Last(e => (string)e.Attribute("FileType") == fileType);
+                foreach (var copy in copies)
+                {
+                    var element = new XElement(last.Name, copy);
+                    if (fileType != null)
+                        element.SetAttributeValue("FileType", fileType);
+                    last.AddAfterSelf(element);
+                    last = element;
+                }
+            }
+            return doc.ToString(SaveOptions.DisableFormatting);
+        }
+
+        /// <summary>
+        /// The additional data of one FileType group: the B2B elements of the group in place of all
+        /// B2B elements, and the group's number as fileId on the root.
+        /// </summary>
+        public static string CreateNewAdditionalDataXml(IGrouping<string, XElement> group, int fileId, XDocument dadosAdicXml)
+        {
+            var doc = new XDocument(dadosAdicXml);
+            doc.Descendants().Where(e => e.Name.LocalName == "B2B").ToList().ForEach(e => e.Remove());
+            var dadosAdic = doc.Descendants().FirstOrDefault(e => e.Name.LocalName == "dadosAdic") ?? doc.Root;
+            foreach (var element in group.Where(e => e.Name.LocalName == "B2B"))
+                dadosAdic.Add(new XElement(element));
+            doc.Root.SetAttributeValue("fileId", fileId);
+            return doc.ToString(SaveOptions.DisableFormatting);
+        }
+
+        /// <summary>
+        /// A file name from the export format's masks: the authorization mask for documents, the
+        /// cancellation or event mask for events (with ".xml"), the other-documents mask for slips
+        /// (no extension, the caller adds ".pdf").
+        /// </summary>
+        public static string GetJobFileNameCustom(ProcessorEnum processType, string procXml, string eventType, ExportFileFormatVO exportFileFormat)
+        {
+            var config = exportFileFormat.Config;
+            switch (processType)
+            {
+                case ProcessorEnum.B2BTicket:
+                    return config.DocsName.ReplaceDynamicData(procXml);
+                case ProcessorEnum.B2BEvent:
+                case ProcessorEnum.B2BEventDirectory:
+                    return (eventType == "110111" ? config.CancellationName : config.EventName).ReplaceDynamicData(procXml) + ".xml";
+                default:
+                    return config.AuthorizationName.ReplaceDynamicData(procXml) + ".xml";
+            }
+        }
+
+        /// <summary>
+        /// The name of the B2B XML: from the job's export format when it has one, else the Id of the
+        /// document or event and its proc layout, e.g. NFe3519..._procNFe.xml.
+        /// </summary>
+        public static string GetFileName(B2BDataVO b2bData)
+        {
+            if (b2bData.Job?.ExportFileFormat != null)
+                return GetJobFileNameCustom(b2bData.IsEvent ? ProcessorEnum.B2BEvent : ProcessorEnum.B2B, b2bData.ProcXML, b2bData.EventType, b2bData.Job.ExportFileFormat);
+
+            var root = XElement.Parse(b2bData.ProcXML);
+            var inf = root.DescendantsAndSelf().FirstOrDefault(e => e.Name.LocalName.StartsWith("inf") && e.Attribute("Id") != null);
+            string id = (string)inf?.Attribute("Id") ?? b2bData.DocumentKey;
+            string layout = b2bData.IsEvent || inf == null ? root.Name.LocalName : "proc" + inf.Name.LocalName.Substring(3);
+            return id + "_" + layout + ".xml";
+        }
+
+        /// <summary>The delivery receipt image (ComprovanteEntrega of the event's additional data), named after the event file.</summary>
+        public static List<EventExtraDocVO> GetEventExtraDocs(NewProcessVO process, TorrelioJobVO job, string fileName)
+        {
+            var extraDocs = new List<EventExtraDocVO>();
+            if (string.IsNullOrWhiteSpace(process.ExtraDoc))
+                return extraDocs;
+            string image = XDocument.Parse(process.ExtraDoc).Descendants().FirstOrDefault(e => e.Name.LocalName == "ComprovanteEntrega")?.Value;
+            if (!string.IsNullOrWhiteSpace(image))
+                extraDocs.Add(new EventExtraDocVO { FileBase64 = image.Trim(), FileExtension = "jpg", FileName = Path.GetFileNameWithoutExtension(fileName) });
+            return extraDocs;
+        }
+
+        /// <summary>The event type and sequence of a B2B event, read from its XML (no print data is built for events).</summary>
+        public static void GenerateXmlDataForB2BEvent(NewProcessVO process, B2BDataVO b2bData)
+        {
+            var xml = ParseOrNull(b2bData.XML ?? process.Document);
+            b2bData.EventType = xml == null ? null : DynamicValue(xml, "tpEvento");
+            b2bData.SeqEvento = xml == null ? null : DynamicValue(xml, "nSeqEvento");
+        }
+
+        #endregion
+
+        #region Exit registration (checkout) XML
+
+        /// <summary>Joins an exit registration and its answer (procRegSaida).</summary>
+        public static string GetXmlCheckoutB2BNFe(string xml, string retXml, string cab)
+        {
+            var doc = XElement.Parse(xml);
+            return Finish(Proc("procRegSaida", cab, FindElement(doc, "regSaida") ?? doc, retXml, "retRegSaida"), true);
+        }
+
+        /// <summary>Joins an exit registration cancellation and its answer (procCancRegSaida).</summary>
+        public static string GetXmlCancCheckoutB2BNFe(string xml, string retXml, string cab)
+        {
+            var doc = XElement.Parse(xml);
+            return Finish(Proc("procCancRegSaida", cab, FindElement(doc, "cancRegSaida") ?? doc, retXml, "infCanc"), true);
+        }
+
+        #endregion
+
+        #region PDF
+
+        /// <summary>
+        /// Queues the B2B directory process of a document whose additional data names a
+        /// B2BPDFDirectory (contingency documents get their PDF saved once printed).
+        /// </summary>
+        public static void CreateB2BPDFDirectory(string extraDoc, NewProcessVO process, List<DAOMethodInvocationItem> sameTransactionMethods, ILog log, TorrelioJobVO job)
+        {
+            if (!HasTag(extraDoc, "B2BPDFDirectory"))
+                return;
+            log.DebugFormat("Criando processo de B2B em diretório do job {0} para o documento {1}", job?.jobName, process.DocumentKey);
+            CreateB2BProcess(process, ProcessorEnum.B2BDirectory, sameTransactionMethods, log);
+        }
+
+        /// <summary>
+        /// Writes the PDF of the print data into directory (the temporary folder when none) and
+        /// returns its path; empty when the print data yields no page. The B2B PDF is named after
+        /// the B2B XML when the job asks for short names, else with a random number and the key.
+        /// Cancelled, closed and forbidden documents are stamped as such.
+        /// </summary>
+        public static string CreatePDFFile(string documentKey, string xmlData, TORRELIOEletronicJobVO job, B2BDataVO b2bData, bool forB2B,
+            string directory = null, bool enableCancValue = false, bool enableEncerrValue = false, bool enableForbiddenValue = false)
+        {
+            var stamps = new List<string>();
+            if (enableCancValue) stamps.Add("CANCELADO");
+            if (enableEncerrValue) stamps.Add("ENCERRADO");
+            if (enableForbiddenValue) stamps.Add("DENEGADO");
+
+            byte[] pdf = RenderPdf(xmlData, job, stamps);
+            if (pdf == null)
+                return string.Empty;
+
+            string fileName = forB2B && b2bData != null && job.SendPdfB2bShortName
+                ? GetFileName(b2bData) + ".pdf"
+                : string.Format("{0}_{1}.pdf", BitConverter.ToInt64(Guid.NewGuid().ToByteArray(), 0), documentKey);
+            string path = Path.Combine(string.IsNullOrEmpty(directory) ? Path.GetTempPath() : directory, fileName);
+            File.WriteAllBytes(path, pdf);
+            return path;
+        }
+
+        /// <summary>The PDF of a slip e-mail's print data (an NFe or the slips); null when it yields no page.</summary>
+        public static byte[] CreatePDFFileForB2BBoleto(string documentKey, string xmlData, TORRELIOEletronicJobVO job)
+        {
+            return RenderPdf(xmlData, job, new List<string>());
+        }
+
+        /// <summary>
+        /// Fills each form of the print data: a PDF form is taken as it is, an XML form's registers
+        /// go as FDF into its mask (the form named by path, or the job's formulary of that name).
+        /// </summary>
+        private static byte[] RenderPdf(string xmlData, TorrelioJobVO job, List<string> stamps)
+        {
+            if (string.IsNullOrWhiteSpace(xmlData))
+                return null;
+
+            var pages = new List<byte[]>();
+            foreach (var group in new FdfGenerator(xmlData).FormularyGroups())
+            {
+                foreach (var form in group.Formularies)
+                {
+                    if (form.ContentType == FormularyContentTypeEnum.Pdf)
+                    {
+                        if (!string.IsNullOrWhiteSpace(form.PdfBase64))
+                            pages.Add(Convert.FromBase64String(form.PdfBase64));
+                        continue;
+                    }
+
+                    byte[] mask = GetMask(form.Name, job);
+                    if (mask == null)
+                        continue;
+
+                    using (var output = new MemoryStream())
+                    {
+                        var reader = new PdfReader(mask);
+                        var stamper = new PdfStamper(reader, output);
+                        var registers = form.GetRegistersTable();
+                        if (registers != null)
+                            stamper.AcroFields.SetFields(new FdfReader(Encoding.Default.GetBytes(new JalvaTec.eForms.Services.FDF.FDF(registers).FdfContent)));
+                        stamper.FormFlattening = true;
+                        foreach (var stamp in stamps)
+                            Stamp(reader, stamper, stamp);
+                        stamper.Close();
+                        reader.Close();
+                        pages.Add(output.ToArray());
+                    }
+                }
+            }
+
+            if (pages.Count == 0)
+                return null;
+
+            using (var merged = new MemoryStream())
+            {
+                var document = new Document();
+                var copy = new PdfCopy(document, merged);
+                document.Open();
+                foreach (var page in pages)
+                {
+                    var reader = new PdfReader(page);
+                    for (int i = 1; i <= reader.NumberOfPages; i++)
+                        copy.AddPage(copy.GetImportedPage(reader, i));
+                }
+                document.Close();
+                return merged.ToArray();
+            }
+        }
+
+        private static byte[] GetMask(string formName, TorrelioJobVO job)
+        {
+            if (string.IsNullOrWhiteSpace(formName))
+                return null;
+            if (File.Exists(formName))
+                return File.ReadAllBytes(formName);
+            string name = Path.GetFileNameWithoutExtension(formName);
+            string path = FormularyPaths(job?.Formulary).FirstOrDefault(p => string.Equals(Path.GetFileNameWithoutExtension(p), name, StringComparison.OrdinalIgnoreCase) && File.Exists(p));
+            return path == null ? null : File.ReadAllBytes(path);
+        }
+
+        private static IEnumerable<string> FormularyPaths(IEnumerable<JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.FormularyDefault> formularies)
+        {
+            if (formularies == null)
+                yield break;
+            foreach (var formulary in formularies)
+            {
+                foreach (var path in new[] { formulary.Path, formulary.PathLandscape, formulary.PathContingency, formulary.PathContingencyLandscape,
+                    formulary.PathWithoutDeliveryOrWithdraw, formulary.PathWithoutDeliveryOrWithdrawLandscape, formulary.PathVerso, formulary.PathContingencyVerso })
+                {
+                    if (!string.IsNullOrWhiteSpace(path))
+                        yield return path;
+                }
+                foreach (var path in FormularyPaths(formulary.Formularies))
+                    yield return path;
+            }
+        }
+
+        private static void Stamp(PdfReader reader, PdfStamper stamper, string text)
+        {
+            var font = BaseFont.CreateFont(BaseFont.HELVETICA_BOLD, BaseFont.WINANSI, false);
+            for (int i = 1; i <= reader.NumberOfPages; i++)
+            {
+                var size = reader.GetPageSizeWithRotation(i);
+                var content = stamper.GetOverContent(i);
+                content.BeginText();
+                content.SetFontAndSize(font, 72);
+                content.SetGrayFill(0.75f);
+                content.ShowTextAligned(Element.ALIGN_CENTER, text, size.Width / 2, size.Height / 2, 45);
+                content.EndText();
+            }
         }
 
         #endregion
