@@ -46,5 +46,24 @@ namespace JalvaTec.Services.Util
                 p.ProcessorData.XmlData = null;
             }
         }
+
+        /// <summary>GetXmlWithNprot over a processor's document and authorization.</summary>
+        public static string GetXmlWithNprot(ProcessorVO processor)
+        {
+            return GetXmlWithNprot(processor.eXml, processor.eAutXml);
+        }
+
+        public static void FreeMemory(List<ProcessorVO> processors)
+        {
+            if (!RegConfig.Instance.ShortMemory || processors == null) return;
+
+            foreach (ProcessorVO p in processors)
+            {
+                p.ExtraDoc = null;
+                p.eXml = null;
+                p.eAutXml = null;
+                p.XmlData = null;
+            }
+        }
     }
 }

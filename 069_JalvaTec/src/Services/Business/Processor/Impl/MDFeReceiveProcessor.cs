@@ -540,7 +540,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					log.DebugFormat("Enviando novo lote ID {0} com {1} documentos", processor.LotID, listaOK.Count);
 					MDFeSendManager sendManager = new MDFeSendManager();
 
-					sendManager.SendLot(strLoteTmp, listaOK, connection, processor, false, processor.LotID, DateTime.Now);
+					sendManager.SendLot(strLoteTmp, listaOK, connection, false, processor.LotID, DateTime.Now);
 				}
 				else
 				{
@@ -780,7 +780,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						{
 							log.Debug("Iniciando criação do processo de Armazenamento de FDF do documento '" + process.DocumentKey + "'.");
 
-							NewProcessVO fdfProcess = ReceiveManager.CreateFdfProcess(recProcessor);
+							NewProcessVO fdfProcess = ReceiveManager.CreateFdfProcess(recProcessor.ProcessorData);
 							if (fdfProcess == null)
 							{
 								log.Error("O processo de Armazenamento de FDF do documento '" + process.DocumentKey + "' não foi criado corretamente.");
