@@ -158,7 +158,7 @@ namespace JalvaTec.Services.Business.Cold
 				serviceProcessName += "." + this._instanceId.ToString();
 
 			// Aguarda encerrar todos os processos com o nome do executável
-			while (Process.GetProcessesByName(serviceProcessName).Length > 1)
+			while (System.Diagnostics.Process.GetProcessesByName(serviceProcessName).Length > 1)
 			{
 				Thread.Sleep(2 * 1000);
 			}

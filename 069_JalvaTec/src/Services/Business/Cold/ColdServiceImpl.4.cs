@@ -560,7 +560,7 @@ namespace JalvaTec.Services.Business.Cold
 
         private IColdService GetRequestColdService(OutputConnection.ColdConnectionVO coldConnection)
         {
-            var coldService = (IColdService)JalvaTec.Services.ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
+            var coldService = (IColdService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             // The connection is cloned so that redirecting it to the file generator database does
             // not change the caller's coldConnection.
             coldService.ConnectionData = (OutputConnection.ColdConnectionVO)coldConnection.Clone();

@@ -58,7 +58,7 @@ namespace JalvaTec.Services.Business.Cold
 
             // A true result from validateBDorTable means the name is invalid. It runs only after
             // the name is known to be non-empty.
-            if (Util.uUtil.validateBDorTable(ColdField.databaseName))
+            if (JalvaTec.Util.uUtil.validateBDorTable(ColdField.databaseName))
             {
                 throw new BusinessException("O nome do banco está inválido, utilize letras, números e o símbolo \"_\", o 1º digito deve ser letra");
             }
@@ -152,7 +152,7 @@ namespace JalvaTec.Services.Business.Cold
             {
                 throw new BusinessException("O campo nome deve estar preenchido ");
             }
-            if (Util.uUtil.ValidateNameMetadata(ColdMetadata.name.ToString()))
+            if (JalvaTec.Util.uUtil.ValidateNameMetadata(ColdMetadata.name.ToString()))
             {
                 throw new BusinessException("O nome do Metadata está inválido, utilize letras, números e o símbolo \"_\"");
             }

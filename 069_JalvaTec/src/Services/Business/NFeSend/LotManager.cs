@@ -5,6 +5,7 @@ using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;

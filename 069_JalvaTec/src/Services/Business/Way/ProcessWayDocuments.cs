@@ -7,6 +7,7 @@ using Oblato.Parser;
 
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
+using JalvaTec.eForms.VO.Job;
 
 using log4net;
 using JalvaTec.Services.Business.LogDocument;

@@ -333,7 +333,7 @@ namespace JalvaTec.Services.DAO.Core
             job.DFeConsultNotReceivedDocuments = !String.IsNullOrEmpty(strDFeConsultNotReceivedDocuments) ? Convert.ToBoolean(strDFeConsultNotReceivedDocuments) : false;
             // The enum cast accepts any integer without checking that it is a defined member. A
             // missing tag gives the zero value.
-            job.DFeConsultKind = !String.IsNullOrEmpty(strDFeConsultKind) ? (DFeConsult.DFeConsultKindEnum)Convert.ToInt32(strDFeConsultKind) : 0;
+            job.DFeConsultKind = !String.IsNullOrEmpty(strDFeConsultKind) ? (JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum)Convert.ToInt32(strDFeConsultKind) : 0;
             // The pt-BR parse reads the day first. Any exception falls through to the en-US parse,
             // which reads the month first. A value whose second part is above 12 fails the first
             // parse and is then read month-first. A value with both parts at 12 or less is read

@@ -1204,7 +1204,7 @@ namespace JalvaTec.Services.DAO.DB2
                         }
                         else if (collumn == "IDEID1" || collumn == "IDEID2" || collumn == "IDEID3")
                         {
-                            string cleanDocKey = Util.Extension.RemoveDocumentKeyPrefix(row["IDE_ID"].ToString());
+                            string cleanDocKey = JalvaTec.Util.Extension.RemoveDocumentKeyPrefix(row["IDE_ID"].ToString());
 
                             if (collumn == "IDEID1")
                                 dbParameters[i].Value = Convert.ToInt64(cleanDocKey.Substring(0, 15));
@@ -1219,7 +1219,7 @@ namespace JalvaTec.Services.DAO.DB2
                         }
                         else if (compact && (collumn == "XML_AUT" || collumn == "XML_CANC" || collumn == "XML_NFE" || collumn == "XML_CTE" || collumn == "XML_DADOSADIC" || collumn == "DOC_NFE" || collumn == "DOC_CTE" || collumn == "EXTRADOCS") && !row.IsNull(collumn))
                         {
-                            dbParameters[i].Value = Util.Compression.Compress(row[collumn].ToString(), Encoding.UTF8);
+                            dbParameters[i].Value = JalvaTec.Util.Compression.Compress(row[collumn].ToString(), Encoding.UTF8);
                         }
                         else if (collumn == "TOTAL_ICMSTOT_VNF")
                         {

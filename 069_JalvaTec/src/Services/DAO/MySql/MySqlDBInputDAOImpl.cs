@@ -113,7 +113,7 @@ namespace JalvaTec.Services.DAO.MySql
 
             // The document string is converted to bytes with the caller's encoding and stored as
             // binary.
-            IDataParameter paramDOCUMENTDATA = SQLProvider.CreateParameter("?DOCUMENTDATA", Util.uUtil.ConvertStringByteArray(document, encoding), ParameterDirection.Input, DbType.Binary);
+            IDataParameter paramDOCUMENTDATA = SQLProvider.CreateParameter("?DOCUMENTDATA", JalvaTec.Util.uUtil.ConvertStringByteArray(document, encoding), ParameterDirection.Input, DbType.Binary);
             IDataParameter paramSTATUS = SQLProvider.CreateParameter("?STATUS", status, ParameterDirection.Input, DbType.Int16);
             IDataParameter paramJOB = SQLProvider.CreateParameter("?JOB", job, ParameterDirection.Input, DbType.String);
             IDataParameter paramDOCUMENTUSER = SQLProvider.CreateParameter("?DOCUMENTUSER", user, ParameterDirection.Input, DbType.String);

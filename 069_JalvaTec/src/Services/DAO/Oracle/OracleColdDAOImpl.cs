@@ -358,7 +358,7 @@ namespace JalvaTec.Services.DAO.Oracle
                 short docSequence = Convert.ToInt16(registerRow["DOCSEQUENCE"].ToString());
                 if (docSequence == 1)
                 {
-                    documentXml = uUtil.RemoveNamespaceFromXml(Util.Compression.DeCompress(isNF ? registerRow["XML_NFE"].ToString() : isMDF ? registerRow["XML_MDFE"].ToString() : registerRow["XML_CTE"].ToString()));
+                    documentXml = uUtil.RemoveNamespaceFromXml(JalvaTec.Util.Compression.DeCompress(isNF ? registerRow["XML_NFE"].ToString() : isMDF ? registerRow["XML_MDFE"].ToString() : registerRow["XML_CTE"].ToString()));
                 }
 
                 DataBaseParameters parameters = new DataBaseParameters(dbProvider);
@@ -393,7 +393,7 @@ namespace JalvaTec.Services.DAO.Oracle
                         }
                         else if ((columnName == "XML_AUT" || columnName == "XML_CANC" || columnName == "XML_NFE" || columnName == "XML_CTE" || columnName == "XML_MDFE" || columnName == "XML_DADOSADIC" || columnName == "DOC_NFE" || columnName == "DOC_CTE" || columnName == "DOC_MDFE" || columnName == "EXTRADOCS") && !registerRow.IsNull(columnName))
                         {
-                            string value = compact ? Util.Compression.Compress(registerRow[columnName].ToString(), Encoding.UTF8) : registerRow[columnName].ToString();
+                            string value = compact ? JalvaTec.Util.Compression.Compress(registerRow[columnName].ToString(), Encoding.UTF8) : registerRow[columnName].ToString();
                             OracleCommand cmdTemp = (OracleCommand)dbConnection.CreateCommand();
                             cmdTemp.Transaction = (OracleTransaction)dbTransaction;
                             cmdTemp.CommandText = "declare xx clob; begin dbms_lob.createtemporary(xx, false, 0); :tempclob := xx; end;";
@@ -534,7 +534,7 @@ namespace JalvaTec.Services.DAO.Oracle
                         else if (columnName == "LEGADO")
                             parameters[i].Value = 1;
                         else if (compact && columnName == "XML_PROCEVENTO")
-                            parameters[i].Value = Util.Compression.Compress(row[columnName].ToString(), Encoding.UTF8);
+                            parameters[i].Value = JalvaTec.Util.Compression.Compress(row[columnName].ToString(), Encoding.UTF8);
                         else
                             parameters[i].Value = row[columnName];
                     }

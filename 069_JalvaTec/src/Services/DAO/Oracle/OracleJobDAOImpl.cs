@@ -35,7 +35,7 @@ namespace JalvaTec.Services.DAO.Oracle
             // 32767 bytes a varchar2 variable holds.
             sb.Append("DECLARE ");
             sb.Append("vClobVal varchar2(32767) := ");
-            sb.Append(Util.uUtil.nullValidate(EncodeFormularyCTeFields(Formulary))).Append(";");
+            sb.Append(JalvaTec.Util.uUtil.nullValidate(EncodeFormularyCTeFields(Formulary))).Append(";");
             sb.Append("BEGIN ");
             // CTe and CTeOS settings share TBFORMULARYSETTINGS; the kind column tells them apart.
             sb.Append(String.Format("INSERT INTO TBFORMULARYSETTINGS (settingsxml, kind) VALUES (vClobVal, {0});", (int)FormularyKindEnum.FormularyCTe));
@@ -61,7 +61,7 @@ namespace JalvaTec.Services.DAO.Oracle
             sb.Append("DECLARE ");
             // The variable holds the same 32767-byte maximum as on insert.
             sb.Append("vClobVal varchar2(32767) := ");
-            sb.Append(Util.uUtil.nullValidate(EncodeFormularyCTeFields(Formulary))).Append(";");
+            sb.Append(JalvaTec.Util.uUtil.nullValidate(EncodeFormularyCTeFields(Formulary))).Append(";");
             sb.Append("BEGIN ");
             sb.Append("UPDATE TBFORMULARYSETTINGS SET settingsxml = vClobVal");
             // Only the settings text changes; the row's kind stays as written on insert.
@@ -85,7 +85,7 @@ namespace JalvaTec.Services.DAO.Oracle
             StringBuilder sb = new StringBuilder();
             sb.Append("DECLARE ");
             sb.Append("vClobVal varchar2(32767) := ");
-            sb.Append(Util.uUtil.nullValidate(EncodeFormularyCTeOSFields(Formulary))).Append(";");
+            sb.Append(JalvaTec.Util.uUtil.nullValidate(EncodeFormularyCTeOSFields(Formulary))).Append(";");
             sb.Append("BEGIN ");
             // The kind is stored as the enum's numeric value, so renumbering FormularyKindEnum
             // changes how existing rows are read.
@@ -110,7 +110,7 @@ namespace JalvaTec.Services.DAO.Oracle
             StringBuilder sb = new StringBuilder();
             sb.Append("DECLARE ");
             sb.Append("vClobVal varchar2(32767) := ");
-            sb.Append(Util.uUtil.nullValidate(EncodeFormularyCTeOSFields(Formulary))).Append(";");
+            sb.Append(JalvaTec.Util.uUtil.nullValidate(EncodeFormularyCTeOSFields(Formulary))).Append(";");
             sb.Append("BEGIN ");
             sb.Append("UPDATE TBFORMULARYSETTINGS SET settingsxml = vClobVal");
             sb.Append(" WHERE ID = " + Formulary.Id.ToString()).Append(";");

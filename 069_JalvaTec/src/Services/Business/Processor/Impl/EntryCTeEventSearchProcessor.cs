@@ -34,6 +34,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 
 using Extension = JalvaTec.Util.Extension;
+using SEFAZConsultException = JalvaTec.eForms.VO.SEFAZConsultException;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

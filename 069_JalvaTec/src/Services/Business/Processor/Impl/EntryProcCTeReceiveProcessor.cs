@@ -20,6 +20,7 @@ using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using static JalvaTec.Util.Log.LogFactory;
+using CteConnectionVO = JalvaTec.Services.Business.OutputConnection.CteConnectionVO;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

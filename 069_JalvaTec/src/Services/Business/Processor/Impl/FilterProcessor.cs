@@ -39,6 +39,8 @@ using ParserType = JalvaTec.Services.Parser.ParserType;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {
+    using Parser = JalvaTec.Services.Parser.Parser;
+
     /// <summary>
     /// Shared filter steps for the document processors. Rule checks here stop a document and create
     /// the matching ERP integration process; other steps cover key rebinding, signing, extra data

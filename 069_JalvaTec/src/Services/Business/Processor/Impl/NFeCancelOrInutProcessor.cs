@@ -24,6 +24,11 @@ using Oblato.Parser;
 using TORRELIO.Certificado.Sdk.Gerenciamento;
 using JalvaTec.eForms.VO.PowerBI.Enum;
 using JalvaTec.eForms.Services.Business.PowerBI.Context.NFe;
+using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Business.TORRELIOLinkComponent;
+using JalvaTec.Services.Business.OutputConnection;
+using JalvaTec.Services.Business.InputConnection;
+using JalvaTec.eForms.Core;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {

@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             }
             // Waits in 2-second steps while more than one process with this instance's name
             // exists.
-            while (Process.GetProcessesByName(DomainManager.AddDomainToServiceProcessName("JalvaTec.eForms.ColdFileGenerator.Service.") + _instanceControlId.ToString()).Length > 1)
+            while (System.Diagnostics.Process.GetProcessesByName(DomainManager.AddDomainToServiceProcessName("JalvaTec.eForms.ColdFileGenerator.Service.") + _instanceControlId.ToString()).Length > 1)
                 System.Threading.Thread.Sleep(2000);
 
             // The database waits and the setup run on their own thread, so Start returns without

@@ -11,6 +11,8 @@ using System.Data;
 
 namespace JalvaTec.eForms.Services.Business.ColdInstance
 {
+    using Core = JalvaTec.Core;
+
     /// <summary>
     /// Service for archive file-export instances. Each call gets the shared provider from
     /// DatabaseContext and its own connection, which is disposed when the call returns.

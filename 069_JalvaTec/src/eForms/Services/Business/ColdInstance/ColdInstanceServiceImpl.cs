@@ -8,6 +8,8 @@ using System.Data;
 
 namespace JalvaTec.eForms.Services.Business.ColdInstance
 {
+    using Core = JalvaTec.Core;
+
     /// <summary>
     /// Service for archive-processing instances. Each call opens its own connection from the shared
     /// provider and disposes it on return.

@@ -135,12 +135,12 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     {
                         _log.ErrorFormat("Erro de banco de dados buscando processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(dbex));
                         DataBaseFailManager.Instance.AddNewException(string.Format("Busca de processos de entrada do executor {0}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name), dbex);
-                        Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
                     }
                     catch (Exception ex)
                     {
                         _log.FatalFormat("Erro fatal buscando processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(ex));
-                        Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
                     }
 
                     // Polling interval: 10 s in the central environment, 3 s otherwise. The same
@@ -197,13 +197,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     {
                         _log.ErrorFormat("Erro de banco de dados resetando status dos processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(dbex));
                         DataBaseFailManager.Instance.AddNewException(string.Format("Reset de processos de entrada do executor {0}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name), dbex);
-                        Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
                         continue;
                     }
                     catch (Exception ex)
                     {
                         _log.FatalFormat("Erro fatal resetando status dos processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(ex));
-                        Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
                         continue;
                     }
                     // Reached only after the reset ran or there was nothing to reset, so polling

@@ -352,7 +352,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 if (!string.IsNullOrEmpty(content_DADOSADIC))
                 {
                     // XML_DADOSADIC is stored compressed and is decompressed before parsing.
-                    content_DADOSADIC = Util.Compression.DeCompress(content_DADOSADIC);
+                    content_DADOSADIC = JalvaTec.Util.Compression.DeCompress(content_DADOSADIC);
 
                     XDocument doc = XDocument.Parse(content_DADOSADIC);
                     
@@ -421,7 +421,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                         var extraDocs = dr["EXTRADOCS"].ToString();
                         if (extraDocs != string.Empty)
                         {
-                            extraDocs = Util.Compression.DeCompress(extraDocs);
+                            extraDocs = JalvaTec.Util.Compression.DeCompress(extraDocs);
                             var dp = RetrieveExtraDocumentPages(extraDocs);
                             toReturn.AddRange(dp);
                         }
@@ -1396,11 +1396,11 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 if (sequence == 1)
                 {
                     if (modelo55)
-                        nfi = uUtil.RemoveNamespaceFromXml(Util.Compression.DeCompress(row["XML_NFE"].ToString()));
+                        nfi = uUtil.RemoveNamespaceFromXml(JalvaTec.Util.Compression.DeCompress(row["XML_NFE"].ToString()));
                     else if (fillInFieldStatusMDFE)
-                        nfi = uUtil.RemoveNamespaceFromXml(Util.Compression.DeCompress(row["XML_MDFE"].ToString()));
+                        nfi = uUtil.RemoveNamespaceFromXml(JalvaTec.Util.Compression.DeCompress(row["XML_MDFE"].ToString()));
                     else
-                        nfi = uUtil.RemoveNamespaceFromXml(Util.Compression.DeCompress(row["XML_CTE"].ToString()));
+                        nfi = uUtil.RemoveNamespaceFromXml(JalvaTec.Util.Compression.DeCompress(row["XML_CTE"].ToString()));
                 }
 
                 for (int i = 0; i < fieldsToInsert.Count; i++)
@@ -1434,7 +1434,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                         fieldName == "XML_MDFE" || fieldName == "XML_DADOSADIC" || fieldName == "DOC_NFE" || fieldName == "DOC_CTE" || fieldName == "DOC_MDFE" ||
                         fieldName == "EXTRADOCS") && !row.IsNull(fieldName))
                     {
-                        dbParameters[i].Value = Util.Compression.Compress(row[fieldName].ToString(), Encoding.UTF8);
+                        dbParameters[i].Value = JalvaTec.Util.Compression.Compress(row[fieldName].ToString(), Encoding.UTF8);
                     }
                     else if (fieldName == "TOTAL_ICMSTOT_VNF" && fillInFieldCTotalVNF)
                     {
@@ -1612,7 +1612,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     }
                     else if (compact && fieldName == "XML_PROCEVENTO")
                     {
-                        dbPars[i].Value = Util.Compression.Compress(row[fieldName].ToString(), Encoding.UTF8);
+                        dbPars[i].Value = JalvaTec.Util.Compression.Compress(row[fieldName].ToString(), Encoding.UTF8);
                     }
                     else if (fieldName.IsEqualsAny(new string [] 
                     { 

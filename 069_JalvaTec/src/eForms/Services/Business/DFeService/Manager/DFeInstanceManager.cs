@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             // GetProcessesByName includes this process, so a count above one means another copy
             // with the same name is still running. The loop polls every 2 seconds until that copy
             // exits.
-            while (Process.GetProcessesByName(processName).Length > 1)
+            while (System.Diagnostics.Process.GetProcessesByName(processName).Length > 1)
             {
                 Thread.Sleep(2000);
             }
