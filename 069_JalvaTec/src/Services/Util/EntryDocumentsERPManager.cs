@@ -58,7 +58,7 @@ namespace JalvaTec.Services.Util
 
       log.DebugFormat("************************INTEGRAÇÃO*********************************");
       // Propriedades que não existem no DefaultIntegration
-      if (integration.Type == JalvaTec.Services.Business.Integration.Integration.TypeEnum.DEFAULT &&
+      if (integration.Type == JalvaTec.Services.Business.Integration.IntegrationType.Default &&
           !CheckDefaultIntegrationFields(eERP, (DefaultIntegrationVO)integration))
         return false;
 

@@ -16,6 +16,7 @@ using JalvaTec.Services.Util;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Cache.OutDocuments;
+using JalvaTec.NFe.Impression.Control.Interface;
 
 namespace JalvaTec.Services.Util
 {

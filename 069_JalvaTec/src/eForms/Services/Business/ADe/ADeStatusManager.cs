@@ -1,5 +1,6 @@
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
+using JalvaTec.eForms.Services.ConsultaADe;
 using log4net;
 using System;
 using System.Threading;

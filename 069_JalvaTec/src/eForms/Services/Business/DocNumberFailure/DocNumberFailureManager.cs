@@ -11,6 +11,7 @@ using JalvaTec.Services.Business;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.Util.Log;
+using JalvaTec.eForms.VO.DocNumberFailure;
 
 namespace JalvaTec.eForms.Services.Business.DocNumberFailure
 {

@@ -31,6 +31,7 @@ using System.Threading;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.Util;
 using JalvaTec.Services.Business.Processor.Core;
+using MissingCertificateException = JalvaTec.eForms.VO.MissingCertificateException;
 
 namespace JalvaTec.eForms.Services.Business.EntryDocuments
 {
@@ -51,15 +52,15 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         private IProcessService _processService;
         private ILogService _logService;
         private ILogDocumentService _logDocumentService;
-        private IColdUpdateReportManagerService _coldUpdateManagerService = (IColdUpdateReportManagerService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(Services.Business.ServiceConst.MonitorColdUpdateReportService);
+        private IColdUpdateReportManagerService _coldUpdateManagerService = (IColdUpdateReportManagerService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.MonitorColdUpdateReportService);
 
         public EntryDatabaseManager(EntryExecutorJob entryExecutorJob)
         {
             _entryExecutorJob = entryExecutorJob;
-            _processService = (IProcessService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(Services.Business.ServiceConst.Process);
-            _logService = (ILogService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(Services.Business.ServiceConst.Log);
+            _processService = (IProcessService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.Process);
+            _logService = (ILogService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.Log);
 
-            _logDocumentService = (ILogDocumentService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(Services.Business.ServiceConst.LogDocument);
+            _logDocumentService = (ILogDocumentService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.LogDocument);
         }
 
         public void Start()
@@ -478,7 +479,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                         }
                     }
                 }
-                catch (JalvaTec.Security.MissingCertificateException ex)
+                catch (JalvaTec.eForms.VO.MissingCertificateException ex)
                 {
                     _log.DebugFormat("Processo rejeitando pelo motivo: {0}", ex.Message);
                     MessagesManager.InsertLogMessageAndStatus(processvo.ProcessID, processvo.LogDocId, LogDocumentStatusEnum.EntryFailed, Messages.CertificadoInvalido, StatusMessages.Erro);

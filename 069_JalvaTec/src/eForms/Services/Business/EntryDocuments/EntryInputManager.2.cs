@@ -388,7 +388,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                         // uUtil.ConvertByteArrayString is used.
                         if (connectionJobs.Count > 0)
                         {
-                            if (connectionJobs[0].EncodeType != JalvaTec.eForms.VO.EncodeType.Undefined)
+                            if (connectionJobs[0].EncodeType != JalvaTec.eForms.VO.Job.JobEncodeType.None)
                                 conteudo = FileManagement.getEncode(connectionJobs[0].EncodeType).GetString((byte[])dr["DOCUMENTDATA"]);
                             else
                                 conteudo = uUtil.ConvertByteArrayString((byte[])dr["DOCUMENTDATA"]);

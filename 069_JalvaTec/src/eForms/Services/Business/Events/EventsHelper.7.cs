@@ -40,11 +40,11 @@ namespace JalvaTec.eForms.Services.Business.Events
             switch (tpEvento)
             {
                 case "110110":
-                    urlSchema = Util.RegConfig.Instance.ConnectorFolder + @"\schemas\cce\" + connection.CabEvents;
+                    urlSchema = RegConfig.Instance.ConnectorFolder + @"\schemas\cce\" + connection.CabEvents;
                     xsdName = "CCe_v" + connection.CabEvents + ".xsd";
                     break;
                 case "110111":
-                    urlSchema = Util.RegConfig.Instance.ConnectorFolder + @"\schemas\NFeEventoCancelamento\" + connection.CabEvents;
+                    urlSchema = RegConfig.Instance.ConnectorFolder + @"\schemas\NFeEventoCancelamento\" + connection.CabEvents;
                     xsdName = "eventoCancNFe_v" + connection.CabEvents + ".xsd";
                     break;
             }

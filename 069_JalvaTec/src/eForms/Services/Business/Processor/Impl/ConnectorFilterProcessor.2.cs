@@ -28,6 +28,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
     using System.Xml.Serialization;
     using System.Xml.Linq;
     using JalvaTec.eForms.VO.Connection;
+    using MissingCertificateException = JalvaTec.eForms.VO.MissingCertificateException;
     using JalvaTec.eForms.Util;
     using JalvaTec.eForms.Services.Business.Processor.Impl;
     using JalvaTec.eForms.VO.Connection.OutputConnection;

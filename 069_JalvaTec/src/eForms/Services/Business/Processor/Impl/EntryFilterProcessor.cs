@@ -39,6 +39,8 @@ using JalvaTec.Services.Util;
 using JalvaTec.Util;
 
 using Oblato.Parser;
+using MissingCertificateException = JalvaTec.eForms.VO.MissingCertificateException;
+using Register = JalvaTec.eForms.VO.Formulary.Register;
 
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl

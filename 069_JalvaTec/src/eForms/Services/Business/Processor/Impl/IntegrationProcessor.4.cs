@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // DatabaseIntegrationVO and reads TypeFile. A non-Default integration that is not a
             // DatabaseIntegrationVO makes the cast throw, and a null file type throws on ToLower.
             // The comparison ignores case, so "XML" and "xml" both match.
-            if ((mdfeJob.Integration.Type == Integration.IntegrationEnum.Default ? ((DefaultIntegrationVO)mdfeJob.Integration).FileType.ToLower() == "xml" : ((DatabaseIntegrationVO)mdfeJob.Integration).TypeFile.ToLower() == "xml") && isXML)
+            if ((mdfeJob.Integration.Type == IntegrationType.Default ? ((DefaultIntegrationVO)mdfeJob.Integration).FileType.ToLower() == "xml" : ((DatabaseIntegrationVO)mdfeJob.Integration).TypeFile.ToLower() == "xml") && isXML)
                 return mdfeJob.IntegrateProc;
             // Returns false whenever the configured file type is not xml or isXML is false,
             // whatever IntegrateProc holds.
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         {
             // Picks the file type the same way as the MDFe check. It has the same requirement that
             // a non-Default integration be a DatabaseIntegrationVO.
-            if ((nfeJob.Integration.Type == Integration.IntegrationEnum.Default ? ((DefaultIntegrationVO)nfeJob.Integration).FileType.ToLower() == "xml" : 
+            if ((nfeJob.Integration.Type == IntegrationType.Default ? ((DefaultIntegrationVO)nfeJob.Integration).FileType.ToLower() == "xml" : 
                 ((DatabaseIntegrationVO)nfeJob.Integration).TypeFile.ToLower() == "xml") 
                 && isXML)
                 return isEvt ? nfeJob.IntegrateProcEvt : nfeJob.IntegrateProc;
