@@ -680,7 +680,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     return true;
                 }
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -763,7 +763,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -849,7 +849,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     return true;
                 }
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -929,7 +929,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 return true;
             }
             // Verifica se não existe consulta para o nsu
-            var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+            var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
             bool create = false;
             if (item == null)
