@@ -2356,5 +2356,11 @@ namespace JalvaTec.eFormsMessages
         MSG106_FALHA_COMUNICACAO_SEFAZ = 1122,
         [Description("MSG250 TENTATIVA INCIA ENVIO REQUISICAO DOCSEARCH")]
         MSG250_TENTATIVA_INCIA_ENVIO_REQUISICAO_DOCSEARCH = 1123,
+        // Filter errors the Connector filter compares against (a ped-inu file failing its schema, an NFe file in another
+        // document type's folder); their stored numbers are not known from the code.
+        [Description("Schema Fail Ped Inu")]
+        SchemaFailPedInu = 1124,
+        [Description("NFe Type Document From Wrong Folder")]
+        NFeTypeDocumentFromWrongFolder = 1125,
     }
 }

@@ -23,6 +23,7 @@ using System.Runtime.Remoting.Lifetime;
 using System.Text;
 using System.Xml;
 using JalvaTec.eForms.VO.Job;
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.Services.Business.Cold
 {

@@ -63,6 +63,28 @@ namespace JalvaTec.eForms.Services.wsCold
             return (OperationSummary)results[0];
         }
 
+        [SoapDocumentMethod("http://tempuri.org/InutNfe", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public OperationSummary InutNfe(string inutXml, int connectionId, long logDocId, long processId)
+        {
+            object[] results = this.Invoke("InutNfe", new object[] { inutXml, connectionId, logDocId, processId });
+            return (OperationSummary)results[0];
+        }
+
+        [SoapDocumentMethod("http://tempuri.org/InutCte", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public OperationSummary InutCte(string inutXml, int connectionId, long logDocId, long processId)
+        {
+            object[] results = this.Invoke("InutCte", new object[] { inutXml, connectionId, logDocId, processId });
+            return (OperationSummary)results[0];
+        }
+
+        [SoapDocumentMethod("http://tempuri.org/GetPDFFiles", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [return: XmlElement(DataType = "base64Binary")]
+        public byte[] GetPDFFiles(long coldId, string keyNFe)
+        {
+            object[] results = this.Invoke("GetPDFFiles", new object[] { coldId, keyNFe });
+            return (byte[])results[0];
+        }
+
         [SoapDocumentMethod("http://tempuri.org/Event", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public OperationSummary Event(int connectionId, string eventXml, long eventId, string documentKey, long tpEvento, short nSeq, long logDocId, long processId, string extraDoc)
         {

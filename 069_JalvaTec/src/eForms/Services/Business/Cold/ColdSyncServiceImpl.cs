@@ -38,6 +38,7 @@ using ITorrelioJobService = JalvaTec.Services.Business.TorrelioJob.ITorrelioJobS
 using TorrelioNfeJobVO = JalvaTec.Services.Business.TorrelioJob.TorrelioNfeJobVO;
 using TorrelioCteJobVO = JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO;
 using OutputConnectionManager = JalvaTec.eForms.Services.Business.OutputConnection.OutputConnectionManager;
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.eForms.Services.Business.Cold
 {

@@ -17,6 +17,7 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Util;
 using JalvaTec.eForms.Services;
 using JalvaTec.eForms.VO.ThreadJob;
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {

@@ -17,6 +17,7 @@ using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using JalvaTec.eFormsMessages;
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {

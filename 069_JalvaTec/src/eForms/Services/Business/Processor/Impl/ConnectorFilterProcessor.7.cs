@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                // Both flags may be set. The key is read once and reused, and
                // failIntegrationCreated stops the schema-fail integration from being created
                // twice.
-               if (_checkFileContentError == eFormsMessages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegrationOnSchemaFail)
+               if (_checkFileContentError == eFormsMessages.Messages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegrationOnSchemaFail)
                {
                   nullifyKey =
                      GetNullifyDocumentKey((FilterProcessorVO)_processorVO);
@@ -100,7 +100,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         jobProcessor.TorrelioJob.jobName,
                         jobProcessor.InputFileName);
                }
-               if (_checkFileContentError == eFormsMessages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegration)
+               if (_checkFileContentError == eFormsMessages.Messages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegration)
                {
                   if (string.IsNullOrWhiteSpace(nullifyKey))
                      nullifyKey =
@@ -140,7 +140,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                // Same two-step flow as the nullification branch, with the 44-character document
                // key instead of the 41-character one.
-               if (_checkFileContentError == eFormsMessages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegrationOnSchemaFail)
+               if (_checkFileContentError == eFormsMessages.Messages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegrationOnSchemaFail)
                {
                   nullifyKey = GetCanInuDocumentKey((FilterProcessorVO)_processorVO);
 
@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         jobProcessor.TorrelioJob.jobName,
                         jobProcessor.InputFileName);
                }
-               if (_checkFileContentError == eFormsMessages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegration)
+               if (_checkFileContentError == eFormsMessages.Messages.SchemaFailPedInu && ((TorrelioNfeJobVO)Job).GenerateErrorIntegration)
                {
                   if (string.IsNullOrWhiteSpace(nullifyKey))
                      nullifyKey = GetCanInuDocumentKey((FilterProcessorVO)_processorVO);
@@ -234,7 +234,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                      // Only the wrong-folder error keeps the generic filter error type. Every
                      // other error uses the stored type.
-                     if (_checkFileContentError != eFormsMessages.NFeTypeDocumentFromWrongFolder)
+                     if (_checkFileContentError != eFormsMessages.Messages.NFeTypeDocumentFromWrongFolder)
                         processIntegration = _errorIntegrationProcessType;
 
                      ERPManager.CreateIntegrationProcess(jobProcessor, processIntegration, NewProcessStatus.NotProcessed);
@@ -272,7 +272,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                      ProcessorEnum processIntegration = ProcessorEnum.IntegrationConversionErrorsFromFilter;
 
                      // An Empty stored type also keeps the generic filter error type.
-                     if (_checkFileContentError != eFormsMessages.NFeTypeDocumentFromWrongFolder && _errorIntegrationProcessType != ProcessorEnum.Empty)
+                     if (_checkFileContentError != eFormsMessages.Messages.NFeTypeDocumentFromWrongFolder && _errorIntegrationProcessType != ProcessorEnum.Empty)
                         processIntegration = _errorIntegrationProcessType;
 
                      ERPManager.CreateIntegrationProcess(jobProcessor, processIntegration, NewProcessStatus.NotProcessed);

@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
                     }else{
                         _log.DebugFormat("Inserindo mensagem e status de solicitação de Abort pelo ERP para Documento {0} - LOGDOCID {1}", processor.DocumentKey, docID);
 
-                        MessagesManager.AddLogMessageAndStatus(processor.ProcessID, docID, LogDocumentStatusEnum.AbortRequested, eFormsMessages.ABORTREQMSG, JalvaTec.eFormsMessages.StatusMessages.Processing, processDAOMethods);
+                        MessagesManager.AddLogMessageAndStatus(processor.ProcessID, docID, LogDocumentStatusEnum.AbortRequested, eFormsMessages.Messages.AbortSolicitado, JalvaTec.eFormsMessages.StatusMessages.Processing, processDAOMethods);
 
                         abortAdded = true;
                     }

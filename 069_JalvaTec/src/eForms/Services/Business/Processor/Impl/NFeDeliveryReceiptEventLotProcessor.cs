@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.EventAuthorized, sameTransactionMethods);
                     MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.DeliveryReceipt, cStat, sameTransactionMethods);
 
-                    Util.ERPManager.CreateIntegrationProcess(childData, ProcessorEnum.IntegrationEventFromEventProcessRetXml, sameTransactionMethods);
+                    JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(childData, ProcessorEnum.IntegrationEventFromEventProcessRetXml, sameTransactionMethods);
 
                     // The stored event gets cStat, registration date and protocol. The rejection
                     // path stores no protocol.
@@ -130,7 +130,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected, cStat, sameTransactionMethods, MessageFactoryType.Event);
                         MessagesManager.AddLogStatus(child.ProcessorData.ProcessID, child.ProcessorData.LogDocID, LogDocumentStatusEnum.SpecificCStatForIntegration, cStat, sameTransactionMethods);
 
-                        Util.ERPManager.CreateIntegrationProcess(childData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
+                        JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(childData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                     }
 
                     string dynamicErrorMsg = HelperXml.GetDynamicMessage(new NFeSendFactory(), cStat, xMotivo, null, false);
@@ -168,7 +168,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     else
                     {
                         MessagesManager.AddLogMessageAndStatus(child, LogDocumentStatusEnum.SpecificCStatForIntegration, Messages.EventRetWasNotFoundInSefaz, StatusMessages.TreatedError, 999, sameTransactionMethods);
-                        Util.ERPManager.CreateIntegrationProcess(child.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
+                        JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(child.ProcessorData, ProcessorEnum.IntegrationEventSpecificCStat, sameTransactionMethods);
                         MessagesManager.InsertLogMessage(child, MessageFactoryType.Event, StatusMessages.TreatedError, MessageType.AutoMessage, 999, null);
                     }
                     sameTransactionMethods.Add(

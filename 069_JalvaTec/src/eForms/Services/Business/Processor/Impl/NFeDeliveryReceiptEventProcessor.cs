@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(
                         new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
-                    Util.ERPManager.CreateIntegrationProcess(_processorVO, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods);
+                    JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(_processorVO, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods);
 
                     _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                 }

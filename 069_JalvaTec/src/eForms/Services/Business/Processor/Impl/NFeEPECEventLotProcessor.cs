@@ -19,6 +19,7 @@ using JalvaTec.eForms.Services.Business.FSDA;
 using JalvaTec.Services.Manager;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.B2BService;
+using JalvaTec.eForms.VO.Job;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {

@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // The lot is marked Sent even when every event was rejected or missing. The invoke
             // below runs all queued updates, and cold processes and file writes follow only if it
             // returns.
-            SetEventLot(Log.LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);
+            SetEventLot(JalvaTec.Services.Business.Log.LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);
 
             // Invoca os métodos que atualizam os processos e grava as mensagens de segurança e stacktrace na mesma tranzação do evento
             _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);

@@ -146,7 +146,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             // The lot becomes Sent regardless of outcome. The invoke below runs everything queued,
             // and enqueueing and file writing happen only after it returns.
-            SetEventLot(Log.LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);
+            SetEventLot(JalvaTec.Services.Business.Log.LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);
 
             // Invoca os métodos que atualizam os processos e grava as mensagens de segurança e stacktrace na mesma tranzação do evento
             _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);

@@ -106,7 +106,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     else
                     {
                         MessagesManager.AddLogMessage(_processor, eFormsMessages.Messages.EventNotProcessed, eFormsMessages.StatusMessages.TreatedError, sameTransactionMethods);
-                        Util.ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods);
+                        JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods);
                     }
 
                     // The message and the integration process are written together in one batch.
