@@ -38,6 +38,7 @@ using JalvaTec.eForms.Services.Cache.GlobalSettings;
 using JalvaTec.eForms.Services.Business.RegisterConsult;
 using JalvaTec.eForms.Services.Business.SefazServiceStatusManager;
 using JalvaTec.eForms.Services.Business.Recopi;
+using JalvaTec.eForms.Services;
 
 namespace JalvaTec.Services.Manager
 {

@@ -42,6 +42,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using Compression = JalvaTec.Util.Compression;
 #endregion Using
 
 namespace JalvaTec.Services.Business.NFeSend
