@@ -22,6 +22,7 @@ using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using static JalvaTec.Util.Log.LogFactory;
 using PowerBIManager = JalvaTec.eForms.Services.Business.PowerBI.PowerBIManager;
+using CteConnectionVO = JalvaTec.Services.Business.OutputConnection.CteConnectionVO;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {
