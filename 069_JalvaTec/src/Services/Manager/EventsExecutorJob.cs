@@ -92,7 +92,7 @@ namespace JalvaTec.Services.Manager
                     _mainThread = new Thread(Start);
                     _mainThread.IsBackground = true;
                     _mainThread.Name = string.Format("Inicialização executor de eventos: {0} ID {1}", _executor.name, _executor.id);
-                    _mainThread.Priority = _executor.jobPriority.GetThreadPriority();
+                    _mainThread.Priority = uUtil.GetThreadPriority(_executor.jobPriority);
                 }
                 return _mainThread;
             }
@@ -332,7 +332,7 @@ namespace JalvaTec.Services.Manager
                         {
                             // Exceptions thrown by Process are logged through the processor, and
                             // the loop goes on with the next item.
-                            proc.LogException(xe, _log);
+                            HelperXml.LogException(proc, xe, _log);
                         }
                     }
                 }
@@ -366,7 +366,7 @@ namespace JalvaTec.Services.Manager
                         }
                         catch (Exception xe)
                         {
-                            proc.LogException(xe, _log);
+                            HelperXml.LogException(proc, xe, _log);
                         }
                     }
                 }
@@ -400,7 +400,7 @@ namespace JalvaTec.Services.Manager
                         }
                         catch (Exception xe)
                         {
-                            proc.LogException(xe, _log);
+                            HelperXml.LogException(proc, xe, _log);
                         }
                     }
                 }
@@ -434,7 +434,7 @@ namespace JalvaTec.Services.Manager
                         }
                         catch (Exception xe)
                         {
-                            proc.LogException(xe, _log);
+                            HelperXml.LogException(proc, xe, _log);
                         }
                     }
                 }

@@ -195,7 +195,7 @@ namespace JalvaTec.Services.Manager
             catch (Exception Exc)
             {
                 _log.FatalFormat("Erro iniciando serviço. Detalhes {0}", Exc.FormatExceptionMsg());
-                Exc.WriteExceptionOnEventViewer("Connector Service");
+                uUtil.WriteExceptionOnEventViewer(Exc, "Connector Service");
                 Stop();
             }
         }
@@ -266,12 +266,12 @@ namespace JalvaTec.Services.Manager
                 catch (DataBaseException dbException)
                 {
                     DataBaseFailManager.Instance.AddNewException("Reset de processos de integração", dbException);
-                    dbException.WriteExceptionOnEventViewer("Connector Service");
+                    uUtil.WriteExceptionOnEventViewer(dbException, "Connector Service");
                     continue;
                 }
                 catch (Exception Exc)
                 {
-                    Exc.WriteExceptionOnEventViewer("Connector Service");
+                    uUtil.WriteExceptionOnEventViewer(Exc, "Connector Service");
                     continue;
                 }
 

@@ -1,14 +1,29 @@
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO;
+using JalvaTec.Services.Util;
+using Oblato.Parser;
 
 namespace JalvaTec.Services.Business.Cold
 {
     /// <summary>
-    /// The column checks ColdManager makes on the Cold tables, handed to the Cold DAO as the other operations are.
+    /// The table and column checks ColdManager makes on the Cold tables, handed to the Cold DAO as the other operations
+    /// are; the metadata's cancel and status fields (its additional parameters "cancelfield"/"statusfield" name them) and
+    /// the access key of a cancellation XML, for CancelDocumentInCold.
     /// </summary>
     internal partial class ColdServiceImpl
     {
+        public bool TableExists(string tableName)
+        {
+            IProvider provider = this.GetProvider();
+            using (IDbConnection connection = provider.CreateConnection())
+            {
+                IColdDAO coldDAO = (IColdDAO)provider.GetDAO(DAOConst.ColdDAO, connection);
+                coldDAO.DBProvider = provider;
+                return coldDAO.FindTable(tableName);
+            }
+        }
+
         public bool ColumnExists(string tableName, string fieldName)
         {
             IProvider provider = this.GetProvider();
@@ -29,6 +44,35 @@ namespace JalvaTec.Services.Business.Cold
                 coldDAO.DBProvider = provider;
                 coldDAO.AddColumn(tableName, columnName, sqlDataType, oraDataType, ifxDataType);
             }
+        }
+
+        private ColdFieldVO GetCancelFieldFromMetadata(ColdMetadataVO metadata)
+        {
+            return metadata.findFieldByName(metadata.AdditionalAttributes["cancelfield"]);
+        }
+
+        private ColdFieldVO GetStatusFieldFromMetadata(ColdMetadataVO metadata)
+        {
+            return metadata.findFieldByName(metadata.AdditionalAttributes["statusfield"]);
+        }
+
+        /// <summary>
+        /// The key of the cancelled document (chNFe, chCTe or chMDFe of the cancellation or its event), with the
+        /// prefix the Cold stores in IDE_ID.
+        /// </summary>
+        private string GetAccessKeyCancelamento(string cancelXml)
+        {
+            XmlManipulation xml = new XmlManipulation(cancelXml);
+            string key = string.Empty;
+            foreach (string tag in new[] { "chNFe", "chCTe", "chMDFe" })
+            {
+                if (HelperXml.TagIsValid(cancelXml, tag))
+                {
+                    key = xml.TagSeek(tag);
+                    break;
+                }
+            }
+            return HelperXml.MountDocumentKeyWithPrefix(key);
         }
     }
 }

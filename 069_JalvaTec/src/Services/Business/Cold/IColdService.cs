@@ -66,9 +66,11 @@ namespace JalvaTec.Services.Business.Cold
     {
         ColdConnectionVO ConnectionData { get; set; }
         string WorkPath { get; set; }
+        bool TableExists(string tableName);
         bool ColumnExists(string tableName, string fieldName);
         void AddColumn(string tableName, string columnName, string sqlDataType, string oraDataType, string ifxDataType);
         void RelateDocumentInCold(ColdConnectionVO coldConnection, ColdMetadataVO metadata, List<InsertProcessVO> toProcess, IDictionary<string, string> filesToUnprocess, IDictionary<string, UpdatePending> updatePending, bool throwExceptionForEachItem);
+        void InsertEventDocumentInCold(ColdConnectionVO coldConnection, ColdMetadataVO metadata, List<InsertProcessVO> toProcess, IDictionary<string, string> filesToUnprocess, bool throwExceptionForEachItem);
         void InsertExtraDocumentInCold(ColdConnectionVO coldConnection, List<InsertProcessVO> toProcess, IDictionary<string, string> filesToUnprocess, IDictionary<string, UpdatePending> updatePending, bool throwExceptionForEachItem);
         string GetDocumentCSTAT(string documentKey, int jobID, ColdMetadataVO metadata);
         long GetEventID(long OID, int tpEvento, short nSeq, string tableName);

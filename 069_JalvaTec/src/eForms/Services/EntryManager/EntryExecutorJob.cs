@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.Services.EntryManager
                     // Executor 7 named "Main" gives a thread named "Inicialização executor: Main
                     // ID 7".
                     _mainThread.Name         = string.Format("Inicialização executor: {0} ID {1}", _executor.name, _executor.id);
-                    _mainThread.Priority     = _executor.jobPriority.GetThreadPriority();
+                    _mainThread.Priority     = uUtil.GetThreadPriority(_executor.jobPriority);
                 }
 
                 return _mainThread;

@@ -107,21 +107,21 @@ namespace JalvaTec.eForms.Services.Business.Cold
             else // XMLProcEvento
                 fileType = RequestDocumentFileType.XMLProcEvento;
 
-            _log.DebugFormat("Enfileirando documento OID {0} do pacote {1}, requisição {2} para geração de {3}", document.OID, document.Package.RequestInstanceId, document.Package.RequestId, fileType.GetEnumDescription());
+            _log.DebugFormat("Enfileirando documento OID {0} do pacote {1}, requisição {2} para geração de {3}", document.OID, document.Package.RequestInstanceId, document.Package.RequestId, fileType.GetDescription());
             object[] stateArgs = new object[] { document, fileType, simplifiedHeader };
             SmartThreadPool.QueueWorkItem(GenerateRequestDocument, stateArgs);
         }
 
         public void QueueFileGenerationItemCSV(RequestInstance requestInstance)
         {
-            _log.DebugFormat("Enfileirando o pacote {0}, requisição {1} para geração de {2}", requestInstance.RequestInstanceId, requestInstance.RequestId, RequestDocumentFileType.CSV.GetEnumDescription());
+            _log.DebugFormat("Enfileirando o pacote {0}, requisição {1} para geração de {2}", requestInstance.RequestInstanceId, requestInstance.RequestId, RequestDocumentFileType.CSV.GetDescription());
             object[] stateArgs = new object[] { requestInstance };
             SmartThreadPool.QueueWorkItem(GenerateCSV, stateArgs);
         }
 
         public void QueueFileGenerationItemReport(RequestInstance requestInstance)
         {
-            _log.DebugFormat("Enfileirando o pacote {0}, requisição {1} para geração de {2}", requestInstance.RequestInstanceId, requestInstance.RequestId, RequestDocumentFileType.Report.GetEnumDescription());
+            _log.DebugFormat("Enfileirando o pacote {0}, requisição {1} para geração de {2}", requestInstance.RequestInstanceId, requestInstance.RequestId, RequestDocumentFileType.Report.GetDescription());
             object[] stateArgs = new object[] { requestInstance };
             SmartThreadPool.QueueWorkItem(GenerateReport, stateArgs);
         }
@@ -171,10 +171,10 @@ namespace JalvaTec.eForms.Services.Business.Cold
             {
                 if (_requestProcessor.HasRequestCancelled(docToGenerate.Package.RequestId, docToGenerate.Package.RequestInstanceId))
                 {
-                    _log.DebugFormat("Não será gerado {0} para documento OID {1} do pacote {2}, requisição {3}, pois a requisição foi cancelada", fileType.GetEnumDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId);
+                    _log.DebugFormat("Não será gerado {0} para documento OID {1} do pacote {2}, requisição {3}, pois a requisição foi cancelada", fileType.GetDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId);
                     return null;
                 }
-                _log.DebugFormat("Iniciando geração de {0} para documento OID {1} do pacote {2}, requisição {3}", fileType.GetEnumDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId);
+                _log.DebugFormat("Iniciando geração de {0} para documento OID {1} do pacote {2}, requisição {3}", fileType.GetDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId);
                 var coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Cold);
 
                 coldService.ConnectionData = GetColdConnection(!String.IsNullOrEmpty(docToGenerate.FromLinkedServer) && docToGenerate.FromLinkedServer.ToLower() == "true",
@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
 
                             outputFilePath = connection.coldConfigXml.directoryDocsGeneratorConfig.DocsSaveDirectory;
 
-                            _log.DebugFormat("Arquivo {0} para documento OID {1} do pacote {2}, requisição {3}, gerado com sucesso. Salvando documento no diretório {4}", fileType.GetEnumDescription(), doc.OID, doc.Package.RequestInstanceId, doc.Package.RequestId, outputFilePath);
+                            _log.DebugFormat("Arquivo {0} para documento OID {1} do pacote {2}, requisição {3}, gerado com sucesso. Salvando documento no diretório {4}", fileType.GetDescription(), doc.OID, doc.Package.RequestInstanceId, doc.Package.RequestId, outputFilePath);
 
                             if (connection.coldConfigXml.directoryDocsGeneratorConfig.SaveFilesHierarchically)
                             {
@@ -260,19 +260,19 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             File.WriteAllBytes(Path.Combine(outputFilePath, fileName), doc.DocumentData);
                         } else
                         {
-                            _log.DebugFormat("Arquivo {0} para documento OID {1} do pacote {2}, requisição {3}, gerado com sucesso. Inserindo novo registro na TBREQUESTDOCUMENT", fileType.GetEnumDescription(), doc.OID, doc.Package.RequestInstanceId, doc.Package.RequestId);
+                            _log.DebugFormat("Arquivo {0} para documento OID {1} do pacote {2}, requisição {3}, gerado com sucesso. Inserindo novo registro na TBREQUESTDOCUMENT", fileType.GetDescription(), doc.OID, doc.Package.RequestInstanceId, doc.Package.RequestId);
                             // Salvar documento no banco do ColdWeb
                             _coldFileGeneratorService.InsertRequestDocument(doc);
                         }
 
-                        _log.DebugFormat("Finalizada geração de {0} para documento OID {1} do pacote {2}, requisição {3}", fileType.GetEnumDescription(), doc.OID, doc.Package.RequestInstanceId, doc.Package.RequestId);
+                        _log.DebugFormat("Finalizada geração de {0} para documento OID {1} do pacote {2}, requisição {3}", fileType.GetDescription(), doc.OID, doc.Package.RequestInstanceId, doc.Package.RequestId);
                     }
                 }
             }
             catch (Exception ex)
             {
 
-                _log.ErrorFormat("Erro na geração de {0} para documento OID {1} do pacote {2}, requisição {3} - Detalhes: {4}", fileType.GetEnumDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId, ex.FormatExceptionMsg());
+                _log.ErrorFormat("Erro na geração de {0} para documento OID {1} do pacote {2}, requisição {3} - Detalhes: {4}", fileType.GetDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId, ex.FormatExceptionMsg());
 
             } finally
             {
@@ -588,7 +588,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
 
             if (docContents.Count == 0)
             {
-                _log.DebugFormat("Não foram encontradas informações no Cold para gerar {0} para documento OID {1} do pacote {2}, requisição {3}. Este documento não será incluído no arquivo ZIP gerado", fileType.GetEnumDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId);
+                _log.DebugFormat("Não foram encontradas informações no Cold para gerar {0} para documento OID {1} do pacote {2}, requisição {3}. Este documento não será incluído no arquivo ZIP gerado", fileType.GetDescription(), docToGenerate.OID, docToGenerate.Package.RequestInstanceId, docToGenerate.Package.RequestId);
                 return;
             }
 
@@ -1087,7 +1087,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 _log.DebugFormat("Finalizando criação do arquivo CSV solicitado pelo e-ColdWeb. Requisição: {0}", docToGenerate.RequestId);
             }
 
-            _log.DebugFormat("Arquivo {0} do pacote {1}, requisição {2}, gerado com sucesso. Inserindo novo registro na TBREQUESTDOCUMENT", RequestDocumentFileType.CSV.GetEnumDescription(), docToGenerate.RequestInstanceId, docToGenerate.RequestId);
+            _log.DebugFormat("Arquivo {0} do pacote {1}, requisição {2}, gerado com sucesso. Inserindo novo registro na TBREQUESTDOCUMENT", RequestDocumentFileType.CSV.GetDescription(), docToGenerate.RequestInstanceId, docToGenerate.RequestId);
 
             // Salvar documento no banco do ColdWeb
             _coldFileGeneratorService.InsertRequestDocument(newDocToGenerate);
@@ -1112,7 +1112,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             {
                 newDocToGenerate = CreateColdReportFile(docToGenerate);
 
-                _log.DebugFormat("Arquivo {0} do pacote {1}, requisição {2}, gerado com sucesso. Inserindo novo registro na TBREQUESTDOCUMENT", RequestDocumentFileType.CSV.GetEnumDescription(), docToGenerate.RequestInstanceId, docToGenerate.RequestId);
+                _log.DebugFormat("Arquivo {0} do pacote {1}, requisição {2}, gerado com sucesso. Inserindo novo registro na TBREQUESTDOCUMENT", RequestDocumentFileType.CSV.GetDescription(), docToGenerate.RequestInstanceId, docToGenerate.RequestId);
 
                 // Salvar documento no banco do ColdWeb
                 _coldFileGeneratorService.InsertRequestDocument(newDocToGenerate);

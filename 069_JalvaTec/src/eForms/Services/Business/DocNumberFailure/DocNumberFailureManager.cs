@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.Services.Business.DocNumberFailure
                 // An exception ends the whole run. Pairs processed before it keep their saved
                 // configs, and the remaining pairs wait for the next run.
                 _log.ErrorFormat("Ocorreu um erro durante a análise de falhas de numeração. {0}", JalvaTec.Services.Util.HelperXml.FormatExceptionMsg(ex));
-                ex.WriteExceptionOnEventViewer("Connector Service");
+                uUtil.WriteExceptionOnEventViewer(ex, "Connector Service");
             }
         }
     }

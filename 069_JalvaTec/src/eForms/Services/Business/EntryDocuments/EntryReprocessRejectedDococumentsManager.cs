@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 catch (System.Exception ex)
                 {
                     _log.Debug($"Erro durante o reprocessamento automático de documentos de entrada rejeitados.");
-                    ex.LogAllInnerException(_log, false);
+                    uUtil.LogAllInnerException(ex, _log, false);
                 }
 
                 // 300000 ms = 5 × 60 × 1000. The sleep sits outside the try, so a failed cycle

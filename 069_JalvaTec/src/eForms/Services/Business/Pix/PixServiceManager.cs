@@ -55,7 +55,7 @@ namespace JalvaTec.eForms.Services.Business.Pix
                 catch (Exception exception)
                 {
                     _log.Error("Erro ao executar a consulta do pix");
-                    exception.LogAllInnerException(_log);
+                    uUtil.LogAllInnerException(exception, _log);
                 }
                 // There is a two-second pause between passes, including after a failure.
                 Thread.Sleep(2000);

@@ -1633,7 +1633,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             {
                 PendingItemVO pending = new PendingItemVO();
                 ProcessorEnum processorEnum = (ProcessorEnum)Convert.ToInt32(dr["KIND"]);
-                pending.Message = string.Format("Processo de {0} adiado", processorEnum.GetEnumDescription());
+                pending.Message = string.Format("Processo de {0} adiado", processorEnum.GetDescription());
                 pending.JobID = Convert.ToInt64(dr["JOBID"]);
                 pending.DocumentKey = dr["ACCESSKEY"].ToString();
 

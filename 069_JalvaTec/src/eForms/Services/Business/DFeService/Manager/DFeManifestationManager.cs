@@ -165,7 +165,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                     short nSeqEvento = Convert.ToInt16(xEvento.FindElement("nSeqEvento").ValueOrZero());
                                                     EventEnum eventType = EventsHelper.GetEventTypeByTpEventoCode(tpEvento);
 
-                                                    _log.Debug("Manifestação de destinatário reconhecida como sendo do tipo: " + tpEvento + " - " + eventType.GetEnumDescription());
+                                                    _log.Debug("Manifestação de destinatário reconhecida como sendo do tipo: " + tpEvento + " - " + eventType.GetDescription());
                                                     //Garanto que ainda não existe o evento na database
                                                     if (!_eventService.HasPendingOrReceivedEvent(logDocument.DocumentId, eventType, nSeqEvento))
                                                     {
@@ -248,7 +248,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                         // After an error the result stays in the table with status
                                         // Error rather than being removed.
                                         _log.Error(string.Format("Erro ao tentar processar a Manifestação de destinatário ID: {0} - Chave: {1} via DF-e. Detalhes: ", item.Id, item.DocumentKey));
-                                        ex.LogAllInnerException(_log);
+                                        uUtil.LogAllInnerException(ex, _log);
                                         _dfeResultService.UpdateDFeManifestationStatus(item.Id, DFeManifestationStatusEnum.Error);
                                     }                                    
                                 });                               
@@ -259,7 +259,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     catch (Exception ex)
                     {
                         _log.Error("Erro ao tentar processar Manifestações de destinatário via DF-e. Detalhes: ");
-                        ex.LogAllInnerException(_log);
+                        uUtil.LogAllInnerException(ex, _log);
                     }
                 }
                 else

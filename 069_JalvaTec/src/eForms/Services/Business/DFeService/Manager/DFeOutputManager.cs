@@ -332,7 +332,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 };
                 var processor = JalvaTec.Services.Business.Processor.Core.ProcessorFactory.Instance.CreateProcessor(process.ProcessorType, vo);
                 _executorManager.QueueManager.ColdQueue.Enqueue(processor);
-                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", eventType.GetDescription(), process.Status.GetEnumDescription(), logDocument.DocumentKey);
+                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", eventType.GetDescription(), process.Status.GetDescription(), logDocument.DocumentKey);
             });
         }
 

@@ -609,8 +609,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 coldProcessDic[coldEventProc] = coldProcess;
 
                 _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}",
-                          evtProcessor.EventType.GetEnumDescription(),
-                          coldProcess.Status.GetEnumDescription(),
+                          evtProcessor.EventType.GetDescription(),
+                          coldProcess.Status.GetDescription(),
                           evtProcessor.DocumentKey);
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, coldProcess));

@@ -454,7 +454,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             }
 
             _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", Name,
-                process.Status.GetEnumDescription(), eventProcessor.DocumentKey);
+                process.Status.GetDescription(), eventProcessor.DocumentKey);
 
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, process));
         }

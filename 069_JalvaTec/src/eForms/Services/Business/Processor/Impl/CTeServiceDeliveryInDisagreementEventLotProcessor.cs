@@ -454,7 +454,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 newProcess.Status = NewProcessStatus.Waiting;
             }
 
-            _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", Name, newProcess.Status.GetEnumDescription(), eventProcessor.DocumentKey);
+            _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", Name, newProcess.Status.GetDescription(), eventProcessor.DocumentKey);
 
             sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, newProcess));
         }

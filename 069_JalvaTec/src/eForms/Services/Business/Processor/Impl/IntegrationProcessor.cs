@@ -67,7 +67,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
     }
 
     private bool CallIntegration() {
-      var processType = _processor.ProcessType.GetEnumDescription();
+      var processType = _processor.ProcessType.GetDescription();
       // The trailing space in "<infEvento " requires the element to have attributes. ";EVENTO"
       // matches text files in any case.
       var messageType = (_processor.eXml.Contains("<infEvento ") || _processor.eXml.ToUpper().Contains(";EVENTO")) ? MessageType.Evento : MessageType.NFeMDFe;

@@ -396,7 +396,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // and its return, so the local record follows the tax authority's version.
                         if (correctEvent == null)
                         {
-                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", eventKind.GetEnumDescription());
+                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", eventKind.GetDescription());
                             correctEvent = events.Last();
                             var wrongEventProcess = new NewProcessVO();
                             wrongEventProcess.ProcessorType = ProcessorEnum.NFeCancelEvent;
@@ -641,7 +641,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // Once an event Cold job is queued the document must not be deleted.
                 _changeAllowDelete = false;
-                _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", eventKind.GetEnumDescription());
+                _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", eventKind.GetDescription());
                 CreateColdEventProcess(connectionAndEvents, procEvento, eventKind, correctEvent, eventProcess);
             }
         }
@@ -692,7 +692,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             var infEventoRet = procEvento.FindChild("retEvento").FindChild("infEvento");
             var tpEvento = infEvento.FindChild("tpEvento").ValueOrDefault();
 
-            _log.DebugFormat("Inserindo informações de evento de {0}", eventKind.GetEnumDescription());
+            _log.DebugFormat("Inserindo informações de evento de {0}", eventKind.GetDescription());
 
             correctEvent.CStat = cStat;
             correctEvent.DHRegEvento = EventsHelper.GetDHRegEvento(infEventoRet.ToString());

@@ -150,7 +150,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     catch (Exception ex)
                     {
                         _log.Debug("Erro durante o reprocessamento automático de documentos rejeitados.");
-                        ex.LogAllInnerException(_log);
+                        uUtil.LogAllInnerException(ex, _log);
                     }
 
                     // 300000 ms is five minutes; the sleep also runs after a failed cycle, so
