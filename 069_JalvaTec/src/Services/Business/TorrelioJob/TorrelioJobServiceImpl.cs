@@ -1343,7 +1343,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 			// positive id and its EntryInstance is an EntryInstanceVO with a positive Id. Null at
 			// any step skips the refresh.
 			if ((((job as TorrelioEntryJobVO).EntryExecutor as ThreadTORRELIOJobVO)?.id > 0) &&
-					((((job as TorrelioEntryJobVO).EntryExecutor as ThreadTORRELIOJobVO)?.EntryInstance as JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO)?.Id > 0)) {
+					((((job as TorrelioEntryJobVO).EntryExecutor as JalvaTec.eForms.VO.EntryExecutor.EntryExecutorVO)?.EntryInstance as JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO)?.Id > 0)) {
 				EntryCacheUpdater.UpdateJob(job, (job as TorrelioEntryJobVO).EntryExecutor.id,
 					(job as TorrelioEntryJobVO).EntryExecutor.EntryInstanceId);
 			}
@@ -1366,7 +1366,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 				provider.CommitTransaction(trans);
 			}
 			if ((((job as TorrelioEntryMDFeJobVO).EntryExecutor as ThreadTORRELIOJobVO)?.id > 0) &&
-					((((job as TorrelioEntryMDFeJobVO).EntryExecutor as ThreadTORRELIOJobVO)?.EntryInstance as JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO)?.Id > 0)) {
+					((((job as TorrelioEntryMDFeJobVO).EntryExecutor as JalvaTec.eForms.VO.EntryExecutor.EntryExecutorVO)?.EntryInstance as JalvaTec.eForms.VO.EntryInstance.EntryInstanceVO)?.Id > 0)) {
 				EntryCacheUpdater.UpdateJob(job, (job as TorrelioEntryJobVO).EntryExecutor.id,
 					(job as TorrelioEntryJobVO).EntryExecutor.EntryInstanceId);
 			}

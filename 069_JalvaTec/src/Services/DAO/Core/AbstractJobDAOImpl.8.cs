@@ -408,7 +408,7 @@ namespace JalvaTec.Services.DAO.Core
 					default:
 						try
 						{
-							var dtoItem = FillTORRELIOJob(dr);
+							var dtoItem = (TORRELIOEletronicJobVO)FillTORRELIOJob(dr);
 
 							if (dtoItem.B2BEmailAccountId > 0)
 								lista.Add(dtoItem);

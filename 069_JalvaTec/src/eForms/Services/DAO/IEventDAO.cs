@@ -30,6 +30,7 @@ namespace JalvaTec.eForms.Services.DAO
         /// kinds.
         /// </summary>
         IList<EventsVO> FindEventByLog(long LogDocID, params int[] cStats);
+        void FindEventVOStatusByLogDocID(long logDocId, out JalvaTec.Services.Business.LogDocument.CStatStatus cancelled, out JalvaTec.Services.Business.LogDocument.CStatStatus annulment);
         IList<EventsVO> FindEventsByLog(long logDocID, params EventEnum[] eventKinds);
         IList<EventsVO> FindEventsWithDocByLog(long logDocID, params EventEnum[] eventKinds);
         IList<EventsVO> FindEventsWithDocumentLegacyByLog(long logDocID, params EventEnum[] eventKinds);

@@ -309,7 +309,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         LogDocumentMonitorEntryVO doc = list[i];
 
         //Se não for do mesmo status, remove da lista
-        if (doc.ManifestationHistory.IsNotEmpty() &&
+        if (!doc.ManifestationHistory.IsEmpty() &&
             EventsHelper.ChooseLogDocumentStatusEnumByTpEvento(doc.ManifestationHistory.Last().TpEvento) != selectedStatus)
           list.RemoveAt(i);
       }
@@ -454,8 +454,8 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
           //Povoa os eventos de manifestação
           if (doc.OperationConfirm || doc.OperationKnowledge || doc.OperationNotConfirmed || doc.OperationUnknown)
           {
-            List<EventsVO> events = eventDao.FindAllEventsByDocumentId(doc.DocumentId);
-            if (events.IsNotEmpty())
+            List<EventsVO> events = eventDao.FindEventsByLog(doc.DocumentId).ToList();
+            if (!events.IsEmpty())
             {
               // Only events with CStat 135 are kept. When the query returns nothing,
               // ManifestationHistory is left as it was.

@@ -1449,5 +1449,20 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
             return where;
         }
+
+        /// <summary>
+        /// The document's cancellation as its events tell it: a cancellation event SEFAZ registered (cStat 135, 136
+        /// or 155) makes it cancelled, with that event's cStat. No event annuls a document (the annulment is a
+        /// document of its own), so Annulment comes back inactive.
+        /// </summary>
+        public void FindEventVOStatusByLogDocID(long logDocId, out CStatStatus cancelled, out CStatStatus annulment)
+        {
+            cancelled = false;
+            annulment = false;
+            EventsVO cancelEvent = FindEventByLog(logDocId, 135, 136, 155)
+                .LastOrDefault(e => ((EventEnum)e.TpEvento).IsEqualsAny(EventEnum.NFeCanc, EventEnum.NFCeCanc, EventEnum.CTeCanc, EventEnum.MDFeCancel));
+            if (cancelEvent != null)
+                cancelled = new CStatStatus(true, cancelEvent.CStat.Value);
+        }
     }
 }

@@ -497,7 +497,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // For contingency sends that still await authorization and have no EPEC
                     // authorization, errors are reported against the original NFeSend process.
                     // Both its key and its registry process replace the current ones.
-                    if (_processor.ProcessType == ProcessorEnum.IntegrationConversionErrorsSendFromValidateSchema && _processor.TpEmis.IsContingency(_processor.TorrelioJob) && _processor.TorrelioJob.ShouldAwaitAuthorizationOrForbidden() && !_processor.LogDocumentService.HasStatus(_processor.LogDocID, LogDocumentStatusEnum.EPECAuthorized))
+                    if (_processor.ProcessType == ProcessorEnum.IntegrationConversionErrorsSendFromValidateSchema && _processor.TpEmis.IsContingency(_processor.TorrelioJob) && ContingencyHelper.ShouldAwaitAuthorizationOrForbidden(_processor.TorrelioJob) && !_processor.LogDocumentService.HasStatus(_processor.LogDocID, LogDocumentStatusEnum.EPECAuthorized))
                     {
                         var inetialLdId = _processor.LogDocumentService.GetParentLogDocId(_processor.LogDocID);
                         var nfeSendId = _processor.ProcessService.GetProcessWithProcessData(inetialLdId, ProcessorEnum.NFeSend);
