@@ -583,7 +583,7 @@ namespace JalvaTec.Services.DAO.Core
                     {
                         // ExecuteScalar returns null when no parameter row of this type exists,
                         // and then the XML check is skipped.
-                        query = "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = " + ((int)ParameterVO.Parameter.SVCANSVCRS).ToString();
+                        query = "SELECT PARAMETERSXML FROM TBPARAMETERS WHERE TYPE = " + ((int)ParametersType.ParametersContingency).ToString();
                         result = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, query);
                         // Matching the whole element, tags included, keeps ID 1 from matching a
                         // stored 12. "<SVCANNFeConnectionId>1</SVCANNFeConnectionId>" is not a

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
+using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.Business.LogDocument;
 
 namespace JalvaTec.Services.DAO.Core
@@ -195,6 +196,47 @@ namespace JalvaTec.Services.DAO.Core
         public virtual void RemoveObjectsAuxiliary(string name, string type)
         {
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, string.Format("DROP TABLE {0}", name));
+        }
+
+        /// <summary>
+        /// Fills a way connection from a TBWAYCONNECTION row (ID, XMLDATA), as the export and tool copies read it.
+        /// </summary>
+        public void FillWayConnection(DataRow row, WayConnectionVO way)
+        {
+            way.id = GetInt(row["ID"]);
+            way.XmlData = Convert.ToString(row["XMLDATA"]);
+            DecodeWayFields(way.XmlData, way);
+        }
+
+        /// <summary>
+        /// Reads back what EncodeWayFields writes: table names, flags and one TORRELIOWayFieldVO per &lt;field&gt;, in
+        /// document order; assertment and filterType are there only for REPORT fields.
+        /// </summary>
+        protected void DecodeWayFields(string xmlData, WayConnectionVO way)
+        {
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml(xmlData);
+            System.Xml.XmlElement root = xml.DocumentElement;
+            way.MasterTableName = root["mastertablename"]?.InnerText;
+            way.ChildTableName = root["childtablename"]?.InnerText;
+            way.Compiled = root["compiled"] != null && Convert.ToBoolean(root["compiled"].InnerText);
+            way.eMonitorPoolerDays = root["eMonitorPoolerDays"]?.InnerText;
+            way.WayFields = new List<TORRELIOWayFieldVO>();
+            foreach (System.Xml.XmlElement field in root.SelectNodes("fields/field"))
+            {
+                var wayField = new TORRELIOWayFieldVO();
+                wayField.Order = Convert.ToInt32(field["order"].InnerText);
+                wayField.FieldName = field["name"].InnerText;
+                wayField.ColumnName = field["columnname"].InnerText;
+                wayField.DisplayName = field["displayname"].InnerText;
+                wayField.FieldType = (WayFieldType)Convert.ToInt16(field["kind"].InnerText);
+                wayField.DataType = (DataTypeEnum)Convert.ToInt16(field["datatype"].InnerText);
+                if (field["assertment"] != null)
+                    wayField.Assertment = field["assertment"].InnerText;
+                if (field["filterType"] != null)
+                    wayField.FilterType = (FilterTypeEnum)Convert.ToInt32(field["filterType"].InnerText);
+                way.WayFields.Add(wayField);
+            }
         }
     }
 }

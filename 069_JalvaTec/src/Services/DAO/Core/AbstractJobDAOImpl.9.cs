@@ -187,7 +187,7 @@ namespace JalvaTec.Services.DAO.Core
                             cteFormularyId = cte2.FormularyCTe.Id;
 
                             // verifica se ambiente central
-                            if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
+                            if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             {
                                 // The formulary type is read only in the central environment.
                                 // Elsewhere it keeps its initial value of 1, and that value is not
@@ -314,7 +314,7 @@ namespace JalvaTec.Services.DAO.Core
                 POWERBICONFIG = {0}POWERBICONFIG";
             /* -------------------------------- */
             // se ambiente central, verifica se formulario paisagem
-            if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
+            if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 // The landscape columns exist in the statement only in the central environment.
                 // The matching parameters further down sit under the same condition, so both
@@ -404,7 +404,7 @@ namespace JalvaTec.Services.DAO.Core
             paramsSet.Add("POWERBICONFIG", fPowerBIConfig != string.Empty ? fPowerBIConfig : (object)DBNull.Value);
             /* -------------------------------- */
             // se ambiente central, verifica se formulario paisagem
-            if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
+            if (JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 // These must stay in step with the columns appended to FieldsList under the same
                 // condition.

@@ -501,24 +501,23 @@ namespace JalvaTec.Services.DAO.SqlServer
 
             String PowerBIConfig = null;
 
-            // kind is written back onto the caller's VO as well as into the row. Form-style jobs
-            // take BaseFormServices.FormularyKind values, NFe takes FormularyKind, and CTe takes
+            // kind is written back onto the caller's VO as well as into the row, as its
             // TorrelioJobType. Types not listed here keep whatever kind the caller set.
             if (objTorrelioJob is TorrelioFormJobVO)
             {
-                objTorrelioJob.kind = (int)BaseFormServices.FormularyKind.FORM;
+                objTorrelioJob.kind = (int)TorrelioJobType.Forms;
             }
             else if (objTorrelioJob is TorrelioDPSJobVO)
             {
-                objTorrelioJob.kind = (int)BaseFormServices.FormularyKind.VCARD;
+                objTorrelioJob.kind = (int)TorrelioJobType.DPS;
             }
             else if (objTorrelioJob is TorrelioFPSJobVO)
             {
-                objTorrelioJob.kind = (int)BaseFormServices.FormularyKind.SENDFILE;
+                objTorrelioJob.kind = (int)TorrelioJobType.FPS;
             }
             else if (objTorrelioJob is TorrelioFilterJobVO)
             {
-                objTorrelioJob.kind = (int)BaseFormServices.FormularyKind.FILTER;
+                objTorrelioJob.kind = (int)TorrelioJobType.Filter;
                 filetag = ((TorrelioFilterJobVO)objTorrelioJob).FileIntegration;
 
                 if (((TorrelioFilterJobVO)objTorrelioJob).Integration != null)
@@ -567,7 +566,7 @@ namespace JalvaTec.Services.DAO.SqlServer
                 // Nfe Specific Information
                 if (objTorrelioJob is TorrelioNfeJobVO)
                 {
-                    objTorrelioJob.kind = (int)FormularyKind.NFE;
+                    objTorrelioJob.kind = (int)TorrelioJobType.NFe;
                     B2BEmailAccountId = ((TorrelioNfeJobVO)objTorrelioJob).B2BEmailAccountId;
                     B2BBodySubjectId = ((TorrelioNfeJobVO)objTorrelioJob).B2BBodySubjectId;
                     useMedicalSummaryLine = ((TorrelioNfeJobVO)objTorrelioJob).UseMedicalSummaryLine;
