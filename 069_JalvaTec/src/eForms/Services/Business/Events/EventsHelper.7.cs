@@ -119,7 +119,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             eventXml = eventXml.Substring(eventXml.IndexOf("<evento"));
             // The namespace is added before signing. If it were added afterwards, the signed
             // content would change and the signature would no longer match.
-            eventXml = Helper.DataServiceHelper.InsertXmlnsNFeTags(eventXml);
+            eventXml = DataServiceHelper.InsertXmlnsNFeTags(eventXml);
 
             if (signXml)
             {
@@ -146,7 +146,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             eventXml = eventXml.Replace("<EventoMDFe ", "<evento ")
                                 .Replace("</EventoMDFe>", "</evento>");
             eventXml = eventXml.Substring(eventXml.IndexOf("<evento"));
-            eventXml = Helper.DataServiceHelper.InsertXmlnsMDFeTags(eventXml);
+            eventXml = DataServiceHelper.InsertXmlnsMDFeTags(eventXml);
 
             if (signXml)
             {
@@ -332,7 +332,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             // Removes the empty Id attributes the serializer writes for unset ids, so they never
             // reach the returned XML.
             xml = CoreUtil.SerializeWithoutNamespace(eventToSend).Replace(" Id=\"\"", "");
-            xml = Helper.DataServiceHelper.InsertXmlnsNFeTags(xml);
+            xml = DataServiceHelper.InsertXmlnsNFeTags(xml);
 
             return xml;
         }
@@ -420,7 +420,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             eventToSend.listEvento.Add(evento);
 
             xml = CoreUtil.SerializeWithoutNamespace(eventToSend).Replace(" Id=\"\"", "");
-            xml = Helper.DataServiceHelper.InsertXmlnsNFeTags(xml);
+            xml = DataServiceHelper.InsertXmlnsNFeTags(xml);
 
             return xml;
         }
@@ -505,7 +505,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             eventToSend.listEvento.Add(evento);
 
             xml = CoreUtil.SerializeWithoutNamespace(eventToSend).Replace(" Id=\"\"", "");
-            xml = Helper.DataServiceHelper.InsertXmlnsNFeTags(xml);
+            xml = DataServiceHelper.InsertXmlnsNFeTags(xml);
 
             return xml;
         }
@@ -558,7 +558,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             eventToSend.listEvento.Add(evento);
 
             xml = CoreUtil.SerializeWithoutNamespace(eventToSend).Replace(" Id=\"\"", "");
-            xml = Helper.DataServiceHelper.InsertXmlnsNFeTags(xml);
+            xml = DataServiceHelper.InsertXmlnsNFeTags(xml);
 
             return xml;
         }
@@ -608,7 +608,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             eventToSend.listEvento.Add(evento);
 
             xml = CoreUtil.SerializeWithoutNamespace(eventToSend).Replace(" Id=\"\"", "");
-            xml = Helper.DataServiceHelper.InsertXmlnsNFeTags(xml);
+            xml = DataServiceHelper.InsertXmlnsNFeTags(xml);
 
             // RegistryEvent stores the XML as OriginalDocument. It is queued unsigned, and the
             // returned process is not used.
