@@ -41,5 +41,19 @@ namespace JalvaTec.Services.Util
             MessageFactories[MessageFactoryType.ADe] = MessageFactory.ADe;
             MessageFactories[MessageFactoryType.MDFe] = MessageFactory.MDFe;
         }
+
+        /// <summary>
+        /// Texts of the data conversion (report to MDF-e/NF-e) that carry the value they are about.
+        /// </summary>
+        public static class ConvertDataMdfe
+        {
+            /// <summary>
+            /// A tag of the report for which the job has no form, worded as the SPL parser logs it.
+            /// </summary>
+            public static string TagDoFormularioNaoEncontrada(string tag)
+            {
+                return "Formulário não encontrado para TAG: " + tag;
+            }
+        }
     }
 }

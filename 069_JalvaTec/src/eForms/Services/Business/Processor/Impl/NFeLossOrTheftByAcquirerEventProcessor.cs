@@ -78,7 +78,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             // A sequential number below 1 is treated as unset and read from the event XML.
             if (_processor.EventSequentialNumber < 1)
-                _processor.EventSequentialNumber = EventsHelper.GetEventSequentialNumber(_processor.eXml);
+                _processor.EventSequentialNumber = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventSequentialNumber(_processor.eXml);
 
 
             var unformattedDocKey = _processor.DocumentKey.RemoveDocumentKeyPrefix();
@@ -88,7 +88,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // The duplicate check applies only to events not yet inserted, where EventID is
                 // below 1. One matching log document with this key is enough to stop the event.
                 if (_processor.EventID < 1 && _processor.EventService.HasPendingOrReceivedEvent(logDocId,
-                        EventsHelper.GetEventTypeByProcessType(_processor.ProcessType),
+                        JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventTypeByProcessType(_processor.ProcessType),
                         _processor.EventSequentialNumber))
                 {
                     _log.DebugFormat(
