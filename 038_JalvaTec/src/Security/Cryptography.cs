@@ -23,6 +23,8 @@ namespace JalvaTec.Security
         public static string TORRELIOConnectKey = "CONNECT_KEY_0016";
         public static string CertificateKey = "<CERTIFICATE>";
         public static string CentralDeSolucoesKey = "CENTRAL_KEY_0016";
+        // The key technical-manager CSRT values were stored with before DefaultKey; its value is not known from the code.
+        public static string RespTecKeyOld = "<RESPTEC_KEY_OLD>";
 
         /// <summary>
         /// Método para Encriptar um determinado texto (String) new RijndaelManaged

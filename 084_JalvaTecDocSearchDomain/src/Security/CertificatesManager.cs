@@ -50,6 +50,16 @@ namespace JalvaTec.Security
             Configuration = config;
         }
 
+        /// <summary>
+        /// Builds the SDK client again from the loaded configuration, as a caller does after a certificate call that hung;
+        /// before any configuration is loaded there is nothing to restart.
+        /// </summary>
+        public static void Restart()
+        {
+            if (_instance.Configuration != null)
+                _instance.LoadConfiguration(_instance.Configuration);
+        }
+
         public List<CertificadoSdk> GetAllCertificates()
         {
             if (_consulta == null)

@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             _client = new MailClient("EG-LICENSE-KEY-PLACEHOLDER");
             // Protocol.None falls back to POP3. Any other value is cast by number to
             // ServerProtocol, so the Protocol values must match EAGetMail's ServerProtocol values.
-            int portProtocol = _account.Server.Protocol == Protocol.None ? (int)Protocol.Pop3 : _account.Server.Protocol.GetHashCode();
+            int portProtocol = _account.Server.Protocol == Protocol.None ? (int)Protocol.POP3 : _account.Server.Protocol.GetHashCode();
             _server = new MailServer(_account.Server.Address, _account.User, _account.Password, _account.Server.EnableSsl, (ServerAuthType) _account.Server.Authentication, (ServerProtocol) portProtocol);
             _server.Port = _account.Server.Port;
             _client.Timeout = 300;

@@ -27,6 +27,16 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
         private static ITorrelioJobService _jobService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
         private static IDFeConfigService _dfeConfigService = (IDFeConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DFeConfigService);
         private log4net.ILog _log = LogFactory.Instance.GetLogger(LogFactory.ManagementLog);
+        /// <summary>
+        /// The entry job kinds an entry instance runs through its entry executors (TBNDDJOB.ENTRYEXECUTORID), whose
+        /// changes go to this cache.
+        /// </summary>
+        public static readonly TorrelioJobType[] EntryCacheJobTypes =
+        {
+            TorrelioJobType.Entry, TorrelioJobType.EntryNFe, TorrelioJobType.EntryCTe, TorrelioJobType.EntryCTeOS,
+            TorrelioJobType.EntryMDFe
+        };
+
         private static EntryCacheManager _instance;
 
         private bool _initialized = false;

@@ -28,6 +28,16 @@ namespace JalvaTec.eForms.Services.Cache.OutDocuments
     /// </summary>
     public class OutCacheManager
     {
+        /// <summary>
+        /// The job kinds a connector instance runs through its thread and events executors (TBNDDJOB.THREADID), whose
+        /// changes go to this cache.
+        /// </summary>
+        public static readonly TorrelioJobType[] OutCacheJobTypes =
+        {
+            TorrelioJobType.Forms, TorrelioJobType.NFe, TorrelioJobType.DPS, TorrelioJobType.FPS,
+            TorrelioJobType.CTe, TorrelioJobType.Filter, TorrelioJobType.MDFe
+        };
+
         private static OutCacheManager _instance;
         public ConnectorInstanceVO ConnectorInstance { get; set; }
         public DateTime InstanceCacheTime { get; set; }

@@ -46,7 +46,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 		public void ProcessDatabase()
 		{
-			while (Manager.Manager.InstanceIsAlive)
+			while (Manager.InstanceIsAlive)
 			{
 				if (!DataBaseFailManager.DataBaseIsOnline)
 				{
@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 					threadTORRELIOJob = job.ThreadTORRELIOJob;
 				}
 
-                Manager.Manager.AddProcess(threadTORRELIOJob, newProcess);
+                Manager.AddProcess(threadTORRELIOJob, newProcess);
 				_log.DebugFormat("Colocando em processamento o processo de {0} ID {1} do documento {2}",
 								 uUtil.GetEnumDescription(nextProcess.ProcessorType), newProcess.ProcessorData.ProcessID, nextProcess.DocumentKey);
 			}

@@ -71,7 +71,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (cfgReprocessRejectedDocumentsVO != null && cfgReprocessRejectedDocumentsVO.AutReprocessRejectedDoc && !string.IsNullOrWhiteSpace(cfgReprocessRejectedDocumentsVO.OutputCStatReject))
             {
                 // Checked only between cycles, so shutdown can lag by up to one sleep interval.
-                while (Manager.Manager.InstanceIsAlive) //somente enquanto aplicação estiver ativa
+                while (Manager.InstanceIsAlive) //somente enquanto aplicação estiver ativa
                 {
                     // An exception logs and ends the current cycle, skipping the remaining
                     // executors until the next one; the loop itself keeps running.
@@ -202,7 +202,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             _processService.SetProcessStatus(processToReprocessvo.ProcessID, NewProcessStatus.NotProcessed);
 
 
-            Manager.Manager.AddProcess(job.ThreadTORRELIOJob, processor);
+            Manager.AddProcess(job.ThreadTORRELIOJob, processor);
         }
 
         #endregion
