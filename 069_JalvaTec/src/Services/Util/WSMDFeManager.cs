@@ -35,6 +35,7 @@ using MDFeConsNaoEnc = JalvaTec.eForms.SEFAZ.WebReferences.MDFeConsNaoEnc;
 using MDFeRecepcaoEvento = JalvaTec.eForms.SEFAZ.WebReferences.MDFeRecepcaoEvento;
 using MDFeDistribuicaoDFe = JalvaTec.eForms.SEFAZ.WebReferences.MDFeDistribuicaoDFe;
 using MDFeStatusServico = JalvaTec.eForms.SEFAZ.WebReferences.MDFeStatusServico;
+using MDFeRetRecepcao = JalvaTec.eForms.SEFAZ.WebReferences.MDFeRetRecepcao;
 
 #endregion Using
 
@@ -93,6 +94,61 @@ namespace JalvaTec.Services.Util
 
 
             return wsMdfeRecepcaoSinc;
+        }
+
+        /// <summary>
+        ///   Obtém o Web Service de retorno da recepção (consulta do recibo do lote) MDFe
+        /// </summary>
+        public static MDFeRetRecepcao.MDFeRetRecepcao GetRetRecepcao(MdfeConnectionVO connection, string certName)
+        {
+            var wsMdfeRetRecepcao = new MDFeRetRecepcao.MDFeRetRecepcao();
+            wsMdfeRetRecepcao.Url = connection.MdfeRegress;
+            wsMdfeRetRecepcao.Timeout = GeneralSettings.Instance.WSTimeOut;
+
+            if (wsMdfeRetRecepcao.Url.IndexOf("https://") > -1)
+                wsMdfeRetRecepcao.ClientCertificates.Add(CertificatesManager.Instance.GetCertificateByIdOrNameOrCnpj(certName, true));
+
+            if (ProxyManager.UseProxy)
+                wsMdfeRetRecepcao.Proxy = ProxyManager.Proxy;
+
+            ServicePointManager.ServerCertificateValidationCallback =
+                (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
+
+            if (RegConfig.Instance.UseSSL3)
+            {
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+            }
+            if (HelperXml.ValidDotVersion())
+            {
+                ServicePointManager.SecurityProtocol = 0;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls13;
+            }
+
+            var mdfeCabec = new MDFeRetRecepcao.mdfeCabecMsg();
+            mdfeCabec.cUF = connection.Uf.ToString();
+            mdfeCabec.versaoDados = connection.CabRegress;
+
+            wsMdfeRetRecepcao.mdfeCabecMsgValue = mdfeCabec;
+
+            return wsMdfeRetRecepcao;
+        }
+
+        /// <summary>
+        ///   Monta o xml de consulta do recibo de um lote MDFe (consReciMDFe)
+        /// </summary>
+        public static string GetConsReciMDFeXml(string nrec, string tpAmb, string cabRec)
+        {
+            var xml = new StringBuilder();
+            xml.Append(HelperXml.XMLFileDefinition);
+            xml.Append("<consReciMDFe versao=\"" + cabRec + "\" xmlns=\"http://www.portalfiscal.inf.br/mdfe\">");
+            xml.Append("<tpAmb>" + tpAmb + "</tpAmb>");
+            xml.Append("<nRec>" + nrec + "</nRec>");
+            xml.Append("</consReciMDFe>");
+            return xml.ToString();
         }
 
         /// <summary>

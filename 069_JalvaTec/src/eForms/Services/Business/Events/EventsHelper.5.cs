@@ -76,6 +76,60 @@ namespace JalvaTec.eForms.Services.Business.Events
                 documentKey, job.jobName, process.ProcessID);
         }
         /// <summary>
+        /// Gera processo de evento de ciência da operação
+        /// </summary>
+        public static void CreateOperationKnowledgeEventProcess(long logDocId, TorrelioEntryJobVO job, string cnpjDest,
+            string documentKey, NfeConnectionVO nfeConnection, bool fromWeb = false, string dateEvent = "", short nSeq = 1)
+        {
+            CreateOperationEventProcess(logDocId, job, cnpjDest, documentKey, nfeConnection, fromWeb, dateEvent, nSeq,
+                EventEnum.NFeOperationKnowledge, "ciência da operação",
+                new DetEventoNFeOperationKnowledge { versao = nfeConnection.CabEvents, descEvento = "Ciencia da Operacao" });
+        }
+
+        /// <summary>
+        /// Gera processo de evento de confirmação da operação
+        /// </summary>
+        public static void CreateOperationConfirmEventProcess(long logDocId, TorrelioEntryJobVO job, string cnpjDest,
+            string documentKey, NfeConnectionVO nfeConnection, bool fromWeb = false, string dateEvent = "", short nSeq = 1)
+        {
+            CreateOperationEventProcess(logDocId, job, cnpjDest, documentKey, nfeConnection, fromWeb, dateEvent, nSeq,
+                EventEnum.NFeOperationConfirm, "confirmação da operação",
+                new DetEventoNFeOperationConfirm { versao = nfeConnection.CabEvents, descEvento = "Confirmacao da Operacao" });
+        }
+
+        /// <summary>
+        /// Gera processo de evento de desconhecimento da operação
+        /// </summary>
+        public static void CreateOperationUnknownEventProcess(long logDocId, TorrelioEntryJobVO job, string cnpjDest,
+            string documentKey, NfeConnectionVO nfeConnection, bool fromWeb = false, string dateEvent = "", short nSeq = 1)
+        {
+            CreateOperationEventProcess(logDocId, job, cnpjDest, documentKey, nfeConnection, fromWeb, dateEvent, nSeq,
+                EventEnum.NFeOperationUnknown, "desconhecimento da operação",
+                new DetEventoNFeOperationUnknown { versao = nfeConnection.CabEvents, descEvento = "Desconhecimento da Operacao" });
+        }
+
+        /// <summary>
+        /// The recipient manifestation event process, as CreateOperationNotConfirmedEventProcess builds it, for the given
+        /// event and its detEvento.
+        /// </summary>
+        private static void CreateOperationEventProcess(long logDocId, TorrelioEntryJobVO job, string cnpjDest,
+            string documentKey, NfeConnectionVO nfeConnection, bool fromWeb, string dateEvent, short nSeq,
+            EventEnum eventType, string eventName, DetEvento detEvento)
+        {
+            var log = LogFactory.Instance.GetLogger(LogFactory.EntryDocuments);
+            log.DebugFormat("Gerando processo de evento de {0} para o documento {1}, job {2}", eventName, documentKey, job.jobName);
+
+            var detalheEvento = CreateEventVO(cnpjDest, documentKey, nfeConnection, GetTpEventoCode(eventType), nSeq, dateEvent, fromWeb);
+            (((detalheEvento as EventoNFe).infEvento) as NFeInfEvento).detEvento = detEvento;
+            var eventXml = SerializeEventVO(job, detalheEvento, !fromWeb);
+
+            var process = CreateEventProcess(logDocId, job, nfeConnection, detalheEvento, eventXml,
+                fromWeb ? ProcessorEnum.EventFromWeb : ProcessorEnum.InsertEventsProcess);
+            log.DebugFormat("Processo de evento de {0} gerado para o documento {1}, job {2} - ID: {3}",
+                eventName, documentKey, job.jobName, process.ProcessID);
+        }
+
+        /// <summary>
         /// Reads pending event lots for the given jobs, builds one processor per distinct event and
         /// enqueues one lot processor per lot that still has pending processes.
         /// </summary>
