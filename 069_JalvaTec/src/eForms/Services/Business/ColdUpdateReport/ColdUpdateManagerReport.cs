@@ -481,7 +481,8 @@ namespace JalvaTec.eForms.Services.Business.ColdUpdateReport
             {
                 // The column check runs only when the entry is first built. A table that gains the
                 // update columns later keeps the cached false.
-                var result = (coldInfo.Value.ConnectionString, coldInfo.Value.TableName, coldInfo.Value.IdFieldName, _coldUpdateManagerService.ExistsColumnsColdUpdateRecords(coldInfo));
+                // The elements go over by position: the service's tuple holds the table name, its connection and provider kind.
+                var result = (coldInfo.Value.Item1, coldInfo.Value.Item2, coldInfo.Value.Item3, _coldUpdateManagerService.ExistsColumnsColdUpdateRecords(coldInfo));
                 _connectionInfoCache[(int)row.ColdId] = result;
                 return result;
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 
 namespace JalvaTec.eForms.Services.Business.Config
@@ -112,6 +113,19 @@ namespace JalvaTec.eForms.Services.Business.Config
             }
         }
 
+        /// <summary>
+        /// Whether other holds the same package: the same table names and registry keys, in the same order. Enable,
+        /// ProcessInterval and LastTransmission are the package's run state, not its contents, and are not compared;
+        /// a missing config (null) is never equal.
+        /// </summary>
+        public bool IsEqual(ConfigLicensePackageVO other)
+        {
+            if (other == null)
+                return false;
+            return (TablesConfig ?? new List<TableConfigVO>()).Select(x => x.Name)
+                       .SequenceEqual((other.TablesConfig ?? new List<TableConfigVO>()).Select(x => x.Name))
+                && (RegistryConfig ?? new List<string>()).SequenceEqual(other.RegistryConfig ?? new List<string>());
+        }
     }
 
     /// <summary>

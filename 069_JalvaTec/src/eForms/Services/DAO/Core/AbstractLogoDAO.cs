@@ -26,7 +26,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 parameters.Add(dbProvider.CreateParameter("NAME", logo.Name, ParameterDirection.Input, DbType.String));
                 // DATA is stored compressed. BuildLogoVO decompresses on read, so both sides must
                 // change together.
-                parameters.Add(dbProvider.CreateParameter("DATA", logo.Data.Compress(), ParameterDirection.Input, DbType.Binary));
+                parameters.Add(dbProvider.CreateParameter("DATA", Compression.Compress(logo.Data), ParameterDirection.Input, DbType.Binary));
 
                 // False when no row was affected, e.g. an update whose Id matches no row.
                 return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, parameters, false) > 0 ? true : false;
@@ -37,7 +37,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
             var updateParameters = new DataBaseParameters();
             updateParameters.Add(dbProvider.CreateParameter("NAME", logo.Name, ParameterDirection.Input, DbType.String));
-            updateParameters.Add(dbProvider.CreateParameter("DATA", logo.Data.Compress(), ParameterDirection.Input, DbType.Binary));
+            updateParameters.Add(dbProvider.CreateParameter("DATA", Compression.Compress(logo.Data), ParameterDirection.Input, DbType.Binary));
             updateParameters.Add(dbProvider.CreateParameter("ID", logo.Id, ParameterDirection.Input, DbType.Int64));
 
             return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, updateQuery, updateParameters, false) > 0 ? true : false;
@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             logo.Id = Convert.ToInt64(dataRow["ID"]);
             logo.Name = Convert.ToString(dataRow["NAME"]);
             // DATA must hold the compressed bytes that SaveLogo writes.
-            logo.Data = ((byte[])dataRow["DATA"]).DeCompress();
+            logo.Data = Compression.DeCompress((byte[])dataRow["DATA"]);
 
             return logo;
         }
