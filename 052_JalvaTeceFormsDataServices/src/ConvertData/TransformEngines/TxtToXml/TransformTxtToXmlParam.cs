@@ -8,5 +8,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         public JobType JobType { get; set; } = JobType.JobTypeNone;
         public ProcessType ProcessType { get; set; } = ProcessType.ProcessTypeNone;
         public FileType FileType { get; set; } = FileType.FileTypeNone;
+
+        /// <summary>XML content of a request whose FileType is XML (StringTxt holds a TXT one).</summary>
+        public string StringXml { get; set; } = string.Empty;
     }
 }

@@ -410,7 +410,7 @@ namespace JalvaTec.Services.DAO.Core
                 {
                     DocumentId = GetLong(row["LOGDOCID"]),
                     JobId = GetLong(row["JOBID"]),
-                    DocKey = row.GetCompleteDocumentKey(),
+                    DocKey = HelperXml.GetCompleteDocumentKey(row),
                     DocNumber = Convert.ToString(row["DOCUMENTNUMBER"]),
                     DocSeries = Convert.ToString(row["SERIE"]),
                     JobName = Convert.ToString(row["JOBNAME"]),
