@@ -21,7 +21,7 @@ namespace JalvaTec.Services.Util
     /// </summary>
     public class ColdServiceManagerNew
     {
-        private IColdService service = (IColdService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold); 
+        private IColdService service = (IColdService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Cold); 
 
         /// <summary>
         /// This method never throws. A failure, for example while loading the metadata file,

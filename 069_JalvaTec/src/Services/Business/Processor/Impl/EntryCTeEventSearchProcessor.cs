@@ -124,7 +124,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			}
 			else
 			{
-				_connection = (CteConnectionVO)OutputConnectionManager.Instance.GetOutputConnection(processor.ConnectionID);
+				_connection = (CteConnectionVO)JalvaTec.eForms.Services.Business.OutputConnection.OutputConnectionManager.Instance.GetOutputConnection(processor.ConnectionID);
 			}
 			// When validation is off and a local XML exists, a fake return is built and the alert
 			// and connection checks are skipped entirely.
