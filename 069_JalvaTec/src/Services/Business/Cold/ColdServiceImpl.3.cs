@@ -258,7 +258,7 @@ namespace JalvaTec.Services.Business.Cold
                             if (documentState.LogDocId > 0 && documentState.ProcessId > 0)
                             {
                                 // Definindo messages relacionadas a status a serem atualizadas no log
-                                Messages messageType = (documentState.Status == (int)SituationCTe.Authorized)
+                                Messages messageType = (documentState.Status == (int)ColdDocumentStatus.Authorized)
                                     ? Messages.Authorized
                                     : Messages.Denied;
 
@@ -564,10 +564,10 @@ namespace JalvaTec.Services.Business.Cold
         public bool IsValid(List<ColdMetadataValidateDetailVO> details)
         {
             // An empty list has no violations, so it returns true. The first result other than
-            // Successful ends the check with false.
+            // None (no error) ends the check with false.
             foreach (var detail in details)
             {
-                if (detail.Kind != MetadataValidationResult.Successful)
+                if (detail.Kind != MetadataError.None)
                     return false;
             }
 

@@ -579,7 +579,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 var evtCancelamento = EventsHelper.ConvertCancToEvt(processor.DocumentKey, xmlEvent.TagSeek(xmlAuthorization, "nProt"), xmlEvent.TagSeek(_cancelOrInutXml, "xMotivoCanc")
                                     , processor.AddDataXml, processor.TimeLimitXml, processor.TorrelioJob);
                                 IInputConnectionService inputConnectionService = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
-                                inputConnectionService.CreateEventOnInputConnection((TorrelioNfeJobVO)processor.TorrelioJob, evtCancelamento, processor.DocumentKey, (int)NFeEvent.Cancelamento);
+                                inputConnectionService.CreateEventOnInputConnection((TorrelioNfeJobVO)processor.TorrelioJob, evtCancelamento, processor.DocumentKey, 110111);
                                 log.DebugFormat("Gerado evento de cancelamento para processamento do documento {0} - Job: {1} ",
                                     processor.InputFileName, processor.TorrelioJob.jobName);
                             };

@@ -263,6 +263,42 @@ namespace JalvaTec.Services.Business.Processor.Impl
             CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.IntegrationConsultEvent);
         }
 
+        /// <summary>
+        /// The document's events registered at SEFAZ (cStat 135/136), each integrated from its own process data, as the
+        /// MDF-e consult does; cancellation events only when integrateEventCanc is set.
+        /// </summary>
+        private void ConsultProcessBaseOnlyEvents(string documentKey, bool integrateEventCanc)
+        {
+            _log.DebugFormat("Consultando eventos do documento {0} na base do Connector", documentKey);
+
+            if (processor.LogDocID < 1)
+            {
+                _log.DebugFormat("Documento {0} não consta na base de processamento", documentKey);
+                CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.IntegrationEventRule24);
+                return;
+            }
+
+            var eventService = (JalvaTec.eForms.Services.Business.Events.IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+            var eventList = eventService.FindEventByLog(processor.LogDocID, new int[] { 135, 136 });
+
+            if (eventList.Count == 0)
+            {
+                _log.DebugFormat("Documento {0} sem eventos vinculados", documentKey);
+                CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.IntegrationEventRule31);
+                return;
+            }
+
+            foreach (var item in eventList)
+            {
+                var tpEvent = (JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum)item.TpEvento;
+                if (!integrateEventCanc && tpEvent.IsIn(JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFCeCanc))
+                    continue;
+
+                _log.DebugFormat("Criando processo de integração para o evento de {0} do documento {1}", tpEvent, documentKey);
+                CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.IntegrationConsultEventFromProcess, null, item.ProcessDataID);
+            }
+        }
+
         private void ConsultProcessBase(string documentKey)
         {
             _log.DebugFormat("Consultando documento {0} na base do Connector", documentKey);

@@ -18,7 +18,7 @@ namespace JalvaTec.eForms.Services.Business.TorrelioJob
             UFDestConsult = 0;
             // Kind is stored through the enum's GetHashCode, so renumbering TorrelioJobType
             // changes the value this job keeps.
-            Kind = TorrelioJobType.NFe.GetHashCode();
+            kind = TorrelioJobType.NFe.GetHashCode();
             XMLConfig = new XMLEntryNFeConfigVO();
         }
 
