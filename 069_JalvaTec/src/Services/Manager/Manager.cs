@@ -153,7 +153,7 @@ namespace JalvaTec.Services.Manager
                 
                 if (GeneralSettings.Instance.FrontEndConfig?.UseFrontEndSecondModel ?? false)
                 {
-                    IntegrationRejectedDocumentsManager.Instance.Start();
+                    JalvaTec.eForms.Services.IntegrationRejectedDocumentsManager.Instance.Start();
                 }
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)

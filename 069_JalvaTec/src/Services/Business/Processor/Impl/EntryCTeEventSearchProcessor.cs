@@ -318,6 +318,78 @@ namespace JalvaTec.Services.Business.Processor.Impl
 		}
 
 		/// <summary>
+		/// Records one authorized event of the document, as the CT-e OS search does, through this processor's helpers: the
+		/// registry process, the event row, the cold send and integration processes, the messages and the status. False
+		/// when the event is for another key or is already stored.
+		/// </summary>
+		private bool EventAuthorized(string xmlEvent, List<DAOMethodInvocationItem> sameTransactionMethods, int cStat)
+		{
+			// The XML with its namespaces is stored; the stripped copy is read.
+			var xmlAutorizado = xmlEvent;
+			xmlEvent = xmlEvent.RemoveNamespaceFromXml();
+			var xmlManipulation = new XmlManipulation();
+			string eventId = xmlManipulation.TagSeekAttribute(xmlEvent, "infEvento", "Id");
+			string chCTe = xmlManipulation.TagSeek(xmlEvent, "chCTe");
+			if (chCTe != processor.DocKeyWithoutPrefix)
+			{
+				log.DebugFormat("O evento {0} não será processado pois a chave do evento difere da chave da nota. Chave do evento: {1} - Chave da nota {2}. ProcessID {3}", eventId, chCTe, processor.DocKeyWithoutPrefix, processor.ProcessID);
+				return false;
+			}
+
+			string tpEvento = xmlManipulation.TagSeek(xmlEvent, "tpEvento");
+			EventEnum eventType = EventsHelper.GetCTeEventTypeByTpEventoCode(tpEvento);
+			short nSeqEvento = Convert.ToInt16(xmlManipulation.TagSeek(xmlEvent, "nSeqEvento"));
+			bool isCancel = tpEvento == "110111";
+			if (isCancel)
+			{
+				processor.tpAmb = xmlManipulation.TagSeek(xmlEvent, "tpAmb");
+				processor.eXml = xmlAutorizado;
+			}
+
+			HelperXml.VerifyProcessForAutoReprocess(processor.ProcessID, _retConsult.cStat, processor.LogDocID, isCancel, log, processor.TorrelioJob.kind);
+
+			if (_eventService.HasPendingOrReceivedEvent(_processorVO.LogDocID, eventType, nSeqEvento))
+			{
+				log.DebugFormat("O evento {0} não será processado pois já existe um evento com as mesmas caracteristicas na base de dados. ProcessID {1}", eventId, processor.ProcessID);
+				return false;
+			}
+
+			// Added at once, so the event row and the processes below carry its ProcessDataID.
+			NewProcessVO processEvent = CreateRegistryProcessVO(xmlAutorizado, tpEvento, nSeqEvento);
+			processor.ProcessService.AddProcess(processEvent);
+
+			EventsVO ev = CreateEventVO(xmlEvent, xmlManipulation, eventType, nSeqEvento, processEvent);
+			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertEvent, ev));
+
+			Messages message = Messages.ProcessandoEvento;
+			ProcessorEnum integrationProcessType = ProcessorEnum.EntryCTeIntegrationEvent;
+			GetEventMessageAndIntegrationProcessType(eventType, ref message, ref integrationProcessType);
+
+			if (isCancel)
+				InsertCancelStatistics(sameTransactionMethods);
+
+			if (_job.XMLConfig.CTeColdConnectionID > 0)
+			{
+				log.DebugFormat("Inserindo processo de envio de evento para o Cold para o documento {0}", processor.DocumentKey);
+				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, CreateProcessVO(processEvent, ev, ProcessorEnum.EntryColdSendEvent)));
+			}
+
+			if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
+			{
+				log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
+				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, CreateProcessVO(processEvent, ev, integrationProcessType)));
+			}
+
+			MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, message.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+			MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
+
+			if (isCancel)
+				MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, cStat == (int)cStats.EventCanceledOutOfDate ? LogDocumentStatusEnum.EntryCancelledOutOfDate : LogDocumentStatusEnum.EntryCancelled, sameTransactionMethods);
+			MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EventAuthorized, sameTransactionMethods);
+			return true;
+		}
+
+		/// <summary>
 		/// Only Cancelament and the default case set integrationProcessType. All the other events
 		/// leave the caller's value unchanged.
 		/// </summary>
