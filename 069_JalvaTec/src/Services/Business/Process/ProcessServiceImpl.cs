@@ -50,7 +50,9 @@ namespace JalvaTec.Services.Business.Process
         /// </summary>
         private static readonly Dictionary<DAOMethod, string> InvocationMethodNames = new Dictionary<DAOMethod, string>
         {
-            { DAOMethod.SetProcessDataExtraDoc, "SetSetProcessDataExtraDoc" }
+            { DAOMethod.SetProcessDataExtraDoc, "SetSetProcessDataExtraDoc" },
+            { DAOMethod.InsertDFeResult, "AddDFeResult" },
+            { DAOMethod.InsertDFeManifestationResult, "AddDFeManifestationResult" }
         };
 
         private static T Read<T>(Func<IProcessDAO, T> call)

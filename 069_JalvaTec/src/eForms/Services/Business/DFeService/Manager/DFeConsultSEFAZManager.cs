@@ -522,6 +522,88 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             }
         }
 
+        /// <summary>
+        /// Stores each document of a 138 return as a DFe result of the config's CNPJ (kind by the config's document kind,
+        /// key from its ch*/inf* element) and lists its NSU for the recap; a recipient manifestation of an NF-e this
+        /// installation issued is also queued as a manifestation result of the issuing instance. Documents of no known
+        /// kind are kept out of the results but their NSU still counts as received.
+        /// </summary>
+        public void ProcessReturn(RetDistDFeVO retDeserialized, DFeConfigVO dfeConfig, List<DAOMethodInvocationItem> sameTransactionMethods, List<long> nsuList, ILog log, bool recap)
+        {
+            if (retDeserialized.loteDistDFeInt == null)
+                return;
+
+            foreach (DocZip docZip in retDeserialized.loteDistDFeInt.docZip)
+            {
+                nsuList.Add(docZip.NSU);
+                XDocument xDocZip = XDocument.Parse(docZip.Value);
+
+                DFeReturnKindEnum kind;
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTe)
+                    kind = GetCTeReturnKind(docZip.Value, xDocZip);
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe)
+                    kind = GetMDFeResultKind(docZip.Value, xDocZip);
+                else
+                    kind = GetNFeReturnKind(docZip.Value, xDocZip);
+
+                if (kind == DFeReturnKindEnum.Empty)
+                {
+                    log.DebugFormat("O documento do NSU {0} do CNPJ {1} não é de um tipo tratado e não será armazenado.", docZip.NSU, dfeConfig.Cnpj);
+                    continue;
+                }
+
+                string documentKey = GetDocZipDocumentKey(xDocZip);
+                log.DebugFormat("Armazenando o documento {0} (NSU {1}, tipo {2}) do CNPJ {3}.", documentKey, docZip.NSU, kind, dfeConfig.Cnpj);
+
+                var dfeResult = new DFeResultVO
+                {
+                    Cnpj = dfeConfig.Cnpj,
+                    DocumentKey = documentKey,
+                    NSU = docZip.NSU,
+                    ReceiveDate = DateTime.Now,
+                    Document = docZip.Value,
+                    DocumentKind = kind,
+                    Reprocess = docZip.Reprocess
+                };
+                sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertDFeResult, new object[] { dfeResult, recap }));
+
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe && kind.IsIn(DFeReturnKindEnum.NFeOperationConfirmEvent, DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                        DFeReturnKindEnum.NFeOperationUnknownEvent, DFeReturnKindEnum.NFeOperationNotConfirmedEvent))
+                {
+                    long instanceId = GetInstanceId(documentKey);
+                    if (instanceId > 0)
+                    {
+                        var manifestation = new DFeManifestationResultVO
+                        {
+                            Cnpj = dfeConfig.Cnpj,
+                            Date = DateTime.Now,
+                            DocumentKey = documentKey,
+                            Status = DFeManifestationStatusEnum.Pending,
+                            InstanceId = instanceId,
+                            Document = docZip.Value,
+                            Kind = kind,
+                            Integrate = dfeConfig.IntegrateManifestationResult
+                        };
+                        sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertDFeManifestationResult, new object[] { manifestation }));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The access key a distribution document is about, without prefix: its chNFe/chCTe/chMDFe, else the Id of its
+        /// infNFe/infCte/infMDFe.
+        /// </summary>
+        private static string GetDocZipDocumentKey(XDocument xDocZip)
+        {
+            XElement key = xDocZip.Descendants().FirstOrDefault(x => x.Name.LocalName == "chNFe" || x.Name.LocalName == "chCTe" || x.Name.LocalName == "chMDFe");
+            if (key != null)
+                return key.Value.RemoveDocumentKeyPrefix();
+
+            XElement inf = xDocZip.Descendants().FirstOrDefault(x => x.Name.LocalName == "infNFe" || x.Name.LocalName == "infCte" || x.Name.LocalName == "infMDFe");
+            return (inf?.Attribute("Id")?.Value ?? string.Empty).RemoveDocumentKeyPrefix();
+        }
+
         private long GetInstanceId(string documentKey)
         {
             _logDocumentService = (ILogDocumentService)ServiceFactory.Instance.Factory.GetService(ServiceConst.LogDocument);
