@@ -407,6 +407,57 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             }
         }
 
+        /// <summary>
+        /// Brings an event SEFAZ returned up to date in the base, as the NF-e adjust does: the event row (cStat,
+        /// registration date, protocol), the event process with the return as its authorization, and per kind the
+        /// document status and the integration of the event; cancellations also go to B2B and the statistics.
+        /// </summary>
+        private void VerifyAndHandleEvent(EventsVO correctEvent, NewProcessVO eventProcess, XElement procEvento, string nSeq, short cStat, long nProt, EventEnum eventKind)
+        {
+            var infEventoRet = procEvento.FindChild("retEventoMDFe").FindChild("infEvento");
+
+            _log.DebugFormat("Inserindo informações de evento de {0}", eventKind.GetDescription());
+
+            correctEvent.CStat = cStat;
+            correctEvent.DHRegEvento = EventsHelper.GetDHRegEvento(infEventoRet.ToString());
+            correctEvent.NProt = nProt;
+            _eventService.UpdateEvent(correctEvent.EventID, Convert.ToInt32(correctEvent.CStat), correctEvent.DHRegEvento.Value, correctEvent.NProt.ToString());
+
+            eventProcess.AutXml = infEventoRet.ToString();
+
+            if (eventKind == EventEnum.MDFeCancel)
+                SearchAutomaticallyB2BForCancel(eventProcess);
+
+            _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessData, eventProcess));
+
+            switch (eventKind)
+            {
+                case EventEnum.MDFeCancel:
+                    _log.Debug("Inserindo evento de cancelamento na base de processamento.");
+                    _updatedStatus = true;
+                    MessagesManager.AddLogMessageAndStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.Cancelled, MessageFactoryType.MDFe, StatusMessages.Sucesso, cStat, _sameTransactionMethods);
+                    B2BHelper.CreateB2BProcess(procEvento.ToString(), eventProcess.ExtraDoc, eventProcess, true, _sameTransactionMethods, _log);
+                    CreateIntegration(ProcessorEnum.IntegrationEventFromEventProcessRetXml, eventProcess);
+                    _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertStatisticsCancelStatus, eventProcess.AutXml, _processor.DocumentKey, true, StatisticsDocumentType.Saida, _processor.TorrelioJob, _processor.LogDocID, _connection.AmbientType));
+                    break;
+
+                case EventEnum.MDFeClosing:
+                    _log.Debug("Inserindo evento de encerramento na base de processamento.");
+                    _updatedStatus = true;
+                    MessagesManager.AddLogMessageAndStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.Closed, MessageFactoryType.MDFe, StatusMessages.Sucesso, cStat, _sameTransactionMethods);
+                    CreateIntegration(ProcessorEnum.IntegrationEventFromEventProcessRetXml, eventProcess);
+                    break;
+
+                default:
+                    _log.DebugFormat("Inserindo evento de {0} na base de processamento.", eventKind.GetDescription());
+                    CreateIntegration(ProcessorEnum.IntegrationEventFromEventProcessRetXml, eventProcess);
+                    break;
+            }
+
+            MessagesManager.AddLogStatus(eventProcess.ProcessID, eventProcess.LogDocId, LogDocumentStatusEnum.ProcessedEvent, _sameTransactionMethods);
+            MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.AutomaticallyUpdated, MessageFactoryType.MDFe, StatusMessages.Sucesso, (int)cStat, (int)JalvaTec.eFormsMessages.Messages.AtualizadoAutomaticamente, _sameTransactionMethods);
+        }
+
         private void VerifyAndCreateEventsColdProcess(EventsVO correctEvent, NewProcessVO eventProcess, XElement procEvento,
             EventEnum eventKind, string tpEvento)
         {
