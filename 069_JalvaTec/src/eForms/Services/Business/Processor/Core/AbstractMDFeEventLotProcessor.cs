@@ -615,7 +615,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
 
                 _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}",
                           evtProcessor.EventType.GetDescription(),
-                          coldProcess.Status.GetEnumDescription(),
+                          coldProcess.Status.GetDescription(),
                           evtProcessor.DocumentKey);
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, coldProcess));
