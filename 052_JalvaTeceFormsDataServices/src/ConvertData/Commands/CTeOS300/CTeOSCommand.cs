@@ -318,6 +318,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300
 
                                         line = Engine.ReadLineWithCont(sr);
                                     }
+                                    commands.AddCommand(new CTeOSInfCTeImpICMSFooterCommand(null));
 
                                     // The middle, UF-end and federal-tax records are each optional
                                     // and are tested in this fixed order after the ICMS variant.

@@ -7,7 +7,7 @@ using JalvaTec.eForms.Util;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeOS;
-using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send;
+using JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send;
 
 namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400
 {
@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400
 			                                /*Linha L07*/
 			                                line = Engine.ReadLineWithCont(sr);
 		                                }
-		                                
+		                                commands.AddCommand(new CTeOSInfCTeImpICMSFooterCommand(null));
 
 		                                //Block - Middle
 		                                if (line != null && line.StartsWith(ConhecimentoImpMiddle))

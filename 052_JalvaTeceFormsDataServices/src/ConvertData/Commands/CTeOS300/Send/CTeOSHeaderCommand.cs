@@ -58,7 +58,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
                     nfeId += Engine.DigitVerifier;
                     line[Id] = nfeId;
                 }
-                sb.Append("<CTeOS xmlns=\"http://www.portalfiscal.inf.br/cte\">");
+                sb.Append("<CTeOS xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"").Append(this.Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(versao) ? this.Engine.Parans.AutomaticVersion : versao).Append("\">");
                 sb.Append("<infCte ");
                 sb.Append("Id=\"")
                   .Append(line[Id])

@@ -26,10 +26,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
 		public void Execute(StringBuilder sb)
 		{
 
-			// Opens infCTeNorm and infServico together, so the infServico footer is the one that
-			// must close the second element.
 			sb.Append("<infCTeNorm>");
-			sb.Append("<infServico>");
 		}
 	}
 

@@ -58,7 +58,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
                     head[Id] = query;
                 }
 
-                sb.Append("<CTeOS xmlns=\"http://www.portalfiscal.inf.br/cte\">");
+                sb.Append("<CTeOS xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"").Append(Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(version) ? Engine.Parans.AutomaticVersion : version).Append("\">");
                 sb.Append("<infCte "); 
                 sb.Append("Id=\"").Append(head[Id]).Append("\"");
                 // The same empty-version test picks the versao value, so the automatic version is

@@ -6,8 +6,7 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeOS;
 namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
 {
     /// <summary>
-    /// Opens infCTeNorm and infServico together. infServico must therefore be closed before this
-    /// section's footer runs.
+    /// Opens infCTeNorm; infServico is opened by its own record (15100).
     /// </summary>
     public class CTeOSInfCTeInfCTeNormHeaderCommand : AbstractTransformToXmlCTeOS400, ITransformToXmlCommand
     {
@@ -18,7 +17,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
         public void Execute(StringBuilder sb)
         {
             sb.Append("<infCTeNorm>");
-            sb.Append("<infServico>");
         }
     }
 }

@@ -233,18 +233,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                 #endregion
 
-                // The first line is kept so that the footer is added only when the batch started
-                // with a header record.
-                string identifierTemp = strline;
-
                 #region Header
 
                 // Required order: header 00000, then batch 00001, then one or more document
-                // blocks. Any other start returns an error string and no footer is added.
+                // blocks. Any other start returns an error string.
                 if (!string.IsNullOrEmpty(strline) && strline.StartsWith(AbstractTransformToXmlCTeOS300.CTe))
                 {
-                    CommandList.AddCommand(new CTeOSHeaderCommand(strline));
-
                     strline = ReadLineWithCont(text);
 
                     AddContext(AbstractTransformToXmlCTeOS300.CTe);
@@ -253,8 +247,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                     if (!string.IsNullOrEmpty(strline) && strline.StartsWith(AbstractTransformToXmlCTeOS300.CTeIdLote))
                     {
-                        CommandList.AddCommand(new CTeOSLoteCommand(strline));
-
                         strline = ReadLineWithCont(text);
 
                         AddContext(AbstractTransformToXmlCTeOS300.CTeIdLote);
@@ -301,17 +293,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                         return NumberLine + Separator.ToString() + strline.Split(Separator)[0] + Separator.ToString() + "<CTe>" + Separator.ToString() + Separator.ToString() + "Incorreto. Esperando por um registro ID " + AbstractTransformToXmlCTeOS300.Conhecimento;
 
                 } while (strline != null);
-
-                #endregion
-
-                #region Footer
-
-                // The loop ends only when the reader returns null, so the footer closes the batch
-                // after the last document.
-                if (string.IsNullOrEmpty(strline) && identifierTemp.StartsWith(AbstractTransformToXmlCTeOS300.CTe))
-                {
-                    CommandList.AddCommand(new CTeOSFooterCommand(null));
-                }
 
                 #endregion
 

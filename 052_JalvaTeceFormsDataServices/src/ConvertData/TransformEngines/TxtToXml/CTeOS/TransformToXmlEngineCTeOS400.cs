@@ -234,18 +234,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                 #endregion
 
-                // The first line is kept so that the footer is added only when the batch began
-                // with a header.
-                string identifierTemp = strline;
-
                 #region Header
 
                 // Required order: header 00000, then batch 00001, then document blocks. A mismatch
                 // returns an error string in the five-field format.
                 if (!string.IsNullOrEmpty(strline) && strline.StartsWith(AbstractTransformToXmlCTeOS400.CTe))
                 {
-                    CommandList.AddCommand(new CTeOSHeaderCommand(strline));
-
                     strline = ReadLineWithCont(text);
 
                     AddContext(AbstractTransformToXmlCTeOS400.CTe);
@@ -254,8 +248,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                     if (!string.IsNullOrEmpty(strline) && strline.StartsWith(AbstractTransformToXmlCTeOS400.CTeIdLote))
                     {
-                        CommandList.AddCommand(new CTeOSLoteCommand(strline));
-
                         strline = ReadLineWithCont(text);
 
                         AddContext(AbstractTransformToXmlCTeOS400.CTeIdLote);
@@ -302,17 +294,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                         return NumberLine + Separator.ToString() + strline.Split(Separator)[0] + Separator.ToString() + "<CTe>" + Separator.ToString() + Separator.ToString() + "Incorreto. Esperando por um registro ID " + AbstractTransformToXmlCTeOS400.Conhecimento;
 
                 } while (strline != null);
-
-                #endregion
-
-                #region Footer
-
-                // The footer is added only after the reader is exhausted, and only for a batch
-                // that started with 00000.
-                if (string.IsNullOrEmpty(strline) && identifierTemp.StartsWith(AbstractTransformToXmlCTeOS400.CTe))
-                {
-                    CommandList.AddCommand(new CTeOSFooterCommand(null));
-                }
 
                 #endregion
 
