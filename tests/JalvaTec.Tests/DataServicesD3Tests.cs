@@ -4,6 +4,8 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeOS;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp;
+using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt;
+using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.XmlData;
 using JalvaTec.eForms.DataServices.XmlData.Parameters;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
@@ -11,7 +13,7 @@ using Xunit;
 
 namespace JalvaTec.Tests
 {
-    // D1 for CT-e OS 3.00/4.00 (TXT to the CTeOS XML) and D3 (print data) for CT-e 3.00, simplified CT-e 4.00 and CT-e OS.
+    // D1/D2 for CT-e OS 3.00/4.00 (TXT to the CTeOS XML and back) and D3 (print data) for CT-e 3.00, simplified CT-e 4.00 and CT-e OS.
     [Collection("DataServices")]
     public class DataServicesD3Tests
     {
@@ -61,12 +63,18 @@ namespace JalvaTec.Tests
         [Theory]
         [InlineData("4.00")]
         [InlineData("3.00")]
-        public void CTeOS_txt_is_converted_to_one_CTeOS_document(string version)
+        public void CTeOS_txt_passes_verification_and_is_converted_to_one_CTeOS_document(string version)
         {
             var txt = CTeOS400Txt.Replace("4.00", version);
             var engine = version == "4.00"
                 ? Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS400(), txt)
                 : Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS300(), txt);
+
+            var verify = version == "4.00"
+                ? Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS400(), txt)
+                : Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS300(), txt);
+            verify.VerifyText(TransformEngineEnum.NFeEnvAssinar);
+            Assert.Empty(verify.ListError);
 
             var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.NFeEnvAssinar));
 
@@ -78,6 +86,23 @@ namespace JalvaTec.Tests
             Assert.Equal("CTe35240112345678000195670010000000011000000019", (string)infCte.Attribute("Id"));
             Assert.Equal("12.00", infCte.Element(Cte + "imp").Element(Cte + "ICMS").Element(Cte + "ICMS00").Element(Cte + "vICMS").Value);
             Assert.Equal("TRANSPORTE DE PESSOAS", infCte.Element(Cte + "infCTeNorm").Element(Cte + "infServico").Element(Cte + "xDescServ").Value);
+        }
+
+        [Theory]
+        [InlineData("4.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS400)]
+        [InlineData("3.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS300)]
+        public void CTeOS_xml_is_converted_back_to_the_txt_layout(string version, AbstractTransformXmlToTxtEnum kind)
+        {
+            var txt = CTeOS400Txt.Replace("4.00", version);
+            var engine = version == "4.00"
+                ? Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS400(), txt)
+                : Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS300(), txt);
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.NFeEnvAssinar));
+
+            var back = new AbstractTransformXmlToTxtCreator().Create(kind).ConvertXmlToTxt(Proc("cteOSProc", xml.Root).ToString().RemoveNamespaceFromXml());
+
+            string[] Lines(string t) => t.Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd(';')).ToArray();
+            Assert.Equal(Lines(txt), Lines(back).Where(l => !l.StartsWith("40000")));
         }
 
         [Fact]

@@ -258,7 +258,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains
         public static readonly string TLongMDFe = "-?([0-9]|[1-9][0-9]|1[0-7][0-9])\\.[0-9]{6}|-?180\\.0{6}";
         public static readonly string TMMSIMDFe = "[0-9]{9}";
         public static readonly string TMeioPgto = "0[1-9]|1[0-9]|99";
-        public static readonly string[] TModCTCTeEnum = { "57" };
+        // The CT-e and CT-e OS chains share these lists: model 57 and 67, CT-e services 0-4 and CT-e OS services 6-8.
+        public static readonly string[] TModCTCTeEnum = { "57", "67" };
         public static readonly string[] TModDocCTeEnum = { "01", "04" };
         public static readonly string[] TModInutCTeEnum = { "57", "67" };
         public static readonly string[] TModMDMDFeEnum = { "58" };
@@ -366,7 +367,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains
         public static readonly string[] TtpPerSemDataCTeEnum = { "0" };
         public static readonly string[] TtpPropMDFeEnum = { "0", "1", "2" };
         public static readonly string[] TtpRodMDFeEnum = { "00", "01", "02", "03", "04", "05", "06" };
-        public static readonly string[] TtpServCTeEnum = { "0", "1", "2", "3", "4" };
+        public static readonly string[] TtpServCTeEnum = { "0", "1", "2", "3", "4", "6", "7", "8" };
         public static readonly string[] TtpUnidCargaVaziaMDFeEnum = { "1", "2" };
         public static readonly string[] TtpUnidTranspVaziaMDFeEnum = { "1", "2" };
         public static readonly string[] TtpValePedMDFeEnum = { "01", "02", "03", "04" };

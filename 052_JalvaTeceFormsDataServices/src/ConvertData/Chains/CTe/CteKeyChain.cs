@@ -57,6 +57,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.CTe
             // being recorded as an error.
             var originalData = line[0];
 
+            // An optional key (refCTeCanc) left empty is not checked.
+            if (Empty && string.IsNullOrEmpty(originalData))
+            {
+                ExecuteNextChain(line, command);
+                return;
+            }
+
             errorData += line[0];
             // allNumbers is the key without its "CTe" or "ID" prefix.
             var allNumbers = errorData.StartsWith("CTe") ? errorData.Substring(3) : errorData.StartsWith("ID") ? errorData.Substring(2) : errorData;

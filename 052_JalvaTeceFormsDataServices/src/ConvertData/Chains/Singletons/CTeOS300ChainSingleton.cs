@@ -291,19 +291,17 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
 
         private static void RegisterCTeTomaHeaderCommand()
         {
-            // The taker checks fone, xFant, xNome, IEST, IE and the CNPJ/CPF identifier. xFant and
+            // The taker checks fone, xFant, xNome, IE and the CNPJ/CPF identifier. xFant and
             // xNome each accept 2 to 60 characters.
             IVerifyChain chain = new RecordNumberChain(
                   new CnpjCpfChain(
                       new RegexPatternChain(
-                          new RegexPatternChain(
                               new CharactersRegexPatternChain(
                                   new CharactersRegexPatternChain(
                                       new RegexPatternChain(
                                           null, "12500", "<toma>", "fone", true, ChainsConstants.TFoneCTe, ChainsConstants.msgTFoneCTe),
                                       "12500", "<toma>", "xFant", true, 2, 60, ChainsConstants.TStringCTe, ChainsConstants.msgTStringCTe),
                                   "12500", "<toma>", "xNome", false, 2, 60, ChainsConstants.TStringCTe, ChainsConstants.msgTStringCTe),
-                              "12500", "<toma>", "IEST", true, ChainsConstants.TIeCTe, ChainsConstants.msgTIeCTe),
                           "12500", "<toma>", "IE", false, ChainsConstants.TIeCTe, ChainsConstants.msgTIeCTe),
                       "12500", "<toma>", "CNPJ/CPF", false));
             ChainSingleton.Instance.Register(typeof(CTeOSInfCTeTomaHeaderCommand), chain);

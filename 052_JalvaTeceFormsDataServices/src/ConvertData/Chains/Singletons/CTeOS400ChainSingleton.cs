@@ -479,7 +479,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             IVerifyChain endCTeTomaHeaderChain = new RecordNumberChain(
                                                                         new CnpjCpfChain(
                                                                                     new RegexPatternChain(
-                                                                                        new RegexPatternChain(
                                                                                             new CharactersRegexPatternChain(
                                                                                                 new CharactersRegexPatternChain(
                                                                                                     new RegexPatternChain(
@@ -493,9 +492,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                                                                                                 "12500",
                                                                                                 "<toma>",
                                                                                                 "xNome", false, 2, 60, ChainsConstants.TStringCTe, ChainsConstants.msgTStringCTe),
-                                                                                            "12500",
-                                                                                            "<toma>",
-                                                                                            "IEST", true, ChainsConstants.TIeCTe, ChainsConstants.msgTIeCTe),
                                                                                         "12500",
                                                                                         "<toma>",
                                                                                         "IE", false, ChainsConstants.TIeCTe, ChainsConstants.msgTIeCTe),

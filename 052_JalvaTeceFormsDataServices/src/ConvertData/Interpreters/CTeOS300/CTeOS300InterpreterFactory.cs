@@ -313,7 +313,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
             InterpreterParentNodeLine parent = (InterpreterParentNodeLine)ctx.NodeCheck;
 
             string anterior = "11000",
-                   proximo = "11110;11200";
+                   proximo = "11110;11200;11300;12000";
 
             if (anterior.IndexOf(ctx.Previous) < 0)
                 return new TransformError(ctx.ActualLine + 1, line, tag, "", InterpreterHelper.msgFailedLinePrevious + anterior);

@@ -21,8 +21,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
 			{
 				return new TransformError(ctx.ActualLine + 1, name_current_line, group_code_current_line, "", InterpreterHelper.msgFailedLinePrevious + line_prev);
 			}
-			line_prev = "11110;11200";
-			// Substring matching over "11110;11200" also accepts any shorter code found inside it.
+			line_prev = "11110;11200;11300;12000";
+			// Substring matching over the list also accepts any shorter code found inside it.
 			if (line_prev.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next))
 			{
 				return new TransformError(ctx.ActualLine + 1, name_current_line, group_code_current_line, "", InterpreterHelper.msgFailedLineNext + line_prev);
