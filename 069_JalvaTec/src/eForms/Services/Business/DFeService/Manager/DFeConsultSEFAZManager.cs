@@ -304,7 +304,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                         break;
                                     }
                                     //Ambiente central: Buscar o último NSU do CNPJ, para evitar o processamento de NSUS desnecessário (processo lento).
-                                    else if (isCentralAmbient && dfeConfig.ConsultKind == DFeConsultKindEnum.BY_NSU && dfeConfig.NSU == 0 && Convert.ToInt64(retDeserialized.maxNSU) > 0)
+                                    else if (isCentralAmbient && dfeConfig.ConsultKind == DFeConsultKindEnum.LastNSU && dfeConfig.NSU == 0 && Convert.ToInt64(retDeserialized.maxNSU) > 0)
                                     {
                                         dfeConfig.NSU = Convert.ToInt64(retDeserialized.maxNSU);
                                     }
@@ -564,7 +564,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                     case EventEnum.MANIFESTACAODESTINATARIO_EVENTO_NAO_REALIZADO:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIONFE;
+                            return DFeReturnKindEnum.NFeOperationNotConfirmedEvent;
                         }
                     case EventEnum.NFeCanc:
                         {
@@ -642,7 +642,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.NFeImportALCZFMEvent;
                     case EventEnum.NFeLossOrTheftEventBySupplier:
                         return DFeReturnKindEnum.NFeLossOrTheftEventBySupplierEvent;
-                    case EventEnum.FORNECIMENTO_NAO_REALIZADO:
+                    case EventEnum.NFeNoSupplyWithAdvancePayment:
                         return DFeReturnKindEnum.NFeNoSupplyWithAdvancePaymentEvent;
                     case EventEnum.NFeUpdateEstimatedDeliveryDate:
                         return DFeReturnKindEnum.PROCEVENTOATUALIZACAOPREVISAOENTREGA;
@@ -652,7 +652,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.PROCEVENTODESTINACAOCONSUMOPESSOAL;
                     case EventEnum.NFeLossOrTheftEventByAcquirer:
                         return DFeReturnKindEnum.NFeLossOrTheftEventByAcquirerEvent;
-                    case EventEnum.ACEITE_DEBITO_APURACAO:
+                    case EventEnum.NFeDebitAcceptanceByCreditNote:
                         return DFeReturnKindEnum.NFeDebitAcceptanceByCreditNoteEvent;
                     case EventEnum.NFeItemImmobilization:
                         return DFeReturnKindEnum.NFeItemImmobilizationEvent;
@@ -660,8 +660,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.NFeFuelCreditAppropriationEvent;
                     case EventEnum.NFeDependentActivityCreditAppropriation:
                         return DFeReturnKindEnum.NFeDependentActivityCreditAppropriationEvent;
-                    case EventEnum.TRANSFERENCIA_CREDITO_SUCESSAO:
-                        return DFeReturnKindEnum.PROCEVENTOTRANSFERENCIACREDITOSUCESSAO;
+                    case EventEnum.NFeIBSTransfer:
+                        return DFeReturnKindEnum.NFeIBSTransferEvent;
                 }
 
 
@@ -704,7 +704,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                         switch (eventType)
                         {
-                            case EventEnum.EVENTOCCE:
+                            case EventEnum.CTeCCe:
                                 return DFeReturnKindEnum.CTeOSCCeEvent;
                             case EventEnum.CTeCanc:
                                 return DFeReturnKindEnum.CTeOSCancEvent;
@@ -714,8 +714,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                 return DFeReturnKindEnum.CTeEPECEvent;
                             case EventEnum.CTeMultimodal:
                                 return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
-                            case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
-                                return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
+                            case EventEnum.CTeInsuccess:
+                                return DFeReturnKindEnum.CTeInsuccess;
                             case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:
                                 return DFeReturnKindEnum.EVENTOCIENCIAOPERACAOCTE;
                             case EventEnum.EVENTOINUTILIZACAO_CTE:
@@ -753,7 +753,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     EventEnum eventType = EventsHelper.GetCTeEventTypeByTpEventoCode(tpEvento);
                     switch (eventType)
                     {
-                        case EventEnum.EVENTOCCE:
+                        case EventEnum.CTeCCe:
                             return DFeReturnKindEnum.CTeCCeEvent;
 
                         case EventEnum.CTeCanc:
@@ -774,8 +774,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         case EventEnum.CTeGTV:
                             return DFeReturnKindEnum.PROCEVENTOGTVCTE;
 
-                        case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
-                            return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
+                        case EventEnum.CTeInsuccess:
+                            return DFeReturnKindEnum.CTeInsuccess;
 
                         case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:
                             return DFeReturnKindEnum.EVENTOCIENCIAOPERACAOCTE;
@@ -885,21 +885,21 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
         private void GetStartNSU(DFeConsultManagerParameters parameters, DFeConfigVO dfeConfig)
         {
-            // FROM_THE_INITIAL_DFE reads from the start, BY_NSU skips straight to the current
-            // maxNSU and BY_DATE estimates. Any other kind leaves the NSU unchanged.
+            // FirstNSU reads from the start, LastNSU skips straight to the current
+            // maxNSU and ConsultByAuthDate estimates. Any other kind leaves the NSU unchanged.
             switch (dfeConfig.ConsultKind)
             {
-                case DFeConsultKindEnum.FROM_THE_INITIAL_DFE:
+                case DFeConsultKindEnum.FirstNSU:
                     {
                         dfeConfig.NSU = 0;
                         break;
                     }
-                case DFeConsultKindEnum.BY_NSU:
+                case DFeConsultKindEnum.LastNSU:
                     {
                         dfeConfig.NSU = this.GetMaxNSU(parameters, dfeConfig);
                         break;
                     }
-                case DFeConsultKindEnum.BY_DATE:
+                case DFeConsultKindEnum.ConsultByAuthDate:
                     {
                         dfeConfig.NSU = GetNSUFromDate(parameters, dfeConfig);
                         break;

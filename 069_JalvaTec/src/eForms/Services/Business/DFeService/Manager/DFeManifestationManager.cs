@@ -165,7 +165,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                                     short nSeqEvento = Convert.ToInt16(xEvento.FindElement("nSeqEvento").ValueOrZero());
                                                     EventEnum eventType = EventsHelper.GetEventTypeByTpEventoCode(tpEvento);
 
-                                                    _log.Debug("Manifestação de destinatário reconhecida como sendo do tipo: " + tpEvento + " - " + eventType.GetEnumDescription());
+                                                    _log.Debug("Manifestação de destinatário reconhecida como sendo do tipo: " + tpEvento + " - " + eventType.GetDescription());
                                                     //Garanto que ainda não existe o evento na database
                                                     if (!_eventService.HasPendingOrReceivedEvent(logDocument.DocumentId, eventType, nSeqEvento))
                                                     {
@@ -328,7 +328,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputOperationConfirm;
                 case EventEnum.NFeOperationKnowledge:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputKnowledge;
-                case EventEnum.OperationDecline:
+                case EventEnum.NFeOperationUnknown:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputNotRealized;
                 case EventEnum.NFeOperationNotConfirmed:
                     return TORRELIOMessages.NFeEventReceivedInDestEventsInputUnknown;
@@ -358,7 +358,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return LogDocumentStatusEnum.OperationConfirm;
                 case EventEnum.NFeOperationKnowledge:
                     return LogDocumentStatusEnum.OperationKnowledge;
-                case EventEnum.OperationDecline:
+                case EventEnum.NFeOperationUnknown:
                     return LogDocumentStatusEnum.OperationUnknown;
                 case EventEnum.NFeOperationNotConfirmed:
                     return LogDocumentStatusEnum.OperationNotConfirmed;
