@@ -63,20 +63,6 @@ namespace JalvaTec.eForms.Services.wsCold
             return (OperationSummary)results[0];
         }
 
-        [SoapDocumentMethod("http://tempuri.org/InutNfe", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public OperationSummary InutNfe(string inutXml, int connectionId, long logDocId, long processId)
-        {
-            object[] results = this.Invoke("InutNfe", new object[] { inutXml, connectionId, logDocId, processId });
-            return (OperationSummary)results[0];
-        }
-
-        [SoapDocumentMethod("http://tempuri.org/InutCte", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
-        public OperationSummary InutCte(string inutXml, int connectionId, long logDocId, long processId)
-        {
-            object[] results = this.Invoke("InutCte", new object[] { inutXml, connectionId, logDocId, processId });
-            return (OperationSummary)results[0];
-        }
-
         [SoapDocumentMethod("http://tempuri.org/GetPDFFiles", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         [return: XmlElement(DataType = "base64Binary")]
         public byte[] GetPDFFiles(long coldId, string keyNFe)
