@@ -88,7 +88,7 @@ namespace JalvaTec.Services.Business.MDFeSend
                 if (!uUtil.LotSizeIsValid(lastLot + xml + HelperXml.MDFeLotFooter, maxFileSize))
                 {
 
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, (eFormsMessages.MessageFactoryType)(ushort)MessageEnum.Type.Reception, (eFormsMessages.StatusMessages)(ushort)2, 214);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, eFormsMessages.MessageFactoryType.MDFe, (eFormsMessages.StatusMessages)(ushort)2, 214);
                     ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationSendRejected, NewProcessStatus.NotProcessed);
                     processor.ProcessorData.ProcessService.SetProcessStatus(processor.ProcessorData.ProcessID, NewProcessStatus.Error);
                     processor.ProcessorData.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized);

@@ -76,7 +76,7 @@ namespace JalvaTec.Services.Business.NFeSend
                 // Too large even alone: rejected, finalized and dropped from processors.
                 if (!uUtil.LotSizeIsValid(emptyLot + xml + LotFooter, job.FileSize))
                 {
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, (eFormsMessages.MessageFactoryType)(ushort)MessageEnum.Type.Reception, (eFormsMessages.StatusMessages)(ushort)2, 214);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, eFormsMessages.MessageFactoryType.NFe, (eFormsMessages.StatusMessages)(ushort)2, 214);
                     ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationSendRejected, NewProcessStatus.NotProcessed);
                     processor.ProcessorData.ProcessService.SetProcessStatus(processor.ProcessorData.ProcessID, NewProcessStatus.Error);
                     processor.ProcessorData.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized);

@@ -38,6 +38,9 @@ namespace JalvaTec.Services.Business.Process
         WaitingAuditorNFe,
         [Description("Aguardando autorização/denegação")]
         AwaitingAuthorizationOrForbidden,
+        // Send processes of a job that outputs through forms only; stored value not known from the code.
+        [Description("Aguardando integração do Forms")]
+        WaitFormsIntegration,
         [Description("Empty")]
         Empty = 99
     }

@@ -36,9 +36,9 @@ namespace JalvaTec.Services.Business.TorrelioJob
             SvcKind = SVCKindEnum.SVCAN;
             // A newly built configuration is active by default.
             Active = true;
-            // Stored as the int value of the enum, so compare it against (int)TorrelioOrderState
-            // values.
-            ERPState = (int)TorrelioOrderState.TorrelioOrderStateRead;
+            // Stored as an int: one of the ERPStateNFe values (ERPState0: no ERP state,
+            // document dates left as they are).
+            ERPState = JalvaTec.eForms.VO.Schema.NFe.ERPState.ERPStateNFe.ERPState0;
             ReconsultInterval = 10;
             ResendInterval = 20;
             // Default auditor endpoint. It is filled even while UseAuditorNFe stays false.
@@ -230,8 +230,8 @@ namespace JalvaTec.Services.Business.TorrelioJob
         public bool CreateNewColdUserAutomatic { get; set; }
 
         /// <summary>
-        /// Holds a TorrelioOrderState value as an int; the constructor sets it to
-        /// TorrelioOrderStateRead.
+        /// Holds an ERPStateNFe value; the constructor sets it to
+        /// ERPState0.
         /// </summary>
         public int ERPState { get; set; }
         /// <summary>

@@ -240,7 +240,7 @@ namespace JalvaTec.Services.DAO.Core
             }
 
             // The All status adds no filter on status.
-            if (filter.StatusId != (int)FormFilterStatusEnum.All)
+            if (filter.StatusId != (int)JalvaTec.eForms.Services.Business.Recopi.RecopiStatusEnum.All)
             {
                 parameters.Add(dbProvider.CreateParameter("STATUS", filter.StatusId, ParameterDirection.Input, DbType.Int32));
                 where += " AND STATUS = {0}STATUS ";

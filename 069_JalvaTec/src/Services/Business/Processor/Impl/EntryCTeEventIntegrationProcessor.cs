@@ -67,7 +67,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 bool generateNfeEvent = false;
                 // Processes of type EntryCTeIntegrationEvent are never converted. They go to the
-                // ERP unchanged, as CTeCanceled.
+                // ERP unchanged, as ProcEvent.
                 if (IntegrateCancelEventAsProcCanc && myProcessVO.ProcessorType != ProcessorEnum.EntryCTeIntegrationEvent)
                 {
                     // The lookups below use plain element names, so the namespaces are removed
@@ -127,8 +127,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     processor.eXml = xmlEvento;
 
-                    // A converted event is sent to the ERP as Authorized. Anything else is sent as
-                    // CTeCanceled.
+                    // A converted event is sent to the ERP as a cancellation (Cancel). Anything else goes as
+                    // its procEvento (ProcEvent).
                     generateNfeEvent = true;
                 }
 
@@ -137,7 +137,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 EntryDocumentsERPManager.Integrate(
                     processor.eXml,
-                    generateNfeEvent ? ERPSituationNote.Authorized : ERPSituationNote.CTeCanceled,
+                    generateNfeEvent ? ERPSituationNote.Cancel : ERPSituationNote.ProcEvent,
                     (TorrelioEntryJobVO)processor.TorrelioJob);
 
                 processor.ProcessService.SetProcessStatus(processor.ProcessID, Services.Business.Process.NewProcessStatus.Processed);

@@ -127,7 +127,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         hasCstat = true;
                     }
                     integrationLog.DebugFormat("Disparando integração de evento para o documento {0} processo {1}", processor.DocumentKey, processor.ProcessID);
-                    EntryDocumentsERPManager.Integrate(processor.eXml, hasCstat ? ERPSituationNote.ProcEvent : ERPSituationNote.EventNotResponse, torrelioEntryJob);
+                    EntryDocumentsERPManager.Integrate(processor.eXml, hasCstat ? ERPSituationNote.ProcEvent : ERPSituationNote.Event, torrelioEntryJob);
                 }
                 else if (processor.TorrelioJob is TorrelioEntryCTeJobVO)
                 {
@@ -191,7 +191,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         hasCstat = true;
                     }
                     integrationLog.DebugFormat("Disparando integração de evento para o documento {0} processo {1}", processor.DocumentKey, processor.ProcessID);
-                    EntryDocumentsERPManager.Integrate(processor.eXml, hasCstat ? ERPSituationNote.ProcEvent : ERPSituationNote.EventNotResponse, torrelioEntryJob);
+                    EntryDocumentsERPManager.Integrate(processor.eXml, hasCstat ? ERPSituationNote.ProcEvent : ERPSituationNote.Event, torrelioEntryJob);
                 }
                 else if (processor.TorrelioJob is TorrelioEntryCTeOSJobVO)
                 {
@@ -199,7 +199,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     processor.eXml = HelperXml.CstatCompability(torrelioEntryJob, process.Document);
                     integrationLog.DebugFormat("Disparando integração de evento para o documento {0} processo {1}", processor.DocumentKey, processor.ProcessID);
-                    EntryDocumentsERPManager.Integrate(processor.eXml, hasCstat ? ERPSituationNote.ProcEvent : ERPSituationNote.EventNotResponse, torrelioEntryJob);
+                    EntryDocumentsERPManager.Integrate(processor.eXml, hasCstat ? ERPSituationNote.ProcEvent : ERPSituationNote.Event, torrelioEntryJob);
                 }
                 else
                 {

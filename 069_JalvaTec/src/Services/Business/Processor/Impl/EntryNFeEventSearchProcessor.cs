@@ -556,7 +556,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                         eventProcVO.Status = _job.XMLConfig.SendImmediatelyToERP ?
                        NewProcessStatus.NotProcessed :
-                       NewProcessStatus.Pending;
+                       NewProcessStatus.Waiting;
 
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, eventProcVO));
                         MessagesManager.AddLogMessage(this, Messages.EVENTO_ADD_INTEGRACAO_CANCELAMENTO, StatusMessages.Sucesso, sameTransactionMethods, MessageType.Outbound);

@@ -924,7 +924,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
           DocumentKey = documentKey,
           DocumentLegacy = documentLegacy,
           RetXml = retXmlFaked,
-          DocumentType = DocumentTypeEnum.Default
+          DocumentType = DocumentTypeEnum.Documento
         };
 
         if (torrelioNfeJobVO.TORRELIOSpaceDataAnalysis)

@@ -69,7 +69,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             // Serializa a VO do evento em xml
             var eventXml = SerializeEventVO(job, detalheEvento, !fromWeb);
 
-            // Web-generated events go to EventFromWeb, all others to InsertEventsProcess.
+            // Web-generated events go to the event's own processor, all others to RegistryEvent.
             var process = CreateEventProcess(logDocId, job, nfeConnection, detalheEvento, eventXml,
                 fromWeb ? ProcessorEnum.NFeOperationNotConfirmedEvent : ProcessorEnum.RegistryEvent);
             log.DebugFormat("Processo de evento de operação não realizada gerado para o documento {0}, job {1} - ID: {2}",
@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.Services.Business.Events
             var eventXml = SerializeEventVO(job, detalheEvento, !fromWeb);
 
             var process = CreateEventProcess(logDocId, job, nfeConnection, detalheEvento, eventXml,
-                fromWeb ? ProcessorEnum.EventFromWeb : ProcessorEnum.InsertEventsProcess);
+                fromWeb ? GetEventProcessorTypeByEventType(eventType) : ProcessorEnum.RegistryEvent);
             log.DebugFormat("Processo de evento de {0} gerado para o documento {1}, job {2} - ID: {3}",
                 eventName, documentKey, job.jobName, process.ProcessID);
         }

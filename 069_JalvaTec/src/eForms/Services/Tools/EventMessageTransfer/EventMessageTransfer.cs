@@ -265,7 +265,7 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
                             ProcessId = FindProcessId(Convert.ToInt64(row["LOGDOCID"]), Convert.ToInt64(row["PROCESSDATAID"]), GetProcessKindForEvent(eventKind)),
                             MsgDate = Convert.ToDateTime(row["MSGDATE"]),
                             MsgCode = Convert.ToInt32(row["MSGCODE"]),
-                            MsgStatusId = eMSGStatus.Completed.GetHashCode(),
+                            MsgStatusId = StatusMessages.Sucesso.GetHashCode(),
                             MsgDescription = null,
                             MsgType = MessageType.Receipt
                         };

@@ -1086,10 +1086,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     dontInsertThisDocInERP = VerifyTransferDocument(xmlLoaded);
 
                 // ERP integration is never queued in central mode. The process starts as
-                // ReadyToGenerate unless SendImmediatelyToERP is on.
+                // Waiting unless SendImmediatelyToERP is on.
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient && !dontInsertThisDocInERP)
                     CreateSpecificProcess(ProcessorEnum.EntryERPIntegrationProc, registryProc, NfeConnection.id,
-                                          (!EntryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.ReadyToGenerate : NewProcessStatus.NotProcessed), 0);
+                                          (!EntryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.Waiting : NewProcessStatus.NotProcessed), 0);
 
                 if (dontInsertThisDocInERP)
                     MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID,
@@ -1175,7 +1175,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         DocumentKey  = documentKey,
                         ProcNFe      = xmlItem,
                         EntryDate    = logDoc.DocumentDate,
-                        DocumentType = DocumentTypeEnum.Nf,
+                        DocumentType = DocumentTypeEnum.Documento,
                         Origin       = OriginEnum.DFe
                     };
                     if (EntryJob.XMLConfig.TORRELIOSpaceDataAnalysis)

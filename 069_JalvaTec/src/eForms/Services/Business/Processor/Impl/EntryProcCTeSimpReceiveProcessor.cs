@@ -696,7 +696,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (!hasTransferDocumentInvalidToCold)
                 {
                     newProcess.ProcessorType = ProcessorEnum.EntryColdNFeCteAuthSend;
-                    newProcess.Status = _entryJob.XMLConfig.SendImmediatelyToCold ? NewProcessStatus.NotProcessed : NewProcessStatus.WaitingSchedule;
+                    newProcess.Status = _entryJob.XMLConfig.SendImmediatelyToCold ? NewProcessStatus.NotProcessed : NewProcessStatus.Waiting;
 
                     log.DebugFormat("Inserindo processo de envio para o Cold para o documento {0}", processor.DocumentKey);
                     sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, new object[] { newProcess }));
@@ -729,7 +729,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var auxNewProcess = (NewProcessVO)newProcess.Clone();
                 auxNewProcess.ProcessorType = ProcessorEnum.EntryERPIntegrationProc;
                 auxNewProcess.ConnectionID = -1;
-                auxNewProcess.Status = _entryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.NotProcessed : NewProcessStatus.WaitingSchedule;
+                auxNewProcess.Status = _entryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.NotProcessed : NewProcessStatus.Waiting;
 
                 log.DebugFormat("Inserindo processo de integração Proc para o documento {0}", processor.DocumentKey);
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, new object[] { auxNewProcess }));
