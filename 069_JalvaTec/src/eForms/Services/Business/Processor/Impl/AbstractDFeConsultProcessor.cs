@@ -998,6 +998,66 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 			_eventService.InsertEvent(eventsVO);
 		}
 
+		/// <summary>
+		/// An authorized event of a document the distribution returned (procEventoNFe/CTe/MDFe), recorded as
+		/// HandleResEventoNFe records a summary: a registry process and the EntryProcEvento* process carry it, the event
+		/// row is inserted (CreateEvent), a cancellation marks the document EntryCancelled, and the job's cold
+		/// connection and integration get their event processes. While the document's authorization is not in the base
+		/// the event is kept in DFe\UnprocessedEvents\&lt;cnpj&gt; (job id as the fourth part of the file name), where
+		/// DFeUnprocessEventManager takes it up again, and false is returned; true when recorded or already there.
+		/// </summary>
+		protected bool HandleProcEvento(XDocument procEvento, string document, string cnpj, string prefix, string eventTag, EventEnum eventType,
+			TorrelioEntryJobVO job, ProcessorEnum procEventoKind, long connectionId, long coldConnectionId, ProcessorEnum integrationKind)
+		{
+			XElement evento = procEvento.FindElement(eventTag);
+			XElement retEvento = procEvento.FindElement("ret" + char.ToUpper(eventTag[0]) + eventTag.Substring(1));
+			XElement infEvento = evento.FindChild("infEvento");
+			string tpEvento = infEvento.FindChild("tpEvento").ValueOrDefault();
+			short nSeq = Convert.ToInt16(infEvento.FindChild("nSeqEvento").ValueOrZero());
+			string key = ProcessorData.DocumentKey.RemoveDocumentKeyPrefix();
+			string evName = prefix + key + tpEvento + nSeq;
+
+			bool authorized = ProcessorData.LogDocID > 0 && ProcessorData.LogDocumentService.HasStatus(ProcessorData.LogDocID,
+				LogDocumentStatusEnum.EntryAuthorized, LogDocumentStatusEnum.EntryAuthorizedOutOfDate);
+			if (!authorized)
+			{
+				_log.DebugFormat("O evento {0} não será processado, pois a autorização do documento não está inserida na base de processamento.", evName);
+				if (!string.IsNullOrWhiteSpace(cnpj))
+				{
+					string unprocessedEvents = Path.Combine(RegConfig.Instance.PathWorkFolder, "DFe", "UnprocessedEvents", cnpj);
+					Directory.CreateDirectory(unprocessedEvents);
+					string unprocessedFile = Path.Combine(unprocessedEvents, string.Format("{0}{1}_{2}_{3}_{4}_procEvento{0}.xml", prefix, key, tpEvento, nSeq, job.id));
+					if (!File.Exists(unprocessedFile))
+						File.WriteAllText(unprocessedFile, document);
+				}
+				return false;
+			}
+
+			if (_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, eventType, nSeq))
+			{
+				_log.DebugFormat("O evento {0} não será processado, pois já existe um evento com as mesmas caracteristicas na base de dados.", evName);
+				return true;
+			}
+
+			string fileName = string.Format("{0}{1}_{2}_{3}_procEvento{0}.xml", prefix, key, tpEvento, nSeq);
+			_log.DebugFormat("Criando processo de registro para o evento {0}", evName);
+			NewProcessVO registryProc = CreateRegistryProcess(ProcessorEnum.RegistryEvent, job.id, ProcessorData.LogDocID, document, fileName);
+			NewProcessVO specificProc = CreateSpecificProcess(procEventoKind, registryProc, connectionId, NewProcessStatus.Processed, 0);
+			CreateEvent(eventType, nSeq, evento, retEvento, specificProc);
+
+			if (tpEvento == "110111")
+				MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, LogDocumentStatusEnum.EntryCancelled);
+
+			if (coldConnectionId > 0)
+				CreateSpecificProcess(ProcessorEnum.EntryColdSendEvent, registryProc, coldConnectionId, NewProcessStatus.NotProcessed, 0);
+
+			if (job.Integration != null && !string.IsNullOrEmpty(job.FileIntegration))
+				CreateSpecificProcess(integrationKind, registryProc, connectionId, NewProcessStatus.NotProcessed, 0);
+
+			MessagesManager.InsertLogStatus(specificProc.ProcessID, specificProc.LogDocId, LogDocumentStatusEnum.ProcessedEvent);
+			return true;
+		}
+
 		protected void CreateResEvent(EventEnum eventEnum, XDocument xdoc, NewProcessVO specificProcess)
 		{
 			EventsVO eventsVO = new EventsVO();

@@ -657,6 +657,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             return returnValue;
         }
 
+        /// <summary>
+        /// Manipula o evento (procEventoCTe) de CT-e.
+        /// </summary>
+        public bool HandleProcEventoCTe(XDocument xDoc, string cnpj)
+        {
+            var eventType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetCTeEventTypeByTpEventoCode(xDoc.FindElement("tpEvento").ValueOrDefault());
+            return HandleProcEvento(xDoc, xDoc.ToString(), cnpj, "CTe", "eventoCTe", eventType, EntryCTeJob, ProcessorEnum.EntryProcEventoCTe,
+                CteConnection.id, EntryCTeJob.XMLConfig.CTeColdConnectionID, ProcessorEnum.EntryCTeIntegrationEvent);
+        }
+
         private void HandleProcCTe(string xmlItem)
         {
             DateTime dataHora = DateTime.Now;

@@ -882,6 +882,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             return valid;
         }
 
+        /// <summary>
+        /// Manipula o evento (procEventoCTe) de CT-e OS.
+        /// </summary>
+        public bool HandleProcEventoCTeOS(XDocument xml, string cnpj)
+        {
+            var eventType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetCTeEventTypeByTpEventoCode(xml.FindElement("tpEvento").ValueOrDefault());
+            return HandleProcEvento(xml, xml.ToString(), cnpj, "CTe", "eventoCTe", eventType, EntryCTeOSJob, ProcessorEnum.EntryProcEventoCTe,
+                CteConnection.id, EntryCTeOSJob.XMLConfig.CTeColdConnectionID, ProcessorEnum.EntryCTeIntegrationEvent);
+        }
+
         private void HandleProcCTeOS(string xmlItem)
         {
             var msgLogMethods = new List<DAOMethodInvocationItem>();

@@ -344,6 +344,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
             return true;
         }
 
+        /// <summary>
+        /// Manipula o evento (procEventoMDFe) de MDF-e.
+        /// </summary>
+        public bool HandleProcEventoMDFe(XDocument xmlFormat, string cnpj)
+        {
+            var eventType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetMDFeEventTypeByTpEventoCode(xmlFormat.FindElement("tpEvento").ValueOrDefault());
+            return HandleProcEvento(xmlFormat, xmlFormat.ToString(), cnpj, "MDFe", "eventoMDFe", eventType, EntryMDFeJob, ProcessorEnum.EntryProcEventoMDFe,
+                MdfeConnection.id, EntryMDFeJob.XMLConfig.MDFeColdConnectionID, ProcessorEnum.EntryIntegrationEvent);
+        }
+
         private void HandleProcMDFe(string xmlItem) {
             var chveMDFeProc = string.Empty;
 

@@ -1215,6 +1215,21 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         }
 
         /// <summary>
+        /// Manipula o evento (procEventoNFe) de NF-e; events the Entry Documents Service does not support are skipped.
+        /// </summary>
+        public bool HandleProcEventoNFe(XDocument docZip, string item, string cnpj)
+        {
+            var newEvent = EventsHelper.GetEventTypeByTpEventoCode(docZip.FindElement("tpEvento").ValueOrDefault());
+            if (!newEvent.IsEqualsAny<EventEnum>(DFeHelper.GetSuportedEvents().ToArray()))
+            {
+                _log.DebugFormat("O evento {0} do documento {1} não será processado, pois não é suportado pelo Entry Documents Service.", newEvent, ProcessorData.DocumentKey);
+                return true;
+            }
+            return HandleProcEvento(docZip, item ?? docZip.ToString(), cnpj, "NFe", "evento", newEvent, EntryJob, ProcessorEnum.EntryProcEventoNFe,
+                NfeConnection.id, EntryJob.XMLConfig.NFeColdConnectionID, ProcessorEnum.EntryIntegrationEvent);
+        }
+
+        /// <summary>
         /// Manipula o evento resumo de NF-e
         /// </summary>
         /// <param name="docZip">Documento do Consult Docs.</param>
