@@ -38,6 +38,7 @@ using JalvaTec.eForms.Services.Cache.GlobalSettings;
 using JalvaTec.eForms.Services.Business.RegisterConsult;
 using JalvaTec.eForms.Services.Business.SefazServiceStatusManager;
 using JalvaTec.eForms.Services.Business.Recopi;
+using JalvaTec.eForms.Services;
 
 namespace JalvaTec.Services.Manager
 {
@@ -258,9 +259,9 @@ namespace JalvaTec.Services.Manager
                     if (executorsIds.Any())
                     {
                         if (!isEvt)
-                            processPersistenceService.ResetProcessByExecutorId(executorsIds: executorsIds);
+                            processPersistenceService.ResetProcessByExecutorId(executorsIds);
                         else
-                            processPersistenceService.ResetProcessByEventExecutorId(executorsIds: executorsIds);
+                            processPersistenceService.ResetProcessByEventExecutorId(executorsIds);
                     }
                 }
                 catch (DataBaseException dbException)

@@ -23,6 +23,7 @@ using System.Runtime.Remoting.Lifetime;
 using System.Text;
 using System.Xml;
 using JalvaTec.eForms.VO.Job;
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.Services.Business.Cold
 {
@@ -343,7 +344,7 @@ namespace JalvaTec.Services.Business.Cold
             else
             {
                 provider.StringConnection = ConnectionData.databaseConnection;
-                providerNew = provider;
+                providerNew = (IProvider)provider;
             }
 
             return providerNew;

@@ -5,6 +5,7 @@ using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
@@ -75,7 +76,7 @@ namespace JalvaTec.Services.Business.NFeSend
                 // Too large even alone: rejected, finalized and dropped from processors.
                 if (!uUtil.LotSizeIsValid(emptyLot + xml + LotFooter, job.FileSize))
                 {
-                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, (eFormsMessages.MessageFactoryType)(ushort)MessageEnum.Type.Reception, (eFormsMessages.StatusMessages)(ushort)2, (int)MessageReceptionEnum.TamanhoDocumentoIncompativelLote);
+                    MessagesManager.InsertLogMessageAndStatus(processor, LogDocumentStatusEnum.Rejected, (eFormsMessages.MessageFactoryType)(ushort)MessageEnum.Type.Reception, (eFormsMessages.StatusMessages)(ushort)2, 214);
                     ERPManager.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.IntegrationSendRejected, NewProcessStatus.NotProcessed);
                     processor.ProcessorData.ProcessService.SetProcessStatus(processor.ProcessorData.ProcessID, NewProcessStatus.Error);
                     processor.ProcessorData.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized);

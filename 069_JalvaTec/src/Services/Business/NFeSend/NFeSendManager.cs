@@ -1,7 +1,7 @@
 #region Using
 
 using log4net;
-using JalvaTec.eForms.PowerBIReport.Helper;
+using HelperPowerBI = JalvaTec.eForms.PowerBIReport.Helper.HelperPowerBI;
 using JalvaTec.eForms.Services.Business.SELDERIX;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.FSDA;
@@ -42,6 +42,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using Compression = JalvaTec.Util.Compression;
 #endregion Using
 
 namespace JalvaTec.Services.Business.NFeSend
@@ -1372,8 +1373,8 @@ namespace JalvaTec.Services.Business.NFeSend
             IProcessor processor)
         {
             int cMsg = 0;
-            string xMsg = xDoc.FindElement("xMsg", withWarning: true, returnError: true).ValueOrDefault();
-            string cMsgString = xDoc.FindElement("cMsg", withWarning: true, returnError: true).ValueOrDefault();
+            string xMsg = xDoc.FindElement("xMsg").ValueOrDefault();
+            string cMsgString = xDoc.FindElement("cMsg").ValueOrDefault();
             if (!string.IsNullOrEmpty(cMsgString) && Int32.TryParse(cMsgString, out cMsg))
                 cMsg = Int32.Parse(cMsgString);
 

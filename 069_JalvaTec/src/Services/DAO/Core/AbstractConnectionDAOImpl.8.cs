@@ -151,12 +151,12 @@ namespace JalvaTec.Services.DAO.Core
 
 			InputConnectionVO input;
 			// Any kind other than FILE or DATABASE is built as a spool connection.
-			if (kind == (int) InputConnectionType.FILE)
+			if (kind == (int) InputConnectionType.FileInput)
 			{
 				input = new FileInputConnectionVO();
 				input.inputFilePath = Convert.ToString(row["inputfilepath"]);
 			}
-			else if (kind == (int) InputConnectionType.DATABASE)
+			else if (kind == (int) InputConnectionType.DataBaseInput)
 			{
 				var di = new DataBaseInputConnectionVO();
 				di.ConnectionString = Convert.ToString(row["DBCONNECTIONSTRING"]);
@@ -188,7 +188,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FILE.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FileInput.GetHashCode().ToString();
 
 			return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, cmdSQL);	
 		}
@@ -203,7 +203,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FILE.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FileInput.GetHashCode().ToString();
 
 			int[] usedConnection = GetUsedInputConnections(excludeNFeJob, currentConnectionId, isEvent, isEntry);
 
@@ -250,7 +250,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FILE.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.FileInput.GetHashCode().ToString();
 
 			int[] usedConnection = GetUsedInputConnections(excludeNFeJob, currentConnectionId, job, isEvent, isEntry);
 
@@ -292,7 +292,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SPOOL.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SpoolInput.GetHashCode().ToString();
 
 			return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, cmdSQL);	
 		}
@@ -307,7 +307,7 @@ namespace JalvaTec.Services.DAO.Core
                     INP.KIND KIND,
                     INP.NUMBEROFLINES  NUMBEROFLINES
                 from tbinputconnection INP, tbconnection CONN
-                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SPOOL.GetHashCode().ToString();
+                where INP.id = CONN.id AND INP.KIND = " + InputConnectionType.SpoolInput.GetHashCode().ToString();
 
 			int[] usedConnection = GetUsedInputConnections(false, currentConnectionId);
 
@@ -477,7 +477,7 @@ namespace JalvaTec.Services.DAO.Core
 			var row = ds.Tables[0].Rows[0];
 
 			var kind = Convert.ToInt32(row["kind"]);
-			if (kind == (int) InputConnectionType.FILE)
+			if (kind == (int) InputConnectionType.FileInput)
 			{
 				FileInputConnectionVO input = new FileInputConnectionVO();
 				input.inputFilePath = Convert.ToString(row["inputfilepath"]);
@@ -511,7 +511,7 @@ namespace JalvaTec.Services.DAO.Core
 				// configuration jobs contribute only the event connection from their ENTRYXML, not
 				// their INPUTCONNECTIONID.
 				if (isEntry && !isEvent && !row.IsNull("KIND") && 
-					(Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_EXECUTOR || Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_CONFIGURATION))
+					(Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.Entry || Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.EntryConfigurationIntegration))
 				{
 					if (!row.IsNull("ENTRYXML"))
 					{
@@ -583,7 +583,7 @@ namespace JalvaTec.Services.DAO.Core
 			{
 
 				if (isEntry && ! isEvent && !row.IsNull("KIND") && 
-					(Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_EXECUTOR || Convert.ToInt32(row["KIND"]) == (int)JobType.ENTRY_CONFIGURATION))
+					(Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.Entry || Convert.ToInt32(row["KIND"]) == (int)TorrelioJobType.EntryConfigurationIntegration))
 				{
 					if (!row.IsNull("ENTRYXML"))
 					{
@@ -725,9 +725,9 @@ namespace JalvaTec.Services.DAO.Core
 
 				xmlTextWriter.WriteElementString("datatype", ((short)waytFieldVo.DataType).ToString());
 				
-				// assertment and filterType are written only for REPORT fields. Other field types
+				// assertment and filterType are written only for Filter fields. Other field types
 				// omit both elements.
-				if(waytFieldVo.FieldType == WayFieldType.REPORT)
+				if(waytFieldVo.FieldType == WayFieldType.Filter)
 				{
 					xmlTextWriter.WriteElementString("assertment", waytFieldVo.Assertment);
 					// The "d" format writes the enum's numeric value rather than its name.

@@ -275,7 +275,6 @@ namespace JalvaTec.Services.Util
 
             return eXml.Replace("<ide>", "<ide><nProt>" + nProt + dhRecbto + "</nProt>");
         }
-
         /// <summary>
         /// The protocol group (infProt) of an authorisation or consult answer, field by field.
         /// </summary>

@@ -540,7 +540,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					log.DebugFormat("Enviando novo lote ID {0} com {1} documentos", processor.LotID, listaOK.Count);
 					MDFeSendManager sendManager = new MDFeSendManager();
 
-					sendManager.SendLot(strLoteTmp, listaOK, connection, processor, false, processor.LotID, DateTime.Now);
+					sendManager.SendLot(strLoteTmp, listaOK, connection, false, processor.LotID, DateTime.Now);
 				}
 				else
 				{
@@ -780,7 +780,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						{
 							log.Debug("Iniciando criação do processo de Armazenamento de FDF do documento '" + process.DocumentKey + "'.");
 
-							NewProcessVO fdfProcess = ReceiveManager.CreateFdfProcess(recProcessor);
+							NewProcessVO fdfProcess = ReceiveManager.CreateFdfProcess(recProcessor.ProcessorData);
 							if (fdfProcess == null)
 							{
 								log.Error("O processo de Armazenamento de FDF do documento '" + process.DocumentKey + "' não foi criado corretamente.");
@@ -903,8 +903,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				bool hasReprocess = processor.LogDocumentService
 					.HasStatus(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.AutoReprocess, LogDocumentStatusEnum.AutoCancReprocess, LogDocumentStatusEnum.MDFeEventWaitingInFilter);
 				bool hasPendingOrReceivedPrePrintEvent =
-					processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.CancSignature, 1)
-					|| processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.PrePrintMdfe, 1);
+					processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.MDFeCancel, 1)
+					|| processor.EventService.HasPendingOrReceivedEvent(recProcessor.ProcessorData.LogDocID, EventEnum.MDFeClosing, 1);
 
 				if (!hasReprocess && !hasPendingOrReceivedPrePrintEvent)
 				{

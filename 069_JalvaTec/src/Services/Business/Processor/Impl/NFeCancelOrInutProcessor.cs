@@ -24,6 +24,11 @@ using Oblato.Parser;
 using TORRELIO.Certificado.Sdk.Gerenciamento;
 using JalvaTec.eForms.VO.PowerBI.Enum;
 using JalvaTec.eForms.Services.Business.PowerBI.Context.NFe;
+using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.Services.Business.TORRELIOLinkComponent;
+using JalvaTec.Services.Business.OutputConnection;
+using JalvaTec.Services.Business.InputConnection;
+using JalvaTec.eForms.Core;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {
@@ -272,7 +277,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
 
-                    var processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelReturnWithError : ProcessorEnum.IntegrationCancEventReturnWithError;
+                    var processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                     processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Error);
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
@@ -281,7 +286,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     processor.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                     MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Blocked, Messages.RE192, StatusMessages.Validation);
-                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancel : ProcessorEnum.IntegrationCancEventReturn;
+                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
                 }
@@ -289,7 +294,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     processor.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                     MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Failed, Messages.RE66, StatusMessages.Validation);
-                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelReturnWithError : ProcessorEnum.IntegrationCancEventReturnWithError;
+                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
                 }

@@ -26,6 +26,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
   using JalvaTec.eForms.VO.PowerBI.Enum;
   using JalvaTec.eFormsMessages;
   using JalvaTec.License.VO.Enum;
+  using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
   using JalvaTec.Services.Business.LogDocument;
   using JalvaTec.Services.Business.TORRELIOLinkComponent;
   using JalvaTec.Services.Business.TorrelioJob;
@@ -38,6 +39,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
   using JalvaTec.Util.Log;
   using JalvaTec.Validation.Core;
   using eFormsClass = JalvaTec.eForms.VO;
+  using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
   public class NFeSendProcessor : AbstractProcessor, IProcessor
   {
@@ -606,7 +608,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 var technicalManagerHelp = new TechnicalManagerHelper();
                 // The first two characters of the key without its prefix must be digits, otherwise
                 // int.Parse throws.
-                sendProcessor.ProcessorData.eXml = technicalManagerHelp.AddTechnicalManagerTags(sendProcessor.ProcessorData.eXml, TorrelioJobType.TORRELIOEletronic, int.Parse(sendProcessor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, false);
+                sendProcessor.ProcessorData.eXml = technicalManagerHelp.AddTechnicalManagerTags(sendProcessor.ProcessorData.eXml, TorrelioJobType.NFe, int.Parse(sendProcessor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, false);
 
                 // Signing comes last, after dhEmi and the technical manager tags have changed. Any
                 // edit made after this line would not be covered by the signature.

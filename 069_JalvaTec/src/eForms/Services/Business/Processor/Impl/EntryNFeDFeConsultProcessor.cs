@@ -30,6 +30,7 @@ using JalvaTec.eForms.VO.ThreadJob;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.License.SupportComponent.Manager;
 using JalvaTec.License.VO.Enum;
+using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.LogDocument;
@@ -38,6 +39,7 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {
@@ -224,7 +226,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     // An existing Pedagio status means the knowledge event was already requested,
                     // so no second one is created.
-                    if (!_eventService.HasStatus(chNFe, EventEnum.Pedagio))
+                    if (!_eventService.HasStatus(chNFe, EventEnum.NFeOperationKnowledge))
                     {
                         long documentId = _logService.FindLogDocumentIDByKey((long) EntryJob.id, chNFe);
                         if (ProcessorData.LogDocID == 0 && documentId == 0)
@@ -475,7 +477,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // Pedagio event is pending or received, no log
                                             // document or operation-knowledge event is created for
                                             // the summary.
-                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 InsertLogDocument(ProcessorData.DocumentKey, GetEmissionDate(docZip), EntryJob.id, null, null, DFeConsultItem.CnpjDest, 0, 0, null);
                                                 EventsHelper.CreateOperationKnowledgeEventProcess(ProcessorData.LogDocID, EntryJob, DFeConsultItem.CnpjDest, ProcessorData.DocumentKey, NfeConnection);
@@ -526,7 +528,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // "<cSitNFe>1</cSitNFe>" in the item text. Any other
                                             // situation value skips the log document and event
                                             // creation.
-                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                                                 {
@@ -604,7 +606,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 }
                                                 else
                                                 {
-                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                                     {                                                    
                                                         MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.ProcessandoManifestacaoAutomaticaDeCienciaDaOperacao);
                                                     }
@@ -1354,7 +1356,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Supported events with no case get no messages here.
             switch (newEvent)
             {
-                case EventEnum.CceEvento:
+                case EventEnum.NFeCCe:
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -1368,7 +1370,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancelEvento:
+                case EventEnum.NFeCanc:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoCancelamentoNFe,
@@ -1381,7 +1383,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.PedagioEvento:
+                case EventEnum.NFeAverbationForExport:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoAverbacaoParaExportacao,
@@ -1391,7 +1393,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtvEvento:
+                case EventEnum.CTeAuthorizedMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeAutorizadoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1401,7 +1403,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CTeEvento:
+                case EventEnum.CTeCanceledMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeCanceladoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1411,7 +1413,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprEntrEvento:
+                case EventEnum.NFeCTeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1421,7 +1423,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CancComprEntrEvento:
+                case EventEnum.NFeCTeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1431,7 +1433,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprContribuinEvento:
+                case EventEnum.NFeMDFeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1441,7 +1443,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprNFNEvento:
+                case EventEnum.NFeMDFeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1451,7 +1453,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CienciaOpEvento:
+                case EventEnum.NFeInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoInsucessoEntrega,
@@ -1464,7 +1466,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.DesconhecOpEvento:
+                case EventEnum.NFeCancelInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancInsucessoEntrega,
@@ -1477,7 +1479,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncComprovEvento:
+                case EventEnum.NFePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFe,
@@ -1490,7 +1492,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncComprovEvento:
+                case EventEnum.NFePassRecordCancel:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe,
@@ -1503,7 +1505,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncNaoRealizEvento:
+                case EventEnum.NFePassRecordBRID:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID,
@@ -1516,7 +1518,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncNaoRealizEvento:
+                case EventEnum.NFePassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe,
@@ -1529,7 +1531,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.InsucessoEntregaEvento:
+                case EventEnum.NFePassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe,
@@ -1542,7 +1544,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancInsucessoEntregaEvento:
+                case EventEnum.NFeCancPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe,
@@ -1555,7 +1557,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.ConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe,
@@ -1568,7 +1570,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe,
@@ -1581,7 +1583,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaEmailEvento:
+                case EventEnum.CTePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemCTe,
@@ -1594,7 +1596,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaResultEvento:
+                case EventEnum.CTeAutomaticPassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe,
@@ -1607,7 +1609,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RetornoCienciaEvento:
+                case EventEnum.NFeMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeAutorizadoComCTe,
@@ -1620,7 +1622,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancRetornoCienciaEvento:
+                case EventEnum.NFeCancMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeCanceladoComCTe,
@@ -1633,7 +1635,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.NFeEvento:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoPrimeiroPrazo,
@@ -1646,7 +1648,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CCeEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1659,7 +1661,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CteEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1672,7 +1674,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtveventoEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1685,7 +1687,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeEvento:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoSegundoPrazo,
@@ -1698,7 +1700,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeeventoEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoSegundoPrazo,
@@ -1711,7 +1713,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicAutoproeventoeEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo,
@@ -1724,7 +1726,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicautoproEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoSegundoPrazo,

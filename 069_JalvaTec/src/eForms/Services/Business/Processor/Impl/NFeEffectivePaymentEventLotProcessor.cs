@@ -84,7 +84,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Each Read below yields one infEvento block from the retEvento entries of the reply.
             xMan.ExecuteXMLReader(xmlReturned, "retEvento",
                                                 "infEvento",
-                                                byChildren: true);
+                                                true);
 
             while (xMan.Read())
             {
@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // The lot is marked Sent even when every event was rejected or missing. The invoke
             // below runs all queued updates, and cold processes and file writes follow only if it
             // returns.
-            SetEventLot(Log.LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);
+            SetEventLot(JalvaTec.Services.Business.Log.LotStatus.Sent, DateTime.Now, null, sameTransactionMethods);
 
             // Invoca os métodos que atualizam os processos e grava as mensagens de segurança e stacktrace na mesma tranzação do evento
             _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 nProt));
 
             // Cria log message
-            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, messageCode: cStat);
+            MessagesManager.InsertLogMessage(eventProcessor, MessageFactoryType.TORRELIOSegurancaMensagem, StatusMessages.Informativo, MessageType.Sefaz, msgCode: cStat);
         }
 
         /// <summary>
@@ -247,9 +247,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             LogDocumentStatusEnum.RejectedEvent,
                             MessageFactoryType.TORRELIOSegurancaMensagem,
                             StatusMessages.Erro,
-                            messageCode: cStat,
+                            cStat: cStat,
                             sameTransactionMethods,
-                            messageReason: returnConfigMessage,
+                            msgDescription: returnConfigMessage,
                             messageType: MessageType.Sefaz);
 
             // Rejections use the cStat-specific integration, while accepted events use the
