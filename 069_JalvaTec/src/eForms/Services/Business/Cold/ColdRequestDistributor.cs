@@ -1364,7 +1364,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             }
             catch (Microsoft.Graph.ServiceException exc)
             {
-                _log.Debug(string.Format("Falha ao realizar upload de arquivo superior a 4Mb. Status code: {0} Erro: {1}", exc.ResponseStatusCode, exc.RawResponseBody) + string.Format(" InnerException: {0} Mensagem da exceção : {1}", exc.InnerException, exc.Message));
+                _log.Debug(string.Format("Falha ao realizar upload de arquivo superior a 4Mb. Status code: {0} Erro: {1}", exc.StatusCode, exc.Error) + string.Format(" InnerException: {0} Mensagem da exceção : {1}", exc.InnerException, exc.Message));
             }
 
         }
