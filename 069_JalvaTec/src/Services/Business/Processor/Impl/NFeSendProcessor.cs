@@ -39,7 +39,6 @@ namespace JalvaTec.Services.Business.Processor.Impl
   using JalvaTec.Util.Log;
   using JalvaTec.Validation.Core;
   using eFormsClass = JalvaTec.eForms.VO;
-  using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
   public class NFeSendProcessor : AbstractProcessor, IProcessor
   {

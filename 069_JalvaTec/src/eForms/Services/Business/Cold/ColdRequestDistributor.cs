@@ -27,7 +27,6 @@ using JalvaTec.eForms.VO;
 using System.IO;
 using System.Net;
 using System.Data.SqlClient;
-using Attachment = Microsoft.Graph.Attachment;
 
 namespace JalvaTec.eForms.Services.Business.Cold
 {

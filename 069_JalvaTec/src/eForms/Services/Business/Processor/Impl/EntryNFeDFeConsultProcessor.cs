@@ -39,7 +39,6 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {
