@@ -619,4 +619,73 @@ namespace JalvaTec.Services.Manager
             _dbInputManager.Start();
         }
     }
+
+    /// <summary>
+    /// The thread that issues the new NF-e documents the monitor asked for (TBAUTOMATE rows of this connector instance,
+    /// with their numbering, contingency type and justification): each one becomes a new log document and send process
+    /// built from the original send process by the automate service, is queued on its job's executor as the pending
+    /// processes are, and its request row is then removed. A row that fails stays for the next pass.
+    /// </summary>
+    public static class GenerateNewDocuments
+    {
+        private static readonly ILog _log = LogFactory.Instance.GetLogger(LogFactory.ManagementLog);
+
+        public static void StartThread()
+        {
+            var thread = new Thread(Run) { IsBackground = true, Name = "GenerateNewDocuments" };
+            thread.Start();
+        }
+
+        private static void Run()
+        {
+            var automateService = (IAutomateService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Automate);
+            var processService = (IProcessService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Process);
+            var logDocumentService = (JalvaTec.Services.Business.LogDocument.ILogDocumentService)ServiceFactory.Instance.Factory.GetService(ServiceConst.LogDocument);
+
+            while (Manager.InstanceIsAlive)
+            {
+                try
+                {
+                    DataSet requests = automateService.FindDocumentsToGnerateNew(OutCacheManager.Instance.ConnectorInstance.Id);
+                    foreach (DataRow row in requests.Tables[0].Rows)
+                    {
+                        long automateId = Convert.ToInt64(row["ID"]);
+                        try
+                        {
+                            long baseProcessId = processService.GetProcess(ProcessorEnum.NFeSend, Convert.ToInt64(row["PROCESSDATAID"]));
+                            NewProcessVO baseSendProcess = processService.GetProcess(baseProcessId);
+                            TorrelioJobVO job = baseSendProcess == null ? null : OutCacheManager.Instance.GetAllOutJobs().FirstOrDefault(x => x.id == baseSendProcess.JobID);
+                            if (job == null)
+                                continue;
+
+                            _log.DebugFormat("Gerando novo documento a partir do documento {0} (automatização {1}).", baseSendProcess.DocumentKey, automateId);
+                            NewProcessVO newProcess = automateService.CreateNewLogDocumentAndProcess(
+                                Convert.ToInt32(row["KEEPNUMERICVALUES"]) == 1, baseSendProcess, automateId, job,
+                                logDocumentService.FindLogDocumentById(baseSendProcess.LogDocId),
+                                row.IsNull("DOCUMENTNUMBER") ? null : Convert.ToString(row["DOCUMENTNUMBER"]),
+                                row.IsNull("SERIE") ? null : Convert.ToString(row["SERIE"]),
+                                row.IsNull("TYPE") ? (short)0 : Convert.ToInt16(row["TYPE"]),
+                                row.IsNull("XJUST") ? null : Convert.ToString(row["XJUST"]),
+                                !row.IsNull("FORCEEPEC") && Convert.ToBoolean(row["FORCEEPEC"]));
+
+                            if (newProcess != null)
+                                JalvaTec.eForms.Services.Util.ProcessorHelper.CreatePendingProcessors(newProcess, job, OutCacheManager.Instance.AllExecutorsThreads[job.ThreadTORRELIOJob.id].QueueManager);
+
+                            automateService.Delete(automateId);
+                        }
+                        catch (Exception ex)
+                        {
+                            _log.ErrorFormat("Erro ao gerar novo documento da automatização {0}: {1}", automateId, ex.FormatExceptionMsg());
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    _log.ErrorFormat("Erro ao buscar documentos a serem gerados novamente: {0}", ex.FormatExceptionMsg());
+                }
+
+                Thread.Sleep(5000);
+            }
+        }
+    }
 }
