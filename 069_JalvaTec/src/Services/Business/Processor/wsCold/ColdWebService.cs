@@ -78,12 +78,26 @@ namespace JalvaTec.eForms.Services.wsCold
             return (OperationSummary)results[0];
         }
 
+        [SoapDocumentMethod("http://tempuri.org/InutNfe", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public OperationSummary InutNfe(string inutXml, int connectionId, long logDocId = 0, long processId = 0)
+        {
+            object[] results = this.Invoke("InutNfe", new object[] { inutXml, connectionId, logDocId, processId });
+            return (OperationSummary)results[0];
+        }
+
         /// <summary>
         /// Sends the NF-e nullification without waiting for its summary (no log document or process: 0).
         /// </summary>
         public void InutNfeAsync(string inutXml, int connectionId, long logDocId = 0, long processId = 0)
         {
             this.InvokeAsync("InutNfe", new object[] { inutXml, connectionId, logDocId, processId }, arg => { }, null);
+        }
+
+        [SoapDocumentMethod("http://tempuri.org/InutCte", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public OperationSummary InutCte(string inutXml, int connectionId, long logDocId = 0, long processId = 0)
+        {
+            object[] results = this.Invoke("InutCte", new object[] { inutXml, connectionId, logDocId, processId });
+            return (OperationSummary)results[0];
         }
 
         /// <summary>
