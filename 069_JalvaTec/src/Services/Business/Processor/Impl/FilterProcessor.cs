@@ -117,6 +117,51 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
         protected abstract NewProcessStatus GetNewProcessStatus(NewProcessVO process, OutputConnectionVO outConn);
 
+        /// <summary>
+        /// Builds the specific process of one converted document, not yet stored: its extradoc split
+        /// off, the key and the log document already kept for that key in the job (LogDocId), and a
+        /// log document built from the XML (LogDoc, inserted later only where LogDocId stays below
+        /// 1). Events keep the generic type (NFeEvent, CTeEvent, MDFeEvent) and give the specific
+        /// one through eventProcessType; other documents give their own type there.
+        /// </summary>
+        protected NewProcessVO CreateSpecificProcess(string eXml, out ProcessorEnum eventProcessType, IParser parser, OutputConnectionVO connection)
+        {
+            NewProcessVO process = new NewProcessVO();
+            process.ProcessorType = parser.ProcessorType;
+            process.JobID = _filterProcessor.TorrelioJob.id;
+            process.ConnectionID = (connection ?? _filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection).id;
+            process.InputFileName = _filterProcessor.InputFileName;
+            process.ExtraDoc = SeparateExtraDoc(ref eXml, _filterProcessor.InputFileName) ?? string.Empty;
+            if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
+                eXml = RemoveTagsXmlDocument(eXml);
+            process.DocumentDeCompressed = eXml;
+            process.DocumentKey = HelperXml.GetIdentifyRegister(eXml, false).Value;
+
+            eventProcessType = process.ProcessorType;
+            if (process.ProcessorType.IsEqualsAny(ProcessorEnum.NFeEvent, ProcessorEnum.CTeEvent, ProcessorEnum.MDFeEvent))
+            {
+                eventProcessType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetSpecificEventProcessType(eXml);
+                process.EventType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventTypeByProcessType(eventProcessType);
+                process.EventSequentialNumber = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventSequentialNumber(eXml);
+            }
+
+            process.LogDocId = _filterProcessor.LogDocumentService.FindLogDocumentIDByKey(process.JobID, process.DocumentKey);
+            DateTime emissionDate = HelperXml.GetEmissionDate(eXml, process.ProcessorType == ProcessorEnum.NFeSend);
+            process.LogDoc = new LogDocumentVO
+            {
+                DocumentDate = DateTime.Now,
+                EmissionDate = emissionDate != DateTime.MinValue ? emissionDate : DateTime.Now,
+                DocumentKey = process.DocumentKey,
+                DocumentNumber = HelperXml.GetIdentifyRegister(eXml, true).Value,
+                JobId = process.JobID,
+                PendingStatus = LogDocumentPendingStatusEnum.SendPending,
+                FileName = _filterProcessor.InputFileName
+            };
+
+            process.Status = GetNewProcessStatus(process, connection);
+            return process;
+        }
+
         public abstract void Recovery(Exception ex);
 
         public abstract string Name { get; }

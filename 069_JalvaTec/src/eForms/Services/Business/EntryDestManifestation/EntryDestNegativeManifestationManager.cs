@@ -238,6 +238,17 @@ namespace JalvaTec.eForms.Services.Business.EntryDestManifestation
             }
         }
 
+        /// <summary>
+        /// Queues the recipient's "Operação não realizada" (210240) event for the document, over the
+        /// connection the document came from; the code names no justification, so a fixed one is sent.
+        /// </summary>
+        private void CreateNegativeManifestation(LogDocForNegativeManifVO logDoc, TorrelioEntryNFeJobVO job, XDocument xdoc, string cnpjDest)
+        {
+            string documentKey = xdoc.FindElement("infNFe").FindAttribute("Id").ValueOrDefault();
+            JalvaTec.eForms.Services.Business.Events.EventsHelper.CreateOperationNotConfirmedEventProcess(logDoc.LogDocID, job, cnpjDest, documentKey,
+                _outputConnectionService.FindNfeByCode(logDoc.ConnectionId), "Operacao nao realizada: manifestacao negativa automatica por decurso de prazo", false);
+        }
+
         /// <summary>Lock object</summary>
         private static object _lockObject = new object();
     }
