@@ -129,7 +129,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
             NewProcessVO process = new NewProcessVO();
             process.ProcessorType = parser.ProcessorType;
             process.JobID = _filterProcessor.TorrelioJob.id;
-            process.ConnectionID = (connection ?? _filterProcessor.TorrelioJob.TORRELIOLinkComponent.OutputConnection).id;
+            OutputConnectionVO outConn = connection ?? _filterProcessor.TorrelioJob.TORRELIOLinkComponent?.OutputConnection;
+            if (outConn != null) process.ConnectionID = outConn.id;
             process.InputFileName = _filterProcessor.InputFileName;
             process.ExtraDoc = SeparateExtraDoc(ref eXml, _filterProcessor.InputFileName) ?? string.Empty;
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
@@ -145,7 +146,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 process.EventSequentialNumber = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventSequentialNumber(eXml);
             }
 
-            process.LogDocId = _filterProcessor.LogDocumentService.FindLogDocumentIDByKey(process.JobID, process.DocumentKey);
+            // Only an access key can be looked up (a form's identify register is none).
+            if (process.DocumentKey.RemoveDocumentKeyPrefix().Length == 44)
+                process.LogDocId = _filterProcessor.LogDocumentService.FindLogDocumentIDByKey(process.JobID, process.DocumentKey);
             DateTime emissionDate = HelperXml.GetEmissionDate(eXml, process.ProcessorType == ProcessorEnum.NFeSend);
             process.LogDoc = new LogDocumentVO
             {

@@ -1255,6 +1255,20 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _processor.QueueManager.Enqueue(this);
         }
 
+        /// <summary>
+        /// When this cycle queued no consult, the pending DAO calls, with the Cold (and Forms) process rows
+        /// queued here, are stored now and the list emptied, as CreateConsultProcess stores them when it
+        /// queues one; Process hands those processes to their queues afterwards.
+        /// </summary>
+        private void HandleColdProcessForProcessWithoutConsult()
+        {
+            if (_updatedStatus || !NeedToIntegrateFinalStatus())
+            {
+                _processor.ProcessService.InvokeDAOMethods(_sameTransactionMethods);
+                _sameTransactionMethods.Clear();
+            }
+        }
+
         private void FinalizeProcess()
         {
             // Both statuses are written directly before the queued DAO methods run, so they are
