@@ -241,9 +241,20 @@ namespace JalvaTec.eForms.Services.Business.EntryDestManifestation
         /// <summary>
         /// Queues the recipient's "Operação não realizada" (210240) event for the document, over the
         /// connection the document came from; the code names no justification, so a fixed one is sent.
+        /// A document the job disregards (a refund, finNFe 4, or an item's CFOP with the finNFe among the
+        /// job's combinations) gets the AutomaticNegativeManifestationDenied status instead, which keeps it
+        /// out of the next searches until the job lifts the blocks.
         /// </summary>
         private void CreateNegativeManifestation(LogDocForNegativeManifVO logDoc, TorrelioEntryNFeJobVO job, XDocument xdoc, string cnpjDest)
         {
+            string finNFe = xdoc.FindElement("ide").FindChild("finNFe").ValueOrDefault();
+            if ((job.XMLConfig.DoNotGenerateNegativeManifestationForRefundDocument && finNFe == "4")
+                || (job.XMLConfig.UseCFOPCombinationForNegativeManifestation && xdoc.FindElements("CFOP").Any(cfop => job.XMLConfig.CFOPCombinations.Contains(new KeyValuePair<string, string>(cfop.Value, finNFe)))))
+            {
+                _logDocumentService.InsertLogStatus(logDoc.LogDocID, logDoc.ProcessID, LogDocumentStatusEnum.AutomaticNegativeManifestationDenied.GetHashCode(), LogDocumentStatusEnum.AutomaticNegativeManifestationDenied, DateTime.Now);
+                return;
+            }
+
             string documentKey = xdoc.FindElement("infNFe").FindAttribute("Id").ValueOrDefault();
             JalvaTec.eForms.Services.Business.Events.EventsHelper.CreateOperationNotConfirmedEventProcess(logDoc.LogDocID, job, cnpjDest, documentKey,
                 _outputConnectionService.FindNfeByCode(logDoc.ConnectionId), "Operacao nao realizada: manifestacao negativa automatica por decurso de prazo", false);
