@@ -16,7 +16,7 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// The access key of a row (ACCESSKEY) with the prefix of its model.
         /// </summary>
-        public static string GetCompleteDocumentKey(DataRow dr)
+        public static string GetCompleteDocumentKey(this DataRow dr)
         {
             return MountDocumentKeyWithPrefix(System.Convert.ToString(dr["ACCESSKEY"]));
         }

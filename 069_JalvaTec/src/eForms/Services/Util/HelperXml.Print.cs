@@ -1,5 +1,15 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using log4net;
+using JalvaTec.eForms.Services.Business.OutputConnection;
+using JalvaTec.eForms.VO.Connection.OutputConnection;
+using JalvaTec.Services.Business.Log;
+using JalvaTec.Util;
 using JalvaTec.eForms.DataServices.XmlData.Parameters;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
@@ -92,6 +102,178 @@ namespace JalvaTec.Services.Util
             catch { }
             return eXml;
         }
+
+        /// <summary>
+        /// The XmlData of an NFe event (correction letter) on the form given, else on the job's
+        /// event form (initial tag EVTCCE).
+        /// </summary>
+        public static string CreateXmlDataFromProcEventNFe(string procEventNFe, TorrelioNfeJobVO job, FormularyVO formulary = null)
+        {
+            FormularyDefault form = formulary ?? (FormularyDefault)job.Formulary.First(x => x.InitialTag == "EVTCCE");
+            return XmlDataFromProcEvent(EventFields(procEventNFe, "evento", "retEvento", "chNFe"), form);
+        }
+
+        public static string CreateXmlDataFromProcEventCTe(string procEventCTe, TorrelioCteJobVO job)
+        {
+            return CreateXmlDataFromProcEventCTe(procEventCTe, (FormularyDefault)job.Formulary.First(x => x.InitialTag == "EVTCCE"));
+        }
+
+        /// <summary>
+        /// The answers to the ERP of a job that integrates cancellation events as cancellations
+        /// carry the cancellation statuses (135 as 101, 155 as 151, with their messages); an answer
+        /// without a namespace gets the one of its key's family.
+        /// </summary>
+        public static string CstatCompability(TorrelioJobVO job, string xml)
+        {
+            XDocument doc = XDocument.Parse(xml);
+            bool cancAsCanc = job is TorrelioNfeJobVO ? ((TorrelioNfeJobVO)job).IntegrateCancEventsAsCanc
+                : job is TorrelioCteJobVO ? ((TorrelioCteJobVO)job).IntegrateCancEventsAsCanc
+                : EntryConfig(job) != null && EntryConfig(job).IntegrateCancelEventAsProcCanc;
+            bool cancelling = doc.Descendants().Any(x => x.Name.LocalName == "tpEvento" && x.Value == "110111")
+                || doc.Descendants().Any(x => x.Name.LocalName.StartsWith("retCanc"));
+            XElement cStat = doc.Descendants().FirstOrDefault(x => x.Name.LocalName == "cStat");
+            XElement xMotivo = doc.Descendants().FirstOrDefault(x => x.Name.LocalName == "xMotivo");
+            if (cancAsCanc && cancelling && cStat != null && (cStat.Value == "135" || cStat.Value == "155"))
+            {
+                cStat.Value = cStat.Value == "135" ? "101" : "151";
+                var messages = xml.Contains("chCTe") ? MessageFactory.CTe : MessageFactory.NFe;
+                if (xMotivo != null) xMotivo.Value = messages.GetMessage(Convert.ToInt32(cStat.Value));
+            }
+
+            if (!xml.Contains("xmlns"))
+            {
+                string ns = xml.Contains("chMDFe") || xml.Contains("<chave>MDFe") ? "http://www.portalfiscal.inf.br/mdfe"
+                    : xml.Contains("chCTe") || xml.Contains("<chave>CTe") ? "http://www.portalfiscal.inf.br/cte"
+                    : xml.Contains("chNFe") || xml.Contains("<chave>NFe") ? "http://www.portalfiscal.inf.br/nfe" : null;
+                if (ns != null)
+                    foreach (XElement element in doc.Descendants().Where(x => x.Name.Namespace == XNamespace.None))
+                        element.Name = XName.Get(element.Name.LocalName, ns);
+            }
+            return doc.ToString(SaveOptions.DisableFormatting);
+        }
+
+        private static XMLEntryConfigVO EntryConfig(TorrelioJobVO job)
+        {
+            if (job is TorrelioEntryNFeJobVO) return ((TorrelioEntryNFeJobVO)job).XMLConfig;
+            if (job is TorrelioEntryCTeJobVO) return ((TorrelioEntryCTeJobVO)job).XMLConfig;
+            if (job is TorrelioEntryCTeOSJobVO) return ((TorrelioEntryCTeOSJobVO)job).XMLConfig;
+            return null;
+        }
+
+        #region Lots
+
+        /// <summary>
+        /// The lot as it goes to SEFAZ, rebuilt from its documents in the database (the processes
+        /// the lot names): NFe lots in enviNFe (synchronous when forced), MDFe lots in enviMDFe.
+        /// Null when the lot is not in that status.
+        /// </summary>
+        public static string GetLotXml(long lotId, LotStatus status, TorrelioJobVO job, bool forceSync = false)
+        {
+            var logService = (ILogService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Log);
+            var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+            DataTable lots = logService.GetLot(new LotVO { Lotid = lotId, Status = status });
+            if (lots == null || lots.Rows.Count == 0) return null;
+
+            var documents = new StringBuilder();
+            foreach (Match id in Regex.Matches(Convert.ToString(lots.Rows[0]["PROCESSIDLIST"]), @"\d+"))
+            {
+                NewProcessVO process = processService.GetProcess(Convert.ToInt64(id.Value));
+                if (process != null && !string.IsNullOrEmpty(process.Document))
+                    documents.Append(Regex.Replace(MakeCanonical(process.Document), @"[\r\n\t]", string.Empty));
+            }
+
+            string lotNumber = lotId.ToString().PadLeft(15, '0');
+            var mdfeConnection = job?.TORRELIOLinkComponent?.OutputConnection as MdfeConnectionVO;
+            if (mdfeConnection != null || job != null && job.kind == (int)TorrelioJobType.MDFe)
+                return GetMDFeLotHeader(mdfeConnection != null ? mdfeConnection.CabReceipt : string.Empty, lotNumber, forceSync) + documents + MDFeLotFooter;
+
+            var nfeConnection = job?.TORRELIOLinkComponent?.OutputConnection as NfeConnectionVO;
+            return "<enviNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + (nfeConnection != null ? nfeConnection.CabReceipt : string.Empty) + "\"><idLote>"
+                + lotNumber + "</idLote><indSinc>" + (forceSync ? "1" : "0") + "</indSinc>" + documents + "</enviNFe>";
+        }
+
+        /// <summary>
+        /// The event lot as it goes to SEFAZ, rebuilt from its event documents: NFe events in an
+        /// envEvento lot; MDFe and CTe events go one by one, without a lot wrapper.
+        /// </summary>
+        public static string GetEventLotXml(long lotId, TorrelioJobVO job)
+        {
+            var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+            string processIds = processService.GetLotsProcessID(lotId);
+            if (string.IsNullOrEmpty(processIds)) return null;
+
+            var events = new StringBuilder();
+            foreach (Match id in Regex.Matches(processIds, @"\d+"))
+            {
+                NewProcessVO process = processService.GetProcess(Convert.ToInt64(id.Value));
+                if (process != null && !string.IsNullOrEmpty(process.Document))
+                    events.Append(Regex.Replace(MakeCanonical(process.Document), @"^\s*<\?xml[^>]*\?>", string.Empty));
+            }
+
+            var nfeConnection = job?.TORRELIOLinkComponent?.OutputConnection as NfeConnectionVO;
+            bool nfe = nfeConnection != null || job == null && events.ToString().Contains("<evento ");
+            if (!nfe) return events.ToString();
+            return GetEventLotHeader(nfeConnection != null ? nfeConnection.CabEvents : "1.00", lotId.ToString().PadLeft(15, '0'), "nfe") + events + EventLotFooter;
+        }
+
+        #endregion
+
+        #region Cancellation time limit
+
+        /// <summary>
+        /// Whether the document can still be cancelled: with a time limit (the connection controls
+        /// the cancellation time, or the document's tempoLimite gives an offset in minutes; "n"
+        /// turns the check off), the minutes since the authorisation receipt, plus seven of margin,
+        /// must stay under the connection's limit (1440 minutes when it controls none). The
+        /// receipt date comes from the authorisation answer given, else from the document's
+        /// authorised process; without one the cancellation is refused.
+        /// </summary>
+        public static bool ValidateCancellingTime(NfeConnectionVO connection, ProcessorVO processor, string retAut, ILog log)
+        {
+            return ValidateCancellingTime(connection.ControlCancelTime, connection.TimeLimitCanc, connection.TimeZone, processor, retAut, log);
+        }
+
+        public static bool ValidateCancellingTime(MdfeConnectionVO connection, ProcessorVO processor, string retAut, ILog log)
+        {
+            return ValidateCancellingTime(connection.ControlCancelTime, connection.TimeLimitCanc, connection.TimeZone, processor, retAut, log);
+        }
+
+        private static bool ValidateCancellingTime(bool controlCancelTime, int timeLimitCanc, int connectionTimeZone, ProcessorVO processor, string retAut, ILog log)
+        {
+            string timeLimit = string.IsNullOrEmpty(processor.TimeLimitXml) ? string.Empty : GetTagValue(uUtil.RemoveNamespaceFromXml(processor.TimeLimitXml), "tempoLimite");
+            if (timeLimit.Trim().ToLower() == "n") return true;
+
+            int timeZone;
+            if (!int.TryParse(timeLimit, out timeZone)) timeZone = 999;
+            if (!controlCancelTime && (timeZone < -120 || timeZone > 120)) return true;
+            if (timeZone < -120 || timeZone > 120) timeZone = connectionTimeZone;
+
+            string autXml = retAut;
+            if (string.IsNullOrEmpty(autXml) || !autXml.Contains("dhRecbto"))
+            {
+                var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+                NewProcessVO authorized = processService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Authorized);
+                autXml = authorized != null ? authorized.AutXml : null;
+            }
+            string dhRecbto = string.IsNullOrEmpty(autXml) ? string.Empty : GetTagValue(uUtil.RemoveNamespaceFromXml(autXml), "dhRecbto");
+            DateTime authorizedAt;
+            if (!DateTime.TryParse(dhRecbto, out authorizedAt))
+            {
+                log.DebugFormat("Não foi possível encontrar a data de autorização do documento {0} para realizar a validação de tempo limite de cancelamento, finalizando processo {1} com erro", processor.DocumentKey, processor.ProcessID);
+                return false;
+            }
+
+            int limit = controlCancelTime ? timeLimitCanc : 1440;
+            double minutes = DateTime.Now.AddMinutes(timeZone).Subtract(authorizedAt).TotalMinutes + 7;
+            if (minutes >= limit)
+            {
+                log.DebugFormat("Tempo limite de cancelamento esgotado para o documento {0}, finalizando processo {1} com erro", processor.DocumentKey, processor.ProcessID);
+                return false;
+            }
+            return true;
+        }
+
+        #endregion
 
         private static ILogDocumentService LogDocumentService
         {
@@ -201,6 +383,8 @@ namespace JalvaTec.eForms.Services.Util
             if (settings != null && settings.ContingencyTotalPrintMDFe > 0)
                 parameters.ContingencyTotalPrint = settings.ContingencyTotalPrintMDFe;
         }
+
+        #endregion
 
         #region Entry jobs
 

@@ -28,14 +28,14 @@ namespace JalvaTec.Services.Util
         /// <summary>
         /// The identifying register of a document, dots taken out of its value.
         /// </summary>
-        public static Register GetIdentifyRegister(string document)
+        public static Register GetIdentifyRegister(this string document)
         {
             Register reg = GetIdentifyRegister(document, false);
             if (reg != null && reg.Value != null) reg.Value = reg.Value.Replace(".", "").Trim();
             return reg;
         }
 
-        public static Register GetIdentifyRegister(string document, TorrelioJobType kind)
+        public static Register GetIdentifyRegister(this string document, TorrelioJobType kind)
         {
             return GetIdentifyRegister(document, false, kind);
         }
@@ -44,7 +44,7 @@ namespace JalvaTec.Services.Util
         /// A form job's document (Forms, SPL) is identified by its identify register as it stands;
         /// the fiscal kinds by the key (or, for a form, the document number) of the fiscal XML.
         /// </summary>
-        public static Register GetIdentifyRegister(string document, bool isForm, TorrelioJobType kind)
+        public static Register GetIdentifyRegister(this string document, bool isForm, TorrelioJobType kind)
         {
             if (kind == TorrelioJobType.Forms || kind.ToString() == "SPL")
             {
@@ -59,7 +59,7 @@ namespace JalvaTec.Services.Util
         /// event), with isForm the document number instead; a TXT layout gives its key; any other
         /// document its identify register, read as a number (0 when it is none).
         /// </summary>
-        public static Register GetIdentifyRegister(string document, bool isForm)
+        public static Register GetIdentifyRegister(this string document, bool isForm)
         {
             string xml = MakeCanonical(document);
             Func<string, string, Register> reg = (attribute, value) => new Register { Attribute = attribute, Value = value, DataType = "TEXT", Identify = true };
@@ -141,7 +141,7 @@ namespace JalvaTec.Services.Util
         /// The access keys (44 characters; 39 for a nullification Id) of the lines of a TXT layout
         /// that start with the record code given (every line with an empty code).
         /// </summary>
-        public static List<string> GetKeysFromTxt(string fileContent, string fileType)
+        public static List<string> GetKeysFromTxt(this string fileContent, string fileType)
         {
             var keys = new List<string>();
             foreach (string line in fileContent.Split(new[] { "\r", "\n" }, StringSplitOptions.None))
