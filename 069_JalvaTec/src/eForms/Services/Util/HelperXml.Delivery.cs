@@ -95,6 +95,42 @@ namespace JalvaTec.Services.Util
 
         #endregion
 
+        #region Print control
+
+        /// <summary>
+        /// For a controlled print, the payment slips of the extra document (documento
+        /// tipo="boleto") in the order of their installments: by the installment after the dash of
+        /// parcelas (id-installment), then by the id; the other documents keep their places.
+        /// </summary>
+        public static string SortInvoicesByInstallment(string extraDoc)
+        {
+            if (string.IsNullOrEmpty(extraDoc) || !extraDoc.Contains("tipo=\"boleto\"")) return extraDoc;
+            XDocument doc = XDocument.Parse(extraDoc);
+            XElement documentos = doc.Descendants().FirstOrDefault(x => x.Name.LocalName == "documentos");
+            if (documentos == null) return extraDoc;
+
+            var all = documentos.Elements().ToList();
+            var slips = all.Where(x => (string)x.Attribute("tipo") == "boleto").ToList();
+            if (slips.Count < 2) return extraDoc;
+            var sorted = slips.OrderBy(x => Installment(x, 1)).ThenBy(x => Installment(x, 0)).ToList();
+
+            int next = 0;
+            documentos.RemoveNodes();
+            foreach (XElement document in all)
+                documentos.Add((string)document.Attribute("tipo") == "boleto" ? sorted[next++] : document);
+            return doc.ToString(SaveOptions.DisableFormatting);
+        }
+
+        private static long Installment(XElement slip, int part)
+        {
+            string parcelas = slip.Descendants().Where(x => x.Name.LocalName.Equals("parcelas", StringComparison.OrdinalIgnoreCase)).Select(x => x.Value.Trim()).FirstOrDefault() ?? string.Empty;
+            string[] parts = parcelas.Split('-');
+            long value;
+            return parts.Length > part && long.TryParse(parts[part].Trim(), out value) ? value : long.MaxValue;
+        }
+
+        #endregion
+
         #region EPEC
 
         /// <summary>

@@ -275,6 +275,40 @@ namespace JalvaTec.Services.Util
 
         #endregion
 
+        /// <summary>
+        /// The XmlData of a payment slip (the boleto group of a boleto document): the NFe it is
+        /// linked to (its first key's send process) converted with the slip as extra document on the
+        /// job's forms, the DANFE forms left out, so that the slip's forms remain. Empty when the
+        /// NFe is not found or the conversion fails.
+        /// </summary>
+        public static string GenerateXmlDataFromBoleto(string boletoXml, TorrelioJobVO job, ILog log)
+        {
+            try
+            {
+                XDocument boleto = XDocument.Parse(boletoXml);
+                string key = boleto.Descendants().Where(x => x.Name.LocalName == "chave").Select(x => x.Value.Trim()).FirstOrDefault(x => x.Length > 0);
+                var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+                NewProcessVO nfe = string.IsNullOrEmpty(key) ? null : processService.GetProcess(key, ProcessorEnum.NFeSend);
+                if (nfe == null || string.IsNullOrEmpty(nfe.Document) || !(job is TorrelioNfeJobVO))
+                {
+                    log.DebugFormat("Boleto sem NFe vinculada encontrada (chave {0}); XmlData do boleto não gerado", key);
+                    return string.Empty;
+                }
+
+                var parameters = new NFeXmlDataParameters();
+                JalvaTec.eForms.Services.Util.XMLDataUtil.FillConvertNFeXmlDataVO(parameters, (TorrelioNfeJobVO)job);
+                parameters.Xml = GetXmlWithNprot(nfe.Document, nfe.AutXml);
+                parameters.ExtraDoc = "<extradoc>" + string.Concat(boleto.Descendants().Where(x => x.Name.LocalName == "boleto").Select(x => x.ToString(SaveOptions.DisableFormatting))) + "</extradoc>";
+                parameters.DocumentKey = nfe.DocumentKey;
+                return RemoveDanfeFormulary(JalvaTec.eForms.DataServices.XmlData.XmlDataService.GetXmlDataNFe(parameters));
+            }
+            catch (Exception ex)
+            {
+                log.DebugFormat("Erro gerando o XmlData do boleto: {0}", FormatExceptionMsg(ex));
+                return string.Empty;
+            }
+        }
+
         private static ILogDocumentService LogDocumentService
         {
             get { return (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument); }
