@@ -815,7 +815,7 @@ namespace JalvaTec.Services.Util
             List<ConsultItemVO> consultItems = new List<ConsultItemVO>();
             consultItems.Add(consultItemSoap);
 
-            var documentSoap = SoapHelper.GenerateSoapObjectCTe(WSKindEnum.DistDFeInt, dfeConsultationUrl: null, xmlDocData, connection, consultItems);
+            var documentSoap = SoapHelper.GenerateSoapObjectCTe(WSKindEnum.DistDFeInt, null, xmlDocData, connection, consultItems);
             Task<string> task;
 
             try
@@ -838,7 +838,7 @@ namespace JalvaTec.Services.Util
                 _log.DebugFormat("Consulta retornada do WS");
 
                 documentSoap.Retorno = new SoapXmlGenerator().GenerateSoapCTe(retDistDFeInt, connection.uf, connection.cteDFeConsultation, connection.CabDFeConsultation);
-                documentSoap.Status = SoapVO.StatusSoap.ProcessedWithSuccess;
+                documentSoap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(documentSoap);
             }
             catch (Exception e)
@@ -866,12 +866,12 @@ namespace JalvaTec.Services.Util
             if (ex.Message.Contains("WebService retornou nulo."))
             {
                 soap.Retorno = ex.Message;
-                soap.Status = SoapVO.StatusSoap.ProcessedWithFailNoReturn;
+                soap.Status = SoapVO.StatusSoap.FalhaRetorno;
             }
             else
             {
                 soap.Envelope = ex.Message;
-                soap.Status = SoapVO.StatusSoap.ProcessedWithFail;
+                soap.Status = SoapVO.StatusSoap.FalhaEnvio;
             }
             processService.AddSoap(soap);
         }

@@ -38,6 +38,7 @@ using ITorrelioJobService = JalvaTec.Services.Business.TorrelioJob.ITorrelioJobS
 using TorrelioNfeJobVO = JalvaTec.Services.Business.TorrelioJob.TorrelioNfeJobVO;
 using TorrelioCteJobVO = JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO;
 using OutputConnectionManager = JalvaTec.eForms.Services.Business.OutputConnection.OutputConnectionManager;
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.eForms.Services.Business.Cold
 {
@@ -561,7 +562,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 {
                                     OperationSummary returnStatus = _coldManager.ValidateAndInsertColdDocument(item.eXml, item.XmlData, string.Empty, item.RetXML, cm, coldConn, false);
 
-                                    if (returnStatus.Status == OperationStatusEnum.Success)
+                                    if (returnStatus.Status == JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Success)
                                     {
                                         // A LogDocId of zero or less gets no flag and no log
                                         // message.
@@ -660,7 +661,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             // Default, EPECNFe and DeniedCTe events are looked up under the
                             // RegistryEvent processor. Every other type uses the processor mapped
                             // to its event type.
-                            ProcessorEnum tipoProcesso = item.EventType.IsEqualsAny(EventEnum.Default, EventEnum.NFeEPEC, EventEnum.DeniedCTe)
+                            ProcessorEnum tipoProcesso = item.EventType.IsEqualsAny(EventEnum.Unknown, EventEnum.NFeEPEC, EventEnum.DeniedCTe)
                                           ? ProcessorEnum.RegistryEvent
                                           : EventsHelper.GetEventProcessorTypeByEventType(item.EventType);
 

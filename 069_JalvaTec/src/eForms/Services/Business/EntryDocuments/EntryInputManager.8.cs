@@ -455,7 +455,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                                                             ProcessorEnum.NFeOperationKnowledgeEvent,
                                                                             ProcessorEnum.NFeOperationUnknownEvent,
                                                                             ProcessorEnum.NFeOperationNotConfirmedEvent,
-                                                                            ProcessorEnum.CTeServiceDeliveryInDisagreementEvent) ? ProcessorEnum.StandardEventProcessor : ProcessorEnum.Standard);
+                                                                            ProcessorEnum.CTeServiceDeliveryInDisagreementEvent) ? ProcessorEnum.RegistryEvent : ProcessorEnum.Registry);
 
                 // In central mode, RemoveAdditionalTags may replace OriginalDocument with a copy
                 // that has the control tags removed. currentFile.XmlContent itself stays
@@ -550,10 +550,10 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                         if(currentFile.XmlContent.Contains("procEvento"))
                         {
-                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning,lLogDocNewStatus:LogDocumentStatusEnum.ImportedDocument, lHelperMessageText:"Evento Importado");
+                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning, -1, -1, "Evento Importado");
                         }
                         else
-                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning,lLogDocNewStatus:LogDocumentStatusEnum.ImportedDocument, lHelperMessageText:"Documento Importado");
+                            MessagesManager.InsertLogMessageAndStatus(process_id, currentFile.LogDocID, LogDocumentStatusEnum.ImportedDocument, messageFactoryType, StatusMessages.Warning, -1, -1, "Documento Importado");
 
                     }
 

@@ -329,7 +329,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
         {
             // HIDDEN documents are never listed, and only jobs of kind InvoiceReceipt are
             // included. For an Int32-based enum, GetHashCode returns its numeric value.
-            string where = string.Format("WHERE HIDDEN = 0 AND JOB.KIND = {0}", TorrelioJobType.InvoiceReceipt.GetHashCode());  //14-11-2013: Sempre chumbado para trazer automaticamente apenas documentos fiscais
+            string where = string.Format("WHERE HIDDEN = 0 AND JOB.KIND = {0}", TorrelioJobType.EntryNFe.GetHashCode());  //14-11-2013: Sempre chumbado para trazer automaticamente apenas documentos fiscais
 
             if (!string.IsNullOrWhiteSpace(filter.DocNumberRange))
             {
@@ -443,8 +443,8 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 item.DocKey = HelperXml.GetCompleteDocumentKey(row);
 
                 #region Authorized, Rejected, Colded, Printed
-                // A NULL KIND, meaning the document has no status rows, is treated as Pending.
-                LogDocumentStatusEnum logDocKind = (LogDocumentStatusEnum)((!string.IsNullOrEmpty(Convert.ToString(row["KIND"]))) ? Convert.ToInt32(row["KIND"]) : (Int32)LogDocumentStatusEnum.Pending);
+                // A NULL KIND, meaning the document has no status rows, is treated as InvalidDocument.
+                LogDocumentStatusEnum logDocKind = (LogDocumentStatusEnum)((!string.IsNullOrEmpty(Convert.ToString(row["KIND"]))) ? Convert.ToInt32(row["KIND"]) : (Int32)LogDocumentStatusEnum.InvalidDocument);
                 switch (logDocKind)
                 {
                     case LogDocumentStatusEnum.Authorized:
@@ -487,7 +487,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     : row["LASTEVENTSTATUS"].ToString();
 
                 // The correction type is set only when the count columns are present. Rows whose
-                // type stays None are dropped below.
+                // type stays All are dropped below.
                 if (ds.Tables[0].Columns.Contains("HAVENULLIFY"))
                 {
                     bool haveNullify = row["HAVENULLIFY"] != null && row["HAVENULLIFY"] != DBNull.Value && Convert.ToInt32(row["HAVENULLIFY"]) > 0;
@@ -520,7 +520,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 }
 
                 // Only documents that were classified into a correction type are returned.
-                if (item.LogDocumentCorrectionType != LogDocumentCorrectionType.None) result.Add(item);
+                if (item.LogDocumentCorrectionType != LogDocumentCorrectionType.All) result.Add(item);
             }
 
             return result;
@@ -596,7 +596,7 @@ ORDER BY DT.PROCESSDATAID ASC";
 
             DataBaseParameters dbParameters = new DataBaseParameters()
             {
-                dbProvider.CreateParameter("JOBKIND", TorrelioJobType.InvoiceReceipt.GetHashCode(), ParameterDirection.Input, DbType.Int16),
+                dbProvider.CreateParameter("JOBKIND", TorrelioJobType.EntryNFe.GetHashCode(), ParameterDirection.Input, DbType.Int16),
                 dbProvider.CreateParameter("EMISSIONTYPE", emissionTypeStr, ParameterDirection.Input, DbType.Int16),
                 dbProvider.CreateParameter("MODEL", modeloStr, ParameterDirection.Input, DbType.Int16),
                 dbProvider.CreateParameter("SERIE", serieStr, ParameterDirection.Input, DbType.Int16),

@@ -29,68 +29,68 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
         {
             var result = new List<DFeReturnKindEnum>
             {
-                DFeReturnKindEnum.erpEventReceiveNFe,
-                DFeReturnKindEnum.erpEventReceiveNFeUSA,
-                DFeReturnKindEnum.erpEventConfirm,
-                DFeReturnKindEnum.erpEventConfirmUSA,
-                DFeReturnKindEnum.erpEventIgnore,
-                DFeReturnKindEnum.erpEventUnconfirm,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
                 DFeReturnKindEnum.resNFe,
-                DFeReturnKindEnum.NFeResumoItem,
-                DFeReturnKindEnum.erpEventBuyerNoticeErp,
-                DFeReturnKindEnum.erpEventLocalManifestation,
-                DFeReturnKindEnum.NFeEvento_statusMDe,
-                DFeReturnKindEnum.NFeEvento_inscricaoMunicipal,
-                DFeReturnKindEnum.NFeEvento_Chave,
-                DFeReturnKindEnum.erpEventBuyerNoticeErpUSA,
-                DFeReturnKindEnum.erpEventLocalManifestationUSA,
-                DFeReturnKindEnum.NFeEvento_status_AguardandoRecebimento,
-                DFeReturnKindEnum.NFeEvento_status_DesconhecimentoUSA,
-                DFeReturnKindEnum.NFeEvento_status_NaoRealizadaUSA,
-                DFeReturnKindEnum.NFeEvento_status_AguardandoRecebimentoUSA,
-                DFeReturnKindEnum.NFeEvento_recebimentoConhecimento,
-                DFeReturnKindEnum.NFeEvento_recebimentoConhecimentoUSA,
-                DFeReturnKindEnum.NFeEvento_ConhecimentoMercadoriaUSA,
-                DFeReturnKindEnum.NFeEvento_status_Desconhecimento,
-                DFeReturnKindEnum.NFeEvento_status_NaoRealizada,
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationConfirmEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationUnknownEvent,
+                DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
             };
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                result.Add(DFeReturnKindEnum.NFe);
-                result.Add(DFeReturnKindEnum.NFeUSA);
-                result.Add(DFeReturnKindEnum.NFe_USA_txt);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
 
-                result.Add(DFeReturnKindEnum.NFeTotvs);
-                result.Add(DFeReturnKindEnum.NFeTotvs_EmitNome);
-                result.Add(DFeReturnKindEnum.NFeTotvs_EmitCnpj);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DestNome);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DestCnpj);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DestCpf);
-                result.Add(DFeReturnKindEnum.NFeTotvs_XNMNTToDTO);
-                result.Add(DFeReturnKindEnum.NFeTotvs_DTOToXNMNT);
-                result.Add(DFeReturnKindEnum.NFeTotvs_IDJUR);
-                result.Add(DFeReturnKindEnum.NFeTotvs_Filial);
-                result.Add(DFeReturnKindEnum.NFeTotvs_NrRecibo);
-                result.Add(DFeReturnKindEnum.NFeTotvs_idNF);
-                result.Add(DFeReturnKindEnum.NFeTotvs_RetFreteEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_ComplementadaEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CIOTEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CTEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CartaCorrecaoEvento);
-                result.Add(DFeReturnKindEnum.Totvs_XNMNTToDTO);
-                result.Add(DFeReturnKindEnum.Totvs_DTOToXNMNT);
-                result.Add(DFeReturnKindEnum.erpEventIgnore);
-                result.Add(DFeReturnKindEnum.NFeTotvs_CancelamentoEvento);
-                result.Add(DFeReturnKindEnum.NFeTotvs_Event_txt);
-                result.Add(DFeReturnKindEnum.NFeTotvs_VIASEFAZ);
-                result.Add(DFeReturnKindEnum.CNPJDest);
-                result.Add(DFeReturnKindEnum.CreateXmlTOTVidStatus);
-                result.Add(DFeReturnKindEnum.CreateXmlTOTVidStatusUSA);
-                result.Add(DFeReturnKindEnum.NFeTotvs_USA);
-                result.Add(DFeReturnKindEnum.NFeTotvs_EmitCpf);
-                result.Add(DFeReturnKindEnum.NFeTotvs_Event_USA_txt);
-                result.Add(DFeReturnKindEnum.NFeResumoItem);
-                result.Add(DFeReturnKindEnum.erpEventBuyerNoticeErp);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.NFeCTeAuthorization);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.NFeMDFeAuthorization);
+                result.Add(DFeReturnKindEnum.NFeCTeAuthorization);
+                result.Add(DFeReturnKindEnum.NFeCCeEvent);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.NFeOperationUnknownEvent);
+                result.Add(DFeReturnKindEnum.NFeCancEvent);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.procNFe);
+                result.Add(DFeReturnKindEnum.resNFe);
+                result.Add(DFeReturnKindEnum.NFeOperationKnowledgeEvent);
             }
             return result.ToArray();
         }
@@ -103,65 +103,65 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
         {
             var result = new List<DataServices.XmlData.DocumentObjects.Events.EventEnum>
             {
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventReceiveNFe,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventConfirm,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeResumo,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeResumoItem,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_Chave,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_inscricaoMunicipal,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_statusMDe,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_status_AguardandoRecebimento,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_status_DesconhecimentoUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_status_NaoRealizadaUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_status_AguardandoRecebimentoUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_recebimentoConhecimento,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_recebimentoConhecimentoUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventReceiveNFeUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventConfirmUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventIgnore,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventUnconfirm,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventBuyerNoticeErp,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventLocalManifestation,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventBuyerNoticeErpUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.erpEventLocalManifestationUSA,
-                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_ConhecimentoMercadoriaUSA
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCanc,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeAverbationForExport,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeAuthorizedMDFe,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeCanceledMDFe,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCTeAuthorization,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCTeCanc,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationUnknown,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationNotConfirmed,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCTeCanc,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationKnowledge,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationKnowledge,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCCe,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeMDFeAuthorization,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationNotConfirmed,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeMDFeCanc,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeInsuccess,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeMDFeCanc,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancelInsuccess,
+                DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationKnowledge
 
             };
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_EmitNome);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_EmitCnpj);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_DestNome);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_DestCnpj);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_DestCpf);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_XNMNTToDTO);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_DTOToXNMNT);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_IDJUR);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_Filial);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_NrRecibo);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_VIASEFAZ);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_RetFreteEvento);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_ComplementadaEvento);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_CIOTEvento);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_CTEvento);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_CartaCorrecaoEvento);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_CancelamentoEvento);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_idNF);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_USA);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_Event_txt);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_EmitCpf);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_Event_USA_txt);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_DestIE);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CNPJDest);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFe_USA_txt);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFe);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeUSA);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeTotvs_USA_txt);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CreateXmlTOTVidStatus);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CreateXmlTOTVidStatusUSA);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_inscricaoMunicipal);
-                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeEvento_statusMDe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecord);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordCancel);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordBRID);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordMDFe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordMDFeWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancPassRecordMDFeWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeAutomaticPassRecordMDFe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeAutomaticPassRecordMDFeWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CTePassRecord);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeAutomaticPassRecord);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeMDFeAuthorizationWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancMDFeAuthorizationWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeRequestOfExtensionFirstTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeRequestOfExtensionSecondTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancelOfRequestOfExtensionFirstTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancelOfRequestOfExtensionSecondTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeResponseOfRequestOfExtensionFirstTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeResponseOfRequestOfExtensionSecondTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecord);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordCancel);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordBRID);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordMDFe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFePassRecordMDFeWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCancPassRecordMDFeWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeAutomaticPassRecordMDFe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeAutomaticPassRecordMDFeWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CTePassRecord);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeAutomaticPassRecord);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeMDFeAuthorizationWithCTe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.CTeCanceledMDFe);
+                result.Add(DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeCTeAuthorization);
             }
             return result;
         }
@@ -174,30 +174,30 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
         {
             IList<DFeReturnKindEnum> result = new List<DFeReturnKindEnum>()
             {
-                DFeReturnKindEnum.CTe,
-                DFeReturnKindEnum.DACTE,
-                DFeReturnKindEnum.CTeEvento_Event,
-                DFeReturnKindEnum.CTeEvento_numSeqEvento,
-                DFeReturnKindEnum.CTeEvento_Cancelamento,
-                DFeReturnKindEnum.CTeEvento_infCanc,
-                DFeReturnKindEnum.CTeEvento_DTL,
-                DFeReturnKindEnum.CTeEvento_infPassagem,
-                DFeReturnKindEnum.CTeEvento_infCCe,
-                DFeReturnKindEnum.CTeEvento_infCorrecao,
-                DFeReturnKindEnum.CTeEvento_tpEvento,
-                DFeReturnKindEnum.CTeEvento_descEvento,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.CTeCancEvent,
+                DFeReturnKindEnum.CTeCancEvent,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.CTePassRecord,
+                DFeReturnKindEnum.CTeCCeEvent,
+                DFeReturnKindEnum.CTeCCeEvent,
+                DFeReturnKindEnum.procCTe,
+                DFeReturnKindEnum.procCTe,
             };
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                result.Add(DFeReturnKindEnum.CTeTotvs);
-                result.Add(DFeReturnKindEnum.CTeTotvs_EmitNome);
-                result.Add(DFeReturnKindEnum.Totvs_XNMNTToDTO);
-                result.Add(DFeReturnKindEnum.Totvs_DTOToXNMNT);
-                result.Add(DFeReturnKindEnum.CTeTotvs_DestNome);
-                result.Add(DFeReturnKindEnum.CTeEvento_DTL);
-                result.Add(DFeReturnKindEnum.CTeEvento_infPassagem);
-                result.Add(DFeReturnKindEnum.CTeEvento_infCCe);
-                result.Add(DFeReturnKindEnum.CTeEvento_infCorrecao);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.procCTe);
+                result.Add(DFeReturnKindEnum.CTePassRecord);
+                result.Add(DFeReturnKindEnum.CTeCCeEvent);
+                result.Add(DFeReturnKindEnum.CTeCCeEvent);
             }
             return result.ToArray();
         }
@@ -420,7 +420,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
             else if (xml.Contains("<chNFe>"))
                 return DFeConsultTypeEnum.chNFe;
             else
-                return DFeConsultTypeEnum.NONE;
+                return DFeConsultTypeEnum.None;
         }
 
     }

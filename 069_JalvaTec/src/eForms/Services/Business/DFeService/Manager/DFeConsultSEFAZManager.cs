@@ -304,7 +304,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                         break;
                                     }
                                     //Ambiente central: Buscar o último NSU do CNPJ, para evitar o processamento de NSUS desnecessário (processo lento).
-                                    else if (isCentralAmbient && dfeConfig.ConsultKind == DFeConsultKindEnum.BY_NSU && dfeConfig.NSU == 0 && Convert.ToInt64(retDeserialized.maxNSU) > 0)
+                                    else if (isCentralAmbient && dfeConfig.ConsultKind == DFeConsultKindEnum.LastNSU && dfeConfig.NSU == 0 && Convert.ToInt64(retDeserialized.maxNSU) > 0)
                                     {
                                         dfeConfig.NSU = Convert.ToInt64(retDeserialized.maxNSU);
                                     }
@@ -522,6 +522,88 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             }
         }
 
+        /// <summary>
+        /// Stores each document of a 138 return as a DFe result of the config's CNPJ (kind by the config's document kind,
+        /// key from its ch*/inf* element) and lists its NSU for the recap; a recipient manifestation of an NF-e this
+        /// installation issued is also queued as a manifestation result of the issuing instance. Documents of no known
+        /// kind are kept out of the results but their NSU still counts as received.
+        /// </summary>
+        public void ProcessReturn(RetDistDFeVO retDeserialized, DFeConfigVO dfeConfig, List<DAOMethodInvocationItem> sameTransactionMethods, List<long> nsuList, ILog log, bool recap)
+        {
+            if (retDeserialized.loteDistDFeInt == null)
+                return;
+
+            foreach (DocZip docZip in retDeserialized.loteDistDFeInt.docZip)
+            {
+                nsuList.Add(docZip.NSU);
+                XDocument xDocZip = XDocument.Parse(docZip.Value);
+
+                DFeReturnKindEnum kind;
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.CTe)
+                    kind = GetCTeReturnKind(docZip.Value, xDocZip);
+                else if (dfeConfig.DocumentKind == DFeDocumentKindEnum.MDFe)
+                    kind = GetMDFeResultKind(docZip.Value, xDocZip);
+                else
+                    kind = GetNFeReturnKind(docZip.Value, xDocZip);
+
+                if (kind == DFeReturnKindEnum.Empty)
+                {
+                    log.DebugFormat("O documento do NSU {0} do CNPJ {1} não é de um tipo tratado e não será armazenado.", docZip.NSU, dfeConfig.Cnpj);
+                    continue;
+                }
+
+                string documentKey = GetDocZipDocumentKey(xDocZip);
+                log.DebugFormat("Armazenando o documento {0} (NSU {1}, tipo {2}) do CNPJ {3}.", documentKey, docZip.NSU, kind, dfeConfig.Cnpj);
+
+                var dfeResult = new DFeResultVO
+                {
+                    Cnpj = dfeConfig.Cnpj,
+                    DocumentKey = documentKey,
+                    NSU = docZip.NSU,
+                    ReceiveDate = DateTime.Now,
+                    Document = docZip.Value,
+                    DocumentKind = kind,
+                    Reprocess = docZip.Reprocess
+                };
+                sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertDFeResult, new object[] { dfeResult, recap }));
+
+                if (dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe && kind.IsIn(DFeReturnKindEnum.NFeOperationConfirmEvent, DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                        DFeReturnKindEnum.NFeOperationUnknownEvent, DFeReturnKindEnum.NFeOperationNotConfirmedEvent))
+                {
+                    long instanceId = GetInstanceId(documentKey);
+                    if (instanceId > 0)
+                    {
+                        var manifestation = new DFeManifestationResultVO
+                        {
+                            Cnpj = dfeConfig.Cnpj,
+                            Date = DateTime.Now,
+                            DocumentKey = documentKey,
+                            Status = DFeManifestationStatusEnum.Pending,
+                            InstanceId = instanceId,
+                            Document = docZip.Value,
+                            Kind = kind,
+                            Integrate = dfeConfig.IntegrateManifestationResult
+                        };
+                        sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertDFeManifestationResult, new object[] { manifestation }));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The access key a distribution document is about, without prefix: its chNFe/chCTe/chMDFe, else the Id of its
+        /// infNFe/infCte/infMDFe.
+        /// </summary>
+        private static string GetDocZipDocumentKey(XDocument xDocZip)
+        {
+            XElement key = xDocZip.Descendants().FirstOrDefault(x => x.Name.LocalName == "chNFe" || x.Name.LocalName == "chCTe" || x.Name.LocalName == "chMDFe");
+            if (key != null)
+                return key.Value.RemoveDocumentKeyPrefix();
+
+            XElement inf = xDocZip.Descendants().FirstOrDefault(x => x.Name.LocalName == "infNFe" || x.Name.LocalName == "infCte" || x.Name.LocalName == "infMDFe");
+            return (inf?.Attribute("Id")?.Value ?? string.Empty).RemoveDocumentKeyPrefix();
+        }
+
         private long GetInstanceId(string documentKey)
         {
             _logDocumentService = (ILogDocumentService)ServiceFactory.Instance.Factory.GetService(ServiceConst.LogDocument);
@@ -564,7 +646,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                     case EventEnum.MANIFESTACAODESTINATARIO_EVENTO_NAO_REALIZADO:
                         {
-                            return DFeReturnKindEnum.EVENTOMANIFESTACAODESTINATARIONFE;
+                            return DFeReturnKindEnum.NFeOperationNotConfirmedEvent;
                         }
                     case EventEnum.NFeCanc:
                         {
@@ -642,7 +724,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.NFeImportALCZFMEvent;
                     case EventEnum.NFeLossOrTheftEventBySupplier:
                         return DFeReturnKindEnum.NFeLossOrTheftEventBySupplierEvent;
-                    case EventEnum.FORNECIMENTO_NAO_REALIZADO:
+                    case EventEnum.NFeNoSupplyWithAdvancePayment:
                         return DFeReturnKindEnum.NFeNoSupplyWithAdvancePaymentEvent;
                     case EventEnum.NFeUpdateEstimatedDeliveryDate:
                         return DFeReturnKindEnum.PROCEVENTOATUALIZACAOPREVISAOENTREGA;
@@ -652,7 +734,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.PROCEVENTODESTINACAOCONSUMOPESSOAL;
                     case EventEnum.NFeLossOrTheftEventByAcquirer:
                         return DFeReturnKindEnum.NFeLossOrTheftEventByAcquirerEvent;
-                    case EventEnum.ACEITE_DEBITO_APURACAO:
+                    case EventEnum.NFeDebitAcceptanceByCreditNote:
                         return DFeReturnKindEnum.NFeDebitAcceptanceByCreditNoteEvent;
                     case EventEnum.NFeItemImmobilization:
                         return DFeReturnKindEnum.NFeItemImmobilizationEvent;
@@ -660,8 +742,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         return DFeReturnKindEnum.NFeFuelCreditAppropriationEvent;
                     case EventEnum.NFeDependentActivityCreditAppropriation:
                         return DFeReturnKindEnum.NFeDependentActivityCreditAppropriationEvent;
-                    case EventEnum.TRANSFERENCIA_CREDITO_SUCESSAO:
-                        return DFeReturnKindEnum.PROCEVENTOTRANSFERENCIACREDITOSUCESSAO;
+                    case EventEnum.NFeIBSTransfer:
+                        return DFeReturnKindEnum.NFeIBSTransferEvent;
                 }
 
 
@@ -704,7 +786,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
                         switch (eventType)
                         {
-                            case EventEnum.EVENTOCCE:
+                            case EventEnum.CTeCCe:
                                 return DFeReturnKindEnum.CTeOSCCeEvent;
                             case EventEnum.CTeCanc:
                                 return DFeReturnKindEnum.CTeOSCancEvent;
@@ -714,8 +796,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                 return DFeReturnKindEnum.CTeEPECEvent;
                             case EventEnum.CTeMultimodal:
                                 return DFeReturnKindEnum.EVENTOMULTIMODALCTE;
-                            case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
-                                return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
+                            case EventEnum.CTeInsuccess:
+                                return DFeReturnKindEnum.CTeInsuccess;
                             case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:
                                 return DFeReturnKindEnum.EVENTOCIENCIAOPERACAOCTE;
                             case EventEnum.EVENTOINUTILIZACAO_CTE:
@@ -753,7 +835,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     EventEnum eventType = EventsHelper.GetCTeEventTypeByTpEventoCode(tpEvento);
                     switch (eventType)
                     {
-                        case EventEnum.EVENTOCCE:
+                        case EventEnum.CTeCCe:
                             return DFeReturnKindEnum.CTeCCeEvent;
 
                         case EventEnum.CTeCanc:
@@ -774,8 +856,8 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                         case EventEnum.CTeGTV:
                             return DFeReturnKindEnum.PROCEVENTOGTVCTE;
 
-                        case EventEnum.EVENTOTENTATIVA_ENTREGA_CTE:
-                            return DFeReturnKindEnum.EVENTOTENTATIVAENTREGACTE;
+                        case EventEnum.CTeInsuccess:
+                            return DFeReturnKindEnum.CTeInsuccess;
 
                         case EventEnum.EVENTOCIENCIA_OPERACAO_CTE:
                             return DFeReturnKindEnum.EVENTOCIENCIAOPERACAOCTE;
@@ -885,21 +967,21 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
 
         private void GetStartNSU(DFeConsultManagerParameters parameters, DFeConfigVO dfeConfig)
         {
-            // FROM_THE_INITIAL_DFE reads from the start, BY_NSU skips straight to the current
-            // maxNSU and BY_DATE estimates. Any other kind leaves the NSU unchanged.
+            // FirstNSU reads from the start, LastNSU skips straight to the current
+            // maxNSU and ConsultByAuthDate estimates. Any other kind leaves the NSU unchanged.
             switch (dfeConfig.ConsultKind)
             {
-                case DFeConsultKindEnum.FROM_THE_INITIAL_DFE:
+                case DFeConsultKindEnum.FirstNSU:
                     {
                         dfeConfig.NSU = 0;
                         break;
                     }
-                case DFeConsultKindEnum.BY_NSU:
+                case DFeConsultKindEnum.LastNSU:
                     {
                         dfeConfig.NSU = this.GetMaxNSU(parameters, dfeConfig);
                         break;
                     }
-                case DFeConsultKindEnum.BY_DATE:
+                case DFeConsultKindEnum.ConsultByAuthDate:
                     {
                         dfeConfig.NSU = GetNSUFromDate(parameters, dfeConfig);
                         break;

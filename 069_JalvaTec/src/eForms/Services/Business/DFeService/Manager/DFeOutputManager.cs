@@ -70,46 +70,46 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             _log.Debug("Iniciando gerenciador de DF-e de saída...");
             var dfeReturnItens = new List<DFeReturnKindEnum>()
             {
-                DFeReturnKindEnum.Resumo,
-                DFeReturnKindEnum.ResumoSemEvento,
-                DFeReturnKindEnum.Completo,
-                DFeReturnKindEnum.CompletoSemEvento,
-                DFeReturnKindEnum.ResumoENFe
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.resNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.resNFe
             };
             var centralDfeReturnItens = new List<DFeReturnKindEnum>()
             {
-                DFeReturnKindEnum.EventoEncerramentoMDFeAceito,
-                DFeReturnKindEnum.EventoEncerramentoMDFeRejeitado,
-                DFeReturnKindEnum.EventoInclusaoCondutorAceito,
-                DFeReturnKindEnum.EventoInclusaoCondutorRejeitado,
-                DFeReturnKindEnum.EventoPagamentoOperacaoAceito,
-                DFeReturnKindEnum.EventoPagamentoOperacaoRejeitado,
-                DFeReturnKindEnum.EventoCancelamentoPagamentoOperacaoAceito,
-                DFeReturnKindEnum.EventoCancelamentoPagamentoOperacaoRejeitado,
-                DFeReturnKindEnum.EventoValePedagioAceito,
-                DFeReturnKindEnum.EventoValePedagioRejeitado,
+                DFeReturnKindEnum.MDFeClosingEvent,
+                DFeReturnKindEnum.MDFeClosingEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.procMDFe,
+                DFeReturnKindEnum.procMDFe,
+                DFeReturnKindEnum.MDFeCancelEvent,
+                DFeReturnKindEnum.MDFeCancelEvent,
+                DFeReturnKindEnum.procMDFe,
+                DFeReturnKindEnum.procMDFe,
                 DFeReturnKindEnum.NFeOperationConfirmEvent,
                 DFeReturnKindEnum.NFeOperationKnowledgeEvent,
                 DFeReturnKindEnum.NFeOperationUnknownEvent,
                 DFeReturnKindEnum.NFeOperationNotConfirmedEvent,
-                DFeReturnKindEnum.CienciLiberacaoPrazoCancelamentoPendente,
-                DFeReturnKindEnum.CanceladaForaPrazo,
-                DFeReturnKindEnum.CiencLibDispAutPrPermProrroPend,
-                DFeReturnKindEnum.CiencLibDispAutPrPermProrroNaoPend,
-                DFeReturnKindEnum.CancLibDispAutPrPermProrrogPend,
-                DFeReturnKindEnum.CancLibDispAutPrPermProrrogNaoPend,
-                DFeReturnKindEnum.DehDuimp,
-                DFeReturnKindEnum.DehDuimpAdi,
-                DFeReturnKindEnum.ComprovanteLibConfigSalvaduasNaveis,
-                DFeReturnKindEnum.ComprovanteLibConfigSalvaRestrita,
-                DFeReturnKindEnum.CienciaEventoRevenda,
-                DFeReturnKindEnum.CienciaEventoRevendaMontadora,
-                DFeReturnKindEnum.InclusaoCondutorMDFeAPI_Aceitacao,
-                DFeReturnKindEnum.InclusaoCondutorMDFeAPI_Rejeicao,
-                DFeReturnKindEnum.EventoConciliacaoFinanceiraAceito,
-                DFeReturnKindEnum.EventoConciliacaoFinanceiraRejeitado,
-                DFeReturnKindEnum.EventoInformacaoComplementarImportacao,
-                DFeReturnKindEnum.EventoCancelamentoInformacaoComplementarImportacao
+                DFeReturnKindEnum.NFeCancEvent,
+                DFeReturnKindEnum.NFeCancEvent,
+                DFeReturnKindEnum.NFeResponseOfRequestOfExtensionFirstTime,
+                DFeReturnKindEnum.NFeResponseOfRequestOfExtensionSecondTime,
+                DFeReturnKindEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime,
+                DFeReturnKindEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.NFeOperationKnowledgeEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe,
+                DFeReturnKindEnum.procNFe
             };
 
             // The return kinds are fixed when the thread starts. A later change to
@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     {
                         // Consult items are loaded once per pass for all jobs. Items created by
                         // GetConsultItem are inserted and appended to this same list.
-                        var consultList = _consultService.GetEntryConsultItems(jobs.Select(x => x.id).ToList(), WSConsultKindEnum.ConsultaDFe)
+                        var consultList = _consultService.GetEntryConsultItems(jobs.Select(x => x.id).ToList(), WSConsultKindEnum.WSDFeConsult)
                                                                                         as List<DFeConsultVO>;
                         // Jobs and their CNPJs run in parallel. Each CNPJ has its own try/catch,
                         // so one failing CNPJ does not stop the others.
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                                     _log.DebugFormat("Consultando CNPJ '{0}' do Job '{1}'.", cnpj, job.jobName);
                                     var consultItem = GetConsultItem(consultList, job.id, cnpj, job.TORRELIOLinkComponent.OutputConnection.id);
                                     var result = DFeHelper.GetDFeResultDocuments(cnpj, documentKind, consultItem.Nsu,
-                                        DFeConsultTypeEnum.NewDistribuition, dfeReturnItens.ToArray());
+                                        DFeConsultTypeEnum.ultNSU, dfeReturnItens.ToArray());
 
                                     // Nothing is processed unless the highest returned NSU is
                                     // above the stored one.
@@ -332,7 +332,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 };
                 var processor = JalvaTec.Services.Business.Processor.Core.ProcessorFactory.Instance.CreateProcessor(process.ProcessorType, vo);
                 _executorManager.QueueManager.ColdQueue.Enqueue(processor);
-                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", eventType.GetDescription(), process.Status.GetEnumDescription(), logDocument.DocumentKey);
+                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", eventType.GetDescription(), process.Status.GetDescription(), logDocument.DocumentKey);
             });
         }
 
@@ -393,20 +393,20 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             var isCentralAmbient = GeneralSettings.Instance.CentralConfig.IsCentralAmbient;
             switch (eventEnum)
             {
-                case EventEnum.MDFeEncerramentoRejeitado:
+                case EventEnum.NFeCTeCanc:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeCancelamentoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeEncerramentoAceito:
+                case EventEnum.NFeMDFeCanc:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeCancelamentoMDFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeCancelamentoAceito:
+                case EventEnum.NFeSuframaSurvey:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeVistoriaSuframa : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeCancelamentoRejeitado:
+                case EventEnum.NFeCTeAuthorization:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeAutorizacaoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.MDFeInclusaoCondutorRejeitado:
+                case EventEnum.NFeMDFeAuthorization:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeAutorizacaoMDFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
-                case EventEnum.NFeEncerramentoAverbacao:
+                case EventEnum.NFeAverbationForExport:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoAverbacaoParaExportacao;
-                case EventEnum.MDFeCancelamentoCronologicoAceito:
+                case EventEnum.NFeSuframaInternalization:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoNFeInternalizacaoSuframa : JalvaTec.eFormsMessages.Messages.MensagemVazia;
                 case EventEnum.NFeRequestOfExtensionFirstTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo;
@@ -417,51 +417,51 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo;
 
-                case EventEnum.EPECCancelamentoRejeitado:
+                case EventEnum.NFePassRecord:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.EPECRejeitado:
+                case EventEnum.NFePassRecordBRID:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.EPECCancelamentoAceito:
+                case EventEnum.NFePassRecordCancel:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoNaoRealizadaRejeitado:
+                case EventEnum.NFePassRecordMDFe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoConfirmacaoRejeitado:
+                case EventEnum.NFePassRecordMDFeWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoCienciaRejeitado:
+                case EventEnum.NFeCancPassRecordMDFeWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.ManifestacaoDesconhecimentoRejeitado:
+                case EventEnum.NFeAutomaticPassRecordMDFe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.EPECRejeitadoDestinatario:
+                case EventEnum.NFeAutomaticPassRecordMDFeWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelamentoForaPrazoRejeitado:
+                case EventEnum.CTePassRecord:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelamentoSubstituicaoRejeitado:
+                case EventEnum.CTeAutomaticPassRecord:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeInsucessoEntregaRejeitado:
+                case EventEnum.NFeMDFeAuthorizationWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeMDFeAutorizadoComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelamentoInsucessoEntregaRejeitado:
+                case EventEnum.NFeCancMDFeAuthorizationWithCTe:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoResumoDeMDFeCanceladoComCTe : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
-                case EventEnum.EventoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeInsuccess:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoInsucessoEntrega;
-                case EventEnum.EventoCancelamentoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeCancelInsuccess:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCancInsucessoEntrega;
 
                 case EventEnum.NFeCanc:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoConfirmacaoDaOperacao;
-                case EventEnum.DeletaNfe:
+                case EventEnum.NFeOperationKnowledge:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoCienciaDaOperacao;
                 case EventEnum.NFeCCe:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoDesconhecimentoDaOperacao;
                 case EventEnum.NFeInterestedPlayer:
                     return JalvaTec.eFormsMessages.Messages.ProcessandoEventoOperacaoNaoRealizada;
 
-                case EventEnum.CTeAutorizado:
+                case EventEnum.NFeDeliveryReceipt:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoComprovanteEntrega : JalvaTec.eFormsMessages.Messages.MensagemVazia;
-                case EventEnum.CTeCancelada:
+                case EventEnum.NFeCancDeliveryReceipt:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoCancComprovanteEntrega : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
-                case EventEnum.CTeRemovidoDoSistema:
+                case EventEnum.MDFeClosingFisco:
                     return isCentralAmbient ? JalvaTec.eFormsMessages.Messages.ProcessandoEventoEncerramentoFisco : JalvaTec.eFormsMessages.Messages.MensagemVazia;
 
                 default:
@@ -477,18 +477,18 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             var isCentralAmbient = GeneralSettings.Instance.CentralConfig.IsCentralAmbient;
             switch (eventEnum)
             {
-                case EventEnum.MDFeCancelamentoRejeitado:
-                    return isCentralAmbient ? LogDocumentStatusEnum.CTeRejectedCanceled : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeEncerramentoRejeitado:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureRejected : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeCancelamentoAceito:
-                    return isCentralAmbient ? LogDocumentStatusEnum.AcceptedMDFeCancellation : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeCancelamentoCronologicoAceito:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeChronologicalCancellationAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeEncerramentoAceito:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.CancelOfEventRealized;
-                case EventEnum.MDFeInclusaoCondutorRejeitado:
-                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.CancelOfEventRealized;
+                case EventEnum.NFeCTeAuthorization:
+                    return isCentralAmbient ? LogDocumentStatusEnum.CTeRejectedCanceled : LogDocumentStatusEnum.ProcessedEvent;
+                case EventEnum.NFeCTeCanc:
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureRejected : LogDocumentStatusEnum.ProcessedEvent;
+                case EventEnum.NFeSuframaSurvey:
+                    return isCentralAmbient ? LogDocumentStatusEnum.AcceptedMDFeCancellation : LogDocumentStatusEnum.ProcessedEvent;
+                case EventEnum.NFeSuframaInternalization:
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeChronologicalCancellationAccepted : LogDocumentStatusEnum.ProcessedEvent;
+                case EventEnum.NFeMDFeCanc:
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeEventClosureAccepted : LogDocumentStatusEnum.ProcessedEvent;
+                case EventEnum.NFeMDFeAuthorization:
+                    return isCentralAmbient ? LogDocumentStatusEnum.MDFeDriverRejected : LogDocumentStatusEnum.ProcessedEvent;
                 case EventEnum.NFeRequestOfExtensionFirstTime:
                     return LogDocumentStatusEnum.ExtensionFirstTimeRealized;
                 case EventEnum.NFeRequestOfExtensionSecondTime:
@@ -497,11 +497,11 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     return LogDocumentStatusEnum.CancelOfExtensionFirstTimeRealized;
                 case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     return LogDocumentStatusEnum.CancelOfExtensionSecondTimeRealized;
-                case EventEnum.NFeEncerramentoAverbacao:
+                case EventEnum.NFeAverbationForExport:
                     return LogDocumentStatusEnum.NFeAverbationForExportProcessed;
-                case EventEnum.EventoCancelamentoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeCancelInsuccess:
                     return LogDocumentStatusEnum.CancelInsuccess;
-                case EventEnum.EventoInformacaoComplementarDeImportacao:
+                case EventEnum.NFeInsuccess:
                     return LogDocumentStatusEnum.Insuccess;
                 default:
                     return LogDocumentStatusEnum.All;

@@ -267,7 +267,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 return objectReturned;
             }
 
-            var manual = consultType == DFeConsultTypeEnum.ManualConsultOfSefaz;
+            var manual = consultType == DFeConsultTypeEnum.NSU;
 
             // Manual SEFAZ consults skip AddConsultCache; only the other consult types record the
             // key.
@@ -286,15 +286,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // kinds that call is given.
             var keepKinds = new List<DFeReturnKindEnum>
             {
-                DFeReturnKindEnum.Success,
-                DFeReturnKindEnum.EmptyResult,
-                DFeReturnKindEnum.DocumentNotFound,
-                DFeReturnKindEnum.CertificateExpired,
-                DFeReturnKindEnum.CertificateRevoked,
-                DFeReturnKindEnum.XsdError,
-                DFeReturnKindEnum.EnvelopeError,
-                DFeReturnKindEnum.UnknownError,
-                DFeReturnKindEnum.CnpjError
+                DFeReturnKindEnum.ProcCTeOS,
+                DFeReturnKindEnum.CTeOSCancEvent,
+                DFeReturnKindEnum.CTeOSCCeEvent,
+                DFeReturnKindEnum.CTeEPECEvent,
+                DFeReturnKindEnum.CTeInsuccess,
+                DFeReturnKindEnum.PROCEVENTOGTVCTE,
+                DFeReturnKindEnum.EVENTOMULTIMODALCTE,
+                DFeReturnKindEnum.EVENTOCONFIRMAPRESTACAOCTE,
+                DFeReturnKindEnum.PROCEVENTOCTESUBSTITUICAO
             };
 
             return DFeHelper
@@ -447,7 +447,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 ProcessorData.DocumentKey,
                                                 GetEmissionDate(xml),
                                                 EntryCTeOSJob.id,
-                                                default(int?),
+                                                null,
                                                 destNome,
                                                 destCNPJ,
                                                 0,
@@ -462,7 +462,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 ProcessorData.DocumentKey,
                                                 GetEmissionDate(xml),
                                                 EntryCTeOSJob.id,
-                                                default(int?),
+                                                null,
                                                 destNome,
                                                 destCNPJ,
                                                 0,

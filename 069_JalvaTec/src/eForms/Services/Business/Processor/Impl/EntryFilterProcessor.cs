@@ -39,6 +39,8 @@ using JalvaTec.Services.Util;
 using JalvaTec.Util;
 
 using Oblato.Parser;
+using MissingCertificateException = JalvaTec.eForms.VO.MissingCertificateException;
+using Register = JalvaTec.eForms.VO.Formulary.Register;
 
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
@@ -678,7 +680,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     return true;
                 }
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -761,7 +763,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -847,7 +849,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     return true;
                 }
                 // Verifica se não existe consulta para o nsu
-                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+                var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
                 bool create = false;
                 if (item == null)
@@ -927,7 +929,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 return true;
             }
             // Verifica se não existe consulta para o nsu
-            var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.Dfe);
+            var item = (DFeConsultVO)_consultService.GetEntryManualConsultObjectbyJobAndCNPJ(job, xmlClass.CNPJ, WSConsultKindEnum.WSDFeConsult);
 
             bool create = false;
             if (item == null)

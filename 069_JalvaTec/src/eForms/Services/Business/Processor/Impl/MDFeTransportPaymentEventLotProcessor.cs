@@ -168,12 +168,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // ConsultDuplicateEvent may rewrite eventId, cStat and the reply through ref. That
                 // is why the authorization test below runs on its result instead of being an else
                 // branch.
-                if (cStat == (int)ProtocoloRetDistDFe.DocumentJaRecebido || cStat == (int)ProtocoloRetDistDFe.DuplicidadeDeEvento)
+                if (cStat == (int)cStats.DocumentAlreadyReceived || cStat == (int)cStats.EventDuplicity)
                 {
                     ConsultDuplicateEvent(evtProcessor, ref eventId, ref cStat, ref xmlRetEvento, sameTransactionMethods);
                 }
 
-                if (cStat == (int)ProtocoloRetDistDFe.EventoAutorizado)
+                if (cStat == (int)cStats.EventReceived)
                 {
                     _log.DebugFormat("Evento de Pagamento da Operação de Transporte MDFe: {0} - lote: {1} - RECEBIDO", eventId, _processor.LotID);
 
@@ -333,7 +333,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // is no attempt limit here.
                         while (string.IsNullOrEmpty(xmlRetConsulta))
                         {
-                            xmlRetConsulta = WSMDFeManager.GetAutXmlFromDocSearch(eventProcessor.ProcessorData, appliesToEvents: false, useSameContingency: true, retryOnSEFAZError: true);
+                            xmlRetConsulta = WSMDFeManager.GetAutXmlFromDocSearch(eventProcessor.ProcessorData, false, true, true);
                             // A cStat of 000 counts as a failure to reach the tax authority. This
                             // event is closed as an uncatalogued error, the whole lot is marked
                             // Error, and returning false stops the lot from being sent.

@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 _log.DebugFormat("Evento Registro NFe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _processor.DocumentKey, _processor.EventSequentialNumber);
                 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, sender: MessageFactoryType.Cstat, statusMessage: StatusMessages.Erro, messageCode: -1, customMessageCode: (int)Messages.DocumentAlreadySent, transactionMethods: sameTransactionMethods);
+                    MessagesManager.AddLogMessageAndStatus(_processor.ProcessID, _processor.LogDocID, LogDocumentStatusEnum.Failed, kind: MessageFactoryType.Cstat, messageStatus: StatusMessages.Erro, cStat: -1, msgCode: (int)Messages.DocumentAlreadySent, sameTransactionMethods: sameTransactionMethods);
                 else
                     MessagesManager.AddLogMessage(_processor, Messages.DocumentAlreadySent, StatusMessages.Erro, sameTransactionMethods);
 
@@ -115,7 +115,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // their EventID.
                 if (_processor.EventID < 1)
                 {
-                    _processor.EventType = EventEnum.Registro;
+                    _processor.EventType = EventEnum.NFeCheckout;
                     _processor.EventService.InsertEvent(_processor);
                     _log.DebugFormat("Evento Registro NFe sequencial {0} para o documento {1} inserido na base. EVENTID: {2}", _processor.EventSequentialNumber, _processor.DocumentKey, _processor.EventID);
                 }

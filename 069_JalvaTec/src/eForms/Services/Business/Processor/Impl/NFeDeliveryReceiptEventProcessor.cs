@@ -6,7 +6,6 @@ using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Core;
-using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.LogDocument;
 using System.Linq;
@@ -121,7 +120,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     sameTransactionMethods.Add(
                         new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, _processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
-                    Util.ERPManager.CreateIntegrationProcess(_processorVO, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods);
+                    JalvaTec.Services.Util.ERPManager.CreateIntegrationProcess(_processorVO, ProcessorEnum.IntegrationEventRule15, sameTransactionMethods);
 
                     _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                 }
