@@ -39,20 +39,6 @@ namespace JalvaTec.Services.Util
             return ConsultXml("consSitMDFe", "http://www.portalfiscal.inf.br/mdfe", connection.CabConsultation, connection.AmbientType, "chMDFe", documentKey, tpConsulta);
         }
 
-        /// <summary>
-        /// The consult of a TXT layout's consult record (its consulta group converted to XML),
-        /// with the environment and layout version the record gives.
-        /// </summary>
-        public static string CreateXmlConsult(string consultXml, string tpConsulta, string tpAmb, string version)
-        {
-            return ConsultXml("consSitNFe", "http://www.portalfiscal.inf.br/nfe", version, Convert.ToInt32(tpAmb), "chNFe", GetTagValue(consultXml, "chNFe"), tpConsulta);
-        }
-
-        public static string CreateXmlConsultCTe(string consultXml, string tpConsulta, string tpAmb, string version)
-        {
-            return ConsultXml("consSitCTe", "http://www.portalfiscal.inf.br/cte", version, Convert.ToInt32(tpAmb), "chCTe", GetTagValue(consultXml, "chCTe"), tpConsulta);
-        }
-
         private static string ConsultXml(string root, string ns, string version, int tpAmb, string keyTag, string documentKey, string tpConsulta)
         {
             string xml = XMLFileDefinition + "<" + root + " versao=\"" + version + "\" xmlns=\"" + ns + "\"><tpAmb>" + tpAmb + "</tpAmb><xServ>CONSULTAR</xServ><"
