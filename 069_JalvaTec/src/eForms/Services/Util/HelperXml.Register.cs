@@ -35,7 +35,7 @@ namespace JalvaTec.Services.Util
             return reg;
         }
 
-        public static Register GetIdentifyRegister(this string document, TorrelioJobType kind)
+        public static Register GetIdentifyRegister(string document, TorrelioJobType kind)
         {
             return GetIdentifyRegister(document, false, kind);
         }
@@ -44,7 +44,7 @@ namespace JalvaTec.Services.Util
         /// A form job's document (Forms, SPL) is identified by its identify register as it stands;
         /// the fiscal kinds by the key (or, for a form, the document number) of the fiscal XML.
         /// </summary>
-        public static Register GetIdentifyRegister(this string document, bool isForm, TorrelioJobType kind)
+        public static Register GetIdentifyRegister(string document, bool isForm, TorrelioJobType kind)
         {
             if (kind == TorrelioJobType.Forms || kind.ToString() == "SPL")
             {
