@@ -4,6 +4,7 @@ using JalvaTec.eForms.DataServices.XmlData.Parameters;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Enums;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.Modals;
+using JalvaTec.eForms.VO.Connection.OutputConnection;
 using JalvaTec.eForms.VO.Printer;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
@@ -148,6 +149,36 @@ namespace JalvaTec.eForms.Services.Util
         public static string SerializeXmlData(AbstractXmlDataParameters parameters)
         {
             return JalvaTec.eForms.VO.Util.CoreUtil.SerializeWithoutNamespace(parameters);
+        }
+
+        #endregion
+
+        #region Bar codes
+
+        /// <summary>
+        /// The IBGE code of a state abbreviation (0 for an unknown one).
+        /// </summary>
+        public static int GetcUF(string uf)
+        {
+            NFeStatesEnum state;
+            return !string.IsNullOrWhiteSpace(uf) && System.Enum.TryParse(uf.Trim().ToUpperInvariant(), out state) && System.Enum.IsDefined(typeof(NFeStatesEnum), state) ? (int)state : 0;
+        }
+
+        /// <summary>
+        /// The modulo 11 check digit of a bar code (weights 2 to 9 from the right; a rest of 0 or 1
+        /// gives 0), as the XmlData managers compute it.
+        /// </summary>
+        public static string CalcVerifyDigit(string digits)
+        {
+            int sum = 0, weight = 2;
+            for (int i = digits.Length - 1; i >= 0; i--)
+            {
+                if (!char.IsDigit(digits[i])) continue;
+                sum += (digits[i] - '0') * weight;
+                weight = weight == 9 ? 2 : weight + 1;
+            }
+            int rest = sum % 11;
+            return (rest < 2 ? 0 : 11 - rest).ToString();
         }
 
         #endregion
