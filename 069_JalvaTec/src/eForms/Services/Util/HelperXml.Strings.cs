@@ -98,11 +98,11 @@ namespace JalvaTec.Services.Util
             return FilterFormularies(xmlData, x => x.Contains("<attribute>DOCUMENTO_DOCUMENTO_EVENTO_TPEVENTO</attribute><value>110110</value>"));
         }
         /// <summary>
-        /// An object's XML without the xsi/xsd namespace declarations (053's CoreUtil).
+        /// An object's XML without the xsi/xsd namespace declarations (DataServiceExtensions').
         /// </summary>
         public static string SerializeWithoutNamespace(this object objToSerial)
         {
-            return JalvaTec.eForms.VO.Util.CoreUtil.SerializeWithoutNamespace(objToSerial);
+            return DataServiceExtensions.SerializeWithoutNamespace(objToSerial);
         }
 
         /// <summary>
