@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
-using TxtToXml = JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 
 namespace JalvaTec.eForms.Services.Validator.Strategy.TXT
 {
