@@ -555,8 +555,18 @@ namespace JalvaTec.eForms.Services.Util
 
         private static void FillJobFormularies(AbstractXmlDataParameters parameters, TorrelioJobVO job)
         {
-            parameters.Formulary = job.Formulary != null ? job.Formulary.Cast<FormularyDefault>().ToList() : new List<FormularyDefault>();
+            // Copies (with copies of their secondary formularies), so that the print-time changes of
+            // a formulary (landscape, without delivery) leave the job's own as they are.
+            parameters.Formulary = job.Formulary != null ? job.Formulary.Select(x => CopyFormulary(x, null)).ToList() : new List<FormularyDefault>();
             parameters.AutomaticFields = job.AutomaticFields ?? new List<AutomaticField>();
+        }
+
+        private static FormularyDefault CopyFormulary(FormularyDefault formulary, FormularyDefault parent)
+        {
+            FormularyDefault copy = JalvaTec.eForms.DataServices.Extensions.ObjectCopyExtensions.ClonePrimary(formulary);
+            copy.ParentFormulary = parent ?? formulary.ParentFormulary;
+            copy.Formularies = formulary.Formularies != null ? formulary.Formularies.Select(x => CopyFormulary(x, copy)).ToList() : new List<FormularyDefault>();
+            return copy;
         }
 
         private static void UseWithoutDeliveryOrWithdraw(FormularyDefault formulary, string path, int numberItems)
