@@ -21,17 +21,14 @@ namespace JalvaTec.Services.Util
         #region Cancellation requests
 
         /// <summary>
-        /// The NFe cancellation event (110111) of the key, with the authorisation protocol and the
-        /// justification, in the connection's event layout and environment.
+        /// The NFe cancellation request (cancNFe, signed on infCanc) of the key, with the
+        /// authorisation protocol and the justification, in the same form as the CTe one.
         /// </summary>
         public static string CreateXmlCancelNFe(NfeConnectionVO connection, string documentKey, string nProt, string just)
         {
             string key = DataServiceExtensions.RemoveDocumentKeyPrefix(documentKey);
-            return XMLFileDefinition + "<evento versao=\"" + connection.CabEvents + "\" xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infEvento Id=\"ID110111" + key + "01\"><cOrgao>"
-                + key.Substring(0, 2) + "</cOrgao><tpAmb>" + connection.ambientType + "</tpAmb>" + AuthorTag(key) + "<chNFe>" + key + "</chNFe><dhEvento>"
-                + EventDate(DateTime.Now, connection.TimeZone) + "</dhEvento><tpEvento>110111</tpEvento><nSeqEvento>1</nSeqEvento><verEvento>" + connection.CabEvents
-                + "</verEvento><detEvento versao=\"" + connection.CabEvents + "\"><descEvento>Cancelamento</descEvento><nProt>" + nProt + "</nProt><xJust>" + just
-                + "</xJust></detEvento></infEvento></evento>";
+            return XMLFileDefinition + "<cancNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + connection.CabCanceling + "\"><infCanc Id=\"ID" + key + "\"><tpAmb>"
+                + connection.ambientType + "</tpAmb><xServ>CANCELAR</xServ><chNFe>" + key + "</chNFe><nProt>" + nProt + "</nProt><xJust>" + just + "</xJust></infCanc></cancNFe>";
         }
 
         /// <summary>
@@ -59,12 +56,11 @@ namespace JalvaTec.Services.Util
         }
 
         /// <summary>
-        /// The issuer of the key (CNPJ, or CPF when the key carries a CPF padded with zeros).
+        /// The issuer of the key (its CNPJ, positions 7 to 20).
         /// </summary>
         private static string AuthorTag(string key)
         {
-            string issuer = key.Substring(6, 14);
-            return issuer.StartsWith("000") && !Regex.IsMatch(issuer, "[A-Z]") ? "<CPF>" + issuer.Substring(3) + "</CPF>" : "<CNPJ>" + issuer + "</CNPJ>";
+            return "<CNPJ>" + key.Substring(6, 14) + "</CNPJ>";
         }
 
         /// <summary>
