@@ -179,7 +179,7 @@ namespace JalvaTec.Services.Util
             {
                 NewProcessVO process = processService.GetProcess(Convert.ToInt64(id.Value));
                 if (process != null && !string.IsNullOrEmpty(process.Document))
-                    documents.Append(Regex.Replace(MakeCanonical(process.Document), @"[\r\n\t]", string.Empty));
+                    documents.Append(RemoveXmlDefinition(process.Document).Replace("\r", "").Replace("\n", "").Replace("\t", "").Trim());
             }
 
             string lotNumber = lotId.ToString().PadLeft(15, '0');
@@ -207,7 +207,7 @@ namespace JalvaTec.Services.Util
             {
                 NewProcessVO process = processService.GetProcess(Convert.ToInt64(id.Value));
                 if (process != null && !string.IsNullOrEmpty(process.Document))
-                    events.Append(Regex.Replace(MakeCanonical(process.Document), @"^\s*<\?xml[^>]*\?>", string.Empty));
+                    events.Append(RemoveXmlDefinition(process.Document).Replace("\r", "").Replace("\n", "").Replace("\t", "").Trim());
             }
 
             var nfeConnection = job?.TORRELIOLinkComponent?.OutputConnection as NfeConnectionVO;
