@@ -38,6 +38,7 @@ using JalvaTec.eForms.Services.Cache.GlobalSettings;
 using JalvaTec.eForms.Services.Business.RegisterConsult;
 using JalvaTec.eForms.Services.Business.SefazServiceStatusManager;
 using JalvaTec.eForms.Services.Business.Recopi;
+using JalvaTec.eForms.Services;
 
 namespace JalvaTec.Services.Manager
 {
@@ -153,7 +154,7 @@ namespace JalvaTec.Services.Manager
                 
                 if (GeneralSettings.Instance.FrontEndConfig?.UseFrontEndSecondModel ?? false)
                 {
-                    IntegrationRejectedDocumentsManager.Instance.Start();
+                    JalvaTec.eForms.Services.IntegrationRejectedDocumentsManager.Instance.Start();
                 }
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
@@ -195,7 +196,7 @@ namespace JalvaTec.Services.Manager
             catch (Exception Exc)
             {
                 _log.FatalFormat("Erro iniciando serviço. Detalhes {0}", Exc.FormatExceptionMsg());
-                Exc.WriteExceptionOnEventViewer("Connector Service");
+                uUtil.WriteExceptionOnEventViewer(Exc, "Connector Service");
                 Stop();
             }
         }
@@ -266,12 +267,12 @@ namespace JalvaTec.Services.Manager
                 catch (DataBaseException dbException)
                 {
                     DataBaseFailManager.Instance.AddNewException("Reset de processos de integração", dbException);
-                    dbException.WriteExceptionOnEventViewer("Connector Service");
+                    uUtil.WriteExceptionOnEventViewer(dbException, "Connector Service");
                     continue;
                 }
                 catch (Exception Exc)
                 {
-                    Exc.WriteExceptionOnEventViewer("Connector Service");
+                    uUtil.WriteExceptionOnEventViewer(Exc, "Connector Service");
                     continue;
                 }
 

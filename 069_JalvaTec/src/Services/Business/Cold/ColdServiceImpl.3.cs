@@ -23,6 +23,7 @@ using System.Runtime.Remoting.Lifetime;
 using System.Text;
 using System.Xml;
 using JalvaTec.eForms.VO.Job;
+using JalvaTec.eForms.Services.wsCold;
 
 namespace JalvaTec.Services.Business.Cold
 {
@@ -258,7 +259,7 @@ namespace JalvaTec.Services.Business.Cold
                             if (documentState.LogDocId > 0 && documentState.ProcessId > 0)
                             {
                                 // Definindo messages relacionadas a status a serem atualizadas no log
-                                Messages messageType = (documentState.Status == (int)SituationCTe.Authorized)
+                                Messages messageType = (documentState.Status == (int)ColdDocumentStatus.Authorized)
                                     ? Messages.Authorized
                                     : Messages.Denied;
 
@@ -564,10 +565,10 @@ namespace JalvaTec.Services.Business.Cold
         public bool IsValid(List<ColdMetadataValidateDetailVO> details)
         {
             // An empty list has no violations, so it returns true. The first result other than
-            // Successful ends the check with false.
+            // None (no error) ends the check with false.
             foreach (var detail in details)
             {
-                if (detail.Kind != MetadataValidationResult.Successful)
+                if (detail.Kind != MetadataError.None)
                     return false;
             }
 

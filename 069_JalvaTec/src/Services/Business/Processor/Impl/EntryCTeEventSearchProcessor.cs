@@ -34,6 +34,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 
 using Extension = JalvaTec.Util.Extension;
+using SEFAZConsultException = JalvaTec.eForms.VO.SEFAZConsultException;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {
@@ -124,7 +125,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			}
 			else
 			{
-				_connection = (CteConnectionVO)OutputConnectionManager.Instance.GetOutputConnection(processor.ConnectionID);
+				_connection = (CteConnectionVO)JalvaTec.eForms.Services.Business.OutputConnection.OutputConnectionManager.Instance.GetOutputConnection(processor.ConnectionID);
 			}
 			// When validation is off and a local XML exists, a fake return is built and the alert
 			// and connection checks are skipped entirely.
@@ -318,6 +319,78 @@ namespace JalvaTec.Services.Business.Processor.Impl
 		}
 
 		/// <summary>
+		/// Records one authorized event of the document, as the CT-e OS search does, through this processor's helpers: the
+		/// registry process, the event row, the cold send and integration processes, the messages and the status. False
+		/// when the event is for another key or is already stored.
+		/// </summary>
+		private bool EventAuthorized(string xmlEvent, List<DAOMethodInvocationItem> sameTransactionMethods, int cStat)
+		{
+			// The XML with its namespaces is stored; the stripped copy is read.
+			var xmlAutorizado = xmlEvent;
+			xmlEvent = xmlEvent.RemoveNamespaceFromXml();
+			var xmlManipulation = new XmlManipulation();
+			string eventId = xmlManipulation.TagSeekAttribute(xmlEvent, "infEvento", "Id");
+			string chCTe = xmlManipulation.TagSeek(xmlEvent, "chCTe");
+			if (chCTe != processor.DocKeyWithoutPrefix)
+			{
+				log.DebugFormat("O evento {0} não será processado pois a chave do evento difere da chave da nota. Chave do evento: {1} - Chave da nota {2}. ProcessID {3}", eventId, chCTe, processor.DocKeyWithoutPrefix, processor.ProcessID);
+				return false;
+			}
+
+			string tpEvento = xmlManipulation.TagSeek(xmlEvent, "tpEvento");
+			EventEnum eventType = EventsHelper.GetCTeEventTypeByTpEventoCode(tpEvento);
+			short nSeqEvento = Convert.ToInt16(xmlManipulation.TagSeek(xmlEvent, "nSeqEvento"));
+			bool isCancel = tpEvento == "110111";
+			if (isCancel)
+			{
+				processor.tpAmb = xmlManipulation.TagSeek(xmlEvent, "tpAmb");
+				processor.eXml = xmlAutorizado;
+			}
+
+			HelperXml.VerifyProcessForAutoReprocess(processor.ProcessID, _retConsult.cStat, processor.LogDocID, isCancel, log, processor.TorrelioJob.kind);
+
+			if (_eventService.HasPendingOrReceivedEvent(_processorVO.LogDocID, eventType, nSeqEvento))
+			{
+				log.DebugFormat("O evento {0} não será processado pois já existe um evento com as mesmas caracteristicas na base de dados. ProcessID {1}", eventId, processor.ProcessID);
+				return false;
+			}
+
+			// Added at once, so the event row and the processes below carry its ProcessDataID.
+			NewProcessVO processEvent = CreateRegistryProcessVO(xmlAutorizado, tpEvento, nSeqEvento);
+			processor.ProcessService.AddProcess(processEvent);
+
+			EventsVO ev = CreateEventVO(xmlEvent, xmlManipulation, eventType, nSeqEvento, processEvent);
+			sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertEvent, ev));
+
+			Messages message = Messages.ProcessandoEvento;
+			ProcessorEnum integrationProcessType = ProcessorEnum.EntryCTeIntegrationEvent;
+			GetEventMessageAndIntegrationProcessType(eventType, ref message, ref integrationProcessType);
+
+			if (isCancel)
+				InsertCancelStatistics(sameTransactionMethods);
+
+			if (_job.XMLConfig.CTeColdConnectionID > 0)
+			{
+				log.DebugFormat("Inserindo processo de envio de evento para o Cold para o documento {0}", processor.DocumentKey);
+				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, CreateProcessVO(processEvent, ev, ProcessorEnum.EntryColdSendEvent)));
+			}
+
+			if (_job.Integration != null && !string.IsNullOrEmpty(_job.FileIntegration))
+			{
+				log.DebugFormat("Inserindo processo de integração de evento para o documento {0}", processor.DocumentKey);
+				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, CreateProcessVO(processEvent, ev, integrationProcessType)));
+			}
+
+			MessagesManager.AddLogMessage(processEvent.ProcessID, processor.LogDocID, MessageFactoryType.Processor, StatusMessages.Informativo, message.GetHashCode(), sameTransactionMethods, null, MessageType.Email);
+			MessagesManager.AddLogMessage(this, MessageFactoryType.CTe, StatusMessages.Informativo, cStat, sameTransactionMethods, MessageType.Email, null);
+
+			if (isCancel)
+				MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, cStat == (int)cStats.EventCanceledOutOfDate ? LogDocumentStatusEnum.EntryCancelledOutOfDate : LogDocumentStatusEnum.EntryCancelled, sameTransactionMethods);
+			MessagesManager.AddLogStatus(processEvent.ProcessID, processor.LogDocID, LogDocumentStatusEnum.EventAuthorized, sameTransactionMethods);
+			return true;
+		}
+
+		/// <summary>
 		/// Only Cancelament and the default case set integrationProcessType. All the other events
 		/// leave the caller's value unchanged.
 		/// </summary>
@@ -331,37 +404,37 @@ namespace JalvaTec.Services.Business.Processor.Impl
 				case EventEnum.EmissaoEPEC:
 					message = Messages.ProcessandoEventoCCe;
 					break;
-				case EventEnum.Cancelament:
+				case EventEnum.CTeCanc:
 					// The configuration decides whether a cancel event is integrated as ProcCanc
 					// or as a plain cancel.
-					integrationProcessType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationProcCanc : ProcessorEnum.EntryCTeIntegrationCanc;
+					integrationProcessType = _job.XMLConfig.IntegrateCancelEventAsProcCanc ? ProcessorEnum.EntryCTeIntegrationEventAsProcCanc : ProcessorEnum.EntryCTeIntegrationEvent;
 					message = Messages.ProcessandoEventoCancel;
 					break;
-				case EventEnum.PrestDesacordo:
+				case EventEnum.CTeDeliveryReceipt:
 					message = Messages.ProcessandoEventoComprovanteEntrega;
 					break;
 				case EventEnum.MDFeClosing:
 					message = Messages.ProcessandoEventoCancComprovanteEntrega;
 					break;
-				case EventEnum.Aprovacao:
+				case EventEnum.CTeServiceDeliveryInDisagreement:
 					message = Messages.ProcessandoRetornoDePrestacaoDeServicoEmDesacordo;
 					break;
-				case EventEnum.Resolvida:
+				case EventEnum.CTeCancelServiceDeliveryInDisagreement:
 					message = Messages.ProcessandoRetornoDeCancelamentoDePrestacaoDeServicoEmDesacordo;
 					break;
-				case EventEnum.Cancelada:
+				case EventEnum.CTeEPEC:
 					message = Messages.ProcessandoRetornoDeEpecCTe;
 					break;
-				case EventEnum.SolicDocDigitalizado:
+				case EventEnum.CTeInsuccess:
 					message = Messages.ProcessandoRetornoDeInsucesso;
 					break;
-				case EventEnum.DocDigitalizado:
+				case EventEnum.CTeCancelInsuccess:
 					message = Messages.ProcessandoRetornoDeCancelamentoDeInsucesso;
 					break;
 				case EventEnum.NFeOperationKnowledge:
 					message = Messages.ProcessandoEventoVinculacaoPagamento;
 					break;
-				case EventEnum.OperNaoRealizada:
+				case EventEnum.CTeCancelPaymentLink:
 					message = Messages.ProcessandoEventoCancelamentoVinculacaoPagamento;
 					break;
 				default:

@@ -16,11 +16,13 @@ using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using static JalvaTec.Util.Log.LogFactory;
 using PowerBIManager = JalvaTec.eForms.Services.Business.PowerBI.PowerBIManager;
+using CteConnectionVO = JalvaTec.Services.Business.OutputConnection.CteConnectionVO;
 
 namespace JalvaTec.Services.Business.Processor.Impl
 {
@@ -367,7 +369,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     // The origin is Folders when the file name contains "_email" or the job has no
                     // input connection; otherwise it is WebService.
-                    var originType = processor.InputFileName?.Contains("_email") == true || job.InputConnection is null ? eForms.VO.PowerBI.Enum.OriginEnum.Folders : eForms.VO.PowerBI.Enum.OriginEnum.WebService;
+                    var originType = processor.InputFileName?.Contains("_email") == true || job.InputConnection is null ? eForms.VO.PowerBI.Enum.OriginEnum.Email : eForms.VO.PowerBI.Enum.OriginEnum.Others;
 
                     var contextPowerBI = new CTeReceptionContext
                     {

@@ -439,7 +439,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         if (processor.InputFileName?.Contains("_email") == true || job.InputConnection == null)
                             origin = OriginEnum.Email;
                         else
-                            origin = OriginEnum.Ftp;
+                            origin = OriginEnum.Others;
 
                         NFeReceptionContext context =
                             new NFeReceptionContext()
@@ -600,7 +600,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 CreateColdAndERPProcess(status, hasCancelEvent, sameTransactionMethods);
-                InsertStatistics((status == cStats.Authorized) ? StatisticsStatus.Success : StatisticsStatus.Cancelled, sameTransactionMethods);
+                InsertStatistics((status == cStats.Authorized) ? StatisticsStatus.Authorized : StatisticsStatus.Cancelled, sameTransactionMethods);
             }
 
             if (_entryJob.XMLConfig.PrintEntryDocuments) CreateFormsProcess(sameTransactionMethods);

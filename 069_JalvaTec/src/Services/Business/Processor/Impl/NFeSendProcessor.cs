@@ -39,6 +39,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
   using JalvaTec.Util.Log;
   using JalvaTec.Validation.Core;
   using eFormsClass = JalvaTec.eForms.VO;
+  using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
   public class NFeSendProcessor : AbstractProcessor, IProcessor
   {
@@ -607,7 +608,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 var technicalManagerHelp = new TechnicalManagerHelper();
                 // The first two characters of the key without its prefix must be digits, otherwise
                 // int.Parse throws.
-                sendProcessor.ProcessorData.eXml = technicalManagerHelp.AddTechnicalManagerTags(sendProcessor.ProcessorData.eXml, TorrelioJobType.TORRELIOEletronic, int.Parse(sendProcessor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, false);
+                sendProcessor.ProcessorData.eXml = technicalManagerHelp.AddTechnicalManagerTags(sendProcessor.ProcessorData.eXml, TorrelioJobType.NFe, int.Parse(sendProcessor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), _log, false);
 
                 // Signing comes last, after dhEmi and the technical manager tags have changed. Any
                 // edit made after this line would not be covered by the signature.
@@ -1263,13 +1264,13 @@ namespace JalvaTec.Services.Business.Processor.Impl
           _log.Debug($"Status retornado : pixVO : {pixVO == null}  Desc: {pixVO?.ProcessStatus.GetDescription()} Hash: {pixVO?.ProcessStatus.GetHashCode()}" + " para chave " + pixProcessor?.DocumentKey);
 
           //Se não retornou status, manter em processamento.
-          if (pixVO == null || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.Authorized || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.NotAuthorized)
+          if (pixVO == null || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.ProcessadoPeloExtrator || pixVO.ProcessStatus == eFormsClass.Pix.PixStatusEnum.Falha)
           {
             // A null result, Authorized or NotAuthorized ends polling without touching ExtraDoc. A
             // status other than InProgress ends it through the loop condition.
             break;
           }
-          else if (!string.IsNullOrEmpty(pixVO.retXml) && pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.ReturnedFromComplianceAnalysis)
+          else if (!string.IsNullOrEmpty(pixVO.retXml) && pixVO?.ProcessStatus == eFormsClass.Pix.PixStatusEnum.Processado)
           {
             // Adiciona informações de pix no extradoc somente se o Base autorizar
             var extraDocPix = XDocument.Parse(pixProcessor.ExtraDoc);

@@ -31,6 +31,7 @@ using System.Threading;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.Util;
 using JalvaTec.Services.Business.Processor.Core;
+using MissingCertificateException = JalvaTec.eForms.VO.MissingCertificateException;
 
 namespace JalvaTec.eForms.Services.Business.EntryDocuments
 {
@@ -51,15 +52,15 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         private IProcessService _processService;
         private ILogService _logService;
         private ILogDocumentService _logDocumentService;
-        private IColdUpdateReportManagerService _coldUpdateManagerService = (IColdUpdateReportManagerService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(Services.Business.ServiceConst.MonitorColdUpdateReportService);
+        private IColdUpdateReportManagerService _coldUpdateManagerService = (IColdUpdateReportManagerService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.MonitorColdUpdateReportService);
 
         public EntryDatabaseManager(EntryExecutorJob entryExecutorJob)
         {
             _entryExecutorJob = entryExecutorJob;
-            _processService = (IProcessService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(Services.Business.ServiceConst.Process);
-            _logService = (ILogService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(Services.Business.ServiceConst.Log);
+            _processService = (IProcessService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.Process);
+            _logService = (ILogService)JalvaTec.Services.Manager.ServiceFactory.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.Log);
 
-            _logDocumentService = (ILogDocumentService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(Services.Business.ServiceConst.LogDocument);
+            _logDocumentService = (ILogDocumentService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.LogDocument);
         }
 
         public void Start()
@@ -135,12 +136,12 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     {
                         _log.ErrorFormat("Erro de banco de dados buscando processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(dbex));
                         DataBaseFailManager.Instance.AddNewException(string.Format("Busca de processos de entrada do executor {0}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name), dbex);
-                        Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
                     }
                     catch (Exception ex)
                     {
                         _log.FatalFormat("Erro fatal buscando processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(ex));
-                        Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
                     }
 
                     // Polling interval: 10 s in the central environment, 3 s otherwise. The same
@@ -197,13 +198,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     {
                         _log.ErrorFormat("Erro de banco de dados resetando status dos processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(dbex));
                         DataBaseFailManager.Instance.AddNewException(string.Format("Reset de processos de entrada do executor {0}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name), dbex);
-                        Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(dbex, "EntryDocuments Service");
                         continue;
                     }
                     catch (Exception ex)
                     {
                         _log.FatalFormat("Erro fatal resetando status dos processos de entrada do executor: {0} - Detalhes: {1}", ((ThreadTORRELIOJobVO)_entryExecutorJob.Executor).name, HelperXml.FormatExceptionMsg(ex));
-                        Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
+                        JalvaTec.Util.uUtil.WriteExceptionOnEventViewer(ex, "EntryDocuments Service");
                         continue;
                     }
                     // Reached only after the reset ran or there was nothing to reset, so polling
@@ -478,7 +479,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                         }
                     }
                 }
-                catch (JalvaTec.Security.MissingCertificateException ex)
+                catch (JalvaTec.eForms.VO.MissingCertificateException ex)
                 {
                     _log.DebugFormat("Processo rejeitando pelo motivo: {0}", ex.Message);
                     MessagesManager.InsertLogMessageAndStatus(processvo.ProcessID, processvo.LogDocId, LogDocumentStatusEnum.EntryFailed, Messages.CertificadoInvalido, StatusMessages.Erro);

@@ -609,13 +609,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 };
                 NewProcessVO coldProcess = ReceiveManager.GetNewProcessVO(
                     coldConnection, (evtProcessor.TorrelioJob is TorrelioEntryJobVO) ?
-                    ProcessorEnum.MDFeImportCold : ProcessorEnum.ImportColdOutput,
+                    ProcessorEnum.EntryColdSendEvent : ProcessorEnum.ColdSendEvent,
                     evtProcessor);
                 coldProcessDic[coldEventProc] = coldProcess;
 
                 _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}",
-                          evtProcessor.EventType.GetEnumDescription(),
-                          coldProcess.Status.GetEnumDescription(),
+                          evtProcessor.EventType.GetDescription(),
+                          coldProcess.Status.GetDescription(),
                           evtProcessor.DocumentKey);
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, coldProcess));

@@ -117,11 +117,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 else if (sendXml.IndexOf("consNSU") > 0)
                     consultType = (short)DFeConsultTypeEnum.NSU;
                 else if (sendXml.IndexOf("distNSU") > 0)
-                    consultType = (short)DFeConsultTypeEnum.distNSU;
+                    consultType = (short)DFeConsultTypeEnum.ultNSU;
 
                 // distNSU consults are always recorded as manual. Other kinds are recorded as
                 // manual only when a DFe configuration exists for the job CNPJ.
-                var hasManualConsult = consultType == (short)DFeConsultTypeEnum.distNSU || ProcessorData.ProcessService.FindConfigDFeByCnpj(EntryCTeJob.GetCnpjFromJobName, DFeDocumentKindEnum.CTe);
+                var hasManualConsult = consultType == (short)DFeConsultTypeEnum.ultNSU || ProcessorData.ProcessService.FindConfigDFeByCnpj(EntryCTeJob.GetCnpjFromJobName, DFeDocumentKindEnum.CTe);
 
                 var xDoc = System.Xml.Linq.XDocument.Parse(sendXml);
                 long nsu;
@@ -162,7 +162,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (sendXml.IndexOf("consNSU") > 0)
                         consultTypeShort = (short)DFeConsultTypeEnum.NSU;
                     else if (sendXml.IndexOf("distNSU") > 0)
-                        consultTypeShort = (short)DFeConsultTypeEnum.distNSU;
+                        consultTypeShort = (short)DFeConsultTypeEnum.ultNSU;
 
                     var consultItemVO = new ConsultItemVO();
                     var processData = ProcessorData.ProcessService.GetDocumentLegacyFromProcessData(DFeConsultItem.ProcessDataId);
@@ -778,7 +778,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     ProcCTe = xmlItem,
                     EntryDate = dataHora,
                     DocumentType = DocumentTypeEnum.Documento,
-                    Origin = OriginEnum.Integration
+                    Origin = OriginEnum.DFe
                 };
 
                 // The reception is inserted before its procCTe is updated for the same key.
@@ -803,17 +803,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private EventEnum[] GetSuportedEvents()
         {
             // These six base events are always included; the central ambient adds seven more.
-            var enumeradorDeEventos = new List<EventEnum>() { EventEnum.CTeCCe, EventEnum.CTeCanc, EventEnum.CTeEPEC, EventEnum.AtorInt, EventEnum.PrestDesacordo, EventEnum.ComprPgtoDesacordo };
+            var enumeradorDeEventos = new List<EventEnum>() { EventEnum.CTeCCe, EventEnum.CTeCanc, EventEnum.CTeEPEC, EventEnum.CTeMultimodal, EventEnum.CTeServiceDeliveryInDisagreement, EventEnum.CTeCancelServiceDeliveryInDisagreement };
 
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                enumeradorDeEventos.Add(EventEnum.Insucesso);
-                enumeradorDeEventos.Add(EventEnum.PttNfseTomador);
-                enumeradorDeEventos.Add(EventEnum.DesacordoTomador);
-                enumeradorDeEventos.Add(EventEnum.ComprPgtoTomador);
-                enumeradorDeEventos.Add(EventEnum.InutilNFe);
-                enumeradorDeEventos.Add(EventEnum.CancPreHomCTe);
-                enumeradorDeEventos.Add(EventEnum.VincCTeComplementar);
+                enumeradorDeEventos.Add(EventEnum.CTeInsuccess);
+                enumeradorDeEventos.Add(EventEnum.CTeCancelInsuccess);
+                enumeradorDeEventos.Add(EventEnum.CTeDeliveryReceipt);
+                enumeradorDeEventos.Add(EventEnum.CTeCancDeliveryReceipt);
+                enumeradorDeEventos.Add(EventEnum.CTeAuthorizedMDFe);
+                enumeradorDeEventos.Add(EventEnum.CTeCanceledMDFe);
+                enumeradorDeEventos.Add(EventEnum.CTePaymentLink);
             }
 
             return enumeradorDeEventos.ToArray();

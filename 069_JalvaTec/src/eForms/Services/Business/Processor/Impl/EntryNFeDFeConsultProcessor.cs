@@ -39,6 +39,7 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {
@@ -225,7 +226,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     // An existing Pedagio status means the knowledge event was already requested,
                     // so no second one is created.
-                    if (!_eventService.HasStatus(chNFe, EventEnum.Pedagio))
+                    if (!_eventService.HasStatus(chNFe, EventEnum.NFeOperationKnowledge))
                     {
                         long documentId = _logService.FindLogDocumentIDByKey((long) EntryJob.id, chNFe);
                         if (ProcessorData.LogDocID == 0 && documentId == 0)
@@ -314,7 +315,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             
                 // Only non-NSU consults register a cache key. NSU consults can be repeated without
                 // one.
-                var consultAll = consultType == DFeConsultTypeEnum.ConsultByNSU;
+                var consultAll = consultType == DFeConsultTypeEnum.NSU;
 
                 if (!consultAll)
                 {
@@ -476,7 +477,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // Pedagio event is pending or received, no log
                                             // document or operation-knowledge event is created for
                                             // the summary.
-                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 InsertLogDocument(ProcessorData.DocumentKey, GetEmissionDate(docZip), EntryJob.id, null, null, DFeConsultItem.CnpjDest, 0, 0, null);
                                                 EventsHelper.CreateOperationKnowledgeEventProcess(ProcessorData.LogDocID, EntryJob, DFeConsultItem.CnpjDest, ProcessorData.DocumentKey, NfeConnection);
@@ -527,7 +528,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // "<cSitNFe>1</cSitNFe>" in the item text. Any other
                                             // situation value skips the log document and event
                                             // creation.
-                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                                                 {
@@ -605,7 +606,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 }
                                                 else
                                                 {
-                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                                     {                                                    
                                                         MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.ProcessandoManifestacaoAutomaticaDeCienciaDaOperacao);
                                                     }
@@ -1176,7 +1177,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         ProcNFe      = xmlItem,
                         EntryDate    = logDoc.DocumentDate,
                         DocumentType = DocumentTypeEnum.Nf,
-                        Origin       = OriginEnum.DfeConsultation
+                        Origin       = OriginEnum.DFe
                     };
                     if (EntryJob.XMLConfig.TORRELIOSpaceDataAnalysis)
                     {
@@ -1340,7 +1341,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Supported events with no case get no messages here.
             switch (newEvent)
             {
-                case EventEnum.CceEvento:
+                case EventEnum.NFeCCe:
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -1354,7 +1355,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancelEvento:
+                case EventEnum.NFeCanc:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoCancelamentoNFe,
@@ -1367,7 +1368,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.PedagioEvento:
+                case EventEnum.NFeAverbationForExport:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoAverbacaoParaExportacao,
@@ -1377,7 +1378,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtvEvento:
+                case EventEnum.CTeAuthorizedMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeAutorizadoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1387,7 +1388,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CTeEvento:
+                case EventEnum.CTeCanceledMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeCanceladoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1397,7 +1398,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprEntrEvento:
+                case EventEnum.NFeCTeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1407,7 +1408,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CancComprEntrEvento:
+                case EventEnum.NFeCTeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1417,7 +1418,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprContribuinEvento:
+                case EventEnum.NFeMDFeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1427,7 +1428,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprNFNEvento:
+                case EventEnum.NFeMDFeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1437,7 +1438,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CienciaOpEvento:
+                case EventEnum.NFeInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoInsucessoEntrega,
@@ -1450,7 +1451,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.DesconhecOpEvento:
+                case EventEnum.NFeCancelInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancInsucessoEntrega,
@@ -1463,7 +1464,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncComprovEvento:
+                case EventEnum.NFePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFe,
@@ -1476,7 +1477,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncComprovEvento:
+                case EventEnum.NFePassRecordCancel:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe,
@@ -1489,7 +1490,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncNaoRealizEvento:
+                case EventEnum.NFePassRecordBRID:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID,
@@ -1502,7 +1503,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncNaoRealizEvento:
+                case EventEnum.NFePassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe,
@@ -1515,7 +1516,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.InsucessoEntregaEvento:
+                case EventEnum.NFePassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe,
@@ -1528,7 +1529,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancInsucessoEntregaEvento:
+                case EventEnum.NFeCancPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe,
@@ -1541,7 +1542,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.ConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe,
@@ -1554,7 +1555,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe,
@@ -1567,7 +1568,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaEmailEvento:
+                case EventEnum.CTePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemCTe,
@@ -1580,7 +1581,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaResultEvento:
+                case EventEnum.CTeAutomaticPassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe,
@@ -1593,7 +1594,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RetornoCienciaEvento:
+                case EventEnum.NFeMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeAutorizadoComCTe,
@@ -1606,7 +1607,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancRetornoCienciaEvento:
+                case EventEnum.NFeCancMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeCanceladoComCTe,
@@ -1619,7 +1620,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.NFeEvento:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoPrimeiroPrazo,
@@ -1632,7 +1633,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CCeEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1645,7 +1646,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CteEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1658,7 +1659,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtveventoEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1671,7 +1672,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeEvento:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoSegundoPrazo,
@@ -1684,7 +1685,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeeventoEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoSegundoPrazo,
@@ -1697,7 +1698,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicAutoproeventoeEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo,
@@ -1710,7 +1711,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicautoproEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoSegundoPrazo,

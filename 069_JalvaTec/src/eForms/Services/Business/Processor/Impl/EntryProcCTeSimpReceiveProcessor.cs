@@ -385,7 +385,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         if ((processor.InputFileName?.Contains("_email") ?? false) || entryCTeJobVO.InputConnection == null)
                             origin = OriginEnum.Email;
                         else
-                            origin = OriginEnum.Connection;
+                            origin = OriginEnum.Others;
 
                         CTeReceptionContext cteReceptionContext = new CTeReceptionContext
                         {
@@ -523,7 +523,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
                 CreateColdAndERPProcess(status, hasCancelEvent, sameTransactionMethods);
-                InsertStatistics(status == cStats.Authorized ? StatisticsStatus.Authorized : StatisticsStatus.Canceled, sameTransactionMethods);
+                InsertStatistics(status == cStats.Authorized ? StatisticsStatus.Authorized : StatisticsStatus.Cancelled, sameTransactionMethods);
             }
 
             InsertStatusAndMessages(status, sameTransactionMethods);
