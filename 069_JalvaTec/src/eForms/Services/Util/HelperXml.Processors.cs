@@ -47,12 +47,6 @@ namespace JalvaTec.Services.Util
             }
         }
 
-        /// <summary>GetXmlWithNprot over a processor's document and authorization.</summary>
-        public static string GetXmlWithNprot(ProcessorVO processor)
-        {
-            return GetXmlWithNprot(processor.eXml, processor.eAutXml);
-        }
-
         public static void FreeMemory(List<ProcessorVO> processors)
         {
             if (!RegConfig.Instance.ShortMemory || processors == null) return;

@@ -15,7 +15,6 @@ using JalvaTec.Services.Business.Email;
 using JalvaTec.Services.Business.OutputConnection;
 using System.Collections.Concurrent;
 using JalvaTec.eForms.GoogleMail;
-using Attachment = Microsoft.Graph.Attachment;
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Util;
