@@ -476,7 +476,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // Pedagio event is pending or received, no log
                                             // document or operation-knowledge event is created for
                                             // the summary.
-                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
+                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge, 1))
                                             {
                                                 InsertLogDocument(ProcessorData.DocumentKey, GetEmissionDate(docZip), EntryJob.id, null, null, DFeConsultItem.CnpjDest, 0, 0, null);
                                                 EventsHelper.CreateOperationKnowledgeEventProcess(ProcessorData.LogDocID, EntryJob, DFeConsultItem.CnpjDest, ProcessorData.DocumentKey, NfeConnection);
@@ -527,7 +527,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // "<cSitNFe>1</cSitNFe>" in the item text. Any other
                                             // situation value skips the log document and event
                                             // creation.
-                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
+                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge, 1))
                                             {
                                                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                                                 {
@@ -605,7 +605,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 }
                                                 else
                                                 {
-                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
+                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge, 1))
                                                     {                                                    
                                                         MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.ProcessandoManifestacaoAutomaticaDeCienciaDaOperacao);
                                                     }
