@@ -16,6 +16,16 @@ namespace JalvaTec.Security
     /// </summary>
     public class CertificatesConfigVO
     {
+        public CertificatesConfigVO()
+        {
+        }
+
+        public CertificatesConfigVO(string urlWebApi, int objectExpirationTimeInMinutes)
+        {
+            UrlWebApi = urlWebApi;
+            ObjectExpirationTimeInMinutes = objectExpirationTimeInMinutes;
+        }
+
         public string UrlWebApi { get; set; }
 
         public string ArquivoConfiguracaoDinamo { get; set; }
@@ -35,6 +45,12 @@ namespace JalvaTec.Security
         public static CertificatesManager Instance => _instance;
 
         public CertificatesConfigVO Configuration { get; private set; }
+
+        public void LoadConfiguration(log4net.ILog log, CertificatesConfigVO config)
+        {
+            log.DebugFormat("Carregando a configuração dos certificados (API {0})", config.UrlWebApi);
+            LoadConfiguration(config);
+        }
 
         public void LoadConfiguration(CertificatesConfigVO config)
         {
@@ -66,6 +82,12 @@ namespace JalvaTec.Security
                 throw new InvalidOperationException("A configuração dos certificados não foi carregada.");
             var answer = _consulta.ConsultarTodosOsCertificadosSync();
             return answer?.RespostaSdk?.Certificados ?? new List<CertificadoSdk>();
+        }
+
+        public List<CertificadoSdk> GetAllCertificates(bool onlyActive)
+        {
+            var certificates = GetAllCertificates();
+            return onlyActive ? certificates.Where(c => c.Ativo).ToList() : certificates;
         }
 
         /// <summary>
