@@ -1,9 +1,11 @@
+using System.IO;
 using System.Linq;
 using System.Net.Mail;
 using System.Xml.Linq;
 using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.VO.ExportFileFormat;
 using JalvaTec.eForms.VO.Job;
+using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.Processor.Core;
 using Xunit;
 
@@ -58,6 +60,39 @@ namespace JalvaTec.Tests
             Assert.Equal(6, doc.Root.Element("dadosAdic").Elements("B2B").Count());
             Assert.Equal(2, doc.Root.Element("dadosAdic").Elements("B2B").Count(e => (string)e.Attribute("FileType") == "1" && e.Value.EndsWith("x.com.br") && e.Value != "a@x.com.br"));
             Assert.Equal("<extradoc><dadosAdic /></extradoc>", B2BHelper.GetB2BCopyEmails("<extradoc><dadosAdic /></extradoc>", job));
+        }
+
+        [Fact]
+        public void B2BPdf_FillsTheFormNamedByThePrintDataWithItsRegisters()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "b2bpdf_" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            string maskPath = Path.Combine(directory, "danfe.pdf");
+            using (var stream = new FileStream(maskPath, FileMode.Create))
+            {
+                var document = new iTextSharp.text.Document();
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
+                document.Open();
+                document.Add(new iTextSharp.text.Paragraph("DANFE"));
+                writer.AddAnnotation(new iTextSharp.text.pdf.TextField(writer, new iTextSharp.text.Rectangle(50, 700, 250, 720), "IDE_NNF").GetTextField());
+                document.Close();
+            }
+            string xmlData = "<XMLDataFile><Groups fileName=\"nfe\"><Form name=\"" + maskPath + "\"><ContentType>XML</ContentType></Form></Groups>" +
+                             "<registers><register><attribute>IDE_NNF</attribute><value>123</value></register></registers></XMLDataFile>";
+
+            string pdfPath = B2BHelper.CreatePDFFile(Key, xmlData, new TORRELIOEletronicJobVO(), null, false, directory, enableCancValue: true);
+
+            var reader = new iTextSharp.text.pdf.PdfReader(pdfPath);
+            var content = new System.Text.StringBuilder();
+            for (int i = 1; i < reader.XrefSize; i++)
+                if (reader.GetPdfObject(i) is iTextSharp.text.pdf.PrStream stream)
+                    content.Append(System.Text.Encoding.ASCII.GetString(iTextSharp.text.pdf.PdfReader.GetStreamBytes(stream)));
+            Assert.Equal(1, reader.NumberOfPages);
+            Assert.Contains("(123)", content.ToString());
+            Assert.Contains("(CANCELADO)", content.ToString());
+            Assert.EndsWith("_" + Key + ".pdf", pdfPath);
+            reader.Close();
+            Directory.Delete(directory, true);
         }
     }
 }

@@ -558,7 +558,8 @@ namespace JalvaTec.eForms.Services.Business.B2BService
 
         /// <summary>
         /// Fills each form of the print data: a PDF form is taken as it is, an XML form's registers
-        /// go as FDF into its mask (the form named by path, or the job's formulary of that name).
+        /// go into its mask (the form named by path, or the job's formulary of that name) through
+        /// EPrint's PDF generation; the pages are joined and stamped.
         /// </summary>
         private static byte[] RenderPdf(string xmlData, TorrelioJobVO job, List<string> stamps)
         {
@@ -566,6 +567,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 return null;
 
             var pages = new List<byte[]>();
+            var generator = new JalvaTec.eForms.EPrint.Core.Services.GeneratePdfService();
             foreach (var group in new FdfGenerator(xmlData).FormularyGroups())
             {
                 foreach (var form in group.Formularies)
@@ -581,26 +583,16 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                     if (mask == null)
                         continue;
 
-                    using (var output = new MemoryStream())
-                    {
-                        var reader = new PdfReader(mask);
-                        var stamper = new PdfStamper(reader, output);
-                        var registers = form.GetRegistersTable();
-                        if (registers != null)
-                            stamper.AcroFields.SetFields(new FdfReader(Encoding.Default.GetBytes(new JalvaTec.eForms.Services.FDF.FDF(registers).FdfContent)));
-                        stamper.FormFlattening = true;
-                        foreach (var stamp in stamps)
-                            Stamp(reader, stamper, stamp);
-                        stamper.Close();
-                        reader.Close();
-                        pages.Add(output.ToArray());
-                    }
+                    var pdf = generator.GeneratePdf(mask, form.GetRegistersTable() ?? new System.Data.DataTable(), null, form.Name);
+                    if (pdf.Sucess)
+                        pages.Add(Flatten(pdf.Value));
                 }
             }
 
             if (pages.Count == 0)
                 return null;
 
+            byte[] joined;
             using (var merged = new MemoryStream())
             {
                 var document = new Document();
@@ -613,7 +605,34 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         copy.AddPage(copy.GetImportedPage(reader, i));
                 }
                 document.Close();
-                return merged.ToArray();
+                joined = merged.ToArray();
+            }
+
+            if (stamps.Count == 0)
+                return joined;
+
+            using (var output = new MemoryStream())
+            {
+                var reader = new PdfReader(joined);
+                var stamper = new PdfStamper(reader, output);
+                foreach (var stamp in stamps)
+                    Stamp(reader, stamper, stamp);
+                stamper.Close();
+                reader.Close();
+                return output.ToArray();
+            }
+        }
+
+        // The filled fields become page content: the joined file keeps no form.
+        private static byte[] Flatten(byte[] pdf)
+        {
+            using (var output = new MemoryStream())
+            {
+                var reader = new PdfReader(pdf);
+                var stamper = new PdfStamper(reader, output) { FormFlattening = true };
+                stamper.Close();
+                reader.Close();
+                return output.ToArray();
             }
         }
 

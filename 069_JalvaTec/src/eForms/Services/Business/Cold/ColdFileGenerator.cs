@@ -635,7 +635,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 using (outputReferenceNF = new MemoryStream())
                 {
                     var mask = GetMaskBytes(doc.MaskId, coldService);
-                    doc.Content = doc.Content.SincronizeAcroFieldsWithRegisters(mask, doc.MaskId);
+                    doc.Content = B2BService.FDF.SincronizeAcroFieldsWithRegisters(doc.Content, mask, doc.MaskId);
 
                     PdfReader reader = new PdfReader(mask);
 
