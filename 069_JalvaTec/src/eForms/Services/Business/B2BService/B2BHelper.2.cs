@@ -54,6 +54,29 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             b2bData.SendPDF = !string.IsNullOrEmpty(xmlData);
         }
 
+        /// <summary>
+        /// The event type and sequence of a B2B event, read from its XML; a correction letter
+        /// (110110) gets its print data as the CC-e lot builds it, under the document's PDF rule
+        /// (FileType 1 or 2, or none and the job sends PDF with XML).
+        /// </summary>
+        public static void GenerateXmlDataForB2BEvent(NewProcessVO process, B2BDataVO b2bData)
+        {
+            string xml = b2bData.XML ?? process.Document;
+            var root = ParseOrNull(xml);
+            b2bData.EventType = root == null ? null : DynamicValue(root, "tpEvento");
+            b2bData.SeqEvento = root == null ? null : DynamicValue(root, "nSeqEvento");
+
+            bool pdfWanted = string.IsNullOrEmpty(b2bData.FileType) ? (b2bData.Job as TORRELIOEletronicJobVO)?.SendPDFWithXML == true : b2bData.FileType == "1" || b2bData.FileType == "2";
+            if (b2bData.EventType != "110110" || !pdfWanted)
+                return;
+
+            if (b2bData.Job is TorrelioNfeJobVO nfeJob)
+                b2bData.XmlData = HelperXml.CreateXmlDataFromProcEventNFe(xml, nfeJob, null);
+            else if (b2bData.Job is TorrelioCteJobVO cteJob)
+                b2bData.XmlData = HelperXml.CreateXmlDataFromProcEventCTe(xml, cteJob);
+            b2bData.SendPDF = !string.IsNullOrEmpty(b2bData.XmlData);
+        }
+
         /// <summary>The print data of an NFe process with the given additional data.</summary>
         public static string GenerateNFeXmlData(TorrelioNfeJobVO job, NewProcessVO process, string extraDoc)
         {

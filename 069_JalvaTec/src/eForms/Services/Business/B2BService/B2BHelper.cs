@@ -482,14 +482,6 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             return extraDocs;
         }
 
-        /// <summary>The event type and sequence of a B2B event, read from its XML (no print data is built for events).</summary>
-        public static void GenerateXmlDataForB2BEvent(NewProcessVO process, B2BDataVO b2bData)
-        {
-            var xml = ParseOrNull(b2bData.XML ?? process.Document);
-            b2bData.EventType = xml == null ? null : DynamicValue(xml, "tpEvento");
-            b2bData.SeqEvento = xml == null ? null : DynamicValue(xml, "nSeqEvento");
-        }
-
         #endregion
 
         #region Exit registration (checkout) XML
