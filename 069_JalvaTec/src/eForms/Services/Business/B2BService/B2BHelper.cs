@@ -436,21 +436,25 @@ namespace JalvaTec.eForms.Services.Business.B2BService
 
         /// <summary>
         /// A file name from the export format's masks: the authorization mask for documents, the
-        /// cancellation or event mask for events (with ".xml"), the other-documents mask for slips
-        /// (no extension, the caller adds ".pdf").
+        /// cancellation (tpEvento 110111) or event mask for events (with ".xml"), the other-documents
+        /// mask for slips (no extension, the caller adds ".pdf"); without an XML, the document key.
         /// </summary>
-        public static string GetJobFileNameCustom(ProcessorEnum processType, string procXml, string eventType, ExportFileFormatVO exportFileFormat)
+        public static string GetJobFileNameCustom(ProcessorEnum processType, string procXml, string documentKey, ExportFileFormatVO exportFileFormat)
         {
             var config = exportFileFormat.Config;
+            var root = ParseOrNull(procXml);
+            string extension = processType == ProcessorEnum.B2BTicket ? string.Empty : ".xml";
+            if (root == null)
+                return documentKey + extension;
             switch (processType)
             {
                 case ProcessorEnum.B2BTicket:
                     return config.DocsName.ReplaceDynamicData(procXml);
                 case ProcessorEnum.B2BEvent:
                 case ProcessorEnum.B2BEventDirectory:
-                    return (eventType == "110111" ? config.CancellationName : config.EventName).ReplaceDynamicData(procXml) + ".xml";
+                    return (DynamicValue(root, "tpEvento") == "110111" ? config.CancellationName : config.EventName).ReplaceDynamicData(procXml) + extension;
                 default:
-                    return config.AuthorizationName.ReplaceDynamicData(procXml) + ".xml";
+                    return config.AuthorizationName.ReplaceDynamicData(procXml) + extension;
             }
         }
 
@@ -461,7 +465,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         public static string GetFileName(B2BDataVO b2bData)
         {
             if (b2bData.Job?.ExportFileFormat != null)
-                return GetJobFileNameCustom(b2bData.IsEvent ? ProcessorEnum.B2BEvent : ProcessorEnum.B2B, b2bData.ProcXML, b2bData.EventType, b2bData.Job.ExportFileFormat);
+                return GetJobFileNameCustom(b2bData.IsEvent ? ProcessorEnum.B2BEvent : ProcessorEnum.B2B, b2bData.ProcXML, b2bData.DocumentKey, b2bData.Job.ExportFileFormat);
 
             var root = XElement.Parse(b2bData.ProcXML);
             var inf = root.DescendantsAndSelf().FirstOrDefault(e => e.Name.LocalName.StartsWith("inf") && e.Attribute("Id") != null);
