@@ -38,7 +38,6 @@ namespace JalvaTec.Services.Business.Processor.Impl
   using JalvaTec.Util.Log;
   using JalvaTec.Validation.Core;
   using eFormsClass = JalvaTec.eForms.VO;
-  using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
   public class NFeSendProcessor : AbstractProcessor, IProcessor
   {
@@ -924,7 +923,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
           DocumentKey = documentKey,
           DocumentLegacy = documentLegacy,
           RetXml = retXmlFaked,
-          DocumentType = DocumentTypeEnum.Default
+          DocumentType = DocumentTypeEnum.Documento
         };
 
         if (torrelioNfeJobVO.TORRELIOSpaceDataAnalysis)

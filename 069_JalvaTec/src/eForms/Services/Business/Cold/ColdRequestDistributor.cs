@@ -26,7 +26,6 @@ using JalvaTec.eForms.VO;
 using System.IO;
 using System.Net;
 using System.Data.SqlClient;
-using Attachment = Microsoft.Graph.Attachment;
 
 namespace JalvaTec.eForms.Services.Business.Cold
 {
@@ -1363,7 +1362,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
             }
             catch (Microsoft.Graph.ServiceException exc)
             {
-                _log.Debug(string.Format("Falha ao realizar upload de arquivo superior a 4Mb. Status code: {0} Erro: {1}", exc.ResponseStatusCode, exc.RawResponseBody) + string.Format(" InnerException: {0} Mensagem da exceção : {1}", exc.InnerException, exc.Message));
+                _log.Debug(string.Format("Falha ao realizar upload de arquivo superior a 4Mb. Status code: {0} Erro: {1}", exc.StatusCode, exc.Error) + string.Format(" InnerException: {0} Mensagem da exceção : {1}", exc.InnerException, exc.Message));
             }
 
         }

@@ -38,7 +38,6 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {
@@ -1086,10 +1085,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     dontInsertThisDocInERP = VerifyTransferDocument(xmlLoaded);
 
                 // ERP integration is never queued in central mode. The process starts as
-                // ReadyToGenerate unless SendImmediatelyToERP is on.
+                // Waiting unless SendImmediatelyToERP is on.
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient && !dontInsertThisDocInERP)
                     CreateSpecificProcess(ProcessorEnum.EntryERPIntegrationProc, registryProc, NfeConnection.id,
-                                          (!EntryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.ReadyToGenerate : NewProcessStatus.NotProcessed), 0);
+                                          (!EntryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.Waiting : NewProcessStatus.NotProcessed), 0);
 
                 if (dontInsertThisDocInERP)
                     MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID,
@@ -1175,7 +1174,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         DocumentKey  = documentKey,
                         ProcNFe      = xmlItem,
                         EntryDate    = logDoc.DocumentDate,
-                        DocumentType = DocumentTypeEnum.Nf,
+                        DocumentType = DocumentTypeEnum.Documento,
                         Origin       = OriginEnum.DFe
                     };
                     if (EntryJob.XMLConfig.TORRELIOSpaceDataAnalysis)
@@ -1213,6 +1212,21 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 return "http://www.portalfiscal.inf.br/nfe";
 
             return null;
+        }
+
+        /// <summary>
+        /// Manipula o evento (procEventoNFe) de NF-e; events the Entry Documents Service does not support are skipped.
+        /// </summary>
+        public bool HandleProcEventoNFe(XDocument docZip, string item, string cnpj)
+        {
+            var newEvent = EventsHelper.GetEventTypeByTpEventoCode(docZip.FindElement("tpEvento").ValueOrDefault());
+            if (!newEvent.IsEqualsAny<EventEnum>(DFeHelper.GetSuportedEvents().ToArray()))
+            {
+                _log.DebugFormat("O evento {0} do documento {1} não será processado, pois não é suportado pelo Entry Documents Service.", newEvent, ProcessorData.DocumentKey);
+                return true;
+            }
+            return HandleProcEvento(docZip, item ?? docZip.ToString(), cnpj, "NFe", "evento", newEvent, EntryJob, ProcessorEnum.EntryProcEventoNFe,
+                NfeConnection.id, EntryJob.XMLConfig.NFeColdConnectionID, ProcessorEnum.EntryIntegrationEvent);
         }
 
         /// <summary>
