@@ -26,6 +26,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
   using JalvaTec.eForms.VO.PowerBI.Enum;
   using JalvaTec.eFormsMessages;
   using JalvaTec.License.VO.Enum;
+  using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
   using JalvaTec.Services.Business.LogDocument;
   using JalvaTec.Services.Business.TORRELIOLinkComponent;
   using JalvaTec.Services.Business.TorrelioJob;

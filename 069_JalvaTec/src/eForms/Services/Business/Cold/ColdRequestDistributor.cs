@@ -15,6 +15,7 @@ using JalvaTec.Services.Business.Email;
 using JalvaTec.Services.Business.OutputConnection;
 using System.Collections.Concurrent;
 using JalvaTec.eForms.GoogleMail;
+using Attachment = Microsoft.Graph.Attachment;
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Util;

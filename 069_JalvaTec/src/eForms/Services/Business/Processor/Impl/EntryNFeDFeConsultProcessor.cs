@@ -30,6 +30,7 @@ using JalvaTec.eForms.VO.ThreadJob;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.License.SupportComponent.Manager;
 using JalvaTec.License.VO.Enum;
+using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.LogDocument;
