@@ -436,21 +436,25 @@ namespace JalvaTec.eForms.Services.Business.B2BService
 
         /// <summary>
         /// A file name from the export format's masks: the authorization mask for documents, the
-        /// cancellation or event mask for events (with ".xml"), the other-documents mask for slips
-        /// (no extension, the caller adds ".pdf").
+        /// cancellation (tpEvento 110111) or event mask for events (with ".xml"), the other-documents
+        /// mask for slips (no extension, the caller adds ".pdf"); without an XML, the document key.
         /// </summary>
-        public static string GetJobFileNameCustom(ProcessorEnum processType, string procXml, string eventType, ExportFileFormatVO exportFileFormat)
+        public static string GetJobFileNameCustom(ProcessorEnum processType, string procXml, string documentKey, ExportFileFormatVO exportFileFormat)
         {
             var config = exportFileFormat.Config;
+            var root = ParseOrNull(procXml);
+            string extension = processType == ProcessorEnum.B2BTicket ? string.Empty : ".xml";
+            if (root == null)
+                return documentKey + extension;
             switch (processType)
             {
                 case ProcessorEnum.B2BTicket:
                     return config.DocsName.ReplaceDynamicData(procXml);
                 case ProcessorEnum.B2BEvent:
                 case ProcessorEnum.B2BEventDirectory:
-                    return (eventType == "110111" ? config.CancellationName : config.EventName).ReplaceDynamicData(procXml) + ".xml";
+                    return (DynamicValue(root, "tpEvento") == "110111" ? config.CancellationName : config.EventName).ReplaceDynamicData(procXml) + extension;
                 default:
-                    return config.AuthorizationName.ReplaceDynamicData(procXml) + ".xml";
+                    return config.AuthorizationName.ReplaceDynamicData(procXml) + extension;
             }
         }
 
@@ -461,7 +465,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         public static string GetFileName(B2BDataVO b2bData)
         {
             if (b2bData.Job?.ExportFileFormat != null)
-                return GetJobFileNameCustom(b2bData.IsEvent ? ProcessorEnum.B2BEvent : ProcessorEnum.B2B, b2bData.ProcXML, b2bData.EventType, b2bData.Job.ExportFileFormat);
+                return GetJobFileNameCustom(b2bData.IsEvent ? ProcessorEnum.B2BEvent : ProcessorEnum.B2B, b2bData.ProcXML, b2bData.DocumentKey, b2bData.Job.ExportFileFormat);
 
             var root = XElement.Parse(b2bData.ProcXML);
             var inf = root.DescendantsAndSelf().FirstOrDefault(e => e.Name.LocalName.StartsWith("inf") && e.Attribute("Id") != null);
@@ -480,14 +484,6 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             if (!string.IsNullOrWhiteSpace(image))
                 extraDocs.Add(new EventExtraDocVO { FileBase64 = image.Trim(), FileExtension = "jpg", FileName = Path.GetFileNameWithoutExtension(fileName) });
             return extraDocs;
-        }
-
-        /// <summary>The event type and sequence of a B2B event, read from its XML (no print data is built for events).</summary>
-        public static void GenerateXmlDataForB2BEvent(NewProcessVO process, B2BDataVO b2bData)
-        {
-            var xml = ParseOrNull(b2bData.XML ?? process.Document);
-            b2bData.EventType = xml == null ? null : DynamicValue(xml, "tpEvento");
-            b2bData.SeqEvento = xml == null ? null : DynamicValue(xml, "nSeqEvento");
         }
 
         #endregion
@@ -558,7 +554,8 @@ namespace JalvaTec.eForms.Services.Business.B2BService
 
         /// <summary>
         /// Fills each form of the print data: a PDF form is taken as it is, an XML form's registers
-        /// go as FDF into its mask (the form named by path, or the job's formulary of that name).
+        /// go into its mask (the form named by path, or the job's formulary of that name) through
+        /// EPrint's PDF generation; the pages are joined and stamped.
         /// </summary>
         private static byte[] RenderPdf(string xmlData, TorrelioJobVO job, List<string> stamps)
         {
@@ -566,6 +563,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 return null;
 
             var pages = new List<byte[]>();
+            var generator = new JalvaTec.eForms.EPrint.Core.Services.GeneratePdfService();
             foreach (var group in new FdfGenerator(xmlData).FormularyGroups())
             {
                 foreach (var form in group.Formularies)
@@ -581,26 +579,16 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                     if (mask == null)
                         continue;
 
-                    using (var output = new MemoryStream())
-                    {
-                        var reader = new PdfReader(mask);
-                        var stamper = new PdfStamper(reader, output);
-                        var registers = form.GetRegistersTable();
-                        if (registers != null)
-                            stamper.AcroFields.SetFields(new FdfReader(Encoding.Default.GetBytes(new JalvaTec.eForms.Services.FDF.FDF(registers).FdfContent)));
-                        stamper.FormFlattening = true;
-                        foreach (var stamp in stamps)
-                            Stamp(reader, stamper, stamp);
-                        stamper.Close();
-                        reader.Close();
-                        pages.Add(output.ToArray());
-                    }
+                    var pdf = generator.GeneratePdf(mask, form.GetRegistersTable() ?? new System.Data.DataTable(), null, form.Name);
+                    if (pdf.Sucess)
+                        pages.Add(Flatten(pdf.Value));
                 }
             }
 
             if (pages.Count == 0)
                 return null;
 
+            byte[] joined;
             using (var merged = new MemoryStream())
             {
                 var document = new Document();
@@ -613,7 +601,34 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         copy.AddPage(copy.GetImportedPage(reader, i));
                 }
                 document.Close();
-                return merged.ToArray();
+                joined = merged.ToArray();
+            }
+
+            if (stamps.Count == 0)
+                return joined;
+
+            using (var output = new MemoryStream())
+            {
+                var reader = new PdfReader(joined);
+                var stamper = new PdfStamper(reader, output);
+                foreach (var stamp in stamps)
+                    Stamp(reader, stamper, stamp);
+                stamper.Close();
+                reader.Close();
+                return output.ToArray();
+            }
+        }
+
+        // The filled fields become page content: the joined file keeps no form.
+        private static byte[] Flatten(byte[] pdf)
+        {
+            using (var output = new MemoryStream())
+            {
+                var reader = new PdfReader(pdf);
+                var stamper = new PdfStamper(reader, output) { FormFlattening = true };
+                stamper.Close();
+                reader.Close();
+                return output.ToArray();
             }
         }
 
