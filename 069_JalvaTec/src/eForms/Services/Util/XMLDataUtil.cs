@@ -7,6 +7,7 @@ using JalvaTec.eForms.DataServices.XmlData.Parameters;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.Modals;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
+using JalvaTec.eForms.VO.Formulary;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Printer;
 using JalvaTec.Services.Business.TorrelioJob;
@@ -122,6 +123,8 @@ namespace JalvaTec.eForms.Services.Util
         private static void FillConvertEletronic(AbstractXmlDataParameters param, TORRELIOEletronicJobVO job)
         {
             FillConvertJob(param, job);
+            param.Grouped = job.Grouped;
+            param.SequentialPrint = job.SequentialPrint;
             param.AUTOMATENULLIFYNORMAL = job.AutomateNullifyNormal ? 1 : 0;
             param.AUTOMATECANINU = job.AutomateCanInu ? 1 : 0;
             param.AUTOMATECONTINGDOCGEN = job.AutomateContingencyDocumentsGenerationSend ? 1 : 0;
@@ -132,8 +135,6 @@ namespace JalvaTec.eForms.Services.Util
         private static void FillConvertJob(AbstractXmlDataParameters param, TorrelioJobVO job)
         {
             param.JobName = job.jobName;
-            param.Grouped = job.Grouped;
-            param.SequentialPrint = job.SequentialPrint;
             param.PjlHeader = job.PjlHeaderData ?? string.Empty;
             param.PjlFooter = job.pjlFooterData ?? string.Empty;
             param.RemoveSpecialChar = job.RemoveSpecialAndAccentedCharacters;
