@@ -25,7 +25,6 @@ using JalvaTec.Services.Manager;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Util.Log;
-using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.VO;
 using JalvaTec.eFormsMessages;
@@ -35,6 +34,7 @@ using MDFeConsNaoEnc = JalvaTec.eForms.SEFAZ.WebReferences.MDFeConsNaoEnc;
 using MDFeRecepcaoEvento = JalvaTec.eForms.SEFAZ.WebReferences.MDFeRecepcaoEvento;
 using MDFeDistribuicaoDFe = JalvaTec.eForms.SEFAZ.WebReferences.MDFeDistribuicaoDFe;
 using MDFeStatusServico = JalvaTec.eForms.SEFAZ.WebReferences.MDFeStatusServico;
+using MDFeRetRecepcao = JalvaTec.eForms.SEFAZ.WebReferences.MDFeRetRecepcao;
 
 #endregion Using
 
@@ -93,6 +93,61 @@ namespace JalvaTec.Services.Util
 
 
             return wsMdfeRecepcaoSinc;
+        }
+
+        /// <summary>
+        ///   Obtém o Web Service de retorno da recepção (consulta do recibo do lote) MDFe
+        /// </summary>
+        public static MDFeRetRecepcao.MDFeRetRecepcao GetRetRecepcao(MdfeConnectionVO connection, string certName)
+        {
+            var wsMdfeRetRecepcao = new MDFeRetRecepcao.MDFeRetRecepcao();
+            wsMdfeRetRecepcao.Url = connection.MdfeRegress;
+            wsMdfeRetRecepcao.Timeout = GeneralSettings.Instance.WSTimeOut;
+
+            if (wsMdfeRetRecepcao.Url.IndexOf("https://") > -1)
+                wsMdfeRetRecepcao.ClientCertificates.Add(CertificatesManager.Instance.GetCertificateByIdOrNameOrCnpj(certName, true));
+
+            if (ProxyManager.UseProxy)
+                wsMdfeRetRecepcao.Proxy = ProxyManager.Proxy;
+
+            ServicePointManager.ServerCertificateValidationCallback =
+                (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
+
+            if (RegConfig.Instance.UseSSL3)
+            {
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+            }
+            if (HelperXml.ValidDotVersion())
+            {
+                ServicePointManager.SecurityProtocol = 0;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
+                ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls13;
+            }
+
+            var mdfeCabec = new MDFeRetRecepcao.mdfeCabecMsg();
+            mdfeCabec.cUF = connection.Uf.ToString();
+            mdfeCabec.versaoDados = connection.CabRegress;
+
+            wsMdfeRetRecepcao.mdfeCabecMsgValue = mdfeCabec;
+
+            return wsMdfeRetRecepcao;
+        }
+
+        /// <summary>
+        ///   Monta o xml de consulta do recibo de um lote MDFe (consReciMDFe)
+        /// </summary>
+        public static string GetConsReciMDFeXml(string nrec, string tpAmb, string cabRec)
+        {
+            var xml = new StringBuilder();
+            xml.Append(HelperXml.XMLFileDefinition);
+            xml.Append("<consReciMDFe versao=\"" + cabRec + "\" xmlns=\"http://www.portalfiscal.inf.br/mdfe\">");
+            xml.Append("<tpAmb>" + tpAmb + "</tpAmb>");
+            xml.Append("<nRec>" + nrec + "</nRec>");
+            xml.Append("</consReciMDFe>");
+            return xml.ToString();
         }
 
         /// <summary>
@@ -725,7 +780,7 @@ namespace JalvaTec.Services.Util
 
                 soap.Retorno = new JalvaTec.eForms.Utilities.SOAP.SoapXmlGenerator().GenerateSoapMDFe(result, connection.Uf, connection.MdfeConsultDFe,
                                                      connection.CabConsultDFe, !connection.DontUseSoapHeader);
-                soap.Status = SoapVO.StatusSoap.Received;
+                soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(soap);
             }
             catch (Exception ex)
@@ -757,7 +812,7 @@ namespace JalvaTec.Services.Util
                 retorno = wsConsulta.mdfeConsNaoEnc(HelperXml.GetXmlNode(xmlSend, "consMDFeNaoEnc")).OuterXml;
                 soap.Retorno = new JalvaTec.eForms.Utilities.SOAP.SoapXmlGenerator().GenerateSoapMDFe(retorno, connection.Uf,
                                                      connection.MdfeConsultNotClosed, connection.CabConsultNotClosed, !connection.DontUseSoapHeader);
-                soap.Status = SoapVO.StatusSoap.Received;
+                soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(soap);
             }
             catch (Exception ex)
@@ -775,12 +830,12 @@ namespace JalvaTec.Services.Util
             if (ex.Message.Contains("WebService retornou nulo."))
             {
                 soap.Retorno = ex.Message;
-                soap.Status = SoapVO.StatusSoap.ReceivedWithoutReturn;
+                soap.Status = SoapVO.StatusSoap.FalhaRetorno;
             }
             else
             {
                 soap.Envelope = ex.Message;
-                soap.Status = SoapVO.StatusSoap.NotSend;
+                soap.Status = SoapVO.StatusSoap.FalhaEnvio;
             }
             processService.AddSoap(soap);
         }
@@ -832,7 +887,7 @@ namespace JalvaTec.Services.Util
 
                 soap.Retorno = new JalvaTec.eForms.Utilities.SOAP.SoapXmlGenerator().GenerateSoapMDFe(retorno, connection.Uf, connection.MdfeConsultation,
                                        connection.CabConsultation, !connection.DontUseSoapHeader);
-                soap.Status = SoapVO.StatusSoap.Received;
+                soap.Status = SoapVO.StatusSoap.SucessoRetorno;
                 processService.AddSoap(soap);
             }
             catch (Exception ex)

@@ -67,7 +67,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 bool generateNfeEvent = false;
                 // Processes of type EntryCTeIntegrationEvent are never converted. They go to the
-                // ERP unchanged, as CTeCanceled.
+                // ERP unchanged, as ProcEvent.
                 if (IntegrateCancelEventAsProcCanc && myProcessVO.ProcessorType != ProcessorEnum.EntryCTeIntegrationEvent)
                 {
                     // The lookups below use plain element names, so the namespaces are removed
@@ -119,7 +119,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // Only the cancCTe element is signed. Its start position is taken from the
                     // unsigned text before the splice.
                     string cancCte = Convert.ToString(XDocument.Parse(xmlEvento).FindElement("cancCTe"));
-                    string cancCteAssinado = HelperXml.SignXML(cancCte, processor.TorrelioJob.CertName, useGenericSigner: false, overrideFunc: HelperXml.SignXmlCancCTe);
+                    string cancCteAssinado = HelperXml.SignXML(cancCte, processor.TorrelioJob.CertName, false, HelperXml.SignXmlCancCTe);
 
                     // The signed element replaces the unsigned one. The text before it and after
                     // the closing tag is kept.
@@ -127,8 +127,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     processor.eXml = xmlEvento;
 
-                    // A converted event is sent to the ERP as Authorized. Anything else is sent as
-                    // CTeCanceled.
+                    // A converted event is sent to the ERP as a cancellation (Cancel). Anything else goes as
+                    // its procEvento (ProcEvent).
                     generateNfeEvent = true;
                 }
 
@@ -137,7 +137,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 EntryDocumentsERPManager.Integrate(
                     processor.eXml,
-                    generateNfeEvent ? ERPSituationNote.Authorized : ERPSituationNote.CTeCanceled,
+                    generateNfeEvent ? ERPSituationNote.Cancel : ERPSituationNote.ProcEvent,
                     (TorrelioEntryJobVO)processor.TorrelioJob);
 
                 processor.ProcessService.SetProcessStatus(processor.ProcessID, Services.Business.Process.NewProcessStatus.Processed);

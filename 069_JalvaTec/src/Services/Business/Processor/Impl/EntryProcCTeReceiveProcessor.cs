@@ -16,10 +16,12 @@ using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using static JalvaTec.Util.Log.LogFactory;
+using PowerBIManager = JalvaTec.eForms.Services.Business.PowerBI.PowerBIManager;
 using CteConnectionVO = JalvaTec.Services.Business.OutputConnection.CteConnectionVO;
 
 namespace JalvaTec.Services.Business.Processor.Impl

@@ -277,7 +277,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                     processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
 
-                    var processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelReturnWithError : ProcessorEnum.IntegrationCancEventReturnWithError;
+                    var processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                     processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Error);
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
@@ -286,7 +286,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     processor.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                     MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Blocked, Messages.RE192, StatusMessages.Validation);
-                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancel : ProcessorEnum.IntegrationCancEventReturn;
+                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
                 }
@@ -294,7 +294,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 {
                     processor.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized);
                     MessagesManager.InsertLogMessageAndStatus(processor.ProcessID, processor.LogDocID, LogDocumentStatusEnum.Failed, Messages.RE66, StatusMessages.Validation);
-                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelReturnWithError : ProcessorEnum.IntegrationCancEventReturnWithError;
+                    ProcessorEnum processType = ((TorrelioNfeJobVO)processor.TorrelioJob).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelRejected : ProcessorEnum.IntegrationCancelFromRejectEventProcessRetXml;
                     ERPManager.CreateIntegrationProcess(processor.TorrelioJob, processvo, processType);
                     return true;
                 }
@@ -584,7 +584,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 var evtCancelamento = EventsHelper.ConvertCancToEvt(processor.DocumentKey, xmlEvent.TagSeek(xmlAuthorization, "nProt"), xmlEvent.TagSeek(_cancelOrInutXml, "xMotivoCanc")
                                     , processor.AddDataXml, processor.TimeLimitXml, processor.TorrelioJob);
                                 IInputConnectionService inputConnectionService = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
-                                inputConnectionService.CreateEventOnInputConnection((TorrelioNfeJobVO)processor.TorrelioJob, evtCancelamento, processor.DocumentKey, (int)NFeEvent.Cancelamento);
+                                inputConnectionService.CreateEventOnInputConnection((TorrelioNfeJobVO)processor.TorrelioJob, evtCancelamento, processor.DocumentKey, 110111);
                                 log.DebugFormat("Gerado evento de cancelamento para processamento do documento {0} - Job: {1} ",
                                     processor.InputFileName, processor.TorrelioJob.jobName);
                             };

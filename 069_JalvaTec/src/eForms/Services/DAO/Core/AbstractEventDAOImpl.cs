@@ -1298,16 +1298,16 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // at 0.
             switch (eventKind)
             {
-                case EventEnum.NFOpNConclusao:
+                case EventEnum.NFeOperationKnowledge:
                     processKind = ProcessorEnum.NFeOperationKnowledgeEvent.GetHashCode();
                     break;
-                case EventEnum.NFOpNConfirmacao:
+                case EventEnum.NFeOperationConfirm:
                     processKind = ProcessorEnum.NFeOperationConfirmEvent.GetHashCode();
                     break;
-                case EventEnum.NFOpNDesconhecimento:
+                case EventEnum.NFeOperationUnknown:
                     processKind = ProcessorEnum.NFeOperationUnknownEvent.GetHashCode();
                     break;
-                case EventEnum.NFOpNNaoRealizada:
+                case EventEnum.NFeOperationNotConfirmed:
                     processKind = ProcessorEnum.NFeOperationNotConfirmedEvent.GetHashCode();
                     break;
             }
@@ -1448,6 +1448,21 @@ namespace JalvaTec.eForms.Services.DAO.Core
                             AND " + tableAlias + @"CNPJEMITDV = {0}CNPJEMITDV";
 
             return where;
+        }
+
+        /// <summary>
+        /// The document's cancellation as its events tell it: a cancellation event SEFAZ registered (cStat 135, 136
+        /// or 155) makes it cancelled, with that event's cStat. No event annuls a document (the annulment is a
+        /// document of its own), so Annulment comes back inactive.
+        /// </summary>
+        public void FindEventVOStatusByLogDocID(long logDocId, out CStatStatus cancelled, out CStatStatus annulment)
+        {
+            cancelled = false;
+            annulment = false;
+            EventsVO cancelEvent = FindEventByLog(logDocId, 135, 136, 155)
+                .LastOrDefault(e => ((EventEnum)e.TpEvento).IsEqualsAny(EventEnum.NFeCanc, EventEnum.NFCeCanc, EventEnum.CTeCanc, EventEnum.MDFeCancel));
+            if (cancelEvent != null)
+                cancelled = new CStatStatus(true, cancelEvent.CStat.Value);
         }
     }
 }

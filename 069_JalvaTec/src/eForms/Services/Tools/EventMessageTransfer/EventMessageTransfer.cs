@@ -265,7 +265,7 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
                             ProcessId = FindProcessId(Convert.ToInt64(row["LOGDOCID"]), Convert.ToInt64(row["PROCESSDATAID"]), GetProcessKindForEvent(eventKind)),
                             MsgDate = Convert.ToDateTime(row["MSGDATE"]),
                             MsgCode = Convert.ToInt32(row["MSGCODE"]),
-                            MsgStatusId = eMSGStatus.Completed.GetHashCode(),
+                            MsgStatusId = StatusMessages.Sucesso.GetHashCode(),
                             MsgDescription = null,
                             MsgType = MessageType.Receipt
                         };
@@ -490,9 +490,9 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
                     return ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTimeEvent.GetHashCode();
                 case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     return ProcessorEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTimeEvent.GetHashCode();
-                case EventEnum.CTeNotDeliveryEvent:
+                case EventEnum.CTeServiceDeliveryInDisagreement:
                     return ProcessorEnum.CTeServiceDeliveryInDisagreementEvent.GetHashCode();
-                case EventEnum.CTeCancelNotDeliveryEvent:
+                case EventEnum.CTeCancelServiceDeliveryInDisagreement:
                     return ProcessorEnum.CTeCancelServiceDeliveryInDisagreementEvent.GetHashCode();
                 case EventEnum.CTeInsuccess:
                     return ProcessorEnum.CTeInsuccessEvent.GetHashCode();

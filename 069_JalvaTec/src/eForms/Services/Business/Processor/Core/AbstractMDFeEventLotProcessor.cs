@@ -268,7 +268,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 _processor.IdentifyList.ForEach(key =>
                 {
                     IProcessor eventProcessor = _processor.DicProcessors[key];
-                    MessagesManager.InsertLogMessage(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, statusCode: cStat, messageType: MessageType.System);
+                    MessagesManager.InsertLogMessage(eventProcessor.ProcessorData.ProcessID, eventProcessor.ProcessorData.LogDocID, MessageFactoryType.MDFe, StatusMessages.Erro, msgCode: cStat, messageType: MessageType.System);
                 });
                 _countReSend += 1;
 
@@ -435,6 +435,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
         /// This only adds the lot update to the list. Nothing is written until the caller runs the
         /// list. LotID must parse as a long, or Convert.ToInt64 throws.
         /// </summary>
+        protected void SetEventLot(LotStatus lotStatus, DateTime returnDate, List<DAOMethodInvocationItem> sameTransactionMethods)
+        {
+            SetEventLot(lotStatus, returnDate, null, sameTransactionMethods);
+        }
+
         protected void SetEventLot(LotStatus lotStatus, DateTime returnDate, List<long> processIdList, List<DAOMethodInvocationItem> sameTransactionMethods)
         {
             EventLotVO eventLot = new EventLotVO();
@@ -604,13 +609,13 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 };
                 NewProcessVO coldProcess = ReceiveManager.GetNewProcessVO(
                     coldConnection, (evtProcessor.TorrelioJob is TorrelioEntryJobVO) ?
-                    ProcessorEnum.MDFeImportCold : ProcessorEnum.ImportColdOutput,
+                    ProcessorEnum.EntryColdSendEvent : ProcessorEnum.ColdSendEvent,
                     evtProcessor);
                 coldProcessDic[coldEventProc] = coldProcess;
 
                 _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}",
-                          evtProcessor.EventType.GetEnumDescription(),
-                          coldProcess.Status.GetEnumDescription(),
+                          evtProcessor.EventType.GetDescription(),
+                          coldProcess.Status.GetDescription(),
                           evtProcessor.DocumentKey);
 
                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.AddProcess, coldProcess));

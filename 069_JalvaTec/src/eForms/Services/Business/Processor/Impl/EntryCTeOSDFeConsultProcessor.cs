@@ -447,7 +447,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 ProcessorData.DocumentKey,
                                                 GetEmissionDate(xml),
                                                 EntryCTeOSJob.id,
-                                                default(int?),
+                                                null,
                                                 destNome,
                                                 destCNPJ,
                                                 0,
@@ -462,7 +462,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 ProcessorData.DocumentKey,
                                                 GetEmissionDate(xml),
                                                 EntryCTeOSJob.id,
-                                                default(int?),
+                                                null,
                                                 destNome,
                                                 destCNPJ,
                                                 0,
@@ -880,6 +880,16 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 cnpList.Any(x => cnpj.StartsWith(x)));
 
             return valid;
+        }
+
+        /// <summary>
+        /// Manipula o evento (procEventoCTe) de CT-e OS.
+        /// </summary>
+        public bool HandleProcEventoCTeOS(XDocument xml, string cnpj)
+        {
+            var eventType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetCTeEventTypeByTpEventoCode(xml.FindElement("tpEvento").ValueOrDefault());
+            return HandleProcEvento(xml, xml.ToString(), cnpj, "CTe", "eventoCTe", eventType, EntryCTeOSJob, ProcessorEnum.EntryProcEventoCTe,
+                CteConnection.id, EntryCTeOSJob.XMLConfig.CTeColdConnectionID, ProcessorEnum.EntryCTeIntegrationEvent);
         }
 
         private void HandleProcCTeOS(string xmlItem)

@@ -30,6 +30,7 @@ using JalvaTec.eForms.VO.ThreadJob;
 using JalvaTec.eForms.VO.Util;
 using JalvaTec.License.SupportComponent.Manager;
 using JalvaTec.License.VO.Enum;
+using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.LogDocument;
@@ -38,7 +39,6 @@ using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
-using DocumentTypeEnum = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum;
 
 namespace JalvaTec.eForms.Services.Business.Processor.Impl
 {
@@ -225,7 +225,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     // An existing Pedagio status means the knowledge event was already requested,
                     // so no second one is created.
-                    if (!_eventService.HasStatus(chNFe, EventEnum.Pedagio))
+                    if (!_eventService.HasStatus(chNFe, EventEnum.NFeOperationKnowledge))
                     {
                         long documentId = _logService.FindLogDocumentIDByKey((long) EntryJob.id, chNFe);
                         if (ProcessorData.LogDocID == 0 && documentId == 0)
@@ -476,7 +476,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // Pedagio event is pending or received, no log
                                             // document or operation-knowledge event is created for
                                             // the summary.
-                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (!EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 InsertLogDocument(ProcessorData.DocumentKey, GetEmissionDate(docZip), EntryJob.id, null, null, DFeConsultItem.CnpjDest, 0, 0, null);
                                                 EventsHelper.CreateOperationKnowledgeEventProcess(ProcessorData.LogDocID, EntryJob, DFeConsultItem.CnpjDest, ProcessorData.DocumentKey, NfeConnection);
@@ -527,7 +527,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // "<cSitNFe>1</cSitNFe>" in the item text. Any other
                                             // situation value skips the log document and event
                                             // creation.
-                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                            if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                             {
                                                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                                                 {
@@ -605,7 +605,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                                 }
                                                 else
                                                 {
-                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.Pedagio))
+                                                    if (item.Contains("<cSitNFe>1</cSitNFe>") && !EntryJob.XMLConfig.DFeConsultIntegrateDocumentsOnly && !_eventService.HasPendingOrReceivedEvent(ProcessorData.LogDocID, EventEnum.NFeOperationKnowledge))
                                                     {                                                    
                                                         MessagesManager.InsertLogMessage(registrySummaryNFe.ProcessID, registrySummaryNFe.LogDocId, MessageFactoryType.NFe, StatusMessages.Sucesso, (int) Messages.ProcessandoManifestacaoAutomaticaDeCienciaDaOperacao);
                                                     }
@@ -1086,10 +1086,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     dontInsertThisDocInERP = VerifyTransferDocument(xmlLoaded);
 
                 // ERP integration is never queued in central mode. The process starts as
-                // ReadyToGenerate unless SendImmediatelyToERP is on.
+                // Waiting unless SendImmediatelyToERP is on.
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient && !dontInsertThisDocInERP)
                     CreateSpecificProcess(ProcessorEnum.EntryERPIntegrationProc, registryProc, NfeConnection.id,
-                                          (!EntryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.ReadyToGenerate : NewProcessStatus.NotProcessed), 0);
+                                          (!EntryJob.XMLConfig.SendImmediatelyToERP ? NewProcessStatus.Waiting : NewProcessStatus.NotProcessed), 0);
 
                 if (dontInsertThisDocInERP)
                     MessagesManager.AddLogMessageAndStatus(ProcessorData.ProcessID, ProcessorData.LogDocID,
@@ -1175,7 +1175,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         DocumentKey  = documentKey,
                         ProcNFe      = xmlItem,
                         EntryDate    = logDoc.DocumentDate,
-                        DocumentType = DocumentTypeEnum.Nf,
+                        DocumentType = DocumentTypeEnum.Documento,
                         Origin       = OriginEnum.DFe
                     };
                     if (EntryJob.XMLConfig.TORRELIOSpaceDataAnalysis)
@@ -1213,6 +1213,21 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 return "http://www.portalfiscal.inf.br/nfe";
 
             return null;
+        }
+
+        /// <summary>
+        /// Manipula o evento (procEventoNFe) de NF-e; events the Entry Documents Service does not support are skipped.
+        /// </summary>
+        public bool HandleProcEventoNFe(XDocument docZip, string item, string cnpj)
+        {
+            var newEvent = EventsHelper.GetEventTypeByTpEventoCode(docZip.FindElement("tpEvento").ValueOrDefault());
+            if (!newEvent.IsEqualsAny<EventEnum>(DFeHelper.GetSuportedEvents().ToArray()))
+            {
+                _log.DebugFormat("O evento {0} do documento {1} não será processado, pois não é suportado pelo Entry Documents Service.", newEvent, ProcessorData.DocumentKey);
+                return true;
+            }
+            return HandleProcEvento(docZip, item ?? docZip.ToString(), cnpj, "NFe", "evento", newEvent, EntryJob, ProcessorEnum.EntryProcEventoNFe,
+                NfeConnection.id, EntryJob.XMLConfig.NFeColdConnectionID, ProcessorEnum.EntryIntegrationEvent);
         }
 
         /// <summary>
@@ -1340,7 +1355,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // Supported events with no case get no messages here.
             switch (newEvent)
             {
-                case EventEnum.CceEvento:
+                case EventEnum.NFeCCe:
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -1354,7 +1369,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancelEvento:
+                case EventEnum.NFeCanc:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoCancelamentoNFe,
@@ -1367,7 +1382,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.PedagioEvento:
+                case EventEnum.NFeAverbationForExport:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoAverbacaoParaExportacao,
@@ -1377,7 +1392,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtvEvento:
+                case EventEnum.CTeAuthorizedMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeAutorizadoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1387,7 +1402,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CTeEvento:
+                case EventEnum.CTeCanceledMDFe:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCTeCanceladoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1397,7 +1412,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprEntrEvento:
+                case EventEnum.NFeCTeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1407,7 +1422,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CancComprEntrEvento:
+                case EventEnum.NFeCTeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoCTe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1417,7 +1432,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprContribuinEvento:
+                case EventEnum.NFeMDFeAuthorization:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeAutorizacaoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1427,7 +1442,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.ComprNFNEvento:
+                case EventEnum.NFeMDFeCanc:
                     MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoNFeCancelamentoMDFe,
                         StatusMessages.Sucesso, MessageType.Informative);
 
@@ -1437,7 +1452,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         LogDocumentStatusEnum.ProcessedEvent);
 
                     break;
-                case EventEnum.CienciaOpEvento:
+                case EventEnum.NFeInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoInsucessoEntrega,
@@ -1450,7 +1465,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.DesconhecOpEvento:
+                case EventEnum.NFeCancelInsuccess:
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancInsucessoEntrega,
@@ -1463,7 +1478,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncComprovEvento:
+                case EventEnum.NFePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFe,
@@ -1476,7 +1491,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncComprovEvento:
+                case EventEnum.NFePassRecordCancel:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemNFe,
@@ -1489,7 +1504,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.EncNaoRealizEvento:
+                case EventEnum.NFePassRecordBRID:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemNFeComBRID,
@@ -1502,7 +1517,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancEncNaoRealizEvento:
+                case EventEnum.NFePassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeParaNFe,
@@ -1515,7 +1530,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.InsucessoEntregaEvento:
+                case EventEnum.NFePassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemMDFeComCTe,
@@ -1528,7 +1543,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancInsucessoEntregaEvento:
+                case EventEnum.NFeCancPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeCancelamentoDeRegistroDePassagemMDFeComCTe,
@@ -1541,7 +1556,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.ConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaNFe,
@@ -1554,7 +1569,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancConfirmaoEntregaEvento:
+                case EventEnum.NFeAutomaticPassRecordMDFeWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoMDFeParaCTe,
@@ -1567,7 +1582,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaEmailEvento:
+                case EventEnum.CTePassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemCTe,
@@ -1580,7 +1595,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RemessaResultEvento:
+                case EventEnum.CTeAutomaticPassRecord:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeRegistroDePassagemAutomaticoCTe,
@@ -1593,7 +1608,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RetornoCienciaEvento:
+                case EventEnum.NFeMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeAutorizadoComCTe,
@@ -1606,7 +1621,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CancRetornoCienciaEvento:
+                case EventEnum.NFeCancMDFeAuthorizationWithCTe:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoResumoDeMDFeCanceladoComCTe,
@@ -1619,7 +1634,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.NFeEvento:
+                case EventEnum.NFeRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoPrimeiroPrazo,
@@ -1632,7 +1647,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CCeEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1645,7 +1660,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.CteEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1658,7 +1673,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.GtveventoEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoPrimeiroPrazo,
@@ -1671,7 +1686,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeEvento:
+                case EventEnum.NFeRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoPedidoDeProrrogacaoSegundoPrazo,
@@ -1684,7 +1699,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.MdfeeventoEvento:
+                case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDePedidoDeProrrogacaoSegundoPrazo,
@@ -1697,7 +1712,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicAutoproeventoeEvento:
+                case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoRespostaDeCancelamentoDePedidoDeProrrogacaoSegundoPrazo,
@@ -1710,7 +1725,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     }
 
                     break;
-                case EventEnum.RevendaveicautoproEvento:
+                case EventEnum.NFeCancelOfRequestOfExtensionSecondTime:
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         MessagesManager.InsertLogMessage(specificProc.ProcessID, specificProc.LogDocId, Messages.ProcessandoEventoCancelamentoDePedidoDeProrrogacaoSegundoPrazo,

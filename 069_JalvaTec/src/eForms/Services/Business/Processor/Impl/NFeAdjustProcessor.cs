@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     // The integration type depends on whether the nullifying process was a
                     // combined cancel-or-nullify request.
-                    ProcessorEnum integrationInutType = inutProcess.ProcessorType == ProcessorEnum.NFeCancelOrInut ? ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml : ProcessorEnum.IntegrationCancelFromInutProcessRetXml;
+                    ProcessorEnum integrationInutType = inutProcess.ProcessorType == ProcessorEnum.NFeCancelOrInut ? ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml : ProcessorEnum.IntegrationNullifyFromNullifyProcessRetXml;
                     this.CreateIntegration(integrationInutType, inutProcess);
                 }
                 this.FinalizeProcess();
@@ -396,7 +396,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // and its return, so the local record follows the tax authority's version.
                         if (correctEvent == null)
                         {
-                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", eventKind.GetEnumDescription());
+                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", eventKind.GetDescription());
                             correctEvent = events.Last();
                             var wrongEventProcess = new NewProcessVO();
                             wrongEventProcess.ProcessorType = ProcessorEnum.NFeCancelEvent;
@@ -633,7 +633,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 var id = procEvento.FindChild("evento").FindChild("infEvento").FindAttribute("Id").ValueOrDefault();
                 // Only these event kinds are sent to Cold; any other tpEvento is logged and
                 // skipped.
-                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.NFeCanc), EventsHelper.GetTpEventoCode(EventEnum.NFeCCe), EventsHelper.GetTpEventoCode(EventEnum.NFeEPEC), EventsHelper.GetTpEventoCode(EventEnum.DescEvento), EventsHelper.GetTpEventoCode(EventEnum.Internal), EventsHelper.GetTpEventoCode(EventEnum.NFTC), EventsHelper.GetTpEventoCode(EventEnum.ModNFTC)))
+                if (!tpEvento.IsIn(EventsHelper.GetTpEventoCode(EventEnum.NFeCanc), EventsHelper.GetTpEventoCode(EventEnum.NFeCCe), EventsHelper.GetTpEventoCode(EventEnum.NFeEPEC), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationConfirm), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationKnowledge), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationUnknown), EventsHelper.GetTpEventoCode(EventEnum.NFeOperationNotConfirmed)))
                 {
                     this._log.DebugFormat("TpEvento {0} não será enviado para o Cold", tpEvento);
                     continue;
@@ -641,7 +641,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 // Once an event Cold job is queued the document must not be deleted.
                 _changeAllowDelete = false;
-                _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", eventKind.GetEnumDescription());
+                _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", eventKind.GetDescription());
                 CreateColdEventProcess(connectionAndEvents, procEvento, eventKind, correctEvent, eventProcess);
             }
         }
@@ -692,7 +692,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             var infEventoRet = procEvento.FindChild("retEvento").FindChild("infEvento");
             var tpEvento = infEvento.FindChild("tpEvento").ValueOrDefault();
 
-            _log.DebugFormat("Inserindo informações de evento de {0}", eventKind.GetEnumDescription());
+            _log.DebugFormat("Inserindo informações de evento de {0}", eventKind.GetDescription());
 
             correctEvent.CStat = cStat;
             correctEvent.DHRegEvento = EventsHelper.GetDHRegEvento(infEventoRet.ToString());
@@ -740,7 +740,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     // The job setting decides whether a cancel event is integrated as a plain
                     // cancellation or as an event cancellation.
-                    var processorType = (_processor.TorrelioJob as TorrelioNfeJobVO).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromEventAsCancRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
+                    var processorType = (_processor.TorrelioJob as TorrelioNfeJobVO).IntegrateCancEventsAsCanc ? ProcessorEnum.IntegrationCancelFromCancelProcessRetXml : ProcessorEnum.IntegrationCancelFromEventProcessRetXml;
                     JalvaTec.eForms.Services.Business.B2BService.B2BHelper.CreateB2BProcess(xmlB2BForEvent, eventProcess.ExtraDoc, eventProcess, true, _sameTransactionMethods, _log);
                     ERPManager.CreateIntegrationProcess(_processor.TorrelioJob, eventProcess, processorType, _sameTransactionMethods);
                     _sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.InsertStatisticsCancelStatus, processor.eAutXml, _processor.DocumentKey, true, StatisticsDocumentType.Saida, _processor.TorrelioJob, _processor.LogDocID, _connection.ambientType));
@@ -1171,7 +1171,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             _changeAllowDelete = false;
                             // The Cold job kind follows the protocol: 100 gives ColdSendAuthorized
                             // and any accepted denial code gives ColdSendForbidden.
-                            CreateColdAuthProcess(protNFe.ToString(), (ColdConnectionVO)item.OutputConnection, correctSendProcess, (cstat == 100 ? ProcessorEnum.ColdSendAuthorized : ProcessorEnum.ColdSendForbidden));
+                            CreateColdAuthProcess(protNFe.ToString(), (ColdConnectionVO)item.OutputConnection, correctSendProcess, (cstat == 100 ? ProcessorEnum.ColdSend : ProcessorEnum.ColdSendForbidden));
                             break;
                         case OutputConnectionType.Form:
                             // A Forms job is created only if the document was never printed in any
