@@ -64,8 +64,8 @@ namespace JalvaTec.eForms.Services.Business.Automate
         /// <summary>
         /// Builds the contingency copy of a document whose send was aborted: the XML of the base send process gets the
         /// new tpEmis (type, or the job's contingency type when type is 0), the contingency date and justification,
-        /// and, unless keepSerieAndNDoc, the new series and number; the access key and its check digit follow. The new
-        /// log document and its send process are stored and the automate entry is removed.
+        /// and, unless keepSerieAndNDoc (or when none are given), the new series and number; the access key and its check digit follow. The new
+        /// log document and its send process are stored; the caller removes the automate entry.
         /// </summary>
         public NewProcessVO CreateNewLogDocumentAndProcess(bool keepSerieAndNDoc, NewProcessVO baseSendProcess, long automateId, TorrelioJobVO job, LogDocumentVO oldLogDocument, string newDocNumber, string newSerie, short type, string xJust, bool forceEpec)
         {
@@ -74,8 +74,10 @@ namespace JalvaTec.eForms.Services.Business.Automate
 
             string tpEmis = (type != 0 ? type : (job is TorrelioNfeJobVO ? ((TorrelioNfeJobVO)job).ContingencyType : 2)).ToString();
             if (forceEpec) tpEmis = "4";
-            string serie = keepSerieAndNDoc ? oldKey.Substring(22, 3) : Convert.ToInt32(newSerie).ToString("000");
-            string number = keepSerieAndNDoc ? oldKey.Substring(25, 9) : Convert.ToInt64(newDocNumber).ToString("000000000");
+            // Without new values (the queue row has none) the series and number stay.
+            bool newNumbers = !keepSerieAndNDoc && !string.IsNullOrEmpty(newSerie) && !string.IsNullOrEmpty(newDocNumber);
+            string serie = newNumbers ? Convert.ToInt32(newSerie).ToString("000") : oldKey.Substring(22, 3);
+            string number = newNumbers ? Convert.ToInt64(newDocNumber).ToString("000000000") : oldKey.Substring(25, 9);
 
             // Key layout: cUF(2) AAMM(4) CNPJ(14) mod(2) serie(3) number(9) tpEmis(1) code(8) DV(1).
             string key43 = oldKey.Substring(0, 22) + serie + number + tpEmis + oldKey.Substring(35, 8);
@@ -90,7 +92,7 @@ namespace JalvaTec.eForms.Services.Business.Automate
             XElement ide = infDoc.Elements().First(x => x.Name.LocalName == "ide");
             SetValue(ide, "tpEmis", tpEmis);
             SetValue(ide, "cDV", dv);
-            if (!keepSerieAndNDoc)
+            if (newNumbers)
             {
                 SetValue(ide, "serie", Convert.ToInt32(serie).ToString());
                 foreach (var name in new[] { "nNF", "nCT", "nMDF" })
@@ -135,8 +137,6 @@ namespace JalvaTec.eForms.Services.Business.Automate
 
             var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
             newProcess.ProcessID = processService.AddProcess(newProcess);
-
-            Delete(automateId);
             return newProcess;
         }
 
