@@ -1238,7 +1238,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
 
                 string value = currentRow[field.databaseName].ToString();
 
-                if (field.type == FieldType.DateTime) {
+                if (field.type == FieldType.DATETIME) {
                     value = Convert.ToDateTime(value).ToString(ColdMetadataConstants.DefaultDateTimeFormat);
                 }
                 item.QueryValue = value;

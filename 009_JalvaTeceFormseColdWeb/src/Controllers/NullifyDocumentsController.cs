@@ -750,7 +750,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         {
             ColdMetadataVO metadataVO = StoreContext.GetMetadataByName(this, StoreContext.GetSelectedMetadataName(this));
             ColdConnectionVO coldConnection = StoreContext.GetColdConnection(this, metadataVO.name);
-            _gridColumns = ColdHelper.LoadNullifyGridColumns(coldConnection.ProviderKind);
+            _gridColumns = ColdHelper.LoadNullifyGridColumns(coldConnection.providerKind);
         }
 
         private List<QueryItemVO> GetSearchArguments()
@@ -1062,7 +1062,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             IColdService coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
             coldService.ConnectionData = (ColdConnectionVO)coldConnection.Clone();
             coldService.ConnectionData.DatabaseConnection = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.ConnectionString;
-            coldService.ConnectionData.ProviderKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
+            coldService.ConnectionData.providerKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
 
             return coldService;
         }

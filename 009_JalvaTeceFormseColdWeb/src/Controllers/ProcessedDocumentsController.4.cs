@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 {
                     if (item.FieldName.ToUpper().IsIn(new String[] { "STATUSNFE" }))
                     {
-                        manifestationDocumentFilter = item.QueryValue == "1" ? ManifestationDocumentFilter.Confirmadas : ManifestationDocumentFilter.NaoConfirmadas;
+                        manifestationDocumentFilter = item.QueryValue == "1" ? ManifestationDocumentFilter.With : ManifestationDocumentFilter.Without;
                     }
                 }
             }
@@ -272,11 +272,11 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     foreach (var item in rangeValues)
                     {
                         if (item.FieldName.ToUpper().IsIn(new String[] { "STATUSNFE" }) && item.QueryValue == "1")
-                            manifestationDocumentFilter = ManifestationDocumentFilter.Confirmadas;
+                            manifestationDocumentFilter = ManifestationDocumentFilter.With;
                         else
                         {
                             if (item.FieldName.ToUpper().IsIn(new String[] { "STATUSNFE" }) && item.QueryValue == "2")
-                                manifestationDocumentFilter = ManifestationDocumentFilter.NaoConfirmadas;
+                                manifestationDocumentFilter = ManifestationDocumentFilter.Without;
 
                             fQueryItem.Add(new QueryItemVO(item.FieldName, item.OperationString, item.QueryValue));
                         }

@@ -128,7 +128,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             email.chkDanfeDacte = true;
             email.chkSimplifiedHeader = true;
 
-            if (connection.coldConfigXml.otherConfig.FillEmailRecipientAutomatic &&
+            if (connection.coldConfigXml.OtherConfig.FillEmailRecipientAutomatic &&
                 email.id.Count() == 1)
             {
                 string key = GetDocumentKey(int.Parse((email.id[0].Split('_'))[0]));
@@ -592,7 +592,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             itemVO.FieldName = field.databaseName;
             itemVO.OperationString = "=";
 
-            if (field.type == FieldType.D_T || field.type == FieldType.L)
+            if (field.type == FieldType.DATETIME || field.type == FieldType.DATE)
             {
                 DateTime t = Convert.ToDateTime(complete);
                 if (t > DateTime.MinValue)
@@ -600,7 +600,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             }
             else
             {
-                if (field.type == FieldType.N)
+                if (field.type == FieldType.NUMERIC)
                     itemVO.QueryValue =
                         complete.Replace(".", "").Replace(",", "").Replace(" ", "");
                 else

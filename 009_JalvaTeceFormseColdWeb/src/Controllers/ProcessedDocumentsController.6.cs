@@ -42,7 +42,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             {
                 // Both separators are removed before the value reaches SomeNumeric, so "1.234" and
                 // "1,234" both become "1234".
-                filter.QueryValue = field.type == FieldType.Numeric ? SomeNumeric(fieldValue.Replace(".", "").Replace(",", "")) : fieldValue;
+                filter.QueryValue = field.type == FieldType.NUMERIC ? SomeNumeric(fieldValue.Replace(".", "").Replace(",", "")) : fieldValue;
             }
 
             return filter;
@@ -57,7 +57,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             var itemFromFilter = new QueryItemVO();
             var itemToFilter = new QueryItemVO();
 
-            if (field.type == FieldType.DateTime || field.type == FieldType.Date)
+            if (field.type == FieldType.DATETIME || field.type == FieldType.DATE)
             {
                 DateTime from, to;
                 try
@@ -137,14 +137,14 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             {
                 // Thousands and decimal separators are both stripped, so "1.234,50" becomes
                 // "123450"; the digits are kept but the decimal position is lost.
-                if (field.type == FieldType.Numeric)
+                if (field.type == FieldType.NUMERIC)
                     itemFromFilter.QueryValue = itemFromFilter.QueryValue.Replace(".", "").Replace(",", "");
                 filters.Add(itemFromFilter);
             }
 
             if (itemToFilter.QueryValue.Trim() != "")
             {
-                if (field.type == FieldType.Numeric)
+                if (field.type == FieldType.NUMERIC)
                     itemToFilter.QueryValue = itemToFilter.QueryValue.Replace(".", "").Replace(",", "");
                 filters.Add(itemToFilter);
             }
@@ -419,12 +419,12 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     // condition. If both are present, the later argument decides.
                     if (arg.FieldName.ToUpper().IsIn("STATUSNFE") && arg.QueryValue == "1")
                     {
-                        filter = ManifestationDocumentFilter.PendingNotification;
+                        filter = ManifestationDocumentFilter.With;
                         continue;
                     }
                     else if (arg.FieldName.ToUpper().IsIn("STATUSNFE") && arg.QueryValue == "2")
                     {
-                        filter = ManifestationDocumentFilter.NotificationReceived;
+                        filter = ManifestationDocumentFilter.Without;
                         continue;
                     }
                     else if (arg.QueryValue != "___.___.___-__" && arg.QueryValue != "__.___.___/____-__")

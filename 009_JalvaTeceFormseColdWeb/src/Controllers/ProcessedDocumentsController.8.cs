@@ -471,7 +471,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             var coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Cold);
             coldService.ConnectionData = (ColdConnectionVO)connection.Clone();
             coldService.ConnectionData.DatabaseConnection = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.ConnectionString;
-            coldService.ConnectionData.ProviderKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
+            coldService.ConnectionData.providerKind = GeneralSettings.Instance.ColdConfig.FileGeneratorDabaseConnection.Provider;
 
             return coldService;
         }
@@ -643,11 +643,11 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     // than a query argument. If several are present, the last one wins.
                     if (((JalvaTec.Services.Business.Cold.EntryItemVO)argument).FieldName.ToUpper().IsIn("STATUSNFE") && ((JalvaTec.Services.Business.Cold.EntryItemVO)argument).QueryValue == "1")
                     {
-                        mdf = ManifestationDocumentFilter.pending;
+                        mdf = ManifestationDocumentFilter.With;
                     }
                     else if (((JalvaTec.Services.Business.Cold.EntryItemVO)argument).FieldName.ToUpper().IsIn("STATUSNFE") && ((JalvaTec.Services.Business.Cold.EntryItemVO)argument).QueryValue == "2")
                     {
-                        mdf = ManifestationDocumentFilter.manifested;
+                        mdf = ManifestationDocumentFilter.Without;
                     }
                     else if (((JalvaTec.Services.Business.Cold.EntryItemVO)argument).QueryValue != "___.___.___-__" && ((JalvaTec.Services.Business.Cold.EntryItemVO)argument).QueryValue != "__.___.___/____-__")
                     {

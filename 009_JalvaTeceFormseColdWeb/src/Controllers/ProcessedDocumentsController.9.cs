@@ -282,7 +282,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             if (existEvent)
             {
                 // Newest event first, skipping type 0; empty when only type-0 events exist.
-                var eventVO = coldService.FindEventsByOid(oid, connectionData: coldConnection).OrderByDescending(x => x.DhRegEvento).FirstOrDefault(v => v.TpEvento != 0);
+                var eventVO = coldService.FindEventsByOid(oid, coldConnection.Tablename).OrderByDescending(x => x.DhRegEvento).FirstOrDefault(v => v.TpEvento != 0);
                 return eventVO == null ? string.Empty : ((EventEnum)eventVO.TpEvento).GetTpEventoCode();
             }
             return string.Empty;

@@ -14,5 +14,7 @@ namespace JalvaTec.Services.Business.Cold
         /// UNKNOWN is fixed at 5, while FDF takes 0 implicitly.
         /// </summary>
         UNKNOWN = 5,
+        // eColdWeb's FDF column lookup; value not known from the code
+        EXTERNAL_DOCUMENT_FDF,
     }
 }

@@ -16,6 +16,9 @@ namespace JalvaTec.Services.Business.Cold
         LONGTEXT,
         DATETIME,
         UNKNOWN,
-        TIMESTAMP
+        TIMESTAMP,
+        // NUMERIC and DATE: stored value not known from the code (eColdWeb's search and 066's field dialog name them)
+        NUMERIC,
+        DATE
     }
 }

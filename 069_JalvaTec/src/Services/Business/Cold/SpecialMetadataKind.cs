@@ -12,6 +12,18 @@ namespace JalvaTec.Services.Business.Cold
         CTe,
         CTeOS,
         CTeEntrada,
-        MDFe
+        MDFe,
+        // The kinds below are read by name from the specialkind text (eColdWeb names them); values not known from the code
+        CTeSimp,
+        Outros,
+        OutrosSomenteConsulta,
+        EfdReinf,
+        DCTe,
+        TaxInvoice,
+        ReceiptOfLoad,
+        PDF,
+        OSe,
+        GVTe,
+        ApacheLog
     }
 }
