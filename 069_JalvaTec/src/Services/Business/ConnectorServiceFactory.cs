@@ -57,10 +57,10 @@ namespace JalvaTec.Services.Business
             // Register(new CreateTORRELIOLinkComponentService());  // waiting: its service does not compile yet
             Register(new CreateProcessorService());
             // Register(new CreateThreadTORRELIOJobService());  // waiting: its service does not compile yet
-            // Register(new CreateOutputConnectionService());  // waiting: its service does not compile yet
+            Register(new CreateOutputConnectionService());
             // Register(new CreatePrinterService());  // waiting: its service does not compile yet
             // Register(new CreateFormService());  // waiting: its service does not compile yet
-            // Register(new CreateColdService());  // waiting: its service does not compile yet
+            Register(new CreateColdService());
             // Register(new CreateLogService());  // waiting: its service does not compile yet
             Register(new CreateConfigService());
             Register(new CreateUserService());
@@ -80,7 +80,7 @@ namespace JalvaTec.Services.Business
             // Register(new CreateToolService());  // waiting: its service does not compile yet
             // Register(new CreateConnectorInstanceService());  // waiting: its service does not compile yet
             // Register(new CreateSelderixService());  // waiting: its service does not compile yet
-            // Register(new CreateColdInstanceService());  // waiting: its service does not compile yet
+            Register(new CreateColdInstanceService());
             // Register(new CreateExportDatabaseConfigService());  // waiting: its service does not compile yet
             // Register(new CreateFormatFieldsService());  // waiting: its service does not compile yet
             Register(new CreateContingencySeriesService());
@@ -220,7 +220,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateOutputConnectionService: its service does not compile yet
     class CreateOutputConnectionService : ICreateService
     {
         public string Key()
@@ -229,7 +228,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new OuputConnectionServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreatePrinterService: its service does not compile yet
     class CreatePrinterService : ICreateService
@@ -242,7 +240,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateColdService: its service does not compile yet
     class CreateColdService : ICreateService
     {
         public string Key()
@@ -251,7 +248,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ColdServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreateLogService: its service does not compile yet
     class CreateLogService : ICreateService
@@ -441,7 +437,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateColdInstanceService: its service does not compile yet
     class CreateColdInstanceService : ICreateService
     {
         public string Key()
@@ -450,7 +445,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ColdInstanceServiceImpl(); }
     }
-#endif
 
 
     public class ServiceConst
