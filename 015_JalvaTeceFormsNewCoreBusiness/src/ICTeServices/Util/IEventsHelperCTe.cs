@@ -6,6 +6,7 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+using EventEnum = JalvaTec.eForms.New.Core.Business.Model.Enum.EventEnum;
 
 namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
 {

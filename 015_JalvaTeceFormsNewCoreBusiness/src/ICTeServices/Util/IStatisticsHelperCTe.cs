@@ -17,7 +17,7 @@ namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
     {
         List<StatisticsVO> CreateNullifyStatisticsItems(string nullifyXml, long jobId, short tpAmb);
         StatisticsVO CreateStatisticsItem(string eXml, string accessKey, StatisticsStatusEnum status, StatisticsDocumentTypeEnum docType, TorrelioJobVO job, short tpAmb, long logDocId = 0);
-        StatisticsVO CreateCancelStatisticsItem(string eXml, string accessKey, StatisticsDocumentTypeEnum docType, TorrelioJobVO job, short tpAmb, StatisticsStatusEnum status = StatisticsStatusEnum.Works);
+        StatisticsVO CreateCancelStatisticsItem(string eXml, string accessKey, StatisticsDocumentTypeEnum docType, TorrelioJobVO job, short tpAmb, StatisticsStatusEnum status = StatisticsStatusEnum.Cancelled);
         StatisticsVO CreateStatisticsItemHQL(string eXml, string accessKey, StatisticsStatusEnum status, StatisticsDocumentTypeEnum docType, TorrelioJobVO job, short tpAmb);
     }
 }

@@ -54,7 +54,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="integrationProcessType">Tipo do processo</param>        
         /// <param name="processDataId">Id do processData</param>
         /// <param name="processStatus">status inicial do processo de integração</param>
-        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None) {
+        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty) {
                 ProcessVO baseProcess = FillProcessVo(baseProcessor);
                 // The log document is loaded through the current NHibernate session, so this
                 // overload needs an open session. The second overload takes the log document from
@@ -74,7 +74,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="integrationProcessType">Tipo do processo</param>        
         /// <param name="processDataId">Id do processData</param>
         /// <param name="processStatus">status inicial do processo de integração</param>
-        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, ITransactionMethodsManager transactionMethodsManager, LogDocumentVO logDoc, ProcessStatusEnum processStatus = ProcessStatusEnum.None) {
+        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, ITransactionMethodsManager transactionMethodsManager, LogDocumentVO logDoc, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty) {
             ProcessVO baseProcess = FillProcessVo(baseProcessor);
 
             ProcessDataVO processDataVO = new ProcessDataVO() { Id = processDataId };
@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             return baseProcess;
         }
 
-        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None)
+        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty)
         {
             // Uses the processor's own ProcessDataID as the process data to integrate.
             CreateIntegrationProcess(baseProcessor, integrationProcessType, baseProcessor.ProcessDataID, transactionMethodsManager, processStatus);
@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="baseProcess">Processo Base</param>
         /// <param name="integrationProcessType">Tipo do processo</param>
         /// <param name="processStatus">status inicial do processo de integração</param>
-        public void CreateIntegrationProcess(TorrelioJobVO job, ProcessVO baseProcess, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None)
+        public void CreateIntegrationProcess(TorrelioJobVO job, ProcessVO baseProcess, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty)
         {
             IntegrationVO integration;
             string fileIntegration;
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="logDocument">LogDocument</param>
         /// <param name="registryProcess">Processo base (Recepção)</param>
         /// <param name="processStatus">status inicial do processo de integração</param>
-        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ProcessDataVO processData, LogDocumentVO logDocument, ProcessVO registryProcess, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None) {
+        public void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ProcessDataVO processData, LogDocumentVO logDocument, ProcessVO registryProcess, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty) {
             IntegrationVO integration;
             string fileIntegration;
             // Filter jobs are checked first. Any job that is neither filter nor entry is cast to
@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="logDocumentId">Id LogDocument</param>
         /// <param name="registryProcessId">Id Processo base (Recepção)</param>
         /// <param name="processStatus">status inicial do processo de integração</param>
-        public void CreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.None)
+        public void CreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty)
         {
             IntegrationVO integration;
             string fileIntegration;
