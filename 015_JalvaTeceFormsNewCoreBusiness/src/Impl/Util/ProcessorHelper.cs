@@ -13,6 +13,7 @@ using JalvaTec.eForms.New.Core.Business.DTO.Processor.Forms;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Event;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 using JalvaTec.eForms.New.Core.Business.Impl.Processor.Base;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO;

@@ -10,6 +10,7 @@ using JalvaTec.eForms.New.Core.Business.Impl.Cache.GlobalSettings;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.FSDA;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 using JalvaTec.eForms.New.Core.Business.Impl.Util;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Event;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Executor;
@@ -67,7 +68,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance
 
             // A value above -1 is appended to the service name, so each numbered instance waits
             // only on processes of its own name.
-            InstanceId = JalvaTec.eForms.Services.Cache.CacheHelper.DiscoverCurrentInstanceId(serviceName, (int)JalvaTec.Services.Util.ServiceConfigInitializerEnum.ConnectorServices);
+            InstanceId = JalvaTec.eForms.Services.Cache.CacheHelper.DiscoverCurrentInstanceId(serviceName, (int)global::ServiceConfigInitializerEnum.ConnectorServices);
 
             if (InstanceId > -1L)
                 serviceName += InstanceId;
@@ -309,7 +310,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance
             processor.ProcessorData.QueueManager = OutCacheManager.DefaultExecutorsManagers[executor.Id].QueueManager;
 
             #region [Case ICTeOleDB]
-            if (processor is IFormsProcessor)
+            if (processor is IFormsBatchSendProcessor)
             {
                 _formsBatchQueueManager.EnqueueProcessor(processor);
             }

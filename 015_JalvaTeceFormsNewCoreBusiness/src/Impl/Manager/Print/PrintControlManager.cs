@@ -10,6 +10,7 @@ using JalvaTec.eForms.New.Core.Business.Impl.Cache;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 using JalvaTec.eForms.New.Core.Services.Impl.Pool.Factory;
 using JalvaTec.eForms.New.ICTeServices;
 using JalvaTec.eForms.New.Core.IBusiness;

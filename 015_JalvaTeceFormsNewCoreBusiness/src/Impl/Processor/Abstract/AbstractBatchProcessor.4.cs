@@ -49,6 +49,7 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 using JalvaTec.eForms.New.Core.Exceptions;
 
 ///<Sumary>Classe base para os processadores de lotes (Envio e Retorno)</Sumary>

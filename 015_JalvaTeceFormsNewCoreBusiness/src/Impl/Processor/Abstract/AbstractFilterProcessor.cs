@@ -1,6 +1,7 @@
 using JalvaTec.eForms.New.Core.Business.DTO;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Filter;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;

@@ -39,6 +39,7 @@ using JalvaTec.Services.Util;
 using JalvaTec.License.SupportComponent.Manager;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor.IntegrationProcess;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+using JalvaTec.eForms.New.Core.Services;
 
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
@@ -88,14 +89,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     case CnpjStatusEnum.ProductNotRegistered:
                     case CnpjStatusEnum.NotRegisteredCNPJ:
                         {
-                            CreateLicenseIntegrationProcess(process, ProcessorEnum.ProcCnpjNaoLicenciadoEficcia, Messages.CnpjNotAccessble);
+                            CreateLicenseIntegrationProcess(process, ProcessorEnum.ProcCnpjNaoLicenciadoEficcia, Messages.LicencaInexistente);
 
                             return false;
                         }
                     case CnpjStatusEnum.SendStatisticExpired:
                     case CnpjStatusEnum.ExpiredLicense:
                         {
-                            CreateLicenseIntegrationProcess(process, ProcessorEnum.ProcCnpjSemPermissaoEficacia, Messages.CnpjNotPermissioned);
+                            CreateLicenseIntegrationProcess(process, ProcessorEnum.ProcCnpjSemPermissaoEficacia, Messages.LicencaExpirada);
 
                             return false;
                         }
@@ -114,16 +115,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // This must be set before the update below, because that update writes only the
             // DocumentStatus property from the in-memory object.
-            process.LogDocument.DocumentStatus = (int)eFormsStates.Erro;
+            process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.Failed;
             // Each database step runs in its own InvokeSingleMethod call, so an earlier step stays
             // applied if a later one throws.
             _databaseFacade.InvokeSingleMethod(() => ((IServiceBase<LogDocumentVO>)_servicesPool.LogDocumentService).UpdateById(process.LogDocument, new PropertyInfo[] { process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus) }));
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Processor, StatusMessages.Erro, (int)message, null, MessageType.Sistema));
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null, LogDocumentStatusEnum.Erro));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Erro, (int)message, null, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null, LogDocumentStatusEnum.Failed));
 
             // The follow-up process is created only after all three log writes. If one of those
             // writes throws, no follow-up process is created.
-            integrationHelper.CreateIntegrationProcess(process.Job, process, integrationProcessType);
+            integrationHelper.CreateIntegrationProcess(process.Job, process, integrationProcessType, null);
         }
     }
 

@@ -15,6 +15,7 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Pools.Services;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Facade;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 using JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract;
 using JalvaTec.eForms.New.Core.Exceptions;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
