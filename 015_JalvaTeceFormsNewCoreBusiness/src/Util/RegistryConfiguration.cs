@@ -174,7 +174,7 @@ namespace JalvaTec.eForms.New.Core.Business.Util
 					bool allEmailsValid = true;
 					foreach (string email in emails)
 					{
-						if (!EmailHelper.CheckEMail(email.Trim()))
+						if (!JalvaTec.Util.uUtil.CheckEMail(email.Trim()))
 						{
 							allEmailsValid = false;
 							break;

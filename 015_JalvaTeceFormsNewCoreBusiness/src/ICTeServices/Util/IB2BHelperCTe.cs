@@ -8,5 +8,6 @@ namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
     /// </summary>
     public interface IB2BHelperCTe
     {
+        string GetXmlEventB2BCTe(string eventXml, string retEventXml, string version);
     }
 }

@@ -38,7 +38,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             {
                 // With no usable registry value, SQL Server providers send one at a time and other
                 // providers send five in parallel.
-                paralleism = RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLSERVER ? 1 : 5;
+                paralleism = RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer ? 1 : 5;
             }
 
             return new ParallelOptions() { MaxDegreeOfParallelism = paralleism };

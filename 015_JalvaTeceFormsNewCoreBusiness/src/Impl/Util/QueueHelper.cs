@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 errorMessage = "Erro enfileirando o processo: {0} - {1}, Job: {2}, Documento: {3}, Mensagem: {4}, SOURCE: {5}, STACKTRACE: {6}";
             else
             {
-                if (e is EFormsException)
+                if (e is JalvaTec.eForms.Services.Business.Processor.Core.EFormsException)
                     errorMessage = "Erro de execução no processo: {0} - {1}, Job: {2}, Documento: {3}, Mensagem: {4}, SOURCE: {5}, STACKTRACE: {6}";
                 else
                     errorMessage = "Erro não tratado na execução do processo: {0} - {1}, Job: {2}, Documento: {3}, Mensagem: {4}, SOURCE: {5}, STACKTRACE: {6}";
@@ -95,7 +95,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
             // Only EFormsException errors trigger processor recovery; any other exception is
             // logged as fatal and written to the system event log instead.
-            if (e is EFormsException)
+            if (e is JalvaTec.eForms.Services.Business.Processor.Core.EFormsException)
             {
                 log.Error(errorMessage, e);
 

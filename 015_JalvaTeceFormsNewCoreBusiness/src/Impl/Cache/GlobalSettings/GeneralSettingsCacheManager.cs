@@ -105,7 +105,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Cache.GlobalSettings
 
                         switch (service)
                         {
-                            case ServiceConfigInitializerEnum.Ctrl:
+                            case ServiceConfigInitializerEnum.ConnectorServices:
                                 ConnectorServicesPosUpdateAdjusts();
                                 break;
                         }
@@ -125,10 +125,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Cache.GlobalSettings
         {
             switch (service)
             {
-                case ServiceConfigInitializerEnum.Ctrl:
+                case ServiceConfigInitializerEnum.ConnectorServices:
                     return InstanceManager.InstanceIsAlive;
             }
-            // Any service other than Ctrl counts as not alive, so its reader loop exits at once.
+            // Any service other than ConnectorServices counts as not alive, so its reader loop exits at once.
             return false;
         }
 
@@ -147,11 +147,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Cache.GlobalSettings
             }
 
             // Processador de todos os rejeitados
-            IntegrationRejectedDocumentsManager.Instance.Stop();
+            JalvaTec.eForms.Services.IntegrationRejectedDocumentsManager.Instance.Stop();
 
             if (GeneralSettings.Instance.FrontEndConfig?.UseFrontEndSecondModel == true)
             {
-                IntegrationRejectedDocumentsManager.Instance.Start();
+                JalvaTec.eForms.Services.IntegrationRejectedDocumentsManager.Instance.Start();
             }
         }
     }

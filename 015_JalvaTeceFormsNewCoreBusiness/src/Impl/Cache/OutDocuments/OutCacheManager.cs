@@ -245,7 +245,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments
                 foreach (var executorJob in this.ConnectorInstance.JobExecutors)
                 {
                     //A execução dos executores é criada aqui.
-                    var exec = (IExecutorManager)ConnectorServiceThreadManager.Instance.CreateThread("DefaultExecutorManager", string.Format("TPS_E" + executorJob.Id.ToString()), executorJob.JobPriority.GetThreadPriority(), true, executorJob);
+                    var exec = (IExecutorManager)ConnectorServiceThreadManager.Instance.CreateThread("DefaultExecutorManager", string.Format("TPS_E" + executorJob.Id.ToString()), JalvaTec.Util.uUtil.GetThreadPriority(executorJob.JobPriority), true, new object[] { executorJob });
 
                     this._log.DebugFormat("Iniciando o executor: {0}", executorJob.Name);
                     // The indexer overwrites any manager already stored for this Id, so a second
@@ -275,7 +275,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments
             foreach (var executorJob in this.ConnectorInstance.EventExecutors)
             {
                 //A execução dos executores é criada aqui.
-                var exec = (IExecutorManager)ConnectorServiceThreadManager.Instance.CreateThread("EventsExecutorManager", string.Format("TPS_EV" + executorJob.Id.ToString()), executorJob.JobPriority.GetThreadPriority(), true, executorJob);
+                var exec = (IExecutorManager)ConnectorServiceThreadManager.Instance.CreateThread("EventsExecutorManager", string.Format("TPS_EV" + executorJob.Id.ToString()), JalvaTec.Util.uUtil.GetThreadPriority(executorJob.JobPriority), true, new object[] { executorJob });
 
                 this._log.DebugFormat("Iniciando o executor de eventos: {0}", executorJob.Name);
                 EventsExecutorsManagers[executorJob.Id] = exec;
@@ -291,7 +291,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments
             foreach (var executorJob in executorsToStart)
             {
                 this._log.DebugFormat("Iniciando o executor: {0}", executorJob.Name);
-                var exec = (IExecutorManager)ConnectorServiceThreadManager.Instance.CreateThread("DefaultExecutorManager", string.Format("TPS_E" + executorJob.Id.ToString()), executorJob.JobPriority.GetThreadPriority(), true, executorJob);
+                var exec = (IExecutorManager)ConnectorServiceThreadManager.Instance.CreateThread("DefaultExecutorManager", string.Format("TPS_E" + executorJob.Id.ToString()), JalvaTec.Util.uUtil.GetThreadPriority(executorJob.JobPriority), true, new object[] { executorJob });
                 DefaultExecutorsManagers[executorJob.Id] = exec;
             }
         }
@@ -303,7 +303,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments
             foreach (var executorEvent in eventExecutorsToStart)
             {
                 this._log.DebugFormat("Iniciando o executor de eventos: {0}", executorEvent.Name);
-                var exec = (IExecutorManager) ConnectorServiceThreadManager.Instance.CreateThread("EventsExecutorManager", string.Format("TPS_EV" + executorEvent.Id.ToString()), executorEvent.JobPriority.GetThreadPriority(), true, executorEvent);
+                var exec = (IExecutorManager) ConnectorServiceThreadManager.Instance.CreateThread("EventsExecutorManager", string.Format("TPS_EV" + executorEvent.Id.ToString()), JalvaTec.Util.uUtil.GetThreadPriority(executorEvent.JobPriority), true, new object[] { executorEvent });
                 EventsExecutorsManagers[executorEvent.Id] = exec;
             }
         }

@@ -114,8 +114,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
         protected void StartNormalThread()
         {
             ConnectorServiceThreadManager.Instance.CreateMonitoredThread("CTeProcessNormalBatchQueue",
-                Constants.NormalJobQueue(_processorVO.TorrelioJob.Id), ThreadPriority.Highest, false,
-                this);
+                JalvaTec.eForms.New.Core.Business.Constants.ThreadNamesConstants.NormalJobQueue(_processorVO.TorrelioJob.Id), ThreadPriority.Highest, false,
+                new object[] { this });
 
             _thNormalIsAlive = true;
             LastBatchSentNormal = DateTime.Now;
@@ -124,8 +124,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
         protected void StartNormalInsertedInALotThread()
         {
             ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessNormalInsertedInBatchQueue",
-                Constants.NormalJobQueueInsertedInBatch(_processorVO.TorrelioJob.Id), ThreadPriority.Highest, false,
-                this);
+                JalvaTec.eForms.New.Core.Business.Constants.ThreadNamesConstants.NormalJobQueueInsertedInBatch(_processorVO.TorrelioJob.Id), ThreadPriority.Highest, false,
+                new object[] { this });
 
             _thNormalInsertedInALotIsAlive = true;
             LastBatchSentNormalInsertedInBatch = DateTime.Now;
@@ -134,8 +134,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
         protected void StartContingencyThread()
         {
             ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessContingencyBatchQueue",
-                Constants.ContingencyJobQueue(_processorVO.TorrelioJob.Id), ThreadPriority.Highest, false,
-                this);
+                JalvaTec.eForms.New.Core.Business.Constants.ThreadNamesConstants.ContingencyJobQueue(_processorVO.TorrelioJob.Id), ThreadPriority.Highest, false,
+                new object[] { this });
 
             _thContingencyIsAlive = true;
             LastBatchSentContingency = DateTime.Now;
@@ -229,7 +229,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                 {
                     case SendProcessKindEnum.Normal:
                         return NormalCurrentProcessorList.Count > 0 ? true : NormalProcessorsList.Count > 0;
-                    case SendProcessKindEnum.NormalInsertedInBatch:
+                    case SendProcessKindEnum.NormalInsertedInALot:
                         return NormalInsertedInBatchCurrentProcessorList.Count > 0 ? true : NormalInsertedInBatchProcessorsList.Count > 0;
                     case SendProcessKindEnum.Contingency:
                         // Contingency also counts as pending when a subclass reports work for

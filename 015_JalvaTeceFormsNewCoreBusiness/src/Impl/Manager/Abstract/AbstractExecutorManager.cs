@@ -122,44 +122,44 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
         /// </summary>
         protected void ProcessQueueStart()
         {
-            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessQueue", "TP_" + this.Prefix + _executor.Id.ToString(), CoreHelper.GetThreadPriority(_executor.JobPriority), true, this);
+            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessQueue", "TP_" + this.Prefix + _executor.Id.ToString(), JalvaTec.Util.uUtil.GetThreadPriority(_executor.JobPriority), true, new object[] { this });
         }
 
         protected void ReceiveProcessQueueStart()
         {
-            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessReceiveQueue", "TPR_" + this.Prefix + _executor.Id.ToString(), CoreHelper.GetThreadPriority(_executor.JobPriority), true, this);
+            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessReceiveQueue", "TPR_" + this.Prefix + _executor.Id.ToString(), JalvaTec.Util.uUtil.GetThreadPriority(_executor.JobPriority), true, new object[] { this });
         }
 
         protected void ColdProcessQueueStart()
         {
             // The cold queue uses CreateThread rather than CreateMonitoredThread and runs at fixed
             // Normal priority, unlike the other queues.
-            ConnectorServiceThreadManager.Instance.CreateThread("ProcessColdQueue", "TC_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Normal, true, this);
+            ConnectorServiceThreadManager.Instance.CreateThread("ProcessColdQueue", "TC_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Normal, true, new object[] { this });
         }
 
         protected void RetRecProcessQueueStart()
         {
-            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessRetRecQueue", "TR_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Highest, true, this);
+            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessRetRecQueue", "TR_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Highest, true, new object[] { this });
         }
 
         protected void CanInuProcessQueueStart()
         {
-            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessCanInuQueue", "TCI_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Lowest, true, this);
+            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessCanInuQueue", "TCI_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Lowest, true, new object[] { this });
         }
 
         protected void IntegrationProcessQueueStart()
         {
-            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessIntegrationQueue", "TI_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Highest, true, this);
+            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessIntegrationQueue", "TI_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Highest, true, new object[] { this });
         }
 
         protected void ConsultIntegrationProcessQueueStart()
         {
-            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessConsultIntegrationQueue", "TICS_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Highest, true, this);
+            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessConsultIntegrationQueue", "TICS_" + this.Prefix + _executor.Id.ToString(), ThreadPriority.Highest, true, new object[] { this });
         }
 
         protected void FilterProcessQueueStart()
         {
-            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessFilterQueue", "TFP_" + this.Prefix + _executor.Id.ToString(), CoreHelper.GetThreadPriority(_executor.JobPriority), true, this);
+            ConnectorServiceThreadManager.Instance.CreateMonitoredThread("ProcessFilterQueue", "TFP_" + this.Prefix + _executor.Id.ToString(), JalvaTec.Util.uUtil.GetThreadPriority(_executor.JobPriority), true, new object[] { this });
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
             if (this is EventsExecutorManager)
                 threadName = "EventsReadFiles";
 
-            ConnectorServiceThreadManager.Instance.CreateThread(threadName, "TLF_" + this.Prefix + _executor.Id.ToString(), CoreHelper.GetThreadPriority(_executor.JobPriority), true, this);
+            ConnectorServiceThreadManager.Instance.CreateThread(threadName, "TLF_" + this.Prefix + _executor.Id.ToString(), JalvaTec.Util.uUtil.GetThreadPriority(_executor.JobPriority), true, new object[] { this });
         }
         /// <summary>
         /// Claims an input file by renaming it to name.filter before enqueueing a filter processor.
@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
             FilterProcessorDTO filterProcessorDTO = new FilterProcessorDTO();
 
             // Checks whether the file is still open before the move.
-            IOHelper.IsOpen(foundFile, _logger);
+            JalvaTec.Util.uIO.IsOpen(foundFile, _logger);
 
             if (!File.Exists(foundFile + ".filter"))
             {
@@ -200,7 +200,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                 // A clashing file goes to a "duplicated" subfolder under a name chosen by
                 // VerifyAndDuplicateFile, so earlier duplicates are not overwritten. No processor
                 // is created for it.
-                File.Move(foundFile, newPath + "\\" + IOHelper.VerifyAndDuplicateFile(newPath, Path.GetFileNameWithoutExtension(foundFile), Path.GetExtension(foundFile).Replace(".", "")));
+                File.Move(foundFile, newPath + "\\" + JalvaTec.Util.uIO.VerifyAndDuplicateFile(newPath, Path.GetFileNameWithoutExtension(foundFile), Path.GetExtension(foundFile).Replace(".", "")));
 
                 _logger.ErrorFormat("Arquivo de eventos: {0} já em processamento. Arquivo movido para o diretório de arquivos duplicados.", foundFile);
                 return;
@@ -212,8 +212,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
 
             // The Spring object name depends on the job, so each job type can supply its own XML
             // filter processor.
-            IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(Constants.GetProcessorNameByType(Model.Enum.ProcessorEnum.XMLFilter, torrelioJob),
-                                                                                                         filterProcessorDTO);
+            IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(JalvaTec.eForms.New.Core.Business.Constants.SpringObjectsConstants.GetProcessorNameByType(Model.Enum.ProcessorEnum.XMLFilter, torrelioJob),
+                                                                                                         new object[] { filterProcessorDTO });
             _queueManager.FilterQueue.Enqueue(processor);
         }
 
@@ -257,8 +257,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                 filterProcessorDTO.FromDBInput = true;
                 filterProcessorDTO.RegistryProcessID = processvo.RegistryProcessId;
 
-                IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(Constants.GetProcessorNameByType(Model.Enum.ProcessorEnum.XMLFilter, processvo.Job),
-                                                                                    filterProcessorDTO);
+                IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(JalvaTec.eForms.New.Core.Business.Constants.SpringObjectsConstants.GetProcessorNameByType(Model.Enum.ProcessorEnum.XMLFilter, processvo.Job),
+                                                                                    new object[] { filterProcessorDTO });
                 _queueManager.FilterQueue.Enqueue(processor);
             });
         }

@@ -55,7 +55,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
 				// A file name containing "-ped-evt." becomes an event process; every other file is
 				// stored as a sale.
 				process.Kind = inputFileName.Contains("-ped-evt.") ? ProcessorEnum.EVENTO : ProcessorEnum.VENDA;
-				process.ProcessStatus = ProcessStatusEnum.NAO_PROCESSADO;
+				process.ProcessStatus = ProcessStatusEnum.NotProcessed;
 				processData.ProcessFileName = inputFileName;
 
 				// Content that already starts with "Qlpo", with or without the "{0}" prefix, is

@@ -91,7 +91,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                         {
                             // A document already printed by the normal send gets no second print
                             // job, but it still counts as finished.
-                            if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.DocumentPrinted)))
+                            if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Printed)))
                             {
                                 _log.DebugFormat("Documento {0} recebeu status de {1} AUTORIZADO, porém não será criado o processo de impressão porque essa nota já foi impressa pelo envio normal", processor.DocumentKey, DocMessagesType);
                             }
@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                         // Atualiza o estado dos processamentos finalizados
                         foreach (String key in finished)
                         {
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_printProcessors[key].ProcessID, ProcessStatusEnum.ProcessFinished));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_printProcessors[key].ProcessID, ProcessStatusEnum.Processed));
                             _printProcessors.Remove(key);
                         }
                     }
@@ -158,7 +158,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                         // still closed and removed, so it is not handled again on the next pass.
                         foreach (String key in finished)
                         {
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_printProcessors[key].ProcessID, ProcessStatusEnum.ProcessFinished));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_printProcessors[key].ProcessID, ProcessStatusEnum.Processed));
                             _printProcessors.Remove(key);
                         }
                     }
@@ -182,7 +182,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                 }
                 else
                 {
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.ProcessAborted));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Aborted));
                 }
             }
         }
@@ -209,7 +209,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
                 {
                     switch (torrelioLinkComponentVO.OutputConnection.ConnectionType)
                     {
-                        case OutputConnectionType.FORMS:
+                        case OutputConnectionType.Form:
 
                             // A connection found from the print server address in the extra-data
                             // XML takes precedence over the one configured on the link.
@@ -230,7 +230,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
             ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessID));
             LogDocumentVO logDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.LogDocID));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDoc, MessageKindEnum.ProcessMessages, StatusMessages.Success, (Int32)PrintedBlockedByERPMessageEnum));
+            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDoc, MessageKindEnum.Geral, StatusMessages.Sucesso, (Int32)PrintedBlockedByERPMessageEnum));
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDoc, (Int32)PrintedBlockedByERPEnum, PrintedBlockedByERPEnum));
         }
 
@@ -257,7 +257,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
             // they exist even if a later step throws.
             ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessID));
             LogDocumentVO logDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.LogDocID));
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDoc, MessageKindEnum.ProcessMessages, StatusMessages.Success, (Int32)DocPrintedMessageEnum));
+            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDoc, MessageKindEnum.Geral, StatusMessages.Sucesso, (Int32)DocPrintedMessageEnum));
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDoc, (Int32)DocPrintedEnum, DocPrintedEnum));
 
             ProcessVO formProcess = _processorHelper.GetProcessVO(outputFormConnection, ProcessorEnum.Print, processor);
@@ -268,7 +268,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
             // The new process id is stored on the DTO before the processor is built from it.
             formsProcessorDTO.ProcessID = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(formProcess)).Id;
 
-            IProcessor printProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.Print, processor.TorrelioJob), formsProcessorDTO);
+            IProcessor printProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.Print, processor.TorrelioJob), new object[] { formsProcessorDTO });
 
             IFormsBatchQueueManager printQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
             printQueueManager.EnqueueProcessor(printProcessor);

@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
 
 
             ConnectorServiceThreadManager.Instance.CreateThread("ConnectorProcessDistributor",
-                ThreadNamesConstants.ConnectorProcessDistributor(_executor.Id), _executor.JobPriority.GetThreadPriority(),
+                ThreadNamesConstants.ConnectorProcessDistributor(_executor.Id), JalvaTec.Util.uUtil.GetThreadPriority(_executor.JobPriority),
                 true, _queueManager, _executor);
         }
 
@@ -266,13 +266,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
 
 
                     List<BatchVO> batches = _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.BatchService.GetBatchesByJobAndStatus(torrelioJob.Id, BatchStatusEnum.WaitingSend));
+                        _pool.BatchService.GetBatchesByJobAndStatus(torrelioJob.Id, BatchStatusEnum.ReceptionDeferred));
 
                     // With the 4.00 connection, batches already waiting for the receipt return are
                     // also sent again, together with those still waiting to be sent.
                     if (cte400)
                         batches.AddRange(_databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.BatchService.GetBatchesByJobAndStatus(torrelioJob.Id, BatchStatusEnum.WaitingRetSend)));
+                        _pool.BatchService.GetBatchesByJobAndStatus(torrelioJob.Id, BatchStatusEnum.RetReceptionDeferred)));
 
                     if (batches.Count > 0)
                         _log.DebugFormat("Recuperando {0} lotes com envio pendente...", batches.Count);
@@ -282,7 +282,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                         // In short-memory mode no XML is loaded here. The batch XML, the document
                         // XML and DocumentNumber are all left unset.
                         string LotXml = RegistryConfiguration.Instance.ShortMemory ? null: _xmlHelper.GetBatchXml(batch.Id,
-                            BatchStatusEnum.WaitingSend, torrelioJob);
+                            BatchStatusEnum.ReceptionDeferred, torrelioJob);
 
                         List<ProcessVO> pendingProcess = _databaseAccessFacade.InvokeSingleMethod(() =>
                             _pool.ProcessService.GetPendingReceptionProcess(batch.ProcessIdList, true));
@@ -325,7 +325,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                             IProcessorDTO newDto = _processorHelper.GetSpecificProcessor(processvo.Kind, processorDto);
 
                             IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(
-                                SpringObjectsConstants.GetProcessorNameByType(processvo.Kind, torrelioJob), newDto);
+                                SpringObjectsConstants.GetProcessorNameByType(processvo.Kind, torrelioJob), new object[] { newDto });
 
                             // Dictionary.Add throws if two pending processes in one batch share a
                             // document key.
@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                             // The emission type is read from the first document only and then
                             // applies to the whole batch. For example, type "7" or "8" asks for
                             // the matching SVC connection.
-                            string emissionType = DocumentKeyHelper.GetEmissionTypeFromDocumentKey(identifyList[0]);
+                            string emissionType = JalvaTec.eForms.Services.Util.DocKeyHelper.GetEmissionTypeFromDocumentKey(identifyList[0]);
 
                             if (torrelioJob is TorrelioCteJobVO)
                             {
@@ -372,7 +372,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                                
                             IProcessor processorSend = null;
                             processorSend = (IProcessor) SpringContextManager.Instance.GetObject(
-                                SpringObjectsConstants.GetProcessorNameByType(kind, torrelioJob), eletronicSendProcessorDto);
+                                SpringObjectsConstants.GetProcessorNameByType(kind, torrelioJob), new object[] { eletronicSendProcessorDto });
 
                             ISendPendingBatchManager _manager = (ISendPendingBatchManager)ConnectorServiceThreadManager.Instance.CreateMonitoredThread("SendPendingBatchManager", "GLP", System.Threading.ThreadPriority.Normal, true);
 
@@ -397,14 +397,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                 if (!cte400)
                 {
                     List<BatchVO> batches = _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.BatchService.GetBatchesByJobAndStatus(torrelioJob.Id, BatchStatusEnum.WaitingRetSend));
+                        _pool.BatchService.GetBatchesByJobAndStatus(torrelioJob.Id, BatchStatusEnum.RetReceptionDeferred));
                     if (batches.Count > 0)
                         _log.DebugFormat("Recuperando {0} lotes com retorno da recepção pendente...", batches.Count);
 
                     foreach (var batch in batches)
                     {
                         string LotXml = RegistryConfiguration.Instance.ShortMemory? null: _xmlHelper.GetBatchXml(batch.Id,
-                            BatchStatusEnum.WaitingRetSend, torrelioJob);
+                            BatchStatusEnum.RetReceptionDeferred, torrelioJob);
 
                         string XmlRetorno = CompressionHelper.DeCompress(batch.Reception);
 
@@ -444,7 +444,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                             IProcessorDTO newDto = _processorHelper.GetSpecificProcessor(processvo.Kind, processorDto);
 
                             IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(
-                                SpringObjectsConstants.GetProcessorNameByType(processvo.Kind, torrelioJob), newDto);
+                                SpringObjectsConstants.GetProcessorNameByType(processvo.Kind, torrelioJob), new object[] { newDto });
 
                             dicProcessors.Add(processvo.LogDocument.DocumentKey, processor);
                         }
@@ -476,12 +476,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                             eletronicSendProcessorDto.LotDate = batch.BatchDate;
                             
                             IProcessor processorReceive = (IProcessor)SpringContextManager.Instance.GetObjectFromContext("Receive",
-                               SpringObjectsConstants.GetProcessorNameByType(kind, torrelioJob), eletronicSendProcessorDto);
+                               SpringObjectsConstants.GetProcessorNameByType(kind, torrelioJob), new object[] { eletronicSendProcessorDto });
 
                             _queueManager.ReceiveQueue.Enqueue(processorReceive);
 
                             IProcessor processorReceive2 = (IProcessor)SpringContextManager.Instance.GetObjectFromContext("Receive",
-                               SpringObjectsConstants.GetProcessorNameByType(kind, torrelioJob), eletronicSendProcessorDto);
+                               SpringObjectsConstants.GetProcessorNameByType(kind, torrelioJob), new object[] { eletronicSendProcessorDto });
 
                             _queueManager.ReceiveQueue.Enqueue(processorReceive);
                         }
@@ -525,10 +525,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
 
                 ColdUpdateProcessorDTO proc = _processorHelper.CreateDefaultProcessorDTOByProcess<ColdUpdateProcessorDTO>(processvo, _queueManager);
                 proc.ReferencedDocument = processvo.ProcessData.DocumentLegacy;
-                proc.NewStatus = (processvo.Kind == ProcessorEnum.CTeCanInu)? LogDocumentStatusEnum.InvalidatedCTe : LogDocumentStatusEnum.InvalidatedNFe;
+                proc.NewStatus = (processvo.Kind == ProcessorEnum.CTeCanInu)? LogDocumentStatusEnum.Nullify : LogDocumentStatusEnum.Nullify;
 
                 IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(
-                                        SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdUpdateProcessor, processvo.Job), proc);
+                                        SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdUpdateProcessor, processvo.Job), new object[] { proc });
                 _queueManager.ColdQueue.Enqueue(processor);
 
             });
@@ -541,7 +541,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                 ProcessorDTO proc = _processorHelper.CreateDefaultProcessorDTOByProcess<ProcessorDTO>(processvo, _queueManager);
 
                 IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(
-                                        SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.RelatedColdUpdateProcessor, processvo.Job), proc);
+                                        SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.RelatedColdUpdateProcessor, processvo.Job), new object[] { proc });
                 _queueManager.ColdQueue.Enqueue(processor);
             });
         }
@@ -594,8 +594,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                 // sees when the work really began.
                 processorDto.StartDateInContingencyPrintManager = processvo.StartDate;
 
-                IPrintManager printManager = (IPrintManager)ConnectorServiceThreadManager.Instance.CreateThread("CTeEpecPrintManager", "G" + MessageKindEnum.CTePrint.ToString(),
-                    _executor.JobPriority.GetThreadPriority(), true, null);
+                IPrintManager printManager = (IPrintManager)ConnectorServiceThreadManager.Instance.CreateThread("CTeEpecPrintManager", "G" + MessageKindEnum.CTe.ToString(),
+                    JalvaTec.Util.uUtil.GetThreadPriority(_executor.JobPriority), true, null);
 
                 printManager.AddPrintProcessor(processorDto);
 
@@ -610,21 +610,21 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
         private Int32 GetPrintStatusKind(ProcessVO process)
         {
             Int32 ret = LogDocumentStatusEnum.Printed.GetHashCode();
-            String emissionType = DocumentKeyHelper.GetEmissionTypeFromDocumentKey(process.LogDocument.DocumentKey);
+            String emissionType = JalvaTec.eForms.Services.Util.DocKeyHelper.GetEmissionTypeFromDocumentKey(process.LogDocument.DocumentKey);
             switch (emissionType)
             {
                 case "2":
-                    ret = LogDocumentStatusEnum.ContingencyPrinted.GetHashCode();
+                    ret = LogDocumentStatusEnum.PrintedInFS.GetHashCode();
                     break;
                 case "4":
-                    ret = LogDocumentStatusEnum.PrintedEPEC.GetHashCode();
+                    ret = LogDocumentStatusEnum.PrintedInEPEC.GetHashCode();
                     break;
                 case "5":
-                    ret = LogDocumentStatusEnum.PrintedFS.GetHashCode();
+                    ret = LogDocumentStatusEnum.PrintedInFSDA.GetHashCode();
                     break;
                 case "7":
                 case "8":
-                    ret = LogDocumentStatusEnum.PrintedSVC.GetHashCode();
+                    ret = LogDocumentStatusEnum.PrintedInSVC.GetHashCode();
                     break;
                 default:
                     break;
@@ -853,7 +853,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                 {
                     // The file is renamed with a ".invalid" suffix. Any failure to move it is
                     // ignored, and the file is still rejected.
-                    IOHelper.MoveFile(filePath, filePath + ".invalid");
+                    JalvaTec.Util.uIO.MoveFile(filePath, filePath + ".invalid");
                 }
                 catch
                 {

@@ -229,9 +229,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor {
                 processorDTO.EventId = Convert.ToInt32(processvo.Event.Id);
                 processorDTO.EventType = processvo.Event.TpEvento;
 
-                // CONSULTA is replaced with the type derived from the process kind; this changes
+                // Unknown is replaced with the type derived from the process kind; this changes
                 // the shared Event object, while EventType keeps the original value.
-                if (processorDTO.Event.TpEvento == EventEnum.CONSULTA) processorDTO.Event.TpEvento = _eventsHelper.GetEventTypeByProcessType(processvo.Kind);
+                if (processorDTO.Event.TpEvento == EventEnum.Unknown) processorDTO.Event.TpEvento = _eventsHelper.GetEventTypeByProcessType(processvo.Kind);
 
                 // Processes without an output connection are skipped and are not enqueued.
                 if (processorDTO.OutputConnection != null) {

@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.FSDA
                     return;
 
                 _log.Debug(string.Format("Definindo o status de 'Impressões bloqueadas' para o job {0} - {1}", job.JobId, job.JobName));
-                job.PrintStatus = BlockPrintStatusEnum.IMPRESSOES_BLOQUEADAS;
+                job.PrintStatus = BlockPrintStatusEnum.PrintBlocked;
                 CreateEmailAlertComunicationsStopped(job, baseProcess, b2bHelper, transactionManager);
                 // The blocked status and alert flag live only in memory until this write. If it
                 // fails, the next refresh reloads the old values from the database.
@@ -234,12 +234,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.FSDA
         {
             try
             {
-                if (job.BlockPrintFSDAAlert == BlockPrintAlertStatusEnum.ALERTA_ENVIADO)
+                if (job.BlockPrintFSDAAlert == BlockPrintAlertStatusEnum.PrintBlockAlertSent)
                     return false;
 
                 if (CreateB2BProcess(baseProcess, ProcessorEnum.EMAIL_JOB_RULE_BLOCK_PRINT_FSDA, b2bHelper, transactionManager))
                 {
-                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.ALERTA_ENVIADO;
+                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.PrintBlockAlertSent;
                 }
             }
             catch (Exception exc)
@@ -259,12 +259,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.FSDA
         {
             try
             {
-                if (job.BlockPrintFSDAAlert != BlockPrintAlertStatusEnum.ALERTA_ENVIADO)
+                if (job.BlockPrintFSDAAlert != BlockPrintAlertStatusEnum.PrintBlockAlertSent)
                     return false;
 
                 if (CreateB2BProcess(baseProcess, ProcessorEnum.EMAIL_JOB_RULE_BLOCK_PRINT_FSDA_RETURN, b2bHelper, transactionManager))
                 {
-                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.ALERTA_LIBERADO;
+                    job.BlockPrintFSDAAlert = BlockPrintAlertStatusEnum.None;
                 }
             }
             catch (Exception exc)

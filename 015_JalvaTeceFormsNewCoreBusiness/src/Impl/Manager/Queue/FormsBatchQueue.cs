@@ -106,10 +106,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue
                     {
                         switch (_connection.SortKind)
                         {
-                            case FormsSortEnum.ByDocID:
+                            case FormsSortEnum.LogDocId:
                                 _formsProcessors = _formsProcessors.OrderBy(p => p.LogDocID).ToList();
                                 break;
-                            case FormsSortEnum.ByKey:
+                            case FormsSortEnum.DocumentNumber:
                                 _formsProcessors = _formsProcessors.OrderBy(p => p.DocumentNumber).ToList();
                                 break;
                             // Default não precisa ser trabalhado

@@ -42,7 +42,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
         /// Inserts the message and then updates the document's last interaction to the same
         /// timestamp, so the two always agree.
         /// </summary>
-        public void InsertLogMessage(ProcessVO process, LogDocumentVO logDoc, MessageKindEnum kind, StatusMessages messageStatus, int msgCode, string msgDescription, MessageType messageType)
+        public void InsertLogMessage(ProcessVO process, LogDocumentVO logDoc, MessageKindEnum kind, StatusMessages messageStatus, int msgCode, string msgDescription = null, MessageType messageType = MessageType.Geral)
         {
             // Fills in an empty description from the message catalog before it is stored.
             msgDescription = GetMsgDescription(kind, msgCode, msgDescription);

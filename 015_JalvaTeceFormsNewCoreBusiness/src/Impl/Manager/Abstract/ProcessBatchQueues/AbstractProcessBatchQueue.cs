@@ -54,7 +54,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 						// The thread removes itself once nothing is pending and no contingency
 						// batch has gone out for 10 minutes; continue then re-checks the loop
 						// condition, which is now false.
-						if (!_caller.HasPendingProcess(SendProcessKindEnum.CONTINGENCY_NORMAL))
+						if (!_caller.HasPendingProcess(SendProcessKindEnum.Contingency))
 						{
 							if (DateTime.Now.Subtract(_caller.LastBatchSentContingency).TotalMinutes >= 10)
 							{
@@ -84,7 +84,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 					    
 						// A batch is sent as soon as it reaches exactly BatchSize documents.
 						if (_caller.ContingencyCurrentProcessorList.Count == job.BatchSize)
-							_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.CONTINGENCY_NORMAL,
+							_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.Contingency,
 								ref _caller.ContingencyCurrentProcessorList);
 					}
 
@@ -92,7 +92,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 
 					//Timeout de último insert
 					if (TimeoutLastInsertBatchContingency.TotalSeconds >= job.ETimeOut && _caller.ContingencyCurrentProcessorList.Count > 0)
-						_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.CONTINGENCY_NORMAL, ref _caller.ContingencyCurrentProcessorList);
+						_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.Contingency, ref _caller.ContingencyCurrentProcessorList);
 
 					if (_caller.ContingencyCurrentProcessorList.Count == 0)
 					{
@@ -215,7 +215,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 				{
 					lock (_caller.LockNormalInsertedInBatch)
 					{
-						if (!_caller.HasPendingProcess(SendProcessKindEnum.NORMAL_INSERTED_IN_BATCH))
+						if (!_caller.HasPendingProcess(SendProcessKindEnum.NormalInsertedInALot))
 						{
 							if (DateTime.Now.Subtract(_caller.LastBatchSentNormalInsertedInBatch).TotalMinutes >= 10)
 							{
@@ -245,7 +245,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 						}
 
 						if (_caller.NormalInsertedInBatchCurrentProcessorList.Count == job.BatchSize)
-							_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.NORMAL_INSERTED_IN_BATCH, ref _caller.NormalInsertedInBatchCurrentProcessorList);
+							_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.NormalInsertedInALot, ref _caller.NormalInsertedInBatchCurrentProcessorList);
 
 					}
 
@@ -253,7 +253,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 
 					//Timeout de último insert
 					if (TimeoutLastInsertBatchNormalInsertedInBatch.TotalSeconds >= job.ETimeOut && _caller.NormalInsertedInBatchCurrentProcessorList.Count > 0)
-						_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.NORMAL_INSERTED_IN_BATCH, ref _caller.NormalInsertedInBatchCurrentProcessorList);
+						_caller.CreateAndSendBatch(job, outputConnection, SendProcessKindEnum.NormalInsertedInALot, ref _caller.NormalInsertedInBatchCurrentProcessorList);
 
 					if (_caller.NormalInsertedInBatchCurrentProcessorList.Count == 0)
 					{

@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor.DefaultExecuto
                         foreach (var file in files) {
                             // Files without write permission are skipped on this pass and picked
                             // up again on the next pass.
-                            var allow = IOHelper.IsWritePermission(file, logManagement);
+                            var allow = JalvaTec.Util.uIO.IsWritePermission(file);
                             if(!allow) {
                                 logManagement.DebugFormat("O arquivo: {0} não pode ser processado porque não possui permissão de escrita", file); 
                                 continue;

@@ -71,7 +71,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor.DefaultExecuto
                         {
                             // Files without write permission are skipped. They remain on disk and
                             // are seen again on the next scan.
-                            if (IOHelper.IsWritePermission(file, null))
+                            if (JalvaTec.Util.uIO.IsWritePermission(file))
                             {
                                 // Directory.GetFiles returns paths that begin with the folder as
                                 // it was searched, so cutting at the last backslash gives back the

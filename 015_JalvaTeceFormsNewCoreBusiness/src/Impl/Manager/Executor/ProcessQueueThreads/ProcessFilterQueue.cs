@@ -41,7 +41,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor.ProcessQueueTh
                         using (var session = SessionHelper.CreateSessionScope()) {
                             try {
                                 processor.Process();
-                            } catch (ConnectorException ex) {
+                            } catch (JalvaTec.Services.Business.Processor.Core.ConnectorException ex) {
                                 QueueHelper.LogException(processor, ex, log);
                             } catch (Exception ex) {
                                 QueueHelper.LogException(processor, ex, log);
