@@ -68,7 +68,11 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         /// <summary>
         /// The EPEC send return, which is separate from ReturnDPEC (6).
         /// </summary>
-        ReturnEPEC = 11
+        ReturnEPEC = 11,
+
+        ReturnRelated = 12, // stored value not known from the code
+
+        None = 13 // stored value not known from the code
     }
 
     /// <summary>

@@ -142,7 +142,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 {
                     // ProcessStatusEnum.N is passed as status, but CreateProcess replaces it with
                     // processStatus.
-                    CreateProcess(baseProcess, ProcessStatusEnum.N, integrationProcessType, transactionMethodsManager, processStatus);
+                    CreateProcess(baseProcess, ProcessStatusEnum.NotProcessed, integrationProcessType, transactionMethodsManager, processStatus);
                 }
             }
         }
@@ -341,7 +341,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             {
                 ProcessVO newIntegrationProcess = _processorHelper.GetProcessVO(baseProcess);
                 // Print processes always start in status N, whatever the base process status is.
-                newIntegrationProcess.ProcessStatus = ProcessStatusEnum.N;
+                newIntegrationProcess.ProcessStatus = ProcessStatusEnum.NotProcessed;
 
                 // A tpOp of 1 selects the Print kinds; any other value selects the DANFEMen kinds.
                 // The printed flag picks the success kind or the error kind.
@@ -365,47 +365,47 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// </summary>
         public bool CheckDefaultIntegrationFields(ERPCallEnum eERP, DefaultIntegrationVO integration) {
             string erpDescription = "Integração não realizada, nomeclatura em branco para a configuração do {0}";
-            if (eERP == ERPCallEnum.Cancellation && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameCanc)) {
+            if (eERP == ERPCallEnum.ReturnCancel && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameCanc)) {
                 _log.DebugFormat(erpDescription, "retorno do cancelamento");
                 return false;
             }
-            else if (eERP == ERPCallEnum.DPEC && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameDPEC)) {
+            else if (eERP == ERPCallEnum.ReturnDPEC && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameDPEC)) {
                 _log.DebugFormat(erpDescription, "retorno do DPEC");
                 return false;
             }
-            else if (eERP == ERPCallEnum.EPEC && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameEPEC)) {
+            else if (eERP == ERPCallEnum.ReturnEPEC && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameEPEC)) {
                 _log.DebugFormat(erpDescription, "retorno do EPEC");
                 return false;
             }
-            else if (eERP == ERPCallEnum.Envio && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameEnv)) {
+            else if (eERP == ERPCallEnum.ReturnSend && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameEnv)) {
                 _log.DebugFormat(erpDescription, "retorno do envio");
                 return false;
             }
-            else if (eERP == ERPCallEnum.Error && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameError)) {
+            else if (eERP == ERPCallEnum.ReturnError && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameError)) {
                 _log.DebugFormat(erpDescription, "retorno de erros");
                 return false;
             }
-            else if (eERP == ERPCallEnum.Event && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameEvent)) {
+            else if (eERP == ERPCallEnum.ReturnEvent && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameEvent)) {
                 _log.DebugFormat(erpDescription, "retorno de evento");
                 return false;
             }
-            else if (eERP == ERPCallEnum.ProcEvent && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameProcEvent)) {
+            else if (eERP == ERPCallEnum.ReturnProcEvent && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameProcEvent)) {
                 _log.DebugFormat(erpDescription, "retorno de procEvento");
                 return false;
             }
-            else if (eERP == ERPCallEnum.Inut && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameInut)) {
+            else if (eERP == ERPCallEnum.ReturnInut && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameInut)) {
                 _log.DebugFormat(erpDescription, "retorno da inutilizacao");
                 return false;
             }
-            else if (eERP == ERPCallEnum.Print && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNamePrint)) {
+            else if (eERP == ERPCallEnum.CallPrint && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNamePrint)) {
                 _log.DebugFormat(erpDescription, "retorno da impressão");
                 return false;
             }
-            else if (eERP == ERPCallEnum.Related && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameRelated)) {
+            else if (eERP == ERPCallEnum.ReturnRelated && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameRelated)) {
                 _log.DebugFormat(erpDescription, "retorno de relacionamento");
                 return false;
             }
-            else if (eERP == ERPCallEnum.ADE && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameADe)) {
+            else if (eERP == ERPCallEnum.ReturnRejectionADe && string.IsNullOrEmpty(integration.Config.Fields.PatternFileNameADe)) {
                 _log.DebugFormat(erpDescription, "retorno AD-e");
                 return false;
             }
@@ -423,7 +423,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 case ProcessorEnum.PrintError:
                 case ProcessorEnum.DANFEMen:
                 case ProcessorEnum.DANFEMenError:                    
-                    return ERPCallEnum.Print;
+                    return ERPCallEnum.CallPrint;
                 case ProcessorEnum.CTe:
                 case ProcessorEnum.NFe:
                 case ProcessorEnum.ManifestSend:
@@ -452,9 +452,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 case ProcessorEnum.ESocialS1200:
                 case ProcessorEnum.ESocialBatEven:
                 case ProcessorEnum.EventGINFERails:
-                    return ERPCallEnum.Envio;
+                    return ERPCallEnum.ReturnSend;
                 case ProcessorEnum.CompEvent:
-                    return ERPCallEnum.Related;
+                    return ERPCallEnum.ReturnRelated;
                 case ProcessorEnum.NFSCancel:
                 case ProcessorEnum.MDFeCancel:
                 case ProcessorEnum.MDFeCloseEventCancel:
@@ -469,17 +469,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 case ProcessorEnum.NFSCanc:
                 case ProcessorEnum.NFSGINFECanc:
                 case ProcessorEnum.MDFeCancelSend:
-                    return ERPCallEnum.Cancellation;
+                    return ERPCallEnum.ReturnCancel;
                 case ProcessorEnum.EventEPEC:
                 case ProcessorEnum.CTeSubstEpec:
-                    return ERPCallEnum.EPEC;
+                    return ERPCallEnum.ReturnEPEC;
                 case ProcessorEnum.CTeInut:
                 case ProcessorEnum.NFSInut:
                 case ProcessorEnum.NFCeInut:
                 case ProcessorEnum.MDFeInut:
                 case ProcessorEnum.NC55Inutilizacao:
                 case ProcessorEnum.CTeOSInut:
-                    return ERPCallEnum.Inut;
+                    return ERPCallEnum.ReturnInut;
                 case ProcessorEnum.NfSError:
                 case ProcessorEnum.CTeError:
                 // CTeTransp also maps to the error pattern.
@@ -498,10 +498,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 case ProcessorEnum.NFDevError:
                 case ProcessorEnum.NC55CancAutError:
                 case ProcessorEnum.EventGINFEError:
-                    return ERPCallEnum.Error;
+                    return ERPCallEnum.ReturnError;
                 case ProcessorEnum.EventEPECEvento:
                 case ProcessorEnum.EventEPECProcEvento:
-                    return ERPCallEnum.ProcEvent;
+                    return ERPCallEnum.ReturnProcEvent;
                 case ProcessorEnum.NFSEActivationRetInst:
                 case ProcessorEnum.EventCiencia:
                 case ProcessorEnum.EventConfirma:
@@ -518,9 +518,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 case ProcessorEnum.NC55SoftComprovantes:
                 case ProcessorEnum.EletronicInvoiceEvent:
                 case ProcessorEnum.EventMDeNaoConf:
-                    return ERPCallEnum.Event;
+                    return ERPCallEnum.ReturnEvent;
                 case ProcessorEnum.EventMDeOper:
-                    return ERPCallEnum.ADE;
+                    return ERPCallEnum.ReturnRejectionADe;
             }
             return ERPCallEnum.None;
         }
@@ -530,10 +530,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             // A process type with no case in GetERPIntegrationType maps to None.
             // CheckDefaultIntegrationFields has no branch for None, so that type always passes.
             ERPCallEnum eERP = GetERPIntegrationType(integrationProcessType);
-            // A null integration or any non-Normal type passes without checks. Only a Normal
+            // A null integration or any non-Default type passes without checks. Only a Default
             // integration has its file-name pattern for the mapped ERP call checked, and the cast
-            // assumes every Normal integration is a DefaultIntegrationVO.
-            return integration == null || integration.Type != IntegrationType.Normal || CheckDefaultIntegrationFields(eERP, (DefaultIntegrationVO)integration);            
+            // assumes every Default integration is a DefaultIntegrationVO.
+            return integration == null || integration.Type != IntegrationType.Default || CheckDefaultIntegrationFields(eERP, (DefaultIntegrationVO)integration);            
         }
 
         private void CreateProcess(ProcessVO baseProcess, ProcessStatusEnum status, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus)
