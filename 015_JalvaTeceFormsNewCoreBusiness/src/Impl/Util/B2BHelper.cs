@@ -146,7 +146,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             process.Job = baseProcess.Job;
             process.JobId = baseProcess.Job.Id;
             process.Kind = processType;
-            process.ProcessStatus = ProcessStatusEnum.Novo;
+            process.ProcessStatus = ProcessStatusEnum.NotProcessed;
             process.RegistryProcess = baseProcess.RegistryProcess;
             process.Printer = baseProcess.Printer;
 

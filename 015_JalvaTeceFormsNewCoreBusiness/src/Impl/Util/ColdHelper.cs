@@ -134,12 +134,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (path.Length + FileNameSize > 255)
             {
                 string message = "O tamanho do Path onde o arquivo será gravado é muito grande e o windows não suporta, altere o Path para que possa inserir os arquivos.";
-                throw new Exceptions.BusinessException(message);
+                throw new JalvaTec.eForms.VO.BusinessException(message);
             }
 
             // documentKey is an out value taken from the authorization and document XML, and it
             // becomes part of the file name.
-            documentKey = DocumentKeyHelper.GetAccessKeyValue(xmlAuthorization, xmlDocument);
+            documentKey = JalvaTec.eForms.Services.Util.DocKeyHelper.GetAccessKeyValue(xmlAuthorization, xmlDocument);
 
             StringBuilder builder = new StringBuilder();
             builder.Append(BeginDataConst);

@@ -82,7 +82,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 JalvaTec.eForms.New.Core.Business.Model.VO.Connection.TORRELIOLinkComponent.TorrelioLinkGroupVO torrelio = job.TorrelioLinkComponent as JalvaTec.eForms.New.Core.Business.Model.VO.Connection.TORRELIOLinkComponent.TorrelioLinkGroupVO;
                 if (torrelio != null && torrelio.Children.Count > 0)
                 {
-                    return torrelio.Children.Where(component => component.OutputConnection.ConnectionType == OutputConnectionType.COLD).Select(component => (ColdConnectionVO)component.OutputConnection).ToList();
+                    return torrelio.Children.Where(component => component.OutputConnection.ConnectionType == OutputConnectionType.Cold).Select(component => (ColdConnectionVO)component.OutputConnection).ToList();
                 }
             }
             return null;
@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 {
                     switch (childLink.OutputConnection.ConnectionType)
                     {
-                        case OutputConnectionType.PRINTER:
+                        case OutputConnectionType.Form:
                             FormConnectionVO printingConnection = _databaseAccessFacade.InvokeSingleMethod<FormConnectionVO>(() => _pool.FormsConnectionService.GetFormsConnectionByPrintServerAddressInExtraDoc(processor.ProcessorData.AddDataXml));
                             connection = printingConnection != null ? printingConnection : (FormConnectionVO)childLink.OutputConnection;
                             return connection;
@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             }
             // Jobs without a PRINTER child fall back to the job's own connection when it is a
             // printer, else null.
-            return ((processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.PRINTER)) ? (FormConnectionVO)processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection : null;
+            return ((processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)) ? (FormConnectionVO)processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection : null;
         }
 
         /// <summary>

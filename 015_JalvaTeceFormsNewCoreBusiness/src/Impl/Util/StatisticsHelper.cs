@@ -104,18 +104,18 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     case StatisticsStatusEnum.Authorized:
                         return this.GetWriteableValue("Autorizado", separator);
 
-                    case StatisticsStatusEnum.Canceled:
+                    case StatisticsStatusEnum.Cancelled:
                         return this.GetWriteableValue("Cancelado", separator);
 
-                    case StatisticsStatusEnum.Denied:
+                    case StatisticsStatusEnum.Forbidden:
                         return this.GetWriteableValue("Denegado", separator);
 
-                    case StatisticsStatusEnum.Inutilized:
+                    case StatisticsStatusEnum.Nullified:
                         return this.GetWriteableValue("Inutilizado", separator);
 
                     case StatisticsStatusEnum.Rejected:
                         return this.GetWriteableValue("Rejeitado", separator);
-                    case StatisticsStatusEnum.Ended:
+                    case StatisticsStatusEnum.Closed:
                         return this.GetWriteableValue("Encerrado", separator);
                     default:
                         return string.Empty;
@@ -130,7 +130,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     case StatisticsDocumentTypeEnum.Entrada:
                         return this.GetWriteableValue("Entrada", separator);
 
-                    case StatisticsDocumentTypeEnum.Saída:
+                    case StatisticsDocumentTypeEnum.Saida:
                         return this.GetWriteableValue("Saída", separator);
 
                     default:
@@ -143,10 +143,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
                 switch (ambient)
                 {
-                    case AmbientTypeEnum.Homologação:
+                    case AmbientTypeEnum.Homologacao:
                         return this.GetWriteableValue("Homologação", separator);
 
-                    case AmbientTypeEnum.Produção:
+                    case AmbientTypeEnum.Producao:
                         return this.GetWriteableValue("Produção", separator);
 
                     default:

@@ -66,9 +66,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.EPECPendingSync
                                 process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(process.ProcessDataId));
 
                                 // Only ProcessStatus is written back, and this happens before the
-                                // processor is queued, so the process is already marked Pending
+                                // processor is queued, so the process is already marked InProcessing
                                 // when it is reprocessed.
-                                process.ProcessStatus = JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.Pending;
+                                process.ProcessStatus = JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.InProcessing;
                                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
                                 var processor = CreateSpecificProcessor(process, job);

@@ -45,7 +45,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Integration
                 foreach (var relDoc in relatedDocuments)
                 {
                     var processUniqueKeyType =
-                        Util.DocumentKeyHelper.GetEmissionTypeFromDocumentKey(
+                        JalvaTec.eForms.Services.Util.DocKeyHelper.GetEmissionTypeFromDocumentKey(
                             relDoc.LogDocument.DocumentKey);
                     // Later entries overwrite earlier ones, so each emission type keeps only one
                     // log document id. For example, keys of types A, B, A give two ids: the last A

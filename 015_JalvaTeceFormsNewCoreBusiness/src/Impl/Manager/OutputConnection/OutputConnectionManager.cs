@@ -129,13 +129,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.OutputConnection
                             ConnectionStatusEnum status = connection.ConfigXmlObject.Fields.CurrentStatus;
                             // Goes OFFLINE only inside the window and only from ONLINE. It goes
                             // back ONLINE once the end has passed and the connection is OFFLINE.
-                            if (timeZone.Between(connection.ConfigXmlObject.Fields.ChangeStatusToOfflineStart,connection.ConfigXmlObject.Fields.ChangeStatusToOfflineEnd) && connection.ConfigXmlObject.Fields.CurrentStatus == ConnectionStatusEnum.ONLINE)
+                            if (timeZone.Between(connection.ConfigXmlObject.Fields.ChangeStatusToOfflineStart,connection.ConfigXmlObject.Fields.ChangeStatusToOfflineEnd) && connection.ConfigXmlObject.Fields.CurrentStatus == ConnectionStatusEnum.Online)
                             {
-                                status = ConnectionStatusEnum.OFFLINE;
+                                status = ConnectionStatusEnum.Offline;
                             }
-                            else if (connection.ConfigXmlObject.Fields.ChangeStatusToOfflineEnd <= timeZone && connection.ConfigXmlObject.Fields.CurrentStatus == ConnectionStatusEnum.OFFLINE)
+                            else if (connection.ConfigXmlObject.Fields.ChangeStatusToOfflineEnd <= timeZone && connection.ConfigXmlObject.Fields.CurrentStatus == ConnectionStatusEnum.Offline)
                             {
-                                status = ConnectionStatusEnum.ONLINE;
+                                status = ConnectionStatusEnum.Online;
                             }
 
                             // The change is pushed to the connector only when the status actually

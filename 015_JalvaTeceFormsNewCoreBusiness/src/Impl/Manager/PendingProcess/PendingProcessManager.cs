@@ -104,12 +104,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.PendingProcess
                 }
                 catch (DatabaseException dE)
                 {
-                    _log.ErrorFormat("Erro de banco de dados buscando processos de integração - Detalhes: {0}", dE.FormatExceptionMsg());
+                    _log.ErrorFormat("Erro de banco de dados buscando processos de integração - Detalhes: {0}", JalvaTec.Util.uUtil.FormatExceptionMsg(dE));
                     EventViewerHelper.WriteExceptionOnEventViewer(dE, "Connector Service");
                 }
                 catch (Exception fatal)
                 {
-                    _log.FatalFormat("Erro fatal buscando processos de integração - Detalhes: {0}", fatal.FormatExceptionMsg());
+                    _log.FatalFormat("Erro fatal buscando processos de integração - Detalhes: {0}", JalvaTec.Util.uUtil.FormatExceptionMsg(fatal));
                     EventViewerHelper.WriteExceptionOnEventViewer(fatal, "Connector Service");
                 }
 
@@ -157,13 +157,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.PendingProcess
                 }
                 catch (DatabaseException dE)
                 {
-                    _log.ErrorFormat("Erro de banco de dados resetando status dos processos de integração - Detalhes: {0}", dE.FormatExceptionMsg());
+                    _log.ErrorFormat("Erro de banco de dados resetando status dos processos de integração - Detalhes: {0}", JalvaTec.Util.uUtil.FormatExceptionMsg(dE));
                     EventViewerHelper.WriteExceptionOnEventViewer(dE, "Connector Service");
                     continue;
                 }
                 catch (Exception fatal)
                 {
-                    _log.FatalFormat("Erro fatal resetando status dos processos de integração - Detalhes: {0}", fatal.FormatExceptionMsg());
+                    _log.FatalFormat("Erro fatal resetando status dos processos de integração - Detalhes: {0}", JalvaTec.Util.uUtil.FormatExceptionMsg(fatal));
                     EventViewerHelper.WriteExceptionOnEventViewer(fatal, "Connector Service");
                     continue;
                 }
@@ -237,7 +237,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.PendingProcess
                     // The process is marked P before it is queued, so the next poll sees it as no
                     // longer pending and does not build a second processor for it; if AddProcess
                     // fails after this, the row stays P until ResetProcess runs at the next start.
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(newProcessor.ProcessorData.ProcessID, ProcessStatusEnum.P));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(newProcessor.ProcessorData.ProcessID, ProcessStatusEnum.InProcessing));
 
                     ExecutorVO executor = null;
 
@@ -251,7 +251,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.PendingProcess
 
                     InstanceManager.AddProcess(executor, newProcessor);
 
-                    _log.DebugFormat("Colocando em processamento o processo de {0} ID {1} do documento {2}", processvo.Kind.GetEnumDescription(), newProcessor.ProcessorData.ProcessID, processvo.LogDocument != null ? processvo.LogDocument.DocumentKey : "-1");
+                    _log.DebugFormat("Colocando em processamento o processo de {0} ID {1} do documento {2}", JalvaTec.Util.uUtil.GetEnumDescription(processvo.Kind), newProcessor.ProcessorData.ProcessID, processvo.LogDocument != null ? processvo.LogDocument.DocumentKey : "-1");
                 }
             });
         }

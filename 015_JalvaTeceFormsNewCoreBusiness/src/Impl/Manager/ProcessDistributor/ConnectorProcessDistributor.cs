@@ -59,7 +59,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.ProcessDistributor
                     {
                         // The status is persisted before processors are created, and only the
                         // ProcessStatus column is written by UpdateById.
-                        processvo.ProcessStatus = JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.PENDING;
+                        processvo.ProcessStatus = JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.InProcessing;
   
                         this._pool.ProcessService.UpdateById(processvo, 
                             processvo.GetPropertyInfo(() => processvo.ProcessStatus));

@@ -64,7 +64,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.Batch
             newBatch.Connection = connection;
             // The connection and the job must not be null, since their Ids are read here.
             newBatch.ConnectionId = connection.Id;
-            newBatch.BatchStatus = BatchStatusEnum.Available;
+            newBatch.BatchStatus = BatchStatusEnum.Created;
             newBatch.Job = job;
             newBatch.JobId = job.Id;
             newBatch.ProcessIDListLong = processIDList;

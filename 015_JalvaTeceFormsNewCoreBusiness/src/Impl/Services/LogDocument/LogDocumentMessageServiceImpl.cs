@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
                     case MessageKindEnum.CTe:
                         msgDescription = MessageFactory.CTe200.GetMessage(msgCode);
                         break;
-                    case MessageKindEnum.General:
+                    case MessageKindEnum.Geral:
                         msgDescription = MessageFactory.Geral.GetMessage(msgCode);
                         break;
                     case MessageKindEnum.MDFe:

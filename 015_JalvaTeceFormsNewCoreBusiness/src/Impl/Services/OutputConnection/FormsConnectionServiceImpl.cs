@@ -41,24 +41,24 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.OutputConnection
         {
             if (string.IsNullOrEmpty(formConnection.Name))
             {
-                throw new BusinessException("Nome da conexão deve estar preenchido");
+                throw new JalvaTec.eForms.VO.BusinessException("Nome da conexão deve estar preenchido");
             }
 
             if (string.IsNullOrEmpty(formConnection.DestAddress))
             {
-                throw new BusinessException("Endereço do servidor de impressão destino deve ser informado");
+                throw new JalvaTec.eForms.VO.BusinessException("Endereço do servidor de impressão destino deve ser informado");
             }
 
             // A batch needs at least 1 document; there is no upper limit here.
             if (formConnection.MaxDocumentsOnBatch < 1)
             {
-                throw new BusinessException("O lote Forms não pode ser montado com menos de 1 documento");
+                throw new JalvaTec.eForms.VO.BusinessException("O lote Forms não pode ser montado com menos de 1 documento");
             }
 
             // The timeout range is inclusive on both ends: 1 and 60 pass, 0 and 61 fail.
             if (formConnection.BatchTimeout < 1 || formConnection.BatchTimeout > 60)
             {
-                throw new BusinessException("O tempo máximo de espera para envio de lote deve estar entre 1 e 60 segundos");
+                throw new JalvaTec.eForms.VO.BusinessException("O tempo máximo de espera para envio de lote deve estar entre 1 e 60 segundos");
             }
         }
 

@@ -31,7 +31,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.Statistics{
 
                 // Only a rejection needs the DAO's permission; every other kind is always allowed
                 // through to the duplicate check.
-                if(statisticsItem.Kind == StatisticsStatusEnum.REJECTED) allowInsert = AllowInsertRejectedStatistic(statisticsItem);
+                if(statisticsItem.Kind == StatisticsStatusEnum.Rejected) allowInsert = AllowInsertRejectedStatistic(statisticsItem);
 
                 // Runs even when the insert is refused, so an earlier rejection for the same key,
                 // document type and environment is removed either way.
@@ -95,7 +95,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.Statistics{
         {
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                StatisticsVO rejectedStat = dao.GetStatisticsItem(statisticsItem.AccessKey, StatisticsStatusEnum.REJECTED, statisticsItem.DocType, statisticsItem.TpAmb);
+                StatisticsVO rejectedStat = dao.GetStatisticsItem(statisticsItem.AccessKey, StatisticsStatusEnum.Rejected, statisticsItem.DocType, statisticsItem.TpAmb);
                 bool hasRejectedStatistic = rejectedStat != null;
 
                 if (hasRejectedStatistic) dao.Delete(rejectedStat);

@@ -63,7 +63,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Adapters.Convert_Data.Abstract
                 {
                     // Wraps any failure so the caller sees a BusinessException with the cause kept
                     // as the inner exception.
-                    throw new BusinessException("Não foi possível remover os caracteres de acentuação e pontuação do arquivo texto", ex);
+                    throw new JalvaTec.eForms.VO.BusinessException("Não foi possível remover os caracteres de acentuação e pontuação do arquivo texto", ex);
                 }
             }
 
