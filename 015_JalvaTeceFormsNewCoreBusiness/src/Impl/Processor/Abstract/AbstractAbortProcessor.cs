@@ -73,7 +73,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         {
             try
             {
-                _facade.InvokeSingleMethod(() => _serviceFactory.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.DISABLED));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Error));
             }
             catch (Exception e)
             {

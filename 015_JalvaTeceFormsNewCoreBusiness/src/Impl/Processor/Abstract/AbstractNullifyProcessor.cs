@@ -27,11 +27,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         {
             // Fills the services and facade from the Spring context only if the base constructor
             // left them null.
-            if (_serviceFactory == null)
-                _serviceFactory = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
+            if (_servicesPool == null)
+                _servicesPool = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
 
-            if (_facade == null)
-                _facade = (IDatabaseAccessFacade)JalvaTec.eForms.New.SpringFactory.SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
+            if (_databaseFacade == null)
+                _databaseFacade = (IDatabaseAccessFacade)JalvaTec.eForms.New.SpringFactory.SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
         }
 
         public override void Process()
@@ -53,7 +53,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     _processorDTO.QueueManager.CanInuQueue.Enqueue(this);
                 }
             }
-            catch (SEFAZConsultException ex)
+            catch (JalvaTec.eForms.VO.SEFAZConsultException ex)
             {
                 // A web service error is only logged: the worker is not requeued and its process
                 // status is not changed.
@@ -70,8 +70,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         {
             try
             {
-                // A failed cancellation process is set to DISABLED so it is not picked up again.
-                _facade.InvokeSingleMethod(() => _serviceFactory.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.DISABLED));
+                // A failed cancellation process is set to Error so it is not picked up again.
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Error));
             }
             catch (Exception e)
             {
