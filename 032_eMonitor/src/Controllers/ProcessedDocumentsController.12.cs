@@ -7,7 +7,6 @@ using TORRELIO.eForms.CstatHelper.URLs.NFe;
 using JalvaTec.Core.DAL;
 using JalvaTec.Core.Service;
 using JalvaTec.eForms.DataServices;
-using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.Extensions.Helper;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
@@ -185,6 +184,7 @@ namespace eMonitor.Controllers
                     Message = message.MessageDesc,
                     Status = message.Status.ToString(),
                     Date = DataServiceHelper.ChangeDateToSpecificTimeZone(message.MessageDate, uf).ToString(),
+                    CreationDate = message.MessageDate,
                     MessageCode = message.MessageCode.ToString(),
                     MessageType = message.MessageType,
                     CodeURL = message.Kind != MessageFactoryType.Cstat ? FindCstatUrl(message.MessageCode, model) : null

@@ -11,6 +11,7 @@ using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
 using JalvaTec.eForms.VO.Config;
 using JalvaTec.eForms.VO.Monitor;
+using JalvaTec.eFormsMessages;
 using JalvaTec.Services;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.LogDocument;
@@ -61,7 +62,7 @@ namespace eMonitor.Controllers
                     Session.Add(SessionKeys.DetailMessages, detailMesssages);
                     break;
                 case 0:
-                    Session.Add(SessionKeys.DetailMessages, detailMesssages.Where(x => x.MessageType == MessageType.Information).ToList());
+                    Session.Add(SessionKeys.DetailMessages, detailMesssages.Where(x => x.MessageType == MessageType.Informative).ToList());
                     break;
                 case 1:
                     Session.Add(SessionKeys.DetailMessages, detailMesssages.Where(x => x.MessageType == MessageType.Error).ToList());
@@ -126,17 +127,16 @@ namespace eMonitor.Controllers
 
             var serviceEvent = (IEventService)ServiceFactory.Instance.Factory.GetService(ServiceConst.EventsService);
             var eventList = serviceEvent.FindEventsByLog(documentId, eventsTypes)
-                .Where(x=>x.EventType == 10)
                 .OrderBy(x => x.EventDate)
                 .Select(x => new EventListModel()
                 {
-                    EventId = x.Id,
-                    ProcessDataId = x.ProcessDataId ?? 0,
-                    EventTypeNumber = x.EventType ?? 0,
-                    EventType = Util.Util.GetEventTypeDescription(x.EventType),
-                    EventDate = x.EventDateCreation ?? default,
-                    JobName = x.JobName,
-                    DocumentKey = x.DocumentKey
+                    EventId = x.EventID,
+                    ProcessDataId = x.ProcessDataID,
+                    EventType = x.TpEvento,
+                    EventTypeDescription = ((EventEnum)x.TpEvento).GetDescription(),
+                    EventDate = x.EventDate.ToString("dd/MM/yyyy HH:mm:ss"),
+                    Sequential = x.NSeq.ToString(),
+                    NumberProtocol = x.NProt.ToString()
                 }).ToList();
 
             Session.Add(SessionKeys.RequestOfExtensionFilter, eventList);

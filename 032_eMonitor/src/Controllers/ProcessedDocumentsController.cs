@@ -374,7 +374,7 @@ namespace eMonitor.Controllers
             List<EventsVO> eventos = logDocumentService.FindAllLogEventStatus(documentId);
             // This only flags that a request of extension event exists. It does not check that
             // event's outcome.
-            ViewBag.HasRequestOfExtension = eventos.Any(x => x.EventCode == EventMonitorConstants.ProcessedDocumentsRequestOfExtension);
+            ViewBag.HasRequestOfExtension = eventos.Any(x => (EventEnum)x.TpEvento == EventEnum.NFeRequestOfExtensionFirstTime || (EventEnum)x.TpEvento == EventEnum.NFeRequestOfExtensionSecondTime);
 
             // Only the latest status counts, so an earlier error that was later resolved does not
             // set HasError.

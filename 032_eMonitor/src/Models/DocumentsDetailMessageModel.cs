@@ -35,5 +35,11 @@ namespace eMonitor.Models
         public string Status { get; set; }
 
         public MessageType MessageType { get; set; }
+
+        /// <summary>The message's own date, by which the detail orders its messages.</summary>
+        public DateTime CreationDate { get; set; }
+
+        /// <summary>A message of an EPEC document still waiting for conciliation (LogDocumentMessageVO carries no such flag yet, so it stays false).</summary>
+        public bool PendingConciliation { get; set; }
     }
 }

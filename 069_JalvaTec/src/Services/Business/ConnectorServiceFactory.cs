@@ -57,15 +57,15 @@ namespace JalvaTec.Services.Business
             // Register(new CreateTORRELIOLinkComponentService());  // waiting: its service does not compile yet
             Register(new CreateProcessorService());
             // Register(new CreateThreadTORRELIOJobService());  // waiting: its service does not compile yet
-            // Register(new CreateOutputConnectionService());  // waiting: its service does not compile yet
+            Register(new CreateOutputConnectionService());
             // Register(new CreatePrinterService());  // waiting: its service does not compile yet
             // Register(new CreateFormService());  // waiting: its service does not compile yet
-            // Register(new CreateColdService());  // waiting: its service does not compile yet
+            Register(new CreateColdService());
             // Register(new CreateLogService());  // waiting: its service does not compile yet
             Register(new CreateConfigService());
             Register(new CreateUserService());
-            // Register(new CreateProcessService());  // waiting: its service does not compile yet
-            // Register(new CreateLogDocumentService());  // waiting: its service does not compile yet
+            Register(new CreateProcessService());
+            Register(new CreateLogDocumentService());
 
             Register(new CreateDatabaseIntegrationService());
             // Register(new CreateWayProcessService());  // waiting: its service does not compile yet
@@ -220,7 +220,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateOutputConnectionService: its service does not compile yet
     class CreateOutputConnectionService : ICreateService
     {
         public string Key()
@@ -229,7 +228,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new OuputConnectionServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreatePrinterService: its service does not compile yet
     class CreatePrinterService : ICreateService
@@ -242,7 +240,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateColdService: its service does not compile yet
     class CreateColdService : ICreateService
     {
         public string Key()
@@ -251,7 +248,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ColdServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreateLogService: its service does not compile yet
     class CreateLogService : ICreateService
@@ -282,7 +278,6 @@ namespace JalvaTec.Services.Business
         { return new User.UserServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateProcessService: its service does not compile yet
     class CreateProcessService : ICreateService
     {
         public string Key()
@@ -291,9 +286,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ProcessServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateLogDocumentService: its service does not compile yet
     class CreateLogDocumentService : ICreateService
     {
         public string Key()
@@ -302,7 +295,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new LogDocument.LogDocumentServiceImpl(); }
     }
-#endif
 
     class CreateDatabaseIntegrationService : ICreateService
     {
