@@ -74,7 +74,7 @@ namespace JalvaTec.Connector.Settings
 
             ConnectorMain.Instance.MainForm = this;
 
-            LogFactory.CurrentService = CurrentService.Settings;
+            LogFactory.CurrentService = CurrentService.ConnectorSettings;
 
             SetVersion();
             WireVersionPanelClick();
@@ -126,7 +126,7 @@ namespace JalvaTec.Connector.Settings
                 var registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(DomainManager.Instance().VirtualPath + "\\Connector", false);
                 Provider = (DBProviders)Convert.ToInt32(registryKey.GetValue("Provider").ToString());
 
-                if (Provider != DBProviders.ODP && Provider != DBProviders.OLEDB)
+                if (Provider != DBProviders.Oracle && Provider != DBProviders.OLEDB)
                 {
                     this.mainExplorer.Groups[5].Items["index.compare"].Visible = false;
                 }

@@ -97,10 +97,10 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         private void LoadSpecialKindList()
         {
             cbSpecialKind.Items.Clear();
-            KindComboBoxItem itemDanfe = new KindComboBoxItem(SpecialMetadataKind.Danfe, "Nota Fiscal Eletrônica (NF-e)");
-            KindComboBoxItem itemDacte = new KindComboBoxItem(SpecialMetadataKind.Dacte, "Conhecimento de Transporte Eletrônico (CT-e)");
-            KindComboBoxItem itemDacteOS = new KindComboBoxItem(SpecialMetadataKind.DacteOS, "Conhecimento de Transporte Eletrônico Outros Serviços (CT-e OS)");
-            KindComboBoxItem itemDamdfe = new KindComboBoxItem(SpecialMetadataKind.Damdfe, "Manifesto Eletrônico de Documento Fiscal (MDF-e)");
+            KindComboBoxItem itemDanfe = new KindComboBoxItem(SpecialMetadataKind.NFe, "Nota Fiscal Eletrônica (NF-e)");
+            KindComboBoxItem itemDacte = new KindComboBoxItem(SpecialMetadataKind.CTe, "Conhecimento de Transporte Eletrônico (CT-e)");
+            KindComboBoxItem itemDacteOS = new KindComboBoxItem(SpecialMetadataKind.CTeOS, "Conhecimento de Transporte Eletrônico Outros Serviços (CT-e OS)");
+            KindComboBoxItem itemDamdfe = new KindComboBoxItem(SpecialMetadataKind.MDFe, "Manifesto Eletrônico de Documento Fiscal (MDF-e)");
 
             cbSpecialKind.Items.Add(itemDanfe);
             cbSpecialKind.Items.Add(itemDacte);
@@ -193,7 +193,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
                 // A DacteEntry template has no document field of its own, so its type and
                 // database-name controls are emptied and locked.
-                if (_coldmetadata.SpecialKind == SpecialMetadataKind.DacteEntry && chkSpecialKind.Checked)
+                if (_coldmetadata.SpecialKind == SpecialMetadataKind.CTeEntrada && chkSpecialKind.Checked)
                 {
                     cbFiedlType.SelectedIndex = 0;
                     cbFiedlType.Enabled = false;
@@ -303,7 +303,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
                 _servicecold.CheckColdMetaData(newColdMetadata);
 
-                if (newColdMetadata.SpecialKind != SpecialMetadataKind.DacteEntry)
+                if (newColdMetadata.SpecialKind != SpecialMetadataKind.CTeEntrada)
                 {
                     // Verifica se o campo existe no banco
                     if (!String.IsNullOrEmpty(txtdatabasename.Text))
@@ -335,7 +335,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 }
                 txtcoldmetadataname.Enabled = true;
                 cbDocumentFieldCompact.Enabled = true;
-                if (newColdMetadata.SpecialKind == SpecialMetadataKind.DacteEntry && chkSpecialKind.Checked)
+                if (newColdMetadata.SpecialKind == SpecialMetadataKind.CTeEntrada && chkSpecialKind.Checked)
                 {
                     txtdatabasename.Enabled = false;
                     cbFiedlType.Enabled = false;
@@ -881,7 +881,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 }
             }
 
-            if (_coldmetadata.SpecialKind != SpecialMetadataKind.DacteEntry)
+            if (_coldmetadata.SpecialKind != SpecialMetadataKind.CTeEntrada)
             {
                 _fields.Add(_documentfield);
             }
@@ -984,21 +984,21 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
                     switch (_coldmetadata.SpecialKind)
                     {
-                        case SpecialMetadataKind.Danfe:
+                        case SpecialMetadataKind.NFe:
                             metadata.LoadFields(ColdMetadataConstants.DanfeMetadata, false);
                             break;
-                        case SpecialMetadataKind.Dacte:
+                        case SpecialMetadataKind.CTe:
                             // CT-e, CT-e entry and CT-e OS templates have separate field sets for
                             // DB2 connections.
                             metadata.LoadFields(_servicecold.ConnectionData.providerKind == DBProviders.DB2 ? ColdMetadataConstants.DacteMetadataDB2 : ColdMetadataConstants.DacteMetadata, false);
                             break;
-                        case SpecialMetadataKind.DacteEntry:
+                        case SpecialMetadataKind.CTeEntrada:
                             metadata.LoadFields(_servicecold.ConnectionData.providerKind == DBProviders.DB2 ? ColdMetadataConstants.DacteEntryMetadataDB2 : ColdMetadataConstants.DacteEntryMetadata, false);
                             break;
-                        case SpecialMetadataKind.DacteOS:
+                        case SpecialMetadataKind.CTeOS:
                             metadata.LoadFields(_servicecold.ConnectionData.providerKind == DBProviders.DB2 ? ColdMetadataConstants.DacteOSMetadataDB2 : ColdMetadataConstants.DacteOSMetadata, false);
                             break;
-                        case SpecialMetadataKind.Damdfe:
+                        case SpecialMetadataKind.MDFe:
                             metadata.LoadFields(ColdMetadataConstants.DamdfeMetadata, false);
                             break;
 
@@ -1076,19 +1076,19 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
                     switch (_coldmetadata.SpecialKind)
                     {
-                        case SpecialMetadataKind.Danfe:
+                        case SpecialMetadataKind.NFe:
                             metadata.LoadFields(ColdMetadataConstants.DanfeMetadata, false);
                             break;
-                        case SpecialMetadataKind.Dacte:
+                        case SpecialMetadataKind.CTe:
                             metadata.LoadFields(_servicecold.ConnectionData.providerKind == DBProviders.DB2 ? ColdMetadataConstants.DacteMetadataDB2 : ColdMetadataConstants.DacteMetadata, false);
                             break;
-                        case SpecialMetadataKind.DacteEntry:
+                        case SpecialMetadataKind.CTeEntrada:
                             metadata.LoadFields(_servicecold.ConnectionData.providerKind == DBProviders.DB2 ? ColdMetadataConstants.DacteEntryMetadataDB2 : ColdMetadataConstants.DacteEntryMetadata, false);
                             break;
-                        case SpecialMetadataKind.DacteOS:
+                        case SpecialMetadataKind.CTeOS:
                             metadata.LoadFields(_servicecold.ConnectionData.providerKind == DBProviders.DB2 ? ColdMetadataConstants.DacteOSMetadataDB2 : ColdMetadataConstants.DacteOSMetadata, false);
                             break;
-                        case SpecialMetadataKind.Damdfe:
+                        case SpecialMetadataKind.MDFe:
                             metadata.LoadFields(ColdMetadataConstants.DamdfeMetadata, false);
                             break;
 

@@ -148,7 +148,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                     {
                         switch (job.kind)
                         {
-                            case TorrelioJobType.NFE:
+                            case TorrelioJobType.NFe:
                                 
                                 TorrelioEntryNFeJobVO nFeJob = (TorrelioEntryNFeJobVO) job;
                                 
@@ -180,7 +180,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                                 }
 
                                 break;
-                            case TorrelioJobType.CTE:
+                            case TorrelioJobType.CTe:
                                 TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO) job;
                                 
                                 // Same rules as the NFE case above.

@@ -23,37 +23,37 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
             switch (type)
             {
-                case eForms.VO.Job.TorrelioJobType.nfe:
+                case eForms.VO.Job.TorrelioJobType.NFe:
                     grid = this.nfeJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.cte:
+                case eForms.VO.Job.TorrelioJobType.CTe:
                     grid = this.cteJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.mdfe:
+                case eForms.VO.Job.TorrelioJobType.MDFe:
                     grid = this.mdfeJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.forms:
+                case eForms.VO.Job.TorrelioJobType.Forms:
                     grid = this.formsJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.dps:
+                case eForms.VO.Job.TorrelioJobType.DPS:
                     grid = this.dpsJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.fps:
+                case eForms.VO.Job.TorrelioJobType.FPS:
                     grid = this.fpsJobGrid;
                     break;
                 case eForms.VO.Job.TorrelioJobType.file:
                     grid = this.filterJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.entrynfe:
+                case eForms.VO.Job.TorrelioJobType.EntryNFe:
                     grid = this.entryNfeGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.entrycte:
+                case eForms.VO.Job.TorrelioJobType.EntryCTe:
                     grid = this.entryCteGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.entrycteos:
+                case eForms.VO.Job.TorrelioJobType.EntryCTeOS:
                     grid = this.entryCteOSGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.entrymdfe:
+                case eForms.VO.Job.TorrelioJobType.EntryMDFe:
                     grid = this.entryMdfeGrid;
                     break;
             }
@@ -154,9 +154,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 return;
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.forms || selectedJob.kind == eForms.VO.Job.TorrelioJobType.nfe)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.Forms || selectedJob.kind == eForms.VO.Job.TorrelioJobType.NFe)
             {
-                TORRELIOJobDialog dlg = new TORRELIOJobDialog(selectedJob.kind == eForms.VO.Job.TorrelioJobType.nfe ? Connection.OutputConnectionEnum.NFe : Connection.OutputConnectionEnum.Forms, selectedJob);
+                TORRELIOJobDialog dlg = new TORRELIOJobDialog(selectedJob.kind == eForms.VO.Job.TorrelioJobType.NFe ? Connection.OutputConnectionEnum.NFe : Connection.OutputConnectionEnum.Forms, selectedJob);
                 dlg.Job = selectedJob;
                 if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                 {
@@ -168,7 +168,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.dps)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.DPS)
             {
                 TORRELIODpsJobDialog dlg = new TORRELIODpsJobDialog();
                 dlg.Job = selectedJob;
@@ -181,7 +181,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.fps)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.FPS)
             {
                 TORRELIOFpsJobDialog dlg = new TORRELIOFpsJobDialog();
                 dlg.Job = selectedJob;
@@ -194,7 +194,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.cte)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.CTe)
             {
                 Controls.JobCte20.CTeJobDialog dlg = new Controls.JobCte20.CTeJobDialog(Connection.OutputConnectionEnum.CTe, selectedJob);
                 dlg.Job = selectedJob;
@@ -221,7 +221,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.mdfe)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.MDFe)
             {
                 JalvaTec.Connector.Settings.Controls.Job.MDFe.MDFeJobDialog dlg = new Job.MDFe.MDFeJobDialog();
                 dlg.Job = selectedJob;
@@ -234,7 +234,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.entrymdfe)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryMDFe)
             {
                 try
                 {
@@ -255,7 +255,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 }
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.entrynfe)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryNFe)
             {
                 try
                 {
@@ -276,7 +276,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 }
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.entrycte)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryCTe)
             {
                 try
                 {
@@ -298,7 +298,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.entrycteos)
+            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryCTeOS)
             {
                 try
                 {

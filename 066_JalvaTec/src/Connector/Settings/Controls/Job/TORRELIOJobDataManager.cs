@@ -151,7 +151,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
                     // configura janela para novo Form
                     TORRELIOJobDialog formJob = new TORRELIOJobDialog(OutputConnectionEnum.Form);
-                    formJob.Job = new TorrelioFormJobVO() { kind = (int)TorrelioJobType.Form };
+                    formJob.Job = new TorrelioFormJobVO() { kind = (int)TorrelioJobType.Forms };
                     if (formJob.ShowDialog(control) == DialogResult.OK)
                     {
                         // insere no banco de dados
@@ -334,7 +334,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                             control.Delete(TorrelioJobType.NFe);
                             break;
                         case TorrelioJobEnum.Forms:
-                            control.Delete(TorrelioJobType.Form);
+                            control.Delete(TorrelioJobType.Forms);
                             break;
                         case TorrelioJobEnum.DPS:
                             control.Delete(TorrelioJobType.DPS);
@@ -394,7 +394,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             // values on the grid row until it is reloaded.
             switch (jobSelected.kind)
             {
-                case (int)TorrelioJobType.Form:
+                case (int)TorrelioJobType.Forms:
                 case (int)TorrelioJobType.NFe:
 
                     // configura janela para edição
@@ -656,7 +656,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
                 switch (jobSelected.kind)
                 {
-                    case (int)TorrelioJobType.Form:
+                    case (int)TorrelioJobType.Forms:
                     case (int)TorrelioJobType.NFe:
                         // configura janela para edição
                         TORRELIOJobDialog nfeJob = new TORRELIOJobDialog(jobSelected.kind == (int)TorrelioJobType.NFe ? OutputConnectionEnum.NFe : OutputConnectionEnum.Form, jobSelected);

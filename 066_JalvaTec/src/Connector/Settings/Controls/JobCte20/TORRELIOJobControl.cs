@@ -261,7 +261,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
         {
 
             UltraGrid grid = new UltraGrid();
-            if (type == TorrelioJobType.CTE) grid = this.cteJobGrid;
+            if (type == TorrelioJobType.CTe) grid = this.cteJobGrid;
 
             grid.BeginUpdate();
             try
@@ -305,7 +305,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 return;
             }
 
-            if (job.kind == (int)TorrelioJobType.CTE)
+            if (job.kind == (int)TorrelioJobType.CTe)
             {
                 CTeJobDialog frm = new CTeJobDialog(OutputConnectionEnum.CTe, job);
                 frm.Job = job;

@@ -89,7 +89,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         private void VerifyAndCreateB2BDirectoryProcess(long processId, ProcessorEnum processorType)
         {
             NewProcessVO originalProcessVO = _processService.GetProcess(processId);
-            bool existsNewProcess = _processService.HasProcess(originalProcessVO.LogDocId, processorType, NewProcessStatus.SuccessfullyProcessed);
+            bool existsNewProcess = _processService.HasProcess(originalProcessVO.LogDocId, processorType, NewProcessStatus.Processed);
 
             // A directory resend process is added only when none of this type has already
             // succeeded for the same log document, and only when the original's ExtraDoc passes

@@ -127,22 +127,22 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
 			if (chkProcNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.NfeExecutor, (int)txtCountProcNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.NfeExecutor, (int)txtCountProcNFeDef.Value);
 			}
 			if (chkProcCancNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.NfeCancelExecutor, (int)txtCountProcCancNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.NfeCancelExecutor, (int)txtCountProcCancNFeDef.Value);
 			}
 			if (chkProcCTeDef.Checked)
 			{
 				// The CTe checkbox shows the sum of both executor types, but each of these two
 				// calls receives the full count on its own.
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.CteExecutor, (int)txtCountProcCTeDef.Value);
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.CteSvcExecutor, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.CteExecutor, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.CteSvcExecutor, (int)txtCountProcCTeDef.Value);
 			}
 			if (chkProcCancCTeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.CteCancelExecutor, (int)txtCountProcCancCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.CteCancelExecutor, (int)txtCountProcCancCTeDef.Value);
 			}
 			if (chkColdAuthEntryDef.Checked)
 			{
@@ -150,19 +150,19 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 					ProcessorEnum.ColdAuthorized,
 					ProcessorEnum.ColdAuthorizedCTe
 				};
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, processors, (int)txtCountColdAuthEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, processors, (int)txtCountColdAuthEntryDef.Value);
 			}
 			if (chkColdCancEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.ColdCanceled, (int)txtCountColdCancEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.ColdCanceled, (int)txtCountColdCancEntryDef.Value);
 			}
 			if (chkIntegrateAuthDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.IntegratedAuthorized, (int)txtCountIntegrateAuthDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.IntegratedAuthorized, (int)txtCountIntegrateAuthDef.Value);
 			}
 			if (chkIntegrateCancDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.IntegratedCanceled, (int)txtCountIntegrateCancDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.IntegratedCanceled, (int)txtCountIntegrateCancDef.Value);
 			}
 			if (chkIntegrateRejectDef.Checked)
 			{
@@ -179,7 +179,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 					ProcessorEnum.CteIntegratedRejected,
 				};
 
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, list, (int)txtCountIntegrateRejectDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, list, (int)txtCountIntegrateRejectDef.Value);
 			}
 			if (chkEventIntegrationEntryDef.Checked)
 			{
@@ -190,15 +190,15 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 					ProcessorEnum.EventIntegratedAuthorizedSearch
 				};
 
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, list, (int)txtCountEventIntegrationEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, list, (int)txtCountEventIntegrationEntryDef.Value);
 			}
 			if (chkEventSearchDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.ConciliacaoConsultaExecutor, (int)txtCountEventSearchDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.ConciliacaoConsultaExecutor, (int)txtCountEventSearchDef.Value);
 			}
 			if (chkColdSendEventEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Pendente, _deferredJobIdEntry, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
 			}
 			// Grids are refreshed before the message so the new statuses show once it is closed.
 			RefreshGrids();
@@ -214,20 +214,20 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
 			if (chkProcNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.NfeExecutor, (int)txtCountProcNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.NfeExecutor, (int)txtCountProcNFeDef.Value);
 			}
 			if (chkProcCancNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.NfeCancelExecutor, (int)txtCountProcCancNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.NfeCancelExecutor, (int)txtCountProcCancNFeDef.Value);
 			}
 			if (chkProcCTeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.CteExecutor, (int)txtCountProcCTeDef.Value);
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.CteSvcExecutor, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.CteExecutor, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.CteSvcExecutor, (int)txtCountProcCTeDef.Value);
 			}
 			if (chkProcCancCTeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.CteCancelExecutor, (int)txtCountProcCancCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.CteCancelExecutor, (int)txtCountProcCancCTeDef.Value);
 			}
 			if (chkColdAuthEntryDef.Checked)
 			{
@@ -235,19 +235,19 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 					ProcessorEnum.ColdAuthorized,
 					ProcessorEnum.ColdAuthorizedCTe
 				};
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, processors, (int)txtCountColdAuthEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, processors, (int)txtCountColdAuthEntryDef.Value);
 			}
 			if (chkColdCancEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.ColdCanceled, (int)txtCountColdCancEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.ColdCanceled, (int)txtCountColdCancEntryDef.Value);
 			}
 			if (chkIntegrateAuthDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.IntegratedAuthorized, (int)txtCountIntegrateAuthDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.IntegratedAuthorized, (int)txtCountIntegrateAuthDef.Value);
 			}
 			if (chkIntegrateCancDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.IntegratedCanceled, (int)txtCountIntegrateCancDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.IntegratedCanceled, (int)txtCountIntegrateCancDef.Value);
 			}
 			if (chkIntegrateRejectDef.Checked)
 			{
@@ -262,7 +262,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 					ProcessorEnum.CteIntegratedRejected
 
 				};
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, list, (int)txtCountIntegrateRejectDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, list, (int)txtCountIntegrateRejectDef.Value);
 			}
 			if (chkEventIntegrationEntryDef.Checked)
 			{
@@ -272,15 +272,15 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 					ProcessorEnum.EventIntegratedAuthorized,
 					ProcessorEnum.EventIntegratedAuthorizedSearch
 				};
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, list, (int)txtCountEventIntegrationEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, list, (int)txtCountEventIntegrationEntryDef.Value);
 			}
 			if (chkEventSearchDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.ConciliacaoConsultaExecutor, (int)txtCountEventSearchDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.ConciliacaoConsultaExecutor, (int)txtCountEventSearchDef.Value);
 			}
 			if (chkColdSendEventEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferido, NewProcessStatus.Abortado, _deferredJobIdEntry, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
 			}
 			RefreshGrids();
 			Utility.ShowMessageBox("Processos abortados com sucesso", MessageEnum.Information);

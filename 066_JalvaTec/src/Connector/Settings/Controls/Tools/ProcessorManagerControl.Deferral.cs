@@ -29,7 +29,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             if (Utility.ShowQuestion("Deseja realmente adiar o processamento dos processos selecionados?") == DialogResult.No)
                 return;
 
-            var excludeDeferred = new List<NewProcessStatus> { NewProcessStatus.AtSending, NewProcessStatus.Processing };
+            var excludeDeferred = new List<NewProcessStatus> { NewProcessStatus.AtSending, NewProcessStatus.InProcessing };
 
             if (chkSend.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Send, (int)txtCountSend.Value);
             if (chkCancel.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Cancel, (int)txtCountCancel.Value);
@@ -76,38 +76,38 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             if (Utility.ShowQuestion("Deseja realmente colocar em processamento os processos selecionados?") == DialogResult.No)
                 return;
 
-            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Send, (int)txtCountSendDef.Value);
-            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Cancel, (int)txtCountCancelDef.Value);
-            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Inut, (int)txtCountInutDef.Value);
-            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.CancInut, (int)txtCountCancInutDef.Value);
-            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTeDef.Value);
-            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdAut, (int)txtCountColdAutDef.Value);
-            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCancDef.Value);
-            if (chkColdUpdateVoidedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoidedDef.Value);
-            if (chkColdUpdateReplacedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplacedDef.Value);
-            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelatedDef.Value);
-            if (chkB2BDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2B, (int)txtCountB2BDef.Value);
-            if (chkB2BDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectoryDef.Value);
-            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Forms, (int)txtCountFormsDef.Value);
-            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ImprControl, (int)txtCountImprControlDef.Value);
-            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.RetRec, (int)txtCountRetRecDef.Value);
-            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Rec, (int)txtCountRecDef.Value);
-            if (chkRegistryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.Registry, (int)txtCountRegistryDef.Value);
+            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Send, (int)txtCountSendDef.Value);
+            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Cancel, (int)txtCountCancelDef.Value);
+            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Inut, (int)txtCountInutDef.Value);
+            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.CancInut, (int)txtCountCancInutDef.Value);
+            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTeDef.Value);
+            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdAut, (int)txtCountColdAutDef.Value);
+            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCancDef.Value);
+            if (chkColdUpdateVoidedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoidedDef.Value);
+            if (chkColdUpdateReplacedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplacedDef.Value);
+            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelatedDef.Value);
+            if (chkB2BDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2B, (int)txtCountB2BDef.Value);
+            if (chkB2BDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectoryDef.Value);
+            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Forms, (int)txtCountFormsDef.Value);
+            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ImprControl, (int)txtCountImprControlDef.Value);
+            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.RetRec, (int)txtCountRetRecDef.Value);
+            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Rec, (int)txtCountRecDef.Value);
+            if (chkRegistryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Registry, (int)txtCountRegistryDef.Value);
             if (chkAdjustDef.Checked)
             {
                 var processors = new List<ProcessorEnum> { ProcessorEnum.Adjust, ProcessorEnum.AdjustLawson, ProcessorEnum.AdjustMapperSped };
-                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, processors, (int)txtCountAdjustDef.Value);
+                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, processors, (int)txtCountAdjustDef.Value);
             }
-            if (chkB2BEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEventDef.Value);
-            if (chkB2BEventDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectoryDef.Value);
+            if (chkB2BEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEventDef.Value);
+            if (chkB2BEventDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectoryDef.Value);
             if (chkEventoDef.Checked)
             {
                 var processors = new List<ProcessorEnum> { ProcessorEnum.Evento, ProcessorEnum.EventoGenerico, ProcessorEnum.EventoDFe, ProcessorEnum.EventoInutDFe, ProcessorEnum.EventoNFSe, ProcessorEnum.EventoInutNFSe, ProcessorEnum.EventoCTe, ProcessorEnum.EventoInutCTe, ProcessorEnum.EventoMDFe, ProcessorEnum.EventoInutMDFe, ProcessorEnum.EventoNFe, ProcessorEnum.EventoInutNFe, ProcessorEnum.EventoCCe };
-                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, processors, (int)txtCountEventoDef.Value);
+                _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, processors, (int)txtCountEventoDef.Value);
             }
-            if (chkColdSendEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventDef.Value);
-            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEventoDef.Value);
-            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Pendente, _deferredJobId, ProcessorEnum.DocEvento, (int)txtCountDocEventoDef.Value);
+            if (chkColdSendEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventDef.Value);
+            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEventoDef.Value);
+            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.DocEvento, (int)txtCountDocEventoDef.Value);
 
             RefreshGrids();
             Utility.ShowMessageBox("Processos colocados em processamento com sucesso", MessageEnum.Information);

@@ -215,7 +215,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
 
             var excludeDeferred = new List<NewProcessStatus>();
             excludeDeferred.Add(NewProcessStatus.AtSending);
-            excludeDeferred.Add(NewProcessStatus.Processing);
+            excludeDeferred.Add(NewProcessStatus.InProcessing);
 
             if (chkProcNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendNFe, (int)txtCountProcNFe.Value);
             if (chkProcCancNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendCancelNFe, (int)txtCountProcCancNFe.Value);

@@ -33,7 +33,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             // The enum's GetHashCode is its underlying integer, so this compares the stored kind
             // number with the NFe value. Any other kind is cast to the CTe type, and a kind of
             // neither type throws InvalidCastException.
-            if (job.kind == TorrelioJobType.Connector_NFe.GetHashCode())
+            if (job.kind == TorrelioJobType.NFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO job2 = (TorrelioEntryNFeJobVO)job;
                 // Entries are appended to whatever _cnpjs already holds, so the list is not reset
@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             // Before SetJob there is no job, so only the grid and the checkboxes are updated.
             if (this._job != null)
             {
-                if (this._job.kind == TorrelioJobType.Connector_NFe.GetHashCode())
+                if (this._job.kind == TorrelioJobType.NFe.GetHashCode())
                 {
                     TorrelioEntryNFeJobVO job = (TorrelioEntryNFeJobVO)_job;
                     // The configuration list is replaced in full, which carries removals and
@@ -285,7 +285,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
         private void chkFilterDocumentsByCNPJ_CheckedChanged(object sender, EventArgs e)
         {
-            if (this._job.kind == TorrelioJobType.Connector_NFe.GetHashCode())
+            if (this._job.kind == TorrelioJobType.NFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO job = (TorrelioEntryNFeJobVO)_job;
                 job.XMLConfig.FilterDocumentsByCnpj = this.chkFilterDocumentsByCNPJ.Checked;
@@ -309,7 +309,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
         {
             // The taker option is stored only for CTe jobs. For other kinds the change has no
             // effect on the configuration.
-            if (this._job.kind == TorrelioJobType.Connector_CTe.GetHashCode())
+            if (this._job.kind == TorrelioJobType.CTe.GetHashCode())
             {
                 TorrelioEntryCTeJobVO job = (TorrelioEntryCTeJobVO)_job;
                 job.XMLConfig.ProcessOnlyIfCnpjIsTaker = this.chkProcessOnlyIfCnpjIsTaker.Checked;
@@ -318,7 +318,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
         private void chkValidateEmitCNPJ_CheckedChanged(object sender, EventArgs e)
         {
-            if (this._job.kind == TorrelioJobType.Connector_NFe.GetHashCode())
+            if (this._job.kind == TorrelioJobType.NFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO job = (TorrelioEntryNFeJobVO)_job;
                 job.XMLConfig.ValidateByEmitCNPJ = this.chkValidateEmitCNPJ.Checked;
@@ -332,7 +332,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
         private void chkNotProcessDocumentsTransference_CheckedChanged(object sender, EventArgs e)
         {
-            if (this._job.kind == TorrelioJobType.Connector_NFe.GetHashCode())
+            if (this._job.kind == TorrelioJobType.NFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO job = (TorrelioEntryNFeJobVO)_job;
                 job.XMLConfig.NotProcessDocumentsTransference = this.chkNotProcessDocumentsTransference.Checked;

@@ -197,7 +197,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
         {
             var activeButtons = new ActionButtonEnabled() { Duplicate = false };
             // Add, Remove and Sync are enabled only for the SQL Server and PostgreSQL providers.
-            bool enabled = RegConfig.Instance.Provider == DBProviders.SQLServer || RegConfig.Instance.Provider == DBProviders.POSTGRESQL;
+            bool enabled = RegConfig.Instance.Provider == DBProviders.SQLServer || RegConfig.Instance.Provider == DBProviders.PostgreSQL;
             activeButtons.Add = enabled;
             activeButtons.Remove = enabled;
             activeButtons.SyncInstances = enabled;

@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             _job = job;
             // GetHashCode of an int-based enum returns its numeric value, so this compares kind
             // with the enum number. The cast below relies on kind matching the concrete job type.
-            if (_job.kind == TorrelioJobType.Nfe.GetHashCode())
+            if (_job.kind == TorrelioJobType.NFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO nfejob = (TorrelioEntryNFeJobVO)job;
                 // Entries are appended to whatever the list already holds; the list itself is not
@@ -224,7 +224,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
             // The job's notification list is cleared and refilled from this list on every refresh,
             // so each add or remove reaches the job configuration immediately.
-            if (_job.kind == TorrelioJobType.Nfe.GetHashCode())
+            if (_job.kind == TorrelioJobType.NFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO nfejob = (TorrelioEntryNFeJobVO)_job;
                 nfejob.XMLConfig.EventsNotifications.notifications.Clear();

@@ -205,8 +205,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.JobCte20
             // 2014 and 2016 providers. Edit keeps its default.
             ActionButtonEnabled ab = new ActionButtonEnabled() { Duplicate = false };
             //Executa se for SQL Server
-            bool isSqlServer = JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLSERVER2014 ||
-                JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLSERVER2016;
+            bool isSqlServer = JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer ||
+                JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer;
 
             ab.Add = isSqlServer;
             ab.Remove = isSqlServer;

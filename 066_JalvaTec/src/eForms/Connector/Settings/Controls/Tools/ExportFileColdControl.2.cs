@@ -212,17 +212,17 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 string numeroColumnName = "IDE_NNF";
                 switch (specialKind)
                 {
-                    case SpecialMetadataKind.NotaFiscalEletronica:
+                    case SpecialMetadataKind.NFe:
                         numeroColumnName = "IDE_NNF";
                         break;
 
-                    case SpecialMetadataKind.ConhecimentoEletronico:
-                    case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                    case SpecialMetadataKind.CTe:
+                    case SpecialMetadataKind.CTeOS:
                     case SpecialMetadataKind.ConhecimentoEletronicoAereo:
                         numeroColumnName = "IDE_NCT";
                         break;
 
-                    case SpecialMetadataKind.ManifestoEletronico:
+                    case SpecialMetadataKind.MDFe:
                         numeroColumnName = "IDE_NMDF";
                         break;
                 }
@@ -234,7 +234,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 filters.Add(new ExportSimpleFilterVO("IDE_SERIE", serieChave, DbType.Int32));
 
                 // Tipo de emissão (), NF-e e MDF-e apenas pois as informações são carregadas da chave
-                if (specialKind.IsEqualsAny(SpecialMetadataKind.NotaFiscalEletronica, SpecialMetadataKind.ManifestoEletronico))
+                if (specialKind.IsEqualsAny(SpecialMetadataKind.NFe, SpecialMetadataKind.MDFe))
                 {
                     string tipoEmissao = documentKey.Substring(34, 1);
                     filters.Add(new ExportSimpleFilterVO("IDE_TPEMIS", tipoEmissao, DbType.String));
@@ -249,17 +249,17 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 // Kinds that are not listed leave the column name null.
                 switch (specialKind)
                 {
-                    case SpecialMetadataKind.NotaFiscalEletronica:
+                    case SpecialMetadataKind.NFe:
                         periodColumnName = "IDE_DEMI";
                         break;
 
-                    case SpecialMetadataKind.ConhecimentoEletronico:
-                    case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                    case SpecialMetadataKind.CTe:
+                    case SpecialMetadataKind.CTeOS:
                     case SpecialMetadataKind.ConhecimentoEletronicoAereo:
                         periodColumnName = "IDE_DHEMI";
                         break;
 
-                    case SpecialMetadataKind.ManifestoEletronico:
+                    case SpecialMetadataKind.MDFe:
                         periodColumnName = "IDE_DHEMI";
                         break;
                 }
@@ -286,17 +286,17 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 string documentNumberColumnName = "IDE_NNF";
                 switch (specialKind)
                 {
-                    case SpecialMetadataKind.NotaFiscalEletronica:
+                    case SpecialMetadataKind.NFe:
                         documentNumberColumnName = "IDE_NNF";
                         break;
 
-                    case SpecialMetadataKind.ConhecimentoEletronico:
-                    case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                    case SpecialMetadataKind.CTe:
+                    case SpecialMetadataKind.CTeOS:
                     case SpecialMetadataKind.ConhecimentoEletronicoAereo:
                         documentNumberColumnName = "IDE_NCT";
                         break;
 
-                    case SpecialMetadataKind.ManifestoEletronico:
+                    case SpecialMetadataKind.MDFe:
                         documentNumberColumnName = "IDE_NMDF";
                         break;
                 }
@@ -462,11 +462,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             string xmlDoc = null, xmlAut = null;
             switch (coldType)
             {
-                case SpecialMetadataKind.NotaFiscalEletronica: xmlDoc = register["XML_NFE"].ToString(); break;
-                case SpecialMetadataKind.ConhecimentoEletronico:
+                case SpecialMetadataKind.NFe: xmlDoc = register["XML_NFE"].ToString(); break;
+                case SpecialMetadataKind.CTe:
                 case SpecialMetadataKind.ConhecimentoEletronicoAereo:
-                case SpecialMetadataKind.ConhecimentoEletronicoOutros: xmlDoc = register["XML_CTE"].ToString(); break;
-                case SpecialMetadataKind.ManifestoEletronico: xmlDoc = register["XML_MDFE"].ToString(); break;
+                case SpecialMetadataKind.CTeOS: xmlDoc = register["XML_CTE"].ToString(); break;
+                case SpecialMetadataKind.MDFe: xmlDoc = register["XML_MDFE"].ToString(); break;
             }
 
             xmlAut = register["XML_AUT"].ToString();
@@ -484,7 +484,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // For NFe, only the NFe element and the infProt element are kept from the two
             // decompressed documents. This happens before the extra documents are removed and
             // before the B2B XML is built.
-            if (coldType == SpecialMetadataKind.NotaFiscalEletronica)
+            if (coldType == SpecialMetadataKind.NFe)
             {
                 xmlDoc = XDocument.Parse(xmlDoc).FindElement("NFe").ToString();
                 xmlAut = XDocument.Parse(xmlAut).FindElement("infProt", true).ToString();
@@ -505,14 +505,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             int status = 0;
             switch (coldType)
             {
-                case SpecialMetadataKind.NotaFiscalEletronica: status = Convert.ToInt32(register["STATUSNFE"]); break;
-                case SpecialMetadataKind.ConhecimentoEletronico:
+                case SpecialMetadataKind.NFe: status = Convert.ToInt32(register["STATUSNFE"]); break;
+                case SpecialMetadataKind.CTe:
                 case SpecialMetadataKind.ConhecimentoEletronicoAereo:
-                case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                case SpecialMetadataKind.CTeOS:
                     status = Convert.ToInt32(register["STATUS_CTE"]);
                     break;
 
-                case SpecialMetadataKind.ManifestoEletronico: status = Convert.ToInt32(register["STATUS_MDFE"]); break;
+                case SpecialMetadataKind.MDFe: status = Convert.ToInt32(register["STATUS_MDFE"]); break;
             }
 
             // Only documents whose status column holds 101 produce a cancellation file. For every
@@ -566,14 +566,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             string date = null;
             switch (coldType)
             {
-                case SpecialMetadataKind.NotaFiscalEletronica: date = register["IDE_DEMI"].ToString(); break;
-                case SpecialMetadataKind.ConhecimentoEletronico:
+                case SpecialMetadataKind.NFe: date = register["IDE_DEMI"].ToString(); break;
+                case SpecialMetadataKind.CTe:
                 case SpecialMetadataKind.ConhecimentoEletronicoAereo:
-                case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                case SpecialMetadataKind.CTeOS:
                     date = register["IDE_DHEMI"].ToString();
                     break;
 
-                case SpecialMetadataKind.ManifestoEletronico: date = register["IDE_DHEMI"].ToString(); break;
+                case SpecialMetadataKind.MDFe: date = register["IDE_DHEMI"].ToString(); break;
             }
 
             // Grouped output goes to folder\EMIT_CNPJ\yyyy-MM, using the issue-date column that
@@ -706,16 +706,16 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                         switch (coldType)
                         {
-                            case SpecialMetadataKind.NotaFiscalEletronica:
+                            case SpecialMetadataKind.NFe:
                                 sufix = "_procNFe";
                                 break;
 
-                            case SpecialMetadataKind.ConhecimentoEletronico:
+                            case SpecialMetadataKind.CTe:
                             case SpecialMetadataKind.ConhecimentoEletronicoAereo:
-                            case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                            case SpecialMetadataKind.CTeOS:
                                 sufix = "_procCTe";
                                 break;
-                            case SpecialMetadataKind.ManifestoEletronico:
+                            case SpecialMetadataKind.MDFe:
                                 sufix = "_procMDFe";
                                 break;
                         }
@@ -739,16 +739,16 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                         switch (coldType)
                         {
-                            case SpecialMetadataKind.NotaFiscalEletronica:
+                            case SpecialMetadataKind.NFe:
                                 sufix = "_procCancNFe";
                                 break;
 
-                            case SpecialMetadataKind.ConhecimentoEletronico:
+                            case SpecialMetadataKind.CTe:
                             case SpecialMetadataKind.ConhecimentoEletronicoAereo:
-                            case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                            case SpecialMetadataKind.CTeOS:
                                 sufix = "_procCancCTe";
                                 break;
-                            case SpecialMetadataKind.ManifestoEletronico:
+                            case SpecialMetadataKind.MDFe:
                                 sufix = "_procCancMDFe";
                                 break;
                         }
@@ -776,14 +776,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                         switch (coldType)
                         {
-                            case SpecialMetadataKind.NotaFiscalEletronica:
+                            case SpecialMetadataKind.NFe:
                                 var chNFe = "NFe" + xmlEvent.FindElement("chNFe").ValueOrDefault();
                                 nameFile = chNFe + "_procEventoNFe_" + tpEvento + "_" + nSeqEvento;
                                 break;
 
-                            case SpecialMetadataKind.ConhecimentoEletronico:
+                            case SpecialMetadataKind.CTe:
                             case SpecialMetadataKind.ConhecimentoEletronicoAereo:
-                            case SpecialMetadataKind.ConhecimentoEletronicoOutros:
+                            case SpecialMetadataKind.CTeOS:
                                 var chCTe = "CTe" + xmlEvent.FindElement("chCTe").ValueOrDefault();
                                 if (tpEvento == "110180")
                                 {
@@ -799,7 +799,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                                 nameFile = chCTe + "_procEventoCTe" + tpEvento + "_" + nSeqEvento;
                                 break;
 
-                            case SpecialMetadataKind.ManifestoEletronico:
+                            case SpecialMetadataKind.MDFe:
                                 var chMDFe = "MDFe" + xmlEvent.FindElement("chMDFe").ValueOrDefault();
                                 nameFile = chMDFe + "_procEventoMDFe" + tpEvento + "_" + nSeqEvento;
                                 break;

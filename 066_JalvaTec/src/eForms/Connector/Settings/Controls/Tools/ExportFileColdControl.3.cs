@@ -266,16 +266,16 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 // GetProcXml decompresses it.
                 switch (cold.SpecialKind)
                 {
-                    case SpecialMetadataKind.NFE:
+                    case SpecialMetadataKind.NFe:
                         source = true;
                         xml = register["XML_NFE"].ToString();
                         break;
-                    case SpecialMetadataKind.CTE:
+                    case SpecialMetadataKind.CTe:
                     case SpecialMetadataKind.CTE_CFE:
-                    case SpecialMetadataKind.CTE_OS:
+                    case SpecialMetadataKind.CTeOS:
                         xml = register["XML_CTE"].ToString();
                         break;
-                    case SpecialMetadataKind.MDFE:
+                    case SpecialMetadataKind.MDFe:
                         xml = register["XML_MDFE"].ToString();
                         break;
                 }
@@ -368,18 +368,18 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 
                 switch (coldType)
                 {
-                    case SpecialMetadataKind.NFE:
+                    case SpecialMetadataKind.NFe:
                         columnToGetXml = "DOC_NFE";
                         statusDocument = Convert.ToInt32(register["STATUSNFE"]);
                         break;
-                    case SpecialMetadataKind.CTE:
-                    case SpecialMetadataKind.CTE_OS:
+                    case SpecialMetadataKind.CTe:
+                    case SpecialMetadataKind.CTeOS:
                     case SpecialMetadataKind.CTE_CFE:
                         columnToGetXml = "DOC_CTE";
                         statusDocument = Convert.ToInt32(register["STATUS_CTE"]);
                         xml_CTE = Compression.DeCompress(register["XML_CTe"].ToString());
                         break;
-                    case SpecialMetadataKind.MDFE:
+                    case SpecialMetadataKind.MDFe:
                         columnToGetXml = "DOC_MDFE";
                         statusDocument = Convert.ToInt32(register["STATUS_MDFE"]);
                         xml_MDFE = Compression.DeCompress(register["XML_MDFe"].ToString());
@@ -392,12 +392,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                 // QR codes from the document XML are added only for MDFE and plain CTE. CTE_OS and
                 // CTE_CFE get only the QR codes from the additional data.
-                if (coldType == SpecialMetadataKind.MDFE)
+                if (coldType == SpecialMetadataKind.MDFe)
                 {
                     GetQrCodeMDFe(qrCode, xml_MDFE);
                 }
 
-                if (coldType == SpecialMetadataKind.CTE)
+                if (coldType == SpecialMetadataKind.CTe)
                 {
                     GetQrCodeCTe(qrCode, xml_CTE);
                 }

@@ -627,7 +627,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     return SpecialMetadataKind.MDFe;
             }
             // UNDEFINED is returned only when the selected id matches none of the four cases.
-            return SpecialMetadataKind.UNDEFINED;
+            return SpecialMetadataKind.None;
         }
         private string ValidateFill()
         {

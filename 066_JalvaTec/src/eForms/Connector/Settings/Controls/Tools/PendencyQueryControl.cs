@@ -210,8 +210,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // Outgoing queries list only outgoing and offline contingency job types; otherwise
             // only incoming job types are offered.
             TorrelioJobType[] jobTypes = (rbOutputDocuments.Checked
-                ? new TorrelioJobType[] { TorrelioJobType.SaidaNfe, TorrelioJobType.NfceContingenciaOffline, TorrelioJobType.SaidaCte }
-                : new TorrelioJobType[] { TorrelioJobType.EntradaNfe, TorrelioJobType.EntradaCte });
+                ? new TorrelioJobType[] { TorrelioJobType.NFe, TorrelioJobType.NfceContingenciaOffline, TorrelioJobType.CTe }
+                : new TorrelioJobType[] { TorrelioJobType.EntryNFe, TorrelioJobType.EntryCTe });
             SelectJobsDialog dialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.PendenciasEletronicas, false, jobTypes);
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {

@@ -472,12 +472,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     // MDFe and CTe-OS jobs have their own VO types and lookups, so they are read
                     // before the generic entry job lookup. Their ids are added without the >0 and
                     // duplicate guards, which only affects the list, not the Contains test below.
-                    if (job.Kind == TorrelioJobType.JOB_MDFE)
+                    if (job.Kind == TorrelioJobType.MDFe)
                     {
                         TorrelioEntryMDFeJobVO mdfeJob = this._jobService.FindTorrelioEntryMDFeJobByCode(job.Id);
                         coldConnInProcessor.Add(mdfeJob.XMLConfig.MDFeColdConnectionID);
                     }
-                    else if (job.Kind == TorrelioJobType.JOB_CTE_OS)
+                    else if (job.Kind == TorrelioJobType.CTeOS)
                     {
                         TorrelioEntryCTeOSJobVO TorrelioEntryCTeOSJobVO = _jobService.FindTorrelioEntryCTeOSJobByCode(job.Id);
                         coldConnInProcessor.Add(TorrelioEntryCTeOSJobVO.XMLConfig.CTeColdConnectionID);
@@ -488,7 +488,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                         // GetHashCode on an enum returns its underlying integer, which is compared
                         // with the numeric kind stored on the job. Every entry job that is not CTe
                         // is cast as NFe.
-                        if (entryJob.kind == TorrelioJobType.JOB_CTE.GetHashCode())
+                        if (entryJob.kind == TorrelioJobType.CTe.GetHashCode())
                         {
                             TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO)entryJob;
                             if (cteJob.XMLConfig.CTeColdConnectionID > 0 && !coldConnInProcessor.Contains(cteJob.XMLConfig.CTeColdConnectionID))
@@ -770,7 +770,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     foreach(SimpleJobVO sJob in entryJobs)
                     {
                         // MDFe jobs are excluded from the events check.
-                        if (sJob.Kind == TorrelioJobType.JOB_MDFE)
+                        if (sJob.Kind == TorrelioJobType.MDFe)
                             continue;
 
                         TorrelioEntryJobVO job = this._jobService.FindTorrelioEntryJobByCode(sJob.Id);

@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
       _printerService = (IPrinterService)ConnectorMain.Instance.Factory.GetService(ServiceConst.Printer);
       _emailService = (IEmailService)ConnectorMain.Instance.Factory.GetService(ServiceConst.Email);
       _instanceService = (IConnectorInstanceService)ConnectorMain.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.ConnectorInstance);
-      LogFactory.CurrentService = CurrentService.CONNECTOR_SETTINGS;
+      LogFactory.CurrentService = CurrentService.ConnectorSettings;
       _log = LogFactory.Instance.GetLogger(LogFactory.ManagementLog);
 
       _errors = new List<ValidationDuplicateJobVO>();
@@ -220,7 +220,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
       // the list empty.
       switch (_jobType)
       {
-        case TorrelioJobType.TORRELIO_JOB_NF:
+        case TorrelioJobType.NFe:
           List<NfeConnectionVO> nf = outputService.GetAllNfeConnection()
                        .OrderBy(x => x.name)
                        .ToList()
@@ -236,7 +236,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
 
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_CTEOS:
+        case TorrelioJobType.CTeOS:
           List<CteConnectionVO> cte = outputService.GetAllCteConnections()
                         .OrderBy(x => x.name)
                         .ToList()
@@ -247,7 +247,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
           }
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_MDFE:
+        case TorrelioJobType.MDFe:
           List<MdfeConnectionVO> mdfe = outputService.GetAllMdfeConnections()
                         .OrderBy(x => x.name)
                         .ToList()
@@ -288,7 +288,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
       dtExecutors.Rows.Add(new object[] { 0, "Nenhum" });
 
       // CT-e jobs load executors for version "2.0" and all other job types for "1.0".
-      string jobVersion = _jobType == TorrelioJobType.TORRELIO_JOB_CTEOS ? "2.0" : "1.0";
+      string jobVersion = _jobType == TorrelioJobType.CTeOS ? "2.0" : "1.0";
       DataSet dscExecutors = this._executorService.FindAllThreadTORRELIOJobs(jobVersion);
       dscExecutors.Tables[0].DefaultView.Sort = "name ASC";
 
@@ -305,7 +305,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
       this.dtEventExecutor.Rows.Clear();
       dtEventExecutor.Rows.Add(new object[] { 0, "Nenhum" });
 
-      string jobVersion = _jobType == TorrelioJobType.TORRELIO_JOB_CTEOS ? "2.0" : "1.0";
+      string jobVersion = _jobType == TorrelioJobType.CTeOS ? "2.0" : "1.0";
       DataSet dscExecutors = this._eventExecutorService.FindAllEventsExecutors(jobVersion);
       dscExecutors.Tables[0].DefaultView.Sort = "name ASC";
 
@@ -683,15 +683,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
 
       if (_jobBase is TorrelioNfeJobVO)
       {
-        _jobType = TorrelioJobType.TORRELIO_JOB_NF;
+        _jobType = TorrelioJobType.NFe;
       }
       else if (_jobBase is TorrelioCteJobVO)
       {
-        _jobType = TorrelioJobType.TORRELIO_JOB_CTEOS;
+        _jobType = TorrelioJobType.CTeOS;
       }
       else if (_jobBase is TorrelioMDFeJobVO)
       {
-        _jobType = TorrelioJobType.TORRELIO_JOB_MDFE;
+        _jobType = TorrelioJobType.MDFe;
       }
 
       // This cast assumes every job type handled here comes from TORRELIOEletronicJobVO.
@@ -820,13 +820,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
     {
       switch (_jobType)
       {
-        case TorrelioJobType.TORRELIO_JOB_NF:
+        case TorrelioJobType.NFe:
           return ((TorrelioNfeJobVO)_jobBase).EventsJobKey;
 
-        case TorrelioJobType.TORRELIO_JOB_CTEOS:
+        case TorrelioJobType.CTeOS:
           return ((TorrelioCteJobVO)_jobBase).EventsJobKey;
 
-        case TorrelioJobType.TORRELIO_JOB_MDFE:
+        case TorrelioJobType.MDFe:
           return ((TorrelioMDFeJobVO)_jobBase).EventsJobKey;
       }
       return string.Empty;
@@ -954,7 +954,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
     {
       switch (_jobType)
       {
-        case TorrelioJobType.TORRELIO_JOB_NF:
+        case TorrelioJobType.NFe:
           TorrelioNfeJobVO jobNfe = (TorrelioNfeJobVO)_jobBase;
           if (jobNfe.EventsExecutor != null && jobNfe.EventsExecutor.id > 0)
           {
@@ -962,7 +962,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
           }
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_CTEOS:
+        case TorrelioJobType.CTeOS:
           TorrelioCteJobVO jobCte = (TorrelioCteJobVO)_jobBase;
           if (jobCte.EventsExecutor != null && jobCte.EventsExecutor.id > 0)
           {
@@ -970,7 +970,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
           }
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_MDFE:
+        case TorrelioJobType.MDFe:
           TorrelioMDFeJobVO jobMdfe = (TorrelioMDFeJobVO)_jobBase;
           if (jobMdfe.EventsExecutor != null && jobMdfe.EventsExecutor.id > 0)
           {
@@ -1339,15 +1339,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
         job.JobKey = string.Empty;
         switch (_jobType)
         {
-          case TorrelioJobType.TORRELIO_JOB_NF:
+          case TorrelioJobType.NFe:
             ((TorrelioNfeJobVO)job).EventsJobKey = string.Empty;
             break;
 
-          case TorrelioJobType.TORRELIO_JOB_CTEOS:
+          case TorrelioJobType.CTeOS:
             ((TorrelioCteJobVO)job).EventsJobKey = string.Empty;
             break;
 
-          case TorrelioJobType.TORRELIO_JOB_MDFE:
+          case TorrelioJobType.MDFe:
             ((TorrelioMDFeJobVO)job).EventsJobKey = string.Empty;
             break;
         }
@@ -1361,15 +1361,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
         string eventKey = drJob.Cells[3].Value.ToString();
         switch (_jobType)
         {
-          case TorrelioJobType.TORRELIO_JOB_NF:
+          case TorrelioJobType.NFe:
             ((TorrelioNfeJobVO)job).EventsJobKey = eventKey;
             break;
 
-          case TorrelioJobType.TORRELIO_JOB_CTEOS:
+          case TorrelioJobType.CTeOS:
             ((TorrelioCteJobVO)job).EventsJobKey = eventKey;
             break;
 
-          case TorrelioJobType.TORRELIO_JOB_MDFE:
+          case TorrelioJobType.MDFe:
             ((TorrelioMDFeJobVO)job).EventsJobKey = eventKey;
             break;
         }
@@ -1428,15 +1428,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
         job.TORRELIOLinkComponent = (TORRELIOLinkComponentVO)_jobBase.TORRELIOLinkComponent.Clone();
         switch (_jobType)
         {
-          case TorrelioJobType.TORRELIO_JOB_NF:
+          case TorrelioJobType.NFe:
             job.TORRELIOLinkComponent.OutputConnection = _outputService.FindNfeByCode(sefazId);
             break;
 
-          case TorrelioJobType.TORRELIO_JOB_CTEOS:
+          case TorrelioJobType.CTeOS:
             job.TORRELIOLinkComponent.OutputConnection = _outputService.FindCteByCode(sefazId);
             break;
 
-          case TorrelioJobType.TORRELIO_JOB_MDFE:
+          case TorrelioJobType.MDFe:
             job.TORRELIOLinkComponent.OutputConnection = _outputService.FindMdfeByCode(sefazId);
             break;
         }
@@ -1465,15 +1465,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
 
       switch (_jobType)
       {
-        case TorrelioJobType.TORRELIO_JOB_NF:
+        case TorrelioJobType.NFe:
           ((TorrelioNfeJobVO)job).EventsExecutor = eventExecutor;
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_CTEOS:
+        case TorrelioJobType.CTeOS:
           ((TorrelioCteJobVO)job).EventsExecutor = eventExecutor;
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_MDFE:
+        case TorrelioJobType.MDFe:
           ((TorrelioMDFeJobVO)job).EventsExecutor = eventExecutor;
           break;
       }
@@ -1544,7 +1544,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
 
       // Only CT-e and MDF-e jobs also hold printers on the job itself. NF-e printers live only on
       // the formularies.
-      if (_jobType == TorrelioJobType.TORRELIO_JOB_CTEOS)
+      if (_jobType == TorrelioJobType.CTeOS)
       {
         TorrelioCteJobVO cte = (TorrelioCteJobVO)job;
         if (printer != null)
@@ -1556,7 +1556,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
           cte.PrinterContingency = printerContingency;
         }
       }
-      else if (_jobType == TorrelioJobType.TORRELIO_JOB_MDFE)
+      else if (_jobType == TorrelioJobType.MDFe)
       {
         TorrelioMDFeJobVO mdfe = (TorrelioMDFeJobVO)job;
         if (printer != null)
@@ -1585,19 +1585,19 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
 
       switch (_jobType)
       {
-        case TorrelioJobType.TORRELIO_JOB_NF:
+        case TorrelioJobType.NFe:
           TorrelioNfeJobVO jobNfe = ((TorrelioNfeJobVO)job);
           jobNfe.B2BEmailAccount = emailAccount;
           jobNfe.B2BEmailAccountId = emailAccountId;
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_CTEOS:
+        case TorrelioJobType.CTeOS:
           TorrelioCteJobVO jobCte = (TorrelioCteJobVO)job;
           jobCte.B2BEmailAccount = emailAccount;
           jobCte.B2BEmailAccountId = emailAccountId;
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_MDFE:
+        case TorrelioJobType.MDFe:
           TorrelioMDFeJobVO jobMdfe = (TorrelioMDFeJobVO)job;
           jobMdfe.B2BEmailAccount = emailAccount;
           jobMdfe.B2BEmailAccountId = emailAccountId;
@@ -1613,17 +1613,17 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
 
       switch (_jobType)
       {
-        case TorrelioJobType.TORRELIO_JOB_NF:
+        case TorrelioJobType.NFe:
           TorrelioNfeJobVO jobNfe = ((TorrelioNfeJobVO)job);
           jobNfe.B2BBodySubjectId = bodySubjectId;
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_CTEOS:
+        case TorrelioJobType.CTeOS:
           TorrelioCteJobVO jobCte = (TorrelioCteJobVO)job;
           jobCte.B2BBodySubjectId = bodySubjectId;
           break;
 
-        case TorrelioJobType.TORRELIO_JOB_MDFE:
+        case TorrelioJobType.MDFe:
           TorrelioMDFeJobVO jobMdfe = (TorrelioMDFeJobVO)job;
           jobMdfe.B2BBodySubjectId = bodySubjectId;
           break;

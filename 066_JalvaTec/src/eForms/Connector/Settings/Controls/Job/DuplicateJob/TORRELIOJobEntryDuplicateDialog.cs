@@ -84,7 +84,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
             _executorService = (Services.Business.EntryExecutor.IEntryExecutorService)JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.EntryExecutor);
             _emailService = (JalvaTec.Services.Business.Email.IEmailService)JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.Email);
             _entryInstanceService = (Services.Business.EntryInstance.IEntryInstanceService)JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.Factory.GetService(JalvaTec.Services.Business.ServiceConst.EntryInstance);
-            LogFactory.CurrentService = CurrentService.SettingsConnector;
+            LogFactory.CurrentService = CurrentService.ConnectorSettings;
             _log = LogFactory.Instance.GetLogger(LogFactory.ManagementLog);
             _errors = new List<ValidationDuplicateJobVO>();
             _jobBase = jobBase;
