@@ -261,7 +261,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 // the two format boxes; they are cleared for the other three.
                 if (cbtype.SelectedItem.ToString() == FieldType.IMAGE.ToString() ||
                     cbtype.SelectedItem.ToString() == FieldType.BOOLEAN.ToString() ||
-                    cbtype.SelectedItem.ToString() == FieldType.DATE.ToString() ||
+                    cbtype.SelectedItem.ToString() == FieldType.DATETIME.ToString() ||
                     cbtype.SelectedItem.ToString() == FieldType.HOUR.ToString())
                 {
                     if (cbtype.SelectedItem.ToString() == FieldType.IMAGE.ToString() ||
@@ -409,7 +409,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             }
             else
             {
-                _coldfield.type = FieldType.NONE;
+                _coldfield.type = FieldType.UNKNOWN;
             }
 
             _coldfield.visible = bool.Parse(rbvisible.CheckedItem.DataValue.ToString());
@@ -565,14 +565,14 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 {
                     if (cbStrings[i].ToString() != FieldType.IMAGE.ToString() &&
                         cbStrings[i].ToString() != FieldType.BOOLEAN.ToString() &&
-                        cbStrings[i].ToString() != FieldType.NONE.ToString())
+                        cbStrings[i].ToString() != FieldType.UNKNOWN.ToString())
                     {
                         cbtype.Items.Add(cbStrings[i].ToString());
                     }
                 }
                 else
                 {
-                    if (cbStrings[i].ToString() != FieldType.NONE.ToString())
+                    if (cbStrings[i].ToString() != FieldType.UNKNOWN.ToString())
                     {
                         cbtype.Items.Add(cbStrings[i].ToString());
                     }
@@ -712,7 +712,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
         private void txtRegex_Enter(object sender, EventArgs e)
         {
-            FieldType fieldType = FieldType.NONE;
+            FieldType fieldType = FieldType.UNKNOWN;
             if (cbtype.SelectedItem != null)
             {
                 Enum.TryParse<FieldType>(cbtype.SelectedItem.ToString(), out fieldType);

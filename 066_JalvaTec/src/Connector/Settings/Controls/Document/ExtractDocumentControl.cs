@@ -549,11 +549,11 @@ namespace JalvaTec.Connector.Settings.Controls.Document
         {
             // Tab 1 works on output jobs and any other tab on input jobs. Each kind keeps its own
             // selection list and text box.
-            var sType = (tabControl.SelectedTab.Index == 1) ? StatisticsDocumentType.Output : StatisticsDocumentType.Input;
+            var sType = (tabControl.SelectedTab.Index == 1) ? StatisticsDocumentType.Saida : StatisticsDocumentType.Entrada;
 
             // The current selection for that kind is handed to the dialog as its starting state.
             var dlg = new SelectJobsDialog(
-                sType == StatisticsDocumentType.Output ? _selectedJobsOutput : _selectedJobsInput,
+                sType == StatisticsDocumentType.Saida ? _selectedJobsOutput : _selectedJobsInput,
                 sType, true);
 
             if (dlg.ShowDialog(this) == DialogResult.OK)
@@ -573,7 +573,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document
                     jobIds += dlg.SelectedJobIds[i].ToString();
                 }
 
-                if (sType == StatisticsDocumentType.Output)
+                if (sType == StatisticsDocumentType.Saida)
                 {
                     _selectedJobsOutput = dlg.SelectedJobIds;
                     txtJobs.Text = jobIds;

@@ -212,11 +212,11 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                     case "Autorizados/Cancelados":
                         this._filter.StatusToSearch.Add(LogDocumentStatusEnum.AUTORIZADO);
                         this._filter.StatusToSearch.Add(LogDocumentStatusEnum.CANCELADO);
-                        this._filter.SyncType = ColdSyncType.Document;
+                        this._filter.SyncType = ColdSyncType.AuthorizedAndCancelledDocuments;
                         break;
 
                     case "Eventos Recebidos":
-                        this._filter.SyncType = ColdSyncType.Event;
+                        this._filter.SyncType = ColdSyncType.ReceivedEvents;
                         break;
                 }
             }
@@ -260,19 +260,19 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         private void btnSelectJobs_Click(object sender, EventArgs e) {
             SelectJobsDialog selectJobsDialog = null;
             if (rbInputDocuments.Checked) {
-                selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Input, false, TorrelioJobType.Entry, TorrelioJobType.NewEntry);
+                selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Entrada, false, TorrelioJobType.Entry, TorrelioJobType.NewEntry);
             } else {
                 switch (cmbJobType.Text) {
                     case "Job NFe": {
-                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Output, false, TorrelioJobType.NFe);
+                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Saida, false, TorrelioJobType.NFe);
                             break;
                         }
                     case "Job CTe": {
-                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Output, false, TorrelioJobType.CTe);
+                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Saida, false, TorrelioJobType.CTe);
                             break;
                         }
                     case "Job MDFe": {
-                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Output, false, TorrelioJobType.MDFe);
+                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Saida, false, TorrelioJobType.MDFe);
                             break;
                         }
                 }
@@ -380,7 +380,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         }
 
         private void FillInputDocumentsPendingGrid(List<ColdSyncInputDocumentsVO> documentsToSync) {
-            if (_filter.SyncType == ColdSyncType.Event) {
+            if (_filter.SyncType == ColdSyncType.ReceivedEvents) {
                 foreach (ColdSyncInputDocumentsVO syncInputDocumentVO in documentsToSync) {
                     foreach (int docId in syncInputDocumentVO.DocumentsToSync.Keys) {
                         foreach (ColdSyncItemVO item in syncInputDocumentVO.DocumentsToSync[docId].Values) {
@@ -491,7 +491,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         }
 
         private void FillInputDocumentsProcessGrid(List<ColdSyncInputDocumentsVO> documentsToSync) {
-            if (_filter.SyncType == ColdSyncType.Event) {
+            if (_filter.SyncType == ColdSyncType.ReceivedEvents) {
                 foreach (ColdSyncInputDocumentsVO syncInputDocumentVO in documentsToSync) {
                     foreach (int docId in syncInputDocumentVO.DocumentsToSync.Keys) {
                         foreach (ColdSyncItemVO item in syncInputDocumentVO.DocumentsToSync[docId].Values) {
@@ -599,7 +599,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         private void SetGridDocumentsProcessDataSource(DataTable source) {
             this.gridDocuments.DataSource = source;
             this.gridDocuments.DataBind();
-            if (_filter.SyncType == ColdSyncType.Event) {
+            if (_filter.SyncType == ColdSyncType.ReceivedEvents) {
                 this.gridDocuments.DisplayLayout.Bands[0].Columns[0].Width = 40;
                 this.gridDocuments.DisplayLayout.Bands[0].Columns[1].Width = 310;
                 this.gridDocuments.DisplayLayout.Bands[0].Columns[2].Width = 105;

@@ -18,7 +18,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
         /// <summary>
         ///     enum used to filter the visibles integrations
         /// </summary>
-        public IntegrationType TypeDLLSell { get; set; } = IntegrationType.BOTH;
+        public IntegrationType TypeDLLSell { get; set; } = IntegrationType.All;
 
         public IntegrationControl()
         {
@@ -70,7 +70,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
 
             switch (TypeDLLSell)
             {
-                case IntegrationType.BOTH:
+                case IntegrationType.All:
                     this.RefreshDefaultIntegrations(allIntegrations);
                     this.RefreshDatabaseIntegrations(allIntegrations);
 
@@ -86,7 +86,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
                     expEEIntegration.Groups["default"].Visible = true;
                     break;
 
-                case IntegrationType.DATABASE:
+                case IntegrationType.Database:
                     this.RefreshDatabaseIntegrations(allIntegrations);
                     expEEIntegration.Groups["database"].Visible = true;
                     break;
@@ -122,7 +122,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
             this.dtDatabase.Rows.Clear();
             foreach (AbstractIntegrationVO vo in list)
             {
-                if (vo.Type == IntegrationType.DATABASE)
+                if (vo.Type == IntegrationType.Database)
                 {
                     this.dtDatabase.Rows.Add(new object[] { vo.Id, vo.Name, "Baseado em base de dados" });
                 }
@@ -252,7 +252,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
             if (TypeDLLSell == IntegrationType.INTERNAL)
                 expEEIntegration.SelectedGroup = expEEIntegration.Groups["default"];
 
-            if (TypeDLLSell == IntegrationType.DATABASE)
+            if (TypeDLLSell == IntegrationType.Database)
                 expEEIntegration.SelectedGroup = expEEIntegration.Groups["database"];
         }
     }

@@ -41,10 +41,10 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
             // nothing happens, with no message.
             switch (control.SelectedType())
             {
-                case IntegrationType.DEFAULT:
+                case IntegrationType.Default:
                     AddDefaultIntegration();
                     break;
-                case IntegrationType.DATABASE:
+                case IntegrationType.Database:
                     AddDatabaseIntegration();
                     break;
                 default:
@@ -101,10 +101,10 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
         {
             switch (control.SelectedType())
             {
-                case IntegrationType.DEFAULT:
+                case IntegrationType.Default:
                     EditDefaultIntegration();
                     break;
-                case IntegrationType.DATABASE:
+                case IntegrationType.Database:
                     EditDatabaseIntegration();
                     break;
                 default:
@@ -154,10 +154,10 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
         {
             switch (control.SelectedType())
             {
-                case IntegrationType.DEFAULT:
+                case IntegrationType.Default:
                     DuplicateDefaultIntegration();
                     break;
-                case IntegrationType.DATABASE:
+                case IntegrationType.Database:
                     DuplicateDatabaseIntegration();
                     break;
                 default:

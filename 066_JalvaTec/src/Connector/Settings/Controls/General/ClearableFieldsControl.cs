@@ -19,7 +19,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
         private IClearableFieldService _service;
 
-        private ClearableFielsTypeEnum _type = ClearableFielsTypeEnum.Ambos;
+        private ClearableFielsTypeEnum _type = ClearableFielsTypeEnum.All;
 
         private System.ComponentModel.IContainer components;
         private DataSet dsClearableFieldsNFe;
@@ -44,7 +44,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         /// Defaults to Ambos, which shows both the NFe and CTe groups.
         /// </summary>
         public ClearableFieldsControl()
-            : this(ClearableFielsTypeEnum.Ambos)
+            : this(ClearableFielsTypeEnum.All)
         {
 
         }
@@ -115,7 +115,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
             {
                 // Both groups start hidden in InitializeComponent and are only made visible here.
                 // Ambos shows both grids, while a single type shows only its own.
-                case ClearableFielsTypeEnum.Ambos:
+                case ClearableFielsTypeEnum.All:
                     expClearableFields.Groups["NFe"].Visible = true;
                     expClearableFields.Groups["CTe"].Visible = true;
                     break;

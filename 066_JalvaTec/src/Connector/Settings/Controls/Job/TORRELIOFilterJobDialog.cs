@@ -208,13 +208,13 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     case JobEncodeType.UTF_7:
                         this.cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.UTF_8:
+                    case JobEncodeType.UTF8:
                         this.cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.DEFAULT:
+                    case JobEncodeType.Default:
                         this.cmbEncodeType.Value = 2;
                         break;
-                    case JobEncodeType.UNICODE:
+                    case JobEncodeType.Unicode:
                         this.cmbEncodeType.Value = 3;
                         break;
                     default:
@@ -922,11 +922,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
                 if (fileIntegration.Contains("DefaultIntegration") || fileIntegration.Contains("RennefenIntegration"))
                 {
-                    type = IntegrationType.DefaultIntegration;
+                    type = IntegrationType.Default;
                 }
                 else if (fileIntegration.Contains("DatabaseIntegration"))
                 {
-                    type = IntegrationType.DatabaseIntegration;
+                    type = IntegrationType.Database;
                 }
 
                 var dlg = new EEIntegration.IntegrationSelectionDialog(type);

@@ -107,7 +107,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     this.chkUseSVC.Checked = job.UseSVC;
 
                     // Any SvcKind other than RS selects the AN option.
-                    if (job.SvcKind == SVCKindEnum.RS)
+                    if (job.SvcKind == SVCKindEnum.SVCRS)
                     {
                         this.rbSVCRSNFe.Checked = true;
                     }
@@ -134,9 +134,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     this.txtAuditorEmail.Text = job.AuditorUser;
                     this.txtAuditorPassword.Text = job.AuditorPassword;
                     this.chkAuditorBlockDocumentWithInconsistencies.Checked = job.AuditorNFeBlockDocumentWithInconsistencies;
-                    this.rbWaitAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.WAIT_AUDITOR;
-                    this.rbAuditorRejectDocument.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.REJECT_DOCUMENT;
-                    this.rbIgnoreAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.IGNORE;
+                    this.rbWaitAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.WaitAuditor;
+                    this.rbAuditorRejectDocument.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.AuditorRejectDocument;
+                    this.rbIgnoreAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.IgnoreAuditor;
                     this.chkCreateNewColdUser.Checked = job.CreateNewColdUserAutomatic;
                     this.chkGenerateConciliationPendingIntegration.Checked = job.GenerateEPECConciliationPendingIntegration;
 
@@ -411,13 +411,13 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         break;
                     // UTF8 and UTF8NON both map to the same UTF-8 entry, so the form cannot tell
                     // them apart.
-                    case JobEncodeType.UTF8NON:
+                    case JobEncodeType.UTF8:
                         this.cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.DEFAULT:
+                    case JobEncodeType.Default:
                         this.cmbEncodeType.Value = 2;
                         break;
-                    case JobEncodeType.UNICODE:
+                    case JobEncodeType.Unicode:
                         this.cmbEncodeType.Value = 3;
                         break;
                 }
@@ -426,10 +426,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 {
                     // Only UTF8NON selects UTF-8 here. UTF8 and every other type fall back to
                     // Unicode.
-                    case JobEncodeType.UTF8NON:
+                    case JobEncodeType.UTF8:
                         this.cmbEncodeCompactType.Value = 1;
                         break;
-                    case JobEncodeType.UNICODE:
+                    case JobEncodeType.Unicode:
                         this.cmbEncodeCompactType.Value = 3;
                         break;
                     default:

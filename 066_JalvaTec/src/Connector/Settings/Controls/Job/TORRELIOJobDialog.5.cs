@@ -146,11 +146,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 nfeJob.AuditorNFeBlockDocumentWithInconsistencies = chkAuditorBlockDocumentWithInconsistencies.Checked;
 
                 if (rbWaitAuditor.Checked)
-                    nfeJob.AuditorNFeContingencyOption = AuditorContingencyOptionEnum.WaitUntilReponse;
+                    nfeJob.AuditorNFeContingencyOption = AuditorContingencyOptionEnum.WaitAuditor;
                 else if (rbAuditorRejectDocument.Checked)
-                    nfeJob.AuditorNFeContingencyOption = AuditorContingencyOptionEnum.RejectWhenAuditorBreaks;
+                    nfeJob.AuditorNFeContingencyOption = AuditorContingencyOptionEnum.AuditorRejectDocument;
                 else if (rbIgnoreAuditor.Checked)
-                    nfeJob.AuditorNFeContingencyOption = AuditorContingencyOptionEnum.IgnoreWhenAuditorBreaks;
+                    nfeJob.AuditorNFeContingencyOption = AuditorContingencyOptionEnum.IgnoreAuditor;
 
                 #endregion
 

@@ -188,7 +188,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 return;
             }
 
-            List<long> lotsIds = _service.GetLotsToChangeStatus(_filterData, LotStatus.AbortedReady);
+            List<long> lotsIds = _service.GetLotsToChangeStatus(_filterData, LotStatus.Aborted);
 
             if (lotsIds.Count == 0)
             {
@@ -224,7 +224,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             }
 
             // The status passed here is the same one the lots were selected by.
-            _service.ChangeStatusFromTbLot(lotsIds, LotStatus.AbortedReady);
+            _service.ChangeStatusFromTbLot(lotsIds, LotStatus.Aborted);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
@@ -371,18 +371,18 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void btnSelectJobs_Click(object sender, EventArgs e)
         {
-            StatisticsDocumentType docType = rbOutputDocuments.Checked ? StatisticsDocumentType.OUTPUT : StatisticsDocumentType.INPUT;
+            StatisticsDocumentType docType = rbOutputDocuments.Checked ? StatisticsDocumentType.Saida : StatisticsDocumentType.Entrada;
 
             // The dialog opens with the current selection for whichever document type the radio
             // button picks. Input and output keep separate selections.
-            SelectJobsDialog selectJobsDialog = docType == StatisticsDocumentType.OUTPUT
+            SelectJobsDialog selectJobsDialog = docType == StatisticsDocumentType.Saida
                 ? new SelectJobsDialog(this._selectedJobsOutput, docType, false)
                 : new SelectJobsDialog(this._selectedJobsInput, docType, false);
 
             // On cancel, both selections and the text box stay as they were.
             if (selectJobsDialog.ShowDialog(this) == DialogResult.OK)
             {
-                if (docType == StatisticsDocumentType.OUTPUT)
+                if (docType == StatisticsDocumentType.Saida)
                 {
                     this._selectedJobsOutput = selectJobsDialog.SelectedJobIds;
                 }

@@ -466,7 +466,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                     continue;
                 }
 
-                var dsLot = _logService.GetLots(LotStatus.New, cteConn.id);
+                var dsLot = _logService.GetLots(LotStatus.Created, cteConn.id);
                 var allJobIdsProcessId = new Dictionary<long, long>();
 
                 foreach (DataRow row in dsLot.Tables[0].Rows)
@@ -525,7 +525,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                     continue;
                 }
 
-                var dsLot = _logService.GetLots(LotStatus.New, nfeConn.id);
+                var dsLot = _logService.GetLots(LotStatus.Created, nfeConn.id);
                 var allJobIdsProcessId = new Dictionary<long, long>();
 
                 foreach (DataRow row in dsLot.Tables[0].Rows)
@@ -578,7 +578,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                     continue;
                 }
 
-                var dsLot = _logService.GetLots(LotStatus.New, mdfeConn.id);
+                var dsLot = _logService.GetLots(LotStatus.Created, mdfeConn.id);
                 var allJobIdsProcessId = new Dictionary<long, long>();
 
                 foreach (DataRow row in dsLot.Tables[0].Rows)

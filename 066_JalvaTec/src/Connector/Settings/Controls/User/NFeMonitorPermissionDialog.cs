@@ -114,7 +114,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
             foreach (DataRow row in _userService.FindAll().Tables[0].Rows)
             {
                 UserComponentKindEnum kind = (UserComponentKindEnum)Convert.ToInt32(row["KIND"]);
-                if (kind != UserComponentKindEnum.PROFILE)
+                if (kind != UserComponentKindEnum.Profile)
                 {
                     int id = Convert.ToInt32(row["ID"]);
                     string name = row["NAME"].ToString();

@@ -104,7 +104,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
                 UserComponentKindEnum userKind = (UserComponentKindEnum)Convert.ToInt32(row["KIND"]);
                 // Rows of the EndUser kind are never offered, so only the remaining kinds reach
                 // the lists.
-                if (userKind != UserComponentKindEnum.EndUser)
+                if (userKind != UserComponentKindEnum.User)
                 {
                     UltraListViewItem itemList = new UltraListViewItem();
                     itemList.Value = row["NAME"];

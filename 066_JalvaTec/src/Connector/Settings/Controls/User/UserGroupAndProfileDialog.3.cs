@@ -599,15 +599,15 @@ namespace JalvaTec.Connector.Settings.Controls.User
 
             if (_enableEntryDocTab)
             {
-                this.dtTabsMonitor.Rows.Add(new object[] { Convert.ToInt32(TabMonitor.EntryDocuments), "Documentos de Entrada" });
+                this.dtTabsMonitor.Rows.Add(new object[] { Convert.ToInt32(TabMonitor.Entries), "Documentos de Entrada" });
             }
 
-            this.dtTabsMonitor.Rows.Add(new object[] { Convert.ToInt32(TabMonitor.InvalidEntryDocuments), "Entradas Inválidas" });
+            this.dtTabsMonitor.Rows.Add(new object[] { Convert.ToInt32(TabMonitor.InvalidEntries), "Entradas Inválidas" });
             this.dtTabsMonitor.Rows.Add(new object[] { Convert.ToInt32(TabMonitor.ProcessManager), "Gerenciador de Processos" });
 
             if (_enableDestConsult)
             {
-                this.dtTabsMonitor.Rows.Add(new object[] { Convert.ToInt32(TabMonitor.DestinationRegisterConsultation), "Consulta de Cadastro" });
+                this.dtTabsMonitor.Rows.Add(new object[] { Convert.ToInt32(TabMonitor.DestConsult), "Consulta de Cadastro" });
             }
 
             if (this._eventService.AllowDisplayTabUnauthorizedEvents())

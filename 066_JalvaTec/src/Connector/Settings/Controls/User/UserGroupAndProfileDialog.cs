@@ -297,7 +297,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
                 // fail the cast below with an InvalidCastException. If _userComponent itself is
                 // null, reading Kind throws a NullReferenceException, so the component has to be
                 // assigned before anything reads this property.
-                if (_userComponent.Kind == UserComponentKindEnum.ENDUSER)
+                if (_userComponent.Kind == UserComponentKindEnum.User)
                 {
                     // The check only uses the Kind value, not the runtime type. If an object
                     // reports ENDUSER but is not an EndUserVO, this cast still throws, so Kind and
@@ -324,7 +324,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
             {
                 // This check has the same ordering and null rules as in MonitorPermissions. The
                 // component must be assigned first, and the Kind test must run before the cast.
-                if (_userComponent.Kind == UserComponentKindEnum.ENDUSER)
+                if (_userComponent.Kind == UserComponentKindEnum.User)
                 {
                     // The list comes straight from the EndUserVO. Whether edits made through it
                     // reach the saved account therefore depends on that object, not on this

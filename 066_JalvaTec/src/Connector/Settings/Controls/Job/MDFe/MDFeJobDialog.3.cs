@@ -347,7 +347,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 }
                 else if (assemblyName.Contains("DatabaseIntegration"))
                 {
-                    integrationType = IntegrationType.BancoDados;
+                    integrationType = IntegrationType.Database;
                 }
 
                 IntegrationSelectionDialog dialog = new IntegrationSelectionDialog(integrationType);
@@ -395,7 +395,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 {
                     Certificate = this._job.CertName,
                     ConsultKind = DFeConsultKindEnum.Servidor,
-                    DocumentKind = DFeDocumentKindEnum.MdfeDocument,
+                    DocumentKind = DFeDocumentKindEnum.MDFe,
                     UF = newUf
                 };
 

@@ -99,7 +99,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 
 		private void btnFindFormatFields_Click(object sender, EventArgs e)
 		{
-			FormatFieldsSelectionDialog dlg = new FormatFieldsSelectionDialog(FormatFieldsTypeEnum.MDFE);
+			FormatFieldsSelectionDialog dlg = new FormatFieldsSelectionDialog(FormatFieldsTypeEnum.MDFe);
 
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{

@@ -21,7 +21,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
         #region Attributes
 
         private IFormatFieldsService _service;
-        private FormatFieldsTypeEnum _type = FormatFieldsTypeEnum.Todos;
+        private FormatFieldsTypeEnum _type = FormatFieldsTypeEnum.All;
 
         #endregion
 
@@ -30,7 +30,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
         /// <summary>
         /// The parameterless constructor shows every document type group.
         /// </summary>
-        public FormatFieldsControl() : this(FormatFieldsTypeEnum.Todos)
+        public FormatFieldsControl() : this(FormatFieldsTypeEnum.All)
         {
             
         }
@@ -102,7 +102,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
             // type with no case here leaves every group hidden.
             switch (_type)
             {
-                    case FormatFieldsTypeEnum.Todos:
+                    case FormatFieldsTypeEnum.All:
                         expFormatFields.Groups["NFe"].Visible = true;
                     expFormatFields.Groups["CTe"].Visible = true;
                     expFormatFields.Groups["CTeOS"].Visible = true;

@@ -159,7 +159,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
                     // value can be formatted on its own.
                     formatFields.ListFormatField.Add(new FormatField("seg.vCarga", "Valor da carga para efeito de averbação", 2, true, true));
                 }
-                else if (type == FormatFieldsTypeEnum.MDF) //MDF
+                else if (type == FormatFieldsTypeEnum.MDFe) //MDF
                 {
                     formatFields.ListFormatField.Add(new FormatField("vCarga", "Valor total da carga", 2, true, true));
                     // Here qCarga keeps 4 decimals, the same as in the CTe and Fatura lists.

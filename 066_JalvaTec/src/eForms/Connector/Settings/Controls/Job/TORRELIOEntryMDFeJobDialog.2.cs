@@ -490,7 +490,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                     Certificate = _job.CertName,
                     ConsultKind = _job.XMLConfig.DFeConsultKind,
                     StartConsultDate = _job.XMLConfig.AuthDateDFeConsult,
-                    DocumentKind = DFeDocumentKindEnum.MDFeRecepcao,
+                    DocumentKind = DFeDocumentKindEnum.MDFe,
                     UF = _job.MDFeDfeConnection.Uf
                 };
 

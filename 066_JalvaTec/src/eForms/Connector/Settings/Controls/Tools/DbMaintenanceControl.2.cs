@@ -78,7 +78,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                 tbCleaningJobs.Rows.Clear();
 
-                _cleaningJobs = _dbMaintenanceService.GetJobList(_databaseConnectionConfig, _originalUser, JobTypeEnum.Limpeza);
+                _cleaningJobs = _dbMaintenanceService.GetJobList(_databaseConnectionConfig, _originalUser, JobTypeEnum.Cleaning);
 
                 _cleaningJobs.ForEach(x =>
                 {

@@ -34,7 +34,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                 if (selectedJob != null)
                 {
-                    var form = new DbCleaningScheduleDialog(selectedJob, _dbCleaningParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.DBCleaning);
+                    var form = new DbCleaningScheduleDialog(selectedJob, _dbCleaningParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.Cleaning);
                     form.ShowDialog();
                     // The grid is reloaded after the dialog closes whatever its outcome, so
                     // changes made inside it become visible.
@@ -346,7 +346,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     // Uses the stored adjust version, the same one passed when editing an existing
                     // adjust job.
-                    var dialog = new DbCleaningScheduleDialog(_dbAdjustParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.DBAdjust);
+                    var dialog = new DbCleaningScheduleDialog(_dbAdjustParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.Adjust);
                     dialog.ShowDialog();
                     LoadAdjustJobsGrid();
                 }
@@ -384,7 +384,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                 if (selectedJob != null)
                 {
-                    var form = new DbCleaningScheduleDialog(selectedJob, _dbAdjustParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.DBAdjust);
+                    var form = new DbCleaningScheduleDialog(selectedJob, _dbAdjustParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.Adjust);
                     form.ShowDialog();
                     LoadAdjustJobsGrid();
                 }

@@ -79,7 +79,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             _service = (IProcessorManagerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ProcessorManager);
             _jobKind = jobKind;
             _selectedJobs = selectedJobs;
-            _jobs = kind == StatisticsDocumentType.Outbound
+            _jobs = kind == StatisticsDocumentType.Saida
                      ? _service.GetAllSimpleJobs(kind) : _service.GetAllSimpleJobsWithInstanceAndExecutor(kind, showDPSFormsJob);
 
             RefreshJobsGrid();

@@ -162,8 +162,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             try
             {
                 //Obtém os jobs
-                entryJobs = _processorManagerService.GetAllSimpleJobs(StatisticsDocumentType.ENTRY);
-                exitJobs = _processorManagerService.GetAllSimpleJobs(StatisticsDocumentType.EXIT);
+                entryJobs = _processorManagerService.GetAllSimpleJobs(StatisticsDocumentType.Entrada);
+                exitJobs = _processorManagerService.GetAllSimpleJobs(StatisticsDocumentType.Saida);
 
                 //Obtém as instâncias
                 coldInstances = _coldInstancesService.FindAllColdInstances();

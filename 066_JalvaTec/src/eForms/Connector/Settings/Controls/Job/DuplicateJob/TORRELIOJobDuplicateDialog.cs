@@ -701,7 +701,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
         _integration = jobEletronico.Integration;
         // The DEFAULT integration type is read as a folder path and any other type as a table
         // name; GetIntegration and GetDuplicatedJob make the same split.
-        if (jobEletronico.Integration.Type == IntegrationType.DEFAULT)
+        if (jobEletronico.Integration.Type == IntegrationType.Default)
         {
           _integrationFile = true;
           setColumnHeaderText("integration", "Integração (Diretório)");

@@ -263,7 +263,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 // Combo values match the row keys above: 1 UTF-8, 2 Default, 3 Unicode.
                 switch (_job.EncodeType)
                 {
-                    case JobEncodeType.NONE:
+                    case JobEncodeType.None:
                         cmbEncodeType.Value = null;
                         break;
                     case JobEncodeType.UTF8:

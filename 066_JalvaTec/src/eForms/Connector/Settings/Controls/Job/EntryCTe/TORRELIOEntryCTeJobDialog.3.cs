@@ -47,15 +47,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             // button is checked, DFeConsultKind keeps whatever value it had before.
             if (rdbFirstNSU.Checked)
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultKind = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.FirstNSUOrAuthDateEqualsZero;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultKind = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.FirstNSU;
             }
             else if (rdbLastNSU.Checked)
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultKind = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.LastNSUOrAuthDateEqualsZero;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultKind = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.LastNSU;
             }
             else if (rdbAuthDate.Checked)
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultKind = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.FirstNSUOrAuthDateEqualsZero;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultKind = JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.FirstNSU;
             }
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).AuthDateDFeConsult = Convert.ToDateTime(dateAuth.Value);
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultNotReceivedDocuments = chkDFeConsultNotReceivedDocuments.Checked;
@@ -460,11 +460,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
 
                 if (file.Contains("defaultintegration") || file.Contains("incepaintegration"))
                 {
-                    integrationType = IntegrationType.DefaultIntegration;
+                    integrationType = IntegrationType.Default;
                 }
                 else if (file.Contains("databaseintegration"))
                 {
-                    integrationType = IntegrationType.DatabaseIntegration;
+                    integrationType = IntegrationType.Database;
                 }
 
                 IntegrationSelectionDialog integrationSelectionDialog = new IntegrationSelectionDialog(integrationType);
@@ -506,11 +506,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 {
                     if (file.Contains("defaultintegration") || file.Contains("incepaintegration"))
                     {
-                        integrationType = IntegrationType.DefaultIntegration;
+                        integrationType = IntegrationType.Default;
                     }
                     else if (file.Contains("databaseintegration"))
                     {
-                        integrationType = IntegrationType.DatabaseIntegration;
+                        integrationType = IntegrationType.Database;
                     }
                 }
 

@@ -568,7 +568,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                     Certificate = _job.CertName,
                     ConsultKind = _job.DFeConsultKind,
                     StartConsultDate = _job.AuthDateDFeConsult,
-                    DocumentKind = DFeDocumentKindEnum.CTE,
+                    DocumentKind = DFeDocumentKindEnum.CTe,
                     UF = _job.CTeDfeConnection.uf
                 };
 

@@ -263,14 +263,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 			string dllPath = txtDll.Text.ToLower();
 			if (!string.IsNullOrEmpty(dllPath))
 			{
-				IntegrationType integrationType = IntegrationType.DefaultIntegration;
+				IntegrationType integrationType = IntegrationType.Default;
 
 				// The "incepaintegration" library is handled the same way as the default
 				// integration.
 				if (dllPath.Contains("defaultintegration") || dllPath.Contains("incepaintegration"))
-					integrationType = IntegrationType.DefaultIntegration;
+					integrationType = IntegrationType.Default;
 				else if (dllPath.Contains("databaseintegration"))
-					integrationType = IntegrationType.DBIntegration;
+					integrationType = IntegrationType.Database;
 				else
 					integrationType = IntegrationType.Custom;
 
@@ -317,9 +317,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 				if (!string.IsNullOrEmpty(dllPath))
 				{
 					if (dllPath.Contains("defaultintegration") || dllPath.Contains("incepaintegration"))
-						integrationType = IntegrationType.DefaultIntegration;
+						integrationType = IntegrationType.Default;
 					else if (dllPath.Contains("databaseintegration"))
-						integrationType = IntegrationType.DBIntegration;
+						integrationType = IntegrationType.Database;
 					else
 						integrationType = IntegrationType.Custom;
 				}

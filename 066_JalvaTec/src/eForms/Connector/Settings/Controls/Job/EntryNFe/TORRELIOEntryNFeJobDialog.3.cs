@@ -265,26 +265,26 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
 
                 switch (_job.EncodeType)
                 {
-                    case JobEncodeType.DEFAULT:
+                    case JobEncodeType.Default:
                         cmbEncodeType.Value = null;
                         break;
-                    case JobEncodeType.UTF_8:
+                    case JobEncodeType.UTF8:
                         cmbEncodeType.Value = 1;
                         break;
                     case JobEncodeType.DEFAULT_:
                         cmbEncodeType.Value = 2;
                         break;
-                    case JobEncodeType.UNICODE:
+                    case JobEncodeType.Unicode:
                         cmbEncodeType.Value = 3;
                         break;
                 }
 
                 switch (_job.EncodeCompressType)
                 {
-                    case JobEncodeType.UTF_8:
+                    case JobEncodeType.UTF8:
                         cmbEncodeCompactType.Value = 1;
                         break;
-                    case JobEncodeType.UNICODE:
+                    case JobEncodeType.Unicode:
                         cmbEncodeCompactType.Value = 3;
                         break;
                 }

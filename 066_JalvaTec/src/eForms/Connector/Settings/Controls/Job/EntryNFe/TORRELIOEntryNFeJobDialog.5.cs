@@ -512,7 +512,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 // Identifica se é uma DLL de integração padrão.
                 if (dll.Contains("defaultintegration") || dll.Contains("incepaintegration"))
                 {
-                    integrationType = Services.Business.Integration.IntegrationType.StandardDatabase;
+                    integrationType = Services.Business.Integration.IntegrationType.Database;
                 }
                 else if (dll.Contains("databaseintegration"))
                 {
@@ -561,7 +561,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     // Identifica se é uma DLL de integração padrão.
                     if (fileName.Contains("defaultintegration") || fileName.Contains("incepaintegration"))
                     {
-                        integrationType = Services.Business.Integration.IntegrationType.StandardDatabase;
+                        integrationType = Services.Business.Integration.IntegrationType.Database;
                     }
                     else if (fileName.Contains("databaseintegration"))
                     {

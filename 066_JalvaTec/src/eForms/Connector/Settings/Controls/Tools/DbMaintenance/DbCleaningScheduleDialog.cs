@@ -115,13 +115,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
 
             dtStartDate.Value = JobVO.StartDateTime.Date;
 
-            chkMonday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.Monday);
-            chkSunday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.Sunday);
-            chkTuesday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.Tuesday);
-            chkWednesday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.Wednesday);
-            chkThursday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.Thrursday);
-            chkFriday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.Friday);
-            chkSaturday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.Saturday);
+            chkMonday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.MON);
+            chkSunday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.SUN);
+            chkTuesday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.TUE);
+            chkWednesday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.WED);
+            chkThursday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.THU);
+            chkFriday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.FRI);
+            chkSaturday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.SAT);
 
             // In edition mode only DeleteFile jobs are gated by version; other job types keep the
             // duration editor enabled.
@@ -250,37 +250,37 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
 
                 if (chkSunday.Checked)
                 {
-                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.Sunday);
+                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.SUN);
                 }
 
                 if (chkMonday.Checked)
                 {
-                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.Monday);
+                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.MON);
                 }
 
                 if (chkTuesday.Checked)
                 {
-                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.Tuesday);
+                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.TUE);
                 }
 
                 if (chkWednesday.Checked)
                 {
-                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.Wednesday);
+                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.WED);
                 }
 
                 if (chkThursday.Checked)
                 {
-                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.Thrursday);
+                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.THU);
                 }
 
                 if (chkFriday.Checked)
                 {
-                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.Friday);
+                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.FRI);
                 }
 
                 if (chkSaturday.Checked)
                 {
-                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.Saturday);
+                    JobVO.WeekDays.Add(DbCleaning.WeekDaysEnum.SAT);
                 }
 
                 try
