@@ -9,6 +9,7 @@ namespace JalvaTec.eForms.VO.Job
         None = 0,
         UTF8 = 1,
         Default = 2,
-        Unicode = 3
+        Unicode = 3,
+        UTF8NON = 4 // value not known from the code
     }
 }

@@ -411,7 +411,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         break;
                     // UTF8 and UTF8NON both map to the same UTF-8 entry, so the form cannot tell
                     // them apart.
-                    case JobEncodeType.UTF8:
+                    case JobEncodeType.UTF8NON:
                         this.cmbEncodeType.Value = 1;
                         break;
                     case JobEncodeType.Default:
@@ -426,7 +426,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 {
                     // Only UTF8NON selects UTF-8 here. UTF8 and every other type fall back to
                     // Unicode.
-                    case JobEncodeType.UTF8:
+                    case JobEncodeType.UTF8NON:
                         this.cmbEncodeCompactType.Value = 1;
                         break;
                     case JobEncodeType.Unicode:
