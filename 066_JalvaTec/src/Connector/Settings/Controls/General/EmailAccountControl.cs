@@ -146,7 +146,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     foreach (var job in jobWithXml)
                     {
-                        switch (job.kind)
+                        switch ((TorrelioJobType)job.kind)
                         {
                             case TorrelioJobType.NFe:
                                 

@@ -154,9 +154,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 return;
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.Forms || selectedJob.kind == eForms.VO.Job.TorrelioJobType.NFe)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.Forms || (eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.NFe)
             {
-                TORRELIOJobDialog dlg = new TORRELIOJobDialog(selectedJob.kind == eForms.VO.Job.TorrelioJobType.NFe ? Connection.OutputConnectionEnum.NFe : Connection.OutputConnectionEnum.Forms, selectedJob);
+                TORRELIOJobDialog dlg = new TORRELIOJobDialog((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.NFe ? Connection.OutputConnectionEnum.NFe : Connection.OutputConnectionEnum.Forms, selectedJob);
                 dlg.Job = selectedJob;
                 if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                 {
@@ -168,7 +168,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.DPS)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.DPS)
             {
                 TORRELIODpsJobDialog dlg = new TORRELIODpsJobDialog();
                 dlg.Job = selectedJob;
@@ -181,7 +181,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.FPS)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.FPS)
             {
                 TORRELIOFpsJobDialog dlg = new TORRELIOFpsJobDialog();
                 dlg.Job = selectedJob;
@@ -194,7 +194,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.CTe)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.CTe)
             {
                 Controls.JobCte20.CTeJobDialog dlg = new Controls.JobCte20.CTeJobDialog(Connection.OutputConnectionEnum.CTe, selectedJob);
                 dlg.Job = selectedJob;
@@ -208,7 +208,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.file)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.file)
             {
                 TORRELIOFilterJobDialog dlg = new TORRELIOFilterJobDialog();
                 dlg.Job = selectedJob;
@@ -221,7 +221,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.MDFe)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.MDFe)
             {
                 JalvaTec.Connector.Settings.Controls.Job.MDFe.MDFeJobDialog dlg = new Job.MDFe.MDFeJobDialog();
                 dlg.Job = selectedJob;
@@ -234,7 +234,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryMDFe)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryMDFe)
             {
                 try
                 {
@@ -255,7 +255,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 }
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryNFe)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryNFe)
             {
                 try
                 {
@@ -276,7 +276,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 }
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryCTe)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryCTe)
             {
                 try
                 {
@@ -298,7 +298,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
             }
 
-            if (selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryCTeOS)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.EntryCTeOS)
             {
                 try
                 {

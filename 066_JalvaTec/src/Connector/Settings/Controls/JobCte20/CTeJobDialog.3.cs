@@ -110,7 +110,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     int? _contingencyFormularyLandscape = _torrelioCteJob.ContingencyFormularyCTeLandscape?.Id;
                     // Any FormularyType that is neither portrait nor landscape falls through to
                     // the mixed layout.
-                    if (_torrelioCteJob.FormularyType == (int)FormularyCTeType.FormPortrait)
+                    if (_torrelioCteJob.FormularyType == (int)JalvaTec.eForms.VO.FormularyType.PORTRAIT)
                     {
                         rbPortrait.Checked = true;
                         if (_formulary > 0)
@@ -124,7 +124,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                             txtContingencyFormularyCTe.Text = _contingencyFormularyCTe?.Config.SettingsName;
                         }
                     }
-                    else if (_torrelioCteJob.FormularyType == (int)FormularyCTeType.FormLandscape)
+                    else if (_torrelioCteJob.FormularyType == (int)JalvaTec.eForms.VO.FormularyType.LANDSCAPE)
                     {
                         rbLandscape.Checked = true;
                         if (_formulary > 0)

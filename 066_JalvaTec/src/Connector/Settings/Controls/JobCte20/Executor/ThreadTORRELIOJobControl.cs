@@ -314,25 +314,25 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20.Executor
 
                         switch (kindOfJob)
                         {
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_FORMS:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.Forms:
                                 typeStr = "Forms";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_NFE:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.NFe:
                                 typeStr = "NFe";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_TORRELIO_FPSJOB_DPS:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.DPS:
                                 typeStr = "DPS";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_TORRELIO_FPSJOB:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.FPS:
                                 typeStr = "FPS";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_CTE:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.CTe:
                                 typeStr = "CTe";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_Filter:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.Filter:
                                 typeStr = "Filter";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_MDFE:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.MDFe:
                                 typeStr = "MDFe";
                                 break;
                         }
@@ -503,13 +503,13 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20.Executor
                         // empty.
                         switch (kindOfJob)
                         {
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_NFE:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.NFe:
                                 typeStr = "NFe";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_CTE:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.CTe:
                                 typeStr = "CTe";
                                 break;
-                            case (int)JalvaTec.eForms.VO.Entity.EntityConst.KindOfTORRELIOJobType.KIND_OF_NDDJOB_MDFE:
+                            case (int)JalvaTec.eForms.VO.Job.TorrelioJobType.MDFe:
                                 typeStr = "MDFe";
                                 break;
                         }

@@ -7,6 +7,7 @@ using Ionic.Zip;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
 using JalvaTec.eForms.New.Core.Exceptions;
+using BusinessException = JalvaTec.eForms.VO.BusinessException;
 using System.Threading;
 
 namespace JalvaTec.eForms.Connector.Settings.Controls.Job

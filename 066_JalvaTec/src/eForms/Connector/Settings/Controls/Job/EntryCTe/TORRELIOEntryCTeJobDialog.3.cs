@@ -35,13 +35,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             // CTEEntrada entry would win, but AddOutputConnection never allows both at once. Zero
             // means no Cold output was chosen.
             this._job.XMLConfig.CTeColdConnectionID = this._coldConnectionlist.ContainsKey(CTEEntrada) ? this._coldConnectionlist[CTEEntrada].id : this._coldConnectionlist.ContainsKey(CTE) ? this._coldConnectionlist[CTE].id : 0;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.SendImmediatelyToERP = chkSendImmediatelyToErp.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.SendImmediatelyToCold = chkSendImmediatelyToCold.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.SendImmediatelyToERP = chkSendImmediatelyToErp.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.SendImmediatelyToCold = chkSendImmediatelyToCold.Checked;
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).UseErrorIntegration = this.chkGenerateErrorIntegration.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.ReplaceSemicolon = chkReplaceSemicolon.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.SendConfirmationToColdByERP = (chkNoteConfirmationERP.Checked);
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.ReplaceSemicolon = chkReplaceSemicolon.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.SendConfirmationToColdByERP = (chkNoteConfirmationERP.Checked);
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DFeConsultNotReceivedDocuments = chkDFeConsultNotReceivedDocuments.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.AmbientKind = Convert.ToInt16(cmbAmbientKind.Value);
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.AmbientKind = Convert.ToInt16(cmbAmbientKind.Value);
             _job.XMLConfig.ProcCTeDistDFeLayout = chkProcCTeDistDFeLayout.Checked;
             // Both rdbFirstNSU and rdbAuthDate map to FirstNSUOrAuthDateEqualsZero. If no radio
             // button is checked, DFeConsultKind keeps whatever value it had before.
@@ -65,23 +65,23 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             // exclusive account is set.
             if (emailExclusive != null)
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.EmailAccount = emailExclusive.Id;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.EmailAccount = emailExclusive.Id;
                 ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).InputConnection = null;
             }
             else if (emailShared != null)
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.SharedEmailAccountId = emailShared.Id;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.SharedEmailAccountId = emailShared.Id;
                 ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).InputConnection = null;
             }
             else if (((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).InputConnection != null)
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.EmailAccount = 0;
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.SharedEmailAccountId = 0;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.EmailAccount = 0;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.SharedEmailAccountId = 0;
             }
             else
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.EmailAccount = 0;
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.SharedEmailAccountId = 0;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.EmailAccount = 0;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.SharedEmailAccountId = 0;
                 ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).InputConnection = null;
             }
 
@@ -90,11 +90,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             // discarded.
             if (chkNoteConfirmationERP.Enabled && chkNoteConfirmationERP.Checked)
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.ConfirmationERPDirectory = txtConfirmationErpDirectory.Text;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.ConfirmationERPDirectory = txtConfirmationErpDirectory.Text;
             }
             else
             {
-                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.ConfirmationERPDirectory = String.Empty;
+                ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.ConfirmationERPDirectory = String.Empty;
             }
 
             // The combo can hold null or DBNull when nothing is selected. Both fall back to encode
@@ -128,22 +128,22 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).IgnoreAccessKeyChanges = chkIgnoreAccessKeyChanges.Checked;
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).CertificatesAlertsEmails = this.txtCertificatesDests.Text;
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).ProcessEvents = chkProcessEvents.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.ValidateReceivedDocuments = chkValidateDocuments.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.IntegrateCancelEventAsProcCanc = chkIntegrateEventCanc.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.IntegrateProcEvt = chkIntegrateProcEvt.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.ValidateReceivedDocuments = chkValidateDocuments.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.IntegrateCancelEventAsProcCanc = chkIntegrateEventCanc.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.IntegrateProcEvt = chkIntegrateProcEvt.Checked;
             ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).DontIntegrateEventsCstats = chkDontIntegrateEventsCstats.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.DontIntegrateVTotTrib = chkDontIntegrateVTotTrib.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.IgnoreCstat217 = chkIgnoreCstat217.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.IgnoreDigestValueValidation = chkIgnoreDigestValueValidation.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.DontValidateDocumentOnSefaz = chkDontValidateDocumentOnSefaz.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.ProcessForbiddenDocuments = chkProcessForbiddenDocuments.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.DontIntegrateVTotTrib = chkDontIntegrateVTotTrib.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.IgnoreCstat217 = chkIgnoreCstat217.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.IgnoreDigestValueValidation = chkIgnoreDigestValueValidation.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.DontValidateDocumentOnSefaz = chkDontValidateDocumentOnSefaz.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.ProcessForbiddenDocuments = chkProcessForbiddenDocuments.Checked;
             this._job.XMLConfig.UseADe = chkUseADe.Checked;
             this._job.XMLConfig.IntegrateADeReject = chkIntegrateADeRejections.Checked;
             this._job.XMLConfig.ADeToken = txtADeToken.Text;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.ValidateContent = chkValidateContent.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.DontInsertColdTransferDocuments = chkDontInsertColdTransferDocuments.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.DontIntegrateTransferDocuments = chkDontIntegrateTransferDocuments.Checked;
-            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job).XMLConfig.BlockDocumentsDuplicate = this.chxBlockDocumentsDuplicate.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.ValidateContent = chkValidateContent.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.DontInsertColdTransferDocuments = chkDontInsertColdTransferDocuments.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.DontIntegrateTransferDocuments = chkDontIntegrateTransferDocuments.Checked;
+            ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO)_job).XMLConfig.BlockDocumentsDuplicate = this.chxBlockDocumentsDuplicate.Checked;
             this._job.XMLConfig.TORRELIOSpaceDataAnalysis = chkAnaliseDeDados.Checked;
             this._job.UtilizeManualDfe = this.chkUtilizeManualDfe.Checked;
             // Value.ToString() is called without a null check, so an editor whose Value is null

@@ -1,6 +1,7 @@
 using Infragistics.Win.UltraWinEditors;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.eForms.New.Core.Exceptions;
+using BusinessException = JalvaTec.eForms.VO.BusinessException;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.Services.Util;
 using System;
