@@ -259,12 +259,12 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 // Image, boolean, date and hour fields have no size or decimals, and flLoad goes
                 // false for them before it is passed to CheckColdField. Of these, only hour keeps
                 // the two format boxes; they are cleared for the other three.
-                if (cbtype.SelectedItem.ToString() == FieldType.IMAGE.ToString() ||
+                if (cbtype.SelectedItem.ToString() == FieldType.BLOB.ToString() ||
                     cbtype.SelectedItem.ToString() == FieldType.BOOLEAN.ToString() ||
                     cbtype.SelectedItem.ToString() == FieldType.DATETIME.ToString() ||
                     cbtype.SelectedItem.ToString() == FieldType.HOUR.ToString())
                 {
-                    if (cbtype.SelectedItem.ToString() == FieldType.IMAGE.ToString() ||
+                    if (cbtype.SelectedItem.ToString() == FieldType.BLOB.ToString() ||
                         cbtype.SelectedItem.ToString() == FieldType.BOOLEAN.ToString())
                     {
                         // Image and boolean fields can be neither identifier nor restrictive.
@@ -563,7 +563,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 // saves NONE only when no type is selected.
                 if (_bflTypeSearch)
                 {
-                    if (cbStrings[i].ToString() != FieldType.IMAGE.ToString() &&
+                    if (cbStrings[i].ToString() != FieldType.BLOB.ToString() &&
                         cbStrings[i].ToString() != FieldType.BOOLEAN.ToString() &&
                         cbStrings[i].ToString() != FieldType.UNKNOWN.ToString())
                     {

@@ -463,7 +463,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // it.
             switch (type)
             {
-                case OutputConnectionType.Nfe:
+                case OutputConnectionType.NFe:
                     grid = nfeGrid;
                     break;
                 case OutputConnectionType.CTe:

@@ -300,7 +300,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 try
                 {
                     this.service.RemoveFileOutputConnection(connect.id);
-                    control.Delete(OutputConnectionType.FileOutputConnection);
+                    control.Delete(OutputConnectionType.File);
                     // The id is converted to Int64 because the cache is keyed by long. The cache
                     // entry is dropped only after the service removal and the grid deletion have
                     // succeeded.
@@ -330,7 +330,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 try
                 {
                     this.service.RemoveDatabaseOutputConnection(connect.id);
-                    control.Delete(OutputConnectionType.DatabaseOutputConnection);
+                    control.Delete(OutputConnectionType.DataBase);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
 
                 }
@@ -364,7 +364,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     // connection.
                     this.service.RemoveColdConnections(connect.id);
 
-                    control.Delete(OutputConnectionType.ColdConnection);
+                    control.Delete(OutputConnectionType.Cold);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
                 }
                 catch (BusinessException ex)
@@ -390,7 +390,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 try
                 {
                     this.service.RemoveFormsConnections(connect.id);
-                    control.Delete(OutputConnectionType.FormConnection);
+                    control.Delete(OutputConnectionType.Form);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
 
                 }
@@ -417,7 +417,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 try
                 {
                     this.service.RemoveDPSConnections(connect.id);
-                    control.Delete(OutputConnectionType.DPSConnection);
+                    control.Delete(OutputConnectionType.DPS);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
 
                 }
@@ -444,7 +444,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 try
                 {
                     this.service.RemoveFPSConnections(connect.id);
-                    control.Delete(OutputConnectionType.FPSConnection);
+                    control.Delete(OutputConnectionType.FPS);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
 
                 }
@@ -485,7 +485,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     }
 
                     this.service.RemoveNfeConnections(connect.id);
-                    control.Delete(OutputConnectionType.NFeOutputConnection);
+                    control.Delete(OutputConnectionType.NFe);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
 
                 }
@@ -522,7 +522,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     }
 
                     this.service.RemoveCteConnections(connect.id);
-                    control.Delete(OutputConnectionType.CTeOutputConnection);
+                    control.Delete(OutputConnectionType.CTe);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
 
                 }
@@ -559,7 +559,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     }
 
                     this.service.RemoveMdfeConnections(connect.id);
-                    control.Delete(OutputConnectionType.MDFeOutputConnection);
+                    control.Delete(OutputConnectionType.MDFe);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
                 }
                 catch (BusinessException ex)
@@ -587,7 +587,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     // The whole Way object is passed here, while the other removals pass only the
                     // id.
                     this.service.RemoveWayConnections(connect);
-                    control.Delete(OutputConnectionType.WayConnection);
+                    control.Delete(OutputConnectionType.Way);
                     OutputConnectionManager.Instance.RemoveOutputConnection(Convert.ToInt64(connect.id));
 
                 }

@@ -584,7 +584,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document
             this.dsEventGrid.Tables[0].Rows.Add(new object[]
             {
               documents[i].DocumentKey,
-              documents[i].TpEvento.GetEnumDescription(),
+              documents[i].TpEvento.GetDescription(),
               documents[i].NSeq
             });
           }

@@ -210,8 +210,8 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                 this._filter.JobType = "Job Entry";
                 switch (this.cmbDocType.Text) {
                     case "Autorizados/Cancelados":
-                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.AUTORIZADO);
-                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.CANCELADO);
+                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.Authorized);
+                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.Cancelled);
                         this._filter.SyncType = ColdSyncType.AuthorizedAndCancelledDocuments;
                         break;
 
@@ -366,7 +366,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                                                              syncOutputDocumentVO.DocumentKey,
                                                              string.Empty,
                                                              string.Empty,
-                                                             syncOutputDocumentVO.SyncOperation.GetEnumDescription()});
+                                                             syncOutputDocumentVO.SyncOperation.GetDescription()});
             }
 
             this.gridDocuments.DataSource = this.tbPendingDBDocuments;
@@ -386,10 +386,10 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                         foreach (ColdSyncItemVO item in syncInputDocumentVO.DocumentsToSync[docId].Values) {
                             this.tbPendingEvents.Rows.Add(new object[]{docId,
                                                            item.DocumentKey,
-                                                           item.EventType.GetEnumDescription(),
+                                                           item.EventType.GetDescription(),
                                                            item.EventSequentialNumber,
-                                                           item.ColdStatus.GetEnumDescription(),
-                                                           item.OperationType.GetEnumDescription()});
+                                                           item.ColdStatus.GetDescription(),
+                                                           item.OperationType.GetDescription()});
                         }
                     }
                 }
@@ -411,8 +411,8 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                                                     docId,
                                                     item.DocumentKey,
                                                     this.GetLogDocumentStatusDescription(item.Status),
-                                                    item.ColdStatus.GetEnumDescription(),
-                                                    item.OperationType.GetEnumDescription()});
+                                                    item.ColdStatus.GetDescription(),
+                                                    item.OperationType.GetDescription()});
                         }
                     }
                 }
@@ -443,10 +443,10 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
 
         private string GetLogDocumentStatusDescription(LogDocumentStatusEnum status) {
             switch (status) {
-                case LogDocumentStatusEnum.AUTORIZADO: {
+                case LogDocumentStatusEnum.Authorized: {
                         return "Autorizado";
                     }
-                case LogDocumentStatusEnum.CANCELADO: {
+                case LogDocumentStatusEnum.Cancelled: {
                         return "Cancelado";
                     }
                 default:
@@ -498,9 +498,9 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                             this.tbProcessResultEvents.Rows.Add(new object[]{
                                                     docId,
                                                     item.DocumentKey,
-                                                    item.EventType.GetEnumDescription(),
+                                                    item.EventType.GetDescription(),
                                                     item.EventSequentialNumber,
-                                                    item.SyncResult.GetEnumDescription()});
+                                                    item.SyncResult.GetDescription()});
                         }
                     }
                 }
@@ -512,7 +512,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                         foreach (ColdSyncItemVO item in syncInputDocumentVO.DocumentsToSync[docId].Values) {
                             this.tbProcessResult.Rows.Add(new object[]{docId,
                                                            item.DocumentKey,
-                                                           item.SyncResult.GetEnumDescription()});
+                                                           item.SyncResult.GetDescription()});
                         }
                     }
                 }
@@ -526,7 +526,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                 this.tbProcessResult.Rows.Add(new object[]{
                                                     syncInputDocumentVO.LogDocId,
                                                     syncInputDocumentVO.DocumentKey,
-                                                    syncInputDocumentVO.SyncResult.GetEnumDescription()});
+                                                    syncInputDocumentVO.SyncResult.GetDescription()});
             }
             this.gridDocuments.Invoke(new DelSetGridDocumentsSource(this.SetGridDocumentsProcessDataSource), tbProcessResult);
         }

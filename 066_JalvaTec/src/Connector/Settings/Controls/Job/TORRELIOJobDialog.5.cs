@@ -278,7 +278,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 {
                     foreach (TORRELIOLinkComponentVO link in (_job.TORRELIOLinkComponent as TORRELIOLinkGroupVO).TORRELIOLinkComponent)
                     {
-                        if (link.OutputConnection.ConnectionType == OutputConnectionType.Forms || link.OutputConnection.ConnectionType == OutputConnectionType.FormsLaserOrChemic)
+                        if (link.OutputConnection.ConnectionType == OutputConnectionType.Form || link.OutputConnection.ConnectionType == OutputConnectionType.Form)
                         {
                             _job.haveOutputConnectionFormsAndCold = true;
                             break;
@@ -287,7 +287,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 }
                 else
                 {
-                    if (_job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Forms || _job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.FormsLaserOrChemic)
+                    if (_job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form || _job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                     {
                         _job.haveOutputConnectionFormsAndCold = true;
                     }

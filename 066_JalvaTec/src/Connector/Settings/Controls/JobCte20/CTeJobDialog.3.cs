@@ -492,7 +492,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // Every CTe connection visited updates the backup-service checkbox, so the
                 // connection visited last decides its final state. Any connection outside Minas
                 // Gerais also clears the checkbox.
-                if (link.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.CTeConnection)
+                if (link.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.CTe)
                 {
                     if (((CteConnectionVO)link.OutputConnection).uf == (int)UF.MinasGerais)
                         chkUseFSDA.Enabled = true;

@@ -231,14 +231,14 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 {
                     foreach (TORRELIOLinkComponentVO conn in ((JalvaTec.Services.Business.TORRELIOLinkComponent.TORRELIOLinkGroupVO)_job.TORRELIOLinkComponent).TORRELIOLinkComponent)
                     {
-                        if (conn.OutputConnection.ConnectionType.IsEqualsAny(OutputConnectionType.FormsOutput, OutputConnectionType.ColdOutput))
+                        if (conn.OutputConnection.ConnectionType.IsEqualsAny(OutputConnectionType.Form, OutputConnectionType.Cold))
                         {
                             _job.haveOutputConnectionFormsAndCold = true;
                             break;
                         }
                     }
                 }
-                else if (_job.TORRELIOLinkComponent.OutputConnection.ConnectionType.IsEqualsAny(OutputConnectionType.FormsOutput, OutputConnectionType.ColdOutput))
+                else if (_job.TORRELIOLinkComponent.OutputConnection.ConnectionType.IsEqualsAny(OutputConnectionType.Form, OutputConnectionType.Cold))
                 {
                     _job.haveOutputConnectionFormsAndCold = true;
                 }
@@ -366,7 +366,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
         {
             if (node.DataKey is TORRELIOLinkComponentVO linkComponent
                 && linkComponent.OutputConnection != null
-                && linkComponent.OutputConnection.ConnectionType == OutputConnectionType.CteConnection)
+                && linkComponent.OutputConnection.ConnectionType == OutputConnectionType.CTe)
             {
                 if (linkComponent.OutputConnection is CteConnectionVO cteConnectionVO && cteConnectionVO.uf == 31)
                 {
@@ -438,7 +438,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     AddOutputConnection(link);
                     // Adding a CTe connection sets FSDA availability from this connection alone:
                     // uf 31 enables it, any other uf disables and unchecks it.
-                    if (link.OutputConnection.ConnectionType == OutputConnectionType.CteConnection)
+                    if (link.OutputConnection.ConnectionType == OutputConnectionType.CTe)
                     {
                         if (((CteConnectionVO)link.OutputConnection).uf == 31)
                         {
@@ -557,7 +557,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 EditConnectionNode(oldValue, LinkDialog.Link);
                 // Reads oldValue after the edit, so FSDA availability follows the link passed in,
                 // not LinkDialog.Link.
-                if (oldValue.OutputConnection.ConnectionType == OutputConnectionType.CteConnection)
+                if (oldValue.OutputConnection.ConnectionType == OutputConnectionType.CTe)
                 {
                     if (((CteConnectionVO)oldValue.OutputConnection).uf == 31)
                     {
@@ -646,7 +646,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 treeOutputConn.SelectedNodes[0].Remove();
                 // Removing any CTe connection disables and unchecks FSDA, even if another
                 // connection with uf 31 remains.
-                if (removeLink.OutputConnection.ConnectionType == OutputConnectionType.CteConnection)
+                if (removeLink.OutputConnection.ConnectionType == OutputConnectionType.CTe)
                 {
                     chkUseFSDA.Enabled = false;
                     chkUseFSDA.Checked = false;

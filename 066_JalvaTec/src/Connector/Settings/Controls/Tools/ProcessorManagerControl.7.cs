@@ -93,7 +93,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 tbEvents.Rows.Add(
                     new object[]
                                 {
-                                    ((JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum)eventEnum).GetEnumDescription(),
+                                    ((JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum)eventEnum).GetDescription(),
                                     rwItem["NSEQ"],
                                     rwItem["EVENTDATE"],
                                     status,
@@ -120,7 +120,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                                 {
                                     false,
                                     #region Utilizando o datamapper pega uma descricao em específico do enum
-                                    logDocSt.GetEnumDescription(),
+                                    logDocSt.GetDescription(),
                                     #endregion
                                     rwItem["DATESTATUS"],
                                     rwItem["LOGDOCSTATUSID"]
@@ -177,8 +177,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                                 {
                                     processIdVO,
                                     #region Utilizando o datamapper pega uma descricao em específico do enum
-                                    processorEnum.GetEnumDescription(),
-                                    ((NewProcessStatus)Convert.ToInt32(rwItem["PROCESSSTATUS"])).GetEnumDescription(),
+                                    processorEnum.GetDescription(),
+                                    ((NewProcessStatus)Convert.ToInt32(rwItem["PROCESSSTATUS"])).GetDescription(),
                                     #endregion
                                     rwItem["STARTDATE"],
                                     rwItem["ENDDATE"]
@@ -214,7 +214,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                         new object[]
                                     {
                                         drItem["LOTID"],
-                                        ((LotStatus)Convert.ToInt32(drItem["LOTSTATUS"])).GetEnumDescription(),
+                                        ((LotStatus)Convert.ToInt32(drItem["LOTSTATUS"])).GetDescription(),
                                         drItem["LOTDATE"]
                                     }
                         );

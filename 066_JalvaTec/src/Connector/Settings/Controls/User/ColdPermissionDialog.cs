@@ -93,7 +93,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
 
             foreach (var field in Allowable)
             {
-                if (field.type != FieldType.Image && field.type != FieldType.HyperLink && field.Allowable)
+                if (field.type != FieldType.BLOB && field.type != FieldType.HyperLink && field.Allowable)
                 {
                     fieldTable.Rows.Add(new object[] { field.name, field.description });
                 }

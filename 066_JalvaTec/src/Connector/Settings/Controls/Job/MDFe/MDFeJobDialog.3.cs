@@ -176,7 +176,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 {
                     foreach (TORRELIOLinkComponentVO torrelio in ((TORRELIOLinkGroupVO) this._job.TORRELIOLinkComponent).TORRELIOLinkComponent)
                     {
-                        if (torrelio.OutputConnection.ConnectionType == OutputConnectionType.LocalColdPrint || torrelio.OutputConnection.ConnectionType == OutputConnectionType.LocalFormsPrint)
+                        if (torrelio.OutputConnection.ConnectionType == OutputConnectionType.Cold || torrelio.OutputConnection.ConnectionType == OutputConnectionType.Form)
                         {
                             this._job.haveOutputConnectionFormsAndCold = true;
                             break;
@@ -185,7 +185,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 }
                 else
                 {
-                    if (this._job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.LocalColdPrint || this._job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.LocalFormsPrint)
+                    if (this._job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Cold || this._job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                     {
                         this._job.haveOutputConnectionFormsAndCold = true;
                     }

@@ -229,7 +229,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 // previous loop.
                 foreach (SimpleJobVO job in exitJobs)
                 {
-                    if (!this.HasOutputConnection(this._completeJobs[(long)job.Id], OutputConnectionType.COLD))
+                    if (!this.HasOutputConnection(this._completeJobs[(long)job.Id], OutputConnectionType.Cold))
                     {
                         errorFound = true;
                         this.tbConfigs.Rows.Add(new object[] { job.Id, job.JobName, "Jobs sem saída Cold vinculada", "Alerta" });
@@ -888,7 +888,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             {
                 foreach (TORRELIOLinkComponentVO torrelioLinkComp in ((TORRELIOLinkGroupVO)job.TORRELIOLinkComponent).TORRELIOLinkComponent)
                 {
-                    if (torrelioLinkComp.OutputConnection.ConnectionType == OutputConnectionType.COLD)
+                    if (torrelioLinkComp.OutputConnection.ConnectionType == OutputConnectionType.Cold)
                         coldConnections.Add((ColdConnectionVO)torrelioLinkComp.OutputConnection);
                 }
             }
