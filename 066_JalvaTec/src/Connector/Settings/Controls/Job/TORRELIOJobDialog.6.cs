@@ -401,8 +401,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
 
         private void btnFindClearableFields_Click(object sender, System.EventArgs e) {
             var dialog = new ClearableFieldsSelectionDialog(
-                _job is TorrelioNfeJobVO ? ClearableFielsTypeEnum.TransactionNfe :
-                                      ClearableFielsTypeEnum.TransactionCte);
+                _job is TorrelioNfeJobVO ? ClearableFielsTypeEnum.NFe :
+                                      ClearableFielsTypeEnum.CTe);
 
             if (dialog.ShowDialog() == DialogResult.OK) {
                 ClearableFields clearable = dialog.ClearableFieldsCollection;
@@ -489,8 +489,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
 
         private void btnFindFormatFields_Click(object sender, System.EventArgs e) {
             var dialog = new FormatFieldsSelectionDialog(
-                _job is TorrelioNfeJobVO ? FormatFieldsTypeEnum.TransactionNfe :
-                                      FormatFieldsTypeEnum.TransactionCte);
+                _job is TorrelioNfeJobVO ? FormatFieldsTypeEnum.NFe :
+                                      FormatFieldsTypeEnum.CTe);
 
             if (dialog.ShowDialog() == DialogResult.OK) {
                 FormatFields clearable = dialog.FormatFieldsCollection;
