@@ -9,6 +9,7 @@ using Infragistics.Win.UltraWinEditors;
 using System.Text.RegularExpressions;
 using System.ComponentModel;
 using System.IO;
+using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
 
 namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 {
