@@ -120,8 +120,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             {
                 case TorrelioJobEnum.Nfe:
                     // configura janela para novo Nfe
-                    TORRELIOJobDialog nfeJob = new TORRELIOJobDialog(OutputConnectionEnum.NFe);
-                    nfeJob.Job = new TorrelioNfeJobVO() { kind = (int)TorrelioJobType.NFe };
+                    var nfeJobVO = new TorrelioNfeJobVO() { kind = (int)TorrelioJobType.NFe };
+                    TORRELIOJobDialog nfeJob = new TORRELIOJobDialog(OutputConnectionEnum.NFe, nfeJobVO);
+                    nfeJob.Job = nfeJobVO;
                     if (nfeJob.ShowDialog(control) == DialogResult.OK)
                     {
                         // insere no banco de dados
@@ -136,9 +137,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 case TorrelioJobEnum.Cte:
 
                     // configura janela para novo Cte
-                    CTeJobDialog cteJob = new CTeJobDialog(OutputConnectionEnum.CTe);
+                    var cteJobVO = new TorrelioCteJobVO() { kind = (int)TorrelioJobType.CTe };
+                    CTeJobDialog cteJob = new CTeJobDialog(OutputConnectionEnum.CTe, cteJobVO);
 
-                    cteJob.Job = new TorrelioCteJobVO() { kind = (int)TorrelioJobType.CTe };
+                    cteJob.Job = cteJobVO;
                     if (cteJob.ShowDialog(control) == DialogResult.OK)
                     {
                         // insere no banco de dados
@@ -150,8 +152,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 case TorrelioJobEnum.Forms:
 
                     // configura janela para novo Form
-                    TORRELIOJobDialog formJob = new TORRELIOJobDialog(OutputConnectionEnum.Form);
-                    formJob.Job = new TorrelioFormJobVO() { kind = (int)TorrelioJobType.Forms };
+                    var formJobVO = new TorrelioFormJobVO() { kind = (int)TorrelioJobType.Forms };
+                    TORRELIOJobDialog formJob = new TORRELIOJobDialog(OutputConnectionEnum.Form, formJobVO);
+                    formJob.Job = formJobVO;
                     if (formJob.ShowDialog(control) == DialogResult.OK)
                     {
                         // insere no banco de dados
