@@ -254,6 +254,10 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             {
                 return this._cold;
             }
+            set
+            {
+                this._cold = value;
+            }
         }
 
         /// <summary>

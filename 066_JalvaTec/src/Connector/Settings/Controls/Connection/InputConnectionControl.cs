@@ -44,6 +44,15 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 			RefreshAll(false, currentConnectionId);
 		}
 
+		/// <summary>
+		/// Reloads the lists as they are shown, with the filter and connection of the last load (the data manager's
+		/// refresh after an add, edit or removal).
+		/// </summary>
+		internal void RefreshAll()
+		{
+			RefreshAll(_withFilter, _currentConnectionId);
+		}
+
 		internal void RefreshAll(bool withFilter, int currentConnectionId, bool isNFe = false, bool isEvent = false, bool isEntry = false)
 		{
 			_withFilter = withFilter;
