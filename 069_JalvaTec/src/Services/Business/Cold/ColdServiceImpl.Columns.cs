@@ -24,6 +24,22 @@ namespace JalvaTec.Services.Business.Cold
             }
         }
 
+        /// <summary>
+        /// Whether the table the connection names (its TableName) stands in the database that connection points at,
+        /// on a provider of its own as the connection tests take it.
+        /// </summary>
+        public bool TableExists(JalvaTec.eForms.Services.Business.Config.ConfigDatabaseConnectionVO connection)
+        {
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(connection.Provider);
+            ((DataBaseProvider)provider).StringConnection = connection.ConnectionString;
+            using (IDbConnection dbConnection = provider.CreateConnection())
+            {
+                IColdDAO coldDAO = (IColdDAO)provider.GetDAO(DAOConst.ColdDAO, dbConnection);
+                coldDAO.DBProvider = provider;
+                return coldDAO.FindTable(connection.TableName);
+            }
+        }
+
         public bool ColumnExists(string tableName, string fieldName)
         {
             IProvider provider = this.GetProvider();

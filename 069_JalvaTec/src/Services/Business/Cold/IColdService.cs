@@ -67,6 +67,7 @@ namespace JalvaTec.Services.Business.Cold
         ColdConnectionVO ConnectionData { get; set; }
         string WorkPath { get; set; }
         bool TableExists(string tableName);
+        bool TableExists(JalvaTec.eForms.Services.Business.Config.ConfigDatabaseConnectionVO connection);
         bool ColumnExists(string tableName, string fieldName);
         void AddColumn(string tableName, string columnName, string sqlDataType, string oraDataType, string ifxDataType);
         void RelateDocumentInCold(ColdConnectionVO coldConnection, ColdMetadataVO metadata, List<InsertProcessVO> toProcess, IDictionary<string, string> filesToUnprocess, IDictionary<string, UpdatePending> updatePending, bool throwExceptionForEachItem);
