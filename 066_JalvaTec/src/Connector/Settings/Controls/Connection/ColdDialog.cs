@@ -379,8 +379,8 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // Nullification XML copies are stored only when nullified documents are stored too.
             // Either checkbox being off turns this off.
             this._cold.coldConfigXml.directoryDocsGeneratorConfig.XmlConfig.Nullify = this.chkNullify.Checked && this.chkStoreNullifyDocs.Checked;
-            this._cold.coldConfigXml.otherConfig.FillEmailRecipientAutomatic = this.chkFillEmailRecipientAutomatic.Checked;
-            this._cold.coldConfigXml.otherConfig.StoreDeliveryReceiptImage = this.chkStoreDeliveryReceiptImage.Checked;
+            this._cold.coldConfigXml.OtherConfig.FillEmailRecipientAutomatic = this.chkFillEmailRecipientAutomatic.Checked;
+            this._cold.coldConfigXml.OtherConfig.StoreDeliveryReceiptImage = this.chkStoreDeliveryReceiptImage.Checked;
 
             this._cold.WSDatabaseConnection = this.WSDatabaseConnection;
             this._cold.WSProviderKind = this._providerWS;
@@ -715,7 +715,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
             // The extra tables are created only for a compiled connection. An uncompiled one only
             // has its settings saved.
-            if (this.Cold.StoreNullifyDocs || this.Cold.coldConfigXml.otherConfig.StoreDeliveryReceiptImage)
+            if (this.Cold.StoreNullifyDocs || this.Cold.coldConfigXml.OtherConfig.StoreDeliveryReceiptImage)
             {
                 if (this.Cold.compiled == 1)
                 {
@@ -748,7 +748,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     try
                     {
 
-                        if (this.Cold.coldConfigXml.otherConfig.StoreDeliveryReceiptImage)
+                        if (this.Cold.coldConfigXml.OtherConfig.StoreDeliveryReceiptImage)
                         {
                             // The delivery receipt table is handled separately, so a failure on
                             // the nullify table does not stop this attempt.

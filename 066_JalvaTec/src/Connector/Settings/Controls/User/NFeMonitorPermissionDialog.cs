@@ -57,11 +57,11 @@ namespace JalvaTec.Connector.Settings.Controls.User
             {
                 if (p.Denied)
                 {
-                    this.dsUsers.Tables[2].Rows.Add(new object[] { false, p.UserComponent.ID, p.UserComponent.Name, p.UserComponent.Kind == UserComponentKindEnum.REAL });
+                    this.dsUsers.Tables[2].Rows.Add(new object[] { false, p.UserComponent.ID, p.UserComponent.Name, p.UserComponent.Kind == UserComponentKindEnum.Group });
                 }
                 else
                 {
-                    this.dsUsers.Tables[1].Rows.Add(new object[] { false, p.UserComponent.ID, p.UserComponent.Name, p.UserComponent.Kind == UserComponentKindEnum.REAL, ((UserComponent)p.Profile)?.ID, ((UserComponent)p.Profile)?.Name });
+                    this.dsUsers.Tables[1].Rows.Add(new object[] { false, p.UserComponent.ID, p.UserComponent.Name, p.UserComponent.Kind == UserComponentKindEnum.Group, ((UserComponent)p.Profile)?.ID, ((UserComponent)p.Profile)?.Name });
                 }
             }
         }
@@ -118,7 +118,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
                 {
                     int id = Convert.ToInt32(row["ID"]);
                     string name = row["NAME"].ToString();
-                    bool isGroup = kind == UserComponentKindEnum.REAL;
+                    bool isGroup = kind == UserComponentKindEnum.Group;
                     if (!permissions.Exists(x => x.UserComponent.ID == id))
                     {
                         dsUsers.Tables[0].Rows.Add(new object[] { false, id, name, isGroup });
