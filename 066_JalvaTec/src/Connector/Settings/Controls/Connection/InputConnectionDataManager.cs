@@ -136,7 +136,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     control.Delete(InputConnectionType.DataBaseInput);
 
                     //Remove conexão do limpador de conexões
-                    var cleaningConnectionTask = taskRunnerService.GetTaskByType<InputCleaningTaskVO>(TaskRunnerTypeEnum.INPUT_CLEANING);
+                    var cleaningConnectionTask = taskRunnerService.GetTaskByType<InputCleaningTaskVO>(TaskRunnerTypeEnum.InputCleaning);
                     // If no INPUT_CLEANING task exists, there is nothing to clean and the removal
                     // is complete.
                     if (cleaningConnectionTask != null)
@@ -147,7 +147,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
                         // The task's whole config object is written back after the edit. Per the
                         // existing note, passing true also updates the client.
-                        taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.INPUT_CLEANING, cleaningConnectionTask, true); //Atualiza config e cliente
+                        taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.InputCleaning, cleaningConnectionTask, true); //Atualiza config e cliente
                     }
                 }
                 catch (eForms.VO.BusinessException ex)

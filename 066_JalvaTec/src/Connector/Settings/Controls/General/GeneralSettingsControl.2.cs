@@ -388,10 +388,10 @@ namespace JalvaTec.Connector.Settings.Controls.General
     {
         chkUseSecondFrontEnd.Checked = GeneralSettings.Instance.FrontEndConfig.UseFrontEndSecondModel;
         rbMonthIntegrationConfig.Checked = GeneralSettings.Instance.FrontEndConfig.IntegrationDelayOption ==
-                                           IntegrationDelayOptionEnum.Month;
+                                           IntegrationDelayOptionEnum.ByTheEndOfTheMonth;
 
         rbCustomIntegrationConfig.Checked = GeneralSettings.Instance.FrontEndConfig.IntegrationDelayOption ==
-                                            IntegrationDelayOptionEnum.Custom;
+                                            IntegrationDelayOptionEnum.AfterEspeficNumberOfDays;
 
         uNumberIntegrationDays.Value = GeneralSettings.Instance.FrontEndConfig.NumberOfDays;
 

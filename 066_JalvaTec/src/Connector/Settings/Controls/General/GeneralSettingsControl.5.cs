@@ -369,7 +369,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
             _remotePrintConfig.RemotePrintServerSecondUrl = txtRemotePrintServerSecondUrl.Text;
 
             GeneralSettings.Instance.FrontEndConfig.UseFrontEndSecondModel = chkUseSecondFrontEnd.Checked;
-            GeneralSettings.Instance.FrontEndConfig.IntegrationDelayOption = rbMonthIntegrationConfig.Checked ? eForms.Services.Business.Config.IntegrationDelayOptionEnum.Month : eForms.Services.Business.Config.IntegrationDelayOptionEnum.Custom;
+            GeneralSettings.Instance.FrontEndConfig.IntegrationDelayOption = rbMonthIntegrationConfig.Checked ? eForms.Services.Business.Config.IntegrationDelayOptionEnum.ByTheEndOfTheMonth : eForms.Services.Business.Config.IntegrationDelayOptionEnum.AfterEspeficNumberOfDays;
             // An empty day value defaults to 10 days. Otherwise the value must fit in a short.
             GeneralSettings.Instance.FrontEndConfig.NumberOfDays = string.IsNullOrWhiteSpace(uNumberIntegrationDays.Value.ToString()) ? (short)10 : Convert.ToInt16(uNumberIntegrationDays.Value);
 

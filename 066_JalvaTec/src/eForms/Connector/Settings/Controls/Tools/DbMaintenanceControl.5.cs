@@ -198,7 +198,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         {
             // The whole cleaning configuration is written at once, including the Active flag and
             // every connection.
-            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.InputCleaningTask, _inputCleaningConfig, true);
+            _taskRunnerService.UpdateConfig(TaskRunnerTypeEnum.InputCleaning, _inputCleaningConfig, true);
 
             Utility.ShowInformation("Configurações atualizadas com sucesso.");
             _saved = true;

@@ -557,7 +557,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                                 // In manual mode, if rbNFe is not checked, retInutFile stays empty
                                 // and is still passed to the integration.
-                                ERPManager.Integrate(_jobService.FindTorrelioJobByCode(job.Id), job.FileIntegration, retInutFile, ERPCall.Inutilization, job.IntegrationId, _log);
+                                ERPManager.Integrate(_jobService.FindTorrelioJobByCode(job.Id), job.FileIntegration, retInutFile, ERPCall.ReturnInut, job.IntegrationId, _log);
                             }
                         }
                     }
@@ -639,7 +639,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                                                 nEmi,
                                                 proto,
                                                 tpAmb,
-                                                version), ERPCall.Inutilization, job.IntegrationId, _log);
+                                                version), ERPCall.ReturnInut, job.IntegrationId, _log);
                                         }
                                     }
                                 }

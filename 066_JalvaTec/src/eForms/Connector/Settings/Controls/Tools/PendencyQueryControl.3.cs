@@ -25,7 +25,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     // finalList at most once even if later filters would also match it.
                     EntryDocumentsPendencyDocuments.RemoveAll(delegate (LogDocumentMonitorEntryVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.Fail)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.Failed)
                         {
                             finalList.Add(vo);
                             return true;
@@ -38,7 +38,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     EntryDocumentsPendencyDocuments.RemoveAll(delegate (LogDocumentMonitorEntryVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.CancellationOutOfDate)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.CancelledOutOfDate)
                         {
                             finalList.Add(vo);
                             return true;
@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     EntryDocumentsPendencyDocuments.RemoveAll(delegate (LogDocumentMonitorEntryVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.AuthorizationOutOfDate)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.AuthorizedOutOfDate)
                         {
                             finalList.Add(vo);
                             return true;
@@ -160,7 +160,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     pendencyDocuments.RemoveAll(delegate (LogDocumentMonitorVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.SendPending)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.SendPendency)
                         {
                             finalList.Add(vo);
                             return true;
@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     pendencyDocuments.RemoveAll(delegate (LogDocumentMonitorVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.ReturnPending)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.ReturnPendency)
                         {
                             finalList.Add(vo);
                             return true;
