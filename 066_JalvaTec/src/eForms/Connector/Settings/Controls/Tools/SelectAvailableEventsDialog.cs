@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using EventCode = JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.Core.Factory;
 using JalvaTec.Core.Service;
@@ -170,70 +171,70 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         {
             _eventCheckBoxList = new Dictionary<short, CheckBox>();
 
-            _eventCheckBoxList.Add((short)EventCode.CCe_NFe, chkCartaDeCorrecao);
+            _eventCheckBoxList.Add((short)EventCode.NFeCCe, chkCartaDeCorrecao);
             // The NF-e, CT-e and certificate cancellation codes all map to this one checkbox.
             // Ticking it gathers the processes of all three codes.
-            _eventCheckBoxList.Add((short)EventCode.Cancelamento_NFe, chkCancelamento);
-            _eventCheckBoxList.Add((short)EventCode.ConfirmacaoDaOperacao, chkConfirmacaoDaOperacao);
-            _eventCheckBoxList.Add((short)EventCode.CienciaDaOperacao, chkCienciaDaOperacao);
-            _eventCheckBoxList.Add((short)EventCode.DesconhecimentoDaOperacao, chkDesconhecimentoDaOperacao);
-            _eventCheckBoxList.Add((short)EventCode.OperacaoNaoRealizada, chkOperacaoNaoRealizada);
-            _eventCheckBoxList.Add((short)EventCode.Cancelamento_CTe, chkCancelamento);
-            _eventCheckBoxList.Add((short)EventCode.Encerramento_MDFe, chkEncerramento);
-            _eventCheckBoxList.Add((short)EventCode.PreenchimentoDfe, chkInclusaoDeDFe);
-            _eventCheckBoxList.Add((short)EventCode.TransportPayment, chkTransportPayment);
+            _eventCheckBoxList.Add((short)EventCode.NFeCanc, chkCancelamento);
+            _eventCheckBoxList.Add((short)EventCode.NFeOperationConfirm, chkConfirmacaoDaOperacao);
+            _eventCheckBoxList.Add((short)EventCode.NFeOperationKnowledge, chkCienciaDaOperacao);
+            _eventCheckBoxList.Add((short)EventCode.NFeOperationUnknown, chkDesconhecimentoDaOperacao);
+            _eventCheckBoxList.Add((short)EventCode.NFeOperationNotConfirmed, chkOperacaoNaoRealizada);
+            _eventCheckBoxList.Add((short)EventCode.CTeCanc, chkCancelamento);
+            _eventCheckBoxList.Add((short)EventCode.MDFeClosing, chkEncerramento);
+            _eventCheckBoxList.Add((short)EventCode.MDFeDFeInclusion, chkInclusaoDeDFe);
+            _eventCheckBoxList.Add((short)EventCode.MDFeTransportPayment, chkTransportPayment);
             /* Certificado CT-E */
             _eventCheckBoxList.Add((short)EventCode.Cancelamento_Certificado, chkCancelamento);
             // Shares the correction-letter box with the NF-e code above.
             _eventCheckBoxList.Add((short)EventCode.CCe_Certificado, chkCartaDeCorrecao);
             /* Registro multimodal CT-E */
-            _eventCheckBoxList.Add((short)EventCode.RegistroMultimodal, chkRegistroDoMultimodal);
-            _eventCheckBoxList.Add((short)EventCode.ComprovanteEntrega_CTe, chkComprovanteEntrega);
-            _eventCheckBoxList.Add((short)EventCode.Cancelamento_ComprovanteEntrega_CTe, chkCancelamentoComprovanteEntrega);
+            _eventCheckBoxList.Add((short)EventCode.CTeMultimodal, chkRegistroDoMultimodal);
+            _eventCheckBoxList.Add((short)EventCode.CTeDeliveryReceipt, chkComprovanteEntrega);
+            _eventCheckBoxList.Add((short)EventCode.CTeCancDeliveryReceipt, chkCancelamentoComprovanteEntrega);
             /* Inclusão do condutor MDF-e */
-            _eventCheckBoxList.Add((short)EventCode.InclusaoCondutor_MDFe, chkInclusaoDoCondutor);
-            _eventCheckBoxList.Add((short)EventCode.PedidoProrrogacaoMDeNFe, chkNFeRequestOfExtensionFirstTime);
-            _eventCheckBoxList.Add((short)EventCode.PedidoProrrogacaoMDeNFeSegundoPrazo, chkNFeRequestOfExtensionSecondTime);
-            _eventCheckBoxList.Add((short)EventCode.CancelamentodePedidoProrrogacaoMDeNFe, chkNFeCancelOfRequestOfExtensionFirstTime);
-            _eventCheckBoxList.Add((short)EventCode.CancelamentodePedidoProrrogacaoMDeNFeSegundoPrazo, chkNFeCancelOfRequestOfExtensionSecondTime);
-            _eventCheckBoxList.Add((short)EventCode.RespostaProrrogacaoMDeNFe, chkNFeResponseOfRequestOfExtensionFirstTime);
-            _eventCheckBoxList.Add((short)EventCode.RespostaProrrogacaoMDeNFeSegundoPrazo, chkNFeResponseOfRequestOfExtensionSecondTime);
-            _eventCheckBoxList.Add((short)EventCode.RespostaCancelamentodePedidoProrrogacaoMDeNFe, chkNFeResponseOfCancelOfRequestOfExtensionFirstTime);
-            _eventCheckBoxList.Add((short)EventCode.RespostaCancelamentodePedidoProrrogacaoMDeNFeSegundoPrazo, chkNFeResponseOfCancelOfRequestOfExtensionSecondTime);
+            _eventCheckBoxList.Add((short)EventCode.MDFeConductorInclusion, chkInclusaoDoCondutor);
+            _eventCheckBoxList.Add((short)EventCode.NFeRequestOfExtensionFirstTime, chkNFeRequestOfExtensionFirstTime);
+            _eventCheckBoxList.Add((short)EventCode.NFeRequestOfExtensionSecondTime, chkNFeRequestOfExtensionSecondTime);
+            _eventCheckBoxList.Add((short)EventCode.NFeCancelOfRequestOfExtensionFirstTime, chkNFeCancelOfRequestOfExtensionFirstTime);
+            _eventCheckBoxList.Add((short)EventCode.NFeCancelOfRequestOfExtensionSecondTime, chkNFeCancelOfRequestOfExtensionSecondTime);
+            _eventCheckBoxList.Add((short)EventCode.NFeResponseOfRequestOfExtensionFirstTime, chkNFeResponseOfRequestOfExtensionFirstTime);
+            _eventCheckBoxList.Add((short)EventCode.NFeResponseOfRequestOfExtensionSecondTime, chkNFeResponseOfRequestOfExtensionSecondTime);
+            _eventCheckBoxList.Add((short)EventCode.NFeResponseOfCancelOfRequestOfExtensionFirstTime, chkNFeResponseOfCancelOfRequestOfExtensionFirstTime);
+            _eventCheckBoxList.Add((short)EventCode.NFeResponseOfCancelOfRequestOfExtensionSecondTime, chkNFeResponseOfCancelOfRequestOfExtensionSecondTime);
             _eventCheckBoxList.Add((short)EventCode.CTeServiceDeliveryInDisagreement, chkCTeServiceDeliveryInDisagreement);
-            _eventCheckBoxList.Add((short)EventCode.AverbacaoParaExportacao, chkNFeAverbationForExport);
-            _eventCheckBoxList.Add((short)EventCode.EPEC_NFe, chkEPEC);
+            _eventCheckBoxList.Add((short)EventCode.NFeAverbationForExport, chkNFeAverbationForExport);
+            _eventCheckBoxList.Add((short)EventCode.NFeEPEC, chkEPEC);
             // EPEC for NF-e and for CT-e share one checkbox.
-            _eventCheckBoxList.Add((short)EventCode.EPEC_CTe, chkEPEC);
-            _eventCheckBoxList.Add((short)EventCode.CheckoutRequestOfExit, chkCheckout);
-            _eventCheckBoxList.Add((short)EventCode.CancelCheckoutRequestOfExit, chkCancCheckout);
-            _eventCheckBoxList.Add((short)EventCode.DeliveryReceipt, chkDeliveryReceipt);
-            _eventCheckBoxList.Add((short)EventCode.CancelOfDeliveryReceipt, chkCancelOfDeliveryReceipt);
-            _eventCheckBoxList.Add((short)EventCode.TransportOperationConfirm, chkTransportOperationConfirm);
-            _eventCheckBoxList.Add((short)EventCode.TransportPaymentAlteration, chkTransportPaymentAlteration);
+            _eventCheckBoxList.Add((short)EventCode.CTeEPEC, chkEPEC);
+            _eventCheckBoxList.Add((short)EventCode.NFeCheckout, chkCheckout);
+            _eventCheckBoxList.Add((short)EventCode.NFeCancCheckout, chkCancCheckout);
+            _eventCheckBoxList.Add((short)EventCode.NFeDeliveryReceipt, chkDeliveryReceipt);
+            _eventCheckBoxList.Add((short)EventCode.NFeCancDeliveryReceipt, chkCancelOfDeliveryReceipt);
+            _eventCheckBoxList.Add((short)EventCode.MDFeOperationConfirm, chkTransportOperationConfirm);
+            _eventCheckBoxList.Add((short)EventCode.MDFePaymentAlteration, chkTransportPaymentAlteration);
             _eventCheckBoxList.Add((short)EventCode.CTeCancelServiceDeliveryInDisagreement, chkCTeCancelServiceDeliveryInDisagreement);
-            _eventCheckBoxList.Add((short)EventCode.CTeInsuccessOfDelivery, chkCTeInsuccess);
-            _eventCheckBoxList.Add((short)EventCode.CancelCTeInsuccessOfDelivery, chkCancelInsuccess);
+            _eventCheckBoxList.Add((short)EventCode.CTeInsuccess, chkCTeInsuccess);
+            _eventCheckBoxList.Add((short)EventCode.CTeCancelInsuccess, chkCancelInsuccess);
             _eventCheckBoxList.Add((short)EventCode.NFeFinancialConciliation, chkNFeFinancialConciliation);
-            _eventCheckBoxList.Add((short)EventCode.CancelNFeFinancialConciliation, chkNFeCancelFinancialConciliation);
-            _eventCheckBoxList.Add((short)EventCode.NFeInsuccessOfDelivery, chkNFeInsucess);
-            _eventCheckBoxList.Add((short)EventCode.CancelNFeInsuccessOfDelivery, chkNFeCancelInsucess);
+            _eventCheckBoxList.Add((short)EventCode.NFeCancelFinancialConciliation, chkNFeCancelFinancialConciliation);
+            _eventCheckBoxList.Add((short)EventCode.NFeInsuccess, chkNFeInsucess);
+            _eventCheckBoxList.Add((short)EventCode.NFeCancelInsuccess, chkNFeCancelInsucess);
 
-            _eventCheckBoxList.Add((short)EventCode.EffectivePayment, chkEffectivePayment);
-            _eventCheckBoxList.Add((short)EventCode.PresumedCreditAppropriation, chkPresumedCreditAppropriation);
-            _eventCheckBoxList.Add((short)EventCode.ItemImmobilization, chkItemImmobilization);
-            _eventCheckBoxList.Add((short)EventCode.FuelCreditAppropriation, chkFuelCreditAppropriation);
-            _eventCheckBoxList.Add((short)EventCode.DependentActivityCreditAppropriation, chkDependentActivityCreditAppropriation);
-            _eventCheckBoxList.Add((short)EventCode.IBSTransfer, chkIBSTransfer);
-            _eventCheckBoxList.Add((short)EventCode.CBSTransfer, chkCBSTransfer);
-            _eventCheckBoxList.Add((short)EventCode.LossOrTheftEventByAcquirer, chkLossOrTheftEventByAcquirer);
-            _eventCheckBoxList.Add((short)EventCode.DebitAcceptanceByCreditNote, chkDebitAcceptanceByCreditNote);
+            _eventCheckBoxList.Add((short)EventCode.NFeEffectivePayment, chkEffectivePayment);
+            _eventCheckBoxList.Add((short)EventCode.NFePresumedCreditAppropriation, chkPresumedCreditAppropriation);
+            _eventCheckBoxList.Add((short)EventCode.NFeItemImmobilization, chkItemImmobilization);
+            _eventCheckBoxList.Add((short)EventCode.NFeFuelCreditAppropriation, chkFuelCreditAppropriation);
+            _eventCheckBoxList.Add((short)EventCode.NFeDependentActivityCreditAppropriation, chkDependentActivityCreditAppropriation);
+            _eventCheckBoxList.Add((short)EventCode.NFeIBSTransfer, chkIBSTransfer);
+            _eventCheckBoxList.Add((short)EventCode.NFeCBSTransfer, chkCBSTransfer);
+            _eventCheckBoxList.Add((short)EventCode.NFeLossOrTheftEventByAcquirer, chkLossOrTheftEventByAcquirer);
+            _eventCheckBoxList.Add((short)EventCode.NFeDebitAcceptanceByCreditNote, chkDebitAcceptanceByCreditNote);
             _eventCheckBoxList.Add((short)EventCode.CancelByPhysicalNonOccurrence, chkGenericCancellationEvent);
-            _eventCheckBoxList.Add((short)EventCode.FiscusManifestationOfIBSTransfer, chkIBSTransferFisco);
-            _eventCheckBoxList.Add((short)EventCode.FiscusManifestationOfCBSTransfer, chkCBSTransferFisco);
-            _eventCheckBoxList.Add((short)EventCode.EarlyPaymentImportALCZFM, chkImportALCZFM);
-            _eventCheckBoxList.Add((short)EventCode.LossOrTheftEventBySupplier, chkLossOrTheftEventBySupplier);
-            _eventCheckBoxList.Add((short)EventCode.NonOccurrenceWithAdvancePayment, chkNonOccurrenceWithAdvancePayment);
+            _eventCheckBoxList.Add((short)EventCode.NFeIBSTransferFisco, chkIBSTransferFisco);
+            _eventCheckBoxList.Add((short)EventCode.NFeCBSTransferFisco, chkCBSTransferFisco);
+            _eventCheckBoxList.Add((short)EventCode.NFeImportALCZFM, chkImportALCZFM);
+            _eventCheckBoxList.Add((short)EventCode.NFeLossOrTheftEventBySupplier, chkLossOrTheftEventBySupplier);
+            _eventCheckBoxList.Add((short)EventCode.NFeNoSupplyWithAdvancePayment, chkNonOccurrenceWithAdvancePayment);
             _eventCheckBoxList.Add((short)EventCode.NFeUpdateEstimatedDeliveryDate, chkNFeUpdateEstimatedDeliveryDate);
             _eventCheckBoxList.Add((short)EventCode.PaymentEventLinkingAMDF, chkNFePaymentLink);
 
