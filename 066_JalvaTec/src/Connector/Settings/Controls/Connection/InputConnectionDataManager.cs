@@ -340,7 +340,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         {
             // Each call builds a new InputConnectionControl and replaces the stored reference. The
             // type and coldConpiledConnection arguments are not read.
-            control = new InputConnectionControl(true);
+            control = new InputConnectionControl(true, 0);
             return control;
         }
 

@@ -442,9 +442,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 this.chkIntegrateProc.Checked = ((TORRELIOEletronicJobVO)this._job).IntegrateProc;
 
                 // Each automatic field becomes one row holding its name and value.
-                foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AutomaticField field in this._job.AutomaticFields)
+                foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AutomaticField @field in this._job.AutomaticFields)
                 {
-                    this.tbAutomaticFields.Rows.Add(new object[] { field.Name, field.Value });
+                    this.tbAutomaticFields.Rows.Add(new object[] { @field.Name, @field.Value });
                 }
 
                 this.txtPJLHeader.Value = _job.PjlHeaderData;
