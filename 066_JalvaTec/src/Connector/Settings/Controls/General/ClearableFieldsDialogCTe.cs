@@ -8,6 +8,7 @@ using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Connector.Settings.Util;
 using JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields;
 using JalvaTec.eForms.VO;
+using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.ClearableField;
 using static JalvaTec.Services.Business.ServiceConst;
 
