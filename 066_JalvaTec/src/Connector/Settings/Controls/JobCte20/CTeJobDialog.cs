@@ -485,16 +485,16 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     // the job not saved.
                     _formControl.Save();
 
-                    _job.nome = txtName.Value.ToString();
+                    _job.jobName = txtName.Value.ToString();
 
 
                     _job.lotSize = Convert.ToInt32(txtLotSize.Value);
 
-                    _job.fileSize = Convert.ToInt32(txtFileSize.Value);
+                    ((TorrelioCteJobVO)_job).FileSize = Convert.ToInt32(txtFileSize.Value);
 
-                    _job.eTimeOut = Convert.ToInt32(txtETimeOut.Value);
+                    ((TorrelioCteJobVO)_job).ETimeOut = Convert.ToInt32(txtETimeOut.Value);
 
-                    _job.isSimplifiedHeader = Convert.ToBoolean(chkSimplifiedHeader.Value);
+                    ((TorrelioCteJobVO)_job).SimplifiedHeader = Convert.ToBoolean(chkSimplifiedHeader.Value);
 
                     _job.ignoreFirstMedicalLine = Convert.ToBoolean(chkIgnoreFirstMedicalLine.Value);
                     
@@ -506,10 +506,10 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     _job.formatadorXml = (txtFormatFields.Value != null) ? txtFormatFields.Text : null;
 
 
-                    _job.pjlHeader = txtPJLHeader.Value.ToString();
-                    _job.pjlFooter = txtPJLFooter.Value.ToString();
-                    _job.pjlHeaderCTe = txtPJLHeaderCTe.Value.ToString();
-                    _job.pjlFooterCTe = txtPJLFooterCTe.Value.ToString();
+                    _job.PjlHeaderData = txtPJLHeader.Value.ToString();
+                    _job.PjlFooterData = txtPJLFooter.Value.ToString();
+                    ((TorrelioCteJobVO)_job).PjlHeaderCTe = txtPJLHeaderCTe.Value.ToString();
+                    ((TorrelioCteJobVO)_job).PjlFooterCTe = txtPJLFooterCTe.Value.ToString();
 
 
                     // automaticFieldsXml is filled from txtFormatFields, the same source as
@@ -518,13 +518,13 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
                     _job.dll = txtDll.Text;
                     _job.EncodeType = Convert.ToInt32(cmbEncodeType.Value);
-                    _job.EncodeCompactType = Convert.ToInt32(cmbEncodeCompactType.Value);
+                    _job.EncodeCompressType = Convert.ToInt32(cmbEncodeCompactType.Value);
 
-                    _job.IntegrationDLL = txtIntegration.Text;
-                    _job.formulary = _formularyCTe;
-                    _job.contingencyFormulary = _contingencyFormularyCTe;
-                    _job.formularyLandscape = _formularyCTeLandscape;
-                    _job.contingencyFormularyLandscape = _contingencyFormularyCTeLandscape;
+                    ((TorrelioCteJobVO)_job).FileIntegration = txtIntegration.Text;
+                    ((TorrelioCteJobVO)_job).FormularyCTe = _formularyCTe;
+                    ((TorrelioCteJobVO)_job).ContingencyFormularyCTe = _contingencyFormularyCTe;
+                    ((TorrelioCteJobVO)_job).FormularyCTeLandscape = _formularyCTeLandscape;
+                    ((TorrelioCteJobVO)_job).ContingencyFormularyCTeLandscape = _contingencyFormularyCTeLandscape;
 
                     _job.printLandscape = rbLandscape.Checked;
                     _job.printPortraitLandscape = rbPortraitLandscape.Checked;
@@ -534,53 +534,53 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     _job.printOption = _printer == null ? 0 : _printer.id;
                     _job.printContingencyOption = _printerContingency == null ? 0 : _printerContingency.id;
 
-                    _job.validateD = Convert.ToInt32(chkValidateDocuments.Value);
-                    _job.useOnlyFormsOutput = Convert.ToInt32(chkUseOnlyFormsOutput.Value);
+                    ((TorrelioCteJobVO)_job).ValidateDocumentsBeforeSend = Convert.ToInt32(chkValidateDocuments.Value);
+                    _job.UseOnlyFormsOutput = Convert.ToInt32(chkUseOnlyFormsOutput.Value);
                     _job.accessKeyChange = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
 
 
                     // Only two contingency types are stored: 2 when SVCSP is checked, otherwise 1.
                     // So rbSVCRS, or neither button checked, both save as 1.
-                    _job.contingencyType = Convert.ToInt32(rbSVCSP.Checked? 2 : 1);
+                    ((TorrelioCteJobVO)_job).ContingencyType = Convert.ToInt32(rbSVCSP.Checked? 2 : 1);
                     
 
-                    _job.sendTimeout = Convert.ToInt32(txtSendTimeout.Value);
-                    _job.receiveTimeout = Convert.ToInt32(txtReceiveTimeout.Value);
-                    _job.reconsultInterval = Convert.ToInt32(txtReconsultInterval.Value);
-                    _job.ignoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
+                    ((TorrelioCteJobVO)_job).SendTimeout = Convert.ToInt32(txtSendTimeout.Value);
+                    ((TorrelioCteJobVO)_job).ReturnReceiptTimeout = Convert.ToInt32(txtReceiveTimeout.Value);
+                    ((TorrelioCteJobVO)_job).ReconsultInterval = Convert.ToInt32(txtReconsultInterval.Value);
+                    ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
                     
                        
 
-                    _job.useOffLine = Convert.ToInt32(chkUseOffline.Value);
-                    _job.useFSDA = Convert.ToInt32(chkUseFSDA.Value);
-                    _job.sequentialPrint = Convert.ToInt32(chkSequentialPrint.Value);
-                    _job.connectionOfflineTime = Convert.ToInt32(txtConnectionOfflineTime.Value);
+                    ((TorrelioCteJobVO)_job).UseOffline = Convert.ToInt32(chkUseOffline.Value);
+                    ((TorrelioCteJobVO)_job).UseFSDA = Convert.ToInt32(chkUseFSDA.Value);
+                    ((TorrelioCteJobVO)_job).SequentialPrint = Convert.ToInt32(chkSequentialPrint.Value);
+                    ((TorrelioCteJobVO)_job).ConnectionOfflineTime = Convert.ToInt32(txtConnectionOfflineTime.Value);
                    
                     _job.fileName = txtFileFinalTag.Text;
-                    _job.finalTag = txtFinalTag.Text;
-                    _job.initialTag = txtInitialTag.Text;
-                    _job.nPrint = Convert.ToInt32(txtNPrint.Value);
+                    ((TorrelioCteJobVO)_job).FinalTag = txtFinalTag.Text;
+                    ((TorrelioCteJobVO)_job).InitialTag = txtInitialTag.Text;
+                    ((TorrelioCteJobVO)_job).TotalPrint = Convert.ToInt32(txtNPrint.Value);
                     
-                    _job.useSVC = Convert.ToInt32(chkUseSVC.Value);
-                    _job.useEPEC = Convert.ToInt32(chkUseEPEC.Value);
-                    _job.automateNullify = Convert.ToInt32(chkAutomateNullify.Value);
-                    _job.automateNullifySVC = Convert.ToInt32(chkAutomateNullifySVC.Value);
-                    _job.automateNullifyEPEC = Convert.ToInt32(chkAutomateNullifyEPEC.Value);
-                    _job.reuseSerieNDoc = Convert.ToInt32(chkReuseSerieNDoc.Value);
-                    _job.reuseSerieNDocEPEC = Convert.ToInt32(chkReuseSerieNDocEPEC.Value);
-                    _job.reuseSerieNDocSVC =  Convert.ToInt32(chkReuseSerieNDocSVC.Value);
-                    _job.automateContingDocGenSend = Convert.ToInt32(chkAutomateContingDocGenSend.Value);
-                    _job.automateContingencyDocumentsGenerationSendSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationSendSVC.Value);
-                    _job.automateContingDocGenReturn = Convert.ToInt32(chkAutomateContingDocGenReturn.Value);
-                    _job.automateAlternativeDocumentGenEPEC = Convert.ToInt32(chkAutomateAlternativeDocumentGenEPEC.Value);
-                    _job.automateContingencyDocumentsGenerationReturnSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationReturnSVC.Value);
-                    _job.automateCanIn = Convert.ToInt32(chkAutomateCanInu.Value);
+                    ((TorrelioCteJobVO)_job).UseSVC = Convert.ToInt32(chkUseSVC.Value);
+                    ((TorrelioCteJobVO)_job).UseEPEC = Convert.ToInt32(chkUseEPEC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateNullifyNormal = Convert.ToInt32(chkAutomateNullify.Value);
+                    ((TorrelioCteJobVO)_job).AutomateNullifySVC = Convert.ToInt32(chkAutomateNullifySVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateNullifyEPEC = Convert.ToInt32(chkAutomateNullifyEPEC.Value);
+                    ((TorrelioCteJobVO)_job).ReuseSerieAndNDocNormal = Convert.ToInt32(chkReuseSerieNDoc.Value);
+                    ((TorrelioCteJobVO)_job).ReuseSerieNDocEPEC = Convert.ToInt32(chkReuseSerieNDocEPEC.Value);
+                    ((TorrelioCteJobVO)_job).ReuseSerieAndNDocSVC =  Convert.ToInt32(chkReuseSerieNDocSVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSend = Convert.ToInt32(chkAutomateContingDocGenSend.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSendSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationSendSVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturn = Convert.ToInt32(chkAutomateContingDocGenReturn.Value);
+                    ((TorrelioCteJobVO)_job).AutomateAlternativeContingencyDocumentsGeneration = Convert.ToInt32(chkAutomateAlternativeDocumentGenEPEC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturnSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationReturnSVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateCanInu = Convert.ToInt32(chkAutomateCanInu.Value);
 
-                    _job.automateCanInCSV = Convert.ToInt32(chkAutomateCanInuCSV.Value);
-                    _job.notPrintDetVag = Convert.ToInt32(chkNotPrintDetVag.Value);
-                    _job.hideRemDocuments = Convert.ToInt32(chkHideRemDocuments.Value);
-                    _job.sendXmlWithPdf = Convert.ToInt32(chkSendPDFWithXML.Value);
-                    _job.sendOtherDocumentsWithDacte = Convert.ToInt32(chkSendOtherDocumentsWithDacte.Value);
+                    ((TorrelioCteJobVO)_job).AutomateCanInuSVC = Convert.ToInt32(chkAutomateCanInuCSV.Value);
+                    ((TorrelioCteJobVO)_job).NotPrintDetVag = Convert.ToInt32(chkNotPrintDetVag.Value);
+                    ((TorrelioCteJobVO)_job).HideRemDocuments = Convert.ToInt32(chkHideRemDocuments.Value);
+                    ((TorrelioCteJobVO)_job).SendPDFWithXML = Convert.ToInt32(chkSendPDFWithXML.Value);
+                    ((TorrelioCteJobVO)_job).SendOtherDocumentsWithPDF = Convert.ToInt32(chkSendOtherDocumentsWithDacte.Value);
 
                     _job.textBreak = txtXObsPrintBreaker.Text;
 
@@ -590,12 +590,12 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     _job.clientID = txtClientId.Text;
                     _job.clientSecret = txtClientSecret.Text;
 
-                    _job.generateErrorIntegration = Convert.ToInt32(chkGenerateErrorIntegration.Value);
-                    _job.generateErrorIntegrationOnSchemaFail = Convert.ToInt32(this.chkGenerateErrorIntegrationOnSchemaFail.Value);
+                    ((TorrelioCteJobVO)_job).GenerateErrorIntegration = Convert.ToInt32(chkGenerateErrorIntegration.Value);
+                    ((TorrelioCteJobVO)_job).GenerateErrorIntegrationOnSchemaFail = Convert.ToInt32(this.chkGenerateErrorIntegrationOnSchemaFail.Value);
 
                     // The automatic fields list is rebuilt from the grid on every save. Rows
                     // deleted in the grid do not survive.
-                    _job.dadosAdicionais = new eForms.VO.Job.dadosAdicionaisVO()
+                    _job.DadosAdicionais = new eForms.VO.Job.dadosAdicionaisVO()
                     {
                         automaticFields = new List<eForms.VO.Connection.SchemaDefault.AutomaticFieldVO>()
                     };
@@ -612,11 +612,11 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     // eventsJobKey is therefore never empty when jobKey has a value.
                     if (string.IsNullOrEmpty(txtEventsJobKey.Text))
                     {
-                        _job.eventsJobKey = txtJobKey.Text;
+                        ((TorrelioCteJobVO)_job).EventsJobKey = txtJobKey.Text;
                     }
                     else
                     {
-                        _job.eventsJobKey = txtEventsJobKey.Text;
+                        ((TorrelioCteJobVO)_job).EventsJobKey = txtEventsJobKey.Text;
                     }
 
 
@@ -624,7 +624,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     // ToString throw, and the job is then left partly updated.
                     foreach (UltraGridRow item in automaticFieldsGrid.Rows)
                     {
-                        _job.dadosAdicionais.automaticFields.Add(new eForms.VO.Connection.SchemaDefault.AutomaticFieldVO()
+                        _job.DadosAdicionais.automaticFields.Add(new eForms.VO.Connection.SchemaDefault.AutomaticFieldVO()
                         {
                             Name = item.Cells["dcName"].Value.ToString(),
                             Value = item.Cells["dcValue"].Value.ToString()
@@ -634,16 +634,16 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     _job.outputName = txtInputConn.Text;
 
 
-                    _job.useB2bLegacyDefaultName = Convert.ToInt32(chkUseB2BLegacyDefaultName.Value);
-                    _job.sendPdfB2bShortName = Convert.ToInt32(chkSendPdfB2bShortName.Value);
-                    _job.HandleResentDocumentAsReprint = Convert.ToInt32(chkHandleResentDocumentAsReprint.Value);
-                    _job.calculateContingencyDate = Convert.ToInt32(chkCalculateContingencyDate.Value);
+                    ((TorrelioCteJobVO)_job).UseB2BLegacyDefaultName = Convert.ToInt32(chkUseB2BLegacyDefaultName.Value);
+                    ((TorrelioCteJobVO)_job).SendPdfB2bShortName = Convert.ToInt32(chkSendPdfB2bShortName.Value);
+                    ((TorrelioCteJobVO)_job).HandleResentDocumentAsReprint = Convert.ToInt32(chkHandleResentDocumentAsReprint.Value);
+                    ((TorrelioCteJobVO)_job).CalculateContingencyDate = Convert.ToInt32(chkCalculateContingencyDate.Value);
                     // 0 means no destination certificate was chosen in this dialog.
                     _job.certificadoDestinoId = _certificate == null ? 0 : _certificate.CertificadoId;
                     _job.certificadosDestinos = txtCertificatesDests.Text;
 
-                    _job.ignoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
-                    _job.sendB2BOneToOne = Convert.ToInt32(this.chkSendB2BOneToOne.Value);
+                    ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
+                    ((TorrelioCteJobVO)_job).SendB2BOneToOne = Convert.ToInt32(this.chkSendB2BOneToOne.Value);
                     _job.useDefaultNameFromJobForDhEmi = Convert.ToInt32(this.chkChangeHourOnDhEmi.Value);
                     // This cast assumes the combo value is either null or a boxed int. Any other
                     // type stored in it would throw InvalidCastException.
@@ -653,9 +653,9 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
                     // The ADe token is stored only while ADe is enabled. Otherwise it is saved as
                     // an empty string and is lost on the next load.
-                    _job.ADeToken = Convert.ToInt32(chkUseADe.Value) > 0 ? txtADeToken.Text : "";
-                    _job.useADe = Convert.ToInt32(chkUseADe.Value);
-                    _job.integrateADe = Convert.ToInt32(chkIntegrateADe.Value);
+                    ((TorrelioCteJobVO)_job).ADeToken = Convert.ToInt32(chkUseADe.Value) > 0 ? txtADeToken.Text : "";
+                    ((TorrelioCteJobVO)_job).UseADe = Convert.ToInt32(chkUseADe.Value);
+                    ((TorrelioCteJobVO)_job).GenerateADeIntegration = Convert.ToInt32(chkIntegrateADe.Value);
                     // The three ADe radio buttons map to 1 = wait, 2 = reject, 3 = ignore.
                     // ApplyData reads them back with 1 and 2 explicit, and every other value,
                     // including 0 from a new job, shown as ignore.
@@ -663,57 +663,57 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
                     _job.hideMessages = false;
 
-                    _job.dontIntegrateEventsCstats = Convert.ToInt32(chkDontIntegrateEventsCstats.Value);
-                    _job.integrateCancEventsAsCanc = Convert.ToInt32(chkIntegrateCancEventsAsCanc.Value);
+                    _job.DontIntegrateEventsCstats = Convert.ToInt32(chkDontIntegrateEventsCstats.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateCancEventsAsCanc = Convert.ToInt32(chkIntegrateCancEventsAsCanc.Value);
                     _job.integrateLogo = false;
-                    _job.integrateLogoFsda = Convert.ToInt32(chkIntegrateCodeBarFsda.Value);
-                    _job.validateSchemaBeforeSend = Convert.ToBoolean(chkValidateSchemasBeforeSend.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateCodeBarFsda = Convert.ToInt32(chkIntegrateCodeBarFsda.Value);
+                    ((TorrelioCteJobVO)_job).ValidateSchemasDocumentsBeforeSend = Convert.ToBoolean(chkValidateSchemasBeforeSend.Value);
                     _job.automaticallyUseSVC = Convert.ToBoolean(chkAutomateIfOnlySvcIsActive.Value);
 
-                    _job.AlwaysWaitReceptionTime = Convert.ToInt32(this.chkAlwaysWaitReceptionTime.Value);
-                    _job.resendInterval = Convert.ToInt32(txtResendInterval.Value);
+                    ((TorrelioCteJobVO)_job).AlwaysWaitReceptionTime = Convert.ToInt32(this.chkAlwaysWaitReceptionTime.Value);
+                    ((TorrelioCteJobVO)_job).ResendInterval = Convert.ToInt32(txtResendInterval.Value);
 
-                    _job.removeSpecialAndAccentedCharacters = Convert.ToInt32(this.chkRemoveSpecialAndAccentedCharacters.Value);
-                    _job.IntegrateProc = Convert.ToInt32(this.chkIntegrateProc.Value);
+                    _job.RemoveSpecialAndAccentedCharacters = Convert.ToInt32(this.chkRemoveSpecialAndAccentedCharacters.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateProc = Convert.ToInt32(this.chkIntegrateProc.Value);
 
-                    _job.createUserForRem = Convert.ToInt32(this.chkCreateUserForRem.Value);
-                    _job.createUserForDest = Convert.ToInt32(this.chkCreateUserForDest.Value);
-                    _job.createUserForReceb = Convert.ToInt32(this.chkCreateUserForReceb.Value);
-                    _job.createUserForExped = Convert.ToInt32(this.chkCreateUserForExped.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForRem = Convert.ToInt32(this.chkCreateUserForRem.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForDest = Convert.ToInt32(this.chkCreateUserForDest.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForReceb = Convert.ToInt32(this.chkCreateUserForReceb.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForExped = Convert.ToInt32(this.chkCreateUserForExped.Value);
                     _job.logoName = this.txtLogoName.Text;
                     _job.ufOptionsActivated = false;
 
-                    _job.searchAutomaticallyB2bForCancel = Convert.ToInt32(chkSearchAutomaticallyB2BForCancel.Value);
-                    _job.searchAutomaticallyB2bForCce = Convert.ToInt32(chkSearchAutomaticallyB2BForCCe.Value);
+                    ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCancel = Convert.ToInt32(chkSearchAutomaticallyB2BForCancel.Value);
+                    ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCCe = Convert.ToInt32(chkSearchAutomaticallyB2BForCCe.Value);
                     _job.windowsCheckUpdatesInterval = 0;
 
-                    _job.validateUFBeforeSend = Convert.ToInt32(chkValidateUFBeforeSend.Value);
-                    _job.searchColdDoc = Convert.ToInt32(chkSearchColdDoc.Value);
+                    ((TorrelioCteJobVO)_job).ValidateUFBeforeSend = Convert.ToInt32(chkValidateUFBeforeSend.Value);
+                    ((TorrelioCteJobVO)_job).SearchColdDoc = Convert.ToInt32(chkSearchColdDoc.Value);
 
                     // This flag is read from Checked rather than Value. ApplyData treats only 1 as
                     // true, and Convert.ToInt32(bool) gives exactly 0 or 1.
-                    _job.useDirectPrintCfgFromOutputConn = Convert.ToInt32(this.chkUseDirectPrintConfigFromOutputConn.Checked);
+                    ((TorrelioCteJobVO)_job).UseDirectPrintConfigFromOutputConn = Convert.ToInt32(this.chkUseDirectPrintConfigFromOutputConn.Checked);
 
-                    _job.sendDeliveryReceiptImageByB2b = Convert.ToInt32(this.chkSendDeliveryReceiptImageByB2B.Value);
-                    _job.enableSEFAZUnstableControl = Convert.ToInt32(this.chkEnableSefazUnstableControl.Value);
+                    ((TorrelioCteJobVO)_job).SendDeliveryReceiptImageByB2B = Convert.ToInt32(this.chkSendDeliveryReceiptImageByB2B.Value);
+                    ((TorrelioCteJobVO)_job).EnableSefazUnstableControl = Convert.ToInt32(this.chkEnableSefazUnstableControl.Value);
 
                     _job.createDeliveryReceiptImageWhenMdfeOrDacteSentByEmailSupport = false;
                     _job.automateDacteInAccordanceWithCte = false;
                     _job.printFewNDocContingencyDocs = false;
 
-                    _job.integrateSubWhenAuthorizeOrForbidContingency = Convert.ToInt32(this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value);
-                    _job.analiseDeDados = Convert.ToInt32(this.chkAnaliseDeDados.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateSubWhenAuthorizeOrForbidContingency = Convert.ToInt32(this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value);
+                    _job.TORRELIOSpaceDataAnalysis = Convert.ToInt32(this.chkAnaliseDeDados.Value);
 
-                    _job.xObsPrintBreaker = txtXObsPrintBreaker.Text;
+                    ((TorrelioCteJobVO)_job).InfCteComplxObsPrintBreaker = txtXObsPrintBreaker.Text;
 
                     _job.integrateLogoURLType = 0;
                     _job.useServerLogo = false;
 
-                    _job.in_epecContingencySeries = txtEpecContingencySeries.Text.Trim();
-                    _job.infCteComplxObsLineBreakerCharacters = txtInfCteComplxObsLineBreakerCharacters.Text.Trim();
+                    ((TorrelioCteJobVO)_job).EpecContingencySeries = txtEpecContingencySeries.Text.Trim();
+                    ((TorrelioCteJobVO)_job).InfCteComplxObsLineBreakerCharacters = txtInfCteComplxObsLineBreakerCharacters.Text.Trim();
 
-                    _job.addValueInQRCodeTag = Convert.ToInt32(chkAddValueQRCode.Value);
-                    _job.addVICMSSTOnEPEC = Convert.ToBoolean(chkAddvICMSSTOnEPEC.Value);
+                    ((TorrelioCteJobVO)_job).AddQRCodeValue = Convert.ToInt32(chkAddValueQRCode.Value);
+                    ((TorrelioCteJobVO)_job).AddvICMSSTOnEPEC = Convert.ToBoolean(chkAddvICMSSTOnEPEC.Value);
                     // ConfigurationUpdated is raised only when the service reports success. A
                     // failed insert or update leaves the flag untouched and the dialog open.
                     saveOk = _service.InsertOrUpdateTorrelioJob(_job);
@@ -924,7 +924,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
            
             this._coldService.SetComboTypeBox(txtClientSecret, this._outputConnectionService.GetRestClientSecretList, "clientSecret", _datacenterService);
 
-            txtEpecContingencySeries.Text = _job.in_epecContingencySeries;
+            txtEpecContingencySeries.Text = ((TorrelioCteJobVO)_job).EpecContingencySeries;
             
             // The EPEC series group is shown only while one of the two SVC radio buttons is
             // checked.
@@ -942,7 +942,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             #region Edit Job
             if (_job != null)
             {
-                if (_job.idJob > 0)
+                if (_job.id > 0)
                 {
                     #region "AUTOMATICFIELDS"
                     var dtAuxAutomaticFields = new DataTable("AUTOMATICFIELDS");
@@ -950,7 +950,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     dtAuxAutomaticFields.Columns.Add(new DataColumn("Value", typeof(string)));
                     // For an existing job, dadosAdicionais and its automaticFields list must not
                     // be null, or this loop throws.
-                    var automaticFieldsObj = _job.dadosAdicionais.automaticFields;
+                    var automaticFieldsObj = _job.DadosAdicionais.automaticFields;
                     foreach (var obj in automaticFieldsObj)
                     {
                         var drP = dtAuxAutomaticFields.NewRow();
@@ -971,12 +971,12 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
             #region Fill Data
             #region Job Information
-            this.txtName.Value = _job.nome;
-            this.txtId.Value = _job.idJob;
+            this.txtName.Value = _job.jobName;
+            this.txtId.Value = _job.id;
             this.txtLotSize.Value = _job.lotSize;
-            this.txtFileSize.Value = _job.fileSize;
-            this.txtETimeOut.Value = _job.eTimeOut;
-            this.chkSimplifiedHeader.Value = _job.isSimplifiedHeader;
+            this.txtFileSize.Value = ((TorrelioCteJobVO)_job).FileSize;
+            this.txtETimeOut.Value = ((TorrelioCteJobVO)_job).ETimeOut;
+            this.chkSimplifiedHeader.Value = ((TorrelioCteJobVO)_job).SimplifiedHeader;
             this.chkIgnoreFirstMedicalLine.Value = _job.ignoreFirstMedicalLine;
                         
             this.btnAddAdditionalData.Enabled = false;
@@ -990,69 +990,69 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
             this.txtFormatFields.Text = _job.automaticFieldsXml;
 
-            this.txtPJLHeader.Value = _job.pjlHeader;
-            this.txtPJLFooter.Value = _job.pjlFooter;
-            this.txtPJLHeaderCTe.Value = _job.pjlHeaderCTe;
-            this.txtPJLFooterCTe.Value = _job.pjlFooterCTe;
+            this.txtPJLHeader.Value = _job.PjlHeaderData;
+            this.txtPJLFooter.Value = _job.PjlFooterData;
+            this.txtPJLHeaderCTe.Value = ((TorrelioCteJobVO)_job).PjlHeaderCTe;
+            this.txtPJLFooterCTe.Value = ((TorrelioCteJobVO)_job).PjlFooterCTe;
 
             this.txtDll.Text = _job.dll;
             this.cmbEncodeType.Value = _job.EncodeType;
-            this.cmbEncodeCompactType.Value = _job.EncodeCompactType;
-            this.txtIntegration.Text = _job.IntegrationDLL;
+            this.cmbEncodeCompactType.Value = _job.EncodeCompressType;
+            this.txtIntegration.Text = ((TorrelioCteJobVO)_job).FileIntegration;
             
             this.rbLandscape.Checked = _job.printLandscape;
             this.rbPortraitLandscape.Checked = _job.printPortraitLandscape;
 
-            this.chkValidateDocuments.Value = _job.validateD;
-            this.chkUseOnlyFormsOutput.Value = _job.useOnlyFormsOutput;
+            this.chkValidateDocuments.Value = ((TorrelioCteJobVO)_job).ValidateDocumentsBeforeSend;
+            this.chkUseOnlyFormsOutput.Value = _job.UseOnlyFormsOutput;
             this.chkIgnoreAccessKeyChanges.Value = _job.accessKeyChange;
 
             // The SVCSP radio button is forced on only when the job has no EPEC contingency series
             // and contingencyType is below 2. This line throws if in_epecContingencySeries is
             // null. Nothing here ever checks rbSVCRS. Its state comes from the designer default or
             // from other handlers.
-            if(_job.in_epecContingencySeries.Length == 0 && _job.contingencyType < 2)
+            if(((TorrelioCteJobVO)_job).EpecContingencySeries.Length == 0 && ((TorrelioCteJobVO)_job).ContingencyType < 2)
             {
                 this.rbSVCSP.Checked = true;
             }
 
-            this.txtSendTimeout.Value = _job.sendTimeout;
-            this.txtReceiveTimeout.Value = _job.receiveTimeout;
-            this.txtReconsultInterval.Value = _job.reconsultInterval;
-            this.chkIgnoreAccessKeyChanges.Value = _job.ignoreAccessKeyChanges;
+            this.txtSendTimeout.Value = ((TorrelioCteJobVO)_job).SendTimeout;
+            this.txtReceiveTimeout.Value = ((TorrelioCteJobVO)_job).ReturnReceiptTimeout;
+            this.txtReconsultInterval.Value = ((TorrelioCteJobVO)_job).ReconsultInterval;
+            this.chkIgnoreAccessKeyChanges.Value = ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges;
 
-            this.chkUseOffline.Value = _job.useOffLine;
-            this.chkUseFSDA.Value = _job.useFSDA;
-            this.chkSequentialPrint.Value = _job.sequentialPrint;
-            this.txtConnectionOfflineTime.Value = _job.connectionOfflineTime;
+            this.chkUseOffline.Value = ((TorrelioCteJobVO)_job).UseOffline;
+            this.chkUseFSDA.Value = ((TorrelioCteJobVO)_job).UseFSDA;
+            this.chkSequentialPrint.Value = ((TorrelioCteJobVO)_job).SequentialPrint;
+            this.txtConnectionOfflineTime.Value = ((TorrelioCteJobVO)_job).ConnectionOfflineTime;
 
 
 
             this.txtFileFinalTag.Text = _job.fileName;
-            this.txtFinalTag.Text = _job.finalTag;
-            this.txtInitialTag.Text = _job.initialTag;
-            this.txtNPrint.Value = _job.nPrint;
+            this.txtFinalTag.Text = ((TorrelioCteJobVO)_job).FinalTag;
+            this.txtInitialTag.Text = ((TorrelioCteJobVO)_job).InitialTag;
+            this.txtNPrint.Value = ((TorrelioCteJobVO)_job).TotalPrint;
 
-            this.chkUseSVC.Value = _job.useSVC;
-            this.chkUseEPEC.Value = _job.useEPEC;
+            this.chkUseSVC.Value = ((TorrelioCteJobVO)_job).UseSVC;
+            this.chkUseEPEC.Value = ((TorrelioCteJobVO)_job).UseEPEC;
 
-            this.chkAutomateNullify.Value = _job.automateNullify;
-            this.chkAutomateNullifySVC.Value = _job.automateNullifySVC;
-            this.chkAutomateNullifyEPEC.Value = _job.automateNullifyEPEC;
-            this.chkReuseSerieNDoc.Value = _job.reuseSerieNDoc;
-            this.chkReuseSerieNDocEPEC.Value = _job.reuseSerieNDocEPEC;
-            this.chkReuseSerieNDocSVC.Value = _job.reuseSerieNDocSVC;
-            this.chkAutomateContingDocGenSend.Value = _job.automateContingDocGenSend;
-            this.chkAutomateContingencyDocumentsGenerationSendSVC.Value = _job.automateContingencyDocumentsGenerationSendSVC;
-            this.chkAutomateContingDocGenReturn.Value = _job.automateContingDocGenReturn;
-            this.chkAutomateAlternativeDocumentGenEPEC.Value = _job.automateAlternativeDocumentGenEPEC;
-            this.chkAutomateContingencyDocumentsGenerationReturnSVC.Value = _job.automateContingencyDocumentsGenerationReturnSVC;
-            this.chkAutomateCanInu.Value = _job.automateCanIn;
-            this.chkAutomateCanInuCSV.Value = _job.automateCanInCSV;
-            this.chkNotPrintDetVag.Value = _job.notPrintDetVag;
-            this.chkHideRemDocuments.Value = _job.hideRemDocuments;
-            this.chkSendPDFWithXML.Value = _job.sendXmlWithPdf;
-            this.chkSendOtherDocumentsWithDacte.Value = _job.sendOtherDocumentsWithDacte;
+            this.chkAutomateNullify.Value = ((TorrelioCteJobVO)_job).AutomateNullifyNormal;
+            this.chkAutomateNullifySVC.Value = ((TorrelioCteJobVO)_job).AutomateNullifySVC;
+            this.chkAutomateNullifyEPEC.Value = ((TorrelioCteJobVO)_job).AutomateNullifyEPEC;
+            this.chkReuseSerieNDoc.Value = ((TorrelioCteJobVO)_job).ReuseSerieAndNDocNormal;
+            this.chkReuseSerieNDocEPEC.Value = ((TorrelioCteJobVO)_job).ReuseSerieNDocEPEC;
+            this.chkReuseSerieNDocSVC.Value = ((TorrelioCteJobVO)_job).ReuseSerieAndNDocSVC;
+            this.chkAutomateContingDocGenSend.Value = ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSend;
+            this.chkAutomateContingencyDocumentsGenerationSendSVC.Value = ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSendSVC;
+            this.chkAutomateContingDocGenReturn.Value = ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturn;
+            this.chkAutomateAlternativeDocumentGenEPEC.Value = ((TorrelioCteJobVO)_job).AutomateAlternativeContingencyDocumentsGeneration;
+            this.chkAutomateContingencyDocumentsGenerationReturnSVC.Value = ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturnSVC;
+            this.chkAutomateCanInu.Value = ((TorrelioCteJobVO)_job).AutomateCanInu;
+            this.chkAutomateCanInuCSV.Value = ((TorrelioCteJobVO)_job).AutomateCanInuSVC;
+            this.chkNotPrintDetVag.Value = ((TorrelioCteJobVO)_job).NotPrintDetVag;
+            this.chkHideRemDocuments.Value = ((TorrelioCteJobVO)_job).HideRemDocuments;
+            this.chkSendPDFWithXML.Value = ((TorrelioCteJobVO)_job).SendPDFWithXML;
+            this.chkSendOtherDocumentsWithDacte.Value = ((TorrelioCteJobVO)_job).SendOtherDocumentsWithPDF;
 
             this.txtXObsPrintBreaker.Text = _job.textBreak;
 
@@ -1061,35 +1061,35 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             this.txtClientId.Text = _job.clientID;
             this.txtClientSecret.Text = _job.clientSecret;
 
-            this.chkGenerateErrorIntegration.Value = _job.generateErrorIntegration;
-            this.chkGenerateErrorIntegrationOnSchemaFail.Value = _job.generateErrorIntegrationOnSchemaFail;
+            this.chkGenerateErrorIntegration.Value = ((TorrelioCteJobVO)_job).GenerateErrorIntegration;
+            this.chkGenerateErrorIntegrationOnSchemaFail.Value = ((TorrelioCteJobVO)_job).GenerateErrorIntegrationOnSchemaFail;
 
 
             this.txtLotSizeEvents.Value = _job.eventsLotSize;
             this.txtFileSizeEvents.Value = _job.eventsFileSize;
             this.txtTimeoutEvents.Value = _job.eventsETimeOut;
-            this.txtJobKey.Text = _job.jobKey;
-            this.txtEventsJobKey.Text = _job.eventsJobKey;
+            this.txtJobKey.Text = _job.JobKey;
+            this.txtEventsJobKey.Text = ((TorrelioCteJobVO)_job).EventsJobKey;
 
 
 
             this.txtInputConn.Text = _job.outputName;
 
-            this.chkUseB2BLegacyDefaultName.Value = _job.useB2bLegacyDefaultName;
-            this.chkSendPdfB2bShortName.Value = _job.sendPdfB2bShortName;
-            this.chkHandleResentDocumentAsReprint.Value = _job.HandleResentDocumentAsReprint;
-            this.chkCalculateContingencyDate.Value = _job.calculateContingencyDate;
+            this.chkUseB2BLegacyDefaultName.Value = ((TorrelioCteJobVO)_job).UseB2BLegacyDefaultName;
+            this.chkSendPdfB2bShortName.Value = ((TorrelioCteJobVO)_job).SendPdfB2bShortName;
+            this.chkHandleResentDocumentAsReprint.Value = ((TorrelioCteJobVO)_job).HandleResentDocumentAsReprint;
+            this.chkCalculateContingencyDate.Value = ((TorrelioCteJobVO)_job).CalculateContingencyDate;
             this.txtCertificatesDests.Text = _job.certificadosDestinos;
 
-            this.chkIgnoreAccessKeyChanges.Value = _job.ignoreAccessKeyChanges;
-            this.chkSendB2BOneToOne.Value = _job.sendB2BOneToOne;
+            this.chkIgnoreAccessKeyChanges.Value = ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges;
+            this.chkSendB2BOneToOne.Value = ((TorrelioCteJobVO)_job).SendB2BOneToOne;
             this.chkChangeHourOnDhEmi.Value = _job.useDefaultNameFromJobForDhEmi;
             this.cmbNomenclature.Value = _job.nomenclatureType;
 
 
-            this.chkUseADe.Value = _job.useADe;
-            this.txtADeToken.Text = _job.ADeToken;
-            this.chkIntegrateADe.Value = _job.integrateADe;
+            this.chkUseADe.Value = ((TorrelioCteJobVO)_job).UseADe;
+            this.txtADeToken.Text = ((TorrelioCteJobVO)_job).ADeToken;
+            this.chkIntegrateADe.Value = ((TorrelioCteJobVO)_job).GenerateADeIntegration;
 
             // Wait is checked first as the baseline. Case 1 only needs to break, and the other
             // cases move the group's checked state to their own button.
@@ -1107,46 +1107,46 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     break;
             }
 
-            this.chkDontIntegrateEventsCstats.Value = _job.dontIntegrateEventsCstats;
-            this.chkIntegrateCancEventsAsCanc.Value = _job.integrateCancEventsAsCanc;
-            this.chkSimplifiedHeader.Value = _job.isSimplifiedHeader;
+            this.chkDontIntegrateEventsCstats.Value = _job.DontIntegrateEventsCstats;
+            this.chkIntegrateCancEventsAsCanc.Value = ((TorrelioCteJobVO)_job).IntegrateCancEventsAsCanc;
+            this.chkSimplifiedHeader.Value = ((TorrelioCteJobVO)_job).SimplifiedHeader;
 
-            this.chkIntegrateCodeBarFsda.Value = _job.integrateLogoFsda;
+            this.chkIntegrateCodeBarFsda.Value = ((TorrelioCteJobVO)_job).IntegrateCodeBarFsda;
             this.chkAutomateIfOnlySvcIsActive.Value = _job.automaticallyUseSVC;
-            this.chkValidateSchemasBeforeSend.Value = _job.validateSchemaBeforeSend;
+            this.chkValidateSchemasBeforeSend.Value = ((TorrelioCteJobVO)_job).ValidateSchemasDocumentsBeforeSend;
 
-            this.chkAlwaysWaitReceptionTime.Value = _job.AlwaysWaitReceptionTime;
+            this.chkAlwaysWaitReceptionTime.Value = ((TorrelioCteJobVO)_job).AlwaysWaitReceptionTime;
             // A stored resend interval of zero or less is shown as 60. Saving writes that 60 back,
             // so a non-positive value never survives a load-and-save round trip.
-            this.txtResendInterval.Value = (_job.resendInterval <= 0) ? 60 : _job.resendInterval;
+            this.txtResendInterval.Value = (((TorrelioCteJobVO)_job).ResendInterval <= 0) ? 60 : ((TorrelioCteJobVO)_job).ResendInterval;
 
-            this.chkRemoveSpecialAndAccentedCharacters.Value = _job.removeSpecialAndAccentedCharacters;
-            this.chkIntegrateProc.Value = _job.IntegrateProc;
+            this.chkRemoveSpecialAndAccentedCharacters.Value = _job.RemoveSpecialAndAccentedCharacters;
+            this.chkIntegrateProc.Value = ((TorrelioCteJobVO)_job).IntegrateProc;
             this.txtLogoName.Text = _job.logoName;
 
-            this.chkCreateUserForDest.Value = _job.createUserForDest;
-            this.chkCreateUserForReceb.Value = _job.createUserForReceb;
-            this.chkCreateUserForExped.Value = _job.createUserForExped;
-            this.chkCreateUserForRem.Value = _job.createUserForRem;
+            this.chkCreateUserForDest.Value = ((TorrelioCteJobVO)_job).CreateUserForDest;
+            this.chkCreateUserForReceb.Value = ((TorrelioCteJobVO)_job).CreateUserForReceb;
+            this.chkCreateUserForExped.Value = ((TorrelioCteJobVO)_job).CreateUserForExped;
+            this.chkCreateUserForRem.Value = ((TorrelioCteJobVO)_job).CreateUserForRem;
 
-            this.chkSearchAutomaticallyB2BForCancel.Value = _job.searchAutomaticallyB2bForCancel;
-            this.chkSearchAutomaticallyB2BForCCe.Value = _job.searchAutomaticallyB2bForCce;
+            this.chkSearchAutomaticallyB2BForCancel.Value = ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCancel;
+            this.chkSearchAutomaticallyB2BForCCe.Value = ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCCe;
 
-            this.chkValidateUFBeforeSend.Value = _job.validateUFBeforeSend;
-            this.chkSearchColdDoc.Value = _job.searchColdDoc;
+            this.chkValidateUFBeforeSend.Value = ((TorrelioCteJobVO)_job).ValidateUFBeforeSend;
+            this.chkSearchColdDoc.Value = ((TorrelioCteJobVO)_job).SearchColdDoc;
 
-            this.chkSendDeliveryReceiptImageByB2B.Value = _job.sendDeliveryReceiptImageByB2b;
-            this.chkEnableSefazUnstableControl.Value = _job.enableSEFAZUnstableControl;
+            this.chkSendDeliveryReceiptImageByB2B.Value = ((TorrelioCteJobVO)_job).SendDeliveryReceiptImageByB2B;
+            this.chkEnableSefazUnstableControl.Value = ((TorrelioCteJobVO)_job).EnableSefazUnstableControl;
 
-            this.chkUseDirectPrintConfigFromOutputConn.Checked = _job.useDirectPrintCfgFromOutputConn == 1;
+            this.chkUseDirectPrintConfigFromOutputConn.Checked = ((TorrelioCteJobVO)_job).UseDirectPrintConfigFromOutputConn == 1;
 
-            this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value = _job.integrateSubWhenAuthorizeOrForbidContingency;
-            this.chkAnaliseDeDados.Value = _job.analiseDeDados;
+            this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value = ((TorrelioCteJobVO)_job).IntegrateSubWhenAuthorizeOrForbidContingency;
+            this.chkAnaliseDeDados.Value = _job.TORRELIOSpaceDataAnalysis;
 
 
-            this.chkAddValueQRCode.Value = _job.addValueInQRCodeTag;
+            this.chkAddValueQRCode.Value = ((TorrelioCteJobVO)_job).AddQRCodeValue;
             
-            this.chkAddvICMSSTOnEPEC.Value = _job.addVICMSSTOnEPEC;
+            this.chkAddvICMSSTOnEPEC.Value = ((TorrelioCteJobVO)_job).AddvICMSSTOnEPEC;
 
             // These calls run after the Text values are assigned. This lets the datacenter service
             // check each stored value against that combo's item list.
@@ -1155,25 +1155,25 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             this._datacenterService.CheckComboBoxItemList(_job, txtFormatFields, _job.formatadorXml, "templateFields");
             this._datacenterService.CheckComboBoxItemList(_job, txtClearableFields, _job.omissionXml, "clearableFields");
             this._datacenterService.CheckComboBoxItemList(_job, txtDll, _job.dll, "dll");
-            this._datacenterService.CheckComboBoxItemList(_job, txtIntegration, _job.IntegrationDLL, "IntegrationDLL");
+            this._datacenterService.CheckComboBoxItemList(_job, txtIntegration, ((TorrelioCteJobVO)_job).FileIntegration, "IntegrationDLL");
             this._datacenterService.CheckComboBoxItemList(_job, this.txtClientId, _job.clientID, "clientId");
             this._datacenterService.CheckComboBoxItemList(_job, this.txtClientSecret, _job.clientSecret, "clientSecret");
 
             this.txtLogoName.Text = _job.logoName;
 
-            txtInfCteComplxObsLineBreakerCharacters.Text = _job.infCteComplxObsLineBreakerCharacters;
+            txtInfCteComplxObsLineBreakerCharacters.Text = ((TorrelioCteJobVO)_job).InfCteComplxObsLineBreakerCharacters;
 
             this.grpEpecContingencySeries.Visible =  this.rbSVCRS.Checked || this.rbSVCSP.Checked;
             #endregion
 
             #region Form Tab
             // Lista os formularios nas TextBox
-            if (_job.formulary != null)
+            if (((TorrelioCteJobVO)_job).FormularyCTe != null)
             {
                 // The stored form is reloaded by id. If the lookup returns null, the field shows
                 // the placeholder and the cached form is also null, so validation fails until a
                 // form is chosen.
-                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.formulary.idForm);
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(((TorrelioCteJobVO)_job).FormularyCTe.idForm);
                 this._formularyCTe = form;
                 this.txtFormularyCTe.Text = form == null ? "(Nenhum definido)" : form.formPath;
             }
@@ -1181,9 +1181,9 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             {
                 this.txtFormularyCTe.Text = "(Nenhum definido)";
             }
-            if (_job.contingencyFormulary != null)
+            if (((TorrelioCteJobVO)_job).ContingencyFormularyCTe != null)
             {
-                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.contingencyFormulary.idForm);
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(((TorrelioCteJobVO)_job).ContingencyFormularyCTe.idForm);
                 this._contingencyFormularyCTe = form;
                 this.txtContingencyFormularyCTe.Text = form == null ? "(Nenhum definido)" : form.formPath;
             }
@@ -1192,9 +1192,9 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 this.txtContingencyFormularyCTe.Text = "(Nenhum definido)";
             }
 
-            if (_job.formularyLandscape != null)
+            if (((TorrelioCteJobVO)_job).FormularyCTeLandscape != null)
             {
-                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.formularyLandscape.idForm);
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(((TorrelioCteJobVO)_job).FormularyCTeLandscape.idForm);
                 this._formularyCTeLandscape = form;
                 this.txtFormularyCTeLandscape.Text = form == null ? "(Nenhum definido)" : form.formPath;
             }
@@ -1202,9 +1202,9 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             {
                 this.txtFormularyCTeLandscape.Text = "(Nenhum definido)";
             }
-            if (_job.contingencyFormularyLandscape != null)
+            if (((TorrelioCteJobVO)_job).ContingencyFormularyCTeLandscape != null)
             {
-                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(_job.contingencyFormularyLandscape.idForm);
+                var form = (FormularyCTe)_serviceFormulary.GetFormularyById(((TorrelioCteJobVO)_job).ContingencyFormularyCTeLandscape.idForm);
                 this._contingencyFormularyCTeLandscape = form;
                 this.txtContingencyFormularyCTeLandscape.Text = form == null ? "(Nenhum definido)" : form.formPath;
             }
@@ -1247,7 +1247,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             #region On focus go to the first tab
             if (_job != null)
             {
-                if (_job.idJob > 0)
+                if (_job.id > 0)
                 {
                     this.tabCtrlJob.SelectedTab = this.tabCtrlJob.Tabs[0];
                 }
