@@ -534,8 +534,8 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     _job.printOption = _printer == null ? 0 : _printer.id;
                     _job.printContingencyOption = _printerContingency == null ? 0 : _printerContingency.id;
 
-                    ((TorrelioCteJobVO)_job).ValidateDocumentsBeforeSend = Convert.ToInt32(chkValidateDocuments.Value);
-                    _job.UseOnlyFormsOutput = Convert.ToInt32(chkUseOnlyFormsOutput.Value);
+                    ((TorrelioCteJobVO)_job).ValidateDocumentsBeforeSend = Convert.ToBoolean(chkValidateDocuments.Value);
+                    _job.UseOnlyFormsOutput = Convert.ToBoolean(chkUseOnlyFormsOutput.Value);
                     _job.accessKeyChange = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
 
 
@@ -547,13 +547,13 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     ((TorrelioCteJobVO)_job).SendTimeout = Convert.ToInt32(txtSendTimeout.Value);
                     ((TorrelioCteJobVO)_job).ReturnReceiptTimeout = Convert.ToInt32(txtReceiveTimeout.Value);
                     ((TorrelioCteJobVO)_job).ReconsultInterval = Convert.ToInt32(txtReconsultInterval.Value);
-                    ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
+                    ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges = Convert.ToBoolean(chkIgnoreAccessKeyChanges.Value);
                     
                        
 
-                    ((TorrelioCteJobVO)_job).UseOffline = Convert.ToInt32(chkUseOffline.Value);
-                    ((TorrelioCteJobVO)_job).UseFSDA = Convert.ToInt32(chkUseFSDA.Value);
-                    ((TorrelioCteJobVO)_job).SequentialPrint = Convert.ToInt32(chkSequentialPrint.Value);
+                    ((TorrelioCteJobVO)_job).UseOffline = Convert.ToBoolean(chkUseOffline.Value);
+                    ((TorrelioCteJobVO)_job).UseFSDA = Convert.ToBoolean(chkUseFSDA.Value);
+                    ((TorrelioCteJobVO)_job).SequentialPrint = Convert.ToBoolean(chkSequentialPrint.Value);
                     ((TorrelioCteJobVO)_job).ConnectionOfflineTime = Convert.ToInt32(txtConnectionOfflineTime.Value);
                    
                     _job.fileName = txtFileFinalTag.Text;
@@ -561,26 +561,26 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     ((TorrelioCteJobVO)_job).InitialTag = txtInitialTag.Text;
                     ((TorrelioCteJobVO)_job).TotalPrint = Convert.ToInt32(txtNPrint.Value);
                     
-                    ((TorrelioCteJobVO)_job).UseSVC = Convert.ToInt32(chkUseSVC.Value);
-                    ((TorrelioCteJobVO)_job).UseEPEC = Convert.ToInt32(chkUseEPEC.Value);
-                    ((TorrelioCteJobVO)_job).AutomateNullifyNormal = Convert.ToInt32(chkAutomateNullify.Value);
-                    ((TorrelioCteJobVO)_job).AutomateNullifySVC = Convert.ToInt32(chkAutomateNullifySVC.Value);
-                    ((TorrelioCteJobVO)_job).AutomateNullifyEPEC = Convert.ToInt32(chkAutomateNullifyEPEC.Value);
-                    ((TorrelioCteJobVO)_job).ReuseSerieAndNDocNormal = Convert.ToInt32(chkReuseSerieNDoc.Value);
-                    ((TorrelioCteJobVO)_job).ReuseSerieNDocEPEC = Convert.ToInt32(chkReuseSerieNDocEPEC.Value);
-                    ((TorrelioCteJobVO)_job).ReuseSerieAndNDocSVC =  Convert.ToInt32(chkReuseSerieNDocSVC.Value);
-                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSend = Convert.ToInt32(chkAutomateContingDocGenSend.Value);
-                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSendSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationSendSVC.Value);
-                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturn = Convert.ToInt32(chkAutomateContingDocGenReturn.Value);
-                    ((TorrelioCteJobVO)_job).AutomateAlternativeContingencyDocumentsGeneration = Convert.ToInt32(chkAutomateAlternativeDocumentGenEPEC.Value);
-                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturnSVC = Convert.ToInt32(chkAutomateContingencyDocumentsGenerationReturnSVC.Value);
-                    ((TorrelioCteJobVO)_job).AutomateCanInu = Convert.ToInt32(chkAutomateCanInu.Value);
+                    ((TorrelioCteJobVO)_job).UseSVC = Convert.ToBoolean(chkUseSVC.Value);
+                    ((TorrelioCteJobVO)_job).UseEPEC = Convert.ToBoolean(chkUseEPEC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateNullifyNormal = Convert.ToBoolean(chkAutomateNullify.Value);
+                    ((TorrelioCteJobVO)_job).AutomateNullifySVC = Convert.ToBoolean(chkAutomateNullifySVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateNullifyEPEC = Convert.ToBoolean(chkAutomateNullifyEPEC.Value);
+                    ((TorrelioCteJobVO)_job).ReuseSerieAndNDocNormal = Convert.ToBoolean(chkReuseSerieNDoc.Value);
+                    ((TorrelioCteJobVO)_job).ReuseSerieNDocEPEC = Convert.ToBoolean(chkReuseSerieNDocEPEC.Value);
+                    ((TorrelioCteJobVO)_job).ReuseSerieAndNDocSVC = Convert.ToBoolean(chkReuseSerieNDocSVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSend = Convert.ToBoolean(chkAutomateContingDocGenSend.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationSendSVC = Convert.ToBoolean(chkAutomateContingencyDocumentsGenerationSendSVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturn = Convert.ToBoolean(chkAutomateContingDocGenReturn.Value);
+                    ((TorrelioCteJobVO)_job).AutomateAlternativeContingencyDocumentsGeneration = Convert.ToBoolean(chkAutomateAlternativeDocumentGenEPEC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateContingencyDocumentsGenerationReturnSVC = Convert.ToBoolean(chkAutomateContingencyDocumentsGenerationReturnSVC.Value);
+                    ((TorrelioCteJobVO)_job).AutomateCanInu = Convert.ToBoolean(chkAutomateCanInu.Value);
 
-                    ((TorrelioCteJobVO)_job).AutomateCanInuSVC = Convert.ToInt32(chkAutomateCanInuCSV.Value);
-                    ((TorrelioCteJobVO)_job).NotPrintDetVag = Convert.ToInt32(chkNotPrintDetVag.Value);
-                    ((TorrelioCteJobVO)_job).HideRemDocuments = Convert.ToInt32(chkHideRemDocuments.Value);
-                    ((TorrelioCteJobVO)_job).SendPDFWithXML = Convert.ToInt32(chkSendPDFWithXML.Value);
-                    ((TorrelioCteJobVO)_job).SendOtherDocumentsWithPDF = Convert.ToInt32(chkSendOtherDocumentsWithDacte.Value);
+                    ((TorrelioCteJobVO)_job).AutomateCanInuSVC = Convert.ToBoolean(chkAutomateCanInuCSV.Value);
+                    ((TorrelioCteJobVO)_job).NotPrintDetVag = Convert.ToBoolean(chkNotPrintDetVag.Value);
+                    ((TorrelioCteJobVO)_job).HideRemDocuments = Convert.ToBoolean(chkHideRemDocuments.Value);
+                    ((TorrelioCteJobVO)_job).SendPDFWithXML = Convert.ToBoolean(chkSendPDFWithXML.Value);
+                    ((TorrelioCteJobVO)_job).SendOtherDocumentsWithPDF = Convert.ToBoolean(chkSendOtherDocumentsWithDacte.Value);
 
                     _job.textBreak = txtXObsPrintBreaker.Text;
 
@@ -590,8 +590,8 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     _job.clientID = txtClientId.Text;
                     _job.clientSecret = txtClientSecret.Text;
 
-                    ((TorrelioCteJobVO)_job).GenerateErrorIntegration = Convert.ToInt32(chkGenerateErrorIntegration.Value);
-                    ((TorrelioCteJobVO)_job).GenerateErrorIntegrationOnSchemaFail = Convert.ToInt32(this.chkGenerateErrorIntegrationOnSchemaFail.Value);
+                    ((TorrelioCteJobVO)_job).GenerateErrorIntegration = Convert.ToBoolean(chkGenerateErrorIntegration.Value);
+                    ((TorrelioCteJobVO)_job).GenerateErrorIntegrationOnSchemaFail = Convert.ToBoolean(this.chkGenerateErrorIntegrationOnSchemaFail.Value);
 
                     // The automatic fields list is rebuilt from the grid on every save. Rows
                     // deleted in the grid do not survive.
@@ -634,16 +634,16 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     _job.outputName = txtInputConn.Text;
 
 
-                    ((TorrelioCteJobVO)_job).UseB2BLegacyDefaultName = Convert.ToInt32(chkUseB2BLegacyDefaultName.Value);
-                    ((TorrelioCteJobVO)_job).SendPdfB2bShortName = Convert.ToInt32(chkSendPdfB2bShortName.Value);
-                    ((TorrelioCteJobVO)_job).HandleResentDocumentAsReprint = Convert.ToInt32(chkHandleResentDocumentAsReprint.Value);
-                    ((TorrelioCteJobVO)_job).CalculateContingencyDate = Convert.ToInt32(chkCalculateContingencyDate.Value);
+                    ((TorrelioCteJobVO)_job).UseB2BLegacyDefaultName = Convert.ToBoolean(chkUseB2BLegacyDefaultName.Value);
+                    ((TorrelioCteJobVO)_job).SendPdfB2bShortName = Convert.ToBoolean(chkSendPdfB2bShortName.Value);
+                    ((TorrelioCteJobVO)_job).HandleResentDocumentAsReprint = Convert.ToBoolean(chkHandleResentDocumentAsReprint.Value);
+                    ((TorrelioCteJobVO)_job).CalculateContingencyDate = Convert.ToBoolean(chkCalculateContingencyDate.Value);
                     // 0 means no destination certificate was chosen in this dialog.
                     _job.certificadoDestinoId = _certificate == null ? 0 : _certificate.CertificadoId;
                     _job.certificadosDestinos = txtCertificatesDests.Text;
 
-                    ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges = Convert.ToInt32(chkIgnoreAccessKeyChanges.Value);
-                    ((TorrelioCteJobVO)_job).SendB2BOneToOne = Convert.ToInt32(this.chkSendB2BOneToOne.Value);
+                    ((TorrelioCteJobVO)_job).IgnoreAccessKeyChanges = Convert.ToBoolean(chkIgnoreAccessKeyChanges.Value);
+                    ((TorrelioCteJobVO)_job).SendB2BOneToOne = Convert.ToBoolean(this.chkSendB2BOneToOne.Value);
                     _job.useDefaultNameFromJobForDhEmi = Convert.ToInt32(this.chkChangeHourOnDhEmi.Value);
                     // This cast assumes the combo value is either null or a boxed int. Any other
                     // type stored in it would throw InvalidCastException.
@@ -654,8 +654,8 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     // The ADe token is stored only while ADe is enabled. Otherwise it is saved as
                     // an empty string and is lost on the next load.
                     ((TorrelioCteJobVO)_job).ADeToken = Convert.ToInt32(chkUseADe.Value) > 0 ? txtADeToken.Text : "";
-                    ((TorrelioCteJobVO)_job).UseADe = Convert.ToInt32(chkUseADe.Value);
-                    ((TorrelioCteJobVO)_job).GenerateADeIntegration = Convert.ToInt32(chkIntegrateADe.Value);
+                    ((TorrelioCteJobVO)_job).UseADe = Convert.ToBoolean(chkUseADe.Value);
+                    ((TorrelioCteJobVO)_job).GenerateADeIntegration = Convert.ToBoolean(chkIntegrateADe.Value);
                     // The three ADe radio buttons map to 1 = wait, 2 = reject, 3 = ignore.
                     // ApplyData reads them back with 1 and 2 explicit, and every other value,
                     // including 0 from a new job, shown as ignore.
@@ -663,46 +663,46 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
                     _job.hideMessages = false;
 
-                    _job.DontIntegrateEventsCstats = Convert.ToInt32(chkDontIntegrateEventsCstats.Value);
-                    ((TorrelioCteJobVO)_job).IntegrateCancEventsAsCanc = Convert.ToInt32(chkIntegrateCancEventsAsCanc.Value);
+                    _job.DontIntegrateEventsCstats = Convert.ToBoolean(chkDontIntegrateEventsCstats.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateCancEventsAsCanc = Convert.ToBoolean(chkIntegrateCancEventsAsCanc.Value);
                     _job.integrateLogo = false;
-                    ((TorrelioCteJobVO)_job).IntegrateCodeBarFsda = Convert.ToInt32(chkIntegrateCodeBarFsda.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateCodeBarFsda = Convert.ToBoolean(chkIntegrateCodeBarFsda.Value);
                     ((TorrelioCteJobVO)_job).ValidateSchemasDocumentsBeforeSend = Convert.ToBoolean(chkValidateSchemasBeforeSend.Value);
                     _job.automaticallyUseSVC = Convert.ToBoolean(chkAutomateIfOnlySvcIsActive.Value);
 
-                    ((TorrelioCteJobVO)_job).AlwaysWaitReceptionTime = Convert.ToInt32(this.chkAlwaysWaitReceptionTime.Value);
+                    ((TorrelioCteJobVO)_job).AlwaysWaitReceptionTime = Convert.ToBoolean(this.chkAlwaysWaitReceptionTime.Value);
                     ((TorrelioCteJobVO)_job).ResendInterval = Convert.ToInt32(txtResendInterval.Value);
 
-                    _job.RemoveSpecialAndAccentedCharacters = Convert.ToInt32(this.chkRemoveSpecialAndAccentedCharacters.Value);
-                    ((TorrelioCteJobVO)_job).IntegrateProc = Convert.ToInt32(this.chkIntegrateProc.Value);
+                    _job.RemoveSpecialAndAccentedCharacters = Convert.ToBoolean(this.chkRemoveSpecialAndAccentedCharacters.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateProc = Convert.ToBoolean(this.chkIntegrateProc.Value);
 
-                    ((TorrelioCteJobVO)_job).CreateUserForRem = Convert.ToInt32(this.chkCreateUserForRem.Value);
-                    ((TorrelioCteJobVO)_job).CreateUserForDest = Convert.ToInt32(this.chkCreateUserForDest.Value);
-                    ((TorrelioCteJobVO)_job).CreateUserForReceb = Convert.ToInt32(this.chkCreateUserForReceb.Value);
-                    ((TorrelioCteJobVO)_job).CreateUserForExped = Convert.ToInt32(this.chkCreateUserForExped.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForRem = Convert.ToBoolean(this.chkCreateUserForRem.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForDest = Convert.ToBoolean(this.chkCreateUserForDest.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForReceb = Convert.ToBoolean(this.chkCreateUserForReceb.Value);
+                    ((TorrelioCteJobVO)_job).CreateUserForExped = Convert.ToBoolean(this.chkCreateUserForExped.Value);
                     _job.logoName = this.txtLogoName.Text;
                     _job.ufOptionsActivated = false;
 
-                    ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCancel = Convert.ToInt32(chkSearchAutomaticallyB2BForCancel.Value);
-                    ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCCe = Convert.ToInt32(chkSearchAutomaticallyB2BForCCe.Value);
+                    ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCancel = Convert.ToBoolean(chkSearchAutomaticallyB2BForCancel.Value);
+                    ((TorrelioCteJobVO)_job).SearchAutomaticallyB2BForCCe = Convert.ToBoolean(chkSearchAutomaticallyB2BForCCe.Value);
                     _job.windowsCheckUpdatesInterval = 0;
 
-                    ((TorrelioCteJobVO)_job).ValidateUFBeforeSend = Convert.ToInt32(chkValidateUFBeforeSend.Value);
-                    ((TorrelioCteJobVO)_job).SearchColdDoc = Convert.ToInt32(chkSearchColdDoc.Value);
+                    ((TorrelioCteJobVO)_job).ValidateUFBeforeSend = Convert.ToBoolean(chkValidateUFBeforeSend.Value);
+                    ((TorrelioCteJobVO)_job).SearchColdDoc = Convert.ToBoolean(chkSearchColdDoc.Value);
 
                     // This flag is read from Checked rather than Value. ApplyData treats only 1 as
                     // true, and Convert.ToInt32(bool) gives exactly 0 or 1.
-                    ((TorrelioCteJobVO)_job).UseDirectPrintConfigFromOutputConn = Convert.ToInt32(this.chkUseDirectPrintConfigFromOutputConn.Checked);
+                    ((TorrelioCteJobVO)_job).UseDirectPrintConfigFromOutputConn = Convert.ToBoolean(this.chkUseDirectPrintConfigFromOutputConn.Checked);
 
-                    ((TorrelioCteJobVO)_job).SendDeliveryReceiptImageByB2B = Convert.ToInt32(this.chkSendDeliveryReceiptImageByB2B.Value);
+                    ((TorrelioCteJobVO)_job).SendDeliveryReceiptImageByB2B = Convert.ToBoolean(this.chkSendDeliveryReceiptImageByB2B.Value);
                     ((TorrelioCteJobVO)_job).EnableSefazUnstableControl = Convert.ToInt32(this.chkEnableSefazUnstableControl.Value);
 
                     _job.createDeliveryReceiptImageWhenMdfeOrDacteSentByEmailSupport = false;
                     _job.automateDacteInAccordanceWithCte = false;
                     _job.printFewNDocContingencyDocs = false;
 
-                    ((TorrelioCteJobVO)_job).IntegrateSubWhenAuthorizeOrForbidContingency = Convert.ToInt32(this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value);
-                    _job.TORRELIOSpaceDataAnalysis = Convert.ToInt32(this.chkAnaliseDeDados.Value);
+                    ((TorrelioCteJobVO)_job).IntegrateSubWhenAuthorizeOrForbidContingency = Convert.ToBoolean(this.chkIntegrateSubWhenAuthorizeOrForbidContingency.Value);
+                    _job.TORRELIOSpaceDataAnalysis = Convert.ToBoolean(this.chkAnaliseDeDados.Value);
 
                     ((TorrelioCteJobVO)_job).InfCteComplxObsPrintBreaker = txtXObsPrintBreaker.Text;
 
@@ -712,7 +712,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     ((TorrelioCteJobVO)_job).EpecContingencySeries = txtEpecContingencySeries.Text.Trim();
                     ((TorrelioCteJobVO)_job).InfCteComplxObsLineBreakerCharacters = txtInfCteComplxObsLineBreakerCharacters.Text.Trim();
 
-                    ((TorrelioCteJobVO)_job).AddQRCodeValue = Convert.ToInt32(chkAddValueQRCode.Value);
+                    ((TorrelioCteJobVO)_job).AddQRCodeValue = Convert.ToBoolean(chkAddValueQRCode.Value);
                     ((TorrelioCteJobVO)_job).AddvICMSSTOnEPEC = Convert.ToBoolean(chkAddvICMSSTOnEPEC.Value);
                     // ConfigurationUpdated is raised only when the service reports success. A
                     // failed insert or update leaves the flag untouched and the dialog open.
