@@ -210,13 +210,13 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                 this._filter.JobType = "Job Entry";
                 switch (this.cmbDocType.Text) {
                     case "Autorizados/Cancelados":
-                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.AUTORIZADO);
-                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.CANCELADO);
-                        this._filter.SyncType = ColdSyncType.Document;
+                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.Authorized);
+                        this._filter.StatusToSearch.Add(LogDocumentStatusEnum.Cancelled);
+                        this._filter.SyncType = ColdSyncType.AuthorizedAndCancelledDocuments;
                         break;
 
                     case "Eventos Recebidos":
-                        this._filter.SyncType = ColdSyncType.Event;
+                        this._filter.SyncType = ColdSyncType.ReceivedEvents;
                         break;
                 }
             }
@@ -260,19 +260,19 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         private void btnSelectJobs_Click(object sender, EventArgs e) {
             SelectJobsDialog selectJobsDialog = null;
             if (rbInputDocuments.Checked) {
-                selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Input, false, TorrelioJobType.Entry, TorrelioJobType.NewEntry);
+                selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Entrada, false, TorrelioJobType.Entry, TorrelioJobType.NewEntry);
             } else {
                 switch (cmbJobType.Text) {
                     case "Job NFe": {
-                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Output, false, TorrelioJobType.NFe);
+                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Saida, false, TorrelioJobType.NFe);
                             break;
                         }
                     case "Job CTe": {
-                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Output, false, TorrelioJobType.CTe);
+                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Saida, false, TorrelioJobType.CTe);
                             break;
                         }
                     case "Job MDFe": {
-                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Output, false, TorrelioJobType.MDFe);
+                            selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Saida, false, TorrelioJobType.MDFe);
                             break;
                         }
                 }
@@ -366,7 +366,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                                                              syncOutputDocumentVO.DocumentKey,
                                                              string.Empty,
                                                              string.Empty,
-                                                             syncOutputDocumentVO.SyncOperation.GetEnumDescription()});
+                                                             syncOutputDocumentVO.SyncOperation.GetDescription()});
             }
 
             this.gridDocuments.DataSource = this.tbPendingDBDocuments;
@@ -380,16 +380,16 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         }
 
         private void FillInputDocumentsPendingGrid(List<ColdSyncInputDocumentsVO> documentsToSync) {
-            if (_filter.SyncType == ColdSyncType.Event) {
+            if (_filter.SyncType == ColdSyncType.ReceivedEvents) {
                 foreach (ColdSyncInputDocumentsVO syncInputDocumentVO in documentsToSync) {
                     foreach (int docId in syncInputDocumentVO.DocumentsToSync.Keys) {
                         foreach (ColdSyncItemVO item in syncInputDocumentVO.DocumentsToSync[docId].Values) {
                             this.tbPendingEvents.Rows.Add(new object[]{docId,
                                                            item.DocumentKey,
-                                                           item.EventType.GetEnumDescription(),
+                                                           item.EventType.GetDescription(),
                                                            item.EventSequentialNumber,
-                                                           item.ColdStatus.GetEnumDescription(),
-                                                           item.OperationType.GetEnumDescription()});
+                                                           item.ColdStatus.GetDescription(),
+                                                           item.OperationType.GetDescription()});
                         }
                     }
                 }
@@ -411,8 +411,8 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                                                     docId,
                                                     item.DocumentKey,
                                                     this.GetLogDocumentStatusDescription(item.Status),
-                                                    item.ColdStatus.GetEnumDescription(),
-                                                    item.OperationType.GetEnumDescription()});
+                                                    item.ColdStatus.GetDescription(),
+                                                    item.OperationType.GetDescription()});
                         }
                     }
                 }
@@ -443,10 +443,10 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
 
         private string GetLogDocumentStatusDescription(LogDocumentStatusEnum status) {
             switch (status) {
-                case LogDocumentStatusEnum.AUTORIZADO: {
+                case LogDocumentStatusEnum.Authorized: {
                         return "Autorizado";
                     }
-                case LogDocumentStatusEnum.CANCELADO: {
+                case LogDocumentStatusEnum.Cancelled: {
                         return "Cancelado";
                     }
                 default:
@@ -491,16 +491,16 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         }
 
         private void FillInputDocumentsProcessGrid(List<ColdSyncInputDocumentsVO> documentsToSync) {
-            if (_filter.SyncType == ColdSyncType.Event) {
+            if (_filter.SyncType == ColdSyncType.ReceivedEvents) {
                 foreach (ColdSyncInputDocumentsVO syncInputDocumentVO in documentsToSync) {
                     foreach (int docId in syncInputDocumentVO.DocumentsToSync.Keys) {
                         foreach (ColdSyncItemVO item in syncInputDocumentVO.DocumentsToSync[docId].Values) {
                             this.tbProcessResultEvents.Rows.Add(new object[]{
                                                     docId,
                                                     item.DocumentKey,
-                                                    item.EventType.GetEnumDescription(),
+                                                    item.EventType.GetDescription(),
                                                     item.EventSequentialNumber,
-                                                    item.SyncResult.GetEnumDescription()});
+                                                    item.SyncResult.GetDescription()});
                         }
                     }
                 }
@@ -512,7 +512,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                         foreach (ColdSyncItemVO item in syncInputDocumentVO.DocumentsToSync[docId].Values) {
                             this.tbProcessResult.Rows.Add(new object[]{docId,
                                                            item.DocumentKey,
-                                                           item.SyncResult.GetEnumDescription()});
+                                                           item.SyncResult.GetDescription()});
                         }
                     }
                 }
@@ -526,7 +526,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                 this.tbProcessResult.Rows.Add(new object[]{
                                                     syncInputDocumentVO.LogDocId,
                                                     syncInputDocumentVO.DocumentKey,
-                                                    syncInputDocumentVO.SyncResult.GetEnumDescription()});
+                                                    syncInputDocumentVO.SyncResult.GetDescription()});
             }
             this.gridDocuments.Invoke(new DelSetGridDocumentsSource(this.SetGridDocumentsProcessDataSource), tbProcessResult);
         }
@@ -599,7 +599,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         private void SetGridDocumentsProcessDataSource(DataTable source) {
             this.gridDocuments.DataSource = source;
             this.gridDocuments.DataBind();
-            if (_filter.SyncType == ColdSyncType.Event) {
+            if (_filter.SyncType == ColdSyncType.ReceivedEvents) {
                 this.gridDocuments.DisplayLayout.Bands[0].Columns[0].Width = 40;
                 this.gridDocuments.DisplayLayout.Bands[0].Columns[1].Width = 310;
                 this.gridDocuments.DisplayLayout.Bands[0].Columns[2].Width = 105;

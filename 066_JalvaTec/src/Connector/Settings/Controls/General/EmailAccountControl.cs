@@ -146,9 +146,9 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 {
                     foreach (var job in jobWithXml)
                     {
-                        switch (job.kind)
+                        switch ((TorrelioJobType)job.kind)
                         {
-                            case TorrelioJobType.NFE:
+                            case TorrelioJobType.NFe:
                                 
                                 TorrelioEntryNFeJobVO nFeJob = (TorrelioEntryNFeJobVO) job;
                                 
@@ -180,7 +180,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                                 }
 
                                 break;
-                            case TorrelioJobType.CTE:
+                            case TorrelioJobType.CTe:
                                 TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO) job;
                                 
                                 // Same rules as the NFE case above.
