@@ -64,8 +64,8 @@ namespace JalvaTec.Services.Business
             // Register(new CreateLogService());  // waiting: its service does not compile yet
             Register(new CreateConfigService());
             Register(new CreateUserService());
-            // Register(new CreateProcessService());  // waiting: its service does not compile yet
-            // Register(new CreateLogDocumentService());  // waiting: its service does not compile yet
+            Register(new CreateProcessService());
+            Register(new CreateLogDocumentService());
 
             Register(new CreateDatabaseIntegrationService());
             // Register(new CreateWayProcessService());  // waiting: its service does not compile yet
@@ -278,7 +278,6 @@ namespace JalvaTec.Services.Business
         { return new User.UserServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateProcessService: its service does not compile yet
     class CreateProcessService : ICreateService
     {
         public string Key()
@@ -287,9 +286,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ProcessServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateLogDocumentService: its service does not compile yet
     class CreateLogDocumentService : ICreateService
     {
         public string Key()
@@ -298,7 +295,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new LogDocument.LogDocumentServiceImpl(); }
     }
-#endif
 
     class CreateDatabaseIntegrationService : ICreateService
     {

@@ -107,7 +107,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     this.chkUseSVC.Checked = job.UseSVC;
 
                     // Any SvcKind other than RS selects the AN option.
-                    if (job.SvcKind == SVCKindEnum.RS)
+                    if (job.SvcKind == SVCKindEnum.SVCRS)
                     {
                         this.rbSVCRSNFe.Checked = true;
                     }
@@ -134,9 +134,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     this.txtAuditorEmail.Text = job.AuditorUser;
                     this.txtAuditorPassword.Text = job.AuditorPassword;
                     this.chkAuditorBlockDocumentWithInconsistencies.Checked = job.AuditorNFeBlockDocumentWithInconsistencies;
-                    this.rbWaitAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.WAIT_AUDITOR;
-                    this.rbAuditorRejectDocument.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.REJECT_DOCUMENT;
-                    this.rbIgnoreAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.IGNORE;
+                    this.rbWaitAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.WaitAuditor;
+                    this.rbAuditorRejectDocument.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.AuditorRejectDocument;
+                    this.rbIgnoreAuditor.Checked = job.AuditorNFeContingencyOption == AuditorContingencyOptionEnum.IgnoreAuditor;
                     this.chkCreateNewColdUser.Checked = job.CreateNewColdUserAutomatic;
                     this.chkGenerateConciliationPendingIntegration.Checked = job.GenerateEPECConciliationPendingIntegration;
 
@@ -414,10 +414,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     case JobEncodeType.UTF8NON:
                         this.cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.DEFAULT:
+                    case JobEncodeType.Default:
                         this.cmbEncodeType.Value = 2;
                         break;
-                    case JobEncodeType.UNICODE:
+                    case JobEncodeType.Unicode:
                         this.cmbEncodeType.Value = 3;
                         break;
                 }
@@ -429,7 +429,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     case JobEncodeType.UTF8NON:
                         this.cmbEncodeCompactType.Value = 1;
                         break;
-                    case JobEncodeType.UNICODE:
+                    case JobEncodeType.Unicode:
                         this.cmbEncodeCompactType.Value = 3;
                         break;
                     default:
