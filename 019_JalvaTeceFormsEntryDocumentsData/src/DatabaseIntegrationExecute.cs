@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 // fallback below.
                 if (objdb.IsConnected(document.EntryJobId))
                 {
-                    ret = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(indata.ToString(), 0, EntryKind.ADe), document.ConfigVO, DBIntegrationType.MainDatabase);
+                    ret = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(indata.ToString(), 0, EntryKind.ADe), document.ConfigVO, DBIntegrationType.Input);
                 }
                 // Any result of 0 or less, whether from an insert failure or from being offline,
                 // saves the document for replay.
@@ -205,7 +205,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 
                 if (objdb.IsConnected(document.EntryJobId))
                 {
-                    ret = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(indata.ToString(), 0, EntryKind.Cancel_Sit_3_0), document.ConfigVO, DBIntegrationType.MainDatabase);
+                    ret = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(indata.ToString(), 0, EntryKind.CancelCut), document.ConfigVO, DBIntegrationType.Input);
                 }
                 if (ret > 0)
                 {
@@ -434,11 +434,11 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 
             switch (callType)
             {
-                case CallType.Accept:
+                case CallType.Send:
                     return new ExecuteEletronicEntrySend(_service, this).GetIntegrationData(docAndId, out fileName);
                 case CallType.Canc:
                     return new ExecuteEntryDocumentCanc(_service, this).GetIntegrationData(docAndId, out fileName);
-                case CallType.Canc2:
+                case CallType.CancCut:
                     return new ExecuteEntryDocumentCanc2(_service, this).GetIntegrationData(docAndId, out fileName);
                 case CallType.ProcEvent:
                     return new ExecuteEntryDocumentProcEvent(_service, this).GetIntegrationData(docAndId, out fileName);
@@ -662,7 +662,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 
                 if (objdb.IsConnected(document.EntryJobId))
                 {
-                    ret = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(indata.ToString(), 0, EntryKind.Cancel), document.ConfigVO, DBIntegrationType.MainDatabase);
+                    ret = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(indata.ToString(), 0, EntryKind.Cancel), document.ConfigVO, DBIntegrationType.Input);
                 }
                 if (ret > 0)
                 {
@@ -720,9 +720,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
             // Loading and re-reading InnerXml normalizes the text and throws on malformed XML, and
             // that exception is logged by Execute.
             xml = document.InnerXml;
-            switch (neVO.kind)
+            switch ((TorrelioJobType)neVO.kind)
             {
-                case TorrelioJobType.NFEENTRY:
+                case TorrelioJobType.EntryNFe:
                     var nfeJob = neVO as TorrelioEntryNFeJobVO;
                     if (nfeJob.XMLConfig != null && nfeJob.XMLConfig.ReplaceSemicolon)
                     {
@@ -733,7 +733,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         xml = xml.Replace(";", ",");
                     }
                     break;
-                case TorrelioJobType.CTEENTRY:
+                case TorrelioJobType.EntryCTe:
                     var cteJob = neVO as TorrelioEntryCTeJobVO;
                     if (cteJob.XMLConfig != null && cteJob.XMLConfig.ReplaceSemicolon)
                     {
@@ -742,7 +742,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         xml = xml.Replace(";", ",");
                     }
                     break;
-                case TorrelioJobType.CTEOSENTRY:
+                case TorrelioJobType.EntryCTeOS:
                     var cteosjob = neVO as TorrelioEntryCTeOSJobVO;
                     if (cteosjob.XMLConfig != null && cteosjob.XMLConfig.ReplaceSemicolon)
                     {

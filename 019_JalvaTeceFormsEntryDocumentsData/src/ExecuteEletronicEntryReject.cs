@@ -17,7 +17,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
     public class ExecuteEletronicEntryReject : AbstractExecuteEntryDocument
     {
         /// <summary>
-        /// Records a rejection under EntryKind.REJECT as four ';'-separated fields, with a
+        /// Records a rejection under EntryKind.Reject as four ';'-separated fields, with a
         /// "Rejeição" file as fallback.
         /// </summary>
         public ExecuteEletronicEntryReject(IDatabaseIntegrationService s, DatabaseIntegrationImpl o)
@@ -62,8 +62,8 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 {
                     try
                     {
-                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.REJECT);
-                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.ENTRY);
+                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.Reject);
+                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception ex)
                     {

@@ -60,7 +60,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                     {
                         // A return value of 0 or less, or any exception, is treated as a failed
                         // insert and sends the document to the integration file.
-                        update = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(), 0, EntryKind.Send), docAndID.ConfigVO, DBIntegrationType.XML);
+                        update = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(), 0, EntryKind.Send), docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception e)
                     {                        
@@ -138,9 +138,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
             // A null job is taken to mean an MDFe job, looked up by a second query.
             if (job != null)
             {
-                switch (job.kind)
+                switch ((TorrelioJobType)job.kind)
                 {
-                    case TorrelioJobType.NfeDestinee:
+                    case TorrelioJobType.EntryNFe:
                         {
                             var nfe = (TorrelioEntryNFeJobVO)job;
                             // Semicolons are the field separator of the text output, so they are
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 
                             break;
                         }
-                    case TorrelioJobType.CTeDestinee:
+                    case TorrelioJobType.EntryCTe:
                         {
                             var cte = (TorrelioEntryCTeJobVO)job;
                             if (cte.XMLConfig != null && cte.XMLConfig.ReplaceSemicolon)
@@ -167,7 +167,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                             }
                         }
                         break;
-                    case TorrelioJobType.CTeOSDestinee:
+                    case TorrelioJobType.EntryCTeOS:
                         {
                             var ctes = (TorrelioEntryCTeOSJobVO)job;
                             if (ctes.XMLConfig != null && ctes.XMLConfig.ReplaceSemicolon)

@@ -46,7 +46,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 {
                     try
                     {
-                        update = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(), 0, EntryKind.AuditorNFe), docAndID.ConfigVO, DBIntegrationType.XML);
+                        update = _service.AddDatabaseIntegration(new DatabaseIntegrationDataVO(sb.ToString(), 0, EntryKind.AuditorNFe), docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception e)
                     {

@@ -56,8 +56,8 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 {
                     try
                     {
-                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.CONSULT);
-                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.ENTRY);
+                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.Consult);
+                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception ex)
                     {
@@ -122,9 +122,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 
             // A null job makes this throw; job kinds other than the three below pass through with
             // no cleanup.
-            switch (job.kind)
+            switch ((TorrelioJobType)job.kind)
             {
-                case TorrelioJobType.NFE:
+                case TorrelioJobType.EntryNFe:
                     TorrelioEntryNFeJobVO nfeJob = (TorrelioEntryNFeJobVO)job;
                     if (nfeJob.XMLConfig != null)
                     {
@@ -139,7 +139,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTE:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO)job;
                     if (cteJob.XMLConfig != null)
                     {
@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTEOS:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO cteOSJob = (TorrelioEntryCTeOSJobVO)job;
                     if (cteOSJob.XMLConfig != null)
                     {

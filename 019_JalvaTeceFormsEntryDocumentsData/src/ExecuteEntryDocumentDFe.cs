@@ -16,7 +16,7 @@ using JalvaTec.eForms.VO.Job;
 namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 {
     /// <summary>
-    /// Records a DFe distribution document under EntryKind.DFE, falling back to a "DFe" file when
+    /// Records a DFe distribution document under EntryKind.DFe, falling back to a "DFe" file when
     /// the database cannot take it.
     /// </summary>
     public class ExecuteEntryDocumentDFe : AbstractExecuteEntryDocument
@@ -50,8 +50,8 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 {
                     try
                     {
-                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.DFE);
-                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.ENTRY);
+                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.DFe);
+                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception ex)
                     {
@@ -89,9 +89,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
             var job = torrelioJobServ.FindTorrelioEntryJobByCode(docAndID.EntryJobId);
 
             // A null job throws here; other job kinds fall through unchanged.
-            switch (job.kind)
+            switch ((TorrelioJobType)job.kind)
             {
-                case TorrelioJobType.NFE:
+                case TorrelioJobType.EntryNFe:
                     TorrelioEntryNFeJobVO nfeJob = (TorrelioEntryNFeJobVO)job;
                     if (nfeJob.XMLConfig != null)
                     {
@@ -106,7 +106,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTE:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO)job;
                     if (cteJob.XMLConfig != null)
                     {
@@ -119,7 +119,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTEOS:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO cteOSJob = (TorrelioEntryCTeOSJobVO)job;
                     if (cteOSJob.XMLConfig != null)
                     {

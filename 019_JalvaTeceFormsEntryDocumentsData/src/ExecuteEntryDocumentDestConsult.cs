@@ -16,7 +16,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 {
     /// <summary>
     /// Same flow as the query integration, but files are tagged "DestConsulta" and the database row
-    /// is still stored with EntryKind.CONSULT.
+    /// is still stored with EntryKind.Consult.
     /// </summary>
     public class ExecuteEntryDocumentDestConsult : AbstractExecuteEntryDocument
     {
@@ -49,8 +49,8 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 {
                     try
                     {
-                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.CONSULT);
-                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.ENTRY);
+                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.Consult);
+                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception ex)
                     {
@@ -113,9 +113,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 
             // Throws if no entry job matches the code; unlisted job kinds are converted without
             // cleanup.
-            switch (job.kind)
+            switch ((TorrelioJobType)job.kind)
             {
-                case TorrelioJobType.NFE:
+                case TorrelioJobType.EntryNFe:
                     TorrelioEntryNFeJobVO nfeJob = (TorrelioEntryNFeJobVO)job;
                     if (nfeJob.XMLConfig != null)
                     {
@@ -130,7 +130,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTE:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO)job;
                     if (cteJob.XMLConfig != null)
                     {
@@ -143,7 +143,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTEOS:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO cteOSJob = (TorrelioEntryCTeOSJobVO)job;
                     if (cteOSJob.XMLConfig != null)
                     {

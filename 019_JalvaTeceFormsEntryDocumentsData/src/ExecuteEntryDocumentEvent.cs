@@ -56,8 +56,8 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 {
                     try
                     {
-                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.EVENT);
-                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.ENTRY);
+                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.Event);
+                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception ex)
                     {
@@ -121,9 +121,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
             var job = torrelioJobServ.FindTorrelioEntryJobByCode(docAndID.EntryJobId);
 
             // job must not be null here or the switch throws.
-            switch (job.kind)
+            switch ((TorrelioJobType)job.kind)
             {
-                case TorrelioJobType.NFE:
+                case TorrelioJobType.EntryNFe:
                     TorrelioEntryNFeJobVO nfeJob = (TorrelioEntryNFeJobVO)job;
                     if (nfeJob.XMLConfig != null)
                     {
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTE:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO)job;
                     if (cteJob.XMLConfig != null)
                     {
@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                         }
                     }
                     break;
-                case TorrelioJobType.CTEOS:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO cteOSJob = (TorrelioEntryCTeOSJobVO)job;
                     if (cteOSJob.XMLConfig != null)
                     {

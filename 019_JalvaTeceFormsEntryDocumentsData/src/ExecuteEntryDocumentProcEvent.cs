@@ -26,7 +26,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
     public class ExecuteEntryDocumentProcEvent : AbstractExecuteEntryDocument
     {
         /// <summary>
-        /// Records a processed event under EntryKind.PROCEVENT; unlike the other types it also
+        /// Records a processed event under EntryKind.ProcEvent; unlike the other types it also
         /// accepts MDFe jobs when preparing the text.
         /// </summary>
         public ExecuteEntryDocumentProcEvent(IDatabaseIntegrationService s, DatabaseIntegrationImpl o)
@@ -61,8 +61,8 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 {
                     try
                     {
-                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.PROCEVENT);
-                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.ENTRY);
+                        DatabaseIntegrationDataVO dataVO = new DatabaseIntegrationDataVO(IntegrationData.ToString(), 0, EntryKind.ProcEvent);
+                        IntegrationID = _service.AddDatabaseIntegration(dataVO, docAndID.ConfigVO, DBIntegrationType.Input);
                     }
                     catch (Exception ex)
                     {
@@ -130,9 +130,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
 
             if (job != null)
             {
-                switch (job.kind)
+                switch ((TorrelioJobType)job.kind)
                 {
-                    case TorrelioJobType.NFE:
+                    case TorrelioJobType.EntryNFe:
                         TorrelioEntryNFeJobVO nfeJob = (TorrelioEntryNFeJobVO)job;
                         if (nfeJob.XMLConfig != null)
                         {
@@ -147,7 +147,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                             }
                         }
                         break;
-                    case TorrelioJobType.CTE:
+                    case TorrelioJobType.EntryCTe:
                         TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO)job;
                         if (cteJob.XMLConfig != null)
                         {
@@ -160,7 +160,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                             }
                         }
                         break;
-                    case TorrelioJobType.CTEOS:
+                    case TorrelioJobType.EntryCTeOS:
                         TorrelioEntryCTeOSJobVO cteOSJob = (TorrelioEntryCTeOSJobVO)job;
                         if (cteOSJob.XMLConfig != null)
                         {

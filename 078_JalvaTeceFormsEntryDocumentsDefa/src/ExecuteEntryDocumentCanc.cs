@@ -128,7 +128,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
             // conversion.
             switch ((TorrelioJobType)((TorrelioJobVO)torrelioEntryJob).kind)
             {
-                case TorrelioJobType.TorrelioJobType_EntryNFe:
+                case TorrelioJobType.EntryNFe:
                     TorrelioEntryNFeJobVO torrelioEntryNfeJob = (TorrelioEntryNFeJobVO)torrelioEntryJob;
                     if (torrelioEntryNfeJob.XMLConfig != null && ((XMLEntryConfigVO)torrelioEntryNfeJob.XMLConfig).ReplaceSemicolon)
                     {
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         break;
                     }
                     break;
-                case TorrelioJobType.TorrelioJobType_EntryCTe:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO torrelioEntryCteJob = (TorrelioEntryCTeJobVO)torrelioEntryJob;
                     if (torrelioEntryCteJob.XMLConfig != null && ((XMLEntryConfigVO)torrelioEntryCteJob.XMLConfig).ReplaceSemicolon)
                     {
@@ -148,7 +148,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         break;
                     }
                     break;
-                case TorrelioJobType.TorrelioJobType_EntryCTeOS:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO torrelioEntryCteosJob = (TorrelioEntryCTeOSJobVO)torrelioEntryJob;
                     if (torrelioEntryCteosJob.XMLConfig != null && ((XMLEntryConfigVO)torrelioEntryCteosJob.XMLConfig).ReplaceSemicolon)
                     {

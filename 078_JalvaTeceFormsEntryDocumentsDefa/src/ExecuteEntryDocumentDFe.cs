@@ -123,9 +123,9 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
 
             // Only NF-e, CT-e and CT-eOS jobs can clean semicolons; any other kind keeps them, and
             // they will clash with the text separator.
-            switch (entryJob.kind)
+            switch ((TorrelioJobType)entryJob.kind)
             {
-                case TorrelioJobType.TorrelioEntryNFeJob:
+                case TorrelioJobType.EntryNFe:
                     var nfeJob = (TorrelioEntryNFeJobVO)entryJob;
                     if (nfeJob.XMLConfig != null && nfeJob.XMLConfig.ReplaceSemicolon)
                     {
@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         doc = doc.Replace(";", ",");
                     }
                     break;
-                case TorrelioJobType.TorrelioEntryCTeJob:
+                case TorrelioJobType.EntryCTe:
                     var cteJob = (TorrelioEntryCTeJobVO)entryJob;
                     if (cteJob.XMLConfig != null && cteJob.XMLConfig.ReplaceSemicolon)
                     {
@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         doc = doc.Replace(";", ",");
                     }
                     break;
-                case TorrelioJobType.TorrelioEntryCTeOSJob:
+                case TorrelioJobType.EntryCTeOS:
                     var cteosJob = (TorrelioEntryCTeOSJobVO)entryJob;
                     if (cteosJob.XMLConfig != null && cteosJob.XMLConfig.ReplaceSemicolon)
                     {

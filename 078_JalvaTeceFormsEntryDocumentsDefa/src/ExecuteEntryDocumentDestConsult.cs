@@ -117,7 +117,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
             TorrelioEntryJobVO torrelioEntryJob = service.FindTorrelioEntryJobByCode(docAndID.EntryJobID);
             switch ((TorrelioJobType)((TorrelioJobVO)torrelioEntryJob).kind)
             {
-                case TorrelioJobType.TorrelioJobType_EntryNFe:
+                case TorrelioJobType.EntryNFe:
                     TorrelioEntryNFeJobVO torrelioEntryNfeJob = (TorrelioEntryNFeJobVO)torrelioEntryJob;
                     if (torrelioEntryNfeJob.XMLConfig != null && ((XMLEntryConfigVO)torrelioEntryNfeJob.XMLConfig).ReplaceSemicolon)
                     {
@@ -127,7 +127,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         break;
                     }
                     break;
-                case TorrelioJobType.TorrelioJobType_EntryCTe:
+                case TorrelioJobType.EntryCTe:
                     TorrelioEntryCTeJobVO torrelioEntryCteJob = (TorrelioEntryCTeJobVO)torrelioEntryJob;
                     if (torrelioEntryCteJob.XMLConfig != null && ((XMLEntryConfigVO)torrelioEntryCteJob.XMLConfig).ReplaceSemicolon)
                     {
@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         break;
                     }
                     break;
-                case TorrelioJobType.TorrelioJobType_EntryCTeOS:
+                case TorrelioJobType.EntryCTeOS:
                     TorrelioEntryCTeOSJobVO torrelioEntryCteosJob = (TorrelioEntryCTeOSJobVO)torrelioEntryJob;
                     if (torrelioEntryCteosJob.XMLConfig != null && ((XMLEntryConfigVO)torrelioEntryCteosJob.XMLConfig).ReplaceSemicolon)
                     {

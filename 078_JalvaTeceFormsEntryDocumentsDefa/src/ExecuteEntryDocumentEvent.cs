@@ -155,9 +155,9 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
             // throws and fails the event.
             var entryJob = service.FindTorrelioEntryJobByCode(docAndID.EntryJobID);
 
-            switch (entryJob.kind)
+            switch ((TorrelioJobType)entryJob.kind)
             {
-                case TorrelioJobType.TorrelioEntryNFeJob:
+                case TorrelioJobType.EntryNFe:
                     var nfeJob = (TorrelioEntryNFeJobVO)entryJob;
                     if (nfeJob.XMLConfig != null && nfeJob.XMLConfig.ReplaceSemicolon)
                     {
@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         doc = doc.Replace(";", ",");
                     }
                     break;
-                case TorrelioJobType.TorrelioEntryCTeJob:
+                case TorrelioJobType.EntryCTe:
                     var cteJob = (TorrelioEntryCTeJobVO)entryJob;
                     if (cteJob.XMLConfig != null && cteJob.XMLConfig.ReplaceSemicolon)
                     {
@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         doc = doc.Replace(";", ",");
                     }
                     break;
-                case TorrelioJobType.TorrelioEntryCTeOSJob:
+                case TorrelioJobType.EntryCTeOS:
                     var cteosJob = (TorrelioEntryCTeOSJobVO)entryJob;
                     if (cteosJob.XMLConfig != null && cteosJob.XMLConfig.ReplaceSemicolon)
                     {

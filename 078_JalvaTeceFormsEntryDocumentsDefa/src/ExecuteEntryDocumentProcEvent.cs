@@ -163,9 +163,9 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
             // neither exists the XML is converted with its semicolons left alone.
             if (entryJob != null)
             {
-                switch (entryJob.kind)
+                switch ((TorrelioJobType)entryJob.kind)
                 {
-                    case TorrelioJobType.TorrelioEntryNFeJob:
+                    case TorrelioJobType.EntryNFe:
                         var nfeJob = (TorrelioEntryNFeJobVO)entryJob;
                         if (nfeJob.XMLConfig != null && nfeJob.XMLConfig.ReplaceSemicolon)
                         {
@@ -174,7 +174,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                             doc = doc.Replace(";", ",");
                         }
                         break;
-                    case TorrelioJobType.TorrelioEntryCTeJob:
+                    case TorrelioJobType.EntryCTe:
                         var cteJob = (TorrelioEntryCTeJobVO)entryJob;
                         if (cteJob.XMLConfig != null && cteJob.XMLConfig.ReplaceSemicolon)
                         {
@@ -183,7 +183,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                             doc = doc.Replace(";", ",");
                         }
                         break;
-                    case TorrelioJobType.TorrelioEntryCTeOSJob:
+                    case TorrelioJobType.EntryCTeOS:
                         var cteosJob = (TorrelioEntryCTeOSJobVO)entryJob;
                         if (cteosJob.XMLConfig != null && cteosJob.XMLConfig.ReplaceSemicolon)
                         {
@@ -194,7 +194,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                         break;
                     // MDF-e is handled only here, as processed events are the only kind that can
                     // come from it.
-                    case TorrelioJobType.TorrelioEntryMDFeJob:
+                    case TorrelioJobType.EntryMDFe:
                         var mdfeJob = (TorrelioEntryMDFeJobVO)entryJob;
                         if (mdfeJob.XMLConfig != null && mdfeJob.XMLConfig.ReplaceSemicolon)
                         {

@@ -161,7 +161,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
             {
                 switch ((TorrelioJobType)torrelioEntryJobVO.kind)
                 {
-                    case TorrelioJobType.XML_ENTRY_NFE:
+                    case TorrelioJobType.EntryNFe:
                         var xmlNFE = (TorrelioEntryNFeJobVO)torrelioEntryJobVO;
                         if (xmlNFE.XMLConfig != null && ((XMLEntryConfigVO)xmlNFE.XMLConfig).ReplaceSemicolon)
                         {
@@ -172,7 +172,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                             xml = xml.Replace(";", ",");
                         }
                         break;
-                    case TorrelioJobType.XML_ENTRY_CTE:
+                    case TorrelioJobType.EntryCTe:
                         var xmlCTe = (TorrelioEntryCTeJobVO)torrelioEntryJobVO;
                         if (xmlCTe.XMLConfig != null && ((XMLEntryConfigVO)xmlCTe.XMLConfig).ReplaceSemicolon)
                         {
@@ -181,7 +181,7 @@ namespace JalvaTec.eForms.EntryDocuments.DefaultIntegration
                             xml = xml.Replace(";", ",");
                         }
                         break;
-                    case TorrelioJobType.XML_ENTRY_CTE_OS:
+                    case TorrelioJobType.EntryCTeOS:
                         var xmlCTeOS = (TorrelioEntryCTeOSJobVO)torrelioEntryJobVO;
                         if (xmlCTeOS.XMLConfig != null && ((XMLEntryConfigVO)xmlCTeOS.XMLConfig).ReplaceSemicolon)
                         {
