@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using JalvaTec.eForms.EntryDocuments.ERPIntegration;
+using JalvaTec.eForms.Services.Business.TorrelioJob;
+using JalvaTec.eForms.Services.Cache.EntryDocuments;
+using JalvaTec.eForms.VO.EntryExecutor;
+using JalvaTec.eForms.VO.EntryInstance;
+using JalvaTec.eForms.VO.Job;
+using JalvaTec.Services.Business.Integration;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// S1: a received NF-e handed by the entry service to the ERP plugin it loads by path (081 EntryDocumentFactory):
+    /// 078 writes it as a file, 019 inserts it into the ERP table on MariaDB. The integration comes from the entry job
+    /// held by EntryCacheManager's entry instance, as the cache reader fills it.
+    /// </summary>
+    [Collection("eForms")]
+    public class EntryPluginsTests
+    {
+        private const string Key = "35201211222333000181550010000001231000001234";
+
+        private static readonly string ReceivedNFe =
+            "<nfeProc xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><NFe><infNFe Id=\"NFe" + Key + "\" versao=\"4.00\"><ide><nNF>123</nNF></ide></infNFe></NFe>" +
+            "<protNFe versao=\"4.00\"><infProt><tpAmb>2</tpAmb><chNFe>" + Key + "</chNFe><nProt>135200000000077</nProt><cStat>100</cStat></infProt></protNFe></nfeProc>";
+
+        private static AbstractEntryDocuments LoadPlugin(Type pluginType, int entryJobId, AbstractIntegrationVO integration)
+        {
+            var cache = EntryCacheManager.Instance;
+            lock (cache)
+            {
+                if (cache.EntryInstance == null)
+                    cache.EntryInstance = new EntryInstanceVO { EntryExecutors = new List<EntryExecutorVO>() };
+                var executor = new EntryExecutorVO { TorrelioJobs = new List<TorrelioJobVO>() };
+                executor.TorrelioJobs.Add(new TorrelioEntryNFeJobVO { id = entryJobId, kind = (int)TorrelioJobType.EntryNFe, Integration = integration });
+                cache.EntryInstance.EntryExecutors.Add(executor);
+            }
+            AbstractEntryDocuments plugin = EntryDocumentFactory.GetEletroniEntryAbstract(pluginType.Assembly.Location);
+            Assert.IsType(pluginType, plugin);
+            return plugin;
+        }
+
+        private static T WaitFor<T>(Func<T> probe) where T : class
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                T found = probe();
+                if (found != null) return found;
+                Thread.Sleep(100);
+            }
+            return null;
+        }
+
+        [Fact]
+        public void S1_ReceivedNFe_IsWrittenAsAFileByTheDefaultIntegration()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "s1-default-" + Guid.NewGuid().ToString("N"));
+            var settings = new DefaultIntegrationVO { Id = 7801, FilePath = folder, FileType = "xml", PatternFileNameEnv = "{chave}_entrada" };
+            var plugin = LoadPlugin(typeof(JalvaTec.eForms.EntryDocuments.DefaultIntegration.DefaultIntegrationImpl), 7801, settings);
+
+            plugin.Send(ReceivedNFe, 7801);
+
+            // The plugin joins folder and file name as a Windows path: the file may land beside the folder.
+            string parent = Path.GetDirectoryName(folder);
+            string file = WaitFor(() => Directory.GetFiles(parent, Path.GetFileName(folder) + "*" + Key + "_entrada*").FirstOrDefault()
+                                        ?? (Directory.Exists(folder) ? Directory.GetFiles(folder, "*" + Key + "_entrada*", SearchOption.AllDirectories).FirstOrDefault() : null));
+            Assert.NotNull(file);
+            Assert.Contains("<nProt>135200000000077</nProt>", File.ReadAllText(file, Encoding.UTF8));
+        }
+
+        [Fact]
+        public void S1_ReceivedNFe_IsInsertedIntoTheERPTableByTheDatabaseIntegration()
+        {
+            var settings = new DatabaseIntegrationVO
+            {
+                Id = 1901,
+                DataBaseProvider = JalvaTec.Core.DAL.DBProviders.MySql,
+                ConnectionString = ServicesFixture.ConnectionString,
+                TableName = "TBERPENTRY",
+                TypeFile = "xml",
+                FilePath = Path.Combine(Path.GetTempPath(), "s1-database-" + Guid.NewGuid().ToString("N")),
+                EncodingType = Encoding.UTF8
+            };
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand("DELETE FROM TBERPENTRY", connection).ExecuteNonQuery();
+            }
+            JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
+            var plugin = LoadPlugin(typeof(JalvaTec.eForms.EntryDocuments.DataBaseIntegration.DatabaseIntegrationImpl), 1901, settings);
+
+            plugin.Send(ReceivedNFe, 1901);
+
+            var row = WaitFor(() =>
+            {
+                using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+                {
+                    connection.Open();
+                    using (var reader = new MySqlCommand("SELECT DOCUMENTDATA, STATUS, KIND FROM TBERPENTRY", connection).ExecuteReader())
+                        return reader.Read() ? Tuple.Create(Encoding.UTF8.GetString((byte[])reader[0]), Convert.ToInt32(reader[1]), Convert.ToInt32(reader[2])) : null;
+                }
+            });
+            Assert.NotNull(row);
+            Assert.Contains("<nProt>135200000000077</nProt>", row.Item1);
+            Assert.Equal(0, row.Item2);
+            Assert.Equal((int)JalvaTec.Services.Business.DatabaseIntegration.EntryKind.Send, row.Item3);
+        }
+    }
+}

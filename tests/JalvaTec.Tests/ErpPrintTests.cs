@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading;
+using JalvaTec.eForms.ErpPrint.Process;
+using JalvaTec.eForms.Remoting;
+using JalvaTec.eForms.VO.ConnectorInstance;
+using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.Services.Business.Process;
+using Microsoft.Win32;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// S9: an ERP print request file in a printer folder of PrintERPDirectory is read by 049's worker, its key is
+    /// found among the processed documents (069 log documents on MariaDB) and handed to the Connector instance that
+    /// processed it, over .NET Remoting. The Connector end here only records what it is asked to print.
+    /// </summary>
+    [Collection("eForms")]
+    public class ErpPrintTests
+    {
+        private const string Key = "35201211222333000181550010000001231000001234";
+        private const int Port = 48049;
+
+        /// <summary>The Connector service's remoting endpoint, recording the print requests it receives.</summary>
+        public class ConnectorEndpoint : MarshalByRefObject, IRemoting
+        {
+            public static readonly List<Tuple<LogDocumentProcessVO, string>> Requests = new List<Tuple<LogDocumentProcessVO, string>>();
+            public override object InitializeLifetimeService() { return null; }
+            public void Start() { }
+            public void CreatePrintProcess(List<object> documentList, string userLogon, string userDomain, bool useFormsLotManager, string fileName, bool controlledPrinting = false)
+            {
+                lock (Requests) Requests.AddRange(documentList.Cast<LogDocumentProcessVO>().Select(d => Tuple.Create(d, userLogon)));
+            }
+            public void CreatePrintProcess(List<object> documentList, int threadID, string userLogon, string userDomain, long printerID, string ePrintServerAddress, ref int countError, ref int countSucceeded) { throw new NotSupportedException(); }
+            public bool CreatePrintProcess(long logDocID, int jobID, int threadID, string userLogon, string userDomain, string documentKey, string documentNumber, bool useFormsLotManager, long printerID, string ePrintServerAddress) { throw new NotSupportedException(); }
+            public void AddProcessToQueue(NewProcessVO processToReprocessvo, long logDocId) { throw new NotSupportedException(); }
+            public void ValidProcess(List<long> logDocIDList, ProcessRemotingType processRemotingType) { throw new NotSupportedException(); }
+            public bool EnqueueProcess(long processId) { throw new NotSupportedException(); }
+            public bool EnqueueProcess(List<long> processIds, bool isCorrectionDocument = false) { throw new NotSupportedException(); }
+            public bool EnqueueColdSendEventProcess(long processId, int eventKind, short nseq, long eventId) { throw new NotSupportedException(); }
+            public bool Abort(long logDocID) { throw new NotSupportedException(); }
+            public void SetCurrentConnectionStatus(int connectionID, int status, int outputType, bool scheduled) { throw new NotSupportedException(); }
+        }
+
+        private static void Execute(string sql)
+        {
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+
+        [Fact]
+        public void S9_ErpPrintRequestFile_IsHandedToTheConnectorInstanceThatProcessedTheDocument()
+        {
+            string printDirectory = Path.Combine(Path.GetTempPath(), "s9-print-" + Guid.NewGuid().ToString("N"));
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+            {
+                key.SetValue("PrintERPDirectory", printDirectory);
+                key.SetValue("ConnectorAddress4901", "127.0.0.1");
+            }
+            Execute("DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 4901; DELETE FROM TBNDDJOB WHERE ID = 4901; DELETE FROM TBTHREADJOB WHERE ID = 4901;" +
+                    "INSERT INTO TBTHREADJOB (ID, NAME, INSTANCEID) VALUES (4901, 'erp-print', 4901);" +
+                    "INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, THREADID) VALUES (4901, 'erp-print', 1, 4901);" +
+                    "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE," +
+                    " CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV)" +
+                    " VALUES (4901, 4901, 123, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 123, 0, NOW(), '" + Key + "', 1, 55, 11222333, 1, 81)");
+            ChannelServices.RegisterChannel(new TcpChannel(Port), false);
+            RemotingServices.Marshal(new ConnectorEndpoint(), "RemotingImpl");
+
+            var instance = new ConnectorInstanceVO { Id = 4901, ControlId = 4901, RemotingPort = Port, Registered = true };
+            var worker = new ProcessFiles("P1", new Dictionary<long, ConnectorInstanceVO> { { 4901, instance } });
+            string request = Path.Combine(printDirectory, "P1", "pedido.env");
+            File.WriteAllText(request, Key + ";P1;127.0.0.1;ana" + Environment.NewLine);
+            worker.Executor = new Thread(worker.Execute) { IsBackground = true };
+            worker.Executor.Start();
+
+            Tuple<LogDocumentProcessVO, string> printed = null;
+            for (int i = 0; i < 100 && printed == null; i++)
+            {
+                Thread.Sleep(100);
+                lock (ConnectorEndpoint.Requests) printed = ConnectorEndpoint.Requests.FirstOrDefault();
+            }
+            Assert.NotNull(printed);
+            Assert.Equal(4901, printed.Item1.LogDocId);
+            Assert.Equal("NFe" + Key, printed.Item1.DocumentKey);
+            Assert.Equal("P1", printed.Item1.PrinterKey);
+            Assert.Equal("ana", printed.Item1.UserLogin);
+            Assert.Equal("Impressão Comandada", printed.Item2);
+            Assert.False(File.Exists(request));
+        }
+    }
+}
