@@ -65,7 +65,7 @@ namespace JalvaTec.Services.Business
             Register(new CreateConfigService());
             Register(new CreateUserService());
             // Register(new CreateProcessService());  // waiting: its service does not compile yet
-            // Register(new CreateLogDocumentService());  // waiting: its service does not compile yet
+            Register(new CreateLogDocumentService());
 
             Register(new CreateDatabaseIntegrationService());
             // Register(new CreateWayProcessService());  // waiting: its service does not compile yet
@@ -89,7 +89,7 @@ namespace JalvaTec.Services.Business
             // Register(new CreateAutomateService());  // waiting: its service does not compile yet
             // Register(new CreateEntryDocumentsService());  // waiting: its service does not compile yet
             // Register(new CreateEntryExecutorsService());  // waiting: its service does not compile yet
-            // Register(new CreateEntryInstanceService());  // waiting: its service does not compile yet
+            Register(new CreateEntryInstanceService());
             // Register(new CreateColdSyncService());  // waiting: its service does not compile yet
             // Register(new CreateColdFileGeneratorInstanceService());  // waiting: its service does not compile yet
             // Register(new CreateEventsExecutorService());  // waiting: its service does not compile yet
@@ -293,7 +293,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateLogDocumentService: its service does not compile yet
     class CreateLogDocumentService : ICreateService
     {
         public string Key()
@@ -302,7 +301,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new LogDocument.LogDocumentServiceImpl(); }
     }
-#endif
 
     class CreateDatabaseIntegrationService : ICreateService
     {
