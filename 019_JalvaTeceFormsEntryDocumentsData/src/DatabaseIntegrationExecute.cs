@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 }
                 else
                 {
-                    base.SetDBOfflineAndCreateIntegrationFile(document, "AD-e", _objectFileName);
+                    base.SetDBOfflineAndCreateIntegrationFile(document, "ADe", _objectFileName);
                 }
             }
             catch (Exception ex)

@@ -111,5 +111,30 @@ namespace JalvaTec.Tests
             Assert.Equal(0, row.Item2);
             Assert.Equal((int)JalvaTec.Services.Business.DatabaseIntegration.EntryKind.Send, row.Item3);
         }
+    
+        [Fact]
+        public void ReceivedNFe_WhenTheERPDatabaseIsOffline_IsSavedUnderEnvioForReplay()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "s1-offline-" + Guid.NewGuid().ToString("N"));
+            var settings = new DatabaseIntegrationVO
+            {
+                Id = 1902,
+                DataBaseProvider = JalvaTec.Core.DAL.DBProviders.MySql,
+                ConnectionString = "Server=127.0.0.1;Port=1;Database=eforms;Uid=backend;Pwd=backend;SslMode=Disabled;Connection Timeout=2",
+                TableName = "TBERPENTRY",
+                TypeFile = "xml",
+                FilePath = folder,
+                EncodingType = Encoding.UTF8
+            };
+            JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
+            var plugin = LoadPlugin(typeof(JalvaTec.eForms.EntryDocuments.DataBaseIntegration.DatabaseIntegrationImpl), 1902, settings);
+
+            plugin.Send(ReceivedNFe, 1902);
+
+            string envio = Path.Combine(folder, "Envio");
+            string file = WaitFor(() => Directory.Exists(envio) ? Directory.GetFiles(envio, "Envio_*").FirstOrDefault() : null);
+            Assert.NotNull(file);
+            Assert.Equal(ReceivedNFe, File.ReadAllText(file, Encoding.UTF8).TrimStart('\uFEFF'));
+        }
     }
 }

@@ -49,6 +49,12 @@ namespace JalvaTec.Tests
             public void SetCurrentConnectionStatus(int connectionID, int status, int outputType, bool scheduled) { throw new NotSupportedException(); }
         }
 
+        static ErpPrintTests()
+        {
+            ChannelServices.RegisterChannel(new TcpChannel(Port), false);
+            RemotingServices.Marshal(new ConnectorEndpoint(), "RemotingImpl");
+        }
+
         private static void Execute(string sql)
         {
             using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
@@ -58,31 +64,45 @@ namespace JalvaTec.Tests
             }
         }
 
+        /// <summary>A Connector instance (id and control id), its executor and job, and one document it processed.</summary>
+        private static void ProcessedDocument(int id, string key, int number, int port)
+        {
+            Execute(string.Format("DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = {0}; DELETE FROM TBNDDJOB WHERE ID = {0}; DELETE FROM TBTHREADJOB WHERE ID = {0}; DELETE FROM TBINSTANCE WHERE ID = {0};" +
+                    "INSERT INTO TBINSTANCE (ID, NAME, REMOTINGPORT, REGISTERED, SERVICENAME, CONTROLID) VALUES ({0}, 'erp-print', {3}, 1, 'connector-{0}', {0});" +
+                    "INSERT INTO TBTHREADJOB (ID, NAME, INSTANCEID) VALUES ({0}, 'erp-print', {0});" +
+                    "INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, THREADID) VALUES ({0}, 'erp-print', 1, {0});" +
+                    "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE," +
+                    " CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV)" +
+                    " VALUES ({0}, {0}, {2}, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, {2}, 0, NOW(), '{1}', 1, 55, 11222333, 1, 81)", id, key, number, port));
+            using (var registry = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                registry.SetValue("ConnectorAddress" + id, "127.0.0.1");
+        }
+
+        private static string PrintDirectory()
+        {
+            string printDirectory = Path.Combine(Path.GetTempPath(), "s9-print-" + Guid.NewGuid().ToString("N"));
+            using (var registry = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                registry.SetValue("PrintERPDirectory", printDirectory);
+            return printDirectory;
+        }
+
+        private static void StartWorker(ProcessFiles worker)
+        {
+            worker.Executor = new Thread(worker.Execute) { IsBackground = true };
+            worker.Executor.Start();
+        }
+
         [Fact]
         public void S9_ErpPrintRequestFile_IsHandedToTheConnectorInstanceThatProcessedTheDocument()
         {
-            string printDirectory = Path.Combine(Path.GetTempPath(), "s9-print-" + Guid.NewGuid().ToString("N"));
-            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
-            {
-                key.SetValue("PrintERPDirectory", printDirectory);
-                key.SetValue("ConnectorAddress4901", "127.0.0.1");
-            }
-            Execute("DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 4901; DELETE FROM TBNDDJOB WHERE ID = 4901; DELETE FROM TBTHREADJOB WHERE ID = 4901; DELETE FROM TBINSTANCE WHERE ID = 4901;" +
-                    "INSERT INTO TBINSTANCE (ID, NAME, REMOTINGPORT, REGISTERED, SERVICENAME, CONTROLID) VALUES (4901, 'erp-print', " + Port + ", 1, 'connector-4901', 4901);" +
-                    "INSERT INTO TBTHREADJOB (ID, NAME, INSTANCEID) VALUES (4901, 'erp-print', 4901);" +
-                    "INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, THREADID) VALUES (4901, 'erp-print', 1, 4901);" +
-                    "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE," +
-                    " CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV)" +
-                    " VALUES (4901, 4901, 123, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 123, 0, NOW(), '" + Key + "', 1, 55, 11222333, 1, 81)");
-            ChannelServices.RegisterChannel(new TcpChannel(Port), false);
-            RemotingServices.Marshal(new ConnectorEndpoint(), "RemotingImpl");
+            string printDirectory = PrintDirectory();
+            ProcessedDocument(4901, Key, 123, Port);
 
             var instance = new ConnectorInstanceVO { Id = 4901, ControlId = 4901, RemotingPort = Port, Registered = true };
             var worker = new ProcessFiles("P1", new Dictionary<long, ConnectorInstanceVO> { { 4901, instance } });
             string request = Path.Combine(printDirectory, "P1", "pedido.env");
             File.WriteAllText(request, Key + ";P1;127.0.0.1;ana" + Environment.NewLine);
-            worker.Executor = new Thread(worker.Execute) { IsBackground = true };
-            worker.Executor.Start();
+            StartWorker(worker);
 
             Tuple<LogDocumentProcessVO, string> printed = null;
             for (int i = 0; i < 100 && printed == null; i++)
@@ -97,6 +117,27 @@ namespace JalvaTec.Tests
             Assert.Equal("ana", printed.Item1.UserLogin);
             Assert.Equal("Impressão Comandada", printed.Item2);
             Assert.False(File.Exists(request));
+        }
+
+        [Fact]
+        public void ErpPrintRequest_ForAConnectorThatDoesNotAnswer_IsKeptAsAnErrFileForItsInstance()
+        {
+            string key = "352012" + "11222333000181" + "55" + "001" + "000000124" + "1" + "00000124" + "0";
+            string printDirectory = PrintDirectory();
+            ProcessedDocument(4902, key, 124, Port + 1);
+
+            var instance = new ConnectorInstanceVO { Id = 4902, ControlId = 4902, RemotingPort = Port + 1, Registered = true };
+            var worker = new ProcessFiles("P2", new Dictionary<long, ConnectorInstanceVO> { { 4902, instance } });
+            File.WriteAllText(Path.Combine(printDirectory, "P2", "pedido.env"), key + ";P2;127.0.0.1;ana" + Environment.NewLine);
+            StartWorker(worker);
+
+            string err = Path.Combine(printDirectory, "P2", "pedido_4902.err");
+            for (int i = 0; i < 100 && !File.Exists(err); i++)
+                Thread.Sleep(100);
+            Thread.Sleep(200);
+            Assert.True(File.Exists(err));
+            Assert.Equal(key + ";P2;127.0.0.1", File.ReadAllText(err).Trim());
+            Assert.False(JalvaTec.eForms.ErpPrint.Manager.RemotingManager.Instance.IsOnline(4902));
         }
     }
 }
