@@ -51,7 +51,8 @@ namespace JalvaTec.Tests
 
         static ErpPrintTests()
         {
-            ChannelServices.RegisterChannel(new TcpChannel(Port), false);
+            // Named apart from the "tcp" channel other tests register in this process.
+            ChannelServices.RegisterChannel(new TcpChannel(new System.Collections.Hashtable { { "name", "erp-print-connector" }, { "port", Port } }, null, null), false);
             RemotingServices.Marshal(new ConnectorEndpoint(), "RemotingImpl");
         }
 
