@@ -53,7 +53,7 @@ namespace JalvaTec.Services.Business
             // Register(new CreateFormularyService());  // waiting: its service does not compile yet
             // Register(new CreateInputConnectionService());  // waiting: its service does not compile yet
             // Register(new CreateMapperService());  // waiting: its service does not compile yet
-            // Register(new CreateTorrelioJobService());  // waiting: its service does not compile yet
+            Register(new CreateTorrelioJobService());
             // Register(new CreateTORRELIOLinkComponentService());  // waiting: its service does not compile yet
             Register(new CreateProcessorService());
             // Register(new CreateThreadTORRELIOJobService());  // waiting: its service does not compile yet
@@ -68,17 +68,17 @@ namespace JalvaTec.Services.Business
             Register(new CreateLogDocumentService());
 
             Register(new CreateDatabaseIntegrationService());
-            // Register(new CreateWayProcessService());  // waiting: its service does not compile yet
+            Register(new CreateWayProcessService());
             // Register(new CreateEmailService());  // waiting: its service does not compile yet
             Register(new CreateWebValidatorService());
-            // Register(new CreateIntegrationService());  // waiting: its service does not compile yet
+            Register(new CreateIntegrationService());
             Register(new CreateLicenceService());
             // Register(new CreateDynamicFieldService());  // waiting: its service does not compile yet
             // Register(new CreateClearableFieldsService());  // waiting: its service does not compile yet
             // Register(new CreateStatisticsService());  // waiting: its service does not compile yet
             // Register(new CreateProcessorManagerService());  // waiting: its service does not compile yet
             // Register(new CreateToolService());  // waiting: its service does not compile yet
-            // Register(new CreateConnectorInstanceService());  // waiting: its service does not compile yet
+            Register(new CreateConnectorInstanceService());
             // Register(new CreateSelderixService());  // waiting: its service does not compile yet
             // Register(new CreateColdInstanceService());  // waiting: its service does not compile yet
             // Register(new CreateExportDatabaseConfigService());  // waiting: its service does not compile yet
@@ -178,7 +178,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateTorrelioJobService: its service does not compile yet
     class CreateTorrelioJobService : ICreateService
     {
         public string Key()
@@ -187,7 +186,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new TorrelioJobServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreateTORRELIOLinkComponentService: its service does not compile yet
     class CreateTORRELIOLinkComponentService : ICreateService
@@ -311,7 +309,6 @@ namespace JalvaTec.Services.Business
         { return new DatabaseIntegration.DatabaseIntegrationServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateWayProcessService: its service does not compile yet
     class CreateWayProcessService : ICreateService
     {
         public string Key()
@@ -320,7 +317,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new Way.WayProcessServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreateEmailService: its service does not compile yet
     class CreateEmailService : ICreateService
@@ -342,7 +338,6 @@ namespace JalvaTec.Services.Business
         { return new WebValidator.WebValidatorServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateIntegrationService: its service does not compile yet
     class CreateIntegrationService : ICreateService
     {
         public string Key()
@@ -351,7 +346,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new Integration.IntegrationServiceImpl(); }
     }
-#endif
 
     class CreateLicenceService : ICreateService
     {
@@ -417,7 +411,6 @@ namespace JalvaTec.Services.Business
     }
 #endif
 
-#if SERVICES_WAITING // CreateConnectorInstanceService: its service does not compile yet
     class CreateConnectorInstanceService : ICreateService
     {
         public string Key()
@@ -426,7 +419,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ConnectorInstanceServiceImpl(); }
     }
-#endif
 
 #if SERVICES_WAITING // CreateSelderixService: its service does not compile yet
     class CreateSelderixService : ICreateService
