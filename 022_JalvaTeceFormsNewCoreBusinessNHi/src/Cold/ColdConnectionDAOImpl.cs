@@ -35,11 +35,11 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Cold
             {
                 // Column order follows the SELECT: index 1 is the document body, 0 the
                 // authorisation reply, 2 the extra data.
-                coldResult.ProcessData.DocumentLegacy = CompressionHelper.DeCompressFromProcessData(item[1].ToString());
-                coldResult.ProcessData.RetXml = CompressionHelper.DeCompressFromProcessData(item[0].ToString());
+                coldResult.ProcessData.DocumentLegacy = CompressionHelper.DeCompress(item[1].ToString());
+                coldResult.ProcessData.RetXml = CompressionHelper.DeCompress(item[0].ToString());
                 // A null extra-data column still yields the wrapper tags, so decompression always
                 // receives a non-empty string.
-                coldResult.ProcessData.ExtraDoc = CompressionHelper.DeCompressFromProcessData("<extradoc>" + item[2]?.ToString() + "<\\extradoc>");                
+                coldResult.ProcessData.ExtraDoc = CompressionHelper.DeCompress("<extradoc>" + item[2]?.ToString() + "<\\extradoc>");                
             };
             return coldResult;
         } 

@@ -120,14 +120,14 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.ContingencySeries
                 // CTeContingencyOtherservers.
                 List<ContingencySeriesEmissionTypeEnum> tpEmisIn = new List<ContingencySeriesEmissionTypeEnum>()
                 {
-                    ContingencySeriesEmissionTypeEnum.NaturalEmission,
+                    ContingencySeriesEmissionTypeEnum.All,
                     contingencyType == ContingencySeriesTypeEnum.CTe ? ContingencySeriesEmissionTypeEnum.CTeContingency : ContingencySeriesEmissionTypeEnum.CTeContingencyOtherservers
                 };
                 // The inner list uses the caller's own emission type instead, so the two lists
                 // differ whenever emissionType is not the one picked above.
                 List<ContingencySeriesEmissionTypeEnum> tpEmisInInner = new List<ContingencySeriesEmissionTypeEnum>()
                 {
-                    ContingencySeriesEmissionTypeEnum.NaturalEmission,
+                    ContingencySeriesEmissionTypeEnum.All,
                     emissionType
                 };
                 var res = CurrentSession.Query<ContingencySerieVO>()

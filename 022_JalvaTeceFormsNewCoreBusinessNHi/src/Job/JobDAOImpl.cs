@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
 
         public List<TorrelioJobVO> FindAllNfeJobs()
         {
-            return this.FindAllJobsByKind(TorrelioJobTypeEnum.NOTA);
+            return this.FindAllJobsByKind(TorrelioJobTypeEnum.NFe);
         }
 
         public List<TorrelioCteJobVO> FindAllCteJobs()
@@ -63,32 +63,32 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
 
         public List<TorrelioJobVO> FindAllMDFeJobs()
         {
-            return this.FindAllJobsByKind(TorrelioJobTypeEnum.MDFE);
+            return this.FindAllJobsByKind(TorrelioJobTypeEnum.MDFe);
         }
 
         public List<TorrelioJobVO> FindAllFormsJobs()
         {
-            return this.FindAllJobsByKind(TorrelioJobTypeEnum.NFORM);
+            return this.FindAllJobsByKind(TorrelioJobTypeEnum.Forms);
         }
 
         public List<TorrelioJobVO> FindAllDPSJobs()
         {
-            return this.FindAllJobsByKind(TorrelioJobTypeEnum.DPORT);
+            return this.FindAllJobsByKind(TorrelioJobTypeEnum.DPS);
         }
 
         public List<TorrelioJobVO> FindAllFPSJobs()
         {
-            return this.FindAllJobsByKind(TorrelioJobTypeEnum.FPORT);
+            return this.FindAllJobsByKind(TorrelioJobTypeEnum.FPS);
         }
 
         public List<TorrelioJobVO> FindAllFilterJobs()
         {
-            return this.FindAllJobsByKind(TorrelioJobTypeEnum.ARQUIV);
+            return this.FindAllJobsByKind(TorrelioJobTypeEnum.Filter);
         }
 
         public List<TorrelioJobVO> FindAllEntryJobs()
         {
-            return this.FindAllJobsByKind(TorrelioJobTypeEnum.ENTRADA);
+            return this.FindAllJobsByKind(TorrelioJobTypeEnum.Entry);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
         /// </summary>
         public List<SimpleJobVO> FindAllSimpleJobs()
         {
-            var query = CurrentSession.Query<SimpleJobVO>().Where(job => job.Kind == TorrelioJobTypeEnum.CTE || job.Kind == TorrelioJobTypeEnum.NOTA);
+            var query = CurrentSession.Query<SimpleJobVO>().Where(job => job.Kind == TorrelioJobTypeEnum.CTe || job.Kind == TorrelioJobTypeEnum.NFe);
             return query.ToList();
         }
 
@@ -114,7 +114,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
         {
             // The inputConnectionId argument is not used in the filter; the first transport job
             // found is returned, or null if none.
-            var query = CurrentSession.Query<TorrelioJobVO>().Where(job => job.Kind == TorrelioJobTypeEnum.CTE);
+            var query = CurrentSession.Query<TorrelioJobVO>().Where(job => job.Kind == TorrelioJobTypeEnum.CTe);
 
             return query.FirstOrDefault();
         }
@@ -140,8 +140,8 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
         {
             // The kind test is grouped in parentheses so the input connection filter applies to
             // all three kinds.
-            var query = CurrentSession.Query<TorrelioJobVO>().Where(job => (job.Kind == TorrelioJobTypeEnum.NOTA
-                || job.Kind == TorrelioJobTypeEnum.CTE || job.Kind == TorrelioJobTypeEnum.MDFE)
+            var query = CurrentSession.Query<TorrelioJobVO>().Where(job => (job.Kind == TorrelioJobTypeEnum.NFe
+                || job.Kind == TorrelioJobTypeEnum.CTe || job.Kind == TorrelioJobTypeEnum.MDFe)
                 && job.InputConnection.Id == inputConnectionId);
 
             return query.ToList();
@@ -206,7 +206,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Job
                         {
                             JobId = job.Id,
                             JobName = job.JobName,
-                            JobType = TorrelioJobTypeEnum.CTE,
+                            JobType = TorrelioJobTypeEnum.CTe,
                             BlockPrintFSDA = job.BlockPrintFSDA,
                             PrintStatus = job.PrintStatus,
                             BlockPrintFSDAAlert = job.BlockPrintFSDAAlert,

@@ -77,7 +77,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.LogDocument
         {
             // GetHashCode on an enum gives its underlying integer, which is what DocumentStatus
             // stores. Only documents still waiting to be processed or reprocessed are considered.
-            var statusList = new int[] { LogDocumentPendingStatusEnum.WaitingProcessing.GetHashCode(), LogDocumentPendingStatusEnum.RejectedWaitingReprocessing.GetHashCode() };
+            var statusList = new int[] { LogDocumentPendingStatusEnum.SendPending.GetHashCode(), LogDocumentPendingStatusEnum.ReceivePending.GetHashCode() };
 
             // One id is returned per matching status row. A document with several such messages
             // appears more than once.
@@ -86,7 +86,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.LogDocument
                  join docstatus in CurrentSession.Query<LogDocumentStatusVO>() on logdoc equals docstatus.Document
                  where logdoc.Job.Id == jobId &&
                        statusList.Contains(logdoc.DocumentStatus) &&
-                       docstatus.Kind == MessageKindEnum.SemRetornoSolicitacaoCancelamento
+                       docstatus.Kind == LogDocumentStatusEnum.AbortRequested
                  select logdoc.Id).ToList();
         }
 
@@ -348,9 +348,9 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.LogDocument
             // Only processes of this job that are Executing go back to Pending. Processes in any
             // other status are left unchanged.
             CurrentSession.CreateQuery("update ProcessVO set ProcessStatus = :ProcessStatusNew where JobId = :JobId and ProcessStatus = :ProcessStatus")
-                .SetParameter("ProcessStatusNew", ProcessStatusEnum.Pending.GetHashCode())
+                .SetParameter("ProcessStatusNew", ProcessStatusEnum.NotProcessed.GetHashCode())
                 .SetParameter("JobId", jobId)
-                .SetParameter("ProcessStatus", ProcessStatusEnum.Executing.GetHashCode())
+                .SetParameter("ProcessStatus", ProcessStatusEnum.InProcessing.GetHashCode())
                 .ExecuteUpdate();
         }
 

@@ -295,7 +295,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.LogDocument
                 var listStatusVOs = CurrentSession.CreateQuery(
                     "select ls.Id from LogDocumentStatusVO ls where ls.LogDocId = :LogDocId and ls.Kind = :Kind and ls.CStatNullable = :cStat")
                     .SetParameter("LogDocId", logDocId)
-                    .SetParameter("Kind", LogDocumentStatusEnum.NFeReject)
+                    .SetParameter("Kind", LogDocumentStatusEnum.Rejected)
                     .SetParameter("cStat", cStat)
                     .List<long>().ToList();
 
@@ -321,7 +321,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.LogDocument
         {
             List<LogDocumentStatusVO> listStatus =
                 CurrentSession.Query<LogDocumentStatusVO>()
-                    .Where(m => m.Document.Id == logDocId && m.Kind == LogDocumentStatusEnum.NFeRejectDeny && m.CStatNullable == 631)
+                    .Where(m => m.Document.Id == logDocId && m.Kind == LogDocumentStatusEnum.EPECRejected && m.CStatNullable == 631)
                     .ToList();
             return (listStatus != null && listStatus.Any());
         }

@@ -15,8 +15,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.OutputConnection
     public class FormsConnectionDAOImpl : DaoBase<FormConnectionVO>, IFormsConnectionDAO
     {
         /// <summary>
-        /// Active means at least one link component has an output connection whose EformsAddress
-        /// equals the form's DestAddress.
+        /// Active means at least one link component has the form as its output connection.
         /// </summary>
         public List<FormConnectionVO> FindAllActiveFormsConnections()
         {
@@ -26,8 +25,8 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.OutputConnection
             // Distinct stops a form from appearing once for each link component that shares its
             // address.
             var formsActive = forms.Join(formTorrelioLinkComponents,
-                                         f => f.DestAddress,
-                                         n => n.OutputConnection.EformsAddress,
+                                         f => f.Id,
+                                         n => n.OutputConnection.Id,
                                          (f, n) => f).Distinct();
 
             return formsActive.ToList();

@@ -19,11 +19,11 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.User
         {
             try
             {
-                // Only users whose Kind is Login match, so a user with the same name and another
+                // Only users whose Kind is User match, so a user with the same name and another
                 // Kind is never returned.
                 IQueryable<UserVO> iq = base.CurrentSession.Query<UserVO>()
                     .Where(s => s.Name == name)
-                    .Where(s => s.Kind == PermissionTypeEnum.Login);
+                    .Where(s => s.Kind == UserKindEnum.User);
 
                 // If several login users share the name, whichever row the database yields first
                 // is returned; null when none.

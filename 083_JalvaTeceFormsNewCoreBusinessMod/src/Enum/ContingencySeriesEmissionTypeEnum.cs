@@ -14,5 +14,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         Contingencia = 7,
         EPECCTe = 8,
         OFFLINE = 9,
+        CTeContingency = 10, // value not known from the code
+        CTeContingencyOtherservers = 11, // value not known from the code
     }
 }

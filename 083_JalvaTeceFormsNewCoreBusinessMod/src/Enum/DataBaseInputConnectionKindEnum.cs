@@ -10,6 +10,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         Texto = 0,
         Xml = 1,
         Pdf = 2,
-        Outros = 3
+        Outros = 3,
+        CTE = 4 // value not known from the code
     }
 }
