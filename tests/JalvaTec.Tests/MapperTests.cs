@@ -63,6 +63,41 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void T1_MapperScreenSavesTheFieldsPlacedOnThePrintFile()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "NOTA FISCAL DE SERVICO\nNUMERO    123456  SERIE 1\nEMISSAO   14/12/2026\n", Encoding.GetEncoding(28591));
+            var mapper = new frmMapper
+            {
+                FilePath = file,
+                // the form's structure: NUMERO (the identifier) and EMISSAO, both required
+                XmlForm = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?><form><template name=\"NF\" TemplateId=\"7\" />" +
+                          "<field attribute=\"NUMERO\" type=\"NUMERO\" specialtype=\"Obrigatório\" lenght=\"6\" clientfield=\"True\" />" +
+                          "<field attribute=\"EMISSAO\" type=\"DATA\" specialtype=\"Obrigatório\" lenght=\"10\" clientfield=\"False\" /></form>",
+                // where the fields lie on the print file, as the mapper saved them before
+                XmlMapper = "<XMLMapper><template TemplateId=\"7\" />" +
+                            "<register><attribute>NUMERO</attribute><lenght>6</lenght><line>1</line><column>10</column></register>" +
+                            "<register><attribute>EMISSAO</attribute><lenght>10</lenght><line>2</line><column>10</column></register></XMLMapper>",
+            };
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(frmMapper).GetMethod("LoadFile", flags).Invoke(mapper, new object[] { file });
+            // the two steps of ShowForm (which only adds a message box on failure)
+            typeof(frmMapper).GetMethod("WriteToolBox", flags).Invoke(mapper, null);
+            mapper.ShowMapper();
+            typeof(frmMapper).GetMethod("btnNext_Click", flags).Invoke(mapper, new object[] { null, EventArgs.Empty });
+            File.Delete(file);
+
+            var saved = new System.Data.DataSet();
+            saved.ReadXml(new StringReader(mapper.XmlMapper));
+            var numero = saved.Tables["register"].Select("attribute = 'NUMERO'")[0];
+            Assert.Equal("1", numero["line"]);
+            Assert.Equal("10", numero["column"]);
+            Assert.Equal("6", numero["lenght"]);
+            Assert.Equal("True", numero["identify"]);
+            Assert.Equal("DATA", saved.Tables["register"].Select("attribute = 'EMISSAO'")[0]["datatype"]);
+        }
+
+        [Fact]
         public void MaskAcceptsOnlyValuesOfItsShape()
         {
             var mask = new Mask();
