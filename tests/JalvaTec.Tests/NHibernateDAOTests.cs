@@ -1,5 +1,7 @@
 using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
 using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Parameters;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Batch;
 using Spring.Data.NHibernate;
 using Spring.Data.NHibernate.Support;
 using Xunit;
@@ -34,6 +36,26 @@ namespace JalvaTec.Tests
                 dao.Delete(loaded);
                 session.Flush();
                 Assert.Null(dao.GetConfig<ParametersColdVO>());
+            }
+        }
+
+        [Fact]
+        public void EventBatchDaoReadsTheLotsOfAJobInTheAskedStatus()
+        {
+            using (var factory = NHibernateSessionFactoryTests.BuildSessionFactory())
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('cte-event-lots', 4)").ExecuteUpdate();
+                var jobId = System.Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+                session.CreateSQLQuery("INSERT INTO TBLOTS (LOTID, JOBID, CREATEDATE, LOTSTATUS) VALUES (9001, :job, NOW(), 1), (9002, :job, NOW(), 2)")
+                    .SetParameter("job", jobId).ExecuteUpdate();
+
+                var sent = new EventBatchDAOImpl { SessionFactory = factory }.GetEventsBatchesByJobAndStatus(jobId, BatchStatusEnum.Sent);
+
+                Assert.Equal(9001, Assert.Single(sent).Id);
+                session.CreateSQLQuery("DELETE FROM TBLOTS WHERE JOBID = :job").SetParameter("job", jobId).ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :job").SetParameter("job", jobId).ExecuteUpdate();
             }
         }
     }
