@@ -2,6 +2,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
 using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Parameters;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Batch;
+using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.OutputConnection;
 using Spring.Data.NHibernate;
 using Spring.Data.NHibernate.Support;
 using Xunit;
@@ -56,6 +57,33 @@ namespace JalvaTec.Tests
                 Assert.Equal(9001, Assert.Single(sent).Id);
                 session.CreateSQLQuery("DELETE FROM TBLOTS WHERE JOBID = :job").SetParameter("job", jobId).ExecuteUpdate();
                 session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :job").SetParameter("job", jobId).ExecuteUpdate();
+            }
+        }
+
+        [Fact]
+        public void FormsConnectionDaoFindsOnlyTheFormsConnectionsAJobOutputs()
+        {
+            using (var factory = NHibernateSessionFactoryTests.BuildSessionFactory())
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var ids = new long[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    session.CreateSQLQuery("INSERT INTO TBCONNECTION (NAME) VALUES (:name)").SetParameter("name", "forms-" + i).ExecuteUpdate();
+                    ids[i] = System.Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+                    session.CreateSQLQuery("INSERT INTO TBFORMCONNECTION (ID, DESTADDRESS, PRINTDIRECT) VALUES (:id, '127.0.0.1:9100', 1)").SetParameter("id", ids[i]).ExecuteUpdate();
+                }
+                // only the first is a job's output
+                session.CreateSQLQuery("INSERT INTO TBNDDLINKCOMPONENT (KIND, OUTPUTID) VALUES (1, :id)").SetParameter("id", ids[0]).ExecuteUpdate();
+
+                var active = new FormsConnectionDAOImpl { SessionFactory = factory }.FindAllActiveFormsConnections();
+
+                Assert.Equal(ids[0], Assert.Single(active).Id);
+                Assert.Equal("127.0.0.1:9100", active[0].DestAddress);
+                session.CreateSQLQuery("DELETE FROM TBNDDLINKCOMPONENT").ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBFORMCONNECTION").ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBCONNECTION WHERE NAME LIKE 'forms-%'").ExecuteUpdate();
             }
         }
     }
