@@ -136,7 +136,7 @@ namespace eMonitor.Controllers
                     processSalve.InputFileName = $"Sincronizacao_de_documentos_{process.DocumentKey}-ped-ajuste.xml";
                     processSalve.JobID = process.JobID;
                     processSalve.LogDocId = process.LogDocId;
-                    processSalve.ProcessorType = Helper.GetProcessorKindByJobKind(jobs[process.JobID].kind);
+                    processSalve.ProcessorType = Helper.GetProcessorKindByJobKind((TorrelioJobType)jobs[process.JobID].kind);
                     processSalve.Status = NewProcessStatus.Processed;
 
                     _ProcessService.AddProcess(processSalve);

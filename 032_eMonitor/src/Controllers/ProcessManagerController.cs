@@ -928,6 +928,16 @@ namespace eMonitor.Controllers
             return Helper.GetJob(jobId) is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO;
         }
 
+        /// <summary>
+        /// A ped-ajuste is built from the document key (ExecuteActionCreatePedAjust), so only log documents
+        /// that are found and carry a key are counted for it.
+        /// </summary>
+        private bool LogDocHasNoKeyEx(long logDocId)
+        {
+            LogDocumentVO logDocumentVO = _logDocumentService.FindLogDocumentById(logDocId);
+            return logDocumentVO != null && !string.IsNullOrWhiteSpace(logDocumentVO.DocumentKey.RemoveDocumentKeyPrefix());
+        }
+
         private JsonResult JsonValidationSucess(string key, string message)
         {
             return new JsonResult()

@@ -106,7 +106,7 @@ namespace eMonitor.Controllers {
                     // The status check uses the filter of the last grid refresh, not the
                     // document's own status; with no saved filter it falls back to
                     // NotProcessed, which the next check refuses.
-                    RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetPreviousFilter("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(LoadJobs()) { StatusId = (long)RecopiStatusEnum.NotProcessed };
+                    RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetPreviousFilter("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(LoadJobs()) { StatusId = (int)RecopiStatusEnum.NotProcessed };
                     RecopiStatusEnum status = (RecopiStatusEnum)filter.StatusId;
 
                     // Only authorised or refused documents have a return file to offer, so any
@@ -208,7 +208,7 @@ namespace eMonitor.Controllers {
         /// </summary>
         private List<RecopiDocumentsGridModel> TransformVOToModel(List<RecopiVO> recopiDocumentsVO)
         {
-            DataTable userjobs = Helper.GetJobs(withAllOption: true);
+            DataTable userjobs = Helper.GetJobs();
 
             return recopiDocumentsVO.Select(x => new RecopiDocumentsGridModel
             {
@@ -239,7 +239,7 @@ namespace eMonitor.Controllers {
 
         private SelectList LoadJobs()
         {
-            DataTable userjobs = Helper.GetJobs(withAllOption: true);
+            DataTable userjobs = Helper.GetJobs();
             // Keeps jobs of KIND 1 plus the KIND -1 entry, which is added by the all option,
             // sorted by SORTER then NAME; the first two columns give value and text.
             return new SelectList(userjobs.Select(string.Format("KIND = {0} OR KIND = -1", 1), "SORTER ASC, NAME ASC").ToList(), "ItemArray[0]", "ItemArray[1]");
@@ -249,7 +249,7 @@ namespace eMonitor.Controllers {
         {
             // A filter saved in session is used again; otherwise the default opens on
             // NotProcessed.
-            RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetObjectInSession("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(jobs) { StatusId = (long)RecopiStatusEnum.NotProcessed };
+            RecopiDocumentsFilterModel filter = (RecopiDocumentsFilterModel)Helper.GetObjectInSession("RecopiDocumentsFilterModel") ?? new RecopiDocumentsFilterModel(jobs) { StatusId = (int)RecopiStatusEnum.NotProcessed };
             // A filter read from session may have no job list, so the current one is set.
             if (filter.UserJobs == null) filter.UserJobs = jobs;
 
