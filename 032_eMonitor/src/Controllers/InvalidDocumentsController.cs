@@ -21,7 +21,7 @@ namespace eMonitor.Controllers
     {
         public ActionResult Index()
         {
-            ViewBag.EnviromentName = (System.Security.Claims.ClaimsPrincipal.Current as TORRELIO.eForms.CstatHelper.ClaimsPrincipal)?.Dominio ?? RegConfig.Instance.EnviromentName;
+            ViewBag.EnviromentName = Session[SessionKeys.EnviromentName];
 
             var jobs = LoadJobs();
 
