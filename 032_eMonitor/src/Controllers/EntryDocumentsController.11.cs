@@ -42,7 +42,7 @@ namespace eMonitor.Controllers {
         /// hands back the document's connection through the out parameter when its process is
         /// found.
         /// </summary>
-        private bool GenerateManifestation(long documentId, EventEnum eventType, out MdfeConnectionVO connection) {
+        private bool GenerateManifestation(long documentId, EventEnum eventType, out NFeConnectionVO connection) {
             connection = null;
 
             // A document with no process yields false and leaves the connection null, so callers
@@ -53,7 +53,7 @@ namespace eMonitor.Controllers {
 
                 // The connection is filled in before the event type is checked, so it is set even
                 // when the method goes on to return false.
-                connection = Helpers.Helper.GetDocumentConnectionMDFe(process);
+                connection = Helpers.Helper.GetDocumentConnection(process);
 
                 var serviceLogDocument = ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument) as ILogDocumentService;
 
