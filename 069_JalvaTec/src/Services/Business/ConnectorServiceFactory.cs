@@ -8,7 +8,7 @@ using JalvaTec.eForms.Services.Business.ConsultRegister;
 using JalvaTec.eForms.Services.Business.EventsExecutor;
 using JalvaTec.eForms.Services.Business.MDFeControl;
 using JalvaTec.eForms.Services.Business.Pix;
-// using JalvaTec.eForms.Services.Business.Statistics;  // waiting: no file of this namespace compiles yet
+using JalvaTec.eForms.Services.Business.Statistics;
 using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.eForms.Services.Business.UserNotification;
 using JalvaTec.Services.Business.ClearableField;
@@ -50,76 +50,75 @@ namespace JalvaTec.Services.Business
         protected override void RegisterAll()
         {
 
-            // Register(new CreateFormularyService());  // waiting: its service does not compile yet
-            // Register(new CreateInputConnectionService());  // waiting: its service does not compile yet
-            // Register(new CreateMapperService());  // waiting: its service does not compile yet
-            // Register(new CreateTorrelioJobService());  // waiting: its service does not compile yet
-            // Register(new CreateTORRELIOLinkComponentService());  // waiting: its service does not compile yet
+            Register(new CreateFormularyService());
+            Register(new CreateInputConnectionService());
+            Register(new CreateMapperService());
+            Register(new CreateTorrelioJobService());
+            Register(new CreateTORRELIOLinkComponentService());
             Register(new CreateProcessorService());
-            // Register(new CreateThreadTORRELIOJobService());  // waiting: its service does not compile yet
-            // Register(new CreateOutputConnectionService());  // waiting: its service does not compile yet
-            // Register(new CreatePrinterService());  // waiting: its service does not compile yet
-            // Register(new CreateFormService());  // waiting: its service does not compile yet
-            // Register(new CreateColdService());  // waiting: its service does not compile yet
-            // Register(new CreateLogService());  // waiting: its service does not compile yet
+            Register(new CreateThreadTORRELIOJobService());
+            Register(new CreateOutputConnectionService());
+            Register(new CreatePrinterService());
+            Register(new CreateFormService());
+            Register(new CreateColdService());
+            Register(new CreateLogService());
             Register(new CreateConfigService());
             Register(new CreateUserService());
-            // Register(new CreateProcessService());  // waiting: its service does not compile yet
-            // Register(new CreateLogDocumentService());  // waiting: its service does not compile yet
+            Register(new CreateProcessService());
+            Register(new CreateLogDocumentService());
 
             Register(new CreateDatabaseIntegrationService());
-            // Register(new CreateWayProcessService());  // waiting: its service does not compile yet
-            // Register(new CreateEmailService());  // waiting: its service does not compile yet
+            Register(new CreateWayProcessService());
+            Register(new CreateEmailService());
             Register(new CreateWebValidatorService());
-            // Register(new CreateIntegrationService());  // waiting: its service does not compile yet
+            Register(new CreateIntegrationService());
             Register(new CreateLicenceService());
-            // Register(new CreateDynamicFieldService());  // waiting: its service does not compile yet
-            // Register(new CreateClearableFieldsService());  // waiting: its service does not compile yet
-            // Register(new CreateStatisticsService());  // waiting: its service does not compile yet
-            // Register(new CreateProcessorManagerService());  // waiting: its service does not compile yet
-            // Register(new CreateToolService());  // waiting: its service does not compile yet
-            // Register(new CreateConnectorInstanceService());  // waiting: its service does not compile yet
-            // Register(new CreateSelderixService());  // waiting: its service does not compile yet
-            // Register(new CreateColdInstanceService());  // waiting: its service does not compile yet
-            // Register(new CreateExportDatabaseConfigService());  // waiting: its service does not compile yet
-            // Register(new CreateFormatFieldsService());  // waiting: its service does not compile yet
+            Register(new CreateDynamicFieldService());
+            Register(new CreateClearableFieldsService());
+            Register(new CreateStatisticsService());
+            Register(new CreateProcessorManagerService());
+            Register(new CreateToolService());
+            Register(new CreateConnectorInstanceService());
+            Register(new CreateSelderixService());
+            Register(new CreateColdInstanceService());
+            Register(new CreateExportDatabaseConfigService());
+            Register(new CreateFormatFieldsService());
             Register(new CreateContingencySeriesService());
             Register(new CreateEventReasonsService());
-            // Register(new CreateDatacenterService());  // waiting: its service does not compile yet
-            // Register(new CreateAutomateService());  // waiting: its service does not compile yet
-            // Register(new CreateEntryDocumentsService());  // waiting: its service does not compile yet
-            // Register(new CreateEntryExecutorsService());  // waiting: its service does not compile yet
-            // Register(new CreateEntryInstanceService());  // waiting: its service does not compile yet
-            // Register(new CreateColdSyncService());  // waiting: its service does not compile yet
-            // Register(new CreateColdFileGeneratorInstanceService());  // waiting: its service does not compile yet
-            // Register(new CreateEventsExecutorService());  // waiting: its service does not compile yet
-            // Register(new CreateEventsService());  // waiting: its service does not compile yet
+            Register(new CreateDatacenterService());
+            Register(new CreateAutomateService());
+            Register(new CreateEntryDocumentsService());
+            Register(new CreateEntryExecutorsService());
+            Register(new CreateEntryInstanceService());
+            Register(new CreateColdSyncService());
+            Register(new CreateColdFileGeneratorInstanceService());
+            Register(new CreateEventsExecutorService());
+            Register(new CreateEventsService());
             Register(new CreateDestConsultService());
             Register(new CreateDepartmentService());
-            // Register(new CreateConsultRegisterService());  // waiting: its service does not compile yet
-            // Register(new CreateDFeConfigService());  // waiting: its service does not compile yet
-            // Register(new CreateDFeInstanceService());  // waiting: its service does not compile yet
-            // Register(new CreateDFeResultService());  // waiting: its service does not compile yet
+            Register(new CreateConsultRegisterService());
+            Register(new CreateDFeConfigService());
+            Register(new CreateDFeInstanceService());
+            Register(new CreateDFeResultService());
             Register(new CreateDFeFailureService());
             Register(new CreateAuthenticationService());
             Register(new CreateMDFeControlService());
-            // Register(new CreateIndexCompareService());  // waiting: its service does not compile yet
+            Register(new CreateIndexCompareService());
             Register(new CreateDbCleaningService());
-            // Register(new CreateExportFileFormatService());  // waiting: its service does not compile yet
+            Register(new CreateExportFileFormatService());
             Register(new CreateDocNumberFailureService());
-            // Register(new CreateTaskRunnerService());  // waiting: its service does not compile yet
-            // Register(new CreateTechnicalManagerService());  // waiting: its service does not compile yet
+            Register(new CreateTaskRunnerService());
+            Register(new CreateTechnicalManagerService());
             Register(new CreateCertificatesService());
             Register(new CreateLogoService());
             Register(new CreateCacheUpdateEventService());
-            // Register(new UserNotificationService());  // waiting: its service does not compile yet
+            Register(new UserNotificationService());
             Register(new PixService());
-            // Register(new MonitorColdUpdateReportService());  // waiting: its service does not compile yet
+            Register(new MonitorColdUpdateReportService());
         }
 
     }
 
-#if SERVICES_WAITING // CreateConsultRegisterService: its service does not compile yet
     class CreateConsultRegisterService : ICreateService
     {
         public string Key()
@@ -132,9 +131,7 @@ namespace JalvaTec.Services.Business
             return new ConsultRegisterServiceImpl();
         }
     }
-#endif
 
-#if SERVICES_WAITING // CreateFormularyService: its service does not compile yet
     class CreateFormularyService : ICreateService
     {
         public string Key()
@@ -143,9 +140,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new FormularyServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateFormService: its service does not compile yet
     class CreateFormService : ICreateService
     {
         public string Key()
@@ -154,9 +149,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new FormServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateInputConnectionService: its service does not compile yet
     class CreateInputConnectionService : ICreateService
     {
         public string Key()
@@ -165,9 +158,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new InputConnectionServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateMapperService: its service does not compile yet
     class CreateMapperService : ICreateService
     {
         public string Key()
@@ -176,9 +167,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new MapperServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateTorrelioJobService: its service does not compile yet
     class CreateTorrelioJobService : ICreateService
     {
         public string Key()
@@ -187,9 +176,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new TorrelioJobServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateTORRELIOLinkComponentService: its service does not compile yet
     class CreateTORRELIOLinkComponentService : ICreateService
     {
         public string Key()
@@ -198,7 +185,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new TORRELIOLinkComponent.TORRELIOLinkComponentServiceImpl(); }
     }
-#endif
 
     class CreateProcessorService : ICreateService
     {
@@ -209,7 +195,6 @@ namespace JalvaTec.Services.Business
         { return null; }
     }
 
-#if SERVICES_WAITING // CreateThreadTORRELIOJobService: its service does not compile yet
     class CreateThreadTORRELIOJobService : ICreateService
     {
         public string Key()
@@ -218,9 +203,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ThreadTORRELIOJobServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateOutputConnectionService: its service does not compile yet
     class CreateOutputConnectionService : ICreateService
     {
         public string Key()
@@ -229,9 +212,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new OuputConnectionServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreatePrinterService: its service does not compile yet
     class CreatePrinterService : ICreateService
     {
         public string Key()
@@ -240,9 +221,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new PrinterServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateColdService: its service does not compile yet
     class CreateColdService : ICreateService
     {
         public string Key()
@@ -251,9 +230,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ColdServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateLogService: its service does not compile yet
     class CreateLogService : ICreateService
     {
         public string Key()
@@ -262,7 +239,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new Log.LogServiceImpl(); }
     }
-#endif
 
     class CreateConfigService : ICreateService
     {
@@ -282,7 +258,6 @@ namespace JalvaTec.Services.Business
         { return new User.UserServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateProcessService: its service does not compile yet
     class CreateProcessService : ICreateService
     {
         public string Key()
@@ -291,9 +266,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ProcessServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateLogDocumentService: its service does not compile yet
     class CreateLogDocumentService : ICreateService
     {
         public string Key()
@@ -302,7 +275,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new LogDocument.LogDocumentServiceImpl(); }
     }
-#endif
 
     class CreateDatabaseIntegrationService : ICreateService
     {
@@ -313,7 +285,6 @@ namespace JalvaTec.Services.Business
         { return new DatabaseIntegration.DatabaseIntegrationServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateWayProcessService: its service does not compile yet
     class CreateWayProcessService : ICreateService
     {
         public string Key()
@@ -322,9 +293,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new Way.WayProcessServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateEmailService: its service does not compile yet
     class CreateEmailService : ICreateService
     {
         public string Key()
@@ -333,7 +302,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new Email.EmailServiceImpl(); }
     }
-#endif
 
     class CreateWebValidatorService : ICreateService
     {
@@ -344,7 +312,6 @@ namespace JalvaTec.Services.Business
         { return new WebValidator.WebValidatorServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateIntegrationService: its service does not compile yet
     class CreateIntegrationService : ICreateService
     {
         public string Key()
@@ -353,7 +320,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new Integration.IntegrationServiceImpl(); }
     }
-#endif
 
     class CreateLicenceService : ICreateService
     {
@@ -364,7 +330,6 @@ namespace JalvaTec.Services.Business
         { return new Licence.LicenceServiceImpl(); }
     }
 
-#if SERVICES_WAITING // CreateDynamicFieldService: its service does not compile yet
     class CreateDynamicFieldService : ICreateService
     {
         public string Key()
@@ -373,9 +338,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new DynamicField.DynamicFieldServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateClearableFieldsService: its service does not compile yet
     class CreateClearableFieldsService : ICreateService
     {
         public string Key()
@@ -384,9 +347,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ClearableFieldServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateStatisticsService: its service does not compile yet
     class CreateStatisticsService : ICreateService
     {
         public string Key()
@@ -395,9 +356,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new StatisticsServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateProcessorManagerService: its service does not compile yet
     class CreateProcessorManagerService : ICreateService
     {
         public string Key()
@@ -406,9 +365,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ProcessorManagerServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateToolService: its service does not compile yet
     class CreateToolService : ICreateService
     {
         public string Key()
@@ -417,9 +374,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ToolServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateConnectorInstanceService: its service does not compile yet
     class CreateConnectorInstanceService : ICreateService
     {
         public string Key()
@@ -428,9 +383,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ConnectorInstanceServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateSelderixService: its service does not compile yet
     class CreateSelderixService : ICreateService
     {
         public string Key()
@@ -439,9 +392,7 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new SelderixServiceImpl(); }
     }
-#endif
 
-#if SERVICES_WAITING // CreateColdInstanceService: its service does not compile yet
     class CreateColdInstanceService : ICreateService
     {
         public string Key()
@@ -450,7 +401,6 @@ namespace JalvaTec.Services.Business
         public IBusinessService Service()
         { return new ColdInstanceServiceImpl(); }
     }
-#endif
 
 
     public class ServiceConst

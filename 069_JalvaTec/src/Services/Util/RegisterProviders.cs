@@ -19,21 +19,17 @@ namespace JalvaTec.Services.Util
         public static void RegisterAllProviders()
         {
             // Registra-se os provedores que necessitam da estrutura antiga
-#if PROVIDERS_WAITING // the provider files of this engine do not compile yet (their DAOs wait)
             DatabaseContext.RegisterProvider(DBProviders.SQLServer, new ConnectorSqlServerProvider());
             DatabaseContext.RegisterProvider(DBProviders.Oracle, new ConnectorOracleProvider());
             DatabaseContext.RegisterProvider(DBProviders.DB2, new ConnectorDB2Provider());
             DatabaseContext.RegisterProvider(DBProviders.Informix, new ConnectorInformixProvider());
-#endif
             DatabaseContext.RegisterProvider(DBProviders.MySql, new ConnectorMySqlProvider());
 
             // Registra-se os provedores que nao necessitam da estrutura antiga
-#if PROVIDERS_WAITING // the provider files of this engine do not compile yet (their DAOs wait)
             DatabaseContext.RegisterProvider(DBProviders.Oracle, _newProviders.CreateOracleProvider);
             DatabaseContext.RegisterProvider(DBProviders.SQLServer, _newProviders.CreateSQLServerProvider);
             DatabaseContext.RegisterProvider(DBProviders.DB2, _newProviders.CreateDB2Provider);
             DatabaseContext.RegisterProvider(DBProviders.Informix, _newProviders.CreateInformixProvider);
-#endif
             DatabaseContext.RegisterProvider(DBProviders.MySql, _newProviders.CreateMySqlProvider);
         }
 
@@ -42,9 +38,7 @@ namespace JalvaTec.Services.Util
         /// </summary>
         public static void RegisterPlataformaProviders()
         {
-#if PROVIDERS_WAITING // the provider files of this engine do not compile yet (their DAOs wait)
             DatabaseContext.RegisterProvider(DBProviders.SQLServer, new PlataformaConnectorSqlServerProvider());
-#endif
         }
     }
 
@@ -54,7 +48,6 @@ namespace JalvaTec.Services.Util
     /// </summary>
     class NewProviders
     {
-#if PROVIDERS_WAITING // the provider files of this engine do not compile yet (their DAOs wait)
         public IProvider CreateOracleProvider()
         {
             return new ConnectorOracleProvider();
@@ -74,7 +67,6 @@ namespace JalvaTec.Services.Util
         {
             return new ConnectorInformixProvider();
         }
-#endif
 
         public IProvider CreateMySqlProvider()
         {

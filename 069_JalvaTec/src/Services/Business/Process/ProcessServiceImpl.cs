@@ -604,16 +604,20 @@ namespace JalvaTec.Services.Business.Process
         }
 
         /// <summary>
-        /// The registry process first, then the processes that hang on it, in one transaction.
+        /// The registry process first, then the processes that hang on it, in one transaction; a process
+        /// whose log document is not stored yet (LogDocId below 1, LogDoc set) has it stored first.
         /// </summary>
         public void AddProcess(NewProcessVO process, List<NewProcessVO> lstProcess)
         {
-            Write(dao =>
+            Write((provider, cnn, tran) =>
             {
+                var dao = (IProcessDAO)provider.GetDAO(DAOConst.ProcessDAO, cnn, tran);
+                InsertLogDocument(provider, cnn, tran, process);
                 long registryProcessId = dao.AddProcess(process);
                 foreach (NewProcessVO child in lstProcess)
                 {
                     child.RegistryProcessID = registryProcessId;
+                    InsertLogDocument(provider, cnn, tran, child);
                     dao.AddProcess(child);
                 }
             });
@@ -621,14 +625,39 @@ namespace JalvaTec.Services.Business.Process
 
         public void AddProcess(long registryProcessID, List<NewProcessVO> lstProcess)
         {
-            Write(dao =>
+            Write((provider, cnn, tran) =>
             {
+                var dao = (IProcessDAO)provider.GetDAO(DAOConst.ProcessDAO, cnn, tran);
                 foreach (NewProcessVO process in lstProcess)
                 {
                     process.RegistryProcessID = registryProcessID;
+                    InsertLogDocument(provider, cnn, tran, process);
                     dao.AddProcess(process);
                 }
             });
+        }
+
+        /// <summary>
+        /// Stores the process's new log document with its SendPendency status, as
+        /// LogDocumentService.InsertLogDocument does, and gives the process its id.
+        /// </summary>
+        private static void InsertLogDocument(IProvider provider, IDbConnection cnn, IDbTransaction tran, NewProcessVO process)
+        {
+            if (process.LogDocId >= 1 || process.LogDoc == null)
+                return;
+
+            var logDocumentDAO = (ILogDocumentDAO)provider.GetDAO(DAOConst.LogDocumentDAO, cnn, tran);
+            logDocumentDAO.InsertorUpdateLogDocument(process.LogDoc);
+            var status = new LogDocumentStatusVO
+            {
+                Kind = LogDocumentStatusEnum.SendPendency,
+                ProcessId = process.LogDoc.ProcessID,
+                DocumentId = process.LogDoc.DocumentId,
+                StatusDate = process.LogDoc.DocumentDate
+            };
+            logDocumentDAO.InsertLogMessageStatus(status);
+            logDocumentDAO.UpdateLastInteraction(status.DocumentId, status.StatusDate);
+            process.LogDocId = process.LogDoc.DocumentId;
         }
 
         public void AddProcess(List<NewProcessVO> lstProcess)
@@ -719,7 +748,8 @@ namespace JalvaTec.Services.Business.Process
 
         /// <summary>
         /// Runs the items in their order in one transaction: each goes to the first DAO that has a public
-        /// method of the item's name taking its parameters. Nothing is committed when one fails.
+        /// method of the item's name taking its parameters. Nothing is committed when one fails; once
+        /// committed, the list is emptied, so that the caller's next calls are not run again.
         /// </summary>
         public void InvokeDAOMethods(List<DAOMethodInvocationItem> methodsToInvoke)
         {
@@ -778,6 +808,7 @@ namespace JalvaTec.Services.Business.Process
                     }
                 }
             });
+            methodsToInvoke.Clear();
         }
 
         private static MethodInfo FindMethod(Type daoType, string name, object[] parameters)
