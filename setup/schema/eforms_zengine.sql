@@ -1,4 +1,5 @@
--- The log document columns of the older layout that today's inserts no longer write (the key and issuer are kept in
--- ACCESSKEY/CNPJEMIT*): nullable, so that TBLOGDOCUMENT takes the engine's rows.
+-- Columns the engine reads and writes that the 002 layout lacks or keeps NOT NULL: the log document columns of the
+-- older layout that today's inserts no longer write (nullable), and the job's print-for-cancel switch and contingency justification.
 ALTER TABLE TBLOGDOCUMENT MODIFY DOCUMENTKEY1 BIGINT NULL, MODIFY DOCUMENTKEY2 BIGINT NULL, MODIFY DOCUMENTKEY3 INTEGER NULL,
   MODIFY CNPJEMIT BIGINT NULL, MODIFY DOCUMENTNUMBERCUT DECIMAL(30) NULL;
+ALTER TABLE TBNDDJOB ADD COLUMN IF NOT EXISTS AUTOMATICPRINTFORCANCEL SMALLINT, ADD COLUMN IF NOT EXISTS CONTINGENCYJUSTIFICATION VARCHAR(256);

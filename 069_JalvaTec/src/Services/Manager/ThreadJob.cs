@@ -1230,7 +1230,7 @@ namespace JalvaTec.Services.Manager
         private void ProcessFile(string foundFile)
         {
             // "\" é adicionado pois foi verificado que o o inputFilePath não estava concatenando a "\" corretamente
-            List<TorrelioJobVO> torrelioJobsForFile = _fileEntries[foundFile.Substring(0, foundFile.LastIndexOf("\\"))];
+            List<TorrelioJobVO> torrelioJobsForFile = _fileEntries[foundFile.Substring(0, foundFile.LastIndexOf(Path.DirectorySeparatorChar))];
 
             ILog Log = LogFactory.Instance.GetLogger(LogFactory.ManagementLog);
             Log.DebugFormat("iniciando processamento do arquivo: {0}", foundFile);

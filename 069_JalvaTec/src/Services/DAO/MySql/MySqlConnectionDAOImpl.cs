@@ -1,11 +1,36 @@
+using System;
+using System.Data;
+using JalvaTec.Core.DAL;
 using JalvaTec.Services.DAO.Core;
+using JalvaTec.eForms.VO.Util;
 
 namespace JalvaTec.Services.DAO.MySql
 {
     /// <summary>
-    /// MySQL (MariaDB) form of the Connection DAO: the shared SQL of AbstractConnectionDAOImpl runs as it stands.
+    /// MySQL (MariaDB) form of the Connection DAO: the shared SQL of AbstractConnectionDAOImpl, with its own form where
+    /// that SQL is provider-specific.
     /// </summary>
     public class MySqlConnectionDAOImpl : AbstractConnectionDAOImpl
     {
+        /// <summary>
+        /// The shared query with MariaDB's typed NULL (CAST ... AS CHAR) and the tables under their names.
+        /// </summary>
+        public override DataSet GetInputConnection(int id)
+        {
+            String SQL = @"
+                select CONN.ID ID, CONN.NAME NAME, INP.INPUTFILEPATH INPUTFILEPATH, INP.KIND KIND, INP.NUMBEROFLINES NUMBEROFLINES,
+                    cast(null as char(255)) as DBCONNECTIONSTRING, cast(null as char(255)) as DBTABLENAME, cast(null as char(255)) as DBPROVIDERKIND
+                from TBINPUTCONNECTION INP, TBCONNECTION CONN
+                where INP.ID = CONN.ID {0}
+                union
+                select CONN.ID ID, CONN.NAME NAME, cast(null as char(255)) as INPUTFILEPATH, 2 as KIND, 0 as NUMBEROFLINES,
+                    DBC.CONNECTIONSTRING DBCONNECTIONSTRING, DBC.TABLENAME DBTABLENAME, DBC.PROVIDERKIND DBPROVIDERKIND
+                from TBDATABASEINPUTCONNECTION DBC, TBCONNECTION CONN
+                where DBC.ID = CONN.ID {0}";
+
+            SQL = id != InitField.iNumberOpt ? string.Format(SQL, "AND CONN.ID = " + id.ToString()) : string.Format(SQL, string.Empty);
+
+            return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, SQL);
+        }
     }
 }
