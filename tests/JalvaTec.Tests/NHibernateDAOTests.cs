@@ -1,5 +1,8 @@
 using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
 using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Parameters;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Batch;
+using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.OutputConnection;
 using Spring.Data.NHibernate;
 using Spring.Data.NHibernate.Support;
 using Xunit;
@@ -34,6 +37,53 @@ namespace JalvaTec.Tests
                 dao.Delete(loaded);
                 session.Flush();
                 Assert.Null(dao.GetConfig<ParametersColdVO>());
+            }
+        }
+
+        [Fact]
+        public void EventBatchDaoReadsTheLotsOfAJobInTheAskedStatus()
+        {
+            using (var factory = NHibernateSessionFactoryTests.BuildSessionFactory())
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('cte-event-lots', 4)").ExecuteUpdate();
+                var jobId = System.Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+                session.CreateSQLQuery("INSERT INTO TBLOTS (LOTID, JOBID, CREATEDATE, LOTSTATUS) VALUES (9001, :job, NOW(), 1), (9002, :job, NOW(), 2)")
+                    .SetParameter("job", jobId).ExecuteUpdate();
+
+                var sent = new EventBatchDAOImpl { SessionFactory = factory }.GetEventsBatchesByJobAndStatus(jobId, BatchStatusEnum.Sent);
+
+                Assert.Equal(9001, Assert.Single(sent).Id);
+                session.CreateSQLQuery("DELETE FROM TBLOTS WHERE JOBID = :job").SetParameter("job", jobId).ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :job").SetParameter("job", jobId).ExecuteUpdate();
+            }
+        }
+
+        [Fact]
+        public void FormsConnectionDaoFindsOnlyTheFormsConnectionsAJobOutputs()
+        {
+            using (var factory = NHibernateSessionFactoryTests.BuildSessionFactory())
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var ids = new long[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    session.CreateSQLQuery("INSERT INTO TBCONNECTION (NAME) VALUES (:name)").SetParameter("name", "forms-" + i).ExecuteUpdate();
+                    ids[i] = System.Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+                    session.CreateSQLQuery("INSERT INTO TBFORMCONNECTION (ID, DESTADDRESS, PRINTDIRECT) VALUES (:id, '127.0.0.1:9100', 1)").SetParameter("id", ids[i]).ExecuteUpdate();
+                }
+                // only the first is a job's output
+                session.CreateSQLQuery("INSERT INTO TBNDDLINKCOMPONENT (KIND, OUTPUTID) VALUES (1, :id)").SetParameter("id", ids[0]).ExecuteUpdate();
+
+                var active = new FormsConnectionDAOImpl { SessionFactory = factory }.FindAllActiveFormsConnections();
+
+                Assert.Equal(ids[0], Assert.Single(active).Id);
+                Assert.Equal("127.0.0.1:9100", active[0].DestAddress);
+                session.CreateSQLQuery("DELETE FROM TBNDDLINKCOMPONENT").ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBFORMCONNECTION").ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBCONNECTION WHERE NAME LIKE 'forms-%'").ExecuteUpdate();
             }
         }
     }

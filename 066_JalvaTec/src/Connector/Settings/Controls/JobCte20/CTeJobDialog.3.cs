@@ -110,7 +110,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     int? _contingencyFormularyLandscape = _torrelioCteJob.ContingencyFormularyCTeLandscape?.Id;
                     // Any FormularyType that is neither portrait nor landscape falls through to
                     // the mixed layout.
-                    if (_torrelioCteJob.FormularyType == (int)FormularyCTeType.FormPortrait)
+                    if (_torrelioCteJob.FormularyType == (int)JalvaTec.eForms.VO.FormularyType.PORTRAIT)
                     {
                         rbPortrait.Checked = true;
                         if (_formulary > 0)
@@ -124,7 +124,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                             txtContingencyFormularyCTe.Text = _contingencyFormularyCTe?.Config.SettingsName;
                         }
                     }
-                    else if (_torrelioCteJob.FormularyType == (int)FormularyCTeType.FormLandscape)
+                    else if (_torrelioCteJob.FormularyType == (int)JalvaTec.eForms.VO.FormularyType.LANDSCAPE)
                     {
                         rbLandscape.Checked = true;
                         if (_formulary > 0)
@@ -492,7 +492,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // Every CTe connection visited updates the backup-service checkbox, so the
                 // connection visited last decides its final state. Any connection outside Minas
                 // Gerais also clears the checkbox.
-                if (link.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.CTeConnection)
+                if (link.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.CTe)
                 {
                     if (((CteConnectionVO)link.OutputConnection).uf == (int)UF.MinasGerais)
                         chkUseFSDA.Enabled = true;
