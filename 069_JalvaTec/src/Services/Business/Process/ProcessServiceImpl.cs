@@ -762,6 +762,17 @@ namespace JalvaTec.Services.Business.Process
                 foreach (DAOMethodInvocationItem item in methodsToInvoke)
                 {
                     object[] parameters = item.Parameters ?? new object[0];
+                    if (item.Method == DAOMethod.InsertOrUpdateStatisticsItem)
+                    {
+                        // The statistics service's insert-or-update, no single DAO method: in this transaction.
+                        var statisticsDAO = (JalvaTec.eForms.Services.DAO.IStatisticsDAO)provider.GetDAO(DAOConst.StatisticsDAO, cnn, tran);
+                        var statisticsItem = (JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO)parameters[0];
+                        if (statisticsDAO.Exists(statisticsItem))
+                            statisticsDAO.UpdateStatisticsItem(statisticsItem);
+                        else
+                            statisticsDAO.InsertStatisticsItem(statisticsItem);
+                        continue;
+                    }
                     string methodName;
                     if (!InvocationMethodNames.TryGetValue(item.Method, out methodName))
                         methodName = item.Method.ToString();
