@@ -73,6 +73,67 @@ namespace JalvaTec.Tests
             Assert.Empty(Directory.GetDirectories(work, "ColdProcess_*"));
         }
 
+        // C5: a forms document queued through 042 for a Cold connection (eForms TBCOLDCONNECTION with its metadata and
+        // cold database) is archived by the started service into that connection's table in the cold database.
+        [Fact]
+        public void C5_ColdService_ArchivesAQueuedDocumentIntoItsConnectionsColdTable()
+        {
+            const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            string work = Path.Combine(Path.GetTempPath(), "cold-" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(work);
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Cold"))
+                key.SetValue("FileSaveDirectory", work);
+            Execute("DELETE FROM TBCOLDINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsColdProcessorService';" +
+                    "INSERT INTO TBCOLDINSTANCE (NAME, WORKPATH, REGISTERED, SERVICENAME, CONTROLID, CONFIGXML) VALUES ('test-cold', @work, 1, " +
+                    "'JalvaTeceFormsColdProcessorService', 0, '<ColdInstanceConfigXml><TimeCommitBlock>1</TimeCommitBlock></ColdInstanceConfigXml>');" +
+                    "DELETE FROM TBCOLDCONNECTION WHERE ID = 9059; DELETE FROM TBCONNECTION WHERE ID = 9059;" +
+                    "INSERT INTO TBCONNECTION (ID, NAME) VALUES (9059, 'test-cold-c5');" +
+                    "INSERT INTO TBCOLDCONNECTION (ID, DATABASECONNECTION, WEBSERVICEADDRESS, TABLENAME, COMPILED, METADATAFILE, PROVIDERKIND, STORENULLIFYDOCS) VALUES (9059, '" + cold + "', " +
+                    "'http://127.0.0.1/ColdWebService.asmx', 'TB_TESTC5', 1, '<metadata name=\"TESTC5\" version=\"1\" specialkind=\"None\" allowmultiplepages=\"false\"><fields>" +
+                    "<search name=\"NUMERO\" description=\"Numero\" size=\"20\" fieldkind=\"string\" databasename=\"NUMERO\" inputformat=\"\" databaseformat=\"\" required=\"true\" visible=\"true\" isidentifier=\"true\" allowable=\"false\"/>" +
+                    "<document name=\"DOCUMENTO\" description=\"Documento\" fieldkind=\"blob\" size=\"0\" databasename=\"DOCUMENTO\" isidentifier=\"false\" allowable=\"false\" documentkind=\"FDF\"/>" +
+                    "</fields></metadata>', 6, 0)", work);
+            var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var coldConfig = new ConfigColdVO { AlwaysExecute = true };
+            coldConfig.FileGeneratorDabaseConnection.Provider = DBProviders.MySql;
+            config.UpdateConfig(ParametersType.ParametersCold, coldConfig);
+            using (var connection = new MySqlConnection(cold))
+            {
+                connection.Open();
+                new MySqlCommand("DROP TABLE IF EXISTS TB_TESTC5; CREATE TABLE TB_TESTC5 (OID BIGINT AUTO_INCREMENT PRIMARY KEY, NUMERO VARCHAR(20), DOCUMENTO LONGBLOB, MASCARAID VARCHAR(50), HASHCODE INT);" +
+                    "DELETE FROM Mascaras WHERE Nome = 'TESTC5FORM'; INSERT INTO Mascaras (Nome, Arquivo, Data) VALUES ('TESTC5FORM', 'pdf', CURDATE())", connection).ExecuteNonQuery();
+            }
+            string xmlData = "<XMLDataFile><Groups><Formulary><Form name=\"TESTC5FORM\"/><XMLBody><register><attribute>NUMERO</attribute><value>C5-0001</value>" +
+                             "<datatype>TEXT</datatype><identify>true</identify></register></XMLBody></Formulary></Groups></XMLDataFile>";
+
+            var queued = new JalvaTec.eForms.ColdWebService.ColdWebService().InsertDocument("", xmlData, null, null, 9059, 1, 0, 0, false, false);
+            Assert.True(queued.Status == JalvaTec.eForms.ColdWebService.OperationStatusEnum.FileCreated, queued.InsertQuery);
+
+            var service = new ColdServiceMain();
+            typeof(ColdServiceMain).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { new string[0] });
+            object archived = null;
+            try
+            {
+                for (int i = 0; i < 120 && archived == null; i++)
+                {
+                    Thread.Sleep(500);
+                    using (var connection = new MySqlConnection(cold))
+                    {
+                        connection.Open();
+                        archived = new MySqlCommand("SELECT MASCARAID FROM TB_TESTC5 WHERE NUMERO = 'C5-0001'", connection).ExecuteScalar();
+                    }
+                }
+            }
+            finally
+            {
+                typeof(ColdServiceMain).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
+                Execute("DELETE FROM TBCOLDINSTANCE WHERE NAME = 'test-cold'", null);
+            }
+
+            Assert.Equal("TESTC5FORM", archived);
+            Assert.Empty(Directory.GetFiles(work, "Document_*", SearchOption.AllDirectories));
+        }
+
         private static void Execute(string sql, string work)
         {
             using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
