@@ -451,14 +451,14 @@ namespace JalvaTec.Services.DAO.Core
         }
 
         /// <summary>
-        /// Matches names case-insensitively after stripping a leading '@' or ':'. Returns null when
+        /// Matches names case-insensitively after stripping a leading '@', ':' or '?' (the MySQL prefix). Returns null when
         /// no parameter has that name.
         /// </summary>
         private IDataParameter FindParameter(DataBaseParameters parameters, string parameterName)
         {
             foreach (IDataParameter parameter in parameters)
             {
-                string name = parameter.ParameterName.TrimStart('@', ':');
+                string name = parameter.ParameterName.TrimStart('@', ':', '?');
                 if (String.Equals(name, parameterName, StringComparison.OrdinalIgnoreCase))
                     return parameter;
             }
