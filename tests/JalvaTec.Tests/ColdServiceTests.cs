@@ -75,7 +75,7 @@ namespace JalvaTec.Tests
 
         // C5: a forms document queued through 042 for a Cold connection (eForms TBCOLDCONNECTION with its metadata and
         // cold database) is archived by the started service into that connection's table in the cold database.
-        [Fact(Skip = "079 DataBaseHelper.PrepareCommand prepares the MySQL insert before its parameters are bound (\"Parameter '@NUMERO' was not found during prepare\"); passes once that Prepare is skipped for a MySqlConnection")]
+        [Fact]
         public void C5_ColdService_ArchivesAQueuedDocumentIntoItsConnectionsColdTable()
         {
             const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";

@@ -1054,7 +1054,9 @@ namespace JalvaTec.Core.DAL
             command.CommandText = commandText;
 
             command.Transaction = transaction;
-            command.Prepare();
+            // MySql.Data prepares at once and needs the parameters, which are bound on the first execute.
+            if (!(dbconnection is global::MySql.Data.MySqlClient.MySqlConnection))
+                command.Prepare();
 
             return command;
         }
