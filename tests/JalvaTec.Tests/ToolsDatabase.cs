@@ -101,6 +101,7 @@ namespace JalvaTec.Tests
         }
     }
 
-    [CollectionDefinition("Tools database")]
+    // Not run beside other collections: it rewrites the Connector registry key that the engine tests read.
+    [CollectionDefinition("Tools database", DisableParallelization = true)]
     public class ToolsDatabaseCollection : ICollectionFixture<ToolsDatabase> { }
 }
