@@ -8,11 +8,22 @@ using Xunit;
 
 namespace JalvaTec.Tests
 {
+    /// <summary>The sites start under the xsp4 host (their Global.asax's Application_Start) and serve the sign-in page.</summary>
     public class WebStartTests
     {
-        // W1: eColdWeb starts under the xsp4 host (Global.asax's Application_Start) and serves its sign-in page.
         [Fact]
         public void W1_eColdWeb_starts_and_serves_the_sign_in_page()
+        {
+            Assert.Contains("name=\"Password\"", GetSignInPage("009_JalvaTeceFormseColdWeb"));
+        }
+
+        [Fact]
+        public void M1_eMonitor_starts_and_serves_the_sign_in_page()
+        {
+            Assert.Contains("name=\"Password\"", GetSignInPage("032_eMonitor"));
+        }
+
+        private static string GetSignInPage(string site)
         {
             var root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
@@ -22,7 +33,7 @@ namespace JalvaTec.Tests
             listener.Stop();
 
             var start = new ProcessStartInfo("mono",
-                $"\"{Path.Combine(root, "stubs/xsp4/bin/Debug/net48/xsp4.exe")}\" --root \"{Path.Combine(root, "009_JalvaTeceFormseColdWeb")}\" --port {port}")
+                $"\"{Path.Combine(root, "stubs/xsp4/bin/Debug/net48/xsp4.exe")}\" --root \"{Path.Combine(root, site)}\" --port {port}")
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var host = Process.Start(start))
@@ -46,7 +57,7 @@ namespace JalvaTec.Tests
                         catch (WebException) { Thread.Sleep(300); }
                     }
                     Assert.Equal(HttpStatusCode.OK, status);
-                    Assert.Contains("<form", body);
+                    return body;
                 }
                 finally { host.Kill(); }
             }
