@@ -8,7 +8,9 @@ using Xunit;
 
 namespace JalvaTec.Tests
 {
-    /// <summary>The sites start under the xsp4 host (their Global.asax's Application_Start) and serve the sign-in page.</summary>
+    /// <summary>The sites start under the xsp4 host (their Global.asax's Application_Start) and serve the sign-in page.
+    /// They run alone, after the parallel tests: the sites read the Connector registry key other tests change for a while.</summary>
+    [Collection("Web sites")]
     public class WebStartTests
     {
         [Fact]
@@ -53,14 +55,21 @@ namespace JalvaTec.Tests
                             using (var reader = new StreamReader(response.GetResponseStream()))
                             { status = response.StatusCode; body = reader.ReadToEnd(); }
                         }
-                        catch (WebException e) when (e.Response != null) { status = ((HttpWebResponse)e.Response).StatusCode; }
+                        catch (WebException e) when (e.Response != null)
+                        {
+                            status = ((HttpWebResponse)e.Response).StatusCode;
+                            using (var reader = new StreamReader(e.Response.GetResponseStream())) body = reader.ReadToEnd();
+                        }
                         catch (WebException) { Thread.Sleep(300); }
                     }
-                    Assert.Equal(HttpStatusCode.OK, status);
+                    Assert.True(status == HttpStatusCode.OK, status + ": " + WebUtility.HtmlDecode(body ?? ""));
                     return body;
                 }
                 finally { host.Kill(); }
             }
         }
     }
+
+    [CollectionDefinition("Web sites", DisableParallelization = true)]
+    public class WebSitesCollection { }
 }
