@@ -15,6 +15,7 @@ namespace JalvaTec.Tests
     /// The B2B e-mail of a document (S3): its subject, body and attachment names filled from the
     /// authorized XML, and the job's copy addresses joined to its recipients.
     /// </summary>
+    [Collection("Forms registry")]
     public class B2BHelperTests
     {
         private const string Key = "35261212345678000190550010000001231000001236";

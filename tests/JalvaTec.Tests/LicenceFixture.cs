@@ -69,7 +69,8 @@ namespace JalvaTec.Tests
         }
     }
 
-    [CollectionDefinition("Licence")]
+    // Run alone: the engine licence test loads the general settings through the shared provider registrations.
+    [CollectionDefinition("Licence", DisableParallelization = true)]
     public class LicenceCollection : ICollectionFixture<LicenceFixture>
     {
     }
