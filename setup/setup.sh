@@ -21,7 +21,10 @@ done
 # kept as plain text: DatabaseContext takes the raw value when it does not decrypt.
 WORK=${EFORMS_WORK:-/var/lib/eforms}
 mkdir -p "$WORK"
-csharp -e "
+# Mono's csharp now and then dies at exit in its timer thread after the script has run; the writes are idempotent,
+# so a run that fails is tried again.
+csx() { csharp "$@" || csharp "$@" || csharp "$@"; }
+csx -e "
 var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\");
 key.SetValue(\"Provider\", \"6\");
 key.SetValue(\"ConnectionString\", \"Server=127.0.0.1;Port=3306;Database=eforms;Uid=$DB_USER;Pwd=$DB_PASSWORD;SslMode=Disabled\");
@@ -32,7 +35,7 @@ Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms
 # them: the local "licence" database and the licence server stand-in. Written once 077 is built (run this again then).
 LIC=../077_JalvaTecLicenseUtil/bin/Debug/net48/JalvaTec.License.Util.dll
 if [ -e "$LIC" ]; then
-csharp -r:"$LIC" -e "
+csx -r:"$LIC" -e "
 var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"SOFTWARE\\JalvaTec\\License\");
 key.SetValue(\"ConnectionString\", JalvaTec.License.Util.Encryption.Encrypt(\"ENCRYPTION_KEY_PLACEHOLDER\", \"Server=127.0.0.1;Port=3306;Database=licence;Uid=$DB_USER;Pwd=$DB_PASSWORD;SslMode=Disabled\"));
 key.SetValue(\"Provider\", \"7\");
@@ -43,7 +46,7 @@ fi
 # Document_* request files into and the Cold service (059) archives from, its commit block, and the solution version
 # the Cold service logs at start (Connector\Version).
 mkdir -p "$WORK/cold"
-csharp -e "
+csx -e "
 var cold = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Cold\");
 cold.SetValue(\"FileSaveDirectory\", \"$WORK/cold/\");
 cold.SetValue(\"CommitBlock\", \"100\");
