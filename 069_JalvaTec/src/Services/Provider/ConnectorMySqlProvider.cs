@@ -72,6 +72,20 @@ namespace JalvaTec.Services.Provider
             RegisterDAO(new MySqlCreateDynamicFieldDAO());
             RegisterDAO(new MySqlCreateUserNotificationDAO());
             RegisterDAO(new MySqlCreateDBIntegrationDAO());
+            RegisterDAO(new MySqlCreateDbCleaningDAO());
+        }
+
+        internal class MySqlCreateDbCleaningDAO : IDatabaseDAOCreate
+        {
+            public string GetKey()
+            {
+                return DAOConst.DbCleaningDAO;
+            }
+
+            public IDatabaseDAO GetIDatabaseDAO()
+            {
+                return new MySqlDbMaintenanceDAOImpl();
+            }
         }
 
         internal class MySqlCreateDBIntegrationDAO : IDatabaseDAOCreate

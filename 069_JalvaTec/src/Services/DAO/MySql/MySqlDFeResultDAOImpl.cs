@@ -79,5 +79,19 @@ namespace JalvaTec.Services.DAO.MySql
             parameters.Add("NSU", nsu);
             return parameters;
         }
+
+        /// <summary>
+        /// Deletes at most docQtd results older than limitDays and returns how many went (LIMIT where the
+        /// shared form uses DELETE TOP).
+        /// </summary>
+        public override int RemoveDocumentsByLimitTime(int docQtd, int limitDays)
+        {
+            string sql = string.Format("DELETE FROM TBDFERESULT WHERE DATERESULT < {0}DATERESULT LIMIT {0}ROW_LIMIT", dbProvider.DBParameterPrefix());
+            DataBaseParameters parameters = new DataBaseParameters(dbProvider);
+            parameters.Add("DATERESULT", DateTime.Now.AddDays(-limitDays));
+            parameters.Add("ROW_LIMIT", docQtd);
+
+            return DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
+        }
     }
 }

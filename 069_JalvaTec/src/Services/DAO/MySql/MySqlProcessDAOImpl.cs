@@ -1,4 +1,5 @@
 using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Services.Business.Recopi;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.DAO.Core;
@@ -281,6 +282,32 @@ namespace JalvaTec.Services.DAO.MySql
                                 TP.PROCESSSTATUS = {1} AND
                                 TP.KIND IN ({2})
                            LIMIT 4000)";
+        }
+
+        /// <summary>
+        /// The oldest documentQuantity not-processed Recopi requests of the given jobs, capped by LIMIT
+        /// where the shared form uses TOP.
+        /// </summary>
+        public override List<RecopiVO> FindRecopiRequestsToProcess(int documentQuantity, List<int> jobIdList)
+        {
+            if (jobIdList == null || jobIdList.Count == 0)
+                return new List<RecopiVO>();
+
+            DataBaseParameters parameters = new DataBaseParameters();
+            parameters.Add("STATUS", NewProcessStatus.NotProcessed.GetHashCode());
+            parameters.Add("DOCUMENTQUANTITY", documentQuantity);
+            var jobs = new List<string>();
+            for (int i = 0; i < jobIdList.Count; i++)
+            {
+                jobs.Add("{0}JOBID" + (i + 1));
+                parameters.Add("JOBID" + (i + 1), jobIdList[i]);
+            }
+
+            string query = string.Format(@"SELECT ID, JOBID, INTERNALID, REQUESTXML, RETXML, STATUS, PROCESSDATE, TPOP, NPROT, CNPJORIGSTR, ORIGUF, CNPJDESTSTR, DESTUF, CSTAT, MSGDESCRIPTION
+                                FROM TBRECOPI WHERE STATUS = {0}STATUS AND JOBID IN(" + string.Join(",", jobs) + ") ORDER BY ID ASC LIMIT {0}DOCUMENTQUANTITY", dbProvider.DBParameterPrefix());
+
+            DataSet dataset = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            return dataset.Tables[0].Rows.Cast<DataRow>().Select(BuildRecopiRegister).ToList();
         }
     }
 }

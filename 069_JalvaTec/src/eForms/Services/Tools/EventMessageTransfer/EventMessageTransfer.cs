@@ -181,7 +181,7 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
             // The row limit must come after sorting so each block holds the highest remaining
             // EVENTIDs. Each engine spells this differently: TOP on SQL Server, FIRST on Informix,
             // and ROWNUM outside an ordered subquery on Oracle, because ROWNUM in the same query
-            // would cut rows before ORDER BY runs.
+            // would cut rows before ORDER BY runs; LIMIT on MySQL.
             if (_provider is JalvaTec.Core.DAL.SQLServer.SQLServerProvider)
             {
                 // Only rows with a CSTAT (a reply status) are copied. MSGTYPE is the constant
@@ -225,6 +225,12 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
 	                                        TBEVENT EVT
                                         WHERE 
 	                                        EVT.CSTAT IS NOT NULL {2} ORDER BY EVT.EVENTID DESC", blockSize, MessageType.Receipt.GetHashCode(), eventClause);
+            }
+            else if (_provider is JalvaTec.Core.DAL.MySql.MySqlProvider)
+            {
+                selectString = String.Format(@"SELECT EVT.EVENTID, EVT.LOGDOCID, EVT.DHREGEVENTO AS MSGDATE, EVT.CSTAT AS MSGCODE, EVT.TPEVENTO, EVT.PROCESSDATAID, {1} AS MSGTYPE
+                                        FROM TBEVENT EVT
+                                        WHERE EVT.CSTAT IS NOT NULL {2} ORDER BY EVT.EVENTID DESC LIMIT {0}", blockSize, MessageType.Receipt.GetHashCode(), eventClause);
             }
             return selectString;
         }
@@ -367,6 +373,10 @@ namespace JalvaTec.eForms.Services.Tools.EventMessageTransfer
             else if (_provider is JalvaTec.Core.DAL.Informix.InformixProvider)
             {
                 selectString = String.Format(@"SELECT FIRST 1 PROCESSID FROM TBPROCESS WHERE LOGDOCID = {0}LOGDOCID AND PROCESSDATAID = {0}PROCESSDATAID AND KIND = {0}KIND ORDER BY PROCESSID DESC", _provider.DBParameterPrefix());
+            }
+            else if (_provider is JalvaTec.Core.DAL.MySql.MySqlProvider)
+            {
+                selectString = String.Format(@"SELECT PROCESSID FROM TBPROCESS WHERE LOGDOCID = {0}LOGDOCID AND PROCESSDATAID = {0}PROCESSDATAID AND KIND = {0}KIND ORDER BY PROCESSID DESC LIMIT 1", _provider.DBParameterPrefix());
             }
 
             DataBaseParameters parameters = new DataBaseParameters(_provider);
