@@ -161,12 +161,18 @@ namespace JalvaTec.eForms.Services.Business.LogDocument
                                     parameters.Add("LOGDOCID", logDocId);
                                     parameters.Add("PROCESSID", processId);
                                     // The date needs exactly five fractional digits, for example
-                                    // 14:05:09.12345. Binding it as Timestamp keeps the fraction.
-                                    OracleParameter msgDateParam = new OracleParameter(":MSGDATE",
-                                        DateTime.ParseExact(values[_messageDate], "dd/MM/yyyy HH:mm:ss.fffff",
-                                            CultureInfo.InvariantCulture));
-                                    msgDateParam.OracleType = OracleType.Timestamp;
-                                    parameters.Add(msgDateParam);
+                                    // 14:05:09.12345. On Oracle, binding it as Timestamp keeps the fraction;
+                                    // the other providers bind it in their own parameter type.
+                                    DateTime msgDate = DateTime.ParseExact(values[_messageDate], "dd/MM/yyyy HH:mm:ss.fffff",
+                                            CultureInfo.InvariantCulture);
+                                    if (DatabaseContext.Instance.Provider is JalvaTec.Core.DAL.Oracle.OracleProvider)
+                                    {
+                                        OracleParameter msgDateParam = new OracleParameter(":MSGDATE", msgDate);
+                                        msgDateParam.OracleType = OracleType.Timestamp;
+                                        parameters.Add(msgDateParam);
+                                    }
+                                    else
+                                        parameters.Add("MSGDATE", msgDate);
                                     parameters.Add("MSGCODE", Convert.ToInt16(values[_messageCode]));
                                     parameters.Add("MSGSTATUSID", Convert.ToInt16(values[_status]));
                                     parameters.Add("KIND", Convert.ToInt16(values[_kind]));
