@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading;
+using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Remoting;
+using JalvaTec.eForms.Services.Business.DFeService;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Business.Processor.Core;
+using JalvaTec.Services.Util;
+using Microsoft.Win32;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// The Connector service's remote-control API (E9), its smaller managers (E10) and the smaller engine
+    /// services (S2 DFe, S6 messages) on MariaDB, through the services ConnectorServiceFactory hands out and
+    /// the hosts (JalvaTec.eForms.ConnectorService, JalvaTec.eForms.EngineServices) under mono-service.
+    /// </summary>
+    [Collection("eForms")]
+    public class EngineManagersTests
+    {
+        private const int JobId = 911;
+
+        public EngineManagersTests()
+        {
+            RegisterProviders.RegisterAllProviders();
+            DatabaseContext.Instance = null;
+            Execute("INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + JobId + ", 'managers-test', 99, 0, 0, 0)");
+        }
+
+        // E9: eMonitor's abort over .NET Remoting, as the Connector host exposes RemotingImpl on its instance's
+        // port: a pending NFe with a send process gets AbortRequested.
+        [Fact]
+        public void E9_ConnectorHost_AbortsAPendingNFeOverRemoting()
+        {
+            string number = (DateTime.Now.Ticks % 900000000 + 1).ToString("000000000");
+            string key = "3526121234567800019555001" + number + "112345678";
+            key += CheckDigit(key);
+            var send = new NewProcessVO
+            {
+                ProcessorType = ProcessorEnum.NFeSend, JobID = JobId, Status = NewProcessStatus.NotProcessed, DocumentKey = "NFe" + key, Document = "<NFe/>",
+                LogDoc = new LogDocumentVO { DocumentKey = "NFe" + key, DocumentNumber = number, JobId = JobId, DocumentDate = DateTime.Now, PendingStatus = LogDocumentPendingStatusEnum.SendPending }
+            };
+            var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+            processService.AddProcess(new NewProcessVO { ProcessorType = ProcessorEnum.Registry, JobID = JobId, Status = NewProcessStatus.Processed }, new List<NewProcessVO> { send });
+
+            if (ChannelServices.GetChannel("tcp") == null)
+                ChannelServices.RegisterChannel(new TcpClientChannel(), false);
+            var remoting = (IRemoting)Activator.GetObject(typeof(IRemoting), "tcp://127.0.0.1:4198/RemotingImpl");
+
+            using (var host = Host.Start("069_JalvaTec/Service", "JalvaTec.eForms.ConnectorService.exe", null))
+            {
+                bool aborted = false;
+                for (int i = 0; i < 120 && !aborted; i++)
+                {
+                    Thread.Sleep(1000);
+                    try { aborted = remoting.Abort(send.LogDocId); }
+                    catch (Exception) { }
+                }
+
+                Assert.True(aborted, host.Output);
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = " + send.LogDocId + " AND KIND = " + (int)LogDocumentStatusEnum.AbortRequested)));
+                // A document the database doesn't hold is refused.
+                Assert.False(remoting.Abort(-1));
+            }
+        }
+
+        // S6: the messages service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.MessagesService) loads a message
+        // file of the registry's SaveLogDocMessageFolder into TBLOGDOCMESSAGE and deletes it; a malformed one is deleted.
+        [Fact]
+        public void S6_MessagesService_LoadsAMessageFileIntoTheDocumentsMessages()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "managers-s6-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            long logDocId = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBLOGDOCUMENT_SEQ)"));
+            Execute("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, EMISSIONDATE, LASTINTERACTION, DOCUMENTNUMBER, DOCUMENTSTATUS) VALUES (" + logDocId + ", " + JobId + ", NOW(), NOW(), 1, 0)");
+            string message = Path.Combine(folder, "message.txt"), malformed = Path.Combine(folder, "malformed.txt");
+            File.WriteAllText(message, logDocId + ";0;14/12/2026 21:30:15.12345;100;1;2");
+            File.WriteAllText(malformed, logDocId + ";0;100");
+
+            using (var connector = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                connector.SetValue("SaveLogDocMessageFolder", folder);
+            try
+            {
+                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.MessagesService"))
+                {
+                    for (int i = 0; i < 60 && (File.Exists(message) || File.Exists(malformed)); i++)
+                        Thread.Sleep(1000);
+
+                    Assert.False(File.Exists(message), host.Output);
+                    Assert.False(File.Exists(malformed));
+                    Assert.Equal("100|1|2|2026-12-14 21:30:15.123", Scalar("SELECT CONCAT(MSGCODE, '|', MSGSTATUSID, '|', KIND, '|', MSGDATE) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = " + logDocId));
+                }
+            }
+            finally
+            {
+                using (var connector = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                    connector.DeleteValue("SaveLogDocMessageFolder", false);
+            }
+        }
+
+        // E10 (Recopi): the requests the Recopi send manager takes per pass are the oldest not-processed ones of its
+        // jobs, at most the pass's quantity.
+        [Fact]
+        public void E10_RecopiRequestsToProcess_AreTheOldestNotProcessedOfTheJobs()
+        {
+            Execute("DELETE FROM TBRECOPI WHERE JOBID = " + JobId);
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            foreach (int status in new[] { 0, 1, 0, 0 })
+                Execute("INSERT INTO TBRECOPI (JOBID, INTERNALID, REQUESTXML, STATUS, PROCESSDATE, TPOP, CNPJORIG, ORIGUF, CNPJDEST, DESTUF) VALUES (" +
+                        JobId + ", '" + tag + "', '<recopi/>', " + status + ", NOW(), '1', 0, 'SP', 0, 'RS')");
+            var processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+
+            var requests = processService.FindRecopiRequestsToProcess(2, new List<int> { JobId });
+
+            var expected = new List<long>();
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                using (var reader = new MySqlCommand("SELECT ID FROM TBRECOPI WHERE JOBID = " + JobId + " AND STATUS = 0 ORDER BY ID LIMIT 2", connection).ExecuteReader())
+                    while (reader.Read()) expected.Add(reader.GetInt64(0));
+            }
+            Assert.Equal(expected, requests.Select(x => x.Id).ToList());
+            Assert.Empty(processService.FindRecopiRequestsToProcess(2, new List<int>()));
+        }
+
+        // S2 (the DFe service's result cleaning): each pass deletes at most its quantity of the results older than the
+        // kept days and says how many went; newer results stay.
+        [Fact]
+        public void S2_DFeResultCleaning_RemovesAtMostTheQuantityOfOldResults()
+        {
+            long cnpj = 98000000000000 + DateTime.Now.Ticks % 1000000;
+            Execute("DELETE FROM TBDFERESULT WHERE DATERESULT < NOW() - INTERVAL 30 DAY");
+            foreach (int daysAgo in new[] { 40, 45, 1 })
+                Execute("INSERT INTO TBDFERESULT (CNPJ, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, NSU, DOCTYPE, DATERESULT, DOCUMENT) VALUES (" +
+                        cnpj + ", 0, 0, 0, " + daysAgo + ", 0, NOW() - INTERVAL " + daysAgo + " DAY, '<resNFe/>')");
+            var results = (IDFeResultService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DFeResultService);
+
+            Assert.Equal(1, results.RemoveDocumentsByLimitTime(1, 30));
+            Assert.Equal(1, results.RemoveDocumentsByLimitTime(5, 30));
+            Assert.Equal(0, results.RemoveDocumentsByLimitTime(5, 30));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBDFERESULT WHERE CNPJ = " + cnpj)));
+        }
+
+        /// <summary>A host exe of the repository under mono-service, with its own lock file; killed on dispose.</summary>
+        private sealed class Host : IDisposable
+        {
+            private readonly Process _process;
+            private readonly System.Text.StringBuilder _output = new System.Text.StringBuilder();
+
+            private Host(Process process) { _process = process; }
+
+            public string Output { get { lock (_output) return _output.ToString(); } }
+
+            public static Host Start(string project, string exe, string serviceName)
+            {
+                string dir = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(EngineManagersTests).Assembly.Location), "../../../../..", project, "bin/Debug/net48"));
+                string args = "/usr/lib/mono/4.5/mono-service.exe --no-daemon -l:" + Path.Combine(Path.GetTempPath(), "managers-" + Guid.NewGuid().ToString("N") + ".lock") +
+                              " -d:" + dir + (serviceName == null ? "" : " -n:" + serviceName) + " " + exe;
+                var start = new ProcessStartInfo("mono", args) { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
+                start.EnvironmentVariables["MONO_IOMAP"] = "all";
+                var host = new Host(Process.Start(start));
+                host._process.OutputDataReceived += (s, e) => { lock (host._output) host._output.AppendLine(e.Data); };
+                host._process.ErrorDataReceived += (s, e) => { lock (host._output) host._output.AppendLine(e.Data); };
+                host._process.BeginOutputReadLine();
+                host._process.BeginErrorReadLine();
+                return host;
+            }
+
+            public void Dispose()
+            {
+                try { _process.Kill(); _process.WaitForExit(10000); } catch (InvalidOperationException) { }
+            }
+        }
+
+        private static string CheckDigit(string key)
+        {
+            int sum = 0, weight = 2;
+            for (int i = key.Length - 1; i >= 0; i--)
+            {
+                sum += (key[i] - '0') * weight;
+                weight = weight == 9 ? 2 : weight + 1;
+            }
+            int rest = sum % 11;
+            return (rest < 2 ? 0 : 11 - rest).ToString();
+        }
+
+        private static object Scalar(string sql)
+        {
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                return new MySqlCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        private static void Execute(string sql)
+        {
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+    }
+}
