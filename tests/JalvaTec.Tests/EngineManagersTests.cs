@@ -60,14 +60,15 @@ namespace JalvaTec.Tests
             using (var host = Host.Start("069_JalvaTec/Service", "JalvaTec.eForms.ConnectorService.exe", null))
             {
                 bool aborted = false;
+                Exception last = null;
                 for (int i = 0; i < 120 && !aborted; i++)
                 {
                     Thread.Sleep(1000);
                     try { aborted = remoting.Abort(send.LogDocId); }
-                    catch (Exception) { }
+                    catch (Exception e) { last = e; }
                 }
 
-                Assert.True(aborted, host.Output);
+                Assert.True(aborted, host.Output + last);
                 Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = " + send.LogDocId + " AND KIND = " + (int)LogDocumentStatusEnum.AbortRequested)));
                 // A document the database doesn't hold is refused.
                 Assert.False(remoting.Abort(-1));
@@ -82,7 +83,7 @@ namespace JalvaTec.Tests
             string folder = Path.Combine(Path.GetTempPath(), "managers-s6-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             long logDocId = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBLOGDOCUMENT_SEQ)"));
-            Execute("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, EMISSIONDATE, LASTINTERACTION, DOCUMENTNUMBER, DOCUMENTSTATUS) VALUES (" + logDocId + ", " + JobId + ", NOW(), NOW(), 1, 0)");
+            Execute("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, HIDDEN, SERIE, DOCUMENTSTATUS, LASTINTERACTION) VALUES (" + logDocId + ", " + JobId + ", 1, NOW(), NOW(), 0, 0, 1, 0, NOW())");
             string message = Path.Combine(folder, "message.txt"), malformed = Path.Combine(folder, "malformed.txt");
             File.WriteAllText(message, logDocId + ";0;14/12/2026 21:30:15.12345;100;1;2");
             File.WriteAllText(malformed, logDocId + ";0;100");
@@ -164,7 +165,7 @@ namespace JalvaTec.Tests
             public static Host Start(string project, string exe, string serviceName)
             {
                 string dir = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(EngineManagersTests).Assembly.Location), "../../../../..", project, "bin/Debug/net48"));
-                string args = "/usr/lib/mono/4.5/mono-service.exe --no-daemon -l:" + Path.Combine(Path.GetTempPath(), "managers-" + Guid.NewGuid().ToString("N") + ".lock") +
+                string args = "/usr/lib/mono/4.5/mono-service.exe -l:" + Path.Combine(Path.GetTempPath(), "managers-" + Guid.NewGuid().ToString("N") + ".lock") +
                               " -d:" + dir + (serviceName == null ? "" : " -n:" + serviceName) + " " + exe;
                 var start = new ProcessStartInfo("mono", args) { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
                 start.EnvironmentVariables["MONO_IOMAP"] = "all";
