@@ -9,6 +9,8 @@ using System.Threading;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.Services.Business.DFeService;
+using JalvaTec.eForms.Services.Business.DocNumberFailure;
+using JalvaTec.eForms.VO.DocNumberFailure;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
@@ -32,6 +34,12 @@ namespace JalvaTec.Tests
 
         public EngineManagersTests()
         {
+            // The Connector key as the eForms fixture writes it (the hosts read it too; other runs may have changed it).
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+            {
+                key.SetValue("Provider", ((int)DBProviders.MySql).ToString());
+                key.SetValue("ConnectionString", ServicesFixture.ConnectionString);
+            }
             RegisterProviders.RegisterAllProviders();
             DatabaseContext.Instance = null;
             Execute("INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + JobId + ", 'managers-test', 99, 0, 0, 0)");
@@ -150,6 +158,25 @@ namespace JalvaTec.Tests
             Assert.Equal(1, results.RemoveDocumentsByLimitTime(5, 30));
             Assert.Equal(0, results.RemoveDocumentsByLimitTime(5, 30));
             Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBDFERESULT WHERE CNPJ = " + cnpj)));
+        }
+
+        // E10 (DocNumberFailure): the number-failure analysis of a CNPJ/series finds each number missing between the
+        // authorised ones (not on the database) and each rejected one after the last analysed statistic.
+        [Fact]
+        public void E10_DocNumberFailures_AreTheMissingAndTheRejectedNumbersOfTheSeries()
+        {
+            string cnpj = "9" + (DateTime.Now.Ticks % 10000000).ToString("0000000") + "000191";
+            long id = Convert.ToInt64(Scalar("SELECT COALESCE(MAX(STATISTICSID), 0) FROM TBSTATISTICS")) + 1;
+            foreach (var doc in new[] { new[] { 1, 1 }, new[] { 2, 1 }, new[] { 5, 1 }, new[] { 6, 5 } })
+                Execute("INSERT INTO TBSTATISTICS (STATISTICSID, EMISSIONDATE, MODEL, SERIE, DOCNUM, CUF, KIND, EMISSIONTYPE, STATISTICSDATE, DOCTYPE, PROCESSED, ABORTED, TPAMB, " +
+                        "CNPJBASE, CNPJORDEM, CNPJDV, CNPJSTR) VALUES (" + (id++) + ", NOW(), 55, 7, " + doc[0] + ", 35, " + doc[1] + ", 1, NOW(), 0, 1, 0, 1, " +
+                        cnpj.Substring(0, 8) + ", " + cnpj.Substring(8, 4) + ", " + cnpj.Substring(12) + ", '" + cnpj + "')");
+            var service = (IDocNumberFailureService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DocNumberFailureService);
+
+            var failures = service.GetAllDocNumberFailures(new DocNumberFailureConfigVO { CNPJ = cnpj, Serie = 7, LastStatisticsId = 0 });
+
+            Assert.Equal(new[] { "3 DocumentNotOnDatabase", "4 DocumentNotOnDatabase", "6 Rejected" },
+                failures.Select(x => x.DocumentNumber + " " + x.Status).OrderBy(x => x).ToArray());
         }
 
         /// <summary>A host exe of the repository under mono-service, with its own lock file; killed on dispose.</summary>

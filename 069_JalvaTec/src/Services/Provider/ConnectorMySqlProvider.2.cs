@@ -489,7 +489,7 @@ namespace JalvaTec.Services.Provider
 
             public IDatabaseDAO GetIDatabaseDAO()
             {
-                return new eForms.Services.DAO.Core.AbstractColdUpdateReportDAOImpl();
+                return new MySqlColdUpdateReportDAOImpl();
             }
         }
     }

@@ -32,5 +32,19 @@ namespace JalvaTec.Services.DAO.MySql
 
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, SQL);
         }
+
+        /// <summary>
+        /// The connection of one of the document's manifestation processes, 0 when none (LIMIT where the
+        /// shared form uses TOP).
+        /// </summary>
+        public override int FindNfeConnectionByLogDocId(long logDocId)
+        {
+            string query = string.Format("SELECT CONNECTIONID FROM TBPROCESS WHERE LOGDOCID = {0}LOGDOCID AND KIND IN (" + GetNFeManifestationProcessKinds() + ") AND CONNECTIONID IS NOT NULL LIMIT 1", dbProvider.DBParameterPrefix());
+            DataBaseParameters parameters = new DataBaseParameters(dbProvider);
+            parameters.Add("LOGDOCID", logDocId);
+
+            object connectionId = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+            return connectionId == null || connectionId is DBNull ? 0 : Convert.ToInt32(connectionId);
+        }
     }
 }
