@@ -12,6 +12,10 @@ using JalvaTec.eForms.Services.Business.DFeService;
 using JalvaTec.eForms.Services.Business.DocNumberFailure;
 using JalvaTec.eForms.VO.DocNumberFailure;
 using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.Config;
+using JalvaTec.Services.DAO.Core;
+using JalvaTec.eForms.VO.Cold;
+using JalvaTec.eForms.VO.ColdInstance;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
@@ -177,6 +181,69 @@ namespace JalvaTec.Tests
 
             Assert.Equal(new[] { "3 DocumentNotOnDatabase", "4 DocumentNotOnDatabase", "6 Rejected" },
                 failures.Select(x => x.DocumentNumber + " " + x.Status).OrderBy(x => x).ToArray());
+        }
+
+        // S5: the Cold request distributor (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.ColdRequestDistributorService),
+        // reading the Cold file generator database of the Cold settings, hands a CSV package left to an instance that is not
+        // registered to a registered instance of its kind ("Outros") and sets it waiting again.
+        [Fact]
+        public void S5_ColdRequestDistributor_ReassignsALostCsvPackageToARegisteredInstance()
+        {
+            const string ColdConnectionString = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var saved = config.GetConfig<ConfigColdVO>(ParametersType.ParametersCold) ?? new ConfigColdVO();
+            var cold = config.GetConfig<ConfigColdVO>(ParametersType.ParametersCold) ?? new ConfigColdVO();
+            cold.FileGeneratorDabaseConnection.Provider = DBProviders.MySql;
+            cold.FileGeneratorDabaseConnection.Database = "cold";
+            cold.FileGeneratorDabaseConnection.User = "backend";
+            cold.FileGeneratorDabaseConnection.ConnectionString = ColdConnectionString;
+            config.UpdateConfig(ParametersType.ParametersCold, cold);
+            string generated = Path.Combine(Path.GetTempPath(), "managers-s5");
+            Directory.CreateDirectory(generated);
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Cold"))
+                key.SetValue("ColdFileGeneratorDirectory", generated);
+            Execute("INSERT INTO TBCOLDFILEGENERATORINSTANCE (NAME, KIND, SERVICENAME, CONTROLID, REGISTERED, SERVERNAME, THREADCOUNT) " +
+                    "VALUES ('managers-s5', " + (int)ColdFileGeneratorFileType.Outros + ", 'JalvaTeceFormsColdFileGenerator', 95, 1, '127.0.0.1', 1)");
+            long requestInstanceId;
+            using (var connection = new MySqlConnection(ColdConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand("INSERT INTO tbRequest (requestname, requestDate, username, requestStatus, requestDistributed) VALUES ('managers-s5', NOW(), 'test', " + (int)RequestStatus.Processing + ", 1)", connection).ExecuteNonQuery();
+                new MySqlCommand("INSERT INTO tbRequestInstance (requestid, instanceid, filename, requestInstanceStatus) VALUES (LAST_INSERT_ID(), -95, 'ID1_CSV_parte1.ZIP', 1)", connection).ExecuteNonQuery();
+                requestInstanceId = Convert.ToInt64(new MySqlCommand("SELECT LAST_INSERT_ID()", connection).ExecuteScalar());
+            }
+
+            try
+            {
+                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.ColdRequestDistributorService"))
+                {
+                    object instance = -95L;
+                    for (int i = 0; i < 60 && Convert.ToInt64(instance) == -95; i++)
+                    {
+                        Thread.Sleep(1000);
+                        instance = ColdScalar(ColdConnectionString, "SELECT instanceid FROM tbRequestInstance WHERE requestinstanceid = " + requestInstanceId);
+                    }
+
+                    Assert.NotNull(instance);
+                    Assert.True(Convert.ToInt64(instance) != -95, host.Output);
+                    Assert.Equal((int)ColdFileGeneratorFileType.Outros, Convert.ToInt32(Scalar("SELECT KIND FROM TBCOLDFILEGENERATORINSTANCE WHERE REGISTERED = 1 AND ID = " + instance)));
+                    Assert.Equal(0, Convert.ToInt32(ColdScalar(ColdConnectionString, "SELECT requestInstanceStatus FROM tbRequestInstance WHERE requestinstanceid = " + requestInstanceId)));
+                }
+            }
+            finally
+            {
+                config.UpdateConfig(ParametersType.ParametersCold, saved);
+                Execute("DELETE FROM TBCOLDFILEGENERATORINSTANCE WHERE NAME = 'managers-s5'");
+            }
+        }
+
+        private static object ColdScalar(string connectionString, string sql)
+        {
+            using (var connection = new MySqlConnection(connectionString))
+            {
+                connection.Open();
+                return new MySqlCommand(sql, connection).ExecuteScalar();
+            }
         }
 
         /// <summary>A host exe of the repository under mono-service, with its own lock file; killed on dispose.</summary>
