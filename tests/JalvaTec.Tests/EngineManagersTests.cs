@@ -43,6 +43,7 @@ namespace JalvaTec.Tests
             {
                 key.SetValue("Provider", ((int)DBProviders.MySql).ToString());
                 key.SetValue("ConnectionString", ServicesFixture.ConnectionString);
+                if (key.GetValue("Version") == null) key.SetValue("Version", "1.0.0");
             }
             RegisterProviders.RegisterAllProviders();
             DatabaseContext.Instance = null;
@@ -181,6 +182,45 @@ namespace JalvaTec.Tests
 
             Assert.Equal(new[] { "3 DocumentNotOnDatabase", "4 DocumentNotOnDatabase", "6 Rejected" },
                 failures.Select(x => x.DocumentNumber + " " + x.Status).OrderBy(x => x).ToArray());
+        }
+
+        // S2: the DFe service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.DFeService), set to be used and with its
+        // default instance, starts its result cleaning: the results older than the kept NSU days go, the newer stay.
+        [Fact]
+        public void S2_DFeService_CleansTheResultsOlderThanTheKeptDays()
+        {
+            var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var saved = config.GetConfig<ConfigDFeVO>(ParametersType.ParametersDFe);
+            var dfe = config.GetConfig<ConfigDFeVO>(ParametersType.ParametersDFe) ?? new ConfigDFeVO();
+            dfe.DFeDabaseConnection.Provider = DBProviders.MySql;
+            dfe.UseDFeServiceToConsultDFe = true;
+            dfe.DFeNSUStoreDays = 30;
+            config.UpdateConfig(ParametersType.ParametersDFe, dfe);
+            Execute("INSERT INTO TBDFEINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'managers-s2', 1, 'JalvaTeceFormsDFeService1', 1 FROM DUAL " +
+                    "WHERE NOT EXISTS (SELECT 1 FROM TBDFEINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsDFeService1')");
+            long cnpj = 97000000000000 + DateTime.Now.Ticks % 1000000;
+            foreach (int daysAgo in new[] { 40, 1 })
+                Execute("INSERT INTO TBDFERESULT (CNPJ, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, NSU, DOCTYPE, DATERESULT, DOCUMENT) VALUES (" +
+                        cnpj + ", 0, 0, 0, " + daysAgo + ", 0, NOW() - INTERVAL " + daysAgo + " DAY, '<resNFe/>')");
+
+            try
+            {
+                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.DFeService"))
+                {
+                    for (int i = 0; i < 60 && Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBDFERESULT WHERE CNPJ = " + cnpj)) == 2; i++)
+                        Thread.Sleep(1000);
+
+                    Assert.Equal("1", Convert.ToString(Scalar("SELECT GROUP_CONCAT(NSU) FROM TBDFERESULT WHERE CNPJ = " + cnpj)));
+                }
+            }
+            finally
+            {
+                if (saved != null)
+                    config.UpdateConfig(ParametersType.ParametersDFe, saved);
+                else
+                    Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersDFe);
+                Execute("DELETE FROM TBDFEINSTANCE WHERE NAME = 'managers-s2'");
+            }
         }
 
         // S5: the Cold request distributor (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.ColdRequestDistributorService),
