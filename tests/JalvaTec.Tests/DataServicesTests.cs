@@ -320,6 +320,34 @@ namespace JalvaTec.Tests
             Assert.Contains("placa", errors);
         }
 
+        // D4 on the MDFe event schemas: the cancellation event the engine builds from the TXT passes the envelope schema and
+        // its evCancMDFe detail the cancellation schema, as EventsHelper.ValidateSchemaXML checks them; a short
+        // justification fails the detail.
+        [Fact]
+        public void MDFe300_cancel_event_follows_the_event_schemas_and_a_short_justification_fails()
+        {
+            const string key = "35240112345678000195580010000000011000000010";
+            string Event(string xJust)
+            {
+                var e = new TransformToXmlEngineMDFe300();
+                e.Parans.StringTxt = "00000;3.00;1\n10000;1\n20000;3.00\n21000;ID110111" + key + "01;35;2;12345678000195;" + key
+                    + ";2024-01-15T11:00:00-03:00;110111;1\n30000;3.00;Cancelamento;135240000000001;" + xJust;
+                e.Parans.SplitterCharacter = ';';
+                e.Parans.Signature = SignatureState.SignatureNone;
+                return e.TransformTextToXml(TransformEngineEnum.Event);
+            }
+            string folder = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "schemas", "mdfe", "3.00");
+            var schemas = JalvaTec.Services.Util.SchemaValidationManager.GetInstance();
+            string Detail(string xml) => XDocument.Parse(xml).Descendants().First(x => x.Name.LocalName == "evCancMDFe").ToString();
+
+            string errors;
+            string good = Event("Cancelamento de teste do manifesto");
+            Assert.True(schemas.ValidateSchema(folder, good, "eventoMDFe_v3.00.xsd", null, out errors), errors + good);
+            Assert.True(schemas.ValidateSchema(folder, Detail(good), "evCancMDFe_v3.00.xsd", null, out errors), errors);
+            Assert.False(schemas.ValidateSchema(folder, Detail(Event("Curta")), "evCancMDFe_v3.00.xsd", null, out errors));
+            Assert.Contains("xJust", errors);
+        }
+
         [Fact]
         public void MDFe300_verification_reports_a_document_outside_its_unloading_town()
         {
