@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.VO.Connection.OutputConnection;
@@ -60,6 +61,26 @@ namespace JalvaTec.Tests
             Assert.True(SchemaValidationManager.GetInstance().ValidateSchema(folder, good, "eventoCancNFe_v1.00.xsd", null, out errors), errors);
             Assert.False(SchemaValidationManager.GetInstance().ValidateSchema(folder, badProtocol, "eventoCancNFe_v1.00.xsd", null, out errors));
             Assert.Contains("nProt", errors);
+        }
+
+        // The rejection detail EventsHelper writes for an event that fails its schema: XmlNFeEventValidation (056's
+        // XmlValidator) names the element and its value.
+        [Fact]
+        public void EventFailingItsSchema_IsExplainedByTheValidator_DownToTheElement()
+        {
+            string lot = EventsHelper.ConvertCancToEvt(Key, "135260000000001", "Curta demais", null, null, NFeJob());
+            var validation = new JalvaTec.eForms.Services.Validator.Strategy.XML.XmlNFeEventValidation
+            {
+                Content = lot,
+                SchemaPath = Path.Combine(Schemas, "NFeEventoCancelamento", "1.00", "eventoCancNFe_v1.00.xsd")
+            };
+
+            validation.Validate();
+
+            Assert.False(validation.Result.IsValid);
+            var error = validation.Result.GetErrors().First();
+            Assert.Equal("/envEvento/evento/infEvento/detEvento/xJust", error.Element.FullPath);
+            Assert.Equal("Curta demais", Assert.IsAssignableFrom<JalvaTec.Validation.Core.Xml.ValueErrorResult>(error).CurrentValue);
         }
     }
 }
