@@ -133,7 +133,7 @@ namespace TORRELIO.Space.Base.Middleware.NServiceBus
             // Auto-subscribe is off; events are subscribed explicitly in
             // SubscreverMensagensEventos, and only when the endpoint is started.
             _cfg.DisableFeature<AutoSubscribe>();
-            _cfg.UseSerialization<NewtonsoftJsonSerializer>();
+            _cfg.UseSerialization<NewtonsoftSerializer>();
             _cfg.License(_license);
 
             XElement sendOnly = _endpoint.EncontrarElementoPorNome("SendOnly");
