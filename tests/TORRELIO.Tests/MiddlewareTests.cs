@@ -102,7 +102,7 @@ namespace TORRELIO.Tests
     /// </summary>
     public class MiddlewareTests : IClassFixture<RabbitMqNode>
     {
-        private static string Middleware(string processo = "p1") => $@"<Middleware>
+        internal static string Middleware(string processo = "p1") => $@"<Middleware>
   <General><AuditQueue>audit</AuditQueue><ErrorQueue>error</ErrorQueue><CreateQueues>true</CreateQueues></General>
   <Endpoint><Id>pedidos</Id><Name>Torrelio.Pedidos</Name><Active>true</Active>
     <BiDirectional><ProcessId>{processo}</ProcessId><PersistenceId>memoria</PersistenceId><TransportId>rabbit</TransportId></BiDirectional></Endpoint>
@@ -141,6 +141,12 @@ namespace TORRELIO.Tests
                 await endpoint.Stop();
             }
         }
+    }
+
+    /// <summary>080's checks before any endpoint starts (no broker needed).</summary>
+    public class MiddlewareValidationTests
+    {
+        private static string Middleware(string processo = "p1") => MiddlewareTests.Middleware(processo);
 
         [Fact]
         public void Middleware_UnknownProcessIsReported_AndNoEndpointStartsWithoutTheLicenceFile()
