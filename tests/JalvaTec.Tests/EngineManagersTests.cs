@@ -13,6 +13,8 @@ using JalvaTec.eForms.Services.Business.DocNumberFailure;
 using JalvaTec.eForms.VO.DocNumberFailure;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Config;
+using JalvaTec.Services.Business.OutputConnection;
+using JalvaTec.Services.Business.Way;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.ColdInstance;
@@ -221,6 +223,46 @@ namespace JalvaTec.Tests
                     Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersDFe);
                 Execute("DELETE FROM TBDFEINSTANCE WHERE NAME = 'managers-s2'");
             }
+        }
+
+        // S7: the Way manager (started by the ERP print service's ProcessManager) files a queued document of a Way
+        // connection under its group's master row (found or inserted by the group's hash) and in the child table, and marks it done.
+        [Fact]
+        public void S7_WayManager_FilesAQueuedDocumentUnderItsGroup()
+        {
+            Execute("INSERT IGNORE INTO TBCONNECTION (ID, NAME) VALUES (9907, 'managers-way'); " +
+                    "INSERT IGNORE INTO TBWAYCONNECTION (ID, XMLDATA) VALUES (9907, '<way><mastertablename>TBWAYMGRMASTER</mastertablename><childtablename>TBWAYMGRCHILD</childtablename>" +
+                    "<compiled>True</compiled><eMonitorPoolerDays>1</eMonitorPoolerDays><fields>" +
+                    "<field><order>1</order><name>CLIENTE</name><columnname>CLIENTE</columnname><displayname>Cliente</displayname><kind>0</kind><datatype>2</datatype></field>" +
+                    "<field><order>2</order><name>SEQ</name><columnname>SEQ</columnname><displayname>Contador</displayname><kind>4</kind><datatype>0</datatype></field>" +
+                    "<field><order>3</order><name>PAGINA</name><columnname>PAGINA</columnname><displayname>Sequencia</displayname><kind>2</kind><datatype>0</datatype></field>" +
+                    "</fields></way>')");
+            var wayService = (IWayProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.WayProcess);
+            var way = ((IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection)).FindWayConnectionByCode(9907);
+            if (!wayService.FindWayTable(way.MasterTableName))
+                wayService.CreateMasterWayTable(way);
+            if (!wayService.FindWayTable(way.ChildTableName))
+                wayService.CreateChildWayTable(way);
+            string client = "ACME" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long logDocId = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBLOGDOCUMENT_SEQ)"));
+            Execute("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, HIDDEN, SERIE, DOCUMENTSTATUS, LASTINTERACTION) VALUES (" +
+                    logDocId + ", " + JobId + ", 1, NOW(), NOW(), 0, 0, 1, 0, NOW()); " +
+                    "INSERT INTO TBWAYDOCUMENT (LOGDOCID, WAYID, XMLDATA, STATUS) VALUES (" + logDocId + ", 9907, '<doc><CLIENTE>" + client + "</CLIENTE><SEQ>7</SEQ><PAGINA>3</PAGINA></doc>', 0)");
+
+            var manager = new WayProcessManager();
+            manager.Start();
+            try
+            {
+                for (int i = 0; i < 30 && Convert.ToInt32(Scalar("SELECT STATUS FROM TBWAYDOCUMENT WHERE LOGDOCID = " + logDocId)) == 0; i++)
+                    Thread.Sleep(1000);
+            }
+            finally
+            {
+                manager.Stop();
+            }
+
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT STATUS FROM TBWAYDOCUMENT WHERE LOGDOCID = " + logDocId)));
+            Assert.Equal("7|3", Convert.ToString(Scalar("SELECT CONCAT(C.SEQ, '|', C.PAGINA) FROM TBWAYMGRCHILD C JOIN TBWAYMGRMASTER M ON M.ID = C.MASTERID WHERE M.CLIENTE = '" + client + "' AND C.LOGDOCID = " + logDocId)));
         }
 
         // S5: the Cold request distributor (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.ColdRequestDistributorService),
