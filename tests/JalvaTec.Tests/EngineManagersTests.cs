@@ -103,19 +103,26 @@ namespace JalvaTec.Tests
             File.WriteAllText(message, logDocId + ";0;14/12/2026 21:30:15.12345;100;1;2");
             File.WriteAllText(malformed, logDocId + ";0;100");
 
-            using (var connector = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
-                connector.SetValue("SaveLogDocMessageFolder", folder);
+            string output = null;
             try
             {
-                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.MessagesService"))
+                // Mono's registry is one file per key that each process writes whole: a run beside this one may drop the
+                // value before the host reads it, so the host is started again (at most three times) with the value set.
+                for (int attempt = 0; attempt < 3 && (File.Exists(message) || File.Exists(malformed)); attempt++)
                 {
-                    for (int i = 0; i < 60 && (File.Exists(message) || File.Exists(malformed)); i++)
-                        Thread.Sleep(1000);
-
-                    Assert.False(File.Exists(message), host.Output);
-                    Assert.False(File.Exists(malformed));
-                    Assert.Equal("100|1|2|2026-12-14 21:30:15.123", Scalar("SELECT CONCAT(MSGCODE, '|', MSGSTATUSID, '|', KIND, '|', MSGDATE) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = " + logDocId));
+                    using (var connector = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                        connector.SetValue("SaveLogDocMessageFolder", folder);
+                    using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.MessagesService"))
+                    {
+                        for (int i = 0; i < 20 && (File.Exists(message) || File.Exists(malformed)); i++)
+                            Thread.Sleep(1000);
+                        output = host.Output;
+                    }
                 }
+
+                Assert.False(File.Exists(message), output);
+                Assert.False(File.Exists(malformed));
+                Assert.Equal("100|1|2|2026-12-14 21:30:15.123", Scalar("SELECT CONCAT(MSGCODE, '|', MSGSTATUSID, '|', KIND, '|', MSGDATE) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = " + logDocId));
             }
             finally
             {
