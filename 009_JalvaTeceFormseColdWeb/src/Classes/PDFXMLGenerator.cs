@@ -771,7 +771,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                         generatedFiles.Add(eventFileName, evt.XmlProcEvento);
 
                         // Anexa DOC correspondente a manifestação de ator interessado - Lei 13.874 de 2019
-                        if (evt.TpEvento == EventEnum.ActorInteressadoNaNota.GetHashCode() && evt.EventExtraDoc != null) {
+                        if (evt.TpEvento == EventEnum.NFeDeliveryReceipt.GetHashCode() && evt.EventExtraDoc != null) {
                             evt.EventExtraDoc.FileName = $"{accessKey}_{eventCode}_{evt.NSeq}";
                             generatedFiles.Add(evt.EventExtraDoc.FileNameWithExtension, evt.EventExtraDoc.FileBase64);
                         }
@@ -807,8 +807,8 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                     var connection = StoreContext.GetColdConnection(_page, metadata.name);
                     var service = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
                     service.ConnectionData = connection;
-                    var cancel = service.FindEventsByOid(oid, service.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == (int)EventEnum.CancelamentoPorEventoDeCancelamento
-                                                                                                                || e.TpEvento == (int)EventEnum.CancelamentoPorSubstituicao);
+                    var cancel = service.FindEventsByOid(oid, service.ConnectionData.Tablename).LastOrDefault(e => e.TpEvento == (int)EventEnum.NFeCanc
+                                                                                                                || e.TpEvento == (int)EventEnum.CTeCanc);
                     if (cancel != null) {
 
                         nameFile = GenerateFinalName(accessKey, "default", metadata.SpecialKind, FormatFile.ProcEventCancXML);

@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 EventEnum tpEvento = (EventEnum)liColdNFeEvent[i].TpEvento;
                 // Cancellation events never produce a Display element. The loop index i still
                 // counts them, so cceIndex refers to a position in the full input list.
-                if (tpEvento == EventEnum.Cancelamento)
+                if (tpEvento == EventEnum.NFeCanc)
                 {
                     continue;
                 }
@@ -73,10 +73,10 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 #region First Cycle
                 
                 XmlAttribute attrId = doc.CreateAttribute("id");
-                // EPEC and FGV_BovespaEvent events get no id attribute. Every other type must
+                // Exit register (regSaida) and its cancellation get no id attribute. Every other type must
                 // contain an infEvento element with an Id attribute; otherwise FirstOrDefault()
                 // returns null and .Value throws.
-                if (tpEvento != EventEnum.EPECEvent && tpEvento != EventEnum.FGV_BovespaEvent)
+                if (tpEvento != EventEnum.NFeCheckout && tpEvento != EventEnum.NFeCancCheckout)
                 {
                     attrId.Value = root.FindElement("infEvento").Attributes("Id").FirstOrDefault().Value;
                     display.Attributes.Append(attrId);
@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                 switch (tpEvento)
                 {
-                    case EventEnum.CartaCorrecao:
+                    case EventEnum.CTeCCe:
                         countPending = root.FindElements("infCorrecao").Count();
 
                         // attrId is pointed at a new attribute here, so the id attribute already
@@ -98,20 +98,20 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                         break;
 
-                    case EventEnum.Manifestacao:
-                    case EventEnum.ManifestacaoGenerica:
+                    case EventEnum.NFeResponseOfRequestOfExtensionFirstTime:
+                    case EventEnum.NFeResponseOfRequestOfExtensionSecondTime:
                         countPending = root.FindElements("respPedido").Count();
                         countItensAverbados = root.FindElements("itemPedido").Count();
 
                         break;
 
-                    case EventEnum.EstornoManifestacao:
-                    case EventEnum.EstornoManifestacaoGenerica:
+                    case EventEnum.NFeResponseOfCancelOfRequestOfExtensionFirstTime:
+                    case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                         countPending = root.FindElements("respCancPedido").Count();
 
                         break;
 
-                    case EventEnum.CreditoPresumido:
+                    case EventEnum.CTeEPEC:
                         countPending = root.FindElements("toma4").Count();
                         // A missing CNPJ/CPF element counts as empty, just as a blank value does.
                         // The matching display entry is then left out of the output.
@@ -120,72 +120,72 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
                         break;
 
-                    case EventEnum.CTe:
+                    case EventEnum.MDFeDFeInclusion:
                         countPending = root.FindElements("infDoc").Count();
 
                         break;
 
-                    case EventEnum.AverbacaoExportacao:
+                    case EventEnum.MDFeTransportPayment:
                         countPending = root.FindElements("infPag").Count();
 
                         break;
 
-                    case EventEnum.CCeCTe:
+                    case EventEnum.MDFePaymentAlteration:
                         countPending = root.FindElements("infPag").Count();
 
                         break;
 
-                    case EventEnum.ComprovanteEntrega:
-                    case EventEnum.CancelamentoComprovanteEntrega:
+                    case EventEnum.CTeDeliveryReceipt:
+                    case EventEnum.CTeInsuccess:
                         countPending = root.FindElements("infEntrega").Count();
 
                         break;
 
-                    case EventEnum.ConciliacaoFinanceira:
-                        // For ConciliacaoFinanceira, the id attribute is taken from regSaida
+                    case EventEnum.NFeCheckout:
+                        // For the exit register, the id attribute is taken from regSaida
                         // instead of infEvento.
                         attrId.Value = root.FindElement("regSaida").Attributes("Id").FirstOrDefault().Value;
                         display.Attributes.Append(attrId);
 
                         break;
 
-                    case EventEnum.ManifestacaoMDF:
+                    case EventEnum.NFeInterestedPlayer:
                         isEmptyCNPJ = string.IsNullOrWhiteSpace(root.FindElement("detEvento").FindChild("CNPJ")?.ValueOrDefault());
                         isEmptyCPF = string.IsNullOrWhiteSpace(root.FindElement("detEvento").FindChild("CPF")?.ValueOrDefault());
 
                         break;
 
-                    case EventEnum.ManifestacaoREPETIDA:
+                    case EventEnum.NFeFinancialConciliation:
                         countPending = root.FindElements("detPag").Count();
                         break;
                     #endregion
 
-                    case EventEnum.AdicaoNfeNoSEFAZ:
+                    case EventEnum.NFeAverbationForExport:
                         countPending = root.FindElements("itensAverbados").Count();
                         break;
 
-                    case EventEnum.EventoCredPresOper:
+                    case EventEnum.NFePresumedCreditAppropriation:
                         countPending = root.FindElements("gCredPresOper").Count();
                         break;
 
-                    case EventEnum.PerdaCombustiveis:
-                    case EventEnum.InformacoesFisicoFiscaisDeRecebimentoExpedicaoEDesvioDoCombustivel:
+                    case EventEnum.NFeLossOrTheftEventBySupplier:
+                    case EventEnum.NFeLossOrTheftEventByAcquirer:
                         countPending = root.FindElements("gPerecimento").Count();
                         break;
 
-                    case EventEnum.EventoCompraConsumoDeCombustiveis:
+                    case EventEnum.NFeImportALCZFM:
                         countPending = root.FindElements("gConsumo").Count();
                         break;
 
-                    case EventEnum.EventoGeracaoComputacionalDoICMSRecebimento:
+                    case EventEnum.NFeItemImmobilization:
                         countPending = root.FindElements("gImobilizacao").Count();
                         break;
 
-                    case EventEnum.EventoGeracaoComputacionalDoICMSCompraConsumoDeCombustiveis:
+                    case EventEnum.NFeFuelCreditAppropriation:
                         countPending = root.FindElements("gConsumoComb").Count();
                         break;
 
-                    case EventEnum.EventoCreditoAPropriarIGEF:
+                    case EventEnum.NFeDependentActivityCreditAppropriation:
                         countPending = root.FindElements("gCredito").Count();
                         break;
                 }
@@ -197,8 +197,8 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                 // These two event types can carry several infPag groups, each holding its own
                 // nested lists. Each infPag is rendered as its own pass over the display entries,
                 // instead of through the single @FOREACH@ block used below.
-                if ((tpEvento == EventEnum.AverbacaoExportacao && dicEventos.Count > 0) ||
-                    (tpEvento == EventEnum.CCeCTe && dicEventos.Count > 0))
+                if ((tpEvento == EventEnum.MDFeTransportPayment && dicEventos.Count > 0) ||
+                    (tpEvento == EventEnum.MDFePaymentAlteration && dicEventos.Count > 0))
                 {
                     IEnumerable<XElement> detPag = root.FindElements("infPag");
                     // countPending is reset here because it is reused as a 1-based index of the
@@ -206,7 +206,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                     countPending = 0;
 
                     int inicio;
-                    if (tpEvento == EventEnum.AverbacaoExportacao) inicio = 3; else inicio = 1;
+                    if (tpEvento == EventEnum.MDFeTransportPayment) inicio = 3; else inicio = 1;
 
                     foreach (XElement pag in detPag)
                     {
@@ -223,7 +223,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                         for (int j = 0; j < lista.Count; j++)
                         {
                             // From the second infPag onward, the first "inicio" entries are
-                            // skipped: 3 for AverbacaoExportacao and 1 for CCeCTe. The header
+                            // skipped: 3 for MDFeTransportPayment and 1 for MDFePaymentAlteration. The header
                             // fields before them therefore appear only once.
                             if (countPending > 1)
                             {
