@@ -34,7 +34,8 @@ namespace JalvaTec.Tests
         public const string Metadata = "TESTCOLDNFE";
         public const string Key = "35201212345678000195550010000099991000099990";
         public const string OtherKey = "35201212345678000195550010000099981000099980";
-        public readonly string MailFolder = Path.Combine(Path.GetTempPath(), "coldweb-mail-" + Guid.NewGuid().ToString("N"));
+        public readonly SmtpSink Smtp;
+        public readonly int EmailAccountId;
         private readonly Process host;
         private readonly int port;
         private readonly CookieContainer cookies = new CookieContainer();
@@ -50,8 +51,9 @@ namespace JalvaTec.Tests
             DatabaseContext.RegisterProvider(DBProviders.MySql, new ConnectorMySqlProvider());
             DatabaseContext.Instance = null;
 
-            Execute(Cold, "DROP TABLE IF EXISTS " + Table + "_INUT, " + Table + "_EVT, " + Table + "; INSERT IGNORE INTO Mascaras (Nome, Arquivo, Data) VALUES ('NFE', 'nfe', CURDATE());" +
-                          "DELETE FROM tbRequest WHERE coldConnectionId = " + ConnectionId);
+            Execute(Cold, "DROP TABLE IF EXISTS " + Table + "_INUT, " + Table + "_EVT, " + Table + "; DELETE FROM Mascaras WHERE Nome = @mask;" +
+                          "INSERT INTO Mascaras (Nome, Arquivo, Data) VALUES (@mask, @layout, CURDATE()); DELETE FROM tbRequest WHERE coldConnectionId = " + ConnectionId,
+                    ("@mask", Metadata), ("@layout", Layout()));
             // The NF-e layout of the Cold metadata, named; its document field carries the required attribute the table
             // creation reads of every field.
             string metadata = ColdMetadataConstants.DanfeMetadata.Replace("name=\"\"", "name=\"" + Metadata + "\"")
@@ -83,12 +85,41 @@ namespace JalvaTec.Tests
                           "VALUES (35, 20, 12345678000195, 55, 1, 100, 110, 'Falha no sistema emissor', NOW(), 135200000000003, @inut, '12345678000195')",
                     ("@xml", Compression.Compress(CCe(Key), Encoding.Unicode)), ("@id", "NFe" + Key), ("@inut", Compression.Compress(Inut(), Encoding.Unicode)));
 
+            // The database the requests (queued downloads, e-mails, CSV exports, reports) go to: the cold database.
+            var config = (JalvaTec.Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var coldConfig = config.GetConfig<JalvaTec.Services.Business.Config.ConfigColdVO>(ParametersType.ParametersCold) ?? new JalvaTec.Services.Business.Config.ConfigColdVO();
+            coldConfig.FileGeneratorDabaseConnection.Provider = DBProviders.MySql;
+            coldConfig.FileGeneratorDabaseConnection.ConnectionString = Cold;
+            config.UpdateConfig(ParametersType.ParametersCold, coldConfig);
+
+            // The user's e-mail account, on an SMTP server of this test.
+            Smtp = new SmtpSink();
+            Execute(ServicesFixture.ConnectionString,
+                "DELETE FROM TBEMAILACCOUNT WHERE EMAIL = 'coldweb@test.example'; DELETE FROM TBEMAILSERVER WHERE NAME = 'test-coldweb';" +
+                "INSERT INTO TBEMAILSERVER (NAME, ADDRESS, PORT, ENABLESSL, PROTOCOL, AUTHENTICATION) VALUES ('test-coldweb', '127.0.0.1', @port, 0, 0, 0);" +
+                "INSERT INTO TBEMAILACCOUNT (EMAIL, DISPLAYNAME, SERVERID) SELECT 'coldweb@test.example', 'Cold Web', ID FROM TBEMAILSERVER WHERE NAME = 'test-coldweb';" +
+                "INSERT INTO TBEMAILPERMISSION (EMAILACCOUNTID, USERID, DENIED) SELECT A.ID, U.ID, 0 FROM TBEMAILACCOUNT A, TBUSER U " +
+                "WHERE A.EMAIL = 'coldweb@test.example' AND U.NAME = 'test-coldweb'", ("@port", Smtp.Port));
+            EmailAccountId = Convert.ToInt32(Scalar(ServicesFixture.ConnectionString, "SELECT ID FROM TBEMAILACCOUNT WHERE EMAIL = 'coldweb@test.example'"));
+
+            var root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            // The site's work folders for the PDFs it builds, and Ghostscript (the stand-in over Debian gs).
+            string work = Path.Combine(Path.GetTempPath(), "coldweb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(work, "pdf"));
+            Directory.CreateDirectory(Path.Combine(work, "forms"));
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Cold"))
+            {
+                key.SetValue("PDFWorkFolder", Path.Combine(work, "pdf"));
+                key.SetValue("PDFFormWorkFolder", Path.Combine(work, "forms"));
+            }
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\gslib"))
+                key.SetValue("gs_path", Path.Combine(root, "stubs", "Ghostscript"));
+
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
             var start = new ProcessStartInfo("mono",
                 $"\"{Path.Combine(root, "stubs/xsp4/bin/Debug/net48/xsp4.exe")}\" --root \"{Path.Combine(root, "009_JalvaTeceFormseColdWeb")}\" --port {port}")
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
@@ -108,12 +139,28 @@ namespace JalvaTec.Tests
             Execute(Cold, "INSERT INTO " + Table + " (IDE_SERIE, IDE_NNF, IDE_ID, EMIT_XNOME, IDE_DEMI, EMIT_CNPJ, DEST_CNPJ, DEST_XNOME, STATUSNFE, XML_NFE, XML_AUT, " +
                           "DOC_NFE, IDE_CUF, IDE_MOD, IDE_CNF, IDE_NATOP, EMIT_IE, DEST_IE, DEST_ENDERDEST_UF, TOTAL_ICMSTOT_VBC, TOTAL_ICMSTOT_VBCST, TOTAL_ICMSTOT_VPROD, TOTAL_ICMSTOT_VICMS, " +
                           "TOTAL_ICMSTOT_VST, IDE_TPEMIS, TOTAL_ICMSTOT_VNF, DocSequence, HashCode, MascaraID) VALUES (1, @number, @id, 'Emitente Teste', '2020-12-10', '12345678000195', " +
-                          "'98765432000198', @customer, @status, @nfe, @aut, '', '35', '55', 9999, 'Venda', '111111111111', 'ISENTO', 'SP', 0, 0, 10, 0, 0, '1', 10, 1, @hash, 'NFE')",
-                ("@number", number), ("@id", "NFe" + key), ("@customer", customer), ("@status", status), ("@hash", key.GetHashCode()),
+                          "'98765432000198', @customer, @status, @nfe, @aut, @danfe, '35', '55', 9999, 'Venda', '111111111111', 'ISENTO', 'SP', 0, 0, 10, 0, 0, '1', 10, 1, @hash, @mask)",
+                ("@danfe", Compression.Compress("%FDF-1.2\n1 0 obj\n<< /FDF << /Fields [ << /T(DEST_XNOME) /V(" + customer + ") >> ] >> >>\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF", Encoding.Unicode)),
+                ("@mask", Metadata), ("@number", number), ("@id", "NFe" + key), ("@customer", customer), ("@status", status), ("@hash", key.GetHashCode()),
                 ("@nfe", Compression.Compress(NFe(key, number, customer), Encoding.Unicode)),
                 ("@aut", Compression.Compress("<protNFe versao=\"4.00\" xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infProt><tpAmb>2</tpAmb><chNFe>" + key +
                                               "</chNFe><dhRecbto>2020-12-10T10:00:00-03:00</dhRecbto><nProt>135200000000001</nProt><cStat>100</cStat>" +
                                               "<xMotivo>Autorizado o uso da NF-e</xMotivo></infProt></protNFe>", Encoding.Unicode)));
+        }
+
+        /// <summary>The DANFE layout (the Cold mask): one page with the recipient's name as a form field.</summary>
+        private static byte[] Layout()
+        {
+            using (var memory = new MemoryStream())
+            {
+                var document = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, memory);
+                document.Open();
+                document.Add(new iTextSharp.text.Paragraph("DANFE"));
+                writer.AddAnnotation(new iTextSharp.text.pdf.TextField(writer, new iTextSharp.text.Rectangle(50, 700, 400, 720), "DEST_XNOME").GetTextField());
+                document.Close();
+                return memory.ToArray();
+            }
         }
 
         private static string NFe(string key, int number, string customer) =>
@@ -204,7 +251,7 @@ namespace JalvaTec.Tests
             foreach (string filter in filters.Split('&')) values[filter.Split('=')[0]] = filter.Split('=')[1];
             string page = Post("/" + controller + "/Search", "coldMetadataId=" + ConnectionId +
                 string.Concat(values.Select(v => "&" + v.Key + "=" + WebUtility.UrlEncode(v.Value))));
-            Assert.DoesNotContain("id=\"alerts\"", page);
+            Assert.True(!page.Contains("id=\"alerts\""), WebUtility.HtmlDecode(page));
             return Post("/" + controller + "/AjaxSearch", "page=1&size=20");
         }
 
@@ -212,7 +259,54 @@ namespace JalvaTec.Tests
         {
             try { host.Kill(); } catch (InvalidOperationException) { }
             host.Dispose();
+            Smtp.Dispose();
         }
+    }
+
+    /// <summary>An SMTP server of the test: takes one message per connection and keeps its text.</summary>
+    public class SmtpSink : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public readonly List<string> Messages = new List<string>();
+        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
+
+        public SmtpSink()
+        {
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (var client = listener.AcceptTcpClient())
+                        using (var stream = client.GetStream())
+                        using (var reader = new StreamReader(stream, Encoding.ASCII))
+                        using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+                        {
+                            writer.WriteLine("220 test SMTP");
+                            string line;
+                            while ((line = reader.ReadLine()) != null)
+                            {
+                                string verb = line.Split(' ')[0].ToUpperInvariant();
+                                if (verb == "DATA")
+                                {
+                                    writer.WriteLine("354 go on");
+                                    var message = new StringBuilder();
+                                    while ((line = reader.ReadLine()) != null && line != ".") message.AppendLine(line);
+                                    lock (Messages) Messages.Add(message.ToString());
+                                    writer.WriteLine("250 queued");
+                                }
+                                else if (verb == "QUIT") { writer.WriteLine("221 bye"); break; }
+                                else writer.WriteLine("250 OK");
+                            }
+                        }
+                }
+                catch (SocketException) { }
+                catch (ObjectDisposedException) { }
+            }) { IsBackground = true }.Start();
+        }
+
+        public void Dispose() => listener.Stop();
     }
 
     /// <summary>
@@ -253,5 +347,87 @@ namespace JalvaTec.Tests
             Assert.Contains("<xCorrecao>Corrige o endereco de entrega</xCorrecao>", complete);
             Assert.Contains("<xCorrecao2 colNumber=\"100\" lineCount=\"2\">Correção</xCorrecao2>", complete);
         }
+
+        // W4: one document downloaded directly as its authorized XML (nfeProc: the NF-e with its protocol); several go to
+        // the request queue under the name given.
+        [Fact]
+        public void W4_Download_OneDocumentDirect_SeveralQueued()
+        {
+            string oid = FirstOid(site.Search("ProcessedDocuments", "IDE_NNF=9999"));
+
+            string file = site.Post("/ProcessedDocuments/Download", "id=" + oid + "_100&chkProc=true&hfIsAllSearch=false");
+            Assert.DoesNotContain("[Error]", file);
+            string xml = Encoding.UTF8.GetString(site.Send("POST", "/ProcessedDocuments/DoDownload", "filename=" + WebUtility.UrlEncode(file)));
+            Assert.Contains("<nfeProc", xml);
+            Assert.Contains("<nProt>135200000000001</nProt>", xml);
+
+            string grid = site.Search("ProcessedDocuments", "EMIT_CNPJ=12345678000195");
+            string ids = string.Join("&", System.Text.RegularExpressions.Regex.Matches(grid, "\"OID\":(\\d+)").Cast<System.Text.RegularExpressions.Match>()
+                                                  .Select(m => "id=" + m.Groups[1].Value + "_100"));
+            Assert.Equal("", site.Post("/ProcessedDocuments/Download", ids + "&chkProc=true&hfIsAllSearch=false&txtRequestName=w4-lote"));
+            Assert.Equal("test-coldweb", eColdWebSite.Scalar(eColdWebSite.Cold, "SELECT username FROM tbRequest WHERE requestname = 'w4-lote' AND coldConnectionId = 9009"));
+        }
+
+        // W5: the chosen rows exported as CSV with the grid's columns.
+        [Fact]
+        public void W5_ExportCSV_OfTheChosenRows()
+        {
+            string oid = FirstOid(site.Search("ProcessedDocuments", "IDE_NNF=9999"));
+
+            site.Post("/ProcessedDocuments/ExportCSV", "selectedIds=" + oid + "_100");
+            string csv = Encoding.Unicode.GetString(site.Send("GET", "/ProcessedDocuments/DoExportCSV", null));
+
+            Assert.Contains("NFe" + eColdWebSite.Key, csv);
+            Assert.Contains("Cliente Um", csv);
+            Assert.DoesNotContain("Cliente Dois", csv);
+        }
+
+        // W6: one document mailed at once through the user's SMTP account: the e-mail form (which offers the DANFE built
+        // from the Cold layout), then its send with the authorized XML attached.
+        [Fact]
+        public void W6_Email_OneDocument_SentThroughTheUsersAccount()
+        {
+            string oid = FirstOid(site.Search("ProcessedDocuments", "IDE_NNF=9999"));
+            int before = site.Smtp.Messages.Count;
+
+            string form = site.Get("/ProcessedDocuments/Email?id=" + oid + "_100");
+            Assert.Contains("name=\"selectedDocumentIds\" value=\"1\" /></td><td>DANFE", form);
+            string answer = site.Post("/ProcessedDocuments/EmailSimple", "id=" + oid + "_100&hfCountDocs=1&chkProc=true&ddlEmailAccount=" +
+                site.EmailAccountId + "&txtReceiver=cliente@teste.com.br&txtSubject=Sua+nota&txtBody=Segue+a+nota");
+
+            Assert.Equal("E-mail enviado com sucesso!", answer);
+            string message = site.Smtp.Messages.Skip(before).Single();
+            Assert.Contains("Subject: Sua nota", message);
+            Assert.Contains("NFe" + eColdWebSite.Key + "_procNFe.xml", message);
+        }
+
+        // W8: a report asked for the search goes to the request queue with its kind and the documents found.
+        [Fact]
+        public void W8_Report_IsQueuedAsARequest()
+        {
+            site.Search("ProcessedDocuments", "IDE_NNF=9999");
+
+            string answer = site.Post("/ProcessedDocuments/GenerateReport", "ReportType=Cover&ReportName=Capa&RequestName=w8-capa");
+
+            Assert.Contains("sucesso", answer);
+            Assert.Equal("test-coldweb", eColdWebSite.Scalar(eColdWebSite.Cold, "SELECT username FROM tbRequest WHERE requestname = 'Capa - w8-capa' AND coldConnectionId = 9009"));
+        }
+
+        // W9: the nullified number ranges of the connection, searched and one shown with its protocol.
+        [Fact]
+        public void W9_NullifiedRanges_SearchedAndShown()
+        {
+            string grid = site.Search("NullifyDocuments", "SERIE=1&CNPJ_STR=12345678000195");
+            Assert.Contains("\"NNFINI\":100", grid);
+            string id = System.Text.RegularExpressions.Regex.Match(grid, "\"ID\":(\\d+)").Groups[1].Value;
+
+            string page = WebUtility.HtmlDecode(site.Get("/NullifyDocuments/Display/" + id));
+
+            Assert.DoesNotContain("id=\"alerts\"", page);
+            Assert.Contains("<nProt>135200000000003</nProt>", page);
+            Assert.Contains("<CNPJ>12.345.678/0001-95</CNPJ>", page);
+        }
+
+        private static string FirstOid(string grid) => System.Text.RegularExpressions.Regex.Match(grid, "\"OID\":(\\d+)").Groups[1].Value;
     }
 }

@@ -116,7 +116,17 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         {
             if (document == null)
                 throw new ArgumentException("O XML não contém o documento esperado para " + root);
-            var ret = FindElement(XElement.Parse(retXml), retTag);
+            var answer = XElement.Parse(retXml);
+            var ret = FindElement(answer, retTag);
+            // The archive viewer hands the protocol's infProt alone (as the XML reader extracts it): it goes back in its
+            // element, in the document's namespace and layout version.
+            if (ret == null && answer.Name.LocalName == "infProt")
+            {
+                foreach (var element in answer.DescendantsAndSelf())
+                    element.Name = document.Name.Namespace + element.Name.LocalName;
+                string layout = (string)document.Attribute("versao") ?? document.Elements().Select(e => (string)e.Attribute("versao")).FirstOrDefault();
+                ret = new XElement(document.Name.Namespace + retTag, new XAttribute("versao", layout ?? string.Empty), answer);
+            }
             if (ret == null)
                 throw new ArgumentException("O XML de retorno não contém " + retTag);
             string version = string.IsNullOrEmpty(cab) ? (string)document.Attribute("versao") : cab;
