@@ -38,7 +38,7 @@ namespace JalvaTec.Tests
         public readonly int EmailAccountId;
         private readonly Process host;
         private readonly int port;
-        private readonly CookieContainer cookies = new CookieContainer();
+        private CookieContainer cookies = new CookieContainer();
 
         public eColdWebSite()
         {
@@ -128,9 +128,16 @@ namespace JalvaTec.Tests
             var until = DateTime.Now.AddSeconds(30);
             while (true)
             {
-                try { Post("/Account/Login", "UserName=test-coldweb&Password=s3cret&AuthenticationId=0"); break; }
+                try { SignIn(); break; }
                 catch (WebException) when (DateTime.Now < until) { Thread.Sleep(300); }
             }
+        }
+
+        /// <summary>W1: a new session signed in as the Cold user (the session keeps the metadata each page chose).</summary>
+        public void SignIn()
+        {
+            cookies = new CookieContainer();
+            Post("/Account/Login", "UserName=test-coldweb&Password=s3cret&AuthenticationId=0");
         }
 
         /// <summary>An authorized NF-e as the Cold service archives it: the search columns, the compressed NFe and protocol.</summary>
@@ -242,6 +249,7 @@ namespace JalvaTec.Tests
         /// <summary>W2 as the page runs it: the connection's filters, the search with the given filter values, the first grid page.</summary>
         public string Search(string controller, string filters)
         {
+            SignIn();
             string form = Post("/" + controller + "/MetadataFilters", "connId=" + ConnectionId + "&metadataName=" + Metadata);
             // Every field of the filter form goes, as the browser sends it: text boxes empty, a combo with its first option.
             var values = new Dictionary<string, string>();
@@ -382,8 +390,8 @@ namespace JalvaTec.Tests
             Assert.DoesNotContain("Cliente Dois", csv);
         }
 
-        // W6: one document mailed at once through the user's SMTP account: the e-mail form (which offers the DANFE built
-        // from the Cold layout), then its send with the authorized XML attached.
+        // W6: one document mailed at once through the user's SMTP account (the e-mail form, then its send): the
+        // authorized XML and the DANFE (the Cold layout filled with the document's data) attached.
         [Fact]
         public void W6_Email_OneDocument_SentThroughTheUsersAccount()
         {
@@ -392,13 +400,14 @@ namespace JalvaTec.Tests
 
             string form = site.Get("/ProcessedDocuments/Email?id=" + oid + "_100");
             Assert.Contains("name=\"selectedDocumentIds\" value=\"1\" /></td><td>DANFE", form);
-            string answer = site.Post("/ProcessedDocuments/EmailSimple", "id=" + oid + "_100&hfCountDocs=1&chkProc=true&ddlEmailAccount=" +
+            string answer = site.Post("/ProcessedDocuments/EmailSimple", "id=" + oid + "_100&hfCountDocs=1&chkProc=true&selectedDocumentIds=1&ddlEmailAccount=" +
                 site.EmailAccountId + "&txtReceiver=cliente@teste.com.br&txtSubject=Sua+nota&txtBody=Segue+a+nota");
 
             Assert.Equal("E-mail enviado com sucesso!", answer);
             string message = site.Smtp.Messages.Skip(before).Single();
             Assert.Contains("Subject: Sua nota", message);
             Assert.Contains("NFe" + eColdWebSite.Key + "_procNFe.xml", message);
+            Assert.Contains(".pdf", message);
         }
 
         // W8: a report asked for the search goes to the request queue with its kind and the documents found.
@@ -426,6 +435,42 @@ namespace JalvaTec.Tests
             Assert.DoesNotContain("id=\"alerts\"", page);
             Assert.Contains("<nProt>135200000000003</nProt>", page);
             Assert.Contains("<CNPJ>12.345.678/0001-95</CNPJ>", page);
+        }
+
+        // C4 (042 ColdWebService): the print PDF of a key archived in a Cold connection, its layout filled with the
+        // document's data and compacted by Ghostscript; a key not in the archive gives none.
+        [Fact]
+        public void C4_PrintPdf_OfAnArchivedKey()
+        {
+            var service = new JalvaTec.eForms.ColdWebService.ColdWebService();
+
+            byte[] pdf = service.GetPDFFiles(eColdWebSite.ConnectionId, eColdWebSite.Key);
+
+            Assert.NotNull(pdf);
+            Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
+            Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
+            Assert.Null(service.GetPDFFiles(eColdWebSite.ConnectionId, eColdWebSite.Key.Replace("0000099991", "0000099971")));
+        }
+
+        // A download with no format chosen is refused before anything is built.
+        [Fact]
+        public void Download_WithNoFormatChosen_IsRefused()
+        {
+            string oid = FirstOid(site.Search("ProcessedDocuments", "IDE_NNF=9999"));
+
+            Assert.Equal("[Error]Nenhum formato de documento foi selecionado.", site.Post("/ProcessedDocuments/Download", "id=" + oid + "_100&hfIsAllSearch=false"));
+        }
+
+        // The series alone is no filter for the nullified ranges: the search is refused with the reason.
+        [Fact]
+        public void NullifiedRanges_BySeriesAlone_AreNotSearched()
+        {
+            site.SignIn();
+            site.Post("/NullifyDocuments/MetadataFilters", "connId=" + eColdWebSite.ConnectionId + "&metadataName=" + eColdWebSite.Metadata);
+            string page = WebUtility.HtmlDecode(site.Post("/NullifyDocuments/Search", "coldMetadataId=" + eColdWebSite.ConnectionId +
+                                                                                         "&DHRECEIVE_FROM=&DHRECEIVE_TO=&CNPJ_STR=&SERIE=1&NNFINI="));
+
+            Assert.Contains("O campo Série não pode ser o único filtro da pesquisa", page);
         }
 
         private static string FirstOid(string grid) => System.Text.RegularExpressions.Regex.Match(grid, "\"OID\":(\\d+)").Groups[1].Value;
