@@ -449,6 +449,12 @@ namespace JalvaTec.Tests
             Assert.NotNull(pdf);
             Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
             Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, pdf);
+            var text = Process.Start(new ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -o - \"" + file + "\"")
+                                     { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
+            File.Delete(file);
+            Assert.Contains("Cliente Um", text);
             Assert.Null(service.GetPDFFiles(eColdWebSite.ConnectionId, eColdWebSite.Key.Replace("0000099991", "0000099971")));
         }
 
