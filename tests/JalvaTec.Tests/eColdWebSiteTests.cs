@@ -116,21 +116,29 @@ namespace JalvaTec.Tests
             using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\gslib"))
                 key.SetValue("gs_path", Path.Combine(root, "stubs", "Ghostscript"));
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var start = new ProcessStartInfo("mono",
-                $"\"{Path.Combine(root, "stubs/xsp4/bin/Debug/net48/xsp4.exe")}\" --root \"{Path.Combine(root, "009_JalvaTeceFormseColdWeb")}\" --port {port}")
-            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            host = Process.Start(start);
+            host = StartSite("009_JalvaTeceFormseColdWeb", out port);
             var until = DateTime.Now.AddSeconds(30);
             while (true)
             {
                 try { SignIn(); break; }
                 catch (WebException) when (DateTime.Now < until) { Thread.Sleep(300); }
             }
+        }
+
+        /// <summary>A part's site (its root folder) under the xsp4 host on a free port.</summary>
+        public static Process StartSite(string part, out int port)
+        {
+            var root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var start = new ProcessStartInfo("mono",
+                $"\"{Path.Combine(root, "stubs/xsp4/bin/Debug/net48/xsp4.exe")}\" --root \"{Path.Combine(root, part)}\" --port {port}")
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            return Process.Start(start);
         }
 
         /// <summary>W1: a new session signed in as the Cold user (the session keeps the metadata each page chose).</summary>
@@ -437,25 +445,58 @@ namespace JalvaTec.Tests
             Assert.Contains("<CNPJ>12.345.678/0001-95</CNPJ>", page);
         }
 
-        // C4 (042 ColdWebService): the print PDF of a key archived in a Cold connection, its layout filled with the
-        // document's data and compacted by Ghostscript; a key not in the archive gives none.
+        // C4 (042 ColdWebService under xsp4, by SOAP): the print PDF of a key archived in a Cold connection, its layout
+        // filled with the document's data and compacted by Ghostscript; a key not in the archive gives none.
         [Fact]
-        public void C4_PrintPdf_OfAnArchivedKey()
+        public void C4_PrintPdf_OfAnArchivedKey_BySoap()
         {
-            var service = new JalvaTec.eForms.ColdWebService.ColdWebService();
+            using (var host = eColdWebSite.StartSite("042_JalvaTeceFormsColdWebService", out int port))
+            {
+                try
+                {
+                    byte[] pdf = GetPDFFiles(port, eColdWebSite.Key);
 
-            byte[] pdf = service.GetPDFFiles(eColdWebSite.ConnectionId, eColdWebSite.Key);
+                    Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
+                    Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
+                    string file = Path.GetTempFileName();
+                    File.WriteAllBytes(file, pdf);
+                    var text = Process.Start(new ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -o - \"" + file + "\"")
+                                             { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
+                    File.Delete(file);
+                    Assert.Contains("Cliente Um", text);
+                    Assert.Empty(GetPDFFiles(port, eColdWebSite.Key.Replace("0000099991", "0000099971")));
+                }
+                finally { host.Kill(); }
+            }
+        }
 
-            Assert.NotNull(pdf);
-            Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
-            Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
-            string file = Path.GetTempFileName();
-            File.WriteAllBytes(file, pdf);
-            var text = Process.Start(new ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -o - \"" + file + "\"")
-                                     { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
-            File.Delete(file);
-            Assert.Contains("Cliente Um", text);
-            Assert.Null(service.GetPDFFiles(eColdWebSite.ConnectionId, eColdWebSite.Key.Replace("0000099991", "0000099971")));
+        private static byte[] GetPDFFiles(int port, string key)
+        {
+            string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                              "<GetPDFFiles xmlns=\"http://tempuri.org/\"><coldId>" + eColdWebSite.ConnectionId + "</coldId><keyNFe>" + key + "</keyNFe></GetPDFFiles>" +
+                              "</soap:Body></soap:Envelope>";
+            var until = DateTime.Now.AddSeconds(30);
+            while (true)
+            {
+                var request = (HttpWebRequest)WebRequest.Create($"http://127.0.0.1:{port}/ColdWebService.asmx");
+                request.Method = "POST";
+                request.ContentType = "text/xml; charset=utf-8";
+                request.Headers["SOAPAction"] = "\"http://tempuri.org/GetPDFFiles\"";
+                request.Timeout = 60000;
+                try
+                {
+                    byte[] body = Encoding.UTF8.GetBytes(envelope);
+                    using (var stream = request.GetRequestStream()) stream.Write(body, 0, body.Length);
+                    using (var response = request.GetResponse())
+                    {
+                        // A null answer leaves the result element out.
+                        var result = System.Xml.Linq.XDocument.Load(response.GetResponseStream()).Descendants()
+                                                               .SingleOrDefault(e => e.Name.LocalName == "GetPDFFilesResult");
+                        return Convert.FromBase64String(result?.Value ?? "");
+                    }
+                }
+                catch (WebException e) when (e.Response == null && DateTime.Now < until) { Thread.Sleep(300); }
+            }
         }
 
         // A download with no format chosen is refused before anything is built.
