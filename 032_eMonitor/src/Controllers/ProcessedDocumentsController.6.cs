@@ -263,7 +263,7 @@ namespace eMonitor.Controllers
                         // The file name uses the current time down to milliseconds plus the user
                         // name, so two requests from the same user in the same millisecond write
                         // to the same file. The file holds one line per accepted document.
-                        File.WriteAllText($"{pathErpPrintingService}\\{dateLoaded.ToString("HHmmssfff")}_{userLogon.UserName}.env", str.ToString());
+                        System.IO.File.WriteAllText($"{pathErpPrintingService}\\{dateLoaded.ToString("HHmmssfff")}_{userLogon.UserName}.env", str.ToString());
 
                         RegistryKey keyConnector = Registry.LocalMachine.OpenSubKey(DomainManager.Instance().VirtualPath + $"\\{"Connector"}", false);
 
@@ -281,7 +281,7 @@ namespace eMonitor.Controllers
 
                             // The backup copy uses the same timestamped name and content as the
                             // main file, so the two can be matched.
-                            File.WriteAllText($"{pathBackup}\\{dateLoaded.ToString("HHmmssfff")}_{userLogon.UserName}.env", str.ToString());
+                            System.IO.File.WriteAllText($"{pathBackup}\\{dateLoaded.ToString("HHmmssfff")}_{userLogon.UserName}.env", str.ToString());
                         }
                     }
                     else

@@ -1175,6 +1175,45 @@ namespace JalvaTec.Services.Remoting
 				return false;
 			}
 		}
+
+		/// <summary>
+		/// The monitor's reprocess of a failed document: the latest process that wrote one of the
+		/// document's statuses goes back to its queue as AddProcessToQueue requeues it.
+		/// </summary>
+		public bool Reprocess(Int64 logDocID)
+		{
+			ILog logger = LogFactory.Instance.GetLogger(LogFactory.Remoting);
+			try
+			{
+				NewProcessVO process = _logDocumentService.FindAllLogDocumentStatusEnum(logDocID).Distinct().Select(status => _processService.GetProcess(logDocID, status)).Where(p => p != null).OrderByDescending(p => p.ProcessID).FirstOrDefault();
+				if (process == null)
+				{
+					logger.DebugFormat("Não encontrado processo para reprocessar o LOGDOCID {0}", logDocID);
+					return false;
+				}
+				AddProcessToQueue(process, logDocID);
+				return true;
+			}
+			catch (Exception e)
+			{
+				logger.ErrorFormat("Erro reprocessando o documento LOGDOCID {0} - Detalhes: {1}", logDocID, HelperXml.FormatExceptionMsg(e));
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Reprocess in the document's own emission type (Original, Current); the engine holds no path that
+		/// rewrites a stored document into another emission type, so those requests are refused.
+		/// </summary>
+		public bool Reprocess(Int64 logDocID, JalvaTec.eForms.VO.Monitor.ReprocessEmissionType emissionType)
+		{
+			if (emissionType != JalvaTec.eForms.VO.Monitor.ReprocessEmissionType.Original && emissionType != JalvaTec.eForms.VO.Monitor.ReprocessEmissionType.Current)
+			{
+				_log.DebugFormat("Reprocessamento do LOGDOCID {0} com forma de emissão {1} não realizado", logDocID, emissionType);
+				return false;
+			}
+			return Reprocess(logDocID);
+		}
 		#endregion
 
 		#region Conexão de Saída Remoting

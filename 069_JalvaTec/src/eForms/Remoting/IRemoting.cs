@@ -20,6 +20,8 @@ namespace JalvaTec.eForms.Remoting
         bool EnqueueProcess(List<long> processIds, bool isCorrectionDocument = false);
         bool EnqueueColdSendEventProcess(long processId, int eventKind, Int16 nseq, long eventId);
         bool Abort(Int64 logDocID);
+        bool Reprocess(Int64 logDocID);
+        bool Reprocess(Int64 logDocID, JalvaTec.eForms.VO.Monitor.ReprocessEmissionType emissionType);
         void SetCurrentConnectionStatus(int connectionID, int status, int outputType, bool scheduled);
     }
 
