@@ -46,6 +46,8 @@ namespace JalvaTec.Tests
             public bool EnqueueProcess(List<long> processIds, bool isCorrectionDocument = false) { throw new NotSupportedException(); }
             public bool EnqueueColdSendEventProcess(long processId, int eventKind, short nseq, long eventId) { throw new NotSupportedException(); }
             public bool Abort(long logDocID) { throw new NotSupportedException(); }
+            public bool Reprocess(long logDocID) { throw new NotSupportedException(); }
+            public bool Reprocess(long logDocID, JalvaTec.eForms.VO.Monitor.ReprocessEmissionType emissionType) { throw new NotSupportedException(); }
             public void SetCurrentConnectionStatus(int connectionID, int status, int outputType, bool scheduled) { throw new NotSupportedException(); }
         }
 
