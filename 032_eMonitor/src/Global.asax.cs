@@ -42,6 +42,7 @@ namespace eMonitor
       CertificatesManager.Instance.LoadConfiguration(new CertificatesConfigVO(GeneralSettings.Instance.CertificatesConfig.UrlWebApi, GeneralSettings.Instance.CertificatesConfig.ObjectExpirationTimeInMinutes));
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("pt-BR");
       DefaultModelBinder.ResourceClassKey = "ModelBinder";
+      FormsAuthentication.Initialize(); // Mono reads the forms settings (Session_Start's timeout) only once this ran
       Options.GlobalEnableSha256XmlSignatures();
     }
 
