@@ -182,7 +182,9 @@ namespace JalvaTec.Services.Util
             if (certificate == null)
                 throw new InvalidOperationException(string.Format("Certificado '{0}' não encontrado.", certificateName));
 
-            XmlDocument doc = new XmlDocument { PreserveWhitespace = true };
+            // Whitespace between tags is dropped before signing: the web service call sends the message loaded
+            // without it, and a digest over it would differ from the one SEFAZ computes.
+            XmlDocument doc = new XmlDocument { PreserveWhitespace = false };
             doc.LoadXml(xml);
             XmlElement element = (XmlElement)doc.GetElementsByTagName(elementName)[0];
             if (element == null)
