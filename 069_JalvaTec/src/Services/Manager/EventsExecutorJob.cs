@@ -518,10 +518,10 @@ namespace JalvaTec.Services.Manager
                     {
                         if (uIO.IsWritePermission(foundFile))
                         {
-                            // The directory key is the path up to the last backslash. This matches
+                            // The directory key is the path up to the last separator. This matches
                             // the form of the keys in _fileEntries, which have no trailing
                             // backslash.
-                            var torrelioJobs = _fileEntries[foundFile.Substring(0, foundFile.LastIndexOf("\\"))];
+                            var torrelioJobs = _fileEntries[foundFile.Substring(0, foundFile.LastIndexOf(Path.DirectorySeparatorChar))];
                             JalvaTec.eForms.VO.Job.TorrelioJobVO torrelioJob;
                             // A job has to be chosen by file content only when more than one job
                             // shares the directory. Otherwise the single job is used.

@@ -120,6 +120,9 @@ namespace JalvaTec.Services.Util
 
         public static string SignXmlEventNFe(string xmlEvent, string certificateName, bool connStatus = false)
         {
+            // An event cut out of its envEvento file has lost the NFe namespace it is sent in: it is signed in it.
+            if (!System.Text.RegularExpressions.Regex.IsMatch(xmlEvent, "<evento [^>]*xmlns="))
+                xmlEvent = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.InsertXmlnsNFeTags(xmlEvent);
             return SignElement(RemoveSignatureTag(xmlEvent), "infEvento", certificateName);
         }
 

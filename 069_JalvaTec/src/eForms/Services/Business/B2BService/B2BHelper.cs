@@ -116,10 +116,18 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         {
             if (document == null)
                 throw new ArgumentException("O XML não contém o documento esperado para " + root);
-            var ret = FindElement(XElement.Parse(retXml), retTag);
+            var answer = XElement.Parse(retXml);
+            var ret = FindElement(answer, retTag);
+            string version = string.IsNullOrEmpty(cab) ? (string)document.Attribute("versao") : cab;
+            // The event lots keep the returned infEvento alone as the event's answer: it goes in its retTag group.
+            if (ret == null && answer.Name.LocalName == "infEvento")
+            {
+                foreach (var element in answer.DescendantsAndSelf().Where(e => e.Name.Namespace == XNamespace.None))
+                    element.Name = document.Name.Namespace + element.Name.LocalName;
+                ret = new XElement(document.Name.Namespace + retTag, new XAttribute("versao", version ?? string.Empty), answer);
+            }
             if (ret == null)
                 throw new ArgumentException("O XML de retorno não contém " + retTag);
-            string version = string.IsNullOrEmpty(cab) ? (string)document.Attribute("versao") : cab;
             return new XElement(document.Name.Namespace + root, new XAttribute("versao", version ?? string.Empty), document, ret);
         }
 

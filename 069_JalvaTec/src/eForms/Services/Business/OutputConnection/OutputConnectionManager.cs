@@ -276,8 +276,10 @@ namespace JalvaTec.eForms.Services.Business.OutputConnection
 
         private void StartConnectionLoader()
         {
-            // First run is immediate, then every 5 * 60 * 1000 = 300000 ms, which is five minutes.
-            _timer = new System.Threading.Timer(new TimerCallback(GetNFeConnectionList), null, 0, 5 * 60 * 1000);
+            // First run is immediate, then every 5 * 60 * 1000 = 300000 ms, which is five minutes. The timer is started
+            // once assigned: its callback locks on it.
+            _timer = new System.Threading.Timer(new TimerCallback(GetNFeConnectionList), null, Timeout.Infinite, 5 * 60 * 1000);
+            _timer.Change(0, 5 * 60 * 1000);
         }
 
         /// <summary>
