@@ -762,15 +762,29 @@ namespace JalvaTec.Services.Business.Process
                 foreach (DAOMethodInvocationItem item in methodsToInvoke)
                 {
                     object[] parameters = item.Parameters ?? new object[0];
+                    var statisticsItems = new List<JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO>();
                     if (item.Method == DAOMethod.InsertOrUpdateStatisticsItem)
+                        statisticsItems.Add((JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO)parameters[0]);
+                    else if (item.Method == DAOMethod.InsertStatisticsCancelStatus || item.Method == DAOMethod.InsertStatisticsCloseStatus)
+                        // (xml, key, isNFe, document type, job, log document, tpAmb): the document's item as cancelled or closed.
+                        statisticsItems.Add(new JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO((string)parameters[0], (string)parameters[1],
+                            item.Method == DAOMethod.InsertStatisticsCancelStatus ? JalvaTec.eForms.Services.Business.Statistics.StatisticsStatus.Cancelled : JalvaTec.eForms.Services.Business.Statistics.StatisticsStatus.Closed, (bool)parameters[2], (JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType)parameters[3],
+                            (JalvaTec.eForms.VO.Job.TorrelioJobVO)parameters[4], Convert.ToInt32(parameters[6]), Convert.ToInt64(parameters[5])));
+                    else if (item.Method == DAOMethod.InsertNullifyStatisticsItems)
+                        // (nullification answer, isNFe, job, tpAmb): one nullified item a number of the range.
+                        statisticsItems.AddRange(new JalvaTec.eForms.Services.Business.Statistics.StatisticsServiceImpl().CreateNullifyStatisticsItems((string)parameters[0],
+                            (bool)parameters[1], Convert.ToInt64(parameters[2]), Convert.ToInt32(parameters[3])));
+                    if (statisticsItems.Count > 0 || item.Method == DAOMethod.InsertNullifyStatisticsItems)
                     {
                         // The statistics service's insert-or-update, no single DAO method: in this transaction.
                         var statisticsDAO = (JalvaTec.eForms.Services.DAO.IStatisticsDAO)provider.GetDAO(DAOConst.StatisticsDAO, cnn, tran);
-                        var statisticsItem = (JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO)parameters[0];
-                        if (statisticsDAO.Exists(statisticsItem))
-                            statisticsDAO.UpdateStatisticsItem(statisticsItem);
-                        else
-                            statisticsDAO.InsertStatisticsItem(statisticsItem);
+                        foreach (var statisticsItem in statisticsItems)
+                        {
+                            if (statisticsDAO.Exists(statisticsItem))
+                                statisticsDAO.UpdateStatisticsItem(statisticsItem);
+                            else
+                                statisticsDAO.InsertStatisticsItem(statisticsItem);
+                        }
                         continue;
                     }
                     string methodName;
