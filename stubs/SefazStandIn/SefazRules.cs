@@ -230,13 +230,22 @@ namespace SefazStandIn
             var inf = SefazServer.Child(request, "infInut");
             var first = family == NFe ? "nNFIni" : "nCTIni";
             var last = family == NFe ? "nNFFin" : "nCTFin";
-            int ini, fin;
-            var valid = int.TryParse(Text(inf, first), out ini) && int.TryParse(Text(inf, last), out fin) && ini <= fin;
+            int ini = 0, fin = 0, serie;
+            string cStat, xMotivo;
+            // The Id is "ID" + cUF + ano + CNPJ + mod + serie (3) + first and last numbers (9 each), and it is signed.
+            var valid = int.TryParse(Text(inf, first), out ini) && int.TryParse(Text(inf, last), out fin) && ini <= fin && int.TryParse(Text(inf, "serie"), out serie)
+                && inf.GetAttribute("Id") == "ID" + Text(inf, "cUF") + Text(inf, "ano") + Text(inf, "CNPJ") + Text(inf, "mod") + serie.ToString("000") + ini.ToString("000000000") + fin.ToString("000000000");
+            if (!valid)
+            {
+                cStat = "225"; xMotivo = "Rejeição: Falha no Schema XML da inutilização";
+            }
+            else if (SignatureValid(request, inf.GetAttribute("Id"), out cStat, out xMotivo))
+            {
+                cStat = "102"; xMotivo = "Inutilização de número homologado";
+            }
             var echo = string.Concat(new[] { "cUF", "ano", "CNPJ", "mod", "serie", first, last }.Select(n => Tag(n, Text(inf, n))));
-            return Ret(request, family, "<infInut>" + Tag("tpAmb", Text(inf, "tpAmb")) + Tag("verAplic", VerAplic)
-                + (valid ? Tag("cStat", "102") + Tag("xMotivo", "Inutilização de número homologado")
-                         : Tag("cStat", "225") + Tag("xMotivo", "Rejeição: Falha no Schema XML da inutilização"))
-                + echo + Tag("dhRecbto", Now()) + (valid ? Tag("nProt", NewProt(Text(inf, "cUF") ?? "00")) : "") + "</infInut>");
+            return Ret(request, family, "<infInut>" + Tag("tpAmb", Text(inf, "tpAmb")) + Tag("verAplic", VerAplic) + Tag("cStat", cStat) + Tag("xMotivo", xMotivo)
+                + echo + Tag("dhRecbto", Now()) + (cStat == "102" ? Tag("nProt", NewProt(Text(inf, "cUF") ?? "00")) : "") + "</infInut>");
         }
 
         private static bool SignatureValid(XmlElement signed, string id, out string cStat, out string xMotivo)

@@ -756,25 +756,36 @@ namespace JalvaTec.Services.Business.Process
             if (methodsToInvoke == null || methodsToInvoke.Count == 0)
                 return;
 
+            // The statistics items (no single DAO method) are built first: building them reads the log documents, which
+            // waits on this transaction's locks once it is open.
+            var statistics = new Dictionary<DAOMethodInvocationItem, List<JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO>>();
+            foreach (DAOMethodInvocationItem item in methodsToInvoke)
+            {
+                object[] parameters = item.Parameters ?? new object[0];
+                var statisticsItems = new List<JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO>();
+                if (item.Method == DAOMethod.InsertOrUpdateStatisticsItem)
+                    statisticsItems.Add((JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO)parameters[0]);
+                else if (item.Method == DAOMethod.InsertStatisticsCancelStatus || item.Method == DAOMethod.InsertStatisticsCloseStatus)
+                    // (xml, key, isNFe, document type, job, log document, tpAmb): the document's item as cancelled or closed.
+                    statisticsItems.Add(new JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO((string)parameters[0], (string)parameters[1],
+                        item.Method == DAOMethod.InsertStatisticsCancelStatus ? JalvaTec.eForms.Services.Business.Statistics.StatisticsStatus.Cancelled : JalvaTec.eForms.Services.Business.Statistics.StatisticsStatus.Closed, (bool)parameters[2], (JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType)parameters[3],
+                        (JalvaTec.eForms.VO.Job.TorrelioJobVO)parameters[4], Convert.ToInt32(parameters[6]), Convert.ToInt64(parameters[5])));
+                else if (item.Method == DAOMethod.InsertNullifyStatisticsItems)
+                    // (nullification answer, isNFe, job, tpAmb): one nullified item a number of the range.
+                    statisticsItems.AddRange(new JalvaTec.eForms.Services.Business.Statistics.StatisticsServiceImpl().CreateNullifyStatisticsItems((string)parameters[0],
+                        (bool)parameters[1], Convert.ToInt64(parameters[2]), Convert.ToInt32(parameters[3])));
+                if (statisticsItems.Count > 0 || item.Method == DAOMethod.InsertNullifyStatisticsItems)
+                    statistics[item] = statisticsItems;
+            }
+
             Write((provider, cnn, tran) =>
             {
                 var daos = new Dictionary<string, IDatabaseDAO>();
                 foreach (DAOMethodInvocationItem item in methodsToInvoke)
                 {
                     object[] parameters = item.Parameters ?? new object[0];
-                    var statisticsItems = new List<JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO>();
-                    if (item.Method == DAOMethod.InsertOrUpdateStatisticsItem)
-                        statisticsItems.Add((JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO)parameters[0]);
-                    else if (item.Method == DAOMethod.InsertStatisticsCancelStatus || item.Method == DAOMethod.InsertStatisticsCloseStatus)
-                        // (xml, key, isNFe, document type, job, log document, tpAmb): the document's item as cancelled or closed.
-                        statisticsItems.Add(new JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO((string)parameters[0], (string)parameters[1],
-                            item.Method == DAOMethod.InsertStatisticsCancelStatus ? JalvaTec.eForms.Services.Business.Statistics.StatisticsStatus.Cancelled : JalvaTec.eForms.Services.Business.Statistics.StatisticsStatus.Closed, (bool)parameters[2], (JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType)parameters[3],
-                            (JalvaTec.eForms.VO.Job.TorrelioJobVO)parameters[4], Convert.ToInt32(parameters[6]), Convert.ToInt64(parameters[5])));
-                    else if (item.Method == DAOMethod.InsertNullifyStatisticsItems)
-                        // (nullification answer, isNFe, job, tpAmb): one nullified item a number of the range.
-                        statisticsItems.AddRange(new JalvaTec.eForms.Services.Business.Statistics.StatisticsServiceImpl().CreateNullifyStatisticsItems((string)parameters[0],
-                            (bool)parameters[1], Convert.ToInt64(parameters[2]), Convert.ToInt32(parameters[3])));
-                    if (statisticsItems.Count > 0 || item.Method == DAOMethod.InsertNullifyStatisticsItems)
+                    List<JalvaTec.eForms.Services.Business.Statistics.StatisticsItemVO> statisticsItems;
+                    if (statistics.TryGetValue(item, out statisticsItems))
                     {
                         // The statistics service's insert-or-update, no single DAO method: in this transaction.
                         var statisticsDAO = (JalvaTec.eForms.Services.DAO.IStatisticsDAO)provider.GetDAO(DAOConst.StatisticsDAO, cnn, tran);

@@ -341,6 +341,14 @@ namespace JalvaTec.Services.DAO.Core
         }
 
         /// <summary>
+        /// One log entry's ALLOWDELETE, as the processors' pending DAO calls (DAOMethod.SetAllowDelete) give it.
+        /// </summary>
+        public virtual void SetAllowDelete(long logDocId, bool allowDelete)
+        {
+            SetAllowDelete(new List<long> { logDocId }, allowDelete);
+        }
+
+        /// <summary>
         /// Sets ALLOWDELETE on every listed log entry in one statement, with each id bound as its
         /// own numbered parameter.
         /// </summary>
