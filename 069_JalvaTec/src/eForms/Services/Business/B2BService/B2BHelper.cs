@@ -118,18 +118,20 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 throw new ArgumentException("O XML não contém o documento esperado para " + root);
             var answer = XElement.Parse(retXml);
             var ret = FindElement(answer, retTag);
-            // The archive viewer hands the protocol's infProt alone (as the XML reader extracts it): it goes back in its
-            // element, in the document's namespace and layout version.
-            if (ret == null && answer.Name.LocalName == "infProt")
+            string version = string.IsNullOrEmpty(cab) ? (string)document.Attribute("versao") : cab;
+            // An answer handed alone goes back in its retTag element, in the document's namespace: the protocol's infProt
+            // (as the archive viewer's XML reader extracts it; the document's layout version) or the returned infEvento
+            // the event lots keep as the event's answer.
+            if (ret == null && (answer.Name.LocalName == "infProt" || answer.Name.LocalName == "infEvento"))
             {
-                foreach (var element in answer.DescendantsAndSelf())
+                foreach (var element in answer.DescendantsAndSelf().Where(e => e.Name.Namespace == XNamespace.None))
                     element.Name = document.Name.Namespace + element.Name.LocalName;
-                string layout = (string)document.Attribute("versao") ?? document.Elements().Select(e => (string)e.Attribute("versao")).FirstOrDefault();
+                string layout = answer.Name.LocalName == "infEvento" ? version
+                    : (string)document.Attribute("versao") ?? document.Elements().Select(e => (string)e.Attribute("versao")).FirstOrDefault();
                 ret = new XElement(document.Name.Namespace + retTag, new XAttribute("versao", layout ?? string.Empty), answer);
             }
             if (ret == null)
                 throw new ArgumentException("O XML de retorno não contém " + retTag);
-            string version = string.IsNullOrEmpty(cab) ? (string)document.Attribute("versao") : cab;
             return new XElement(document.Name.Namespace + root, new XAttribute("versao", version ?? string.Empty), document, ret);
         }
 
