@@ -70,5 +70,11 @@ namespace JalvaTec.eForms.New.Core.DAO
         {
             CurrentSession.Delete(entity);
         }
+
+        /// <summary>Every row of the entity, unfiltered.</summary>
+        public virtual System.Collections.Generic.IList<T> LoadAll()
+        {
+            return CurrentSession.CreateCriteria<T>().List<T>();
+        }
     }
 }

@@ -1,6 +1,7 @@
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Event;
+using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 using JalvaTec.eForms.New.Core.DAO;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Event;
 using NHibernate.Linq;
@@ -76,6 +77,20 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Event
             {
                 throw ex;
             }
+        }
+
+        /// <summary>
+        /// True when the document holds the status, written by the process of an event of this kind and sequence.
+        /// </summary>
+        public bool HasStatusWithSameNSec(long logDocId, LogDocumentStatusEnum status, string nSeq, EventEnum eventKind)
+        {
+            short seq = Convert.ToInt16(nSeq);
+            List<long> processDataIds = CurrentSession.Query<EventVO>()
+                .Where(e => e.LogDocument.Id == logDocId && e.NSeq == seq && (int)e.TpEvento == (int)eventKind)
+                .Select(e => e.ProcessDataId).ToList();
+            if (processDataIds.Count == 0) return false;
+            return CurrentSession.Query<LogDocumentStatusVO>()
+                .Any(s => s.Document.Id == logDocId && s.Kind == status && processDataIds.Contains(s.Process.ProcessDataIdNullable.Value));
         }
 
         /// <summary>

@@ -42,5 +42,20 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.ProcessData
             // Null here means the log document has no process of this kind linked to process data.
             return processDataVO;
         }
+
+        /// <summary>
+        /// Process data of the document's process of this kind that wrote the given status; null when none.
+        /// </summary>
+        public ProcessDataVO GetProcessData(long logDocId, ProcessorEnum processEnum, LogDocumentStatusEnum statusEnum)
+        {
+            string hql = @"select pd from ProcessDataVO pd, ProcessVO p, LogDocumentStatusVO s
+                            where s.Document.Id = :LogDocId and s.Kind = :Status and s.Process.Id = p.Id
+                            and p.Kind = :Kind and p.ProcessDataIdNullable = pd.Id";
+            return CurrentSession.CreateQuery(hql)
+                .SetParameter("LogDocId", logDocId)
+                .SetParameter("Status", statusEnum)
+                .SetParameter("Kind", (int)processEnum)
+                .List<ProcessDataVO>().FirstOrDefault();
+        }
     }
 }

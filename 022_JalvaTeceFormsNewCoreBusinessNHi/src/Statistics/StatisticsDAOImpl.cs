@@ -57,6 +57,16 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Statistics {
             }
         }
 
+        /// <summary>
+        /// False when a statistic of the same access key, environment and document type already stands in a final kind
+        /// (authorized, cancelled, closed, forbidden, nullified or rejected).
+        /// </summary>
+        public bool AllowInsertRejectedStatistic(string documentKey, AmbientTypeEnum tpAmb, StatisticsDocumentTypeEnum docType) {
+            if (string.IsNullOrEmpty(documentKey)) return true;
+            var kinds = new[] { StatisticsStatusEnum.Authorized, StatisticsStatusEnum.Cancelled, StatisticsStatusEnum.Closed, StatisticsStatusEnum.Forbidden, StatisticsStatusEnum.Nullified, StatisticsStatusEnum.Rejected };
+            return !CurrentSession.Query<StatisticsVO>().Any(s => s.AccessKey == documentKey && s.TpAmb == tpAmb && s.DocType == docType && kinds.Contains(s.Kind));
+        }
+
         public StatisticsVO FindExistingStatistic(StatisticsVO statisticItem) {
             try {
                 // The CNPJ string is split into base, order and check digit because the rows store

@@ -15,5 +15,6 @@ namespace JalvaTec.eForms.New.Core.DAO
         T Update(T entity);
         void UpdateById(T entity, params PropertyInfo[] properties);
         void Delete(T entity);
+        System.Collections.Generic.IList<T> LoadAll();
     }
 }

@@ -5,6 +5,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
     /// </summary>
     public enum DBInputStatusEnum
     {
-        NOT_PROCESSED = 0
+        NOT_PROCESSED = 0,
+        Processed = 1
     }
 }

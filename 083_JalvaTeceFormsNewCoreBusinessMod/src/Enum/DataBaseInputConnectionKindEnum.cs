@@ -11,6 +11,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         Xml = 1,
         Pdf = 2,
         Outros = 3,
-        CTE = 4 // value not known from the code
+        CTE = 4, // value not known from the code
+        Lock = 5 // value not known from the code
     }
 }

@@ -10,6 +10,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum {
         None,
         UTF8,
         Others,
-        Unicode
+        Unicode,
+        UTF8WithoutBOM // value not known from the code
     }
 }

@@ -1,11 +1,26 @@
 using System.Text;
+using JalvaTec.Util;
 
 namespace JalvaTec.eForms.New.Core.Util
 {
     /// <summary>
-    /// O Helper, as IOBusinessHelper (015) implements it.
+    /// New Core name of JalvaTec.Util.uIO (file reads and folder creation); IOBusinessHelper (015) extends it.
     /// </summary>
-    public interface IOHelper
+    public class IOHelper
     {
+        public static string ReadFile(string file, Encoding enc)
+        {
+            return uIO.ReadFile(file, enc);
+        }
+
+        public static string ReadSplFile(string file, Encoding enc)
+        {
+            return uIO.ReadSplFile(file, enc);
+        }
+
+        public static string VerifyAndCreateFolder(string path)
+        {
+            return uIO.VerifyAndCreateFolder(path);
+        }
     }
 }

@@ -15,16 +15,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             Encoding encode = null;
             switch (encodeType)
             {
-                case JobEncodeTypeEnum.ANSI:
+                case JobEncodeTypeEnum.Others:
                     encode = Encoding.Default;
                     break;
                 // UTF8WITHOUTBOM shares Encoding.UTF8, which writes a byte order mark through
                 // StreamWriter, so omitting the BOM is left to the caller.
                 case JobEncodeTypeEnum.UTF8:
-                case JobEncodeTypeEnum.UTF8WITHOUTBOM:
+                case JobEncodeTypeEnum.UTF8WithoutBOM:
                     encode = Encoding.UTF8;
                     break;
-                case JobEncodeTypeEnum.UNICODE:
+                case JobEncodeTypeEnum.Unicode:
                     encode = Encoding.Unicode;
                     break;
             }

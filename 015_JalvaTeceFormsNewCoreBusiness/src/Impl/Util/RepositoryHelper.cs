@@ -113,7 +113,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// </summary>
         public string WriteFilesOnFormsTemp(string fileContent, string fileName, string inputConnectionName)
         {
-            string strWorkFolder = IOHelper.VerifyAndCreateFolder(Path.Combine(RegistryConfiguration.Instance.PathWorkFolder, @"Repositorio\FormsTemp\" + inputConnectionName.Sanitize()));
+            string strWorkFolder = IOHelper.VerifyAndCreateFolder(Path.Combine(RegistryConfiguration.Instance.PathWorkFolder, @"Repositorio\FormsTemp\" + JalvaTec.Util.uUtil.Sanitize(inputConnectionName)));
             File.WriteAllText(strWorkFolder + "\\" + fileName, fileContent);
 
             return strWorkFolder + "\\" + fileName;

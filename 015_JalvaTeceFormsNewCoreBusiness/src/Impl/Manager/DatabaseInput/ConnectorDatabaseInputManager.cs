@@ -226,12 +226,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.DatabaseInput
 
         private string GetFileContent(TorrelioJobVO torrelioJob, byte[] data)
         {
-            // Automatico_Sem_BOM goes through CoreHelper.ConvertByteArrayString; every other
+            // UTF8WithoutBOM goes through uUtil.ConvertByteArrayString; every other
             // encode type uses the encoding configured on the job.
             if (IsFromValidJob(torrelioJob))
-                return torrelioJob.EncodeType != JobEncodeTypeEnum.Automatico_Sem_BOM ?
+                return torrelioJob.EncodeType != JobEncodeTypeEnum.UTF8WithoutBOM ?
                     IOBusinessHelper.GetEncode(torrelioJob.EncodeType).GetString(data) :
-                    CoreHelper.ConvertByteArrayString(data);
+                    JalvaTec.Util.uUtil.ConvertByteArrayString(data);
             else
                 return string.Empty;
         }
@@ -354,7 +354,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.DatabaseInput
             if (SpringContextManager.Instance.DynamicContextExists(contextName))
                 SpringContextManager.Instance.RemoveContext(contextName);
 
-            SpringContextManager.Instance.CreateDynamicContext(connection.ConnectionString, connection.ProviderKind, contextName, false, connection.TableName, typeof(global::JalvaTec.eForms.New.Mappings.Dynamic_Mapping.DynamicDatabaseInputVOMap));
+            SpringContextManager.Instance.CreateDynamicContext(connection.ConnectionString, connection.ProviderKind, contextName, false, connection.TableName, typeof(JalvaTec.eForms.New.Mappings.Dynamic_Mapping.DynamicDatabaseInputVOMap));
 
             IDynamicDatabaseInputService dynDBInputService = (IDynamicDatabaseInputService)SpringContextManager.Instance.GetObjectFromContext(contextName, "DynamicDatabaseInputService");
 

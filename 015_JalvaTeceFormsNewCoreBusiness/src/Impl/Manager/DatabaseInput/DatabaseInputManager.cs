@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.DatabaseInput
 
         private void UpdateProcessedInputStatus(IDynamicDatabaseInputService dynamicService, DynamicDatabaseInputVO databaseValue, string tableName)
         {
-            databaseValue.Status = (short)DataBaseInputConnectionStatus.Processed;
+            databaseValue.Status = (short)DBInputStatusEnum.Processed;
             // Only the Status property is passed to UpdateById.
             _databaseAccessFacade.InvokeSingleMethod(() => dynamicService.UpdateById(databaseValue, databaseValue.GetPropertyInfo(() => databaseValue.Status)));
             _log.DebugFormat("Registro {0} da tabela de entrada {1} atualizado com sucesso", databaseValue.Id, tableName);

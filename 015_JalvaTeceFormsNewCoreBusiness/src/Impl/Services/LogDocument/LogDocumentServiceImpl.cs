@@ -173,7 +173,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
             // The DAO result is cast through int before it becomes the enum. A value with no
             // matching member still converts, and it compares as not pending.
             var documentStatus = (LogDocumentPendingStatusEnum) (int) dao.IsPendingDocument(LogDocument.Id);
-            return documentStatus == LogDocumentPendingStatusEnum.PENDENTE || documentStatus == LogDocumentPendingStatusEnum.DIGITADO_OFFLINE;
+            return documentStatus == LogDocumentPendingStatusEnum.SendPending || documentStatus == LogDocumentPendingStatusEnum.ReceivePending;
         }
 
         /// <summary>

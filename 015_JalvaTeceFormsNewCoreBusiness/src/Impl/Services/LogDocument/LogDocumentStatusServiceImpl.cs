@@ -8,6 +8,8 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.LogDocument;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogDocument;
 using JalvaTec.eForms.New.Core.Services;
+using JalvaTec.eForms.New.Core.Util;
+using JalvaTec.eForms.New.SpringFactory;
 
 #endregion
 
@@ -25,6 +27,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
         public LogDocumentStatusServiceImpl(ILogDocumentStatusDAO logDocumentStatusDao) : base(logDocumentStatusDao)
         {
             dao = logDocumentStatusDao;
+            _logDocumentService = (ILogDocumentService)SpringContextManager.Instance.GetObject("LogDocumentService");
+        }
+
+        /// <summary>
+        /// Stores the document's last rejection code and kind, only for rejection statuses with a real cStat.
+        /// </summary>
+        private void InsertLastRejectionAndRejectionKind(long logDocId, LogDocumentStatusEnum status, int cStat, MessageKindEnum kind)
+        {
+            if (cStat > -1 && status.IsEqualsAny(LogDocumentStatusEnum.Rejected, LogDocumentStatusEnum.RejectedByADe, LogDocumentStatusEnum.EPECRejected, LogDocumentStatusEnum.SchemaFail))
+                _logDocumentService.SetLastRejectionAndRejectionKind(logDocId, Convert.ToInt16(cStat), kind);
         }
 
         /// <summary>
@@ -111,11 +123,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
         }
 
         /// <summary>
-        /// The message kind defaults to SISTEMA.
+        /// The message kind defaults to Geral.
         /// </summary>
         public void InsertLogStatus(ProcessVO process, LogDocumentVO logDoc, int? cStat, LogDocumentStatusEnum status)
         {
-            InsertLogStatus(process, logDoc, cStat, status, MessageKindEnum.SISTEMA);
+            InsertLogStatus(process, logDoc, cStat, status, MessageKindEnum.Geral);
         }
 
         public void InsertLogStatus(ProcessVO process, LogDocumentVO logDoc, int? cStat, LogDocumentStatusEnum status, MessageKindEnum kind)
@@ -142,8 +154,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
         /// </summary>
         public LogDocumentStatusVO Create(long processId, long logDocId, int? cStat, LogDocumentStatusEnum status, ProcessVO process = null)
         {
-            // The message kind is always SISTEMA in this overload.
-            InsertLastRejectionAndRejectionKind(logDocId, status, cStat ?? 0, MessageKindEnum.SISTEMA);
+            // The message kind is always Geral in this overload.
+            InsertLastRejectionAndRejectionKind(logDocId, status, cStat ?? 0, MessageKindEnum.Geral);
 
             var logDocStatus = new LogDocumentStatusVO();
             logDocStatus.Kind = status;

@@ -28,6 +28,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.Process
         }
 
         /// <summary>
+        /// The final statuses, on which a process gets its EndDate.
+        /// </summary>
+        private static List<ProcessStatusEnum> StatusToUpdateEndDate()
+        {
+            return new List<ProcessStatusEnum> { ProcessStatusEnum.Processed, ProcessStatusEnum.Error, ProcessStatusEnum.Aborted };
+        }
+
+        /// <summary>
         /// Pulses the ID_IN interval before saving, then stamps StartDate with local time; any
         /// StartDate set by the caller is overwritten.
         /// </summary>
@@ -232,13 +240,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.Process
         {
             // The DAO value is compressed process data and must be decompressed before its text
             // can be inspected.
-            string retEPEC = CompressionHelper.DeCompressFromProcessData(this.dao.GetNRegEPEC(logDocId));
+            string retEPEC = CompressionHelper.DeCompress(this.dao.GetNRegEPECHQL(logDocId));
             return ProcessRegEPEC(retEPEC);
         }
 
         public string GetNRegEPECHQL(long logDocId)
         {
-            string retEPEC = CompressionHelper.DeCompressFromProcessData(this.dao.GetNRegEPECHQL(logDocId));
+            string retEPEC = CompressionHelper.DeCompress(this.dao.GetNRegEPECHQL(logDocId));
             return ProcessRegEPEC(retEPEC);
         }
 

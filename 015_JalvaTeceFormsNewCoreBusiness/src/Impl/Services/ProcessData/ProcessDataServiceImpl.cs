@@ -124,23 +124,23 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.ProcessData
         /// </summary>
         private void DecompressXmls(ProcessDataVO processData)
         {
-            processData.ExtraDoc = CompressionHelper.DeCompressFromProcessData(processData.CompressedExtraDoc);
-            processData.RetXml = CompressionHelper.DeCompressFromProcessData(processData.CompressedRetXml);
-            processData.DocumentLegacy = CompressionHelper.DeCompressFromProcessData(processData.CompressedDocumentLegacy);
+            processData.ExtraDoc = CompressionHelper.DeCompress(processData.CompressedExtraDoc);
+            processData.RetXml = CompressionHelper.DeCompress(processData.CompressedRetXml);
+            processData.DocumentLegacy = CompressionHelper.DeCompress(processData.CompressedDocumentLegacy);
         }
 
         private void CompressRetXml(ProcessDataVO processData)
         {
-            processData.CompressedRetXml = CompressionHelper.CompressFromProcessData(processData.RetXml, processData.Encoding);
+            processData.CompressedRetXml = CompressionHelper.Compress(processData.RetXml, processData.Encoding);
         }
 
         private void CompressDocumentLegacyXml(ProcessDataVO processData)
         {
-            processData.CompressedDocumentLegacy = CompressionHelper.CompressFromProcessData(processData.DocumentLegacy, processData.Encoding);
+            processData.CompressedDocumentLegacy = CompressionHelper.Compress(processData.DocumentLegacy, processData.Encoding);
         }
         private void CompressExtraDocXml(ProcessDataVO processData)
         {
-            processData.CompressedExtraDoc = CompressionHelper.CompressFromProcessData(processData.ExtraDoc, processData.Encoding);
+            processData.CompressedExtraDoc = CompressionHelper.Compress(processData.ExtraDoc, processData.Encoding);
         }
 
         public string GetInputFileName(long ProcessDataId)

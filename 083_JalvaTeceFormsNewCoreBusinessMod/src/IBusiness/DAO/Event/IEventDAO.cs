@@ -11,6 +11,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Event
     /// </summary>
     public interface IEventDAO : IDaoBase<EventVO>
     {
+        bool HasStatusWithSameNSec(long logDocId, LogDocumentStatusEnum status, string nSeq, EventEnum eventKind);
         IList<EventVO> FindEventByLog(long LogDocID, params int[] cStats);
         IList<EventVO> FindEventByLog(long LogDocID, params EventEnum[] eventTypes);
         bool HasPendingOrReceivedEvent(long LogDocID, EventEnum eventType, Int16 nSeq);

@@ -11,6 +11,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.LogDocument
     /// </summary>
     public interface ILogDocumentStatusDAO : IDaoBase<LogDocumentStatusVO>
     {
+        List<LogDocumentStatusEnum> FindAllLogDocumentStatusEnum(long logDocId);
         List<LogDocumentStatusEnum> FindAllLogDocumentStatusEnumHQL(long logDocId);
         bool HasStatusHQL(long logDocID, LogDocumentStatusEnum[] statusList);
         bool HasStatusHQL(long logDocID, long processId, LogDocumentStatusEnum[] statusList);

@@ -12,5 +12,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.ProcessData
     {
         string GetInputFileName(long ProcessDataId);
         ProcessDataVO GetProcessData(long logDocId, ProcessorEnum processEnum);
+        ProcessDataVO GetProcessData(long logDocId, ProcessorEnum processEnum, LogDocumentStatusEnum statusEnum);
     }
 }

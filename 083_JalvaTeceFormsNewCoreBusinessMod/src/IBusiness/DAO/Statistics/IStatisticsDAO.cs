@@ -14,5 +14,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Statistics
         StatisticsVO GetStatisticsItem(string documentKey, StatisticsStatusEnum kind, StatisticsDocumentTypeEnum docType, AmbientTypeEnum tpAmb);
         List<StatisticsVO> FindStatisticsByInitialAndFinalDate(DateTime initialEmissionDate, DateTime finalEmissionDate);
         StatisticsVO FindExistingStatistic(StatisticsVO statisticItem);
+        bool AllowInsertRejectedStatistic(string documentKey, AmbientTypeEnum tpAmb, StatisticsDocumentTypeEnum docType);
     }
 }

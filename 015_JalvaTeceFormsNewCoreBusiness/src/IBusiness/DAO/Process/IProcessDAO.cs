@@ -7,11 +7,12 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.DAO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Process
 {
     /// <summary>
-    /// ProcessDAO, as ProcessDAOImpl (022) implements it.
+    /// ProcessDAO, as ProcessDAOImpl (022) implements it (here beside IProcessorDTO, which GetCompleteProcess returns).
     /// </summary>
     public interface IProcessDAO : IDaoBase<ProcessVO>
     {
@@ -19,6 +20,8 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Process
         bool HasRegisterToGenerateNewDoc(long logDocId);
         ProcessVO GetProcessHQL(long logDocID, LogDocumentStatusEnum status);
         ProcessVO GetProcess(long logDocID, ProcessorEnum processorType);
+        ProcessVO GetProcess(long logDocID, ProcessorEnum processorType, LogDocumentStatusEnum status);
+        IProcessorDTO GetCompleteProcess(long logDocID, ProcessorEnum processorType);
         ProcessVO GetProcessHQL(long logDocID, ProcessorEnum processorType);
         ProcessVO GetProcess(long logDocID, List<LogDocumentStatusEnum> status);
         ProcessVO GetProcess(ProcessorEnum processorType, long processDataId);
@@ -52,6 +55,8 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.Process
         void UpdateAwaitingIntegration(List<long> logDocIdList, ProcessStatusEnum newProcessStatus);
         ProcessVO GetLastReceptEventIntegationProcess(long logDocId, EventEnum eventType, int nSeq);
         List<ProcessVO> GetProcessRejectedForAutomaticReprocess(long executorId);
+        List<ProcessVO> GetProcessRejectedForAutomaticReprocess(long executorId, int timeBetweenAttempts, int numberOfAttempts, string cStats);
+        List<ProcessVO> GetEPECPendingSyncProcess(long jobId, int timeBetweenAttempts, int numberOfAttempts);
         ProcessVO GetSendProcessByProcessDataId(long processDataID);
     }
 }
