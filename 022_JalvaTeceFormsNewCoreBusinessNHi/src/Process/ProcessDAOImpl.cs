@@ -79,6 +79,18 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             return process;
         }
 
+        /// <summary>
+        /// The document's process of this kind that wrote the given status; null when none.
+        /// </summary>
+        public ProcessVO GetProcess(long logDocID, ProcessorEnum processorType, LogDocumentStatusEnum status)
+        {
+            return CurrentSession
+                .Query<LogDocumentStatusVO>()
+                .Where(o => o.Document.Id == logDocID && o.Kind == status && o.Process.Kind == processorType)
+                .Select(o => o.Process)
+                .FirstOrDefault();
+        }
+
         public ProcessVO GetProcess(long logDocID, LogDocumentStatusEnum status)
         {
             ProcessVO process;
@@ -320,7 +332,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             var query = CurrentSession
                 .Query<ProcessVO>()
                 .Where(o => o.Job.Id == jobID
-                            && o.ProcessStatus == ProcessStatusEnum.Pending
+                            && o.ProcessStatus == ProcessStatusEnum.NotProcessed
                             && o.Kind == ProcessorEnum.Original);
 
             return query.ToList();
@@ -337,7 +349,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                 .Query<ProcessVO>()
                 .Where(o => o.Job.Id == jobID
                             && o.Kind == ProcessorEnum.fbOriginalEvt
-                            && o.ProcessStatus == ProcessStatusEnum.Pending);
+                            && o.ProcessStatus == ProcessStatusEnum.NotProcessed);
 
             return query.ToList();
         }
@@ -379,7 +391,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
         /// <returns></returns>
         public List<ProcessVO> GetPendingProcessByExecutor(long executorId)
         {
-            var listPendingStatus = new List<ProcessStatusEnum> { ProcessStatusEnum.Pending, ProcessStatusEnum.EPECSync, ProcessStatusEnum.EPECSyncPendingCoupled, ProcessStatusEnum.EPECSyncCoupledPending };
+            var listPendingStatus = new List<ProcessStatusEnum> { ProcessStatusEnum.NotProcessed, ProcessStatusEnum.WaitingADeSend, ProcessStatusEnum.WaitingADeConsult, ProcessStatusEnum.WaitingADeReturn };
 
             // The session is taken from the factory and may be created here. Flush-always and
             // cache-refresh make the read see pending changes and reload the entities, not serve
@@ -431,8 +443,8 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             var query = CurrentSession
                     .Query<ProcessVO>()
                     .Where(o => o.Job.Executor.Id == executorId
-                                && (o.ProcessStatus == ProcessStatusEnum.Pending
-                                    || o.ProcessStatus == ProcessStatusEnum.Running)
+                                && (o.ProcessStatus == ProcessStatusEnum.NotProcessed
+                                    || o.ProcessStatus == ProcessStatusEnum.InProcessing)
                                 && o.Kind == ProcessorEnum.AdjustService);
 
             return query.ToList();
@@ -450,7 +462,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                 .Join(CurrentSession.Query<EventVO>(), p => p.ProcessDataIdNullable, e => e.ProcessDataId,
                     (p, e) => new { p, e })
                 .Where(o => o.p.Job.Id == jobID
-                            && o.p.ProcessStatus == ProcessStatusEnum.Pending
+                            && o.p.ProcessStatus == ProcessStatusEnum.NotProcessed
                             && GetEventsProcessTypes().Contains(o.p.Kind));
 
             // The inner join drops processes with no event on the same process data. Each pair is
@@ -468,7 +480,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             var query = CurrentSession
                 .Query<ProcessVO>()
                 .Where(o => o.Job.Id == jobID
-                            && o.ProcessStatus == ProcessStatusEnum.Pending
+                            && o.ProcessStatus == ProcessStatusEnum.NotProcessed
                             && o.Kind == ProcessorEnum.FormsReceive);
 
             return query.ToList();
@@ -484,7 +496,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             var query = CurrentSession
                 .Query<ProcessVO>()
                 .Where(o => o.Job.Id == jobID
-                            && o.ProcessStatus == ProcessStatusEnum.Pending
+                            && o.ProcessStatus == ProcessStatusEnum.NotProcessed
                             && o.Kind == ProcessorEnum.EPECPrint);
 
             return query.ToList();
@@ -501,7 +513,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             var query = CurrentSession
                 .Query<ProcessVO>()
                 .Where(o => o.Job.Id == jobID
-                            && o.ProcessStatus == ProcessStatusEnum.Pending
+                            && o.ProcessStatus == ProcessStatusEnum.NotProcessed
                             && listProcess.Contains(o.Kind));
 
             return query.ToList();
@@ -517,7 +529,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             var query = CurrentSession
                 .Query<ProcessVO>()
                 .Where(o => o.Job.Id == jobID
-                            && o.ProcessStatus == ProcessStatusEnum.Pending
+                            && o.ProcessStatus == ProcessStatusEnum.NotProcessed
                             && o.Kind == ProcessorEnum.ColdUploadRelatedDocs);
 
             return query.ToList();
@@ -543,7 +555,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                     var queryDb = CurrentSession
                     .Query<ProcessVO>()
                     .Where(o => o.Job.Executor.Id == executorId
-                                && o.ProcessStatus == ProcessStatusEnum.Pending
+                                && o.ProcessStatus == ProcessStatusEnum.NotProcessed
                                 && listProcess.Contains(o.Kind));
 
                     query = queryDb.ToList();
@@ -554,7 +566,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                 var queryDb = CurrentSession
                 .Query<ProcessVO>()
                 .Where(o => o.Job.Executor.Id == executorId
-                            && o.ProcessStatus == ProcessStatusEnum.Pending
+                            && o.ProcessStatus == ProcessStatusEnum.NotProcessed
                             && listProcess.Contains(o.Kind));
 
                 query = queryDb.ToList();
@@ -584,7 +596,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                     {
                         query = CurrentSession
                         .Query<ProcessVO>()
-                        .Where(o => o.ProcessStatus == ProcessStatusEnum.Pending
+                        .Where(o => o.ProcessStatus == ProcessStatusEnum.NotProcessed
                                     && typeList.Contains(o.Kind)
                                     && o.Job != null
                                     && lstJobs.Contains(o.Job))
@@ -596,7 +608,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                 {
                     query = CurrentSession
                         .Query<ProcessVO>()
-                        .Where(o => o.ProcessStatus == ProcessStatusEnum.Pending
+                        .Where(o => o.ProcessStatus == ProcessStatusEnum.NotProcessed
                                     && typeList.Contains(o.Kind)
                                     && o.Job != null
                                     && lstJobs.Contains(o.Job))
@@ -695,7 +707,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
         /// <returns></returns>
         public string GetNRegEPECHQL(long logDocID)
         {
-            // The first SentEPEC status found is used, with no ordering. An empty string means the
+            // The first EPECAuthorized status found is used, with no ordering. An empty string means the
             // document has no EPEC send.
             var process = CurrentSession.CreateQuery(@"select pd from ProcessDataVO pd, LogDocumentStatusVO lds, ProcessVO p
                                                        where lds.LogDocId = :LogDocId 
@@ -703,7 +715,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                                                              and lds.ProcessId = p.Id
                                                              and p.ProcessDataIdNullable = pd.Id")
                                         .SetParameter("LogDocId", logDocID)
-                                        .SetParameter("Kind", LogDocumentStatusEnum.SentEPEC)
+                                        .SetParameter("Kind", LogDocumentStatusEnum.EPECAuthorized)
                                         .List<ProcessDataVO>();
             // RetXml of the matched process data is returned as stored.
             return process.Count > 0 ? process.FirstOrDefault().RetXml : string.Empty;
@@ -752,7 +764,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             {
                 var query = CurrentSession
                     .Query<ProcessVO>()
-                    .Where(o => o.LogDocument.Id == logDocId && (o.ProcessStatus == ProcessStatusEnum.Pending || o.ProcessStatus == ProcessStatusEnum.Running))
+                    .Where(o => o.LogDocument.Id == logDocId && (o.ProcessStatus == ProcessStatusEnum.NotProcessed || o.ProcessStatus == ProcessStatusEnum.InProcessing))
                     .Select(o => o.Id);
 
                 result = query != null && query.Any();
@@ -812,9 +824,9 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
 
             CurrentSession
                 .CreateSQLQuery(query)
-                .SetParameter("ProcessStatusNew", (int)ProcessStatusEnum.Pending)
+                .SetParameter("ProcessStatusNew", (int)ProcessStatusEnum.NotProcessed)
                 .SetParameter("ThreadId", executorId)
-                .SetParameter("ProcessStatus", (int)ProcessStatusEnum.Running)
+                .SetParameter("ProcessStatus", (int)ProcessStatusEnum.InProcessing)
                 .SetParameterList("typeList", typeList)
                 .ExecuteUpdate();
         }
@@ -857,7 +869,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                                                      and p.ProcessStatus in (:Status)")
                                                      .SetParameter("LogDocId", logDocId)
                                                      .SetParameterList("Kinds", kinds)
-                                                     .SetParameterList("Status", new[] { ProcessStatusEnum.Pending, ProcessStatusEnum.Running }).List<ProcessVO>().ToList();
+                                                     .SetParameterList("Status", new[] { ProcessStatusEnum.NotProcessed, ProcessStatusEnum.InProcessing }).List<ProcessVO>().ToList();
                 return query;
             }
             catch (Exception ex)
@@ -876,7 +888,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                                                      where p.Kind = :Kind
                                                      and p.ProcessStatus in (:Status)")
                                                      .SetParameter("Kind", kind)
-                                                     .SetParameterList("Status", new[] { ProcessStatusEnum.Pending, ProcessStatusEnum.Running }).List<long>().ToList();
+                                                     .SetParameterList("Status", new[] { ProcessStatusEnum.NotProcessed, ProcessStatusEnum.InProcessing }).List<long>().ToList();
                 return query;
             }
             catch (Exception ex)
@@ -915,8 +927,8 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                     .Where(x => x.p.Job.Id == jobId
                                 && (x.p.Kind == ProcessorEnum.CTe ||
                                     x.p.Kind == ProcessorEnum.Evento)
-                                && x.p.ProcessStatus == ProcessStatusEnum.EPECSyncPending
-                                && x.lds.Kind == LogDocumentStatusEnum.Prepared
+                                && x.p.ProcessStatus == ProcessStatusEnum.Waiting
+                                && x.lds.Kind == LogDocumentStatusEnum.EPECPendingSync
                                 && x.lds.StatusDate >= DateTime.Now.AddMinutes(-maxStatusTime))
                     .Select(x => x.p);
 
@@ -1054,8 +1066,8 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                     {
                         // A document with any of these statuses is left out, whatever its
                         // rejection history.
-                        bool existACBR = CurrentSession.Query<LogDocumentStatusVO>().Where(lds => lds.Document.Id == process.LogDocument.Id && (lds.Kind == LogDocumentStatusEnum.NotCteDataAddedINUTCTeDes || lds.Kind == LogDocumentStatusEnum.NotCteDataAddedINUTCTeDesReset || lds.Kind == LogDocumentStatusEnum.NotCTeCancel)).Any();
-                        bool existsNoACBR = CurrentSession.Query<LogDocumentStatusVO>().Where(lds => lds.Document.Id == process.LogDocument.Id && (lds.Kind == LogDocumentStatusEnum.Original || lds.Kind == LogDocumentStatusEnum.CteReceived || lds.Kind == LogDocumentStatusEnum.CteReception)).Any();
+                        bool existACBR = CurrentSession.Query<LogDocumentStatusVO>().Where(lds => lds.Document.Id == process.LogDocument.Id && (lds.Kind == LogDocumentStatusEnum.AutoReprocess || lds.Kind == LogDocumentStatusEnum.AutoCancReprocess || lds.Kind == LogDocumentStatusEnum.AutoReprocessOld)).Any();
+                        bool existsNoACBR = CurrentSession.Query<LogDocumentStatusVO>().Where(lds => lds.Document.Id == process.LogDocument.Id && (lds.Kind == LogDocumentStatusEnum.Authorized || lds.Kind == LogDocumentStatusEnum.Cancelled || lds.Kind == LogDocumentStatusEnum.Forbidden)).Any();
 
                         if (!existACBR && !existsNoACBR)
                         {
@@ -1162,9 +1174,9 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                             .Where(lds => lds.Document.Id == process.LogDocument.Id && 
                                          (lds.CStatNullable == 102 || 
                                           lds.CStatNullable == 256 || 
-                                          lds.Kind == LogDocumentStatusEnum.NotCteDataAddedINUTCTeDes || 
-                                          lds.Kind == LogDocumentStatusEnum.NotCteDataAddedINUTCTeDesReset || 
-                                          lds.Kind == LogDocumentStatusEnum.NotCTeCancel))
+                                          lds.Kind == LogDocumentStatusEnum.AutoReprocess || 
+                                          lds.Kind == LogDocumentStatusEnum.AutoCancReprocess || 
+                                          lds.Kind == LogDocumentStatusEnum.AutoReprocessOld))
                             .Select(lds => lds.Document.Id)
                             .Any();
 
@@ -1176,9 +1188,9 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
                                 evt =>
                                     evt.LogDocument.Id == process.LogDocument.Id && 
                                     evt.NSeq == 1 && 
-                                    (evt.TpEvento == EventEnum.Cancel ||
-                                     evt.TpEvento == EventEnum.CancelintORin ||
-                                     evt.TpEvento == EventEnum.CancelORin) && 
+                                    (evt.TpEvento == EventEnum.NFeCanc ||
+                                     evt.TpEvento == EventEnum.CTeCanc ||
+                                     evt.TpEvento == EventEnum.NFCeCanc) && 
                                     (evt.CStat == 135 || evt.CStat == 136)
                             ).Select(lds => lds.LogDocument.Id)
                             .Any();
@@ -1230,7 +1242,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
         {
             // The loop runs the query and updates each process through UpdateById, writing only
             // ProcessStatus. An empty logDocIdList matches nothing.
-            var processList = CurrentSession.Query<ProcessVO>().Where(p => p.ProcessStatus == ProcessStatusEnum.AwaitingIntegration && logDocIdList.Contains(p.LogDocument.Id));
+            var processList = CurrentSession.Query<ProcessVO>().Where(p => p.ProcessStatus == ProcessStatusEnum.AwaitingAuthorizationOrForbidden && logDocIdList.Contains(p.LogDocument.Id));
             foreach (var item in processList)
             {                
                 item.ProcessStatus = newProcessStatus;
@@ -1286,8 +1298,8 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Process
             var items = CurrentSession.CreateSQLQuery(query)
                 .SetParameter("THREADID", executorId)
                 .SetParameter("CTEJOBKIND", (int)TorrelioJobTypeEnum.CTe)
-                .SetParameter("AUTOREPROCESSKIND", (int)LogDocumentStatusEnum.NotCteDataAddedINUTCTeDes)
-                .SetParameter("AUTOCANCREPROCESSKIND", (int)LogDocumentStatusEnum.NotCteDataAddedINUTCTeDesReset)
+                .SetParameter("AUTOREPROCESSKIND", (int)LogDocumentStatusEnum.AutoReprocess)
+                .SetParameter("AUTOCANCREPROCESSKIND", (int)LogDocumentStatusEnum.AutoCancReprocess)
                 .SetParameter("DATESEARCH", DateTime.Now);
 
             var result = items.List();
