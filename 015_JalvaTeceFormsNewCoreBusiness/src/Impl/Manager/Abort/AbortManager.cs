@@ -57,8 +57,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abort
 			if (processor.TorrelioJob is TorrelioCteJobVO && _contingencyHelper.ShouldAwaitAuthorizationOrForbidden(processor.TorrelioJob as TorrelioCteJobVO) && _contingencyHelper.HasOtherContingency(processor.DocumentKey, processor.TorrelioJob as TorrelioCteJobVO)
 				&& abort)
 			{
-				if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.HasProcess(processor.LogDocID, integrationProcessType, ProcessStatusEnum.SPECIFIC_001)))
-					_integrationHelper.CreateIntegrationProcess(processor, integrationProcessType, null, ProcessStatusEnum.SPECIFIC_001);
+				if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.HasProcess(processor.LogDocID, integrationProcessType, ProcessStatusEnum.AwaitingAuthorizationOrForbidden)))
+					_integrationHelper.CreateIntegrationProcess(processor, integrationProcessType, null, ProcessStatusEnum.AwaitingAuthorizationOrForbidden);
 			}
 			else
 			{
@@ -96,7 +96,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abort
 			processorDTO.ProcessDataID = newProcess.ProcessDataId;
 
 			var dto = _processorHelper.GetSpecificProcessor(kind, processorDTO, null, processorDTO.ConnectionID);
-			var newCall = (IProcessor)SpringContextManager.Instance.GetObject(Constants.SpringObjectsConstants.GetProcessorNameByType(kind, newProcess.Job), dto);
+			var newCall = (IProcessor)SpringContextManager.Instance.GetObject(Constants.SpringObjectsConstants.GetProcessorNameByType(kind, newProcess.Job), new object[] { dto });
 
 			// The new processor goes to the CanInu queue of the base processor's queue manager.
 			baseProcessor.ProcessorData.QueueManager.CanInuQueue.Enqueue(newCall);

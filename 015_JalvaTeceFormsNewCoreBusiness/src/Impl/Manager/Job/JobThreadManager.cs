@@ -58,8 +58,8 @@ public JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Batch.IBatchQueueMa
 				if(job is TorrelioCteJobVO) {
 					// Gets a new batch queue manager from Spring and attaches an ADe queue manager
 					// built for the DTO's job.
-					_batchQueues[job.Id] = ((JalvaTec.eForms.New.ICTeServices.Interfaces.Batch.ICTeBatchQueueManager) SpringContextManager.Instance.GetObject("CTeBatchQueueManager", processorDTO));
-					((JalvaTec.eForms.New.ICTeServices.Interfaces.Batch.ICTeBatchQueueManager) _batchQueues[job.Id]).ADeQueueManager = ((IADeQueueManager) SpringContextManager.Instance.GetObject("ADeQueueManager", processorDTO.TorrelioJob));
+					_batchQueues[job.Id] = ((JalvaTec.eForms.New.ICTeServices.Interfaces.Batch.ICTeBatchQueueManager) SpringContextManager.Instance.GetObject("CTeBatchQueueManager", new object[] { processorDTO }));
+					((JalvaTec.eForms.New.ICTeServices.Interfaces.Batch.ICTeBatchQueueManager) _batchQueues[job.Id]).ADeQueueManager = ((IADeQueueManager) SpringContextManager.Instance.GetObject("ADeQueueManager", new object[] { processorDTO.TorrelioJob }));
 				}
 
 			((AbstractBatchQueueManager) _batchQueues[job.Id])._processorVO.TorrelioJob = job;

@@ -32,21 +32,21 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // The batch processor comes from the Spring context under a fixed name, built from
             // this processor's execution services and connection.
-            IBatchProcessor batchProcessor = (IBatchProcessor)SpringContextManager.Instance.GetObject("CTeBatchProcessor", new object[] { this.ExecutionServices, connection });
+            IBatchProcessor batchProcessor = (IBatchProcessor)SpringContextManager.Instance.GetObject("CTeBatchProcessor", new object[] { this._processorDTO, connection });
 
             if (batchProcessor.SendBatch())
             {
                 // The cast with "as" yields null when the job is not a TorrelioEletronicJobVO, and
                 // reading CertficateName then throws.
-                sendPendingBatchManager.EnqueueNext(((object)this.ExecutionServices.TorrelioJob as TorrelioEletronicJobVO).CertficateName, connection.Id);
+                sendPendingBatchManager.EnqueueNext(((object)this._processorDTO.TorrelioJob as TorrelioEletronicJobVO).CertficateName, connection.Id);
                 // The unstable mark is cleared only after a send has succeeded.
-                UnstableConnectionManager.Instance.TryToRemoveUnstableConnection(connection.Id, ((object)this.ExecutionServices.TorrelioJob as TorrelioEletronicJobVO).CertficateName, "1", false);
+                UnstableConnectionManager.Instance.TryToRemoveUnstableConnection(connection.Id, ((object)this._processorDTO.TorrelioJob as TorrelioEletronicJobVO).CertficateName, "1", false);
             }
             else
             {
                 // On failure this processor is queued together with its connection and certificate
                 // name, so the same batch can be retried later.
-                sendPendingBatchManager.Add(this, connection, ((object)this.ExecutionServices.TorrelioJob as TorrelioEletronicJobVO).CertficateName);
+                sendPendingBatchManager.Add(this, connection, ((object)this._processorDTO.TorrelioJob as TorrelioEletronicJobVO).CertficateName);
             }
 
         }

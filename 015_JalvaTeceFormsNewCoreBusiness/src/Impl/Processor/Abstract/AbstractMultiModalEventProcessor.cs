@@ -1,3 +1,4 @@
+using JalvaTec.Util;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Event;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
@@ -90,12 +91,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     var coldEventProcess = _processorHelper.GetProcessVO(coldConnection, _processorDTO.TorrelioJob is TorrelioEntryJobVO ? ProcessorEnum.SENDEVENT_COLD_NA_NA_NA : ProcessorEnum.SENDEVENT_COLD_NA_NA, procDTO);
                     if (_processorDTO.TorrelioJob is TorrelioEntryJobVO)
                     {
-                        bool hasStatusSignificant = _facade.InvokeSingleMethod(() => _serviceFactory.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.SIGNIFICATIVO_RECEBIDO));
+                        bool hasStatusSignificant = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.EntryAuthorized));
                         if (!hasStatusSignificant)
                         {
-                            // Entry-job processes stay in INTEGRATION until the document has
-                            // SIGNIFICATIVO_RECEBIDO.
-                            coldEventProcess.ProcessStatus = ProcessStatusEnum.INTEGRATION;
+                            // Entry-job processes stay Waiting until the document has
+                            // EntryAuthorized.
+                            coldEventProcess.ProcessStatus = ProcessStatusEnum.Waiting;
                         }
                     }
                     else
@@ -105,9 +106,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         coldProcessDic[procDTO] = coldEventProcess;
                     }
 
-                    _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", _processorDTO.EventType.GetEnumDescription(),
-                        coldEventProcess.ProcessStatus.GetEnumDescription(), _processorDTO.DocumentKey);
-                    _facade.InvokeSingleMethod(() => _serviceFactory.ProcessService.Create(coldEventProcess));
+                    _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", _processorDTO.EventType.GetDescription(),
+                        coldEventProcess.ProcessStatus.GetDescription(), _processorDTO.DocumentKey);
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(coldEventProcess));
                 });
             }
         }

@@ -77,12 +77,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 foreach (TorrelioLinkComponentVO child in ((TorrelioLinkGroupVO)processor.ProcessorData.TorrelioJob.TorrelioLinkComponent).Children)
                 {
-                    if (child.OutputConnection.ConnectionType == OutputConnectionType.FormConnection)
+                    if (child.OutputConnection.ConnectionType == OutputConnectionType.Form)
                     {
                         // A form connection looked up from the print server address in the extra
                         // document takes precedence; the child's own output connection is used
                         // only when that lookup returns null.
-                        FormConnectionVO formConn = DbContext.InvokeSingleMethod<FormConnectionVO>(() => ServicesPool.FormsConnectionService.GetFormsConnectionByPrintServerAddressInExtraDoc(processor.ProcessorData.AddDataXml));
+                        FormConnectionVO formConn = _databaseFacade.InvokeSingleMethod<FormConnectionVO>(() => _servicesPool.FormsConnectionService.GetFormsConnectionByPrintServerAddressInExtraDoc(processor.ProcessorData.AddDataXml));
 
                         formConn = formConn ?? (FormConnectionVO)child.OutputConnection;
 
@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     }
                 }
             }
-            if (processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.FormConnection)
+            if (processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                 lsFormConnectionVO.Add((FormConnectionVO) processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection);
 
             List<FormConnectionVO> lsFormConn = lsFormConnectionVO.Count >= 1 ? lsFormConnectionVO : new List<FormConnectionVO>();
@@ -123,7 +123,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             if (!CanCreateFormsProcess(processor))
                 return false;
 
-            if (documentStatus.Contains(LogDocumentStatusEnum.DocumentAlreadyPrinted, LogDocumentStatusEnum.FormsProcessAlreadyCreated))
+            if (documentStatus.Contains(LogDocumentStatusEnum.Printed, LogDocumentStatusEnum.Reprinted))
                 return false;
 
             return true;
@@ -134,7 +134,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // tpCTe must hold an integer; if it is absent or not numeric, int.Parse throws and the
             // exception reaches the caller.
             CTeTypeEnum cteType = (CTeTypeEnum)int.Parse(XDocument.Parse(processor.ProcessorData.eXml).FindElement("tpCTe").ValueOrDefault());
-            if (cteType == CTeTypeEnum.Nullify)
+            if (cteType == CTeTypeEnum.Anulacao)
             {
                 _log.DebugFormat("Não será gerado processo de impressão para o documento {0} pois é um CTe de anulação", processor.ProcessorData.DocumentKey);
                 return true;
