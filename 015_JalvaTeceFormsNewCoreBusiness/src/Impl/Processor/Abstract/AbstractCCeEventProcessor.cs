@@ -1,3 +1,4 @@
+using JalvaTec.Util;
 using log4net;
 using JalvaTec.Core;
 using JalvaTec.eForms.New.Core.Business.DTO;
@@ -138,10 +139,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     switch(link.OutputConnection.ConnectionType)
                     {
                         // Retorna se encontrar uma conexão de formulários
-                        case OutputConnectionType.FORMS:
+                        case OutputConnectionType.Form:
                             // A forms connection named by the print server address in the extra
                             // data wins; the child's own connection is the fallback.
-                            var formConn = NHUtil.InvokeSingleMethod(() => FormsConnectionService.GetFormsConnectionByPrintServerAddressInExtraDoc(processor.ProcessorData.AddDataXml));
+                            var formConn = _databaseFacade.InvokeSingleMethod(() => _servicesPool.FormsConnectionService.GetFormsConnectionByPrintServerAddressInExtraDoc(processor.ProcessorData.AddDataXml));
                             return formConn ?? (FormConnectionVO)link.OutputConnection;
 
                         default: continue;
@@ -151,7 +152,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // Senão, verifica se é uma conexão de formulários
             // OBS: Foi feito assim para manter a lógica da Advanced Capture já existente
-            if (processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.FORMS)
+            if (processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                 return (FormConnectionVO)processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection; // Deve ser feito o cast para o tipo filho, é necessário para o processador posterior buscar as configurações
 
             // Null when neither a group child nor the job's own connection is of FORMS type.
@@ -208,14 +209,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // to coldProcessDic; all other processes are.
                 if (_processorDTO.TorrelioJob is TorrelioEntryJobVO)
                 {
-                    if (!NHUtil.InvokeSingleMethod(() => LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.AUTHORIZED_TO_LOAD_MOVE_TERM_AFR)))
-                        coldEventProcess.ProcessStatus = ProcessStatusEnum.WAITING;
+                    if (!_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.EntryAuthorized)))
+                        coldEventProcess.ProcessStatus = ProcessStatusEnum.Waiting;
                 }
                 else
                     coldProcessDic[processorDTO] = coldEventProcess;
 
-                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", _processorDTO.EventType.GetEnumDescription(), coldEventProcess.ProcessStatus.GetEnumDescription(), _processorDTO.DocumentKey);
-                NHUtil.InvokeSingleMethod(() => ProcessService.Create(coldEventProcess));
+                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", _processorDTO.EventType.GetDescription(), coldEventProcess.ProcessStatus.GetDescription(), _processorDTO.DocumentKey);
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(coldEventProcess));
             });
         }
 

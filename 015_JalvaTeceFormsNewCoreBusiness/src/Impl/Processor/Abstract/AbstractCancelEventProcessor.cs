@@ -131,12 +131,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         /// <returns></returns>
         protected bool ValidateReSentDocument()
         {
-            var statusList = NHUtil.InvokeSingleMethod(() => LogDocumentStatusService.FindAllLogDocumentStatusEnum(_eventProcessor.LogDocID));
-            var alreadyCancelled = NHUtil.InvokeSingleMethod(() => EventService.HasPendingOrReceivedEvent(_eventProcessor.LogDocID, _eventProcessor.EventType, _eventProcessor.EventSequentialNumber));
+            var statusList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(_eventProcessor.LogDocID));
+            var alreadyCancelled = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasPendingOrReceivedEvent(_eventProcessor.LogDocID, _eventProcessor.EventType, _eventProcessor.EventSequentialNumber));
             // Any of these four statuses blocks processing, whatever the event id or pending
             // state.
-            var tryToProcessRewrittenin = statusList.Any(agg => agg == LogDocumentStatusEnum.WAITING_CANCELLATION || agg == LogDocumentStatusEnum.WAITING_DG
-                || agg == LogDocumentStatusEnum.DGE_WAITING || agg == LogDocumentStatusEnum.REWRITTEN);
+            var tryToProcessRewrittenin = statusList.Any(agg => agg == LogDocumentStatusEnum.Voided || agg == LogDocumentStatusEnum.Replaced
+                || agg == LogDocumentStatusEnum.Annulment || agg == LogDocumentStatusEnum.Substitute);
 
             // A positive EventId skips the pending-or-received check; an id of zero or less is
             // allowed only when no such event exists yet for this document, type and sequence.
@@ -205,16 +205,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // For entry jobs the process is created as WAITING until the document has the
                     // authorized-to-load status; entry-job processes are never added to
                     // coldProcessDic.
-                    if (!NHUtil.InvokeSingleMethod(() => LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.AUTHORIZED_TO_LOAD_MOVE_TERM_AFR)))
-                        coldEventProcess.ProcessStatus = ProcessStatusEnum.WAITING;
+                    if (!_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.EntryAuthorized)))
+                        coldEventProcess.ProcessStatus = ProcessStatusEnum.Waiting;
                 }
                 else
                     coldProcessDic[processor] = coldEventProcess;
 
                 // The status is logged after any change to WAITING, so the log shows the status
                 // that gets persisted.
-                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", _eventProcessor.EventType.GetEnumDescription(), coldEventProcess.ProcessStatus.GetEnumDescription(), _eventProcessor.DocumentKey);
-                NHUtil.InvokeSingleMethod(() => ProcessService.Create(coldEventProcess));
+                _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", JalvaTec.Util.Extension.GetDescription(_eventProcessor.EventType), JalvaTec.Util.Extension.GetDescription(coldEventProcess.ProcessStatus), _eventProcessor.DocumentKey);
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(coldEventProcess));
             }); 
         }
         #endregion

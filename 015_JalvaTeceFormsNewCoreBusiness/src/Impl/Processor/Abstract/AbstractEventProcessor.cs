@@ -1,3 +1,4 @@
+using JalvaTec.Util;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Event;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO;
@@ -101,10 +102,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     {
                         // For entry jobs, the process is held in INTEGRATION status until the
                         // document has the SIGNIFICATIVO_RECEBIDO status.
-                        bool hasStatusSignificant = _facade.InvokeSingleMethod(() => _serviceFactory.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.SIGNIFICATIVO_RECEBIDO));
+                        bool hasStatusSignificant = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.EntryAuthorized));
                         if (!hasStatusSignificant)
                         {
-                           coldEventProcess.ProcessStatus = ProcessStatusEnum.INTEGRATION;
+                           coldEventProcess.ProcessStatus = ProcessStatusEnum.Waiting;
                         }
                     }
                     else
@@ -114,11 +115,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         coldProcessDic[procDTO] = coldEventProcess;
                     }
 
-                    _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", _processorDTO.EventType.GetEnumDescription(),
-                        coldEventProcess.ProcessStatus.GetEnumDescription(), _processorDTO.DocumentKey);
+                    _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", _processorDTO.EventType.GetDescription(),
+                        coldEventProcess.ProcessStatus.GetDescription(), _processorDTO.DocumentKey);
                     // The process is created in both branches, after any status change, so the
                     // stored status matches the one logged.
-                    _facade.InvokeSingleMethod(() => _serviceFactory.ProcessService.Create(coldEventProcess));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(coldEventProcess));
                 });
             }
         }
@@ -220,8 +221,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // coldProcessDic, with no entry-job status check.
                     var coldEventProcess = _processorHelper.GetProcessVO(coldConnection, ProcessorEnum.SENDEVENT_COLD_NA_NA, procDTO);
                     coldProcessDic[procDTO] = coldEventProcess;
-                    _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", EventProcessor.EventType.GetEnumDescription(), coldEventProcess.ProcessStatus.GetEnumDescription(), EventProcessor.DocumentKey);
-                    _facade.InvokeSingleMethod(() => _serviceFactory.ProcessService.Create(coldEventProcess));
+                    _log.DebugFormat("Criando processo de inserção do evento {0} no Cold com status '{1}' para o documento {2}", EventProcessor.EventType.GetDescription(), coldEventProcess.ProcessStatus.GetDescription(), EventProcessor.DocumentKey);
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(coldEventProcess));
                 });
             }
         }
