@@ -39,5 +39,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                 }
             }
         }
+
+        /// <summary>
+        /// DPS and FPS jobs have no processor in the New Connector (its Spring modules declare none): the file is
+        /// left in the input folder and the case logged.
+        /// </summary>
+        private void CreateDPSProcessor(string foundFile, TorrelioJobVO torrelioJob)
+        {
+            _log.ErrorFormat("Arquivo {0} do job {1}: não há processador DPS no New Connector.", foundFile, torrelioJob.JobName);
+        }
+
+        private void CreateFPSProcessor(string foundFile, TorrelioJobVO torrelioJob)
+        {
+            _log.ErrorFormat("Arquivo {0} do job {1}: não há processador FPS no New Connector.", foundFile, torrelioJob.JobName);
+        }
     }
 }

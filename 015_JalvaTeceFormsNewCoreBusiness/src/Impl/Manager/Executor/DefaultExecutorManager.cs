@@ -117,7 +117,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
 
             ConnectorServiceThreadManager.Instance.CreateThread("ConnectorProcessDistributor",
                 ThreadNamesConstants.ConnectorProcessDistributor(_executor.Id), JalvaTec.Util.uUtil.GetThreadPriority(_executor.JobPriority),
-                true, _queueManager, _executor);
+                true, new object[] { _queueManager, _executor });
         }
 
         protected override String Prefix
@@ -562,7 +562,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                 GetFormsConnectionIDandDestAddress(job, proc);
 
                 IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(
-                                        SpringObjectsConstants.GetNameBasedOnType(OldProcessorEnum.ReceiveOldProcessor, job.Type));
+                                        SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsReceive, job));
                 _queueManager.ReceiveQueue.Enqueue(processor);
             });
         }

@@ -278,7 +278,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
                                     lowBatch.DicProcess.Remove(logdoc);
                             }
                             // A batch that lost some but not all documents is stored again as
-                            // Compiled with only the remaining process ids, so a resend uses the
+                            // Created with only the remaining process ids, so a resend uses the
                             // reduced batch XML built from the database.
                             if (lowBatch.DicProcess.Count != count && lowBatch.DicProcess.Count > 0)
                             {
@@ -286,7 +286,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
                                 foreach (var partialProcess in lowBatch.DicProcess.Values)
                                     l.Add(partialProcess.ProcessId);
                                 var objLot = _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.GetById(Convert.ToInt64(lowBatch.BatchId)));
-                                objLot.BatchStatus = BatchStatusEnum.Compiled;
+                                objLot.BatchStatus = BatchStatusEnum.Created;
                                 objLot.ProcessIDListLong = l;
                                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.UpdateById(objLot, objLot.GetPropertyInfo(() => objLot.BatchStatus), objLot.GetPropertyInfo(() => objLot.ProcessIdList)));
                             }
@@ -303,7 +303,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
                             if (lowBatch.DicProcess.Count == 0)
                             {
                                 //alterar status do lote
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.SetBatchStatus(Convert.ToInt64(lowBatch.BatchId), BatchStatusEnum.CanceledByAbort));
+                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.SetBatchStatus(Convert.ToInt64(lowBatch.BatchId), BatchStatusEnum.Aborted));
                                 return true;
                             }
                             return false;
@@ -443,7 +443,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
                 var processDTO = lot.DicProcess[logDocId];
                 var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processDTO.ProcessId));
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processDTO.LogDocId));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Notification, StatusMessages.NotProcessed, (int)eFormsMessages.LOTE_PENDING_DOCUMENTS, null, MessageType.Default));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)eFormsMessages.Messages.FalhaEnvioLote, null, MessageType.Geral));
             }
         }
 
@@ -491,7 +491,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
                     if (!_connections.ContainsKey(certificateName) || !_connections[certificateName].ContainsKey(outputConnection.Id))
                     {
                         _log.DebugFormat("Adicionando a conexão {0} na lista de conexões com problema de comunicação, para o certificado {1}", outputConnection.Name, certificateName);
-                        SetLotDocumentsStatus(lowBatch, LogDocumentPendingStatusEnum.Pending);
+                        SetLotDocumentsStatus(lowBatch, LogDocumentPendingStatusEnum.ReceivePending);
                         var outputConncInfo = new DTO.SendPedingBatch.SendPendingBatchDTO();
                         outputConncInfo.ConnectionId = outputConnection.Id;
                         outputConncInfo.PendingBatches.Add(lowBatch);
@@ -518,7 +518,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
                         }
                         else
                         {
-                            SetLotDocumentsStatus(lowBatch, LogDocumentPendingStatusEnum.Pending);
+                            SetLotDocumentsStatus(lowBatch, LogDocumentPendingStatusEnum.ReceivePending);
                             _log.DebugFormat("Adicionando lote {0} da conexão {1} e do certificado {2} no final da fila do gerenciador de lotes pendentes de envio", lowBatch.BatchId, outputConnection.Name, certificateName);
                             _connections[certificateName][outputConnection.Id].PendingBatches.Add(lowBatch);
                         }
@@ -564,7 +564,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
             completeProcessor.QueueManager = queueManager;
             DTO.ProcessorDTO specificProcessor = (DTO.ProcessorDTO)_processorHelper.GetSpecificProcessor(baseProcess.Kind, (IBusiness.Interfaces.DTO.IProcessorDTO)completeProcessor, job.TorrelioLinkComponent.OutputConnection, -1);
 
-            return (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(baseProcess.Kind, job), specificProcessor);
+            return (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(baseProcess.Kind, job), new object[] { specificProcessor });
         }
 
         private IProcessor GetCompleteLotProcessor(DTO.SendPedingBatch.PartialPendingBatchDTO lowLot)
@@ -600,14 +600,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
             completeDto.LotID = lowLot.BatchId;
             // The batch XML is rebuilt from the database as Compiled, which picks up the reduced
             // process list written by VerifyAbort.
-            completeDto.eLotXml = _xmlHelper.GetBatchXml(long.Parse(lowLot.BatchId), BatchStatusEnum.Compiled, lowLot.Job, null);
+            completeDto.eLotXml = _xmlHelper.GetBatchXml(long.Parse(lowLot.BatchId), BatchStatusEnum.Created, lowLot.Job, null);
             completeDto.RegistryProcessID = registryProcessId;
             completeDto.InputFileName = inputFileName;
             completeDto.IsContingency = true;
             completeDto.LotDate = lowLot.BatchDate;
             completeDto.Sended = lowLot.Sended;
 
-            return (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(sendProcessorEnum, lowLot.Job), completeDto);
+            return (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(sendProcessorEnum, lowLot.Job), new object[] { completeDto });
         }
 
         private DTO.SendPedingBatch.PartialPendingBatchDTO GetLowMemoryLot(EletronicSendProcessorDTO completeVO)

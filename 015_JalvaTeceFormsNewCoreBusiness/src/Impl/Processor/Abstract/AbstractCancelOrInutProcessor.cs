@@ -74,7 +74,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // A second entry with an equal key replaces the first.
             coldProcessDic[coldProcessorDTO] = coldProcess;
 
-            ServiceProcessWrapper<ProcessVO>(() => NewProcessService.Create(coldProcess));
+            _databaseFacade.InvokeSingleMethod<ProcessVO>(() => _servicesPool.ProcessService.Create(coldProcess));
         }
 
 
@@ -87,28 +87,28 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             try
             {
 
-                TimeSpan elapsedTime = DateTime.Now.Subtract(this.LastExecution);
+                TimeSpan elapsedTime = DateTime.Now.Subtract(_processorDTO.LastExecution);
 
                 if (elapsedTime.TotalMinutes > 1)
                 {
                     // LastExecution is stamped before CancelOrInut runs, so a run that throws
                     // still waits another minute before the next attempt.
-                    this.LastExecution = DateTime.Now;
+                    _processorDTO.LastExecution = DateTime.Now;
                     // A false result requeues the processor at the back; a true result leaves it
                     // off the queue.
                     if (!CancelOrInut())
                     {
                         System.Threading.Thread.Sleep(10);
-                        this.QueueManager.CanInuQueue.Enqueue(this);
+                        _processorDTO.QueueManager.CanInuQueue.Enqueue(this);
                     }
                 }
                 else
                 {
                     System.Threading.Thread.Sleep(10);
-                    this.QueueManager.CanInuQueue.Enqueue(this);
+                    _processorDTO.QueueManager.CanInuQueue.Enqueue(this);
                 }
             }
-            catch (SEFAZConsultException cex)
+            catch (JalvaTec.eForms.VO.SEFAZConsultException cex)
             {
                 _log.DebugFormat("Ocorreu um erro ao contactar o Webservice. Detalhes: {0}", cex.Message);
             }
@@ -125,17 +125,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
         public override void Recovery(Exception ex)
         {
-            // Only EFormsException sets the process to Erro; other exceptions are ignored, and a
+            // Only EFormsException sets the process to Error; other exceptions are ignored, and a
             // failure while setting the status is only logged.
-            if (ex is EFormsException)
+            if (ex is JalvaTec.eForms.Services.Business.Processor.Core.EFormsException)
             {
                 try
                 {
-                    ServiceProcessWrapper(() => this.NewProcessService.SetProcessStatus(this.ProcessID, ProcessStatusEnum.Erro));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Error));
                 }
                 catch (Exception exception)
                 {
-                    _log.Error($"Erro no processo de recuperação do processo: {this.ProcessID} - Documento: {this.InputFileName}", exception);
+                    _log.Error($"Erro no processo de recuperação do processo: {_processorDTO.ProcessID} - Documento: {_processorDTO.InputFileName}", exception);
                 }
             }
         }
