@@ -27,6 +27,6 @@ namespace JalvaTec.eForms.New.Core.Business.DTO.Processor.Old
         public string FileIntegration { get; set; }
         public bool Integrated { get; set; }
         public IntegrationVO Integration { get; set; }
-        public bool HasIntegration { get { return Integration != null; } }
+        public bool HasIntegration { get { return !string.IsNullOrEmpty(FileIntegration); } }
     }
 }

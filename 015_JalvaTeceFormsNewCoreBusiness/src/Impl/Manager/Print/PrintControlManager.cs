@@ -279,7 +279,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
 
                     // The message code is the enum value of the Messages entry picked from the
                     // job's Kind; Kind values with no case in the switch fall back to
-                    // DOCUMENT_AUTHORIZED.
+                    // DocumentoImpresso.
                     string message = MessageFactory.Geral.GetMessage(GetMessageEnumByDocumentStatusEnum((LogDocumentStatusEnum)printProcess.Kind).GetHashCode());
                     transactionManager.AddMethod(() => _pool.LogDocumentMessageService.Create(
                         new LogDocumentMessageVO()
@@ -287,9 +287,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
                             Document = logDocument,
                             Process = process,
                             MessageDate = printedDate,
-                            Kind = MessageKindEnum.ControlImpression,
-                            MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Info,
-                            Status = StatusMessages.Finished,
+                            Kind = MessageKindEnum.Geral,
+                            MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral,
+                            Status = StatusMessages.Sucesso,
                             MessageCode = GetMessageEnumByDocumentStatusEnum((LogDocumentStatusEnum)printProcess.Kind).GetHashCode(),
                             MessageDesc = message?.Substring(0, Math.Min(500, message.Length))
                         }
@@ -297,7 +297,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
 
                     // The status is set on the loaded entity and is written when the queued
                     // transaction is flushed below.
-                    process.ProcessStatus = (ProcessStatusEnum.Finished);
+                    process.ProcessStatus = (ProcessStatusEnum.Processed);
                     // Passes the transaction manager so the integration process is created inside
                     // the same transaction as the status and message.
                     CallPrint(printProcess, true, process, transactionManager);
@@ -314,35 +314,35 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
         }
 
         /// <summary>
-        /// Maps a document status to the message used for the printed-status record. Statuses with
-        /// no case keep the default, DOCUMENT_AUTHORIZED.
+        /// Maps a print status to the message used for the printed-status record. Statuses with
+        /// no case keep the default, DocumentoImpresso.
         /// </summary>
         private JalvaTec.eFormsMessages.Messages GetMessageEnumByDocumentStatusEnum(LogDocumentStatusEnum statusEnum)
         {
-            JalvaTec.eFormsMessages.Messages messageEnum = JalvaTec.eFormsMessages.Messages.DOCUMENT_AUTHORIZED;
+            JalvaTec.eFormsMessages.Messages messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoImpresso;
 
             switch (statusEnum)
             {
-                case LogDocumentStatusEnum.Rejected:
-                    messageEnum = JalvaTec.eFormsMessages.Messages.DOCUMENT_AUTHORIZED;
+                case LogDocumentStatusEnum.Printed:
+                    messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoImpresso;
                     break;
-                case LogDocumentStatusEnum.Authorized:
-                    messageEnum = JalvaTec.eFormsMessages.Messages.AUTHORIZED;
+                case LogDocumentStatusEnum.Reprinted:
+                    messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoReImpresso;
                     break;
-                case LogDocumentStatusEnum.Receipt:
-                    messageEnum = JalvaTec.eFormsMessages.Messages.NONCE_CREATING;
+                case LogDocumentStatusEnum.PrintedInFS:
+                    messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoImpressoContingencia;
                     break;
-                case LogDocumentStatusEnum.CancelNotRecieved:
-                    messageEnum = JalvaTec.eFormsMessages.Messages.IN_CANCELLATION;
+                case LogDocumentStatusEnum.PrintedInDPEC:
+                    messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoImpressoContingenciaEletronica;
                     break;
-                case LogDocumentStatusEnum.Cancelled:
-                    messageEnum = JalvaTec.eFormsMessages.Messages.DOCUMENT_CANCELLED;
+                case LogDocumentStatusEnum.PrintedInFSDA:
+                    messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoImpressoContingenciaFSDA;
                     break;
-                case LogDocumentStatusEnum.SendError:
-                    messageEnum = JalvaTec.eFormsMessages.Messages.SEND_ERROR;
+                case LogDocumentStatusEnum.PrintedInSVC:
+                    messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoImpressoContingenciaSVC;
                     break;
-                case LogDocumentStatusEnum.CorrectionLettersAppliedSuccessfully:
-                    messageEnum = JalvaTec.eFormsMessages.Messages.CORRECTION_LETTERS_APPLIED_SUCESSFULLY;
+                case LogDocumentStatusEnum.PrintedInEPEC:
+                    messageEnum = JalvaTec.eFormsMessages.Messages.DocumentoImpressoContingenciaEletronica;
                     break;
             }
 
@@ -385,11 +385,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
                     proc,
                     logdoc, // Tive que usar a entidade inteira neste ponto e nos dois seguintes pois estava acontecendo um ObjectDeletedException no método invoke do _databaseAccessFacade.
-                   JalvaTec.eForms.New.Core.Business.Model.Enum.MessageKindEnum.ControlImpression
-                   , JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Error
-                   , (int)JalvaTec.eFormsMessages.Messages.ERROR_GENERATE_PDF
+                   JalvaTec.eForms.New.Core.Business.Model.Enum.MessageKindEnum.Geral
+                   , JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Erro
+                   , (int)JalvaTec.eFormsMessages.Messages.DocumentoNaoImpressoNoIntervaloDeTempoConfigurado
                    , null
-                   , JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Info
+                   , JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral
                    ));
 
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(pp.ProcessID, ProcessStatusEnum.Aborted));
