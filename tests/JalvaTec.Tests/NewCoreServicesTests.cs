@@ -1,0 +1,66 @@
+using System;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.Enum;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Process;
+using JalvaTec.eForms.New.Core.Util;
+using JalvaTec.eForms.New.SpringContext.Application;
+using NHibernate;
+using Spring.Data.NHibernate;
+using Spring.Data.NHibernate.Support;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// 015 services as the New Connector's Spring context joins them: the module XML of the services (015) and of the
+    /// DAOs with their session factory (022), on MariaDB.
+    /// </summary>
+    [Collection("New Core database")]
+    public class NewCoreServicesTests
+    {
+        private static ApplicationContext _context;
+
+        // The context SpringContextManager builds, limited to the two modules these services need.
+        private static ApplicationContext Context()
+        {
+            if (_context != null) return _context;
+            var data = new ApplicationContextData { ConnectionString = NewCoreDatabase.ConnectionString, DBProviderKind = DBProvidersEnum.MySql };
+            data.ConfigurationLocations.Add(@"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"">"
+                + @"<object id=""TableName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
+                + @"<object id=""AssemblyName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
+                + @"<object id=""IsReceiveContext"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>False</value></constructor-arg></object>"
+                + @"<object id=""ConnectionString"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + NewCoreDatabase.ConnectionString + @"</value></constructor-arg></object>"
+                + @"<object id=""Provider"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + (int)DBProvidersEnum.MySql + @"</value></constructor-arg></object></objects>");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Services.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business.NHibernate.DAO/JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Module/Dao.xml");
+            return _context = ApplicationContextManager.CreateContext("cte-services", data, false);
+        }
+
+        [Fact]
+        public void ProcessServiceStampsTheEndDateOnlyWhenAProcessReachesAFinalStatus()
+        {
+            var factory = (ISessionFactory)Context().GetObject("NHibernateSessionFactory");
+            var service = (IProcessService)Context().GetObject("ProcessService");
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND) VALUES (7001, 0, NOW(), 1), (7002, 0, NOW(), 1)").ExecuteUpdate();
+
+                var running = new ProcessVO { Id = 7001, ProcessStatus = ProcessStatusEnum.InProcessing };
+                service.UpdateById(running, running.GetPropertyInfo(() => running.ProcessStatus));
+                var finished = new ProcessVO { Id = 7002, ProcessStatus = ProcessStatusEnum.Processed };
+                service.UpdateById(finished, finished.GetPropertyInfo(() => finished.ProcessStatus));
+
+                Assert.Null(running.EndDate);
+                Assert.NotNull(finished.EndDate);
+                var stored = session.CreateSQLQuery("SELECT PROCESSSTATUS, ENDDATE FROM TBPROCESS WHERE PROCESSID IN (7001, 7002) ORDER BY PROCESSID").List<object[]>();
+                Assert.Equal(5, Convert.ToInt32(stored[0][0]));
+                Assert.Null(stored[0][1]);
+                Assert.Equal(1, Convert.ToInt32(stored[1][0]));
+                Assert.NotNull(stored[1][1]);
+                session.CreateSQLQuery("DELETE FROM TBPROCESS WHERE PROCESSID IN (7001, 7002)").ExecuteUpdate();
+            }
+        }
+    }
+}
