@@ -51,6 +51,30 @@ namespace JalvaTec.eForms.New.Core.Business.WSColdWebService {
                         documentKey, coldConnectionId});
             return ((int)(results[0]));
         }
+
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/InutCte", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public OperationSummary InutCte(string inutXml, int connectionId, long logDocId, long processId) {
+            object[] results = this.Invoke("InutCte", new object[] {
+                        inutXml, connectionId, logDocId, processId});
+            return ((OperationSummary)(results[0]));
+        }
+
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/Event", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public OperationSummary Event(int connectionId, string eventXml, long eventId, string documentKey, long tpEvento, short nSeq, long logDocId, long processId, string extraDoc) {
+            object[] results = this.Invoke("Event", new object[] {
+                        connectionId, eventXml, eventId, documentKey, tpEvento, nSeq, logDocId, processId, extraDoc});
+            return ((OperationSummary)(results[0]));
+        }
+
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/UpdateStatusCTe", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public OperationSummary UpdateStatusCTe(string ide_id, string accessKey, int connectionId, int status, long logDocId, long processId) {
+            object[] results = this.Invoke("UpdateStatusCTe", new object[] {
+                        ide_id, accessKey, connectionId, status, logDocId, processId});
+            return ((OperationSummary)(results[0]));
+        }
     }
 
     /// <remarks/>

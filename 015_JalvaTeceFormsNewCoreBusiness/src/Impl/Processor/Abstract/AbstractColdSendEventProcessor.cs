@@ -85,11 +85,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 string message = string.Format("Erro no processo de evento no cold do processo: {0} - documento: {1} - Detalhes: {2}", processor.ProcessID, processor.DocumentKey, ex.Message);
                 _log.Error(message, ex);
 
-                ProcessVO processProxy = DbContext.InvokeSingleMethod<ProcessVO>(() => ServicesPool.ProcessService.LoadById(processor.ProcessID));
-                LogDocumentVO logDocumentProxy = DbContext.InvokeSingleMethod<LogDocumentVO>(() => ServicesPool.LogDocumentService.LoadById(processor.LogDocID));
+                ProcessVO processProxy = _databaseFacade.InvokeSingleMethod<ProcessVO>(() => _servicesPool.ProcessService.LoadById(processor.ProcessID));
+                LogDocumentVO logDocumentProxy = _databaseFacade.InvokeSingleMethod<LogDocumentVO>(() => _servicesPool.LogDocumentService.LoadById(processor.LogDocID));
 
-                DbContext.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(processProxy, logDocumentProxy, MessageKindEnum.Error, StatusMessages.Error, MessagesEnum.ErrorInsertingEventInCold.GetHashCode(), null, MessageType.Default));
-                DbContext.InvokeSingleMethod(() => ServicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Error));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(processProxy, logDocumentProxy, MessageKindEnum.Geral, StatusMessages.Erro, MessagesEnum.ErroEnviandoEventoParaCold.GetHashCode(), null, MessageType.Geral));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Error));
             }
             catch (Exception recoveryEx)
             {
@@ -114,7 +114,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             try
             {
 
-                processor.Event = DbContext.InvokeSingleMethod(() => ServicesPool.EventService.GetById(processor.EventId));
+                processor.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetById(processor.EventId));
 
                 _log.DebugFormat("Processando envio de evento de {0} sequencial {1} para o cold para o documento {2} - processo - {3}", processor.Event.TpEvento, processor.Event.NSeq, processor.DocumentKey, processor.ProcessID);
 
@@ -125,10 +125,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // The delivery receipt number is read only for delivery events when the connection
                 // is set to store the receipt image; otherwise an empty string is passed on. When
                 // no extra document is loaded, it is fetched from the stored process data first.
-                if (connection.ColdConfig.OtherConfig.StoreDeliveryReceiptImage && processor.EventType == EventEnum.CCeDELIVERY)
+                if (connection.ColdConfig.OtherConfig.StoreDeliveryReceiptImage && processor.EventType == EventEnum.CTeDeliveryReceipt)
                 {
                     if(string.IsNullOrWhiteSpace(ProcessorData.AddDataXml))
-                        ProcessorData.ExtraDoc = DbContext.InvokeSingleMethod(() => ServicesPool.ProcessDataService.GetById(processor.ProcessDataID))?.ExtraDoc;
+                        ProcessorData.ExtraDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(processor.ProcessDataID))?.ExtraDoc;
 
                     if(!string.IsNullOrWhiteSpace(ProcessorData.AddDataXml))
                     {
@@ -143,7 +143,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // service.
                 if (RegistryConfiguration.Instance.ColdUseNewService && !String.IsNullOrEmpty(RegistryConfiguration.Instance.ColdFileSaveDirectory) && (connection.WebServiceAddress.ToLower().IndexOf("localhost") != -1 || connection.WebServiceAddress.ToLower().IndexOf("127.0.0.1") != -1 || RegistryConfiguration.Instance.ColdForceLocal) && processorInstance != null)
                 {
-                    _log.DebugFormat("Gerando arquivo diretamente para o Cold Processor para o evento de {0} sequencial {1} documento {2} - processo - {3}", processor.Event.TpEvento.GetEnumDescription(), processor.Event.NSeq, processor.DocumentKey, processor.ProcessID);
+                    _log.DebugFormat("Gerando arquivo diretamente para o Cold Processor para o evento de {0} sequencial {1} documento {2} - processo - {3}", JalvaTec.Util.Extension.GetDescription(processor.Event.TpEvento), processor.Event.NSeq, processor.DocumentKey, processor.ProcessID);
                     _coldHelper.WorkPath = processorInstance.WorkPath;
                     string filePath = _coldHelper.CreateEventProcessFile(connection.Id, processor.eXml, processor.Event.Id, processor.DocumentKey, processor.Event.TpEvento, processor.Event.NSeq, processor.LogDocID, processor.ProcessID, protocolDeliveryConfirmationNumber);
                     insertStatus = new OperationSummary();
@@ -175,12 +175,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 switch (insertStatus.Status)
                 {
                     case OperationStatusEnum.Error:
-                        _log.ErrorFormat("Erro processando envio de evento de {0} sequencial {1} para o cold para o documento {2} - processo - {3} - Detalhes: {4}", processor.Event.TpEvento.GetEnumDescription(), processor.Event.NSeq, processor.DocumentKey, processor.ProcessID, insertStatus.InsertQuery);
+                        _log.ErrorFormat("Erro processando envio de evento de {0} sequencial {1} para o cold para o documento {2} - processo - {3} - Detalhes: {4}", JalvaTec.Util.Extension.GetDescription(processor.Event.TpEvento), processor.Event.NSeq, processor.DocumentKey, processor.ProcessID, insertStatus.InsertQuery);
                         Enqueue();
                         break;
                     case OperationStatusEnum.FileCreated:
-                        _log.DebugFormat("Arquivo de evento de {0} sequencial {1} do documento {2} gerado com sucesso para posterior inserção.", processor.Event.TpEvento.GetEnumDescription(), processor.Event.NSeq, processor.DocumentKey);
-                        DbContext.InvokeSingleMethod(() => ServicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Completed));
+                        _log.DebugFormat("Arquivo de evento de {0} sequencial {1} do documento {2} gerado com sucesso para posterior inserção.", JalvaTec.Util.Extension.GetDescription(processor.Event.TpEvento), processor.Event.NSeq, processor.DocumentKey);
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
                         break;
                     default:
                         break;

@@ -84,8 +84,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
         private void InsertNullifyDocument()
         {
-            var procVo = NHUtil.InvokeSingleMethod(() => ProcessService.GetById(processor.ProcessID));
-            procVo.ProcessData = NHUtil.InvokeSingleMethod(() => ProcessDataService.GetById(procVo.ProcessDataId));
+            var procVo = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessID));
+            procVo.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(procVo.ProcessDataId));
             // Loading the process and building the XML happen outside the try below, so their
             // failures are not requeued here.
             processor.eXml = GetXmlNullifyB2B(procVo);
@@ -98,15 +98,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // duplicate them.
                 if (!ProcessorData.Reprocess)
                 {
-                    var processCTeInsert = ProcessService.GetProcessList(processor.LogDocID, ProcessorEnum.ColdSendCte, ProcessorEnum.ColdSendNfse);
+                    var processCTeInsert = _servicesPool.ProcessService.GetProcessList(processor.LogDocID, ProcessorEnum.ColdSendCte, ProcessorEnum.ColdSendNfse);
 
                     if (processCTeInsert.Any())
                     {
                         // Only the log documents of the single process with the highest LogDocId
                         // get the message; when there are several, the rest are ignored.
-                        var logDocuments = LogDocumentService.FindAllLogDocsByProcessId(processCTeInsert.OrderByDescending(x => x.LogDocId).Select(y => y.Id).FirstOrDefault());
+                        var logDocuments = _servicesPool.LogDocumentService.FindAllLogDocsByProcessId(processCTeInsert.OrderByDescending(x => x.LogDocId).Select(y => y.Id).FirstOrDefault());
 
-                        logDocuments.ForEach(x => NHUtil.InvokeSingleMethod(() => LogDocumentMessageService.InsertLogMessage(procVo, x, MessageKindEnum.NULLIFIED, StatusMessages.Success, JalvaTec.eFormsMessages.Messages.LogInutilizedEnviado.GetHashCode())));
+                        logDocuments.ForEach(x => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(procVo, x, MessageKindEnum.Geral, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.InutilizacaoInseridaCold.GetHashCode())));
                     }
                 }
 
@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                     case WSColdWebService.OperationStatusEnum.FileCreated:
                         _log.DebugFormat("Arquivo de inutilização do documento {0} gerado com sucesso para posterior inserção.", processor.DocumentKey);
-                        NHUtil.InvokeSingleMethod(() => ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.PROCESSED));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
                         break;
                 }
             }
@@ -207,14 +207,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                 // Proxies are loaded only so the log message can reference the process and
                 // document without fetching them in full.
-                ProcessVO processProxy = NHUtil.InvokeSingleMethod(() => ProcessService.LoadById(processor.ProcessID));
-                LogDocumentVO logDocumentProxy = NHUtil.InvokeSingleMethod(() => LogDocumentService.LoadById(processor.LogDocID));
+                ProcessVO processProxy = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(processor.ProcessID));
+                LogDocumentVO logDocumentProxy = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(processor.LogDocID));
 
                 //Grava log da mercadoria com mensagem de problema ao enviar o cold                
-                NHUtil.InvokeSingleMethod(() => LogDocumentMessageService.InsertLogMessage(processProxy, logDocumentProxy, MessageKindEnum.NULLIFIED, StatusMessages.Warning, JalvaTec.eFormsMessages.Messages.LogErroEnvioColdInutilized.GetHashCode()));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(processProxy, logDocumentProxy, MessageKindEnum.Geral, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.ErroInsercaoCold.GetHashCode()));
 
                 //Altera o status do processo para erro
-                NHUtil.InvokeSingleMethod(() => ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.ERROR));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Error));
             }
             catch (Exception ex2)
             {
