@@ -55,9 +55,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 
                 this._connection = (ColdConnectionVO)this._processor.OutputConnection;
                 
-                // Any status other than Canceled is treated as a replacement, both in log text
+                // Any status other than Voided is treated as a replacement, both in log text
                 // here and in the numeric code sent to the archive.
-                this._statusStr = this._processor.NewStatus == LogDocumentStatusEnum.Canceled ? "Anulado" : "Substituido";
+                this._statusStr = this._processor.NewStatus == LogDocumentStatusEnum.Voided ? "Anulado" : "Substituido";
                 
                 // The archive is tried at most once a minute per processor. For example, with
                 // LastExecution at 10:00:30, a run at 10:01:10 (40 seconds later) only sleeps and
@@ -100,8 +100,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             try
             {
                 // The archive expects 128 for a cancellation and 129 for a replacement, matching
-                // the Canceled check above.
-                int newStatus = this._processor.NewStatus == LogDocumentStatusEnum.Canceled ? 128 : 129;
+                // the Voided check above.
+                int newStatus = this._processor.NewStatus == LogDocumentStatusEnum.Voided ? 128 : 129;
 
                 if (RegistryConfiguration.Instance.ColdUseNewService
                     && !string.IsNullOrEmpty(RegistryConfiguration.Instance.ColdFileSaveDirectory)
@@ -143,7 +143,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                         
                         // In the file path, only the process status is saved. No log message is
                         // written, and allow-delete is not set as it is in the web-service path.
-                        process.ProcessStatus = ProcessStatusEnum.Complete;
+                        process.ProcessStatus = ProcessStatusEnum.Processed;
                         this._databaseAccessFacade.InvokeSingleMethod(() =>
                                 this._pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
                     }
@@ -189,20 +189,20 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                                 this._statusStr, _processor.ProcessID, _processor.DocumentKey);
 
                             JalvaTec.eFormsMessages.Messages message =
-                                this._processor.NewStatus == LogDocumentStatusEnum.Canceled
-                                    ? JalvaTec.eFormsMessages.Messages.CouldNotUpdateCanceledStatusOnCold
-                                    : JalvaTec.eFormsMessages.Messages.CouldNotUpdateReplacedStatusOnCold;
+                                this._processor.NewStatus == LogDocumentStatusEnum.Voided
+                                    ? JalvaTec.eFormsMessages.Messages.ErroAtualizandoStatusAnuladoCold
+                                    : JalvaTec.eFormsMessages.Messages.ErroAtualizandoStatusSubstituidoCold;
 
                             _managerTransaction.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(
                                 process,
                                 logDoc,
-                                MessageKindEnum.RejectedCold,
-                                StatusMessages.Failure,
+                                MessageKindEnum.Geral,
+                                StatusMessages.Erro,
                                 (int) message));
                             
-                            // On an error reply, the process is set to Restart, not Complete, so
+                            // On an error reply, the process is set back to NotProcessed, not Processed, so
                             // the whole flow is scheduled again.
-                            _managerTransaction.AddMethod(() => this._pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.Restart));
+                            _managerTransaction.AddMethod(() => this._pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.NotProcessed));
                         }
                         else
                         {
@@ -215,19 +215,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                                 () => this._pool.LogDocumentService.SetAllowDelete(this._processor.LogDocID, true));
 
                             JalvaTec.eFormsMessages.Messages message =
-                                this._processor.NewStatus == LogDocumentStatusEnum.Canceled
-                                    ? JalvaTec.eFormsMessages.Messages.UpdatedCanceledStatusOnCold
-                                    : JalvaTec.eFormsMessages.Messages.UpdatedReplacedStatusOnCold;
+                                this._processor.NewStatus == LogDocumentStatusEnum.Voided
+                                    ? JalvaTec.eFormsMessages.Messages.StatusAnuladoAtualizadoCold
+                                    : JalvaTec.eFormsMessages.Messages.StatusSubstituidoAtualizadoCold;
 
                             _managerTransaction.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(
                                 process,
                                 logDoc,
-                                MessageKindEnum.RejectedCold,
-                                StatusMessages.Success,
+                                MessageKindEnum.Geral,
+                                StatusMessages.Sucesso,
                                 (int) message));
 
                             _managerTransaction.AddMethod(
-                                () => this._pool.ProcessService.SetProcessStatus(_processor.ProcessID, ProcessStatusEnum.Complete));
+                                () => this._pool.ProcessService.SetProcessStatus(_processor.ProcessID, ProcessStatusEnum.Processed));
                         }
 
                         this._databaseAccessFacade.InvokeTransactionMethods(_managerTransaction, NHibernate.FlushMode.Auto);
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             catch (DatabaseException dbEx)
             {
                 _log.ErrorFormat("Erro atualizando status {0} no Cold para o processo {1} - documento - {2} - Detalhes {3}",
-                    this._statusStr, _processor.ProcessID, _processor.DocumentKey, dbEx.FormatExceptionMsg());
+                    this._statusStr, _processor.ProcessID, _processor.DocumentKey, ExceptionHelper.FormatExceptionMsg(dbEx));
                 
                 // Database errors are rethrown so Process can re-queue the processor on top and
                 // keep the exception. All other errors are logged and the processor is re-queued
@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             catch (Exception ex)
             {
                 _log.ErrorFormat("Erro atualizando status {0} no cold para o processo {1} - documento - {2} - Detalhes {3}",
-                    this._statusStr, _processor.ProcessID, _processor.DocumentKey, ex.FormatExceptionMsg());
+                    this._statusStr, _processor.ProcessID, _processor.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
 
                 this.Enqueue();
             }
@@ -285,7 +285,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 
                 return false;
             }
-            else if (this._processor.NewStatus == LogDocumentStatusEnum.Canceled)
+            else if (this._processor.NewStatus == LogDocumentStatusEnum.Voided)
             {
                 if (logDocument.DocumentStatus == 100)
                     return true;
@@ -304,7 +304,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
 
         /// <summary>
         /// Used when processing fails outright. It records a failure message and sets the process
-        /// to Restart. Any error raised here is only logged, so recovery never throws.
+        /// to NotProcessed. Any error raised here is only logged, so recovery never throws.
         /// </summary>
         public void Recovery(Exception ex)
         {
@@ -319,9 +319,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 this._log.Error(logMessage, ex);
 
                 JalvaTec.eFormsMessages.Messages message =
-                    this._processor.NewStatus == LogDocumentStatusEnum.Canceled
-                        ? JalvaTec.eFormsMessages.Messages.CouldNotUpdateCanceledStatusOnCold
-                        : JalvaTec.eFormsMessages.Messages.CouldNotUpdateReplacedStatusOnCold;
+                    this._processor.NewStatus == LogDocumentStatusEnum.Voided
+                        ? JalvaTec.eFormsMessages.Messages.ErroAtualizandoStatusAnuladoCold
+                        : JalvaTec.eFormsMessages.Messages.ErroAtualizandoStatusSubstituidoCold;
 
                 var process = _databaseAccessFacade.InvokeSingleMethod(() =>
                             _pool.ProcessService.GetById(_processor.ProcessID));
@@ -333,13 +333,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
                      process,
                      logDoc,
-                     MessageKindEnum.RejectedCold,
-                     StatusMessages.Failure,
+                     MessageKindEnum.Geral,
+                     StatusMessages.Erro,
                      (int)message));
 
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(
                      process.Id,
-                     ProcessStatusEnum.Restart));
+                     ProcessStatusEnum.NotProcessed));
             }
             catch (Exception exception)
             {
