@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="transactionMethodsManager"></param>
         public void CreateSendPendingLotProcess(string xmlBatch, long batchId, List<IProcessor> processors, int wsCStat, IEletronicSendProcessorDTO processorMain, DateTime lotDate, OutputConnectionVO connection, ITransactionMethodsManager transactionMethodsManager = null)
         {
-            // Writes an Authorized log message for every document. Then it builds a contingency
+            // Writes an Aguardando log message for every document. Then it builds a contingency
             // processor for the whole lot and queues it on the pending-lot thread manager.
             _log.DebugFormat("Colocando {0} documento(s) do lote {1} no gerenciador de lotes pendentes de envio", processors.Count, batchId);
             var dicProcessors = new Dictionary<string, IProcessor>();
@@ -76,11 +76,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 if (transactionMethodsManager == null)
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                            MessageKindEnum.InformationMessage, StatusMessages.Authorized, wsCStat));
+                            MessageKindEnum.CTe, StatusMessages.Aguardando, wsCStat));
                 else
                 {
                     transactionMethodsManager.AddMethod(() =>
-                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.InformationMessage, StatusMessages.Authorized, wsCStat));
+                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Aguardando, wsCStat));
                 }
 
                 // The dictionary is indexed by document key, so a repeated key replaces the
@@ -110,11 +110,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 connection = helper.GetConnection(dicProcessors[indentifyList[0]].ProcessorData);
             }
 
-            var objProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.CTeContingencySendPendingBatch, processorMain.TorrelioJob), processorDTO);
+            var objProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.CTeContingencySendPendingBatch, processorMain.TorrelioJob), new object[] { processorDTO });
             
             // The manager is created as a monitored background thread named
             // "SendPendingBatchManager". The processor is added with the job's certificate name.
-            var manager = (ISendPendingBatchManager)ConnectorServiceThreadManager.Instance.CreateMonitoredThread("SendPendingBatchManager", "GLP", ThreadPriority.Normal, isBackGround: true);
+            var manager = (ISendPendingBatchManager)ConnectorServiceThreadManager.Instance.CreateMonitoredThread("SendPendingBatchManager", "GLP", ThreadPriority.Normal, isBackground: true);
 
             manager.Add(objProcessor, connection, (processorMain.TorrelioJob as TorrelioEletronicJobVO).CertficateName);
         }
@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             _log.DebugFormat("Criando novo lote com {0} documento(s)", processors.Count);
             completeLot = sbLot.ToString();
             docBatch = sbLot.ToString();
-            statusBatch = BatchStatusEnum.Opened;
+            statusBatch = BatchStatusEnum.Created;
             batchVo = new BatchVO();
 
             // Consumes processors from the head of the list. Every path either removes
@@ -231,17 +231,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     // what was put in the lot.
                     processors[0].ProcessorData.eXml = xmlDocument;
                     var attempt = 0;
-                    // statusBatch leaves Opened after the first successful CreateNewBatch. So the
+                    // statusBatch leaves Created after the first successful CreateNewBatch. So the
                     // batch record is created once per call, by the first document that fits, and
                     // later documents skip this loop.
-                    while (statusBatch == BatchStatusEnum.Opened)
+                    while (statusBatch == BatchStatusEnum.Created)
                     {
                         try
                         {
-                            if(statusBatch == BatchStatusEnum.Opened)
+                            if(statusBatch == BatchStatusEnum.Created)
                             {
                                 batchVo = _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.CreateNewBatch(String.Empty, job, connection, lotProcessors));
-                                statusBatch = BatchStatusEnum.Closed;
+                                statusBatch = BatchStatusEnum.InProcessing;
 
                                 var docs = String.Empty;
                                 foreach (var proc in lotProcessors)
@@ -259,7 +259,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                             // document is rejected with cStat 10.
                             if (attempt == 4)
                             {
-                                statusBatch = BatchStatusEnum.ClosedErroSend;
+                                statusBatch = BatchStatusEnum.Error;
                             }
                             else
                             {
@@ -269,21 +269,21 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         }
                     }
 
-                    if (statusBatch == BatchStatusEnum.ClosedErroSend)
+                    if (statusBatch == BatchStatusEnum.Error)
                     {
                         _log.DebugFormat("Lote não foi recuperado, os documentos serão finalizados com erro", baseProcess.LogDocument.Id);
                         RejectedFinalizedBatch(processors, processor, baseProcess, 10);
                         continue;
                     }
 
-                    // Marks the document Sent, then removes it from the input list before the
+                    // Marks the document InsertedInALot, then removes it from the input list before the
                     // process update. This means a failed update does not leave it at the head of
                     // the list.
-                    CreateStatus(baseProcess, LogDocumentStatusEnum.Sent);
+                    CreateStatus(baseProcess, LogDocumentStatusEnum.InsertedInALot);
                     processors.RemoveAt(0);
-                    baseProcess.ProcessStatus = ProcessStatusEnum.NotFinalized;
+                    baseProcess.ProcessStatus = ProcessStatusEnum.InProcessing;
                     var success = false;
-                    // Makes up to three tries to set the process to NotFinalized, sleeping 30
+                    // Makes up to three tries to set the process to InProcessing, sleeping 30
                     // seconds after each failure. After three failures the document is still in
                     // the lot.
                     for (int i = 1; i <= 3; i++)
@@ -376,7 +376,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         }
 
         /// <summary>
-        /// Writes the rejection message and Unauthorized status, sets the process to Unauthorized
+        /// Writes the rejection message and Rejected status, sets the process to Error
         /// and sets DocumentStatus to 2. Up to three tries are made. processors[0] is removed only
         /// after every step succeeds, so the caller must pass the head document.
         /// </summary>
@@ -387,12 +387,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             {
                 try
                 {
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseProcess, baseProcess.LogDocument, MessageKindEnum.InformationMessage, StatusMessages.Authorized, cstat));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseProcess, baseProcess.LogDocument, MessageKindEnum.CTe, StatusMessages.Erro, cstat));
                     // CreateStatus has its own three-try loop, so this step can wait up to 90
                     // seconds inside a single try of this loop.
-                    CreateStatus(baseProcess, LogDocumentStatusEnum.Unauthorized, cstat);
+                    CreateStatus(baseProcess, LogDocumentStatusEnum.Rejected, cstat);
 
-                    baseProcess.ProcessStatus = ProcessStatusEnum.Unauthorized;
+                    baseProcess.ProcessStatus = ProcessStatusEnum.Error;
                     _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(baseProcess, baseProcess.GetPropertyInfo(() => baseProcess.ProcessStatus)));
 
                     baseProcess.LogDocument.DocumentStatus = 2;
@@ -446,7 +446,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             _log.Debug("Criando novo lote síncrono para o documento: " + processor.ProcessorData.DocumentKey);
             completeLot = sbLot.ToString();
             docBatch = sbLot.ToString();
-            statusBatch = BatchStatusEnum.Opened;
+            statusBatch = BatchStatusEnum.Created;
             batchVo = new BatchVO();
 
             var baseProcess = FillProcessVo(processor);
@@ -474,14 +474,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 lotProcessors.Add(processor);
                 processor.ProcessorData.eXml = xmlDocument;
                 var attempt = 0;
-                while (statusBatch == BatchStatusEnum.Opened)
+                while (statusBatch == BatchStatusEnum.Created)
                 {
                     try
                     {
-                        if (statusBatch == BatchStatusEnum.Opened)
+                        if (statusBatch == BatchStatusEnum.Created)
                         {
                             batchVo = _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.CreateNewBatch(String.Empty, job, connection, lotProcessors));
-                            statusBatch = BatchStatusEnum.Closed;
+                            statusBatch = BatchStatusEnum.InProcessing;
 
                             _log.Debug(string.Format("Lote síncrono criado com sucesso para o documento: {0}. LotID {1}.", processor.ProcessorData.DocumentKey, batchVo.Id));
                         }
@@ -494,7 +494,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         // and leaves the loop. On earlier failures, it waits and tries again.
                         if(attempt == 4)
                         {
-                            statusBatch = BatchStatusEnum.ClosedErroSend;
+                            statusBatch = BatchStatusEnum.Error;
                         } else
                         {
                             AttemptRecoveryCatch(attempt);
@@ -502,7 +502,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         }
                     }
 
-                    if (statusBatch == BatchStatusEnum.ClosedErroSend)
+                    if (statusBatch == BatchStatusEnum.Error)
                     {
                         _log.DebugFormat("Lote não foi recuperado, o documentos será finalizado com erro", batchVo.Id);
                         RejectedFinalizedBatch(baseProcess, 10);
@@ -511,8 +511,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         break;
                     }
 
-                    CreateStatus(baseProcess, LogDocumentStatusEnum.Sent);
-                    baseProcess.ProcessStatus = ProcessStatusEnum.NotFinalized;
+                    CreateStatus(baseProcess, LogDocumentStatusEnum.InsertedInALot);
+                    baseProcess.ProcessStatus = ProcessStatusEnum.InProcessing;
                     var success = false;
                     for (int i = 1; i <= 3; i++)
                     {
@@ -558,10 +558,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             {
                 try
                 {
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseProcess, baseProcess.LogDocument, MessageKindEnum.InformationMessage, StatusMessages.Authorized, cstat));
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseProcess, baseProcess.LogDocument, cstat, LogDocumentStatusEnum.Unauthorized));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseProcess, baseProcess.LogDocument, MessageKindEnum.CTe, StatusMessages.Erro, cstat));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseProcess, baseProcess.LogDocument, cstat, LogDocumentStatusEnum.Rejected));
 
-                    baseProcess.ProcessStatus = ProcessStatusEnum.Unauthorized;
+                    baseProcess.ProcessStatus = ProcessStatusEnum.Error;
                     _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(baseProcess, baseProcess.GetPropertyInfo(() => baseProcess.ProcessStatus)));
 
                     baseProcess.LogDocument.DocumentStatus = 2;
