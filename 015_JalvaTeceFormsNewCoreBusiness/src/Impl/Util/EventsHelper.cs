@@ -189,88 +189,88 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
         /// <summary>
         /// Only the codes listed here are recognised; anything else, including null, maps to
-        /// Desconhecido.
+        /// Unknown.
         /// </summary>
         public EventEnum GetEventEnumByTpEvento(string tpEvento)
         {
             switch (tpEvento)
             {
                 case "110110":
-                    return EventEnum.CartaCorrecao;
+                    return EventEnum.CTeCCe;
                 case "110111":
-                    return EventEnum.Cancelamento;
+                    return EventEnum.CTeCanc;
                 case "110113":
-                    return EventEnum.EPEC;
+                    return EventEnum.CTeEPEC;
                 case "110160":
-                    return EventEnum.RegistroMultimodal;
+                    return EventEnum.CTeMultimodal;
                 case "110170":
-                    return EventEnum.ComprovanteEntrega;
+                    return EventEnum.CTeGTV;
                 case "110180":
-                    return EventEnum.CTeCancelamentoComprovanteEntrega;
+                    return EventEnum.CTeDeliveryReceipt;
                 case "110181":
-                    return EventEnum.EncerramentoMDFe;
+                    return EventEnum.CTeCancDeliveryReceipt;
                 case "610110":
-                    return EventEnum.CTeBaixaDistribuicaoDFe;
+                    return EventEnum.CTeServiceDeliveryInDisagreement;
                 case "610111":
-                    return EventEnum.CTeBaixaDistribuicaoDFePermissoesCIOT;
+                    return EventEnum.CTeCancelServiceDeliveryInDisagreement;
                 case "110190":
-                    return EventEnum.InclusaoCondutorMDFe;
+                    return EventEnum.CTeInsuccess;
                 case "110191":
-                    return EventEnum.InclusaoDFeMDFe;
+                    return EventEnum.CTeCancelInsuccess;
                 case "110300":
-                    return EventEnum.CancelamentoPorSubstituicao;
+                    return EventEnum.CTePaymentLink;
                 case "110301":
-                    return EventEnum.EDocOperacaoNaoRealizada;
+                    return EventEnum.CTeCancelPaymentLink;
                 default:
-                    return EventEnum.Desconhecido;
+                    return EventEnum.Unknown;
             }
         }
 
         /// <summary>
-        /// Process types that are not listed here map to Desconhecido.
+        /// Process types that are not listed here map to Unknown.
         /// </summary>
         public EventEnum GetEventTypeByProcessType(ProcessorEnum processType)
         {
             switch (processType)
             {
                 case ProcessorEnum.NFE_ProcessaEnvioEventoCancelamentoNFe:
-                    return EventEnum.EventoCancelamentoNFe;
+                    return EventEnum.NFeCanc;
                 case ProcessorEnum.NfeGerarArquivoDE:
-                    return EventEnum.CartaCorrecaoNFe;
+                    return EventEnum.NFeCCe;
                 case ProcessorEnum.NFE_GerarXMLConfirmacaoOperacao:
-                    return EventEnum.OperacaoConfirmada;
+                    return EventEnum.NFeOperationConfirm;
                 case ProcessorEnum.NFE_GerarXMLDesconhecimentoOperacao:
-                    return EventEnum.OperacaoDesconhecida;
+                    return EventEnum.NFeOperationUnknown;
                 case ProcessorEnum.NFE_GerarXMLOperacaoNaoRealizada:
-                    return EventEnum.OperacaoNaoConfirmada;
+                    return EventEnum.NFeOperationNotConfirmed;
                 case ProcessorEnum.NFE_GerarXMLCiencia:
-                    return EventEnum.CienciaDaEmissao;
+                    return EventEnum.NFeOperationKnowledge;
                 case ProcessorEnum.NfeEnviaEPEC:
-                    return EventEnum.EPECNFe;
+                    return EventEnum.NFeEPEC;
                 case ProcessorEnum.NFE_GerarDirecionamentoXMLCienciaOperacao:
-                    return EventEnum.DirecionamentoCienciaOperacao;
+                    return EventEnum.Unknown;
                 case ProcessorEnum.CteEnviaCartaCorrecao:
-                    return EventEnum.CartaCorrecao;
+                    return EventEnum.CTeCCe;
                 case ProcessorEnum.CteEventoCancelamento:
-                    return EventEnum.Cancelamento;
+                    return EventEnum.CTeCanc;
                 case ProcessorEnum.CteGerarXMLRegistroMultimodal:
-                    return EventEnum.RegistroMultimodal;
+                    return EventEnum.CTeMultimodal;
                 case ProcessorEnum.CteEnviaEPEC:
-                    return EventEnum.EPEC;
+                    return EventEnum.CTeEPEC;
                 case ProcessorEnum.CteEnviaCancelamentoComprovanteEntrega:
-                    return EventEnum.CTeCancelamentoComprovanteEntrega;
+                    return EventEnum.CTeCancDeliveryReceipt;
                 case ProcessorEnum.MDFeEnviaEventoEncerramento:
-                    return EventEnum.EncerramentoMDFe;
+                    return EventEnum.MDFeClosing;
                 case ProcessorEnum.MdfeEventoInclusaoCondutor:
-                    return EventEnum.InclusaoCondutorMDFe;
+                    return EventEnum.MDFeConductorInclusion;
                 case ProcessorEnum.MdfeEventoInclusaoDFe:
-                    return EventEnum.InclusaoDFeMDFe;
+                    return EventEnum.MDFeDFeInclusion;
                 case ProcessorEnum.CteMDFeGerarEventoCancelamentoSubstituicaoMDFe:
-                    return EventEnum.CancelamentoPorSubstituicao;
+                    return EventEnum.Unknown;
                 case ProcessorEnum.EdocGerarEventoOperacaoNaoRealizada:
-                    return EventEnum.EDocOperacaoNaoRealizada;
+                    return EventEnum.Unknown;
             }
-            return EventEnum.Desconhecido;
+            return EventEnum.Unknown;
         }
 
         /// <summary>
@@ -432,19 +432,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 {
                     log.DebugFormat("Documento {0} com schema inválido", processor.LogDocument.DocumentKey);
 
-                    transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.eForms_Exception, StatusMessages.Rejeicao, Messages.ERR_EVE_XML_FIRST.GetHashCode()));
-                    transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.NFe_Exception, StatusMessages.Rejeicao, 215));
+                    transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, Messages.ValidacaoSchemaRealizado.GetHashCode()));
+                    transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.CTe, StatusMessages.Erro, 215));
 
-                    // In the central environment one ICTe schema-error status is queued. Otherwise
-                    // two statuses, CTe schema error and Rejeitado, are queued in that order.
+                    // In the central environment one schema-error status is queued. Otherwise
+                    // two statuses, SchemaFail and Rejected, are queued in that order.
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.ICTe_ErroSchemaValida));
+                        transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.SchemaFail));
                     }
                     else
                     {
-                        transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.CTe_ErroSchemaValida));
-                        transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.Rejeitado));
+                        transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.SchemaFail));
+                        transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.Rejected));
                     }
                     // Queued log messages and statuses are committed here, before the event row is
                     // written. UpdateEventReject commits the same manager again, and the
@@ -457,7 +457,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 else
                 {
                     log.DebugFormat("Documento {0} com schema válido", processor.LogDocument.DocumentKey);
-                    transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.eForms_Exception, StatusMessages.AutorizadoOperacao, Messages.ERR_EVE_XML_FIRST.GetHashCode()));
+                    transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, Messages.ValidacaoSchemaRealizado.GetHashCode()));
                     _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
                     return true;
                 }
@@ -468,7 +468,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
                 string msgDescription = string.Empty;
 
-                XmlValidation xmlValidator = new XmlCTeEventValidation();
+                XmlValidation xmlValidator = new XmlCTeValidation();
                 xmlValidator.Content = xml;
 
                 // When the envelope schema fails, the detailed validator uses the last subfolder
@@ -495,19 +495,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     msgDescription = ex.Message;
                 }
 
-                // The rejection entries here carry MessageType.Formato and the detailed
+                // The rejection entries here carry MessageType.Evento and the detailed
                 // description. The inner-schema rejection branch above logs the same codes without
                 // them.
-                transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.eForms_Exception, StatusMessages.Rejeicao, Messages.ERR_EVE_XML_FIRST.GetHashCode(), null, MessageType.Formato));
-                transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.NFe_Exception, StatusMessages.Rejeicao, 215, msgDescription, MessageType.Formato));
+                transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, Messages.ValidacaoSchemaRealizado.GetHashCode(), null, MessageType.Evento));
+                transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processor, processor.LogDocument, MessageKindEnum.CTe, StatusMessages.Erro, 215, msgDescription, MessageType.Evento));
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.ICTe_ErroSchemaValida));
+                    transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.SchemaFail));
                 }
                 else
                 {
-                    transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.CTe_ErroSchemaValida));
-                    transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.Rejeitado));
+                    transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.SchemaFail));
+                    transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(processor, processor.LogDocument, 215, LogDocumentStatusEnum.Rejected));
                 }
                 _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
                 UpdateEventReject(xmlDocument.ToString(), processor, transactionManager);
