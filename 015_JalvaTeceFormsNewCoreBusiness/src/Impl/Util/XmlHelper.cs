@@ -581,7 +581,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 nSeqEvento = xDocAllEvents.FindElement("nSeqEvento").ValueOrDefault();
             }
 
-            if (string.IsNullOrEmpty(tpEvent) || !Enum.GetValues(typeof(EventEnum)).Cast<EventEnum>().Any(x => _eventsHelper.GetTpEventoCode(x) == tpEvent))
+            if (string.IsNullOrEmpty(tpEvent) || !System.Enum.GetValues(typeof(EventEnum)).Cast<EventEnum>().Any(x => _eventsHelper.GetTpEventoCode(x) == tpEvent))
                 tpEvent = "999999";
             if (!string.IsNullOrWhiteSpace(infEventoID))
                 xmlResponseEvent.Append(@"<infEvento Id=""" + infEventoID + @""">");
@@ -1534,13 +1534,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             string path = RegistryConfiguration.Instance.ConnectorFolder + @"\schemas\NFeEventoManifestacao\";
             switch (eventKind)
             {
-                case EventEnum.Ciencia:
+                case EventEnum.NFeOperationConfirm:
                     return path + "e210200_v1.00.xsd";
-                case EventEnum.Confirmacao:
+                case EventEnum.NFeOperationKnowledge:
                     return path + "e210210_v1.00.xsd";
-                case EventEnum.Desconhecimento:
+                case EventEnum.NFeOperationNotConfirmed:
                     return path + "e210240_v1.00.xsd";
-                case EventEnum.OperacaoNaoRealizada:
+                case EventEnum.NFeOperationUnknown:
                     return path + "e210220_v1.00.xsd";
                 default:
                     return string.Empty;
@@ -1572,45 +1572,45 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
         public string GetConversionErrorIntegrationXml(string documentKey, string inputFileName, ProcessorEnum integrationProcessType)
         {
-            Messages msg = Messages.MSG142;
+            Messages msg = Messages.MensagemVazia;
             switch (integrationProcessType)
             {
                 case ProcessorEnum.ProcCTeTee:
-                    msg = Messages.MSG129;
+                    msg = Messages.ErroFormularioModalNaoCadastrado;
                     break;
                 case ProcessorEnum.ProcCTeMxt:
-                    msg = Messages.MSG081;
+                    msg = Messages.ErroArquivoMalFormado;
                     break;
                 case ProcessorEnum.ProcMDFeMxt:
-                    msg = Messages.MSG083;
+                    msg = Messages.ErroChaveNFeInvalida;
                     break;
                 case ProcessorEnum.ProcNFeSefaz:
-                    msg = Messages.MSG252;
+                    msg = Messages.ErroChaveMDFeInvalida;
                     break;
                 case ProcessorEnum.ProcMDFeTee:
-                    msg = Messages.MSG084;
+                    msg = Messages.ErroChaveCTeInvalida;
                     break;
                 case ProcessorEnum.ProcNFeTee:
-                    msg = Messages.MSG088;
+                    msg = Messages.ErroProcEmiInvalido;
                     break;
                 case ProcessorEnum.ProcNFeXLSX:
-                    msg = Messages.MSG120;
+                    msg = Messages.ErroTagFinalizacaoArquivo;
                     break;
                 case ProcessorEnum.ProcCteOS2XML:
-                    msg = Messages.MSG087;
+                    msg = Messages.ErroTipoDeEmissaoInvalido;
                     break;
                 case ProcessorEnum.ProcSyncMDFeMxt:
-                    msg = Messages.MSG086;
+                    msg = Messages.ErroIDInutilizacaoNFeInvalido;
                     break;
                 case ProcessorEnum.ProcSyncCteMxt:
-                    msg = Messages.MSG085;
+                    msg = Messages.ErroIDInutilizacaoCTeInvalido;
                     break;
             }
 
             documentKey = documentKey.RemoveDocumentKeyPrefix();
             var docError = inputFileName.ToLower().Contains("ped-can.") ? 2 : inputFileName.ToLower().Contains("ped-inu.") ? 3 : inputFileName.ToLower().Contains("ped-can-inu.") ? 0 : 1;
 
-            var error = new DocumentErrorsDTO(documentKey, docError, new List<ErrorDTO>() { new ErrorDTO() { Description = msg.GetEnumDescription() } });
+            var error = new DocumentErrorsDTO(documentKey, docError, new List<ErrorDTO>() { new ErrorDTO() { Description = JalvaTec.Util.Extension.GetDescription(msg) } });
             var xmlString = error.SerializeWithoutNamespace().Replace("&lt;", "").Replace("&gt;", "");
             return xmlString;
         }
@@ -1618,7 +1618,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         public string GetEntryDocumentRejectionXml(string fileName, string documentKey, RejectMessagesEnum msg)
         {
             return string.Format(@"<erro><documento>{0}</documento><chave>{1}</chave><codigo>{2}</codigo><motivo>{3}</motivo></erro>",
-                    Path.GetFileName(fileName), documentKey, ((int)msg).ToString().PadLeft(3, '0'), msg.GetEnumDescription());
+                    Path.GetFileName(fileName), documentKey, ((int)msg).ToString().PadLeft(3, '0'), JalvaTec.Util.Extension.GetDescription(msg));
         }
 
         public string GetEntryDocumentRejectionXml(string fileName, string documentKey, int code, string xMotivo)

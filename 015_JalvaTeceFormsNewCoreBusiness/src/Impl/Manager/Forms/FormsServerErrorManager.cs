@@ -218,8 +218,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Forms
                     procDTO.LastLogEntry = DateTime.Now;
                     ProcessVO process = _databaseAccessFacade.InvokeSingleMethod<ProcessVO>(() => _pool.ProcessService.LoadById(procDTO.ProcessID));
                     LogDocumentVO logDocument = _databaseAccessFacade.InvokeSingleMethod<LogDocumentVO>(() => _pool.LogDocumentService.LoadById(procDTO.LogDocID));
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Erro, Messages.M_INCONSISTENTDOCUMENT_DETAIL.GetHashCode(), null, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral));
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Aguardando, Messages.MESSAGE_ERROR_CONNECT_SERVER_FORMS.GetHashCode(), null, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Erro, Messages.ErroComunicacaoServidorForms.GetHashCode(), null, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Aguardando, Messages.TentandoComunicarNovamente.GetHashCode(), null, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral));
                 }
             }
         }
