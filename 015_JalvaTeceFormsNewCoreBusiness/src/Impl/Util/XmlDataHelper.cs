@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
             // For this type the form is judged only by its supplemented-CTe template. The modal is
             // not read at all.
-            if (cteTypeEnum == CTeTypeEnum.STANDARD_SUBSTITUTION)
+            if (cteTypeEnum == CTeTypeEnum.Complemento)
             {
                 // If it is a CTe of Normal or Substitute Type, return if the form has the CTe supplemented in the required component.
                 if (string.IsNullOrEmpty(formularyCTe.CteSupplemented.FileName))
@@ -77,42 +77,42 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     .FindChild("modal")
                     .ValueOrDefault();
 
-                // The modal code is matched as two-digit text. "1" or " 01" fall to UNDEFINED, and
+                // The modal code is matched as two-digit text. "1" or " 01" fall to Unknown, and
                 // the default case of the switch below then rejects the form.
                 switch (modeNode)
                 {
                     //Rodoviario
                     case "01":
-                        modalTypeEnum = ModalTypeEnum.ROAD;
+                        modalTypeEnum = ModalTypeEnum.Road;
                         break;
 
                     ///Aereo
                     case "02":
-                        modalTypeEnum = ModalTypeEnum.PLANE;
+                        modalTypeEnum = ModalTypeEnum.PlaneRoad;
                         break;
 
                     //Aquaviario
                     case "03":
-                        modalTypeEnum = ModalTypeEnum.WATERWAY;
+                        modalTypeEnum = ModalTypeEnum.WayWater;
                         break;
 
                     //Ferroviario
                     case "04":
-                        modalTypeEnum = ModalTypeEnum.RAIL_ROAD;
+                        modalTypeEnum = ModalTypeEnum.RailRoad;
                         break;
 
                     //Dutoviario
                     case "05":
-                        modalTypeEnum = ModalTypeEnum.WATERSEWER;
+                        modalTypeEnum = ModalTypeEnum.WaySewer;
                         break;
 
                     //Multimodal
                     case "06":
-                        modalTypeEnum = ModalTypeEnum.MULTIMODAL;
+                        modalTypeEnum = ModalTypeEnum.MultiModal;
                         break;
 
                     default:
-                        modalTypeEnum = ModalTypeEnum.UNDEFINED;
+                        modalTypeEnum = ModalTypeEnum.Unknown;
                         break;
                 }
 
@@ -120,38 +120,38 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 // The road and plane sub-kinds default to NORMAL. They change only when the
                 // matching modal was read and its marker tag is found, so the inner switches below
                 // always see a defined value.
-                RoadModalityCTe300Enum roadModalityEnum = RoadModalityCTe300Enum.NORMAL;
-                PlaneModalityEnum planeModalityEnum = PlaneModalityEnum.NORMAL;
+                RoadModalityCTe300Enum roadModalityEnum = RoadModalityCTe300Enum.Burden;
+                PlaneModalityEnum planeModalityEnum = PlaneModalityEnum.Air;
 
-                if (modalTypeEnum == ModalTypeEnum.ROAD)
+                if (modalTypeEnum == ModalTypeEnum.Road)
                 {
                     // The checks for veicNovos and peri search the serialized text for the literal
                     // start tag. A tag with attributes or a namespace prefix does not match, and
                     // the search does not care where in the tree the tag sits.
                     if (sXml.IndexOf("<veicNovos>") != -1)
-                        roadModalityEnum = RoadModalityCTe300Enum.NEW_VEHICLE;
+                        roadModalityEnum = RoadModalityCTe300Enum.NewVehicles;
                 }
-                else if (modalTypeEnum == ModalTypeEnum.PLANE)
+                else if (modalTypeEnum == ModalTypeEnum.PlaneRoad)
                 {
                     if (sXml.IndexOf("<peri>") != -1)
-                        planeModalityEnum = PlaneModalityEnum.DANGEROUS_BURDEN;
+                        planeModalityEnum = PlaneModalityEnum.Dangerous;
                 }
 
                 switch (modalTypeEnum)
                 {
                     //Rodoviario
-                    case ModalTypeEnum.ROAD:
+                    case ModalTypeEnum.Road:
                         switch (roadModalityEnum)
                         {
                             //Carga Normal
-                            case RoadModalityCTe300Enum.NORMAL:
+                            case RoadModalityCTe300Enum.Burden:
                                 if (string.IsNullOrEmpty(formularyCTe.RoadModal300.Burden?.FileName))
                                 {
                                     isFormularyOk = false;
                                 }
                                 break;
                             //Carga Novos Veículos
-                            case RoadModalityCTe300Enum.NEW_VEHICLE:
+                            case RoadModalityCTe300Enum.NewVehicles:
                                 if (string.IsNullOrEmpty(formularyCTe.RoadModal300.NewVehicles?.FileName))
                                 {
                                     isFormularyOk = false;
@@ -161,25 +161,25 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         break;
 
                     //Ferroviario
-                    case ModalTypeEnum.RAIL_ROAD:
+                    case ModalTypeEnum.RailRoad:
                         if (string.IsNullOrEmpty(formularyCTe.RailRoadModal?.FileName))
                         {
                             isFormularyOk = false;
                         }
                         break;
                     //Dutoviario
-                    case ModalTypeEnum.WATERSEWER:
+                    case ModalTypeEnum.WaySewer:
                         if (string.IsNullOrEmpty(formularyCTe.WaySewerModal?.FileName))
                         {
                             isFormularyOk = false;
                         }
                         break;
                     //Aéreo
-                    case ModalTypeEnum.PLANE:
+                    case ModalTypeEnum.PlaneRoad:
                         switch (planeModalityEnum)
                         {
                             //Carga Normal
-                            case PlaneModalityEnum.NORMAL:
+                            case PlaneModalityEnum.Air:
                                 if (string.IsNullOrEmpty(formularyCTe.PlaneRoadModal?.FileName))
                                 {
                                     isFormularyOk = false;
@@ -187,7 +187,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                                 break;
 
                             //Carga Perigosa
-                            case PlaneModalityEnum.DANGEROUS_BURDEN:
+                            case PlaneModalityEnum.Dangerous:
                                 // The form's PlaneRoadModal is not null-guarded here, unlike on
                                 // the normal-burden path. If it is null, this line throws rather
                                 // than returning false.
@@ -199,14 +199,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         }
                         break;
                     //Aquaviário
-                    case ModalTypeEnum.WATERWAY:
+                    case ModalTypeEnum.WayWater:
                         if (string.IsNullOrEmpty(formularyCTe.WayWaterModal?.FileName))
                         {
                             isFormularyOk = false;
                         }
                         break;
 
-                    case ModalTypeEnum.MULTIMODAL:
+                    case ModalTypeEnum.MultiModal:
                         {
                             if (string.IsNullOrEmpty(formularyCTe.MultiModal?.FileName))
                             {
@@ -238,7 +238,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
             CTeTypeEnum cteTypeEnum = (CTeTypeEnum)Convert.ToInt32(xdoc.FindElement("ide").FindChild("tpCTe").ValueOrDefault());
 
-            if (cteTypeEnum == CTeTypeEnum.STANDARD_SUBSTITUTION)
+            if (cteTypeEnum == CTeTypeEnum.Complemento)
             {
                 // If it is a CTe of Normal or Substitute Type, return if the form has the CTe supplemented in the required component.
                 if (string.IsNullOrEmpty(formularyCTe.CteSupplemented.FileName))
@@ -257,36 +257,36 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 {
                     //Rodoviario
                     case "01":
-                        modalTypeEnum = ModalTypeEnum.ROAD;
+                        modalTypeEnum = ModalTypeEnum.Road;
                         break;
 
                     ///Aereo
                     case "02":
-                        modalTypeEnum = ModalTypeEnum.PLANE;
+                        modalTypeEnum = ModalTypeEnum.PlaneRoad;
                         break;
 
                     //Aquaviario
                     case "03":
-                        modalTypeEnum = ModalTypeEnum.WATERWAY;
+                        modalTypeEnum = ModalTypeEnum.WayWater;
                         break;
 
                     //Ferroviario
                     case "04":
-                        modalTypeEnum = ModalTypeEnum.RAIL_ROAD;
+                        modalTypeEnum = ModalTypeEnum.RailRoad;
                         break;
 
                     //Dutoviario
                     case "05":
-                        modalTypeEnum = ModalTypeEnum.WATERSEWER;
+                        modalTypeEnum = ModalTypeEnum.WaySewer;
                         break;
 
                     //Multimodal
                     case "06":
-                        modalTypeEnum = ModalTypeEnum.MULTIMODAL;
+                        modalTypeEnum = ModalTypeEnum.MultiModal;
                         break;
 
                     default:
-                        modalTypeEnum = ModalTypeEnum.UNDEFINED;
+                        modalTypeEnum = ModalTypeEnum.Unknown;
                         break;
                 }
 
@@ -302,37 +302,37 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
                 if (isRoad)
                 {
-                    roadModalityEnum = RoadModalityCTe200Enum.FULL_BURDEN;
+                    roadModalityEnum = RoadModalityCTe200Enum.ClosedBurden;
 
                     if (sXml.IndexOf("<veicNovos>") != -1)
-                        roadModalityEnum = RoadModalityCTe200Enum.NEW_VEHICLES_FULL;
+                        roadModalityEnum = RoadModalityCTe200Enum.NewVehiclesClosed;
 
                     // The order of these two checks matters. A document holding both veicNovos and
                     // peri ends as a dangerous-burden case, because the peri check runs last and
                     // overwrites the new-vehicle choice. The fractioned branch below follows the
                     // same rule.
                     if (sXml.IndexOf("<peri>") != -1)
-                        roadModalityEnum = RoadModalityCTe200Enum.DANGEROUS_BURDEN;
+                        roadModalityEnum = RoadModalityCTe200Enum.DangerousBurden;
                 }
                 else
                 {
-                    roadModalityEnum = RoadModalityCTe200Enum.FRACTIONED_BURDEN;
+                    roadModalityEnum = RoadModalityCTe200Enum.FractionedBurden;
 
                     if (sXml.IndexOf("<veicNovos>") != -1)
-                        roadModalityEnum = RoadModalityCTe200Enum.NEW_VEHICLES_FRACTIONED;
+                        roadModalityEnum = RoadModalityCTe200Enum.NewVehiclesFractioned;
 
                     if (sXml.IndexOf("<peri>") != -1)
-                        roadModalityEnum = RoadModalityCTe200Enum.FRACTIONED_DANGEROUS_BURDEN;
+                        roadModalityEnum = RoadModalityCTe200Enum.FractionedDangerousBurden;
                 }
 
                 switch (modalTypeEnum)
                 {
                     //Rodoviario
-                    case ModalTypeEnum.ROAD:
+                    case ModalTypeEnum.Road:
                         switch (roadModalityEnum)
                         {
                             //Carga Fechada
-                            case RoadModalityCTe200Enum.FULL_BURDEN:
+                            case RoadModalityCTe200Enum.ClosedBurden:
                                 // Each road sub-kind needs its own template. For example, lota="1"
                                 // with veicNovos present checks NewVehiclesClosed, while lota="0"
                                 // with peri present checks FractionedDangerousBurden.
@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                                 break;
 
                             //Carga Perigosa
-                            case RoadModalityCTe200Enum.DANGEROUS_BURDEN:
+                            case RoadModalityCTe200Enum.DangerousBurden:
                                 if (string.IsNullOrEmpty(formularyCTe.RoadModal.DangerousBurden.FileName))
                                 {
                                     isFormularyOk = false;
@@ -351,7 +351,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                                 break;
 
                             //Carga Fracionada Perigosa
-                            case RoadModalityCTe200Enum.FRACTIONED_DANGEROUS_BURDEN:
+                            case RoadModalityCTe200Enum.FractionedDangerousBurden:
                                 if (string.IsNullOrEmpty(formularyCTe.RoadModal.FractionedDangerousBurden.FileName))
                                 {
                                     isFormularyOk = false;
@@ -359,7 +359,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                                 break;
 
                             //Carga Fracionada
-                            case RoadModalityCTe200Enum.FRACTIONED_BURDEN:
+                            case RoadModalityCTe200Enum.FractionedBurden:
                                 if (string.IsNullOrEmpty(formularyCTe.RoadModal.FractionedBurden.FileName))
                                 {
                                     isFormularyOk = false;
@@ -367,7 +367,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                                 break;
 
                             //Carga Fechada Novos Veículos
-                            case RoadModalityCTe200Enum.NEW_VEHICLES_FULL:
+                            case RoadModalityCTe200Enum.NewVehiclesClosed:
                                 if (string.IsNullOrEmpty(formularyCTe.RoadModal.NewVehiclesClosed.FileName))
                                 {
                                     isFormularyOk = false;
@@ -375,7 +375,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                                 break;
 
                             //Carga Fracionada Novos Veículos
-                            case RoadModalityCTe200Enum.NEW_VEHICLES_FRACTIONED:
+                            case RoadModalityCTe200Enum.NewVehiclesFractioned:
                                 if (string.IsNullOrEmpty(formularyCTe.RoadModal.NewVehiclesFractioned.FileName))
                                 {
                                     isFormularyOk = false;
@@ -385,21 +385,21 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         break;
 
                     //Ferroviario
-                    case ModalTypeEnum.RAIL_ROAD:
+                    case ModalTypeEnum.RailRoad:
                         if (string.IsNullOrEmpty(formularyCTe.RailRoadModal.FileName))
                         {
                             isFormularyOk = false;
                         }
                         break;
                     //Dutoviario
-                    case ModalTypeEnum.WATERSEWER:
+                    case ModalTypeEnum.WaySewer:
                         if (string.IsNullOrEmpty(formularyCTe.WaySewerModal.FileName))
                         {
                             isFormularyOk = false;
                         }
                         break;
                     //Aéreo
-                    case ModalTypeEnum.PLANE:
+                    case ModalTypeEnum.PlaneRoad:
                         // In 2.00 the plane modal has no dangerous-burden variant. The peri tag
                         // only affects the road sub-kind computed above.
                         if (string.IsNullOrEmpty(formularyCTe.PlaneRoadModal.FileName))
@@ -408,14 +408,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         }
                         break;
                     //Aquaviário
-                    case ModalTypeEnum.WATERWAY:
+                    case ModalTypeEnum.WayWater:
                         if (string.IsNullOrEmpty(formularyCTe.WayWaterModal.FileName))
                         {
                             isFormularyOk = false;
                         }
                         break;
 
-                    case ModalTypeEnum.MULTIMODAL:
+                    case ModalTypeEnum.MultiModal:
                         {
                             if (string.IsNullOrEmpty(formularyCTe.MultiModal.FileName))
                             {
