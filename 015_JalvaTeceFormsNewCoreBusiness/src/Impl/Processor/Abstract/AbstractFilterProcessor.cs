@@ -19,6 +19,9 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.Services.Util;
+using JalvaTec.eForms.Services.Util;
+using JalvaTec.eForms.Services.Business.Processor.Core;
+using FilterException = JalvaTec.Services.Business.Processor.Core.FilterException;
 using JalvaTec.Util.Log;
 using System;
 using System.Collections.Generic;
@@ -63,8 +66,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             if (_servicesPool == null)
                 _servicesPool = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
 
-            if (_databaseAccess == null)
-                _databaseAccess = (IDatabaseAccessFacade)SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
+            if (_databaseFacade == null)
+                _databaseFacade = (IDatabaseAccessFacade)SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
         }
 
         /// <summary>
@@ -91,7 +94,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             }
             catch (Exception ex)
             {
-                var dtoData = (FilterProcessorDTO)_dtoData;
+                var dtoData = (FilterProcessorDTO)_processorDTO;
                 var exceptionMessage = ex is EFormsException
                     ? ex.Message
                     : $"Erro fatal na execução do processo de filtro do documento: {dtoData.InputFileName}";
@@ -105,7 +108,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         /// </summary>
         private void FillFilterProcessor()
         {
-            _filterProcessor = (FilterProcessorDTO)_dtoData;
+            _filterProcessor = (FilterProcessorDTO)_processorDTO;
 
             _filterProcessorProcess = new ProcessVO { Id = _filterProcessor.ProcessID };
             _filterProcessorProcess.RegistryProcessId = _filterProcessor.RegistryProcessID;
@@ -127,12 +130,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 if (finalizeLogDocument)
                     eventProcess.LogDocument.DocumentStatus = (short)LogDocumentPendingStatusEnum.Finalized;
 
-                eventProcess.LogDocument = _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentService.Create(eventProcess.LogDocument));
+                eventProcess.LogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.Create(eventProcess.LogDocument));
 
-                _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_filterProcessorRegistryProcess, eventProcess.LogDocument, null, LogDocumentStatusEnum.Filtred));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_filterProcessorRegistryProcess, eventProcess.LogDocument, null, LogDocumentStatusEnum.ProcessedEvent));
             }
-            else if (_databaseAccess.InvokeSingleMethod(() => !_servicesPool.LogDocumentStatusService.HasStatus(eventProcess.LogDocument.Id, LogDocumentStatusEnum.Filtred)))
-                _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_filterProcessorRegistryProcess, eventProcess.LogDocument, null, LogDocumentStatusEnum.Filtred));
+            else if (_databaseFacade.InvokeSingleMethod(() => !_servicesPool.LogDocumentStatusService.HasStatus(eventProcess.LogDocument.Id, LogDocumentStatusEnum.ProcessedEvent)))
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_filterProcessorRegistryProcess, eventProcess.LogDocument, null, LogDocumentStatusEnum.ProcessedEvent));
         }
 
         /// <summary>
@@ -150,25 +153,25 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // Only serie and document number are kept here; they feed the filter log entry if the
             // document is blocked. Both may be blank, and the log then stores 0 for them.
-            DocumentKeyHelper.GetDocumentNumberFields(documentKey, out string _, out string _, out string serieS, out string documentNumberS);
+            DocKeyHelper.GetDocumentNumberCutFields(documentKey, out string _, out string _, out string serieS, out string documentNumberS);
 
             // Records are looked up by the whole access key within this job. The last entry of the
             // list is later treated as the previous document, so the order the service returns
             // matters.
-            var prevLogDocs = _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindAllLogDocumentByDocumentNumber(process.Job.Id, documentKey));
+            var prevLogDocs = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindAllLogDocumentByDocumentNumber(process.Job.Id, documentKey));
 
             // Drop from the candidates the document itself, any record already marked as
             // automatically filtered for the month, and any record whose key gives month "01",
             // whose number equals its code field, and which has a nullify process. What remains
             // are earlier records that can still conflict.
-            prevLogDocs.RemoveAll(doc => doc.Id == process.LogDocument.Id || _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(doc.Id, LogDocumentStatusEnum.AutomaticallyFilteredMonth)) ||
-                (DocumentKeyHelper.GetMonthFromDocumentKey(doc.DocumentKey) == "01" && DocumentKeyHelper.GetDocumentNumberFromDocumentKey(doc.DocumentKey) == DocumentKeyHelper.GetDocumentCodeFromDocumentKey(doc.DocumentKey) && _databaseAccess.InvokeSingleMethod(() => _servicesPool.ProcessService.HasNullifyProcess(doc.Id))));
+            prevLogDocs.RemoveAll(doc => doc.Id == process.LogDocument.Id || _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(doc.Id, LogDocumentStatusEnum.BlockedDocumentKey)) ||
+                (DocKeyHelper.GetMonthFromDocumentKey(doc.DocumentKey) == "01" && DocKeyHelper.GetDocumentNumberFromDocumentKey(doc.DocumentKey) == DocKeyHelper.GetDocumentCodeFromDocumentKey(doc.DocumentKey) && _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.HasNullifyProcess(doc.Id))));
 
             if (prevLogDocs.Count > 0)
             {
                 // If any earlier record is still pending, the key comparison is skipped entirely
                 // and the method returns true.
-                bool hasPendingPrevDoc = prevLogDocs.Any(doc => _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(doc.Id, LogDocumentStatusEnum.Pending)));
+                bool hasPendingPrevDoc = prevLogDocs.Any(doc => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(doc.Id, LogDocumentStatusEnum.SendAborted)));
 
                 if (!hasPendingPrevDoc)
                 {
@@ -180,13 +183,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // updated, the one overwritten.
                     var previousLog = prevLogDocs[prevLogDocs.Count - 1];
 
-                    bool hasRelatedDoc = _databaseAccess.InvokeSingleMethod(() => _servicesPool.RelatedDocumentService.GetRelatedDocumentByLogDocId(previousLog.Id)) != null;
+                    bool hasRelatedDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.RelatedDocumentService.GetRelatedDocumentByLogDocId(previousLog.Id)) != null;
 
-                    LogDocumentStatusEnum lastDocumentStatus = _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindLatestLogDocumentStatus(previousLog.Id));
+                    LogDocumentStatusEnum lastDocumentStatus = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindLatestLogDocumentStatus(previousLog.Id));
 
-                    bool previousIsPendingDocument = _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IsPendingDocument(previousLog.Id));
+                    bool previousIsPendingDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IsPendingDocument(previousLog.Id));
 
-                    if (process.LogDocument.DocumentKey != previousLog.DocumentKey && (!ignoreChaveAcesso) && ignoreChaveAcesso && process.LogDocument.Id <= 0 && (!hasRelatedDoc) && !lastDocumentStatus.IsEqualsAny(LogDocumentStatusEnum.IrrecoverableError, LogDocumentStatusEnum.RefusedError) && !(previousIsPendingDocument))
+                    if (process.LogDocument.DocumentKey != previousLog.DocumentKey && (!ignoreChaveAcesso) && ignoreChaveAcesso && process.LogDocument.Id <= 0 && (!hasRelatedDoc) && !lastDocumentStatus.IsEqualsAny(LogDocumentStatusEnum.ReturnPendency, LogDocumentStatusEnum.SendPendency) && !(previousIsPendingDocument))
                     {
                         _log.DebugFormat("Realizando atualização da chave {0} para chave {1}.", previousLog.DocumentKey, process.LogDocument.DocumentKey);
 
@@ -196,7 +199,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         previousLog.DocumentKey = process.LogDocument.DocumentKey;
                         previousLog.EmissionDate = Convert.ToDateTime(XDocument.Parse(process.ProcessData.DocumentLegacy).FindElement("dhEmi").ValueOrDefault());
 
-                        _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(previousLog, previousLog.GetPropertyInfo(() => previousLog.EmissionDate),
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(previousLog, previousLog.GetPropertyInfo(() => previousLog.EmissionDate),
                                                                                                                         previousLog.GetPropertyInfo(() => previousLog.EmissionType),
                                                                                                                         previousLog.GetPropertyInfo(() => previousLog.Model),
                                                                                                                         previousLog.GetPropertyInfo(() => previousLog.Serie),
@@ -229,7 +232,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             // The log document is cleared before the process is saved, so this
                             // event process is not linked to the conflicting key.
                             process.LogDocument = null;
-                            process.ProcessStatus = ProcessStatusEnum.Finished;
+                            process.ProcessStatus = ProcessStatusEnum.Processed;
 
                             // The event type tag in the raw XML decides the process kind,
                             // separately for NF-e and CT-e jobs. If neither tag value matches, the
@@ -257,8 +260,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                                 }
                             }
 
-                            _databaseAccess.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Create(process.ProcessData));
-                            _databaseAccess.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(process));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Create(process.ProcessData));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(process));
 
                             var filter = new LogFilterDocumentVO
                             {
@@ -275,7 +278,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             // object.
                             filter.Process.ProcessData.ProcessFileName = _filterProcessor.InputFileName;
 
-                            _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogFilterDocumentService.InsertLogFilterMessage(filter));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogFilterDocumentService.InsertLogFilterMessage(filter));
                         }
                         else
                         {
@@ -284,22 +287,22 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             // record to attach to.
                             if (process.LogDocument.Id < 1)
                             {
-                                var documentNumber = DocumentKeyHelper.GetDocumentNumberFromDocumentKey(process.LogDocument.DocumentKey);
+                                var documentNumber = DocKeyHelper.GetDocumentNumberFromDocumentKey(process.LogDocument.DocumentKey);
 
                                 var emissionDate = _xmlHelper.GetEmissionDate(process.ProcessData.DocumentLegacy, process.Kind == ProcessorEnum.CTeFilter);
 
-                                process.LogDocument = _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentService.InsertLogDocument(process.LogDocument.DocumentKey, documentNumber, process.Job, emissionDate, LogDocumentPendingStatusEnum.Finalized));
+                                process.LogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.InsertLogDocument(process.LogDocument.DocumentKey, documentNumber, process.Job, emissionDate, LogDocumentPendingStatusEnum.Finalized));
                             }
                             else
                             {
-                                _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(process.LogDocument.Id, LogDocumentPendingStatusEnum.Finalized));
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(process.LogDocument.Id, LogDocumentPendingStatusEnum.Finalized));
                                 // The in-memory status is kept in step with the database update
                                 // just made, so later steps in this process see the finalized
                                 // state.
                                 process.LogDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                             }
 
-                            _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.DocumentRefused, StatusMessages.Error, MessageCode.Msg146.GetHashCode(), null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, MessageCode.ChaveDeAcessoDivergeDaChaveAnterior.GetHashCode(), null));
 
                             // Outside the central environment, the registry process and its data
                             // are saved first, so the refused process can reference them. The
@@ -308,15 +311,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             // comparisons.
                             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             {
-                                _databaseAccess.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Create(_filterProcessorRegistryProcess.ProcessData));
-                                _databaseAccess.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(_filterProcessorRegistryProcess));
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Create(_filterProcessorRegistryProcess.ProcessData));
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(_filterProcessorRegistryProcess));
 
                                 process.RegistryProcess = _filterProcessorRegistryProcess;
 
-                                process = _databaseAccess.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(process));
+                                process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(process));
 
-                                _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null, LogDocumentStatusEnum.Refused));
-                                _databaseAccess.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null, LogDocumentStatusEnum.AutomaticallyFilteredMonth));
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null, LogDocumentStatusEnum.Blocked));
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null, LogDocumentStatusEnum.BlockedDocumentKey));
                             }
 
                             // Subclasses may pick a different integration kind here; the base
@@ -324,7 +327,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             FillIntegrationProcessType(ref processKind, process, eventProcessType);
                         }
 
-                        _databaseAccess.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Create(process.ProcessData));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Create(process.ProcessData));
 
                         // Both branches end by queuing an integration of the blocked document,
                         // with the kind chosen above.
