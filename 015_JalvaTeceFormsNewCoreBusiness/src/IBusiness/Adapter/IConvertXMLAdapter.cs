@@ -9,15 +9,10 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter
     /// <summary>
     /// ConvertXML Adapter, as AbstractConvertXMLAdapter (015) implements it.
     /// </summary>
-    public interface IConvertXMLAdapter
+    public interface IConvertXMLAdapter : IAdapter
     {
-        string DocumentPath { get; set; }
-        List<string> xmlData { get; set; }
         ProcessorEnum ProcessorType { get; set; }
-        TorrelioJobVO TorrelioJob { get; set; }
         IEventsHelper eventsHelper { get; set; }
-        string Document { get; set; }
         IXmlHelper xmlHelper { get; set; }
-        void Parse();
     }
 }

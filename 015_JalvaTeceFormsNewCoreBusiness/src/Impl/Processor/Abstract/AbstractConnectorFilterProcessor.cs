@@ -1,3 +1,6 @@
+using JalvaTec.eForms.Services.Util;
+using FilterException = JalvaTec.Services.Business.Processor.Core.FilterException;
+using ConnectorException = JalvaTec.Services.Business.Processor.Core.ConnectorException;
 using JalvaTec.eForms.New.Core.Business.DTO;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Filter;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache;
@@ -33,7 +36,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         protected ProcessorEnum _errorIntegrationProcessType = ProcessorEnum.ERP_INTEGRATION_ERROR;
         protected Business.Model.VO.Parameters.ParametersGeneralSettingsVO _generalSettingsVO;
 
-        protected Messages _checkFileContentError = Messages.MSG_ERROR_CHECK_CONTENT;
+        protected Messages _checkFileContentError = Messages.ErroValidacaoDadosDocumento;
 
         protected bool? _isPendingDocumentStatus = null;
 
@@ -93,15 +96,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // combination leaves both null.
                     if (accessKey.Length == 39 && IsContingency)
                     {
-                        docNum = string.IsNullOrWhiteSpace(accessKey) ? default(int?) : Convert.ToInt32(DocumentKeyHelper.GetStartDocNumberFromInutDocKey(accessKey));
+                        docNum = string.IsNullOrWhiteSpace(accessKey) ? default(int?) : Convert.ToInt32(DocKeyHelper.GetStartDocNumberFromInutDocKey(accessKey));
 
-                        serie = string.IsNullOrWhiteSpace(accessKey) ? default(short?) : Convert.ToInt16(DocumentKeyHelper.GetSerieFromInutDocKey(accessKey));
+                        serie = string.IsNullOrWhiteSpace(accessKey) ? default(short?) : Convert.ToInt16(DocKeyHelper.GetSerieFromInutDocKey(accessKey));
                     }
                     else if (accessKey.Length == 44 && !IsContingency)
                     {
-                        docNum = string.IsNullOrWhiteSpace(accessKey) ? default(int?) : Convert.ToInt32(DocumentKeyHelper.GetDocumentNumberFromDocumentKey(accessKey));
+                        docNum = string.IsNullOrWhiteSpace(accessKey) ? default(int?) : Convert.ToInt32(DocKeyHelper.GetDocumentNumberFromDocumentKey(accessKey));
 
-                        serie = string.IsNullOrWhiteSpace(accessKey) ? default(short?) : Convert.ToInt16(DocumentKeyHelper.GetSerieFromDocumentKey(accessKey));
+                        serie = string.IsNullOrWhiteSpace(accessKey) ? default(short?) : Convert.ToInt16(DocKeyHelper.GetSerieFromDocumentKey(accessKey));
                     }
                 }
             }
@@ -117,13 +120,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             vo.Serie = serie;
             // The kind comes from the job kind. Every kind that is not an NFe, CTe or MDFe monitor
             // is logged as NFSe.
-            vo.Kind = processor.TorrelioJob.Kind.GetHashCode() == (int)JobKind.NFeMonitor ?
-                LogFilterDocumentKind.NFe :
-                processor.TorrelioJob.Kind.GetHashCode() == (int)JobKind.CTeMonitor ?
-                    LogFilterDocumentKind.CTe :
-                    processor.TorrelioJob.Kind.GetHashCode() == (int)JobKind.MDFeMonitor ? LogFilterDocumentKind.MDFe : LogFilterDocumentKind.NFSe;
+            vo.Kind = processor.TorrelioJob.Kind.GetHashCode() == (int)TorrelioJobTypeEnum.NFe ?
+                (int)LogFilterDocumentKind.NFe :
+                processor.TorrelioJob.Kind.GetHashCode() == (int)TorrelioJobTypeEnum.CTe ?
+                    (int)LogFilterDocumentKind.CTe :
+                    processor.TorrelioJob.Kind.GetHashCode() == (int)TorrelioJobTypeEnum.MDFe ? (int)LogFilterDocumentKind.MDFe : (int)LogFilterDocumentKind.NFSe;
 
-            _serviceInvoker.InvokeSingleMethod(() => _service.LogFilterDocumentService.InsertLogFilterMessage(vo));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogFilterDocumentService.InsertLogFilterMessage(vo));
         }
 
         protected Business.Model.VO.Process.ProcessVO SaveRegistryProcess(ProcessorDTO processor)
@@ -134,8 +137,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // as started. File input creates a new process and its data.
             if (filterProcessor.FromDBInput)
             {
-                _serviceInvoker.InvokeSingleMethod(() => _service.ProcessService.SetProcessStatus(filterProcessor.ProcessID, ProcessStatusEnum.START));
-                process = _serviceInvoker.InvokeSingleMethod(() => this._service.ProcessService.GetById(filterProcessor.RegistryProcessID));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(filterProcessor.ProcessID, ProcessStatusEnum.InProcessing));
+                process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(filterProcessor.RegistryProcessID));
                 // A stored process without data gets a new data object in memory only; it is not
                 // saved here.
                 if (process.ProcessData == null)
@@ -160,13 +163,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 process.ProcessData.DocumentLegacy = ((FilterProcessorDTO)processor).OriginalDocument;
                 process.ProcessData.ProcessFileName = processor.InputFileName;
                 process.Kind = processor.InputFileName.ToLower().Contains("-ped-evt.") ? ProcessorEnum.EVENT_CANCEL : ProcessorEnum.INTEGRATION;
-                process.ProcessStatus = ProcessStatusEnum.START;
+                process.ProcessStatus = ProcessStatusEnum.InProcessing;
                 // The process data is created before the process, because the process refers to
                 // it.
-                _serviceInvoker.InvokeSingleMethod(() =>
-                    this._service.ProcessDataService.Create(process.ProcessData));
-                _serviceInvoker.InvokeSingleMethod(() =>
-                    this._service.ProcessService.Create(process));
+                _databaseFacade.InvokeSingleMethod(() =>
+                    _servicesPool.ProcessDataService.Create(process.ProcessData));
+                _databaseFacade.InvokeSingleMethod(() =>
+                    _servicesPool.ProcessService.Create(process));
 
                 // The new ids are written back to the DTO so that later steps and Recovery refer
                 // to the same records.
@@ -195,7 +198,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             process.Kind = events ? ProcessorEnum.EVENT_CANCEL : ProcessorEnum.INTEGRATION;
             // The process is built in memory with PENDING status and is not saved here; the caller
             // decides whether to save it.
-            process.ProcessStatus = ProcessStatusEnum.PENDING;
+            process.ProcessStatus = ProcessStatusEnum.NotProcessed;
 
             return process;
         }
@@ -212,7 +215,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // True as soon as any child link writes to a Cold or Forms connection. A
                         // job whose link is not a group is always false.
                         case OutputConnectionType.Cold: return true;
-                        case OutputConnectionType.Forms: return true;
+                        case OutputConnectionType.Form: return true;
                         default: break;
                     }
                 }
@@ -229,7 +232,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 // A missing parser for the file extension is logged and raised as a
                 // FilterException before anything is parsed.
-                InsertLog(_filterProcessor, JalvaTec.Services.Util.MessageFactory.Geral.GetMessage(Messages.MSG_ERR_FILE_PARSER.GetHashCode()));
+                InsertLog(_filterProcessor, JalvaTec.Services.Util.MessageFactory.Geral.GetMessage(Messages.ErroLayoutNaoCadastrado.GetHashCode()));
                 string msgException = string.Format("Erro obtendo parser para o documento: {0} - Job: {1}", this._filterProcessor.InputFileName, _filterProcessor.TorrelioJob.JobName);
                 _log.Error(msgException);
                 throw new FilterException(msgException);
@@ -292,7 +295,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // A ConnectorException is not logged again here; every other failure gets a
                 // translation message before it is wrapped.
                 if (!(ex is ConnectorException))
-                    InsertLog(_filterProcessor, JalvaTec.Services.Util.MessageFactory.Geral.GetMessage(Messages.MSG_ERR_TRANSLATING_FILE.GetHashCode()));
+                    InsertLog(_filterProcessor, JalvaTec.Services.Util.MessageFactory.Geral.GetMessage(Messages.ErroConversaoArquivo.GetHashCode()));
 
                 // The error kinds are applied in order: XML files first become INTEGRATION_ERROR,
                 // then event files ("ped-evt") are overridden to EVENT_CANCEL_ERROR, so an event
@@ -303,7 +306,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 string msgException = string.Format("Erro conversão do documento: {0}", _filterProcessor.InputFileName);
                 // Every failure that reaches this catch is reported as a translation error,
                 // replacing the final-tag code set in CheckFinalTag.
-                _checkFileContentError = Messages.MSG_ERR_TRANSLATING_FILE;
+                _checkFileContentError = Messages.ErroConversaoArquivo;
                 if (_filterProcessor.InputFileName.ToLower().Contains("ped-evt"))
                     _errorIntegrationProcessType = ProcessorEnum.EVENT_CANCEL_ERROR;
 
@@ -331,7 +334,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 {
                     string log = $"A tag de finalização \"{((Business.Model.VO.TorrelioEletronicJobVO)filterProcessor.TorrelioJob).FileFinalTag}\" configurada no job não está presente no documento {filterProcessor.InputFileName}, ";
                     _log.Error(log);
-                    _checkFileContentError = Messages.MSG_FINAL_TAG_NOTFOUND;
+                    _checkFileContentError = Messages.ErroTagFinalizacaoArquivo;
                     // These two fields are set before the throw so that Recovery and the error
                     // process report a missing final tag rather than a generic conversion error.
                     _errorIntegrationProcessType = ProcessorEnum.FINAL_TAG_NOT_FOUND;
@@ -415,14 +418,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             DateTime emissionDate = _xmlHelper.GetEmissionDate(eXml, process.Kind == ProcessorEnum.DCE_INTEGRATION);
 
-            LogDocumentPendingStatusEnum pendingStatus = LogDocumentPendingStatusEnum.AUTHORIZED;
+            LogDocumentPendingStatusEnum pendingStatus = LogDocumentPendingStatusEnum.Finalized;
 
             // These kinds are logged with no pending status. Inutilization is in this group except
-            // for NFCe inutilization, which stays AUTHORIZED.
+            // for NFCe inutilization, which stays Finalized.
             if (JalvaTec.eForms.New.Core.Util.Extension.IsEqualsAny(process.Kind, ProcessorEnum.DCE_INTEGRATION, ProcessorEnum.NFSE, ProcessorEnum.IMPRESSION, ProcessorEnum.FORM_ARCHIVE_INTEGRATION, ProcessorEnum.NFSE_CANCELLATION, ProcessorEnum.CTE_INTEGRATION, ProcessorEnum.MDFE_INTEGRATION, ProcessorEnum.CTE_NORMATIVA58, ProcessorEnum.NFCE_INTEGRATION)
                 || process.Kind == ProcessorEnum.INUTILIZATION && eventProcessType != ProcessorEnum.NFCE_INUTILIZATION)
             {
-                pendingStatus = LogDocumentPendingStatusEnum.NONE;
+                pendingStatus = LogDocumentPendingStatusEnum.SendPending;
             }
 
             string destName = string.Empty;
@@ -480,21 +483,21 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 process = eventProcess;
 
             // A log document that has not been saved yet is created first and then gets
-            // EVENT_GENERETED. An existing one gets the status only once, so repeated calls do not
+            // ProcessedEvent. An existing one gets the status only once, so repeated calls do not
             // duplicate it.
             if (eventProcess.LogDocument.Id < 1)
             {
-                // With finalizeLogDocument set, the new log document is marked AUTHORIZED before
+                // With finalizeLogDocument set, the new log document is marked Finalized before
                 // it is stored.
                 if (finalizeLogDocument)
-                    eventProcess.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.AUTHORIZED;
+                    eventProcess.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
 
-                eventProcess.LogDocument = _serviceInvoker.InvokeSingleMethod(() => this._service.LogDocumentService.Create(eventProcess.LogDocument));
-                _serviceInvoker.InvokeSingleMethod(() => this._service.LogDocumentStatusService.InsertLogStatus(process, eventProcess.LogDocument, null, LogDocumentStatusEnum.EVENT_GENERETED));
+                eventProcess.LogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.Create(eventProcess.LogDocument));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, eventProcess.LogDocument, null, LogDocumentStatusEnum.ProcessedEvent));
             }
-            else if (!_service.LogDocumentStatusService.HasStatus(eventProcess.LogDocument.Id, LogDocumentStatusEnum.EVENT_GENERETED))
+            else if (!_servicesPool.LogDocumentStatusService.HasStatus(eventProcess.LogDocument.Id, LogDocumentStatusEnum.ProcessedEvent))
             {
-                _serviceInvoker.InvokeSingleMethod(() => this._service.LogDocumentStatusService.InsertLogStatus(process, eventProcess.LogDocument, null, LogDocumentStatusEnum.EVENT_GENERETED));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, eventProcess.LogDocument, null, LogDocumentStatusEnum.ProcessedEvent));
             }
         }
 
