@@ -14,7 +14,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogDocument
     {
         string FindMsgDescriptionByCode(long logDocID, int cStat, MessageKindEnum messageKind);
         void InsertLogMessage(ProcessVO process, LogDocumentVO logDoc, MessageKindEnum kind, StatusMessages messageStatus, int msgCode, string msgDescription = null, MessageType messageType = MessageType.Geral);
-        LogDocumentMessageVO Create(long? processId, long logDocId, MessageKindEnum kind, StatusMessages messageStatus, int msgCode, string msgDescription, MessageType messageType, ProcessVO process = null);
+        LogDocumentMessageVO Create(long? processId, long logDocId, MessageKindEnum kind, StatusMessages messageStatus, int msgCode, string msgDescription = null, MessageType messageType = MessageType.Geral, ProcessVO process = null);
         IEnumerable<LogDocumentMessageVO> Get1000LogDocumentMessage();
         IEnumerable<LogDocumentMessageVO> GetMessagesByLogdocid(long logDocId);
         void RemoveByLogDocIdHQL(long logDocId);

@@ -32,6 +32,9 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Util.Log;
 
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
+
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
     /// <summary>
@@ -104,7 +107,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     UnstableConnectionManager.Instance.TryToRemoveUnstableConnection(
                         _connection.Id, ((TorrelioCteJobVO)_eletronicProcessor.TorrelioJob).CertficateName, "1", false);
             }
-            catch (SEFAZConsultException ex)
+            catch (JalvaTec.eForms.VO.SEFAZConsultException ex)
             {
                 log.DebugFormat("Ocorreu um erro ao contactar o Webservice da SEFAZ. Detalhes: {0}", ex.Message);
             }
@@ -223,7 +226,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 else
                 {
                     IProcessor coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(type, process.Job),
-                                                                                                                            processorDTO);
+                                                                                                                            new object[] { processorDTO });
                     _eletronicProcessor.QueueManager.ColdQueue.Enqueue(coldProcessor);
                 }
             }
@@ -245,19 +248,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                     IProcessor recProcessor = _eletronicProcessor.DicProcessors[key];
 
-                    transactionManager.AddMethod(() => ServiceLocator.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
-                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Internal, StatusMessages.Error, (int)Messages.EFOR_CI_DOC_NOT_INRET));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
+                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.ErroDocumentoNaoEstavaPresenteNoRetornoDaRecepcao));
 
-                    transactionManager.AddMethod(() => ServiceLocator.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID,
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID,
                         recProcessor.ProcessorData.LogDocID, 999, LogDocumentStatusEnum.Rejected));
 
                     // Only DocumentStatus is passed as the property to update, so the other
                     // columns of the log document are left as they are.
                     var logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)LogDocumentStatusEnum.Rejected };
-                    transactionManager.AddMethod(() => ServiceLocator.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 
                     this._integrationHelper.CreateIntegrationProcess(recProcessor.ProcessorData, ProcessorEnum.SendMessageRejectionIntegration,
-                        transactionManager, ProcessStatusEnum.Running);
+                        transactionManager, ProcessStatusEnum.InProcessing);
                 }
             });
         }
@@ -272,7 +275,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // LastReceptionFailMessage is moved forward only when messages are written, so with
             // the last message 4 minutes ago nothing is recorded, and with 6 minutes ago every
-            // document gets two messages and an Attempting status.
+            // document gets two messages and a ReturnPendency status.
             if (intervaloEnvioMensagemNaoProcessado.TotalMinutes >= 5)
             {
                 _eletronicProcessor.LastReceptionFailMessage = DateTime.Now;
@@ -281,14 +284,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 {
                     IProcessor recProcessor = _eletronicProcessor.DicProcessors[key];
 
-                    transactionManager.AddMethod(() => ServiceLocator.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
-                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Internal, StatusMessages.Error, (int)Messages.EFOR_PROCESSOR_ERROR_RETEV_LOT_STATUS2));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
+                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.LoteEmProcessamentoMais3Minutos));
 
-                    transactionManager.AddMethod(() => ServiceLocator.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
-                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Internal, StatusMessages.Warning, (int)Messages.EFOR_RECEIVE_PROCESSOR_ERROR_MSG_CODE3));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
+                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.Sending));
 
-                    transactionManager.AddMethod(() => ServiceLocator.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID,
-                        recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.Attempting));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID,
+                        recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.ReturnPendency));
                 });
             }
         }
@@ -301,16 +304,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                 // Process and log document are loaded at once in their own transactions, while the
                 // messages that use them are only queued to run later with transactionManager.
-                var process = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.ProcessService.LoadById(recProcessor.ProcessorData.ProcessID));
-                var logDocument = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentService.LoadById(recProcessor.ProcessorData.LogDocID));
+                var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(recProcessor.ProcessorData.ProcessID));
+                var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(recProcessor.ProcessorData.LogDocID));
 
                 transactionManager.AddMethod(() =>
-                                                ServiceLocator.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Internal,
-                                                StatusMessages.Error, (int)Messages.EFOR_RECEIVE_PROCESSOR_ERROR_MSG_CODE2, null, MessageType.Normal));
+                                                _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                                                StatusMessages.Erro, (int)Messages.LowMemoryAttempt, null, MessageType.Geral));
 
                 transactionManager.AddMethod(() =>
-                                                ServiceLocator.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Internal,
-                                                StatusMessages.Information, (int)Messages.EFOR_RECEIVE_PROCESSOR_ERROR_MSG_CODE3, null, MessageType.Normal));
+                                                _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                                                StatusMessages.Informativo, (int)Messages.Sending, null, MessageType.Geral));
             });
         }
 
@@ -323,11 +326,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 IProcessor recProcessor = processor.DicProcessors[key];
 
-                ServiceLocator.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
-                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Internal, StatusMessages.Error, (int)Messages.EFOR_RECEIVE_PROCESSOR_ERROR_MSG_CODE2);
+                _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
+                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.LowMemoryAttempt);
 
-                ServiceLocator.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
-                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Internal, StatusMessages.Information, (int)Messages.EFOR_RECEIVE_PROCESSOR_ERROR_MSG_CODE3);
+                _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
+                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.Sending);
             });
         }
 
@@ -342,17 +345,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 IProcessor recProcessor = processor.DicProcessors[key];
                 // process and logDocument are loaded here but the messages and status below are
                 // created by ids.
-                var process = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.ProcessService.LoadById(recProcessor.ProcessorData.ProcessID));
-                var logDocument = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentService.LoadById(recProcessor.ProcessorData.LogDocID));
+                var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(recProcessor.ProcessorData.ProcessID));
+                var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(recProcessor.ProcessorData.LogDocID));
 
                 //Faz log dos documentos que foram rejeitados no envio
-                LogDocumentMessageVO logDocMessage = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
-                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Internal, StatusMessages.Warning, (int)Messages.EFOR_CI_DOC_NOT_AUTHORIZED));
+                LogDocumentMessageVO logDocMessage = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID,
+                        recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.StatusSendCancel));
 
-                LogDocumentStatusVO logDocStatus = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID,
+                LogDocumentStatusVO logDocStatus = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID,
                         recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
-                TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Rejected));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             });
         }
 
@@ -365,16 +368,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             processor.IdentifyList.ForEach(delegate(string key)
             {
                 IProcessor recProcessor = processor.DicProcessors[key];
-                var process = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.ProcessService.LoadById(recProcessor.ProcessorData.ProcessID));
-                var logDocument = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentService.LoadById(recProcessor.ProcessorData.LogDocID));
+                var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(recProcessor.ProcessorData.ProcessID));
+                var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(recProcessor.ProcessorData.LogDocID));
 
                 //Faz log dos documentos que foram rejeitados no envio
-                transactionManager.AddMethod(() => ServiceLocator.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Internal,
-                                                StatusMessages.Warning, (int)Messages.EFOR_CI_DOC_NOT_AUTHORIZED, null, MessageType.Normal));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                                                StatusMessages.Erro, (int)Messages.StatusSendCancel, null, MessageType.Geral));
 
-                transactionManager.AddMethod(() => ServiceLocator.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Rejected));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Rejected));
 
-                transactionManager.AddMethod(() => ServiceLocator.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Rejected));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             });
         }
 
@@ -392,17 +395,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // The status and process id list are committed before the XML is loaded, so the batch
             // shows as in process even if loading fails below.
-            _batch.BatchStatus = BatchStatusEnum.InProcess; //Lote em processamento.
+            _batch.BatchStatus = BatchStatusEnum.InProcessing; //Lote em processamento.
             _batch.ProcessIDListLong = processIDList;
 
-            transactionManager.AddMethod(() => ServiceLocator.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus),
+            transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus),
                                                                         _batch.GetPropertyInfo(() => _batch.ProcessIdList)));
 
             // SchemaValidated is set before the XML is loaded, so it is already true when the loop
             // below runs.
             _eletronicProcessor.SchemaValidated = true;
 
-            TransactionHelper.InvokeTransactionMethods(transactionManager, NHibernate.FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(transactionManager, NHibernate.FlushMode.Auto);
 
             foreach (IProcessor proc in sendProcessors)
             {
@@ -410,9 +413,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // overwritten only when the stored value is not empty.
                 if (string.IsNullOrEmpty(proc.ProcessorData.eXml))
                 {
-                    ProcessVO baseProcess = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.ProcessService.GetByIdHQL(proc.ProcessorData.ProcessID));
+                    ProcessVO baseProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByIdHQL(proc.ProcessorData.ProcessID));
 
-                    baseProcess.ProcessData = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.ProcessDataService.GetByIdHQL(baseProcess.ProcessDataId));
+                    baseProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(baseProcess.ProcessDataId));
 
                     proc.ProcessorData.eXml = baseProcess.ProcessData.DocumentLegacy;
 
@@ -443,11 +446,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 process = batch.DicProcess[idn];
 
-                var proc = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.ProcessService.LoadById(process.ProcessId));
-                var logdoc = TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentService.LoadById(process.LogDocId));
+                var proc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(process.ProcessId));
+                var logdoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(process.LogDocId));
 
-                TransactionHelper.InvokeSingleMethod(() => ServiceLocator.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Internal,
-                                                    StatusMessages.Information, (int)Messages.EFOR_BUSINESS_BATCH_START, null, MessageType.Normal));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral,
+                                                    StatusMessages.Informativo, (int)Messages.IniciandoEnvioLote, null, MessageType.Geral));
             }
         }
     }

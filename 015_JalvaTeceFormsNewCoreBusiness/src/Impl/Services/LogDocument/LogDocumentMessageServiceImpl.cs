@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
         /// <param name="msgDescription">Descrição da mensagem.</param>
         /// <param name="messageType">Tipo da mensagem.</param>
         /// <returns>Retorna o LogMessage.</returns>
-        public LogDocumentMessageVO Create(long? processId, long logDocId, MessageKindEnum kind, StatusMessages messageStatus, int msgCode, string msgDescription, MessageType messageType, ProcessVO process = null)
+        public LogDocumentMessageVO Create(long? processId, long logDocId, MessageKindEnum kind, StatusMessages messageStatus, int msgCode, string msgDescription = null, MessageType messageType = MessageType.Geral, ProcessVO process = null)
         {
             msgDescription = GetMsgDescription(kind, msgCode, msgDescription);
 
