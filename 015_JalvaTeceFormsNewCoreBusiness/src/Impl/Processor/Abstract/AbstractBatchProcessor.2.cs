@@ -49,7 +49,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
 
                 if (useSyncWs)
-                    InvokeSingleMethod(() => LogDocumentMessageService.InsertLogMessage(
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                        process,
                        logDocument,
                        MessageKindEnum.ERROR,
@@ -58,7 +58,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                        null,
                        MessageType.USUARIO));
                 else
-                    InvokeSingleMethod(() => LogDocumentMessageService.InsertLogMessage(
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         process,
                         logDocument,
                         MessageKindEnum.ERROR,
@@ -73,7 +73,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // cstat 999 means the status query got no reply at all; any other code gets
                     // the 108/109 variant of the message.
                     if (cstat == 999)
-                        InvokeSingleMethod(() => LogDocumentMessageService.InsertLogMessage(
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                            process,
                            logDocument,
                            MessageKindEnum.ERROR,
@@ -82,7 +82,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                            null,
                            MessageType.USUARIO));
                     else
-                        InvokeSingleMethod(() => LogDocumentMessageService.InsertLogMessage(
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                            process,
                            logDocument,
                            MessageKindEnum.ERROR,
@@ -268,29 +268,29 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // per-document steps queued below run.
             batch.BatchStatus = BatchStatusEnum.ENVIADO;
             batch.Reception = strRetorno;
-            InvokeSingleMethod(() => BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus), batch.GetPropertyInfo(() => batch.Reception)));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus), batch.GetPropertyInfo(() => batch.Reception)));
 
             processors.ForEach(processor =>
             {
                 ProcessVO process = FillProcessVo(processor);
                 // Status is looked up by the single logDocument passed in, not by each processor's
                 // own document, so every processor gets the same decision.
-                List<LogDocumentStatusVO> documentStatus = InvokeSingleMethod(() => LogDocumentStatusService.FindAllLogDocumentStatusByLogDocument(logDocument.Id));
+                List<LogDocumentStatusVO> documentStatus = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByLogDocument(logDocument.Id));
                 List<LogDocumentStatusEnum> listDocumentStatus = GetDocumentStatus(documentStatus);
                 // A document already holding the CancelarCte task is left alone and not set to
                 // waiting.
                 Boolean bColocarEmDigitacao = listDocumentStatus.Contains((LogDocumentStatusEnum)TaskEnum.CancelarCte);
                 if (!bColocarEmDigitacao)
                 {
-                    transactionMethodsManager.AddMethod(() => LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.AGUARDANDO));
+                    transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.AGUARDANDO));
 
                     bool useSyncWs = ((CteConnectionVO)_processor.TorrelioJob.TorrelioLinkComponent.OutputConnection).ConnectionCte400;
                     // The waiting-for-query message and status are added only for asynchronous
                     // delivery, since the synchronous reply already carries the result.
                     if (!useSyncWs)
                     {
-                        transactionMethodsManager.AddMethod(() => LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.PENDING, (int)Messages.Geral_Mensagem_ArquivoRetornado, null, MessageType.USUARIO));
-                        transactionMethodsManager.AddMethod(() => LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.AGUARDANDO_RESULTADO_CONSULTA_SITUACAO));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.PENDING, (int)Messages.Geral_Mensagem_ArquivoRetornado, null, MessageType.USUARIO));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.AGUARDANDO_RESULTADO_CONSULTA_SITUACAO));
                     }
                 }
             });
@@ -332,8 +332,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // LogDocID.
                 LogDocumentVO logDocument = batch.LogDocument;
 
-                transactionMethodsManager.AddMethod(() => LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.REJECTED, cstat, null, MessageType.USUARIO));
-                transactionMethodsManager.AddMethod(() => LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat, LogDocumentStatusEnum.RETORNO_COM_REJEICAO));
+                transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.REJECTED, cstat, null, MessageType.USUARIO));
+                transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat, LogDocumentStatusEnum.RETORNO_COM_REJEICAO));
 
                 _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.RETORNO_REJEITADO, transactionMethodsManager);
                 // Cleared on each pass so entities loaded while creating the integration process
@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             log.DebugFormat("Rejeitados os {0} documento(s) do lote: {1}", processors.Count, batch.Id);
             batch.BatchStatus = BatchStatusEnum.REJEITADO;
-            InvokeSingleMethod(() => BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
             // The batch status is saved on its own first, and the queued per-document work is
             // flushed only afterwards.
             InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);

@@ -108,14 +108,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
                             nodesToRemove.Add(xml);
 
-                            transactionManager.AddMethod(() => LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.NFEMessage, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
-                            transactionManager.AddMethod(() => LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cStat));
-                            transactionManager.AddMethod(() => LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.EMISSION_ERRO_SAVE_DB));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.NFEMessage, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cStat));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.EMISSION_ERRO_SAVE_DB));
                             _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
                             // Statistics are only stored when the helper returns an item. A null
                             // result means no statistics row is written for this document.
                             StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.FAIL_SCHEMA_XML, StatisticsDocumentTypeEnum.NFe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
-                            if (statisticItem != null) transactionManager.AddMethod(() => StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));                           
+                            if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));                           
                             // The auto-reprocess check is called both before and after the status
                             // update in this branch, whereas the other rejection branch calls it
                             // once.
@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                               // outside the queued transaction. It still sticks if the later flush
                               // fails.
                               LogDocumentVO logDocument = new LogDocumentVO() { Id = sendProcessor.ProcessorData.LogDocID, DocumentStatus = 2 };
-                            TransactionContextManager.Instance.InvokeSingleMethod(() => LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
+                            TransactionContextManager.Instance.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
                             _processorHelper.VerifyProcessForAutoReprocessHQL(sendProcessor.ProcessorData.ProcessID, cStat, sendProcessor.ProcessorData.LogDocID, log);
                             InsertRejectedCTePowerBI(sendProcessor, cStat, "Rejeição: Falha no schema XML");
 
@@ -136,14 +136,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
                         nodesToRemove.Add(xml);
 
-                        transactionManager.AddMethod(() => LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.NFEMessage, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
-                        transactionManager.AddMethod(() => LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cStat));
-                        transactionManager.AddMethod(() => LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.EMISSION_ERRO_SAVE_DB));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.NFEMessage, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cStat));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.EMISSION_ERRO_SAVE_DB));
                         _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
                         LogDocumentVO logDocument = new LogDocumentVO() { Id = sendProcessor.ProcessorData.LogDocID, DocumentStatus = 2 };
-                        TransactionContextManager.Instance.InvokeSingleMethod(() => LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
+                        TransactionContextManager.Instance.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
                         StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.FAIL_SCHEMA_XML, StatisticsDocumentTypeEnum.NFe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
-                        if (statisticItem != null) transactionManager.AddMethod(() => StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                        if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                         _processorHelper.VerifyProcessForAutoReprocessHQL(sendProcessor.ProcessorData.ProcessID, cStat, sendProcessor.ProcessorData.LogDocID, log);
                         InsertRejectedCTePowerBI(sendProcessor, cStat, "Rejeição: Falha no schema XML");
                     }
@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // When every document failed, the batch status change is queued behind the
                     // per-document rejection writes and flushed together with them.
                     batch.BatchStatus = BatchStatusEnum.REJECTED_SCHEMA_FAIL;
-                    transactionManager.AddMethod(() => BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
+                    transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
                     TransactionContextManager.Instance.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
 
                     log.DebugFormat("Todos os documentos do lote ID {0} estavam com falha de schema", _processor.LotID);
@@ -217,7 +217,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             batch.BatchStatus = BatchStatusEnum.CREATED;
             batch.ProcessIDListLong = processIDList;
 
-            transactionManager.AddMethod(() => BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus), batch.GetPropertyInfo(() => batch.ProcessIdList)));
+            transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus), batch.GetPropertyInfo(() => batch.ProcessIdList)));
             _processor.SchemaValidated = true;
 
             TransactionContextManager.Instance.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
@@ -229,8 +229,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // non-empty.
                 if (string.IsNullOrEmpty(proc.ProcessorData.eXml))
                 {
-                    ProcessVO baseProcess = TransactionContextManager.Instance.InvokeSingleMethod<ProcessVO>(() => ProcessService.GetById(proc.ProcessorData.ProcessID));
-                    baseProcess.ProcessData = TransactionContextManager.Instance.InvokeSingleMethod<ProcessDataVO>(() => ProcessDataService.GetById(baseProcess.ProcessDataId));
+                    ProcessVO baseProcess = TransactionContextManager.Instance.InvokeSingleMethod<ProcessVO>(() => _servicesPool.ProcessService.GetById(proc.ProcessorData.ProcessID));
+                    baseProcess.ProcessData = TransactionContextManager.Instance.InvokeSingleMethod<ProcessDataVO>(() => _servicesPool.ProcessDataService.GetById(baseProcess.ProcessDataId));
 
                     proc.ProcessorData.eXml = baseProcess.ProcessData.DocumentLegacy;
 
@@ -323,14 +323,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 //Deu Erro no Schema também será criado o Statistics como rejeitado para penalizar o cliente
                 StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(_processor.eXml, _processor.DocumentKey, StatisticsStatusEnum.FAIL_SCHEMA_XML, StatisticsDocumentTypeEnum.NFe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
-                if (statItem != null) transactionManager.AddMethod(() => StatisticsService.InsertOrUpdateStatisticsItem(statItem));
-                transactionManager.AddMethod(() => LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.OK, Messages.CTeStatusDone.GetHashCode()));
-                transactionManager.AddMethod(() => LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cstat, msgDescription));
-                transactionManager.AddMethod(() => LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.EMISSION_REJECTED_CTE));
+                if (statItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.OK, Messages.CTeStatusDone.GetHashCode()));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cstat, msgDescription));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.EMISSION_REJECTED_CTE));
                 LogDocumentVO logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = 2 };
                 // As in validation, the document status is updated right away, while the messages
                 // and statistics wait in the queue.
-                TransactionContextManager.Instance.InvokeSingleMethod(() => LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
+                TransactionContextManager.Instance.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
                 _integrationHelper.CreateIntegrationProcessHQL(_processor, ProcessorEnum.CTe, _processor.ProcessDataID, _processor.LogDocID, _processor.RegistryProcessID, transactionManager);
                 _processorHelper.VerifyProcessForAutoReprocessHQL(_processor.ProcessID, cstat, _processor.LogDocID, log);
                 TorrelioJobVO job = _processor.TorrelioJob;
@@ -365,7 +365,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // been queued, and everything is committed in one flush.
             batch.BatchStatus = BatchStatusEnum.REJECTED_SCHEMA_FAIL;
 
-            transactionManager.AddMethod(() => BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
+            transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
             TransactionContextManager.Instance.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
             log.DebugFormat("Rejeitados os {0} documento(s) do lote: {1}. XmlRetornado {2}", _processor.DicProcessors.Count, _processor.LotID, strRecRecepcao);
         }

@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 _processor.IdentifyList.ForEach(key =>
                 {
                     IProcessor processorTmp = (IProcessor)_processor.DicProcessors[key];
-                    InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Erro, cstat, xMotivo));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Erro, cstat, xMotivo));
                 });
 
                 // This branch does not return, so a connection error such as 108 still falls
@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     IProcessor processorTmp = (IProcessor)_processor.DicProcessors[key];
                     // As in the connection-error path, each key writes the same message against
                     // the same ProcessID and LogDocID.
-                    InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Homologacao, StatusMessages.RejeitadoSefaz, globalSefazMessageCode, globalSefazMessage));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Homologacao, StatusMessages.RejeitadoSefaz, globalSefazMessageCode, globalSefazMessage));
                 });
             }
         }
@@ -288,7 +288,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             #region Processar informações da duplicidade
             //Recupera o processamento atual do log document
             ProcessVO currentProcess =
-                InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.ProcessService.GetProcess(_processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
 
             batch.LogDocument = currentProcess.LogDocument;
 
@@ -315,12 +315,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 // The consultation runs only if the log document does not already hold the default
                 // status value; otherwise processing skips straight to the batch closure.
-                if (!InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentStatusService.HasStatus(currentProcess.LogDocId, default(LogDocumentStatusEnum))))
+                if (!_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(currentProcess.LogDocId, default(LogDocumentStatusEnum))))
                 {
                     if (cstat == 204)
                     {
-                        transactionMethodsManager.AddMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Rejeitado, 204, msgDescription, MessageType.Destino, currentProcess));
-                        transactionMethodsManager.AddMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.Duplicated, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Rejeitado, 204, msgDescription, MessageType.Destino, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.Duplicated, currentProcess));
                     }
 
                     //Consulta o documento automaticamente na SEFAZ
@@ -336,13 +336,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         string digVal = XDocument.Parse(autXml).FindElement("digVal").ValueOrDefault();
 
                         ProcessVO processTmp = null;
-                        List<ProcessVO> processList = InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.ProcessService.GetProcessList(_processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
+                        List<ProcessVO> processList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessList(_processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
                         // Authorization is matched by comparing the digest returned by the
                         // consultation with the DigestValue of each stored send, so only the send
                         // whose signature the authority holds is taken as authorized.
                         foreach (ProcessVO sendProcess in processList)
                         {
-                            sendProcess.ProcessData = InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.ProcessDataService.GetById(sendProcess.ProcessDataId));
+                            sendProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(sendProcess.ProcessDataId));
                             XDocument sendDocLegacy = XDocument.Parse(_xmlHelperCTe.RemoveNamespaceFromXml(sendProcess.ProcessData.DocumentLegacy));
                             var sendDigVal = sendDocLegacy.FindElement("DigestValue").ValueOrDefault();
                             xmlConfirmed = _xmlHelperCTe.RemoveNamespaceFromXml(sendProcess.ProcessData.DocumentLegacy);
@@ -389,9 +389,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     }
 
                     else if (!string.IsNullOrEmpty(autXml))
-                        transactionMethodsManager.AddMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Rejeitado, int.Parse(XDocument.Parse(autXml).FindElement("cStat").Value), null, MessageType.Destino, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Rejeitado, int.Parse(XDocument.Parse(autXml).FindElement("cStat").Value), null, MessageType.Destino, currentProcess));
                     else
-                        transactionMethodsManager.AddMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Erro, (int)Messages.Message106, null, MessageType.Destino, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Erro, (int)Messages.Message106, null, MessageType.Destino, currentProcess));
 
                     Thread.Sleep(10);
 
@@ -434,11 +434,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // log document is marked Concluded afterwards in a separate call.
                 batch.BatchStatus = BatchStatusEnum.Closed;
                 batch.Id = Convert.ToInt64(batch.Id);
-                transactionMethodsManager.AddMethod(() => TorrelioBusinessServiceFactory.Instance.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
+                transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
                 this.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Commit);
 
                 var logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = (int)DocumentStatusEnum.Concluded };
-                base.InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 
                 IFormsBatchQueueManager batchQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
 
@@ -476,8 +476,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // NullReferenceException out of the catch block.
                 xmlConfirmed = _xmlHelperCTe.RemoveNamespaceFromXml(cte.ToString());
                 var logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = (int)DocumentStatusEnum.Concluded };
-                InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
-                InvokeSingleMethod(() => TorrelioBusinessServiceFactory.Instance.BatchService.SetBatchStatus(Convert.ToInt64(batch.Id), BatchStatusEnum.Closed));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.SetBatchStatus(Convert.ToInt64(batch.Id), BatchStatusEnum.Closed));
                 ProcessoReject(transactionMethodsManager, documentKey, infCteId, cstat, msgDescription, xmlConfirmed, xmlProtocol, batch.LogDocument);
                 // The error path flushes with FlushMode.Auto, where the normal path uses Commit.
                 this.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Auto);

@@ -56,7 +56,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           ProcessData = new ProcessDataVO()
           {
             Id = this._processor.ProcessDataID,
-            ProcessFileName = SafeInvoker.InvokeSingleMethod(() => this.ProcessorData.DataContent.ProcessFileName)
+            ProcessFileName = _databaseFacade.InvokeSingleMethod(() => this.ProcessorData.DataContent.ProcessFileName)
           }
         };
 
@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         // This write runs immediately, while the transactionManager.AddMethod calls only queue
         // work. Process, status and compressed return XML are therefore persisted before any
         // queued step runs.
-        SafeInvoker.InvokeSingleMethod(() => this.WriteLogDocumentAndProcess(process));
+        _databaseFacade.InvokeSingleMethod(() => this.WriteLogDocumentAndProcess(process));
 
         transactionManager.AddMethod(this.WriteLogDocumentMessage);
 
@@ -110,7 +110,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         // denial, the awaiting-integration record goes to Awaiting. A document that already has
         // CTE_RECOVERED_STATUS is left alone.
         if (_contingencyHelper.IsContingency(_processor.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this._processor.TorrelioJob as TorrelioCteJobVO,this._processor.LogDocID)
-          && !LogDocumentStatusService.HasStatus(_processor.LogDocID, Model.Enum.LogDocumentStatusEnum.CTE_RECOVERED_STATUS))
+          && !_servicesPool.LogDocumentStatusService.HasStatus(_processor.LogDocID, Model.Enum.LogDocumentStatusEnum.CTE_RECOVERED_STATUS))
         {
           AwaitingIntegrationManager.UpdateAwaitingIntegration(_processor.LogDocID, ProcessStatusEnum.Awaiting);
         }
@@ -142,10 +142,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           voidedCTeKey = "CTe" + XDocument.Parse(xmlCTe).FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
 
           //get logdocument anulado
-          voidedLogDoc = SafeInvoker.InvokeSingleMethod(() => LogDocumentService.GetLogDocumentById(voidedCTeKey));
+          voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetLogDocumentById(voidedCTeKey));
           // The process is looked up only when the voided log document exists. The repository and
           // path steps below need both.
-          if (voidedLogDoc != null) voidedProcess = SafeInvoker.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(voidedLogDoc.Id));
+          if (voidedLogDoc != null) voidedProcess = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(voidedLogDoc.Id));
 
           if (voidedProcess != null && voidedLogDoc != null)
           {
@@ -161,7 +161,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             transactionManager.AddMethod(this.UpdateVoidedAndReplacedLogDocument); // Adicionar o status de Anulado e atualizar AllowDelete para false
           }
 
-          SafeInvoker.InvokeSingleMethod(this.CreateLogMessageVoided);
+          _databaseFacade.InvokeSingleMethod(this.CreateLogMessageVoided);
 
           log.DebugFormat(String.Format("Adicionado status de Anulação para o documento: {0}", this._processor.DocumentKey));
         }
@@ -176,8 +176,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           replacedCTeKey = "CTe" + XDocument.Parse(xmlCTe).FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
 
           //get logdocument substituído
-          replacedLogDoc = SafeInvoker.InvokeSingleMethod(() => LogDocumentService.GetLogDocumentById(replacedCTeKey));
-          if (replacedLogDoc != null) replacedProcess = SafeInvoker.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(replacedLogDoc.Id));
+          replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetLogDocumentById(replacedCTeKey));
+          if (replacedLogDoc != null) replacedProcess = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(replacedLogDoc.Id));
 
           if (replacedProcess != null && replacedLogDoc != null)
           {
@@ -191,7 +191,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             transactionManager.AddMethod(this.UpdateVoidedAndReplacedLogDocument); // Adicionar o status de substituído e atualizar AllowDelete para false
           }
 
-          SafeInvoker.InvokeSingleMethod(this.CreateLogMessageReplaced);
+          _databaseFacade.InvokeSingleMethod(this.CreateLogMessageReplaced);
 
           log.DebugFormat(String.Format("Adicionado status de Substituição para o documento: {0}", this._processor.DocumentKey));
         }
@@ -249,12 +249,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // No forms process is created when the contingency/last-transmission check returns
                 // true. The same happens when the additional data contains
                 // "<NaoImprimirDocumento".
-                if (!SafeInvoker.InvokeSingleMethod(this.IsContingenceAndLastTransmission))
+                if (!_databaseFacade.InvokeSingleMethod(this.IsContingenceAndLastTransmission))
                 {                                  
                   if (_processor.AddDataXml == null ||  !_processor.AddDataXml.InvariantContains("<NaoImprimirDocumento"))
                   {
                     log.DebugFormat("Adicionando processo forms para o documento: {0}", this._processor.DocumentKey);
-                    FormConnectionVO formsConnection = SafeInvoker.InvokeSingleMethod(() => (FormConnectionVO)child.OutputConnection);
+                    FormConnectionVO formsConnection = _databaseFacade.InvokeSingleMethod(() => (FormConnectionVO)child.OutputConnection);
                     // Only direct-print connections get a forms process here.
                     if (formsConnection.PrintDirect)
                     {
@@ -355,12 +355,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                   coldUpdateProcess.ProcessStatus = ProcessStatusEnum.Awaiting;
                   // The registry process is the current document's process, not the voided or
                   // replaced one.
-                  coldUpdateProcess.RegistryProcess = SafeInvoker.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(this._processor.LogDocID));
+                  coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(this._processor.LogDocID));
                   coldUpdateProcess.RegistryProcessId = coldUpdateProcess.RegistryProcess.Id;
 
                   // The log document loaded here is the voided or replaced one. Its DocumentKey is
                   // then set to the referenced key on the loaded object.
-                  coldUpdateProcess.LogDocument = SafeInvoker.InvokeSingleMethod(() => this.LogDocumentService.GetLogDocumentById(coldUpdateProcessorDTO.ReferencedDocumentLogDocumentId));
+                  coldUpdateProcess.LogDocument = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentService.GetLogDocumentById(coldUpdateProcessorDTO.ReferencedDocumentLogDocumentId));
                   coldUpdateProcess.LogDocId = coldUpdateProcess.LogDocument.Id;
                   coldUpdateProcess.LogDocument.DocumentKey = coldUpdateProcessorDTO.DocumentKey;
 

@@ -41,7 +41,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     ProcessData = new ProcessDataVO()
                     {
                         Id = _processor.ProcessDataID,
-                        ProcessFileName = nz.InvokeSingleMethod(() => ny.ProcessDataService.GetInputFileName(_processor.ProcessDataID))
+                        ProcessFileName = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetInputFileName(_processor.ProcessDataID))
                     }
                 };
 
@@ -56,7 +56,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // LOGDOCUMENTSTATUS
                 if (cstat == 204)
                 {
-                    transactionManager.AddMethod(() => ny.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.BLOQUEADO, process));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.BLOQUEADO, process));
 
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -71,14 +71,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 }
                 else
                 {
-                    transactionManager.AddMethod(() => ny.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.RETORNO_SEFAZ, StatusMessages.ERROR, cstat, msgDescription, MessageType.BUSINESS, process));
-                    transactionManager.AddMethod(() => ny.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.REJEITADO, process));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.RETORNO_SEFAZ, StatusMessages.ERROR, cstat, msgDescription, MessageType.BUSINESS, process));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.REJEITADO, process));
 
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         // Para Transições referenciando Eventos ou Registros precisamos aguardar a sua devida autorização para que esta integração possa ser processada
                         if (_contingencyHelper.IsContingency(_processor.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_processor.TorrelioJob as TorrelioCteJobVO, _processor.LogDocID)
-                            && !ny.LogDocumentStatusService.HasStatus(_processor.LogDocID, LogDocumentStatusEnum.AguardandoRetransmissao))
+                            && !_servicesPool.LogDocumentStatusService.HasStatus(_processor.LogDocID, LogDocumentStatusEnum.AguardandoRetransmissao))
                         {
                             _integrationHelper.CreateIntegrationProcess(_processor, ProcessorEnum.VERIFICA_ENVIO_INTEGRACAO, transactionManager);
                         }
@@ -97,7 +97,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
                     var statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xmlCTe, infCte, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.CTe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
-                    if (statisticItem != null) transactionManager.AddMethod(() => ny.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                    if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 }
 
                 // Inser os dados do Power BI
@@ -131,9 +131,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         private void CreateColdProcess(ProcessorDTO coldProcessor, ProcessVO coldProcess)
         {
             if (coldProcess.ProcessData != null && coldProcess.ProcessDataId <= 0)
-                ny.ProcessDataService.Create(coldProcess.ProcessData);
+                _servicesPool.ProcessDataService.Create(coldProcess.ProcessData);
 
-            ny.ProcessService.Create(coldProcess);
+            _servicesPool.ProcessService.Create(coldProcess);
 
             coldProcessor.ProcessID = coldProcess.Id;
         }
@@ -141,9 +141,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         private void CreateFormsProcess(ProcessorDTO formsProcessor, ProcessVO formsProcess)
         {
             if (formsProcess.ProcessData != null && formsProcess.ProcessDataId <= 0)
-                ny.ProcessDataService.Create(formsProcess.ProcessData);
+                _servicesPool.ProcessDataService.Create(formsProcess.ProcessData);
 
-            ny.ProcessService.Create(formsProcess);
+            _servicesPool.ProcessService.Create(formsProcess);
 
             formsProcessor.ProcessID = formsProcess.Id;
         }
@@ -241,12 +241,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         {
             if (GeneralSettingsCache.AutomaticReprocessingConfig.XmlObject.SyncPendingEPEC && cstat == 641)
             {
-                var rejectCount = nz.InvokeSingleMethod(() => ny.LogDocumentStatusService.GetRejectedStatusCount(recProcessor.ProcessorData.LogDocID, 641));
+                var rejectCount = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.GetRejectedStatusCount(recProcessor.ProcessorData.LogDocID, 641));
                 if (rejectCount == GeneralSettingsCache.AutomaticReprocessingConfig.XmlObject.NumberOfAttemptsEPEC + 1)
                 {
                     log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
-                    nz.InvokeSingleMethod(() => ny.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.INTERNA, StatusMessages.WARNING, EFormsMessages.CompensationFailureEPEC.GetHashCode()));
-                    nz.InvokeSingleMethod(() => ny.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.FALHANOENVIOEPEC));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.INTERNA, StatusMessages.WARNING, EFormsMessages.CompensationFailureEPEC.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.FALHANOENVIOEPEC));
 
                     _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.COLD_AUTORIZAÇÃO_DE_REJEIÇÃO, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                 }
@@ -259,7 +259,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
         private void CreateUser(string cnpj, string fieldName)
         {
-            var user = ny.UserService.FindByName(cnpj);
+            var user = _servicesPool.UserService.FindByName(cnpj);
             
             // Verifica se o usuário já foi criado anteriormente
             if (user == null)
@@ -288,7 +288,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 _user_.UserConfigXml.Fields.Processes.ReprocessLastRejectedEvent = false;
                 _user_.UserConfigXml.Fields.Processes.CreateAdjustProcess = false;
 
-                user = ny.UserService.SaveOrUpdate(_user_);
+                user = _servicesPool.UserService.SaveOrUpdate(_user_);
             }
 
             foreach (var connection in GetColdConnections((TorrelioCteJobVO)_processor.TorrelioJob))
@@ -296,7 +296,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 var metadataXmlDocument = XDocument.Parse(connection.MetadataFile);
                 if (metadataXmlDocument.FindElements("search").Any(x => x.Attribute("name").ValueOrDefault() == fieldName && x.Attribute("allowable").ValueOrDefault() == "True"))
                 {
-                    List<ColdPermissionVO> userColdPermissions = ny.ColdPermissionService.FindUserColdPermissions(user.Id, connection.Id);
+                    List<ColdPermissionVO> userColdPermissions = _servicesPool.ColdPermissionService.FindUserColdPermissions(user.Id, connection.Id);
                     var maskedCNPJ = cnpj
                         .PadLeft(14, '0')
                         .Insert(2, ".")
@@ -312,7 +312,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         newUserColdPermission.Expression = maskedCNPJ;
                         newUserColdPermission.FieldName = fieldName;
 
-                        ny.ColdPermissionService.SaveOrUpdate(newUserColdPermission);
+                        _servicesPool.ColdPermissionService.SaveOrUpdate(newUserColdPermission);
                     }
                 }
             }

@@ -168,9 +168,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 {
                     log.Debug($"Verificando o documento: {_processor.DocumentKey} na lista de processos");
 
-                    var logDocument = ServiceInvoker.InvokeSingleMethod(() => ServicesLocator.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
+                    var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
                     batch.LogDocument = logDocument;
-                    var process = ServiceInvoker.InvokeSingleMethod(() => ServicesLocator.ProcessService.LoadById(processor.ProcessorData.ProcessID));
+                    var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(processor.ProcessorData.ProcessID));
 
                     if (!_processor.IsContingency)
                     {
@@ -179,8 +179,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // "transmitting" message. In the central environment the message is
                         // written in the block below instead.
                         if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            ServiceInvoker.InvokeSingleMethod(() =>
-                                                                   ServicesLocator.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.DocumentTransmiting, null, MessageType.Generic)
+                            _databaseFacade.InvokeSingleMethod(() =>
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.DocumentTransmiting, null, MessageType.Generic)
                                                               );
                              
                         
@@ -188,7 +188,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        var logDocumentMessageVOs = ServiceInvoker.InvokeSingleMethod(() => ServicesLocator.LogDocumentMessageService.GetMessagesByLogdocid(processor.ProcessorData.LogDocID));
+                        var logDocumentMessageVOs = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.GetMessagesByLogdocid(processor.ProcessorData.LogDocID));
 
                         // An Information message saying the synchronization web service is
                         // unavailable means this document was already moved off the sync service.
@@ -199,12 +199,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // "common web service" is logged; otherwise "synchronization web service"
                         // is logged.
                         if (!(!useSyncWs || sincAssyncMensage) || _cteConnection?.CabVersionSynchronous == "4.00")
-                            ServiceInvoker.InvokeSingleMethod(() =>
-                                                                   ServicesLocator.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.SenderCommonWebService, null, MessageType.Generic)
+                            _databaseFacade.InvokeSingleMethod(() =>
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.SenderCommonWebService, null, MessageType.Generic)
                                                                );
                         else
-                            ServiceInvoker.InvokeSingleMethod(() =>
-                                                                   ServicesLocator.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.SenderSynchronizationWebService, null, MessageType.Generic)
+                            _databaseFacade.InvokeSingleMethod(() =>
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.SenderSynchronizationWebService, null, MessageType.Generic)
                                                                );
                     }
 
@@ -213,8 +213,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // not empty.
                     if (string.IsNullOrEmpty(processor.ProcessorData.eXml))
                     {
-                        var baseProcess     = ServiceInvoker.InvokeSingleMethod(() => ServicesLocator.ProcessService.GetById(processor.ProcessorData.ProcessID));
-                        baseProcess.ProcessData = ServiceInvoker.InvokeSingleMethod(() => ServicesLocator.ProcessDataService.GetById(baseProcess.ProcessDataId));
+                        var baseProcess     = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessorData.ProcessID));
+                        baseProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(baseProcess.ProcessDataId));
                         processor.ProcessorData.eXml = baseProcess.ProcessData.DocumentLegacy;
                         if (!string.IsNullOrEmpty(baseProcess.ProcessData.ExtraDoc))
                             processor.ProcessorData.ExtraDoc = baseProcess.ProcessData.ExtraDoc;
@@ -297,14 +297,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     {
                         batch.BatchStatus = BatchStatusEnum.ErrorSending;
                         batch.Reception   = xReception;
-                        transactionMethodsManager.AddMethod(() => ServicesLocator.BatchService.UpdateById(batch,
+                        transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch,
                                                                                                           batch.GetPropertyInfo(() => batch.BatchStatus),
                                                                                                           batch.GetPropertyInfo(() => batch.Reception)
                                                                                                          )
                                                            );
                     }
 
-                    ServiceInvoker.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
                     // Returns false unless the timeout handling marked the documents as finished.
                     return processed;
                 }
@@ -332,18 +332,18 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         log.DebugFormat(string.Format("Atualizando parâmetro usar hífen para {0}, na conexão {1}", ((CteConnectionVO)outputConnection).UseHyphen, ((ConnectionVO)(OutputConnectionVO)outputConnection).Name));
 
                         log.Debug($"Atualizando as informações de conexão para o documento: {_processor.DocumentKey}");
-                        transactionMethodsManager.AddMethod(() => ServicesLocator.OutputConnectionService.Update(outputConnection));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.OutputConnectionService.Update(outputConnection));
                       
                         CacheHelper.WriteOnCache($"CTeOutInstance_{batch.Job.Executor.ConnectorInstance.Id}", batch.Job.Executor.ConnectorInstance.Id);
                         log.DebugFormat($"Atualizado cache");
                     }
 
-                    transactionMethodsManager.AddMethod(() => ServicesLocator.BatchService.UpdateById(batch,
+                    transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch,
                                                                                                       batch.GetPropertyInfo(() => batch.BatchStatus),
                                                                                                       batch.GetPropertyInfo(() => batch.Reception)
                                                                                                      )
                                                        );
-                    ServiceInvoker.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
 
                     processed = true;
                 }
@@ -352,7 +352,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // Approval is committed before the reply is processed, so a failure in the
                     // sync or async follow-up does not undo the approved status.
                     ApproveLot(processors, xReception, batch, transactionMethodsManager, batch.LogDocument);
-                    ServiceInvoker.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
 
                     if (batch.Synchronous)
                     {
@@ -404,7 +404,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 {
                     batch.BatchStatus = BatchStatusEnum.ErrorSending;
                     batch.Reception   = xReception;
-                    transactionMethodsManager.AddMethod(() => ServicesLocator.BatchService.UpdateById(batch,
+                    transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch,
                                                                                                       batch.GetPropertyInfo(() => batch.BatchStatus),
                                                                                                       batch.GetPropertyInfo(() => batch.Reception)
                                                                                                      )
@@ -415,7 +415,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // This happens even when the documents were finalised as timed out just above.
                 // Everything is committed in one flush.
                 CreateSendPendingLotProcess(xmlBatch, processors, isContingency, 0, batchId, batchDate, transactionMethodsManager);
-                ServiceInvoker.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
+                _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
             }
 
             return processed;
