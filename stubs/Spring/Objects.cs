@@ -85,6 +85,9 @@ namespace Spring.Objects.Factory.Support
         private readonly Dictionary<string, ObjectDefinition> _definitions = new Dictionary<string, ObjectDefinition>();
         private readonly Dictionary<string, object> _singletons = new Dictionary<string, object>();
         private readonly HashSet<string> _inCreation = new HashSet<string>();
+        // Singletons built but still getting their properties: a reference back to one of them (a cycle through
+        // properties, as Spring allows for singletons) gets that instance.
+        private readonly Dictionary<string, object> _early = new Dictionary<string, object>();
         private readonly object _lock = new object();
 
         public void Register(ObjectDefinition definition)
@@ -118,18 +121,19 @@ namespace Spring.Objects.Factory.Support
             {
                 lock (_lock)
                 {
-                    if (!_singletons.TryGetValue(id, out instance))
+                    if (!_singletons.TryGetValue(id, out instance) && !_early.TryGetValue(id, out instance))
                     {
                         if (!_inCreation.Add(id))
                             throw new InvalidOperationException("Circular reference while creating '" + id + "'");
                         try
                         {
-                            instance = Create(definition, arguments);
+                            instance = Create(definition, arguments, built => _early[id] = built);
                             _singletons[id] = instance;
                         }
                         finally
                         {
                             _inCreation.Remove(id);
+                            _early.Remove(id);
                         }
                     }
                 }
@@ -153,7 +157,7 @@ namespace Spring.Objects.Factory.Support
                     GetObject(definition.Id);
         }
 
-        private object Create(ObjectDefinition definition, object[] arguments)
+        private object Create(ObjectDefinition definition, object[] arguments, Action<object> built = null)
         {
             try
             {
@@ -185,6 +189,8 @@ namespace Spring.Objects.Factory.Support
                     instance = ctor.Invoke(ConvertAll(ctorArgs, ctor.GetParameters()));
                 }
 
+                if (built != null)
+                    built(instance);
                 foreach (KeyValuePair<string, ValueSpec> property in definition.Properties)
                     SetProperty(instance, property.Key, Resolve(property.Value));
 
@@ -238,12 +244,26 @@ namespace Spring.Objects.Factory.Support
             return inner.Id;
         }
 
+        // A <property> names a writable public property or, as Spring.NET's property-or-field path allows, a field
+        // of the object's class or one of its base classes (public or not).
         private static void SetProperty(object instance, string name, object value)
         {
             PropertyInfo property = instance.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-            if (property == null || !property.CanWrite)
-                throw new MissingMemberException(instance.GetType().FullName, name);
-            property.SetValue(instance, Convert(value, property.PropertyType), null);
+            if (property != null && property.CanWrite)
+            {
+                property.SetValue(instance, Convert(value, property.PropertyType), null);
+                return;
+            }
+            for (Type type = instance.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    field.SetValue(instance, Convert(value, field.FieldType));
+                    return;
+                }
+            }
+            throw new MissingMemberException(instance.GetType().FullName, name);
         }
 
         public static Type ResolveType(string typeName)

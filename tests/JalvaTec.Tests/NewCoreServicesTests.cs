@@ -3,6 +3,8 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.Enum;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Process;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.SpringContext.Application;
 using NHibernate;
@@ -13,15 +15,15 @@ using Xunit;
 namespace JalvaTec.Tests
 {
     /// <summary>
-    /// 015 services as the New Connector's Spring context joins them: the module XML of the services (015) and of the
-    /// DAOs with their session factory (022), on MariaDB.
+    /// 015 services and helpers as the New Connector's Spring context joins them: the module XML of the services,
+    /// helpers and facade (015) and of the DAOs with their session factory (022), on MariaDB.
     /// </summary>
     [Collection("New Core database")]
     public class NewCoreServicesTests
     {
         private static ApplicationContext _context;
 
-        // The context SpringContextManager builds, limited to the two modules these services need.
+        // The context SpringContextManager builds, limited to the modules these services and helpers need.
         private static ApplicationContext Context()
         {
             if (_context != null) return _context;
@@ -33,6 +35,8 @@ namespace JalvaTec.Tests
                 + @"<object id=""ConnectionString"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + NewCoreDatabase.ConnectionString + @"</value></constructor-arg></object>"
                 + @"<object id=""Provider"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + (int)DBProvidersEnum.MySql + @"</value></constructor-arg></object></objects>");
             data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Services.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Utils.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Facades.xml");
             data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business.NHibernate.DAO/JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Module/Dao.xml");
             return _context = ApplicationContextManager.CreateContext("cte-services", data, false);
         }
@@ -60,6 +64,34 @@ namespace JalvaTec.Tests
                 Assert.Equal(1, Convert.ToInt32(stored[1][0]));
                 Assert.NotNull(stored[1][1]);
                 session.CreateSQLQuery("DELETE FROM TBPROCESS WHERE PROCESSID IN (7001, 7002)").ExecuteUpdate();
+            }
+        }
+
+        // Abort and contingency integration wait for authorization only when the job asks for it and the CTe has a
+        // related document (an annulled/substituted pair).
+        [Fact]
+        public void ContingencyHelperAwaitsAuthorizationOnlyForADocumentWithARelatedOne()
+        {
+            var factory = (ISessionFactory)Context().GetObject("NHibernateSessionFactory");
+            var helper = (IContingencyHelper)Context().GetObject("ContingencyHelper");
+            var job = new TorrelioCteJobVO { JobConfigXmlObject = new JobConfigXmlVO() };
+            job.JobConfigXmlObject.Fields.IntegrateSubWhenAuthorizeOrForbidContingency = true;
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('cte-related', 4)").ExecuteUpdate();
+                var jobId = Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+                session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) "
+                    + "VALUES (7100, :job, 1, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW())").SetParameter("job", jobId).ExecuteUpdate();
+                session.CreateSQLQuery("INSERT INTO TBRELATEDDOCUMENT (ID, LOGDOCID) VALUES (7101, 7100)").ExecuteUpdate();
+
+                Assert.True(helper.ShouldAwaitAuthorizationOrForbidden(job, 7100));
+                Assert.False(helper.ShouldAwaitAuthorizationOrForbidden(job, 7199));
+                job.JobConfigXmlObject.Fields.IntegrateSubWhenAuthorizeOrForbidContingency = false;
+                Assert.False(helper.ShouldAwaitAuthorizationOrForbidden(job, 7100));
+                session.CreateSQLQuery("DELETE FROM TBRELATEDDOCUMENT WHERE ID = 7101").ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 7100").ExecuteUpdate();
+                session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :job").SetParameter("job", jobId).ExecuteUpdate();
             }
         }
     }

@@ -9,7 +9,6 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DAO.LogDocument;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogDocument;
 using JalvaTec.eForms.New.Core.Services;
 using JalvaTec.eForms.New.Core.Util;
-using JalvaTec.eForms.New.SpringFactory;
 
 #endregion
 
@@ -27,7 +26,6 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
         public LogDocumentStatusServiceImpl(ILogDocumentStatusDAO logDocumentStatusDao) : base(logDocumentStatusDao)
         {
             dao = logDocumentStatusDao;
-            _logDocumentService = (ILogDocumentService)SpringContextManager.Instance.GetObject("LogDocumentService");
         }
 
         /// <summary>
