@@ -92,27 +92,27 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Integration
         {
             switch (erpEnum)
             {
-                case ERPCallEnum.Send:
+                case ERPCallEnum.ReturnSend:
                     return "integração de envio";
-                case ERPCallEnum.Cancel:
+                case ERPCallEnum.ReturnCancel:
                     return "integração de cancelamento";
-                case ERPCallEnum.Inut:
+                case ERPCallEnum.ReturnInut:
                     return "integração de inutilização";
-                case ERPCallEnum.Error:
+                case ERPCallEnum.ReturnError:
                     return "integração de erro";
-                case ERPCallEnum.DPEC:
+                case ERPCallEnum.ReturnDPEC:
                     return "integração DPEC";
-                case ERPCallEnum.EPEC:
+                case ERPCallEnum.ReturnEPEC:
                     return "integração EPEC";
-                case ERPCallEnum.Substitute:
+                case ERPCallEnum.CallSubstitute:
                     return "integração de substituição";
-                case ERPCallEnum.Event:
+                case ERPCallEnum.ReturnEvent:
                     return "integração de evento";
-                case ERPCallEnum.ProcEvent:
+                case ERPCallEnum.ReturnProcEvent:
                     return "integração de procEvento";
-                case ERPCallEnum.ADe:
+                case ERPCallEnum.ReturnRejectionADe:
                     return "integração ADe";
-                case ERPCallEnum.Print:
+                case ERPCallEnum.CallPrint:
                     return "integração de impressão";
                 default:
                     return string.Empty;
@@ -133,27 +133,27 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Integration
                 : (integration as DefaultIntegrationVO).Config.Fields;
             switch (erpEnum)
             {
-                case ERPCallEnum.Send:
+                case ERPCallEnum.ReturnSend:
                     return fields.IntegrateReturnSend;
-                case ERPCallEnum.Cancel:
+                case ERPCallEnum.ReturnCancel:
                     return fields.IntegrateReturnCancel;
-                case ERPCallEnum.Inut:
+                case ERPCallEnum.ReturnInut:
                     return fields.IntegrateReturnNullify;
-                case ERPCallEnum.Error:
+                case ERPCallEnum.ReturnError:
                     return fields.IntegrateReturnError;
-                case ERPCallEnum.DPEC:
+                case ERPCallEnum.ReturnDPEC:
                     return fields.IntegrateReturnDPEC;
-                case ERPCallEnum.EPEC:
+                case ERPCallEnum.ReturnEPEC:
                     return fields.IntegrateReturnEPEC;
-                case ERPCallEnum.Substitute:
+                case ERPCallEnum.CallSubstitute:
                     return fields.IntegrateReturnRelated;
-                case ERPCallEnum.Event:
+                case ERPCallEnum.ReturnEvent:
                     return fields.IntegrateReturnEvent;
-                case ERPCallEnum.ProcEvent:
+                case ERPCallEnum.ReturnProcEvent:
                     return fields.IntegrateReturnProcEvent;
-                case ERPCallEnum.ADe:
+                case ERPCallEnum.ReturnRejectionADe:
                     return fields.IntegrateReturnADe;
-                case ERPCallEnum.Print:
+                case ERPCallEnum.CallPrint:
                     return fields.IntegrateReturnPrint;
                 // Kinds without a dedicated flag are always allowed through.
                 default:
@@ -165,10 +165,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Integration
             long integrationID, ILog log)
         {
             // Verifica se pode gerar essa integração
-            if (!CanGenerateIntegration(integrationID, ERPCallEnum.Print))
+            if (!CanGenerateIntegration(integrationID, ERPCallEnum.CallPrint))
             {
                 log.DebugFormat("Não será gerada a {0}, pois não está configurado para integrar o documento.",
-                    GetERPEnumDescription(ERPCallEnum.Print));
+                    GetERPEnumDescription(ERPCallEnum.CallPrint));
                 return true;
             }
 
@@ -182,7 +182,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Integration
                 // For Default integrations, a field check that fails ends the call with true, as a
                 // skip rather than an error.
                 if (
-                    !_integrationHelper.CheckDefaultIntegrationFields(ERPCallEnum.Print,
+                    !_integrationHelper.CheckDefaultIntegrationFields(ERPCallEnum.CallPrint,
                         (DefaultIntegrationVO) job.Integration))
                     return true;
             }
@@ -237,39 +237,39 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Integration
         {
             switch (eERP)
             {
-                case ERPCallEnum.Send:
+                case ERPCallEnum.ReturnSend:
                     log.DebugFormat("ReturnSend: {0}", xmlData);
                     return "CallReturnSend";
 
-                case ERPCallEnum.Cancel:
+                case ERPCallEnum.ReturnCancel:
                     log.DebugFormat("ReturnCancel: {0}", xmlData);
                     return "CallReturnCancel";
 
-                case ERPCallEnum.Inut:
+                case ERPCallEnum.ReturnInut:
                     log.DebugFormat("ReturnInut: {0}", xmlData);
                     return "CallReturnInut";
 
-                case ERPCallEnum.Error:
+                case ERPCallEnum.ReturnError:
                     log.DebugFormat("ReturnError:\n{0}", xmlData);
                     return "CallReturnError";
 
-                case ERPCallEnum.DPEC:
+                case ERPCallEnum.ReturnDPEC:
                     log.DebugFormat("ReturnDPEC: {0}", xmlData);
                     return "CallReturnDPEC";
-                case ERPCallEnum.EPEC:
+                case ERPCallEnum.ReturnEPEC:
                     log.DebugFormat("ReturnEPEC: {0}", xmlData);
                     return "CallReturnEPEC";
-                case ERPCallEnum.Substitute:
+                case ERPCallEnum.CallSubstitute:
                     log.DebugFormat("CallSubstitute: {0}", xmlData);
                     return "CallSubstitute";
 
-                case ERPCallEnum.Event:
+                case ERPCallEnum.ReturnEvent:
                     log.DebugFormat("ReturnEvent: {0}", xmlData);
                     return "CallReturnEvent";
-                case ERPCallEnum.ProcEvent:
+                case ERPCallEnum.ReturnProcEvent:
                     log.DebugFormat("ReturnProcEvent: {0}", xmlData);
                     return "CallReturnProcEvent";
-                case ERPCallEnum.ADe:
+                case ERPCallEnum.ReturnRejectionADe:
                     log.DebugFormat("ReturnRejectionADe: {0}", xmlData);
                     return "CallReturnRejectionADe";
                 default:
