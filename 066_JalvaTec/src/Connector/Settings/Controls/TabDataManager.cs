@@ -134,9 +134,11 @@ namespace JalvaTec.Connector.Settings.Controls
             managers[EEIntegrationControl] = new IntegrationDataManager();
             managers[DynamicFieldDefinitionControl] = new DynamicFieldDataManager();
             managers[ClearableFieldsControl] = new ClearableFieldsDataManager();
-            managers[RedirControl] = new RedirDataManager();
+            // the redir item has no manager in this code: its click opens nothing, as help.guide
+            // managers[RedirControl] = new RedirDataManager();
             managers[ExportStatisticsControl] = new StatisticsExportDataManager();
-            managers[ProcessorManagerControl] = new ProcessorManagerDataManager();
+            // the process manager is left out of the build (see the csproj): its item opens nothing meanwhile
+            // managers[ProcessorManagerControl] = new ProcessorManagerDataManager();
             managers[ValidateColdControl] = new ValidateColdDataManager();
             managers[ExportFileColdControl] = new ExportFileColdDataManager();
             managers[ConnectorInstanceControl] = new ConnectorInstanceDataManager();
