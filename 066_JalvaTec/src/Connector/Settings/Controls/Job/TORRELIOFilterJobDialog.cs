@@ -205,7 +205,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 {
                     // UTF_7 has no row of its own and is shown on row 1. Saving the job stores
                     // whatever value 1 casts to.
-                    case JobEncodeType.UTF_7:
+                    case JobEncodeType.UTF8NON:
                         this.cmbEncodeType.Value = 1;
                         break;
                     case JobEncodeType.UTF8:

@@ -941,7 +941,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             newJobCTe.IntegrateCancEventsAsCanc = true;
             newJobCTe.DontIntegrateEventsCstats = true;
             newJobCTe.SVCConnection = jobCTe.SVCConnection;
-            newJobCTe.EncodeCompressType = JobEncodeType.GZIP; // Na ausência de parametrização o GZIP é o tipo de compressão aplicado.
+            newJobCTe.EncodeCompressType = JobEncodeType.Unicode; // Na ausência de parametrização o GZIP é o tipo de compressão aplicado.
             // The += also changes newJobCTe.JobKey before the assignment, so "abc" becomes
             // "abc_200"; a non-database input gets an empty key so it cannot take the source job's
             // key.

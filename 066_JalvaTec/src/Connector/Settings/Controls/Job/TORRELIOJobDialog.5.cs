@@ -238,7 +238,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             }
             else
             {
-                _job.EncodeType                                      = JobEncodeType.Byte;
+                _job.EncodeType                                      = JobEncodeType.None;
             }
 
             if (cmbEncodeCompactType.Value != null && cmbEncodeCompactType.Value != DBNull.Value)
@@ -248,7 +248,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             }
             else
             {
-                 _job.EncodeCompressType                             = JobEncodeType.Gzip;
+                 _job.EncodeCompressType                             = JobEncodeType.Unicode;
             }
 
             _job.JobKey                                              = txtJobKey.Value as string;

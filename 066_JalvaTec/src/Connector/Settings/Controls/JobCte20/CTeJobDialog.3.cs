@@ -392,10 +392,10 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // listed leaves the combo unchanged.
                 switch (_job.EncodeType)
                 {
-                    case JobEncodeType.NotSpecified:
+                    case JobEncodeType.None:
                         cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.Auto:
+                    case JobEncodeType.UTF8NON:
                         cmbEncodeType.Value = 1;
                         break;
                     case JobEncodeType.UTF8:
@@ -409,7 +409,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // "3" (Unicode).
                 switch (_job.EncodeCompressType)
                 {
-                    case JobEncodeType.Auto:
+                    case JobEncodeType.UTF8:
                         cmbEncodeCompactType.Value = 1;
                         break;
                     case JobEncodeType.Unicode:

@@ -191,7 +191,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             }
             else
             {
-                _job.EncodeType = JobEncodeType.Unknown;
+                _job.EncodeType = JobEncodeType.None;
             }
             
             if (cmbEncodeCompactType.Value != null && cmbEncodeCompactType.Value != DBNull.Value)
@@ -201,7 +201,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             }
             else
             {
-                _job.EncodeCompressType = JobEncodeType.Compressed;
+                _job.EncodeCompressType = JobEncodeType.Unicode;
             }
             _job.JobKey = txtJobKey.Text;
             _job.FileFinalTag = (string)txtFileFinalTag.Value;

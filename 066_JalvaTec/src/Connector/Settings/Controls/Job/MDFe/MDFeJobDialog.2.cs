@@ -475,11 +475,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 switch (_job.EncodeType)
                 {
                     // A job with no encoding set is shown as UTF-8.
-                    case JobEncodeType.NotDefined:
+                    case JobEncodeType.None:
                     case JobEncodeType.UTF8:
                         this.cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.ANSI:
+                    case JobEncodeType.Default:
                         this.cmbEncodeType.Value = 2;
                         break;
                     case JobEncodeType.Unicode:

@@ -149,7 +149,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
             }
             else
             {
-                this._job.EncodeCompressType = JobEncodeType.BZip2;
+                this._job.EncodeCompressType = JobEncodeType.Unicode;
             }
 
             this._job.JobKey                             = (string) this.txtJobKey.Value;

@@ -96,7 +96,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             }
             else
             {
-                _job.EncodeType = JobEncodeType.NotCompress;
+                _job.EncodeType = JobEncodeType.None;
             }
             // With no compact type chosen, the stored value defaults to the integer of
             // JobEncodeType.compress, not to NotCompress as the encode type above does.
@@ -107,7 +107,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             }
             else
             {
-                _job.XMLConfig.EncodeCompressType = Convert.ToInt32(JobEncodeType.compress);
+                _job.XMLConfig.EncodeCompressType = Convert.ToInt32(JobEncodeType.Unicode);
             }
         }
 

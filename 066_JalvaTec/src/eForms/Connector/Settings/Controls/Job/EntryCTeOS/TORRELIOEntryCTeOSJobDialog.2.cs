@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                 // Enum values with no case here leave the combo at its previous value.
                 switch (_job.EncodeType)
                 {
-                    case JobEncodeType.StartEmpty:
+                    case JobEncodeType.None:
                         cmbEncodeType.Value = null;
                         break;
                     case JobEncodeType.UTF8:
@@ -463,7 +463,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
             }
             else
             {
-                _job.EncodeType = JobEncodeType.StartEmpty;
+                _job.EncodeType = JobEncodeType.None;
             }
 
             if (cmbEncodeCompactType.Value != null && cmbEncodeCompactType.Value != DBNull.Value)

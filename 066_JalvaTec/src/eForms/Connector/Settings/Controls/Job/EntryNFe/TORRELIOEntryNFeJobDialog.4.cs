@@ -456,7 +456,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
             }
             else
             {
-                _job.EncodeType = JobEncodeType.BASE64;
+                _job.EncodeType = JobEncodeType.None;
             }
 
             // Somente em Compress deve ser gravada informação no campo EncodeCompress, caso contrário grava o padrão.
@@ -469,7 +469,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
             }
             else
             {
-                _job.EncodeCompressType = JobEncodeType.GZIP;
+                _job.EncodeCompressType = JobEncodeType.Unicode;
             }
 
             _job.FileSize = Convert.ToInt32(txtFileSizeEvents.Value);
