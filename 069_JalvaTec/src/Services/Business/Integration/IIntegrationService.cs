@@ -64,9 +64,10 @@ namespace JalvaTec.Services.Business.Integration {
     }
 
     /// <summary>
-    /// No explicit values: Default is 0, Database 1 and All 2.
+    /// No explicit values: Default is 0, Database 1 and All 2. Custom (3, a job's own integration library that has
+    /// no integration record, as 066's job dialogs tell it; its value is not known from the code).
     /// </summary>
-    public enum IntegrationType { Default, Database, All };
+    public enum IntegrationType { Default, Database, All, Custom };
     /// <summary>
     /// Text is 0 and Xml 1.
     /// </summary>

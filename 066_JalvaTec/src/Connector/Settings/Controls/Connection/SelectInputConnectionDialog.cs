@@ -101,11 +101,11 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             // closes the dialog with OK.
             switch (inputConnection.ConnectionSelected())
             {
-                case InputConnectionType.UPS:
-                    _connection = inputConnection.SelectedConnection(InputConnectionType.UPS);
+                case InputConnectionType.FileInput:
+                    _connection = inputConnection.SelectedConnection(InputConnectionType.FileInput);
                     break;
-                case InputConnectionType.NTS:
-                    _connection = inputConnection.SelectedConnection(InputConnectionType.NTS);
+                case InputConnectionType.SpoolInput:
+                    _connection = inputConnection.SelectedConnection(InputConnectionType.SpoolInput);
                     break;
                 case InputConnectionType.DataBaseInput:
                     _connection = inputConnection.SelectedConnection(InputConnectionType.DataBaseInput);

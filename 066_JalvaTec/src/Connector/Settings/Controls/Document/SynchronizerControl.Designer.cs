@@ -260,7 +260,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         private void btnSelectJobs_Click(object sender, EventArgs e) {
             SelectJobsDialog selectJobsDialog = null;
             if (rbInputDocuments.Checked) {
-                selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Entrada, false, TorrelioJobType.Entry, TorrelioJobType.NewEntry);
+                selectJobsDialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.Entrada, false, TorrelioJobType.Entry, TorrelioJobType.EntryNFe);
             } else {
                 switch (cmbJobType.Text) {
                     case "Job NFe": {
@@ -534,16 +534,16 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
         private ProcessorEnum GetProcessorKindByJobKind(TorrelioJobType kind) {
             switch (kind) {
                 case TorrelioJobType.NFe: {
-                        return ProcessorEnum.Entry;
+                        return ProcessorEnum.NFeAdjust;
                     }
                 case TorrelioJobType.CTe: {
-                        return ProcessorEnum.CTe;
+                        return ProcessorEnum.CTeAdjust;
                     }
                 case TorrelioJobType.MDFe: {
-                        return ProcessorEnum.MDFe;
+                        return ProcessorEnum.MDFeAdjust;
                     }
                 default:
-                    return ProcessorEnum.Nfe;
+                    return ProcessorEnum.NFeAdjust;
             }
         }
 

@@ -80,7 +80,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
                     expEEIntegration.Groups["database"].Visible = true;
                     break;
 
-                case IntegrationType.INTERNAL:
+                case IntegrationType.Default:
                     this.RefreshDefaultIntegrations(allIntegrations);
 
                     expEEIntegration.Groups["default"].Visible = true;
@@ -103,7 +103,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
             this.dtDefault.Rows.Clear();
             foreach (AbstractIntegrationVO vo in list)
             {
-                if (vo.Type == IntegrationType.INTERNAL)
+                if (vo.Type == IntegrationType.Default)
                 {
                     // The third column is a fixed display label, not the stored type; rows are
                     // filtered by vo.Type so each table only holds its own kind.
@@ -249,7 +249,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
         /// </summary>
         private void IntegrationControl_VisibleChanged(object sender, EventArgs e)
         {
-            if (TypeDLLSell == IntegrationType.INTERNAL)
+            if (TypeDLLSell == IntegrationType.Default)
                 expEEIntegration.SelectedGroup = expEEIntegration.Groups["default"];
 
             if (TypeDLLSell == IntegrationType.Database)

@@ -293,17 +293,17 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration {
             {
                 if (this.cmbFormatType.SelectedRow.Index == 0)
                 {
-                    this._default.Encode = Format.BIG;
+                    this._default.Encode = Format.UTF8;
                 }
 
                 if (this.cmbFormatType.SelectedRow.Index == 1)
                 {
-                    this._default.Encode = Format.LITTLE;
+                    this._default.Encode = Format.ANSI;
                 }
 
                 if (this.cmbFormatType.SelectedRow.Index == 2)
                 {
-                    this._default.Encode = Format.LITTLE_BIG;
+                    this._default.Encode = Format.ASCII;
                 }
             }
 

@@ -60,7 +60,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                         serie.Cnpj,
                         serieOriginal,
                         serie.ContingencySerie,
-                        serie.EmissionType == ContingencySeriesEmissionType.All ? "Todos" : serie.EmissionType.IsEqualsAny(ContingencySeriesEmissionType.SVC_AN, ContingencySeriesEmissionType.SVC_RS) ? "EPEC" : serie.EmissionType.ToString(),
+                        serie.EmissionType == ContingencySeriesEmissionType.All ? "Todos" : serie.EmissionType.IsEqualsAny(ContingencySeriesEmissionType.EPECNFe, ContingencySeriesEmissionType.EPECCTe) ? "EPEC" : serie.EmissionType.ToString(),
                         serie.CurrentNumber,
                         serie.Active ? "Sim" : "Não",
                         serie.Kind.ToString()

@@ -494,7 +494,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 foreach (DatacenterFormularyVO form in forms)
                 {
                     byte[] file = File.ReadAllBytes(form.Path);
-                    _datacenterService.PublishDatacenterFile(_databaseConnectionDC, Path.GetFileName(form.Path), file, DatacenterFileType.FORMULARY, form.JobKey, ConnectorMain.Instance.User.Name);
+                    _datacenterService.PublishDatacenterFile(_databaseConnectionDC, Path.GetFileName(form.Path), file, DatacenterFileType.PDF, form.JobKey, ConnectorMain.Instance.User.Name);
                     IncrementProgressBarValue();
                 }
                 // The bar is held at 99 during the loop and reaches 100 only once every item has
@@ -652,7 +652,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
                     byte[] file = System.Text.Encoding.UTF8.GetBytes(xml);
                     // Configurations are published with no file name; the job key identifies them.
-                    _datacenterService.PublishDatacenterFile(_databaseConnectionDC, null, file, DatacenterFileType.CONFIGURATION, job.JobKey, ConnectorMain.Instance.User.Name);
+                    _datacenterService.PublishDatacenterFile(_databaseConnectionDC, null, file, DatacenterFileType.XMLConfigPrint, job.JobKey, ConnectorMain.Instance.User.Name);
                     IncrementProgressBarValue();
                 }
                 prgBarDC.Invoke(new DelSetProgressBarValue(SetProgressBarValue), 100);

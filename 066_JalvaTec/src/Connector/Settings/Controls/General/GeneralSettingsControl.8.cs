@@ -657,7 +657,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                     dfe.UF = UF;
 
                     // se definido data específica, especifica na config
-                    if (consultKind == DFeConsult.DFeConsultKindEnum.FromSpecificDateToLastNSU)
+                    if (consultKind == DFeConsult.DFeConsultKindEnum.ConsultByAuthDate)
                     {
                         dfe.StartConsultDate = authDate;
                     }

@@ -424,7 +424,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     {
                         // Both Cold and FilesAndCold connections set the flag.
                         if (output.OutputConnection.ConnectionType == OutputConnectionType.Cold ||
-                            output.OutputConnection.ConnectionType == OutputConnectionType.FilesAndCold)
+                            output.OutputConnection.ConnectionType == OutputConnectionType.Cold)
                         {
                             _job.haveOutputConnectionFormsAndCold = true;
                             break;
@@ -434,7 +434,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 else
                 {
                     if (_job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Cold ||
-                        _job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.FilesAndCold)
+                        _job.TORRELIOLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Cold)
                     {
                         _job.haveOutputConnectionFormsAndCold = true;//tem fria
                     }
@@ -918,7 +918,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             {
                 // The integration type is chosen from substrings of the library path. A path
                 // matching none of them uses ElectronicElementForm.
-                var type = IntegrationType.ElectronicElementForm;
+                var type = IntegrationType.Custom;
 
                 if (fileIntegration.Contains("DefaultIntegration") || fileIntegration.Contains("RennefenIntegration"))
                 {

@@ -41,7 +41,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 case eForms.VO.Job.TorrelioJobType.FPS:
                     grid = this.fpsJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.file:
+                case eForms.VO.Job.TorrelioJobType.Filter:
                     grid = this.filterJobGrid;
                     break;
                 case eForms.VO.Job.TorrelioJobType.EntryNFe:
@@ -208,7 +208,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.file)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.Filter)
             {
                 TORRELIOFilterJobDialog dlg = new TORRELIOFilterJobDialog();
                 dlg.Job = selectedJob;

@@ -324,7 +324,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         ((TorrelioEntryMDFeJobVO)jobSelected).EntryExecutor?.EntryInstanceId :
                         jobSelected.kind.IsIn((int)TorrelioJobType.EntryNFe,
                             (int)TorrelioJobType.EntryCTe, (int)TorrelioJobType.EntryCTeOS,
-                            (int)TorrelioJobType.EMail) ? ((TorrelioEntryJobVO)jobSelected).EntryExecutor?.EntryInstanceId :
+                            (int)TorrelioJobType.ReceiveEmail) ? ((TorrelioEntryJobVO)jobSelected).EntryExecutor?.EntryInstanceId :
                             jobSelected.ThreadTORRELIOJob?.ConnectorInstanceId;
 
                     service.RemoveJob(jobSelected.id, connectorIdToRemove, (TorrelioJobType)jobSelected.kind);

@@ -77,7 +77,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 nfeJob.ReduceInfAdFiscoTag                                = chkReduceInfAdFiscoTag.Checked;
 
                 nfeJob.UseSVC                                             = chkUseSVC.Checked; 
-                nfeJob.SvcKind                                            = rbSVCRSNFe.Checked ? SVCKindEnum.SVCREN : SVCKindEnum.SVCAN ; 
+                nfeJob.SvcKind                                            = rbSVCRSNFe.Checked ? SVCKindEnum.SVCRS : SVCKindEnum.SVCAN ; 
                 nfeJob.AutomateContingencyDocumentsGenerationSendSVC      = chkAutomateContingencyDocumentsGenerationSendSVC.Checked;
                 nfeJob.AutomateNullifySVC                                 = chkAutomateNullifySVC.Checked;
                 nfeJob.ReuseSerieAndNDocSVC                               = chkReuseSerieNDocSVC.Checked;

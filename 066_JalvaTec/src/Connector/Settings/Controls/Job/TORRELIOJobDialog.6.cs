@@ -205,8 +205,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                 mustSendDFe = !_oldCertiticate.Equals(this.Job.CertName) || !(_oldUf == UF);
                 DFeConfigVO dFeConfig = new DFeConfigVO {
                     Certificate = _job.CertName,
-                    ConsultKind = DFeConsultKindEnum.CNPJ,
-                    DocumentKind = DFeDocumentKindEnum.RESUMED,
+                    ConsultKind = DFeConsultKindEnum.FirstNSU,
+                    DocumentKind = DFeDocumentKindEnum.NFe,
                     UF = UF
                 };
                 eForms.Connector.Settings.Util.DFeHelper.UpdateCnpjsDFe(job.DFeCNPJs, this._oldDfeCnpjList, dFeConfig, mustSendDFe);
@@ -427,7 +427,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                 // The integration type is guessed from the DLL file name: known default names map
                 // to File, the database name to Database, anything else is Custom.
                 if (dllName.Contains("DefaultIntegration") || dllName.Contains("RennefenIntegration"))
-                    type = IntegrationType.File;
+                    type = IntegrationType.Default;
                 else if (dllName.Contains("DatabaseIntegration"))
                     type = IntegrationType.Database;
 
@@ -541,7 +541,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                         _datacenterService.PublishDatacenterFile(
                                GeneralSettings.Instance.DatacenterConnectionConfig,
                                Path.GetFileName(localPath), formBytes,
-                               DatacenterFileType.Formulary, folder, ConnectorMain.Instance.User.Name);
+                               DatacenterFileType.PDF, folder, ConnectorMain.Instance.User.Name);
                     }
 
                     Utility.ShowInformation("Publicação de formulários finalizada com sucesso.");

@@ -159,7 +159,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         GeneralSettings.Instance.DatacenterConnectionConfig,
                         null,
                         bTemplate,
-                        DatacenterFileType.XMLDATA,
+                        DatacenterFileType.XMLConfigPrint,
                         sJobKey,
                         ConnectorMain.Instance.User.Name
                         );

@@ -59,7 +59,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             jobcte.UseSVC = chkUseSVC.Checked;
             // Anything other than the first SVC radio button maps to CTEOS, so with neither radio
             // checked the kind is still saved as CTEOS.
-            jobcte.SvcKind = rbSVCRS.Checked ? SVCKindEnum.CTE : SVCKindEnum.CTEOS;
+            jobcte.SvcKind = rbSVCRS.Checked ? SVCKindEnum.SVCRS : SVCKindEnum.SVCSP;
             jobcte.AutomateContingencyDocumentsGenerationSendSVC = chkAutomateContingencyDocumentsGenerationSendSVC.Checked;
             jobcte.AutomateNullifySVC = chkAutomateNullifySVC.Checked;
             jobcte.ReuseSerieAndNDocSVC = chkReuseSerieNDocSVC.Checked;

@@ -524,7 +524,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
         private void btnFindClearableFields_Click(object sender, EventArgs e)
         {
-            ClearableFieldsSelectionDialog selection = new ClearableFieldsSelectionDialog(ClearableFielsTypeEnum.ClearableFields);
+            ClearableFieldsSelectionDialog selection = new ClearableFieldsSelectionDialog(ClearableFielsTypeEnum.CTe);
 
             if (selection.ShowDialog() == DialogResult.OK)
             {
@@ -648,7 +648,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
 
         private void btnFindFormatFields_Click(object sender, EventArgs e)
         {
-            FormatFieldsSelectionDialog selection = new FormatFieldsSelectionDialog(FormatFieldsTypeEnum.FormatFields);
+            FormatFieldsSelectionDialog selection = new FormatFieldsSelectionDialog(FormatFieldsTypeEnum.CTe);
 
             if (selection.ShowDialog() == DialogResult.OK)
             {
@@ -846,7 +846,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                     {
                         Print = true,
                         destAddress = "localhost",
-                        LocalDirectory = workingPath + "\\" + (_job.InputConnection.kind == InputConnectionType.Local.GetHashCode() ? _job.JobKey : this.Job.jobName)
+                        LocalDirectory = workingPath + "\\" + (_job.InputConnection.kind == InputConnectionType.DataBaseInput.GetHashCode() ? _job.JobKey : this.Job.jobName)
 
                     };
 

@@ -49,7 +49,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             // REST API input connections identify the job by its JobKey. Other connection kinds
             // use the job name. The second argument is always the job name.
             RemotePrintDialog f = new RemotePrintDialog(_job.InputConnection.kind 
-                == (int)JalvaTec.eForms.VO.Connection.InputConnection.InputConnectionType.RestApi ? _job.JobKey : this.Job.jobName, this.Job.jobName);
+                == (int)JalvaTec.eForms.VO.Connection.InputConnection.InputConnectionType.DataBaseInput ? _job.JobKey : this.Job.jobName, this.Job.jobName);
             f.ShowDialog();
             // The result is checked only after ShowDialog returns, so cancelling or failing the
             // dialog leaves the job and the closing flag unchanged.
@@ -77,7 +77,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             if(_job.InputConnection != null)
             {
                 if (_job.InputConnection.kind ==
-                    (int)JalvaTec.eForms.VO.Connection.InputConnection.InputConnectionType.RestApi &&
+                    (int)JalvaTec.eForms.VO.Connection.InputConnection.InputConnectionType.DataBaseInput &&
                     string.IsNullOrWhiteSpace(_job.JobKey))
                 {
                     MessageBox.Show("Por favor, preencha o campo “chave do job” na aba “Conversão” antes de seguir.");
@@ -135,7 +135,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                         (ConfigDatabaseConnectionVO)JalvaTec.Services.Util.GeneralSettings.Instance.DatacenterConnectionConfig,
                         Path.GetFileName(path),
                         bFormu,
-                        DatacenterFileType.FORMULARY,
+                        DatacenterFileType.PDF,
                         jobKey,
                         ConnectorMain.Instance.User.Name);
                 }
@@ -185,7 +185,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 		(ConfigDatabaseConnectionVO)Services.Util.GeneralSettings.Instance.DatacenterConnectionConfig,
                 		null,
                 		bXmldata,
-                		DatacenterFileType.CONFIG,
+                		DatacenterFileType.XMLConfigPrint,
                 		((TorrelioJobVO)(_job as TorrelioCteJobVO)).JobKey ?? string.Empty,
                     	JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.User.Name);
                     

@@ -394,7 +394,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 DFeConfigVO   channelsDfe = new DFeConfigVO
                 {
                     Certificate = this._job.CertName,
-                    ConsultKind = DFeConsultKindEnum.Servidor,
+                    ConsultKind = DFeConsultKindEnum.FirstNSU,
                     DocumentKind = DFeDocumentKindEnum.MDFe,
                     UF = newUf
                 };
@@ -439,7 +439,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                     // A job without a key is published under an empty key rather than null.
                     string  jobKey      = this._job.JobKey ?? string.Empty;
 
-                    this._datacenterService.PublishDatacenterFile(GeneralSettings.Instance.DatacenterConnectionConfig, null, data, DatacenterFileType.JobConfigs, jobKey, ConnectorMain.Instance.User.Name);
+                    this._datacenterService.PublishDatacenterFile(GeneralSettings.Instance.DatacenterConnectionConfig, null, data, DatacenterFileType.XMLConfigPrint, jobKey, ConnectorMain.Instance.User.Name);
                     JalvaTec.Connector.Settings.Util.Utility.ShowInformation("Publicação de configurações finalizada com sucesso.");
                 }
                 catch (BusinessException ex)

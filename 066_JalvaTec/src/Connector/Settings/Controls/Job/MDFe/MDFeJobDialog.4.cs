@@ -588,7 +588,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
 
 					_datacenterService.PublishDatacenterFile(
 						(ConfigDatabaseConnectionVO)GeneralSettings.Instance.DatacenterConnectionConfig,
-						Path.GetFileName(form), fileData, DatacenterFileType.LayoutImage, jobKey, ConnectorMain.Instance.User.Name);
+						Path.GetFileName(form), fileData, DatacenterFileType.PDF, jobKey, ConnectorMain.Instance.User.Name);
 				}
 
 				Utility.ShowInformation("Publicação de formulários finalizada com sucesso.");

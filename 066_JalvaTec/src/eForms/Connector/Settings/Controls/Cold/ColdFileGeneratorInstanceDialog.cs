@@ -54,12 +54,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
                         rbFileType.ValueList.ValueListItems.Remove(itemToRemove);
                 }
 
-                if (_instance.Kind.IsEqualsAny(ColdFileGeneratorFileType.XMLSmall))
+                if (_instance.Kind.IsEqualsAny(ColdFileGeneratorFileType.XMLSmallRequests))
                 {
                     rbFileType.CheckedIndex = 0;
                     chkSmallRequests.Checked = true;
                 }
-                else if (_instance.Kind.IsEqualsAny(ColdFileGeneratorFileType.PDFSmall))
+                else if (_instance.Kind.IsEqualsAny(ColdFileGeneratorFileType.PDFSmallRequests))
                 {
                     rbFileType.CheckedIndex = 1;
                     chkSmallRequests.Checked = true;
@@ -198,13 +198,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
             // flag is ignored for other types.
             if (chkSmallRequests.Checked && _instance.Kind == ColdFileGeneratorFileType.XML)
             {
-                _instance.Kind = ColdFileGeneratorFileType.XMLSmall;
+                _instance.Kind = ColdFileGeneratorFileType.XMLSmallRequests;
             }
             else if (chkSmallRequests.Checked && _instance.Kind == ColdFileGeneratorFileType.PDF)
             {
-                _instance.Kind = ColdFileGeneratorFileType.PDFSmall;
+                _instance.Kind = ColdFileGeneratorFileType.PDFSmallRequests;
             }
-            else if (_instance.Kind == ColdFileGeneratorFileType.XMLSmall)
+            else if (_instance.Kind == ColdFileGeneratorFileType.XMLSmallRequests)
             { 
                 _instance.Kind = ColdFileGeneratorFileType.ReportByAccessKeySmall;
             }

@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
                     formatFields.ListFormatField.Add(new FormatField("qCarga", "Peso bruto total da carga", 4, true, true));
                     formatFields.ListFormatField.Add(new FormatField("vNF", "Valor total da NF", 2, true, true));
                 }
-                else if (type == FormatFieldsTypeEnum.Fatura) //Fatura
+                else if (type == FormatFieldsTypeEnum.CTeOS) //Fatura
                 {
                     formatFields.ListFormatField.Add(new FormatField("vTPrest", "Valor total da prestação de serviço", 2, true, true));
                     formatFields.ListFormatField.Add(new FormatField("vRec", "Valor a receber", 2, true, true));

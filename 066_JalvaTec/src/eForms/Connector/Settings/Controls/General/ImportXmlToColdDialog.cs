@@ -147,7 +147,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
 
             foreach (JalvaTec.Services.Business.OutputConnection.ColdConnectionVO c in _outputConnService.GetColdConnectionList())
             {
-                if (c.SpecialKind != JalvaTec.Services.Business.Cold.SpecialMetadataKind.CroquiWeb)
+                if (c.SpecialKind != JalvaTec.Services.Business.Cold.SpecialMetadataKind.PDF)
                 {
                     // Dictionary.Add throws on a duplicate connection id. The dictionary is
                     // rebuilt on every call, so rebinding itself does not cause duplicates.

@@ -210,7 +210,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
             if (!String.IsNullOrEmpty(ini))
             {
-                IntegrationType integrationType = IntegrationType.Undefined;
+                IntegrationType integrationType = IntegrationType.Custom;
 
                 // The integration type is guessed from substrings of the lower-cased path. Any
                 // other name opens the selection dialog as Undefined.
@@ -261,7 +261,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 var info = new FileInfo(txtDll.Text);
                 var ini = info.Name.ToLower();
 
-                IntegrationType integrationType = IntegrationType.Undefined;
+                IntegrationType integrationType = IntegrationType.Custom;
                 
                 if (!String.IsNullOrEmpty(ini))
                 {
@@ -275,7 +275,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                     }
                 }
 
-                habilitar = integrationType != IntegrationType.Undefined;
+                habilitar = integrationType != IntegrationType.Custom;
 
                 txtIntegration.Enabled = habilitar;
                 btnFindIntegration.Enabled = habilitar;

@@ -429,13 +429,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 // NSU. The auth-date option is never selected on load.
                 switch (this._job.XMLConfig.DFeConsultKind)
                 {
-                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.None:
+                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.FirstNSU:
                         this.rdbFirstNSU.Checked = true;
                         break;
-                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.ByNsu:
+                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.LastNSU:
                         this.rdbLastNSU.Checked = true;
                         break;
-                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.ByDate:
+                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.ConsultByAuthDate:
                         this.rdbFirstNSU.Checked = true;
                         break;
                 }

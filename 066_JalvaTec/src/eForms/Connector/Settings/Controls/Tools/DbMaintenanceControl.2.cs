@@ -42,7 +42,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 // rather than showing stale jobs.
                 tbAdjustJobs.Rows.Clear();
 
-                _adjustJobs = _dbMaintenanceService.GetJobList(_databaseConnectionConfig, _originalUser, JobTypeEnum.SalaDeDigitalizacao);
+                _adjustJobs = _dbMaintenanceService.GetJobList(_databaseConnectionConfig, _originalUser, JobTypeEnum.Adjust);
 
                 _adjustJobs.ForEach(x =>
                 {

@@ -785,7 +785,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 // Scheduling requires the cleaning procedures to be installed already.
                 if (_dbMaintenanceService.CleaningProceduresExist())
                 {
-                    var DbCleaningScheduleDialog = new DbCleaningScheduleDialog(_dbCleaningParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.FinalizeTransactions);
+                    var DbCleaningScheduleDialog = new DbCleaningScheduleDialog(_dbCleaningParams.Version, _databaseConnectionConfig, _originalUser, JobTypeEnum.Cleaning);
                     DbCleaningScheduleDialog.ShowDialog();
                     // The jobs grid is reloaded after the dialog closes, whatever the user chose.
                     LoadCleaningJobsGrid();

@@ -186,15 +186,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             switch (tpEvent)
             {
                 case 210200:
-                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.AUTHORIZED;
+                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm;
                 case 210210:
-                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.ENTERED;
+                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationKnowledge;
                 case 210220:
-                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.DENIED;
+                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationUnknown;
                 case 210240:
-                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.CANCELED;
+                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationNotConfirmed;
                 default:
-                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.UNRECORDED;
+                    return eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.Unknown;
             }
         }
 

@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                     case SpecialMetadataKind.CTe:
                     case SpecialMetadataKind.CTeOS:
-                    case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                    case SpecialMetadataKind.CTeSimp:
                         numeroColumnName = "IDE_NCT";
                         break;
 
@@ -255,7 +255,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                     case SpecialMetadataKind.CTe:
                     case SpecialMetadataKind.CTeOS:
-                    case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                    case SpecialMetadataKind.CTeSimp:
                         periodColumnName = "IDE_DHEMI";
                         break;
 
@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                     case SpecialMetadataKind.CTe:
                     case SpecialMetadataKind.CTeOS:
-                    case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                    case SpecialMetadataKind.CTeSimp:
                         documentNumberColumnName = "IDE_NCT";
                         break;
 
@@ -464,7 +464,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             {
                 case SpecialMetadataKind.NFe: xmlDoc = register["XML_NFE"].ToString(); break;
                 case SpecialMetadataKind.CTe:
-                case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                case SpecialMetadataKind.CTeSimp:
                 case SpecialMetadataKind.CTeOS: xmlDoc = register["XML_CTE"].ToString(); break;
                 case SpecialMetadataKind.MDFe: xmlDoc = register["XML_MDFE"].ToString(); break;
             }
@@ -507,7 +507,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             {
                 case SpecialMetadataKind.NFe: status = Convert.ToInt32(register["STATUSNFE"]); break;
                 case SpecialMetadataKind.CTe:
-                case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                case SpecialMetadataKind.CTeSimp:
                 case SpecialMetadataKind.CTeOS:
                     status = Convert.ToInt32(register["STATUS_CTE"]);
                     break;
@@ -568,7 +568,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             {
                 case SpecialMetadataKind.NFe: date = register["IDE_DEMI"].ToString(); break;
                 case SpecialMetadataKind.CTe:
-                case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                case SpecialMetadataKind.CTeSimp:
                 case SpecialMetadataKind.CTeOS:
                     date = register["IDE_DHEMI"].ToString();
                     break;
@@ -711,7 +711,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                                 break;
 
                             case SpecialMetadataKind.CTe:
-                            case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                            case SpecialMetadataKind.CTeSimp:
                             case SpecialMetadataKind.CTeOS:
                                 sufix = "_procCTe";
                                 break;
@@ -744,7 +744,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                                 break;
 
                             case SpecialMetadataKind.CTe:
-                            case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                            case SpecialMetadataKind.CTeSimp:
                             case SpecialMetadataKind.CTeOS:
                                 sufix = "_procCancCTe";
                                 break;
@@ -782,7 +782,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                                 break;
 
                             case SpecialMetadataKind.CTe:
-                            case SpecialMetadataKind.ConhecimentoEletronicoAereo:
+                            case SpecialMetadataKind.CTeSimp:
                             case SpecialMetadataKind.CTeOS:
                                 var chCTe = "CTe" + xmlEvent.FindElement("chCTe").ValueOrDefault();
                                 if (tpEvento == "110180")

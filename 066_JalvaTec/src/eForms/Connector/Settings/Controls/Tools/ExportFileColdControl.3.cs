@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                         xml = register["XML_NFE"].ToString();
                         break;
                     case SpecialMetadataKind.CTe:
-                    case SpecialMetadataKind.CTE_CFE:
+                    case SpecialMetadataKind.CTeSimp:
                     case SpecialMetadataKind.CTeOS:
                         xml = register["XML_CTE"].ToString();
                         break;
@@ -374,7 +374,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                         break;
                     case SpecialMetadataKind.CTe:
                     case SpecialMetadataKind.CTeOS:
-                    case SpecialMetadataKind.CTE_CFE:
+                    case SpecialMetadataKind.CTeSimp:
                         columnToGetXml = "DOC_CTE";
                         statusDocument = Convert.ToInt32(register["STATUS_CTE"]);
                         xml_CTE = Compression.DeCompress(register["XML_CTe"].ToString());

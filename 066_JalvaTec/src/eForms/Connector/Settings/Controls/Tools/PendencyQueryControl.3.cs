@@ -64,7 +64,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     EntryDocumentsPendencyDocuments.RemoveAll(delegate (LogDocumentMonitorEntryVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.Ignored)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.EntryIgnored)
                         {
                             finalList.Add(vo);
                             return true;
@@ -77,7 +77,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     EntryDocumentsPendencyDocuments.RemoveAll(delegate (LogDocumentMonitorEntryVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.WaitingConfirmation)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.EntryWaitingConfirmation)
                         {
                             finalList.Add(vo);
                             return true;
@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     EntryDocumentsPendencyDocuments.RemoveAll(delegate (LogDocumentMonitorEntryVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.ConfirmationRejected)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.EntryRejectedConfirmation)
                         {
                             finalList.Add(vo);
                             return true;
@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 {
                     EntryDocumentsPendencyDocuments.RemoveAll(delegate (LogDocumentMonitorEntryVO vo)
                     {
-                        if (vo.GetStatusKind() == LogDocumentStatusEnum.InProcessing)
+                        if (vo.GetStatusKind() == LogDocumentStatusEnum.EntryProcessing)
                         {
                             finalList.Add(vo);
                             return true;

@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // day fall inside the range; a 2024-03-10 pick becomes 2024-03-10 23:59:59.
             _filter.EndDate = new DateTime(endDate.Year, endDate.Month, endDate.Day, 23, 59, 59);
             _filter.UseEmissionDate = !rbProcessing.Checked;
-            _filter.StatusKind = LogDocumentStatusEnum.Pendencies;
+            _filter.StatusKind = LogDocumentStatusEnum.SendPendency;
             // The job ids are held as ints but the filter takes longs, so each one is converted.
             _filter.Jobs =  _selectedJobs.ConvertAll(Convert.ToInt64).ToArray();
             
@@ -210,7 +210,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // Outgoing queries list only outgoing and offline contingency job types; otherwise
             // only incoming job types are offered.
             TorrelioJobType[] jobTypes = (rbOutputDocuments.Checked
-                ? new TorrelioJobType[] { TorrelioJobType.NFe, TorrelioJobType.NfceContingenciaOffline, TorrelioJobType.CTe }
+                ? new TorrelioJobType[] { TorrelioJobType.NFe, TorrelioJobType.Contingency, TorrelioJobType.CTe }
                 : new TorrelioJobType[] { TorrelioJobType.EntryNFe, TorrelioJobType.EntryCTe });
             SelectJobsDialog dialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.PendenciasEletronicas, false, jobTypes);
             if (dialog.ShowDialog(this) == DialogResult.OK)

@@ -184,9 +184,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             _eventCheckBoxList.Add((short)EventCode.MDFeDFeInclusion, chkInclusaoDeDFe);
             _eventCheckBoxList.Add((short)EventCode.MDFeTransportPayment, chkTransportPayment);
             /* Certificado CT-E */
-            _eventCheckBoxList.Add((short)EventCode.Cancelamento_Certificado, chkCancelamento);
+            _eventCheckBoxList.Add((short)EventCode.MDFeCancel, chkCancelamento);
             // Shares the correction-letter box with the NF-e code above.
-            _eventCheckBoxList.Add((short)EventCode.CCe_Certificado, chkCartaDeCorrecao);
+            _eventCheckBoxList.Add((short)EventCode.CTeCCe, chkCartaDeCorrecao);
             /* Registro multimodal CT-E */
             _eventCheckBoxList.Add((short)EventCode.CTeMultimodal, chkRegistroDoMultimodal);
             _eventCheckBoxList.Add((short)EventCode.CTeDeliveryReceipt, chkComprovanteEntrega);
@@ -229,14 +229,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             _eventCheckBoxList.Add((short)EventCode.NFeCBSTransfer, chkCBSTransfer);
             _eventCheckBoxList.Add((short)EventCode.NFeLossOrTheftEventByAcquirer, chkLossOrTheftEventByAcquirer);
             _eventCheckBoxList.Add((short)EventCode.NFeDebitAcceptanceByCreditNote, chkDebitAcceptanceByCreditNote);
-            _eventCheckBoxList.Add((short)EventCode.CancelByPhysicalNonOccurrence, chkGenericCancellationEvent);
+            _eventCheckBoxList.Add((short)EventCode.NFeGenericCancellationEvent, chkGenericCancellationEvent);
             _eventCheckBoxList.Add((short)EventCode.NFeIBSTransferFisco, chkIBSTransferFisco);
             _eventCheckBoxList.Add((short)EventCode.NFeCBSTransferFisco, chkCBSTransferFisco);
             _eventCheckBoxList.Add((short)EventCode.NFeImportALCZFM, chkImportALCZFM);
             _eventCheckBoxList.Add((short)EventCode.NFeLossOrTheftEventBySupplier, chkLossOrTheftEventBySupplier);
             _eventCheckBoxList.Add((short)EventCode.NFeNoSupplyWithAdvancePayment, chkNonOccurrenceWithAdvancePayment);
             _eventCheckBoxList.Add((short)EventCode.NFeUpdateEstimatedDeliveryDate, chkNFeUpdateEstimatedDeliveryDate);
-            _eventCheckBoxList.Add((short)EventCode.PaymentEventLinkingAMDF, chkNFePaymentLink);
+            _eventCheckBoxList.Add((short)EventCode.NFePaymentLink, chkNFePaymentLink);
 
             // Enables a box if any of its codes has processes. A code present here but absent from
             // the map throws KeyNotFoundException.

@@ -214,7 +214,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     if (!_completeJobs.ContainsKey((long)job.Id))
                         _completeJobs[(long)job.Id] = _jobService.FindTorrelioJobByCode(job.Id);
 
-                    if (!this.HasOutputConnection(this._completeJobs[(long)job.Id], OutputConnectionType.FORMS_ONLINE))
+                    if (!this.HasOutputConnection(this._completeJobs[(long)job.Id], OutputConnectionType.Form))
                     {
                         errorFound = true;
                         this.tbConfigs.Rows.Add(new object[] { job.Id, job.JobName, "Jobs sem saída Forms vinculada", "Alerta" });

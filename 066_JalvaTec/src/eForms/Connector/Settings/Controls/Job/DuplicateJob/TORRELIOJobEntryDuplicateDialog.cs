@@ -662,7 +662,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
             // empty string.
             if (_integration != null)
             {
-                if(_integration.Type == IntegrationType.File)
+                if(_integration.Type == IntegrationType.Default)
                 {
                     _integrationFile = true;
                     setColumnHeaderText("integration", "Integração (Diretório)");
@@ -1280,7 +1280,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
 
             // For exclusive mail, the account is created while the job is being built, before
             // Save's per-row steps. A later failure in that row leaves the account in place.
-            if (_inputType == InputType.ExclusiveMail && _jobType != TorrelioJobType.EntrySped)
+            if (_inputType == InputType.ExclusiveMail && _jobType != TorrelioJobType.ImportadorSPED)
             {
                 emailAccountId = CreateExclusiveAccountEmail(drJob.Cells[2].Value.ToString(), drJob.Cells[3].Value.ToString());
             }

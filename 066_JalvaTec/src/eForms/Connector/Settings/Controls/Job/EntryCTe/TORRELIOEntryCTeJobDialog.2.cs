@@ -290,13 +290,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 // Latest and Auth both check rdbFirstNSU; Oldest checks rdbLastNSU.
                 switch (_job.DFeConsultKind)
                 {
-                    case DFeConsultKindEnum.Latest:
+                    case DFeConsultKindEnum.FirstNSU:
                         rdbFirstNSU.Checked = true;
                         break;
-                    case DFeConsultKindEnum.Oldest:
+                    case DFeConsultKindEnum.LastNSU:
                         rdbLastNSU.Checked = true;
                         break;
-                    case DFeConsultKindEnum.Auth:
+                    case DFeConsultKindEnum.ConsultByAuthDate:
                         rdbFirstNSU.Checked = true;
                         break;
                 }

@@ -456,7 +456,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
 
             if (!string.IsNullOrEmpty(file))
             {
-                IntegrationType integrationType = IntegrationType.Undefined;
+                IntegrationType integrationType = IntegrationType.Custom;
 
                 if (file.Contains("defaultintegration") || file.Contains("incepaintegration"))
                 {
@@ -500,7 +500,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 // Only the file name is matched here, unlike btnFindIntegration, which searches
                 // the whole path. FileInfo throws on paths with invalid characters.
                 string file = new FileInfo(this.txtDll.Text).Name.ToLower();
-                IntegrationType integrationType = IntegrationType.Undefined;
+                IntegrationType integrationType = IntegrationType.Custom;
 
                 if (!string.IsNullOrEmpty(file))
                 {
@@ -516,7 +516,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
 
                 // Integration selection is enabled only for recognised library names. Otherwise
                 // any chosen integration text is cleared.
-                enabled = integrationType != IntegrationType.Undefined;
+                enabled = integrationType != IntegrationType.Custom;
 
                 this.txtIntegration.Enabled = enabled;
                 this.btnFindIntegration.Enabled = enabled;

@@ -428,7 +428,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
             _job.DFeConsultNotReceivedDocuments = chkDFeConsultNotReceivedDocuments.Checked;
             _job.XMLConfig.AmbientKind = Convert.ToInt16(cmbAmbientKind.Value);
 
-            _job.DFeConsultKind = DFeConsultKindEnum.CTE;
+            _job.DFeConsultKind = DFeConsultKindEnum.FirstNSU;
             _job.XMLConfig.ProcCTeOSDistDFeLayout = chkProcCTeOSDistDFeLayout.Checked;
 
             // Choosing an email source clears the input connection. Whenever the input connection

@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 switch (_job.DFeConsultKind)
                 {
                     // None is shown as FirstNSU.
-                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.None:
+                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.ConsultByAuthDate:
                         rdbFirstNSU.Checked = true;
                         break;
                     case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.LastNSU:

@@ -507,7 +507,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
             {
                 // The integration type is taken from the library file name. A name holding none of
                 // the known markers counts as native code.
-                Services.Business.Integration.IntegrationType integrationType = Services.Business.Integration.IntegrationType.NativeCode;
+                Services.Business.Integration.IntegrationType integrationType = Services.Business.Integration.IntegrationType.Custom;
 
                 // Identifica se é uma DLL de integração padrão.
                 if (dll.Contains("defaultintegration") || dll.Contains("incepaintegration"))
@@ -516,7 +516,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 }
                 else if (dll.Contains("databaseintegration"))
                 {
-                    integrationType = Services.Business.Integration.IntegrationType.DynamicDatabase;
+                    integrationType = Services.Business.Integration.IntegrationType.Database;
                 }
 
                 Controls.EEIntegration.IntegrationSelectionDialog frm = new Controls.EEIntegration.IntegrationSelectionDialog(integrationType);
@@ -554,7 +554,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 // Only the file name part is matched, so the folder names in the path cannot
                 // change the detected type.
                 String fileName = new System.IO.FileInfo(txtDll.Text).Name.ToLower();
-                Services.Business.Integration.IntegrationType integrationType = Services.Business.Integration.IntegrationType.NativeCode;
+                Services.Business.Integration.IntegrationType integrationType = Services.Business.Integration.IntegrationType.Custom;
 
                 if (!String.IsNullOrEmpty(fileName))
                 {
@@ -565,10 +565,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     }
                     else if (fileName.Contains("databaseintegration"))
                     {
-                        integrationType = Services.Business.Integration.IntegrationType.DynamicDatabase;
+                        integrationType = Services.Business.Integration.IntegrationType.Database;
                     }
                 }
-                integrationEnabled = integrationType != Services.Business.Integration.IntegrationType.NativeCode;
+                integrationEnabled = integrationType != Services.Business.Integration.IntegrationType.Custom;
 
                 txtIntegration.Enabled = integrationEnabled;
                 btnFindIntegration.Enabled = integrationEnabled;

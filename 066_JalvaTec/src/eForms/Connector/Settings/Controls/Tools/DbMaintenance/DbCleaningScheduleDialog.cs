@@ -125,7 +125,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
 
             // In edition mode only DeleteFile jobs are gated by version; other job types keep the
             // duration editor enabled.
-            if (!string.IsNullOrWhiteSpace(version) && jobType == DbCleaning.JobTypeEnum.DeleteFile)
+            if (!string.IsNullOrWhiteSpace(version) && jobType == DbCleaning.JobTypeEnum.Cleaning)
             {
                 txtDuration.Enabled = Convert.ToInt32(version.OnlyNumerics()) >= 100;
             }
