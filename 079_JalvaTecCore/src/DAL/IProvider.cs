@@ -40,7 +40,10 @@ namespace JalvaTec.Core.DAL
         // Providers the 069 Cold insert and nullify-grid code names; their stored values are not known from the code.
         OLEDB = 7,
 
-        PostgreSQL = 8
+        PostgreSQL = 8,
+
+        // 066's integration dialog tells this provider apart; its value is not known from the code
+        SQLite = 9
     }
 
     public interface IProvider

@@ -12,5 +12,6 @@ namespace JalvaTec.Connector.Settings.Util
         public string UpdateForms { get; set; }
         public string SyncInstances { get; set; }
         public string CreateEmissionPoint { get; set; }
+        public string ConvertCTe { get; set; }
     }
 }

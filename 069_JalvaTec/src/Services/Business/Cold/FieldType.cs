@@ -19,6 +19,10 @@ namespace JalvaTec.Services.Business.Cold
         TIMESTAMP,
         // NUMERIC and DATE: stored value not known from the code (eColdWeb's search and 066's field dialog name them)
         NUMERIC,
-        DATE
+        DATE,
+        // BOOLEAN, HOUR and HyperLink: stored value not known from the code (066's Cold field and permission dialogs name them)
+        BOOLEAN,
+        HOUR,
+        HyperLink
     }
 }

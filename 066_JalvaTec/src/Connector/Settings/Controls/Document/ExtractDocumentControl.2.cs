@@ -649,7 +649,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document
                 {
                     bgWorker.ReportProgress(0, "Preparando conteúdo dos lotes...");
                     var job = _jobService.FindTorrelioJobByCode(Convert.ToInt32(row["jobid"]));
-                    string xmlLote = JalvaTec.Services.Util.HelperXml.GetLotXml(Convert.ToInt64(row["lotid"]), LotStatus.NoLot, job);
+                    string xmlLote = JalvaTec.Services.Util.HelperXml.GetLotXml(Convert.ToInt64(row["lotid"]), LotStatus.All, job);
 
                     // Whitespace-only content means no filter. Otherwise the untrimmed text is
                     // matched as an ordinal, case-sensitive substring of the lot XML.

@@ -247,7 +247,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
             {
                 switch (_emailAccount.Server.Protocol)
                 {
-                    case Protocol.Graph:
+                    case Protocol.GraphApi:
                         panelGmailOAuth.Visible = false;
                         panelGraphApi.Visible = true;
                         txtUser.Text = string.Empty;

@@ -18,5 +18,7 @@ namespace JalvaTec.eForms.Services.Business.User
         UnauthorizedEvents,
         NumberFailure,
         Certificates,
+        // the monitor's new page (066's user dialog); its stored value is not known from the code
+        New,
     }
 }

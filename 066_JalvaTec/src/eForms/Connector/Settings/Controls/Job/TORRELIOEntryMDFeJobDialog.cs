@@ -320,7 +320,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
                 switch (this._job.EncodeType)
                 {
-                    case JobEncodeType.Jalvatec:
+                    case JobEncodeType.None:
                         this.cmbEncodeType.Value = null;
                         break;
                     case JobEncodeType.UTF8:

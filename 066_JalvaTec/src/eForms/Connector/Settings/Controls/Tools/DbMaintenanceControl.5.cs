@@ -54,7 +54,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // script.
             foreach (var index in _indexToAdjust.Where(x => x.Fragmentation > 25  && x.Table.Critical))
             {
-                if(index.Status == IndexStatus.Rebuild)
+                if(index.Status == IndexStatus.Critical)
                 {
                     script.Append(Environment.NewLine);
                     script.Append(Environment.NewLine);

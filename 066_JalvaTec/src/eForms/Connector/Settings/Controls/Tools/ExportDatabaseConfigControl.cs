@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             _configVO.UncompiledCold = cbUncompiledCold.Checked;
             _configVO.UncompiledInstance = cbUncompiledInstance.Checked;
             // Type is always TEST from this screen.
-            _configVO.Type = ExportType.TEST;
+            _configVO.Type = ExportType.OnlyConfig;
             try
             {
                 // Only the settings are validated and the connection string is built here. No

@@ -690,10 +690,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     // If the document has no ImportProcNFe process, this falls back to
                     // ImportNfeSefazReturn. If neither is found (below 1), it falls back to the DB
                     // parser's ProcDocCreated message.
-                    logdocId = _processService.GetProcess(vLogdocId, ProcessorEnum.ImportProcNFe);
+                    logdocId = _processService.GetProcess(vLogdocId, ProcessorEnum.EntryProcNFe);
                     if(logdocId < 0)
                     {
-                        logdocId = _processService.GetProcess(vLogdocId, ProcessorEnum.ImportNfeSefazReturn);
+                        logdocId = _processService.GetProcess(vLogdocId, ProcessorEnum.NFeReceive);
                     }
                 }
 

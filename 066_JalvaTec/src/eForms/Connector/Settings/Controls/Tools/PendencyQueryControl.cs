@@ -212,7 +212,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             TorrelioJobType[] jobTypes = (rbOutputDocuments.Checked
                 ? new TorrelioJobType[] { TorrelioJobType.NFe, TorrelioJobType.Contingency, TorrelioJobType.CTe }
                 : new TorrelioJobType[] { TorrelioJobType.EntryNFe, TorrelioJobType.EntryCTe });
-            SelectJobsDialog dialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.PendenciasEletronicas, false, jobTypes);
+            SelectJobsDialog dialog = new SelectJobsDialog(_selectedJobs, StatisticsDocumentType.All, false, jobTypes);
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {
                 // The ids are sorted before being stored, so the text box always lists them in

@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     case JobEncodeType.UTF8:
                         cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.Default:
+                    case JobEncodeType.None:
                         cmbEncodeType.Value = 2;
                         break;
                     case JobEncodeType.Unicode:
