@@ -324,8 +324,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
             // Only FSDA and FS are offered as contingency types; each row stores the enum's
             // integer value and its display text.
-            dsContingencyType.Tables[0].Rows.Add(new object[] { (int)JalvaTec.eForms.VO.Connection.EmissionStateEnum.FSDA, "FSDA" });
-            dsContingencyType.Tables[0].Rows.Add(new object[] { (int)JalvaTec.eForms.VO.Connection.EmissionStateEnum.FS, "FS" });
+            dsContingencyType.Tables[0].Rows.Add(new object[] { (int)JalvaTec.eForms.Services.Business.ContingencySeries.ContingencySeriesEmissionType.FSDA, "FSDA" });
+            dsContingencyType.Tables[0].Rows.Add(new object[] { (int)JalvaTec.eForms.Services.Business.ContingencySeries.ContingencySeriesEmissionType.FS, "FS" });
 
             // The ERP-state and nomenclature lists are filled after the layout is set, whatever
             // the connection type.

@@ -304,7 +304,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             {
                 _job.UseZplPrint                                     = chkUseZpl.Checked;
 
-                if (!_job.ZplFileName.IsNullOrEmpty())
+                if (!string.IsNullOrEmpty(_job.ZplFileName))
                     zplModelTextEditor.Text                          = _job.ZplFileName;
             }
 

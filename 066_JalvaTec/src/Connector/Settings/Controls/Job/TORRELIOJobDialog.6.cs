@@ -199,7 +199,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                 // Assumes an NFe job always has a link component with an output connection; a
                 // missing one throws here before anything is saved.
                 var nfeOut = _outputConnectionService.FindNfeByCode(job.TORRELIOLinkComponent.OutputConnection.id);
-                short UF = nfeOut.uf;
+                short UF = (short)nfeOut.uf;
                 // Document-download settings are resent only when the certificate or the output
                 // connection's state code has changed since the dialog opened.
                 mustSendDFe = !_oldCertiticate.Equals(this.Job.CertName) || !(_oldUf == UF);
