@@ -37,6 +37,12 @@ namespace JalvaTec.Connector.Settings.Controls.User
 
         public UserProfileVO Profile { get; private set; }
 
+        /// <summary>Whether any profile stands to be chosen (the "Nenhum" row aside).</summary>
+        public bool ContainsProfiles
+        {
+            get { foreach (ListViewItem item in lvProfiles.Items) if ((int)item.Tag != -1) return true; return false; }
+        }
+
         private void btnSelect_Click(object sender, EventArgs e)
         {
             if (lvProfiles.SelectedItems.Count == 0)
