@@ -13,7 +13,7 @@ namespace JalvaTec.Security
         /// <summary>
         /// The holder's name as issued: the subject's common name (e.g. "EMPRESA LTDA:12345678000199").
         /// </summary>
-        public static string GetCertificateOriginalName(X509Certificate2 certificate)
+        public static string GetCertificateOriginalName(this X509Certificate2 certificate)
         {
             return certificate.GetNameInfo(X509NameType.SimpleName, false);
         }
@@ -22,7 +22,7 @@ namespace JalvaTec.Security
         /// The CNPJ (or CPF) the certificate was issued to: the digits after the ':' of the common name,
         /// else the first run of 14 digits of the subject; empty when it names none.
         /// </summary>
-        public static string GetCnpjCertificate(X509Certificate2 certificate)
+        public static string GetCnpjCertificate(this X509Certificate2 certificate)
         {
             if (certificate == null)
                 return string.Empty;

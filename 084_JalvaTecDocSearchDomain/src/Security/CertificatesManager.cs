@@ -107,5 +107,17 @@ namespace JalvaTec.Security
         {
             return _consulta != null && _consulta.ValidarConexaoApiCertificadoSync();
         }
+
+        /// <summary>
+        /// Tests a configuration before it is loaded (066's general settings): a client is built for it alone and
+        /// the API asked; throws when the API does not answer.
+        /// </summary>
+        public void TestConnection(CertificatesConfigVO config)
+        {
+            var test = new CertificatesManager();
+            test.LoadConfiguration(config);
+            if (!test.TestConnection())
+                throw new InvalidOperationException("A API de certificados não respondeu em " + config.UrlWebApi);
+        }
     }
 }

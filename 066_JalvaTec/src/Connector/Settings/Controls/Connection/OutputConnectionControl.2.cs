@@ -432,7 +432,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 detailTable.Rows.Add(nfe.id, "Consulta DF-e", nfe.NFeDFeConsultation, nfe.CabDFeConsultation);
 
                 //somente para PE
-                if (nfe.uf == (int)UFBrasil.PE)
+                if (nfe.uf == (int)JalvaTec.eForms.VO.Connection.OutputConnection.NFeStatesEnum.PE)
                 {
                     detailTable.Rows.Add(nfe.id, "Registro de saída", nfe.NFeCheckout, nfe.CabCheckout);
                     detailTable.Rows.Add(nfe.id, "Cancelamento do Registro de saída", nfe.NFeCancelCheckout, nfe.CabCancelCheckout);

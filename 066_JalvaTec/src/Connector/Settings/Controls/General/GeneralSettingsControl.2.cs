@@ -216,7 +216,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         // The values 1..3 are paired with the Format enum names by position. This assumes the enum
         // declares exactly three names in that order, or the loop overruns or mislabels.
         var valuesFormatType1 = new[] { 1, 2, 3 };
-        var namesFormatType1 = Enum.GetNames(typeof(Format));
+        var namesFormatType1 = Enum.GetNames(typeof(JalvaTec.Services.Business.Integration.Format));
         for (var i = 0; i < valuesFormatType1.Length; i++)
         {
             dtFormatType.Rows.Add(new object[] { valuesFormatType1[i], namesFormatType1[i] });

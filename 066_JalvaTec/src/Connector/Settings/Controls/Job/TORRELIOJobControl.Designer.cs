@@ -144,7 +144,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private void nfeJobGrid_DoubleClickCell(object sender, Infragistics.Win.UltraWinGrid.DoubleClickCellEventArgs e)
         {
-            if (this.ParentForm is Forms.MainForm == false)
+            if (this.ParentForm is Settings.MainForm == false)
                 return;
 
             JalvaTec.eForms.VO.Job.TorrelioJobVO selectedJob = SelectedJob();

@@ -348,7 +348,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         case TorrelioJobEnum.Cte:
                             control.Delete(TorrelioJobType.CTe);
                             break;
-                        case TorrelioJobEnum.Cte:
+                        case TorrelioJobEnum.Cte200:
                             control.Delete(TorrelioJobType.CTe);
                             break;
                         case TorrelioJobEnum.Filter:

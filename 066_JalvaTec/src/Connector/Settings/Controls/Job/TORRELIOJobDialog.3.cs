@@ -70,8 +70,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         chkAutomateNullifyEPEC.Checked = job.AutomateNullifyEPEC;
                         chkReuseSerieNDocEPEC.Checked = job.ReuseSerieAndNDocEPEC;
                     }
-                    // FSDA shows as checked for any contingency type other than NONE.
-                    this.chkUseFSDA.Checked = job.ContingencyType != ContingencyTypeEnum.NONE;
+                    // FSDA shows as checked for any contingency type other than none (0, as the job DAO stores it).
+                    this.chkUseFSDA.Checked = job.ContingencyType != 0;
                     this.chkValidateDocuments.Checked = job.ValidateDocumentsBeforeSend;
                     this.chkValidateSchemasBeforeSend.Checked = job.ValidateSchemasDocumentsBeforeSend;
                     this.chkGenerateDateHour.Checked = job.GenerateDateHour;

@@ -599,7 +599,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                     // child list recurses on an empty one.
                     List<FormularyVO> formList = new List<FormularyVO>();
                     if (((FormularyDefault)form).Formularies != null) {
-                        ((FormularyDefault)form).Formularies.ForEach(x => formList.Add(x));
+                        ((FormularyDefault)form).Formularies.ForEach(x => formList.Add((FormularyVO)x));
                     }
 
                     this.FillFormsList(forms, formList);

@@ -494,7 +494,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // Gerais also clears the checkbox.
                 if (link.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.CTe)
                 {
-                    if (((CteConnectionVO)link.OutputConnection).uf == (int)UF.MinasGerais)
+                    if (((CteConnectionVO)link.OutputConnection).uf == (int)JalvaTec.eForms.VO.Connection.OutputConnection.NFeStatesEnum.MG)
                         chkUseFSDA.Enabled = true;
                     else
                     {

@@ -342,10 +342,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
                 switch (this._job.XMLConfig.EncodeCompressType)
                 {
-                    case JobEncodeType.UTF8:
+                    case (int)JobEncodeType.UTF8:
                         this.cmbEncodeCompactType.Value = 1;
                         break;
-                    case JobEncodeType.Unicode:
+                    case (int)JobEncodeType.Unicode:
                         this.cmbEncodeCompactType.Value = 3;
                         break;
                 }

@@ -558,7 +558,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             {
                 // File and database sources share the same selector and differ only in the
                 // connection type passed to it.
-                SelectInputConnectionDialog selectInputDialog = new SelectInputConnectionDialog(OutputConnectionEnum.File, true, _job.kind, _currentConnectionId, ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job), vfp: false, showUseNativeConnection: true);
+                SelectInputConnectionDialog selectInputDialog = new SelectInputConnectionDialog(OutputConnectionEnum.File, true, _job.kind, _currentConnectionId, ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job), isEvent: false, isEntry: true);
 
                 //Abre a tela para a escolha da conexão de saída XML-File
                 if (selectInputDialog.ShowDialog(this) == DialogResult.OK)
@@ -597,7 +597,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
             }
             else if (rbDatabase.Checked)
             {
-                SelectInputConnectionDialog selectInputDialog = new SelectInputConnectionDialog(OutputConnectionEnum.Database, true, _job.kind, _currentConnectionId, ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job), vfp: false, showUseNativeConnection: true);
+                SelectInputConnectionDialog selectInputDialog = new SelectInputConnectionDialog(OutputConnectionEnum.Database, true, _job.kind, _currentConnectionId, ((JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO)_job), isEvent: false, isEntry: true);
 
                 //Abre a tela para a escolha da conexão de saída Banco de Dados
                 if (selectInputDialog.ShowDialog(this) == DialogResult.OK)

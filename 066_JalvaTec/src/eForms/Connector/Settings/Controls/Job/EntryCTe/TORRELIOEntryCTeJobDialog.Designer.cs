@@ -3198,7 +3198,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         #endregion
 
         private Infragistics.Win.Misc.UltraButton btnClose;
-        private Infragistics.Win.Misc.UltraButton btnSave;
+        internal Infragistics.Win.Misc.UltraButton btnSave;
         private System.Windows.Forms.OpenFileDialog openFileDialog;
         private Infragistics.Win.Misc.UltraButton btnERPReturn;
         private Infragistics.Win.Misc.UltraLabel ultraLabel4;

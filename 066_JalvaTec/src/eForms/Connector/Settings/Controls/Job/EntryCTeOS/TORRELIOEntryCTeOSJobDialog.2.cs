@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                     else
                         txtInputConn.Value = string.Empty;
                 }
-                else if (_job.InputConnection.kind == (int)ConnectionKind.DATABASE)
+                else if (_job.InputConnection.kind == (int)JalvaTec.eForms.VO.Connection.InputConnection.InputConnectionType.DataBaseInput)
                 {
                     rbFile.Checked = false;
                     rbDatabase.Checked = true;
