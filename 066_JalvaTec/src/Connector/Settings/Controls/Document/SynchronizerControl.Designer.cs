@@ -484,7 +484,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document {
                 Util.Utility.ShowInformation(((int)_totalGridRows).ToString() + " registros processados");
             } catch (Exception ex) {
                 Util.Utility.ShowError("Erro no processamento: " + ex.Message);
-                ex.WriteExceptionOnEventViewer("JalvaTec eForms Connector Settings");
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
             }
             this.groupFilters.Invoke(new DelSetComponentsEnable(this.EnableComponents), true);
             this.prgBar.Invoke(new DelFinalizeProgressBar(FinalizeProgressBar));

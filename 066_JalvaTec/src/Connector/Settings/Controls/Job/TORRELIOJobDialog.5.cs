@@ -406,7 +406,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private void btnAddOutput_Click(object sender, EventArgs e)
         {
-            TORRELIOLinkComponentDialog dialog                            = new TORRELIOLinkComponentDialog(_typeConnection);
+            JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog dialog = new JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog(_typeConnection);
             dialog.HideNationalAmbient = true;
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {
@@ -521,7 +521,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private void editButton_Click(object sender, EventArgs e)
         {
-            TORRELIOLinkComponentDialog dialog                            = new TORRELIOLinkComponentDialog(_typeConnection);
+            JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog dialog = new JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog(_typeConnection);
             TORRELIOLinkComponentVO link                                  = treeOutputConn.SelectedNodes[0].DataKey as TORRELIOLinkComponentVO;
             dialog.HideNationalAmbient                               = true;
             dialog.Link                                              = link;

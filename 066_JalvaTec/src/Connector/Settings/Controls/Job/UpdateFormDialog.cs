@@ -181,15 +181,14 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                         string sRetorno = string.Empty;
 
                         // The send uses the file chosen in the dialog. The remote target path ends
-                        // with the client's NodeId, which is read after Channel has been called on
-                        // the same object.
-                        DCSCLIENTCOMPONENTLib.DCSClientRET dcSClientRET = dcsClientClassXXX.SendFile(DCSCLIENTCOMPONENTLib.DCSCallMode.DCS_SENDFILE_WEBDCS, ref irclientnoretorno, this.FileName,
-                            "eFormsPDF", "", DCSCLIENTCOMPONENTLib.DCSFileFlags.DCST_FORM, "C:\\JalvaTec_eForms\\TORRELIO.Print\\"
-                            + dcsClientClassXXX.NodeId, ref sRetorno);
+                        // with this client node's name (the machine the console runs on).
+                        DCSCLIENTCOMPONENTLib.DCSClientRET dcSClientRET = dcsClientClassXXX.SendFile(DCSCLIENTCOMPONENTLib.DCSCallMode.DCSCallSync, ref irclientnoretorno, this.FileName,
+                            "eFormsPDF", "", DCSCLIENTCOMPONENTLib.DCSFileFlags.FLAG_REPLACE_EXISTING, "C:\\JalvaTec_eForms\\TORRELIO.Print\\"
+                            + Environment.MachineName, ref sRetorno);
 
-                        // Only DCSCLT_NO_ERROR counts as success. Any other return code is logged
+                        // Only DCS_OK counts as success. Any other return code is logged
                         // as a failure for that server.
-                        if (dcSClientRET == DCSCLIENTCOMPONENTLib.DCSClientRET.DCSCLT_NO_ERROR)
+                        if (dcSClientRET == DCSCLIENTCOMPONENTLib.DCSClientRET.DCS_OK)
                         {
                             this.listBoxLog.Items.Add("Conexão: " + row.ItemArray[connectionName] + " - Servidor: " + row.ItemArray[destAddress] + 
                             (_fromGeneralSettings == true ? " - Formulário atualizado " : " - Imagem atualizada ") + "com sucesso - Arquivo: " + this.FileName);
