@@ -480,7 +480,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
         private void UpdateDestConsultation(DFeConfigVO dfeConfig)
         {
-            // NFeMDFe queries use models "1,6", and every other kind uses "9".
+            // NFe queries use models "1,6", and every other kind uses "9".
             string modelDoc = dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe ? "1,6" : "9";
             var itensConsult = (List<DFeConsultVO>)_entryDestConsultationService.GetConsultItemsByCNPJ(dfeConfig.Cnpj.ToString(), modelDoc);
 
@@ -495,9 +495,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
         private void RemoveDFeResultDocuments(DFeConfigVO dfeConfig)
         {
-            // The NFeMDFe kind maps to the NFe result kinds, and any other kind maps to the MDFe
+            // The NFe kind maps to the NFe result kinds, and any other kind maps to the MDFe
             // result kinds.
-            DFeReturnKindEnum[] dfeReturnKinds = dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe ? DFeHelper.GetDFeResultNFeKinds() : DFeHelper.GetDFeResultMDFeKinds();
+            DFeReturnKindEnum[] dfeReturnKinds = dfeConfig.DocumentKind == DFeDocumentKindEnum.NFe ? DFeHelper.GetNFeReturnKinds() : DFeHelper.GetDFeResultMDFeKinds();
             _dFeResultService.RemoveDocumentsByCNPJAndReturnKind(dfeConfig.Cnpj, dfeConfig.NSU, dfeReturnKinds);
         }
 

@@ -176,15 +176,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
             switch (status)
             {
-                case (int)MetadataStatus.DOCUMENTO_CANCELADO: 
+                case (int)ColdDocumentStatus.Cancelled: 
                     return Path.Combine(path, @"Images\cancelled_watermark.png");
-                case (int)MetadataStatus.USO_DENEGADO: 
+                case (int)ColdDocumentStatus.Forbidden: 
                     return Path.Combine(path, @"Images\forbidden_watermark.png");
-                case (int)MetadataStatus.DOCUMENTO_FISCAL_INUTILIZADO: 
+                case (int)ColdDocumentStatus.Voided: 
                     return Path.Combine(path, @"Images\annulment_watermark.png");
-                case (int)MetadataStatus.DOCUMENTO_SUBSTITUIDO:
+                case (int)ColdDocumentStatus.Replaced:
                     return Path.Combine(path, @"Images\substituido_watermark.png");
-                case (int)MetadataStatus.DOCUMENTO_ENCERRADO:
+                case (int)ColdDocumentStatus.Closed:
                     return Path.Combine(path, @"Images\closed_watermark.png");
                 default: return String.Empty;
             }   

@@ -170,6 +170,16 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
         /// This follows the same pattern for CTe kinds: a base list, extended only when
         /// IsCentralAmbient is true at call time.
         /// </summary>
+        /// <summary>
+        /// The MDF-e results of the DF-e distribution: procMDFe and the MDF-e events (066's DF-e instance dialog
+        /// removes them for a CNPJ).
+        /// </summary>
+        public static DFeReturnKindEnum[] GetDFeResultMDFeKinds()
+        {
+            return new[] { DFeReturnKindEnum.procMDFe, DFeReturnKindEnum.MDFeCancelEvent, DFeReturnKindEnum.MDFeClosingEvent,
+                DFeReturnKindEnum.MDFeConductorInclusionEvent, DFeReturnKindEnum.MDFeDFeInclusionEvent, DFeReturnKindEnum.MDFeClosingEventFisco };
+        }
+
         public static DFeReturnKindEnum[] GetDFeReturnCTeKinds()
         {
             IList<DFeReturnKindEnum> result = new List<DFeReturnKindEnum>()
