@@ -2362,5 +2362,8 @@ namespace JalvaTec.eFormsMessages
         SchemaFailPedInu = 1124,
         [Description("NFe Type Document From Wrong Folder")]
         NFeTypeDocumentFromWrongFolder = 1125,
+        // The database parser's message that a proc document was created (066's nullify tool); its number is not known from the code.
+        [Description("Proc Doc Created")]
+        ProcDocCreated = 1126,
     }
 }

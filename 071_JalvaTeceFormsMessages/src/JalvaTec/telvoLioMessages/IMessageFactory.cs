@@ -95,6 +95,8 @@ namespace JalvaTec.eFormsMessages
         EFORMS = 40,
         LocalError = 41,
         Full = 42,
+        // the database input parser's messages (066's nullify tool looks a document's process up by one); value not known from the code
+        DataBaseParser = 43,
     }
 
     public interface IMessageFactory

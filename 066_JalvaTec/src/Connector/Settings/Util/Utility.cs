@@ -18,7 +18,7 @@ namespace JalvaTec.Connector.Settings.Util
     /// Helpers the console's screens share: message boxes, grid setup and selection, service and
     /// process control, and checks on a job's output links.
     /// </summary>
-    public static class Utility
+    public static partial class Utility
     {
         private const string Caption = "Connector Settings";
 
