@@ -6,7 +6,7 @@ using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Business.TORRELIOLinkComponent;
-using JalvaTec.Services.Business.TorrelioJob;
+using JalvaTec.eForms.Services.Business.TorrelioJob;
 
 namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 {
