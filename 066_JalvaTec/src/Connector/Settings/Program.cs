@@ -8,6 +8,8 @@ namespace JalvaTec.Connector.Settings
         [STAThread]
         private static void Main()
         {
+            // The database providers' DAOs, as every program's start registers them before the first service call.
+            JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm());

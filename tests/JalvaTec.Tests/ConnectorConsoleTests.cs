@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinExplorerBar;
+using JalvaTec.Connector.Settings;
+using JalvaTec.Connector.Settings.Main;
+using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.User;
+using JalvaTec.eForms.Services.Business.User;
+using JalvaTec.Services.Util;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// Connector Settings (066) through the console's own classes, as Program.Main starts them: the main window
+    /// built with its start-up settings, the sign-in dialog checking through the window's CheckUserPassword, the
+    /// explorer items opening their screens; MariaDB behind the services (setup's registry settings).
+    /// </summary>
+    [Collection("eForms")]
+    public class ConnectorConsoleTests : IClassFixture<MapperDisplay>
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public ConnectorConsoleTests()
+        {
+            RegisterProviders.RegisterAllProviders();
+            DatabaseContext.Instance = null;
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Private).Invoke(target, args);
+        }
+
+        private static string NewAdministrator()
+        {
+            var userService = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            var name = "g1console" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            userService.InsertUser(new EndUserVO { Name = name, Email = name + "@example.com", Password = "s3cret", PasswdConf = "s3cret", IsAdmin = true, Kind = UserComponentKindEnum.User });
+            return name;
+        }
+
+        /// <summary>The sign-in dialog as MainForm_Shown opens it, its OK pressed with the name and password typed.</summary>
+        private static AutenticationDialog SignIn(MainForm main, string name, string password)
+        {
+            var dialog = new AutenticationDialog
+            {
+                CheckUserDelegate = (CheckUserHandler)typeof(MainForm).GetMethod("CheckUserPassword", Private).CreateDelegate(typeof(CheckUserHandler), main)
+            };
+            Field<UltraTextEditor>(dialog, "txtUser").Text = name;
+            Field<UltraTextEditor>(dialog, "txtPassword").Text = password;
+            Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+            return dialog;
+        }
+
+        // G1: the console starts, a local administrator signs in with its password; a wrong password keeps the dialog open.
+        [Fact]
+        public void G1_ConsoleSignIn_AdministratorEnters_WrongPasswordIsRefused()
+        {
+            var name = NewAdministrator();
+            using (var main = new MainForm())
+            {
+                var refused = SignIn(main, name, "wrong");
+                Assert.NotEqual(DialogResult.OK, refused.DialogResult);
+                Assert.Equal(string.Empty, Field<UltraTextEditor>(refused, "txtPassword").Text);
+
+                var accepted = SignIn(main, name, "s3cret");
+                Assert.Equal(DialogResult.OK, accepted.DialogResult);
+                Assert.Equal(name, ConnectorMain.Instance.User.Name);
+            }
+        }
+
+        // G1: once signed in, every explorer item opens its screen in the main window's panel.
+        [Fact]
+        public void G1_ExplorerItems_OpenTheirScreens()
+        {
+            var name = NewAdministrator();
+            using (var main = new MainForm())
+            {
+                Assert.Equal(DialogResult.OK, SignIn(main, name, "s3cret").DialogResult);
+                var panel = Field<Panel>(main, "panControl");
+                var failures = new List<string>();
+                foreach (UltraExplorerBarGroup group in Field<UltraExplorerBar>(main, "mainExplorer").Groups)
+                {
+                    foreach (UltraExplorerBarItem item in group.Items)
+                    {
+                        if (item.Key == "help.guide" || item.Key == "redir.dataentry" || item.Key == "processor.manager.dataentry")
+                            continue;
+                        try
+                        {
+                            Call(main, "mainExplorer_ItemClick", null, new ItemEventArgs(item));
+                            if (panel.Controls.Count != 1)
+                                failures.Add(item.Key + ": no screen");
+                        }
+                        catch (Exception ex)
+                        {
+                            var inner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
+                            failures.Add(item.Key + ": " + inner.GetType().Name + " " + inner.Message + " @ " + inner.StackTrace.Split('\n')[0]);
+                        }
+                    }
+                }
+                Assert.True(failures.Count == 0, string.Join("\n", failures));
+            }
+        }
+    }
+}
