@@ -41,7 +41,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 case eForms.VO.Job.TorrelioJobType.FPS:
                     grid = this.fpsJobGrid;
                     break;
-                case eForms.VO.Job.TorrelioJobType.file:
+                case eForms.VO.Job.TorrelioJobType.Filter:
                     grid = this.filterJobGrid;
                     break;
                 case eForms.VO.Job.TorrelioJobType.EntryNFe:
@@ -144,7 +144,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private void nfeJobGrid_DoubleClickCell(object sender, Infragistics.Win.UltraWinGrid.DoubleClickCellEventArgs e)
         {
-            if (this.ParentForm is Forms.MainForm == false)
+            if (this.ParentForm is Settings.MainForm == false)
                 return;
 
             JalvaTec.eForms.VO.Job.TorrelioJobVO selectedJob = SelectedJob();
@@ -208,7 +208,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 dlg.Dispose();
             }
 
-            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.file)
+            if ((eForms.VO.Job.TorrelioJobType)selectedJob.kind == eForms.VO.Job.TorrelioJobType.Filter)
             {
                 TORRELIOFilterJobDialog dlg = new TORRELIOFilterJobDialog();
                 dlg.Job = selectedJob;

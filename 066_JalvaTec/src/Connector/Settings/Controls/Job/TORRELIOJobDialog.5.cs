@@ -77,7 +77,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 nfeJob.ReduceInfAdFiscoTag                                = chkReduceInfAdFiscoTag.Checked;
 
                 nfeJob.UseSVC                                             = chkUseSVC.Checked; 
-                nfeJob.SvcKind                                            = rbSVCRSNFe.Checked ? SVCKindEnum.SVCREN : SVCKindEnum.SVCAN ; 
+                nfeJob.SvcKind                                            = rbSVCRSNFe.Checked ? SVCKindEnum.SVCRS : SVCKindEnum.SVCAN ; 
                 nfeJob.AutomateContingencyDocumentsGenerationSendSVC      = chkAutomateContingencyDocumentsGenerationSendSVC.Checked;
                 nfeJob.AutomateNullifySVC                                 = chkAutomateNullifySVC.Checked;
                 nfeJob.ReuseSerieAndNDocSVC                               = chkReuseSerieNDocSVC.Checked;
@@ -238,7 +238,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             }
             else
             {
-                _job.EncodeType                                      = JobEncodeType.Byte;
+                _job.EncodeType                                      = JobEncodeType.None;
             }
 
             if (cmbEncodeCompactType.Value != null && cmbEncodeCompactType.Value != DBNull.Value)
@@ -248,7 +248,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             }
             else
             {
-                 _job.EncodeCompressType                             = JobEncodeType.Gzip;
+                 _job.EncodeCompressType                             = JobEncodeType.Unicode;
             }
 
             _job.JobKey                                              = txtJobKey.Value as string;
@@ -304,7 +304,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             {
                 _job.UseZplPrint                                     = chkUseZpl.Checked;
 
-                if (!_job.ZplFileName.IsNullOrEmpty())
+                if (!string.IsNullOrEmpty(_job.ZplFileName))
                     zplModelTextEditor.Text                          = _job.ZplFileName;
             }
 
@@ -406,7 +406,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private void btnAddOutput_Click(object sender, EventArgs e)
         {
-            TORRELIOLinkComponentDialog dialog                            = new TORRELIOLinkComponentDialog(_typeConnection);
+            JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog dialog = new JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog(_typeConnection);
             dialog.HideNationalAmbient = true;
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {
@@ -521,7 +521,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private void editButton_Click(object sender, EventArgs e)
         {
-            TORRELIOLinkComponentDialog dialog                            = new TORRELIOLinkComponentDialog(_typeConnection);
+            JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog dialog = new JalvaTec.Connector.Settings.Controls.Connection.TORRELIOLinkComponentDialog(_typeConnection);
             TORRELIOLinkComponentVO link                                  = treeOutputConn.SelectedNodes[0].DataKey as TORRELIOLinkComponentVO;
             dialog.HideNationalAmbient                               = true;
             dialog.Link                                              = link;

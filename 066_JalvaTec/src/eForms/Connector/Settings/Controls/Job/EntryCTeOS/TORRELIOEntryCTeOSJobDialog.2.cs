@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                     else
                         txtInputConn.Value = string.Empty;
                 }
-                else if (_job.InputConnection.kind == (int)ConnectionKind.DATABASE)
+                else if (_job.InputConnection.kind == (int)JalvaTec.eForms.VO.Connection.InputConnection.InputConnectionType.DataBaseInput)
                 {
                     rbFile.Checked = false;
                     rbDatabase.Checked = true;
@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                 // Enum values with no case here leave the combo at its previous value.
                 switch (_job.EncodeType)
                 {
-                    case JobEncodeType.StartEmpty:
+                    case JobEncodeType.None:
                         cmbEncodeType.Value = null;
                         break;
                     case JobEncodeType.UTF8:
@@ -428,7 +428,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
             _job.DFeConsultNotReceivedDocuments = chkDFeConsultNotReceivedDocuments.Checked;
             _job.XMLConfig.AmbientKind = Convert.ToInt16(cmbAmbientKind.Value);
 
-            _job.DFeConsultKind = DFeConsultKindEnum.CTE;
+            _job.DFeConsultKind = DFeConsultKindEnum.FirstNSU;
             _job.XMLConfig.ProcCTeOSDistDFeLayout = chkProcCTeOSDistDFeLayout.Checked;
 
             // Choosing an email source clears the input connection. Whenever the input connection
@@ -463,7 +463,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
             }
             else
             {
-                _job.EncodeType = JobEncodeType.StartEmpty;
+                _job.EncodeType = JobEncodeType.None;
             }
 
             if (cmbEncodeCompactType.Value != null && cmbEncodeCompactType.Value != DBNull.Value)
