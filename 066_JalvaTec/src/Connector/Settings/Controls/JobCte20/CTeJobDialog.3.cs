@@ -392,10 +392,10 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // listed leaves the combo unchanged.
                 switch (_job.EncodeType)
                 {
-                    case JobEncodeType.NotSpecified:
+                    case JobEncodeType.None:
                         cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.Auto:
+                    case JobEncodeType.UTF8NON:
                         cmbEncodeType.Value = 1;
                         break;
                     case JobEncodeType.UTF8:
@@ -409,7 +409,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // "3" (Unicode).
                 switch (_job.EncodeCompressType)
                 {
-                    case JobEncodeType.Auto:
+                    case JobEncodeType.UTF8:
                         cmbEncodeCompactType.Value = 1;
                         break;
                     case JobEncodeType.Unicode:
@@ -494,7 +494,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // Gerais also clears the checkbox.
                 if (link.OutputConnection.ConnectionType == JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.CTe)
                 {
-                    if (((CteConnectionVO)link.OutputConnection).uf == (int)UF.MinasGerais)
+                    if (((CteConnectionVO)link.OutputConnection).uf == (int)JalvaTec.eForms.VO.Connection.OutputConnection.NFeStatesEnum.MG)
                         chkUseFSDA.Enabled = true;
                     else
                     {

@@ -59,7 +59,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             jobcte.UseSVC = chkUseSVC.Checked;
             // Anything other than the first SVC radio button maps to CTEOS, so with neither radio
             // checked the kind is still saved as CTEOS.
-            jobcte.SvcKind = rbSVCRS.Checked ? SVCKindEnum.CTE : SVCKindEnum.CTEOS;
+            jobcte.SvcKind = rbSVCRS.Checked ? SVCKindEnum.SVCRS : SVCKindEnum.SVCSP;
             jobcte.AutomateContingencyDocumentsGenerationSendSVC = chkAutomateContingencyDocumentsGenerationSendSVC.Checked;
             jobcte.AutomateNullifySVC = chkAutomateNullifySVC.Checked;
             jobcte.ReuseSerieAndNDocSVC = chkReuseSerieNDocSVC.Checked;
@@ -191,7 +191,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             }
             else
             {
-                _job.EncodeType = JobEncodeType.Unknown;
+                _job.EncodeType = JobEncodeType.None;
             }
             
             if (cmbEncodeCompactType.Value != null && cmbEncodeCompactType.Value != DBNull.Value)
@@ -201,7 +201,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             }
             else
             {
-                _job.EncodeCompressType = JobEncodeType.Compressed;
+                _job.EncodeCompressType = JobEncodeType.Unicode;
             }
             _job.JobKey = txtJobKey.Text;
             _job.FileFinalTag = (string)txtFileFinalTag.Value;
