@@ -52,13 +52,13 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return "411502";
                 case EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime:
                     return "411503";
-                case EventEnum.EPEC:
-                    return "110750";
-                case EventEnum.CancelEPEC:
-                    return "110751";
                 case EventEnum.NFeFinancialConciliation:
-                    return "112110";
+                    return "110750";
                 case EventEnum.NFeCancelFinancialConciliation:
+                    return "110751";
+                case EventEnum.NFeEffectivePayment:
+                    return "112110";
+                case EventEnum.NFeIBSTransfer:
                     return "212110";
                 case EventEnum.NFeCBSTransfer:
                     return "212120";
@@ -67,11 +67,11 @@ namespace JalvaTec.eForms.Services.Business.Events
                     return "110001";
                 case EventEnum.NFeImportALCZFM:
                     return "112120";
-                case EventEnum.NFeLossOrTheftEventBySupplier:
+                case EventEnum.NFeItemImmobilization:
                 return "211130";
-                case EventEnum.NFeEffectivePayment:
+                case EventEnum.NFeNoSupplyWithAdvancePayment:
                     return "112140";
-                case EventEnum.NFeIBSTransfer:
+                case EventEnum.NFeLossOrTheftEventBySupplier:
                     return "112130";
                 case EventEnum.NFeUpdateEstimatedDeliveryDate:
                     return "112150";
@@ -191,13 +191,13 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110111":
                     return EventEnum.NFeCanc;
                 case "110130":
-                    return EventEnum.CTeMultimodal;
+                    return EventEnum.NFeDeliveryReceipt;
                 case "110131":
                     return EventEnum.NFeCancDeliveryReceipt;
                 case "110192":
-                    return EventEnum.CTeDeliveryReceipt;
+                    return EventEnum.NFeInsuccess;
                 case "110193":
-                    return EventEnum.CTeCancDeliveryReceipt;
+                    return EventEnum.NFeCancelInsuccess;
                 case "210200":
                     return EventEnum.NFeOperationConfirm;
                 case "210210":
@@ -209,23 +209,23 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110001":
                     return EventEnum.NFeGenericCancellationEvent;
                 case "112110":
-                    return EventEnum.NFeFinancialConciliation;
-                case "112140":
                     return EventEnum.NFeEffectivePayment;
+                case "112140":
+                    return EventEnum.NFeNoSupplyWithAdvancePayment;
                 case "211110":
-                    return EventEnum.NFeImportALCZFM;
+                    return EventEnum.NFePresumedCreditAppropriation;
                 case "211124":
-                    return EventEnum.NFeDebitAcceptanceByCreditNote;
+                    return EventEnum.NFeLossOrTheftEventByAcquirer;
                 case "211128":
-                    return EventEnum.NFeItemImmobilization;
+                    return EventEnum.NFeDebitAcceptanceByCreditNote;
                 case "211130":
-                    return EventEnum.NFeLossOrTheftEventBySupplier;
+                    return EventEnum.NFeItemImmobilization;
                 case "211140":
                     return EventEnum.NFeFuelCreditAppropriation;
                 case "211150":
                     return EventEnum.NFeDependentActivityCreditAppropriation;
                 case "212110":
-                    return EventEnum.NFeCancelFinancialConciliation;
+                    return EventEnum.NFeIBSTransfer;
                 case "212120":
                     return EventEnum.NFeCBSTransfer;
                 case "412120":
@@ -235,7 +235,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "112120":
                     return EventEnum.NFeImportALCZFM;
                 case "112130":
-                    return EventEnum.NFeIBSTransfer;
+                    return EventEnum.NFeLossOrTheftEventBySupplier;
                 case "112150":
                     return EventEnum.NFeUpdateEstimatedDeliveryDate;
                 case "110112":
@@ -257,11 +257,11 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "111503":
                     return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
                 case "110750":
-                    return EventEnum.EPEC;
+                    return EventEnum.NFeFinancialConciliation;
                 case "110751":
-                    return EventEnum.CancelEPEC;
+                    return EventEnum.NFeCancelFinancialConciliation;
                 case "310620":
-                    return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
+                    return EventEnum.CTePassRecord;
                 case "411500":
                     return EventEnum.NFeResponseOfRequestOfExtensionFirstTime;
                 case "411501":
@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "411503":
                     return EventEnum.NFeResponseOfCancelOfRequestOfExtensionSecondTime;
                 case "510620":
-                    return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
+                    return EventEnum.CTeAutomaticPassRecord;
                 case "610500":
                     return EventEnum.NFePassRecord;
                 case "610501":
@@ -289,9 +289,9 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "610554":
                     return EventEnum.NFeAutomaticPassRecordMDFeWithCTe;
                 case "610600":
-                    return EventEnum.CTeServiceDeliveryInDisagreement;
+                    return EventEnum.NFeCTeAuthorization;
                 case "610601":
-                    return EventEnum.CTeCancelServiceDeliveryInDisagreement;
+                    return EventEnum.NFeCTeCanc;
                 case "610610":
                     return EventEnum.NFeMDFeAuthorization;
                 case "610611":
@@ -303,7 +303,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "790700":
                     return EventEnum.NFeAverbationForExport;
                 case "990900":
-                    return EventEnum.CTeGTV;
+                    return EventEnum.NFeSuframaSurvey;
                 case "990910":
                     return EventEnum.NFeSuframaInternalization;
                 case "110300":
@@ -326,7 +326,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "110160":
                     return EventEnum.CTeMultimodal;
                 case "110170":
-                    return EventEnum.CTeEPEC;
+                    return EventEnum.CTeGTV;
                 case "110180":
                     return EventEnum.CTeDeliveryReceipt;
                 case "110181":
@@ -336,9 +336,9 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "310611":
                     return EventEnum.CTeCanceledMDFe;
                 case "310620":
-                    return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
+                    return EventEnum.CTePassRecord;
                 case "510620":
-                    return EventEnum.NFeCancelOfRequestOfExtensionSecondTime;
+                    return EventEnum.CTeAutomaticPassRecord;
                 case "610110":
                     return EventEnum.CTeServiceDeliveryInDisagreement;
                 case "610111":
@@ -377,7 +377,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                 case "310112":
                     return EventEnum.MDFeClosingFisco;
                 case "310620":
-                    return EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
+                    return EventEnum.CTePassRecord;
                 default:
                     return EventEnum.Unknown;
             }
