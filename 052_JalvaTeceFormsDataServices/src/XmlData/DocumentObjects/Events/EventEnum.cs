@@ -296,10 +296,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events
         Unknown = 100,
 
         // The members below follow Unknown, so they take 101 onwards.
-        // Read by the tpEvento tables of EventsHelper (paired there with 110750/110751, which NFeFinancialConciliation and NFeCancelFinancialConciliation already carry in the same switch); its event code and value are not known from the code.
-        EPEC,
-        // Read by the tpEvento tables of EventsHelper (paired there with 110750/110751, which NFeFinancialConciliation and NFeCancelFinancialConciliation already carry in the same switch); its event code and value are not known from the code.
-        CancelEPEC,
 
         // An NF-e kind DFeConsultSEFAZManager maps to a DFe return kind; its event code and value are not known from the code.
         MANIFESTACAODESTINATARIO_EVENTO_NAO_REALIZADO,
