@@ -12,13 +12,21 @@ namespace JalvaTec.Services.Business.Processor.Impl
 {
     /// <summary>
     /// The ERP integration of an authorized incoming document (its proc), written in the pattern of the reject integration
-    /// processor: sends it with the Send situation, then marks its process Processed.
+    /// processor: sends it with the Send situation (another situation where a subclass names one), then marks its process Processed.
     /// </summary>
     public class EntryAuthIntegrationProcessor : AbstractProcessor, IProcessor
     {
         EntryProcessorVO processor;
         log4net.ILog log = LogFactory.Instance.GetLogger(LogFactory.IntegrationLog);
-        public EntryAuthIntegrationProcessor(ProcessorVO processorVO) : base(processorVO) { }
+        readonly ERPSituationNote situation;
+        readonly string integration, name;
+        public EntryAuthIntegrationProcessor(ProcessorVO processorVO) : this(processorVO, ERPSituationNote.Send, "autorização", "EntryAuthIntegration") { }
+        protected EntryAuthIntegrationProcessor(ProcessorVO processorVO, ERPSituationNote situation, string integration, string name) : base(processorVO)
+        {
+            this.situation = situation;
+            this.integration = integration;
+            this.name = name;
+        }
         
         public void Process()
         {
@@ -29,9 +37,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
                 TorrelioEntryJobVO job = (TorrelioEntryJobVO)this.processor.TorrelioJob;
 
-                log.DebugFormat("Disparando integração de autorização para o documento {0} processo {1}", processor.DocumentKey, processor.ProcessID);
+                log.DebugFormat("Disparando integração de {0} para o documento {1} processo {2}", integration, processor.DocumentKey, processor.ProcessID);
 
-                EntryDocumentsERPManager.Integrate(this.processor.eXml, ERPSituationNote.Send, job);
+                EntryDocumentsERPManager.Integrate(this.processor.eXml, situation, job);
 
                 this.processor.ProcessService.SetProcessStatus(processor.ProcessID, NewProcessStatus.Processed);
                 // The success message is written only when a log document exists for this process.
@@ -51,7 +59,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // Any other failure is logged as an N099 error and wrapped in EntryException, the
                 // only type Recovery acts on.
                 MessagesManager.InsertLogMessage(this.processor, Messages.N099, StatusMessages.Erro);
-                string msg = string.Format("Erro disparando integração de autorização para o documento {0} processo {1}", processor.DocumentKey, processor.ProcessID);
+                string msg = string.Format("Erro disparando integração de {0} para o documento {1} processo {2}", integration, processor.DocumentKey, processor.ProcessID);
                 log.Error(msg);
                 throw new EntryException(msg, e);
             }
@@ -77,7 +85,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         }
         public string Name
         {
-            get { return "EntryAuthIntegration"; }
+            get { return name; }
         }
     }
 }
