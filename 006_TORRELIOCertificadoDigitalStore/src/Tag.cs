@@ -1,7 +1,11 @@
 using System;
 using System.Text;
 
+#if NEGOCIO_X509
+namespace TORRELIO.CertificadoDigital.Negocio.X509
+#else
 namespace TORRELIO.CertificadoDigital.Store
+#endif
 {
     /// <summary>
     /// One ASN.1 (DER) tag read from a byte array. A constructed tag (SEQUENCE, SET, [n]) only
