@@ -40,21 +40,9 @@ namespace JalvaTec.Tests
 
         private static readonly XNamespace Cte = "http://www.portalfiscal.inf.br/cte";
 
-        private static T Setup<T>(T engine, string txt) where T : AbstractTransformToXmlEngine
-        {
-            engine.Parans.StringTxt = txt;
-            engine.Parans.SplitterCharacter = ';';
-            engine.Parans.Signature = SignatureState.SignatureNone;
-            engine.Parans.AutomaticVerProc = "1.0";
-            return engine;
-        }
+        private static T Setup<T>(T engine, string txt) where T : AbstractTransformToXmlEngine => DataServicesTests.Setup(engine, txt);
 
-        // The CT-e TXT layouts of DataServicesTests.
-        private static string Txt(string name) =>
-            (string)typeof(DataServicesTests).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-
-        private static string Register(string data, string name) =>
-            System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
+        private static string Register(string data, string name) => DataServicesTests.Register(data, name);
 
         private static XElement Proc(string root, XElement document) =>
             new XElement(Cte + root, new XAttribute("versao", (string)document.Element(Cte + "infCte").Attribute("versao")), document,
@@ -136,8 +124,8 @@ namespace JalvaTec.Tests
         {
             var simp = kind == "CTeSimp400";
             var engine = simp
-                ? Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeSimp400(), Txt("CTeSimp400Txt"))
-                : Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTe300(), Txt("CTe400Txt").Replace("4.00", "3.00"));
+                ? Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeSimp400(), DataServicesTests.CTeSimp400Txt)
+                : Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTe300(), DataServicesTests.CTe400Txt.Replace("4.00", "3.00"));
             var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
 
             XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesD3Tests)));

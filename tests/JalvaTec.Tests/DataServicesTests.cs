@@ -40,7 +40,7 @@ namespace JalvaTec.Tests
             "6510;01;100.00";
 
         // CT-e 4.00 layout (records 00000..16000); the 3.00 layout takes the same records.
-        private const string CTe400Txt =
+        internal const string CTe400Txt =
             "00000;4.00;1\n" +
             "00001;000000000000001\n" +
             "10000\n" +
@@ -85,7 +85,7 @@ namespace JalvaTec.Tests
             "19000;;1;;5000.00;01;100.0000";
 
         // Simplified CT-e 4.00 layout (records 00000..22000).
-        private const string CTeSimp400Txt =
+        internal const string CTeSimp400Txt =
             "00000;4.00;1;CTe35240112345678000195570010000000011000000016\n" +
             "10000;35;00000001;5353;PRESTACAO DE SERVICO DE TRANSPORTE;57;1;1;2024-01-15T10:00:00-03:00;1;1;6;2;5;0;1.0;3550308;SAO PAULO;SP;01;0;SP;RJ;1;;\n" +
             "12000;12345678000195;123456789012;;TRANSPORTADORA TESTE LTDA;TRANSP;3;\n" +
@@ -103,15 +103,17 @@ namespace JalvaTec.Tests
             "21100;00;100.00;12.00;12.00\n" +
             "22000;100.00;100.00;";
 
-        private static TransformToXmlEngineNFe400 Engine(string txt)
+        // The engine set to read the TXT unsigned, as the tests here and in DataServicesD3Tests run it.
+        internal static T Setup<T>(T engine, string txt) where T : AbstractTransformToXmlEngine
         {
-            var engine = new TransformToXmlEngineNFe400();
             engine.Parans.StringTxt = txt;
             engine.Parans.SplitterCharacter = ';';
             engine.Parans.Signature = SignatureState.SignatureNone;
             engine.Parans.AutomaticVerProc = "1.0";
             return engine;
         }
+
+        private static TransformToXmlEngineNFe400 Engine(string txt) => Setup(new TransformToXmlEngineNFe400(), txt);
 
         [Fact]
         public void NFe400_txt_is_converted_to_the_enviNFe_xml()
@@ -185,13 +187,9 @@ namespace JalvaTec.Tests
         public void CTe_xml_is_converted_back_to_the_txt_layout(string version, AbstractTransformXmlToTxtEnum kind)
         {
             var source = CTe400Txt.Replace("4.00", version);
-            AbstractTransformToXmlEngine engine = version == "4.00"
+            var engine = Setup(version == "4.00"
                 ? new TransformToXmlEngineCTe400()
-                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300();
-            engine.Parans.StringTxt = source;
-            engine.Parans.SplitterCharacter = ';';
-            engine.Parans.Signature = SignatureState.SignatureNone;
-            engine.Parans.AutomaticVerProc = "1.0";
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), source);
             var xml = engine.TransformTextToXml(TransformEngineEnum.Send);
 
             var txt = new AbstractTransformXmlToTxtCreator().Create(kind).ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
@@ -206,13 +204,9 @@ namespace JalvaTec.Tests
         {
             var mdfe = kind == "MDFe300";
             var source = mdfe ? MDFe300Txt : CTeSimp400Txt;
-            AbstractTransformToXmlEngine engine = mdfe
+            var engine = Setup(mdfe
                 ? new TransformToXmlEngineMDFe300()
-                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTeSimp400();
-            engine.Parans.StringTxt = source;
-            engine.Parans.SplitterCharacter = ';';
-            engine.Parans.Signature = SignatureState.SignatureNone;
-            engine.Parans.AutomaticVerProc = "1.0";
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTeSimp400(), source);
             var xml = engine.TransformTextToXml(TransformEngineEnum.Send);
 
             var txt = new AbstractTransformXmlToTxtCreator()
@@ -242,23 +236,15 @@ namespace JalvaTec.Tests
         public void CTe_txt_is_converted_to_the_enviCTe_xml_and_passes_verification(string version)
         {
             var txt = CTe400Txt.Replace("4.00", version);
-            AbstractTransformToXmlEngine Create() => version == "4.00"
+            AbstractTransformToXmlEngine Create() => Setup(version == "4.00"
                 ? new TransformToXmlEngineCTe400()
-                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300();
-            AbstractTransformToXmlEngine Setup(AbstractTransformToXmlEngine e)
-            {
-                e.Parans.StringTxt = txt;
-                e.Parans.SplitterCharacter = ';';
-                e.Parans.Signature = SignatureState.SignatureNone;
-                e.Parans.AutomaticVerProc = "1.0";
-                return e;
-            }
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
 
-            var verify = Setup(Create());
+            var verify = Create();
             verify.VerifyText(TransformEngineEnum.Send);
             Assert.Empty(verify.ListError);
 
-            var convert = Setup(Create());
+            var convert = Create();
             var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
             Assert.Empty(convert.ListError);
             XNamespace cte = "http://www.portalfiscal.inf.br/cte";
@@ -272,21 +258,11 @@ namespace JalvaTec.Tests
         [Fact]
         public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
         {
-            AbstractTransformToXmlEngine Setup()
-            {
-                var e = new TransformToXmlEngineMDFe300();
-                e.Parans.StringTxt = MDFe300Txt;
-                e.Parans.SplitterCharacter = ';';
-                e.Parans.Signature = SignatureState.SignatureNone;
-                e.Parans.AutomaticVerProc = "1.0";
-                return e;
-            }
-
-            var verify = Setup();
+            var verify = Setup(new TransformToXmlEngineMDFe300(), MDFe300Txt);
             verify.VerifyText(TransformEngineEnum.Send);
             Assert.Empty(verify.ListError);
 
-            var convert = Setup();
+            var convert = Setup(new TransformToXmlEngineMDFe300(), MDFe300Txt);
             var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
             Assert.Empty(convert.ListError);
             XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
@@ -301,15 +277,8 @@ namespace JalvaTec.Tests
         [Fact]
         public void MDFe300_road_modal_follows_its_schema_and_a_bad_plate_fails()
         {
-            string Rodo(string txt)
-            {
-                var e = new TransformToXmlEngineMDFe300();
-                e.Parans.StringTxt = txt;
-                e.Parans.SplitterCharacter = ';';
-                e.Parans.Signature = SignatureState.SignatureNone;
-                e.Parans.AutomaticVerProc = "1.0";
-                return XDocument.Parse(e.TransformTextToXml(TransformEngineEnum.Send)).Descendants().First(x => x.Name.LocalName == "rodo").ToString();
-            }
+            string Rodo(string txt) => XDocument.Parse(Setup(new TransformToXmlEngineMDFe300(), txt).TransformTextToXml(TransformEngineEnum.Send))
+                .Descendants().First(x => x.Name.LocalName == "rodo").ToString();
             string folder = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "schemas", "mdfe", "3.00");
             var schemas = JalvaTec.Services.Util.SchemaValidationManager.GetInstance();
 
@@ -408,25 +377,18 @@ namespace JalvaTec.Tests
 
             var data = XmlDataService.GetXmlDataNFe(parameters);
 
-            string Register(string name) =>
-                System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
-            Assert.Equal("1", Register("IDE_NNF"));
-            Assert.Equal("12.345.678/0001-95", Register("EMIT_CNPJ"));
-            Assert.Equal("PRODUTO TESTE", Register("DET_PROD_XPROD.0"));
-            Assert.Equal("18.00", Register("DET_IMPOSTO_ICMS_ICMS_VICMS.0"));
-            Assert.Equal("9 - Sem Frete", Register("TRANSP_MODFRETE"));
-            Assert.Equal("100.00", Register("TOTAL_ICMSTOT_VNF"));
+            Assert.Equal("1", Register(data, "IDE_NNF"));
+            Assert.Equal("12.345.678/0001-95", Register(data, "EMIT_CNPJ"));
+            Assert.Equal("PRODUTO TESTE", Register(data, "DET_PROD_XPROD.0"));
+            Assert.Equal("18.00", Register(data, "DET_IMPOSTO_ICMS_ICMS_VICMS.0"));
+            Assert.Equal("9 - Sem Frete", Register(data, "TRANSP_MODFRETE"));
+            Assert.Equal("100.00", Register(data, "TOTAL_ICMSTOT_VNF"));
         }
 
         [Fact]
         public void CTe400_print_data_is_built_from_the_authorised_xml()
         {
-            var engine = new TransformToXmlEngineCTe400();
-            engine.Parans.StringTxt = CTe400Txt;
-            engine.Parans.SplitterCharacter = ';';
-            engine.Parans.Signature = SignatureState.SignatureNone;
-            engine.Parans.AutomaticVerProc = "1.0";
-            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            var xml = XDocument.Parse(Setup(new TransformToXmlEngineCTe400(), CTe400Txt).TransformTextToXml(TransformEngineEnum.Send));
             XNamespace cte = "http://www.portalfiscal.inf.br/cte";
             var proc = new XElement(cte + "cteProc", new XAttribute("versao", "4.00"),
                 xml.Descendants(cte + "CTe").Single(),
@@ -455,12 +417,7 @@ namespace JalvaTec.Tests
         [Fact]
         public void MDFe300_print_data_is_built_from_the_authorised_xml()
         {
-            var engine = new TransformToXmlEngineMDFe300();
-            engine.Parans.StringTxt = MDFe300Txt;
-            engine.Parans.SplitterCharacter = ';';
-            engine.Parans.Signature = SignatureState.SignatureNone;
-            engine.Parans.AutomaticVerProc = "1.0";
-            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            var xml = XDocument.Parse(Setup(new TransformToXmlEngineMDFe300(), MDFe300Txt).TransformTextToXml(TransformEngineEnum.Send));
             XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
             var proc = new XElement(mdfe + "mdfeProc", new XAttribute("versao", "3.00"),
                 xml.Descendants(mdfe + "MDFe").Single(),
@@ -485,31 +442,23 @@ namespace JalvaTec.Tests
             Assert.Equal("EMITIDO EM AMBIENTE DE HOMOLOGAÇÃO - SEM VALOR FISCAL", Register(data, "IDE_HOMOLOG_INFO"));
         }
 
-        private static string Register(string data, string name) =>
+        internal static string Register(string data, string name) =>
             System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
 
         [Fact]
         public void CTeSimp400_txt_is_converted_to_the_CTeSimp_xml_and_verified()
         {
-            AbstractTransformToXmlEngine Setup(string txt)
-            {
-                var e = new TransformToXmlEngineCTeSimp400();
-                e.Parans.StringTxt = txt;
-                e.Parans.SplitterCharacter = ';';
-                e.Parans.Signature = SignatureState.SignatureNone;
-                e.Parans.AutomaticVerProc = "1.0";
-                return e;
-            }
+            AbstractTransformToXmlEngine Simp(string txt) => Setup(new TransformToXmlEngineCTeSimp400(), txt);
 
-            var verify = Setup(CTeSimp400Txt);
+            var verify = Simp(CTeSimp400Txt);
             verify.VerifyText(TransformEngineEnum.Send);
             Assert.Empty(verify.ListError);
 
-            var badCfop = Setup(CTeSimp400Txt.Replace(";5353;", ";53X3;"));
+            var badCfop = Simp(CTeSimp400Txt.Replace(";5353;", ";53X3;"));
             badCfop.VerifyText(TransformEngineEnum.Send);
             Assert.Contains(badCfop.ListError, e => e.IdGroup == "10000" && e.Tag == "CFOP");
 
-            var convert = Setup(CTeSimp400Txt);
+            var convert = Simp(CTeSimp400Txt);
             var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
             Assert.Empty(convert.ListError);
             XNamespace cte = "http://www.portalfiscal.inf.br/cte";
