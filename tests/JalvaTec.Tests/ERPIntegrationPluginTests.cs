@@ -49,7 +49,7 @@ namespace JalvaTec.Tests
             return plugin;
         }
 
-        private static T WaitFor<T>(Func<T> probe) where T : class
+        internal static T WaitFor<T>(Func<T> probe) where T : class
         {
             for (int i = 0; i < 100; i++)
             {
@@ -60,7 +60,7 @@ namespace JalvaTec.Tests
             return null;
         }
 
-        private static string WaitForFile(string folder, string namePart)
+        internal static string WaitForFile(string folder, string namePart)
         {
             // The plugin joins folder and file name with a backslash (a Windows path): here that may land beside the folder.
             string parent = Path.GetDirectoryName(folder);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
 using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Cache.EntryDocuments;
@@ -46,17 +45,6 @@ namespace JalvaTec.Tests
             return plugin;
         }
 
-        private static T WaitFor<T>(Func<T> probe) where T : class
-        {
-            for (int i = 0; i < 100; i++)
-            {
-                T found = probe();
-                if (found != null) return found;
-                Thread.Sleep(100);
-            }
-            return null;
-        }
-
         [Fact]
         public void S1_ReceivedNFe_IsWrittenAsAFileByTheDefaultIntegration()
         {
@@ -66,10 +54,7 @@ namespace JalvaTec.Tests
 
             plugin.Send(ReceivedNFe, 7801);
 
-            // The plugin joins folder and file name as a Windows path: the file may land beside the folder.
-            string parent = Path.GetDirectoryName(folder);
-            string file = WaitFor(() => Directory.GetFiles(parent, Path.GetFileName(folder) + "*" + Key + "_entrada*").FirstOrDefault()
-                                        ?? (Directory.Exists(folder) ? Directory.GetFiles(folder, "*" + Key + "_entrada*", SearchOption.AllDirectories).FirstOrDefault() : null));
+            string file = ERPIntegrationPluginTests.WaitForFile(folder, Key + "_entrada");
             Assert.NotNull(file);
             Assert.Contains("<nProt>135200000000077</nProt>", File.ReadAllText(file, Encoding.UTF8));
         }
@@ -97,7 +82,7 @@ namespace JalvaTec.Tests
 
             plugin.Send(ReceivedNFe, 1901);
 
-            var row = WaitFor(() =>
+            var row = ERPIntegrationPluginTests.WaitFor(() =>
             {
                 using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
                 {
@@ -132,7 +117,7 @@ namespace JalvaTec.Tests
             plugin.Send(ReceivedNFe, 1902);
 
             string envio = Path.Combine(folder, "Envio");
-            string file = WaitFor(() => Directory.Exists(envio) ? Directory.GetFiles(envio, "Envio_*").FirstOrDefault() : null);
+            string file = ERPIntegrationPluginTests.WaitFor(() => Directory.Exists(envio) ? Directory.GetFiles(envio, "Envio_*").FirstOrDefault() : null);
             Assert.NotNull(file);
             Assert.Equal(ReceivedNFe, File.ReadAllText(file, Encoding.UTF8).TrimStart('\uFEFF'));
         }
