@@ -6,7 +6,11 @@ using System.Text;
 using System.Xml;
 using System.Xml.Linq;
 
+#if JALVATEC_UTIL
+namespace JalvaTec.Util
+#else
 namespace JalvaTec.eForms.PowerBIReport.Helper
+#endif
 {
     /// <summary>
     /// BZip2 text compression marks its output with a prefix and passes through text that is

@@ -4,7 +4,11 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
+#if JALVATEC_UTIL
+namespace JalvaTec.Security
+#else
 namespace JalvaTec.eForms.PowerBIReport.Helper
+#endif
 {
     /// <summary>
     /// Rijndael string encryption with a fixed IV, plus an XOR scheme for license numbers and SHA1
@@ -23,6 +27,10 @@ namespace JalvaTec.eForms.PowerBIReport.Helper
         public static string TORRELIOConnectKey = "CONNECT_KEY_0016";
         public static string CertificateKey = "<CERTIFICATE>";
         public static string CentralDeSolucoesKey = "CENTRAL_KEY_0016";
+#if JALVATEC_UTIL
+        // The key technical-manager CSRT values were stored with before DefaultKey; its value is not known from the code.
+        public static string RespTecKeyOld = "<RESPTEC_KEY_OLD>";
+#endif
 
         /// <summary>
         /// Método para Encriptar um determinado texto (String) new RijndaelManaged
