@@ -120,6 +120,9 @@ namespace JalvaTec.Services.Util
 
         public static string SignXmlEventNFe(string xmlEvent, string certificateName, bool connStatus = false)
         {
+            // An event cut out of its envEvento file has lost the NFe namespace it is sent in: it is signed in it.
+            if (!System.Text.RegularExpressions.Regex.IsMatch(xmlEvent, "<evento [^>]*xmlns="))
+                xmlEvent = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.InsertXmlnsNFeTags(xmlEvent);
             return SignElement(RemoveSignatureTag(xmlEvent), "infEvento", certificateName);
         }
 
@@ -182,7 +185,9 @@ namespace JalvaTec.Services.Util
             if (certificate == null)
                 throw new InvalidOperationException(string.Format("Certificado '{0}' não encontrado.", certificateName));
 
-            XmlDocument doc = new XmlDocument { PreserveWhitespace = true };
+            // Whitespace between tags is dropped before signing: the web service call sends the message loaded
+            // without it, and a digest over it would differ from the one SEFAZ computes.
+            XmlDocument doc = new XmlDocument { PreserveWhitespace = false };
             doc.LoadXml(xml);
             XmlElement element = (XmlElement)doc.GetElementsByTagName(elementName)[0];
             if (element == null)

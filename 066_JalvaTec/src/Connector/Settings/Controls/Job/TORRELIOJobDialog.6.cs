@@ -199,14 +199,14 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                 // Assumes an NFe job always has a link component with an output connection; a
                 // missing one throws here before anything is saved.
                 var nfeOut = _outputConnectionService.FindNfeByCode(job.TORRELIOLinkComponent.OutputConnection.id);
-                short UF = nfeOut.uf;
+                short UF = (short)nfeOut.uf;
                 // Document-download settings are resent only when the certificate or the output
                 // connection's state code has changed since the dialog opened.
                 mustSendDFe = !_oldCertiticate.Equals(this.Job.CertName) || !(_oldUf == UF);
                 DFeConfigVO dFeConfig = new DFeConfigVO {
                     Certificate = _job.CertName,
-                    ConsultKind = DFeConsultKindEnum.CNPJ,
-                    DocumentKind = DFeDocumentKindEnum.RESUMED,
+                    ConsultKind = DFeConsultKindEnum.FirstNSU,
+                    DocumentKind = DFeDocumentKindEnum.NFe,
                     UF = UF
                 };
                 eForms.Connector.Settings.Util.DFeHelper.UpdateCnpjsDFe(job.DFeCNPJs, this._oldDfeCnpjList, dFeConfig, mustSendDFe);
@@ -427,7 +427,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                 // The integration type is guessed from the DLL file name: known default names map
                 // to File, the database name to Database, anything else is Custom.
                 if (dllName.Contains("DefaultIntegration") || dllName.Contains("RennefenIntegration"))
-                    type = IntegrationType.File;
+                    type = IntegrationType.Default;
                 else if (dllName.Contains("DatabaseIntegration"))
                     type = IntegrationType.Database;
 
@@ -541,7 +541,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                         _datacenterService.PublishDatacenterFile(
                                GeneralSettings.Instance.DatacenterConnectionConfig,
                                Path.GetFileName(localPath), formBytes,
-                               DatacenterFileType.Formulary, folder, ConnectorMain.Instance.User.Name);
+                               DatacenterFileType.PDF, folder, ConnectorMain.Instance.User.Name);
                     }
 
                     Utility.ShowInformation("Publicação de formulários finalizada com sucesso.");
@@ -599,7 +599,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                     // child list recurses on an empty one.
                     List<FormularyVO> formList = new List<FormularyVO>();
                     if (((FormularyDefault)form).Formularies != null) {
-                        ((FormularyDefault)form).Formularies.ForEach(x => formList.Add(x));
+                        ((FormularyDefault)form).Formularies.ForEach(x => formList.Add((FormularyVO)x));
                     }
 
                     this.FillFormsList(forms, formList);

@@ -320,7 +320,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
                 switch (this._job.EncodeType)
                 {
-                    case JobEncodeType.Jalvatec:
+                    case JobEncodeType.None:
                         this.cmbEncodeType.Value = null;
                         break;
                     case JobEncodeType.UTF8:
@@ -342,10 +342,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
                 switch (this._job.XMLConfig.EncodeCompressType)
                 {
-                    case JobEncodeType.UTF8:
+                    case (int)JobEncodeType.UTF8:
                         this.cmbEncodeCompactType.Value = 1;
                         break;
-                    case JobEncodeType.Unicode:
+                    case (int)JobEncodeType.Unicode:
                         this.cmbEncodeCompactType.Value = 3;
                         break;
                 }
@@ -429,13 +429,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 // NSU. The auth-date option is never selected on load.
                 switch (this._job.XMLConfig.DFeConsultKind)
                 {
-                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.None:
+                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.FirstNSU:
                         this.rdbFirstNSU.Checked = true;
                         break;
-                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.ByNsu:
+                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.LastNSU:
                         this.rdbLastNSU.Checked = true;
                         break;
-                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.ByDate:
+                    case JalvaTec.eForms.VO.EntryDestConsult.DFeConsult.DFeConsultKindEnum.ConsultByAuthDate:
                         this.rdbFirstNSU.Checked = true;
                         break;
                 }
