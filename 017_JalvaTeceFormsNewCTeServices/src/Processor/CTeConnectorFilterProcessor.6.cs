@@ -7,7 +7,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
-using JalvaTec.eForms.New.Core.Util.Extension;
+using static JalvaTec.eForms.New.Core.Util.Extension;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.New.SpringContext;
 using JalvaTec.Security;
@@ -29,7 +29,6 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using JalvaTec.eForms.New.Core.Logging;
 using JalvaTec.eForms.Util;
 using JalvaTec.eFormsMessages;
-using x509handler = JalvaTec.eForms.SEFAZ.WebReferences.Cert.x509handler;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {

@@ -63,7 +63,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private CteConnectionVO _connection;
 
-        private Core.IBusiness.Interfaces.Util.ITechnicalManagerHelper _technicalManagerHelperCTe = null;
+        private ICTeServices.Interfaces.Util.ITechnicalManagerHelper _technicalManagerHelperCTe = null;
         private ICTeServices.Interfaces.Util.IProcessorHelperCTe _processorHelperCTe;
 
         /// <summary>

@@ -14,6 +14,7 @@ using JalvaTec.eForms.New.Core.Model.Util;
 using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
+using EventEnum = JalvaTec.eForms.New.Core.Business.Model.Enum.EventEnum;
 
 namespace JalvaTec.eForms.New.CTeServices.Util
 {

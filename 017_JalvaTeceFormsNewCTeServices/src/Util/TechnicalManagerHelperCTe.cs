@@ -3,6 +3,7 @@ using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Pools.Services;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eForms.New.Core.Util;
+using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using System;
 using System.Xml.Linq;
 

@@ -10,6 +10,7 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         Forbidden = 2,
         Nullified = 3,
         Closed = 4,
-        Rejected = 5
+        Rejected = 5,
+        Works = 6 // value not known from the code
     }
 }

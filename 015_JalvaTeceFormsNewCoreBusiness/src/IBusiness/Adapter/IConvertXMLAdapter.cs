@@ -12,7 +12,5 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter
     public interface IConvertXMLAdapter : IAdapter
     {
         ProcessorEnum ProcessorType { get; set; }
-        IEventsHelper eventsHelper { get; set; }
-        IXmlHelper xmlHelper { get; set; }
     }
 }

@@ -189,7 +189,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                     bool previousIsPendingDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IsPendingDocument(previousLog.Id));
 
-                    if (process.LogDocument.DocumentKey != previousLog.DocumentKey && (!ignoreChaveAcesso) && ignoreChaveAcesso && process.LogDocument.Id <= 0 && (!hasRelatedDoc) && !lastDocumentStatus.IsEqualsAny(LogDocumentStatusEnum.ReturnPendency, LogDocumentStatusEnum.SendPendency) && !(previousIsPendingDocument))
+                    if (process.LogDocument.DocumentKey != previousLog.DocumentKey && ignoreChaveAcesso && process.LogDocument.Id <= 0 && (!hasRelatedDoc) && !lastDocumentStatus.IsEqualsAny(LogDocumentStatusEnum.ReturnPendency, LogDocumentStatusEnum.SendPendency) && !(previousIsPendingDocument))
                     {
                         _log.DebugFormat("Realizando atualização da chave {0} para chave {1}.", previousLog.DocumentKey, process.LogDocument.DocumentKey);
 
