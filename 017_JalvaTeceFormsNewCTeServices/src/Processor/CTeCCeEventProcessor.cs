@@ -36,6 +36,8 @@ using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues;
 using JalvaTec.Services.Util;
+using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {

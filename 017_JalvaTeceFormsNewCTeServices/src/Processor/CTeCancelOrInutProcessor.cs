@@ -37,6 +37,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
     using JalvaTec.Services.Util;
     using JalvaTec.Util.Log;
     using JalvaTec.eForms.New.SpringFactory;
+    using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
 
     /// <summary>
     /// Processes one void (inutilização) request for a CT-e number and commits the outcome. When

@@ -34,6 +34,7 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using JalvaTec.eForms.New.Core.Manager.Frame;
 using JalvaTec.eForms.New.Core.Util;
+using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {

@@ -30,6 +30,7 @@ using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.Services.Util;
 using JalvaTec.eForms.Services.Util;
+using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
 using eFormsMessages = JalvaTec.eFormsMessages.Messages;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor

@@ -36,6 +36,7 @@ using JalvaTec.eForms.New.CTeServices.Monitor.Processor;
 using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.VO.Monitor;
 using JalvaTec.eForms.New.CTeServices.Monitor;
+using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {

@@ -35,6 +35,7 @@ using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eFormsMessages;
 using JalvaTec.License.Util;
 using JalvaTec.Services.Util;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
 {
