@@ -26,8 +26,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             var processor = (CTeProcessorDTO)_processorDTO;
             
-            var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessID));
-            process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(process.ProcessDataId));
+            var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessID));
+            process.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(process.ProcessDataId));
 
             // The XML held on the process data is used only when the request carries none, and it
             // must parse or the process is never finished.
@@ -39,8 +39,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (string.IsNullOrEmpty(processor.DocumentKey))
                 processor.DocumentKey = doc.FindElement("chave").ValueOrDefault();
 
-            var logDocumentVO = _databaseAccessFacade.InvokeSingleMethod(()
-                => _pool.LogDocumentService.FindLogDocumentByKey(processor.TorrelioJob.Id, processor.DocumentKey));
+            var logDocumentVO = _databaseFacade.InvokeSingleMethod(()
+                => _servicesPool.LogDocumentService.FindLogDocumentByKey(processor.TorrelioJob.Id, processor.DocumentKey));
 
             bool insertAbortSolicitation = false;
 
@@ -61,8 +61,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _log.DebugFormat("Documento {0} não pode ser abortado, pois já está finalizado na TBLOGDOCUMENT", processor.DocumentKey);
                     }
                     else if ((logDocumentVO.DocumentStatus == (int)LogDocumentStatusEnum.Started) &&
-                             _databaseAccessFacade.InvokeSingleMethod(() =>
-                                 _pool.LogDocumentStatusService.HasStatus(logDocumentVO.Id,
+                             _databaseFacade.InvokeSingleMethod(() =>
+                                 _servicesPool.LogDocumentStatusService.HasStatus(logDocumentVO.Id,
                                      LogDocumentStatusEnum.SentToSefaz)))
                     {
                         _log.DebugFormat("Documento {0} não pode ser abortado, pois está pendente de envio mas já foi adicionado a um lote anteriormente", processor.DocumentKey);
@@ -77,10 +77,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                         // This loads by the DTO's LogDocID, not by the Id of the record found by
                         // key; the message and status are written against that loaded record.
-                        var logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.LogDocID));
+                        var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(processor.LogDocID));
 
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Warning, StatusMessages.Success, Messages.MESSAGEORIGIN_ISSUEABORTREQUESTED.GetHashCode(), null, MessageType.ToSave)); // Abort solicitado pelo ERP
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.WaitingAbort));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Warning, StatusMessages.Success, Messages.MESSAGEORIGIN_ISSUEABORTREQUESTED.GetHashCode(), null, MessageType.ToSave)); // Abort solicitado pelo ERP
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.WaitingAbort));
 
                         insertAbortSolicitation = true;
                     }
@@ -97,7 +97,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // cancellation was accepted.
             process.ProcessStatus = ProcessStatusEnum.Finished;
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
             // Processar primeira execução de insert de abort para evitar problemas de lock na TBLOGMESSAGE por conta da concorrencia do job
             if (insertAbortSolicitation)

@@ -141,10 +141,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // 2, the same value FinalizeProcess uses. The document therefore stops being
                 // picked up as pending even on failure.
                 _log.ErrorFormat("Ocorreu um erro ao processar ajuste, o processo será finalizado com erro. Ex: {0}", ex.Message);
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Error));
-                LogDocumentVO logDocument = _pool.LogDocumentService.LoadById(_processorDTO.LogDocID);
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Error));
+                LogDocumentVO logDocument = _servicesPool.LogDocumentService.LoadById(_processorDTO.LogDocID);
                 logDocument.DocumentStatus = 2;
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
             }
         }
 
@@ -172,10 +172,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // down, and before it is used in file names and logs.
             if (string.IsNullOrWhiteSpace(_processorDTO.DocumentKey))
             {
-                _processorDTO.DocumentKey = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetDocumentKeyByLogDocId(_processorDTO.LogDocID));
+                _processorDTO.DocumentKey = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetDocumentKeyByLogDocId(_processorDTO.LogDocID));
             }
 
-            List<LogDocumentStatusEnum> statusList = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(_processorDTO.LogDocID));
+            List<LogDocumentStatusEnum> statusList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(_processorDTO.LogDocID));
 
             // A nullified document is final. No query is made and only the final-status
             // integration may be produced.
@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 return;
             }
 
-            var sendProcessList = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcessList(_processorDTO.LogDocID, ProcessorEnum.SendProcessor));
+            var sendProcessList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessList(_processorDTO.LogDocID, ProcessorEnum.SendProcessor));
 
             // Every later branch that reports "not found" reads sendProcessList[0]. This guard is
             // what makes that index valid.
@@ -311,7 +311,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             ProcessVO correctSendProcess = null;
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Start, (int)Messages.MSG0306, null, MessageType.Info));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Start, (int)Messages.MSG0306, null, MessageType.Info));
 
             XDocument xDoc = XDocument.Parse(autXml);
 
@@ -319,8 +319,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // status is the reference. An authorized one is preferred over a denied one.
             if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Denied))
             {
-                correctSendProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Authorized)) ??
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Denied));
+                correctSendProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Authorized)) ??
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Denied));
             }
 
             if (xDoc.FindElement("protCTe") != null)
@@ -339,7 +339,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Documento {0} não está autorizado nem cancelado na SEFAZ", _processorDTO.DocumentKey);
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, Convert.ToInt32(xDoc.FindElement("cStat").ValueOrDefault()), LogDocumentStatusEnum.NotFound));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, Convert.ToInt32(xDoc.FindElement("cStat").ValueOrDefault()), LogDocumentStatusEnum.NotFound));
                 _integrationHelper.CreateIntegrationProcess(sendProcessList[0].Job, sendProcessList[0], ProcessorEnum.SendIntegration, null);
             }
 
@@ -347,7 +347,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // process matched the digest. In those cases the document stays non-deletable.
             if (_changeAllowDelete)
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetAllowDelete(process.LogDocument.Id, true));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetAllowDelete(process.LogDocument.Id, true));
             }
 
             if (!_updatedStatus && // garantir que nesse processamento não foi atualizado o status (através do protCTe, isso sendo sincrono garante que ao atualizar os status, o integrarStatusFinal será levado em consideração)
@@ -395,7 +395,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // Local events are matched by log document, event kind and sequence number. For
                 // example, a second correction letter (nSeqEvento 2) never matches the first.
-                var correctEvents = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.FindEvents(correctSendProcess.LogDocument.Id, eventKind, Convert.ToInt16(nSeqEvento)));
+                var correctEvents = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.FindEvents(correctSendProcess.LogDocument.Id, eventKind, Convert.ToInt16(nSeqEvento)));
 
                 if (correctEvents.Count == 0)
                 {
@@ -416,7 +416,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         foreach (var item in correctEvents)
                         {
-                            string documentLegacy = _pool.ProcessDataService.GetById(item.ProcessDataId).DocumentLegacy;
+                            string documentLegacy = _servicesPool.ProcessDataService.GetById(item.ProcessDataId).DocumentLegacy;
                             XDocument documentLegacyStrip = XDocument.Parse(_xmlHelperCTe.RemoveNamespaceFromXml(documentLegacy));
 
                             string digestValuePedido = documentLegacyStrip.FindElement("DigestValue").ValueOrDefault();
@@ -445,14 +445,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             processData.Id = correctEvent.ProcessDataId;
                             processData.DocumentLegacy = eventoCTe.ToString();
                             processData.RetXml = infEventoRet.ToString();
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.DocumentLegacy), processData.GetPropertyInfo(() => processData.RetXml)));                            
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.DocumentLegacy), processData.GetPropertyInfo(() => processData.RetXml)));                            
                         }
                         else
                         {
                             ProcessDataVO processData = new ProcessDataVO();
                             processData.Id = correctEvent.ProcessDataId;
                             processData.RetXml = infEventoRet.ToString();
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.RetXml)));                            
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.RetXml)));                            
                         }
 
                         updatedStatus = true;
@@ -462,11 +462,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // The event process is looked up through the event's ProcessDataId. If there is
                 // none, the event gets no status update and no cold or print processing in this
                 // pass.
-                eventProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(_eventsHelper.GetEventProcessorTypeByEventType(eventKind), correctEvent.ProcessDataId));
+                eventProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_eventsHelper.GetEventProcessorTypeByEventType(eventKind), correctEvent.ProcessDataId));
 
                 if (eventProcess != null)
                 {
-                    eventProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(eventProcess.ProcessDataId));
+                    eventProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(eventProcess.ProcessDataId));
 
                     if (updatedStatus)
                     {
@@ -495,10 +495,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string dataXml = string.Empty;
             if (_processorDTO.TorrelioJob.JobConfigXmlObject.Fields.PrintCCe && HasCCeFormulary())
             {
-                var correctSendProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocid, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Authorized));
+                var correctSendProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(logDocid, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Authorized));
                 if (correctSendProcess != null)
                 {
-                    correctSendProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(eventProcess.ProcessDataId));
+                    correctSendProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(eventProcess.ProcessDataId));
                     ProcessorData.eXml = correctSendProcess.ProcessData.DocumentLegacy;
                     ProcessorData.eAutXml = correctSendProcess.ProcessData.RetXml;
 
@@ -511,7 +511,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     ProcessorData.ExtraDoc = eventProcess.ProcessData.ExtraDoc;
 
-                    _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(eventProcess.ProcessData, eventProcess.ProcessData.GetPropertyInfo(() => eventProcess.ProcessData.CompressedExtraDoc)));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(eventProcess.ProcessData, eventProcess.ProcessData.GetPropertyInfo(() => eventProcess.ProcessData.CompressedExtraDoc)));
                 }
 
                 // Forms and cold jobs are created only for jobs whose link component is a group
@@ -524,13 +524,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // is skipped; cold output below still runs.
                     if (!FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id))
                     {
-                        _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0342, null, MessageType.Info, null));
-                        _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, null, LogDocumentStatusEnum.PrintBlockedFromFSDA, null));
+                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0342, null, MessageType.Info, null));
+                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, null, LogDocumentStatusEnum.PrintBlockedFromFSDA, null));
 
                         needToPrint = false;
                     }
 
-                    if (_pool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedFromERP))
+                    if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedFromERP))
                     {
                         _log.DebugFormat("O documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", _processorDTO.DocumentKey);
 
@@ -693,7 +693,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             correctEvent.CStat = Convert.ToInt32(cStat);
             correctEvent.DHRegEvento = _eventsHelper.GetDHRegEvento(infEventoRet.ToString());
             correctEvent.NProt = Convert.ToInt64(nProt);
-            _transactionManager.AddMethod(() => _pool.EventService.UpdateById(correctEvent, correctEvent.GetPropertyInfo(() => correctEvent.CStat), correctEvent.GetPropertyInfo(() => correctEvent.DHRegEvento), correctEvent.GetPropertyInfo(() => correctEvent.NProt)));
+            _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(correctEvent, correctEvent.GetPropertyInfo(() => correctEvent.CStat), correctEvent.GetPropertyInfo(() => correctEvent.DHRegEvento), correctEvent.GetPropertyInfo(() => correctEvent.NProt)));
 
             // For example, event 110111 with sequence 1 is stored as "CTe" followed by the key
             // without its prefix, then "-110111-1-evt.xml".
@@ -732,8 +732,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // A cancellation counts as a status update, which suppresses the final-status
                     // consult at the end of ProcessReturn.
                     _updatedStatus = true;
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0018, null, MessageType.Info));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.CanceledByEvent));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0018, null, MessageType.Info));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.CanceledByEvent));
 
                     var statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(infEventoRet.ToString(), _processorDTO.DocumentKey,
                                                                                                   StatisticsDocumentTypeEnum.Normal,
@@ -741,7 +741,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                                                                                   connection.AmbientType,
                                                                                                   StatisticsStatusEnum.Cancelled);
 
-                    _transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                    _transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                     // The job setting decides whether a cancellation event is integrated as a
                     // cancellation or as a generic event.
@@ -780,8 +780,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     // Services provided abroad also add the AuthorizedWithRestrictions status and
                     // use the restricted integration type.
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, Convert.ToInt32(cStat), null, MessageType.Info));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.AuthorizedWithRestrictions));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, Convert.ToInt32(cStat), null, MessageType.Info));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.AuthorizedWithRestrictions));
 
                     _integrationHelper.CreateIntegrationProcess(
                         dto, 
@@ -817,12 +817,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // These three entries are queued for every handled event kind, after the kind-specific
             // ones.
-            _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0307, null, MessageType.Info));
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.EventRetrieved));
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0307, null, MessageType.Info));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.EventRetrieved));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
 
             eventProcess.ProcessData.RetXml = infEventoRet.ToString();
-            _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(eventProcess.ProcessData, eventProcess.ProcessData.GetPropertyInfo(() => eventProcess.ProcessData.CompressedRetXml)));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(eventProcess.ProcessData, eventProcess.ProcessData.GetPropertyInfo(() => eventProcess.ProcessData.CompressedRetXml)));
 
             _transactionManager.Invoke(FlushMode.Auto);
         }
@@ -841,8 +841,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Procurando processo de B2B para cancelamento para processos de ped-ajuste. Documento: " + process.LogDocument.DocumentKey);
 
-                ProcessVO b2bProcess = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor);
-                b2bProcess.ProcessData =  _pool.ProcessDataService.GetById(b2bProcess.ProcessDataId);
+                ProcessVO b2bProcess = _servicesPool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor);
+                b2bProcess.ProcessData =  _servicesPool.ProcessDataService.GetById(b2bProcess.ProcessDataId);
                 bool foundB2B = !string.IsNullOrEmpty(b2bProcess.ProcessData?.ExtraDoc) && b2bProcess.ProcessData.ExtraDoc.ToLower().Contains("<b2b");
 
                 if(foundB2B)
@@ -852,7 +852,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     string B2BDirectory = extraDocDoc.FindElement("B2BDirectory").ToStringOrEmpty();
 
                     process.ProcessData.ExtraDoc = $"<extradoc><dadosAdic>{(B2BList == null ? string.Empty : string.Join(string.Empty, B2BList))}{B2BDirectory}</dadosAdic></extradoc>";
-                    _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.ExtraDoc)));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.ExtraDoc)));
                }
             }
         }
@@ -869,8 +869,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Procurando processo de B2B para carta de correção para processos de ped-ajuste. Documento: " + process.LogDocument.DocumentKey);
 
-                ProcessVO b2bProcess = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor);
-                b2bProcess.ProcessData =  _pool.ProcessDataService.GetById(b2bProcess.ProcessDataId);
+                ProcessVO b2bProcess = _servicesPool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor);
+                b2bProcess.ProcessData =  _servicesPool.ProcessDataService.GetById(b2bProcess.ProcessDataId);
                 bool foundB2B = !string.IsNullOrWhiteSpace(b2bProcess.ProcessData?.ExtraDoc) && b2bProcess.ProcessData.ExtraDoc.ToLower().Contains("<b2b");
 
                 if(foundB2B)
@@ -883,7 +883,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     string B2BDirectory = B2BDirectoryList == null ? string.Empty : string.Join(string.Empty, B2BDirectoryList);
 
                     process.ProcessData.ExtraDoc = $"<extradoc><dadosAdic>{B2B}{B2BDirectory}</dadosAdic></extradoc>";
-                    _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.ExtraDoc)));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.ExtraDoc)));
                 }
             }
         }
@@ -902,13 +902,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// <returns> The created EventVO.</returns>
         private EventVO CreateEvent(ProcessVO correctSendProcess, CteConnectionVO connection, XElement eventoCTe, XElement infEvento, XElement infEventoRet, string tpEvento, string nSeqEvento, string cStat, string nProt, EventEnum eventKind, EventVO eventVo, ProcessVO eventProcess)
         {
-            // These rows are written directly through _pool rather than the transaction manager.
+            // These rows are written directly through _servicesPool rather than the transaction manager.
             // The event and its process exist immediately, so the lookup after this call can find
             // the process through the event's ProcessDataId.
             ProcessDataVO processData = new ProcessDataVO();
             processData.DocumentLegacy = eventoCTe.ToString();
             processData.ProcessFileName = "EventoAjuste-ped-evt.xml";
-            _pool.ProcessDataService.Create(processData);
+            _servicesPool.ProcessDataService.Create(processData);
 
             // The eventVo and eventProcess arguments are overwritten; only the returned event
             // reaches the caller.
@@ -922,7 +922,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             eventProcess.Kind = _eventsHelper.GetEventProcessorTypeByEventType(eventKind);
             eventProcess.Connection = connection;
             eventProcess.RegistryProcess = correctSendProcess.RegistryProcess;
-            _pool.ProcessService.Create(eventProcess);
+            _servicesPool.ProcessService.Create(eventProcess);
 
             eventVo = new EventVO();
             eventVo.CStat = Convert.ToInt32(cStat);
@@ -935,7 +935,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             eventVo.Colded = false;
             eventVo.ProcessData = processData;
 
-            _pool.EventService.Create(eventVo);
+            _servicesPool.EventService.Create(eventVo);
 
             return eventVo;
         }
@@ -1062,7 +1062,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     foreach (var sendProcess in sendProcessList)
                     {
                         // Processo corrigido do pedido original
-                        sendProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(sendProcess.ProcessDataId));
+                        sendProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(sendProcess.ProcessDataId));
                         xDocSendProcess = XDocument.Parse(_xmlHelperCTe.RemoveNamespaceFromXml(sendProcess.ProcessData.DocumentLegacy));
                         string digValueLegacy = xDocSendProcess.FindElement("DigestValue").ValueOrDefault();
 
@@ -1076,7 +1076,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 else
                 {
                     long processDataId = correctSendProcess.ProcessDataId;
-                    correctSendProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(processDataId));
+                    correctSendProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(processDataId));
                     xDocSendProcess = XDocument.Parse(_xmlHelperCTe.RemoveNamespaceFromXml(correctSendProcess.ProcessData.DocumentLegacy));
                 }
 
@@ -1086,7 +1086,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _changeAllowDelete = false;
                     _log.DebugFormat("Não foi encontrado na base de processamento um processo de envio com o com DigestValue correspondente ao digVal da consulta para o documento {0}. Será integrado 999", _processorDTO.DocumentKey);
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Error, (int)Messages.MSG0196, null, MessageType.Info));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Error, (int)Messages.MSG0196, null, MessageType.Info));
                 }
                 else
                 {
@@ -1138,12 +1138,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                                                                                        StatisticsDocumentTypeEnum.Normal,
                                                                                                        _processorDTO.TorrelioJob,
                                                                                                        connection.AmbientType, 0);
-                _transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                _transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                 // Logmessage de autorizado
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, cstat, null, MessageType.Info));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, cstat, null, MessageType.Info));
                 // logstatus de autorizado
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Authorized));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Authorized));
 
                 fileName = _processorDTO.DocumentKey + "-aut.xml";
                 _repositoryHelper.AddFile(protCTe.ToString(), fileName, _processorDTO.TorrelioJob.Id, _processorDTO.DocumentKey, correctSendProcess.LogDocument.Id);
@@ -1156,10 +1156,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // RetXml keeps only infProt, not the whole protCTe.
                 correctSendProcess.ProcessData.RetXml = protCTe.FindElement("infProt").ToString();
-                _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(correctSendProcess.ProcessData, correctSendProcess.ProcessData.GetPropertyInfo(() => correctSendProcess.ProcessData.RetXml)));
+                _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(correctSendProcess.ProcessData, correctSendProcess.ProcessData.GetPropertyInfo(() => correctSendProcess.ProcessData.RetXml)));
 
                 correctSendProcess.ProcessStatus = ProcessStatusEnum.Success;
-                _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(correctSendProcess, correctSendProcess.GetPropertyInfo(() => correctSendProcess.ProcessStatus)));
+                _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(correctSendProcess, correctSendProcess.GetPropertyInfo(() => correctSendProcess.ProcessStatus)));
 
                 _integrationHelper.CreateIntegrationProcess(correctSendProcess.Job, correctSendProcess, ProcessorEnum.SendIntegrationAut, _transactionManager);
 
@@ -1174,14 +1174,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     if (tpCTe == CTeTypeEnum.Cancel)
                     {
                         string voidedCTeKey = xDocSendProcess.FindElement("infCTeAnu").FindChild("chCte").ValueOrDefault();
-                        voidedOrReplacedLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
+                        voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
                         message = Messages.MSG0049;
                         status = LogDocumentStatusEnum.Canceled;
                     }
                     else if (tpCTe == CTeTypeEnum.Replacement)
                     {
                         string replacedCTeKey = xDocSendProcess.FindElement("infCTeNorm").FindChild("infCteSub").FindChild("chCte").ValueOrDefault();
-                        voidedOrReplacedLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, replacedCTeKey));
+                        voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, replacedCTeKey));
                         message = Messages.MSG0050;
                         status = LogDocumentStatusEnum.ReplacedBySubstitution;
                     }
@@ -1190,16 +1190,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         ProcessVO voidedOrReplacedProcess = null;
                         voidedOrReplacedLogDocument.AllowDelete = false;
-                        _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(voidedOrReplacedLogDocument, voidedOrReplacedLogDocument.GetPropertyInfo(() => voidedOrReplacedLogDocument.AllowDelete)));
+                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(voidedOrReplacedLogDocument, voidedOrReplacedLogDocument.GetPropertyInfo(() => voidedOrReplacedLogDocument.AllowDelete)));
 
-                        voidedOrReplacedProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(voidedOrReplacedLogDocument.Id, ProcessorEnum.SendProcessor));
+                        voidedOrReplacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(voidedOrReplacedLogDocument.Id, ProcessorEnum.SendProcessor));
 
                         if (voidedOrReplacedProcess != null)
                         {
                             // logmessage 
-                            _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)message, null, MessageType.Info, voidedOrReplacedProcess));
+                            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)message, null, MessageType.Info, voidedOrReplacedProcess));
                             // logstatus
-                            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, null, status, voidedOrReplacedProcess));
+                            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, null, status, voidedOrReplacedProcess));
                         }
                     }
                 }
@@ -1215,8 +1215,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _repositoryHelper.AddFile(correctSendProcess.ProcessData.ExtraDoc, fileName, _processorDTO.TorrelioJob.Id, _processorDTO.DocumentKey, correctSendProcess.LogDocument.Id);
                 }
 
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, cstat, null, MessageType.Info));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Denied));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, cstat, null, MessageType.Info));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Denied));
                 _integrationHelper.CreateIntegrationProcess(correctSendProcess.Job, correctSendProcess, ProcessorEnum.SendIntegrationDen, _transactionManager);
 
                 #region Statistics
@@ -1228,12 +1228,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                                                         _processorDTO.TorrelioJob, 
                                                                         connection.AmbientType, 0);
 
-                _transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                _transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 #endregion Statistics
             }
 
-            _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0307, null, MessageType.Info));
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0307, null, MessageType.Info));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
         }
 
         /// <summary>
@@ -1269,7 +1269,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // A print server address given in the extra document chooses the forms connection. The
             // configured connection is used only when none is found.
-            FormConnectionVO formsConnectionFromXml = _databaseAccessFacade.InvokeSingleMethod(() => _pool.FormsConnectionService.GetFormsConnectionByPrintServerAddressInExtraDoc(proc.ExtraDoc) ?? formsConnection);
+            FormConnectionVO formsConnectionFromXml = _databaseFacade.InvokeSingleMethod(() => _servicesPool.FormsConnectionService.GetFormsConnectionByPrintServerAddressInExtraDoc(proc.ExtraDoc) ?? formsConnection);
 
             if (formsConnectionFromXml.PrintDirect)
             {
@@ -1310,7 +1310,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (tpCTe == CTeTypeEnum.Cancel)
             {
                 var voidedCTeKey = xDocSendProcess.FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
-                voidedOrReplacedLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
+                voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
                 if (voidedOrReplacedLogDocument != null)
                 {
                     coldUpdateProcessorDTO = (ColdUpdateProcessorDTO)_processorHelper.GetColdUpdateProcessorDTO(newProcessor, child.OutputConnection, voidedCTeKey, voidedOrReplacedLogDocument.Id);
@@ -1321,7 +1321,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             else if (tpCTe == CTeTypeEnum.Replacement)
             {
                 var replacedCTeKey = xDocSendProcess.FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
-                voidedOrReplacedLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, replacedCTeKey));
+                voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, replacedCTeKey));
                 if (voidedOrReplacedLogDocument != null)
                 {
                     coldUpdateProcessorDTO = (ColdUpdateProcessorDTO)_processorHelper.GetColdUpdateProcessorDTO(newProcessor, child.OutputConnection, replacedCTeKey, voidedOrReplacedLogDocument.Id);
@@ -1360,7 +1360,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void FinalizeWithNoReturnSefazAdjust(ProcessVO process, IList<ProcessVO> sendProcessList)
         {
             _log.DebugFormat("Não foi possível obter retorno do WS de consulta para o documento {0}", _processorDTO.DocumentKey);
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, 999, LogDocumentStatusEnum.NotFound)); // 999 - Erro durante a inclusão do CT-e no evento de consulta
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, 999, LogDocumentStatusEnum.NotFound)); // 999 - Erro durante a inclusão do CT-e no evento de consulta
             FinalizeProcess(process);
             _integrationHelper.CreateIntegrationProcess(sendProcessList[0].Job, sendProcessList[0], ProcessorEnum.SendIntegration, null);
         }
@@ -1375,7 +1375,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             _log.Debug("O processo será finalizado pois este documento já possui o status de inutilizado.");
 
-            ProcessVO prevProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(_processorDTO.LogDocID, LogDocumentStatusEnum.NFeOrCTeNullified));
+            ProcessVO prevProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, LogDocumentStatusEnum.NFeOrCTeNullified));
 
             // The final-status integration type depends on the process that nullified the
             // document. XmlReceiver leads to a send rejection; anything else leads to an input
@@ -1396,8 +1396,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void CreateColdProcess(ProcessorDTO coldProcessor, ProcessVO coldProcess)
         {
             if (coldProcess.ProcessData != null && coldProcess.ProcessDataId <= 0)
-                _pool.ProcessDataService.Create(coldProcess.ProcessData);
-            _pool.ProcessService.Create(coldProcess);
+                _servicesPool.ProcessDataService.Create(coldProcess.ProcessData);
+            _servicesPool.ProcessService.Create(coldProcess);
 
             coldProcessor.ProcessID = coldProcess.Id;
         }
@@ -1405,8 +1405,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void CreateFormsProcess(ProcessorDTO formsProcessor, ProcessVO formsProcess)
         {
             if (formsProcess.ProcessData != null && formsProcess.ProcessDataId <= 0)
-                _pool.ProcessDataService.Create(formsProcess.ProcessData);
-            _pool.ProcessService.Create(formsProcess);
+                _servicesPool.ProcessDataService.Create(formsProcess.ProcessData);
+            _servicesPool.ProcessService.Create(formsProcess);
 
             formsProcessor.ProcessID = formsProcess.Id;
         }
@@ -1432,11 +1432,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (process.LogDocument != null)
             {
                 process.LogDocument.DocumentStatus = 2;
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus)));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus)));
             }
 
             process.ProcessStatus = ProcessStatusEnum.Success;
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
             _transactionManager.Invoke(FlushMode.Auto);
         }
     }

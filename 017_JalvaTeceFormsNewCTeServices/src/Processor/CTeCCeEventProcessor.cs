@@ -65,14 +65,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         public override void CCeEvent()
         {
             _connection = _processorHelperCTe.GetConnection(_processorDTO);
-            _process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
-            _logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(_processorDTO.LogDocID));
+            _process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
+            _logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_processorDTO.LogDocID));
 
             string retXml = string.Empty;
 
             if (string.IsNullOrEmpty(_processorDTO.eXml))
             {
-                _process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_process.ProcessDataId));
+                _process.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_process.ProcessDataId));
                 _processorDTO.eXml = _process.ProcessData.DocumentLegacy;
                 if (!string.IsNullOrEmpty(_process.ProcessData.ExtraDoc)) _processorDTO.ExtraDoc = _process.ProcessData.ExtraDoc;
             }
@@ -94,7 +94,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _processorDTO.Event.ProcessDataId = _processorDTO.ProcessDataID;
                     _processorDTO.Event.LogDocument = _logDocument;
                     _processorDTO.Event.NSeq = _processorDTO.EventSequentialNumber;
-                    _processorDTO.Event = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Create(_processorDTO.Event));
+                    _processorDTO.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(_processorDTO.Event));
                     _log.DebugFormat("Evento {3} sequencial {0} para o documento {1} inserido na base. EVENTID: {2}",
                         _processorDTO.EventSequentialNumber, _processorDTO.DocumentKey, _processorDTO.EventId, Name);
                 }
@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _processorDTO.eXml = eventXml;
                 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCCESS,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCCESS,
                                         GetSendingEventMessage().GetHashCode(), null));
 
                 retXml = TryToSend(eventXml);
@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             catch (Exception ex)
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ex.FormatExceptionMsg());
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
                                     eFormsMessages.Messages.INTERNET_CONNECTION_ERROR_IS_NOT_POSSIBLE_TO_CONNECT.GetHashCode(), null));
                 cStat = 999;               
             }
@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if (_countReSent < _connection.ConfigXmlObject.Fields.NumberCstatTolerated)
                 {
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
                                                     cStat, null));
                     _log.DebugFormat("CSTAT tolerado para lote de eventos de {0}", Name);
                     // The counter lives on this processor instance, which is what gets
@@ -189,13 +189,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _repositoryHelper.WriteFiles();
 
                     _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.TREATED_ERROR;
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(_process.LogDocument,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
                 }
 
                 // Commits whatever RejectEvent queued. In the tolerated branch nothing has been
                 // queued here, so the batch holds only earlier work.
-                _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+                _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
                 return false;
             }
@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var xml = XDocument.Parse(xmlReturned);
 
             if (_process.ProcessData == null)
-                _process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_process.ProcessDataId));
+                _process.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_process.ProcessDataId));
 
             _process.Event = _processorDTO.Event;
 
@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 base.SaveProcEvent(idEventSucess);
 
                 _process.ProcessData.RetXml = infEventoXml;
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.UpdateById(_process.ProcessData, _process.ProcessData.GetPropertyInfo(() => _process.ProcessData.RetXml)));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(_process.ProcessData, _process.ProcessData.GetPropertyInfo(() => _process.ProcessData.RetXml)));
                 _b2bHelperCTe.CreateB2BProcess(_processorDTO.eXml, _processorDTO.AddDataXml, _process, true, _log, null);
                 base.CreateColdEventProcess(idEventSucess, coldAndFormsProcessDic);
 
@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Looks for the document's authorization process still on hold. If one exists,
                     // the report uses its XML and protocol, and DACTE parts are removed from the
                     // form data.
-                    var autProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(_processorDTO.LogDocID, ProcessorEnum.PETP_PROC_AUT, LogDocumentStatusEnum.ON_HOLD));
+                    var autProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, ProcessorEnum.PETP_PROC_AUT, LogDocumentStatusEnum.ON_HOLD));
                     var fptXml = string.Empty;
 
                     // Check if the original document for this event was sent by legacy processor
@@ -313,7 +313,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             SpringContextManager.Instance.CreateDynamicContext(cold.DatabaseConnection, cold.ProviderKind, coldKey, false, cold.Tablename, typeof(JalvaTec.eForms.New.Mappings.Cold.ColdConnectionVOMap));
                             var service = (JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Cold.IColdConnectionService)SpringContextManager.Instance.GetObjectFromContext(coldKey, "ColdConnectionService");
 
-                            autProcess = _databaseAccessFacade.InvokeSingleMethod(() => service.GetDocumentInCold(cold.Tablename, _processorDTO.DocumentKey));
+                            autProcess = _databaseFacade.InvokeSingleMethod(() => service.GetDocumentInCold(cold.Tablename, _processorDTO.DocumentKey));
                             // autProcess from the cold lookup is used without a null check. Only
                             // its DocumentLegacy decides which branch runs.
                             if (!string.IsNullOrEmpty(autProcess.ProcessData.DocumentLegacy))
@@ -338,7 +338,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         if (autProcess != null)
                         {
-                            autProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(autProcess.ProcessDataId));
+                            autProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(autProcess.ProcessDataId));
                             base.ProcessorData.eXml = autProcess.ProcessData.DocumentLegacy;
                             base.ProcessorData.eAutXml = autProcess.ProcessData.RetXml;
                             UpdateExtraDoc(autProcess);
@@ -357,13 +357,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         var pode_imprimir = true;
                         if (!FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id))
                         {
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL, 342, null, MessageType.IN_DEEP, null));
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, default(int?), LogDocumentStatusEnum.PRINT_BLOCKED_TORRELIO, null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL, 342, null, MessageType.IN_DEEP, null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, default(int?), LogDocumentStatusEnum.PRINT_BLOCKED_TORRELIO, null));
                             pode_imprimir = false;
                         }
-                        if (_pool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.BLOCKED_ERP_PRINTING))
+                        if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.BLOCKED_ERP_PRINTING))
                         {
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL,
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL,
                                         eFormsMessages.Messages.BLOCKED_DOCUMENT_PRINTING_THIS_ERP.GetHashCode(), null));
 
                             _log.DebugFormat("O evento do documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", _processorDTO.DocumentKey);
@@ -406,7 +406,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                                 formsProcess.Printer.Id = sProcessorDTO.PrinterId;
                                             }
                                                 
-                                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(formsProcess));
+                                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(formsProcess));
                                             // Form processes are created right away, but cold
                                             // processes are only queued. Both are put on queues
                                             // only after the transaction runs, because the loop at
@@ -429,7 +429,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     coldProcessorDTO.XmlData = fptXml;
 
                                     var coldProcessVO = _processorHelper.GetProcessVO(outputConnection.OutputConnection, ProcessorEnum.PETP_PROC_COLD, this);
-                                    _transactionManager.AddMethod(() => _pool.ProcessService.Create(coldProcessVO));
+                                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
                                     coldAndFormsProcessDic[coldProcessorDTO] = coldProcessVO;
                                     break;
                             }
@@ -439,10 +439,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
 
                 // The two statuses are queued in order: awaiting return, then registered.
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_AWAITING_RETURN));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_AWAITING_RETURN));
 
                 // Create the next status on the logDocumentStatus
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EVENT_REGISTERED));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EVENT_REGISTERED));
                 // Create the B2B
                 _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG_B2B, null, ProcessStatusEnum.PENDING);
 
@@ -454,12 +454,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _process.Event.CStat = cStat;
                 _process.ProcessStatus = ProcessStatusEnum.SUCCESS;
 
-                _transactionManager.AddMethod(() => _pool.EventService.UpdateById(_process.Event,
+                _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_process.Event,
                                                _process.Event.GetPropertyInfo(() => _process.Event.DHRegEvento),
                                                _process.Event.GetPropertyInfo(() => _process.Event.NProt),
                                                _process.Event.GetPropertyInfo(() => _process.Event.CStat)));
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.SUCESSO_PARCIAL,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.SUCESSO_PARCIAL,
                                     cStat, null));
             }
             else
@@ -469,7 +469,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
 
-            _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+            _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
             // Antes de finalizar o envio, reenvia o evento rejeitado com cStat 635
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && !_processorDTO.eXml.Contains("<Signature"))
@@ -484,7 +484,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // This runs after both success and rejection, so the log document always ends as
             // TREATED_ERROR here.
             _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.TREATED_ERROR;
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(_process.LogDocument,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
 
             // Coisa que tava no Report... não me pergunte o que é isso...
@@ -523,13 +523,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             UpdateEventStatus();
 
             // Retira documento da etapa de tratamento de retorno para ser reenviado
-            _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.SUCCESS));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.SUCCESS));
 
             // Gerar mensagens informando que ocorreu rejeição do evento, que o documento será reenviado com atualização da data do evento
             InsertLogMessages();
 
             // Gera log do status de documento "Em processo de reenvio"
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.REJECTED_EVENT_RESEND));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.REJECTED_EVENT_RESEND));
 
             // Adiciona o evento para envio novamente
             ResendEventWithUpdatedDHevento(xDoc);
@@ -542,7 +542,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// <param name="msgDescription">Complemento da mensagem 492, responsável por afirmar que o CTE foi rejeitado por erro na IE do tomador</param>
         private void InsertLogMessages(string msgDescription = null)
         {
-            _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
                                                             eFormsMessages.Messages.REJECTED_DUE_TO_IE_STATUS.GetHashCode(), msgDescription));
         }
 
@@ -550,7 +550,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             var eventVO = _processorDTO.Event;
             eventVO.CStat = 635;
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Update(eventVO));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Update(eventVO));
         }
 
         /// <summary>
@@ -559,7 +559,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private bool IsEventAlreadyReprocessed()
         {
             // The event kinds are combined with a bitwise OR of the two enum values.
-            return _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.HasStatusWithSameNSec(_processorDTO.LogDocID, LogDocumentStatusEnum.REJECTED_EVENT_RESEND,
+            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasStatusWithSameNSec(_processorDTO.LogDocID, LogDocumentStatusEnum.REJECTED_EVENT_RESEND,
                                                                                     _process.Event.NSeq.ToString(), EventEnum._110110 | EventEnum._510620));
         }
 
@@ -588,8 +588,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // The XML is fed back in as new database input under the job key plus "_evt". That
             // goes through the intake path, not this processor's queue. The batch is committed
             // straight away.
-            _transactionManager.AddMethod(() => _pool.DynamicDatabaseInputService.InsertDatabaseInput(updatedXml, _processorDTO.TorrelioJob.JobKey + "_evt", _processorDTO.TorrelioJob.Id));
-            _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+            _transactionManager.AddMethod(() => _servicesPool.DynamicDatabaseInputService.InsertDatabaseInput(updatedXml, _processorDTO.TorrelioJob.JobKey + "_evt", _processorDTO.TorrelioJob.Id));
+            _databaseFacade.InvokeTransactionMethods(_transactionManager);
         }
 
         private string GenerateUpdatedXml(string returnDate)
@@ -606,7 +606,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private ProcessDataVO GetProcessData()
         {
-            return _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_process.ProcessDataId));
+            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_process.ProcessDataId));
         }
 
         private static string GetReturnDateFromXml(XDocument xDoc)
@@ -675,14 +675,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             // Only CompressedExtraDoc is written. The update is queued and committed with the rest
             // of the batch.
-            _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(Process.ProcessData, Process.ProcessData.GetPropertyInfo(() => Process.ProcessData.CompressedExtraDoc)));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(Process.ProcessData, Process.ProcessData.GetPropertyInfo(() => Process.ProcessData.CompressedExtraDoc)));
         }
 
         private void RejectEvent(int cStat, string eventIdAttr, string infEventoXml)
         {
             _log.DebugFormat("Evento de {0}: {1} - REJEITADO", this.Name, eventIdAttr);
 
-            _process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
+            _process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
             _process.Event = _processorDTO.Event;
             // When there is no return XML, which is the tolerated-limit path, the current time is
             // used as the registration time.
@@ -694,26 +694,26 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // Elsewhere it gets rejected and treated-error statuses.
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_IN_CONTINGENCY));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_IN_CONTINGENCY));
             }
             else
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_REJECTED));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.TREATED_ERROR));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_REJECTED));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.TREATED_ERROR));
             }
 
-            _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
 
             // Insert log message
             string description = string.IsNullOrEmpty(infEventoXml) ? MessageFactory.CTe200.GetMessage(cStat) : XDocument.Parse(infEventoXml).FindElement("xMotivo").ValueOrDefault();
 
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, description);
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
                                 cStat, msgDescription));
 
             _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG, _transactionManager, ProcessStatusEnum.PENDING);
             
-            _transactionManager.AddMethod(() => _pool.EventService.UpdateById(_process.Event, _process.Event.GetPropertyInfo(() => _process.Event.CStat),
+            _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_process.Event, _process.Event.GetPropertyInfo(() => _process.Event.CStat),
                                             _process.Event.GetPropertyInfo(() => _process.Event.DHRegEvento)));
         }
 

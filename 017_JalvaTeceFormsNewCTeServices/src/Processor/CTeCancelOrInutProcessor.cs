@@ -109,7 +109,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     this._log.DebugFormat("Documento {0} com schema inválido", this._processVO.LogDocument.DocumentKey);
 
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage
                     (
                         this._processVO,
                         this._processVO.LogDocument,
@@ -118,7 +118,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         (int)JalvaTec.eFormsMessages.Messages.Messages30
                     ));
 
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage
                     (
                         this._processVO,
                         this._processVO.LogDocument,
@@ -127,7 +127,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         215
                     ));
 
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus
                     (
                         this._processVO,
                         this._logDocumentVO,
@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
-                        this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus
+                        this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus
                         (
                             this._processVO,
                             this._processVO.LogDocument,
@@ -147,7 +147,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus
+                        this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus
                         (
                             this._processVO,
                             this._processVO.LogDocument,
@@ -159,14 +159,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Message and status rows are committed first. CreateIntegrationProcess then
                     // adds to the same transaction manager, which is committed again together with
                     // the process/document status change.
-                    _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
                     this._integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.CONNECTOR_INUTILIZACAO, _transactionManager);
 
-                    this._transactionManager.AddMethod(() => this._pool.ProcessService.SetProcessStatus(this._processorDTO.ProcessID, ProcessStatusEnum.CONFIRMED));
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentService.SetDocumentStatus(this._processorDTO.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._processorDTO.ProcessID, ProcessStatusEnum.CONFIRMED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(this._processorDTO.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
 
-                    _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
                     return true;
                 }
@@ -183,8 +183,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // duplicate it.
             if (!this._cteProcessor.Reprocess)
             {
-                this._databaseAccessFacade.InvokeSingleMethod(
-                () => this._pool.LogDocumentMessageService.InsertLogMessage
+                this._databaseFacade.InvokeSingleMethod(
+                () => this._servicesPool.LogDocumentMessageService.InsertLogMessage
                 (
                     this._processVO,
                     this._logDocumentVO,
@@ -204,8 +204,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // SEFAZ is contacted only when the document is neither marked valid nor an EPEC
             // duplicate. Otherwise a local 241 return is fabricated and the number is not voided.
-            if (!this._pool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS, LogDocumentStatusEnum.VALID)
-                && !this._pool.LogDocumentStatusService.HasEpecDuplicated(_cteProcessor.LogDocID))
+            if (!this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS, LogDocumentStatusEnum.VALID)
+                && !this._servicesPool.LogDocumentStatusService.HasEpecDuplicated(_cteProcessor.LogDocID))
             {       
             // ConnectionCte400 set means voiding is disabled for this header version. A local 999
             // return is built instead of sending.
@@ -224,7 +224,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     return true;
                 }
 
-                this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage
+                this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage
                 (
                     this._processVO,
                     this._logDocumentVO,
@@ -251,7 +251,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _cteProcessor.eXml = newXmlInut;
                 _processVO.ProcessData.DocumentLegacy = newXmlInut;
                     _cancelOrInutXml = XDocument.Parse(newXmlInut);
-                    this._transactionManager.AddMethod(() => this._pool.ProcessDataService.UpdateById(this._processVO.ProcessData,
+                    this._transactionManager.AddMethod(() => this._servicesPool.ProcessDataService.UpdateById(this._processVO.ProcessData,
                            new PropertyInfo[]
                            {
                             this._processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.CompressedDocumentLegacy),
@@ -267,7 +267,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _cteProcessor.eXml = newXmlInut;
                 _processVO.ProcessData.DocumentLegacy = newXmlInut;
                 _cancelOrInutXml = XDocument.Parse(newXmlInut);
-                this._transactionManager.AddMethod(() => this._pool.ProcessDataService.UpdateById(this._processVO.ProcessData,
+                this._transactionManager.AddMethod(() => this._servicesPool.ProcessDataService.UpdateById(this._processVO.ProcessData,
                        new PropertyInfo[]
                        {
                             this._processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.CompressedDocumentLegacy),
@@ -309,18 +309,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 InsertRejectedDocumentStatistics(retXml);
 
-                this._transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat, msgDescription));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat, msgDescription));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.REJECTED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.REJECTED));
                 }
                 else
                 {
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.UNFINISHED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.UNFINISHED));
                 }
 
-                this._databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+                this._databaseFacade.InvokeTransactionMethods(_transactionManager);
 
                 // cStat is reset to 999 so that, if no authorization XML is found below, the
                 // process ends through FinishProcess(999).
@@ -351,12 +351,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // Fallback when the consult gave no matching send process. If the document holds
                 // GENERIC_STATUS, the stored RetXml of its send process is treated as an
                 // authorization (cStat 100).
-                if (sendProcess == null && this._pool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS))
+                if (sendProcess == null && this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS))
                 {
                     this._log.Debug("Devido a um problema de comunicação com a SEFAZ será obtida a autorização através da base de processamento.");
-                    sendProcess = this._pool.ProcessService.GetProcess(_cteProcessor.LogDocID, ProcessorEnum.CONNECTOR_ENVIO);
+                    sendProcess = this._servicesPool.ProcessService.GetProcess(_cteProcessor.LogDocID, ProcessorEnum.CONNECTOR_ENVIO);
                     if (sendProcess != null && sendProcess.ProcessData == null)
-                        sendProcess.ProcessData = _pool.ProcessDataService.GetById(sendProcess.ProcessDataId);
+                        sendProcess.ProcessData = _servicesPool.ProcessDataService.GetById(sendProcess.ProcessDataId);
                     // The null-conditional covers a missing send process. ProcessData is assumed
                     // non-null here because it was loaded just above.
                     if (!string.IsNullOrEmpty(sendProcess?.ProcessData.RetXml))
@@ -398,11 +398,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // Common tail for the voided and cancelled paths and for FinishProcess. The document
             // is released, auto-reprocess marks are cleared, and everything queued is committed
             // before files are written and cold processes enqueued.
-            this._transactionManager.AddMethod(() => this._pool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
 
             this.RemoveProcessAutoReprocess(_processorDTO.ProcessID, cStat, _processorDTO.LogDocID);
 
-            this._databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+            this._databaseFacade.InvokeTransactionMethods(_transactionManager);
             // Files are written only after the database commit, so a failed commit leaves no
             // repository files for this run.
             this._repositoryHelper.WriteFiles();
@@ -441,12 +441,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // Buscar o digestvalue do processo de envio. Se for igual ao retornado na rejeição significa que esse doc de rejeição veio do processo de envio
                 // Caso contrario, devemos buscar um novo xml de autorização na SEFAZ, pois esse hash veio da consulta.
-                var allSendProcesses = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.GetProcessList(_cteProcessor.LogDocID, ProcessorEnum.CONNECTOR_ENVIO));
+                var allSendProcesses = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.GetProcessList(_cteProcessor.LogDocID, ProcessorEnum.CONNECTOR_ENVIO));
                 foreach (var process in allSendProcesses)
                 {
                     if (process.ProcessDataId > 0)
                     {
-                        process.ProcessData = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessDataService.GetById(process.ProcessDataId));
+                        process.ProcessData = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessDataService.GetById(process.ProcessDataId));
                         var processData = XDocument.Parse(_xmlHelperCTe.RemoveNamespaceFromXml(process.ProcessData.DocumentLegacy));
                         var digestValue = processData.FindElement("DigestValue");
                         if (digestValue != null)
@@ -476,10 +476,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 else
                 {
                     _log.DebugFormat("WS de consulta retornou cStat 100 para o documento {0}, mas não foi encontrado processo de envio na base com DigestValue correspondente ao digVal da consulta. Será integrado 999", this._cteProcessor.DocumentKey);
-                    var proc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
-                    var logdoc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
+                    var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+                    var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages196));
                 }
             }
             else
@@ -525,7 +525,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.PROCESSADA_COM_ERRO, StatisticsDocumentTypeEnum.EMITIDO_PROPRIA_EMPRESA, this._cteProcessor.TorrelioJob, this._connection.AmbientType);
 
-            this._transactionManager.AddMethod(() => this._pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+            this._transactionManager.AddMethod(() => this._servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
         }
 
         /// <summary>
@@ -535,7 +535,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void HandleNullifiedStatus(int cStat, string xmlReturned, string xmlInut, string inutId, Dictionary<IProcessorDTO, ProcessVO> coldProcessDic)
         {
-            var logDocument = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentService.GetById(_cteProcessor.LogDocID));
+            var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.GetById(_cteProcessor.LogDocID));
 
             // The document may be deleted unless at least one cold connection will archive the
             // voided XML.
@@ -545,13 +545,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 this._log.DebugFormat("Processo de inutilização - Processo: {0} finalizado com sucesso", this._cteProcessor.ProcessID);
 
-                var process = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+                var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
 
-                this._transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.SUCCESS, cStat));
-                this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.NULLIFIED));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.SUCCESS, cStat));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.NULLIFIED));
 
                 var statisticList = _statisticsHelperCTe.CreateNullifyStatisticsItems(xmlReturned, _cteProcessor.TorrelioJob.Id, this._connection.AmbientType);
-                this._transactionManager.AddMethod(() => this._pool.StatisticsService.InsertNullifyStatisticsItems(statisticList));
+                this._transactionManager.AddMethod(() => this._servicesPool.StatisticsService.InsertNullifyStatisticsItems(statisticList));
 
                 _processVO.ProcessData.DocumentLegacy = xmlInut;
                 _cteProcessor.eXml = xmlInut;
@@ -569,7 +569,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     ColdProcessorDTO coldProcessor = (ColdProcessorDTO)_processorHelper.GetNullifyColdProcessorDTO(_processorDTO, item.OutputConnection);
                                     coldProcessor.ProcessType = ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY;
                                     ProcessVO coldProcessVO = this._processorHelper.GetProcessVO(item.OutputConnection, ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY, this);
-                                    this._transactionManager.AddMethod(() => this._pool.ProcessService.Create(coldProcessVO));
+                                    this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.Create(coldProcessVO));
                                     coldProcessDic[coldProcessor] = coldProcessVO;
                                     deleteDocument = false;
                                 }
@@ -584,17 +584,17 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 InsertRejectedDocumentStatistics(xmlReturned);
 
-                var process = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+                var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
 
-                this._transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.REJECTED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.REJECTED));
                 }
                 else
                 {
-                    this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.UNFINISHED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.UNFINISHED));
                 }
             }
 
@@ -602,7 +602,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 logDocument.AllowDelete = true;
 
-                _transactionManager.AddMethod(() => this._pool.LogDocumentService.UpdateById(logDocument,
+                _transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.UpdateById(logDocument,
                  new PropertyInfo[]
                  {
                             logDocument.GetPropertyInfo(() => logDocument.AllowDelete)
@@ -625,14 +625,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             this._processVO.ProcessData.RetXml = xmlReturned;
             _cteProcessor.eAutXml = _processVO.ProcessData.RetXml;
 
-            this._transactionManager.AddMethod(() => this._pool.ProcessDataService.UpdateById(this._processVO.ProcessData,
+            this._transactionManager.AddMethod(() => this._servicesPool.ProcessDataService.UpdateById(this._processVO.ProcessData,
                 new PropertyInfo[]
                 {
                     this._processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.CompressedDocumentLegacy),
                     this._processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.CompressedRetXml)
                 }));
 
-            this._transactionManager.AddMethod(() => this._pool.ProcessService.UpdateById(this._processVO,
+            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.UpdateById(this._processVO,
                 new PropertyInfo[]
                 {
                     this._processVO.GetPropertyInfo(() => _processVO.ProcessStatus)
@@ -649,7 +649,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void HandleCanceledStatus(string xmlReturned, string xmlEventCanc, ProcessVO sendProcess, IDictionary<IProcessorDTO, ProcessVO> coldProcessDic)
         {
             bool cancelMsgAlreadyProcessed = false;
-            if (!this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS)))
+            if (!this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS)))
             {
                 if (sendProcess != null)
                 {
@@ -660,21 +660,21 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // when none was stored.
                         sendProcess.ProcessData.RetXml = XDocument.Parse(_xmlHelperCTe.RemoveNamespaceFromXml(xmlReturned)).FindElement("infProt").ToString();
 
-                        this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessDataService.UpdateById(sendProcess.ProcessData,
+                        this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessDataService.UpdateById(sendProcess.ProcessData,
                             new PropertyInfo[]
                             {
                                 sendProcess.ProcessData.GetPropertyInfo(() => sendProcess.ProcessData.RetXml)
                             }));
                     }
 
-                    var proc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
-                    var logdoc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
+                    var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+                    var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages196));
-                    this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 100, LogDocumentStatusEnum.GENERIC_STATUS));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 100, LogDocumentStatusEnum.GENERIC_STATUS));
 
                     // Se veio pela ACK o documento ainda não foi colocado como autorizado, ou seja, ele não estava na base, e agora foi autorizado e cancelado.
-                    if (!this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.AUTHORIZED)))
+                    if (!this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.AUTHORIZED)))
                     {
                         // Cria a publicação Autorizada.
                         if (this._cteProcessor.TorrelioJob.TorrelioLinkComponent is TorrelioLinkGroupVO && ((TorrelioLinkGroupVO)this._cteProcessor.TorrelioJob.TorrelioLinkComponent).Children.Count > 0)
@@ -709,7 +709,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void ProcessCancellationOperations(string xmlReturned, string xmlCancel, IDictionary<IProcessorDTO, ProcessVO> coldProcessDic, bool authorizationProcessed)
         {
-            bool canceled = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.CONTINGENCY));
+            bool canceled = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.CONTINGENCY));
 
             var xcan = XDocument.Parse(xmlReturned);
 
@@ -742,12 +742,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // copies nProt, cStat and dhRegEvento from the return.
                             if (coldSendEventProcessor.Event == null)
                             {
-                                coldSendEventProcessor.Event = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(_cteProcessor.LogDocID,
+                                coldSendEventProcessor.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetLastEventByEventType(_cteProcessor.LogDocID,
                                     EventEnum.CANCELAMENTO));
 
                                 if (coldSendEventProcessor.Event == null)
                                 {
-                                    coldSendEventProcessor.Event = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Create(this.CreateEventEntity(coldSendEventProcessor)));
+                                    coldSendEventProcessor.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(this.CreateEventEntity(coldSendEventProcessor)));
                                 }
 
                                 coldSendEventProcessor.Event.NProt = Convert.ToInt64(infCanc.FindChild("nProt").ValueOrDefault());
@@ -757,7 +757,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 EventVO evt = coldSendEventProcessor.Event;
                                 // Only NProt and CStat are persisted. DHRegEvento is set on the
                                 // object but not in this property list.
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.UpdateById(evt,
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.UpdateById(evt,
                                 new PropertyInfo[]
                                 {
                                             evt.GetPropertyInfo(() => evt.NProt),
@@ -765,11 +765,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 }));
 
                                 if (evt.ProcessData == null)
-                                    evt.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(evt.ProcessDataId));
+                                    evt.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(evt.ProcessDataId));
 
                                 evt.ProcessData.RetXml = infCanc.ToString();
 
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.UpdateById(evt.ProcessData,
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(evt.ProcessData,
                                 new PropertyInfo[]
                                 {
                                             evt.ProcessData.GetPropertyInfo(() => evt.ProcessData.CompressedRetXml)
@@ -780,7 +780,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             }
                             var coldEventProcess = this._processorHelper.GetProcessVO(item.OutputConnection, coldSendEventProcessor.ProcessType, coldSendEventProcessor);
                             coldProcessDic[coldSendEventProcessor] = coldEventProcess;
-                            this._transactionManager.AddMethod(() => this._pool.ProcessService.Create(coldEventProcess));
+                            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.Create(coldEventProcess));
 
                             // For contingency documents whose authorization was just processed, an
                             // authorized cold archive is also created when the job asks for
@@ -791,29 +791,29 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 coldAuthorizationProcessor.OutputConnection = (OutputConnectionVO)item.OutputConnection;
                                 var coldProcess = this._processorHelperCTe.GetProcessVO(item.OutputConnection, ProcessorEnum.CONNECTOR_WRITE_COLD_AUT, coldAuthorizationProcessor);
                                 coldProcessDic[coldAuthorizationProcessor] = coldProcess;
-                                this._transactionManager.AddMethod(() => this._pool.ProcessService.Create(coldProcess));
+                                this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.Create(coldProcess));
                             }
                             break;
                     }
                 }
             }
 
-            var proc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
-            var logdoc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
+            var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+            var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.SUCCESS, (int)JalvaTec.eFormsMessages.Messages.Messages18));
-            this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 101, LogDocumentStatusEnum.CANCELED));
+            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.SUCCESS, (int)JalvaTec.eFormsMessages.Messages.Messages18));
+            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 101, LogDocumentStatusEnum.CANCELED));
 
             this._processVO.ProcessStatus = ProcessStatusEnum.CONFIRMED;
             this._processVO.ProcessData.RetXml = infCanc.ToString();
 
-            this._transactionManager.AddMethod(() => this._pool.ProcessService.UpdateById(this._processVO,
+            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.UpdateById(this._processVO,
                 new PropertyInfo[]
                 {
                     this._processVO.GetPropertyInfo(() => _processVO.ProcessStatus)
                 }));
 
-            this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessDataService.UpdateById(this._processVO.ProcessData,
+            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessDataService.UpdateById(this._processVO.ProcessData,
             new PropertyInfo[]
             {
                     this._processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.RetXml)
@@ -825,7 +825,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(xmlCancel, base.ProcessorData.DocumentKey, StatisticsStatusEnum.CANCELADA, StatisticsDocumentTypeEnum.EMITIDO_PROPRIA_EMPRESA, this._cteProcessor.TorrelioJob, this._connection.AmbientType);
 
-            this._transactionManager.AddMethod(() => this._pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+            this._transactionManager.AddMethod(() => this._servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
             string authMonitor = _cteProcessor.DocumentKey + "-can.xml";
 
@@ -840,7 +840,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private EventVO CreateEventEntity(EventProcessorDTO _processor)
         {
-            LogDocumentVO _logDocumentVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(_processor.LogDocID));
+            LogDocumentVO _logDocumentVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_processor.LogDocID));
             EventVO eventKind = new EventVO();
 
             eventKind.TpEvento = EventEnum.CANCELAMENTO;
@@ -867,10 +867,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             this._log.DebugFormat("Abortando processo CAN-INU {0} do documento {1} - cStat 100", this._cteProcessor.ProcessID, this._cteProcessor.DocumentKey);
 
-            this._transactionManager.AddMethod(() => this._pool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.CONFIRMED));
-            this._transactionManager.AddMethod(() => this._pool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.CONFIRMED));
+            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
 
-            this._databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+            this._databaseFacade.InvokeTransactionMethods(_transactionManager);
 
             // Log CANCEVENTO
             _log = LogFactory.Instance.GetLogger(LogFactory.CancelLog);
@@ -1000,7 +1000,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private bool CheckDocumentStatus()
         {
-            var allLogDocumentStatusEnums = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(this._cteProcessor.LogDocID));
+            var allLogDocumentStatusEnums = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(this._cteProcessor.LogDocID));
 
             bool abortProcess = false;
             if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.CANCELED))
@@ -1031,10 +1031,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             if (abortProcess)
             {
-                var process = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
-                var logDocument = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
+                var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+                var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                this._transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages122));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages122));
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -1046,13 +1046,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         logDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.UNRESTRAINED;
                         process.ProcessStatus = ProcessStatusEnum.FINISHED;
 
-                        this._transactionManager.AddMethod(() => this._pool.LogDocumentService.UpdateById(logDocument,
+                        this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.UpdateById(logDocument,
                             new PropertyInfo[]
                             {
                                 logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)
                             }));
 
-                        this._transactionManager.AddMethod(() => this._pool.ProcessService.UpdateById(process,
+                        this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.UpdateById(process,
                             new PropertyInfo[]
                             {
                                 process.GetPropertyInfo(() => process.ProcessStatus)
@@ -1062,8 +1062,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        this._transactionManager.AddMethod(() => this._pool.LogDocumentService.SetDocumentStatus(this._cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
-                        this._transactionManager.AddMethod(() => this._pool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
+                        this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(this._cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+                        this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
 
                         var integrationProcessType = allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.NULLIFIED)
                             ? ProcessorEnum.DEPUBLISH_DOCUMENT_ALREADY_NULLIFIED
@@ -1073,7 +1073,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                 }
 
-                this._databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+                this._databaseFacade.InvokeTransactionMethods(_transactionManager);
                 return true;
             }
 
@@ -1089,20 +1089,20 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log = LogFactory.Instance.GetLogger(LogFactory.CancelOrInut);
             this._log.DebugFormat("Finalizando processo CAN-INU {0} do documento {1} - cStat {2}", this._cteProcessor.ProcessID, this._cteProcessor.DocumentKey, cStat);
 
-            this._transactionManager.AddMethod(() => this._pool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
+            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
 
-            var proc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
-            var logdoc = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
+            var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+            var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            this._transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat));
+            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat));
 
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(this._processVO, this._logDocumentVO, cStat, LogDocumentStatusEnum.UNPROCESSED_UNCONFIRMED));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(this._processVO, this._logDocumentVO, cStat, LogDocumentStatusEnum.UNPROCESSED_UNCONFIRMED));
             }
             else
             {
-                this._transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(this._processVO, this._logDocumentVO, cStat, LogDocumentStatusEnum.UNFINISHED));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(this._processVO, this._logDocumentVO, cStat, LogDocumentStatusEnum.UNFINISHED));
             }
 
             this._integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.DEPUBLISH_ERROR, _transactionManager);
@@ -1115,18 +1115,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         public override void FinishProcessWithErrors()
         {
             var transactionManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObject("TransactionMethodsManager");
-            transactionManager.AddMethod(() => this._pool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
-            transactionManager.AddMethod(() => this._pool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+            transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
             
-            var process = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.ProcessService.LoadById(this._cteProcessor.ProcessID));
-            var logDocument = this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
+            var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
+            var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            transactionManager.AddMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.SUCCESS, (int)JalvaTec.eFormsMessages.Messages.Messages177));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.SUCCESS, (int)JalvaTec.eFormsMessages.Messages.Messages177));
 
-            transactionManager.AddMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.FAILED));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.FAILED));
 
             _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.DEPUBLISH_EXCEPTION, transactionManager);
-            _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+            _databaseFacade.InvokeTransactionMethods(_transactionManager);
         }
 
         /// <summary>
@@ -1153,15 +1153,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void RemoveAllStatusAutoReprocess(long logDocId)
         {
-            if (this._pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUEST))
+            if (this._servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUEST))
             {
                 this._log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.REACTIVATEREQUEST, logDocId);
-                this._pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUEST);
+                this._servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUEST);
             }
-            else if (this._pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION))
+            else if (this._servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION))
             {
                 this._log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION, logDocId);
-                this._pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION);
+                this._servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION);
             }
         }
     }

@@ -102,7 +102,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			// loaded. eXml and eConsultXml are kept equal at this point.
 			if (string.IsNullOrEmpty(processor.eConsultXml))
 			{
-				processor.eXml = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessID).ProcessData.DocumentLegacy);
+				processor.eXml = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessID).ProcessData.DocumentLegacy);
 				processor.eConsultXml = processor.eXml;
 			}
 
@@ -133,7 +133,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				else
 				{
 					_log.DebugFormat($"Tipo de consulta inválido para consultas de CTe.");
-					_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.RejectedSchemaData));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.RejectedSchemaData));
 					return;
 				}
 
@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			// consult paths treat as document not found.
 			if (processor.LogDocID < 1)
 			{
-				LogDocumentVO log2 = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(processor.TorrelioJob.Id, processor.DocumentKey));
+				LogDocumentVO log2 = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(processor.TorrelioJob.Id, processor.DocumentKey));
 				if (log2 != null)
 					processor.LogDocID = log2.Id;
 			}
@@ -195,14 +195,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 		{
 			// The log document is searched with the prefixed documentKey here, while Consult uses
 			// the raw DocumentKey.
-			LogDocumentVO logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(processor.TorrelioJob.Id, documentKey));
-			ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessID));
+			LogDocumentVO logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(processor.TorrelioJob.Id, documentKey));
+			ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessID));
 
 			try
 			{
 				// This call is not wrapped in the database facade, so a database error here goes
 				// to the generic catch below and is logged instead of being retried.
-				var consultProcessor = _pool.SefazStatusConsultService.FindRegisterPendingConsultByKey(processor.DocumentKey);
+				var consultProcessor = _servicesPool.SefazStatusConsultService.FindRegisterPendingConsultByKey(processor.DocumentKey);
 				string retConsult = Consult(documentKey, consultProcessor);
 
 				XDocument retEventoDoc = XDocument.Parse(retConsult);
@@ -228,12 +228,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				// The web-service reply is stored on the pending consult record and marked as
 				// retrieved before the process is set to Done.
 				consultProcessor.Status = (short)SefazStatusConsultVO.Enum.ConsultStatusEnum.Retrive;
-				_databaseAccessFacade.InvokeSingleMethod(() => _pool.SefazStatusConsultService.Update(consultProcessor));
+				_databaseFacade.InvokeSingleMethod(() => _servicesPool.SefazStatusConsultService.Update(consultProcessor));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Error, JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessC.GetHashCode()));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Error, JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessC.GetHashCode()));
 
-				_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Done));
+				_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Done));
 			}
 			catch (Exception ex)
 			{
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				_log.Error(string.Format("Erro ao processar o pedido de consulta do tipo {0} ID {1} para o documento {2}. Ex: {3}.", consultType.GetHashCode(), processor.ProcessID, documentKey, ex.Message));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Pending,JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessP.GetHashCode()));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Pending,JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessP.GetHashCode()));
 			}
 		}
 
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
 			// Only events of type 135 are loaded. The integrateEventCanc flag filters cancellation
 			// events out of this list.
-			IList<EventVO> eventList = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.FindEventByLog(processor.LogDocID, new int[] { 135 } ));
+			IList<EventVO> eventList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.FindEventByLog(processor.LogDocID, new int[] { 135 } ));
 			
 			if (eventList.Count == 0)
 			{
@@ -326,7 +326,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				return;
 			}
 
-			bool hasCanceled = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Canceled));
+			bool hasCanceled = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Canceled));
 
 			// The statuses are checked in a fixed order: canceled, authorized, inutilized, denied,
 			// then pending and rejection states. The first status that has a matching process
@@ -334,7 +334,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			// before.
 			if (hasCanceled)
 			{
-				ProcessVO cancelProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Canceled));
+				ProcessVO cancelProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Canceled));
 
 				if (cancelProcess != null)
 				{
@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 					// document.
 					if (cancelProcess.ProcessData == null && cancelProcess.Id > 0)
 					{
-						cancelProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(cancelProcess.ProcessDataId));
+						cancelProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(cancelProcess.ProcessDataId));
 					}
 
 					_log.DebugFormat("Documento {0} cancelado na base de processamento", documentKey);
@@ -360,9 +360,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				}
 			}
 
-			if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Authorized)))
+			if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Authorized)))
 			{
-				ProcessVO authProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Authorized));
+				ProcessVO authProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Authorized));
 
 				if (authProcess != null)
 				{
@@ -372,9 +372,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				}
 			}
 
-			if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Inutilized)))
+			if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Inutilized)))
 			{
-				ProcessVO utilizedProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Inutilized));
+				ProcessVO utilizedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Inutilized));
 
 				if (utilizedProcess != null)
 				{
@@ -386,9 +386,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				}
 			}
 
-			if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Denegada)))
+			if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Denegada)))
 			{
-				ProcessVO deniedProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Denegada));
+				ProcessVO deniedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Denegada));
 
 				if (deniedProcess != null)
 				{
@@ -398,7 +398,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				}
 			}
 
-			LogDocumentVO logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(processor.LogDocID));
+			LogDocumentVO logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(processor.LogDocID));
 
 			// The pending states come from the record's DocumentStatus. The numbered statuses
 			// after them are only checked when the document is neither ready to send nor ready to
@@ -415,27 +415,27 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				_log.DebugFormat("Documento {0} pendente de retorno na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessagePendenteRetorno, processor); //78
 			}
-			else if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)37)))
+			else if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)37)))
 			{
 				_log.DebugFormat("Documento {0} com envio abortado na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessageEnvioAbortado, processor);//72
 			}
-			else if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)36)))
+			else if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)36)))
 			{
 				_log.DebugFormat("Documento {0} com retorno abortado na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessageRetornoCEnvioAbortadoDB, processor);//73
 			}
-			else if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)2)))
+			else if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)2)))
 			{
 				_log.DebugFormat("Documento {0} rejeitado na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessageRejeitada, processor);//63
 			}
-			else if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)26)))
+			else if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)26)))
 			{
 				_log.DebugFormat("Documento {0} rejeitado por duplicidade na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessageRetornoDuplicidadeDB, processor);//65
 			}
-			else if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)9)))
+			else if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, (LogDocumentStatusEnum)9)))
 			{
 				_log.DebugFormat("Documento {0} rejeitado por falha de schema na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessageRetornoFalhaSchemaDB, processor);//64

@@ -75,13 +75,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _connection = _processorHelperCTe.GetConnection(this.EventProcessor);
             _process = FillProcessVO(this.EventProcessor);
 
-            _logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(EventProcessor.LogDocID));
+            _logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(EventProcessor.LogDocID));
 
             // When the DTO arrives without XML, the stored process data provides both the document
             // and any extra document.
             if (string.IsNullOrEmpty(EventProcessor.eXml))
             {
-                _process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_process.ProcessDataId));
+                _process.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_process.ProcessDataId));
                 EventProcessor.eXml = _process.ProcessData.DocumentLegacy;
 
                 if (!string.IsNullOrEmpty(_process.ProcessData.ExtraDoc))
@@ -99,7 +99,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (!ValidateReSentDocument())
             {
                 _log.DebugFormat("Evento de EPEC CTe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _logDocument.DocumentKey, EventProcessor.EventSequentialNumber);
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.NOT_OK,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.NOT_OK,
                                                                                                                 Messages.EPEC_ERP_RESENT_DOC.GetHashCode()));
 
                 // The central environment only records the resent message. Outside it, the ERP is
@@ -109,7 +109,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     if (_process.Job.JobConfigXmlObject.Fields.HandleResentDocumentAsStatusFinalIntegration)
                     {
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
 
                         IProcessorHelperCTe _processorHelperCTe = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject(SpringObjectsConstants.ProcessorHelperCTeSpringConst);
                         _processorHelperCTe.CreateConsultProcess(EventProcessor, _process);
@@ -118,8 +118,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
 
                         _integrationHelper.CreateIntegrationProcess(this.EventProcessor, ProcessorEnum.IntegrationReSendingPreviouslySentEpec, _process.ProcessData, _process.LogDocument,
                                                                     _process, _transactionManager, ProcessStatusEnum.OPEN);
@@ -152,13 +152,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // ABORTED_EPEC return.
             try
             {
-                if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(_logDocument.Id, LogDocumentStatusEnum.ABORTED_EPEC)))
+                if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_logDocument.Id, LogDocumentStatusEnum.ABORTED_EPEC)))
                 {
                     _log.DebugFormat("Evento {0} não será processado, pois já possui status de EPEC Abortado. Document: {1} - Sequencial {2}", Name, EventProcessor.DocumentKey, EventProcessor.EventSequentialNumber);
 
-                    _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
-                    _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
-                    _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
                     return;
                 }
@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     EventProcessor.Event.Colded = false;
                     EventProcessor.Event.TpEvento = EventEnum.EPEC;
 
-                    EventProcessor.Event = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Create(EventProcessor.Event));
+                    EventProcessor.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(EventProcessor.Event));
                     EventProcessor.EventId = Convert.ToInt32(EventProcessor.Event.Id);
 
                     _log.DebugFormat("Evento {3} sequencial {0} para o documento {1} inserido na base. EVENTID: {2}",
@@ -198,7 +198,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     EventProcessor.eXml = xml;
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.OK,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.OK,
                                                                                                                 Messages.EVENT_SIGNED_SUCCESSFULLY.GetHashCode()));
 
                     SendEPEC(xml);
@@ -213,7 +213,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // Every status, message and integration step queued on the transaction manager
                 // during the send or rejection is committed together here.
-                _databaseAccessFacade.InvokeTransactionMethods(_transactionManager);
+                _databaseFacade.InvokeTransactionMethods(_transactionManager);
             }
             finally
             {
@@ -231,10 +231,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private bool ValidateReSentDocument()
         {
             // verifica se documento é resent, caso aprovado não gera erro e se não foi enviado anteriormente
-            List<LogDocumentStatusEnum> logDocumentStatusEnum = _pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(EventProcessor.LogDocID);
+            List<LogDocumentStatusEnum> logDocumentStatusEnum = _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(EventProcessor.LogDocID);
 
             if ((!(EventProcessor.EventId >= 1) &&
-                    _pool.EventService.HasPendingOrReceivedEvent(EventProcessor.LogDocID, EventEnum.EPEC, EventProcessor.EventSequentialNumber)) ||
+                    _servicesPool.EventService.HasPendingOrReceivedEvent(EventProcessor.LogDocID, EventEnum.EPEC, EventProcessor.EventSequentialNumber)) ||
                         logDocumentStatusEnum.Any(x => x.Equals(LogDocumentStatusEnum.EPEC_ACCEPTED) || x.Equals(LogDocumentStatusEnum.EPEC_TREATED) ||
                                             x.Equals(LogDocumentStatusEnum.EPEC_CAN_RESEND) || x.Equals(LogDocumentStatusEnum.EPEC_STORED) ||
                                             x.Equals(LogDocumentStatusEnum.EPEC_PENDING) || x.Equals(LogDocumentStatusEnum.EPEC_STORED_OFFLINE_TORRELIO)))
@@ -263,7 +263,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", EventProcessor.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.NOT_OK,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.NOT_OK,
                                                                                                                 Messages.RETRANSMIT_ERROR.GetHashCode()));
                 cStat = 999;
             }
@@ -293,7 +293,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _processorDTO.CountReSend = (byte)(_processorDTO.CountReSend + 1);
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat));
                     base.Enqueue();
                 }
                 else
@@ -332,7 +332,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (DateTime.Now.Subtract(_processorDTO.FirstTimeExecution).TotalMinutes < maxTimeToRejected)
                 {
                     //republicar o processo para reenviar novamente a mesma mensagem
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat));
                     base.Enqueue();
                     return;
                 }
@@ -368,12 +368,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
                     RejectEvent(cStat, xml);
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.OK, cStat, null, MessageType.Technical));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.OK, cStat, null, MessageType.Technical));
                     return (int)TpStat.SucesswihrejeicaotagforaArrayCTe;
                 }
                 else
                 {
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.OK, cStat, null, MessageType.Technical));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.OK, cStat, null, MessageType.Technical));
 
                     string xmlReturned = string.Empty;
 
@@ -442,11 +442,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _log.DebugFormat("Evento de {0}: {1} - RECEBIDO", Name, _eventId);
 
-            _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.WARNING, Messages.EVENT_ACCEPTED.GetHashCode()));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.WARNING, Messages.EVENT_ACCEPTED.GetHashCode()));
 
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_PENDING));
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_IN_USE));
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_STORED_OFFLINE));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_PENDING));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_IN_USE));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_STORED_OFFLINE));
 
             // This assumes the returned XML contains infEvento. Its text becomes the authorization
             // XML stored on the process data and the source of dhRegEvento and nProt.
@@ -460,8 +460,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _process.ProcessData.RetXml = EventProcessor.eAutXml;
 
             // Only the compressed return XML column is updated.
-            _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(_process.ProcessData, _process.ProcessData.GetPropertyInfo(p => _process.ProcessData.CompressedRetXml)));
-            _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.FINISHED));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(_process.ProcessData, _process.ProcessData.GetPropertyInfo(p => _process.ProcessData.CompressedRetXml)));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.FINISHED));
 
             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this.EventProcessor.TorrelioJob as TorrelioCteJobVO, _logDocument.Id))
             {
@@ -516,9 +516,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             _log.DebugFormat("Evento de {0}: {1} - REJEITADO", Name, _eventId);
 
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_NOT_ACEPPTED, MessageKindEnum.CTe));
-            _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
-            _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_NOT_ACEPPTED, MessageKindEnum.CTe));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
 
             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this.EventProcessor.TorrelioJob as TorrelioCteJobVO, _logDocument.Id))
             {
@@ -537,7 +537,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // This message is written immediately, outside the pending transaction, so it is saved
             // even if the later commit fails.
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat, msgDescription));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat, msgDescription));
 
             UpdateEvent(dateTime, cStat, null);
         }
@@ -551,7 +551,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             this.EventProcessor.Event.CStat = cStat;
             this.EventProcessor.Event.NProt = nProt;
 
-            _transactionManager.AddMethod(() => _pool.EventService.UpdateById(this.EventProcessor.Event, this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.CStat), this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.DHRegEvento), this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.NProt)));
+            _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(this.EventProcessor.Event, this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.CStat), this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.DHRegEvento), this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.NProt)));
         }
 
         /// <summary>

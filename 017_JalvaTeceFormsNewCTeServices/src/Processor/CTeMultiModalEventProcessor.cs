@@ -58,14 +58,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             _connection = _processorHelperCTe.GetConnection(_processorDTO);
 
-            _processVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
-            _logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(_processorDTO.LogDocID));
+            _processVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
+            _logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(_processorDTO.LogDocID));
 
             string retString = string.Empty;
 
             if (string.IsNullOrEmpty(_processorDTO.eXml))
             {
-                _processVO.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_processVO.ProcessDataId));
+                _processVO.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_processVO.ProcessDataId));
                 _processorDTO.eXml = _processVO.ProcessData.DocumentLegacy;
             }
 
@@ -81,7 +81,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _processorDTO.Event.ProcessDataId = _processorDTO.ProcessDataID;
                 _processorDTO.Event.LogDocument = _logDocument;
                 _processorDTO.Event.NSeq = _processorDTO.EventSequentialNumber;
-                _processorDTO.Event = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Create(_processorDTO.Event));
+                _processorDTO.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(_processorDTO.Event));
 
                 _log.DebugFormat("Evento {3} sequencial {0} para o documento {1} inserido na base. EVENTID: {2}",
                     _processorDTO.EventSequentialNumber, _processorDTO.DocumentKey, _processorDTO.EventId, Name);
@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 try
                 {
                     //Mensagem de inicio de comunicação
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _processVO, _logDocument,
                         MessageKindEnum.TORRELIO_INTERNAL,
                         StatusMessages.Pending,
@@ -148,7 +148,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // ProcessAllowedReturn.
                     cStat = 999;
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _processVO, _logDocument,
                         MessageKindEnum.TORRELIO_INTERNAL,
                         StatusMessages.Completed,
@@ -157,7 +157,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Only the last failed attempt records the 999 status against the document, so
                     // the attempts before it leave only the internal "no answer" message.
                     if (counter == 1)
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                             _processVO, _logDocument,
                             MessageKindEnum.TEN_SEFAZ,
                             StatusMessages.Approved, cStat));
@@ -206,7 +206,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
          
             if (SendManager.cStatsCTe.Contains(cStat))
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
                     MessageKindEnum.TEN_SEFAZ,
                     StatusMessages.Approved, cStat));
@@ -229,34 +229,34 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             ITransactionMethodsManager _transactionManager =
                 (ITransactionMethodsManager)SpringContextManager.Instance.GetObject("TransactionMethodsManager");
 
-            var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessID));
-            var logDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(processor.LogDocID));
+            var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessID));
+            var logDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(processor.LogDocID));
 
-            _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessID,
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID,
                        ProcessStatusEnum.InProcess));
 
-            _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(processor.LogDocID,
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID,
                        LogDocumentPendingStatusEnum.InProcess));
 
-            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.EventRejected));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.EventRejected));
 
 
             // Reads the stored event again so it can be written with the 999 result. This needs
             // processor.Event.Id, which was set when the event was created in
             // ProcessMultiModalEvent.
-            var eventVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetById(processor.Event.Id));
+            var eventVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetById(processor.Event.Id));
             eventVO.CStat = 999;
             eventVO.DHRegEvento = DateTime.Now;
             eventVO.NProt = default(Int64?); //Não existe protocolo
 
-            _transactionManager.AddMethod(() => _pool.EventService.Create(eventVO));
+            _transactionManager.AddMethod(() => _servicesPool.EventService.Create(eventVO));
 
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.EventRejectedNoTreatment));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.EventRejectedNoTreatment));
 
             _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.EVENT_INTEGRATION, _transactionManager, ProcessStatusEnum.OnHold);
 
-            _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             var retXml = XDocument.Parse(xmlReturned);
 
-            _processVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
+            _processVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
             _processVO.Event = _processorDTO.Event;
 
             _log.DebugFormat("Processando o retorno do evento de {1} LogDocId: {0}", _processVO.LogDocument.Id, Name);
@@ -294,7 +294,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (cStat == 573)
                 ConsultDuplicateEvent(_processorDTO, eventIdAttr, ref cStat, ref infEvento);
 
-            _processVO.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_processVO.ProcessDataId));
+            _processVO.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_processVO.ProcessDataId));
 
             if (cStat == 135)
             {
@@ -324,11 +324,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _processVO.Event.NProt = Convert.ToInt64(prot);
                 _processVO.Event.CStat = cStat;
                 
-                _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(
+                _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(
                     _processVO.ProcessData,
                     _processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.RetXml)));
 
-                _transactionManager.AddMethod(() => _pool.EventService.UpdateById(
+                _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(
                     _processVO.Event,
                     _processVO.Event.GetPropertyInfo(() => _processVO.Event.DHRegEvento),
                     _processVO.Event.GetPropertyInfo(() => _processVO.Event.NProt),
@@ -336,12 +336,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 
                 // This message is written immediately, outside the pending transaction, so it
                 // remains even if the commit at the end fails.
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
                     MessageKindEnum.TEN_SEFAZ,
                     StatusMessages.Approved, cStat));
 
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                     _processVO, _logDocument,
                     cStat, LogDocumentStatusEnum.EventReceived));
             }
@@ -351,7 +351,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // Reloads the process so the rejection branch works from the stored state rather
                 // than the instance changed earlier.
-                _processVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
+                _processVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
                 _processVO.Event = _processorDTO.Event;
 
                 _processVO.Event.DHRegEvento = String.IsNullOrEmpty(infEvento) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(infEvento);
@@ -359,26 +359,26 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _processVO.ProcessStatus = ProcessStatusEnum.InProcess;
 
                 string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, xMotivo);
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
                     MessageKindEnum.TEN_SEFAZ,
                     StatusMessages.Completed, cStat, msgDescription));
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                         _processVO, _processVO.LogDocument,
                         cStat, LogDocumentStatusEnum.EventRejectedNoTreatment));
 
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                     _processVO, _processVO.LogDocument,
                     cStat, LogDocumentStatusEnum.EventRejected));
 
-                _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(_processVO,
+                _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO,
                     _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
 
                 _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.EVENT_INTEGRATION, _processVO.ProcessData, _logDocument, _processVO.RegistryProcess, _transactionManager);
                 
-                _transactionManager.AddMethod(() => _pool.EventService.UpdateById(_processVO.Event,
+                _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_processVO.Event,
                     _processVO.Event.GetPropertyInfo(() => _processVO.Event.CStat),
                     _processVO.Event.GetPropertyInfo(() => _processVO.Event.DHRegEvento)));
             }
@@ -399,15 +399,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
 
             _processVO.ProcessStatus = ProcessStatusEnum.Closed;
-            _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(_processVO,
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO,
                 _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
 
             // The document status is written immediately and not through the transaction manager,
             // so it is stored even if the queued commit that follows fails.
             _processVO.LogDocument.DocumentStatus = 2;
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(_processVO.LogDocument,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_processVO.LogDocument,
                 _processVO.LogDocument.GetPropertyInfo(() => _processVO.LogDocument.DocumentStatus)));
-            _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
         }
 
         /// <summary>

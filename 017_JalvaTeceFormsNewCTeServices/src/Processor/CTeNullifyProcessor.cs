@@ -102,8 +102,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // non-empty, so an existing value is kept otherwise.
             if (String.IsNullOrEmpty(_cteProcessor.eXml))
             {
-                ProcessVO _processVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_cteProcessor.ProcessID));
-                _processVO.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_processVO.ProcessDataId));
+                ProcessVO _processVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
+                _processVO.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_processVO.ProcessDataId));
                 _cteProcessor.eXml = _processVO.ProcessData.DocumentLegacy;
 
                 if (!string.IsNullOrEmpty(_processVO.ProcessData.ExtraDoc))
@@ -141,19 +141,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat(@"Processo de inutilização finalizado com erro, pois a numeração do CT-e inicial estava maior que a numeração final do CT-e final - Processo: {0}",
                     _cteProcessor.ProcessID);
 
-                ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_cteProcessor.ProcessID));
+                ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
                 transactionManager.AddMethod(
-                    () => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.INVALID_SEQ_NDOC_NEW.GetHashCode()));
-                transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.COLD_DOCUMENT_ERROR));
-                transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.REJEITADO));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.INVALID_SEQ_NDOC_NEW.GetHashCode()));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.COLD_DOCUMENT_ERROR));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.REJEITADO));
                 // The status is set on the next line, after this update is queued. That order
                 // still works because the lambda only reads ProcessStatus when Invoke runs.
-                transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
+                transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
                 process.ProcessStatus = ProcessStatusEnum.ERROR;
                 process.LogDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
-                transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(process.LogDocument, new[] { process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus) }));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(process.LogDocument, new[] { process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus) }));
 
                 _integrationHelper.CreateIntegrationProcess(
                     _cteProcessor.TorrelioJob,
@@ -210,9 +210,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
                      _inutXml.ToString(), _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
                      StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
-                    transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
+                    transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 
-                    _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+                    _databaseFacade.InvokeTransactionMethods(transactionManager);
                     return false;
                 }
             }
@@ -230,24 +230,24 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // First() is used only when the count is 1, so the dictionary holds exactly that
             // number. An authorized, duplicated or EPEC-duplicated document is never sent for
             // voiding.
-            if (nCT_count == 1 && (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, new[] { LogDocumentStatusEnum.AUTHORIZED, LogDocumentStatusEnum.DUPLICATED })) ||
-                _pool.LogDocumentStatusService.HasEpecDuplicated(dicDocuments.First().Value)))
+            if (nCT_count == 1 && (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, new[] { LogDocumentStatusEnum.AUTHORIZED, LogDocumentStatusEnum.DUPLICATED })) ||
+                _servicesPool.LogDocumentStatusService.HasEpecDuplicated(dicDocuments.First().Value)))
             {
                 // logDocument is still null here, because GetDocuments only reassigns its own copy
                 // of the parameter. The document is therefore looked up by job and key, without
                 // the prefix.
-                logDocument = logDocument ?? _pool.LogDocumentService.FindLogDocumentByKey(_cteProcessor.TorrelioJob.Id, _cteProcessor.DocumentKey.RemoveDocumentKeyPrefix());
+                logDocument = logDocument ?? _servicesPool.LogDocumentService.FindLogDocumentByKey(_cteProcessor.TorrelioJob.Id, _cteProcessor.DocumentKey.RemoveDocumentKeyPrefix());
                 FinalizeNullifyDocumentAutorized(logDocument, transactionManager, id);
-                _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+                _databaseFacade.InvokeTransactionMethods(transactionManager);
                 return true;
             }
 
             // A single accepted document with a final status stops here. CheckDocumentStatus
             // commits its own transaction. If no final status is found, processing falls through
             // to the send.
-            if (nCT_count == 1 && _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatusCTeAccepted(dicDocuments.First().Value)))
+            if (nCT_count == 1 && _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatusCTeAccepted(dicDocuments.First().Value)))
             {
-                var docStatus = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(_cteProcessor.LogDocID));
+                var docStatus = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(_cteProcessor.LogDocID));
                 if (CheckDocumentStatus(docStatus))
                 {
                     return true;
@@ -291,7 +291,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // This runs directly, outside the queued transaction, before the queued writes commit.
             RemoveProcessAutoReprocess(_cteProcessor.ProcessID, cStat, _cteProcessor.LogDocID);
 
-            _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+            _databaseFacade.InvokeTransactionMethods(transactionManager);
 
             // Cold processes only get ids once the transaction above has created them. Setting the
             // ids and enqueueing must therefore follow the commit.
@@ -355,16 +355,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (DocumentKeyHelper.GetDocumentNumberFields(
                             docKey, out docNrUF, out docNrAAMM, out docNrCNPJCPF, out docNrSerie))
                 {
-                    logDocument = _databaseAccessFacade.InvokeSingleMethod(
-                        () => _pool.LogDocumentService.FindLogDocumentByDocumentNumber(
+                    logDocument = _databaseFacade.InvokeSingleMethod(
+                        () => _servicesPool.LogDocumentService.FindLogDocumentByDocumentNumber(
                                 _cteProcessor.TorrelioJob.Id,
                                 docNrUF + docNrAAMM + docNrCNPJCPF + docNrSerie));
                 }
 
                 if (logDocument == null)
                 {
-                    logDocument = _databaseAccessFacade.InvokeSingleMethod(
-                        () => _pool.LogDocumentService.InsertLogDocument(
+                    logDocument = _databaseFacade.InvokeSingleMethod(
+                        () => _servicesPool.LogDocumentService.InsertLogDocument(
                                 docKey,
                                 docNumber,
                                 _cteProcessor.TorrelioJob,
@@ -378,37 +378,37 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 if (isValidateSchema)
                 {
-                    var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
-                    var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_cteProcessor.ProcessID));
+                    var logdoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
+                    var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
                     // A valid schema records only a VALID_SCHEMA message. An invalid one also
                     // rejects the document and the process and commits immediately, once per
                     // number.
                     if (isDocumentValid)
                     {
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.INVALID, eFormsMessages.VALID_SCHEMA.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.INVALID, eFormsMessages.VALID_SCHEMA.GetHashCode()));
                     }
                     else
                     {
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.VALID_SCHEMA.GetHashCode()));
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, 215));
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logdoc, 215, LogDocumentStatusEnum.REJEITADO));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.VALID_SCHEMA.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, 215));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logdoc, 215, LogDocumentStatusEnum.REJEITADO));
 
                         logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
-                        transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logdoc, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logdoc, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
                         process.ProcessStatus = ProcessStatusEnum.ERROR;
-                        transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
+                        transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
                         // This commit runs inside the loop. Later numbers add to the same manager
                         // after earlier ones have already committed.
-                        _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+                        _databaseFacade.InvokeTransactionMethods(transactionManager);
                     }
                 }
 
                 if (!isValidateSchema)
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(_processorDTO.ProcessID)),
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_processorDTO.ProcessID)),
                         logDocument, MessageKindEnum.VALIDATION, StatusMessages.NONE, eFormsMessages.SCHEMA_NOT_VALIDATED.GetHashCode()));
             };
         }
@@ -424,18 +424,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _log.DebugFormat(@"Processo de inutilização - processo: {0} finalizado com erro", _cteProcessor.ProcessID);
 
-            ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_cteProcessor.ProcessID));
+            ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
             transactionManager.AddMethod(
-                () => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()));
+                () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()));
             transactionManager.AddMethod(
-                () => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), LogDocumentStatusEnum.REJEITADO));
+                () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), LogDocumentStatusEnum.REJEITADO));
 
             logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
-            transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
+            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
             process.ProcessStatus = ProcessStatusEnum.ERROR;
-            transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
+            transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
             _integrationHelper.CreateIntegrationProcess(
                 _cteProcessor.TorrelioJob,
@@ -449,11 +449,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         retXml, _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
                         StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
 
-            transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
+            transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 
             // The requesting log document itself is returned to PENDENTE, while the target
             // document is marked REJEITADO above.
-            transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
+            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
         }
 
         #endregion
@@ -489,9 +489,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     for (int cont = nCT_ini; cont <= nCT_fim; cont++)
                     {
-                        var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(_cteProcessor.ProcessID));
-                        var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.ERROR_SENDING_DOCUMENT_SEFAZ.GetHashCode()));
+                        var proc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_cteProcessor.ProcessID));
+                        var logdoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.ERROR_SENDING_DOCUMENT_SEFAZ.GetHashCode()));
                     }
                 }
 
@@ -547,11 +547,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 ITransactionMethodsManager transactionManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObject("TransactionMethodsManager");
 
-                var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(_cteProcessor.ProcessID));
-                var logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(_cteProcessor.LogDocID));
+                var process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_cteProcessor.ProcessID));
+                var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_cteProcessor.LogDocID));
 
                 transactionManager.AddMethod(
-                    () => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED,
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED,
                         eFormsMessages.DOCUMENTS_IN_STORAGE.GetHashCode()));
 
                 // When the job setting is on, the document and process are rejected and a consult
@@ -561,8 +561,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
                     process.ProcessStatus = ProcessStatusEnum.ERROR;
-                    transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
-                    transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
+                    transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
                     var processorHelper = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject("ProcessorHelperCTe");
                     processorHelper.CreateConsultProcess(_cteProcessor, process, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Consult_Error, "1");
                     _log.DebugFormat("Processo de consulta na base de processamento criado com sucesso para o documento {0}", _cteProcessor.DocumentKey);
@@ -570,13 +570,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 else
                 {
                     transactionManager.AddMethod(
-                        () => _pool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
+                        () => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
                     transactionManager.AddMethod(
-                        () => _pool.ProcessService.SetProcessStatus(_cteProcessor.ProcessID, ProcessStatusEnum.ERROR));
+                        () => _servicesPool.ProcessService.SetProcessStatus(_cteProcessor.ProcessID, ProcessStatusEnum.ERROR));
                     _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_SendDocAlreadyAuthorized, transactionManager);
                 }
 
-                _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+                _databaseFacade.InvokeTransactionMethods(transactionManager);
                 return true;
             }
             else
@@ -608,8 +608,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // The return file is attached to the log document of the first number only.
             _repositoryHelper.AddFile(xmlReturned, filename, _cteProcessor.TorrelioJob.Id, null, dicDocuments[nCT_ini.ToString().PadLeft(9, '0')]);
 
-            ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
-            process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(process.ProcessDataId));
+            ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
+            process.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(process.ProcessDataId));
 
             BlockingCollection<LogDocumentVO> logDocumentList = new BlockingCollection<LogDocumentVO>();
 
@@ -619,7 +619,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // concurrent Add safe, but the list order is not the number order.
             Parallel.For(nCT_ini, nCT_fim + 1, cont =>
             {
-                LogDocumentVO logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
+                LogDocumentVO logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
 
                 logDocumentList.Add(logDocument);
             });
@@ -628,12 +628,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // if the queued transaction fails later.
             Parallel.ForEach(logDocumentList, logDocument =>
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.INVALID, cStat));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.INUTILIZED));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.INVALID, cStat));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.INUTILIZED));
 
                 logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
             });
 
             #endregion
@@ -644,8 +644,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             #region Atualiza o status do processo e adiciona na lista de métodos
 
-            transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, new[] { process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml) }));
+            transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(process.ProcessData, new[] { process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml) }));
             #endregion
 
             if (_processorDTO.TorrelioJob.TorrelioLinkComponent is TorrelioLinkGroupVO &&
@@ -664,7 +664,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                             ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, (ProcessorEnum)ColdProcessorTypeEnum.COLD, this);
 
-                            transactionManager.AddMethod(() => _pool.ProcessService.Create(coldProcessVO));
+                            transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
 
                             coldProcessDic[coldProcessor] = coldProcessVO;
 
@@ -680,12 +680,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
 
                 logDocument.AllowDelete = true;
-                transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.AllowDelete) }));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.AllowDelete) }));
             });
 
             List<StatisticsVO> statisticList = _statisticsHelperCTe.CreateNullifyStatisticsItems(xmlReturned, _cteProcessor.TorrelioJob.Id, _connection.AmbientType);
 
-            transactionManager.AddMethod(() => _pool.StatisticsService.InsertNullifyStatisticsItems(statisticList));
+            transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertNullifyStatisticsItems(statisticList));
             _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_Nullify, transactionManager);
 
         }
@@ -704,23 +704,23 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, "", xmlReturned);
             _log.DebugFormat(@"Processo de inutilização - processo: {0} finalizado com erro", _cteProcessor.ProcessID);
 
-            ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_cteProcessor.ProcessID));
+            ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
             // Every number must be a key in dicDocuments, or the indexer throws.
             for (int cont = nCT_ini; cont <= nCT_fim; cont++)
             {
-                var logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
+                var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
                 transactionManager.AddMethod(
-                    () => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, cStat, msgDescription));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, cStat, msgDescription));
                 transactionManager.AddMethod(
-                    () => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.REJEITADO));
+                    () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.REJEITADO));
 
                 logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
-                transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
             }
 
             process.ProcessStatus = ProcessStatusEnum.ERROR;
-            transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
+            transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
             _integrationHelper.CreateIntegrationProcess(
                    _cteProcessor.TorrelioJob,
@@ -732,7 +732,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
                         StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
 
-            transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
+            transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 
             _processorHelperCTe.VerifyProcessForAutoReprocess(cStat, _log, process, process.LogDocument);
         }
@@ -763,35 +763,35 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void RemoveAllStatusAutoReprocess(long logDocId)
         {
-            if (_pool.LogDocumentStatusService.HasStatus(logDocId, new[]
+            if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, new[]
             {
                 LogDocumentStatusEnum.CTE_AUTO_REPROCESS_MAXIMUM_QUANTITY
             }))
             {
                 _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.CTE_AUTO_REPROCESS_MAXIMUM_QUANTITY, logDocId);
-                _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, new[]
+                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, new[]
                 {
                     LogDocumentStatusEnum.CTE_AUTO_REPROCESS_MAXIMUM_QUANTITY
                 });
             }
-            else if (_pool.LogDocumentStatusService.HasStatus(logDocId, new[]
+            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, new[]
             {
                 LogDocumentStatusEnum.CTE_WAITING_AUTO_REPROCESS
             }))
             {
                 _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.CTE_WAITING_AUTO_REPROCESS, logDocId);
-                _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, new[]
+                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, new[]
                 {
                     LogDocumentStatusEnum.CTE_WAITING_AUTO_REPROCESS
                 });
             }
-            else if (_pool.LogDocumentStatusService.HasStatus(logDocId, new[]
+            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, new[]
             {
                 LogDocumentStatusEnum.CTE_IS_REPROCESSING
             }))
             {
                 _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.CTE_IS_REPROCESSING, logDocId);
-                _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, new[]
+                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, new[]
                 {
                     LogDocumentStatusEnum.CTE_IS_REPROCESSING
                 });

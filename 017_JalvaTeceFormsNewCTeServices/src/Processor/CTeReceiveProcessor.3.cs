@@ -150,15 +150,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // This status list is read once per document, before any change. Later checks use
                 // this snapshot, so statuses queued further down in this loop do not show up in
                 // it.
-                List<LogDocumentStatusEnum> logDocStatusList = _databaseAccessFacade.
-                     InvokeSingleMethod(() => _pool.LogDocumentStatusService.GetStatusHQL(recProcessor.ProcessorData.LogDocID));
+                List<LogDocumentStatusEnum> logDocStatusList = _databaseFacade.
+                     InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.GetStatusHQL(recProcessor.ProcessorData.LogDocID));
 
                 string protCTeXml = xInfProt.ToString();
                 // For an untrusted denial, a waiting message with a 30-second retry is saved at
                 // once, and then the authority is consulted directly.
                 if (fakeReturn)
                 {
-                    _databaseAccessFacade.InvokeSingleMethod(() =>
+                    _databaseFacade.InvokeSingleMethod(() =>
                     {
                         LogDocumentMessageVO logMess = new LogDocumentMessageVO();
                         logMess.Message = $"5-envOk - {spDescription}";
@@ -224,7 +224,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     ProcessorDTO processorDTO = recProcessor.ProcessorData;
                     /*efetua tratamento específico para quando a nota foi rejeitada no EPEC*/
-                    int qtd = _pool.LogDocumentStatusService.GetRejectedStatusCount(processorDTO.LogDocID, 697);
+                    int qtd = _servicesPool.LogDocumentStatusService.GetRejectedStatusCount(processorDTO.LogDocID, 697);
 
                     //somente altera a data de emissão se o EPEC ainda não foi rejeitado.
                     if (qtd == 0)
@@ -255,16 +255,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
 
 
-                            ProcessDataVO currentProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetByIdHQL(processorDTO.ProcessDataID));
+                            ProcessDataVO currentProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(processorDTO.ProcessDataID));
                             currentProcessData.DocumentLegacy = processorDTO.eXml;
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.PutHQL(currentProcessData));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.PutHQL(currentProcessData));
 
                             // These writes are committed straight away, outside the batch
                             // transaction, so they happen before the reprocess request.
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.DeleteHQL(logDocStatusList));
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(processorDTO.LogDocID, 2)));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.DeleteHQL(logDocStatusList));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(processorDTO.LogDocID, 2)));
 
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessStatisticService.DeletePreviousStatisticHQL(processorDTO.LogDocID));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(processorDTO.LogDocID));
 
                             _log.DebugFormat("Solicitando reprocessamento para o documento {0} com a data de emissão alterada.", processorDTO.DocumentKey);
                         IRemoting remotingServer = (IRemoting)Activator.GetObject(typeof(IRemoting), "tcp://localhost:" + _job.Executor.ConnectorInstance.RemotingPort.ToString() + "/RemotingImpl");
@@ -287,8 +287,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // not written straight away.
                         if (cStat == 204)
                         {
-                            services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.DeleteHQL(logDocStatusList)));
-                            services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(recProcessor.ProcessorData.LogDocID, 1))));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.DeleteHQL(logDocStatusList)));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(recProcessor.ProcessorData.LogDocID, 1))));
                         }
 
                         autXml = ConsultDocument(chaveCte, recProcessor);
@@ -299,14 +299,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // Stored processes are found by the digest value the authority
                             // returned. The one whose signed XML carries the same DigestValue is
                             // taken as the authorised send.
-                            List<ProcessVO> cteProcesses = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetByFingerPrintHQL(XDocument.Parse(autXml).FindElement("digVal").ValueOrDefault()));
+                            List<ProcessVO> cteProcesses = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByFingerPrintHQL(XDocument.Parse(autXml).FindElement("digVal").ValueOrDefault()));
                             ProcessVO protProcess = null;
                             XDocument xDocRetAut = XDocument.Parse(autXml);
                             string strDigval = xDocRetAut.FindElement("digVal").ValueOrDefault();
 
                             foreach (ProcessVO sendProcess in cteProcesses)
                             {
-                                sendProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetByIdHQL(sendProcess.ProcessDataId));
+                                sendProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(sendProcess.ProcessDataId));
                                 XDocument xDoc = XDocument.Parse(_xmlHelperCTe.RemoveNamespaceFromXml(sendProcess.ProcessData.DocumentLegacy));
                                 string digestValue = xDoc.FindElement("DigestValue").ValueOrDefault();
                                 if (digestValue == strDigval)
@@ -338,15 +338,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                         else if (!String.IsNullOrEmpty(autXml))
                         {
-                            services.AddMethod(() => _pool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME_OTHERS }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME_OTHERS }, recProcessor.ProcessorData.LogDocID));
                         }
                         else if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            services.AddMethod(() => _pool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME, LogDocumentStatusEnum.DOCUMENTO_DENEGADO_BASENAME, LogDocumentStatusEnum.CANCELADO_BASENAME, LogDocumentStatusEnum.EVENTO_CARTACORRECAO_BASENAME }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME, LogDocumentStatusEnum.DOCUMENTO_DENEGADO_BASENAME, LogDocumentStatusEnum.CANCELADO_BASENAME, LogDocumentStatusEnum.EVENTO_CARTACORRECAO_BASENAME }, recProcessor.ProcessorData.LogDocID));
                         }
                         else
                         {
-                            services.AddMethod(() => _pool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.PERMISSAO_NEGADA_VALIDACAO_DOCUMENTO }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.PERMISSAO_NEGADA_VALIDACAO_DOCUMENTO }, recProcessor.ProcessorData.LogDocID));
                         }
                         // Pauses for 10 ms after each duplicate check.
                         System.Threading.Thread.Sleep(10);
@@ -358,11 +358,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Documento: {0} - lote: {1} - AUTORIZADO", chaveCte, batchId);
                     // The file name comes from the processor when it has one. Otherwise it is read
                     // from the database, and the processor copy is updated to match.
-                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = string.IsNullOrWhiteSpace(recProcessor.ProcessorData.InputFileName) ? _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) : recProcessor.ProcessorData.InputFileName } };
+                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = string.IsNullOrWhiteSpace(recProcessor.ProcessorData.InputFileName) ? _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) : recProcessor.ProcessorData.InputFileName } };
                     recProcessor.ProcessorData.InputFileName = process.ProcessData.ProcessFileName;
                     process.Job = recProcessor.ProcessorData.TorrelioJob;
                     process.LogDocId = recProcessor.ProcessorData.LogDocID;
-                    process.LogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetByIdHQL(recProcessor.ProcessorData.LogDocID));
+                    process.LogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByIdHQL(recProcessor.ProcessorData.LogDocID));
 
                     string fileNameToJob = chAutorizacao + "-cte.xml";
                     // Files are only collected here. They are written after the commit, and only
@@ -373,9 +373,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
                     process.ProcessStatus = ProcessStatusEnum.PROCESSED;
-                    services.AddMethod(() => _pool.ProcessService.PutHQL(process));
+                    services.AddMethod(() => _servicesPool.ProcessService.PutHQL(process));
                     // The reprocess counter goes up at once, not inside the batch transaction.
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
 
                     _repository.AddFile(protCTeXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
 
@@ -394,9 +394,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // validation.
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                     {
-                        if (!_pool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
+                        if (!_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
                         {
-                            services.AddMethod(() => _pool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
                         }
                     }
 
@@ -420,19 +420,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // flagged as not deletable.
                     if (cteType == CTeTypeEnum.CANCELLATION)
                     {
-                        services.AddMethod(() => _pool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_ANULADO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_ANULADO));
 
                         //Busca a chave do CT-e cancelado
                         voidedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
-                        voidedLogDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetByDocumentKeyHQL(voidedCTeKey));
+                        voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByDocumentKeyHQL(voidedCTeKey));
                         if (voidedLogDoc != null)
-                            voidedProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetLastProcessByLogDocHQL(voidedLogDoc));
+                            voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetLastProcessByLogDocHQL(voidedLogDoc));
 
                         if (voidedProcess != null && voidedLogDoc != null)
                         {
                             // remove o statistics do CT-e cancelado, para não percontabilizar.
-                            services.AddMethod(() => _pool.ProcessStatisticService.DeletePreviousStatisticHQL(voidedLogDoc.Id));
-                            services.AddMethod(() => _pool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
+                            services.AddMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(voidedLogDoc.Id));
+                            services.AddMethod(() => _servicesPool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
                             {
                                 JobId = voidedProcess.JobId,
                                 ProcessDataId = voidedProcess.ProcessDataId,
@@ -445,26 +445,26 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         if (voidedLogDoc != null)
                         {
                             voidedLogDoc.AllowDelete = false;
-                            services.AddMethod(() => _pool.LogDocumentService.PutHQL(voidedLogDoc));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.PutHQL(voidedLogDoc));
                         }
                         // Messages for this document are deleted at once, outside the transaction.
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
                     }
                     else if (cteType == CTeTypeEnum.REPLACEMENT)
                     {
-                        services.AddMethod(() => _pool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_SUBSTITUIDO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_SUBSTITUIDO));
 
                         //Busca a chave do CT-e substituído
                         replacedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
-                        replacedLogDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetByDocumentKeyHQL(replacedCTeKey));
+                        replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByDocumentKeyHQL(replacedCTeKey));
                         if (replacedLogDoc != null)
-                            replacedProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetLastProcessByLogDocHQL(replacedLogDoc));
+                            replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetLastProcessByLogDocHQL(replacedLogDoc));
 
                         if (replacedProcess != null && replacedLogDoc != null)
                         {
                             // remove o statistics do CT-e substituído, para não percontabilizar.
-                            services.AddMethod(() => _pool.ProcessStatisticService.DeletePreviousStatisticHQL(replacedLogDoc.Id));
-                            services.AddMethod(() => _pool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
+                            services.AddMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(replacedLogDoc.Id));
+                            services.AddMethod(() => _servicesPool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
                             {
                                 JobId = replacedProcess.JobId,
                                 ProcessDataId = replacedProcess.ProcessDataId,
@@ -477,14 +477,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         if (replacedLogDoc != null)
                         {
                             replacedLogDoc.AllowDelete = false;
-                            services.AddMethod(() => _pool.LogDocumentService.PutHQL(replacedLogDoc));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.PutHQL(replacedLogDoc));
                         }
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
                     }
 
                     StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.APPROVED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _pool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
 
                     // The shared batch processor takes this document's XML and return. After the
                     // loop it holds the values of the last authorised document.
@@ -507,9 +507,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         bool linkedCanNotPrint = false;
                         if(!FSDAPrintBlockerManager.Instance.CanPrint(_cteProcessor.TorrelioJob.Id))
                         {
-                            services.AddMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
+                            services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
                                                                                                 StatusHistoryVO.SENT_TO_COLD));
-                            services.AddMethod(() => _pool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
                             {
                                 LogDocumentId = recProcessor.ProcessorData.LogDocID,
                                 StatusCode = (int)LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO
@@ -521,10 +521,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // below does check it.
                         if (recProcessor.ProcessorData.AddDataXml.Contains("BloquearImpressao"))
                         {
-                            services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
                                                                                                 StatusHistoryVO.SENT_TO_COLD)));
 
-                            services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
                             {
                                 LogDocumentId = recProcessor.ProcessorData.LogDocID,
                                 StatusCode = (int)LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA
@@ -554,7 +554,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA)
                                         && (recProcessor.ProcessorData.AddDataXml == null || !recProcessor.ProcessorData.AddDataXml.InvariantContains("<NaoImprimirDocumento")))
                                     {
-                                        FormConnectionVO formConn = _databaseAccessFacade.InvokeSingleMethod(() => _pool.FormConnectionService.GetByIdJoinedHQL(child.OutputConnection.Id));
+                                        FormConnectionVO formConn = _databaseFacade.InvokeSingleMethod(() => _servicesPool.FormConnectionService.GetByIdJoinedHQL(child.OutputConnection.Id));
 
                                         if (formConn.PrintDirect)
                                         {
@@ -570,7 +570,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                                     formsProcess.Printer.Id = formsProcessorDTO.PrinterId;
                                                 }
                                                 services.AddMethod(
-                                                    () => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
+                                                    () => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
                                                                                                                                                     StatusHistoryVO.SENT_TO_FORM))
                                                 );
                                                 // The key is the DTO, so each print or cold DTO adds
@@ -587,7 +587,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     if (coldProcess.Job == null)
                                         coldProcess.Job = _cteProcessor.TorrelioJob;
 
-                                    services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
+                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
                                                                                                                                                         StatusHistoryVO.SENT_TO_COLD)));
 
                                     processPairs[coldProcessorDTO] = coldProcess;
@@ -627,19 +627,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         coldUpdateProcess.JobId = coldUpdateProcess.Job.Id;
                                         coldUpdateProcess.ProcessStatus = ProcessStatusEnum.ADDED;
 
-                                        coldUpdateProcess.RegistryProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetByIdHQL(recProcessor.ProcessorData.RegistryProcessID));
+                                        coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByIdHQL(recProcessor.ProcessorData.RegistryProcessID));
                                         coldUpdateProcess.RegistryProcessId = coldUpdateProcess.RegistryProcess.Id;
 
-                                        coldUpdateProcess.LogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetByIdHQL((long)recProcessor.ProcessorData.LogDocID));
+                                        coldUpdateProcess.LogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByIdHQL((long)recProcessor.ProcessorData.LogDocID));
                                         coldUpdateProcess.LogDocId = coldUpdateProcess.LogDocument.Id;
                                         // This changes the key on the loaded LogDocument object
                                         // and does not save it.
                                         coldUpdateProcess.LogDocument.DocumentKey = coldUpdateProcessorDTO.DocumentKey;
 
-                                        services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
+                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
                                                                                                                                                             StatusHistoryVO.CN_RECEIVED_SENT_TO_COLD)));
 
-                                        services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(coldUpdateProcess.LogDocument.Id,
+                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(coldUpdateProcess.LogDocument.Id,
                                                                                                                                                             StatusHistoryVO.SENT_TO_COLD)));
 
                                         processPairs[coldUpdateProcessorDTO] = coldUpdateProcess;
@@ -658,13 +658,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Documento: {0} - lote: {1} - DENEGADO", chaveCte, batchId);
                     // The denied path saves the process and reprocess counter at once, not through
                     // the queued transaction.
-                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) } };
+                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) } };
 
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
                     process.ProcessStatus = ProcessStatusEnum.PROCESSED;
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.PutHQL(process));
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.PutHQL(process));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
 
                     string fileNameToJob = chAutorizacao + "-cte.xml";
                     _repository.AddFile(recProcessor.ProcessorData.eXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
@@ -687,7 +687,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     ProcessVO coldProcess = _processorHelperCTe.GetProcessVOHQL(child.OutputConnection.Id, ProcessorEnum.CTE_COLD_OUTPUT_PROCESSOR, recProcessor.ProcessorData, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                                     coldProcess.Job = _cteProcessor.TorrelioJob;
 
-                                    services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
+                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
                                                                                                                                                         StatusHistoryVO.SENT_TO_COLD)));
 
                                     coldProcessorDTO.ProcessDataID = coldProcess.ProcessDataId;
@@ -708,7 +708,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                     {
-                        services.AddMethod(() => _pool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                        services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
                     }
 
                     _integrationHelper.CreateIntegrationProcessHQL(
@@ -721,7 +721,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.DENIED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _pool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
                 }
                 else
                 {
@@ -730,11 +730,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // document is marked pending consult and a timeout integration is queued.
                     if (cStat == 204)
                     {
-                        services.AddMethod(() => _pool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.PENDENTE_CONSULTA));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.PENDENTE_CONSULTA));
 
                         if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                         {
-                            services.AddMethod(() => _pool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
                         }
 
                         _integrationHelper.CreateIntegrationProcessHQL(
@@ -747,13 +747,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        services.AddMethod(() => _pool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_REJEITADO));
-                        services.AddMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.REJECTED));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_REJEITADO));
+                        services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.REJECTED));
 
                         // A rejected contingency document that is waiting and not pending
                         // validation gets a rejected integration. In every other case it gets a
                         // SENT_TO_COLD history entry.
-                        if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID) && !_pool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
+                        if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID) && !_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
                         {
                             _integrationHelper.CreateIntegrationProcessHQL(
                                                 recProcessor.ProcessorData,
@@ -765,7 +765,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                         else
                         {
-                            services.AddMethod(() => _pool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.SENT_TO_COLD));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.SENT_TO_COLD));
                         }
                     }
 
@@ -774,14 +774,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // eXml and key.
                     StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(uf, chAutorizacao, StatisticsStatusEnum.REJECTED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _pool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
                 }
                 // Every handled document, including rejected ones, is checked for automatic
                 // reprocessing with its final cStat.
                 _processorHelperCTe.VerifyProcessForAutoReprocessHQL(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, _log);
 
                 LogDocumentVO logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = DocumentStatusEnum.RECEPTION_COMPLETE };
-                services.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.PutHQL(logDocument)));
+                services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.PutHQL(logDocument)));
             }
 
             // This log counts IdentifyList, which is not the same as the number of replies
@@ -789,7 +789,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log.DebugFormat("Terminou de varrer as {0} notas do lote: {1}", ((EletronicSendProcessorDTO)_cteProcessor).IdentifyList.Count, batchId);
             _batch.BatchStatus = BatchStatusEnum.LOTE_PROCESSADO;
             _batch.Id = Convert.ToInt64(batchId);
-            services.AddMethod(() => _pool.LotCteService.PutHQL(_batch));
+            services.AddMethod(() => _servicesPool.LotCteService.PutHQL(_batch));
 
             // Batch documents that had no reply are handled here. They are listed in docKeyList
             // but were never added to cteProcessed.
@@ -797,7 +797,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // All queued work is committed in one transaction. If it fails, files are not written
             // and nothing is queued, but the single writes done earlier stay.
-            _databaseAccessFacade.InvokeTransactionMethods(services, NHibernate.FlushMode.Commit);
+            _databaseFacade.InvokeTransactionMethods(services, NHibernate.FlushMode.Commit);
 
             // Files are written and outputs queued only if at least one reply matched a processor,
             // and only after a successful commit.

@@ -55,7 +55,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             if (GeneralSettingsCache.AutomaticReprocessingConfig.XmlObject.SyncPendingEPEC && cstat == 641)
             {
-                var rejectionCount = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.GetRejectedStatusCount(recProcessor.ProcessorData.LogDocID, 641));
+                var rejectionCount = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.GetRejectedStatusCount(recProcessor.ProcessorData.LogDocID, 641));
 
                 // The equality check makes the exhaustion branch run only on the attempt that
                 // reaches NumberOfAttemptsEPEC + 1 rejections, so the rejection message and
@@ -65,8 +65,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Rejection, StatusMessages.KEngagementReceiptOnSEFAZFailed, JalvaTec.eFormsMessages.Messages.EPEC_QuantidadeMaximadeConsultasdeStatusExcedida.GetHashCode()));
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Rejection, StatusMessages.KEngagementReceiptOnSEFAZFailed, JalvaTec.eFormsMessages.Messages.EPEC_QuantidadeMaximadeConsultasdeStatusExcedida.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected));
 
                     _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.WsNfeReceipt, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                 }
@@ -133,8 +133,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // committed together.
             _cteProcessor.IdentifyList.ForEach(delegate (string id)
             {
-                _cteProcessor.DicProcessors[id].SaveLogDocumentStatus(_databaseAccessFacade, LogDocumentStatusEnum.SefazRejected, transactionManager: transactionManager);
-                _cteProcessor.DicProcessors[id].SaveLogDocumentMessage(_databaseAccessFacade, cstat, msgDescription, LogDocumentStatusEnum.SefazRejected, MessageKindEnum.Rejection, transactionManager: transactionManager, messageType: MessageType.SEFAZ);
+                _cteProcessor.DicProcessors[id].SaveLogDocumentStatus(_databaseFacade, LogDocumentStatusEnum.SefazRejected, transactionManager: transactionManager);
+                _cteProcessor.DicProcessors[id].SaveLogDocumentMessage(_databaseFacade, cstat, msgDescription, LogDocumentStatusEnum.SefazRejected, MessageKindEnum.Rejection, transactionManager: transactionManager, messageType: MessageType.SEFAZ);
                 _integrationHelper.CreateIntegrationProcessHQL(_cteProcessor.DicProcessors[id].ProcessorData, ProcessorEnum.WsNfeReceipt, processDataID: _cteProcessor.DicProcessors[id].ProcessorData.ProcessDataID, logDocId: _cteProcessor.DicProcessors[id].ProcessorData.LogDocID, registryProcessId: _cteProcessor.DicProcessors[id].ProcessorData.RegistryProcessID, transactionManager: transactionManager);
                 //[1.12.32.004] Remove o ProcessID da lista, erro apresentado nos retornos tardiros[#75898]
                 if (_cteProcessor.TorrelioJob.TorrelioLinkComponent.Update)
@@ -145,8 +145,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // The batch status update is queued last, in the same transaction as the document
             // records.
-            transactionManager.AddMethod(() => _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus))));
-            _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+            transactionManager.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus))));
+            _databaseFacade.InvokeTransactionMethods(transactionManager);
 
             _log.DebugFormat("Rejeitados os {0} documento(s) do lote: {1}. XmlRetornado {2}", _cteProcessor.DicProcessors.Count, _cteProcessor.LotID, strRecRecepcao);
         }
@@ -277,7 +277,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     batchFake.Id = Convert.ToInt64(batchDTO.LotID);
                     batchFake.BatchStatus = BatchStatusEnum.SefazRejected;
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.UpdateById(batchFake, batchFake.GetPropertyInfo(() => batchFake.BatchStatus)));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(batchFake, batchFake.GetPropertyInfo(() => batchFake.BatchStatus)));
 
                     ProcessReturn(retConsReciFake, dicProcessors, dicProcessors.Keys.ToList(), batchDTO.LotID, true);
                     return false;
@@ -304,7 +304,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // the update, so both must refer to the same stored column.
                     _batch.ProcessIDListLong = _cteProcessor.DicProcessors.Values.Select(x => x.ProcessorData.ProcessID).ToList();
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus), _batch.GetPropertyInfo(() => _batch.ProcessIdList)));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus), _batch.GetPropertyInfo(() => _batch.ProcessIdList)));
                 }
             }
         }

@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
 		private void CreateUser(string cnpj, string fieldName)
 		{
-			var user = _pool.UserService.FindByName(cnpj);
+			var user = _servicesPool.UserService.FindByName(cnpj);
 			if (user == null)
 			{
 				var userToInsert = new UserVO
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				userToInsert.UserConfigXml.Fields.Processes.ReprocessLastRejectedEvent = false;
 				userToInsert.UserConfigXml.Fields.Processes.CreateAdjustProcess = false;
 
-				user = _pool.UserService.SaveOrUpdate(userToInsert);
+				user = _servicesPool.UserService.SaveOrUpdate(userToInsert);
 			}
 
 			var coldConnections = GetColdConnections((TorrelioCteJobVO)(object)_cteProcessor.TorrelioJob);
@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 					.Any(x => x.Attribute("name").ValueOrDefault() == fieldName
 						&& x.Attribute("allowable").ValueOrDefault() == "True"))
 				{
-					var usrPermissions = _pool.ColdPermissionService.FindUserColdPermissions(user.Id, ncon.Id);
+					var usrPermissions = _servicesPool.ColdPermissionService.FindUserColdPermissions(user.Id, ncon.Id);
 
 					string maskedCNPJ = cnpj.PadLeft(14, '0').Insert(2, ".").Insert(6, ".").Insert(10, "/").Insert(15, "-");
 
@@ -163,7 +163,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 						permission.UserId = user.Id;
 						permission.Expression = maskedCNPJ;
 						permission.FieldName = fieldName;
-						_pool.ColdPermissionService.SaveOrUpdate(permission);
+						_servicesPool.ColdPermissionService.SaveOrUpdate(permission);
 					}
 				}
 			}

@@ -47,8 +47,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor {
             string eXml = _cteProcessor.DicProcessors[_cteProcessor.IdentifyList[0]].ProcessorData.eXml;
             if (string.IsNullOrEmpty(eXml)) {
                 Int64 processId = _cteProcessor.DicProcessors[_cteProcessor.IdentifyList[0]].ProcessorData.ProcessID;
-                ProcessVO baseProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetByIdHQL(processId));
-                baseProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetByIdHQL(baseProcess.ProcessDataId));
+                ProcessVO baseProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByIdHQL(processId));
+                baseProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(baseProcess.ProcessDataId));
                 eXml = baseProcess.ProcessData.DocumentLegacy;
             }
 
@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor {
                 if (_cteProcessor.DicProcessors.Count == 0 && documentsToFakeReturn.Count == 0) { //Force Finished Batch.
                     _log.DebugFormat("Todos os documentos do lote {0} foram abortados. Finalizando lote no banco de dados", _cteProcessor.LotID);
                     _batch.BatchStatus = BatchStatusEnum.Aborted;
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.BatchService.UpdateById(_batch, new PropertyInfo[]
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(_batch, new PropertyInfo[]
                                                     { _batch.GetPropertyInfo(() => _batch.BatchStatus) }));
                     return true;
                 }

@@ -95,7 +95,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         IProcessor recProcessor = _cteProcessor.DicProcessors[key];
 
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                              recProcessor.ProcessorData.ProcessID
                     , recProcessor.ProcessorData.LogDocID
                     , MessageKindEnum.ReceiveDocument
@@ -129,7 +129,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 IProcessor recProcessor = this._cteProcessor.DicProcessors[key];
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                      recProcessor.ProcessorData.ProcessID
             , recProcessor.ProcessorData.LogDocID
             , MessageKindEnum.ReceiveDocument
@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void UpdateBatchStatus()
         {
-            _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
+            _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
         }
         /// <summary>
         /// This writes the same single column as UpdateBatchStatus; the new status comes from
@@ -153,7 +153,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void UpdateBatchToProcessed()
         {
-            _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
+            _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
         }
         /// <summary>
         /// This writes the same single column as UpdateBatchStatus; the new status comes from
@@ -161,7 +161,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void UpdateBatchLaunched()
         {
-            _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
+            _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
         }
         private void CreateStatusSefazDisabledLog(string key)
         {
@@ -171,13 +171,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // document-level message. Elsewhere it gets only a batch-level message.
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(
                       recProcessor.ProcessorData.ProcessID
           , recProcessor.ProcessorData.LogDocID
           , default(int?)
           , LogDocumentStatusEnum.SefazUnavailable));
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                         recProcessor.ProcessorData.ProcessID
              , recProcessor.ProcessorData.LogDocID
              , MessageKindEnum.ReceiveDocument
@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             else
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                       recProcessor.ProcessorData.ProcessID
           , recProcessor.ProcessorData.LogDocID
           , MessageKindEnum.ReceiveBatch
@@ -198,7 +198,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             // BatchStatus and ProcessIdList are written together, so both must already hold their
             // new values.
-            this._pool.BatchService.UpdateById(_batch,
+            this._servicesPool.BatchService.UpdateById(_batch,
                 _batch.GetPropertyInfo(() => _batch.BatchStatus),
                 _batch.GetPropertyInfo(() => _batch.ProcessIdList));
         }

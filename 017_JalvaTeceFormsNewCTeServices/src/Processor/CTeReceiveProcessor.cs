@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         IProcessor recProcessor = _cteProcessor.DicProcessors[key];
 
-                        _databaseAccessFacade.InvokeSingleMethod<LogDocumentMessageVO>(() => _pool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.ReceiptDetailing, StatusMessages.Accepted, cStat, xMotivo, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.ValidationFormatMessage));
+                        _databaseFacade.InvokeSingleMethod<LogDocumentMessageVO>(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.ReceiptDetailing, StatusMessages.Accepted, cStat, xMotivo, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.ValidationFormatMessage));
                     });
 
                     // Processor memory is freed before re-queueing; from here on only the
@@ -203,13 +203,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             ITransactionMethodsManager transactionManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObjectFromContext("Receive", "TransactionMethodsManager");
 
                             _batch.BatchStatus = BatchStatusEnum.STOPPED;
-                            transactionManager.AddMethod(() => _pool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
+                            transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
 
                             _cteProcessor.IdentifyList.ForEach(documentKey => _integrationHelper.CreateIntegrationProcess(_cteProcessor.DicProcessors[documentKey].ProcessorData, ProcessorEnum.CTE.CTeProcessor.WaitingSendProcessor, transactionManager));
 
                             // The batch status update and all integration processes are committed
                             // together in one transaction.
-                            _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+                            _databaseFacade.InvokeTransactionMethods(transactionManager);
 
                             return false;
                         }
@@ -239,13 +239,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.ErrorFormat("Erro no retorno do lote: {0} - Mensagem {1}", _cteProcessor.LotID, ex.ToString());
 
                 _batch.BatchStatus = BatchStatusEnum.STOPPED;
-                transactionManager.AddMethod(() => _pool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
+                transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
                 _cteProcessor.IdentifyList.ForEach(key =>
                 {
                     var recProcessor = _cteProcessor.DicProcessors[key];
                     CreateAutomaticAdjustForDocument(key, recProcessor, transactionManager);
                 });
-                _databaseAccessFacade.InvokeTransactionMethods(transactionManager);
+                _databaseFacade.InvokeTransactionMethods(transactionManager);
                 return false;
             }
         }
@@ -259,21 +259,21 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log.DebugFormat("Criando ped-ajuste automático para o documento: {0} - Job: {1}", key, _cteProcessor.TorrelioJob.JobName);
             var logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)DocumentStatusEnum.DocumentRejected };
 
-            transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, () => logDocument.DocumentStatus));
+            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, () => logDocument.DocumentStatus));
 
             var originalProcess = GetAdjustOriginalProcess(recProcessor.ProcessorData.TorrelioJob, key);
             // The original process and its data are created right away, outside the caller's
             // transaction, so its Id exists before the adjustment process refers to it.
-            _databaseAccessFacade.InvokeSingleMethod<ProcessDataVO>(() => _pool.ProcessDataService.Create(originalProcess.ProcessData));
-            _databaseAccessFacade.InvokeSingleMethod<ProcessVO>(() => _pool.ProcessService.Create(originalProcess));
+            _databaseFacade.InvokeSingleMethod<ProcessDataVO>(() => _servicesPool.ProcessDataService.Create(originalProcess.ProcessData));
+            _databaseFacade.InvokeSingleMethod<ProcessVO>(() => _servicesPool.ProcessService.Create(originalProcess));
 
             var adjustProcess = GetAdjustProcess(recProcessor.ProcessorData.TorrelioJob, key, recProcessor.ProcessorData.LogDocID);
             adjustProcess.RegistryProcess = originalProcess;
             // Both the reference and the Id are set so the adjustment is linked to the original
             // process.
             adjustProcess.RegistryProcessId = originalProcess.Id;
-            _databaseAccessFacade.InvokeSingleMethod<ProcessDataVO>(() => _pool.ProcessDataService.Create(adjustProcess.ProcessData));
-            _databaseAccessFacade.InvokeSingleMethod<ProcessVO>(() => _pool.ProcessService.Create(adjustProcess));
+            _databaseFacade.InvokeSingleMethod<ProcessDataVO>(() => _servicesPool.ProcessDataService.Create(adjustProcess.ProcessData));
+            _databaseFacade.InvokeSingleMethod<ProcessVO>(() => _servicesPool.ProcessService.Create(adjustProcess));
         }
     }
 }

@@ -72,11 +72,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (_processorHelperCTe == null)
                 _processorHelperCTe = SpringContextManager.Instance.GetObject("ProcessorHelperCTe") as IProcessorHelperCTe;
 
-            if (_pool == null)
-                _pool = SpringContextManager.Instance.GetObject("ServicesPool") as IServicesPool;
+            if (_servicesPool == null)
+                _servicesPool = SpringContextManager.Instance.GetObject("ServicesPool") as IServicesPool;
 
-            if(_databaseAccessFacade == null)
-                _databaseAccessFacade = SpringContextManager.Instance.GetObject("DatabaseAccessFacade") as IDatabaseAccessFacade;
+            if(_databaseFacade == null)
+                _databaseFacade = SpringContextManager.Instance.GetObject("DatabaseAccessFacade") as IDatabaseAccessFacade;
 
             _authProcess = new List<dynamic>();
             _connection = _processorHelperCTe.GetConnection(this.ProcessorData);
@@ -105,7 +105,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // read it.
                 if (string.IsNullOrEmpty(_eventProcessor.eXml))
                 {
-                    var processData = _databaseAccessFacade.InvokeSingleMethod<ProcessDataVO>(() => _pool.ProcessDataService.GetById(_eventProcessor.ProcessDataID));
+                    var processData = _databaseFacade.InvokeSingleMethod<ProcessDataVO>(() => _servicesPool.ProcessDataService.GetById(_eventProcessor.ProcessDataID));
                     _eventProcessor.eXml = processData.DocumentLegacy;
 
                     if (!string.IsNullOrEmpty(processData.ExtraDoc))
@@ -122,11 +122,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!ValidateReSentDocument())
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
-                    methoManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
                         Messages.EvtAlreadyProcessed.GetHashCode(), null as string, MessageType.ErrorType.Both));
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.Finished));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.Finished));
 
                     // Outside the central environment the job setting decides whether a resend is
                     // reported through a consult process with a finished document status, or
@@ -140,15 +140,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             processHelperCte.CreateConsultProcess(_eventProcessor, _process, ProcessorEnum.GetAuthFile, "1");
                             _logDocument.DocumentStatus = 2;
                             _process.ProcessStatus = ProcessStatusEnum.Finished;
-                            methoManager.AddMethod(() => _pool.LogDocumentService.UpdateById(_logDocument, _logDocument.GetPropertyInfo(() => _logDocument.DocumentStatus)));
-                            methoManager.AddMethod(() => _pool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
+                            methoManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(_logDocument, _logDocument.GetPropertyInfo(() => _logDocument.DocumentStatus)));
+                            methoManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
 
                             _log.DebugFormat("Processo de consulta na base de processamento criado com sucesso para o documento {0}", _eventProcessor.DocumentKey);
                         }
                         else
                         {
-                            methoManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
-                            methoManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                            methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
+                            methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
 
                             ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelResentFile : ProcessorEnum.GetEventResentFile;
 
@@ -157,11 +157,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        methoManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
-                        methoManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                        methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
+                        methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
                     }
 
-                    _databaseAccessFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
                     return;
                 }
 
@@ -170,18 +170,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!ValidateCancellingTime())
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe não permitido: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
-                    methoManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
                         Messages.CancelationNotPermitted.GetHashCode(), null as string, MessageType.ErrorType.UserError));
 
-                    methoManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.NotAllowedAutCancel));
-                    methoManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
-                    methoManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.NotAllowedAutCancel));
+                    methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
 
                     ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelNotAllowedFile : ProcessorEnum.GetEventNotAllowedFile;
 
                     _integrationHelper.CreateIntegrationProcess(_eventProcessor, processorEnum, methoManager, ProcessStatusEnum.Waiting);
 
-                    _databaseAccessFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
                     return;
                 }
 
@@ -202,13 +202,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _processorDTO.Event.EventDate = DateTime.Now;
                     _processorDTO.Event.ProcessDataId = _process.ProcessDataId;
                     _log.Error($"Falha na assinatura do documento {_eventProcessor.DocumentKey}. O processo será finalizado.");
-                    methoManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
-                    methoManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
-                    methoManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazCommunication, StatusMessages.Error,
+                    methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazCommunication, StatusMessages.Error,
                     Messages.InvalidCertificate.GetHashCode(), description, MessageType.ErrorType.Both));
-                    methoManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, Messages.InvalidCertificate.GetHashCode(), LogDocumentStatusEnum.ErrorEdoc));
-                    methoManager.AddMethod(() => _pool.EventService.Create(_processorDTO.Event));
-                    _databaseAccessFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, Messages.InvalidCertificate.GetHashCode(), LogDocumentStatusEnum.ErrorEdoc));
+                    methoManager.AddMethod(() => _servicesPool.EventService.Create(_processorDTO.Event));
+                    _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
                     return;
                 }
 
@@ -218,9 +218,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // commit in the same transaction as the status changes added here.
                     if (!_eventsHelperCTe.ValidateSchemaXML(_processorDTO.eXml, _process, methoManager, _log, _connection, cteJob))
                     {
-                        methoManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
-                        methoManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
-                        _databaseAccessFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
+                        methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
+                        methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                        _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
                         return;
                     }
                 }
@@ -229,7 +229,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // It must exist before sending because replies update it by Event.Id.
                 if (_eventProcessor.Event.Id < 1)
                 {
-                    _eventProcessor.Event = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Create(CreateEventEntity(_eventProcessor)));
+                    _eventProcessor.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(CreateEventEntity(_eventProcessor)));
                     _log.DebugFormat("Evento de Cancelamento CTe sequencial {0} para o documento {1} inserido na base. EVENTID: {2}", _eventProcessor.EventSequentialNumber, _eventProcessor.DocumentKey, _eventProcessor.Event.Id);
                 }
 
@@ -267,9 +267,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         public override bool CheckAbortedDocuments()
         {
-            var abortedDocument = _databaseAccessFacade.InvokeSingleMethod<bool>(() => _pool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedFromStatusAbortedAutorization));
+            var abortedDocument = _databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedFromStatusAbortedAutorization));
 
-            if (abortedDocument || !_databaseAccessFacade.InvokeSingleMethod<bool>(() => _pool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedSefazAutorized)))
+            if (abortedDocument || !_databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedSefazAutorized)))
             {
                 string authXml = string.Empty;
 
@@ -317,13 +317,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     if (autCstat == "100")
                     {
                         var retEventDigVal = autXDoc.FindElement("digVal").ValueOrDefault();
-                        var legacyDocsCte = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcessList(_eventProcessor.LogDocID, ProcessorEnum.GetReceiveFile));
+                        var legacyDocsCte = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessList(_eventProcessor.LogDocID, ProcessorEnum.GetReceiveFile));
 
                         foreach (var proc in legacyDocsCte)
                         {
                             if (proc.ProcessDataId > 0)
                             {
-                                proc.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(proc.ProcessDataId));
+                                proc.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(proc.ProcessDataId));
                                 var xmlString = _xmlHelperCTe.RemoveNamespaceFromXml(proc.ProcessData.DocumentLegacy);
                                 var xmlDocDigVal = XDocument.Parse(xmlString).FindElement("DigestValue").ValueOrDefault();
 
@@ -392,17 +392,17 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
 
             // The "to active" marker is inserted only once per document.
-            if (_pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessingToActive) == false)
+            if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessingToActive) == false)
             {
-                _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessingToActive, DateTime.Now);
+                _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessingToActive, DateTime.Now);
             }
 
-            if(_pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing) == false)
+            if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing) == false)
             {
                 for(var attempt = 1; attempt <= config.NumberOfAttempts; attempt ++)
                 {
                     _log.DebugFormat("Inserindo o status {0} para o logDocId {1} referente tentativa de número {2}", LogDocumentStatusEnum.RejectedAutomatedReprocessing, logDocId, attempt);
-                    _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, (int?)cStat, LogDocumentStatusEnum.RejectedAutomatedReprocessing, DateTime.Now.AddHours(attempt));
+                    _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, (int?)cStat, LogDocumentStatusEnum.RejectedAutomatedReprocessing, DateTime.Now.AddHours(attempt));
                 }
             }
             else
@@ -410,8 +410,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                   // On repeated runs the current process's existing row is updated with the new
                   // cStat. Otherwise the oldest pending row is removed, which uses up one
                   // scheduled attempt.
-                  if(_pool.LogDocumentStatusService.HasStatus(logDocId, processId, LogDocumentStatusEnum.RejectedAutomatedReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
-                    _pool.LogDocumentStatusService.UpdateLogStatus(logDocId, processId, cStat, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
+                  if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, processId, LogDocumentStatusEnum.RejectedAutomatedReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
+                    _servicesPool.LogDocumentStatusService.UpdateLogStatus(logDocId, processId, cStat, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
                 else
                     RemoveStatusAutoReprocessOlder(logDocId);
             }
@@ -423,28 +423,28 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void RemoveAllStatusAutoReprocess(long logDocId)
         {
-            if(_pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing))
+            if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing))
             {
                 _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedReprocessing, logDocId);
-                _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
+                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
             }
-            else if (_pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
+            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
             {
                 _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing, logDocId);
-                _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing);
+                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing);
             }
         }
         private void RemoveStatusAutoReprocessOlder(long logDocId)
         {
-            if (_pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing))
+            if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing))
             {
                 _log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedReprocessing, logDocId);
-                _pool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
+                _servicesPool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
             }
-            else if (_pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
+            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
             {
                 _log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing, logDocId);
-                _pool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing); 
+                _servicesPool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing); 
             }
         }
 
@@ -482,10 +482,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         timeZone = _connection.TimeZone;
 
                     var autDhRec = DateTime.MinValue;
-                    var authProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedSefazAutorized));
+                    var authProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedSefazAutorized));
 
                     if (authProcess != null)
-                        authProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(authProcess.ProcessDataId));
+                        authProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(authProcess.ProcessDataId));
 
                     if (authProcess != null && authProcess.Id > -1)
                     {
@@ -595,7 +595,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             try
             {
                 _log.DebugFormat("Enviando evento de {0}, EventId {1}", this.Name, _eventProcessor.Event.Id);
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Send,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Send,
                     this.GetSendingEventMessage().GetHashCode(), null as string, MessageType.ErrorType.Both));
 
                 returnED = CallWS();
@@ -603,7 +603,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             catch (Exception ex)
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
                     Messages.InvalidXML.GetHashCode(), null as string, MessageType.ErrorType.Both));
                 cStat = 999;
             }
@@ -701,7 +701,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if(_countReSent < connectionVO.ConfigXmlObject.Fields.NumberCstatTolerated)
                 {
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
                         cStat, null as string, MessageType.ErrorType.Both));
                     _log.DebugFormat("CSTAT tolerado para lote de eventos de {0} CTe", Name);
 
@@ -790,7 +790,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     ReprocessCtat635(cStat, xmlReturnedD, nSeqEvento);
 
             // The document is marked as no longer pending whatever the outcome.
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
         }
 
         /// <summary>
@@ -811,14 +811,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             UpdateEventStatus();
             SetProcessStatusAsProcessed();
             InsertLogMessages();
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EventReturnedSefaz635));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EventReturnedSefaz635));
             ResendEventWithUpdatedDHevento(xml);
             _log.DebugFormat("Documento reenfileirado para envio");
         }
         private void InsertLogMessages(string msgDescription = null)
         {
-            _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+            _databaseFacade.InvokeSingleMethod(() =>
+                            _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
                                 MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
                                Messages.Evtndigitaudhevento.GetHashCode(), msgDescription,
                                 MessageType.ErrorType.Both));
@@ -826,18 +826,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private void SetProcessStatusAsProcessed()
         {
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Processed)); 
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Processed)); 
         }
         private void UpdateEventStatus()
         {
             var eventVO = _processorDTO.Event;
             eventVO.CStat = 635;
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Update(eventVO));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Update(eventVO));
         }
 
         private bool IsEventAlreadyReprocessed(string nseq)
         {
-            return _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.HasStatusWithSameNSec(
+            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasStatusWithSameNSec(
                                 _processorDTO.LogDocID, LogDocumentStatusEnum.EventReturnedSefaz635, nseq,
                                 EventEnum.CancelCte));
         }
@@ -851,7 +851,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 var returnDate = GetReturnDateFromXml(xDoc);
                 string updatedXml = UpdateEventDateInXml(returnDate);
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.DynamicDatabaseInputService.InsertDatabaseInput(updatedXml, _processorDTO.TorrelioJob.JobKey+"_evt",_processorDTO.TorrelioJob.Id));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.DynamicDatabaseInputService.InsertDatabaseInput(updatedXml, _processorDTO.TorrelioJob.JobKey+"_evt",_processorDTO.TorrelioJob.Id));
             }
             catch (Exception ex)
             {
@@ -875,7 +875,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private ProcessDataVO GetProcessData()
         {
-            return _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_process.ProcessDataId));
+            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_process.ProcessDataId));
         }
         private static string GetReturnDateFromXml(XDocument xDoc)
         {
@@ -915,7 +915,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private int HandleDuplicityStatus(ref string infEventoXml, string eventId, int cStat)
         {
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Send,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Send,
                 cStat, null as string, MessageType.ErrorType.UserError));
 
             var xmlAuth = string.Empty;
@@ -985,12 +985,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // An aborted authorization means the B2B process was already created from the
             // confirmed authorization; then only the authorization is recorded, using the
             // _authProcess entry found in CheckAbortedDocuments.
-            var b2BAlreadySend = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.FinishedFromStatusAbortedAutorization));
+            var b2BAlreadySend = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.FinishedFromStatusAbortedAutorization));
 
             if (!b2BAlreadySend)
             {
-                var coldProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_eventProcessor.ProcessID));
-                coldProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(coldProcess.ProcessDataId));
+                var coldProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_eventProcessor.ProcessID));
+                coldProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(coldProcess.ProcessDataId));
 
                 _b2bHelperCTe.CreateB2BProcess(infEventoXml, _processorDTO.AddDataXml, coldProcess, true, _log, null);
             }
@@ -1012,9 +1012,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             StatisticsVO _statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(_eventProcessor.eAutXml, _eventProcessor.DocumentKey, 
                 StatisticsDocumentTypeEnum.CTe, _eventProcessor.TorrelioJob, _connection.AmbientType, StatisticsStatusEnum.Authorized);
             
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(_statisticItem));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(_statisticItem));
 
-            var eventVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetById(_eventProcessor.Event.Id));
+            var eventVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetById(_eventProcessor.Event.Id));
             eventVO.CStat = Convert.ToInt32(cStat);
             eventVO.DHRegEvento = _eventsHelperCTe.GetDHRegEvento(infEventoXml);
 
@@ -1029,31 +1029,31 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // The log document is reloaded so the later messages and statuses attach to the
             // persisted entity, not the stub built in ProcessCancelEvent.
-            _logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(_eventProcessor.LogDocID));
+            _logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(_eventProcessor.LogDocID));
         
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento),
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento),
                 eventVO.GetPropertyInfo(() => eventVO.NProt)));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.OK,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.OK,
                 cStat, null as string, MessageType.ErrorType.Both));
 
-            var processData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_eventProcessor.ProcessDataID));
-            var sendProc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_eventProcessor.RegistryProcessID));
+            var processData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_eventProcessor.ProcessDataID));
+            var sendProc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_eventProcessor.RegistryProcessID));
             processData.RetXml = infEventoXml;
             ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetExtraFile : ProcessorEnum.GetEventFile;
 
             _integrationHelper.CreateIntegrationProcess(_eventProcessor, processorEnum, processData, _logDocument, sendProc, default(ITransactionMethodsManager), ProcessStatusEnum.Waiting);
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.RetXml)));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.RetXml)));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.OK,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.OK,
                 Messages.evtCteOk.GetHashCode(), null as string, MessageType.ErrorType.Both));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Authorized));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Authorized));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EventReturnedSefaz));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EventReturnedSefaz));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Processed));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Processed));
 
             VerifyProcessForAutoReprocess(_eventProcessor.ProcessID, cStat, _eventProcessor.LogDocID);
         }
@@ -1067,19 +1067,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log.DebugFormat("Evento de {2} {0} - ID: {1} - REJEITADO", eventId, _eventProcessor.Event.Id, Name);
 
             if(GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.ErrorEdoc));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.ErrorEdoc));
             else
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EventRejected));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Rejected));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EventRejected));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Rejected));
             }
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.FinishedPendingStatus));
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
 
             var description = string.IsNullOrEmpty(infEventoXml) ? MessageFactory.CTe200.GetMessage(cStat) : XDocument.Parse(infEventoXml).FindElement("xMotivo").ValueOrDefault();
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, description);
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
                 cStat, msgDescription, MessageType.ErrorType.Both));
 
             ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelFile : ProcessorEnum.GetEventReturnFile;
@@ -1089,14 +1089,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             StatisticsVO _statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(_eventProcessor.eXml, _eventProcessor.DocumentKey,
                 StatisticsDocumentTypeEnum.CTe, _eventProcessor.TorrelioJob, _connection.AmbientType, StatisticsStatusEnum.CancelRejected);
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(_statisticItem));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(_statisticItem));
 
-            var eventVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetById(_eventProcessor.Event.Id));
+            var eventVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetById(_eventProcessor.Event.Id));
             eventVO.CStat = Convert.ToInt32(cStat);
             eventVO.DHRegEvento = string.IsNullOrEmpty(infEventoXml) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(infEventoXml);
             eventVO.NProt = null;
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento),
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento),
                 eventVO.GetPropertyInfo(() => eventVO.NProt)));
 
             VerifyProcessForAutoReprocess(_eventProcessor.ProcessID, cStat, _eventProcessor.LogDocID);
@@ -1110,15 +1110,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (string.IsNullOrEmpty(sendProcess.ProcessData.RetXml))
             {
                 sendProcess.ProcessData.RetXml = authXml;
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.UpdateById(sendProcess.ProcessData, sendProcess.ProcessData.GetPropertyInfo(() => sendProcess.ProcessData.RetXml)));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(sendProcess.ProcessData, sendProcess.ProcessData.GetPropertyInfo(() => sendProcess.ProcessData.RetXml)));
             }
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(sendProcess, sendProcess.LogDocument, MessageKindEnum.SefazAnswer, StatusMessages.OK,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(sendProcess, sendProcess.LogDocument, MessageKindEnum.SefazAnswer, StatusMessages.OK,
                 100, null as string, MessageType.ErrorType.UserError));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(sendProcess, sendProcess.LogDocument, 100, LogDocumentStatusEnum.FinishedSefazAutorized));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcess, sendProcess.LogDocument, 100, LogDocumentStatusEnum.FinishedSefazAutorized));
 
-            if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(sendProcess.LogDocument.Id, LogDocumentStatusEnum.FinishedColdSent)))
+            if (!_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(sendProcess.LogDocument.Id, LogDocumentStatusEnum.FinishedColdSent)))
             {
                 CreateColdAuthProcess(sendProcess, coldProcessDic);
             }
@@ -1153,7 +1153,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                ProcessVO coldProcess = _processorHelperCTe.GetProcessVO(coldConnection, ProcessorEnum.ReturnNDDCTe, receiveProcessorDTO);
                coldProcessDic[receiveProcessorDTO] = coldProcess;
 
-               _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(coldProcess));
+               _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(coldProcess));
            });
         }
 
@@ -1176,7 +1176,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             ProcessVO coldProcess = _processorHelperCTe.GetProcessVO(coldConnection, ProcessorEnum.UpdateNDDCTe, newReceiveProcessorDTO);
                             coldProcessDic[newReceiveProcessorDTO] = coldProcess;
 
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(coldProcess));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.Create(coldProcess));
                         }
                     }
                 }
@@ -1185,7 +1185,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private EventVO CreateEventEntity(EventProcessorDTO _processor)
         {
-            LogDocumentVO logDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(_processor.LogDocID));
+            LogDocumentVO logDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_processor.LogDocID));
 
             EventVO evento = new EventVO();
 
@@ -1208,43 +1208,43 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             ITransactionMethodsManager methoManager = SpringContextManager.Instance.GetObject("TransactionMethodsManager") as ITransactionMethodsManager;
 
-            _process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(_eventProcessor.ProcessID));
-            _logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(_eventProcessor.LogDocID));
+            _process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_eventProcessor.ProcessID));
+            _logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_eventProcessor.LogDocID));
 
-            methoManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Finished));
-            methoManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+            methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Finished));
+            methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
 
             //Caso o evento não tenha sido criado na base, cria um registro na base
             if (_eventProcessor.Event.Id < 1)
             {
-                methoManager.AddMethod(() => _pool.EventService.Create(CreateEventEntity(_eventProcessor)));
+                methoManager.AddMethod(() => _servicesPool.EventService.Create(CreateEventEntity(_eventProcessor)));
             }
             else
             {
                 EventVO eventVO = null;
-                eventVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetById(processor.Event.Id));
+                eventVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetById(processor.Event.Id));
                 eventVO.CStat = Convert.ToInt32(999);
                 eventVO.DHRegEvento = DateTime.Now;
-                methoManager.AddMethod(() => _pool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento)));
+                methoManager.AddMethod(() => _servicesPool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento)));
 
             }
 
-            methoManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+            methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
                 Messages.evtUpdateEventDateAndHour.GetHashCode(), null as string, MessageType.ErrorType.UserError));
 
             // In the central environment no EventRejected status is written, matching the central
             // handling of rejections.
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                methoManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, 999, LogDocumentStatusEnum.EventRejected));
+                methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, 999, LogDocumentStatusEnum.EventRejected));
 
             ProcessorEnum processorEnum = processor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelFile : ProcessorEnum.GetEventReturnFile;
 
             _integrationHelper.CreateIntegrationProcess(processor, processorEnum, methoManager, ProcessStatusEnum.Waiting);
             
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
                 999, null as string, MessageType.ErrorType.Both));
 
-            _databaseAccessFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
         }
     }
 }

@@ -59,12 +59,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
         {
             _connection = _processorHelperCTe.GetConnection(_processorDTO);
 
-            _processVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
-            _logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(_processorDTO.LogDocID));
+            _processVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
+            _logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(_processorDTO.LogDocID));
 
             if (string.IsNullOrEmpty(_processorDTO.eXml))
             {
-                _processVO.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_processVO.ProcessDataId));
+                _processVO.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_processVO.ProcessDataId));
                 _processorDTO.eXml = _processVO.ProcessData.DocumentLegacy;
             }
             
@@ -80,7 +80,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 _processorDTO.Event.LogDocument = _logDocument;
                 _processorDTO.Event.NSeq = _processorDTO.EventSequentialNumber;
 
-                _processorDTO.Event = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Create(_processorDTO.Event));
+                _processorDTO.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(_processorDTO.Event));
                 _log.DebugFormat("Evento {3} sequencial {0} para o documento {1} inserido na base. EVENTID: {2}", _processorDTO.EventSequentialNumber, _processorDTO.DocumentKey, _processorDTO.EventId, Name);
             }
 
@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 {
                     // Records the send request before every attempt, so each retry leaves its own
                     // entry in the document log.
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Solicitado, GetSendingEventMessage().GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Solicitado, GetSendingEventMessage().GetHashCode()));
 
                     var wsRecepEvento = Manager.WSManager.WSCTeManager.GetWsRecepEventoSynchronous((_processorDTO.TorrelioJob as TorrelioEletronicJobVO).CertficateName, _connection);
                     _log.Debug("EVENTO SENDO ENVIADO: " + xmlEvent);
@@ -142,13 +142,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                     // response.
                     cStat = 999;
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Erro, Messages.ARQUIVO_ERRADO.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Erro, Messages.ARQUIVO_ERRADO.GetHashCode()));
 
                     // On the last attempt the failure is also recorded as a return message with
                     // cStat 999, in addition to the send error above.
                     if (maxAttempts == 1)
                     {
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
                     }
                 }
 
@@ -194,7 +194,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
             // attempt.
             if (SendManager.cStatsCTe.Contains(cStat))
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
                 _log.DebugFormat("CSTAT tolerado para lote de eventos de {0}", Name);
                 return false;
             }
@@ -209,29 +209,29 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
         /// </summary>
         private void FinishProcessWithCstat999(EventProcessorDTO processor)
         {
-            var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessID));
-            var logDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.GetById(processor.LogDocID));
+            var proc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessID));
+            var logDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(processor.LogDocID));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Erro));
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Processado));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Erro));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Processado));
 
             // A central environment only finishes the processing. Otherwise the ERP-facing
             // statuses are written, with "finished without protocol" before "cancel return".
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.ProcessamentoFinalizado));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.ProcessamentoFinalizado));
             else
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.FinalizadoSemProtocoloERP));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.FinalizadoSemProtocoloERP));
 
-            var eventVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetById(processor.Event.Id));
+            var eventVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetById(processor.Event.Id));
             eventVO.CStat = Convert.ToInt32(999);
             eventVO.DHRegEvento = DateTime.Now;
             eventVO.NProt = null;
 
             // The reloaded event is saved again through Create with its changed fields.
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.Create(eventVO));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(eventVO));
 
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.RetornoCanceladoERP));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.RetornoCanceladoERP));
 
             _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.ProcessamentoSaidaDocumento, null, ProcessStatusEnum.Pendente);
         }
@@ -245,7 +245,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
         {
             var xmlCanc = XDocument.Parse(xmlReturned);
 
-            _processVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
+            _processVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
             _processVO.Event = _processorDTO.Event;
             
             _log.DebugFormat("Processando o retorno do evento de {1} LogDocId: {0}", _processVO.LogDocument.Id, Name);
@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 ConsultDuplicateEvent(_processorDTO, eventIdAttr, ref cStat, ref infEventoXml);
             }
 
-            _processVO.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(_processVO.ProcessDataId));
+            _processVO.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_processVO.ProcessDataId));
 
             if (cStat == 135)
             {
@@ -317,15 +317,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 _processVO.Event.NProt = Convert.ToInt64(nProt);
                 _processVO.Event.CStat = cStat;
 
-                _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(_processVO.ProcessData, _processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.RetXml)));
-                _transactionManager.AddMethod(() => _pool.EventService.UpdateById(_processVO.Event,
+                _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(_processVO.ProcessData, _processVO.ProcessData.GetPropertyInfo(() => _processVO.ProcessData.RetXml)));
+                _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_processVO.Event,
                                                                                   _processVO.Event.GetPropertyInfo(() => _processVO.Event.DHRegEvento),
                                                                                   _processVO.Event.GetPropertyInfo(() => _processVO.Event.NProt),
                                                                                   _processVO.Event.GetPropertyInfo(() => _processVO.Event.CStat)));
                 // Written immediately, unlike the status insert below, which waits for the
                 // transaction batch.
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocument, cStat, LogDocumentStatusEnum.DocumentoAutorizado));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocument, cStat, LogDocumentStatusEnum.DocumentoAutorizado));
 
                 AddSpecificStatus(cStat);
             }
@@ -335,7 +335,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
 
                 // Reloads the process so the error status is applied to fresh data rather than to
                 // the copy loaded earlier in this method.
-                _processVO = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(_processorDTO.ProcessID));
+                _processVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
                 _processVO.Event = _processorDTO.Event;
 
                 // When infEventoXml is empty, the current time is used as the registration date.
@@ -345,23 +345,23 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
 
                 var msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, motivo, null);
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Erro, cStat, msgDescription));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Erro, cStat, msgDescription));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.ProcessamentoFinalizado));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.ProcessamentoFinalizado));
                 }
                 else
                 {
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.RetornoCanceladoERP));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.FinalizadoSemProtocoloERP));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.RetornoCanceladoERP));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.FinalizadoSemProtocoloERP));
                 }
 
-                _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(_processVO, _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
+                _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO, _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
                 // This overload receives _transactionManager, so the integration process is
                 // created inside the same batch as the status updates.
                 _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.ProcessamentoSaidaDocumento, _processVO.ProcessData, _logDocument, _processVO.RegistryProcess, _transactionManager);
-                _transactionManager.AddMethod(() => _pool.EventService.UpdateById(_processVO.Event, _processVO.Event.GetPropertyInfo(() => _processVO.Event.CStat), _processVO.Event.GetPropertyInfo(() => _processVO.Event.DHRegEvento)));
+                _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_processVO.Event, _processVO.Event.GetPropertyInfo(() => _processVO.Event.CStat), _processVO.Event.GetPropertyInfo(() => _processVO.Event.DHRegEvento)));
 
             }
 
@@ -387,13 +387,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
             // Both branches end with the process marked Processado. In the rejection branch, this
             // update is queued after the earlier Erro update for the same field.
             _processVO.ProcessStatus = ProcessStatusEnum.Processado;
-            _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(_processVO, _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO, _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
             _processVO.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Processado;
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(_processVO.LogDocument, _processVO.LogDocument.GetPropertyInfo(() => _processVO.LogDocument.DocumentStatus)));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_processVO.LogDocument, _processVO.LogDocument.GetPropertyInfo(() => _processVO.LogDocument.DocumentStatus)));
 
             // Runs every queued method as one transaction. Nothing queued above is persisted if
             // this call is not reached.
-            _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
         }
 
         /// <summary>
@@ -422,7 +422,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
 
             if (statusEnum != null)
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocument, cStat, (LogDocumentStatusEnum)statusEnum));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocument, cStat, (LogDocumentStatusEnum)statusEnum));
             }
         }
 
