@@ -298,7 +298,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Check if the original document for this event was sent by legacy processor
                     if (autProcess == null && _processorDTO.TorrelioJob.JobConfigXmlObject.Fields.SearchColdDoc)
                     {
-                        var cold = (ColdConnectionVO)((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.FirstOrDefault(x => x.OutputConnection.ConnectionType == OutputConnectionType.COLD)?.OutputConnection;
+                        var cold = (ColdConnectionVO)((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.FirstOrDefault(x => x.OutputConnection.ConnectionType == OutputConnectionType.Cold)?.OutputConnection;
                         if (cold != null)
                         {
                             //Localiza o Context do Spring para carregar dinamicamente o Dao
@@ -377,7 +377,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             switch (outputConnection.OutputConnection.ConnectionType)
                             {
                                 // Forms processors
-                                case OutputConnectionType.FORM:
+                                case OutputConnectionType.Form:
                                     if (!pode_imprimir)
                                     {
                                         break;
@@ -417,7 +417,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     break;
 
                                 // Cold processor
-                                case OutputConnectionType.COLD:
+                                case OutputConnectionType.Cold:
                                     ColdProcessorDTO coldProcessorDTO = (ColdProcessorDTO)_processorHelper.GetColdProcessorDTO(_processorDTO, outputConnection.OutputConnection, ref fptXml, false, false);
                                     coldProcessorDTO.ProcessType = ProcessorEnum.PETP_EMP_COLETOR;
 
@@ -688,7 +688,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // used as the registration time.
             _process.Event.DHRegEvento = string.IsNullOrEmpty(infEventoXml) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(infEventoXml);
             _process.Event.CStat = cStat;
-            _process.ProcessStatus = ProcessStatusEnum.ERROR;
+            _process.ProcessStatus = ProcessStatusEnum.Error;
 
             // In a central environment a rejection is recorded as sending in contingency.
             // Elsewhere it gets rejected and treated-error statuses.

@@ -313,7 +313,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.REJECTED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.Rejected));
                 }
                 else
                 {
@@ -590,7 +590,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.REJECTED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Rejected));
                 }
                 else
                 {
@@ -674,7 +674,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 100, LogDocumentStatusEnum.GENERIC_STATUS));
 
                     // Se veio pela ACK o documento ainda não foi colocado como autorizado, ou seja, ele não estava na base, e agora foi autorizado e cancelado.
-                    if (!this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.AUTHORIZED)))
+                    if (!this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.Authorized)))
                     {
                         // Cria a publicação Autorizada.
                         if (this._cteProcessor.TorrelioJob.TorrelioLinkComponent is TorrelioLinkGroupVO && ((TorrelioLinkGroupVO)this._cteProcessor.TorrelioJob.TorrelioLinkComponent).Children.Count > 0)
@@ -709,7 +709,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void ProcessCancellationOperations(string xmlReturned, string xmlCancel, IDictionary<IProcessorDTO, ProcessVO> coldProcessDic, bool authorizationProcessed)
         {
-            bool canceled = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.CONTINGENCY));
+            bool canceled = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.Contingency));
 
             var xcan = XDocument.Parse(xmlReturned);
 
@@ -1123,7 +1123,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.SUCCESS, (int)JalvaTec.eFormsMessages.Messages.Messages177));
 
-            transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.FAILED));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.Failed));
 
             _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.DEPUBLISH_EXCEPTION, transactionManager);
             _databaseFacade.InvokeTransactionMethods(_transactionManager);

@@ -109,7 +109,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     if (_process.Job.JobConfigXmlObject.Fields.HandleResentDocumentAsStatusFinalIntegration)
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
 
                         IProcessorHelperCTe _processorHelperCTe = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject(SpringObjectsConstants.ProcessorHelperCTeSpringConst);
                         _processorHelperCTe.CreateConsultProcess(EventProcessor, _process);
@@ -119,7 +119,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     else
                     {
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
 
                         _integrationHelper.CreateIntegrationProcess(this.EventProcessor, ProcessorEnum.IntegrationReSendingPreviouslySentEpec, _process.ProcessData, _process.LogDocument,
                                                                     _process, _transactionManager, ProcessStatusEnum.OPEN);
@@ -157,7 +157,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Evento {0} não será processado, pois já possui status de EPEC Abortado. Document: {1} - Sequencial {2}", Name, EventProcessor.DocumentKey, EventProcessor.EventSequentialNumber);
 
                     _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
-                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
                     _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
                     return;
@@ -518,7 +518,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_NOT_ACEPPTED, MessageKindEnum.CTe));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
-            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.ERROR));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
 
             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this.EventProcessor.TorrelioJob as TorrelioCteJobVO, _logDocument.Id))
             {

@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // still works because the lambda only reads ProcessStatus when Invoke runs.
                 transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
-                process.ProcessStatus = ProcessStatusEnum.ERROR;
+                process.ProcessStatus = ProcessStatusEnum.Error;
                 process.LogDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(process.LogDocument, new[] { process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus) }));
 
@@ -230,7 +230,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // First() is used only when the count is 1, so the dictionary holds exactly that
             // number. An authorized, duplicated or EPEC-duplicated document is never sent for
             // voiding.
-            if (nCT_count == 1 && (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, new[] { LogDocumentStatusEnum.AUTHORIZED, LogDocumentStatusEnum.DUPLICATED })) ||
+            if (nCT_count == 1 && (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, new[] { LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.DUPLICATED })) ||
                 _servicesPool.LogDocumentStatusService.HasEpecDuplicated(dicDocuments.First().Value)))
             {
                 // logDocument is still null here, because GetDocuments only reassigns its own copy
@@ -397,7 +397,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
                         transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logdoc, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
-                        process.ProcessStatus = ProcessStatusEnum.ERROR;
+                        process.ProcessStatus = ProcessStatusEnum.Error;
                         transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
                         // This commit runs inside the loop. Later numbers add to the same manager
@@ -434,7 +434,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
             transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
-            process.ProcessStatus = ProcessStatusEnum.ERROR;
+            process.ProcessStatus = ProcessStatusEnum.Error;
             transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
             _integrationHelper.CreateIntegrationProcess(
@@ -560,7 +560,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (((TorrelioJobVO)(_cteProcessor.TorrelioJob as TorrelioEletronicJobVO)).JobConfigXmlObject.Fields.HandleResentDocumentAsStatusFinalIntegration)
                 {
                     logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
-                    process.ProcessStatus = ProcessStatusEnum.ERROR;
+                    process.ProcessStatus = ProcessStatusEnum.Error;
                     transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
                     transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
                     var processorHelper = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject("ProcessorHelperCTe");
@@ -572,7 +572,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     transactionManager.AddMethod(
                         () => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
                     transactionManager.AddMethod(
-                        () => _servicesPool.ProcessService.SetProcessStatus(_cteProcessor.ProcessID, ProcessStatusEnum.ERROR));
+                        () => _servicesPool.ProcessService.SetProcessStatus(_cteProcessor.ProcessID, ProcessStatusEnum.Error));
                     _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_SendDocAlreadyAuthorized, transactionManager);
                 }
 
@@ -656,7 +656,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 foreach (var connection in ((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.OrderBy(x => x.OutputConnection.ConnectionType))
                 {
 
-                    if (connection.OutputConnection.ConnectionType == OutputConnectionType.COLD)
+                    if (connection.OutputConnection.ConnectionType == OutputConnectionType.Cold)
                     {
                         if (((ColdConnectionVO)connection.OutputConnection).StoreNullifyDocs)
                         {
@@ -719,7 +719,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
             }
 
-            process.ProcessStatus = ProcessStatusEnum.ERROR;
+            process.ProcessStatus = ProcessStatusEnum.Error;
             transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
             _integrationHelper.CreateIntegrationProcess(

@@ -111,7 +111,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                                 MessageKindEnum.XMLReturn, StatusMessages.FAIL, cStat));
 
-                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.REJECTED));
+                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
                             // The ERP notification for the schema failure is queued on the same
                             // transaction manager as the other writes.
@@ -158,7 +158,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                             MessageKindEnum.XMLReturn, StatusMessages.FAIL, cStat));
 
-                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.REJECTED));
+                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
                         _processorHelperCTe.CreateERPIntegrationProcessForSchemaFailHQL(sendProcessor,
                                   this._log, transactionMethodsManager);
@@ -221,7 +221,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                 {
                     // Every document failed, so nothing is resent. The batch is closed as
                     // RECEIVED, and its status write joins the queued rejection records.
-                    batch.BatchStatus = BatchStatusEnum.RECEIVED;
+                    batch.BatchStatus = BatchStatusEnum.Received;
                     transactionMethodsManager.AddMethod(() => this._pool.BatchService.UpdateById(this._batch,
                         _batch.GetPropertyInfo(() => _batch.BatchStatus)));
                     this._databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager);

@@ -250,7 +250,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // exactly like that in eXml.
                             processorDTO.eXml = processorDTO.eXml.Replace(identEnv_oldDate, identEnv_newDate);
 
-                            processorDTO.eXml = _technicalManagerHelperCTe.AddTechnicalManagerTags(processorDTO.eXml, TorrelioJobTypeEnum.CTE, (int)_cteConnection.Uf, _log);
+                            processorDTO.eXml = _technicalManagerHelperCTe.AddTechnicalManagerTags(processorDTO.eXml, TorrelioJobTypeEnum.CTe, (int)_cteConnection.Uf, _log);
                             processorDTO.eXml = _xmlHelperCTe.SignXML(processorDTO.eXml, _job.CertficateName, SettingsOutputConnectionStatusManager.Instance.IsOnline(_job.CertficateName, _cteConnection.Id), _xmlHelperCTe.SignCTe);
 
 
@@ -372,7 +372,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     fileNameToJob = chAutorizacao + "-aut.xml";
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
-                    process.ProcessStatus = ProcessStatusEnum.PROCESSED;
+                    process.ProcessStatus = ProcessStatusEnum.Processed;
                     services.AddMethod(() => _servicesPool.ProcessService.PutHQL(process));
                     // The reprocess counter goes up at once, not inside the batch transaction.
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
@@ -386,7 +386,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _repository.AddFile(recProcessor.ProcessorData.ExtraDoc, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
                     }
                     services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.COLD, batchId, _log, true));
+                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
                     services.AddMethod(() => _processorHelperCTe.CheckAndUpdateProcessorHistoryHQL(recProcessor.ProcessorData.LogDocID, _log));
 
                     // A contingency document that has to wait for authorisation gets its send
@@ -581,7 +581,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         }
                                     }
                                     break;
-                                case OutputConnectionType.COLD:
+                                case OutputConnectionType.Cold:
                                     ColdProcessorDTO coldProcessorDTO = (ColdProcessorDTO)_processorHelperCTe.GetColdProcessorDTO(recProcessor.ProcessorData, child.OutputConnection, ref coldError, true);
                                     ProcessVO coldProcess = _processorHelperCTe.GetProcessVOHQL(child.OutputConnection.Id, ProcessorEnum.CTE_COLD_ENVIO_DM, recProcessor.ProcessorData, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                                     if (coldProcess.Job == null)
@@ -662,7 +662,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
-                    process.ProcessStatus = ProcessStatusEnum.PROCESSED;
+                    process.ProcessStatus = ProcessStatusEnum.Processed;
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.PutHQL(process));
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
 
@@ -681,7 +681,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         {
                             switch (child.OutputConnection.ConnectionType)
                             {
-                                case OutputConnectionType.COLD:
+                                case OutputConnectionType.Cold:
                                     coldError = string.Empty;
                                     ColdProcessorDTO coldProcessorDTO = (ColdProcessorDTO)_processorHelperCTe.GetColdProcessorDTO((ProcessorDTO)recProcessor.ProcessorData, child.OutputConnection, ref coldError, true);
                                     ProcessVO coldProcess = _processorHelperCTe.GetProcessVOHQL(child.OutputConnection.Id, ProcessorEnum.CTE_COLD_OUTPUT_PROCESSOR, recProcessor.ProcessorData, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
@@ -704,7 +704,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _repository.AddFile(protCTeXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
 
                     services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.COLD, batchId, _log, true));
+                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
 
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                     {

@@ -625,7 +625,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                                   jobFields.UseOffline && jobFields.UseEPEC;
 
                         var rejectedStatusList = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(proc.ProcessorData.LogDocID, epecSendProcessId, LogDocumentStatusEnum.REJECTED));
+                            _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(proc.ProcessorData.LogDocID, epecSendProcessId, LogDocumentStatusEnum.Rejected));
 
                         var hasStatusRejected = rejectedStatusList.Any();
 
