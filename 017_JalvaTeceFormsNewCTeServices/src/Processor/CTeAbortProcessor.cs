@@ -11,6 +11,8 @@ using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.CTe;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 
 namespace JalvaTec.eForms.New.CTeServices.Processor

@@ -70,6 +70,8 @@ using JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.Queues;
 using JalvaTec.eForms.New.Core.Util.Cryptography;
 using NHibernate;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {

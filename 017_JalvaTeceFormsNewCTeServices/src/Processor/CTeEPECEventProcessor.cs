@@ -39,6 +39,8 @@ using System.Linq.Expressions;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using Extension = JalvaTec.eForms.New.Core.Util.Extension;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor

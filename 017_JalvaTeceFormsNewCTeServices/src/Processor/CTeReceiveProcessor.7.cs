@@ -16,6 +16,8 @@ using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.ICTeServices;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Util;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {

@@ -45,6 +45,8 @@ using JalvaTec.eForms.New.CTeServices.Manager.OutputConnection;
 using NHibernate;
 using JalvaTec.eForms.New.Core.Business.Constants;
 using JalvaTec.eForms.Services.Business.Automate;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 {

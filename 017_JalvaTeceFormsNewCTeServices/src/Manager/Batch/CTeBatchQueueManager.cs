@@ -35,6 +35,8 @@ using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eFormsMessages;
 using JalvaTec.License.Util;
 using JalvaTec.Services.Util;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.Batch

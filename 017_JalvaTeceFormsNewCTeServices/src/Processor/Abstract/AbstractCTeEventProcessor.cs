@@ -27,6 +27,7 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.New.CTeServices.Manager.WSManager;
 using JalvaTec.eForms.New.SpringFactory;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
 using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract

@@ -16,6 +16,7 @@ using JalvaTec.eForms.New.CTeServices.ConsultaADe;
 using JalvaTec.eForms.New.CTeServices.Manager.WSManager;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Batch;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
 {

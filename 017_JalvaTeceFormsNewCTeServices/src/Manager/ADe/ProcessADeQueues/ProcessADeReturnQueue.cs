@@ -17,6 +17,7 @@ using JalvaTec.eForms.New.CTeServices.RetornoADe;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Batch;
 using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
 {

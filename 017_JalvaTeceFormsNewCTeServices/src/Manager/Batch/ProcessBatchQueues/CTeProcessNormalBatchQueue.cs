@@ -35,6 +35,7 @@ using JalvaTec.eForms.New.Core.Business.Constants;
 using JalvaTec.eFormsLog.TORRELIOLogger;
 using JalvaTec.eForms.ServicesManager;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
 {
