@@ -526,7 +526,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // is skipped; cold output below still runs.
                     if (!FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id))
                     {
-                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0342, null, MessageType.Info, null));
+                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0342, null, MessageType.Info, null));
                         _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, null, LogDocumentStatusEnum.PrintBlockedFromFSDA, null));
 
                         needToPrint = false;
@@ -734,7 +734,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // A cancellation counts as a status update, which suppresses the final-status
                     // consult at the end of ProcessReturn.
                     _updatedStatus = true;
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0018, null, MessageType.Info));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0018, null, MessageType.Info));
                     _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.CanceledByEvent));
 
                     var statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(infEventoRet.ToString(), _processorDTO.DocumentKey,
@@ -782,7 +782,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     // Services provided abroad also add the AuthorizedWithRestrictions status and
                     // use the restricted integration type.
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, Convert.ToInt32(cStat), null, MessageType.Info));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Sucesso, Convert.ToInt32(cStat), null, MessageType.Info));
                     _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.AuthorizedWithRestrictions));
 
                     _integrationHelper.CreateIntegrationProcess(
@@ -819,7 +819,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // These three entries are queued for every handled event kind, after the kind-specific
             // ones.
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0307, null, MessageType.Info));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Info));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.EventRetrieved));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
 
@@ -1088,7 +1088,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _changeAllowDelete = false;
                     _log.DebugFormat("Não foi encontrado na base de processamento um processo de envio com o com DigestValue correspondente ao digVal da consulta para o documento {0}. Será integrado 999", _processorDTO.DocumentKey);
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Error, (int)Messages.MSG0196, null, MessageType.Info));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Erro, (int)Messages.MSG0196, null, MessageType.Info));
                 }
                 else
                 {
@@ -1143,7 +1143,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                 // Logmessage de autorizado
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, cstat, null, MessageType.Info));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Sucesso, cstat, null, MessageType.Info));
                 // logstatus de autorizado
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Authorized));
 
@@ -1199,7 +1199,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         if (voidedOrReplacedProcess != null)
                         {
                             // logmessage 
-                            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)message, null, MessageType.Info, voidedOrReplacedProcess));
+                            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)message, null, MessageType.Info, voidedOrReplacedProcess));
                             // logstatus
                             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, null, status, voidedOrReplacedProcess));
                         }
@@ -1217,7 +1217,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _repositoryHelper.AddFile(correctSendProcess.ProcessData.ExtraDoc, fileName, _processorDTO.TorrelioJob.Id, _processorDTO.DocumentKey, correctSendProcess.LogDocument.Id);
                 }
 
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Success, cstat, null, MessageType.Info));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Sucesso, cstat, null, MessageType.Info));
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Denied));
                 _integrationHelper.CreateIntegrationProcess(correctSendProcess.Job, correctSendProcess, ProcessorEnum.SendIntegrationDen, _transactionManager);
 
@@ -1234,7 +1234,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 #endregion Statistics
             }
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Success, (int)Messages.MSG0307, null, MessageType.Info));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Info));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
         }
 

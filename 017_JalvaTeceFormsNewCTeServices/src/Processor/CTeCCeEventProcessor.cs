@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _processorDTO.eXml = eventXml;
                 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCCESS,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.Sucesso,
                                         GetSendingEventMessage().GetHashCode(), null));
 
                 retXml = TryToSend(eventXml);

@@ -114,7 +114,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         this._processVO,
                         this._processVO.LogDocument,
                         MessageKindEnum.PROCESSOR_CONNECTOR,
-                        StatusMessages.ERROR,
+                        StatusMessages.Erro,
                         (int)JalvaTec.eFormsMessages.Messages.Messages30
                     ));
 
@@ -123,7 +123,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         this._processVO,
                         this._processVO.LogDocument,
                         MessageKindEnum.CONNECTOR_PROCESSOR,
-                        StatusMessages.ERROR,
+                        StatusMessages.Erro,
                         215
                     ));
 
@@ -309,7 +309,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 InsertRejectedDocumentStatistics(retXml);
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat, msgDescription));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, cStat, msgDescription));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -479,7 +479,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                     var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
                 }
             }
             else
@@ -547,7 +547,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.SUCCESS, cStat));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Sucesso, cStat));
                 this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.NULLIFIED));
 
                 var statisticList = _statisticsHelperCTe.CreateNullifyStatisticsItems(xmlReturned, _cteProcessor.TorrelioJob.Id, this._connection.AmbientType);
@@ -586,7 +586,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, cStat));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -670,7 +670,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                     var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
                     this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 100, LogDocumentStatusEnum.GENERIC_STATUS));
 
                     // Se veio pela ACK o documento ainda não foi colocado como autorizado, ou seja, ele não estava na base, e agora foi autorizado e cancelado.
@@ -801,7 +801,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.SUCCESS, (int)JalvaTec.eFormsMessages.Messages.Messages18));
+            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages18));
             this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 101, LogDocumentStatusEnum.CANCELED));
 
             this._processVO.ProcessStatus = ProcessStatusEnum.CONFIRMED;
@@ -1034,7 +1034,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                 var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.ERROR, (int)JalvaTec.eFormsMessages.Messages.Messages122));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages122));
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -1094,7 +1094,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.ERROR, cStat));
+            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, cStat));
 
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
@@ -1121,7 +1121,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.SUCCESS, (int)JalvaTec.eFormsMessages.Messages.Messages177));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages177));
 
             transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.Failed));
 

@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				_databaseFacade.InvokeSingleMethod(() => _servicesPool.SefazStatusConsultService.Update(consultProcessor));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Error, JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessC.GetHashCode()));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessC.GetHashCode()));
 
 				_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Done));
 			}

@@ -101,7 +101,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (!ValidateReSentDocument())
             {
                 _log.DebugFormat("Evento de EPEC CTe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _logDocument.DocumentKey, EventProcessor.EventSequentialNumber);
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.NOT_OK,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.Erro,
                                                                                                                 Messages.EPEC_ERP_RESENT_DOC.GetHashCode()));
 
                 // The central environment only records the resent message. Outside it, the ERP is
@@ -200,7 +200,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     EventProcessor.eXml = xml;
 
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.OK,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.Sucesso,
                                                                                                                 Messages.EVENT_SIGNED_SUCCESSFULLY.GetHashCode()));
 
                     SendEPEC(xml);
@@ -265,7 +265,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", EventProcessor.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.NOT_OK,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.Erro,
                                                                                                                 Messages.RETRANSMIT_ERROR.GetHashCode()));
                 cStat = 999;
             }
@@ -295,7 +295,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _processorDTO.CountReSend = (byte)(_processorDTO.CountReSend + 1);
 
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
                     base.Enqueue();
                 }
                 else
@@ -334,7 +334,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (DateTime.Now.Subtract(_processorDTO.FirstTimeExecution).TotalMinutes < maxTimeToRejected)
                 {
                     //republicar o processo para reenviar novamente a mesma mensagem
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
                     base.Enqueue();
                     return;
                 }
@@ -370,12 +370,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
                     RejectEvent(cStat, xml);
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.OK, cStat, null, MessageType.Technical));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, null, MessageType.Technical));
                     return (int)TpStat.SucesswihrejeicaotagforaArrayCTe;
                 }
                 else
                 {
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.OK, cStat, null, MessageType.Technical));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, null, MessageType.Technical));
 
                     string xmlReturned = string.Empty;
 
@@ -539,7 +539,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // This message is written immediately, outside the pending transaction, so it is saved
             // even if the later commit fails.
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.NOT_OK, cStat, msgDescription));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cStat, msgDescription));
 
             UpdateEvent(dateTime, cStat, null);
         }

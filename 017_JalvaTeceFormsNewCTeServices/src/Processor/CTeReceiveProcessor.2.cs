@@ -106,10 +106,10 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             // InvokeTransactionMethods runs, so every rejection in the batch is
                             // persisted together in one transaction.
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                                MessageKindEnum.ERROR, StatusMessages.FAIL, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                                MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
 
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                                MessageKindEnum.XMLReturn, StatusMessages.FAIL, cStat));
+                                MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
 
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
@@ -153,10 +153,10 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                         cteNodeToRemove.Add(cteDocNode);
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                            MessageKindEnum.ERROR, StatusMessages.FAIL, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                            MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                            MessageKindEnum.XMLReturn, StatusMessages.FAIL, cStat));
+                            MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 

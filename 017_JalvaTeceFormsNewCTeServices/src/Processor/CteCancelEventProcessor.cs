@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!ValidateReSentDocument())
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
                         Messages.EvtAlreadyProcessed.GetHashCode(), null as string, MessageType.ErrorType.Both));
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
@@ -172,7 +172,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!ValidateCancellingTime())
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe não permitido: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
                         Messages.CancelationNotPermitted.GetHashCode(), null as string, MessageType.ErrorType.UserError));
 
                     methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.NotAllowedAutCancel));
@@ -206,7 +206,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.Error($"Falha na assinatura do documento {_eventProcessor.DocumentKey}. O processo será finalizado.");
                     methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
                     methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazCommunication, StatusMessages.Error,
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazCommunication, StatusMessages.Erro,
                     Messages.InvalidCertificate.GetHashCode(), description, MessageType.ErrorType.Both));
                     methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, Messages.InvalidCertificate.GetHashCode(), LogDocumentStatusEnum.ErrorEdoc));
                     methoManager.AddMethod(() => _servicesPool.EventService.Create(_processorDTO.Event));
@@ -605,7 +605,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             catch (Exception ex)
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
                     Messages.InvalidXML.GetHashCode(), null as string, MessageType.ErrorType.Both));
                 cStat = 999;
             }
@@ -703,7 +703,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if(_countReSent < connectionVO.ConfigXmlObject.Fields.NumberCstatTolerated)
                 {
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Erro,
                         cStat, null as string, MessageType.ErrorType.Both));
                     _log.DebugFormat("CSTAT tolerado para lote de eventos de {0} CTe", Name);
 
@@ -821,7 +821,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             _databaseFacade.InvokeSingleMethod(() =>
                             _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+                                MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
                                Messages.Evtndigitaudhevento.GetHashCode(), msgDescription,
                                 MessageType.ErrorType.Both));
         }
@@ -1036,7 +1036,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento),
                 eventVO.GetPropertyInfo(() => eventVO.NProt)));
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.OK,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Sucesso,
                 cStat, null as string, MessageType.ErrorType.Both));
 
             var processData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_eventProcessor.ProcessDataID));
@@ -1048,7 +1048,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.RetXml)));
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.OK,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Sucesso,
                 Messages.evtCteOk.GetHashCode(), null as string, MessageType.ErrorType.Both));
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Authorized));
@@ -1081,7 +1081,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var description = string.IsNullOrEmpty(infEventoXml) ? MessageFactory.CTe200.GetMessage(cStat) : XDocument.Parse(infEventoXml).FindElement("xMotivo").ValueOrDefault();
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, description);
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Erro,
                 cStat, msgDescription, MessageType.ErrorType.Both));
 
             ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelFile : ProcessorEnum.GetEventReturnFile;
@@ -1115,7 +1115,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(sendProcess.ProcessData, sendProcess.ProcessData.GetPropertyInfo(() => sendProcess.ProcessData.RetXml)));
             }
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(sendProcess, sendProcess.LogDocument, MessageKindEnum.SefazAnswer, StatusMessages.OK,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(sendProcess, sendProcess.LogDocument, MessageKindEnum.SefazAnswer, StatusMessages.Sucesso,
                 100, null as string, MessageType.ErrorType.UserError));
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcess, sendProcess.LogDocument, 100, LogDocumentStatusEnum.FinishedSefazAutorized));
@@ -1231,7 +1231,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             }
 
-            methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Error,
+            methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
                 Messages.evtUpdateEventDateAndHour.GetHashCode(), null as string, MessageType.ErrorType.UserError));
 
             // In the central environment no EventRejected status is written, matching the central
@@ -1243,7 +1243,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _integrationHelper.CreateIntegrationProcess(processor, processorEnum, methoManager, ProcessStatusEnum.Waiting);
             
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Error,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Erro,
                 999, null as string, MessageType.ErrorType.Both));
 
             _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);

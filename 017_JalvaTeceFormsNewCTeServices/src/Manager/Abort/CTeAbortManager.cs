@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 					if (torrelioCteJobVO.JobConfigXmlObject.Fields.UseEPEC && processor.ProcessorData.TpEmis.Equals("1") && !flag)
 					{
 						logger.DebugFormat("O documento {0} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0.", processor.ProcessorData.DocumentKey);
-						_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Abort, StatusMessages.error, Messages.Automate_EPEC_Envio_Nao_Automatizado_Por_TpCTe.GetHashCode(), null));
+						_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Abort, StatusMessages.Erro, Messages.Automate_EPEC_Envio_Nao_Automatizado_Por_TpCTe.GetHashCode(), null));
 					}
 					logger.DebugFormat("O documento {0} não pode ser automatizado para SVC porque o tpCTe é diferente de 0. O documento receberá status de rejeitado.", processor.ProcessorData.DocumentKey);
 					process.ProcessStatus = ProcessStatusEnum.Rejected;
@@ -508,8 +508,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			// type gets the contingency-abort rejection code.
 			int msgCode = processorType == ProcessorEnum.CteSend ? AutomateEnum.Abort.GetHashCode() : AutomateEnum.ContingencyDocumentsGenerationAbortReject.GetHashCode();
 
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.General, StatusMessages.error, msgCode));
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Abort, StatusMessages.error, message.GetHashCode()));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.General, StatusMessages.Erro, msgCode));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Abort, StatusMessages.Erro, message.GetHashCode()));
 			// The cstat passed by the caller is stored as the status code alongside Rejected.
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logdoc, cstat, LogDocumentStatusEnum.Rejected));
 

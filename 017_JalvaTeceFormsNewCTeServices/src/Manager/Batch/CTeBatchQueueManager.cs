@@ -687,7 +687,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                     process,
                                     logdoc,
                                     MessageKindEnum.PROCESSOR_MESSAGE,
-                                    StatusMessages.ERROR,
+                                    StatusMessages.Erro,
                                     (int)Messages.MSG_700));
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>

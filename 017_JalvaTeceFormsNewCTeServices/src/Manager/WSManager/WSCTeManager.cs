@@ -985,7 +985,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                             _Pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
                         _DatabaseAccessFacade.InvokeSingleMethod(() =>
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Success,
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Sucesso,
                                     (int)JalvaTec.eFormsMessages.Messages.ConsultSuccess));
                     }
 

@@ -135,7 +135,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             {
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeSent));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, int.Parse(codRet), LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.ADeAuthorization));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ADeAuthorization, StatusMessages.Error, int.Parse(codRet)));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ADeAuthorization, StatusMessages.Erro, int.Parse(codRet)));
                                 
                                 if (_caller.CteJob.JobConfigXmlObject.Fields.GenerateADeIntegration)
                                     _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.ADeAuthorizationError, process.ProcessData, logDocument, process.RegistryProcess, _transactionManager);

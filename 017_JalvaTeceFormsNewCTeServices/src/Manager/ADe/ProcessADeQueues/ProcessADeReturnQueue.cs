@@ -110,7 +110,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.NotAuthCTeInSEFAZ));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Error,
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
                                     (int)Messages.ConsultaNaoAutorizadaSefaz));
 
                                 // The send queue is looked up through the Spring container for
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));                               
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeSent));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.ConsultaAutorizadaViaADe, LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.CTeAuthorization));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Error,
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
                                     (int)Messages.ConsultaAutorizadaViaADe));
                                 logDocument.DocumentStatus = 2;
                                 _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));

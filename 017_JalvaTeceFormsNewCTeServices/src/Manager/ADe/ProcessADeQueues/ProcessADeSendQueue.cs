@@ -98,7 +98,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 // These steps are only queued here and run together in the Invoke
                                 // below, so a failure while queuing leaves no partial change.
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SENDING_AUTH_ANSWERING));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Success, JalvaTec.eFormsMessages.Messages.AD_E_04.GetHashCode()));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.AD_E_04.GetHashCode()));
 
                                 process.ProcessData.RetXml = strRetEnvEvento;
                                 process.ProcessStatus = ProcessStatusEnum.FinalizedAutomatic;
@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 // when CodRet is missing; the outer catch then logs it and nothing
                                 // queued for this document is invoked.
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, int.Parse(cstat), LogDocumentStatusEnum.SENDING_REJECTION, MessageKindEnum.AD_REJECTION));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD_REJECTION, StatusMessages.Success, int.Parse(cstat)));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD_REJECTION, StatusMessages.Sucesso, int.Parse(cstat)));
 
                                 // An integration record is created only when the job config asks
                                 // for it, and joins the same transaction.
