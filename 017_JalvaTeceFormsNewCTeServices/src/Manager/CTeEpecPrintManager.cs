@@ -23,13 +23,13 @@ namespace JalvaTec.eForms.New.CTeServices.Manager
 
         protected override ProcessorEnum DocSendEnum => ProcessorEnum.PROCESSOR_CTE_ENVIO_EPEC;
 
-        protected override LogDocumentStatusEnum DocAutorizedEnum => LogDocumentStatusEnum.EPEC_AUTORIZADO;
+        protected override LogDocumentStatusEnum DocAutorizedEnum => LogDocumentStatusEnum.EPECAuthorized;
 
-        protected override LogDocumentStatusEnum DocRejectedEnum => LogDocumentStatusEnum.EPEC_REJEITADO;
+        protected override LogDocumentStatusEnum DocRejectedEnum => LogDocumentStatusEnum.EPECRejected;
 
-        protected override LogDocumentStatusEnum DocAbortedEnum => LogDocumentStatusEnum.EPEC_ABORTADO;
+        protected override LogDocumentStatusEnum DocAbortedEnum => LogDocumentStatusEnum.EPECAborted;
 
-        protected override LogDocumentStatusEnum DocPrintedEnum => LogDocumentStatusEnum.EPEC_IMPRESSO;
+        protected override LogDocumentStatusEnum DocPrintedEnum => LogDocumentStatusEnum.PrintedInEPEC;
 
         /// <summary>
         /// A print blocked by the ERP uses the generic document status rather than an EPEC-specific

@@ -181,7 +181,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // A nullified document is final. No query is made and only the final-status
             // integration may be produced.
-            if (statusList.Contains(LogDocumentStatusEnum.Nullified))
+            if (statusList.Contains(LogDocumentStatusEnum.Nullify))
             {
                 FinalizeWithNullifyAdjust(process);
 
@@ -319,10 +319,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // If the document is already authorized or denied, the send process holding that
             // status is the reference. An authorized one is preferred over a denied one.
-            if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Denied))
+            if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Forbidden))
             {
                 correctSendProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Authorized)) ??
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Denied));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.SendProcessor, LogDocumentStatusEnum.Forbidden));
             }
 
             if (xDoc.FindElement("protCTe") != null)
@@ -1113,7 +1113,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void VerifyAndHandleProt(CteConnectionVO connection, List<LogDocumentStatusEnum> statusList, XDocument protCTe, int cstat, ProcessVO correctSendProcess, XDocument xDocSendProcess)
         {
             //Documento consta na base de processamento
-            if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.ConsultWaiting, LogDocumentStatusEnum.Denied))
+            if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.ConsultWaiting, LogDocumentStatusEnum.Forbidden))
             {
                 _log.DebugFormat("O documento {0} já está autorizado ou denegado na base de processamento.", _processorDTO.DocumentKey);
 
@@ -1178,7 +1178,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         string voidedCTeKey = xDocSendProcess.FindElement("infCTeAnu").FindChild("chCte").ValueOrDefault();
                         voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
                         message = Messages.MSG0049;
-                        status = LogDocumentStatusEnum.Canceled;
+                        status = LogDocumentStatusEnum.Cancelled;
                     }
                     else if (tpCTe == CTeTypeEnum.Replacement)
                     {
@@ -1218,7 +1218,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
 
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Sucesso, cstat, null, MessageType.Info));
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Denied));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Forbidden));
                 _integrationHelper.CreateIntegrationProcess(correctSendProcess.Job, correctSendProcess, ProcessorEnum.SendIntegrationDen, _transactionManager);
 
                 #region Statistics
@@ -1316,7 +1316,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (voidedOrReplacedLogDocument != null)
                 {
                     coldUpdateProcessorDTO = (ColdUpdateProcessorDTO)_processorHelper.GetColdUpdateProcessorDTO(newProcessor, child.OutputConnection, voidedCTeKey, voidedOrReplacedLogDocument.Id);
-                    coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Canceled;
+                    coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Cancelled;
                 }
                 coldUpdateProcess.Kind = ProcessorEnum.ColdCancelUpdater;
             }

@@ -548,7 +548,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
 
                 this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Sucesso, cStat));
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.NULLIFIED));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Nullify));
 
                 var statisticList = _statisticsHelperCTe.CreateNullifyStatisticsItems(xmlReturned, _cteProcessor.TorrelioJob.Id, this._connection.AmbientType);
                 this._transactionManager.AddMethod(() => this._servicesPool.StatisticsService.InsertNullifyStatisticsItems(statisticList));
@@ -802,7 +802,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
             this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages18));
-            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 101, LogDocumentStatusEnum.CANCELED));
+            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 101, LogDocumentStatusEnum.Cancelled));
 
             this._processVO.ProcessStatus = ProcessStatusEnum.CONFIRMED;
             this._processVO.ProcessData.RetXml = infCanc.ToString();
@@ -1003,17 +1003,17 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var allLogDocumentStatusEnums = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(this._cteProcessor.LogDocID));
 
             bool abortProcess = false;
-            if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.CANCELED))
+            if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.Cancelled))
             {
                 _log.DebugFormat("O documento {0} já está cancelado na base do Connector", this._cteProcessor.DocumentKey);
                 abortProcess = true;
             }
-            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.DENIED))
+            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.Forbidden))
             {
                 _log.DebugFormat("O documento {0} já está denegado na base do Connector", this._cteProcessor.DocumentKey);
                 abortProcess = true;
             }
-            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.NULLIFIED))
+            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.Nullify))
             {
                 _log.DebugFormat("O documento {0} já está inutilizado na base do Connector", this._cteProcessor.DocumentKey);
                 abortProcess = true;
@@ -1065,7 +1065,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(this._cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
                         this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
 
-                        var integrationProcessType = allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.NULLIFIED)
+                        var integrationProcessType = allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.Nullify)
                             ? ProcessorEnum.DEPUBLISH_DOCUMENT_ALREADY_NULLIFIED
                             : ProcessorEnum.DEPUBLISH_DOCUMENT_ALREADY_PROCESSED;
 

@@ -326,7 +326,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				return;
 			}
 
-			bool hasCanceled = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Canceled));
+			bool hasCanceled = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Cancelled));
 
 			// The statuses are checked in a fixed order: canceled, authorized, inutilized, denied,
 			// then pending and rejection states. The first status that has a matching process
@@ -334,7 +334,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			// before.
 			if (hasCanceled)
 			{
-				ProcessVO cancelProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Canceled));
+				ProcessVO cancelProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Cancelled));
 
 				if (cancelProcess != null)
 				{
@@ -372,9 +372,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				}
 			}
 
-			if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Inutilized)))
+			if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Nullify)))
 			{
-				ProcessVO utilizedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Inutilized));
+				ProcessVO utilizedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Nullify));
 
 				if (utilizedProcess != null)
 				{
@@ -386,9 +386,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				}
 			}
 
-			if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Denegada)))
+			if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Forbidden)))
 			{
-				ProcessVO deniedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Denegada));
+				ProcessVO deniedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(processor.LogDocID, LogDocumentStatusEnum.Forbidden));
 
 				if (deniedProcess != null)
 				{

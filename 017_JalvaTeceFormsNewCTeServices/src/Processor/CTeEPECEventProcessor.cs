@@ -154,7 +154,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // ABORTED_EPEC return.
             try
             {
-                if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_logDocument.Id, LogDocumentStatusEnum.ABORTED_EPEC)))
+                if (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(_logDocument.Id, LogDocumentStatusEnum.EPECAborted)))
                 {
                     _log.DebugFormat("Evento {0} não será processado, pois já possui status de EPEC Abortado. Document: {1} - Sequencial {2}", Name, EventProcessor.DocumentKey, EventProcessor.EventSequentialNumber);
 

@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID,
                        LogDocumentPendingStatusEnum.InProcess));
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.EventRejected));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.RejectedEvent));
 
 
             // Reads the stored event again so it can be written with the 999 result. This needs
@@ -372,7 +372,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                     _processVO, _processVO.LogDocument,
-                    cStat, LogDocumentStatusEnum.EventRejected));
+                    cStat, LogDocumentStatusEnum.RejectedEvent));
 
                 _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO,
                     _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));

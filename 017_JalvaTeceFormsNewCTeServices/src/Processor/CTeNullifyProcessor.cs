@@ -146,7 +146,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 transactionManager.AddMethod(
                     () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.INVALID_SEQ_NDOC_NEW.GetHashCode()));
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.COLD_DOCUMENT_ERROR));
-                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.REJEITADO));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.Rejected));
                 // The status is set on the next line, after this update is queued. That order
                 // still works because the lambda only reads ProcessStatus when Invoke runs.
                 transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
@@ -230,7 +230,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // First() is used only when the count is 1, so the dictionary holds exactly that
             // number. An authorized, duplicated or EPEC-duplicated document is never sent for
             // voiding.
-            if (nCT_count == 1 && (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, new[] { LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.DUPLICATED })) ||
+            if (nCT_count == 1 && (_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, new[] { LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Duplicated })) ||
                 _servicesPool.LogDocumentStatusService.HasEpecDuplicated(dicDocuments.First().Value)))
             {
                 // logDocument is still null here, because GetDocuments only reassigns its own copy
@@ -392,7 +392,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.VALID_SCHEMA.GetHashCode()));
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, 215));
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logdoc, 215, LogDocumentStatusEnum.REJEITADO));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logdoc, 215, LogDocumentStatusEnum.Rejected));
 
                         logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
                         transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logdoc, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
@@ -429,7 +429,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             transactionManager.AddMethod(
                 () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()));
             transactionManager.AddMethod(
-                () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), LogDocumentStatusEnum.REJEITADO));
+                () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), LogDocumentStatusEnum.Rejected));
 
             logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
             transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
@@ -516,22 +516,22 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             bool blnStop = false;
             #region status
 
-            if (documentStatus.Contains(LogDocumentStatusEnum.CANCELED))
+            if (documentStatus.Contains(LogDocumentStatusEnum.Cancelled))
             {
                 _log.DebugFormat("O documento {0} já está cancelado na base do Connector", _cteProcessor.DocumentKey);
                 blnStop = true;
             }
-            else if (documentStatus.Contains(LogDocumentStatusEnum.DENIED))
+            else if (documentStatus.Contains(LogDocumentStatusEnum.Forbidden))
             {
                 _log.DebugFormat("O documento {0} já está denegado na base do Connector", _cteProcessor.DocumentKey);
                 blnStop = true;
             }
-            else if (documentStatus.Contains(LogDocumentStatusEnum.INUTILIZED))
+            else if (documentStatus.Contains(LogDocumentStatusEnum.Nullify))
             {
                 _log.DebugFormat("O documento {0} já está inutilizado na base do Connector", _cteProcessor.DocumentKey);
                 blnStop = true;
             }
-            else if (documentStatus.Contains(LogDocumentStatusEnum.NULLIFIED))
+            else if (documentStatus.Contains(LogDocumentStatusEnum.Nullify))
             {
                 _log.DebugFormat("O documento {0} já está anulado, não pode ser cancelado. O processo de cancelamento será abortado", _cteProcessor.DocumentKey);
                 blnStop = true;
@@ -629,7 +629,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             Parallel.ForEach(logDocumentList, logDocument =>
             {
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.INVALID, cStat));
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.INUTILIZED));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Nullify));
 
                 logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
 
@@ -713,7 +713,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 transactionManager.AddMethod(
                     () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, cStat, msgDescription));
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.REJEITADO));
+                    () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Rejected));
 
                 logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));

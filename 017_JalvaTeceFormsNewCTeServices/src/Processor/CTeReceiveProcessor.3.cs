@@ -280,7 +280,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (cStat == 204 || (!IsFakeReturn && cStat == 999))
                 {
                     // duplicidade de nota
-                    if (!logDocStatusList.Contains(LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO))
+                    if (!logDocStatusList.Contains(LogDocumentStatusEnum.Authorized))
                     {
                         string autXml;
                         // Only a 204 resets the status list to status 1, and that reset is queued,
@@ -747,7 +747,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_REJEITADO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected));
                         services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.REJECTED));
 
                         // A rejected contingency document that is waiting and not pending

@@ -1072,7 +1072,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.ErrorEdoc));
             else
             {
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EventRejected));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.RejectedEvent));
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Rejected));
             }
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.FinishedPendingStatus));
@@ -1237,7 +1237,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // In the central environment no EventRejected status is written, matching the central
             // handling of rejections.
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, 999, LogDocumentStatusEnum.EventRejected));
+                methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, 999, LogDocumentStatusEnum.RejectedEvent));
 
             ProcessorEnum processorEnum = processor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelFile : ProcessorEnum.GetEventReturnFile;
 

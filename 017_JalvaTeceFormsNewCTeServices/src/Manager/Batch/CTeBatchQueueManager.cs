@@ -508,7 +508,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                         var epecSendProcessId = epecSendProcess?.Id ?? 0;
 
                         var hasDeniedStatus = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.DENIED));
+                            _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.Forbidden));
 
                         // A denied EPEC means the document goes to the contingency queue after its
                         // dhEmi is rewritten and it is re-signed, so the signature covers the new
@@ -524,7 +524,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             if (((TorrelioJobVO) job).JobConfigXmlObject.Fields.UpdateHourOnDhEmiForEpec && (connectionCTe.CabVersionEPECReceipt == "3.00" || connectionCTe.CabVersionEPECReceipt == "4.00"))
                             {
                                 var epecProcess = _databaseAccessFacade.InvokeSingleMethod(() =>
-                                    _pool.ProcessService.GetProcess(proc.ProcessorData.LogDocID, ProcessorEnum.PROCESS_EPEC_ADD_LOTS_PROCESSOR, LogDocumentStatusEnum.DENIED));
+                                    _pool.ProcessService.GetProcess(proc.ProcessorData.LogDocID, ProcessorEnum.PROCESS_EPEC_ADD_LOTS_PROCESSOR, LogDocumentStatusEnum.Forbidden));
 
                                 //Carga não feita no Pool de Ligações Originais.
                                 epecProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() =>

@@ -326,7 +326,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 // Written immediately, unlike the status insert below, which waits for the
                 // transaction batch.
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocument, cStat, LogDocumentStatusEnum.DocumentoAutorizado));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocument, cStat, LogDocumentStatusEnum.Authorized));
 
                 AddSpecificStatus(cStat);
             }
@@ -408,16 +408,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
             switch (_processVO.Kind)
             {
                 case ProcessorEnum.ProcessamentoCancelamentoCTe:
-                    statusEnum = LogDocumentStatusEnum.DocumentoCancelado;
+                    statusEnum = LogDocumentStatusEnum.Cancelled;
                     break;
                 case ProcessorEnum.ProcessamentoInutilizacaoCTe:
-                    statusEnum = LogDocumentStatusEnum.DocumentoInutilizado;
+                    statusEnum = LogDocumentStatusEnum.Nullify;
                     break;
                 case ProcessorEnum.ProcessamentoCartaCorrecaoCTE:
                     statusEnum = LogDocumentStatusEnum.CartaCorrecaoAutorizada;
                     break;
                 case ProcessorEnum.ProcessamentoEventoEPEC:
-                    statusEnum = LogDocumentStatusEnum.EventoEpecAutorizado;
+                    statusEnum = LogDocumentStatusEnum.EPECAuthorized;
                     break;
             }
 

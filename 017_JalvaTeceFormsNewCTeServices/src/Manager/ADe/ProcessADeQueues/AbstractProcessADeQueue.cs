@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                     // Invoke at the end of this method.
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.InvalidADe));
 
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), LogDocumentStatusEnum.ADeRejected, MessageKindEnum.Unknown));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), LogDocumentStatusEnum.RejectedByADe, MessageKindEnum.Unknown));
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Unknown, StatusMessages.Information, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), null, MessageType.Undefined));
 
                     // The status fields are set in memory before the update steps that read them

@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 // for the later integration.
                                 processor.ProcessorData.eAutXml = process.ProcessData.RetXml;
                                 _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));                               
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeSent));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.ConsultaAutorizadaViaADe, LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.CTeAuthorization));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
                                     (int)Messages.ConsultaAutorizadaViaADe));
