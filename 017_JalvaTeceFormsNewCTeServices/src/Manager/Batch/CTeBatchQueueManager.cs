@@ -35,6 +35,9 @@ using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eFormsMessages;
 using JalvaTec.License.Util;
 using JalvaTec.Services.Util;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
 {
@@ -505,7 +508,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                         var epecSendProcessId = epecSendProcess?.Id ?? 0;
 
                         var hasDeniedStatus = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.DENIED));
+                            _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.Forbidden));
 
                         // A denied EPEC means the document goes to the contingency queue after its
                         // dhEmi is rewritten and it is re-signed, so the signature covers the new
@@ -521,7 +524,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             if (((TorrelioJobVO) job).JobConfigXmlObject.Fields.UpdateHourOnDhEmiForEpec && (connectionCTe.CabVersionEPECReceipt == "3.00" || connectionCTe.CabVersionEPECReceipt == "4.00"))
                             {
                                 var epecProcess = _databaseAccessFacade.InvokeSingleMethod(() =>
-                                    _pool.ProcessService.GetProcess(proc.ProcessorData.LogDocID, ProcessorEnum.PROCESS_EPEC_ADD_LOTS_PROCESSOR, LogDocumentStatusEnum.DENIED));
+                                    _pool.ProcessService.GetProcess(proc.ProcessorData.LogDocID, ProcessorEnum.PROCESS_EPEC_ADD_LOTS_PROCESSOR, LogDocumentStatusEnum.Forbidden));
 
                                 //Carga não feita no Pool de Ligações Originais.
                                 epecProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() =>
@@ -624,7 +627,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                                   jobFields.UseOffline && jobFields.UseEPEC;
 
                         var rejectedStatusList = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(proc.ProcessorData.LogDocID, epecSendProcessId, LogDocumentStatusEnum.REJECTED));
+                            _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(proc.ProcessorData.LogDocID, epecSendProcessId, LogDocumentStatusEnum.Rejected));
 
                         var hasStatusRejected = rejectedStatusList.Any();
 
@@ -684,7 +687,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                     process,
                                     logdoc,
                                     MessageKindEnum.PROCESSOR_MESSAGE,
-                                    StatusMessages.ERROR,
+                                    StatusMessages.Erro,
                                     (int)Messages.MSG_700));
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
