@@ -141,7 +141,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
             eventProcessType = process.ProcessorType;
             if (process.ProcessorType.IsEqualsAny(ProcessorEnum.NFeEvent, ProcessorEnum.CTeEvent, ProcessorEnum.MDFeEvent))
             {
-                eventProcessType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetSpecificEventProcessType(eXml);
+                // MDFe events have codes of their own (110112 closing, 110114 driver...), and their 110111 is the MDFe cancellation.
+                eventProcessType = process.ProcessorType == ProcessorEnum.MDFeEvent
+                    ? JalvaTec.eForms.Services.Business.Events.EventsHelper.GetMDFeSpecificEventProcessType(eXml)
+                    : JalvaTec.eForms.Services.Business.Events.EventsHelper.GetSpecificEventProcessType(eXml);
                 process.EventType = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventTypeByProcessType(eventProcessType);
                 process.EventSequentialNumber = JalvaTec.eForms.Services.Business.Events.EventsHelper.GetEventSequentialNumber(eXml);
             }
