@@ -31,6 +31,13 @@ key.SetValue(\"ConnectionString\", \"Server=127.0.0.1;Port=3306;Database=eforms;
 key.SetValue(\"PathWorkFolder\", \"$WORK\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Forms\").SetValue(\"PathWorkFolder\", \"$WORK\");
 "
+# The Connector's install location (HKLM ...\Uninstall\JalvaTec eForms Connector, InstallLocation): the engine loads its
+# XSDs from <InstallLocation>\Connector\Connector Service\schemas, here the Connector host's build folder.
+mkdir -p "$WORK/install/Connector"
+ln -sfn "$(cd .. && pwd)/069_JalvaTec/Service/bin/Debug/net48" "$WORK/install/Connector/Connector Service"
+csx -e "
+Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\JalvaTec eForms Connector\").SetValue(\"InstallLocation\", \"$WORK/install\");
+"
 # The licence client's settings (HKLM SOFTWARE\JalvaTec\License), stored encrypted the way 077's RegistryUtil reads
 # them: the local "licence" database and the licence server stand-in. Written once 077 is built (run this again then).
 LIC=../077_JalvaTecLicenseUtil/bin/Debug/net48/JalvaTec.License.Util.dll
