@@ -14,7 +14,7 @@ namespace JalvaTec.Services.DAO.Core
     {
         #region FindAllLogDocumentForActions
 
-        public List<LogDocumentForActionVO> FindAllLogDocumentForActions(long[] documentIds, bool allSearch, ProcessManagerFilterVO filter)
+        public virtual List<LogDocumentForActionVO> FindAllLogDocumentForActions(long[] documentIds, bool allSearch, ProcessManagerFilterVO filter)
         {
             DataBaseParameters dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
             string join = string.Empty;

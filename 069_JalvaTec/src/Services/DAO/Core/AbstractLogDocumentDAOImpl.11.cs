@@ -23,7 +23,7 @@ namespace JalvaTec.Services.DAO.Core
         /// fragments keep a {0} placeholder for the parameter prefix; this method does not replace
         /// it. The method adds to parameters and may overwrite filter.StartDate and filter.EndDate.
         /// </summary>
-        private string MountWhereClause(ProcessManagerFilterVO filter, DataBaseParameters parameters, List<int> jobsPermissioneds, bool isCorrection = false)
+        protected string MountWhereClause(ProcessManagerFilterVO filter, DataBaseParameters parameters, List<int> jobsPermissioneds, bool isCorrection = false)
         {
             // Ranks each status KIND by priority, and the current-status subqueries below take the
             // row with the lowest rank. Rows matching no branch rank 100. The first matching WHEN

@@ -162,7 +162,7 @@ namespace JalvaTec.Services.DAO.Core
         /// exposed as COLDED and PRINTED. Unlike SortingCommand, unknown keys are dropped, so if
         /// every key is unknown the result is an empty string.
         /// </summary>
-        private string SortingCommandFinal(Dictionary<string, string> listSorting)
+        protected string SortingCommandFinal(Dictionary<string, string> listSorting)
         {
             if (listSorting != null && listSorting.Count > 0)
             {

@@ -60,7 +60,7 @@ namespace JalvaTec.Services.DAO.Core
             return result;
         }
 
-        public int CountAllLogDocumentManager(ProcessManagerFilterVO filter)
+        public virtual int CountAllLogDocumentManager(ProcessManagerFilterVO filter)
         {
             string[] lines = Array.Empty<string>();
             var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
@@ -109,7 +109,7 @@ namespace JalvaTec.Services.DAO.Core
             return result != null ? Convert.ToInt32(result) : 0;
         }
 
-        static private string CreateJoinKeyList()
+        static protected string CreateJoinKeyList()
         {
             // SQL Server needs the # prefix for a session-local temp table. Other providers use
             // the plain name created by CreateTemporaryTable.
@@ -170,7 +170,7 @@ namespace JalvaTec.Services.DAO.Core
             }
         }
 
-        private void CreateTemporaryTable()
+        protected void CreateTemporaryTable()
         {
             var createTempTable = string.Empty;
 
@@ -247,7 +247,7 @@ namespace JalvaTec.Services.DAO.Core
             return result != null ? Convert.ToInt32(result) : 0;
         }
 
-        public List<LogDocumentManagerVO> FindAllLogDocumentManager(ProcessManagerFilterVO filter)
+        public virtual List<LogDocumentManagerVO> FindAllLogDocumentManager(ProcessManagerFilterVO filter)
         {
             string sql = string.Empty;
             var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
@@ -384,7 +384,7 @@ namespace JalvaTec.Services.DAO.Core
             throw new NotImplementedException("Consulta não implementada");
         }
 
-        private List<LogDocumentManagerVO> MountResultForSqlDataSet(DataSet ds, ProcessManagerFilterVO filter, bool correction)
+        protected List<LogDocumentManagerVO> MountResultForSqlDataSet(DataSet ds, ProcessManagerFilterVO filter, bool correction)
         {
             var result = new List<LogDocumentManagerVO>();
             System.Collections.Generic.HashSet<string> keyList = null;

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Services.Business.DocNumberFailure;
 using JalvaTec.eForms.Services.Business.Processor.Core;
 using JalvaTec.eForms.Services.DAO.Core;
+using JalvaTec.eForms.VO.DocNumberFailure;
 using JalvaTec.Services.Util;
 
 namespace JalvaTec.Services.DAO.MySql
@@ -48,6 +51,30 @@ namespace JalvaTec.Services.DAO.MySql
             paramsQuery.Add(dbProvider.CreateParameter("SERIE", serie, ParameterDirection.Input, DbType.Int16));
 
             return GetLong(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery));
+        }
+
+        /// <summary>
+        /// One page of the number failures the filter finds, in its order (CurrentPage counts from 1): the SQL Server and
+        /// Oracle query, paged with LIMIT.
+        /// </summary>
+        public override List<DocNumberFailureVO> FindAllDocNumberFailure(DocNumberFailureFilterVO filter)
+        {
+            DataBaseParameters paramsQuery = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            paramsQuery.Add(dbProvider.CreateParameter("FIRSTROW", (filter.CurrentPage - 1) * filter.PageSize, ParameterDirection.Input, DbType.Int32));
+            paramsQuery.Add(dbProvider.CreateParameter("PAGESIZE", filter.PageSize, ParameterDirection.Input, DbType.Int32));
+            string sqlSort = SortingCommand(filter.ListSorting);
+            string sqlWhere = MountWhereClause(filter, paramsQuery);
+            string sqlQuery = "SELECT ID, CNPJSTR, SERIE, VERIFYDATE, DOCUMENTNUMBER, DOCUMENTKEY, EMISSIONDATE, EMISSIONTYPE, CSTAT, REJECTIONREASON, STATISTICSID, MODEL, STATUS FROM TBDOCNUMBERFAILURE " +
+                sqlWhere + " " + sqlSort + " LIMIT {0}FIRSTROW, {0}PAGESIZE";
+            sqlQuery = string.Format(sqlQuery, dbProvider.DBParameterPrefix());
+
+            DataSet result = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery);
+            List<DocNumberFailureVO> listDocNumberFailure = new List<DocNumberFailureVO>();
+            foreach (DataRow dr in result.Tables[0].Rows)
+            {
+                listDocNumberFailure.Add(FillFailureVO(dr));
+            }
+            return listDocNumberFailure;
         }
     }
 }

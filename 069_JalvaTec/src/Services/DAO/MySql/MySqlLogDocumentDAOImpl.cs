@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Processor.Core;
@@ -62,6 +63,161 @@ namespace JalvaTec.Services.DAO.MySql
 
             DataRow row = returnSet.Tables[0].Rows[0];
             return GetLong(!row.IsNull("INSTANCE") ? row["INSTANCE"] : 0);
+        }
+
+        /// <summary>
+        /// The ranking that picks a document's current status among its status rows (the lowest wins), as the shared
+        /// queries write it.
+        /// </summary>
+        private const string CurrentStatusRanking = "  (case  when KIND = 1 then 1  when KIND = 62 then 2  when KIND = 99 then 3  when KIND = 100 then 4  when KIND = 33 then 5  when KIND = 32 then 6  when KIND = 7 then 7  when KIND = 0 then 8  when KIND = 3 then 9  when KIND = 36 then 10  when KIND = 39 and DOC.DOCUMENTSTATUS = 1 then 11  when KIND <> 0 and KIND <> 1 and KIND <> 3 and KIND <> 7 and kind <> 38 and kind <> 40 and DOC.DOCUMENTSTATUS = 1 then 12  when KIND = 96 then 13  when KIND = 31 then 14  when KIND = 37 then 15  when KIND = 89 then 16  when KIND = 88 then 17  when (KIND = 19 or KIND = 29 or KIND = 30 or KIND = 97 or KIND = 233 or KIND = 41) then 101  when (KIND = 24 or KIND = 98 or kind = 68) and 0 = 0 then 101  when (KIND = 108) and DOC.DOCUMENTSTATUS = 0 then 18 when KIND = 38 and DOC.DOCUMENTSTATUS = 0 then 19  when KIND <> 0 and KIND <> 1 and KIND <> 3 and KIND <> 7 and kind <> 39 and DOC.DOCUMENTSTATUS = 0 then 20  when KIND = 27 or KIND = 108 then 21  when KIND = 138 then 22  when KIND = 2 then 23  when KIND = 26 then 24  when KIND = 9 then 25 when KIND = 40 then 26  when KIND = 23 then 27  when KIND = 8 then 28  when KIND = 74 then 29  when KIND = 71 then 99  else 100 end)  ";
+
+        /// <summary>
+        /// The join to the newest status row of the filter's kind when only the current status counts (LIMIT where the
+        /// shared query uses TOP).
+        /// </summary>
+        private static string CurrentStatusJoin(ProcessManagerFilterVO filter)
+        {
+            if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded
+                && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
+                return " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select LOGDOCSTATUSID " +
+                    "from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = " + filter.Status.ToString() + " order by LOGDOCSTATUSID DESC LIMIT 1) ";
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Number of processed documents the filter finds (the shared count with LIMIT where it uses TOP).
+        /// </summary>
+        public override int CountAllLogDocumentManager(ProcessManagerFilterVO filter)
+        {
+            string[] lines = Array.Empty<string>();
+            var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            string join = CurrentStatusJoin(filter);
+
+            if (!string.IsNullOrWhiteSpace(filter.KeyList))
+            {
+                lines = filter.KeyList.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                join += CreateJoinKeyList();
+            }
+
+            string where = MountWhereClause(filter, dataBaseParameters, filter.User.JobIdList, false);
+            const string sqlTmp = "Select COUNT(DOC.LOGDOCID) FROM TBLOGDOCUMENT DOC JOIN TBNDDJOB JOB on JOB.ID = DOC.JOBID {1} WHERE (1 = 1) {0}";
+
+            if (!string.IsNullOrWhiteSpace(filter.KeyList))
+            {
+                CreateTemporaryTable();
+                InsertDataTemporayTable(lines);
+            }
+
+            string sql = string.Format(string.Format(sqlTmp, where, join), dbProvider.DBParameterPrefix());
+            object result = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sql, dataBaseParameters);
+            return result != null ? Convert.ToInt32(result) : 0;
+        }
+
+        /// <summary>
+        /// One page of the processed documents the filter finds, in the grid's order: the SQL Server query with LIMIT 1
+        /// where it uses TOP 1, and the page taken with LIMIT (CurrentPage counts from 1).
+        /// </summary>
+        public override List<LogDocumentManagerVO> FindAllLogDocumentManager(ProcessManagerFilterVO filter)
+        {
+            var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            dataBaseParameters.Add(dbProvider.CreateParameter("FIRSTROW", (filter.CurrentPage - 1) * filter.PageSize,
+                                   ParameterDirection.Input, DbType.Int32));
+            dataBaseParameters.Add(dbProvider.CreateParameter("PAGESIZE", filter.PageSize,
+                                   ParameterDirection.Input, DbType.Int32));
+            string where = MountWhereClause(filter, dataBaseParameters, filter.User.JobIdList, false);
+            string join = CurrentStatusJoin(filter);
+            string[] lines = Array.Empty<string>();
+
+            if (!string.IsNullOrWhiteSpace(filter.KeyList))
+            {
+                lines = filter.KeyList.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                join += CreateJoinKeyList();
+            }
+
+            // Placeholders: {0} the joins, {1} the where clauses, {2} the order of the page (bare column names).
+            string sql = @"SELECT * FROM (
+                                SELECT DOC.LOGDOCID, DOC.SERIE, DOC.DOCUMENTSTATUS, DOC.DOCUMENTNUMBER, DOC.ACCESSKEY, DOC.JOBID, DOC.DEST,
+                                    DOC.LASTREJECTION, REJECTIONKIND, DOC.EMISSIONDATE, DOC.CORRECTIONSTATUS, DOC.TOTALVALUE, DOC.TOTALVALUEDFE,
+                                    DOC.XPED, DOC.DESTNAME, DOC.ERPCONTROL, DOC.CNPJEMITSTR,
+                                    (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + CurrentStatusRanking + @") LIMIT 1) KIND,
+                                    (SELECT LOGDOCID FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID AND KIND = 6 LIMIT 1) COLDED,
+                                    (SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = DOC.LOGDOCID ORDER BY EVENTID DESC LIMIT 1) LASTEVENTSTATUS,
+                                    (SELECT LOGDOCID FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID AND KIND IN (4, 5, 19, 29, 30, 78, 97, 101) LIMIT 1) PRINTED,
+                                    (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (CASE WHEN KIND = 27 THEN 1 WHEN KIND = 31 THEN 2
+                                        WHEN KIND = 28 THEN 3 WHEN KIND = 24 THEN 4 WHEN KIND = 94 THEN 5 WHEN KIND = 96 THEN 6 WHEN KIND = 95 THEN 7
+                                        WHEN KIND = 98 THEN 8 ELSE 100 END) LIMIT 1) DPECEPEC,
+                                    (SELECT TPEVENTO FROM TBEVENT WHERE LOGDOCID = DOC.LOGDOCID AND CSTAT IN (135, 136) AND TPEVENTO IN (2, 3, 4, 5)
+                                        ORDER BY EVENTID DESC LIMIT 1) LASTMANIFESTATION,
+                                    DOC.LASTINTERACTION
+                                FROM TBLOGDOCUMENT DOC
+                                JOIN TBNDDJOB JOB ON JOB.ID = DOC.JOBID
+                                {0}
+                                WHERE (1 = 1) {1}
+                            ) AS TABLERESULT
+                            ORDER BY {2}
+                            LIMIT {{0}}FIRSTROW, {{0}}PAGESIZE";
+            sql = string.Format(sql, join, where, SortingCommandFinal(filter.ListSorting));
+
+            if (!string.IsNullOrWhiteSpace(filter.KeyList))
+            {
+                CreateTemporaryTable();
+                InsertDataTemporayTable(lines);
+            }
+
+            string finalSql = string.Format(sql, dbProvider.DBParameterPrefix());
+            var ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, finalSql, dataBaseParameters);
+            return MountResultForSqlDataSet(ds, filter, false);
+        }
+
+        /// <summary>
+        /// The documents an action of the processed-documents screen works on (print, abort, reprocess...): the chosen
+        /// ones, or all the filter finds; the shared query with LIMIT 1 where it uses TOP 1.
+        /// </summary>
+        public override List<LogDocumentForActionVO> FindAllLogDocumentForActions(long[] documentIds, bool allSearch, ProcessManagerFilterVO filter)
+        {
+            DataBaseParameters dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            string join = string.Empty;
+
+            string query = @"select distinct DOC.LOGDOCID, DOC.ACCESSKEY, DOC.JOBID, DOC.DOCUMENTNUMBER, DOC.DEST, DS.LOGDOCID COLDED, DOC.SERIE, DOC.LASTINTERACTION,
+                                (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + CurrentStatusRanking + @") LIMIT 1) KIND,
+                                (select LOGDOCID from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (4, 5, 19, 29, 30, 78, 97, 101, 233) LIMIT 1) PRINTED
+                            from TBLOGDOCUMENT DOC join TBNDDJOB JOB on JOB.ID = DOC.JOBID
+                            left join TBLOGDOCUMENTSTATUS DS on DS.LOGDOCID = DOC.LOGDOCID and DS.KIND = 6
+                            {1}
+                            where (1 = 1) {0} ";
+
+            if (!string.IsNullOrWhiteSpace(filter.KeyList))
+            {
+                join = CreateJoinKeyList();
+                CreateTemporaryTable();
+                InsertDataTemporayTable(filter.KeyList.Split(new[] { "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries));
+            }
+
+            string where = (allSearch) ? MountWhereClause(filter, dataBaseParameters, filter.User.JobIdList, false) : " and DOC.LOGDOCID in ( " + string.Join(",", documentIds) + " ) ";
+            if (filter.Status == 94 || filter.Status == 109)
+                where += " and DOC.DOCUMENTSTATUS = 2 ";
+
+            string cmdText = string.Format(string.Format(query, where, join), dbProvider.DBParameterPrefix());
+            DataSet dataSet = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, cmdText, dataBaseParameters);
+
+            List<LogDocumentForActionVO> rltDocumentsFound = new List<LogDocumentForActionVO>();
+            foreach (DataRow docFound in dataSet.Tables[0].Rows)
+            {
+                rltDocumentsFound.Add(new LogDocumentForActionVO()
+                {
+                    DocumentId = GetLong(docFound["LOGDOCID"]),
+                    DocKey = HelperXml.GetCompleteDocumentKey(docFound),
+                    JobId = GetLong(docFound["JOBID"]),
+                    DocNumber = Convert.ToString(docFound["DOCUMENTNUMBER"]),
+                    Dest = Convert.ToString(docFound["DEST"]),
+                    Cold = (docFound["COLDED"] != null && !(docFound["COLDED"] is DBNull)),
+                    Kind = (LogDocumentStatusEnum)Convert.ToInt32(docFound["KIND"]),
+                    Serie = Convert.ToString(docFound["SERIE"]),
+                    Printed = (docFound["PRINTED"] != null && !(docFound["PRINTED"] is DBNull)),
+                    LastInteraction = Convert.ToDateTime(docFound["LASTINTERACTION"])
+                });
+            }
+            return rltDocumentsFound;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// with status rows of KIND 42 and 43 gets 43, because rank 2 beats rank 6. This text is
         /// spliced into format strings, so it must never contain braces.
         /// </summary>
-        private const string _subQueryActualStatus = "case " +
+        protected const string _subQueryActualStatus = "case " +
                                                         "when KIND =  3 then 1 " +
                                                         "when KIND = 43 then 2 " +
                                                         "when KIND = 99 then 3 " +
@@ -1162,7 +1162,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 invalidEntry.CNPJDest = cnpjDest.ToString();
         }
 
-        public List<LogDocumentForActionVO> FindAllLogDocumentForActions(long[] documentIds, bool allSearch, EntryDocumentFilterVO filterData)
+        public virtual List<LogDocumentForActionVO> FindAllLogDocumentForActions(long[] documentIds, bool allSearch, EntryDocumentFilterVO filterData)
         {
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
             string leftjob = string.Empty;
@@ -1283,7 +1283,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// WITH NO LOG on Informix. Creation, insert, index and the filtered query must therefore
         /// run on this same connection. Other providers create nothing here.
         /// </summary>
-        private void CreateTemporaryTable()
+        protected void CreateTemporaryTable()
         {
             string createTableCommand = string.Empty;
             if (DatabaseContext.Instance.Provider is ConnectorSqlServerProvider)
@@ -1317,7 +1317,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// Runs after the rows are inserted, so the index is built once over the full key set. Its
         /// columns are the seven that AddFilterTempKeys compares.
         /// </summary>
-        private void CreateTemporaryTableIndexes()
+        protected void CreateTemporaryTableIndexes()
         {
             if (DatabaseContext.Instance.Provider is ConnectorSqlServerProvider)
             {
@@ -1398,7 +1398,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// document table to be aliased DOC. The table name must match what CreateTemporaryTable
         /// created for the provider.
         /// </summary>
-        private string AddFilterTempKeys()
+        protected string AddFilterTempKeys()
         {
             var tempKeysName = (DatabaseContext.Instance.Provider is ConnectorSqlServerProvider) ? "#TempKeys" : "TempKeys";
             return $@"
@@ -1861,7 +1861,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// TBENTRYDOCUMENT as EDOC and TBNDDJOB as JOB. With a key list, this method also rewrites
         /// fields of the filter.
         /// </summary>
-        private string MountWhereClause(EntryDocumentFilterVO filter, DataBaseParameters parameters)
+        protected string MountWhereClause(EntryDocumentFilterVO filter, DataBaseParameters parameters)
         {
             string where = string.Empty;
 
