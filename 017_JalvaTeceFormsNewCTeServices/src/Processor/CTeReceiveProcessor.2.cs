@@ -106,12 +106,12 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             // InvokeTransactionMethods runs, so every rejection in the batch is
                             // persisted together in one transaction.
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                                MessageKindEnum.ERROR, StatusMessages.FAIL, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                                MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
 
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                                MessageKindEnum.XMLReturn, StatusMessages.FAIL, cStat));
+                                MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
 
-                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.REJECTED));
+                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
                             // The ERP notification for the schema failure is queued on the same
                             // transaction manager as the other writes.
@@ -153,12 +153,12 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                         cteNodeToRemove.Add(cteDocNode);
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                            MessageKindEnum.ERROR, StatusMessages.FAIL, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                            MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                            MessageKindEnum.XMLReturn, StatusMessages.FAIL, cStat));
+                            MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
 
-                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.REJECTED));
+                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
                         _processorHelperCTe.CreateERPIntegrationProcessForSchemaFailHQL(sendProcessor,
                                   this._log, transactionMethodsManager);
@@ -221,7 +221,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                 {
                     // Every document failed, so nothing is resent. The batch is closed as
                     // RECEIVED, and its status write joins the queued rejection records.
-                    batch.BatchStatus = BatchStatusEnum.RECEIVED;
+                    batch.BatchStatus = BatchStatusEnum.Received;
                     transactionMethodsManager.AddMethod(() => this._pool.BatchService.UpdateById(this._batch,
                         _batch.GetPropertyInfo(() => _batch.BatchStatus)));
                     this._databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager);

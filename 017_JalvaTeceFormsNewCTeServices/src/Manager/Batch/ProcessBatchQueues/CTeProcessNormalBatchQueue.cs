@@ -27,9 +27,7 @@ using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.VO.UnstableConection;
 using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.New.SpringFactory;
-using JalvaTec.eForms.Messages.Dto.NFCe.ControleContingencia;
 using JalvaTec.eForms.New.CTeServices.Manager.OutputConnection;
-using JalvaTec.eForms.Messages;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch;
 using JalvaTec.eForms.New.Core.Business.Model.VO.ControleContingenciaVO;
 using JalvaTec.eForms.New.Core.Business.Model.VO.NotaFiscal;
@@ -37,6 +35,7 @@ using JalvaTec.eForms.New.Core.Business.Constants;
 using JalvaTec.eFormsLog.TORRELIOLogger;
 using JalvaTec.eForms.ServicesManager;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
 {
