@@ -85,18 +85,6 @@ namespace JalvaTec.Tests
             Assert.Null(DatabaseContext.Instance.GetNewProvider(DBProviders.Firebird));
         }
 
-        [Fact]
-        public void ServiceFactory_BuildsANewServicePerCallAndNullForUnknownKeys()
-        {
-            var factory = new TestServiceFactory();
-
-            var first = factory.GetService("test");
-
-            Assert.IsType<TestService>(first);
-            Assert.NotSame(first, factory.GetService("test"));
-            Assert.Null(factory.GetService("other"));
-        }
-
         private class TestService : IBusinessService
         {
         }

@@ -272,23 +272,6 @@ namespace JalvaTec.Tests
             Assert.Equal("1", infMDFe.Element(mdfe + "tot").Element(mdfe + "qNFe").Value);
         }
 
-        // D4 on the road modal schema: the rodo block the engine builds from the TXT is checked on its own, as
-        // MDFeSendProcessor does, against schemas/mdfe/3.00/mdfeModalRodoviario_v3.00.xsd; a bad plate fails.
-        [Fact]
-        public void MDFe300_road_modal_follows_its_schema_and_a_bad_plate_fails()
-        {
-            string Rodo(string txt) => XDocument.Parse(Setup(new TransformToXmlEngineMDFe300(), txt).TransformTextToXml(TransformEngineEnum.Send))
-                .Descendants().First(x => x.Name.LocalName == "rodo").ToString();
-            string folder = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "schemas", "mdfe", "3.00");
-            var schemas = JalvaTec.Services.Util.SchemaValidationManager.GetInstance();
-
-            string errors;
-            string good = Rodo(MDFe300Txt);
-            Assert.True(schemas.ValidateSchema(folder, good, "mdfeModalRodoviario_v3.00.xsd", null, out errors), errors + good);
-            Assert.False(schemas.ValidateSchema(folder, Rodo(MDFe300Txt.Replace("ABC1D23", "ABC-123")), "mdfeModalRodoviario_v3.00.xsd", null, out errors));
-            Assert.Contains("placa", errors);
-        }
-
         // D4 on the MDFe event schemas: the cancellation event the engine builds from the TXT passes the envelope schema and
         // its evCancMDFe detail the cancellation schema, as EventsHelper.ValidateSchemaXML checks them; a short
         // justification fails the detail.

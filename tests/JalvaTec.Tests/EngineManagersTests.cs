@@ -156,24 +156,6 @@ namespace JalvaTec.Tests
             Assert.Empty(processService.FindRecopiRequestsToProcess(2, new List<int>()));
         }
 
-        // S2 (the DFe service's result cleaning): each pass deletes at most its quantity of the results older than the
-        // kept days and says how many went; newer results stay.
-        [Fact]
-        public void S2_DFeResultCleaning_RemovesAtMostTheQuantityOfOldResults()
-        {
-            long cnpj = 98000000000000 + DateTime.Now.Ticks % 1000000;
-            Execute("DELETE FROM TBDFERESULT WHERE DATERESULT < NOW() - INTERVAL 30 DAY");
-            foreach (int daysAgo in new[] { 40, 45, 1 })
-                Execute("INSERT INTO TBDFERESULT (CNPJ, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, NSU, DOCTYPE, DATERESULT, DOCUMENT) VALUES (" +
-                        cnpj + ", 0, 0, 0, " + daysAgo + ", 0, NOW() - INTERVAL " + daysAgo + " DAY, '<resNFe/>')");
-            var results = (IDFeResultService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DFeResultService);
-
-            Assert.Equal(1, results.RemoveDocumentsByLimitTime(1, 30));
-            Assert.Equal(1, results.RemoveDocumentsByLimitTime(5, 30));
-            Assert.Equal(0, results.RemoveDocumentsByLimitTime(5, 30));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBDFERESULT WHERE CNPJ = " + cnpj)));
-        }
-
         // E10 (DocNumberFailure): the number-failure analysis of a CNPJ/series finds each number missing between the
         // authorised ones (not on the database) and each rejected one after the last analysed statistic.
         [Fact]

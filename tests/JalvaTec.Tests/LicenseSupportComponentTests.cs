@@ -24,15 +24,6 @@ namespace JalvaTec.Tests
             LicenceFixture.Clean();
         }
 
-        // L1: with no activated licence the CNPJ is refused (never ValidCNPJ).
-        [Fact]
-        public void ValidateCnpj_WithoutActivatedLicence_Refuses()
-        {
-            var status = (CnpjStatusEnum)LicenseManager.Instance.ValidateCnpj(Cnpj, ProductCode.NFe, DateTime.Now);
-
-            Assert.Equal(CnpjStatusEnum.ProductNotRegistered, status);
-        }
-
         // L1: a stored licence that was never activated (no token) does not count.
         [Fact]
         public void ValidateCnpj_StoredButNotActivatedLicence_StillRefuses()

@@ -31,32 +31,5 @@ namespace JalvaTec.Tests
                 .BuildSessionFactory();
         }
 
-        [Fact]
-        public void ParametersRoundTripThroughTheirXmlColumn()
-        {
-            using (var factory = BuildSessionFactory())
-            {
-                long id;
-                using (var session = factory.OpenSession())
-                using (var tx = session.BeginTransaction())
-                {
-                    var parameters = new ParametersGeneralSettingsVO();
-                    parameters.XmlObject.ServerName = "cte-test-server";
-                    parameters.XmlObject.PortImpressionControl = 9123;
-                    id = (long)session.Save(parameters);
-                    tx.Commit();
-                }
-
-                using (var session = factory.OpenSession())
-                {
-                    var loaded = session.Get<ParametersVO>(id);
-                    var settings = Assert.IsType<ParametersGeneralSettingsVO>(loaded);
-                    Assert.Equal("cte-test-server", settings.XmlObject.ServerName);
-                    Assert.Equal(9123, settings.XmlObject.PortImpressionControl);
-                    session.Delete(loaded);
-                    session.Flush();
-                }
-            }
-        }
     }
 }

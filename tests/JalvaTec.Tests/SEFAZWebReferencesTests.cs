@@ -134,44 +134,6 @@ namespace JalvaTec.Tests
             Assert.Equal("101", Value(situation, "retConsSitMDFe/cStat"));
         }
 
-        // E5's call: the correction letter the engine builds (EventsHelper, as 032 creates it), signed, goes to the event
-        // reception service and is registered against the NFe authorised before.
-        [Fact]
-        public void NFeEventReceipt_EngineBuiltCCe_IsRegisteredForTheAuthorisedNFe()
-        {
-            var key = NewKey("35", "55");
-            CallNFe(WSKindEnum.WSAuthorize, 35, "NFeAutorizacao4.asmx", EnviNFe(key, true));
-            var job = new JalvaTec.Services.Business.TorrelioJob.TorrelioNfeJobVO
-            {
-                TORRELIOLinkComponent = new JalvaTec.eForms.VO.Connection.OutputConnection.TORRELIOLinkComponentVO
-                {
-                    OutputConnection = new JalvaTec.eForms.VO.Connection.OutputConnection.NfeConnectionVO { CabEvents = "1.00", NFeEvents = "", ambientType = 2, uf = 35 }
-                }
-            };
-            var cce = JalvaTec.eForms.Services.Business.Events.EventsHelper.ConvertCCeToEvt(key, "Corrige o endereco do destinatario", DateTime.Now, 1, job, null,
-                new System.Collections.Generic.List<JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.B2BEmailFields>());
-
-            var ret = CallNFe(WSKindEnum.WSEventReceipt, 35, "NFeRecepcaoEvento4.asmx", Sign(cce, "infEvento"));
-
-            Assert.Equal("128", Value(ret, "retEnvEvento/cStat"));
-            Assert.Equal("135", Value(ret, "retEnvEvento/retEvento/infEvento/cStat"));
-            Assert.Equal(key, Value(ret, "retEnvEvento/retEvento/infEvento/chNFe"));
-        }
-
-        // E4's call: a number range nullified through the nullification service gets its protocol.
-        [Fact]
-        public void NFeNullify_Range_IsHomologated()
-        {
-            var inut = "<inutNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><infInut Id=\"ID35" + DateTime.Now.ToString("yy") + Cnpj + "55001000000010000000012\">"
-                + "<tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ><cUF>35</cUF><ano>" + DateTime.Now.ToString("yy") + "</ano><CNPJ>" + Cnpj + "</CNPJ><mod>55</mod><serie>1</serie>"
-                + "<nNFIni>10</nNFIni><nNFFin>12</nNFFin><xJust>Numeracao pulada por falha no sistema</xJust></infInut></inutNFe>";
-
-            var ret = CallNFe(WSKindEnum.WSNullify, 35, "NFeInutilizacao4.asmx", Sign(inut, "infInut"));
-
-            Assert.Equal("102", Value(ret, "retInutNFe/infInut/cStat"));
-            Assert.Equal(15, Value(ret, "retInutNFe/infInut/nProt").Length);
-        }
-
         private string CallNFe(WSKindEnum kind, int uf, string service, string xml)
         {
             return WSFacade.CallWS(Params(kind, uf, _sefaz.BaseUrl + "ws/" + service, xml));

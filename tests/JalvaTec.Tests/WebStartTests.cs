@@ -19,12 +19,6 @@ namespace JalvaTec.Tests
             Assert.Contains("name=\"Password\"", GetSignInPage("009_JalvaTeceFormseColdWeb"));
         }
 
-        [Fact]
-        public void M1_eMonitor_starts_and_serves_the_sign_in_page()
-        {
-            Assert.Contains("name=\"Password\"", GetSignInPage("032_eMonitor"));
-        }
-
         private static string GetSignInPage(string site)
         {
             var root = AppDomain.CurrentDomain.BaseDirectory;

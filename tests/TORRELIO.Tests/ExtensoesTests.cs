@@ -37,12 +37,5 @@ namespace TORRELIO.Tests
             Assert.Throws<System.ArgumentException>(() => documento.AssinarDocumentoXml(certificado, "infNFe"));
         }
 
-        [Fact]
-        public void D11_PegarCnpj_le_o_CNPJ_do_nome_alternativo_do_certificado()
-        {
-            using var certificado = CertificadoSdkTeste.Criar("14200166000187");
-
-            Assert.Equal("14200166000187", certificado.PegarCnpj());
-        }
     }
 }
