@@ -1,6 +1,3 @@
-using System.Text;
-using Microsoft.Extensions.DependencyInjection;
-using TORRELIO.MicroServico.Base.Criptografia.CriptografiaAES;
 using TORRELIO.MicroServico.Base.Criptografia.Extensoes;
 using Xunit;
 
