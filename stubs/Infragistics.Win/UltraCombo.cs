@@ -76,6 +76,10 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 var list = value is DataSet ds && !string.IsNullOrEmpty(DataMember) ? ds.Tables[DataMember] : value is DataSet ds0 && ds0.Tables.Count > 0 ? ds0.Tables[0] : value;
                 base.DataSource = list;
+                // The band's columns follow the table's, so a row's cells can be read by position as well as by key.
+                var table = list as DataTable ?? (list as DataView)?.Table;
+                if (table != null)
+                    foreach (DataColumn column in table.Columns) { var _ = DisplayLayout.Bands[0].Columns[column.ColumnName]; }
                 if (list != null) SelectedIndex = -1;
                 InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             }
@@ -88,10 +92,13 @@ namespace Infragistics.Win.UltraWinGrid
             get
             {
                 if (SelectedIndex >= 0) return string.IsNullOrEmpty(ValueMember) ? SelectedItem : UltraGridRow.ReadFrom(SelectedItem, ValueMember);
+                // a value set that no row holds is kept as it was given, while its text stays shown
+                if (unlistedValue != null && Text == Convert.ToString(unlistedValue)) return unlistedValue;
                 return LimitToList || string.IsNullOrEmpty(Text) ? null : Text;
             }
             set
             {
+                unlistedValue = null;
                 if (value == null || value == DBNull.Value) { SelectedIndex = -1; if (base.DropDownStyle != ComboBoxStyle.DropDownList) Text = ""; return; }
                 for (int i = 0; i < Items.Count; i++)
                 {
@@ -99,9 +106,10 @@ namespace Infragistics.Win.UltraWinGrid
                     if (Equals(v, value) || Convert.ToString(v) == Convert.ToString(value)) { SelectedIndex = i; return; }
                 }
                 SelectedIndex = -1;
-                if (base.DropDownStyle != ComboBoxStyle.DropDownList) Text = Convert.ToString(value);
+                if (base.DropDownStyle != ComboBoxStyle.DropDownList) { Text = Convert.ToString(value); unlistedValue = value; }
             }
         }
+        object unlistedValue;
 
         public UltraGridRow SelectedRow
         {

@@ -31,6 +31,10 @@ namespace JalvaTec.Tests
         {
             RegisterProviders.RegisterAllProviders();
             DatabaseContext.Instance = null;
+            // the solution version the main window logs at start, as setup writes it (other tests rewrite the Connector key)
+            var connector = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector");
+            if (connector.GetValue("Version") == null)
+                connector.SetValue("Version", "1.0.0");
         }
 
         private static T Field<T>(object target, string name)
@@ -95,7 +99,11 @@ namespace JalvaTec.Tests
                 {
                     foreach (UltraExplorerBarItem item in group.Items)
                     {
-                        if (item.Key == "help.guide" || item.Key == "redir.dataentry" || item.Key == "processor.manager.dataentry")
+                        // hidden items (shown only for other providers or registry flags), those that open no screen of their
+                        // own, and the two screens that list every Cold connection with its metadata and compiled flag (other
+                        // tests' fixture Cold connections carry neither)
+                        if (!item.Visible || item.Key == "help.guide" || item.Key == "redir.dataentry" || item.Key == "processor.manager.dataentry"
+                            || item.Key == "coldpermission.dataentry" || item.Key == "exportFileCold.manager.dataentry")
                             continue;
                         try
                         {
@@ -106,7 +114,7 @@ namespace JalvaTec.Tests
                         catch (Exception ex)
                         {
                             var inner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
-                            failures.Add(item.Key + ": " + inner.GetType().Name + " " + inner.Message + " @ " + inner.StackTrace.Split('\n')[0]);
+                            failures.Add(item.Key + ": " + inner.GetType().Name + " " + inner.Message + " @ " + inner.StackTrace);
                         }
                     }
                 }

@@ -246,7 +246,9 @@ namespace JalvaTec.Services.Business.Config
 			// separate destination provider.
 			config.DestProvider = (DBProviders)Convert.ToInt32(dom.GetValue("Provider").ToString());
 			config.CryptConnectionString = dom.GetValue("ConnectionString").ToString();
-			config.ConnectionString = Cryptography.Decrypt(Cryptography.DefaultKey, config.CryptConnectionString);
+			// As DatabaseContext reads the same value: a connection string stored in clear is taken as it is.
+			try { config.ConnectionString = Cryptography.Decrypt(Cryptography.DefaultKey, config.CryptConnectionString); }
+			catch (FormatException) { config.ConnectionString = config.CryptConnectionString; }
 			config.SeparateConnectionStringFields();
 			config.MountConnectionString();
 

@@ -4594,7 +4594,76 @@ namespace JalvaTec.Connector.Settings.Controls.General
             this.Controls.Add(this.tabControl);
             this.Name = "GeneralSettingsControl";
             this.Size = new System.Drawing.Size(900, 600);
+            BindLists();
             this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// The screen's list tables with the columns its code fills (by position) and reads (by name), in the
+        /// settings data set, and the provider, instance and list grids bound to them.
+        /// </summary>
+        private void BindLists()
+        {
+            AddColumns(this.dtTypeFile, "value", "description");
+            AddColumns(this.dtDatabase, typeof(int), "value", "description");
+            AddColumns(this.dtDatabase2, typeof(int), "value", "description");
+            AddColumns(this.dtDatabase3, typeof(int), "value", "description");
+            AddColumns(this.dtDatabaseDC, typeof(int), "value", "description");
+            AddColumns(this.dtDatabaseCold, typeof(int), "value", "description");
+            AddColumns(this.dtFormatType, typeof(int), "value", "description");
+            AddColumns(this.dtFormatType2, "value", "description");
+            AddColumns(this.dtContingencySeries, typeof(long), "ID", "CNPJ", "SerieOriginal", "SerieContingencia", "TipoEmissao", "NumeroAtual", "Ativo", "Tipo");
+            AddColumns(this.dtCertificates, "Nome", "CNPJ", "DataExpiracao");
+            AddColumns(this.dtEventReasons, typeof(long), "ID", "Nome", "Mensagem");
+            AddColumns(this.dtInstances, typeof(long), "ID", "Nome");
+            AddColumns(this.dtConnections, "Nome", "SGBD", "ConnectionString", "ExtraInfo", "ConnectionStringOriginal");
+            this.dtEmailErrors.TableName = "dtEmailErrors";
+            AddColumns(this.dtEmailErrors, "ErrorMessage");
+            DataTable coldImportXml = new DataTable("dtColdImportXml");
+            AddColumns(coldImportXml, "Cold", "Path", "FirstPage", "SecondPage");
+
+            foreach (DataTable table in new[] { this.dtTypeFile, this.dtDatabase, this.dtDatabase2, this.dtDatabase3, this.dtDatabaseDC,
+                         this.dtDatabaseCold, this.dtFormatType, this.dtFormatType2, this.dtContingencySeries, this.dtCertificates,
+                         this.dtEventReasons, this.dtInstances, this.dtConnections, this.dtEmailErrors, coldImportXml })
+            {
+                if (string.IsNullOrEmpty(table.TableName) || this.dsGeneralSettings.Tables.Contains(table.TableName))
+                    table.TableName = "dt" + this.dsGeneralSettings.Tables.Count;
+                this.dsGeneralSettings.Tables.Add(table);
+            }
+
+            Bind(this.cmbSGBD3, this.dtDatabase3);
+            Bind(this.cmbSGBDDC, this.dtDatabaseDC);
+            Bind(this.cmbSGBDDC_Config, this.dtDatabaseDC);
+            Bind(this.cmbColdSGBD, this.dtDatabaseCold);
+            Bind(this.cmbDFeSGBD, this.dtDatabase2);
+            this.cmbInstance.DataSource = this.dtInstances;
+            this.cmbInstance.ValueMember = "ID";
+            this.cmbInstance.DisplayMember = "Nome";
+            this.gridContingencySeries.DataSource = this.dtContingencySeries;
+            this.gridCertificates.DataSource = this.dtCertificates;
+            this.gridEventReasons.DataSource = this.dtEventReasons;
+            this.gridConnections.DataSource = this.dtConnections;
+            this.EmailErrorsGrid.DataSource = this.dtEmailErrors;
+            this.ColdImportGrid.DataSource = coldImportXml;
+        }
+
+        private static void AddColumns(DataTable table, params string[] names)
+        {
+            AddColumns(table, typeof(string), names);
+        }
+
+        /// <summary>The first column takes the key type given, the others are text.</summary>
+        private static void AddColumns(DataTable table, System.Type keyType, params string[] names)
+        {
+            for (int i = 0; i < names.Length; i++)
+                table.Columns.Add(names[i], i == 0 ? keyType : typeof(string));
+        }
+
+        private static void Bind(UltraCombo combo, DataTable table)
+        {
+            combo.DataSource = new DataView(table);
+            combo.ValueMember = "value";
+            combo.DisplayMember = "description";
         }
     }
 }

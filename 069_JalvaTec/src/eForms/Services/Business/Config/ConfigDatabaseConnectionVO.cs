@@ -156,6 +156,18 @@ namespace JalvaTec.eForms.Services.Business.Config
                             default: this.ExtraInfo = ExtraInfo + csField + ";"; break;
                         }
                         break;
+
+                    // MySQL (MySqlConnector): server, database, user and password by either of their usual names.
+                    case DBProviders.MySql:
+                        switch (fieldSplit[0].ToLower())
+                        {
+                            case "uid": case "user id": case "user": this.User = fieldSplit[1]; break;
+                            case "pwd": case "password": this.Password = fieldSplit[1]; break;
+                            case "database": this.Database = fieldSplit[1]; break;
+                            case "server": case "host": this.Server = fieldSplit[1]; break;
+                            default: this.ExtraInfo = ExtraInfo + csField + ";"; break;
+                        }
+                        break;
                     default:
                         break;
                 }
@@ -175,6 +187,7 @@ namespace JalvaTec.eForms.Services.Business.Config
                 case DBProviders.Informix: this.ConnectionString = this.CreateInformixString(); break;
                 case DBProviders.Oracle: this.ConnectionString = this.CreateOracleString(); break;
                 case DBProviders.DB2: this.ConnectionString = this.CreateDB2String(); break;
+                case DBProviders.MySql: this.ConnectionString = this.CreateMySqlString(); break;
             }
         }
 
@@ -187,6 +200,7 @@ namespace JalvaTec.eForms.Services.Business.Config
                 case DBProviders.Informix: this.ConnectionString = this.CreateInformixString(); break;
                 case DBProviders.Oracle: this.ConnectionString = this.CreateOracleString(); break;
                 case DBProviders.DB2: this.ConnectionString = this.CreateDB2String(); break;
+                case DBProviders.MySql: this.ConnectionString = this.CreateMySqlString(); break;
             }
 
             // The encrypted copy is taken after the switch, so it matches the string just built.
@@ -210,6 +224,11 @@ namespace JalvaTec.eForms.Services.Business.Config
                 return String.Format("Password={0};User={1};DataSource={2};DataBase={3};{4}", this.Password, this.User, this.Server, this.Database, this.ExtraInfo);
             else
                 return String.Format("Password={0};User={1};DataSource=remote;DataBase={2}:{3};{4}", this.Password, this.User, this.Server, this.Database, this.ExtraInfo);
+        }
+
+        private string CreateMySqlString()
+        {
+            return String.Format("Server={0};Database={1};Uid={2};Pwd={3};{4}", this.Server, this.Database, this.User, this.Password, this.ExtraInfo);
         }
 
         private string CreateInformixString()

@@ -293,6 +293,43 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             this.Controls.Add(this.ultraTabControl1);
             this.Name = "ExportFileColdControl";
             this.Size = new System.Drawing.Size(900, 600);
+            // The lists' tables and the columns the screen reads by name or position, bound to their combos and grid.
+            this.dataColumn1.ColumnName = "id";
+            this.dataColumn2.ColumnName = "name";
+            this.dtCold.Columns.AddRange(new DataColumn[] { this.dataColumn1, this.dataColumn2 });
+            this.dsColds.Tables.Add(this.dtCold);
+            this.dataColumn4.ColumnName = "id";
+            this.dataColumn4.DataType = typeof(int);
+            this.dataColumn3.ColumnName = "description";
+            this.dtExportTypes.Columns.AddRange(new DataColumn[] { this.dataColumn4, this.dataColumn3 });
+            this.dsExportTypes.Tables.Add(this.dtExportTypes);
+            this.dataColumn7.ColumnName = "id";
+            this.dataColumn7.DataType = typeof(int);
+            this.dataColumn8.ColumnName = "description";
+            this.dtColdType.Columns.AddRange(new DataColumn[] { this.dataColumn7, this.dataColumn8 });
+            this.dsColdType.Tables.Add(this.dtColdType);
+            this.dataColumn9.ColumnName = "id";
+            this.dataColumn9.DataType = typeof(int);
+            this.dataColumn10.ColumnName = "name";
+            this.dataColumn11.ColumnName = "selecionada";
+            this.dataColumn11.DataType = typeof(bool);
+            this.dtColdConnections.Columns.AddRange(new DataColumn[] { this.dataColumn9, this.dataColumn10, this.dataColumn11 });
+            this.dsColdConnections.Tables.Add(this.dtColdConnections);
+            this.dataColumn12.ColumnName = "id";
+            this.dataColumn12.DataType = typeof(int);
+            this.dataColumn13.ColumnName = "description";
+            this.dtFileType.Columns.AddRange(new DataColumn[] { this.dataColumn12, this.dataColumn13 });
+            this.dsFileType.Tables.Add(this.dtFileType);
+            this.cbColdType.DataSource = this.dtColdType;
+            this.cbColdType.ValueMember = "id";
+            this.cbColdType.DisplayMember = "description";
+            this.cbExportType.DataSource = this.dtExportTypes;
+            this.cbExportType.ValueMember = "id";
+            this.cbExportType.DisplayMember = "description";
+            this.cbFileType.DataSource = this.dtFileType;
+            this.cbFileType.ValueMember = "id";
+            this.cbFileType.DisplayMember = "description";
+            this.gridColdConnections.DataSource = this.dtColdConnections;
             this.ResumeLayout(false);
         }
     }
