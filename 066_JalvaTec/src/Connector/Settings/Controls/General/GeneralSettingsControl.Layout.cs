@@ -3446,7 +3446,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
             this.tabControl.Controls.Add(this.tabOkta);
             this.tabControl.Tabs.AddRange(new Infragistics.Win.UltraWinTabControl.UltraTab[] {
                 new Infragistics.Win.UltraWinTabControl.UltraTab { Key = "tabB2B", Text = "tabB2B", TabPage = this.tabB2B },
-                new Infragistics.Win.UltraWinTabControl.UltraTab { Key = "tabCold", Text = "tabCold", TabPage = this.tabCold },
+                new Infragistics.Win.UltraWinTabControl.UltraTab { Key = "tabCold", Text = "Cold", TabPage = this.tabCold },
                 new Infragistics.Win.UltraWinTabControl.UltraTab { Key = "tabConversionParameters", Text = "tabConversionParameters", TabPage = this.tabConversionParameters },
                 new Infragistics.Win.UltraWinTabControl.UltraTab { Key = "tabProxy", Text = "tabProxy", TabPage = this.tabProxy },
                 new Infragistics.Win.UltraWinTabControl.UltraTab { Key = "tabGeneralSettings", Text = "tabGeneralSettings", TabPage = this.tabGeneralSettings },
@@ -4645,6 +4645,15 @@ namespace JalvaTec.Connector.Settings.Controls.General
             this.gridConnections.DataSource = this.dtConnections;
             this.EmailErrorsGrid.DataSource = this.dtEmailErrors;
             this.ColdImportGrid.DataSource = coldImportXml;
+
+            // the option sets' choices: the TXT conversion separator, the CSV export separator and the SAML binding
+            this.optSeparatorChar.Items.Add(';', "Ponto e vírgula (;)");
+            this.optSeparatorChar.Items.Add('|', "Barra vertical (|)");
+            this.rbSeparator.Items.Add(";", "Ponto e vírgula (;)");
+            this.rbSeparator.Items.Add(",", "Vírgula (,)");
+            this.optSamlBinding.Items.Add(0, "HTTP Redirect");
+            this.optSamlBinding.Items.Add(1, "HTTP POST");
+            this.optSamlBinding.Items.Add(2, "Artifact");
         }
 
         private static void AddColumns(DataTable table, params string[] names)
