@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.Misc;
@@ -8,7 +10,11 @@ using Infragistics.Win.UltraWinExplorerBar;
 using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.DAL;
+using JalvaTec.Connector.Settings.Controls.Connection;
 using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
+using JalvaTec.eForms.Connector.Settings.Controls.User;
+using JalvaTec.eForms.Services.Business.Authentication;
+using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.User;
 using JalvaTec.eForms.Services.Business.User;
@@ -120,6 +126,94 @@ namespace JalvaTec.Tests
                 }
                 Assert.True(failures.Count == 0, string.Join("\n", failures));
             }
+        }
+    
+        /// <summary>The main window after a local administrator signed in, with the explorer item given opened.</summary>
+        private static MainForm OpenScreen(string itemKey)
+        {
+            var name = NewAdministrator();
+            var main = new MainForm();
+            Assert.Equal(DialogResult.OK, SignIn(main, name, "s3cret").DialogResult);
+            var item = Field<UltraExplorerBar>(main, "mainExplorer").Groups.SelectMany(g => g.Items).First(i => i.Key == itemKey);
+            Call(main, "mainExplorer_ItemClick", null, new ItemEventArgs(item));
+            return main;
+        }
+
+        /// <summary>
+        /// Works the next dialog of type T the screen opens, as a user would: the action runs once the dialog is up
+        /// (a timer of the dialog's own message loop), then the dialog is cancelled if it is still open.
+        /// </summary>
+        private static void WhenOpens<T>(Action<T> user) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                user(dialog);
+                if (dialog.Visible)
+                    dialog.DialogResult = DialogResult.Cancel;
+                timer.Dispose();
+            };
+            timer.Start();
+        }
+
+        // G2: a file input connection added on the input connections screen (toolbar Add, its dialog) is stored; a
+        // connection with no name stays in the dialog and is not stored.
+        [Fact]
+        public void G2_InputConnection_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        {
+            var name = "g2input" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name);
+            var service = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            using (var main = OpenScreen("inputconnection.dataentry"))
+            {
+                WhenOpens<InputConnectionDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtPath").Text = path + "-nameless";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+
+                WhenOpens<InputConnectionDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Field<UltraTextEditor>(dialog, "txtPath").Text = path;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.FindAll().Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
+            Assert.Contains(stored, row => row.Contains(name) && row.Contains(path));
+            Assert.DoesNotContain(stored, row => row.Contains(path + "-nameless"));
+        }
+
+        // G12: an Active Directory authentication source added on the authentication screen is stored with its domain;
+        // one without a domain stays in the dialog.
+        [Fact]
+        public void G12_AuthenticationSource_AddedThroughTheScreen_IsStored_DomainIsRequired()
+        {
+            var name = "g12ad" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IAuthenticationService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Authentication);
+            using (var main = OpenScreen("authentication.dataentry"))
+            {
+                WhenOpens<AuthenticationDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtDomain").Text = "g12.example";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.FindAllAuthentication().Single(a => a.Name == name);
+            Assert.Equal("g12.example", stored.AdDomain);
         }
     }
 }
