@@ -11,6 +11,10 @@ using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.DAL;
 using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.General;
+using JalvaTec.eForms.Connector.Settings.Controls.General.Department;
+using JalvaTec.eForms.Services.Business.Department;
+using JalvaTec.Services.Business.Email;
 using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
 using JalvaTec.eForms.Connector.Settings.Controls.User;
 using JalvaTec.eForms.Services.Business.Authentication;
@@ -214,6 +218,55 @@ namespace JalvaTec.Tests
 
             var stored = service.FindAllAuthentication().Single(a => a.Name == name);
             Assert.Equal("g12.example", stored.AdDomain);
+        }
+            // G13: a department added on the departments screen is stored; a department with no name stays in the dialog.
+        [Fact]
+        public void G13_Department_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        {
+            var name = "g13dep" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IDepartmentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DepartmentService);
+            var before = (service.GetAllDepartments() ?? new List<JalvaTec.eForms.VO.Department.DepartmentVO>()).Count;
+            using (var main = OpenScreen("department.dataentry"))
+            {
+                WhenOpens<DepartmentDialog>(dialog =>
+                {
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var departments = service.GetAllDepartments();
+            Assert.Equal(before + 1, departments.Count);
+            Assert.Contains(departments, d => d.Nome == name);
+        }
+
+        // G14: an e-mail server added in the e-mail settings' servers list is stored; one with no address stays in the dialog.
+        [Fact]
+        public void G14_EmailServer_AddedThroughTheScreen_IsStored_AddressIsRequired()
+        {
+            var name = "g14smtp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IEmailService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Email);
+            using (var main = OpenScreen("emailsettings.dataentry"))
+            {
+                var screen = (EmailSettingsControl)Field<Panel>(main, "panControl").Controls[0];
+                Field<UltraExplorerBar>(screen, "expEmailSettings").Groups[1].Selected = true;
+                WhenOpens<EmailServerDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtAddress").Text = "127.0.0.1";
+                    Field<NumericUpDown>(dialog, "numPort").Value = 2525;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.FindAllEmailServers().Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
+            Assert.Contains(stored, row => row.Contains(name) && row.Contains("127.0.0.1") && row.Contains("2525"));
         }
     }
 }
