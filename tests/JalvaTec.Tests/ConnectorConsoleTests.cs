@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -25,8 +27,40 @@ using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.Services.Util;
 using Xunit;
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
+    }
+}
+
 namespace JalvaTec.Tests
 {
+    /// <summary>
+    /// One virtual X server (Debian's Xvfb) for every WinForms test of the run, started when the test assembly loads if
+    /// the run has no display, and stopped by its watcher when the test process ends. WinForms binds the process to
+    /// one display for good, so a display stopped while the run goes on (a class fixture's) would end the whole run.
+    /// </summary>
+    internal static class RunDisplay
+    {
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Start()
+        {
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+                return;
+            int display = 90;
+            while (File.Exists("/tmp/.X" + display + "-lock"))
+                display++;
+            int run = Process.GetCurrentProcess().Id;
+            Process.Start(new ProcessStartInfo("sh", "-c \"Xvfb :" + display + " -nolisten tcp -screen 0 1024x768x24 & x=$!; " +
+                "while kill -0 " + run + " 2>/dev/null; do sleep 2; done; kill $x\"") { UseShellExecute = false });
+            for (int i = 0; i < 50 && !File.Exists("/tmp/.X11-unix/X" + display); i++)
+                System.Threading.Thread.Sleep(100);
+            Environment.SetEnvironmentVariable("DISPLAY", ":" + display);
+        }
+    }
+
     /// <summary>
     /// Connector Settings (066) through the console's own classes, as Program.Main starts them: the main window
     /// built with its start-up settings, the sign-in dialog checking through the window's CheckUserPassword, the
