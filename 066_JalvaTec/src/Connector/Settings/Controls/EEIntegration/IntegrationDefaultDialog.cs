@@ -287,7 +287,7 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration {
             _default.SchemaErrorIntegrationType = rbIntegrationTypeSchemaErrorsXml.Checked ? SchemaErrorIntegrationType.Xml : SchemaErrorIntegrationType.Text;
 
             // The encoding is mapped by row position, not by the row's id. Rows 0, 1 and 2 become
-            // BIG, LITTLE and LITTLE_BIG, so the table order from DataBindComboBox must not
+            // UTF8, ANSI and ASCII, so the table order from DataBindComboBox must not
             // change. If no row is selected, Encode keeps its previous value.
             if (this.cmbFormatType.SelectedRow != null)
             {

@@ -203,7 +203,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 // combo unchanged.
                 switch (this._job.EncodeType)
                 {
-                    // UTF_7 has no row of its own and is shown on row 1. Saving the job stores
+                    // UTF8NON has no row of its own and is shown on row 1. Saving the job stores
                     // whatever value 1 casts to.
                     case JobEncodeType.UTF8NON:
                         this.cmbEncodeType.Value = 1;
@@ -422,7 +422,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 {
                     foreach (TORRELIOLinkComponentVO output in ((TORRELIOLinkGroupVO)_job.TORRELIOLinkComponent).TORRELIOLinkComponent)
                     {
-                        // Both Cold and FilesAndCold connections set the flag.
+                        // Cold connections set the flag.
                         if (output.OutputConnection.ConnectionType == OutputConnectionType.Cold ||
                             output.OutputConnection.ConnectionType == OutputConnectionType.Cold)
                         {
@@ -917,7 +917,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             if (!string.IsNullOrEmpty(fileIntegration))
             {
                 // The integration type is chosen from substrings of the library path. A path
-                // matching none of them uses ElectronicElementForm.
+                // matching none of them uses Custom.
                 var type = IntegrationType.Custom;
 
                 if (fileIntegration.Contains("DefaultIntegration") || fileIntegration.Contains("RennefenIntegration"))

@@ -230,7 +230,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             _job.UseOnlyFormsOutput                                  = chkUseOnlyFormsOutput.Checked;
 
             // The combo can hold DBNull when bound to a data source, so both null and DBNull fall
-            // back to the defaults (Byte for encoding, Gzip for compression).
+            // back to the defaults (None for encoding, Unicode for compression).
             if (cmbEncodeType.Value != null && cmbEncodeType.Value != DBNull.Value)
             {
                 int id                                               = Convert.ToInt32(cmbEncodeType.Value);

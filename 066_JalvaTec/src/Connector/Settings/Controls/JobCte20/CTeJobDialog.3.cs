@@ -387,7 +387,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 dtEncodeCompactType.Rows.Add(new object[] { "3", "Unicode" });
                 dtEncodeCompactType.Rows.Add(new object[] { "1", "UTF-8" });
 
-                // The numbers set here are row keys, not enum values. NotSpecified and Auto both
+                // The numbers set here are row keys, not enum values. None and UTF8NON both
                 // pick row "1" (UTF-8), and the UTF8 value picks row "2" (Default). Any case not
                 // listed leaves the combo unchanged.
                 switch (_job.EncodeType)
@@ -405,7 +405,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                         cmbEncodeType.Value = 3;
                         break;
                 }
-                // The compact list has only keys "3" and "1". Every encoding except Auto maps to
+                // The compact list has only keys "3" and "1". Every encoding except UTF8 maps to
                 // "3" (Unicode).
                 switch (_job.EncodeCompressType)
                 {

@@ -141,7 +141,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 this._job.EncodeType = JobEncodeType.UTF8;
             }
 
-            // When no compression encoding is chosen, BZip2 is used.
+            // When no compression encoding is chosen, Unicode is used.
             if (this.cmbEncodeCompactType.Value != null && this.cmbEncodeCompactType.Value != DBNull.Value)
             {
                 int value = Convert.ToInt32(this.cmbEncodeCompactType.Value);

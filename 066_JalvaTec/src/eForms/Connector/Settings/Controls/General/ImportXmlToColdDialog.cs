@@ -213,7 +213,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
                 BindComboBox(this._outputConnService.FindColdByCode(this._objConfig.ColdID));
                 // IndexOf finds the item because a ListItem compares equal to another with the
                 // same Text and Value. The dictionary lookup throws if ColdID is not among the
-                // listed connections, for example a CroquiWeb connection, which
+                // listed connections, for example a PDF connection, which
                 // BindColdConnections skips.
                 this.cbCold.SelectedIndex = this.cbCold.Items.IndexOf(new System.Web.UI.WebControls.ListItem(this._dicCold[this._objConfig.ColdID], this._objConfig.ColdID.ToString()));
                 this.cbDanfe1.SelectedItem = this._objConfig.FirstPageName;

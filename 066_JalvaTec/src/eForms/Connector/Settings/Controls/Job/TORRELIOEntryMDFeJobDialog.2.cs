@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             // into the job.
             FillFormularyValues();
             _job.JobKey = Convert.ToString(txtJobKey.Value);
-            // A null or DBNull selection falls back to NotCompress, so the job always carries an
+            // A null or DBNull selection falls back to None, so the job always carries an
             // encode type.
             if (cmbEncodeType.Value != null && cmbEncodeType.Value != DBNull.Value)
             {
@@ -99,7 +99,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 _job.EncodeType = JobEncodeType.None;
             }
             // With no compact type chosen, the stored value defaults to the integer of
-            // JobEncodeType.compress, not to NotCompress as the encode type above does.
+            // JobEncodeType.Unicode, not to None as the encode type above does.
             if (cmbEncodeCompactType.Value != null && cmbEncodeCompactType.Value != DBNull.Value)
             {
                 var encode = Convert.ToInt32(cmbEncodeCompactType.Value);
@@ -213,7 +213,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 IntegrationType integrationType = IntegrationType.Custom;
 
                 // The integration type is guessed from substrings of the lower-cased path. Any
-                // other name opens the selection dialog as Undefined.
+                // other name opens the selection dialog as Custom.
                 if (ini.Contains("defaultintegration") || ini.Contains("incepaintegration"))
                 {
                     integrationType = IntegrationType.Default;

@@ -312,7 +312,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
                 this.dtEncodeType.Rows.Clear();
                 // The empty first row gives the combo a blank choice, which stands for
-                // JobEncodeType.Jalvatec (a null value below).
+                // JobEncodeType.None (a null value below).
                 this.dtEncodeType.Rows.Add(new object[2]);
                 this.dtEncodeType.Rows.Add(new object[] { "1", "UTF-8" });
                 this.dtEncodeType.Rows.Add(new object[] { "2", "Default" });
@@ -425,7 +425,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                     this.chkDFeConsultNotReceivedDocuments.Checked = this._job.XMLConfig.DFeConsultNotReceivedDocuments;
                 }
 
-                // None and ByDate both select the first-NSU option, and only ByNsu selects last
+                // FirstNSU and ConsultByAuthDate both select the first-NSU option, and only LastNSU selects last
                 // NSU. The auth-date option is never selected on load.
                 switch (this._job.XMLConfig.DFeConsultKind)
                 {

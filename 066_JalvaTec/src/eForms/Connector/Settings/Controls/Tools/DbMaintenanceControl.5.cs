@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             }
 
             // Only indexes on critical tables with more than 25 fragmentation are considered, and
-            // of those only the ones marked Rebuild produce a command. Others add nothing to the
+            // of those only the ones marked Critical produce a command. Others add nothing to the
             // script.
             foreach (var index in _indexToAdjust.Where(x => x.Fragmentation > 25  && x.Table.Critical))
             {

@@ -177,9 +177,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         }
 
         /// <summary>
-        /// Maps the event code to the stored event status. 210200 gives AUTHORIZED, 210210 gives
-        /// ENTERED, 210220 gives DENIED, and 210240 gives CANCELED. Any other code gives
-        /// UNRECORDED.
+        /// Maps the event code to its event: 210200 gives NFeOperationConfirm, 210210
+        /// NFeOperationKnowledge, 210220 NFeOperationUnknown, and 210240 NFeOperationNotConfirmed. Any
+        /// other code gives Unknown.
         /// </summary>
         private eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum GetEventEnumByTpEvent(int tpEvent)
         {

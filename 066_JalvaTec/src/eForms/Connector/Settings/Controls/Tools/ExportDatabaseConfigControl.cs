@@ -125,7 +125,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             _configVO.ConvertJob = cbConvertJob.Checked;
             _configVO.UncompiledCold = cbUncompiledCold.Checked;
             _configVO.UncompiledInstance = cbUncompiledInstance.Checked;
-            // Type is always TEST from this screen.
+            // Type is always OnlyConfig from this screen.
             _configVO.Type = ExportType.OnlyConfig;
             try
             {

@@ -391,7 +391,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 GetQrCode(qrCode, dadosAdic);
 
                 // QR codes from the document XML are added only for MDFE and plain CTE. CTE_OS and
-                // CTE_CFE get only the QR codes from the additional data.
+                // CTeSimp get only the QR codes from the additional data.
                 if (coldType == SpecialMetadataKind.MDFe)
                 {
                     GetQrCodeMDFe(qrCode, xml_MDFE);

@@ -687,8 +687,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                 if (rbNFe.Checked)
                 {
-                    // If the document has no ImportProcNFe process, this falls back to
-                    // ImportNfeSefazReturn. If neither is found (below 1), it falls back to the DB
+                    // If the document has no EntryProcNFe process, this falls back to
+                    // NFeReceive. If neither is found (below 1), it falls back to the DB
                     // parser's ProcDocCreated message.
                     logdocId = _processService.GetProcess(vLogdocId, ProcessorEnum.EntryProcNFe);
                     if(logdocId < 0)

@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                         break;
                 }
 
-                // Latest and Auth both check rdbFirstNSU; Oldest checks rdbLastNSU.
+                // FirstNSU and ConsultByAuthDate both check rdbFirstNSU; LastNSU checks rdbLastNSU.
                 switch (_job.DFeConsultKind)
                 {
                     case DFeConsultKindEnum.FirstNSU:

@@ -448,7 +448,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
 
         /// <summary>
         /// The integration type is inferred from substrings of the library path. An unrecognised
-        /// name opens the selector with Undefined. An empty path opens nothing.
+        /// name opens the selector with Custom. An empty path opens nothing.
         /// </summary>
         private void btnFindIntegration_Click(object sender, EventArgs e)
         {

@@ -217,7 +217,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                 }
                 dtEncodeType.Rows.Clear();
                 // The first row is left blank so the combo can show "no encoding", which maps to
-                // JobEncodeType.StartEmpty. The compressed encoding list has no blank row because
+                // JobEncodeType.None. The compressed encoding list has no blank row because
                 // it always falls back to Unicode.
                 dtEncodeType.Rows.Add(new object[2]);
                 dtEncodeType.Rows.Add(new object[] { ((int)JobEncodeType.UTF8).ToString(), "UTF-8" });
@@ -455,7 +455,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                 _job.InputConnection = null;
             }
 
-            // A blank combo row yields null or DBNull. Both map to StartEmpty.
+            // A blank combo row yields null or DBNull. Both map to None.
             if (cmbEncodeType.Value != null && cmbEncodeType.Value != DBNull.Value)
             {
                 var value = Convert.ToInt32(cmbEncodeType.Value);

@@ -123,7 +123,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
             chkFriday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.FRI);
             chkSaturday.Checked = JobVO.WeekDays.Contains(DbCleaning.WeekDaysEnum.SAT);
 
-            // In edition mode only DeleteFile jobs are gated by version; other job types keep the
+            // In edition mode only Cleaning jobs are gated by version; other job types keep the
             // duration editor enabled.
             if (!string.IsNullOrWhiteSpace(version) && jobType == DbCleaning.JobTypeEnum.Cleaning)
             {
