@@ -14,6 +14,8 @@ using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.DAL;
 using JalvaTec.Connector.Settings.Controls.Connection;
 using JalvaTec.Connector.Settings.Controls.General;
+using JalvaTec.Connector.Settings.Controls.Logos;
+using JalvaTec.eForms.Services.Business.Logos;
 using JalvaTec.eForms.Connector.Settings.Controls.General.Department;
 using JalvaTec.eForms.Services.Business.Department;
 using JalvaTec.Services.Business.Email;
@@ -301,6 +303,37 @@ namespace JalvaTec.Tests
 
             var stored = service.FindAllEmailServers().Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
             Assert.Contains(stored, row => row.Contains(name) && row.Contains("127.0.0.1") && row.Contains("2525"));
+        }
+            // G10: a logo added on the logos screen (its image as the dialog's file choice reads it) is stored with its
+        // image; a logo with no name stays in the dialog.
+        [Fact]
+        public void G10_Logo_AddedThroughTheScreen_IsStoredWithItsImage_NamelessIsRefused()
+        {
+            var name = "g10logo" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            byte[] image;
+            using (var bitmap = new System.Drawing.Bitmap(8, 8))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                image = stream.ToArray();
+            }
+            var service = (ILogoService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogoService);
+            using (var main = OpenScreen("logo.dataentry"))
+            {
+                WhenOpens<LogoDialog>(dialog =>
+                {
+                    dialog.Logo.Data = image;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.GetLogoByName(name);
+            Assert.NotNull(stored);
+            Assert.Equal(image, stored.Data);
         }
     }
 }
