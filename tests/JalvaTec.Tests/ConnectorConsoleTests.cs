@@ -15,6 +15,8 @@ using JalvaTec.Core.DAL;
 using JalvaTec.Connector.Settings.Controls.Connection;
 using JalvaTec.Connector.Settings.Controls.General;
 using JalvaTec.Connector.Settings.Controls.Logos;
+using JalvaTec.Connector.Settings.Controls.Printer;
+using JalvaTec.Services.Business.Printer;
 using JalvaTec.eForms.Services.Business.Logos;
 using JalvaTec.eForms.Connector.Settings.Controls.General.Department;
 using JalvaTec.eForms.Services.Business.Department;
@@ -51,15 +53,11 @@ namespace JalvaTec.Tests
         {
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
                 return;
-            int display = 90;
-            while (File.Exists("/tmp/.X" + display + "-lock"))
-                display++;
             int run = Process.GetCurrentProcess().Id;
-            Process.Start(new ProcessStartInfo("sh", "-c \"Xvfb :" + display + " -nolisten tcp -screen 0 1024x768x24 & x=$!; " +
-                "while kill -0 " + run + " 2>/dev/null; do sleep 2; done; kill $x\"") { UseShellExecute = false });
-            for (int i = 0; i < 50 && !File.Exists("/tmp/.X11-unix/X" + display); i++)
-                System.Threading.Thread.Sleep(100);
-            Environment.SetEnvironmentVariable("DISPLAY", ":" + display);
+            // Xvfb picks a free display and writes its number once it is ready; the shell stops it when the run ends
+            var xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"Xvfb -displayfd 1 -nolisten tcp -screen 0 1024x768x24 & x=$!; " +
+                "while kill -0 " + run + " 2>/dev/null; do sleep 2; done; kill $x\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine().Trim());
         }
     }
 
@@ -334,6 +332,26 @@ namespace JalvaTec.Tests
             var stored = service.GetLogoByName(name);
             Assert.NotNull(stored);
             Assert.Equal(image, stored.Data);
+        }
+            // G5: a printer added on the printers screen is stored under its name; a printer with no name stays in the dialog.
+        [Fact]
+        public void G5_Printer_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        {
+            var name = "g5printer" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IPrinterService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Printer);
+            using (var main = OpenScreen("printer.dataentry"))
+            {
+                WhenOpens<PrinterDialog>(dialog =>
+                {
+                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            Assert.Contains(service.GetPrinters(), p => p.name == name);
         }
     }
 }
