@@ -228,9 +228,9 @@ namespace JalvaTec.eForms.Services.Business.Config
 
         private string CreateMySqlString()
         {
-            // Fields never separated (no Server): the stored string stays as it is.
+            // Fields never separated (no Server): the stored string stays as it is (none: empty).
             if (string.IsNullOrEmpty(this.Server))
-                return this.ConnectionString;
+                return this.ConnectionString ?? string.Empty;
             return String.Format("Server={0};Database={1};Uid={2};Pwd={3};{4}", this.Server, this.Database, this.User, this.Password, this.ExtraInfo);
         }
 
