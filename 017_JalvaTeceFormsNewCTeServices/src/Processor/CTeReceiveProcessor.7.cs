@@ -16,6 +16,8 @@ using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.ICTeServices;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Util;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {
@@ -95,7 +97,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         IProcessor recProcessor = _cteProcessor.DicProcessors[key];
 
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                              recProcessor.ProcessorData.ProcessID
                     , recProcessor.ProcessorData.LogDocID
                     , MessageKindEnum.ReceiveDocument
@@ -129,7 +131,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 IProcessor recProcessor = this._cteProcessor.DicProcessors[key];
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                      recProcessor.ProcessorData.ProcessID
             , recProcessor.ProcessorData.LogDocID
             , MessageKindEnum.ReceiveDocument
@@ -145,7 +147,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void UpdateBatchStatus()
         {
-            _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
+            _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
         }
         /// <summary>
         /// This writes the same single column as UpdateBatchStatus; the new status comes from
@@ -153,7 +155,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void UpdateBatchToProcessed()
         {
-            _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
+            _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
         }
         /// <summary>
         /// This writes the same single column as UpdateBatchStatus; the new status comes from
@@ -161,7 +163,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void UpdateBatchLaunched()
         {
-            _pool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
+            _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus));
         }
         private void CreateStatusSefazDisabledLog(string key)
         {
@@ -171,13 +173,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // document-level message. Elsewhere it gets only a batch-level message.
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(
                       recProcessor.ProcessorData.ProcessID
           , recProcessor.ProcessorData.LogDocID
           , default(int?)
           , LogDocumentStatusEnum.SefazUnavailable));
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                         recProcessor.ProcessorData.ProcessID
              , recProcessor.ProcessorData.LogDocID
              , MessageKindEnum.ReceiveDocument
@@ -186,7 +188,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             else
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.Create(
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                       recProcessor.ProcessorData.ProcessID
           , recProcessor.ProcessorData.LogDocID
           , MessageKindEnum.ReceiveBatch
@@ -198,7 +200,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             // BatchStatus and ProcessIdList are written together, so both must already hold their
             // new values.
-            this._pool.BatchService.UpdateById(_batch,
+            this._servicesPool.BatchService.UpdateById(_batch,
                 _batch.GetPropertyInfo(() => _batch.BatchStatus),
                 _batch.GetPropertyInfo(() => _batch.ProcessIdList));
         }
