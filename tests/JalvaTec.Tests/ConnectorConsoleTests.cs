@@ -88,8 +88,16 @@ namespace JalvaTec.Tests
 
         private static object Call(object target, string method, params object[] args)
         {
-            return target.GetType().GetMethod(method, Private).Invoke(target, args);
+            var result = target.GetType().GetMethod(method, Private).Invoke(target, args);
+            // A check that failed inside a dialog (WhenOpens) fails the test once the dialog has closed.
+            var failure = dialogFailure;
+            dialogFailure = null;
+            if (failure != null)
+                throw new Exception("In the dialog: " + failure.Message, failure);
+            return result;
         }
+
+        private static Exception dialogFailure;
 
         private static string NewAdministrator()
         {
@@ -190,7 +198,14 @@ namespace JalvaTec.Tests
                 if (dialog == null)
                     return;
                 timer.Stop();
-                user(dialog);
+                try
+                {
+                    user(dialog);
+                }
+                catch (Exception ex)
+                {
+                    dialogFailure = ex;
+                }
                 if (dialog.Visible)
                     dialog.DialogResult = DialogResult.Cancel;
                 timer.Dispose();
@@ -253,7 +268,8 @@ namespace JalvaTec.Tests
             var stored = service.FindAllAuthentication().Single(a => a.Name == name);
             Assert.Equal("g12.example", stored.AdDomain);
         }
-            // G13: a department added on the departments screen is stored; a department with no name stays in the dialog.
+
+        // G13: a department added on the departments screen is stored; a department with no name stays in the dialog.
         [Fact]
         public void G13_Department_AddedThroughTheScreen_IsStored_NamelessIsRefused()
         {
@@ -302,7 +318,8 @@ namespace JalvaTec.Tests
             var stored = service.FindAllEmailServers().Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
             Assert.Contains(stored, row => row.Contains(name) && row.Contains("127.0.0.1") && row.Contains("2525"));
         }
-            // G10: a logo added on the logos screen (its image as the dialog's file choice reads it) is stored with its
+
+        // G10: a logo added on the logos screen (its image as the dialog's file choice reads it) is stored with its
         // image; a logo with no name stays in the dialog.
         [Fact]
         public void G10_Logo_AddedThroughTheScreen_IsStoredWithItsImage_NamelessIsRefused()
@@ -333,7 +350,8 @@ namespace JalvaTec.Tests
             Assert.NotNull(stored);
             Assert.Equal(image, stored.Data);
         }
-            // G5: a printer added on the printers screen is stored under its name; a printer with no name stays in the dialog.
+
+        // G5: a printer added on the printers screen is stored under its name; a printer with no name stays in the dialog.
         [Fact]
         public void G5_Printer_AddedThroughTheScreen_IsStored_NamelessIsRefused()
         {
