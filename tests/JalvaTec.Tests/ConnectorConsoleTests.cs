@@ -16,6 +16,7 @@ using JalvaTec.Connector.Settings.Controls.Connection;
 using JalvaTec.Connector.Settings.Controls.General;
 using JalvaTec.Connector.Settings.Controls.Logos;
 using JalvaTec.Connector.Settings.Controls.Printer;
+using JalvaTec.Connector.Settings.Controls.User;
 using JalvaTec.Services.Business.Printer;
 using JalvaTec.eForms.Services.Business.Logos;
 using JalvaTec.eForms.Connector.Settings.Controls.General.Department;
@@ -370,6 +371,37 @@ namespace JalvaTec.Tests
             }
 
             Assert.Contains(service.GetPrinters(), p => p.name == name);
+        }
+    
+        // G12: an administrator added on the users screen (name, password, e-mail) is stored and signs in to the console;
+        // while the e-mail is missing the dialog keeps Save disabled.
+        [Fact]
+        public void G12_User_AddedThroughTheScreen_IsStored_AndSignsIn_SaveWaitsForTheEmail()
+        {
+            var name = "g12user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            const string password = "Xq7#Lm2$Vr9!kT";
+            var service = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            using (var main = OpenScreen("user.dataentry"))
+            {
+                WhenOpens<UserGroupAndProfileDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Field<UltraTextEditor>(dialog, "txtName").Value = name;
+                    Field<UltraCheckEditor>(dialog, "cbAdmin").Checked = true;
+                    Field<UltraTextEditor>(dialog, "txtPassword").Value = password;
+                    Field<UltraTextEditor>(dialog, "txtPasswordConf").Value = password;
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtEmail").Value = name + "@example.com";
+                    Assert.True(save.Enabled);
+                    Call(dialog, "btnSave_Click", save, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var id = service.FindAllEndUsers().Tables[0].Rows.Cast<DataRow>().Where(r => r.ItemArray.Select(Convert.ToString).Contains(name)).Select(r => Convert.ToInt32(r[0])).Single();
+            Assert.Equal(name + "@example.com", service.FindUser(id).Email);
+            using (var main = new MainForm())
+                Assert.Equal(DialogResult.OK, SignIn(main, name, password).DialogResult);
         }
     }
 }

@@ -266,9 +266,9 @@ namespace JalvaTec.Connector.Settings.Controls.User
             InitializeComponent();
             // Services have to be resolved before anything below, since the profile check, the
             // department list and the tab loading call them.
-            this._userService = (IUserService)(AbstractServiceFactory)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.User);
-            this._departmentService = (IDepartmentService)(AbstractServiceFactory)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.DepartmentService);
-            this._outputConnectionService = (IOutputConnectionService)(AbstractServiceFactory)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.OutputConnection);
+            this._userService = (IUserService)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.User);
+            this._departmentService = (IDepartmentService)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.DepartmentService);
+            this._outputConnectionService = (IOutputConnectionService)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.OutputConnection);
             this._selderixService = (ISelderixService)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.Selderix);
             this._configService = (IConfigService)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.Config);
             this._eventService = (IEventService)ConnectorServiceFactory.Instance.GetService(Services.Business.ServiceConst.EventsService);
@@ -424,7 +424,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
             // Re-resolves the service if the field is empty, because this can run while the user
             // component is being set.
             if (this._userService is null)
-                this._userService = (IUserService)(AbstractServiceFactory)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.User);
+                this._userService = (IUserService)ConnectorMain.Instance.Factory.GetService(Services.Business.ServiceConst.User);
             var dsMonitorJobs = this._userService.FindUserMonitorJobs(endUser.ID);
             DataTable dt = dsMonitorJobs.Tables[0];
             var jobIds = new List<int>();
