@@ -17,6 +17,9 @@ using JalvaTec.Connector.Settings.Controls.General;
 using JalvaTec.Connector.Settings.Controls.Logos;
 using JalvaTec.Connector.Settings.Controls.Printer;
 using JalvaTec.Connector.Settings.Controls.User;
+using JalvaTec.eForms.Connector.Settings.Controls.TechnicalManager;
+using JalvaTec.eForms.Services.Business.TechnicalManager;
+using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.Business.Printer;
 using JalvaTec.eForms.Services.Business.Logos;
 using JalvaTec.eForms.Connector.Settings.Controls.General.Department;
@@ -402,6 +405,52 @@ namespace JalvaTec.Tests
             Assert.Equal(name + "@example.com", service.FindUser(id).Email);
             using (var main = new MainForm())
                 Assert.Equal(DialogResult.OK, SignIn(main, name, password).DialogResult);
+        }
+    
+        // A CNPJ with valid check digits, its first twelve digits taken at random.
+        private static string NewCnpj()
+        {
+            var random = new Random();
+            var digits = Enumerable.Range(0, 12).Select(i => random.Next(10)).ToList();
+            foreach (var weights in new[] { new[] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 }, new[] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 } })
+            {
+                var rest = digits.Select((d, i) => d * weights[i]).Sum() % 11;
+                digits.Add(rest < 2 ? 0 : 11 - rest);
+            }
+            return string.Concat(digits);
+        }
+
+        // G13: a technical manager added on the technical managers screen is stored for its UF and document kind; one
+        // without a phone stays in the dialog.
+        [Fact]
+        public void G13_TechnicalManager_AddedThroughTheScreen_IsStored_PhoneIsRequired()
+        {
+            var cnpj = NewCnpj();
+            var service = (ITechnicalManagerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TechnicalManagerService);
+            TorrelioJobType kind = 0;
+            using (var main = OpenScreen("technicalManager"))
+            {
+                WhenOpens<TechnicalManagerDialog>(dialog =>
+                {
+                    Field<NumericUpDown>(dialog, "numUf").Value = 43;
+                    kind = (TorrelioJobType)Field<ComboBox>(dialog, "cmbJobType").SelectedItem;
+                    Field<UltraTextEditor>(dialog, "txtCnpj").Text = cnpj;
+                    Field<UltraTextEditor>(dialog, "txtContact").Text = "G13 contact";
+                    Field<UltraTextEditor>(dialog, "txtEmail").Text = "g13@example.com";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtPhone").Text = "(51) 3333-4444";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var id = service.GetTechnicalManagers().Tables[0].Rows.Cast<DataRow>().Where(r => r.ItemArray.Select(Convert.ToString).Contains(cnpj)).Select(r => Convert.ToInt64(r["ID"])).Single();
+            var stored = service.GetTechnicalManager(id);
+            Assert.Equal(43, stored.Uf);
+            Assert.Equal((int)kind, stored.JobType);
+            Assert.Equal("G13 contact", stored.Contact);
+            Assert.Equal("5133334444", stored.Phone);
         }
     }
 }
