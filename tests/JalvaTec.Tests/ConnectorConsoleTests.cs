@@ -452,5 +452,30 @@ namespace JalvaTec.Tests
             Assert.Equal("G13 contact", stored.Contact);
             Assert.Equal("5133334444", stored.Phone);
         }
+    
+        // G12: a group added on the users screen (the group box ticked) is stored among the groups; a nameless one cannot
+        // be saved.
+        [Fact]
+        public void G12_Group_AddedThroughTheScreen_IsStored_SaveWaitsForAName()
+        {
+            var name = "g12group" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            using (var main = OpenScreen("user.dataentry"))
+            {
+                WhenOpens<UserGroupAndProfileDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Field<UltraCheckEditor>(dialog, "cbGroup").Checked = true;
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Value = name;
+                    Assert.True(save.Enabled);
+                    Call(dialog, "btnSave_Click", save, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            Assert.Contains(service.FindAllGroups().Tables[0].Rows.Cast<DataRow>(), r => r.ItemArray.Select(Convert.ToString).Contains(name));
+            Assert.DoesNotContain(service.FindAllEndUsers().Tables[0].Rows.Cast<DataRow>(), r => r.ItemArray.Select(Convert.ToString).Contains(name));
+        }
     }
 }
