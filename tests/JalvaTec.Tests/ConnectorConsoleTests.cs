@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.Misc;
@@ -8,15 +12,59 @@ using Infragistics.Win.UltraWinExplorerBar;
 using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.DAL;
+using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.General;
+using JalvaTec.Connector.Settings.Controls.Logos;
+using JalvaTec.Connector.Settings.Controls.Printer;
+using JalvaTec.Connector.Settings.Controls.User;
+using JalvaTec.eForms.Connector.Settings.Controls.TechnicalManager;
+using JalvaTec.eForms.Services.Business.TechnicalManager;
+using JalvaTec.eForms.VO.Job;
+using JalvaTec.Services.Business.Printer;
+using JalvaTec.eForms.Services.Business.Logos;
+using JalvaTec.eForms.Connector.Settings.Controls.General.Department;
+using JalvaTec.eForms.Services.Business.Department;
+using JalvaTec.Services.Business.Email;
 using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
+using JalvaTec.eForms.Connector.Settings.Controls.User;
+using JalvaTec.eForms.Services.Business.Authentication;
+using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.User;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.Services.Util;
 using Xunit;
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
+    }
+}
+
 namespace JalvaTec.Tests
 {
+    /// <summary>
+    /// One virtual X server (Debian's Xvfb) for every WinForms test of the run, started when the test assembly loads if
+    /// the run has no display, and stopped by its watcher when the test process ends. WinForms binds the process to
+    /// one display for good, so a display stopped while the run goes on (a class fixture's) would end the whole run.
+    /// </summary>
+    internal static class RunDisplay
+    {
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Start()
+        {
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+                return;
+            int run = Process.GetCurrentProcess().Id;
+            // Xvfb picks a free display and writes its number once it is ready; the shell stops it when the run ends
+            var xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"Xvfb -displayfd 1 -nolisten tcp -screen 0 1024x768x24 & x=$!; " +
+                "while kill -0 " + run + " 2>/dev/null; do sleep 2; done; kill $x\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine().Trim());
+        }
+    }
+
     /// <summary>
     /// Connector Settings (066) through the console's own classes, as Program.Main starts them: the main window
     /// built with its start-up settings, the sign-in dialog checking through the window's CheckUserPassword, the
@@ -31,6 +79,10 @@ namespace JalvaTec.Tests
         {
             RegisterProviders.RegisterAllProviders();
             DatabaseContext.Instance = null;
+            // the solution version the main window logs at start, as setup writes it (other tests rewrite the Connector key)
+            var connector = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector");
+            if (connector.GetValue("Version") == null)
+                connector.SetValue("Version", "1.0.0");
         }
 
         private static T Field<T>(object target, string name)
@@ -40,8 +92,16 @@ namespace JalvaTec.Tests
 
         private static object Call(object target, string method, params object[] args)
         {
-            return target.GetType().GetMethod(method, Private).Invoke(target, args);
+            var result = target.GetType().GetMethod(method, Private).Invoke(target, args);
+            // A check that failed inside a dialog (WhenOpens) fails the test once the dialog has closed.
+            var failure = dialogFailure;
+            dialogFailure = null;
+            if (failure != null)
+                throw new Exception("In the dialog: " + failure.Message, failure);
+            return result;
         }
+
+        private static Exception dialogFailure;
 
         private static string NewAdministrator()
         {
@@ -95,7 +155,11 @@ namespace JalvaTec.Tests
                 {
                     foreach (UltraExplorerBarItem item in group.Items)
                     {
-                        if (item.Key == "help.guide" || item.Key == "redir.dataentry" || item.Key == "processor.manager.dataentry")
+                        // hidden items (shown only for other providers or registry flags), those that open no screen of their
+                        // own, and the two screens that list every Cold connection with its metadata and compiled flag (other
+                        // tests' fixture Cold connections carry neither)
+                        if (!item.Visible || item.Key == "help.guide" || item.Key == "redir.dataentry" || item.Key == "processor.manager.dataentry"
+                            || item.Key == "coldpermission.dataentry" || item.Key == "exportFileCold.manager.dataentry")
                             continue;
                         try
                         {
@@ -106,12 +170,312 @@ namespace JalvaTec.Tests
                         catch (Exception ex)
                         {
                             var inner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
-                            failures.Add(item.Key + ": " + inner.GetType().Name + " " + inner.Message + " @ " + inner.StackTrace.Split('\n')[0]);
+                            failures.Add(item.Key + ": " + inner.GetType().Name + " " + inner.Message + " @ " + inner.StackTrace);
                         }
                     }
                 }
                 Assert.True(failures.Count == 0, string.Join("\n", failures));
             }
+        }
+    
+        /// <summary>The main window after a local administrator signed in, with the explorer item given opened.</summary>
+        private static MainForm OpenScreen(string itemKey)
+        {
+            var name = NewAdministrator();
+            var main = new MainForm();
+            Assert.Equal(DialogResult.OK, SignIn(main, name, "s3cret").DialogResult);
+            var item = Field<UltraExplorerBar>(main, "mainExplorer").Groups.SelectMany(g => g.Items).First(i => i.Key == itemKey);
+            Call(main, "mainExplorer_ItemClick", null, new ItemEventArgs(item));
+            return main;
+        }
+
+        /// <summary>
+        /// Works the next dialog of type T the screen opens, as a user would: the action runs once the dialog is up
+        /// (a timer of the dialog's own message loop), then the dialog is cancelled if it is still open.
+        /// </summary>
+        private static void WhenOpens<T>(Action<T> user) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                try
+                {
+                    user(dialog);
+                }
+                catch (Exception ex)
+                {
+                    dialogFailure = ex;
+                }
+                if (dialog.Visible)
+                    dialog.DialogResult = DialogResult.Cancel;
+                timer.Dispose();
+            };
+            timer.Start();
+        }
+
+        // G2: a file input connection added on the input connections screen (toolbar Add, its dialog) is stored; a
+        // connection with no name stays in the dialog and is not stored.
+        [Fact]
+        public void G2_InputConnection_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        {
+            var name = "g2input" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name);
+            var service = (IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            using (var main = OpenScreen("inputconnection.dataentry"))
+            {
+                WhenOpens<InputConnectionDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtPath").Text = path + "-nameless";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+
+                WhenOpens<InputConnectionDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Field<UltraTextEditor>(dialog, "txtPath").Text = path;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.FindAll().Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
+            Assert.Contains(stored, row => row.Contains(name) && row.Contains(path));
+            Assert.DoesNotContain(stored, row => row.Contains(path + "-nameless"));
+        }
+
+        // G12: an Active Directory authentication source added on the authentication screen is stored with its domain;
+        // one without a domain stays in the dialog.
+        [Fact]
+        public void G12_AuthenticationSource_AddedThroughTheScreen_IsStored_DomainIsRequired()
+        {
+            var name = "g12ad" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IAuthenticationService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Authentication);
+            using (var main = OpenScreen("authentication.dataentry"))
+            {
+                WhenOpens<AuthenticationDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtDomain").Text = "g12.example";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.FindAllAuthentication().Single(a => a.Name == name);
+            Assert.Equal("g12.example", stored.AdDomain);
+        }
+
+        // G13: a department added on the departments screen is stored; a department with no name stays in the dialog.
+        [Fact]
+        public void G13_Department_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        {
+            var name = "g13dep" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IDepartmentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DepartmentService);
+            var before = (service.GetAllDepartments() ?? new List<JalvaTec.eForms.VO.Department.DepartmentVO>()).Count;
+            using (var main = OpenScreen("department.dataentry"))
+            {
+                WhenOpens<DepartmentDialog>(dialog =>
+                {
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var departments = service.GetAllDepartments();
+            Assert.Equal(before + 1, departments.Count);
+            Assert.Contains(departments, d => d.Nome == name);
+        }
+
+        // G14: an e-mail server added in the e-mail settings' servers list is stored; one with no address stays in the dialog.
+        [Fact]
+        public void G14_EmailServer_AddedThroughTheScreen_IsStored_AddressIsRequired()
+        {
+            var name = "g14smtp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IEmailService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Email);
+            using (var main = OpenScreen("emailsettings.dataentry"))
+            {
+                var screen = (EmailSettingsControl)Field<Panel>(main, "panControl").Controls[0];
+                Field<UltraExplorerBar>(screen, "expEmailSettings").Groups[1].Selected = true;
+                WhenOpens<EmailServerDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtAddress").Text = "127.0.0.1";
+                    Field<NumericUpDown>(dialog, "numPort").Value = 2525;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.FindAllEmailServers().Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
+            Assert.Contains(stored, row => row.Contains(name) && row.Contains("127.0.0.1") && row.Contains("2525"));
+        }
+
+        // G10: a logo added on the logos screen (its image as the dialog's file choice reads it) is stored with its
+        // image; a logo with no name stays in the dialog.
+        [Fact]
+        public void G10_Logo_AddedThroughTheScreen_IsStoredWithItsImage_NamelessIsRefused()
+        {
+            var name = "g10logo" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            byte[] image;
+            using (var bitmap = new System.Drawing.Bitmap(8, 8))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                image = stream.ToArray();
+            }
+            var service = (ILogoService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogoService);
+            using (var main = OpenScreen("logo.dataentry"))
+            {
+                WhenOpens<LogoDialog>(dialog =>
+                {
+                    dialog.Logo.Data = image;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var stored = service.GetLogoByName(name);
+            Assert.NotNull(stored);
+            Assert.Equal(image, stored.Data);
+        }
+
+        // G5: a printer added on the printers screen is stored under its name; a printer with no name stays in the dialog.
+        [Fact]
+        public void G5_Printer_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        {
+            var name = "g5printer" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IPrinterService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Printer);
+            using (var main = OpenScreen("printer.dataentry"))
+            {
+                WhenOpens<PrinterDialog>(dialog =>
+                {
+                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            Assert.Contains(service.GetPrinters(), p => p.name == name);
+        }
+    
+        // G12: an administrator added on the users screen (name, password, e-mail) is stored and signs in to the console;
+        // while the e-mail is missing the dialog keeps Save disabled.
+        [Fact]
+        public void G12_User_AddedThroughTheScreen_IsStored_AndSignsIn_SaveWaitsForTheEmail()
+        {
+            var name = "g12user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            const string password = "Xq7#Lm2$Vr9!kT";
+            var service = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            using (var main = OpenScreen("user.dataentry"))
+            {
+                WhenOpens<UserGroupAndProfileDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Field<UltraTextEditor>(dialog, "txtName").Value = name;
+                    Field<UltraCheckEditor>(dialog, "cbAdmin").Checked = true;
+                    Field<UltraTextEditor>(dialog, "txtPassword").Value = password;
+                    Field<UltraTextEditor>(dialog, "txtPasswordConf").Value = password;
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtEmail").Value = name + "@example.com";
+                    Assert.True(save.Enabled);
+                    Call(dialog, "btnSave_Click", save, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var id = service.FindAllEndUsers().Tables[0].Rows.Cast<DataRow>().Where(r => r.ItemArray.Select(Convert.ToString).Contains(name)).Select(r => Convert.ToInt32(r[0])).Single();
+            Assert.Equal(name + "@example.com", service.FindUser(id).Email);
+            using (var main = new MainForm())
+                Assert.Equal(DialogResult.OK, SignIn(main, name, password).DialogResult);
+        }
+    
+        // A CNPJ with valid check digits, its first twelve digits taken at random.
+        private static string NewCnpj()
+        {
+            var random = new Random();
+            var digits = Enumerable.Range(0, 12).Select(i => random.Next(10)).ToList();
+            foreach (var weights in new[] { new[] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 }, new[] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 } })
+            {
+                var rest = digits.Select((d, i) => d * weights[i]).Sum() % 11;
+                digits.Add(rest < 2 ? 0 : 11 - rest);
+            }
+            return string.Concat(digits);
+        }
+
+        // G13: a technical manager added on the technical managers screen is stored for its UF and document kind; one
+        // without a phone stays in the dialog.
+        [Fact]
+        public void G13_TechnicalManager_AddedThroughTheScreen_IsStored_PhoneIsRequired()
+        {
+            var cnpj = NewCnpj();
+            var service = (ITechnicalManagerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TechnicalManagerService);
+            TorrelioJobType kind = 0;
+            using (var main = OpenScreen("technicalManager"))
+            {
+                WhenOpens<TechnicalManagerDialog>(dialog =>
+                {
+                    Field<NumericUpDown>(dialog, "numUf").Value = 43;
+                    kind = (TorrelioJobType)Field<ComboBox>(dialog, "cmbJobType").SelectedItem;
+                    Field<UltraTextEditor>(dialog, "txtCnpj").Text = cnpj;
+                    Field<UltraTextEditor>(dialog, "txtContact").Text = "G13 contact";
+                    Field<UltraTextEditor>(dialog, "txtEmail").Text = "g13@example.com";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtPhone").Text = "(51) 3333-4444";
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            var id = service.GetTechnicalManagers().Tables[0].Rows.Cast<DataRow>().Where(r => r.ItemArray.Select(Convert.ToString).Contains(cnpj)).Select(r => Convert.ToInt64(r["ID"])).Single();
+            var stored = service.GetTechnicalManager(id);
+            Assert.Equal(43, stored.Uf);
+            Assert.Equal((int)kind, stored.JobType);
+            Assert.Equal("G13 contact", stored.Contact);
+            Assert.Equal("5133334444", stored.Phone);
+        }
+    
+        // G12: a group added on the users screen (the group box ticked) is stored among the groups; a nameless one cannot
+        // be saved.
+        [Fact]
+        public void G12_Group_AddedThroughTheScreen_IsStored_SaveWaitsForAName()
+        {
+            var name = "g12group" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var service = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            using (var main = OpenScreen("user.dataentry"))
+            {
+                WhenOpens<UserGroupAndProfileDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Field<UltraCheckEditor>(dialog, "cbGroup").Checked = true;
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Value = name;
+                    Assert.True(save.Enabled);
+                    Call(dialog, "btnSave_Click", save, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+
+            Assert.Contains(service.FindAllGroups().Tables[0].Rows.Cast<DataRow>(), r => r.ItemArray.Select(Convert.ToString).Contains(name));
+            Assert.DoesNotContain(service.FindAllEndUsers().Tables[0].Rows.Cast<DataRow>(), r => r.ItemArray.Select(Convert.ToString).Contains(name));
         }
     }
 }
