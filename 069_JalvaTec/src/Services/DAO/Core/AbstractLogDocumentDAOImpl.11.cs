@@ -281,15 +281,7 @@ namespace JalvaTec.Services.DAO.Core
                     }
                     else
                     {
-                        // Other providers pick the top-ranked row with TOP 1 and ORDER BY on the
-                        // rank.
-                        if (status == LogDocumentStatusEnum.ReturnPendency)
-                            whereClause += @" and DOC.DOCUMENTSTATUS = 1 and ((SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + @")) = 39
-                                            or ((SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + @")) not in (0, 1, 3, 7, 38)))";
-                        else if (!isCorrection && status == LogDocumentStatusEnum.Rejected)
-                            whereClause += @" and (SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + ")) in (71, 2)";
-                        else if (!isCorrection)
-                            whereClause += " and (SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + ")) = " + filter.Status.ToString();
+                        whereClause += MountCurrentStatusWhere(filter, parameters, status, isCorrection, caseWhenExpression);
                     }
                 }
                 else
@@ -328,22 +320,7 @@ namespace JalvaTec.Services.DAO.Core
                         }
                         else
                         {
-                            if (status == LogDocumentStatusEnum.WithoutDestinationEvents)
-                                whereClause += " and (select TOP 1 TPEVENTO from TBEVENT where LOGDOCID = DOC.LOGDOCID AND CSTAT = 135 and TPEVENTO in (2, 3, 4, 5)) is null ";
-                            else if (status == LogDocumentStatusEnum.WithoutEvents)
-                                whereClause += " and (select top 1 TPEVENTO from TBEVENT where LOGDOCID = DOC.LOGDOCID) is null";
-                            else if (status == LogDocumentStatusEnum.NotPrinted)
-                                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (4, 5, 19, 29, 30, 78, 97, 101, 233)) is null ";
-                            else if (status == LogDocumentStatusEnum.ReturnPendency)
-                                whereClause += " and (" + filter.Status.ToString() + " in (select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID) or DOC.DOCUMENTSTATUS = 1) ";
-                            else if (isCorrection && status == LogDocumentStatusEnum.Rejected)
-                                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (0, 71, 2, 9, 108)) is not null ";
-                            else if (status == LogDocumentStatusEnum.Rejected)
-                                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (71, 2)) is not null ";
-                            else if (status == LogDocumentStatusEnum.Rejected999)
-                                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (2) and CSTAT = 999) is not null ";
-                            else if (status == LogDocumentStatusEnum.AuthorizedOutOfDate)
-                                whereClause += " and 150 in (select CSTAT from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (0) and CSTAT is not null) ";
+                            whereClause += MountSpecialStatusWhere(filter, parameters, status, isCorrection);
                         }
                     }
                     else if (status == LogDocumentStatusEnum.CCe)
@@ -355,6 +332,51 @@ namespace JalvaTec.Services.DAO.Core
                 }
             }
 
+            return whereClause;
+        }
+
+        /// <summary>
+        /// The condition on the current (top-ranked) status, on every provider but Oracle; the MySQL DAO has its own
+        /// form (LIMIT where TOP stands).
+        /// </summary>
+        protected virtual string MountCurrentStatusWhere(ProcessManagerFilterVO filter, DataBaseParameters parameters, LogDocumentStatusEnum status, bool isCorrection, string caseWhenExpression)
+        {
+            string whereClause = string.Empty;
+            // Other providers pick the top-ranked row with TOP 1 and ORDER BY on the
+            // rank.
+            if (status == LogDocumentStatusEnum.ReturnPendency)
+                whereClause += @" and DOC.DOCUMENTSTATUS = 1 and ((SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + @")) = 39
+                                or ((SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + @")) not in (0, 1, 3, 7, 38)))";
+            else if (!isCorrection && status == LogDocumentStatusEnum.Rejected)
+                whereClause += @" and (SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + ")) in (71, 2)";
+            else if (!isCorrection)
+                whereClause += " and (SELECT TOP 1 KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + ")) = " + filter.Status.ToString();
+            return whereClause;
+        }
+
+        /// <summary>
+        /// The conditions of the statuses that need their own subqueries, on every provider but Oracle; the MySQL
+        /// DAO has its own form (LIMIT where TOP stands).
+        /// </summary>
+        protected virtual string MountSpecialStatusWhere(ProcessManagerFilterVO filter, DataBaseParameters parameters, LogDocumentStatusEnum status, bool isCorrection)
+        {
+            string whereClause = string.Empty;
+            if (status == LogDocumentStatusEnum.WithoutDestinationEvents)
+                whereClause += " and (select TOP 1 TPEVENTO from TBEVENT where LOGDOCID = DOC.LOGDOCID AND CSTAT = 135 and TPEVENTO in (2, 3, 4, 5)) is null ";
+            else if (status == LogDocumentStatusEnum.WithoutEvents)
+                whereClause += " and (select top 1 TPEVENTO from TBEVENT where LOGDOCID = DOC.LOGDOCID) is null";
+            else if (status == LogDocumentStatusEnum.NotPrinted)
+                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (4, 5, 19, 29, 30, 78, 97, 101, 233)) is null ";
+            else if (status == LogDocumentStatusEnum.ReturnPendency)
+                whereClause += " and (" + filter.Status.ToString() + " in (select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID) or DOC.DOCUMENTSTATUS = 1) ";
+            else if (isCorrection && status == LogDocumentStatusEnum.Rejected)
+                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (0, 71, 2, 9, 108)) is not null ";
+            else if (status == LogDocumentStatusEnum.Rejected)
+                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (71, 2)) is not null ";
+            else if (status == LogDocumentStatusEnum.Rejected999)
+                whereClause += " and (select top 1 KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (2) and CSTAT = 999) is not null ";
+            else if (status == LogDocumentStatusEnum.AuthorizedOutOfDate)
+                whereClause += " and 150 in (select CSTAT from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (0) and CSTAT is not null) ";
             return whereClause;
         }
     }

@@ -206,7 +206,7 @@ namespace JalvaTec.Services.DAO.Core
             }
         }
 
-		public int CountAllLogDocumentCorrections(ProcessManagerFilterVO filter)
+		public virtual int CountAllLogDocumentCorrections(ProcessManagerFilterVO filter)
         {
             var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
 			string join = string.Empty;
@@ -313,7 +313,7 @@ namespace JalvaTec.Services.DAO.Core
             return MountResultForSqlDataSet(ds, filter, false);
         }        
 
-        public List<LogDocumentManagerVO> FindAllLogDocumentCorrections(ProcessManagerFilterVO filter)
+        public virtual List<LogDocumentManagerVO> FindAllLogDocumentCorrections(ProcessManagerFilterVO filter)
         {
             var sql = string.Empty;
             var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);

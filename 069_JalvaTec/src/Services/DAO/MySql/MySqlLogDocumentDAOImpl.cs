@@ -8,6 +8,7 @@ using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments;
 
 namespace JalvaTec.Services.DAO.MySql
 {
@@ -218,6 +219,176 @@ namespace JalvaTec.Services.DAO.MySql
                 });
             }
             return rltDocumentsFound;
+        }
+        /// <summary>
+        /// The condition on the current (top-ranked) status: the shared form with LIMIT 1 where it uses TOP 1, and the
+        /// chosen status as a parameter.
+        /// </summary>
+        protected override string MountCurrentStatusWhere(ProcessManagerFilterVO filter, DataBaseParameters parameters, LogDocumentStatusEnum status, bool isCorrection, string caseWhenExpression)
+        {
+            string whereClause = string.Empty;
+            if (status == LogDocumentStatusEnum.ReturnPendency)
+                whereClause += @" and DOC.DOCUMENTSTATUS = 1 and ((SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + @") LIMIT 1) = 39
+                                or ((SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + @") LIMIT 1) not in (0, 1, 3, 7, 38)))";
+            else if (!isCorrection && status == LogDocumentStatusEnum.Rejected)
+                whereClause += @" and (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + ") LIMIT 1) in (71, 2)";
+            else if (!isCorrection)
+            {
+                parameters.Add(dbProvider.CreateParameter("CURRENTSTATUS", filter.Status, ParameterDirection.Input, DbType.Int32));
+                whereClause += " and (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + caseWhenExpression + ") LIMIT 1) = {0}CURRENTSTATUS";
+            }
+            return whereClause;
+        }
+
+        /// <summary>
+        /// The conditions of the statuses that need their own subqueries: the shared form with LIMIT 1 where it uses
+        /// TOP 1, and the chosen status as a parameter.
+        /// </summary>
+        protected override string MountSpecialStatusWhere(ProcessManagerFilterVO filter, DataBaseParameters parameters, LogDocumentStatusEnum status, bool isCorrection)
+        {
+            string whereClause = string.Empty;
+            if (status == LogDocumentStatusEnum.WithoutDestinationEvents)
+                whereClause += " and (select TPEVENTO from TBEVENT where LOGDOCID = DOC.LOGDOCID AND CSTAT = 135 and TPEVENTO in (2, 3, 4, 5) LIMIT 1) is null ";
+            else if (status == LogDocumentStatusEnum.WithoutEvents)
+                whereClause += " and (select TPEVENTO from TBEVENT where LOGDOCID = DOC.LOGDOCID LIMIT 1) is null";
+            else if (status == LogDocumentStatusEnum.NotPrinted)
+                whereClause += " and (select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (4, 5, 19, 29, 30, 78, 97, 101, 233) LIMIT 1) is null ";
+            else if (status == LogDocumentStatusEnum.ReturnPendency)
+            {
+                parameters.Add(dbProvider.CreateParameter("CURRENTSTATUS", filter.Status, ParameterDirection.Input, DbType.Int32));
+                whereClause += " and ({0}CURRENTSTATUS in (select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID) or DOC.DOCUMENTSTATUS = 1) ";
+            }
+            else if (isCorrection && status == LogDocumentStatusEnum.Rejected)
+                whereClause += " and (select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (0, 71, 2, 9, 108) LIMIT 1) is not null ";
+            else if (status == LogDocumentStatusEnum.Rejected)
+                whereClause += " and (select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (71, 2) LIMIT 1) is not null ";
+            else if (status == LogDocumentStatusEnum.Rejected999)
+                whereClause += " and (select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (2) and CSTAT = 999 LIMIT 1) is not null ";
+            else if (status == LogDocumentStatusEnum.AuthorizedOutOfDate)
+                whereClause += " and 150 in (select CSTAT from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (0) and CSTAT is not null) ";
+            return whereClause;
+        }
+
+        /// <summary>
+        /// The join to the newest rejection or schema-failure status row of a correction (LIMIT where the shared query
+        /// uses TOP).
+        /// </summary>
+        private const string CorrectionStatusJoin = " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCSTATUSID = (select LOGDOCSTATUSID " +
+            "from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND IN ({0}REJECTEDKIND, {0}SCHEMAFAILKIND) order by LOGDOCSTATUSID DESC LIMIT 1) ";
+
+        /// <summary>
+        /// The corrections' where clause: the shared one, and the correction status (All adds nothing, Unprocessed is
+        /// the column NULL, any other by equality).
+        /// </summary>
+        private string CorrectionsWhere(ProcessManagerFilterVO filter, DataBaseParameters parameters)
+        {
+            string where = MountWhereClause(filter, parameters, filter.User.JobIdList, true);
+            if (filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.All && filter.CorrectionStatus != (int)LogDocumentCorrectionStatusEnum.Unprocessed)
+            {
+                parameters.Add(dbProvider.CreateParameter("CORRECTIONSTATUS", filter.CorrectionStatus, ParameterDirection.Input, DbType.Int32));
+                where += " AND DOC.CORRECTIONSTATUS = {0}CORRECTIONSTATUS ";
+            }
+            else if (filter.CorrectionStatus == (int)LogDocumentCorrectionStatusEnum.Unprocessed)
+                where += " AND DOC.CORRECTIONSTATUS IS NULL ";
+            return where;
+        }
+
+        private void AddCorrectionKinds(DataBaseParameters parameters)
+        {
+            parameters.Add(dbProvider.CreateParameter("REJECTEDKIND", (int)LogDocumentStatusEnum.Rejected, ParameterDirection.Input, DbType.Int32));
+            parameters.Add(dbProvider.CreateParameter("SCHEMAFAILKIND", (int)LogDocumentStatusEnum.SchemaFail, ParameterDirection.Input, DbType.Int32));
+        }
+
+        /// <summary>
+        /// Number of corrections the filter finds (the shared count with LIMIT where it uses TOP).
+        /// </summary>
+        public override int CountAllLogDocumentCorrections(ProcessManagerFilterVO filter)
+        {
+            var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            string where = CorrectionsWhere(filter, dataBaseParameters);
+            AddCorrectionKinds(dataBaseParameters);
+
+            string sql = string.Format(MountSqlCorrections(where, string.Empty, CorrectionStatusJoin, true), dbProvider.DBParameterPrefix());
+            object result = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sql, dataBaseParameters);
+            return result != null ? Convert.ToInt32(result) : 0;
+        }
+
+        /// <summary>
+        /// One page of the corrections the filter finds (LIMIT where the shared query uses TOP and the row number; the
+        /// page taken with LIMIT, CurrentPage counting from 1), then kept to the chosen correction type.
+        /// </summary>
+        public override List<LogDocumentManagerVO> FindAllLogDocumentCorrections(ProcessManagerFilterVO filter)
+        {
+            var dataBaseParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            dataBaseParameters.Add(dbProvider.CreateParameter("FIRSTROW", (filter.CurrentPage - 1) * filter.PageSize,
+                                   ParameterDirection.Input, DbType.Int32));
+            dataBaseParameters.Add(dbProvider.CreateParameter("PAGESIZE", filter.PageSize,
+                                   ParameterDirection.Input, DbType.Int32));
+            string where = CorrectionsWhere(filter, dataBaseParameters);
+            string join = string.Empty;
+            if (filter.OnlyCurrentStatus && filter.Status != (int)LogDocumentStatusEnum.Colded
+                && filter.Status != (int)LogDocumentStatusEnum.EntryColded)
+            {
+                join = CorrectionStatusJoin;
+                AddCorrectionKinds(dataBaseParameters);
+            }
+
+            string sql = string.Format(MountSqlCorrections(where, SortingCommandFinal(filter.ListSorting), join, false), dbProvider.DBParameterPrefix());
+            var ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, dataBaseParameters);
+
+            List<LogDocumentManagerVO> documents = MountResultForSqlDataSet(ds, filter, true);
+            switch (filter.CorrectionType)
+            {
+                case (int)LogDocumentCorrectionType.NFe:
+                    return documents.FindAll(x => x.LogDocumentCorrectionType == LogDocumentCorrectionType.NFe);
+                case (int)LogDocumentCorrectionType.Cancel:
+                    return documents.FindAll(x => x.LogDocumentCorrectionType == LogDocumentCorrectionType.Cancel);
+                case (int)LogDocumentCorrectionType.Nullify:
+                    return documents.FindAll(x => x.LogDocumentCorrectionType == LogDocumentCorrectionType.Nullify);
+                case (int)LogDocumentCorrectionType.NFeCCe:
+                    return documents.FindAll(x => x.LogDocumentCorrectionType == LogDocumentCorrectionType.NFeCCe);
+                default:
+                    return documents;
+            }
+        }
+
+        /// <summary>
+        /// The corrections view of the SQL Server form, with LIMIT 1 where it uses TOP 1: one page (LIMIT FIRSTROW,
+        /// PAGESIZE in lastFilter's order) or, with countQuery, the count over the same filter.
+        /// </summary>
+        private static string MountSqlCorrections(string where, string lastFilter, string left, bool countQuery)
+        {
+            var sql = "Select DOC.LOGDOCID, DOC.SERIE, DOC.DOCUMENTNUMBER, DOC.DOCUMENTSTATUS, DOC.ACCESSKEY, DOC.JOBID, DOC.DEST, DOC.LASTREJECTION, REJECTIONKIND, DOC.EMISSIONDATE, DOC.CORRECTIONSTATUS, DOC.TOTALVALUE, DOC.TOTALVALUEDFE, DOC.XPED, DOC.DESTNAME, ERPCONTROL, DOC.CNPJEMITSTR," +
+                                @" (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + CurrentStatusRanking + @") LIMIT 1) KIND," +
+                                @" (SELECT COUNT(LOGDOCSTATUSID) FROM TBLOGDOCUMENTSTATUS LS INNER JOIN TBPROCESS P ON LS.PROCESSID = P.PROCESSID WHERE LS.LOGDOCID = DOC.LOGDOCID AND P.KIND = 6) as HAVENULLIFY," +
+                                @" (SELECT COUNT(PROCESSID) FROM TBPROCESS P WHERE P.LOGDOCID = DOC.LOGDOCID AND P.KIND = 2) as HAVENFESEND," +
+                                @" (SELECT COUNT(PROCESSID) FROM TBPROCESS P WHERE P.LOGDOCID = DOC.LOGDOCID AND P.KIND = 111) AS HAVENFECCE," +
+                                " " + (countQuery ? String.Empty : "(select LOGDOCID from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND = 6 LIMIT 1) COLDED,") +
+                                @" (select CSTAT from TBEVENT where TPEVENTO = 1 AND LOGDOCID = DOC.LOGDOCID ORDER BY EVENTID DESC LIMIT 1) LASTEVENTSTATUS," +
+                                @" (select CSTAT from TBEVENT where TPEVENTO = 0  AND LOGDOCID = DOC.LOGDOCID ORDER BY EVENTID DESC LIMIT 1) LASTEVENTSTATUSCCE," +
+                                " " + (countQuery ? String.Empty : "(select LOGDOCID from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID and KIND in (4, 5, 19, 29, 30, 78, 97, 101, 233) LIMIT 1) PRINTED,") +
+                                " " + (countQuery ? String.Empty : "(select KIND from TBLOGDOCUMENTSTATUS where LOGDOCID = DOC.LOGDOCID ORDER BY (case " +
+                                    "when KIND = 27 then 1 when KIND = 31 then 2 when KIND = 28 then 3 when KIND = 24 then 4 " +
+                                    "when KIND = 94 then 5 when KIND = 96 then 6 when KIND = 95 then 7 when KIND = 98 then 8 " +
+                                    "else 100 end) LIMIT 1) DPECEPEC,") +
+                                " " + (countQuery ? String.Empty : "(select TPEVENTO from TBEVENT where LOGDOCID = DOC.LOGDOCID AND CSTAT in (135,136) and TPEVENTO in (2, 3, 4, 5) ORDER BY EVENTID DESC LIMIT 1) LASTMANIFESTATION,") +
+                                @" DOC.LASTINTERACTION" +
+                               @" FROM TBLOGDOCUMENT DOC JOIN TBNDDJOB JOB on JOB.ID = DOC.JOBID " + left +
+                               " WHERE (1 = 1) " + where;
+            var sqlcounttQuery = "SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + CurrentStatusRanking + ") LIMIT 1) in (0, 71, 2, 9, 108)";
+
+            var filter = "(" + sql + ") DOC" +
+                        " WHERE KIND IN (2, 71, 108, 9) AND (" + sqlcounttQuery +
+                       @" OR (HAVENULLIFY > 0 AND KIND <> 0)" +
+                       @" OR (HAVENFECCE > 0 AND KIND <> 0 AND LASTEVENTSTATUSCCE NOT IN (135, 136) AND LASTEVENTSTATUS NOT IN (135,136))" +
+                       @" OR (KIND = 2 AND LASTEVENTSTATUS <> 0 AND HAVENFESEND <> 1 )" +
+                       @" OR (KIND = 0 AND LASTEVENTSTATUS <> 0)" +
+                       @" OR (KIND = 0 AND LASTEVENTSTATUSCCE Not in (135,136))";
+
+            return countQuery ?
+                "SELECT COUNT(*) FROM " + filter
+                :
+                "SELECT * FROM " + filter + " ORDER BY " + lastFilter + " LIMIT {0}FIRSTROW, {0}PAGESIZE";
         }
     }
 }
