@@ -1,0 +1,251 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinExplorerBar;
+using JalvaTec.Connector.Settings;
+using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.Printer;
+using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
+using JalvaTec.eForms.Services.Business.User;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.OutputConnection;
+using JalvaTec.Services.Business.Printer;
+using JalvaTec.Services.Business.User;
+using JalvaTec.Services.Util;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// Connector Settings (066) screens G3-G11 as the program joins them: a local administrator signs in on the main
+    /// window, the explorer item opens its screen, the toolbar's Add opens the screen's dialog, the record it saves is
+    /// read back from MariaDB through the services; an empty required field keeps the dialog open.
+    /// </summary>
+    [Collection("eForms")]
+    public class ConnectorScreensTests : IClassFixture<MapperDisplay>
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public ConnectorScreensTests()
+        {
+            RegisterProviders.RegisterAllProviders();
+            DatabaseContext.Instance = null;
+            var connector = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector");
+            if (connector.GetValue("Version") == null)
+                connector.SetValue("Version", "1.0.0");
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, Private);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Private).Invoke(target, args);
+        }
+
+        private static void Click(object dialog, string handler)
+        {
+            Call(dialog, handler, dialog, EventArgs.Empty);
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>The main window after a new local administrator signed in, with the explorer item given opened.</summary>
+        private static MainForm OpenScreen(string itemKey)
+        {
+            var userService = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            var name = Unique("screens");
+            userService.InsertUser(new EndUserVO { Name = name, Email = name + "@example.com", Password = "s3cret", PasswdConf = "s3cret", IsAdmin = true, Kind = UserComponentKindEnum.User });
+            var main = new MainForm();
+            var signIn = new AutenticationDialog
+            {
+                CheckUserDelegate = (CheckUserHandler)typeof(MainForm).GetMethod("CheckUserPassword", Private).CreateDelegate(typeof(CheckUserHandler), main)
+            };
+            Field<UltraTextEditor>(signIn, "txtUser").Text = name;
+            Field<UltraTextEditor>(signIn, "txtPassword").Text = "s3cret";
+            Click(signIn, "btnOk_Click");
+            Assert.Equal(DialogResult.OK, signIn.DialogResult);
+            var item = Field<UltraExplorerBar>(main, "mainExplorer").Groups.SelectMany(g => g.Items).First(i => i.Key == itemKey);
+            Call(main, "mainExplorer_ItemClick", null, new ItemEventArgs(item));
+            return main;
+        }
+
+        /// <summary>The screen the explorer item put in the main window's panel.</summary>
+        private static Control Screen(MainForm main)
+        {
+            return Field<Panel>(main, "panControl").Controls[0];
+        }
+
+        /// <summary>The toolbar's Add, as the user presses it on the open screen.</summary>
+        private static void Add(MainForm main)
+        {
+            _failure = null;
+            Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            Worked();
+        }
+
+        /// <summary>Fails with what went wrong inside a dialog worked by WhenOpens, or with a dialog that never opened.</summary>
+        private static void Worked()
+        {
+            var failure = _failure;
+            _failure = null;
+            if (failure != null)
+                throw new Exception("in the dialog: " + failure.Message, failure);
+            Assert.Empty(_opened);
+        }
+
+        private static Exception _failure;
+        private static readonly System.Collections.Generic.List<Type> _opened = new System.Collections.Generic.List<Type>();
+
+        /// <summary>
+        /// Works the next dialog of type T the screen opens, as a user would: the action runs once the dialog is up
+        /// (a timer of the dialog's own message loop), then the dialog is cancelled if it is still open.
+        /// </summary>
+        private static void WhenOpens<T>(Action<T> user) where T : Form
+        {
+            _opened.Add(typeof(T));
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                _opened.Remove(typeof(T));
+                try
+                {
+                    user(dialog);
+                }
+                catch (Exception ex)
+                {
+                    _failure = _failure ?? ex;
+                }
+                finally
+                {
+                    if (dialog.Visible)
+                        dialog.DialogResult = DialogResult.Cancel;
+                    timer.Dispose();
+                }
+            };
+            timer.Start();
+        }
+
+        private static System.Collections.Generic.List<System.Collections.Generic.List<string>> Rows(DataSet data)
+        {
+            return data.Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
+        }
+
+        /// <summary>Selects the output connection screen's group of the kind given, as the user clicks its header.</summary>
+        private static void SelectGroup(Control screen, string explorer, string key)
+        {
+            Field<UltraExplorerBar>(screen, explorer).Groups.Cast<UltraExplorerBarGroup>().First(g => g.Key == key).Selected = true;
+        }
+
+        // G3: a file output connection and a Forms connection, each added in its group of the output connections screen,
+        // are stored; a file connection without a name and a Forms connection without a print server stay in their dialogs.
+        [Fact]
+        public void G3_OutputConnections_FileAndForms_AddedThroughTheScreen_AreStored_RequiredFieldsRefused()
+        {
+            var fileName = Unique("g3file");
+            var formsName = Unique("g3forms");
+            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            using (var main = OpenScreen("outputconnection.dataentry"))
+            {
+                SelectGroup(Screen(main), "expOutput", "file");
+                WhenOpens<FileOutputDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtPath").Text = "/tmp/" + fileName;
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = fileName;
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+
+                SelectGroup(Screen(main), "expOutput", "forms");
+                WhenOpens<FormsDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = formsName;
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtDestAddress").Text = "127.0.0.1";
+                    Field<NumericUpDown>(dialog, "numMaxDocuments").Value = 10;
+                    Field<NumericUpDown>(dialog, "numBatchTimeout").Value = 30;
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+
+            Assert.Contains(Rows(service.FindAllFileOutputConnections()), row => row.Contains(fileName) && row.Contains("/tmp/" + fileName));
+            Assert.Contains(Rows(service.FindAllFormsConnections()), row => row.Contains(formsName) && row.Contains("127.0.0.1"));
+        }
+
+        // G5: a driver with one print command and a printer using it, each added through its screen's Add and dialog, are
+        // stored; a nameless driver, a driver without commands and a nameless printer stay in their dialogs.
+        [Fact]
+        public void G5_DriverAndPrinter_AddedThroughTheirScreens_AreStored_NamelessAreRefused()
+        {
+            var driverName = Unique("g5drv");
+            var printerName = Unique("g5prn");
+            var service = (IPrinterService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Printer);
+            using (var main = OpenScreen("printer.driver.dataentry"))
+            {
+                WhenOpens<DriverDialog>(dialog =>
+                {
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = driverName;
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    WhenOpens<DriverCommandDialog>(command =>
+                    {
+                        Field<UltraTextEditor>(command, "txtCommand").Text = "RESET";
+                        Field<UltraTextEditor>(command, "txtValue").Text = "1B40";
+                        Field<UltraButton>(command, "btnSave").PerformClick();
+                    });
+                    Click(dialog, "btnAddCommand_Click");
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+            var driver = service.FindAllDrivers().Single(d => d.Name == driverName);
+            Assert.Equal("1B40", driver.Commands.Single(c => c.Name == "RESET").Command);
+
+            using (var main = OpenScreen("printer.dataentry"))
+            {
+                WhenOpens<PrinterDialog>(dialog =>
+                {
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = printerName;
+                    WhenOpens<DriverSelectionDialog>(selection =>
+                    {
+                        selection.Driver = driver;
+                        Field<UltraButton>(selection, "btnSelect").PerformClick();
+                    });
+                    Click(dialog, "btnDriver_Click");
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+            var printer = service.GetPrinters().Single(p => p.name == printerName);
+            Assert.Equal(driver.Id, printer.DriverId);
+        }
+    }
+}
