@@ -138,7 +138,7 @@ namespace JalvaTec.Tests
                 }
                 finally
                 {
-                    if (dialog.Visible)
+                    if (dialog.Visible && dialog.DialogResult == DialogResult.None)
                         dialog.DialogResult = DialogResult.Cancel;
                     timer.Dispose();
                 }

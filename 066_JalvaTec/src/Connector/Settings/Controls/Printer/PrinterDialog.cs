@@ -147,6 +147,7 @@ namespace JalvaTec.Connector.Settings.Controls.Printer
 				// A cancelled or empty driver choice is stored as id 0.
 				_printer.DriverId = driver.Driver == null ? 0 : driver.Driver.Id;
 				_driver = driver.Driver;
+				_printer.Driver = _driver;
 				txtDriver.Value = _driver == null ? string.Empty : _driver.Name;
                 _confirmFormClosing = true;
 			}
