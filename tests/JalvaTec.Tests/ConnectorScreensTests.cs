@@ -8,11 +8,13 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.Logos;
 using JalvaTec.Connector.Settings.Controls.Printer;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.Services.Business;
+using JalvaTec.eForms.Services.Business.Logos;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Printer;
 using JalvaTec.Services.Business.User;
@@ -246,6 +248,36 @@ namespace JalvaTec.Tests
             }
             var printer = service.GetPrinters().Single(p => p.name == printerName);
             Assert.Equal(driver.Id, printer.DriverId);
+        }
+        // G10: a logo added on the logos screen (its image picked in the dialog) is stored with its image; a logo
+        // without a name stays in the dialog.
+        [Fact]
+        public void G10_Logo_AddedThroughTheScreen_IsStoredWithItsImage_NamelessIsRefused()
+        {
+            var name = Unique("g10logo");
+            byte[] image;
+            using (var bitmap = new System.Drawing.Bitmap(4, 4))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                image = stream.ToArray();
+            }
+            var service = (ILogoService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogoService);
+            using (var main = OpenScreen("logo.dataentry"))
+            {
+                WhenOpens<LogoDialog>(dialog =>
+                {
+                    // what the image button's file dialog reads from the file chosen
+                    dialog.Logo.Data = image;
+                    Click(dialog, "btnOk_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Click(dialog, "btnOk_Click");
+                });
+                Add(main);
+            }
+
+            Assert.Equal(image, service.GetLogos().Single(l => l.Name == name).Data);
         }
     }
 }
