@@ -8,15 +8,18 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.JobCte20.Executor;
 using JalvaTec.Connector.Settings.Controls.Logos;
 using JalvaTec.Connector.Settings.Controls.Printer;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.Services.Business;
+using JalvaTec.eForms.Services.Business.ConnectorInstance;
 using JalvaTec.eForms.Services.Business.Logos;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Printer;
+using JalvaTec.Services.Business.ThreadTORRELIOJob;
 using JalvaTec.Services.Business.User;
 using JalvaTec.Services.Util;
 using Xunit;
@@ -278,6 +281,55 @@ namespace JalvaTec.Tests
             }
 
             Assert.Equal(image, service.GetLogos().Single(l => l.Name == name).Data);
+        }
+
+        // G7: an outbound executor added on the executors screen is stored as a 2.0 executor; while it has no name its
+        // Save stays off and the dialog open.
+        [Fact]
+        public void G7_Executor_AddedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g7exec");
+            var service = (IThreadTORRELIOJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ThreadTORRELIOJob);
+            using (var main = OpenScreen("executor.new"))
+            {
+                Field<UltraExplorerBar>(Screen(main), "expExecutors").Groups.Cast<UltraExplorerBarGroup>().First(g => (string)g.Tag == "0").Selected = true;
+                WhenOpens<ExecutorDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    save.PerformClick();
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            // the 2.0 executors' list (those of the new jobs' screen)
+            Assert.Single(service.GetNewThreadTORRELIOJob(), t => t.name == name);
+        }
+
+        // G8: a Connector service instance added on the new instances screen is stored with its name and remoting
+        // port (saved, not registered as a service); while it has no name its Save stays off.
+        [Fact]
+        public void G8_ConnectorInstance_SavedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g8inst");
+            var port = new Random().Next(42000, 60000);
+            var service = (IConnectorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ConnectorInstance);
+            using (var main = OpenScreen("instance.new"))
+            {
+                WhenOpens<JalvaTec.eForms.Connector.Settings.Controls.JobCte20.ConnectorInstanceDialog>(dialog =>
+                {
+                    Field<UltraNumericEditor>(dialog, "txtPort").Value = port;
+                    Assert.False(Field<UltraButton>(dialog, "btnSave").Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Assert.True(Field<UltraButton>(dialog, "btnSave").Enabled);
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+
+            Assert.Equal(name, service.FindConnectorInstanceByRemotingPort(port).Name);
         }
     }
 }
