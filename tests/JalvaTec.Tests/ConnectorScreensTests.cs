@@ -8,6 +8,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.General;
 using JalvaTec.Connector.Settings.Controls.JobCte20.Executor;
 using JalvaTec.Connector.Settings.Controls.Logos;
 using JalvaTec.Connector.Settings.Controls.Printer;
@@ -17,6 +18,7 @@ using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.Services.Business;
 using JalvaTec.eForms.Services.Business.ConnectorInstance;
 using JalvaTec.eForms.Services.Business.Logos;
+using JalvaTec.Services.Business.ClearableField;
 using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.Printer;
 using JalvaTec.Services.Business.ThreadTORRELIOJob;
@@ -330,6 +332,34 @@ namespace JalvaTec.Tests
             }
 
             Assert.Equal(name, service.FindConnectorInstanceByRemotingPort(port).Name);
+        }
+
+        // G11: an NF-e clearable fields definition added on its screen, one field ticked in the dialog's tree, is stored
+        // with that field; while it has no name its Save stays off.
+        [Fact]
+        public void G11_ClearableFields_AddedThroughTheScreen_AreStoredWithTheTickedField_NamelessCannotBeSaved()
+        {
+            var name = Unique("g11clear");
+            string ticked = null;
+            var service = (IClearableFieldService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ClearableFields);
+            using (var main = OpenScreen("clearablefields.dataentry"))
+            {
+                SelectGroup(Screen(main), "expClearableFields", "NFe");
+                WhenOpens<ClearableFieldsDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    var node = Field<TreeView>(dialog, "treeFields").Nodes[0];
+                    ticked = node.Name;
+                    node.Checked = true;
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var stored = service.FindAllClearableFields().Single(c => c.Name == name);
+            Assert.Contains(ticked, stored.ClearAbleFieldsEIds);
         }
     }
 }
