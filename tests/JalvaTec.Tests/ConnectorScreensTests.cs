@@ -14,9 +14,11 @@ using JalvaTec.Connector.Settings.Controls.Logos;
 using JalvaTec.Connector.Settings.Controls.Printer;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
+using JalvaTec.eForms.Connector.Settings.Controls.General;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.Services.Business;
 using JalvaTec.eForms.Services.Business.ConnectorInstance;
+using JalvaTec.eForms.Services.Business.FormatFields;
 using JalvaTec.eForms.Services.Business.Logos;
 using JalvaTec.Services.Business.ClearableField;
 using JalvaTec.Services.Business.OutputConnection;
@@ -360,6 +362,33 @@ namespace JalvaTec.Tests
 
             var stored = service.FindAllClearableFields().Single(c => c.Name == name);
             Assert.Contains(ticked, stored.ClearAbleFieldsEIds);
+        }
+
+        // G10: an NF-e field format definition added on the field formats screen is stored with the standard fields the
+        // screen fills in; while it has no name its Save stays off.
+        [Fact]
+        public void G10_FieldFormats_AddedThroughTheScreen_AreStoredWithTheStandardFields_NamelessCannotBeSaved()
+        {
+            var name = Unique("g10fmt");
+            int rows = -1;
+            var service = (IFormatFieldsService)ConnectorServiceFactory.Instance.GetService(ServiceConst.FormatFields);
+            using (var main = OpenScreen("formatfields.dataentry"))
+            {
+                SelectGroup(Screen(main), "expFormatFields", "NFe");
+                WhenOpens<FormatFieldsDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    rows = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(dialog, "gridFields").Rows.Count;
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var stored = service.FindAllFormatFields().Single(f => f.Name == name);
+            Assert.True(rows > 0);
+            Assert.Equal(rows, stored.ListFormatField.Count);
         }
     }
 }
