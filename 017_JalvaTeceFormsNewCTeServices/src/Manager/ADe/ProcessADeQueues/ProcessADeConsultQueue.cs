@@ -16,6 +16,7 @@ using JalvaTec.eForms.New.CTeServices.ConsultaADe;
 using JalvaTec.eForms.New.CTeServices.Manager.WSManager;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Batch;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
 {
@@ -132,9 +133,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             }
                             else
                             {
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeSent));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, int.Parse(codRet), LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.ADeAuthorization));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ADeAuthorization, StatusMessages.Error, int.Parse(codRet)));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ADeAuthorization, StatusMessages.Erro, int.Parse(codRet)));
                                 
                                 if (_caller.CteJob.JobConfigXmlObject.Fields.GenerateADeIntegration)
                                     _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.ADeAuthorizationError, process.ProcessData, logDocument, process.RegistryProcess, _transactionManager);
