@@ -148,7 +148,18 @@ namespace JalvaTec.Tests
                 finally
                 {
                     if (dialog.Visible && dialog.DialogResult == DialogResult.None)
+                    {
+                        // cancelled; a question whether to drop the changes is answered yes
+                        var answer = new Timer { Interval = 100 };
+                        answer.Tick += (s2, e2) =>
+                        {
+                            foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                                box.DialogResult = DialogResult.Yes;
+                        };
+                        answer.Start();
                         dialog.DialogResult = DialogResult.Cancel;
+                        answer.Dispose();
+                    }
                     timer.Dispose();
                 }
             };
