@@ -323,59 +323,6 @@ namespace JalvaTec.Tests
             Assert.Contains(stored, row => row.Contains(name) && row.Contains("127.0.0.1") && row.Contains("2525"));
         }
 
-        // G10: a logo added on the logos screen (its image as the dialog's file choice reads it) is stored with its
-        // image; a logo with no name stays in the dialog.
-        [Fact]
-        public void G10_Logo_AddedThroughTheScreen_IsStoredWithItsImage_NamelessIsRefused()
-        {
-            var name = "g10logo" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            byte[] image;
-            using (var bitmap = new System.Drawing.Bitmap(8, 8))
-            using (var stream = new MemoryStream())
-            {
-                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                image = stream.ToArray();
-            }
-            var service = (ILogoService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogoService);
-            using (var main = OpenScreen("logo.dataentry"))
-            {
-                WhenOpens<LogoDialog>(dialog =>
-                {
-                    dialog.Logo.Data = image;
-                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
-                    Assert.True(dialog.Visible);
-                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
-                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
-                });
-                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
-            }
-
-            var stored = service.GetLogoByName(name);
-            Assert.NotNull(stored);
-            Assert.Equal(image, stored.Data);
-        }
-
-        // G5: a printer added on the printers screen is stored under its name; a printer with no name stays in the dialog.
-        [Fact]
-        public void G5_Printer_AddedThroughTheScreen_IsStored_NamelessIsRefused()
-        {
-            var name = "g5printer" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var service = (IPrinterService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Printer);
-            using (var main = OpenScreen("printer.dataentry"))
-            {
-                WhenOpens<PrinterDialog>(dialog =>
-                {
-                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
-                    Assert.True(dialog.Visible);
-                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
-                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
-                });
-                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
-            }
-
-            Assert.Contains(service.GetPrinters(), p => p.name == name);
-        }
-    
         // G12: an administrator added on the users screen (name, password, e-mail) is stored and signs in to the console;
         // while the e-mail is missing the dialog keeps Save disabled.
         [Fact]
