@@ -1,7 +1,10 @@
 using System.ServiceProcess;
+using JalvaTec.eForms.Services.Business.B2BService;
 using JalvaTec.eForms.Services.Business.Cold;
 using JalvaTec.eForms.Services.Business.DFeService.Manager;
 using JalvaTec.eForms.Services.Business.LogDocument;
+using JalvaTec.eForms.Services.Business.TaskRunner;
+using JalvaTec.eForms.Services.EntryManager;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Util;
 
@@ -89,13 +92,64 @@ namespace JalvaTec.eForms.EngineServices
         protected override void OnStop() { _manager.End(); }
     }
 
+    /// <summary>Entry documents service (S1): EntryManager, with the instance TBENTRYINSTANCE names JalvaTeceFormsEntryDocumentsService.</summary>
+    public class EntryDocumentsService : ServiceBase
+    {
+        private EntryManager _manager;
+
+        public EntryDocumentsService() { ServiceName = "JalvaTec.eForms.EntryDocumentsService"; }
+
+        protected override void OnStart(string[] args)
+        {
+            // The database providers must be registered before the manager opens the database.
+            RegisterProviders.RegisterAllProviders();
+            _manager = new EntryManager();
+            _manager.Start();
+        }
+
+        protected override void OnStop() { _manager.Stop(); }
+    }
+
+    /// <summary>B2B service (S3): B2BInstanceManager (it registers the providers itself).</summary>
+    public class B2BService : ServiceBase
+    {
+        private B2BInstanceManager _manager;
+
+        public B2BService() { ServiceName = "JalvaTec.eForms.B2BService"; }
+
+        protected override void OnStart(string[] args)
+        {
+            _manager = new B2BInstanceManager();
+            _manager.Start();
+        }
+
+        protected override void OnStop() { _manager.Stop(); }
+    }
+
+    /// <summary>Task runner service (S4): TaskRunnerManager (it registers the providers itself).</summary>
+    public class TaskRunnerService : ServiceBase
+    {
+        private TaskRunnerManager _manager;
+
+        public TaskRunnerService() { ServiceName = "JalvaTec.eForms.TaskRunnerService"; }
+
+        protected override void OnStart(string[] args)
+        {
+            _manager = new TaskRunnerManager();
+            _manager.Start();
+        }
+
+        protected override void OnStop() { _manager.Stop(); }
+    }
+
     static class Program
     {
         static void Main()
         {
             ServiceBase.Run(new ServiceBase[]
             {
-                new DFeService(), new ColdImportService(), new ColdRequestDistributorService(), new ColdFileGeneratorService(), new MessagesService()
+                new DFeService(), new ColdImportService(), new ColdRequestDistributorService(), new ColdFileGeneratorService(), new MessagesService(),
+                new EntryDocumentsService(), new B2BService(), new TaskRunnerService()
             });
         }
     }
