@@ -10,6 +10,8 @@ using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.Services.Business.DFeService;
 using JalvaTec.eForms.Services.Business.DocNumberFailure;
+using JalvaTec.eForms.Services.Business.TaskRunner;
+using JalvaTec.eForms.VO.TaskRunner;
 using JalvaTec.eForms.VO.DocNumberFailure;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Config;
@@ -305,6 +307,36 @@ namespace JalvaTec.Tests
             {
                 config.UpdateConfig(ParametersType.ParametersCold, saved);
                 Execute("DELETE FROM TBCOLDFILEGENERATORINSTANCE WHERE NAME = 'managers-s5'");
+            }
+        }
+
+        // S4: the task runner service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.TaskRunnerService) schedules the
+        // job cleaning task at its start time and the task deletes a job removed and not synchronized (name and key REMOVIDO).
+        [Fact]
+        public void S4_TaskRunnerService_CleansARemovedJobAtTheTaskStartTime()
+        {
+            const int RemovedJobId = 9914;
+            Execute("DELETE FROM TBNDDJOB WHERE ID = " + RemovedJobId);
+            Execute("INSERT INTO TBNDDJOB (ID, JOBNAME, JOBKEY, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', 99, 0, 0, 0)");
+            var taskRunner = (ITaskRunnerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TaskRunnerService);
+            var saved = taskRunner.GetTaskByType<JobCleaningTaskVO>(TaskRunnerTypeEnum.JobCleaning);
+            // The next whole minute (the task runs at its start time's hour and minute).
+            DateTime start = DateTime.Now.AddSeconds(60 - DateTime.Now.Second);
+            taskRunner.UpdateConfig(TaskRunnerTypeEnum.JobCleaning, new JobCleaningTaskVO { Active = true, StartTime = start }, true);
+
+            try
+            {
+                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.TaskRunnerService"))
+                {
+                    for (int i = 0; i < 120 && Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE ID = " + RemovedJobId)) == 1; i++)
+                        Thread.Sleep(1000);
+
+                    Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE ID = " + RemovedJobId)) == 0, host.Output);
+                }
+            }
+            finally
+            {
+                taskRunner.UpdateConfig(TaskRunnerTypeEnum.JobCleaning, saved ?? new JobCleaningTaskVO(), true);
             }
         }
 
