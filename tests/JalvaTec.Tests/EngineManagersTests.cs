@@ -10,9 +10,11 @@ using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Remoting;
 using JalvaTec.eForms.Services.Business.DFeService;
 using JalvaTec.eForms.Services.Business.DocNumberFailure;
+using JalvaTec.eForms.Services.Business.Config;
 using JalvaTec.eForms.Services.Business.TaskRunner;
 using JalvaTec.eForms.VO.TaskRunner;
 using JalvaTec.eForms.VO.DocNumberFailure;
+using JalvaTec.eForms.VO.Job;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Config;
 using JalvaTec.Services.Business.OutputConnection;
@@ -310,6 +312,61 @@ namespace JalvaTec.Tests
             }
         }
 
+        // S1: the entry documents service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.EntryDocumentsService), with its
+        // instance (JalvaTeceFormsEntryDocumentsService), an executor and an entry NFe job on a folder, picks up an NFe XML of
+        // the folder; one the job can't take (its recipient is no company of the job) is filed as an invalid entry.
+        [Fact]
+        public void S1_EntryDocumentsService_PicksUpAnNFeXmlOfTheJobFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "managers-s1-" + Guid.NewGuid().ToString("N"));
+            string input = Path.Combine(dir, "in"), invalid = Path.Combine(dir, "invalid");
+            Directory.CreateDirectory(input);
+            Directory.CreateDirectory(invalid);
+            var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var saved = config.GetConfig<ConfigEntryDocumentsVO>(ParametersType.ParametersEntryDocuments);
+            var entry = config.GetConfig<ConfigEntryDocumentsVO>(ParametersType.ParametersEntryDocuments) ?? new ConfigEntryDocumentsVO();
+            entry.PathInvalidEntry = invalid;
+            config.UpdateConfig(ParametersType.ParametersEntryDocuments, entry);
+            Execute("INSERT IGNORE INTO TBCONNECTION (ID, NAME) VALUES (9931, 'managers-s1 input'); " +
+                    "INSERT IGNORE INTO TBINPUTCONNECTION (ID, INPUTFILEPATH, KIND, NUMBEROFLINES) VALUES (9931, '', 0, 0); " +
+                    "UPDATE TBINPUTCONNECTION SET INPUTFILEPATH = '" + input + "' WHERE ID = 9931; " +
+                    "INSERT INTO TBENTRYINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'managers-s1', 1, 'JalvaTeceFormsEntryDocumentsService', 1 FROM DUAL " +
+                    "WHERE NOT EXISTS (SELECT 1 FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService'); " +
+                    "INSERT INTO TBENTRYEXECUTOR (NAME, PRIORITY, ENTRYINSTANCEID) SELECT 'managers-s1', 2, MIN(ID) FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService' " +
+                    "AND NOT EXISTS (SELECT 1 FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1'); " +
+                    "DELETE FROM TBNDDJOB WHERE ID = 931; " +
+                    "INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, ENTRYEXECUTORID, INPUTCONNECTIONID, ENCODETYPEID, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT, JOBKEY) " +
+                    "SELECT 931, 'managers-s1 entry', " + (int)TorrelioJobType.EntryNFe + ", MIN(ID), 9931, 1, 0, 0, 0, 'MGRS1' FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1'");
+            string number = (DateTime.Now.Ticks % 900000000 + 1).ToString("000000000");
+            string key = "3526129700000000019155001" + number + "112345678";
+            key += CheckDigit(key);
+            string file = Path.Combine(input, "nfe.xml");
+            File.WriteAllText(file, "<nfeProc xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><NFe><infNFe Id=\"NFe" + key + "\" versao=\"4.00\"><ide><cUF>35</cUF><mod>55</mod>" +
+                "<serie>1</serie><nNF>" + int.Parse(number) + "</nNF><tpAmb>2</tpAmb></ide><emit><CNPJ>97000000000191</CNPJ><xNome>EMITENTE</xNome></emit><dest><CNPJ>98000000000191</CNPJ></dest></infNFe></NFe>" +
+                "<protNFe versao=\"4.00\"><infProt><tpAmb>2</tpAmb><chNFe>" + key + "</chNFe><nProt>135260000000001</nProt><cStat>100</cStat></infProt></protNFe></nfeProc>");
+
+            try
+            {
+                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.EntryDocumentsService"))
+                {
+                    for (int i = 0; i < 60 && (File.Exists(file) || Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = 931 AND FILEPATH LIKE '" + invalid + "%'")) == 0); i++)
+                        Thread.Sleep(1000);
+
+                    Assert.False(File.Exists(file), host.Output);
+                    Assert.Equal("97000000000191", Convert.ToString(Scalar("SELECT CNPJEMIT FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = 931 AND FILEPATH LIKE '" + invalid + "%'")));
+                    Assert.Single(Directory.GetFiles(invalid, "*", SearchOption.AllDirectories));
+                }
+            }
+            finally
+            {
+                if (saved != null)
+                    config.UpdateConfig(ParametersType.ParametersEntryDocuments, saved);
+                else
+                    Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersEntryDocuments);
+                Execute("DELETE FROM TBNDDJOB WHERE ID = 931");
+            }
+        }
+
         // S4: the task runner service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.TaskRunnerService) schedules the
         // job cleaning task at its start time and the task deletes a job removed and not synchronized (name and key REMOVIDO).
         [Fact]
@@ -317,7 +374,8 @@ namespace JalvaTec.Tests
         {
             const int RemovedJobId = 9914;
             Execute("DELETE FROM TBNDDJOB WHERE ID = " + RemovedJobId);
-            Execute("INSERT INTO TBNDDJOB (ID, JOBNAME, JOBKEY, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', 99, 0, 0, 0)");
+            Execute("INSERT INTO TBNDDJOB (ID, JOBNAME, JOBKEY, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', " +
+                    (int)TorrelioJobType.Forms + ", 0, 0, 0)");
             var taskRunner = (ITaskRunnerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TaskRunnerService);
             var saved = taskRunner.GetTaskByType<JobCleaningTaskVO>(TaskRunnerTypeEnum.JobCleaning);
             // The next whole minute (the task runs at its start time's hour and minute).

@@ -197,19 +197,23 @@ namespace JalvaTec.Services.DAO.Core
 
             foreach (DataRow row in dset.Tables[0].Rows)
             {
-                // Only MDFe, NFe, CTe and CTeOS rows produce a job; rows of any other kind are
+                // Only MDFe, NFe, CTe and CTeOS rows (issuing or entry kind) produce a job; rows of any other kind are
                 // left out of the result.
                 TorrelioJobType tipoJob = (TorrelioJobType)(Convert.ToInt16(row["KIND"]));
 
                 switch (tipoJob)
                 {
                     case TorrelioJobType.MDFe :
+                    case TorrelioJobType.EntryMDFe :
                         retorno.Add(FillTORRELIOEntryMDFeJob(row));
                         break;
                     
                     case TorrelioJobType.NFe :
                     case TorrelioJobType.CTe :
                     case TorrelioJobType.CTeOS :
+                    case TorrelioJobType.EntryNFe :
+                    case TorrelioJobType.EntryCTe :
+                    case TorrelioJobType.EntryCTeOS :
                         retorno.Add(FillTORRELIOEntryJob(row));
                         break;
                 }
@@ -428,18 +432,22 @@ namespace JalvaTec.Services.DAO.Core
             switch (tipoJob)
             {
                 case TorrelioJobType.NFe:
+                case TorrelioJobType.EntryNFe:
                     job = new TorrelioEntryNFeJobVO();
                     job = FillTORRELIOEntryNFeJob(row, (TorrelioEntryNFeJobVO)job);
                     break;
                 case TorrelioJobType.CTe:
+                case TorrelioJobType.EntryCTe:
                     job = new TorrelioEntryCTeJobVO();
                     job = FillTORRELIOEntryCTeJob(row, (TorrelioEntryCTeJobVO) job);
                     break;
                 case TorrelioJobType.CTeOS:
+                case TorrelioJobType.EntryCTeOS:
                     job = new TorrelioEntryCTeOSJobVO();
                     job = FillTORRELIOEntryCTeOSJob(row, (TorrelioEntryCTeOSJobVO) job);
                     break;
                 case TorrelioJobType.MDFe:
+                case TorrelioJobType.EntryMDFe:
                     job = new TorrelioEntryMDFeJobVO();
                     job = FillTORRELIOEntryMDFeJob(row);
                     break;
