@@ -334,9 +334,10 @@ namespace JalvaTec.Tests
                     "WHERE NOT EXISTS (SELECT 1 FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService'); " +
                     "INSERT INTO TBENTRYEXECUTOR (NAME, PRIORITY, ENTRYINSTANCEID) SELECT 'managers-s1', 2, MIN(ID) FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService' " +
                     "AND NOT EXISTS (SELECT 1 FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1'); " +
-                    "DELETE FROM TBNDDJOB WHERE ID = 931; " +
-                    "INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, ENTRYEXECUTORID, INPUTCONNECTIONID, ENCODETYPEID, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT, JOBKEY) " +
-                    "SELECT 931, 'managers-s1 entry', " + (int)TorrelioJobType.EntryNFe + ", MIN(ID), 9931, 1, 0, 0, 0, 'MGRS1' FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1'");
+                    "INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, ENCODETYPEID, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT, JOBKEY) " +
+                    "VALUES (931, 'managers-s1 entry', " + (int)TorrelioJobType.EntryNFe + ", 1, 0, 0, 0, 'MGRS1'); " +
+                    "UPDATE TBNDDJOB SET KIND = " + (int)TorrelioJobType.EntryNFe + ", INPUTCONNECTIONID = 9931, " +
+                    "ENTRYEXECUTORID = (SELECT MIN(ID) FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1') WHERE ID = 931");
             string number = (DateTime.Now.Ticks % 900000000 + 1).ToString("000000000");
             string key = "3526129700000000019155001" + number + "112345678";
             key += CheckDigit(key);
@@ -353,7 +354,7 @@ namespace JalvaTec.Tests
                         Thread.Sleep(1000);
 
                     Assert.False(File.Exists(file), host.Output);
-                    Assert.Equal("97000000000191", Convert.ToString(Scalar("SELECT CNPJEMIT FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = 931 AND FILEPATH LIKE '" + invalid + "%'")));
+                    Assert.Equal("nfe.xml EMITENTE", Convert.ToString(Scalar("SELECT CONCAT(FILENAME, ' ', ENTRYTITLE) FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = 931 AND FILEPATH LIKE '" + invalid + "%'")));
                     Assert.Single(Directory.GetFiles(invalid, "*", SearchOption.AllDirectories));
                 }
             }
@@ -363,7 +364,6 @@ namespace JalvaTec.Tests
                     config.UpdateConfig(ParametersType.ParametersEntryDocuments, saved);
                 else
                     Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersEntryDocuments);
-                Execute("DELETE FROM TBNDDJOB WHERE ID = 931");
             }
         }
 
@@ -374,8 +374,10 @@ namespace JalvaTec.Tests
         {
             const int RemovedJobId = 9914;
             Execute("DELETE FROM TBNDDJOB WHERE ID = " + RemovedJobId);
-            Execute("INSERT INTO TBNDDJOB (ID, JOBNAME, JOBKEY, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', " +
-                    (int)TorrelioJobType.Forms + ", 0, 0, 0)");
+            Execute("INSERT IGNORE INTO TBCONNECTION (ID, NAME) VALUES (9941, 'managers-s4 input'); " +
+                    "INSERT IGNORE INTO TBINPUTCONNECTION (ID, INPUTFILEPATH, KIND, NUMBEROFLINES) VALUES (9941, '/tmp/managers-s4', 0, 0); " +
+                    "INSERT INTO TBNDDJOB (ID, JOBNAME, JOBKEY, KIND, INPUTCONNECTIONID, NDDLINKCOMPONENTID, ENCODETYPEID, LOTSIZE, SEQUENTIALCONTROL, USEONLYFORMSOUTPUT, USESYNCWS, " +
+                    "BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', " + (int)TorrelioJobType.Forms + ", 9941, 0, 1, 1, 0, 0, 0, 0, 0, 0)");
             var taskRunner = (ITaskRunnerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TaskRunnerService);
             var saved = taskRunner.GetTaskByType<JobCleaningTaskVO>(TaskRunnerTypeEnum.JobCleaning);
             // The next whole minute (the task runs at its start time's hour and minute).
@@ -390,6 +392,8 @@ namespace JalvaTec.Tests
                         Thread.Sleep(1000);
 
                     Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE ID = " + RemovedJobId)) == 0, host.Output);
+                    // Its input connection goes with it.
+                    Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBINPUTCONNECTION WHERE ID = 9941")));
                 }
             }
             finally
