@@ -376,8 +376,9 @@ namespace JalvaTec.Tests
             Execute("DELETE FROM TBNDDJOB WHERE ID = " + RemovedJobId);
             Execute("INSERT IGNORE INTO TBCONNECTION (ID, NAME) VALUES (9941, 'managers-s4 input'); " +
                     "INSERT IGNORE INTO TBINPUTCONNECTION (ID, INPUTFILEPATH, KIND, NUMBEROFLINES) VALUES (9941, '/tmp/managers-s4', 0, 0); " +
+                    "INSERT IGNORE INTO TBNDDLINKCOMPONENT (ID, KIND, OUTPUTID) SELECT 9942, 0, MIN(ID) FROM TBNFECONNECTION; " +
                     "INSERT INTO TBNDDJOB (ID, JOBNAME, JOBKEY, KIND, INPUTCONNECTIONID, NDDLINKCOMPONENTID, ENCODETYPEID, LOTSIZE, SEQUENTIALCONTROL, USEONLYFORMSOUTPUT, USESYNCWS, " +
-                    "BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', " + (int)TorrelioJobType.Forms + ", 9941, 0, 1, 1, 0, 0, 0, 0, 0, 0)");
+                    "BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', " + (int)TorrelioJobType.Forms + ", 9941, 9942, 1, 1, 0, 0, 0, 0, 0, 0)");
             var taskRunner = (ITaskRunnerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TaskRunnerService);
             var saved = taskRunner.GetTaskByType<JobCleaningTaskVO>(TaskRunnerTypeEnum.JobCleaning);
             // The next whole minute (the task runs at its start time's hour and minute).
