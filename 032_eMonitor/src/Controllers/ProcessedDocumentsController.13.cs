@@ -86,7 +86,7 @@ namespace eMonitor.Controllers
             foreach (var requestVO in listRequests)
             {
                 requestVO.DeserializeXmlData();
-                if (requestVO.RequestData.RequestSource == RequestSource.Xml)
+                if (requestVO.RequestData.RequestSource == RequestSource.Monitor)
                 {
                     var request = new ProcessedDocumentsRequestModel();
                     request.RequestId = requestVO.RequestId;
