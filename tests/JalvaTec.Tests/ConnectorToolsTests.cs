@@ -1,0 +1,174 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinExplorerBar;
+using JalvaTec.Connector.Settings.Controls;
+using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.EEIntegration;
+using JalvaTec.Connector.Settings.Controls.General.License;
+using JalvaTec.Connector.Settings.Main;
+using JalvaTec.Connector.Settings.Util;
+using JalvaTec.Core.DAL;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.Integration;
+using JalvaTec.Services.Util;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// Helpers of the Connector Settings tool screens: the explorer item's data manager as MainForm gets it, its
+    /// control, and the modal dialogs its toolbar actions open, worked from a timer of the dialog's own loop.
+    /// </summary>
+    internal static class ConsoleScreen
+    {
+        internal const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        private static Exception dialogFailure;
+
+        internal static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Private).GetValue(target);
+        }
+
+        internal static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Private).Invoke(target, args);
+        }
+
+        /// <summary>The explorer item's data manager and its control, as mainExplorer_ItemClick builds them.</summary>
+        internal static ITabDataManager Open(string itemKey, out UserControl control)
+        {
+            var manager = TabDataManager.GetManager(itemKey);
+            control = manager.GetControl(OutputConnectionEnum.None, false);
+            return manager;
+        }
+
+        /// <summary>Runs a toolbar action; the next dialog of type T it opens is worked by the user action, then cancelled if still open.</summary>
+        internal static void WithDialog<T>(Action action, Action<T> user) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                try
+                {
+                    user(dialog);
+                }
+                catch (Exception ex)
+                {
+                    dialogFailure = ex;
+                }
+                if (dialog.Visible)
+                    dialog.DialogResult = DialogResult.Cancel;
+                timer.Dispose();
+            };
+            timer.Start();
+            action();
+            var failure = dialogFailure;
+            dialogFailure = null;
+            if (failure != null)
+                throw new Exception("In the dialog: " + failure.Message, failure);
+        }
+    }
+
+    /// <summary>
+    /// Connector Settings (066) tool screens through the console's own code: the explorer item's data manager, its
+    /// control, the dialog its toolbar opens, then what the services store in MariaDB.
+    /// </summary>
+    [Collection("eForms")]
+    public class ConnectorToolsTests : IClassFixture<MapperDisplay>
+    {
+        public ConnectorToolsTests()
+        {
+            RegisterProviders.RegisterAllProviders();
+            DatabaseContext.Instance = null;
+        }
+
+        // G17: a file-based ERP integration added on the integrations screen is stored and listed; one with no name
+        // keeps Save disabled and stays in the dialog.
+        [Fact]
+        public void G17_ErpIntegration_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        {
+            var name = "g17erp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var folder = Path.Combine(Path.GetTempPath(), name);
+            var service = (IIntegrationService)ConnectorMain.Instance.Factory.GetService(ServiceConst.Integration);
+            UserControl control;
+            var manager = ConsoleScreen.Open(TabDataManager.EEIntegrationControl, out control);
+            var explorer = ConsoleScreen.Field<UltraExplorerBar>(control, "expEEIntegration");
+            explorer.SelectedGroup = explorer.Groups["default"];
+
+            Action<IntegrationDefaultDialog, string> fill = (dialog, text) =>
+            {
+                foreach (var field in typeof(IntegrationDefaultDialog).GetFields(ConsoleScreen.Private).Where(f => f.Name.StartsWith("txtFileNameForma")))
+                    ((UltraTextEditor)field.GetValue(dialog)).Text = "{chave}.xml";
+                ConsoleScreen.Field<UltraTextEditor>(dialog, "txtRepositoryDefaultIntegration").Text = folder;
+                ConsoleScreen.Field<UltraTextEditor>(dialog, "txtName").Text = text;
+                ConsoleScreen.Call(dialog, "DoOperation");
+            };
+
+            ConsoleScreen.WithDialog<IntegrationDefaultDialog>(manager.AddData, dialog =>
+            {
+                fill(dialog, " ");
+                Assert.False(ConsoleScreen.Field<Control>(dialog, "btnSave").Enabled);
+                typeof(IntegrationDefaultDialog).GetField("_confirmFormClosing", ConsoleScreen.Private).SetValue(dialog, false);
+            });
+            ConsoleScreen.WithDialog<IntegrationDefaultDialog>(manager.AddData, dialog =>
+            {
+                fill(dialog, name);
+                Assert.True(ConsoleScreen.Field<Control>(dialog, "btnSave").Enabled);
+                ConsoleScreen.Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+            });
+
+            var stored = service.GetIntegrations().OfType<DefaultIntegrationVO>().Where(i => i.Name == name).ToList();
+            Assert.Single(stored);
+            Assert.Equal(folder, stored[0].FilePath);
+            Assert.Equal("{chave}.xml", stored[0].PatternFileNameEnv);
+            Assert.Empty(service.GetIntegrations().Where(i => i.Name != null && i.Name.Trim().Length == 0 && i.Type == IntegrationType.Default && (i as DefaultIntegrationVO).FilePath == folder));
+            control.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// G16: the console's licence view (066 LicenseControl/LicenseDialog over 048), with the licence settings of the
+    /// licence tests and their always-refusing server stand-in; no licence is ever made, so every path ends refused.
+    /// </summary>
+    [Collection("Licence")]
+    public class ConnectorLicenceViewTests : IClassFixture<MapperDisplay>
+    {
+        public ConnectorLicenceViewTests(LicenceFixture fixture)
+        {
+            LicenceFixture.Clean();
+        }
+
+        // G16: the licence screen opens empty (no activated licence); a file that is no licence is refused by the
+        // dialog, which stays open, and nothing is stored.
+        [Fact]
+        public void G16_LicenceView_ShowsNoLicence_FileIsRefused()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "Zno licence at all");
+            UserControl control;
+            var manager = ConsoleScreen.Open(TabDataManager.LicenseControl, out control);
+            Assert.Equal(0, ConsoleScreen.Field<System.Data.DataTable>(control, "dtLicenses").Rows.Count);
+
+            ConsoleScreen.WithDialog<LicenseDialog>(manager.AddData, dialog =>
+            {
+                ConsoleScreen.Field<UltraTextEditor>(dialog, "txtFile").Text = file;
+                ConsoleScreen.Call(dialog, "btnActivate_Click", dialog, EventArgs.Empty);
+                Assert.True(dialog.Visible);
+                Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+            });
+
+            Assert.Equal(0L, Convert.ToInt64(LicenceFixture.Scalar("SELECT COUNT(*) FROM TBLICENSE")));
+            Assert.Equal(0, ConsoleScreen.Field<System.Data.DataTable>(control, "dtLicenses").Rows.Count);
+            control.Dispose();
+        }
+    }
+}
