@@ -1,0 +1,405 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinExplorerBar;
+using JalvaTec.Connector.Settings;
+using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.General;
+using JalvaTec.Connector.Settings.Controls.JobCte20.Executor;
+using JalvaTec.Connector.Settings.Controls.Logos;
+using JalvaTec.Connector.Settings.Controls.Printer;
+using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
+using JalvaTec.eForms.Connector.Settings.Controls.General;
+using JalvaTec.eForms.Services.Business.User;
+using JalvaTec.Services.Business;
+using JalvaTec.eForms.Services.Business.ConnectorInstance;
+using JalvaTec.eForms.Services.Business.FormatFields;
+using JalvaTec.eForms.Services.Business.Logos;
+using JalvaTec.Services.Business.ClearableField;
+using JalvaTec.Services.Business.OutputConnection;
+using JalvaTec.Services.Business.Printer;
+using JalvaTec.Services.Business.ThreadTORRELIOJob;
+using JalvaTec.Services.Business.User;
+using JalvaTec.Services.Util;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// Connector Settings (066) screens G3-G11 as the program joins them: a local administrator signs in on the main
+    /// window, the explorer item opens its screen, the toolbar's Add opens the screen's dialog, the record it saves is
+    /// read back from MariaDB through the services; an empty required field keeps the dialog open.
+    /// </summary>
+    [Collection("eForms")]
+    public class ConnectorScreensTests : IClassFixture<MapperDisplay>
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public ConnectorScreensTests()
+        {
+            RegisterProviders.RegisterAllProviders();
+            DatabaseContext.Instance = null;
+            var connector = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector");
+            if (connector.GetValue("Version") == null)
+                connector.SetValue("Version", "1.0.0");
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, Private);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Private).Invoke(target, args);
+        }
+
+        private static void Click(object dialog, string handler)
+        {
+            Call(dialog, handler, dialog, EventArgs.Empty);
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>The main window after a new local administrator signed in, with the explorer item given opened.</summary>
+        private static MainForm OpenScreen(string itemKey)
+        {
+            var userService = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            var name = Unique("screens");
+            userService.InsertUser(new EndUserVO { Name = name, Email = name + "@example.com", Password = "s3cret", PasswdConf = "s3cret", IsAdmin = true, Kind = UserComponentKindEnum.User });
+            var main = new MainForm();
+            var signIn = new AutenticationDialog
+            {
+                CheckUserDelegate = (CheckUserHandler)typeof(MainForm).GetMethod("CheckUserPassword", Private).CreateDelegate(typeof(CheckUserHandler), main)
+            };
+            Field<UltraTextEditor>(signIn, "txtUser").Text = name;
+            Field<UltraTextEditor>(signIn, "txtPassword").Text = "s3cret";
+            Click(signIn, "btnOk_Click");
+            Assert.Equal(DialogResult.OK, signIn.DialogResult);
+            var item = Field<UltraExplorerBar>(main, "mainExplorer").Groups.SelectMany(g => g.Items).First(i => i.Key == itemKey);
+            Call(main, "mainExplorer_ItemClick", null, new ItemEventArgs(item));
+            return main;
+        }
+
+        /// <summary>The screen the explorer item put in the main window's panel.</summary>
+        private static Control Screen(MainForm main)
+        {
+            return Field<Panel>(main, "panControl").Controls[0];
+        }
+
+        /// <summary>The toolbar's Add, as the user presses it on the open screen.</summary>
+        private static void Add(MainForm main)
+        {
+            _failure = null;
+            Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            Worked();
+        }
+
+        /// <summary>Fails with what went wrong inside a dialog worked by WhenOpens, or with a dialog that never opened.</summary>
+        private static void Worked()
+        {
+            var failure = _failure;
+            _failure = null;
+            if (failure != null)
+                throw new Exception("in the dialog: " + failure.Message, failure);
+            Assert.Empty(_opened);
+        }
+
+        private static Exception _failure;
+        private static readonly System.Collections.Generic.List<Type> _opened = new System.Collections.Generic.List<Type>();
+
+        /// <summary>
+        /// Works the next dialog of type T the screen opens, as a user would: the action runs once the dialog is up
+        /// (a timer of the dialog's own message loop), then the dialog is cancelled if it is still open.
+        /// </summary>
+        private static void WhenOpens<T>(Action<T> user) where T : Form
+        {
+            _opened.Add(typeof(T));
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                _opened.Remove(typeof(T));
+                try
+                {
+                    user(dialog);
+                }
+                catch (Exception ex)
+                {
+                    _failure = _failure ?? ex;
+                }
+                finally
+                {
+                    if (dialog.Visible && dialog.DialogResult == DialogResult.None)
+                    {
+                        // cancelled; a question whether to drop the changes is answered yes
+                        var answer = new Timer { Interval = 100 };
+                        answer.Tick += (s2, e2) =>
+                        {
+                            foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                                box.DialogResult = DialogResult.Yes;
+                        };
+                        answer.Start();
+                        dialog.DialogResult = DialogResult.Cancel;
+                        answer.Dispose();
+                    }
+                    timer.Dispose();
+                }
+            };
+            timer.Start();
+        }
+
+        private static System.Collections.Generic.List<System.Collections.Generic.List<string>> Rows(DataSet data)
+        {
+            return data.Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
+        }
+
+        /// <summary>Selects the output connection screen's group of the kind given, as the user clicks its header.</summary>
+        private static void SelectGroup(Control screen, string explorer, string key)
+        {
+            Field<UltraExplorerBar>(screen, explorer).Groups.Cast<UltraExplorerBarGroup>().First(g => g.Key == key).Selected = true;
+        }
+
+        // G3: a file output connection and a Forms connection, each added in its group of the output connections screen,
+        // are stored; a file connection without a name and a Forms connection without a print server stay in their dialogs.
+        [Fact]
+        public void G3_OutputConnections_FileAndForms_AddedThroughTheScreen_AreStored_RequiredFieldsRefused()
+        {
+            var fileName = Unique("g3file");
+            var formsName = Unique("g3forms");
+            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            using (var main = OpenScreen("outputconnection.dataentry"))
+            {
+                SelectGroup(Screen(main), "expOutput", "file");
+                WhenOpens<FileOutputDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtPath").Text = "/tmp/" + fileName;
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = fileName;
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+
+                SelectGroup(Screen(main), "expOutput", "forms");
+                WhenOpens<FormsDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = formsName;
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtDestAddress").Text = "127.0.0.1";
+                    Field<NumericUpDown>(dialog, "numMaxDocuments").Value = 10;
+                    Field<NumericUpDown>(dialog, "numBatchTimeout").Value = 30;
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+
+            Assert.Contains(Rows(service.FindAllFileOutputConnections()), row => row.Contains(fileName) && row.Contains("/tmp/" + fileName));
+            Assert.Contains(Rows(service.FindAllFormsConnections()), row => row.Contains(formsName) && row.Contains("127.0.0.1"));
+        }
+
+        // G5: a driver with one print command and a printer using it, each added through its screen's Add and dialog, are
+        // stored; a nameless driver, a driver without commands and a nameless printer stay in their dialogs.
+        [Fact]
+        public void G5_DriverAndPrinter_AddedThroughTheirScreens_AreStored_NamelessAreRefused()
+        {
+            var driverName = Unique("g5drv");
+            var printerName = Unique("g5prn");
+            var service = (IPrinterService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Printer);
+            using (var main = OpenScreen("printer.driver.dataentry"))
+            {
+                WhenOpens<DriverDialog>(dialog =>
+                {
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = driverName;
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    WhenOpens<DriverCommandDialog>(command =>
+                    {
+                        Field<UltraTextEditor>(command, "txtCommand").Text = "RESET";
+                        Field<UltraTextEditor>(command, "txtValue").Text = "1B40";
+                        Field<UltraButton>(command, "btnSave").PerformClick();
+                    });
+                    Click(dialog, "btnAddCommand_Click");
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+            var driver = service.FindAllDrivers().Single(d => d.Name == driverName);
+            Assert.Equal("1B40", driver.Commands.Single(c => c.Name == "RESET").Command);
+
+            using (var main = OpenScreen("printer.dataentry"))
+            {
+                WhenOpens<PrinterDialog>(dialog =>
+                {
+                    Click(dialog, "btnSave_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = printerName;
+                    WhenOpens<DriverSelectionDialog>(selection =>
+                    {
+                        selection.Driver = driver;
+                        Field<UltraButton>(selection, "btnSelect").PerformClick();
+                    });
+                    Click(dialog, "btnDriver_Click");
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+            var printer = service.GetPrinters().Single(p => p.name == printerName);
+            Assert.Equal(driver.Id, printer.DriverId);
+        }
+        // G10: a logo added on the logos screen (its image picked in the dialog) is stored with its image; a logo
+        // without a name stays in the dialog.
+        [Fact]
+        public void G10_Logo_AddedThroughTheScreen_IsStoredWithItsImage_NamelessIsRefused()
+        {
+            var name = Unique("g10logo");
+            byte[] image;
+            using (var bitmap = new System.Drawing.Bitmap(4, 4))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                image = stream.ToArray();
+            }
+            var service = (ILogoService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogoService);
+            using (var main = OpenScreen("logo.dataentry"))
+            {
+                WhenOpens<LogoDialog>(dialog =>
+                {
+                    // what the image button's file dialog reads from the file chosen
+                    dialog.Logo.Data = image;
+                    Click(dialog, "btnOk_Click");
+                    Assert.True(dialog.Visible);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Click(dialog, "btnOk_Click");
+                });
+                Add(main);
+            }
+
+            Assert.Equal(image, service.GetLogos().Single(l => l.Name == name).Data);
+        }
+
+        // G7: an outbound executor added on the executors screen is stored as a 2.0 executor; while it has no name its
+        // Save stays off and the dialog open.
+        [Fact]
+        public void G7_Executor_AddedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g7exec");
+            var service = (IThreadTORRELIOJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ThreadTORRELIOJob);
+            using (var main = OpenScreen("executor.new"))
+            {
+                Field<UltraExplorerBar>(Screen(main), "expExecutors").Groups.Cast<UltraExplorerBarGroup>().First(g => (string)g.Tag == "0").Selected = true;
+                WhenOpens<ExecutorDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    save.PerformClick();
+                    Assert.Equal(DialogResult.None, dialog.DialogResult);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            // the 2.0 executors' list (those of the new jobs' screen)
+            Assert.Single(service.GetNewThreadTORRELIOJob(), t => t.name == name);
+        }
+
+        // G8: a Connector service instance added on the new instances screen is stored with its name and remoting
+        // port (saved, not registered as a service); while it has no name its Save stays off.
+        [Fact]
+        public void G8_ConnectorInstance_SavedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g8inst");
+            var port = new Random().Next(42000, 60000);
+            var service = (IConnectorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ConnectorInstance);
+            using (var main = OpenScreen("instance.new"))
+            {
+                WhenOpens<JalvaTec.eForms.Connector.Settings.Controls.JobCte20.ConnectorInstanceDialog>(dialog =>
+                {
+                    Field<UltraNumericEditor>(dialog, "txtPort").Value = port;
+                    Assert.False(Field<UltraButton>(dialog, "btnSave").Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Assert.True(Field<UltraButton>(dialog, "btnSave").Enabled);
+                    Click(dialog, "btnSave_Click");
+                });
+                Add(main);
+            }
+
+            Assert.Equal(name, service.FindConnectorInstanceByRemotingPort(port).Name);
+        }
+
+        // G11: an NF-e clearable fields definition added on its screen, one field ticked in the dialog's tree, is stored
+        // with that field; while it has no name its Save stays off.
+        [Fact]
+        public void G11_ClearableFields_AddedThroughTheScreen_AreStoredWithTheTickedField_NamelessCannotBeSaved()
+        {
+            var name = Unique("g11clear");
+            string ticked = null;
+            var service = (IClearableFieldService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ClearableFields);
+            using (var main = OpenScreen("clearablefields.dataentry"))
+            {
+                SelectGroup(Screen(main), "expClearableFields", "NFe");
+                WhenOpens<ClearableFieldsDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    var node = Field<TreeView>(dialog, "treeFields").Nodes[0];
+                    ticked = node.Name;
+                    node.Checked = true;
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var stored = service.FindAllClearableFields().Single(c => c.Name == name);
+            Assert.Contains(ticked, stored.ClearAbleFieldsEIds);
+        }
+
+        // G10: an NF-e field format definition added on the field formats screen is stored with the standard fields the
+        // screen fills in; while it has no name its Save stays off.
+        [Fact]
+        public void G10_FieldFormats_AddedThroughTheScreen_AreStoredWithTheStandardFields_NamelessCannotBeSaved()
+        {
+            var name = Unique("g10fmt");
+            int rows = -1;
+            var service = (IFormatFieldsService)ConnectorServiceFactory.Instance.GetService(ServiceConst.FormatFields);
+            using (var main = OpenScreen("formatfields.dataentry"))
+            {
+                SelectGroup(Screen(main), "expFormatFields", "NFe");
+                WhenOpens<FormatFieldsDialog>(dialog =>
+                {
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    rows = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(dialog, "gridFields").Rows.Count;
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var stored = service.FindAllFormatFields().Single(f => f.Name == name);
+            Assert.True(rows > 0);
+            Assert.Equal(rows, stored.ListFormatField.Count);
+        }
+    }
+}
