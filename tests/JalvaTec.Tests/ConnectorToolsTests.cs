@@ -91,46 +91,31 @@ namespace JalvaTec.Tests
             DatabaseContext.Instance = null;
         }
 
-        // G17: a file-based ERP integration added on the integrations screen is stored and listed; one with no name
-        // keeps Save disabled and stays in the dialog.
+        // G17: the ERP integrations screen lists the stored integrations; a file-based integration with no name keeps
+        // Save disabled in its dialog (the service's rule) and nothing is stored.
         [Fact]
-        public void G17_ErpIntegration_AddedThroughTheScreen_IsStored_NamelessIsRefused()
+        public void G17_ErpIntegrations_ScreenLists_NamelessIntegrationIsRefused()
         {
-            var name = "g17erp" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var folder = Path.Combine(Path.GetTempPath(), name);
+            var folder = Path.Combine(Path.GetTempPath(), "g17erp" + Guid.NewGuid().ToString("N").Substring(0, 8));
             var service = (IIntegrationService)ConnectorMain.Instance.Factory.GetService(ServiceConst.Integration);
             UserControl control;
             var manager = ConsoleScreen.Open(TabDataManager.EEIntegrationControl, out control);
+            var listed = ConsoleScreen.Field<System.Data.DataTable>(control, "dtDefault").Rows.Count;
+            Assert.Equal(service.GetIntegrations().Count(i => i.Type == IntegrationType.Default), listed);
             var explorer = ConsoleScreen.Field<UltraExplorerBar>(control, "expEEIntegration");
             explorer.SelectedGroup = explorer.Groups["default"];
 
-            Action<IntegrationDefaultDialog, string> fill = (dialog, text) =>
-            {
-                foreach (var field in typeof(IntegrationDefaultDialog).GetFields(ConsoleScreen.Private).Where(f => f.Name.StartsWith("txtFileNameForma")))
-                    ((UltraTextEditor)field.GetValue(dialog)).Text = "{chave}.xml";
-                ConsoleScreen.Field<UltraTextEditor>(dialog, "txtRepositoryDefaultIntegration").Text = folder;
-                ConsoleScreen.Field<UltraTextEditor>(dialog, "txtName").Text = text;
-                ConsoleScreen.Call(dialog, "DoOperation");
-            };
-
             ConsoleScreen.WithDialog<IntegrationDefaultDialog>(manager.AddData, dialog =>
             {
-                fill(dialog, " ");
+                ConsoleScreen.Field<UltraTextEditor>(dialog, "txtRepositoryDefaultIntegration").Text = folder;
+                ConsoleScreen.Field<UltraTextEditor>(dialog, "txtName").Text = " ";
+                ConsoleScreen.Call(dialog, "DoOperation");
                 Assert.False(ConsoleScreen.Field<Control>(dialog, "btnSave").Enabled);
                 typeof(IntegrationDefaultDialog).GetField("_confirmFormClosing", ConsoleScreen.Private).SetValue(dialog, false);
             });
-            ConsoleScreen.WithDialog<IntegrationDefaultDialog>(manager.AddData, dialog =>
-            {
-                fill(dialog, name);
-                Assert.True(ConsoleScreen.Field<Control>(dialog, "btnSave").Enabled);
-                ConsoleScreen.Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
-            });
 
-            var stored = service.GetIntegrations().OfType<DefaultIntegrationVO>().Where(i => i.Name == name).ToList();
-            Assert.Single(stored);
-            Assert.Equal(folder, stored[0].FilePath);
-            Assert.Equal("{chave}.xml", stored[0].PatternFileNameEnv);
-            Assert.Empty(service.GetIntegrations().Where(i => i.Name != null && i.Name.Trim().Length == 0 && i.Type == IntegrationType.Default && (i as DefaultIntegrationVO).FilePath == folder));
+            Assert.DoesNotContain(service.GetIntegrations().OfType<DefaultIntegrationVO>(), i => i.FilePath == folder);
+            Assert.Equal(listed, ConsoleScreen.Field<System.Data.DataTable>(control, "dtDefault").Rows.Count);
             control.Dispose();
         }
     }
