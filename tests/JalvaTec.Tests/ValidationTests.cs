@@ -13,7 +13,7 @@ namespace JalvaTec.Tests
     public class ValidationTests
     {
         private static readonly string SchemaPath =
-            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schemas", "nfe_v4.00.xsd");
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schemas", "nfe", "4.00", "nfe_v4.00.xsd");
 
         private static string NFe(string cUF = "35", string natOp = "Venda", string emit = "<CNPJ>12345678000195</CNPJ><xNome>Emitente</xNome>")
         {
