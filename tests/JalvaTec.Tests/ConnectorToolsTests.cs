@@ -118,6 +118,25 @@ namespace JalvaTec.Tests
             Assert.Equal(listed, ConsoleScreen.Field<System.Data.DataTable>(control, "dtDefault").Rows.Count);
             control.Dispose();
         }
+
+        // G19 Cold validation: for a chosen job with no documents in the period the validator's query (run on MariaDB)
+        // finds nothing missing from the Cold; with no job chosen nothing is searched.
+        [Fact]
+        public void G19_ColdValidation_JobWithoutDocuments_NothingMissing_NoJobSearchesNothing()
+        {
+            UserControl control;
+            ConsoleScreen.Open(TabDataManager.ValidateColdControl, out control);
+            var list = ConsoleScreen.Field<ListView>(control, "lstDocuments");
+            list.Items.Add("stale");
+
+            ConsoleScreen.Call(control, "btnValidate_Click", control, EventArgs.Empty);
+            Assert.Equal(1, list.Items.Count);
+
+            control.GetType().GetField("_selectedJobs", ConsoleScreen.Private).SetValue(control, new System.Collections.Generic.List<int> { 900000 + new Random().Next(99999) });
+            ConsoleScreen.Call(control, "btnValidate_Click", control, EventArgs.Empty);
+            Assert.Equal(0, list.Items.Count);
+            control.Dispose();
+        }
     }
 
     /// <summary>
