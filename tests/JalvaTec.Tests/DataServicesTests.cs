@@ -300,6 +300,32 @@ namespace JalvaTec.Tests
             Assert.Contains("xJust", errors);
         }
 
+        // D4 on the MDFe document schema: the MDFe the engine converts from the TXT passes mdfe_v3.00.xsd and then its rodo
+        // block the road modal schema, the two stages of MDFeSendProcessor.ValidateSchemaXML; a bad key in the Id and a
+        // missing tot group fail the document schema.
+        [Fact]
+        public void MDFe300_document_follows_the_mdfe_schema_and_a_bad_key_or_missing_totals_fail()
+        {
+            XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
+            var doc = XDocument.Parse(Setup(new TransformToXmlEngineMDFe300(), MDFe300Txt).TransformTextToXml(TransformEngineEnum.Send))
+                .Descendants(mdfe + "MDFe").Single();
+            string folder = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "schemas", "mdfe", "3.00");
+            var schemas = JalvaTec.Services.Util.SchemaValidationManager.GetInstance();
+
+            string errors;
+            Assert.True(schemas.ValidateSchema(folder, doc.ToString(), "mdfe_v3.00.xsd", null, out errors), errors + doc);
+            Assert.True(schemas.ValidateSchema(folder, doc.Descendants(mdfe + "rodo").Single().ToString(), "mdfeModalRodoviario_v3.00.xsd", null, out errors), errors);
+
+            var badKey = new XElement(doc);
+            badKey.Element(mdfe + "infMDFe").SetAttributeValue("Id", "MDFe3524011234567800019558001");
+            Assert.False(schemas.ValidateSchema(folder, badKey.ToString(), "mdfe_v3.00.xsd", null, out errors));
+            Assert.Contains("Id", errors);
+
+            var noTotals = new XElement(doc);
+            noTotals.Element(mdfe + "infMDFe").Element(mdfe + "tot").Remove();
+            Assert.False(schemas.ValidateSchema(folder, noTotals.ToString(), "mdfe_v3.00.xsd", null, out errors));
+        }
+
         [Fact]
         public void MDFe300_verification_reports_a_document_outside_its_unloading_town()
         {
