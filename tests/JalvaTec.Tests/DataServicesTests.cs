@@ -324,6 +324,7 @@ namespace JalvaTec.Tests
             var noTotals = new XElement(doc);
             noTotals.Element(mdfe + "infMDFe").Element(mdfe + "tot").Remove();
             Assert.False(schemas.ValidateSchema(folder, noTotals.ToString(), "mdfe_v3.00.xsd", null, out errors));
+            Assert.Contains("tot", errors);
         }
 
         [Fact]
