@@ -401,5 +401,61 @@ namespace JalvaTec.Tests
             Assert.True(rows > 0);
             Assert.Equal(rows, stored.ListFormatField.Count);
         }
+            /// <summary>Answers the message boxes the action raises (OK/Yes), as the user closes them.</summary>
+        private static void Answering(Action action)
+        {
+            using (var answer = new Timer { Interval = 100 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        box.DialogResult = DialogResult.Yes;
+                };
+                answer.Start();
+                action();
+            }
+        }
+
+        // G4: a mask added in the mask dialog of a compiled Cold connection (pointing at the cold database) and compiled
+        // is stored in that database's masks; a mask without a name stays in its dialog.
+        [Fact]
+        public void G4_ColdMask_AddedAndCompiledThroughTheScreen_IsStoredInTheColdDatabase_NamelessIsRefused()
+        {
+            const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            var mask = Unique("g4mask");
+            var file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllBytes(file, new byte[] { 0x25, 0x50, 0x44, 0x46 });
+            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            service.InsertColdConnection(new ColdConnectionVO { name = Unique("g4cold"), databaseConnection = cold, providerKind = DBProviders.MySql, tablename = "tb_g4cold", webServiceAddress = "", compiled = 1, formid = -1 });
+            using (var main = OpenScreen("coldmask.dataentry"))
+            {
+                var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(Screen(main), "coldGrid");
+                // the grid binds its rows once it has a binding context (the window shown)
+                grid.BindingContext = new BindingContext();
+                grid.Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>()
+                    .First(r => string.Equals(((JalvaTec.eForms.VO.Connection.DataBaseConnectionVO)r.Cells["item"].Value).ConnectionString, cold, StringComparison.OrdinalIgnoreCase)).Selected = true;
+                WhenOpens<ColdMaskDialog>(dialog =>
+                {
+                    WhenOpens<ColdMaskFileDialog>(maskFile =>
+                    {
+                        Field<UltraTextEditor>(maskFile, "txtFile").Text = file;
+                        Click(maskFile, "btnOk_Click");
+                        Assert.True(maskFile.Visible);
+                        Field<UltraTextEditor>(maskFile, "txtName").Text = mask;
+                        Click(maskFile, "btnOk_Click");
+                    });
+                    Click(dialog, "btnAddMask_Click");
+                    Click(dialog, "btnMaskCompile_Click");
+                });
+                // the toolbar's Edit; the compile's report is answered
+                _failure = null;
+                Answering(() => Call(main, "toolStripButton2_Click", null, EventArgs.Empty));
+                Worked();
+            }
+
+            var coldService = (JalvaTec.Services.Business.Cold.IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
+            coldService.ConnectionData = new ColdConnectionVO { databaseConnection = cold, providerKind = DBProviders.MySql };
+            Assert.Single(coldService.RetrieveDocumentLayoutList(false), l => l.Name == mask);
+        }
     }
 }
