@@ -457,5 +457,51 @@ namespace JalvaTec.Tests
             coldService.ConnectionData = new ColdConnectionVO { databaseConnection = cold, providerKind = DBProviders.MySql };
             Assert.Single(coldService.RetrieveDocumentLayoutList(false), l => l.Name == mask);
         }
+    
+
+        // G9: an NF-e entry job added in the entry NF-e group of the jobs screen, with its name, a file input connection
+        // picked in the selection dialog and a certificate, is stored; while it has no name its Save stays off.
+        [Fact]
+        public void G9_EntryNFeJob_AddedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g9entry");
+            var input = Unique("g9input");
+            var inputService = (JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            inputService.InsertInputConnection(new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = input, inputFilePath = "/tmp/" + input, kind = 0 });
+            // the entry groups show where Entry is installed
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Entry").Dispose();
+            using (var main = OpenScreen("nddjob.dataentry"))
+            {
+                SelectGroup(Screen(main), "expTORRELIOJob", "entrynfejob");
+                WhenOpens<JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe.TORRELIOEntryNFeJobDialog>(dialog =>
+                {
+                    Field<RadioButton>(dialog, "rbFile").Checked = true;
+                    WhenOpens<SelectInputConnectionDialog>(selection =>
+                    {
+                        var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(Field<Control>(selection, "inputConnection"), "inputFileGrid");
+                        grid.Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>().First(r => r.Cells.Cast<Infragistics.Win.UltraWinGrid.UltraGridCell>().Any(c => Convert.ToString(c.Value) == input)).Selected = true;
+                        Click(selection, "btnSelect_Click");
+                        selection.DialogResult = DialogResult.OK;
+                    });
+                    Click(dialog, "btnInput_Click");
+                    WhenOpens<JalvaTec.Connector.Settings.Controls.General.Certificates.CertificatesSelectDialog>(certificates =>
+                    {
+                        // the certificate the user picks in the list
+                        certificates.Certificate = new TORRELIO.Certificado.Sdk.Consulta.Dto.CertificadoSdk { Nome = "G9 certificate", Cnpj = "12345678000195" };
+                        certificates.DialogResult = DialogResult.OK;
+                    });
+                    Click(dialog, "btnSelecJobCertificate_Click");
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Assert.True(save.Enabled);
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var service = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            Assert.Contains(Rows(service.FindAllEntryNFeJobs()), row => row.Contains(name));
+        }
     }
 }
