@@ -503,5 +503,62 @@ namespace JalvaTec.Tests
             var service = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
             Assert.Contains(Rows(service.FindAllEntryNFeJobs()), row => row.Contains(name));
         }
+    
+
+        /// <summary>Selects the grid row showing the text given (as the user clicks it) in a dialog's grid.</summary>
+        private static void SelectRow(Control owner, string grid, string text)
+        {
+            Field<Infragistics.Win.UltraWinGrid.UltraGrid>(owner, grid).Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>()
+                .First(r => r.Cells.Cast<Infragistics.Win.UltraWinGrid.UltraGridCell>().Any(c => Convert.ToString(c.Value) == text)).Selected = true;
+        }
+
+        // G6: a filter output job added in the filter group of the jobs screen, with a file input connection and one
+        // output link to a file output connection, is stored; while it has no name its Save stays off.
+        [Fact]
+        public void G6_FilterJob_AddedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g6filter");
+            var input = Unique("g6input");
+            var output = Unique("g6output");
+            var inputService = (JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            inputService.InsertInputConnection(new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = input, inputFilePath = "/tmp/" + input, kind = 0 });
+            var outputService = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            outputService.InsertFileOutputConnection(new FileOutputConnectionVO { name = output, OutputFilePath = "/tmp/" + output });
+            using (var main = OpenScreen("nddjob.dataentry"))
+            {
+                SelectGroup(Screen(main), "expTORRELIOJob", "filterjob");
+                WhenOpens<JalvaTec.Connector.Settings.Controls.Job.TORRELIOFilterJobDialog>(dialog =>
+                {
+                    WhenOpens<SelectInputConnectionDialog>(selection =>
+                    {
+                        SelectRow(Field<Control>(selection, "inputConnection"), "inputFileGrid", input);
+                        Click(selection, "btnSelect_Click");
+                        selection.DialogResult = DialogResult.OK;
+                    });
+                    Click(dialog, "btnInput_Click");
+                    WhenOpens<TORRELIOLinkComponentDialog>(link =>
+                    {
+                        WhenOpens<SelectOutputConnectionDialog>(selection =>
+                        {
+                            SelectRow(Field<Control>(selection, "control"), "fileGrid", output);
+                            Click(selection, "btnSelect_Click");
+                            selection.DialogResult = DialogResult.OK;
+                        });
+                        Click(link, "btnSelectConnection_Click");
+                        Click(link, "btnOk_Click");
+                    });
+                    Click(dialog, "btnAddOutput_Click");
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Assert.True(save.Enabled);
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var service = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            Assert.Contains(Rows(service.FindAllFilterJobs()), row => row.Contains(name));
+        }
     }
 }
