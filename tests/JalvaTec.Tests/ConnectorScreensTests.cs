@@ -401,5 +401,164 @@ namespace JalvaTec.Tests
             Assert.True(rows > 0);
             Assert.Equal(rows, stored.ListFormatField.Count);
         }
+            /// <summary>Answers the message boxes the action raises (OK/Yes), as the user closes them.</summary>
+        private static void Answering(Action action)
+        {
+            using (var answer = new Timer { Interval = 100 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        box.DialogResult = DialogResult.Yes;
+                };
+                answer.Start();
+                action();
+            }
+        }
+
+        // G4: a mask added in the mask dialog of a compiled Cold connection (pointing at the cold database) and compiled
+        // is stored in that database's masks; a mask without a name stays in its dialog.
+        [Fact]
+        public void G4_ColdMask_AddedAndCompiledThroughTheScreen_IsStoredInTheColdDatabase_NamelessIsRefused()
+        {
+            const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            var mask = Unique("g4mask");
+            var file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllBytes(file, new byte[] { 0x25, 0x50, 0x44, 0x46 });
+            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            service.InsertColdConnection(new ColdConnectionVO { name = Unique("g4cold"), databaseConnection = cold, providerKind = DBProviders.MySql, tablename = "tb_g4cold", webServiceAddress = "", compiled = 1, formid = -1 });
+            using (var main = OpenScreen("coldmask.dataentry"))
+            {
+                var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(Screen(main), "coldGrid");
+                // the grid binds its rows once it has a binding context (the window shown)
+                grid.BindingContext = new BindingContext();
+                grid.Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>()
+                    .First(r => string.Equals(((JalvaTec.eForms.VO.Connection.DataBaseConnectionVO)r.Cells["item"].Value).ConnectionString, cold, StringComparison.OrdinalIgnoreCase)).Selected = true;
+                WhenOpens<ColdMaskDialog>(dialog =>
+                {
+                    WhenOpens<ColdMaskFileDialog>(maskFile =>
+                    {
+                        Field<UltraTextEditor>(maskFile, "txtFile").Text = file;
+                        Click(maskFile, "btnOk_Click");
+                        Assert.True(maskFile.Visible);
+                        Field<UltraTextEditor>(maskFile, "txtName").Text = mask;
+                        Click(maskFile, "btnOk_Click");
+                    });
+                    Click(dialog, "btnAddMask_Click");
+                    Click(dialog, "btnMaskCompile_Click");
+                });
+                // the toolbar's Edit; the compile's report is answered
+                _failure = null;
+                Answering(() => Call(main, "toolStripButton2_Click", null, EventArgs.Empty));
+                Worked();
+            }
+
+            var coldService = (JalvaTec.Services.Business.Cold.IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
+            coldService.ConnectionData = new ColdConnectionVO { databaseConnection = cold, providerKind = DBProviders.MySql };
+            Assert.Single(coldService.RetrieveDocumentLayoutList(false), l => l.Name == mask);
+        }
+    
+
+        // G9: an NF-e entry job added in the entry NF-e group of the jobs screen, with its name, a file input connection
+        // picked in the selection dialog and a certificate, is stored; while it has no name its Save stays off.
+        [Fact]
+        public void G9_EntryNFeJob_AddedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g9entry");
+            var input = Unique("g9input");
+            var inputService = (JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            inputService.InsertInputConnection(new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = input, inputFilePath = "/tmp/" + input, kind = 0 });
+            // the entry groups show where Entry is installed
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Entry").Dispose();
+            using (var main = OpenScreen("nddjob.dataentry"))
+            {
+                SelectGroup(Screen(main), "expTORRELIOJob", "entrynfejob");
+                WhenOpens<JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe.TORRELIOEntryNFeJobDialog>(dialog =>
+                {
+                    Field<RadioButton>(dialog, "rbFile").Checked = true;
+                    WhenOpens<SelectInputConnectionDialog>(selection =>
+                    {
+                        var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(Field<Control>(selection, "inputConnection"), "inputFileGrid");
+                        grid.Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>().First(r => r.Cells.Cast<Infragistics.Win.UltraWinGrid.UltraGridCell>().Any(c => Convert.ToString(c.Value) == input)).Selected = true;
+                        Click(selection, "btnSelect_Click");
+                        selection.DialogResult = DialogResult.OK;
+                    });
+                    Click(dialog, "btnInput_Click");
+                    WhenOpens<JalvaTec.Connector.Settings.Controls.General.Certificates.CertificatesSelectDialog>(certificates =>
+                    {
+                        // the certificate the user picks in the list
+                        certificates.Certificate = new TORRELIO.Certificado.Sdk.Consulta.Dto.CertificadoSdk { Nome = "G9 certificate", Cnpj = "12345678000195" };
+                        certificates.DialogResult = DialogResult.OK;
+                    });
+                    Click(dialog, "btnSelecJobCertificate_Click");
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Assert.True(save.Enabled);
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var service = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            Assert.Contains(Rows(service.FindAllEntryNFeJobs()), row => row.Contains(name));
+        }
+    
+
+        /// <summary>Selects the grid row showing the text given (as the user clicks it) in a dialog's grid.</summary>
+        private static void SelectRow(Control owner, string grid, string text)
+        {
+            Field<Infragistics.Win.UltraWinGrid.UltraGrid>(owner, grid).Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>()
+                .First(r => r.Cells.Cast<Infragistics.Win.UltraWinGrid.UltraGridCell>().Any(c => Convert.ToString(c.Value) == text)).Selected = true;
+        }
+
+        // G6: a filter output job added in the filter group of the jobs screen, with a file input connection and one
+        // output link to a file output connection, is stored; while it has no name its Save stays off.
+        [Fact]
+        public void G6_FilterJob_AddedThroughTheScreen_IsStored_NamelessCannotBeSaved()
+        {
+            var name = Unique("g6filter");
+            var input = Unique("g6input");
+            var output = Unique("g6output");
+            var inputService = (JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            inputService.InsertInputConnection(new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = input, inputFilePath = "/tmp/" + input, kind = 0 });
+            var outputService = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            outputService.InsertFileOutputConnection(new FileOutputConnectionVO { name = output, OutputFilePath = "/tmp/" + output });
+            using (var main = OpenScreen("nddjob.dataentry"))
+            {
+                SelectGroup(Screen(main), "expTORRELIOJob", "filterjob");
+                WhenOpens<JalvaTec.Connector.Settings.Controls.Job.TORRELIOFilterJobDialog>(dialog =>
+                {
+                    WhenOpens<SelectInputConnectionDialog>(selection =>
+                    {
+                        SelectRow(Field<Control>(selection, "inputConnection"), "inputFileGrid", input);
+                        Click(selection, "btnSelect_Click");
+                        selection.DialogResult = DialogResult.OK;
+                    });
+                    Click(dialog, "btnInput_Click");
+                    WhenOpens<TORRELIOLinkComponentDialog>(link =>
+                    {
+                        WhenOpens<SelectOutputConnectionDialog>(selection =>
+                        {
+                            SelectRow(Field<Control>(selection, "control"), "fileGrid", output);
+                            Click(selection, "btnSelect_Click");
+                            selection.DialogResult = DialogResult.OK;
+                        });
+                        Click(link, "btnSelectConnection_Click");
+                        Click(link, "btnOk_Click");
+                    });
+                    Click(dialog, "btnAddOutput_Click");
+                    var save = Field<UltraButton>(dialog, "btnSave");
+                    Assert.False(save.Enabled);
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Assert.True(save.Enabled);
+                    save.PerformClick();
+                });
+                Add(main);
+            }
+
+            var service = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            Assert.Contains(Rows(service.FindAllFilterJobs()), row => row.Contains(name));
+        }
     }
 }
