@@ -7,8 +7,10 @@ export MONO_IOMAP=all
 out=$(mktemp -d)
 status=0
 pkgs=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+# The WinForms screens the tests open (mapper, console) share one virtual X server that lives as long as the run.
+x=""; [ -n "${DISPLAY:-}" ] || x="xvfb-run -a"
 if dotnet build tests/JalvaTec.Tests/JalvaTec.Tests.csproj -nologo -v q -clp:ErrorsOnly; then
-  mono "$pkgs/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+  $x mono "$pkgs/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
     tests/JalvaTec.Tests/bin/Debug/net48/JalvaTec.Tests.dll -noshadow -xml "$out/jalvatec.xml" || status=1
 else
   status=1
