@@ -19,7 +19,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager
             _log = LogFactory.Instance.GetLogger(LogFactory.EPECPrintManager);
         }
 
-        protected override MessageKindEnum DocMessagesType => MessageKindEnum.EPEC;
+        protected override MessageKindEnum DocMessagesType => MessageKindEnum.DPEC;
 
         protected override ProcessorEnum DocSendEnum => ProcessorEnum.PROCESSOR_CTE_ENVIO_EPEC;
 
@@ -35,7 +35,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager
         /// A print blocked by the ERP uses the generic document status rather than an EPEC-specific
         /// one.
         /// </summary>
-        protected override LogDocumentStatusEnum PrintedBlockedByERPEnum => LogDocumentStatusEnum.DOC_IMPRESSO_BLOQUEADO;
+        protected override LogDocumentStatusEnum PrintedBlockedByERPEnum => LogDocumentStatusEnum.PrintBlockedByERP;
 
         protected override Messages PrintedBlockedByERPMessageEnum => Messages.DOC_IMPRESSO_BLOQUEADO;
 

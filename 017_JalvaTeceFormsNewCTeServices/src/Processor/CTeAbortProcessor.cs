@@ -58,18 +58,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // process is left unfinished.
                 if (IsCTe_Normal_SVC_EPEC(processor, out tpEmiss))
                 {
-                    if (logDocumentVO.DocumentStatus == (int)LogDocumentStatusEnum.Finalized)
+                    if (logDocumentVO.DocumentStatus == (int)LogDocumentPendingStatusEnum.Finalized)
                     {
                         _log.DebugFormat("Documento {0} não pode ser abortado, pois já está finalizado na TBLOGDOCUMENT", processor.DocumentKey);
                     }
-                    else if ((logDocumentVO.DocumentStatus == (int)LogDocumentStatusEnum.Started) &&
+                    else if ((logDocumentVO.DocumentStatus == (int)LogDocumentPendingStatusEnum.SendPending) &&
                              _databaseFacade.InvokeSingleMethod(() =>
                                  _servicesPool.LogDocumentStatusService.HasStatus(logDocumentVO.Id,
-                                     LogDocumentStatusEnum.SentToSefaz)))
+                                     LogDocumentStatusEnum.InsertedInALot)))
                     {
                         _log.DebugFormat("Documento {0} não pode ser abortado, pois está pendente de envio mas já foi adicionado a um lote anteriormente", processor.DocumentKey);
                     }
-                    else if (tpEmiss == "4" && logDocumentVO.DocumentStatus == (int)LogDocumentStatusEnum.Sent)
+                    else if (tpEmiss == "4" && logDocumentVO.DocumentStatus == (int)LogDocumentPendingStatusEnum.ReceivePending)
                     {
                         _log.DebugFormat("Documento {0} não pode ser abortado, pois tem tpEmis EPEC e está pendente de retorno", processor.DocumentKey);
                     }
@@ -81,8 +81,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // key; the message and status are written against that loaded record.
                         var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(processor.LogDocID));
 
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Warning, StatusMessages.Sucesso, Messages.MESSAGEORIGIN_ISSUEABORTREQUESTED.GetHashCode(), null, MessageType.ToSave)); // Abort solicitado pelo ERP
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.WaitingAbort));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, Messages.MESSAGEORIGIN_ISSUEABORTREQUESTED.GetHashCode(), null, MessageType.Geral)); // Abort solicitado pelo ERP
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.AbortRequested));
 
                         insertAbortSolicitation = true;
                     }
@@ -97,7 +97,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // The process is marked Finished on every path that gets here, whether or not the
             // cancellation was accepted.
-            process.ProcessStatus = ProcessStatusEnum.Finished;
+            process.ProcessStatus = ProcessStatusEnum.Processed;
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 

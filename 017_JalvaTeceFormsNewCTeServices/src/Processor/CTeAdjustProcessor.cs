@@ -208,7 +208,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // The license is checked only when AmbientType is 1. Other ambients skip the check.
             if (connection.AmbientType == 1)
             {
-                if (!VerifyLicense(process, cnpj, JalvaTec.License.VO.Enum.ProductCode.eFormsCTe))
+                if (!VerifyLicense(process, cnpj, JalvaTec.License.VO.Enum.ProductCode.CTe))
                 {
                     FinalizeProcess(process);
 
@@ -313,7 +313,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             ProcessVO correctSendProcess = null;
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Start, (int)Messages.MSG0306, null, MessageType.Info));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.MSG0306, null, MessageType.Geral));
 
             XDocument xDoc = XDocument.Parse(autXml);
 
@@ -341,7 +341,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Documento {0} não está autorizado nem cancelado na SEFAZ", _processorDTO.DocumentKey);
 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, Convert.ToInt32(xDoc.FindElement("cStat").ValueOrDefault()), LogDocumentStatusEnum.NotFound));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, Convert.ToInt32(xDoc.FindElement("cStat").ValueOrDefault()), LogDocumentStatusEnum.SefazDocumentNotFound));
                 _integrationHelper.CreateIntegrationProcess(sendProcessList[0].Job, sendProcessList[0], ProcessorEnum.SendIntegration, null);
             }
 
@@ -526,13 +526,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // is skipped; cold output below still runs.
                     if (!FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id))
                     {
-                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0342, null, MessageType.Info, null));
-                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, null, LogDocumentStatusEnum.PrintBlockedFromFSDA, null));
+                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG0342, null, MessageType.Geral, null));
+                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, null, LogDocumentStatusEnum.FSDAPrintBlocked, null));
 
                         needToPrint = false;
                     }
 
-                    if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedFromERP))
+                    if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP))
                     {
                         _log.DebugFormat("O documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", _processorDTO.DocumentKey);
 
@@ -545,7 +545,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         switch (processor.OutputConnection.ConnectionType)
                         {
-                            case OutputConnectionType.Forms:
+                            case OutputConnectionType.Form:
                                 // The break leaves only the switch case, so the loop continues
                                 // with the next child.
                                 if (!needToPrint)
@@ -707,12 +707,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // The B2B search must run before CreateB2BProcess, because it may replace the extra
             // document that is passed on for these two kinds.
-            if (correctEvent.TpEvento == EventEnum.Canceled)
+            if (correctEvent.TpEvento == EventEnum.CTeCanc)
                 SearchAutomaticallyB2BForCancel(eventProcess);
-            else if (correctEvent.TpEvento == EventEnum.ProducerCceRegistry)
+            else if (correctEvent.TpEvento == EventEnum.CTeCCe)
                 SearchAutomaticallyB2BForCCe(eventProcess);
 
-            var b2bData = correctEvent.TpEvento == EventEnum.Canceled || correctEvent.TpEvento == EventEnum.ProducerCceRegistry ?
+            var b2bData = correctEvent.TpEvento == EventEnum.CTeCanc || correctEvent.TpEvento == EventEnum.CTeCCe ?
                 eventProcess.ProcessData.ExtraDoc :
                 _processorDTO.AddDataXml;
 
@@ -729,16 +729,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             switch (correctEvent.TpEvento)
             {
-                case EventEnum.Canceled:
+                case EventEnum.CTeCanc:
                 {
                     // A cancellation counts as a status update, which suppresses the final-status
                     // consult at the end of ProcessReturn.
                     _updatedStatus = true;
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0018, null, MessageType.Info));
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.CanceledByEvent));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG0018, null, MessageType.Geral));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.Cancelled));
 
                     var statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(infEventoRet.ToString(), _processorDTO.DocumentKey,
-                                                                                                  StatisticsDocumentTypeEnum.Normal,
+                                                                                                  StatisticsDocumentTypeEnum.Saida,
                                                                                                   _processorDTO.TorrelioJob,
                                                                                                   connection.AmbientType,
                                                                                                   StatisticsStatusEnum.Cancelled);
@@ -758,7 +758,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     break;
                 }
-                case EventEnum.ProducerCceRegistry:
+                case EventEnum.CTeCCe:
                     _integrationHelper.CreateIntegrationProcess(
                         dto, 
                         ProcessorEnum.SendIntegrationEvent, 
@@ -782,7 +782,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     // Services provided abroad also add the AuthorizedWithRestrictions status and
                     // use the restricted integration type.
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Sucesso, Convert.ToInt32(cStat), null, MessageType.Info));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, Convert.ToInt32(cStat), null, MessageType.Geral));
                     _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.AuthorizedWithRestrictions));
 
                     _integrationHelper.CreateIntegrationProcess(
@@ -819,8 +819,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // These three entries are queued for every handled event kind, after the kind-specific
             // ones.
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Info));
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.EventRetrieved));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Geral));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ProcessedEvent));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
 
             eventProcess.ProcessData.RetXml = infEventoRet.ToString();
@@ -918,7 +918,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             eventProcess.ProcessData = processData;
             eventProcess.Job = _processorDTO.TorrelioJob;
             eventProcess.LogDocument = correctSendProcess.LogDocument;
-            eventProcess.ProcessStatus = ProcessStatusEnum.Success;
+            eventProcess.ProcessStatus = ProcessStatusEnum.Processed;
             eventProcess.StartDate = DateTime.Now;
             eventProcess.EndDate = DateTime.Now;
             eventProcess.Kind = _eventsHelper.GetEventProcessorTypeByEventType(eventKind);
@@ -1088,7 +1088,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _changeAllowDelete = false;
                     _log.DebugFormat("Não foi encontrado na base de processamento um processo de envio com o com DigestValue correspondente ao digVal da consulta para o documento {0}. Será integrado 999", _processorDTO.DocumentKey);
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Erro, (int)Messages.MSG0196, null, MessageType.Info));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG0196, null, MessageType.Geral));
                 }
                 else
                 {
@@ -1113,7 +1113,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void VerifyAndHandleProt(CteConnectionVO connection, List<LogDocumentStatusEnum> statusList, XDocument protCTe, int cstat, ProcessVO correctSendProcess, XDocument xDocSendProcess)
         {
             //Documento consta na base de processamento
-            if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.ConsultWaiting, LogDocumentStatusEnum.Forbidden))
+            if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.ReturnPendency, LogDocumentStatusEnum.Forbidden))
             {
                 _log.DebugFormat("O documento {0} já está autorizado ou denegado na base de processamento.", _processorDTO.DocumentKey);
 
@@ -1136,14 +1136,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 CTeTypeEnum tpCTe = Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault()).ConvertToEnum<CTeTypeEnum>();
                 _b2bHelper.CreateB2BProcess(correctSendProcess.ProcessData.DocumentLegacy, correctSendProcess.ProcessData.ExtraDoc, correctSendProcess, _log, _transactionManager);
 
-                StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(correctSendProcess.ProcessData.DocumentLegacy, _processorDTO.DocumentKey, StatisticsStatusEnum.Normal,
-                                                                                                       StatisticsDocumentTypeEnum.Normal,
+                StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(correctSendProcess.ProcessData.DocumentLegacy, _processorDTO.DocumentKey, StatisticsStatusEnum.Authorized,
+                                                                                                       StatisticsDocumentTypeEnum.Saida,
                                                                                                        _processorDTO.TorrelioJob,
                                                                                                        connection.AmbientType, 0);
                 _transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                 // Logmessage de autorizado
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Sucesso, cstat, null, MessageType.Info));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cstat, null, MessageType.Geral));
                 // logstatus de autorizado
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Authorized));
 
@@ -1160,32 +1160,32 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 correctSendProcess.ProcessData.RetXml = protCTe.FindElement("infProt").ToString();
                 _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(correctSendProcess.ProcessData, correctSendProcess.ProcessData.GetPropertyInfo(() => correctSendProcess.ProcessData.RetXml)));
 
-                correctSendProcess.ProcessStatus = ProcessStatusEnum.Success;
+                correctSendProcess.ProcessStatus = ProcessStatusEnum.Processed;
                 _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(correctSendProcess, correctSendProcess.GetPropertyInfo(() => correctSendProcess.ProcessStatus)));
 
                 _integrationHelper.CreateIntegrationProcess(correctSendProcess.Job, correctSendProcess, ProcessorEnum.SendIntegrationAut, _transactionManager);
 
                 // se for tipo cancelamento ou substituiçao integrar o relacionado
-                if (tpCTe.IsEqualsAny(CTeTypeEnum.Cancel, CTeTypeEnum.Replacement))
+                if (tpCTe.IsEqualsAny(CTeTypeEnum.Anulacao, CTeTypeEnum.Substituto))
                 {
-                    LogDocumentStatusEnum status = LogDocumentStatusEnum.InutilizadoAutomaticallyByCancel;
+                    LogDocumentStatusEnum status = LogDocumentStatusEnum.Voided;
                     Messages message = Messages.MSG0142;
 
                     LogDocumentVO voidedOrReplacedLogDocument = null;
 
-                    if (tpCTe == CTeTypeEnum.Cancel)
+                    if (tpCTe == CTeTypeEnum.Anulacao)
                     {
                         string voidedCTeKey = xDocSendProcess.FindElement("infCTeAnu").FindChild("chCte").ValueOrDefault();
                         voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
                         message = Messages.MSG0049;
                         status = LogDocumentStatusEnum.Cancelled;
                     }
-                    else if (tpCTe == CTeTypeEnum.Replacement)
+                    else if (tpCTe == CTeTypeEnum.Substituto)
                     {
                         string replacedCTeKey = xDocSendProcess.FindElement("infCTeNorm").FindChild("infCteSub").FindChild("chCte").ValueOrDefault();
                         voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, replacedCTeKey));
                         message = Messages.MSG0050;
-                        status = LogDocumentStatusEnum.ReplacedBySubstitution;
+                        status = LogDocumentStatusEnum.Replaced;
                     }
 
                     if (voidedOrReplacedLogDocument != null)
@@ -1199,7 +1199,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         if (voidedOrReplacedProcess != null)
                         {
                             // logmessage 
-                            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)message, null, MessageType.Info, voidedOrReplacedProcess));
+                            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)message, null, MessageType.Geral, voidedOrReplacedProcess));
                             // logstatus
                             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(voidedOrReplacedProcess.Id, voidedOrReplacedLogDocument.Id, null, status, voidedOrReplacedProcess));
                         }
@@ -1217,7 +1217,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _repositoryHelper.AddFile(correctSendProcess.ProcessData.ExtraDoc, fileName, _processorDTO.TorrelioJob.Id, _processorDTO.DocumentKey, correctSendProcess.LogDocument.Id);
                 }
 
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Authorized, StatusMessages.Sucesso, cstat, null, MessageType.Info));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cstat, null, MessageType.Geral));
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, cstat, LogDocumentStatusEnum.Forbidden));
                 _integrationHelper.CreateIntegrationProcess(correctSendProcess.Job, correctSendProcess, ProcessorEnum.SendIntegrationDen, _transactionManager);
 
@@ -1225,8 +1225,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(
                                                                         correctSendProcess.ProcessData.DocumentLegacy,                                                                                              
                                                                         _processorDTO.DocumentKey,
-                                                                        StatisticsStatusEnum.Denied, 
-                                                                        StatisticsDocumentTypeEnum.Normal, 
+                                                                        StatisticsStatusEnum.Forbidden, 
+                                                                        StatisticsDocumentTypeEnum.Saida, 
                                                                         _processorDTO.TorrelioJob, 
                                                                         connection.AmbientType, 0);
 
@@ -1234,7 +1234,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 #endregion Statistics
             }
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Info));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Geral));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
         }
 
@@ -1309,7 +1309,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // Caso o tp_CTe for cancelamento ou substituição, é necessário atualizar o cold do CTe que está sendo cancelado ou substituído.
             LogDocumentVO voidedOrReplacedLogDocument = null;
-            if (tpCTe == CTeTypeEnum.Cancel)
+            if (tpCTe == CTeTypeEnum.Anulacao)
             {
                 var voidedCTeKey = xDocSendProcess.FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
                 voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
@@ -1320,7 +1320,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
                 coldUpdateProcess.Kind = ProcessorEnum.ColdCancelUpdater;
             }
-            else if (tpCTe == CTeTypeEnum.Replacement)
+            else if (tpCTe == CTeTypeEnum.Substituto)
             {
                 var replacedCTeKey = xDocSendProcess.FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
                 voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, replacedCTeKey));
@@ -1362,7 +1362,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void FinalizeWithNoReturnSefazAdjust(ProcessVO process, IList<ProcessVO> sendProcessList)
         {
             _log.DebugFormat("Não foi possível obter retorno do WS de consulta para o documento {0}", _processorDTO.DocumentKey);
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, 999, LogDocumentStatusEnum.NotFound)); // 999 - Erro durante a inclusão do CT-e no evento de consulta
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcessList[0], sendProcessList[0].LogDocument, 999, LogDocumentStatusEnum.SefazDocumentNotFound)); // 999 - Erro durante a inclusão do CT-e no evento de consulta
             FinalizeProcess(process);
             _integrationHelper.CreateIntegrationProcess(sendProcessList[0].Job, sendProcessList[0], ProcessorEnum.SendIntegration, null);
         }
@@ -1377,7 +1377,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             _log.Debug("O processo será finalizado pois este documento já possui o status de inutilizado.");
 
-            ProcessVO prevProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, LogDocumentStatusEnum.NFeOrCTeNullified));
+            ProcessVO prevProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, LogDocumentStatusEnum.Nullify));
 
             // The final-status integration type depends on the process that nullified the
             // document. XmlReceiver leads to a send rejection; anything else leads to an input
@@ -1437,7 +1437,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus)));
             }
 
-            process.ProcessStatus = ProcessStatusEnum.Success;
+            process.ProcessStatus = ProcessStatusEnum.Processed;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
             _transactionManager.Invoke(FlushMode.Auto);
         }

@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _processorDTO.eXml = eventXml;
                 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.Sucesso,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso,
                                         GetSendingEventMessage().GetHashCode(), null));
 
                 retXml = TryToSend(eventXml);
@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             catch (Exception ex)
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ex.FormatExceptionMsg());
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Informativo,
                                     eFormsMessages.Messages.INTERNET_CONNECTION_ERROR_IS_NOT_POSSIBLE_TO_CONNECT.GetHashCode(), null));
                 cStat = 999;               
             }
@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if (_countReSent < _connection.ConfigXmlObject.Fields.NumberCstatTolerated)
                 {
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Informativo,
                                                     cStat, null));
                     _log.DebugFormat("CSTAT tolerado para lote de eventos de {0}", Name);
                     // The counter lives on this processor instance, which is what gets
@@ -188,7 +188,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
                     _repositoryHelper.WriteFiles();
 
-                    _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.TREATED_ERROR;
+                    _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.Failed;
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
                 }
@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Looks for the document's authorization process still on hold. If one exists,
                     // the report uses its XML and protocol, and DACTE parts are removed from the
                     // form data.
-                    var autProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, ProcessorEnum.PETP_PROC_AUT, LogDocumentStatusEnum.ON_HOLD));
+                    var autProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, ProcessorEnum.PETP_PROC_AUT, LogDocumentStatusEnum.Authorized));
                     var fptXml = string.Empty;
 
                     // Check if the original document for this event was sent by legacy processor
@@ -357,13 +357,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         var pode_imprimir = true;
                         if (!FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id))
                         {
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL, 342, null, MessageType.IN_DEEP, null));
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, default(int?), LogDocumentStatusEnum.PRINT_BLOCKED_TORRELIO, null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.Geral, StatusMessages.Sucesso, 342, null, MessageType.Geral, null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, default(int?), LogDocumentStatusEnum.Blocked, null));
                             pode_imprimir = false;
                         }
-                        if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.BLOCKED_ERP_PRINTING))
+                        if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP))
                         {
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL,
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso,
                                         eFormsMessages.Messages.BLOCKED_DOCUMENT_PRINTING_THIS_ERP.GetHashCode(), null));
 
                             _log.DebugFormat("O evento do documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", _processorDTO.DocumentKey);
@@ -439,12 +439,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
 
                 // The two statuses are queued in order: awaiting return, then registered.
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_AWAITING_RETURN));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EventInProcess));
 
                 // Create the next status on the logDocumentStatus
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EVENT_REGISTERED));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.ProcessedEvent));
                 // Create the B2B
-                _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG_B2B, null, ProcessStatusEnum.PENDING);
+                _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG_B2B, null, ProcessStatusEnum.NotProcessed);
 
                 // The success path requires nProt, since .Value on a missing element throws.
                 var nProt = XDocument.Parse(infEventoXml).FindElement("nProt").Value;
@@ -452,14 +452,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _process.Event.DHRegEvento = _eventsHelperCTe.GetDHRegEvento(infEventoXml);
                 _process.Event.NProt = Convert.ToInt64(nProt);
                 _process.Event.CStat = cStat;
-                _process.ProcessStatus = ProcessStatusEnum.SUCCESS;
+                _process.ProcessStatus = ProcessStatusEnum.Processed;
 
                 _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_process.Event,
                                                _process.Event.GetPropertyInfo(() => _process.Event.DHRegEvento),
                                                _process.Event.GetPropertyInfo(() => _process.Event.NProt),
                                                _process.Event.GetPropertyInfo(() => _process.Event.CStat)));
 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.SUCESSO_PARCIAL,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso,
                                     cStat, null));
             }
             else
@@ -483,7 +483,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _repositoryHelper.WriteFiles();
             // This runs after both success and rejection, so the log document always ends as
             // TREATED_ERROR here.
-            _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.TREATED_ERROR;
+            _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.Failed;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
 
@@ -523,13 +523,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             UpdateEventStatus();
 
             // Retira documento da etapa de tratamento de retorno para ser reenviado
-            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.SUCCESS));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Processed));
 
             // Gerar mensagens informando que ocorreu rejeição do evento, que o documento será reenviado com atualização da data do evento
             InsertLogMessages();
 
             // Gera log do status de documento "Em processo de reenvio"
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.REJECTED_EVENT_RESEND));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EventRequeuedForSending));
 
             // Adiciona o evento para envio novamente
             ResendEventWithUpdatedDHevento(xDoc);
@@ -542,7 +542,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// <param name="msgDescription">Complemento da mensagem 492, responsável por afirmar que o CTE foi rejeitado por erro na IE do tomador</param>
         private void InsertLogMessages(string msgDescription = null)
         {
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Informativo,
                                                             eFormsMessages.Messages.REJECTED_DUE_TO_IE_STATUS.GetHashCode(), msgDescription));
         }
 
@@ -559,8 +559,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private bool IsEventAlreadyReprocessed()
         {
             // The event kinds are combined with a bitwise OR of the two enum values.
-            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasStatusWithSameNSec(_processorDTO.LogDocID, LogDocumentStatusEnum.REJECTED_EVENT_RESEND,
-                                                                                    _process.Event.NSeq.ToString(), EventEnum._110110 | EventEnum._510620));
+            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasStatusWithSameNSec(_processorDTO.LogDocID, LogDocumentStatusEnum.EventRequeuedForSending,
+                                                                                    _process.Event.NSeq.ToString(), EventEnum.CTeCCe | EventEnum.CTeAutomaticPassageRegistry));
         }
 
         /// <summary>
@@ -698,8 +698,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             else
             {
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_REJECTED));
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.TREATED_ERROR));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.RejectedEvent));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.Failed));
             }
 
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
@@ -708,10 +708,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string description = string.IsNullOrEmpty(infEventoXml) ? MessageFactory.CTe200.GetMessage(cStat) : XDocument.Parse(infEventoXml).FindElement("xMotivo").ValueOrDefault();
 
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, description);
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Informativo,
                                 cStat, msgDescription));
 
-            _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG, _transactionManager, ProcessStatusEnum.PENDING);
+            _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG, _transactionManager, ProcessStatusEnum.NotProcessed);
             
             _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_process.Event, _process.Event.GetPropertyInfo(() => _process.Event.CStat),
                                             _process.Event.GetPropertyInfo(() => _process.Event.DHRegEvento)));

@@ -113,7 +113,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     (
                         this._processVO,
                         this._processVO.LogDocument,
-                        MessageKindEnum.PROCESSOR_CONNECTOR,
+                        MessageKindEnum.Geral,
                         StatusMessages.Erro,
                         (int)JalvaTec.eFormsMessages.Messages.Messages30
                     ));
@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     (
                         this._processVO,
                         this._processVO.LogDocument,
-                        MessageKindEnum.CONNECTOR_PROCESSOR,
+                        MessageKindEnum.CTe,
                         StatusMessages.Erro,
                         215
                     ));
@@ -132,7 +132,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         this._processVO,
                         this._logDocumentVO,
                         215,
-                        LogDocumentStatusEnum.INVALID
+                        LogDocumentStatusEnum.SchemaFail
                     ));
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             this._processVO,
                             this._processVO.LogDocument,
                             215,
-                            LogDocumentStatusEnum.UNFINISHED
+                            LogDocumentStatusEnum.Rejected
                         ));
                     }
                     
@@ -163,8 +163,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     this._integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.CONNECTOR_INUTILIZACAO, _transactionManager);
 
-                    this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._processorDTO.ProcessID, ProcessStatusEnum.CONFIRMED));
-                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(this._processorDTO.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._processorDTO.ProcessID, ProcessStatusEnum.Processed));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(this._processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
                     _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
@@ -188,8 +188,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 (
                     this._processVO,
                     this._logDocumentVO,
-                    MessageKindEnum.PROCESSOR_CONNECTOR,
-                    StatusMessages.INFORMATION,
+                    MessageKindEnum.Geral,
+                    StatusMessages.Informativo,
                     (int)JalvaTec.eFormsMessages.Messages.Messages42
                 ));
             }
@@ -204,7 +204,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // SEFAZ is contacted only when the document is neither marked valid nor an EPEC
             // duplicate. Otherwise a local 241 return is fabricated and the number is not voided.
-            if (!this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS, LogDocumentStatusEnum.VALID)
+            if (!this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.AuthorizedOutOfDate)
                 && !this._servicesPool.LogDocumentStatusService.HasEpecDuplicated(_cteProcessor.LogDocID))
             {       
             // ConnectionCte400 set means voiding is disabled for this header version. A local 999
@@ -228,8 +228,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 (
                     this._processVO,
                     this._logDocumentVO,
-                    MessageKindEnum.PROCESSOR_CONNECTOR,
-                    StatusMessages.INFORMATION,
+                    MessageKindEnum.Geral,
+                    StatusMessages.Informativo,
                     (int)JalvaTec.eFormsMessages.Messages.Messages31
                 ));
 
@@ -309,7 +309,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 InsertRejectedDocumentStatistics(retXml);
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, cStat, msgDescription));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CTe, StatusMessages.Erro, cStat, msgDescription));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -317,7 +317,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
                 else
                 {
-                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.UNFINISHED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocumentVO, cStat, LogDocumentStatusEnum.Rejected));
                 }
 
                 this._databaseFacade.InvokeTransactionMethods(_transactionManager);
@@ -351,7 +351,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // Fallback when the consult gave no matching send process. If the document holds
                 // GENERIC_STATUS, the stored RetXml of its send process is treated as an
                 // authorization (cStat 100).
-                if (sendProcess == null && this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS))
+                if (sendProcess == null && this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.Authorized))
                 {
                     this._log.Debug("Devido a um problema de comunicação com a SEFAZ será obtida a autorização através da base de processamento.");
                     sendProcess = this._servicesPool.ProcessService.GetProcess(_cteProcessor.LogDocID, ProcessorEnum.CONNECTOR_ENVIO);
@@ -398,7 +398,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // Common tail for the voided and cancelled paths and for FinishProcess. The document
             // is released, auto-reprocess marks are cleared, and everything queued is committed
             // before files are written and cold processes enqueued.
-            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
             this.RemoveProcessAutoReprocess(_processorDTO.ProcessID, cStat, _processorDTO.LogDocID);
 
@@ -479,7 +479,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                     var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
                 }
             }
             else
@@ -523,7 +523,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private void InsertRejectedDocumentStatistics(string xmlReturned)
         {
-            var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.PROCESSADA_COM_ERRO, StatisticsDocumentTypeEnum.EMITIDO_PROPRIA_EMPRESA, this._cteProcessor.TorrelioJob, this._connection.AmbientType);
+            var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, this._cteProcessor.TorrelioJob, this._connection.AmbientType);
 
             this._transactionManager.AddMethod(() => this._servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
         }
@@ -547,7 +547,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Sucesso, cStat));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat));
                 this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Nullify));
 
                 var statisticList = _statisticsHelperCTe.CreateNullifyStatisticsItems(xmlReturned, _cteProcessor.TorrelioJob.Id, this._connection.AmbientType);
@@ -586,7 +586,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, cStat));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -594,7 +594,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
                 else
                 {
-                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.UNFINISHED));
+                    this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Rejected));
                 }
             }
 
@@ -621,7 +621,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // RetXml keeps the full inutilização XML built from the return, not the raw reply.
             xmlReturned = _xmlHelperCTe.GetCompleteXmlInutCTe(xmlReturned, inutId, this._connection.CabVersionNullify, true);
 
-            this._processVO.ProcessStatus = ProcessStatusEnum.CONFIRMED;
+            this._processVO.ProcessStatus = ProcessStatusEnum.Processed;
             this._processVO.ProcessData.RetXml = xmlReturned;
             _cteProcessor.eAutXml = _processVO.ProcessData.RetXml;
 
@@ -649,7 +649,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void HandleCanceledStatus(string xmlReturned, string xmlEventCanc, ProcessVO sendProcess, IDictionary<IProcessorDTO, ProcessVO> coldProcessDic)
         {
             bool cancelMsgAlreadyProcessed = false;
-            if (!this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.GENERIC_STATUS)))
+            if (!this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.Authorized)))
             {
                 if (sendProcess != null)
                 {
@@ -670,8 +670,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                     var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
-                    this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 100, LogDocumentStatusEnum.GENERIC_STATUS));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 100, LogDocumentStatusEnum.Authorized));
 
                     // Se veio pela ACK o documento ainda não foi colocado como autorizado, ou seja, ele não estava na base, e agora foi autorizado e cancelado.
                     if (!this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.HasStatus(_cteProcessor.LogDocID, LogDocumentStatusEnum.Authorized)))
@@ -735,7 +735,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 TorrelioJob = _cteProcessor.TorrelioJob,
                                 ProcessType = ProcessorEnum.CONNECTOR_WRITE_COLD_EVT,
                                 ProcessDataID = _cteProcessor.ProcessDataID,
-                                EventType = EventEnum.CANCELAMENTO
+                                EventType = EventEnum.CTeCanc
                             };
                             // Event is never set in the initializer above, so this branch always
                             // runs. It reuses the last cancellation event or creates one, then
@@ -743,7 +743,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             if (coldSendEventProcessor.Event == null)
                             {
                                 coldSendEventProcessor.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.GetLastEventByEventType(_cteProcessor.LogDocID,
-                                    EventEnum.CANCELAMENTO));
+                                    EventEnum.CTeCanc));
 
                                 if (coldSendEventProcessor.Event == null)
                                 {
@@ -801,10 +801,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages18));
+            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages18));
             this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 101, LogDocumentStatusEnum.Cancelled));
 
-            this._processVO.ProcessStatus = ProcessStatusEnum.CONFIRMED;
+            this._processVO.ProcessStatus = ProcessStatusEnum.Processed;
             this._processVO.ProcessData.RetXml = infCanc.ToString();
 
             this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.UpdateById(this._processVO,
@@ -823,7 +823,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (!canceled)
                 _b2bHelperCTe.CreateB2BProcess(_cancelOrInutXml.ToString(), _processorDTO.AddDataXml, _processVO, true, _log, _transactionManager);
 
-            var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(xmlCancel, base.ProcessorData.DocumentKey, StatisticsStatusEnum.CANCELADA, StatisticsDocumentTypeEnum.EMITIDO_PROPRIA_EMPRESA, this._cteProcessor.TorrelioJob, this._connection.AmbientType);
+            var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(xmlCancel, base.ProcessorData.DocumentKey, StatisticsStatusEnum.Cancelled, StatisticsDocumentTypeEnum.Saida, this._cteProcessor.TorrelioJob, this._connection.AmbientType);
 
             this._transactionManager.AddMethod(() => this._servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
@@ -843,7 +843,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             LogDocumentVO _logDocumentVO = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_processor.LogDocID));
             EventVO eventKind = new EventVO();
 
-            eventKind.TpEvento = EventEnum.CANCELAMENTO;
+            eventKind.TpEvento = EventEnum.CTeCanc;
             eventKind.NSeq = _eventsHelperCTe.GetEventSequentialNumber(_processor.eXml);
             eventKind.EventDate = _eventsHelperCTe.GetEventDate(_processor.eXml);
             eventKind.LogDocument = _logDocumentVO;
@@ -867,8 +867,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             this._log.DebugFormat("Abortando processo CAN-INU {0} do documento {1} - cStat 100", this._cteProcessor.ProcessID, this._cteProcessor.DocumentKey);
 
-            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.CONFIRMED));
-            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.Processed));
+            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
             this._databaseFacade.InvokeTransactionMethods(_transactionManager);
 
@@ -898,7 +898,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 dynamicDatabaseInputService.Create(new DynamicDatabaseInputVO
                 {
                     DocumentUser = "Connector Service",
-                    Kind = DataBaseInputConnectionKindEnum.INSERT,
+                    Kind = DataBaseInputConnectionKindEnum.Xml,
                     Status = 0,
                     JobKey = (job as TorrelioEletronicJobVO).JobKeyEvents,
                     DocumentData = arrayDocumentData
@@ -987,7 +987,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             catch (Exception e)
             {
                 this._log.DebugFormat("Erro disparando a inutilização do documento {0} - Detalhes: {1}", this._cteProcessor.DocumentKey, e.FormatExceptionMsg());
-                grid = this._xmlHelperCTe.GetNullifyXmlERP(xmlInut, 999, DocumentKindEnum.CTE, this._connection.CabVersionNullify, this._connection.AmbientType.ToString());
+                grid = this._xmlHelperCTe.GetNullifyXmlERP(xmlInut, 999, DocumentKindEnum.CTe, this._connection.CabVersionNullify, this._connection.AmbientType.ToString());
             }
 
             return grid;
@@ -1018,12 +1018,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat("O documento {0} já está inutilizado na base do Connector", this._cteProcessor.DocumentKey);
                 abortProcess = true;
             }
-            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.CANCELED_ENVCCE))
+            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.Voided))
             {
                 _log.DebugFormat("O documento {0} já está anulado, não pode ser cancelado. O processo de cancelamento será abortado", this._cteProcessor.DocumentKey);
                 abortProcess = true;
             }
-            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.CANCELED_DUPLICITY))
+            else if (allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.Replaced))
             {
                 _log.DebugFormat("O documento {0} já está substituido, não pode ser cancelado. O processo de cancelamento será abortado", this._cteProcessor.DocumentKey);
                 abortProcess = true;
@@ -1034,7 +1034,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                 var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages122));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages122));
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -1043,8 +1043,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         var processorHelperCTe = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject("ProcessorHelperCTe");
                         processorHelperCTe.CreateConsultProcess(this._cteProcessor, this._processVO, ProcessorEnum.CONNECTOR_CONSULTA, "1");
 
-                        logDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.UNRESTRAINED;
-                        process.ProcessStatus = ProcessStatusEnum.FINISHED;
+                        logDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
+                        process.ProcessStatus = ProcessStatusEnum.Processed;
 
                         this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.UpdateById(logDocument,
                             new PropertyInfo[]
@@ -1062,8 +1062,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(this._cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
-                        this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
+                        this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(this._cteProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                        this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.Processed));
 
                         var integrationProcessType = allLogDocumentStatusEnums.Contains(LogDocumentStatusEnum.Nullify)
                             ? ProcessorEnum.DEPUBLISH_DOCUMENT_ALREADY_NULLIFIED
@@ -1089,12 +1089,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log = LogFactory.Instance.GetLogger(LogFactory.CancelOrInut);
             this._log.DebugFormat("Finalizando processo CAN-INU {0} do documento {1} - cStat {2}", this._cteProcessor.ProcessID, this._cteProcessor.DocumentKey, cStat);
 
-            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
+            this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.Processed));
 
             var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, cStat));
+            this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(this._processVO, this._logDocumentVO, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
 
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
@@ -1102,7 +1102,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             else
             {
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(this._processVO, this._logDocumentVO, cStat, LogDocumentStatusEnum.UNFINISHED));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(this._processVO, this._logDocumentVO, cStat, LogDocumentStatusEnum.Rejected));
             }
 
             this._integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.DEPUBLISH_ERROR, _transactionManager);
@@ -1115,13 +1115,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         public override void FinishProcessWithErrors()
         {
             var transactionManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObject("TransactionMethodsManager");
-            transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.FINISHED));
-            transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.UNRESTRAINED));
+            transactionManager.AddMethod(() => this._servicesPool.ProcessService.SetProcessStatus(this._cteProcessor.ProcessID, ProcessStatusEnum.Processed));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
             
             var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages177));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages177));
 
             transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.Failed));
 
@@ -1153,15 +1153,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void RemoveAllStatusAutoReprocess(long logDocId)
         {
-            if (this._servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUEST))
+            if (this._servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoCancReprocess))
             {
-                this._log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.REACTIVATEREQUEST, logDocId);
-                this._servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUEST);
+                this._log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.AutoCancReprocess, logDocId);
+                this._servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.AutoCancReprocess);
             }
-            else if (this._servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION))
+            else if (this._servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoReprocessOld))
             {
-                this._log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION, logDocId);
-                this._servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.REACTIVATEREQUESTWITHCORRECTION);
+                this._log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.AutoReprocessOld, logDocId);
+                this._servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.AutoReprocessOld);
             }
         }
     }

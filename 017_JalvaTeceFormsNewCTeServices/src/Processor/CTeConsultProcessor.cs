@@ -114,7 +114,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				processor.DocumentKey = cteDoc.FindElement("chCTe").ValueOrDefault();
 
 			//Se o XML possuir uma TAG de tipo de consulta, busco
-			CTeConsultTypeEnum tpConsulta = CTeConsultTypeEnum.tpConsulta_Sefaz;
+			CTeConsultTypeEnum tpConsulta = CTeConsultTypeEnum.WebService;
 			// This is a plain substring test on the raw XML, so any occurrence of the text
 			// "tpConsulta" leads to parsing the element. If the element is missing or not numeric,
 			// TryParse fails and the process is rejected as schema data.
@@ -125,15 +125,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				// configuration reports a central ambient; otherwise it is rejected like an
 				// unknown value.
 				if (int.TryParse(cteDoc.FindElement("tpConsulta").ValueOrDefault(), out consultType)
-					&& (consultType.IsIn((int)CTeConsultTypeEnum.tpConsulta_Sefaz, (int)CTeConsultTypeEnum.tpConsulta_Interna, (int)CTeConsultTypeEnum.tpConsulta_Sefaz_Apenas_Eventos, (int)CTeConsultTypeEnum.tpConsulta_Interna_Apenas_Cancelados, (int)CTeConsultTypeEnum.tpConsulta_Sefaz_E_Sefaz_Apenas_Eventos, (int)CTeConsultTypeEnum.tpConsulta_Interna_E_Interna_Apenas_Cancelados) ||
-					 (consultType == (int)CTeConsultTypeEnum.tpConsulta_Sefaz_Em_Ambiente_Su_Somente_Processo && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)))
+					&& (consultType.IsIn((int)CTeConsultTypeEnum.WebService, (int)CTeConsultTypeEnum.ProcessBase, (int)CTeConsultTypeEnum.WebServiceOnlyEvents, (int)CTeConsultTypeEnum.ProcessBaseOnlyEvents, (int)CTeConsultTypeEnum.WebServiceIntegrateStatus, (int)CTeConsultTypeEnum.ProcessBaseIntegrateStatus) ||
+					 (consultType == (int)CTeConsultTypeEnum.ConsultAndSaveResultDocumentStatusAndEvents && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)))
 				{
 					tpConsulta = (CTeConsultTypeEnum)consultType;
 				}
 				else
 				{
 					_log.DebugFormat($"Tipo de consulta inválido para consultas de CTe.");
-					_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.RejectedSchemaData));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.Error));
 					return;
 				}
 
@@ -160,29 +160,29 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
 			switch (tpConsulta)
 			{
-				case CTeConsultTypeEnum.tpConsulta_Sefaz:
+				case CTeConsultTypeEnum.WebService:
 					ConsultWebService(documentKey);
 					break;
-				case CTeConsultTypeEnum.tpConsulta_Interna:
+				case CTeConsultTypeEnum.ProcessBase:
 					ConsultProcessBase(documentKey);
 					break;
-				case CTeConsultTypeEnum.tpConsulta_Sefaz_Apenas_Eventos:
+				case CTeConsultTypeEnum.WebServiceOnlyEvents:
 					ConsultWebServiceOnlyEvents(documentKey);
 					break;
-				case CTeConsultTypeEnum.tpConsulta_Interna_Apenas_Cancelados:
+				case CTeConsultTypeEnum.ProcessBaseOnlyEvents:
 					ConsultProcessBaseOnlyEvents(documentKey, true);
 					break;
 				// The combined types run both steps in sequence, so each creates its own
 				// integration process.
-				case CTeConsultTypeEnum.tpConsulta_Sefaz_E_Sefaz_Apenas_Eventos:
+				case CTeConsultTypeEnum.WebServiceIntegrateStatus:
 					ConsultWebService(documentKey);
 					ConsultWebServiceOnlyEvents(documentKey);
 					break;
-				case CTeConsultTypeEnum.tpConsulta_Interna_E_Interna_Apenas_Cancelados:
+				case CTeConsultTypeEnum.ProcessBaseIntegrateStatus:
 					ConsultProcessBase(documentKey);
 					ConsultProcessBaseOnlyEvents(documentKey, true);
 					break;
-				case CTeConsultTypeEnum.tpConsulta_Sefaz_Em_Ambiente_Su_Somente_Processo:
+				case CTeConsultTypeEnum.ConsultAndSaveResultDocumentStatusAndEvents:
 					ConsultWebServiceAndSaveResult(tpConsulta, documentKey);
 					break;
 				default:
@@ -231,9 +231,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				_databaseFacade.InvokeSingleMethod(() => _servicesPool.SefazStatusConsultService.Update(consultProcessor));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessC.GetHashCode()));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.Geral, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessC.GetHashCode()));
 
-				_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Done));
+				_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
 			}
 			catch (Exception ex)
 			{
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				_log.Error(string.Format("Erro ao processar o pedido de consulta do tipo {0} ID {1} para o documento {2}. Ex: {3}.", consultType.GetHashCode(), processor.ProcessID, documentKey, ex.Message));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Pending,JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessP.GetHashCode()));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.Geral, StatusMessages.Aguardando,JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessP.GetHashCode()));
 			}
 		}
 
@@ -296,14 +296,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 					EventEnum eventType = eventList[i].TpEvento;
 
 					//Se desabilitada a integração do evento de cancelamento, ignora o evento
-					if (!integrateEventCanc && eventType == EventEnum.CteCanc)
+					if (!integrateEventCanc && eventType == EventEnum.CTeCanc)
 						continue;
 
 					_log.DebugFormat("Criando processo de integração para o evento de {0} do documento {1}", eventType, documentKey);
 					// A cancellation event is integrated as processor 81 when the job setting
 					// IntegrateCancEventsAsCanc is on. Every other event, and cancellations when
 					// the setting is off, use 125.
-					ProcessorEnum procType = (ProcessorEnum)(processor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc && eventType == EventEnum.CteCanc ? 81 : 125);//81
+					ProcessorEnum procType = (ProcessorEnum)(processor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc && eventType == EventEnum.CTeCanc ? 81 : 125);//81
 					_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(procType, null, processor, eventList[i].ProcessDataId);
 				}
 			}
@@ -405,12 +405,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			// consult.
 			LogDocumentPendingStatusEnum logDocumentStatus = (LogDocumentPendingStatusEnum)logDocument.DocumentStatus;
 
-			if (logDocumentStatus == LogDocumentPendingStatusEnum.ReadyToSend)
+			if (logDocumentStatus == LogDocumentPendingStatusEnum.SendPending)
 			{
 				_log.DebugFormat("Documento {0} pendente de envio na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessagePendenteEnvio, processor);//77
 			}
-			else if (logDocumentStatus == LogDocumentPendingStatusEnum.ReadyToConsult)
+			else if (logDocumentStatus == LogDocumentPendingStatusEnum.ReceivePending)
 			{
 				_log.DebugFormat("Documento {0} pendente de retorno na base de processamento", documentKey);
 				_processorHelperCTe.CreateIntegrationProcessAndFinalizeProcess(ProcessorEnum.ConsultDocumentMessagePendenteRetorno, processor); //78

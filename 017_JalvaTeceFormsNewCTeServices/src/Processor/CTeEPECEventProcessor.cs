@@ -120,11 +120,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
 
                         _integrationHelper.CreateIntegrationProcess(this.EventProcessor, ProcessorEnum.IntegrationReSendingPreviouslySentEpec, _process.ProcessData, _process.LogDocument,
-                                                                    _process, _transactionManager, ProcessStatusEnum.OPEN);
+                                                                    _process, _transactionManager, ProcessStatusEnum.NotProcessed);
                     }
                 }
                 return;
@@ -158,7 +158,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _log.DebugFormat("Evento {0} não será processado, pois já possui status de EPEC Abortado. Document: {1} - Sequencial {2}", Name, EventProcessor.DocumentKey, EventProcessor.EventSequentialNumber);
 
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
                     _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
                     _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     EventProcessor.Event.LogDocument = _logDocument;
                     EventProcessor.Event.NSeq = EventProcessor.EventSequentialNumber;
                     EventProcessor.Event.Colded = false;
-                    EventProcessor.Event.TpEvento = EventEnum.EPEC;
+                    EventProcessor.Event.TpEvento = EventEnum.CTeEPEC;
 
                     EventProcessor.Event = _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.Create(EventProcessor.Event));
                     EventProcessor.EventId = Convert.ToInt32(EventProcessor.Event.Id);
@@ -236,10 +236,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             List<LogDocumentStatusEnum> logDocumentStatusEnum = _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(EventProcessor.LogDocID);
 
             if ((!(EventProcessor.EventId >= 1) &&
-                    _servicesPool.EventService.HasPendingOrReceivedEvent(EventProcessor.LogDocID, EventEnum.EPEC, EventProcessor.EventSequentialNumber)) ||
-                        logDocumentStatusEnum.Any(x => x.Equals(LogDocumentStatusEnum.EPEC_ACCEPTED) || x.Equals(LogDocumentStatusEnum.EPEC_TREATED) ||
-                                            x.Equals(LogDocumentStatusEnum.EPEC_CAN_RESEND) || x.Equals(LogDocumentStatusEnum.EPEC_STORED) ||
-                                            x.Equals(LogDocumentStatusEnum.EPEC_PENDING) || x.Equals(LogDocumentStatusEnum.EPEC_STORED_OFFLINE_TORRELIO)))
+                    _servicesPool.EventService.HasPendingOrReceivedEvent(EventProcessor.LogDocID, EventEnum.CTeEPEC, EventProcessor.EventSequentialNumber)) ||
+                        logDocumentStatusEnum.Any(x => x.Equals(LogDocumentStatusEnum.EPECAuthorized) || x.Equals(LogDocumentStatusEnum.EPEC_TREATED) ||
+                                            x.Equals(LogDocumentStatusEnum.EPEC_CAN_RESEND) || x.Equals(LogDocumentStatusEnum.EPECCreated) ||
+                                            x.Equals(LogDocumentStatusEnum.EPECPendingSync) || x.Equals(LogDocumentStatusEnum.EPEC_STORED_OFFLINE_TORRELIO)))
                 return false;
             else
                 return true;
@@ -370,12 +370,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
                     RejectEvent(cStat, xml);
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, null, MessageType.Technical));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, null, MessageType.Geral));
                     return (int)TpStat.SucesswihrejeicaotagforaArrayCTe;
                 }
                 else
                 {
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, null, MessageType.Technical));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, null, MessageType.Geral));
 
                     string xmlReturned = string.Empty;
 
@@ -444,11 +444,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _log.DebugFormat("Evento de {0}: {1} - RECEBIDO", Name, _eventId);
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.WARNING, Messages.EVENT_ACCEPTED.GetHashCode()));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.Informativo, Messages.EVENT_ACCEPTED.GetHashCode()));
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_PENDING));
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_IN_USE));
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_STORED_OFFLINE));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPECPendingSync));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.CTeEPEC));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPECAuthorized));
 
             // This assumes the returned XML contains infEvento. Its text becomes the authorization
             // XML stored on the process data and the source of dhRegEvento and nProt.
@@ -463,11 +463,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // Only the compressed return XML column is updated.
             _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(_process.ProcessData, _process.ProcessData.GetPropertyInfo(p => _process.ProcessData.CompressedRetXml)));
-            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.FINISHED));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Processed));
 
             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this.EventProcessor.TorrelioJob as TorrelioCteJobVO, _logDocument.Id))
             {
-                _transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(_logDocument.Id, ProcessStatusEnum.OPEN));
+                _transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(_logDocument.Id, ProcessStatusEnum.NotProcessed));
             }
 
             UpdateEvent(_eventsHelperCTe.GetDHRegEvento(EventProcessor.eAutXml), cStat, Convert.ToInt64(Extension.ValueOrDefault(Extension.FindChild(infEvento, SefazTags.nProt.GetEnumDescription()))));
@@ -518,8 +518,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             _log.DebugFormat("Evento de {0}: {1} - REJEITADO", Name, _eventId);
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_NOT_ACEPPTED, MessageKindEnum.CTe));
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.INTEGRATED_SUCESS_WITHOUT_RESPONSE));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPECRejected, MessageKindEnum.CTe));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
 
             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this.EventProcessor.TorrelioJob as TorrelioCteJobVO, _logDocument.Id))

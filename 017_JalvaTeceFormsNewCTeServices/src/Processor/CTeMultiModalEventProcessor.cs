@@ -125,8 +125,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     //Mensagem de inicio de comunicação
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _processVO, _logDocument,
-                        MessageKindEnum.TORRELIO_INTERNAL,
-                        StatusMessages.Pending,
+                        MessageKindEnum.Geral,
+                        StatusMessages.Aguardando,
                         GetSendingEventMessage().GetHashCode()));
 
                     var wsEvent = WSCTeManager.GetWsRecepEventoSynchronous(
@@ -151,8 +151,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _processVO, _logDocument,
-                        MessageKindEnum.TORRELIO_INTERNAL,
-                        StatusMessages.Completed,
+                        MessageKindEnum.Geral,
+                        StatusMessages.Sucesso,
                         Messages.eF_CTE_NoAnswerFromSefaz.GetHashCode()));
 
                     // Only the last failed attempt records the 999 status against the document, so
@@ -160,8 +160,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     if (counter == 1)
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                             _processVO, _logDocument,
-                            MessageKindEnum.TEN_SEFAZ,
-                            StatusMessages.Approved, cStat));
+                            MessageKindEnum.CTe,
+                            StatusMessages.Sucesso, cStat));
                 }
                 counter--;
 
@@ -209,8 +209,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
-                    MessageKindEnum.TEN_SEFAZ,
-                    StatusMessages.Approved, cStat));
+                    MessageKindEnum.CTe,
+                    StatusMessages.Sucesso, cStat));
 
                 _log.DebugFormat("CSTAT tolerado para lote de eventos de {0}", Name);
 
@@ -234,10 +234,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var logDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(processor.LogDocID));
 
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID,
-                       ProcessStatusEnum.InProcess));
+                       ProcessStatusEnum.InProcessing));
 
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID,
-                       LogDocumentPendingStatusEnum.InProcess));
+                       LogDocumentPendingStatusEnum.ReceivePending));
 
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.RejectedEvent));
 
@@ -253,9 +253,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _transactionManager.AddMethod(() => _servicesPool.EventService.Create(eventVO));
 
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.EventRejectedNoTreatment));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.RejectedEvent));
 
-            _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.EVENT_INTEGRATION, _transactionManager, ProcessStatusEnum.OnHold);
+            _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.EVENT_INTEGRATION, _transactionManager, ProcessStatusEnum.Waiting);
 
             _databaseFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
         }
@@ -339,12 +339,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // remains even if the commit at the end fails.
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
-                    MessageKindEnum.TEN_SEFAZ,
-                    StatusMessages.Approved, cStat));
+                    MessageKindEnum.CTe,
+                    StatusMessages.Sucesso, cStat));
 
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                     _processVO, _logDocument,
-                    cStat, LogDocumentStatusEnum.EventReceived));
+                    cStat, LogDocumentStatusEnum.ProcessedEvent));
             }
             else
             {
@@ -357,18 +357,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 _processVO.Event.DHRegEvento = String.IsNullOrEmpty(infEvento) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(infEvento);
                 _processVO.Event.CStat = cStat;
-                _processVO.ProcessStatus = ProcessStatusEnum.InProcess;
+                _processVO.ProcessStatus = ProcessStatusEnum.InProcessing;
 
                 string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, xMotivo);
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
-                    MessageKindEnum.TEN_SEFAZ,
-                    StatusMessages.Completed, cStat, msgDescription));
+                    MessageKindEnum.CTe,
+                    StatusMessages.Sucesso, cStat, msgDescription));
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                         _processVO, _processVO.LogDocument,
-                        cStat, LogDocumentStatusEnum.EventRejectedNoTreatment));
+                        cStat, LogDocumentStatusEnum.RejectedEvent));
 
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                     _processVO, _processVO.LogDocument,
@@ -399,7 +399,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _processorDTO.QueueManager.ColdQueue.Enqueue(coldProcessorEvent);
             }
 
-            _processVO.ProcessStatus = ProcessStatusEnum.Closed;
+            _processVO.ProcessStatus = ProcessStatusEnum.Processed;
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO,
                 _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
 

@@ -144,15 +144,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.INVALID_SEQ_NDOC_NEW.GetHashCode()));
-                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.COLD_DOCUMENT_ERROR));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.INVALID_SEQ_NDOC_NEW.GetHashCode()));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.Failed));
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.Rejected));
                 // The status is set on the next line, after this update is queued. That order
                 // still works because the lambda only reads ProcessStatus when Invoke runs.
                 transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
                 process.ProcessStatus = ProcessStatusEnum.Error;
-                process.LogDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                process.LogDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(process.LogDocument, new[] { process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus) }));
 
                 _integrationHelper.CreateIntegrationProcess(
@@ -208,8 +208,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error, transactionManager);
 
                     StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
-                     _inutXml.ToString(), _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
-                     StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
+                     _inutXml.ToString(), _cteProcessor.DocumentKey, StatisticsStatusEnum.Rejected,
+                     StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _connection.AmbientType);
                     transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 
                     _databaseFacade.InvokeTransactionMethods(transactionManager);
@@ -369,7 +369,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 docNumber,
                                 _cteProcessor.TorrelioJob,
                                 DateTime.Now,
-                                LogDocumentPendingStatusEnum.TO_SEND));
+                                LogDocumentPendingStatusEnum.SendPending));
                 }
 
                 // The indexer overwrites, so a repeated number keeps the last id instead of
@@ -386,15 +386,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // number.
                     if (isDocumentValid)
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.INVALID, eFormsMessages.VALID_SCHEMA.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Geral, StatusMessages.Erro, eFormsMessages.VALID_SCHEMA.GetHashCode()));
                     }
                     else
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.VALID_SCHEMA.GetHashCode()));
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, 215));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.VALID_SCHEMA.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.CTe, StatusMessages.Sucesso, 215));
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logdoc, 215, LogDocumentStatusEnum.Rejected));
 
-                        logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                        logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                         transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logdoc, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
                         process.ProcessStatus = ProcessStatusEnum.Error;
@@ -409,7 +409,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!isValidateSchema)
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_processorDTO.ProcessID)),
-                        logDocument, MessageKindEnum.VALIDATION, StatusMessages.NONE, eFormsMessages.SCHEMA_NOT_VALIDATED.GetHashCode()));
+                        logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, eFormsMessages.SCHEMA_NOT_VALIDATED.GetHashCode()));
             };
         }
 
@@ -427,11 +427,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
             transactionManager.AddMethod(
-                () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()));
+                () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()));
             transactionManager.AddMethod(
                 () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), LogDocumentStatusEnum.Rejected));
 
-            logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+            logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
             transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
             process.ProcessStatus = ProcessStatusEnum.Error;
@@ -446,14 +446,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string retXml = _xmlHelperCTe.GetFakeCTeInutXml(id, _connection.CabVersionNullify, _connection.AmbientType.GetHashCode(), eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), MessageFactory.CTe200.GetMessage(eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()), false);
 
             StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
-                        retXml, _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
-                        StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
+                        retXml, _cteProcessor.DocumentKey, StatisticsStatusEnum.Rejected,
+                        StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _connection.AmbientType);
 
             transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 
             // The requesting log document itself is returned to PENDENTE, while the target
             // document is marked REJEITADO above.
-            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
+            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.SendPending));
         }
 
         #endregion
@@ -491,11 +491,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         var proc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_cteProcessor.ProcessID));
                         var logdoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.ERROR_SENDING_DOCUMENT_SEFAZ.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.ERROR_SENDING_DOCUMENT_SEFAZ.GetHashCode()));
                     }
                 }
 
-                retXml = _xmlHelperCTe.GetNullifyXmlERP(xmlInut, 999, DocumentKindEnum.CTeNFSKindDocument, _connection.CabVersionNullify, _connection.AmbientType.ToString());
+                retXml = _xmlHelperCTe.GetNullifyXmlERP(xmlInut, 999, DocumentKindEnum.CTe, _connection.CabVersionNullify, _connection.AmbientType.ToString());
             }
 
             return retXml;
@@ -536,7 +536,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat("O documento {0} já está anulado, não pode ser cancelado. O processo de cancelamento será abortado", _cteProcessor.DocumentKey);
                 blnStop = true;
             }
-            else if (documentStatus.Contains(LogDocumentStatusEnum.SUBSTITUTION))
+            else if (documentStatus.Contains(LogDocumentStatusEnum.Substitute))
             {
                 _log.DebugFormat("O documento {0} já está substituido, não pode ser cancelado. O processo de cancelamento será abortado", _cteProcessor.DocumentKey);
                 blnStop = true;
@@ -551,7 +551,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_cteProcessor.LogDocID));
 
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED,
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso,
                         eFormsMessages.DOCUMENTS_IN_STORAGE.GetHashCode()));
 
                 // When the job setting is on, the document and process are rejected and a consult
@@ -559,7 +559,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // integration job for an already authorized document is queued.
                 if (((TorrelioJobVO)(_cteProcessor.TorrelioJob as TorrelioEletronicJobVO)).JobConfigXmlObject.Fields.HandleResentDocumentAsStatusFinalIntegration)
                 {
-                    logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                    logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                     process.ProcessStatus = ProcessStatusEnum.Error;
                     transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
                     transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
@@ -570,7 +570,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 else
                 {
                     transactionManager.AddMethod(
-                        () => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
+                        () => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                     transactionManager.AddMethod(
                         () => _servicesPool.ProcessService.SetProcessStatus(_cteProcessor.ProcessID, ProcessStatusEnum.Error));
                     _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_SendDocAlreadyAuthorized, transactionManager);
@@ -628,10 +628,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // if the queued transaction fails later.
             Parallel.ForEach(logDocumentList, logDocument =>
             {
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.INVALID, cStat));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Nullify));
 
-                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
 
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
             });
@@ -639,7 +639,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             #endregion
 
             xmlReturned = _xmlHelperCTe.GetCompleteXmlInutCTe(xmlReturned, id, _connection.CabVersionNullify, true);
-            process.ProcessStatus = ProcessStatusEnum.COMPLETED;
+            process.ProcessStatus = ProcessStatusEnum.Processed;
             process.ProcessData.RetXml = xmlReturned;
 
             #region Atualiza o status do processo e adiciona na lista de métodos
@@ -711,11 +711,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, cStat, msgDescription));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, msgDescription));
                 transactionManager.AddMethod(
                     () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Rejected));
 
-                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
             }
 
@@ -729,8 +729,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                    transactionManager);
 
             StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
-                        xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
-                        StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
+                        xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.Rejected,
+                        StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _connection.AmbientType);
 
             transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 

@@ -45,7 +45,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     // When the caller passes no batch XML, it is reloaded from storage using the
                     // current lot ID.
-                    batchXml = _xmlHelperCTe.GetBatchXml(long.Parse(_cteProcessor.LotID), BatchStatusEnum.RECEIVE, _cteProcessor.TorrelioJob, null);
+                    batchXml = _xmlHelperCTe.GetBatchXml(long.Parse(_cteProcessor.LotID), BatchStatusEnum.Sent, _cteProcessor.TorrelioJob, null);
                 }
                 _xmlHelperCTe.FillXmlDocuments(_cteProcessor.DicProcessors.Values.ToList());
 
@@ -106,10 +106,10 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             // InvokeTransactionMethods runs, so every rejection in the batch is
                             // persisted together in one transaction.
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                                MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                                MessageKindEnum.Geral, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
 
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                                MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
+                                MessageKindEnum.CTe, StatusMessages.Erro, cStat));
 
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
@@ -134,8 +134,8 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(
                                xmlDoc.ToString(),
                                keyValue,
-                               StatisticsStatusEnum.DOCUMENT_REJECTED,
-                                StatisticsDocumentTypeEnum.SEND, _cteProcessor.TorrelioJob,
+                               StatisticsStatusEnum.Rejected,
+                                StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob,
                                 _cteConnection.AmbientType);
                             // The statistics helper may return null. In that case no statistics
                             // write is queued.
@@ -153,10 +153,10 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                         cteNodeToRemove.Add(cteDocNode);
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                            MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                            MessageKindEnum.Geral, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                            MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
+                            MessageKindEnum.CTe, StatusMessages.Erro, cStat));
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
@@ -177,8 +177,8 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                         StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(
                            xmlDoc.ToString(),
                            keyValue,
-                           StatisticsStatusEnum.DOCUMENT_REJECTED,
-                            StatisticsDocumentTypeEnum.SEND, _cteProcessor.TorrelioJob,
+                           StatisticsStatusEnum.Rejected,
+                            StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob,
                             _cteConnection.AmbientType);
                         if (statisticItem != null) transactionMethodsManager.AddMethod(() => this._pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 

@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string fileXml = ((EletronicSendProcessorDTO)_cteProcessor).eLotXml;
             int counter = 0;
             if (String.IsNullOrEmpty(fileXml))
-                fileXml = _xmlHelperCTe.GetBatchXml(long.Parse(batchId), BatchStatusEnum.ENVIADO, _cteProcessor.TorrelioJob);
+                fileXml = _xmlHelperCTe.GetBatchXml(long.Parse(batchId), BatchStatusEnum.Sent, _cteProcessor.TorrelioJob);
 
 
             // FillXmlDocuments is called before the loop, which later reads eXml, ExtraDoc and
@@ -269,7 +269,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             _log.DebugFormat("Solicitando reprocessamento para o documento {0} com a data de emissão alterada.", processorDTO.DocumentKey);
                         IRemoting remotingServer = (IRemoting)Activator.GetObject(typeof(IRemoting), "tcp://localhost:" + _job.Executor.ConnectorInstance.RemotingPort.ToString() + "/RemotingImpl");
 
-                        remotingServer.Reprocess(processorDTO.LogDocID, ReprocessEmissionType.RetryOnHTTPErrorEPEC);
+                        remotingServer.Reprocess(processorDTO.LogDocID, ReprocessEmissionType.EPEC);
                         continue;
                     }
                 }
@@ -385,7 +385,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         fileNameToJob = chAutorizacao + "-extradoc.xml";
                         _repository.AddFile(recProcessor.ProcessorData.ExtraDoc, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
                     }
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
+                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Form, batchId, _log));
                     services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
                     services.AddMethod(() => _processorHelperCTe.CheckAndUpdateProcessorHistoryHQL(recProcessor.ProcessorData.LogDocID, _log));
 
@@ -394,7 +394,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // validation.
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                     {
-                        if (!_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
+                        if (!_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyInProcess))
                         {
                             services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
                         }
@@ -418,9 +418,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // A cancellation marks this document as voided. The CT-e it cancels, named by
                     // infCteAnu/chCte, has its statistics replaced with LOGDOC_ANULADO and is
                     // flagged as not deletable.
-                    if (cteType == CTeTypeEnum.CANCELLATION)
+                    if (cteType == CTeTypeEnum.Anulacao)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_ANULADO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Voided));
 
                         //Busca a chave do CT-e cancelado
                         voidedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
@@ -437,8 +437,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 JobId = voidedProcess.JobId,
                                 ProcessDataId = voidedProcess.ProcessDataId,
                                 ProcessId = voidedProcess.Id,
-                                StatisticsDocumentType = StatisticsDocumentTypeEnum.SEND_DOCUMENT,
-                                StatisticsStatus = StatisticsStatusEnum.LOGDOC_ANULADO,
+                                StatisticsDocumentType = StatisticsDocumentTypeEnum.Saida,
+                                StatisticsStatus = StatisticsStatusEnum.Voided,
                                 LogDocId = voidedLogDoc.Id
                             }));
                         }
@@ -450,9 +450,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // Messages for this document are deleted at once, outside the transaction.
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
                     }
-                    else if (cteType == CTeTypeEnum.REPLACEMENT)
+                    else if (cteType == CTeTypeEnum.Substituto)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_SUBSTITUIDO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Replaced));
 
                         //Busca a chave do CT-e substituído
                         replacedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
@@ -469,8 +469,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 JobId = replacedProcess.JobId,
                                 ProcessDataId = replacedProcess.ProcessDataId,
                                 ProcessId = replacedProcess.Id,
-                                StatisticsDocumentType = StatisticsDocumentTypeEnum.SEND_DOCUMENT,
-                                StatisticsStatus = StatisticsStatusEnum.LOGDOC_REPLACED_BY_OTHER,
+                                StatisticsDocumentType = StatisticsDocumentTypeEnum.Saida,
+                                StatisticsStatus = StatisticsStatusEnum.Replaced,
                                 LogDocId = replacedLogDoc.Id
                             }));
                         }
@@ -482,7 +482,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
                     }
 
-                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.APPROVED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.Authorized, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
                         services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
 
@@ -512,7 +512,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             services.AddMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
                             {
                                 LogDocumentId = recProcessor.ProcessorData.LogDocID,
-                                StatusCode = (int)LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO
+                                StatusCode = (int)LogDocumentStatusEnum.PrintBlockedByERP
                             }));
                             linkedCanNotPrint = true;
                         }
@@ -539,18 +539,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         {
                             switch (child.OutputConnection.ConnectionType)
                             {
-                                case OutputConnectionType.FORMS:
+                                case OutputConnectionType.Form:
                                     if (linkedCanNotPrint)
                                         break;
 
                                     // Direct printing is skipped when any of these statuses was
                                     // already present before this return was handled, or when the
                                     // additional data asks for no printing.
-                                    if (!logDocStatusList.Contains(LogDocumentStatusEnum.ERRO_VALIDACAO_XML)
+                                    if (!logDocStatusList.Contains(LogDocumentStatusEnum.SchemaFail)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.RETENCAO_ICMS_PAUTA)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.BOLETO_NAO_EMITIDO_COBRANCA_ACESSORIA)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCFISC_CT_EMITIDO_COM_SUCESSO_TOMADOR_CONSUMIDOR)
-                                        && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO)
+                                        && !logDocStatusList.Contains(LogDocumentStatusEnum.PrintBlockedByERP)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA)
                                         && (recProcessor.ProcessorData.AddDataXml == null || !recProcessor.ProcessorData.AddDataXml.InvariantContains("<NaoImprimirDocumento")))
                                     {
@@ -594,7 +594,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                     // For each cold connection, a cancellation or replacement also
                                     // queues a cold update for the document it refers to.
-                                    if ((cteType == CTeTypeEnum.CANCELLATION || cteType == CTeTypeEnum.REPLACEMENT) && (voidedLogDoc != null || replacedLogDoc != null))
+                                    if ((cteType == CTeTypeEnum.Anulacao || cteType == CTeTypeEnum.Substituto) && (voidedLogDoc != null || replacedLogDoc != null))
                                     {
 
                                         ColdUpdateProcessorDTO coldUpdateProcessorDTO = null;
@@ -604,16 +604,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         coldUpdateProcess.RegistryProcess = new ProcessVO();
 
 
-                                        if (cteType == CTeTypeEnum.CANCELLATION)
+                                        if (cteType == CTeTypeEnum.Anulacao)
                                         {
                                             coldUpdateProcessorDTO = (ColdUpdateProcessorDTO)_processorHelperCTe.GetColdUpdateProcessorDTO(recProcessor, child.OutputConnection, voidedCTeKey, voidedLogDoc.Id);
-                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.CANCELADO_OK;
+                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Voided;
                                             coldUpdateProcess.Kind = ProcessorEnum.COLD_UPDATE_CANCELLED;
                                         }
-                                        else if (cteType == CTeTypeEnum.REPLACEMENT)
+                                        else if (cteType == CTeTypeEnum.Substituto)
                                         {
                                             coldUpdateProcessorDTO = (ColdUpdateProcessorDTO)_processorHelperCTe.GetColdUpdateProcessorDTO(recProcessor, child.OutputConnection, replacedCTeKey, replacedLogDoc.Id);
-                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.DOCUMENTO_PROCESSADO_SUCESSO_COLD;
+                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Replaced;
                                             coldUpdateProcess.Kind = ProcessorEnum.COLD_UPDATE_REPLACED;
                                         }
 
@@ -625,7 +625,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                         coldUpdateProcess.Job = coldUpdateProcessorDTO.TorrelioJob;
                                         coldUpdateProcess.JobId = coldUpdateProcess.Job.Id;
-                                        coldUpdateProcess.ProcessStatus = ProcessStatusEnum.ADDED;
+                                        coldUpdateProcess.ProcessStatus = ProcessStatusEnum.NotProcessed;
 
                                         coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByIdHQL(recProcessor.ProcessorData.RegistryProcessID));
                                         coldUpdateProcess.RegistryProcessId = coldUpdateProcess.RegistryProcess.Id;
@@ -703,7 +703,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     fileNameToJob = chAutorizacao + "-den.xml";
                     _repository.AddFile(protCTeXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
 
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
+                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Form, batchId, _log));
                     services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
 
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
@@ -719,7 +719,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         recProcessor.ProcessorData.RegistryProcessID,
                                         services);
 
-                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.DENIED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.Forbidden, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
                         services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
                 }
@@ -730,7 +730,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // document is marked pending consult and a timeout integration is queued.
                     if (cStat == 204)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.PENDENTE_CONSULTA));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.ReturnPendency));
 
                         if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                         {
@@ -753,7 +753,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // A rejected contingency document that is waiting and not pending
                         // validation gets a rejected integration. In every other case it gets a
                         // SENT_TO_COLD history entry.
-                        if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID) && !_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
+                        if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID) && !_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyInProcess))
                         {
                             _integrationHelper.CreateIntegrationProcessHQL(
                                                 recProcessor.ProcessorData,
@@ -772,7 +772,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // The rejection statistic uses the sent XML without namespaces and the key
                     // with its "CTe" prefix. The approved and denied paths use the processor's
                     // eXml and key.
-                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(uf, chAutorizacao, StatisticsStatusEnum.REJECTED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(uf, chAutorizacao, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
                         services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
                 }
@@ -787,7 +787,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // This log counts IdentifyList, which is not the same as the number of replies
             // handled.
             _log.DebugFormat("Terminou de varrer as {0} notas do lote: {1}", ((EletronicSendProcessorDTO)_cteProcessor).IdentifyList.Count, batchId);
-            _batch.BatchStatus = BatchStatusEnum.LOTE_PROCESSADO;
+            _batch.BatchStatus = BatchStatusEnum.Received;
             _batch.Id = Convert.ToInt64(batchId);
             services.AddMethod(() => _servicesPool.LotCteService.PutHQL(_batch));
 

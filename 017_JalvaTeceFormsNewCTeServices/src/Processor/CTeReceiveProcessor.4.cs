@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
 
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Rejection, StatusMessages.KEngagementReceiptOnSEFAZFailed, JalvaTec.eFormsMessages.Messages.EPEC_QuantidadeMaximadeConsultasdeStatusExcedida.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.EPEC_QuantidadeMaximadeConsultasdeStatusExcedida.GetHashCode()));
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected));
 
                     _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.WsNfeReceipt, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
@@ -133,15 +133,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // committed together.
             _cteProcessor.IdentifyList.ForEach(delegate (string id)
             {
-                _cteProcessor.DicProcessors[id].SaveLogDocumentStatus(_databaseFacade, LogDocumentStatusEnum.SefazRejected, transactionManager: transactionManager);
-                _cteProcessor.DicProcessors[id].SaveLogDocumentMessage(_databaseFacade, cstat, msgDescription, LogDocumentStatusEnum.SefazRejected, MessageKindEnum.Rejection, transactionManager: transactionManager, messageType: MessageType.SEFAZ);
+                _cteProcessor.DicProcessors[id].SaveLogDocumentStatus(_databaseFacade, LogDocumentStatusEnum.Rejected, transactionManager: transactionManager);
+                _cteProcessor.DicProcessors[id].SaveLogDocumentMessage(_databaseFacade, cstat, msgDescription, LogDocumentStatusEnum.Rejected, MessageKindEnum.CTe, transactionManager: transactionManager, messageType: MessageType.Geral);
                 _integrationHelper.CreateIntegrationProcessHQL(_cteProcessor.DicProcessors[id].ProcessorData, ProcessorEnum.WsNfeReceipt, processDataID: _cteProcessor.DicProcessors[id].ProcessorData.ProcessDataID, logDocId: _cteProcessor.DicProcessors[id].ProcessorData.LogDocID, registryProcessId: _cteProcessor.DicProcessors[id].ProcessorData.RegistryProcessID, transactionManager: transactionManager);
                 //[1.12.32.004] Remove o ProcessID da lista, erro apresentado nos retornos tardiros[#75898]
                 if (_cteProcessor.TorrelioJob.TorrelioLinkComponent.Update)
                     _cteProcessor.DicProcessors[id].ProcessorData.Job.JobConfigXmlObject.Process.ID.Remove(_cteProcessor.DicProcessors[id].ProcessorData.ProcessID.ToString());
             });
 
-            _batch.BatchStatus = BatchStatusEnum.SefazRejected;
+            _batch.BatchStatus = BatchStatusEnum.Error;
 
             // The batch status update is queued last, in the same transaction as the document
             // records.
@@ -275,7 +275,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     batchFake = new BatchVO();
                     batchFake.Id = Convert.ToInt64(batchDTO.LotID);
-                    batchFake.BatchStatus = BatchStatusEnum.SefazRejected;
+                    batchFake.BatchStatus = BatchStatusEnum.Error;
 
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(batchFake, batchFake.GetPropertyInfo(() => batchFake.BatchStatus)));
 
@@ -299,7 +299,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if (_cteProcessor.DicProcessors.Values.Count > 0)
                 {
-                    _batch.BatchStatus = BatchStatusEnum.SefazUnstable;
+                    _batch.BatchStatus = BatchStatusEnum.RetReceptionDeferred;
                     // ProcessIDListLong is assigned, but ProcessIdList is the property named for
                     // the update, so both must refer to the same stored column.
                     _batch.ProcessIDListLong = _cteProcessor.DicProcessors.Values.Select(x => x.ProcessorData.ProcessID).ToList();

@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			processo.JobId = job.Id;
 			processo.LogDocId = logdocid;
 			processo.Kind = ProcessorEnum.PedAjuste;
-			processo.ProcessStatus = ProcessStatusEnum.Manutencao;
+			processo.ProcessStatus = ProcessStatusEnum.Deferred;
 			return processo;
 		}
 
@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 					IsMaster = false,
 					Name = cnpj,
 					Password = CryptographyHelper.Encrypt(CryptographyHelper.DefaultKey, cnpj),
-					TabMonitor = (short)TabMonitor.General.GetHashCode()
+					TabMonitor = (short)TabMonitor.ProcessedDocuments.GetHashCode()
 				};
 
 				userToInsert.UserConfigXml.Fields.AllowDownloadCold = true;

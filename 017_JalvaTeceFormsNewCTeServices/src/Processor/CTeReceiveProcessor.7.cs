@@ -100,11 +100,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                              recProcessor.ProcessorData.ProcessID
                     , recProcessor.ProcessorData.LogDocID
-                    , MessageKindEnum.ReceiveDocument
-                    , StatusMessages.SEFAZ
+                    , MessageKindEnum.CTe
+                    , StatusMessages.Informativo
                     , globalSefazMessageCode
                     , globalSefazMessage
-                    , MessageType.All
+                    , MessageType.Geral
                         ));
                     });
                 }
@@ -134,11 +134,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                      recProcessor.ProcessorData.ProcessID
             , recProcessor.ProcessorData.LogDocID
-            , MessageKindEnum.ReceiveDocument
-            , StatusMessages.SEFAZ
+            , MessageKindEnum.CTe
+            , StatusMessages.Informativo
             , globalSefazMessageCode
             , globalSefazMessage
-            , MessageType.All
+            , MessageType.Geral
                 ));
             }
         }
@@ -182,8 +182,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                         recProcessor.ProcessorData.ProcessID
              , recProcessor.ProcessorData.LogDocID
-             , MessageKindEnum.ReceiveDocument
-             , StatusMessages.System
+             , MessageKindEnum.Geral
+             , StatusMessages.Informativo
              , Messages.SEFAZ_INDISPONIVEL_BASE_CENTRAL.GetHashCode()));
             }
             else
@@ -191,8 +191,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                       recProcessor.ProcessorData.ProcessID
           , recProcessor.ProcessorData.LogDocID
-          , MessageKindEnum.ReceiveBatch
-          , StatusMessages.System
+          , MessageKindEnum.Geral
+          , StatusMessages.Informativo
                     , Messages.SEFAZ_INDISPONIVEL.GetHashCode()));
             }
         }

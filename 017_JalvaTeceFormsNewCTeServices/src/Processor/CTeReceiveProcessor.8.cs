@@ -103,12 +103,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void LogSefazMessage(string key, int globalSefazMessageCode, string globalSefazMessage)
         {
             IProcessor recProcessor = ((EletronicSendProcessorDTO)_cteProcessor).DicProcessors[key];
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.ERRO_MANIPULACAO_MENSAGEM, StatusMessages.Erro, globalSefazMessageCode, globalSefazMessage, MessageType.DEFAULT));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, globalSefazMessageCode, globalSefazMessage, MessageType.Geral));
         }
 
         private LogDocumentMessageVO ReceiveProcessorLog(IProcessor recProcessor, int globalSefazMessageCode, string globalSefazMessage)
         {
-            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.ERRO_MANIPULACAO_MENSAGEM, StatusMessages.Erro, globalSefazMessageCode, globalSefazMessage, MessageType.DEFAULT));
+            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, globalSefazMessageCode, globalSefazMessage, MessageType.Geral));
         }
 
         #endregion

@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         IProcessor recProcessor = _cteProcessor.DicProcessors[key];
 
-                        _databaseFacade.InvokeSingleMethod<LogDocumentMessageVO>(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.ReceiptDetailing, StatusMessages.Accepted, cStat, xMotivo, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.ValidationFormatMessage));
+                        _databaseFacade.InvokeSingleMethod<LogDocumentMessageVO>(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, xMotivo, JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType.Geral));
                     });
 
                     // Processor memory is freed before re-queueing; from here on only the
@@ -202,7 +202,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                             ITransactionMethodsManager transactionManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObjectFromContext("Receive", "TransactionMethodsManager");
 
-                            _batch.BatchStatus = BatchStatusEnum.STOPPED;
+                            _batch.BatchStatus = BatchStatusEnum.Error;
                             transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
 
                             _cteProcessor.IdentifyList.ForEach(documentKey => _integrationHelper.CreateIntegrationProcess(_cteProcessor.DicProcessors[documentKey].ProcessorData, ProcessorEnum.CTE.CTeProcessor.WaitingSendProcessor, transactionManager));
@@ -238,7 +238,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 _log.ErrorFormat("Erro no retorno do lote: {0} - Mensagem {1}", _cteProcessor.LotID, ex.ToString());
 
-                _batch.BatchStatus = BatchStatusEnum.STOPPED;
+                _batch.BatchStatus = BatchStatusEnum.Error;
                 transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
                 _cteProcessor.IdentifyList.ForEach(key =>
                 {

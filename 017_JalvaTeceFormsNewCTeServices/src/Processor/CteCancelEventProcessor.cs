@@ -124,11 +124,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!ValidateReSentDocument())
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                        Messages.EvtAlreadyProcessed.GetHashCode(), null as string, MessageType.ErrorType.Both));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
+                        Messages.EvtAlreadyProcessed.GetHashCode(), null as string, MessageType.Geral));
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.Finished));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.Processed));
 
                     // Outside the central environment the job setting decides whether a resend is
                     // reported through a consult process with a finished document status, or
@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                             processHelperCte.CreateConsultProcess(_eventProcessor, _process, ProcessorEnum.GetAuthFile, "1");
                             _logDocument.DocumentStatus = 2;
-                            _process.ProcessStatus = ProcessStatusEnum.Finished;
+                            _process.ProcessStatus = ProcessStatusEnum.Processed;
                             methoManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(_logDocument, _logDocument.GetPropertyInfo(() => _logDocument.DocumentStatus)));
                             methoManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
 
@@ -149,8 +149,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                         else
                         {
-                            methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
-                            methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                            methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Processed));
+                            methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
                             ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelResentFile : ProcessorEnum.GetEventResentFile;
 
@@ -159,8 +159,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
-                        methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                        methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Processed));
+                        methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                     }
 
                     _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
@@ -172,12 +172,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!ValidateCancellingTime())
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe não permitido: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                        Messages.CancelationNotPermitted.GetHashCode(), null as string, MessageType.ErrorType.UserError));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
+                        Messages.CancelationNotPermitted.GetHashCode(), null as string, MessageType.Geral));
 
                     methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.NotAllowedAutCancel));
-                    methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                    methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Processed));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
                     ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelNotAllowedFile : ProcessorEnum.GetEventNotAllowedFile;
 
@@ -205,10 +205,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _processorDTO.Event.ProcessDataId = _process.ProcessDataId;
                     _log.Error($"Falha na assinatura do documento {_eventProcessor.DocumentKey}. O processo será finalizado.");
                     methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazCommunication, StatusMessages.Erro,
-                    Messages.InvalidCertificate.GetHashCode(), description, MessageType.ErrorType.Both));
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, Messages.InvalidCertificate.GetHashCode(), LogDocumentStatusEnum.ErrorEdoc));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
+                    Messages.InvalidCertificate.GetHashCode(), description, MessageType.Geral));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, Messages.InvalidCertificate.GetHashCode(), LogDocumentStatusEnum.Failed));
                     methoManager.AddMethod(() => _servicesPool.EventService.Create(_processorDTO.Event));
                     _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
                     return;
@@ -221,7 +221,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     if (!_eventsHelperCTe.ValidateSchemaXML(_processorDTO.eXml, _process, methoManager, _log, _connection, cteJob))
                     {
                         methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
-                        methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+                        methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                         _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
                         return;
                     }
@@ -271,7 +271,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             var abortedDocument = _databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedFromStatusAbortedAutorization));
 
-            if (abortedDocument || !_databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedSefazAutorized)))
+            if (abortedDocument || !_databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.LogDocumentStatusService.HasStatus(_eventProcessor.LogDocID, LogDocumentStatusEnum.Authorized)))
             {
                 string authXml = string.Empty;
 
@@ -394,17 +394,17 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
 
             // The "to active" marker is inserted only once per document.
-            if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessingToActive) == false)
+            if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoReprocessOld, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessingToActive) == false)
             {
                 _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessingToActive, DateTime.Now);
             }
 
-            if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing) == false)
+            if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoCancReprocess, LogDocumentStatusEnum.AutoReprocessOld) == false)
             {
                 for(var attempt = 1; attempt <= config.NumberOfAttempts; attempt ++)
                 {
-                    _log.DebugFormat("Inserindo o status {0} para o logDocId {1} referente tentativa de número {2}", LogDocumentStatusEnum.RejectedAutomatedReprocessing, logDocId, attempt);
-                    _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, (int?)cStat, LogDocumentStatusEnum.RejectedAutomatedReprocessing, DateTime.Now.AddHours(attempt));
+                    _log.DebugFormat("Inserindo o status {0} para o logDocId {1} referente tentativa de número {2}", LogDocumentStatusEnum.AutoCancReprocess, logDocId, attempt);
+                    _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, (int?)cStat, LogDocumentStatusEnum.AutoCancReprocess, DateTime.Now.AddHours(attempt));
                 }
             }
             else
@@ -412,8 +412,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                   // On repeated runs the current process's existing row is updated with the new
                   // cStat. Otherwise the oldest pending row is removed, which uses up one
                   // scheduled attempt.
-                  if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, processId, LogDocumentStatusEnum.RejectedAutomatedReprocessing, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
-                    _servicesPool.LogDocumentStatusService.UpdateLogStatus(logDocId, processId, cStat, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
+                  if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, processId, LogDocumentStatusEnum.AutoCancReprocess, LogDocumentStatusEnum.AutoReprocessOld))
+                    _servicesPool.LogDocumentStatusService.UpdateLogStatus(logDocId, processId, cStat, LogDocumentStatusEnum.AutoCancReprocess);
                 else
                     RemoveStatusAutoReprocessOlder(logDocId);
             }
@@ -425,28 +425,28 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private void RemoveAllStatusAutoReprocess(long logDocId)
         {
-            if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing))
+            if(_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoCancReprocess))
             {
-                _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedReprocessing, logDocId);
-                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
+                _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.AutoCancReprocess, logDocId);
+                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.AutoCancReprocess);
             }
-            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
+            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoReprocessOld))
             {
-                _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing, logDocId);
-                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing);
+                _log.DebugFormat("Removendo todos os status {0} para o logDocId {1}", LogDocumentStatusEnum.AutoReprocessOld, logDocId);
+                _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocId, LogDocumentStatusEnum.AutoReprocessOld);
             }
         }
         private void RemoveStatusAutoReprocessOlder(long logDocId)
         {
-            if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing))
+            if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoCancReprocess))
             {
-                _log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedReprocessing, logDocId);
-                _servicesPool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.RejectedAutomatedReprocessing);
+                _log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}", LogDocumentStatusEnum.AutoCancReprocess, logDocId);
+                _servicesPool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.AutoCancReprocess);
             }
-            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing))
+            else if (_servicesPool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.AutoReprocessOld))
             {
-                _log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}", LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing, logDocId);
-                _servicesPool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.RejectedAutomatedChangeReprocessing); 
+                _log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}", LogDocumentStatusEnum.AutoReprocessOld, logDocId);
+                _servicesPool.LogDocumentStatusService.RemoveLogStatusOlder(logDocId, LogDocumentStatusEnum.AutoReprocessOld); 
             }
         }
 
@@ -484,7 +484,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         timeZone = _connection.TimeZone;
 
                     var autDhRec = DateTime.MinValue;
-                    var authProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_eventProcessor.LogDocID, LogDocumentStatusEnum.FinishedSefazAutorized));
+                    var authProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_eventProcessor.LogDocID, LogDocumentStatusEnum.Authorized));
 
                     if (authProcess != null)
                         authProcess.ProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(authProcess.ProcessDataId));
@@ -597,16 +597,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             try
             {
                 _log.DebugFormat("Enviando evento de {0}, EventId {1}", this.Name, _eventProcessor.Event.Id);
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Send,
-                    this.GetSendingEventMessage().GetHashCode(), null as string, MessageType.ErrorType.Both));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Informativo,
+                    this.GetSendingEventMessage().GetHashCode(), null as string, MessageType.Geral));
 
                 returnED = CallWS();
             }
             catch (Exception ex)
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                    Messages.InvalidXML.GetHashCode(), null as string, MessageType.ErrorType.Both));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
+                    Messages.InvalidXML.GetHashCode(), null as string, MessageType.Geral));
                 cStat = 999;
             }
 
@@ -623,7 +623,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // For a cancellation under emission types 7 or 8 the national endpoint (AN) is tried
             // first. Any exception, an empty reply or cStat 220 falls back to the state service of
             // the job's output connection.
-            if ((_eventProcessor.Event.TpEvento == EventEnum.CancelCte) && (_eventProcessor.TpEmis.IsIn(new[] { "7", "8" })))
+            if ((_eventProcessor.Event.TpEvento == EventEnum.CTeCanc) && (_eventProcessor.TpEmis.IsIn(new[] { "7", "8" })))
             {
                 string retWsRecepEvento = string.Empty;
                 var cStatWsRecepEvento = 0;
@@ -703,8 +703,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if(_countReSent < connectionVO.ConfigXmlObject.Fields.NumberCstatTolerated)
                 {
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Erro,
-                        cStat, null as string, MessageType.ErrorType.Both));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Erro,
+                        cStat, null as string, MessageType.Geral));
                     _log.DebugFormat("CSTAT tolerado para lote de eventos de {0} CTe", Name);
 
                     // The counter is raised before re-enqueueing so the next pass skips the
@@ -743,7 +743,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // A reply without nSeqEvento on a cancellation defaults to sequence 1, so the id still
             // matches the one built on rejection.
-            if (string.IsNullOrWhiteSpace(nSeqEvento) && _eventProcessor.EventType == EventEnum.CancelCte)
+            if (string.IsNullOrWhiteSpace(nSeqEvento) && _eventProcessor.EventType == EventEnum.CTeCanc)
                 nSeqEvento = "1";
 
             var id = String.Format("ID{0}{1}0{2}", _eventsHelperCTe.GetTpEventoCode(_eventProcessor.Event.TpEvento), _eventProcessor.DocumentKey, nSeqEvento);
@@ -773,7 +773,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         DocumentKey = _eventProcessor.DocumentKey,
                         DocumentLegacy = _eventProcessor.eXml,
                         RetXml = infEventoXml,
-                        DocumentType = DocumentTypeEnum.Cte,
+                        DocumentType = DocumentTypeEnum.Evento,
                         EventType = "110111"
                     };
 
@@ -792,7 +792,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     ReprocessCtat635(cStat, xmlReturnedD, nSeqEvento);
 
             // The document is marked as no longer pending whatever the outcome.
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_eventProcessor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
         }
 
         /// <summary>
@@ -821,9 +821,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             _databaseFacade.InvokeSingleMethod(() =>
                             _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
+                                MessageKindEnum.Geral, StatusMessages.Erro,
                                Messages.Evtndigitaudhevento.GetHashCode(), msgDescription,
-                                MessageType.ErrorType.Both));
+                                MessageType.Geral));
         }
 
         private void SetProcessStatusAsProcessed()
@@ -841,7 +841,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             return _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasStatusWithSameNSec(
                                 _processorDTO.LogDocID, LogDocumentStatusEnum.EventReturnedSefaz635, nseq,
-                                EventEnum.CancelCte));
+                                EventEnum.CTeCanc));
         }
 
         /// <summary>
@@ -917,8 +917,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         private int HandleDuplicityStatus(ref string infEventoXml, string eventId, int cStat)
         {
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Send,
-                cStat, null as string, MessageType.ErrorType.UserError));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Informativo,
+                cStat, null as string, MessageType.Geral));
 
             var xmlAuth = string.Empty;
 
@@ -1012,7 +1012,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             CreateColdEventProcess(eventB2bXml, coldProcessDic);
 
             StatisticsVO _statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(_eventProcessor.eAutXml, _eventProcessor.DocumentKey, 
-                StatisticsDocumentTypeEnum.CTe, _eventProcessor.TorrelioJob, _connection.AmbientType, StatisticsStatusEnum.Authorized);
+                StatisticsDocumentTypeEnum.Saida, _eventProcessor.TorrelioJob, _connection.AmbientType, StatisticsStatusEnum.Authorized);
             
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(_statisticItem));
 
@@ -1036,8 +1036,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.UpdateById(eventVO, eventVO.GetPropertyInfo(() => eventVO.CStat), eventVO.GetPropertyInfo(() => eventVO.DHRegEvento),
                 eventVO.GetPropertyInfo(() => eventVO.NProt)));
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Sucesso,
-                cStat, null as string, MessageType.ErrorType.Both));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso,
+                cStat, null as string, MessageType.Geral));
 
             var processData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(_eventProcessor.ProcessDataID));
             var sendProc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_eventProcessor.RegistryProcessID));
@@ -1048,12 +1048,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.RetXml)));
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Sucesso,
-                Messages.evtCteOk.GetHashCode(), null as string, MessageType.ErrorType.Both));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso,
+                Messages.evtCteOk.GetHashCode(), null as string, MessageType.Geral));
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Authorized));
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EventReturnedSefaz));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EventAuthorized));
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Processed));
 
@@ -1069,27 +1069,27 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log.DebugFormat("Evento de {2} {0} - ID: {1} - REJEITADO", eventId, _eventProcessor.Event.Id, Name);
 
             if(GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.ErrorEdoc));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Failed));
             else
             {
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.RejectedEvent));
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Rejected));
             }
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.FinishedPendingStatus));
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Processed));
 
             var description = string.IsNullOrEmpty(infEventoXml) ? MessageFactory.CTe200.GetMessage(cStat) : XDocument.Parse(infEventoXml).FindElement("xMotivo").ValueOrDefault();
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, description);
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Erro,
-                cStat, msgDescription, MessageType.ErrorType.Both));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Erro,
+                cStat, msgDescription, MessageType.Geral));
 
             ProcessorEnum processorEnum = _eventProcessor.TorrelioJob.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc ? ProcessorEnum.GetCancelFile : ProcessorEnum.GetEventReturnFile;
 
             _integrationHelper.CreateIntegrationProcess(_eventProcessor, processorEnum,default(ITransactionMethodsManager), ProcessStatusEnum.Waiting);
 
             StatisticsVO _statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(_eventProcessor.eXml, _eventProcessor.DocumentKey,
-                StatisticsDocumentTypeEnum.CTe, _eventProcessor.TorrelioJob, _connection.AmbientType, StatisticsStatusEnum.CancelRejected);
+                StatisticsDocumentTypeEnum.Saida, _eventProcessor.TorrelioJob, _connection.AmbientType, StatisticsStatusEnum.Rejected);
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(_statisticItem));
 
@@ -1115,12 +1115,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(sendProcess.ProcessData, sendProcess.ProcessData.GetPropertyInfo(() => sendProcess.ProcessData.RetXml)));
             }
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(sendProcess, sendProcess.LogDocument, MessageKindEnum.SefazAnswer, StatusMessages.Sucesso,
-                100, null as string, MessageType.ErrorType.UserError));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(sendProcess, sendProcess.LogDocument, MessageKindEnum.CTe, StatusMessages.Sucesso,
+                100, null as string, MessageType.Geral));
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcess, sendProcess.LogDocument, 100, LogDocumentStatusEnum.FinishedSefazAutorized));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(sendProcess, sendProcess.LogDocument, 100, LogDocumentStatusEnum.Authorized));
 
-            if (!_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(sendProcess.LogDocument.Id, LogDocumentStatusEnum.FinishedColdSent)))
+            if (!_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(sendProcess.LogDocument.Id, LogDocumentStatusEnum.Colded)))
             {
                 CreateColdAuthProcess(sendProcess, coldProcessDic);
             }
@@ -1213,8 +1213,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_eventProcessor.ProcessID));
             _logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_eventProcessor.LogDocID));
 
-            methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Finished));
-            methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
+            methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
+            methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
             //Caso o evento não tenha sido criado na base, cria um registro na base
             if (_eventProcessor.Event.Id < 1)
@@ -1231,8 +1231,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             }
 
-            methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                Messages.evtUpdateEventDateAndHour.GetHashCode(), null as string, MessageType.ErrorType.UserError));
+            methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
+                Messages.evtUpdateEventDateAndHour.GetHashCode(), null as string, MessageType.Geral));
 
             // In the central environment no EventRejected status is written, matching the central
             // handling of rejections.
@@ -1243,8 +1243,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _integrationHelper.CreateIntegrationProcess(processor, processorEnum, methoManager, ProcessStatusEnum.Waiting);
             
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazAnswer, StatusMessages.Erro,
-                999, null as string, MessageType.ErrorType.Both));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Erro,
+                999, null as string, MessageType.Geral));
 
             _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
         }

@@ -38,21 +38,21 @@ namespace JalvaTec.eForms.New.CTeServices.Util
         {
             switch (singleEventType)
             {
-                case EventEnum.NfeEventoCartaCorrecao:
+                case EventEnum.CTeCCe:
                     return ProcessorEnum.CartaCorrecaoProcessorCTe;
-                case EventEnum.NfeEventoCancelamento:
+                case EventEnum.CTeCanc:
                     return ProcessorEnum.CancEventProcessorCTe;
-                case EventEnum.NfceEventoCancelamento:
+                case EventEnum.CTeMultimodal:
                     return ProcessorEnum.CancelamentoEventProcessorNFCe;
-                case EventEnum.EventoEpecCTe:
+                case EventEnum.CTeEPEC:
                     return ProcessorEnum.EpecProcessorCTe;
-                case EventEnum.EventoCienciaDaOperacao:
+                case EventEnum.CTeDeliveryReceipt:
                     return ProcessorEnum.CienciaOperacaoEventProcessorCTe;
-                case EventEnum.EventoConfirmacaoDaOperacao:
+                case EventEnum.CTeCancDeliveryReceipt:
                     return ProcessorEnum.ConfirmacaoOperacaoEventProcessorCTe;
-                case EventEnum.EventoRegistroMultiModal:
+                case EventEnum.CTePaymentLink:
                     return ProcessorEnum.RegistroMultiModalProcessorCTe;
-                case EventEnum.EventoMDFeNaoEncerrado:
+                case EventEnum.CTeCancelPaymentLink:
                     return ProcessorEnum.MDFeNaoEncerradoProcessorCTe;
             }
             return ProcessorEnum.EventProcessor;
@@ -102,27 +102,27 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             switch (tpEvento)
             {
                 case "110110":
-                    return EventEnum.NfeEventoCartaCorrecao;
+                    return EventEnum.CTeCCe;
                 case "110111":
-                    return EventEnum.NfeEventoCancelamento;
+                    return EventEnum.CTeCanc;
                 case "110113":
-                    return EventEnum.EventoEpecCTe;
+                    return EventEnum.CTeEPEC;
                 case "110160":
-                    return EventEnum.NfceEventoCancelamento;
+                    return EventEnum.CTeMultimodal;
                 case "110180":
-                    return EventEnum.EventoCienciaDaOperacao;
+                    return EventEnum.CTeDeliveryReceipt;
                 case "110181":
-                    return EventEnum.EventoConfirmacaoDaOperacao;
+                    return EventEnum.CTeCancDeliveryReceipt;
                 case "110190":
-                    return EventEnum.EventoRegistroPassagem;
+                    return EventEnum.CTeInsuccess;
                 case "110191":
-                    return EventEnum.EventoSolicitacoesPrevio;
+                    return EventEnum.CTeCancelInsuccess;
                 case "110300":
-                    return EventEnum.EventoRegistroMultiModal;
+                    return EventEnum.CTePaymentLink;
                 case "110301":
-                    return EventEnum.EventoMDFeNaoEncerrado;
+                    return EventEnum.CTeCancelPaymentLink;
                 default:
-                    return EventEnum.EventoDesconhecido;
+                    return EventEnum.Unknown;
             }
         }
 

@@ -34,7 +34,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                     DocumentKey = documentKey,
                     DocumentLegacy = xml,
                     RetXml = retXML,
-                    DocumentType = DocumentTypeEnum.CTe
+                    DocumentType = DocumentTypeEnum.Documento
                 };
 
                 PowerBIManager.InsertCTeEmission(context);

@@ -72,8 +72,8 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                     CUf = cUF,
                     Kind = StatisticsStatusEnum.Nullified,
                     StatisticsDateTime = DateTime.Now,
-                    DocType = StatisticsDocumentTypeEnum.Sent,
-                    TpAmb = tpAmb == 1 ? AmbientTypeEnum.Production : AmbientTypeEnum.Homologation
+                    DocType = StatisticsDocumentTypeEnum.Saida,
+                    TpAmb = tpAmb == 1 ? AmbientTypeEnum.Producao : AmbientTypeEnum.Homologacao
                 };
 
                 // The lookup key is the chCTe value followed by the number padded to nine digits;
@@ -83,7 +83,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 // Aborted left at its default.
                 if (logDoc != null && logDoc.Id > -1)
                 {
-                    statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDoc.Id, LogDocumentStatusEnum.Unauthorized, LogDocumentStatusEnum.ServiceStopped));
+                    statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDoc.Id, LogDocumentStatusEnum.SendAborted, LogDocumentStatusEnum.ReturnAborted));
                 }
 
                 statisticsList.Add(statistics);
@@ -107,7 +107,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 Kind = status,
                 StatisticsDateTime = DateTime.Now,
                 DocType = docType,
-                TpAmb = tpAmb == 1 ? AmbientTypeEnum.Production : AmbientTypeEnum.Homologation,
+                TpAmb = tpAmb == 1 ? AmbientTypeEnum.Producao : AmbientTypeEnum.Homologacao,
             };
             
             // A MinValue result means no emission date was found, so the current time is used
@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
             switch (docType)
             {
-                case StatisticsDocumentTypeEnum.Sent:
+                case StatisticsDocumentTypeEnum.Saida:
                     var DestCnpj = string.Empty;
                     // The destination CNPJ is read under dest first; if that path throws, the
                     // first CNPJ element anywhere in the document is used, or null when none
@@ -181,10 +181,10 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
                     // A sent document counts as aborted when its log has an Unauthorized or
                     // ServiceStopped status.
-                    statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.Unauthorized, LogDocumentStatusEnum.ServiceStopped));
+                    statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.SendAborted, LogDocumentStatusEnum.ReturnAborted));
 
                     break;
-                case StatisticsDocumentTypeEnum.Received:
+                case StatisticsDocumentTypeEnum.Entrada:
 
                     // For received documents the recipient CNPJ comes from the job's certificate,
                     // not from the XML. The job must be a TorrelioEntryJobVO; otherwise the
@@ -219,7 +219,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 AccessKey = accessKey,
                 StatisticsDateTime = DateTime.Now,
                 DocType = docType,
-                TpAmb = tpAmb == 1 ? AmbientTypeEnum.Production : AmbientTypeEnum.Homologation,
+                TpAmb = tpAmb == 1 ? AmbientTypeEnum.Producao : AmbientTypeEnum.Homologacao,
             };
             statistics.Kind = status;
             statistics.EmissionDate = DateTime.Now;
@@ -247,12 +247,12 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
             switch (docType)
             {
-                case StatisticsDocumentTypeEnum.Sent:
+                case StatisticsDocumentTypeEnum.Saida:
                     var logDocId = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(job.Id, accessKey)).Id;
 
-                    statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.Unauthorized, LogDocumentStatusEnum.ServiceStopped));
+                    statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.SendAborted, LogDocumentStatusEnum.ReturnAborted));
                     break;
-                case StatisticsDocumentTypeEnum.Received:
+                case StatisticsDocumentTypeEnum.Entrada:
 
                     var CNPJEmp = SecurityHelper.GetCnpjCertificate(CertificatesManager.Instance.GetCertificateByIdOrNameOrCnpj((job as TorrelioEntryJobVO).CertficateName, true));
 
@@ -296,7 +296,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 statistics.Kind = status;
                 statistics.StatisticsDateTime = DateTime.Now;
                 statistics.DocType = docType;
-                statistics.TpAmb = tpAmb == 1 ? AmbientTypeEnum.Production : AmbientTypeEnum.Homologation;
+                statistics.TpAmb = tpAmb == 1 ? AmbientTypeEnum.Producao : AmbientTypeEnum.Homologacao;
                 statistics.EmissionDate = _xmlHelperCTe.GetEmissionDate(eXml, false);
                 if (statistics.EmissionDate == DateTime.MinValue) statistics.EmissionDate = DateTime.Now;
 
@@ -321,7 +321,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
                 switch (docType)
                 {
-                    case StatisticsDocumentTypeEnum.Sent:
+                    case StatisticsDocumentTypeEnum.Saida:
                         // Declared here because each switch section shares one scope, so this name
                         // cannot be reused in the Received case.
                         var logDocId = 0L;
@@ -353,10 +353,10 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
                         logDocId = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKeyHQL(job.Id, accessKey)).Id;
 
-                        statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatusHQL(logDocId, LogDocumentStatusEnum.Unauthorized, LogDocumentStatusEnum.ServiceStopped));
+                        statistics.Aborted = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatusHQL(logDocId, LogDocumentStatusEnum.SendAborted, LogDocumentStatusEnum.ReturnAborted));
 
                         break;
-                    case StatisticsDocumentTypeEnum.Received:
+                    case StatisticsDocumentTypeEnum.Entrada:
 
                         var CNPJEmp = SecurityHelper.GetCnpjCertificate(CertificatesManager.Instance.GetCertificateByIdOrNameOrCnpj((job as TorrelioEntryJobVO).CertficateName, true));
 

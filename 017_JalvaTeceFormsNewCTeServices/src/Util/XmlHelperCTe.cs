@@ -280,15 +280,15 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var integrationHelper = (IIntegrationHelper)SpringContextManager.Instance.GetObject("IntegrationHelper");
                 log.DebugFormat("A assinatura do documento ultrapassou o tempo limite. Processo {0}", processorDTO.ProcessID);
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processorDTO.ProcessID, ProcessStatusEnum.Error));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
                 var process = _pool.ProcessService.LoadById(processorDTO.ProcessID);
                 var logDocument = _pool.LogDocumentService.LoadById(processorDTO.LogDocID);
 
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                                                                                                         MessageKindEnum.Internal, StatusMessages.PreviousMessage,
-                                                                                                         JalvaTec.eFormsMessages.Messages.SAFX32_100.GetHashCode(), null, MessageType.Technic));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SignedError));
+                                                                                                         MessageKindEnum.Geral, StatusMessages.Informativo,
+                                                                                                         JalvaTec.eFormsMessages.Messages.SAFX32_100.GetHashCode(), null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SignatureFail));
 
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, process, ProcessorEnum.TorrelioCteXmlGenerator);
                 return false;
@@ -298,10 +298,10 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var integrationHelper = (IIntegrationHelper)SpringContextManager.Instance.GetObject("IntegrationHelper");
                 var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processorDTO.ProcessID));
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Internal,
-                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.CTeX100.GetHashCode(), null, MessageType.Technic));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.RejectedByValidation));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral,
+                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.CTeX100.GetHashCode(), null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.SchemaFail));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioCteXmlGenerator);
                 return false;
             }
@@ -310,10 +310,10 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var integrationHelper = (IIntegrationHelper)SpringContextManager.Instance.GetObject("IntegrationHelper");
                 var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processorDTO.ProcessID));
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Internal,
-                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.NFeX100.GetHashCode(), null, MessageType.Technic));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.Exception));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral,
+                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.NFeX100.GetHashCode(), null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.Failed));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioNFeXmlGenerator);
                 return false;
             }
@@ -1513,7 +1513,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             string messageCTe = MessageFactory.CTe200.GetMessage(cstat);
             // A log document that passed through the SentLiberation status is reported with
             // emission type "2".
-            string tpEmis = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.SentLiberation)) ? "2" : "1";
+            string tpEmis = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.CTeFS)) ? "2" : "1";
             return GetSendXmlERP(documentKey, cstat, messageCTe, tpAmb, null, tpEmis, "000000000000000");
         }
 

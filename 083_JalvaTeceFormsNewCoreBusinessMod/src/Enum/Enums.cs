@@ -652,6 +652,36 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         /// </summary>
         [Description("Impresso em Contingência OFFLINE")]
         PrintedInOFFLINE = 233,
+        // Same status and stored value as 069's LogDocumentStatusEnum.SignatureFail (the New Core's XML signing failure).
+        SignatureFail = 261,
+        // Statuses the CT-e services (017) read or write that no member above means; their stored values are not known from the code
+        // (numbered after 069's LogDocumentStatusEnum, which shares the stored column, so no number means two things).
+        ADeContingency = 274,
+        AuthorizedWithRestrictions = 275,
+        BOLETO_NAO_EMITIDO_COBRANCA_ACESSORIA = 276,
+        CTE_AUTO_REPROCESS_MAXIMUM_QUANTITY = 277,
+        CTE_IS_REPROCESSING = 278,
+        CTE_WAITING_AUTO_REPROCESS = 279,
+        ConsultWaitingProtocolReceived = 280,
+        DOCFISC_CT_EMITIDO_COM_SUCESSO_TOMADOR_CONSUMIDOR = 281,
+        DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA = 282,
+        DocumentRejectedOriginalSituationMaintained = 283,
+        EPEC_CAN_RESEND = 284,
+        EPEC_STORED_OFFLINE_TORRELIO = 285,
+        EPEC_TREATED = 286,
+        EventReturnedSefaz635 = 287,
+        FinalizadoSemProtocoloERP = 288,
+        FinishedFromStatusAbortedAutorization = 289,
+        ForceAbortAbortError = 290,
+        ForceAbortAutomate = 291,
+        InvalidADe = 292,
+        NotAllowedAutCancel = 293,
+        RETENCAO_ICMS_PAUTA = 294,
+        RejectedAutomatedChangeReprocessingToActive = 295,
+        RetornoCanceladoERP = 296,
+        SENDING_EVENT_IN_CONTINGENCY = 297,
+        SefazUnavailable = 298,
+        UNPROCESSED_UNCONFIRMED = 299,
 
     }
 }

@@ -206,6 +206,13 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
 
         [Description("Cancelamento da Vinculação do Pagamento"), EventType(Code = "110301")]
         CTeCancelPaymentLink,
+        [Description("Registro de Passagem Automático"), EventType(Code = "510620")]
+        CTeAutomaticPassageRegistry,
+        // Event kinds 017's adjustment processor switches on; their codes and stored values are not known from the code.
+        CorrectionRetaken,
+        ServicesProvidedAbroad,
+        ServicesProvidedAbroadArtFourteen,
+        CorrectionServicesProvidedAbroadArtFourteen,
 
         /// <summary>
         /// This is pinned to 100 so new members can be appended before it without changing its

@@ -11,6 +11,8 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         Nullified = 3,
         Closed = 4,
         Rejected = 5,
-        Works = 6 // value not known from the code
+        Works = 6, // value not known from the code
+        Voided = 7, // annulled CT-e whose statistic no longer counts; value not known from the code
+        Replaced = 8 // replaced CT-e whose statistic no longer counts; value not known from the code
     }
 }

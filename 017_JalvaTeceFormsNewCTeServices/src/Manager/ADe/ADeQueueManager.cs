@@ -168,14 +168,14 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 }
 
                 // Adiciona o status de aguardando envio
-                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.ADeWaitingSend))
+                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.SendPendencyADe))
                 {
                     // The status is written only when absent, so a retried item does not get a
                     // second waiting status.
                     var currentProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessorData.ProcessID));
                     var currentLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
-                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.ADeWaitingSend);
+                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.SendPendencyADe);
                 }
 
                 // Queued only after the waiting status exists, so the worker never sees an item
@@ -204,12 +204,12 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 }
 
                 // Adiciona o status de aguardando consulta
-                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.ADeWaitingConsult))
+                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.ReturnPendencyADe))
                 {
                     var currentProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessorData.ProcessID));
                     var currentLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
-                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.ADeWaitingConsult);
+                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.ReturnPendencyADe);
                 }
 
                 ProcessorsToConsult.Add(processor);

@@ -84,7 +84,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 				CTeTypeEnum cTeTypeEnum = (CTeTypeEnum)int.Parse(XDocument.Parse(processor.ProcessorData.eXml).FindElement("tpCTe").ValueOrDefault());
 				// Only NORMAL and SUBSTITUTO count as eligible here; every other tpCTe value
 				// leaves flag false and can lead to rejection in the two branches below.
-				bool flag = cTeTypeEnum.IsEqualsAny(CTeTypeEnum.NORMAL, CTeTypeEnum.SUBSTITUTO);
+				bool flag = cTeTypeEnum.IsEqualsAny(CTeTypeEnum.Normal, CTeTypeEnum.Substituto);
 				// Rejection path for normal emission (TpEmis "1"): it applies only to CteSend,
 				// with EPEC automation enabled and SVC, AutomateNullify and
 				// AutomateContingDocGenEpec all off.
@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 					&& (processorType == ProcessorEnum.CteSend))
 				{
 					logger.DebugFormat("O documento {0} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0. O documento receberá status de rejeitado.", processor.ProcessorData.DocumentKey);
-					process.ProcessStatus = ProcessStatusEnum.Rejected;
+					process.ProcessStatus = ProcessStatusEnum.Error;
 					_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 					base.CreateERPIntegrationProcess(processor.ProcessorData, processorType, false);
 					RejectDocument(process, logDocument, processor, processorType, 720, Messages.Automate_EPEC_Envio_Nao_Automatizado_Por_TpCTe);
@@ -111,10 +111,10 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 					if (torrelioCteJobVO.JobConfigXmlObject.Fields.UseEPEC && processor.ProcessorData.TpEmis.Equals("1") && !flag)
 					{
 						logger.DebugFormat("O documento {0} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0.", processor.ProcessorData.DocumentKey);
-						_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Abort, StatusMessages.Erro, Messages.Automate_EPEC_Envio_Nao_Automatizado_Por_TpCTe.GetHashCode(), null));
+						_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, Messages.Automate_EPEC_Envio_Nao_Automatizado_Por_TpCTe.GetHashCode(), null));
 					}
 					logger.DebugFormat("O documento {0} não pode ser automatizado para SVC porque o tpCTe é diferente de 0. O documento receberá status de rejeitado.", processor.ProcessorData.DocumentKey);
-					process.ProcessStatus = ProcessStatusEnum.Rejected;
+					process.ProcessStatus = ProcessStatusEnum.Error;
 					_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 					base.CreateERPIntegrationProcess(processor.ProcessorData, processorType, false);
 					RejectDocument(process, logDocument, processor, processorType, 517, Messages.Automate_SVC_Envio_Nao_Automatizado_Por_TpCTe);
@@ -190,7 +190,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			catch (OperationCanceledException)
 			{
 				logger.DebugFormat("A assinatura do documento ultrapassou o tempo limite. Processo {0}", processor.ProcessorData.ProcessID);
-				_integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.Unknown, null, ProcessStatusEnum.Pending);
+				_integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.Unknown, null, ProcessStatusEnum.NotProcessed);
 
 				return false;
 			}
@@ -208,7 +208,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 		/// </summary>
 		private void ForceAbortCTeReturnDocument(IProcessor processor, ProcessVO process, LogDocumentVO logDocument, short automateType, string xJust)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Automate.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, Messages.Det_Aborting_For_Automate.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAutomate.GetHashCode()), LogDocumentStatusEnum.ForceAbortAutomate));
 			if (processor.ProcessorData.TpEmis.IsIn("7", "8"))
 			{
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 		/// </summary>
 		private void ForceAbortCTeSendDocument(IProcessor processor, ProcessVO process, LogDocumentVO logDocument, short automateType, string xJust)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Error.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, Messages.Det_Aborting_For_Error.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAbortError.GetHashCode()), LogDocumentStatusEnum.ForceAbortAbortError));
 			switch (processor.ProcessorData.TpEmis)
 			{
@@ -260,9 +260,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 						// For EPEC (TpEmis "4"), the document is additionally marked rejected with
 						// its original situation kept, unless an EPEC authorization status was
 						// already recorded.
-						if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyDocumentsGenerationSendEpecAuthorized)))
+						if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECAuthorized)))
 						{
-							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_And_Message_Rejected.GetHashCode(), null));
+							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, Messages.Det_Aborting_And_Message_Rejected.GetHashCode(), null));
 							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained.GetHashCode()), LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained));
 						}
 						break;
@@ -295,7 +295,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 						break;
 					}
 			}
-			process.ProcessStatus = ProcessStatusEnum.Automatized;
+			process.ProcessStatus = ProcessStatusEnum.Processed;
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 		}
 
@@ -311,7 +311,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			TorrelioCteJobVO job,
 			LogDocumentVO logDocument)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Automate.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, Messages.Det_Aborting_For_Automate.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAutomate.GetHashCode()), LogDocumentStatusEnum.ForceAbortAutomate));
 			if (processor.ProcessorData.TpEmis.IsIn("7", "8"))
 			{
@@ -366,7 +366,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			TorrelioCteJobVO job,
 			LogDocumentVO logDocument)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Error.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, Messages.Det_Aborting_For_Error.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAbortError.GetHashCode()), LogDocumentStatusEnum.ForceAbortAbortError));
 			// Voiding is suppressed when the relevant connection has ConnectionCte400 set. The
 			// main connection is checked for EPEC and normal emission, the SVC connection for
@@ -402,9 +402,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 							};
 							_databaseAccessFacade.InvokeSingleMethod(() => _pool.AutomateService.Create(automate));
 						}
-						if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyDocumentsGenerationSendEpecAuthorized)))
+						if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECAuthorized)))
 						{
-							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_And_Message_Rejected.GetHashCode(), null));
+							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, Messages.Det_Aborting_And_Message_Rejected.GetHashCode(), null));
 							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained.GetHashCode()), LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained));
 						}
 						break;
@@ -466,7 +466,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 						break;
 					}
 			}
-			process.ProcessStatus = ProcessStatusEnum.Automatized;
+			process.ProcessStatus = ProcessStatusEnum.Processed;
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 		}
 
@@ -508,12 +508,12 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			// type gets the contingency-abort rejection code.
 			int msgCode = processorType == ProcessorEnum.CteSend ? AutomateEnum.Abort.GetHashCode() : AutomateEnum.ContingencyDocumentsGenerationAbortReject.GetHashCode();
 
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.General, StatusMessages.Erro, msgCode));
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Abort, StatusMessages.Erro, message.GetHashCode()));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Geral, StatusMessages.Erro, msgCode));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Geral, StatusMessages.Erro, message.GetHashCode()));
 			// The cstat passed by the caller is stored as the status code alongside Rejected.
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logdoc, cstat, LogDocumentStatusEnum.Rejected));
 
-			StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(processor.ProcessorData.eXml, logdoc.DocumentKey, StatisticsStatusEnum.ProcessedErro, StatisticsDocumentTypeEnum.Normal, logdoc.Job, ((EletronicOutputConnectionVO)((CteConnectionVO)processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection)).AmbientType, 0);
+			StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(processor.ProcessorData.eXml, logdoc.DocumentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, logdoc.Job, ((EletronicOutputConnectionVO)((CteConnectionVO)processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection)).AmbientType, 0);
 
 			// A statistics row is written only when the helper returns an item.
 			if (statisticItem != null) _databaseAccessFacade.InvokeSingleMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));

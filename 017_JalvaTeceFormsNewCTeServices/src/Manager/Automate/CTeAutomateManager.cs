@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                                                 AutomateVO automate, CTeTypeEnum cteType)
         {
             // Get ContingencySerie
-            ContingencySerieVO contingSerie = GetContingencySerie(cteJob, oldLogDocument, ContingencySeriesTypeEnum.CTeNormal, cteType);
+            ContingencySerieVO contingSerie = GetContingencySerie(cteJob, oldLogDocument, ContingencySeriesTypeEnum.CTe, cteType);
 
             if (contingSerie != null)
             {
@@ -247,8 +247,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
         private ContingencySerieVO GetContingencySerie(TorrelioCteJobVO cteJob, LogDocumentVO oldLogDocument, ContingencySeriesTypeEnum contingSerieKind, CTeTypeEnum cteType)
         {
             // Try to find contingency serie by old serie
-            ContingencySerieVO contingSerie = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ContingencySeriesService.FindContingencySerie(oldLogDocument.CNPJEmitStr, ContingencySeriesEmissionTypeEnum.ContingencyOffLine, contingSerieKind, oldLogDocument.Serie))
-               ?? _databaseAccessFacade.InvokeSingleMethod(() => _pool.ContingencySeriesService.FindContingencySerie(oldLogDocument.CNPJEmitStr, ContingencySeriesEmissionTypeEnum.ContingencyOffLine, contingSerieKind, -1));
+            ContingencySerieVO contingSerie = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ContingencySeriesService.FindContingencySerie(oldLogDocument.CNPJEmitStr, ContingencySeriesEmissionTypeEnum.OFFLINE, contingSerieKind, oldLogDocument.Serie))
+               ?? _databaseAccessFacade.InvokeSingleMethod(() => _pool.ContingencySeriesService.FindContingencySerie(oldLogDocument.CNPJEmitStr, ContingencySeriesEmissionTypeEnum.OFFLINE, contingSerieKind, -1));
 
             // If contingency serie is null, check if automate was for another kind of contingency
             if (contingSerie == null)
@@ -273,14 +273,14 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
         {
             // Only tpCTe Normal and PrestServicoAnteriorComplementar may go into contingency.
             // Every other type falls back to CTeNormal.
-            bool canContingency = cteType.IsEqualsAny(CTeTypeEnum.CTeNormal, CTeTypeEnum.CTePrestServicoAnteriorComplementar);
+            bool canContingency = cteType.IsEqualsAny(CTeTypeEnum.Normal, CTeTypeEnum.Complemento);
             // Order matters: EPEC is tried first and only from tpEmis 1, then SVC from 1 or 4,
             // then offline from 1, 6 or 7.
             if (tpEmis == "1" && cteJob.JobConfigXmlObject.Fields.UseEPEC
-                && canContingency && CanGenerateEPEC(uf, cteJob, cteJob.SVCConnection)) return ContingencySeriesEmissionTypeEnum.ContingencyCTeEPEC;
-            else if (tpEmis.IsEqualsAny("1", "4") && cteJob.JobConfigXmlObject.Fields.UseSVC && canContingency) return ContingencySeriesEmissionTypeEnum.ContingencyCTeSVC;
-            else if (tpEmis.IsEqualsAny("1", "6", "7") && cteJob.JobConfigXmlObject.Fields.UseOffline && canContingency) return ContingencySeriesEmissionTypeEnum.ContingencyCTeOffLine;
-            return ContingencySeriesEmissionTypeEnum.CTeNormal;
+                && canContingency && CanGenerateEPEC(uf, cteJob, cteJob.SVCConnection)) return ContingencySeriesEmissionTypeEnum.EPECCTe;
+            else if (tpEmis.IsEqualsAny("1", "4") && cteJob.JobConfigXmlObject.Fields.UseSVC && canContingency) return ContingencySeriesEmissionTypeEnum.SVC;
+            else if (tpEmis.IsEqualsAny("1", "6", "7") && cteJob.JobConfigXmlObject.Fields.UseOffline && canContingency) return ContingencySeriesEmissionTypeEnum.OFFLINE;
+            return ContingencySeriesEmissionTypeEnum.All;
         }
 
         private ProcessVO CreateNewLogDocumentAndProcess(ProcessVO baseSendProcess, AutomateVO automate, TorrelioCteJobVO cteJob, string generatedDocNumber, string generatedSerie, CTeTypeEnum cteType, ProcessDataVO automateProcessData)
@@ -458,7 +458,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 
                             // Attach new xml technical manager
                             if (!skipTechnicalManager)
-                                newXmlDocument = _technicalManagerHelperCTe.AddTechnicalManagerTags(newXmlDocument, TorrelioJobTypeEnum.CteImportacaoXmlEnvio, ((CteConnectionVO)cteJob.TorrelioLinkComponent.OutputConnection).Uf, _log, keepTechnicalManager);
+                                newXmlDocument = _technicalManagerHelperCTe.AddTechnicalManagerTags(newXmlDocument, TorrelioJobTypeEnum.CTe, ((CteConnectionVO)cteJob.TorrelioLinkComponent.OutputConnection).Uf, _log, keepTechnicalManager);
 
                             newXmlDocument = AddQRCodeLink(baseSendProcess, newXmlDocument, cteJob, _xmlHelper, newAccessKey);
 
@@ -477,8 +477,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                             // created.
                             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(cteJob) && _contingencyHelper.HasOtherContingency(baseSendProcess.LogDocument.DocumentKey, cteJob))
                             {
-                                if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.HasProcess(baseSendProcess.LogDocument.Id, ProcessorEnum.AwaitAuthorization, ProcessStatusEnum.AwaitingAuthorization)))
-                                    _integrationHelper.CreateIntegrationProcess(cteJob, baseSendProcess, ProcessorEnum.AwaitAuthorization, null, ProcessStatusEnum.AwaitingAuthorization);
+                                if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.HasProcess(baseSendProcess.LogDocument.Id, ProcessorEnum.AwaitAuthorization, ProcessStatusEnum.AwaitingAuthorizationOrForbidden)))
+                                    _integrationHelper.CreateIntegrationProcess(cteJob, baseSendProcess, ProcessorEnum.AwaitAuthorization, null, ProcessStatusEnum.AwaitingAuthorizationOrForbidden);
                             }
                             else
                             {
@@ -615,7 +615,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 
                             // Attach new xml technical manager
                             if (!skipTechnicalManager)
-                                newXmlDocument = _technicalManagerHelperCTe.AddTechnicalManagerTags(newXmlDocument, TorrelioJobTypeEnum.CteImportacaoXmlEnvio, ((CteConnectionVO)cteJob.TorrelioLinkComponent.OutputConnection).Uf, _log, keepTechnicalManager);
+                                newXmlDocument = _technicalManagerHelperCTe.AddTechnicalManagerTags(newXmlDocument, TorrelioJobTypeEnum.CTe, ((CteConnectionVO)cteJob.TorrelioLinkComponent.OutputConnection).Uf, _log, keepTechnicalManager);
 
                             newXmlDocument = AddQRCodeLink(baseSendProcess, newXmlDocument, cteJob, _xmlHelper, newAccessKey);
 
@@ -653,8 +653,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 
             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(cteJob) && _contingencyHelper.HasOtherContingency(baseSendProcess.LogDocument.DocumentKey, cteJob))
             {
-                if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.HasProcess(baseSendProcess.LogDocument.Id, ProcessorEnum.AwaitAuthorization, ProcessStatusEnum.AwaitingAuthorization)))
-                    _integrationHelper.CreateIntegrationProcess(cteJob, baseSendProcess, ProcessorEnum.AwaitAuthorization, null, ProcessStatusEnum.AwaitingAuthorization);
+                if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.HasProcess(baseSendProcess.LogDocument.Id, ProcessorEnum.AwaitAuthorization, ProcessStatusEnum.AwaitingAuthorizationOrForbidden)))
+                    _integrationHelper.CreateIntegrationProcess(cteJob, baseSendProcess, ProcessorEnum.AwaitAuthorization, null, ProcessStatusEnum.AwaitingAuthorizationOrForbidden);
             }
             else
             {
@@ -895,7 +895,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             string newTpEmis = string.Empty;
 
             CteConnectionVO svcConnection = cteJob.JobConfigXmlObject.Fields.UseSVC ? _outputConnectionHelper.GetCTeSVCConnection(cteJob.JobConfigXmlObject.Fields.SVCKind, cteJob.SVCConnection) : null;
-            bool isCTe = cteType.IsEqualsAny(CTeTypeEnum.CTeNormal, CTeTypeEnum.CTePrestServicoAnteriorComplementar);
+            bool isCTe = cteType.IsEqualsAny(CTeTypeEnum.Normal, CTeTypeEnum.Complemento);
 
             // EPEC needs all of the following: tpEmis 1, an EPEC receipt URL, an event executor,
             // SVC not online, an accepted tpCTe and an allowed series.
@@ -946,7 +946,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 
         private void InsereMensagensStatus(string documentKey, string tpEmis, TorrelioCteJobVO cteJob, ILog log, CTeTypeEnum cteType, ProcessVO process, CteConnectionVO connection)
         {
-            bool isCTe = cteType.IsEqualsAny(CTeTypeEnum.CTeNormal, CTeTypeEnum.CTePrestServicoAnteriorComplementar);
+            bool isCTe = cteType.IsEqualsAny(CTeTypeEnum.Normal, CTeTypeEnum.Complemento);
             //Tratamento para automatização EPEC
             if (cteJob.JobConfigXmlObject.Fields.UseEPEC)
             {
@@ -957,8 +957,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                 if (tpEmis == "1" && !isCTe)
                 {
                     log.DebugFormat("O documento {0} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0 e 5.", documentKey);
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailable, null, MessageType.Geral));
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 720, LogDocumentStatusEnum.Error));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailable, null, MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 720, LogDocumentStatusEnum.Failed));
                 }
             }
 
@@ -968,8 +968,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                 if (!isCTe)
                 {
                     log.DebugFormat("O documento {0} não pode ser automatizado para SVC porque o tpCTe é diferente de 0 e 5.", documentKey);
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableSVC, null, MessageType.Geral));
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 517, LogDocumentStatusEnum.Error));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableSVC, null, MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 517, LogDocumentStatusEnum.Failed));
                 }
             }
         }
@@ -992,7 +992,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 
             if (epecSeries.Count > 0 && !epecSeries.Contains(int.Parse(serie).ToString()))
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Absent, (int)Messages.EpecSerieNotConfigured, null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.EpecSerieNotConfigured, null, MessageType.Geral));
 
                 return false;
             }
@@ -1008,7 +1008,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             // ignoreJobConfig is always true from the caller, so the SVC connection is looked up
             // even when UseSVC is off.
             CteConnectionVO svcConnection = cteJob.JobConfigXmlObject.Fields.UseSVC || ignoreJobConfig ? _outputConnectionHelper.GetCTeSVCConnection(cteJob.JobConfigXmlObject.Fields.SVCKind, cteJob.SVCConnection) : null;
-            bool acceptedCTeType = cteType.IsEqualsAny(CTeTypeEnum.CTeNormal, CTeTypeEnum.CTePrestServicoAnteriorComplementar);
+            bool acceptedCTeType = cteType.IsEqualsAny(CTeTypeEnum.Normal, CTeTypeEnum.Complemento);
 
             switch (type)
             {
@@ -1026,31 +1026,31 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência EPEC pois seu tipo de emissão é '{tpEmis}'.");
                             message = "Tipo de emissão não suportado para contingência EPEC";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                         else if (string.IsNullOrEmpty(cteConnectionVO.CteEPECReceipt))
                         {
                             log.Error($"Não será possível automatizar o documento {documentKey} para EPEC, pois o endereço do web service de EPEC não está cadastrado na conexão de saída '{cteConnectionVO.Name}'.");
                             message = "A conexão de saída não possúi o endereço do WebService de EPEC";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                         else if (!_pool.JobService.JobHasEventExecutor(cteJob.Id))
                         {
                             log.Error($"Não será possível automatizar o documento {documentKey} para EPEC, pois o Job '{cteJob.JobName}' não está vinculado a um Executor de Eventos.");
                             message = "Job sem executor de eventos vinculado";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                         else if (!acceptedCTeType)
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0.");
                             message = "O documento possui tpCTe diferente de 0 e 5";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                         else if (cteConnectionVO == null)
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência EPEC pois não foi encontrada nenhuma conexão de saída para o Job '{cteJob.JobName}'.");
                             message = "Job sem conexão de saída";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                     }
                     break;
@@ -1066,13 +1066,13 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência FSDA pois seu tipo de emissão é '{tpEmis}'.");
                             message = "Tipo de emissão não suportado para contingência FSDA";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                         else if (cteConnectionVO == null)
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência FSDA pois não foi encontrada nenhuma conexão de saída para o Job '{cteJob.JobName}'.");
                             message = "Job sem conexão de saída";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                     }
                     break;
@@ -1091,24 +1091,24 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             log.Error($"O documento '{documentKey}' não pode ser automatizado para contingência SVC pois seu tipo de emissão é '{tpEmis}'.");
                             message = "Tipo de emissão não suportado para contingência SVC";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                         else if (!acceptedCTeType)
                         {
                             log.Error($"O documento '{documentKey}' não pode ser automatizado para SVC porque o tpCTe é diferente de 0.");
                             message = "O documento possui tpCTe diferente de 0 e 5";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                         else if (svcConnection == null)
                         {
                             log.Error($"O documento '{documentKey}' não pode ser automatizado para contingência SVC pois não foi possível encontrar uma conexão SVC para a UF do Job '{cteJob.JobName}'.");
                             message = "Conexão SVC não encontrada";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
                         }
                     }
                     break;
                 default:
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, null, MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, null, MessageType.Geral));
                     break;
             }
 
@@ -1131,7 +1131,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
         {
             LogDocumentVO newLogDocument = new LogDocumentVO()
             {
-                DocumentStatus = LogDocumentPendingStatusEnum.AwaitingProcessment.GetHashCode(),
+                DocumentStatus = LogDocumentPendingStatusEnum.SendPending.GetHashCode(),
                 DocumentNumber = baseSendProcess.LogDocument.DocumentNumber,
                 EmissionDate = baseSendProcess.LogDocument.EmissionDate,
                 ErpControl = baseSendProcess.LogDocument.ErpControl,
@@ -1273,8 +1273,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             if (string.IsNullOrEmpty(newContingency?.Chave))
             {
                 log.DebugFormat("Automatização da contingência NÃO realizada. Não foi localizada nova chave de acesso válida nos dados adicionais. Chave: {0}, tpEmis: {1}", baseSendProcess.LogDocument.DocumentKey, newTpEmis);
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseSendProcess, baseSendProcess.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForContingencyNotAvailable, null, MessageType.Geral));
-                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseSendProcess, baseSendProcess.LogDocument, (int)Messages.InformationForContingencyNotAvailable, LogDocumentStatusEnum.Error));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseSendProcess, baseSendProcess.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.InformationForContingencyNotAvailable, null, MessageType.Geral));
+                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseSendProcess, baseSendProcess.LogDocument, (int)Messages.InformationForContingencyNotAvailable, LogDocumentStatusEnum.Failed));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.AutomateService.Delete(automate));
                 return false;
             }

@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             // restart resends to the inserted-in-lot queue rather than building a
                             // new lot.
                             proc.ProcessorData.InsertedInALot = _databaseAccessFacade.InvokeSingleMethod(() =>
-                                _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.INSERTED_LOT_STATUS));
+                                _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.InsertedInALot));
                             
                             if (proc.ProcessorData.InsertedInALot)
                             {
@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             break;
                         case "4":
                             proc.ProcessorData.InsertedInALot = _databaseAccessFacade.InvokeSingleMethod(() =>
-                                _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.INSERTED_LOT_STATUS));
+                                _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.InsertedInALot));
                             
                             // EPEC documents all go to one pending list whatever InsertedInALot
                             // is; the flag is later used by the abort checks.
@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                         case "7":
                         case "8":
                             proc.ProcessorData.InsertedInALot = _databaseAccessFacade.InvokeSingleMethod(() =>
-                                _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.INSERTED_LOT_STATUS));
+                                _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.InsertedInALot));
                             
                             if (proc.ProcessorData.InsertedInALot)
                                 _svcInsertedInBatchProcessorsList.Add(proc);
@@ -314,10 +314,10 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                      _pool.LogDocumentMessageService.InsertLogMessage(
                          process,
                          logdoc,
-                         MessageKindEnum.PROCESSOR_MESSAGE,
-                         StatusMessages.WARNING,
+                         MessageKindEnum.Geral,
+                         StatusMessages.Informativo,
                          (int)Messages.MSG_354,
-                     messageType: MessageType.Opened));
+                     messageType: MessageType.Geral));
             }
             else
             {
@@ -325,10 +325,10 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                      _pool.LogDocumentMessageService.InsertLogMessage(
                          process,
                          logdoc,
-                         MessageKindEnum.PROCESSOR_MESSAGE,
-                         StatusMessages.WARNING,
+                         MessageKindEnum.Geral,
+                         StatusMessages.Informativo,
                          (int)Messages.MSG_801,
-                     messageType: MessageType.Opened));
+                     messageType: MessageType.Geral));
 
                 // HasRelatedDocument is called directly, not through _databaseAccessFacade like
                 // the other calls.
@@ -338,10 +338,10 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                         _pool.LogDocumentMessageService.InsertLogMessage(
                             process,
                             logdoc,
-                            MessageKindEnum.PROCESSOR_MESSAGE,
-                            StatusMessages.WARNING,
+                            MessageKindEnum.Geral,
+                            StatusMessages.Informativo,
                             (int)Messages.MSG_766,
-                            messageType: MessageType.Opened));
+                            messageType: MessageType.Geral));
                 }
             }
         }
@@ -414,7 +414,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             return _svcProcessorsList.Count > 0;
                         }
                         else return true;
-                    case SendProcessKindEnum.SVC_INSERTED_IN_A_LOT:
+                    case SendProcessKindEnum.SVCInsertedInALot:
                         if (_svcInsertedInALotCurrentProcessorList.Count == 0)
                         {
                             return _svcInsertedInBatchProcessorsList.Count > 0;
@@ -438,19 +438,19 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
 
             switch (processKind)
             {
-                case SendProcessKindEnum.NORMAL:
+                case SendProcessKindEnum.Normal:
                     LastBatchSentNormal = DateTime.Now;
                     break;
-                case SendProcessKindEnum.NORMAL_INSERTED_IN_A_BATCH:
+                case SendProcessKindEnum.NormalInsertedInALot:
                     LastBatchSentNormalInsertedInBatch = DateTime.Now;
                     break;
-                case SendProcessKindEnum.CONTINGENCY:
+                case SendProcessKindEnum.Contingency:
                     LastBatchSentContingency = DateTime.Now;
                     break;
                 case SendProcessKindEnum.SVC:
                     _lastBatchSentSVC = DateTime.Now;
                     break;
-                case SendProcessKindEnum.SVC_INSERTED_IN_A_LOT:
+                case SendProcessKindEnum.SVCInsertedInALot:
                     _lastBatchSentSVCInsertedInALot = DateTime.Now;
                     break;
             }
@@ -544,7 +544,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                 // _technicalManagerHelperCTe is only ever assigned null in the
                                 // shown code.
                                 proc.ProcessorData.eXml = _technicalManagerHelperCTe.AddTechnicalManagerTags(
-                                    proc.ProcessorData.eXml, TorrelioJobTypeEnum.SEND, (int)connectionCTe.Uf, Log);
+                                    proc.ProcessorData.eXml, TorrelioJobTypeEnum.CTe, (int)connectionCTe.Uf, Log);
 
                                 proc.ProcessorData.eXml = _xmlHelperCTe.SignXML(proc.ProcessorData.eXml,
                                     ((TorrelioEletronicJobVO)proc.ProcessorData.TorrelioJob).CertficateName,
@@ -591,7 +591,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
 
                                             proc.ProcessorData.eXml = proc.ProcessorData.eXml.Replace(dhEmiToRemove, dhEmiToInsert);
 
-                                            proc.ProcessorData.eXml = _technicalManagerHelperCTe.AddTechnicalManagerTags(proc.ProcessorData.eXml, TorrelioJobTypeEnum.SEND, (int)connectionCTe.Uf, Log);
+                                            proc.ProcessorData.eXml = _technicalManagerHelperCTe.AddTechnicalManagerTags(proc.ProcessorData.eXml, TorrelioJobTypeEnum.CTe, (int)connectionCTe.Uf, Log);
 
                                             proc.ProcessorData.eXml = _xmlHelperCTe.SignXML(proc.ProcessorData.eXml,
                                                 ((TorrelioEletronicJobVO)proc.ProcessorData.TorrelioJob).CertficateName,
@@ -672,11 +672,11 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                         {
                             var process = _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.ProcessService.GetById(proc.ProcessorData.ProcessID));
-                            process.ProcessStatus = ProcessStatusEnum.APPLICATION_ERROR;
+                            process.ProcessStatus = ProcessStatusEnum.Error;
 
                             var logdoc = _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.LogDocumentService.GetById(proc.ProcessorData.LogDocID));
-                            logdoc.DocumentStatus = (int)LogDocumentStatusEnum.APPLICATION_ERROR;
+                            logdoc.DocumentStatus = (int)LogDocumentStatusEnum.Failed;
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.ProcessService.UpdateById(process, () =>
@@ -686,7 +686,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                 _pool.LogDocumentMessageService.InsertLogMessage(
                                     process,
                                     logdoc,
-                                    MessageKindEnum.PROCESSOR_MESSAGE,
+                                    MessageKindEnum.Geral,
                                     StatusMessages.Erro,
                                     (int)Messages.MSG_700));
 
@@ -695,7 +695,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                     process,
                                     logdoc,
                                     rejectedStatusList[0].CStat,
-                                    LogDocumentStatusEnum.APPLICATION_ERROR));
+                                    LogDocumentStatusEnum.Failed));
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.LogDocumentService.UpdateById(logdoc, () =>

@@ -76,7 +76,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.OutputConnection {
                             var svcUpdatedConnection = databaseAccessFacade.InvokeSingleMethod(() => (CteConnectionVO)pool.OutputConnectionService.GetById(connection.SVCConnection.Id));
                             connection.SVCConnection = svcUpdatedConnection;
                             _log.DebugFormat("Validando status da conexão de saída '{0}' com o estado '{1}'", connection.SVCConnection.Name, connection.UF);
-                            if (connection.SVCConnection.CurrentStatus == ConnectionStatusEnum.Enabled) {
+                            if (connection.SVCConnection.CurrentStatus == ConnectionStatusEnum.Online) {
                                 try {
                                     var response = SendXml(connection);
                                     // A reply that parses but has no recognised cStat is treated

@@ -985,7 +985,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                             _Pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
                         _DatabaseAccessFacade.InvokeSingleMethod(() =>
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Sucesso,
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Sucesso,
                                     (int)JalvaTec.eFormsMessages.Messages.ConsultSuccess));
                     }
 
@@ -1032,9 +1032,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                             _Pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ConsultFailnfeWS);
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.ConsultFailnfeWS);
                         else
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ConsultFailcteWS);
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.ConsultFailcteWS);
                     }
 
                     _logConsult.ErrorFormat("Erro Consultando na SEFAZ o documento {0} - Detalhes: {1}", documentKey, ex.FormatExceptionMsg());

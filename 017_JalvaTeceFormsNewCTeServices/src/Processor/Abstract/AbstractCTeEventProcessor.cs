@@ -125,7 +125,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 {
                     // Records the send request before every attempt, so each retry leaves its own
                     // entry in the document log.
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Solicitado, GetSendingEventMessage().GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, GetSendingEventMessage().GetHashCode()));
 
                     var wsRecepEvento = Manager.WSManager.WSCTeManager.GetWsRecepEventoSynchronous((_processorDTO.TorrelioJob as TorrelioEletronicJobVO).CertficateName, _connection);
                     _log.Debug("EVENTO SENDO ENVIADO: " + xmlEvent);
@@ -143,13 +143,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                     // response.
                     cStat = 999;
 
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Erro, Messages.ARQUIVO_ERRADO.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Geral, StatusMessages.Erro, Messages.ARQUIVO_ERRADO.GetHashCode()));
 
                     // On the last attempt the failure is also recorded as a return message with
                     // cStat 999, in addition to the send error above.
                     if (maxAttempts == 1)
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat));
                     }
                 }
 
@@ -195,7 +195,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
             // attempt.
             if (SendManager.cStatsCTe.Contains(cStat))
             {
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat));
                 _log.DebugFormat("CSTAT tolerado para lote de eventos de {0}", Name);
                 return false;
             }
@@ -213,13 +213,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
             var proc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(processor.ProcessID));
             var logDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(processor.LogDocID));
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Erro));
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Processado));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Error));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
             // A central environment only finishes the processing. Otherwise the ERP-facing
             // statuses are written, with "finished without protocol" before "cancel return".
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.ProcessamentoFinalizado));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.Processed));
             else
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.FinalizadoSemProtocoloERP));
 
@@ -234,7 +234,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logDoc, 999, LogDocumentStatusEnum.RetornoCanceladoERP));
 
-            _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.ProcessamentoSaidaDocumento, null, ProcessStatusEnum.Pendente);
+            _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.ProcessamentoSaidaDocumento, null, ProcessStatusEnum.NotProcessed);
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 _b2bHelperCTe.CreateB2BProcess(_processorDTO.eXml, _processorDTO.AddDataXml, _processVO, true, _log);
                 CreateColdEventProcess(eventoB2BXml, coldProcessDic);
 
-                _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.ProccessRetornoEventoCTe, _processVO.ProcessData, _logDocument, _processVO.RegistryProcess, null, ProcessStatusEnum.Pendente);
+                _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.ProccessRetornoEventoCTe, _processVO.ProcessData, _logDocument, _processVO.RegistryProcess, null, ProcessStatusEnum.NotProcessed);
 
                 var nProt = XDocument.Parse(infEventoXml).FindElement("nProt").ValueOrDefault();
 
@@ -325,7 +325,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                                                                                   _processVO.Event.GetPropertyInfo(() => _processVO.Event.CStat)));
                 // Written immediately, unlike the status insert below, which waits for the
                 // transaction batch.
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Sucesso, cStat));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat));
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _logDocument, cStat, LogDocumentStatusEnum.Authorized));
 
                 AddSpecificStatus(cStat);
@@ -342,15 +342,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 // When infEventoXml is empty, the current time is used as the registration date.
                 _processVO.Event.DHRegEvento = string.IsNullOrEmpty(infEventoXml) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(infEventoXml);
                 _processVO.Event.CStat = cStat;
-                _processVO.ProcessStatus = ProcessStatusEnum.Erro;
+                _processVO.ProcessStatus = ProcessStatusEnum.Error;
 
                 var msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, motivo, null);
 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Retorno, StatusMessages.Erro, cStat, msgDescription));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cStat, msgDescription));
 
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.ProcessamentoFinalizado));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_processVO, _processVO.LogDocument, cStat, LogDocumentStatusEnum.Processed));
                 }
                 else
                 {
@@ -387,9 +387,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
 
             // Both branches end with the process marked Processado. In the rejection branch, this
             // update is queued after the earlier Erro update for the same field.
-            _processVO.ProcessStatus = ProcessStatusEnum.Processado;
+            _processVO.ProcessStatus = ProcessStatusEnum.Processed;
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO, _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
-            _processVO.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Processado;
+            _processVO.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_processVO.LogDocument, _processVO.LogDocument.GetPropertyInfo(() => _processVO.LogDocument.DocumentStatus)));
 
             // Runs every queued method as one transaction. Nothing queued above is persisted if
@@ -414,7 +414,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                     statusEnum = LogDocumentStatusEnum.Nullify;
                     break;
                 case ProcessorEnum.ProcessamentoCartaCorrecaoCTE:
-                    statusEnum = LogDocumentStatusEnum.CartaCorrecaoAutorizada;
+                    statusEnum = LogDocumentStatusEnum.CCe;
                     break;
                 case ProcessorEnum.ProcessamentoEventoEPEC:
                     statusEnum = LogDocumentStatusEnum.EPECAuthorized;

@@ -48,7 +48,7 @@ namespace JalvaTec.eForms.New.CTeServices.Adapters.Convert_Data.TXT
 			engineCTe.Parans.SplitterCharacter = GeneralSettingsCache.ConversionConfig.XmlObject.Separator;
 			engineCTe.Parans.StringTxt = dataFile;
 			// CreateTransformEngine always builds an engine for AnytimeSign.
-			engineCTe.Parans.Signature = SignatureState.AnytimeSign;
+			engineCTe.Parans.Signature = SignatureState.InsertAssign;
 			return engineCTe;
 		}
 

@@ -147,7 +147,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
             // branch and only commits the pending transaction.
             switch ((ADeContingencyOptionEnum) _caller.CteJob.JobConfigXmlObject.Fields.ADeContingencyOption)
             {
-                case ADeContingencyOptionEnum.Retry:
+                case ADeContingencyOptionEnum.WaitADe:
                     _log.Debug("Ocorreu uma falha de comunicação com o webservice do ADe. Tentando novamente em 10 segundos...");
 
                     // Espera 10 segundos e tenta novamente.
@@ -168,28 +168,28 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             break;
                     }
                     break;
-                case ADeContingencyOptionEnum.Reject:
+                case ADeContingencyOptionEnum.RejectDocuments:
                     _log.Debug("Ocorreu uma falha de comunicação com o webservice do ADe. Rejeitando processo...");
 
                     // The rejection steps are only queued here; none of them is written until
                     // Invoke at the end of this method.
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.InvalidADe));
 
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), LogDocumentStatusEnum.RejectedByADe, MessageKindEnum.Unknown));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Unknown, StatusMessages.Information, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), null, MessageType.Undefined));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), LogDocumentStatusEnum.RejectedByADe, MessageKindEnum.Geral));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), null, MessageType.Geral));
 
                     // The status fields are set in memory before the update steps that read them
                     // are queued.
-                    process.ProcessStatus = ProcessStatusEnum.ProcessRejected;
+                    process.ProcessStatus = ProcessStatusEnum.Error;
 
-                    logDocument.DocumentStatus = (int)ProcessStatusEnum.ProcessRejected;
+                    logDocument.DocumentStatus = (int)ProcessStatusEnum.Error;
 
                     // Only the waiting-send status is cleared, whatever queue the item came from.
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ADeWaitingSend));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.SendPendencyADe));
 
                     // Receives the transaction manager, so the integration record is committed
                     // together with the rejection.
-                    _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.RejectedADe, _transactionManager, ProcessStatusEnum.Unprocessed);
+                    _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.RejectedADe, _transactionManager, ProcessStatusEnum.NotProcessed);
 
                     _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument,
                        Extension.GetPropertyInfo(logDocument, () => logDocument.DocumentStatus)));
@@ -197,20 +197,20 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                     _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process,
                                                   Extension.GetPropertyInfo(process, () => process.ProcessStatus)));
                     break;
-                case ADeContingencyOptionEnum.Ignore:
+                case ADeContingencyOptionEnum.IgnoreADe:
                     _log.Debug("Ocorreu uma falha de comunicação com o webservice do ADe. Ignorando problema com o ADe...");
 
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Unknown, StatusMessages.Information, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), null, MessageType.Undefined));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), null, MessageType.Geral));
 
                     // Ignore puts the process back to Unprocessed and hands it to the job's batch
                     // queue, as if AD-e had passed.
-                    process.ProcessStatus = ProcessStatusEnum.Unprocessed;
+                    process.ProcessStatus = ProcessStatusEnum.NotProcessed;
                     _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process,
                                                   Extension.GetPropertyInfo(process, () => process.ProcessStatus)));
 
                     // Adiciona o status de sucesso caso esteja na fila de retorno
                     if (currentADeQueue == ADeQueueKindEnum.Return)
-                        _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeApproved));
+                        _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ReturnedByADe));
 
                     // The batch queue is taken from the job thread manager for this job and this
                     // document's data.

@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             // queue to fetch the audit result.
                             if (codRet == "006")
                             {
-                                process.ProcessStatus = ProcessStatusEnum.LogProcessAuthorized;
+                                process.ProcessStatus = ProcessStatusEnum.Processed;
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
                                 _caller.AddProcessorToReturn(processor);
                             }
@@ -134,13 +134,13 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             else
                             {
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, int.Parse(codRet), LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.ADeAuthorization));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ADeAuthorization, StatusMessages.Erro, int.Parse(codRet)));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, int.Parse(codRet), LogDocumentStatusEnum.ReturnPendencyADe, MessageKindEnum.ADe));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ADe, StatusMessages.Erro, int.Parse(codRet)));
                                 
                                 if (_caller.CteJob.JobConfigXmlObject.Fields.GenerateADeIntegration)
                                     _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.ADeAuthorizationError, process.ProcessData, logDocument, process.RegistryProcess, _transactionManager);
                                 
-                                process.ProcessStatus = ProcessStatusEnum.LogProcessEndProcess;
+                                process.ProcessStatus = ProcessStatusEnum.Processed;
                                 // DocumentStatus 2 is written here and on the success path of the
                                 // return queue alike.
                                 logDocument.DocumentStatus = 2;

@@ -106,11 +106,11 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             // back into the job's batch send queue.
                             if (paramLiberacaoNC == "002" || paramLiberacaoNC == "003")
                             {
-                                process.ProcessStatus = ProcessStatusEnum.LogProcessAuthorizing;
+                                process.ProcessStatus = ProcessStatusEnum.WaitingADeReturn;
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.NotAuthCTeInSEFAZ));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SefazDocumentNotFound));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
                                     (int)Messages.ConsultaNaoAutorizadaSefaz));
 
                                 // The send queue is looked up through the Spring container for
@@ -125,7 +125,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             }
                             else
                             {
-                                process.ProcessStatus = ProcessStatusEnum.LogProcessEndProcess;
+                                process.ProcessStatus = ProcessStatusEnum.Processed;
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
                                 // The stored return XML is replaced by the infDOCCTe element from
@@ -137,8 +137,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 processor.ProcessorData.eAutXml = process.ProcessData.RetXml;
                                 _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));                               
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.ConsultaAutorizadaViaADe, LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.CTeAuthorization));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.ConsultaAutorizadaViaADe, LogDocumentStatusEnum.ReturnPendencyADe, MessageKindEnum.Geral));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
                                     (int)Messages.ConsultaAutorizadaViaADe));
                                 logDocument.DocumentStatus = 2;
                                 _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
@@ -183,8 +183,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
         {
             if (!paramLiberacaoNC.Equals("002"))
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.CheckInconsistency));
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Warning, (int)Messages.MensagemCheckInconsistency));
+                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeFiscalInconsistency));
+                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.MensagemCheckInconsistency));
             }
         }
     }   

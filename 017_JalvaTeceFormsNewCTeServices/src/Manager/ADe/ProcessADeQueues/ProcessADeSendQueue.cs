@@ -61,7 +61,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 processor.ProcessorData.eXml = process.ProcessData.DocumentLegacy;
 
                             _log.DebugFormat("Enviando CT-e {0} ao WS de envio AD-e", processor.ProcessorData.DocumentKey);
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Generic, JalvaTec.eFormsMessages.Messages.AD_E_01.GetHashCode()));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.AD_E_01.GetHashCode()));
 
                             CTeServices.EnvioADe.EnviADe wsEnviADe = WSManager.WSADeManager.GetEnvio(_caller.IsProductionAmbient);
                             string strRetEnvEvento = string.Empty;
@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             {
                                 _log.ErrorFormat("Erro enviando CT-e {0} ao WS de envio AD-e. Detalhes: {1}", processor.ProcessorData.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
                                 ADeStatusManager.GetInstance().SetADeOffline(processor);
-                                ExecuteADeContingencyFlow(processor, ADeQueueKindEnum.SendQueue, process, logDocument);
+                                ExecuteADeContingencyFlow(processor, ADeQueueKindEnum.Send, process, logDocument);
                                 continue;
                             }
 
@@ -97,11 +97,11 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             {
                                 // These steps are only queued here and run together in the Invoke
                                 // below, so a failure while queuing leaves no partial change.
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SENDING_AUTH_ANSWERING));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.AD_E_04.GetHashCode()));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.AD_E_04.GetHashCode()));
 
                                 process.ProcessData.RetXml = strRetEnvEvento;
-                                process.ProcessStatus = ProcessStatusEnum.FinalizedAutomatic;
+                                process.ProcessStatus = ProcessStatusEnum.Processed;
 
                                 // Only the CompressedRetXml column is updated, so it has to be
                                 // derived from RetXml set above.
@@ -116,34 +116,34 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             }
                             else
                             {
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SENDING_AUTH_ERROR));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.Rejected));
                                 // int.Parse throws when cstat is empty or not numeric, for example
                                 // when CodRet is missing; the outer catch then logs it and nothing
                                 // queued for this document is invoked.
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, int.Parse(cstat), LogDocumentStatusEnum.SENDING_REJECTION, MessageKindEnum.AD_REJECTION));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD_REJECTION, StatusMessages.Sucesso, int.Parse(cstat)));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, int.Parse(cstat), LogDocumentStatusEnum.RejectedByADe, MessageKindEnum.ADe));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ADe, StatusMessages.Sucesso, int.Parse(cstat)));
 
                                 // An integration record is created only when the job config asks
                                 // for it, and joins the same transaction.
                                 if (_caller.CteJob.JobConfigXmlObject.Fields.GenerateADeIntegration)
                                     _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.AD_INTEGRATION, process.ProcessData, logDocument, process.RegistryProcess, _transactionManager);
 
-                                process.ProcessStatus = ProcessStatusEnum.Finalized;
-                                logDocument.DocumentStatus = (int)LogDocumentStatusEnum.SENDING_AUTH_ERROR;
+                                process.ProcessStatus = ProcessStatusEnum.Processed;
+                                logDocument.DocumentStatus = (int)LogDocumentStatusEnum.Rejected;
 
                                 _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
                             }
                             // Runs for both outcomes, inside the same transaction as the status
                             // changes above.
-                            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ON_RECEIPT));
+                            _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.SendPendencyADe));
                             _transactionManager.Invoke(FlushMode.Auto);
                         }
                         else
                         {
                             // While the service is reported offline, no send is tried and the
                             // document goes directly to contingency.
-                            ExecuteADeContingencyFlow(processor, ADeQueueKindEnum.SendQueue, process, logDocument);
+                            ExecuteADeContingencyFlow(processor, ADeQueueKindEnum.Send, process, logDocument);
                         }
                     }
                 }

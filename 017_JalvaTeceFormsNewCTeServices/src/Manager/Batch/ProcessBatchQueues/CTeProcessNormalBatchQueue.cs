@@ -317,18 +317,18 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                 {
                     this._caller.Log.Debug($"#### TrataIntegracaoParaSVCOffline INICIO {processor.ProcessorData.DocumentKey}");
                     // ignora envio para integracao caso ele ja exista o status de processamento em contingência
-                    if (!(this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.SVC))))
+                    if (!(this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.DocumentAwaitingSVC))))
                     {
                         LogDocumentVO logDocument = this._databaseAccessFacade.InvokeSingleMethod(() => (LogDocumentVO)this._pool.LogDocumentService.GetById(processor.ProcessorData.LogDocID));
                         ProcessVO process = this._databaseAccessFacade.InvokeSingleMethod(() => (ProcessVO)this._pool.ProcessService.GetById(processor.ProcessorData.ProcessID));
 
-                        this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Output, StatusMessages.NORMAL, ((int)JalvaTec.eFormsMessages.Messages.CTeDocumentoEmFilaContingenciaSVCSefazInstavel), null, Core.Business.Model.Enum.MessageType.Default));
-                        this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, ((int)LogDocumentStatusEnum.SVC), LogDocumentStatusEnum.SVC));
+                        this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, ((int)JalvaTec.eFormsMessages.Messages.CTeDocumentoEmFilaContingenciaSVCSefazInstavel), null, Core.Business.Model.Enum.MessageType.Geral));
+                        this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, ((int)LogDocumentStatusEnum.DocumentAwaitingSVC), LogDocumentStatusEnum.DocumentAwaitingSVC));
 
                         // The event XML carries code 41, the document key, the environment of the
                         // document's own connection, and its emission type.
                         string path = _xmlHelperCTe.GetSendXmlERP(processor.ProcessorData.DocumentKey, 41, "Sefaz instável, documento " + processor.ProcessorData.DocumentKey + " na fila aguardando liberação de contingência SVC", ((EletronicOutputConnectionVO)((CteConnectionVO)processor.ProcessorData.TorrelioJob.TorrelioLinkComponent.OutputConnection)).AmbientType.GetHashCode().ToString(), processor.ProcessorData.TpEmis);
-                        _erpIntegrationManager.Integrate((TorrelioJobVO)job, job.FileIntegration, path, ERPCallEnum.EventWrite, (int)job.Integration.Id, this._caller.Log);
+                        _erpIntegrationManager.Integrate((TorrelioJobVO)job, job.FileIntegration, path, ERPCallEnum.ReturnEvent, (int)job.Integration.Id, this._caller.Log);
                     }
                     this._caller.Log.Debug($"#### TrataIntegracaoParaSVCOffline FIM {processor.ProcessorData.DocumentKey}");
                 }

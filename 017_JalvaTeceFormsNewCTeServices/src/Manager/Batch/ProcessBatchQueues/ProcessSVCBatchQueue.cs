@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                         {
                             // Idle shutdown only happens when nothing is pending, so ten minutes
                             // without a batch sent does not end a thread that still has work.
-                            if (!manager.HasPendingProcess(SendProcessKindEnum.Svc))
+                            if (!manager.HasPendingProcess(SendProcessKindEnum.SVC))
                             {
                                 TimeSpan diff = DateTime.Now.Subtract(manager._lastBatchSentSVC);
                                 if (diff.TotalMinutes >= 10)
@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                             // Equality works because the batch grows by one at most per pass and
                             // is checked after each add; CreateAndSendBatch takes the list by ref.
                             if (manager._svcCurrentProcessorList.Count == job.BatchSize)
-                                manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.Svc, ref manager._svcCurrentProcessorList);
+                                manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.SVC, ref manager._svcCurrentProcessorList);
                         }
 
                         //se não fechou o lote por qtd, fecha o lote por tempo
@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                         // 30 s after the last send, a batch of 3 goes out without reaching
                         // BatchSize.
                         if (timeSpan.TotalSeconds >= job.ETimeOut && manager._svcCurrentProcessorList.Count > 0)
-                            manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.Svc, ref manager._svcCurrentProcessorList);
+                            manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.SVC, ref manager._svcCurrentProcessorList);
 
                         if (manager._svcCurrentProcessorList.Count == 0)
                         {

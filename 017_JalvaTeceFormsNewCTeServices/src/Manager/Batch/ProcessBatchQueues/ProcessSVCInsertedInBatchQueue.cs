@@ -48,7 +48,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                 {
                     lock (manager._lockSVCInsertedInALot)
                     {
-                        if (!manager.HasPendingProcess(SendProcessKindEnum.SvcInserted))
+                        if (!manager.HasPendingProcess(SendProcessKindEnum.SVCInsertedInALot))
                         {
                             TimeSpan diff = DateTime.Now.Subtract(manager._lastBatchSentSVCInsertedInALot);
                             // Same ten-minute idle exit as the SVC worker, measured from the last
@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                         }
 
                         if (manager._svcInsertedInALotCurrentProcessorList.Count == job.BatchSize)
-                            manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.SvcInserted, ref manager._svcInsertedInALotCurrentProcessorList);
+                            manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.SVCInsertedInALot, ref manager._svcInsertedInALotCurrentProcessorList);
                     }
 
                     //se não fechou o lote por qtd, fecha o lote por tempo
@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                     // Time-based close after ETimeOut seconds since this queue's last send, for a
                     // partly filled batch.
                     if (timeSpan.TotalSeconds >= job.ETimeOut && manager._svcInsertedInALotCurrentProcessorList.Count > 0)
-                        manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.SvcInserted, ref manager._svcInsertedInALotCurrentProcessorList);
+                        manager.CreateAndSendBatch(job, svcConnectionVO, SendProcessKindEnum.SVCInsertedInALot, ref manager._svcInsertedInALotCurrentProcessorList);
 
                     if (manager._svcInsertedInALotCurrentProcessorList.Count == 0)
                     {
