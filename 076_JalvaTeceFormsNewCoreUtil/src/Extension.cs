@@ -356,6 +356,14 @@ namespace JalvaTec.eForms.New.Core.Util
 		}
 
 		/// <summary>
+		/// The member's Description text (its name when it has none), as 038's uUtil reads it.
+		/// </summary>
+		public static string GetEnumDescription(this Enum value)
+		{
+			return JalvaTec.Util.uUtil.GetEnumDescription(value);
+		}
+
+		/// <summary>
 		/// Converte o elemento XML em string.
 		/// </summary>
 		public static string ToStringOrEmpty(this System.Xml.Linq.XElement element)
