@@ -37,9 +37,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager
         /// </summary>
         protected override LogDocumentStatusEnum PrintedBlockedByERPEnum => LogDocumentStatusEnum.DOC_IMPRESSO_BLOQUEADO;
 
-        protected override Messages PrintedBlockedByERPMessageEnum => Messages.DOC_IMPRESSO_BLOQUEADO;
+        protected override Messages PrintedBlockedByERPMessageEnum => Messages.ImpressaoAutomaticaBloqueadaPeloERP;
 
-        protected override Messages DocPrintedMessageEnum => Messages.EPEC_IMPRESSO;
+        protected override Messages DocPrintedMessageEnum => Messages.DocumentoImpressoContingenciaEletronica;
 
         protected override string GetNRegDocument(IProcessorDTO processor)
         {

@@ -81,7 +81,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // key; the message and status are written against that loaded record.
                         var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(processor.LogDocID));
 
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Warning, StatusMessages.Sucesso, Messages.MESSAGEORIGIN_ISSUEABORTREQUESTED.GetHashCode(), null, MessageType.ToSave)); // Abort solicitado pelo ERP
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Warning, StatusMessages.Sucesso, Messages.AbortSolicitado.GetHashCode(), null, MessageType.ToSave)); // Abort solicitado pelo ERP
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.WaitingAbort));
 
                         insertAbortSolicitation = true;

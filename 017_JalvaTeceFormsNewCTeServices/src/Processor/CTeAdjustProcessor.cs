@@ -313,7 +313,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             ProcessVO correctSendProcess = null;
 
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Start, (int)Messages.MSG0306, null, MessageType.Info));
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Start, (int)Messages.RealizandoProcessoDeAjuste, null, MessageType.Info));
 
             XDocument xDoc = XDocument.Parse(autXml);
 
@@ -526,7 +526,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // is skipped; cold output below still runs.
                     if (!FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id))
                     {
-                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0342, null, MessageType.Info, null));
+                        _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.ImpressaoAutomaticaFSDABloqueada, null, MessageType.Info, null));
                         _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, null, LogDocumentStatusEnum.PrintBlockedFromFSDA, null));
 
                         needToPrint = false;
@@ -734,7 +734,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // A cancellation counts as a status update, which suppresses the final-status
                     // consult at the end of ProcessReturn.
                     _updatedStatus = true;
-                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0018, null, MessageType.Info));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.DocumentoCancelado, null, MessageType.Info));
                     _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, Convert.ToInt32(cStat), LogDocumentStatusEnum.CanceledByEvent));
 
                     var statisticItem = _statisticsHelperCTe.CreateCancelStatisticsItem(infEventoRet.ToString(), _processorDTO.DocumentKey,
@@ -819,7 +819,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // These three entries are queued for every handled event kind, after the kind-specific
             // ones.
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Info));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(eventProcess, eventProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.AtualizadoAutomaticamente, null, MessageType.Info));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.EventRetrieved));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(eventProcess, eventProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
 
@@ -1088,7 +1088,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _changeAllowDelete = false;
                     _log.DebugFormat("Não foi encontrado na base de processamento um processo de envio com o com DigestValue correspondente ao digVal da consulta para o documento {0}. Será integrado 999", _processorDTO.DocumentKey);
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Erro, (int)Messages.MSG0196, null, MessageType.Info));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Erro, (int)Messages.DivergenceInTheDocumentDigestValue, null, MessageType.Info));
                 }
                 else
                 {
@@ -1169,7 +1169,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (tpCTe.IsEqualsAny(CTeTypeEnum.Cancel, CTeTypeEnum.Replacement))
                 {
                     LogDocumentStatusEnum status = LogDocumentStatusEnum.InutilizadoAutomaticallyByCancel;
-                    Messages message = Messages.MSG0142;
+                    Messages message = Messages.AtualizadoAutomaticamente;
 
                     LogDocumentVO voidedOrReplacedLogDocument = null;
 
@@ -1177,14 +1177,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         string voidedCTeKey = xDocSendProcess.FindElement("infCTeAnu").FindChild("chCte").ValueOrDefault();
                         voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
-                        message = Messages.MSG0049;
+                        message = Messages.CTeAnulado;
                         status = LogDocumentStatusEnum.Cancelled;
                     }
                     else if (tpCTe == CTeTypeEnum.Replacement)
                     {
                         string replacedCTeKey = xDocSendProcess.FindElement("infCTeNorm").FindChild("infCteSub").FindChild("chCte").ValueOrDefault();
                         voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, replacedCTeKey));
-                        message = Messages.MSG0050;
+                        message = Messages.CTeSubstituido;
                         status = LogDocumentStatusEnum.ReplacedBySubstitution;
                     }
 
@@ -1234,7 +1234,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 #endregion Statistics
             }
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.MSG0307, null, MessageType.Info));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(correctSendProcess, correctSendProcess.LogDocument, MessageKindEnum.XmlStatus, StatusMessages.Sucesso, (int)Messages.AtualizadoAutomaticamente, null, MessageType.Info));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(correctSendProcess, correctSendProcess.LogDocument, (int?)null, LogDocumentStatusEnum.ConsultWaitingProtocolReceived));
         }
 

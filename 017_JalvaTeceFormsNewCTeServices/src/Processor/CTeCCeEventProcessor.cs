@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ex.FormatExceptionMsg());
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
-                                    eFormsMessages.Messages.INTERNET_CONNECTION_ERROR_IS_NOT_POSSIBLE_TO_CONNECT.GetHashCode(), null));
+                                    eFormsMessages.Messages.ErroConexaoInternet.GetHashCode(), null));
                 cStat = 999;               
             }
 
@@ -364,7 +364,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.BLOCKED_ERP_PRINTING))
                         {
                             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL,
-                                        eFormsMessages.Messages.BLOCKED_DOCUMENT_PRINTING_THIS_ERP.GetHashCode(), null));
+                                        eFormsMessages.Messages.ImpressaoAutomaticaBloqueadaPeloERP.GetHashCode(), null));
 
                             _log.DebugFormat("O evento do documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", _processorDTO.DocumentKey);
                             pode_imprimir = false;
@@ -543,7 +543,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void InsertLogMessages(string msgDescription = null)
         {
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
-                                                            eFormsMessages.Messages.REJECTED_DUE_TO_IE_STATUS.GetHashCode(), msgDescription));
+                                                            eFormsMessages.Messages.CorrigidaDataDeProcessamentoEReenviadoEvento.GetHashCode(), msgDescription));
         }
 
         private void UpdateEventStatus()
@@ -719,7 +719,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         public eFormsMessages.Messages GetSendingEventMessage()
         {
-            return eFormsMessages.Messages.SENDING_EVENT;
+            return eFormsMessages.Messages.EnviandoEventoCartaDeCorrecao;
         }
 
         protected void ConsultDuplicateEvent(IProcessorDTO eventProcessor, string eventIdAttr, ref int cStat, ref string infEventoXml)

@@ -17,8 +17,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         public override Messages GetSendingEventMessage()
         {
-            // MSG_217 is the message reported while this event is being sent.
-            return Messages.MSG_217;
+            // The cancel delivery receipt sending message is the one reported while this event is being sent.
+            return Messages.EnviandoEventoCancComprovanteEntrega;
         }
 
         public override string Code

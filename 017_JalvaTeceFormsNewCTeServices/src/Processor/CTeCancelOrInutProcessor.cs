@@ -115,7 +115,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         this._processVO.LogDocument,
                         MessageKindEnum.PROCESSOR_CONNECTOR,
                         StatusMessages.Erro,
-                        (int)JalvaTec.eFormsMessages.Messages.Messages30
+                        (int)JalvaTec.eFormsMessages.Messages.EntryDocumentoComSchemaInvalido
                     ));
 
                     this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage
@@ -190,7 +190,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     this._logDocumentVO,
                     MessageKindEnum.PROCESSOR_CONNECTOR,
                     StatusMessages.INFORMATION,
-                    (int)JalvaTec.eFormsMessages.Messages.Messages42
+                    (int)JalvaTec.eFormsMessages.Messages.AnalisandoDocumento
                 ));
             }
 
@@ -230,7 +230,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     this._logDocumentVO,
                     MessageKindEnum.PROCESSOR_CONNECTOR,
                     StatusMessages.INFORMATION,
-                    (int)JalvaTec.eFormsMessages.Messages.Messages31
+                    (int)JalvaTec.eFormsMessages.Messages.EnviandoInutilizacao
                 ));
 
                 retXml = this.TrySend(newXmlInut);
@@ -479,7 +479,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                     var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.DivergenceInTheDocumentDigestValue));
                 }
             }
             else
@@ -670,7 +670,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                     var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages196));
+                    _databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.CONNECTOR_PROCESSOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.DivergenceInTheDocumentDigestValue));
                     this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 100, LogDocumentStatusEnum.GENERIC_STATUS));
 
                     // Se veio pela ACK o documento ainda não foi colocado como autorizado, ou seja, ele não estava na base, e agora foi autorizado e cancelado.
@@ -801,7 +801,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var proc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logdoc = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages18));
+            this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.DocumentoCancelado));
             this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, 101, LogDocumentStatusEnum.Cancelled));
 
             this._processVO.ProcessStatus = ProcessStatusEnum.CONFIRMED;
@@ -1034,7 +1034,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
                 var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.Messages122));
+                this._transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.ErroDocumentoCancelado));
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
@@ -1121,7 +1121,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var process = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.ProcessService.LoadById(this._cteProcessor.ProcessID));
             var logDocument = this._databaseFacade.InvokeSingleMethod(() => this._servicesPool.LogDocumentService.LoadById(this._cteProcessor.LogDocID));
 
-            transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.Messages177));
+            transactionManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.PROCESSOR_CONNECTOR, StatusMessages.Sucesso, (int)JalvaTec.eFormsMessages.Messages.ProcessoDeEnvioFinalizadoErro));
 
             transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.Failed));
 

@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				_databaseFacade.InvokeSingleMethod(() => _servicesPool.SefazStatusConsultService.Update(consultProcessor));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessC.GetHashCode()));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.ErroComunicacaoWebServiceConsulta.GetHashCode()));
 
 				_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Done));
 			}
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				_log.Error(string.Format("Erro ao processar o pedido de consulta do tipo {0} ID {1} para o documento {2}. Ex: {3}.", consultType.GetHashCode(), processor.ProcessID, documentKey, ex.Message));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Pending,JalvaTec.eFormsMessages.Messages.CTeConsultCommunSuProcessP.GetHashCode()));
+					_databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Core.Business.Model.Enum.MessageKindEnum.DocumentMessage, StatusMessages.Pending,JalvaTec.eFormsMessages.Messages.TentandoComunicarNovamente.GetHashCode()));
 			}
 		}
 

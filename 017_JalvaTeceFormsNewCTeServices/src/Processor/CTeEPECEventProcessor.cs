@@ -102,7 +102,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Evento de EPEC CTe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _logDocument.DocumentKey, EventProcessor.EventSequentialNumber);
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.Erro,
-                                                                                                                Messages.EPEC_ERP_RESENT_DOC.GetHashCode()));
+                                                                                                                Messages.ErroDocumentoReenviadoPeloERP.GetHashCode()));
 
                 // The central environment only records the resent message. Outside it, the ERP is
                 // answered either through a consult process or through a resend integration,
@@ -201,7 +201,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     EventProcessor.eXml = xml;
 
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.Sucesso,
-                                                                                                                Messages.EVENT_SIGNED_SUCCESSFULLY.GetHashCode()));
+                                                                                                                Messages.EPECCriado.GetHashCode()));
 
                     SendEPEC(xml);
                 }
@@ -266,7 +266,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", EventProcessor.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
 
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.Erro,
-                                                                                                                Messages.RETRANSMIT_ERROR.GetHashCode()));
+                                                                                                                Messages.ErroComunicacaoWSEPEC.GetHashCode()));
                 cStat = 999;
             }
 
@@ -444,7 +444,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _log.DebugFormat("Evento de {0}: {1} - RECEBIDO", Name, _eventId);
 
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.WARNING, Messages.EVENT_ACCEPTED.GetHashCode()));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.NFe, StatusMessages.WARNING, Messages.EPECAutorizado.GetHashCode()));
 
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_PENDING));
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.EPEC_IN_USE));

@@ -13,7 +13,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         public override Messages GetSendingEventMessage()
         {
             // Status message shown while this event is being sent.
-            return Messages.CTE_130_ATIVO_COMPLETE_SEND;
+            return Messages.EnviandoEventoInsucesso;
         }
 
         public override string Code

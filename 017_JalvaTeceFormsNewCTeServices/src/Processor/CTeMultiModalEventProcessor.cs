@@ -102,7 +102,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         public Messages GetSendingEventMessage()
         {
-            return Messages.eF_CTE_SENDING_MULTIMODAL_EVENT_SUCCESS;
+            return Messages.EnviandoEventoMultimodal;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _processVO, _logDocument,
                         MessageKindEnum.TORRELIO_INTERNAL,
                         StatusMessages.Completed,
-                        Messages.eF_CTE_NoAnswerFromSefaz.GetHashCode()));
+                        Messages.ProtocoloNaoRetornadoPelaSefaz.GetHashCode()));
 
                     // Only the last failed attempt records the 999 status against the document, so
                     // the attempts before it leave only the internal "no answer" message.

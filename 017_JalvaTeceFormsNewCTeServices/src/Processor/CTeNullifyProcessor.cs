@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.INVALID_SEQ_NDOC_NEW.GetHashCode()));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.Messages.NumeracaoInutilizacaoInicialMariorQueFinal.GetHashCode()));
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.COLD_DOCUMENT_ERROR));
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.Rejected));
                 // The status is set on the next line, after this update is queued. That order
@@ -386,11 +386,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // number.
                     if (isDocumentValid)
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.INVALID, eFormsMessages.VALID_SCHEMA.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.INVALID, eFormsMessages.Messages.ValidacaoSchemaRealizado.GetHashCode()));
                     }
                     else
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.VALID_SCHEMA.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.Messages.ValidacaoSchemaRealizado.GetHashCode()));
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, 215));
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logdoc, 215, LogDocumentStatusEnum.Rejected));
 
@@ -409,7 +409,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!isValidateSchema)
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_processorDTO.ProcessID)),
-                        logDocument, MessageKindEnum.VALIDATION, StatusMessages.NONE, eFormsMessages.SCHEMA_NOT_VALIDATED.GetHashCode()));
+                        logDocument, MessageKindEnum.VALIDATION, StatusMessages.NONE, eFormsMessages.Messages.EntryDocumentoComSchemaInvalido.GetHashCode()));
             };
         }
 
@@ -427,9 +427,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
             transactionManager.AddMethod(
-                () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()));
+                () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.Messages.DocumentoAutorizado.GetHashCode()));
             transactionManager.AddMethod(
-                () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), LogDocumentStatusEnum.Rejected));
+                () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.Messages.DocumentoAutorizado.GetHashCode(), LogDocumentStatusEnum.Rejected));
 
             logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
             transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
@@ -443,7 +443,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error,
                 transactionManager);
 
-            string retXml = _xmlHelperCTe.GetFakeCTeInutXml(id, _connection.CabVersionNullify, _connection.AmbientType.GetHashCode(), eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), MessageFactory.CTe200.GetMessage(eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()), false);
+            string retXml = _xmlHelperCTe.GetFakeCTeInutXml(id, _connection.CabVersionNullify, _connection.AmbientType.GetHashCode(), eFormsMessages.Messages.DocumentoAutorizado.GetHashCode(), MessageFactory.CTe200.GetMessage(eFormsMessages.Messages.DocumentoAutorizado.GetHashCode()), false);
 
             StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
                         retXml, _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
@@ -491,7 +491,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         var proc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_cteProcessor.ProcessID));
                         var logdoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.ERROR_SENDING_DOCUMENT_SEFAZ.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.Messages.ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ.GetHashCode()));
                     }
                 }
 
@@ -552,7 +552,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 transactionManager.AddMethod(
                     () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED,
-                        eFormsMessages.DOCUMENTS_IN_STORAGE.GetHashCode()));
+                        eFormsMessages.Messages.ErroDocumentoInutilizado.GetHashCode()));
 
                 // When the job setting is on, the document and process are rejected and a consult
                 // process is created. When it is off, the document returns to PENDENTE and an

@@ -106,7 +106,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             // InvokeTransactionMethods runs, so every rejection in the batch is
                             // persisted together in one transaction.
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                                MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                                MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.EntryDocumentoComSchemaInvalido));
 
                             transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                                 MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
@@ -153,7 +153,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                         cteNodeToRemove.Add(cteDocNode);
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
-                            MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.SchemaError200));
+                            MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.EntryDocumentoComSchemaInvalido));
 
                         transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                             MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));

@@ -333,7 +333,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // 999, and the document goes on as rejected.
                             if (protProcess == null)
                             {
-                                _log.DebugFormat("Rejeição: {0}", MessageFactory.Geral.GetMessage(Messages.ERROR_NODOCUMENT.GetHashCode()));
+                                _log.DebugFormat("Rejeição: {0}", MessageFactory.Geral.GetMessage(Messages.ErroNaoEncontradoDocumentoCTeReferenteAutorizacao.GetHashCode()));
                             }
                         }
                         else if (!String.IsNullOrEmpty(autXml))

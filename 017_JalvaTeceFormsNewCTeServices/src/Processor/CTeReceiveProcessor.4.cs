@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
 
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Rejection, StatusMessages.KEngagementReceiptOnSEFAZFailed, JalvaTec.eFormsMessages.Messages.EPEC_QuantidadeMaximadeConsultasdeStatusExcedida.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Rejection, StatusMessages.KEngagementReceiptOnSEFAZFailed, JalvaTec.eFormsMessages.Messages.TentativasPendenciaEPECEsgotadas.GetHashCode()));
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected));
 
                     _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.WsNfeReceipt, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);

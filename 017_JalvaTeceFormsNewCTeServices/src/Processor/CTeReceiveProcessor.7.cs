@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
              , recProcessor.ProcessorData.LogDocID
              , MessageKindEnum.ReceiveDocument
              , StatusMessages.System
-             , Messages.SEFAZ_INDISPONIVEL_BASE_CENTRAL.GetHashCode()));
+             , Messages.SEFAZ_INDISPONIBILIZADA.GetHashCode()));
             }
             else
             {
@@ -193,7 +193,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
           , recProcessor.ProcessorData.LogDocID
           , MessageKindEnum.ReceiveBatch
           , StatusMessages.System
-                    , Messages.SEFAZ_INDISPONIVEL.GetHashCode()));
+                    , Messages.SEFAZ_INDISPONIBILIZADA.GetHashCode()));
             }
         }
         private void UpdateProcessIdList()

@@ -125,7 +125,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe reenviado pelo ERP: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
                     methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                        Messages.EvtAlreadyProcessed.GetHashCode(), null as string, MessageType.ErrorType.Both));
+                        Messages.EventAlreadyProcessed.GetHashCode(), null as string, MessageType.ErrorType.Both));
 
                     if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.Finished));
@@ -173,7 +173,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _log.DebugFormat("Evento de Cancelamento CTe não permitido: Documento: {0} - Sequencial: {1}", _eventProcessor.DocumentKey, _eventProcessor.EventSequentialNumber);
                     methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                        Messages.CancelationNotPermitted.GetHashCode(), null as string, MessageType.ErrorType.UserError));
+                        Messages.ErroDocumentoCancelado.GetHashCode(), null as string, MessageType.ErrorType.UserError));
 
                     methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.NotAllowedAutCancel));
                     methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_eventProcessor.ProcessID, ProcessStatusEnum.Finished));
@@ -198,7 +198,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     // The message text is taken from the DescriptionAttribute on the enum member;
                     // this throws if the member has no such attribute.
-                    var messageDescription = (Messages.InvalidCertificate).GetType().GetField((Messages.InvalidCertificate).GetType().GetEnumName(Messages.InvalidCertificate));
+                    var messageDescription = (Messages.CertificadoInvalido).GetType().GetField((Messages.CertificadoInvalido).GetType().GetEnumName(Messages.CertificadoInvalido));
                     var attribute = (DescriptionAttribute)Attribute.GetCustomAttribute(messageDescription, typeof(DescriptionAttribute));
                     var description = attribute.Description;
                     _processorDTO.Event.EventDate = DateTime.Now;
@@ -207,8 +207,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     methoManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_processorDTO.ProcessID, ProcessStatusEnum.Processed));
                     methoManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_processorDTO.LogDocID, LogDocumentPendingStatusEnum.FinishedPendingStatus));
                     methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazCommunication, StatusMessages.Erro,
-                    Messages.InvalidCertificate.GetHashCode(), description, MessageType.ErrorType.Both));
-                    methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, Messages.InvalidCertificate.GetHashCode(), LogDocumentStatusEnum.ErrorEdoc));
+                    Messages.CertificadoInvalido.GetHashCode(), description, MessageType.ErrorType.Both));
+                    methoManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, Messages.CertificadoInvalido.GetHashCode(), LogDocumentStatusEnum.ErrorEdoc));
                     methoManager.AddMethod(() => _servicesPool.EventService.Create(_processorDTO.Event));
                     _databaseFacade.InvokeTransactionMethods(methoManager, FlushMode.Auto);
                     return;
@@ -258,7 +258,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         public override Messages GetSendingEventMessage()
         {
-            return Messages.CancelingCTe;
+            return Messages.EnviandoEventoCancelamento;
         }
 
         /// <summary>
@@ -606,7 +606,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                    Messages.InvalidXML.GetHashCode(), null as string, MessageType.ErrorType.Both));
+                    Messages.ErroArquivoMalFormado.GetHashCode(), null as string, MessageType.ErrorType.Both));
                 cStat = 999;
             }
 
@@ -822,7 +822,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _databaseFacade.InvokeSingleMethod(() =>
                             _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
                                 MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                               Messages.Evtndigitaudhevento.GetHashCode(), msgDescription,
+                               Messages.CorrigidaDataDeProcessamentoEReenviadoEvento.GetHashCode(), msgDescription,
                                 MessageType.ErrorType.Both));
         }
 
@@ -1049,7 +1049,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(processData, processData.GetPropertyInfo(() => processData.RetXml)));
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Sucesso,
-                Messages.evtCteOk.GetHashCode(), null as string, MessageType.ErrorType.Both));
+                Messages.DocumentoCancelado.GetHashCode(), null as string, MessageType.ErrorType.Both));
 
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, cStat, LogDocumentStatusEnum.Authorized));
 
@@ -1232,7 +1232,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
 
             methoManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.SefazInternalProcessMessage, StatusMessages.Erro,
-                Messages.evtUpdateEventDateAndHour.GetHashCode(), null as string, MessageType.ErrorType.UserError));
+                Messages.CorrigidaDataDeProcessamentoEReenviadoEvento.GetHashCode(), null as string, MessageType.ErrorType.UserError));
 
             // In the central environment no EventRejected status is written, matching the central
             // handling of rejections.

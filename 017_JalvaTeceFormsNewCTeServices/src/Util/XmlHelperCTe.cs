@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
                                                                                                          MessageKindEnum.Internal, StatusMessages.PreviousMessage,
-                                                                                                         JalvaTec.eFormsMessages.Messages.SAFX32_100.GetHashCode(), null, MessageType.Technic));
+                                                                                                         JalvaTec.eFormsMessages.Messages.ErroAssinaturaDigital.GetHashCode(), null, MessageType.Technic));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SignedError));
 
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, process, ProcessorEnum.TorrelioCteXmlGenerator);
@@ -300,7 +300,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Internal,
-                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.CTeX100.GetHashCode(), null, MessageType.Technic));
+                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.ErroValidacaoDadosDocumento.GetHashCode(), null, MessageType.Technic));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.RejectedByValidation));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioCteXmlGenerator);
                 return false;
@@ -312,7 +312,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Internal,
-                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.NFeX100.GetHashCode(), null, MessageType.Technic));
+                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.ErroGeracaoArquivoEnvio.GetHashCode(), null, MessageType.Technic));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.Exception));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioNFeXmlGenerator);
                 return false;

@@ -96,7 +96,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 					process.ProcessStatus = ProcessStatusEnum.Rejected;
 					_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 					base.CreateERPIntegrationProcess(processor.ProcessorData, processorType, false);
-					RejectDocument(process, logDocument, processor, processorType, 720, Messages.Automate_EPEC_Envio_Nao_Automatizado_Por_TpCTe);
+					RejectDocument(process, logDocument, processor, processorType, 720, Messages.DocNaoAutomatizadoParaEpecPorTpCTeDiferenteDeZero);
 				}
 				else
 				if ((processor.ProcessorData.TpEmis.IsEqualsAny(new string[] { "1", "4" }) && !flag)
@@ -111,13 +111,13 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 					if (torrelioCteJobVO.JobConfigXmlObject.Fields.UseEPEC && processor.ProcessorData.TpEmis.Equals("1") && !flag)
 					{
 						logger.DebugFormat("O documento {0} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0.", processor.ProcessorData.DocumentKey);
-						_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Abort, StatusMessages.Erro, Messages.Automate_EPEC_Envio_Nao_Automatizado_Por_TpCTe.GetHashCode(), null));
+						_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Abort, StatusMessages.Erro, Messages.DocNaoAutomatizadoParaEpecPorTpCTeDiferenteDeZero.GetHashCode(), null));
 					}
 					logger.DebugFormat("O documento {0} não pode ser automatizado para SVC porque o tpCTe é diferente de 0. O documento receberá status de rejeitado.", processor.ProcessorData.DocumentKey);
 					process.ProcessStatus = ProcessStatusEnum.Rejected;
 					_databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 					base.CreateERPIntegrationProcess(processor.ProcessorData, processorType, false);
-					RejectDocument(process, logDocument, processor, processorType, 517, Messages.Automate_SVC_Envio_Nao_Automatizado_Por_TpCTe);
+					RejectDocument(process, logDocument, processor, processorType, 517, Messages.DocNaoAutomatizadoParaSvcPorTpCTeDiferenteDeZero);
 				}
 				else
 				{
@@ -208,7 +208,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 		/// </summary>
 		private void ForceAbortCTeReturnDocument(IProcessor processor, ProcessVO process, LogDocumentVO logDocument, short automateType, string xJust)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Automate.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.AutomaticContingency.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAutomate.GetHashCode()), LogDocumentStatusEnum.ForceAbortAutomate));
 			if (processor.ProcessorData.TpEmis.IsIn("7", "8"))
 			{
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 		/// </summary>
 		private void ForceAbortCTeSendDocument(IProcessor processor, ProcessVO process, LogDocumentVO logDocument, short automateType, string xJust)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Error.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.ProcessoDeEnvioAbortado.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAbortError.GetHashCode()), LogDocumentStatusEnum.ForceAbortAbortError));
 			switch (processor.ProcessorData.TpEmis)
 			{
@@ -262,7 +262,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 						// already recorded.
 						if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyDocumentsGenerationSendEpecAuthorized)))
 						{
-							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_And_Message_Rejected.GetHashCode(), null));
+							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.EPECAborted.GetHashCode(), null));
 							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained.GetHashCode()), LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained));
 						}
 						break;
@@ -311,7 +311,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			TorrelioCteJobVO job,
 			LogDocumentVO logDocument)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Automate.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.AutomaticContingency.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAutomate.GetHashCode()), LogDocumentStatusEnum.ForceAbortAutomate));
 			if (processor.ProcessorData.TpEmis.IsIn("7", "8"))
 			{
@@ -366,7 +366,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 			TorrelioCteJobVO job,
 			LogDocumentVO logDocument)
 		{
-			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_For_Error.GetHashCode(), null));
+			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.ProcessoDeEnvioAbortado.GetHashCode(), null));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.ForceAbortAbortError.GetHashCode()), LogDocumentStatusEnum.ForceAbortAbortError));
 			// Voiding is suppressed when the relevant connection has ConnectionCte400 set. The
 			// main connection is checked for EPEC and normal emission, the SVC connection for
@@ -404,7 +404,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 						}
 						if (!_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyDocumentsGenerationSendEpecAuthorized)))
 						{
-							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.Det_Aborting_And_Message_Rejected.GetHashCode(), null));
+							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Abort, StatusMessages.warning, Messages.EPECAborted.GetHashCode(), null));
 							_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, new int?(LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained.GetHashCode()), LogDocumentStatusEnum.DocumentRejectedOriginalSituationMaintained));
 						}
 						break;

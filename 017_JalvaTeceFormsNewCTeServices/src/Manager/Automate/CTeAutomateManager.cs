@@ -957,7 +957,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                 if (tpEmis == "1" && !isCTe)
                 {
                     log.DebugFormat("O documento {0} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0 e 5.", documentKey);
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailable, null, MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.DocNaoAutomatizadoParaEpecPorTpCTeDiferenteDeZero, null, MessageType.Geral));
                     _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 720, LogDocumentStatusEnum.Error));
                 }
             }
@@ -968,7 +968,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                 if (!isCTe)
                 {
                     log.DebugFormat("O documento {0} não pode ser automatizado para SVC porque o tpCTe é diferente de 0 e 5.", documentKey);
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableSVC, null, MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.DocNaoAutomatizadoParaSvcPorTpCTeDiferenteDeZero, null, MessageType.Geral));
                     _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 517, LogDocumentStatusEnum.Error));
                 }
             }
@@ -992,7 +992,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 
             if (epecSeries.Count > 0 && !epecSeries.Contains(int.Parse(serie).ToString()))
             {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Absent, (int)Messages.EpecSerieNotConfigured, null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Absent, (int)Messages.SerieDocumentoNaoCongituradaEnvioAutomaticoContingenciaEpec, null, MessageType.Geral));
 
                 return false;
             }
@@ -1026,31 +1026,31 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência EPEC pois seu tipo de emissão é '{tpEmis}'.");
                             message = "Tipo de emissão não suportado para contingência EPEC";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                         else if (string.IsNullOrEmpty(cteConnectionVO.CteEPECReceipt))
                         {
                             log.Error($"Não será possível automatizar o documento {documentKey} para EPEC, pois o endereço do web service de EPEC não está cadastrado na conexão de saída '{cteConnectionVO.Name}'.");
                             message = "A conexão de saída não possúi o endereço do WebService de EPEC";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                         else if (!_pool.JobService.JobHasEventExecutor(cteJob.Id))
                         {
                             log.Error($"Não será possível automatizar o documento {documentKey} para EPEC, pois o Job '{cteJob.JobName}' não está vinculado a um Executor de Eventos.");
                             message = "Job sem executor de eventos vinculado";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                         else if (!acceptedCTeType)
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para EPEC porque o tpCTe é diferente de 0.");
                             message = "O documento possui tpCTe diferente de 0 e 5";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                         else if (cteConnectionVO == null)
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência EPEC pois não foi encontrada nenhuma conexão de saída para o Job '{cteJob.JobName}'.");
                             message = "Job sem conexão de saída";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                     }
                     break;
@@ -1066,13 +1066,13 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência FSDA pois seu tipo de emissão é '{tpEmis}'.");
                             message = "Tipo de emissão não suportado para contingência FSDA";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                         else if (cteConnectionVO == null)
                         {
                             log.Error($"O documento {documentKey} não pode ser automatizado para contingência FSDA pois não foi encontrada nenhuma conexão de saída para o Job '{cteJob.JobName}'.");
                             message = "Job sem conexão de saída";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                     }
                     break;
@@ -1091,24 +1091,24 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             log.Error($"O documento '{documentKey}' não pode ser automatizado para contingência SVC pois seu tipo de emissão é '{tpEmis}'.");
                             message = "Tipo de emissão não suportado para contingência SVC";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                         else if (!acceptedCTeType)
                         {
                             log.Error($"O documento '{documentKey}' não pode ser automatizado para SVC porque o tpCTe é diferente de 0.");
                             message = "O documento possui tpCTe diferente de 0 e 5";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                         else if (svcConnection == null)
                         {
                             log.Error($"O documento '{documentKey}' não pode ser automatizado para contingência SVC pois não foi possível encontrar uma conexão SVC para a UF do Job '{cteJob.JobName}'.");
                             message = "Conexão SVC não encontrada";
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, message, MessageType.Geral));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, message, MessageType.Geral));
                         }
                     }
                     break;
                 default:
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForAutomationNotAvailableEPEC, null, MessageType.Geral));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.ContingenciaNaoPermitida, null, MessageType.Geral));
                     break;
             }
 
@@ -1273,8 +1273,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             if (string.IsNullOrEmpty(newContingency?.Chave))
             {
                 log.DebugFormat("Automatização da contingência NÃO realizada. Não foi localizada nova chave de acesso válida nos dados adicionais. Chave: {0}, tpEmis: {1}", baseSendProcess.LogDocument.DocumentKey, newTpEmis);
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseSendProcess, baseSendProcess.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.InformationForContingencyNotAvailable, null, MessageType.Geral));
-                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseSendProcess, baseSendProcess.LogDocument, (int)Messages.InformationForContingencyNotAvailable, LogDocumentStatusEnum.Error));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(baseSendProcess, baseSendProcess.LogDocument, MessageKindEnum.Log, StatusMessages.Erro, (int)Messages.AutomatizacaoContingenciaNaoRealizada, null, MessageType.Geral));
+                if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient) _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseSendProcess, baseSendProcess.LogDocument, (int)Messages.AutomatizacaoContingenciaNaoRealizada, LogDocumentStatusEnum.Error));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.AutomateService.Delete(automate));
                 return false;
             }

@@ -303,8 +303,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
         }
         
         /// <summary>
-        /// Outside the central environment only MSG_354 is written. In the central environment
-        /// MSG_801 is written, plus MSG_766 for contingency modes without a related document.
+        /// Outside the central environment only DocumentoEnfileiradoNaFilaDeEnvio is written. In the central environment
+        /// COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO is written, plus DocumentoSemInformacoesContingencia for contingency modes without a related document.
         /// </summary>
         private void InsertLogMessage(IProcessor proc, ProcessVO process, LogDocumentVO logdoc)
         {
@@ -316,7 +316,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                          logdoc,
                          MessageKindEnum.PROCESSOR_MESSAGE,
                          StatusMessages.WARNING,
-                         (int)Messages.MSG_354,
+                         (int)Messages.DocumentoEnfileiradoNaFilaDeEnvio,
                      messageType: MessageType.Opened));
             }
             else
@@ -327,7 +327,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                          logdoc,
                          MessageKindEnum.PROCESSOR_MESSAGE,
                          StatusMessages.WARNING,
-                         (int)Messages.MSG_801,
+                         (int)Messages.COLOCANDO_DOCUMENTO_NA_FILA_DE_ENVIO,
                      messageType: MessageType.Opened));
 
                 // HasRelatedDocument is called directly, not through _databaseAccessFacade like
@@ -340,7 +340,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             logdoc,
                             MessageKindEnum.PROCESSOR_MESSAGE,
                             StatusMessages.WARNING,
-                            (int)Messages.MSG_766,
+                            (int)Messages.DocumentoSemInformacoesContingencia,
                             messageType: MessageType.Opened));
                 }
             }
@@ -688,7 +688,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                     logdoc,
                                     MessageKindEnum.PROCESSOR_MESSAGE,
                                     StatusMessages.Erro,
-                                    (int)Messages.MSG_700));
+                                    (int)Messages.ErroDocumentoRejeitado));
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.LogDocumentStatusService.InsertLogStatus(

@@ -986,7 +986,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
 
                         _DatabaseAccessFacade.InvokeSingleMethod(() =>
                             _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Sucesso,
-                                    (int)JalvaTec.eFormsMessages.Messages.ConsultSuccess));
+                                    (int)JalvaTec.eFormsMessages.Messages.ConsultandoStatusDocumento));
                     }
 
                     _logConsult.DebugFormat("Consultando na SEFAZ o documento {0}", documentKey);
@@ -1032,9 +1032,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                             _Pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ConsultFailnfeWS);
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ErroComunicacaoWebServiceConsulta);
                         else
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ConsultFailcteWS);
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ErroComunicacaoWebServiceConsulta);
                     }
 
                     _logConsult.ErrorFormat("Erro Consultando na SEFAZ o documento {0} - Detalhes: {1}", documentKey, ex.FormatExceptionMsg());
@@ -1163,7 +1163,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
             }
             catch (Exception)
             {
-                _Log.Debug(JalvaTec.Services.Util.MessageFactory.Geral.GetMessage((int)JalvaTec.eFormsMessages.Messages.DS_ERROR));
+                _Log.Debug(JalvaTec.Services.Util.MessageFactory.Geral.GetMessage((int)JalvaTec.eFormsMessages.Messages.MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH));
             }
         }
 

@@ -143,7 +143,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                     // response.
                     cStat = 999;
 
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Erro, Messages.ARQUIVO_ERRADO.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_processVO, _logDocument, MessageKindEnum.Envio, StatusMessages.Erro, Messages.ErroArquivoMalFormado.GetHashCode()));
 
                     // On the last attempt the failure is also recorded as a return message with
                     // cStat 999, in addition to the send error above.

@@ -175,8 +175,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                     // Invoke at the end of this method.
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.InvalidADe));
 
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), LogDocumentStatusEnum.RejectedByADe, MessageKindEnum.Unknown));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Unknown, StatusMessages.Information, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), null, MessageType.Undefined));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, JalvaTec.eFormsMessages.Messages.FalhaDeComunicacaoComADe.GetHashCode(), LogDocumentStatusEnum.RejectedByADe, MessageKindEnum.Unknown));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Unknown, StatusMessages.Information, JalvaTec.eFormsMessages.Messages.FalhaDeComunicacaoComADe.GetHashCode(), null, MessageType.Undefined));
 
                     // The status fields are set in memory before the update steps that read them
                     // are queued.
@@ -200,7 +200,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                 case ADeContingencyOptionEnum.Ignore:
                     _log.Debug("Ocorreu uma falha de comunicação com o webservice do ADe. Ignorando problema com o ADe...");
 
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Unknown, StatusMessages.Information, MessagesIF.ADE_COMM_FAILURE_REJECT.GetHashCode(), null, MessageType.Undefined));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Unknown, StatusMessages.Information, JalvaTec.eFormsMessages.Messages.FalhaDeComunicacaoComADe.GetHashCode(), null, MessageType.Undefined));
 
                     // Ignore puts the process back to Unprocessed and hands it to the job's batch
                     // queue, as if AD-e had passed.

@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
 
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.NotAuthCTeInSEFAZ));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
-                                    (int)Messages.ConsultaNaoAutorizadaSefaz));
+                                    (int)Messages.documento_nao_encontrado_na_sefaz));
 
                                 // The send queue is looked up through the Spring container for
                                 // this job and processor, so the processor must be a
@@ -137,9 +137,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 processor.ProcessorData.eAutXml = process.ProcessData.RetXml;
                                 _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));                               
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.ConsultaAutorizadaViaADe, LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.CTeAuthorization));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.EntryToADeAuthorizedReceived, LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.CTeAuthorization));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
-                                    (int)Messages.ConsultaAutorizadaViaADe));
+                                    (int)Messages.EntryToADeAuthorizedReceived));
                                 logDocument.DocumentStatus = 2;
                                 _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
                                 
@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
             if (!paramLiberacaoNC.Equals("002"))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.CheckInconsistency));
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Warning, (int)Messages.MensagemCheckInconsistency));
+                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Warning, (int)Messages.InconsistenciaFiscalEncontradaPelaAuditoriaEletronica));
             }
         }
     }   

@@ -61,7 +61,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 processor.ProcessorData.eXml = process.ProcessData.DocumentLegacy;
 
                             _log.DebugFormat("Enviando CT-e {0} ao WS de envio AD-e", processor.ProcessorData.DocumentKey);
-                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Generic, JalvaTec.eFormsMessages.Messages.AD_E_01.GetHashCode()));
+                            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Generic, JalvaTec.eFormsMessages.Messages.EnviandoDocumentoAoADe.GetHashCode()));
 
                             CTeServices.EnvioADe.EnviADe wsEnviADe = WSManager.WSADeManager.GetEnvio(_caller.IsProductionAmbient);
                             string strRetEnvEvento = string.Empty;
@@ -98,7 +98,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 // These steps are only queued here and run together in the Invoke
                                 // below, so a failure while queuing leaves no partial change.
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SENDING_AUTH_ANSWERING));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.AD_E_04.GetHashCode()));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.AD, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.DocumentoEnviadoAoADe.GetHashCode()));
 
                                 process.ProcessData.RetXml = strRetEnvEvento;
                                 process.ProcessStatus = ProcessStatusEnum.FinalizedAutomatic;

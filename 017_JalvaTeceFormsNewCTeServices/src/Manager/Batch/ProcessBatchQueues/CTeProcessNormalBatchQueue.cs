@@ -322,7 +322,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                         LogDocumentVO logDocument = this._databaseAccessFacade.InvokeSingleMethod(() => (LogDocumentVO)this._pool.LogDocumentService.GetById(processor.ProcessorData.LogDocID));
                         ProcessVO process = this._databaseAccessFacade.InvokeSingleMethod(() => (ProcessVO)this._pool.ProcessService.GetById(processor.ProcessorData.ProcessID));
 
-                        this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Output, StatusMessages.NORMAL, ((int)JalvaTec.eFormsMessages.Messages.CTeDocumentoEmFilaContingenciaSVCSefazInstavel), null, Core.Business.Model.Enum.MessageType.Default));
+                        this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Output, StatusMessages.NORMAL, ((int)JalvaTec.eFormsMessages.Messages.DocumentAwaitingSVC), null, Core.Business.Model.Enum.MessageType.Default));
                         this._databaseAccessFacade.InvokeSingleMethod(() => this._pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, ((int)LogDocumentStatusEnum.SVC), LogDocumentStatusEnum.SVC));
 
                         // The event XML carries code 41, the document key, the environment of the
