@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
                                                                                                          MessageKindEnum.Geral, StatusMessages.Informativo,
-                                                                                                         JalvaTec.eFormsMessages.Messages.SAFX32_100.GetHashCode(), null, MessageType.Geral));
+                                                                                                         JalvaTec.eFormsMessages.Messages.ErroAssinaturaDigital.GetHashCode(), null, MessageType.Geral));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SignatureFail));
 
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, process, ProcessorEnum.TorrelioCteXmlGenerator);
@@ -300,7 +300,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral,
-                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.CTeX100.GetHashCode(), null, MessageType.Geral));
+                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.ErroValidacaoDadosDocumento.GetHashCode(), null, MessageType.Geral));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.SchemaFail));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioCteXmlGenerator);
                 return false;
@@ -312,7 +312,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral,
-                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.NFeX100.GetHashCode(), null, MessageType.Geral));
+                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.ErroGeracaoArquivoEnvio.GetHashCode(), null, MessageType.Geral));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.Failed));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioNFeXmlGenerator);
                 return false;

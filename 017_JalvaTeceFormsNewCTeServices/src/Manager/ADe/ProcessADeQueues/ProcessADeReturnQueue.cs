@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
 
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SefazDocumentNotFound));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
-                                    (int)Messages.ConsultaNaoAutorizadaSefaz));
+                                    (int)Messages.documento_nao_encontrado_na_sefaz));
 
                                 // The send queue is looked up through the Spring container for
                                 // this job and processor, so the processor must be a
@@ -137,9 +137,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 processor.ProcessorData.eAutXml = process.ProcessData.RetXml;
                                 _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));                               
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.ConsultaAutorizadaViaADe, LogDocumentStatusEnum.ReturnPendencyADe, MessageKindEnum.Geral));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.EntryToADeAuthorizedReceived, LogDocumentStatusEnum.ReturnPendencyADe, MessageKindEnum.Geral));
                                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
-                                    (int)Messages.ConsultaAutorizadaViaADe));
+                                    (int)Messages.EntryToADeAuthorizedReceived));
                                 logDocument.DocumentStatus = 2;
                                 _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
                                 
@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
             if (!paramLiberacaoNC.Equals("002"))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeFiscalInconsistency));
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.MensagemCheckInconsistency));
+                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.InconsistenciaFiscalEncontradaPelaAuditoriaEletronica));
             }
         }
     }   
