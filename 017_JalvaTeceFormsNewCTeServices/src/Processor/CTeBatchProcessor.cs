@@ -150,7 +150,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     return true;
                 }
 
-                batch.BatchStatus = BatchStatusEnum.Rejection;
+                batch.BatchStatus = BatchStatusEnum.Error;
 
                 transactionMethodsManager.AddMethod(() =>
                     _pool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
@@ -194,23 +194,23 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // The result message is stored with a Success status even though it reports a
             // rejection. The Envio message below carries the cstat that was passed in.
             transactionMethodsManager.AddMethod(() =>
-                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Result,
+                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                     StatusMessages.Success, Messages.REJEITADO_LOTE_SCHEMA_INVALIDO.GetHashCode(), null,
                     MessageType.Both));
 
             transactionMethodsManager.AddMethod(() =>
                 _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,
-                    LogDocumentStatusEnum.Rejeitado));
+                    LogDocumentStatusEnum.Rejected));
 
             transactionMethodsManager.AddMethod(() =>
-                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Envio,
+                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                     StatusMessages.Success, cstat, null, MessageType.Both));
 
 
             log.DebugFormat("Criando estatísticas para o documento: {0} - lote: {1}", sendProcessor.ProcessorData.DocumentKey, batch.Id);
             var statisticItem = _statisticsHelperCTe.CreateStatisticsItem(sendProcessor.ProcessorData.eXml,
                  sendProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.Rejected,
-                 StatisticsDocumentTypeEnum.Output, sendProcessor.ProcessorData.TorrelioJob, _cteConnection.AmbientType, 0);
+                 StatisticsDocumentTypeEnum.Saida, sendProcessor.ProcessorData.TorrelioJob, _cteConnection.AmbientType, 0);
     
             if (statisticItem != null)
                 transactionMethodsManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionMethodsManager);
             // The pending status is set to Sent so the document is no longer picked up for
             // sending.
-            transactionMethodsManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(sendProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Sent));
+            transactionMethodsManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(sendProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.ReceivePending));
 
             //Criação do registro PowerBI para Rejeição
             PowerBIHelperCTe.InsertRejectedCTePowerBI(sendProcessor, cstat, "Rejeição: Falha no schema XML");
@@ -364,11 +364,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             {
                                 // These messages are committed immediately in their own calls, not
                                 // through the queued transaction.
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Result,
+                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                                 StatusMessages.Error, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_COM_REJEICAO.GetHashCode(), null, MessageType.Both));
                             }
                             else
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Result,
+                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                                 StatusMessages.Error, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv2.GetHashCode(), null, MessageType.Both));
 
                             // When the original code is 114, the Envio message records that code
@@ -376,23 +376,23 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             if (!cstatOrig.IsIn(new int[] { 114 }))
                             {
                                 transactionMethodsManager.AddMethod(() =>
-                                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Envio,
+                                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                                    StatusMessages.Success, cstat, null, MessageType.Both));
                             }
                             else
                                 transactionMethodsManager.AddMethod(() =>
-                                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Envio,
+                                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                                  StatusMessages.Success, cstatOrig, null, MessageType.Both));
                         }
                         else
                         {
                             transactionMethodsManager.AddMethod(() =>
-                                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Envio,
+                                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                                     StatusMessages.Success, cstat, null, MessageType.Both));
 
                             transactionMethodsManager.AddMethod(() =>
                                 _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
-                                    cstat, LogDocumentStatusEnum.SemRetorno));
+                                    cstat, LogDocumentStatusEnum.ReturnPendency));
                         }
                         // Clears the NHibernate session after each document so loaded entities do
                         // not pile up across a large batch.
@@ -425,7 +425,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 var process = FillProcessVO(proci);
                                 var logDocument = new LogDocumentVO { Id = proci.ProcessorData.LogDocID };
 
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Result,
+                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                                 StatusMessages.Warning, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv4__2.GetHashCode(), null, MessageType.Both));
 
                             });
@@ -482,12 +482,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                     transactionMethodsManager.AddMethod(() =>
                                         _pool.LogDocumentMessageService.InsertLogMessage(process,
-                                            logDocument, MessageKindEnum.Envio, StatusMessages.Success,
+                                            logDocument, MessageKindEnum.CTe, StatusMessages.Success,
                                             cstat, xmotivo, MessageType.Both));
                                     transactionMethodsManager.AddMethod(() =>
                                         _pool.LogDocumentStatusService.InsertLogStatus(process,
                                             logDocument, cstat,
-                                            LogDocumentStatusEnum.SemRetorno));
+                                            LogDocumentStatusEnum.ReturnPendency));
 
                                     SessionHelper.GetCurrentSession().Clear();
 
@@ -548,19 +548,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 ProcessVO process = FillProcessVO(processor);
                 var logDocument = new LogDocumentVO { Id = processor.ProcessorData.LogDocID, Job = processor.ProcessorData.TorrelioJob };
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessorData.ProcessID, ProcessStatusEnum.SemRetorno));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessorData.ProcessID, ProcessStatusEnum.Waiting));
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
-                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Envio,
+                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                         StatusMessages.Success, cstat, msgDescription, MessageType.Both));
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,
-                        LogDocumentStatusEnum.SemRetorno));
+                        LogDocumentStatusEnum.ReturnPendency));
 
                 // The value is set on the object first because UpdateById writes only the listed
                 // property.
-                logDocument.DocumentStatus = (int)LogDocumentStatusEnum.SemRetorno;
+                logDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.ReceivePending;
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentService.UpdateById(logDocument,
@@ -569,7 +569,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 log.DebugFormat("Criando estatísticas para o documento: {0}", processor.ProcessorData.DocumentKey);
                 StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(processor.ProcessorData.eXml,
                     processor.ProcessorData.DocumentKey, StatisticsStatusEnum.Rejected,
-                    StatisticsDocumentTypeEnum.Output, processor.ProcessorData.TorrelioJob, _cteConnection.AmbientType, 0);
+                    StatisticsDocumentTypeEnum.Saida, processor.ProcessorData.TorrelioJob, _cteConnection.AmbientType, 0);
 
                 if (statisticItem != null)
                     transactionMethodsManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
@@ -580,9 +580,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // Contingency documents whose job waits for authorization or denial go to portal
                 // consultation. All others go to the control process.
                 if (_contingencyHelper.IsContingency(processor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbidden (logDocument.Job as TorrelioCteJobVO ) && !hasDifferentXml)
-                    _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.ConsultationCTeAtNationalizedPortal, transactionMethodsManager, ProcessStatusEnum.NotReceived);
+                    _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.ConsultationCTeAtNationalizedPortal, transactionMethodsManager, ProcessStatusEnum.NotProcessed);
                 else
-                    _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.Controle, transactionMethodsManager, ProcessStatusEnum.NotReceived);
+                    _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.Controle, transactionMethodsManager, ProcessStatusEnum.NotProcessed);
                 
                 //Criação do registro PowerBI para Rejeição
                 PowerBIHelperCTe.InsertRejectedCTePowerBI(processor, cstat, xMotivo);

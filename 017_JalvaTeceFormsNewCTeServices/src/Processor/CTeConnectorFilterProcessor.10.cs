@@ -69,13 +69,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // instead of the default internal type.
                 msgType = MessageType.PendingToCancel;
 
-                process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.CancelingUnfinished;
+                process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
                 // Only DocumentStatus is written, leaving the other fields of the log document as
                 // they are stored.
                 _pool.LogDocumentService.UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus));
 
                 //Operação de cancelamento não foi finalizada e o processamento está parado, aguardando uma ação do operador
-                _pool.LogDocumentMessageService.InsertLogMessage(_filterProcessorRegistryProcess, process.LogDocument, MessageKindEnum.Error, StatusMessages.Error, Messages.PROCESSOR_CHANGE_PROTECTION_AUTOMATIC_MODIFY_SIGNED_FILE.GetHashCode(), null, msgType);
+                _pool.LogDocumentMessageService.InsertLogMessage(_filterProcessorRegistryProcess, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Error, Messages.PROCESSOR_CHANGE_PROTECTION_AUTOMATIC_MODIFY_SIGNED_FILE.GetHashCode(), null, msgType);
 
 
             }

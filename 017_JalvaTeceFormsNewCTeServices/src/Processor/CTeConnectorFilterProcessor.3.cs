@@ -43,14 +43,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 // An existing log document only has its status column updated. A new one is
                 // created with the rejected status already set.
-                process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.NotAuthorized;
+                process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
                  _databaseAccessFacade
                     .InvokeSingleMethod(() => _pool.LogDocumentService
                         .UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus)));
             }
             else if (process.LogDocument != null && process.LogDocument.Id < 1)
             {
-                process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.NotAuthorized;
+                process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
                 process.LogDocument = _databaseAccessFacade
                     .InvokeSingleMethod(() => _pool.LogDocumentService.Create(process.LogDocument));
             }
@@ -91,7 +91,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // All other cases use NotAuthorized.
             LogDocumentStatusEnum status = process.Kind == ProcessorEnum.ConsChCteProcessor && GeneralSettings.Instance.CentralConfig.IsCentralAmbient
                 ? LogDocumentStatusEnum.NotAuthorizedNFeEmissionTool
-                : LogDocumentStatusEnum.NotAuthorized;
+                : LogDocumentStatusEnum.Rejected;
             
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService
                 .InsertLogStatus(process, process.LogDocument, JalvaTec.eFormsMessages.Messages.EXPIRED_CERTIFICATE.GetHashCode(), status));

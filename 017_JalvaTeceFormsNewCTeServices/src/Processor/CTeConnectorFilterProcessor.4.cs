@@ -429,7 +429,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // Without a file integration and a positive integration id, the error is only logged.
             if (torrelioJobCte.FileIntegration != null && torrelioJobCte.Integration?.Id > 0)
-                this._erpIntegrationManager.Integrate(torrelioJobCte, torrelioJobCte.FileIntegration, appDefaultMessageError, ERPCallEnum.CTeErrorDescription, torrelioJobCte.Integration.Id, this._log);
+                this._erpIntegrationManager.Integrate(torrelioJobCte, torrelioJobCte.FileIntegration, appDefaultMessageError, ERPCallEnum.ReturnError, torrelioJobCte.Integration.Id, this._log);
             else
                 _log.DebugFormat(appDefaultMessageError);
         }
@@ -492,7 +492,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat("Alterando status do processo original para Processado. Documento {0}",
                     _filterProcessor.InputFileName);
                 _databaseAccessFacade.InvokeSingleMethod(() =>
-                    _pool.ProcessService.SetProcessStatus(_filterProcessor.RegistryProcessID, ProcessStatusEnum.Done));
+                    _pool.ProcessService.SetProcessStatus(_filterProcessor.RegistryProcessID, ProcessStatusEnum.Processed));
             }
         }
 

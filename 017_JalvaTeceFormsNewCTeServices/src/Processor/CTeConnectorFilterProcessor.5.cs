@@ -57,7 +57,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     connection.CabVersionNullify, connection.AmbientType.ToString());
 
                 return _erpIntegrationManager.Integrate(cteJob, cteJob.FileIntegration, xmlInut,
-                    ERPCallEnum.ERPCallNullify, cteJob.Integration.Id,_log);
+                    ERPCallEnum.ReturnInut, cteJob.Integration.Id,_log);
             }
 
             return false;
@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var xmlDetErro =_xmlHelperCTe.GetConversionErrorIntegrationXml(documentkey, _filterProcessor.InputFileName, adapterXml.ConversionErrors);
 
                 return _erpIntegrationManager.Integrate(cteJob, cteJob.FileIntegration, xmlDetErro,
-                    ERPCallEnum.ERPCallConversionError, cteJob.Integration.Id, _log);
+                    ERPCallEnum.ReturnError, cteJob.Integration.Id, _log);
             }
 
             return false;
@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 return ProcessStatusEnum.Processed;
             }
 
-            return ProcessStatusEnum.Validated;
+            return ProcessStatusEnum.Processed;
         }
 
         protected override void CreateFormsProcess(IProcessor processor, bool contingency)
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentMessageService.Create(_filterProcessor.ProcessID, _filterProcessor.LogDocID,
-                    MessageKindEnum.WarningMessage, 
+                    MessageKindEnum.Geral, 
                     StatusMessages.Publish, Messages.MSG342.GetHashCode()));
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
@@ -160,7 +160,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Throws if tpCTe is missing or not numeric; only send processors reach this
                     // parse.
                     CTeTypeEnum cTeType = (CTeTypeEnum)int.Parse(xDoc.FindElement("tpCTe").ValueOrDefault());
-                    if (cTeType == CTeTypeEnum.Nullify)
+                    if (cTeType == CTeTypeEnum.Anulacao)
                     {
                         _log.DebugFormat(
                             "Não será gerado processo de impressão para o documento {0} pois é um CTe de anulação",
@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentMessageService.InsertLogMessage(processProxy,
-                            logDocumentProxy, MessageKindEnum.WarningMessage,
+                            logDocumentProxy, MessageKindEnum.Geral,
                             StatusMessages.Publish, Messages.MSG345.GetHashCode()));
 
                     _databaseAccessFacade.InvokeSingleMethod(() =>
@@ -194,7 +194,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             processProxy, 
                             logDocumentProxy,
                             null,
-                            LogDocumentStatusEnum.PrintingLockedForDocument));
+                            LogDocumentStatusEnum.PrintBlockedByERP));
                 }
                 else
                 {
@@ -219,7 +219,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     else
                     {
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processProxy, 
-                            logDocumentProxy, MessageKindEnum.WarningMessage,
+                            logDocumentProxy, MessageKindEnum.Geral,
                             StatusMessages.Publish, Messages.MSG0025.GetHashCode()));
 
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(

@@ -42,7 +42,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _xmlHelperCTe.SplitAccessKey(process.LogDocument.DocumentKey, out string _, out string _, out string _,
                 out string cnpj, out string _, out string serie, out string _, out string _, out string _);
 
-            var seriesKind = ContingencySeriesTypeEnum.CTE;
+            var seriesKind = ContingencySeriesTypeEnum.CTe;
 
             if (_databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.ContingencySeriesService.ExistsContingencySerie(cnpj, Convert.ToInt16(serie), seriesKind)))
@@ -74,19 +74,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _filterProcessorRegistryProcess = SaveRegistryProcess(_filterProcessor);
                         process.RegistryProcess = _filterProcessorRegistryProcess;
 
-                        process.LogDocument.DocumentStatus = (int) LogDocumentStatusEnum.RECUSADO;
+                        process.LogDocument.DocumentStatus = (int) LogDocumentPendingStatusEnum.Finalized;
                         _databaseAccessFacade.InvokeSingleMethod(() =>
                             _pool.LogDocumentService.UpdateById(process.LogDocument,
                                 process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus)));
 
                         _databaseAccessFacade.InvokeSingleMethod(() =>
                             _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument,
-                                MessageKindEnum.REJECTION, StatusMessages.ERROR, (int) Messages.CONTINGENCY, null,
+                                MessageKindEnum.Geral, StatusMessages.ERROR, (int) Messages.CONTINGENCY, null,
                                 MessageType.LOG));
 
                         _databaseAccessFacade.InvokeSingleMethod(() =>
                             _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null,
-                                LogDocumentStatusEnum.REJEITADO_SERIE_CONTINGÊNCIA));
+                                LogDocumentStatusEnum.Rejected));
                     }
 
                     //Cria o Registro em PROCESSDATA
@@ -117,7 +117,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     case ProcessorEnum.XML_ASSINATURA_CTE:
                         // Technical manager tags and the QR code link are added before signing,
                         // since any change after signing would not be covered by the signature.
-                        process.ProcessData.DocumentLegacy = _technicalManagerHelperCTe.AddTechnicalManagerTags(process.ProcessData.DocumentLegacy, TorrelioJobTypeEnum.CTE, ((CteConnectionVO)_filterProcessor.TorrelioJob.TorrelioLinkComponent.OutputConnection).Uf, _log);
+                        process.ProcessData.DocumentLegacy = _technicalManagerHelperCTe.AddTechnicalManagerTags(process.ProcessData.DocumentLegacy, TorrelioJobTypeEnum.CTe, ((CteConnectionVO)_filterProcessor.TorrelioJob.TorrelioLinkComponent.OutputConnection).Uf, _log);
 
                         if (((TorrelioCteJobVO) _filterProcessor.TorrelioJob).JobConfigXmlObject.Fields.AddQRCodeValue)
                             process.ProcessData.DocumentLegacy = _xmlHelperCTe.AddQRCodeLink(process.ProcessData.DocumentLegacy, process.LogDocument.DocumentKey.RemoveDocumentKeyPrefix(), (TorrelioCteJobVO) _filterProcessor.TorrelioJob, _log, _xmlHelperCTe.AddQRCodeLink);
@@ -408,7 +408,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     ProcessorEnum.METODOS_DESVIO_GERAL, null);
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentMessageService.InsertLogMessage(_filterProcessorProcess, process.LogDocument,
-                        MessageKindEnum.ERROR, StatusMessages.ERROR, (int) Messages.TIPO_EVENTO_NAO_PERMITIDO, null,
+                        MessageKindEnum.Geral, StatusMessages.ERROR, (int) Messages.TIPO_EVENTO_NAO_PERMITIDO, null,
                         MessageType.BOTH));
                 return false;
             }

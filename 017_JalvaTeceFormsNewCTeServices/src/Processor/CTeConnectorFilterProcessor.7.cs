@@ -129,14 +129,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The integration process is created Inactive so the blocked event is recorded but
                 // never integrated.
-                _integrationHelper.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, integrationProcessType, null, ProcessStatusEnum.Inactive);
+                _integrationHelper.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, integrationProcessType, null, ProcessStatusEnum.Waiting);
 
                 //Bloqueio do evento
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.LockedByInvalidEventSequentialNumber));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.Deferred));
 
                 // The message id is the hash code of the message enum value and is stored as an
                 // int.
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Event, StatusMessages.Failed, JalvaTec.eForms.Messages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Error));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Failed, JalvaTec.eForms.Messages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Error));
 
                 // Returning false tells the caller not to continue integrating this event.
                 return false;

@@ -131,7 +131,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
                             _filterProcessorRegistryProcess,
                             process.LogDocument,
-                            MessageKindEnum.FilterFileRead,
+                            MessageKindEnum.Geral,
                             StatusMessages.Warning,
                             Messages.DocumentoIntegradoComSucesso.GetHashCode(),
                             msgType: msgType));
@@ -140,7 +140,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
                                 _filterProcessorRegistryProcess,
                                 process.LogDocument,
-                                status: LogDocumentStatusEnum.Pending));
+                                status: LogDocumentStatusEnum.SendPendency));
 
                         // Returning false tells the caller that this document has been handed to
                         // an integration process. Every other path returns true, including the
@@ -167,7 +167,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     process.Kind != ProcessorEnum.ProcessJSONIntegration &&
                     process.Kind != ProcessorEnum.ProcessEventTypeDocFiscal)
                 {
-                    process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.Success;
+                    process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.SendPending;
                     _databaseAccessFacade.InvokeSingleMethod(
                         () => _pool.LogDocumentService
                             .UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus)));
@@ -203,7 +203,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
                     _filterProcessorRegistryProcess,
                     process.LogDocument,
-                    MessageKindEnum.FilterFileRead,
+                    MessageKindEnum.Geral,
                     StatusMessages.Warning,
                     Messages.DocumentoJaFoiEnviadoParaSEFAZ.GetHashCode(),
                     Messages.DocumentoJaFoiEnviadoParaSEFAZ.GetDescription(),
@@ -337,7 +337,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     break;
 
                 case "4":
-                    status = LogDocumentStatusEnum.FailedEpec;
+                    status = LogDocumentStatusEnum.EPECRejected;
                     message = Messages.DocumentoNaoIntegradoComEpec;
                     break;
 
@@ -364,7 +364,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(
                 processProxy,
                 logDocumentProxy,
-                MessageKindEnum.FilterFileRead,
+                MessageKindEnum.Geral,
                 StatusMessages.Success,
                 message.GetHashCode()));
 
@@ -483,10 +483,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // On failure the process is stored as Pending before the Rejected status and the
                 // warning message are linked to it. The filter then gets the log document Id so
                 // that an integration process is generated for the rejection.
-                process.ProcessStatus = ProcessStatusEnum.Pending;
+                process.ProcessStatus = ProcessStatusEnum.NotProcessed;
                 process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(process));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, (int)LogDocumentStatusEnum.Rejected, LogDocumentStatusEnum.Rejected));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.FilterFileRead, StatusMessages.Warning, Messages.ArquivoFormatoNaoReconhecido.GetHashCode()));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Warning, Messages.ArquivoFormatoNaoReconhecido.GetHashCode()));
 
                 InsertLog(_filterProcessor, MessageFactory.Geral.GetMessage(Messages.ArquivoFormatoNaoReconhecido.GetHashCode()));
 

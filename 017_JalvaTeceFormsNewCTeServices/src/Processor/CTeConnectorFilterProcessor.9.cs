@@ -44,7 +44,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             // The status is set by the registry process ID rather than by the held object, so
             // _filterProcessorRegistryProcess in memory keeps its old status.
-            _pool.ProcessService.SetProcessStatus(_filterProcessor.RegistryProcessID, ProcessStatusEnum.InProcess);
+            _pool.ProcessService.SetProcessStatus(_filterProcessor.RegistryProcessID, ProcessStatusEnum.InProcessing);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat("Processo específico criado");
 
                 LogDocumentStatusVO statusvo = new LogDocumentStatusVO();
-                statusvo.Kind = LogDocumentStatusEnum.Success;
+                statusvo.Kind = LogDocumentStatusEnum.Processed;
                 statusvo.Process = especificProcess;
                 statusvo.Document = especificProcess.LogDocument;
                 // DateTime.Now is the server's local time, not UTC.
@@ -85,7 +85,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private void SetBackInProcessToFilterProcessor()
         {
-            _pool.ProcessService.SetProcessStatus(_filterProcessor.RegistryProcessID, ProcessStatusEnum.InProcess);
+            _pool.ProcessService.SetProcessStatus(_filterProcessor.RegistryProcessID, ProcessStatusEnum.InProcessing);
         }
 
         private void SetCompletionToFilterProcessor()

@@ -115,10 +115,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // If the document was already through a contingency change, reuse the dhCont
                     // and xJust stored on that process. Without this, a resubmission would carry a
                     // fresh timestamp and reason that differ from the first contingency attempt.
-                    if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(process.LogDocument.Id, Core.Business.Model.Enum.LogDocumentStatusEnum.ContingencyChanged)))
+                    if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(process.LogDocument.Id, Core.Business.Model.Enum.LogDocumentStatusEnum.AutomaticContingency)))
                     {
                         Core.Business.Model.VO.Process.ProcessVO processAutomated = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.ProcessService.GetProcess(process.LogDocument.Id, Core.Business.Model.Enum.LogDocumentStatusEnum.ContingencyChanged)
+                            _pool.ProcessService.GetProcess(process.LogDocument.Id, Core.Business.Model.Enum.LogDocumentStatusEnum.AutomaticContingency)
                         );
 
                         // The process returned by GetProcess is loaded without its data, so the
@@ -279,14 +279,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (_filterProcessor.OriginalDocument.Contains("<evento"))
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Log, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Evento Importado", MessageType.Default));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Evento Importado", MessageType.Default));
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentStatusService.InsertLogStatus(especific, especific.LogDocument, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, LogDocumentStatusEnum.MessageReceived));
                 }
                 else
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Log, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Documento Importado", MessageType.Default));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Documento Importado", MessageType.Default));
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentStatusService.InsertLogStatus(especific, especific.LogDocument, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, LogDocumentStatusEnum.MessageReceived));
                 }
@@ -317,7 +317,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 especific.ProcessData.CompressedDocumentLegacy = CompressionHelper.CompressFromProcessData(especific.ProcessData.DocumentLegacy, especific.ProcessData.Encoding);
                 _pool.ProcessDataService.Update(especific.ProcessData);
                 _log.DebugFormat($"Inserindo status para não disponibilização de e-mail para parceiro de negocio");
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(especific, especific.LogDocument, null, Core.Business.Model.Enum.LogDocumentStatusEnum.XmlNaoDisponibilizado));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(especific, especific.LogDocument, null, Core.Business.Model.Enum.LogDocumentStatusEnum.NotAvailableByEmailBusinessPartner));
             }
 
             var protocoloEnvio = XmlObject.FindElement("protocoloEnvio")?.Value;
@@ -329,12 +329,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!_filterProcessor.OriginalDocument.Contains("<evento"))
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Message, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message));
                 }
                 else
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Message, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message, MessageType.Saida));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message, MessageType.Saida));
                 }
             }
         }

@@ -350,7 +350,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     if (job.Integration != null)
                         idConnection = job.Integration.Id;
 
-                    if (erpIntegrationType == ERPCallEnum.Print)
+                    if (erpIntegrationType == ERPCallEnum.CallPrint)
                     {
                         string key = "CTe" + documentKey.RemoveDocumentKeyPrefix();
                         processStatus = _erpIntegrationManager.IntegratePrint(job, key, GetPrinted(), Convert.ToInt32(GetTpEmis(documentKey)), GetTpOp(), idConnection, _log);
@@ -389,7 +389,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 {
                                     if (((TorrelioCteJobVO)_processorDTO.TorrelioJob).JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc)
                                     {
-                                        erpIntegrationType = ERPCallEnum.Cancel;
+                                        erpIntegrationType = ERPCallEnum.ReturnCancel;
                                     }
                                 }
 
@@ -409,7 +409,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             LogDocumentVO logDocument = new LogDocumentVO();
                                             logDocument.Id = logdocid;
                                             Messages sm = GetSucessMessage(erpIntegrationType);
-                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.INTEGRATION, StatusMessages.SUCCESS, sm.GetHashCode(), null, msgType));
+                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.SUCCESS, sm.GetHashCode(), null, msgType));
                                         }
                                     }
                                 }
@@ -423,7 +423,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             LogDocumentVO logDocument = new LogDocumentVO();
                                             logDocument.Id = logdocid;
                                             Messages em = GetErrorMessage(erpIntegrationType);
-                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.INTEGRATION, StatusMessages.ERROR, em.GetHashCode(), null, msgType));
+                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.ERROR, em.GetHashCode(), null, msgType));
                                         }
                                     }
                                 }
@@ -452,7 +452,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     ITransactionMethodsManager tr = (ITransactionMethodsManager)SpringContextManager.Instance.GetObject("TransactionMethodsManager");
                     ProcessVO integrationProcess = FillIntegrationProcess(errLogDoc);
 
-                    _integrationHelper.CreateIntegrationProcess(_processorDTO.TorrelioJob, integrationProcess, ProcessorEnum.WITHOUTAUTH, tr, ProcessStatusEnum.PENDING);
+                    _integrationHelper.CreateIntegrationProcess(_processorDTO.TorrelioJob, integrationProcess, ProcessorEnum.WITHOUTAUTH, tr, ProcessStatusEnum.NotProcessed);
                     _databaseAccessFacade.InvokeTransactionMethods(tr, FlushMode.Auto);
 
 
@@ -486,7 +486,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
             }
 
-            process.ProcessStatus = processStatus ? ProcessStatusEnum.FINISHED : ProcessStatusEnum.ERROR;
+            process.ProcessStatus = processStatus ? ProcessStatusEnum.Processed : ProcessStatusEnum.Error;
             // Put first so that the status update runs before the queued log messages within the
             // single commit.
             trans.AddMethodOnTop(() => _pool.ProcessService.SetProcessStatus(process.Id, process.ProcessStatus));
@@ -520,7 +520,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             process.LogDocument = logDoc;
             process.Job = _processorDTO.TorrelioJob;
             process.Kind = ProcessorEnum.WITHOUTAUTH;
-            process.ProcessStatus = ProcessStatusEnum.ERROR;
+            process.ProcessStatus = ProcessStatusEnum.Error;
             process.Connection = _processorDTO.TorrelioJob.TorrelioLinkComponent.OutputConnection;
             return process;
         }
@@ -541,12 +541,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
                 else
                 {
-                    return CTeConsultTypeEnum.Key;
+                    return CTeConsultTypeEnum.WebService;
                 }
             }
             catch (Exception)
             {
-                return CTeConsultTypeEnum.Key;
+                return CTeConsultTypeEnum.WebService;
             }
         }
 
@@ -762,20 +762,20 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 case ProcessorEnum.INVALIDMODELQUERY:
                     // Each query kind reads the most recent status of its own kind. An
                     // authorization query only looks at statuses from the production process.
-                    LogDocumentStatusEnum specifcStatus = LogDocumentStatusEnum.AuthorizedCte;
+                    LogDocumentStatusEnum specifcStatus = LogDocumentStatusEnum.Authorized;
                     switch (_processorDTO.ProcessType)
                     {
                         case ProcessorEnum.EVENTQUERY:
-                            specifcStatus = LogDocumentStatusEnum.RejectedCte;
+                            specifcStatus = LogDocumentStatusEnum.Rejected;
                             break;
                         case ProcessorEnum.NULLIFYQUERY:
-                            specifcStatus = LogDocumentStatusEnum.ReprocessAutorization;
+                            specifcStatus = LogDocumentStatusEnum.AutoReprocess;
                             break;
                         case ProcessorEnum.INVALIDMODELQUERY:
                             specifcStatus = LogDocumentStatusEnum.ModelRejection;
                             break;
                         case ProcessorEnum.CANCQUERY:
-                            specifcStatus = LogDocumentStatusEnum.CTeCanceled;
+                            specifcStatus = LogDocumentStatusEnum.Cancelled;
                             break;
                     }
 
@@ -793,7 +793,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // has no nProt.
                     string stringProt = !string.IsNullOrEmpty(xml) ? XDocument.Parse(xml).FindElement("nProt").ValueOrDefault() : string.Empty;
                     stringProt = string.IsNullOrEmpty(stringProt) ? "000000000000000" : stringProt;
-                    MessageKindEnum messageKind = MessageKindEnum.WEBSERVICE;
+                    MessageKindEnum messageKind = MessageKindEnum.CTe;
                     if (statusList.Count > 0)
                     {
                         string queryMessage = _databaseAccessFacade.InvokeSingleMethod(() =>
@@ -818,7 +818,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     string notificationTpEmis = GetTpEmis(documentkey);
 
                     List<LogDocumentStatusVO> statusSendList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, notificationTpEmis.Equals("4") ? LogDocumentStatusEnum.WaitingAuthorization : LogDocumentStatusEnum.AuthorizedCte, LogDocumentStatusEnum.RejectedCte));
+                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, notificationTpEmis.Equals("4") ? LogDocumentStatusEnum.EPECAuthorized : LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Rejected));
                     statusSendList = statusSendList.OrderByDescending(x => x.StatusDate).ToList();
 
                     if (statusSendList.Count > 0)
@@ -826,7 +826,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         int notificationCStat = statusSendList[0].CStat;
                         RelatedDocumentVO parentRelatedDoc = _pool.RelatedDocumentService.GetParentRelatedDocumentByLogDocId(_processorDTO.LogDocID);
                         string notificationMessage = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, notificationCStat, MessageKindEnum.WEBSERVICE));
+                            _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, notificationCStat, MessageKindEnum.CTe));
 
                         // A document with a parent related document is reported under the parent's
                         // key and the parent's tpEmis.
@@ -844,15 +844,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        _log.DebugFormat("Não será criado processo de integração, pois o documento com LogDocId {0} e Kind {1} não existem na tabela de status.", _processorDTO.LogDocID, notificationTpEmis.Equals("4") ? LogDocumentStatusEnum.WaitingAuthorization.GetHashCode() : LogDocumentStatusEnum.AuthorizedCte.GetHashCode());
+                        _log.DebugFormat("Não será criado processo de integração, pois o documento com LogDocId {0} e Kind {1} não existem na tabela de status.", _processorDTO.LogDocID, notificationTpEmis.Equals("4") ? LogDocumentStatusEnum.EPECAuthorized.GetHashCode() : LogDocumentStatusEnum.Authorized.GetHashCode());
                     }
 
                     break;
                 case ProcessorEnum.CANCAUTHORIZATION:
                 case ProcessorEnum.CANCEVENTAUTHORIZATION:
-                    LogDocumentStatusEnum specifcCancStatus = LogDocumentStatusEnum.AuthorizedCte;
+                    LogDocumentStatusEnum specifcCancStatus = LogDocumentStatusEnum.Authorized;
                     if (_processorDTO.ProcessType == ProcessorEnum.CANCEVENTAUTHORIZATION)
-                        specifcCancStatus = LogDocumentStatusEnum.CTeCanceled;
+                        specifcCancStatus = LogDocumentStatusEnum.Cancelled;
                     List<LogDocumentStatusVO> cancStatusList = _databaseAccessFacade.InvokeSingleMethod(()
                         => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, specifcCancStatus));
 
@@ -866,7 +866,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         int cancCStat = cancStatusList[0].CStat;
                         string cancMessage = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, cancCStat, MessageKindEnum.WEBSERVICE));
+                            => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, cancCStat, MessageKindEnum.CTe));
                         if (string.IsNullOrEmpty(cancMessage))
                             listResultRow.Add(_xmlHelperCTe.GetCancelXmlERP(documentkey, cancCStat, cabVersionEvent, newAutNumber, DateTime.Now, MessageFactory.CTe200.GetMessage(cancCStat)));
                         else
@@ -1066,7 +1066,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             else if (autXml.Contains("infCanc"))
                             {
                                 listResultRow.Add(_xmlHelperCTe.GetRetCancPatternCTe(autXml, cabVersionEvent));
-                                erpIntegrationType = ERPCallEnum.Cancel;
+                                erpIntegrationType = ERPCallEnum.ReturnCancel;
                             }
                             else if (autXml.Contains("<tpEvento>110111</tpEvento>") && autXml.Contains("retEventoCTe"))
                             {
@@ -1090,7 +1090,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             long.TryParse(infEvento.FindChild("nProt").ValueOrDefault(), out canceledProt);
 
                                             listResultRow.Add(_xmlHelperCTe.GetCancelXmlERP(documentkey, canceledCStat, cabVersionEvent, newAutNumber, canceledDate, string.IsNullOrEmpty(canceledEvento) ? canceledMotivo : canceledEvento, canceledProt));
-                                            erpIntegrationType = ERPCallEnum.Cancel;
+                                            erpIntegrationType = ERPCallEnum.ReturnCancel;
                                         }
                                         else
                                         {
@@ -1172,8 +1172,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     break;
                 case ProcessorEnum.NULLIFICATIONREJECTION:
                     List<LogDocumentStatusVO> inutRejectList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.AuthorizedCte));
-                    MessageKindEnum inutMessageKind = MessageKindEnum.WEBSERVICE;
+                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Authorized));
+                    MessageKindEnum inutMessageKind = MessageKindEnum.CTe;
                     if (inutRejectList.Count > 0)
                     {
                         string inutMessage = _databaseAccessFacade.InvokeSingleMethod(()
@@ -1187,7 +1187,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             listResultRow.Add(_xmlHelperCTe.GetNullifyXmlERP(_processorDTO.eXml, inutCStat, DocumentKindEnum.CTe, cabVersionNullify, newAutNumber));
                     }
                     else
-                        _log.DebugFormat("Não será criado processo de integração, pois o documento com LogDocId {0} e Kind {1} não existem na tabela de status.", _processorDTO.LogDocID, LogDocumentStatusEnum.AuthorizedCte.GetHashCode());
+                        _log.DebugFormat("Não será criado processo de integração, pois o documento com LogDocId {0} e Kind {1} não existem na tabela de status.", _processorDTO.LogDocID, LogDocumentStatusEnum.Authorized.GetHashCode());
 
                     break;
                 case ProcessorEnum.NULLIFYPENDING:
@@ -1201,7 +1201,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     break;
                 case ProcessorEnum.SENDTHIRDPARTY:
                     List<LogDocumentStatusVO> resultListStatus = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.WaitingAuthorization));
+                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.EPECAuthorized));
 
                     LogDocumentVO logdoc = _databaseAccessFacade.InvokeSingleMethod(()
                         => _pool.LogDocumentService.GetById(_processorDTO.LogDocID));
@@ -1286,7 +1286,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     break;
                 case ProcessorEnum.CYFORDERECTE:
                     List<LogDocumentStatusVO> statusListEvent = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.CTeCanceled));
+                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Cancelled));
 
                     if (statusListEvent == null || !statusListEvent.Any())
                     {
@@ -1296,7 +1296,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         int cstat = statusListEvent[0].CStat;
                         string strMessage = _databaseAccessFacade.InvokeSingleMethod(()
-                                    => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, statusListEvent[0].CStat, MessageKindEnum.WEBSERVICE));
+                                    => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, statusListEvent[0].CStat, MessageKindEnum.CTe));
                         if (string.IsNullOrEmpty(strMessage))
                             listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), cstat, MessageFactory.CTe200.GetMessage(cstat), newAutNumber, _processorDTO.eXml, null, DocumentKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
                         else
@@ -1305,7 +1305,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     break;
                 case ProcessorEnum.VALIDATEEVENTCTE:
                     List<LogDocumentStatusVO> eventStatusList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.CTeCanceled));
+                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Cancelled));
 
                     // The event body is built first and then read back to get cStat, the reason,
                     // the event name and the registration date for the cancellation format. The
@@ -1356,7 +1356,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     break;
                 case ProcessorEnum.REGISTEREDPAYMENTS:
                     statusList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.PaymentWasRegistered));
+                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.CTePaymentLink));
                     // The message comes from the ADe message catalogue for the first
                     // registered-payment status, which must exist.
                     listResultRow.Add(_xmlHelperCTe.GetSendXmlERP(documentkey, statusList[0].CStat, MessageFactory.ADe.GetMessage(statusList[0].CStat), newAutNumber, GetTpEmis(documentkey)));
@@ -1368,11 +1368,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // Only results for the ERP get tpEmis, the barcode and cStat compatibility. Print and
             // other calls are returned unchanged.
-            if (erpIntegrationType.IsEqualsAny(ERPCallEnum.Normal, ERPCallEnum.Cancel, ERPCallEnum.B2B))
+            if (erpIntegrationType.IsEqualsAny(ERPCallEnum.ReturnSend, ERPCallEnum.ReturnCancel, ERPCallEnum.B2B))
             {
                 for (int i = 0; i < listResultRow.Count; i++)
                 {
-                    if (erpIntegrationType == ERPCallEnum.Normal)
+                    if (erpIntegrationType == ERPCallEnum.ReturnSend)
                     {
                         // tpEmis is inserted right after xMotivo, so a body without xMotivo
                         // receives no tpEmis.

@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             // letters, NFC-e cancellations and the ciência and confirmação events, which stay on
             // the normal output. If no SVC connection is found, the normal output connection is
             // used.
-            if (tpEmis.IsEqualsAny("7", "8") && processor.Event?.TpEvento != EventEnum.NfeEventoCartaCorrecao && processor.Event?.TpEvento != EventEnum.NfceEventoCancelamento && processor.Event?.TpEvento != EventEnum.EventoCienciaDaOperacao && processor.Event?.TpEvento != EventEnum.EventoConfirmacaoDaOperacao)
+            if (tpEmis.IsEqualsAny("7", "8") && processor.Event?.TpEvento != EventEnum.CTeCCe && processor.Event?.TpEvento != EventEnum.CTeMultimodal && processor.Event?.TpEvento != EventEnum.CTeDeliveryReceipt && processor.Event?.TpEvento != EventEnum.CTeCancDeliveryReceipt)
                 return _outputConnectionHelper.GetCTeSVCConnection(Convert.ToInt32(tpEmis), ((TorrelioCteJobVO)(processor.TorrelioJob)).SVCConnection) ?? processor.TorrelioJob.TorrelioLinkComponent.OutputConnection as CteConnectionVO;
 
             return processor.TorrelioJob.TorrelioLinkComponent.OutputConnection as CteConnectionVO;
@@ -73,7 +73,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             ProcessVO newProcess = new ProcessVO();
             newProcess.Connection = processor.TorrelioJob.TorrelioLinkComponent.OutputConnection;
             newProcess.Job = processor.TorrelioJob;
-            newProcess.ProcessStatus = ProcessStatusEnum.Entered;
+            newProcess.ProcessStatus = ProcessStatusEnum.NotProcessed;
             newProcess.RegistryProcess = process;
             newProcess.ProcessData = processData;
             newProcess.Kind = consultProcessKind;

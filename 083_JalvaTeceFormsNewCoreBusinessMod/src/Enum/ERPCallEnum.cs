@@ -72,7 +72,8 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
 
         ReturnRelated = 12, // stored value not known from the code
 
-        None = 13 // stored value not known from the code
+        None = 13, // stored value not known from the code
+        B2B = 14 // the B2B return 017's integration processor writes; stored value not known from the code
     }
 
     /// <summary>

@@ -682,6 +682,22 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         SENDING_EVENT_IN_CONTINGENCY = 297,
         SefazUnavailable = 298,
         UNPROCESSED_UNCONFIRMED = 299,
+        // Read or written by 017's send, batch, integration and connector-filter processors; values not known from the code.
+        AwaitingForIntegration = 300,
+        ChangeScenarioContinues = 301,
+        ContingencyAuthorized = 302,
+        DACTEBuilding = 303,
+        DoENIWithDifferentXML = 304,
+        ErrorCheckingPrintingConfig = 305,
+        FailedCteFs = 306,
+        FailedOfflineCTe = 307,
+        FailedOtherIssues = 308,
+        MessageReceived = 309,
+        ModelRejection = 310,
+        NotAuthorizedNFeEmissionTool = 311,
+        ProcessCreated = 312,
+        ReportDataCreated = 313,
+        UserComplementary = 314,
 
     }
 }

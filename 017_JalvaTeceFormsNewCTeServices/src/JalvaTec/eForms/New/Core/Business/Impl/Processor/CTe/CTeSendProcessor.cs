@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             {
                 log.DebugFormat("Não será criado o XML de Evento EPEC para o documento {0}, pois o endereço do web service de EPEC não está cadastrado na conexão de saída '{1}'", processor.DocumentKey, connection.Name);
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Automatic,
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                        StatusMessages.Failure, (int)Messages.MSG301));
                 cancel = true;
             }
@@ -180,9 +180,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 // The status, pending state, process status and integration error are queued and
                 // then committed together in one InvokeTransactionMethods call. The id is then
                 // added to removeProcs so the caller can drop the document from the batch.
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG301, LogDocumentStatusEnum.EpecNotAllowed, MessageKindEnum.Automatic));
-                _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(logDocument.Id, LogDocumentPendingStatusEnum.Failed));
-                _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.SentToErp));
+                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG301, LogDocumentStatusEnum.EPECBlocked, MessageKindEnum.Geral));
+                _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
+                _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.Processed));
                 _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.CTeEPEC_Error68, _transactionManager); //Gerar Erro de Integração
                 _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
                 removeProcs.Add(logDocument.Id);
@@ -278,23 +278,23 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 {
                     _log.DebugFormat("Documento {0} com schema válido", proc.ProcessorData.DocumentKey);
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                   MessageKindEnum.Automatic, StatusMessages.Success, (int)Messages.MSG30));
+                   MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG30));
                     result = true;
                 }
                 else
                 {
                     _log.DebugFormat("Documento {0} com schema inválido", proc.ProcessorData.DocumentKey);
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                    MessageKindEnum.Automatic, StatusMessages.Failure, (int)Messages.MSG30));
+                    MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG30));
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Manual, StatusMessages.Failure, (int)Messages.MSG215));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaValidationFail));
+                        MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG215));
+                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaFail));
                     // This call commits the transaction manager itself. It therefore flushes the
                     // messages queued just before it, and the methods queued after it wait for the
                     // next commit.
                     CreateERPIntegrationProcessForSchemaFail(proc);
-                    _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Failed));
-                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xml, proc.ProcessorData.DocumentKey, StatisticsStatusEnum.Unauthorized, StatisticsDocumentTypeEnum.Send, cteJob, cteConnVO.AmbientType, 0L);
+                    _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xml, proc.ProcessorData.DocumentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, cteJob, cteConnVO.AmbientType, 0L);
                     if (statisticItem != null)
                         _transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                     result = false;
@@ -359,13 +359,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     msgDescription = "Rejeição: Falha no schema XML";
                 }
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                MessageKindEnum.Automatic, StatusMessages.Failure, (int)Messages.MSG30));
+                MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG30));
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                    MessageKindEnum.Manual, StatusMessages.Failure, (int)Messages.MSG215, msgDescription));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaValidationFail));
+                    MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG215, msgDescription));
+                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaFail));
                 CreateERPIntegrationProcessForSchemaFail(proc);
-                _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Failed));
-                StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xml, proc.ProcessorData.DocumentKey, StatisticsStatusEnum.Unauthorized, StatisticsDocumentTypeEnum.Send, cteJob, cteConnVO.AmbientType, 0L);
+                _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xml, proc.ProcessorData.DocumentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, cteJob, cteConnVO.AmbientType, 0L);
                 if (statisticItem != null)
                     _transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 result = false;
@@ -450,13 +450,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     var fields = cteJob.JobConfigXmlObject.Fields;
 
                     if (fields.UseFSDA)
-                        kinds.Add(ContingencySeriesEmissionTypeEnum.SVCAN);
+                        kinds.Add(ContingencySeriesEmissionTypeEnum.Contingencia);
                     
                     if (fields.UseSVC)
-                        kinds.Add(ContingencySeriesEmissionTypeEnum.SVCRS);
+                        kinds.Add(ContingencySeriesEmissionTypeEnum.SVC);
 
                     if (fields.UseOffline)
-                        kinds.Add(ContingencySeriesEmissionTypeEnum.Offline);
+                        kinds.Add(ContingencySeriesEmissionTypeEnum.OFFLINE);
 
                     cancel = _databaseAccessFacade.InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.ExistsContingencySerie(numCNPJ,
                         Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
@@ -474,8 +474,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     var kinds = new List<ContingencySeriesEmissionTypeEnum> { ContingencySeriesEmissionTypeEnum.FSDA };
 
                     kinds.Add(cteJob.JobConfigXmlObject.Fields.UseSVC ? 
-                    ContingencySeriesEmissionTypeEnum.SVCRS : 
-                    (cteJob.JobConfigXmlObject.Fields.UseFSDA ? ContingencySeriesEmissionTypeEnum.SVCAN : ContingencySeriesEmissionTypeEnum.Offline));
+                    ContingencySeriesEmissionTypeEnum.SVC : 
+                    (cteJob.JobConfigXmlObject.Fields.UseFSDA ? ContingencySeriesEmissionTypeEnum.Contingencia : ContingencySeriesEmissionTypeEnum.OFFLINE));
 
                     cancel = _databaseAccessFacade.InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.ExistsContingencySerie(numCNPJ,
                           Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
@@ -504,7 +504,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                                 .InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService
                                 .ExistsContingencySerieForTwoAutomations(numCNPJ,
                                   Convert.ToInt16(serie),
-                                  ContingencySeriesEmissionTypeEnum.CTeEPEC,
+                                  ContingencySeriesEmissionTypeEnum.EPECCTe,
                                   ContingencySeriesTypeEnum.CTe));
                         }
                         else
@@ -516,7 +516,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                                 InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
                                 ExistsContingencySerie(numCNPJ,
                                   Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
-                                  new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.CTeEPEC }));
+                                  new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.EPECCTe }));
                         }
                     }
                     else
@@ -527,7 +527,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                             .InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
                             ExistsContingencySerie(numCNPJ,
                               Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
-                              new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.CTeEPEC }));
+                              new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.EPECCTe }));
                     }
                 }
                 else
@@ -547,7 +547,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                                 .ExistsContingencySerieForTwoAutomations(numCNPJ,
                                   Convert.ToInt16(serie),
                                   ((cteJob.JobConfigXmlObject.Fields.UseFSDA ?
-                                  ContingencySeriesEmissionTypeEnum.SVCAN : ContingencySeriesEmissionTypeEnum.Offline)),
+                                  ContingencySeriesEmissionTypeEnum.Contingencia : ContingencySeriesEmissionTypeEnum.OFFLINE)),
                                   ContingencySeriesTypeEnum.CTe));
                         }
                         else
@@ -558,7 +558,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                                 InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
                                 ExistsContingencySerie(numCNPJ,
                                   Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
-                                  new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.SVCRS }));
+                                  new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.SVC }));
                         }
                     }
                     else
@@ -569,7 +569,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                             .InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
                             ExistsContingencySerie(numCNPJ,
                               Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
-                              new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.SVCRS }));
+                              new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.SVC }));
                     }
                 }
 
@@ -602,16 +602,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.Id))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Automatic, StatusMessages.Success, (int)Messages.MSG342));
+                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG342));
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
-                    null, LogDocumentStatusEnum.Waiting));
+                    null, LogDocumentStatusEnum.SendPendency));
             }
             else if (processor.ProcessorData.AddDataXml.Contains("BloquearImpressao"))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Automatic, StatusMessages.Success, (int)Messages.MSG345));
+                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG345));
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
-                    null, LogDocumentStatusEnum.PrintBlocked));
+                    null, LogDocumentStatusEnum.PrintBlockedByERP));
             }
             else
             {
@@ -637,19 +637,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     // suffixes give 123-fsda-imp.xml or 123-offline-imp.xml.
                     if (tpEmis.IsIn("5"))
                     {
-                        printStatus = LogDocumentStatusEnum.Saved;
+                        printStatus = LogDocumentStatusEnum.Printed;
                         printMessage = Messages.MSG16;
                         suffix = "-fsda-imp.xml";
                     }
                     else
                     {
-                        printStatus = LogDocumentStatusEnum.OfflineProcessed;
+                        printStatus = LogDocumentStatusEnum.PrintedInOFFLINE;
                         printMessage = Messages.MSG563;
                         suffix = "-offline-imp.xml";
                     }
 
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Automatic, StatusMessages.Success, (int)printMessage));
+                        MessageKindEnum.Geral, StatusMessages.Success, (int)printMessage));
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                         null, printStatus));
 
@@ -673,7 +673,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     _transactionManager.AddMethod(() => _pool.ProcessService.Create(formProcess));
                     if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(job as TorrelioCteJobVO, processor.ProcessorData.LogDocID))
                     {
-                        _transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(processor.ProcessorData.LogDocID, ProcessStatusEnum.SendedForProcessing));
+                        _transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(processor.ProcessorData.LogDocID, ProcessStatusEnum.InProcessing));
                     }
                     _integrationHelper.CreatePrintIntegrationProcess(job.FileIntegration, true, 1, formProcess, _transactionManager);
                     // The commit must run before formDto.ProcessID is read, because formProcess.Id
@@ -706,17 +706,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
         public override void CreateFormsProcessToDocumentsAlreadyPrinted(IProcessor processor, TorrelioEletronicJobVO job, ProcessVO process, LogDocumentVO logDocument)
         {
             #region CreateFormsProcessToDocumentsAlreadyPrinted
-            if (_pool.LogDocumentStatusService.HasStatus(process.LogDocId, LogDocumentStatusEnum.PrintBlocked))
+            if (_pool.LogDocumentStatusService.HasStatus(process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP))
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(process.LogDocId, LogDocumentStatusEnum.PrintBlocked));
+                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP));
             }
 
             if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.Id))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Automatic, StatusMessages.Success, (int)Messages.MSG342));
+                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG342));
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
-                    null, LogDocumentStatusEnum.Waiting));
+                    null, LogDocumentStatusEnum.SendPendency));
             }
             else
             {
@@ -727,7 +727,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 foreach (var currForm in formsConns)
                 {
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Automatic, StatusMessages.Success, (int)Messages.MSG17));
+                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG17));
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                         null, LogDocumentStatusEnum.DACTEBuilding));
 
