@@ -195,8 +195,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // rejection. The Envio message below carries the cstat that was passed in.
             transactionMethodsManager.AddMethod(() =>
                 _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
-                    StatusMessages.Success, Messages.REJEITADO_LOTE_SCHEMA_INVALIDO.GetHashCode(), null,
-                    MessageType.Both));
+                    StatusMessages.Sucesso, Messages.REJEITADO_LOTE_SCHEMA_INVALIDO.GetHashCode(), null,
+                    MessageType.Geral));
 
             transactionMethodsManager.AddMethod(() =>
                 _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,
@@ -204,7 +204,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             transactionMethodsManager.AddMethod(() =>
                 _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
-                    StatusMessages.Success, cstat, null, MessageType.Both));
+                    StatusMessages.Sucesso, cstat, null, MessageType.Geral));
 
 
             log.DebugFormat("Criando estatísticas para o documento: {0} - lote: {1}", sendProcessor.ProcessorData.DocumentKey, batch.Id);
@@ -365,11 +365,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 // These messages are committed immediately in their own calls, not
                                 // through the queued transaction.
                                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
-                                StatusMessages.Error, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_COM_REJEICAO.GetHashCode(), null, MessageType.Both));
+                                StatusMessages.Erro, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_COM_REJEICAO.GetHashCode(), null, MessageType.Geral));
                             }
                             else
                                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
-                                StatusMessages.Error, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv2.GetHashCode(), null, MessageType.Both));
+                                StatusMessages.Erro, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv2.GetHashCode(), null, MessageType.Geral));
 
                             // When the original code is 114, the Envio message records that code
                             // instead of the tolerated one.
@@ -377,18 +377,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             {
                                 transactionMethodsManager.AddMethod(() =>
                                     _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
-                                   StatusMessages.Success, cstat, null, MessageType.Both));
+                                   StatusMessages.Sucesso, cstat, null, MessageType.Geral));
                             }
                             else
                                 transactionMethodsManager.AddMethod(() =>
                                     _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
-                                 StatusMessages.Success, cstatOrig, null, MessageType.Both));
+                                 StatusMessages.Sucesso, cstatOrig, null, MessageType.Geral));
                         }
                         else
                         {
                             transactionMethodsManager.AddMethod(() =>
                                 _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
-                                    StatusMessages.Success, cstat, null, MessageType.Both));
+                                    StatusMessages.Sucesso, cstat, null, MessageType.Geral));
 
                             transactionMethodsManager.AddMethod(() =>
                                 _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
@@ -426,7 +426,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 var logDocument = new LogDocumentVO { Id = proci.ProcessorData.LogDocID };
 
                                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
-                                StatusMessages.Warning, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv4__2.GetHashCode(), null, MessageType.Both));
+                                StatusMessages.Informativo, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv4__2.GetHashCode(), null, MessageType.Geral));
 
                             });
 
@@ -482,8 +482,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                     transactionMethodsManager.AddMethod(() =>
                                         _pool.LogDocumentMessageService.InsertLogMessage(process,
-                                            logDocument, MessageKindEnum.CTe, StatusMessages.Success,
-                                            cstat, xmotivo, MessageType.Both));
+                                            logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso,
+                                            cstat, xmotivo, MessageType.Geral));
                                     transactionMethodsManager.AddMethod(() =>
                                         _pool.LogDocumentStatusService.InsertLogStatus(process,
                                             logDocument, cstat,
@@ -552,7 +552,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
-                        StatusMessages.Success, cstat, msgDescription, MessageType.Both));
+                        StatusMessages.Sucesso, cstat, msgDescription, MessageType.Geral));
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,

@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             bool hasProcessWithPendingStatus =
                 _pool.ProcessService.HasPendingProcessesForLogDocument(process.LogDocument.Id);
 
-            MessageType msgType = MessageType.Internal;
+            MessageType msgType = MessageType.Geral;
              
             if (hasProcessRegisterToGenerateNewDoc && isPendingDocument && hasProcessWithPendingStatus)
             {
@@ -67,7 +67,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // Set before the message is logged so the error is classed as pending-to-cancel
                 // instead of the default internal type.
-                msgType = MessageType.PendingToCancel;
+                msgType = MessageType.Geral;
 
                 process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
                 // Only DocumentStatus is written, leaving the other fields of the log document as
@@ -75,7 +75,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _pool.LogDocumentService.UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus));
 
                 //Operação de cancelamento não foi finalizada e o processamento está parado, aguardando uma ação do operador
-                _pool.LogDocumentMessageService.InsertLogMessage(_filterProcessorRegistryProcess, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Error, Messages.PROCESSOR_CHANGE_PROTECTION_AUTOMATIC_MODIFY_SIGNED_FILE.GetHashCode(), null, msgType);
+                _pool.LogDocumentMessageService.InsertLogMessage(_filterProcessorRegistryProcess, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, Messages.PROCESSOR_CHANGE_PROTECTION_AUTOMATIC_MODIFY_SIGNED_FILE.GetHashCode(), null, msgType);
 
 
             }

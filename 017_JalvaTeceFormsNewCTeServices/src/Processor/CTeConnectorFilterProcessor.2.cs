@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.UpdateById(process.LogDocument, process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus)));
 
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument
-                            , MessageKindEnum.Geral, StatusMessages.Processed, Messages.m0369.GetHashCode(), null, MessageType.Integration));
+                            , MessageKindEnum.Geral, StatusMessages.Sucesso, Messages.m0369.GetHashCode(), null, MessageType.Geral));
 
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null
                             , LogDocumentStatusEnum.Integrated));
@@ -110,7 +110,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _integrationHelper.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, ProcessorEnum.IntegrationRejectDeliveryReceiptEvent);
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentMessageService.InsertLogMessage(_filterProcessorProcess, process.LogDocument, MessageKindEnum.Geral,
-                        StatusMessages.Processed, Messages.m0364.GetHashCode(), null, MessageType.Informative)
+                        StatusMessages.Sucesso, Messages.m0364.GetHashCode(), null, MessageType.Geral)
                     );
 
                     return false;
@@ -267,7 +267,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(process));
 
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 290, LogDocumentStatusEnum.Integrated));
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Processed, Messages.m0305.GetHashCode(), null, MessageType.Integration));
+            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, Messages.m0305.GetHashCode(), null, MessageType.Geral));
             InsertLog(_filterProcessor, MessageFactory.Geral.GetMessage(Messages.m0082.GetHashCode()));
             // Exposes the log document Id on the filter processor before the reject integration is
             // created from it.

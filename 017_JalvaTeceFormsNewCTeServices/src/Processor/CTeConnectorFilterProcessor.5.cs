@@ -139,7 +139,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentMessageService.Create(_filterProcessor.ProcessID, _filterProcessor.LogDocID,
                     MessageKindEnum.Geral, 
-                    StatusMessages.Publish, Messages.MSG342.GetHashCode()));
+                    StatusMessages.Informativo, Messages.MSG342.GetHashCode()));
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentStatusService.Create(
@@ -187,7 +187,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentMessageService.InsertLogMessage(processProxy,
                             logDocumentProxy, MessageKindEnum.Geral,
-                            StatusMessages.Publish, Messages.MSG345.GetHashCode()));
+                            StatusMessages.Informativo, Messages.MSG345.GetHashCode()));
 
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentStatusService.InsertLogStatus(
@@ -220,7 +220,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processProxy, 
                             logDocumentProxy, MessageKindEnum.Geral,
-                            StatusMessages.Publish, Messages.MSG0025.GetHashCode()));
+                            StatusMessages.Informativo, Messages.MSG0025.GetHashCode()));
 
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
                             processProxy, logDocumentProxy,

@@ -81,8 +81,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                         _databaseAccessFacade.InvokeSingleMethod(() =>
                             _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument,
-                                MessageKindEnum.Geral, StatusMessages.ERROR, (int) Messages.CONTINGENCY, null,
-                                MessageType.LOG));
+                                MessageKindEnum.Geral, StatusMessages.Erro, (int) Messages.CONTINGENCY, null,
+                                MessageType.Geral));
 
                         _databaseAccessFacade.InvokeSingleMethod(() =>
                             _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, null,
@@ -408,8 +408,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     ProcessorEnum.METODOS_DESVIO_GERAL, null);
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentMessageService.InsertLogMessage(_filterProcessorProcess, process.LogDocument,
-                        MessageKindEnum.Geral, StatusMessages.ERROR, (int) Messages.TIPO_EVENTO_NAO_PERMITIDO, null,
-                        MessageType.BOTH));
+                        MessageKindEnum.Geral, StatusMessages.Erro, (int) Messages.TIPO_EVENTO_NAO_PERMITIDO, null,
+                        MessageType.Geral));
                 return false;
             }
 

@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The message id is the hash code of the message enum value and is stored as an
                 // int.
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Failed, JalvaTec.eForms.Messages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Error));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, JalvaTec.eForms.Messages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Geral));
 
                 // Returning false tells the caller not to continue integrating this event.
                 return false;

@@ -132,7 +132,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             _filterProcessorRegistryProcess,
                             process.LogDocument,
                             MessageKindEnum.Geral,
-                            StatusMessages.Warning,
+                            StatusMessages.Informativo,
                             Messages.DocumentoIntegradoComSucesso.GetHashCode(),
                             msgType: msgType));
 
@@ -204,7 +204,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _filterProcessorRegistryProcess,
                     process.LogDocument,
                     MessageKindEnum.Geral,
-                    StatusMessages.Warning,
+                    StatusMessages.Informativo,
                     Messages.DocumentoJaFoiEnviadoParaSEFAZ.GetHashCode(),
                     Messages.DocumentoJaFoiEnviadoParaSEFAZ.GetDescription(),
                     msgType));
@@ -365,7 +365,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 processProxy,
                 logDocumentProxy,
                 MessageKindEnum.Geral,
-                StatusMessages.Success,
+                StatusMessages.Sucesso,
                 message.GetHashCode()));
 
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
@@ -486,7 +486,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 process.ProcessStatus = ProcessStatusEnum.NotProcessed;
                 process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(process));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, (int)LogDocumentStatusEnum.Rejected, LogDocumentStatusEnum.Rejected));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Warning, Messages.ArquivoFormatoNaoReconhecido.GetHashCode()));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Informativo, Messages.ArquivoFormatoNaoReconhecido.GetHashCode()));
 
                 InsertLog(_filterProcessor, MessageFactory.Geral.GetMessage(Messages.ArquivoFormatoNaoReconhecido.GetHashCode()));
 

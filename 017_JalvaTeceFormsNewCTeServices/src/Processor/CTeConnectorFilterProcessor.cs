@@ -279,14 +279,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (_filterProcessor.OriginalDocument.Contains("<evento"))
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Evento Importado", MessageType.Default));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Evento Importado", MessageType.Geral));
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentStatusService.InsertLogStatus(especific, especific.LogDocument, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, LogDocumentStatusEnum.MessageReceived));
                 }
                 else
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Documento Importado", MessageType.Default));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, "Documento Importado", MessageType.Geral));
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentStatusService.InsertLogStatus(especific, especific.LogDocument, (int)JalvaTec.eFormsMessages.Messages.CTE_LOG_QUEUE, LogDocumentStatusEnum.MessageReceived));
                 }
@@ -322,19 +322,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             var protocoloEnvio = XmlObject.FindElement("protocoloEnvio")?.Value;
             // The message is formatted before the emptiness check. It is only logged when
-            // protocoloEnvio has a value. Event files are logged with MessageType.Saida.
+            // protocoloEnvio has a value. Event files are logged with MessageType.Evento.
             var message = string.Format(JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL.GetDescription(), protocoloEnvio);
             if (!string.IsNullOrEmpty(protocoloEnvio))
             {
                 if (!_filterProcessor.OriginalDocument.Contains("<evento"))
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message));
                 }
                 else
                 {
                     _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Information, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message, MessageType.Saida));
+                        _pool.LogDocumentMessageService.InsertLogMessage(especific, especific.LogDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL, message, MessageType.Evento));
                 }
             }
         }

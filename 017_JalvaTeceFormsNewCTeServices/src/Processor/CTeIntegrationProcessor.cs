@@ -324,11 +324,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             ProcessVO process = new ProcessVO();
             process.Id = _processorDTO.ProcessID;
-            MessageType msgType = MessageType.VALIDATION;
+            MessageType msgType = MessageType.Geral;
             // Event input, recognised by infEvento in XML or ";EVENTO" in text, is logged as a web
             // service message; everything else is logged as validation.
             if (!string.IsNullOrEmpty(_processorDTO.eXml))
-                msgType = _processorDTO.eXml.Contains("<infEvento ") || _processorDTO.eXml.ToUpper().Contains(";EVENTO") ? MessageType.WEBSERVICE : MessageType.VALIDATION;
+                msgType = _processorDTO.eXml.Contains("<infEvento ") || _processorDTO.eXml.ToUpper().Contains(";EVENTO") ? MessageType.Evento : MessageType.Geral;
 
             if (!documentKeys.Any())
                 _log.Debug("Nenhuma chave foi obtida do arquivo para integração. O processo será finalizado");
@@ -409,7 +409,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             LogDocumentVO logDocument = new LogDocumentVO();
                                             logDocument.Id = logdocid;
                                             Messages sm = GetSucessMessage(erpIntegrationType);
-                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.SUCCESS, sm.GetHashCode(), null, msgType));
+                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, sm.GetHashCode(), null, msgType));
                                         }
                                     }
                                 }
@@ -423,7 +423,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             LogDocumentVO logDocument = new LogDocumentVO();
                                             logDocument.Id = logdocid;
                                             Messages em = GetErrorMessage(erpIntegrationType);
-                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.ERROR, em.GetHashCode(), null, msgType));
+                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro, em.GetHashCode(), null, msgType));
                                         }
                                     }
                                 }

@@ -167,7 +167,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 log.DebugFormat("Não será criado o XML de Evento EPEC para o documento {0}, pois o endereço do web service de EPEC não está cadastrado na conexão de saída '{1}'", processor.DocumentKey, connection.Name);
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
-                       StatusMessages.Failure, (int)Messages.MSG301));
+                       StatusMessages.Erro, (int)Messages.MSG301));
                 cancel = true;
             }
             if (!_pool.JobService.JobHasEventExecutor(cteJob.Id))
@@ -278,16 +278,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 {
                     _log.DebugFormat("Documento {0} com schema válido", proc.ProcessorData.DocumentKey);
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                   MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG30));
+                   MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG30));
                     result = true;
                 }
                 else
                 {
                     _log.DebugFormat("Documento {0} com schema inválido", proc.ProcessorData.DocumentKey);
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                    MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG30));
+                    MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG30));
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG215));
+                        MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG215));
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaFail));
                     // This call commits the transaction manager itself. It therefore flushes the
                     // messages queued just before it, and the methods queued after it wait for the
@@ -359,9 +359,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     msgDescription = "Rejeição: Falha no schema XML";
                 }
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG30));
+                MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG30));
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                    MessageKindEnum.Geral, StatusMessages.Failure, (int)Messages.MSG215, msgDescription));
+                    MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG215, msgDescription));
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaFail));
                 CreateERPIntegrationProcessForSchemaFail(proc);
                 _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
@@ -602,14 +602,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.Id))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG342));
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG342));
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                     null, LogDocumentStatusEnum.SendPendency));
             }
             else if (processor.ProcessorData.AddDataXml.Contains("BloquearImpressao"))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG345));
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG345));
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                     null, LogDocumentStatusEnum.PrintBlockedByERP));
             }
@@ -649,7 +649,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     }
 
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Success, (int)printMessage));
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)printMessage));
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                         null, printStatus));
 
@@ -714,7 +714,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.Id))
             {
                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG342));
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG342));
                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                     null, LogDocumentStatusEnum.SendPendency));
             }
@@ -727,7 +727,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 foreach (var currForm in formsConns)
                 {
                     _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Success, (int)Messages.MSG17));
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG17));
                     _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                         null, LogDocumentStatusEnum.DACTEBuilding));
 
