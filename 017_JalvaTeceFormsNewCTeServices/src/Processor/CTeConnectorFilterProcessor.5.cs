@@ -53,7 +53,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 doc.Append("</infInut>");
 
                 var xmlInut =_xmlHelperCTe.GetNullifyXmlERP(doc.ToString(),
-                    215, DocumentKindEnum.Inutilization,
+                    215, DocumentKindEnum.CTe,
                     connection.CabVersionNullify, connection.AmbientType.ToString());
 
                 return _erpIntegrationManager.Integrate(cteJob, cteJob.FileIntegration, xmlInut,
@@ -72,7 +72,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         	if (cteJob.FileIntegration != null && cteJob.Integration.Id > 0)
         	{
-                var adapterXml = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.ConvertTXTAdapter));
+                var adapterXml = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                         
                 adapterXml.TorrelioJob = cteJob;
                 adapterXml.Document = _filterProcessor.OriginalDocument;

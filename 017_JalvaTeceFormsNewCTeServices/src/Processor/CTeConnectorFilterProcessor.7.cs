@@ -161,10 +161,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 case "txt":
                     // The adapter is resolved from the Spring context on every call, so the object
                     // definition name decides the instance.
-                    adapter = (IConvertTXTAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.ConvertTxtAdapter));
+                    adapter = (IConvertTXTAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                     break;
                 case "xml":
-                    adapter = (IConvertXMLAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.ConvertXmlAdapter));
+                    adapter = (IConvertXMLAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertXMLAdapter));
                     break;
             }
 

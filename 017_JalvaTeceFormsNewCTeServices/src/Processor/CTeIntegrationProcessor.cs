@@ -950,7 +950,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        IConvertTXTAdapter originalAdapter = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.Arquivo_TXT));
+                        IConvertTXTAdapter originalAdapter = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                         originalAdapter.TorrelioJob = processor.TorrelioJob;
                         originalAdapter.Document = originalProcess.ProcessData.DocumentLegacy;
                         originalAdapter.DocumentPath = originalProcess.ProcessData.ProcessFileName.ToLower();
@@ -996,7 +996,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     break;
                 case ProcessorEnum.CONVERSIONERROR:
                 case ProcessorEnum.CONVERSIONERROREVENT:
-                    IConvertTXTAdapter txtAdapter = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.Arquivo_TXT));
+                    IConvertTXTAdapter txtAdapter = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                     txtAdapter.TorrelioJob = processor.TorrelioJob;
                     txtAdapter.Document = _processorDTO.eXml;
                     txtAdapter.DocumentPath = _processorDTO.InputFileName.ToLower();
@@ -1255,7 +1255,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     if (_processorDTO.InputFileName.ToLower().EndsWith(".txt"))
                     {
                         //Executa parser do evento para xml a fim de pegar o ID do evento, pois não é possível enviar o objeto na chamada de Integration.
-                        IConvertTXTAdapter eventAdapter = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.Arquivo_TXT));
+                        IConvertTXTAdapter eventAdapter = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                         eventAdapter.TorrelioJob = processor.TorrelioJob;
                         eventAdapter.Document = _processorDTO.eXml;
                         eventAdapter.DocumentPath = _processorDTO.InputFileName.ToLower();
