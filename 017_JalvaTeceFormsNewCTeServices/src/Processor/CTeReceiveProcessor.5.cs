@@ -65,7 +65,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			processo.JobId = job.Id;
 			processo.LogDocId = logdocid;
 			processo.Kind = ProcessorEnum.PedAjuste;
-			processo.ProcessStatus = ProcessStatusEnum.Deferred;
+			processo.ProcessStatus = ProcessStatusEnum.NotProcessed;
 			return processo;
 		}
 

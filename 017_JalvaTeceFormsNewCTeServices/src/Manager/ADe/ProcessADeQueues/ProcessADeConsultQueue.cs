@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             // queue to fetch the audit result.
                             if (codRet == "006")
                             {
-                                process.ProcessStatus = ProcessStatusEnum.Processed;
+                                process.ProcessStatus = ProcessStatusEnum.WaitingADeReturn;
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
                                 _caller.AddProcessorToReturn(processor);
                             }

@@ -106,7 +106,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             // back into the job's batch send queue.
                             if (paramLiberacaoNC == "002" || paramLiberacaoNC == "003")
                             {
-                                process.ProcessStatus = ProcessStatusEnum.WaitingADeReturn;
+                                process.ProcessStatus = ProcessStatusEnum.NotProcessed;
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SefazDocumentNotFound));

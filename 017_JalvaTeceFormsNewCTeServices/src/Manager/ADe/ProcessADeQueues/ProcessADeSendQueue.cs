@@ -101,7 +101,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, JalvaTec.eFormsMessages.Messages.DocumentoEnviadoAoADe.GetHashCode()));
 
                                 process.ProcessData.RetXml = strRetEnvEvento;
-                                process.ProcessStatus = ProcessStatusEnum.Processed;
+                                process.ProcessStatus = ProcessStatusEnum.WaitingADeConsult;
 
                                 // Only the CompressedRetXml column is updated, so it has to be
                                 // derived from RetXml set above.
