@@ -188,7 +188,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
                     _repositoryHelper.WriteFiles();
 
-                    _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.Failed;
+                    _process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
                 }
@@ -483,7 +483,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _repositoryHelper.WriteFiles();
             // This runs after both success and rejection, so the log document always ends as
             // TREATED_ERROR here.
-            _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.Failed;
+            _process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
 

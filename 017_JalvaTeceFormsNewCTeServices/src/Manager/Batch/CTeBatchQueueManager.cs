@@ -676,7 +676,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
 
                             var logdoc = _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.LogDocumentService.GetById(proc.ProcessorData.LogDocID));
-                            logdoc.DocumentStatus = (int)LogDocumentStatusEnum.Failed;
+                            logdoc.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.ProcessService.UpdateById(process, () =>
