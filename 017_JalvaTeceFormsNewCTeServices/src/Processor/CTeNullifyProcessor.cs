@@ -662,7 +662,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         {
                             ColdProcessorDTO coldProcessor = (ColdProcessorDTO)_processorHelper.GetNullifyColdProcessorDTO(_processorDTO, connection.OutputConnection);
 
-                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, (ProcessorEnum)ColdProcessorTypeEnum.COLD, this);
+                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, (ProcessorEnum)ProcessorEnum.CTeColdSendEventNullify, this);
 
                             transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
 

@@ -780,7 +780,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // reprocessing with its final cStat.
                 _processorHelperCTe.VerifyProcessForAutoReprocessHQL(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, _log);
 
-                LogDocumentVO logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = DocumentStatusEnum.RECEPTION_COMPLETE };
+                LogDocumentVO logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized };
                 services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.PutHQL(logDocument)));
             }
 

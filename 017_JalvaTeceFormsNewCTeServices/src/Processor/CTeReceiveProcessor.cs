@@ -257,7 +257,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void CreateAutomaticAdjustForDocument(string key, IProcessor recProcessor, ITransactionMethodsManager transactionManager)
         {
             _log.DebugFormat("Criando ped-ajuste automático para o documento: {0} - Job: {1}", key, _cteProcessor.TorrelioJob.JobName);
-            var logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)DocumentStatusEnum.DocumentRejected };
+            var logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized };
 
             transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, () => logDocument.DocumentStatus));
 
