@@ -79,7 +79,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
     {
         private bool _updatedStatus = false;
         private ITransactionMethodsManager _transactionManager;
-        private IColdService _coldService = (IColdService)((AbstractServiceFactory)ConnectorServiceFactory.Instance).GetService(JalvaTec.Services.Business.ServiceConst.Cold);
+        private IColdService _coldService = (IColdService)((JalvaTec.Core.Service.AbstractServiceFactory)ConnectorServiceFactory.Instance).GetService(JalvaTec.Services.Business.ServiceConst.Cold);
         private bool _changeAllowDelete = true;
         private List<IProcessor> _coldAndFormsProcessors =  new List<IProcessor>();
         private IProcessorHelperCTe _processorHelper = null;
@@ -439,7 +439,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // tied to an existing EVENTS row.
                         if (correctEvent == null)
                         {
-                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", eventKind.GetEnumDescription());
+                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", JalvaTec.Util.uUtil.GetEnumDescription(eventKind));
 
                             correctEvent = correctEvents.Last();
 
@@ -690,7 +690,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             XElement infEventoRet = procEvento.FindChild("retEventoCTe").FindChild("infEvento");
             string tpEvento = infEventoEvento.FindChild("tpEvento").ValueOrDefault();
 
-            _log.DebugFormat("Inserindo informações de evento de {0}", correctEvent.TpEvento.GetEnumDescription());
+            _log.DebugFormat("Inserindo informações de evento de {0}", JalvaTec.Util.uUtil.GetEnumDescription(correctEvent.TpEvento));
 
             correctEvent.CStat = Convert.ToInt32(cStat);
             correctEvent.DHRegEvento = _eventsHelper.GetDHRegEvento(infEventoRet.ToString());
@@ -975,7 +975,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // end of ProcessReturn.
                     _changeAllowDelete = false;
 
-                    _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", eventKind.GetEnumDescription());
+                    _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", JalvaTec.Util.uUtil.GetEnumDescription(eventKind));
 
                     var coldSendEventProcessor = new EventProcessorDTO
                     {
@@ -1003,7 +1003,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             catch
             {
-                _log.DebugFormat("Não será gerado documento do Cold para o evento de {0} do documento {1}, pois não foi possível estabelecer comunicação com as tabelas do Cold.", eventKind.GetEnumDescription(), _processorDTO.DocumentKey);
+                _log.DebugFormat("Não será gerado documento do Cold para o evento de {0} do documento {1}, pois não foi possível estabelecer comunicação com as tabelas do Cold.", JalvaTec.Util.uUtil.GetEnumDescription(eventKind), _processorDTO.DocumentKey);
             }
         }
 

@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     string eventIdAttr = string.Format("ID{0}{1}0{2}", _eventsHelperCTe.GetTpEventoCode(_processorDTO.Event.TpEvento), _processorDTO.DocumentKey, 1);
                     RejectEvent(cStat, eventIdAttr, null);
 
-                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
+                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), _processorDTO.ProcessID);
                     _repositoryHelper.WriteFiles();
 
                     _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.TREATED_ERROR;
@@ -235,7 +235,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _process.Event = _processorDTO.Event;
 
-            _log.DebugFormat("Processando o retorno do evento de {0} LogDocId: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.LogDocID);
+            _log.DebugFormat("Processando o retorno do evento de {0} LogDocId: {1}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), _processorDTO.LogDocID);
 
             var infEventoXml = xml.FindElement("retEventoCTe").FindChild("infEvento").ToString();
             var nSeqEvento = xml.FindElement("nSeqEvento").ValueOrDefault();
@@ -253,7 +253,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var cStat = Convert.ToInt32(cStatXmlEvento);
             var xMotivo = xml.FindElement("xMotivo").ValueOrDefault();
 
-            _log.DebugFormat("Evento de {0}: {1} - CSTAT: {2} - Motivo: {3}", _processorDTO.Event.TpEvento.GetEnumDescription(), eventIdAttr, cStat, xMotivo);
+            _log.DebugFormat("Evento de {0}: {1} - CSTAT: {2} - Motivo: {3}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), eventIdAttr, cStat, xMotivo);
 
             // A duplicate may turn into CCE_EVENT_OK below, so this check has to run before the
             // success test.
@@ -268,7 +268,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // is checked further down.
                 FSDAPrintBlockerManager.Instance.InformComunicationsOnline(_processorDTO.TorrelioJob.Id, _process, _b2bHelperCTe, null);
 
-                _log.DebugFormat("Evento de {0}: {1} RECEBIDO", _processorDTO.Event.TpEvento.GetEnumDescription(), eventIdAttr);
+                _log.DebugFormat("Evento de {0}: {1} RECEBIDO", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), eventIdAttr);
 
                 _processorDTO.eAutXml = infEventoXml;
 
@@ -467,7 +467,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 RejectEvent(cStat, eventIdAttr, infEventoXml);
             }
 
-            _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
+            _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), _processorDTO.ProcessID);
 
             _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
@@ -737,7 +737,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         autXml = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, false, false, true);
                         if (autXml != null && autXml.Contains("<cStat>000</cStat>"))
-                            throw new SEFAZConsultException(XDocument.Parse(autXml).FindElement("xMotivo").ValueOrDefault());
+                            throw new JalvaTec.eForms.VO.SEFAZConsultException(XDocument.Parse(autXml).FindElement("xMotivo").ValueOrDefault());
                         //Aguarda 1/2 segundo caso docSearch não retorne nada
                         if (string.IsNullOrEmpty(autXml)) System.Threading.Thread.Sleep(500);
                     }

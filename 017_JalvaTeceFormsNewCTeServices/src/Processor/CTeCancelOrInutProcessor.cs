@@ -330,13 +330,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 try
                 {
                     // Authorization is looked up either through the document-search service or
-                    // directly through the consult web service. A SEFAZConsultException from
+                    // directly through the consult web service. A JalvaTec.eForms.VO.SEFAZConsultException from
                     // either leaves autXml empty.
                     autXml = GeneralSettingsCache.GeneralSettingsConfig.XmlObject.UseEformsDocSearch
                         ? this.GetAutXmlFromDocSearch()
                         : WSCTeManager.GetAutXml(_cteProcessor.DocumentKey, this, _connection, false, false);
                 }
-                catch (SEFAZConsultException e)
+                catch (JalvaTec.eForms.VO.SEFAZConsultException e)
                 {
                     _log.DebugFormat("Ocorreu um erro ao estabelecer uma conexão com o Webservice. Detalhes: {0}", e.Message);
                     autXml = string.Empty;
@@ -492,7 +492,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         /// <summary>
         /// With a search protocol this polls every 500 ms until a non-blank reply arrives, with no
-        /// upper bound. A "000" cStat raises SEFAZConsultException. Without a protocol it only
+        /// upper bound. A "000" cStat raises JalvaTec.eForms.VO.SEFAZConsultException. Without a protocol it only
         /// files a request and returns empty.
         /// </summary>
         private string GetAutXmlFromDocSearch()
@@ -506,7 +506,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     autXml = WSCTeManager.GetAutXmlFromDocSearch(this._cteProcessor, false, true, true);
 
                     if (autXml != null && autXml.Contains("<cStat>000</cStat>"))
-                        throw new SEFAZConsultException(XDocument.Parse(autXml).FindElement("xMotivo").Value);
+                        throw new JalvaTec.eForms.VO.SEFAZConsultException(XDocument.Parse(autXml).FindElement("xMotivo").Value);
 
                     if (string.IsNullOrEmpty(autXml))
                         System.Threading.Thread.Sleep(500);
@@ -893,7 +893,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 var dynamicDatabaseInputService = (IDynamicDatabaseInputService)JalvaTec.eForms.New.SpringFactory.SpringContextManager.Instance.GetObjectFromContext(dbInputConnection.TableName + dbInputConnection.Id.ToString(), "DynamicDatabaseInputService");
 
-                byte[] arrayDocumentData = CoreHelper.ConvertStringByteArray(fileContent);
+                byte[] arrayDocumentData = JalvaTec.Util.uUtil.ConvertStringByteArray(fileContent);
 
                 dynamicDatabaseInputService.Create(new DynamicDatabaseInputVO
                 {

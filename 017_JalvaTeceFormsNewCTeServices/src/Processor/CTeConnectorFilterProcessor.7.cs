@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // The verifier digit is computed over the rebuilt key, without the "CTe" prefix, and
             // then appended after it.
-            return "CTe" + documentKey + DocumentKeyHelper.CheckVerifierDigit(documentKey);
+            return "CTe" + documentKey + JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.CheckVerifierDigit(documentKey);
         }
 
         /// <summary>

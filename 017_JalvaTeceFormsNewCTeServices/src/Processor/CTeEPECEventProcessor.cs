@@ -282,7 +282,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (cStat != 999)
             {
                 XDocument xml = XDocument.Parse(xmlReturned);
-                cStat = int.Parse(Extension.ValueOrDefault(Extension.FindElement(xml, EnumHelper.GetEnumDescription(SefazTags.cStat))));
+                cStat = int.Parse(Extension.ValueOrDefault(Extension.FindElement(xml, JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.cStat))));
             }
 
             // This retry is bounded by the DTO's CountReSend. There are two requeues, at 0 and 1,
@@ -305,7 +305,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     RejectEvent(cStat, null);
 
-                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", CoreHelper.GetEnumDescription(this.EventProcessor.Event.TpEvento), _process.Id);
+                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", JalvaTec.Util.uUtil.GetEnumDescription(this.EventProcessor.Event.TpEvento), _process.Id);
                 }
 
                 // Returning false stops ProcessReturn, because the event was either requeued or
@@ -319,7 +319,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             XDocument xml = XDocument.Parse(xmlReturned);
 
-            int cStat = int.Parse(Extension.ValueOrDefault(Extension.FindElement(xml, EnumHelper.GetEnumDescription(SefazTags.cStat))));
+            int cStat = int.Parse(Extension.ValueOrDefault(Extension.FindElement(xml, JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.cStat))));
 
             // These cStat values count as transient. The event is requeued unchanged until the
             // wait window runs out, and only after that is it treated as a rejection or success
@@ -389,8 +389,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             xmlReturned = WSManager.WSCTeManager.GetAutXmlFromDocSearch((this.EventProcessor as ProcessorDTO), false, false, true);
 
                             if (xmlReturned != null &&
-                                xmlReturned.Contains(string.Format("<{0}>000</{0}>", SefazTags.cStat.GetEnumDescription())))
-                                throw new SEFAZConsultException(Extension.ValueOrDefault(Extension.FindElement(XDocument.Parse(xmlReturned), SefazTags.xMotivo.GetEnumDescription())));
+                                xmlReturned.Contains(string.Format("<{0}>000</{0}>", JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.cStat))))
+                                throw new JalvaTec.eForms.VO.SEFAZConsultException(Extension.ValueOrDefault(Extension.FindElement(XDocument.Parse(xmlReturned), JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.xMotivo))));
 
                             if (string.IsNullOrEmpty(xmlReturned))
                                 Thread.Sleep(500);
@@ -404,8 +404,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Only an authorization answer carrying a success code is searched for the
                     // matching event return. If none matches, the incoming cStat and xml stay as
                     // they were.
-                    if (!string.IsNullOrEmpty(xmlReturned) && xmlReturned.Contains(string.Format("<{0}>{1}</{0}>", SefazTags.cStat.GetEnumDescription(), (int)TpStat.Sucess),
-                                                                                   string.Format("<{0}>{1}</{0}>", SefazTags.cStat.GetEnumDescription(), (int)TpStat.SucesswihrejeicaotagforaArrayCTe)))
+                    if (!string.IsNullOrEmpty(xmlReturned) && xmlReturned.Contains(string.Format("<{0}>{1}</{0}>", JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.cStat), (int)TpStat.Sucess),
+                                                                                   string.Format("<{0}>{1}</{0}>", JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.cStat), (int)TpStat.SucesswihrejeicaotagforaArrayCTe)))
                     {
                         var retXmls = _xmlHelperCTe.GetRetEventXmls(xmlReturned);
 
@@ -420,7 +420,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             if (chNFe == _eventId)
                             {
                                 xml = XDocument.Parse(eventRet);
-                                cStat = Convert.ToInt32(Extension.ValueOrDefault(Extension.FindElement(xml, SefazTags.cStat.GetEnumDescription())));
+                                cStat = Convert.ToInt32(Extension.ValueOrDefault(Extension.FindElement(xml, JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.cStat))));
                                 break;
                             }
                         }
@@ -452,7 +452,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // This assumes the returned XML contains infEvento. Its text becomes the authorization
             // XML stored on the process data and the source of dhRegEvento and nProt.
-            var infEvento = Extension.FindElement(xml, $"{SefazTags.infEvento.GetEnumDescription()}");
+            var infEvento = Extension.FindElement(xml, $"{JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.infEvento)}");
             var epecB2BXml = _xmlHelperCTe.GetXmlEventB2B(EventProcessor.eXml, infEvento.ToString(), this._connection.CabVersionEvent);
             
             CreateColdEventProcess(epecB2BXml, coldAndFormsProcessDic);
@@ -470,7 +470,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(_logDocument.Id, ProcessStatusEnum.OPEN));
             }
 
-            UpdateEvent(_eventsHelperCTe.GetDHRegEvento(EventProcessor.eAutXml), cStat, Convert.ToInt64(Extension.ValueOrDefault(Extension.FindChild(infEvento, SefazTags.nProt.GetEnumDescription()))));
+            UpdateEvent(_eventsHelperCTe.GetDHRegEvento(EventProcessor.eAutXml), cStat, Convert.ToInt64(Extension.ValueOrDefault(Extension.FindChild(infEvento, JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.nProt)))));
 
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
             {
@@ -533,8 +533,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // Without a response XML, the registration time is now and the text comes from the
             // message factory. Otherwise both come from infEvento and xMotivo of the answer.
-            DateTime? dateTime = (xml == null) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(Extension.FindElement(xml, $"{SefazTags.infEvento.GetEnumDescription()}").ToString());
-            string message = (xml == null) ? MessageFactory.CTe200.GetMessage(cStat) : Extension.ValueOrDefault(Extension.FindElement(xml, SefazTags.xMotivo.GetEnumDescription()));
+            DateTime? dateTime = (xml == null) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(Extension.FindElement(xml, $"{JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.infEvento)}").ToString());
+            string message = (xml == null) ? MessageFactory.CTe200.GetMessage(cStat) : Extension.ValueOrDefault(Extension.FindElement(xml, JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.xMotivo)));
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, message);
 
             // This message is written immediately, outside the pending transaction, so it is saved

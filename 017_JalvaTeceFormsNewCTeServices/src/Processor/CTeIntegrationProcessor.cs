@@ -224,7 +224,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The verifier digit is computed over the bare key, before the "CTe" prefix is
                 // added. Log documents are looked up by the prefixed form.
-                documenKey = "CTe" + documenKey + DocumentKeyHelper.CheckVerifierDigit(documenKey);
+                documenKey = "CTe" + documenKey + JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.CheckVerifierDigit(documenKey);
                 documentKeys.Add(documenKey);
             }
 
@@ -303,7 +303,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         public override bool CallIntegration()
         {
-            string stringProcessType = _processorDTO.ProcessType.GetEnumDescription();
+            string stringProcessType = JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.ProcessType);
             CTeConsultTypeEnum documentConsultType = GetConsultType(_processorDTO.eXml);
 
             // This must run before the keys are read, because GetDocumentKeys may depend on the
@@ -436,7 +436,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                     }
                 }
-                catch (SEFAZConsultException)
+                catch (JalvaTec.eForms.VO.SEFAZConsultException)
                 {
                     _log.DebugFormat("Criando integração de erro de consulta para o documento {0}, processo {1}", documentKey, _processorDTO.ProcessID);
 
@@ -564,7 +564,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string cabVersionNullify = string.Empty;
             // newAutNumber holds the environment type of the output connection, not an
             // authorization number.
-            string CNPJNumber = DocumentKeyHelper.GetCNPJFromDocumentKey(documentkey);
+            string CNPJNumber = JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(documentkey);
 
             newAutNumber = ((CteConnectionVO)_processorDTO.TorrelioJob.TorrelioLinkComponent.OutputConnection).AmbientType.ToString();
             cabVersionEvent = ((CteConnectionVO)_processorDTO.TorrelioJob.TorrelioLinkComponent.OutputConnection).CabVersionEvent;
@@ -1041,7 +1041,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 }
                                 autXml = WSCTeManager.GetAutXml(documentkey, this, authConnection, false, false);
                             }
-                            catch (SEFAZConsultException ex)
+                            catch (JalvaTec.eForms.VO.SEFAZConsultException ex)
                             {
                                 _log.DebugFormat("Ocorreu um erro ao consultar a SEFAZ. MENSAGEM: {0}", ex.Message);
                                 string sefazMessage = MessageFactory.CTe200.GetMessage(90);
@@ -1138,7 +1138,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 CteConnectionVO eventConnection = _processorHelperCTe.GetConnection(processor);
                                 eventsXml = WSCTeManager.GetAutXml(documentkey, this, eventConnection, false, false);
                             }
-                            catch (SEFAZConsultException ex)
+                            catch (JalvaTec.eForms.VO.SEFAZConsultException ex)
                             {
                                 _log.DebugFormat("Ocorreu um erro ao consultar a SEFAZ. MENSAGEM: {0}", ex.Message);
                             }
@@ -1290,7 +1290,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     if (statusListEvent == null || !statusListEvent.Any())
                     {
-                        listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), 999, MessageFactory.CTe200.GetMessage(999), newAutNumber, _processorDTO.eXml, null, DocumentKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
+                        listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), 999, MessageFactory.CTe200.GetMessage(999), newAutNumber, _processorDTO.eXml, null, JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
                     }
                     else
                     {
@@ -1298,9 +1298,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         string strMessage = _databaseAccessFacade.InvokeSingleMethod(()
                                     => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, statusListEvent[0].CStat, MessageKindEnum.WEBSERVICE));
                         if (string.IsNullOrEmpty(strMessage))
-                            listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), cstat, MessageFactory.CTe200.GetMessage(cstat), newAutNumber, _processorDTO.eXml, null, DocumentKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
+                            listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), cstat, MessageFactory.CTe200.GetMessage(cstat), newAutNumber, _processorDTO.eXml, null, JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
                         else
-                            listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), cstat, strMessage, newAutNumber, _processorDTO.eXml, null, DocumentKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
+                            listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), cstat, strMessage, newAutNumber, _processorDTO.eXml, null, JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
                     }
                     break;
                 case ProcessorEnum.VALIDATEEVENTCTE:

@@ -423,13 +423,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (GeneralSettingsCache.GeneralSettingsConfig.XmlObject.UseEformsDocSearch)
             {
                 // Polls every half second and only stops when an answer arrives. An answer with
-                // cStat 000 throws SEFAZConsultException carrying the answer's xMotivo text.
+                // cStat 000 throws JalvaTec.eForms.VO.SEFAZConsultException carrying the answer's xMotivo text.
                 while (String.IsNullOrEmpty(aut))
                 {
                     aut = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, includeAut: false, onlyAut: false, useAllowedCstats: true);
 
                     if (aut != null && aut.Contains("<cStat>000</cStat>"))
-                        throw new SEFAZConsultException(
+                        throw new JalvaTec.eForms.VO.SEFAZConsultException(
                             XDocument.Parse(aut).FindElement("xMotivo").Value);
 
                     if (String.IsNullOrEmpty(aut))

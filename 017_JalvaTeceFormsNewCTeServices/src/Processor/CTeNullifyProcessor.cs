@@ -158,7 +158,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _integrationHelper.CreateIntegrationProcess(
                     _cteProcessor.TorrelioJob,
                     process,
-                    (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error,
+                    ProcessorEnum.INTEGRATION_ERROR,
                     transactionManager);
 
                 // All queued writes for the inverted-range case run here together.
@@ -205,7 +205,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     // A schema failure rejects the whole request. The error integration job and a
                     // rejected statistics item are committed before returning.
-                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error, transactionManager);
+                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.INTEGRATION_ERROR, transactionManager);
 
                     StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
                      _inutXml.ToString(), _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                  + "1"
                                  + docNumber.Substring(1);
 
-                docKey += DocumentKeyHelper.CheckVerifierDigit(docKey);
+                docKey += JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.CheckVerifierDigit(docKey);
 
                 // Reset for each number so a previous iteration's document is never reused.
                 logDocument = null;
@@ -352,8 +352,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The lookup runs only when the key splits into its fields. If it does not, a new
                 // log document is always inserted.
-                if (DocumentKeyHelper.GetDocumentNumberFields(
-                            docKey, out docNrUF, out docNrAAMM, out docNrCNPJCPF, out docNrSerie))
+                string docNrYear, docNrMonth, docNrModel, docNrNumber, docNrTpEmis, docNrCode, docNrDV;
+                bool docNrSplit = _xmlHelperCTe.SplitAccessKey(
+                            docKey, out docNrUF, out docNrYear, out docNrMonth, out docNrCNPJCPF, out docNrModel, out docNrSerie, out docNrNumber, out docNrTpEmis, out docNrCode, out docNrDV);
+                docNrAAMM = docNrYear + docNrMonth;
+                if (docNrSplit)
                 {
                     logDocument = _databaseFacade.InvokeSingleMethod(
                         () => _servicesPool.LogDocumentService.FindLogDocumentByDocumentNumber(
@@ -440,7 +443,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _integrationHelper.CreateIntegrationProcess(
                 _cteProcessor.TorrelioJob,
                 process,
-               (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error,
+               ProcessorEnum.INTEGRATION_ERROR,
                 transactionManager);
 
             string retXml = _xmlHelperCTe.GetFakeCTeInutXml(id, _connection.CabVersionNullify, _connection.AmbientType.GetHashCode(), eFormsMessages.Messages.DocumentoAutorizado.GetHashCode(), MessageFactory.CTe200.GetMessage(eFormsMessages.Messages.DocumentoAutorizado.GetHashCode()), false);
@@ -564,7 +567,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
                     transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
                     var processorHelper = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject("ProcessorHelperCTe");
-                    processorHelper.CreateConsultProcess(_cteProcessor, process, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Consult_Error, "1");
+                    processorHelper.CreateConsultProcess(_cteProcessor, process, ProcessorEnum.CONNECTOR_CONSULTA, "1");
                     _log.DebugFormat("Processo de consulta na base de processamento criado com sucesso para o documento {0}", _cteProcessor.DocumentKey);
                 }
                 else
@@ -573,7 +576,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         () => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
                     transactionManager.AddMethod(
                         () => _servicesPool.ProcessService.SetProcessStatus(_cteProcessor.ProcessID, ProcessStatusEnum.Error));
-                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_SendDocAlreadyAuthorized, transactionManager);
+                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.INTEGRATION_PROCESS_TYPE_SEND_AUTHORIZATION, transactionManager);
                 }
 
                 _databaseFacade.InvokeTransactionMethods(transactionManager);
@@ -662,7 +665,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         {
                             ColdProcessorDTO coldProcessor = (ColdProcessorDTO)_processorHelper.GetNullifyColdProcessorDTO(_processorDTO, connection.OutputConnection);
 
-                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, (ProcessorEnum)ColdProcessorTypeEnum.COLD, this);
+                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY, this);
 
                             transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
 
@@ -686,7 +689,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             List<StatisticsVO> statisticList = _statisticsHelperCTe.CreateNullifyStatisticsItems(xmlReturned, _cteProcessor.TorrelioJob.Id, _connection.AmbientType);
 
             transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertNullifyStatisticsItems(statisticList));
-            _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_Nullify, transactionManager);
+            _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.CONNECTOR_INUTILIZACAO, transactionManager);
 
         }
         #endregion
@@ -725,7 +728,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _integrationHelper.CreateIntegrationProcess(
                    _cteProcessor.TorrelioJob,
                    process,
-                   (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error,
+                   ProcessorEnum.INTEGRATION_ERROR,
                    transactionManager);
 
             StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(

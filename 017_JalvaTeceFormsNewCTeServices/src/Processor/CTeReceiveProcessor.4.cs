@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The loop has no attempt limit: it keeps polling every 500 ms until the document
                 // search returns a non-empty answer, and leaves early only when the answer carries
-                // cStat 000, which is raised as SEFAZConsultException with the xMotivo text.
+                // cStat 000, which is raised as JalvaTec.eForms.VO.SEFAZConsultException with the xMotivo text.
                 while (string.IsNullOrEmpty(xmlAutorizado))
                 {
                     xmlAutorizado = WSCTeManager.GetAutXmlFromDocSearch(recProcessor.ProcessorData as ProcessorDTO);
@@ -99,7 +99,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         var motivo = XDocument.Parse(xmlAutorizado).FindElement("xMotivo").ValueOrDefault();
                         xmlAutorizado = string.Empty;
-                        throw new SEFAZConsultException(motivo);
+                        throw new JalvaTec.eForms.VO.SEFAZConsultException(motivo);
                     }
 
                     Thread.Sleep(500);
@@ -107,13 +107,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             else
             {
-                // When this path throws SEFAZConsultException, the result stays empty, and the
+                // When this path throws JalvaTec.eForms.VO.SEFAZConsultException, the result stays empty, and the
                 // caller treats that as a failed consultation.
                 try
                 {
                     xmlAutorizado = WSCTeManager.GetAutXml(chcte, recProcessor, _cteConnection);
                 }
-                catch (SEFAZConsultException) { }
+                catch (JalvaTec.eForms.VO.SEFAZConsultException) { }
             }
 
             return xmlAutorizado;

@@ -302,7 +302,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         authXml = WSCTeManager.GetAutXml(_eventProcessor.DocumentKey, this, _connection);
                     }
-                    catch (SEFAZConsultException)
+                    catch (JalvaTec.eForms.VO.SEFAZConsultException)
                     {
                         _log.DebugFormat("Web Service de consulta indisponível, o processo de cancelamento continuará normalmente.");
                     }
@@ -527,7 +527,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             {
                                 authXml = WSCTeManager.GetAutXml(_eventProcessor.DocumentKey, this, _connection);
                             }
-                            catch (SEFAZConsultException ex)
+                            catch (JalvaTec.eForms.VO.SEFAZConsultException ex)
                             {
                                 _log.DebugFormat("Ocorreu um erro ao contactar o Webservice da SEFAZ. Detalhes: {0}", ex.Message);
                                 return false;
@@ -718,7 +718,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // sequence; here the sequence is fixed at 1.
                     var id = String.Format("ID{0}{1}0{2}", _eventsHelperCTe.GetTpEventoCode(_eventProcessor.Event.TpEvento), _eventProcessor.DocumentKey, 1);
                     HandleRejectedStatus(null, cStat, id);
-                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
+                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), _processorDTO.ProcessID);
                     _repositoryHelper.WriteFiles();
                 }
                     
@@ -925,13 +925,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (GeneralSettingsCache.GeneralSettingsConfig.XmlObject.UseEformsDocSearch)
             {
                 // Polls with no attempt limit; a "<cStat>000</cStat>" reply throws
-                // SEFAZConsultException out of ProcessReturn.
+                // JalvaTec.eForms.VO.SEFAZConsultException out of ProcessReturn.
                 while (string.IsNullOrEmpty(xmlAuth))
                 {
                     xmlAuth = WSCTeManager.GetAutXmlFromDocSearch(_eventProcessor, false, false, true);
 
                     if(xmlAuth != null && xmlAuth.Contains("<cStat>000</cStat>"))
-                        throw new SEFAZConsultException(XDocument.Parse(xmlAuth).FindElement("xMotivo").ValueOrDefault());
+                        throw new JalvaTec.eForms.VO.SEFAZConsultException(XDocument.Parse(xmlAuth).FindElement("xMotivo").ValueOrDefault());
 
                     if (string.IsNullOrEmpty(xmlAuth))
                         Thread.Sleep(500);

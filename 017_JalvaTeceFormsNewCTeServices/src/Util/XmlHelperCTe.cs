@@ -293,7 +293,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, process, ProcessorEnum.TorrelioCteXmlGenerator);
                 return false;
             }
-            catch (Core.Exceptions.BusinessException ex)
+            catch (JalvaTec.eForms.VO.BusinessException ex)
             {
                 var integrationHelper = (IIntegrationHelper)SpringContextManager.Instance.GetObject("IntegrationHelper");
                 var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processorDTO.ProcessID));
@@ -1168,7 +1168,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
             locInfEvento.tpAmb = ((EletronicOutputConnectionVO)connection).AmbientType.ToString();
 
-            locInfEvento.cnpj = DocumentKeyHelper.GetCNPJFromDocumentKey(documentKey);
+            locInfEvento.cnpj = JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(documentKey);
 
             locInfEvento.chCTe = documentKey;
 

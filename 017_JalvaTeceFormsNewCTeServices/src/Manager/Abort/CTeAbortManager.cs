@@ -506,7 +506,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Abort
 		{
 			// The general message code depends on the processor type: sends get Abort, every other
 			// type gets the contingency-abort rejection code.
-			int msgCode = processorType == ProcessorEnum.CteSend ? AutomateEnum.Abort.GetHashCode() : AutomateEnum.ContingencyDocumentsGenerationAbortReject.GetHashCode();
+			int msgCode = processorType == ProcessorEnum.CteSend ? Messages.EnvioAbortado.GetHashCode() : Messages.ContingenciaNaoPermitida.GetHashCode();
 
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.General, StatusMessages.Erro, msgCode));
 			_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Abort, StatusMessages.Erro, message.GetHashCode()));

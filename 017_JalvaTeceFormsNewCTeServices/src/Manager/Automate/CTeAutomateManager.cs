@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                             catch (Exception ex)
                             {
                                 _log.ErrorFormat("Erro na criação de novos documentos.");
-                                ex.LogAllInnerException(_log);
+                                ExceptionHelper.LogAllInnerException(ex, _log);
                                 // Any failure while preparing a record ends the whole batch.
                                 // Remaining records wait for the next poll, three seconds later.
                                 break;
@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         catch (Exception ex)
                         {
                             _log.ErrorFormat("Erro na criação de novos documentos.");
-                            ex.LogAllInnerException(_log);
+                            ExceptionHelper.LogAllInnerException(ex, _log);
                         }
                     }
                 }
@@ -315,7 +315,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             string auxUf = string.Empty, auxYear = string.Empty, auxMonth = string.Empty, auxCnpj = string.Empty, auxModel = string.Empty;
                             string auxSerie = string.Empty, auxDocNumber = string.Empty, auxTpEmis = string.Empty, auxCode = string.Empty, auxDV = string.Empty;
-                            DocumentKeyHelper.SplitAccessKeyCTe(baseSendProcess.LogDocument.DocumentKey, ref auxUf, ref auxYear, ref auxMonth, ref auxCnpj, ref auxModel, ref auxSerie, ref auxDocNumber, ref auxTpEmis, ref auxCode, ref auxDV);
+                            _xmlHelper.SplitAccessKey(baseSendProcess.LogDocument.DocumentKey, out auxUf, out auxYear, out auxMonth, out auxCnpj, out auxModel, out auxSerie, out auxDocNumber, out auxTpEmis, out auxCode, out auxDV);
                             newTpEmis = GenerateNewCTeTpEmis(baseSendProcess.LogDocument.DocumentKey, Convert.ToInt32(auxUf), auxTpEmis, cteJob, generateNewDocensLog, cteType, baseSendProcess, auxSerie);
                             // An empty tpEmis means no contingency applies. The automate row is
                             // deleted, and no send process is returned.
@@ -491,7 +491,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             string b_uf = null, b_year = null, b_month = null, b_cnpj = null, b_model = null;
                             string b_serie = null, b_docNumber = null, b_tpEmis = null, b_code = null, b_DV = null;
-                            DocumentKeyHelper.SplitAccessKeyCTe(baseSendProcess.LogDocument.DocumentKey, ref b_uf, ref b_year, ref b_month, ref b_cnpj, ref b_model, ref b_serie, ref b_docNumber, ref b_tpEmis, ref b_code, ref b_DV);
+                            _xmlHelper.SplitAccessKey(baseSendProcess.LogDocument.DocumentKey, out b_uf, out b_year, out b_month, out b_cnpj, out b_model, out b_serie, out b_docNumber, out b_tpEmis, out b_code, out b_DV);
                             newTpEmis = GenerateNewCTeTpEmis(baseSendProcess.LogDocument.DocumentKey, automate.Type, Convert.ToInt32(b_uf), b_tpEmis, cteJob, generateNewDocensLog, cteType, baseSendProcess, true);
 
                             if (string.IsNullOrEmpty(newTpEmis))
@@ -634,7 +634,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         // The error is only logged. The while loop then retries the whole
                         // generation in a new session.
                         generateNewDocensLog.ErrorFormat("Erro ao gerar novos logdocument e processos para registro de automatização {0} - LOGDOCID {1}", automate.Id, baseSendProcess.LogDocument.Id);
-                        e.LogAllInnerException(generateNewDocensLog);
+                        ExceptionHelper.LogAllInnerException(e, generateNewDocensLog);
                     }
                     finally
                     {
@@ -883,7 +883,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             // prefix is added. Series and number must already be zero-padded (3 and 9 characters)
             // so that every field stays in its fixed position.
             newAccessKey = cuf + year + month + cnpj + model + newSerie + newDocNumber + newTpEmis + docCode;
-            newDV = DocumentKeyHelper.CheckVerifierDigit(newAccessKey);
+            newDV = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.CheckVerifierDigit(newAccessKey);
             newAccessKey = "CTe" + newAccessKey + newDV;
         }
 

@@ -1046,7 +1046,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
             }
 
             if (conferenceCount > 3 && string.IsNullOrWhiteSpace(retorno))
-                throw new SEFAZConsultException("Webservice indisponível");
+                throw new JalvaTec.eForms.VO.SEFAZConsultException("Webservice indisponível");
 
             return retorno;
         }

@@ -440,13 +440,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
             {
                 // With document search enabled, this keeps polling every 500 ms until a reply
                 // arrives. A reply containing cStat 000 ends the wait by throwing
-                // SEFAZConsultException with its xMotivo.
+                // JalvaTec.eForms.VO.SEFAZConsultException with its xMotivo.
                 while (string.IsNullOrEmpty(cteConsultXml))
                 {
                     cteConsultXml = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, fromSniffer: false, fromErp: false, onlyAutorizado: true);
 
                     if (cteConsultXml != null && cteConsultXml.Contains("<cStat>000</cStat>"))
-                        throw new SEFAZConsultException(XDocument.Parse(cteConsultXml).FindElement("xMotivo").Value);
+                        throw new JalvaTec.eForms.VO.SEFAZConsultException(XDocument.Parse(cteConsultXml).FindElement("xMotivo").Value);
 
                     if (string.IsNullOrEmpty(cteConsultXml))
                         System.Threading.Thread.Sleep(500);
