@@ -426,7 +426,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // cStat 000 throws JalvaTec.eForms.VO.SEFAZConsultException carrying the answer's xMotivo text.
                 while (String.IsNullOrEmpty(aut))
                 {
-                    aut = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, includeAut: false, onlyAut: false, useAllowedCstats: true);
+                    aut = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, false, false, true);
 
                     if (aut != null && aut.Contains("<cStat>000</cStat>"))
                         throw new JalvaTec.eForms.VO.SEFAZConsultException(

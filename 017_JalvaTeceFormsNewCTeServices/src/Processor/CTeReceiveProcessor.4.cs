@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // cStat 000, which is raised as JalvaTec.eForms.VO.SEFAZConsultException with the xMotivo text.
                 while (string.IsNullOrEmpty(xmlAutorizado))
                 {
-                    xmlAutorizado = WSCTeManager.GetAutXmlFromDocSearch(recProcessor.ProcessorData as ProcessorDTO);
+                    xmlAutorizado = WSCTeManager.GetAutXmlFromDocSearch(recProcessor.ProcessorData as ProcessorDTO, false, false, true);
 
                     if (xmlAutorizado != null && xmlAutorizado.Contains("<cStat>000</cStat>"))
                     {

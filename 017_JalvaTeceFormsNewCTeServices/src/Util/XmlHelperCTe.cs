@@ -2220,7 +2220,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
         /// <param name="cstat">ds_codigo from CodMsg SummaryTable</param>
         /// <param name="xMotivo">xMotivo from SEFAZ response</param>
         /// <returns> Returns concatenated message when there are differences between system default message and XML </returns>
-        public string GetDynamicMessage(int cstat, string xMotivo, string strRecRecepcao)
+        public string GetDynamicMessage(int cstat, string xMotivo, string strRecRecepcao = null)
         {
             JalvaTec.eFormsMessages.IMessageFactory messageFactory = new JalvaTec.eFormsMessages.CTeSendFactory();
 

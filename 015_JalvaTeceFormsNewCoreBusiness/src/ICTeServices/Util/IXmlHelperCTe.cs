@@ -100,7 +100,7 @@ namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
         string CreateProcCTe(string autXml, string retXml);
         string CreateProcEventoCTe (string eventXml, string retEventXml);
         string CreateProcInutCTe (string inutXml, string retInutXml);
-        string GetDynamicMessage(int cstat, string xMotivo, string strRecRecepcao);
+        string GetDynamicMessage(int cstat, string xMotivo, string strRecRecepcao = null);
         string RemoveSpecialCharacters(string input);
         string VerifyWSReturn(XmlNode ret);
         string MountInfProt(string docXml, int cstat, string xMotivo);

@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="baseProcess">Processo Base</param>
         /// <param name="integrationProcessType">Tipo do processo</param>
         /// <param name="processStatus">status inicial do processo de integração</param>
-        public void CreateIntegrationProcess(TorrelioJobVO job, ProcessVO baseProcess, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty)
+        public void CreateIntegrationProcess(TorrelioJobVO job, ProcessVO baseProcess, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager = null, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty)
         {
             IntegrationVO integration;
             string fileIntegration;
@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// <param name="logDocumentId">Id LogDocument</param>
         /// <param name="registryProcessId">Id Processo base (Recepção)</param>
         /// <param name="processStatus">status inicial do processo de integração</param>
-        public void CreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty)
+        public void CreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager = null, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty)
         {
             IntegrationVO integration;
             string fileIntegration;

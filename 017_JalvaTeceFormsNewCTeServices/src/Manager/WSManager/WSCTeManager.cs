@@ -40,7 +40,7 @@ using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
 using JalvaTec.Security;
 using JalvaTec.Services.Util;
-using JalvaTec.Util;
+using Compression = JalvaTec.Util.Compression;
 using JalvaTec.Util.Log;
 using System;
 using System.Linq;
@@ -51,6 +51,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using System.Xml.XPath;
+using DocSearchManager = JalvaTec.eForms.Services.Util.DocSearchManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
 {

@@ -443,7 +443,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 // JalvaTec.eForms.VO.SEFAZConsultException with its xMotivo.
                 while (string.IsNullOrEmpty(cteConsultXml))
                 {
-                    cteConsultXml = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, fromSniffer: false, fromErp: false, onlyAutorizado: true);
+                    cteConsultXml = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, false, false, true);
 
                     if (cteConsultXml != null && cteConsultXml.Contains("<cStat>000</cStat>"))
                         throw new JalvaTec.eForms.VO.SEFAZConsultException(XDocument.Parse(cteConsultXml).FindElement("xMotivo").Value);
