@@ -577,7 +577,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                         _transactionManager.AddMethod(() => CreateFormsProcess(formsProcessorDTO, formsProcess));
 
-                                        IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, eventProcess.Job), formsProcessorDTO);
+                                        IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, eventProcess.Job), new object[] { formsProcessorDTO });
 
                                         _coldAndFormsProcessors.Add(formsProcessor);
                                     }
@@ -594,7 +594,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                 _transactionManager.AddMethod(() => CreateColdProcess(coldProcessorDTO, coldProcess));
 
-                                IProcessor coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdInserter, eventProcess.Job), coldProcessorDTO);
+                                IProcessor coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdInserter, eventProcess.Job), new object[] { coldProcessorDTO });
 
                                 _coldAndFormsProcessors.Add(coldProcessor);
                             break;
@@ -994,7 +994,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     var coldEventProcess = _processorHelper.GetProcessVO(connectionAndEvents.Key, ProcessorEnum.ColdSendEventInserter, coldSendEventProcessor);
                     _transactionManager.AddMethod(() => CreateColdProcess(coldSendEventProcessor, coldEventProcess));
-                    var coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdSendEventInserter, _processorDTO.TorrelioJob), coldSendEventProcessor);
+                    var coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdSendEventInserter, _processorDTO.TorrelioJob), new object[] { coldSendEventProcessor });
                     _coldAndFormsProcessors.Add(coldProcessor);
 
                     // Each connection's cold process is committed before the next one is queued.
@@ -1289,7 +1289,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
 
                     _transactionManager.AddMethod(() => CreateFormsProcess(formsProcessorDTO, formsProcess));
-                    IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, process.Job), formsProcessorDTO);
+                    IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, process.Job), new object[] { formsProcessorDTO });
                     
                     _coldAndFormsProcessors.Add(formsProcessor);
                 }
@@ -1351,7 +1351,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _transactionManager.AddMethod(() => CreateColdProcess(coldUpdateProcessorDTO, coldUpdateProcess));
 
-            IProcessor coldUpdateProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdUpdateDocument, _processorDTO.TorrelioJob), coldUpdateProcessorDTO);
+            IProcessor coldUpdateProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdUpdateDocument, _processorDTO.TorrelioJob), new object[] { coldUpdateProcessorDTO });
             _coldAndFormsProcessors.Add(coldUpdateProcessor);
         }
 

@@ -398,7 +398,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         // test.
                                         if (sProcessorDTO != null)
                                         {
-                                            var formsProcess = _processorHelper.GetProcessVO(formConnection, ProcessorEnum.PETP_EMP_FORMULARIO, this);
+                                            var formsProcess = _processorHelper.GetProcessVO(formConnection, ProcessorEnum.PETP_EMP_FORMULARIO, _processorDTO);
                                             if ( sProcessorDTO.PrinterId >0)
                                             {
                                                 if ( formsProcess.Printer == null )
@@ -428,7 +428,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     }
                                     coldProcessorDTO.XmlData = fptXml;
 
-                                    var coldProcessVO = _processorHelper.GetProcessVO(outputConnection.OutputConnection, ProcessorEnum.PETP_PROC_COLD, this);
+                                    var coldProcessVO = _processorHelper.GetProcessVO(outputConnection.OutputConnection, ProcessorEnum.PETP_PROC_COLD, _processorDTO);
                                     _transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
                                     coldAndFormsProcessDic[coldProcessorDTO] = coldProcessVO;
                                     break;

@@ -568,7 +568,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 {
                                     ColdProcessorDTO coldProcessor = (ColdProcessorDTO)_processorHelper.GetNullifyColdProcessorDTO(_processorDTO, item.OutputConnection);
                                     coldProcessor.ProcessType = ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY;
-                                    ProcessVO coldProcessVO = this._processorHelper.GetProcessVO(item.OutputConnection, ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY, this);
+                                    ProcessVO coldProcessVO = this._processorHelper.GetProcessVO(item.OutputConnection, ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY, _processorDTO);
                                     this._transactionManager.AddMethod(() => this._servicesPool.ProcessService.Create(coldProcessVO));
                                     coldProcessDic[coldProcessor] = coldProcessVO;
                                     deleteDocument = false;

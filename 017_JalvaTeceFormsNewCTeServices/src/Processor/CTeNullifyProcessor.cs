@@ -302,7 +302,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 IProcessor processorCold = (IProcessor)SpringContextManager.Instance.GetObject(
                        SpringObjectsConstants.GetProcessorNameByType(coldProcessDic[processor].Kind, _processorDTO.TorrelioJob)
-                      , processor);
+                      , new object[] { processor });
 
                 _processorDTO.QueueManager.ColdQueue.Enqueue(processorCold);
             }
@@ -665,7 +665,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         {
                             ColdProcessorDTO coldProcessor = (ColdProcessorDTO)_processorHelper.GetNullifyColdProcessorDTO(_processorDTO, connection.OutputConnection);
 
-                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY, this);
+                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, ProcessorEnum.CONNECTOR_WRITE_COLD_NULLIFY, _processorDTO);
 
                             transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
 

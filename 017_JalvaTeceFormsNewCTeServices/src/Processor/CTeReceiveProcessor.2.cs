@@ -212,7 +212,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
 
                     // The batch processor is built from the updated _cteProcessor, so it sends the
                     // reduced batch.
-                    IBatchProcessor batchProcessor = (IBatchProcessor)SpringContextManager.Instance.GetObject("CTeBatchProcessor", _cteProcessor, _cteConnection);
+                    IBatchProcessor batchProcessor = (IBatchProcessor)SpringContextManager.Instance.GetObject("CTeBatchProcessor", new object[] { _cteProcessor, _cteConnection });
 
                     batchProcessor.SendBatch();
 

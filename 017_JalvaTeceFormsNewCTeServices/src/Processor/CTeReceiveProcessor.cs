@@ -203,7 +203,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             ITransactionMethodsManager transactionManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObjectFromContext("Receive", "TransactionMethodsManager");
 
                             _batch.BatchStatus = BatchStatusEnum.STOPPED;
-                            transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
+                            transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus)));
 
                             _cteProcessor.IdentifyList.ForEach(documentKey => _integrationHelper.CreateIntegrationProcess(_cteProcessor.DicProcessors[documentKey].ProcessorData, ProcessorEnum.CTE.CTeProcessor.WaitingSendProcessor, transactionManager));
 
@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.ErrorFormat("Erro no retorno do lote: {0} - Mensagem {1}", _cteProcessor.LotID, ex.ToString());
 
                 _batch.BatchStatus = BatchStatusEnum.STOPPED;
-                transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, () => _batch.BatchStatus));
+                transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus)));
                 _cteProcessor.IdentifyList.ForEach(key =>
                 {
                     var recProcessor = _cteProcessor.DicProcessors[key];
@@ -259,7 +259,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log.DebugFormat("Criando ped-ajuste automático para o documento: {0} - Job: {1}", key, _cteProcessor.TorrelioJob.JobName);
             var logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)DocumentStatusEnum.DocumentRejected };
 
-            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, () => logDocument.DocumentStatus));
+            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 
             var originalProcess = GetAdjustOriginalProcess(recProcessor.ProcessorData.TorrelioJob, key);
             // The original process and its data are created right away, outside the caller's

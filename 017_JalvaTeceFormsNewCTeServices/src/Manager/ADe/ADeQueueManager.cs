@@ -100,15 +100,14 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
         /// </summary>
         private void StartADeSendThread()
         {
-            // The thread is created by method name on this instance, so the queue methods must
-            // keep the names "ProcessADeSendQueue", "ProcessADeConsultQueue" and
-            // "ProcessADeReturnQueue".
+            // The thread runs the Spring object of that name, built with this manager as its
+            // argument.
             ConnectorServiceThreadManager.Instance.CreateMonitoredThread(
                 "ProcessADeSendQueue",
                 ThreadNamesConstants.ADeSendQueue(CteJob.Id),
                 ThreadPriority.Normal,
                 false,
-                this);
+                new object[] { this });
 
             LastADeSent = DateTime.Now;
         }
@@ -123,7 +122,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 ThreadNamesConstants.ADeConsultQueue(CteJob.Id),
                 ThreadPriority.Normal,
                 false,
-                this);
+                new object[] { this });
 
             // Writes LastADeSent, not LastADeConsulted, so the consult timestamp is never set
             // here.
@@ -140,7 +139,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 ThreadNamesConstants.ADeReturnQueue(CteJob.Id),
                 ThreadPriority.Normal,
                 false,
-                this);
+                new object[] { this });
 
             // Writes LastADeSent, not LastADeReturned, so the return timestamp is never set here.
             LastADeSent = DateTime.Now;

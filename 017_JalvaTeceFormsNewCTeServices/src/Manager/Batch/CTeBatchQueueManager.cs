@@ -98,7 +98,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                 ThreadNamesConstants.SvcCteJobQueue(_processorVO.TorrelioJob.Id),
                 ThreadPriority.Highest,
                 false
-                , this);
+                , new object[] { this });
             _thSVCIsAlive = true;
             _lastBatchSentSVC = DateTime.Now;
         }
@@ -109,7 +109,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                 "ProcessSVCInsertedInBatchQueue",
                 ThreadNamesConstants.SvcCteJobQueueInsertedInBatch(_processorVO.TorrelioJob.Id),
                 ThreadPriority.Highest,
-                false, this);
+                false, new object[] { this });
             _thSVCInsertedInALotIsAlive = true;
             _lastBatchSentSVCInsertedInALot = DateTime.Now;
         }
@@ -457,7 +457,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
 
             // A new batch processor is taken from the Spring container for each send, bound to
             // this processor and connection.
-            IBatchProcessor batch = (IBatchProcessor)SpringContextManager.Instance.GetObject("CTeBatchProcessor", processor, connection);
+            IBatchProcessor batch = (IBatchProcessor)SpringContextManager.Instance.GetObject("CTeBatchProcessor", new object[] { processor, connection });
             batch.SendBatch(lot.XmlLot, lot.processors, false, Convert.ToInt64(lot.LotID), lot.LotDate);
             
             // The lot's processor list is cleared and dropped after sending so the lot no longer
@@ -558,8 +558,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                 currentProcessData.DocumentLegacy = proc.ProcessorData.eXml; //Workaround
 
                                 _databaseAccessFacade.InvokeSingleMethod(() =>
-                                    _pool.ProcessDataService.UpdateById(currentProcessData, () =>
-                                        currentProcessData.CompressedDocumentLegacy));
+                                    _pool.ProcessDataService.UpdateById(currentProcessData, currentProcessData.GetPropertyInfo(() =>
+                                        currentProcessData.CompressedDocumentLegacy)));
                             }
                             else
                             {
@@ -603,8 +603,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                             currentProcessData.DocumentLegacy = proc.ProcessorData.eXml; //Workaround
 
                                             _databaseAccessFacade.InvokeSingleMethod(() =>
-                                                _pool.ProcessDataService.UpdateById(currentProcessData, () =>
-                                                    currentProcessData.CompressedDocumentLegacy));
+                                                _pool.ProcessDataService.UpdateById(currentProcessData, currentProcessData.GetPropertyInfo(() =>
+                                                    currentProcessData.CompressedDocumentLegacy)));
 
                                             readyToSend = false;
                                         }
@@ -679,8 +679,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             logdoc.DocumentStatus = (int)LogDocumentStatusEnum.APPLICATION_ERROR;
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
-                                _pool.ProcessService.UpdateById(process, () =>
-                                    process.ProcessStatus));
+                                _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() =>
+                                    process.ProcessStatus)));
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
                                 _pool.LogDocumentMessageService.InsertLogMessage(
@@ -698,8 +698,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                     LogDocumentStatusEnum.APPLICATION_ERROR));
 
                             _databaseAccessFacade.InvokeSingleMethod(() =>
-                                _pool.LogDocumentService.UpdateById(logdoc, () =>
-                                    logdoc.DocumentStatus));
+                                _pool.LogDocumentService.UpdateById(logdoc, logdoc.GetPropertyInfo(() =>
+                                    logdoc.DocumentStatus)));
 
                             return true;
                         }

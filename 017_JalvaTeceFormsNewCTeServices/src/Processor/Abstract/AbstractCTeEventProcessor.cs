@@ -381,7 +381,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor.Abstract
                 p.ProcessDataID = coldProcessDic[p].ProcessData.Id;
                 p.ExtraDoc = _processorDTO.ExtraDoc;
 
-                var coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdProccess, _processorDTO.TorrelioJob), p);
+                var coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdProccess, _processorDTO.TorrelioJob), new object[] { p });
                 _processorDTO.QueueManager.ColdQueue.Enqueue(coldProcessor);
             }
 
