@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using TorrelioDataAccessFacade.Repository;
 using JalvaTec.eForms.New.Core.Business;
 using JalvaTec.eForms.New.Core.Business.Constants;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 using JalvaTec.eForms.New.Core.Business.DTO;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Cold;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Enum;
@@ -124,7 +125,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // to the cold queue.
                     foreach (var processor in _coldAndFormsProcessors)
                     {
-                        if (processor is FormsBatchSendProcessor)
+                        if (processor is IFormsBatchSendProcessor)
                             formsManager.EnqueueProcessor(processor);
                         else
                             _processorDTO.QueueManager.ColdQueue.Enqueue(processor);
@@ -203,7 +204,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             connection = _processorHelper.GetConnection(_processorDTO);
 
-            string cnpj = _processorDTO.DocumentKey.GetCNPJFromDocumentKey();
+            string cnpj = JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(_processorDTO.DocumentKey);
 
             // The license is checked only when AmbientType is 1. Other ambients skip the check.
             if (connection.AmbientType == 1)
@@ -1133,7 +1134,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (cstat == 100)
             {
                 // tpCTe decides whether another document is voided or replaced by this one.
-                CTeTypeEnum tpCTe = Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault()).ConvertToEnum<CTeTypeEnum>();
+                CTeTypeEnum tpCTe = (CTeTypeEnum)Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault());
                 _b2bHelper.CreateB2BProcess(correctSendProcess.ProcessData.DocumentLegacy, correctSendProcess.ProcessData.ExtraDoc, correctSendProcess, _log, _transactionManager);
 
                 StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(correctSendProcess.ProcessData.DocumentLegacy, _processorDTO.DocumentKey, StatisticsStatusEnum.Normal,
@@ -1257,6 +1258,54 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             convertedProcess.ExtraDoc = originalProcess.ProcessData.ExtraDoc;
 
             return convertedProcess;
+        }
+
+        /// <summary>
+        /// For an authorization found by the adjust (cStat 100) on a document not yet marked authorized, queues the
+        /// outputs the return would have made: a print per direct-print forms child (unless printing is blocked by
+        /// FSDA or by the ERP), a cold insert per cold child, and for a cancellation or replacement CT-e the cold
+        /// update of the document it refers to.
+        /// </summary>
+        private void VerifyAndCreateColdAndFormsProcess(List<LogDocumentStatusEnum> statusList, ProcessVO process, XDocument protCTe, int cstat, ProcessVO correctSendProcess, XDocument xDocSendProcess)
+        {
+            if (cstat != 100 || statusList.Contains(LogDocumentStatusEnum.Authorized))
+                return;
+
+            if (!(_processorDTO.TorrelioJob.TorrelioLinkComponent is TorrelioLinkGroupVO) || ((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.Count == 0)
+                return;
+
+            bool needToPrint = FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id)
+                && !_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedFromERP);
+            string autXml = protCTe.ToString();
+
+            foreach (var child in ((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.OrderBy(x => x.OutputConnection.ConnectionType))
+            {
+                switch (child.OutputConnection.ConnectionType)
+                {
+                    case OutputConnectionType.Forms:
+                        if (needToPrint)
+                            CreateFormsAuthProcess(process, autXml, correctSendProcess, (FormConnectionVO)child.OutputConnection);
+                        break;
+
+                    case OutputConnectionType.Cold:
+                        var proc = (IProcessorDTO)_processorHelper.GetProcessorDTO(this);
+                        proc.eXml = correctSendProcess.ProcessData.DocumentLegacy;
+                        proc.eAutXml = autXml;
+                        string coldData = string.Empty;
+                        ColdProcessorDTO coldProcessorDTO = (ColdProcessorDTO)_processorHelper.GetColdProcessorDTO(proc, child.OutputConnection, ref coldData, false, false);
+                        var coldProcess = _processorHelper.GetProcessVO(child.OutputConnection, ProcessorEnum.ColdInserter, proc, correctSendProcess.ProcessData, correctSendProcess.LogDocument, correctSendProcess.RegistryProcess);
+
+                        _transactionManager.AddMethod(() => CreateColdProcess(coldProcessorDTO, coldProcess));
+
+                        IProcessor coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdInserter, correctSendProcess.Job), new object[] { coldProcessorDTO });
+                        _coldAndFormsProcessors.Add(coldProcessor);
+
+                        CTeTypeEnum tpCTe = (CTeTypeEnum)Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault());
+                        if (tpCTe == CTeTypeEnum.Cancel || tpCTe == CTeTypeEnum.Replacement)
+                            CreateColdUpdateProcess(correctSendProcess, xDocSendProcess, child, tpCTe, coldProcessor);
+                        break;
+                }
+            }
         }
 
         private void CreateFormsAuthProcess(ProcessVO process, string autXml, ProcessVO correctSendProcess, FormConnectionVO formsConnection)

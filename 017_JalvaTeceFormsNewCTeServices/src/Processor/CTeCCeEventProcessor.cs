@@ -310,7 +310,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 SpringContextManager.Instance.RemoveContext(coldKey); 
                             }
 
-                            SpringContextManager.Instance.CreateDynamicContext(cold.DatabaseConnection, cold.ProviderKind, coldKey, false, cold.Tablename, typeof(JalvaTec.eForms.New.Mappings.Cold.ColdConnectionVOMap));
+                            SpringContextManager.Instance.CreateDynamicContext(cold.DatabaseConnection, cold.ProviderKind, coldKey, false, cold.Tablename, typeof(JalvaTec.eForms.New.Mappings.Connection.ColdConnectionVOMap));
                             var service = (JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Cold.IColdConnectionService)SpringContextManager.Instance.GetObjectFromContext(coldKey, "ColdConnectionService");
 
                             autProcess = _databaseFacade.InvokeSingleMethod(() => service.GetDocumentInCold(cold.Tablename, _processorDTO.DocumentKey));
@@ -488,7 +488,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
 
             // Coisa que tava no Report... não me pergunte o que é isso...
-            var formsQueue = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", System.Threading.ThreadPriority.Normal);
+            var formsQueue = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", System.Threading.ThreadPriority.Normal, false);
 
             foreach (var p in coldAndFormsProcessDic.Keys)
             {

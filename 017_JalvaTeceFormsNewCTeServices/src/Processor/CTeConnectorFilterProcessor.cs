@@ -314,7 +314,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat($"Atualizando XML na base de processamento do legado");
                 // The compressed copy is refreshed before Update, so the stored data matches the
                 // edited DocumentLegacy.
-                especific.ProcessData.CompressedDocumentLegacy = CompressionHelper.CompressFromProcessData(especific.ProcessData.DocumentLegacy, especific.ProcessData.Encoding);
+                especific.ProcessData.CompressedDocumentLegacy = CompressionHelper.Compress(especific.ProcessData.DocumentLegacy, especific.ProcessData.Encoding);
                 _pool.ProcessDataService.Update(especific.ProcessData);
                 _log.DebugFormat($"Inserindo status para não disponibilização de e-mail para parceiro de negocio");
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(especific, especific.LogDocument, null, Core.Business.Model.Enum.LogDocumentStatusEnum.XmlNaoDisponibilizado));

@@ -227,7 +227,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 				consultProcessor.RetXml = retEventoCorrig;
 				// The web-service reply is stored on the pending consult record and marked as
 				// retrieved before the process is set to Done.
-				consultProcessor.Status = (short)SefazStatusConsultVO.Enum.ConsultStatusEnum.Retrive;
+				consultProcessor.Status = (short)JalvaTec.eForms.Services.Business.SefazStatusConsult.SefazStatusConsultEnum.Finished;
 				_databaseFacade.InvokeSingleMethod(() => _servicesPool.SefazStatusConsultService.Update(consultProcessor));
 
 				if (logDocument != null && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)

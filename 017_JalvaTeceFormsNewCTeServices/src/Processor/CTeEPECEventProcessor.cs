@@ -113,8 +113,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
 
-                        IProcessorHelperCTe _processorHelperCTe = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject(SpringObjectsConstants.ProcessorHelperCTeSpringConst);
-                        _processorHelperCTe.CreateConsultProcess(EventProcessor, _process);
+                        IProcessorHelperCTe _processorHelperCTe = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject(SpringObjectsConstants.ProcessorHelperCTe);
+                        _processorHelperCTe.CreateConsultProcess(EventProcessor, _process, ProcessorEnum.GetAuthFile, "1");
 
                         _log.DebugFormat("Processo de consulta na base de processamento criado com sucesso para o documento {0}", _logDocument.DocumentKey);
                     }
@@ -256,8 +256,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             try
             {
-                var webService = WSManager.WSCTeManager.GetWsRecepEPECSynchronous((EventProcessor.TorrelioJob as TorrelioEletronicJobVO).CertficateName, _connection);
-                xmlReturned = WSManager.WSCTeManager.ReturnRecepcaoEventoAndGenerateCTe<object>(xml, webService);
+                var webService = Manager.WSManager.WSCTeManager.GetWsRecepEPECSynchronous((EventProcessor.TorrelioJob as TorrelioEletronicJobVO).CertficateName, _connection);
+                xmlReturned = Manager.WSManager.WSCTeManager.ReturnRecepcaoEventoAndGenerateCTe<object>(xml, webService);
                 
                 _log.DebugFormat("Retorno de envio de evento do processo {0} - Retorno {1}", _process.Id, xmlReturned);
             }
@@ -386,7 +386,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         while (string.IsNullOrEmpty(xmlReturned))
                         {
-                            xmlReturned = WSManager.WSCTeManager.GetAutXmlFromDocSearch((this.EventProcessor as ProcessorDTO), false, false, true);
+                            xmlReturned = Manager.WSManager.WSCTeManager.GetAutXmlFromDocSearch((this.EventProcessor as ProcessorDTO), false, false, true);
 
                             if (xmlReturned != null &&
                                 xmlReturned.Contains(string.Format("<{0}>000</{0}>", JalvaTec.Util.uUtil.GetEnumDescription(SefazTags.cStat))))
@@ -398,7 +398,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        xmlReturned = WSManager.WSCTeManager.GetAutXml(EventProcessor.DocumentKey, this, _connection, false, false);
+                        xmlReturned = Manager.WSManager.WSCTeManager.GetAutXml(EventProcessor.DocumentKey, this, _connection, false, false);
                     }
 
                     // Only an authorization answer carrying a success code is searched for the
@@ -462,7 +462,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _process.ProcessData.RetXml = EventProcessor.eAutXml;
 
             // Only the compressed return XML column is updated.
-            _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(_process.ProcessData, _process.ProcessData.GetPropertyInfo(p => _process.ProcessData.CompressedRetXml)));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(_process.ProcessData, _process.ProcessData.GetPropertyInfo(() => _process.ProcessData.CompressedRetXml)));
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.FINISHED));
 
             if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this.EventProcessor.TorrelioJob as TorrelioCteJobVO, _logDocument.Id))
@@ -491,9 +491,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         private void CompressProcessDataXmls(ProcessVO fdfProcess)
         {
-            fdfProcess.ProcessData.CompressedDocumentLegacy = !string.IsNullOrEmpty(fdfProcess.ProcessData.DocumentLegacy) ? CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.DocumentLegacy, Encoding.UTF8) : null;
-            fdfProcess.ProcessData.CompressedExtraDoc = !string.IsNullOrEmpty(fdfProcess.ProcessData.ExtraDoc) ? CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.ExtraDoc, Encoding.UTF8) : null;
-            fdfProcess.ProcessData.CompressedRetXml = !string.IsNullOrEmpty(fdfProcess.ProcessData.RetXml) ? CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.RetXml, Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedDocumentLegacy = !string.IsNullOrEmpty(fdfProcess.ProcessData.DocumentLegacy) ? CompressionHelper.Compress(fdfProcess.ProcessData.DocumentLegacy, Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedExtraDoc = !string.IsNullOrEmpty(fdfProcess.ProcessData.ExtraDoc) ? CompressionHelper.Compress(fdfProcess.ProcessData.ExtraDoc, Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedRetXml = !string.IsNullOrEmpty(fdfProcess.ProcessData.RetXml) ? CompressionHelper.Compress(fdfProcess.ProcessData.RetXml, Encoding.UTF8) : null;
         }
 
         private ProcessorDTO ConvertProcessorDTO(ProcessVO originalProcess)
@@ -553,7 +553,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             this.EventProcessor.Event.CStat = cStat;
             this.EventProcessor.Event.NProt = nProt;
 
-            _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(this.EventProcessor.Event, this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.CStat), this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.DHRegEvento), this.EventProcessor.Event.GetPropertyInfo(p => EventProcessor.Event.NProt)));
+            _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(this.EventProcessor.Event, this.EventProcessor.Event.GetPropertyInfo(() => EventProcessor.Event.CStat), this.EventProcessor.Event.GetPropertyInfo(() => EventProcessor.Event.DHRegEvento), this.EventProcessor.Event.GetPropertyInfo(() => EventProcessor.Event.NProt)));
         }
 
         /// <summary>

@@ -245,7 +245,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // A single accepted document with a final status stops here. CheckDocumentStatus
             // commits its own transaction. If no final status is found, processing falls through
             // to the send.
-            if (nCT_count == 1 && _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatusCTeAccepted(dicDocuments.First().Value)))
+            if (nCT_count == 1 && _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Forbidden, LogDocumentStatusEnum.Cancelled)))
             {
                 var docStatus = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(_cteProcessor.LogDocID));
                 if (CheckDocumentStatus(docStatus))

@@ -105,13 +105,13 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             // AddMethod only queues the call. Nothing is written until
                             // InvokeTransactionMethods runs, so every rejection in the batch is
                             // persisted together in one transaction.
-                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
+                            transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                                 MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.EntryDocumentoComSchemaInvalido));
 
-                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
+                            transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                                 MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
 
-                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
+                            transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
                             // The ERP notification for the schema failure is queued on the same
                             // transaction manager as the other writes.
@@ -126,7 +126,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
 
                             // Only the DocumentStatus property is passed, so this update touches
                             // that column alone.
-                            transactionMethodsManager.AddMethod(() => this._pool.LogDocumentService.UpdateById(
+                            transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentService.UpdateById(
                              logDocument,
                              logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 
@@ -139,7 +139,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                                 _cteConnection.AmbientType);
                             // The statistics helper may return null. In that case no statistics
                             // write is queued.
-                            if (statisticItem != null) transactionMethodsManager.AddMethod(() => this._pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                            if (statisticItem != null) transactionMethodsManager.AddMethod(() => this._servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                             _processorHelperCTe.VerifyProcessForAutoReprocessHQL(sendProcessor.ProcessorData.ProcessID, cStat,
                                     sendProcessor.ProcessorData.LogDocID, this._log);
@@ -152,13 +152,13 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
 
                         cteNodeToRemove.Add(cteDocNode);
 
-                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
+                        transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                             MessageKindEnum.ERROR, StatusMessages.Erro, (int)JalvaTec.eFormsMessages.Messages.EntryDocumentoComSchemaInvalido));
 
-                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
+                        transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID,
                             MessageKindEnum.XMLReturn, StatusMessages.Erro, cStat));
 
-                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
+                        transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
 
                         _processorHelperCTe.CreateERPIntegrationProcessForSchemaFailHQL(sendProcessor,
                                   this._log, transactionMethodsManager);
@@ -169,7 +169,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                             DocumentStatus = 2
                         };
 
-                        transactionMethodsManager.AddMethod(() => this._pool.LogDocumentService.UpdateById(
+                        transactionMethodsManager.AddMethod(() => this._servicesPool.LogDocumentService.UpdateById(
                          logDocument,
                          logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 
@@ -180,7 +180,7 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                            StatisticsStatusEnum.DOCUMENT_REJECTED,
                             StatisticsDocumentTypeEnum.SEND, _cteProcessor.TorrelioJob,
                             _cteConnection.AmbientType);
-                        if (statisticItem != null) transactionMethodsManager.AddMethod(() => this._pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                        if (statisticItem != null) transactionMethodsManager.AddMethod(() => this._servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                         _processorHelperCTe.VerifyProcessForAutoReprocessHQL(sendProcessor.ProcessorData.ProcessID, cStat,
                                 sendProcessor.ProcessorData.LogDocID, this._log);
@@ -222,13 +222,13 @@ var keyValue = xmlDoc.FindElement("infCte").Attributes("Id").FirstOrDefault().Va
                     // Every document failed, so nothing is resent. The batch is closed as
                     // RECEIVED, and its status write joins the queued rejection records.
                     batch.BatchStatus = BatchStatusEnum.Received;
-                    transactionMethodsManager.AddMethod(() => this._pool.BatchService.UpdateById(this._batch,
+                    transactionMethodsManager.AddMethod(() => this._servicesPool.BatchService.UpdateById(this._batch,
                         _batch.GetPropertyInfo(() => _batch.BatchStatus)));
-                    this._databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager);
+                    this._databaseFacade.InvokeTransactionMethods(transactionMethodsManager);
                     this._log.DebugFormat("Todos os documentos do lote ID {0} estavam com falha de schema", _cteProcessor.LotID);
                 }
 
-                this._databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager);
+                this._databaseFacade.InvokeTransactionMethods(transactionMethodsManager);
 
             }
             catch (DatabaseException ex)

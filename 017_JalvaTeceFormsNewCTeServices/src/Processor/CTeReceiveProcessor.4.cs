@@ -43,9 +43,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             // Empty or null texts become a null compressed value instead of compressed empty
             // content. All three fields use UTF-8.
-            fdfProcess.ProcessData.CompressedDocumentLegacy = !string.IsNullOrEmpty(fdfProcess.ProcessData.DocumentLegacy) ? Core.Util.CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.DocumentLegacy, Encoding.UTF8) : null;
-            fdfProcess.ProcessData.CompressedExtraDoc = !string.IsNullOrEmpty(fdfProcess.ProcessData.ExtraDoc) ? Core.Util.CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.ExtraDoc, Encoding.UTF8) : null;
-            fdfProcess.ProcessData.CompressedRetXml = !string.IsNullOrEmpty(fdfProcess.ProcessData.RetXml) ? Core.Util.CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.RetXml, Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedDocumentLegacy = !string.IsNullOrEmpty(fdfProcess.ProcessData.DocumentLegacy) ? Core.Util.CompressionHelper.Compress(fdfProcess.ProcessData.DocumentLegacy, Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedExtraDoc = !string.IsNullOrEmpty(fdfProcess.ProcessData.ExtraDoc) ? Core.Util.CompressionHelper.Compress(fdfProcess.ProcessData.ExtraDoc, Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedRetXml = !string.IsNullOrEmpty(fdfProcess.ProcessData.RetXml) ? Core.Util.CompressionHelper.Compress(fdfProcess.ProcessData.RetXml, Encoding.UTF8) : null;
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
 
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Rejection, StatusMessages.KEngagementReceiptOnSEFAZFailed, JalvaTec.eFormsMessages.Messages.TentativasPendenciaEPECEsgotadas.GetHashCode()));
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.EPECRejected));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cstat, LogDocumentStatusEnum.EPECRejected));
 
                     _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.WsNfeReceipt, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                 }
@@ -133,19 +133,19 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // committed together.
             _cteProcessor.IdentifyList.ForEach(delegate (string id)
             {
-                _cteProcessor.DicProcessors[id].SaveLogDocumentStatus(_databaseFacade, LogDocumentStatusEnum.SefazRejected, transactionManager: transactionManager);
-                _cteProcessor.DicProcessors[id].SaveLogDocumentMessage(_databaseFacade, cstat, msgDescription, LogDocumentStatusEnum.SefazRejected, MessageKindEnum.Rejection, transactionManager: transactionManager, messageType: MessageType.SEFAZ);
-                _integrationHelper.CreateIntegrationProcessHQL(_cteProcessor.DicProcessors[id].ProcessorData, ProcessorEnum.WsNfeReceipt, processDataID: _cteProcessor.DicProcessors[id].ProcessorData.ProcessDataID, logDocId: _cteProcessor.DicProcessors[id].ProcessorData.LogDocID, registryProcessId: _cteProcessor.DicProcessors[id].ProcessorData.RegistryProcessID, transactionManager: transactionManager);
+                var rejectedData = _cteProcessor.DicProcessors[id].ProcessorData;
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(rejectedData.ProcessID, rejectedData.LogDocID, cstat, LogDocumentStatusEnum.SefazRejected));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(rejectedData.ProcessID, rejectedData.LogDocID, MessageKindEnum.Rejection, StatusMessages.Erro, cstat, msgDescription, MessageType.SEFAZ));
+                _integrationHelper.CreateIntegrationProcessHQL(rejectedData, ProcessorEnum.WsNfeReceipt, processDataId: rejectedData.ProcessDataID, logDocumentId: rejectedData.LogDocID, registryProcessId: rejectedData.RegistryProcessID, transactionMethodsManager: transactionManager);
                 //[1.12.32.004] Remove o ProcessID da lista, erro apresentado nos retornos tardiros[#75898]
-                if (_cteProcessor.TorrelioJob.TorrelioLinkComponent.Update)
-                    _cteProcessor.DicProcessors[id].ProcessorData.Job.JobConfigXmlObject.Process.ID.Remove(_cteProcessor.DicProcessors[id].ProcessorData.ProcessID.ToString());
+                _batch.ProcessIdList = string.Join(",", (_batch.ProcessIdList ?? string.Empty).Split(',').Where(processId => processId.Trim() != rejectedData.ProcessID.ToString()));
             });
 
             _batch.BatchStatus = BatchStatusEnum.SefazRejected;
 
             // The batch status update is queued last, in the same transaction as the document
             // records.
-            transactionManager.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus))));
+            transactionManager.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus), _batch.GetPropertyInfo(() => _batch.ProcessIdList))));
             _databaseFacade.InvokeTransactionMethods(transactionManager);
 
             _log.DebugFormat("Rejeitados os {0} documento(s) do lote: {1}. XmlRetornado {2}", _cteProcessor.DicProcessors.Count, _cteProcessor.LotID, strRecRecepcao);
@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // Any failure, including an unparsable answer or a missing cStat, marks every
                 // document in the batch as an internal error and reports cstat 999 so the caller
                 // can tell it apart from a real answer.
-                _cteProcessor.IdentifyList.ForEach((x) => _cteProcessor.DicProcessors[x].LogDocumentService.SetInternalError());
+                _cteProcessor.IdentifyList.ForEach((x) => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.DicProcessors[x].ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Error)));
                 _cteProcessor.LastLogEntry = DateTime.Now;
                 _log.ErrorFormat("Erro consultando resultado de processamento do lote {0} na URL {1}. Detalhes: {2}", _cteProcessor.LotID, _cteConnection.cteRegress, ExceptionHelper.FormatExceptionMsg(ex));
                 sefazReturn.cstat = 999;

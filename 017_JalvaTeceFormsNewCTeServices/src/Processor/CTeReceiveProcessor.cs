@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // the offline time.
                         var SefazReplyTime = (sefazWsReturn.SefazReturnDatetime - _cteProcessor.LastSend).TotalMilliseconds;
                         if (SefazReplyTime > delay)
-                            UnstableConnectionManager.Instance.AddUnstableConnection(_cteConnection.Id, Offline, _cteProcessor.TorrelioJob.CertficateName, "1", false);
+                            UnstableConnectionManager.Instance.AddUnstableConnection(_cteConnection.Id, Offline, ((TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).CertficateName, "1", false);
                     }
 
                     var xMotivo = _xmlHelperCTe.GetDynamicMessage(cStat, "", sefazReturn);
@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _cteProcessor.StartDateReQueue = DateTime.Now;
 
                         // AL-3349 - Caso exista uma regra de tempo limite para receber o retorno, adicionar mais 1 min.
-                        var timeoutValue = _cteProcessor.TorrelioJob.ReturnReceiptTimeout > 0 ? (_cteProcessor.TorrelioJob.ReturnReceiptTimeout + 1) : 20;
+                        var timeoutValue = ((TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout > 0 ? (((TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout + 1) : 20;
                         // With a job timeout of 10 the limit is 11 minutes after the first
                         // execution; with no timeout set it is 20.
                         if (DateTime.Now.Subtract(_cteProcessor.FirstTimeExecution).TotalMinutes >= timeoutValue)
@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     case (int)CTeStatus.LOT_PROCESSED:
                         _log.DebugFormat("Lote: {0} processado com sucesso", _cteProcessor.LotID);
 
-                        ProcessReturn(sefazReturn, _cteProcessor.DicProcessors, _cteProcessor.IdentifyList, _cteProcessor.LotID);
+                        ProcessReturn(sefazReturn, _cteProcessor.DicProcessors, _cteProcessor.IdentifyList, _cteProcessor.LotID, false);
                         return false;
                     case (int)CTeStatus.LOT_NOT_FOUND:
                         _cteProcessor.LotNotFound = true;
@@ -205,7 +205,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             _batch.BatchStatus = BatchStatusEnum.STOPPED;
                             transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus)));
 
-                            _cteProcessor.IdentifyList.ForEach(documentKey => _integrationHelper.CreateIntegrationProcess(_cteProcessor.DicProcessors[documentKey].ProcessorData, ProcessorEnum.CTE.CTeProcessor.WaitingSendProcessor, transactionManager));
+                            _cteProcessor.IdentifyList.ForEach(documentKey => _integrationHelper.CreateIntegrationProcess(_cteProcessor.DicProcessors[documentKey].ProcessorData, ProcessorEnum.CteSend, transactionManager));
 
                             // The batch status update and all integration processes are committed
                             // together in one transaction.
@@ -257,7 +257,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private void CreateAutomaticAdjustForDocument(string key, IProcessor recProcessor, ITransactionMethodsManager transactionManager)
         {
             _log.DebugFormat("Criando ped-ajuste automático para o documento: {0} - Job: {1}", key, _cteProcessor.TorrelioJob.JobName);
-            var logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)DocumentStatusEnum.DocumentRejected };
+            var logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = (int)LogDocumentStatusEnum.Rejected };
 
             transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 

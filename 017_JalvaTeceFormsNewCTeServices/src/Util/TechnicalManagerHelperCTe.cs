@@ -73,7 +73,8 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 log.Debug($"Adicionando dados do grupo 'infRespTec' no documento {documentKey}");
                 // The new node uses infCte's default namespace so that it stays in the CTe
                 // namespace.
-                infCte.Add(technicalManager.GetInfRespTecNode(documentKey, infCte.GetDefaultNamespace(), JobTypeVersion.CTe));
+                // idCSRT takes 3 digits in the CT-e layout (the Connector's helper uses the same size for CT-e).
+                infCte.Add(technicalManager.GetInfRespTecNode(documentKey, infCte.GetDefaultNamespace(), 3));
 
                 log.Debug($"Processamento do grupo 'infRespTec' finalizado para o documento {documentKey}");
             }

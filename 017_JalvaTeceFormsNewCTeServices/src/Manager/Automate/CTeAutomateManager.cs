@@ -254,7 +254,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             if (contingSerie == null)
             {
                 // Try to find contingency serie by document kind
-                string tpEmis = oldLogDocument.DocumentKey.GetEmissionTypeFromDocumentKey();
+                string tpEmis = JalvaTec.eForms.Services.Util.DocKeyHelper.GetEmissionTypeFromDocumentKey(oldLogDocument.DocumentKey);
                 // The first two characters of the access key are the UF code. Convert.ToUInt16
                 // throws if they are not numeric.
                 int uf = Convert.ToUInt16(oldLogDocument.DocumentKey.Substring(0, 2));
@@ -315,7 +315,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             string auxUf = string.Empty, auxYear = string.Empty, auxMonth = string.Empty, auxCnpj = string.Empty, auxModel = string.Empty;
                             string auxSerie = string.Empty, auxDocNumber = string.Empty, auxTpEmis = string.Empty, auxCode = string.Empty, auxDV = string.Empty;
-                            _xmlHelper.SplitAccessKey(baseSendProcess.LogDocument.DocumentKey, out auxUf, out auxYear, out auxMonth, out auxCnpj, out auxModel, out auxSerie, out auxDocNumber, out auxTpEmis, out auxCode, out auxDV);
+                            this._xmlHelper.SplitAccessKey(baseSendProcess.LogDocument.DocumentKey, out auxUf, out auxYear, out auxMonth, out auxCnpj, out auxModel, out auxSerie, out auxDocNumber, out auxTpEmis, out auxCode, out auxDV);
                             newTpEmis = GenerateNewCTeTpEmis(baseSendProcess.LogDocument.DocumentKey, Convert.ToInt32(auxUf), auxTpEmis, cteJob, generateNewDocensLog, cteType, baseSendProcess, auxSerie);
                             // An empty tpEmis means no contingency applies. The automate row is
                             // deleted, and no send process is returned.
@@ -491,7 +491,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         {
                             string b_uf = null, b_year = null, b_month = null, b_cnpj = null, b_model = null;
                             string b_serie = null, b_docNumber = null, b_tpEmis = null, b_code = null, b_DV = null;
-                            _xmlHelper.SplitAccessKey(baseSendProcess.LogDocument.DocumentKey, out b_uf, out b_year, out b_month, out b_cnpj, out b_model, out b_serie, out b_docNumber, out b_tpEmis, out b_code, out b_DV);
+                            this._xmlHelper.SplitAccessKey(baseSendProcess.LogDocument.DocumentKey, out b_uf, out b_year, out b_month, out b_cnpj, out b_model, out b_serie, out b_docNumber, out b_tpEmis, out b_code, out b_DV);
                             newTpEmis = GenerateNewCTeTpEmis(baseSendProcess.LogDocument.DocumentKey, automate.Type, Convert.ToInt32(b_uf), b_tpEmis, cteJob, generateNewDocensLog, cteType, baseSendProcess, true);
 
                             if (string.IsNullOrEmpty(newTpEmis))
@@ -753,7 +753,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
         {
             log.DebugFormat("Inserindo novo LOGDOCUMENT para registro de automatização {0} - LOGDOCID anterior: {1} - nova chave de acesso: {2}", automate.Id, baseSendProcess.LogDocument.Id, newAccessKey);
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.Create(newLogDocument));
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseSendProcess, newLogDocument));
+            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(baseSendProcess, newLogDocument, null, LogDocumentStatusEnum.Automated));
 
             log.DebugFormat("Novo LOGDOCID: {0} - registro de automatização {1} - nova chave de acesso: {2}", newLogDocument.Id, automate.Id, newAccessKey);
 

@@ -126,6 +126,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // writes throws, no follow-up process is created.
             integrationHelper.CreateIntegrationProcess(process.Job, process, integrationProcessType, null);
         }
+
+        /// <summary>
+        /// The process this step runs for still stands and was not aborted meanwhile; the CT-e event
+        /// processors stop before writing their event row when it is not.
+        /// </summary>
+        protected bool IsAValidProcess()
+        {
+            ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_processorDTO.ProcessID));
+            return process != null && process.ProcessStatus != ProcessStatusEnum.Aborted;
+        }
     }
 
 }
