@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // the offline time.
                         var SefazReplyTime = (sefazWsReturn.SefazReturnDatetime - _cteProcessor.LastSend).TotalMilliseconds;
                         if (SefazReplyTime > delay)
-                            UnstableConnectionManager.Instance.AddUnstableConnection(_cteConnection.Id, Offline, ((TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).CertficateName, "1", false);
+                            UnstableConnectionManager.Instance.AddUnstableConnection(_cteConnection.Id, Offline, ((JalvaTec.eForms.New.Core.Business.Model.VO.TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).CertficateName, "1", false);
                     }
 
                     var xMotivo = _xmlHelperCTe.GetDynamicMessage(cStat, "", sefazReturn);
@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _cteProcessor.StartDateReQueue = DateTime.Now;
 
                         // AL-3349 - Caso exista uma regra de tempo limite para receber o retorno, adicionar mais 1 min.
-                        var timeoutValue = ((TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout > 0 ? (((TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout + 1) : 20;
+                        var timeoutValue = ((JalvaTec.eForms.New.Core.Business.Model.VO.TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout > 0 ? (((JalvaTec.eForms.New.Core.Business.Model.VO.TorrelioEletronicJobVO)_cteProcessor.TorrelioJob).ReturnReceiptTimeout + 1) : 20;
                         // With a job timeout of 10 the limit is 11 minutes after the first
                         // execution; with no timeout set it is 20.
                         if (DateTime.Now.Subtract(_cteProcessor.FirstTimeExecution).TotalMinutes >= timeoutValue)

@@ -246,21 +246,32 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             return false;
         }
 
+        /// <summary>
+        /// The document key signed with the certificate's private key (RSA-SHA1, Base64), the sign parameter
+        /// of a contingency QR code link (as the Connector signs the MDF-e contingency QR code).
+        /// </summary>
+        private static string CreateSignatureForQRcode(string certificateName, string documentKey)
+        {
+            var certificate = HelperXml.GetCertificate(certificateName, false);
+            using (var rsa = System.Security.Cryptography.X509Certificates.RSACertificateExtensions.GetRSAPrivateKey(certificate))
+                return Convert.ToBase64String(rsa.SignData(Encoding.UTF8.GetBytes(documentKey), System.Security.Cryptography.HashAlgorithmName.SHA1, System.Security.Cryptography.RSASignaturePadding.Pkcs1));
+        }
+
         public string SignXmlNullifyCTe(string xmlNullify, string certificateName, bool connStatus)
         {
             // Any existing signature is removed before signing infInut, so signing the same
             // request again does not leave two signatures. connStatus is not read.
-            return SecurityHelper.SignElement(RemoveSignature(xmlNullify), "infInut", certificateName);
+            return HelperXml.SignElement(RemoveSignature(xmlNullify), "infInut", certificateName);
         }
 
         public string SignXmlEventCTe(string xmlEvent, string certificateName, bool connStatus)
         {
-            return SecurityHelper.SignElement(RemoveSignature(xmlEvent), "infEvento", certificateName);
+            return HelperXml.SignElement(RemoveSignature(xmlEvent), "infEvento", certificateName);
         }
 
         public string SignEPECCTe(string xmlEPEC, string certName, bool connStatus)
         {
-            return SecurityHelper.SignElement(RemoveSignature(xmlEPEC), "infEvento", certName);
+            return HelperXml.SignElement(RemoveSignature(xmlEPEC), "infEvento", certName);
         }
 
         /// <summary>
@@ -796,7 +807,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 // certificate, appended as a sign parameter.
                 if (isContingency)
                 {
-                    var signature = SecurityHelper.CreateSignatureForQRcode(certificateName, documentKey);
+                    var signature = CreateSignatureForQRcode(certificateName, documentKey);
                     link = GenerateQRCodeLinkContingency(documentKey, tpAmb, signature);
                 }
                 else
@@ -1591,11 +1602,11 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             // placed with the QR group taken into account.
             if (xmlCTe.Contains("<infCTeSupl>"))
             {
-                return SecurityHelper.SignElement(RemoveSignature(xmlCTe), "infCte", certName, "infCTeSupl");
+                return HelperXml.SignElement(RemoveSignature(xmlCTe), "infCte", certName, "infCTeSupl");
             }
             else
             {
-                return SecurityHelper.SignElement(RemoveSignature(xmlCTe), "infCte", certName);
+                return HelperXml.SignElement(RemoveSignature(xmlCTe), "infCte", certName);
             }
         }
 
@@ -1629,7 +1640,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
         public string SignXmlCancCTe (string xmlCanc, string certificateName, bool connStatus)
         {
-            return SecurityHelper.SignElement (RemoveSignature (xmlCanc), "infCanc", certificateName);
+            return HelperXml.SignElement(RemoveSignature (xmlCanc), "infCanc", certificateName);
         }
 
         public string GetXmlWithNRegEPEC(IProcessorDTO processor, string eXml)
