@@ -21,6 +21,9 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Monitor;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Print;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Statistics;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
@@ -151,26 +154,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // this snapshot, so statuses queued further down in this loop do not show up in
                 // it.
                 List<LogDocumentStatusEnum> logDocStatusList = _databaseFacade.
-                     InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.GetStatusHQL(recProcessor.ProcessorData.LogDocID));
+                     InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnumHQL(recProcessor.ProcessorData.LogDocID));
 
                 string protCTeXml = xInfProt.ToString();
                 // For an untrusted denial, a waiting message with a 30-second retry is saved at
                 // once, and then the authority is consulted directly.
                 if (fakeReturn)
                 {
-                    _databaseFacade.InvokeSingleMethod(() =>
-                    {
-                        LogDocumentMessageVO logMess = new LogDocumentMessageVO();
-                        logMess.Message = $"5-envOk - {spDescription}";
-                        logMess.MessageStatus = TORRELIOMessageStatus.WAITING_TIMEOUT;
-                        logMess.ShortMessage = spDescription;
-                        logMess.DangerLevel = LogLevel.ERROR;
-                        logMess.LogDocument = new LogDocumentVO();
-                        logMess.LogDocument.Id = recProcessor.ProcessorData.LogDocID;
-                        logMess.ReceiptDateTime = null;
-                        logMess.RetrySeconds = 30;
-                        return logMess;
-                    });
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID,
+                        MessageKindEnum.CTe, StatusMessages.Aguardando, cStat, $"5-envOk - {spDescription}", MessageType.Geral));
 
                     _log.DebugFormat("Documento Denegado com protocolo não retornado pela SEFAZ, consultando status do documento {0}", chaveCte);
                     string statusXml = ConsultDocument(chaveCte, recProcessor);
@@ -213,7 +205,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
 
                 //Verificando se o documento foi emitido em EPEC (tpEmis = 4)
-                string modCte = _xmlHelperCTe.RemoveDocumentKeyPrefix(chaveCte).Substring(34, 1);
+                string modCte = chaveCte.RemoveDocumentKeyPrefix().Substring(34, 1);
 
                 // EPEC rejected with 697 is handled only the first time, when no earlier 697
                 // status exists. The emission date is replaced with the event registration date,
@@ -222,7 +214,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // through continue.
                 if (modCte.Equals("4") && cStat.Equals(697))
                 {
-                    ProcessorDTO processorDTO = recProcessor.ProcessorData;
+                    ProcessorDTO processorDTO = (ProcessorDTO)recProcessor.ProcessorData;
                     /*efetua tratamento específico para quando a nota foi rejeitada no EPEC*/
                     int qtd = _servicesPool.LogDocumentStatusService.GetRejectedStatusCount(processorDTO.LogDocID, 697);
 
@@ -257,14 +249,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                             ProcessDataVO currentProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(processorDTO.ProcessDataID));
                             currentProcessData.DocumentLegacy = processorDTO.eXml;
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.PutHQL(currentProcessData));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Update(currentProcessData));
 
                             // These writes are committed straight away, outside the batch
                             // transaction, so they happen before the reprocess request.
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.DeleteHQL(logDocStatusList));
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(processorDTO.LogDocID, 2)));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(processorDTO.LogDocID, logDocStatusList.ToArray()));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, (LogDocumentPendingStatusEnum)2));
 
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(processorDTO.LogDocID));
+                            // The previous statistic of the document gives way to the one its reprocess records
+                            // (StatisticsService.InsertOrUpdateStatisticsItem replaces it by key).
 
                             _log.DebugFormat("Solicitando reprocessamento para o documento {0} com a data de emissão alterada.", processorDTO.DocumentKey);
                         IRemoting remotingServer = (IRemoting)Activator.GetObject(typeof(IRemoting), "tcp://localhost:" + _job.Executor.ConnectorInstance.RemotingPort.ToString() + "/RemotingImpl");
@@ -287,8 +280,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // not written straight away.
                         if (cStat == 204)
                         {
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.DeleteHQL(logDocStatusList)));
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(recProcessor.ProcessorData.LogDocID, 1))));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(recProcessor.ProcessorData.LogDocID, logDocStatusList.ToArray())));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, (LogDocumentPendingStatusEnum)1)));
                         }
 
                         autXml = ConsultDocument(chaveCte, recProcessor);
@@ -299,7 +292,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // Stored processes are found by the digest value the authority
                             // returned. The one whose signed XML carries the same DigestValue is
                             // taken as the authorised send.
-                            List<ProcessVO> cteProcesses = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByFingerPrintHQL(XDocument.Parse(autXml).FindElement("digVal").ValueOrDefault()));
+                            List<ProcessVO> cteProcesses = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessListHQL(recProcessor.ProcessorData.LogDocID, ProcessorEnum.SendProcessor));
                             ProcessVO protProcess = null;
                             XDocument xDocRetAut = XDocument.Parse(autXml);
                             string strDigval = xDocRetAut.FindElement("digVal").ValueOrDefault();
@@ -338,15 +331,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                         else if (!String.IsNullOrEmpty(autXml))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME_OTHERS }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Duplicated));
                         }
                         else if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME, LogDocumentStatusEnum.DOCUMENTO_DENEGADO_BASENAME, LogDocumentStatusEnum.CANCELADO_BASENAME, LogDocumentStatusEnum.EVENTO_CARTACORRECAO_BASENAME }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Duplicated));
                         }
                         else
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.PERMISSAO_NEGADA_VALIDACAO_DOCUMENTO }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Duplicated));
                         }
                         // Pauses for 10 ms after each duplicate check.
                         System.Threading.Thread.Sleep(10);
@@ -358,7 +351,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Documento: {0} - lote: {1} - AUTORIZADO", chaveCte, batchId);
                     // The file name comes from the processor when it has one. Otherwise it is read
                     // from the database, and the processor copy is updated to match.
-                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = string.IsNullOrWhiteSpace(recProcessor.ProcessorData.InputFileName) ? _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) : recProcessor.ProcessorData.InputFileName } };
+                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = string.IsNullOrWhiteSpace(recProcessor.ProcessorData.InputFileName) ? _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetInputFileName(recProcessor.ProcessorData.ProcessDataID)) : recProcessor.ProcessorData.InputFileName } };
                     recProcessor.ProcessorData.InputFileName = process.ProcessData.ProcessFileName;
                     process.Job = recProcessor.ProcessorData.TorrelioJob;
                     process.LogDocId = recProcessor.ProcessorData.LogDocID;
@@ -373,9 +366,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
                     process.ProcessStatus = ProcessStatusEnum.Processed;
-                    services.AddMethod(() => _servicesPool.ProcessService.PutHQL(process));
-                    // The reprocess counter goes up at once, not inside the batch transaction.
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
+                    services.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
+                    services.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));
 
                     _repository.AddFile(protCTeXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
 
@@ -385,9 +377,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         fileNameToJob = chAutorizacao + "-extradoc.xml";
                         _repository.AddFile(recProcessor.ProcessorData.ExtraDoc, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
                     }
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
-                    services.AddMethod(() => _processorHelperCTe.CheckAndUpdateProcessorHistoryHQL(recProcessor.ProcessorData.LogDocID, _log));
+                    // The print and cold processes of the document are created per link-group child further down.
 
                     // A contingency document that has to wait for authorisation gets its send
                     // status updated. This is skipped if it is already pending contingency
@@ -396,7 +386,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         if (!_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                         }
                     }
 
@@ -420,71 +410,57 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // flagged as not deletable.
                     if (cteType == CTeTypeEnum.CANCELLATION)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_ANULADO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.DOCUMENTO_ANULADO));
 
                         //Busca a chave do CT-e cancelado
                         voidedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
-                        voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByDocumentKeyHQL(voidedCTeKey));
+                        voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(_cteProcessor.TorrelioJob.Id, voidedCTeKey));
                         if (voidedLogDoc != null)
-                            voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetLastProcessByLogDocHQL(voidedLogDoc));
+                            voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(voidedLogDoc.Id, ProcessorEnum.SendProcessor));
 
                         if (voidedProcess != null && voidedLogDoc != null)
                         {
                             // remove o statistics do CT-e cancelado, para não percontabilizar.
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(voidedLogDoc.Id));
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
-                            {
-                                JobId = voidedProcess.JobId,
-                                ProcessDataId = voidedProcess.ProcessDataId,
-                                ProcessId = voidedProcess.Id,
-                                StatisticsDocumentType = StatisticsDocumentTypeEnum.SEND_DOCUMENT,
-                                StatisticsStatus = StatisticsStatusEnum.LOGDOC_ANULADO,
-                                LogDocId = voidedLogDoc.Id
-                            }));
+                            StatisticsVO voidedLogDocStatistic = _statisticsHelperCTe.CreateStatisticsItemHQL(_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(voidedProcess.ProcessDataId)).DocumentLegacy, voidedLogDoc.DocumentKey, StatisticsStatusEnum.LOGDOC_ANULADO, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                            if (voidedLogDocStatistic != null)
+                                services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(voidedLogDocStatistic));
                         }
                         if (voidedLogDoc != null)
                         {
                             voidedLogDoc.AllowDelete = false;
-                            services.AddMethod(() => _servicesPool.LogDocumentService.PutHQL(voidedLogDoc));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetAllowDelete(voidedLogDoc.Id, false));
                         }
                         // Messages for this document are deleted at once, outside the transaction.
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.RemoveByLogDocIdHQL(recProcessor.ProcessorData.LogDocID));
                     }
                     else if (cteType == CTeTypeEnum.REPLACEMENT)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_SUBSTITUIDO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.DOCUMENTO_SUBSTITUIDO));
 
                         //Busca a chave do CT-e substituído
                         replacedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
-                        replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByDocumentKeyHQL(replacedCTeKey));
+                        replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(_cteProcessor.TorrelioJob.Id, replacedCTeKey));
                         if (replacedLogDoc != null)
-                            replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetLastProcessByLogDocHQL(replacedLogDoc));
+                            replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(replacedLogDoc.Id, ProcessorEnum.SendProcessor));
 
                         if (replacedProcess != null && replacedLogDoc != null)
                         {
                             // remove o statistics do CT-e substituído, para não percontabilizar.
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(replacedLogDoc.Id));
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
-                            {
-                                JobId = replacedProcess.JobId,
-                                ProcessDataId = replacedProcess.ProcessDataId,
-                                ProcessId = replacedProcess.Id,
-                                StatisticsDocumentType = StatisticsDocumentTypeEnum.SEND_DOCUMENT,
-                                StatisticsStatus = StatisticsStatusEnum.LOGDOC_REPLACED_BY_OTHER,
-                                LogDocId = replacedLogDoc.Id
-                            }));
+                            StatisticsVO replacedLogDocStatistic = _statisticsHelperCTe.CreateStatisticsItemHQL(_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(replacedProcess.ProcessDataId)).DocumentLegacy, replacedLogDoc.DocumentKey, StatisticsStatusEnum.LOGDOC_REPLACED_BY_OTHER, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                            if (replacedLogDocStatistic != null)
+                                services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(replacedLogDocStatistic));
                         }
                         if (replacedLogDoc != null)
                         {
                             replacedLogDoc.AllowDelete = false;
-                            services.AddMethod(() => _servicesPool.LogDocumentService.PutHQL(replacedLogDoc));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetAllowDelete(replacedLogDoc.Id, false));
                         }
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.RemoveByLogDocIdHQL(recProcessor.ProcessorData.LogDocID));
                     }
 
                     StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.APPROVED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                     // The shared batch processor takes this document's XML and return. After the
                     // loop it holds the values of the last authorised document.
@@ -507,13 +483,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         bool linkedCanNotPrint = false;
                         if(!FSDAPrintBlockerManager.Instance.CanPrint(_cteProcessor.TorrelioJob.Id))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                StatusHistoryVO.SENT_TO_COLD));
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
-                            {
-                                LogDocumentId = recProcessor.ProcessorData.LogDocID,
-                                StatusCode = (int)LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO
-                            }));
+                            services.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO));
                             linkedCanNotPrint = true;
                         }
 
@@ -521,14 +492,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // below does check it.
                         if (recProcessor.ProcessorData.AddDataXml.Contains("BloquearImpressao"))
                         {
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                StatusHistoryVO.SENT_TO_COLD)));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
-                            {
-                                LogDocumentId = recProcessor.ProcessorData.LogDocID,
-                                StatusCode = (int)LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA
-                            })));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA)));
                             linkedCanNotPrint = true;
                         }
 
@@ -554,11 +520,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA)
                                         && (recProcessor.ProcessorData.AddDataXml == null || !recProcessor.ProcessorData.AddDataXml.InvariantContains("<NaoImprimirDocumento")))
                                     {
-                                        FormConnectionVO formConn = _databaseFacade.InvokeSingleMethod(() => _servicesPool.FormConnectionService.GetByIdJoinedHQL(child.OutputConnection.Id));
+                                        FormConnectionVO formConn = _databaseFacade.InvokeSingleMethod(() => _servicesPool.FormsConnectionService.GetByIdHQL(child.OutputConnection.Id));
 
                                         if (formConn.PrintDirect)
                                         {
-                                            FormsProcessorDTO formsProcessorDTO = (FormsProcessorDTO)_processorHelperCTe.GetFormsProcessorDTOHQL(recProcessor.ProcessorData, formConn, ref formsError, true, _xmlHelperCTe.IsCTeContingencyEmis(recProcessor.ProcessorData.TpEmis));
+                                            FormsProcessorDTO formsProcessorDTO = (FormsProcessorDTO)_processorHelperCTe.GetFormsProcessorDTOHQL(recProcessor.ProcessorData, formConn, ref formsError, true, _xmlHelperCTe.IsCTeContingencyEmis(recProcessor.ProcessorData.TpEmis), false);
                                             if (formsProcessorDTO != null)
                                             {
                                                 ProcessVO formsProcess = _processorHelperCTe.GetProcessVOHQL(child.OutputConnection.Id, ProcessorEnum.COMUM_IMPRESSAO, recProcessor.ProcessorData, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
@@ -570,8 +536,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                                     formsProcess.Printer.Id = formsProcessorDTO.PrinterId;
                                                 }
                                                 services.AddMethod(
-                                                    () => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                    StatusHistoryVO.SENT_TO_FORM))
+                                                    () => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoForms))
                                                 );
                                                 // The key is the DTO, so each print or cold DTO adds
                                                 // one entry. The pairs are queued only after the
@@ -587,8 +552,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     if (coldProcess.Job == null)
                                         coldProcess.Job = _cteProcessor.TorrelioJob;
 
-                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                        StatusHistoryVO.SENT_TO_COLD)));
+                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
                                     processPairs[coldProcessorDTO] = coldProcess;
 
@@ -636,11 +600,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         // and does not save it.
                                         coldUpdateProcess.LogDocument.DocumentKey = coldUpdateProcessorDTO.DocumentKey;
 
-                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                            StatusHistoryVO.CN_RECEIVED_SENT_TO_COLD)));
+                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
-                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(coldUpdateProcess.LogDocument.Id,
-                                                                                                                                                            StatusHistoryVO.SENT_TO_COLD)));
+                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, coldUpdateProcess.LogDocument.Id, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
                                         processPairs[coldUpdateProcessorDTO] = coldUpdateProcess;
                                     }
@@ -658,13 +620,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Documento: {0} - lote: {1} - DENEGADO", chaveCte, batchId);
                     // The denied path saves the process and reprocess counter at once, not through
                     // the queued transaction.
-                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) } };
+                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetInputFileName(recProcessor.ProcessorData.ProcessDataID)) } };
 
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
                     process.ProcessStatus = ProcessStatusEnum.Processed;
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.PutHQL(process));
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));
 
                     string fileNameToJob = chAutorizacao + "-cte.xml";
                     _repository.AddFile(recProcessor.ProcessorData.eXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
@@ -687,8 +649,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     ProcessVO coldProcess = _processorHelperCTe.GetProcessVOHQL(child.OutputConnection.Id, ProcessorEnum.CTE_COLD_OUTPUT_PROCESSOR, recProcessor.ProcessorData, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                                     coldProcess.Job = _cteProcessor.TorrelioJob;
 
-                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                        StatusHistoryVO.SENT_TO_COLD)));
+                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
                                     coldProcessorDTO.ProcessDataID = coldProcess.ProcessDataId;
                                     // The cold output for a denied document is flagged as
@@ -703,12 +664,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     fileNameToJob = chAutorizacao + "-den.xml";
                     _repository.AddFile(protCTeXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
 
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
+                    // The cold processes of the denied document are created per link-group child above.
 
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                        services.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                     }
 
                     _integrationHelper.CreateIntegrationProcessHQL(
@@ -721,7 +681,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.DENIED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 }
                 else
                 {
@@ -730,11 +690,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // document is marked pending consult and a timeout integration is queued.
                     if (cStat == 204)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.PENDENTE_CONSULTA));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.PENDENTE_CONSULTA));
 
                         if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                         }
 
                         _integrationHelper.CreateIntegrationProcessHQL(
@@ -747,8 +707,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected));
-                        services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.REJECTED));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
+                        services.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, (int)Messages.ErroDocumentoRejeitado));
 
                         // A rejected contingency document that is waiting and not pending
                         // validation gets a rejected integration. In every other case it gets a
@@ -765,7 +725,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                         else
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.SENT_TO_COLD));
+                            services.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold));
                         }
                     }
 
@@ -774,14 +734,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // eXml and key.
                     StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(uf, chAutorizacao, StatisticsStatusEnum.REJECTED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 }
                 // Every handled document, including rejected ones, is checked for automatic
                 // reprocessing with its final cStat.
                 _processorHelperCTe.VerifyProcessForAutoReprocessHQL(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, _log);
 
-                LogDocumentVO logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = DocumentStatusEnum.RECEPTION_COMPLETE };
-                services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.PutHQL(logDocument)));
+                services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized)));
             }
 
             // This log counts IdentifyList, which is not the same as the number of replies
@@ -789,7 +748,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _log.DebugFormat("Terminou de varrer as {0} notas do lote: {1}", ((EletronicSendProcessorDTO)_cteProcessor).IdentifyList.Count, batchId);
             _batch.BatchStatus = BatchStatusEnum.LOTE_PROCESSADO;
             _batch.Id = Convert.ToInt64(batchId);
-            services.AddMethod(() => _servicesPool.LotCteService.PutHQL(_batch));
+            services.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus)));
 
             // Batch documents that had no reply are handled here. They are listed in docKeyList
             // but were never added to cteProcessed.

@@ -22,7 +22,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
         /// Otherwise it replaces any existing group with the registered technical manager's data,
         /// or simply removes the group when no registration is found.
         /// </summary>
-        public string AddTechnicalManagerTags(string xml, TorrelioJobTypeEnum jobKind, int estateCode, ILog log, bool keepTechnicalManager)
+        public string AddTechnicalManagerTags(string xml, TorrelioJobTypeEnum jobKind, int estateCode, ILog log, bool keepTechnicalManager = false)
         {
             log.Debug($"Iniciando processamento do grupo 'infRespTec'");
 

@@ -12,6 +12,6 @@ namespace JalvaTec.eForms.New.ICTeServices.Interfaces.Util
     /// </summary>
     public interface ITechnicalManagerHelper
     {
-        string AddTechnicalManagerTags(string xml, TorrelioJobTypeEnum jobKind, int estateCode, ILog log, bool keepTechnicalManager);
+        string AddTechnicalManagerTags(string xml, TorrelioJobTypeEnum jobKind, int estateCode, ILog log, bool keepTechnicalManager = false);
     }
 }
