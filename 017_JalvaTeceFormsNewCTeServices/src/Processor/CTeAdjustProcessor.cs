@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using TorrelioDataAccessFacade.Repository;
 using JalvaTec.eForms.New.Core.Business;
 using JalvaTec.eForms.New.Core.Business.Constants;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
 using JalvaTec.eForms.New.Core.Business.DTO;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Cold;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Enum;
@@ -79,7 +80,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
     {
         private bool _updatedStatus = false;
         private ITransactionMethodsManager _transactionManager;
-        private IColdService _coldService = (IColdService)((AbstractServiceFactory)ConnectorServiceFactory.Instance).GetService(JalvaTec.Services.Business.ServiceConst.Cold);
+        private IColdService _coldService = (IColdService)((JalvaTec.Core.Service.AbstractServiceFactory)ConnectorServiceFactory.Instance).GetService(JalvaTec.Services.Business.ServiceConst.Cold);
         private bool _changeAllowDelete = true;
         private List<IProcessor> _coldAndFormsProcessors =  new List<IProcessor>();
         private IProcessorHelperCTe _processorHelper = null;
@@ -124,7 +125,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // to the cold queue.
                     foreach (var processor in _coldAndFormsProcessors)
                     {
-                        if (processor is FormsBatchSendProcessor)
+                        if (processor is IFormsBatchSendProcessor)
                             formsManager.EnqueueProcessor(processor);
                         else
                             _processorDTO.QueueManager.ColdQueue.Enqueue(processor);
@@ -203,7 +204,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             connection = _processorHelper.GetConnection(_processorDTO);
 
-            string cnpj = _processorDTO.DocumentKey.GetCNPJFromDocumentKey();
+            string cnpj = JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(_processorDTO.DocumentKey);
 
             // The license is checked only when AmbientType is 1. Other ambients skip the check.
             if (connection.AmbientType == 1)
@@ -439,7 +440,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // tied to an existing EVENTS row.
                         if (correctEvent == null)
                         {
-                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", eventKind.GetEnumDescription());
+                            _log.DebugFormat("Evento de {0} não foi encontrado na base de processamento, será substituído no último evento.", JalvaTec.Util.uUtil.GetEnumDescription(eventKind));
 
                             correctEvent = correctEvents.Last();
 
@@ -577,7 +578,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                         _transactionManager.AddMethod(() => CreateFormsProcess(formsProcessorDTO, formsProcess));
 
-                                        IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, eventProcess.Job), formsProcessorDTO);
+                                        IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, eventProcess.Job), new object[] { formsProcessorDTO });
 
                                         _coldAndFormsProcessors.Add(formsProcessor);
                                     }
@@ -594,7 +595,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                 _transactionManager.AddMethod(() => CreateColdProcess(coldProcessorDTO, coldProcess));
 
-                                IProcessor coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdInserter, eventProcess.Job), coldProcessorDTO);
+                                IProcessor coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdInserter, eventProcess.Job), new object[] { coldProcessorDTO });
 
                                 _coldAndFormsProcessors.Add(coldProcessor);
                             break;
@@ -690,7 +691,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             XElement infEventoRet = procEvento.FindChild("retEventoCTe").FindChild("infEvento");
             string tpEvento = infEventoEvento.FindChild("tpEvento").ValueOrDefault();
 
-            _log.DebugFormat("Inserindo informações de evento de {0}", correctEvent.TpEvento.GetEnumDescription());
+            _log.DebugFormat("Inserindo informações de evento de {0}", JalvaTec.Util.uUtil.GetEnumDescription(correctEvent.TpEvento));
 
             correctEvent.CStat = Convert.ToInt32(cStat);
             correctEvent.DHRegEvento = _eventsHelper.GetDHRegEvento(infEventoRet.ToString());
@@ -975,7 +976,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // end of ProcessReturn.
                     _changeAllowDelete = false;
 
-                    _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", eventKind.GetEnumDescription());
+                    _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", JalvaTec.Util.uUtil.GetEnumDescription(eventKind));
 
                     var coldSendEventProcessor = new EventProcessorDTO
                     {
@@ -994,7 +995,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     var coldEventProcess = _processorHelper.GetProcessVO(connectionAndEvents.Key, ProcessorEnum.ColdSendEventInserter, coldSendEventProcessor);
                     _transactionManager.AddMethod(() => CreateColdProcess(coldSendEventProcessor, coldEventProcess));
-                    var coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdSendEventInserter, _processorDTO.TorrelioJob), coldSendEventProcessor);
+                    var coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdSendEventInserter, _processorDTO.TorrelioJob), new object[] { coldSendEventProcessor });
                     _coldAndFormsProcessors.Add(coldProcessor);
 
                     // Each connection's cold process is committed before the next one is queued.
@@ -1003,7 +1004,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             catch
             {
-                _log.DebugFormat("Não será gerado documento do Cold para o evento de {0} do documento {1}, pois não foi possível estabelecer comunicação com as tabelas do Cold.", eventKind.GetEnumDescription(), _processorDTO.DocumentKey);
+                _log.DebugFormat("Não será gerado documento do Cold para o evento de {0} do documento {1}, pois não foi possível estabelecer comunicação com as tabelas do Cold.", JalvaTec.Util.uUtil.GetEnumDescription(eventKind), _processorDTO.DocumentKey);
             }
         }
 
@@ -1133,7 +1134,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (cstat == 100)
             {
                 // tpCTe decides whether another document is voided or replaced by this one.
-                CTeTypeEnum tpCTe = Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault()).ConvertToEnum<CTeTypeEnum>();
+                CTeTypeEnum tpCTe = (CTeTypeEnum)Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault());
                 _b2bHelper.CreateB2BProcess(correctSendProcess.ProcessData.DocumentLegacy, correctSendProcess.ProcessData.ExtraDoc, correctSendProcess, _log, _transactionManager);
 
                 StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(correctSendProcess.ProcessData.DocumentLegacy, _processorDTO.DocumentKey, StatisticsStatusEnum.Authorized,
@@ -1259,6 +1260,54 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             return convertedProcess;
         }
 
+        /// <summary>
+        /// For an authorization found by the adjust (cStat 100) on a document not yet marked authorized, queues the
+        /// outputs the return would have made: a print per direct-print forms child (unless printing is blocked by
+        /// FSDA or by the ERP), a cold insert per cold child, and for a cancellation or replacement CT-e the cold
+        /// update of the document it refers to.
+        /// </summary>
+        private void VerifyAndCreateColdAndFormsProcess(List<LogDocumentStatusEnum> statusList, ProcessVO process, XDocument protCTe, int cstat, ProcessVO correctSendProcess, XDocument xDocSendProcess)
+        {
+            if (cstat != 100 || statusList.Contains(LogDocumentStatusEnum.Authorized))
+                return;
+
+            if (!(_processorDTO.TorrelioJob.TorrelioLinkComponent is TorrelioLinkGroupVO) || ((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.Count == 0)
+                return;
+
+            bool needToPrint = FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id)
+                && !_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedFromERP);
+            string autXml = protCTe.ToString();
+
+            foreach (var child in ((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.OrderBy(x => x.OutputConnection.ConnectionType))
+            {
+                switch (child.OutputConnection.ConnectionType)
+                {
+                    case OutputConnectionType.Forms:
+                        if (needToPrint)
+                            CreateFormsAuthProcess(process, autXml, correctSendProcess, (FormConnectionVO)child.OutputConnection);
+                        break;
+
+                    case OutputConnectionType.Cold:
+                        var proc = (IProcessorDTO)_processorHelper.GetProcessorDTO(this);
+                        proc.eXml = correctSendProcess.ProcessData.DocumentLegacy;
+                        proc.eAutXml = autXml;
+                        string coldData = string.Empty;
+                        ColdProcessorDTO coldProcessorDTO = (ColdProcessorDTO)_processorHelper.GetColdProcessorDTO(proc, child.OutputConnection, ref coldData, false, false);
+                        var coldProcess = _processorHelper.GetProcessVO(child.OutputConnection, ProcessorEnum.ColdInserter, proc, correctSendProcess.ProcessData, correctSendProcess.LogDocument, correctSendProcess.RegistryProcess);
+
+                        _transactionManager.AddMethod(() => CreateColdProcess(coldProcessorDTO, coldProcess));
+
+                        IProcessor coldProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdInserter, correctSendProcess.Job), new object[] { coldProcessorDTO });
+                        _coldAndFormsProcessors.Add(coldProcessor);
+
+                        CTeTypeEnum tpCTe = (CTeTypeEnum)Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault());
+                        if (tpCTe == CTeTypeEnum.Cancel || tpCTe == CTeTypeEnum.Replacement)
+                            CreateColdUpdateProcess(correctSendProcess, xDocSendProcess, child, tpCTe, coldProcessor);
+                        break;
+                }
+            }
+        }
+
         private void CreateFormsAuthProcess(ProcessVO process, string autXml, ProcessVO correctSendProcess, FormConnectionVO formsConnection)
         {
             IProcessorDTO proc = (IProcessorDTO)_processorHelper.GetProcessorDTO(this);
@@ -1289,7 +1338,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
 
                     _transactionManager.AddMethod(() => CreateFormsProcess(formsProcessorDTO, formsProcess));
-                    IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, process.Job), formsProcessorDTO);
+                    IProcessor formsProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsPrinter, process.Job), new object[] { formsProcessorDTO });
                     
                     _coldAndFormsProcessors.Add(formsProcessor);
                 }
@@ -1351,7 +1400,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _transactionManager.AddMethod(() => CreateColdProcess(coldUpdateProcessorDTO, coldUpdateProcess));
 
-            IProcessor coldUpdateProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdUpdateDocument, _processorDTO.TorrelioJob), coldUpdateProcessorDTO);
+            IProcessor coldUpdateProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ColdUpdateDocument, _processorDTO.TorrelioJob), new object[] { coldUpdateProcessorDTO });
             _coldAndFormsProcessors.Add(coldUpdateProcessor);
         }
 
