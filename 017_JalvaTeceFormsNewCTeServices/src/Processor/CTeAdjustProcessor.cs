@@ -1275,14 +1275,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 return;
 
             bool needToPrint = FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id)
-                && !_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedFromERP);
+                && !_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP);
             string autXml = protCTe.ToString();
 
             foreach (var child in ((TorrelioLinkGroupVO)_processorDTO.TorrelioJob.TorrelioLinkComponent).Children.OrderBy(x => x.OutputConnection.ConnectionType))
             {
                 switch (child.OutputConnection.ConnectionType)
                 {
-                    case OutputConnectionType.Forms:
+                    case OutputConnectionType.Form:
                         if (needToPrint)
                             CreateFormsAuthProcess(process, autXml, correctSendProcess, (FormConnectionVO)child.OutputConnection);
                         break;
@@ -1301,7 +1301,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _coldAndFormsProcessors.Add(coldProcessor);
 
                         CTeTypeEnum tpCTe = (CTeTypeEnum)Convert.ToInt32(xDocSendProcess.FindElement("ide").FindChild("tpCTe").ValueOrDefault());
-                        if (tpCTe == CTeTypeEnum.Cancel || tpCTe == CTeTypeEnum.Replacement)
+                        if (tpCTe == CTeTypeEnum.Anulacao || tpCTe == CTeTypeEnum.Substituto)
                             CreateColdUpdateProcess(correctSendProcess, xDocSendProcess, child, tpCTe, coldProcessor);
                         break;
                 }

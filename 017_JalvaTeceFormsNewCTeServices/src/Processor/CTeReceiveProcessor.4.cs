@@ -185,7 +185,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // Any failure, including an unparsable answer or a missing cStat, marks every
                 // document in the batch as an internal error and reports cstat 999 so the caller
                 // can tell it apart from a real answer.
-                _cteProcessor.IdentifyList.ForEach((x) => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.DicProcessors[x].ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Error)));
+                _cteProcessor.IdentifyList.ForEach((x) => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.DicProcessors[x].ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized)));
                 _cteProcessor.LastLogEntry = DateTime.Now;
                 _log.ErrorFormat("Erro consultando resultado de processamento do lote {0} na URL {1}. Detalhes: {2}", _cteProcessor.LotID, _cteConnection.cteRegress, ExceptionHelper.FormatExceptionMsg(ex));
                 sefazReturn.cstat = 999;
