@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.LogDocument
         void InsertLogStatus(ProcessVO process, LogDocumentVO logDoc, int? cStat, LogDocumentStatusEnum status, MessageKindEnum kind);
         LogDocumentStatusVO Create(long processId, long logDocId, int? cStat, LogDocumentStatusEnum status, ProcessVO process = null);
         LogDocumentStatusVO Create(long processId, long logDocId, int? cStat, LogDocumentStatusEnum status, MessageKindEnum kind);
-        void RemoveByLogDocIdAndStatus(long logDocId, LogDocumentStatusEnum[] Status);
+        void RemoveByLogDocIdAndStatus(long logDocId, params LogDocumentStatusEnum[] Status);
         void RemoveByLogDocIdAndStatusHQL(long logDocId, params LogDocumentStatusEnum[] statusList);
         void RemoveByLogDocIdHQL(long logDocId);
         int GetRejectedStatusCount(long logDocId, int cStat);

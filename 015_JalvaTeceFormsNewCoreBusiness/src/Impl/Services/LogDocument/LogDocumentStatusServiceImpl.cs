@@ -188,7 +188,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
             return dao.Create(logDocStatus);
         }
 
-        public void RemoveByLogDocIdAndStatus(long logDocId, LogDocumentStatusEnum[] Status)
+        public void RemoveByLogDocIdAndStatus(long logDocId, params LogDocumentStatusEnum[] Status)
         {
             // Matching rows are loaded and then deleted one at a time, unlike the HQL variant
             // below.
