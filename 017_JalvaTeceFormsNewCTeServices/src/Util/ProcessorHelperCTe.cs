@@ -86,7 +86,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
             var processorDTO = GetSpecificProcessor(ProcessorEnum.ProtheusConsultationProcessorCTe, processor, processor.TorrelioJob.TorrelioLinkComponent.OutputConnection);
 
-            IProcessor newProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ProtheusConsultationProcessorCTe, processor.TorrelioJob), processorDTO);
+            IProcessor newProcessor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ProtheusConsultationProcessorCTe, processor.TorrelioJob), new object[] { processorDTO });
 
             processor.QueueManager.Enqueue(newProcessor);
 
