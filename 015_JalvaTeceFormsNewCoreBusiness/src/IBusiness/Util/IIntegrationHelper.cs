@@ -17,6 +17,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
     public interface IIntegrationHelper
     {
         void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, ITransactionMethodsManager transactionMethodsManager, LogDocumentVO logDoc, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty);
+        void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty);
         void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty);
         void CreateIntegrationProcess(TorrelioJobVO job, ProcessVO baseProcess, ProcessorEnum integrationProcessType, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty);
         void CreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ProcessDataVO processData, LogDocumentVO logDocument, ProcessVO registryProcess, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus = ProcessStatusEnum.Empty);

@@ -28,6 +28,7 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util
         void CreateERPIntegrationProcessForSchemaFailHQL(IProcessor sendProcessor, ILog log, ITransactionMethodsManager transactionMethodsManager = null);
         ProcessVO CreateStoreFDFProcessor(IProcessorDTO process);
         void InsertStatusPrintedDocument(List<IProcessorDTO> processorsList);
+        void CreateFormsReceiveProcessors(FormConnectionVO alternativeConnection, Dictionary<IReceivePrintProcessDTO, ProcessVO> formsReceiveProcessDic, List<IProcessorDTO> processorsList);
         List<ProcessVO> GetListProcess(List<IProcessor> processors);
         IFormsProcessorDTO GetFormsProcessorDTO(IProcessor processor, OutputConnectionVO outConn, ref string xmlData);
         IFormsProcessorDTO GetFormsProcessorDTO(IProcessor processor, OutputConnectionVO outConn, ref string xmlData, bool chooseDynamicPrinter, bool contingencyTpEmis);

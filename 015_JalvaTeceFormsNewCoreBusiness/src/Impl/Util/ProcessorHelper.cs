@@ -85,16 +85,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             // The current process is marked SUCCESS in its own call, before and apart from the
             // queued integration work.
             ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessID));
-            process.ProcessStatus = ProcessStatusEnum.SUCCESS;
+            process.ProcessStatus = ProcessStatusEnum.Processed;
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.UpdateById(
             process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
             // Without a base process, the integration is created from the processor and the data
             // id. Otherwise it is derived from the base process.
             if (baseIntegrationProcess == null)
-                _integrationHelper.CreateIntegrationProcess(processor, integrationProcessType, processDataId, transactionMethodsManager, ProcessStatusEnum.BUILD_IN_PROGRESS);
+                _integrationHelper.CreateIntegrationProcess(processor, integrationProcessType, processDataId, transactionMethodsManager, ProcessStatusEnum.InProcessing);
             else
-                _integrationHelper.CreateIntegrationProcess(processor.TorrelioJob, baseIntegrationProcess, integrationProcessType, transactionMethodsManager, ProcessStatusEnum.BUILD_IN_PROGRESS);
+                _integrationHelper.CreateIntegrationProcess(processor.TorrelioJob, baseIntegrationProcess, integrationProcessType, transactionMethodsManager, ProcessStatusEnum.InProcessing);
             _databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Auto);
         }
 
@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (_contingencyHelper.IsContingency(sendProcessor.ProcessorData.TpEmis) && 
                 _contingencyHelper.ShouldAwaitAuthorizationOrForbidden(sendProcessor.ProcessorData.TorrelioJob as TorrelioCteJobVO, sendProcessor.ProcessorData.LogDocID) &&
                 !_pool.LogDocumentStatusService.HasStatus(sendProcessor.ProcessorData.LogDocID,
-                        LogDocumentStatusEnum.AWAIT_IN_CONTINGENCY)
+                        LogDocumentStatusEnum.ContingencyInProcess)
                 )
             {
                 enableErpError = false;
@@ -120,12 +120,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (enableErpError)
             {
                 _integrationHelper.CreateIntegrationProcess(sendProcessor.ProcessorData, ProcessorEnum.ERP_SCHEMA_ERROR, transactionMethodsManager,
-                    ProcessStatusEnum.BUILD_IN_PROGRESS);
+                    ProcessStatusEnum.InProcessing);
             }
             else
             {
                 _integrationHelper.CreateIntegrationProcess(sendProcessor.ProcessorData, ProcessorEnum.ERP_SCHEMA_ERROR_AWAIT_IN_CONTINGENCY, transactionMethodsManager,
-                    ProcessStatusEnum.BUILD_IN_PROGRESS);
+                    ProcessStatusEnum.InProcessing);
             }
 
             // An extra authorized-XML schema error is created when the job has an integration file
@@ -134,7 +134,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 ((TorrelioJobVO)sendProcessor.ProcessorData.TorrelioJob).JobConfigXmlObject.Fields.GenerateErrorIntegrationOnSchemaFail)
             {
                _integrationHelper.CreateIntegrationProcess(sendProcessor.ProcessorData, ProcessorEnum.ERP_XML_AUT_SCHEMA_ERROR, transactionMethodsManager,
-                    ProcessStatusEnum.BUILD_IN_PROGRESS);
+                    ProcessStatusEnum.InProcessing);
             }
         }
 
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 if (_contingencyHelper.IsContingency(sendProcessor.ProcessorData.TpEmis) &&
                 _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(sendProcessor.ProcessorData.TorrelioJob as TorrelioCteJobVO, sendProcessor.ProcessorData.LogDocID) &&
                 !_pool.LogDocumentStatusService.HasStatusHQL(sendProcessor.ProcessorData.LogDocID,
-                        LogDocumentStatusEnum.AWAIT_IN_CONTINGENCY)
+                        LogDocumentStatusEnum.ContingencyInProcess)
                 )
                 {
                     enableErpError = false;
@@ -165,20 +165,20 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 if (enableErpError)
                 {
                     _integrationHelper.CreateIntegrationProcessHQL(sendProcessor.ProcessorData, ProcessorEnum.ERP_SCHEMA_ERROR, registryProcess.ProcessData.Id, 
-                        sendProcessor.ProcessorData.LogDocID, registryProcess.Id,  transactionMethodsManager, ProcessStatusEnum.BUILD_IN_PROGRESS);
+                        sendProcessor.ProcessorData.LogDocID, registryProcess.Id,  transactionMethodsManager, ProcessStatusEnum.InProcessing);
 
                 }
                 else
                 {
                     _integrationHelper.CreateIntegrationProcessHQL(sendProcessor.ProcessorData, ProcessorEnum.ERP_SCHEMA_ERROR_AWAIT_IN_CONTINGENCY, registryProcess.ProcessData.Id, 
-                        sendProcessor.ProcessorData.LogDocID, registryProcess.Id, transactionMethodsManager,ProcessStatusEnum.BUILD_IN_PROGRESS);
+                        sendProcessor.ProcessorData.LogDocID, registryProcess.Id, transactionMethodsManager,ProcessStatusEnum.InProcessing);
                 }
 
                 if (!string.IsNullOrEmpty(((TorrelioEletronicJobVO)sendProcessor.ProcessorData.TorrelioJob).FileIntegration) &&
                     ((TorrelioJobVO)sendProcessor.ProcessorData.TorrelioJob).JobConfigXmlObject.Fields.GenerateErrorIntegrationOnSchemaFail)
                 {
                     _integrationHelper.CreateIntegrationProcessHQL(sendProcessor.ProcessorData, ProcessorEnum.ERP_XML_AUT_SCHEMA_ERROR, registryProcess.ProcessData.Id, 
-                        sendProcessor.ProcessorData.LogDocID, registryProcess.Id, transactionMethodsManager, ProcessStatusEnum.BUILD_IN_PROGRESS);
+                        sendProcessor.ProcessorData.LogDocID, registryProcess.Id, transactionMethodsManager, ProcessStatusEnum.InProcessing);
                 }
             }
         }
@@ -201,7 +201,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 LogDocId = process.LogDocID,
                 RegistryProcessId = process.RegistryProcessID,
                 Kind = ProcessorEnum.STORE_FDF_FILE,
-                ProcessStatus = ProcessStatusEnum.SUCCESS,
+                ProcessStatus = ProcessStatusEnum.Processed,
                 ProcessData = new ProcessDataVO
                 {
                     ProcessFileName = "PlataformaTORRELIO_FDF_Emissao.xml",
@@ -241,6 +241,51 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             }
 
             return xmlData;
+        }
+
+        /// <summary>
+        /// One print-confirmation (FormsReceive) process per document sent to the Forms server, on
+        /// the alternative connection when one was used, and the print job the print control
+        /// follows for it. Correction-letter events get none unless their input is a "-ped-bol" file.
+        /// </summary>
+        public void CreateFormsReceiveProcessors(FormConnectionVO alternativeConnection, Dictionary<IReceivePrintProcessDTO, ProcessVO> formsReceiveProcessDic, List<IProcessorDTO> processorsList)
+        {
+            var log = LogFactory.Instance.GetLogger(LogFactory.FormsLog);
+
+            using (SessionHelper.CreateSessionScope())
+            {
+                foreach (ProcessorDTO processor in processorsList)
+                {
+                    if (processor.ExtraDoc.Contains("<formulario>EVTCCE</formulario>") && !processor.InputFileName.Contains("-ped-bol"))
+                        continue;
+
+                    log.DebugFormat("criando processo de confirmação de impressão para o documento: {0}", processor.DocumentNumber);
+
+                    FormConnectionVO connection = alternativeConnection ?? (FormConnectionVO)processor.OutputConnection;
+
+                    ProcessVO process = GetProcessVO(connection, ProcessorEnum.FormsReceive, processor);
+                    process.ProcessStatus = ProcessStatusEnum.NotProcessed;
+                    process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.Create(process));
+
+                    var printJob = new JalvaTec.eForms.New.Core.Business.DTO.Print.ReceivePrintProcessDTO
+                    {
+                        DocumentKey = processor.DocumentKey,
+                        Kind = GetPrintStatusKind(processor),
+                        LogDocID = processor.LogDocID,
+                        StartDate = DateTime.Now,
+                        ConnectionID = connection.Id,
+                        DestAddress = connection.DestAddress
+                    };
+
+                    if (processor.TorrelioJob is TorrelioEletronicJobVO)
+                    {
+                        printJob.FileIntegration = ((TorrelioEletronicJobVO)processor.TorrelioJob).FileIntegration;
+                        printJob.Integration = ((TorrelioEletronicJobVO)processor.TorrelioJob).Integration;
+                    }
+
+                    formsReceiveProcessDic[printJob] = process;
+                }
+            }
         }
 
         /// <summary>
@@ -300,8 +345,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             ProcessVO process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessID));
             LogDocumentVO logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.LogDocID));
 
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.NA, StatusMessages.SUCCESS, eFormsMessages.Messages.MsgDocOk.GetHashCode(), null));
-            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.PRINTER_ACK));
+            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.Messages.DocumentoImpresso.GetHashCode(), null));
+            _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.Printed));
         }
 
         /// <see cref="IProcessorHelper.GetListProcess(List{IProcessor})"/>
@@ -334,7 +379,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 ProcessorEnum.ECAC_REQUEST_CTE_DATA, ProcessorEnum.IMPRESSION_CTE_OS))
             {
                 returnDto = new CTeProcessorDTO();
-                connType = OutputConnectionType.CONVERT_CTE;
+                connType = OutputConnectionType.CTe;
             }
             //EVENTOS DE CTE
             else if (type.IsEqualsAny(ProcessorEnum.CTE_EVENT_CARTA_CORRECAO, ProcessorEnum.CTE_EVENT_CONH_ARMAZEM, ProcessorEnum.CTE_EVENT_CONH_TRANS_AEREO, 
@@ -345,32 +390,32 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 ((EventProcessorDTO)returnDto).Event = new EventVO();
                 switch (type)
                 {
-                    case ProcessorEnum.CTE_EVENT_CARTA_CORRECAO : ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CARTA_CORRECAO; break;
-                    case ProcessorEnum.CTE_EVENT_CONH_ARMAZEM : ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.COMP_CONHECIMENTO_ARMAZEM; break;
-                    case ProcessorEnum.CTE_EVENT_CONH_TRANS_AEREO : ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.REGISTRO_MULTIMODAL; break;
-                    case ProcessorEnum.CTE_EVENT_PRESTACAO_SERVICO: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.PRESTACAO_DESACORDO; break;
-                    case ProcessorEnum.CTE_EVENT_GTV_RETORNO: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.GTV_RETORNO; break;
-                    case ProcessorEnum.CTE_EVENT_GTV_IDA: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.GTV_IDA; break;
-                    case ProcessorEnum.CTE_EVENT_EPEC_CONTINGENCY: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.EPEC_CONTINGENCY; break;
-                    case ProcessorEnum.CTE_EVENT_CONTINGENCY_FSDA: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.FSDA_CONTINGENCY; break;
+                    case ProcessorEnum.CTE_EVENT_CARTA_CORRECAO : ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeCCe; break;
+                    case ProcessorEnum.CTE_EVENT_CONH_ARMAZEM : ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeDeliveryReceipt; break;
+                    case ProcessorEnum.CTE_EVENT_CONH_TRANS_AEREO : ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeMultimodal; break;
+                    case ProcessorEnum.CTE_EVENT_PRESTACAO_SERVICO: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeServiceDeliveryInDisagreement; break;
+                    case ProcessorEnum.CTE_EVENT_GTV_RETORNO: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeGTV; break;
+                    case ProcessorEnum.CTE_EVENT_GTV_IDA: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeGTV; break;
+                    case ProcessorEnum.CTE_EVENT_EPEC_CONTINGENCY: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeEPEC; break;
+                    case ProcessorEnum.CTE_EVENT_CONTINGENCY_FSDA: ((EventProcessorDTO)returnDto).Event.TpEvento = EventEnum.CTeEPEC; break;
                 }
-                connType = OutputConnectionType.CONVERT_CTE;
+                connType = OutputConnectionType.CTe;
             }
             //PROCESSO FORMS
             else if (type == ProcessorEnum.INSERT_DOCUMENT_TO_FORMS_GENERATOR || type == ProcessorEnum.REPRINT_DOCUMENT_TO_FORMS_GENERATOR)
             {
                 returnDto = new FormsProcessorDTO();
-                connType = OutputConnectionType.FORMS;
+                connType = OutputConnectionType.Form;
             } //PROCESSO FILTRO
             else if (type == ProcessorEnum.FILTER_XML)
             {
                 returnDto = new FilterProcessorDTO();
-                connType = OutputConnectionType.FILTER;
+                connType = OutputConnectionType.File;
             }//PROCESSO COLD
             else
             {
                 returnDto = new ColdProcessorDTO();
-                connType = OutputConnectionType.APP_COLD;
+                connType = OutputConnectionType.Cold;
             }
 
 
@@ -592,7 +637,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 // unset and nothing is regenerated.
                 if (!String.IsNullOrEmpty(xmlData))
                 {
-                    if (_databaseAccessFacade.InvokeSingleMethod(() => !_pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.AUTHORIZATION)))
+                    if (_databaseAccessFacade.InvokeSingleMethod(() => !_pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Authorized)))
                     {
                         xmlData = xmlData.Replace("MSG_REPRINT", "MSG_REPRINT_INVALID");
                         returnDto.XmlData = xmlData;
@@ -614,7 +659,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     // The value is named for cancellation, but it holds whether an authorization
                     // status exists.
                     var hasCancStatus = _databaseAccessFacade.InvokeSingleMethod(()
-                                                => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.AUTHORIZATION));
+                                                => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Authorized));
 
                     parameters.Xml = _xmlHelperCTe.GetXmlWithDescDocOriginal(processor.LogDocID, parameters.Xml, doc);
 
@@ -742,7 +787,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 // is switched to the invalid one.
                 if (!String.IsNullOrEmpty(xmlData))
                 {
-                    if (_databaseAccessFacade.InvokeSingleMethod(() => !_pool.LogDocumentStatusService.HasStatusHQL(processor.LogDocID, LogDocumentStatusEnum.AUTHORIZATION)))
+                    if (_databaseAccessFacade.InvokeSingleMethod(() => !_pool.LogDocumentStatusService.HasStatusHQL(processor.LogDocID, LogDocumentStatusEnum.Authorized)))
                     {
                         xmlData = xmlData.Replace("MSG_REPRINT", "MSG_REPRINT_INVALID");
                         returnDto.XmlData = xmlData;
@@ -754,7 +799,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
                     XMLDataUtil.FillConvertCTeXmlDataVO(parameters, returnDto.TorrelioJob.Id, returnDto.PrinterId);
                     var hasCancStatus = _databaseAccessFacade.InvokeSingleMethod(()
-                                                => _pool.LogDocumentStatusService.HasStatusHQL(processor.LogDocID, LogDocumentStatusEnum.AUTHORIZATION));
+                                                => _pool.LogDocumentStatusService.HasStatusHQL(processor.LogDocID, LogDocumentStatusEnum.Authorized));
                     parameters.VerifyNotPrintFormulary = true;
                     parameters.FilePath = returnDto.InputFileName;
 
@@ -963,7 +1008,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     parameters.Xml = _xmlHelperCTe.GetXmlWithDescDocOriginalHQL(processor.LogDocID, parameters.Xml, doc);
 
                     hasCancStatus = _databaseAccessFacade.InvokeSingleMethod(()
-                                        => _pool.LogDocumentStatusService.HasStatusHQL(processor.LogDocID, LogDocumentStatusEnum.AUTHORIZATION));
+                                        => _pool.LogDocumentStatusService.HasStatusHQL(processor.LogDocID, LogDocumentStatusEnum.Authorized));
                 }
                 else
                 {
@@ -976,7 +1021,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     parameters.Xml = _xmlHelperCTe.GetXmlWithDescDocOriginal(processor.LogDocID, parameters.Xml, doc);
 
                     hasCancStatus = _databaseAccessFacade.InvokeSingleMethod(()
-                                        => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.AUTHORIZATION));
+                                        => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Authorized));
                 }
 
                 // Id -1 and false are passed here, unlike on the Forms path, which passes the real
@@ -1023,7 +1068,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             returnVO.Job = processor.TorrelioJob;
             returnVO.JobId = processor.TorrelioJob.Id;
             returnVO.Kind = type;
-            returnVO.ProcessStatus = ProcessStatusEnum.IN_WAIT;
+            returnVO.ProcessStatus = ProcessStatusEnum.Waiting;
 
             returnVO.RegistryProcessId = registryProcessId;
 
@@ -1061,7 +1106,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
             returnVO.Kind = type;
 
-            returnVO.ProcessStatus = ProcessStatusEnum.IN_WAIT;
+            returnVO.ProcessStatus = ProcessStatusEnum.Waiting;
 
             returnVO.RegistryProcess = registryProcess;
 
@@ -1093,7 +1138,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
             returnVO.Kind = baseProcess.Kind;
 
-            returnVO.ProcessStatus = ProcessStatusEnum.IN_WAIT;
+            returnVO.ProcessStatus = ProcessStatusEnum.Waiting;
             returnVO.RegistryProcess = baseProcess.RegistryProcess;
 
             returnVO.Printer = baseProcess.Printer;
@@ -1117,7 +1162,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
             returnVO.Kind = ProcessorEnum.APP_COLD_API_CANC;
 
-            returnVO.ProcessStatus = ProcessStatusEnum.IN_WAIT;
+            returnVO.ProcessStatus = ProcessStatusEnum.Waiting;
             returnVO.RegistryProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processor.ProcessorData.RegistryProcessID));
 
             if (!string.IsNullOrEmpty(processor.ProcessorData.ExtraDoc))
@@ -1177,7 +1222,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     catch (OperationCanceledException)
                     {
                         log.DebugFormat("A assinatura do documento ultrapassou o tempo limite. Processo {0}", processvo.Id);
-                        this._integrationHelper.CreateIntegrationProcess(processvo.Job, processvo, ProcessorEnum.PROCCESSOR_TIMEOUT_REJECT);
+                        this._integrationHelper.CreateIntegrationProcess(processvo.Job, processvo, ProcessorEnum.PROCCESSOR_TIMEOUT_REJECT, null);
                         return;
                     }
 
@@ -1197,7 +1242,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 // A 47- or 48-character identifier is taken as a full access key, and the number
                 // is extracted from it.
                 if (tempDTO.DocumentNumber.Length.IsIn(47, 48))
-                    tempDTO.DocumentNumber = JalvaTec.eForms.New.Core.Util.DocumentKeyHelper.GetDocumentNumberFromDocumentKey(tempDTO.DocumentNumber);
+                    tempDTO.DocumentNumber = JalvaTec.eForms.Services.Util.DocKeyHelper.GetDocumentNumberFromDocumentKey(tempDTO.DocumentNumber);
             }
 
             tempDTO.TorrelioJob = processvo.Job;
@@ -1225,7 +1270,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (dtoCreated.OutputConnection != null)
             {
                 var processor = (IProcessor)SpringContextManager.Instance.GetObject(
-                    SpringObjectsConstants.GetProcessorNameByType(processvo.Kind, processvo.Job), dtoCreated);
+                    SpringObjectsConstants.GetProcessorNameByType(processvo.Kind, processvo.Job), new object[] { dtoCreated });
 
                 // The queue is chosen by process kind. The order of these checks matters, because
                 // a kind matching an earlier list never reaches a later one.
@@ -1251,7 +1296,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     // A default or contingency-wait status goes to the main queue. An error status
                     // re-enters the batch stage where it failed, and any other status is not
                     // enqueued.
-                    if (processvo.ProcessStatus.IsEqualsAny(default(ProcessStatusEnum), ProcessStatusEnum.WAIT_FOR_CONTINGENCY))
+                    if (processvo.ProcessStatus.IsEqualsAny(default(ProcessStatusEnum), ProcessStatusEnum.Deferred))
                     {
                         queueManager.Enqueue(processor);
                     }
@@ -1260,11 +1305,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                         var batchQueue = (ICTeBatchQueueManager)((IJobThreadManager)SpringContextManager.Instance.GetObject("JobThreadManager"))
                             .GetBatchQueue((TorrelioCteJobVO)processvo.Job, processor.ProcessorData);
 
-                        if (processvo.ProcessStatus == ProcessStatusEnum.ERROR_IN_WAIT)
+                        if (processvo.ProcessStatus == ProcessStatusEnum.WaitingADeSend)
                             batchQueue.ADeQueueManager.AddProcessorToSend(processor, true);
-                        else if (processvo.ProcessStatus == ProcessStatusEnum.ERROR_IN_CONSULT)
+                        else if (processvo.ProcessStatus == ProcessStatusEnum.WaitingADeConsult)
                             batchQueue.ADeQueueManager.AddProcessorToConsult(processor, true);
-                        else if (processvo.ProcessStatus == ProcessStatusEnum.ERROR_IN_RETURN)
+                        else if (processvo.ProcessStatus == ProcessStatusEnum.WaitingADeReturn)
                             batchQueue.ADeQueueManager.AddProcessorToReturn(processor, true);
                     }
                 }
@@ -1325,19 +1370,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (!str.Contains(Convert.ToString(cStat)))
             {
                 if (_pool.LogDocumentStatusService.HasStatusHQL(
-                    logDocId, LogDocumentStatusEnum.REJECTED_REPROCESSING))
+                    logDocId, LogDocumentStatusEnum.AutoReprocess))
                 {
                     log.DebugFormat("Removendo todos os status {0} para o logDocId {1}",
-                        LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocId);
+                        LogDocumentStatusEnum.AutoReprocess, logDocId);
                     _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(
-                        logDocId, LogDocumentStatusEnum.REJECTED_REPROCESSING);
+                        logDocId, LogDocumentStatusEnum.AutoReprocess);
                 }
                 else if (_pool.LogDocumentStatusService.HasStatusHQL(
-                    logDocId, LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS))
+                    logDocId, LogDocumentStatusEnum.AutoCancReprocess))
                 {
                     log.DebugFormat("Removendo todos os status {0} para o logDocId {1}",
-                        LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS, logDocId);
-                    _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(logDocId, LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS);
+                        LogDocumentStatusEnum.AutoCancReprocess, logDocId);
+                    _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(logDocId, LogDocumentStatusEnum.AutoCancReprocess);
                 }
             }
             else
@@ -1345,15 +1390,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 // The initial marker is written only once per document. An FCS retry status also
                 // counts as already started.
                 if (!_pool.LogDocumentStatusService.HasStatusHQL(logDocId,
-                    new LogDocumentStatusEnum[] { LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS, LogDocumentStatusEnum.REJECTED_REPROCESSING_INITIAL }))
+                    new LogDocumentStatusEnum[] { LogDocumentStatusEnum.AutoCancReprocess, LogDocumentStatusEnum.AutoReprocessOld }))
                 {
                     _pool.LogDocumentStatusService.InsertLogStatusHQL(logDocId, processId,
-                        cStat, LogDocumentStatusEnum.REJECTED_REPROCESSING_INITIAL, DateTime.Now);
+                        cStat, LogDocumentStatusEnum.AutoReprocessOld, DateTime.Now);
                 }
 
                 //verifica se ja tem os status de reprocessamento automatico para não incluir novamente
-                if (!_pool.LogDocumentStatusService.HasStatusHQL(logDocId, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.REJECTED_REPROCESSING,
-                    LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS }))
+                if (!_pool.LogDocumentStatusService.HasStatusHQL(logDocId, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.AutoReprocess,
+                    LogDocumentStatusEnum.AutoCancReprocess }))
                 {
                     // Schedules one retry per configured attempt, spaced an hour apart from now.
                     // For example, NumberOfAttempts = 3 gives retries at now+1h, now+2h and
@@ -1361,35 +1406,35 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     for (int i = 1; i <= configAutomaticReprocessing.NumberOfAttempts; ++i)
                     {
                         log.DebugFormat("Inserindo o status {0} para o logDocId {1} referente tentativa de número {2}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocId, i);
+                            LogDocumentStatusEnum.AutoReprocess, logDocId, i);
                         _pool.LogDocumentStatusService.InsertLogStatusHQL(logDocId, processId,
-                            cStat, LogDocumentStatusEnum.REJECTED_REPROCESSING, DateTime.Now.AddHours(i));
+                            cStat, LogDocumentStatusEnum.AutoReprocess, DateTime.Now.AddHours(i));
                     }
                 }
-                else if (_pool.LogDocumentStatusService.HasStatusHQL(logDocId, processId, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.REJECTED_REPROCESSING,
-                    LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS }))
+                else if (_pool.LogDocumentStatusService.HasStatusHQL(logDocId, processId, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.AutoReprocess,
+                    LogDocumentStatusEnum.AutoCancReprocess }))
                 {
                     log.DebugFormat("Atualizando o status {0} para o logDocId {1}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocId);
+                            LogDocumentStatusEnum.AutoReprocess, logDocId);
                     _pool.LogDocumentStatusService.UpdateLogStatus(logDocId, processId,
-                        cStat, LogDocumentStatusEnum.REJECTED_REPROCESSING);
+                        cStat, LogDocumentStatusEnum.AutoReprocess);
                 }
                 else
                 {
                     //remover do log status os que eventualmente ja estão lá e que não tem essa forma de IN
                     if (_pool.LogDocumentStatusService.HasStatusHQL(logDocId,
-                           LogDocumentStatusEnum.REJECTED_REPROCESSING))
+                           LogDocumentStatusEnum.AutoReprocess))
                     {
                         log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocId);
-                        _pool.LogDocumentStatusService.RemoveLogStatusOlderHQL(logDocId, LogDocumentStatusEnum.REJECTED_REPROCESSING);
+                            LogDocumentStatusEnum.AutoReprocess, logDocId);
+                        _pool.LogDocumentStatusService.RemoveLogStatusOlderHQL(logDocId, LogDocumentStatusEnum.AutoReprocess);
                     }
                     else if (_pool.LogDocumentStatusService.HasStatusHQL(logDocId,
-                           LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS))
+                           LogDocumentStatusEnum.AutoCancReprocess))
                     {
                         log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS, logDocId);
-                        _pool.LogDocumentStatusService.RemoveLogStatusOlderHQL(logDocId, LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS);
+                            LogDocumentStatusEnum.AutoCancReprocess, logDocId);
+                        _pool.LogDocumentStatusService.RemoveLogStatusOlderHQL(logDocId, LogDocumentStatusEnum.AutoCancReprocess);
                     }
                 }
             }
@@ -1417,68 +1462,68 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (!str.Contains(Convert.ToString(cStat)))
             {
                 if (_pool.LogDocumentStatusService.HasStatus(
-                    logDocument.Id, LogDocumentStatusEnum.REJECTED_REPROCESSING))
+                    logDocument.Id, LogDocumentStatusEnum.AutoReprocess))
                 {
                     log.DebugFormat("Removendo todos os status {0} para o logDocId {1}",
-                        LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocument.Id);
+                        LogDocumentStatusEnum.AutoReprocess, logDocument.Id);
                     _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(
-                        logDocument.Id, LogDocumentStatusEnum.REJECTED_REPROCESSING);
+                        logDocument.Id, new[] { LogDocumentStatusEnum.AutoReprocess });
                 }
                 else if (_pool.LogDocumentStatusService.HasStatus(
-                    logDocument.Id, LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS))
+                    logDocument.Id, LogDocumentStatusEnum.AutoCancReprocess))
                 {
                     log.DebugFormat("Removendo todos os status {0} para o logDocId {1}",
-                        LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS, logDocument.Id);
-                    _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocument.Id, LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS);
+                        LogDocumentStatusEnum.AutoCancReprocess, logDocument.Id);
+                    _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocument.Id, new[] { LogDocumentStatusEnum.AutoCancReprocess });
                 }
             }
             else
             {
                 if (!_pool.LogDocumentStatusService.HasStatus(logDocument.Id,
-                    new LogDocumentStatusEnum[] { LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS, LogDocumentStatusEnum.REJECTED_REPROCESSING_INITIAL }))
+                    new LogDocumentStatusEnum[] { LogDocumentStatusEnum.AutoCancReprocess, LogDocumentStatusEnum.AutoReprocessOld }))
                 {
                     _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
-                        cStat, LogDocumentStatusEnum.REJECTED_REPROCESSING_INITIAL, DateTime.Now);
+                        cStat, LogDocumentStatusEnum.AutoReprocessOld, DateTime.Now);
                 }
 
                 //verifica se ja tem os status de reprocessamento automatico para não incluir novamente
-                if (!_pool.LogDocumentStatusService.HasStatus(logDocument.Id, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.REJECTED_REPROCESSING,
-                    LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS }))
+                if (!_pool.LogDocumentStatusService.HasStatus(logDocument.Id, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.AutoReprocess,
+                    LogDocumentStatusEnum.AutoCancReprocess }))
                 {
                     // One retry per configured attempt, an hour apart. For example, 2 attempts
                     // give now+1h and now+2h.
                     for (int i = 1; i <= configAutomaticReprocessing.NumberOfAttempts; ++i)
                     {
                         log.DebugFormat("Inserindo o status {0} para o logDocId {1} referente tentativa de número {2}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocument.Id, i);
+                            LogDocumentStatusEnum.AutoReprocess, logDocument.Id, i);
                         _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
-                            cStat, LogDocumentStatusEnum.REJECTED_REPROCESSING, DateTime.Now.AddHours(i));
+                            cStat, LogDocumentStatusEnum.AutoReprocess, DateTime.Now.AddHours(i));
                     }
                 }
-                else if (_pool.LogDocumentStatusService.HasStatus(logDocument.Id, process.Id, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.REJECTED_REPROCESSING,
-                    LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS }))
+                else if (_pool.LogDocumentStatusService.HasStatus(logDocument.Id, process.Id, new LogDocumentStatusEnum[] { LogDocumentStatusEnum.AutoReprocess,
+                    LogDocumentStatusEnum.AutoCancReprocess }))
                 {
                     log.DebugFormat("Atualizando o status {0} para o logDocId {1}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocument.Id);
+                            LogDocumentStatusEnum.AutoReprocess, logDocument.Id);
                     _pool.LogDocumentStatusService.UpdateLogStatus(logDocument.Id, process.Id,
-                        cStat, LogDocumentStatusEnum.REJECTED_REPROCESSING);
+                        cStat, LogDocumentStatusEnum.AutoReprocess);
                 }
                 else
                 {
                     //remover do log status os que eventualmente ja estão lá e que não tem essa forma de IN
                     if (_pool.LogDocumentStatusService.HasStatus(logDocument.Id,
-                           LogDocumentStatusEnum.REJECTED_REPROCESSING))
+                           LogDocumentStatusEnum.AutoReprocess))
                     {
                         log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING, logDocument.Id);
-                        _pool.LogDocumentStatusService.RemoveLogStatusOlder(logDocument.Id, LogDocumentStatusEnum.REJECTED_REPROCESSING);
+                            LogDocumentStatusEnum.AutoReprocess, logDocument.Id);
+                        _pool.LogDocumentStatusService.RemoveLogStatusOlder(logDocument.Id, LogDocumentStatusEnum.AutoReprocess);
                     }
                     else if (_pool.LogDocumentStatusService.HasStatus(logDocument.Id,
-                           LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS))
+                           LogDocumentStatusEnum.AutoCancReprocess))
                     {
                         log.DebugFormat("Removendo o status {0} mais antigo para o logDocId {1}",
-                            LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS, logDocument.Id);
-                        _pool.LogDocumentStatusService.RemoveLogStatusOlder(logDocument.Id, LogDocumentStatusEnum.REJECTED_REPROCESSING_FCS);
+                            LogDocumentStatusEnum.AutoCancReprocess, logDocument.Id);
+                        _pool.LogDocumentStatusService.RemoveLogStatusOlder(logDocument.Id, LogDocumentStatusEnum.AutoCancReprocess);
                     }
                 }
             }
@@ -1489,7 +1534,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         /// </summary>
         private int GetPrintStatusKind(ProcessorDTO processor)
         {
-            var printStatus = LogDocumentStatusEnum.PRINTER_ACK.GetHashCode();
+            var printStatus = LogDocumentStatusEnum.Printed.GetHashCode();
 
             // Characters 20 and 21 of the key without its prefix hold the fiscal model. The key
             // must therefore be at least 22 characters long, or Substring throws.
@@ -1499,7 +1544,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             // when the contingency-onset status is present and "1" otherwise.
             var tpEmis = modeloFiscal.Equals("55") || modeloFiscal.Equals("57") ?
                                                     processor.TpEmis :
-                                                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.CONTINGENCY_ONSETTED_AUTHORIZATION)) ? "2" : "1";
+                                                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Contingency)) ? "2" : "1";
 
             // Emission types not listed here keep the default PRINTER_ACK code.
             switch (tpEmis)
@@ -1508,21 +1553,21 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     // For EPEC, a job that is neither an NFe job nor a CTe job also keeps the
                     // default.
                     if (processor.TorrelioJob is TorrelioNfeJobVO)
-                        printStatus = LogDocumentStatusEnum.ERP_INTEGRATION_GENERAL_EPEC_IMPRESSION.GetHashCode();
+                        printStatus = LogDocumentStatusEnum.PrintedInDPEC.GetHashCode();
                     else if (processor.TorrelioJob is TorrelioCteJobVO)
-                        printStatus = LogDocumentStatusEnum.PRINTER_GENERAL_EPEC_IMPRESSION.GetHashCode();
+                        printStatus = LogDocumentStatusEnum.PrintedInEPEC.GetHashCode();
                     break;
                 case "5":// FSDA
-                    printStatus = LogDocumentStatusEnum.PRINTER_CONTINGENCY_FSDA_IMPRESSION.GetHashCode();
+                    printStatus = LogDocumentStatusEnum.PrintedInFSDA.GetHashCode();
                     break;
 
                 case "2":// Contingency OnSetted Authorization
-                    printStatus = LogDocumentStatusEnum.PRINTER_AWAIT_AUTHORIZATION_IMPRESSION.GetHashCode();
+                    printStatus = LogDocumentStatusEnum.PrintedInFS.GetHashCode();
                     break;
 
                 case "7": //SCAN NFe
                 case "8": //EPEC NFe
-                    printStatus = LogDocumentStatusEnum.PRINTER_CTE_OS_IMPRESSION.GetHashCode();
+                    printStatus = LogDocumentStatusEnum.PrintedInSVC.GetHashCode();
                     break;
             }
             return printStatus;

@@ -34,6 +34,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Linq;
 using System.Linq;
+using System.Threading;
 using JalvaTec.eForms.New.Core.Business.Constants;
 using System.IO;
 using JalvaTec.eFormsMessages;
@@ -116,6 +117,26 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
             _log.DebugFormat("# FINAL DO PROCESSAMENTO DOS {0} DOCUMENTOS DO ARQUIVO {1} #", documentList.Count, fileName);
         }
 
+        /// <summary>
+        /// Prints, through the forms lot manager, the documents whose job runs on the given thread
+        /// (executor); the others are skipped and counted neither as errors nor as successes.
+        /// </summary>
+        public void CreatePrintProcess(List<object> documentList, int threadID, string userLogon, string userDomain, long printerID, string ePrintServerAddress, ref int countError, ref int countSucceeded) {
+
+            foreach (JalvaTec.Services.Business.LogDocument.LogDocumentForActionVO doc in documentList) {
+
+                var job = _databaseAccessFacade.InvokeSingleMethod(() => _pool.JobService.GetById(doc.JobId));
+
+                if (job == null || job.ExecutorId != threadID)
+                    continue;
+
+                if (CreatePrintProcess(doc.DocumentId, (int)doc.JobId, threadID, userLogon, userDomain, doc.DocKey, doc.DocNumber, true, printerID, ePrintServerAddress))
+                    countSucceeded += 1;
+                else
+                    countError += 1;
+            }
+        }
+
         public bool CreatePrintProcess(long logDocID, int jobID, int threadID, string userLogon, string userDomain, string documentKey, string documentNumber, bool useFormsLotManager, long printerID, string ePrintServerAddress) {
 
             bool result = false;
@@ -156,7 +177,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                         // that is picked.
                         for(int cont = 0; cont <= lstProcess.Count - 1; cont++)
                         {
-                            bool flag = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocID, LogDocumentStatusEnum.EpecAutorizado));
+                            bool flag = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocID, LogDocumentStatusEnum.EPECAuthorized));
 
                             if (lstProcess[cont].ProcessStatus == ProcessStatusEnum.Processed && !flag) continue;
 
@@ -201,10 +222,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                     // Callers going through the list overload get "login-logon" and fail this
                     // equality; they are handled only by the Contains/Split further down.
                     if (userLogon == "Impressão Comandada")
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocID, LogDocumentStatusEnum.ImpressaoComandada));
+                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatus(logDocID, new[] { LogDocumentStatusEnum.PrintBlockedByERP }));
 
-                    LogDocumentStatusEnum logDocStatus = LogDocumentStatusEnum.IncluidoProcImp;
-                    Messages logDocMessage = Messages.ReimpressaoIncluida;
+                    LogDocumentStatusEnum logDocStatus = LogDocumentStatusEnum.Printed;
+                    Messages logDocMessage = Messages.DocumentoReImpresso;
                     // The prefix is the wall-clock time of day with milliseconds, for example
                     // 143015123_<key>. Every branch below except tpEmis "1" strips the extension
                     // with GetFileNameWithoutExtension before appending its suffix. For a key
@@ -220,36 +241,36 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                             break;
                         case "2":
                             procFileName = Path.GetFileNameWithoutExtension(procFileName) + "-offline-imp.xml";
-                            logDocStatus = LogDocumentStatusEnum.ImportadoIncluidoDocOffline;
-                            logDocMessage = Messages.ImpressaoContingenciaIncluida;
+                            logDocStatus = LogDocumentStatusEnum.PrintedInOFFLINE;
+                            logDocMessage = Messages.DocumentoEnviadoImpressaoContingenciaOFFLINE;
                             break;
                         case "4":
                             if (job is TorrelioCteJobVO) {
                                 procFileName = Path.GetFileNameWithoutExtension(procFileName) + "-epec-imp.xml";
-                                logDocStatus = LogDocumentStatusEnum.EpecCte;
+                                logDocStatus = LogDocumentStatusEnum.PrintedInEPEC;
                                 
                             } else {
                                 procFileName = Path.GetFileNameWithoutExtension(procFileName) + "-dpec-imp.xml";
-                                logDocStatus = LogDocumentStatusEnum.DpecNfe;
+                                logDocStatus = LogDocumentStatusEnum.PrintedInDPEC;
                             }
 
-                            logDocMessage = Messages.DPEC_EPEC;
+                            logDocMessage = Messages.DocumentoEnviadoImpressaoContingenciaEletronica;
                             break;
                         case "5":
                             procFileName = Path.GetFileNameWithoutExtension(procFileName) + "-fsda-imp.xml";
-                            logDocStatus = LogDocumentStatusEnum.FSDAImpressao;
-                            logDocMessage = Messages.FSDA;
+                            logDocStatus = LogDocumentStatusEnum.PrintedInFSDA;
+                            logDocMessage = Messages.DocumentoEnviadoImpressaoContingenciaFSDA;
                             break;
                         case "7":
                         case "8":
                             procFileName = Path.GetFileNameWithoutExtension(procFileName) + "-svc-imp.xml";
-                            logDocStatus = LogDocumentStatusEnum.SVChEnviado;
-                            logDocMessage = Messages.SVCAN_SVCRS;
+                            logDocStatus = LogDocumentStatusEnum.PrintedInSVC;
+                            logDocMessage = Messages.DocumentoEnviadoImpressaoContingenciaSVC;
                             break;
                         default:
                             procFileName = Path.GetFileNameWithoutExtension(procFileName) + "-imp.xml";
-                            logDocStatus = LogDocumentStatusEnum.ImportadoIncluidoProcImp;
-                            logDocMessage = Messages.ImpressaoIncluida;
+                            logDocStatus = LogDocumentStatusEnum.PrintedInFS;
+                            logDocMessage = Messages.DocumentoEnviadoImpressao;
                             break;
                     }
 
@@ -319,27 +340,27 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                     // The processor object is created by Spring with the DTO as constructor
                     // argument. The process and log document are then reloaded by the Ids it
                     // holds, so the messages below attach to the persisted entities.
-                    IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.Forms, job), newProcessor);
+                    IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.Forms, job), new object[] { newProcessor });
                     var process_newProcessor = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessorData.ProcessID));
                     var logDoc_newProcessor = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
                     // If the document already passed through any print-inclusion status and is not
                     // already pending import, it is marked ImportacaoPendente first. That way a
                     // repeated print is recorded as released again before the new status is added.
-                    if ((documentStatusList.Contains(LogDocumentStatusEnum.IncluidoProcImp)
-                    || documentStatusList.Contains(LogDocumentStatusEnum.DpecNfe)
-                    || documentStatusList.Contains(LogDocumentStatusEnum.EpecCte)
-                    || documentStatusList.Contains(LogDocumentStatusEnum.FSDAImpressao)
-                    || documentStatusList.Contains(LogDocumentStatusEnum.ImportadoIncluidoProcImp)
-                    || documentStatusList.Contains(LogDocumentStatusEnum.ImportadoIncluidoDocOffline)
-                    || documentStatusList.Contains(LogDocumentStatusEnum.SVChEnviado)
-                    || documentStatusList.Contains(LogDocumentStatusEnum.EntregaAutorizadaIncluidaProcImp))
-                    && !documentStatusList.Contains(LogDocumentStatusEnum.ImportacaoPendente)) {
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process_newProcessor, logDoc_newProcessor, MessageKindEnum.Warning, StatusMessages.Recorded, Messages.LIBERADO_PROCESSO_IMPR.GetHashCode(), null));
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process_newProcessor, logDoc_newProcessor, null, LogDocumentStatusEnum.ImportacaoPendente));
+                    if ((documentStatusList.Contains(LogDocumentStatusEnum.Printed)
+                    || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInDPEC)
+                    || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInEPEC)
+                    || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInFSDA)
+                    || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInFS)
+                    || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInOFFLINE)
+                    || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInSVC)
+                    || documentStatusList.Contains(LogDocumentStatusEnum.PrintedInMDFeContingency))
+                    && !documentStatusList.Contains(LogDocumentStatusEnum.Reprinted)) {
+                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process_newProcessor, logDoc_newProcessor, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Informativo, Messages.DocumentoReImpresso.GetHashCode(), null));
+                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process_newProcessor, logDoc_newProcessor, null, LogDocumentStatusEnum.Reprinted));
                     }
 
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process_newProcessor, logDoc_newProcessor, MessageKindEnum.Warning, StatusMessages.Recorded, logDocMessage.GetHashCode(), null));
+                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process_newProcessor, logDoc_newProcessor, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Informativo, logDocMessage.GetHashCode(), null));
                     _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process_newProcessor, logDoc_newProcessor, -1, logDocStatus));
 
                     _log.DebugFormat("Adicionando o processo remoto de ID: {0} - para execução", newProcessor.ProcessID);
@@ -347,7 +368,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                     // With the lot manager, processors go to the shared "FormsBatchQueueManager"
                     // thread. Otherwise they run directly on the job's executor.
                     if (useFormsLotManager) {
-                        IFormsBatchQueueManager formsQueue = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF");
+                        IFormsBatchQueueManager formsQueue = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
                         formsQueue.EnqueueProcessor(processor);
                     } else
                         InstanceManager.AddProcess(job.Executor, processor);
@@ -406,12 +427,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
 
             if (outputConnection == null) {
 
-                if (torrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Forms)
+                if (torrelioJob.TorrelioLinkComponent.OutputConnection.ConnectionType == OutputConnectionType.Form)
                     outputConnection = (FormConnectionVO)torrelioJob.TorrelioLinkComponent.OutputConnection;
 
                 foreach (var torrelioLinkComponentVO in ((TorrelioLinkGroupVO)torrelioJob.TorrelioLinkComponent).Children) {
                     switch (torrelioLinkComponentVO.OutputConnection.ConnectionType) {
-                        case OutputConnectionType.Forms:
+                        case OutputConnectionType.Form:
                             outputConnection = (FormConnectionVO)torrelioLinkComponentVO.OutputConnection;
                             break;
                         default:
@@ -439,10 +460,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
             TorrelioJobVO job;
             IProcessorDTO specificProcessor = CreateNewProcessorToReprocess(processToReprocessvo, logDocId, ref jobDict, out newProcessorvo, out job);
 
-            IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(processToReprocessvo.Kind, job), specificProcessor);
+            IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(processToReprocessvo.Kind, job), new object[] { specificProcessor });
 
             if (processToReprocessvo.Kind.IsEqualsAny(ProcessorEnum.NFE, ProcessorEnum.CTe, ProcessorEnum.NFeCancelamento, ProcessorEnum.CTeCancelamento, ProcessorEnum.NFeInutilizacao, ProcessorEnum.CTeInutilizacao, ProcessorEnum.NFeConsultaRecibo, ProcessorEnum.CTeConsultaRecibo, ProcessorEnum.EventoCancelamentoNFe, ProcessorEnum.EventoCancelamento)) {
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(logDocId, LogDocumentPendingStatusEnum.WaitingSend));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(logDocId, LogDocumentPendingStatusEnum.SendPending));
             }
 
             if (processToReprocessvo.Kind.IsEqualsAny(ProcessorEnum.NFeConsultaRecibo, ProcessorEnum.CTeConsultaRecibo, ProcessorEnum.NFeCancelamento, ProcessorEnum.CTeCancelamento))
@@ -454,22 +475,22 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
             // here keep whatever event the specific processor DTO had.
             switch (processToReprocessvo.Kind) {
                 case ProcessorEnum.EventoCancelamentoNFe:
-                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.Cancelamento));
+                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.NFeCanc));
                     break;
                 case ProcessorEnum.EventoCartaCorrecaoNFe:
-                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.CartaCorrecao));
+                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.NFeCCe));
                     break;
                 case ProcessorEnum.EventoEPECNFe:
-                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.EPEC));
+                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.NFeEPEC));
                     break;
                 case ProcessorEnum.EventoDPECNFe:
-                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.DPEC));
+                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.NFeEPEC));
                     break;
                 case ProcessorEnum.EventoCancelamento:
-                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.CancelamentoCTe));
+                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.CTeCanc));
                     break;
                 case ProcessorEnum.CTeSendEventSEFAZ:
-                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, EventEnum.EventoCTe));
+                    lastEvent = _databaseAccessFacade.InvokeSingleMethod(() => _pool.EventService.GetLastEventByEventType(logDocId, _eventsHelperCTe.GetEventTypeByProcessType(_eventsHelperCTe.GetSpecificEventProcessType(processToReprocessvo.ProcessData.DocumentLegacy))));
                     break;
             }
 
@@ -484,6 +505,21 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                 InstanceManager.AddProcess(job.Executor, processor);
 
             _log.DebugFormat("Pedido de reprocessamento para o documento {0} realizado", processToReprocessvo.LogDocument.DocumentKey);
+        }
+
+        /// <summary>
+        /// The remote form of the request (the Connector's process record): the stored process of
+        /// that Id is requeued as above.
+        /// </summary>
+        public void AddProcessToQueue(JalvaTec.Services.Business.Process.NewProcessVO processToReprocessvo, long logDocId) {
+
+            using (SessionHelper.CreateSessionScope()) {
+
+                var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processToReprocessvo.ProcessID));
+                process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(process.ProcessDataId));
+
+                AddProcessToQueue(process, logDocId);
+            }
         }
 
         /// <summary>
@@ -535,7 +571,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
             try {
                 _log.DebugFormat("Iniciando remoting");
 
-                LogDocumentStatusEnum status = processRemotingType == ProcessRemotingType.Print ? LogDocumentStatusEnum.AutorizadoUso : LogDocumentStatusEnum.Impresso;
+                LogDocumentStatusEnum status = processRemotingType == ProcessRemotingType.Print ? LogDocumentStatusEnum.Authorized : LogDocumentStatusEnum.Printed;
 
                 int totalDocuments = logDocIDList.Count;
 
@@ -551,8 +587,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                     // returned.
                     docProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(docProcess.ProcessDataId));
 
-                    if (docProcess.Id == -1 && status == LogDocumentStatusEnum.AutorizadoUso)
-                        docProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocID, LogDocumentStatusEnum.AutorizadoContingencia));
+                    if (docProcess.Id == -1 && status == LogDocumentStatusEnum.Authorized)
+                        docProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocID, LogDocumentStatusEnum.Contingency));
 
                     if (docProcess.Id == -1 || string.IsNullOrEmpty(docProcess.ProcessData.DocumentLegacy)) {
                         // The index is decremented after RemoveAt so the element that shifted into
@@ -624,7 +660,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                                     FromDBInput = true
                                 };
 
-                                IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.Filter, jobSearch), lnProcessorDTO);
+                                IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.Filter, jobSearch), new object[] { lnProcessorDTO });
                                 InstanceManager.AddProcess(jobSearch.Executor, processor);
                                 break;
 
@@ -673,7 +709,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                                 eventProcessorCTeDTO.Event.TpEvento = eventTypeCTe;
                                 eventProcessorCTeDTO.EventType = eventTypeCTe;
 
-                                IProcessor eventProcessorCTe = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(processType, jobSearchCTe), eventProcessorCTeDTO);
+                                IProcessor eventProcessorCTe = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(processType, jobSearchCTe), new object[] { eventProcessorCTeDTO });
                                 InstanceManager.AddProcess(((TorrelioCteJobVO)jobSearchCTe).EventExecutor, eventProcessorCTe);
                                 break;
                             case ProcessorEnum.ReciboAsync:
@@ -701,7 +737,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                                     OutputConnection = cold.Connection
                                 };
 
-                                IProcessor coldProc = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ReciboAsync, jobSearchCold), coldProcessor);
+                                IProcessor coldProc = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.ReciboAsync, jobSearchCold), new object[] { coldProcessor });
                                 InstanceManager.AddProcess(jobSearchCold.Executor, coldProc);
                                 break;
                             // These kinds are only flagged NotProcessed in the database and are
@@ -738,6 +774,51 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
         }
 
         /// <summary>
+        /// Requeues a cold-send event process with the event type, sequence number and event id
+        /// given by the caller, on the job's executor.
+        /// </summary>
+        public bool EnqueueColdSendEventProcess(long processId, int eventKind, short nseq, long eventId) {
+
+            using (SessionHelper.CreateSessionScope()) {
+
+                try {
+                    var processType = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcessType(processId));
+
+                    _log.DebugFormat("Adicionando processo ID {0}", processId);
+
+                    var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetById(processId));
+                    process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(process.ProcessDataId));
+
+                    var eventProcessorDTO = new EventProcessorDTO() {
+                        DocumentKey = process.LogDocument.DocumentKey,
+                        eXml = process.ProcessData.DocumentLegacy,
+                        InputFileName = process.ProcessData.ProcessFileName,
+                        LogDocID = process.LogDocument.Id,
+                        TorrelioJob = process.Job,
+                        OutputConnection = process.Connection,
+                        ProcessDataID = process.ProcessData.Id,
+                        ProcessID = process.Id,
+                        RegistryProcessID = process.RegistryProcess.Id,
+                        ExtraDoc = process.ProcessData.ExtraDoc,
+                        EventType = (EventEnum)eventKind,
+                        EventSequentialNumber = nseq,
+                        EventId = Convert.ToInt32(eventId)
+                    };
+
+                    IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetProcessorNameByType(processType, process.Job), new object[] { eventProcessorDTO });
+                    InstanceManager.AddProcess(process.Job.Executor, processor);
+
+                    _log.DebugFormat("Processo ID {0} adicionado", processId);
+                    return true;
+
+                } catch (Exception ex) {
+                    _log.ErrorFormat("Erro adicionando processo ID {0}. Mensagem: {1}", processId, ExceptionHelper.FormatExceptionMsg(ex));
+                    return false;
+                }
+            }
+        }
+
+        /// <summary>
         /// Abort is refused when the document is already aborted or finalized (DocumentStatus 2).
         /// It is also refused when the emission type is outside 1, 4, 7 and 8. It is refused as
         /// well when the document is still pending (status 0) but already included in a lot manager
@@ -759,7 +840,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
 
                 var docStatus = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(logDocID));
 
-                if (docStatus.Contains(LogDocumentStatusEnum.AbortadoGeral) || docStatus.Contains(LogDocumentStatusEnum.AbortadoPorUsuario)) {
+                if (docStatus.Contains(LogDocumentStatusEnum.SendAborted) || docStatus.Contains(LogDocumentStatusEnum.ReturnAborted)) {
                     _log.DebugFormat("Documento já abortado: {0}", doc.DocumentKey);
                     return false;
                 }
@@ -785,7 +866,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                 // For NF-e, the emission type comes from the document key. For CTe and MDFe, it
                 // comes from tpEmis in the legacy XML. Any other job keeps "1".
                 if (doc.Job is TorrelioNfeJobVO) {
-                    emissionType = doc.DocumentKey.GetEmissionTypeFromDocumentKey();
+                    emissionType = JalvaTec.eForms.Services.Util.DocKeyHelper.GetEmissionTypeFromDocumentKey(doc.DocumentKey);
                 } else if (doc.Job is TorrelioCteJobVO || doc.Job is TorrelioMdfeJobVO) {
                     string xmlCte = docProcess.ProcessData.DocumentLegacy;
                     emissionType = XDocument.Parse(xmlCte).FindElement("tpEmis").ValueOrDefault();
@@ -798,7 +879,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
 
                 if (doc.DocumentStatus == 0) {
 
-                    if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocID, LogDocumentStatusEnum.IncluidoNoLoteManager))) {
+                    if (_databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocID, LogDocumentStatusEnum.InsertedInALot))) {
                         _log.DebugFormat("Documento {0} LOGDOCID {1} não pode ser abortado, pois está pendente de envio mas já foi adicionado a um lote anteriormente", doc.DocumentKey, logDocID);
                         return false;
                     }
@@ -806,8 +887,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
 
                 var logDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(logDocID));
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(docProcess, logDoc, MessageKindEnum.Warning, StatusMessages.Recorded, Messages.PEDIDO_ABORTAR_USUARIO.GetHashCode(), null));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(docProcess, logDoc, -1, LogDocumentStatusEnum.AguardandoAbortarPorUsuario));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(docProcess, logDoc, MessageKindEnum.Geral, JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Informativo, Messages.AbortSolicitado.GetHashCode(), null));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(docProcess, logDoc, -1, LogDocumentStatusEnum.AbortRequested));
 
                 var abortRequestsManager = (IAbortRequestsManager)SpringContextManager.Instance.GetObject("AbortRequestsManager");
                 abortRequestsManager.AddAbortRequest(logDocID);
@@ -820,6 +901,48 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
             }
         }
         
+        /// <summary>
+        /// The monitor's reprocess of a document: the process that wrote the document's latest
+        /// status goes back to its queue through AddProcessToQueue.
+        /// </summary>
+        public bool Reprocess(long logDocID) {
+
+            using (SessionHelper.CreateSessionScope()) {
+
+                try {
+                    var statusList = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(logDocID));
+                    var process = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocID, statusList));
+
+                    if (process == null) {
+                        _log.DebugFormat("Não encontrado processo para reprocessar o LOGDOCID {0}", logDocID);
+                        return false;
+                    }
+
+                    process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(process.ProcessDataId));
+                    AddProcessToQueue(process, logDocID);
+                    return true;
+
+                } catch (Exception ex) {
+                    _log.ErrorFormat("Erro reprocessando o documento LOGDOCID {0} - Detalhes: {1}", logDocID, ExceptionHelper.FormatExceptionMsg(ex));
+                    return false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reprocess in the document's own emission type (Original, Current); other emission types
+        /// are refused.
+        /// </summary>
+        public bool Reprocess(long logDocID, JalvaTec.eForms.VO.Monitor.ReprocessEmissionType emissionType) {
+
+            if (emissionType != JalvaTec.eForms.VO.Monitor.ReprocessEmissionType.Original && emissionType != JalvaTec.eForms.VO.Monitor.ReprocessEmissionType.Current) {
+                _log.DebugFormat("Reprocessamento do LOGDOCID {0} com forma de emissão {1} não realizado", logDocID, emissionType);
+                return false;
+            }
+
+            return Reprocess(logDocID);
+        }
+
         /// <summary>
         /// Only the NFe, CTe and MDFe types are handled; any other outputType is ignored without a
         /// log entry. A status of 0 means offline and any other value means online. The "*" scope
@@ -854,27 +977,27 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
         /// </summary>
         public string ValidatePrintRules(List<LogDocumentStatusEnum> documentStatusList, string tpEmis, string documentKey, string documentNumber, long logDocID, TorrelioJobVO torrelioJob, long processID, string documentXml) {
 
-            if (documentStatusList.Contains(LogDocumentStatusEnum.AbortadoGeral)) {
+            if (documentStatusList.Contains(LogDocumentStatusEnum.SendAborted)) {
                 return String.Format("Reimpressão não realizada. Documento {0} - LOGDOCID {1} está abortado", documentKey, logDocID);
             }
 
             if (tpEmis.IsIn("1", "3", "7", "8")) {
-                if (!documentStatusList.Contains(LogDocumentStatusEnum.AutorizadoUso)) {
+                if (!documentStatusList.Contains(LogDocumentStatusEnum.Authorized)) {
                     return String.Format("Reimpressão não realizada. Documento {0} - LOGDOCID {1} não está autorizado", documentKey, logDocID);
                 }
             } else if (tpEmis == "4") {
                 if (torrelioJob is TorrelioNfeJobVO) {
-                    if (!documentStatusList.Contains(LogDocumentStatusEnum.DpecAutorizado)) {
+                    if (!documentStatusList.Contains(LogDocumentStatusEnum.DPECAuthorized)) {
                         return String.Format("Reimpressão não realizada. Documento {0} - LOGDOCID {1} não está com DPEC autorizado", documentKey, logDocID);
                     }
                 } else {
-                    if (!documentStatusList.Contains(LogDocumentStatusEnum.EpecAutorizado)) {
+                    if (!documentStatusList.Contains(LogDocumentStatusEnum.EPECAuthorized)) {
                         return String.Format("Reimpressão não realizada. Documento {0} - LOGDOCID {1} não está com EPEC autorizado", documentKey, logDocID);
                     }
                 }
             }
 
-            if (documentStatusList.Contains(LogDocumentStatusEnum.Cancelado) || documentStatusList.Contains(LogDocumentStatusEnum.Denegado)) {
+            if (documentStatusList.Contains(LogDocumentStatusEnum.Cancelled) || documentStatusList.Contains(LogDocumentStatusEnum.Forbidden)) {
                 return String.Format("Reimpressão não realizada. Documento {0} - LOGDOCID {1} está cancelado ou denegado", documentKey, logDocID);
             }
 

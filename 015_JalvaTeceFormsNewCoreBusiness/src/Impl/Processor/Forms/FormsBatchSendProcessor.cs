@@ -70,8 +70,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
 
             _formsBatchQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false);
 
-            ServicesPool = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
-            DatabaseAccessFacade = (IDatabaseAccessFacade)SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
+            _servicesPool = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
+            _databaseFacade = (IDatabaseAccessFacade)SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
         }
 
         public List<IProcessorDTO> ProcessorsList
@@ -127,14 +127,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                             process.LogDocument.Id = processor.LogDocID;
                             var logdoc = process.LogDocument;
 
-                            DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Success, Messages.LD_PROCESSING_FILE.GetHashCode()));
-                            DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Error, Messages.LD_FILE_WAITING_IN_FORMS_QUEUE.GetHashCode()));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Sucesso, Messages.EnviandoDocumentoForms.GetHashCode()));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Erro, Messages.TentandoComunicarNovamente.GetHashCode()));
                             
                             processor.Reprocess = true;
                         }
                     }
 
-                    ActiveProcessor = formProcessor;
+                    _processorDTO = formProcessor;
 
                     _formsBatchQueueManager.EnqueueProcessor(this);
                 }
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
 
                 // Any other error surfaces as FormsException. Recovery only reacts to that type
                 // and marks every process of the batch as Error.
-                throw new FormsException(msg, ex);
+                throw new JalvaTec.Services.Business.Processor.Core.FormsException(msg, ex);
             }
         }
 
@@ -181,8 +181,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                 // derived again from the loaded XML.
                 if (string.IsNullOrEmpty(processor.eXml))
                 {
-                    var process = DatabaseAccessFacade.InvokeSingleMethod<ProcessVO>(() => ServicesPool.ProcessService.LoadById(processor.ProcessID));
-                    process.ProcessData = DatabaseAccessFacade.InvokeSingleMethod<JalvaTec.eForms.New.Core.Business.Model.VO.Process.ProcessDataVO>(() => ServicesPool.ProcessDataService.GetById(process.ProcessDataId));
+                    var process = _databaseFacade.InvokeSingleMethod<ProcessVO>(() => _servicesPool.ProcessService.LoadById(processor.ProcessID));
+                    process.ProcessData = _databaseFacade.InvokeSingleMethod<JalvaTec.eForms.New.Core.Business.Model.VO.Process.ProcessDataVO>(() => _servicesPool.ProcessDataService.GetById(process.ProcessDataId));
 
                     processor.eXml = process.ProcessData.DocumentLegacy;
                     processor.eAutXml = process.ProcessData.RetXml;
@@ -225,13 +225,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
 
                             //Adiciona nó: descricaoDocOriginal caso exista
                             var parentDoc =
-                                DatabaseAccessFacade.InvokeSingleMethod<LogDocumentVO>(() => ServicesPool.RelatedDocumentService.GetParentLogDoc(processor.LogDocID));
+                                _databaseFacade.InvokeSingleMethod<LogDocumentVO>(() => _servicesPool.RelatedDocumentService.GetParentLogDoc(processor.LogDocID));
 
-                            var containReprint = DatabaseAccessFacade.InvokeSingleMethod<bool>(() => ServicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, Model.Enum.LogDocumentStatusEnum.Reprint));
+                            var containReprint = _databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, Model.Enum.LogDocumentStatusEnum.Reprinted));
 
                             cTeXmlDataParameters.Xml = _xmlHelperCTe.GetXmlWithDescDocOriginal(processor.LogDocID, cTeXmlDataParameters.Xml, parentDoc);
 
-                            cTeXmlDataParameters.Xml = _xmlHelperCTe.GetXmlWithRePrintMessage(processor.LogDocID, cTeXmlDataParameters.Xml, GeneralSettingsCache.PrintConfig.XmlObject.MsgRePrint, containAuthMsg: true, containReprint: containReprint);
+                            cTeXmlDataParameters.Xml = _xmlHelperCTe.GetXmlWithRePrintMessage(processor.LogDocID, cTeXmlDataParameters.Xml, GeneralSettingsCache.PrintConfig.XmlObject.MsgRePrint, true, containReprint);
 
                             cTeXmlDataParameters.ExtraDoc = processor.ExtraDoc;
                             cTeXmlDataParameters.DocumentKey = processor.DocumentKey;
@@ -247,7 +247,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                         if (string.IsNullOrEmpty(processor.XmlData))
                         {
                             _log.ErrorFormat("Reimpressão não realizada. Não foi possível gerar o xmldata para o processo {0}", processor.ProcessID);
-                            throw new FormsException("Reimpressão não realizada. Não foi possível gerar o xmldata para o processo " + processor.ProcessID);
+                            throw new JalvaTec.Services.Business.Processor.Core.FormsException("Reimpressão não realizada. Não foi possível gerar o xmldata para o processo " + processor.ProcessID);
                         }
                     }                        
                 }
@@ -316,7 +316,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                 {
                     // Documents holding "<DOCUMENTO_EVENTO_ID>" are logged as Ncc messages, all
                     // others as Nct.
-                    Model.Enum.MessageType msgType = item.DocumentsXml.Contains("<DOCUMENTO_EVENTO_ID>") ? Model.Enum.MessageType.Ncc : Model.Enum.MessageType.Nct;
+                    Model.Enum.MessageType msgType = item.DocumentsXml.Contains("<DOCUMENTO_EVENTO_ID>") ? Model.Enum.MessageType.Evento : Model.Enum.MessageType.Geral;
 
                     var process = new JalvaTec.eForms.New.Core.Business.Model.VO.Process.ProcessVO();
                     process.Id = item.ProcessID;
@@ -324,7 +324,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                     var logdoc = new JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument.LogDocumentVO();
                     logdoc.Id = item.LogDocID;
 
-                    DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Success, Messages.LD_PROCESSING_FILE.GetHashCode(), type: msgType));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Sucesso, Messages.EnviandoDocumentoForms.GetHashCode(), messageType: msgType));
                 }
             }
 
@@ -342,7 +342,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                 msg = string.Format("Retorno da comunicação para Forms Principal: {0}", result);
                 _log.DebugFormat(msg);
 
-                if (result != DCSClientRET.DCSCLT_E_NO_ERROR)
+                if (result != DCSClientRET.DCS_OK)
                 {
                     // Kept even if the alternative is not tried. In the success path a non-null
                     // value therefore means the alternative took the file.
@@ -364,26 +364,26 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
 
                 // Both servers failed. Every process is set to Error in one transaction and the
                 // temp file is removed. The batch is not requeued on this path.
-                if (result != DCSClientRET.DCSCLT_E_NO_ERROR)
+                if (result != DCSClientRET.DCS_OK)
                 {
                     ITransactionMethodsManager transactionMethodsManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObject("TransactionMethodsManager");
 
                     foreach (ProcessorDTO processor in _processorsList)
                     {
-                        transactionMethodsManager.AddMethod(() => ServicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.Error));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.Error));
 
                         msg = string.Format("Adicionado processID {0} para ser finalizado na base com status de erro.", processor.ProcessID);
                         _log.DebugFormat(msg);
                     }
 
-                    DatabaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
 
                     if (File.Exists(filePath)) File.Delete(filePath);
 
                     return;
                 }
 
-                IsSucess = result == DCSClientRET.DCSCLT_E_NO_ERROR;
+                IsSucess = result == DCSClientRET.DCS_OK;
             }
             else
             {
@@ -434,7 +434,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                         var logDocument = new JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument.LogDocumentVO();
                         logDocument.Id = processor.LogDocID;
 
-                        DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Error, Messages.LD_FORMS_CONNECTION_ERROR.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Erro, Messages.ErroComunicacaoServidorForms.GetHashCode()));
                     }
 
                     processor.Reprocess = true;
@@ -442,7 +442,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
 
                 SequentialFormsManager.Add(formProcessor.TorrelioJob.Id, connection.DestAddress, formProcessor.ProcessID);
 
-                ActiveProcessor = formProcessor;
+                _processorDTO = formProcessor;
 
                 _formsBatchQueueManager.EnqueueProcessor(this);
             }
@@ -455,7 +455,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                 {                    
                     if (!processor.Reprocess)
                     {
-                        Model.Enum.MessageType msgType = processor.DocumentsXml.Contains("<DOCUMENTO_EVENTO_ID>") ? Model.Enum.MessageType.Ncc : Model.Enum.MessageType.Nct;
+                        Model.Enum.MessageType msgType = processor.DocumentsXml.Contains("<DOCUMENTO_EVENTO_ID>") ? Model.Enum.MessageType.Evento : Model.Enum.MessageType.Geral;
 
                         var process = new JalvaTec.eForms.New.Core.Business.Model.VO.Process.ProcessVO();
                         process.Id = processor.ProcessID;
@@ -463,7 +463,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                         var logDocument = new JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument.LogDocumentVO();
                         logDocument.Id = processor.LogDocID;
 
-                        DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Information, Messages.LD_FORMS_CLIENT_SEND.GetHashCode(), type: msgType));                        
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Informativo, Messages.DocumentoEnviadoParaForms.GetHashCode(), messageType: msgType));                        
                     }
 
                     _log.DebugFormat("Envio do documento {0} realizado para forms: {1} - LogDocId: {2}", processor.DocumentNumber, destAddress, processor.LogDocID);
@@ -473,7 +473,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                     SequentialFormsManager.Remove(formProcessor.TorrelioJob.Id, connection.DestAddress);
 
                     // Each process is marked Sent on its own, outside a shared transaction.
-                    DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.Sent));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.WaitingConfirm));
                 }
 
                 var logDcoumentStatus = new Dictionary<JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO.IReceivePrintProcessDTO, JalvaTec.eForms.New.Core.Business.Model.VO.Process.ProcessVO>();
@@ -539,7 +539,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
             _log.DebugFormat("Tentativa {0} de se conectar ao servidor Forms de endereço: {1} ", count, destAddress);
             DCSClientRET result = DCSManager.SendFile(destAddress, filePath, "eFormsXML", string.Empty);
 
-            if (result != DCSClientRET.DCSCLT_E_NO_ERROR)
+            if (result != DCSClientRET.DCS_OK)
             {
                 foreach (ProcessorDTO processor in _processorsList)
                 {
@@ -554,14 +554,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                     var logDocument = new JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument.LogDocumentVO();
                     logDocument.Id = processor.LogDocID;
 
-                    DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Error, Messages.LD_FILE_WAITING_IN_FORMS_QUEUE.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Erro, Messages.TentandoComunicarNovamente.GetHashCode()));
 
                     // The first failed attempt records a "trying to connect" message. The last
                     // records the server as unavailable. Both add a queue-waiting error.
                     if (count < 2)
-                        DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Success, Messages.LD_TRY_CONNECT_TO_FORMS_SERVER.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Sucesso, Messages.DCS_AttemptingConnection.GetHashCode()));
                     else
-                        DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.PrintProcessor, Model.Enum.StatusMessages.Error, Messages.LD_FORMS_SERVER_UNAVAILABLE.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, Model.Enum.MessageKindEnum.Geral, Model.Enum.StatusMessages.Erro, Messages.ServidorFormsIndisponivel.GetHashCode()));
 
                 }
 
@@ -627,7 +627,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
 
             if (processor.PrinterId > 0)
             {
-                PrinterVO printer = DatabaseAccessFacade.InvokeSingleMethod<PrinterVO>(() => ServicesPool.PrinterService.GetPrinter(processor.PrinterId));
+                PrinterVO printer = _databaseFacade.InvokeSingleMethod<PrinterVO>(() => _servicesPool.PrinterService.GetPrinter(processor.PrinterId));
                 if (!string.IsNullOrEmpty(printer.Name))
                     return printer.Name;
             }
@@ -640,7 +640,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
             if (processor.TorrelioJob is JalvaTec.eForms.New.Core.Business.Model.VO.Job.TorrelioCteJobVO)
             {
                 var printerID = (isContingency) ? ((JalvaTec.eForms.New.Core.Business.Model.VO.Job.TorrelioCteJobVO)(processor.TorrelioJob)).CteFormularyConfigXmlObject.Fields.PrinterContingencyId : ((JalvaTec.eForms.New.Core.Business.Model.VO.Job.TorrelioCteJobVO)(processor.TorrelioJob)).CteFormularyConfigXmlObject.Fields.PrinterId;
-                printerName = DatabaseAccessFacade.InvokeSingleMethod<string>(() => ServicesPool.PrinterService.GetPrinter(printerID).Name);
+                printerName = _databaseFacade.InvokeSingleMethod<string>(() => _servicesPool.PrinterService.GetPrinter(printerID).Name);
             }
 
             return printerName;
@@ -658,7 +658,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
                 {
                     if (item.OutputConnection.Id == parentConnectionId)
                     {
-                        if (item.OutputConnection.ConnectionType == Model.Enum.OutputConnectionType.Forms)
+                        if (item.OutputConnection.ConnectionType == Model.Enum.OutputConnectionType.Form)
                         {
                             return (FormConnectionVO)item.OutputConnection;
                         }
@@ -677,7 +677,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
         {
             // Only FormsException triggers recovery. Each process is set to Error in its own try,
             // so one failing update does not stop the rest.
-            if (ex is FormsException)
+            if (ex is JalvaTec.Services.Business.Processor.Core.FormsException)
             {
                 foreach (ProcessorDTO item in _processorsList)
                 {
@@ -685,7 +685,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Forms
 
                     try
                     {
-                        DatabaseAccessFacade.InvokeSingleMethod(() => ServicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.Error));                    
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum.Error));                    
                     }
                     catch (Exception subEx)
                     {

@@ -386,6 +386,18 @@ namespace JalvaTec.eForms.Services.Util
         }
 
         /// <summary>
+        /// The New Connector's form (015 holds its jobs and printers by id): the CT-e job and the
+        /// printer chosen for the document (0 or less: none) read from the engine's database.
+        /// </summary>
+        public static void FillConvertCTeXmlDataVO(this CTeXmlDataParameters parameters, long jobId, long printerId)
+        {
+            var jobService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            parameters.FillConvertCTeXmlDataVO((TorrelioCteJobVO)jobService.FindTorrelioJobByCode((int)jobId));
+            if (printerId > 0)
+                parameters.FillConvertPrinterVO(((JalvaTec.Services.Business.Printer.IPrinterService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Printer)).GetPrinter((int)printerId));
+        }
+
+        /// <summary>
         /// In the central environment the job's orientation flag picks the portrait or landscape
         /// DAMDFE forms; elsewhere the portrait ones print.
         /// </summary>
