@@ -75,6 +75,14 @@ namespace JalvaTec.eForms.New.Core.Business.WSColdWebService {
                         ide_id, accessKey, connectionId, status, logDocId, processId});
             return ((OperationSummary)(results[0]));
         }
+
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/UpdateRelatedDocument", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public OperationSummary UpdateRelatedDocument(string ide_id, string ide_id_related, int connectionId, long logDocId, long processId) {
+            object[] results = this.Invoke("UpdateRelatedDocument", new object[] {
+                        ide_id, ide_id_related, connectionId, logDocId, processId});
+            return ((OperationSummary)(results[0]));
+        }
     }
 
     /// <remarks/>

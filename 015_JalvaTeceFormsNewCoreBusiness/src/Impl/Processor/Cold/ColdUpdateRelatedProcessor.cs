@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             {
                 string logMessage = string.Format(
                     "Erro no processo de atualização de relacionamento no cold - processID: {0} - documento: {1} - Detalhes: {2}",
-                    this.ProcessorData.ProcessID, this.ProcessorData.DocumentKey, ex.FormatExceptionMsg());
+                    this.ProcessorData.ProcessID, this.ProcessorData.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
                 
                 this._log.Error(logMessage);
 
@@ -116,12 +116,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                         this._pool.LogDocumentMessageService.InsertLogMessage(
                         this._process,
                         this._logDocument,
-                        MessageKindEnum.RejectedCold,
-                        StatusMessages.Failure,
-                        (int) Messages.ErrorSavingDocumentRelationsOnCold));
+                        MessageKindEnum.Geral,
+                        JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Erro,
+                        (int) Messages.COLD_UPDATE_RELATED_ERROR));
 
                 // The process is set to Restart so the relation update is scheduled again.
-                this._process.ProcessStatus = ProcessStatusEnum.Restart;
+                this._process.ProcessStatus = ProcessStatusEnum.NotProcessed;
                 this._databaseAccessFacade.InvokeSingleMethod(() =>
                         this._pool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
                 
@@ -170,9 +170,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             this._pool.LogDocumentMessageService.InsertLogMessage(
                 this._process,
                 this._logDocument,
-                MessageKindEnum.RejectedCold,
-                StatusMessages.Failure,
-                (int)Messages.ErrorSavingDocumentRelationsOnCold);
+                MessageKindEnum.Geral,
+                JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Erro,
+                (int)Messages.COLD_UPDATE_RELATED_ERROR);
         }
 
         private void UpdateProcessAfterErrorSync()
@@ -185,9 +185,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             this._pool.LogDocumentMessageService.InsertLogMessage(
                 this._process,
                 this._logDocument,
-                MessageKindEnum.RejectedCold,
-                StatusMessages.Success,
-                (int)Messages.DocumentRelationsSavedOnCold);
+                MessageKindEnum.Geral,
+                JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages.Sucesso,
+                (int)Messages.COLD_UPDATE_RELATED);
         }
 
         private void UpdateProcessAfterSuccessSync()
