@@ -14,7 +14,7 @@ namespace JalvaTec.eForms.New.NHibernate.Mappings.Mappings.Print
             // id.
             this.Id(x => x.PrinterId);
 
-            Map(x => x.PrinterId).Not.Nullable();
+            Map(x => x.PrinterId).Not.Nullable().ReadOnly();
 
             Map(x => x.PrinterKey).Length(256).Nullable();
 
@@ -22,9 +22,9 @@ namespace JalvaTec.eForms.New.NHibernate.Mappings.Mappings.Print
 
             // Cascade.None means saving or deleting a key never saves or deletes the referenced
             // printer.
-            this.References(x => x.Printer).Column("PRINTERID").Cascade.None();
+            this.References(x => x.Printer).Column("PRINTERID").Cascade.None().ReadOnly();
 
-            this.References(x => x.User).Column("USERID");
+            this.References(x => x.User).Column("USERID").ReadOnly();
             
             this.Cache.ReadWrite().Region("Configuration").IncludeAll();
         }

@@ -57,6 +57,60 @@ namespace JalvaTec.eForms.New.Mappings.Connection
     }
 
     /// <summary>Way connection: its field layout as XML (TBWAYCONNECTION).</summary>
+    // The NF-e and MDF-e connections share TBCONNECTION with the CT-e ones; the New Connector reads them among its
+    // electronic connections (their status in the configuration XML).
+    public class NfeConnectionVOMap : SubclassMap<NfeConnectionVO>
+    {
+        public NfeConnectionVOMap()
+        {
+            Table("TBNFECONNECTION");
+            KeyColumn("ID");
+
+            Map(x => x.AmbientType).Nullable();
+            Map(x => x.Uf).Nullable();
+            Map(x => x.NumberLotsToOffline).Column("LOTSTOOFFLINE").Nullable();
+            Map(x => x.ConfigXml).Length(int.MaxValue).Nullable();
+            Map(x => x.NfeReceipt).Column("NFERECEIPT").Nullable();
+            Map(x => x.CabVersionReceipt).Nullable();
+            Map(x => x.NfeEvent).Column("NFEEVENT").Nullable();
+            Map(x => x.CabVersionEvent).Nullable();
+            Map(x => x.NfeRegress).Column("NFEREGRESS").Nullable();
+            Map(x => x.CabVersionRegress).Nullable();
+            Map(x => x.NfeCanceling).Column("NFECANCELING").Nullable();
+            Map(x => x.CabVersionCanceling).Nullable();
+            Map(x => x.NfeConsultation).Column("NFECONSULTATION").Nullable();
+            Map(x => x.CabVersionConsultation).Nullable();
+            Map(x => x.NfeNullify).Column("NFENULLIFY").Nullable();
+            Map(x => x.CabVersionNullify).Nullable();
+            Map(x => x.NfeStatus).Column("NFESTATUS").Nullable();
+            Map(x => x.CabVersionStatus).Nullable();
+        }
+    }
+
+    public class MdfeConnectionVOMap : SubclassMap<MdfeConnectionVO>
+    {
+        public MdfeConnectionVOMap()
+        {
+            Table("TBMDFECONNECTION");
+            KeyColumn("ID");
+
+            Map(x => x.AmbientType).Nullable();
+            Map(x => x.Uf).Nullable();
+            Map(x => x.NumberLotsToOffline).Column("LOTSTOOFFLINE").Nullable();
+            Map(x => x.ConfigXml).Length(int.MaxValue).Nullable();
+            Map(x => x.MdfeReceipt).Column("MDFERECEIPT").Not.Nullable();
+            Map(x => x.CabVersionReceipt).Nullable();
+            Map(x => x.MdfeEvent).Column("MDFEEVENT").Nullable();
+            Map(x => x.CabVersionEvent).Nullable();
+            Map(x => x.MdfeRegress).Column("MDFEREGRESS").Not.Nullable();
+            Map(x => x.CabVersionRegress).Nullable();
+            Map(x => x.MdfeConsultation).Column("MDFECONSULTATION").Not.Nullable();
+            Map(x => x.CabVersionConsultation).Nullable();
+            Map(x => x.MdfeStatus).Column("MDFESTATUS").Not.Nullable();
+            Map(x => x.CabVersionStatus).Nullable();
+        }
+    }
+
     public class WayConnectionVOMap : SubclassMap<WayConnectionVO>
     {
         public WayConnectionVOMap()
