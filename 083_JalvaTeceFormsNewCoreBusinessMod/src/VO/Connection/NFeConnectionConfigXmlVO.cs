@@ -55,10 +55,16 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Connection
 
         #region Public Properties
 
+        // The NF-e engine writes these flags as bool.ToString() ("True"/"False"), which XmlSerializer's xsd:boolean
+        // does not read; they are read and written through text, as CurrentStatus is.
         /// <summary>
         /// Get, Set FillDestFieldsNT.
         /// </summary>
+        [XmlIgnore]
         public bool FillDestFieldsNT { get; set; }
+
+        [XmlElement(ElementName = "FillDestFieldsNT")]
+        public string FillDestFieldsNTAsString { get { return FillDestFieldsNT.ToString(); } set { FillDestFieldsNT = bool.Parse(value); } }
 
         /// <summary>
         /// Get, Set CurrentStatus.
@@ -80,8 +86,11 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Connection
         /// <summary>
         /// Get, Set UseOnlyDefaultNameSpace.
         /// </summary>
-        [XmlElement(ElementName = "USEONLYDEFAULTNAMESPACE")]
+        [XmlIgnore]
         public bool UseOnlyDefaultNameSpace { get; set; }
+
+        [XmlElement(ElementName = "USEONLYDEFAULTNAMESPACE")]
+        public string UseOnlyDefaultNameSpaceAsString { get { return UseOnlyDefaultNameSpace.ToString(); } set { UseOnlyDefaultNameSpace = bool.Parse(value); } }
 
 
         /// <summary>
@@ -92,7 +101,11 @@ namespace JalvaTec.eForms.New.Core.Business.Model.VO.Connection
         /// <summary>
         /// Get, Set ControlCancelTime
         /// </summary>
+        [XmlIgnore]
         public bool ControlCancelTime { get; set; }
+
+        [XmlElement(ElementName = "ControlCancelTime")]
+        public string ControlCancelTimeAsString { get { return ControlCancelTime.ToString(); } set { ControlCancelTime = bool.Parse(value); } }
 
         /// <summary>
         /// Get, Set TimeLimitCanc
