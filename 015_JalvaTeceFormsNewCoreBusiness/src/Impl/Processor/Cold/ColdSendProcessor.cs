@@ -33,6 +33,9 @@ using JalvaTec.eForms.New.Mappings.NHibernate;
 using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eForms.Services.Util;
 using NHibernate;
+using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
 {
@@ -159,7 +162,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
 
             if (logoId > 0)
             {
-                var logo = ServiceInvoker.InvokeSingleMethod<LogoVO>(() => CoreAppContext.LogoService.GetById(logoId));
+                var logo = _databaseFacade.InvokeSingleMethod<LogoVO>(() => _servicesPool.LogoService.GetById(logoId));
                 // Without additional data a new dadosAdic element that holds only the logo name is
                 // built. With existing data the logo element goes in before the closing tag; if
                 // that text has no closing dadosAdic tag, Replace leaves it unchanged and no logo
@@ -177,12 +180,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             // A document is treated as an event when its XML has an event id element; only this
             // start message uses that type, and the later messages are always written as
             // Documento.
-            var msgType = _coldProcessorDTO.DocumentsXml.Contains("<DOCUMENTO_EVENTO_ID>") ? MessageType.Evento : MessageType.Documento;
+            var msgType = _coldProcessorDTO.DocumentsXml.Contains("<DOCUMENTO_EVENTO_ID>") ? MessageType.Evento : MessageType.Geral;
             // The start message is written only on the first attempt, so retries do not log it
             // again.
             if (!_coldProcessorDTO.Reprocess)
-                ServiceInvoker.InvokeSingleMethod(()=> CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                          MessageKindEnum.Info, StatusMessages.Info, (int)Messages.COLD_PROCESSOR_START, null, msgType));
+                _databaseFacade.InvokeSingleMethod(()=> _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                          MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.EnviandoDocumentoCold, null, msgType));
 
             // Buscando XmlData do documento
             if (String.IsNullOrEmpty(_coldProcessorDTO.XmlData))
@@ -208,17 +211,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 _log.ErrorFormat("Documento: {0} não será inserido pelo(s) seguinte(s) motivo(s): {1}", _coldProcessorDTO.DocumentKey, message);
 
                 _process.ProcessStatus = ProcessStatusEnum.Error;
-                transactionManager.AddMethod(() => CoreAppContext.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
+                transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
 
-                transactionManager.AddMethod(()=> CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                         MessageKindEnum.Info, StatusMessages.Error, (int)Messages.COLD_DOCUMENT_INVALID, null, MessageType.Documento));
+                transactionManager.AddMethod(()=> _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                         MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.ErroInsercaoCold, null, MessageType.Geral));
 
                 // This start message is written at once, outside the transaction that is queued
                 // above it.
-                ServiceInvoker.InvokeSingleMethod(() => CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                               MessageKindEnum.Info, StatusMessages.Info, (int)Messages.COLD_PROCESSOR_START, null, MessageType.Documento));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                               MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.EnviandoDocumentoCold, null, MessageType.Geral));
 
-                ServiceInvoker.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
+                _databaseFacade.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
 
                 return;
             }
@@ -279,11 +282,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
 
                     // Writing the file does not finish archiving; the document stays pending until
                     // the file is inserted later.
-                    _process.ProcessStatus = ProcessStatusEnum.PendingProcessing;
+                    _process.ProcessStatus = ProcessStatusEnum.Processed;
 
                     transactionManager.AddMethod(
                         () =>
-                        CoreAppContext.ProcessService.UpdateById(_process,
+                        _servicesPool.ProcessService.UpdateById(_process,
                                                                  _process.GetPropertyInfo(
                                                                          () => _process.ProcessStatus)));
                 }
@@ -294,19 +297,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                     _process.ProcessStatus = ProcessStatusEnum.Error;
                     transactionManager.AddMethod(
                         () =>
-                        CoreAppContext.ProcessService.UpdateById(_process,
+                        _servicesPool.ProcessService.UpdateById(_process,
                                                                  _process.GetPropertyInfo(
                                                                          () => _process.ProcessStatus)));
 
                     transactionManager.AddMethod(
                         () =>
-                        CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                               MessageKindEnum.Info,
-                                                                               StatusMessages.Error,
-                                                                               (int)Messages.COLD_DOCUMENT_INVALID, null, MessageType.Documento));
+                        _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                               MessageKindEnum.Geral,
+                                                                               StatusMessages.Erro,
+                                                                               (int)Messages.ErroInsercaoCold, null, MessageType.Geral));
                 }
 
-                ServiceInvoker.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
+                _databaseFacade.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
             }
             else
             {
@@ -314,7 +317,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 // what was queued before, and the result is handled in InsertDocumentCompleted.
                 SendByColdWebService(coldWebService, xmlDataAdic, eXml, xmlDataClear);
 
-                ServiceInvoker.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
+                _databaseFacade.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
             }
 
             var processVOs = new List<IProcessor>();
@@ -418,11 +421,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 if (!_coldProcessorDTO.eXml.Contains("infCTe")) //Evento ou cancelamento de CTe
                 {
                     //Buscar autorização de cancelamento
-                    ProcessVO autProcess = ServiceInvoker.InvokeSingleMethod<ProcessVO>(() => CoreAppContext.ProcessService.GetProcess(
-                                                  _coldProcessorDTO.LogDocID, ProcessorEnum.ExecuteColdWebService, LogDocumentStatusEnum.ColdWebServiceExecuted));
+                    ProcessVO autProcess = _databaseFacade.InvokeSingleMethod<ProcessVO>(() => _servicesPool.ProcessService.GetProcess(
+                                                  _coldProcessorDTO.LogDocID, ProcessorEnum.ExecuteColdWebService, LogDocumentStatusEnum.Colded));
                     if (autProcess != null)
                     {
-                        autProcess.ProcessData = ServiceInvoker.InvokeSingleMethod<ProcessDataVO>(() => CoreAppContext.ProcessDataService.GetById(autProcess.ProcessDataId));
+                        autProcess.ProcessData = _databaseFacade.InvokeSingleMethod<ProcessDataVO>(() => _servicesPool.ProcessDataService.GetById(autProcess.ProcessDataId));
                         ProcessorData.eXml = autProcess.ProcessData.DocumentLegacy;
                         ProcessorData.eAutXml = autProcess.ProcessData.RetXml;
                         ProcessorData.ExtraDoc = autProcess.ProcessData.ExtraDoc;
@@ -433,10 +436,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                 XMLDataUtil.FillConvertCTeXmlDataVO(cTeXmlDataParameters, _coldProcessorDTO.TorrelioJob.Id, _coldProcessorDTO.PrinterId);
 
                 var xmlHelper = (IXmlHelperCTe)SpringContextManager.Instance.GetObject("XmlHelperCTe");
-                var logDoc = ServiceInvoker.InvokeSingleMethod<LogDocumentVO>(() => CoreAppContext.RelatedDocumentService.GetParentLogDoc(_coldProcessorDTO.LogDocID));
-                var hasDiscarded = ServiceInvoker.InvokeSingleMethod<bool>(() => CoreAppContext.LogDocumentStatusService.HasStatus(_coldProcessorDTO.LogDocID,
+                var logDoc = _databaseFacade.InvokeSingleMethod<LogDocumentVO>(() => _servicesPool.RelatedDocumentService.GetParentLogDoc(_coldProcessorDTO.LogDocID));
+                var hasDiscarded = _databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.LogDocumentStatusService.HasStatus(_coldProcessorDTO.LogDocID,
                                                                                                  LogDocumentStatusEnum.
-                                                                                                     ContingencyDiscarded));
+                                                                                                     Reprinted));
 
                 cTeXmlDataParameters.FilePath = _coldProcessorDTO.InputFileName;
                 // Each step works on the result of the step before it: protocol number, EPEC
@@ -457,7 +460,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             if (String.IsNullOrEmpty(_coldProcessorDTO.XmlData))
             {
                 _log.ErrorFormat("Envio para o COLD não realizado. Não foi possível gerar o xmldata para o processo {0}", _coldProcessorDTO.ProcessID);
-                throw new ColdException("Não foi possível gerar o xmldata para o processo " + _coldProcessorDTO.ProcessID);
+                throw new JalvaTec.Services.Business.Processor.Core.ColdException("Não foi possível gerar o xmldata para o processo " + _coldProcessorDTO.ProcessID);
             }
         }
 
@@ -503,11 +506,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                             "Documento: {0} gerado com sucesso para posterior inserção.",
                             result.DocumentKey);
 
-                        _process.ProcessStatus = ProcessStatusEnum.PendingProcessing;
+                        _process.ProcessStatus = ProcessStatusEnum.Processed;
 
                         transactionManager.AddMethod(
                             () =>
-                            CoreAppContext.ProcessService.UpdateById(_process,
+                            _servicesPool.ProcessService.UpdateById(_process,
                                                                      _process.GetPropertyInfo(
                                                                              () => _process.ProcessStatus)));
                         break;
@@ -517,11 +520,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                             "Documento: {0} inserido com sucesso",
                             result.DocumentKey);
 
-                        _process.ProcessStatus = ProcessStatusEnum.PendingProcessing;
+                        _process.ProcessStatus = ProcessStatusEnum.Processed;
 
                         transactionManager.AddMethod(
                             () =>
-                            CoreAppContext.ProcessService.UpdateById(_process,
+                            _servicesPool.ProcessService.UpdateById(_process,
                                                                      _process.GetPropertyInfo(
                                                                              () => _process.ProcessStatus)));
 
@@ -529,18 +532,18 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                         _logDocument.AllowDelete = true;
                         transactionManager.AddMethod(
                             () =>
-                            CoreAppContext.LogDocumentService.UpdateById(_logDocument,
+                            _servicesPool.LogDocumentService.UpdateById(_logDocument,
                                                                       _logDocument.GetPropertyInfo(
                                                                               () => _logDocument.AllowDelete)));
 
                         transactionManager.AddMethod(
                             () =>
-                            CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                                   MessageKindEnum.Info,
-                                                                                   StatusMessages.Success, (int)Messages.INSERT_SENT_DOCUMENT, null, MessageType.Documento));
+                            _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                                   MessageKindEnum.Geral,
+                                                                                   StatusMessages.Sucesso, (int)Messages.DocumentoInseridoCold, null, MessageType.Geral));
                         transactionManager.AddMethod(
                             () =>
-                            CoreAppContext.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.ColdExecuted));
+                            _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.Colded));
                         break;
 
                     case OperationStatusEnum.DataBaseConnectionError:
@@ -563,13 +566,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                                 "Documento: {0} não será inserido pelo(s) seguinte(s) motivo(s): {1}", result.DocumentKey, result.InsertQuery);
 
                             _process.ProcessStatus = ProcessStatusEnum.Error;
-                            transactionManager.AddMethod(() => CoreAppContext.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
+                            transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
 
-                            transactionManager.AddMethod(() => CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                                                                    MessageKindEnum.Info, StatusMessages.Error,
-                                                                                                                    (int)Messages.COLD_DOCUMENT_INVALID, null, MessageType.Documento));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                                                                    MessageKindEnum.Geral, StatusMessages.Erro,
+                                                                                                                    (int)Messages.ErroInsercaoCold, null, MessageType.Geral));
                             
-                            ServiceInvoker.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
+                            _databaseFacade.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
 
                             return;                                                            
                         } else {
@@ -583,13 +586,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                             // is recorded as a success.
                             if (operationSummary.IndexOf("Hash Code inválido. O documento já existe.") != -1)
                             {
-                                transactionManager.AddMethod(() => CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                                                                            MessageKindEnum.Info, StatusMessages.Success,
-                                                                                                                            (int)Messages.INSERT_SENT_DOCUMENT, null, MessageType.Documento));
-                                transactionManager.AddMethod(() => CoreAppContext.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.ColdExecuted));
-                                _process.ProcessStatus = ProcessStatusEnum.PendingProcessing;
-                                transactionManager.AddMethod(() => CoreAppContext.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
-                                ServiceInvoker.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
+                                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                                                                            MessageKindEnum.Geral, StatusMessages.Sucesso,
+                                                                                                                            (int)Messages.DocumentoInseridoCold, null, MessageType.Geral));
+                                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _logDocument, null, LogDocumentStatusEnum.Colded));
+                                _process.ProcessStatus = ProcessStatusEnum.Processed;
+                                transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
+                                _databaseFacade.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
                                 return;
                             }
 
@@ -637,7 +640,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             if (operationSummary.Length > 0)
                 ProcessError(operationSummary, transactionManager);
 
-            ServiceInvoker.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
 
             var processVOs = new List<IProcessor>();
             processVOs.Add(this);
@@ -654,9 +657,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
                     
                     transactionManager.AddMethod(
                         () =>
-                        CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                                    MessageKindEnum.Info,
-                                                                                    StatusMessages.Error, (int)Messages.COLD_LAYOUT_INVALID, null, MessageType.Documento));
+                        _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                                    MessageKindEnum.Geral,
+                                                                                    StatusMessages.Erro, (int)Messages.ErroInsercaoCold, null, MessageType.Geral));
                 }
                 else
                 {
@@ -666,14 +669,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
 
                     _log.Error(message);
                     transactionManager.AddMethod(
-                      () => CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                               MessageKindEnum.Info, StatusMessages.Error, (int)Messages.UNCLASSIFIED_ERROR, null, MessageType.Documento));
+                      () => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                               MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.ErroInsercaoCold, null, MessageType.Geral));
 
                     _process.ProcessStatus = ProcessStatusEnum.Error;
 
                     transactionManager.AddMethod(
                         () =>
-                        CoreAppContext.ProcessService.UpdateById(_process,
+                        _servicesPool.ProcessService.UpdateById(_process,
                                                                  _process.GetPropertyInfo(
                                                                          () => _process.ProcessStatus)));
                 }
@@ -691,9 +694,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             // The error message is written only on the first failure; after that Reprocess is true
             // and retries stay quiet.
             if (!_coldProcessorDTO.Reprocess)
-                ServiceInvoker.InvokeSingleMethod(() => CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                               MessageKindEnum.Info,
-                                                                               StatusMessages.Error, (int)Messages.UNCLASSIFIED_ERROR, null, MessageType.Documento));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                               MessageKindEnum.Geral,
+                                                                               StatusMessages.Erro, (int)Messages.ErroInsercaoCold, null, MessageType.Geral));
 
             _log.DebugFormat("Tentando novamente a inserção do documento: {0} do processo {1}", _coldProcessorDTO.InputFileName, _coldProcessorDTO.ProcessID);
             _coldProcessorDTO.Reprocess = true;
@@ -708,19 +711,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
         {
             // Only a ColdException marks the process as Error; other exceptions are not handled
             // here.
-            if (ex is ColdException)
+            if (ex is JalvaTec.Services.Business.Processor.Core.ColdException)
             {
                 try
                 {
                     var message = string.Format("Erro no processo de inserção no cold do processo: {0} - documento: {1} - Detalhes: {2}",
                         _coldProcessorDTO.ProcessID, _coldProcessorDTO.InputFileName, ex.Message);
                     _log.Error(message, ex);
-                    ServiceInvoker.InvokeSingleMethod(() => CoreAppContext.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
-                                                                               MessageKindEnum.Info,
-                                                                               StatusMessages.Error, (int)Messages.UNCLASSIFIED_ERROR, null, MessageType.Documento));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument,
+                                                                               MessageKindEnum.Geral,
+                                                                               StatusMessages.Erro, (int)Messages.ErroInsercaoCold, null, MessageType.Geral));
 
                     _process.ProcessStatus = ProcessStatusEnum.Error;
-                    ServiceInvoker.InvokeSingleMethod(() => CoreAppContext.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
                 }
                 catch (Exception e)
                 {
