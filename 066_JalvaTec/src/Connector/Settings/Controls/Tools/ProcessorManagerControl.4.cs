@@ -88,46 +88,46 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             btnAbort.Enabled = true;
 
             // Preenchendo os campos com o valor retornado da consulta
-            PrepareCheckboxAndNumericTxt(chkSendDef, txtCountSendDef, lbOfSendDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.SEND));
-            PrepareCheckboxAndNumericTxt(chkCancelDef, txtCountCancelDef, lbOfCancelDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CANCEL));
-            PrepareCheckboxAndNumericTxt(chkInutDef, txtCountInutDef, lbOfInutDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.INUT));
-            PrepareCheckboxAndNumericTxt(chkCancInutDef, txtCountCancInutDef, lbOfCancInutDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CANCEL_INUT));
-            PrepareCheckboxAndNumericTxt(chkCancInutCTeDef, txtCountCancInutCTeDef, lbOfCancInutCTeDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CANCEL_INUT_CTE));
-            PrepareCheckboxAndNumericTxt(chkColdAutDef, txtCountColdAutDef, lbOfColdAutDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.COLD_AUT));
-            PrepareCheckboxAndNumericTxt(chkColdCancDef, txtCountColdCancDef, lbOfColdCancDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.COLD_CANC));
-            PrepareCheckboxAndNumericTxt(chkColdUpdateVoidedDef, txtCountColdUpdateVoidedDef, lbOfColdUpdateVoidedDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.COLD_UPDATE_VOIDED));
-            PrepareCheckboxAndNumericTxt(chkColdUpdateReplacedDef, txtCountColdUpdateReplacedDef, lbOfColdUpdateReplacedDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.COLD_UPDATE_REPLACED));
-            PrepareCheckboxAndNumericTxt(chkColdRelatedDef, txtCountColdRelatedDef, lbOfColdRelatedDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.COLD_IMPORT_RELATED));
-            PrepareCheckboxAndNumericTxt(chkB2BDef, txtCountB2BDef, lbOfB2BDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDB));
-            PrepareCheckboxAndNumericTxt(chkB2BDirectoryDef, txtCountB2BDirectoryDef, lblOfB2BDirectoryDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDB_DIRECTORY));
+            PrepareCheckboxAndNumericTxt(chkSendDef, txtCountSendDef, lbOfSendDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.NFeSend));
+            PrepareCheckboxAndNumericTxt(chkCancelDef, txtCountCancelDef, lbOfCancelDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.NFeCancel));
+            PrepareCheckboxAndNumericTxt(chkInutDef, txtCountInutDef, lbOfInutDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.NFeNullify));
+            PrepareCheckboxAndNumericTxt(chkCancInutDef, txtCountCancInutDef, lbOfCancInutDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.NFeCancelOrInut));
+            PrepareCheckboxAndNumericTxt(chkCancInutCTeDef, txtCountCancInutCTeDef, lbOfCancInutCTeDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CTeCancelOrInut));
+            PrepareCheckboxAndNumericTxt(chkColdAutDef, txtCountColdAutDef, lbOfColdAutDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.ColdSend));
+            PrepareCheckboxAndNumericTxt(chkColdCancDef, txtCountColdCancDef, lbOfColdCancDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.ColdSendCanc));
+            PrepareCheckboxAndNumericTxt(chkColdUpdateVoidedDef, txtCountColdUpdateVoidedDef, lbOfColdUpdateVoidedDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.ColdUpdateVoided));
+            PrepareCheckboxAndNumericTxt(chkColdUpdateReplacedDef, txtCountColdUpdateReplacedDef, lbOfColdUpdateReplacedDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.ColdUpdateReplaced));
+            PrepareCheckboxAndNumericTxt(chkColdRelatedDef, txtCountColdRelatedDef, lbOfColdRelatedDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.ColdUpdateRelated));
+            PrepareCheckboxAndNumericTxt(chkB2BDef, txtCountB2BDef, lbOfB2BDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.B2B));
+            PrepareCheckboxAndNumericTxt(chkB2BDirectoryDef, txtCountB2BDirectoryDef, lblOfB2BDirectoryDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.B2BDirectory));
 
-            PrepareCheckboxAndNumericTxt(chkFormsDef, txtCountFormsDef, lbOfFormsDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.FORMS));
-            PrepareCheckboxAndNumericTxt(chkImprControlDef, txtCountImprControlDef, lbOfImprControlDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.IMPR_CONTROL));
-            PrepareCheckboxAndNumericTxt(chkRetRecDef, txtCountRetRecDef, lbOfRetRecDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.RET_REC));
-            PrepareCheckboxAndNumericTxt(chkRecDef, txtCountRecDef, lbOfRecDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.REC));
-            PrepareCheckboxAndNumericTxt(chkRegistryDef, txtCountRegistryDef, lbOfRegistryDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.REGISTRY));
-            PrepareCheckboxAndNumericTxt(chkAdjustDef, txtCountAdjustDef, lbOfAdjustDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.ADJUST));
-            PrepareCheckboxAndNumericTxt(chkAdjustDef, txtCountAdjustDef, lbOfAdjustDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.PED_ADJUST));
-            PrepareCheckboxAndNumericTxt(chkAdjustDef, txtCountAdjustDef, lbOfAdjustDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.REQ_ADJUST));
-            PrepareCheckboxAndNumericTxt(chkB2BEventDef, txtCountB2BEventDef, lblOfB2BEventDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDB_EVENT));
-            PrepareCheckboxAndNumericTxt(chkB2BEventDirectoryDef, txtCountB2BEventDirectoryDef, lblOfB2BEventDirectoryDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDB_EVENT_DIRECTORY));
+            PrepareCheckboxAndNumericTxt(chkFormsDef, txtCountFormsDef, lbOfFormsDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.FormsSend));
+            PrepareCheckboxAndNumericTxt(chkImprControlDef, txtCountImprControlDef, lbOfImprControlDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.FormsReceive));
+            PrepareCheckboxAndNumericTxt(chkRetRecDef, txtCountRetRecDef, lbOfRetRecDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.RetReception));
+            PrepareCheckboxAndNumericTxt(chkRecDef, txtCountRecDef, lbOfRecDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.Reception));
+            PrepareCheckboxAndNumericTxt(chkRegistryDef, txtCountRegistryDef, lbOfRegistryDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.Registry));
+            PrepareCheckboxAndNumericTxt(chkAdjustDef, txtCountAdjustDef, lbOfAdjustDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.NFeAdjust));
+            PrepareCheckboxAndNumericTxt(chkAdjustDef, txtCountAdjustDef, lbOfAdjustDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CTeAdjust));
+            PrepareCheckboxAndNumericTxt(chkAdjustDef, txtCountAdjustDef, lbOfAdjustDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeAdjust));
+            PrepareCheckboxAndNumericTxt(chkB2BEventDef, txtCountB2BEventDef, lblOfB2BEventDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.B2BEvent));
+            PrepareCheckboxAndNumericTxt(chkB2BEventDirectoryDef, txtCountB2BEventDirectoryDef, lblOfB2BEventDirectoryDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.B2BEventDirectory));
 
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_EPEC));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_AGENCY));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_CONF_OP));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_CONF_SERV));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_CONC_TRANSP));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_CARGO_IN));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_CARGO_DISPENSADO));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_CARGO_NAO_EMBARCADA));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_DESACORDO_OPERACAO_URL));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_DESACORDO_SERVICO_URL));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_CARGO_NAO_DESCARREGADA));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_DESACORDO_VALOR_FRETE));
-            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EVENT_ACEITE_DESCARGA));
-            PrepareCheckboxAndNumericTxt(chkColdSendEventDef, txtCountColdSendEventDef, lblOfColdSendEventDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.COLD_SEND_EVENT));
-            PrepareCheckboxAndNumericTxt(chkLoteEventoDef, txtCountLoteEventoDef, lblOfLoteEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.LOTE_EVENT));
-            PrepareCheckboxAndNumericTxt(chkDocEventoDef, txtCountDocEventoDef, lblOfDocEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.DocEvento));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CTeMultimodalEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeConductorInclusionEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeOperationConfirmEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeOperationConfirmEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeCloseEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeConductorInclusionEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeCancelEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeCancelEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CTeMultimodalEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CTeMultimodalEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeCancelEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.CTeMultimodalEvent));
+            PrepareCheckboxAndNumericTxt(chkEventoDef, txtCountEventoDef, lblOfEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.MDFeOperationConfirmEvent));
+            PrepareCheckboxAndNumericTxt(chkColdSendEventDef, txtCountColdSendEventDef, lblOfColdSendEventDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.ColdSendEvent));
+            PrepareCheckboxAndNumericTxt(chkLoteEventoDef, txtCountLoteEventoDef, lblOfLoteEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.EventLot));
+            PrepareCheckboxAndNumericTxt(chkDocEventoDef, txtCountDocEventoDef, lblOfDocEventoDef, selectedJobDeferrecProcess.GetTotal(ProcessorEnum.RegistryEvent));
 
             // Recomputes the buttons from the checkbox states just loaded, so the buttons enabled
             // above stay on only if at least one checkbox is checked.
@@ -473,9 +473,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             // The confirmation count sums the three send kinds. For example, 40 contingency + 50
             // send + 15 async = 105, which is over 100 and shows the warning icon.
             long count =
-                _service.GetCountFromTbProcess(_filterData, ProcessorEnum.SEND_CONTINGENCY)
-                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.SEND)
-                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.SEND_ASYNC);
+                _service.GetCountFromTbProcess(_filterData, ProcessorEnum.NFeContingency)
+                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.NFeSend)
+                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.CTeSend);
 
             // With no matching process, nothing is asked and nothing is reprocessed.
             if (count == 0)
@@ -487,9 +487,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 DialogResult.No) return;
 
             // Each kind is reprocessed separately with the same filter that produced the count.
-            _service.ReprocessProcess(_filterData, ProcessorEnum.SEND);
-            _service.ReprocessProcess(_filterData, ProcessorEnum.SEND_CONTINGENCY);
-            _service.ReprocessProcess(_filterData, ProcessorEnum.SEND_ASYNC);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.NFeSend);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.NFeContingency);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.CTeSend);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
@@ -505,8 +505,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             // Normal and contingency cancellations are counted together for a single confirmation.
             long count =
-                _service.GetCountFromTbProcess(_filterData, ProcessorEnum.CANCEL_CONTINGENCY)
-                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.CANCEL);
+                _service.GetCountFromTbProcess(_filterData, ProcessorEnum.CTeCancel)
+                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.NFeCancel);
 
             if (count == 0)
             {
@@ -515,8 +515,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             }
             if (Utility.ShowQuestion("Esta operação afetará " + count + " processos de cancelamento.\nConfirmar a operação?", count > 100 ? MessageBoxIcon.Warning : MessageBoxIcon.Question) ==
                 DialogResult.No) return;
-            _service.ReprocessProcess(_filterData, ProcessorEnum.CANCEL);
-            _service.ReprocessProcess(_filterData, ProcessorEnum.CANCEL_CONTINGENCY);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.NFeCancel);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.CTeCancel);
             Utility.ShowInformation("Operação concluída com sucesso");
         }
 
@@ -531,8 +531,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             // Authorization and cancellation Cold processes share one confirmation.
             long count =
-                _service.GetCountFromTbProcess(_filterData, ProcessorEnum.COLD_AUT)
-                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.COLD_CANC);
+                _service.GetCountFromTbProcess(_filterData, ProcessorEnum.ColdSend)
+                + _service.GetCountFromTbProcess(_filterData, ProcessorEnum.ColdSendCanc);
 
             if (count == 0)
             {
@@ -541,8 +541,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             }
             if (Utility.ShowQuestion("Esta operação afetará " + count + " processos Cold.\nConfirmar a operação?", count > 100 ? MessageBoxIcon.Warning : MessageBoxIcon.Question) ==
                 DialogResult.No) return;
-            _service.ReprocessProcess(_filterData, ProcessorEnum.COLD_AUT);
-            _service.ReprocessProcess(_filterData, ProcessorEnum.COLD_CANC);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.ColdSend);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.ColdSendCanc);
             Utility.ShowInformation("Operação concluída com sucesso");
         }
 
@@ -555,7 +555,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 return;
             }
 
-            long count = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.FORMS);
+            long count = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.FormsSend);
 
             if (count == 0)
             {
@@ -574,7 +574,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         {
             // Follows the same count, confirm and reprocess flow as the reprocess handlers,
             // limited to INTEGRATION processes.
-            long count = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.INTEGRATION);
+            long count = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationSendFromSendProcessRetXml);
             if (count == 0)
             {
                 Utility.ShowInformation("Não foram encontrados processos com o filtro configurado");
@@ -582,7 +582,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             }
             if (Utility.ShowQuestion("Esta operação afetará " + count + " processos de integração.\nConfirmar a operação?", count > 100 ? MessageBoxIcon.Warning : MessageBoxIcon.Question) ==
                 DialogResult.No) return;
-            _service.ReprocessProcess(_filterData, ProcessorEnum.INTEGRATION);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationSendFromSendProcessRetXml);
             Utility.ShowInformation("Operação concluída com sucesso");
         }
     }

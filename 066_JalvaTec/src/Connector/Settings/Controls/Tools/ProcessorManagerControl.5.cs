@@ -49,7 +49,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 // This runs for every listed id, but it adds a process only when the conditions
                 // inside are met. The original is set back to Recurring on the next line either
                 // way.
-                this.VerifyAndCreateB2BDirectoryProcess(processId, ProcessorEnum.PROCESS_RESEND_FAIL_B2B_ENVIO_DIRETORIO);
+                this.VerifyAndCreateB2BDirectoryProcess(processId, ProcessorEnum.B2BDirectory);
                 _processService.SetProcessStatus(processId, NewProcessStatus.Recurring);
             }
 
@@ -79,7 +79,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             {
                 // This uses the cancel directory processor type; otherwise it follows the same
                 // rules as the authorization resend.
-                this.VerifyAndCreateB2BDirectoryProcess(processId, ProcessorEnum.PROCESS_RESEND_FAIL_B2B_ENVIO_CANCEL_DIRETORIO);
+                this.VerifyAndCreateB2BDirectoryProcess(processId, ProcessorEnum.B2BEventDirectory);
                 _processService.SetProcessStatus(processId, NewProcessStatus.Recurring);
             }
 
@@ -233,9 +233,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         {
             // Counts are taken per processor type, and their sum drives both the empty check and
             // the icon. For example, 40 + 30 + 50 = 120 gives Warning.
-            long deletedCountRetEnv = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RETURN_SENDCANCEL);
-            long deletedCountRetProt = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RETURN_SENDCANCEL_2);
-            long deletedCountAborts = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_CANCEL);
+            long deletedCountRetEnv = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationCancelFromCancelProcessRetXml);
+            long deletedCountRetProt = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml);
+            long deletedCountAborts = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationCancelFromEventProcessRetXml);
 
             long totalCount = deletedCountRetEnv + deletedCountAborts + deletedCountRetProt;
 
@@ -254,17 +254,17 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             // matching are not called.
             if (deletedCountRetEnv > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RETURN_SENDCANCEL);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationCancelFromCancelProcessRetXml);
             }
 
             if (deletedCountRetProt > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RETURN_SENDCANCEL_2);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationCancelFromCanInuProcessRetXml);
             }
 
             if (deletedCountAborts > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_CANCEL);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationCancelFromEventProcessRetXml);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -272,10 +272,10 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void btnIntegrateImpression_Click(object sender, EventArgs e)
         {
-            long deletedCountRetImp = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RETURN_IMPRESSION);
-            long deletedCountImp = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_IMPRESSION);
-            long deletedCountCancImp = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_IMPRESSION_CANCEL);
-            long deletedCountPdfIntegError = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_PDF_ERROR);
+            long deletedCountRetImp = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationPrintPrintedTpOp1);
+            long deletedCountImp = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationPrintPrintedTpOp2);
+            long deletedCountCancImp = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationPrintNotPrintedTpOp1);
+            long deletedCountPdfIntegError = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationPrintNotPrintedTpOp2);
 
             // This is a sum of four counts. A single type above 100 is enough to raise the
             // warning.
@@ -294,22 +294,22 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             if (deletedCountRetImp > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RETURN_IMPRESSION);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationPrintPrintedTpOp1);
             }
 
             if (deletedCountImp > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_IMPRESSION);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationPrintPrintedTpOp2);
             }
 
             if (deletedCountCancImp > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_IMPRESSION_CANCEL);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationPrintNotPrintedTpOp1);
             }
 
             if (deletedCountPdfIntegError > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_PDF_ERROR);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationPrintNotPrintedTpOp2);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -318,7 +318,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         private void btnIntegrateSubstitutions_Click(object sender, EventArgs e)
         {
             // A single processor type, so its count alone gates the prompt and the icon.
-            long deletedCountRetSubs = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RETURN_SUBSTITUTION);
+            long deletedCountRetSubs = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationSubstitution);
 
             if (deletedCountRetSubs == 0)
             {
@@ -331,15 +331,15 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 return;
             }
 
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RETURN_SUBSTITUTION);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationSubstitution);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
 
         private void btnIntegrateAborts_Click(object sender, EventArgs e)
         {
-            long deletedCountAborts = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_ABORTS);
-            long deletedCountCancAborts = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_CANC_ABORTS);
+            long deletedCountAborts = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationSendAborted);
+            long deletedCountCancAborts = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationReturnAborted);
 
             // Aborts and cancel aborts are counted together for one prompt, then reprocessed
             // separately.
@@ -358,12 +358,12 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             if (deletedCountAborts > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_ABORTS);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationSendAborted);
             }
 
             if (deletedCountCancAborts > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_CANC_ABORTS);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationReturnAborted);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -400,8 +400,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void btnIntegrateNullify_Click(object sender, EventArgs e)
         {
-            long deletedCountRetNull = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RETURN_NULLIFY);
-            long deletedCountNull = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_NULLIFY);
+            long deletedCountRetNull = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationNullifyFromNullifyProcessRetXml);
+            long deletedCountNull = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationNullifyFromCanInuProcessRetXml);
 
             // Return and integrate nullify counts share one confirmation.
             long totalCount = deletedCountRetNull + deletedCountNull;
@@ -419,12 +419,12 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             if (deletedCountRetNull > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RETURN_NULLIFY);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationNullifyFromNullifyProcessRetXml);
             }
 
             if (deletedCountNull > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_NULLIFY);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationNullifyFromCanInuProcessRetXml);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -432,9 +432,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void btnReprocessReceptionProcEntry_Click(object sender, EventArgs e)
         {
-            long deletedCountRet = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RETURN_INPUT);
-            long deletedCountInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RECEPTION_INPUT);
-            long deletedCountInputAsync = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RECEPTION_INPUT_ASYNC);
+            long deletedCountRet = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryProcNFe);
+            long deletedCountInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryProcCTe);
+            long deletedCountInputAsync = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryProcCTeOS);
 
             long totalCount = deletedCountRet + deletedCountInput + deletedCountInputAsync;
 
@@ -451,17 +451,17 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             // All three types are reprocessed whenever the total is nonzero, even a type whose own
             // count was zero.
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RETURN_INPUT);
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RECEPTION_INPUT);
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RECEPTION_INPUT_ASYNC);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.EntryProcNFe);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.EntryProcCTe);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.EntryProcCTeOS);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
 
         private void btnReprocessReceptionCancEntry_Click(object sender, EventArgs e)
         {
-            long deletedCountRet = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RETURN_CANC_INPUT);
-            long deletedCountInputAsync = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_RECEPTION_CANC_INPUT_ASYNC);
+            long deletedCountRet = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryProcCancNFe);
+            long deletedCountInputAsync = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryProcCancCTe);
 
             long totalCount = deletedCountRet + deletedCountInputAsync;
 
@@ -477,16 +477,16 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             }
 
             // Both types are called whenever the total is nonzero, whatever their separate counts.
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RETURN_CANC_INPUT);
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_RECEPTION_CANC_INPUT_ASYNC);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.EntryProcCancNFe);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.EntryProcCancCTe);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
 
         private void btnReprocessColdEntry_Click(object sender, EventArgs e)
         {
-            long deletedColdInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_COLD_INPUT);
-            long deletedPreInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_PRE_INPUT);
+            long deletedColdInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryColdNFeCteAuthSend);
+            long deletedPreInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryColdMDFeAuthSend);
 
             // Cold and pre input counts share one confirmation, and each type runs only if it has
             // matches.
@@ -505,12 +505,12 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             if (deletedColdInput > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_COLD_INPUT);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.EntryColdNFeCteAuthSend);
             }
 
             if (deletedPreInput > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_PRE_INPUT);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.EntryColdMDFeAuthSend);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -519,7 +519,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         private void btnReprocessColdCancEntry_Click(object sender, EventArgs e)
         {
             // A single type. Zero matches ends the run before any prompt.
-            long deletedColdCancInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_COLD_CANC_INPUT);
+            long deletedColdCancInput = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryColdCancSend);
 
             if (deletedColdCancInput == 0)
             {
@@ -532,7 +532,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 return;
             }
 
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_COLD_CANC_INPUT);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.EntryColdCancSend);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
@@ -540,7 +540,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         private void btnIntegrateAuthEntry_Click(object sender, EventArgs e)
         {
             // A single type, gated by its own count.
-            long deletedCountAuthIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_AUTH_ENTRY);
+            long deletedCountAuthIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryERPIntegrationProc);
 
             if (deletedCountAuthIntegration == 0)
             {
@@ -553,16 +553,16 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 return;
             }
 
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_AUTH_ENTRY);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.EntryERPIntegrationProc);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
 
         private void btnIntegrateCancelEntry_Click(object sender, EventArgs e)
         {
-            long deletedCountCancelIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_CANC_ENTRY);
-            long deletedCountCancelCNPJMatrizIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_CANC_ENTRY_CNPJ_MATRIZ);
-            long deletedCountCancelRetryIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_CANC_ENTRY_RETRY);
+            long deletedCountCancelIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryERPIntegrationProcCanc);
+            long deletedCountCancelCNPJMatrizIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryIntegrationEventAsProcCanc);
+            long deletedCountCancelRetryIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryCTeIntegrationEventAsProcCanc);
 
             // Plain, CNPJ matriz and retry cancel entries share one prompt. Each is reprocessed
             // only if it has matches.
@@ -581,17 +581,17 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             if (deletedCountCancelIntegration > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_CANC_ENTRY);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.EntryERPIntegrationProcCanc);
             }
 
             if (deletedCountCancelCNPJMatrizIntegration > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_CANC_ENTRY_CNPJ_MATRIZ);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.EntryIntegrationEventAsProcCanc);
             }
 
             if (deletedCountCancelRetryIntegration > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_CANC_ENTRY_RETRY);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.EntryCTeIntegrationEventAsProcCanc);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -599,8 +599,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
         private void btnIntegrateRejectionEntry_Click(object sender, EventArgs e)
         {
-            long deletedCountRejIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_ALIEN_REJECTION);
-            long deletedCountRejRetryIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_ALIEN_REJECTION_RETRY);
+            long deletedCountRejIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryERPIntegrationReject);
+            long deletedCountRejRetryIntegration = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.EntryERPIntegrationRejectRule22);
 
             // Rejections and their retries are summed for the prompt, and each is reprocessed only
             // if nonzero.
@@ -619,12 +619,12 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             if (deletedCountRejIntegration > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_ALIEN_REJECTION);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.EntryERPIntegrationReject);
             }
 
             if (deletedCountRejRetryIntegration > 0)
             {
-                _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_ALIEN_REJECTION_RETRY);
+                _service.ReprocessProcess(_filterData, ProcessorEnum.EntryERPIntegrationRejectRule22);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -673,8 +673,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 innerProcessVO.LogDocId = logDocumentId;
                 // The job kind picks the processor: 1 gives SYNC, 4 gives SOAP, and any other
                 // value gives ASYNC.
-                innerProcessVO.ProcessorType = torrelioJobVO.kind == 1 ? ProcessorEnum.PROCESS_PEDIDO_AJUSTE_SYNC
-                    : (torrelioJobVO.kind == 4 ? ProcessorEnum.PROCESS_PEDIDO_AJUSTE_SOAP : ProcessorEnum.PROCESS_PEDIDO_AJUSTE_ASYNC);
+                innerProcessVO.ProcessorType = torrelioJobVO.kind == 1 ? ProcessorEnum.NFeAdjust
+                    : (torrelioJobVO.kind == 4 ? ProcessorEnum.CTeAdjust : ProcessorEnum.MDFeAdjust);
                 innerProcessVO.Status = NewProcessStatus.Recurring;
 
                 // ProcessID is read below only after AddProcess has run for this document.
@@ -734,7 +734,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         private void btnIntegrateForbidden_Click(object sender, EventArgs e)
         {
             // A single type. More than 100 matches raises the warning icon.
-            long deletedCount = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_FORBIDDEN);
+            long deletedCount = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationSendForbidden);
 
             if (deletedCount == 0)
             {
@@ -747,7 +747,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 return;
             }
 
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_FORBIDDEN);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationSendForbidden);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }
@@ -755,7 +755,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         private void btnIntegrateBol_Click(object sender, EventArgs e)
         {
             // Same single-type flow, worded as integration processes.
-            long deletedCount = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_BOL);
+            long deletedCount = _service.GetCountFromTbProcess(_filterData, ProcessorEnum.IntegrationBol);
 
             if (deletedCount == 0)
             {
@@ -768,7 +768,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 return;
             }
 
-            _service.ReprocessProcess(_filterData, ProcessorEnum.PROCESS_INTEGRATE_BOL);
+            _service.ReprocessProcess(_filterData, ProcessorEnum.IntegrationBol);
 
             Utility.ShowInformation("Operação concluída com sucesso");
         }

@@ -54,22 +54,22 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 			btnCancelDeferEntry.Enabled = true;
 			btnAbortEntry.Enabled = true;
 
-			PrepareCheckboxAndNumericTxt(chkProcNFeDef, txtCountProcNFeDef, lbOfProcNFeDef, pending.GetTotal(ProcessorEnum.NfeExecutor));
-			PrepareCheckboxAndNumericTxt(chkProcCancNFeDef, txtCountProcCancNFeDef, lbOfProcCancNFeDef, pending.GetTotal(ProcessorEnum.NfeCancelExecutor));
-			PrepareCheckboxAndNumericTxt(chkProcCTeDef, txtCountProcCTeDef, lbOfProcCTeDef, pending.GetTotal(ProcessorEnum.CteExecutor) + pending.GetTotal(ProcessorEnum.CteSvcExecutor));
-			PrepareCheckboxAndNumericTxt(chkProcCancCTeDef, txtCountProcCancCTeDef, lbOfProcCancCTeDef, pending.GetTotal(ProcessorEnum.CteCancelExecutor));
+			PrepareCheckboxAndNumericTxt(chkProcNFeDef, txtCountProcNFeDef, lbOfProcNFeDef, pending.GetTotal(ProcessorEnum.EntryProcNFe));
+			PrepareCheckboxAndNumericTxt(chkProcCancNFeDef, txtCountProcCancNFeDef, lbOfProcCancNFeDef, pending.GetTotal(ProcessorEnum.EntryProcCancNFe));
+			PrepareCheckboxAndNumericTxt(chkProcCTeDef, txtCountProcCTeDef, lbOfProcCTeDef, pending.GetTotal(ProcessorEnum.EntryProcCTe) + pending.GetTotal(ProcessorEnum.EntryProcCTeOS));
+			PrepareCheckboxAndNumericTxt(chkProcCancCTeDef, txtCountProcCancCTeDef, lbOfProcCancCTeDef, pending.GetTotal(ProcessorEnum.EntryProcCancCTe));
 			// Cold authorization sums the NFe and CTe cold types, matching the two-item list the
 			// handlers pass with a single count.
-			PrepareCheckboxAndNumericTxt(chkColdAuthEntryDef, txtCountColdAuthEntryDef, lbOfColdAuthEntryDef, pending.GetTotal(ProcessorEnum.ColdAuthorized) + pending.GetTotal(ProcessorEnum.ColdAuthorizedCTe));
-			PrepareCheckboxAndNumericTxt(chkColdCancEntryDef, txtCountColdCancEntryDef, lbOfColdCancEntryDef, pending.GetTotal(ProcessorEnum.ColdCanceled));
-			PrepareCheckboxAndNumericTxt(chkIntegrateAuthDef, txtCountIntegrateAuthDef, lbOfIntegrateAuthDef, pending.GetTotal(ProcessorEnum.IntegratedAuthorized));
-			PrepareCheckboxAndNumericTxt(chkIntegrateCancDef, txtCountIntegrateCancDef, lbOfIntegrateCancDef, pending.GetTotal(ProcessorEnum.IntegratedCanceled));
-			PrepareCheckboxAndNumericTxt(chkIntegrateRejectDef, txtCountIntegrateRejectDef, lbOfIntegrateRejectDef, pending.GetTotal(ProcessorEnum.IntegratedRejected));
+			PrepareCheckboxAndNumericTxt(chkColdAuthEntryDef, txtCountColdAuthEntryDef, lbOfColdAuthEntryDef, pending.GetTotal(ProcessorEnum.EntryColdNFeCteAuthSend) + pending.GetTotal(ProcessorEnum.EntryColdMDFeAuthSend));
+			PrepareCheckboxAndNumericTxt(chkColdCancEntryDef, txtCountColdCancEntryDef, lbOfColdCancEntryDef, pending.GetTotal(ProcessorEnum.EntryColdCancSend));
+			PrepareCheckboxAndNumericTxt(chkIntegrateAuthDef, txtCountIntegrateAuthDef, lbOfIntegrateAuthDef, pending.GetTotal(ProcessorEnum.EntryERPIntegrationProc));
+			PrepareCheckboxAndNumericTxt(chkIntegrateCancDef, txtCountIntegrateCancDef, lbOfIntegrateCancDef, pending.GetTotal(ProcessorEnum.EntryERPIntegrationProcCanc));
+			PrepareCheckboxAndNumericTxt(chkIntegrateRejectDef, txtCountIntegrateRejectDef, lbOfIntegrateRejectDef, pending.GetTotal(ProcessorEnum.EntryERPIntegrationReject));
 			// For ConciliadorContribuinte jobs this row counts conciliation entries instead of
 			// event integration entries. The handlers move both families through one list.
-			PrepareCheckboxAndNumericTxt(chkEventIntegrationEntryDef, txtCountEventIntegrationEntryDef, lblOfEventIntegrationEntryDef, pending.Job.Kind == TorrelioJobType.ConciliadorContribuinte ? pending.GetTotal(ProcessorEnum.ConciliacaoExecutor) : pending.GetTotal(ProcessorEnum.EventIntegratedAuthorized));
-			PrepareCheckboxAndNumericTxt(chkEventSearchDef, txtCountEventSearchDef, lblOfEventSearchDef, pending.Job.Kind == TorrelioJobType.ConciliadorContribuinte ? pending.GetTotal(ProcessorEnum.ConciliacaoConsultaExecutor) : pending.GetTotal(ProcessorEnum.EventSearch));
-			PrepareCheckboxAndNumericTxt(chkColdSendEventEntryDef, txtCountColdSendEventEntryDef, lblOfColdSendEventEntryDef, pending.GetTotal(ProcessorEnum.ColdSendEvent));
+			PrepareCheckboxAndNumericTxt(chkEventIntegrationEntryDef, txtCountEventIntegrationEntryDef, lblOfEventIntegrationEntryDef, pending.Job.Kind == TorrelioJobType.ConciliadorContribuinte ? pending.GetTotal(ProcessorEnum.EntryIntegrationEventAsProcCanc) : pending.GetTotal(ProcessorEnum.EntryIntegrationEvent));
+			PrepareCheckboxAndNumericTxt(chkEventSearchDef, txtCountEventSearchDef, lblOfEventSearchDef, pending.Job.Kind == TorrelioJobType.ConciliadorContribuinte ? pending.GetTotal(ProcessorEnum.EntrySearchEventsCTe) : pending.GetTotal(ProcessorEnum.EntrySearchEventsNFe));
+			PrepareCheckboxAndNumericTxt(chkColdSendEventEntryDef, txtCountColdSendEventEntryDef, lblOfColdSendEventEntryDef, pending.GetTotal(ProcessorEnum.EntryColdSendEvent));
 
 
 
@@ -127,42 +127,42 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
 			if (chkProcNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.NfeExecutor, (int)txtCountProcNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryProcNFe, (int)txtCountProcNFeDef.Value);
 			}
 			if (chkProcCancNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.NfeCancelExecutor, (int)txtCountProcCancNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryProcCancNFe, (int)txtCountProcCancNFeDef.Value);
 			}
 			if (chkProcCTeDef.Checked)
 			{
 				// The CTe checkbox shows the sum of both executor types, but each of these two
 				// calls receives the full count on its own.
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.CteExecutor, (int)txtCountProcCTeDef.Value);
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.CteSvcExecutor, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryProcCTe, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryProcCTeOS, (int)txtCountProcCTeDef.Value);
 			}
 			if (chkProcCancCTeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.CteCancelExecutor, (int)txtCountProcCancCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryProcCancCTe, (int)txtCountProcCancCTeDef.Value);
 			}
 			if (chkColdAuthEntryDef.Checked)
 			{
 				List<ProcessorEnum> processors = new List<ProcessorEnum> {
-					ProcessorEnum.ColdAuthorized,
-					ProcessorEnum.ColdAuthorizedCTe
+					ProcessorEnum.EntryColdNFeCteAuthSend,
+					ProcessorEnum.EntryColdMDFeAuthSend
 				};
 				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, processors, (int)txtCountColdAuthEntryDef.Value);
 			}
 			if (chkColdCancEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.ColdCanceled, (int)txtCountColdCancEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryColdCancSend, (int)txtCountColdCancEntryDef.Value);
 			}
 			if (chkIntegrateAuthDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.IntegratedAuthorized, (int)txtCountIntegrateAuthDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryERPIntegrationProc, (int)txtCountIntegrateAuthDef.Value);
 			}
 			if (chkIntegrateCancDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.IntegratedCanceled, (int)txtCountIntegrateCancDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryERPIntegrationProcCanc, (int)txtCountIntegrateCancDef.Value);
 			}
 			if (chkIntegrateRejectDef.Checked)
 			{
@@ -170,13 +170,13 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 				// count.
 				List<ProcessorEnum> list = new List<ProcessorEnum>
 				{
-					ProcessorEnum.IntegratedRejected,
-					ProcessorEnum.IntegratedRejectedDestinatario,
-					ProcessorEnum.IntegratedRejectedTransitario,
-					ProcessorEnum.IntegratedRejectedTomador,
-					ProcessorEnum.IntegratedRejectedEmitenteCTe,
-					ProcessorEnum.IntegratedRejectedExpedidor,
-					ProcessorEnum.CteIntegratedRejected,
+					ProcessorEnum.EntryERPIntegrationReject,
+					ProcessorEnum.EntryERPIntegrationRejectRule22,
+					ProcessorEnum.EntryERPIntegrationRejectRule24,
+					ProcessorEnum.EntryERPIntegrationRejectRule27,
+					ProcessorEnum.EntryERPIntegrationRejectRule37,
+					ProcessorEnum.EntryERPIntegrationRejectRule38,
+					ProcessorEnum.EntryERPIntegrationRejectRule39,
 				};
 
 				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, list, (int)txtCountIntegrateRejectDef.Value);
@@ -184,21 +184,21 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 			if (chkEventIntegrationEntryDef.Checked)
 			{
 				List<ProcessorEnum> list = new List<ProcessorEnum> {
-					ProcessorEnum.ConciliacaoExecutor,
-					ProcessorEnum.ConciliacaoIntegradaExecutor,
-					ProcessorEnum.EventIntegratedAuthorized,
-					ProcessorEnum.EventIntegratedAuthorizedSearch
+					ProcessorEnum.EntryIntegrationEventAsProcCanc,
+					ProcessorEnum.EntryCTeIntegrationEventAsProcCanc,
+					ProcessorEnum.EntryIntegrationEvent,
+					ProcessorEnum.EntryCTeIntegrationEvent
 				};
 
 				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, list, (int)txtCountEventIntegrationEntryDef.Value);
 			}
 			if (chkEventSearchDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.ConciliacaoConsultaExecutor, (int)txtCountEventSearchDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntrySearchEventsCTe, (int)txtCountEventSearchDef.Value);
 			}
 			if (chkColdSendEventEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobIdEntry, ProcessorEnum.EntryColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
 			}
 			// Grids are refreshed before the message so the new statuses show once it is closed.
 			RefreshGrids();
@@ -214,52 +214,52 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
 			if (chkProcNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.NfeExecutor, (int)txtCountProcNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryProcNFe, (int)txtCountProcNFeDef.Value);
 			}
 			if (chkProcCancNFeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.NfeCancelExecutor, (int)txtCountProcCancNFeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryProcCancNFe, (int)txtCountProcCancNFeDef.Value);
 			}
 			if (chkProcCTeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.CteExecutor, (int)txtCountProcCTeDef.Value);
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.CteSvcExecutor, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryProcCTe, (int)txtCountProcCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryProcCTeOS, (int)txtCountProcCTeDef.Value);
 			}
 			if (chkProcCancCTeDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.CteCancelExecutor, (int)txtCountProcCancCTeDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryProcCancCTe, (int)txtCountProcCancCTeDef.Value);
 			}
 			if (chkColdAuthEntryDef.Checked)
 			{
 				List<ProcessorEnum> processors = new List<ProcessorEnum> {
-					ProcessorEnum.ColdAuthorized,
-					ProcessorEnum.ColdAuthorizedCTe
+					ProcessorEnum.EntryColdNFeCteAuthSend,
+					ProcessorEnum.EntryColdMDFeAuthSend
 				};
 				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, processors, (int)txtCountColdAuthEntryDef.Value);
 			}
 			if (chkColdCancEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.ColdCanceled, (int)txtCountColdCancEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryColdCancSend, (int)txtCountColdCancEntryDef.Value);
 			}
 			if (chkIntegrateAuthDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.IntegratedAuthorized, (int)txtCountIntegrateAuthDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryERPIntegrationProc, (int)txtCountIntegrateAuthDef.Value);
 			}
 			if (chkIntegrateCancDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.IntegratedCanceled, (int)txtCountIntegrateCancDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryERPIntegrationProcCanc, (int)txtCountIntegrateCancDef.Value);
 			}
 			if (chkIntegrateRejectDef.Checked)
 			{
 				List<ProcessorEnum> list = new List<ProcessorEnum>
 				{
-					ProcessorEnum.IntegratedRejected,
-					ProcessorEnum.IntegratedRejectedDestinatario,
-					ProcessorEnum.IntegratedRejectedTransitario,
-					ProcessorEnum.IntegratedRejectedTomador,
-					ProcessorEnum.IntegratedRejectedEmitenteCTe,
-					ProcessorEnum.IntegratedRejectedExpedidor,
-					ProcessorEnum.CteIntegratedRejected
+					ProcessorEnum.EntryERPIntegrationReject,
+					ProcessorEnum.EntryERPIntegrationRejectRule22,
+					ProcessorEnum.EntryERPIntegrationRejectRule24,
+					ProcessorEnum.EntryERPIntegrationRejectRule27,
+					ProcessorEnum.EntryERPIntegrationRejectRule37,
+					ProcessorEnum.EntryERPIntegrationRejectRule38,
+					ProcessorEnum.EntryERPIntegrationRejectRule39
 
 				};
 				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, list, (int)txtCountIntegrateRejectDef.Value);
@@ -267,20 +267,20 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 			if (chkEventIntegrationEntryDef.Checked)
 			{
 				List<ProcessorEnum> list = new List<ProcessorEnum> {
-					ProcessorEnum.ConciliacaoExecutor,
-					ProcessorEnum.ConciliacaoIntegradaExecutor,
-					ProcessorEnum.EventIntegratedAuthorized,
-					ProcessorEnum.EventIntegratedAuthorizedSearch
+					ProcessorEnum.EntryIntegrationEventAsProcCanc,
+					ProcessorEnum.EntryCTeIntegrationEventAsProcCanc,
+					ProcessorEnum.EntryIntegrationEvent,
+					ProcessorEnum.EntryCTeIntegrationEvent
 				};
 				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, list, (int)txtCountEventIntegrationEntryDef.Value);
 			}
 			if (chkEventSearchDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.ConciliacaoConsultaExecutor, (int)txtCountEventSearchDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntrySearchEventsCTe, (int)txtCountEventSearchDef.Value);
 			}
 			if (chkColdSendEventEntryDef.Checked)
 			{
-				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
+				_service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobIdEntry, ProcessorEnum.EntryColdSendEvent, (int)txtCountColdSendEventEntryDef.Value);
 			}
 			RefreshGrids();
 			Utility.ShowMessageBox("Processos abortados com sucesso", MessageEnum.Information);

@@ -187,9 +187,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
                 // Lots are looked up only for the TXT-to-XML converter processes. Every other
                 // process kind appears only in the process grid.
-                if (processorEnum != ProcessorEnum.CteConverterTxtToXml20 && processorEnum != ProcessorEnum.CTeConverterTxtToXml30 && processorEnum != ProcessorEnum.CteConverterTxtToXml &&
-                    processorEnum != ProcessorEnum.NfeConverterTxtToXml && processorEnum != ProcessorEnum.NfeConverterTxtToXml20 && processorEnum != ProcessorEnum.NfeConverterTxtToXml30 &&
-                    processorEnum != ProcessorEnum.NfeConverterTxtToXml31 && processorEnum != ProcessorEnum.NfeConverterTxtToXml40)
+                if (processorEnum != ProcessorEnum.CTeSend && processorEnum != ProcessorEnum.CTeSend && processorEnum != ProcessorEnum.CTeSend &&
+                    processorEnum != ProcessorEnum.NFeSend && processorEnum != ProcessorEnum.NFeSend && processorEnum != ProcessorEnum.NFeSend &&
+                    processorEnum != ProcessorEnum.NFeSend && processorEnum != ProcessorEnum.NFeSend)
                 {
                     continue;
                 }
@@ -784,7 +784,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             {
                 // Both processors are reset in one call for the same process data and log
                 // document.
-                _service.ChangeProcessStatus(processDataId, logDocId, new[] { ProcessorEnum.TransactionSendEvent, ProcessorEnum.InterchangeReceiveEvent });
+                _service.ChangeProcessStatus(processDataId, logDocId, new[] { ProcessorEnum.B2BEvent, ProcessorEnum.B2BEventDirectory });
             }
             catch (Exception ex)
             {

@@ -31,38 +31,38 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             var excludeDeferred = new List<NewProcessStatus> { NewProcessStatus.AtSending, NewProcessStatus.InProcessing };
 
-            if (chkSend.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Send, (int)txtCountSend.Value);
-            if (chkCancel.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Cancel, (int)txtCountCancel.Value);
-            if (chkInut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Inut, (int)txtCountInut.Value);
-            if (chkCancInut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.CancInut, (int)txtCountCancInut.Value);
-            if (chkCancInutCTe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTe.Value);
-            if (chkColdAut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdAut, (int)txtCountColdAut.Value);
-            if (chkColdCanc.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCanc.Value);
+            if (chkSend.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.NFeSend, (int)txtCountSend.Value);
+            if (chkCancel.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.NFeCancel, (int)txtCountCancel.Value);
+            if (chkInut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.NFeNullify, (int)txtCountInut.Value);
+            if (chkCancInut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.NFeCancelOrInut, (int)txtCountCancInut.Value);
+            if (chkCancInutCTe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.CTeCancelOrInut, (int)txtCountCancInutCTe.Value);
+            if (chkColdAut.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdSend, (int)txtCountColdAut.Value);
+            if (chkColdCanc.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdSendCanc, (int)txtCountColdCanc.Value);
             if (chkColdUpdateVoided.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoided.Value);
             if (chkColdUpdateReplaced.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplaced.Value);
-            if (chkColdRelated.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelated.Value);
+            if (chkColdRelated.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdUpdateRelated, (int)txtCountColdRelated.Value);
             if (chkB2B.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2B, (int)txtCountB2B.Value);
             if (chkB2BDirectory.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectory.Value);
-            if (chkForms.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Forms, (int)txtCountForms.Value);
-            if (chkImprControl.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ImprControl, (int)txtCountImprControl.Value);
-            if (chkRetRec.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.RetRec, (int)txtCountRetRec.Value);
-            if (chkRec.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Rec, (int)txtCountRec.Value);
+            if (chkForms.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.FormsSend, (int)txtCountForms.Value);
+            if (chkImprControl.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.FormsReceive, (int)txtCountImprControl.Value);
+            if (chkRetRec.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.RetReception, (int)txtCountRetRec.Value);
+            if (chkRec.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Reception, (int)txtCountRec.Value);
             if (chkRegistry.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.Registry, (int)txtCountRegistry.Value);
             if (chkAdjust.Checked)
             {
-                var processors = new List<ProcessorEnum> { ProcessorEnum.Adjust, ProcessorEnum.AdjustLawson, ProcessorEnum.AdjustMapperSped };
+                var processors = new List<ProcessorEnum> { ProcessorEnum.NFeAdjust, ProcessorEnum.CTeAdjust, ProcessorEnum.MDFeAdjust };
                 _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, processors, (int)txtCountAdjust.Value);
             }
             if (chkB2BEvent.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEvent.Value);
             if (chkB2BEventDirectory.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectory.Value);
             if (chkEvento.Checked)
             {
-                var processors = new List<ProcessorEnum> { ProcessorEnum.Evento, ProcessorEnum.EventoGenerico, ProcessorEnum.EventoDFe, ProcessorEnum.EventoInutDFe, ProcessorEnum.EventoNFSe, ProcessorEnum.EventoInutNFSe, ProcessorEnum.EventoCTe, ProcessorEnum.EventoInutCTe, ProcessorEnum.EventoMDFe, ProcessorEnum.EventoInutMDFe, ProcessorEnum.EventoNFe, ProcessorEnum.EventoInutNFe, ProcessorEnum.EventoCCe };
+                var processors = new List<ProcessorEnum> { ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent, ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent, ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent, ProcessorEnum.MDFeConductorInclusionEvent, ProcessorEnum.MDFeTransportPaymentEvent, ProcessorEnum.MDFePaymentAlterationEvent, ProcessorEnum.CTeCCeEvent, ProcessorEnum.CTeCancEvent, ProcessorEnum.MDFeCloseEvent, ProcessorEnum.MDFeCancelEvent, ProcessorEnum.NFeCancelEvent, ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent, ProcessorEnum.NFeCCe };
                 _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, processors, (int)txtCountEvento.Value);
             }
             if (chkColdSendEvent.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEvent.Value);
-            if (chkLoteEvento.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEvento.Value);
-            if (chkDocEvento.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.DocEvento, (int)txtCountDocEvento.Value);
+            if (chkLoteEvento.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.EventLot, (int)txtCountLoteEvento.Value);
+            if (chkDocEvento.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.RegistryEvent, (int)txtCountDocEvento.Value);
 
             RefreshGrids();
             Utility.ShowMessageBox("Processos adiados com sucesso", MessageEnum.Information);
@@ -76,38 +76,38 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             if (Utility.ShowQuestion("Deseja realmente colocar em processamento os processos selecionados?") == DialogResult.No)
                 return;
 
-            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Send, (int)txtCountSendDef.Value);
-            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Cancel, (int)txtCountCancelDef.Value);
-            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Inut, (int)txtCountInutDef.Value);
-            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.CancInut, (int)txtCountCancInutDef.Value);
-            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTeDef.Value);
-            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdAut, (int)txtCountColdAutDef.Value);
-            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCancDef.Value);
+            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.NFeSend, (int)txtCountSendDef.Value);
+            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.NFeCancel, (int)txtCountCancelDef.Value);
+            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.NFeNullify, (int)txtCountInutDef.Value);
+            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.NFeCancelOrInut, (int)txtCountCancInutDef.Value);
+            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.CTeCancelOrInut, (int)txtCountCancInutCTeDef.Value);
+            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdSend, (int)txtCountColdAutDef.Value);
+            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdSendCanc, (int)txtCountColdCancDef.Value);
             if (chkColdUpdateVoidedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoidedDef.Value);
             if (chkColdUpdateReplacedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplacedDef.Value);
-            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelatedDef.Value);
+            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdUpdateRelated, (int)txtCountColdRelatedDef.Value);
             if (chkB2BDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2B, (int)txtCountB2BDef.Value);
             if (chkB2BDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectoryDef.Value);
-            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Forms, (int)txtCountFormsDef.Value);
-            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ImprControl, (int)txtCountImprControlDef.Value);
-            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.RetRec, (int)txtCountRetRecDef.Value);
-            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Rec, (int)txtCountRecDef.Value);
+            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.FormsSend, (int)txtCountFormsDef.Value);
+            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.FormsReceive, (int)txtCountImprControlDef.Value);
+            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.RetReception, (int)txtCountRetRecDef.Value);
+            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Reception, (int)txtCountRecDef.Value);
             if (chkRegistryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.Registry, (int)txtCountRegistryDef.Value);
             if (chkAdjustDef.Checked)
             {
-                var processors = new List<ProcessorEnum> { ProcessorEnum.Adjust, ProcessorEnum.AdjustLawson, ProcessorEnum.AdjustMapperSped };
+                var processors = new List<ProcessorEnum> { ProcessorEnum.NFeAdjust, ProcessorEnum.CTeAdjust, ProcessorEnum.MDFeAdjust };
                 _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, processors, (int)txtCountAdjustDef.Value);
             }
             if (chkB2BEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEventDef.Value);
             if (chkB2BEventDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectoryDef.Value);
             if (chkEventoDef.Checked)
             {
-                var processors = new List<ProcessorEnum> { ProcessorEnum.Evento, ProcessorEnum.EventoGenerico, ProcessorEnum.EventoDFe, ProcessorEnum.EventoInutDFe, ProcessorEnum.EventoNFSe, ProcessorEnum.EventoInutNFSe, ProcessorEnum.EventoCTe, ProcessorEnum.EventoInutCTe, ProcessorEnum.EventoMDFe, ProcessorEnum.EventoInutMDFe, ProcessorEnum.EventoNFe, ProcessorEnum.EventoInutNFe, ProcessorEnum.EventoCCe };
+                var processors = new List<ProcessorEnum> { ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent, ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent, ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent, ProcessorEnum.MDFeConductorInclusionEvent, ProcessorEnum.MDFeTransportPaymentEvent, ProcessorEnum.MDFePaymentAlterationEvent, ProcessorEnum.CTeCCeEvent, ProcessorEnum.CTeCancEvent, ProcessorEnum.MDFeCloseEvent, ProcessorEnum.MDFeCancelEvent, ProcessorEnum.NFeCancelEvent, ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent, ProcessorEnum.NFeCCe };
                 _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, processors, (int)txtCountEventoDef.Value);
             }
             if (chkColdSendEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventDef.Value);
-            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEventoDef.Value);
-            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.DocEvento, (int)txtCountDocEventoDef.Value);
+            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.EventLot, (int)txtCountLoteEventoDef.Value);
+            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.NotProcessed, _deferredJobId, ProcessorEnum.RegistryEvent, (int)txtCountDocEventoDef.Value);
 
             RefreshGrids();
             Utility.ShowMessageBox("Processos colocados em processamento com sucesso", MessageEnum.Information);
@@ -121,38 +121,38 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             if (Utility.ShowQuestion("Deseja realmente abortar os processos selecionados?") == DialogResult.No)
                 return;
 
-            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.Send, (int)txtCountSendDef.Value);
-            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.Cancel, (int)txtCountCancelDef.Value);
-            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.Inut, (int)txtCountInutDef.Value);
-            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.CancInut, (int)txtCountCancInutDef.Value);
-            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.CancInutCTe, (int)txtCountCancInutCTeDef.Value);
-            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdAut, (int)txtCountColdAutDef.Value);
-            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdCanc, (int)txtCountColdCancDef.Value);
+            if (chkSendDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.NFeSend, (int)txtCountSendDef.Value);
+            if (chkCancelDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.NFeCancel, (int)txtCountCancelDef.Value);
+            if (chkInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.NFeNullify, (int)txtCountInutDef.Value);
+            if (chkCancInutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.NFeCancelOrInut, (int)txtCountCancInutDef.Value);
+            if (chkCancInutCTeDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.CTeCancelOrInut, (int)txtCountCancInutCTeDef.Value);
+            if (chkColdAutDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdSend, (int)txtCountColdAutDef.Value);
+            if (chkColdCancDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdSendCanc, (int)txtCountColdCancDef.Value);
             if (chkColdUpdateVoidedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdUpdateVoided, (int)txtCountColdUpdateVoidedDef.Value);
             if (chkColdUpdateReplacedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdUpdateReplaced, (int)txtCountColdUpdateReplacedDef.Value);
-            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdRelated, (int)txtCountColdRelatedDef.Value);
+            if (chkColdRelatedDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdUpdateRelated, (int)txtCountColdRelatedDef.Value);
             if (chkB2BDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.B2B, (int)txtCountB2BDef.Value);
             if (chkB2BDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.B2BDirectory, (int)txtCountB2BDirectoryDef.Value);
-            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.Forms, (int)txtCountFormsDef.Value);
-            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ImprControl, (int)txtCountImprControlDef.Value);
-            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.RetRec, (int)txtCountRetRecDef.Value);
-            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.Rec, (int)txtCountRecDef.Value);
+            if (chkFormsDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.FormsSend, (int)txtCountFormsDef.Value);
+            if (chkImprControlDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.FormsReceive, (int)txtCountImprControlDef.Value);
+            if (chkRetRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.RetReception, (int)txtCountRetRecDef.Value);
+            if (chkRecDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.Reception, (int)txtCountRecDef.Value);
             if (chkRegistryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.Registry, (int)txtCountRegistryDef.Value);
             if (chkAdjustDef.Checked)
             {
-                var processors = new List<ProcessorEnum> { ProcessorEnum.Adjust, ProcessorEnum.AdjustLawson, ProcessorEnum.AdjustMapperSped };
+                var processors = new List<ProcessorEnum> { ProcessorEnum.NFeAdjust, ProcessorEnum.CTeAdjust, ProcessorEnum.MDFeAdjust };
                 _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, processors, (int)txtCountAdjustDef.Value);
             }
             if (chkB2BEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.B2BEvent, (int)txtCountB2BEventDef.Value);
             if (chkB2BEventDirectoryDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.B2BEventDirectory, (int)txtCountB2BEventDirectoryDef.Value);
             if (chkEventoDef.Checked)
             {
-                var processors = new List<ProcessorEnum> { ProcessorEnum.Evento, ProcessorEnum.EventoGenerico, ProcessorEnum.EventoDFe, ProcessorEnum.EventoInutDFe, ProcessorEnum.EventoNFSe, ProcessorEnum.EventoInutNFSe, ProcessorEnum.EventoCTe, ProcessorEnum.EventoInutCTe, ProcessorEnum.EventoMDFe, ProcessorEnum.EventoInutMDFe, ProcessorEnum.EventoNFe, ProcessorEnum.EventoInutNFe, ProcessorEnum.EventoCCe };
+                var processors = new List<ProcessorEnum> { ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent, ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent, ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent, ProcessorEnum.MDFeConductorInclusionEvent, ProcessorEnum.MDFeTransportPaymentEvent, ProcessorEnum.MDFePaymentAlterationEvent, ProcessorEnum.CTeCCeEvent, ProcessorEnum.CTeCancEvent, ProcessorEnum.MDFeCloseEvent, ProcessorEnum.MDFeCancelEvent, ProcessorEnum.NFeCancelEvent, ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent, ProcessorEnum.NFeCCe };
                 _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, processors, (int)txtCountEventoDef.Value);
             }
             if (chkColdSendEventDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.ColdSendEvent, (int)txtCountColdSendEventDef.Value);
-            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.LoteEvento, (int)txtCountLoteEventoDef.Value);
-            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.DocEvento, (int)txtCountDocEventoDef.Value);
+            if (chkLoteEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.EventLot, (int)txtCountLoteEventoDef.Value);
+            if (chkDocEventoDef.Checked) _service.ChangeProcessStatusByProcessorType(NewProcessStatus.Deferred, NewProcessStatus.Aborted, _deferredJobId, ProcessorEnum.RegistryEvent, (int)txtCountDocEventoDef.Value);
 
             RefreshGrids();
             Utility.ShowMessageBox("Processos abortados com sucesso", MessageEnum.Information);

@@ -31,7 +31,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
             foreach (var jobId in _filterData.JobIds) {
                 filter.JobId = jobId;
 
-                var processIds = _logDocumentService.FindAllProcessIdByFilter(filter, false, ProcessorEnum.SendEvent, ProcessorEnum.SearchSendEvent);
+                var processIds = _logDocumentService.FindAllProcessIdByFilter(filter, false, ProcessorEnum.NFeCCe, ProcessorEnum.CTeCCeEvent);
                 jobProcessIds.Add(jobId, processIds);
             }
 
@@ -171,19 +171,19 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
             }
             else {
                 btnDeferEntry.Enabled = true;
-                PrepareCheckboxAndNumericTxt(chkProcNFe, txtCountProcNFe, lbOfProcNFe, process.GetTotal(ProcessorEnum.SendNFe));
-                PrepareCheckboxAndNumericTxt(chkProcCancNFe, txtCountProcCancNFe, lbOfProcCancNFe, process.GetTotal(ProcessorEnum.SendCancelNFe));
-                PrepareCheckboxAndNumericTxt(chkProcCTe, txtCountProcCTe, lbOfProcCTe, process.GetTotal(ProcessorEnum.SendCTe) + process.GetTotal(ProcessorEnum.SendCTeOS));
-                PrepareCheckboxAndNumericTxt(chkProcCancCTe, txtCountProcCancCTe, lbOfProcCancCTe, process.GetTotal(ProcessorEnum.SendCancelCTe));
-                var totalAuthEvent = process.GetTotal(ProcessorEnum.SendFlowEvent) + process.GetTotal(ProcessorEnum.SendFlowFiscalEvent);
+                PrepareCheckboxAndNumericTxt(chkProcNFe, txtCountProcNFe, lbOfProcNFe, process.GetTotal(ProcessorEnum.EntryProcNFe));
+                PrepareCheckboxAndNumericTxt(chkProcCancNFe, txtCountProcCancNFe, lbOfProcCancNFe, process.GetTotal(ProcessorEnum.EntryProcCancNFe));
+                PrepareCheckboxAndNumericTxt(chkProcCTe, txtCountProcCTe, lbOfProcCTe, process.GetTotal(ProcessorEnum.EntryProcCTe) + process.GetTotal(ProcessorEnum.EntryProcCTeOS));
+                PrepareCheckboxAndNumericTxt(chkProcCancCTe, txtCountProcCancCTe, lbOfProcCancCTe, process.GetTotal(ProcessorEnum.EntryProcCancCTe));
+                var totalAuthEvent = process.GetTotal(ProcessorEnum.EntryColdNFeCteAuthSend) + process.GetTotal(ProcessorEnum.EntryColdMDFeAuthSend);
                 PrepareCheckboxAndNumericTxt(chkColdAuthEntry, txtCountColdAuthEntry, lbOfColdAuthEntry, totalAuthEvent);
-                PrepareCheckboxAndNumericTxt(chkColdCancEntry, txtCountColdCancEntry, lbOfColdCancEntry, process.GetTotal(ProcessorEnum.SendCancelFlowEvent));
-                PrepareCheckboxAndNumericTxt(chkIntegrateAuth, txtCountIntegrateAuth, lbOfIntegrateAuth, process.GetTotal(ProcessorEnum.ValidateFlowEvent));
-                PrepareCheckboxAndNumericTxt(chkIntegrateCanc, txtCountIntegrateCanc, lbOfIntegrateCanc, process.GetTotal(ProcessorEnum.ValidateCancelFlowEvent));
-                PrepareCheckboxAndNumericTxt(chkIntegrateReject, txtCountIntegrateReject, lbOfIntegrateReject, process.GetTotal(ProcessorEnum.ValidateFlowEventReject));
-                PrepareCheckboxAndNumericTxt(chkColdSendEventEntry, txtCountColdSendEventEntry, lblOfColdSendEventEntry, process.GetTotal(ProcessorEnum.SendFiscalEvent));
-                PrepareCheckboxAndNumericTxt(chkEventIntegrationEntry, txtCountEventIntegrationEntry, lblOfEventIntegrationEntry, process.Job.Kind == TorrelioJobType.Tombamento ? process.GetTotal(ProcessorEnum.SendCriticizedDocument) : process.GetTotal(ProcessorEnum.IntegrateEvent));
-                PrepareCheckboxAndNumericTxt(chkEventSearch, txtCountEventSearch, lblOfEventSearch, process.Job.Kind == TorrelioJobType.Tombamento ? process.GetTotal(ProcessorEnum.SearchCriticizedDocument) : process.GetTotal(ProcessorEnum.SearchEvent));
+                PrepareCheckboxAndNumericTxt(chkColdCancEntry, txtCountColdCancEntry, lbOfColdCancEntry, process.GetTotal(ProcessorEnum.EntryColdCancSend));
+                PrepareCheckboxAndNumericTxt(chkIntegrateAuth, txtCountIntegrateAuth, lbOfIntegrateAuth, process.GetTotal(ProcessorEnum.EntryERPIntegrationProc));
+                PrepareCheckboxAndNumericTxt(chkIntegrateCanc, txtCountIntegrateCanc, lbOfIntegrateCanc, process.GetTotal(ProcessorEnum.EntryERPIntegrationProcCanc));
+                PrepareCheckboxAndNumericTxt(chkIntegrateReject, txtCountIntegrateReject, lbOfIntegrateReject, process.GetTotal(ProcessorEnum.EntryERPIntegrationReject));
+                PrepareCheckboxAndNumericTxt(chkColdSendEventEntry, txtCountColdSendEventEntry, lblOfColdSendEventEntry, process.GetTotal(ProcessorEnum.EntryColdSendEvent));
+                PrepareCheckboxAndNumericTxt(chkEventIntegrationEntry, txtCountEventIntegrationEntry, lblOfEventIntegrationEntry, process.Job.Kind == TorrelioJobType.Tombamento ? process.GetTotal(ProcessorEnum.EntryIntegrationEventAsProcCanc) : process.GetTotal(ProcessorEnum.EntryIntegrationEvent));
+                PrepareCheckboxAndNumericTxt(chkEventSearch, txtCountEventSearch, lblOfEventSearch, process.Job.Kind == TorrelioJobType.Tombamento ? process.GetTotal(ProcessorEnum.EntrySearchEventsCTe) : process.GetTotal(ProcessorEnum.EntrySearchEventsNFe));
             }            
         }        
         private JobPendingOrDeferredProcess SelectedJobPendingProcessEntry() {
@@ -217,41 +217,41 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
             excludeDeferred.Add(NewProcessStatus.AtSending);
             excludeDeferred.Add(NewProcessStatus.InProcessing);
 
-            if (chkProcNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendNFe, (int)txtCountProcNFe.Value);
-            if (chkProcCancNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendCancelNFe, (int)txtCountProcCancNFe.Value);
+            if (chkProcNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcNFe, (int)txtCountProcNFe.Value);
+            if (chkProcCancNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCancNFe, (int)txtCountProcCancNFe.Value);
             if (chkProcCTe.Checked) {
-                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendCTe, (int)txtCountProcCTe.Value);
-                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendCTeOS, (int)txtCountProcCTe.Value);
+                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCTe, (int)txtCountProcCTe.Value);
+                _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCTeOS, (int)txtCountProcCTe.Value);
             }
-            if (chkProcCancCTe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendCancelCTe, (int)txtCountProcCancCTe.Value);
+            if (chkProcCancCTe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcCancCTe, (int)txtCountProcCancCTe.Value);
             if (chkColdAuthEntry.Checked) {
                 var LstProcessor = new List<ProcessorEnum>();
-                LstProcessor.Add(ProcessorEnum.SendFlowEvent);
-                LstProcessor.Add(ProcessorEnum.SendFlowFiscalEvent);
+                LstProcessor.Add(ProcessorEnum.EntryColdNFeCteAuthSend);
+                LstProcessor.Add(ProcessorEnum.EntryColdMDFeAuthSend);
                 _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, LstProcessor, (int)txtCountColdAuthEntry.Value);
             }
-            if (chkColdCancEntry.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendCancelFlowEvent, (int)txtCountColdCancEntry.Value);
-            if (chkIntegrateAuth.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.ValidateFlowEvent, (int)txtCountIntegrateAuth.Value);
-            if (chkIntegrateCanc.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.ValidateCancelFlowEvent, (int)txtCountIntegrateCanc.Value);
+            if (chkColdCancEntry.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryColdCancSend, (int)txtCountColdCancEntry.Value);
+            if (chkIntegrateAuth.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryERPIntegrationProc, (int)txtCountIntegrateAuth.Value);
+            if (chkIntegrateCanc.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryERPIntegrationProcCanc, (int)txtCountIntegrateCanc.Value);
             if (chkIntegrateReject.Checked) {
                 var lstProcessor = new List<ProcessorEnum>();
-                lstProcessor.Add(ProcessorEnum.ValidateFlowEventReject);
-                lstProcessor.Add(ProcessorEnum.IntegrateSwayReject);
-                lstProcessor.Add(ProcessorEnum.ValidateFlowSwayReject);
-                lstProcessor.Add(ProcessorEnum.IntegrateEventReject);
-                lstProcessor.Add(ProcessorEnum.ValidateFlowIntegrateEventReject);
-                lstProcessor.Add(ProcessorEnum.ValidateSwayFlowEventReject);
-                lstProcessor.Add(ProcessorEnum.ValidateOrderFlowEvent);
+                lstProcessor.Add(ProcessorEnum.EntryERPIntegrationReject);
+                lstProcessor.Add(ProcessorEnum.EntryERPIntegrationRejectRule22);
+                lstProcessor.Add(ProcessorEnum.EntryERPIntegrationRejectRule24);
+                lstProcessor.Add(ProcessorEnum.EntryERPIntegrationRejectRule27);
+                lstProcessor.Add(ProcessorEnum.EntryERPIntegrationRejectRule37);
+                lstProcessor.Add(ProcessorEnum.EntryERPIntegrationRejectRule38);
+                lstProcessor.Add(ProcessorEnum.EntryERPIntegrationRejectRule39);
                 _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, lstProcessor, (int)txtCountIntegrateReject.Value);
             }
-            if (chkColdSendEventEntry.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SendFiscalEvent, (int)txtCountColdSendEventEntry.Value);
-            if (chkEventSearch.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.SearchCriticizedDocument, (int)txtCountEventSearch.Value);
+            if (chkColdSendEventEntry.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryColdSendEvent, (int)txtCountColdSendEventEntry.Value);
+            if (chkEventSearch.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntrySearchEventsCTe, (int)txtCountEventSearch.Value);
             if (chkEventIntegrationEntry.Checked) {
                 var lstProcessor = new List<ProcessorEnum>();
-                lstProcessor.Add(ProcessorEnum.SendCriticizedDocument);
-                lstProcessor.Add(ProcessorEnum.SearchCriticizedIntegrationToken);
-                lstProcessor.Add(ProcessorEnum.IntegrateEvent);
-                lstProcessor.Add(ProcessorEnum.IntegrateAuthorizedEvent);
+                lstProcessor.Add(ProcessorEnum.EntryIntegrationEventAsProcCanc);
+                lstProcessor.Add(ProcessorEnum.EntryCTeIntegrationEventAsProcCanc);
+                lstProcessor.Add(ProcessorEnum.EntryIntegrationEvent);
+                lstProcessor.Add(ProcessorEnum.EntryCTeIntegrationEvent);
                 _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, lstProcessor, (int)txtCountEventIntegrationEntry.Value);
             }
 

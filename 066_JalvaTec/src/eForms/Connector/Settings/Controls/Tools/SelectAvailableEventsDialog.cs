@@ -139,15 +139,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                 // Stages run in the order the pipeline processes events. There is no rollback, so
                 // an exception part way leaves the earlier stages already requeued for these ids.
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.CONSUMER_FINALIZER_EVENT);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.EVENT_TRANSFORMER_XSL);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.XSD_VALIDATOR);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.XML_SIGNER);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.EVENT_PRE_SENDER_SEFAZ);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.SEFAZ_PRE_SENDER);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.TIMEOUT_PROCESSOR);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.SEFAZ_SENDER_IN);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.SEFAZ_SENDER_OUT);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.EntryCTeIntegrationEvent);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.EntryIntegrationEvent);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationCancelFromEventProcessRetXml);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEventFromEventProcessRetXml);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEventFromEventProcessProcXml);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationProcEventFromEventProcess);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEPECAuthorized);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEventCheckout);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationCancCheckout);
 
                 // Reached only when all nine stage calls return without throwing.
                 DialogResult = DialogResult.OK;
