@@ -248,6 +248,13 @@ namespace Infragistics.Win.UltraWinGrid
             return s;
         }
         public SummarySettings Add(SummaryType type, UltraGridColumn source) => Add(null, type, source);
+        public SummarySettings Add(string key, SummaryType type, UltraGridColumn source, SummaryPosition position)
+        {
+            var s = Add(key, type, source);
+            s.SummaryPosition = position;
+            return s;
+        }
+        public SummarySettings this[string key] => Find(s => s.Key == key);
     }
 
     public class ColumnsCollection : IEnumerable<UltraGridColumn>, IEnumerable

@@ -112,7 +112,12 @@ namespace JalvaTec.eForms.VO.Job
         PrintManager = 58,
         Integration = 59,
         Ccg = 60,
-        TorrelioPdf = 61
+        TorrelioPdf = 61,
+        // Kinds the process manager screen (066) tells apart; their stored KIND values are not known from the code.
+        Tombamento = 62,
+        ConciliadorContribuinte = 63,
+        NfeMultijob = 64,
+        CteMultijob = 65
 
     }
 }

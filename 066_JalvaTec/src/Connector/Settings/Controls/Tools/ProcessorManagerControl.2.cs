@@ -177,7 +177,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             // Only Document jobs are loaded, keyed by Id, and a repeated Id keeps the last one
             // returned.
-            foreach (JalvaTec.eForms.Services.Business.Tool.SimpleJobVO item9 in _service.GetAllSimpleJobs(JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Document))
+            foreach (JalvaTec.eForms.Services.Business.Tool.SimpleJobVO item9 in _service.GetAllSimpleJobs(JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Saida))
             {
                 _jobs[item9.Id] = item9;
             }
@@ -226,14 +226,14 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             _refreshThread.Priority = System.Threading.ThreadPriority.Lowest;
             _refreshThread.Start();
             _paramVO = new JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.TransformTxtToXmlParam();
-            _paramVO.ProcessType = JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.ProcessType.Sequential;
-            _paramVO.FileType = JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.FileType.WithSeparator;
+            _paramVO.ProcessType = JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.ProcessType.ProcessTypeSend;
+            _paramVO.FileType = JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.FileType.FileTypeTxt;
             _paramVO.RemoveSpecialCharEnabled = JalvaTec.Services.Util.GeneralSettings.Instance.ConversionParametersConfig.RemoveSpecialCharEnabled;
             _paramVO.RemoveSpacesEmpty = JalvaTec.Services.Util.GeneralSettings.Instance.ConversionParametersConfig.RemoveEmptySpacesEnabled;
             _paramVO.CalcDigitVerifier = JalvaTec.Services.Util.GeneralSettings.Instance.ConversionParametersConfig.DigitVerifierEnabled;
             _paramVO.InsertAutomaticFields = JalvaTec.Services.Util.GeneralSettings.Instance.ConversionParametersConfig.InsertAutomaticFields;
             _paramVO.SplitterCharacter = JalvaTec.Services.Util.GeneralSettings.Instance.ConversionParametersConfig.Separator;
-            _paramVO.Signature = JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.SignatureState.ModifiesOnlyNotAuthorized;
+            _paramVO.Signature = JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.SignatureState.Default;
             _paramVO.AutomaticLote = "000000000000001";
             _paramVO.AutomaticTpEmis = "1";
             _paramVO.AutomaticProcEmi = "0";

@@ -59,7 +59,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             foreach (KeyValuePair<Int64, SimpleJobVO> item in _jobs)
             {
                 // É evento ?
-                if (item.Value.Kind == TorrelioJobType.ProcessEvent || item.Value.Kind == TorrelioJobType.ExecuteEvent)
+                if (item.Value.Kind == TorrelioJobType.Event || item.Value.Kind == TorrelioJobType.Event)
                 {
                     if (selectedJobIds.Contains(item.Value.Id) && item.Value.ExecutorId > 0 && _entryInstanceIdsByExecutor.ContainsKey(item.Value.ExecutorId))
                     {
@@ -91,7 +91,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             foreach (KeyValuePair<Int64, SimpleJobVO> item in _jobs)
             {
                 // Não é evento
-                if (item.Value.Kind == TorrelioJobType.ProcessEvent || item.Value.Kind == TorrelioJobType.ExecuteEvent)
+                if (item.Value.Kind == TorrelioJobType.Event || item.Value.Kind == TorrelioJobType.Event)
                     continue;
 
                 if (selectedJobIds.Contains(item.Value.Id) && item.Value.ExecutorId > 0 && _outInstanceIdsByExecutor.ContainsKey(item.Value.ExecutorId))
@@ -150,7 +150,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 foreach (Int32 jobId in _dicPendingProcess.Keys)
                 {
                     // Ignora eventos
-                    if (_dicPendingProcess[jobId].Job.Kind == TorrelioJobType.ProcessEvent || _dicPendingProcess[jobId].Job.Kind == TorrelioJobType.ExecuteEvent)
+                    if (_dicPendingProcess[jobId].Job.Kind == TorrelioJobType.Event || _dicPendingProcess[jobId].Job.Kind == TorrelioJobType.Event)
                         continue;
 
                     DataRow row = dsPendingProcess.Tables[0].NewRow();

@@ -29,7 +29,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             // Only processes whose document is pending return are selected for the authorization
             // resend.
-            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.PendenteRetorno);
+            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.ReturnPendency);
 
             if (processIds.Count == 0)
             {
@@ -50,7 +50,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 // inside are met. The original is set back to Recurring on the next line either
                 // way.
                 this.VerifyAndCreateB2BDirectoryProcess(processId, ProcessorEnum.B2BDirectory);
-                _processService.SetProcessStatus(processId, NewProcessStatus.Recurring);
+                _processService.SetProcessStatus(processId, NewProcessStatus.NotProcessed);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -62,7 +62,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             // Only processes whose document is pending cancellation are selected for the cancel
             // resend.
-            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.PendenteCancelamento);
+            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.EntryWaitingCancellation);
 
             if (processIds.Count == 0)
             {
@@ -80,7 +80,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 // This uses the cancel directory processor type; otherwise it follows the same
                 // rules as the authorization resend.
                 this.VerifyAndCreateB2BDirectoryProcess(processId, ProcessorEnum.B2BEventDirectory);
-                _processService.SetProcessStatus(processId, NewProcessStatus.Recurring);
+                _processService.SetProcessStatus(processId, NewProcessStatus.NotProcessed);
             }
 
             Utility.ShowInformation("Operação concluída com sucesso");
@@ -107,7 +107,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 innerProcessVO.DocumentKey = originalProcessVO.DocumentKey;
                 innerProcessVO.JobID = originalProcessVO.JobID;
                 innerProcessVO.ProcessorType = processorType;
-                innerProcessVO.Status = NewProcessStatus.Recurring;
+                innerProcessVO.Status = NewProcessStatus.NotProcessed;
                 innerProcessVO.RegistryProcessID = originalProcessVO.RegistryProcessID;
                 innerProcessVO.PrinterID = originalProcessVO.PrinterID;
                 innerProcessVO.ProcessDataID = originalProcessVO.ProcessDataID;
@@ -675,7 +675,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 // value gives ASYNC.
                 innerProcessVO.ProcessorType = torrelioJobVO.kind == 1 ? ProcessorEnum.NFeAdjust
                     : (torrelioJobVO.kind == 4 ? ProcessorEnum.CTeAdjust : ProcessorEnum.MDFeAdjust);
-                innerProcessVO.Status = NewProcessStatus.Recurring;
+                innerProcessVO.Status = NewProcessStatus.NotProcessed;
 
                 // ProcessID is read below only after AddProcess has run for this document.
                 _processService.AddProcess(innerProcessVO);

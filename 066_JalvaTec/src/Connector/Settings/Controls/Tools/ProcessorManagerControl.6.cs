@@ -293,7 +293,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 		private void btnSelectJobsAdvanced_Click(object sender, EventArgs e)
 		{
 			// Opens with the current selection preloaded.
-			var select = new SelectJobsDialog(_selectedJobsAdvanced, StatisticsDocumentType.CTe, false);
+			var select = new SelectJobsDialog(_selectedJobsAdvanced, StatisticsDocumentType.Saida, false, TorrelioJobType.CTe);
 			if (select.ShowDialog(this) == DialogResult.OK)
 			{
 				// Sorts in place, so both the stored list and the text show ascending ids. Picking

@@ -129,7 +129,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
                 // When several status rows are ProcessIncompleted, the last one read sets
                 // processId. The value -1 means none was found.
-                if (logDocSt == LogDocumentStatusEnum.ProcessIncompleted)
+                if (logDocSt == LogDocumentStatusEnum.IncompleteDocument)
                 {
                     processId = Convert.ToInt64(rwItem["PROCESSID"]);
                 }
@@ -453,7 +453,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             {
                 // Connections in Normal status go to the configuration table and skip the lot
                 // check completely.
-                if (cteConn.CurrentStatus == ConnectionStatus.Normal)
+                if (cteConn.CurrentStatus == ConnectionStatus.Online)
                 {
                     tbOfflineConnectionsConfig.Rows.Add(cteConn.id, cteConn.name, "CTe");
 
@@ -513,7 +513,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             foreach (var nfeConn in nfeConns)
             {
-                if (nfeConn.CurrentStatus == ConnectionStatus.Normal)
+                if (nfeConn.CurrentStatus == ConnectionStatus.Online)
                 {
                     tbOfflineConnectionsConfig.Rows.Add(nfeConn.id, nfeConn.name, "NFe");
 
@@ -566,7 +566,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             foreach (var mdfeConn in mdfeConns)
             {
-                if (mdfeConn.CurrentStatus == ConnectionStatus.Normal)
+                if (mdfeConn.CurrentStatus == ConnectionStatus.Online)
                 {
                     tbOfflineConnectionsConfig.Rows.Add(mdfeConn.id, mdfeConn.name, "MDFe");
 
@@ -634,7 +634,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         {
             if (cteConn.CabSynchronous == "1.03")
             {
-                return _logDocumentService.HasStatus(logDocId, LogDocumentStatusEnum.CTeSimpNormalContigencia);
+                return _logDocumentService.HasStatus(logDocId, LogDocumentStatusEnum.CTeNormal);
             }
 
             return documentKey.Substring(37, 1) == "1";
@@ -648,13 +648,13 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             var ndJobExperiment = _jobService.FindTorrelioJobByCode(job.Id);
 
-            _paramVO.JobType = job.Kind == TorrelioJobType.NfeOutConnTxt ? JobType.Nte : JobType.Cte;
+            _paramVO.JobType = job.Kind == TorrelioJobType.NFe ? JobType.JobTypeNFe : JobType.JobTypeCTe;
             // Special and accented characters are removed when either the parameter or the job
             // setting asks for it.
             _paramVO.StringTxt = _paramVO.RemoveSpecialCharEnabled || ndJobExperiment.RemoveSpecialAndAccentedCharacters ? _processToValidate.OriginalDocument.RemoveSpecialCaracters() : _processToValidate.OriginalDocument;
-            _paramVO.AutomaticMod = job.Kind == TorrelioJobType.NfeOutConnTxt ? "55" : "57";
+            _paramVO.AutomaticMod = job.Kind == TorrelioJobType.NFe ? "55" : "57";
 
-            if (job.Kind == TorrelioJobType.NfeOutConnTxt)
+            if (job.Kind == TorrelioJobType.NFe)
             {
                 _paramVO.AutomaticTpAmb = ((NfeConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).ambientType.ToString();
                 _paramVO.AutomaticVersion = ((NfeConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabReceipt;
@@ -672,7 +672,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             // NFe always uses the 4.00 engine. For CTe, a version of "3.00" takes precedence, then
             // text containing "ENVIOSIMP" picks the simplified engine, and anything else uses the
             // 4.00 engine.
-            if (_paramVO.JobType == JobType.Nte)
+            if (_paramVO.JobType == JobType.JobTypeNFe)
             {
                 transform = new TransformToXmlEngineNFe400();
             }

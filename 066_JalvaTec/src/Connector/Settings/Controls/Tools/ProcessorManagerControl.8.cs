@@ -174,12 +174,12 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             {
                 _torrelioJobs = new Dictionary<long, TorrelioJobVO>();
 
-                var torrelioJobs = this._service.GetAllSimpleJobs(JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Indefinido);
+                var torrelioJobs = this._service.GetAllSimpleJobs(JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.All);
 
                 foreach (var item in torrelioJobs)
                 {
                     var torrelioJob = this._jobService.FindTorrelioJobByCode(item.Id);
-                    if (torrelioJob.kind.IsEqualsAny(new int[] { (int)KindTORRELIOJobEnum.NFe, (int)KindTORRELIOJobEnum.CTE }))
+                    if (torrelioJob.kind.IsEqualsAny(new int[] { (int)TorrelioJobType.NFe, (int)TorrelioJobType.CTe }))
                     {
                         _torrelioJobs[torrelioJob.id] = torrelioJob;
                     }
@@ -293,18 +293,18 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                         
                         // Any cached job that is not CTE is NFe, and each kind reads its ambient
                         // from its own output connection type.
-                        if (torrelioJob.kind == (int)KindTORRELIOJobEnum.CTE)
+                        if (torrelioJob.kind == (int)TorrelioJobType.CTe)
                         {
                             string ambient = (((TorrelioCteJobVO)torrelioJob).TORRELIOLinkComponent.OutputConnection as Services.Business.OutputConnection.CteConnectionVO).ambientType.ToString();
-                            xmlIntegration = HelperXml.GetSendXmlERP(item.DocumentKey, 999, DocumentType.CTE, ambient, item.LogDocId);
+                            xmlIntegration = HelperXml.GetSendXmlERP(item.DocumentKey, 999, JalvaTec.Services.Util.DocumentType.CTe, ambient, item.LogDocId);
                         }
                         else
                         {
                             string ambient = (((TorrelioNfeJobVO)torrelioJob).TORRELIOLinkComponent.OutputConnection as JalvaTec.eForms.VO.Connection.OutputConnection.NfeConnectionVO).ambientType.ToString();
-                            xmlIntegration = HelperXml.GetSendXmlERP(item.DocumentKey, 999, DocumentType.NFE, ambient, item.LogDocId);
+                            xmlIntegration = HelperXml.GetSendXmlERP(item.DocumentKey, 999, JalvaTec.Services.Util.DocumentType.NFe, ambient, item.LogDocId);
                         }
 
-                        ERPManager.Integrate(torrelioJob, torrelioJob.FileIntegration, xmlIntegration, ERPCall.CreateDocument, torrelioJob.Integration.Id, _log);
+                        ERPManager.Integrate(torrelioJob, torrelioJob.FileIntegration, xmlIntegration, ERPCall.ReturnSend, torrelioJob.Integration.Id, _log);
                     }
                     else
                     {
@@ -313,8 +313,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
                     // Both the warning message and the pending status are written whether or not
                     // ERP integration ran for the job.
-                    MessagesManager.InsertLogMessageAndStatus(item.ProcessId, item.LogDocId, Services.Business.LogDocument.LogDocumentStatusEnum.newStatus, JalvaTec.eFormsMessages.Messages.MSGERPRETURNFINISH, JalvaTec.eFormsMessages.StatusMessages.WARNING);
-                    this._logDocumentService.SetDocumentStatus(item.LogDocId, LogDocumentPendingStatusEnum.Retorno);
+                    MessagesManager.InsertLogMessageAndStatus(item.ProcessId, item.LogDocId, Services.Business.LogDocument.LogDocumentStatusEnum.Processed, JalvaTec.eFormsMessages.Messages.IntegracaoRetornoEnvioRealizada, JalvaTec.eFormsMessages.StatusMessages.Warning);
+                    this._logDocumentService.SetDocumentStatus(item.LogDocId, LogDocumentPendingStatusEnum.Finalized);
 
                     // Control updates must run on the UI thread, so the step goes through Invoke.
                     // The bar's maximum was set to the list count before the thread started, so

@@ -29,7 +29,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             if (Utility.ShowQuestion("Deseja realmente adiar o processamento dos processos selecionados?") == DialogResult.No)
                 return;
 
-            var excludeDeferred = new List<NewProcessStatus> { NewProcessStatus.AtSending, NewProcessStatus.InProcessing };
+            var excludeDeferred = new List<NewProcessStatus> { NewProcessStatus.NotProcessed, NewProcessStatus.InProcessing };
 
             if (chkSend.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.NFeSend, (int)txtCountSend.Value);
             if (chkCancel.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobId, ProcessorEnum.NFeCancel, (int)txtCountCancel.Value);

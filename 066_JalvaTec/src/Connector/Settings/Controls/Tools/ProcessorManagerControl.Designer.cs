@@ -25,7 +25,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
                 DocKey = _filterData.DocumentKey,
                 Serie = _filterData.Serie.ToString(),
                 DocNumber = _filterData.NrDocumentRange,
-                Status = (int) LogDocumentStatusEnum.PendingApproval
+                Status = (int) LogDocumentStatusEnum.EventInProcess
             };
         
             foreach (var jobId in _filterData.JobIds) {
@@ -47,7 +47,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
             try {
                 foreach (var jobProcess in jobProcessIds) {
                     var job = _jobService.FindTorrelioJobByCode(jobProcess.Key);
-                    long instanceId = _outInstanceIdsByExecutor[job.EventsExecutor.id];                    
+                    long instanceId = _outInstanceIdsByExecutor[job.ThreadTORRELIOJob.id];                    
                     ConnectorInstanceVO instance = _connectorInstances[instanceId];
                     var remotingService = (IRemoting) Activator.GetObject(typeof(IRemoting), $"tcp://localhost:{instance.RemotingPort}/RemotingImpl");
                     remotingService.Start();
@@ -214,7 +214,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
                 return;
 
             var excludeDeferred = new List<NewProcessStatus>();
-            excludeDeferred.Add(NewProcessStatus.AtSending);
+            excludeDeferred.Add(NewProcessStatus.NotProcessed);
             excludeDeferred.Add(NewProcessStatus.InProcessing);
 
             if (chkProcNFe.Checked) _service.ChangeProcessStatusByProcessorType(excludeDeferred, NewProcessStatus.Deferred, _pendingJobIdEntry, ProcessorEnum.EntryProcNFe, (int)txtCountProcNFe.Value);

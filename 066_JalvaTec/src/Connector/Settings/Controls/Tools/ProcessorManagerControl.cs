@@ -89,16 +89,16 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         /// builds its own set of service objects before the constructor body runs. Two open panels
         /// never hold the same service objects.
         /// </summary>
-        private ITorrelioJobService _jobService = new TorrelioJobService();
-        private IProcessorManagerService _service = new ProcessorManagerService();
-        private IColdService _coldService = new ColdService();
-        private IOutputConnectionService _outputConnectionService = new OutputConnectionService();
-        private IUserService _userService = new UserService();
-        private ILogDocumentService _logDocumentService = new LogDocumentService();
-        private ILogService _logService = new LogService();
-        private IProcessService _processService = new ProcessService();
-        private IToolService _toolService = new ToolService();
-        private IDFeInstanceService _dfeInstanceService = new DFeInstanceService();
+        private ITorrelioJobService _jobService = (ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+        private IProcessorManagerService _service = (IProcessorManagerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ProcessorManager);
+        private IColdService _coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
+        private IOutputConnectionService _outputConnectionService = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+        private IUserService _userService = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+        private ILogDocumentService _logDocumentService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+        private ILogService _logService = (ILogService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Log);
+        private IProcessService _processService = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+        private IToolService _toolService = (IToolService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Tool);
+        private IDFeInstanceService _dfeInstanceService = (IDFeInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DFeInstanceService);
 
         /// <summary>
         /// These are four separate dictionaries, one each for pending and deferred, output and
