@@ -137,8 +137,7 @@ namespace JalvaTec.Connector.Settings.Controls
             // the redir item has no manager in this code: its click opens nothing, as help.guide
             // managers[RedirControl] = new RedirDataManager();
             managers[ExportStatisticsControl] = new StatisticsExportDataManager();
-            // the process manager is left out of the build (see the csproj): its item opens nothing meanwhile
-            // managers[ProcessorManagerControl] = new ProcessorManagerDataManager();
+            managers[ProcessorManagerControl] = new ProcessorManagerDataManager();
             managers[ValidateColdControl] = new ValidateColdDataManager();
             managers[ExportFileColdControl] = new ExportFileColdDataManager();
             managers[ConnectorInstanceControl] = new ConnectorInstanceDataManager();
