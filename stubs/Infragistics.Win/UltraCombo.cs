@@ -75,7 +75,17 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 var list = value is DataSet ds && !string.IsNullOrEmpty(DataMember) ? ds.Tables[DataMember] : value is DataSet ds0 && ds0.Tables.Count > 0 ? ds0.Tables[0] : value;
+                // a data set still in its designer initialization adds its tables at EndInit: bind to the member then
+                if (list == null && value is DataSet pending && !string.IsNullOrEmpty(DataMember))
+                    pending.Initialized += (s, e) =>
+                    {
+                        // a member the list binding cannot reach keeps the combo unbound, as before
+                        try { if (base.DataSource == null && pending.Tables[DataMember] != null) DataSource = pending; }
+                        catch (ArgumentException) { base.DataSource = null; }
+                    };
                 base.DataSource = list;
+                // the combo lists its rows as soon as it is bound, before it has a parent form
+                if (list != null && BindingContext == null) BindingContext = new BindingContext();
                 // The band's columns follow the table's, so a row's cells can be read by position as well as by key.
                 var table = list as DataTable ?? (list as DataView)?.Table;
                 if (table != null)
