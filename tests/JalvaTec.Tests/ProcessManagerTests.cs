@@ -1,9 +1,7 @@
 using System;
-using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
-using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinExplorerBar;
 using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Controls;
@@ -12,7 +10,6 @@ using JalvaTec.eForms.Connector.Settings.Controls.Autentication;
 using JalvaTec.eForms.Services.Business.User;
 using JalvaTec.Services.Business.User;
 using JalvaTec.Core.DAL;
-using JalvaTec.eForms.Services.Business.Tool;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Util;
 using MySql.Data.MySqlClient;
@@ -21,8 +18,8 @@ using Xunit;
 namespace JalvaTec.Tests
 {
     /// <summary>
-    /// G18: the Connector Settings process manager (066 ProcessorManagerControl) opened by its explorer item's data
-    /// manager, over the engine's processes in MariaDB.
+    /// G18: the Connector Settings process manager (066 ProcessorManagerControl), opened by its explorer item after a
+    /// sign-in on the main window, over the engine's processes in MariaDB.
     /// </summary>
     [Collection("eForms")]
     public class ProcessManagerTests : IClassFixture<MapperDisplay>
@@ -67,65 +64,62 @@ namespace JalvaTec.Tests
             }
         }
 
-        // G18: an NFe job with three sends waiting is listed on the pending tab with its send count; two of them deferred
-        // through the tab's checkbox and count leave the store with two deferred and one still pending, and the deferred
-        // tab then lists the job with those two.
+        // G18: for the NFe job chosen in the reprocessing filter, the send processes that failed are counted and, once the
+        // question is confirmed, put back to pending in MariaDB; a process of another job stays as it was.
         [Fact]
-        public void G18_ProcessManager_ListsPendingSends_DefersTheCountChosen()
+        public void G18_ProcessManager_ReprocessesTheFailedSendsOfTheChosenJob()
         {
-            // the screen lists every job's pending processes; processes with no job, which the engine never writes, are
-            // other tests' leftovers and would stop the listing (a process's job id is read as a number)
-            Scalar("DELETE FROM TBPROCESS WHERE JOBID IS NULL AND PROCESSSTATUS IN (0, 4, 5)");
             var jobName = "g18job" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var jobId = Convert.ToInt32(Scalar("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('" + jobName + "', 1); SELECT LAST_INSERT_ID();"));
-            var firstProcess = 900000000000L + jobId * 10L;
+            var otherJobId = Convert.ToInt32(Scalar("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('" + jobName + "x', 1); SELECT LAST_INSERT_ID();"));
+            var first = 900000000000L + jobId * 10L;
             for (var i = 0; i < 3; i++)
-                Scalar(string.Format("INSERT INTO TBPROCESS (PROCESSID, JOBID, PROCESSSTATUS, STARTDATE, KIND) VALUES ({0}, {1}, 0, NOW(3), 2)", firstProcess + i, jobId));
+            {
+                var job = i < 2 ? jobId : otherJobId;
+                Scalar(string.Format("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) " +
+                    "VALUES ({0}, {1}, {2}, NOW(3), NOW(), 0, 0, 0, 0, 0, 1, 0, {2}, 2, NOW())", first + i, job, 100 + i));
+                // send processes that ended in error (status 2)
+                Scalar(string.Format("INSERT INTO TBPROCESS (PROCESSID, JOBID, LOGDOCID, PROCESSSTATUS, STARTDATE, KIND) VALUES ({0}, {1}, {0}, 2, NOW(3), 2)", first + i, job));
+            }
 
-            // the console's message boxes: questions answered yes, notices closed; their texts kept
-            var boxes = new System.Collections.Generic.List<string>();
+            // the console's message boxes: questions answered yes, notices closed
+            var boxes = 0;
             var answer = new Timer { Interval = 100 };
             answer.Tick += (s, e) =>
             {
                 foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
                 {
-                    boxes.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + box.Text);
+                    boxes++;
                     box.DialogResult = DialogResult.Yes;
                 }
             };
             answer.Start();
-            using (var main = OpenScreen(TabDataManager.ProcessorManagerControl))
+            try
             {
-                Assert.True(boxes.Count == 0, string.Join("; ", boxes));
-                var control = ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
-                Assert.IsType<ProcessorManagerControl>(control);
-                // the screen on a window of its own (the main window, once shown, asks for the sign-in again)
-                var window = new Form();
-                window.Controls.Add(control);
-                window.Show();
+                using (var main = OpenScreen(TabDataManager.ProcessorManagerControl))
+                {
+                    var control = ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
+                    Assert.IsType<ProcessorManagerControl>(control);
+                    Assert.Equal(0, boxes);
 
-                ConsoleScreen.Call(control, "btnRefreshPendingGrid_Click", null, EventArgs.Empty);
-                var pending = ConsoleScreen.Field<DataSet>(control, "dsPendingProcess").Tables[0].Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["JOBID"]) == jobId);
-                Assert.Equal(jobName, pending["JOBNAME"]);
-                Assert.Equal(3, Convert.ToInt32(pending["Envio"]));
+                    // the job as the job selection dialog leaves it, then the filter revalidated
+                    control.GetType().GetField("_selectedJobsOutput", ConsoleScreen.Private).SetValue(control, new System.Collections.Generic.List<int> { jobId });
+                    ConsoleScreen.Call(control, "FilterCompoentValueChanged", null, EventArgs.Empty);
+                    Assert.Equal(jobId.ToString(), ConsoleScreen.Field<UltraTextEditor>(control, "txtJobs").Text);
 
-                var grid = ConsoleScreen.Field<UltraGrid>(control, "gridPendingProcess");
-                grid.Rows.Cast<UltraGridRow>().Single(r => Convert.ToInt32(r.Cells["JOBID"].Value) == jobId).Selected = true;
-                ConsoleScreen.Call(control, "gridPendingProcess_Click", null, EventArgs.Empty);
-                Assert.Equal(3, Convert.ToInt32(ConsoleScreen.Field<UltraNumericEditor>(control, "txtCountSend").Value));
-
-                ConsoleScreen.Field<UltraCheckEditor>(control, "chkSend").Checked = true;
-                ConsoleScreen.Field<UltraNumericEditor>(control, "txtCountSend").Value = 2;
-                ConsoleScreen.Call(control, "btnDefer_Click", null, EventArgs.Empty);
-
-                ConsoleScreen.Call(control, "btnRefreshDeferredProcess_Click", null, EventArgs.Empty);
-                var deferred = ConsoleScreen.Field<System.Collections.Generic.IDictionary<int, JobPendingOrDeferredProcess>>(control, "_dicDeferredProcess");
-                Assert.Equal(2, deferred[jobId].GetTotal("Envio"));
+                    ConsoleScreen.Call(control, "btnReprocessSend_Click", null, EventArgs.Empty);
+                    // the question and the closing notice
+                    Assert.Equal(2, boxes);
+                }
+            }
+            finally
+            {
+                answer.Dispose();
             }
 
-            answer.Dispose();
-            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBPROCESS WHERE JOBID = " + jobId + " AND PROCESSSTATUS = 4")));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBPROCESS WHERE JOBID = " + jobId + " AND PROCESSSTATUS = 0")));
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + first)));
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + 1))));
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + 2))));
         }
     }
 }
