@@ -75,17 +75,9 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 var list = value is DataSet ds && !string.IsNullOrEmpty(DataMember) ? ds.Tables[DataMember] : value is DataSet ds0 && ds0.Tables.Count > 0 ? ds0.Tables[0] : value;
-                // a data set still in its designer initialization adds its tables at EndInit: bind to the member then
-                if (list == null && value is DataSet pending && !string.IsNullOrEmpty(DataMember))
-                    pending.Initialized += (s, e) =>
-                    {
-                        // a member the list binding cannot reach keeps the combo unbound, as before
-                        try { if (base.DataSource == null && pending.Tables[DataMember] != null) DataSource = pending; }
-                        catch (ArgumentException) { base.DataSource = null; }
-                    };
+                // a designer data set still initializing has no tables yet: its member's rows are read from it later
+                initializingSet = list == null ? value as DataSet : null;
                 base.DataSource = list;
-                // the combo lists its rows as soon as it is bound, before it has a parent form
-                if (list != null && BindingContext == null) BindingContext = new BindingContext();
                 // The band's columns follow the table's, so a row's cells can be read by position as well as by key.
                 var table = list as DataTable ?? (list as DataView)?.Table;
                 if (table != null)
@@ -130,12 +122,21 @@ namespace Infragistics.Win.UltraWinGrid
         public bool IsItemInList() => SelectedIndex >= 0 || FindStringExact(Text) >= 0;
         public bool IsItemInList(string text) => FindStringExact(text) >= 0;
 
-        public IReadOnlyList<UltraGridRow> CurrentRows() => Items.Cast<object>().Select((o, i) => new UltraGridRow(this, o, i)).ToList();
+        DataSet initializingSet;
+        int pendingSelection = -1;
+
+        /// <summary>The listed rows; a combo given a data set during its initialization lists that member's rows.</summary>
+        public IReadOnlyList<UltraGridRow> CurrentRows()
+        {
+            if (Items.Count == 0 && base.DataSource == null && !string.IsNullOrEmpty(DataMember) && initializingSet?.Tables[DataMember] is DataTable member)
+                return member.DefaultView.Cast<object>().Select((o, i) => new UltraGridRow(this, o, i)).ToList();
+            return Items.Cast<object>().Select((o, i) => new UltraGridRow(this, o, i)).ToList();
+        }
         public DataGridViewColumn FindDgvColumn(string key) => null;
         public void AddUnboundColumn(UltraGridColumn column) { }
         public void RemoveColumn(UltraGridColumn column) { }
-        public bool IsSelectedListRow(UltraGridRow row) => row.Index == SelectedIndex;
-        public void SelectListRow(UltraGridRow row) { SelectedIndex = row.Index; }
+        public bool IsSelectedListRow(UltraGridRow row) => row.Index == (Items.Count == 0 ? pendingSelection : SelectedIndex);
+        public void SelectListRow(UltraGridRow row) { if (row.Index < Items.Count) SelectedIndex = row.Index; else pendingSelection = row.Index; }
         public void BeginInit() { }
         public void EndInit() { }
     }

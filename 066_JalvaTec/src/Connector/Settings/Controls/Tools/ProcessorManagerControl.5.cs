@@ -27,9 +27,9 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         {
             GeneralSettings.Instance.Load();
 
-            // Only processes whose document is pending return are selected for the authorization
+            // The authorized status selects the documents' B2B processes for the authorization
             // resend.
-            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.ReturnPendency);
+            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.Authorized);
 
             if (processIds.Count == 0)
             {
@@ -47,7 +47,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             foreach (long processId in processIds)
             {
                 // This runs for every listed id, but it adds a process only when the conditions
-                // inside are met. The original is set back to Recurring on the next line either
+                // inside are met. The original is set back to NotProcessed on the next line either
                 // way.
                 this.VerifyAndCreateB2BDirectoryProcess(processId, ProcessorEnum.B2BDirectory);
                 _processService.SetProcessStatus(processId, NewProcessStatus.NotProcessed);
@@ -60,9 +60,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         {
             GeneralSettings.Instance.Load();
 
-            // Only processes whose document is pending cancellation are selected for the cancel
-            // resend.
-            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.EntryWaitingCancellation);
+            // The cancelled status selects the events' B2B processes for the cancel resend.
+            List<long> processIds = _service.GetB2BProcessIds(_filterData, LogDocumentStatusEnum.Cancelled);
 
             if (processIds.Count == 0)
             {
@@ -99,7 +98,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             {
                 // The new process copies the original's connection, file name, document key, job,
                 // registry, printer, process data and log document, so it is tied to the same
-                // document. Document and ExtraDoc are not copied. It starts as Recurring under the
+                // document. Document and ExtraDoc are not copied. It starts as NotProcessed under the
                 // given processor type.
                 NewProcessVO innerProcessVO = new NewProcessVO();
                 innerProcessVO.ConnectionID = originalProcessVO.ConnectionID;
@@ -671,8 +670,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 innerProcessVO.InputFileName = String.Format("Gerenciador_de_processos_{0}-ped-ajuste.xml", documentKey);
                 innerProcessVO.JobID = (int)jobId;
                 innerProcessVO.LogDocId = logDocumentId;
-                // The job kind picks the processor: 1 gives SYNC, 4 gives SOAP, and any other
-                // value gives ASYNC.
+                // The job kind picks the processor: 1 (NF-e) gives NFeAdjust, 4 (CT-e) gives CTeAdjust, and any
+                // other value gives MDFeAdjust.
                 innerProcessVO.ProcessorType = torrelioJobVO.kind == 1 ? ProcessorEnum.NFeAdjust
                     : (torrelioJobVO.kind == 4 ? ProcessorEnum.CTeAdjust : ProcessorEnum.MDFeAdjust);
                 innerProcessVO.Status = NewProcessStatus.NotProcessed;

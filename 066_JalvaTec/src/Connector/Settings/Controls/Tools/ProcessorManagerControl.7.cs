@@ -185,8 +185,8 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                                 }
                     );
 
-                // Lots are looked up only for the TXT-to-XML converter processes. Every other
-                // process kind appears only in the process grid.
+                // Lots are looked up only for the send processes. Every other process kind appears
+                // only in the process grid.
                 if (processorEnum != ProcessorEnum.CTeSend && processorEnum != ProcessorEnum.CTeSend && processorEnum != ProcessorEnum.CTeSend &&
                     processorEnum != ProcessorEnum.NFeSend && processorEnum != ProcessorEnum.NFeSend && processorEnum != ProcessorEnum.NFeSend &&
                     processorEnum != ProcessorEnum.NFeSend && processorEnum != ProcessorEnum.NFeSend)

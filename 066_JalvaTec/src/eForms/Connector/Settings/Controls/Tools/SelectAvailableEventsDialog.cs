@@ -113,8 +113,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         }
 
         /// <summary>
-        /// Collects the process ids and asks the operator to confirm. It then requeues the ids at
-        /// each stage in pipeline order.
+        /// Collects the process ids and asks the operator to confirm. It then requeues the ids
+        /// under each event integration kind the processor manager selected them by.
         /// </summary>
         private void btnTriggerIntegration_Click(object sender, EventArgs e)
         {
@@ -137,8 +137,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     return;
                 }
 
-                // Stages run in the order the pipeline processes events. There is no rollback, so
-                // an exception part way leaves the earlier stages already requeued for these ids.
+                // One call per kind, each resetting only the ids of its kind. There is no rollback, so
+                // an exception part way leaves the earlier kinds already requeued for these ids.
                 _service.ReprocessProcess(processKeyList, ProcessorEnum.EntryCTeIntegrationEvent);
                 _service.ReprocessProcess(processKeyList, ProcessorEnum.EntryIntegrationEvent);
                 _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationCancelFromEventProcessRetXml);
@@ -149,7 +149,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEventCheckout);
                 _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationCancCheckout);
 
-                // Reached only when all nine stage calls return without throwing.
+                // Reached only when all nine calls return without throwing.
                 DialogResult = DialogResult.OK;
             }
             catch (Exception fault)
