@@ -12,6 +12,9 @@ using JalvaTec.Services.Business.User;
 using JalvaTec.Core.DAL;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Util;
+using JalvaTec.eForms.Services.Business.Tool;
+using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Business.Processor.Core;
 using MySql.Data.MySqlClient;
 using Xunit;
 
@@ -120,6 +123,28 @@ namespace JalvaTec.Tests
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + first)));
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + 1))));
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + 2))));
+        }
+
+        // The screen's defer moves at most the count chosen, the lowest process ids first, and only the kind and job given;
+        // the deferred list then holds the job with what was moved.
+        [Fact]
+        public void Defer_MovesAtMostTheCountChosen_OfTheKindAndJobGiven()
+        {
+            var jobId = Convert.ToInt32(Scalar("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('g18defer" + Guid.NewGuid().ToString("N").Substring(0, 8) + "', 1); SELECT LAST_INSERT_ID();"));
+            var first = 910000000000L + jobId * 10L;
+            for (var i = 0; i < 3; i++)
+                Scalar(string.Format("INSERT INTO TBPROCESS (PROCESSID, JOBID, PROCESSSTATUS, STARTDATE, KIND) VALUES ({0}, {1}, 0, NOW(3), 2)", first + i, jobId));
+            // a Cold send of the same job, not asked for
+            Scalar(string.Format("INSERT INTO TBPROCESS (PROCESSID, JOBID, PROCESSSTATUS, STARTDATE, KIND) VALUES ({0}, {1}, 0, NOW(3), 8)", first + 3, jobId));
+
+            var service = (IProcessorManagerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ProcessorManager);
+            service.ChangeProcessStatusByProcessorType(new System.Collections.Generic.List<NewProcessStatus> { NewProcessStatus.NotProcessed, NewProcessStatus.InProcessing },
+                NewProcessStatus.Deferred, jobId, ProcessorEnum.NFeSend, 2);
+
+            Assert.Equal("4,4,0,0", string.Join(",", Enumerable.Range(0, 4).Select(i => Convert.ToString(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + i))))));
+            var deferred = service.GetJobDeferredProcess(false)[jobId];
+            Assert.Equal(2, deferred.GetTotal("Envio"));
+            Assert.Equal(0, deferred.GetTotal("AutCold"));
         }
     }
 }
