@@ -113,8 +113,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         }
 
         /// <summary>
-        /// Collects the process ids and asks the operator to confirm. It then requeues the ids at
-        /// each stage in pipeline order.
+        /// Collects the process ids and asks the operator to confirm. It then requeues the ids
+        /// under each event integration kind the processor manager selected them by.
         /// </summary>
         private void btnTriggerIntegration_Click(object sender, EventArgs e)
         {
@@ -137,19 +137,19 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     return;
                 }
 
-                // Stages run in the order the pipeline processes events. There is no rollback, so
-                // an exception part way leaves the earlier stages already requeued for these ids.
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.CONSUMER_FINALIZER_EVENT);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.EVENT_TRANSFORMER_XSL);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.XSD_VALIDATOR);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.XML_SIGNER);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.EVENT_PRE_SENDER_SEFAZ);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.SEFAZ_PRE_SENDER);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.TIMEOUT_PROCESSOR);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.SEFAZ_SENDER_IN);
-                _service.ReprocessProcess(processKeyList, ProcessorEnum.SEFAZ_SENDER_OUT);
+                // One call per kind, each resetting only the ids of its kind. There is no rollback, so
+                // an exception part way leaves the earlier kinds already requeued for these ids.
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.EntryCTeIntegrationEvent);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.EntryIntegrationEvent);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationCancelFromEventProcessRetXml);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEventFromEventProcessRetXml);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEventFromEventProcessProcXml);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationProcEventFromEventProcess);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEPECAuthorized);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationEventCheckout);
+                _service.ReprocessProcess(processKeyList, ProcessorEnum.IntegrationCancCheckout);
 
-                // Reached only when all nine stage calls return without throwing.
+                // Reached only when all nine calls return without throwing.
                 DialogResult = DialogResult.OK;
             }
             catch (Exception fault)
