@@ -1,5 +1,5 @@
-// Stand-in for Infragistics.Win.UltraWinGrid.UltraCombo (not served): a ComboBox over the bound list,
-// Value is the ValueMember of the chosen row, SelectedRow that row.
+// Stand-in for Infragistics.Win.UltraWinGrid.UltraCombo (not served): a ComboBox over the bound list (a data set
+// bound while it initialises is bound at its EndInit), Value is the ValueMember of the chosen row, SelectedRow that row.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,7 +42,8 @@ namespace Infragistics.Win.UltraWinGrid
         public event RowSelectedEventHandler RowSelected;
         public event InitializeLayoutEventHandler InitializeLayout;
         public CheckedListSettings CheckedListSettings { get; } = new CheckedListSettings();
-        public string DataMember { get; set; }
+        string dataMember;
+        public string DataMember { get => dataMember; set { dataMember = value; if (source != null) Bind(); } }
         public DefaultableBoolean AllowNull { get => allowNull ? DefaultableBoolean.True : DefaultableBoolean.False; set => allowNull = value != DefaultableBoolean.False; }
         public bool LimitToList { get; set; }
         public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
@@ -69,20 +70,40 @@ namespace Infragistics.Win.UltraWinGrid
             set => base.DropDownStyle = value == UltraComboStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
         }
 
+        // what the caller bound: kept, so a data set still initialising is bound once its tables are in
+        object source;
         public new object DataSource
         {
             get => base.DataSource;
-            set
+            set { source = value; Bind(); }
+        }
+
+        void Bind()
+        {
+            var value = source;
+            // Designer code binds between the data set's BeginInit and EndInit, while its tables are held back: bind at its EndInit.
+            if (value is DataSet pending && !pending.IsInitialized)
             {
-                var list = value is DataSet ds && !string.IsNullOrEmpty(DataMember) ? ds.Tables[DataMember] : value is DataSet ds0 && ds0.Tables.Count > 0 ? ds0.Tables[0] : value;
-                base.DataSource = list;
-                // The band's columns follow the table's, so a row's cells can be read by position as well as by key.
-                var table = list as DataTable ?? (list as DataView)?.Table;
-                if (table != null)
-                    foreach (DataColumn column in table.Columns) { var _ = DisplayLayout.Bands[0].Columns[column.ColumnName]; }
-                if (list != null) SelectedIndex = -1;
-                InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
+                pending.Initialized -= SourceInitialized;
+                pending.Initialized += SourceInitialized;
+                return;
             }
+            var list = value is DataSet ds && !string.IsNullOrEmpty(DataMember) ? ds.Tables[DataMember] : value is DataSet ds0 && ds0.Tables.Count > 0 ? ds0.Tables[0] : value;
+            base.DataSource = list;
+            // The band's columns follow the table's, so a row's cells can be read by position as well as by key.
+            var table = list as DataTable ?? (list as DataView)?.Table;
+            if (table != null)
+                foreach (DataColumn column in table.Columns) { var _ = DisplayLayout.Bands[0].Columns[column.ColumnName]; }
+            if (list != null) SelectedIndex = -1;
+            InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
+        }
+        // An UltraCombo has no row chosen until its value is set or the user picks one: its selection does not follow the
+        // list's current position (the first row added to a bound list, the binding context given when it is placed).
+        protected override bool AllowSelection => false;
+        void SourceInitialized(object sender, EventArgs e)
+        {
+            ((DataSet)sender).Initialized -= SourceInitialized;
+            if (ReferenceEquals(sender, source)) Bind();
         }
         public void DataBind() { var ds = base.DataSource; base.DataSource = null; DataSource = ds; }
 
