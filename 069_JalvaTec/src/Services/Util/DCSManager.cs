@@ -10,7 +10,9 @@ namespace JalvaTec.Services.Util
     /// </summary>
     public class DCSManager
     {
-        DCSCLIENTCOMPONENTLib.DCSClientClass _DCSClient = new DCSCLIENTCOMPONENTLib.DCSClientClass();
+        // Created at its first use: a local forms server (FormsSendProcessor's move to its folder) never needs the COM client.
+        DCSCLIENTCOMPONENTLib.DCSClientClass _dcsClient;
+        DCSCLIENTCOMPONENTLib.DCSClientClass _DCSClient => _dcsClient ?? (_dcsClient = new DCSCLIENTCOMPONENTLib.DCSClientClass());
         public DCSManager()
         {
         }

@@ -155,7 +155,8 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 }
 
                 _log.Debug("Atualizando as informações dos Jobs para envio de e-mail com os valores em cache...");
-                JobList = _jobService.GetAllActiveTorrelioJobsByKind(new int[] { (int)TorrelioJobType.Archive, (int)TorrelioJobType.Pdf, (int)TorrelioJobType.ALL, (int)TorrelioJobType.Map, (int)TorrelioJobType.EntryNFe });
+                // The electronic kinds (NFe, CTe, MDFe): GetAllActiveTorrelioJobsByKind loads any other non-entry kind as no job.
+                JobList = _jobService.GetAllActiveTorrelioJobsByKind(new int[] { (int)TorrelioJobType.NFe, (int)TorrelioJobType.CTe, (int)TorrelioJobType.MDFe, (int)TorrelioJobType.EntryNFe });
                 _log.Debug("Lista de Jobs atualizada com os valores em cache.");
 
                 // The flag is cleared before UpdateServerList, which starts the processors only
@@ -490,8 +491,9 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 return;
             }
 
+            // FindEmailAccountById gives an empty account (no server) for an id it doesn't find.
             EmailAccountVO account = _emailService.FindEmailAccountById(config.EmailAccountId);
-            if (account == null)
+            if (account?.Server == null)
             {
                 _log.Debug("A conta de e-mail não está corretamente configurada ou não foi encontrada para o monitoramento de alertas");
                 return;
