@@ -199,6 +199,9 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         {
             try
             {
+                // The senders clear BodyEncoding (.NET then takes the text's own); Mono's MailMessage can't send without one.
+                if (message.BodyEncoding == null && message.Body != null)
+                    message.BodyEncoding = message.Body.All(c => c < 128) ? Encoding.ASCII : Encoding.UTF8;
                 client.Send(message);
                 exception = null;
                 return true;
