@@ -733,7 +733,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
             string tpEmis = "1";
 
             bool fromMDFe = _processorVO.DocumentKey.StartsWith("MDFe");
-            string schemaVersion = ((CteConnectionVO)_processorVO.TorrelioJob.TORRELIOLinkComponent.OutputConnection).CabSynchronous;
+            // Only a CTe connection has this version (read for MDFe keys below); the NFe job's connection is no CTe one.
+            string schemaVersion = (_processorVO.TorrelioJob.TORRELIOLinkComponent.OutputConnection as CteConnectionVO)?.CabSynchronous;
 
             // tpEmis comes from the processor for NFe and CTe keys, and for MDFe keys when
             // CabSynchronous is not "1.03". Otherwise it is "2" when the document has the CTeFS
