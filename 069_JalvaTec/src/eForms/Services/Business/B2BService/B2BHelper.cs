@@ -361,7 +361,8 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         public static void ReplaceDynamicData(MailMessage message, params string[] xmls)
         {
             message.Subject = ReplaceDynamicData(message.Subject, xmls);
-            message.Body = ReplaceDynamicData(message.Body, xmls);
+            // An unset body reads "" on .NET and null on Mono; the senders test the body's text next.
+            message.Body = ReplaceDynamicData(message.Body ?? string.Empty, xmls);
         }
 
         public static void ReplaceDynamicDataGmail(MimeKit.MimeMessage message, params string[] xmls)
