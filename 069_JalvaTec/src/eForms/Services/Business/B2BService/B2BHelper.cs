@@ -199,6 +199,9 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         {
             try
             {
+                // The senders clear BodyEncoding (.NET then takes the text's own); Mono's MailMessage can't send without one.
+                if (message.BodyEncoding == null && message.Body != null)
+                    message.BodyEncoding = message.Body.All(c => c < 128) ? Encoding.ASCII : Encoding.UTF8;
                 client.Send(message);
                 exception = null;
                 return true;
@@ -358,7 +361,8 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         public static void ReplaceDynamicData(MailMessage message, params string[] xmls)
         {
             message.Subject = ReplaceDynamicData(message.Subject, xmls);
-            message.Body = ReplaceDynamicData(message.Body, xmls);
+            // An unset body reads "" on .NET and null on Mono; the senders test the body's text next.
+            message.Body = ReplaceDynamicData(message.Body ?? string.Empty, xmls);
         }
 
         public static void ReplaceDynamicDataGmail(MimeKit.MimeMessage message, params string[] xmls)
