@@ -185,5 +185,17 @@ namespace JalvaTec.Services.DAO.MySql
 
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sqlText, sqlParam, dbProvider);
         }
+
+        /// <summary>
+        /// Number of rows inserted more than retentionDays days ago (INTERVAL where the shared form subtracts days
+        /// from GETDATE()).
+        /// </summary>
+        public override long GetTotalToExclude(string tableName, long retentionDays)
+        {
+            string sqlText = string.Format("SELECT COUNT(*) FROM {0} WHERE INSERTDATE < NOW() - INTERVAL {1}DAYS DAY", tableName, dbProvider.DBParameterPrefix());
+            var parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            parameters.Add("DAYS", retentionDays);
+            return Convert.ToInt64(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sqlText, parameters));
+        }
     }
 }

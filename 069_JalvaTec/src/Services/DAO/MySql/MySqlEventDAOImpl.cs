@@ -5,6 +5,8 @@ using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.Services.Business.Log;
 using JalvaTec.Services.Business.Processor.Core;
 using System.Data;
+using System.Collections.Generic;
+using JalvaTec.Util;
 
 namespace JalvaTec.Services.DAO.MySql
 {
@@ -45,6 +47,43 @@ namespace JalvaTec.Services.DAO.MySql
             }
 
             lotGroup.LotId = lotId;
+        }
+
+        /// <summary>
+        /// The return XML of the document's newest authorised manifestation event (types 2 to 5, cStat 135/136),
+        /// empty when none (the shared query with LIMIT 1 where it uses TOP(1)).
+        /// </summary>
+        public override string GetLastRetEvent(long logDocId)
+        {
+            string query = string.Format(@"SELECT RETXML FROM TBPROCESSDATA WHERE PROCESSDATAID = (SELECT PROCESSDATAID FROM TBEVENT
+                WHERE LOGDOCID = {0}LOGDOCID AND TPEVENTO IN (2,3,4,5) AND (CSTAT IN (135, 136)) ORDER BY EVENTID DESC LIMIT 1)", dbProvider.DBParameterPrefix());
+
+            var parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            parameters.Add("LOGDOCID", logDocId);
+            DataSet dsEvent = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+
+            string retXml = string.Empty;
+            foreach (DataRow dr in dsEvent.Tables[0].Rows)
+                retXml = Compression.DeCompress(dr["RETXML"].ToString());
+            return retXml;
+        }
+
+        /// <summary>
+        /// Whether the newest status of the process (or none) is one of the kinds the shared form lists (LIMIT 1
+        /// where it uses TOP(1)).
+        /// </summary>
+        public override bool HasPendingOrReceivedEvent(long processId)
+        {
+            string query = string.Format("SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE PROCESSID = ({0}PROCESSID) ORDER BY LOGDOCSTATUSID DESC LIMIT 1", dbProvider.DBParameterPrefix());
+
+            var parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            parameters.Add("PROCESSID", processId);
+            DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query, parameters);
+
+            double status = 0;
+            foreach (DataRow dr in ds.Tables[0].Rows)
+                status = Convert.ToInt64(dr["KIND"]);
+            return new List<double>() { 0, 2, 28, 72, 75, 86, 95 }.Contains(status);
         }
     }
 }

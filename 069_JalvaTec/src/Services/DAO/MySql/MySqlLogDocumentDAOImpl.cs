@@ -8,6 +8,7 @@ using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Util;
+using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.Services.Business.LogDocument.LogDocumentAdjustments;
 
 namespace JalvaTec.Services.DAO.MySql
@@ -15,8 +16,10 @@ namespace JalvaTec.Services.DAO.MySql
     /// <summary>
     /// MySQL (MariaDB) form of the LogDocument DAO: the shared SQL of AbstractLogDocumentDAOImpl, with the
     /// document ids drawn from the TBLOGDOCUMENT_SEQ sequence where the base class reads a Firebird generator.
+    /// The interface is implemented again so ILogDocumentDAO callers reach the forms of the base's non-virtual
+    /// methods written here with new.
     /// </summary>
-    public class MySqlLogDocumentDAOImpl : AbstractLogDocumentDAOImpl
+    public class MySqlLogDocumentDAOImpl : AbstractLogDocumentDAOImpl, ILogDocumentDAO
     {
         public override long GetNewLogDocID()
         {
@@ -389,6 +392,178 @@ namespace JalvaTec.Services.DAO.MySql
                 "SELECT COUNT(*) FROM " + filter
                 :
                 "SELECT * FROM " + filter + " ORDER BY " + lastFilter + " LIMIT {0}FIRSTROW, {0}PAGESIZE";
+        }
+
+        /// <summary>
+        /// Related-document ids from the TBRELATEDDOCUMENT_SEQ sequence, as on Oracle and Informix.
+        /// </summary>
+        public override long GetNewRelatedDocumentID()
+        {
+            return GetLong(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, "SELECT NEXTVAL(TBRELATEDDOCUMENT_SEQ)"));
+        }
+
+        /// <summary>
+        /// Deletes the document's status rows of the kind dated before now (the SQL Server and Oracle form).
+        /// </summary>
+        public override void RemoveAllLogStatusByLogDocId(long logDocId, LogDocumentStatusEnum kind)
+        {
+            string cmdText = string.Format("DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = {0}LOGDOCID AND KIND = {0}KIND AND DATESTATUS < {0}DATESEARCH", dbProvider.DBParameterPrefix());
+
+            DataBaseParameters dbParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            dbParameters.Add("LOGDOCID", logDocId);
+            dbParameters.Add("KIND", kind.GetHashCode());
+            dbParameters.Add("DATESEARCH", DateTime.Now);
+
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, cmdText, dbParameters, false);
+        }
+
+        /// <summary>
+        /// The extra document of the newest log document with this number, issuer and job: the lowest process data
+        /// row whose EXTRADOC is longer than one character (the shared query with LIMIT 1 where it uses TOP 1,
+        /// CHAR_LENGTH for LEN).
+        /// </summary>
+        public override string FindExtraDocByDocumentNumberCutAndJobID(DocNumberFields docNumberCutParams, long jobId)
+        {
+            if (docNumberCutParams == null) return null;
+
+            string sql = string.Format(@"SELECT DT.EXTRADOC FROM TBPROCESSDATA DT INNER JOIN TBPROCESS PR ON DT.PROCESSDATAID = PR.PROCESSDATAID
+                WHERE PR.LOGDOCID = (SELECT TL.LOGDOCID FROM TBLOGDOCUMENT TL WHERE TL.MODEL = {0}MODEL AND TL.SERIE = {0}SERIE AND TL.DOCUMENTNUMBER = {0}DOCUMENTNUMBER
+                    AND TL.CNPJEMITBASE = {0}CNPJEMITBASE AND TL.CNPJEMITORDEM = {0}CNPJEMITORDEM AND TL.CNPJEMITDV = {0}CNPJEMITDV AND TL.JOBID = {0}JOBID
+                    ORDER BY TL.LASTINTERACTION DESC LIMIT 1)
+                AND CHAR_LENGTH(DT.EXTRADOC) > 1 ORDER BY DT.PROCESSDATAID ASC LIMIT 1", dbProvider.DBParameterPrefix());
+
+            DataBaseParameters param = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            param.Add("MODEL", Convert.ToInt16(docNumberCutParams.Model));
+            param.Add("SERIE", Convert.ToInt16(docNumberCutParams.Serie));
+            param.Add("DOCUMENTNUMBER", Convert.ToInt64(docNumberCutParams.DocumentNumber));
+            param.Add("CNPJEMITBASE", docNumberCutParams.CnpjBase ?? (object)DBNull.Value);
+            param.Add("CNPJEMITORDEM", docNumberCutParams.CnpjOrdem ?? (object)DBNull.Value);
+            param.Add("CNPJEMITDV", docNumberCutParams.CnpjDv == null ? (object)DBNull.Value : Convert.ToInt32(docNumberCutParams.CnpjDv.Value));
+            param.Add("JOBID", jobId);
+
+            DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, param);
+            if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return null;
+            object res = ds.Tables[0].Rows[0][0];
+            return res == DBNull.Value ? null : Convert.ToString(res);
+        }
+
+        /// <summary>
+        /// The pasted access keys in a session TEMPORARY table TempKeys (the name the shared joins use), made anew
+        /// for each search, one row per key line with its values as parameters. The key is cut at the positions
+        /// the shared form uses.
+        /// </summary>
+        public override void InsertDataTemporayTable(string[] lines)
+        {
+            InsertMySqlTempKeys(dbConnection, dbTransaction, lines);
+        }
+
+        /// <summary>
+        /// Shared with the EntryDocument form: drops and creates TempKeys on the DAO's connection and fills it.
+        /// </summary>
+        internal static void InsertMySqlTempKeys(IDbConnection connection, IDbTransaction transaction, string[] lines)
+        {
+            DataBaseHelper.ExecuteNonQuery(connection, transaction, CommandType.Text, "DROP TEMPORARY TABLE IF EXISTS TempKeys", false);
+            DataBaseHelper.ExecuteNonQuery(connection, transaction, CommandType.Text,
+                "CREATE TEMPORARY TABLE TempKeys (DOCUMENTNUMBER INT, SERIE SMALLINT, EMISSIONTYPE SMALLINT, MODEL SMALLINT, CNPJEMITBASE BIGINT, CNPJEMITORDEM INT, CNPJEMITDV SMALLINT)", false);
+            if (lines.Length == 0)
+                return;
+
+            IProvider provider = DatabaseContext.Instance.Provider;
+            string prefix = provider.DBParameterPrefix();
+            var values = new List<string>();
+            var parameters = new DataBaseParameters(provider);
+            for (int i = 0; i < lines.Length; i++)
+            {
+                string line = lines[i];
+                CNPJCPFAlfanumerico cnpj = HelperXml.GetParamsCNPJAlfa(line.Substring(6, 14));
+                values.Add(string.Format("({0}N{1}, {0}S{1}, {0}E{1}, {0}M{1}, {0}B{1}, {0}O{1}, {0}D{1})", prefix, i));
+                parameters.Add("N" + i, Convert.ToInt64(line.Substring(25, 9)));
+                parameters.Add("S" + i, Convert.ToInt32(line.Substring(22, 3)));
+                parameters.Add("E" + i, Convert.ToInt32(line.Substring(34, 1)));
+                parameters.Add("M" + i, Convert.ToInt32(line.Substring(20, 2)));
+                parameters.Add("B" + i, cnpj?.CnpjBase != null ? cnpj.CnpjBase.Value : (object)DBNull.Value);
+                parameters.Add("O" + i, cnpj?.CnpjOrdem != null ? cnpj.CnpjOrdem.Value : (object)DBNull.Value);
+                parameters.Add("D" + i, cnpj?.CnpjDv != null ? Convert.ToInt32(cnpj.CnpjDv.Value) : (object)DBNull.Value);
+            }
+            DataBaseHelper.ExecuteNonQuery(connection, transaction, CommandType.Text,
+                "INSERT INTO TempKeys (DOCUMENTNUMBER, SERIE, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV) VALUES " + string.Join(", ", values), parameters, false);
+        }
+
+        /// <summary>
+        /// The ids of the documents the processed-documents filter finds (the shared query with LIMIT where it uses
+        /// TOP(1) for the current-status join).
+        /// </summary>
+        public new long[] FindOnlyLogDocIds(ProcessManagerFilterVO filter)
+        {
+            var parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            string whereClause = MountWhereClause(filter, parameters, filter.User.JobIdList, false);
+            string sql = string.Format("SELECT DOC.LOGDOCID FROM TBLOGDOCUMENT DOC JOIN TBNDDJOB JOB on JOB.ID = DOC.JOBID " + CurrentStatusJoin(filter) + " where (1 = 1) " + whereClause,
+                dbProvider.DBParameterPrefix());
+            DataSet data = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
+
+            var result = new List<long>();
+            foreach (DataRow row in data.Tables[0].Rows)
+                result.Add(GetLong(row["LOGDOCID"]));
+            return result.ToArray();
+        }
+
+        /// <summary>
+        /// Inserts the message unless the document's process already has one with its code (INSERT ... SELECT
+        /// where the shared form uses T-SQL IF NOT EXISTS).
+        /// </summary>
+        public new void InsertLogMessageIfNotExists(LogDocumentMessageVO message)
+        {
+            string sql = string.Format(@"INSERT INTO TBLOGDOCMESSAGE (LOGDOCID, PROCESSID, MSGDATE, MSGCODE, MSGSTATUSID, KIND, MSGDESCRIPTION, MSGTYPE)
+                SELECT {0}LOGDOCID, {0}PROCESSID, {0}MSGDATE, {0}MSGCODE, {0}MSGSTATUSID, {0}KIND, {0}MSGDESCRIPTION, {0}MSGTYPE FROM DUAL
+                WHERE NOT EXISTS (SELECT 1 FROM TBLOGDOCMESSAGE WHERE LOGDOCID = {0}LOGDOCID AND PROCESSID = {0}PROCESSID AND MSGCODE = {0}MSGCODE)", dbProvider.DBParameterPrefix());
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, MessageParameters(message), false);
+        }
+
+        /// <summary>
+        /// Inserts the message when the code of the process's last message (highest MSGID) differs from its own;
+        /// with no message yet the comparison is NULL and nothing is inserted, as under the shared T-SQL IF.
+        /// </summary>
+        public new void InsertLogMessageIfNotEqualsLast(LogDocumentMessageVO message)
+        {
+            string sql = string.Format(@"INSERT INTO TBLOGDOCMESSAGE (LOGDOCID, PROCESSID, MSGDATE, MSGCODE, MSGSTATUSID, KIND, MSGDESCRIPTION, MSGTYPE)
+                SELECT {0}LOGDOCID, {0}PROCESSID, {0}MSGDATE, {0}MSGCODE, {0}MSGSTATUSID, {0}KIND, {0}MSGDESCRIPTION, {0}MSGTYPE FROM DUAL
+                WHERE (SELECT MSGCODE FROM TBLOGDOCMESSAGE WHERE LOGDOCID = {0}LOGDOCID AND PROCESSID = {0}PROCESSID ORDER BY MSGID DESC LIMIT 1) <> {0}MSGCODE", dbProvider.DBParameterPrefix());
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, MessageParameters(message), false);
+        }
+
+        /// <summary>
+        /// Inserts the status when the kind of the process's last status (highest LOGDOCSTATUSID) differs from its
+        /// own; with no status yet nothing is inserted, as under the shared T-SQL IF.
+        /// </summary>
+        public new void InsertLogStatusIfNotEqualsLast(LogDocumentStatusVO status)
+        {
+            string sql = string.Format(@"INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS, CSTAT)
+                SELECT {0}LOGDOCID, {0}PROCESSID, {0}KIND, {0}DATESTATUS, {0}CSTAT FROM DUAL
+                WHERE (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = {0}LOGDOCID AND PROCESSID = {0}PROCESSID ORDER BY LOGDOCSTATUSID DESC LIMIT 1) <> {0}KIND", dbProvider.DBParameterPrefix());
+            DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider)
+            {
+                { "LOGDOCID", status.DocumentId },
+                { "PROCESSID", status.ProcessId },
+                { "KIND", status.Kind.GetHashCode() },
+                { "DATESTATUS", status.StatusDate },
+                { "CSTAT", status.CStat }
+            };
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
+        }
+
+        private static DataBaseParameters MessageParameters(LogDocumentMessageVO message)
+        {
+            return new DataBaseParameters(DatabaseContext.Instance.Provider)
+            {
+                { "LOGDOCID", message.DocumentId },
+                { "PROCESSID", message.ProcessId },
+                { "MSGDATE", message.MessageDate },
+                { "MSGCODE", message.MessageCode },
+                { "MSGSTATUSID", message.Status.GetHashCode() },
+                { "KIND", message.Kind.GetHashCode() },
+                { "MSGDESCRIPTION", message.MessageDesc },
+                { "MSGTYPE", (int)message.MessageType }
+            };
         }
     }
 }
