@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Services.Business.Events;
+using JalvaTec.eForms.Services.Util;
+using JalvaTec.eFormsMessages;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.InputConnection;
+using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.Services.Util;
+using Microsoft.Win32;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// The MariaDB forms of 069's MySQL DAOs (ConnectorMySqlProvider), each through the service a job calls it by:
+    /// where the shared SQL is T-SQL (TOP, IF, GETDATE, #temp tables) or the base throws, the job takes this path.
+    /// </summary>
+    [Collection("eForms")]
+    public class MySqlFormsTests
+    {
+        private const int JobId = 913;
+        private static readonly Random Numbers = new Random();
+
+        public MySqlFormsTests()
+        {
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+            {
+                key.SetValue("Provider", ((int)DBProviders.MySql).ToString());
+                key.SetValue("ConnectionString", ServicesFixture.ConnectionString);
+            }
+            RegisterProviders.RegisterAllProviders();
+            DatabaseContext.Instance = null;
+            Execute("INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + JobId + ", 'mysql-forms-test', 1, 0, 0, 0)");
+        }
+
+        private static ILogDocumentService LogDocuments =>
+            (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
+
+        // E2/E9: the print block the ERP set is lifted (NFe send, remote reprint): the document's PrintBlockedByERP
+        // statuses go, its other statuses stay.
+        [Fact]
+        public void E2_RemoveAllLogStatusByLogDocId_RemovesOnlyThatKind()
+        {
+            long doc = NewDocument(Numbers.Next(1, 999999999));
+            AddStatus(doc, LogDocumentStatusEnum.PrintBlockedByERP, "NOW() - INTERVAL 1 HOUR");
+            AddStatus(doc, LogDocumentStatusEnum.Authorized, "NOW() - INTERVAL 1 HOUR");
+
+            LogDocuments.RemoveAllLogStatusByLogDocId(doc, LogDocumentStatusEnum.PrintBlockedByERP);
+
+            Assert.Equal("0", Convert.ToString(Scalar("SELECT GROUP_CONCAT(KIND) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = " + doc)));
+        }
+
+        // E1: the filter processor takes the extra document of the last document with the same number: the first
+        // process data row whose EXTRADOC is longer than one character.
+        [Fact]
+        public void E1_FindExtraDoc_IsTheFirstExtraDocLongerThanOneCharacter()
+        {
+            int number = Numbers.Next(1, 999999999);
+            long doc = NewDocument(number);
+            AddProcess(doc, "x");
+            AddProcess(doc, "<extra>1</extra>");
+            AddProcess(doc, "<extra>2</extra>");
+
+            string extra = LogDocuments.FindExtraDocByDocumentNumberCutAndJobID(new DocNumberFields(12345678, 1, 95, "55", "1", number.ToString()), JobId);
+
+            Assert.Equal("<extra>1</extra>", extra);
+            Assert.Null(LogDocuments.FindExtraDocByDocumentNumberCutAndJobID(new DocNumberFields(12345678, 1, 95, "55", "2", number.ToString()), JobId));
+        }
+
+        // M2: the processed-documents count of a pasted key list counts the documents of the listed keys only.
+        [Fact]
+        public void M2_CountWithKeyList_CountsTheListedDocuments()
+        {
+            int number = Numbers.Next(1, 999999999);
+            long doc = NewDocument(number);
+            NewDocument(number + 1);
+            var filter = Filter();
+            filter.KeyList = Key(number) + "\r\n" + Key(number + 2);
+
+            Assert.Equal(1, LogDocuments.CountAllLogDocumentManager(filter));
+        }
+
+        // M5: the process manager's action on all the filter finds takes the documents whose current status is the
+        // filter's: an authorised document, not one cancelled since.
+        [Fact]
+        public void M5_FindOnlyLogDocIds_TakesTheDocumentsOfTheCurrentStatus()
+        {
+            long authorized = NewDocument(Numbers.Next(1, 999999999)), cancelled = NewDocument(Numbers.Next(1, 999999999));
+            AddStatus(authorized, LogDocumentStatusEnum.Authorized, "NOW()");
+            AddStatus(cancelled, LogDocumentStatusEnum.Authorized, "NOW()");
+            AddStatus(cancelled, LogDocumentStatusEnum.Cancelled, "NOW()");
+            var filter = Filter();
+            filter.Status = (int)LogDocumentStatusEnum.Authorized;
+            filter.OnlyCurrentStatus = true;
+
+            long[] ids = LogDocuments.FindOnlyLogDocIds(filter);
+
+            Assert.Contains(authorized, ids);
+            Assert.DoesNotContain(cancelled, ids);
+        }
+
+        // E5: an event lot sent in contingency notes its status and message once: a repeat of the last one is not stored.
+        [Fact]
+        public void E5_StatusAndMessageIfNotEqualsLast_AreStoredOnce()
+        {
+            long doc = NewDocument(Numbers.Next(1, 999999999));
+            long process = AddProcess(doc, null);
+            Execute("INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (" + doc + ", " + process + ", 0, NOW())");
+            Execute("INSERT INTO TBLOGDOCMESSAGE (LOGDOCID, PROCESSID, MSGDATE, MSGCODE, MSGSTATUSID, KIND) VALUES (" + doc + ", " + process + ", NOW(), 1, 0, 0)");
+
+            for (int i = 0; i < 2; i++)
+            {
+                LogDocuments.InsertLogStatusIfNotEqualsLast(doc, process, LogDocumentStatusEnum.ContingencyInProcess);
+                LogDocuments.InsertLogMessageIfNotEqualsLast(doc, process, Messages.XMLTransmittedForCentralAmbient, StatusMessages.Informativo);
+            }
+
+            Assert.Equal("0," + (int)LogDocumentStatusEnum.ContingencyInProcess,
+                Convert.ToString(Scalar("SELECT GROUP_CONCAT(KIND ORDER BY LOGDOCSTATUSID) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = " + doc)));
+            Assert.Equal("1," + Messages.XMLTransmittedForCentralAmbient.GetHashCode(),
+                Convert.ToString(Scalar("SELECT GROUP_CONCAT(MSGCODE ORDER BY MSGID) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = " + doc)));
+        }
+
+        // E8: ERP integration rule 16 sends the return of the document's last authorised manifestation event.
+        [Fact]
+        public void E8_GetLastRetEvent_IsTheNewestAuthorisedManifestation()
+        {
+            long doc = NewDocument(Numbers.Next(1, 999999999));
+            AddEvent(doc, 2, 135, "<ret>confirm</ret>");
+            AddEvent(doc, 4, 135, "<ret>unknown</ret>");
+            AddEvent(doc, 3, 573, "<ret>refused</ret>");
+            AddEvent(doc, 1, 135, "<ret>cce</ret>");
+            var events = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+
+            Assert.Equal("<ret>unknown</ret>", events.GetLastRetEvent(doc));
+        }
+
+        // S4: the input cleaner counts the rows of a database input table older than the kept days.
+        [Fact]
+        public void S4_InputCleaner_CountsTheRowsOlderThanTheKeptDays()
+        {
+            Execute("CREATE TABLE IF NOT EXISTS TBMYSQLFORMSINPUT (ID INT AUTO_INCREMENT PRIMARY KEY, DOCUMENTDATA LONGBLOB, STATUS INT, INSERTDATE DATETIME); DELETE FROM TBMYSQLFORMSINPUT;" +
+                    "INSERT INTO TBMYSQLFORMSINPUT (STATUS, INSERTDATE) VALUES (1, NOW() - INTERVAL 40 DAY), (1, NOW() - INTERVAL 31 DAY), (1, NOW() - INTERVAL 29 DAY), (0, NOW())");
+            var service = new DataBaseInputServiceImpl
+            {
+                ConnectionData = new DataBaseInputConnectionVO { DataBaseProvider = DBProviders.MySql, ConnectionString = ServicesFixture.ConnectionString, TableName = "TBMYSQLFORMSINPUT" }
+            };
+
+            Assert.Equal(2, service.GetTotalToExclude(30));
+        }
+
+        private static ProcessManagerFilterVO Filter()
+        {
+            return new ProcessManagerFilterVO
+            {
+                JobId = JobId, Status = (int)LogDocumentStatusEnum.All, DocKey = string.Empty,
+                User = new JalvaTec.eForms.Services.Business.User.UserEntityDTO { JobIdList = new List<int> { JobId } }
+            };
+        }
+
+        private static string Key(int number)
+        {
+            string key = "3526121234567800019555001" + number.ToString("000000000") + "112345678";
+            return key + "0";
+        }
+
+        private static long NewDocument(int number)
+        {
+            long id = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBLOGDOCUMENT_SEQ)"));
+            Execute("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, HIDDEN, SERIE, DOCUMENTSTATUS, LASTINTERACTION, " +
+                    "MODEL, EMISSIONTYPE, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, ACCESSKEY) VALUES (" + id + ", " + JobId + ", " + number + ", NOW(), NOW(), 0, 0, 1, 0, NOW(), " +
+                    "55, 1, 12345678, 1, 95, '" + Key(number) + "')");
+            return id;
+        }
+
+        private static void AddStatus(long doc, LogDocumentStatusEnum kind, string date)
+        {
+            Execute("INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, KIND, DATESTATUS) VALUES (" + doc + ", " + (int)kind + ", " + date + ")");
+        }
+
+        private static long AddProcessData(string extraDoc, string retXml)
+        {
+            long data = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBPROCESSDATA_SEQ)"));
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                var command = new MySqlCommand("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, EXTRADOC, RETXML) VALUES (" + data + ", '', @EXTRADOC, @RETXML)", connection);
+                command.Parameters.AddWithValue("@EXTRADOC", extraDoc);
+                command.Parameters.AddWithValue("@RETXML", retXml);
+                command.ExecuteNonQuery();
+            }
+            return data;
+        }
+
+        private static long AddProcess(long doc, string extraDoc)
+        {
+            long data = AddProcessData(extraDoc, null);
+            long process = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBPROCESS_SEQ)"));
+            Execute("INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, JOBID, LOGDOCID, PROCESSSTATUS, STARTDATE, KIND) VALUES (" +
+                    process + ", " + data + ", " + JobId + ", " + doc + ", 1, NOW(), 0)");
+            return process;
+        }
+
+        private static void AddEvent(long doc, int type, int cstat, string retXml)
+        {
+            long data = AddProcessData(null, HelperXml.Compress(retXml));
+            Execute("INSERT INTO TBEVENT (EVENTID, TPEVENTO, NSEQ, EVENTDATE, LOGDOCID, PROCESSDATAID, CSTAT, COLDED) VALUES (NEXTVAL(TBEVENT_SEQ), " +
+                    type + ", 1, NOW(), " + doc + ", " + data + ", " + cstat + ", 0)");
+        }
+
+        private static object Scalar(string sql)
+        {
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                return new MySqlCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        private static void Execute(string sql)
+        {
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+    }
+}
