@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Util;
@@ -21,7 +23,7 @@ namespace JalvaTec.Tests
     [Collection("eForms")]
     public class MySqlFormsTests
     {
-        private const int JobId = 913;
+        private const int JobId = 913, EntryJobId = 914;
         private static readonly Random Numbers = new Random();
 
         public MySqlFormsTests()
@@ -151,6 +153,41 @@ namespace JalvaTec.Tests
             Assert.Equal(2, service.GetTotalToExclude(30));
         }
 
+        // M7: the entry documents grid with "only current status" lists the received document whose current status is
+        // the filter's (authorised), not one cancelled since; a pasted key list counts the listed documents only.
+        [Fact]
+        public void M7_EntryDocumentsGrid_CurrentStatusAndKeyList()
+        {
+            Execute("INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + EntryJobId + ", 'mysql-forms-entry', 10, 0, 0, 0);" +
+                    "INSERT IGNORE INTO TBMONITORPERMISSION (USERID, NDDJOBID, DENIED) VALUES (1, " + EntryJobId + ", 0)");
+            int number = Numbers.Next(1, 999999999);
+            long authorized = NewDocument(number, EntryJobId), cancelled = NewDocument(number + 1, EntryJobId);
+            AddStatus(authorized, LogDocumentStatusEnum.EntryAuthorized, "NOW()");
+            AddStatus(cancelled, LogDocumentStatusEnum.EntryAuthorized, "NOW()");
+            AddStatus(cancelled, LogDocumentStatusEnum.EntryCancelled, "NOW()");
+            var entries = (IEntryDocumentsService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EntryDocument);
+
+            var filter = EntryFilter();
+            filter.Status = (int)LogDocumentStatusEnum.EntryAuthorized;
+            filter.OnlyCurrentStatus = true;
+            var listed = entries.FindAllEntryDocumentManager(filter).Select(x => x.DocumentId).ToList();
+            var keyList = EntryFilter();
+            keyList.KeyList = Key(number) + "\r\n" + Key(number + 2);
+
+            Assert.Contains(authorized, listed);
+            Assert.DoesNotContain(cancelled, listed);
+            Assert.Equal(1, entries.CountAllEntryDocumentManager(keyList));
+        }
+
+        private static EntryDocumentFilterVO EntryFilter()
+        {
+            return new EntryDocumentFilterVO
+            {
+                JobId = EntryJobId, Status = (int)LogDocumentStatusEnum.All, DocumentReceivedId = -1, OperationType = -1, CurrentPage = 1, PageSize = 1000,
+                User = new JalvaTec.eForms.Services.Business.User.UserEntityDTO { Id = 1, GroupIdList = new List<int>(), JobIdList = new List<int> { EntryJobId } }
+            };
+        }
+
         private static ProcessManagerFilterVO Filter()
         {
             return new ProcessManagerFilterVO
@@ -166,11 +203,11 @@ namespace JalvaTec.Tests
             return key + "0";
         }
 
-        private static long NewDocument(int number)
+        private static long NewDocument(int number, int jobId = JobId)
         {
             long id = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBLOGDOCUMENT_SEQ)"));
             Execute("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, HIDDEN, SERIE, DOCUMENTSTATUS, LASTINTERACTION, " +
-                    "MODEL, EMISSIONTYPE, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, ACCESSKEY) VALUES (" + id + ", " + JobId + ", " + number + ", NOW(), NOW(), 0, 0, 1, 0, NOW(), " +
+                    "MODEL, EMISSIONTYPE, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, ACCESSKEY) VALUES (" + id + ", " + jobId + ", " + number + ", NOW(), NOW(), 0, 0, 1, 0, NOW(), " +
                     "55, 1, 12345678, 1, 95, '" + Key(number) + "')");
             return id;
         }

@@ -1482,7 +1482,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// both bounds exist. It writes the prefix directly because it can run after the {0}
         /// markers have already been resolved.
         /// </summary>
-        private string AddTotalValueWhereClause(string query, EntryDocumentFilterVO filter, DataBaseParameters parameters)
+        protected string AddTotalValueWhereClause(string query, EntryDocumentFilterVO filter, DataBaseParameters parameters)
         {
             var prefix = dbProvider.DBParameterPrefix();
             query += filter.StartingValue.HasValue && filter.EndingValue.HasValue ? " AND (EDOC.TOTALVALUE >= " + prefix + "STARTINGVALUE AND EDOC.TOTALVALUE <= " + prefix + "ENDINGVALUE) " : "";
@@ -1511,7 +1511,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// <summary>
         /// Turns the page rows into result objects and then applies the key checks below.
         /// </summary>
-        private List<EntryDocumentManagerVO> MountResultForSqlDataSet(DataSet ds, EntryDocumentFilterVO filter)
+        protected List<EntryDocumentManagerVO> MountResultForSqlDataSet(DataSet ds, EntryDocumentFilterVO filter)
         {
             List<EntryDocumentManagerVO> docs = new List<EntryDocumentManagerVO>();
 
@@ -2259,7 +2259,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// ordering there runs outside the scope of the DOC and EDOC aliases. Unknown keys are
         /// skipped. When no sorting is given, it falls back to LASTINTERACTION descending.
         /// </summary>
-        private string SortingCommandFinal(Dictionary<string, string> listSorting)
+        protected string SortingCommandFinal(Dictionary<string, string> listSorting)
         {
             if (listSorting != null && listSorting.Count > 0)
             {
