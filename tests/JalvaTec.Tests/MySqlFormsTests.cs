@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using System.Linq;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.Core.DAL;
@@ -177,6 +180,53 @@ namespace JalvaTec.Tests
             Assert.Contains(authorized, listed);
             Assert.DoesNotContain(cancelled, listed);
             Assert.Equal(1, entries.CountAllEntryDocumentManager(keyList));
+        }
+
+        // S6: the messages service drops a message file of a document the database doesn't hold (MariaDB's foreign key
+        // refusal, as Oracle's ORA-02291) and loads the other files of its batch.
+        [Fact]
+        public void S6_MessagesService_DropsTheMessageOfAMissingDocument()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "mysqlforms-s6-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            long doc = NewDocument(Numbers.Next(1, 999999999));
+            string orphan = Path.Combine(folder, "a-orphan.txt"), message = Path.Combine(folder, "b-message.txt");
+            File.WriteAllText(orphan, "999999999999;0;14/12/2026 21:30:15.12345;100;1;2");
+            File.WriteAllText(message, doc + ";0;14/12/2026 21:30:15.12345;101;1;2");
+            string output = string.Empty;
+            try
+            {
+                for (int attempt = 0; attempt < 3 && (File.Exists(orphan) || File.Exists(message)); attempt++)
+                {
+                    using (var connector = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                        connector.SetValue("SaveLogDocMessageFolder", folder);
+                    string dir = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(MySqlFormsTests).Assembly.Location), "../../../../../069_JalvaTec/EngineServices/bin/Debug/net48"));
+                    var start = new ProcessStartInfo("mono", "/usr/lib/mono/4.5/mono-service.exe -l:" + Path.Combine(folder, "host.lock") + " -d:" + dir +
+                        " -n:JalvaTec.eForms.MessagesService JalvaTec.eForms.EngineServices.exe") { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
+                    start.EnvironmentVariables["MONO_IOMAP"] = "all";
+                    var log = new System.Text.StringBuilder();
+                    using (var host = Process.Start(start))
+                    {
+                        host.OutputDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
+                        host.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
+                        host.BeginOutputReadLine();
+                        host.BeginErrorReadLine();
+                        for (int i = 0; i < 20 && (File.Exists(orphan) || File.Exists(message)); i++)
+                            Thread.Sleep(1000);
+                        try { host.Kill(); host.WaitForExit(10000); } catch (InvalidOperationException) { }
+                    }
+                    lock (log) output += log.ToString();
+                }
+
+                Assert.False(File.Exists(orphan), output);
+                Assert.False(File.Exists(message), output);
+                Assert.Equal("101", Convert.ToString(Scalar("SELECT GROUP_CONCAT(MSGCODE) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = " + doc)));
+            }
+            finally
+            {
+                using (var connector = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                    connector.DeleteValue("SaveLogDocMessageFolder", false);
+            }
         }
 
         private static EntryDocumentFilterVO EntryFilter()

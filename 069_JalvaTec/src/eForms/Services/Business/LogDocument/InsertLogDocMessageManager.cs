@@ -183,10 +183,11 @@ namespace JalvaTec.eForms.Services.Business.LogDocument
                                     }
                                     catch (Exception ex)
                                     {
-                                        // ORA-02291 means the parent key was not found. Only that
-                                        // file is dropped and the batch goes on; any other error
-                                        // aborts the batch.
-                                        if (ex.Message.ToLower().IndexOf("ora-02291", System.StringComparison.Ordinal) > -1)
+                                        // ORA-02291 (MariaDB: "a foreign key constraint fails") means the
+                                        // parent key was not found. Only that file is dropped and the batch
+                                        // goes on; any other error aborts the batch.
+                                        if (ex.Message.ToLower().IndexOf("ora-02291", System.StringComparison.Ordinal) > -1
+                                            || ex.Message.ToLower().IndexOf("a foreign key constraint fails", System.StringComparison.Ordinal) > -1)
                                         {
                                             _log.ErrorFormat("Erro inserindo mensagem do arquivo {0}, o arquivo será excluído. Conteúdo do arquivo: \"{1}\" - \nDetalhes do erro: {2}", filename, lines[0], HelperXml.FormatExceptionMsg(ex));
                                             uIO.DeleteFile(filename);
