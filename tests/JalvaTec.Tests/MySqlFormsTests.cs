@@ -12,7 +12,9 @@ using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
+using JalvaTec.eForms.Core;
 using Microsoft.Win32;
 using MySql.Data.MySqlClient;
 using Xunit;
@@ -227,6 +229,20 @@ namespace JalvaTec.Tests
                 using (var connector = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
                     connector.DeleteValue("SaveLogDocMessageFolder", false);
             }
+        }
+
+        // E2: after a database error the engine's jobs wait until the fail manager's probe of TBPROCESS and
+        // TBLOGDOCMESSAGE (LIMIT on MariaDB where the shared probe uses TOP) finds the database back.
+        [Fact]
+        public void E2_DataBaseFailManager_FindsMariaDBBack()
+        {
+            DataBaseFailManager.Instance.AddNewException("mysql-forms-test", new ExecuteCommandException("test", new Exception("test"), new MySqlCommand("SELECT 1")));
+            Assert.False(DataBaseFailManager.DataBaseIsOnline);
+
+            for (int i = 0; i < 40 && !DataBaseFailManager.DataBaseIsOnline; i++)
+                Thread.Sleep(1000);
+
+            Assert.True(DataBaseFailManager.DataBaseIsOnline);
         }
 
         private static EntryDocumentFilterVO EntryFilter()

@@ -184,11 +184,13 @@ namespace JalvaTec.Services.Manager
                 string selectCommand;
 
                 // Each dialect reads at most 1000 rows: ROWNUM < 1001 on Oracle, FIRST 1000 on
-                // Informix, TOP 1000 otherwise.
+                // Informix, LIMIT 1000 on MySQL, TOP 1000 otherwise.
                 if (connection is OracleConnection)
                     selectCommand = "SELECT * FROM TBPROCESS WHERE ROWNUM < 1001";
                 else if (connection is IfxConnection)
                     selectCommand = "SELECT FIRST 1000 * FROM TBPROCESS";
+                else if (connection is MySql.Data.MySqlClient.MySqlConnection)
+                    selectCommand = "SELECT * FROM TBPROCESS LIMIT 1000";
                 else
                     selectCommand = "SELECT TOP 1000 * FROM TBPROCESS";
 
@@ -209,6 +211,8 @@ namespace JalvaTec.Services.Manager
                     selectCommand = "SELECT * FROM TBLOGDOCMESSAGE WHERE ROWNUM < 1001";
                 else if (connection is IfxConnection)
                     selectCommand = "SELECT FIRST 1000 * FROM TBLOGDOCMESSAGE";
+                else if (connection is MySql.Data.MySqlClient.MySqlConnection)
+                    selectCommand = "SELECT * FROM TBLOGDOCMESSAGE LIMIT 1000";
                 else
                     selectCommand = "SELECT TOP 1000 * FROM TBLOGDOCMESSAGE";
 
