@@ -12,6 +12,8 @@ using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.InputConnection;
 using JalvaTec.Services.Business.LogDocument;
+using JalvaTec.Services.Business.Process;
+using JalvaTec.Services.Business.Processor.Core;
 using JalvaTec.Services.Manager;
 using JalvaTec.Services.Util;
 using JalvaTec.eForms.Core;
@@ -28,7 +30,7 @@ namespace JalvaTec.Tests
     [Collection("eForms")]
     public class MySqlFormsTests
     {
-        private const int JobId = 913, EntryJobId = 914;
+        private const int JobId = 913, EntryJobId = 914, ExecutorJobId = 915, ExecutorId = 9131;
         private static readonly Random Numbers = new Random();
 
         public MySqlFormsTests()
@@ -245,6 +247,26 @@ namespace JalvaTec.Tests
             Assert.True(DataBaseFailManager.DataBaseIsOnline);
         }
 
+        // E2: the automatic reprocess of rejected NFe takes, for its executor's jobs, the send process of a document
+        // whose current status is the rejection, not of one authorised since.
+        [Fact]
+        public void E2_AutomaticReprocess_TakesTheDocumentsStillRejected()
+        {
+            Execute("INSERT IGNORE INTO TBTHREADJOB (ID, NAME) VALUES (" + ExecutorId + ", 'mysql-forms-executor');" +
+                    "INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT, THREADID) VALUES (" + ExecutorJobId + ", 'mysql-forms-reprocess', 1, 0, 0, 0, " + ExecutorId + ")");
+            long rejected = NewDocument(Numbers.Next(1, 999999999), ExecutorJobId), authorized = NewDocument(Numbers.Next(1, 999999999), ExecutorJobId);
+            long rejectedSend = AddProcess(rejected, null, ExecutorJobId, ProcessorEnum.NFeSend), authorizedSend = AddProcess(authorized, null, ExecutorJobId, ProcessorEnum.NFeSend);
+            foreach (long[] send in new[] { new[] { rejected, rejectedSend }, new[] { authorized, authorizedSend } })
+                Execute("INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS, CSTAT) VALUES (" + send[0] + ", " + send[1] + ", 2, NOW() - INTERVAL 2 HOUR, 999)");
+            AddStatus(authorized, LogDocumentStatusEnum.Authorized, "NOW()");
+            var processes = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+
+            var ids = processes.GetProcessRejectedForAutomaticReprocess(ExecutorId, 1, 3, "999").Select(x => x.ProcessID).ToList();
+
+            Assert.Contains(rejectedSend, ids);
+            Assert.DoesNotContain(authorizedSend, ids);
+        }
+
         private static EntryDocumentFilterVO EntryFilter()
         {
             return new EntryDocumentFilterVO
@@ -289,7 +311,8 @@ namespace JalvaTec.Tests
             using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
             {
                 connection.Open();
-                var command = new MySqlCommand("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, EXTRADOC, RETXML) VALUES (" + data + ", '', @EXTRADOC, @RETXML)", connection);
+                var command = new MySqlCommand("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, EXTRADOC, RETXML) VALUES (" + data + ", @DOCUMENT, @EXTRADOC, @RETXML)", connection);
+                command.Parameters.AddWithValue("@DOCUMENT", HelperXml.Compress("<NFe/>"));
                 command.Parameters.AddWithValue("@EXTRADOC", extraDoc);
                 command.Parameters.AddWithValue("@RETXML", retXml);
                 command.ExecuteNonQuery();
@@ -297,12 +320,12 @@ namespace JalvaTec.Tests
             return data;
         }
 
-        private static long AddProcess(long doc, string extraDoc)
+        private static long AddProcess(long doc, string extraDoc, int jobId = JobId, ProcessorEnum kind = 0)
         {
             long data = AddProcessData(extraDoc, null);
             long process = Convert.ToInt64(Scalar("SELECT NEXTVAL(TBPROCESS_SEQ)"));
             Execute("INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, JOBID, LOGDOCID, PROCESSSTATUS, STARTDATE, KIND) VALUES (" +
-                    process + ", " + data + ", " + JobId + ", " + doc + ", 1, NOW(), 0)");
+                    process + ", " + data + ", " + jobId + ", " + doc + ", 1, NOW(), " + (int)kind + ")");
             return process;
         }
 

@@ -194,6 +194,9 @@ namespace JalvaTec.Services.DAO.Core
             // every row, and DISTINCT collapses those rows into a single value.
             if (DatabaseContext.Instance.Provider is ConnectorOracleProvider)
                 orderByStr = $@"(SELECT DISTINCT First_Value(KIND) OVER (ORDER BY ({kindOrderBy})) FROM TBLOGDOCUMENTSTATUS LDS WHERE LDS.LOGDOCID = DOC.LOGDOCID)";
+            // MySQL has no TOP either: LIMIT 1 after the same ranking.
+            else if (DatabaseContext.Instance.Provider is ConnectorMySqlProvider)
+                orderByStr = $@"SELECT KIND FROM TBLOGDOCUMENTSTATUS LDS WHERE LDS.LOGDOCID = DOC.LOGDOCID ORDER BY ({kindOrderBy}) LIMIT 1";
 
             // The doubled braces survive interpolation as {0}, which string.Format below replaces
             // with the provider's parameter prefix. kindOrderBy is spliced in before that step, so
@@ -411,6 +414,12 @@ namespace JalvaTec.Services.DAO.Core
             {
                 orderByStr = $@"(SELECT DISTINCT First_Value(KIND) OVER (ORDER BY ({kindOrderBy})) FROM TBLOGDOCUMENTSTATUS LDS WHERE LDS.LOGDOCID = DOC.LOGDOCID)";
                 orderByAuthStr = $@"(SELECT DISTINCT First_Value(KIND) OVER (ORDER BY ({kindOrderByAuth})) FROM TBLOGDOCUMENTSTATUS LDS WHERE LDS.LOGDOCID = DOC.LOGDOCID)";
+            }
+            else if (DatabaseContext.Instance.Provider is ConnectorMySqlProvider)
+            {
+                // MySQL: LIMIT 1 after the same rankings.
+                orderByStr = $@"SELECT KIND FROM TBLOGDOCUMENTSTATUS LDS WHERE LDS.LOGDOCID = DOC.LOGDOCID ORDER BY ({kindOrderBy}) LIMIT 1";
+                orderByAuthStr = $@"SELECT KIND FROM TBLOGDOCUMENTSTATUS LDS WHERE LDS.LOGDOCID = DOC.LOGDOCID ORDER BY ({kindOrderByAuth}) LIMIT 1";
             }
             else
             {
