@@ -267,6 +267,26 @@ namespace JalvaTec.Tests
             Assert.DoesNotContain(authorizedSend, ids);
         }
 
+        // M10: the unauthorised events screen lists a refused CCe with its document's current status.
+        [Fact]
+        public void M10_UnauthorizedEvents_ListsTheRefusedEventWithTheDocumentsStatus()
+        {
+            int number = Numbers.Next(1, 999999999);
+            long doc = NewDocument(number);
+            AddStatus(doc, LogDocumentStatusEnum.Authorized, "NOW()");
+            AddEvent(doc, 0, 573, "<ret>refused</ret>");
+            var events = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+            var filter = new UnauthorizedEventsManagerFilterVO
+            {
+                JobType = 1, Status = 21, DocKey = Key(number), StartDate = DateTime.Now.AddHours(-1), EndDate = DateTime.Now.AddHours(1), CurrentPage = 1, PageSize = 1000,
+                User = new JalvaTec.eForms.Services.Business.User.UserEntityDTO { JobIdList = new List<int> { JobId } }
+            };
+
+            var listed = events.FindAllEventsManager(filter).Single(x => x.LogDocId == doc);
+
+            Assert.Equal(LogDocumentStatusEnum.Authorized, listed.Kind);
+        }
+
         private static EntryDocumentFilterVO EntryFilter()
         {
             return new EntryDocumentFilterVO

@@ -612,6 +612,13 @@ namespace JalvaTec.eForms.Services.DAO.Core
                    ", (SELECT TOP 1 (KIND) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = TABLETEMP2.LOGDOCID ORDER BY ( " + subQuery +
                    " )) KIND";
             }
+            else if (DatabaseContext.Instance.Provider is ConnectorMySqlProvider)
+            {
+                // MySQL: LIMIT 1 after the same rank.
+                subQueryFinal =
+                   ", (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = TABLETEMP2.LOGDOCID ORDER BY ( " + subQuery +
+                   " ) LIMIT 1) KIND";
+            }
 
             string strQuery = string.Empty;
             string query = string.Empty;
