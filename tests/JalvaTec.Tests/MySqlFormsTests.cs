@@ -7,6 +7,8 @@ using System.Linq;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Events;
+using JalvaTec.eForms.Services.Business.MDFeControl;
+using JalvaTec.eForms.VO.MDFeControl;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business;
@@ -285,6 +287,22 @@ namespace JalvaTec.Tests
             var listed = events.FindAllEventsManager(filter).Single(x => x.LogDocId == doc);
 
             Assert.Equal(LogDocumentStatusEnum.Authorized, listed.Kind);
+        }
+
+        // E3: the MDFe control of a plate (created at run time as the MDFe job asks) holds an issued MDFe until its send
+        // is done and removes it.
+        [Fact]
+        public void E3_MDFeControl_StructureCreatedAndTheMDFeAddedAndRemoved()
+        {
+            var control = (IMDFeControlService)ConnectorServiceFactory.Instance.GetService(ServiceConst.MDFeControlService);
+            long doc = NewDocument(Numbers.Next(1, 999999999));
+
+            Assert.True(control.CreateDatabaseStructure());
+            control.Add(new MDFeControlVO { LogDocId = doc, EmissionDate = DateTime.Now, CnpjEmit = "12345678000195", TpEmit = 1, UfOrig = "SP", UfDest = "RJ", PlateNumber = "ABC1D23", TotalRoutes = 1 });
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBMDFECONTROL WHERE LOGDOCID = " + doc)));
+            control.Remove(doc);
+
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBMDFECONTROL WHERE LOGDOCID = " + doc)));
         }
 
         private static EntryDocumentFilterVO EntryFilter()
