@@ -8,6 +8,8 @@ using JalvaTec.Core.DAL;
 using JalvaTec.eForms.DataServices.XmlData.Masks;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.DAO.Core;
+using JalvaTec.eForms.VO.Cold;
+using JalvaTec.Services.Business.OutputConnection;
 
 namespace JalvaTec.Services.DAO.MySql
 {
@@ -16,8 +18,21 @@ namespace JalvaTec.Services.DAO.MySql
     /// the provider-specific reads and writes (pages by LIMIT/OFFSET, ids by LAST_INSERT_ID, the
     /// catalogue of the current schema).
     /// </summary>
-    public class MySqlColdDAOImpl : AbstractColdDAOImpl
+    public class MySqlColdDAOImpl : AbstractColdDAOImpl, IColdDAO
     {
+        /// <summary>
+        /// The report query of a Cold request (its paging added by the request distributor), with the newest-event
+        /// subqueries of the cover and CT-e reports closed by LIMIT 1 where the shared text uses TOP 1.
+        /// </summary>
+        public new ReportQueryVO GetQueryToGenerateReportCSV(bool needOffSet, string reportType, List<QueryItemVO> queryParameters, List<ColdPermission> permissionList,
+            ColdConnectionVO con, ColdMetadataVO metadata, string fieldSort, ManifestationDocumentFilter manifestationDocumentFilter, bool includeExtraColumns)
+        {
+            ReportQueryVO query = base.GetQueryToGenerateReportCSV(needOffSet, reportType, queryParameters, permissionList, con, metadata, fieldSort, manifestationDocumentFilter, includeExtraColumns);
+            if (query != null)
+                query.Query.Text = MySqlSqlForms.LimitForTop(query.Query.Text);
+            return query;
+        }
+
         /// <summary>
         /// The id the last insert on this connection generated, so it must run right after that insert.
         /// </summary>

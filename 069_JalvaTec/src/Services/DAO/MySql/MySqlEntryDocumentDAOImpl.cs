@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Text.RegularExpressions;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.Services.DAO;
 using JalvaTec.Core.DAL;
@@ -28,7 +27,7 @@ namespace JalvaTec.Services.DAO.MySql
         public override List<LogDocumentForActionVO> FindAllLogDocumentForActions(long[] documentIds, bool allSearch, EntryDocumentFilterVO filterData)
         {
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
-            string whereClause = allSearch ? LimitForTop(MountWhereClause(filterData, parameters)) : string.Format(" and DOC.LOGDOCID in ( {0} ) ", string.Join(",", documentIds));
+            string whereClause = allSearch ? MySqlSqlForms.LimitForTop(MountWhereClause(filterData, parameters)) : string.Format(" and DOC.LOGDOCID in ( {0} ) ", string.Join(",", documentIds));
             string selectCommand = @"select DISTINCT DOC.LOGDOCID, DOC.ACCESSKEY, DOC.JOBID, DOC.DOCUMENTNUMBER, DS.LOGDOCID COLDED, EDOC.CNPJDESTSTR,
                                 (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + _subQueryActualStatus + @") LIMIT 1) KIND, EDOC.CNPJTOMASTR
                             FROM TBLOGDOCUMENT DOC
@@ -89,7 +88,7 @@ namespace JalvaTec.Services.DAO.MySql
             if (filter.OnlyCurrentStatus && ((LogDocumentStatusEnum)filter.Status != LogDocumentStatusEnum.All))
                 left = " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCID = DOC.LOGDOCID and ds.KIND = " + filter.Status.ToString();
 
-            string whereClause = LimitForTop(MountWhereClause(filter, parameters));
+            string whereClause = MySqlSqlForms.LimitForTop(MountWhereClause(filter, parameters));
             if (!string.IsNullOrWhiteSpace(filter.KeyList))
             {
                 InsertDataTemporayTable(filter.KeyList.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
@@ -122,7 +121,7 @@ namespace JalvaTec.Services.DAO.MySql
             if (filter.User.Id > 0)
                 userPermissions.Add(filter.User.Id);
 
-            string whereClause = AddTotalValueWhereClause(LimitForTop(MountWhereClause(filter, parameters)), filter, parameters);
+            string whereClause = AddTotalValueWhereClause(MySqlSqlForms.LimitForTop(MountWhereClause(filter, parameters)), filter, parameters);
             if (!string.IsNullOrWhiteSpace(filter.KeyList))
             {
                 InsertDataTemporayTable(filter.KeyList.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
@@ -160,27 +159,6 @@ namespace JalvaTec.Services.DAO.MySql
 
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, string.Format(sqlSelect, dbProvider.DBParameterPrefix()), parameters);
             return MountResultForSqlDataSet(ds, filter);
-        }
-
-        private static readonly Regex SelectTop1 = new Regex(@"\(\s*select\s+top\s*(\(\s*1\s*\)|1\b)\s*", RegexOptions.IgnoreCase);
-
-        /// <summary>
-        /// The shared where clause's "(SELECT TOP 1 ...)" subqueries in MariaDB's form "(SELECT ... LIMIT 1)": TOP goes,
-        /// LIMIT 1 closes the subquery before its closing parenthesis.
-        /// </summary>
-        private static string LimitForTop(string sql)
-        {
-            for (Match m = SelectTop1.Match(sql); m.Success; m = SelectTop1.Match(sql))
-            {
-                int depth = 0, close = m.Index;
-                for (; close < sql.Length; close++)
-                {
-                    if (sql[close] == '(') depth++;
-                    else if (sql[close] == ')' && --depth == 0) break;
-                }
-                sql = sql.Substring(0, m.Index) + "(SELECT " + sql.Substring(m.Index + m.Length, close - m.Index - m.Length) + " LIMIT 1" + sql.Substring(close);
-            }
-            return sql;
         }
     }
 }
