@@ -12,7 +12,10 @@ using JalvaTec.eForms.VO.MDFeControl;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Business;
+using JalvaTec.eForms.Services.Business.ColdInstance;
+using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.InputConnection;
+using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Process;
 using JalvaTec.Services.Business.Processor.Core;
@@ -305,6 +308,34 @@ namespace JalvaTec.Tests
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBMDFECONTROL WHERE LOGDOCID = " + doc)));
         }
 
+        // S5: the cover report a Cold request asks the file generator for reads each document with its newest
+        // manifestation and its cancellation date.
+        [Fact]
+        public void S5_ColdCoverReport_TakesTheNewestManifestationAndTheCancellation()
+        {
+            const string Cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            Execute(Cold, "DROP TABLE IF EXISTS TBMYSQLFORMSCOLD_EVT; DROP TABLE IF EXISTS TBMYSQLFORMSCOLD;" +
+                          "CREATE TABLE TBMYSQLFORMSCOLD (OID BIGINT PRIMARY KEY, XML_NFE LONGTEXT, XML_AUT LONGTEXT, STATUSNFE INT, DocSequence INT);" +
+                          "CREATE TABLE TBMYSQLFORMSCOLD_EVT (EVENTID BIGINT PRIMARY KEY, OID BIGINT, TPEVENTO INT, DHREGEVENTO DATETIME);" +
+                          "INSERT INTO TBMYSQLFORMSCOLD VALUES (1, '<NFe/>', '<aut/>', 100, 1);" +
+                          "INSERT INTO TBMYSQLFORMSCOLD_EVT VALUES (1, 1, 2, '2026-12-01 10:00:00'), (2, 1, 3, '2026-12-02 10:00:00'), (3, 1, 1, '2026-12-03 10:00:00')");
+            var generator = (IColdFileGeneratorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ColdFileGeneratorInstance);
+
+            var report = generator.GetQueryToGenerateReportCSV(false, "Cover", new List<QueryItemVO>(), new List<ColdPermission>(),
+                new ColdConnectionVO { tablename = "TBMYSQLFORMSCOLD" }, new ColdMetadataVO { AllowMultiplePages = true }, "OID", default(ManifestationDocumentFilter), false);
+
+            using (var connection = new MySqlConnection(Cold))
+            {
+                connection.Open();
+                using (var reader = new MySqlCommand(report.Query.Text, connection).ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal("Ciência da operação NFe", reader["TPEVENTO"]);
+                    Assert.Equal(new DateTime(2026, 12, 3, 10, 0, 0), reader["dhCancelamento"]);
+                }
+            }
+        }
+
         private static EntryDocumentFilterVO EntryFilter()
         {
             return new EntryDocumentFilterVO
@@ -385,7 +416,12 @@ namespace JalvaTec.Tests
 
         private static void Execute(string sql)
         {
-            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            Execute(ServicesFixture.ConnectionString, sql);
+        }
+
+        private static void Execute(string connectionString, string sql)
+        {
+            using (var connection = new MySqlConnection(connectionString))
             {
                 connection.Open();
                 new MySqlCommand(sql, connection).ExecuteNonQuery();
