@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using JalvaTec.Core.DAL;
+using JalvaTec.eForms.Services.DAO;
 using JalvaTec.eForms.Services.DAO.Core;
 using JalvaTec.eForms.VO.DbCleaning;
 using JalvaTec.eForms.VO.DbMaintenance;
@@ -15,7 +16,7 @@ namespace JalvaTec.Services.DAO.MySql
     /// adjust procedures exist only for those engines, so scheduling a job, creating or updating the
     /// procedures and their scripts raise NotSupportedException; no job is listed and none exists.
     /// </summary>
-    public class MySqlDbMaintenanceDAOImpl : AbstractDbMaintenanceDAOImpl
+    public class MySqlDbMaintenanceDAOImpl : AbstractDbMaintenanceDAOImpl, IDBMaintenanceDAO
     {
         private const string NoJobAgent = "MariaDB has no job agent: database maintenance jobs and their procedures exist only for SQL Server and Oracle.";
 
@@ -26,6 +27,19 @@ namespace JalvaTec.Services.DAO.MySql
                 return null;
 
             return FillDbCleaningParameters(dsResult.Tables[0].Rows[0]);
+        }
+
+        /// <summary>
+        /// The adjust settings row, null when none (LIMIT 1 where the shared, non-virtual form uses TOP 1; the
+        /// interface is implemented again so IDBMaintenanceDAO callers reach this form).
+        /// </summary>
+        public new DbAdjustParamsVO GetDbAdjustParams()
+        {
+            DataSet dsResult = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, "SELECT * FROM TBPARMANDB LIMIT 1");
+            if (dsResult.Tables[0].Rows.Count == 0)
+                return null;
+
+            return FillDbAdjustParameters(dsResult.Tables[0].Rows[0]);
         }
 
         public override bool CleaningProceduresExist() { return false; }
