@@ -46,5 +46,35 @@ namespace JalvaTec.Services.DAO.MySql
             object connectionId = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, query, parameters);
             return connectionId == null || connectionId is DBNull ? 0 : Convert.ToInt32(connectionId);
         }
+
+        /// <summary>
+        /// Adds the CT-e QR code columns in MariaDB's form (one ADD of a column list, as on Oracle; the shared
+        /// text adds the second column without ADD).
+        /// </summary>
+        public override void CreateQrCodeColumnsCTe()
+        {
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, "ALTER TABLE TBCTECONNECTION ADD (CTEQRCODE VARCHAR(255), CABVERSIONQRCODE VARCHAR(20))", false);
+        }
+
+        /// <summary>
+        /// Adds the MDF-e QR code columns in MariaDB's form.
+        /// </summary>
+        public override void CreateQrCodeColumnsMDFe()
+        {
+            DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, "ALTER TABLE TBMDFECONNECTION ADD (MDFEQRCODE VARCHAR(255), CABVERSIONQRCODE VARCHAR(20))", false);
+        }
+
+        /// <summary>
+        /// Whether the table of the current database has the column (the shared query without the schema reads
+        /// every database of the server).
+        /// </summary>
+        public override bool ExistColumn(string tableName, string columnName)
+        {
+            string query = string.Format("SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = {0}TABLE_NAME AND COLUMN_NAME = {0}COLUMN_NAME", dbProvider.DBParameterPrefix());
+            DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
+            parameters.Add("TABLE_NAME", tableName);
+            parameters.Add("COLUMN_NAME", columnName);
+            return Convert.ToInt64(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, query, parameters)) > 0;
+        }
     }
 }
