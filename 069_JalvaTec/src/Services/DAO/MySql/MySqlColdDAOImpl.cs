@@ -265,6 +265,61 @@ namespace JalvaTec.Services.DAO.MySql
         }
 
         /// <summary>
+        /// Adds the fields of the altered metadata to its table in MariaDB's form (one ADD of a column list; the
+        /// types as CreateMetadataTable gives them), with DocSequence (1 for the rows already there) when the
+        /// metadata allows several pages.
+        /// </summary>
+        public override void AlterMetadataTable(string metadataFile, ColdMetadataVO alterMetadata)
+        {
+            var columns = new List<string>();
+            foreach (ColdFieldVO field in alterMetadata.fields)
+            {
+                string fieldKind = field.type.ToString().ToLowerInvariant();
+                string type = null;
+                if (fieldKind == "integer") type = "INT";
+                if (fieldKind == "string") type = "VARCHAR(" + field.size + ")";
+                if (fieldKind == "blob" || fieldKind == "longtext") type = "LONGTEXT";
+                if (fieldKind == "datetime") type = "DATETIME";
+                if (fieldKind == "double") type = "DECIMAL(" + field.size + "," + field.Decimal + ")";
+                columns.Add(field.databaseName + " " + type);
+            }
+
+            if (alterMetadata.AllowMultiplePages)
+                columns.Add("DocSequence SMALLINT NOT NULL DEFAULT 1");
+
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "ALTER TABLE " + alterMetadata.tablename + " ADD (" + string.Join(", ", columns) + ")");
+        }
+
+        /// <summary>
+        /// The differences between the metadata's fields and the table's columns in the current database, in the
+        /// SQL Server form's messages: each field the table lacks, each column (but the table's own) no field names.
+        /// </summary>
+        public override List<string> CheckMetadataCompatibility(List<ColdFieldVO> metaFields, string tableName)
+        {
+            DataBaseParameters dbParameters = new DataBaseParameters();
+            dbParameters.Add(this.dbProvider.CreateParameter("TABLENAME", tableName, ParameterDirection.Input, DbType.String));
+            string sql = "SELECT COLUMN_NAME FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND UPPER(TABLE_NAME) = UPPER(" + this.dbProvider.DBParameterPrefix() + "TABLENAME)";
+            DataSet dataSet = DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, CommandType.Text, sql, dbParameters);
+
+            var columns = new List<string>();
+            foreach (DataRow row in dataSet.Tables[0].Rows)
+                columns.Add(Convert.ToString(row["COLUMN_NAME"]).ToUpper());
+
+            var errors = new List<string>();
+            foreach (ColdFieldVO metaField in metaFields)
+                if (!columns.Contains(metaField.databaseName.ToUpper()))
+                    errors.Add("O campo " + metaField.databaseName + " não está na tabela");
+
+            var ownColumns = new[] { "OID", "DOCSEQUENCE", "HASHCODE", "MASCARAID", "EXTRADOCS", "IDE_ID_RELATED", "IDE_ID_ANNULMENT", "IDE_ID_SUBSTITUTE" };
+            foreach (string column in columns)
+                if (Array.IndexOf(ownColumns, column) < 0 && !metaFields.Exists(x => x.databaseName.ToUpper() == column))
+                    errors.Add("O campo " + column + " não está na lista de campos dos metadados");
+
+            return errors;
+        }
+
+        /// <summary>
         /// tableName_EVT, with a foreign key to the cold table's OID, so the cold table must exist first.
         /// </summary>
         public override void CreateEventTable(string coldTableName)
