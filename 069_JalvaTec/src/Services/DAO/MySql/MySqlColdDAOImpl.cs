@@ -8,6 +8,8 @@ using JalvaTec.Core.DAL;
 using JalvaTec.eForms.DataServices.XmlData.Masks;
 using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.DAO.Core;
+using JalvaTec.eForms.VO.Cold;
+using JalvaTec.Services.Business.OutputConnection;
 
 namespace JalvaTec.Services.DAO.MySql
 {
@@ -16,8 +18,21 @@ namespace JalvaTec.Services.DAO.MySql
     /// the provider-specific reads and writes (pages by LIMIT/OFFSET, ids by LAST_INSERT_ID, the
     /// catalogue of the current schema).
     /// </summary>
-    public class MySqlColdDAOImpl : AbstractColdDAOImpl
+    public class MySqlColdDAOImpl : AbstractColdDAOImpl, IColdDAO
     {
+        /// <summary>
+        /// The report query of a Cold request (its paging added by the request distributor), with the newest-event
+        /// subqueries of the cover and CT-e reports closed by LIMIT 1 where the shared text uses TOP 1.
+        /// </summary>
+        public new ReportQueryVO GetQueryToGenerateReportCSV(bool needOffSet, string reportType, List<QueryItemVO> queryParameters, List<ColdPermission> permissionList,
+            ColdConnectionVO con, ColdMetadataVO metadata, string fieldSort, ManifestationDocumentFilter manifestationDocumentFilter, bool includeExtraColumns)
+        {
+            ReportQueryVO query = base.GetQueryToGenerateReportCSV(needOffSet, reportType, queryParameters, permissionList, con, metadata, fieldSort, manifestationDocumentFilter, includeExtraColumns);
+            if (query != null)
+                query.Query.Text = MySqlSqlForms.LimitForTop(query.Query.Text);
+            return query;
+        }
+
         /// <summary>
         /// The id the last insert on this connection generated, so it must run right after that insert.
         /// </summary>
@@ -247,6 +262,61 @@ namespace JalvaTec.Services.DAO.MySql
                     "CREATE INDEX " + tableName + "_IX ON " + tableName + " (" + identifierFieldOrder + ")");
 
             CreateIndexes(metadataObj, tableName);
+        }
+
+        /// <summary>
+        /// Adds the fields of the altered metadata to its table in MariaDB's form (one ADD of a column list; the
+        /// types as CreateMetadataTable gives them), with DocSequence (1 for the rows already there) when the
+        /// metadata allows several pages.
+        /// </summary>
+        public override void AlterMetadataTable(string metadataFile, ColdMetadataVO alterMetadata)
+        {
+            var columns = new List<string>();
+            foreach (ColdFieldVO field in alterMetadata.fields)
+            {
+                string fieldKind = field.type.ToString().ToLowerInvariant();
+                string type = null;
+                if (fieldKind == "integer") type = "INT";
+                if (fieldKind == "string") type = "VARCHAR(" + field.size + ")";
+                if (fieldKind == "blob" || fieldKind == "longtext") type = "LONGTEXT";
+                if (fieldKind == "datetime") type = "DATETIME";
+                if (fieldKind == "double") type = "DECIMAL(" + field.size + "," + field.Decimal + ")";
+                columns.Add(field.databaseName + " " + type);
+            }
+
+            if (alterMetadata.AllowMultiplePages)
+                columns.Add("DocSequence SMALLINT NOT NULL DEFAULT 1");
+
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text,
+                "ALTER TABLE " + alterMetadata.tablename + " ADD (" + string.Join(", ", columns) + ")");
+        }
+
+        /// <summary>
+        /// The differences between the metadata's fields and the table's columns in the current database, in the
+        /// SQL Server form's messages: each field the table lacks, each column (but the table's own) no field names.
+        /// </summary>
+        public override List<string> CheckMetadataCompatibility(List<ColdFieldVO> metaFields, string tableName)
+        {
+            DataBaseParameters dbParameters = new DataBaseParameters();
+            dbParameters.Add(this.dbProvider.CreateParameter("TABLENAME", tableName, ParameterDirection.Input, DbType.String));
+            string sql = "SELECT COLUMN_NAME FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND UPPER(TABLE_NAME) = UPPER(" + this.dbProvider.DBParameterPrefix() + "TABLENAME)";
+            DataSet dataSet = DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, CommandType.Text, sql, dbParameters);
+
+            var columns = new List<string>();
+            foreach (DataRow row in dataSet.Tables[0].Rows)
+                columns.Add(Convert.ToString(row["COLUMN_NAME"]).ToUpper());
+
+            var errors = new List<string>();
+            foreach (ColdFieldVO metaField in metaFields)
+                if (!columns.Contains(metaField.databaseName.ToUpper()))
+                    errors.Add("O campo " + metaField.databaseName + " não está na tabela");
+
+            var ownColumns = new[] { "OID", "DOCSEQUENCE", "HASHCODE", "MASCARAID", "EXTRADOCS", "IDE_ID_RELATED", "IDE_ID_ANNULMENT", "IDE_ID_SUBSTITUTE" };
+            foreach (string column in columns)
+                if (Array.IndexOf(ownColumns, column) < 0 && !metaFields.Exists(x => x.databaseName.ToUpper() == column))
+                    errors.Add("O campo " + column + " não está na lista de campos dos metadados");
+
+            return errors;
         }
 
         /// <summary>
