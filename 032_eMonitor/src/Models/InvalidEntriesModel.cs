@@ -43,6 +43,8 @@ namespace eMonitor.Models
 
         public string FilePath { get; set; }
 
+        public string Idu { get; set; }
+
         public SelectList UserJobs { get; set; }
 
         public SelectList Senders { get; set; }

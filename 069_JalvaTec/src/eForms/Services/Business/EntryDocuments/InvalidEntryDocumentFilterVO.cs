@@ -14,5 +14,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         public string CNPJEmit { get; set; }
         public string CNPJDest { get; set; }
         public bool OnlyDocumentsXML { get; set; }
+        /// <summary>Set by the eMonitor's invalid entries screen; no query of this version reads it.</summary>
+        public string ResubmitProcessingStatus { get; set; }
     }
 }

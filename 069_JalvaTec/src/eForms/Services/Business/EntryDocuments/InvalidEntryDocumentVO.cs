@@ -23,6 +23,8 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
         public string ExtraData { get; set; }
         public string SchemaFailedDescription { get; set; }
         public int IntegrationCode { get; set; }
+        /// <summary>The eMonitor's invalid entries grid shows it (Idu); no table of this version carries it, so it stays empty.</summary>
+        public string PackageIdentifier { get; set; }
 
         protected int _rejectMessageCode;
         protected OriginKindEnum kind;
