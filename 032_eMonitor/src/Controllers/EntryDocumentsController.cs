@@ -23,7 +23,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Web.Mvc;
 using Telerik.Web.Mvc;
-using ACS = JalvaTec.eForms.Security.Accessors.ChangeSecurity;
 
 namespace eMonitor.Controllers
 {
@@ -99,7 +98,6 @@ namespace eMonitor.Controllers
         public ActionResult Detail(long documentId)
         {
             ILogDocumentService logDocumentService = (ILogDocumentService)ConnectorServiceFactory.Instance.GetService(ServiceConst.LogDocument);
-            Registration registrationService = (Registration)ConnectorServiceFactory.Instance.GetService(ServiceConst.Registration);
 
             var _user = Helper.GetCurrentUser();
             var jobsId = _user.JobIdList.Select(x => Convert.ToInt64(x)).ToList();
@@ -138,53 +136,6 @@ namespace eMonitor.Controllers
                     UserName = row["USERNAME"].ToString(),
                     ActionDate = Convert.ToDateTime(row["ACTIONDATE"])
                 });
-            }
-
-            // Montagem do local de arquivos envia, recebe e graváveis
-            _model.Filters.Add(new ProcessedDocumentsDetailFilterModel() { Description = "Arquivos " + _detail.EmissionType, FilterId = -1 });
-
-            var _log = registrationService.FindByDocumentId(_detail.DocumentId);
-
-            // The transmitter folder is offered only when the original file exists in the
-            // registration log and its name does not start with a dot.
-            var showFile = _detail.TransmissorShelfName != null && _log != null && _log.Files.Any(x => x.Key == RegistrationLogFilesVO.Keys.ORIGINALFILE && !x.FileName.StartsWith("."));
-
-            if (showFile)
-            {
-                _model.Filters.Add(new ProcessedDocumentsDetailFilterModel() { Description = MonitorMessageConsts.TransmissorFolderName + " (" + _detail.TransmissorShelfName + ")", FilterId = 1 });
-            }
-
-            var showRetorno = _detail.ReceptorShelfName != null && _log != null && _log.Files.Any(x => x.Key == RegistrationLogFilesVO.Keys.RECEIVED_FILE && !x.FileName.StartsWith("."));
-
-            if (showRetorno)
-            {
-                _model.Filters.Add(new ProcessedDocumentsDetailFilterModel() { Description = MonitorMessageConsts.ReceptorFolderName + " (" + _detail.ReceptorShelfName + ")", FilterId = 2 });
-            }
-
-            // The entry folder needs both the received file and a transmitter shelf name.
-            if (showRetorno && _detail.TransmissorShelfName != null)
-            {
-                _model.Filters.Add(new ProcessedDocumentsDetailFilterModel() { Description = MonitorMessageConsts.FileEntryFolderName + " (" + MonitorMessageConsts.FileEntryGridColumnName + ")", FilterId = 3 });
-            }
-
-            // The NAML folder depends on the delete-document permission and on the model code from
-            // the key; a BPE document qualifies only when its emission type is the received type.
-            if (_user.hasPermission(ACS.OperationalMonitor_Operation_ListDataNotamlDeleteDocument))
-            {
-                switch (_keyModel)
-                {
-                    case CommonVOConsts.MODELO_NFE:
-                    case CommonVOConsts.MODELO_CTE:
-                    case CommonVOConsts.MODELO_NFSE:
-                    case CommonVOConsts.MODELO_CFE:
-                    case CommonVOConsts.MODELO_NFCOM:
-                        _model.Filters.Add(new ProcessedDocumentsDetailFilterModel() { Description = MonitorMessageConsts.NamlFolderName + " (" + MonitorMessageConsts.NamlGridColumnName + ")", FilterId = 4 });
-                        break;
-                    case CommonVOConsts.MODELO_BPE:
-                        if (_detail.EmissionType == MonitorMessageConsts.DocumentTypeReceived)
-                            _model.Filters.Add(new ProcessedDocumentsDetailFilterModel() { Description = MonitorMessageConsts.NamlFolderName + " (" + MonitorMessageConsts.NamlGridColumnName + ")", FilterId = 4 });
-                        break;
-                }
             }
 
             return PartialView("_Detail", _model);
@@ -297,10 +248,10 @@ namespace eMonitor.Controllers
                     Session.Add(SessionKeys.DetailMessages, _messages.ToList());
                     break;
                 case 0:
-                    Session.Add(SessionKeys.DetailMessages, _messages.Where(x => x.MessageType == "INFO").ToList());
+                    Session.Add(SessionKeys.DetailMessages, _messages.Where(x => x.MessageType == MessageType.Informative).ToList());
                     break;
                 case 1:
-                    Session.Add(SessionKeys.DetailMessages, _messages.Where(x => x.MessageType == "ERROR").ToList());
+                    Session.Add(SessionKeys.DetailMessages, _messages.Where(x => x.MessageType == MessageType.Error).ToList());
                     break;
             }
 
