@@ -1,0 +1,128 @@
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>The eMonitor screens brought into the build later (corrections, invalid entries, the entry documents
+    /// list), each reached over HTTP on the running site by a signed-in local user.</summary>
+    [Collection("Web sites")]
+    public class eMonitorMoreTests : IClassFixture<eMonitorSite>
+    {
+        private const string CorrectionKey = "35201211222333000181550010000032201000032200";
+        private readonly eMonitorSite site;
+        public eMonitorMoreTests(eMonitorSite site) { this.site = site; }
+
+        private static string Today(int days) => System.DateTime.Today.AddDays(days).ToString("dd/MM/yyyy");
+
+        /// <summary>A rejected document of the test job on the corrections front end (rejection 209, not corrected).</summary>
+        private static long RejectedDocument()
+        {
+            eMonitorSite.Execute("DELETE FROM TBFRONTENDDISCARD WHERE FRONTENDID IN (SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201);" +
+                "DELETE FROM TBAVONFRONTEND WHERE JOBID = 3201;" +
+                "INSERT INTO TBAVONFRONTEND (REGISTRO, MKT, RETURNDATE, CSTAT, DESCRIPTION, STATUS, JOBID, PROCESSID, ORIGINALPROCESSID, DOCUMENTNUMBER, SERIE, EMISSIONDATE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3)" +
+                " VALUES (7, 3, NOW(), 209, 'Rejeicao: IE do emitente invalida', 1, 3201, 3220, 3220, 3220, 1, NOW(), 352012112223330, 001815500100000, 32201000032200)");
+            return System.Convert.ToInt64(eMonitorSite.Scalar("SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201"));
+        }
+
+        private string SearchCorrections(int status) =>
+            site.Post("/Corrections/Load", $"StatusId={status}&MKTId=-1&ReasonId=-1&StartDate={Today(-1)}&EndDate={Today(1)}&Page=1&PageSize=10");
+
+        // M11: a rejected document is listed on the corrections screen and marked as corrected from there.
+        [Fact]
+        public void M11_RejectedDocument_IsListed_AndMarkedCorrected()
+        {
+            long id = RejectedDocument();
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            var index = site.Get("/Corrections/Index");
+            var uncorrected = SearchCorrections(1);
+            var marked = site.Post("/Corrections/Corrected", $"correctionIds={id}&allSearch=false");
+
+            Assert.True(index.Contains("Correções") && index.Contains("209 - "), index);
+            Assert.True(uncorrected.Contains($"\"Id\":{id},") && uncorrected.Contains("\"DocNumber\":\"000003220\"") && uncorrected.Contains("\"CStat\":209"), uncorrected);
+            Assert.True(marked.Contains("marcado(s) como corrigido"), marked);
+            Assert.Equal(2, System.Convert.ToInt32(eMonitorSite.Scalar($"SELECT STATUS FROM TBAVONFRONTEND WHERE ID = {id}")));
+            Assert.Contains($"\"Id\":{id},", SearchCorrections(2));
+        }
+
+        // A rejection not registered as discardable can't be discarded; once the rejections screen registers it, the
+        // discard goes through under the user's name.
+        [Fact]
+        public void M11_Discard_OnlyOfARejectionRegisteredAsDiscardable()
+        {
+            long id = RejectedDocument();
+            var config = (JalvaTec.Services.Business.Config.IConfigService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.Config);
+            config.RemoveSettings(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX);
+            try
+            {
+                site.SignIn(site.UserName, eMonitorSite.Password);
+                site.Get("/Corrections/Index");
+                SearchCorrections(1);
+                site.Get($"/Corrections/Discard?correctionIds={id}&allSearch=false");
+                var refused = site.Post("/Corrections/Discard", "");
+                int statusAfterRefusal = System.Convert.ToInt32(eMonitorSite.Scalar($"SELECT STATUS FROM TBAVONFRONTEND WHERE ID = {id}"));
+
+                site.Get("/Corrections/Rejetions");
+                site.Post("/Corrections/AddRejection", "code=209");
+                site.Post("/Corrections/SaveRejections", "");
+                site.Get($"/Corrections/Discard?correctionIds={id}&allSearch=false");
+                var discarded = site.Post("/Corrections/Discard", "");
+
+                Assert.True(refused.Contains("não está cadastrada como descartável"), refused);
+                Assert.Equal(1, statusAfterRefusal);
+                Assert.True(discarded.Contains("descartado(s) com sucesso"), discarded);
+                Assert.Equal(4, System.Convert.ToInt32(eMonitorSite.Scalar($"SELECT STATUS FROM TBAVONFRONTEND WHERE ID = {id}")));
+                Assert.Equal(site.UserName, eMonitorSite.Scalar($"SELECT USERNAME FROM TBFRONTENDDISCARD WHERE FRONTENDID = {id}"));
+            }
+            finally
+            {
+                config.RemoveSettings(JalvaTec.Services.DAO.Core.ParametersType.ParametersRejectionCodeSELDERIX);
+            }
+        }
+
+        /// <summary>An entry job (NF-e reception) granted to the test user.</summary>
+        private void EntryJob(int id) =>
+            eMonitorSite.Execute($"INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND) VALUES ({id}, 'emonitor-entry-{id}', 10);" +
+                $"INSERT IGNORE INTO TBMONITORPERMISSION (USERID, NDDJOBID, DENIED) SELECT ID, {id}, 0 FROM TBUSER WHERE NAME = '{site.UserName}'");
+
+        // M8: a received file the entry refused is listed on the invalid entries screen of its job and exported as CSV.
+        [Fact]
+        public void M8_InvalidEntry_IsListed_AndExported()
+        {
+            EntryJob(3221);
+            eMonitorSite.Execute("DELETE FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = 3221;" +
+                "INSERT INTO TBINVALIDENTRYDOCUMENT (JOBID, ENTRYDATE, ORIGINKIND, MSGCODE, ENTRYTITLE, FILENAME, EMAILSENDER, FILEPATH, CNPJEMITSTR, CNPJDESTSTR)" +
+                " VALUES (3221, NOW(), 0, 1, 'Nota 3221', 'nota-3221.xml', 'fornecedor@example.com', '/tmp/nota-3221.xml', '11222333000181', '11444777000161')");
+
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            var grid = site.Post("/InvalidEntries/Load", $"JobId=3221&StartDate={Today(-1)}&EndDate={Today(1)}&Page=1&PageSize=10");
+            var prepared = site.Post("/InvalidEntries/PrepareFile", "Type=Export&Selection=1&FileName=entradas");
+            var csv = site.Post("/InvalidEntries/GetFile", "");
+
+            Assert.True(grid.Contains("\"Sender\":\"fornecedor@example.com\",\"Title\":\"Nota 3221\",\"File\":\"nota-3221.xml\"") && grid.Contains("\"Total\":1"), grid);
+            Assert.True(prepared.Contains("\"ResultStatus\":\"\""), prepared);
+            Assert.True(csv.Contains("Origem;Remetente;") && csv.Contains("E-mail;fornecedor@example.com;Nota 3221;nota-3221.xml;"), csv);
+        }
+
+        // M7: a received document of the user's entry job is listed on the entry documents grid.
+        [Fact]
+        public void M7_EntryDocumentsGrid_ListsTheReceivedDocument()
+        {
+            const string key = "35201211222333000181550010000032221000032220";
+            EntryJob(3222);
+            eMonitorSite.Execute("DELETE FROM TBENTRYDOCUMENT WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 3222;" +
+                "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT," +
+                " DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR)" +
+                $" VALUES (3222, 3222, 3222, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3222, 42, NOW(), '{key}', 1, 55, 11222333, 1, 81, '11222333000181');" +
+                "INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, KIND, DATESTATUS) VALUES (3222, 42, NOW());" +
+                "INSERT INTO TBENTRYDOCUMENT (LOGDOCID, CORPORATENAME, TOTALVALUE, CNPJDESTSTR, CNPJDESTBASE, CNPJDESTORDEM, CNPJDESTDV, ENTRYTYPE)" +
+                " VALUES (3222, 'Fornecedor 3222', 10, '11444777000161', 11444777, 1, 61, 0)");
+
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            var index = site.Get("/EntryDocuments/Index");
+            var grid = site.Post("/EntryDocuments/RefreshGrid", "JobType=10&JobId=3222&StatusId=21&DocumentReceivedId=-1&OperationType=-1&UseDateFilter=true" +
+                "&StartDate=01/01/2000&EndDate=31/12/2099&SearchButton=true&page=1&size=10");
+
+            Assert.True(index.Contains("<h2>Documentos de entrada</h2>"), index);
+            Assert.True(grid.Contains("\"DocumentId\":3222,") && grid.Contains("\"DocNumber\":\"000003222\""), grid);
+        }
+    }
+}
