@@ -102,20 +102,29 @@ namespace JalvaTec.Tests
             Assert.True(csv.Contains("Origem;Remetente;") && csv.Contains("E-mail;fornecedor@example.com;Nota 3221;nota-3221.xml;"), csv);
         }
 
+        private const string EntryKey = "35201211222333000181550010000032221000032220";
+
+        /// <summary>A received NF-e of the user's entry job, authorized (its authorization process holds the XML).</summary>
+        private void ReceivedDocument()
+        {
+            EntryJob(3222);
+            eMonitorSite.Execute("DELETE FROM TBENTRYDOCUMENT WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 3222;" +
+                "DELETE FROM TBPROCESS WHERE LOGDOCID = 3222; DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID = 3222; DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 3222;" +
+                "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT," +
+                " DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR)" +
+                $" VALUES (3222, 3222, 3222, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3222, 42, NOW(), '{EntryKey}', 1, 55, 11222333, 1, 81, '11222333000181');" +
+                $"INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (3222, '<nfeProc><NFe><infNFe Id=\"NFe{EntryKey}\"/></NFe></nfeProc>', 'nota-3222.xml');" +
+                "INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID) VALUES (3222, 1, NOW(), 41, 3222, 3222, 3222);" +
+                "INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (3222, 3222, 42, NOW());" +
+                "INSERT INTO TBENTRYDOCUMENT (LOGDOCID, CORPORATENAME, TOTALVALUE, CNPJDESTSTR, CNPJDESTBASE, CNPJDESTORDEM, CNPJDESTDV, ENTRYTYPE)" +
+                " VALUES (3222, 'Fornecedor 3222', 10, '11444777000161', 11444777, 1, 61, 0)");
+        }
+
         // M7: a received document of the user's entry job is listed on the entry documents grid.
         [Fact]
         public void M7_EntryDocumentsGrid_ListsTheReceivedDocument()
         {
-            const string key = "35201211222333000181550010000032221000032220";
-            EntryJob(3222);
-            eMonitorSite.Execute("DELETE FROM TBENTRYDOCUMENT WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 3222;" +
-                "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT," +
-                " DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR)" +
-                $" VALUES (3222, 3222, 3222, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3222, 42, NOW(), '{key}', 1, 55, 11222333, 1, 81, '11222333000181');" +
-                "INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, KIND, DATESTATUS) VALUES (3222, 42, NOW());" +
-                "INSERT INTO TBENTRYDOCUMENT (LOGDOCID, CORPORATENAME, TOTALVALUE, CNPJDESTSTR, CNPJDESTBASE, CNPJDESTORDEM, CNPJDESTDV, ENTRYTYPE)" +
-                " VALUES (3222, 'Fornecedor 3222', 10, '11444777000161', 11444777, 1, 61, 0)");
-
+            ReceivedDocument();
             site.SignIn(site.UserName, eMonitorSite.Password);
             var index = site.Get("/EntryDocuments/Index");
             var grid = site.Post("/EntryDocuments/RefreshGrid", "JobType=10&JobId=3222&StatusId=21&DocumentReceivedId=-1&OperationType=-1&UseDateFilter=true" +
@@ -123,6 +132,20 @@ namespace JalvaTec.Tests
 
             Assert.True(index.Contains("<h2>Documentos de entrada</h2>"), index);
             Assert.True(grid.Contains("\"DocumentId\":3222,") && grid.Contains("\"DocNumber\":\"000003222\""), grid);
+        }
+
+        // M7: the download of a received document offers the kinds it has (its authorization) and hands the stored XML.
+        [Fact]
+        public void M7_ReceivedDocumentsAuthorization_IsDownloaded()
+        {
+            ReceivedDocument();
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            var dialog = site.Get("/EntryDocuments/Download?documentIds=3222&allSearch=false");
+            var file = site.Post("/EntryDocuments/GetFile", $"DocumentId=3222&JobId=3222&DocumentKey=NFe{EntryKey}&FormatKey=ProcAuthorization&DownloadType=1");
+
+            Assert.True(dialog.Contains("<option value=\"ProcAuthorization\">Proc Autorização</option>") && !dialog.Contains("ProcCancel"), dialog);
+            Assert.True(file.EndsWith($"<nfeProc><NFe><infNFe Id=\"NFe{EntryKey}\"/></NFe></nfeProc>"), file);
+            Assert.Equal(site.UserName, eMonitorSite.Scalar("SELECT USERNAME FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 3222"));
         }
     }
 }
