@@ -78,6 +78,44 @@ namespace JalvaTec.Tests
             }
         }
 
+        // M11: a rejection the screen does not map is corrected by hand: the document's import text opens for editing, the
+        // changed field is named from the import file's groups and fields, and the saved correction goes back to be sent.
+        [Fact]
+        public void M11_UnmappedRejection_IsCorrectedByHand_AndQueued()
+        {
+            const string key = "35201211222333000181550010000032231000032230";
+            const string text = "NOTAFISCAL;4.00;1\r\n2200;EMITENTE;1;X;123";
+            eMonitorSite.Execute("DELETE FROM TBFRONTENDCORRECTIONS WHERE FRONTENDID IN (SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201);" +
+                "DELETE FROM TBFRONTENDDISCARD WHERE FRONTENDID IN (SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201); DELETE FROM TBAVONFRONTEND WHERE JOBID = 3201;" +
+                "DELETE FROM TBPROCESS WHERE PROCESSID IN (3223, 3224) OR (LOGDOCID = 3223 AND KIND = 757); DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID IN (3223, 3224);" +
+                "DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 3223;" +
+                "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT," +
+                " DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR)" +
+                $" VALUES (3223, 3201, 3223, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3223, 2, NOW(), '{key}', 1, 55, 11222333, 1, 81, '11222333000181');" +
+                $"INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (3223, '<NFe/>', 'nota-3223.xml'), (3224, '{text}', 'nota-3223.txt');" +
+                "INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID) VALUES (3223, 1, NOW(), 2, 3223, 3223, 3201), (3224, 1, NOW(), 99, 3224, 3223, 3201);" +
+                "INSERT INTO TBAVONFRONTEND (REGISTRO, MKT, RETURNDATE, CSTAT, DESCRIPTION, STATUS, JOBID, ORIGINALPROCESSID, DOCUMENTNUMBER, SERIE, EMISSIONDATE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3)" +
+                " VALUES (7, 3, NOW(), 539, 'Rejeicao: duplicidade', 1, 3201, 3224, 3223, 1, NOW(), 352012112223330, 1815500100000, 32231000032230)");
+            long id = System.Convert.ToInt64(eMonitorSite.Scalar("SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201"));
+
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            SearchCorrections(1);
+            var editor = site.Get($"/Corrections/Corretion?correctionIds={id}&allSearch=false");
+            var groups = site.Post("/Corrections/_cmbGroupsAjaxLoading", "");
+            var fields = site.Post("/Corrections/_cmbFieldsAjaxLoading", "groupId=1");
+            site.Post("/Corrections/_UnmappedRejectionDetailAjaxInsert", "GroupId=1&GroupName=Identifica%C3%A7%C3%A3o+do+emitente&FieldId=1&FieldName=IE+do+emitente&OldValue=X&NewValue=ISENTO&Notes=ie");
+            var saved = site.Post("/Corrections/SaveUnmappedCorrections", $"Id={id}&FileContent=" + System.Uri.EscapeDataString(text.Replace("X", "ISENTO")));
+
+            Assert.True(editor.Contains("NOTAFISCAL;4.00;1") && editor.Contains("SaveUnmappedCorrections"), editor);
+            Assert.True(groups.Contains("\"Text\":\"Identificação do emitente\",\"Value\":\"1\""), groups);
+            Assert.True(fields.Contains("\"Text\":\"IE do emitente\",\"Value\":\"1\""), fields);
+            Assert.True(saved.Contains("Correção salva com sucesso."), saved);
+            Assert.Equal("ISENTO", eMonitorSite.Scalar($"SELECT NEWVALUE FROM TBFRONTENDCORRECTIONS WHERE FRONTENDID = {id} AND FIELDNAME = 'IE do emitente' AND USERNAME = '{site.UserName}'"));
+            Assert.Equal(2, System.Convert.ToInt32(eMonitorSite.Scalar($"SELECT STATUS FROM TBAVONFRONTEND WHERE ID = {id}")));
+            long queued = System.Convert.ToInt64(eMonitorSite.Scalar($"SELECT PROCESSID FROM TBAVONFRONTEND WHERE ID = {id}"));
+            Assert.Equal(0, System.Convert.ToInt32(eMonitorSite.Scalar($"SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = {queued} AND KIND = 757")));
+        }
+
         /// <summary>An entry job (NF-e reception) granted to the test user.</summary>
         private void EntryJob(int id) =>
             eMonitorSite.Execute($"INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND) VALUES ({id}, 'emonitor-entry-{id}', 10);" +
