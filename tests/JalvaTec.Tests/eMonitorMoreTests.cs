@@ -158,17 +158,19 @@ namespace JalvaTec.Tests
                 " VALUES (3222, 'Fornecedor 3222', 10, '11444777000161', 11444777, 1, 61, 0)");
         }
 
-        // M7: a received document of the user's entry job is listed on the entry documents grid.
+        // M7: a received document of the user's entry job is listed on the entry documents grid; its detail opens.
         [Fact]
         public void M7_EntryDocumentsGrid_ListsTheReceivedDocument()
         {
             ReceivedDocument();
             site.SignIn(site.UserName, eMonitorSite.Password);
             var index = site.Get("/EntryDocuments/Index");
+            var detail = site.Get("/EntryDocuments/Detail?documentId=3222");
             var grid = site.Post("/EntryDocuments/RefreshGrid", "JobType=10&JobId=3222&StatusId=21&DocumentReceivedId=-1&OperationType=-1&UseDateFilter=true" +
                 "&StartDate=01/01/2000&EndDate=31/12/2099&SearchButton=true&page=1&size=10");
 
             Assert.True(index.Contains("<h2>Documentos de entrada</h2>"), index);
+            Assert.True(detail.Contains(EntryKey) && detail.Contains("emonitor-entry-3222"), detail);
             Assert.True(grid.Contains("\"DocumentId\":3222,") && grid.Contains("\"DocNumber\":\"000003222\""), grid);
         }
 
