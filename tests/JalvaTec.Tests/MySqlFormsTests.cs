@@ -336,6 +336,29 @@ namespace JalvaTec.Tests
             }
         }
 
+        // E10: the SELDERIX front end's automatic integration takes the rejected integration of a document kept on the
+        // front end once the integration's days have passed, not one younger than that.
+        [Fact]
+        public void E10_FrontEndIntegration_TakesTheRejectedIntegrationsOlderThanTheDays()
+        {
+            long old = NewDocument(Numbers.Next(1, 999999999)), recent = NewDocument(Numbers.Next(1, 999999999));
+            long oldRegistry = AddProcess(old, null), recentRegistry = AddProcess(recent, null);
+            long oldIntegration = AddProcess(old, null), recentIntegration = AddProcess(recent, null);
+            Execute("UPDATE TBPROCESS SET PROCESSSTATUS = 4, KIND = 63, REGISTRYPROCESSID = " + oldRegistry + ", STARTDATE = NOW() - INTERVAL 3 DAY WHERE PROCESSID = " + oldIntegration + ";" +
+                    "UPDATE TBPROCESS SET PROCESSSTATUS = 4, KIND = 63, REGISTRYPROCESSID = " + recentRegistry + " WHERE PROCESSID = " + recentIntegration + ";" +
+                    "DELETE FROM TBAVONFRONTEND WHERE JOBID = " + JobId + ";" +
+                    "INSERT INTO TBAVONFRONTEND (RETURNDATE, CSTAT, STATUS, JOBID, ORIGINALPROCESSID, DOCUMENTNUMBER, SERIE, EMISSIONDATE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3) VALUES " +
+                    "(NOW(), 999, 1, " + JobId + ", " + oldRegistry + ", 1, 1, NOW(), 0, 0, 0), (NOW(), 999, 1, " + JobId + ", " + recentRegistry + ", 2, 1, NOW(), 0, 0, 0)");
+            var processes = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+            var integrations = new List<long>();
+            var frontEnd = new List<long>();
+
+            processes.GetProcessRejectedForAutomaticIntegration(JobId, false, 1, ref integrations, ref frontEnd);
+
+            Assert.Equal(new[] { oldIntegration }, integrations);
+            Assert.Equal(new[] { oldRegistry }, frontEnd);
+        }
+
         private static EntryDocumentFilterVO EntryFilter()
         {
             return new EntryDocumentFilterVO

@@ -429,6 +429,12 @@ namespace JalvaTec.Services.DAO.Core
                     parameters.Add("DAYSFORINTEGRATION", NumberOfDaysByIntegration);
                 }
 
+                // MySQL: the same selection with its own date arithmetic (and MAX( without a space).
+                if (dbProvider is ConnectorMySqlProvider)
+                    selectSQL = "SELECT LOGDOCID, MAX(PROCESSID) PROCESSID, REGISTRYPROCESSID FROM TBPROCESS WHERE PROCESSSTATUS = 4 AND KIND IN (63,64) AND REGISTRYPROCESSID IN (" + strOriginalProcessIdsAux +
+                                ") AND " + (integrateDocumentsAtTheEndOfTheMonth ? "(YEAR(NOW()) * 12 + MONTH(NOW())) > (YEAR(STARTDATE) * 12 + MONTH(STARTDATE))" : "NOW() > STARTDATE + INTERVAL {0}DAYSFORINTEGRATION DAY") +
+                                " GROUP BY LOGDOCID, REGISTRYPROCESSID";
+
                 selectSQL = String.Format(selectSQL, dbProvider.DBParameterPrefix());
 
                 // Obtendo o processo
