@@ -142,6 +142,7 @@ namespace JalvaTec.Tests
         public void E8_GetLastRetEvent_IsTheNewestAuthorisedManifestation()
         {
             long doc = NewDocument(Numbers.Next(1, 999999999));
+            AddStatus(doc, LogDocumentStatusEnum.Authorized, "NOW()");
             AddEvent(doc, 2, 135, "<ret>confirm</ret>");
             AddEvent(doc, 4, 135, "<ret>unknown</ret>");
             AddEvent(doc, 3, 573, "<ret>refused</ret>");
@@ -348,12 +349,20 @@ namespace JalvaTec.Tests
                     "UPDATE TBPROCESS SET PROCESSSTATUS = 4, KIND = 63, REGISTRYPROCESSID = " + recentRegistry + " WHERE PROCESSID = " + recentIntegration + ";" +
                     "DELETE FROM TBAVONFRONTEND WHERE JOBID = " + JobId + ";" +
                     "INSERT INTO TBAVONFRONTEND (RETURNDATE, CSTAT, STATUS, JOBID, ORIGINALPROCESSID, DOCUMENTNUMBER, SERIE, EMISSIONDATE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3) VALUES " +
-                    "(NOW(), 999, 1, " + JobId + ", " + oldRegistry + ", 1, 1, NOW(), 0, 0, 0), (NOW(), 999, 1, " + JobId + ", " + recentRegistry + ", 2, 1, NOW(), 0, 0, 0)");
+                    "(NOW(), 209, 1, " + JobId + ", " + oldRegistry + ", 1, 1, NOW(), 0, 0, 0), (NOW(), 209, 1, " + JobId + ", " + recentRegistry + ", 2, 1, NOW(), 0, 0, 0)");
             var processes = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
             var integrations = new List<long>();
             var frontEnd = new List<long>();
 
-            processes.GetProcessRejectedForAutomaticIntegration(JobId, false, 1, ref integrations, ref frontEnd);
+            try
+            {
+                processes.GetProcessRejectedForAutomaticIntegration(JobId, false, 1, ref integrations, ref frontEnd);
+            }
+            finally
+            {
+                // The corrections screen lists the front end's rows: none of this test's stays.
+                Execute("DELETE FROM TBAVONFRONTEND WHERE JOBID = " + JobId);
+            }
 
             Assert.Equal(new[] { oldIntegration }, integrations);
             Assert.Equal(new[] { oldRegistry }, frontEnd);
