@@ -210,17 +210,35 @@ namespace Infragistics.Win.UltraWinGrid
         public void BeginInit() { ((ISupportInitialize)this).BeginInit(); }
         public void EndInit() { ((ISupportInitialize)this).EndInit(); }
 
+        // a data set still initialising, held until its EndInit
+        object pendingSource;
         public new object DataSource
         {
             get => base.DataSource;
             set
             {
+                // Designer code binds between the data set's BeginInit and EndInit, while its tables are held back: bind at its
+                // EndInit (a binding context reaching the grid earlier would ask the set for a member it does not hold yet).
+                if (value is DataSet pending && !pending.IsInitialized)
+                {
+                    pendingSource = value;
+                    pending.Initialized -= SourceInitialized;
+                    pending.Initialized += SourceInitialized;
+                    return;
+                }
+                pendingSource = null;
                 layoutRaised = false;
                 wrappers.Clear();
                 base.DataSource = null;
                 base.DataSource = value;
                 if (value != null && base.Columns.Count > 0 && !layoutRaised) OnBound();
             }
+        }
+
+        void SourceInitialized(object sender, EventArgs e)
+        {
+            ((DataSet)sender).Initialized -= SourceInitialized;
+            if (ReferenceEquals(sender, pendingSource)) DataSource = sender;
         }
 
         public void SetDataBinding(object dataSource, string dataMember) { DataMember = dataMember ?? ""; DataSource = dataSource; }
