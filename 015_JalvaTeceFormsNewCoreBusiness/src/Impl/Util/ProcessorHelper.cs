@@ -1544,7 +1544,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             // when the contingency-onset status is present and "1" otherwise.
             var tpEmis = modeloFiscal.Equals("55") || modeloFiscal.Equals("57") ?
                                                     processor.TpEmis :
-                                                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.Contingency)) ? "2" : "1";
+                                                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.ContingencyAuthorized)) ? "2" : "1";
 
             // Emission types not listed here keep the default PRINTER_ACK code.
             switch (tpEmis)

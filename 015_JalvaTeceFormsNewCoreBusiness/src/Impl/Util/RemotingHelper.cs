@@ -588,7 +588,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util {
                     docProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(docProcess.ProcessDataId));
 
                     if (docProcess.Id == -1 && status == LogDocumentStatusEnum.Authorized)
-                        docProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocID, LogDocumentStatusEnum.Contingency));
+                        docProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetProcess(logDocID, LogDocumentStatusEnum.ContingencyAuthorized));
 
                     if (docProcess.Id == -1 || string.IsNullOrEmpty(docProcess.ProcessData.DocumentLegacy)) {
                         // The index is decremented after RemoveAt so the element that shifted into
