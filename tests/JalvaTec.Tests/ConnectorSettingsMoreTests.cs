@@ -42,20 +42,26 @@ namespace JalvaTec.Tests
         }
 
         /// <summary>Runs the window's messages until the condition holds; message boxes are answered, their texts kept.</summary>
-        private static List<string> Pump(Func<bool> until, int seconds, DialogResult answer = DialogResult.OK)
+        private static List<string> Pump(Func<bool> until, int seconds)
         {
             var texts = new List<string>();
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!until() && DateTime.Now < end)
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
             {
                 foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
                 {
                     texts.Add(string.Join(" ", box.GetType().GetFields(ConsoleScreen.Private).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box))));
-                    box.DialogResult = answer;
+                    box.DialogResult = DialogResult.OK;
                 }
+            };
+            timer.Start();
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!until() && DateTime.Now < end)
+            {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(50);
             }
+            timer.Dispose();
             return texts;
         }
 
@@ -90,25 +96,35 @@ namespace JalvaTec.Tests
             var pfx = Path.GetTempFileName();
             File.WriteAllBytes(pfx, eMonitorSite.Pfx(cnpj, "g15", 60));
             var certificates = (ICertificatesService)ConnectorServiceFactory.Instance.GetService(ServiceConst.CertificateService);
-            using (new CertificateApiHost())
-            using (var main = OpenMain("certificates"))
+            // the console's message loop (Application.Run) is where the save's continuation comes back to
+            var loop = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
             {
-                var screen = (CertificatesControl)ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
-                var grid = ConsoleScreen.Field<System.Data.DataTable>(screen, "dtCertificate");
-                Assert.DoesNotContain(grid.Rows.Cast<System.Data.DataRow>(), r => Convert.ToString(r[1]) == cnpj);
-
-                ConsoleScreen.WithDialog<CertificatesDialog>(() => ConsoleScreen.Call(main, "toolStripButton1_Click", null, EventArgs.Empty), dialog =>
+                using (new CertificateApiHost())
+                using (var main = OpenMain("certificates"))
                 {
-                    ConsoleScreen.Field<UltraTextEditor>(dialog, "txtFile").Text = pfx;
-                    ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
-                    Assert.True(dialog.Visible);
-                    ConsoleScreen.Field<UltraTextEditor>(dialog, "txtPassword").Text = "g15";
-                    ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
-                });
-                var messages = Pump(() => grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), 60);
+                    var screen = (CertificatesControl)ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
+                    var grid = ConsoleScreen.Field<System.Data.DataTable>(screen, "dtCertificate");
+                    Assert.DoesNotContain(grid.Rows.Cast<System.Data.DataRow>(), r => Convert.ToString(r[1]) == cnpj);
 
-                Assert.True(grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), string.Join(" | ", messages));
-                Assert.Contains(certificates.GetCertificates(true), c => c.Cnpj.PadLeft(14, '0') == cnpj);
+                    ConsoleScreen.WithDialog<CertificatesDialog>(() => ConsoleScreen.Call(main, "toolStripButton1_Click", null, EventArgs.Empty), dialog =>
+                    {
+                        ConsoleScreen.Field<UltraTextEditor>(dialog, "txtFile").Text = pfx;
+                        ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                        Assert.True(dialog.Visible);
+                        ConsoleScreen.Field<UltraTextEditor>(dialog, "txtPassword").Text = "g15";
+                        ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    });
+                    var messages = Pump(() => grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), 60);
+
+                    Assert.True(grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), string.Join(" | ", messages));
+                    Assert.Contains(certificates.GetCertificates(true), c => c.Cnpj.PadLeft(14, '0') == cnpj);
+                }
+            }
+            finally
+            {
+                System.Threading.SynchronizationContext.SetSynchronizationContext(loop);
             }
         }
 
