@@ -141,12 +141,18 @@ namespace Infragistics.Win.UltraWinGrid
         public bool IsItemInList() => SelectedIndex >= 0 || FindStringExact(Text) >= 0;
         public bool IsItemInList(string text) => FindStringExact(text) >= 0;
 
-        public IReadOnlyList<UltraGridRow> CurrentRows() => Items.Cast<object>().Select((o, i) => new UltraGridRow(this, o, i)).ToList();
+        int pendingSelection = -1;
+
+        /// <summary>The listed rows.</summary>
+        public IReadOnlyList<UltraGridRow> CurrentRows()
+        {
+            return Items.Cast<object>().Select((o, i) => new UltraGridRow(this, o, i)).ToList();
+        }
         public DataGridViewColumn FindDgvColumn(string key) => null;
         public void AddUnboundColumn(UltraGridColumn column) { }
         public void RemoveColumn(UltraGridColumn column) { }
-        public bool IsSelectedListRow(UltraGridRow row) => row.Index == SelectedIndex;
-        public void SelectListRow(UltraGridRow row) { SelectedIndex = row.Index; }
+        public bool IsSelectedListRow(UltraGridRow row) => row.Index == (Items.Count == 0 ? pendingSelection : SelectedIndex);
+        public void SelectListRow(UltraGridRow row) { if (row.Index < Items.Count) SelectedIndex = row.Index; else pendingSelection = row.Index; }
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _processorDTO.eXml = eventXml;
                 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.Sucesso,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso,
                                         GetSendingEventMessage().GetHashCode(), null));
 
                 retXml = TryToSend(eventXml);
@@ -137,8 +137,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             catch (Exception ex)
             {
                 _log.DebugFormat("Erro ao enviar evento para o documento {0} - Detalhes: {1}", _processorDTO.DocumentKey, ex.FormatExceptionMsg());
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
-                                    eFormsMessages.Messages.INTERNET_CONNECTION_ERROR_IS_NOT_POSSIBLE_TO_CONNECT.GetHashCode(), null));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Informativo,
+                                    eFormsMessages.Messages.ErroConexaoInternet.GetHashCode(), null));
                 cStat = 999;               
             }
 
@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if (_countReSent < _connection.ConfigXmlObject.Fields.NumberCstatTolerated)
                 {
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Informativo,
                                                     cStat, null));
                     _log.DebugFormat("CSTAT tolerado para lote de eventos de {0}", Name);
                     // The counter lives on this processor instance, which is what gets
@@ -185,10 +185,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     string eventIdAttr = string.Format("ID{0}{1}0{2}", _eventsHelperCTe.GetTpEventoCode(_processorDTO.Event.TpEvento), _processorDTO.DocumentKey, 1);
                     RejectEvent(cStat, eventIdAttr, null);
 
-                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
+                    _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), _processorDTO.ProcessID);
                     _repositoryHelper.WriteFiles();
 
-                    _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.TREATED_ERROR;
+                    _process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
                 }
@@ -235,7 +235,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             _process.Event = _processorDTO.Event;
 
-            _log.DebugFormat("Processando o retorno do evento de {0} LogDocId: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.LogDocID);
+            _log.DebugFormat("Processando o retorno do evento de {0} LogDocId: {1}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), _processorDTO.LogDocID);
 
             var infEventoXml = xml.FindElement("retEventoCTe").FindChild("infEvento").ToString();
             var nSeqEvento = xml.FindElement("nSeqEvento").ValueOrDefault();
@@ -253,7 +253,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var cStat = Convert.ToInt32(cStatXmlEvento);
             var xMotivo = xml.FindElement("xMotivo").ValueOrDefault();
 
-            _log.DebugFormat("Evento de {0}: {1} - CSTAT: {2} - Motivo: {3}", _processorDTO.Event.TpEvento.GetEnumDescription(), eventIdAttr, cStat, xMotivo);
+            _log.DebugFormat("Evento de {0}: {1} - CSTAT: {2} - Motivo: {3}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), eventIdAttr, cStat, xMotivo);
 
             // A duplicate may turn into CCE_EVENT_OK below, so this check has to run before the
             // success test.
@@ -268,7 +268,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // is checked further down.
                 FSDAPrintBlockerManager.Instance.InformComunicationsOnline(_processorDTO.TorrelioJob.Id, _process, _b2bHelperCTe, null);
 
-                _log.DebugFormat("Evento de {0}: {1} RECEBIDO", _processorDTO.Event.TpEvento.GetEnumDescription(), eventIdAttr);
+                _log.DebugFormat("Evento de {0}: {1} RECEBIDO", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), eventIdAttr);
 
                 _processorDTO.eAutXml = infEventoXml;
 
@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Looks for the document's authorization process still on hold. If one exists,
                     // the report uses its XML and protocol, and DACTE parts are removed from the
                     // form data.
-                    var autProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, ProcessorEnum.PETP_PROC_AUT, LogDocumentStatusEnum.ON_HOLD));
+                    var autProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processorDTO.LogDocID, ProcessorEnum.PETP_PROC_AUT, LogDocumentStatusEnum.Authorized));
                     var fptXml = string.Empty;
 
                     // Check if the original document for this event was sent by legacy processor
@@ -310,7 +310,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 SpringContextManager.Instance.RemoveContext(coldKey); 
                             }
 
-                            SpringContextManager.Instance.CreateDynamicContext(cold.DatabaseConnection, cold.ProviderKind, coldKey, false, cold.Tablename, typeof(JalvaTec.eForms.New.Mappings.Cold.ColdConnectionVOMap));
+                            SpringContextManager.Instance.CreateDynamicContext(cold.DatabaseConnection, cold.ProviderKind, coldKey, false, cold.Tablename, typeof(JalvaTec.eForms.New.Mappings.Connection.ColdConnectionVOMap));
                             var service = (JalvaTec.eForms.New.Core.IBusiness.Interfaces.Services.Cold.IColdConnectionService)SpringContextManager.Instance.GetObjectFromContext(coldKey, "ColdConnectionService");
 
                             autProcess = _databaseFacade.InvokeSingleMethod(() => service.GetDocumentInCold(cold.Tablename, _processorDTO.DocumentKey));
@@ -357,14 +357,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         var pode_imprimir = true;
                         if (!FSDAPrintBlockerManager.Instance.CanPrint(_processorDTO.TorrelioJob.Id))
                         {
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL, 342, null, MessageType.IN_DEEP, null));
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, default(int?), LogDocumentStatusEnum.PRINT_BLOCKED_TORRELIO, null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, MessageKindEnum.Geral, StatusMessages.Sucesso, 342, null, MessageType.Geral, null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(_processorDTO.ProcessID, _processorDTO.LogDocID, default(int?), LogDocumentStatusEnum.Blocked, null));
                             pode_imprimir = false;
                         }
-                        if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.BLOCKED_ERP_PRINTING))
+                        if (_servicesPool.LogDocumentStatusService.HasStatus(_processorDTO.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP))
                         {
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.SUCESSO_PARCIAL,
-                                        eFormsMessages.Messages.BLOCKED_DOCUMENT_PRINTING_THIS_ERP.GetHashCode(), null));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso,
+                                        eFormsMessages.Messages.ImpressaoAutomaticaBloqueadaPeloERP.GetHashCode(), null));
 
                             _log.DebugFormat("O evento do documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", _processorDTO.DocumentKey);
                             pode_imprimir = false;
@@ -398,7 +398,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         // test.
                                         if (sProcessorDTO != null)
                                         {
-                                            var formsProcess = _processorHelper.GetProcessVO(formConnection, ProcessorEnum.PETP_EMP_FORMULARIO, this);
+                                            var formsProcess = _processorHelper.GetProcessVO(formConnection, ProcessorEnum.PETP_EMP_FORMULARIO, _processorDTO);
                                             if ( sProcessorDTO.PrinterId >0)
                                             {
                                                 if ( formsProcess.Printer == null )
@@ -428,7 +428,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     }
                                     coldProcessorDTO.XmlData = fptXml;
 
-                                    var coldProcessVO = _processorHelper.GetProcessVO(outputConnection.OutputConnection, ProcessorEnum.PETP_PROC_COLD, this);
+                                    var coldProcessVO = _processorHelper.GetProcessVO(outputConnection.OutputConnection, ProcessorEnum.PETP_PROC_COLD, _processorDTO);
                                     _transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
                                     coldAndFormsProcessDic[coldProcessorDTO] = coldProcessVO;
                                     break;
@@ -439,12 +439,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
 
                 // The two statuses are queued in order: awaiting return, then registered.
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_AWAITING_RETURN));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EventInProcess));
 
                 // Create the next status on the logDocumentStatus
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EVENT_REGISTERED));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.ProcessedEvent));
                 // Create the B2B
-                _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG_B2B, null, ProcessStatusEnum.PENDING);
+                _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG_B2B, null, ProcessStatusEnum.NotProcessed);
 
                 // The success path requires nProt, since .Value on a missing element throws.
                 var nProt = XDocument.Parse(infEventoXml).FindElement("nProt").Value;
@@ -452,14 +452,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _process.Event.DHRegEvento = _eventsHelperCTe.GetDHRegEvento(infEventoXml);
                 _process.Event.NProt = Convert.ToInt64(nProt);
                 _process.Event.CStat = cStat;
-                _process.ProcessStatus = ProcessStatusEnum.SUCCESS;
+                _process.ProcessStatus = ProcessStatusEnum.Processed;
 
                 _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_process.Event,
                                                _process.Event.GetPropertyInfo(() => _process.Event.DHRegEvento),
                                                _process.Event.GetPropertyInfo(() => _process.Event.NProt),
                                                _process.Event.GetPropertyInfo(() => _process.Event.CStat)));
 
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.SUCESSO_PARCIAL,
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso,
                                     cStat, null));
             }
             else
@@ -467,7 +467,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 RejectEvent(cStat, eventIdAttr, infEventoXml);
             }
 
-            _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", _processorDTO.Event.TpEvento.GetEnumDescription(), _processorDTO.ProcessID);
+            _log.DebugFormat("Terminou de processar o retorno do evento de {0}: {1}", JalvaTec.Util.uUtil.GetEnumDescription(_processorDTO.Event.TpEvento), _processorDTO.ProcessID);
 
             _databaseFacade.InvokeTransactionMethods(_transactionManager);
 
@@ -483,12 +483,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _repositoryHelper.WriteFiles();
             // This runs after both success and rejection, so the log document always ends as
             // TREATED_ERROR here.
-            _process.LogDocument.DocumentStatus = (int)LogDocumentStatusEnum.TREATED_ERROR;
+            _process.LogDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(_process.LogDocument,
                                         _process.LogDocument.GetPropertyInfo(() => _process.LogDocument.DocumentStatus)));
 
             // Coisa que tava no Report... não me pergunte o que é isso...
-            var formsQueue = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", System.Threading.ThreadPriority.Normal);
+            var formsQueue = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", System.Threading.ThreadPriority.Normal, false);
 
             foreach (var p in coldAndFormsProcessDic.Keys)
             {
@@ -523,13 +523,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             UpdateEventStatus();
 
             // Retira documento da etapa de tratamento de retorno para ser reenviado
-            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.SUCCESS));
+            _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Processed));
 
             // Gerar mensagens informando que ocorreu rejeição do evento, que o documento será reenviado com atualização da data do evento
             InsertLogMessages();
 
             // Gera log do status de documento "Em processo de reenvio"
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.REJECTED_EVENT_RESEND));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.EventRequeuedForSending));
 
             // Adiciona o evento para envio novamente
             ResendEventWithUpdatedDHevento(xDoc);
@@ -542,8 +542,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// <param name="msgDescription">Complemento da mensagem 492, responsável por afirmar que o CTE foi rejeitado por erro na IE do tomador</param>
         private void InsertLogMessages(string msgDescription = null)
         {
-            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.PROCESSING, StatusMessages.CONTINGENCY,
-                                                            eFormsMessages.Messages.REJECTED_DUE_TO_IE_STATUS.GetHashCode(), msgDescription));
+            _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.Geral, StatusMessages.Informativo,
+                                                            eFormsMessages.Messages.CorrigidaDataDeProcessamentoEReenviadoEvento.GetHashCode(), msgDescription));
         }
 
         private void UpdateEventStatus()
@@ -559,8 +559,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         private bool IsEventAlreadyReprocessed()
         {
             // The event kinds are combined with a bitwise OR of the two enum values.
-            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasStatusWithSameNSec(_processorDTO.LogDocID, LogDocumentStatusEnum.REJECTED_EVENT_RESEND,
-                                                                                    _process.Event.NSeq.ToString(), EventEnum._110110 | EventEnum._510620));
+            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.EventService.HasStatusWithSameNSec(_processorDTO.LogDocID, LogDocumentStatusEnum.EventRequeuedForSending,
+                                                                                    _process.Event.NSeq.ToString(), EventEnum.CTeCCe | EventEnum.CTeAutomaticPassageRegistry));
         }
 
         /// <summary>
@@ -698,8 +698,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             else
             {
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.SENDING_EVENT_REJECTED));
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.TREATED_ERROR));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.RejectedEvent));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(_process, _process.LogDocument, cStat, LogDocumentStatusEnum.Failed));
             }
 
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_process, _process.GetPropertyInfo(() => _process.ProcessStatus)));
@@ -708,10 +708,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string description = string.IsNullOrEmpty(infEventoXml) ? MessageFactory.CTe200.GetMessage(cStat) : XDocument.Parse(infEventoXml).FindElement("xMotivo").ValueOrDefault();
 
             string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, description);
-            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.EVENT, StatusMessages.CONTINGENCY,
+            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(_process, _logDocument, MessageKindEnum.CTe, StatusMessages.Informativo,
                                 cStat, msgDescription));
 
-            _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG, _transactionManager, ProcessStatusEnum.PENDING);
+            _integrationHelper.CreateIntegrationProcess(_processorDTO, ProcessorEnum.PETP_INTEG, _transactionManager, ProcessStatusEnum.NotProcessed);
             
             _transactionManager.AddMethod(() => _servicesPool.EventService.UpdateById(_process.Event, _process.Event.GetPropertyInfo(() => _process.Event.CStat),
                                             _process.Event.GetPropertyInfo(() => _process.Event.DHRegEvento)));
@@ -719,7 +719,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         public eFormsMessages.Messages GetSendingEventMessage()
         {
-            return eFormsMessages.Messages.SENDING_EVENT;
+            return eFormsMessages.Messages.EnviandoEventoCartaDeCorrecao;
         }
 
         protected void ConsultDuplicateEvent(IProcessorDTO eventProcessor, string eventIdAttr, ref int cStat, ref string infEventoXml)
@@ -737,7 +737,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         autXml = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, false, false, true);
                         if (autXml != null && autXml.Contains("<cStat>000</cStat>"))
-                            throw new SEFAZConsultException(XDocument.Parse(autXml).FindElement("xMotivo").ValueOrDefault());
+                            throw new JalvaTec.eForms.VO.SEFAZConsultException(XDocument.Parse(autXml).FindElement("xMotivo").ValueOrDefault());
                         //Aguarda 1/2 segundo caso docSearch não retorne nada
                         if (string.IsNullOrEmpty(autXml)) System.Threading.Thread.Sleep(500);
                     }

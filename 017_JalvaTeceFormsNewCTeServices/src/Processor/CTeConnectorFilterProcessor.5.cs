@@ -53,11 +53,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 doc.Append("</infInut>");
 
                 var xmlInut =_xmlHelperCTe.GetNullifyXmlERP(doc.ToString(),
-                    215, DocumentKindEnum.Inutilization,
+                    215, DocumentKindEnum.CTe,
                     connection.CabVersionNullify, connection.AmbientType.ToString());
 
                 return _erpIntegrationManager.Integrate(cteJob, cteJob.FileIntegration, xmlInut,
-                    ERPCallEnum.ERPCallNullify, cteJob.Integration.Id,_log);
+                    ERPCallEnum.ReturnInut, cteJob.Integration.Id,_log);
             }
 
             return false;
@@ -72,7 +72,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         	if (cteJob.FileIntegration != null && cteJob.Integration.Id > 0)
         	{
-                var adapterXml = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.ConvertTXTAdapter));
+                var adapterXml = (IConvertTXTAdapter)SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                         
                 adapterXml.TorrelioJob = cteJob;
                 adapterXml.Document = _filterProcessor.OriginalDocument;
@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var xmlDetErro =_xmlHelperCTe.GetConversionErrorIntegrationXml(documentkey, _filterProcessor.InputFileName, adapterXml.ConversionErrors);
 
                 return _erpIntegrationManager.Integrate(cteJob, cteJob.FileIntegration, xmlDetErro,
-                    ERPCallEnum.ERPCallConversionError, cteJob.Integration.Id, _log);
+                    ERPCallEnum.ReturnError, cteJob.Integration.Id, _log);
             }
 
             return false;
@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 return ProcessStatusEnum.Processed;
             }
 
-            return ProcessStatusEnum.Validated;
+            return ProcessStatusEnum.Processed;
         }
 
         protected override void CreateFormsProcess(IProcessor processor, bool contingency)
@@ -138,8 +138,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentMessageService.Create(_filterProcessor.ProcessID, _filterProcessor.LogDocID,
-                    MessageKindEnum.WarningMessage, 
-                    StatusMessages.Publish, Messages.MSG342.GetHashCode()));
+                    MessageKindEnum.Geral, 
+                    StatusMessages.Informativo, Messages.MSG342.GetHashCode()));
 
                 _databaseAccessFacade.InvokeSingleMethod(() =>
                     _pool.LogDocumentStatusService.Create(
@@ -160,7 +160,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // Throws if tpCTe is missing or not numeric; only send processors reach this
                     // parse.
                     CTeTypeEnum cTeType = (CTeTypeEnum)int.Parse(xDoc.FindElement("tpCTe").ValueOrDefault());
-                    if (cTeType == CTeTypeEnum.Nullify)
+                    if (cTeType == CTeTypeEnum.Anulacao)
                     {
                         _log.DebugFormat(
                             "Não será gerado processo de impressão para o documento {0} pois é um CTe de anulação",
@@ -186,15 +186,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentMessageService.InsertLogMessage(processProxy,
-                            logDocumentProxy, MessageKindEnum.WarningMessage,
-                            StatusMessages.Publish, Messages.MSG345.GetHashCode()));
+                            logDocumentProxy, MessageKindEnum.Geral,
+                            StatusMessages.Informativo, Messages.MSG345.GetHashCode()));
 
                     _databaseAccessFacade.InvokeSingleMethod(() =>
                         _pool.LogDocumentStatusService.InsertLogStatus(
                             processProxy, 
                             logDocumentProxy,
                             null,
-                            LogDocumentStatusEnum.PrintingLockedForDocument));
+                            LogDocumentStatusEnum.PrintBlockedByERP));
                 }
                 else
                 {
@@ -219,8 +219,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     else
                     {
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(processProxy, 
-                            logDocumentProxy, MessageKindEnum.WarningMessage,
-                            StatusMessages.Publish, Messages.MSG0025.GetHashCode()));
+                            logDocumentProxy, MessageKindEnum.Geral,
+                            StatusMessages.Informativo, Messages.MSG0025.GetHashCode()));
 
                         _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
                             processProxy, logDocumentProxy,

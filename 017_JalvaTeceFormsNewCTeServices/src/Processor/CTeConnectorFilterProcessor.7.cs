@@ -129,14 +129,14 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The integration process is created Inactive so the blocked event is recorded but
                 // never integrated.
-                _integrationHelper.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, integrationProcessType, null, ProcessStatusEnum.Inactive);
+                _integrationHelper.CreateIntegrationProcess(_filterProcessor.TorrelioJob, process, integrationProcessType, null, ProcessStatusEnum.Waiting);
 
                 //Bloqueio do evento
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.LockedByInvalidEventSequentialNumber));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.Deferred));
 
                 // The message id is the hash code of the message enum value and is stored as an
                 // int.
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Event, StatusMessages.Failed, JalvaTec.eForms.Messages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Error));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, JalvaTec.eForms.Messages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Geral));
 
                 // Returning false tells the caller not to continue integrating this event.
                 return false;
@@ -161,10 +161,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 case "txt":
                     // The adapter is resolved from the Spring context on every call, so the object
                     // definition name decides the instance.
-                    adapter = (IConvertTXTAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.ConvertTxtAdapter));
+                    adapter = (IConvertTXTAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                     break;
                 case "xml":
-                    adapter = (IConvertXMLAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.ConvertXmlAdapter));
+                    adapter = (IConvertXMLAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertXMLAdapter));
                     break;
             }
 
@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // The verifier digit is computed over the rebuilt key, without the "CTe" prefix, and
             // then appended after it.
-            return "CTe" + documentKey + DocumentKeyHelper.CheckVerifierDigit(documentKey);
+            return "CTe" + documentKey + JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.CheckVerifierDigit(documentKey);
         }
 
         /// <summary>

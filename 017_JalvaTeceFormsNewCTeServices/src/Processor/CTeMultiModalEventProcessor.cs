@@ -102,7 +102,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         public Messages GetSendingEventMessage()
         {
-            return Messages.eF_CTE_SENDING_MULTIMODAL_EVENT_SUCCESS;
+            return Messages.EnviandoEventoMultimodal;
         }
 
         /// <summary>
@@ -125,8 +125,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     //Mensagem de inicio de comunicação
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _processVO, _logDocument,
-                        MessageKindEnum.TORRELIO_INTERNAL,
-                        StatusMessages.Pending,
+                        MessageKindEnum.Geral,
+                        StatusMessages.Aguardando,
                         GetSendingEventMessage().GetHashCode()));
 
                     var wsEvent = WSCTeManager.GetWsRecepEventoSynchronous(
@@ -151,17 +151,17 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _processVO, _logDocument,
-                        MessageKindEnum.TORRELIO_INTERNAL,
-                        StatusMessages.Completed,
-                        Messages.eF_CTE_NoAnswerFromSefaz.GetHashCode()));
+                        MessageKindEnum.Geral,
+                        StatusMessages.Sucesso,
+                        Messages.ProtocoloNaoRetornadoPelaSefaz.GetHashCode()));
 
                     // Only the last failed attempt records the 999 status against the document, so
                     // the attempts before it leave only the internal "no answer" message.
                     if (counter == 1)
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                             _processVO, _logDocument,
-                            MessageKindEnum.TEN_SEFAZ,
-                            StatusMessages.Approved, cStat));
+                            MessageKindEnum.CTe,
+                            StatusMessages.Sucesso, cStat));
                 }
                 counter--;
 
@@ -209,8 +209,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
-                    MessageKindEnum.TEN_SEFAZ,
-                    StatusMessages.Approved, cStat));
+                    MessageKindEnum.CTe,
+                    StatusMessages.Sucesso, cStat));
 
                 _log.DebugFormat("CSTAT tolerado para lote de eventos de {0}", Name);
 
@@ -234,10 +234,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var logDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(processor.LogDocID));
 
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID,
-                       ProcessStatusEnum.InProcess));
+                       ProcessStatusEnum.InProcessing));
 
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID,
-                       LogDocumentPendingStatusEnum.InProcess));
+                       LogDocumentPendingStatusEnum.ReceivePending));
 
             _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.RejectedEvent));
 
@@ -253,9 +253,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _transactionManager.AddMethod(() => _servicesPool.EventService.Create(eventVO));
 
             if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.EventRejectedNoTreatment));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDoc, 999, LogDocumentStatusEnum.RejectedEvent));
 
-            _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.EVENT_INTEGRATION, _transactionManager, ProcessStatusEnum.OnHold);
+            _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.EVENT_INTEGRATION, _transactionManager, ProcessStatusEnum.Waiting);
 
             _databaseFacade.InvokeTransactionMethods(_transactionManager, FlushMode.Auto);
         }
@@ -339,12 +339,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // remains even if the commit at the end fails.
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
-                    MessageKindEnum.TEN_SEFAZ,
-                    StatusMessages.Approved, cStat));
+                    MessageKindEnum.CTe,
+                    StatusMessages.Sucesso, cStat));
 
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                     _processVO, _logDocument,
-                    cStat, LogDocumentStatusEnum.EventReceived));
+                    cStat, LogDocumentStatusEnum.ProcessedEvent));
             }
             else
             {
@@ -357,18 +357,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 _processVO.Event.DHRegEvento = String.IsNullOrEmpty(infEvento) ? DateTime.Now : _eventsHelperCTe.GetDHRegEvento(infEvento);
                 _processVO.Event.CStat = cStat;
-                _processVO.ProcessStatus = ProcessStatusEnum.InProcess;
+                _processVO.ProcessStatus = ProcessStatusEnum.InProcessing;
 
                 string msgDescription = _xmlHelperCTe.GetDynamicMessage(cStat, xMotivo);
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                     _processVO, _logDocument,
-                    MessageKindEnum.TEN_SEFAZ,
-                    StatusMessages.Completed, cStat, msgDescription));
+                    MessageKindEnum.CTe,
+                    StatusMessages.Sucesso, cStat, msgDescription));
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                         _processVO, _processVO.LogDocument,
-                        cStat, LogDocumentStatusEnum.EventRejectedNoTreatment));
+                        cStat, LogDocumentStatusEnum.RejectedEvent));
 
                 _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(
                     _processVO, _processVO.LogDocument,
@@ -399,7 +399,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _processorDTO.QueueManager.ColdQueue.Enqueue(coldProcessorEvent);
             }
 
-            _processVO.ProcessStatus = ProcessStatusEnum.Closed;
+            _processVO.ProcessStatus = ProcessStatusEnum.Processed;
             _transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(_processVO,
                 _processVO.GetPropertyInfo(() => _processVO.ProcessStatus)));
 
@@ -423,13 +423,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             if (GeneralSettingsCache.GeneralSettingsConfig.XmlObject.UseEformsDocSearch)
             {
                 // Polls every half second and only stops when an answer arrives. An answer with
-                // cStat 000 throws SEFAZConsultException carrying the answer's xMotivo text.
+                // cStat 000 throws JalvaTec.eForms.VO.SEFAZConsultException carrying the answer's xMotivo text.
                 while (String.IsNullOrEmpty(aut))
                 {
-                    aut = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, includeAut: false, onlyAut: false, useAllowedCstats: true);
+                    aut = WSCTeManager.GetAutXmlFromDocSearch(_processorDTO, false, false, true);
 
                     if (aut != null && aut.Contains("<cStat>000</cStat>"))
-                        throw new SEFAZConsultException(
+                        throw new JalvaTec.eForms.VO.SEFAZConsultException(
                             XDocument.Parse(aut).FindElement("xMotivo").Value);
 
                     if (String.IsNullOrEmpty(aut))

@@ -144,21 +144,21 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.INVALID_SEQ_NDOC_NEW.GetHashCode()));
-                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.COLD_DOCUMENT_ERROR));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.Messages.NumeracaoInutilizacaoInicialMariorQueFinal.GetHashCode()));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.Failed));
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, process.LogDocument, 10, LogDocumentStatusEnum.Rejected));
                 // The status is set on the next line, after this update is queued. That order
                 // still works because the lambda only reads ProcessStatus when Invoke runs.
                 transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
 
                 process.ProcessStatus = ProcessStatusEnum.Error;
-                process.LogDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                process.LogDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(process.LogDocument, new[] { process.LogDocument.GetPropertyInfo(() => process.LogDocument.DocumentStatus) }));
 
                 _integrationHelper.CreateIntegrationProcess(
                     _cteProcessor.TorrelioJob,
                     process,
-                    (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error,
+                    ProcessorEnum.INTEGRATION_ERROR,
                     transactionManager);
 
                 // All queued writes for the inverted-range case run here together.
@@ -205,11 +205,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     // A schema failure rejects the whole request. The error integration job and a
                     // rejected statistics item are committed before returning.
-                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error, transactionManager);
+                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.INTEGRATION_ERROR, transactionManager);
 
                     StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
-                     _inutXml.ToString(), _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
-                     StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
+                     _inutXml.ToString(), _cteProcessor.DocumentKey, StatisticsStatusEnum.Rejected,
+                     StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _connection.AmbientType);
                     transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 
                     _databaseFacade.InvokeTransactionMethods(transactionManager);
@@ -245,7 +245,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // A single accepted document with a final status stops here. CheckDocumentStatus
             // commits its own transaction. If no final status is found, processing falls through
             // to the send.
-            if (nCT_count == 1 && _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatusCTeAccepted(dicDocuments.First().Value)))
+            if (nCT_count == 1 && _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.HasStatus(dicDocuments.First().Value, LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Forbidden, LogDocumentStatusEnum.Cancelled)))
             {
                 var docStatus = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(_cteProcessor.LogDocID));
                 if (CheckDocumentStatus(docStatus))
@@ -302,7 +302,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 IProcessor processorCold = (IProcessor)SpringContextManager.Instance.GetObject(
                        SpringObjectsConstants.GetProcessorNameByType(coldProcessDic[processor].Kind, _processorDTO.TorrelioJob)
-                      , processor);
+                      , new object[] { processor });
 
                 _processorDTO.QueueManager.ColdQueue.Enqueue(processorCold);
             }
@@ -343,7 +343,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                  + "1"
                                  + docNumber.Substring(1);
 
-                docKey += DocumentKeyHelper.CheckVerifierDigit(docKey);
+                docKey += JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.CheckVerifierDigit(docKey);
 
                 // Reset for each number so a previous iteration's document is never reused.
                 logDocument = null;
@@ -352,8 +352,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The lookup runs only when the key splits into its fields. If it does not, a new
                 // log document is always inserted.
-                if (DocumentKeyHelper.GetDocumentNumberFields(
-                            docKey, out docNrUF, out docNrAAMM, out docNrCNPJCPF, out docNrSerie))
+                string docNrYear, docNrMonth, docNrModel, docNrNumber, docNrTpEmis, docNrCode, docNrDV;
+                bool docNrSplit = _xmlHelperCTe.SplitAccessKey(
+                            docKey, out docNrUF, out docNrYear, out docNrMonth, out docNrCNPJCPF, out docNrModel, out docNrSerie, out docNrNumber, out docNrTpEmis, out docNrCode, out docNrDV);
+                docNrAAMM = docNrYear + docNrMonth;
+                if (docNrSplit)
                 {
                     logDocument = _databaseFacade.InvokeSingleMethod(
                         () => _servicesPool.LogDocumentService.FindLogDocumentByDocumentNumber(
@@ -369,7 +372,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 docNumber,
                                 _cteProcessor.TorrelioJob,
                                 DateTime.Now,
-                                LogDocumentPendingStatusEnum.TO_SEND));
+                                LogDocumentPendingStatusEnum.SendPending));
                 }
 
                 // The indexer overwrites, so a repeated number keeps the last id instead of
@@ -386,15 +389,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // number.
                     if (isDocumentValid)
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.INVALID, eFormsMessages.VALID_SCHEMA.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Geral, StatusMessages.Erro, eFormsMessages.Messages.ValidacaoSchemaRealizado.GetHashCode()));
                     }
                     else
                     {
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED, eFormsMessages.VALID_SCHEMA.GetHashCode()));
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, 215));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.Messages.ValidacaoSchemaRealizado.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logdoc, MessageKindEnum.CTe, StatusMessages.Sucesso, 215));
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logdoc, 215, LogDocumentStatusEnum.Rejected));
 
-                        logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                        logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                         transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logdoc, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
                         process.ProcessStatus = ProcessStatusEnum.Error;
@@ -409,7 +412,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (!isValidateSchema)
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_processorDTO.ProcessID)),
-                        logDocument, MessageKindEnum.VALIDATION, StatusMessages.NONE, eFormsMessages.SCHEMA_NOT_VALIDATED.GetHashCode()));
+                        logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, eFormsMessages.Messages.EntryDocumentoComSchemaInvalido.GetHashCode()));
             };
         }
 
@@ -427,11 +430,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             ProcessVO process = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetById(_cteProcessor.ProcessID));
 
             transactionManager.AddMethod(
-                () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()));
+                () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.Messages.DocumentoAutorizado.GetHashCode()));
             transactionManager.AddMethod(
-                () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), LogDocumentStatusEnum.Rejected));
+                () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, eFormsMessages.Messages.DocumentoAutorizado.GetHashCode(), LogDocumentStatusEnum.Rejected));
 
-            logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+            logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
             transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
 
             process.ProcessStatus = ProcessStatusEnum.Error;
@@ -440,20 +443,20 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _integrationHelper.CreateIntegrationProcess(
                 _cteProcessor.TorrelioJob,
                 process,
-               (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error,
+               ProcessorEnum.INTEGRATION_ERROR,
                 transactionManager);
 
-            string retXml = _xmlHelperCTe.GetFakeCTeInutXml(id, _connection.CabVersionNullify, _connection.AmbientType.GetHashCode(), eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode(), MessageFactory.CTe200.GetMessage(eFormsMessages.DOCUMENT_AUTHORIZED.GetHashCode()), false);
+            string retXml = _xmlHelperCTe.GetFakeCTeInutXml(id, _connection.CabVersionNullify, _connection.AmbientType.GetHashCode(), eFormsMessages.Messages.DocumentoAutorizado.GetHashCode(), MessageFactory.CTe200.GetMessage(eFormsMessages.Messages.DocumentoAutorizado.GetHashCode()), false);
 
             StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
-                        retXml, _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
-                        StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
+                        retXml, _cteProcessor.DocumentKey, StatisticsStatusEnum.Rejected,
+                        StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _connection.AmbientType);
 
             transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 
             // The requesting log document itself is returned to PENDENTE, while the target
             // document is marked REJEITADO above.
-            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
+            transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.SendPending));
         }
 
         #endregion
@@ -491,11 +494,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         var proc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.LoadById(_cteProcessor.ProcessID));
                         var logdoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, eFormsMessages.ERROR_SENDING_DOCUMENT_SEFAZ.GetHashCode()));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Sucesso, eFormsMessages.Messages.ERRO_AO_ENVIAR_DOCUMENTO_PARA_SEFAZ.GetHashCode()));
                     }
                 }
 
-                retXml = _xmlHelperCTe.GetNullifyXmlERP(xmlInut, 999, DocumentKindEnum.CTeNFSKindDocument, _connection.CabVersionNullify, _connection.AmbientType.ToString());
+                retXml = _xmlHelperCTe.GetNullifyXmlERP(xmlInut, 999, DocumentKindEnum.CTe, _connection.CabVersionNullify, _connection.AmbientType.ToString());
             }
 
             return retXml;
@@ -536,7 +539,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _log.DebugFormat("O documento {0} já está anulado, não pode ser cancelado. O processo de cancelamento será abortado", _cteProcessor.DocumentKey);
                 blnStop = true;
             }
-            else if (documentStatus.Contains(LogDocumentStatusEnum.SUBSTITUTION))
+            else if (documentStatus.Contains(LogDocumentStatusEnum.Substitute))
             {
                 _log.DebugFormat("O documento {0} já está substituido, não pode ser cancelado. O processo de cancelamento será abortado", _cteProcessor.DocumentKey);
                 blnStop = true;
@@ -551,29 +554,29 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.LoadById(_cteProcessor.LogDocID));
 
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.VALIDATION, StatusMessages.CONFIRMED,
-                        eFormsMessages.DOCUMENTS_IN_STORAGE.GetHashCode()));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso,
+                        eFormsMessages.Messages.ErroDocumentoInutilizado.GetHashCode()));
 
                 // When the job setting is on, the document and process are rejected and a consult
                 // process is created. When it is off, the document returns to PENDENTE and an
                 // integration job for an already authorized document is queued.
                 if (((TorrelioJobVO)(_cteProcessor.TorrelioJob as TorrelioEletronicJobVO)).JobConfigXmlObject.Fields.HandleResentDocumentAsStatusFinalIntegration)
                 {
-                    logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                    logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                     process.ProcessStatus = ProcessStatusEnum.Error;
                     transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
                     transactionManager.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, new[] { process.GetPropertyInfo(() => process.ProcessStatus) }));
                     var processorHelper = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject("ProcessorHelperCTe");
-                    processorHelper.CreateConsultProcess(_cteProcessor, process, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Consult_Error, "1");
+                    processorHelper.CreateConsultProcess(_cteProcessor, process, ProcessorEnum.CONNECTOR_CONSULTA, "1");
                     _log.DebugFormat("Processo de consulta na base de processamento criado com sucesso para o documento {0}", _cteProcessor.DocumentKey);
                 }
                 else
                 {
                     transactionManager.AddMethod(
-                        () => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.PENDENTE));
+                        () => _servicesPool.LogDocumentService.SetDocumentStatus(_cteProcessor.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                     transactionManager.AddMethod(
                         () => _servicesPool.ProcessService.SetProcessStatus(_cteProcessor.ProcessID, ProcessStatusEnum.Error));
-                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_SendDocAlreadyAuthorized, transactionManager);
+                    _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.INTEGRATION_PROCESS_TYPE_SEND_AUTHORIZATION, transactionManager);
                 }
 
                 _databaseFacade.InvokeTransactionMethods(transactionManager);
@@ -628,10 +631,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // if the queued transaction fails later.
             Parallel.ForEach(logDocumentList, logDocument =>
             {
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.INVALID, cStat));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Nullify));
 
-                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
 
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
             });
@@ -639,7 +642,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             #endregion
 
             xmlReturned = _xmlHelperCTe.GetCompleteXmlInutCTe(xmlReturned, id, _connection.CabVersionNullify, true);
-            process.ProcessStatus = ProcessStatusEnum.COMPLETED;
+            process.ProcessStatus = ProcessStatusEnum.Processed;
             process.ProcessData.RetXml = xmlReturned;
 
             #region Atualiza o status do processo e adiciona na lista de métodos
@@ -662,7 +665,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         {
                             ColdProcessorDTO coldProcessor = (ColdProcessorDTO)_processorHelper.GetNullifyColdProcessorDTO(_processorDTO, connection.OutputConnection);
 
-                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, (ProcessorEnum)ColdProcessorTypeEnum.COLD, this);
+                            ProcessVO coldProcessVO = _processorHelper.GetProcessVO(connection.OutputConnection, ProcessorEnum.CTeColdSendEventNullify, _processorDTO);
 
                             transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(coldProcessVO));
 
@@ -686,7 +689,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             List<StatisticsVO> statisticList = _statisticsHelperCTe.CreateNullifyStatisticsItems(xmlReturned, _cteProcessor.TorrelioJob.Id, _connection.AmbientType);
 
             transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertNullifyStatisticsItems(statisticList));
-            _integrationHelper.CreateIntegrationProcess(_cteProcessor, (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCTe_Nullify, transactionManager);
+            _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.CONNECTOR_INUTILIZACAO, transactionManager);
 
         }
         #endregion
@@ -711,11 +714,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 var logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(dicDocuments[cont.ToString().PadLeft(9, '0')]));
                 transactionManager.AddMethod(
-                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.CONFIRMED, cStat, msgDescription));
+                    () => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso, cStat, msgDescription));
                 transactionManager.AddMethod(
                     () => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cStat, LogDocumentStatusEnum.Rejected));
 
-                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.REJEITADO.GetHashCode();
+                logDocument.DocumentStatus = LogDocumentPendingStatusEnum.Finalized.GetHashCode();
                 transactionManager.AddMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, new[] { logDocument.GetPropertyInfo(() => logDocument.DocumentStatus) }));
             }
 
@@ -725,12 +728,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _integrationHelper.CreateIntegrationProcess(
                    _cteProcessor.TorrelioJob,
                    process,
-                   (ProcessorEnum)CTeProcessorTypeEnum.IntegrationCte_Nullify_Error,
+                   ProcessorEnum.INTEGRATION_ERROR,
                    transactionManager);
 
             StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(
-                        xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.REJEITADO,
-                        StatisticsDocumentTypeEnum.CTE, _cteProcessor.TorrelioJob, _connection.AmbientType);
+                        xmlReturned, _cteProcessor.DocumentKey, StatisticsStatusEnum.Rejected,
+                        StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _connection.AmbientType);
 
             transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
 

@@ -21,6 +21,9 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Monitor;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Print;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Statistics;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
@@ -62,7 +65,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             string fileXml = ((EletronicSendProcessorDTO)_cteProcessor).eLotXml;
             int counter = 0;
             if (String.IsNullOrEmpty(fileXml))
-                fileXml = _xmlHelperCTe.GetBatchXml(long.Parse(batchId), BatchStatusEnum.ENVIADO, _cteProcessor.TorrelioJob);
+                fileXml = _xmlHelperCTe.GetBatchXml(long.Parse(batchId), BatchStatusEnum.Sent, _cteProcessor.TorrelioJob);
 
 
             // FillXmlDocuments is called before the loop, which later reads eXml, ExtraDoc and
@@ -151,26 +154,15 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // this snapshot, so statuses queued further down in this loop do not show up in
                 // it.
                 List<LogDocumentStatusEnum> logDocStatusList = _databaseFacade.
-                     InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.GetStatusHQL(recProcessor.ProcessorData.LogDocID));
+                     InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnumHQL(recProcessor.ProcessorData.LogDocID));
 
                 string protCTeXml = xInfProt.ToString();
                 // For an untrusted denial, a waiting message with a 30-second retry is saved at
                 // once, and then the authority is consulted directly.
                 if (fakeReturn)
                 {
-                    _databaseFacade.InvokeSingleMethod(() =>
-                    {
-                        LogDocumentMessageVO logMess = new LogDocumentMessageVO();
-                        logMess.Message = $"5-envOk - {spDescription}";
-                        logMess.MessageStatus = TORRELIOMessageStatus.WAITING_TIMEOUT;
-                        logMess.ShortMessage = spDescription;
-                        logMess.DangerLevel = LogLevel.ERROR;
-                        logMess.LogDocument = new LogDocumentVO();
-                        logMess.LogDocument.Id = recProcessor.ProcessorData.LogDocID;
-                        logMess.ReceiptDateTime = null;
-                        logMess.RetrySeconds = 30;
-                        return logMess;
-                    });
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID,
+                        MessageKindEnum.CTe, StatusMessages.Aguardando, cStat, $"5-envOk - {spDescription}", MessageType.Geral));
 
                     _log.DebugFormat("Documento Denegado com protocolo não retornado pela SEFAZ, consultando status do documento {0}", chaveCte);
                     string statusXml = ConsultDocument(chaveCte, recProcessor);
@@ -213,7 +205,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
 
                 //Verificando se o documento foi emitido em EPEC (tpEmis = 4)
-                string modCte = _xmlHelperCTe.RemoveDocumentKeyPrefix(chaveCte).Substring(34, 1);
+                string modCte = chaveCte.RemoveDocumentKeyPrefix().Substring(34, 1);
 
                 // EPEC rejected with 697 is handled only the first time, when no earlier 697
                 // status exists. The emission date is replaced with the event registration date,
@@ -222,7 +214,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // through continue.
                 if (modCte.Equals("4") && cStat.Equals(697))
                 {
-                    ProcessorDTO processorDTO = recProcessor.ProcessorData;
+                    ProcessorDTO processorDTO = (ProcessorDTO)recProcessor.ProcessorData;
                     /*efetua tratamento específico para quando a nota foi rejeitada no EPEC*/
                     int qtd = _servicesPool.LogDocumentStatusService.GetRejectedStatusCount(processorDTO.LogDocID, 697);
 
@@ -257,19 +249,20 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                             ProcessDataVO currentProcessData = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(processorDTO.ProcessDataID));
                             currentProcessData.DocumentLegacy = processorDTO.eXml;
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.PutHQL(currentProcessData));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.Update(currentProcessData));
 
                             // These writes are committed straight away, outside the batch
                             // transaction, so they happen before the reprocess request.
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.DeleteHQL(logDocStatusList));
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(processorDTO.LogDocID, 2)));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(processorDTO.LogDocID, logDocStatusList.ToArray()));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, (LogDocumentPendingStatusEnum)2));
 
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(processorDTO.LogDocID));
+                            // The previous statistic of the document gives way to the one its reprocess records
+                            // (StatisticsService.InsertOrUpdateStatisticsItem replaces it by key).
 
                             _log.DebugFormat("Solicitando reprocessamento para o documento {0} com a data de emissão alterada.", processorDTO.DocumentKey);
                         IRemoting remotingServer = (IRemoting)Activator.GetObject(typeof(IRemoting), "tcp://localhost:" + _job.Executor.ConnectorInstance.RemotingPort.ToString() + "/RemotingImpl");
 
-                        remotingServer.Reprocess(processorDTO.LogDocID, ReprocessEmissionType.RetryOnHTTPErrorEPEC);
+                        remotingServer.Reprocess(processorDTO.LogDocID, ReprocessEmissionType.EPEC);
                         continue;
                     }
                 }
@@ -287,8 +280,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // not written straight away.
                         if (cStat == 204)
                         {
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.DeleteHQL(logDocStatusList)));
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO(recProcessor.ProcessorData.LogDocID, 1))));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(recProcessor.ProcessorData.LogDocID, logDocStatusList.ToArray())));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, (LogDocumentPendingStatusEnum)1)));
                         }
 
                         autXml = ConsultDocument(chaveCte, recProcessor);
@@ -299,7 +292,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // Stored processes are found by the digest value the authority
                             // returned. The one whose signed XML carries the same DigestValue is
                             // taken as the authorised send.
-                            List<ProcessVO> cteProcesses = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByFingerPrintHQL(XDocument.Parse(autXml).FindElement("digVal").ValueOrDefault()));
+                            List<ProcessVO> cteProcesses = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessListHQL(recProcessor.ProcessorData.LogDocID, ProcessorEnum.SendProcessor));
                             ProcessVO protProcess = null;
                             XDocument xDocRetAut = XDocument.Parse(autXml);
                             string strDigval = xDocRetAut.FindElement("digVal").ValueOrDefault();
@@ -333,20 +326,20 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // 999, and the document goes on as rejected.
                             if (protProcess == null)
                             {
-                                _log.DebugFormat("Rejeição: {0}", MessageFactory.Geral.GetMessage(Messages.ERROR_NODOCUMENT.GetHashCode()));
+                                _log.DebugFormat("Rejeição: {0}", MessageFactory.Geral.GetMessage(Messages.ErroNaoEncontradoDocumentoCTeReferenteAutorizacao.GetHashCode()));
                             }
                         }
                         else if (!String.IsNullOrEmpty(autXml))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME_OTHERS }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Duplicated));
                         }
                         else if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.DOCUMENTO_AUTORIZADO_BASENAME, LogDocumentStatusEnum.DOCUMENTO_DENEGADO_BASENAME, LogDocumentStatusEnum.CANCELADO_BASENAME, LogDocumentStatusEnum.EVENTO_CARTACORRECAO_BASENAME }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Duplicated));
                         }
                         else
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateIgnoredStatus(isTimeout, new string[] { LogDocumentStatusEnum.PERMISSAO_NEGADA_VALIDACAO_DOCUMENTO }, recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Duplicated));
                         }
                         // Pauses for 10 ms after each duplicate check.
                         System.Threading.Thread.Sleep(10);
@@ -358,7 +351,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Documento: {0} - lote: {1} - AUTORIZADO", chaveCte, batchId);
                     // The file name comes from the processor when it has one. Otherwise it is read
                     // from the database, and the processor copy is updated to match.
-                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = string.IsNullOrWhiteSpace(recProcessor.ProcessorData.InputFileName) ? _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) : recProcessor.ProcessorData.InputFileName } };
+                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = string.IsNullOrWhiteSpace(recProcessor.ProcessorData.InputFileName) ? _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetInputFileName(recProcessor.ProcessorData.ProcessDataID)) : recProcessor.ProcessorData.InputFileName } };
                     recProcessor.ProcessorData.InputFileName = process.ProcessData.ProcessFileName;
                     process.Job = recProcessor.ProcessorData.TorrelioJob;
                     process.LogDocId = recProcessor.ProcessorData.LogDocID;
@@ -373,9 +366,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
                     process.ProcessStatus = ProcessStatusEnum.Processed;
-                    services.AddMethod(() => _servicesPool.ProcessService.PutHQL(process));
-                    // The reprocess counter goes up at once, not inside the batch transaction.
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
+                    services.AddMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
+                    services.AddMethod(() => _servicesPool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));
 
                     _repository.AddFile(protCTeXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
 
@@ -385,18 +377,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         fileNameToJob = chAutorizacao + "-extradoc.xml";
                         _repository.AddFile(recProcessor.ProcessorData.ExtraDoc, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
                     }
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
-                    services.AddMethod(() => _processorHelperCTe.CheckAndUpdateProcessorHistoryHQL(recProcessor.ProcessorData.LogDocID, _log));
+                    // The print and cold processes of the document are created per link-group child further down.
 
                     // A contingency document that has to wait for authorisation gets its send
                     // status updated. This is skipped if it is already pending contingency
                     // validation.
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                     {
-                        if (!_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
+                        if (!_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyInProcess))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                         }
                     }
 
@@ -416,75 +406,61 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     ProcessVO replacedProcess = null;
 
                     // A cancellation marks this document as voided. The CT-e it cancels, named by
-                    // infCteAnu/chCte, has its statistics replaced with LOGDOC_ANULADO and is
+                    // infCteAnu/chCte, has its statistics replaced with a Voided one and is
                     // flagged as not deletable.
-                    if (cteType == CTeTypeEnum.CANCELLATION)
+                    if (cteType == CTeTypeEnum.Anulacao)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_ANULADO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Voided));
 
                         //Busca a chave do CT-e cancelado
                         voidedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
-                        voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByDocumentKeyHQL(voidedCTeKey));
+                        voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(_cteProcessor.TorrelioJob.Id, voidedCTeKey));
                         if (voidedLogDoc != null)
-                            voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetLastProcessByLogDocHQL(voidedLogDoc));
+                            voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(voidedLogDoc.Id, ProcessorEnum.SendProcessor));
 
                         if (voidedProcess != null && voidedLogDoc != null)
                         {
                             // remove o statistics do CT-e cancelado, para não percontabilizar.
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(voidedLogDoc.Id));
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
-                            {
-                                JobId = voidedProcess.JobId,
-                                ProcessDataId = voidedProcess.ProcessDataId,
-                                ProcessId = voidedProcess.Id,
-                                StatisticsDocumentType = StatisticsDocumentTypeEnum.SEND_DOCUMENT,
-                                StatisticsStatus = StatisticsStatusEnum.LOGDOC_ANULADO,
-                                LogDocId = voidedLogDoc.Id
-                            }));
+                            StatisticsVO voidedLogDocStatistic = _statisticsHelperCTe.CreateStatisticsItemHQL(_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(voidedProcess.ProcessDataId)).DocumentLegacy, voidedLogDoc.DocumentKey, StatisticsStatusEnum.Voided, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                            if (voidedLogDocStatistic != null)
+                                services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(voidedLogDocStatistic));
                         }
                         if (voidedLogDoc != null)
                         {
                             voidedLogDoc.AllowDelete = false;
-                            services.AddMethod(() => _servicesPool.LogDocumentService.PutHQL(voidedLogDoc));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetAllowDelete(voidedLogDoc.Id, false));
                         }
                         // Messages for this document are deleted at once, outside the transaction.
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.RemoveByLogDocIdHQL(recProcessor.ProcessorData.LogDocID));
                     }
-                    else if (cteType == CTeTypeEnum.REPLACEMENT)
+                    else if (cteType == CTeTypeEnum.Substituto)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCUMENTO_SUBSTITUIDO));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Replaced));
 
                         //Busca a chave do CT-e substituído
                         replacedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
-                        replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetByDocumentKeyHQL(replacedCTeKey));
+                        replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(_cteProcessor.TorrelioJob.Id, replacedCTeKey));
                         if (replacedLogDoc != null)
-                            replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetLastProcessByLogDocHQL(replacedLogDoc));
+                            replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(replacedLogDoc.Id, ProcessorEnum.SendProcessor));
 
                         if (replacedProcess != null && replacedLogDoc != null)
                         {
                             // remove o statistics do CT-e substituído, para não percontabilizar.
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.DeletePreviousStatisticHQL(replacedLogDoc.Id));
-                            services.AddMethod(() => _servicesPool.ProcessStatisticService.PutHQL(new ProcessStatisticVO
-                            {
-                                JobId = replacedProcess.JobId,
-                                ProcessDataId = replacedProcess.ProcessDataId,
-                                ProcessId = replacedProcess.Id,
-                                StatisticsDocumentType = StatisticsDocumentTypeEnum.SEND_DOCUMENT,
-                                StatisticsStatus = StatisticsStatusEnum.LOGDOC_REPLACED_BY_OTHER,
-                                LogDocId = replacedLogDoc.Id
-                            }));
+                            StatisticsVO replacedLogDocStatistic = _statisticsHelperCTe.CreateStatisticsItemHQL(_databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetByIdHQL(replacedProcess.ProcessDataId)).DocumentLegacy, replacedLogDoc.DocumentKey, StatisticsStatusEnum.Replaced, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                            if (replacedLogDocStatistic != null)
+                                services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(replacedLogDocStatistic));
                         }
                         if (replacedLogDoc != null)
                         {
                             replacedLogDoc.AllowDelete = false;
-                            services.AddMethod(() => _servicesPool.LogDocumentService.PutHQL(replacedLogDoc));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetAllowDelete(replacedLogDoc.Id, false));
                         }
-                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.DeleteByLogDocumentHQL(recProcessor.ProcessorData.LogDocID));
+                        _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.RemoveByLogDocIdHQL(recProcessor.ProcessorData.LogDocID));
                     }
 
-                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.APPROVED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.Authorized, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                     // The shared batch processor takes this document's XML and return. After the
                     // loop it holds the values of the last authorised document.
@@ -507,13 +483,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         bool linkedCanNotPrint = false;
                         if(!FSDAPrintBlockerManager.Instance.CanPrint(_cteProcessor.TorrelioJob.Id))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                StatusHistoryVO.SENT_TO_COLD));
-                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
-                            {
-                                LogDocumentId = recProcessor.ProcessorData.LogDocID,
-                                StatusCode = (int)LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO
-                            }));
+                            services.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold));
+                            services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.PrintBlockedByERP));
                             linkedCanNotPrint = true;
                         }
 
@@ -521,14 +492,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // below does check it.
                         if (recProcessor.ProcessorData.AddDataXml.Contains("BloquearImpressao"))
                         {
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                StatusHistoryVO.SENT_TO_COLD)));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.PutHQL(new LogDocumentStatusVO
-                            {
-                                LogDocumentId = recProcessor.ProcessorData.LogDocID,
-                                StatusCode = (int)LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA
-                            })));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA)));
                             linkedCanNotPrint = true;
                         }
 
@@ -539,26 +505,26 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         {
                             switch (child.OutputConnection.ConnectionType)
                             {
-                                case OutputConnectionType.FORMS:
+                                case OutputConnectionType.Form:
                                     if (linkedCanNotPrint)
                                         break;
 
                                     // Direct printing is skipped when any of these statuses was
                                     // already present before this return was handled, or when the
                                     // additional data asks for no printing.
-                                    if (!logDocStatusList.Contains(LogDocumentStatusEnum.ERRO_VALIDACAO_XML)
+                                    if (!logDocStatusList.Contains(LogDocumentStatusEnum.SchemaFail)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.RETENCAO_ICMS_PAUTA)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.BOLETO_NAO_EMITIDO_COBRANCA_ACESSORIA)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCFISC_CT_EMITIDO_COM_SUCESSO_TOMADOR_CONSUMIDOR)
-                                        && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO)
+                                        && !logDocStatusList.Contains(LogDocumentStatusEnum.PrintBlockedByERP)
                                         && !logDocStatusList.Contains(LogDocumentStatusEnum.DOCUMENTO_BLOQUEADO_IMPRESSAO_SEM_CONFIRMACAO_LEITURA)
                                         && (recProcessor.ProcessorData.AddDataXml == null || !recProcessor.ProcessorData.AddDataXml.InvariantContains("<NaoImprimirDocumento")))
                                     {
-                                        FormConnectionVO formConn = _databaseFacade.InvokeSingleMethod(() => _servicesPool.FormConnectionService.GetByIdJoinedHQL(child.OutputConnection.Id));
+                                        FormConnectionVO formConn = _databaseFacade.InvokeSingleMethod(() => _servicesPool.FormsConnectionService.GetByIdHQL(child.OutputConnection.Id));
 
                                         if (formConn.PrintDirect)
                                         {
-                                            FormsProcessorDTO formsProcessorDTO = (FormsProcessorDTO)_processorHelperCTe.GetFormsProcessorDTOHQL(recProcessor.ProcessorData, formConn, ref formsError, true, _xmlHelperCTe.IsCTeContingencyEmis(recProcessor.ProcessorData.TpEmis));
+                                            FormsProcessorDTO formsProcessorDTO = (FormsProcessorDTO)_processorHelperCTe.GetFormsProcessorDTOHQL(recProcessor.ProcessorData, formConn, ref formsError, true, _xmlHelperCTe.IsCTeContingencyEmis(recProcessor.ProcessorData.TpEmis), false);
                                             if (formsProcessorDTO != null)
                                             {
                                                 ProcessVO formsProcess = _processorHelperCTe.GetProcessVOHQL(child.OutputConnection.Id, ProcessorEnum.COMUM_IMPRESSAO, recProcessor.ProcessorData, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
@@ -570,8 +536,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                                     formsProcess.Printer.Id = formsProcessorDTO.PrinterId;
                                                 }
                                                 services.AddMethod(
-                                                    () => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                    StatusHistoryVO.SENT_TO_FORM))
+                                                    () => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoForms))
                                                 );
                                                 // The key is the DTO, so each print or cold DTO adds
                                                 // one entry. The pairs are queued only after the
@@ -587,14 +552,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     if (coldProcess.Job == null)
                                         coldProcess.Job = _cteProcessor.TorrelioJob;
 
-                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                        StatusHistoryVO.SENT_TO_COLD)));
+                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
                                     processPairs[coldProcessorDTO] = coldProcess;
 
                                     // For each cold connection, a cancellation or replacement also
                                     // queues a cold update for the document it refers to.
-                                    if ((cteType == CTeTypeEnum.CANCELLATION || cteType == CTeTypeEnum.REPLACEMENT) && (voidedLogDoc != null || replacedLogDoc != null))
+                                    if ((cteType == CTeTypeEnum.Anulacao || cteType == CTeTypeEnum.Substituto) && (voidedLogDoc != null || replacedLogDoc != null))
                                     {
 
                                         ColdUpdateProcessorDTO coldUpdateProcessorDTO = null;
@@ -604,16 +568,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         coldUpdateProcess.RegistryProcess = new ProcessVO();
 
 
-                                        if (cteType == CTeTypeEnum.CANCELLATION)
+                                        if (cteType == CTeTypeEnum.Anulacao)
                                         {
                                             coldUpdateProcessorDTO = (ColdUpdateProcessorDTO)_processorHelperCTe.GetColdUpdateProcessorDTO(recProcessor, child.OutputConnection, voidedCTeKey, voidedLogDoc.Id);
-                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.CANCELADO_OK;
+                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Voided;
                                             coldUpdateProcess.Kind = ProcessorEnum.COLD_UPDATE_CANCELLED;
                                         }
-                                        else if (cteType == CTeTypeEnum.REPLACEMENT)
+                                        else if (cteType == CTeTypeEnum.Substituto)
                                         {
                                             coldUpdateProcessorDTO = (ColdUpdateProcessorDTO)_processorHelperCTe.GetColdUpdateProcessorDTO(recProcessor, child.OutputConnection, replacedCTeKey, replacedLogDoc.Id);
-                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.DOCUMENTO_PROCESSADO_SUCESSO_COLD;
+                                            coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Replaced;
                                             coldUpdateProcess.Kind = ProcessorEnum.COLD_UPDATE_REPLACED;
                                         }
 
@@ -625,7 +589,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                                         coldUpdateProcess.Job = coldUpdateProcessorDTO.TorrelioJob;
                                         coldUpdateProcess.JobId = coldUpdateProcess.Job.Id;
-                                        coldUpdateProcess.ProcessStatus = ProcessStatusEnum.ADDED;
+                                        coldUpdateProcess.ProcessStatus = ProcessStatusEnum.NotProcessed;
 
                                         coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetByIdHQL(recProcessor.ProcessorData.RegistryProcessID));
                                         coldUpdateProcess.RegistryProcessId = coldUpdateProcess.RegistryProcess.Id;
@@ -636,11 +600,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         // and does not save it.
                                         coldUpdateProcess.LogDocument.DocumentKey = coldUpdateProcessorDTO.DocumentKey;
 
-                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                            StatusHistoryVO.CN_RECEIVED_SENT_TO_COLD)));
+                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
-                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(coldUpdateProcess.LogDocument.Id,
-                                                                                                                                                            StatusHistoryVO.SENT_TO_COLD)));
+                                        services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, coldUpdateProcess.LogDocument.Id, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
                                         processPairs[coldUpdateProcessorDTO] = coldUpdateProcess;
                                     }
@@ -658,13 +620,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     _log.DebugFormat("Documento: {0} - lote: {1} - DENEGADO", chaveCte, batchId);
                     // The denied path saves the process and reprocess counter at once, not through
                     // the queued transaction.
-                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetProcessFileNameHQL(recProcessor.ProcessorData.ProcessDataID)) } };
+                    ProcessVO process = new ProcessVO { Id = recProcessor.ProcessorData.ProcessID, ProcessData = new ProcessDataVO { Id = recProcessor.ProcessorData.ProcessDataID, ProcessFileName = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetInputFileName(recProcessor.ProcessorData.ProcessDataID)) } };
 
                     recProcessor.ProcessorData.eAutXml = protCTeXml;
                     process.ProcessData.RetXml = recProcessor.ProcessorData.eAutXml;
                     process.ProcessStatus = ProcessStatusEnum.Processed;
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.PutHQL(process));
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementReprocessCtHQL(recProcessor.ProcessorData.LogDocID));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));
 
                     string fileNameToJob = chAutorizacao + "-cte.xml";
                     _repository.AddFile(recProcessor.ProcessorData.eXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
@@ -687,8 +649,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     ProcessVO coldProcess = _processorHelperCTe.GetProcessVOHQL(child.OutputConnection.Id, ProcessorEnum.CTE_COLD_OUTPUT_PROCESSOR, recProcessor.ProcessorData, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                                     coldProcess.Job = _cteProcessor.TorrelioJob;
 
-                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID,
-                                                                                                                                                        StatusHistoryVO.SENT_TO_COLD)));
+                                    services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold)));
 
                                     coldProcessorDTO.ProcessDataID = coldProcess.ProcessDataId;
                                     // The cold output for a denied document is flagged as
@@ -703,12 +664,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     fileNameToJob = chAutorizacao + "-den.xml";
                     _repository.AddFile(protCTeXml, fileNameToJob, _cteProcessor.TorrelioJob.Id, recProcessor.ProcessorData.DocumentKey, recProcessor.ProcessorData.LogDocID);
 
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.FORMS, batchId, _log));
-                    services.AddMethod(() => _processorHelperCTe.CheckOrCreatePrintProcessHQL(recProcessor.ProcessorData, OutputConnectionType.Cold, batchId, _log, true));
+                    // The cold processes of the denied document are created per link-group child above.
 
                     if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                        services.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                     }
 
                     _integrationHelper.CreateIntegrationProcessHQL(
@@ -719,9 +679,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         recProcessor.ProcessorData.RegistryProcessID,
                                         services);
 
-                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.DENIED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(recProcessor.ProcessorData.eXml, recProcessor.ProcessorData.DocumentKey, StatisticsStatusEnum.Forbidden, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 }
                 else
                 {
@@ -730,11 +690,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // document is marked pending consult and a timeout integration is queued.
                     if (cStat == 204)
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.PENDENTE_CONSULTA));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.ReturnPendency));
 
                         if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID))
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.UpdateSendStatusHQL(recProcessor.ProcessorData.LogDocID));
+                            services.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.SendPending));
                         }
 
                         _integrationHelper.CreateIntegrationProcessHQL(
@@ -747,13 +707,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     else
                     {
-                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.UpdateHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.Rejected));
-                        services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.REJECTED));
+                        services.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.Rejected));
+                        services.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, (int)Messages.ErroDocumentoRejeitado));
 
                         // A rejected contingency document that is waiting and not pending
                         // validation gets a rejected integration. In every other case it gets a
                         // SENT_TO_COLD history entry.
-                        if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID) && !_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.DOCFISC_CT_CONTINGENCIA_PENDENTE_VALIDACAO))
+                        if (_contingencyHelper.IsContingency(recProcessor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbiddenHQL(_cteProcessor.TorrelioJob as TorrelioCteJobVO, recProcessor.ProcessorData.LogDocID) && !_servicesPool.LogDocumentStatusService.HasStatusHQL(recProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.ContingencyInProcess))
                         {
                             _integrationHelper.CreateIntegrationProcessHQL(
                                                 recProcessor.ProcessorData,
@@ -765,31 +725,30 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                         else
                         {
-                            services.AddMethod(() => _servicesPool.LogDocumentService.IncrementHistoryHQL(recProcessor.ProcessorData.LogDocID, StatusHistoryVO.SENT_TO_COLD));
+                            services.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Sucesso, (int)Messages.EnviandoDocumentoCold));
                         }
                     }
 
                     // The rejection statistic uses the sent XML without namespaces and the key
                     // with its "CTe" prefix. The approved and denied paths use the processor's
                     // eXml and key.
-                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(uf, chAutorizacao, StatisticsStatusEnum.REJECTED, StatisticsDocumentTypeEnum.SEND_DOCUMENT, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
+                    StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItemHQL(uf, chAutorizacao, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _cteProcessor.TorrelioJob, _cteConnection.AmbientType);
                     if (statisticItem != null)
-                        services.AddMethod(() => _servicesPool.StatisticService.PutHQL(statisticItem));
+                        services.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 }
                 // Every handled document, including rejected ones, is checked for automatic
                 // reprocessing with its final cStat.
                 _processorHelperCTe.VerifyProcessForAutoReprocessHQL(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, _log);
 
-                LogDocumentVO logDocument = new LogDocumentVO { Id = recProcessor.ProcessorData.LogDocID, DocumentStatus = DocumentStatusEnum.RECEPTION_COMPLETE };
-                services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.PutHQL(logDocument)));
+                services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized)));
             }
 
             // This log counts IdentifyList, which is not the same as the number of replies
             // handled.
             _log.DebugFormat("Terminou de varrer as {0} notas do lote: {1}", ((EletronicSendProcessorDTO)_cteProcessor).IdentifyList.Count, batchId);
-            _batch.BatchStatus = BatchStatusEnum.LOTE_PROCESSADO;
+            _batch.BatchStatus = BatchStatusEnum.Received;
             _batch.Id = Convert.ToInt64(batchId);
-            services.AddMethod(() => _servicesPool.LotCteService.PutHQL(_batch));
+            services.AddMethod(() => _servicesPool.BatchService.UpdateById(_batch, _batch.GetPropertyInfo(() => _batch.BatchStatus)));
 
             // Batch documents that had no reply are handled here. They are listed in docKeyList
             // but were never added to cteProcessed.

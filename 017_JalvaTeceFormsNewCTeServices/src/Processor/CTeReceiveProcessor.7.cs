@@ -100,11 +100,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                              recProcessor.ProcessorData.ProcessID
                     , recProcessor.ProcessorData.LogDocID
-                    , MessageKindEnum.ReceiveDocument
-                    , StatusMessages.SEFAZ
+                    , MessageKindEnum.CTe
+                    , StatusMessages.Informativo
                     , globalSefazMessageCode
                     , globalSefazMessage
-                    , MessageType.All
+                    , MessageType.Geral
                         ));
                     });
                 }
@@ -134,11 +134,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                      recProcessor.ProcessorData.ProcessID
             , recProcessor.ProcessorData.LogDocID
-            , MessageKindEnum.ReceiveDocument
-            , StatusMessages.SEFAZ
+            , MessageKindEnum.CTe
+            , StatusMessages.Informativo
             , globalSefazMessageCode
             , globalSefazMessage
-            , MessageType.All
+            , MessageType.Geral
                 ));
             }
         }
@@ -182,18 +182,18 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                         recProcessor.ProcessorData.ProcessID
              , recProcessor.ProcessorData.LogDocID
-             , MessageKindEnum.ReceiveDocument
-             , StatusMessages.System
-             , Messages.SEFAZ_INDISPONIVEL_BASE_CENTRAL.GetHashCode()));
+             , MessageKindEnum.Geral
+             , StatusMessages.Informativo
+             , Messages.SEFAZ_INDISPONIBILIZADA.GetHashCode()));
             }
             else
             {
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(
                       recProcessor.ProcessorData.ProcessID
           , recProcessor.ProcessorData.LogDocID
-          , MessageKindEnum.ReceiveBatch
-          , StatusMessages.System
-                    , Messages.SEFAZ_INDISPONIVEL.GetHashCode()));
+          , MessageKindEnum.Geral
+          , StatusMessages.Informativo
+                    , Messages.SEFAZ_INDISPONIBILIZADA.GetHashCode()));
             }
         }
         private void UpdateProcessIdList()

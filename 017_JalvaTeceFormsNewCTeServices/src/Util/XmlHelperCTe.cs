@@ -246,21 +246,32 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             return false;
         }
 
+        /// <summary>
+        /// The document key signed with the certificate's private key (RSA-SHA1, Base64), the sign parameter
+        /// of a contingency QR code link (as the Connector signs the MDF-e contingency QR code).
+        /// </summary>
+        private static string CreateSignatureForQRcode(string certificateName, string documentKey)
+        {
+            var certificate = HelperXml.GetCertificate(certificateName, false);
+            using (var rsa = System.Security.Cryptography.X509Certificates.RSACertificateExtensions.GetRSAPrivateKey(certificate))
+                return Convert.ToBase64String(rsa.SignData(Encoding.UTF8.GetBytes(documentKey), System.Security.Cryptography.HashAlgorithmName.SHA1, System.Security.Cryptography.RSASignaturePadding.Pkcs1));
+        }
+
         public string SignXmlNullifyCTe(string xmlNullify, string certificateName, bool connStatus)
         {
             // Any existing signature is removed before signing infInut, so signing the same
             // request again does not leave two signatures. connStatus is not read.
-            return SecurityHelper.SignElement(RemoveSignature(xmlNullify), "infInut", certificateName);
+            return HelperXml.SignElement(RemoveSignature(xmlNullify), "infInut", certificateName);
         }
 
         public string SignXmlEventCTe(string xmlEvent, string certificateName, bool connStatus)
         {
-            return SecurityHelper.SignElement(RemoveSignature(xmlEvent), "infEvento", certificateName);
+            return HelperXml.SignElement(RemoveSignature(xmlEvent), "infEvento", certificateName);
         }
 
         public string SignEPECCTe(string xmlEPEC, string certName, bool connStatus)
         {
-            return SecurityHelper.SignElement(RemoveSignature(xmlEPEC), "infEvento", certName);
+            return HelperXml.SignElement(RemoveSignature(xmlEPEC), "infEvento", certName);
         }
 
         /// <summary>
@@ -280,28 +291,28 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var integrationHelper = (IIntegrationHelper)SpringContextManager.Instance.GetObject("IntegrationHelper");
                 log.DebugFormat("A assinatura do documento ultrapassou o tempo limite. Processo {0}", processorDTO.ProcessID);
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processorDTO.ProcessID, ProcessStatusEnum.Error));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
                 var process = _pool.ProcessService.LoadById(processorDTO.ProcessID);
                 var logDocument = _pool.LogDocumentService.LoadById(processorDTO.LogDocID);
 
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                                                                                                         MessageKindEnum.Internal, StatusMessages.PreviousMessage,
-                                                                                                         JalvaTec.eFormsMessages.Messages.SAFX32_100.GetHashCode(), null, MessageType.Technic));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SignedError));
+                                                                                                         MessageKindEnum.Geral, StatusMessages.Informativo,
+                                                                                                         JalvaTec.eFormsMessages.Messages.ErroAssinaturaDigital.GetHashCode(), null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SignatureFail));
 
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, process, ProcessorEnum.TorrelioCteXmlGenerator);
                 return false;
             }
-            catch (Core.Exceptions.BusinessException ex)
+            catch (JalvaTec.eForms.VO.BusinessException ex)
             {
                 var integrationHelper = (IIntegrationHelper)SpringContextManager.Instance.GetObject("IntegrationHelper");
                 var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processorDTO.ProcessID));
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Internal,
-                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.CTeX100.GetHashCode(), null, MessageType.Technic));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.RejectedByValidation));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral,
+                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.ErroValidacaoDadosDocumento.GetHashCode(), null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.SchemaFail));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioCteXmlGenerator);
                 return false;
             }
@@ -310,10 +321,10 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 var integrationHelper = (IIntegrationHelper)SpringContextManager.Instance.GetObject("IntegrationHelper");
                 var proc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processorDTO.ProcessID));
                 var logdoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processorDTO.LogDocID));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Error));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Internal,
-                                                                                                        StatusMessages.PreviousMessage, JalvaTec.eFormsMessages.Messages.NFeX100.GetHashCode(), null, MessageType.Technic));
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.Exception));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral,
+                                                                                                        StatusMessages.Informativo, JalvaTec.eFormsMessages.Messages.ErroGeracaoArquivoEnvio.GetHashCode(), null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(proc, logdoc, null, LogDocumentStatusEnum.Failed));
                 integrationHelper.CreateIntegrationProcess(processorDTO.TorrelioJob, proc, ProcessorEnum.TorrelioNFeXmlGenerator);
                 return false;
             }
@@ -796,7 +807,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                 // certificate, appended as a sign parameter.
                 if (isContingency)
                 {
-                    var signature = SecurityHelper.CreateSignatureForQRcode(certificateName, documentKey);
+                    var signature = CreateSignatureForQRcode(certificateName, documentKey);
                     link = GenerateQRCodeLinkContingency(documentKey, tpAmb, signature);
                 }
                 else
@@ -1168,7 +1179,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
             locInfEvento.tpAmb = ((EletronicOutputConnectionVO)connection).AmbientType.ToString();
 
-            locInfEvento.cnpj = DocumentKeyHelper.GetCNPJFromDocumentKey(documentKey);
+            locInfEvento.cnpj = JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(documentKey);
 
             locInfEvento.chCTe = documentKey;
 
@@ -1513,7 +1524,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             string messageCTe = MessageFactory.CTe200.GetMessage(cstat);
             // A log document that passed through the SentLiberation status is reported with
             // emission type "2".
-            string tpEmis = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.SentLiberation)) ? "2" : "1";
+            string tpEmis = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.HasStatus(logDocId, LogDocumentStatusEnum.CTeFS)) ? "2" : "1";
             return GetSendXmlERP(documentKey, cstat, messageCTe, tpAmb, null, tpEmis, "000000000000000");
         }
 
@@ -1591,11 +1602,11 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             // placed with the QR group taken into account.
             if (xmlCTe.Contains("<infCTeSupl>"))
             {
-                return SecurityHelper.SignElement(RemoveSignature(xmlCTe), "infCte", certName, "infCTeSupl");
+                return HelperXml.SignElement(RemoveSignature(xmlCTe), "infCte", certName, "infCTeSupl");
             }
             else
             {
-                return SecurityHelper.SignElement(RemoveSignature(xmlCTe), "infCte", certName);
+                return HelperXml.SignElement(RemoveSignature(xmlCTe), "infCte", certName);
             }
         }
 
@@ -1629,7 +1640,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
         public string SignXmlCancCTe (string xmlCanc, string certificateName, bool connStatus)
         {
-            return SecurityHelper.SignElement (RemoveSignature (xmlCanc), "infCanc", certificateName);
+            return HelperXml.SignElement(RemoveSignature (xmlCanc), "infCanc", certificateName);
         }
 
         public string GetXmlWithNRegEPEC(IProcessorDTO processor, string eXml)
@@ -2220,7 +2231,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
         /// <param name="cstat">ds_codigo from CodMsg SummaryTable</param>
         /// <param name="xMotivo">xMotivo from SEFAZ response</param>
         /// <returns> Returns concatenated message when there are differences between system default message and XML </returns>
-        public string GetDynamicMessage(int cstat, string xMotivo, string strRecRecepcao)
+        public string GetDynamicMessage(int cstat, string xMotivo, string strRecRecepcao = null)
         {
             JalvaTec.eFormsMessages.IMessageFactory messageFactory = new JalvaTec.eFormsMessages.CTeSendFactory();
 

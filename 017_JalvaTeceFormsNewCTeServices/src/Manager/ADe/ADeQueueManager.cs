@@ -100,15 +100,14 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
         /// </summary>
         private void StartADeSendThread()
         {
-            // The thread is created by method name on this instance, so the queue methods must
-            // keep the names "ProcessADeSendQueue", "ProcessADeConsultQueue" and
-            // "ProcessADeReturnQueue".
+            // The thread runs the Spring object of that name, built with this manager as its
+            // argument.
             ConnectorServiceThreadManager.Instance.CreateMonitoredThread(
                 "ProcessADeSendQueue",
                 ThreadNamesConstants.ADeSendQueue(CteJob.Id),
                 ThreadPriority.Normal,
                 false,
-                this);
+                new object[] { this });
 
             LastADeSent = DateTime.Now;
         }
@@ -123,7 +122,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 ThreadNamesConstants.ADeConsultQueue(CteJob.Id),
                 ThreadPriority.Normal,
                 false,
-                this);
+                new object[] { this });
 
             // Writes LastADeSent, not LastADeConsulted, so the consult timestamp is never set
             // here.
@@ -140,7 +139,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 ThreadNamesConstants.ADeReturnQueue(CteJob.Id),
                 ThreadPriority.Normal,
                 false,
-                this);
+                new object[] { this });
 
             // Writes LastADeSent, not LastADeReturned, so the return timestamp is never set here.
             LastADeSent = DateTime.Now;
@@ -168,14 +167,14 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 }
 
                 // Adiciona o status de aguardando envio
-                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.ADeWaitingSend))
+                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.SendPendencyADe))
                 {
                     // The status is written only when absent, so a retried item does not get a
                     // second waiting status.
                     var currentProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessorData.ProcessID));
                     var currentLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
-                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.ADeWaitingSend);
+                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.SendPendencyADe);
                 }
 
                 // Queued only after the waiting status exists, so the worker never sees an item
@@ -204,12 +203,12 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
                 }
 
                 // Adiciona o status de aguardando consulta
-                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.ADeWaitingConsult))
+                if (!_pool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.ReturnPendencyADe))
                 {
                     var currentProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.LoadById(processor.ProcessorData.ProcessID));
                     var currentLogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
-                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.ADeWaitingConsult);
+                    _pool.LogDocumentStatusService.InsertLogStatus(currentProcess, currentLogDocument, null, LogDocumentStatusEnum.ReturnPendencyADe);
                 }
 
                 ProcessorsToConsult.Add(processor);

@@ -40,7 +40,7 @@ using JalvaTec.eForms.Services.Util;
 using JalvaTec.eForms.VO;
 using JalvaTec.Security;
 using JalvaTec.Services.Util;
-using JalvaTec.Util;
+using Compression = JalvaTec.Util.Compression;
 using JalvaTec.Util.Log;
 using System;
 using System.Linq;
@@ -51,6 +51,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using System.Xml.XPath;
+using DocSearchManager = JalvaTec.eForms.Services.Util.DocSearchManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
 {
@@ -985,8 +986,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                             _Pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
                         _DatabaseAccessFacade.InvokeSingleMethod(() =>
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Sucesso,
-                                    (int)JalvaTec.eFormsMessages.Messages.ConsultSuccess));
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Sucesso,
+                                    (int)JalvaTec.eFormsMessages.Messages.ConsultandoStatusDocumento));
                     }
 
                     _logConsult.DebugFormat("Consultando na SEFAZ o documento {0}", documentKey);
@@ -1032,9 +1033,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                             _Pool.LogDocumentService.LoadById(processor.ProcessorData.LogDocID));
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ConsultFailnfeWS);
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.ErroComunicacaoWebServiceConsulta);
                         else
-                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Consult, StatusMessages.Alert, (int)JalvaTec.eFormsMessages.Messages.ConsultFailcteWS);
+                            _Pool.LogDocumentMessageService.InsertLogMessage(proc, logdoc, MessageKindEnum.Geral, StatusMessages.Informativo, (int)JalvaTec.eFormsMessages.Messages.ErroComunicacaoWebServiceConsulta);
                     }
 
                     _logConsult.ErrorFormat("Erro Consultando na SEFAZ o documento {0} - Detalhes: {1}", documentKey, ex.FormatExceptionMsg());
@@ -1046,7 +1047,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
             }
 
             if (conferenceCount > 3 && string.IsNullOrWhiteSpace(retorno))
-                throw new SEFAZConsultException("Webservice indisponível");
+                throw new JalvaTec.eForms.VO.SEFAZConsultException("Webservice indisponível");
 
             return retorno;
         }
@@ -1163,7 +1164,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
             }
             catch (Exception)
             {
-                _Log.Debug(JalvaTec.Services.Util.MessageFactory.Geral.GetMessage((int)JalvaTec.eFormsMessages.Messages.DS_ERROR));
+                _Log.Debug(JalvaTec.Services.Util.MessageFactory.Geral.GetMessage((int)JalvaTec.eFormsMessages.Messages.MSG_FALHA_NA_COMUNICACAO_COM_O_DOCSEARCH));
             }
         }
 

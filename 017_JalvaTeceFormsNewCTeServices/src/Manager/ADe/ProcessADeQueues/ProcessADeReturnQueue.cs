@@ -106,12 +106,12 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             // back into the job's batch send queue.
                             if (paramLiberacaoNC == "002" || paramLiberacaoNC == "003")
                             {
-                                process.ProcessStatus = ProcessStatusEnum.LogProcessAuthorizing;
+                                process.ProcessStatus = ProcessStatusEnum.NotProcessed;
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.NotAuthCTeInSEFAZ));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
-                                    (int)Messages.ConsultaNaoAutorizadaSefaz));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SefazDocumentNotFound));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
+                                    (int)Messages.documento_nao_encontrado_na_sefaz));
 
                                 // The send queue is looked up through the Spring container for
                                 // this job and processor, so the processor must be a
@@ -125,7 +125,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                             }
                             else
                             {
-                                process.ProcessStatus = ProcessStatusEnum.LogProcessEndProcess;
+                                process.ProcessStatus = ProcessStatusEnum.Processed;
                                 _transactionManager.AddMethod(() => _pool.ProcessService.UpdateById(process, process.GetPropertyInfo(() => process.ProcessStatus)));
 
                                 // The stored return XML is replaced by the infDOCCTe element from
@@ -137,9 +137,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                                 processor.ProcessorData.eAutXml = process.ProcessData.RetXml;
                                 _transactionManager.AddMethod(() => _pool.ProcessDataService.UpdateById(process.ProcessData, process.ProcessData.GetPropertyInfo(() => process.ProcessData.CompressedRetXml)));                               
                                 _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.SentToADe));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.ConsultaAutorizadaViaADe, LogDocumentStatusEnum.WaitingADeReturn, MessageKindEnum.CTeAuthorization));
-                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Erro,
-                                    (int)Messages.ConsultaAutorizadaViaADe));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.EntryToADeAuthorizedReceived, LogDocumentStatusEnum.ReturnPendencyADe, MessageKindEnum.Geral));
+                                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro,
+                                    (int)Messages.EntryToADeAuthorizedReceived));
                                 logDocument.DocumentStatus = 2;
                                 _transactionManager.AddMethod(() => _pool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
                                 
@@ -183,8 +183,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
         {
             if (!paramLiberacaoNC.Equals("002"))
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.CheckInconsistency));
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTeAuthorization, StatusMessages.Warning, (int)Messages.MensagemCheckInconsistency));
+                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ADeFiscalInconsistency));
+                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Informativo, (int)Messages.InconsistenciaFiscalEncontradaPelaAuditoriaEletronica));
             }
         }
     }   

@@ -59,7 +59,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             foreach (KeyValuePair<Int64, SimpleJobVO> item in _jobs)
             {
                 // É evento ?
-                if (item.Value.Kind == TorrelioJobType.ProcessEvent || item.Value.Kind == TorrelioJobType.ExecuteEvent)
+                if (item.Value.Kind == TorrelioJobType.Event || item.Value.Kind == TorrelioJobType.Event)
                 {
                     if (selectedJobIds.Contains(item.Value.Id) && item.Value.ExecutorId > 0 && _entryInstanceIdsByExecutor.ContainsKey(item.Value.ExecutorId))
                     {
@@ -91,7 +91,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             foreach (KeyValuePair<Int64, SimpleJobVO> item in _jobs)
             {
                 // Não é evento
-                if (item.Value.Kind == TorrelioJobType.ProcessEvent || item.Value.Kind == TorrelioJobType.ExecuteEvent)
+                if (item.Value.Kind == TorrelioJobType.Event || item.Value.Kind == TorrelioJobType.Event)
                     continue;
 
                 if (selectedJobIds.Contains(item.Value.Id) && item.Value.ExecutorId > 0 && _outInstanceIdsByExecutor.ContainsKey(item.Value.ExecutorId))
@@ -150,7 +150,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                 foreach (Int32 jobId in _dicPendingProcess.Keys)
                 {
                     // Ignora eventos
-                    if (_dicPendingProcess[jobId].Job.Kind == TorrelioJobType.ProcessEvent || _dicPendingProcess[jobId].Job.Kind == TorrelioJobType.ExecuteEvent)
+                    if (_dicPendingProcess[jobId].Job.Kind == TorrelioJobType.Event || _dicPendingProcess[jobId].Job.Kind == TorrelioJobType.Event)
                         continue;
 
                     DataRow row = dsPendingProcess.Tables[0].NewRow();
@@ -251,44 +251,44 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             else
             {
                 btnDefer.Enabled = true;
-                PrepareCheckboxAndNumericTxt(chkSend, txtCountSend, lbOfSend, jobPendingProcess.GetTotal(ProcessorEnum.Send));
-                PrepareCheckboxAndNumericTxt(chkCancel, txtCountCancel, lbOfCancel, jobPendingProcess.GetTotal(ProcessorEnum.Cancel));
-                PrepareCheckboxAndNumericTxt(chkInut, txtCountInut, lbOfInut, jobPendingProcess.GetTotal(ProcessorEnum.Inut));
-                PrepareCheckboxAndNumericTxt(chkCancInut, txtCountCancInut, lbOfCancInut, jobPendingProcess.GetTotal(ProcessorEnum.CancInut));
-                PrepareCheckboxAndNumericTxt(chkCancInutCTe, txtCountCancInutCTe, lbOfCancInutCTe, jobPendingProcess.GetTotal(ProcessorEnum.CancInutCTe));
-                PrepareCheckboxAndNumericTxt(chkColdAut, txtCountColdAut, lbOfColdAut, jobPendingProcess.GetTotal(ProcessorEnum.ColdAut));
-                PrepareCheckboxAndNumericTxt(chkColdCanc, txtCountColdCanc, lbOfColdCanc, jobPendingProcess.GetTotal(ProcessorEnum.ColdCanc));
+                PrepareCheckboxAndNumericTxt(chkSend, txtCountSend, lbOfSend, jobPendingProcess.GetTotal(ProcessorEnum.NFeSend));
+                PrepareCheckboxAndNumericTxt(chkCancel, txtCountCancel, lbOfCancel, jobPendingProcess.GetTotal(ProcessorEnum.NFeCancel));
+                PrepareCheckboxAndNumericTxt(chkInut, txtCountInut, lbOfInut, jobPendingProcess.GetTotal(ProcessorEnum.NFeNullify));
+                PrepareCheckboxAndNumericTxt(chkCancInut, txtCountCancInut, lbOfCancInut, jobPendingProcess.GetTotal(ProcessorEnum.NFeCancelOrInut));
+                PrepareCheckboxAndNumericTxt(chkCancInutCTe, txtCountCancInutCTe, lbOfCancInutCTe, jobPendingProcess.GetTotal(ProcessorEnum.CTeCancelOrInut));
+                PrepareCheckboxAndNumericTxt(chkColdAut, txtCountColdAut, lbOfColdAut, jobPendingProcess.GetTotal(ProcessorEnum.ColdSend));
+                PrepareCheckboxAndNumericTxt(chkColdCanc, txtCountColdCanc, lbOfColdCanc, jobPendingProcess.GetTotal(ProcessorEnum.ColdSendCanc));
                 PrepareCheckboxAndNumericTxt(chkColdUpdateVoided, txtCountColdUpdateVoided, lbOfColdUpdateVoided, jobPendingProcess.GetTotal(ProcessorEnum.ColdUpdateVoided));
                 PrepareCheckboxAndNumericTxt(chkColdUpdateReplaced, txtCountColdUpdateReplaced, lbOfColdUpdateReplaced, jobPendingProcess.GetTotal(ProcessorEnum.ColdUpdateReplaced));
-                PrepareCheckboxAndNumericTxt(chkColdRelated, txtCountColdRelated, lbOfColdRelated, jobPendingProcess.GetTotal(ProcessorEnum.ColdRelated));
+                PrepareCheckboxAndNumericTxt(chkColdRelated, txtCountColdRelated, lbOfColdRelated, jobPendingProcess.GetTotal(ProcessorEnum.ColdUpdateRelated));
                 PrepareCheckboxAndNumericTxt(chkB2B, txtCountB2B, lbOfB2B, jobPendingProcess.GetTotal(ProcessorEnum.B2B));
                 PrepareCheckboxAndNumericTxt(chkB2BDirectory, txtCountB2BDirectory, lblOfB2BDirectory, jobPendingProcess.GetTotal(ProcessorEnum.B2BDirectory));
-                PrepareCheckboxAndNumericTxt(chkForms, txtCountForms, lbOfForms, jobPendingProcess.GetTotal(ProcessorEnum.Forms));
-                PrepareCheckboxAndNumericTxt(chkImprControl, txtCountImprControl, lbOfImprControl, jobPendingProcess.GetTotal(ProcessorEnum.ImprControl));
-                PrepareCheckboxAndNumericTxt(chkRetRec, txtCountRetRec, lbOfRetRec, jobPendingProcess.GetTotal(ProcessorEnum.RetRec));
-                PrepareCheckboxAndNumericTxt(chkRec, txtCountRec, lbOfRec, jobPendingProcess.GetTotal(ProcessorEnum.Rec));
+                PrepareCheckboxAndNumericTxt(chkForms, txtCountForms, lbOfForms, jobPendingProcess.GetTotal(ProcessorEnum.FormsSend));
+                PrepareCheckboxAndNumericTxt(chkImprControl, txtCountImprControl, lbOfImprControl, jobPendingProcess.GetTotal(ProcessorEnum.FormsReceive));
+                PrepareCheckboxAndNumericTxt(chkRetRec, txtCountRetRec, lbOfRetRec, jobPendingProcess.GetTotal(ProcessorEnum.RetReception));
+                PrepareCheckboxAndNumericTxt(chkRec, txtCountRec, lbOfRec, jobPendingProcess.GetTotal(ProcessorEnum.Reception));
                 PrepareCheckboxAndNumericTxt(chkRegistry, txtCountRegistry, lbOfRegistry, jobPendingProcess.GetTotal(ProcessorEnum.Registry));
-                PrepareCheckboxAndNumericTxt(chkAdjust, txtCountAdjust, lbOfAdjust, jobPendingProcess.GetTotal(ProcessorEnum.Adjust));
-                PrepareCheckboxAndNumericTxt(chkAdjust, txtCountAdjust, lbOfAdjust, jobPendingProcess.GetTotal(ProcessorEnum.AdjustLawson));
-                PrepareCheckboxAndNumericTxt(chkAdjust, txtCountAdjust, lbOfAdjust, jobPendingProcess.GetTotal(ProcessorEnum.AdjustMapperSped));
+                PrepareCheckboxAndNumericTxt(chkAdjust, txtCountAdjust, lbOfAdjust, jobPendingProcess.GetTotal(ProcessorEnum.NFeAdjust));
+                PrepareCheckboxAndNumericTxt(chkAdjust, txtCountAdjust, lbOfAdjust, jobPendingProcess.GetTotal(ProcessorEnum.CTeAdjust));
+                PrepareCheckboxAndNumericTxt(chkAdjust, txtCountAdjust, lbOfAdjust, jobPendingProcess.GetTotal(ProcessorEnum.MDFeAdjust));
                 PrepareCheckboxAndNumericTxt(chkB2BEvent, txtCountB2BEvent, lblOfB2BEvent, jobPendingProcess.GetTotal(ProcessorEnum.B2BEvent));
                 PrepareCheckboxAndNumericTxt(chkB2BEventDirectory, txtCountB2BEventDirectory, lblOfB2BEventDirectory, jobPendingProcess.GetTotal(ProcessorEnum.B2BEventDirectory));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.Evento));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoGenerico));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoDFe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoInutDFe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoNFSe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoInutNFSe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoCTe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoInutCTe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoMDFe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoInutMDFe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoNFe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoInutNFe));
-                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventoCCe));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.NFeRequestOfExtensionFirstTimeEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.NFeRequestOfExtensionSecondTimeEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.NFeCancelOfRequestOfExtensionSecondTimeEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.MDFeConductorInclusionEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.MDFeTransportPaymentEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.MDFePaymentAlterationEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.CTeCCeEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.CTeCancEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.MDFeCloseEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.MDFeCancelEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.NFeCancelEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.NFeCancelOfRequestOfExtensionFirstTimeEvent));
+                PrepareCheckboxAndNumericTxt(chkEvento, txtCountEvento, lblOfEvento, jobPendingProcess.GetTotal(ProcessorEnum.NFeCCe));
                 PrepareCheckboxAndNumericTxt(chkColdSendEvent, txtCountColdSendEvent, lblOfColdSendEvent, jobPendingProcess.GetTotal(ProcessorEnum.ColdSendEvent));
-                PrepareCheckboxAndNumericTxt(chkLoteEvento, txtCountLoteEvento, lblOfLoteEvento, jobPendingProcess.GetTotal(ProcessorEnum.LoteEvento));
-                PrepareCheckboxAndNumericTxt(chkDocEvento, txtCountDocEvento, lblOfDocEvento, jobPendingProcess.GetTotal(ProcessorEnum.DocEvento));
+                PrepareCheckboxAndNumericTxt(chkLoteEvento, txtCountLoteEvento, lblOfLoteEvento, jobPendingProcess.GetTotal(ProcessorEnum.EventLot));
+                PrepareCheckboxAndNumericTxt(chkDocEvento, txtCountDocEvento, lblOfDocEvento, jobPendingProcess.GetTotal(ProcessorEnum.RegistryEvent));
 
                 // Every checkbox was just unchecked, so this recomputation leaves btnDefer
                 // disabled until the operator checks a process type.
