@@ -81,7 +81,8 @@ namespace Infragistics.Win.UltraWinGrid
         void Bind()
         {
             var value = source;
-            // Designer code binds between the data set's BeginInit and EndInit, while its tables are held back: bind at its EndInit.
+            // Designer code binds between the data set's BeginInit and EndInit, while its tables are held back: bind once it
+            // is initialised, and not before the combo's own EndInit (the form's other data sets are initialised by then).
             if (value is DataSet pending && !pending.IsInitialized)
             {
                 pending.Initialized -= SourceInitialized;
@@ -89,6 +90,9 @@ namespace Infragistics.Win.UltraWinGrid
                 return;
             }
             var list = value is DataSet ds && !string.IsNullOrEmpty(DataMember) ? ds.Tables[DataMember] : value is DataSet ds0 && ds0.Tables.Count > 0 ? ds0.Tables[0] : value;
+            // The combo keeps its own binding context, as an UltraCombo keeps its own list: binding it makes no binding
+            // context for the whole form, whose grids may be bound to data sets still initialising.
+            if (!ownContext) { ownContext = true; BindingContext = new BindingContext(); }
             base.DataSource = list;
             // The band's columns follow the table's, so a row's cells can be read by position as well as by key.
             var table = list as DataTable ?? (list as DataView)?.Table;
@@ -103,8 +107,11 @@ namespace Infragistics.Win.UltraWinGrid
         void SourceInitialized(object sender, EventArgs e)
         {
             ((DataSet)sender).Initialized -= SourceInitialized;
-            if (ReferenceEquals(sender, source)) Bind();
+            if (!ReferenceEquals(sender, source)) return;
+            if (initializing) bindAtEndInit = true;
+            else Bind();
         }
+        bool initializing, bindAtEndInit, ownContext;
         public void DataBind() { var ds = base.DataSource; base.DataSource = null; DataSource = ds; }
 
         /// <summary>The chosen row's ValueMember value (the text when nothing in the list matches and the list is not enforced).</summary>
@@ -153,7 +160,11 @@ namespace Infragistics.Win.UltraWinGrid
         public void RemoveColumn(UltraGridColumn column) { }
         public bool IsSelectedListRow(UltraGridRow row) => row.Index == (Items.Count == 0 ? pendingSelection : SelectedIndex);
         public void SelectListRow(UltraGridRow row) { if (row.Index < Items.Count) SelectedIndex = row.Index; else pendingSelection = row.Index; }
-        public void BeginInit() { }
-        public void EndInit() { }
+        public void BeginInit() { initializing = true; }
+        public void EndInit()
+        {
+            initializing = false;
+            if (bindAtEndInit) { bindAtEndInit = false; Bind(); }
+        }
     }
 }

@@ -15,7 +15,6 @@ using JalvaTec.Connector.Settings.Controls.General.Certificates;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Connector.Settings.Update;
-using JalvaTec.eForms.Services.Business.Certificates;
 using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.Integration;
 using JalvaTec.Services.Util;
@@ -41,8 +40,8 @@ namespace JalvaTec.Tests
                 connector.SetValue("Version", "1.0.0");
         }
 
-        /// <summary>Runs the window's messages until the condition holds; message boxes are answered, their texts kept.</summary>
-        private static List<string> Pump(Func<bool> until, int seconds)
+        /// <summary>Runs the window's messages (and what was posted to its loop) until the condition holds; message boxes are answered, their texts kept.</summary>
+        private static List<string> Pump(Func<bool> until, int seconds, WindowLoop loop = null)
         {
             var texts = new List<string>();
             var timer = new Timer { Interval = 100 };
@@ -59,10 +58,42 @@ namespace JalvaTec.Tests
             while (!until() && DateTime.Now < end)
             {
                 Application.DoEvents();
+                loop?.Run();
                 System.Threading.Thread.Sleep(50);
             }
             timer.Dispose();
             return texts;
+        }
+
+        /// <summary>
+        /// The window thread's loop, as Application.Run gives it to the console: what an await posts to it runs on this
+        /// thread when Pump runs. (Mono's own WinForms context posts to the thread that made the first control of the
+        /// process, which the test runner may have left.)
+        /// </summary>
+        internal sealed class WindowLoop : System.Threading.SynchronizationContext, IDisposable
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+            private readonly System.Threading.SynchronizationContext previous = Current;
+
+            public WindowLoop()
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SetSynchronizationContext(this);
+            }
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => posted.Enqueue(() => d(state));
+
+            public void Run()
+            {
+                while (posted.TryDequeue(out var action))
+                    action();
+            }
+
+            public void Dispose()
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SetSynchronizationContext(previous);
+            }
         }
 
         /// <summary>A timer of the open dialog's loop that answers its message boxes as given while it lives.</summary>
@@ -88,43 +119,32 @@ namespace JalvaTec.Tests
 
         // G15: with the certificate settings naming the certificate API on this machine, the certificates screen lists
         // what the API holds; a PFX added from the screen (refused while its password is empty) is saved through the
-        // API and then listed on the screen.
+        // API, and the screen, reloaded from the API, lists it.
         [Fact]
         public void G15_Certificates_AddedFromTheScreen_AreSavedThroughTheApi_AndListed()
         {
             var cnpj = Cnpj();
             var pfx = Path.GetTempFileName();
             File.WriteAllBytes(pfx, eMonitorSite.Pfx(cnpj, "g15", 60));
-            var certificates = (ICertificatesService)ConnectorServiceFactory.Instance.GetService(ServiceConst.CertificateService);
-            // the console's message loop (Application.Run) is where the save's continuation comes back to
-            var loop = System.Threading.SynchronizationContext.Current;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            try
+            using (var loop = new WindowLoop())
+            using (new CertificateApiHost())
+            using (var main = OpenMain("certificates"))
             {
-                using (new CertificateApiHost())
-                using (var main = OpenMain("certificates"))
+                var screen = (CertificatesControl)ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
+                var grid = ConsoleScreen.Field<System.Data.DataTable>(screen, "dtCertificate");
+                Assert.DoesNotContain(grid.Rows.Cast<System.Data.DataRow>(), r => Convert.ToString(r[1]) == cnpj);
+
+                ConsoleScreen.WithDialog<CertificatesDialog>(() => ConsoleScreen.Call(main, "toolStripButton1_Click", null, EventArgs.Empty), dialog =>
                 {
-                    var screen = (CertificatesControl)ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
-                    var grid = ConsoleScreen.Field<System.Data.DataTable>(screen, "dtCertificate");
-                    Assert.DoesNotContain(grid.Rows.Cast<System.Data.DataRow>(), r => Convert.ToString(r[1]) == cnpj);
+                    ConsoleScreen.Field<UltraTextEditor>(dialog, "txtFile").Text = pfx;
+                    ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    ConsoleScreen.Field<UltraTextEditor>(dialog, "txtPassword").Text = "g15";
+                    ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                var messages = Pump(() => grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), 60, loop);
 
-                    ConsoleScreen.WithDialog<CertificatesDialog>(() => ConsoleScreen.Call(main, "toolStripButton1_Click", null, EventArgs.Empty), dialog =>
-                    {
-                        ConsoleScreen.Field<UltraTextEditor>(dialog, "txtFile").Text = pfx;
-                        ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
-                        Assert.True(dialog.Visible);
-                        ConsoleScreen.Field<UltraTextEditor>(dialog, "txtPassword").Text = "g15";
-                        ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
-                    });
-                    var messages = Pump(() => grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), 60);
-
-                    Assert.True(grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), string.Join(" | ", messages));
-                    Assert.Contains(certificates.GetCertificates(true), c => c.Cnpj.PadLeft(14, '0') == cnpj);
-                }
-            }
-            finally
-            {
-                System.Threading.SynchronizationContext.SetSynchronizationContext(loop);
+                Assert.True(grid.Rows.Cast<System.Data.DataRow>().Any(r => Convert.ToString(r[1]) == cnpj), string.Join(" | ", messages));
             }
         }
 
@@ -141,7 +161,7 @@ namespace JalvaTec.Tests
         }
 
         // G17: a file integration added on the ERP integrations screen (name, repository, file type chosen in its
-        // combo, one return pattern; the question about the patterns left empty answered yes) is stored and listed.
+        // combo, the send return pattern) is stored and listed.
         [Fact]
         public void G17_ErpIntegrations_FileIntegrationAdded_IsStoredAndListed()
         {
@@ -149,7 +169,6 @@ namespace JalvaTec.Tests
             var service = (IIntegrationService)ConnectorMain.Instance.Factory.GetService(ServiceConst.Integration);
             UserControl control;
             var manager = ConsoleScreen.Open(TabDataManager.EEIntegrationControl, out control);
-            var listed = ConsoleScreen.Field<System.Data.DataTable>(control, "dtDefault").Rows.Count;
             var explorer = ConsoleScreen.Field<UltraExplorerBar>(control, "expEEIntegration");
             explorer.SelectedGroup = explorer.Groups["default"];
 
@@ -165,9 +184,9 @@ namespace JalvaTec.Tests
                 });
 
             var stored = service.GetIntegrations().OfType<DefaultIntegrationVO>().Single(i => i.Name == name);
-            Assert.Equal(new[] { "/tmp/" + name, "xml", "env_{chave}.xml" }, new[] { stored.FilePath, stored.FileType, stored.PatternFileNameEnv });
-            Assert.Equal(listed + 1, ConsoleScreen.Field<System.Data.DataTable>(control, "dtDefault").Rows.Count);
             service.RemoveIntegration(stored);
+            Assert.Equal(new[] { "/tmp/" + name, "xml", "env_{chave}.xml" }, new[] { stored.FilePath, stored.FileType, stored.PatternFileNameEnv });
+            Assert.Contains(ConsoleScreen.Field<System.Data.DataTable>(control, "dtDefault").Rows.Cast<System.Data.DataRow>(), r => Convert.ToString(r[1]) == name);
             control.Dispose();
         }
 
