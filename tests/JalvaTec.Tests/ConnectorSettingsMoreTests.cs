@@ -222,13 +222,19 @@ namespace JalvaTec.Tests
                     main.FormClosing += (s, e) => e.Cancel = true;
                     string[] offered = null;
                     var timer = new Timer { Interval = 100 };
+                    var giveUp = DateTime.Now.AddSeconds(90);
                     timer.Tick += (s, e) =>
                     {
                         var dialog = Application.OpenForms.OfType<UpdateAvailableDialog>().FirstOrDefault(f => f.Visible);
                         if (dialog == null) return;
-                        timer.Stop();
-                        offered = ConsoleScreen.Field<ListView>(dialog, "lstUpdates").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                        ConsoleScreen.Call(dialog, "btnUpdate_Click", dialog, EventArgs.Empty);
+                        if (offered == null)
+                        {
+                            offered = ConsoleScreen.Field<ListView>(dialog, "lstUpdates").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                            ConsoleScreen.Call(dialog, "btnUpdate_Click", dialog, EventArgs.Empty);
+                        }
+                        // a failed update gives the button back: the dialog is closed so the test ends
+                        else if (ConsoleScreen.Field<Control>(dialog, "btnUpdate").Enabled || DateTime.Now > giveUp)
+                            dialog.DialogResult = DialogResult.Cancel;
                     };
                     timer.Start();
                     var panel = (UltraStatusPanel)ConsoleScreen.Call(main, "GetVersionStatusPanel");
