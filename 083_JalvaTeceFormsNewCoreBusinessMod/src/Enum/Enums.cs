@@ -698,6 +698,9 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         ProcessCreated = 312,
         ReportDataCreated = 313,
         UserComplementary = 314,
+        // Read by 015's batch processor (retransmission wait, CT-e status recovered); values not known from the code.
+        AguardandoRetransmissao = 315,
+        CTE_RECOVERED_STATUS = 316,
 
     }
 }

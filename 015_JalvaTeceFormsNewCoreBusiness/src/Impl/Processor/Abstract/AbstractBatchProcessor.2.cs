@@ -52,20 +52,20 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                        process,
                        logDocument,
-                       MessageKindEnum.ERROR,
-                       StatusMessages.PENDING,
+                       MessageKindEnum.Geral,
+                       StatusMessages.Aguardando,
                        (int)Messages.Nfe_Retorno_ResultadoConsultaDocumento,
                        null,
-                       MessageType.USUARIO));
+                       MessageType.Geral));
                 else
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                         process,
                         logDocument,
-                        MessageKindEnum.ERROR,
-                        StatusMessages.PENDING,
+                        MessageKindEnum.Geral,
+                        StatusMessages.Aguardando,
                         (int)Messages.Nfe_Retorno_ResultadoConsultaDocumento_Sem_Protocolo,
                         null,
-                        MessageType.USUARIO));
+                        MessageType.Geral));
 
 
                 if (useSyncWs)
@@ -76,20 +76,20 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                            process,
                            logDocument,
-                           MessageKindEnum.ERROR,
-                           StatusMessages.UNSTABLE,
+                           MessageKindEnum.Geral,
+                           StatusMessages.Informativo,
                            (int)Messages.Nfe_RetornoSincrono_ConsultaStatusSemRetorno,
                            null,
-                           MessageType.USUARIO));
+                           MessageType.Geral));
                     else
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(
                            process,
                            logDocument,
-                           MessageKindEnum.ERROR,
-                           StatusMessages.UNSTABLE,
+                           MessageKindEnum.Geral,
+                           StatusMessages.Informativo,
                            (int)Messages.Nfe_RetornoSincrono_ConsultaStatusSemRetorno_CStat_108_109,
                            null,
-                           MessageType.USUARIO));
+                           MessageType.Geral));
                 }
 
                 TimeSpan dif = DateTime.Now.Subtract(process.StartDate);
@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             string xmlBatch = _processor.eLotXml;
             if (string.IsNullOrEmpty(xmlBatch))
             {
-                xmlBatch = _xmlHelperCTe.GetBatchXml(batch.Id, BatchStatusEnum.ENVIADO, _processor.TorrelioJob);
+                xmlBatch = _xmlHelperCTe.GetBatchXml(batch.Id, BatchStatusEnum.Sent, _processor.TorrelioJob);
             }
             XDocument xDoc = XDocument.Parse(xmlBatch);
             // These two values are read but not used further in this method.
@@ -266,7 +266,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         {
             // The batch is stored as ENVIADO with the reception reply straight away, before the
             // per-document steps queued below run.
-            batch.BatchStatus = BatchStatusEnum.ENVIADO;
+            batch.BatchStatus = BatchStatusEnum.Sent;
             batch.Reception = strRetorno;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus), batch.GetPropertyInfo(() => batch.Reception)));
 
@@ -282,15 +282,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 Boolean bColocarEmDigitacao = listDocumentStatus.Contains((LogDocumentStatusEnum)TaskEnum.CancelarCte);
                 if (!bColocarEmDigitacao)
                 {
-                    transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.AGUARDANDO));
+                    transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.ReceivePending));
 
                     bool useSyncWs = ((CteConnectionVO)_processor.TorrelioJob.TorrelioLinkComponent.OutputConnection).ConnectionCte400;
                     // The waiting-for-query message and status are added only for asynchronous
                     // delivery, since the synchronous reply already carries the result.
                     if (!useSyncWs)
                     {
-                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.PENDING, (int)Messages.Geral_Mensagem_ArquivoRetornado, null, MessageType.USUARIO));
-                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.AGUARDANDO_RESULTADO_CONSULTA_SITUACAO));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)Messages.Geral_Mensagem_ArquivoRetornado, null, MessageType.Geral));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.ReturnPendency));
                     }
                 }
             });
@@ -332,8 +332,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // LogDocID.
                 LogDocumentVO logDocument = batch.LogDocument;
 
-                transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.ERROR, StatusMessages.REJECTED, cstat, null, MessageType.USUARIO));
-                transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat, LogDocumentStatusEnum.RETORNO_COM_REJEICAO));
+                transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe, StatusMessages.Erro, cstat, null, MessageType.Geral));
+                transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat, LogDocumentStatusEnum.Rejected));
 
                 _integrationHelper.CreateIntegrationProcess(processor.ProcessorData, ProcessorEnum.RETORNO_REJEITADO, transactionMethodsManager);
                 // Cleared on each pass so entities loaded while creating the integration process
@@ -342,7 +342,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             }
 
             log.DebugFormat("Rejeitados os {0} documento(s) do lote: {1}", processors.Count, batch.Id);
-            batch.BatchStatus = BatchStatusEnum.REJEITADO;
+            batch.BatchStatus = BatchStatusEnum.Error;
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
             // The batch status is saved on its own first, and the queued per-document work is
             // flushed only afterwards.

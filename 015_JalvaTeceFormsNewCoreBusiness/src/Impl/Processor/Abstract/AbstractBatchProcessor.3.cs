@@ -43,7 +43,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 ITransactionMethodsManager transactionManager = (ITransactionMethodsManager)SpringContextManager.Instance.GetObjectFromContext("Receive", "TransactionMethodsManager");
 
-                if (string.IsNullOrEmpty(batchXml)) batchXml = _xmlHelperCTe.GetBatchXml(long.Parse(_processor.LotID), BatchStatusEnum.READY_FOR_SEND_PROCESSORS, _processor.TorrelioJob);
+                if (string.IsNullOrEmpty(batchXml)) batchXml = _xmlHelperCTe.GetBatchXml(long.Parse(_processor.LotID), BatchStatusEnum.Created, _processor.TorrelioJob);
 
                 _xmlHelperCTe.FillXmlDocuments(_processor.DicProcessors.Values.ToList());
 
@@ -108,13 +108,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
                             nodesToRemove.Add(xml);
 
-                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.NFEMessage, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
-                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cStat));
-                            transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.EMISSION_ERRO_SAVE_DB));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.SchemaFail));
                             _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
                             // Statistics are only stored when the helper returns an item. A null
                             // result means no statistics row is written for this document.
-                            StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.FAIL_SCHEMA_XML, StatisticsDocumentTypeEnum.NFe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
+                            StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
                             if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));                           
                             // The auto-reprocess check is called both before and after the status
                             // update in this branch, whereas the other rejection branch calls it
@@ -136,13 +136,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
                         nodesToRemove.Add(xml);
 
-                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.NFEMessage, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
-                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cStat));
-                        transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.EMISSION_ERRO_SAVE_DB));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.SchemaFail));
                         _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
                         LogDocumentVO logDocument = new LogDocumentVO() { Id = sendProcessor.ProcessorData.LogDocID, DocumentStatus = 2 };
                         TransactionContextManager.Instance.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo<int>(() => logDocument.DocumentStatus)));
-                        StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.FAIL_SCHEMA_XML, StatisticsDocumentTypeEnum.NFe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
+                        StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(docXml.ToString(), uf, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
                         if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                         _processorHelper.VerifyProcessForAutoReprocessHQL(sendProcessor.ProcessorData.ProcessID, cStat, sendProcessor.ProcessorData.LogDocID, log);
                         InsertRejectedCTePowerBI(sendProcessor, cStat, "Rejeição: Falha no schema XML");
@@ -176,7 +176,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 {
                     // When every document failed, the batch status change is queued behind the
                     // per-document rejection writes and flushed together with them.
-                    batch.BatchStatus = BatchStatusEnum.REJECTED_SCHEMA_FAIL;
+                    batch.BatchStatus = BatchStatusEnum.Error;
                     transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
                     TransactionContextManager.Instance.InvokeTransactionMethods(transactionManager, FlushMode.Auto);
 
@@ -214,7 +214,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         {
             var processIDList = new List<long>();
             sendProcessors.ForEach(pro => processIDList.Add(pro.ProcessorData.ProcessID));
-            batch.BatchStatus = BatchStatusEnum.CREATED;
+            batch.BatchStatus = BatchStatusEnum.Created;
             batch.ProcessIDListLong = processIDList;
 
             transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus), batch.GetPropertyInfo(() => batch.ProcessIdList)));
@@ -322,11 +322,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             _processor.IdentifyList.ForEach(delegate (string key)
             {
                 //Deu Erro no Schema também será criado o Statistics como rejeitado para penalizar o cliente
-                StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(_processor.eXml, _processor.DocumentKey, StatisticsStatusEnum.FAIL_SCHEMA_XML, StatisticsDocumentTypeEnum.NFe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
+                StatisticsVO statItem = _statisticsHelperCTe.CreateStatisticsItem(_processor.eXml, _processor.DocumentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
                 if (statItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statItem));
-                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.OK, Messages.CTeStatusDone.GetHashCode()));
-                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.StatusReturnCTeMessage, StatusMessages.Erro, cstat, msgDescription));
-                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.EMISSION_REJECTED_CTE));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.Geral, StatusMessages.Sucesso, Messages.CTeStatusDone.GetHashCode()));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cstat, msgDescription));
+                transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.Rejected));
                 LogDocumentVO logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = 2 };
                 // As in validation, the document status is updated right away, while the messages
                 // and statistics wait in the queue.
@@ -363,7 +363,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // The batch is marked as a schema failure only after all per-document entries have
             // been queued, and everything is committed in one flush.
-            batch.BatchStatus = BatchStatusEnum.REJECTED_SCHEMA_FAIL;
+            batch.BatchStatus = BatchStatusEnum.Error;
 
             transactionManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
             TransactionContextManager.Instance.InvokeTransactionMethods(transactionManager, FlushMode.Auto);

@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 _processor.IdentifyList.ForEach(key =>
                 {
                     IProcessor processorTmp = (IProcessor)_processor.DicProcessors[key];
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Erro, cstat, xMotivo));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cstat, xMotivo));
                 });
 
                 // This branch does not return, so a connection error such as 108 still falls
@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     IProcessor processorTmp = (IProcessor)_processor.DicProcessors[key];
                     // As in the connection-error path, each key writes the same message against
                     // the same ProcessID and LogDocID.
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Homologacao, StatusMessages.RejeitadoSefaz, globalSefazMessageCode, globalSefazMessage));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, globalSefazMessageCode, globalSefazMessage));
                 });
             }
         }
@@ -276,7 +276,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 // When the in-memory batch XML is empty, it is reloaded from storage as it stood
                 // at SendingXML.
-                eLotXml = _xmlHelperCTe.GetBatchXml((long)batch.Id, BatchStatusEnum.SendingXML, _processor.TorrelioJob);
+                eLotXml = _xmlHelperCTe.GetBatchXml((long)batch.Id, BatchStatusEnum.InProcessing, _processor.TorrelioJob);
             }
 
             XDocument retConsult = XDocument.Parse(strRec);
@@ -319,7 +319,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 {
                     if (cstat == 204)
                     {
-                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Rejeitado, 204, msgDescription, MessageType.Destino, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, 204, msgDescription, MessageType.Geral, currentProcess));
                         transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.Duplicated, currentProcess));
                     }
 
@@ -389,9 +389,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     }
 
                     else if (!string.IsNullOrEmpty(autXml))
-                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Rejeitado, int.Parse(XDocument.Parse(autXml).FindElement("cStat").Value), null, MessageType.Destino, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, int.Parse(XDocument.Parse(autXml).FindElement("cStat").Value), null, MessageType.Geral, currentProcess));
                     else
-                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Sistema, StatusMessages.Erro, (int)Messages.Message106, null, MessageType.Destino, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.Message106, null, MessageType.Geral, currentProcess));
 
                     Thread.Sleep(10);
 
@@ -432,7 +432,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                 // The batch is closed in the same commit as the queued messages and statuses; the
                 // log document is marked Concluded afterwards in a separate call.
-                batch.BatchStatus = BatchStatusEnum.Closed;
+                batch.BatchStatus = BatchStatusEnum.Received;
                 batch.Id = Convert.ToInt64(batch.Id);
                 transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
                 this.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Commit);
@@ -477,7 +477,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 xmlConfirmed = _xmlHelperCTe.RemoveNamespaceFromXml(cte.ToString());
                 var logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = (int)DocumentStatusEnum.Concluded };
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.SetBatchStatus(Convert.ToInt64(batch.Id), BatchStatusEnum.Closed));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.SetBatchStatus(Convert.ToInt64(batch.Id), BatchStatusEnum.Received));
                 ProcessoReject(transactionMethodsManager, documentKey, infCteId, cstat, msgDescription, xmlConfirmed, xmlProtocol, batch.LogDocument);
                 // The error path flushes with FlushMode.Auto, where the normal path uses Commit.
                 this.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Auto);

@@ -78,7 +78,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         this._processor.eAutXml = infProtXml;
         process.ProcessData.RetXml = this._processor.eAutXml;
        
-        process.ProcessStatus = ProcessStatusEnum.Finished;
+        process.ProcessStatus = ProcessStatusEnum.Processed;
         // RetXml must be set before compressing, because CompressedRetXml is built from it using
         // the process data encoding.
         process.ProcessData.CompressedRetXml = CompressionHelper.CompressFromProcessData(process.ProcessData.RetXml, process.ProcessData.Encoding);
@@ -112,14 +112,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         if (_contingencyHelper.IsContingency(_processor.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbidden(this._processor.TorrelioJob as TorrelioCteJobVO,this._processor.LogDocID)
           && !_servicesPool.LogDocumentStatusService.HasStatus(_processor.LogDocID, Model.Enum.LogDocumentStatusEnum.CTE_RECOVERED_STATUS))
         {
-          AwaitingIntegrationManager.UpdateAwaitingIntegration(_processor.LogDocID, ProcessStatusEnum.Awaiting);
+          AwaitingIntegrationManager.UpdateAwaitingIntegration(_processor.LogDocID, ProcessStatusEnum.AwaitingAuthorizationOrForbidden);
         }
 
         // Se o CTE tem integração na definição do Job, adicionar chave e id do lote de integração
         if ((this._processor.TorrelioJob as TorrelioCteJobVO).Integration?.Id > 0)
         {
           log.DebugFormat(string.Format("Iniciando a criação do processo de integração para o documento: {0} - lote: {1}", this._processor.DocumentKey, batch.Id));
-          this._integrationHelper.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationProcessor, _processor.ProcessDataID, transactionManager, process.LogDocument, ProcessStatusEnum.Awaiting);
+          this._integrationHelper.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationProcessor, _processor.ProcessDataID, transactionManager, process.LogDocument, ProcessStatusEnum.AwaitingAuthorizationOrForbidden);
         }
 
         string voidedCTeKey = String.Empty, replacedCTeKey = String.Empty;
@@ -165,7 +165,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
           log.DebugFormat(String.Format("Adicionado status de Anulação para o documento: {0}", this._processor.DocumentKey));
         }
-        else if (CTeType.IsEqualsAny(CTeTypeEnum.Substituicao, CTeTypeEnum.Substituto))
+        else if (CTeType.IsEqualsAny(CTeTypeEnum.Substituto, CTeTypeEnum.Substituto))
         {
           log.DebugFormat(String.Format("Documento: {0} de Substituição", this._processor.DocumentKey));
 
@@ -201,7 +201,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         this._processor.eAutXml = infProtXml;
 
         log.DebugFormat(String.Format("Criando estatísticas para o documento: {0} - lote: {1}", this._processor.DocumentKey, batch.Id));
-        var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(this._processor.eXml, this._processor.DocumentKey, StatisticsStatusEnum.NoStatus, StatisticsDocumentTypeEnum.Out, this._processor.TorrelioJob, this._cteConnection.AmbientType, this._processor.LogDocID);
+        var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(this._processor.eXml, this._processor.DocumentKey, StatisticsStatusEnum.Authorized, StatisticsDocumentTypeEnum.Saida, this._processor.TorrelioJob, this._cteConnection.AmbientType, this._processor.LogDocID);
         // A null statistics item is skipped, so nothing is queued for documents the helper does
         // not count.
         if (statisticItem != null) transactionManager.AddMethod(() => this.AddStatisticsItem(statisticItem));
@@ -242,7 +242,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           {
             switch (child.OutputConnection.ConnectionType)
             {
-              case OutputConnectionType.Forms:
+              case OutputConnectionType.Form:
                 if (isPrintBlocked)
                   break;
 
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                   }
                 }
                 break;
-              case OutputConnectionType.Sync:
+              case OutputConnectionType.Cold:
                 log.DebugFormat("Adicionando processo cold para o documento: {0}", this._processor.DocumentKey);
                 string destString = string.Empty;
                 var coldProcessorDTO = (ColdProcessorDTO)_processorHelper.GetColdProcessorDTO(_processor, child.OutputConnection, ref destString, false, false);
@@ -298,7 +298,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                 // Se for anulação deve enviar a atualização de status pelo processo atualmente no papel, ira substituir o forms para preservar a ordem dos status
                 // Pois o update de status pode ocorrer em paralelo no forms e nas outras conexões
-                if (CTeType.IsEqualsAny(CTeTypeEnum.Anulacao, CTeTypeEnum.Substituicao) && (voidedLogDoc != null || replacedLogDoc != null))
+                if (CTeType.IsEqualsAny(CTeTypeEnum.Anulacao, CTeTypeEnum.Substituto) && (voidedLogDoc != null || replacedLogDoc != null))
                 {
                   ProcessorDTO coldUpdateProcessorDTO = null;
                   ProcessVO coldUpdateProcess = new ProcessVO();
@@ -319,11 +319,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         FSDAProcessClean.Instance.AddRelatedEventId(eventId, voidedLogDoc.LogDocTm.Id);
                       });
                     }
-                    coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.VOIDED_AUTORIZE;
+                    coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Voided;
                     coldUpdateProcess.Kind = ProcessorEnum.PostVoidedProcessor;
                     log.DebugFormat("Processo de atualização de status substituído no cold para o documento: {0} adicionado", this._processor.DocumentKey);
                   }
-                  else if (CTeType == CTeTypeEnum.Substituicao)
+                  else if (CTeType == CTeTypeEnum.Substituto)
                   {
                     log.DebugFormat("Adicionando processo de atualização de status substituído no cold para o documento: {0}", this._processor.DocumentKey);
                     // Same rule as for voiding: no LotID means a dedicated DTO; otherwise the
@@ -338,7 +338,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         FSDAProcessClean.Instance.AddRelatedEventId(eventId, replacedLogDoc.LogDocTm.Id);
                       });
                     }
-                    coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.REPLACED_AUTORIZE;
+                    coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Replaced;
                     coldUpdateProcess.Kind = ProcessorEnum.PostReplacedStatusUpdateProcessor;
                     log.DebugFormat("Processo de atualização de status substituído no cold para o documento: {0} adicionado", this._processor.DocumentKey);
                   }
@@ -352,7 +352,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                   coldUpdateProcess.ProcessData.ProcessFileName = this._processor.InputFileName;
                   coldUpdateProcess.Job = coldUpdateProcessorDTO.TorrelioJob;
                   coldUpdateProcess.JobId = coldUpdateProcess.Job.Id;
-                  coldUpdateProcess.ProcessStatus = ProcessStatusEnum.Awaiting;
+                  coldUpdateProcess.ProcessStatus = ProcessStatusEnum.NotProcessed;
                   // The registry process is the current document's process, not the voided or
                   // replaced one.
                   coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(this._processor.LogDocID));

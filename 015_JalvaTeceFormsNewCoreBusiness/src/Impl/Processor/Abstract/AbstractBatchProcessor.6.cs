@@ -47,7 +47,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                 _processor.eAutXml = infProtXml;
                 process.ProcessData.RetXml = _processor.eAutXml;
-                process.ProcessStatus = ProcessStatusEnum.SUCCESSO;
+                process.ProcessStatus = ProcessStatusEnum.Processed;
                 process.Id = _processor.ProcessID;
                 process.Job = _processor.TorrelioJob;
                 process.LogDocId = _processor.LogDocID;
@@ -56,14 +56,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // LOGDOCUMENTSTATUS
                 if (cstat == 204)
                 {
-                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.BLOQUEADO, process));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.Blocked, process));
 
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
                         // Para Transições referenciando Eventos ou Registros precisamos aguardar a sua devida autorização para que esta integração possa ser processada            
                         if (_contingencyHelper.IsContingency(_processor.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbidden(_processor.TorrelioJob as TorrelioCteJobVO, _processor.LogDocID))
                         {
-                            transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(_processor.LogDocID, ProcessStatusEnum.NAO_TRATADO));
+                            transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(_processor.LogDocID, ProcessStatusEnum.NotProcessed));
                         }
 
                         _integrationHelper.CreateIntegrationProcess(_processor, ProcessorEnum.VERIFICA_ENVIO_INTEGRACAO, transactionManager);
@@ -71,8 +71,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 }
                 else
                 {
-                    transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.RETORNO_SEFAZ, StatusMessages.ERROR, cstat, msgDescription, MessageType.BUSINESS, process));
-                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.REJEITADO, process));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(_processor.ProcessID, _processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cstat, msgDescription, MessageType.Geral, process));
+                    transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(_processor.ProcessID, _processor.LogDocID, cstat, LogDocumentStatusEnum.Rejected, process));
 
                     if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                     {
@@ -96,7 +96,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
                 if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                 {
-                    var statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xmlCTe, infCte, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.CTe, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
+                    var statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xmlCTe, infCte, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, _processor.TorrelioJob, _cteConnection.AmbientType, 0);
                     if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 }
 
@@ -245,8 +245,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 if (rejectCount == GeneralSettingsCache.AutomaticReprocessingConfig.XmlObject.NumberOfAttemptsEPEC + 1)
                 {
                     log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.INTERNA, StatusMessages.WARNING, EFormsMessages.CompensationFailureEPEC.GetHashCode()));
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.FALHANOENVIOEPEC));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Informativo, EFormsMessages.CompensationFailureEPEC.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.CompletedEPECSyncAttempts));
 
                     _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.COLD_AUTORIZAÇÃO_DE_REJEIÇÃO, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                 }

@@ -106,7 +106,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 Id = batchId,
                 Job = _processor.TorrelioJob,
                 JobId = _processor.TorrelioJob.Id,
-                BatchStatus = BatchStatusEnum.Processing,
+                BatchStatus = BatchStatusEnum.InProcessing,
                 Connection = _processor.TorrelioJob.TorrelioLinkComponent.OutputConnection,
                 ConnectionId = _processor.TorrelioJob.TorrelioLinkComponent.OutputConnection.Id,
                 BatchDate = batchDate,
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 //Lote assíncrono
                 if (!useSyncWs || processors.FirstOrDefault().ProcessorData.eXml == string.Empty)
                 {
-                    xmlBatch = _xmlHelper.GetBatchXml(batchId, BatchStatusEnum.Processing, _processor.TorrelioJob, log);
+                    xmlBatch = _xmlHelper.GetBatchXml(batchId, BatchStatusEnum.InProcessing, _processor.TorrelioJob, log);
                 }
                 else
                 {
@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // written in the block below instead.
                         if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             _databaseFacade.InvokeSingleMethod(() =>
-                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.DocumentTransmiting, null, MessageType.Generic)
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.DocumentTransmiting, null, MessageType.Geral)
                                                               );
                              
                         
@@ -193,18 +193,18 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // An Information message saying the synchronization web service is
                         // unavailable means this document was already moved off the sync service.
                         var sincAssyncMensage = logDocumentMessageVOs.Any(x => x.MessageCode == (int)JalvaTec.eFormsMessages.Messages.SynchronizationWebServiceUnavailable
-                                                                                         && x.Kind == MessageKindEnum.Information);
+                                                                                         && x.Kind == MessageKindEnum.Geral);
                         // This reads as: the sync web service is in use and no unavailable-sync
                         // message was logged, or the sync CAB version is "4.00". In that case
                         // "common web service" is logged; otherwise "synchronization web service"
                         // is logged.
                         if (!(!useSyncWs || sincAssyncMensage) || _cteConnection?.CabVersionSynchronous == "4.00")
                             _databaseFacade.InvokeSingleMethod(() =>
-                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.SenderCommonWebService, null, MessageType.Generic)
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.SenderCommonWebService, null, MessageType.Geral)
                                                                );
                         else
                             _databaseFacade.InvokeSingleMethod(() =>
-                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Information, StatusMessages.Waiting, (int)JalvaTec.eFormsMessages.Messages.SenderSynchronizationWebService, null, MessageType.Generic)
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.SenderSynchronizationWebService, null, MessageType.Geral)
                                                                );
                     }
 
@@ -238,7 +238,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // The batch is built above with status Processing and no Reception, so inside this
                 // method the stored-reception branch cannot be taken. SendBatchReceipt is always
                 // called.
-                if (batch.Synchronous == true && batch.BatchStatus == BatchStatusEnum.SuccessSending
+                if (batch.Synchronous == true && batch.BatchStatus == BatchStatusEnum.Sent
                                               && !String.IsNullOrWhiteSpace(batch.Reception))
                 {
                     xReception = batch.Reception;
@@ -295,7 +295,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     FinalizaDocumentoTempoExcedido(processors, transactionMethodsManager, batch, useSyncWs, ref processed, cStat);
                     if (processed)
                     {
-                        batch.BatchStatus = BatchStatusEnum.ErrorSending;
+                        batch.BatchStatus = BatchStatusEnum.Error;
                         batch.Reception   = xReception;
                         transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch,
                                                                                                           batch.GetPropertyInfo(() => batch.BatchStatus),
@@ -315,7 +315,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     log.DebugFormat("Lote rejeitado: ID = {0} - processo: {1} - CSTAT: {2}", batchId, ProcessorData.ProcessID, cStat);
 
                     RejectBatch(processors, cStat, xMotivo, transactionMethodsManager);
-                    batch.BatchStatus = BatchStatusEnum.ErrorSending;
+                    batch.BatchStatus = BatchStatusEnum.Error;
                     batch.Reception = xReception;
                     // On 646 the UseHyphen flag of the connection is flipped and saved, so the
                     // next send uses the other form. For tpEmis 7 or 8 the flag is flipped on the
@@ -402,7 +402,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 FinalizaDocumentoTempoExcedido(processors, transactionMethodsManager, batch, useSyncWs, ref processed, cStat);
                 if (processed)
                 {
-                    batch.BatchStatus = BatchStatusEnum.ErrorSending;
+                    batch.BatchStatus = BatchStatusEnum.Error;
                     batch.Reception   = xReception;
                     transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch,
                                                                                                       batch.GetPropertyInfo(() => batch.BatchStatus),
