@@ -73,7 +73,15 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
         ReturnRelated = 12, // stored value not known from the code
 
         None = 13, // stored value not known from the code
-        B2B = 14 // the B2B return 017's integration processor writes; stored value not known from the code
+        B2B = 14, // the B2B return 017's integration processor writes; stored value not known from the code
+        // Entry integration types 015's integration processor maps to entry situations; stored values not known from the code.
+        Insert = 15,
+        SelectAndInsert = 16,
+        InsertAndSelect = 17,
+        ExistingNoteTreatment = 18,
+        Update = 19,
+        UpdateLog = 20,
+        InsertLog = 21
     }
 
     /// <summary>
@@ -87,6 +95,12 @@ namespace JalvaTec.eForms.New.Core.Business.Model.Enum
 		CancelCut = 3,
         Event = 4,
         ProcEvent = 5,
-        DestConsult = 6
+        DestConsult = 6,
+        // Entry situations of the entry integration types above; stored values not known from the code.
+        Insert = 7,
+        SelectAndInsert = 8,
+        InsertAndSelect = 9,
+        ExistingNoteTreatment = 10,
+        Update = 11
     }
 }
