@@ -25,6 +25,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Statistics;
 using JalvaTec.eForms.New.Core.Business.Util;
 using JalvaTec.eForms.New.Core.Constants;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.DTO;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Job;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
@@ -57,6 +58,8 @@ using System.Threading;
 using System.Xml.Linq;
 using Wsc.CTe;
 using WscEvents.EPEC;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
 {
@@ -143,7 +146,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 remoting.EnqueueProcess(id);
                 return false;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 _log.DebugFormat("Detalhes do erro: Mensagem: {0}, StackTrace: {1}", ex.Message, ex.StackTrace);
                 return true;
@@ -153,7 +156,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
         /// <summary>
         /// Returns true when EPEC cannot be used, which means the document is cancelled. Both
         /// checks always run, so a job missing both the EPEC URL and an event executor logs two
-        /// reasons. The MSG301 message goes into the log document only in a central ambient; the
+        /// reasons. The missing EPEC address message goes into the log document only in a central ambient; the
         /// status and integration error are queued in every case.
         /// </summary>
         private bool ValidateToSendEPEC(ILog log, CTeProcessorDTO processor, ProcessVO process, LogDocumentVO logDocument, TorrelioCteJobVO cteJob, List<long> removeProcs, CteConnectionVO connection)
@@ -166,11 +169,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             {
                 log.DebugFormat("Não será criado o XML de Evento EPEC para o documento {0}, pois o endereço do web service de EPEC não está cadastrado na conexão de saída '{1}'", processor.DocumentKey, connection.Name);
                 if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                    _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
-                       StatusMessages.Erro, (int)Messages.MSG301));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                       StatusMessages.Erro, (int)Messages.OutputConnectionWithoutEPECURL));
                 cancel = true;
             }
-            if (!_pool.JobService.JobHasEventExecutor(cteJob.Id))
+            if (!_servicesPool.JobService.JobHasEventExecutor(cteJob.Id))
             {
                 log.DebugFormat("Não será criado o XML de Evento EPEC para o documento {0}, pois o Job '{1}' não está vinculado a um Executor de Eventos.", processor.DocumentKey, cteJob.JobName);
                 cancel = true;
@@ -180,11 +183,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 // The status, pending state, process status and integration error are queued and
                 // then committed together in one InvokeTransactionMethods call. The id is then
                 // added to removeProcs so the caller can drop the document from the batch.
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG301, LogDocumentStatusEnum.EPECBlocked, MessageKindEnum.Geral));
-                _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
-                _transactionManager.AddMethod(() => _pool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.Processed));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.OutputConnectionWithoutEPECURL, LogDocumentStatusEnum.EPECBlocked, MessageKindEnum.Geral));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
+                _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(process.Id, ProcessStatusEnum.Processed));
                 _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.CTeEPEC_Error68, _transactionManager); //Gerar Erro de Integração
-                _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
+                _databaseFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
                 removeProcs.Add(logDocument.Id);
             }
             return cancel;
@@ -271,34 +274,34 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
 
 
             // A schema pass with a modal failure still follows the schema-fail path. It records
-            // MSG215 and SchemaValidationFail, but without the element detail the XSD path adds.
+            // the schema rejection (215) and SchemaValidationFail, but without the element detail the XSD path adds.
             if (SchemaValidationManager.GetInstance().ValidateSchema(pathSchemaCte, xml, schemaValidationFile, null))
             {
                 if (_xmlHelperCTe.ValidateModal(xml, cteJob, _log, proc.ProcessorData.DocumentKey))
                 {
                     _log.DebugFormat("Documento {0} com schema válido", proc.ProcessorData.DocumentKey);
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                   MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG30));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                   MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.ValidacaoSchemaRealizado));
                     result = true;
                 }
                 else
                 {
                     _log.DebugFormat("Documento {0} com schema inválido", proc.ProcessorData.DocumentKey);
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                    MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG30));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG215));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaFail));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                    MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.ValidacaoSchemaRealizado));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                        MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.EntryDocumentoComSchemaInvalido));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, 215, LogDocumentStatusEnum.SchemaFail));
                     // This call commits the transaction manager itself. It therefore flushes the
                     // messages queued just before it, and the methods queued after it wait for the
                     // next commit.
                     CreateERPIntegrationProcessForSchemaFail(proc);
-                    _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                     StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xml, proc.ProcessorData.DocumentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, cteJob, cteConnVO.AmbientType, 0L);
                     if (statisticItem != null)
-                        _transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                        _transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                     result = false;
-                    PowerBIHelperCTe.InsertRejectedCTePowerBI(proc, (int)Messages.MSG215, "Rejeição: Falha no schema XML");
+                    PowerBIHelperCTe.InsertRejectedCTePowerBI(proc, 215, "Rejeição: Falha no schema XML");
                 }
             }
             else
@@ -353,23 +356,23 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     }
                     _log.Debug($"Detalhes da falha de schema para o documento {proc.ProcessorData.DocumentKey}: {msgDescription}");
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     this._log.Error($"Não foi possível obter os detalhes da falha de schema do documento {proc.ProcessorData.DocumentKey}. {e.Message} {e.StackTrace}");
                     msgDescription = "Rejeição: Falha no schema XML";
                 }
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG30));
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                    MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG215, msgDescription));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, (int)Messages.MSG215, LogDocumentStatusEnum.SchemaFail));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.ValidacaoSchemaRealizado));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                    MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.EntryDocumentoComSchemaInvalido, msgDescription));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, 215, LogDocumentStatusEnum.SchemaFail));
                 CreateERPIntegrationProcessForSchemaFail(proc);
-                _transactionManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(proc.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.Finalized));
                 StatisticsVO statisticItem = _statisticsHelperCTe.CreateStatisticsItem(xml, proc.ProcessorData.DocumentKey, StatisticsStatusEnum.Rejected, StatisticsDocumentTypeEnum.Saida, cteJob, cteConnVO.AmbientType, 0L);
                 if (statisticItem != null)
-                    _transactionManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                    _transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
                 result = false;
-                PowerBIHelperCTe.InsertRejectedCTePowerBI(proc, (int)Messages.MSG215, "Rejeição: Falha no schema XML");
+                PowerBIHelperCTe.InsertRejectedCTePowerBI(proc, 215, "Rejeição: Falha no schema XML");
             }
 
             return result;
@@ -389,7 +392,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
         {
             if (_contingencyHelper.IsContingency(sendProcessor.ProcessorData.TpEmis) &&
                 _contingencyHelper.ShouldAwaitAuthorizationOrForbidden(sendProcessor.ProcessorData.TorrelioJob as TorrelioCteJobVO, sendProcessor.ProcessorData.LogDocID) &&
-                    !_pool.LogDocumentStatusService.HasStatus(sendProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.AwaitingForIntegration))
+                    !_servicesPool.LogDocumentStatusService.HasStatus(sendProcessor.ProcessorData.LogDocID, LogDocumentStatusEnum.AwaitingForIntegration))
             {
                 _integrationHelper.CreateIntegrationProcess(sendProcessor.ProcessorData, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessorEnum.CteErrorAwaitingIntegration, _transactionManager); //Gerar Erro de Integração
             }
@@ -402,7 +405,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             {
                 _integrationHelper.CreateIntegrationProcess(sendProcessor.ProcessorData, JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessorEnum.CTe_Restricted_From_Deletion, _transactionManager);
             }
-            _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
         }
 
         private ProcessorEnum CheckContingency(TorrelioCteJobVO cteJob, CTeProcessorDTO processor, string tpEmis, ref Messages errorMsgMonitor)
@@ -411,7 +414,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
 
             // The document stays a normal send (CTeSend_19) unless some automated contingency
             // generation is enabled and no matching contingency series is found. In that case
-            // errorMsgMonitor is set to MSG141 and the failure type 69 is returned.
+            // errorMsgMonitor is set to the missing contingency series message and the failure type 69 is returned.
             ProcessorEnum processorType = ProcessorEnum.CTeSend_19;
             string numCNPJ, serie;
             // The CNPJ and series come from the access key itself. The series is later passed
@@ -458,7 +461,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     if (fields.UseOffline)
                         kinds.Add(ContingencySeriesEmissionTypeEnum.OFFLINE);
 
-                    cancel = _databaseAccessFacade.InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.ExistsContingencySerie(numCNPJ,
+                    cancel = _databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService.ExistsContingencySerie(numCNPJ,
                         Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
                         kinds.ToArray()));
                 }
@@ -477,7 +480,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     ContingencySeriesEmissionTypeEnum.SVC : 
                     (cteJob.JobConfigXmlObject.Fields.UseFSDA ? ContingencySeriesEmissionTypeEnum.Contingencia : ContingencySeriesEmissionTypeEnum.OFFLINE));
 
-                    cancel = _databaseAccessFacade.InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.ExistsContingencySerie(numCNPJ,
+                    cancel = _databaseFacade.InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService.ExistsContingencySerie(numCNPJ,
                           Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
                           kinds.ToArray()));
                 }
@@ -500,8 +503,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                             (cteJob.AutomateContingencyDocumentsGenerationSend && !cteJob.ReuseSerieAndDocNumber))
                             && !cteJob.JobConfigXmlObject.Fields.ReuseSerieNdocEPEC)
                         {
-                            cancel = _databaseAccessFacade
-                                .InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService
+                            cancel = _databaseFacade
+                                .InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService
                                 .ExistsContingencySerieForTwoAutomations(numCNPJ,
                                   Convert.ToInt16(serie),
                                   ContingencySeriesEmissionTypeEnum.EPECCTe,
@@ -512,8 +515,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                             (cteJob.AutomateContingencyDocumentsGenerationSend && !cteJob.ReuseSerieAndDocNumber))
                             && cteJob.JobConfigXmlObject.Fields.ReuseSerieNdocEPEC)
                         {
-                            cancel = _databaseAccessFacade.
-                                InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
+                            cancel = _databaseFacade.
+                                InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService.
                                 ExistsContingencySerie(numCNPJ,
                                   Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
                                   new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.EPECCTe }));
@@ -523,8 +526,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     if ((cteJob.AutomateContingencyDocumentsGenerationReturn ||
                         (cteJob.AutomateContingencyDocumentsGenerationSend && !cteJob.ReuseSerieAndDocNumber)))
                     {
-                        cancel = _databaseAccessFacade
-                            .InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
+                        cancel = _databaseFacade
+                            .InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService.
                             ExistsContingencySerie(numCNPJ,
                               Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
                               new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.EPECCTe }));
@@ -542,8 +545,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                             (cteJob.AutomateContingencyDocumentsGenerationSend && !cteJob.ReuseSerieAndDocNumber))
                             && !cteJob.JobConfigXmlObject.Fields.ReuseSerieAndNDocSVC)
                         {
-                            cancel = _databaseAccessFacade
-                                .InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService
+                            cancel = _databaseFacade
+                                .InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService
                                 .ExistsContingencySerieForTwoAutomations(numCNPJ,
                                   Convert.ToInt16(serie),
                                   ((cteJob.JobConfigXmlObject.Fields.UseFSDA ?
@@ -554,8 +557,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                         if ((cteJob.AutomateContingencyDocumentsGenerationReturn ||
                             (cteJob.AutomateContingencyDocumentsGenerationSend && !cteJob.ReuseSerieAndDocNumber)))
                         {
-                            cancel = _databaseAccessFacade.
-                                InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
+                            cancel = _databaseFacade.
+                                InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService.
                                 ExistsContingencySerie(numCNPJ,
                                   Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
                                   new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.SVC }));
@@ -565,8 +568,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     if ((cteJob.AutomateContingencyDocumentsGenerationReturn ||
                         (cteJob.AutomateContingencyDocumentsGenerationSend && !cteJob.ReuseSerieAndDocNumber)))
                     {
-                        cancel = _databaseAccessFacade
-                            .InvokeSingleMethod<bool>(() => _pool.ContingencySeriesService.
+                        cancel = _databaseFacade
+                            .InvokeSingleMethod<bool>(() => _servicesPool.ContingencySeriesService.
                             ExistsContingencySerie(numCNPJ,
                               Convert.ToInt16(serie), ContingencySeriesTypeEnum.CTe, true,
                               new ContingencySeriesEmissionTypeEnum[] { ContingencySeriesEmissionTypeEnum.FSDA, ContingencySeriesEmissionTypeEnum.SVC }));
@@ -578,7 +581,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                 if (!cancel)
                 {
                     _log.DebugFormat("Série de contingência não cadastrada para o documento: {0}", ((ProcessorDTO)processor).DocumentKey);
-                    errorMsgMonitor = Messages.MSG141;
+                    errorMsgMonitor = Messages.SerieDeContingenciaNaoCadastrada;
                     processorType = ProcessorEnum.CteFailProcess_Send_69;
                 }
             }
@@ -601,16 +604,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             #region CreateFormsProcess
             if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.Id))
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG342));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.ImpressaoAutomaticaFSDABloqueada));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                     null, LogDocumentStatusEnum.SendPendency));
             }
             else if (processor.ProcessorData.AddDataXml.Contains("BloquearImpressao"))
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG345));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.ImpressaoAutomaticaBloqueadaPeloERP));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                     null, LogDocumentStatusEnum.PrintBlockedByERP));
             }
             else
@@ -638,26 +641,26 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     if (tpEmis.IsIn("5"))
                     {
                         printStatus = LogDocumentStatusEnum.Printed;
-                        printMessage = Messages.MSG16;
+                        printMessage = Messages.DocumentoEnviadoImpressaoContingenciaFSDA;
                         suffix = "-fsda-imp.xml";
                     }
                     else
                     {
                         printStatus = LogDocumentStatusEnum.PrintedInOFFLINE;
-                        printMessage = Messages.MSG563;
+                        printMessage = Messages.DocumentoEnviadoImpressaoContingenciaOFFLINE;
                         suffix = "-offline-imp.xml";
                     }
 
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
                         MessageKindEnum.Geral, StatusMessages.Sucesso, (int)printMessage));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                         null, printStatus));
 
-                    ProcessVO formProcess = _processorHelper.GetProcessVO(currForm, ProcessorEnum.Report, processor);
+                    ProcessVO formProcess = _processorHelper.GetProcessVO(currForm, ProcessorEnum.Report, processor.ProcessorData);
 
                     var msgIntegration = String.Empty;
                     FormsProcessorDTO formDto = ((FormsProcessorDTO)_processorHelper.GetFormsProcessorDTO(processor, currForm,
-                        ref msgIntegration, preProcess: true, calculateTaxes: true));
+                        ref msgIntegration, true, _xmlHelperCTe.IsCTeContingencyEmis(tpEmis)));
 
                     // A null DTO ends the whole method, not just this form, so any later form
                     // connections are skipped. Messages queued for this form stay pending on the
@@ -670,7 +673,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
 
                     formDto.InputFileName = formProcess.ProcessData.ProcessFileName;
 
-                    _transactionManager.AddMethod(() => _pool.ProcessService.Create(formProcess));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(formProcess));
                     if (_contingencyHelper.ShouldAwaitAuthorizationOrForbidden(job as TorrelioCteJobVO, processor.ProcessorData.LogDocID))
                     {
                         _transactionManager.AddMethod(() => AwaitingIntegrationManager.UpdateAwaitingIntegration(processor.ProcessorData.LogDocID, ProcessStatusEnum.InProcessing));
@@ -678,7 +681,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
                     _integrationHelper.CreatePrintIntegrationProcess(job.FileIntegration, true, 1, formProcess, _transactionManager);
                     // The commit must run before formDto.ProcessID is read, because formProcess.Id
                     // is assigned by the Create queued above.
-                    _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
 
                     formDto.ProcessID = formProcess.Id;
                     IProcessor formsProcessor =
@@ -706,16 +709,16 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
         public override void CreateFormsProcessToDocumentsAlreadyPrinted(IProcessor processor, TorrelioEletronicJobVO job, ProcessVO process, LogDocumentVO logDocument)
         {
             #region CreateFormsProcessToDocumentsAlreadyPrinted
-            if (_pool.LogDocumentStatusService.HasStatus(process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP))
+            if (_servicesPool.LogDocumentStatusService.HasStatus(process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP))
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(process.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP));
             }
 
             if (!FSDAPrintBlockerManager.Instance.CanPrint(processor.ProcessorData.TorrelioJob.Id))
             {
-                _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG342));
-                _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.ImpressaoAutomaticaFSDABloqueada));
+                _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                     null, LogDocumentStatusEnum.SendPendency));
             }
             else
@@ -726,18 +729,18 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
 
                 foreach (var currForm in formsConns)
                 {
-                    _transactionManager.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
-                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.MSG17));
-                    _transactionManager.AddMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument,
+                        MessageKindEnum.Geral, StatusMessages.Sucesso, (int)Messages.DocumentoReImpresso));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                         null, LogDocumentStatusEnum.DACTEBuilding));
 
-                    ProcessVO formProcess = _processorHelper.GetProcessVO(currForm, ProcessorEnum.Report, processor);
+                    ProcessVO formProcess = _processorHelper.GetProcessVO(currForm, ProcessorEnum.Report, processor.ProcessorData);
 
                     var msgIntegration = String.Empty;
                     // The form data is the stored report data of the CTeReportDataCreate step, not
                     // the sent XML. The contingency flag derived from tpEmis is passed so the form
                     // can reflect contingency emission.
-                    var xml = _databaseAccessFacade.InvokeSingleMethod<ProcessDataVO>(() => _pool.ProcessDataService.GetProcessData(processor.ProcessorData.LogDocID,
+                    var xml = _databaseFacade.InvokeSingleMethod<ProcessDataVO>(() => _servicesPool.ProcessDataService.GetProcessData(processor.ProcessorData.LogDocID,
                       ProcessorEnum.CTeReportDataCreate,
                         LogDocumentStatusEnum.ReportDataCreated));
 
@@ -749,9 +752,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
 
                     formDto.InputFileName = formProcess.ProcessData.ProcessFileName;
 
-                    _transactionManager.AddMethod(() => _pool.ProcessService.Create(formProcess));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.Create(formProcess));
                     _integrationHelper.CreatePrintIntegrationProcess(job.FileIntegration, true, 1, formProcess, _transactionManager);
-                    _databaseAccessFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
 
                     formDto.ProcessID = formProcess.Id;
                     IProcessor formsProcessor =
@@ -767,6 +770,98 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
             #endregion
         }
         #endregion
+
+        #endregion
+
+        #region Send
+
+        /// <summary>
+        /// Sends the documents of this step. Each is loaded (its XML and log document). In production the issuer's
+        /// licence is checked first. A document already authorized is not sent again: it is printed again when the job
+        /// handles a resent document as a reprint, and finalized. The schema is checked when the job or the general
+        /// settings ask for it; the contingency series the job's automations need must exist; an EPEC document needs
+        /// the EPEC address and an event executor. A document refused on the way is finalized here (the checks record
+        /// why); the others go to AD-e when it is used for them, else to the job's batch queue.
+        /// </summary>
+        public override void Send(List<IProcessor> processors)
+        {
+            var removeProcs = new List<long>();
+            var jobThreadManager = (IJobThreadManager)SpringContextManager.Instance.GetObject("JobThreadManager");
+
+            foreach (IProcessor sendProcessor in processors)
+            {
+                var processor = (CTeProcessorDTO)sendProcessor.ProcessorData;
+                var cteJob = (TorrelioCteJobVO)processor.TorrelioJob;
+                var connection = (CteConnectionVO)cteJob.TorrelioLinkComponent.OutputConnection;
+
+                ProcessVO process = FillProcessVo(processor);
+                LogDocumentVO logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetById(processor.LogDocID));
+                process.LogDocument = logDocument;
+
+                if (string.IsNullOrEmpty(processor.eXml))
+                    processor.eXml = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetById(processor.ProcessDataID)).DocumentLegacy;
+
+                string numCNPJ;
+                _xmlHelperCTe.SplitAccessKey(processor.DocumentKey, out _, out _, out _, out numCNPJ, out _, out _, out _, out _, out _);
+                string tpEmis = processor.TpEmis;
+
+                // Issuing in production stays behind the issuer's licence; a refusal marks the document failed.
+                if (connection.AmbientType == 1 && !VerifyLicense(process, numCNPJ, JalvaTec.License.VO.Enum.ProductCode.CTe))
+                {
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
+                    removeProcs.Add(processor.LogDocID);
+                    continue;
+                }
+
+                List<LogDocumentStatusEnum> documentStatus = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusEnum(processor.LogDocID));
+                if (documentStatus.Contains(LogDocumentStatusEnum.Authorized))
+                {
+                    _log.DebugFormat("Documento {0} reenviado pelo ERP já está autorizado e não será enviado novamente", processor.DocumentKey);
+                    if (cteJob.JobConfigXmlObject.Fields.HandleResentDocumentAsReprint)
+                        CreateFormsProcessToDocumentsAlreadyPrinted(sendProcessor, cteJob, process, logDocument);
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
+                    removeProcs.Add(processor.LogDocID);
+                    continue;
+                }
+
+                if ((cteJob.JobConfigXmlObject.Fields.ValidateSchemasDocumentsBeforeSend || GeneralSettingsCache.GeneralSettingsConfig.XmlObject.UseValidateSchemasDocumentsBeforeSend)
+                    && !ValidateSchemaXML(processor.eXml, process, sendProcessor, cteJob, logDocument))
+                {
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
+                    removeProcs.Add(processor.LogDocID);
+                    continue;
+                }
+
+                Messages errorMsgMonitor = Messages.SemErro;
+                if (CheckContingency(cteJob, processor, tpEmis, ref errorMsgMonitor) == ProcessorEnum.CteFailProcess_Send_69)
+                {
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro, (int)errorMsgMonitor));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, null, LogDocumentStatusEnum.Failed));
+                    _transactionManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.LogDocID, LogDocumentPendingStatusEnum.Finalized));
+                    _transactionManager.AddMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessID, ProcessStatusEnum.Processed));
+                    _integrationHelper.CreateIntegrationProcess(processor, ProcessorEnum.CteFailProcess_Send_69, _transactionManager);
+                    _databaseFacade.InvokeTransactionMethods(_transactionManager, NHibernate.FlushMode.Auto);
+                    removeProcs.Add(processor.LogDocID);
+                    continue;
+                }
+
+                // ValidateToSendEPEC finalizes a refused EPEC document itself and lists it in removeProcs.
+                if (tpEmis == "4" && ValidateToSendEPEC(_log, processor, process, logDocument, cteJob, removeProcs, connection))
+                    continue;
+
+                var batchQueue = (ICTeBatchQueueManager)jobThreadManager.GetBatchQueue(cteJob, processor);
+                if (UseADe(sendProcessor))
+                    batchQueue.ADeQueueManager.AddProcessorToSend(sendProcessor);
+                else
+                    batchQueue.AddProcessorsList(new List<IProcessor> { sendProcessor });
+            }
+
+            if (removeProcs.Count > 0)
+                _log.DebugFormat("Documentos não enviados (LOGDOCID): {0}", string.Join(", ", removeProcs));
+        }
 
         #endregion
 
