@@ -21,31 +21,32 @@ namespace JalvaTec.Tests
     public class CTeServicesTests
     {
         private static ApplicationContext _context;
+        private static int _contexts;
 
+        // The adapter looks its XML helper up in the default context, as the running engine does: a context of the
+        // modules is made the default again when another test class made its own the default meanwhile.
         private static ApplicationContext Context()
         {
-            if (_context == null)
-            {
-                var data = new ApplicationContextData { ConnectionString = NewCoreDatabase.ConnectionString, DBProviderKind = DBProvidersEnum.MySql };
-                data.ConfigurationLocations.Add(@"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"">"
-                    + @"<object id=""TableName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
-                    + @"<object id=""AssemblyName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
-                    + @"<object id=""IsReceiveContext"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>False</value></constructor-arg></object>"
-                    + @"<object id=""ConnectionString"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + NewCoreDatabase.ConnectionString + @"</value></constructor-arg></object>"
-                    + @"<object id=""Provider"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + (int)DBProvidersEnum.MySql + @"</value></constructor-arg></object></objects>");
-                data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Services.xml");
-                data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Utils.xml");
-                data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Facades.xml");
-                data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business.NHibernate.DAO/JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Module/Dao.xml");
-                data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.CTeServices/JalvaTec.eForms.New.CTeServices.Module/CTeUtils.xml");
-                data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.CTeServices/JalvaTec.eForms.New.CTeServices.Module/CTeAdapters.xml");
-                // The adapter looks its XML helper up in the default context, as the running engine does.
-                _context = ApplicationContextManager.CreateContext("cte-services-017", data, true);
-                if (GeneralSettings.Instance.CentralConfig == null)
-                    GeneralSettings.Instance.CentralConfig = new JalvaTec.eForms.Services.Business.Config.ConfigCentralVO();
-                using (new SessionScope((ISessionFactory)_context.GetObject("NHibernateSessionFactory"), true))
-                    GeneralSettingsCache.LoadCache();
-            }
+            if (_context != null && ApplicationContextManager.DefaultContext == _context)
+                return _context;
+            var data = new ApplicationContextData { ConnectionString = NewCoreDatabase.ConnectionString, DBProviderKind = DBProvidersEnum.MySql };
+            data.ConfigurationLocations.Add(@"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"">"
+                + @"<object id=""TableName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
+                + @"<object id=""AssemblyName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
+                + @"<object id=""IsReceiveContext"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>False</value></constructor-arg></object>"
+                + @"<object id=""ConnectionString"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + NewCoreDatabase.ConnectionString + @"</value></constructor-arg></object>"
+                + @"<object id=""Provider"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>" + (int)DBProvidersEnum.MySql + @"</value></constructor-arg></object></objects>");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Services.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Utils.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/Facades.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business.NHibernate.DAO/JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Module/Dao.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.CTeServices/JalvaTec.eForms.New.CTeServices.Module/CTeUtils.xml");
+            data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.CTeServices/JalvaTec.eForms.New.CTeServices.Module/CTeAdapters.xml");
+            _context = ApplicationContextManager.CreateContext("cte-services-017-" + ++_contexts, data, true);
+            if (GeneralSettings.Instance.CentralConfig == null)
+                GeneralSettings.Instance.CentralConfig = new JalvaTec.eForms.Services.Business.Config.ConfigCentralVO();
+            using (new SessionScope((ISessionFactory)_context.GetObject("NHibernateSessionFactory"), true))
+                GeneralSettingsCache.LoadCache();
             return _context;
         }
 
