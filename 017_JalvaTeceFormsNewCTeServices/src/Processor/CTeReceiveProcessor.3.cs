@@ -254,7 +254,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // These writes are committed straight away, outside the batch
                             // transaction, so they happen before the reprocess request.
                             _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(processorDTO.LogDocID, logDocStatusList.ToArray()));
-                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, (LogDocumentPendingStatusEnum)2));
+                            _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processorDTO.LogDocID, LogDocumentPendingStatusEnum.Finalized));
 
                             // The previous statistic of the document gives way to the one its reprocess records
                             // (StatisticsService.InsertOrUpdateStatisticsItem replaces it by key).
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         if (cStat == 204)
                         {
                             services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.RemoveByLogDocIdAndStatusHQL(recProcessor.ProcessorData.LogDocID, logDocStatusList.ToArray())));
-                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, (LogDocumentPendingStatusEnum)1)));
+                            services.AddMethod(() => _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(recProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.ReceivePending)));
                         }
 
                         autXml = ConsultDocument(chaveCte, recProcessor);
