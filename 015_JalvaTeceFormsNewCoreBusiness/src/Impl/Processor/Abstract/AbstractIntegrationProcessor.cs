@@ -31,16 +31,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         protected IXmlHelper _xmlHelper = null;
         protected bool _waitingForDocSearch;
         protected int waitingCount;
+        protected IntegrationProcessorDTO integrationProcessorDTO;
 
         public AbstractIntegrationProcessor(ProcessorDTO processorDTO) : base(processorDTO)
         {
-            servicesPool = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
-            dbFacade = (IDatabaseAccessFacade)SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
+            _servicesPool = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
+            _databaseFacade = (IDatabaseAccessFacade)SpringContextManager.Instance.GetObject("DatabaseAccessFacade");
         }
 
         public override void Process()
         {
-            integrationProcessorDTO = (IntegrationProcessorDTO)integrationProcessorDTO;
+            integrationProcessorDTO = (IntegrationProcessorDTO)_processorDTO;
 
             try
             {
@@ -489,13 +490,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         /// </summary>
         public override void Recovery(Exception ex)
         {
-            if (ex is Exceptions.EFormsException)
+            if (ex is JalvaTec.eForms.Services.Business.Processor.Core.EFormsException)
             {
                 try
                 {
                     // The status change goes through dbFacade as one single call, keyed by
                     // ProcessID.
-                    dbFacade.InvokeSingleMethod(() => servicesPool.ProcessService.SetProcessStatus(integrationProcessorDTO.ProcessID, ProcessStatusEnum.Error));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(integrationProcessorDTO.ProcessID, ProcessStatusEnum.Error));
                 }
                 catch (Exception ex2)
                 {
