@@ -2365,5 +2365,52 @@ namespace JalvaTec.eFormsMessages
         // The database parser's message that a proc document was created (066's nullify tool); its number is not known from the code.
         [Description("Proc Doc Created")]
         ProcDocCreated = 1126,
+        // The New Core integration processor's success/error messages per ERP process family (Sped, INSS invoices, outgoing
+        // book, payables/receivables, received files, status, tax data, ARD bills, billing...); their texts and stored
+        // numbers are not known from the code.
+        [Description("Successfully Integrated Sped Documents")]
+        successfullyIntegratedSpedDocuments = 1127,
+        [Description("Successfully Integrated Inss Faturas")]
+        successfullyIntegratedInssFaturas = 1128,
+        [Description("Successfully Integrated Livro Saidas")]
+        successfullyIntegratedLivroSaidas = 1129,
+        [Description("Successfully Processed Document")]
+        successfullyProcessedDocument = 1130,
+        [Description("Successfully Integrated Contas Pagar Receber")]
+        successfullyIntegratedContasPagarReceber = 1131,
+        [Description("Successfully Received File")]
+        successfullyReceivedFile = 1132,
+        [Description("Status With Sucess")]
+        statusWithSucess = 1133,
+        [Description("Successfully Tax Data Integration")]
+        successfullyTaxDataIntegration = 1134,
+        [Description("Successfully Integrated ARDCreate Bill")]
+        successfullyIntegratedARDCreateBill = 1135,
+        [Description("Successfully Integrated Billing")]
+        successfullyIntegratedBilling = 1136,
+        [Description("Error Integrating Sped Document")]
+        errorIntegratingSpedDocument = 1137,
+        [Description("Error Integrating Inss Faturas")]
+        errorIntegratingInssFaturas = 1138,
+        [Description("Error Integrating Livrosaidas")]
+        errorIntegratingLivrosaidas = 1139,
+        [Description("Error Integrating Document")]
+        errorIntegratingDocument = 1140,
+        [Description("Error Integrating Contas Pagar Receber")]
+        errorIntegratingContasPagarReceber = 1141,
+        [Description("Error Received File")]
+        errorReceivedFile = 1142,
+        [Description("Status Error Sending Status")]
+        statusErrorSendingStatus = 1143,
+        [Description("Error Tax Data Integration")]
+        errorTaxDataIntegration = 1144,
+        [Description("Error Integrating ARDCreate Bill")]
+        errorIntegratingARDCreateBill = 1145,
+        [Description("Error Integrating Billing")]
+        errorIntegratingBilling = 1146,
+        [Description("Error Integrated Document")]
+        errorIntegratedDocument = 1147,
+        [Description("Error Sending Document Confirmation")]
+        errorSendingDocumentConfirmation = 1148,
     }
 }

@@ -294,10 +294,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 case ProcessorEnum.ndContractExportAndFile:
                 case ProcessorEnum.ndContractManagement:
                 case ProcessorEnum.ufrdIntegrationAndLayoutWithoutNFInterno:
-                    return Messages.successfullyIntegratedDocument;
+                    return Messages.DocumentoIntegrado;
 
                 default:
-                    return Messages.successfullyIntegrated;
+                    return Messages.EFOR0142;
             }
         }
 
@@ -435,7 +435,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     return Messages.errorSendingDocumentConfirmation;
 
                 default:
-                    return Messages.successfullyIntegrated;
+                    return Messages.EFOR0142;
             }
         }
 
