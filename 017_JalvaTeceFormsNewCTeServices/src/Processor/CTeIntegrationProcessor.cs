@@ -38,6 +38,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
+using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {
@@ -232,7 +235,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 foreach (string docKey in documentKeys)
                 {
-                    LogDocumentVO logDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, docKey));
+                    LogDocumentVO logDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, docKey));
                     if (logDocument != null)
                         logDocsIds.Add(logDocument.Id);
                 }
@@ -252,8 +255,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if (_processorDTO.LogDocID > 0)
                 {
                     if (string.IsNullOrWhiteSpace(_processorDTO.DocumentKey))
-                        _processorDTO.DocumentKey = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentService.GetDocumentKeyByLogDocId(_processorDTO.LogDocID));
+                        _processorDTO.DocumentKey = _databaseFacade.InvokeSingleMethod(() =>
+                            _servicesPool.LogDocumentService.GetDocumentKeyByLogDocId(_processorDTO.LogDocID));
                 }
                 else
                 {
@@ -409,7 +412,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             LogDocumentVO logDocument = new LogDocumentVO();
                                             logDocument.Id = logdocid;
                                             Messages sm = GetSucessMessage(erpIntegrationType);
-                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, sm.GetHashCode(), null, msgType));
+                                            trans.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Sucesso, sm.GetHashCode(), null, msgType));
                                         }
                                     }
                                 }
@@ -423,7 +426,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             LogDocumentVO logDocument = new LogDocumentVO();
                                             logDocument.Id = logdocid;
                                             Messages em = GetErrorMessage(erpIntegrationType);
-                                            trans.AddMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro, em.GetHashCode(), null, msgType));
+                                            trans.AddMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Erro, em.GetHashCode(), null, msgType));
                                         }
                                     }
                                 }
@@ -440,8 +443,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 {
                     _log.DebugFormat("Criando integração de erro de consulta para o documento {0}, processo {1}", documentKey, _processorDTO.ProcessID);
 
-                    LogDocumentVO errLogDoc = _databaseAccessFacade.InvokeSingleMethod(() =>
-                                _pool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, documentKey));
+                    LogDocumentVO errLogDoc = _databaseFacade.InvokeSingleMethod(() =>
+                                _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, documentKey));
 
                     if (errLogDoc == null)
                     {
@@ -453,7 +456,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     ProcessVO integrationProcess = FillIntegrationProcess(errLogDoc);
 
                     _integrationHelper.CreateIntegrationProcess(_processorDTO.TorrelioJob, integrationProcess, ProcessorEnum.WITHOUTAUTH, tr, ProcessStatusEnum.NotProcessed);
-                    _databaseAccessFacade.InvokeTransactionMethods(tr, FlushMode.Auto);
+                    _databaseFacade.InvokeTransactionMethods(tr, FlushMode.Auto);
 
 
                 }
@@ -489,8 +492,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             process.ProcessStatus = processStatus ? ProcessStatusEnum.Processed : ProcessStatusEnum.Error;
             // Put first so that the status update runs before the queued log messages within the
             // single commit.
-            trans.AddMethodOnTop(() => _pool.ProcessService.SetProcessStatus(process.Id, process.ProcessStatus));
-            _databaseAccessFacade.InvokeTransactionMethods(trans, FlushMode.Auto);
+            trans.AddMethodOnTop(() => _servicesPool.ProcessService.SetProcessStatus(process.Id, process.ProcessStatus));
+            _databaseFacade.InvokeTransactionMethods(trans, FlushMode.Auto);
 
             return true;
         }
@@ -637,8 +640,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     List<LogDocumentVO> logList = new List<LogDocumentVO>();
                     if (!string.IsNullOrEmpty(documentkey))
                     {
-                        logList = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentService.FindAllLogDocumentByDocumentNumber(_processorDTO.TorrelioJob.Id, documentkey));
+                        logList = _databaseFacade.InvokeSingleMethod(() =>
+                            _servicesPool.LogDocumentService.FindAllLogDocumentByDocumentNumber(_processorDTO.TorrelioJob.Id, documentkey));
                     }
                     // Removes the current log document and documents flagged UserComplementary
                     // from the candidates. Every remaining document costs one or more database
@@ -647,8 +650,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         if (doc.Id == _processorDTO.LogDocID)
                             return true;
-                        if (_databaseAccessFacade.InvokeSingleMethod(() =>
-                                _pool.LogDocumentStatusService.HasStatus(doc.Id, LogDocumentStatusEnum.UserComplementary)))
+                        if (_databaseFacade.InvokeSingleMethod(() =>
+                                _servicesPool.LogDocumentStatusService.HasStatus(doc.Id, LogDocumentStatusEnum.UserComplementary)))
                             return true;
 
                         // DocumentKey still carries its three-letter prefix here, so these offsets
@@ -661,7 +664,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         // equal is dropped only when it already has a nullify process. Otherwise
                         // it stays as a possible reference.
                         if (keyCode == "01" && firstNumber == secondNumber)
-                            return _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.HasNullifyProcess(doc.Id));
+                            return _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.HasNullifyProcess(doc.Id));
                         return false;
                     });
                     // Takes the last remaining candidate as the previous key reported to the ERP.
@@ -705,8 +708,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     listResultRow.Add(_xmlHelperCTe.GetSendXmlERP(documentkey, 38, "CNPJ não está contemplado no licenciamento", newAutNumber, GetTpEmis(documentkey)));
                     break;
                 case ProcessorEnum.USERCOMPLEMENTARYCTE:
-                    RelatedDocumentVO logRelDocSub = _databaseAccessFacade.InvokeSingleMethod(() =>
-                        _pool.RelatedDocumentService.GetRelatedDocumentForSubstitutionIntegration(_processorDTO.LogDocID, _processorDTO.TpEmis));
+                    RelatedDocumentVO logRelDocSub = _databaseFacade.InvokeSingleMethod(() =>
+                        _servicesPool.RelatedDocumentService.GetRelatedDocumentForSubstitutionIntegration(_processorDTO.LogDocID, _processorDTO.TpEmis));
 
                     listResultRow.Add(_xmlHelperCTe.GetAbortXml(documentkey, logRelDocSub.LogDocument.DocumentKey));
                     break;
@@ -721,8 +724,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // this process.
                     if (string.IsNullOrWhiteSpace(_processorDTO.eAutXml))
                     {
-                        ProcessDataVO retAutCTE = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.ProcessDataService.GetById(_processorDTO.ProcessDataID));
+                        ProcessDataVO retAutCTE = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.ProcessDataService.GetById(_processorDTO.ProcessDataID));
                         _processorDTO.eAutXml = retAutCTE.RetXml;
                     }
                     if (integrateProcEvent)
@@ -736,8 +739,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 case ProcessorEnum.CTEPROCEVENTO:
                     if (string.IsNullOrWhiteSpace(_processorDTO.eAutXml))
                     {
-                        ProcessDataVO retAutCTE = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.ProcessDataService.GetById(_processorDTO.ProcessDataID));
+                        ProcessDataVO retAutCTE = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.ProcessDataService.GetById(_processorDTO.ProcessDataID));
                         _processorDTO.eAutXml = retAutCTE.RetXml;
                     }
                     if (integrateProcEvent)
@@ -781,11 +784,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     List<LogDocumentStatusVO> statusList;
                     if (_processorDTO.ProcessType == ProcessorEnum.AUTHORIZATIONQUERY)
-                        statusList = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.LogDocumentStatusService.FindLastLogDocumentStatusByKindAndProcessKind(_processorDTO.LogDocID, ProcessorEnum.CTEPRODUCTION, specifcStatus));
+                        statusList = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.LogDocumentStatusService.FindLastLogDocumentStatusByKindAndProcessKind(_processorDTO.LogDocID, ProcessorEnum.CTEPRODUCTION, specifcStatus));
                     else
-                        statusList = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, specifcStatus));
+                        statusList = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, specifcStatus));
                     statusList = statusList.OrderByDescending(x => x.StatusDate).ToList();
 
                     string xml = _processorDTO.eAutXml;
@@ -796,8 +799,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     MessageKindEnum messageKind = MessageKindEnum.CTe;
                     if (statusList.Count > 0)
                     {
-                        string queryMessage = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, statusList[0].CStat, messageKind));
+                        string queryMessage = _databaseFacade.InvokeSingleMethod(() =>
+                            _servicesPool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, statusList[0].CStat, messageKind));
 
                         int queryCStat = statusList[0].CStat;
                         // When no stored message exists for the status code, the overload that
@@ -817,16 +820,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // authorized one. Rejections are included in both cases.
                     string notificationTpEmis = GetTpEmis(documentkey);
 
-                    List<LogDocumentStatusVO> statusSendList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, notificationTpEmis.Equals("4") ? LogDocumentStatusEnum.EPECAuthorized : LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Rejected));
+                    List<LogDocumentStatusVO> statusSendList = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, notificationTpEmis.Equals("4") ? LogDocumentStatusEnum.EPECAuthorized : LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Rejected));
                     statusSendList = statusSendList.OrderByDescending(x => x.StatusDate).ToList();
 
                     if (statusSendList.Count > 0)
                     {
                         int notificationCStat = statusSendList[0].CStat;
-                        RelatedDocumentVO parentRelatedDoc = _pool.RelatedDocumentService.GetParentRelatedDocumentByLogDocId(_processorDTO.LogDocID);
-                        string notificationMessage = _databaseAccessFacade.InvokeSingleMethod(() =>
-                            _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, notificationCStat, MessageKindEnum.CTe));
+                        RelatedDocumentVO parentRelatedDoc = _servicesPool.RelatedDocumentService.GetParentRelatedDocumentByLogDocId(_processorDTO.LogDocID);
+                        string notificationMessage = _databaseFacade.InvokeSingleMethod(() =>
+                            _servicesPool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, notificationCStat, MessageKindEnum.CTe));
 
                         // A document with a parent related document is reported under the parent's
                         // key and the parent's tpEmis.
@@ -853,8 +856,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     LogDocumentStatusEnum specifcCancStatus = LogDocumentStatusEnum.Authorized;
                     if (_processorDTO.ProcessType == ProcessorEnum.CANCEVENTAUTHORIZATION)
                         specifcCancStatus = LogDocumentStatusEnum.Cancelled;
-                    List<LogDocumentStatusVO> cancStatusList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, specifcCancStatus));
+                    List<LogDocumentStatusVO> cancStatusList = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, specifcCancStatus));
 
                     // With no matching status, the code 999 and its standard message are reported.
                     if (cancStatusList == null || !cancStatusList.Any())
@@ -865,8 +868,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     else
                     {
                         int cancCStat = cancStatusList[0].CStat;
-                        string cancMessage = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, cancCStat, MessageKindEnum.CTe));
+                        string cancMessage = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, cancCStat, MessageKindEnum.CTe));
                         if (string.IsNullOrEmpty(cancMessage))
                             listResultRow.Add(_xmlHelperCTe.GetCancelXmlERP(documentkey, cancCStat, cabVersionEvent, newAutNumber, DateTime.Now, MessageFactory.CTe200.GetMessage(cancCStat)));
                         else
@@ -881,24 +884,24 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // original data.
                     if (_contingencyHelper.IsContingency(processor.TpEmis)
                         && _contingencyHelper.ShouldAwaitAuthorizationOrForbidden(processor.TorrelioJob as TorrelioCteJobVO)
-                        && !_pool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.ContingencyAuthorized))
+                        && !_servicesPool.LogDocumentStatusService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.ContingencyAuthorized))
                     {
-                        LogDocumentVO parentLogDoc = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.RelatedDocumentService.GetParentLogDoc(processor.LogDocID));
-                        ProcessVO cteSendProcess = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.ProcessService.GetProcessByLogDocumentAndProcessorKind(parentLogDoc.Id, ProcessorEnum.CTEPRODUCTION));
+                        LogDocumentVO parentLogDoc = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.RelatedDocumentService.GetParentLogDoc(processor.LogDocID));
+                        ProcessVO cteSendProcess = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.ProcessService.GetProcessByLogDocumentAndProcessorKind(parentLogDoc.Id, ProcessorEnum.CTEPRODUCTION));
                         documentkey = cteSendProcess.LogDocument.DocumentKey;
-                        originalProcess = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.ProcessService.GetById(cteSendProcess.RegistryProcess.Id));
-                        originalProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.ProcessDataService.GetById(originalProcess.ProcessDataId));
+                        originalProcess = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.ProcessService.GetById(cteSendProcess.RegistryProcess.Id));
+                        originalProcess.ProcessData = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.ProcessDataService.GetById(originalProcess.ProcessDataId));
                     }
                     else
                     {
-                        originalProcess = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.ProcessService.GetById(_processorDTO.RegistryProcessID));
-                        originalProcess.ProcessData = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.ProcessDataService.GetById(originalProcess.ProcessDataId));
+                        originalProcess = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.ProcessService.GetById(_processorDTO.RegistryProcessID));
+                        originalProcess.ProcessData = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.ProcessDataService.GetById(originalProcess.ProcessDataId));
                     }
 
                     Dictionary<string, string> modalSchemas = new Dictionary<string, string>();
@@ -1171,13 +1174,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     break;
                 case ProcessorEnum.NULLIFICATIONREJECTION:
-                    List<LogDocumentStatusVO> inutRejectList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Authorized));
+                    List<LogDocumentStatusVO> inutRejectList = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Authorized));
                     MessageKindEnum inutMessageKind = MessageKindEnum.CTe;
                     if (inutRejectList.Count > 0)
                     {
-                        string inutMessage = _databaseAccessFacade.InvokeSingleMethod(()
-                            => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, inutRejectList[0].CStat, inutMessageKind));
+                        string inutMessage = _databaseFacade.InvokeSingleMethod(()
+                            => _servicesPool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, inutRejectList[0].CStat, inutMessageKind));
 
                         int inutCStat = inutRejectList[0].CStat;
 
@@ -1200,11 +1203,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     listResultRow.Add(_xmlHelperCTe.GetNullifyXmlERP(_processorDTO.eXml, 27, "Documento bloqueado por expiração de certificado", DocumentKindEnum.CTe, cabVersionNullify, newAutNumber));
                     break;
                 case ProcessorEnum.SENDTHIRDPARTY:
-                    List<LogDocumentStatusVO> resultListStatus = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.EPECAuthorized));
+                    List<LogDocumentStatusVO> resultListStatus = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.EPECAuthorized));
 
-                    LogDocumentVO logdoc = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentService.GetById(_processorDTO.LogDocID));
+                    LogDocumentVO logdoc = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentService.GetById(_processorDTO.LogDocID));
 
                     // Uses the first waiting-authorization status in the order the service returns
                     // them. At least one must exist.
@@ -1285,8 +1288,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     listResultRow.Add(_xmlHelperCTe.GetEventXmlERP(documentkey, 34, "Não foi possível assinar o documento", newAutNumber, _processorDTO.eXml, null, CNPJNumber));
                     break;
                 case ProcessorEnum.CYFORDERECTE:
-                    List<LogDocumentStatusVO> statusListEvent = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Cancelled));
+                    List<LogDocumentStatusVO> statusListEvent = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Cancelled));
 
                     if (statusListEvent == null || !statusListEvent.Any())
                     {
@@ -1295,8 +1298,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     else
                     {
                         int cstat = statusListEvent[0].CStat;
-                        string strMessage = _databaseAccessFacade.InvokeSingleMethod(()
-                                    => _pool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, statusListEvent[0].CStat, MessageKindEnum.CTe));
+                        string strMessage = _databaseFacade.InvokeSingleMethod(()
+                                    => _servicesPool.LogDocumentMessageService.FindMsgDescriptionByCode(_processorDTO.LogDocID, statusListEvent[0].CStat, MessageKindEnum.CTe));
                         if (string.IsNullOrEmpty(strMessage))
                             listResultRow.Add(_xmlHelperCTe.GetEventXmlERP("CTe" + documentkey.RemoveDocumentKeyPrefix(), cstat, MessageFactory.CTe200.GetMessage(cstat), newAutNumber, _processorDTO.eXml, null, JalvaTec.eForms.Services.Util.DocKeyHelper.GetCNPJFromDocumentKey(documentkey), null));
                         else
@@ -1304,8 +1307,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     }
                     break;
                 case ProcessorEnum.VALIDATEEVENTCTE:
-                    List<LogDocumentStatusVO> eventStatusList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Cancelled));
+                    List<LogDocumentStatusVO> eventStatusList = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.Cancelled));
 
                     // The event body is built first and then read back to get cStat, the reason,
                     // the event name and the registration date for the cancellation format. The
@@ -1355,8 +1358,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     listResultRow.Add(_xmlHelper.GetEntryDocumentRejectionXml(_processorDTO.InputFileName, documentkey, 38, "Não foram encontrados processos de integração para o documento consultado"));
                     break;
                 case ProcessorEnum.REGISTEREDPAYMENTS:
-                    statusList = _databaseAccessFacade.InvokeSingleMethod(()
-                        => _pool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.CTePaymentLink));
+                    statusList = _databaseFacade.InvokeSingleMethod(()
+                        => _servicesPool.LogDocumentStatusService.FindAllLogDocumentStatusByKind(_processorDTO.LogDocID, LogDocumentStatusEnum.CTePaymentLink));
                     // The message comes from the ADe message catalogue for the first
                     // registered-payment status, which must exist.
                     listResultRow.Add(_xmlHelperCTe.GetSendXmlERP(documentkey, statusList[0].CStat, MessageFactory.ADe.GetMessage(statusList[0].CStat), newAutNumber, GetTpEmis(documentkey)));
@@ -1425,6 +1428,6 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             return listResultRow;
         }
-        private string GetDocumentKeyByLogDocId() => _pool.LogDocumentService.GetDocumentKeyByLogDocId(_processorDTO.LogDocID);
+        private string GetDocumentKeyByLogDocId() => _servicesPool.LogDocumentService.GetDocumentKeyByLogDocId(_processorDTO.LogDocID);
     }
 }
