@@ -87,15 +87,16 @@ namespace JalvaTec.Tests
             const string text = "NOTAFISCAL;4.00;1\r\n2200;EMITENTE;1;X;123";
             eMonitorSite.Execute("DELETE FROM TBFRONTENDCORRECTIONS WHERE FRONTENDID IN (SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201);" +
                 "DELETE FROM TBFRONTENDDISCARD WHERE FRONTENDID IN (SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201); DELETE FROM TBAVONFRONTEND WHERE JOBID = 3201;" +
-                "DELETE FROM TBPROCESS WHERE PROCESSID IN (3223, 3224) OR (LOGDOCID = 3223 AND KIND = 757); DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID IN (3223, 3224);" +
-                "DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 3223;" +
+                "DELETE F FROM TBLOGFILTERDOCUMENT F JOIN TBPROCESS P ON P.PROCESSID = F.PROCESSID WHERE P.LOGDOCID = 932230;" +
+                "DELETE FROM TBPROCESS WHERE LOGDOCID = 932230; DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID IN (932231, 932241);" +
+                "DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 932230;" +
                 "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT," +
                 " DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR)" +
-                $" VALUES (3223, 3201, 3223, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3223, 2, NOW(), '{key}', 1, 55, 11222333, 1, 81, '11222333000181');" +
-                $"INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (3223, '<NFe/>', 'nota-3223.xml'), (3224, '{text}', 'nota-3223.txt');" +
-                "INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID) VALUES (3223, 1, NOW(), 2, 3223, 3223, 3201), (3224, 1, NOW(), 99, 3224, 3223, 3201);" +
+                $" VALUES (932230, 3201, 3223, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3223, 2, NOW(), '{key}', 1, 55, 11222333, 1, 81, '11222333000181');" +
+                $"INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (932231, '<NFe/>', 'nota-3223.xml'), (932241, '{text}', 'nota-3223.txt');" +
+                "INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID) VALUES (932231, 1, NOW(), 2, 932231, 932230, 3201), (932241, 1, NOW(), 99, 932241, 932230, 3201);" +
                 "INSERT INTO TBAVONFRONTEND (REGISTRO, MKT, RETURNDATE, CSTAT, DESCRIPTION, STATUS, JOBID, ORIGINALPROCESSID, DOCUMENTNUMBER, SERIE, EMISSIONDATE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3)" +
-                " VALUES (7, 3, NOW(), 539, 'Rejeicao: duplicidade', 1, 3201, 3224, 3223, 1, NOW(), 352012112223330, 1815500100000, 32231000032230)");
+                " VALUES (7, 3, NOW(), 539, 'Rejeicao: duplicidade', 1, 3201, 932241, 3223, 1, NOW(), 352012112223330, 1815500100000, 32231000032230)");
             long id = System.Convert.ToInt64(eMonitorSite.Scalar("SELECT ID FROM TBAVONFRONTEND WHERE JOBID = 3201"));
 
             site.SignIn(site.UserName, eMonitorSite.Password);
@@ -146,16 +147,16 @@ namespace JalvaTec.Tests
         private void ReceivedDocument()
         {
             EntryJob(3222);
-            eMonitorSite.Execute("DELETE FROM TBENTRYDOCUMENT WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 3222; DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 3222;" +
-                "DELETE FROM TBPROCESS WHERE LOGDOCID = 3222; DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID = 3222; DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 3222;" +
+            eMonitorSite.Execute("DELETE FROM TBENTRYDOCUMENT WHERE LOGDOCID = 932220; DELETE FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 932220; DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 932220;" +
+                "DELETE FROM TBPROCESS WHERE LOGDOCID = 932220; DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID = 932221; DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 932220;" +
                 "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT," +
                 " DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR)" +
-                $" VALUES (3222, 3222, 3222, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3222, 42, NOW(), '{EntryKey}', 1, 55, 11222333, 1, 81, '11222333000181');" +
-                $"INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (3222, '<nfeProc><NFe><infNFe Id=\"NFe{EntryKey}\"/></NFe></nfeProc>', 'nota-3222.xml');" +
-                "INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID) VALUES (3222, 1, NOW(), 41, 3222, 3222, 3222);" +
-                "INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (3222, 3222, 42, NOW());" +
+                $" VALUES (932220, 3222, 3222, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3222, 42, NOW(), '{EntryKey}', 1, 55, 11222333, 1, 81, '11222333000181');" +
+                $"INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (932221, '<nfeProc><NFe><infNFe Id=\"NFe{EntryKey}\"/></NFe></nfeProc>', 'nota-3222.xml');" +
+                "INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID) VALUES (932221, 1, NOW(), 41, 932221, 932220, 3222);" +
+                "INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (932220, 932221, 42, NOW());" +
                 "INSERT INTO TBENTRYDOCUMENT (LOGDOCID, CORPORATENAME, TOTALVALUE, CNPJDESTSTR, CNPJDESTBASE, CNPJDESTORDEM, CNPJDESTDV, ENTRYTYPE)" +
-                " VALUES (3222, 'Fornecedor 3222', 10, '11444777000161', 11444777, 1, 61, 0)");
+                " VALUES (932220, 'Fornecedor 3222', 10, '11444777000161', 11444777, 1, 61, 0)");
         }
 
         // M7: a received document of the user's entry job is listed on the entry documents grid; its detail opens.
@@ -165,13 +166,13 @@ namespace JalvaTec.Tests
             ReceivedDocument();
             site.SignIn(site.UserName, eMonitorSite.Password);
             var index = site.Get("/EntryDocuments/Index");
-            var detail = site.Get("/EntryDocuments/Detail?documentId=3222");
+            var detail = site.Get("/EntryDocuments/Detail?documentId=932220");
             var grid = site.Post("/EntryDocuments/RefreshGrid", "JobType=10&JobId=3222&StatusId=21&DocumentReceivedId=-1&OperationType=-1&UseDateFilter=true" +
                 "&StartDate=01/01/2000&EndDate=31/12/2099&SearchButton=true&page=1&size=10");
 
             Assert.True(index.Contains("<h2>Documentos de entrada</h2>"), index);
             Assert.True(detail.Contains(EntryKey) && detail.Contains("emonitor-entry-3222"), detail);
-            Assert.True(grid.Contains("\"DocumentId\":3222,") && grid.Contains("\"DocNumber\":\"000003222\""), grid);
+            Assert.True(grid.Contains("\"DocumentId\":932220,") && grid.Contains("\"DocNumber\":\"000003222\""), grid);
         }
 
         // M7: the download of a received document offers the kinds it has (its authorization) and hands the stored XML.
@@ -180,12 +181,12 @@ namespace JalvaTec.Tests
         {
             ReceivedDocument();
             site.SignIn(site.UserName, eMonitorSite.Password);
-            var dialog = site.Get("/EntryDocuments/Download?documentIds=3222&allSearch=false");
-            var file = site.Post("/EntryDocuments/GetFile", $"DocumentId=3222&JobId=3222&DocumentKey=NFe{EntryKey}&FormatKey=ProcAuthorization&DownloadType=1");
+            var dialog = site.Get("/EntryDocuments/Download?documentIds=932220&allSearch=false");
+            var file = site.Post("/EntryDocuments/GetFile", $"DocumentId=932220&JobId=3222&DocumentKey=NFe{EntryKey}&FormatKey=ProcAuthorization&DownloadType=1");
 
             Assert.True(dialog.Contains("<option value=\"ProcAuthorization\">Proc Autorização</option>") && !dialog.Contains("ProcCancel"), dialog);
             Assert.True(file.EndsWith($"<nfeProc><NFe><infNFe Id=\"NFe{EntryKey}\"/></NFe></nfeProc>"), file);
-            Assert.Equal(site.UserName, eMonitorSite.Scalar("SELECT USERNAME FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 3222"));
+            Assert.Equal(site.UserName, eMonitorSite.Scalar("SELECT USERNAME FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 932220"));
         }
     }
 }
