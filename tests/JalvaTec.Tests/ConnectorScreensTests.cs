@@ -321,6 +321,8 @@ namespace JalvaTec.Tests
 
             // the 2.0 executors' list (those of the new jobs' screen)
             Assert.Single(service.GetNewThreadTORRELIOJob(), t => t.name == name);
+            // the new executor takes the Cold instance there is: it goes, so that no instance is held by it
+            ConnectorServiceFixture.Execute("DELETE FROM TBTHREADJOB WHERE NAME = '" + name + "'");
         }
 
         // G8: a Connector service instance added on the new instances screen is stored with its name and remoting

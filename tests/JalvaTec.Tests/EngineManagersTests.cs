@@ -381,15 +381,16 @@ namespace JalvaTec.Tests
                     "BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + RemovedJobId + ", 'REMOVIDO', 'REMOVIDO', " + (int)TorrelioJobType.Forms + ", 9941, 9942, 1, 1, 0, 0, 0, 0, 0, 0)");
             var taskRunner = (ITaskRunnerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TaskRunnerService);
             var saved = taskRunner.GetTaskByType<JobCleaningTaskVO>(TaskRunnerTypeEnum.JobCleaning);
-            // The next whole minute (the task runs at its start time's hour and minute).
-            DateTime start = DateTime.Now.AddSeconds(60 - DateTime.Now.Second);
+            // The whole minute after the next (the task runs at its start time's hour and minute; a start the host reaches
+            // after that minute is scheduled for the next day, so the host is given a minute or more to start).
+            DateTime start = DateTime.Now.AddSeconds(120 - DateTime.Now.Second);
             taskRunner.UpdateConfig(TaskRunnerTypeEnum.JobCleaning, new JobCleaningTaskVO { Active = true, StartTime = start }, true);
 
             try
             {
                 using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.TaskRunnerService"))
                 {
-                    for (int i = 0; i < 120 && Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE ID = " + RemovedJobId)) == 1; i++)
+                    for (int i = 0; i < 180 && Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE ID = " + RemovedJobId)) == 1; i++)
                         Thread.Sleep(1000);
 
                     Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBNDDJOB WHERE ID = " + RemovedJobId)) == 0, host.Output);
