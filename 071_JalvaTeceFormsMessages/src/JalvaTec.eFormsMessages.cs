@@ -2356,6 +2356,23 @@ namespace JalvaTec.eFormsMessages
         MSG106_FALHA_COMUNICACAO_SEFAZ = 1122,
         [Description("MSG250 TENTATIVA INCIA ENVIO REQUISICAO DOCSEARCH")]
         MSG250_TENTATIVA_INCIA_ENVIO_REQUISICAO_DOCSEARCH = 1123,
+        // The batch processor's (015 AbstractBatchProcessor) send/return messages; their stored numbers are not known from the code.
+        [Description("Synchronization Web Service Unavailable")]
+        SynchronizationWebServiceUnavailable = 1200,
+        [Description("Message 230")]
+        Message230 = 1201,
+        [Description("CTe Status Done")]
+        CTeStatusDone = 1202,
+        [Description("Arquivo retornado")]
+        Geral_Mensagem_ArquivoRetornado = 1203,
+        [Description("Resultado da consulta do documento")]
+        Nfe_Retorno_ResultadoConsultaDocumento = 1204,
+        [Description("Resultado da consulta do documento sem protocolo")]
+        Nfe_Retorno_ResultadoConsultaDocumento_Sem_Protocolo = 1205,
+        [Description("Consulta de status sem retorno")]
+        Nfe_RetornoSincrono_ConsultaStatusSemRetorno = 1206,
+        [Description("Consulta de status sem retorno (cStat 108/109)")]
+        Nfe_RetornoSincrono_ConsultaStatusSemRetorno_CStat_108_109 = 1207,
         // Filter errors the Connector filter compares against (a ped-inu file failing its schema, an NFe file in another
         // document type's folder); their stored numbers are not known from the code.
         [Description("Schema Fail Ped Inu")]

@@ -26,6 +26,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Model;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
@@ -279,7 +281,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 List<LogDocumentStatusEnum> listDocumentStatus = GetDocumentStatus(documentStatus);
                 // A document already holding the CancelarCte task is left alone and not set to
                 // waiting.
-                Boolean bColocarEmDigitacao = listDocumentStatus.Contains((LogDocumentStatusEnum)TaskEnum.CancelarCte);
+                Boolean bColocarEmDigitacao = listDocumentStatus.Contains(LogDocumentStatusEnum.Cancelled);
                 if (!bColocarEmDigitacao)
                 {
                     transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(processor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.ReceivePending));
@@ -304,9 +306,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         {
             // Each field is compressed only when non-empty; empty or null text stores null rather
             // than compressed empty data.
-            fdfProcess.ProcessData.CompressedDocumentLegacy = !string.IsNullOrEmpty(fdfProcess.ProcessData.DocumentLegacy) ? JalvaTec.eForms.New.Core.Util.CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.DocumentLegacy, System.Text.Encoding.UTF8) : null;
-            fdfProcess.ProcessData.CompressedExtraDoc = !string.IsNullOrEmpty(fdfProcess.ProcessData.ExtraDoc) ? JalvaTec.eForms.New.Core.Util.CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.ExtraDoc, System.Text.Encoding.UTF8) : null;
-            fdfProcess.ProcessData.CompressedRetXml = !string.IsNullOrEmpty(fdfProcess.ProcessData.RetXml) ? JalvaTec.eForms.New.Core.Util.CompressionHelper.CompressFromProcessData(fdfProcess.ProcessData.RetXml, System.Text.Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedDocumentLegacy = !string.IsNullOrEmpty(fdfProcess.ProcessData.DocumentLegacy) ? JalvaTec.eForms.New.Core.Util.CompressionHelper.Compress(fdfProcess.ProcessData.DocumentLegacy, System.Text.Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedExtraDoc = !string.IsNullOrEmpty(fdfProcess.ProcessData.ExtraDoc) ? JalvaTec.eForms.New.Core.Util.CompressionHelper.Compress(fdfProcess.ProcessData.ExtraDoc, System.Text.Encoding.UTF8) : null;
+            fdfProcess.ProcessData.CompressedRetXml = !string.IsNullOrEmpty(fdfProcess.ProcessData.RetXml) ? JalvaTec.eForms.New.Core.Util.CompressionHelper.Compress(fdfProcess.ProcessData.RetXml, System.Text.Encoding.UTF8) : null;
         }
 
         private List<LogDocumentStatusEnum> GetDocumentStatus(List<LogDocumentStatusVO> documentStatus)
@@ -346,7 +348,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
             // The batch status is saved on its own first, and the queued per-document work is
             // flushed only afterwards.
-            InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
+            _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, FlushMode.Auto);
         }
     }
 }

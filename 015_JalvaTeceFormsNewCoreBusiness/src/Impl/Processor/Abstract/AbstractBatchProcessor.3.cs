@@ -30,6 +30,8 @@ using System.Xml.Linq;
 using JalvaTec.eForms.VO.PowerBI.Enum;
 using PowerBIManager = JalvaTec.eForms.Services.Business.PowerBI.PowerBIManager;
 using TransactionContextManager = JalvaTec.eForms.New.Core.Business.Context.TransactionContextManager;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
@@ -108,7 +110,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                             log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
                             nodesToRemove.Add(xml);
 
-                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
+                            transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.EntryDocumentoComSchemaInvalido.GetHashCode()));
                             transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
                             transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.SchemaFail));
                             _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
@@ -136,7 +138,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         log.DebugFormat("Documento: {0} - REJEITADO - Motivo {1}", uf, strErrorReturn);
                         nodesToRemove.Add(xml);
 
-                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.CTeSchemaInvalidXML.GetHashCode()));
+                        transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, Messages.EntryDocumentoComSchemaInvalido.GetHashCode()));
                         transactionManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, cStat));
                         transactionManager.AddMethod(() => _servicesPool.LogDocumentStatusService.Create(sendProcessor.ProcessorData.ProcessID, sendProcessor.ProcessorData.LogDocID, cStat, LogDocumentStatusEnum.SchemaFail));
                         _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionManager);
@@ -169,7 +171,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     _processor.IdentifyList = docKeyList;
                     // The new processor gets the same _processor, which now holds the filtered XML
                     // and key list, so it sends only the valid documents.
-                    IBatchProcessor batchProcessor = (IBatchProcessor)SpringFactory.SpringContextManager.Instance.GetObject("CTeBatchProcessor", _processor, _cteConnection);
+                    IBatchProcessor batchProcessor = (IBatchProcessor)SpringFactory.SpringContextManager.Instance.GetObject("CTeBatchProcessor", new object[] { _processor, _cteConnection });
                     batchProcessor.SendBatch();
                 }
                 else // TODOS OS PROCESSORS FORAM REJEITADOS PELO SCHEMA
@@ -354,7 +356,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         DocumentKey = _processor.DocumentKey,
                         DocumentLegacy = legacyXml,
                         RetXml = MontRetXml,
-                        DocumentType = DocumentTypeEnum.C
+                        DocumentType = DocumentTypeEnum.Documento
                     };
 
                     PowerBIManager.InsertCTeEmission(context);

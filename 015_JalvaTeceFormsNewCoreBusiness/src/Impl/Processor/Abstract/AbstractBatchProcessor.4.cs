@@ -52,6 +52,8 @@ using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
 using ConnectorServiceThreadManager = JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads.ConnectorServiceThreadManager;
 using JalvaTec.eForms.New.Core.Exceptions;
 
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 ///<Sumary>Classe base para os processadores de lotes (Envio e Retorno)</Sumary>
 namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 {
@@ -146,7 +148,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         log.ErrorFormat("Retorno invalido para o lote: {0} - cStat retornado {1}", _processor.LotID, cstat);
                         // Any code not handled above, such as 103 or 105, schedules a
                         // rejected-batch communication process for each document in the batch.
-                        _processor.IdentifyList.ForEach(documentKey => _integrationHelper.CreateIntegrationProcess(_processor.DicProcessors[documentKey].ProcessorData, ProcessorEnum.RetornoComunicacaoLoteRejeitado));
+                        _processor.IdentifyList.ForEach(documentKey => _integrationHelper.CreateIntegrationProcessHQL(_processor.DicProcessors[documentKey].ProcessorData, ProcessorEnum.RetornoComunicacaoLoteRejeitado, _processor.DicProcessors[documentKey].ProcessorData.ProcessDataID, _processor.DicProcessors[documentKey].ProcessorData.LogDocID, _processor.DicProcessors[documentKey].ProcessorData.RegistryProcessID));
                         break;
                 }
             }
@@ -161,9 +163,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             var globalSefazMessageCode = 0;
             var xmlDocument = XDocument.Parse(xml);
 
-            var globalSefazMessage = xmlDocument.FindElement("xMsg", literalSearch: true, stripNamespaces: true).ValueOrDefault();
+            var globalSefazMessage = xmlDocument.FindElement("xMsg", true, false).ValueOrDefault();
 
-            var globalSefazMessageCodeString = xmlDocument.FindElement("cMsg", literalSearch: true, stripNamespaces: true).ValueOrDefault();
+            var globalSefazMessageCodeString = xmlDocument.FindElement("cMsg", true, false).ValueOrDefault();
 
             if (!string.IsNullOrEmpty(globalSefazMessageCodeString) && int.TryParse(globalSefazMessageCodeString, out var codeValue))
             {
@@ -247,7 +249,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // also ends empty.
             if (loop > 3 && string.IsNullOrWhiteSpace(autXml))
             {
-                throw new SEFAZConsultException("Webservice indisponível");
+                throw new JalvaTec.eForms.VO.SEFAZConsultException("Webservice indisponível");
             }
 
             return autXml;
@@ -391,7 +393,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     else if (!string.IsNullOrEmpty(autXml))
                         transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.CTe, StatusMessages.Erro, int.Parse(XDocument.Parse(autXml).FindElement("cStat").Value), null, MessageType.Geral, currentProcess));
                     else
-                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.Message106, null, MessageType.Geral, currentProcess));
+                        transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentMessageService.Create(this._processor.ProcessID, this._processor.LogDocID, MessageKindEnum.Geral, StatusMessages.Erro, (int)Messages.MSG106_FALHA_COMUNICACAO_SEFAZ, null, MessageType.Geral, currentProcess));
 
                     Thread.Sleep(10);
 
@@ -410,7 +412,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                                 DocumentKey = _processor.DocumentKey,
                                 DocumentLegacy = xmlConfirmed,
                                 RetXml = xmlProtocol,
-                                DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.Cte
+                                DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento
                             };
 
                             PowerBIManager.InsertCTeEmission(context);
@@ -435,9 +437,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 batch.BatchStatus = BatchStatusEnum.Received;
                 batch.Id = Convert.ToInt64(batch.Id);
                 transactionMethodsManager.AddMethod(() => _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
-                this.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Commit);
+                _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Commit);
 
-                var logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = (int)DocumentStatusEnum.Concluded };
+                var logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized };
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 
                 IFormsBatchQueueManager batchQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
@@ -452,7 +454,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         c.ProcessDataID = autProdictor[c].ProcessDataId;
 
                         IProcessor processor = (IProcessor)SpringFactory.SpringContextManager.Instance.GetObject
-                            (SpringObjectsConstants.GetProcessorNameByType(autProdictor[c].Kind, _processor.TorrelioJob), c);
+                            (SpringObjectsConstants.GetProcessorNameByType(autProdictor[c].Kind, _processor.TorrelioJob), new object[] { c });
 
                         if (c is FormsProcessorDTO)
                         {
@@ -475,12 +477,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 // If the failure came before cte was found or if cte is null, this line throws a
                 // NullReferenceException out of the catch block.
                 xmlConfirmed = _xmlHelperCTe.RemoveNamespaceFromXml(cte.ToString());
-                var logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = (int)DocumentStatusEnum.Concluded };
+                var logDocument = new LogDocumentVO() { Id = _processor.LogDocID, DocumentStatus = (int)LogDocumentPendingStatusEnum.Finalized };
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.UpdateById(logDocument, logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
                 _databaseFacade.InvokeSingleMethod(() => _servicesPool.BatchService.SetBatchStatus(Convert.ToInt64(batch.Id), BatchStatusEnum.Received));
                 ProcessoReject(transactionMethodsManager, documentKey, infCteId, cstat, msgDescription, xmlConfirmed, xmlProtocol, batch.LogDocument);
                 // The error path flushes with FlushMode.Auto, where the normal path uses Commit.
-                this.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Auto);
+                _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Auto);
             }
             #endregion Processar informações da duplicidade
         }

@@ -56,7 +56,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           ProcessData = new ProcessDataVO()
           {
             Id = this._processor.ProcessDataID,
-            ProcessFileName = _databaseFacade.InvokeSingleMethod(() => this.ProcessorData.DataContent.ProcessFileName)
+            ProcessFileName = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessDataService.GetInputFileName(this._processor.ProcessDataID))
           }
         };
 
@@ -81,7 +81,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         process.ProcessStatus = ProcessStatusEnum.Processed;
         // RetXml must be set before compressing, because CompressedRetXml is built from it using
         // the process data encoding.
-        process.ProcessData.CompressedRetXml = CompressionHelper.CompressFromProcessData(process.ProcessData.RetXml, process.ProcessData.Encoding);
+        process.ProcessData.CompressedRetXml = CompressionHelper.Compress(process.ProcessData.RetXml, process.ProcessData.Encoding);
 
         log.DebugFormat(String.Format("Atualizando lote para o documento: {0} - lote: {1}", this._processor.DocumentKey, batch.Id));
         // This write runs immediately, while the transactionManager.AddMethod calls only queue
@@ -142,15 +142,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           voidedCTeKey = "CTe" + XDocument.Parse(xmlCTe).FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
 
           //get logdocument anulado
-          voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetLogDocumentById(voidedCTeKey));
+          voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(this._processor.TorrelioJob.Id, voidedCTeKey));
           // The process is looked up only when the voided log document exists. The repository and
           // path steps below need both.
-          if (voidedLogDoc != null) voidedProcess = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(voidedLogDoc.Id));
+          if (voidedLogDoc != null) voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(voidedLogDoc.Id, ProcessorEnum.ProcessamentoXmlEnvio));
 
           if (voidedProcess != null && voidedLogDoc != null)
           {
-            transactionManager.AddMethod(this.CreateXMLRepositoryVoidedAndReplaced); // Cria xmlrepository para o documento anulado
-            transactionManager.AddMethod(this.UpdateVoidedAndReplacedPaths); // Atualizar paths no processo do documento anulado
+            transactionManager.AddMethod(() => this.CreateXMLRepositoryVoidedAndReplaced(voidedLogDoc, voidedProcess)); // Cria xmlrepository para o documento anulado
+            transactionManager.AddMethod(() => this.UpdateVoidedAndReplacedPaths(voidedLogDoc, voidedProcess)); // Atualizar paths no processo do documento anulado
           }
 
           if (voidedLogDoc != null)
@@ -158,7 +158,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // AllowDelete is changed on the loaded object before the update is queued, so the
             // queued update persists false together with the voided status.
             voidedLogDoc.AllowDelete = false;
-            transactionManager.AddMethod(this.UpdateVoidedAndReplacedLogDocument); // Adicionar o status de Anulado e atualizar AllowDelete para false
+            transactionManager.AddMethod(() => this.UpdateVoidedAndReplacedLogDocument(voidedLogDoc, LogDocumentStatusEnum.Voided)); // Adicionar o status de Anulado e atualizar AllowDelete para false
           }
 
           _databaseFacade.InvokeSingleMethod(this.CreateLogMessageVoided);
@@ -176,19 +176,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           replacedCTeKey = "CTe" + XDocument.Parse(xmlCTe).FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
 
           //get logdocument substituído
-          replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.GetLogDocumentById(replacedCTeKey));
-          if (replacedLogDoc != null) replacedProcess = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(replacedLogDoc.Id));
+          replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(this._processor.TorrelioJob.Id, replacedCTeKey));
+          if (replacedLogDoc != null) replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(replacedLogDoc.Id, ProcessorEnum.ProcessamentoXmlEnvio));
 
           if (replacedProcess != null && replacedLogDoc != null)
           {
-            transactionManager.AddMethod(this.CreateXMLRepositoryVoidedAndReplaced); // Cria xmlrepository para o documento substituido
-            transactionManager.AddMethod(this.UpdateVoidedAndReplacedPaths); // Atualizar paths no processo do documento substituído
+            transactionManager.AddMethod(() => this.CreateXMLRepositoryVoidedAndReplaced(replacedLogDoc, replacedProcess)); // Cria xmlrepository para o documento substituido
+            transactionManager.AddMethod(() => this.UpdateVoidedAndReplacedPaths(replacedLogDoc, replacedProcess)); // Atualizar paths no processo do documento substituído
           }
 
           if (replacedLogDoc != null)
           {
             replacedLogDoc.AllowDelete = false;
-            transactionManager.AddMethod(this.UpdateVoidedAndReplacedLogDocument); // Adicionar o status de substituído e atualizar AllowDelete para false
+            transactionManager.AddMethod(() => this.UpdateVoidedAndReplacedLogDocument(replacedLogDoc, LogDocumentStatusEnum.Replaced)); // Adicionar o status de substituído e atualizar AllowDelete para false
           }
 
           _databaseFacade.InvokeSingleMethod(this.CreateLogMessageReplaced);
@@ -204,7 +204,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         var statisticItem = this._statisticsHelperCTe.CreateStatisticsItem(this._processor.eXml, this._processor.DocumentKey, StatisticsStatusEnum.Authorized, StatisticsDocumentTypeEnum.Saida, this._processor.TorrelioJob, this._cteConnection.AmbientType, this._processor.LogDocID);
         // A null statistics item is skipped, so nothing is queued for documents the helper does
         // not count.
-        if (statisticItem != null) transactionManager.AddMethod(() => this.AddStatisticsItem(statisticItem));
+        if (statisticItem != null) transactionManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
         log.DebugFormat(String.Format("Verificando se a impressão está bloqueada para o documento: {0} - lote: {1}", this._processor.DocumentKey, batch.Id));
         if (FSDAPrintBlockerManager.Instance.JobHasPrintBlockActive(this._processor.TorrelioJob.Id ))
@@ -259,7 +259,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     if (formsConnection.PrintDirect)
                     {
                       string destinationFileName = string.Empty;
-                      var formsProcessorDTO = (FormsProcessorDTO)_processorHelper.GetFormsProcessorDTO(_processor, formsConnection, ref destinationFileName, true, _xmlHelperCTe.IsCTeContingencyEmis(_processor.TpEmis));
+                      var formsProcessorDTO = (FormsProcessorDTO)_processorHelper.GetFormsProcessorDTO(this, formsConnection, ref destinationFileName, true, _xmlHelperCTe.IsCTeContingencyEmis(_processor.TpEmis));
 
                       if (formsProcessorDTO != null)
                       {
@@ -272,7 +272,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                           if (formsProcess.Printer == null) formsProcess.Printer = new PrinterVO();
                           formsProcess.Printer.Id = formsProcessorDTO?.PrinterId ?? default(long);
                         }
-                        transactionManager.AddMethod(() => AddComponents(formsProcessorDTO, formsProcess));
+                        transactionManager.AddMethod(() => CreateFormsProcess(formsProcessorDTO, formsProcess));
                         // The dictionary is keyed by the DTO, so assigning again to the same key
                         // replaces the entry instead of adding one.
                         coldAndFormsProcessDic[formsProcessorDTO] = formsProcess;
@@ -293,14 +293,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 processorDTO.eXml = xmlCTeRepository;
                 coldProcessorDTO.eXml = xmlCTeRepository;
                 var coldProcess = _processorHelper.GetProcessVO(child.OutputConnection, ProcessorEnum.PostProcessor, processorDTO, process.ProcessData, process.LogDocument, process.RegistryProcess);
-                transactionManager.AddMethod(() => AddComponents(coldProcessorDTO, coldProcess));
+                transactionManager.AddMethod(() => CreateColdProcess(coldProcessorDTO, coldProcess));
                 coldAndFormsProcessDic[coldProcessorDTO] = coldProcess;
 
                 // Se for anulação deve enviar a atualização de status pelo processo atualmente no papel, ira substituir o forms para preservar a ordem dos status
                 // Pois o update de status pode ocorrer em paralelo no forms e nas outras conexões
                 if (CTeType.IsEqualsAny(CTeTypeEnum.Anulacao, CTeTypeEnum.Substituto) && (voidedLogDoc != null || replacedLogDoc != null))
                 {
-                  ProcessorDTO coldUpdateProcessorDTO = null;
+                  ColdUpdateProcessorDTO coldUpdateProcessorDTO = null;
                   ProcessVO coldUpdateProcess = new ProcessVO();
                   coldUpdateProcess.ProcessData = new ProcessDataVO(_processor.TorrelioJob.JobConfigXmlObject.Fields.EncodeCompressType);
                   coldUpdateProcess.RegistryProcess = new ProcessVO();
@@ -316,7 +316,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     else
                     {
                       _processor.IdentifyList.ForEach((eventId) => {
-                        FSDAProcessClean.Instance.AddRelatedEventId(eventId, voidedLogDoc.LogDocTm.Id);
+                        FSDAProcessClean.Instance.AddRelatedEventId(eventId, voidedLogDoc.Id);
                       });
                     }
                     coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Voided;
@@ -335,7 +335,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     else
                     {
                       _processor.IdentifyList.ForEach((eventId) => {
-                        FSDAProcessClean.Instance.AddRelatedEventId(eventId, replacedLogDoc.LogDocTm.Id);
+                        FSDAProcessClean.Instance.AddRelatedEventId(eventId, replacedLogDoc.Id);
                       });
                     }
                     coldUpdateProcessorDTO.NewStatus = LogDocumentStatusEnum.Replaced;
@@ -355,19 +355,19 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                   coldUpdateProcess.ProcessStatus = ProcessStatusEnum.NotProcessed;
                   // The registry process is the current document's process, not the voided or
                   // replaced one.
-                  coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentManager.GetProcessByLogDocId(this._processor.LogDocID));
+                  coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(this._processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
                   coldUpdateProcess.RegistryProcessId = coldUpdateProcess.RegistryProcess.Id;
 
                   // The log document loaded here is the voided or replaced one. Its DocumentKey is
                   // then set to the referenced key on the loaded object.
-                  coldUpdateProcess.LogDocument = _databaseFacade.InvokeSingleMethod(() => this.LogDocumentService.GetLogDocumentById(coldUpdateProcessorDTO.ReferencedDocumentLogDocumentId));
+                  coldUpdateProcess.LogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByLogDocId(coldUpdateProcessorDTO.LogDocID));
                   coldUpdateProcess.LogDocId = coldUpdateProcess.LogDocument.Id;
                   coldUpdateProcess.LogDocument.DocumentKey = coldUpdateProcessorDTO.DocumentKey;
 
                   // The transmission step is queued before AddComponents for the same process, and
                   // the queued steps keep that order.
                   transactionManager.AddMethod(() => ExecuteColdTransmission(coldUpdateProcess));
-                  transactionManager.AddMethod(() => AddComponents(coldUpdateProcessorDTO, coldUpdateProcess));
+                  transactionManager.AddMethod(() => CreateColdProcess(coldUpdateProcessorDTO, coldUpdateProcess));
                   coldAndFormsProcessDic[coldUpdateProcessorDTO] = coldUpdateProcess;
                   log.DebugFormat("Processo cold para o documento: {0} adicionado", this._processor.DocumentKey);
                 }

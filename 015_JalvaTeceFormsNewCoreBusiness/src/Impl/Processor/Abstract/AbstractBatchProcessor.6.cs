@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         DocumentKey = _processor.DocumentKey,
                         DocumentLegacy = legacyDocument,
                         RetXml = infProtDocument,
-                        DocumentType = DocumentTypeEnum.CTe
+                        DocumentType = DocumentTypeEnum.Documento
                     };
 
                     PowerBIManager.InsertCTeEmission(cteEmissionContext);
@@ -187,7 +187,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     SchemaValidated = _processor.SchemaValidated
                 };
 
-                var receiveProcessor = (IProcessor)SpringContextManager.Instance.GetObjectFromContext("Receive", SpringObjectsConstants.GetProcessorNameByType(processorType, cteDTO.TorrelioJob), cteDTO);
+                var receiveProcessor = (IProcessor)SpringContextManager.Instance.GetObjectFromContext("Receive", SpringObjectsConstants.GetProcessorNameByType(processorType, cteDTO.TorrelioJob), new object[] { cteDTO });
                 cteDTO.QueueManager.ReceiveQueue.Enqueue(receiveProcessor);
             }
 
@@ -245,15 +245,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                 if (rejectCount == GeneralSettingsCache.AutomaticReprocessingConfig.XmlObject.NumberOfAttemptsEPEC + 1)
                 {
                     log.DebugFormat("Tentativas de sincronização do EPEC esgotadas para a chave " + recProcessor.ProcessorData.DocumentKey);
-                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Informativo, EFormsMessages.CompensationFailureEPEC.GetHashCode()));
+                    _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, MessageKindEnum.Geral, StatusMessages.Informativo, EFormsMessages.TentativasDeSincronizacaoEPECEsgotadas.GetHashCode()));
                     _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentStatusService.Create(recProcessor.ProcessorData.ProcessID, recProcessor.ProcessorData.LogDocID, null, LogDocumentStatusEnum.CompletedEPECSyncAttempts));
 
-                    _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.COLD_AUTORIZAÇÃO_DE_REJEIÇÃO, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
+                    _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.RETORNO_REJEITADO, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
                 }
             }
             else
             {
-                _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.COLD_AUTORIZAÇÃO_DE_REJEIÇÃO, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
+                _integrationHelper.CreateIntegrationProcessHQL(recProcessor.ProcessorData, ProcessorEnum.RETORNO_REJEITADO, recProcessor.ProcessorData.ProcessDataID, recProcessor.ProcessorData.LogDocID, recProcessor.ProcessorData.RegistryProcessID);
             }
         }
 
@@ -272,7 +272,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     IsMaster = false,
                     Name = cnpj,
                     Password = CryptographyHelper.Encrypt(CryptographyHelper.DefaultKey, cnpj),
-                    TabMonitor = (short)Services.Business.User.TabMonitor.instance.GetHashCode(),                    
+                    TabMonitor = (short)JalvaTec.eForms.Services.Business.User.TabMonitor.ProcessedDocuments.GetHashCode(),                    
                 };
                 
                 _user_.UserConfigXml.Fields.AllowDownloadCold = true;
@@ -360,7 +360,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     DocumentKey = documentKey,
                     DocumentLegacy = legacyDocument,
                     RetXml = infProtDocument,
-                    DocumentType = DocumentTypeEnum.CTe
+                    DocumentType = DocumentTypeEnum.Documento
                 };
 
                 PowerBIManager.InsertCTeEmission(cteEmissionContext);

@@ -180,7 +180,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // written in the block below instead.
                         if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             _databaseFacade.InvokeSingleMethod(() =>
-                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.DocumentTransmiting, null, MessageType.Geral)
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.EnviandoDocumento, null, MessageType.Geral)
                                                               );
                              
                         
@@ -200,11 +200,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         // is logged.
                         if (!(!useSyncWs || sincAssyncMensage) || _cteConnection?.CabVersionSynchronous == "4.00")
                             _databaseFacade.InvokeSingleMethod(() =>
-                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.SenderCommonWebService, null, MessageType.Geral)
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.EnviandoDocumentoWSAssincrono, null, MessageType.Geral)
                                                                );
                         else
                             _databaseFacade.InvokeSingleMethod(() =>
-                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.SenderSynchronizationWebService, null, MessageType.Geral)
+                                                                   _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral, StatusMessages.Aguardando, (int)JalvaTec.eFormsMessages.Messages.EnviandoDocumentoWSSincrono, null, MessageType.Geral)
                                                                );
                     }
 
