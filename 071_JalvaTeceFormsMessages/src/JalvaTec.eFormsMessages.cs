@@ -2356,7 +2356,7 @@ namespace JalvaTec.eFormsMessages
         MSG106_FALHA_COMUNICACAO_SEFAZ = 1122,
         [Description("MSG250 TENTATIVA INCIA ENVIO REQUISICAO DOCSEARCH")]
         MSG250_TENTATIVA_INCIA_ENVIO_REQUISICAO_DOCSEARCH = 1123,
-        // The batch processor's (015 AbstractBatchProcessor) send/return messages; their stored numbers are not known from the code.
+        // The batch processors' (015 AbstractBatchProcessor, 017 CTeBatchProcessor) send/return messages; their stored numbers are not known from the code.
         [Description("Synchronization Web Service Unavailable")]
         SynchronizationWebServiceUnavailable = 1200,
         [Description("Message 230")]
@@ -2373,6 +2373,14 @@ namespace JalvaTec.eFormsMessages
         Nfe_RetornoSincrono_ConsultaStatusSemRetorno = 1206,
         [Description("Consulta de status sem retorno (cStat 108/109)")]
         Nfe_RetornoSincrono_ConsultaStatusSemRetorno_CStat_108_109 = 1207,
+        [Description("Rejeitado lote schema invalido")]
+        REJEITADO_LOTE_SCHEMA_INVALIDO = 1208,
+        [Description("Atencao retorno lote processado sucesso com rejeicao")]
+        ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_COM_REJEICAO = 1209,
+        [Description("Atencao retorno lote processado sucesso CAB v2")]
+        ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv2 = 1210,
+        [Description("Atencao retorno lote processado sucesso CAB v4")]
+        ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv4__2 = 1211,
         // Filter errors the Connector filter compares against (a ped-inu file failing its schema, an NFe file in another
         // document type's folder); their stored numbers are not known from the code.
         [Description("Schema Fail Ped Inu")]

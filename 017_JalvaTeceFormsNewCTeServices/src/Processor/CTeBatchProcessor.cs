@@ -30,6 +30,9 @@ using JalvaTec.eForms.New.CTeServices.Util;
 using JalvaTec.eFormsMessages;
 using JalvaTec.eForms.ServicesManager;
 using JalvaTec.Services.Util;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
+using WSCTeManager = JalvaTec.eForms.New.CTeServices.Manager.WSManager.WSCTeManager;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {
@@ -137,9 +140,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     // The status and process id list are queued with whatever the rejections above
                     // already queued, so they are committed in one call.
                     transactionMethodsManager.AddMethod(() =>
-                        _pool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus),
+                        _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus),
                                                               batch.GetPropertyInfo(() => batch.ProcessIdList)));
-                    _databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager);
+                    _databaseFacade.InvokeTransactionMethods(transactionMethodsManager);
 
                     log.DebugFormat("Enviando novo lote ID {0} com {1} documentos", batch.Id, sendProcessors.Count);
 
@@ -153,8 +156,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 batch.BatchStatus = BatchStatusEnum.Error;
 
                 transactionMethodsManager.AddMethod(() =>
-                    _pool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
-                _databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager);
+                    _servicesPool.BatchService.UpdateById(batch, batch.GetPropertyInfo(() => batch.BatchStatus)));
+                _databaseFacade.InvokeTransactionMethods(transactionMethodsManager);
 
                 // Emptying the list keeps the caller from treating any document as sent.
                 processors.Clear();
@@ -194,16 +197,16 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // The result message is stored with a Success status even though it reports a
             // rejection. The Envio message below carries the cstat that was passed in.
             transactionMethodsManager.AddMethod(() =>
-                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                     StatusMessages.Sucesso, Messages.REJEITADO_LOTE_SCHEMA_INVALIDO.GetHashCode(), null,
                     MessageType.Geral));
 
             transactionMethodsManager.AddMethod(() =>
-                _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,
+                _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,
                     LogDocumentStatusEnum.Rejected));
 
             transactionMethodsManager.AddMethod(() =>
-                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
+                _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                     StatusMessages.Sucesso, cstat, null, MessageType.Geral));
 
 
@@ -213,12 +216,12 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                  StatisticsDocumentTypeEnum.Saida, sendProcessor.ProcessorData.TorrelioJob, _cteConnection.AmbientType, 0);
     
             if (statisticItem != null)
-                transactionMethodsManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                transactionMethodsManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
             _processorHelper.CreateERPIntegrationProcessForSchemaFail(sendProcessor, log, transactionMethodsManager);
             // The pending status is set to Sent so the document is no longer picked up for
             // sending.
-            transactionMethodsManager.AddMethod(() => _pool.LogDocumentService.SetDocumentStatus(sendProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.ReceivePending));
+            transactionMethodsManager.AddMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(sendProcessor.ProcessorData.LogDocID, LogDocumentPendingStatusEnum.ReceivePending));
 
             //Criação do registro PowerBI para Rejeição
             PowerBIHelperCTe.InsertRejectedCTePowerBI(sendProcessor, cstat, "Rejeição: Falha no schema XML");
@@ -356,7 +359,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                         {
-                            var message = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.GetMessagesByLogdocid(processor.ProcessorData.LogDocID));
+                            var message = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.GetMessagesByLogdocid(processor.ProcessorData.LogDocID));
                             // In a central environment, the "processed with rejection" message is
                             // written once per document. Version 4.00 connections always get it
                             // again.
@@ -364,11 +367,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             {
                                 // These messages are committed immediately in their own calls, not
                                 // through the queued transaction.
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                                 StatusMessages.Erro, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_COM_REJEICAO.GetHashCode(), null, MessageType.Geral));
                             }
                             else
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                                 StatusMessages.Erro, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv2.GetHashCode(), null, MessageType.Geral));
 
                             // When the original code is 114, the Envio message records that code
@@ -376,22 +379,22 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             if (!cstatOrig.IsIn(new int[] { 114 }))
                             {
                                 transactionMethodsManager.AddMethod(() =>
-                                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
+                                    _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                                    StatusMessages.Sucesso, cstat, null, MessageType.Geral));
                             }
                             else
                                 transactionMethodsManager.AddMethod(() =>
-                                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
+                                    _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                                  StatusMessages.Sucesso, cstatOrig, null, MessageType.Geral));
                         }
                         else
                         {
                             transactionMethodsManager.AddMethod(() =>
-                                _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
+                                _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                                     StatusMessages.Sucesso, cstat, null, MessageType.Geral));
 
                             transactionMethodsManager.AddMethod(() =>
-                                _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
+                                _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument,
                                     cstat, LogDocumentStatusEnum.ReturnPendency));
                         }
                         // Clears the NHibernate session after each document so loaded entities do
@@ -425,7 +428,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 var process = FillProcessVO(proci);
                                 var logDocument = new LogDocumentVO { Id = proci.ProcessorData.LogDocID };
 
-                                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
+                                _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.Geral,
                                 StatusMessages.Informativo, Messages.ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv4__2.GetHashCode(), null, MessageType.Geral));
 
                             });
@@ -481,11 +484,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                     var logDocument = new LogDocumentVO { Id = processor.ProcessorData.LogDocID };
 
                                     transactionMethodsManager.AddMethod(() =>
-                                        _pool.LogDocumentMessageService.InsertLogMessage(process,
+                                        _servicesPool.LogDocumentMessageService.InsertLogMessage(process,
                                             logDocument, MessageKindEnum.CTe, StatusMessages.Sucesso,
                                             cstat, xmotivo, MessageType.Geral));
                                     transactionMethodsManager.AddMethod(() =>
-                                        _pool.LogDocumentStatusService.InsertLogStatus(process,
+                                        _servicesPool.LogDocumentStatusService.InsertLogStatus(process,
                                             logDocument, cstat,
                                             LogDocumentStatusEnum.ReturnPendency));
 
@@ -504,7 +507,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // Runs everything queued above, together with any methods the caller queued
                 // earlier, in one commit with auto flush.
-                _databaseAccessFacade.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Auto);
+                _databaseFacade.InvokeTransactionMethods(transactionMethodsManager, NHibernate.FlushMode.Auto);
 
                 if (cstat != 678)
                 {
@@ -548,22 +551,22 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 ProcessVO process = FillProcessVO(processor);
                 var logDocument = new LogDocumentVO { Id = processor.ProcessorData.LogDocID, Job = processor.ProcessorData.TorrelioJob };
 
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.SetProcessStatus(processor.ProcessorData.ProcessID, ProcessStatusEnum.Waiting));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(processor.ProcessorData.ProcessID, ProcessStatusEnum.Waiting));
 
-                _databaseAccessFacade.InvokeSingleMethod(() =>
-                    _pool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
+                _databaseFacade.InvokeSingleMethod(() =>
+                    _servicesPool.LogDocumentMessageService.InsertLogMessage(process, logDocument, MessageKindEnum.CTe,
                         StatusMessages.Sucesso, cstat, msgDescription, MessageType.Geral));
 
-                _databaseAccessFacade.InvokeSingleMethod(() =>
-                    _pool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,
+                _databaseFacade.InvokeSingleMethod(() =>
+                    _servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, cstat,
                         LogDocumentStatusEnum.ReturnPendency));
 
                 // The value is set on the object first because UpdateById writes only the listed
                 // property.
                 logDocument.DocumentStatus = (int)LogDocumentPendingStatusEnum.ReceivePending;
 
-                _databaseAccessFacade.InvokeSingleMethod(() =>
-                    _pool.LogDocumentService.UpdateById(logDocument,
+                _databaseFacade.InvokeSingleMethod(() =>
+                    _servicesPool.LogDocumentService.UpdateById(logDocument,
                         logDocument.GetPropertyInfo(() => logDocument.DocumentStatus)));
 
                 log.DebugFormat("Criando estatísticas para o documento: {0}", processor.ProcessorData.DocumentKey);
@@ -572,11 +575,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     StatisticsDocumentTypeEnum.Saida, processor.ProcessorData.TorrelioJob, _cteConnection.AmbientType, 0);
 
                 if (statisticItem != null)
-                    transactionMethodsManager.AddMethod(() => _pool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
+                    transactionMethodsManager.AddMethod(() => _servicesPool.StatisticsService.InsertOrUpdateStatisticsItem(statisticItem));
 
                 // Read before routing. A document already flagged with a different XML is never
                 // sent to the national portal consultation.
-                bool hasDifferentXml = _databaseAccessFacade.InvokeSingleMethod((Func<bool>)(() => _pool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.DoENIWithDifferentXML)));
+                bool hasDifferentXml = _databaseFacade.InvokeSingleMethod((Func<bool>)(() => _servicesPool.LogDocumentStatusService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.DoENIWithDifferentXML)));
                 // Contingency documents whose job waits for authorization or denial go to portal
                 // consultation. All others go to the control process.
                 if (_contingencyHelper.IsContingency(processor.ProcessorData.TpEmis) && _contingencyHelper.ShouldAwaitAuthorizationOrForbidden (logDocument.Job as TorrelioCteJobVO ) && !hasDifferentXml)

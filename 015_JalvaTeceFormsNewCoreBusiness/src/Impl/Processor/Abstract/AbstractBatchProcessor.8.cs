@@ -29,6 +29,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
     public abstract partial class AbstractBatchProcessor
     {
         /// <summary>
+        /// Run from a queue, a batch processor sends its batch (the step the queue managers call SendBatch for).
+        /// </summary>
+        public override void Process()
+        {
+            SendBatch();
+        }
+
+        /// <summary>
         /// Handles a return that carries the document's protocol (the synchronous reply or the key consultation):
         /// an authorised protocol goes through ProcessAuth, any other is rejected; the batch is then closed and
         /// the print/cold processes queued, as ProcessReturnConsultDuplicity does after its consultation.
