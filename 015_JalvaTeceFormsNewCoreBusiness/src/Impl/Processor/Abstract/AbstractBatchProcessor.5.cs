@@ -308,7 +308,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                   {
                     log.DebugFormat("Adicionando processo de atualização de status anulado no cold para o documento: {0}", this._processor.DocumentKey);
                     // Without a LotID, a dedicated update DTO is built. With a LotID, each
-                    // identify event id is instead linked to the voided document's LogDocTm.
+                    // identify event id is instead linked to the voided document.
                     if (this._processor.LotID == null)
                     {
                       coldUpdateProcessorDTO = GetColdUpdateProcessorDTOSynch(_processor, child.OutputConnection, voidedCTeKey, voidedLogDoc.Id);
@@ -327,7 +327,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                   {
                     log.DebugFormat("Adicionando processo de atualização de status substituído no cold para o documento: {0}", this._processor.DocumentKey);
                     // Same rule as for voiding: no LotID means a dedicated DTO; otherwise the
-                    // event ids are linked to the replaced document's LogDocTm.
+                    // event ids are linked to the replaced document.
                     if (this._processor.LotID == null)
                     {
                       coldUpdateProcessorDTO = GetColdUpdateProcessorDTOSynch(_processor, child.OutputConnection, replacedCTeKey, replacedLogDoc.Id);
