@@ -414,7 +414,7 @@ namespace JalvaTec.Tests
         }
 
         /// <summary>A host exe of the repository under mono-service, with its own lock file; killed on dispose.</summary>
-        private sealed class Host : IDisposable
+        internal sealed class Host : IDisposable
         {
             private readonly Process _process;
             private readonly System.Text.StringBuilder _output = new System.Text.StringBuilder();
