@@ -20,6 +20,13 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
     public partial class ProcessorManagerControl : UserControl {
 
         private void btnReprocessLetterCorrection_Click(object sender, EventArgs e) {
+            EnqueueEventProcesses(ProcessorEnum.NFeCCe, ProcessorEnum.CTeCCeEvent);
+        }
+
+        /// <summary>
+        /// Sends the filtered documents' event processes of the given kinds back to the connector instances of their jobs.
+        /// </summary>
+        private void EnqueueEventProcesses(params ProcessorEnum[] kinds) {
             var jobProcessIds = new Dictionary<int, long[]>();
             var filter = new ProcessManagerFilterVO {
                 DocKey = _filterData.DocumentKey,
@@ -31,7 +38,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools {
             foreach (var jobId in _filterData.JobIds) {
                 filter.JobId = jobId;
 
-                var processIds = _logDocumentService.FindAllProcessIdByFilter(filter, false, ProcessorEnum.NFeCCe, ProcessorEnum.CTeCCeEvent);
+                var processIds = _logDocumentService.FindAllProcessIdByFilter(filter, false, kinds);
                 jobProcessIds.Add(jobId, processIds);
             }
 

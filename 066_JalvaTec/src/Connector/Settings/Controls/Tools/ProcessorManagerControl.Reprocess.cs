@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using JalvaTec.Connector.Settings.Util;
-using JalvaTec.eForms.Remoting;
-using JalvaTec.eForms.VO.ConnectorInstance;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.Processor.Core;
 
@@ -19,50 +16,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
         /// </summary>
         private void btnReprocessCancellation_Click(object sender, EventArgs e)
         {
-            var jobProcessIds = new Dictionary<int, long[]>();
-            var filter = new ProcessManagerFilterVO
-            {
-                DocKey = _filterData.DocumentKey,
-                Serie = _filterData.Serie.ToString(),
-                DocNumber = _filterData.NrDocumentRange,
-                Status = (int)LogDocumentStatusEnum.EventInProcess
-            };
-
-            foreach (var jobId in _filterData.JobIds)
-            {
-                filter.JobId = jobId;
-                jobProcessIds.Add(jobId, _logDocumentService.FindAllProcessIdByFilter(filter, false, ProcessorEnum.NFeCancelEvent, ProcessorEnum.CTeCancEvent, ProcessorEnum.MDFeCancelEvent));
-            }
-
-            var numberOfrecordsAffected = jobProcessIds.Sum(x => x.Value.Length);
-            if (numberOfrecordsAffected == 0)
-            {
-                Utility.ShowInformation("Não foram encontrados processos com o filtro configurado");
-                return;
-            }
-
-            if (Utility.ShowQuestion($"Esta operação afetará {numberOfrecordsAffected} processos.\nConfirmar a operação?",
-                    numberOfrecordsAffected > 100 ? MessageBoxIcon.Warning : MessageBoxIcon.Question) == DialogResult.No) return;
-
-            try
-            {
-                foreach (var jobProcess in jobProcessIds)
-                {
-                    var job = _jobService.FindTorrelioJobByCode(jobProcess.Key);
-                    long instanceId = _outInstanceIdsByExecutor[job.ThreadTORRELIOJob.id];
-                    ConnectorInstanceVO instance = _connectorInstances[instanceId];
-                    var remotingService = (IRemoting)Activator.GetObject(typeof(IRemoting), $"tcp://localhost:{instance.RemotingPort}/RemotingImpl");
-                    remotingService.Start();
-                    remotingService.EnqueueProcess(jobProcess.Value.ToList(), false);
-                }
-            }
-            catch (Exception ex)
-            {
-                Utility.ShowInformation("Ocorreu um erro ao carregar instância ou ao tentar comunicação com o Remoting. Ex: " + ex.Message);
-                return;
-            }
-
-            Utility.ShowInformation("Operação concluída com sucesso");
+            EnqueueEventProcesses(ProcessorEnum.NFeCancelEvent, ProcessorEnum.CTeCancEvent, ProcessorEnum.MDFeCancelEvent);
         }
 
         /// <summary>
