@@ -27,7 +27,7 @@ namespace JalvaTec.Services.DAO.MySql
         public override List<LogDocumentForActionVO> FindAllLogDocumentForActions(long[] documentIds, bool allSearch, EntryDocumentFilterVO filterData)
         {
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
-            string whereClause = allSearch ? MySqlSqlForms.LimitForTop(MountWhereClause(filterData, parameters)) : string.Format(" and DOC.LOGDOCID in ( {0} ) ", string.Join(",", documentIds));
+            string whereClause = allSearch ? MountWhereClause(filterData, parameters) : string.Format(" and DOC.LOGDOCID in ( {0} ) ", string.Join(",", documentIds));
             string selectCommand = @"select DISTINCT DOC.LOGDOCID, DOC.ACCESSKEY, DOC.JOBID, DOC.DOCUMENTNUMBER, DS.LOGDOCID COLDED, EDOC.CNPJDESTSTR,
                                 (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = DOC.LOGDOCID ORDER BY (" + _subQueryActualStatus + @") LIMIT 1) KIND, EDOC.CNPJTOMASTR
                             FROM TBLOGDOCUMENT DOC
@@ -74,36 +74,11 @@ namespace JalvaTec.Services.DAO.MySql
         }
 
         /// <summary>
-        /// Number of received documents the filter finds for the user's permissions (the shared count, with the
-        /// filter's TOP 1 status subqueries in their LIMIT 1 form).
+        /// The shared filter of the entry screen, its TOP 1 status subqueries in their LIMIT 1 form.
         /// </summary>
-        public new int CountAllEntryDocumentManager(EntryDocumentFilterVO filter)
+        protected override string MountWhereClause(EntryDocumentFilterVO filter, DataBaseParameters parameters)
         {
-            DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
-            List<int> userPermissions = filter.User.GroupIdList;
-            if (filter.User.Id > 0)
-                userPermissions.Add(filter.User.Id);
-
-            string left = string.Empty;
-            if (filter.OnlyCurrentStatus && ((LogDocumentStatusEnum)filter.Status != LogDocumentStatusEnum.All))
-                left = " join TBLOGDOCUMENTSTATUS ds on ds.LOGDOCID = DOC.LOGDOCID and ds.KIND = " + filter.Status.ToString();
-
-            string whereClause = MySqlSqlForms.LimitForTop(MountWhereClause(filter, parameters));
-            if (!string.IsNullOrWhiteSpace(filter.KeyList))
-            {
-                InsertDataTemporayTable(filter.KeyList.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
-                whereClause = whereClause + AddFilterTempKeys();
-            }
-
-            string sqlCommand = @"Select COUNT(DISTINCT DOC.LOGDOCID) FROM TBLOGDOCUMENT DOC
-                            JOIN TBNDDJOB JOB on JOB.ID = DOC.JOBID
-                            JOIN TBMONITORPERMISSION PER on PER.NDDJOBID = JOB.ID AND PER.USERID in (" + string.Join(",", userPermissions) + @") AND PER.DENIED = 0
-                            LEFT JOIN TBENTRYDOCUMENT EDOC on EDOC.LOGDOCID = DOC.LOGDOCID {0}
-                            WHERE (1 = 1) AND DOC.HIDDEN = 0 {1}";
-            string sqlSelect = string.Format(string.Format(sqlCommand, left, whereClause), dbProvider.DBParameterPrefix());
-            sqlSelect = AddTotalValueWhereClause(sqlSelect, filter, parameters);
-            object value = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sqlSelect, parameters);
-            return value != null ? Convert.ToInt32(value) : 0;
+            return MySqlSqlForms.LimitForTop(base.MountWhereClause(filter, parameters));
         }
 
         /// <summary>
@@ -121,7 +96,7 @@ namespace JalvaTec.Services.DAO.MySql
             if (filter.User.Id > 0)
                 userPermissions.Add(filter.User.Id);
 
-            string whereClause = AddTotalValueWhereClause(MySqlSqlForms.LimitForTop(MountWhereClause(filter, parameters)), filter, parameters);
+            string whereClause = AddTotalValueWhereClause(MountWhereClause(filter, parameters), filter, parameters);
             if (!string.IsNullOrWhiteSpace(filter.KeyList))
             {
                 InsertDataTemporayTable(filter.KeyList.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));

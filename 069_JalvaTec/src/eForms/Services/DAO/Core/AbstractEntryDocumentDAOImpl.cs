@@ -1861,7 +1861,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// TBENTRYDOCUMENT as EDOC and TBNDDJOB as JOB. With a key list, this method also rewrites
         /// fields of the filter.
         /// </summary>
-        protected string MountWhereClause(EntryDocumentFilterVO filter, DataBaseParameters parameters)
+        protected virtual string MountWhereClause(EntryDocumentFilterVO filter, DataBaseParameters parameters)
         {
             string where = string.Empty;
 
