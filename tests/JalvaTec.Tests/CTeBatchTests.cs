@@ -28,7 +28,7 @@ namespace JalvaTec.Tests
         private static ApplicationContext _context;
         private static int _contexts;
 
-        private static ApplicationContext Context()
+        internal static ApplicationContext Context()
         {
             if (_context != null && ApplicationContextManager.DefaultContext == _context)
                 return _context;
