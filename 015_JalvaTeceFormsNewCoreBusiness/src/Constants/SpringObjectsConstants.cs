@@ -200,7 +200,9 @@ namespace JalvaTec.eForms.New.Core.Business.Constants
                     case ProcessorEnum.CTeAbort:
                         return CTeAbortProcessor;
                     // Batch sending is not CTe-specific: a CTe job still resolves to the shared
-                    // forms batch processor.
+                    // forms batch processor, also when asked for as the forms, print or CTe
+                    // forms processor (the forms queue, reprint and print managers).
+                    case ProcessorEnum.Forms: case ProcessorEnum.Print: case ProcessorEnum.CTeProcessor:
                     case ProcessorEnum.FormsBatchSend:
                         return FormsBatchSendProcessor;
                     case ProcessorEnum.CTeContingency:

@@ -260,8 +260,6 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance
 
             ConnectorServiceThreadManager.Instance.CreateThread("ReprocessRejectedDococumentsManager", "TRRDS", ThreadPriority.Lowest, true);
 
-            _formsBatchQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
-
             IThreadManager garbageCollectorManager = (IThreadManager)SpringContextManager.Instance.GetObject("GarbageCollectorManager");
             garbageCollectorManager.Start();
 
@@ -312,6 +310,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance
             #region [Case ICTeOleDB]
             if (processor is IFormsBatchSendProcessor)
             {
+                // The forms batch thread (GLF) ends once its queues stay idle, so it is started again here.
+                _formsBatchQueueManager = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
                 _formsBatchQueueManager.EnqueueProcessor(processor);
             }
             #endregion

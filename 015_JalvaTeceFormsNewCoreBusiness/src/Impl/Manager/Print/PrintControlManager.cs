@@ -416,7 +416,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
         private void GetDocumentsFromImpressionControl()
         {
             //Busca lista de conexões do form 
-            List<long> connectionIds = _databaseAccessFacade.InvokeSingleMethod<List<long>>(() => _pool.ProcessService.GetPendingProcessForConnectionIdByKind(ProcessorEnum.NFPrinterAndNotifier));
+            List<long> connectionIds = _databaseAccessFacade.InvokeSingleMethod<List<long>>(() => _pool.ProcessService.GetPendingProcessForConnectionIdByKind(ProcessorEnum.FormsReceive));
 
             //Faz o update da lista de _formsConn que armazena a array de conexões
             UpdateListFormsConnection(connectionIds);

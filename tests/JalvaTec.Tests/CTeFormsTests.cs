@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using JalvaTec.eForms.New.Core.Business.DTO.Print;
+using JalvaTec.eForms.New.Core.Business.DTO.Processor.Forms;
+using JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments;
+using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.InputConnection;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.TORRELIOLinkComponent;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Executor;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Executor;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.PrintManager;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Pools.Services;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using JalvaTec.eForms.New.SpringContext.Application;
+using JalvaTec.eFormsMessages;
+using NHibernate;
+using Spring.Data.NHibernate;
+using Spring.Data.NHibernate.Support;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// N3, the New Connector's forms print: a CTe's forms process routed by InstanceManager to the forms batch queue
+    /// (FormsBatchQueueManager, FormsBatchSendProcessor) is printed into the local Forms server's folder, and the print
+    /// control (PrintControlManager) stores what the impression control reported for it.
+    /// </summary>
+    [Collection("New Core database")]
+    public class CTeFormsTests
+    {
+        private const string Key = "CTe35191211222333000181570010000000111000000010";
+
+        private static ISessionFactory Factory(ApplicationContext context)
+        {
+            return (ISessionFactory)context.GetObject("NHibernateSessionFactory");
+        }
+
+        private static object Scalar(ISession session, string sql)
+        {
+            return session.CreateSQLQuery(sql).UniqueResult();
+        }
+
+        // Rows of one CTe document: its job, log document, process data, forms process and forms connection (a Forms
+        // server on this machine, whose file box is the folder given).
+        private static long Seed(ISession session, long logDocId, long processId, long connectionId, string folder)
+        {
+            session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML) VALUES ('cte-forms', :kind, '')")
+                .SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).ExecuteUpdate();
+            var jobId = Convert.ToInt64(Scalar(session, "SELECT LAST_INSERT_ID()"));
+            session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) "
+                + "VALUES (:id, :job, 11, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW())").SetParameter("id", logDocId).SetParameter("job", jobId).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (:id, '<CTe/>', 'cte-11.xml')").SetParameter("id", processId).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID, CONNECTIONID) VALUES (:id, :id, :status, NOW(), :kind, :job, :logdoc, :conn)")
+                .SetParameter("id", processId).SetParameter("status", (int)ProcessStatusEnum.InProcessing).SetParameter("kind", (int)ProcessorEnum.COMUM_IMPRESSAO)
+                .SetParameter("job", jobId).SetParameter("logdoc", logDocId).SetParameter("conn", connectionId).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBCONNECTION (ID, NAME) VALUES (:id, 'cte-forms')").SetParameter("id", connectionId).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBFORMCONNECTION (ID, DESTADDRESS, PRINTDIRECT, LOCALDIRECTORY, MAXDOCUMENTSONLOT, LOTTIMEOUT, SORTDOCUMENTS) VALUES (:id, '127.0.0.1', 1, :dir, 1, 0, 0)")
+                .SetParameter("id", connectionId).SetParameter("dir", folder).ExecuteUpdate();
+            return jobId;
+        }
+
+        private static void Clean(ISession session, long logDocId, long processId, long connectionId, long jobId)
+        {
+            foreach (var table in new[] { "TBLOGDOCMESSAGE", "TBLOGDOCUMENTSTATUS", "TBLOGDOCUMENTPRINTED", "TBPROCESS", "TBLOGDOCUMENT" })
+                session.CreateSQLQuery("DELETE FROM " + table + " WHERE LOGDOCID = :id").SetParameter("id", logDocId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID = :id").SetParameter("id", processId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBFORMCONNECTION WHERE ID = :id").SetParameter("id", connectionId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBCONNECTION WHERE ID = :id").SetParameter("id", connectionId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :id").SetParameter("id", jobId).ExecuteUpdate();
+        }
+
+        private static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            for (int i = 0; i < seconds * 2; i++)
+            {
+                if (condition()) return true;
+                Thread.Sleep(500);
+            }
+            return condition();
+        }
+
+        // N3: the forms process of an authorised CTe, routed by InstanceManager, goes through the forms batch queue
+        // and is printed: its batch file (the printer named between '@') lands in the local Forms server's folder, the
+        // process waits for the print confirmation, and a print-confirmation process is opened on the connection.
+        [Fact]
+        public void QueuedFormsProcess_IsPrintedIntoTheFormsFolderAndAwaitsConfirmation()
+        {
+            var context = CTeBatchTests.Context();
+            var folder = Path.Combine(Path.GetTempPath(), "cte-forms-" + Guid.NewGuid().ToString("N"));
+            var factory = Factory(context);
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                long jobId = Seed(session, 7500, 7501, 7502, folder);
+                session.CreateSQLQuery("INSERT INTO TBPRINTER (ID, NAME) VALUES (7503, 'cte-forms-printer')").ExecuteUpdate();
+                try
+                {
+                    var pool = (IServicesPool)context.GetObject("ServicesPool");
+                    var connection = pool.FormsConnectionService.GetById(7502);
+                    var job = new TorrelioCteJobVO { Id = jobId, JobName = "cte-forms", JobConfigXmlObject = new JobConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO(),
+                                                     InputConnection = new InputConnectionVO { Name = "cte-forms" }, TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
+                    job.CteFormularyConfigXmlObject.Fields.RawData = "#pcl5";
+                    var dto = new FormsProcessorDTO { TorrelioJob = job, OutputConnection = connection, ProcessID = 7501, ProcessDataID = 7501, LogDocID = 7500, PrinterId = 7503,
+                                                      DocumentKey = Key, DocumentNumber = "11", InputFileName = "cte-11.xml", eXml = "<CTe/>",
+                                                      XmlData = @"<?xml version=""1.0""?><XMLDataFile><Groups><Group name=""CTe""><Field name=""nCT"">11</Field></Group></Groups></XMLDataFile>" };
+                    var executor = new JobExecutorVO { Id = 7504 };
+                    OutCacheManager.DefaultExecutorsManagers[executor.Id] = (IExecutorManager)context.GetObject("DefaultExecutorManager", new object[] { executor });
+
+                    InstanceManager.AddProcess(executor, (IProcessor)context.GetObject("FormsBatchSendProcessor", new object[] { dto }));
+
+                    Assert.True(WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0, 30), "nothing printed into " + folder);
+                    var printed = Directory.GetFiles(folder).Single();
+                    Assert.Contains("_11.7500.CTe", Path.GetFileName(printed));
+                    Assert.Contains("@cte-forms-printer@", Path.GetFileName(printed));
+                    Assert.Contains("<Field name=\"nCT\">11</Field>", File.ReadAllText(printed));
+                    Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)) == 1, 10));
+                    Assert.Equal((int)ProcessStatusEnum.WaitingConfirm, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7501")));
+                    Assert.Equal(7502L, Convert.ToInt64(Scalar(session, "SELECT CONNECTIONID FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)));
+                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7500 AND MSGCODE = " + (int)Messages.DocumentoEnviadoParaForms)));
+                }
+                finally
+                {
+                    OutCacheManager.DefaultExecutorsManagers.Remove(7504);
+                    session.CreateSQLQuery("DELETE FROM TBPRINTER WHERE ID = 7503").ExecuteUpdate();
+                    Clean(session, 7500, 7501, 7502, jobId);
+                    if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                }
+            }
+        }
+    }
+}
