@@ -32,15 +32,17 @@ namespace JalvaTec.Tests
         {
             if (_context != null && ApplicationContextManager.DefaultContext == _context)
                 return _context;
-            // The column additions of setup/schema/eforms_updates.sql (idempotent) the job and log document mappings read.
+            // The column additions of setup/schema/eforms_updates.sql (idempotent) the job and log document mappings read, and
+            // the process ids of eforms_znewcore.sql.
             var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "setup", "schema")))
                 dir = dir.Parent;
             using (var conn = new MySql.Data.MySqlClient.MySqlConnection(NewCoreDatabase.ConnectionString))
             {
                 conn.Open();
-                using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_updates.sql")), conn))
-                    cmd.ExecuteNonQuery();
+                foreach (var file in new[] { "eforms_updates.sql", "eforms_znewcore.sql" })
+                    using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", file)), conn))
+                        cmd.ExecuteNonQuery();
             }
             var data = new ApplicationContextData { ConnectionString = NewCoreDatabase.ConnectionString, DBProviderKind = DBProvidersEnum.MySql };
             data.ConfigurationLocations.Add(@"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"">"

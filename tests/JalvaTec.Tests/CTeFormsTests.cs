@@ -49,6 +49,9 @@ namespace JalvaTec.Tests
         // server on this machine, whose file box is the folder given).
         private static long Seed(ISession session, long logDocId, long processId, long connectionId, string folder)
         {
+            session.CreateSQLQuery("INSERT INTO TBCONNECTION (ID, NAME) VALUES (:id, 'cte-forms')").SetParameter("id", connectionId).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBFORMCONNECTION (ID, DESTADDRESS, PRINTDIRECT, LOCALDIRECTORY, MAXDOCUMENTSONLOT, LOTTIMEOUT, SORTDOCUMENTS) VALUES (:id, '127.0.0.1', 1, :dir, 1, 0, 0)")
+                .SetParameter("id", connectionId).SetParameter("dir", folder).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML) VALUES ('cte-forms', :kind, '')")
                 .SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).ExecuteUpdate();
             var jobId = Convert.ToInt64(Scalar(session, "SELECT LAST_INSERT_ID()"));
@@ -58,9 +61,6 @@ namespace JalvaTec.Tests
             session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID, CONNECTIONID) VALUES (:id, :id, :status, NOW(), :kind, :job, :logdoc, :conn)")
                 .SetParameter("id", processId).SetParameter("status", (int)ProcessStatusEnum.InProcessing).SetParameter("kind", (int)ProcessorEnum.COMUM_IMPRESSAO)
                 .SetParameter("job", jobId).SetParameter("logdoc", logDocId).SetParameter("conn", connectionId).ExecuteUpdate();
-            session.CreateSQLQuery("INSERT INTO TBCONNECTION (ID, NAME) VALUES (:id, 'cte-forms')").SetParameter("id", connectionId).ExecuteUpdate();
-            session.CreateSQLQuery("INSERT INTO TBFORMCONNECTION (ID, DESTADDRESS, PRINTDIRECT, LOCALDIRECTORY, MAXDOCUMENTSONLOT, LOTTIMEOUT, SORTDOCUMENTS) VALUES (:id, '127.0.0.1', 1, :dir, 1, 0, 0)")
-                .SetParameter("id", connectionId).SetParameter("dir", folder).ExecuteUpdate();
             return jobId;
         }
 
@@ -98,6 +98,8 @@ namespace JalvaTec.Tests
                 var session = SessionFactoryUtils.GetSession(factory, false);
                 long jobId = Seed(session, 7500, 7501, 7502, folder);
                 session.CreateSQLQuery("INSERT INTO TBPRINTER (ID, NAME) VALUES (7503, 'cte-forms-printer')").ExecuteUpdate();
+                // The Connector instance the host loads at its start (OutCacheManager), which names the batch files.
+                session.CreateSQLQuery("INSERT INTO TBINSTANCE (ID, NAME, REMOTINGPORT, REGISTERED, SERVICENAME, CONTROLID, VERSIONDLL) VALUES (7505, 'cte-forms', 4199, 1, 'JalvaTeceFormsConnectorServices', 7505, '2.0')").ExecuteUpdate();
                 try
                 {
                     var pool = (IServicesPool)context.GetObject("ServicesPool");
@@ -109,14 +111,15 @@ namespace JalvaTec.Tests
                                                       DocumentKey = Key, DocumentNumber = "11", InputFileName = "cte-11.xml", eXml = "<CTe/>",
                                                       XmlData = @"<?xml version=""1.0""?><XMLDataFile><Groups><Group name=""CTe""><Field name=""nCT"">11</Field></Group></Groups></XMLDataFile>" };
                     var executor = new JobExecutorVO { Id = 7504 };
+                    Assert.NotNull(OutCacheManager.Instance.ConnectorInstance);
                     OutCacheManager.DefaultExecutorsManagers[executor.Id] = (IExecutorManager)context.GetObject("DefaultExecutorManager", new object[] { executor });
 
                     InstanceManager.AddProcess(executor, (IProcessor)context.GetObject("FormsBatchSendProcessor", new object[] { dto }));
 
                     Assert.True(WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0, 30), "nothing printed into " + folder);
                     var printed = Directory.GetFiles(folder).Single();
-                    Assert.Contains("_11.7500.CTe", Path.GetFileName(printed));
-                    Assert.Contains("@cte-forms-printer@", Path.GetFileName(printed));
+                    Assert.Contains(".7500.CTe" + Key.Substring(3) + "@cte-forms-printer@.", Path.GetFileName(printed));
+                    Assert.EndsWith(".xml", printed);
                     Assert.Contains("<Field name=\"nCT\">11</Field>", File.ReadAllText(printed));
                     Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)) == 1, 10));
                     Assert.Equal((int)ProcessStatusEnum.WaitingConfirm, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7501")));
@@ -126,8 +129,8 @@ namespace JalvaTec.Tests
                 finally
                 {
                     OutCacheManager.DefaultExecutorsManagers.Remove(7504);
-                    session.CreateSQLQuery("DELETE FROM TBPRINTER WHERE ID = 7503").ExecuteUpdate();
                     Clean(session, 7500, 7501, 7502, jobId);
+                    session.CreateSQLQuery("DELETE FROM TBPRINTER WHERE ID = 7503; DELETE FROM TBINSTANCE WHERE ID = 7505").ExecuteUpdate();
                     if (Directory.Exists(folder)) Directory.Delete(folder, true);
                 }
             }
