@@ -45,21 +45,25 @@ namespace JalvaTec.Tests
             return session.CreateSQLQuery(sql).UniqueResult();
         }
 
-        // Rows of one CTe document: its job, log document, process data, forms process and forms connection (a Forms
+        // Rows of one CTe document (on this database's Connector instance): its job, log document, process data, forms process and forms connection (a Forms
         // server on this machine, whose file box is the folder given).
-        private static long Seed(ISession session, long logDocId, long processId, long connectionId, string folder)
+        private static long Seed(ISession session, long logDocId, long processId, long connectionId, string folder, ProcessorEnum kind, ProcessStatusEnum status)
         {
+            // The Connector instance the host loads at its start (OutCacheManager; it names the batch files).
+            session.CreateSQLQuery("INSERT IGNORE INTO TBINSTANCE (ID, NAME, REMOTINGPORT, REGISTERED, SERVICENAME, CONTROLID, VERSIONDLL) VALUES (7505, 'cte-forms', 4199, 1, 'JalvaTeceFormsConnectorServices', 7505, '2.0')").ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBCONNECTION (ID, NAME) VALUES (:id, 'cte-forms')").SetParameter("id", connectionId).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBFORMCONNECTION (ID, DESTADDRESS, PRINTDIRECT, LOCALDIRECTORY, MAXDOCUMENTSONLOT, LOTTIMEOUT, SORTDOCUMENTS) VALUES (:id, '127.0.0.1', 1, :dir, 1, 0, 0)")
                 .SetParameter("id", connectionId).SetParameter("dir", folder).ExecuteUpdate();
-            session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML) VALUES ('cte-forms', :kind, '')")
-                .SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).ExecuteUpdate();
+            var stored = new TorrelioCteJobVO { JobConfigXmlObject = new JobConfigXmlVO(), AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
+            session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES ('cte-forms', :kind, :config, :automatic, :powerbi, :formulary)")
+                .SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).SetParameter("config", stored.ConfigXml).SetParameter("automatic", stored.AutomaticFieldsConfigXml)
+                .SetParameter("powerbi", stored.PowerBIConfig).SetParameter("formulary", stored.CteFormularyConfigXml).ExecuteUpdate();
             var jobId = Convert.ToInt64(Scalar(session, "SELECT LAST_INSERT_ID()"));
             session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) "
                 + "VALUES (:id, :job, 11, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW())").SetParameter("id", logDocId).SetParameter("job", jobId).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (:id, '<CTe/>', 'cte-11.xml')").SetParameter("id", processId).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID, CONNECTIONID) VALUES (:id, :id, :status, NOW(), :kind, :job, :logdoc, :conn)")
-                .SetParameter("id", processId).SetParameter("status", (int)ProcessStatusEnum.InProcessing).SetParameter("kind", (int)ProcessorEnum.COMUM_IMPRESSAO)
+                .SetParameter("id", processId).SetParameter("status", (int)status).SetParameter("kind", (int)kind)
                 .SetParameter("job", jobId).SetParameter("logdoc", logDocId).SetParameter("conn", connectionId).ExecuteUpdate();
             return jobId;
         }
@@ -86,9 +90,10 @@ namespace JalvaTec.Tests
 
         // N3: the forms process of an authorised CTe, routed by InstanceManager, goes through the forms batch queue
         // and is printed: its batch file (the printer named between '@') lands in the local Forms server's folder, the
-        // process waits for the print confirmation, and a print-confirmation process is opened on the connection.
+        // process waits for the print confirmation and a print-confirmation process is opened on the connection; once
+        // the impression control has reported the print, the print control stores the document as printed.
         [Fact]
-        public void QueuedFormsProcess_IsPrintedIntoTheFormsFolderAndAwaitsConfirmation()
+        public void QueuedFormsProcess_IsPrintedIntoTheFormsFolder_AndStoredPrintedOnceConfirmed()
         {
             var context = CTeBatchTests.Context();
             var folder = Path.Combine(Path.GetTempPath(), "cte-forms-" + Guid.NewGuid().ToString("N"));
@@ -96,10 +101,8 @@ namespace JalvaTec.Tests
             using (new SessionScope(factory, true))
             {
                 var session = SessionFactoryUtils.GetSession(factory, false);
-                long jobId = Seed(session, 7500, 7501, 7502, folder);
+                long jobId = Seed(session, 7500, 7501, 7502, folder, ProcessorEnum.COMUM_IMPRESSAO, ProcessStatusEnum.InProcessing);
                 session.CreateSQLQuery("INSERT INTO TBPRINTER (ID, NAME) VALUES (7503, 'cte-forms-printer')").ExecuteUpdate();
-                // The Connector instance the host loads at its start (OutCacheManager), which names the batch files.
-                session.CreateSQLQuery("INSERT INTO TBINSTANCE (ID, NAME, REMOTINGPORT, REGISTERED, SERVICENAME, CONTROLID, VERSIONDLL) VALUES (7505, 'cte-forms', 4199, 1, 'JalvaTeceFormsConnectorServices', 7505, '2.0')").ExecuteUpdate();
                 try
                 {
                     var pool = (IServicesPool)context.GetObject("ServicesPool");
@@ -125,13 +128,50 @@ namespace JalvaTec.Tests
                     Assert.Equal((int)ProcessStatusEnum.WaitingConfirm, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7501")));
                     Assert.Equal(7502L, Convert.ToInt64(Scalar(session, "SELECT CONNECTIONID FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)));
                     Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7500 AND MSGCODE = " + (int)Messages.DocumentoEnviadoParaForms)));
+
+                    // The print as the impression control reports it (PrintControlManager stores its rows).
+                    session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENTPRINTED (LOGDOCID, PRINTEDSTATUS, PRINTEDDATE) VALUES (7500, 1, NOW())").ExecuteUpdate();
+                    // The reported print is consumed (deleted) in the same transaction that stores the status.
+                    Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTPRINTED WHERE LOGDOCID = 7500")) == 0, 50), "print not confirmed");
+                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7500 AND KIND = " + (int)LogDocumentStatusEnum.Printed)));
+                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7500 AND MSGCODE = " + (int)Messages.DocumentoImpresso)));
+                    Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)));
                 }
                 finally
                 {
                     OutCacheManager.DefaultExecutorsManagers.Remove(7504);
                     Clean(session, 7500, 7501, 7502, jobId);
-                    session.CreateSQLQuery("DELETE FROM TBPRINTER WHERE ID = 7503; DELETE FROM TBINSTANCE WHERE ID = 7505").ExecuteUpdate();
+                    session.CreateSQLQuery("DELETE FROM TBPRINTER WHERE ID = 7503").ExecuteUpdate();
                     if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        // Print control, a document the impression control never reports: once the configured time has passed the print
+        // job is given up, the document gets the "not printed in the configured time" message and its
+        // print-confirmation process is aborted.
+        [Fact]
+        public void PrintJobNeverConfirmed_IsAbortedAfterTheConfiguredTime()
+        {
+            var context = CTeBatchTests.Context();
+            var factory = Factory(context);
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                long jobId = Seed(session, 7510, 7511, 7512, Path.GetTempPath(), ProcessorEnum.FormsReceive, ProcessStatusEnum.NotProcessed);
+                try
+                {
+                    var printControl = (IPrintControlManager)context.GetObject("PrintControlManager");
+                    printControl.AddPrintJob(new ReceivePrintProcessDTO { DocumentKey = Key, Kind = (int)LogDocumentStatusEnum.Printed, LogDocID = 7510, ProcessID = 7511,
+                                                                          ConnectionID = 7512, DestAddress = "127.0.0.1", StartDate = DateTime.Now.AddDays(-2) });
+
+                    Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7511")) == (int)ProcessStatusEnum.Aborted, 50), "not aborted");
+                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7510 AND MSGCODE = " + (int)Messages.DocumentoNaoImpressoNoIntervaloDeTempoConfigurado)));
+                    Assert.Equal(0, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7510")));
+                }
+                finally
+                {
+                    Clean(session, 7510, 7511, 7512, jobId);
                 }
             }
         }

@@ -43,6 +43,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.TransactionMethodsManag
                 counter++;
             }
 
+            // The transaction commits: what the actions changed or deleted in the session is written.
+            SessionHelper.GetCurrentSession().Flush();
+
             // Only reached when every action succeeded; if one throws, the whole list, including
             // actions already run, stays queued for the next Invoke.
             _transactionMethods.Clear();
