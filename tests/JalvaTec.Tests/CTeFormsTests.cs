@@ -6,6 +6,7 @@ using JalvaTec.eForms.New.Core.Business.DTO.Print;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Forms;
 using JalvaTec.eForms.New.Core.Business.Impl.Cache.OutDocuments;
 using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;
+using JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.InputConnection;
@@ -14,6 +15,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Executor;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Executor;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.PrintManager;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Pools.Services;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 using JalvaTec.eForms.New.SpringContext.Application;
@@ -45,7 +47,7 @@ namespace JalvaTec.Tests
             return session.CreateSQLQuery(sql).UniqueResult();
         }
 
-        // Rows of one CTe document (on this database's Connector instance): its job, log document, process data, forms process and forms connection (a Forms
+        // Rows of one CTe document (on this database's Connector instance): its job (id: the log document's + 6), log document, process data, forms process and forms connection (a Forms
         // server on this machine, whose file box is the folder given).
         private static long Seed(ISession session, long logDocId, long processId, long connectionId, string folder, ProcessorEnum kind, ProcessStatusEnum status)
         {
@@ -55,10 +57,10 @@ namespace JalvaTec.Tests
             session.CreateSQLQuery("INSERT INTO TBFORMCONNECTION (ID, DESTADDRESS, PRINTDIRECT, LOCALDIRECTORY, MAXDOCUMENTSONLOT, LOTTIMEOUT, SORTDOCUMENTS) VALUES (:id, '127.0.0.1', 1, :dir, 1, 0, 0)")
                 .SetParameter("id", connectionId).SetParameter("dir", folder).ExecuteUpdate();
             var stored = new TorrelioCteJobVO { JobConfigXmlObject = new JobConfigXmlVO(), AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
-            session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES ('cte-forms', :kind, :config, :automatic, :powerbi, :formulary)")
-                .SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).SetParameter("config", stored.ConfigXml).SetParameter("automatic", stored.AutomaticFieldsConfigXml)
+            long jobId = logDocId + 6;
+            session.CreateSQLQuery("INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES (:id, 'cte-forms', :kind, :config, :automatic, :powerbi, :formulary)")
+                .SetParameter("id", jobId).SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).SetParameter("config", stored.ConfigXml).SetParameter("automatic", stored.AutomaticFieldsConfigXml)
                 .SetParameter("powerbi", stored.PowerBIConfig).SetParameter("formulary", stored.CteFormularyConfigXml).ExecuteUpdate();
-            var jobId = Convert.ToInt64(Scalar(session, "SELECT LAST_INSERT_ID()"));
             session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) "
                 + "VALUES (:id, :job, 11, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW())").SetParameter("id", logDocId).SetParameter("job", jobId).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES (:id, '<CTe/>', 'cte-11.xml')").SetParameter("id", processId).ExecuteUpdate();
@@ -76,6 +78,19 @@ namespace JalvaTec.Tests
             session.CreateSQLQuery("DELETE FROM TBFORMCONNECTION WHERE ID = :id").SetParameter("id", connectionId).ExecuteUpdate();
             session.CreateSQLQuery("DELETE FROM TBCONNECTION WHERE ID = :id").SetParameter("id", connectionId).ExecuteUpdate();
             session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :id").SetParameter("id", jobId).ExecuteUpdate();
+        }
+
+        // The forms process of the seeded CTe as the receive step hands it on: its forms connection, its printer and the
+        // forms data (XMLDataFile) of the document.
+        private static FormsProcessorDTO FormsProcess(ApplicationContext context, long jobId, long logDocId, long processId, long connectionId, long printerId)
+        {
+            var connection = ((IServicesPool)context.GetObject("ServicesPool")).FormsConnectionService.GetById(connectionId);
+            var job = new TorrelioCteJobVO { Id = jobId, JobName = "cte-forms", JobConfigXmlObject = new JobConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO(),
+                                             InputConnection = new InputConnectionVO { Name = "cte-forms" }, TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
+            job.CteFormularyConfigXmlObject.Fields.RawData = "#pcl5";
+            return new FormsProcessorDTO { TorrelioJob = job, OutputConnection = connection, ProcessID = processId, ProcessDataID = processId, LogDocID = logDocId, PrinterId = printerId,
+                                           DocumentKey = Key, DocumentNumber = "11", InputFileName = "cte-11.xml", eXml = "<CTe/>",
+                                           XmlData = @"<?xml version=""1.0""?><XMLDataFile><Groups><Group name=""CTe""><Field name=""nCT"">11</Field></Group></Groups></XMLDataFile>" };
         }
 
         private static bool WaitFor(Func<bool> condition, int seconds)
@@ -105,14 +120,7 @@ namespace JalvaTec.Tests
                 session.CreateSQLQuery("INSERT INTO TBPRINTER (ID, NAME) VALUES (7503, 'cte-forms-printer')").ExecuteUpdate();
                 try
                 {
-                    var pool = (IServicesPool)context.GetObject("ServicesPool");
-                    var connection = pool.FormsConnectionService.GetById(7502);
-                    var job = new TorrelioCteJobVO { Id = jobId, JobName = "cte-forms", JobConfigXmlObject = new JobConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO(),
-                                                     InputConnection = new InputConnectionVO { Name = "cte-forms" }, TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
-                    job.CteFormularyConfigXmlObject.Fields.RawData = "#pcl5";
-                    var dto = new FormsProcessorDTO { TorrelioJob = job, OutputConnection = connection, ProcessID = 7501, ProcessDataID = 7501, LogDocID = 7500, PrinterId = 7503,
-                                                      DocumentKey = Key, DocumentNumber = "11", InputFileName = "cte-11.xml", eXml = "<CTe/>",
-                                                      XmlData = @"<?xml version=""1.0""?><XMLDataFile><Groups><Group name=""CTe""><Field name=""nCT"">11</Field></Group></Groups></XMLDataFile>" };
+                    var dto = FormsProcess(context, jobId, 7500, 7501, 7502, 7503);
                     var executor = new JobExecutorVO { Id = 7504 };
                     Assert.NotNull(OutCacheManager.Instance.ConnectorInstance);
                     OutCacheManager.DefaultExecutorsManagers[executor.Id] = (IExecutorManager)context.GetObject("DefaultExecutorManager", new object[] { executor });
@@ -172,6 +180,45 @@ namespace JalvaTec.Tests
                 finally
                 {
                     Clean(session, 7510, 7511, 7512, jobId);
+                }
+            }
+        }
+
+        // Early print confirmation (general settings InsertStatusPrintedDocument): a forms process the receive step
+        // queues on the forms batch thread is stored as printed as soon as its batch is in the Forms folder, with no
+        // print-confirmation process left for the print control.
+        [Fact]
+        public void EarlyPrintConfirmation_StoresPrintedWhenTheBatchIsPrinted()
+        {
+            var context = CTeBatchTests.Context();
+            var folder = Path.Combine(Path.GetTempPath(), "cte-forms-" + Guid.NewGuid().ToString("N"));
+            var factory = Factory(context);
+            var settings = JalvaTec.eForms.New.Core.Business.Impl.Cache.GeneralSettingsCache.GeneralSettingsConfig.XmlObject;
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                long jobId = Seed(session, 7520, 7521, 7522, folder, ProcessorEnum.COMUM_IMPRESSAO, ProcessStatusEnum.InProcessing);
+                session.CreateSQLQuery("INSERT INTO TBPRINTER (ID, NAME) VALUES (7523, 'cte-forms-early')").ExecuteUpdate();
+                bool early = settings.InsertStatusPrintedDocument;
+                settings.InsertStatusPrintedDocument = true;
+                try
+                {
+                    Assert.NotNull(OutCacheManager.Instance.ConnectorInstance);
+                    var queue = (IFormsBatchQueueManager)ConnectorServiceThreadManager.Instance.CreateThread("FormsBatchQueueManager", "GLF", ThreadPriority.Normal, false, null);
+                    queue.EnqueueProcessor(FormsProcess(context, jobId, 7520, 7521, 7522, 7523));
+
+                    Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7520 AND KIND = " + (int)LogDocumentStatusEnum.Printed)) == 1, 30), "not stored as printed");
+                    Assert.Contains("@cte-forms-early@", Path.GetFileName(Directory.GetFiles(folder).Single()));
+                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTPRINTED WHERE LOGDOCID = 7520 AND PRINTEDSTATUS = 1")));
+                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7520 AND MSGCODE = " + (int)Messages.DocumentoImpresso)));
+                    Assert.Equal(0, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBPROCESS WHERE LOGDOCID = 7520 AND KIND = " + (int)ProcessorEnum.FormsReceive)));
+                }
+                finally
+                {
+                    settings.InsertStatusPrintedDocument = early;
+                    Clean(session, 7520, 7521, 7522, jobId);
+                    session.CreateSQLQuery("DELETE FROM TBPRINTER WHERE ID = 7523").ExecuteUpdate();
+                    if (Directory.Exists(folder)) Directory.Delete(folder, true);
                 }
             }
         }
