@@ -47,8 +47,9 @@ namespace JalvaTec.Tests
             return session.CreateSQLQuery(sql).UniqueResult();
         }
 
-        // Rows of one CTe document (on this database's Connector instance): its job (id: the log document's + 6), log document, process data, forms process and forms connection (a Forms
-        // server on this machine, whose file box is the folder given).
+        // Rows of one CTe document (on this database's Connector instance): its job (id: the log document's + 6), log
+        // document, process data, forms process and forms connection (a Forms server on this machine, whose file box is
+        // the folder given).
         private static long Seed(ISession session, long logDocId, long processId, long connectionId, string folder, ProcessorEnum kind, ProcessStatusEnum status)
         {
             // The Connector instance the host loads at its start (OutCacheManager; it names the batch files).
