@@ -2,7 +2,6 @@ using eMonitor.Helpers;
 using eMonitor.Models;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 using JalvaTec.eForms.EntryDocuments.ERPIntegration;
-using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.LogDocument;
 using JalvaTec.eForms.Services.Business.User;
@@ -24,58 +23,6 @@ namespace eMonitor.Controllers
 {
     public partial class ProcessedDocumentsController : AbstractController
     {
-        private bool RelatedDocsAllowReprocess(ILogDocumentService service, long epecLogDocId)
-        {
-
-            var returnReprocess = true;
-            long parentId = service.GetParentId(epecLogDocId);
-
-            List<long> relatedDocs = service.GetAllRelatedDocumentsByParentId(parentId);
-
-            //removendo o próprio documento principal da consulta
-            relatedDocs.RemoveAll(docId => docId == epecLogDocId);
-
-            relatedDocs.ForEach((docId) =>
-            {
-                
-                var reprocInfo = service.FindReprocessInformationsByDocId(docId);
-                var reprocType =Convert.ToInt32(reprocInfo.ElementAtOrDefault(3));
-               
-                if ((LogDocumentStatusEnum?)service.GetParentStatusByDocumentKey(docId) ==  LogDocumentStatusEnum.Authorized && reprocType != (int) ReprocType.EPEC)
-                {
-
-                    var mailFrom = uUtil.ObterConfiguracao("From");
-                    var resMessage1 = ResMessagesUtil.ResMessage("ExceptionForEPECReprocess", "{0}");
-                    string errorMessage = string.Format(resMessage1, epecLogDocId);
-                    FormatMessage message1 = new FormatMessage();
-                    Action<string> action = delegate (string errorMessage1)
-                    {
-                        message1.FormatEmailMessage("Tentando reprocessar Documentos fiscais relacionados ao EPEC", errorMessage1, mailFrom, uUtil.ObterConfiguracao("To"), uUtil.ObterConfiguracao("Bcc"));
-                    };
-                    action(errorMessage);
-                    returnReprocess = false;
-
-                }
-
-
-            });
-
-            return returnReprocess;
-        }
-
-        public List<SelectListItem> LoadDocumentModel(ILogDocumentService service, LogDocumentForActionVO document)
-        {
-            var documentModel = new List<SelectListItem>();
-
-            var statusList = service.FindAllLogDocumentStatusEnum(document.DocumentId);
-
-            LoadSendModel(document, documentModel, statusList);
-            LoadEventModel(service, document, documentModel, statusList);
-            LoadNullifyModel(document, documentModel, statusList);
-
-            return documentModel;
-        }
-
         private static string extensionName(bool evtReject, bool pedAdjust, string eventName)
         {
             return pedAdjust ? $"{eventName}_adjust" : evtReject ? $"{eventName}_reject" : eventName;
@@ -108,18 +55,7 @@ namespace eMonitor.Controllers
             var desistenciaProrrogacao = EventEnum.NFeCancelOfRequestOfExtensionFirstTime;
             var events = new EventEnum[] { prorrogacaoProrrogacao, desistenciaProrrogacao };
             var documentId = documentIds.FirstOrDefault();
-            var eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events).Where(x => x.EventDate != null).OrderBy(x => x.EventDate).Select(x => new ExtensionListModel
-            {
-                ExtensaoCancelamento = x.EventType == EventEnum.NFeCancelOfRequestOfExtensionFirstTime ? "Desisténcia da Prorrogação" : "Prorrogação",
-                IdRegistroEvento = x.Id,
-                Sequencia = x.NSeq,
-                FusoHorario = null,
-                DataRegistro = x.EventDate,
-                Status = ExtensionListModelStatusEnum.Processing,
-                XMLErrorFileName = null,
-                DocumentoId = x.LogDocid,
-                ExtensionPeriod = x.DocumentLegacy.Element(XName.Get("ExtensionPeriod", "desevAdapter"))?.ValueOrDefault() ?? x.DocumentLegacy.Element(XName.Get("reseveAdapter"))?.Element(XName.Get("retEvento"))?.Element(XName.Get("infEvento"))?.Element(XName.Get("detEvento"))?.ElementAnyNs("xPrazo")?.ValueOrDefault()
-            }).ToList();
+            var eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events).Where(x => x.EventDate != null).OrderBy(x => x.EventDate).Select(CreateExtensionListModel).ToList();
 
             var logDocument = logDocService.FindLogDocumentById(documentId);
 
@@ -187,7 +123,7 @@ namespace eMonitor.Controllers
             model.DocumentKey = logDocument.DocumentKey;
 
             var xmlAut = logDocService.FindDocumentXml(logDocument.JobId, logDocument.DocumentKey);
-            var xmlDescompacted = CompressionHelper.DeCompress(xmlAut, torrelioJob.GetEncodingCompressType);
+            var xmlDescompacted = Compression.DeCompress(xmlAut);
 
             model.Itens = getItemDetail(xmlDescompacted);
 
@@ -275,7 +211,7 @@ namespace eMonitor.Controllers
                 DocumentKey = logDocMonitorData.DocKey,
                 DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
                 SequenceNewEvent = last,
-                Email = string.Join(";", emails.Select(x => x.Email))
+                Email = string.Join(";", emails.Select(x => x.Value))
             };
 
             Session[SessionKeys.EventList] = eventList;
@@ -336,7 +272,7 @@ namespace eMonitor.Controllers
                 DocumentKey = logDocMonitorData.DocKey,
                 DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
                 SequenceNewEvent = last,
-                Email = string.Join(";", emails.Select(x => x.Email))
+                Email = string.Join(";", emails.Select(x => x.Value))
             };
 
             Session[SessionKeys.EventList] = eventList;
@@ -419,7 +355,7 @@ namespace eMonitor.Controllers
                 DateNewEvent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK"),
                 SequenceNewEvent = 1,
                 NProt = protNfe,
-                Email = string.Join(";", emails.Select(x => x.Email))
+                Email = string.Join(";", emails.Select(x => x.Value))
             };
 
             return PartialView("_Cancel", model);

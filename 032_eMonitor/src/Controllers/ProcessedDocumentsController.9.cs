@@ -41,8 +41,8 @@ namespace eMonitor.Controllers
 
             try
             {
-                // Cancellation events are always queued as SYNC_EVENT on the input connection.
-                Int32 tpOutputConnection = (int)JalvaTec.eForms.VO.Connection.OutputConnection.TorrelioNfeOutputConnection.ConnectionType.SYNC_EVENT;
+                // Cancellation events are queued under the event code 110001 on the input connection.
+                Int32 tpOutputConnection = 110001;
 
                 TorrelioJobVO torrelioJobVo = torrelioJobService.FindTorrelioJobByCode(jobId);
 
@@ -80,9 +80,8 @@ namespace eMonitor.Controllers
 
             try
             {
-                // The delivery-date event is queued with a CTe event connection type, even though
-                // the XML comes from the NFe generator.
-                Int32 tpOutputConnection = (int)JalvaTec.eForms.VO.Connection.OutputConnection.TorrelioCteOutputConnection.Cte3Event.siteCTeConsultaEventoEvento;
+                // The delivery-date event is queued under its event code 112150.
+                Int32 tpOutputConnection = 112150;
 
                 TorrelioJobVO torrelioJobVo = torrelioJobService.FindTorrelioJobByCode(jobId);
 
@@ -328,7 +327,7 @@ namespace eMonitor.Controllers
                         finalNumber,
                         justify,
                         connectionVo.CabReceipt,
-                        ref validation);
+                        out validation);
                 }
                 else if(jobVo is TorrelioCteJobVO)
                 {
@@ -354,10 +353,10 @@ namespace eMonitor.Controllers
                         finalNumber,
                         justify,
                         cabSynchronous,
-                        ref validation);
+                        out validation);
                 }
                 
-                // validation is filled by the helper through ref and is handed on with the XML.
+                // validation is filled by the helper (the request Id) and is handed on with the XML as its file name.
                 inputConnectionService.CreatePedInuOnInputConnection((TORRELIOEletronicJobVO)jobVo, xmlInu, validation);
 
                 return JsonValidationSucess(string.Empty, "Inutilização gerada com sucesso.");
@@ -394,22 +393,8 @@ namespace eMonitor.Controllers
             var events = new List<EventEnum> { EventEnum.NFeRequestOfExtensionFirstTime, EventEnum.NFeRequestOfExtensionSecondTime };
 
             List<ExtensionListModel> eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events.ToArray())
-                                                        .Where(e => e.StatusCode == (int)EventStatusCode.EVENT_DOCUMENT_FOUND_IN_GFX)
-                                                        .OrderBy(s => s.Date)
-                                                        .Select(s => new ExtensionListModel
-                                                        {
-                                                            EventType = (int)s.EventStatus.Event.Type,
-                                                            StatusCode = s.EventStatus.StatusCode,
-                                                            DocumentLegacy = s.Document.Legacy,
-                                                            NumberProtocol = s.Document.NumberProtocol,
-                                                            Key = s.Document.Key,
-                                                            CNPJ = s.Document.CNPJ,
-                                                            Serie = s.Document.Serie,
-                                                            Initial_Number = s.Document.Initial_Number,
-                                                            Final_Number = s.Document.Final_Number,
-                                                            Quantity = s.Document.Quantity,
-                                                            VersionDocument = s.Document.VersionDocument
-                                                        }).ToList();
+                                                        .OrderBy(s => s.EventDate)
+                                                        .Select(CreateExtensionListModel).ToList();
 
             // The index refers to the same filter and date order the picker used. Changing the
             // event types, the status filter or the OrderBy here changes which request a given
@@ -457,23 +442,13 @@ namespace eMonitor.Controllers
             }
             
             List<ExtensionListModel> eventsList1 = eventService.FindEventsWithDocumentLegacyByLog(documentId, events1)
-                                                                            .Where(e => e.StatusCode == (int)EventStatusCode.EVENT_DOCUMENT_FOUND_IN_GFX)
-                                                                            .OrderBy(s => s.Date)
-                                                                            .Select(s => new ExtensionListModel
-                                                                            {
-                                                                                EventType = (int)s.EventStatus.Event.Type,
-                                                                                StatusCode = s.EventStatus.StatusCode,
-                                                                                DocumentLegacy = s.Document.Legacy,
-                                                                                Quantity = s.Document.Quantity,
-                                                                                DateEvent = s.Date,
-                                                                                VersionDocument = s.Document.VersionDocument
-                                                                            }).ToList();
+                                                                            .OrderBy(s => s.EventDate)
+                                                                            .Select(CreateEventExtensionListModel).ToList();
             
-            // The sequence number is the VersionDocument of the latest matching event by date,
+            // The sequence number is the Sequential of the latest matching event by date,
             // plus one. For example, if the last one is "2", the result is 3. With no earlier
-            // event the sequence starts at 1. VersionDocument must parse as an int, or int.Parse
-            // throws FormatException.
-            int nSeqEvento = eventsList1.Count > 0 ? (int.Parse(eventsList1.OrderBy(s => s.DateEvent).Select(s => s.VersionDocument).LastOrDefault()) + 1) : 1;
+            // event the sequence starts at 1.
+            int nSeqEvento = eventsList1.Count > 0 ? (int.Parse(eventsList1.Select(s => s.Sequential).LastOrDefault()) + 1) : 1;
             #endregion
 
             try
@@ -546,23 +521,14 @@ namespace eMonitor.Controllers
             }
 
             List<ExtensionListModel> eventsList = eventService.FindEventsWithDocumentLegacyByLog(documentId, events)
-                                                                        .Where(e => e.StatusCode == (int)EventStatusCode.EVENT_DOCUMENT_FOUND_IN_GFX)
-                                                                        .OrderBy(s => s.Date)
-                                                                        .Select(s => new ExtensionListModel 
-                                                                        {
-                                                                            EventType = (int)s.EventStatus.Event.Type,
-                                                                            StatusCode = s.EventStatus.StatusCode,
-                                                                            DocumentLegacy = s.Document.Legacy,
-                                                                            Quantity = s.Document.Quantity,
-                                                                            DateEvent = s.Date,
-                                                                            VersionDocument = s.Document.VersionDocument
-                                                                        }).ToList();
+                                                                        .OrderBy(s => s.EventDate)
+                                                                        .Select(CreateEventExtensionListModel).ToList();
             
             // This works the same way as the cancellation sequence. The last matching request by
-            // date is the base and its VersionDocument plus one is used, so "4" gives 5. With no
+            // date is the base and its Sequential plus one is used, so "4" gives 5. With no
             // earlier request the sequence starts at 1. With an unknown requestType the array is
             // empty, and the switch below rejects that type afterwards.
-            int idEvent = eventsList.Count > 0 ? ((int.Parse(eventsList.OrderBy(s => s.DateEvent).Select(s => s.VersionDocument).LastOrDefault()))+1) : 1;
+            int idEvent = eventsList.Count > 0 ? ((int.Parse(eventsList.Select(s => s.Sequential).LastOrDefault()))+1) : 1;
             #endregion
 
             #region ENVIO PARA O SEFAZ
@@ -570,10 +536,10 @@ namespace eMonitor.Controllers
             switch (requestType)
             {
                 case "0":
-                    tpOutputConnection = (int)JalvaTec.eForms.VO.Connection.OutputConnection.TorrelioNfeOutputConnection.ConnectionType.SYNC_EVENT_ICMS;
+                    tpOutputConnection = 111500;
                     break;
                 case "1":
-                    tpOutputConnection = (int)JalvaTec.eForms.VO.Connection.OutputConnection.TorrelioNfeOutputConnection.ConnectionType.SYNC_EVENT_ICMS_J;
+                    tpOutputConnection = 111501;
                     break;
                 default:
                     return this.JsonValidationError("Erro ao gerar a prorrogação de ICMS. Tipo de prorrogação inválida.");
