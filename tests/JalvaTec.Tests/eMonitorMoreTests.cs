@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace JalvaTec.Tests
@@ -187,6 +189,66 @@ namespace JalvaTec.Tests
             Assert.True(dialog.Contains("<option value=\"ProcAuthorization\">Proc Autorização</option>") && !dialog.Contains("ProcCancel"), dialog);
             Assert.True(file.EndsWith($"<nfeProc><NFe><infNFe Id=\"NFe{EntryKey}\"/></NFe></nfeProc>"), file);
             Assert.Equal(site.UserName, eMonitorSite.Scalar("SELECT USERNAME FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 932220"));
+        }
+
+        private const string AuthorizedKey = "35201211222333000181550010000033001000033000";
+
+        /// <summary>An authorized document of the test job, its sending process holding SEFAZ's protocol.</summary>
+        private static void AuthorizedDocument()
+        {
+            eMonitorSite.Execute("DELETE FROM TBEVENT WHERE LOGDOCID = 933300; DELETE FROM TBLOGDOCUMENTACTION WHERE LOGDOCID = 933300; DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 933300;" +
+                "DELETE FROM TBPROCESS WHERE LOGDOCID = 933300; DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID IN (933300, 933301); DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = 933300;" +
+                "INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT," +
+                " DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR)" +
+                $" VALUES (933300, {eMonitorSite.JobId}, 3300, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, 3300, 0, NOW(), '{AuthorizedKey}', 1, 55, 11222333, 1, 81, '11222333000181');" +
+                "INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, RETXML) VALUES (933300, '<NFe/>', '<protNFe><infProt><nProt>135200000003300</nProt><cStat>100</cStat></infProt></protNFe>');" +
+                $"INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID) VALUES (933300, 1, NOW(), 2, 933300, 933300, {eMonitorSite.JobId});" +
+                "INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) VALUES (933300, 933300, 0, NOW())");
+            System.IO.Directory.CreateDirectory("/tmp/emonitor-input");
+            foreach (var file in System.IO.Directory.GetFiles("/tmp/emonitor-input", "*" + AuthorizedKey + "*")) System.IO.File.Delete(file);
+        }
+
+        private static string Queued(string eventCode) =>
+            System.IO.File.ReadAllText(System.IO.Directory.GetFiles("/tmp/emonitor-input", "*" + AuthorizedKey + "-" + eventCode + "-ped-evt.xml").Single());
+
+        // M6: the cancel dialog of an authorized document (searched as authorized) opens with its key and SEFAZ's
+        // protocol; sent from there, the cancel event is queued on the job's input.
+        [Fact]
+        public void M6_CancelDialog_OpensWithTheDocumentsProtocol_AndQueuesTheEvent()
+        {
+            AuthorizedDocument();
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            site.Post("/ProcessedDocuments/RefreshGrid", $"JobType=1&JobId={eMonitorSite.JobId}&StatusId=0&DocumentNumber=3300&UseDateFilter=true" +
+                "&StartDate=01/01/2000&EndDate=31/12/2099&SearchButton=true&page=1&size=10");
+
+            var dialog = site.Post("/ProcessedDocuments/CreateCancel", "documentIds=933300");
+            string documentKey = Regex.Match(dialog, "name=\"documentKey\" value=\"([^\"]*)\"").Groups[1].Value;
+            var sent = site.Post("/ProcessedDocuments/GenerateCancel", $"jobId={eMonitorSite.JobId}&documentId=933300&documentKey={documentKey}" +
+                "&xJustCanc=Cancelamento+pedido+pelo+cliente&dateEvent=2026-12-15T10:00:00-03:00&nProt=135200000003300&email=");
+
+            Assert.True(documentKey.EndsWith(AuthorizedKey) && dialog.Contains("name=\"nProt\" value=\"135200000003300\""), dialog);
+            Assert.Contains("Evento de cancelamento criado com sucesso.", sent);
+            var queued = Queued("110111");
+            Assert.True(queued.Contains("<nProt>135200000003300</nProt>") && queued.Contains("<xJust>Cancelamento pedido pelo cliente</xJust>"), queued);
+        }
+
+        // M6: an ICMS extension request takes the sequence after the document's last registered request of that term.
+        [Fact]
+        public void M6_ExtensionRequest_FollowsTheLastRegisteredRequestsSequence()
+        {
+            AuthorizedDocument();
+            int firstTerm = (int)JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeRequestOfExtensionFirstTime;
+            eMonitorSite.Execute("INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY) VALUES (933301, '<envEvento/>');" +
+                "INSERT INTO TBEVENT (EVENTID, TPEVENTO, NSEQ, NPROT, EVENTDATE, LOGDOCID, PROCESSDATAID, COLDED, CSTAT, DHREGEVENTO)" +
+                $" VALUES (933301, {firstTerm}, 3, 135200000003301, NOW(), 933300, 933301, 0, 135, NOW())");
+            site.SignIn(site.UserName, eMonitorSite.Password);
+
+            var sent = site.Post("/ProcessedDocuments/GenerateRequestOfExtension", $"jobId={eMonitorSite.JobId}&documentId=933300&documentKey={AuthorizedKey}" +
+                "&requestType=0&nProt=135200000003300&dateEvent=&itens=1%3B2");
+
+            Assert.Contains("Prorrogação de ICMS gerada com sucesso.", sent);
+            var queued = Queued("111500");
+            Assert.True(queued.Contains("<nSeqEvento>4</nSeqEvento>") && queued.Contains("<tpEvento>111500</tpEvento>"), queued);
         }
     }
 }
