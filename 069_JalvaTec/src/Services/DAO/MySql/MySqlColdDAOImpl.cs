@@ -34,6 +34,30 @@ namespace JalvaTec.Services.DAO.MySql
         }
 
         /// <summary>
+        /// A user's requests whose names begin and end with the CPF/CNPJ, returned without it: the shared
+        /// query with its LIKE pattern built by CONCAT where the shared text uses T-SQL's '+' (the
+        /// interface is implemented again so IColdDAO callers reach this form).
+        /// </summary>
+        public new List<ColdRequestVO> FindAllDownloadRequestByUser(JalvaTec.eForms.Services.Business.User.ColdUserEntityDTO user, string cpfCnpjUser)
+        {
+            string sql = @"SELECT REQUESTID, replace(REQUESTNAME, {0}CPFCNPJUSER, '') REQUESTNAME, COLDCONNECTIONID, REQUESTDATE, FINISHDATE, USERNAME, DOMAIN, REQUESTSTATUS, REQUESTDATA, REQUESTDISTRIBUTED
+                           FROM TBREQUEST WHERE (USERNAME = {0}USERNAME OR USERNAME = {0}IDASUSERNAME) AND DOMAIN = {0}DOMAIN AND REQUESTNAME LIKE CONCAT({0}CPFCNPJUSER, '%', {0}CPFCNPJUSER) ORDER BY REQUESTID";
+            sql = string.Format(sql, dbProvider.DBParameterPrefix());
+
+            DataBaseParameters param = new DataBaseParameters(dbProvider);
+            param.Add("USERNAME", user.UserName);
+            param.Add("IDASUSERNAME", user.Id.ToString());
+            param.Add("DOMAIN", user.Domain);
+            param.Add("CPFCNPJUSER", cpfCnpjUser);
+
+            DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, param, dbProvider);
+            List<ColdRequestVO> coldDRVOList = new List<ColdRequestVO>();
+            foreach (DataRow row in ds.Tables[0].Rows)
+                coldDRVOList.Add(FillColdRequestVO(row));
+            return coldDRVOList;
+        }
+
+        /// <summary>
         /// The id the last insert on this connection generated, so it must run right after that insert.
         /// </summary>
         public override long GetJustInsertedEventId(string tableName, long oid)
