@@ -5,9 +5,11 @@ using System.IO;
 using System.Threading;
 using System.Linq;
 using JalvaTec.eForms.Services.Business.EntryDocuments;
+using JalvaTec.eForms.Services.Business.IndexTool;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Services.Business.Events;
 using JalvaTec.eForms.Services.Business.MDFeControl;
+using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.MDFeControl;
 using JalvaTec.eForms.Services.Util;
 using JalvaTec.eFormsMessages;
@@ -366,6 +368,46 @@ namespace JalvaTec.Tests
 
             Assert.Equal(new[] { oldIntegration }, integrations);
             Assert.Equal(new[] { oldRegistry }, frontEnd);
+        }
+
+        // G20: the database maintenance tool schedules the pending indexes of the eForms database (a MariaDB event of
+        // its schema with the screen's commands, "/" between them), lists the schedule with its date and cancels it.
+        [Fact]
+        public void G20_IndexSchedule_MadeListedAndCancelled()
+        {
+            var indexes = (IIndexCompareService)ConnectorServiceFactory.Instance.GetService(ServiceConst.IndexCompareService);
+            var config = ((JalvaTec.Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config)).GetConfigDatabaseConnection();
+            DateTime at = DateTime.Today.AddYears(1).AddHours(3).AddMinutes(20);
+
+            indexes.ScheduleJob(config, at, "CREATE INDEX IX_MYSQLFORMS_1 ON TBNDDJOB(JOBNAME)\r\n/\r\nDROP INDEX IX_MYSQLFORMS_1 ON TBNDDJOB\r\n", false);
+            var scheduled = indexes.GetSchedules(config, false).Where(x => x.IndexCommand.Contains("IX_MYSQLFORMS_1")).ToList();
+            foreach (var schedule in scheduled)
+                indexes.CancelSchedule(config, schedule.Name);
+
+            var only = Assert.Single(scheduled);
+            Assert.Equal(at, only.ExecuteDate);
+            Assert.Contains("DROP INDEX IX_MYSQLFORMS_1", only.IndexCommand);
+            Assert.Empty(indexes.GetSchedules(config, true).Where(x => x.IndexCommand.Contains("IX_MYSQLFORMS_1")));
+            Assert.Empty(indexes.GetSchedules(config, false).Where(x => x.IndexCommand.Contains("IX_MYSQLFORMS_1")));
+        }
+
+        // W7: the request queue by CPF/CNPJ lists the user's requests whose names begin and end with it, the name shown
+        // without it.
+        [Fact]
+        public void W7_RequestsByCpfCnpj_AreTheNamesItEnclosesShownWithoutIt()
+        {
+            const string Cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            Execute(Cold, "DELETE FROM tbRequest WHERE username = 'mysql-forms';" +
+                          "INSERT INTO tbRequest (requestname, coldConnectionId, requestDate, username, domain, requestStatus, requestData, requestDistributed) VALUES " +
+                          "('12345678000195Notas12345678000195', 1, NOW(), 'mysql-forms', 'test', " + (int)RequestStatus.Finished + ", '<r/>', 1)," +
+                          "('Notas12345678000195', 1, NOW(), 'mysql-forms', 'test', " + (int)RequestStatus.Finished + ", '<r/>', 1)," +
+                          "('98765432000198Notas98765432000198', 1, NOW(), 'mysql-forms', 'test', " + (int)RequestStatus.Finished + ", '<r/>', 1)");
+            var cold = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
+            cold.ConnectionData = new ColdConnectionVO { databaseConnection = Cold, providerKind = DBProviders.MySql };
+
+            var requests = cold.FindAllDownloadRequestByUser(new JalvaTec.eForms.Services.Business.User.ColdUserEntityDTO { UserName = "mysql-forms", Domain = "test" }, "12345678000195");
+
+            Assert.Equal(new[] { "Notas" }, requests.Select(x => x.RequestName));
         }
 
         private static EntryDocumentFilterVO EntryFilter()
