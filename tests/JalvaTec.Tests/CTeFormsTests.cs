@@ -13,6 +13,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.InputConnection;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.TORRELIOLinkComponent;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Executor;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Executor;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.PrintManager;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues;
@@ -94,6 +95,26 @@ namespace JalvaTec.Tests
                                            XmlData = @"<?xml version=""1.0""?><XMLDataFile><Groups><Group name=""CTe""><Field name=""nCT"">11</Field></Group></Groups></XMLDataFile>" };
         }
 
+        // The print control's thread (GCI) is the test's own: its name is taken so that adding a print job starts no
+        // thread, and RunPrintControl runs PrintControlManager.Start until no job is left (it then gives the name up).
+        private static void TakePrintControlThread()
+        {
+            if (!ConnectorServiceThreadManager.Instance.ThreadIsAlive("GCI"))
+                ConnectorServiceThreadManager.Instance._threadsRunning.Add("GCI");
+        }
+
+        private static void RunPrintControl(ApplicationContext context)
+        {
+            Exception error = null;
+            var thread = new Thread(() => { try { ((IThreadManager)context.GetObject("PrintControlManager")).Start(); } catch (Exception e) { error = e; } });
+            thread.Start();
+            bool ended = thread.Join(90000);
+            if (!ended)
+                ConnectorServiceThreadManager.Instance.RemoveThread("GCI");
+            Assert.True(ended, "the print control still has jobs");
+            Assert.Null(error);
+        }
+
         private static bool WaitFor(Func<bool> condition, int seconds)
         {
             for (int i = 0; i < seconds * 2; i++)
@@ -126,6 +147,8 @@ namespace JalvaTec.Tests
                     Assert.NotNull(OutCacheManager.Instance.ConnectorInstance);
                     OutCacheManager.DefaultExecutorsManagers[executor.Id] = (IExecutorManager)context.GetObject("DefaultExecutorManager", new object[] { executor });
 
+                    TakePrintControlThread();
+
                     InstanceManager.AddProcess(executor, (IProcessor)context.GetObject("FormsBatchSendProcessor", new object[] { dto }));
 
                     Assert.True(WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0, 30), "nothing printed into " + folder);
@@ -140,8 +163,10 @@ namespace JalvaTec.Tests
 
                     // The print as the impression control reports it (PrintControlManager stores its rows).
                     session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENTPRINTED (LOGDOCID, PRINTEDSTATUS, PRINTEDDATE) VALUES (7500, 1, NOW())").ExecuteUpdate();
+                    RunPrintControl(context);
+
                     // The reported print is consumed (deleted) in the same transaction that stores the status.
-                    Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTPRINTED WHERE LOGDOCID = 7500")) == 0, 50), "print not confirmed");
+                    Assert.Equal(0, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTPRINTED WHERE LOGDOCID = 7500")));
                     Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7500 AND KIND = " + (int)LogDocumentStatusEnum.Printed)));
                     Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7500 AND MSGCODE = " + (int)Messages.DocumentoImpresso)));
                     Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)));
@@ -171,10 +196,13 @@ namespace JalvaTec.Tests
                 try
                 {
                     var printControl = (IPrintControlManager)context.GetObject("PrintControlManager");
+                    TakePrintControlThread();
                     printControl.AddPrintJob(new ReceivePrintProcessDTO { DocumentKey = Key, Kind = (int)LogDocumentStatusEnum.Printed, LogDocID = 7510, ProcessID = 7511,
                                                                           ConnectionID = 7512, DestAddress = "127.0.0.1", StartDate = DateTime.Now.AddDays(-2) });
 
-                    Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7511")) == (int)ProcessStatusEnum.Aborted, 50), "not aborted");
+                    RunPrintControl(context);
+
+                    Assert.Equal((int)ProcessStatusEnum.Aborted, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7511")));
                     Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7510 AND MSGCODE = " + (int)Messages.DocumentoNaoImpressoNoIntervaloDeTempoConfigurado)));
                     Assert.Equal(0, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7510")));
                 }
