@@ -48,10 +48,13 @@ namespace SefazStandIn
                     return Batch(request, family);
                 case "CTe":
                 case "MDFe":
-                    // Synchronous reception: one document, answered at once.
+                    // Synchronous reception: one document, answered at once; a CT-e's answer carries its protocol's status.
                     var tpAmb = Text(request, "tpAmb") ?? "2";
-                    return Ret(request, family, Tag("tpAmb", tpAmb) + Tag("verAplic", VerAplic) + Tag("cStat", "104") + Tag("xMotivo", "Lote processado")
-                        + Tag("cUF", Text(request, "cUF")) + Tag("dhRecbto", Now()) + Authorise(request, family, tpAmb));
+                    var prot = Authorise(request, family, tpAmb);
+                    var protDoc = Parse(prot);
+                    return Ret(request, family, Tag("tpAmb", tpAmb) + Tag("verAplic", VerAplic)
+                        + (family == CTe ? Tag("cStat", Text(protDoc, "cStat")) + Tag("xMotivo", Text(protDoc, "xMotivo")) : Tag("cStat", "104") + Tag("xMotivo", "Lote processado"))
+                        + Tag("cUF", Text(request, "cUF")) + Tag("dhRecbto", Now()) + prot);
                 case "consReciNFe":
                 case "consReciCTe":
                 case "consReciMDFe":
@@ -287,6 +290,13 @@ namespace SefazStandIn
         private string NewProt(string key)
         {
             return "1" + key.Substring(0, 2) + DateTime.Now.ToString("yy") + (++_sequence).ToString("D10");
+        }
+
+        private static XmlElement Parse(string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            return doc.DocumentElement;
         }
 
         private static string Ret(XmlElement request, Family family, string content)

@@ -42,6 +42,17 @@ namespace JalvaTec.Tests
                 using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_updates.sql")), conn))
                     cmd.ExecuteNonQuery();
             }
+            _context = ApplicationContextManager.CreateContext("cte-batch-017-" + ++_contexts, Data(), true);
+            if (GeneralSettings.Instance.CentralConfig == null)
+                GeneralSettings.Instance.CentralConfig = new JalvaTec.eForms.Services.Business.Config.ConfigCentralVO();
+            using (new SessionScope((ISessionFactory)_context.GetObject("NHibernateSessionFactory"), true))
+                GeneralSettingsCache.LoadCache();
+            return _context;
+        }
+
+        /// <summary>The New Connector's modules with the CTe engine ones, on the test database.</summary>
+        internal static ApplicationContextData Data()
+        {
             var data = new ApplicationContextData { ConnectionString = NewCoreDatabase.ConnectionString, DBProviderKind = DBProvidersEnum.MySql };
             data.ConfigurationLocations.Add(@"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"">"
                 + @"<object id=""TableName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
@@ -54,12 +65,7 @@ namespace JalvaTec.Tests
             data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business.NHibernate.DAO/JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Module/Dao.xml");
             foreach (var module in new[] { "CTeUtils", "CTeManagers", "CTeProcessors" })
                 data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.CTeServices/JalvaTec.eForms.New.CTeServices.Module/" + module + ".xml");
-            _context = ApplicationContextManager.CreateContext("cte-batch-017-" + ++_contexts, data, true);
-            if (GeneralSettings.Instance.CentralConfig == null)
-                GeneralSettings.Instance.CentralConfig = new JalvaTec.eForms.Services.Business.Config.ConfigCentralVO();
-            using (new SessionScope((ISessionFactory)_context.GetObject("NHibernateSessionFactory"), true))
-                GeneralSettingsCache.LoadCache();
-            return _context;
+            return data;
         }
 
         // N1, batch step: with no SEFAZ address to reach, the send fails; the batch is not sent (no document is

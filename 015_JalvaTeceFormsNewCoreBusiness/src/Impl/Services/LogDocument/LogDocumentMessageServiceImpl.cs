@@ -119,8 +119,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
             LogDocumentMessageVO newLog = new LogDocumentMessageVO
             {
                 LogDocId = logDocId,
+                Document = new LogDocumentVO { Id = logDocId },
                 MessageDate = System.DateTime.Now,
                 ProcessIdNullable = processId,
+                Process = processId.HasValue ? new ProcessVO { Id = processId.Value } : null,
                 Status = messageStatus,
                 Kind = kind,
                 MessageCode = msgCode,

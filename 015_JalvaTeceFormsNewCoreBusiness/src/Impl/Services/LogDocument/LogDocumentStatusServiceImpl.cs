@@ -160,6 +160,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
             logDocStatus.ProcessId = processId;
             logDocStatus.StatusDate = DateTime.Now;
             logDocStatus.LogDocId = logDocId;
+            logDocStatus.Document = new LogDocumentVO { Id = logDocId };
+            logDocStatus.Process = processId > 0 ? new ProcessVO { Id = processId } : null;
             logDocStatus.CStat = cStat ?? 0;
             if (process != null)
             {
@@ -183,6 +185,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.LogDocument
             logDocStatus.ProcessId = processId;
             logDocStatus.StatusDate = DateTime.Now;
             logDocStatus.LogDocId = logDocId;
+            logDocStatus.Document = new LogDocumentVO { Id = logDocId };
+            logDocStatus.Process = processId > 0 ? new ProcessVO { Id = processId } : null;
             logDocStatus.CStat = cStat ?? 0;
 
             return dao.Create(logDocStatus);

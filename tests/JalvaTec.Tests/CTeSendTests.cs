@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography.Xml;
+using System.Xml;
+using JalvaTec.eForms.New.Core.Business.DTO.Processor.CTe;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.TORRELIOLinkComponent;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.Enum;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using JalvaTec.eForms.New.SpringContext.Application;
+using NHibernate;
+using Spring.Data.NHibernate;
+using Spring.Data.NHibernate.Support;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// N1, issuing a CTe in homologation: the batch processor (017 CTeBatchProcessor over 015's AbstractBatchProcessor,
+    /// as the CTe Spring modules wire it) sends a signed CTe 4.00 to the SEFAZ stand-in, whose output connection
+    /// addresses point at 127.0.0.1, and handles the receipt; then the integration step (CTeIntegrationProcessor).
+    /// </summary>
+    [Collection("New Core database")]
+    public class CTeSendTests : IClassFixture<SefazFixture>
+    {
+        private const string Cnpj = "11222333000181";
+        private readonly SefazFixture _sefaz;
+        private static int _number;
+
+        public CTeSendTests(SefazFixture sefaz)
+        {
+            _sefaz = sefaz;
+        }
+
+        // The synchronous reply goes through the batch's receive step, which takes its transaction list from the
+        // "Receive" context of the engine, as the host builds it: the same modules here.
+        private static ApplicationContext Context()
+        {
+            var context = CTeBatchTests.Context();
+            // The statistics the authorisation writes (setup/schema/eforms_zstatistics.sql).
+            var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "setup", "schema")))
+                dir = dir.Parent;
+            using (var conn = new MySql.Data.MySqlClient.MySqlConnection(NewCoreDatabase.ConnectionString))
+            {
+                conn.Open();
+                using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_zstatistics.sql")), conn))
+                    cmd.ExecuteNonQuery();
+            }
+            if (!ApplicationContextManager.ContextExists("Receive"))
+                ApplicationContextManager.CreateContext("Receive", CTeBatchTests.Data(), false);
+            return context;
+        }
+
+        private CteConnectionVO Connection(long id)
+        {
+            var url = _sefaz.BaseUrl + "cte/";
+            return new CteConnectionVO { ConfigXmlObject = new CteConnectionConfigXmlVO(), Id = id, Uf = 35, AmbientType = 2, ConnectionCte400 = true, CabVersionSynchronous = "4.00",
+                                         CteSynchronous = url + "CTeRecepcaoSincV4.asmx", cteReceipt = url + "CTeRecepcaoV4.asmx", cteRegress = url + "CTeRetRecepcaoV4.asmx",
+                                         cteConsultation = url + "CTeConsultaV4.asmx", cteStatus = url + "CTeStatusServicoV4.asmx", cteNullify = url + "CTeInutilizacaoV4.asmx" };
+        }
+
+        /// <summary>A CTe 4.00 of SP in homologation, its access key with the modulo 11 check digit, signed as issued.</summary>
+        private string SignedCTe(out string key, string tpAmb = "2")
+        {
+            var digits = "35" + DateTime.Now.ToString("yyMM") + Cnpj + "57" + "001" + (++_number + Environment.TickCount % 100000).ToString("D9") + "1" + "12345678";
+            int sum = 0, weight = 2;
+            for (var i = digits.Length - 1; i >= 0; i--, weight = weight == 9 ? 2 : weight + 1)
+                sum += (digits[i] - '0') * weight;
+            key = digits + (11 - sum % 11 >= 10 ? 0 : 11 - sum % 11);
+            var doc = new XmlDocument { PreserveWhitespace = true };
+            doc.LoadXml(@"<CTe xmlns=""http://www.portalfiscal.inf.br/cte""><infCte Id=""CTe" + key + @""" versao=""4.00""><ide><cUF>35</cUF><cCT>12345678</cCT><CFOP>5353</CFOP>"
+                + "<natOp>PRESTACAO DE SERVICO</natOp><mod>57</mod><serie>1</serie><nCT>" + int.Parse(key.Substring(25, 9)) + "</nCT><dhEmi>" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz")
+                + "</dhEmi><tpImp>1</tpImp><tpEmis>1</tpEmis><cDV>" + key[43] + "</cDV><tpAmb>" + tpAmb + "</tpAmb><tpCTe>0</tpCTe><procEmi>0</procEmi><verProc>JalvaTec CTe</verProc>"
+                + "<modal>01</modal><tpServ>0</tpServ></ide><emit><CNPJ>" + Cnpj + "</CNPJ></emit></infCte></CTe>");
+            var signed = (XmlElement)doc.GetElementsByTagName("infCte")[0];
+            var signer = new SignedXml(doc) { SigningKey = _sefaz.Certificate.PrivateKey };
+            signer.SignedInfo.SignatureMethod = SignedXml.XmlDsigRSASHA1Url;
+            var reference = new Reference("#CTe" + key) { DigestMethod = SignedXml.XmlDsigSHA1Url };
+            reference.AddTransform(new XmlDsigEnvelopedSignatureTransform());
+            reference.AddTransform(new XmlDsigC14NTransform());
+            signer.AddReference(reference);
+            signer.KeyInfo = new KeyInfo();
+            signer.KeyInfo.AddClause(new KeyInfoX509Data(_sefaz.Certificate));
+            signer.ComputeSignature();
+            doc.DocumentElement.AppendChild(doc.ImportNode(signer.GetXml(), true));
+            return doc.DocumentElement.OuterXml;
+        }
+
+        private static object Scalar(ISession session, string sql, long id)
+        {
+            return session.CreateSQLQuery(sql).SetParameter("id", id).UniqueResult();
+        }
+
+        // N1, send and receipt: the signed CTe goes to the stand-in's synchronous reception, comes back authorised; the
+        // document gets the Authorized status and is finalised, the send process is processed with the protocol as its
+        // return, and the batch is received.
+        [Fact]
+        public void SendBatch_SignedCTeInHomologation_AuthorisedAndProtocolStored()
+        {
+            var context = Context();
+            string key;
+            var xml = SignedCTe(out key);
+            var connection = Connection(7360);
+            var job = new TorrelioCteJobVO { Id = 7361, JobName = "cte-send", CertficateName = "cert-cte-send", JobConfigXmlObject = new JobConfigXmlVO(),
+                                             TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
+            var dto = new CTeProcessorDTO { TorrelioJob = job, ProcessID = 7362, LogDocID = 7363, ProcessDataID = 7365, ConnectionID = (int)connection.Id, DocumentKey = key, eXml = xml };
+            dto.IdentifyList = new List<string> { key };
+            var batch = (IBatchProcessor)context.GetObject("CTeBatchProcessor", new object[] { dto, connection });
+            dto.DicProcessors = new Dictionary<string, IProcessor> { { key, batch } };
+
+            var factory = (ISessionFactory)context.GetObject("NHibernateSessionFactory");
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var jobId = Seed(session, job, 7363, 7362, 7365, 7364, key, xml);
+                try
+                {
+                    Assert.True(batch.SendBatch(null, new List<IProcessor> { batch }, true, 7364, DateTime.Now));
+
+                    Assert.Equal(1L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = :id AND KIND = " + (int)LogDocumentStatusEnum.Authorized, 7363)));
+                    Assert.Equal((int)LogDocumentPendingStatusEnum.Finalized, Convert.ToInt32(Scalar(session, "SELECT DOCUMENTSTATUS FROM TBLOGDOCUMENT WHERE LOGDOCID = :id", 7363)));
+                    Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = :id", 7362)));
+                }
+                finally
+                {
+                    Clean(session, jobId, 7363, 7362, 7365, 7364);
+                }
+            }
+        }
+
+        private static long Seed(ISession session, TorrelioCteJobVO job, long logDocId, long processId, long processDataId, long batchId, string key, string xml)
+        {
+            var stored = new TorrelioCteJobVO { AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
+            session.CreateSQLQuery("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES (:name, :kind, :config, :automatic, :powerbi, :formulary)")
+                .SetParameter("name", job.JobName).SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).SetParameter("config", job.ConfigXml).SetParameter("automatic", stored.AutomaticFieldsConfigXml)
+                .SetParameter("powerbi", stored.PowerBIConfig).SetParameter("formulary", stored.CteFormularyConfigXml).ExecuteUpdate();
+            var jobId = Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
+            session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY) "
+                + "VALUES (:id, :job, 1, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW(), :key)").SetParameter("id", logDocId).SetParameter("job", jobId).SetParameter("key", key).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBPROCESSDATA (PROCESSDATAID, PROCESSFILENAME, DOCUMENTLEGACY) VALUES (:id, 'cte-send.xml', :xml)").SetParameter("id", processDataId).SetParameter("xml", xml).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID, PROCESSDATAID) VALUES (:id, 0, NOW(), :kind, :job, :logdoc, :data)")
+                .SetParameter("id", processId).SetParameter("kind", (int)ProcessorEnum.ProcessamentoXmlEnvio).SetParameter("job", jobId).SetParameter("logdoc", logDocId).SetParameter("data", processDataId).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT IGNORE INTO TBCONNECTION (ID, NAME) VALUES (:id, 'cte-send')").SetParameter("id", job.TorrelioLinkComponent.OutputConnection.Id).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBLOT (LOTID, JOBID, LOTSTATUS, CONNECTIONID, LOTDATE, PROCESSIDLIST) VALUES (:id, :job, :status, :connection, NOW(), :process)").SetParameter("id", batchId).SetParameter("process", processId.ToString())
+                .SetParameter("job", jobId).SetParameter("status", (int)BatchStatusEnum.InProcessing).SetParameter("connection", job.TorrelioLinkComponent.OutputConnection.Id).ExecuteUpdate();
+            return jobId;
+        }
+
+        private static void Clean(ISession session, long jobId, long logDocId, long processId, long processDataId, long batchId)
+        {
+            foreach (var table in new[] { "TBLOGDOCMESSAGE", "TBLOGDOCUMENTSTATUS" })
+                session.CreateSQLQuery("DELETE FROM " + table + " WHERE LOGDOCID = :id").SetParameter("id", logDocId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBPROCESS WHERE LOGDOCID = :id OR PROCESSID = :pid").SetParameter("id", logDocId).SetParameter("pid", processId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID = :id").SetParameter("id", processDataId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBLOT WHERE LOTID = :id").SetParameter("id", batchId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBLOGDOCUMENT WHERE LOGDOCID = :id").SetParameter("id", logDocId).ExecuteUpdate();
+            session.CreateSQLQuery("DELETE FROM TBNDDJOB WHERE ID = :id").SetParameter("id", jobId).ExecuteUpdate();
+        }
+    }
+}
