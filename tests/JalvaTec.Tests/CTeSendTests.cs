@@ -100,13 +100,52 @@ namespace JalvaTec.Tests
         [Fact]
         public void SendBatch_SignedCTeInHomologation_AuthorisedAndProtocolStored()
         {
-            var context = Context();
             string key;
             var xml = SignedCTe(out key);
-            var connection = Connection(7360);
-            var job = new TorrelioCteJobVO { Id = 7361, JobName = "cte-send", CertficateName = "cert-cte-send", JobConfigXmlObject = new JobConfigXmlVO(),
+            Send(7360, key, xml, (sent, session) =>
+            {
+                Assert.True(sent);
+                Assert.Equal(1L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = :id AND KIND = " + (int)LogDocumentStatusEnum.Authorized, 7363)));
+                Assert.Equal((int)LogDocumentPendingStatusEnum.Finalized, Convert.ToInt32(Scalar(session, "SELECT DOCUMENTSTATUS FROM TBLOGDOCUMENT WHERE LOGDOCID = :id", 7363)));
+                Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = :id", 7362)));
+                Assert.Equal((int)BatchStatusEnum.Received, Convert.ToInt32(Scalar(session, "SELECT LOTSTATUS FROM TBLOT WHERE LOTID = :id", 7364)));
+                var protocol = JalvaTec.eForms.New.Core.Util.CompressionHelper.DeCompress((string)Scalar(session, "SELECT RETXML FROM TBPROCESSDATA WHERE PROCESSDATAID = :id", 7365));
+                Assert.Contains("<chCTe>" + key + "</chCTe>", protocol);
+                Assert.Contains("<cStat>100</cStat>", protocol);
+                Assert.Contains("<nProt>", protocol);
+            });
+        }
+
+        // A CTe altered after signing is refused by SEFAZ (297, signature differs): the batch is rejected, the
+        // document is not authorised but left pending its return with the SEFAZ code as its message, and the send
+        // process waits.
+        [Fact]
+        public void SendBatch_SignatureDiffers_RejectedAndLeftPendingWithTheSefazCode()
+        {
+            string key;
+            var xml = SignedCTe(out key).Replace("<natOp>PRESTACAO DE SERVICO</natOp>", "<natOp>OUTRA PRESTACAO</natOp>");
+            Send(7380, key, xml, (sent, session) =>
+            {
+                Assert.True(sent);
+                Assert.Equal(0L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = :id AND KIND = " + (int)LogDocumentStatusEnum.Authorized, 7383)));
+                Assert.Equal(1L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = :id AND MSGCODE = 297", 7383)));
+                Assert.Equal((int)LogDocumentPendingStatusEnum.ReceivePending, Convert.ToInt32(Scalar(session, "SELECT DOCUMENTSTATUS FROM TBLOGDOCUMENT WHERE LOGDOCID = :id", 7383)));
+                Assert.Equal((int)ProcessStatusEnum.Waiting, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = :id", 7382)));
+                Assert.Equal((int)BatchStatusEnum.Error, Convert.ToInt32(Scalar(session, "SELECT LOTSTATUS FROM TBLOT WHERE LOTID = :id", 7384)));
+            });
+        }
+
+        /// <summary>
+        /// Sends one CTe through the batch processor as Spring wires it, on a job, log document, send process (ids from
+        /// id + 1 to id + 5) and batch seeded for it, and checks the outcome in the same session.
+        /// </summary>
+        private void Send(long id, string key, string xml, Action<bool, ISession> check)
+        {
+            var context = Context();
+            var connection = Connection(id);
+            var job = new TorrelioCteJobVO { Id = id + 1, JobName = "cte-send", CertficateName = "cert-cte-send", JobConfigXmlObject = new JobConfigXmlVO(),
                                              TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
-            var dto = new CTeProcessorDTO { TorrelioJob = job, ProcessID = 7362, LogDocID = 7363, ProcessDataID = 7365, ConnectionID = (int)connection.Id, DocumentKey = key, eXml = xml };
+            var dto = new CTeProcessorDTO { TorrelioJob = job, ProcessID = id + 2, LogDocID = id + 3, ProcessDataID = id + 5, ConnectionID = (int)connection.Id, DocumentKey = key, eXml = xml };
             dto.IdentifyList = new List<string> { key };
             var batch = (IBatchProcessor)context.GetObject("CTeBatchProcessor", new object[] { dto, connection });
             dto.DicProcessors = new Dictionary<string, IProcessor> { { key, batch } };
@@ -115,22 +154,14 @@ namespace JalvaTec.Tests
             using (new SessionScope(factory, true))
             {
                 var session = SessionFactoryUtils.GetSession(factory, false);
-                var jobId = Seed(session, job, 7363, 7362, 7365, 7364, key, xml);
+                var jobId = job.Id = Seed(session, job, id + 3, id + 2, id + 5, id + 4, key, xml);
                 try
                 {
-                    Assert.True(batch.SendBatch(null, new List<IProcessor> { batch }, true, 7364, DateTime.Now));
-
-                    Assert.Equal(1L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = :id AND KIND = " + (int)LogDocumentStatusEnum.Authorized, 7363)));
-                    Assert.Equal((int)LogDocumentPendingStatusEnum.Finalized, Convert.ToInt32(Scalar(session, "SELECT DOCUMENTSTATUS FROM TBLOGDOCUMENT WHERE LOGDOCID = :id", 7363)));
-                    Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = :id", 7362)));
-                    var protocol = JalvaTec.eForms.New.Core.Util.CompressionHelper.DeCompress((string)Scalar(session, "SELECT RETXML FROM TBPROCESSDATA WHERE PROCESSDATAID = :id", 7365));
-                    Assert.Contains("<chCTe>" + key + "</chCTe>", protocol);
-                    Assert.Contains("<cStat>100</cStat>", protocol);
-                    Assert.Contains("<nProt>", protocol);
+                    check(batch.SendBatch(null, new List<IProcessor> { batch }, true, id + 4, DateTime.Now), session);
                 }
                 finally
                 {
-                    Clean(session, jobId, 7363, 7362, 7365, 7364);
+                    Clean(session, jobId, id + 3, id + 2, id + 5, id + 4);
                 }
             }
         }
@@ -157,7 +188,7 @@ namespace JalvaTec.Tests
             using (new SessionScope(factory, true))
             {
                 var session = SessionFactoryUtils.GetSession(factory, false);
-                var jobId = Seed(session, job, 7373, 7372, 7375, 7374, key, xml);
+                var jobId = job.Id = Seed(session, job, 7373, 7372, 7375, 7374, key, xml);
                 try
                 {
                     var dto = new JalvaTec.eForms.New.Core.Business.DTO.Processor.Integration.IntegrationProcessorDTO { TorrelioJob = job, ProcessID = 7372, LogDocID = 7373,
@@ -183,8 +214,10 @@ namespace JalvaTec.Tests
                 .SetParameter("name", job.JobName).SetParameter("kind", (int)TorrelioJobTypeEnum.CTe).SetParameter("config", job.ConfigXml).SetParameter("automatic", stored.AutomaticFieldsConfigXml)
                 .SetParameter("powerbi", stored.PowerBIConfig).SetParameter("formulary", stored.CteFormularyConfigXml).ExecuteUpdate();
             var jobId = Convert.ToInt64(session.CreateSQLQuery("SELECT LAST_INSERT_ID()").UniqueResult());
-            session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY) "
-                + "VALUES (:id, :job, 1, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW(), :key)").SetParameter("id", logDocId).SetParameter("job", jobId).SetParameter("key", key).ExecuteUpdate();
+            session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, ACCESSKEY, "
+                + "MODEL, EMISSIONTYPE, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV) VALUES (:id, :job, :number, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW(), :key, 57, 1, :base, :order, :dv)")
+                .SetParameter("id", logDocId).SetParameter("job", jobId).SetParameter("key", key).SetParameter("number", int.Parse(key.Substring(25, 9)))
+                .SetParameter("base", long.Parse(key.Substring(6, 8))).SetParameter("order", int.Parse(key.Substring(14, 4))).SetParameter("dv", int.Parse(key.Substring(18, 2))).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBPROCESSDATA (PROCESSDATAID, PROCESSFILENAME, DOCUMENTLEGACY) VALUES (:id, 'cte-send.xml', :xml)").SetParameter("id", processDataId).SetParameter("xml", xml).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID, PROCESSDATAID) VALUES (:id, 0, NOW(), :kind, :job, :logdoc, :data)")
                 .SetParameter("id", processId).SetParameter("kind", (int)ProcessorEnum.ProcessamentoXmlEnvio).SetParameter("job", jobId).SetParameter("logdoc", logDocId).SetParameter("data", processDataId).ExecuteUpdate();
