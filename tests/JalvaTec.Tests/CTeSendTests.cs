@@ -34,23 +34,28 @@ namespace JalvaTec.Tests
             _sefaz = sefaz;
         }
 
-        // The synchronous reply goes through the batch's receive step, which takes its transaction list from the
-        // "Receive" context of the engine, as the host builds it: the same modules here.
+        // The receipt steps run in the engine's "Receive" context (the same modules on the receive context's mappings),
+        // as the host builds it beside the default one.
         private static ApplicationContext Context()
         {
             var context = CTeBatchTests.Context();
-            // The statistics the authorisation writes (setup/schema/eforms_zstatistics.sql).
+            // What the engine writes on MariaDB beside the batch tests (setup/schema/eforms_znewconnector.sql).
             var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "setup", "schema")))
                 dir = dir.Parent;
             using (var conn = new MySql.Data.MySqlClient.MySqlConnection(NewCoreDatabase.ConnectionString))
             {
                 conn.Open();
-                using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_zstatistics.sql")), conn))
+                using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_znewconnector.sql")), conn))
                     cmd.ExecuteNonQuery();
             }
             if (!ApplicationContextManager.ContextExists("Receive"))
-                ApplicationContextManager.CreateContext("Receive", CTeBatchTests.Data(), false);
+            {
+                var data = CTeBatchTests.Data();
+                // As SpringContextManager.CreateReceiveContext makes it: the receive context's own mappings (003).
+                data.ConfigurationLocations[0] = data.ConfigurationLocations[0].Replace("<value>False</value>", "<value>True</value>");
+                ApplicationContextManager.CreateContext("Receive", data, false);
+            }
             return context;
         }
 
@@ -135,17 +140,46 @@ namespace JalvaTec.Tests
             });
         }
 
+        // A connection without the synchronous 4.00 reception sends the batch (enviCTe) for a receipt number: the batch
+        // is sent, the document waits for its return, and a receipt processor (CTeReceiveProcessor of the receive
+        // context) is queued with the SEFAZ answer to ask for the receipt.
+        [Fact]
+        public void SendBatch_AsynchronousConnection_QueuesTheReceiptProcessor()
+        {
+            string key;
+            var xml = SignedCTe(out key);
+            var queues = new JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue.QueueManager { ReceiveQueue = new JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue.ReceiveQueueManager() };
+            Send(7390, key, xml, (sent, session) =>
+            {
+                Assert.True(sent);
+                Assert.Equal((int)BatchStatusEnum.Sent, Convert.ToInt32(Scalar(session, "SELECT LOTSTATUS FROM TBLOT WHERE LOTID = :id", 7394)));
+                Assert.Equal(1L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = :id AND KIND = " + (int)LogDocumentStatusEnum.ReturnPendency, 7393)));
+                var receipt = queues.ReceiveQueue.Dequeue();
+                Assert.IsType<JalvaTec.eForms.New.CTeServices.Processor.CTeReceiveProcessor>(receipt);
+                Assert.Contains("<nRec>", ((CTeProcessorDTO)receipt.ProcessorData).eReceptionXml);
+                Assert.Equal(new[] { key }, ((CTeProcessorDTO)receipt.ProcessorData).IdentifyList);
+            }, connection =>
+            {
+                connection.ConnectionCte400 = false;
+                connection.CabVersionSynchronous = null;
+                connection.CabVersionReceipt = connection.CabVersionRegress = "3.00";
+            }, queues, "<enviCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\"><idLote>7394</idLote>" + xml + "</enviCTe>");
+        }
+
         /// <summary>
         /// Sends one CTe through the batch processor as Spring wires it, on a job, log document, send process (ids from
         /// id + 1 to id + 5) and batch seeded for it, and checks the outcome in the same session.
         /// </summary>
-        private void Send(long id, string key, string xml, Action<bool, ISession> check)
+        private void Send(long id, string key, string xml, Action<bool, ISession> check, Action<CteConnectionVO> setUp = null,
+                          JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues.IQueueManager queues = null, string batchXml = null)
         {
             var context = Context();
             var connection = Connection(id);
+            if (setUp != null)
+                setUp(connection);
             var job = new TorrelioCteJobVO { Id = id + 1, JobName = "cte-send", CertficateName = "cert-cte-send", JobConfigXmlObject = new JobConfigXmlVO(),
                                              TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
-            var dto = new CTeProcessorDTO { TorrelioJob = job, ProcessID = id + 2, LogDocID = id + 3, ProcessDataID = id + 5, ConnectionID = (int)connection.Id, DocumentKey = key, eXml = xml };
+            var dto = new CTeProcessorDTO { TorrelioJob = job, ProcessID = id + 2, LogDocID = id + 3, ProcessDataID = id + 5, ConnectionID = (int)connection.Id, DocumentKey = key, eXml = xml, QueueManager = queues };
             dto.IdentifyList = new List<string> { key };
             var batch = (IBatchProcessor)context.GetObject("CTeBatchProcessor", new object[] { dto, connection });
             dto.DicProcessors = new Dictionary<string, IProcessor> { { key, batch } };
@@ -157,7 +191,7 @@ namespace JalvaTec.Tests
                 var jobId = job.Id = Seed(session, job, id + 3, id + 2, id + 5, id + 4, key, xml);
                 try
                 {
-                    check(batch.SendBatch(null, new List<IProcessor> { batch }, true, id + 4, DateTime.Now), session);
+                    check(batch.SendBatch(batchXml, new List<IProcessor> { batch }, true, id + 4, DateTime.Now), session);
                 }
                 finally
                 {

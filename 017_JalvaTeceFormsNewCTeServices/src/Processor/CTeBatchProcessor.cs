@@ -290,7 +290,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             using (var service = WSCTeManager.GetRecepcao(_cteConnection, uf, ((TorrelioEletronicJobVO)_processorDTO.TorrelioJob).CertficateName))
             {
-                return _xmlHelperCTe.VerifyWSReturn(service.cteRecepcaoLote(_xmlHelperCTe.GetXmlNode(xmlBatch, "CTe")));
+                return _xmlHelperCTe.VerifyWSReturn(service.cteRecepcaoLote(_xmlHelperCTe.GetXmlNode(xmlBatch, "enviCTe")));
             }
         }
 
@@ -595,7 +595,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         protected override void CreateReceiveProcess(string xmlBatch, BatchVO batch, string strRetorno, List<IProcessor> processors, int cstat)
         {
-            base.CreateReceiveProcess(xmlBatch, batch, strRetorno, processors, cstat, ProcessorEnum.ReceiveCTe);
+            base.CreateReceiveProcess(xmlBatch, batch, strRetorno, processors, cstat, ProcessorEnum.CTeReceive);
         }
 
         protected override void SetSVCConnectionToOffline(int uf, OutputConnectionVO connection)
