@@ -141,10 +141,11 @@ namespace JalvaTec.Tests
         }
 
         // A connection without the synchronous 4.00 reception sends the batch (enviCTe) for a receipt number: the batch
-        // is sent, the document waits for its return, and a receipt processor (CTeReceiveProcessor of the receive
-        // context) is queued with the SEFAZ answer to ask for the receipt.
+        // is sent and the document waits for its return; the receipt processor it queues (CTeReceiveProcessor of the
+        // receive context) asks for the receipt (consReciCTe) and files the authorisation: the send process is
+        // processed with the protocol as its return, the document finalised and the batch received.
         [Fact]
-        public void SendBatch_AsynchronousConnection_QueuesTheReceiptProcessor()
+        public void SendBatch_AsynchronousConnection_ReceiptProcessorFilesTheAuthorisation()
         {
             string key;
             var xml = SignedCTe(out key);
@@ -152,12 +153,19 @@ namespace JalvaTec.Tests
             Send(7390, key, xml, (sent, session) =>
             {
                 Assert.True(sent);
-                Assert.Equal((int)BatchStatusEnum.Sent, Convert.ToInt32(Scalar(session, "SELECT LOTSTATUS FROM TBLOT WHERE LOTID = :id", 7394)));
                 Assert.Equal(1L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = :id AND KIND = " + (int)LogDocumentStatusEnum.ReturnPendency, 7393)));
                 var receipt = queues.ReceiveQueue.Dequeue();
                 Assert.IsType<JalvaTec.eForms.New.CTeServices.Processor.CTeReceiveProcessor>(receipt);
-                Assert.Contains("<nRec>", ((CTeProcessorDTO)receipt.ProcessorData).eReceptionXml);
-                Assert.Equal(new[] { key }, ((CTeProcessorDTO)receipt.ProcessorData).IdentifyList);
+                // The job's own B2B e-mail account (the receive context's mappings hold no e-mail account to look up).
+                ((TorrelioCteJobVO)receipt.ProcessorData.TorrelioJob).EmailAccount = new JalvaTec.eForms.New.Core.Business.Model.VO.Mail.EmailAccountVO { Id = 1, Email = "b2b@example.com" };
+                receipt.Process();
+
+                Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = :id", 7392)));
+                var protocol = JalvaTec.eForms.New.Core.Util.CompressionHelper.DeCompress((string)Scalar(session, "SELECT RETXML FROM TBPROCESSDATA WHERE PROCESSDATAID = :id", 7395));
+                Assert.Contains("<chCTe>" + key + "</chCTe>", protocol);
+                Assert.Contains("<cStat>100</cStat>", protocol);
+                Assert.Equal((int)LogDocumentPendingStatusEnum.Finalized, Convert.ToInt32(Scalar(session, "SELECT DOCUMENTSTATUS FROM TBLOGDOCUMENT WHERE LOGDOCID = :id", 7393)));
+                Assert.Equal((int)BatchStatusEnum.Received, Convert.ToInt32(Scalar(session, "SELECT LOTSTATUS FROM TBLOT WHERE LOTID = :id", 7394)));
             }, connection =>
             {
                 connection.ConnectionCte400 = false;
