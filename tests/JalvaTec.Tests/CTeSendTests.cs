@@ -68,7 +68,7 @@ namespace JalvaTec.Tests
         }
 
         /// <summary>A CTe 4.00 of SP in homologation, its access key with the modulo 11 check digit, signed as issued.</summary>
-        private string SignedCTe(out string key, string tpAmb = "2")
+        private string SignedCTe(out string key)
         {
             var digits = "35" + DateTime.Now.ToString("yyMM") + Cnpj + "57" + "001" + (++_number + Environment.TickCount % 100000).ToString("D9") + "1" + "12345678";
             int sum = 0, weight = 2;
@@ -78,7 +78,7 @@ namespace JalvaTec.Tests
             var doc = new XmlDocument { PreserveWhitespace = true };
             doc.LoadXml(@"<CTe xmlns=""http://www.portalfiscal.inf.br/cte""><infCte Id=""CTe" + key + @""" versao=""4.00""><ide><cUF>35</cUF><cCT>12345678</cCT><CFOP>5353</CFOP>"
                 + "<natOp>PRESTACAO DE SERVICO</natOp><mod>57</mod><serie>1</serie><nCT>" + int.Parse(key.Substring(25, 9)) + "</nCT><dhEmi>" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz")
-                + "</dhEmi><tpImp>1</tpImp><tpEmis>1</tpEmis><cDV>" + key[43] + "</cDV><tpAmb>" + tpAmb + "</tpAmb><tpCTe>0</tpCTe><procEmi>0</procEmi><verProc>JalvaTec CTe</verProc>"
+                + "</dhEmi><tpImp>1</tpImp><tpEmis>1</tpEmis><cDV>" + key[43] + "</cDV><tpAmb>2</tpAmb><tpCTe>0</tpCTe><procEmi>0</procEmi><verProc>JalvaTec CTe</verProc>"
                 + "<modal>01</modal><tpServ>0</tpServ></ide><emit><CNPJ>" + Cnpj + "</CNPJ></emit></infCte></CTe>");
             var signed = (XmlElement)doc.GetElementsByTagName("infCte")[0];
             var signer = new SignedXml(doc) { SigningKey = _sefaz.Certificate.PrivateKey };
