@@ -262,7 +262,7 @@ namespace JalvaTec.Tests
                 .SetParameter("base", long.Parse(key.Substring(6, 8))).SetParameter("order", int.Parse(key.Substring(14, 4))).SetParameter("dv", int.Parse(key.Substring(18, 2))).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBPROCESSDATA (PROCESSDATAID, PROCESSFILENAME, DOCUMENTLEGACY) VALUES (:id, 'cte-send.xml', :xml)").SetParameter("id", processDataId).SetParameter("xml", xml).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID, PROCESSDATAID) VALUES (:id, 0, NOW(), :kind, :job, :logdoc, :data)")
-                .SetParameter("id", processId).SetParameter("kind", (int)ProcessorEnum.ProcessamentoXmlEnvio).SetParameter("job", jobId).SetParameter("logdoc", logDocId).SetParameter("data", processDataId).ExecuteUpdate();
+                .SetParameter("id", processId).SetParameter("kind", (int)ProcessorEnum.CTeSend).SetParameter("job", jobId).SetParameter("logdoc", logDocId).SetParameter("data", processDataId).ExecuteUpdate();
             session.CreateSQLQuery("INSERT IGNORE INTO TBCONNECTION (ID, NAME) VALUES (:id, 'cte-send')").SetParameter("id", job.TorrelioLinkComponent.OutputConnection.Id).ExecuteUpdate();
             session.CreateSQLQuery("INSERT INTO TBLOT (LOTID, JOBID, LOTSTATUS, CONNECTIONID, LOTDATE, PROCESSIDLIST) VALUES (:id, :job, :status, :connection, NOW(), :process)").SetParameter("id", batchId).SetParameter("process", processId.ToString())
                 .SetParameter("job", jobId).SetParameter("status", (int)BatchStatusEnum.InProcessing).SetParameter("connection", job.TorrelioLinkComponent.OutputConnection.Id).ExecuteUpdate();

@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             // Stored processes are found by the digest value the authority
                             // returned. The one whose signed XML carries the same DigestValue is
                             // taken as the authorised send.
-                            List<ProcessVO> cteProcesses = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessListHQL(recProcessor.ProcessorData.LogDocID, ProcessorEnum.SendProcessor));
+                            List<ProcessVO> cteProcesses = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessListHQL(recProcessor.ProcessorData.LogDocID, ProcessorEnum.CTeSend));
                             ProcessVO protProcess = null;
                             XDocument xDocRetAut = XDocument.Parse(autXml);
                             string strDigval = xDocRetAut.FindElement("digVal").ValueOrDefault();
@@ -416,7 +416,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         voidedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
                         voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(_cteProcessor.TorrelioJob.Id, voidedCTeKey));
                         if (voidedLogDoc != null)
-                            voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(voidedLogDoc.Id, ProcessorEnum.SendProcessor));
+                            voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(voidedLogDoc.Id, ProcessorEnum.CTeSend));
 
                         if (voidedProcess != null && voidedLogDoc != null)
                         {
@@ -441,7 +441,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         replacedCTeKey = "CTe" + XDocument.Parse(uf).FindElement("infCteSub").FindChild("chCte").ValueOrDefault();
                         replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(_cteProcessor.TorrelioJob.Id, replacedCTeKey));
                         if (replacedLogDoc != null)
-                            replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(replacedLogDoc.Id, ProcessorEnum.SendProcessor));
+                            replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessHQL(replacedLogDoc.Id, ProcessorEnum.CTeSend));
 
                         if (replacedProcess != null && replacedLogDoc != null)
                         {

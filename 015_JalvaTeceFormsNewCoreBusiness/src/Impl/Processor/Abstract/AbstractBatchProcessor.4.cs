@@ -290,7 +290,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             #region Processar informações da duplicidade
             //Recupera o processamento atual do log document
             ProcessVO currentProcess =
-                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
+                _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processor.LogDocID, ProcessorEnum.CTeSend));
 
             batch.LogDocument = currentProcess.LogDocument;
 
@@ -338,7 +338,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                         string digVal = XDocument.Parse(autXml).FindElement("digVal").ValueOrDefault();
 
                         ProcessVO processTmp = null;
-                        List<ProcessVO> processList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessList(_processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
+                        List<ProcessVO> processList = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcessList(_processor.LogDocID, ProcessorEnum.CTeSend));
                         // Authorization is matched by comparing the digest returned by the
                         // consultation with the DigestValue of each stored send, so only the send
                         // whose signature the authority holds is taken as authorized.

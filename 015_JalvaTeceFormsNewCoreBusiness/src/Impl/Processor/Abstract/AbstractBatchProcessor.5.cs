@@ -145,7 +145,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
           voidedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(this._processor.TorrelioJob.Id, voidedCTeKey));
           // The process is looked up only when the voided log document exists. The repository and
           // path steps below need both.
-          if (voidedLogDoc != null) voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(voidedLogDoc.Id, ProcessorEnum.ProcessamentoXmlEnvio));
+          if (voidedLogDoc != null) voidedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(voidedLogDoc.Id, ProcessorEnum.CTeSend));
 
           if (voidedProcess != null && voidedLogDoc != null)
           {
@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
           //get logdocument substituído
           replacedLogDoc = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKeyHQL(this._processor.TorrelioJob.Id, replacedCTeKey));
-          if (replacedLogDoc != null) replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(replacedLogDoc.Id, ProcessorEnum.ProcessamentoXmlEnvio));
+          if (replacedLogDoc != null) replacedProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(replacedLogDoc.Id, ProcessorEnum.CTeSend));
 
           if (replacedProcess != null && replacedLogDoc != null)
           {
@@ -355,7 +355,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                   coldUpdateProcess.ProcessStatus = ProcessStatusEnum.NotProcessed;
                   // The registry process is the current document's process, not the voided or
                   // replaced one.
-                  coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(this._processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
+                  coldUpdateProcess.RegistryProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(this._processor.LogDocID, ProcessorEnum.CTeSend));
                   coldUpdateProcess.RegistryProcessId = coldUpdateProcess.RegistryProcess.Id;
 
                   // The log document loaded here is the voided or replaced one. Its DocumentKey is

@@ -46,7 +46,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             ITransactionMethodsManager transactionMethodsManager = (ITransactionMethodsManager)SpringFactory.SpringContextManager.Instance.GetObjectFromContext("Receive", "TransactionMethodsManager");
             IDictionary<ProcessorDTO, ProcessVO> autProcessors = new Dictionary<ProcessorDTO, ProcessVO>();
 
-            ProcessVO currentProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processor.LogDocID, ProcessorEnum.ProcessamentoXmlEnvio));
+            ProcessVO currentProcess = _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.GetProcess(_processor.LogDocID, ProcessorEnum.CTeSend));
             batch.LogDocument = currentProcess.LogDocument;
             var documentKey = currentProcess.LogDocument.DocumentKey;
             var infCteId = "CTe" + documentKey;
