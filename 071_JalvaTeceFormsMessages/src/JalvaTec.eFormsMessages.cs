@@ -2381,6 +2381,57 @@ namespace JalvaTec.eFormsMessages
         ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv2 = 1210,
         [Description("Atencao retorno lote processado sucesso CAB v4")]
         ATENCAO_RETORNO_LOTE_PROCESSADO_SUCESSO_CABv4__2 = 1211,
+        // The CTe connector filter's (017 CTeConnectorFilterProcessor) messages; their texts and stored numbers are not known from the code.
+        [Description("Arquivo duplicado")]
+        ArquivoDuplicado = 1212,
+        [Description("Arquivo em formato não reconhecido")]
+        ArquivoFormatoNaoReconhecido = 1213,
+        [Description("Contingência")]
+        CONTINGENCY = 1214,
+        [Description("Protocolo de envio informado: {0}")]
+        CTE_INFORMATION_PROTOCOL = 1215,
+        [Description("CTe na fila de processamento")]
+        CTE_LOG_QUEUE = 1216,
+        [Description("Documento integrado com sucesso")]
+        DocumentoIntegradoComSucesso = 1217,
+        [Description("Documento já foi enviado para a SEFAZ")]
+        DocumentoJaFoiEnviadoParaSEFAZ = 1218,
+        [Description("Documento não integrado com EPEC")]
+        DocumentoNaoIntegradoComEpec = 1219,
+        [Description("Documento não integrado com EPEC no serviço mandatário")]
+        DocumentoNaoIntegradoComEpecServicoMandatario = 1220,
+        [Description("Documento não integrado com FS-DA")]
+        DocumentoNaoIntegradoComFSDA = 1221,
+        [Description("Documento não integrado por outros problemas")]
+        DocumentoNaoIntegradoComOutrosProblemas = 1222,
+        [Description("Documento offline não integrado com sucesso")]
+        DocumentoOfflineNaoIntegradoComSucesso = 1223,
+        [Description("MSG0025")]
+        MSG0025 = 1224,
+        [Description("MSG132")]
+        MSG132 = 1225,
+        [Description("MSG154")]
+        MSG154 = 1226,
+        [Description("MSG181")]
+        MSG181 = 1227,
+        [Description("MSG342")]
+        MSG342 = 1228,
+        [Description("MSG345")]
+        MSG345 = 1229,
+        [Description("Processamento parado: alteração automática de arquivo assinado protegida")]
+        PROCESSOR_CHANGE_PROTECTION_AUTOMATIC_MODIFY_SIGNED_FILE = 1230,
+        [Description("Tipo de evento não permitido")]
+        TIPO_EVENTO_NAO_PERMITIDO = 1231,
+        [Description("m0082")]
+        m0082 = 1232,
+        [Description("m0305")]
+        m0305 = 1233,
+        [Description("m0364")]
+        m0364 = 1234,
+        [Description("m0369")]
+        m0369 = 1235,
+        [Description("Sequencial do evento inválido")]
+        InvalidEventSequentialNumber = 1236,
         // Filter errors the Connector filter compares against (a ped-inu file failing its schema, an NFe file in another
         // document type's folder); their stored numbers are not known from the code.
         [Description("Schema Fail Ped Inu")]

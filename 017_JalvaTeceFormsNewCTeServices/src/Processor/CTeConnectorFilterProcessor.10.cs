@@ -14,6 +14,8 @@ using JalvaTec.eForms.New.Core.Business.Impl.Processor.Tax;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Filter;
 using JalvaTec.eForms.New.Core.Business.DTO.Tax;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using JalvaTec.eForms.New.Core.Interfaces.Services.FileManager;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Formulary;
 using Formulary_Settings = JalvaTec.eForms.New.Core.Business.Model.VO.Formulary.CTeFormularySettingsVO;

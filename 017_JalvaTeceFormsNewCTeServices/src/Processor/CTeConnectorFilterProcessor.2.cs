@@ -17,6 +17,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
@@ -272,7 +274,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // Exposes the log document Id on the filter processor before the reject integration is
             // created from it.
             _filterProcessor.LogDocID = process.LogDocument.Id;
-            _integrationHelper.CreateIntegrationProcess(_filterProcessor, ProcessorEnum.IntegrationReject_Signature);
+            _integrationHelper.CreateIntegrationProcess(_filterProcessor, ProcessorEnum.IntegrationReject_Signature, null);
         }
 
         private void SearchAutomaticallyB2BForCancel(ProcessVO process, ProcessorEnum eventProcessType)

@@ -94,7 +94,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 : LogDocumentStatusEnum.Rejected;
             
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService
-                .InsertLogStatus(process, process.LogDocument, JalvaTec.eFormsMessages.Messages.EXPIRED_CERTIFICATE.GetHashCode(), status));
+                .InsertLogStatus(process, process.LogDocument, JalvaTec.eFormsMessages.Messages.CertificadoExpirado.GetHashCode(), status));
 
             var job = process.Job;
             if (job.JobConfigXmlObject.Fields.TORRELIOSpaceDataAnalysis)
@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 var documentLegacy = process.ProcessData.DocumentLegacy;
                 // The analytics payload carries a protocol block built from the legacy XML, with
                 // the expired-certificate code and message.
-                var retXml = _xmlHelperCTe.MountInfProt(documentLegacy, JalvaTec.eFormsMessages.Messages.EXPIRED_CERTIFICATE.GetHashCode(), "Certificado expirado");
+                var retXml = _xmlHelperCTe.MountInfProt(documentLegacy, JalvaTec.eFormsMessages.Messages.CertificadoExpirado.GetHashCode(), "Certificado expirado");
                 var context = new CTeEmissionContext()
                 {
                     JobId = job.Id,
@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     DocumentKey = documentKey,
                     DocumentLegacy = documentLegacy,
                     RetXml = retXml,
-                    DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.CTE
+                    DocumentType = JalvaTec.eForms.VO.PowerBI.Enum.DocumentTypeEnum.Documento
                 };
                 PowerBIManager.InsertCTeEmission(context);
             }

@@ -20,6 +20,8 @@ using JalvaTec.eForms.New.Core.Business.DTO.Processor;
 using JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {

@@ -26,7 +26,10 @@ using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using JalvaTec.Services.Util;
+using FilterException = JalvaTec.Services.Business.Processor.Core.FilterException;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {
@@ -227,7 +230,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             null, LogDocumentStatusEnum.ProcessCreated));
                     }
 
-                    var formProcess = _processorHelper.GetProcessVO(formConnection, ProcessorEnum.ProcessorFormGeneration, processor);
+                    var formProcess = _processorHelper.GetProcessVO(formConnection, ProcessorEnum.ProcessorFormGeneration, processor.ProcessorData);
 
                     // In contingency, the file name gets an extension based on the emission type
                     // before it is copied into the form DTO.

@@ -17,7 +17,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml.Linq;
-using JalvaTec.Util;
+using MissingCertificateException = JalvaTec.eForms.VO.MissingCertificateException;
+using UFEnum = JalvaTec.eForms.New.Core.Business.Model.Enum.NFeStatesEnum;
 using JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract;
 using JalvaTec.eForms.New.Core.Business.Model.Enum.LogDocumentMessage;
 using System.Runtime.Caching;
@@ -29,6 +30,8 @@ using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
 using JalvaTec.eForms.New.Core.Logging;
 using JalvaTec.eForms.Util;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
 {
@@ -45,7 +48,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var seriesKind = ContingencySeriesTypeEnum.CTe;
 
             if (_databaseAccessFacade.InvokeSingleMethod(() =>
-                    _pool.ContingencySeriesService.ExistsContingencySerie(cnpj, Convert.ToInt16(serie), seriesKind)))
+                    _pool.ContingencySeriesService.ExistsContingencySerie(cnpj, Convert.ToInt16(serie), seriesKind, true)))
             {
                 // A series reserved for contingency blocks the document only when it has no
                 // related document.
@@ -194,7 +197,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     case ProcessorEnum.CTE_VERIFICAR_VALIDADE_CERTIFICADO:
                         // The certificate kinds succeed only if the job's certificate can be found
                         // by id, name or CNPJ.
-                        return CertificatesManager.Instance.GetCertificateByIdOrNameOrCnpj(((TorrelioCteJobVO) _filterProcessor.TorrelioJob).CertficateName) != null;
+                        return CertificatesManager.Instance.GetCertificateByIdOrNameOrCnpj(((TorrelioCteJobVO) _filterProcessor.TorrelioJob).CertficateName, false) != null;
 
                 }
             }

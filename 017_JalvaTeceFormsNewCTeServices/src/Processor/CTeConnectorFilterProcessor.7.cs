@@ -37,7 +37,7 @@ using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
 using JalvaTec.License;
 using JalvaTec.Validation;
 using JalvaTec.eForms.Security;
-using JalvaTec.Util;
+using Compression = JalvaTec.eForms.New.Core.Util.CompressionHelper;
 using JalvaTec.eForms.New.Core.Util;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTeSimp;
@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                 // The message id is the hash code of the message enum value and is stored as an
                 // int.
-                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, JalvaTec.eForms.Messages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Geral));
+                _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentMessageService.InsertLogMessage(process, process.LogDocument, MessageKindEnum.Geral, StatusMessages.Erro, JalvaTec.eFormsMessages.Messages.InvalidEventSequentialNumber.GetHashCode(), null, MessageType.Geral));
 
                 // Returning false tells the caller not to continue integrating this event.
                 return false;
@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     adapter = (IConvertTXTAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertTXTAdapter));
                     break;
                 case "xml":
-                    adapter = (IConvertXMLAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeConvertXMLAdapter));
+                    adapter = (IConvertXMLAdapter)SpringFactory.SpringContextManager.Instance.GetObject(SpringObjectsConstants.GetAdapterNameByType(AdapterTypeEnum.CTeXMLAdapter));
                     break;
             }
 

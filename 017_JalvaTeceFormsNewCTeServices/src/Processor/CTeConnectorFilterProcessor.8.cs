@@ -22,8 +22,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
     using JalvaTec.eForms.New.Core.Util;
     using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
     using JalvaTec.eFormsMessages;
+    using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+    using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
     using JalvaTec.Services.Util;
-    using JalvaTec.Util;
     using System.IO;
     using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
     using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Transaction;
@@ -81,7 +82,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     {
                         // Event documents are checked without forcing, unlike
                         // CreateCode27IntegrationProcessor, which passes force: true.
-                        VerifyEventProcessLogDocIdAndStatus(process, force: false);
+                        VerifyEventProcessLogDocIdAndStatus(process, false);
                         processType = ProcessorEnum.GenerateIntegrationProcessEvent;
                     }
 
@@ -134,13 +135,13 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             MessageKindEnum.Geral,
                             StatusMessages.Informativo,
                             Messages.DocumentoIntegradoComSucesso.GetHashCode(),
-                            msgType: msgType));
+                            messageType: msgType));
 
                         if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
                                 _filterProcessorRegistryProcess,
                                 process.LogDocument,
-                                status: LogDocumentStatusEnum.SendPendency));
+                                null, status: LogDocumentStatusEnum.SendPendency));
 
                         // Returning false tells the caller that this document has been handed to
                         // an integration process. Every other path returns true, including the
@@ -206,10 +207,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     MessageKindEnum.Geral,
                     StatusMessages.Informativo,
                     Messages.DocumentoJaFoiEnviadoParaSEFAZ.GetHashCode(),
-                    Messages.DocumentoJaFoiEnviadoParaSEFAZ.GetDescription(),
+                    JalvaTec.Util.Extension.GetDescription(Messages.DocumentoJaFoiEnviadoParaSEFAZ),
                     msgType));
                 _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
-                    _filterProcessorRegistryProcess, process.LogDocument, status: LogDocumentStatusEnum.Rejected));
+                    _filterProcessorRegistryProcess, process.LogDocument, null, status: LogDocumentStatusEnum.Rejected));
             }
             var processType = ProcessorEnum.GenerateIntegrationProcess;
 
@@ -221,7 +222,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                   process.Kind != ProcessorEnum.ProcessXmlTaxationMandados) ||
                  process.Kind == ProcessorEnum.ProcessEventCTeOS)
             {
-                VerifyEventProcessLogDocIdAndStatus(process, force: true);
+                VerifyEventProcessLogDocIdAndStatus(process, true);
                 processType = ProcessorEnum.GenerateIntegrationProcessEvent;
             }
 
@@ -371,7 +372,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentStatusService.InsertLogStatus(
                 processProxy,
                 logDocumentProxy,
-                status: status));
+                null, status: status));
         }
 
         /// <summary>
@@ -390,22 +391,22 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             }
             else if (invalidCTeKey)
             {
-                _checkFileContentError = Messages.ChaveDeAcessoInvalida;
+                _checkFileContentError = Messages.ErroChaveCTeInvalida;
                 _errorIntegrationProcessType = ProcessorEnum.GenerateErrorIntegrationFilterInvalidKeyAccess;
             }
             else if (invalidCTeEventID)
             {
-                _checkFileContentError = Messages.IdentificadorEventoInvalido;
+                _checkFileContentError = Messages.ErroIDEventoInvalido;
                 _errorIntegrationProcessType = ProcessorEnum.GenerateErrorIntegrationFilterInvalidEventId;
             }
             else if (invalidProcEmi)
             {
-                _checkFileContentError = Messages.TipoEmissaoInvalida;
+                _checkFileContentError = Messages.ErroProcEmiInvalido;
                 _errorIntegrationProcessType = ProcessorEnum.GenerateErrorIntegrationFilterInvalidProcEmi;
             }
             else if (invalidTpEmis)
             {
-                _checkFileContentError = Messages.TipoEmissaoInvalidaOuNaoEProcessada;
+                _checkFileContentError = Messages.ErroTpEmisInvalido;
                 _errorIntegrationProcessType = ProcessorEnum.GenerateErrorIntegrationFilterInvalidTpEmis;
             }
             else if (isDuplicate)
@@ -491,7 +492,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 InsertLog(_filterProcessor, MessageFactory.Geral.GetMessage(Messages.ArquivoFormatoNaoReconhecido.GetHashCode()));
 
                 _filterProcessor.LogDocID = process.LogDocument.Id;
-                _integrationHelper.CreateIntegrationProcess(_filterProcessor, ProcessorEnum.GenerateIntegrationProcess);
+                _integrationHelper.CreateIntegrationProcess(_filterProcessor, ProcessorEnum.GenerateIntegrationProcess, null);
             }
 
             return isValid;

@@ -38,7 +38,6 @@ using JalvaTec.eForms.New.ICTeServices.Interfaces.Business.Manager;
 using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.Remoting;
 using JalvaTec.Services.Util;
-using JalvaTec.Util;
 using JalvaTec.Validation.VO;
 using System;
 using System.Collections.Generic;
@@ -80,7 +79,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             CteConnectionVO connection = (CteConnectionVO)_filterProcessor.TorrelioJob.TorrelioLinkComponent.OutputConnection;
 
-            if (connection.AmbientType == (int)Core.Business.Model.Enum.ConnectionEnviromentType.Homologation)
+            if (connection.AmbientType == (int)JalvaTec.eForms.VO.Datacenter.AmbientKindEnum.Homologacao)
             {
                 string mensagem = connection.ConnectionCte400 && !connection.UseHyphen
                                     ? "CTE EMITIDO EM AMBIENTE DE HOMOLOGACAO - SEM VALOR FISCAL"
@@ -110,7 +109,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 // so the key must be at least 35 characters after the prefix is removed. A shorter
                 // key throws here. Only the Scan and Svc_AN emission types get contingency tags.
                 string contingencyMode = process.LogDocument.DocumentKey.RemoveDocumentKeyPrefix().Substring(34, 1);
-                if (contingencyMode.Equals(((int)Core.Business.Model.Enum.EmissionType.Scan).ToString()) || contingencyMode.Equals(((int)Core.Business.Model.Enum.EmissionType.Svc_AN).ToString()))
+                if (contingencyMode.Equals(((int)EmissionType.Scan).ToString()) || contingencyMode.Equals(((int)EmissionType.Svc_AN).ToString()))
                 {
                     // If the document was already through a contingency change, reuse the dhCont
                     // and xJust stored on that process. Without this, a resubmission would carry a
@@ -167,7 +166,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                 xJust = "Falha de comunicacao";
 
 
-                                DateTime emissionDate = _xmlHelperCTe.GetEmissionDate(process.ProcessData.DocumentLegacy);
+                                DateTime emissionDate = _xmlHelperCTe.GetEmissionDate(process.ProcessData.DocumentLegacy, false);
 
                                 if (_filterProcessor.TorrelioJob.JobConfigXmlObject.Fields.CalculateContingencyDate)
                                 {
@@ -323,7 +322,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             var protocoloEnvio = XmlObject.FindElement("protocoloEnvio")?.Value;
             // The message is formatted before the emptiness check. It is only logged when
             // protocoloEnvio has a value. Event files are logged with MessageType.Evento.
-            var message = string.Format(JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL.GetDescription(), protocoloEnvio);
+            var message = string.Format(JalvaTec.Util.Extension.GetDescription(JalvaTec.eFormsMessages.Messages.CTE_INFORMATION_PROTOCOL), protocoloEnvio);
             if (!string.IsNullOrEmpty(protocoloEnvio))
             {
                 if (!_filterProcessor.OriginalDocument.Contains("<evento"))
@@ -428,7 +427,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             ConsultDate = DateTime.Now,
                             FileName = element.Document.FindElement("nomeArquivo")?.Value,
                             Tracking = element.Document.FindElement("codigoRastreamento")?.Value,
-                            Status = (short)Core.Business.Model.Enum.SefazStatusConsultStatusEnum.Pending,
+                            Status = (short)JalvaTec.eForms.Services.Business.SefazStatusConsult.SefazStatusConsultEnum.Pending,
                             EmissionType = Convert.ToInt16(element.Document.FindElement("chCTe")?.Value.Substring(34, 1)),
                             Model = Convert.ToInt16(element.Document.FindElement("chCTe")?.Value.Substring(20, 2)),
 

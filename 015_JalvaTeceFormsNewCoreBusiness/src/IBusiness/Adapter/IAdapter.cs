@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
 
 namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter
 {
@@ -14,5 +15,6 @@ namespace JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter
         string DocumentPath { get; set; }
         List<string> xmlData { get; set; }
         void Parse();
+        ProcessorEnum ProcessorType { get; set; }
     }
 }

@@ -374,7 +374,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             return document.ToString();
         }
 
-        private void FillLogDocumentValues(string eXml, ProcessorEnum eventProcessType, Register objRegister, Business.Model.VO.Process.ProcessVO process, LogDocumentVO logDoc)
+        protected void FillLogDocumentValues(string eXml, ProcessorEnum eventProcessType, Register objRegister, Business.Model.VO.Process.ProcessVO process, LogDocumentVO logDoc)
         {
             string docNumber;
             string accessKey = objRegister.Value;
