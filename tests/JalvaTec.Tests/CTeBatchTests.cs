@@ -52,7 +52,7 @@ namespace JalvaTec.Tests
             foreach (var module in new[] { "Services", "Utils", "Facades", "Managers" })
                 data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/" + module + ".xml");
             data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business.NHibernate.DAO/JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Module/Dao.xml");
-            foreach (var module in new[] { "CTeUtils", "CTeManagers", "CTeProcessors" })
+            foreach (var module in new[] { "CTeUtils", "CTeManagers", "CTeProcessors", "CTeAdapters" })
                 data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.CTeServices/JalvaTec.eForms.New.CTeServices.Module/" + module + ".xml");
             _context = ApplicationContextManager.CreateContext("cte-batch-017-" + ++_contexts, data, true);
             if (GeneralSettings.Instance.CentralConfig == null)

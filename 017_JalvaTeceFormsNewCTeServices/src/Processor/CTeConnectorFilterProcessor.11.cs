@@ -164,6 +164,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     CreateSpecificProcessesFromList(especificos);
                     foreach (var especific in especificos)
                     {
+                        if (especific.LogDocument != null && especific.LogDocument.Id < 1)
+                            especific.LogDocument = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.Create(especific.LogDocument));
                         CheckConditionsToCreateProcess(especific);
                         if (_eventsHelperCTe.IsEventProcessTypeCTe(especific.Kind))
                             VerifyEventProcessLogDocIdAndStatus(especific, false);

@@ -163,7 +163,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             var extraDoc = process.ProcessData.ExtraDoc.ToLower();
 
-            if (process.Kind.IsEqualsAny(ProcessorEnum.EmissorCte))
+            if (process.Kind.IsEqualsAny(ProcessorEnum.CTeSend))
             {
                 if (!string.IsNullOrEmpty(extraDoc) && extraDoc.Contains("erpcontrol"))
                 {
@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if ((_filterProcessor.TorrelioJob as TorrelioEletronicJobVO).JobConfigXmlObject.Fields.SearchAutomaticallyB2BForCancel
                     && (string.IsNullOrEmpty(process.ProcessData.ExtraDoc) || !process.ProcessData.ExtraDoc.ToLower().Contains("<b2b")))
                 {
-                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.EmissorCte);
+                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.CTeSend);
 
                     if (processAssociated != null)
                     {
@@ -323,7 +323,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if ((_filterProcessor.TorrelioJob as TorrelioEletronicJobVO).JobConfigXmlObject.Fields.SearchAutomaticallyB2BForCCe
                     && (string.IsNullOrWhiteSpace(process.ProcessData.ExtraDoc) || !process.ProcessData.ExtraDoc.ToLower().Contains("<b2b")))
                 {
-                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.EmissorCte);
+                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.CTeSend);
 
                     if (processAssociated != null)
                     {

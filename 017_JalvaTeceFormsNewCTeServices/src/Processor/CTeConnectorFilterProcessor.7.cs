@@ -251,7 +251,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             // Only CTe processes get their XML and TXT content realigned. Every kind still gets
             // the key comparison and the log document swap below.
-            if (process.Kind == ProcessorEnum.CTe)
+            if (process.Kind == ProcessorEnum.CTeSend)
             {
                 var xdoc = new XmlDocument();
                 // Loading the XML and writing OuterXml back normalizes the string, which drops a

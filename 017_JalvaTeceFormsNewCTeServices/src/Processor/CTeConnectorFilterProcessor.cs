@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         protected void VerifyContingencyTags(Core.Business.Model.VO.Process.ProcessVO process)
         {
-            if(process.Kind == Core.Business.Model.Enum.ProcessorEnum.CTe)
+            if(process.Kind == Core.Business.Model.Enum.ProcessorEnum.CTeSend)
             {
                 // Position 34 of the prefix-free document key is read as the emission-type digit,
                 // so the key must be at least 35 characters after the prefix is removed. A shorter

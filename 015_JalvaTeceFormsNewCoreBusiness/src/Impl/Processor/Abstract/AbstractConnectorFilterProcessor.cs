@@ -422,7 +422,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // These kinds are logged with no pending status. Inutilization is in this group except
             // for NFCe inutilization, which stays Finalized.
-            if (JalvaTec.eForms.New.Core.Util.Extension.IsEqualsAny(process.Kind, ProcessorEnum.DCE_INTEGRATION, ProcessorEnum.NFSE, ProcessorEnum.IMPRESSION, ProcessorEnum.FORM_ARCHIVE_INTEGRATION, ProcessorEnum.NFSE_CANCELLATION, ProcessorEnum.CTE_INTEGRATION, ProcessorEnum.MDFE_INTEGRATION, ProcessorEnum.CTE_NORMATIVA58, ProcessorEnum.NFCE_INTEGRATION)
+            if (JalvaTec.eForms.New.Core.Util.Extension.IsEqualsAny(process.Kind, ProcessorEnum.DCE_INTEGRATION, ProcessorEnum.NFSE, ProcessorEnum.IMPRESSION, ProcessorEnum.FORM_ARCHIVE_INTEGRATION, ProcessorEnum.NFSE_CANCELLATION, ProcessorEnum.CTeSend, ProcessorEnum.MDFE_INTEGRATION, ProcessorEnum.CTE_NORMATIVA58, ProcessorEnum.NFCE_INTEGRATION)
                 || process.Kind == ProcessorEnum.INUTILIZATION && eventProcessType != ProcessorEnum.NFCE_INUTILIZATION)
             {
                 pendingStatus = LogDocumentPendingStatusEnum.SendPending;
