@@ -164,6 +164,8 @@ namespace JalvaTec.eForms.New.Core.Business.Constants
                 // callers must treat an empty result as "no processor" rather than a container id.
                 switch (processorEnum)
                 {
+                    // The executors ask for the filter of a claimed file or stored input as XMLFilter.
+                    case ProcessorEnum.XMLFilter:
                     case ProcessorEnum.CTeConnectorFilter:
                         return CTeConnectorFilterProcessor;
                     case ProcessorEnum.CTeSend:
