@@ -17,6 +17,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using JalvaTec.eFormsMessages;
+using StatusMessages = JalvaTec.eForms.New.Core.Business.Model.Enum.StatusMessages;
+using MessageType = JalvaTec.eForms.New.Core.Business.Model.Enum.MessageType;
 using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 
 namespace JalvaTec.eForms.New.CTeServices.Processor
@@ -161,7 +163,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             var extraDoc = process.ProcessData.ExtraDoc.ToLower();
 
-            if (process.Kind.IsEqualsAny(ProcessorEnum.EmissorCte))
+            if (process.Kind.IsEqualsAny(ProcessorEnum.CTeSend))
             {
                 if (!string.IsNullOrEmpty(extraDoc) && extraDoc.Contains("erpcontrol"))
                 {
@@ -272,7 +274,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // Exposes the log document Id on the filter processor before the reject integration is
             // created from it.
             _filterProcessor.LogDocID = process.LogDocument.Id;
-            _integrationHelper.CreateIntegrationProcess(_filterProcessor, ProcessorEnum.IntegrationReject_Signature);
+            _integrationHelper.CreateIntegrationProcess(_filterProcessor, ProcessorEnum.IntegrationReject_Signature, null);
         }
 
         private void SearchAutomaticallyB2BForCancel(ProcessVO process, ProcessorEnum eventProcessType)
@@ -285,7 +287,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if ((_filterProcessor.TorrelioJob as TorrelioEletronicJobVO).JobConfigXmlObject.Fields.SearchAutomaticallyB2BForCancel
                     && (string.IsNullOrEmpty(process.ProcessData.ExtraDoc) || !process.ProcessData.ExtraDoc.ToLower().Contains("<b2b")))
                 {
-                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.EmissorCte);
+                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.CTeSend);
 
                     if (processAssociated != null)
                     {
@@ -321,7 +323,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 if ((_filterProcessor.TorrelioJob as TorrelioEletronicJobVO).JobConfigXmlObject.Fields.SearchAutomaticallyB2BForCCe
                     && (string.IsNullOrWhiteSpace(process.ProcessData.ExtraDoc) || !process.ProcessData.ExtraDoc.ToLower().Contains("<b2b")))
                 {
-                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.EmissorCte);
+                    var processAssociated = _pool.ProcessService.GetProcess(process.LogDocument.Id, ProcessorEnum.CTeSend);
 
                     if (processAssociated != null)
                     {
