@@ -41,6 +41,8 @@ namespace JalvaTec.Tests
                 conn.Open();
                 using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_updates.sql")), conn))
                     cmd.ExecuteNonQuery();
+                // The sequences the session factory draws the ids of the process, event and log document tables from.
+                new MySql.Data.MySqlClient.MySqlScript(conn, System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_sequences.sql"))).Execute();
             }
             var data = new ApplicationContextData { ConnectionString = NewCoreDatabase.ConnectionString, DBProviderKind = DBProvidersEnum.MySql };
             data.ConfigurationLocations.Add(@"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"">"

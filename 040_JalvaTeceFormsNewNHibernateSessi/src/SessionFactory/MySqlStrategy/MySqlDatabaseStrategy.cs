@@ -28,6 +28,27 @@ namespace JalvaTec.eForms.New.NHibernateSessionFactory.SessionFactory.MySqlStrat
             base.ExposeConfiguration(config);
             // Add throws if the key is already present in the properties.
             config.Properties.Add("hbm2ddl.keywords", "none");
+
+            // A table whose ids the engine draws from its sequence on MariaDB (the MySQL DAOs) gets them from that
+            // sequence here too; the other tables keep their AUTO_INCREMENT (native).
+            var sequences = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+            using (var connection = new MySql.Data.MySqlClient.MySqlConnection(config.GetProperty(global::NHibernate.Cfg.Environment.ConnectionString)))
+            using (var command = new MySql.Data.MySqlClient.MySqlCommand("SELECT TABLE_NAME FROM information_schema.TABLES WHERE TABLE_TYPE = 'SEQUENCE' AND TABLE_SCHEMA = DATABASE()", connection))
+            {
+                connection.Open();
+                using (var reader = command.ExecuteReader())
+                    while (reader.Read())
+                        sequences.Add(reader.GetString(0));
+            }
+            config.SetProperty(global::NHibernate.Cfg.Environment.Dialect, typeof(MariaDbSequenceDialect).AssemblyQualifiedName);
+            foreach (var mapping in config.ClassMappings)
+            {
+                var id = mapping.Identifier as global::NHibernate.Mapping.SimpleValue;
+                string sequence;
+                if (id != null && id.IdentifierGeneratorStrategy == "native" && id.IdentifierGeneratorProperties != null
+                    && id.IdentifierGeneratorProperties.TryGetValue("sequence", out sequence) && sequences.Contains(sequence))
+                    id.IdentifierGeneratorStrategy = "sequence";
+            }
         }
     }
 }

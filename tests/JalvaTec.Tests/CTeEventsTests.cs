@@ -1,0 +1,198 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using JalvaTec.eForms.New.Core.Business.DTO.Processor.CTe;
+using JalvaTec.eForms.New.Core.Business.DTO.Processor.Event;
+using JalvaTec.eForms.New.Core.Business.Model.Enum;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Connection.TORRELIOLinkComponent;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Event;
+using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
+using JalvaTec.Services.Util;
+using MySql.Data.MySqlClient;
+using NHibernate;
+using SefazStandIn;
+using Spring.Data.NHibernate.Support;
+using Xunit;
+
+namespace JalvaTec.Tests
+{
+    /// <summary>
+    /// 017's CT-e cancellation, nullification and letter of correction processors (N2) as the New Connector's Spring
+    /// modules wire them, sending to the SEFAZ stand-in on a free 127.0.0.1 port (the connection's URLs point at it) and
+    /// signing with a certificate made by openssl in Mono's personal store.
+    /// </summary>
+    [Collection("New Core database")]
+    public class CTeEventsTests
+    {
+        private const string Cnpj = "11222333000181";
+        private const string CertName = "CTE EVENTOS:" + Cnpj;
+        private static readonly string SefazUrl;
+        private static readonly SefazServer Sefaz;
+
+        static CTeEventsTests()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "cte-events-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Run(dir, "openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj \"/CN=" + CertName + "\"");
+            Run(dir, "openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:teste");
+            Run(dir, "openssl", "x509 -in cert.pem -outform der -out cert.cer");
+            Run(dir, "certmgr", "-importKey -c -p teste My cert.pfx");
+            Run(dir, "certmgr", "-add -c My cert.cer");
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            SefazUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            Sefaz = SefazServer.Start(SefazUrl);
+        }
+
+        private static void Run(string dir, string file, string args)
+        {
+            using (var p = Process.Start(new ProcessStartInfo(file, args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
+            {
+                p.StandardOutput.ReadToEnd();
+                p.StandardError.ReadToEnd();
+                p.WaitForExit();
+            }
+        }
+
+        /// <summary>A CT-e access key (SP, model 57, series 1, emission type 1) with its check digit.</summary>
+        private static string Key(int number)
+        {
+            var key = "35" + DateTime.Now.ToString("yyMM") + Cnpj + "57" + "001" + number.ToString("D9") + "1" + number.ToString("D8");
+            int sum = 0, weight = 2;
+            for (var i = key.Length - 1; i >= 0; i--)
+            {
+                sum += (key[i] - '0') * weight;
+                weight = weight == 9 ? 2 : weight + 1;
+            }
+            var dv = 11 - sum % 11;
+            return key + (dv >= 10 ? 0 : dv);
+        }
+
+        /// <summary>Authorises the CT-e of the key at the stand-in (synchronous reception) and gives its protocol.</summary>
+        private static string Authorise(string key)
+        {
+            var cte = HelperXml.SignElement("<CTe xmlns=\"http://www.portalfiscal.inf.br/cte\"><infCte Id=\"CTe" + key + "\" versao=\"4.00\"><ide><cUF>35</cUF><tpAmb>2</tpAmb>"
+                + "<mod>57</mod><serie>1</serie><nCT>" + key.Substring(25, 9).TrimStart('0') + "</nCT><tpEmis>1</tpEmis></ide><emit><CNPJ>" + Cnpj + "</CNPJ></emit></infCte></CTe>", "infCte", CertName);
+            using (var client = new WebClient())
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/soap+xml; charset=utf-8";
+                var answer = client.UploadString(SefazUrl + "ws/CTeRecepcaoSincV4/CTeRecepcaoSincV4.asmx", "<soap12:Envelope xmlns:soap12=\"http://www.w3.org/2003/05/soap-envelope\"><soap12:Body>"
+                    + "<cteDadosMsg xmlns=\"http://www.portalfiscal.inf.br/cte/wsdl/CTeRecepcaoSincV4\">" + cte.Substring(cte.IndexOf("<CTe", StringComparison.Ordinal)) + "</cteDadosMsg></soap12:Body></soap12:Envelope>");
+                return Regex.Match(answer, "<nProt>([0-9]+)</nProt>").Groups[1].Value;
+            }
+        }
+
+        private static string Event(string key, string tpEvento, string detail)
+        {
+            return "<eventoCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"4.00\"><infEvento Id=\"ID" + tpEvento + key + "001\"><cOrgao>35</cOrgao><tpAmb>2</tpAmb>"
+                + "<CNPJ>" + Cnpj + "</CNPJ><chCTe>" + key + "</chCTe><dhEvento>" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz") + "</dhEvento><tpEvento>" + tpEvento + "</tpEvento>"
+                + "<nSeqEvento>1</nSeqEvento><detEvento versaoEvento=\"4.00\">" + detail + "</detEvento></infEvento></eventoCTe>";
+        }
+
+        private static TorrelioCteJobVO Job(long jobId, bool cte400)
+        {
+            var connection = new CteConnectionVO { ConfigXmlObject = new CteConnectionConfigXmlVO(), Id = 7400, Uf = 35, ConnectionCte400 = cte400, AmbientType = 2,
+                                                   cteReceiptEvents = SefazUrl + "ws/CTeRecepcaoEventoV4/CTeRecepcaoEventoV4.asmx", CabVersionEvent = cte400 ? "4.00" : "3.00",
+                                                   cteConsultation = SefazUrl + "ws/CTeConsultaV4/CTeConsultaV4.asmx", CabVersionConsultation = cte400 ? "4.00" : "3.00",
+                                                   cteNullify = SefazUrl + "ws/CteInutilizacao/CteInutilizacao.asmx", CabVersionNullify = "3.00" };
+            return new TorrelioCteJobVO { Id = jobId, JobName = "cte-events", CertficateName = CertName, JobConfigXmlObject = new JobConfigXmlVO(),
+                                          TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
+        }
+
+        private static object Scalar(string sql)
+        {
+            using (var conn = new MySqlConnection(NewCoreDatabase.ConnectionString))
+            {
+                conn.Open();
+                using (var cmd = new MySqlCommand(sql, conn))
+                    return cmd.ExecuteScalar();
+            }
+        }
+
+        /// <summary>Inserts the job, the CT-e's log document and its event or nullification process with its data; gives the job id.</summary>
+        private static long Rows(long logDocId, string key, int kind, string legacy)
+        {
+            CTeBatchTests.Context();
+            var stored = new TorrelioCteJobVO { JobConfigXmlObject = new JobConfigXmlVO(), AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
+            using (var conn = new MySqlConnection(NewCoreDatabase.ConnectionString))
+            {
+                conn.Open();
+                var cmd = new MySqlCommand("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES ('cte-events', @kind, @config, @automatic, @powerbi, @formulary); SELECT LAST_INSERT_ID()", conn);
+                cmd.Parameters.AddWithValue("@kind", (int)TorrelioJobTypeEnum.CTe);
+                cmd.Parameters.AddWithValue("@config", stored.ConfigXml);
+                cmd.Parameters.AddWithValue("@automatic", stored.AutomaticFieldsConfigXml);
+                cmd.Parameters.AddWithValue("@powerbi", stored.PowerBIConfig);
+                cmd.Parameters.AddWithValue("@formulary", stored.CteFormularyConfigXml);
+                var jobId = Convert.ToInt64(cmd.ExecuteScalar());
+                cmd = new MySqlCommand("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) "
+                    + "VALUES (@logdoc, @job, @number, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW()); "
+                    + "INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY) VALUES (@logdoc + 1, @legacy); "
+                    + "INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID) VALUES (@logdoc + 2, @logdoc + 1, 0, NOW(), @kind, @job, @logdoc)", conn);
+                cmd.Parameters.AddWithValue("@logdoc", logDocId);
+                cmd.Parameters.AddWithValue("@job", jobId);
+                cmd.Parameters.AddWithValue("@number", Convert.ToInt64(key.Substring(25, 9)));
+                cmd.Parameters.AddWithValue("@legacy", legacy);
+                cmd.Parameters.AddWithValue("@kind", kind);
+                cmd.ExecuteNonQuery();
+                return jobId;
+            }
+        }
+
+        private static void Clean(long jobId)
+        {
+            using (var conn = new MySqlConnection(NewCoreDatabase.ConnectionString))
+            {
+                conn.Open();
+                var cmd = new MySqlCommand("DELETE FROM TBEVENT WHERE LOGDOCID IN (SELECT LOGDOCID FROM TBLOGDOCUMENT WHERE JOBID = @job); "
+                    + "CREATE TEMPORARY TABLE CTEEVENTSDATA AS SELECT PROCESSDATAID FROM TBPROCESS WHERE JOBID = @job AND PROCESSDATAID IS NOT NULL; "
+                    + "DELETE FROM TBLOGDOCMESSAGE WHERE LOGDOCID IN (SELECT LOGDOCID FROM TBLOGDOCUMENT WHERE JOBID = @job); "
+                    + "DELETE FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID IN (SELECT LOGDOCID FROM TBLOGDOCUMENT WHERE JOBID = @job); "
+                    + "DELETE FROM TBPROCESS WHERE JOBID = @job; DELETE FROM TBPROCESSDATA WHERE PROCESSDATAID IN (SELECT PROCESSDATAID FROM CTEEVENTSDATA); "
+                    + "DROP TEMPORARY TABLE CTEEVENTSDATA; DELETE FROM TBLOGDOCUMENT WHERE JOBID = @job; DELETE FROM TBNDDJOB WHERE ID = @job", conn);
+                cmd.Parameters.AddWithValue("@job", jobId);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        private static void RunProcessor(string name, object dto)
+        {
+            var context = CTeBatchTests.Context();
+            using (new SessionScope((ISessionFactory)context.GetObject("NHibernateSessionFactory"), true))
+                ((IProcessor)context.GetObject(name, new[] { dto })).Process();
+        }
+
+        private static EventProcessorDTO EventDto(TorrelioCteJobVO job, long logDocId, string key, EventEnum type, string xml)
+        {
+            return new EventProcessorDTO { TorrelioJob = job, LogDocID = logDocId, ProcessDataID = logDocId + 1, ProcessID = logDocId + 2, DocumentKey = "CTe" + key,
+                                           EventType = type, Event = new EventVO { Id = -1, TpEvento = type }, eXml = xml, OutputConnection = job.TorrelioLinkComponent.OutputConnection };
+        }
+
+        // N2, cancellation: the cancel event of an authorised CT-e is registered (135); the event keeps its protocol and
+        // the document gets the authorised event status.
+        [Fact]
+        public void Cancel_RegisteredAndStored()
+        {
+            var key = Key(7401);
+            var prot = Authorise(key);
+            var xml = Event(key, "110111", "<evCancCTe><descEvento>Cancelamento</descEvento><nProt>" + prot + "</nProt><xJust>Cancelamento de teste do conector</xJust></evCancCTe>");
+            var jobId = Rows(7400, key, (int)ProcessorEnum.CTeCancelEvent, xml);
+            try
+            {
+                RunProcessor("CTeCancelEventProcessor", EventDto(Job(jobId, true), 7400, key, EventEnum.CTeCanc, xml));
+                Assert.Equal(135L, Convert.ToInt64(Scalar("SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = 7400")));
+                Assert.NotNull(Scalar("SELECT NPROT FROM TBEVENT WHERE LOGDOCID = 7400"));
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7400 AND KIND = " + (int)LogDocumentStatusEnum.EventAuthorized)));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
+    }
+}
