@@ -130,14 +130,16 @@ namespace JalvaTec.Tests
                 cmd.Parameters.AddWithValue("@powerbi", stored.PowerBIConfig);
                 cmd.Parameters.AddWithValue("@formulary", stored.CteFormularyConfigXml);
                 var jobId = Convert.ToInt64(cmd.ExecuteScalar());
-                cmd = new MySqlCommand("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION) "
-                    + "VALUES (@logdoc, @job, @number, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW()); "
+                cmd = new MySqlCommand("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION, "
+                    + "ACCESSKEY, EMISSIONTYPE, MODEL, CNPJEMITBASE, CNPJEMITORDEM, CNPJEMITDV, CNPJEMITSTR) "
+                    + "VALUES (@logdoc, @job, @number, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 0, 0, 0, NOW(), @key, 1, 57, 11222333, 1, 81, '" + Cnpj + "'); "
                     + "INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY) VALUES (@logdoc + 1, @legacy); "
                     + "INSERT INTO TBPROCESS (PROCESSID, PROCESSDATAID, PROCESSSTATUS, STARTDATE, KIND, JOBID, LOGDOCID) VALUES (@logdoc + 2, @logdoc + 1, 0, NOW(), @kind, @job, @logdoc)", conn);
                 cmd.Parameters.AddWithValue("@logdoc", logDocId);
                 cmd.Parameters.AddWithValue("@job", jobId);
                 cmd.Parameters.AddWithValue("@number", Convert.ToInt64(key.Substring(25, 9)));
                 cmd.Parameters.AddWithValue("@legacy", legacy);
+                cmd.Parameters.AddWithValue("@key", key);
                 cmd.Parameters.AddWithValue("@kind", kind);
                 cmd.ExecuteNonQuery();
                 return jobId;
