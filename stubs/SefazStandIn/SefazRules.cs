@@ -232,9 +232,9 @@ namespace SefazStandIn
             var last = family == NFe ? "nNFFin" : "nCTFin";
             int ini = 0, fin = 0, serie;
             string cStat, xMotivo;
-            // The Id is "ID" + cUF + ano + CNPJ + mod + serie (3) + first and last numbers (9 each), and it is signed.
+            // The Id is "ID" + cUF + ano (NF-e only) + CNPJ + mod + serie (3) + first and last numbers (9 each), and it is signed.
             var valid = int.TryParse(Text(inf, first), out ini) && int.TryParse(Text(inf, last), out fin) && ini <= fin && int.TryParse(Text(inf, "serie"), out serie)
-                && inf.GetAttribute("Id") == "ID" + Text(inf, "cUF") + Text(inf, "ano") + Text(inf, "CNPJ") + Text(inf, "mod") + serie.ToString("000") + ini.ToString("000000000") + fin.ToString("000000000");
+                && inf.GetAttribute("Id") == "ID" + Text(inf, "cUF") + (family == NFe ? Text(inf, "ano") : "") + Text(inf, "CNPJ") + Text(inf, "mod") + serie.ToString("000") + ini.ToString("000000000") + fin.ToString("000000000");
             if (!valid)
             {
                 cStat = "225"; xMotivo = "Rejeição: Falha no Schema XML da inutilização";

@@ -196,5 +196,76 @@ namespace JalvaTec.Tests
                 Clean(jobId);
             }
         }
+
+        // N2, a rejection: SEFAZ does not know the CT-e (217); the event keeps the rejection, the document gets the
+        // rejected event status and is finalised.
+        [Fact]
+        public void Cancel_UnknownDocument_Rejected()
+        {
+            var key = Key(7411);
+            var xml = Event(key, "110111", "<evCancCTe><descEvento>Cancelamento</descEvento><nProt>135260000009999</nProt><xJust>Cancelamento de teste do conector</xJust></evCancCTe>");
+            var jobId = Rows(7410, key, (int)ProcessorEnum.CTeCancelEvent, xml);
+            try
+            {
+                RunProcessor("CTeCancelEventProcessor", EventDto(Job(jobId, true), 7410, key, EventEnum.CTeCanc, xml));
+                Assert.Equal(217L, Convert.ToInt64(Scalar("SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = 7410")));
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7410 AND CSTAT = 217 AND KIND = " + (int)LogDocumentStatusEnum.RejectedEvent)));
+                Assert.Equal((long)LogDocumentPendingStatusEnum.Finalized, Convert.ToInt64(Scalar("SELECT DOCUMENTSTATUS FROM TBLOGDOCUMENT WHERE LOGDOCID = 7410")));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
+
+        // N2, an event: the letter of correction of an authorised CT-e is registered (135) with its protocol, and the
+        // document gets the processed event status.
+        [Fact]
+        public void LetterOfCorrection_RegisteredAndStored()
+        {
+            var key = Key(7421);
+            Authorise(key);
+            var xml = Event(key, "110110", "<evCCeCTe><descEvento>Carta de Correcao</descEvento><infCorrecao><grupoAlterado>ide</grupoAlterado><campoAlterado>natOp</campoAlterado>"
+                + "<valorAlterado>Prestacao de servico</valorAlterado></infCorrecao><xCondUso>A Carta de Correcao e disciplinada pelo Art. 58-B do CONVENIO/SINIEF 06/89</xCondUso></evCCeCTe>");
+            var jobId = Rows(7420, key, (int)ProcessorEnum.CTeCCeEvent, xml);
+            try
+            {
+                RunProcessor("CTeCCeEventProcessor", EventDto(Job(jobId, true), 7420, key, EventEnum.CTeCCe, xml));
+                Assert.Equal(135L, Convert.ToInt64(Scalar("SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = 7420")));
+                Assert.NotNull(Scalar("SELECT NPROT FROM TBEVENT WHERE LOGDOCID = 7420"));
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7420 AND KIND = " + (int)LogDocumentStatusEnum.ProcessedEvent)));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
+
+        // N2, nullification: the signed request for a number of a 3.00 connection is homologated (102); the number's log
+        // document gets the nullified status and the process is finished.
+        [Fact]
+        public void Nullify_Homologated()
+        {
+            var key = Key(7431);
+            var xmlHelper = (JalvaTec.eForms.New.ICTeServices.Interfaces.Util.IXmlHelperCTe)CTeBatchTests.Context().GetObject("XmlHelperCTe");
+            var id = xmlHelper.GetInutIDCTe("CTe" + key);
+            var xml = "<inutCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\"><infInut Id=\"" + id + "\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ><cUF>35</cUF>"
+                + "<ano>" + DateTime.Now.ToString("yy") + "</ano><CNPJ>" + Cnpj + "</CNPJ><mod>57</mod><serie>1</serie><nCTIni>7431</nCTIni><nCTFin>7431</nCTFin>"
+                + "<xJust>Inutilizacao de teste do conector</xJust></infInut></inutCTe>";
+            xml = xmlHelper.SignXML(xml, CertName, false, xmlHelper.SignXmlNullifyCTe);
+            var jobId = Rows(7430, key, (int)ProcessorEnum.CTeNullify, xml);
+            try
+            {
+                var job = Job(jobId, false);
+                RunProcessor("CTeNullifyProcessor", new CTeProcessorDTO { TorrelioJob = job, LogDocID = 7430, ProcessDataID = 7431, ProcessID = 7432, DocumentKey = "CTe" + key,
+                                                                          eXml = xml, OutputConnection = job.TorrelioLinkComponent.OutputConnection });
+                Assert.Equal((long)ProcessStatusEnum.Processed, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7432")));
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7430 AND CSTAT = 102")));
+            }
+            finally
+            {
+                Clean(jobId);
+            }
+        }
     }
 }

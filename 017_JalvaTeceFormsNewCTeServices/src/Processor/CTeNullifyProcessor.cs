@@ -361,7 +361,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     logDocument = _databaseFacade.InvokeSingleMethod(
                         () => _servicesPool.LogDocumentService.FindLogDocumentByDocumentNumber(
                                 _cteProcessor.TorrelioJob.Id,
-                                docNrUF + docNrAAMM + docNrCNPJCPF + docNrSerie));
+                                docKey));
                 }
 
                 if (logDocument == null)

@@ -112,6 +112,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.ProcessData
             CompressDocumentLegacyXml(entity);
             CompressExtraDocXml(entity);
             CompressRetXml(entity);
+            // A plain document property names the compressed one the mapping stores.
+            arguments = Array.ConvertAll(arguments, p => p.Name == "RetXml" || p.Name == "DocumentLegacy" || p.Name == "ExtraDoc" ? typeof(ProcessDataVO).GetProperty("Compressed" + p.Name) : p);
             base.UpdateById(entity, arguments);
         }
 
