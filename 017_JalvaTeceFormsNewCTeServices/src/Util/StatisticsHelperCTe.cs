@@ -52,11 +52,13 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             var ano = xmll.FindElement("ano").Value;
             var nNFIni = Convert.ToInt32(xmll.FindElement("nCTIni").Value);
             var nNFFin = Convert.ToInt32(xmll.FindElement("nCTFin").Value);
-            var documentKey = xmll.FindElement("chCTe").Value;
             // A four-digit year is cut to its last two digits; for example, 2019 becomes 19. Any
             // other length is kept as read.
             if (ano.Length == 4)
                 ano = ano.Substring(2, 2);
+            // The return carries no key: the numbers' keys begin with cUF, year and month (not read by the lookup), CNPJ,
+            // model and series.
+            var documentKey = cUF.ToString("00") + ano + "01" + CNPJ + mod.ToString("00") + serie.ToString("000");
 
             // One record per number from nCTIni through nCTFin inclusive; if the start is greater
             // than the end, the loop does not run and the list comes back empty.
@@ -76,7 +78,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                     TpAmb = tpAmb == 1 ? AmbientTypeEnum.Producao : AmbientTypeEnum.Homologacao
                 };
 
-                // The lookup key is the chCTe value followed by the number padded to nine digits;
+                // The lookup key is that key start followed by the number padded to nine digits;
                 // for example, number 123 gives the suffix 000000123.
                 var logDoc = _databaseAccessFacade.InvokeSingleMethod(() => _pool.LogDocumentService.FindLogDocumentByDocumentNumber(jobId, documentKey + nDoc.ToString().PadLeft(9, '0')));
                 // A record whose log document is missing or has a negative Id is still added, with

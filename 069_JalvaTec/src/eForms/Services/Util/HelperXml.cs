@@ -117,7 +117,8 @@ namespace JalvaTec.Services.Util
                 model = key.Substring(20, 2);
                 serie = key.Substring(22, 3);
                 docNumber = key.Substring(25, 9);
-                tpEmis = key.Substring(34, 1);
+                // A key up to its number (34 digits) has no emission type.
+                tpEmis = key.Length > 34 ? key.Substring(34, 1) : string.Empty;
                 return true;
             }
             catch (ArgumentOutOfRangeException)
