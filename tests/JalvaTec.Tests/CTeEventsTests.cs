@@ -13,6 +13,10 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Event;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Job;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
 using JalvaTec.Services.Util;
+using JalvaTec.eForms.New.Core.Business.Impl.Cache;
+using JalvaTec.eForms.New.Core.Business.Impl.Manager.Instance;
+using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.ADe;
+using JalvaTec.eForms.New.CTeServices.Manager.ADe;
 using MySql.Data.MySqlClient;
 using NHibernate;
 using SefazStandIn;
@@ -264,6 +268,43 @@ namespace JalvaTec.Tests
             }
             finally
             {
+                Clean(jobId);
+            }
+        }
+
+        // N2, AD-e: with the job set to reject documents when the AD-e is out of reach, a CT-e put in the AD-e send
+        // queue (as the send processor does), the AD-e send service not answering, is rejected by the AD-e, its process
+        // ends in error and the AD-e is marked offline for the environment.
+        [Fact]
+        public void ADe_Unreachable_DocumentRejected()
+        {
+            var key = Key(7441);
+            var cte = "<CTe xmlns=\"http://www.portalfiscal.inf.br/cte\"><infCte Id=\"CTe" + key + "\" versao=\"4.00\"/></CTe>";
+            var jobId = Rows(7440, key, (int)ProcessorEnum.CTeSend, cte);
+            var job = Job(jobId, true);
+            job.JobConfigXmlObject.Fields.ADeContingencyOption = (int)ADeContingencyOptionEnum.RejectDocuments;
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            GeneralSettingsCache.ADeConfig.XmlObject.WebServicesHomolog.SendUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/ADe/EnviADe.asmx";
+            probe.Stop();
+            var context = CTeBatchTests.Context();
+            InstanceManager.InstanceIsAlive = true;
+            try
+            {
+                var queue = (IADeQueueManager)context.GetObject("ADeQueueManager", new object[] { job });
+                var dto = new CTeProcessorDTO { TorrelioJob = job, LogDocID = 7440, ProcessDataID = 7441, ProcessID = 7442, DocumentKey = "CTe" + key, eXml = cte,
+                                                OutputConnection = job.TorrelioLinkComponent.OutputConnection };
+                using (new SessionScope((ISessionFactory)context.GetObject("NHibernateSessionFactory"), true))
+                    queue.AddProcessorToSend((IProcessor)context.GetObject("CTeSendProcessor", new object[] { dto }));
+                for (var i = 0; i < 100 && Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7442")) != (long)ProcessStatusEnum.Error; i++)
+                    System.Threading.Thread.Sleep(200);
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7440 AND KIND = " + (int)LogDocumentStatusEnum.RejectedByADe)));
+                Assert.Equal((long)ProcessStatusEnum.Error, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7442")));
+                Assert.False(ADeStatusManager.GetInstance().IsADeOnline(job));
+            }
+            finally
+            {
+                InstanceManager.InstanceIsAlive = false;
                 Clean(jobId);
             }
         }

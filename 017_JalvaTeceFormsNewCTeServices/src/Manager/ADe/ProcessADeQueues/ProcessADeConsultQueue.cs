@@ -35,6 +35,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
             while (ConnectorServiceThreadManager.Instance.ThreadIsAlive(ThreadNamesConstants.ADeConsultQueue(_caller.CteJob.Id))
                    && Core.Business.Impl.Manager.Instance.InstanceManager.InstanceIsAlive)
             {
+                // One session per item, as the other queue threads of the service hold.
+                using (Core.Business.Impl.Util.SessionHelper.CreateSessionScope())
                 try
                 {
                     lock (_caller.LockProcessorsToConsult)

@@ -36,6 +36,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
             while (ConnectorServiceThreadManager.Instance.ThreadIsAlive(ThreadNamesConstants.ADeReturnQueue(_caller.CteJob.Id))
                    && Core.Business.Impl.Manager.Instance.InstanceManager.InstanceIsAlive)
             {
+                // One session per item, as the other queue threads of the service hold.
+                using (Core.Business.Impl.Util.SessionHelper.CreateSessionScope())
                 try
                 {
                     // Same idle rule as the consult thread: shut down after 10 minutes with an

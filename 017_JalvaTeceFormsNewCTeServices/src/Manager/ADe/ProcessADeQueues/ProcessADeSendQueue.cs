@@ -26,6 +26,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
         {
             while (ConnectorServiceThreadManager.Instance.ThreadIsAlive(ThreadNamesConstants.ADeSendQueue(_caller.CteJob.Id)) && InstanceManager.InstanceIsAlive)
             {
+                // One session per item, as the other queue threads of the service hold.
+                using (Core.Business.Impl.Util.SessionHelper.CreateSessionScope())
                 try
                 {
                     lock (_caller.LockProcessorsToSend)
