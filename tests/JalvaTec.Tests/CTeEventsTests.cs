@@ -109,9 +109,12 @@ namespace JalvaTec.Tests
                                           TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
         }
 
+        /// <summary>The test's own SQL, out of the engine sessions' connection pool.</summary>
+        private static readonly string Direct = NewCoreDatabase.ConnectionString + ";Pooling=false";
+
         private static object Scalar(string sql)
         {
-            using (var conn = new MySqlConnection(NewCoreDatabase.ConnectionString))
+            using (var conn = new MySqlConnection(Direct))
             {
                 conn.Open();
                 using (var cmd = new MySqlCommand(sql, conn))
@@ -124,7 +127,7 @@ namespace JalvaTec.Tests
         {
             CTeBatchTests.Context();
             var stored = new TorrelioCteJobVO { JobConfigXmlObject = new JobConfigXmlVO(), AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
-            using (var conn = new MySqlConnection(NewCoreDatabase.ConnectionString))
+            using (var conn = new MySqlConnection(Direct))
             {
                 conn.Open();
                 var cmd = new MySqlCommand("INSERT INTO TBNDDJOB (JOBNAME, KIND, CONFIGXML, AUTOMATICFIELDS, POWERBICONFIG, CTEFORMULARYXML) VALUES ('cte-events', @kind, @config, @automatic, @powerbi, @formulary); SELECT LAST_INSERT_ID()", conn);
@@ -152,7 +155,7 @@ namespace JalvaTec.Tests
 
         private static void Clean(long jobId)
         {
-            using (var conn = new MySqlConnection(NewCoreDatabase.ConnectionString))
+            using (var conn = new MySqlConnection(Direct))
             {
                 conn.Open();
                 var cmd = new MySqlCommand("DELETE FROM TBEVENT WHERE LOGDOCID IN (SELECT LOGDOCID FROM TBLOGDOCUMENT WHERE JOBID = @job); "

@@ -32,7 +32,9 @@ namespace JalvaTec.eForms.New.NHibernateSessionFactory.SessionFactory.MySqlStrat
             // A table whose ids the engine draws from its sequence on MariaDB (the MySQL DAOs) gets them from that
             // sequence here too; the other tables keep their AUTO_INCREMENT (native).
             var sequences = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
-            using (var connection = new MySql.Data.MySqlClient.MySqlConnection(config.GetProperty(global::NHibernate.Cfg.Environment.ConnectionString)))
+            // (Out of the sessions' connection pool.)
+            var metadata = new MySql.Data.MySqlClient.MySqlConnectionStringBuilder(config.GetProperty(global::NHibernate.Cfg.Environment.ConnectionString)) { Pooling = false };
+            using (var connection = new MySql.Data.MySqlClient.MySqlConnection(metadata.ConnectionString))
             using (var command = new MySql.Data.MySqlClient.MySqlCommand("SELECT TABLE_NAME FROM information_schema.TABLES WHERE TABLE_TYPE = 'SEQUENCE' AND TABLE_SCHEMA = DATABASE()", connection))
             {
                 connection.Open();
