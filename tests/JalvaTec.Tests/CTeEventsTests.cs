@@ -195,7 +195,7 @@ namespace JalvaTec.Tests
             {
                 RunProcessor("CTeCancelEventProcessor", EventDto(Job(jobId, true), 7400, key, EventEnum.CTeCanc, xml));
                 Assert.Equal(135L, Convert.ToInt64(Scalar("SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = 7400")));
-                Assert.NotNull(Scalar("SELECT NPROT FROM TBEVENT WHERE LOGDOCID = 7400"));
+                Assert.IsType<long>(Scalar("SELECT NPROT FROM TBEVENT WHERE LOGDOCID = 7400"));
                 Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7400 AND KIND = " + (int)LogDocumentStatusEnum.EventAuthorized)));
             }
             finally
@@ -239,7 +239,7 @@ namespace JalvaTec.Tests
             {
                 RunProcessor("CTeCCeEventProcessor", EventDto(Job(jobId, true), 7420, key, EventEnum.CTeCCe, xml));
                 Assert.Equal(135L, Convert.ToInt64(Scalar("SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = 7420")));
-                Assert.NotNull(Scalar("SELECT NPROT FROM TBEVENT WHERE LOGDOCID = 7420"));
+                Assert.IsType<long>(Scalar("SELECT NPROT FROM TBEVENT WHERE LOGDOCID = 7420"));
                 Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7420 AND KIND = " + (int)LogDocumentStatusEnum.ProcessedEvent)));
             }
             finally
