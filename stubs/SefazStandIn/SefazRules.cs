@@ -48,10 +48,13 @@ namespace SefazStandIn
                     return Batch(request, family);
                 case "CTe":
                 case "MDFe":
-                    // Synchronous reception: one document, answered at once.
+                    // Synchronous reception: one document, answered at once; a CT-e's answer carries its protocol's status.
                     var tpAmb = Text(request, "tpAmb") ?? "2";
-                    return Ret(request, family, Tag("tpAmb", tpAmb) + Tag("verAplic", VerAplic) + Tag("cStat", "104") + Tag("xMotivo", "Lote processado")
-                        + Tag("cUF", Text(request, "cUF")) + Tag("dhRecbto", Now()) + Authorise(request, family, tpAmb));
+                    var prot = Authorise(request, family, tpAmb);
+                    var protDoc = Parse(prot);
+                    return Ret(request, family, Tag("tpAmb", tpAmb) + Tag("verAplic", VerAplic)
+                        + (family == CTe ? Tag("cStat", Text(protDoc, "cStat")) + Tag("xMotivo", Text(protDoc, "xMotivo")) : Tag("cStat", "104") + Tag("xMotivo", "Lote processado"))
+                        + Tag("cUF", Text(request, "cUF")) + Tag("dhRecbto", Now()) + prot);
                 case "consReciNFe":
                 case "consReciCTe":
                 case "consReciMDFe":
@@ -232,9 +235,9 @@ namespace SefazStandIn
             var last = family == NFe ? "nNFFin" : "nCTFin";
             int ini = 0, fin = 0, serie;
             string cStat, xMotivo;
-            // The Id is "ID" + cUF + ano + CNPJ + mod + serie (3) + first and last numbers (9 each), and it is signed.
+            // The Id is "ID" + cUF + ano (NF-e only) + CNPJ + mod + serie (3) + first and last numbers (9 each), and it is signed.
             var valid = int.TryParse(Text(inf, first), out ini) && int.TryParse(Text(inf, last), out fin) && ini <= fin && int.TryParse(Text(inf, "serie"), out serie)
-                && inf.GetAttribute("Id") == "ID" + Text(inf, "cUF") + Text(inf, "ano") + Text(inf, "CNPJ") + Text(inf, "mod") + serie.ToString("000") + ini.ToString("000000000") + fin.ToString("000000000");
+                && inf.GetAttribute("Id") == "ID" + Text(inf, "cUF") + (family == NFe ? Text(inf, "ano") : "") + Text(inf, "CNPJ") + Text(inf, "mod") + serie.ToString("000") + ini.ToString("000000000") + fin.ToString("000000000");
             if (!valid)
             {
                 cStat = "225"; xMotivo = "Rejeição: Falha no Schema XML da inutilização";
@@ -287,6 +290,13 @@ namespace SefazStandIn
         private string NewProt(string key)
         {
             return "1" + key.Substring(0, 2) + DateTime.Now.ToString("yy") + (++_sequence).ToString("D10");
+        }
+
+        private static XmlElement Parse(string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            return doc.DocumentElement;
         }
 
         private static string Ret(XmlElement request, Family family, string content)

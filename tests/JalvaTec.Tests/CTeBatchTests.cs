@@ -32,18 +32,29 @@ namespace JalvaTec.Tests
         {
             if (_context != null && ApplicationContextManager.DefaultContext == _context)
                 return _context;
-            // The column additions of setup/schema/eforms_updates.sql (idempotent) the job and log document mappings read, and
-            // the process ids of eforms_znewcore.sql.
+            // The column additions of setup/schema/eforms_updates.sql (idempotent) the job and log document mappings read.
             var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "setup", "schema")))
                 dir = dir.Parent;
             using (var conn = new MySql.Data.MySqlClient.MySqlConnection(NewCoreDatabase.ConnectionString))
             {
                 conn.Open();
-                foreach (var file in new[] { "eforms_updates.sql", "eforms_znewcore.sql" })
-                    using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", file)), conn))
-                        cmd.ExecuteNonQuery();
+                using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_updates.sql")), conn))
+                    cmd.ExecuteNonQuery();
+                // The sequences the session factory draws the ids of the process, event and log document tables from.
+                new MySql.Data.MySqlClient.MySqlScript(conn, System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_sequences.sql"))).Execute();
             }
+            _context = ApplicationContextManager.CreateContext("cte-batch-017-" + ++_contexts, Data(), true);
+            if (GeneralSettings.Instance.CentralConfig == null)
+                GeneralSettings.Instance.CentralConfig = new JalvaTec.eForms.Services.Business.Config.ConfigCentralVO();
+            using (new SessionScope((ISessionFactory)_context.GetObject("NHibernateSessionFactory"), true))
+                GeneralSettingsCache.LoadCache();
+            return _context;
+        }
+
+        /// <summary>The New Connector's modules with the CTe engine ones, on the test database.</summary>
+        internal static ApplicationContextData Data()
+        {
             var data = new ApplicationContextData { ConnectionString = NewCoreDatabase.ConnectionString, DBProviderKind = DBProvidersEnum.MySql };
             data.ConfigurationLocations.Add(@"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"">"
                 + @"<object id=""TableName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value></value></constructor-arg></object>"
@@ -54,14 +65,9 @@ namespace JalvaTec.Tests
             foreach (var module in new[] { "Services", "Utils", "Facades", "Managers", "Processor" })
                 data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business/JalvaTec.eForms.New.Core.Business.Module/" + module + ".xml");
             data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.Core.Business.NHibernate.DAO/JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Module/Dao.xml");
-            foreach (var module in new[] { "CTeUtils", "CTeManagers", "CTeProcessors" })
+            foreach (var module in new[] { "CTeUtils", "CTeManagers", "CTeProcessors", "CTeAdapters" })
                 data.ConfigurationLocations.Add("assembly://JalvaTec.eForms.New.CTeServices/JalvaTec.eForms.New.CTeServices.Module/" + module + ".xml");
-            _context = ApplicationContextManager.CreateContext("cte-batch-017-" + ++_contexts, data, true);
-            if (GeneralSettings.Instance.CentralConfig == null)
-                GeneralSettings.Instance.CentralConfig = new JalvaTec.eForms.Services.Business.Config.ConfigCentralVO();
-            using (new SessionScope((ISessionFactory)_context.GetObject("NHibernateSessionFactory"), true))
-                GeneralSettingsCache.LoadCache();
-            return _context;
+            return data;
         }
 
         // N1, batch step: with no SEFAZ address to reach, the send fails; the batch is not sent (no document is

@@ -374,7 +374,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             return document.ToString();
         }
 
-        private void FillLogDocumentValues(string eXml, ProcessorEnum eventProcessType, Register objRegister, Business.Model.VO.Process.ProcessVO process, LogDocumentVO logDoc)
+        protected void FillLogDocumentValues(string eXml, ProcessorEnum eventProcessType, Register objRegister, Business.Model.VO.Process.ProcessVO process, LogDocumentVO logDoc)
         {
             string docNumber;
             string accessKey = objRegister.Value;
@@ -422,7 +422,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // These kinds are logged with no pending status. Inutilization is in this group except
             // for NFCe inutilization, which stays Finalized.
-            if (JalvaTec.eForms.New.Core.Util.Extension.IsEqualsAny(process.Kind, ProcessorEnum.DCE_INTEGRATION, ProcessorEnum.NFSE, ProcessorEnum.IMPRESSION, ProcessorEnum.FORM_ARCHIVE_INTEGRATION, ProcessorEnum.NFSE_CANCELLATION, ProcessorEnum.CTE_INTEGRATION, ProcessorEnum.MDFE_INTEGRATION, ProcessorEnum.CTE_NORMATIVA58, ProcessorEnum.NFCE_INTEGRATION)
+            if (JalvaTec.eForms.New.Core.Util.Extension.IsEqualsAny(process.Kind, ProcessorEnum.DCE_INTEGRATION, ProcessorEnum.NFSE, ProcessorEnum.IMPRESSION, ProcessorEnum.FORM_ARCHIVE_INTEGRATION, ProcessorEnum.NFSE_CANCELLATION, ProcessorEnum.CTeSend, ProcessorEnum.MDFE_INTEGRATION, ProcessorEnum.CTE_NORMATIVA58, ProcessorEnum.NFCE_INTEGRATION)
                 || process.Kind == ProcessorEnum.INUTILIZATION && eventProcessType != ProcessorEnum.NFCE_INUTILIZATION)
             {
                 pendingStatus = LogDocumentPendingStatusEnum.SendPending;
