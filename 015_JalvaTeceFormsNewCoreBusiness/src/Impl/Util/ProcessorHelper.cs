@@ -285,6 +285,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
                     formsReceiveProcessDic[printJob] = process;
                 }
+
+                // The print-confirmation processes are written before their print jobs go to the print control (ids
+                // drawn from a sequence leave the insert to the flush).
+                SessionHelper.GetCurrentSession().Flush();
             }
         }
 
