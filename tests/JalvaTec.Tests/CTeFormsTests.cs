@@ -34,8 +34,15 @@ namespace JalvaTec.Tests
     /// control (PrintControlManager) stores what the impression control reported for it.
     /// </summary>
     [Collection("New Core database")]
-    public class CTeFormsTests
+    public class CTeFormsTests : IDisposable
     {
+        // The connections the engine's threads took stay pooled; the pool is left as the tests found it (other tests
+        // of the collection read LAST_INSERT_ID() back on the next pooled connection).
+        public void Dispose()
+        {
+            MySql.Data.MySqlClient.MySqlConnection.ClearAllPools();
+        }
+
         private const string Key = "CTe35191211222333000181570010000000111000000010";
 
         private static ISessionFactory Factory(ApplicationContext context)
