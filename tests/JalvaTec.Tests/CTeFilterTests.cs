@@ -46,11 +46,6 @@ namespace JalvaTec.Tests
 
         private static TorrelioCteJobVO Job(ISession session)
         {
-            // The identity ids the filter's stores draw (setup/schema/eforms_znewcore_ids.sql).
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "setup", "schema")))
-                dir = dir.Parent;
-            session.CreateSQLQuery(File.ReadAllText(Path.Combine(dir.FullName, "setup", "schema", "eforms_znewcore_ids.sql"))).ExecuteUpdate();
             var connection = new CteConnectionVO { ConfigXmlObject = new CteConnectionConfigXmlVO(), Id = 7360, Uf = 35, ConnectionCte400 = true, AmbientType = 2 };
             var job = new TorrelioCteJobVO { JobName = "cte-filter", CertficateName = "cert-cte-filter", EncodeType = JobEncodeTypeEnum.UTF8, JobConfigXmlObject = new JobConfigXmlVO(),
                                              AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO(),

@@ -39,16 +39,6 @@ namespace JalvaTec.Tests
         private static ApplicationContext Context()
         {
             var context = CTeBatchTests.Context();
-            // What the engine writes on MariaDB beside the batch tests (setup/schema/eforms_znewconnector.sql).
-            var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "setup", "schema")))
-                dir = dir.Parent;
-            using (var conn = new MySql.Data.MySqlClient.MySqlConnection(NewCoreDatabase.ConnectionString))
-            {
-                conn.Open();
-                using (var cmd = new MySql.Data.MySqlClient.MySqlCommand(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "setup", "schema", "eforms_znewconnector.sql")), conn))
-                    cmd.ExecuteNonQuery();
-            }
             if (!ApplicationContextManager.ContextExists("Receive"))
             {
                 var data = CTeBatchTests.Data();
