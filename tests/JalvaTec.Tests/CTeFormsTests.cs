@@ -102,6 +102,18 @@ namespace JalvaTec.Tests
                                            XmlData = @"<?xml version=""1.0""?><XMLDataFile><Groups><Group name=""CTe""><Field name=""nCT"">11</Field></Group></Groups></XMLDataFile>" };
         }
 
+        // The instance is alive, as the host keeps it (another test may have stopped it), and the forms batch thread
+        // (GLF) is started anew by the engine: a loop an earlier test left, or one the stopped instance ended, is let go.
+        private static void StartInstance()
+        {
+            InstanceManager.InstanceIsAlive = true;
+            if (ConnectorServiceThreadManager.Instance.ThreadIsAlive("GLF"))
+            {
+                ConnectorServiceThreadManager.Instance.RemoveThread("GLF");
+                Thread.Sleep(6000);
+            }
+        }
+
         // The print control's thread (GCI) is the test's own: its name is taken so that adding a print job starts no
         // thread, and RunPrintControl runs PrintControlManager.Start until no job is left (it then gives the name up).
         private static void TakePrintControlThread()
@@ -140,6 +152,7 @@ namespace JalvaTec.Tests
         public void QueuedFormsProcess_IsPrintedIntoTheFormsFolder_AndStoredPrintedOnceConfirmed()
         {
             var context = CTeBatchTests.Context();
+            StartInstance();
             var folder = Path.Combine(Path.GetTempPath(), "cte-forms-" + Guid.NewGuid().ToString("N"));
             var factory = Factory(context);
             using (new SessionScope(factory, true))
@@ -195,6 +208,7 @@ namespace JalvaTec.Tests
         public void PrintJobNeverConfirmed_IsAbortedAfterTheConfiguredTime()
         {
             var context = CTeBatchTests.Context();
+            StartInstance();
             var factory = Factory(context);
             using (new SessionScope(factory, true))
             {
@@ -227,6 +241,7 @@ namespace JalvaTec.Tests
         public void EarlyPrintConfirmation_StoresPrintedWhenTheBatchIsPrinted()
         {
             var context = CTeBatchTests.Context();
+            StartInstance();
             var folder = Path.Combine(Path.GetTempPath(), "cte-forms-" + Guid.NewGuid().ToString("N"));
             var factory = Factory(context);
             var settings = JalvaTec.eForms.New.Core.Business.Impl.Cache.GeneralSettingsCache.GeneralSettingsConfig.XmlObject;
