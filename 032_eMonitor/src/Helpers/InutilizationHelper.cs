@@ -16,21 +16,7 @@ namespace eMonitor.Helpers
         public static string GenerateInuXmlNFe(int ambientType, int uf, short year, string cnpj, int serie, long initialNumber, long finalNumber, string justify, string cabVersion, out string inutId)
         {
             inutId = string.Format("ID{0:00}{1:00}{2}55{3:000}{4:000000000}{5:000000000}", uf, year, cnpj, serie, initialNumber, finalNumber);
-
-            return @"<?xml version=""1.0"" encoding=""UTF-8""?>"
-                + "<inutNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + cabVersion + "\">"
-                + "<infInut Id=\"" + inutId + "\">"
-                + "<tpAmb>" + ambientType + "</tpAmb>"
-                + "<xServ>INUTILIZAR</xServ>"
-                + "<cUF>" + uf.ToString("00") + "</cUF>"
-                + "<ano>" + year.ToString("00") + "</ano>"
-                + "<CNPJ>" + cnpj + "</CNPJ>"
-                + "<mod>55</mod>"
-                + "<serie>" + serie + "</serie>"
-                + "<nNFIni>" + initialNumber + "</nNFIni>"
-                + "<nNFFin>" + finalNumber + "</nNFFin>"
-                + "<xJust>" + SecurityElement.Escape(justify) + "</xJust>"
-                + "</infInut></inutNFe>";
+            return GenerateInuXml("NFe", "55", ambientType, uf, year, cnpj, serie, initialNumber, finalNumber, justify, cabVersion, inutId);
         }
 
         /// <summary>
@@ -41,21 +27,27 @@ namespace eMonitor.Helpers
         public static string GenerateInuXmlCTe(int ambientType, int uf, short year, string cnpj, int serie, long initialNumber, long finalNumber, string justify, string cabVersion, out string inutId)
         {
             inutId = string.Format("ID{0:00}{1}57{2:000}{3:000000000}{4:000000000}", uf, cnpj, serie, initialNumber, finalNumber);
+            return GenerateInuXml("CTe", "57", ambientType, uf, year, cnpj, serie, initialNumber, finalNumber, justify, cabVersion, inutId);
+        }
 
+        /// <summary>The inut{NFe|CTe} request of a document family (its root and namespace, by name, and model).</summary>
+        private static string GenerateInuXml(string family, string model, int ambientType, int uf, short year, string cnpj, int serie, long initialNumber, long finalNumber, string justify, string cabVersion, string inutId)
+        {
+            string number = family == "NFe" ? "nNF" : "nCT";
             return @"<?xml version=""1.0"" encoding=""UTF-8""?>"
-                + "<inutCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"" + cabVersion + "\">"
+                + "<inut" + family + " xmlns=\"http://www.portalfiscal.inf.br/" + family.ToLowerInvariant() + "\" versao=\"" + cabVersion + "\">"
                 + "<infInut Id=\"" + inutId + "\">"
                 + "<tpAmb>" + ambientType + "</tpAmb>"
                 + "<xServ>INUTILIZAR</xServ>"
                 + "<cUF>" + uf.ToString("00") + "</cUF>"
                 + "<ano>" + year.ToString("00") + "</ano>"
                 + "<CNPJ>" + cnpj + "</CNPJ>"
-                + "<mod>57</mod>"
+                + "<mod>" + model + "</mod>"
                 + "<serie>" + serie + "</serie>"
-                + "<nCTIni>" + initialNumber + "</nCTIni>"
-                + "<nCTFin>" + finalNumber + "</nCTFin>"
+                + "<" + number + "Ini>" + initialNumber + "</" + number + "Ini>"
+                + "<" + number + "Fin>" + finalNumber + "</" + number + "Fin>"
                 + "<xJust>" + SecurityElement.Escape(justify) + "</xJust>"
-                + "</infInut></inutCTe>";
+                + "</infInut></inut" + family + ">";
         }
     }
 }
