@@ -15,12 +15,9 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.LogDocument;
 using JalvaTec.eForms.New.Core.Business.Model.VO.Process;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Adapter;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Facade;
-using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Integration;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Pools.Services;
 using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Processor;
-using JalvaTec.eForms.New.Core.IBusiness.Interfaces.Util;
 using JalvaTec.eForms.New.Core.Util;
-using JalvaTec.eForms.New.ICTeServices.Interfaces.Util;
 using JalvaTec.eForms.New.SpringFactory;
 using JalvaTec.eFormsMessages;
 using JalvaTec.Services.Util;
@@ -72,15 +69,6 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         protected override void ProcessFilter()
         {
-            _xmlHelperCTe = (IXmlHelperCTe)SpringContextManager.Instance.GetObject("XmlHelperCTe");
-            _eventsHelperCTe = (IEventsHelperCTe)SpringContextManager.Instance.GetObject("EventsHelperCTe");
-            _processorHelper = (IProcessorHelper)SpringContextManager.Instance.GetObject("ProcessorHelper");
-            _processorHelperCTe = (IProcessorHelperCTe)SpringContextManager.Instance.GetObject("ProcessorHelperCTe");
-            _outputConnectionHelper = (IOutputConnectionHelper)SpringContextManager.Instance.GetObject("OutputConnectionHelper");
-            _xmlDataHelper = (IXmlDataHelper)SpringContextManager.Instance.GetObject("XmlDataHelper");
-            _technicalManagerHelperCTe = (ITechnicalManagerHelper)SpringContextManager.Instance.GetObject("TechnicalManagerHelperCTe");
-            _erpIntegrationManager = (IERPIntegrationManager)SpringContextManager.Instance.GetObject("ERPIntegrationManager");
-
             var job = _filterProcessor.TorrelioJob;
             _connection = job.TorrelioLinkComponent.OutputConnection as CteConnectionVO;
             _inputFileName = _filterProcessor.InputFileName + ".filter";
