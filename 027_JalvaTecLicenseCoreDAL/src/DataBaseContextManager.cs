@@ -97,11 +97,9 @@ namespace JalvaTec.License.Core.DAL
                         case DBProviders.OracleMS:
                             provider = new OracleProvider();
                             break;
-#if !NO_INFORMIX_DRIVER
                         case DBProviders.INFORMIX:
                             provider = new DAL.Informix.InformixProvider();
                             break;
-#endif
                         case DBProviders.MySql:
                             provider = new DAL.MySql.MySqlProvider();
                             break;

@@ -1,6 +1,4 @@
-#if !NO_INFORMIX_DRIVER
 using IBM.Data.Informix;
-#endif
 using System;
 using System.Data;
 
@@ -190,12 +188,10 @@ namespace JalvaTec.License.Core.DAL
 
             command.CommandType = commandType;
 
-#if !NO_INFORMIX_DRIVER
             if (dbconnection is IfxConnection)
             {
                 commandText = PrepareInformixCommand(dbconnection, transaction, commandType, commandText, timeout);
             }
-#endif
 
             command.CommandText = commandText;
 
