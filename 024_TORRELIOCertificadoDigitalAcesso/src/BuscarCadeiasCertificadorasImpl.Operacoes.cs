@@ -129,7 +129,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                 {
                     // An unreachable service is tolerated here: the list stays empty and only the
                     // store certificates are processed.
-                    mensagemDeResposta = await _httpClient.Get(_webApiUrl + $"/api/certificados/buscarTodosCertificados");
+                    mensagemDeResposta = await _httpClient.Get(_webApiUrl + $"/api/Certificado/BuscarCertificadosAsync");
                 }
                 catch (Exception ex)
                 {
@@ -146,7 +146,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
 
                     // Deserializing "null" yields null, which would make the Any() check below
                     // throw and end in the outer catch.
-                    certificadosDaWebApi = JsonConvert.DeserializeObject<IEnumerable<CertificadoVO>>(conteudoRetornoWebApi);
+                    certificadosDaWebApi = JsonConvert.DeserializeObject<CertificadosGetResposta>(conteudoRetornoWebApi)?.Certificados;
                 }
 
                 if(!certificadosDaWebApi.Any())

@@ -3,6 +3,8 @@ using Newtonsoft.Json;
 using TORRELIO.CertificadoDigital.Cliente;
 using TORRELIO.CertificadoDigital.Cliente.VO;
 using TORRELIO.CertificadoDigital.Store;
+using TORRELIO.Certificado.Sdk.Consulta.Dto;
+using TORRELIO.MicroServico.Base.Criptografia.CriptografiaAES;
 using TORRELIO.MicroServico.Base.Logs;
 using System;
 using System.Net.Http;
@@ -59,7 +61,10 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
 
 
                 var httpClient = httpClientFactory.CreateClient();
-                this._log?.Debug($"Buscando certificado na WebApi com o CNPJ {cnpj} na api {this._webApiUrl}/api/certificados/BuscarCertificadoPorCnpj?cnpj={cnpj}");
+                // A CNPJ of up to 8 digits is a root (its leading zeros lost in the long) and goes to
+                // the API's root route.
+                var rota = cnpj.ToString().Length > 8 ? $"BuscarCertificadoPorCnpjAsync?cnpjEmpresa={cnpj}" : $"BuscarCertificadoPorCnpjRaizAsync?cnpjRaizEmpresa={cnpj}";
+                this._log?.Debug($"Buscando certificado na WebApi com o CNPJ {cnpj} na api {this._webApiUrl}/api/Certificado/{rota}");
 
                 HttpResponseMessage mensagenDeResposta = null;
                 try
@@ -67,7 +72,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                     // This Get is called on the factory, not on the client created above. The
                     // blocking .Result turns a transport failure into an AggregateException, which
                     // the catch only logs.
-                    mensagenDeResposta = httpClientFactory.Get(this._webApiUrl+ $"/api/certificados/BuscarCertificadoPorCnpj?cnpj={cnpj}").Result;
+                    mensagenDeResposta = httpClientFactory.Get(this._webApiUrl+ $"/api/Certificado/{rota}").Result;
 
                 }
                 catch (Exception ex)
@@ -262,7 +267,11 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
 
                 this._log?.Debug("Transformando retorno da WebApi em objeto");
                 //transforma o conteudo que retorna em string da webapi em um objeto json e pegar o certificado
-                var credencial = JsonConvert.DeserializeObject<PesquisaCertificadoDigitalRespostaPfx>(conteudoDoRetorno);
+                // The API's answer (the certificate SDK's CertificadoSdk): the PFX and its password
+                // encrypted with the API's AES key, the PFX in Base64.
+                var credencial = JsonConvert.DeserializeObject<CertificadoSdk>(conteudoDoRetorno);
+                var criptografiaAES = this._serviceProvider.GetService<ICriptografiaAES>();
+                var certificadoPfx = criptografiaAES.DecryptBytes(Convert.FromBase64String(credencial.CertificadoCriptografado));
 
 
                 this._log?.Debug("Criando um objeto do tipo X509 para retornar");
@@ -273,12 +282,12 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                 if (!string.IsNullOrWhiteSpace(credencial.Senha))
                 {
                     this._log?.Debug("Descriptografando a senha");
-                    credencial.Senha = VO.Cryptography.Decrypt(VO.Cryptography.DefaultKey, credencial.Senha);
-                    certificado = new X509Certificate2(credencial.CertificadoPfx, credencial.Senha);
+                    credencial.Senha = criptografiaAES.DecryptString(credencial.Senha);
+                    certificado = new X509Certificate2(certificadoPfx, credencial.Senha);
                 }
                 else
                 {
-                    certificado = new X509Certificate2(credencial.CertificadoPfx);
+                    certificado = new X509Certificate2(certificadoPfx);
                 }
 
                 return new CertificadoCache() { 

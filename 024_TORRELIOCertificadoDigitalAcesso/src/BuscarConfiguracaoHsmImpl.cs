@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using TORRELIO.CertificadoDigital.Cliente;
 using TORRELIO.CertificadoDigital.Cliente.VO;
 using TORRELIO.CertificadoDigital.Store;
+using TORRELIO.Certificado.Sdk.Consulta.Dto;
 using TORRELIO.MicroServico.Base.Logs;
 using System;
 using System.Net.Http;
@@ -56,7 +57,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                     // A communication failure is swallowed and only logged. The caller then gets
                     // null, exactly as when no configuration exists, and cannot tell the two
                     // apart.
-                    mensagenDeResposta = httpClientFactory.Get(this._webApiUrl + $"/api/certificados/BuscarConfiguracaoHsm").Result;
+                    mensagenDeResposta = httpClientFactory.Get(this._webApiUrl + $"/api/Certificado/BuscarCredenciaisHsmAsync").Result;
                 }
                 catch (Exception ex)
                 {
@@ -78,7 +79,9 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                     this._log?.Debug("Transformando retorno da WebApi em objeto");
 
                     //transforma o conteudo que retorna em string da webapi em um objeto json com a configuração do hsm
-                    hsm = JsonConvert.DeserializeObject<ConfiguracaoHsmVO>(conteudoDoRetorno);
+                    // The API answers the reading and the persistence credentials; signing reads.
+                    var credenciais = JsonConvert.DeserializeObject<CredenciasHsmDto>(conteudoDoRetorno);
+                    hsm = new ConfiguracaoHsmVO { Endereco = credenciais.Endereco, Usuario = credenciais.UsuarioLeitura, Senha = credenciais.SenhaLeitura };
 
                 }
 

@@ -157,13 +157,13 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                 var _buscarTodosCertificadosStore = _serviceProvider.GetService<IBuscarTodosCertificadosStore>();
                 httpClient.CreateClient();
 
-                _log?.Debug($@"Buscando certificado na WebApi com o CNPJ {cnpj} na api {_webApiUrl}/api/Certificados/BuscarTodosCertificadosCnpj?cnpj={cnpj}");
+                _log?.Debug($@"Buscando certificado na WebApi com o CNPJ {cnpj} na api {_webApiUrl}/api/Certificado/BuscarCertificadoPorCnpjAsync?cnpjEmpresa={cnpj}");
 
                 HttpResponseMessage mensagemDeResposta = null;
 
                 try
                 {
-                    mensagemDeResposta = await httpClient.Get($"{_webApiUrl}" + ($@"/api/Certificados/BuscarTodosCertificadosCnpj?cnpj={cnpj}"));
+                    mensagemDeResposta = await httpClient.Get($"{_webApiUrl}" + ($@"/api/Certificado/BuscarCertificadoPorCnpjAsync?cnpjEmpresa={cnpj}"));
                 }
                 catch (Exception ex)
                 {
@@ -177,7 +177,8 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                     if (mensagemDeResposta.IsSuccessStatusCode)
                     {
                         _log?.Debug($@"Retorno de sucesso da WebApi");
-                        dadosDaWebApi = JsonConvert.DeserializeObject<IEnumerable<CertificadoVO>>(mensagemDeResposta.Content.ReadAsStringAsync().Result);
+                        // The API keeps one active certificate per company and answers it alone.
+                        dadosDaWebApi = new[] { JsonConvert.DeserializeObject<CertificadoVO>(mensagemDeResposta.Content.ReadAsStringAsync().Result) };
                     }
                 }
 
@@ -234,7 +235,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
 
                 try
                 {
-                    mensagemDeResposta = await httpClient.Get($"{_webApiUrl}/api/certificados/buscarTodosCertificados");
+                    mensagemDeResposta = await httpClient.Get($"{_webApiUrl}/api/Certificado/BuscarCertificadosAsync");
                 }
                 catch (Exception ex)
                 {
@@ -248,7 +249,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                     if (mensagemDeResposta.IsSuccessStatusCode)
                     {
                         _log?.Debug($@"Retorno de sucesso da WebApi");
-                        dadosDaWebApi = JsonConvert.DeserializeObject<IEnumerable<CertificadoVO>>(mensagemDeResposta.Content.ReadAsStringAsync().Result);
+                        dadosDaWebApi = JsonConvert.DeserializeObject<CertificadosGetResposta>(mensagemDeResposta.Content.ReadAsStringAsync().Result).Certificados;
                     }
                 }
 

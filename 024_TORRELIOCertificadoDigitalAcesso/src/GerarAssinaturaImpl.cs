@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Linq;
-using TORRELIO.CertificadoDigital.AcessoApi.VO;
+using TORRELIO.MicroServico.Base.Criptografia;
 using TORRELIO.CertificadoDigital.Cliente.VO;
 using TORRELIO.Certificado.Sdk.Consulta.Dto;
 using TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas.ComAtributo;
@@ -42,7 +42,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
             {
                 Endereco = configuracao.Endereco,
                 UsuarioLeitura = configuracao.Usuario,
-                SenhaLeitura = string.IsNullOrEmpty(configuracao.Senha) ? configuracao.Senha : Cryptography.Decrypt(Cryptography.DefaultKey, configuracao.Senha)
+                SenhaLeitura = CriptografiaPadrao.Descriptografar(configuracao.Senha)
             };
 
             return AssinaturaHsm.AssinarHsm(documento.ToString(SaveOptions.DisableFormatting), certificado.ChaveSenha,

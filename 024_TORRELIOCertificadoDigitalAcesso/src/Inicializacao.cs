@@ -1,5 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using TORRELIO.CertificadoDigital.Cliente;
+using TORRELIO.MicroServico.Base.Criptografia.CriptografiaAES;
 
 namespace TORRELIO.CertificadoDigital.AcessoApi
 {
@@ -16,9 +17,14 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
             services.AddTransient<IBuscarTodosCertificados>(c => new BuscarTodosCertificadosImpl(c, webApiUrl));
             services.AddTransient<IBuscarCadeiasCertificadoras>(c => new BuscarCadeiasCertificadorasImpl(c, webApiUrl));
             services.AddTransient<IBuscarConfiguracaoHsm>(c => new BuscarConfiguracaoHsmImpl(c, webApiUrl));
+            services.AddTransient<ISalvarCertificado>(c => new SalvarCertificadoImpl(c, webApiUrl));
+            services.AddTransient<ISalvaCertificadoECadeiasCertificadoras>(c => new SalvarCertificadoImpl(c, webApiUrl));
+            services.AddTransient<IValidarConexaoApi>(c => new ValidarConexaoApiImpl(c, webApiUrl));
             services.AddTransient<IDesativarCertificado, DesativarCertificadoImpl>();
             services.AddTransient<IGerarAssinatura, GerarAssinaturaImpl>();
             services.AddTransient<IGerarHash, GerarHashImpl>();
+            // The certificate API encrypts the PFX and password it sends and takes with this same key (its ChaveCriptografiaAES setting).
+            services.AdicionarCriptografiaAES("CHAVE_AES_16_CHR");
             return services;
         }
     }
