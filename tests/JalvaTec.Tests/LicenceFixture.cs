@@ -20,6 +20,9 @@ namespace JalvaTec.Tests
 
         public LicenseServerStub Server { get; }
 
+        private static readonly string[] Valores = { "ConnectionString", "Provider", "ServerURL" };
+        private readonly object[] _anteriores;
+
         public LicenceFixture()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -31,9 +34,11 @@ namespace JalvaTec.Tests
             Server = new LicenseServerStub(url);
             Server.Start();
 
-            // The registry values are stored the way RegistryUtil reads them back.
+            // The registry values are stored the way RegistryUtil reads them back; the ones found
+            // there (the setup's) are put back on Dispose.
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JalvaTec\License"))
             {
+                _anteriores = Array.ConvertAll(Valores, nome => key.GetValue(nome));
                 key.SetValue("ConnectionString", Encryption.Encrypt("ENCRYPTION_KEY_PLACEHOLDER", ConnectionString));
                 key.SetValue("Provider", "7");
                 key.SetValue("ServerURL", Encryption.Encrypt("ENCRYPTION_KEY_PLACEHOLDER", url + "WebServer.asmx"));
@@ -66,6 +71,14 @@ namespace JalvaTec.Tests
         public void Dispose()
         {
             Server.Stop();
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JalvaTec\License"))
+            {
+                for (var i = 0; i < Valores.Length; i++)
+                {
+                    if (_anteriores[i] == null) key.DeleteValue(Valores[i], false);
+                    else key.SetValue(Valores[i], _anteriores[i]);
+                }
+            }
         }
     }
 
