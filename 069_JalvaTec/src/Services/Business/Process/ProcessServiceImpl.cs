@@ -628,6 +628,8 @@ namespace JalvaTec.Services.Business.Process
             Write((provider, cnn, tran) =>
             {
                 var dao = (IProcessDAO)provider.GetDAO(DAOConst.ProcessDAO, cnn, tran);
+                // The stored registry process (database input) is done with its processes, as a file's is stored done.
+                dao.SetProcessStatus(registryProcessID, NewProcessStatus.Processed);
                 foreach (NewProcessVO process in lstProcess)
                 {
                     process.RegistryProcessID = registryProcessID;

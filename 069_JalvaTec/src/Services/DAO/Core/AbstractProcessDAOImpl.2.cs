@@ -501,11 +501,11 @@ namespace JalvaTec.Services.DAO.Core
             long processId = GetNewProcessID();
 
             // && binds tighter than ||, so a data row is written in two cases: a process that is
-            // not Registry, ColdUpdateRelated or IntegrationProcEventRule35 and has no data yet
+            // not ColdUpdateRelated or IntegrationProcEventRule35 and has no data yet
             // (ProcessDataID -1), or an EntrySearchEvents* process carrying a decompressed
             // document. The second case allocates a new ProcessDataID even when one is already
             // set.
-            if (!process.ProcessorType.IsEqualsAny(ProcessorEnum.Registry, ProcessorEnum.ColdUpdateRelated, ProcessorEnum.IntegrationProcEventRule35) && process.ProcessDataID == -1 ||
+            if (!process.ProcessorType.IsEqualsAny(ProcessorEnum.ColdUpdateRelated, ProcessorEnum.IntegrationProcEventRule35) && process.ProcessDataID == -1 ||
                 process.ProcessorType.IsEqualsAny(ProcessorEnum.EntrySearchEventsNFe, ProcessorEnum.EntrySearchEventsCTe, ProcessorEnum.EntrySearchEventsCTeOS) && !string.IsNullOrEmpty(process.DocumentDeCompressed))
             {
                 process.ProcessDataID = GetNewProcessDataID();
