@@ -96,6 +96,8 @@ namespace SefazStandIn
                         + (open.Count > 0 ? Tag("cStat", "111") + Tag("xMotivo", "Consulta não encerrados localizou MDF-e nessa situação")
                                           : Tag("cStat", "112") + Tag("xMotivo", "Consulta não encerrados não localizou MDF-e nessa situação"))
                         + Tag("cUF", Text(request, "cUF") ?? "") + string.Concat(open.Select(d => "<infMDFe>" + Tag("chMDFe", d.Key) + Tag("nProt", d.Prot) + "</infMDFe>")));
+                case "ListaSolicitacoes":
+                    return Recopi(request);
                 default:
                     throw new NotSupportedException("Serviço não atendido pelo substituto do SEFAZ: " + request.LocalName);
             }
@@ -272,6 +274,21 @@ namespace SefazStandIn
                 return false;
             }
             return true;
+        }
+
+        /// <summary>RECOPI (immune paper): a request whose origin and destination CNPJs are valid gets a control code, another its error.</summary>
+        private string Recopi(XmlElement request)
+        {
+            var answers = request.ChildNodes.OfType<XmlElement>().Where(e => e.LocalName == "Solicitacao").Select(s =>
+                new[] { "CNPJOrigem", "CNPJDestino" }.All(n => CnpjValid(Text(s, n)))
+                    ? "<Solicitacao>" + Tag("IdInterno", Text(s, "IdInterno")) + Tag("CodigoControle", (++_sequence).ToString("D12")) + "</Solicitacao>"
+                    : "<Solicitacao>" + Tag("IdInterno", Text(s, "IdInterno")) + Tag("ErroStatus", "2") + Tag("ErroDescricao", "CNPJ inválido") + "</Solicitacao>");
+            return Tag("SolicitarOperacaoLoteResult", "<ListaSolicitacoes xmlns=\"" + request.NamespaceURI + "\">" + string.Concat(answers) + "</ListaSolicitacoes>");
+        }
+
+        private static bool CnpjValid(string cnpj)
+        {
+            return cnpj != null && Regex.IsMatch(cnpj, "^[0-9]{14}$") && CheckDigit(cnpj.Substring(0, 12)) == cnpj[12] - '0' && CheckDigit(cnpj.Substring(0, 13)) == cnpj[13] - '0';
         }
 
         /// <summary>Access key check digit: modulo 11 with weights 2 to 9 from the right.</summary>
