@@ -230,7 +230,8 @@ namespace Infragistics.Win.UltraWinGrid
                 layoutRaised = false;
                 wrappers.Clear();
                 base.DataSource = null;
-                base.DataSource = value;
+                // A data set bound with no member shows its first table, as the UltraGrid does (and UltraCombo here).
+                base.DataSource = value is DataSet set && string.IsNullOrEmpty(DataMember) && set.Tables.Count > 0 ? set.Tables[0] : value;
                 if (value != null && base.Columns.Count > 0 && !layoutRaised) OnBound();
             }
         }
