@@ -23,12 +23,18 @@ namespace Infragistics.Win.UltraWinEditors
 
     public class UltraTextEditor : TextBox, ISupportInitialize
     {
-        public UltraTextEditor() { TextChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty); Leave += (s, e) => AfterExitEditMode?.Invoke(this, EventArgs.Empty); }
+        public UltraTextEditor() { TextChanged += (s, e) => { holdsValue = true; ValueChanged?.Invoke(this, EventArgs.Empty); }; Leave += (s, e) => AfterExitEditMode?.Invoke(this, EventArgs.Empty); }
         public event EventHandler ValueChanged;
         public event EventHandler AfterExitEditMode;
         public event BeforeExitEditModeEventHandler BeforeExitEditMode;
         public event EditorButtonEventHandler EditorButtonClick;
-        public object Value { get => Text; set => Text = value == null || value == DBNull.Value ? "" : Convert.ToString(value); }
+        // an editor no value or text was ever given (or set to null) has no value, as the UltraTextEditor's starts out
+        bool holdsValue;
+        public object Value
+        {
+            get => holdsValue || Text.Length > 0 ? Text : null;
+            set { Text = value == null || value == DBNull.Value ? "" : Convert.ToString(value); holdsValue = value != null && value != DBNull.Value; }
+        }
         public bool Nullable { get; set; } = true;
         public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
         Appearance appearance = new Appearance();
@@ -75,7 +81,8 @@ namespace Infragistics.Win.UltraWinEditors
             {
                 if (value == null || value == DBNull.Value || (value is string s && s.Trim() == ""))
                 {
-                    if (nullable) { isNull = true; base.Text = ""; ValueChanged?.Invoke(this, EventArgs.Empty); }
+                    // an editor already empty stays as it is: ValueChanged is raised only on a change
+                    if (nullable) { var changed = !(Value is DBNull); isNull = true; base.Text = ""; if (changed) ValueChanged?.Invoke(this, EventArgs.Empty); }
                     else base.Value = Math.Max(Minimum, Math.Min(Maximum, 0));
                     return;
                 }
