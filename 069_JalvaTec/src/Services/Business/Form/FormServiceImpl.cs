@@ -59,10 +59,7 @@ namespace JalvaTec.Services.Business.Form
                 {
                     var form = new FormVO();
 
-                    // A direct cast needs the id column to come back as a boxed Int32; a long or
-                    // decimal value throws InvalidCastException. GetForm uses Convert.ToInt32
-                    // instead.
-                    form.id = (int)row["id"];
+                    form.id = Convert.ToInt32(row["id"]);
                     // A database null becomes an empty string, not null.
                     form.name = Convert.ToString(row["name"]);
                     form.FormData = Convert.ToString(row["formdata"]);
