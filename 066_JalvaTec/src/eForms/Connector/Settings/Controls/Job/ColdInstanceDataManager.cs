@@ -196,8 +196,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
         public ActionButtonEnabled GetActionButtonEnabled()
         {
             var activeButtons = new ActionButtonEnabled() { Duplicate = false };
-            // Add, Remove and Sync are enabled only for the SQL Server and PostgreSQL providers.
-            bool enabled = RegConfig.Instance.Provider == DBProviders.SQLServer || RegConfig.Instance.Provider == DBProviders.PostgreSQL;
+            // Add, Remove and Sync are enabled only for the SQL Server, PostgreSQL and MySQL providers.
+            bool enabled = RegConfig.Instance.Provider == DBProviders.SQLServer || RegConfig.Instance.Provider == DBProviders.PostgreSQL
+                || RegConfig.Instance.Provider == DBProviders.MySql;
             activeButtons.Add = enabled;
             activeButtons.Remove = enabled;
             activeButtons.SyncInstances = enabled;

@@ -220,9 +220,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 			ActionButtonEnabled enabled = new ActionButtonEnabled();
 			enabled.Duplicate = false;
 
-			// Add, remove and sync are enabled only for Oracle and SQL Server providers.
+			// Add, remove and sync are enabled only for Oracle, SQL Server and MySQL providers.
 			bool enabledBase = (RegConfig.Instance.Provider == DBProviders.Oracle ||
-								RegConfig.Instance.Provider == DBProviders.SQLServer);
+								RegConfig.Instance.Provider == DBProviders.SQLServer ||
+								RegConfig.Instance.Provider == DBProviders.MySql);
 
 			enabled.Add = enabledBase;			
 			enabled.Remove = enabledBase;

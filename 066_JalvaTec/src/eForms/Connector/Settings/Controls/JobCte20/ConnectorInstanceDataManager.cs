@@ -202,11 +202,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.JobCte20
         public ActionButtonEnabled GetActionButtonEnabled()
         {            
             // Duplicate is never offered. Add, Remove and Sync are enabled only for the SQL Server
-            // 2014 and 2016 providers. Edit keeps its default.
+            // 2014 and 2016 providers and MySQL. Edit keeps its default.
             ActionButtonEnabled ab = new ActionButtonEnabled() { Duplicate = false };
             //Executa se for SQL Server
             bool isSqlServer = JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer ||
-                JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer;
+                JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer ||
+                JalvaTec.Services.Util.RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.MySql;
 
             ab.Add = isSqlServer;
             ab.Remove = isSqlServer;
