@@ -206,8 +206,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
         // The stored value is a provider code, not the list position, so the display order differs
         // from the numeric order.
-        var valuesDatabase3 = new[] { "2", "4", "3" }; // mssql = 2, Informix = 4 && Oracle = 3;
-        var namesDatabase3 = new[] { "Sql Server", "Informix", "Oracle" };
+        var valuesDatabase3 = new[] { "2", "4", "3", "6" }; // mssql = 2, Informix = 4 && Oracle = 3, MySql = 6;
+        var namesDatabase3 = new[] { "Sql Server", "Informix", "Oracle", "MySql" };
         for (var i = 0; i < valuesDatabase3.Length; i++)
         {
             dtDatabase3.Rows.Add(new object[] { valuesDatabase3[i], namesDatabase3[i] });

@@ -184,6 +184,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 // Without a stored config, the execution time starts at 120 instead of the default
                 // object's value.
                 txtB2BServiceExecutionTime.Value = 120;
+                // the start time the new settings hold, which the B2B check reads back from this field
+                txtB2BServiceTimeStart.Text = _b2bConfig.B2bServiceTimeStart.ToString();
                 txtEmailAttempt.Value = _b2bConfig.AttemptSendInterval;
             }
             else

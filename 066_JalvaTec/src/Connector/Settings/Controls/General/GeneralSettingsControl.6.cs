@@ -280,6 +280,94 @@ namespace JalvaTec.Connector.Settings.Controls.General
             DoOperation();
         }
 
+        /// <summary>
+        /// Checks the selected tab's settings (DoOperation) and writes every section an edit marked changed; the
+        /// screen then counts as saved.
+        /// </summary>
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            DoOperation();
+            // The check refused the values: its message is shown and nothing is written.
+            if (!btnSave.Enabled)
+                return;
+
+            try
+            {
+                if (_configGeralChanged)
+                {
+                    _service.UpdateConfig(ParametersType.ParametersGeneralSettings, _generalSettings);
+                    CheckRegeditValues(_generalSettings.PortImpressionControl);
+                    SetERPPrintServicePath();
+                }
+                if (_contingenciaChanged)
+                    _service.UpdateConfig(ParametersType.ParametersContingency, _contingencyConfig);
+                if (_b2bChanged)
+                    _service.UpdateConfig(ParametersType.ParametersB2B, _b2bConfig);
+                if (_dfeChanged)
+                {
+                    CheckAndUpdateDFeInstances();
+                    if (_configDFe.UseDFeServiceToConsultDFe)
+                        _configDFe.FirstTimeConfig = false;
+                    _dfeLocalChanged = false;
+                    _service.UpdateConfig(ParametersType.ParametersDFe, _configDFe);
+                }
+                if (_coldChanged)
+                    _service.UpdateConfig(ParametersType.ParametersCold, _coldConfig);
+                if (_parametrosConversaoChanged)
+                    _service.UpdateConfig(ParametersType.ParametersConversion, _conversionParametersConfig);
+                if (_acessoProxyChanged)
+                    _service.UpdateConfig(ParametersType.ParametersProxy, _proxyConfig);
+                if (_connectionStringChanged)
+                    _service.UpdateDatabaseConnectionSettings(_databaseConnectionConfig);
+                if (_impressaoChanged)
+                    _service.UpdateConfig(ParametersType.ParametersPrint, _printConfig);
+                if (_documentoEntradaChanged)
+                    _service.UpdateConfig(ParametersType.ParametersEntryDocuments, _entryDocumentsConfig);
+                if (_certificadosChanged)
+                    _service.UpdateConfig(ParametersType.ParametersCertificates, _certificatesConfig);
+                if (_adeChanged)
+                    _service.UpdateConfig(ParametersType.ParametersADe, _adeConfig);
+                if (_remotePrintChanged)
+                    _service.UpdateConfig(ParametersType.ParametersRemotePrint, _remotePrintConfig);
+                if (_reprocessamentoAutomaticoChanged)
+                    _service.UpdateConfig(ParametersType.ParametersAutomaticReprocessing, _automaticReprocessingConfig);
+                if (_federacaoChanged)
+                    _service.UpdateConfig(ParametersType.ParamatersADFS, _adfsConfig);
+                if (_coldImportChanged)
+                    _service.UpdateConfig(ParametersType.ParametersColdImportXml, _coldImportXml);
+                if (_eventReasonsChanged)
+                    _eventReasonsService.UpdateEventReasons(_reasons);
+                if (_datacenterChanged)
+                {
+                    _service.UpdateConfig(ParametersType.ParametersDatacenter, _databaseConnectionDC);
+                    _service.UpdateConfig(ParametersType.ParametersDatacenterConfig, _databaseConnectionConfigDC);
+                }
+                if (_numberFailureChanged)
+                    _service.UpdateConfig(ParametersType.ParametersNumberFailure, _numberFailure);
+                if (_frontEndChanged)
+                    _service.UpdateConfig(ParametersType.ParametersFrontEnd, GeneralSettings.Instance.FrontEndConfig);
+                if (_connectionsChanged)
+                    _service.UpdateConfig(ParametersType.ParametersConnectionString, GetDataBaseConnectionsConfig());
+                if (_centralChanged)
+                    _service.UpdateConfig(ParametersType.ParameterCentral, _centralConfig);
+                if (_pixChanged)
+                    _service.UpdateConfig(ParametersType.ParameterPix, _pixConfig);
+                if (_oktaChanged)
+                    _service.UpdateConfig(ParametersType.ParametersOkta, _oktaConfig);
+
+                GeneralSettingsCacheManager.UpdateCache();
+                GeneralSettings.Instance.Load();
+                SetChanged(false);
+                btnSave.Enabled = false;
+                Utility.ShowInformation("As configurações foram gravadas com sucesso.");
+            }
+            catch (Exception ex)
+            {
+                Utility.ShowError("Um erro ocorreu durante a operação. A configuração pode não ter sido gravada.\n" + ex.Message);
+            }
+            ConnectorMain.Instance.ShowMessage(String.Empty, MessageEnum.None);
+        }
+
         private void btnRemove_Click(object sender, EventArgs e)
         {
             try

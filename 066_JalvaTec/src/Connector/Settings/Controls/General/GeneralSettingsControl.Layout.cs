@@ -3578,6 +3578,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
             this.btnClearLogoEntryMDFe.Click += this.btnClearLogoEntryMDFe_Click;
             this.btnFindConfigFile.Click += this.btnFindConfigFile_Click;
             this.btnExportar.Click += this.btnExportar_Click;
+            this.btnSave.Click += this.btnSave_Click;
             var layout = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill, AutoScroll = true };
             layout.Controls.AddRange(new System.Windows.Forms.Control[] {
                 this.ultraLabel3,
@@ -4595,7 +4596,107 @@ namespace JalvaTec.Connector.Settings.Controls.General
             this.Name = "GeneralSettingsControl";
             this.Size = new System.Drawing.Size(900, 600);
             BindLists();
+            WireSections();
             this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Each section's handler on the editors whose values that section stores (the values DoOperation copies into
+        /// its settings and its Load method shows), so an edit marks the section to save.
+        /// </summary>
+        private void WireSections()
+        {
+            WhenChanged(this.ValueChangedControlConfigGeral, this.chkInsertStatusPrintedDocument,
+                this.chkKeepRepository, this.chkPrintDocWithContingencyEmissionType, this.chkRequirePrinterSelection,
+                this.chkStoreSefazServiceStatus, this.chkUseDocSearch, this.chkUseEventReason, this.chkUseLinkNews,
+                this.chkUseValidateSchemasBeforeSend, this.chkVerifyImpression, this.txtCacheUpdateInterval,
+                this.txtContingencyEPECTotalPrintCTe, this.txtContingencyEPECTotalPrintNFe,
+                this.txtContingencyOffLineTotalPrintCTe, this.txtContingencyTotalPrintCTe,
+                this.txtContingencyTotalPrintMDFe, this.txtContingencyTotalPrintNFe, this.txtEnviroment,
+                this.txtLinkColdWeb, this.txtLinkNewseMonitor, this.txtLinkeMonitor, this.txtPortImpressionControl,
+                this.txtRedisAddress, this.txtServerName, this.txtTimeOoutAbortConfirmImpression,
+                this.txtToolTipNewseMonitor);
+            WhenChanged(this.ValueChangedControlContingencia, this.txtSVCANNFeOutputConnection,
+                this.txtSVCRSCTeOutputConnection, this.txtSVCRSNFeOutputConnection, this.txtSVCSPCTeOutputConnection);
+            WhenChanged(this.ValueChangedControlB2B, this.cbAutReprocessB2BError, this.chkAlwaysExecute,
+                this.txtB2BErrorIntervalAttempt, this.txtB2BErrorMaxAttempt, this.txtB2BServiceExecutionTime,
+                this.txtB2BServiceTimeStart, this.txtEmailAttempt, this.txtEmailB2B);
+            WhenChanged(this.ValueChangedControlDFe, this.cbConvertFilePedDownToPedDFe,
+                this.cbDFeServiceTablesInOtherDatabase, this.cbUseDFeServiceToConsultDFe, this.cmbDFeSGBD,
+                this.txtDFeCTeOutputConnectionName, this.txtDFeCleanResultsInterval, this.txtDFeCleanResultsQuantity,
+                this.txtDFeDatabase, this.txtDFeMDFeOutputConnectionName, this.txtDFeNFeOutputConnectionName,
+                this.txtDFeNSUStoreDays, this.txtDFeOtherData, this.txtDFePassword, this.txtDFeServer, this.txtDFeUser);
+            WhenChanged(this.ValueChangedControlCold, this.cbCompactCold, this.cbFilterStatusDoc, this.cbReenvMonitor,
+                this.cbUpdateReport, this.chkAlwaysExecuteCold, this.cmbColdSGBD, this.txtColdDatabase,
+                this.txtColdEmail, this.txtColdEndDownload, this.txtColdExtraInfo, this.txtColdPassword,
+                this.txtColdQtdeDocPDF, this.txtColdQtdeDocXML, this.txtColdServer, this.txtColdServerIdentification,
+                this.txtColdServiceExecutionTime, this.txtColdServiceTimeStart, this.txtColdUser);
+            WhenChanged(this.ValueChangedControlParametrosConversao, this.chkDigitVerifierTXT,
+                this.chkDigitVerifierXML, this.chkInsertAutomaticFields, this.chkRemoveEmptySpaces,
+                this.chkRemoveSpecialAndAccentedCharactersTXT, this.chkRemoveSpecialAndAccentedCharactersXML,
+                this.optSeparatorChar);
+            WhenChanged(this.ValueChangedControlAcessoProxy, this.chkAutentication, this.chkProxyServer,
+                this.txtProxyAddress, this.txtProxyDomain, this.txtProxyPassword, this.txtProxyPort, this.txtProxyUser);
+            WhenChanged(this.ValueChangedControlConnectionString, this.cmbSGBD3, this.txtDatabase, this.txtExtraInfo,
+                this.txtPassword, this.txtServer, this.txtUser);
+            WhenChanged(this.ValueChangedControlImpressao, this.chkRemoveCDATAInfAdProd, this.txtFormatFieldsCTe,
+                this.txtFormatFieldsCTeOS, this.txtFormatFieldsMDFe, this.txtFormatFieldsNFe, this.txtLogoCTe,
+                this.txtLogoEntryCTe, this.txtLogoEntryCTeOS, this.txtLogoEntryMDFe, this.txtLogoEntryNFe,
+                this.txtLogoMDFe, this.txtLogoNFe, this.txtMsgReimpresso);
+            WhenChanged(this.ValueChangedControlDocumentoEntrada, this.txtInvalidEntryDirectory);
+            WhenChanged(this.ValueChangedControlCertificado, this.txtCertificatesBodySubject10Days,
+                this.txtCertificatesBodySubject20Days, this.txtCertificatesBodySubject30Days,
+                this.txtCertificatesDests, this.txtCertificatesEmail, this.txtCertificatesUrlWebApi,
+                this.txtExpirationTime);
+            WhenChanged(this.ValueChangedControlAde, this.txtVersionADeConsultHomolog, this.txtVersionADeConsultProd,
+                this.txtVersionADeReturnHomolog, this.txtVersionADeReturnProd, this.txtVersionADeSendHomolog,
+                this.txtVersionADeSendProd, this.txtVersionADeStatusHomolog, this.txtVersionADeStatusProd,
+                this.txtWSADeConsultHomolog, this.txtWSADeConsultProd, this.txtWSADeReturnHomolog,
+                this.txtWSADeReturnProd, this.txtWSADeSendHomolog, this.txtWSADeSendProd, this.txtWSADeStatusHomolog,
+                this.txtWSADeStatusProd);
+            WhenChanged(this.ValueChangedControlRemotePrint, this.chkUseRemotePrint, this.txtPackageBasePath,
+                this.txtPackageGenPath, this.txtRemotePrintServerSecondUrl, this.txtRemotePrintServerUrl,
+                this.txtWorkingPath);
+            WhenChanged(this.ValueChangedControlReprocessamentoAutomatico, this.cbAutReprocessRejectedDoc,
+                this.chkReturnStatusCompletedEPECSyncAttemptsWSCS, this.chkSyncPendingEPEC, this.tbEntryCStatReject,
+                this.tbOutputCStatReject, this.tbRejectNumberOfAttempts, this.tbRejectTimeBetweenAttempts,
+                this.txtNumberOfAttempts, this.txtTimeBetweenAttempts);
+            WhenChanged(this.ValueChangedControlFederacao, this.chkEnableFederation, this.chkSignRequests,
+                this.optSamlBinding, this.txtIdpEntityId, this.txtIdpLogout, this.txtIdpMetadata,
+                this.txtSpdCertificateName, this.txtSpdColdEntityId, this.txtSpdColdUrl, this.txtSpdMonitorEntityId,
+                this.txtSpdMonitorUrl, this.txtSpdOrganizationName, this.txtSpdOrganizationUrl);
+            WhenChanged(this.ValueChangedControlDatacenter, this.cmbSGBDDC, this.cmbSGBDDC_Config, this.txtDatabaseDC,
+                this.txtDatabaseDC_Config, this.txtExtraInfoDC, this.txtExtraInfoDC_Config, this.txtPasswordDC,
+                this.txtPasswordDC_Config, this.txtServerDC, this.txtServerDC_Config, this.txtUserDC,
+                this.txtUserDC_Config);
+            WhenChanged(this.ValueChangedControlFrontEnd, this.chkUseSecondFrontEnd, this.rbCustomIntegrationConfig,
+                this.rbMonthIntegrationConfig, this.uNumberIntegrationDays);
+            WhenChanged(this.ValueChangedControlPix, this.chkUsePix, this.txtNumberOfAttemptsPix,
+                this.txtTimeBetweenAttemptsPix, this.txtUrlApi, this.txtUrlApiConfig, this.txtUrlIdentity);
+            WhenChanged(this.ValueChangedControlNumberFailure, this.chkActiveNumberFailure, this.chkDisableRejections,
+                this.cmbDateBegin, this.cmbInstance, this.txtHourBegin);
+            WhenChanged(this.ValueChangedControlCentral, this.chkIsCentralAmbient);
+            WhenChanged(this.ValueChangedControlOkta, this.chkUseOkta, this.txtClientId, this.txtClientSecret,
+                this.txtUrl, this.txtUrlColdWebLogin, this.txtUrlLogout, this.txtUrleMonitorLogin);
+        }
+
+        private static void WhenChanged(System.EventHandler handler, params Control[] editors)
+        {
+            foreach (var editor in editors)
+            {
+                switch (editor)
+                {
+                    case UltraTextEditor text: text.ValueChanged += handler; break;
+                    case UltraNumericEditorBase numeric: numeric.ValueChanged += handler; break;
+                    case UltraMaskedEdit masked: masked.ValueChanged += handler; break;
+                    case UltraCombo combo: combo.ValueChanged += handler; break;
+                    case UltraDateTimeEditor date: date.ValueChanged += handler; break;
+                    case UltraOptionSet option: option.ValueChanged += handler; break;
+                    case CheckBox check: check.CheckedChanged += handler; break;
+                    case RadioButton radio: radio.CheckedChanged += handler; break;
+                    default: editor.TextChanged += handler; break;
+                }
+            }
         }
 
         /// <summary>
@@ -4670,6 +4771,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
         private static void Bind(UltraCombo combo, DataTable table)
         {
+            // a provider is picked from the list: with none stored the combo has no value
+            combo.DropDownStyle = UltraComboStyle.DropDownList;
             combo.DataSource = new DataView(table);
             combo.ValueMember = "value";
             combo.DisplayMember = "description";
