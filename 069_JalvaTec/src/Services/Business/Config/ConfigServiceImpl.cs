@@ -284,7 +284,8 @@ namespace JalvaTec.Services.Business.Config
 
 		public void CheckDestDatabaseConnectionSettings(ConfigDatabaseConnectionVO config)
 		{
-			if (config.DestProvider != DBProviders.Firebird && string.IsNullOrEmpty(config.Server))
+			// An Oracle destination takes no server (the export screen clears it), nor does Firebird.
+			if (config.DestProvider != DBProviders.Firebird && config.DestProvider != DBProviders.Oracle && string.IsNullOrEmpty(config.Server))
 				throw new BusinessException("O campo Servidor deve estar preenchido ");
 
 			if (string.IsNullOrEmpty(config.Database))
@@ -296,8 +297,9 @@ namespace JalvaTec.Services.Business.Config
 			if (string.IsNullOrEmpty(config.Password))
 				throw new BusinessException("O campo Senha deve estar preenchido ");
 
-			// Besides the shared field checks, the destination accepts only Oracle or Firebird.
-			if (config.DestProvider != DBProviders.Oracle && config.DestProvider != DBProviders.Firebird)
+			// Besides the shared field checks, the destination is one the export screen offers (SQL Server, Oracle) or
+			// Firebird.
+			if (config.DestProvider != DBProviders.SQLServer && config.DestProvider != DBProviders.Oracle && config.DestProvider != DBProviders.Firebird)
 				throw new BusinessException("O campo SGBD deve estar preenchido ");
 
 		}
