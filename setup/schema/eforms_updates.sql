@@ -182,3 +182,8 @@ ALTER TABLE TBLOGDOCUMENT
   ALTER DOCUMENTKEY3 SET DEFAULT 0,
   ALTER CNPJEMIT SET DEFAULT 0,
   ALTER DOCUMENTNUMBERCUT SET DEFAULT 0;
+-- The New Connector's executor mapping (075 ExecutorVOMap) and the events executors' insert (069 InsertEventsExecutor)
+-- write no MOUNTLOTSBYFILE, which the executors' lists read as a number: such an executor mounts no lots by file, the
+-- ThreadTORRELIOJobVO default (002's TBTHREADJOB gives the column no default).
+ALTER TABLE TBTHREADJOB
+  ALTER MOUNTLOTSBYFILE SET DEFAULT 0;
