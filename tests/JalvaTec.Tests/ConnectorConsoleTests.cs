@@ -13,6 +13,7 @@ using JalvaTec.Connector.Settings;
 using JalvaTec.Connector.Settings.Main;
 using JalvaTec.Core.DAL;
 using JalvaTec.Connector.Settings.Controls.Connection;
+using JalvaTec.Connector.Settings.Controls.Job;
 using JalvaTec.Connector.Settings.Controls.General;
 using JalvaTec.Connector.Settings.Controls.Logos;
 using JalvaTec.Connector.Settings.Controls.Printer;
@@ -423,6 +424,140 @@ namespace JalvaTec.Tests
 
             Assert.Contains(service.FindAllGroups().Tables[0].Rows.Cast<DataRow>(), r => r.ItemArray.Select(Convert.ToString).Contains(name));
             Assert.DoesNotContain(service.FindAllEndUsers().Tables[0].Rows.Cast<DataRow>(), r => r.ItemArray.Select(Convert.ToString).Contains(name));
+        }
+
+        private static Control Screen(MainForm main)
+        {
+            return Field<Panel>(main, "panControl").Controls[0];
+        }
+
+        /// <summary>Runs the action, answering the message boxes it raises (OK/Yes) as the user closes them.</summary>
+        private static void Answering(Action action)
+        {
+            using (var answer = new Timer { Interval = 100 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        box.DialogResult = DialogResult.Yes;
+                };
+                answer.Start();
+                action();
+            }
+        }
+
+        // G10 and T1: a form added on the forms screen is listed when the screen opens again, and with forms stored the
+        // mapper screen's Add opens the mapper window; a form without data stays in its dialog.
+        [Fact]
+        public void G10_T1_Form_AddedThroughTheScreen_IsListed_AndTheMapperOpens()
+        {
+            var name = "g10form" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var main = OpenScreen("form.dataentry"))
+            {
+                WhenOpens<FormDataDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                    Assert.True(dialog.Visible);
+                    Field<TextBox>(dialog, "txtData").Text = "<form name=\"" + name + "\"/>";
+                    Call(dialog, "btnSave_Click", dialog, EventArgs.Empty);
+                });
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+            using (var main = OpenScreen("form.dataentry"))
+            {
+                var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(Screen(main), "formGrid");
+                grid.BindingContext = new BindingContext();
+                Assert.Contains(grid.Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>(), r => Convert.ToString(r.Cells["name"].Value) == name);
+            }
+
+            var opened = false;
+            using (var main = OpenScreen("mapper.dataentry"))
+            {
+                WhenOpens<MapperDialog>(dialog => opened = true);
+                Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
+            }
+            Assert.True(opened);
+        }
+
+        // G13: a value typed in the general settings (the certificate API address) is written by the screen's Save and
+        // shown when the screen opens again; while the B2B start time (its tab selected at start) can't be read, Save
+        // stays off.
+        [Fact]
+        public void G13_GeneralSettings_SavedByTheScreen_AndShownAgain_UnreadableB2BStartTimeRefused()
+        {
+            var config = (JalvaTec.Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var certificates = config.GetConfig<JalvaTec.eForms.Services.Business.Config.ConfigCertificatesVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersCertificates);
+            var b2b = config.GetConfig<JalvaTec.Services.Business.Config.ConfigB2BVO>(JalvaTec.Services.DAO.Core.ParametersType.ParametersB2B);
+            var url = "http://127.0.0.1:" + new Random().Next(20000, 30000) + "/";
+            try
+            {
+                using (var main = OpenScreen("general.dataentry"))
+                {
+                    var save = Field<UltraButton>(Screen(main), "btnSave");
+                    Field<Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit>(Screen(main), "txtB2BServiceTimeStart").Text = "99:99";
+                    Field<UltraTextEditor>(Screen(main), "txtCertificatesUrlWebApi").Text = url;
+                    Assert.False(save.Enabled);
+                    Field<Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit>(Screen(main), "txtB2BServiceTimeStart").Text = "08:30";
+                    Assert.True(save.Enabled);
+                    Answering(() => Call(Screen(main), "btnSave_Click", save, EventArgs.Empty));
+                }
+                using (var main = OpenScreen("general.dataentry"))
+                    Assert.Equal(url, Field<UltraTextEditor>(Screen(main), "txtCertificatesUrlWebApi").Text);
+            }
+            finally
+            {
+                if (certificates == null)
+                    config.RemoveSettings(JalvaTec.Services.DAO.Core.ParametersType.ParametersCertificates);
+                else
+                    config.UpdateConfig(JalvaTec.Services.DAO.Core.ParametersType.ParametersCertificates, certificates);
+                if (b2b == null)
+                    config.RemoveSettings(JalvaTec.Services.DAO.Core.ParametersType.ParametersB2B);
+                else
+                    config.UpdateConfig(JalvaTec.Services.DAO.Core.ParametersType.ParametersB2B, b2b);
+            }
+        }
+
+        // G19: with the dates and a job chosen, the extraction filter is checked (once: an empty series it clears raises no
+        // change) and the search is offered; an end date before the start date is refused.
+        [Fact]
+        public void G19_DocumentExtraction_FilterAccepted_DatesOutOfOrderRefused()
+        {
+            using (var main = OpenScreen("document.extract.dataentry"))
+            {
+                var screen = Screen(main);
+                var tabs = Field<Infragistics.Win.UltraWinTabControl.UltraTabControl>(screen, "tabControl");
+                tabs.SelectedTab = tabs.Tabs[1];
+                // the job as the job selection dialog leaves it
+                screen.GetType().GetField("_selectedJobsOutput", Private).SetValue(screen, new List<int> { 1 });
+                Field<UltraDateTimeEditor>(screen, "cmbDateEndProc").Value = DateTime.Today;
+                Field<UltraDateTimeEditor>(screen, "cmbDateStartProc").Value = DateTime.Today.AddDays(-1);
+                var search = Field<UltraButton>(screen, "btnSearchProc");
+                Assert.True(search.Enabled);
+                Field<UltraDateTimeEditor>(screen, "cmbDateStartProc").Value = DateTime.Today.AddDays(1);
+                Assert.False(search.Enabled);
+            }
+        }
+
+        // G20: the configuration export accepts an Oracle target (no server) and an SQL Server one with its server, and
+        // refuses one without a password.
+        [Fact]
+        public void G20_ConfigurationExport_OracleAndSqlServerTargetsAccepted_PasswordRequired()
+        {
+            using (var main = OpenScreen("exportconfig.dataentry"))
+            {
+                var screen = Screen(main);
+                var export = Field<UltraButton>(screen, "btnExport");
+                Field<ComboBox>(screen, "cbProvider").SelectedItem = "Oracle";
+                Field<UltraTextEditor>(screen, "txtDatabase").Text = "EFORMSDEST";
+                Field<UltraTextEditor>(screen, "txtUser").Text = "eforms";
+                Assert.False(export.Enabled);
+                Field<UltraTextEditor>(screen, "txtPassword").Text = "secret";
+                Assert.True(export.Enabled);
+                Field<ComboBox>(screen, "cbProvider").SelectedItem = "SQLServer";
+                Field<UltraTextEditor>(screen, "txtServer").Text = "127.0.0.1";
+                Assert.True(export.Enabled);
+            }
         }
     }
 }

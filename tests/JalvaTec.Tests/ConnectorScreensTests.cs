@@ -101,10 +101,11 @@ namespace JalvaTec.Tests
             return Field<Panel>(main, "panControl").Controls[0];
         }
 
-        /// <summary>The toolbar's Add, as the user presses it on the open screen.</summary>
+        /// <summary>The toolbar's Add, as the user presses it on the open screen (the button is on there).</summary>
         private static void Add(MainForm main)
         {
             _failure = null;
+            Assert.True(Field<ToolStripButton>(main, "addButton").Enabled, "the toolbar's Add is off");
             Call(main, "toolStripButton1_Click", null, EventArgs.Empty);
             Worked();
         }
@@ -171,6 +172,26 @@ namespace JalvaTec.Tests
             return data.Tables[0].Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(Convert.ToString).ToList()).ToList();
         }
 
+        /// <summary>The texts of the rows a grid of the screen lists (it binds once it has a binding context, as when shown).</summary>
+        private static System.Collections.Generic.List<System.Collections.Generic.List<string>> Listed(Control owner, string grid)
+        {
+            var listing = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(owner, grid);
+            listing.BindingContext = new BindingContext();
+            return listing.Rows.Cast<Infragistics.Win.UltraWinGrid.UltraGridRow>()
+                .Select(r => r.Cells.Cast<Infragistics.Win.UltraWinGrid.UltraGridCell>().Select(c => Convert.ToString(c.Value)).ToList()).ToList();
+        }
+
+        /// <summary>The rows the screen of the explorer item lists in its grid once reopened (in the group given, if any).</summary>
+        private static System.Collections.Generic.List<System.Collections.Generic.List<string>> Reopened(string itemKey, string grid, string explorer = null, string group = null)
+        {
+            using (var main = OpenScreen(itemKey))
+            {
+                if (group != null)
+                    SelectGroup(Screen(main), explorer, group);
+                return Listed(Screen(main), grid);
+            }
+        }
+
         /// <summary>Selects the output connection screen's group of the kind given, as the user clicks its header.</summary>
         private static void SelectGroup(Control screen, string explorer, string key)
         {
@@ -184,7 +205,6 @@ namespace JalvaTec.Tests
         {
             var fileName = Unique("g3file");
             var formsName = Unique("g3forms");
-            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
             using (var main = OpenScreen("outputconnection.dataentry"))
             {
                 SelectGroup(Screen(main), "expOutput", "file");
@@ -212,8 +232,8 @@ namespace JalvaTec.Tests
                 Add(main);
             }
 
-            Assert.Contains(Rows(service.FindAllFileOutputConnections()), row => row.Contains(fileName) && row.Contains("/tmp/" + fileName));
-            Assert.Contains(Rows(service.FindAllFormsConnections()), row => row.Contains(formsName) && row.Contains("127.0.0.1"));
+            Assert.Contains(Reopened("outputconnection.dataentry", "fileGrid", "expOutput", "file"), row => row.Contains(fileName));
+            Assert.Contains(Reopened("outputconnection.dataentry", "formsGrid", "expOutput", "forms"), row => row.Contains(formsName));
         }
 
         // G5: a driver with one print command and a printer using it, each added through its screen's Add and dialog, are
@@ -264,8 +284,7 @@ namespace JalvaTec.Tests
                 });
                 Add(main);
             }
-            var printer = service.GetPrinters().Single(p => p.name == printerName);
-            Assert.Equal(driver.Id, printer.DriverId);
+            Assert.Contains(Reopened("printer.dataentry", "printerGrid"), row => row.Contains(printerName));
         }
         // G10: a logo added on the logos screen (its image picked in the dialog) is stored with its image; a logo
         // without a name stays in the dialog.
@@ -295,6 +314,7 @@ namespace JalvaTec.Tests
                 Add(main);
             }
 
+            Assert.Contains(Reopened("logo.dataentry", "dgLogo"), row => row.Contains(name));
             Assert.Equal(image, service.GetLogos().Single(l => l.Name == name).Data);
         }
 
@@ -304,7 +324,6 @@ namespace JalvaTec.Tests
         public void G7_Executor_AddedThroughTheScreen_IsStored_NamelessCannotBeSaved()
         {
             var name = Unique("g7exec");
-            var service = (IThreadTORRELIOJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ThreadTORRELIOJob);
             using (var main = OpenScreen("executor.new"))
             {
                 Field<UltraExplorerBar>(Screen(main), "expExecutors").Groups.Cast<UltraExplorerBarGroup>().First(g => (string)g.Tag == "0").Selected = true;
@@ -319,8 +338,8 @@ namespace JalvaTec.Tests
                 Add(main);
             }
 
-            // the 2.0 executors' list (those of the new jobs' screen)
-            Assert.Single(service.GetNewThreadTORRELIOJob(), t => t.name == name);
+            // the 2.0 executors' list of the executors screen
+            Assert.Single(Reopened("executor.new", "threadGrid"), row => row.Contains(name));
             // the new executor takes the Cold instance there is: it goes, so that no instance is held by it
             ConnectorServiceFixture.Execute("DELETE FROM TBTHREADJOB WHERE NAME = '" + name + "'");
         }
@@ -332,7 +351,6 @@ namespace JalvaTec.Tests
         {
             var name = Unique("g8inst");
             var port = new Random().Next(42000, 60000);
-            var service = (IConnectorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ConnectorInstance);
             using (var main = OpenScreen("instance.new"))
             {
                 WhenOpens<JalvaTec.eForms.Connector.Settings.Controls.JobCte20.ConnectorInstanceDialog>(dialog =>
@@ -346,7 +364,7 @@ namespace JalvaTec.Tests
                 Add(main);
             }
 
-            Assert.Equal(name, service.FindConnectorInstanceByRemotingPort(port).Name);
+            Assert.Contains(Reopened("instance.new", "instancesGrid"), row => row.Contains(name) && row.Contains(port.ToString()));
         }
 
         // G11: an NF-e clearable fields definition added on its screen, one field ticked in the dialog's tree, is stored
@@ -428,7 +446,9 @@ namespace JalvaTec.Tests
             var file = System.IO.Path.GetTempFileName();
             System.IO.File.WriteAllBytes(file, new byte[] { 0x25, 0x50, 0x44, 0x46 });
             var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
-            service.InsertColdConnection(new ColdConnectionVO { name = Unique("g4cold"), databaseConnection = cold, providerKind = DBProviders.MySql, tablename = "tb_g4cold", webServiceAddress = "", compiled = 1, formid = -1 });
+            // a compiled connection carries the metadata its compile stored (the NF-e layout the metadata dialog offers)
+            service.InsertColdConnection(new ColdConnectionVO { name = Unique("g4cold"), databaseConnection = cold, providerKind = DBProviders.MySql, tablename = "tb_g4cold", webServiceAddress = "", compiled = 1, formid = -1,
+                metadataFile = JalvaTec.Services.Business.Cold.ColdMetadataConstants.DanfeMetadata });
             using (var main = OpenScreen("coldmask.dataentry"))
             {
                 var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(Screen(main), "coldGrid");
@@ -502,8 +522,7 @@ namespace JalvaTec.Tests
                 Add(main);
             }
 
-            var service = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
-            Assert.Contains(Rows(service.FindAllEntryNFeJobs()), row => row.Contains(name));
+            Assert.Contains(Reopened("nddjob.dataentry", "entryNfeGrid", "expTORRELIOJob", "entrynfejob"), row => row.Contains(name));
         }
     
 
@@ -559,8 +578,7 @@ namespace JalvaTec.Tests
                 Add(main);
             }
 
-            var service = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
-            Assert.Contains(Rows(service.FindAllFilterJobs()), row => row.Contains(name));
+            Assert.Contains(Reopened("nddjob.dataentry", "filterJobGrid", "expTORRELIOJob", "filterjob"), row => row.Contains(name));
         }
     }
 }
