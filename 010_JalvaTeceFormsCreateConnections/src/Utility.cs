@@ -22,7 +22,10 @@ namespace JalvaTec.eForms.CreateConnections
         {
             // Throws NullReferenceException when the ConnectionString value is absent, because
             // GetValue returns null before ToString.
-            var connString = Decrypt(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\JalvaTec\eForms\Connector", "ConnectionString", null).ToString());
+            var connString = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\JalvaTec\eForms\Connector", "ConnectionString", null).ToString();
+            // As DatabaseContext reads the same value: a connection string stored in clear is taken as it is.
+            try { connString = Decrypt(connString); }
+            catch (FormatException) { }
             // Convert.ToInt32 of a missing value yields 0, which falls to the default branch.
             // Provider is set as a side effect on every call.
             Provider = Convert.ToInt32(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\JalvaTec\eForms\Connector", "Provider", null));

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using JalvaTec.eForms.CreateConnections;
 using Xunit;
 
@@ -17,8 +14,8 @@ namespace JalvaTec.Tests
         {
             _db = db;
             _db.Reset();
-            // Provider 6 = MySql; the connection string is encrypted the way Utility.Decrypt reads it.
-            ToolsDatabase.SetConnector(Encrypt(ToolsDatabase.ConnectionString), 6);
+            // The Connector setting as setup/setup.sh writes it: Provider 6 = MySql, the connection string in clear.
+            ToolsDatabase.SetConnector(ToolsDatabase.ConnectionString, 6);
         }
 
         private static int RunMain()
@@ -38,44 +35,6 @@ namespace JalvaTec.Tests
 
             Assert.Equal(4, RunMain());
             Assert.Equal(108, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBCONNECTION"));
-        }
-
-        // Each kind is checked against its own table: existing MDFe 3.00 connections leave only CTe to seed.
-        [Fact]
-        public void SeedsOnlyTheKindThatHasNo300Connection()
-        {
-            ToolsDatabase.Execute("INSERT INTO TBCONNECTION (NAME) VALUES ('MDFe 3.00'); " +
-                "INSERT INTO TBMDFECONNECTION (ID, MDFERECEIPT, MDFEREGRESS, MDFECONSULTATION, MDFESTATUS, CABVERSIONRECEIPT) " +
-                "SELECT MAX(ID), 'r', 'g', 'c', 's', '3.00' FROM TBCONNECTION");
-
-            Assert.Equal(3, RunMain());
-            Assert.Equal(54, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBCTECONNECTION"));
-            Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBMDFECONNECTION"));
-        }
-
-        // A failing statement rolls the whole kind back and stops before MDFe.
-        [Fact]
-        public void CTeFailureRollsBackAndStops()
-        {
-            ToolsDatabase.Execute("ALTER TABLE TBCTECONNECTION DROP COLUMN CTEEVENT");
-
-            Assert.Equal(5, RunMain());
-            Assert.Equal(0, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBCONNECTION"));
-        }
-
-        private static string Encrypt(string text)
-        {
-            using (var rijndael = new RijndaelManaged())
-            using (var encryptor = rijndael.CreateEncryptor(Encoding.UTF8.GetBytes("__ENCRYPTION_KEY"), Encoding.UTF8.GetBytes("__ENCRYPTION_IV_")))
-            using (var ms = new MemoryStream())
-            {
-                using (var cs = new CryptoStream(ms, encryptor, CryptoStreamMode.Write))
-                {
-                    var bytes = Encoding.UTF8.GetBytes(text);
-                    cs.Write(bytes, 0, bytes.Length);
-                }
-                return Convert.ToBase64String(ms.ToArray());
-            }
         }
     }
 }

@@ -55,11 +55,11 @@ namespace JalvaTec.Tests
             }
         }
 
-        public static void SetConnector(string encryptedConnectionString, int provider)
+        public static void SetConnector(string connectionString, int provider)
         {
             using (var key = Registry.LocalMachine.CreateSubKey(ConnectorKey))
             {
-                key.SetValue("ConnectionString", encryptedConnectionString);
+                key.SetValue("ConnectionString", connectionString);
                 key.SetValue("Provider", provider);
             }
         }
@@ -74,7 +74,7 @@ namespace JalvaTec.Tests
             }
         }
 
-        private static string RepoRoot()
+        public static string RepoRoot()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "setup", "schema")))

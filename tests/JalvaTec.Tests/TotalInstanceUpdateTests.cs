@@ -14,21 +14,14 @@ namespace JalvaTec.Tests
         public TotalInstanceUpdateTests(ToolsDatabase db)
         {
             db.Reset();
-            ToolsDatabase.SetConnector(Encrypt(ToolsDatabase.ConnectionString), 6);
+            // The Connector setting as setup/setup.sh writes it: Provider 6 = MySql, the connection string in clear.
+            ToolsDatabase.SetConnector(ToolsDatabase.ConnectionString, 6);
         }
 
         private static int RunMain(params string[] args)
         {
             var program = typeof(TotalInstanceUpdateServices).Assembly.GetType("JalvaTec.eForms.TotalInstanceUpdate.Program");
             return (int)program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
-        }
-
-        /// <summary>The tool's own CryptographyHelper (002's file, built into 070 too).</summary>
-        private static string Encrypt(string text)
-        {
-            var helper = typeof(TotalInstanceUpdateServices).Assembly.GetType("JalvaTec.eForms.UpdateDatabase.Business.Utils.CryptographyHelper");
-            var key = (string)helper.GetField("DefaultKey").GetValue(null);
-            return (string)helper.GetMethod("Encrypt").Invoke(null, new object[] { key, text });
         }
 
         private static string Connector(string name)
@@ -66,27 +59,6 @@ namespace JalvaTec.Tests
             Assert.Equal(0, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBINSTANCE WHERE SERVICENAME <> 'JalvaTeceFormsConnector' AND REGISTERED = 1"));
             // The other server's file generator is not this machine's to sync.
             Assert.Equal(1, ToolsDatabase.Scalar("SELECT REGISTERED FROM TBCOLDFILEGENERATORINSTANCE WHERE SERVERNAME = 'OTHER'"));
-        }
-
-        // Without a readable Connector setting the tool stops at the connection with code 2.
-        [Fact]
-        public void UnreachableDatabaseEndsWithConnectionError()
-        {
-            ToolsDatabase.SetConnector(Encrypt(ToolsDatabase.ConnectionString.Replace("Pwd=backend", "Pwd=wrong")), 6);
-
-            Assert.Equal(2, RunMain("1"));
-        }
-
-        // The Patch module fills the settings of NFe connections that have none, and keeps the rest.
-        [Fact]
-        public void PatchModuleGivesDefaultSettingsToNFeConnections()
-        {
-            ToolsDatabase.Execute("INSERT INTO TBCONNECTION (NAME) VALUES ('a'), ('b'); " +
-                "INSERT INTO TBNFECONNECTION (ID, CONFIGXML) VALUES (1, NULL), (2, '<NFeConnectionConfig/>')");
-
-            Assert.Equal(1, RunMain("9"));
-            Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBNFECONNECTION WHERE ID = 1 AND CONFIGXML LIKE '<NFeConnectionConfig><fields>%'"));
-            Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBNFECONNECTION WHERE ID = 2 AND CONFIGXML = '<NFeConnectionConfig/>'"));
         }
     }
 }

@@ -53,7 +53,11 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Connection
                     var encrypted = Convert.ToString(key.GetValue("ConnectionString"));
                     if (string.IsNullOrWhiteSpace(encrypted)) return null;
                     if (!int.TryParse(Convert.ToString(key.GetValue("Provider")), out var provider)) provider = 2;
-                    return new ConnectionInfo { ConnectionString = CryptographyHelper.Decrypt(CryptographyHelper.DefaultKey, encrypted), Provider = (DbProviderKind)provider, Source = "Registro Windows", HasConnector = true };
+                    // As DatabaseContext reads the same value: a connection string stored in clear is taken as it is.
+                    var connectionString = encrypted;
+                    try { connectionString = CryptographyHelper.Decrypt(CryptographyHelper.DefaultKey, encrypted); }
+                    catch (FormatException) { }
+                    return new ConnectionInfo { ConnectionString = connectionString, Provider = (DbProviderKind)provider, Source = "Registro Windows", HasConnector = true };
                 }
             }
             catch { return null; }

@@ -17,7 +17,7 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Services
     /// InstanceTotal1, ColdInstanceTotal, ColdFileGeneratorInstanceTotal) in line with the instance
     /// records of the eForms database, and the REGISTERED flag of each record in line with the
     /// Windows services installed on this machine. The database is the one the Connector key names
-    /// (ConnectionString encrypted with CryptographyHelper.DefaultKey, Provider 2, 3 or 6).
+    /// (ConnectionString encrypted with CryptographyHelper.DefaultKey or in clear, Provider 2, 3 or 6).
     /// </summary>
     public class TotalInstanceUpdateServices
     {
@@ -46,7 +46,10 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Services
                 if (key == null)
                     throw new InvalidOperationException("Chave do Connector não encontrada: HKLM\\" + ProductKey + "\\Connector");
 
-                _connectionString = CryptographyHelper.Decrypt(CryptographyHelper.DefaultKey, Convert.ToString(key.GetValue("ConnectionString")));
+                _connectionString = Convert.ToString(key.GetValue("ConnectionString"));
+                // As DatabaseContext reads the same value: a connection string stored in clear is taken as it is.
+                try { _connectionString = CryptographyHelper.Decrypt(CryptographyHelper.DefaultKey, _connectionString); }
+                catch (FormatException) { }
                 _provider = Convert.ToInt32(key.GetValue("Provider", 0));
             }
 
