@@ -1,9 +1,6 @@
 using System;
+using System.Diagnostics;
 using System.IO;
-using System.Reflection;
-using JalvaTec.eForms.DanfeRtcUpdater.Core;
-using JalvaTec.eForms.DanfeRtcUpdater.Logging;
-using JalvaTec.eForms.DanfeRtcUpdater.Models;
 using Xunit;
 
 namespace JalvaTec.Tests
@@ -11,36 +8,41 @@ namespace JalvaTec.Tests
     [Collection("Tools database")]
     public class DanfeRtcUpdaterTests : IDisposable
     {
-        private readonly string _baseDir = Path.Combine(Path.GetTempPath(), "danfertc_" + Guid.NewGuid().ToString("N"));
+        // The program as the README starts it, beside the forms it ships (Resources/Forms) and its Config folder,
+        // which keeps the rollback snapshots: one left by an earlier run is set aside and put back.
+        private static readonly string Bin = Path.Combine(ToolsDatabase.RepoRoot(), "013_JalvaTeceFormsDanfeRtcUpdater", "bin", "Debug", "net48");
+        private readonly string _config = Path.Combine(Bin, "Config");
+        private readonly string _savedConfig = Path.Combine(Bin, "Config." + Guid.NewGuid().ToString("N"));
+        private readonly string _work = Path.Combine(Path.GetTempPath(), "danfertc_" + Guid.NewGuid().ToString("N"));
         private readonly string _formsDir;
-        private readonly FileProcessLogger _logger = new FileProcessLogger();
 
         public DanfeRtcUpdaterTests(ToolsDatabase db)
         {
             db.Reset();
-            _formsDir = Path.Combine(_baseDir, "jobforms");
-            Directory.CreateDirectory(Path.Combine(_baseDir, "Resources", "Forms"));
-            Directory.CreateDirectory(Path.Combine(_baseDir, "Config"));
+            // The Connector setting as setup/setup.sh writes it: Provider 6 = MySql, the connection string in clear.
+            ToolsDatabase.SetConnector(ToolsDatabase.ConnectionString, 6);
+            if (Directory.Exists(_config)) Directory.Move(_config, _savedConfig);
+            _formsDir = Path.Combine(_work, "jobforms");
             Directory.CreateDirectory(_formsDir);
-            foreach (var name in new[] { "DANFE_RTC_Retrato_PG1.pdf", "DANFE_RTC_Retrato_PG2.pdf", "DANFE_RTC_Paisagem_PG1.pdf", "DANFE_RTC_Paisagem_PG2.pdf" })
-                File.WriteAllText(Path.Combine(_baseDir, "Resources", "Forms", name), "%PDF-1.4 " + name);
-            File.WriteAllText(Path.Combine(_baseDir, "Config", "DanfeRtcUpdater.config"),
-                "<DanfeRtcUpdater><BackupRootPath>" + Path.Combine(_baseDir, "backup") + "</BackupRootPath></DanfeRtcUpdater>");
-
             ToolsDatabase.Execute("INSERT INTO TBNDDJOB (ID, JOBNAME, KIND, JOBKEY) VALUES (1, 'NFe Retrato', 1, 'NFE1'); " +
                 "INSERT INTO TBFORMULARY (ID, PATH, NDDJOBID, NORDER, PARENTID, DANFE, PRINTERID, NUMBERITEMS) VALUES " +
                 "(1, '" + Path.Combine(_formsDir, "danfe_retrato.pdf") + "', 1, 0, NULL, 1, 1, 5), " +
                 "(2, '" + Path.Combine(_formsDir, "danfe_retrato_p2.pdf") + "', 1, 1, 1, 1, 1, 20)");
         }
 
-        /// <summary>The connection the program resolves from its command line.</summary>
-        private UpdateOrchestrator Start(params string[] args)
+        /// <summary>Runs the updater silently; its exit code is 1 on success.</summary>
+        private int Run(string action)
         {
-            var options = CliOptions.Parse(args);
-            var resolve = typeof(UpdateOrchestrator).Assembly.GetType("JalvaTec.eForms.DanfeRtcUpdater.Program")
-                .GetMethod("ResolveConnection", BindingFlags.NonPublic | BindingFlags.Static);
-            var connection = (ConnectionInfo)resolve.Invoke(null, new object[] { options, _logger });
-            return new UpdateOrchestrator(connection, _logger, _baseDir);
+            var start = new ProcessStartInfo("mono", Path.Combine(Bin, "JalvaTec.eForms.DanfeRtcUpdater.exe") + " --silent " + action)
+            {
+                UseShellExecute = false,
+                WorkingDirectory = _work
+            };
+            using (var process = Process.Start(start))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
         }
 
         private static string Form(long id)
@@ -53,37 +55,34 @@ namespace JalvaTec.Tests
             }
         }
 
-        // T5: preview and dry run change nothing, the update points the forms at the RTC layout and
-        // marks the parameter Completed, and the rollback puts the forms back.
+        // T5: preview and dry run change nothing, the update deploys the RTC forms and points the job's forms at
+        // them, marking the parameter Completed, and the rollback puts the forms back.
         [Fact]
         public void PreviewDryRunUpdateAndRollback()
         {
-            var args = new[] { "--silent", "--connection=" + ToolsDatabase.ConnectionString, "--provider=6" };
             var before1 = Form(1);
 
-            Assert.True(Start(args).Preview().Success);
-            var dry = Start(args).Execute(force: false, dryRun: true, publishDc: false);
-            Assert.True(dry.Success, dry.Message);
+            Assert.Equal(1, Run("--preview"));
+            Assert.Equal(1, Run("--dry-run"));
             Assert.Equal(before1, Form(1));
             Assert.False(File.Exists(Path.Combine(_formsDir, "DANFE_RTC_Retrato_PG1.pdf")));
 
-            var run = Start(args).Execute(force: false, dryRun: false, publishDc: false);
-            Assert.True(run.Success, run.Message + string.Join(";", run.Errors));
+            Assert.Equal(1, Run(string.Empty));
             Assert.Equal(Path.Combine(_formsDir, "DANFE_RTC_Retrato_PG1.pdf") + "|3", Form(1));
             Assert.Equal(Path.Combine(_formsDir, "DANFE_RTC_Retrato_PG2.pdf") + "|15", Form(2));
-            Assert.True(File.Exists(Path.Combine(_formsDir, "DANFE_RTC_Retrato_PG1.pdf")));
+            Assert.True(File.Exists(Path.Combine(_formsDir, "DANFE_RTC_Paisagem_PG2.pdf")));
             Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBPARAMETERS WHERE TYPE = 36 AND PARAMETERSXML LIKE '%<Status>Completed</Status>%'"));
 
-            var back = Start(args).Rollback(RollbackKind.Automatic);
-            Assert.True(back.Success, back.Message + string.Join(";", back.Errors));
+            Assert.Equal(1, Run("--rollback"));
             Assert.Equal(before1, Form(1));
             Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBPARAMETERS WHERE TYPE = 36 AND PARAMETERSXML LIKE '%<Status>RolledBack</Status>%'"));
         }
 
         public void Dispose()
         {
-            _logger.Dispose();
-            try { Directory.Delete(_baseDir, true); } catch { }
+            try { Directory.Delete(_config, true); } catch { }
+            if (Directory.Exists(_savedConfig)) Directory.Move(_savedConfig, _config);
+            try { Directory.Delete(_work, true); } catch { }
         }
     }
 }
