@@ -107,7 +107,7 @@ namespace NFE.Impression.Control.Service
 
                 string workFolder = Path.Combine(path, "Forms\\");
 
-                _printedPath = Path.Combine(workFolder, "printed\\");
+                _printedPath = Path.Combine(workFolder, "PRINTED\\");
 
                 _printsToConfirmPath = Path.Combine(workFolder, "printstoconfirm\\");
             }

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Threading;
+using JalvaTec.eForms.EPrint.Core.Services;
 using JalvaTec.NFe.Impression.Control.Interface;
 using Microsoft.Win32;
 using Xunit;
@@ -14,12 +15,25 @@ namespace JalvaTec.Tests
 {
     /// <summary>
     /// 086 ImpressionControl (T7): the service started by mono-service reports, over .NET Remoting,
-    /// a print the spooler confirmed (stubs/TORRELIOReadEventLog reads the spooler's event log).
+    /// a print the spooler confirmed (stubs/TORRELIOReadEventLog reads the spooler's event log), and
+    /// purges the old files of ePrint's printed folder.
     /// </summary>
     [Collection("Forms registry")]
     public class ImpressionControlTests
     {
         private static readonly object ChannelLock = new object();
+        private const string Forms = @"Software\JalvaTec\eForms\Forms", Control = @"Software\JalvaTec\eForms\ImpressionControl";
+
+        /// <summary>Sets (null: removes) a value, closing the key so the service's process reads it, and gives the one it replaced.</summary>
+        private static object Swap(string key, string name, object value)
+        {
+            using (var k = Registry.LocalMachine.CreateSubKey(key))
+            {
+                var old = k.GetValue(name);
+                if (value == null) k.DeleteValue(name, false); else k.SetValue(name, value);
+                return old;
+            }
+        }
 
         private static int FreePort()
         {
@@ -44,13 +58,16 @@ namespace JalvaTec.Tests
             Directory.CreateDirectory(work);
             string server = "SRV" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int port = FreePort();
-            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Forms"))
-            {
-                key.SetValue("PathWorkFolder", work);
-                key.SetValue("Version", "test");
-            }
-            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\ImpressionControl"))
-                key.SetValue("Port", port.ToString());
+            // The registry values the service reads, put back as they were afterwards.
+            var saved = new[] { Swap(Forms, "PathWorkFolder", work), Swap(Forms, "Version", "test"), Swap(Control, "Port", port.ToString()) };
+
+            // ePrint's printed folder: files older than 7 days go at the service's start, newer ones stay.
+            var printedFolder = new ConfigService().GetEPrintConfig(string.Empty).PrintedFolder;
+            Directory.CreateDirectory(printedFolder);
+            string old = Path.Combine(printedFolder, "printed_old.txt"), recent = Path.Combine(printedFolder, "printed_recent.txt");
+            File.WriteAllText(old, "1");
+            File.WriteAllText(recent, "1");
+            File.SetLastWriteTime(old, DateTime.Now.AddDays(-10));
 
             string fileKey = "NFe35191234567890123455001000000011000000015";
             string document = Guid.NewGuid() + "-Forms_77.123." + fileKey + "." + server + ".Inst1.pcl";
@@ -87,10 +104,17 @@ namespace JalvaTec.Tests
                     Assert.Equal(123L, printed.Rows[0]["LOGDOCID"]);
                     Assert.Equal(fileKey, printed.Rows[0]["KEY"]);
                     Assert.Equal(0, control.getDocumentsPrinted(server, "Inst1", false).Rows.Count);
+
+                    for (int i = 0; i < 20 && File.Exists(old); i++) Thread.Sleep(250);
+                    Assert.False(File.Exists(old));
+                    Assert.True(File.Exists(recent));
                 }
                 finally
                 {
                     service.Kill();
+                    Swap(Forms, "PathWorkFolder", saved[0]);
+                    Swap(Forms, "Version", saved[1]);
+                    Swap(Control, "Port", saved[2]);
                 }
             }
         }
