@@ -51,7 +51,8 @@ key.SetValue(\"ServerURL\", JalvaTec.License.Util.Encryption.Encrypt(\"ENCRYPTIO
 fi
 # The Cold archive's settings (HKLM Software\JalvaTec\eForms\Cold): the work folder ColdWebService (042) writes the
 # Document_* request files into and the Cold service (059) archives from, its commit block, the PDF work folders of
-# eColdWeb (009), and the solution version the Cold service logs at start (Connector\Version).
+# eColdWeb (009), and the solution version the Cold service logs at start (Connector\Version): the file version the build
+# stamps on JalvaTec.eForms.Services.dll (1.0.0.0: the projects set no version), which the MigrationTool (088) checks it against.
 mkdir -p "$WORK/cold/pdf" "$WORK/cold/forms"
 # Ghostscript for the archive viewer's and ColdWebService's PDFs: the console stand-in over Debian's gs.
 GSLIB=$(cd ../stubs/Ghostscript && pwd)
@@ -62,5 +63,5 @@ cold.SetValue(\"CommitBlock\", \"100\");
 cold.SetValue(\"PDFWorkFolder\", \"$WORK/cold/pdf/\");
 cold.SetValue(\"PDFFormWorkFolder\", \"$WORK/cold/forms/\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\gslib\").SetValue(\"gs_path\", \"$GSLIB\");
-Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\").SetValue(\"Version\", \"${EFORMS_VERSION:-1.0.0}\");
+Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\").SetValue(\"Version\", \"${EFORMS_VERSION:-1.0.0.0}\");
 "

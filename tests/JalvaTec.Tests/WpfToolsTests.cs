@@ -75,6 +75,9 @@ namespace JalvaTec.Tests
         [Fact]
         public void T9_CTeConnectionMigratedTo400_AndTheCTeJobRepointedToIt()
         {
+            // MainWindow's start gate: the file version the build stamps on JalvaTec.eForms.Services.dll is the Connector Version setup writes.
+            using (var connector = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\JalvaTec\eForms\Connector"))
+                Assert.Equal(System.Diagnostics.FileVersionInfo.GetVersionInfo(typeof(OuputConnectionServiceImpl).Assembly.Location).FileVersion, connector.GetValue("Version"));
             var connections = new OuputConnectionServiceImpl();
             var jobs = new TorrelioJobServiceImpl();
             string tag = "t9-" + Guid.NewGuid().ToString("N").Substring(0, 8);
