@@ -94,9 +94,11 @@ namespace JalvaTec.eForms.UpdateDatabase.gui
 
 			// Verifica se o TreeNode selecionado é um "Path" (possui um nó pai)
 			int versionNumber = (selectedNode.Parent == null) ? int.Parse(selectedNode.Text) : int.Parse(selectedNode.Parent.Text);
+			// A version node carries the version's own scripts, patch 0, as the grid shows them.
+			int pathNumber = (selectedNode.Parent == null) ? 0 : int.Parse(selectedNode.Text);
 
 			// Encontrar o CommandsVersion correspondente ao PathNumber selecionado
-			var selectedVersion = _updConfig.ConnectorVersions.FirstOrDefault(v => v.VersionNumber == versionNumber && v.PatchNumber == int.Parse(selectedNode.Text));
+			var selectedVersion = _updConfig.ConnectorVersions.FirstOrDefault(v => v.VersionNumber == versionNumber && v.PatchNumber == pathNumber);
 
 			// Verificar se a versão foi encontrada
 			if (selectedVersion == null)
@@ -115,9 +117,7 @@ namespace JalvaTec.eForms.UpdateDatabase.gui
 				{
 					string sqlScript = string.Empty;
 
-					// Se for um Path, pega o número do Path do TreeNode selecionado
-					int selectedPathNumber = int.Parse(selectedNode.Text);
-					sqlScript += GetScriptsFromVersion(selectedVersion, pathNumber: selectedPathNumber);
+					sqlScript += GetScriptsFromVersion(selectedVersion, pathNumber: pathNumber);
 
 					// Escreve o script SQL do Path selecionado no arquivo
 					File.WriteAllText(sfd.FileName, sqlScript);

@@ -1,36 +1,169 @@
 // Stand-in for the IBM.Data.Informix ADO.NET driver (IBM Informix client, not served and no such server here):
-// the driver types the project names, on the stand-in base of StandInDriver.cs. Commands, parameters and
-// adapters work as plain ADO.NET objects; opening a connection fails with a clear message.
+// the driver types the project names hand every call on to MySqlConnector, as stubs/Informix.Net.Core does, so the
+// Informix paths run against the MariaDB database their connection string names. Parameters (on the stand-in base
+// of StandInDriver.cs) bind to the "?" markers by position, as Informix binds them.
+using System;
+using System.Collections;
 using System.Data;
 using System.Data.Common;
+using MySqlConnector;
 
 namespace IBM.Data.Informix
 {
-    public sealed class IfxConnection : StandInConnection<IfxCommand>
+    public sealed class IfxConnection : DbConnection
     {
-        public IfxConnection() { }
-        public IfxConnection(string connectionString) : base(connectionString) { }
+        internal readonly MySqlConnection Inner;
+
+        public IfxConnection() : this(string.Empty) { }
+
+        public IfxConnection(string connectionString)
+        {
+            Inner = new MySqlConnection(connectionString);
+        }
+
+        public override string ConnectionString { get => Inner.ConnectionString; set => Inner.ConnectionString = value; }
+        public override string Database => Inner.Database;
+        public override string DataSource => Inner.DataSource;
+        public override string ServerVersion => Inner.ServerVersion;
+        public override ConnectionState State => Inner.State;
+        public override void ChangeDatabase(string databaseName) => Inner.ChangeDatabase(databaseName);
+        public override void Close() => Inner.Close();
+        public override void Open() => Inner.Open();
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => new IfxTransaction(this, Inner.BeginTransaction(isolationLevel));
+        protected override DbCommand CreateDbCommand() => new IfxCommand(string.Empty, this);
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) Inner.Dispose();
+            base.Dispose(disposing);
+        }
     }
 
-    public sealed class IfxTransaction : StandInTransaction
+    public sealed class IfxTransaction : DbTransaction
     {
-        internal IfxTransaction(IfxConnection connection, IsolationLevel isolationLevel) : base(connection, isolationLevel) { }
+        private readonly IfxConnection _connection;
+        internal readonly MySqlTransaction Inner;
+
+        internal IfxTransaction(IfxConnection connection, MySqlTransaction inner)
+        {
+            _connection = connection;
+            Inner = inner;
+        }
+
+        public override IsolationLevel IsolationLevel => Inner.IsolationLevel;
+        protected override DbConnection DbConnection => _connection;
+        public override void Commit() => Inner.Commit();
+        public override void Rollback() => Inner.Rollback();
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) Inner.Dispose();
+            base.Dispose(disposing);
+        }
     }
 
-    public sealed class IfxCommand : StandInCommand<IfxConnection, IfxTransaction, IfxParameter, IfxParameterCollection>
+    public sealed class IfxCommand : DbCommand
     {
+        private readonly MySqlCommand _inner = new MySqlCommand();
+        private IfxConnection _connection;
+        private IfxTransaction _transaction;
+
         public IfxCommand() { }
         public IfxCommand(string commandText) { CommandText = commandText; }
         public IfxCommand(string commandText, IfxConnection connection) { CommandText = commandText; Connection = connection; }
         public IfxCommand(string commandText, IfxConnection connection, IfxTransaction transaction)
             : this(commandText, connection) { Transaction = transaction; }
+
+        public new IfxConnection Connection
+        {
+            get => _connection;
+            set { _connection = value; _inner.Connection = value?.Inner; }
+        }
+
+        public new IfxTransaction Transaction
+        {
+            get => _transaction;
+            set { _transaction = value; _inner.Transaction = value?.Inner; }
+        }
+
+        public new IfxParameterCollection Parameters { get; } = new IfxParameterCollection();
+
+        public override string CommandText { get => _inner.CommandText; set => _inner.CommandText = value; }
+        public override int CommandTimeout { get => _inner.CommandTimeout; set => _inner.CommandTimeout = value; }
+        public override CommandType CommandType { get => _inner.CommandType; set => _inner.CommandType = value; }
+        public override bool DesignTimeVisible { get; set; }
+        public override UpdateRowSource UpdatedRowSource { get => _inner.UpdatedRowSource; set => _inner.UpdatedRowSource = value; }
+        protected override DbConnection DbConnection { get => Connection; set => Connection = (IfxConnection)value; }
+        protected override DbTransaction DbTransaction { get => Transaction; set => Transaction = (IfxTransaction)value; }
+        protected override DbParameterCollection DbParameterCollection => Parameters;
+
+        public override void Cancel() => _inner.Cancel();
+        public override void Prepare() { }
+        protected override DbParameter CreateDbParameter() => new IfxParameter();
+
+        private void CopyParameters()
+        {
+            // Informix binds "?" markers by position: each parameter goes over in order, unnamed.
+            _inner.Parameters.Clear();
+            foreach (IfxParameter parameter in Parameters)
+                _inner.Parameters.Add(new MySqlParameter { Value = parameter.Value ?? DBNull.Value });
+        }
+
+        public override int ExecuteNonQuery() { CopyParameters(); return _inner.ExecuteNonQuery(); }
+        public override object ExecuteScalar() { CopyParameters(); return _inner.ExecuteScalar(); }
         public new IfxDataReader ExecuteReader() { return (IfxDataReader)ExecuteDbDataReader(CommandBehavior.Default); }
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { CopyParameters(); return new IfxDataReader(_inner.ExecuteReader(behavior)); }
     }
 
-    /// <summary>Rows of an executed command; none exist here, as no connection can open.</summary>
-    public abstract class IfxDataReader : DbDataReader
+    /// <summary>Rows of an executed command, read from the MySqlConnector reader underneath.</summary>
+    public sealed class IfxDataReader : DbDataReader
     {
-        internal IfxDataReader() { }
+        private readonly DbDataReader _inner;
+
+        internal IfxDataReader(DbDataReader inner)
+        {
+            _inner = inner;
+        }
+
+        public override int Depth => _inner.Depth;
+        public override int FieldCount => _inner.FieldCount;
+        public override bool HasRows => _inner.HasRows;
+        public override bool IsClosed => _inner.IsClosed;
+        public override int RecordsAffected => _inner.RecordsAffected;
+        public override object this[int ordinal] => _inner[ordinal];
+        public override object this[string name] => _inner[name];
+        public override bool GetBoolean(int ordinal) => _inner.GetBoolean(ordinal);
+        public override byte GetByte(int ordinal) => _inner.GetByte(ordinal);
+        public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) => _inner.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length);
+        public override char GetChar(int ordinal) => _inner.GetChar(ordinal);
+        public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) => _inner.GetChars(ordinal, dataOffset, buffer, bufferOffset, length);
+        public override string GetDataTypeName(int ordinal) => _inner.GetDataTypeName(ordinal);
+        public override DateTime GetDateTime(int ordinal) => _inner.GetDateTime(ordinal);
+        public override decimal GetDecimal(int ordinal) => _inner.GetDecimal(ordinal);
+        public override double GetDouble(int ordinal) => _inner.GetDouble(ordinal);
+        public override IEnumerator GetEnumerator() => new DbEnumerator(this);
+        public override Type GetFieldType(int ordinal) => _inner.GetFieldType(ordinal);
+        public override float GetFloat(int ordinal) => _inner.GetFloat(ordinal);
+        public override Guid GetGuid(int ordinal) => _inner.GetGuid(ordinal);
+        public override short GetInt16(int ordinal) => _inner.GetInt16(ordinal);
+        public override int GetInt32(int ordinal) => _inner.GetInt32(ordinal);
+        public override long GetInt64(int ordinal) => _inner.GetInt64(ordinal);
+        public override string GetName(int ordinal) => _inner.GetName(ordinal);
+        public override int GetOrdinal(string name) => _inner.GetOrdinal(name);
+        public override DataTable GetSchemaTable() => _inner.GetSchemaTable();
+        public override string GetString(int ordinal) => _inner.GetString(ordinal);
+        public override object GetValue(int ordinal) => _inner.GetValue(ordinal);
+        public override int GetValues(object[] values) => _inner.GetValues(values);
+        public override bool IsDBNull(int ordinal) => _inner.IsDBNull(ordinal);
+        public override bool NextResult() => _inner.NextResult();
+        public override bool Read() => _inner.Read();
+        public override void Close() => _inner.Close();
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _inner.Dispose();
+            base.Dispose(disposing);
+        }
     }
 
     public sealed class IfxParameter : StandInParameter

@@ -1,6 +1,7 @@
 // The part the IBM.Data.Informix and IBM.Data.DB2 driver stand-ins share (this file is compiled into both,
-// DB2 with the constant DB2): a connection that never opens, commands that need an open one, and plain
-// ADO.NET parameters, over System.Data.Common. Each driver's file names its own types on these.
+// DB2 with the constant DB2): plain ADO.NET parameters, and the connection that never opens and the commands
+// that need an open one, over System.Data.Common, which only DB2 names its types on (Informix hands on to
+// MySqlConnector). Each driver's file names its own types on these.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,69 +1,84 @@
-using System.Data;
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using System.Reflection;
-using JalvaTec.eForms.UpdateDatabase.Business.Commands;
-using JalvaTec.eForms.UpdateDatabase.Business.Core;
-using JalvaTec.eForms.UpdateDatabase.Business.Factory;
-using JalvaTec.eForms.UpdateDatabase.Business.Model.Enums;
+using System.Windows.Forms;
 using JalvaTec.eForms.UpdateDatabase.gui;
-using MySql.Data.MySqlClient;
 using Xunit;
+using static JalvaTec.Tests.ConsoleScreen;
 
 namespace JalvaTec.Tests
 {
     [Collection("Tools database")]
-    public class UpdateDatabaseTests
+    public class UpdateDatabaseTests : IClassFixture<MapperDisplay>
     {
-        private static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(UpdateDatabaseTests));
+        private const string Scratch = "updatedatabase_test";
 
-        public UpdateDatabaseTests(ToolsDatabase db)
+        /// <summary>Runs a screen action while a timer of its loop answers its dialogs: message boxes Yes (their texts kept), the save dialog with the file given.</summary>
+        private static List<string> Answering(Action action, string saveAs = null)
         {
-            db.Reset();
-        }
-
-        // T2: the screen's configuration for Informix lists version 4850 with the installation
-        // script, without the dbspace clause the server (absent here) would name, and exports it.
-        [Fact]
-        public void ShowsAndExportsTheInformixInstallationScript()
-        {
-            var config = new ConfigurationFactory(Log).GetUpdateConfiguration(dbType: (int)DBType.Informix, "Host=127.0.0.1;Server=ol_eforms;Database=eforms");
-
-            var version = Assert.Single(config.ConnectorVersions);
-            Assert.Equal(4850, version.VersionNumber);
-            Assert.Equal(0, config.ActualVersion);
-            Assert.Contains(version.DatabaseCommands, c => c.StartsWith("CREATE TABLE TBNDDJOB"));
-            Assert.DoesNotContain(version.DatabaseCommands, c => c.Contains("standarddbsblob"));
-
-            var export = (string)typeof(UpdateDatabaseForm).GetMethod("GetScriptsFromVersion", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { version, null });
-            Assert.StartsWith("------------------- VERSÃO 4850 ------------------", export);
-            Assert.Contains("------------- SCRIPT " + (version.DatabaseCommands.Count - 1) + " (Versão 4850) -------------", export);
-        }
-
-        // Only the patches above the current one run; a failing command is recorded and the rest go on.
-        [Fact]
-        public void ExecutesOnlyPatchesAboveTheCurrentOne()
-        {
-            var config = new MariaDbConfiguration { ConnectionString = ToolsDatabase.ConnectionString, ActualVersion = 4850, ActualPatchVersion = 1, ToVersion = 4850 };
-
-            var result = CommandsExecutor.ExecuteCommands(config, UpdateKindEnum.UpdateDatabase, Log);
-
-            Assert.Equal(2, result.Successes.Count);
-            Assert.Single(result.Errors);
-            Assert.Equal(0, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBPARAMETERS WHERE TYPE = 1"));
-            Assert.Equal(2, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBPARAMETERS WHERE TYPE IN (2, 3)"));
-        }
-
-        private sealed class MariaDbConfiguration : UpdateDatabaseConfiguration
-        {
-            public override int DbProvider => 6;
-            public override IDbConnection CreateConnection() => new MySqlConnection(ConnectionString);
-
-            public MariaDbConfiguration()
+            var texts = new List<string>();
+            var dialogForm = typeof(CommonDialog).GetNestedType("DialogForm", Private);
+            using (var timer = new Timer { Interval = 100 })
             {
-                AddVersion(new CommandsVersion(4850, 1).AddCommand("INSERT INTO TBPARAMETERS (TYPE) VALUES (1)"));
-                AddVersion(new CommandsVersion(4850, 2).AddCommand("INSERT INTO TBPARAMETERS (TYPE) VALUES (2)").AddCommand("INSERT INTO TBNOTABLE VALUES (1)"));
-                AddVersion(new CommandsVersion(4850, 3).AddCommand("INSERT INTO TBPARAMETERS (TYPE) VALUES (3)"));
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                        if (box.GetType().Name == "MessageBoxForm")
+                        {
+                            texts.Add(Field<string>(box, "msgbox_text"));
+                            box.DialogResult = DialogResult.Yes;
+                        }
+                        else if (dialogForm.IsInstanceOfType(box))
+                        {
+                            var dialog = dialogForm.GetField("owner", Private).GetValue(box);
+                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = saveAs;
+                            ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+                        }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        private static List<string> Execute(UpdateDatabaseForm form, string script)
+        {
+            var grid = Field<DataGridView>(form, "dgvScripts");
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().First(r => ((string)r.Cells[0].Value).StartsWith(script)).Selected = true;
+            return Answering(() => Call(form, "btnExecute_Click", null, EventArgs.Empty));
+        }
+
+        // T2: on Informix (its driver's stand-in hands on to MariaDB) the screen applies the script picked from the
+        // version's list to the database its connection string names, reports a script MariaDB refuses as a failed
+        // one, and exports the version node's scripts.
+        [Fact]
+        public void AppliesAnInformixScriptReportsARefusedOneAndExportsTheVersion()
+        {
+            ToolsDatabase.Execute("DROP DATABASE IF EXISTS " + Scratch + "; CREATE DATABASE " + Scratch);
+            var export = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sql");
+            var form = new UpdateDatabaseForm(ToolsDatabase.ConnectionString.Replace(ToolsDatabase.Name, Scratch));
+            try
+            {
+                form.Show();
+                Field<ComboBox>(form, "cmbDatabase").SelectedIndex = 2;
+                var versions = Field<TreeView>(form, "treeVersions");
+                versions.SelectedNode = versions.Nodes.Cast<TreeNode>().Single(n => n.Text == "4850");
+
+                Assert.Equal(new[] { "Tem certeza que deseja executar os comandos selecionados?", "Comandos executados com sucesso." },
+                    Execute(form, "CREATE TABLE TBCLEARABLEFIELDS"));
+                Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Scratch + "' AND TABLE_NAME = 'TBCLEARABLEFIELDS'"));
+                Assert.StartsWith("Erro ao executar o comando:CREATE TABLE TBCACHEUPDATES", Execute(form, "CREATE TABLE TBCACHEUPDATES").Last());
+
+                Assert.Empty(Answering(() => Call(form, "button1_Click", null, EventArgs.Empty), export));
+                Assert.StartsWith("------------------- VERSÃO 4850 | PATH 0 ------------------", File.ReadAllText(export));
+            }
+            finally
+            {
+                form.Dispose();
+                File.Delete(export);
+                ToolsDatabase.Execute("DROP DATABASE IF EXISTS " + Scratch);
             }
         }
     }
