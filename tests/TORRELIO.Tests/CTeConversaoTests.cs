@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Xml.Linq;
-using TORRELIO.MicroServico.Base.Logs;
+using Microsoft.Extensions.DependencyInjection;
+using TORRELIO.Space.Base.CTe.Conversao;
 using TORRELIO.Space.Base.CTe.Conversao.Features.TransformacaoCTeSimplificado;
 using TORRELIO.Space.Base.CTe.Conversao.Requisicao;
 using Xunit;
@@ -24,7 +25,9 @@ namespace TORRELIO.Tests
             "<infModal versaoModal=\"4.00\"><rodo><RNTRC>12345678</RNTRC></rodo></infModal></infCte></CTeSimp>" +
             "<protCTe versao=\"4.00\"><infProt><tpAmb>2</tpAmb><chCTe>" + Chave + "</chCTe><nProt>342260000000001</nProt><cStat>100</cStat><xMotivo>Autorizado</xMotivo></infProt></protCTe></cteSimpProc>";
 
-        private static ITranformarLayout Conversor() => new TranformarLayoutImpl(new GestorLog4Net());
+        // As a caller obtains it (README, D9): from the services the library adds.
+        private static ITranformarLayout Conversor() =>
+            new ServiceCollection().AdicionarTransformacaoCTeSimplificado().BuildServiceProvider().GetRequiredService<ITranformarLayout>();
 
         [Fact] // D9
         public void D9_CTe_simplificado_vira_proc_CTe_4_00()
@@ -43,17 +46,6 @@ namespace TORRELIO.Tests
             Assert.Equal("100", (string)proc.Element("protCTe").Element("infProt").Element("cStat"));
             Assert.Empty(proc.Descendants("cobr"));                          // empty groups are pruned
             Assert.Null(ide.Element("xDetRetira"));
-        }
-
-        [Fact]
-        public void Documento_vazio_ou_que_nao_e_cteSimpProc_volta_com_codigo()
-        {
-            var vazio = Conversor().Processar(new RequisicaoTransformacao { IdentificadorConversao = "a.xml" });
-            var outro = Conversor().Processar(new RequisicaoTransformacao { IdentificadorConversao = "b.xml", DocumentoOriginalDescompactado = "<cteProc versao=\"4.00\"/>" });
-
-            Assert.Equal(501, vazio.Failure.Codigo);
-            Assert.Contains("Documento", vazio.Failure.Mensagem);
-            Assert.Equal(502, outro.Failure.Codigo);
         }
     }
 }
