@@ -36,5 +36,28 @@ namespace JalvaTec.Tests
             Assert.Equal(4, RunMain());
             Assert.Equal(108, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBCONNECTION"));
         }
+
+        // Each kind is checked against its own table: existing MDFe 3.00 connections leave only CTe to seed.
+        [Fact]
+        public void SeedsOnlyTheKindThatHasNo300Connection()
+        {
+            ToolsDatabase.Execute("INSERT INTO TBCONNECTION (NAME) VALUES ('MDFe 3.00'); " +
+                "INSERT INTO TBMDFECONNECTION (ID, MDFERECEIPT, MDFEREGRESS, MDFECONSULTATION, MDFESTATUS, CABVERSIONRECEIPT) " +
+                "SELECT MAX(ID), 'r', 'g', 'c', 's', '3.00' FROM TBCONNECTION");
+
+            Assert.Equal(3, RunMain());
+            Assert.Equal(54, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBCTECONNECTION"));
+            Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBMDFECONNECTION"));
+        }
+
+        // A failing statement rolls the whole kind back and stops before MDFe.
+        [Fact]
+        public void CTeFailureRollsBackAndStops()
+        {
+            ToolsDatabase.Execute("ALTER TABLE TBCTECONNECTION DROP COLUMN CTEEVENT");
+
+            Assert.Equal(5, RunMain());
+            Assert.Equal(0, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBCONNECTION"));
+        }
     }
 }

@@ -60,5 +60,26 @@ namespace JalvaTec.Tests
             // The other server's file generator is not this machine's to sync.
             Assert.Equal(1, ToolsDatabase.Scalar("SELECT REGISTERED FROM TBCOLDFILEGENERATORINSTANCE WHERE SERVERNAME = 'OTHER'"));
         }
+
+        // Without a readable Connector setting the tool stops at the connection with code 2.
+        [Fact]
+        public void UnreachableDatabaseEndsWithConnectionError()
+        {
+            ToolsDatabase.SetConnector(ToolsDatabase.ConnectionString.Replace("Pwd=backend", "Pwd=wrong"), 6);
+
+            Assert.Equal(2, RunMain("1"));
+        }
+
+        // The Patch module fills the settings of NFe connections that have none, and keeps the rest.
+        [Fact]
+        public void PatchModuleGivesDefaultSettingsToNFeConnections()
+        {
+            ToolsDatabase.Execute("INSERT INTO TBCONNECTION (NAME) VALUES ('a'), ('b'); " +
+                "INSERT INTO TBNFECONNECTION (ID, CONFIGXML) VALUES (1, NULL), (2, '<NFeConnectionConfig/>')");
+
+            Assert.Equal(1, RunMain("9"));
+            Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBNFECONNECTION WHERE ID = 1 AND CONFIGXML LIKE '<NFeConnectionConfig><fields>%'"));
+            Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBNFECONNECTION WHERE ID = 2 AND CONFIGXML = '<NFeConnectionConfig/>'"));
+        }
     }
 }
