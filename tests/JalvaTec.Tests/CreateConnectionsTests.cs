@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Reflection;
-using System.Security.Cryptography;
-using System.Text;
 using JalvaTec.eForms.CreateConnections;
 using Xunit;
 
@@ -17,8 +14,8 @@ namespace JalvaTec.Tests
         {
             _db = db;
             _db.Reset();
-            // Provider 6 = MySql; the connection string is encrypted the way Utility.Decrypt reads it.
-            ToolsDatabase.SetConnector(Encrypt(ToolsDatabase.ConnectionString), 6);
+            // The Connector setting as setup/setup.sh writes it: Provider 6 = MySql, the connection string in clear.
+            ToolsDatabase.SetConnector(ToolsDatabase.ConnectionString, 6);
         }
 
         private static int RunMain()
@@ -61,21 +58,6 @@ namespace JalvaTec.Tests
 
             Assert.Equal(5, RunMain());
             Assert.Equal(0, ToolsDatabase.Scalar("SELECT COUNT(*) FROM TBCONNECTION"));
-        }
-
-        private static string Encrypt(string text)
-        {
-            using (var rijndael = new RijndaelManaged())
-            using (var encryptor = rijndael.CreateEncryptor(Encoding.UTF8.GetBytes("__ENCRYPTION_KEY"), Encoding.UTF8.GetBytes("__ENCRYPTION_IV_")))
-            using (var ms = new MemoryStream())
-            {
-                using (var cs = new CryptoStream(ms, encryptor, CryptoStreamMode.Write))
-                {
-                    var bytes = Encoding.UTF8.GetBytes(text);
-                    cs.Write(bytes, 0, bytes.Length);
-                }
-                return Convert.ToBase64String(ms.ToArray());
-            }
         }
     }
 }
