@@ -35,6 +35,9 @@ Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms
 # XSDs from <InstallLocation>\Connector\Connector Service\schemas, here the Connector host's build folder.
 mkdir -p "$WORK/install/Connector"
 ln -sfn "$(cd .. && pwd)/069_JalvaTec/Service/bin/Debug/net48" "$WORK/install/Connector/Connector Service"
+# The entry documents service loads its XSDs from <InstallLocation>\Connector\Entry Documents Service\schemas: the engine
+# services host's build folder.
+ln -sfn "$(cd .. && pwd)/069_JalvaTec/EngineServices/bin/Debug/net48" "$WORK/install/Connector/Entry Documents Service"
 csx -e "
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\JalvaTec eForms Connector\").SetValue(\"InstallLocation\", \"$WORK/install\");
 "
@@ -64,3 +67,17 @@ cold.SetValue(\"PDFFormWorkFolder\", \"$WORK/cold/forms/\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\gslib\").SetValue(\"gs_path\", \"$GSLIB\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\").SetValue(\"Version\", \"${EFORMS_VERSION:-1.0.0}\");
 "
+# The certificate settings (TBPARAMETERS type 16) as the console's general settings screen saves them with only the
+# certificate API's address given (no expiry alerts: no account, an empty recipient list), so the engines and the web
+# apps find the certificate API (074's start) and the B2B service's certificate check runs; a saved row is kept.
+CERT_API_URL=${CERT_API_URL:-http://127.0.0.1:5080/}
+mysql -uroot eforms -e "INSERT INTO TBPARAMETERS (PARAMETERSXML, TYPE) SELECT '<ConfigCertificatesVO>
+  <EmailAccountId>-1</EmailAccountId>
+  <DestEmails />
+  <BodySubjectId30Days>-1</BodySubjectId30Days>
+  <BodySubjectId20Days>-1</BodySubjectId20Days>
+  <BodySubjectId10Days>-1</BodySubjectId10Days>
+  <LastDateVerifyCertificates>0001-01-01T00:00:00</LastDateVerifyCertificates>
+  <UrlWebApi>$CERT_API_URL</UrlWebApi>
+  <ObjectExpirationTimeInMinutes>180</ObjectExpirationTimeInMinutes>
+</ConfigCertificatesVO>', 16 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM TBPARAMETERS WHERE TYPE = 16)"

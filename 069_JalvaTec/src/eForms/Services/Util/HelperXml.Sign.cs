@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using Microsoft.Win32;
 using JalvaTec.Security;
+using JalvaTec.eForms.VO;
 
 namespace JalvaTec.Services.Util
 {
@@ -138,7 +139,10 @@ namespace JalvaTec.Services.Util
 
         /// <summary>
         /// The certificate with a private key whose holder name (the subject's common name) or subject is
-        /// certificateName, from the user's personal store, else the machine's; null when none is there.
+        /// certificateName, from the user's personal store, else the machine's. A certificate that is not there
+        /// throws a BusinessException, which every caller takes as the certificate's work skipped (the DFe service's
+        /// consults of that certificate, a signing or consult of the filter, eMonitor's CNPJ list). connStatus is
+        /// the connection status the signing functions are handed; the look-up does not read it.
         /// </summary>
         public static X509Certificate2 GetCertificate(string certificateName, bool connStatus)
         {
@@ -166,7 +170,7 @@ namespace JalvaTec.Services.Util
                     store.Close();
                 }
             }
-            return null;
+            throw new BusinessException(string.Format("Certificado '{0}' não encontrado.", certificateName));
         }
 
         public static bool IsValidCertificate(string certificateName)
@@ -182,8 +186,6 @@ namespace JalvaTec.Services.Util
         public static string SignElement(string xml, string elementName, string certificateName, string afterElement = null)
         {
             X509Certificate2 certificate = GetCertificate(certificateName, false);
-            if (certificate == null)
-                throw new InvalidOperationException(string.Format("Certificado '{0}' não encontrado.", certificateName));
 
             // Whitespace between tags is dropped before signing: the web service call sends the message loaded
             // without it, and a digest over it would differ from the one SEFAZ computes.

@@ -812,8 +812,10 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 if (!EntrySchemaValidationManager.GetInstance().ValidateSchema(
                     currentFile.SchemaPath, currentFile.XmlContent, currentFile.XSDName,
                     null, out currentFile.schemaFailedDescription))
-
+                {
+                    currentFile.RejectReason = RejectMessages.InvalidSchema;
                     return false;
+                }
 
                 // Only CT-e and CT-e OS documents get these extra checks.
                 if (currentFile.ProcessType == ProcessorEnum.EntryProcCTe)
