@@ -313,10 +313,12 @@ namespace JalvaTec.Tests
         }
 
         // S1: the entry documents service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.EntryDocumentsService), with its
-        // instance (JalvaTeceFormsEntryDocumentsService), an executor and an entry NFe job on a folder, picks up an NFe XML of
-        // the folder; one the job can't take (its recipient is no company of the job) is filed as an invalid entry.
+        // instance (JalvaTeceFormsEntryDocumentsService), an executor and an entry NFe job saved by the console's job service
+        // (a CNPJ list, a folder input) under the entry NFe kind: an authorised procNFe for a CNPJ of the job passes its schema
+        // (the setup's install folder) and becomes an entry document; one whose protocol breaks the schema is an invalid entry
+        // with that reason.
         [Fact]
-        public void S1_EntryDocumentsService_PicksUpAnNFeXmlOfTheJobFolder()
+        public void S1_EntryDocumentsService_TakesAGoodNFeOfTheJobFolder_AndFilesABadOneAsInvalid()
         {
             string dir = Path.Combine(Path.GetTempPath(), "managers-s1-" + Guid.NewGuid().ToString("N"));
             string input = Path.Combine(dir, "in"), invalid = Path.Combine(dir, "invalid");
@@ -327,34 +329,45 @@ namespace JalvaTec.Tests
             var entry = config.GetConfig<ConfigEntryDocumentsVO>(ParametersType.ParametersEntryDocuments) ?? new ConfigEntryDocumentsVO();
             entry.PathInvalidEntry = invalid;
             config.UpdateConfig(ParametersType.ParametersEntryDocuments, entry);
-            Execute("INSERT IGNORE INTO TBCONNECTION (ID, NAME) VALUES (9931, 'managers-s1 input'); " +
-                    "INSERT IGNORE INTO TBINPUTCONNECTION (ID, INPUTFILEPATH, KIND, NUMBEROFLINES) VALUES (9931, '', 0, 0); " +
-                    "UPDATE TBINPUTCONNECTION SET INPUTFILEPATH = '" + input + "' WHERE ID = 9931; " +
-                    "INSERT INTO TBENTRYINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'managers-s1', 1, 'JalvaTeceFormsEntryDocumentsService', 1 FROM DUAL " +
+            GeneralSettings.Instance.Load();
+            var folder = new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = Path.GetFileName(dir), inputFilePath = input, kind = 0 };
+            ((JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection)).InsertInputConnection(folder);
+            string dest = "98" + (DateTime.Now.Ticks % 1000000).ToString("000000") + "000191";
+            var job = new JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO { jobName = Path.GetFileName(dir), InputConnection = folder, JobKey = "MGRS1" };
+            job.XMLConfig.CnpjList.Add(dest);
+            job.XMLConfig.ConfirmationERPDirectory = "";
+            ((JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob)).InsertTorrelioEntryJob(job);
+            Execute("INSERT INTO TBENTRYINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'managers-s1', 1, 'JalvaTeceFormsEntryDocumentsService', 1 FROM DUAL " +
                     "WHERE NOT EXISTS (SELECT 1 FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService'); " +
                     "INSERT INTO TBENTRYEXECUTOR (NAME, PRIORITY, ENTRYINSTANCEID) SELECT 'managers-s1', 2, MIN(ID) FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService' " +
                     "AND NOT EXISTS (SELECT 1 FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1'); " +
-                    "INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, ENCODETYPEID, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT, JOBKEY) " +
-                    "VALUES (931, 'managers-s1 entry', " + (int)TorrelioJobType.EntryNFe + ", 1, 0, 0, 0, 'MGRS1'); " +
-                    "UPDATE TBNDDJOB SET KIND = " + (int)TorrelioJobType.EntryNFe + ", INPUTCONNECTIONID = 9931, " +
-                    "ENTRYEXECUTORID = (SELECT MIN(ID) FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1') WHERE ID = 931");
+                    "UPDATE TBNDDJOB SET KIND = " + (int)TorrelioJobType.EntryNFe + ", ENTRYEXECUTORID = (SELECT MIN(ID) FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1') WHERE ID = " + job.id);
             string number = (DateTime.Now.Ticks % 900000000 + 1).ToString("000000000");
-            string key = "3526129700000000019155001" + number + "112345678";
-            key += CheckDigit(key);
-            string file = Path.Combine(input, "nfe.xml");
-            File.WriteAllText(file, "<nfeProc xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><NFe><infNFe Id=\"NFe" + key + "\" versao=\"4.00\"><ide><cUF>35</cUF><mod>55</mod>" +
-                "<serie>1</serie><nNF>" + int.Parse(number) + "</nNF><tpAmb>2</tpAmb></ide><emit><CNPJ>97000000000191</CNPJ><xNome>EMITENTE</xNome></emit><dest><CNPJ>98000000000191</CNPJ></dest></infNFe></NFe>" +
-                "<protNFe versao=\"4.00\"><infProt><tpAmb>2</tpAmb><chNFe>" + key + "</chNFe><nProt>135260000000001</nProt><cStat>100</cStat></infProt></protNFe></nfeProc>");
+            Func<int, string, string> procNFe = (n, protocol) =>
+            {
+                string key = "4326129700000000019155001" + n.ToString("000000000") + "112345678";
+                key += CheckDigit(key);
+                return "<nfeProc xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><NFe><infNFe Id=\"NFe" + key + "\" versao=\"4.00\"><ide><cUF>43</cUF><mod>55</mod><serie>1</serie>" +
+                    "<nNF>" + n + "</nNF><dhEmi>2026-12-14T10:00:00-03:00</dhEmi><tpEmis>1</tpEmis><tpAmb>2</tpAmb></ide><emit><CNPJ>97000000000191</CNPJ><xNome>EMITENTE</xNome><IE>1234567890</IE></emit>" +
+                    "<dest><CNPJ>" + dest + "</CNPJ><xNome>DESTINATARIO</xNome></dest><total><ICMSTot><vNF>100.00</vNF></ICMSTot></total></infNFe></NFe><protNFe versao=\"4.00\"><infProt><tpAmb>2</tpAmb>" +
+                    protocol + "<chNFe>" + key + "</chNFe><dhRecbto>2026-12-14T10:00:05-03:00</dhRecbto><nProt>143260000000001</nProt><cStat>100</cStat><xMotivo>Autorizado o uso da NF-e</xMotivo></infProt></protNFe></nfeProc>";
+            };
+            string good = Path.Combine(input, "nfe.xml"), bad = Path.Combine(input, "nfe-bad.xml");
+            File.WriteAllText(good, procNFe(int.Parse(number), "<verAplic>RS20261214</verAplic>"));
+            // no verAplic in the protocol
+            File.WriteAllText(bad, procNFe(int.Parse(number) + 1, ""));
 
             try
             {
                 using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.EntryDocumentsService"))
                 {
-                    for (int i = 0; i < 60 && (File.Exists(file) || Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = 931 AND FILEPATH LIKE '" + invalid + "%'")) == 0); i++)
+                    for (int i = 0; i < 60 && (File.Exists(good) || File.Exists(bad)); i++)
                         Thread.Sleep(1000);
 
-                    Assert.False(File.Exists(file), host.Output);
-                    Assert.Equal("nfe.xml EMITENTE", Convert.ToString(Scalar("SELECT CONCAT(FILENAME, ' ', ENTRYTITLE) FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = 931 AND FILEPATH LIKE '" + invalid + "%'")));
+                    Assert.False(File.Exists(good) || File.Exists(bad), host.Output);
+                    Assert.Equal("EMITENTE " + int.Parse(number), Convert.ToString(Scalar("SELECT CONCAT(E.CORPORATENAME, ' ', L.DOCUMENTNUMBER) FROM TBENTRYDOCUMENT E " +
+                        "JOIN TBLOGDOCUMENT L ON L.LOGDOCID = E.LOGDOCID WHERE L.JOBID = " + job.id)));
+                    Assert.Equal("nfe-bad.xml " + (int)JalvaTec.eForms.Services.Util.RejectMessages.InvalidSchema, Convert.ToString(Scalar("SELECT CONCAT(FILENAME, ' ', MSGCODE) FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = " + job.id)));
                     Assert.Single(Directory.GetFiles(invalid, "*", SearchOption.AllDirectories));
                 }
             }
@@ -364,6 +377,64 @@ namespace JalvaTec.Tests
                     config.UpdateConfig(ParametersType.ParametersEntryDocuments, saved);
                 else
                     Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersEntryDocuments);
+                // The job leaves the executor (its folder goes).
+                Execute("UPDATE TBNDDJOB SET ENTRYEXECUTORID = NULL WHERE ID = " + job.id);
+            }
+        }
+
+        // S2: the DFe service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.DFeService) with two DFe settings of its
+        // instance: the one whose certificate is in the personal store is consulted (its consult thread records its first
+        // consultation), the one whose certificate is not there is skipped and logged.
+        [Fact]
+        public void S2_DFeService_SkipsASettingWithoutItsCertificate_AndConsultsTheOther()
+        {
+            string suffix = (DateTime.Now.Ticks % 1000000).ToString("000000");
+            string present = "MANAGERS S2:95" + suffix + "000191", missing = "MANAGERS S2 AUSENTE:94" + suffix + "000191";
+            string dir = Path.Combine(Path.GetTempPath(), "managers-s2-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (var command in new[] { "openssl req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj \"/CN=" + present + "\"",
+                "openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:teste",
+                "openssl x509 -in cert.pem -outform der -out cert.cer", "certmgr -importKey -c -p teste My cert.pfx", "certmgr -add -c My cert.cer" })
+                using (var run = Process.Start(new ProcessStartInfo(command.Substring(0, command.IndexOf(' ')), command.Substring(command.IndexOf(' ') + 1)) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true }))
+                {
+                    run.StandardOutput.ReadToEnd();
+                    run.WaitForExit();
+                }
+            var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var saved = config.GetConfig<ConfigDFeVO>(ParametersType.ParametersDFe);
+            var dfe = config.GetConfig<ConfigDFeVO>(ParametersType.ParametersDFe) ?? new ConfigDFeVO();
+            dfe.DFeDabaseConnection.Provider = DBProviders.MySql;
+            dfe.UseDFeServiceToConsultDFe = true;
+            dfe.NFeOutputConnectionID = Convert.ToInt32(Scalar("SELECT MIN(ID) FROM TBNFECONNECTION WHERE UF = 43 AND AMBIENTTYPE = 2"));
+            config.UpdateConfig(ParametersType.ParametersDFe, dfe);
+            Execute("INSERT INTO TBDFEINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'managers-s2', 1, 'JalvaTeceFormsDFeService1', 1 FROM DUAL " +
+                    "WHERE NOT EXISTS (SELECT 1 FROM TBDFEINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsDFeService1')");
+            long instance = Convert.ToInt64(Scalar("SELECT MIN(ID) FROM TBDFEINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsDFeService1'"));
+            var settings = (IDFeConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DFeConfigService);
+            foreach (var certificate in new[] { present, missing })
+                settings.AddDFeConfig(new JalvaTec.eForms.VO.DFeService.DFeConfigVO { Cnpj = certificate.Substring(certificate.Length - 14), Certificate = certificate,
+                    DocumentKind = JalvaTec.eForms.VO.DFeService.DFeDocumentKindEnum.NFe, DFeInstanceId = instance, UF = 43 });
+
+            try
+            {
+                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.DFeService"))
+                {
+                    Func<string, object> lastConsultation = certificate => Scalar("SELECT LASTCONSULTATION FROM TBDFECONFIG WHERE CERTIFICATE = '" + certificate + "'");
+                    for (int i = 0; i < 60 && (lastConsultation(present) is DBNull || !host.Output.Contains(missing)); i++)
+                        Thread.Sleep(1000);
+
+                    Assert.False(lastConsultation(present) is DBNull, host.Output);
+                    Assert.True(lastConsultation(missing) is DBNull);
+                    Assert.Contains("CERTIFICADO: " + missing + " não encontrado ou expirado", host.Output);
+                }
+            }
+            finally
+            {
+                if (saved != null)
+                    config.UpdateConfig(ParametersType.ParametersDFe, saved);
+                else
+                    Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersDFe);
+                Execute("DELETE FROM TBDFECONFIG WHERE CERTIFICATE IN ('" + present + "', '" + missing + "'); DELETE FROM TBDFEINSTANCE WHERE NAME = 'managers-s2'");
             }
         }
 
