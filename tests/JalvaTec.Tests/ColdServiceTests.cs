@@ -5,7 +5,9 @@ using System.Reflection;
 using System.Threading;
 using JalvaTec.eForms.Cold.Service;
 using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.Config;
+using JalvaTec.Services.Business.OutputConnection;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Util;
 using JalvaTec.Core.DAL;
@@ -44,8 +46,8 @@ namespace JalvaTec.Tests
                     "INSERT INTO TBCOLDINSTANCE (NAME, WORKPATH, REGISTERED, SERVICENAME, CONTROLID, CONFIGXML) VALUES ('test-cold', @work, 1, " +
                     "'JalvaTeceFormsColdProcessorService', 0, '<ColdInstanceConfigXml><TimeCommitBlock>1</TimeCommitBlock></ColdInstanceConfigXml>')", work);
             var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
-            var cold = new ConfigColdVO { AlwaysExecute = true };
-            cold.FileGeneratorDabaseConnection.Provider = DBProviders.MySql;
+            var cold = config.GetConfig<ConfigColdVO>(ParametersType.ParametersCold) ?? new ConfigColdVO();
+            cold.AlwaysExecute = true;
             config.UpdateConfig(ParametersType.ParametersCold, cold);
             File.WriteAllText(work + "Document_notacode_1_1_1_aut.txt", "no connection code");
 
@@ -94,8 +96,8 @@ namespace JalvaTec.Tests
                     "<document name=\"DOCUMENTO\" description=\"Documento\" fieldkind=\"blob\" size=\"0\" databasename=\"DOCUMENTO\" isidentifier=\"false\" allowable=\"false\" documentkind=\"FDF\"/>" +
                     "</fields></metadata>', 6, 0)", work);
             var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
-            var coldConfig = new ConfigColdVO { AlwaysExecute = true };
-            coldConfig.FileGeneratorDabaseConnection.Provider = DBProviders.MySql;
+            var coldConfig = config.GetConfig<ConfigColdVO>(ParametersType.ParametersCold) ?? new ConfigColdVO();
+            coldConfig.AlwaysExecute = true;
             config.UpdateConfig(ParametersType.ParametersCold, coldConfig);
             using (var connection = new MySqlConnection(cold))
             {
@@ -132,6 +134,61 @@ namespace JalvaTec.Tests
 
             Assert.Equal("TESTC5FORM", archived);
             Assert.Empty(Directory.GetFiles(work, "Document_*", SearchOption.AllDirectories));
+        }
+
+        // C5: a cancellation and a CC-e queued through 042 before their NF-e is archived wait as pending; once it is
+        // there, the next retry applies each of them once (status 101 with the cancellation XML, one event row) and
+        // deletes its file; a nullified range is stored with its own values.
+        [Fact]
+        public void C5_ColdService_AppliesPendingUpdatesOnce_AndStoresTheNullifiedRange()
+        {
+            const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            const string key = "35201212345678000195550010000050591000050590", table = "TB_TESTC5NFE";
+            const string signature = "<Signature xmlns=\"http://www.w3.org/2000/09/xmldsig#\"><SignatureValue>c2ln</SignatureValue></Signature>";
+            string work = Path.Combine(Path.GetTempPath(), "cold-" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(work);
+            using (var registry = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Cold"))
+                registry.SetValue("FileSaveDirectory", work);
+            string metadata = ColdMetadataConstants.DanfeMetadata.Replace("name=\"\"", "name=\"TESTC5NFE\"").Replace("documentkind=\"FDF\"", "documentkind=\"FDF\" required=\"false\"");
+            eColdWebSite.Execute(cold, "DROP TABLE IF EXISTS " + table + "_INUT, " + table + "_EVT, " + table);
+            var coldService = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
+            coldService.ConnectionData = new ColdConnectionVO { DatabaseConnection = cold, providerKind = DBProviders.MySql, Tablename = table };
+            coldService.CreateMetadataTable(metadata, table, true);
+            coldService.CreateEventTable(table);
+            coldService.CreateNullifyTable(table);
+            eColdWebSite.Execute(ServicesFixture.ConnectionString, "DELETE FROM TBCOLDINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsColdProcessorService';" +
+                "INSERT INTO TBCOLDINSTANCE (NAME, WORKPATH, REGISTERED, SERVICENAME, CONTROLID, CONFIGXML) VALUES ('test-cold', @work, 1, " +
+                "'JalvaTeceFormsColdProcessorService', 0, '<ColdInstanceConfigXml><TimeCommitBlock>1</TimeCommitBlock></ColdInstanceConfigXml>');" +
+                "DELETE FROM TBCOLDCONNECTION WHERE ID = 9060; DELETE FROM TBCONNECTION WHERE ID = 9060; INSERT INTO TBCONNECTION (ID, NAME) VALUES (9060, 'test-cold-c5-nfe');" +
+                "INSERT INTO TBCOLDCONNECTION (ID, DATABASECONNECTION, WEBSERVICEADDRESS, TABLENAME, COMPILED, METADATAFILE, PROVIDERKIND, STORENULLIFYDOCS) " +
+                "VALUES (9060, @cold, 'http://127.0.0.1/ColdWebService.asmx', @table, 1, @metadata, 6, 1)", ("@work", work), ("@cold", cold), ("@table", table), ("@metadata", metadata));
+
+            var web = new JalvaTec.eForms.ColdWebService.ColdWebService();
+            web.CancelNfe("<procCancNFe versao=\"2.00\"><cancNFe versao=\"2.00\"><infCanc Id=\"ID" + key + "\"><chNFe>" + key + "</chNFe><xJust>Erro de digitacao</xJust></infCanc>" +
+                          signature + "</cancNFe></procCancNFe>", 9060, 0, 0);
+            web.Event(9060, eColdWebSite.CCe(key), 1, key, 0, 1, 0, 0, "");
+            web.InutNfe(eColdWebSite.Inut().Replace("</inutNFe>", signature + "</inutNFe>"), 9060, 0, 0);
+
+            var service = new ColdServiceMain();
+            typeof(ColdServiceMain).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { new string[0] });
+            try
+            {
+                for (int i = 0; i < 120 && ColdManager.updateProcessPending.Count < 2; i++) Thread.Sleep(500);
+                // The NF-e archived after the updates went pending.
+                eColdWebSite.Execute(cold, "SET SESSION sql_mode = ''; INSERT IGNORE INTO Mascaras (Nome, Arquivo, Data) VALUES ('TESTC5NFE', 'pdf', CURDATE());" +
+                    "INSERT INTO " + table + " (IDE_SERIE, IDE_NNF, IDE_ID, STATUSNFE, DocSequence, MascaraID) VALUES (1, 5059, @id, 100, 1, 'TESTC5NFE')", ("@id", "NFe" + key));
+                for (int i = 0; i < 200 && Directory.GetFiles(work, "Document_*", SearchOption.AllDirectories).Any(f => !f.Contains("unprocessed")); i++) Thread.Sleep(500);
+            }
+            finally
+            {
+                typeof(ColdServiceMain).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null);
+                Execute("DELETE FROM TBCOLDINSTANCE WHERE NAME = 'test-cold'", null);
+            }
+
+            Assert.Empty(Directory.GetFiles(work, "Document_*", SearchOption.AllDirectories));
+            Assert.Equal("101|1", eColdWebSite.Scalar(cold, "SELECT CONCAT(STATUSNFE, '|', XML_CANC LIKE '%Erro de digitacao%') FROM " + table));
+            Assert.Equal("1|0|135200000000002", eColdWebSite.Scalar(cold, "SELECT CONCAT(COUNT(*), '|', MAX(TPEVENTO), '|', MAX(NPROT)) FROM " + table + "_EVT"));
+            Assert.Equal("12345678000195|100|110|135200000000003", eColdWebSite.Scalar(cold, "SELECT CONCAT(CNPJ_STR, '|', NNFINI, '|', NNFFIN, '|', NPROT) FROM " + table + "_INUT"));
         }
 
         private static void Execute(string sql, string work)

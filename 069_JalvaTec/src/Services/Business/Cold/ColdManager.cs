@@ -722,6 +722,8 @@ namespace JalvaTec.Services.Business.Cold
 					insertProcess.KindEnum = kindEnum;
 					insertProcess.Directory = directory;
 					fileType.Add(insertProcess);
+					// Taken up again: a file that stays pending after this pass is listed anew, one applied now is deleted.
+					ColdManager.updateProcessPending.Remove(Path.Combine(directory, file));
 
 				}
 			}

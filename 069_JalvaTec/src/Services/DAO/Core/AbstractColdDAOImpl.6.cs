@@ -51,6 +51,7 @@ namespace JalvaTec.Services.DAO.Core
                 case DBProviders.Oracle:
                 case DBProviders.SQLServer:
                 case DBProviders.DB2:
+                case DBProviders.MySql:
                     createLogCommand = "INSERT INTO {0} (CUF, YEAR, CNPJ, MODEL, SERIE, NNFINI, NNFFIN, XJUST, DHRECEIVE, NPROT, XML_INUT, CNPJ_STR) VALUES ({1}CUF, {1}YEAR, {1}CNPJ, {1}MODEL, {1}SERIE, {1}NNFINI, {1}NNFFIN, {1}XJUST, {1}DHRECEIVE, {1}NPROT, {1}XML_INUT, {1}CNPJ_STR)";
                     break;
                 default:
@@ -108,6 +109,9 @@ namespace JalvaTec.Services.DAO.Core
                     break;
                 case DBProviders.Oracle:
                     prefix = ":";
+                    break;
+                case DBProviders.MySql:
+                    prefix = "?";
                     break;
             }
             return prefix;
