@@ -366,7 +366,7 @@ namespace JalvaTec.eForms.ColdWebService
                 var _coldService = (IColdService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
                 string path = _coldService.CreateEventProcessFile(connectionId, eventXml, eventId, documentKey, (EventEnum)tpEvento, nSeq, logDocId, processId, extraDoc);
 
-                summary.Status = string.IsNullOrEmpty(path) ? OperationStatusEnum.FileCreated : OperationStatusEnum.DataBaseConnectionError;
+                summary.Status = string.IsNullOrEmpty(path) ? OperationStatusEnum.DataBaseConnectionError : OperationStatusEnum.FileCreated;
             }
             catch (Exception ex)
             {
