@@ -64,3 +64,9 @@ cold.SetValue(\"PDFFormWorkFolder\", \"$WORK/cold/forms/\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\gslib\").SetValue(\"gs_path\", \"$GSLIB\");
 Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@\"Software\\JalvaTec\\eForms\\Connector\").SetValue(\"Version\", \"${EFORMS_VERSION:-1.0.0}\");
 "
+# The Cold settings (eforms TBPARAMETERS type 2, ConfigColdVO as the console saves it): the file generator's database,
+# where eColdWeb (009) queues its requests and the request distributor and file generator read them, is the local cold
+# database. Written only when no Cold settings are stored, so settings saved from the console stay.
+mysql -uroot eforms -e "INSERT INTO TBPARAMETERS (TYPE, PARAMETERSXML) SELECT 2, '<ConfigColdVO><FileGeneratorDabaseConnection><ExtraInfo>Port=3306;SslMode=Disabled;</ExtraInfo>\
+<Server>127.0.0.1</Server><Database>cold</Database><User>$DB_USER</User><Password>$DB_PASSWORD</Password><Provider>6</Provider>\
+</FileGeneratorDabaseConnection><AlwaysExecute>true</AlwaysExecute></ConfigColdVO>' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM TBPARAMETERS WHERE TYPE = 2)"

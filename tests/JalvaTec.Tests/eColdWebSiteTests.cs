@@ -85,12 +85,8 @@ namespace JalvaTec.Tests
                           "VALUES (35, 20, 12345678000195, 55, 1, 100, 110, 'Falha no sistema emissor', NOW(), 135200000000003, @inut, '12345678000195')",
                     ("@xml", Compression.Compress(CCe(Key), Encoding.Unicode)), ("@id", "NFe" + Key), ("@inut", Compression.Compress(Inut(), Encoding.Unicode)));
 
-            // The database the requests (queued downloads, e-mails, CSV exports, reports) go to: the cold database.
-            var config = (JalvaTec.Services.Business.Config.IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
-            var coldConfig = config.GetConfig<JalvaTec.Services.Business.Config.ConfigColdVO>(ParametersType.ParametersCold) ?? new JalvaTec.Services.Business.Config.ConfigColdVO();
-            coldConfig.FileGeneratorDabaseConnection.Provider = DBProviders.MySql;
-            coldConfig.FileGeneratorDabaseConnection.ConnectionString = Cold;
-            config.UpdateConfig(ParametersType.ParametersCold, coldConfig);
+            // The requests (queued downloads, e-mails, CSV exports, reports) go to the Cold settings' file-generator
+            // database, which the setup names: the cold database.
 
             // The user's e-mail account, on an SMTP server of this test.
             Smtp = new SmtpSink();
@@ -185,7 +181,7 @@ namespace JalvaTec.Tests
             "<det nItem=\"1\"><prod><cProd>P1</cProd><xProd>Produto</xProd><vProd>10.00</vProd></prod></det><total><ICMSTot><vNF>10.00</vNF></ICMSTot></total></infNFe>" +
             "<Signature xmlns=\"http://www.w3.org/2000/09/xmldsig#\"><SignedInfo><Reference><DigestValue>ZGlnZXN0</DigestValue></Reference></SignedInfo></Signature></NFe>";
 
-        private static string CCe(string key) =>
+        internal static string CCe(string key) =>
             "<procEventoNFe versao=\"1.00\" xmlns=\"http://www.portalfiscal.inf.br/nfe\"><evento versao=\"1.00\"><infEvento Id=\"ID110110" + key + "01\"><cOrgao>35</cOrgao>" +
             "<tpAmb>2</tpAmb><CNPJ>12345678000195</CNPJ><chNFe>" + key + "</chNFe><dhEvento>2020-12-11T09:00:00-03:00</dhEvento><tpEvento>110110</tpEvento><nSeqEvento>1</nSeqEvento>" +
             "<verEvento>1.00</verEvento><detEvento versao=\"1.00\"><descEvento>Carta de Correcao</descEvento><xCorrecao>Corrige o endereco de entrega</xCorrecao>" +
@@ -193,7 +189,7 @@ namespace JalvaTec.Tests
             "<retEvento versao=\"1.00\"><infEvento><tpAmb>2</tpAmb><cStat>135</cStat><xMotivo>Evento registrado</xMotivo><chNFe>" + key + "</chNFe><tpEvento>110110</tpEvento>" +
             "<nSeqEvento>1</nSeqEvento><dhRegEvento>2020-12-11T09:00:05-03:00</dhRegEvento><nProt>135200000000002</nProt></infEvento></retEvento></procEventoNFe>";
 
-        private static string Inut() =>
+        internal static string Inut() =>
             "<procInutNFe versao=\"4.00\" xmlns=\"http://www.portalfiscal.inf.br/nfe\"><inutNFe versao=\"4.00\"><infInut Id=\"ID35201234567800019555001000000100000000110\">" +
             "<tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ><cUF>35</cUF><ano>20</ano><CNPJ>12345678000195</CNPJ><mod>55</mod><serie>1</serie><nNFIni>100</nNFIni><nNFFin>110</nNFFin>" +
             "<xJust>Falha no sistema emissor</xJust></infInut></inutNFe><retInutNFe versao=\"4.00\"><infInut><tpAmb>2</tpAmb><cStat>102</cStat><xMotivo>Inutilizacao de numero homologado</xMotivo>" +
@@ -335,6 +331,21 @@ namespace JalvaTec.Tests
 
         public eColdWebSiteTests(eColdWebSite site) { this.site = site; }
 
+        // W1: the layout's sign-out link posts its form to the sign-out action; the pages then ask for the sign-in.
+        [Fact]
+        public void W1_SignOut_FromThePagesLink()
+        {
+            site.SignIn();
+            var link = System.Text.RegularExpressions.Regex.Match(site.Get("/ProcessedDocuments/Index"),
+                "<form action=\"([^\"]+)\" method=\"post\"[^>]*>\\s*<a href=\"#\" onclick=\"this.parentNode.submit\\(\\); return false;\">Sair</a>");
+
+            site.Post(link.Groups[1].Value, "");
+
+            Assert.Equal("/Account/LogoutAndRedirect", link.Groups[1].Value);
+            Assert.Contains("name=\"Password\"", site.Get("/ProcessedDocuments/Index"));
+            site.SignIn();
+        }
+
         // W2: the search by a metadata filter (the note's number) finds only that note of the connection's table.
         [Fact]
         public void W2_Search_ByAMetadataFilter_FindsOnlyTheMatchingDocument()
@@ -416,6 +427,23 @@ namespace JalvaTec.Tests
             Assert.Contains("Subject: Sua nota", message);
             Assert.Contains("NFe" + eColdWebSite.Key + "_procNFe.xml", message);
             Assert.Contains(".pdf", message);
+        }
+
+        // W7: a download queued from the search is listed, with its state and kind, on the user's request screen.
+        [Fact]
+        public void W7_RequestList_ShowsAQueuedDownload()
+        {
+            string grid = site.Search("ProcessedDocuments", "EMIT_CNPJ=12345678000195");
+            string ids = string.Join("&", System.Text.RegularExpressions.Regex.Matches(grid, "\"OID\":(\\d+)").Cast<System.Text.RegularExpressions.Match>()
+                                                  .Select(m => "id=" + m.Groups[1].Value + "_100"));
+            site.Post("/ProcessedDocuments/Download", ids + "&chkProc=true&hfIsAllSearch=false&txtRequestName=w7-lote");
+
+            site.Get("/ProcessedDocuments/Requests");
+            string list = site.Post("/ProcessedDocuments/AjaxRequests", "page=1&size=20");
+
+            Assert.Contains("\"RequestName\":\"w7-lote\"", list);
+            Assert.Contains("\"Status\":\"Em processamento\",", list);
+            Assert.Contains("\"Type\":\"Download\"", list);
         }
 
         // W8: a report asked for the search goes to the request queue with its kind and the documents found.

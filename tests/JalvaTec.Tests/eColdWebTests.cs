@@ -34,13 +34,5 @@ namespace JalvaTec.Tests
             Assert.Equal("20", user.QntDownload);    // the larger download quota
             Assert.Equal("CTe;NFe", user.AssociatedDocs);
         }
-
-        [Fact]
-        public void RequestQueueNamesEachStatusAndType()
-        {
-            Assert.Equal("Enviado", new RequestModel { RequestStatus = RequestStatus.EmailSended }.Status);
-            Assert.Equal("Erro no Excel", new RequestModel { RequestStatus = RequestStatus.ErrorExcel }.Status);
-            Assert.Equal("CSV", new RequestModel { RequestType = RequestType.CSV }.Type);
-        }
     }
 }

@@ -349,7 +349,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             {
                 req.DeserializeXmlData();
 
-                if (req.RequestData.RequestSource == eForms.VO.Cold.RequestSource.FavoriteDownload)
+                if (req.RequestData.RequestSource == eForms.VO.Cold.RequestSource.Cold)
                 {
                     RequestModel model = new RequestModel();
                     model.RequestId = req.RequestId;

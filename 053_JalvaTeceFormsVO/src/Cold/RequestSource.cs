@@ -8,8 +8,6 @@ namespace JalvaTec.eForms.VO.Cold
         /// <summary>
         /// Explicit values; MonitorEntry is a separate origin from Monitor.
         /// </summary>
-        Cold = 0, Monitor = 1, MonitorEntry = 2, Xml = 3,
-        // the request queue's favourite downloads (eColdWeb); value not known from the code
-        FavoriteDownload = 4
+        Cold = 0, Monitor = 1, MonitorEntry = 2, Xml = 3
     }
 }
