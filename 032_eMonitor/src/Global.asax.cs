@@ -50,17 +50,12 @@ namespace eMonitor
     {
       if(IsResourceRequest()) return;
       
-      if (
-        (Request.Path.Contains("ProcessedDocuments/TORRELIOConnectToken") ||
-         Request.Path.Contains("ProcessedDocuments/TORRELIOConnectDetail") ||
-         Request.Path.Contains("ProcessedDocuments/GetDocumentConnect") ||
-         Request.Path.Contains("ProcessedDocuments/GetPDF")) ||
-        Request.Path.Contains("ProcessedDocuments/GetFileConnect")) return;
+      if (IsConnectRequest()) return;
       if (IsAjaxRequest())
       {
         if (!Request.IsAuthenticated) Response.StatusCode = 401;
       }
-      else if (!Request.IsAuthenticated && Request.RawUrl != FormsAuthentication.LoginUrl && (User == null || !User.Identity.IsAuthenticated))
+      else if (!Request.IsAuthenticated && Request.RawUrl != FormsAuthentication.LoginUrl && (Context.User == null || !Context.User.Identity.IsAuthenticated))
       {
         if (
           !Request.Path.ToLower().Contains("/federation/login")
@@ -95,7 +90,8 @@ namespace eMonitor
 		  && !Request.Path.ToLower().EndsWith("/authservices/")
           && !Request.Path.ToLower().Contains("/account/loginfederation")
           && !Request.Path.ToLower().Contains("/federation/signout")
-          && !IsAuthenticationLoginRequest())
+          && !IsAuthenticationLoginRequest()
+          && !IsConnectRequest())
         {
           Response.Redirect(FormsAuthentication.LoginUrl);
           return;
@@ -171,6 +167,14 @@ namespace eMonitor
     }
 
     private bool IsAjaxRequest() => Request.Headers["X-Requested-With"] == "XMLHttpRequest";
+
+    // The TORRELIO Connect token, deep link and downloads, which come without an eMonitor sign-in.
+    private bool IsConnectRequest() =>
+      Request.Path.Contains("ProcessedDocuments/TORRELIOConnectToken") ||
+      Request.Path.Contains("ProcessedDocuments/TORRELIOConnectDetail") ||
+      Request.Path.Contains("ProcessedDocuments/GetDocumentConnect") ||
+      Request.Path.Contains("ProcessedDocuments/GetPDF") ||
+      Request.Path.Contains("ProcessedDocuments/GetFileConnect");
 
     private bool IsAuthenticationLoginRequest() =>
       Request.Path.ToLower().EndsWith("/login") && Request.QueryString["authentication"] != null;
