@@ -490,6 +490,10 @@ namespace eMonitor.Controllers
             user.ConnectorUser = connectorUser;
             var userModel = new UserModel(service.CheckUserPassword(userLogin.UserName, userLogin.Password));
 
+            // CheckUserPassword answers null for an unknown user or a refused password.
+            if (userModel.VO == null)
+                throw new BusinessException("Usuário ou senha inválido");
+
             if (DenyAccessByIP(userModel, ip, service))
                 throw new BusinessException("Este usuário não possui permissão para acessar o sistema com o IP " + ip);
 
