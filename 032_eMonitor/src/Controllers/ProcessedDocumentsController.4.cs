@@ -43,6 +43,7 @@ namespace eMonitor.Controllers
                     DocumentId = x.DocumentId,
                     Serie = x.Serie.PadLeft(3, '0'), 
                     DocNumber = x.DocNumber.PadLeft(9, '0'), 
+                    DocKey = x.DocKey.EnsureDocumentKeyPrefix(),
                     Dest = x.Dest,
                     TypeEmission = x.TypeEmission,
                     EmissionDate = JalvaTec.eForms.DataServices.Extensions.Helper.DataServiceHelper.ChangeDateToSpecificTimeZone(x.EmissionDate, Convert.ToInt32(x.DocKey.RemoveDocumentKeyPrefix().Substring(0, 2))).ToString(),
@@ -319,10 +320,10 @@ namespace eMonitor.Controllers
                                         Url.Content("~/ProcessedDocuments/Abort"), "action", true));
             actions.Add(this.GetAction(MonitorActionConstants.ProcessedDocumentsReprocess, Language.ProcessedDocumentsActionsReprocess,
                                         Language.ProcessedDocumentsActionsReprocessTT, "icon-svg-file-reprocess",
-                                        Url.Content("~/ProcessedDocuments/ReprocessAction"), "content", true));
+                                        Url.Content("~/ProcessedDocuments/ReprocessOptionDialog"), "content", true));
             actions.Add(this.GetAction(MonitorActionConstants.ProcessedDocumentsDownload, Language.ProcessedDocumentsActionsDownload,
                                         Language.ProcessedDocumentsActionsDownloadTT, "icon-svg-file-download",
-                                        Url.Content("~/ProcessedDocuments/Download"), "content", true));
+                                        Url.Content("~/ProcessedDocuments/GetFile"), "content", true));
             actions.Add(this.GetAction(MonitorActionConstants.ProcessedDocumentsReprintLog, Language.ProcessedDocumentsActionsReprintLog,
                                         Language.ProcessedDocumentsActionsReprintLogTT, "icon-svg-file-csv", Url.Content("~/ProcessedDocuments/ReprintLog"),
                                         "content", false));
@@ -491,13 +492,13 @@ namespace eMonitor.Controllers
         private DocumentsFilterModel LoadFilter(SelectList jobs)
         {
             // A filter saved earlier is reused. Only when none exists is a new one built, with the
-            // status preset to SendedToPrint.
+            // status preset to Printed (sent to print).
             var filter = (DocumentsFilterModel)Helper.GetPreviousFilter("DocumentsFilterModel");
 
             if (filter == null)
             {
                 filter = new DocumentsFilterModel(jobs);
-                filter.StatusId = (int)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.SendedToPrint;
+                filter.StatusId = (int)JalvaTec.Services.Business.LogDocument.LogDocumentStatusEnum.Printed;
             }
 
             // The job type is reset on every load, even for a reused filter, so the job type
