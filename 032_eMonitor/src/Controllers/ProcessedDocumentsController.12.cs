@@ -133,7 +133,7 @@ namespace eMonitor.Controllers
                         return AddModelStateError(string.Empty, string.Format(eMonitor.App_GlobalResources.Language.ProcessedDocumentsValidateActionError_004, msgError));
                 }
                 var status = (LogDocumentStatusEnum)Convert.ToInt16(docStatus);
-                if (processType == ProcessRemotingType.Abort && !(status == LogDocumentStatusEnum.UnavailableAbortation || status == LogDocumentStatusEnum.PossibleFailureInAbort))
+                if (processType == ProcessRemotingType.Abort && !(status == LogDocumentStatusEnum.SendPendency || status == LogDocumentStatusEnum.ReturnPendency))
                     return AddModelStateError(string.Empty, eMonitor.App_GlobalResources.Language.ProcessedDocumentsValidateActionError_006);
                 else
                     return true;

@@ -72,7 +72,7 @@ namespace eMonitor.Controllers
                     // "2" or "5", or be already printed while still with the print server. The
                     // first document that fails these checks rejects the whole request.
                     if (
-                        document.Kind != LogDocumentStatusEnum.SignatureSuccess &&
+                        document.Kind != LogDocumentStatusEnum.Authorized &&
                         document.Kind != LogDocumentStatusEnum.Contingency &&
                         document.Kind != LogDocumentStatusEnum.SignatureFail &&
                         document.Kind != LogDocumentStatusEnum.Integrated &&
@@ -234,7 +234,7 @@ namespace eMonitor.Controllers
                             // gets no line and does not change valid or invalid.
                             if (
                                 content.Kind.IsIn(
-                                    LogDocumentStatusEnum.SignatureSuccess,
+                                    LogDocumentStatusEnum.Authorized,
                                     LogDocumentStatusEnum.BatchFileGeneration,
                                     LogDocumentStatusEnum.PrintServerIdentified
                                 )
@@ -371,7 +371,7 @@ namespace eMonitor.Controllers
                 // This check uses the status of the search filter, not of each document. When the
                 // filter status is not in the list, every selected document must have emission
                 // type "2" or "5". An empty selection never passes that second branch.
-                Boolean printColdCondition = ((LogDocumentStatusEnum)filter.StatusId).IsIn(LogDocumentStatusEnum.SignatureSuccess, LogDocumentStatusEnum.Contingency, LogDocumentStatusEnum.SignatureFail, LogDocumentStatusEnum.Integrated, LogDocumentStatusEnum.ERPFail, LogDocumentStatusEnum.PrintServerNotIdentified, LogDocumentStatusEnum.CSTATReportDocSend, (LogDocumentStatusEnum)233, LogDocumentStatusEnum.PrintServerIdentified)
+                Boolean printColdCondition = ((LogDocumentStatusEnum)filter.StatusId).IsIn(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.Contingency, LogDocumentStatusEnum.SignatureFail, LogDocumentStatusEnum.Integrated, LogDocumentStatusEnum.ERPFail, LogDocumentStatusEnum.PrintServerNotIdentified, LogDocumentStatusEnum.CSTATReportDocSend, (LogDocumentStatusEnum)233, LogDocumentStatusEnum.PrintServerIdentified)
                                             || documents.Count > 0 && documents.All(d => DocKeyHelper.GetEmissionTypeFromDocumentKey(d.DocKey).IsEqualsAny("2", "5"));
 
                 if (!printColdCondition)

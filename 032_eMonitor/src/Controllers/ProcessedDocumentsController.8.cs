@@ -77,11 +77,11 @@ namespace eMonitor.Controllers
 
             var filterModel = (Models.DocumentsFilterModel)Helpers.Helper.GetPreviousFilter(nameof(Models.DocumentsFilterModel));
             // Without a search kept from earlier, a default filter is built whose status is
-            // SendForDelivery.
+            // Authorized.
             if (filterModel == null)
             {
                 filterModel = new Models.DocumentsFilterModel(LoadJobs());
-                filterModel.StatusId = (short)LogDocumentStatusEnum.SendForDelivery; //Autorizado para receber o evento de insucesso
+                filterModel.StatusId = (short)LogDocumentStatusEnum.Authorized; //Autorizado para receber o evento de insucesso
             }
 
             LogDocumentStatusEnum? status = (LogDocumentStatusEnum)filterModel.StatusId;
@@ -94,7 +94,7 @@ namespace eMonitor.Controllers
             if (logDocumentStatus.Status != "Autorizado")
                 return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado.");
 
-            var processIdDocument = iProcessService.GetProcessId(documentId, LogDocumentStatusEnum.SendForDistribution);
+            var processIdDocument = iProcessService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
             var process = iProcessService.GetProcess(processIdDocument);
             var xDocument = System.Xml.Linq.XDocument.Parse(uUtil.RemoveNamespaceFromXml(process.AutXml));
 
@@ -144,7 +144,7 @@ namespace eMonitor.Controllers
             if (filterModel == null)
             {
                 filterModel = new Models.DocumentsFilterModel(LoadJobs());
-                filterModel.StatusId = (short)LogDocumentStatusEnum.SendForDelivery; //Autorizado para receber o evento de insucesso
+                filterModel.StatusId = (short)LogDocumentStatusEnum.Authorized; //Autorizado para receber o evento de insucesso
             }
 
             LogDocumentStatusEnum? status = (LogDocumentStatusEnum)filterModel.StatusId;
@@ -249,15 +249,14 @@ namespace eMonitor.Controllers
             if (filterModel == null)
             {
                 filterModel = new Models.DocumentsFilterModel(LoadJobs());
-                filterModel.StatusId = (short)LogDocumentStatusEnum.SendForDelivery;
+                filterModel.StatusId = (short)LogDocumentStatusEnum.Authorized;
             }
 
             LogDocumentStatusEnum? status = (LogDocumentStatusEnum)filterModel.StatusId;
 
-            // The action is allowed only when the kept search used the SendForDistribution status.
-            // The default filter built above uses SendForDelivery, so without an earlier search
-            // this always returns the error.
-            if (LogDocumentStatusEnum.SendForDistribution != status)
+            // The action is allowed only when the kept search used the Authorized status, as the
+            // default filter built above does.
+            if (LogDocumentStatusEnum.Authorized != status)
                 return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
 
             long documentId = documentIds.FirstOrDefault();
@@ -269,7 +268,7 @@ namespace eMonitor.Controllers
             if (logDocumentStatus.Status != "Autorizado")
                 return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado.");
 
-            var processIdDocument = iProcessService.GetProcessId(documentId, LogDocumentStatusEnum.SendForDistribution);
+            var processIdDocument = iProcessService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
             var process = iProcessService.GetProcess(processIdDocument);
             var xDocument = System.Xml.Linq.XDocument.Parse(uUtil.RemoveNamespaceFromXml(process.AutXml));
 
@@ -316,14 +315,14 @@ namespace eMonitor.Controllers
             if (filterModel == null)
             {
                 filterModel = new Models.DocumentsFilterModel(LoadJobs());
-                filterModel.StatusId = (short)LogDocumentStatusEnum.SendForDelivery;
+                filterModel.StatusId = (short)LogDocumentStatusEnum.Authorized;
             }
 
             LogDocumentStatusEnum? status = (LogDocumentStatusEnum)filterModel.StatusId;
 
-            // The same rule as for interested-party events: a search with the SendForDistribution
-            // status must have been kept.
-            if (LogDocumentStatusEnum.SendForDistribution != status)
+            // The same rule as for interested-party events: a search with the Authorized status
+            // must have been kept.
+            if (LogDocumentStatusEnum.Authorized != status)
                 return JsonValidationError(string.Empty, "Realize a pesquisa com o status de Autorizado para ter acesso a esta ação.");
 
             long documentId = documentIds.FirstOrDefault();
@@ -335,7 +334,7 @@ namespace eMonitor.Controllers
             if (logDocumentStatus.Status != "Autorizado")
                 return JsonValidationError(string.Empty, "Ação não permitida, o documento possui status diferente de Autorizado.");
 
-            var processIdDocument = iProcessService.GetProcessId(documentId, LogDocumentStatusEnum.SendForDistribution);
+            var processIdDocument = iProcessService.GetProcessId(documentId, LogDocumentStatusEnum.Authorized);
             var process = iProcessService.GetProcess(processIdDocument);
             var xDocument = System.Xml.Linq.XDocument.Parse(uUtil.RemoveNamespaceFromXml(process.AutXml));
 

@@ -88,7 +88,7 @@ namespace eMonitor.Controllers
                     // IgnoreDateRange is true.
                     filterVO.IgnoreDateRange = !string.IsNullOrEmpty(filter.DocumentNumber + filter.Serie + filter.CNPJ);
                     filterVO.ERPControl = filter.ERPControl;
-                    filterVO.StatusKind = LogDocumentStatusEnum.DifferentRelease;
+                    filterVO.StatusKind = LogDocumentStatusEnum.Automated;
                     
                     filterVO.JustPendencies = filter.PendentOnly;
 

@@ -1266,7 +1266,9 @@ namespace JalvaTec.Services.Business.LogDocument
 		/// </summary>
 		[Description("Impresso em Contingência OFFLINE")]
 		PrintedInOffline = 233,
-		// Statuses the eMonitor screens read that no member above means; their stored values are not known from the code.
+		// Statuses the eMonitor screens read that no status the engine stores means: nothing stores these values. (The screens'
+		// authorized, sent-to-print, pending send/return and automated re-issue statuses are read under the members above.)
+		// SignatureFail alone is stored: the New Core's XML signing failure (083's member of the same value).
 		BatchFileGeneration = 234,
 		BatchFileRemotingResponse = 235,
 		CORRECTED_BY_AUTHORIZED = 236,
@@ -1275,7 +1277,6 @@ namespace JalvaTec.Services.Business.LogDocument
 		CancelationInProgress = 239,
 		CanceledAsyncronously = 240,
 		CstatMDeRecepcaoComSucesso = 241,
-		DifferentRelease = 242,
 		ERPFail = 243,
 		EXPORT_NOT_ALLOWED = 244,
 		Evento_cancelamento_por_substituicao_de_NFe_sob_contigencia_EPEC_Autorizado = 245,
@@ -1284,20 +1285,14 @@ namespace JalvaTec.Services.Business.LogDocument
 		PARC_NUMBER_CONVERSION_ERROR = 248,
 		PENDING_JOB_PROCESSING = 249,
 		Parcial = 250,
-		PossibleFailureInAbort = 251,
 		PrintServerFail = 252,
 		PrintServerGettingReturn = 253,
 		PrintServerIdentified = 254,
 		PrintServerNotIdentified = 255,
 		PrintServerSended = 256,
 		RecoveryToBackup = 257,
-		SendForDelivery = 258,
-		SendForDistribution = 259,
-		SendedToPrint = 260,
 		SignatureFail = 261,
-		SignatureSuccess = 262,
 		Total = 263,
-		UnavailableAbortation = 264,
 		WAITING_PROVIDER_RESPONSE = 265,
 		WaitingToBeGeneratedManual = 266,
 		WaitingToGenerate = 267,
