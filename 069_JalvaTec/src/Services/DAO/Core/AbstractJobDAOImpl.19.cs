@@ -101,27 +101,32 @@ namespace JalvaTec.Services.DAO.Core
             foreach (DataRow _Row in _dataSetReturn.Tables[0].Rows)
             {
                 TorrelioEntryJobVO nnddEntryJobVO = null;
-                // Every row's KIND must be one of the four cases below, since the shared fields
+                // Every row's KIND must be one of the cases below (an entry kind, or the issuing kind
+                // of the same document as FillTORRELIOEntryJob takes them), since the shared fields
                 // after the switch are set on the object created here. A blank ENTRYXML leaves the
                 // type-specific config at its defaults.
                 switch ((TorrelioJobType)Convert.ToInt16(_Row["KIND"]))
                 {
                     case TorrelioJobType.NFe:
+                    case TorrelioJobType.EntryNFe:
                         nnddEntryJobVO = new TorrelioEntryNFeJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                             DecodeEntryNFeDocumentsConfigFields((TorrelioEntryNFeJobVO)nnddEntryJobVO, Convert.ToString(_Row["ENTRYXML"]));
                         break;
                     case TorrelioJobType.CTe:
+                    case TorrelioJobType.EntryCTe:
                         nnddEntryJobVO = new TorrelioEntryCTeJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                             DecodeEntryCTeDocumentsConfigFields((TorrelioEntryCTeJobVO)nnddEntryJobVO, Convert.ToString(_Row["ENTRYXML"]));
                         break;
                     case TorrelioJobType.CTeOS:
+                    case TorrelioJobType.EntryCTeOS:
                         nnddEntryJobVO = new TorrelioEntryCTeOSJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                             DecodeEntryCTeOSDocumentsConfigFields((TorrelioEntryCTeOSJobVO)nnddEntryJobVO, Convert.ToString(_Row["ENTRYXML"]));
                         break;
                     case TorrelioJobType.MDFe:
+                    case TorrelioJobType.EntryMDFe:
                         nnddEntryJobVO = new TorrelioEntryMDFeJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                             DecodeEntryDocumentsMDFeConfigFields((TorrelioEntryMDFeJobVO)nnddEntryJobVO, Convert.ToString(_Row["ENTRYXML"]));
