@@ -54,7 +54,7 @@ namespace eMonitor.Controllers
                 model.DocumentNumber = logDocument.DocumentNumber;
                 model.DocumentKey = logDocument.DocumentKey;
 
-                process = processService.GetProcess(processService.GetProcessId(model.DocumentId, LogDocumentStatusEnum.All));
+                process = processService.GetProcess(processService.GetProcessId(model.DocumentId, LogDocumentStatusEnum.SchemaFail));
             }
             else
             {
