@@ -94,7 +94,8 @@ namespace JalvaTec.Services.DAO.Core
         }
 
         /// <summary>
-        /// Master rows of the jobs created in the period whose field columns equal the filter values.
+        /// Master rows of the jobs created in the period whose field columns equal the filter values, each joined with its
+        /// documents of the child table (MASTERID, LOGDOCID and the sequence and counter columns), as the eMonitor reads them.
         /// </summary>
         public DataSet FindFromMasterTable(WayConnectionVO wayConnection, IDictionary<string, object> filterValues, DateTime creationDateFrom, DateTime creationDateTo, long[] jobIdList)
         {
@@ -104,9 +105,10 @@ namespace JalvaTec.Services.DAO.Core
             dbParameters.Add(dbProvider.CreateParameter("DATETO", creationDateTo, ParameterDirection.Input, DbType.DateTime));
 
             var query = new System.Text.StringBuilder();
-            query.AppendFormat("SELECT * FROM {0} WHERE CREATEDATE BETWEEN {1}DATEFROM AND {1}DATETO", wayConnection.MasterTableName, prefix);
+            query.AppendFormat("SELECT * FROM {0} M INNER JOIN {2} C ON C.MASTERID = M.ID WHERE M.CREATEDATE BETWEEN {1}DATEFROM AND {1}DATETO",
+                wayConnection.MasterTableName, prefix, wayConnection.ChildTableName);
             if (jobIdList != null && jobIdList.Length > 0)
-                query.AppendFormat(" AND JOBID IN ({0})", string.Join(",", jobIdList));
+                query.AppendFormat(" AND M.JOBID IN ({0})", string.Join(",", jobIdList));
 
             if (filterValues != null)
             {
@@ -118,7 +120,7 @@ namespace JalvaTec.Services.DAO.Core
                     dbParameters.Add(dbProvider.CreateParameter(name, filter.Value, ParameterDirection.Input, DbType.String));
                 }
             }
-            query.Append(" ORDER BY CREATEDATE, ID");
+            query.Append(" ORDER BY M.CREATEDATE, M.ID");
 
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query.ToString(), dbParameters);
         }
@@ -129,10 +131,10 @@ namespace JalvaTec.Services.DAO.Core
             if (logDocIds == null || logDocIds.Count == 0)
                 return keys;
 
-            string query = "SELECT LOGDOCID, DOCUMENTKEY FROM TBLOGDOCUMENT WHERE LOGDOCID IN (" + string.Join(",", logDocIds.Distinct()) + ")";
+            string query = "SELECT LOGDOCID, ACCESSKEY FROM TBLOGDOCUMENT WHERE LOGDOCID IN (" + string.Join(",", logDocIds.Distinct()) + ")";
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, query);
             foreach (DataRow row in ds.Tables[0].Rows)
-                keys[GetLong(row["LOGDOCID"])] = Convert.ToString(row["DOCUMENTKEY"]);
+                keys[GetLong(row["LOGDOCID"])] = JalvaTec.Services.Util.HelperXml.GetCompleteDocumentKey(row);
             return keys;
         }
 
