@@ -342,7 +342,7 @@ namespace JalvaTec.Tests
                     "WHERE NOT EXISTS (SELECT 1 FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService'); " +
                     "INSERT INTO TBENTRYEXECUTOR (NAME, PRIORITY, ENTRYINSTANCEID) SELECT 'managers-s1', 2, MIN(ID) FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService' " +
                     "AND NOT EXISTS (SELECT 1 FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1'); " +
-                    "UPDATE TBNDDJOB SET KIND = " + (int)TorrelioJobType.EntryNFe + ", ENTRYEXECUTORID = (SELECT MIN(ID) FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1') WHERE ID = " + job.id);
+                    "UPDATE TBNDDJOB SET ENTRYEXECUTORID = (SELECT MIN(ID) FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1') WHERE ID = " + job.id);
             string number = (DateTime.Now.Ticks % 900000000 + 1).ToString("000000000");
             Func<int, string, string> procNFe = (n, protocol) =>
             {

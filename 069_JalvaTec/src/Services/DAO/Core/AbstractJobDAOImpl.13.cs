@@ -28,7 +28,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // The kind selects both the INSERT text and the parameter branch below. The three
             // pairs must stay in step, because each command lists a different set of columns.
-            bool isCTeJob = objEntryTorrelioJob.kind == TorrelioJobType.NFe.GetHashCode();
+            bool isCTeJob = objEntryTorrelioJob.kind == TorrelioJobType.EntryNFe.GetHashCode();
             bool isCTeOsJob = objEntryTorrelioJob.kind == TorrelioJobType.EntryCTeOS.GetHashCode();
             var dbPrefixo = dbProvider.DBParameterPrefix();
 

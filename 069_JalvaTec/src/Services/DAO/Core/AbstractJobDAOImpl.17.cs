@@ -279,7 +279,7 @@ namespace JalvaTec.Services.DAO.Core
                     LEFT OUTER JOIN TBCONNECTION INP ON JOB.INPUTCONNECTIONID = INP.ID
                     LEFT OUTER JOIN TBENTRYINSTANCE INST ON INST.ID = EXE.ENTRYINSTANCEID
                 WHERE
-                    JOB.KIND IN ({TorrelioJobType.NFe.GetHashCode()}, {TorrelioJobType.CTe.GetHashCode()}, {TorrelioJobType.CTeOS.GetHashCode()})
+                    JOB.KIND IN ({TorrelioJobType.EntryNFe.GetHashCode()}, {TorrelioJobType.EntryCTe.GetHashCode()}, {TorrelioJobType.EntryCTeOS.GetHashCode()})
                 ORDER BY JOB.JOBNAME ASC";
 
             // These rows lack CONFIGXML, KIND and other columns that FillTORRELIOEntryJob reads,
@@ -290,7 +290,7 @@ namespace JalvaTec.Services.DAO.Core
         /// <inheritDoc />
         public DataSet FindAllEntryNFeJobs()
         {
-            // Filters on the NFe kind only. The columns and joins match FindAllEntryJobs.
+            // Filters on the EntryNFe kind only. The columns and joins match FindAllEntryJobs.
             var sql = $@"
                 SELECT
                     JOB.ID, JOB.JOBNAME AS NAME, JOB.SEQUENTIALCONTROL, JOB.LOTSIZE, JOB.FILESIZE, JOB.INPUTCONNECTIONID, INP.NAME AS INPUTCONNECTIONNAME,
@@ -301,7 +301,7 @@ namespace JalvaTec.Services.DAO.Core
                     LEFT OUTER JOIN TBCONNECTION INP ON JOB.INPUTCONNECTIONID = INP.ID
                     LEFT OUTER JOIN TBENTRYINSTANCE INST ON INST.ID = EXE.ENTRYINSTANCEID
                 WHERE
-                    JOB.KIND = {TorrelioJobType.NFe.GetHashCode()}
+                    JOB.KIND = {TorrelioJobType.EntryNFe.GetHashCode()}
                 ORDER BY JOB.JOBNAME ASC";
             
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
@@ -320,7 +320,7 @@ namespace JalvaTec.Services.DAO.Core
                     LEFT OUTER JOIN TBCONNECTION INP ON JOB.INPUTCONNECTIONID = INP.ID
                     LEFT OUTER JOIN TBENTRYINSTANCE INST ON INST.ID = EXE.ENTRYINSTANCEID
                 WHERE
-                    JOB.KIND = {TorrelioJobType.CTe.GetHashCode()}
+                    JOB.KIND = {TorrelioJobType.EntryCTe.GetHashCode()}
                 ORDER BY JOB.JOBNAME ASC";
             
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
@@ -340,7 +340,7 @@ namespace JalvaTec.Services.DAO.Core
                     LEFT OUTER JOIN TBCONNECTION INP ON JOB.INPUTCONNECTIONID = INP.ID
                     LEFT OUTER JOIN TBENTRYINSTANCE INST ON INST.ID = EXE.ENTRYINSTANCEID
                 WHERE
-                    JOB.KIND = {TorrelioJobType.CTeOS.GetHashCode()}
+                    JOB.KIND = {TorrelioJobType.EntryCTeOS.GetHashCode()}
                 ORDER BY JOB.JOBNAME ASC";
 
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
@@ -386,9 +386,9 @@ namespace JalvaTec.Services.DAO.Core
             {
                 TorrelioJobType.SEVENTEEN.GetHashCode(),
                 TorrelioJobType.MDFe.GetHashCode(),
-                TorrelioJobType.NFe.GetHashCode(),
-                TorrelioJobType.CTe.GetHashCode(),
-                TorrelioJobType.CTeOS.GetHashCode()
+                TorrelioJobType.EntryNFe.GetHashCode(),
+                TorrelioJobType.EntryCTe.GetHashCode(),
+                TorrelioJobType.EntryCTeOS.GetHashCode()
             }));
             
             DataSet dset = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);

@@ -161,6 +161,7 @@ namespace JalvaTec.Services.DAO.Core
                 switch ((TorrelioJobType)Convert.ToInt16(_Row["KIND"]))
                 {
                     case TorrelioJobType.NFe:
+                    case TorrelioJobType.EntryNFe:
                         nnddEntryJobVO = new TorrelioEntryNFeJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                         {
@@ -174,6 +175,7 @@ namespace JalvaTec.Services.DAO.Core
                         }
                         break;
                     case TorrelioJobType.CTe:
+                    case TorrelioJobType.EntryCTe:
                         nnddEntryJobVO = new TorrelioEntryCTeJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                         {
@@ -186,6 +188,7 @@ namespace JalvaTec.Services.DAO.Core
                         }
                         break;
                     case TorrelioJobType.CTeOS:
+                    case TorrelioJobType.EntryCTeOS:
                         nnddEntryJobVO = new TorrelioEntryCTeOSJobVO();
                         if (!string.IsNullOrWhiteSpace(Convert.ToString(_Row["ENTRYXML"])))
                         {

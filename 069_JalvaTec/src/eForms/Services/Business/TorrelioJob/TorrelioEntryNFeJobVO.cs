@@ -6,7 +6,7 @@ using JalvaTec.eForms.VO.Job;
 namespace JalvaTec.eForms.Services.Business.TorrelioJob
 {
 	/// <summary>
-	/// Settings for an NF-e entry job. Kind is fixed to the NF_e job type. EventConnections and
+	/// Settings for an NF-e entry job. Kind is fixed to the EntryNFe job type. EventConnections and
 	/// XMLConfig start non-null. The SVCAN and SVCRS connections and PowerBIConfig stay null until
 	/// assigned.
 	/// </summary>
@@ -18,7 +18,7 @@ namespace JalvaTec.eForms.Services.Business.TorrelioJob
             UFDestConsult = 0;
             // Kind is stored through the enum's GetHashCode, so renumbering TorrelioJobType
             // changes the value this job keeps.
-            kind = TorrelioJobType.NFe.GetHashCode();
+            kind = TorrelioJobType.EntryNFe.GetHashCode();
             XMLConfig = new XMLEntryNFeConfigVO();
         }
 

@@ -121,19 +121,19 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             _job = job;
             // GetHashCode of an int-based enum returns its numeric value, so this compares kind
             // with the enum number. The cast below relies on kind matching the concrete job type.
-            if (_job.kind == TorrelioJobType.NFe.GetHashCode())
+            if (_job.kind == TorrelioJobType.EntryNFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO nfejob = (TorrelioEntryNFeJobVO)job;
                 // Entries are appended to whatever the list already holds; the list itself is not
                 // replaced.
                 this.Notifications.AddRange(nfejob.XMLConfig.EventsNotifications.notifications);
             }
-            else if (_job.kind == TorrelioJobType.CTe.GetHashCode())
+            else if (_job.kind == TorrelioJobType.EntryCTe.GetHashCode())
             {
                 TorrelioEntryCTeJobVO ctejob = (TorrelioEntryCTeJobVO)job;
                 this.Notifications.AddRange(ctejob.XMLConfig.EventsNotifications.notifications);
             }
-            else if (_job.kind == TorrelioJobType.CTeOS.GetHashCode())
+            else if (_job.kind == TorrelioJobType.EntryCTeOS.GetHashCode())
             {
                 TorrelioEntryCTeOSJobVO ctejob = (TorrelioEntryCTeOSJobVO)job;
                 this.Notifications.AddRange(ctejob.XMLConfig.EventsNotifications.notifications);
@@ -224,19 +224,19 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
             // The job's notification list is cleared and refilled from this list on every refresh,
             // so each add or remove reaches the job configuration immediately.
-            if (_job.kind == TorrelioJobType.NFe.GetHashCode())
+            if (_job.kind == TorrelioJobType.EntryNFe.GetHashCode())
             {
                 TorrelioEntryNFeJobVO nfejob = (TorrelioEntryNFeJobVO)_job;
                 nfejob.XMLConfig.EventsNotifications.notifications.Clear();
                 nfejob.XMLConfig.EventsNotifications.notifications.AddRange(this.Notifications);
             }
-            else if (_job.kind == TorrelioJobType.CTe.GetHashCode())
+            else if (_job.kind == TorrelioJobType.EntryCTe.GetHashCode())
             {
                 TorrelioEntryCTeJobVO ctejob = (TorrelioEntryCTeJobVO)_job;
                 ctejob.XMLConfig.EventsNotifications.notifications.Clear();
                 ctejob.XMLConfig.EventsNotifications.notifications.AddRange(this.Notifications);
             }
-            else if (_job.kind == TorrelioJobType.CTeOS.GetHashCode())
+            else if (_job.kind == TorrelioJobType.EntryCTeOS.GetHashCode())
             {
                 TorrelioEntryCTeOSJobVO ctejob = (TorrelioEntryCTeOSJobVO)_job;
                 ctejob.XMLConfig.EventsNotifications.notifications.Clear();
