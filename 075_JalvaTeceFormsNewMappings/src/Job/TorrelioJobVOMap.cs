@@ -24,6 +24,10 @@ namespace JalvaTec.eForms.New.Mappings.Job
             Map(x => x.PowerBIConfig).Length(int.MaxValue).Nullable();
             // Job executors list their jobs by THREADID.
             References(x => x.Executor).Column("THREADID").Cascade.None();
+            // Not lazy: the executors read the input folder and the output tree of their jobs after the session that
+            // loaded them.
+            References(x => x.InputConnection).Column("INPUTCONNECTIONID").Cascade.None().Not.LazyLoad();
+            References(x => x.TorrelioLinkComponent).Column("NDDLINKCOMPONENTID").Cascade.None().Not.LazyLoad();
         }
     }
 

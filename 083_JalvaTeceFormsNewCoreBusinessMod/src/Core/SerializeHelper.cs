@@ -24,5 +24,14 @@ namespace JalvaTec.eForms.New.Core.Model.Util
 
             return Encoding.UTF8.GetString(memory.ToArray()).Replace(ByteOrderMark, string.Empty);
         }
+
+        /// <summary>
+        /// CoreUtil's, over the booleans the console writes (True/False), which XmlSerializer reads only in
+        /// lower case (as CoreUtil.Deserialize&lt;T&gt; does).
+        /// </summary>
+        public new static object Deserialize(string xml, Type objType)
+        {
+            return CoreUtil.Deserialize(xml.Replace("True", "true").Replace("False", "false"), objType);
+        }
     }
 }
