@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using NHibernate;
@@ -9,12 +10,18 @@ namespace JalvaTec.eForms.New.Core.DAO
     /// <summary>
     /// Base of the NHibernate DAOs: the session factory is set by the context (SessionFactory), and
     /// every call works in the session bound to the current thread (a SessionScope), or a new one.
+    /// The thread keeps the session it last took until it takes the next: NHibernate's LINQ queries
+    /// refer to their session only weakly, and a new one nothing else holds could be collected
+    /// under them ("Session has already been garbage collected").
     /// </summary>
     public abstract class DaoBase<T> : HibernateDaoSupport, IDaoBase<T> where T : class
     {
+        [ThreadStatic]
+        private static ISession _lastSession;
+
         protected ISession CurrentSession
         {
-            get { return SessionFactoryUtils.GetSession(SessionFactory, true); }
+            get { return _lastSession = SessionFactoryUtils.GetSession(SessionFactory, true); }
         }
 
         protected ISession Session

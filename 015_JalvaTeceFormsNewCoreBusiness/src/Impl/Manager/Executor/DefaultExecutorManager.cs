@@ -791,10 +791,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
         /// <param name="foundFile">Full path of the file to process</param>
         public void ProcessFile(string foundFile)
         {
-            // The job is found by the file's directory, meaning everything before the last
-            // backslash. A path without a backslash, or from a folder not in _fileEntries, throws
-            // here.
-            TorrelioJobVO torrelioJob = _fileEntries[foundFile.Substring(0, foundFile.LastIndexOf("\\"))];
+            // The job is found by the file's directory. A file from a folder not in _fileEntries
+            // throws here.
+            TorrelioJobVO torrelioJob = _fileEntries[Path.GetDirectoryName(foundFile)];
 
             _log.DebugFormat("Iniciando processamento do arquivo: {0}", foundFile);
 

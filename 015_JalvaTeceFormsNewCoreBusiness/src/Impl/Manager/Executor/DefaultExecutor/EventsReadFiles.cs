@@ -74,9 +74,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor.DefaultExecuto
                             if (JalvaTec.Util.uIO.IsWritePermission(file))
                             {
                                 // Directory.GetFiles returns paths that begin with the folder as
-                                // it was searched, so cutting at the last backslash gives back the
+                                // it was searched, so the file's directory gives back the
                                 // _fileEntries key that found this file.
-                                var torrelioJob = _executor._fileEntries[file.Substring(0, file.LastIndexOf(@"\"))];
+                                var torrelioJob = _executor._fileEntries[Path.GetDirectoryName(file)];
 
                                 _log.DebugFormat("Iniciando processamento do arquivo de eventos: {0}", file);
 
