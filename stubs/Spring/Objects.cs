@@ -181,7 +181,9 @@ namespace Spring.Objects.Factory.Support
                 else
                 {
                     Type type = ResolveType(definition.TypeName);
-                    ConstructorInfo ctor = type.GetConstructors()
+                    // As Spring.NET, a non-public constructor too (a singleton's private one), the public ones first.
+                    ConstructorInfo ctor = type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                        .OrderBy(c => !c.IsPublic)
                         .Where(c => c.GetParameters().Length == ctorArgs.Length)
                         .FirstOrDefault(c => CanConvertAll(ctorArgs, c.GetParameters()));
                     if (ctor == null)

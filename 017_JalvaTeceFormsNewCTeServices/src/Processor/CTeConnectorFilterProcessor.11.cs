@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Constants;
 using JalvaTec.eForms.New.Core.Business.DTO;
+using JalvaTec.eForms.New.Core.Business.DTO.Processor.CTe;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Event;
 using JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
@@ -302,7 +303,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         /// <summary>
         /// The stored process's processor, as the Spring module defines it for its kind, with the document, extra
-        /// data and ids of the process (event kinds get the event DTO with the event's type and sequence).
+        /// data and ids of the process (event kinds get the event DTO with the event's type and sequence, the others
+        /// the CT-e DTO their processors take).
         /// </summary>
         private IProcessor CreateSpecificProcessor(ProcessVO especific)
         {
@@ -315,7 +317,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 dto = eventDTO;
             }
             else
-                dto = _processorHelper.CreateDefaultProcessorDTOByProcess<ProcessorDTO>(especific, _filterProcessor.QueueManager);
+                dto = _processorHelper.CreateDefaultProcessorDTOByProcess<CTeProcessorDTO>(especific, _filterProcessor.QueueManager);
 
             dto.eXml = especific.ProcessData.DocumentLegacy;
             dto.ExtraDoc = especific.ProcessData.ExtraDoc;

@@ -117,7 +117,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 switch (process.Kind)
                 {
-                    case ProcessorEnum.XML_ASSINATURA_CTE:
+                    case ProcessorEnum.CTeSend:
                         // Technical manager tags and the QR code link are added before signing,
                         // since any change after signing would not be covered by the signature.
                         process.ProcessData.DocumentLegacy = _technicalManagerHelperCTe.AddTechnicalManagerTags(process.ProcessData.DocumentLegacy, TorrelioJobTypeEnum.CTe, ((CteConnectionVO)_filterProcessor.TorrelioJob.TorrelioLinkComponent.OutputConnection).Uf, _log);
@@ -132,11 +132,11 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                         break;
 
-                    case ProcessorEnum.XML_ASSINATURA_CTE_CANCELAMENTO:
+                    case ProcessorEnum.CTeCancel:
                         process.ProcessData.DocumentLegacy = _xmlHelperCTe.SignXML(process.ProcessData.DocumentLegacy, ((TorrelioCteJobVO) _filterProcessor.TorrelioJob).CertficateName, false, _xmlHelperCTe.SignXmlCancCTe);
                         break;
 
-                    case ProcessorEnum.XML_ASSINATURA_CTE_INUTILIZACAO:
+                    case ProcessorEnum.CTeNullify:
                         process.ProcessData.DocumentLegacy = _xmlHelperCTe.SignXML(process.ProcessData.DocumentLegacy, ((TorrelioCteJobVO) _filterProcessor.TorrelioJob).CertficateName, false, _xmlHelperCTe.SignXmlNullifyCTe);
                         break;
 
@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     case ProcessorEnum.XML_ASSINATURA_CTE_DESBLOQUEIO_NAO_EMBARQUE:
                     case ProcessorEnum.XML_ASSINATURA_CTE_PRESTACAO_DESACORDO:
                     case ProcessorEnum.XML_ASSINATURA_CTE_REGISTRO_MULTIMODAL:
-                    case ProcessorEnum.XML_ASSINATURA_CTE_EVENTOS:
+                    case ProcessorEnum.Event:
                     case ProcessorEnum.XML_ASSINATURA_CTE_EPEC:
                     case ProcessorEnum.XML_ASSINATURA_CTE_EVENTO_INSUCESSO_ENTREGA:
 
