@@ -189,7 +189,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if (((TorrelioEletronicJobVO)job).UseOnlyFormsOutput)
                     CreateFormsProcess(processor, IsContingencyEmissionType(processor));
-                else if (processor.ProcessorData.ProcessType.IsEqualsAny(ProcessorEnum.CTeCancelEvent, ProcessorEnum.CTeNullify, ProcessorEnum.CTeInutilizacao))
+                // A cancellation event goes to the main queue, as InstanceManager.AddProcess routes it (an events
+                // executor has no cancel/nullify queue thread).
+                else if (processor.ProcessorData.ProcessType.IsEqualsAny(ProcessorEnum.CTeNullify, ProcessorEnum.CTeInutilizacao))
                     _filterProcessor.QueueManager.CanInuQueue.Enqueue(processor);
                 else
                     EnqueueOnSpecificProcessor(processor);
@@ -254,10 +256,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             if (isEvent)
             {
+                // The cancellation's time zone and the delivery receipt's hash are set where the event is signed.
                 if (!ValidateEventAllowed(process, eventProcessType) || !ValidateEventSequentialNumber(process, eventProcessType) || !ValidateDeliveryReceiptEvent(process))
                     return false;
-                SetDateWithTimeZone(process);
-                CalculateHashEntrega(process);
             }
 
             // With forms-only output every check down to signing is skipped.

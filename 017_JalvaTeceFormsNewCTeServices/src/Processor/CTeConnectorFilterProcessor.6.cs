@@ -383,16 +383,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         /// </summary>
         protected override bool ValidateEventAllowed(ProcessVO process, ProcessorEnum eventProcessType)
         {
-            if (!eventProcessType.IsEqualsAny(ProcessorEnum.XML_ASSINATURA_CTE_PRESTACAO_DESACORDO,
-                ProcessorEnum.XML_ASSINATURA_CTE_EVENTOS,
-                ProcessorEnum.XML_ASSINATURA_CTE_REGISTRO_MULTIMODAL,
-                ProcessorEnum.XML_ASSINATURA_CTE_BLOQUEIO_NAO_EMBARQUE,
-                ProcessorEnum.XML_ASSINATURA_CTE_DESBLOQUEIO_NAO_EMBARQUE,
-                ProcessorEnum.XML_ASSINATURA_CTE_ENVIAR_NAO_EMBARQUE,
-                ProcessorEnum.XML_ASSINATURA_CTE_RETIRAR_NAO_EMBARQUE,
-                ProcessorEnum.XML_ASSINATURA_CTE_MANIFESTO_EMISSAO,
-                ProcessorEnum.XML_ASSINATURA_CTE_EPEC,
-                ProcessorEnum.XML_ASSINATURA_CTE_EVENTO_INSUCESSO_ENTREGA))
+            if (!_eventsHelperCTe.IsEventProcessTypeCTe(eventProcessType))
             {
                 _log.DebugFormat(
                     "Evento de {0} do arquivo {1} será bloqueado por tipo de evento não permitido neste tipo de job. Job: {2}",

@@ -30,7 +30,8 @@ namespace JalvaTec.eForms.New.CTeServices.Util
         }
 
         /// <summary>
-        /// Maps an EventEnum to its processor. Only eight kinds are listed; any other kind,
+        /// Maps an EventEnum to its process kind (the CT-e event processors the Spring modules
+        /// define). Only eight kinds are listed; any other kind,
         /// including the passage-record and prior-request events that GetSpecificEventProcessType
         /// does map, falls back to the generic EventProcessor.
         /// </summary>
@@ -39,27 +40,27 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             switch (singleEventType)
             {
                 case EventEnum.CTeCCe:
-                    return ProcessorEnum.CartaCorrecaoProcessorCTe;
+                    return ProcessorEnum.CTeCCeEvent;
                 case EventEnum.CTeCanc:
-                    return ProcessorEnum.CancEventProcessorCTe;
+                    return ProcessorEnum.CTeCancelEvent;
                 case EventEnum.CTeMultimodal:
-                    return ProcessorEnum.CancelamentoEventProcessorNFCe;
+                    return ProcessorEnum.CTeMultiModalEvent;
                 case EventEnum.CTeEPEC:
-                    return ProcessorEnum.EpecProcessorCTe;
+                    return ProcessorEnum.CTeEPECEvent;
                 case EventEnum.CTeDeliveryReceipt:
-                    return ProcessorEnum.CienciaOperacaoEventProcessorCTe;
+                    return ProcessorEnum.CTeDeliveryReceiptEvent;
                 case EventEnum.CTeCancDeliveryReceipt:
-                    return ProcessorEnum.ConfirmacaoOperacaoEventProcessorCTe;
+                    return ProcessorEnum.CTeCancDeliveryReceiptEvent;
                 case EventEnum.CTePaymentLink:
-                    return ProcessorEnum.RegistroMultiModalProcessorCTe;
+                    return ProcessorEnum.CTePaymentLinkEvent;
                 case EventEnum.CTeCancelPaymentLink:
-                    return ProcessorEnum.MDFeNaoEncerradoProcessorCTe;
+                    return ProcessorEnum.CTeCancelPaymentLinkEvent;
             }
             return ProcessorEnum.EventProcessor;
         }
 
         /// <summary>
-        /// Picks the processor from the tpEvento code read out of the event XML. This table and the
+        /// Picks the process kind from the tpEvento code read out of the event XML. This table and the
         /// one in GetEventTypeByTpEventoCode must list the same codes, or an event can be typed one
         /// way and processed another.
         /// </summary>
@@ -70,25 +71,25 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             switch (newValue)
             {
                 case "110110":
-                    return ProcessorEnum.CartaCorrecaoProcessorCTe;
+                    return ProcessorEnum.CTeCCeEvent;
                 case "110111":
-                    return ProcessorEnum.CancEventProcessorCTe;
+                    return ProcessorEnum.CTeCancelEvent;
                 case "110113":
-                    return ProcessorEnum.EpecProcessorCTe;
+                    return ProcessorEnum.CTeEPECEvent;
                 case "110160":
-                    return ProcessorEnum.CancelamentoEventProcessorNFCe;
+                    return ProcessorEnum.CTeMultiModalEvent;
                 case "110180":
-                    return ProcessorEnum.CienciaOperacaoEventProcessorCTe;
+                    return ProcessorEnum.CTeDeliveryReceiptEvent;
                 case "110181":
-                    return ProcessorEnum.ConfirmacaoOperacaoEventProcessorCTe;
+                    return ProcessorEnum.CTeCancDeliveryReceiptEvent;
                 case "110190":
-                    return ProcessorEnum.RegistroPassagemEventProcessorCTe;
+                    return ProcessorEnum.CTeInsucessEvent;
                 case "110191":
-                    return ProcessorEnum.SolicitacaoPrevioEventProcessorCTe;
+                    return ProcessorEnum.CTeCancelInsucessEvent;
                 case "110300":
-                    return ProcessorEnum.RegistroMultiModalProcessorCTe;
+                    return ProcessorEnum.CTePaymentLinkEvent;
                 case "110301":
-                    return ProcessorEnum.MDFeNaoEncerradoProcessorCTe;
+                    return ProcessorEnum.CTeCancelPaymentLinkEvent;
             }
             // Unknown or missing codes fall back to the generic processor rather than failing.
             return ProcessorEnum.EventProcessor;
@@ -262,16 +263,16 @@ namespace JalvaTec.eForms.New.CTeServices.Util
         public bool IsEventProcessTypeCTe(ProcessorEnum processType)
         {
             return processType.IsEqualsAny(
-                ProcessorEnum.CartaCorrecaoProcessorCTe,
-                ProcessorEnum.CancEventProcessorCTe,
-                ProcessorEnum.CancelamentoEventProcessorNFCe,
-                ProcessorEnum.EpecProcessorCTe,
-                ProcessorEnum.CienciaOperacaoEventProcessorCTe,
-                ProcessorEnum.ConfirmacaoOperacaoEventProcessorCTe,
-                ProcessorEnum.RegistroPassagemEventProcessorCTe,
-                ProcessorEnum.SolicitacaoPrevioEventProcessorCTe,
-                ProcessorEnum.RegistroMultiModalProcessorCTe,
-                ProcessorEnum.MDFeNaoEncerradoProcessorCTe
+                ProcessorEnum.CTeCCeEvent,
+                ProcessorEnum.CTeCancelEvent,
+                ProcessorEnum.CTeMultiModalEvent,
+                ProcessorEnum.CTeEPECEvent,
+                ProcessorEnum.CTeDeliveryReceiptEvent,
+                ProcessorEnum.CTeCancDeliveryReceiptEvent,
+                ProcessorEnum.CTeInsucessEvent,
+                ProcessorEnum.CTeCancelInsucessEvent,
+                ProcessorEnum.CTePaymentLinkEvent,
+                ProcessorEnum.CTeCancelPaymentLinkEvent
             );
         }
         #endregion

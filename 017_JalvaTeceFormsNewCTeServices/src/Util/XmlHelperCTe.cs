@@ -1540,7 +1540,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             {
                 var cstat = d.FindElement("cStat");
                 var xMotivo = d.FindElement("xMotivo");
-                var isCanceling = _eventsHelperCTe.GetSpecificEventProcessType(xml) == ProcessorEnum.TorrelioCteCancellingEvent ||
+                var isCanceling = _eventsHelperCTe.GetSpecificEventProcessType(xml) == ProcessorEnum.CTeCancelEvent ||
                     !d.FindElements("retCancCTe").IsEmpty();
                 if (job.JobConfigXmlObject.Fields.IntegrateCancEventsAsCanc && isCanceling)
                 {

@@ -249,15 +249,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     return EventEnum.NFeEPEC;
                 case ProcessorEnum.NFE_GerarDirecionamentoXMLCienciaOperacao:
                     return EventEnum.Unknown;
-                case ProcessorEnum.CteEnviaCartaCorrecao:
+                case ProcessorEnum.CTeCCeEvent:
                     return EventEnum.CTeCCe;
-                case ProcessorEnum.CteEventoCancelamento:
+                case ProcessorEnum.CTeCancelEvent:
                     return EventEnum.CTeCanc;
-                case ProcessorEnum.CteGerarXMLRegistroMultimodal:
+                case ProcessorEnum.CTeMultiModalEvent:
                     return EventEnum.CTeMultimodal;
-                case ProcessorEnum.CteEnviaEPEC:
+                case ProcessorEnum.CTeEPECEvent:
                     return EventEnum.CTeEPEC;
-                case ProcessorEnum.CteEnviaCancelamentoComprovanteEntrega:
+                case ProcessorEnum.CTeCancDeliveryReceiptEvent:
                     return EventEnum.CTeCancDeliveryReceipt;
                 case ProcessorEnum.MDFeEnviaEventoEncerramento:
                     return EventEnum.MDFeClosing;

@@ -384,9 +384,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             XDocument docType = XDocument.Parse(eXml);
             bool isCTE = docType.ElementExists("CTeSimp");
 
-            // For MDFe, a 41-character key is first rebuilt into a full key by the subclass before
-            // it is split.
-            if (process.Kind == ProcessorEnum.MDFE_INTEGRATION && accessKey.Length == 41)
+            // For MDFe, and a CT-e nullification (its infInut Id), a 41-character key is first rebuilt
+            // into a full key by the subclass before it is split.
+            if ((process.Kind == ProcessorEnum.MDFE_INTEGRATION || process.Kind == ProcessorEnum.CTeNullify) && accessKey.Length == 41)
             {
                 accessKey = CreateDocumentKey(accessKey, docType);
             }
@@ -423,7 +423,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // These kinds are logged with no pending status. Inutilization is in this group except
             // for NFCe inutilization, which stays Finalized.
             if (JalvaTec.eForms.New.Core.Util.Extension.IsEqualsAny(process.Kind, ProcessorEnum.DCE_INTEGRATION, ProcessorEnum.NFSE, ProcessorEnum.IMPRESSION, ProcessorEnum.FORM_ARCHIVE_INTEGRATION, ProcessorEnum.NFSE_CANCELLATION, ProcessorEnum.CTeSend, ProcessorEnum.MDFE_INTEGRATION, ProcessorEnum.CTE_NORMATIVA58, ProcessorEnum.NFCE_INTEGRATION)
-                || process.Kind == ProcessorEnum.INUTILIZATION && eventProcessType != ProcessorEnum.NFCE_INUTILIZATION)
+                || process.Kind == ProcessorEnum.CTeNullify && eventProcessType != ProcessorEnum.NFCE_INUTILIZATION)
             {
                 pendingStatus = LogDocumentPendingStatusEnum.SendPending;
             }
