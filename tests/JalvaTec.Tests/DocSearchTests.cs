@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using JalvaTec.DocSearch;
 using JalvaTec.DocSearch.Domain.VO;
@@ -10,8 +12,9 @@ using Xunit;
 namespace JalvaTec.Tests
 {
     /// <summary>
-    /// 050/062/084 DocSearch (S10): a CT-e search is queued in MariaDB (database docsearch), the
-    /// executor calls the SEFAZ stand-in for it, and the answer is read back by protocol.
+    /// 050/062/084 DocSearch (S10): a CT-e search is queued in MariaDB (database docsearch) by the client, the
+    /// DocSearch service started as the README starts it calls the SEFAZ stand-in for it, and the answer is read
+    /// back by protocol.
     /// </summary>
     // Writes the Connector key, which the tools tests save and restore: it runs in their collection.
     [Collection("Tools database")]
@@ -30,8 +33,12 @@ namespace JalvaTec.Tests
             // The certificate API is not running: the certificate SDK falls back to the machine's store.
             using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
                 key.SetValue("UrlWebApi", "http://127.0.0.1:9/ApiCertificados");
+            string dir = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(DocSearchTests).Assembly.Location), "../../../../..", "050_JalvaTecDocSearch/bin/Debug/net48"));
+            var start = new ProcessStartInfo("mono", "/usr/lib/mono/4.5/mono-service.exe -l:" + Path.Combine(Path.GetTempPath(), "docsearch-" + Guid.NewGuid().ToString("N") + ".lock")
+                                                     + " -d:" + dir + " JalvaTec.DocSearch.exe") { UseShellExecute = false, WorkingDirectory = dir };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            var service = Process.Start(start);
             var manager = new DocSearchManager(Helper.GetCertificateConfig());
-            manager.Executor.Start();
             try
             {
                 string key = "35" + DateTime.Now.ToString("yyMM") + "11222333000181" + "57001" + new Random().Next(100000000, 999999999) + "1" + "12345678" + "0";
@@ -46,7 +53,7 @@ namespace JalvaTec.Tests
                 Assert.EndsWith(";CteConsulta", protocol);
 
                 string answer = string.Empty;
-                for (int i = 0; i < 60 && string.IsNullOrEmpty(answer); i++)
+                for (int i = 0; i < 90 && string.IsNullOrEmpty(answer); i++)
                 {
                     Thread.Sleep(1000);
                     answer = manager.GetResponse(protocol);
@@ -59,7 +66,8 @@ namespace JalvaTec.Tests
             }
             finally
             {
-                manager.Executor.Stop();
+                service.Kill();
+                service.WaitForExit(10000);
             }
         }
 
