@@ -182,28 +182,6 @@ namespace JalvaTec.Tests
                                            EventType = type, Event = new EventVO { Id = -1, TpEvento = type }, eXml = xml, OutputConnection = job.TorrelioLinkComponent.OutputConnection };
         }
 
-        // N2, cancellation: the cancel event of an authorised CT-e is registered (135); the event keeps its protocol and
-        // the document gets the authorised event status.
-        [Fact]
-        public void Cancel_RegisteredAndStored()
-        {
-            var key = Key(7401);
-            var prot = Authorise(key);
-            var xml = Event(key, "110111", "<evCancCTe><descEvento>Cancelamento</descEvento><nProt>" + prot + "</nProt><xJust>Cancelamento de teste do conector</xJust></evCancCTe>");
-            var jobId = Rows(7400, key, (int)ProcessorEnum.CTeCancelEvent, xml);
-            try
-            {
-                RunProcessor("CTeCancelEventProcessor", EventDto(Job(jobId, true), 7400, key, EventEnum.CTeCanc, xml));
-                Assert.Equal(135L, Convert.ToInt64(Scalar("SELECT CSTAT FROM TBEVENT WHERE LOGDOCID = 7400")));
-                Assert.IsType<long>(Scalar("SELECT NPROT FROM TBEVENT WHERE LOGDOCID = 7400"));
-                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7400 AND KIND = " + (int)LogDocumentStatusEnum.EventAuthorized)));
-            }
-            finally
-            {
-                Clean(jobId);
-            }
-        }
-
         // N2, a rejection: SEFAZ does not know the CT-e (217); the event keeps the rejection, the document gets the
         // rejected event status and is finalised.
         [Fact]

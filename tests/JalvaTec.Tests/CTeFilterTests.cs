@@ -58,39 +58,6 @@ namespace JalvaTec.Tests
             return job;
         }
 
-        // N1, filter step: a CT-e file in homologation is converted into one send process, stored under its log
-        // document (pending send, parties named as homologation requires) and queued as the CTe send processor.
-        [Fact]
-        public void CTeFile_BecomesStoredSendProcessQueuedForSending()
-        {
-            var context = CTeBatchTests.Context();
-            var key = Key("000000011");
-            var cdv = DataServiceHelper.CheckVerifierDigit(key);
-            var factory = (ISessionFactory)context.GetObject("NHibernateSessionFactory");
-            using (new SessionScope(factory, true))
-            {
-                var session = SessionFactoryUtils.GetSession(factory, false);
-                var job = Job(session);
-                var (filter, queue, file) = Filter(context, job, CTe(key, cdv));
-
-                filter.Process();
-
-                var queued = queue.Dequeue();
-                Assert.NotNull(queued);
-                Assert.Equal("CTeSendProcessor", queued.GetType().Name);
-                Assert.Contains("<xNome>CTE EMITIDO EM AMBIENTE DE HOMOLOGACAO - SEM VALOR FISCAL</xNome>", queued.ProcessorData.eXml);
-                Assert.False(queue.ExistProcess());
-                Assert.False(File.Exists(file + ".filter"));
-
-                var stored = session.CreateSQLQuery("SELECT P.KIND, L.DOCUMENTSTATUS FROM TBPROCESS P JOIN TBLOGDOCUMENT L ON L.LOGDOCID = P.LOGDOCID WHERE P.PROCESSID = :id")
-                    .SetParameter("id", queued.ProcessorData.ProcessID).UniqueResult<object[]>();
-                Assert.Equal((int)ProcessorEnum.CTeSend, Convert.ToInt32(stored[0]));
-                Assert.Equal((int)LogDocumentPendingStatusEnum.SendPending, Convert.ToInt32(stored[1]));
-                Assert.Equal(key + cdv, session.CreateSQLQuery("SELECT ACCESSKEY FROM TBLOGDOCUMENT WHERE LOGDOCID = :id")
-                    .SetParameter("id", queued.ProcessorData.LogDocID).UniqueResult<string>());
-            }
-        }
-
         // A document whose access key does not match its ide fields stops the whole file: nothing is stored as a
         // specific process or queued, the filter log names the invalid key and the run ends in a FilterException.
         [Fact]

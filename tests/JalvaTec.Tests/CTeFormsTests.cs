@@ -144,63 +144,6 @@ namespace JalvaTec.Tests
             return condition();
         }
 
-        // N3: the forms process of an authorised CTe, routed by InstanceManager, goes through the forms batch queue
-        // and is printed: its batch file (the printer named between '@') lands in the local Forms server's folder, the
-        // process waits for the print confirmation and a print-confirmation process is opened on the connection; once
-        // the impression control has reported the print, the print control stores the document as printed.
-        [Fact]
-        public void QueuedFormsProcess_IsPrintedIntoTheFormsFolder_AndStoredPrintedOnceConfirmed()
-        {
-            var context = CTeBatchTests.Context();
-            StartInstance();
-            var folder = Path.Combine(Path.GetTempPath(), "cte-forms-" + Guid.NewGuid().ToString("N"));
-            var factory = Factory(context);
-            using (new SessionScope(factory, true))
-            {
-                var session = SessionFactoryUtils.GetSession(factory, false);
-                long jobId = Seed(session, 7500, 7501, 7502, folder, ProcessorEnum.COMUM_IMPRESSAO, ProcessStatusEnum.InProcessing);
-                session.CreateSQLQuery("INSERT INTO TBPRINTER (ID, NAME) VALUES (7503, 'cte-forms-printer')").ExecuteUpdate();
-                try
-                {
-                    var dto = FormsProcess(context, jobId, 7500, 7501, 7502, 7503);
-                    var executor = new JobExecutorVO { Id = 7504 };
-                    Assert.NotNull(OutCacheManager.Instance.ConnectorInstance);
-                    OutCacheManager.DefaultExecutorsManagers[executor.Id] = (IExecutorManager)context.GetObject("DefaultExecutorManager", new object[] { executor });
-
-                    TakePrintControlThread();
-
-                    InstanceManager.AddProcess(executor, (IProcessor)context.GetObject("FormsBatchSendProcessor", new object[] { dto }));
-
-                    Assert.True(WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0, 30), "nothing printed into " + folder);
-                    var printed = Directory.GetFiles(folder).Single();
-                    Assert.Contains(".7500.CTe" + Key.Substring(3) + "@cte-forms-printer@.", Path.GetFileName(printed));
-                    Assert.EndsWith(".xml", printed);
-                    Assert.Contains("<Field name=\"nCT\">11</Field>", File.ReadAllText(printed));
-                    Assert.True(WaitFor(() => Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)) == 1, 10));
-                    Assert.Equal((int)ProcessStatusEnum.WaitingConfirm, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = 7501")));
-                    Assert.Equal(7502L, Convert.ToInt64(Scalar(session, "SELECT CONNECTIONID FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)));
-                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7500 AND MSGCODE = " + (int)Messages.DocumentoEnviadoParaForms)));
-
-                    // The print as the impression control reports it (PrintControlManager stores its rows).
-                    session.CreateSQLQuery("INSERT INTO TBLOGDOCUMENTPRINTED (LOGDOCID, PRINTEDSTATUS, PRINTEDDATE) VALUES (7500, 1, NOW())").ExecuteUpdate();
-                    RunPrintControl(context);
-
-                    // The reported print is consumed (deleted) in the same transaction that stores the status.
-                    Assert.Equal(0, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTPRINTED WHERE LOGDOCID = 7500")));
-                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = 7500 AND KIND = " + (int)LogDocumentStatusEnum.Printed)));
-                    Assert.Equal(1, Convert.ToInt32(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = 7500 AND MSGCODE = " + (int)Messages.DocumentoImpresso)));
-                    Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE LOGDOCID = 7500 AND KIND = " + (int)ProcessorEnum.FormsReceive)));
-                }
-                finally
-                {
-                    OutCacheManager.DefaultExecutorsManagers.Remove(7504);
-                    Clean(session, 7500, 7501, 7502, jobId);
-                    session.CreateSQLQuery("DELETE FROM TBPRINTER WHERE ID = 7503").ExecuteUpdate();
-                    if (Directory.Exists(folder)) Directory.Delete(folder, true);
-                }
-            }
-        }
-
         // Print control, a document the impression control never reports: once the configured time has passed the print
         // job is given up, the document gets the "not printed in the configured time" message and its
         // print-confirmation process is aborted.

@@ -1,78 +1,301 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Remoting;
+using JalvaTec.Services.Business;
+using JalvaTec.Services.Util;
 using Microsoft.Win32;
+using MySql.Data.MySqlClient;
+using SefazStandIn;
 using Xunit;
+using Console069 = JalvaTec.Services.Business;
+using Status = JalvaTec.eForms.New.Core.Business.Model.Enum.LogDocumentStatusEnum;
 
 namespace JalvaTec.Tests
 {
     /// <summary>
     /// The New Connector (CT-e engine) as its host runs it: mono-service over JalvaTec.eForms.New.Connector.Service.exe
-    /// (InstanceManager.Start) on the eForms database of the registry's Connector key.
+    /// (InstanceManager.Start) on the eForms database of the registry's Connector key, with rows as the console writes
+    /// them (its 069 services): a CT-e output connection in homologation on the SEFAZ stand-in, a folder input
+    /// connection, a link group with a local Forms connection, a job executor and an events executor on the seed's New
+    /// Connector instance (port 4199), and a CT-e job (KIND 4) with its formulary and printer.
     /// </summary>
     [Collection("eForms")]
-    public class NewConnectorHostTests
+    public class NewConnectorHostTests : IClassFixture<NewConnectorHostTests.Host>
     {
-        public NewConnectorHostTests()
+        private const string Cnpj = "11222333000181";
+        private static int _number = Environment.TickCount % 100000 * 10;
+        private readonly Host _host;
+
+        public NewConnectorHostTests(Host host)
         {
-            // The Connector key as the eForms fixture writes it (the host reads it too; other runs may have changed it).
-            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+            _host = host;
+        }
+
+        public sealed class Host : IDisposable
+        {
+            public readonly string Input, Forms;
+            private readonly string _dir = Path.Combine(Path.GetTempPath(), "newconnector-" + Guid.NewGuid().ToString("N"));
+            private readonly SefazServer _sefaz;
+            private readonly Process _process;
+            private readonly List<int> _executors = new List<int>();
+            public readonly StringBuilder Errors = new StringBuilder();
+            public long JobId;
+
+            public Host()
             {
-                key.SetValue("Provider", ((int)DBProviders.MySql).ToString());
-                key.SetValue("ConnectionString", ServicesFixture.ConnectionString);
-                if (key.GetValue("Version") == null) key.SetValue("Version", "1.0.0");
+                Input = Path.Combine(_dir, "in");
+                Forms = Path.Combine(_dir, "forms");
+                Directory.CreateDirectory(Input);
+                var cert = "NEW CONNECTOR HOST:" + Cnpj;
+                Run("openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj \"/CN=" + cert + "\"");
+                Run("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:teste");
+                Run("openssl", "x509 -in cert.pem -outform der -out cert.cer");
+                Run("certmgr", "-importKey -c -p teste My cert.pfx");
+                Run("certmgr", "-add -c My cert.cer");
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                var sefaz = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+                probe.Stop();
+                _sefaz = SefazServer.Start(sefaz);
+
+                // The Connector key as the eForms fixture writes it (the host reads it too; other runs may have changed it).
+                using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
+                {
+                    key.SetValue("Provider", ((int)DBProviders.MySql).ToString());
+                    key.SetValue("ConnectionString", ServicesFixture.ConnectionString);
+                    if (key.GetValue("Version") == null) key.SetValue("Version", "1.0.0");
+                }
+                RegisterProviders.RegisterAllProviders();
+                DatabaseContext.Instance = null;
+                GeneralSettings.Instance.Load();
+                Rows(cert, sefaz);
+
+                string bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "../../../../..", "015_JalvaTeceFormsNewCoreBusiness/Service/bin/Debug/net48"));
+                var start = new ProcessStartInfo("mono", "/usr/lib/mono/4.5/mono-service.exe -l:" + Path.Combine(_dir, "host.lock") + " -d:" + bin + " JalvaTec.eForms.New.Connector.Service.exe")
+                    { UseShellExecute = false, WorkingDirectory = bin, RedirectStandardOutput = true, RedirectStandardError = true };
+                start.EnvironmentVariables["MONO_IOMAP"] = "all";
+                _process = Process.Start(start);
+                // Only the errors are kept (the engine logs every SQL statement).
+                DataReceivedEventHandler keep = (s, e) => { if (e.Data != null && Regex.IsMatch(e.Data, " (ERROR|FATAL) ")) lock (Errors) Errors.AppendLine(e.Data); };
+                _process.OutputDataReceived += keep;
+                _process.ErrorDataReceived += keep;
+                _process.BeginOutputReadLine();
+                _process.BeginErrorReadLine();
+            }
+
+            /// <summary>The console's rows, through its services (as its connection, job, executor and instance screens save them).</summary>
+            private void Rows(string cert, string sefaz)
+            {
+                T S<T>(string name) => (T)ConnectorServiceFactory.Instance.GetService(name);
+                var tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+                var input = new Console069.InputConnection.FileInputConnectionVO { name = "newconnector in " + tag, inputFilePath = Input, kind = 0 };
+                S<Console069.InputConnection.IInputConnectionService>(ServiceConst.InputConnection).InsertInputConnection(input);
+                var outputs = S<Console069.OutputConnection.IOutputConnectionService>(ServiceConst.OutputConnection);
+                var cte = new Console069.OutputConnection.CteConnectionVO { name = "newconnector SP " + tag, uf = 35, ambientType = 2, ConnectionCte400 = true, OfflineMsg = "",
+                    TagsToRemove = new List<string>(), cteReceipt = sefaz + "CTeRecepcaoV4.asmx", CabReceipt = "4.00", cteRegress = sefaz + "CTeRetRecepcaoV4.asmx", CabRegress = "4.00",
+                    CteSynchronous = sefaz + "CTeRecepcaoSincV4.asmx", CabSynchronous = "4.00", cteConsultation = sefaz + "CTeConsultaV4.asmx", CabConsultation = "4.00",
+                    cteStatus = sefaz + "CTeStatusServicoV4.asmx", CabStatus = "4.00", cteNullify = sefaz + "CTeInutilizacaoV4.asmx", CabNullify = "4.00",
+                    cteReceiptEvents = sefaz + "CTeRecepcaoEventoV4.asmx", CabReceiptEvents = "4.00" };
+                outputs.InsertCteConnection(cte);
+                var forms = new Console069.OutputConnection.FormConnectionVO { name = "newconnector forms " + tag, DestAddress = "127.0.0.1", LocalDirectory = Forms, Print = true,
+                    MaxDocumentsOnBatch = 1, BatchTimeout = 1 };
+                outputs.InsertFormsConnection(forms);
+                var group = new Console069.TORRELIOLinkComponent.TORRELIOLinkGroupVO { OutputConnection = cte };
+                group.TORRELIOLinkComponent.Add(new JalvaTec.eForms.VO.Connection.OutputConnection.TORRELIOLinkComponentVO { OutputConnection = forms });
+                var formulary = new JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.FormularyCTe();
+                formulary.RoadModal300.Burden.FileNameFirstPage = "DACTE.frm";
+                formulary.Id = S<Console069.Formulary.IFormularyService>(ServiceConst.Formulary).AddCTeFormulary(formulary);
+                var printer = new JalvaTec.eForms.VO.Printer.PrinterVO { name = "newconnector-printer", PrinterKeys = new List<JalvaTec.eForms.VO.Printer.PrinterKeyVO>() };
+                printer.id = S<Console069.Printer.IPrinterService>(ServiceConst.Printer).AddPrinter(printer);
+                var job = new Console069.TorrelioJob.TorrelioCteJobVO { jobName = "newconnector " + tag, kind = 4, InputConnection = input, TORRELIOLinkComponent = group, CertName = cert,
+                    JobKey = "newconnector" + tag, EventsJobKey = "newconnectorevt" + tag, VersionDll = "2.0", lotSize = 1, EncodeType = JalvaTec.eForms.VO.Job.JobEncodeType.UTF8,
+                    FormularyCTe = formulary, Printer = printer };
+                S<Console069.TorrelioJob.ITorrelioJobService>(ServiceConst.TorrelioJob).InsertTorrelioJob(job, false);
+                JobId = job.id;
+                var threads = S<Console069.ThreadTORRELIOJob.IThreadTORRELIOJobService>(ServiceConst.ThreadTORRELIOJob);
+                var executor = new JalvaTec.eForms.VO.ThreadJob.ThreadTORRELIOJobVO { name = "newconnector " + tag, jobPriority = 2, VersionDll = "2.0",
+                    TorrelioJobs = new List<JalvaTec.eForms.VO.Job.TorrelioJobVO> { job } };
+                threads.InsertThreadTORRELIOJob(executor);
+                executor = threads.GetNewThreadTORRELIOJob().Find(t => t.name == executor.name);
+                var events = new JalvaTec.eForms.VO.EventsExecutor.EventsExecutorVO { name = "newconnector evt " + tag, jobPriority = 2, VersionDll = "2.0",
+                    TorrelioJobs = new List<JalvaTec.eForms.VO.Job.TorrelioJobVO> { job } };
+                S<JalvaTec.eForms.Services.Business.EventsExecutor.IEventsExecutorService>(ServiceConst.EventsExecutor).InsertEventsExecutor(events);
+                var instances = S<JalvaTec.eForms.Services.Business.ConnectorInstance.IConnectorInstanceService>(ServiceConst.ConnectorInstance);
+                var instance = instances.FindAllNewConnectorInstances()[0];
+                instance.ThreadTorrelioJobs.Add(executor);
+                instance.EventsExecutors.Add(events);
+                instances.UpdateConnectorInstance(instance);
+                _executors.AddRange(new[] { executor.id, events.id });
+            }
+
+            private void Run(string file, string args)
+            {
+                Directory.CreateDirectory(_dir);
+                using (var p = Process.Start(new ProcessStartInfo(file, args) { WorkingDirectory = _dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
+                {
+                    p.StandardOutput.ReadToEnd();
+                    p.StandardError.ReadToEnd();
+                    p.WaitForExit();
+                }
+            }
+
+            public void Dispose()
+            {
+                try { _process.Kill(); _process.WaitForExit(10000); } catch (InvalidOperationException) { }
+                _sefaz.Dispose();
+                // The executors leave the instance: a later start of the host does not run them.
+                Scalar("UPDATE TBTHREADJOB SET INSTANCEID = NULL WHERE ID IN (" + string.Join(",", _executors) + ")");
+                Directory.Delete(_dir, true);
             }
         }
 
-        // N1-N3 start: the host builds both Spring contexts, loads its instance and its threads, and answers the
-        // monitor's remote control (RemotingImpl) on the instance's port (the seed's default instance: 4199); a document
-        // the database doesn't hold is not aborted.
-        [Fact]
-        public void NewConnectorHost_StartsItsInstanceAndAnswersOverRemoting()
+        private static object Scalar(string sql)
         {
-            string dir = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(NewConnectorHostTests).Assembly.Location), "../../../../..", "015_JalvaTeceFormsNewCoreBusiness/Service/bin/Debug/net48"));
-            var start = new ProcessStartInfo("mono", "/usr/lib/mono/4.5/mono-service.exe -l:" + Path.Combine(Path.GetTempPath(), "newconnector-" + Guid.NewGuid().ToString("N") + ".lock") +
-                                                     " -d:" + dir + " JalvaTec.eForms.New.Connector.Service.exe")
-                { UseShellExecute = false, WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            var output = new System.Text.StringBuilder();
-            var host = Process.Start(start);
-            host.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
-            host.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
-            host.BeginOutputReadLine();
-            host.BeginErrorReadLine();
-            try
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString + ";Pooling=false"))
             {
-                if (ChannelServices.GetChannel("tcp") == null)
-                    ChannelServices.RegisterChannel(new TcpClientChannel(), false);
-                var remoting = (IRemoting)Activator.GetObject(typeof(IRemoting), "tcp://127.0.0.1:4199/RemotingImpl");
-
-                bool? aborted = null;
-                Exception last = null;
-                for (int i = 0; i < 120 && aborted == null; i++)
-                {
-                    Thread.Sleep(1000);
-                    try { aborted = remoting.Abort(-1); }
-                    catch (Exception e) { last = e; }
-                }
-
-                string log;
-                lock (output) log = output.ToString();
-                Assert.True(aborted.HasValue, log + last);
-                Assert.False(aborted.Value);
-                Assert.Contains("Contexto do Spring inicializado com sucesso!", log);
-                Assert.Contains("Iniciando processamento dos executores de saída...", log);
-                Assert.DoesNotContain("Erro iniciando serviço", log);
+                connection.Open();
+                return new MySqlCommand(sql, connection).ExecuteScalar();
             }
-            finally
+        }
+
+        private long Count(string where)
+        {
+            return Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS S JOIN TBLOGDOCUMENT L ON L.LOGDOCID = S.LOGDOCID WHERE L.JOBID = " + _host.JobId + " AND " + where));
+        }
+
+        private bool WaitFor(Func<bool> condition, int seconds = 120)
+        {
+            for (int i = 0; i < seconds && !condition(); i++)
+                Thread.Sleep(1000);
+            return condition();
+        }
+
+        /// <summary>A CT-e 4.00 of SP in homologation (road modal), its access key with the modulo 11 check digit.</summary>
+        private static string CTe(out string key)
+        {
+            int number = Interlocked.Increment(ref _number);
+            var digits = "35" + DateTime.Now.ToString("yyMM") + Cnpj + "57001" + number.ToString("D9") + "1" + number.ToString("D8");
+            int sum = 0, weight = 2;
+            for (var i = digits.Length - 1; i >= 0; i--, weight = weight == 9 ? 2 : weight + 1)
+                sum += (digits[i] - '0') * weight;
+            key = digits + (11 - sum % 11 >= 10 ? 0 : 11 - sum % 11);
+            var address = "<xLgr>RUA A</xLgr><nro>10</nro><xBairro>CENTRO</xBairro><cMun>3550308</cMun><xMun>SAO PAULO</xMun><CEP>01001000</CEP><UF>SP</UF>";
+            return "<CTe xmlns=\"http://www.portalfiscal.inf.br/cte\"><infCte Id=\"CTe" + key + "\" versao=\"4.00\"><ide><cUF>35</cUF><cCT>" + number.ToString("D8") + "</cCT>"
+                + "<CFOP>5353</CFOP><natOp>PRESTACAO DE SERVICO</natOp><mod>57</mod><serie>1</serie><nCT>" + number + "</nCT><dhEmi>" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz")
+                + "</dhEmi><tpImp>1</tpImp><tpEmis>1</tpEmis><cDV>" + key[43] + "</cDV><tpAmb>2</tpAmb><tpCTe>0</tpCTe><procEmi>0</procEmi><verProc>ERP 1.0</verProc>"
+                + "<cMunEnv>3550308</cMunEnv><xMunEnv>SAO PAULO</xMunEnv><UFEnv>SP</UFEnv><modal>01</modal><tpServ>0</tpServ><cMunIni>3550308</cMunIni><xMunIni>SAO PAULO</xMunIni>"
+                + "<UFIni>SP</UFIni><cMunFim>3509502</cMunFim><xMunFim>CAMPINAS</xMunFim><UFFim>SP</UFFim><retira>1</retira><indIEToma>1</indIEToma><toma3><toma>0</toma></toma3></ide>"
+                + "<emit><CNPJ>" + Cnpj + "</CNPJ><IE>111111111111</IE><xNome>EMITENTE</xNome><enderEmit>" + address + "</enderEmit><CRT>3</CRT></emit>"
+                + "<rem><CNPJ>44555666000181</CNPJ><IE>222222222222</IE><xNome>REMETENTE</xNome><enderReme>" + address + "</enderReme></rem>"
+                + "<dest><CNPJ>77888999000181</CNPJ><IE>333333333333</IE><xNome>DESTINATARIO</xNome><enderDest>" + address + "</enderDest></dest>"
+                + "<vPrest><vTPrest>100.00</vTPrest><vRec>100.00</vRec><Comp><xNome>FRETE</xNome><vComp>100.00</vComp></Comp></vPrest>"
+                + "<imp><ICMS><ICMS00><CST>00</CST><vBC>100.00</vBC><pICMS>12.00</pICMS><vICMS>12.00</vICMS></ICMS00></ICMS></imp>"
+                + "<infCTeNorm><infCarga><vCarga>1000.00</vCarga><proPred>DIVERSOS</proPred><infQ><cUnid>01</cUnid><tpMed>PESO BRUTO</tpMed><qCarga>100.0000</qCarga></infQ></infCarga>"
+                + "<infDoc><infNFe><chave>35240144555666000181550010000000011000000016</chave></infNFe></infDoc><infModal versaoModal=\"4.00\"><rodo><RNTRC>12345678</RNTRC></rodo>"
+                + "</infModal></infCTeNorm></infCte></CTe>";
+        }
+
+        /// <summary>Drops a CT-e into the job folder and waits for its authorisation; gives its key.</summary>
+        private string Authorised()
+        {
+            string key;
+            File.WriteAllText(Path.Combine(_host.Input, "cte-" + Guid.NewGuid().ToString("N") + ".xml"), CTe(out key));
+            Assert.True(WaitFor(() => Count("L.ACCESSKEY = '" + key + "' AND S.KIND = " + (int)Status.Authorized + " AND S.CSTAT = 100") == 1), "not authorised: " + key + _host.Errors);
+            return key;
+        }
+
+        private static string Event(string key, string tpEvento, string detail)
+        {
+            return "<eventoCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"4.00\"><infEvento Id=\"ID" + tpEvento + key + "001\"><cOrgao>35</cOrgao><tpAmb>2</tpAmb>"
+                + "<CNPJ>" + Cnpj + "</CNPJ><chCTe>" + key + "</chCTe><dhEvento>" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz") + "</dhEvento><tpEvento>" + tpEvento + "</tpEvento>"
+                + "<nSeqEvento>1</nSeqEvento><detEvento versaoEvento=\"4.00\">" + detail + "</detEvento></infEvento></eventoCTe>";
+        }
+
+        // N1: CT-e files dropped in the job folder are read, converted, batched, signed and sent to the SEFAZ stand-in
+        // (synchronous 4.00 reception); each batch keeps the stand-in's receipt and the documents are authorised; a
+        // malformed file is refused by the filter (conversion error logged for the job) and leaves the folder.
+        [Fact]
+        public void N1_CTeFilesInTheJobFolder_AreAuthorised_AndAMalformedOneRefused()
+        {
+            File.WriteAllText(Path.Combine(_host.Input, "malformed.xml"), "<CTe xmlns=\"http://www.portalfiscal.inf.br/cte\"><infCte versao=\"4.00\"><ide>");
+            var keys = new[] { Authorised(), Authorised() };
+
+            foreach (var key in keys)
+                Assert.Contains("<cStat>100</cStat>", (string)Scalar("SELECT RECEPTION FROM TBLOT WHERE JOBID = " + _host.JobId + " AND RECEPTION LIKE '%<chCTe>" + key + "</chCTe>%'"));
+            Assert.True(WaitFor(() => !Directory.EnumerateFileSystemEntries(_host.Input, "malformed*").GetEnumerator().MoveNext(), 30));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGFILTERDOCUMENT WHERE JOBID = " + _host.JobId + " AND FILTERMESSAGE = 'Erro na conversão de arquivo'")));
+        }
+
+        // N2: for an authorised CT-e, a cancellation and a CC-e (-ped-evt.xml files, read by the events executor) become
+        // events stored with the stand-in's protocol (135); an inutCTe file (-ped-inu.xml) nullifies its numbers (102).
+        [Fact]
+        public void N2_CancellationCCeAndNullificationFiles_BecomeStoredEventsAndANullification()
+        {
+            var cancelled = Authorised();
+            var corrected = Authorised();
+            var protocol = Regex.Match((string)Scalar("SELECT RECEPTION FROM TBLOT WHERE RECEPTION LIKE '%<chCTe>" + cancelled + "</chCTe>%'"), "<nProt>([0-9]+)</nProt>").Groups[1].Value;
+            int first = Interlocked.Add(ref _number, 3) - 1;
+            File.WriteAllText(Path.Combine(_host.Input, cancelled + "-ped-evt.xml"), Event(cancelled, "110111",
+                "<evCancCTe><descEvento>Cancelamento</descEvento><nProt>" + protocol + "</nProt><xJust>Cancelamento de teste do conector</xJust></evCancCTe>"));
+            File.WriteAllText(Path.Combine(_host.Input, corrected + "-ped-evt.xml"), Event(corrected, "110110", "<evCCeCTe><descEvento>Carta de Correcao</descEvento><infCorrecao>"
+                + "<grupoAlterado>ide</grupoAlterado><campoAlterado>natOp</campoAlterado><valorAlterado>Prestacao de servico</valorAlterado></infCorrecao><xCondUso>A Carta de Correcao "
+                + "e disciplinada pelo Art. 58-B do CONVENIO/SINIEF 06/89: Fica permitida a utilizacao de carta de correcao, para regularizacao de erro ocorrido na emissao de documentos "
+                + "fiscais relativos a prestacao de servico de transporte, desde que o erro nao esteja relacionado com: I - as variaveis que determinam o valor do imposto tais como: base "
+                + "de calculo, aliquota, diferenca de preco, quantidade, valor da prestacao;II - a correcao de dados cadastrais que implique mudanca do emitente, tomador, remetente ou do "
+                + "destinatario;III - a data de emissao ou de saida.</xCondUso></evCCeCTe>"));
+            File.WriteAllText(Path.Combine(_host.Input, "inut-" + first + "-ped-inu.xml"), "<inutCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"4.00\"><infInut Id=\"ID35" + Cnpj
+                + "57001" + first.ToString("D9") + (first + 1).ToString("D9") + "\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ><cUF>35</cUF><ano>" + DateTime.Now.ToString("yy") + "</ano>"
+                + "<CNPJ>" + Cnpj + "</CNPJ><mod>57</mod><serie>1</serie><nCTIni>" + first + "</nCTIni><nCTFin>" + (first + 1) + "</nCTFin><xJust>Inutilizacao de teste do conector</xJust>"
+                + "</infInut></inutCTe>");
+
+            foreach (var key in new[] { cancelled, corrected })
+                Assert.True(WaitFor(() => Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBEVENT E JOIN TBLOGDOCUMENT L ON L.LOGDOCID = E.LOGDOCID WHERE L.ACCESSKEY = '" + key
+                    + "' AND E.CSTAT = 135 AND E.NPROT IS NOT NULL")) == 1), "no event stored for " + key + _host.Errors);
+            Assert.True(WaitFor(() => Count("L.ACCESSKEY = '" + cancelled + "' AND S.KIND = " + (int)Status.EventAuthorized) == 1, 30));
+            Assert.True(WaitFor(() => Count("S.KIND = " + (int)Status.Nullify + " AND S.CSTAT = 102 AND L.DOCUMENTNUMBER IN (" + first + ", " + (first + 1) + ")") == 2), "not nullified" + _host.Errors);
+        }
+
+        // N3: the authorised CT-e's print batch (the job's printer between '@') lands in the local Forms connection's
+        // folder and waits for its confirmation; the print the impression control reports is stored by the print control.
+        [Fact]
+        public void N3_AuthorisedCTe_PrintBatchInTheFormsFolder_AndPrintStoredOnceReported()
+        {
+            var key = Authorised();
+            Assert.True(WaitFor(() => Directory.Exists(_host.Forms) && Directory.GetFiles(_host.Forms, "*CTe" + key + "@newconnector-printer@*").Length == 1, 60), "nothing printed" + _host.Errors);
+            var logDoc = Scalar("SELECT LOGDOCID FROM TBLOGDOCUMENT WHERE ACCESSKEY = '" + key + "'");
+
+            // The print as the impression control reports it.
+            Scalar("INSERT INTO TBLOGDOCUMENTPRINTED (LOGDOCID, PRINTEDSTATUS, PRINTEDDATE) VALUES (" + logDoc + ", 1, NOW())");
+            Assert.True(WaitFor(() => Count("L.ACCESSKEY = '" + key + "' AND S.KIND = " + (int)Status.Printed) == 1), "print not stored" + _host.Errors);
+        }
+
+        // The host answers the monitor's remote control (RemotingImpl) on the instance's port (the seed's New Connector
+        // instance: 4199); a document the database doesn't hold is not aborted.
+        [Fact]
+        public void NewConnectorHost_AnswersOverRemoting()
+        {
+            if (ChannelServices.GetChannel("tcp") == null)
+                ChannelServices.RegisterChannel(new TcpClientChannel(), false);
+            var remoting = (IRemoting)Activator.GetObject(typeof(IRemoting), "tcp://127.0.0.1:4199/RemotingImpl");
+            bool? aborted = null;
+            Exception last = null;
+            for (int i = 0; i < 120 && aborted == null; i++)
             {
-                try { host.Kill(); host.WaitForExit(10000); } catch (InvalidOperationException) { }
+                try { aborted = remoting.Abort(-1); }
+                catch (Exception e) { last = e; Thread.Sleep(1000); }
             }
+            Assert.True(aborted.HasValue, _host.Errors.ToString() + last);
+            Assert.False(aborted.Value);
         }
     }
 }
