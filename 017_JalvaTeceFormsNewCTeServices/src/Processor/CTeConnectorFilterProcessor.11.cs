@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using JalvaTec.eForms.New.Core.Business.Constants;
 using JalvaTec.eForms.New.Core.Business.DTO;
+using JalvaTec.eForms.New.Core.Business.DTO.Processor.CTe;
 using JalvaTec.eForms.New.Core.Business.DTO.Processor.Event;
 using JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
@@ -188,7 +189,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             {
                 if (((TorrelioEletronicJobVO)job).UseOnlyFormsOutput)
                     CreateFormsProcess(processor, IsContingencyEmissionType(processor));
-                else if (processor.ProcessorData.ProcessType.IsEqualsAny(ProcessorEnum.CTeCancelEvent, ProcessorEnum.CTeNullify, ProcessorEnum.CTeInutilizacao))
+                // A cancellation event goes to the main queue, as InstanceManager.AddProcess routes it (an events
+                // executor has no cancel/nullify queue thread).
+                else if (processor.ProcessorData.ProcessType.IsEqualsAny(ProcessorEnum.CTeNullify, ProcessorEnum.CTeInutilizacao))
                     _filterProcessor.QueueManager.CanInuQueue.Enqueue(processor);
                 else
                     EnqueueOnSpecificProcessor(processor);
@@ -253,10 +256,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             if (isEvent)
             {
+                // The cancellation's time zone and the delivery receipt's hash are set where the event is signed.
                 if (!ValidateEventAllowed(process, eventProcessType) || !ValidateEventSequentialNumber(process, eventProcessType) || !ValidateDeliveryReceiptEvent(process))
                     return false;
-                SetDateWithTimeZone(process);
-                CalculateHashEntrega(process);
             }
 
             // With forms-only output every check down to signing is skipped.
@@ -302,7 +304,8 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
         /// <summary>
         /// The stored process's processor, as the Spring module defines it for its kind, with the document, extra
-        /// data and ids of the process (event kinds get the event DTO with the event's type and sequence).
+        /// data and ids of the process (event kinds get the event DTO with the event's type and sequence, the others
+        /// the CT-e DTO their processors take).
         /// </summary>
         private IProcessor CreateSpecificProcessor(ProcessVO especific)
         {
@@ -315,7 +318,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 dto = eventDTO;
             }
             else
-                dto = _processorHelper.CreateDefaultProcessorDTOByProcess<ProcessorDTO>(especific, _filterProcessor.QueueManager);
+                dto = _processorHelper.CreateDefaultProcessorDTOByProcess<CTeProcessorDTO>(especific, _filterProcessor.QueueManager);
 
             dto.eXml = especific.ProcessData.DocumentLegacy;
             dto.ExtraDoc = especific.ProcessData.ExtraDoc;
