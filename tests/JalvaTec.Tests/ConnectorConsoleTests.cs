@@ -431,21 +431,6 @@ namespace JalvaTec.Tests
             return Field<Panel>(main, "panControl").Controls[0];
         }
 
-        /// <summary>Runs the action, answering the message boxes it raises (OK/Yes) as the user closes them.</summary>
-        private static void Answering(Action action)
-        {
-            using (var answer = new Timer { Interval = 100 })
-            {
-                answer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                        box.DialogResult = DialogResult.Yes;
-                };
-                answer.Start();
-                action();
-            }
-        }
-
         // G10 and T1: a form added on the forms screen is listed when the screen opens again, and with forms stored the
         // mapper screen's Add opens the mapper window; a form without data stays in its dialog.
         [Fact]
@@ -500,7 +485,7 @@ namespace JalvaTec.Tests
                     Assert.False(save.Enabled);
                     Field<Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit>(Screen(main), "txtB2BServiceTimeStart").Text = "08:30";
                     Assert.True(save.Enabled);
-                    Answering(() => Call(Screen(main), "btnSave_Click", save, EventArgs.Empty));
+                    ConsoleScreen.Answering(() => Call(Screen(main), "btnSave_Click", save, EventArgs.Empty));
                 }
                 using (var main = OpenScreen("general.dataentry"))
                     Assert.Equal(url, Field<UltraTextEditor>(Screen(main), "txtCertificatesUrlWebApi").Text);

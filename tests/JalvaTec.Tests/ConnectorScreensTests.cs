@@ -421,20 +421,6 @@ namespace JalvaTec.Tests
             Assert.True(rows > 0);
             Assert.Equal(rows, stored.ListFormatField.Count);
         }
-            /// <summary>Answers the message boxes the action raises (OK/Yes), as the user closes them.</summary>
-        private static void Answering(Action action)
-        {
-            using (var answer = new Timer { Interval = 100 })
-            {
-                answer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                        box.DialogResult = DialogResult.Yes;
-                };
-                answer.Start();
-                action();
-            }
-        }
 
         // G4: a mask added in the mask dialog of a compiled Cold connection (pointing at the cold database) and compiled
         // is stored in that database's masks; a mask without a name stays in its dialog.
@@ -471,7 +457,7 @@ namespace JalvaTec.Tests
                 });
                 // the toolbar's Edit; the compile's report is answered
                 _failure = null;
-                Answering(() => Call(main, "toolStripButton2_Click", null, EventArgs.Empty));
+                ConsoleScreen.Answering(() => Call(main, "toolStripButton2_Click", null, EventArgs.Empty));
                 Worked();
             }
 

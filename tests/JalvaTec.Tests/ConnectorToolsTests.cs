@@ -39,6 +39,21 @@ namespace JalvaTec.Tests
             return target.GetType().GetMethod(method, Private).Invoke(target, args);
         }
 
+        /// <summary>Runs the action, answering the message boxes it raises (OK/Yes) as the user closes them.</summary>
+        internal static void Answering(Action action)
+        {
+            using (var answer = new Timer { Interval = 100 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        box.DialogResult = DialogResult.Yes;
+                };
+                answer.Start();
+                action();
+            }
+        }
+
         /// <summary>The explorer item's data manager and its control, as mainExplorer_ItemClick builds them.</summary>
         internal static ITabDataManager Open(string itemKey, out UserControl control)
         {

@@ -18,11 +18,12 @@ namespace JalvaTec.eForms.New.Mappings.Connection
         }
     }
 
-    public class XmlTxtInputConnectionVOMap : AbstractSubclassMap<XmlTxtInputConnectionVO>
+    /// <summary>A folder or spool input: its settings in TBINPUTCONNECTION, under the KIND the subclass stands for.</summary>
+    public abstract class FileInputConnectionVOMap<T> : AbstractSubclassMap<T> where T : FileInputConnectionVO
     {
-        public XmlTxtInputConnectionVOMap()
+        protected FileInputConnectionVOMap(int kind)
         {
-            DiscriminatorValue(0);
+            DiscriminatorValue(kind);
             Join("TBINPUTCONNECTION", join =>
             {
                 join.KeyColumn("ID");
@@ -33,19 +34,14 @@ namespace JalvaTec.eForms.New.Mappings.Connection
         }
     }
 
-    public class SpoolInputConnectionVOMap : AbstractSubclassMap<SpoolInputConnectionVO>
+    public class XmlTxtInputConnectionVOMap : FileInputConnectionVOMap<XmlTxtInputConnectionVO>
     {
-        public SpoolInputConnectionVOMap()
-        {
-            DiscriminatorValue(1);
-            Join("TBINPUTCONNECTION", join =>
-            {
-                join.KeyColumn("ID");
-                join.Map(x => x.InputFilePath).Length(255);
-                join.Map(x => x.Kind);
-                join.Map(x => x.NumberOfLines);
-            });
-        }
+        public XmlTxtInputConnectionVOMap() : base(0) { }
+    }
+
+    public class SpoolInputConnectionVOMap : FileInputConnectionVOMap<SpoolInputConnectionVO>
+    {
+        public SpoolInputConnectionVOMap() : base(1) { }
     }
 
     public class DataBaseInputConnectionVOMap : AbstractSubclassMap<DataBaseInputConnectionVO>
