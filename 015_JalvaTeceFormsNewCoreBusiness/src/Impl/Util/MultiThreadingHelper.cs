@@ -37,8 +37,12 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (paralleism <= 0)
             {
                 // With no usable registry value, SQL Server providers send one at a time and other
-                // providers send five in parallel.
-                paralleism = RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer ? 1 : 5;
+                // providers send five in parallel. MySql (MariaDB standing in for SQL Server here) sends
+                // one at a time too: the batch's processes come from the caller's session scope, which a
+                // parallel worker does not have, and saving them there meets their log documents still
+                // held by that open session.
+                paralleism = RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.SQLServer
+                    || RegConfig.Instance.Provider == JalvaTec.Core.DAL.DBProviders.MySql ? 1 : 5;
             }
 
             return new ParallelOptions() { MaxDegreeOfParallelism = paralleism };
