@@ -42,26 +42,12 @@ namespace JalvaTec.Tests
         {
             var dir = Path.Combine(Path.GetTempPath(), "cte-events-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            Run(dir, "openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj \"/CN=" + CertName + "\"");
-            Run(dir, "openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:teste");
-            Run(dir, "openssl", "x509 -in cert.pem -outform der -out cert.cer");
-            Run(dir, "certmgr", "-importKey -c -p teste My cert.pfx");
-            Run(dir, "certmgr", "-add -c My cert.cer");
+            TestCertificate.InstallInMy(dir, CertName);
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             SefazUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
             probe.Stop();
             Sefaz = SefazServer.Start(SefazUrl);
-        }
-
-        private static void Run(string dir, string file, string args)
-        {
-            using (var p = Process.Start(new ProcessStartInfo(file, args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
-            {
-                p.StandardOutput.ReadToEnd();
-                p.StandardError.ReadToEnd();
-                p.WaitForExit();
-            }
         }
 
         /// <summary>A CT-e access key (SP, model 57, series 1, emission type 1) with its check digit.</summary>

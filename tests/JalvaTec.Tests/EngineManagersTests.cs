@@ -392,33 +392,7 @@ namespace JalvaTec.Tests
             string suffix = (DateTime.Now.Ticks % 1000000).ToString("000000");
             string present = "MANAGERS S2:95" + suffix + "000191", missing = "MANAGERS S2 AUSENTE:94" + suffix + "000191";
             string dir = Path.Combine(Path.GetTempPath(), "managers-s2-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Action<string> run = command =>
-            {
-                using (var process = Process.Start(new ProcessStartInfo(command.Substring(0, command.IndexOf(' ')), command.Substring(command.IndexOf(' ') + 1)) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
-                {
-                    process.StandardError.ReadToEndAsync();
-                    process.StandardOutput.ReadToEnd();
-                    process.WaitForExit();
-                }
-            };
-            run("openssl req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj \"/CN=" + present + "\"");
-            run("openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:teste");
-            run("openssl x509 -in cert.pem -outform der -out cert.cer");
-            // Other test classes import theirs into the same store at the same time: the import is made again until the
-            // certificate is there with its key.
-            Func<bool> installed = () =>
-            {
-                var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-                store.Open(OpenFlags.ReadOnly);
-                try { return store.Certificates.Cast<X509Certificate2>().Any(c => c.Subject == "CN=" + present && c.HasPrivateKey); }
-                finally { store.Close(); }
-            };
-            for (int attempt = 0; attempt < 3 && !installed(); attempt++)
-            {
-                run("certmgr -importKey -c -p teste My cert.pfx");
-                run("certmgr -add -c My cert.cer");
-            }
+            TestCertificate.InstallInMy(dir, present);
             var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
             var saved = config.GetConfig<ConfigDFeVO>(ParametersType.ParametersDFe);
             var dfe = config.GetConfig<ConfigDFeVO>(ParametersType.ParametersDFe) ?? new ConfigDFeVO();

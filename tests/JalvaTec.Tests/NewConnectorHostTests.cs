@@ -57,11 +57,7 @@ namespace JalvaTec.Tests
                 Forms = Path.Combine(_dir, "forms");
                 Directory.CreateDirectory(Input);
                 var cert = "NEW CONNECTOR HOST:" + Cnpj;
-                Run("openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj \"/CN=" + cert + "\"");
-                Run("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:teste");
-                Run("openssl", "x509 -in cert.pem -outform der -out cert.cer");
-                Run("certmgr", "-importKey -c -p teste My cert.pfx");
-                Run("certmgr", "-add -c My cert.cer");
+                TestCertificate.InstallInMy(_dir, cert);
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
                 var sefaz = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
@@ -136,17 +132,6 @@ namespace JalvaTec.Tests
                 instance.EventsExecutors.Add(events);
                 instances.UpdateConnectorInstance(instance);
                 _executors.AddRange(new[] { executor.id, events.id });
-            }
-
-            private void Run(string file, string args)
-            {
-                Directory.CreateDirectory(_dir);
-                using (var p = Process.Start(new ProcessStartInfo(file, args) { WorkingDirectory = _dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
-                {
-                    p.StandardOutput.ReadToEnd();
-                    p.StandardError.ReadToEnd();
-                    p.WaitForExit();
-                }
             }
 
             public void Dispose()
