@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -41,7 +40,6 @@ namespace JalvaTec.Tests
         static CTeEventsTests()
         {
             var dir = Path.Combine(Path.GetTempPath(), "cte-events-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
             TestCertificate.InstallInMy(dir, CertName);
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
-using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using JalvaTec.Core.DAL;
 using JalvaTec.eForms.Remoting;

@@ -16,11 +16,9 @@ namespace JalvaTec.Tests
     {
         public static void InstallInMy(string dir, string name)
         {
-            Directory.CreateDirectory(dir);
             for (int attempt = 0; attempt < 10; attempt++)
             {
-                Run(dir, "openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 2 -subj \"/CN=" + name + "\"");
-                Run(dir, "openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:teste");
+                MakePfx(dir, name, 2, "teste");
                 Run(dir, "openssl", "x509 -in cert.pem -outform der -out cert.cer");
                 Run(dir, "certmgr", "-importKey -c -p teste My cert.pfx");
                 Run(dir, "certmgr", "-add -c My cert.cer");
@@ -35,6 +33,15 @@ namespace JalvaTec.Tests
                 finally { store.Close(); }
             }
             throw new InvalidOperationException("certificate " + name + " not stored with its key");
+        }
+
+        /// <summary>A self-signed PFX of the name made by openssl in dir (cert.pfx, from key.pem and cert.pem); its path.</summary>
+        public static string MakePfx(string dir, string name, int days, string password)
+        {
+            Directory.CreateDirectory(dir);
+            Run(dir, "openssl", "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days " + days + " -subj \"/CN=" + name + "\"");
+            Run(dir, "openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -out cert.pfx -inkey key.pem -in cert.pem -passout pass:" + password);
+            return Path.Combine(dir, "cert.pfx");
         }
 
         private static void Run(string dir, string file, string args)
