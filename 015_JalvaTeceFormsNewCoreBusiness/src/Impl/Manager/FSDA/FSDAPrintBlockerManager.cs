@@ -82,9 +82,11 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.FSDA
                 _log.Debug("Iniciando o Gerenciador de Bloqueio de Impressões FSDA");
 
                 _currentIntervalTimer = _normalIntervalTimer;
-                // A due time of 1 ms makes the first refresh run almost immediately, filling
+                // The timer is made stopped and started once stored, as the first tick reads _refreshTimer. A due
+                // time of 1 ms makes the first refresh run almost immediately, filling
                 // _jobList before any job is configured.
-                _refreshTimer = new System.Threading.Timer(RefreshConfigCallback, null, 1, _currentIntervalTimer);
+                _refreshTimer = new System.Threading.Timer(RefreshConfigCallback, null, -1, _currentIntervalTimer);
+                _refreshTimer.Change(1, _currentIntervalTimer);
                 _started = true;
             }
         }

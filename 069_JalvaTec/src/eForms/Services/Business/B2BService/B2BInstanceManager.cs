@@ -499,9 +499,11 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 return;
             }
 
-            // A due time of 1 ms fires the first refresh almost at once. After that it runs every
+            // The timer is made stopped and started once stored, as the first tick reads _refreshTimer. A due time
+            // of 1 ms fires the first refresh almost at once. After that it runs every
             // _jobRefreshIntervalTimer ms, which is 300000 ms, or 5 minutes.
-            _refreshTimer = new Timer(RefreshPrintBlockJobs, null, 1, _jobRefreshIntervalTimer);
+            _refreshTimer = new Timer(RefreshPrintBlockJobs, null, -1, _jobRefreshIntervalTimer);
+            _refreshTimer.Change(1, _jobRefreshIntervalTimer);
 
             // Blocks until the first timer tick has assigned AlertJobList. The loop ends only if
             // that query returns a non-null list.
