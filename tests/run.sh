@@ -19,17 +19,18 @@ dotnet test tests/TORRELIO.Tests/TORRELIO.Tests.csproj -nologo -v q --logger "tr
 python3 - "$out" <<'PY'
 import glob, sys, xml.etree.ElementTree as ET
 p = f = 0
+def failed(name, message): print('FAILED: ' + name + ': ' + ' '.join((message or '').split())[:300])
 for x in glob.glob(sys.argv[1] + '/*.xml'):
     for a in ET.parse(x).getroot().iter('assembly'):
         p += int(a.get('passed', 0)); f += int(a.get('failed', 0)) + int(a.get('errors', 0))
     for t in ET.parse(x).getroot().iter('test'):
-        if t.get('result') == 'Fail': print('FAILED: ' + t.get('name') + ': ' + ' '.join((t.findtext('failure/message') or '').split())[:300])
+        if t.get('result') == 'Fail': failed(t.get('name'), t.findtext('failure/message'))
 for x in glob.glob(sys.argv[1] + '/*.trx'):
     for c in ET.parse(x).getroot().iter():
         if c.tag.endswith('Counters'):
             p += int(c.get('passed', 0)); f += int(c.get('failed', 0)) + int(c.get('error', 0))
         if c.tag.endswith('UnitTestResult') and c.get('outcome') == 'Failed':
-            print('FAILED: ' + c.get('testName') + ': ' + ' '.join(''.join(m.text or '' for m in c.iter() if m.tag.endswith('Message')).split())[:300])
+            failed(c.get('testName'), ''.join(m.text or '' for m in c.iter() if m.tag.endswith('Message')))
 print(f'{p} passed, {f} failed')
 PY
 exit $status
