@@ -19,7 +19,7 @@ dotnet test tests/TORRELIO.Tests/TORRELIO.Tests.csproj -nologo -v q --logger "tr
 python3 - "$out" <<'PY'
 import glob, sys, xml.etree.ElementTree as ET
 p = f = 0
-def failed(name, message): print('FAILED: ' + name + ': ' + ' '.join((message or '').split())[:300])
+def failed(name, message): print('FAILED: ' + name + ': ' + ' '.join((message or '').split())[:1000])
 for x in glob.glob(sys.argv[1] + '/*.xml'):
     for a in ET.parse(x).getroot().iter('assembly'):
         p += int(a.get('passed', 0)); f += int(a.get('failed', 0)) + int(a.get('errors', 0))
