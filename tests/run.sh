@@ -21,9 +21,10 @@ import glob, sys, xml.etree.ElementTree as ET
 p = f = 0
 def failed(name, message): print('FAILED: ' + name + ': ' + ' '.join((message or '').split())[:1000])
 for x in glob.glob(sys.argv[1] + '/*.xml'):
-    for a in ET.parse(x).getroot().iter('assembly'):
+    root = ET.parse(x).getroot()
+    for a in root.iter('assembly'):
         p += int(a.get('passed', 0)); f += int(a.get('failed', 0)) + int(a.get('errors', 0))
-    for t in ET.parse(x).getroot().iter('test'):
+    for t in root.iter('test'):
         if t.get('result') == 'Fail': failed(t.get('name'), t.findtext('failure/message'))
 for x in glob.glob(sys.argv[1] + '/*.trx'):
     for c in ET.parse(x).getroot().iter():
