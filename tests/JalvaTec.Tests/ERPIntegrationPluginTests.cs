@@ -64,8 +64,19 @@ namespace JalvaTec.Tests
         {
             // The plugin joins folder and file name with a backslash (a Windows path): here that may land beside the folder.
             string parent = Path.GetDirectoryName(folder);
-            return WaitFor(() => Directory.GetFiles(parent, Path.GetFileName(folder) + "*" + namePart + "*").FirstOrDefault()
-                                 ?? (Directory.Exists(folder) ? Directory.GetFiles(folder, "*" + namePart + "*", SearchOption.AllDirectories).FirstOrDefault() : null));
+            return WaitFor(() => Closed(Directory.GetFiles(parent, Path.GetFileName(folder) + "*" + namePart + "*").FirstOrDefault()
+                                 ?? (Directory.Exists(folder) ? Directory.GetFiles(folder, "*" + namePart + "*", SearchOption.AllDirectories).FirstOrDefault() : null)));
+        }
+
+        /// <summary>The file once its writer (a thread of the plugin) has closed it; null while it is still open.</summary>
+        private static string Closed(string file)
+        {
+            try
+            {
+                if (file != null) File.OpenRead(file).Dispose();
+                return file;
+            }
+            catch (IOException) { return null; }
         }
 
         [Fact]
