@@ -355,6 +355,42 @@ namespace JalvaTec.Tests
                 Assert.Equal(DialogResult.OK, SignIn(main, name, password).DialogResult);
         }
     
+        // G1 and G12 on a new installation: the seeded administrator signs in with the README's initial password, is asked
+        // for a new one, and is then edited on the users screen.
+        [Fact]
+        public void G1_G12_SeededAdministrator_SignsInWithTheInitialPassword_ChangesIt_AndIsEdited()
+        {
+            const string newPassword = "Nova#Senha2026x";
+            SeededAdmin.Reset();
+            var service = (IUserService)ConnectorServiceFactory.Instance.GetService(ServiceConst.User);
+            using (var main = new MainForm())
+            {
+                WhenOpens<ChangePwdDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtNewPwd").Text = newPassword;
+                    Field<UltraTextEditor>(dialog, "txtConfirmPwd").Text = newPassword;
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                });
+                Assert.Equal(DialogResult.OK, SignIn(main, "admin", SeededAdmin.Password).DialogResult);
+
+                var item = Field<UltraExplorerBar>(main, "mainExplorer").Groups.SelectMany(g => g.Items).First(i => i.Key == "user.dataentry");
+                Call(main, "mainExplorer_ItemClick", null, new ItemEventArgs(item));
+                Field<Infragistics.Win.UltraWinGrid.UltraGrid>(Screen(main), "userGrid").Rows.First(r => Convert.ToString(r.Cells["name"].Value) == "admin").Selected = true;
+                WhenOpens<UserGroupAndProfileDialog>(dialog =>
+                {
+                    Assert.Equal("admin", Convert.ToString(Field<UltraTextEditor>(dialog, "txtName").Value));
+                    Field<UltraTextEditor>(dialog, "txtEmail").Value = "admin@example.com";
+                    Call(dialog, "btnSave_Click", Field<UltraButton>(dialog, "btnSave"), EventArgs.Empty);
+                });
+                Call(main, "toolStripButton2_Click", null, EventArgs.Empty);
+            }
+
+            var admin = (EndUserVO)service.FindByName("admin");
+            Assert.False(admin.ChangePwd);
+            Assert.Equal(newPassword, admin.Password);
+            Assert.Equal("admin@example.com", admin.Email);
+        }
+
         // A CNPJ with valid check digits, its first twelve digits taken at random.
         private static string NewCnpj()
         {
@@ -542,6 +578,27 @@ namespace JalvaTec.Tests
                 Field<ComboBox>(screen, "cbProvider").SelectedItem = "SQLServer";
                 Field<UltraTextEditor>(screen, "txtServer").Text = "127.0.0.1";
                 Assert.True(export.Enabled);
+            }
+        }
+    }
+
+    /// <summary>The administrator setup/schema/eforms_zseed.sql gives a new installation, put back as the seed leaves it
+    /// (an earlier test or run changed its password), and the initial password the README names for it.</summary>
+    internal static class SeededAdmin
+    {
+        public const string Password = "eForms#Inicio7";
+
+        public static void Reset()
+        {
+            var root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            var seeded = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(root, "setup/schema/eforms_zseed.sql")), @"\('admin','([^']*)'").Groups[1].Value;
+            using (var connection = new MySql.Data.MySqlClient.MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                var command = new MySql.Data.MySqlClient.MySqlCommand("UPDATE TBUSER SET PASSWORD = @password, CHANGEPWD = 1 WHERE NAME = 'admin'", connection);
+                command.Parameters.AddWithValue("@password", seeded);
+                command.ExecuteNonQuery();
             }
         }
     }
