@@ -19,6 +19,8 @@ using SefazStandIn;
 using Xunit;
 using Console069 = JalvaTec.Services.Business;
 using Status = JalvaTec.eForms.New.Core.Business.Model.Enum.LogDocumentStatusEnum;
+using Kind = JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessorEnum;
+using ProcessStatus = JalvaTec.eForms.New.Core.Business.Model.Enum.ProcessStatusEnum;
 
 namespace JalvaTec.Tests
 {
@@ -27,7 +29,7 @@ namespace JalvaTec.Tests
     /// (InstanceManager.Start) on the eForms database of the registry's Connector key, with rows as the console writes
     /// them (its 069 services): a CT-e output connection in homologation on the SEFAZ stand-in, a folder input
     /// connection, a link group with a local Forms connection, a job executor and an events executor on the seed's New
-    /// Connector instance (port 4199), and a CT-e job (KIND 4) with its formulary and printer.
+    /// Connector instance (port 4199), and a CT-e job (KIND 4) with its formulary, printer and file integration (044's plug-in).
     /// </summary>
     [Collection("eForms")]
     public class NewConnectorHostTests : IClassFixture<NewConnectorHostTests.Host>
@@ -43,7 +45,7 @@ namespace JalvaTec.Tests
 
         public sealed class Host : IDisposable
         {
-            public readonly string Input, Forms;
+            public readonly string Input, Forms, Erp;
             private readonly string _dir = Path.Combine(Path.GetTempPath(), "newconnector-" + Guid.NewGuid().ToString("N"));
             private readonly SefazServer _sefaz;
             private readonly Process _process;
@@ -55,6 +57,7 @@ namespace JalvaTec.Tests
             {
                 Input = Path.Combine(_dir, "in");
                 Forms = Path.Combine(_dir, "forms");
+                Erp = Path.Combine(_dir, "erp");
                 Directory.CreateDirectory(Input);
                 var cert = "NEW CONNECTOR HOST:" + Cnpj;
                 TestCertificate.InstallInMy(_dir, cert);
@@ -113,9 +116,12 @@ namespace JalvaTec.Tests
                 formulary.Id = S<Console069.Formulary.IFormularyService>(ServiceConst.Formulary).AddCTeFormulary(formulary);
                 var printer = new JalvaTec.eForms.VO.Printer.PrinterVO { name = "newconnector-printer", PrinterKeys = new List<JalvaTec.eForms.VO.Printer.PrinterKeyVO>() };
                 printer.id = S<Console069.Printer.IPrinterService>(ServiceConst.Printer).AddPrinter(printer);
+                var integration = new Console069.Integration.DefaultIntegrationVO { Name = "newconnector erp " + tag, FilePath = Erp, FileType = "xml", PatternFileNameEnv = "{chave}_env" };
+                integration.Id = S<Console069.Integration.IIntegrationService>(ServiceConst.Integration).InsertIntegration(integration);
                 var job = new Console069.TorrelioJob.TorrelioCteJobVO { jobName = "newconnector " + tag, kind = 4, InputConnection = input, TORRELIOLinkComponent = group, CertName = cert,
                     JobKey = "newconnector" + tag, EventsJobKey = "newconnectorevt" + tag, VersionDll = "2.0", lotSize = 1, EncodeType = JalvaTec.eForms.VO.Job.JobEncodeType.UTF8,
-                    FormularyCTe = formulary, Printer = printer };
+                    FormularyCTe = formulary, Printer = printer, Integration = integration,
+                    FileIntegration = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "../../../../../044_JalvaTec/bin/Debug/net48/JalvaTec.eForms.Connector.DefaultIntegration.dll")) };
                 S<Console069.TorrelioJob.ITorrelioJobService>(ServiceConst.TorrelioJob).InsertTorrelioJob(job, false);
                 JobId = job.id;
                 var threads = S<Console069.ThreadTORRELIOJob.IThreadTORRELIOJobService>(ServiceConst.ThreadTORRELIOJob);
@@ -207,16 +213,24 @@ namespace JalvaTec.Tests
         }
 
         // N1: CT-e files dropped in the job folder are read, converted, batched, signed and sent to the SEFAZ stand-in
-        // (synchronous 4.00 reception); each batch keeps the stand-in's receipt and the documents are authorised; a
-        // malformed file is refused by the filter (conversion error logged for the job) and leaves the folder.
+        // (synchronous 4.00 reception); each batch keeps the stand-in's receipt and the documents are authorised, each
+        // integrated by the job's ERP plug-in (044: one send return file, its process Processed); a malformed file is
+        // refused by the filter (conversion error logged for the job) and leaves the folder.
         [Fact]
-        public void N1_CTeFilesInTheJobFolder_AreAuthorised_AndAMalformedOneRefused()
+        public void N1_CTeFilesInTheJobFolder_AreAuthorisedAndIntegrated_AndAMalformedOneRefused()
         {
             File.WriteAllText(Path.Combine(_host.Input, "malformed.xml"), "<CTe xmlns=\"http://www.portalfiscal.inf.br/cte\"><infCte versao=\"4.00\"><ide>");
             var keys = new[] { Authorised(), Authorised() };
 
             foreach (var key in keys)
+            {
                 Assert.Contains("<cStat>100</cStat>", (string)Scalar("SELECT RECEPTION FROM TBLOT WHERE JOBID = " + _host.JobId + " AND RECEPTION LIKE '%<chCTe>" + key + "</chCTe>%'"));
+                Assert.True(WaitFor(() => Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBPROCESS P JOIN TBLOGDOCUMENT L ON L.LOGDOCID = P.LOGDOCID WHERE L.ACCESSKEY = '" + key
+                    + "' AND P.KIND = " + (int)Kind.CTEPROCAUHORIZATION + " AND P.PROCESSSTATUS = " + (int)ProcessStatus.Processed)) == 1), "not integrated: " + key + _host.Errors);
+                var file = ERPIntegrationPluginTests.WaitForFile(_host.Erp, key + "_env");
+                Assert.Contains("<chCTe>" + key + "</chCTe>", File.ReadAllText(file));
+                Assert.Single(Directory.GetFiles(Path.GetDirectoryName(file), "*" + key + "_env*"));
+            }
             Assert.True(WaitFor(() => !Directory.EnumerateFileSystemEntries(_host.Input, "malformed*").GetEnumerator().MoveNext(), 30));
             Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGFILTERDOCUMENT WHERE JOBID = " + _host.JobId + " AND FILTERMESSAGE = 'Erro na conversão de arquivo'")));
         }

@@ -174,6 +174,8 @@ namespace JalvaTec.eForms.New.Core.Business.Constants
                         return CTeReceiveProcessor;
                     case ProcessorEnum.CTeColdSendEvent:
                         return CTeColdSendEventProcessor;
+                    // The pending search builds every integration process as Validation_Process.
+                    case ProcessorEnum.Validation_Process:
                     case ProcessorEnum.CTeIntegration:
                         return CTeIntegrationProcessor;
                     case ProcessorEnum.CTeCancelEvent:
@@ -207,7 +209,8 @@ namespace JalvaTec.eForms.New.Core.Business.Constants
                     case ProcessorEnum.Forms: case ProcessorEnum.Print: case ProcessorEnum.CTeProcessor:
                     case ProcessorEnum.FormsBatchSend:
                         return FormsBatchSendProcessor;
-                    case ProcessorEnum.CTeContingency:
+                    // A batch the SEFAZ didn't take is sent again by the contingency processor.
+                    case ProcessorEnum.CTeContingency: case ProcessorEnum.CTeContingencySendPendingBatch:
                         return CTeContingencyProcessor;
                     case ProcessorEnum.ColdUpdateRelated:
                         return ColdUpdateRelatedProcessor;

@@ -48,7 +48,7 @@ namespace JalvaTec.eForms.New.Mappings.Job
             Map(x => x.ReuseSerieAndDocNumber).Column("REUSESERIENDOC").Nullable();
             Map(x => x.SendTimeOut).Nullable();
             Map(x => x.ValidateDocumentsBeforeSend).Nullable();
-            References(x => x.Integration).Column("INTEGRATIONID").Cascade.None();
+            References(x => x.Integration).Column("INTEGRATIONID").Cascade.None().Not.LazyLoad();
             Map(x => x.Grouped).Nullable();
             Map(x => x.FileSize).Nullable();
             Map(x => x.FileIntegration).Nullable();

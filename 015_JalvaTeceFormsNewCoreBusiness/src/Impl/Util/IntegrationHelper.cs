@@ -435,6 +435,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 case ProcessorEnum.RegisterEventSend:
                 case ProcessorEnum.DNFeSend:
                 case ProcessorEnum.CTeSubst:
+                case ProcessorEnum.CTEPROCAUHORIZATION:
                 case ProcessorEnum.NFCESend:
                 case ProcessorEnum.NFSEnSend:
                 case ProcessorEnum.NFSESPLoteSend:

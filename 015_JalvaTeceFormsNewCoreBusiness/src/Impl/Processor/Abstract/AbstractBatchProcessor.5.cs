@@ -119,7 +119,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
         if ((this._processor.TorrelioJob as TorrelioCteJobVO).Integration?.Id > 0)
         {
           log.DebugFormat(string.Format("Iniciando a criação do processo de integração para o documento: {0} - lote: {1}", this._processor.DocumentKey, batch.Id));
-          this._integrationHelper.CreateIntegrationProcess(_processor, ProcessorEnum.IntegrationProcessor, _processor.ProcessDataID, transactionManager, process.LogDocument, ProcessStatusEnum.AwaitingAuthorizationOrForbidden);
+          this._integrationHelper.CreateIntegrationProcess(_processor, ProcessorEnum.CTEPROCAUHORIZATION, _processor.ProcessDataID, transactionManager, process.LogDocument, ProcessStatusEnum.NotProcessed);
         }
 
         string voidedCTeKey = String.Empty, replacedCTeKey = String.Empty;

@@ -491,6 +491,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.Process
                 ProcessorEnum.SEND_CANCEL_NFE_LIST,
                 ProcessorEnum.SEND_CANCEL_NFCE_LIST,
                 ProcessorEnum.SEND_RESEND_FROM_SUPPORT_LIST,
+                ProcessorEnum.CTEPROCAUHORIZATION,
             };
         }
 
