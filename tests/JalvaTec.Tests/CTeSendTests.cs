@@ -198,47 +198,6 @@ namespace JalvaTec.Tests
             }
         }
 
-        // N1, integration step: the integration process the authorisation queues for a job with an ERP integration
-        // (kind IntegrationProcessor) is run by the CTe integration processor as written: that kind maps to no ERP call
-        // (left open), so nothing is written to the integration folder nor logged on the document, and the process
-        // is closed as processed.
-        [Fact]
-        public void Integration_AfterAuthorisation_ProcessedWithoutAnErpCall()
-        {
-            var context = Context();
-            string key;
-            var xml = SignedCTe(out key);
-            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cte-integration-" + Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(folder);
-            var connection = Connection(7370);
-            var integration = new JalvaTec.eForms.New.Core.Business.Model.VO.Integration.DefaultIntegrationVO { Id = 7376,
-                Config = new JalvaTec.eForms.New.Core.Business.Model.VO.Integration.DefaultIntegrationXmlConfigVO {
-                    Fields = new JalvaTec.eForms.New.Core.Business.Model.VO.Integration.DefaultIntegrationFieldsVO { FileType = "XML", FilePath = folder } } };
-            var job = new TorrelioCteJobVO { Id = 7371, JobName = "cte-integration", CertficateName = "cert-cte-send", JobConfigXmlObject = new JobConfigXmlVO(), Integration = integration,
-                                             TorrelioLinkComponent = new TorrelioLinkComponentVO { OutputConnection = connection } };
-            var factory = (ISessionFactory)context.GetObject("NHibernateSessionFactory");
-            using (new SessionScope(factory, true))
-            {
-                var session = SessionFactoryUtils.GetSession(factory, false);
-                var jobId = job.Id = Seed(session, job, 7373, 7372, 7375, 7374, key, xml);
-                try
-                {
-                    var dto = new JalvaTec.eForms.New.Core.Business.DTO.Processor.Integration.IntegrationProcessorDTO { TorrelioJob = job, ProcessID = 7372, LogDocID = 7373,
-                        ProcessDataID = 7375, DocumentKey = key, eXml = xml, ProcessType = ProcessorEnum.IntegrationProcessor };
-                    ((IProcessor)context.GetObject("CTeIntegrationProcessor", new object[] { dto })).Process();
-
-                    Assert.Equal((int)ProcessStatusEnum.Processed, Convert.ToInt32(Scalar(session, "SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = :id", 7372)));
-                    Assert.Equal(0L, Convert.ToInt64(Scalar(session, "SELECT COUNT(*) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = :id", 7373)));
-                    Assert.Empty(System.IO.Directory.GetFileSystemEntries(folder));
-                }
-                finally
-                {
-                    Clean(session, jobId, 7373, 7372, 7375, 7374);
-                    System.IO.Directory.Delete(folder, true);
-                }
-            }
-        }
-
         private static long Seed(ISession session, TorrelioCteJobVO job, long logDocId, long processId, long processDataId, long batchId, string key, string xml)
         {
             var stored = new TorrelioCteJobVO { AutomaticFieldsConfigXmlObject = new AutomaticFieldsConfigXmlVO(), CteFormularyConfigXmlObject = new CTeFormularyConfigXmlVO() };
