@@ -250,5 +250,44 @@ namespace JalvaTec.Tests
             var queued = Queued("111500");
             Assert.True(queued.Contains("<nSeqEvento>4</nSeqEvento>") && queued.Contains("<tpEvento>111500</tpEvento>"), queued);
         }
+
+        // M12: the number failures screen shows its actions; a missing number (no key, as the Connector's analysis stores
+        // it) checked on the grid and nullified from its button's dialog is queued on the job's input as a -ped-inu.xml
+        // with the state of the job's output connection (RS, 43).
+        [Fact]
+        public void M12_MissingNumber_IsNullifiedFromTheScreensButton_WithTheJobsState()
+        {
+            eMonitorSite.Execute("DELETE FROM TBDOCNUMBERFAILURE WHERE CNPJSTR = '11222333000181' AND SERIE = 8;" +
+                "INSERT INTO TBDOCNUMBERFAILURE (CNPJ, SERIE, VERIFYDATE, DOCUMENTNUMBER, MODEL, STATUS, CNPJBASE, CNPJORDEM, CNPJDV, CNPJSTR)" +
+                " VALUES (11222333000181, 8, NOW(), 3240, 55, 6, 11222333, 1, 81, '11222333000181'), (11222333000181, 8, NOW(), 3241, 55, 6, 11222333, 1, 81, '11222333000181')");
+            System.IO.Directory.CreateDirectory("/tmp/emonitor-input");
+            foreach (var file in System.IO.Directory.GetFiles("/tmp/emonitor-input", "*-ped-inu.xml")) System.IO.File.Delete(file);
+
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            var index = site.Get("/NumberFailure/Index");
+            var grid = site.Post("/NumberFailure/RefreshGrid", $"CNPJ=11222333000181&Serie=8&DocumentStatus=6&StartDate={Today(-1)}&EndDate={Today(1)}&SearchButton=true&page=1&size=10");
+            string id = Regex.Match(grid, "\\{\"Id\":(\\d+),[^}]*\"DocumentNumber\":3240,").Groups[1].Value;
+            var dialog = site.Get(Regex.Match(index, "onclick=\"failureAction\\('([^']*/CreateNullify)'\\)\"").Groups[1].Value + $"?documentIds={id}&allSearch=false");
+            var sent = site.Post(Regex.Match(dialog, "<form action=\"([^\"]*)\"").Groups[1].Value, $"ids={id}&isAllSearch=false&jobId={eMonitorSite.JobId}&justify=Numero+nao+utilizado+na+serie");
+
+            Assert.True(index.Contains("failureAction('/NumberFailure/Export')") && index.Contains("failureAction('/NumberFailure/CreateNullify')"), index);
+            Assert.True(dialog.Contains($"<option value=\"{eMonitorSite.JobId}\">emonitor (NFe)</option>"), dialog);
+            Assert.True(sent.Contains("Inutilização gerada com sucesso."), sent);
+            var queued = System.IO.File.ReadAllText(System.IO.Directory.GetFiles("/tmp/emonitor-input", "*-ped-inu.xml").Single());
+            Assert.True(queued.Contains("<cUF>43</cUF>") && queued.Contains("<CNPJ>11222333000181</CNPJ>") && queued.Contains("<serie>8</serie><nNFIni>3240</nNFIni><nNFFin>3240</nNFFin>"), queued);
+        }
+
+        // M1: the user grid on MariaDB pages: its second page of one user is another user than its first (the grid's
+        // address in lower case, so that the site helper sends the grid's ajax header, which it keeps from /Account/).
+        [Fact]
+        public void M1_UserGrid_SecondPage_IsAnotherUser()
+        {
+            site.SignIn(site.UserName, eMonitorSite.Password);
+            var first = site.Post("/account/UserManagerRefreshGrid", "page=1&size=1&userName=");
+            var second = site.Post("/account/UserManagerRefreshGrid", "page=2&size=1&userName=");
+
+            var names = new[] { first, second }.Select(page => Regex.Matches(page, "\"Name\":\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList()).ToList();
+            Assert.True(names[0].Count == 1 && names[1].Count == 1 && names[0][0] != names[1][0], first + "\n" + second);
+        }
     }
 }

@@ -233,7 +233,7 @@ namespace eMonitor.Controllers
                         short ano = Convert.ToInt16(DateTime.Now.ToString("yy"));
                         string cnpjInu = dadosDocument.CNPJ.ToString().PadLeft(14, '0');
 
-                        inutilizationXml = InutilizationHelper.GenerateInuXmlNFe(conn.ambientType, Int32.Parse(dadosDocument.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), ano, cnpjInu, dadosDocument.Serie, dadosDocument.DocumentNumber, dadosDocument.DocumentNumber, justify, conn.CabReceipt, out pathfile);
+                        inutilizationXml = InutilizationHelper.GenerateInuXmlNFe(conn.ambientType, string.IsNullOrEmpty(dadosDocument.DocumentKey) ? conn.uf : Int32.Parse(dadosDocument.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2)), ano, cnpjInu, dadosDocument.Serie, dadosDocument.DocumentNumber, dadosDocument.DocumentNumber, justify, conn.CabReceipt, out pathfile);
                     }
 
                     service.CreatePedInuOnInputConnection((TORRELIOEletronicJobVO)(object)job, inutilizationXml, pathfile);
