@@ -19,7 +19,13 @@ namespace JalvaTec.Tests
         {
             return "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infNFe versao=\"4.00\" Id=\"NFe1\"><ide>"
                 + "<cUF>" + cUF + "</cUF><cNF>12345678</cNF><natOp>" + natOp + "</natOp><mod>55</mod><serie>1</serie>"
-                + "<nNF>10</nNF><dhEmi>2026-12-14T10:00:00-03:00</dhEmi></ide><emit>" + emit + "</emit></infNFe></NFe>";
+                + "<nNF>10</nNF><dhEmi>2026-12-14T10:00:00-03:00</dhEmi><tpNF>1</tpNF><idDest>1</idDest><cMunFG>3550308</cMunFG><tpImp>1</tpImp>"
+                + "<tpEmis>1</tpEmis><cDV>0</cDV><tpAmb>2</tpAmb><finNFe>1</finNFe><indFinal>1</indFinal><indPres>1</indPres><procEmi>0</procEmi><verProc>1.0</verProc>"
+                + "</ide><emit>" + emit + "<enderEmit><xLgr>Rua A</xLgr><nro>1</nro><xBairro>Centro</xBairro><cMun>3550308</cMun><xMun>Sao Paulo</xMun><UF>SP</UF>"
+                + "</enderEmit><IE>0000000000</IE><CRT>3</CRT></emit><dest><CPF>12345678909</CPF><xNome>Destinatario</xNome><indIEDest>9</indIEDest></dest>"
+                + "<det nItem=\"1\"><prod><cProd>1</cProd><xProd>Produto</xProd><vProd>10.00</vProd></prod><imposto><ICMS><ICMS00><orig>0</orig><CST>00</CST></ICMS00>"
+                + "</ICMS></imposto></det><total><ICMSTot><vProd>10.00</vProd><vNF>10.00</vNF></ICMSTot></total><transp><modFrete>9</modFrete></transp>"
+                + "<pag><detPag><tPag>01</tPag><vPag>10.00</vPag></detPag></pag><infAdic><infCpl>Teste</infCpl></infAdic></infNFe></NFe>";
         }
 
         [Fact]
