@@ -1,11 +1,13 @@
 // Stand-in for the IBM.Data.Informix ADO.NET driver (IBM Informix client, not served and no such server here):
 // the driver types the project names hand every call on to MySqlConnector, as stubs/Informix.Net.Core does, so the
 // Informix paths run against the MariaDB database their connection string names. Parameters (on the stand-in base
-// of StandInDriver.cs) bind to the "?" markers by position, as Informix binds them.
+// of StandInDriver.cs) bind to the "?" markers by position, as Informix binds them. A command's definitions go
+// over as MariaDB takes them: Informix column types as their MariaDB equivalents (IfxCommand.ToMariaDb).
 using System;
 using System.Collections;
 using System.Data;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace IBM.Data.Informix
@@ -88,7 +90,9 @@ namespace IBM.Data.Informix
 
         public new IfxParameterCollection Parameters { get; } = new IfxParameterCollection();
 
-        public override string CommandText { get => _inner.CommandText; set => _inner.CommandText = value; }
+        private string _commandText;
+
+        public override string CommandText { get => _commandText; set { _commandText = value; _inner.CommandText = ToMariaDb(value); } }
         public override int CommandTimeout { get => _inner.CommandTimeout; set => _inner.CommandTimeout = value; }
         public override CommandType CommandType { get => _inner.CommandType; set => _inner.CommandType = value; }
         public override bool DesignTimeVisible { get; set; }
@@ -100,6 +104,39 @@ namespace IBM.Data.Informix
         public override void Cancel() => _inner.Cancel();
         public override void Prepare() { }
         protected override DbParameter CreateDbParameter() => new IfxParameter();
+
+        // What an Informix server takes in a definition and MariaDB spells otherwise, outside quoted text: a column type (a
+        // name after "(", ",", ADD or MODIFY before it), a constraint's name written after the constraint, and the
+        // constraint mode ENABLED and a sequence's NOORDER, which change nothing on Informix either.
+        private static readonly Regex Unquoted = new Regex("[^']+|'(?:[^']|'')*'?");
+        private static readonly Regex ColumnType = new Regex(@"(?<=(?:[(,]|\bADD|\bMODIFY)\s*\w+\s+)(?:SERIAL8|SERIAL|INT8|LVARCHAR\((\d+)\)|DATETIME\s+YEAR\s+TO\s+FRACTION\((\d)\)|DATETIME\s+YEAR\s+TO\s+SECOND|DATETIME\s+HOUR\s+TO\s+MINUTE|TEXT|BYTE|FLOAT)(?!\w)", RegexOptions.IgnoreCase);
+        private static readonly Regex NamedAfter = new Regex(@"(?:CONSTRAINT\s+)?((?:UNIQUE|PRIMARY\s+KEY|FOREIGN\s+KEY)\s*\([^)]*\)(?:\s*REFERENCES\s+\w+\s*\([^)]*\))?(?:\s*ON\s+DELETE\s+CASCADE)?)\s*CONSTRAINT\s+(\w+)", RegexOptions.IgnoreCase);
+        private static readonly Regex NoEffect = new Regex(@"(?<=NOT\s+NULL)\s+ENABLED(?!\w)|\s+NOORDER(?!\w)", RegexOptions.IgnoreCase);
+
+        /// <summary>The command text as MariaDB takes it: each Informix column type as its MariaDB equivalent (a serial as an
+        /// auto-increment key, an LVARCHAR longer than a utf8mb4 VARCHAR holds as LONGTEXT), a constraint named before it.</summary>
+        private static string ToMariaDb(string text)
+        {
+            return text == null ? null : Unquoted.Replace(text, part => part.Value[0] == '\'' ? part.Value
+                : NoEffect.Replace(NamedAfter.Replace(ColumnType.Replace(part.Value, MariaDbType), "CONSTRAINT $2 $1"), string.Empty));
+        }
+
+        private static string MariaDbType(Match m)
+        {
+            if (m.Groups[1].Success) return int.Parse(m.Groups[1].Value) > 16383 ? "LONGTEXT" : "VARCHAR(" + m.Groups[1].Value + ")";
+            if (m.Groups[2].Success) return "DATETIME(" + m.Groups[2].Value + ")";
+            switch (Regex.Replace(m.Value, @"\s+", " ").ToUpperInvariant())
+            {
+                case "SERIAL8": return "BIGINT AUTO_INCREMENT UNIQUE";
+                case "SERIAL": return "INT AUTO_INCREMENT UNIQUE";
+                case "INT8": return "BIGINT";
+                case "DATETIME YEAR TO SECOND": return "DATETIME";
+                case "DATETIME HOUR TO MINUTE": return "TIME";
+                case "TEXT": return "LONGTEXT";
+                case "BYTE": return "LONGBLOB";
+                default: return "DOUBLE";
+            }
+        }
 
         private void CopyParameters()
         {

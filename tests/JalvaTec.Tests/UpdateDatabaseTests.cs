@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using JalvaTec.eForms.UpdateDatabase.gui;
 using Xunit;
@@ -13,6 +14,11 @@ namespace JalvaTec.Tests
     public class UpdateDatabaseTests : IClassFixture<MapperDisplay>
     {
         private const string Scratch = "updatedatabase_test";
+
+        public UpdateDatabaseTests(ToolsDatabase db)
+        {
+            db.Reset();
+        }
 
         /// <summary>Runs a screen action while a timer of its loop answers its dialogs: message boxes Yes (their texts kept), the save dialog with the file given.</summary>
         private static List<string> Answering(Action action, string saveAs = null)
@@ -50,11 +56,12 @@ namespace JalvaTec.Tests
             return Answering(() => Call(form, "btnExecute_Click", null, EventArgs.Empty));
         }
 
-        // T2: on Informix (its driver's stand-in hands on to MariaDB) the screen applies the script picked from the
-        // version's list to the database its connection string names, reports a script MariaDB refuses as a failed
-        // one, and exports the version node's scripts.
+        // T2: on Informix (its driver's stand-in hands on to MariaDB, taking Informix's column types) the screen applies
+        // each script of the version's list, picked one at a time, to the fresh database its connection string names:
+        // the version's tables and their seed rows are made, and the screen reports the four Informix-only scripts
+        // (lock modes, systables, stored procedures) MariaDB refuses. It exports the version node's scripts.
         [Fact]
-        public void AppliesAnInformixScriptReportsARefusedOneAndExportsTheVersion()
+        public void AppliesTheVersionsInformixScriptsReportsTheRefusedOnesAndExportsTheVersion()
         {
             ToolsDatabase.Execute("DROP DATABASE IF EXISTS " + Scratch + "; CREATE DATABASE " + Scratch);
             var export = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sql");
@@ -65,11 +72,16 @@ namespace JalvaTec.Tests
                 Field<ComboBox>(form, "cmbDatabase").SelectedIndex = 2;
                 var versions = Field<TreeView>(form, "treeVersions");
                 versions.SelectedNode = versions.Nodes.Cast<TreeNode>().Single(n => n.Text == "4850");
+                var scripts = Field<DataGridView>(form, "dgvScripts").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToList();
 
-                Assert.Equal(new[] { "Tem certeza que deseja executar os comandos selecionados?", "Comandos executados com sucesso." },
-                    Execute(form, "CREATE TABLE TBCLEARABLEFIELDS"));
-                Assert.Equal(1, ToolsDatabase.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Scratch + "' AND TABLE_NAME = 'TBCLEARABLEFIELDS'"));
-                Assert.StartsWith("Erro ao executar o comando:CREATE TABLE TBCACHEUPDATES", Execute(form, "CREATE TABLE TBCACHEUPDATES").Last());
+                var refused = scripts.Where(script => Execute(form, script).Last() != "Comandos executados com sucesso.").Select(script => script.Substring(0, 30)).ToList();
+                Assert.Equal(new[] { "alter table TBAUTOMATE modify ", "update systables set locklevel", "CREATE PROCEDURE ADDPROCESS ( ", "CREATE PROCEDURE ADDPROCESSDAT" }, refused);
+                var tables = scripts.SelectMany(s => Regex.Matches(s, @"CREATE TABLE (\w+)").Cast<Match>()).Select(m => "'" + m.Groups[1].Value + "'").ToList();
+                Assert.Equal(95, tables.Count);
+                Assert.Equal(tables.Count, ToolsDatabase.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Scratch + "' AND TABLE_NAME IN (" + string.Join(",", tables) + ")"));
+                // The seed rows: the admin user, two instances, 27 technical managers and 44 SEFAZ connections with their NF-e URLs.
+                Assert.Equal(118, ToolsDatabase.Scalar("SELECT (SELECT COUNT(*) FROM " + Scratch + ".TBUSER) + (SELECT COUNT(*) FROM " + Scratch + ".TBINSTANCE) + (SELECT COUNT(*) FROM " + Scratch
+                    + ".TBTECHNICALMANAGERS) + (SELECT COUNT(*) FROM " + Scratch + ".TBCONNECTION) + (SELECT COUNT(*) FROM " + Scratch + ".TBNFECONNECTION)"));
 
                 Assert.Empty(Answering(() => Call(form, "button1_Click", null, EventArgs.Empty), export));
                 Assert.StartsWith("------------------- VERSÃO 4850 | PATH 0 ------------------", File.ReadAllText(export));
