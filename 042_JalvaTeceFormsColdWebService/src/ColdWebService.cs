@@ -80,21 +80,16 @@ namespace JalvaTec.eForms.ColdWebService
         {
 
             InsertDocumentAsyncStub insertDocStub = new InsertDocumentAsyncStub(InsertDocument);
-            ServiceState transactionState = new ServiceState();
-
-            transactionState.PreviousState = asyncState;
-            transactionState.AsyncStub = insertDocStub;
 
             return
                 insertDocStub.BeginInvoke(xmlDocument, xmlData, xmlAdditionalData, xmlAuthorization, connectionId, torrelioJobId, logDocId,
-                                          processId, isForbidden, isExtraDocProcess, callback, transactionState);
+                                          processId, isForbidden, isExtraDocProcess, callback, asyncState);
         }
 
         [WebMethod]
         public OperationSummary EndInsertDocument(IAsyncResult call)
         {
-            ServiceState state = (ServiceState)call.AsyncState;
-            return state.AsyncStub.EndInvoke(call);
+            return ((InsertDocumentAsyncStub)((System.Runtime.Remoting.Messaging.AsyncResult)call).AsyncDelegate).EndInvoke(call);
         }
 
 
