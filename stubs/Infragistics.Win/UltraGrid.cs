@@ -359,6 +359,8 @@ namespace Infragistics.Win.UltraWinGrid
             layoutRaised = true;
             wrappers.Clear();
             foreach (DataGridViewColumn c in Columns) ColumnFor(c);
+            // the layout's unbound columns the data lacks become unbound columns of the grid, as the control suite keeps them
+            foreach (var c in DisplayLayout.Bands[0].Columns.Where(x => x.IsUnbound).ToList()) AddUnboundColumn(c);
             ApplyLayout();
             InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(DisplayLayout));
             ApplyLayout();

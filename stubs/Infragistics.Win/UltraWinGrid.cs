@@ -331,7 +331,8 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGridColumn : KeyedSubObjectBase
     {
         public UltraGridColumn(string key) { Key = key; Header = new ColumnHeader(this); }
-        public UltraGridColumn(string key, int index) : this(key) { }
+        /// <summary>The designer's unbound column: the grid adds it when the data bound lacks it.</summary>
+        public UltraGridColumn(string key, int index) : this(key) { IsUnbound = true; }
         public UltraGridColumn(string key, int index, object valueList, int sortIndex, SortIndicator sortIndicator, bool hidden) : this(key) { SortIndicator = sortIndicator; this.hidden = hidden; }
         public DefaultableBoolean HiddenWhenGroupBy { get; set; }
         public RowLayoutColumnInfo RowLayoutColumnInfo { get; } = new RowLayoutColumnInfo();
@@ -592,7 +593,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (DgvRow != null)
             {
                 var cell = DgvCell(column);
-                if (cell != null) return cell.Value ?? DBNull.Value;
+                if (cell != null) return cell.Value ?? (column.IsUnbound ? column.DefaultCellValue : null) ?? DBNull.Value;
                 return ReadFrom(DgvRow.DataBoundItem, column.Key);
             }
             return ReadFrom(listObject, column.Key);

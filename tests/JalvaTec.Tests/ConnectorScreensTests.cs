@@ -566,5 +566,165 @@ namespace JalvaTec.Tests
 
             Assert.Contains(Reopened("nddjob.dataentry", "filterJobGrid", "expTORRELIOJob", "filterjob"), row => row.Contains(name));
         }
+
+        // G3: a Cold output connection added in the Cold group of the output connections screen, its database connection
+        // made in the connection selection and its metadata one field of a form, configured as a string of size 20, is
+        // stored with the form chosen and the field's size, and listed on reopen.
+        [Fact]
+        public void G3_ColdConnection_WithAFormFieldOfSize20_IsStoredAndListed()
+        {
+            const string cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            var name = Unique("g3cold");
+            var forms = (JalvaTec.Services.Business.Form.IFormService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Form);
+            var formId = forms.AddForm(new JalvaTec.eForms.VO.Formulary.FormVO { name = Unique("g3form"),
+                FormData = "<form><register><attribute>NUMERO</attribute><clientfield>true</clientfield></register></form>" });
+            using (var main = OpenScreen("outputconnection.dataentry"))
+            {
+                SelectGroup(Screen(main), "expOutput", "cold");
+                WhenOpens<ColdDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtName").Text = name;
+                    Field<UltraTextEditor>(dialog, "txttablename").Text = "tb_" + name;
+                    Field<UltraTextEditor>(dialog, "txtWebService").Text = "http://127.0.0.1:8081/ColdWebService.asmx";
+                    WhenOpens<SelectConnectionStringDialog>(selection =>
+                    {
+                        WhenOpens<ConnectionStringDialog>(connection =>
+                        {
+                            Field<UltraTextEditor>(connection, "txtName").Text = name;
+                            Field<ComboBox>(connection, "cmbProvider").SelectedItem = DBProviders.MySql;
+                            Field<UltraTextEditor>(connection, "txtConnectionString").Text = cold;
+                            Click(connection, "btnOk_Click");
+                        });
+                        Click(selection, "btnNewConnection_Click");
+                        SelectRow(selection, "connectionsGrid", name);
+                        Click(selection, "btnSelect_Click");
+                    });
+                    Click(dialog, "btnSelectConnection_Click");
+                    WhenOpens<ColdManagerMetaData>(metadata =>
+                    {
+                        Field<ComboBox>(metadata, "cbformdata").SelectedValue = (long)formId;
+                        Click(metadata, "ultraButton1_Click");
+                        var fields = Field<CheckedListBox>(metadata, "lbFields");
+                        fields.SetItemChecked(fields.Items.IndexOf("NUMERO"), true);
+                        Click(metadata, "btnAddfields_Click");
+                        Field<ListBox>(metadata, "lbFieldsSelected").SelectedIndex = 0;
+                        WhenOpens<ColdManagerMetaDataField>(field =>
+                        {
+                            Field<ComboBox>(field, "cbtype").SelectedItem = "STRING";
+                            Field<UltraNumericEditor>(field, "txtsize").Value = 20;
+                            Field<UltraTextEditor>(field, "txtdescription").Text = "Número";
+                            Field<UltraOptionSet>(field, "rbRestrict").CheckedIndex = 0;
+                            Saved(Field<UltraButton>(field, "btnSave"));
+                        });
+                        Click(metadata, "btnConfigurarCampo_Click");
+                        Worked();
+                        Field<UltraTextEditor>(metadata, "txtcoldmetadataname").Text = name;
+                        Field<UltraTextEditor>(metadata, "txtdatabasename").Text = "DOCUMENTO";
+                        Field<ComboBox>(metadata, "cbFiedlType").SelectedIndex = 0;
+                        Saved(Field<UltraButton>(metadata, "btnSave"));
+                    });
+                    Click(dialog, "btnGerenciar_Click");
+                    Worked();
+                    Assert.Equal(formId.ToString(), Convert.ToString(Field<UltraTextEditor>(dialog, "txtformid").Value));
+                    Saved(Field<UltraButton>(dialog, "btnSave"));
+                });
+                Add(main);
+            }
+
+            Assert.Contains(Reopened("outputconnection.dataentry", "coldGrid", "expOutput", "cold"), row => row.Contains(name));
+            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            var stored = service.GetColdConnectionList().Single(c => c.name == name);
+            Assert.Equal(formId, stored.formid);
+            Assert.Contains("size=\"20\"", stored.metadataFile);
+        }
+
+        /// <summary>The dialog's Save, pressed as the user does once it is on.</summary>
+        private static void Saved(UltraButton save)
+        {
+            Assert.True(save.Enabled, Field<Infragistics.Win.UltraWinStatusBar.UltraStatusBar>(JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.MainForm, "mainStatusBar").Panels[1].Text);
+            save.PerformClick();
+        }
+
+        // G19: two processed documents of a job of their own are found by the extraction screen's search, checked all and
+        // extracted into the folder chosen, one file of each document's content under the job's name.
+        [Fact]
+        public void G19_DocumentExtraction_TwoProcessedDocuments_FoundCheckedAndExtracted()
+        {
+            var job = Unique("g19job");
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Unique("g19out"));
+            System.IO.Directory.CreateDirectory(folder);
+            var id = 190000000 + new Random().Next(9000000) * 10;
+            eMonitorSite.Execute($"INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('{job}', 0)");
+            var jobId = Convert.ToInt32(eMonitorSite.Scalar($"SELECT ID FROM TBNDDJOB WHERE JOBNAME = '{job}'"));
+            for (var n = 1; n <= 2; n++)
+                eMonitorSite.Execute("INSERT INTO TBLOGDOCUMENT (LOGDOCID, JOBID, DOCUMENTNUMBER, DOCUMENTDATE, EMISSIONDATE, ALLOWDELETE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3, HIDDEN, SERIE, CNPJEMIT, DOCUMENTNUMBERCUT, DOCUMENTSTATUS, LASTINTERACTION)" +
+                    $" VALUES ({id + n}, {jobId}, {n}, NOW(), NOW(), 0, 0, 0, 0, 0, 1, 11222333000181, {n}, 2, NOW());" +
+                    $"INSERT INTO TBPROCESSDATA (PROCESSDATAID, DOCUMENTLEGACY, PROCESSFILENAME) VALUES ({id + n}, '<NFe>g19 {n}</NFe>', 'nota-{n}.xml');" +
+                    $"INSERT INTO TBPROCESS (PROCESSID, PROCESSSTATUS, STARTDATE, KIND, PROCESSDATAID, LOGDOCID, JOBID, REGISTRYPROCESSID) VALUES ({id + n}, 1, NOW(), 99, {id + n}, {id + n}, {jobId}, {id + n})");
+            using (var main = OpenScreen("document.extract.dataentry"))
+            {
+                var screen = Screen(main);
+                var tabs = Field<Infragistics.Win.UltraWinTabControl.UltraTabControl>(screen, "tabControl");
+                tabs.SelectedTab = tabs.Tabs[1];
+                // the job as the job selection dialog leaves it
+                screen.GetType().GetField("_selectedJobsOutput", Private).SetValue(screen, new System.Collections.Generic.List<int> { jobId });
+                Field<UltraDateTimeEditor>(screen, "cmbDateEndProc").Value = DateTime.Today;
+                Field<UltraDateTimeEditor>(screen, "cmbDateStartProc").Value = DateTime.Today.AddDays(-1);
+                var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(screen, "processedGrid");
+                Click(screen, "btnSearchProc_Click");
+                Assert.Equal(2, grid.Rows.Count);
+
+                Click(screen, "btnCheckAllProc_Click");
+                Assert.True(Field<ToolStripButton>(screen, "btnExtractProc").Enabled);
+                // the folder picked in the folder dialog, then the report answered
+                var reports = new System.Collections.Generic.List<string>();
+                var folderDialog = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic);
+                using (var answer = new Timer { Interval = 100 })
+                {
+                    answer.Tick += (s, e) =>
+                    {
+                        foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                            if (form.GetType().Name == "MessageBoxForm")
+                            {
+                                reports.Add(Field<string>(form, "msgbox_text"));
+                                form.DialogResult = DialogResult.OK;
+                            }
+                            else if (folderDialog.IsInstanceOfType(form))
+                            {
+                                var owner = (FolderBrowserDialog)folderDialog.GetField("owner", Private).GetValue(form);
+                                owner.SelectedPath = folder;
+                                ((Button)typeof(FolderBrowserDialog).GetField("okButton", Private).GetValue(owner)).PerformClick();
+                            }
+                    };
+                    answer.Start();
+                    Click(screen, "btnExtractProc_Click");
+                }
+                Assert.Equal(new[] { "Concluído. 2 arquivo(s) extraído(s)." }, reports);
+            }
+
+            var files = System.IO.Directory.GetFiles(System.IO.Path.Combine(folder, job));
+            Assert.Equal(new[] { "00000001", "00000002" }, files.Select(f => System.IO.Path.GetFileName(f).Substring(0, 8)).OrderBy(f => f));
+            Assert.Equal(new[] { "<NFe>g19 1</NFe>", "<NFe>g19 2</NFe>" }, files.Select(System.IO.File.ReadAllText).OrderBy(t => t));
+        }
+
+        // G20: the database maintenance screen, opened through the main window's item handler (as its redirect does) on
+        // this database, lists the Cold databases of the compiled Cold connections the database holds.
+        [Fact]
+        public void G20_DbMaintenance_OpenedThroughTheItemHandler_ListsTheColdDatabases()
+        {
+            var name = Unique("g20cold");
+            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            service.InsertColdConnection(new ColdConnectionVO { name = name, databaseConnection = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled",
+                providerKind = DBProviders.MySql, tablename = "tb_" + name, webServiceAddress = "", compiled = 1, formid = -1, metadataFile = JalvaTec.Services.Business.Cold.ColdMetadataConstants.DanfeMetadata });
+            MainForm main = null;
+            ConsoleScreen.Answering(() => main = OpenScreen("index.compare"));
+            using (main)
+            {
+                var screen = (JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenanceControl)Screen(main);
+                var databases = Field<Infragistics.Win.UltraWinGrid.UltraCombo>(screen, "cmbDataBase").Rows.Select(r => Convert.ToString(r.GetCellValue("database"))).ToList();
+                Assert.Equal("Todas", databases[0]);
+                Assert.Contains(name, databases);
+            }
+        }
     }
 }

@@ -32,6 +32,9 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     return;
 
                 this.XmlReturned = dialog.XmlReturn;
+                // The form chosen in the metadata dialog goes to the connection through its Form Id box; with none
+                // chosen the connection keeps its own, else -1 (stored as NULL).
+                this.txtformid.Value = dialog.ColdFormId > 0 ? dialog.ColdFormId : (this._cold.formid > 0 ? this._cold.formid : -1);
                 this._coldmetadataalterado = new ColdMetadataVO();
                 this._coldmetadataalterado.LoadFields(this.XmlReturned);
                 this._coldmetadata = this._coldmetadataalterado;
