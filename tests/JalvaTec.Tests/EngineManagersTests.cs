@@ -507,7 +507,7 @@ namespace JalvaTec.Tests
             }
         }
 
-        private static string CheckDigit(string key)
+        internal static string CheckDigit(string key)
         {
             int sum = 0, weight = 2;
             for (int i = key.Length - 1; i >= 0; i--)

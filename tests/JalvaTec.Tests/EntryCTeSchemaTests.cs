@@ -12,7 +12,6 @@ using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.DAO.Core;
 using JalvaTec.Services.Util;
 using Microsoft.Win32;
-using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace JalvaTec.Tests
@@ -53,7 +52,7 @@ namespace JalvaTec.Tests
             GeneralSettings.Instance.Load();
             var outputs = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
             const string Sefaz = "http://127.0.0.1:8089/ws/";
-            if (Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBCTECONNECTION WHERE UF = 43 AND AMBIENTTYPE = 2 AND CABVERSIONCTESYNCHRONOUS = '4.00'")) == 0)
+            if (Convert.ToInt64(ConnectorServiceFixture.Scalar("SELECT COUNT(*) FROM TBCTECONNECTION WHERE UF = 43 AND AMBIENTTYPE = 2 AND CABVERSIONCTESYNCHRONOUS = '4.00'")) == 0)
                 outputs.InsertCteConnection(new CteConnectionVO { name = "CT-e RS 4.00", uf = 43, ambientType = 2, ConnectionCte400 = true, OfflineMsg = "",
                     cteReceipt = Sefaz + "CTeRecepcaoV4", cteRegress = Sefaz + "CTeRetRecepcaoV4", cteConsultation = Sefaz + "CTeConsultaV4", cteNullify = Sefaz + "CTeInutilizacaoV4",
                     cteStatus = Sefaz + "CTeStatusServicoV4", cteReceiptEvents = Sefaz + "CTeRecepcaoEventoV4", CteSynchronous = Sefaz + "CTeRecepcaoSincV4",
@@ -72,7 +71,7 @@ namespace JalvaTec.Tests
             osJob.XMLConfig.ConfirmationERPDirectory = "";
             jobs.InsertTorrelioEntryJob(cteJob);
             jobs.InsertTorrelioEntryJob(osJob);
-            Execute("INSERT INTO TBENTRYINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'entry-cte', 1, 'JalvaTeceFormsEntryDocumentsService', 1 FROM DUAL " +
+            ConnectorServiceFixture.Execute("INSERT INTO TBENTRYINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'entry-cte', 1, 'JalvaTeceFormsEntryDocumentsService', 1 FROM DUAL " +
                     "WHERE NOT EXISTS (SELECT 1 FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService'); " +
                     "INSERT INTO TBENTRYEXECUTOR (NAME, PRIORITY, ENTRYINSTANCEID) SELECT 'entry-cte', 2, MIN(ID) FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService' " +
                     "AND NOT EXISTS (SELECT 1 FROM TBENTRYEXECUTOR WHERE NAME = 'entry-cte'); " +
@@ -81,7 +80,7 @@ namespace JalvaTec.Tests
             Func<string, string, int, string, string> proc = (root, model, n, body) =>
             {
                 string key = "43261297000000000191" + model + "001" + n.ToString("000000000") + "112345678";
-                key += CheckDigit(key);
+                key += EngineManagersTests.CheckDigit(key);
                 if (n == number + 1) key = key.Substring(0, 43) + "X";
                 string document = model == "57" ? "CTe" : "CTeOS";
                 return "<" + root + " xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"4.00\"><" + document + (model == "57" ? "" : " versao=\"4.00\"") + "><infCte Id=\"CTe" + key + "\" versao=\"4.00\">" +
@@ -104,10 +103,10 @@ namespace JalvaTec.Tests
                         Thread.Sleep(1000);
 
                     Assert.False(File.Exists(good) || File.Exists(bad) || File.Exists(os), host.Output);
-                    Func<long, object> entered = job => Scalar("SELECT GROUP_CONCAT(CONCAT(E.CORPORATENAME, ' ', L.DOCUMENTNUMBER)) FROM TBENTRYDOCUMENT E JOIN TBLOGDOCUMENT L ON L.LOGDOCID = E.LOGDOCID WHERE L.JOBID = " + job);
+                    Func<long, object> entered = job => ConnectorServiceFixture.Scalar("SELECT GROUP_CONCAT(CONCAT(E.CORPORATENAME, ' ', L.DOCUMENTNUMBER)) FROM TBENTRYDOCUMENT E JOIN TBLOGDOCUMENT L ON L.LOGDOCID = E.LOGDOCID WHERE L.JOBID = " + job);
                     Assert.Equal("TRANSPORTADORA " + number, Convert.ToString(entered(cteJob.id)));
                     Assert.Equal("TRANSPORTADORA " + (number + 2), Convert.ToString(entered(osJob.id)));
-                    Assert.Equal("cte-bad.xml " + (int)JalvaTec.eForms.Services.Util.RejectMessages.InvalidSchema, Convert.ToString(Scalar("SELECT CONCAT(FILENAME, ' ', MSGCODE) FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = " + cteJob.id)));
+                    Assert.Equal("cte-bad.xml " + (int)JalvaTec.eForms.Services.Util.RejectMessages.InvalidSchema, Convert.ToString(ConnectorServiceFixture.Scalar("SELECT CONCAT(FILENAME, ' ', MSGCODE) FROM TBINVALIDENTRYDOCUMENT WHERE JOBID = " + cteJob.id)));
                 }
             }
             finally
@@ -115,38 +114,8 @@ namespace JalvaTec.Tests
                 if (saved != null)
                     config.UpdateConfig(ParametersType.ParametersEntryDocuments, saved);
                 else
-                    Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersEntryDocuments);
-                Execute("UPDATE TBNDDJOB SET ENTRYEXECUTORID = NULL WHERE ID IN (" + cteJob.id + ", " + osJob.id + ")");
-            }
-        }
-
-        private static string CheckDigit(string key)
-        {
-            int sum = 0, weight = 2;
-            for (int i = key.Length - 1; i >= 0; i--)
-            {
-                sum += (key[i] - '0') * weight;
-                weight = weight == 9 ? 2 : weight + 1;
-            }
-            int rest = sum % 11;
-            return (rest < 2 ? 0 : 11 - rest).ToString();
-        }
-
-        private static object Scalar(string sql)
-        {
-            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
-            {
-                connection.Open();
-                return new MySqlCommand(sql, connection).ExecuteScalar();
-            }
-        }
-
-        private static void Execute(string sql)
-        {
-            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
-            {
-                connection.Open();
-                new MySqlCommand(sql, connection).ExecuteNonQuery();
+                    ConnectorServiceFixture.Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersEntryDocuments);
+                ConnectorServiceFixture.Execute("UPDATE TBNDDJOB SET ENTRYEXECUTORID = NULL WHERE ID IN (" + cteJob.id + ", " + osJob.id + ")");
             }
         }
     }
