@@ -590,9 +590,7 @@ namespace JalvaTec.Tests
 
         public static void Reset()
         {
-            var root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            var seeded = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(root, "setup/schema/eforms_zseed.sql")), @"\('admin','([^']*)'").Groups[1].Value;
+            var seeded = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(ToolsDatabase.RepoRoot(), "setup/schema/eforms_zseed.sql")), @"\('admin','([^']*)'").Groups[1].Value;
             using (var connection = new MySql.Data.MySqlClient.MySqlConnection(ServicesFixture.ConnectionString))
             {
                 connection.Open();

@@ -345,9 +345,7 @@ namespace JalvaTec.Tests
         public CertificateApiHost()
         {
             var port = eMonitorSite.FreePort();
-            var root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            var project = Path.Combine(root, "074_TORRELIOCertificadoApi");
+            var project = Path.Combine(ToolsDatabase.RepoRoot(), "074_TORRELIOCertificadoApi");
             var dll = Path.Combine(project, "bin/Debug/net10.0/TORRELIO.Certificado.Api.dll");
             if (!File.Exists(dll))
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "build TORRELIO.Certificado.Api.csproj -v q") { WorkingDirectory = project, UseShellExecute = false }).WaitForExit();

@@ -267,10 +267,10 @@ namespace JalvaTec.Tests
             var index = site.Get("/NumberFailure/Index");
             var grid = site.Post("/NumberFailure/RefreshGrid", $"CNPJ=11222333000181&Serie=8&DocumentStatus=6&StartDate={Today(-1)}&EndDate={Today(1)}&SearchButton=true&page=1&size=10");
             string id = Regex.Match(grid, "\\{\"Id\":(\\d+),[^}]*\"DocumentNumber\":3240,").Groups[1].Value;
-            var dialog = site.Get(Regex.Match(index, "onclick=\"failureAction\\('([^']*/CreateNullify)'\\)\"").Groups[1].Value + $"?documentIds={id}&allSearch=false");
+            var dialog = site.Get(Regex.Match(index, "onclick=\"checkedAction\\('([^']*/CreateNullify)'\\)\"").Groups[1].Value + $"?documentIds={id}&allSearch=false");
             var sent = site.Post(Regex.Match(dialog, "<form action=\"([^\"]*)\"").Groups[1].Value, $"ids={id}&isAllSearch=false&jobId={eMonitorSite.JobId}&justify=Numero+nao+utilizado+na+serie");
 
-            Assert.True(index.Contains("failureAction('/NumberFailure/Export')") && index.Contains("failureAction('/NumberFailure/CreateNullify')"), index);
+            Assert.True(index.Contains("checkedAction('/NumberFailure/Export')") && index.Contains("checkedAction('/NumberFailure/CreateNullify')"), index);
             Assert.True(dialog.Contains($"<option value=\"{eMonitorSite.JobId}\">emonitor (NFe)</option>"), dialog);
             Assert.True(sent.Contains("Inutilização gerada com sucesso."), sent);
             var queued = System.IO.File.ReadAllText(System.IO.Directory.GetFiles("/tmp/emonitor-input", "*-ped-inu.xml").Single());
