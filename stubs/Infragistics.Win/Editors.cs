@@ -82,7 +82,7 @@ namespace Infragistics.Win.UltraWinEditors
                 if (value == null || value == DBNull.Value || (value is string s && s.Trim() == ""))
                 {
                     // an editor already empty stays as it is: ValueChanged is raised only on a change
-                    if (nullable) { var changed = !(Value is DBNull); isNull = true; base.Text = ""; if (changed) ValueChanged?.Invoke(this, EventArgs.Empty); }
+                    if (nullable) { var changed = !(Value is DBNull); isNull = true; clearing = true; base.Text = ""; clearing = false; if (changed) ValueChanged?.Invoke(this, EventArgs.Empty); }
                     else base.Value = Math.Max(Minimum, Math.Min(Maximum, 0));
                     return;
                 }
@@ -96,6 +96,9 @@ namespace Infragistics.Win.UltraWinEditors
                 base.Value = d;
             }
         }
+        // a null editor shows no text: NumericUpDown would put its number back while the text is cleared
+        bool clearing;
+        public override string Text { get => base.Text; set { if (!clearing) base.Text = value; } }
         public object MinValue { get => minValue; set { minValue = value; Minimum = Convert.ToDecimal(value); } }
         public object MaxValue { get => maxValue; set { maxValue = value; Maximum = Convert.ToDecimal(value); } }
         public bool Nullable { get => nullable; set => nullable = value; }
@@ -215,8 +218,12 @@ namespace Infragistics.Win.UltraWinEditors
 
     public class UltraDateTimeEditor : DateTimePicker, ISupportInitialize
     {
-        public UltraDateTimeEditor() { base.ValueChanged += (s, e) => ValueChanged?.Invoke(this, EventArgs.Empty); Format = DateTimePickerFormat.Short; }
+        public UltraDateTimeEditor() { base.ValueChanged += (s, e) => { if (!ranging) ValueChanged?.Invoke(this, EventArgs.Empty); }; Format = DateTimePickerFormat.Short; }
         public new event EventHandler ValueChanged;
+        // a new limit moves the value into range without a ValueChanged, as the user changed nothing
+        bool ranging;
+        public new DateTime MinDate { get => base.MinDate; set { ranging = true; base.MinDate = value; ranging = false; } }
+        public new DateTime MaxDate { get => base.MaxDate; set { ranging = true; base.MaxDate = value; ranging = false; } }
         public new object Value { get => base.Value; set { if (value is DateTime d) base.Value = d; else if (value != null && value != DBNull.Value) base.Value = Convert.ToDateTime(value); } }
         public DateTime DateTime { get => base.Value; set => base.Value = value; }
         public IFormatProvider FormatProvider { get; set; }

@@ -638,6 +638,128 @@ namespace JalvaTec.Tests
             Assert.Contains("size=\"20\"", stored.metadataFile);
         }
 
+        /// <summary>The toolbar's Edit on the row of the screen's grid showing the text given, as the user selects it and presses Edit.</summary>
+        private static void Edit(MainForm main, string grid, string text)
+        {
+            _failure = null;
+            Listed(Screen(main), grid);
+            SelectRow(Screen(main), grid, text);
+            Call(main, "toolStripButton2_Click", null, EventArgs.Empty);
+            Worked();
+        }
+
+        /// <summary>The job's TBNDDJOB row, its columns joined (but its link's id: each save stores the link anew).</summary>
+        private static string JobRow(long id)
+        {
+            using (var connection = new MySql.Data.MySqlClient.MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                var row = new MySql.Data.MySqlClient.MySqlCommand("SELECT * FROM TBNDDJOB WHERE ID = " + id, connection).ExecuteReader();
+                row.Read();
+                return string.Join("|", Enumerable.Range(0, row.FieldCount).Where(i => row.GetName(i) != "NDDLINKCOMPONENTID").Select(i => row.GetName(i) + "=" + row.GetValue(i)));
+            }
+        }
+
+        // G3, G6, G9: stored rows open filled in their dialogs through the toolbar's Edit: a Cold connection, whose
+        // unchanged Save keeps its name, web service, form and metadata; an NF-e, a CT-e and an MDF-e job, whose unchanged
+        // Save keeps the job row; an entry CT-e job.
+        [Fact]
+        public void G3_G6_G9_StoredRows_OpenFilledForEditing_AndUnchangedSavesKeepThem()
+        {
+            var tag = Unique("edit");
+            var outputs = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            var formId = ((JalvaTec.Services.Business.Form.IFormService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Form)).AddForm(new JalvaTec.eForms.VO.Formulary.FormVO { name = tag,
+                FormData = "<form><register><attribute>NUMERO</attribute><clientfield>true</clientfield></register></form>" });
+            var cold = new ColdConnectionVO { name = tag, databaseConnection = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled",
+                providerKind = DBProviders.MySql, tablename = "tb_" + tag, webServiceAddress = "http://127.0.0.1:8081/ColdWebService.asmx", formid = formId,
+                // the metadata as the metadata dialog writes it (table name and oid set when the connection is saved)
+                metadataFile = JalvaTec.Services.Business.Cold.ColdMetadataConstants.DanfeMetadata.Replace("version=\"1\"", "tablename=\"\" version=\"1\" oid=\"\"") };
+            cold.id = outputs.InsertColdConnection(cold);
+            using (var main = OpenScreen("outputconnection.dataentry"))
+            {
+                SelectGroup(Screen(main), "expOutput", "cold");
+                WhenOpens<ColdDialog>(dialog =>
+                {
+                    Assert.Equal(tag, Field<UltraTextEditor>(dialog, "txtName").Text);
+                    Saved(Field<UltraButton>(dialog, "btnSave"));
+                });
+                Edit(main, "coldGrid", tag);
+            }
+            var stored = outputs.GetColdConnectionList().Single(c => c.id == cold.id);
+            Assert.Equal(new object[] { tag, cold.webServiceAddress, formId, "tb_" + tag }, new object[] { stored.name, stored.webServiceAddress, stored.formid, stored.tablename });
+            Assert.Contains("tablename=\"tb_" + tag + "\" version=\"1\" oid=\"" + cold.id + "\"", stored.metadataFile);
+
+            var inputs = (JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection);
+            JalvaTec.Services.Business.InputConnection.FileInputConnectionVO Input(string name)
+            {
+                var input = new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = tag + name, inputFilePath = "/tmp/" + tag + name, kind = 0 };
+                inputs.InsertInputConnection(input);
+                return input;
+            }
+            const string sefaz = "http://127.0.0.1:8089/";
+            var cte = new CteConnectionVO { name = tag + "cte", uf = 35, ambientType = 2, OfflineMsg = "", TagsToRemove = new System.Collections.Generic.List<string>(),
+                cteReceipt = sefaz, CabReceipt = "4.00", cteRegress = sefaz, CabRegress = "4.00", cteConsultation = sefaz, CabConsultation = "4.00", cteStatus = sefaz, CabStatus = "4.00",
+                cteNullify = sefaz, CabNullify = "4.00", cteReceiptEvents = sefaz, CabReceiptEvents = "4.00" };
+            outputs.InsertCteConnection(cte);
+            var mdfe = new JalvaTec.eForms.Services.Business.OutputConnection.MdfeConnectionVO { name = tag + "mdfe", Uf = 35, AmbientType = 2, OfflineMsg = "",
+                MdfeReceipt = sefaz, CabReceipt = "3.00", MdfeRegress = sefaz, CabRegress = "3.00", MdfeConsultation = sefaz, CabConsultation = "3.00", MdfeStatus = sefaz, CabStatus = "3.00",
+                MdfeEvent = sefaz, CabEvents = "3.00" };
+            outputs.InsertMdfeConnection(mdfe);
+            var file = new FileOutputConnectionVO { name = tag + "file", OutputFilePath = "/tmp/" + tag + "out" };
+            outputs.InsertFileOutputConnection(file);
+            var jobs = (JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob);
+            var kinds = new[] { ("nfejob", "nfeJobGrid", (JalvaTec.eForms.VO.Job.TorrelioJobVO)new JalvaTec.Services.Business.TorrelioJob.TorrelioNfeJobVO(), (JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionVO)outputs.GetAllNfeConnection()[0]),
+                ("ctejob", "cteJobGrid", new JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO { VersionDll = "2.0" }, cte),
+                ("mdfejob", "mdfeJobGrid", new JalvaTec.Services.Business.TorrelioJob.TorrelioMDFeJobVO(), mdfe) };
+            // the jobs' certificate in the certificate API (the console keeps a job's certificate by its CNPJ)
+            var cnpj = ConnectorSettingsMoreTests.Cnpj();
+            using (new CertificateApiHost())
+            {
+                Assert.True(System.Threading.Tasks.Task.Run(() => ((JalvaTec.eForms.Services.Business.Certificates.ICertificatesService)ConnectorServiceFactory.Instance
+                    .GetService(ServiceConst.CertificateService)).SaveCertificate(eMonitorSite.Pfx(cnpj, "edit", 60), "edit", cnpj)).Result.Sucesso);
+                foreach (var (group, grid, job, output) in kinds)
+                {
+                    job.jobName = tag + group;
+                    job.kind = (int)(group == "nfejob" ? JalvaTec.eForms.VO.Job.TorrelioJobType.NFe : group == "ctejob" ? JalvaTec.eForms.VO.Job.TorrelioJobType.CTe : JalvaTec.eForms.VO.Job.TorrelioJobType.MDFe);
+                    job.InputConnection = Input(group);
+                    job.CertName = cnpj;
+                    job.JobKey = tag.Substring(4) + group.Substring(0, 2);
+                    var links = new JalvaTec.Services.Business.TORRELIOLinkComponent.TORRELIOLinkGroupVO { OutputConnection = output };
+                    links.TORRELIOLinkComponent.Add(new JalvaTec.eForms.VO.Connection.OutputConnection.TORRELIOLinkComponentVO { OutputConnection = file });
+                    job.TORRELIOLinkComponent = links;
+                    jobs.InsertTorrelioJob(job, false);
+                    // saved twice, as the console saves it first (its bounds on the service's defaults), then unchanged
+                    var rows = new System.Collections.Generic.List<string>();
+                    for (var save = 0; save < 2; save++)
+                        using (var main = OpenScreen("nddjob.dataentry"))
+                        {
+                            SelectGroup(Screen(main), "expTORRELIOJob", group);
+                            WhenOpens<Form>(dialog =>
+                            {
+                                Assert.Equal(job.jobName, Field<UltraTextEditor>(dialog, "txtName").Text);
+                                Saved(Field<UltraButton>(dialog, "btnSave"));
+                            });
+                            Edit(main, grid, job.jobName);
+                            rows.Add(JobRow(job.id));
+                        }
+                    Assert.Equal(rows[0], rows[1]);
+                }
+            }
+
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Entry").Dispose();
+            var entry = new JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryCTeJobVO { jobName = tag + "entry", InputConnection = Input("entry"), JobKey = tag.Substring(4) + "en" };
+            entry.XMLConfig.ConfirmationERPDirectory = "";
+            jobs.InsertTorrelioEntryJob(entry);
+            using (var main = OpenScreen("nddjob.dataentry"))
+            {
+                SelectGroup(Screen(main), "expTORRELIOJob", "entryctejob");
+                WhenOpens<JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe.TORRELIOEntryCTeJobDialog>(dialog =>
+                    Assert.Equal(entry.jobName, Field<UltraTextEditor>(dialog, "txtName").Text));
+                // a failure to open shows a message box, answered
+                ConsoleScreen.Answering(() => Edit(main, "entryCteGrid", entry.jobName));
+            }
+        }
+
         /// <summary>The dialog's Save, pressed as the user does once it is on.</summary>
         private static void Saved(UltraButton save)
         {
@@ -708,7 +830,8 @@ namespace JalvaTec.Tests
         }
 
         // G20: the database maintenance screen, opened through the main window's item handler (as its redirect does) on
-        // this database, lists the Cold databases of the compiled Cold connections the database holds.
+        // this database, lists the Cold databases of the compiled Cold connections the database holds; its choices of
+        // database and run time enable what they need.
         [Fact]
         public void G20_DbMaintenance_OpenedThroughTheItemHandler_ListsTheColdDatabases()
         {
@@ -724,6 +847,16 @@ namespace JalvaTec.Tests
                 var databases = Field<Infragistics.Win.UltraWinGrid.UltraCombo>(screen, "cmbDataBase").Rows.Select(r => Convert.ToString(r.GetCellValue("database"))).ToList();
                 Assert.Equal("Todas", databases[0]);
                 Assert.Contains(name, databases);
+
+                // the run-time choice and each database choice are apart: choosing the processing database disables the
+                // Cold combos, choosing Cold enables them, choosing a scheduled run enables its date
+                var combos = new[] { "cmbDataBase", "cmbAgDatabase" }.Select(c => Field<Infragistics.Win.UltraWinGrid.UltraCombo>(screen, c)).ToList();
+                foreach (var choice in new[] { "rdbProcessamento", "rdbAgProcessmento" })
+                    Field<RadioButton>(screen, choice).Checked = true;
+                Assert.False(combos.Any(c => c.Enabled));
+                foreach (var choice in new[] { "rdbCold", "rdbAgCold", "rdbExecuteOn" })
+                    Field<RadioButton>(screen, choice).Checked = true;
+                Assert.True(combos.All(c => c.Enabled) && Field<RadioButton>(screen, "rdbCold").Checked && Field<UltraDateTimeEditor>(screen, "cmbDateExecute").Enabled);
             }
         }
     }

@@ -149,7 +149,7 @@ namespace JalvaTec.Tests
         }
 
         /// <summary>A CNPJ of this run, its two check digits computed.</summary>
-        private static string Cnpj()
+        internal static string Cnpj()
         {
             var digits = (new Random().Next(10000000, 99999999) + "0001").Select(c => c - '0').ToList();
             foreach (var weights in new[] { new[] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 }, new[] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 } })

@@ -91,5 +91,22 @@ namespace JalvaTec.Tests
             var sameDomain = new AuthenticationVO { Name = "test-other", Kind = AuthenticationKind.ActiveDirectory, AdDomain = "corp.example" };
             Assert.Throws<BusinessException>(() => service.CheckAuthentication(sameDomain));
         }
+
+        // M1's user grid in data-center mode (RegConfig.IsDataCenter) lists the users of the signed-in user's groups: on
+        // MariaDB it pages too, one user a page in name order.
+        [Fact]
+        public void M1_DataCenterUserGrid_PagesTheUsersOfTheGroups()
+        {
+            var users = (JalvaTec.Services.Business.User.IUserService)JalvaTec.Services.Business.ConnectorServiceFactory.Instance.GetService(JalvaTec.Services.Business.ServiceConst.User);
+            var tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var members = new[] { "m1a" + tag, "m1b" + tag }.Select(name => new JalvaTec.Services.Business.User.EndUserVO { Name = name, Email = name + "@example.com",
+                Password = "s3cret", PasswdConf = "s3cret", Kind = JalvaTec.eForms.Services.Business.User.UserComponentKindEnum.User }).ToList();
+            members.ForEach(users.InsertUser);
+            users.InsertUser(new JalvaTec.Services.Business.User.UserGroupVO { Name = "m1group" + tag, GroupComponents = members.Cast<JalvaTec.Services.Business.User.UserComponent>().ToList() });
+            var group = Convert.ToInt32(users.FindAllGroups().Tables[0].Rows.Cast<System.Data.DataRow>().Single(r => r.ItemArray.Contains("m1group" + tag))["ID"]);
+
+            var pages = new[] { 1, 2 }.Select(page => users.FindAllUserPagingDC("", " NAME ", page, 1, new System.Collections.Generic.List<int> { group }).Single().Name);
+            Assert.Equal(members.Select(m => m.Name), pages);
+        }
     }
 }

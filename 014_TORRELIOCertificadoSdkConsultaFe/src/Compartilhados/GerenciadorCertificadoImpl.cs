@@ -41,7 +41,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Compartilhados
                 string senha;
                 try
                 {
-                    pfx = _criptografiaAES.DecryptBytes(Convert.FromBase64String(certificado.CertificadoCriptografado));
+                    pfx = SemPreenchimento(_criptografiaAES.DecryptBytes(Convert.FromBase64String(certificado.CertificadoCriptografado)));
                     senha = _criptografiaAES.DecryptString(certificado.Senha);
                     certificado.CertificadoX509 = new X509Certificate2(pfx, senha, X509KeyStorageFlags.Exportable);
                 }
@@ -60,6 +60,23 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Compartilhados
                 certificado.CertificadoX509 = null;
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The PFX without the zeros the AES padding leaves after it (Mono reads no PFX with bytes after its DER
+        /// sequence): the length its outer SEQUENCE gives, in short or long form.
+        /// </summary>
+        private static byte[] SemPreenchimento(byte[] pfx)
+        {
+            int tamanho = pfx[1] & 0x7F, inicio = 2;
+            if (pfx[1] > 0x80)
+            {
+                inicio += tamanho;
+                tamanho = 0;
+                for (int i = 2; i < inicio; i++)
+                    tamanho = tamanho << 8 | pfx[i];
+            }
+            return inicio + tamanho < pfx.Length ? pfx.AsSpan(0, inicio + tamanho).ToArray() : pfx;
         }
 
         /// <summary>

@@ -100,6 +100,9 @@ namespace JalvaTec.Security
                 ?? certificates.FirstOrDefault(c => c.Nome == identifier || c.NomeAmigavel == identifier || c.Id.ToString() == identifier);
             if (found != null && onlyActive && !found.Ativo)
                 return null;
+            // The API's list carries no certificate itself: the API gives it by its CNPJ.
+            if (found != null && found.CertificadoX509 == null)
+                return _consulta.ConsultarCertificadoPorCnpjSync(found.Cnpj)?.RespostaSdk?.CertificadoX509;
             return found?.CertificadoX509;
         }
 

@@ -1492,6 +1492,7 @@ namespace JalvaTec.Services.DAO.Core
             else
             {
                 sql = @"select ID, NAME FROM TBUSER where id in(select distinct USERID from TBUSERGROUP where GROUPID in({3})){1} order by {0} {2}";
+                if (DatabaseContext.Instance.Provider is ConnectorMySqlProvider) sqlPageControl = @" LIMIT {0}FIRSTROW, {0}PAGESIZE ";
             }
 
             DataBaseParameters dbParams = new DataBaseParameters(dbProvider);
@@ -1507,6 +1508,7 @@ namespace JalvaTec.Services.DAO.Core
             sqlFormatado = String.Format(sqlFormatado, dbProvider.DBParameterPrefix());
             dbParams.Add("CURRENTPAGE", page);
             dbParams.Add("PAGESIZE", pageSize);
+            if (DatabaseContext.Instance.Provider is ConnectorMySqlProvider) dbParams.Add("FIRSTROW", (page - 1) * pageSize);
 
             DataSet dsResultado = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sqlFormatado, dbParams);
             List<EndUserVO> resultado = new List<EndUserVO>();

@@ -257,6 +257,56 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             set
             {
                 this._cold = value;
+
+                // A stored connection shows its values; setting keeps the filling from counting as the user's edits.
+                if (value.id > 0)
+                {
+                    this.setting = true;
+                    this.txtId.Text = value.id.ToString();
+                    this.txtName.Value = value.name;
+                    this.txtWebService.Value = value.webServiceAddress;
+                    this.txttablename.Value = value.tablename;
+                    this.NometabelaAtual = value.tablename;
+                    this.DatabaseConnection = value.databaseConnection;
+                    this._provider = value.providerKind;
+                    this.txtConnection.Text = this.MaskPassword(value.databaseConnection ?? string.Empty);
+                    this.WSDatabaseConnection = value.WSDatabaseConnection;
+                    this._providerWS = value.WSProviderKind;
+                    this.txtWSConnection.Text = this.MaskPassword(value.WSDatabaseConnection ?? string.Empty);
+                    this.XmlReturned = value.metadataFile;
+                    this.txtformid.Value = value.formid;
+                    this.txtBiInputPath.Value = value.BiDestinationFiles;
+                    this.chkStoreNullifyDocs.Checked = value.StoreNullifyDocs;
+                    if (value.ExportFileFormat != null)
+                    {
+                        this.cmbExporFileFormat.Value = value.ExportFileFormat.Id;
+                    }
+
+                    var docs = value.coldConfigXml.directoryDocsGeneratorConfig ?? new DirectoryDocsGeneratorConfig();
+                    this.chkGeneratePdfXml.Checked = docs.UseDirecotryDocsGenerator;
+                    this.txtXmlPdfDirectory.Text = docs.DocsSaveDirectory;
+                    this.chkSaveFilesHierarchically.Checked = docs.SaveFilesHierarchically;
+                    this.chkSaveDocsInEventFolder.Checked = docs.SaveDocsInEventFolder;
+                    this.chkUseDocKeyAsFileName.Checked = docs.UseDocKeyAsFileName;
+                    this.chkDanfeDacteDamfdfe.Checked = docs.PdfConfig.DanfeDacteDamdfe;
+                    this.chkDocsAssociated.Checked = docs.PdfConfig.DocsAssociated;
+                    this.chkSimplifiedNamespace.Checked = docs.XmlConfig.SimplifiedNamespace;
+                    this.chkProc.Checked = docs.XmlConfig.Proc;
+                    this.chkForbidden.Checked = docs.XmlConfig.Forbidden;
+                    this.chkCanc.Checked = docs.XmlConfig.Canc;
+                    this.chkEvent.Checked = docs.XmlConfig.Event;
+                    this.chkNullify.Checked = docs.XmlConfig.Nullify;
+                    this.chkFillEmailRecipientAutomatic.Checked = value.coldConfigXml.OtherConfig.FillEmailRecipientAutomatic;
+                    this.chkStoreDeliveryReceiptImage.Checked = value.coldConfigXml.OtherConfig.StoreDeliveryReceiptImage;
+                    if (!string.IsNullOrEmpty(value.metadataFile))
+                    {
+                        this._coldmetadata.LoadFields(value.metadataFile);
+                        this.LoadCSVReportConfig();
+                    }
+
+                    this.setting = false;
+                    this.DoOperation();
+                }
             }
         }
 

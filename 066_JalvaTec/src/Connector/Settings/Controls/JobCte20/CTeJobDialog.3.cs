@@ -387,18 +387,18 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 dtEncodeCompactType.Rows.Add(new object[] { "3", "Unicode" });
                 dtEncodeCompactType.Rows.Add(new object[] { "1", "UTF-8" });
 
-                // The numbers set here are row keys, not enum values. None and UTF8NON both
-                // pick row "1" (UTF-8), and the UTF8 value picks row "2" (Default). Any case not
-                // listed leaves the combo unchanged.
+                // The row keys are the enum values the save stores. None and UTF8NON also pick
+                // row "1" (UTF-8). Any case not listed leaves the combo unchanged.
                 switch (_job.EncodeType)
                 {
                     case JobEncodeType.None:
                         cmbEncodeType.Value = 1;
                         break;
                     case JobEncodeType.UTF8NON:
+                    case JobEncodeType.UTF8:
                         cmbEncodeType.Value = 1;
                         break;
-                    case JobEncodeType.UTF8:
+                    case JobEncodeType.Default:
                         cmbEncodeType.Value = 2;
                         break;
                     case JobEncodeType.Unicode:

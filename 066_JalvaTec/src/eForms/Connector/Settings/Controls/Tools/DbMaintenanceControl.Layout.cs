@@ -631,6 +631,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             this.btnCancelSelecteds.Click += this.btnCancelSelecteds_Click;
             this.gridSchedules.DoubleClickRow += this.gridSchedules_DoubleClickRow;
             this.cmbDataBase.ValueChanged += this.cmbDataBase_ValueChanged;
+            this.cmbAgDatabase.ValueChanged += this.cmbAgDataBase_ValueChanged;
+            this.rdbExecuteOn.CheckedChanged += this.rdb_CheckedChanged;
+            this.rdbExecuteNow.CheckedChanged += this.rdb_CheckedChanged;
+            this.rdbGenerateScript.CheckedChanged += this.rdb_CheckedChanged;
+            this.rdbProcessamento.CheckedChanged += this.table_CheckChanged;
+            this.rdbCold.CheckedChanged += this.table_CheckChanged;
+            this.rdbAgProcessmento.CheckedChanged += this.tableAg_CheckChanged;
+            this.rdbAgCold.CheckedChanged += this.tableAg_CheckChanged;
             this.btnSave.Click += this.btnSave_Click;
             this.btnUpdateScripts.Click += this.btnUpdateScripts_Click;
             this.ultraTabControl1.SelectedTabChanged += this.ultraTabControl1_SelectedTabChanged;
@@ -662,6 +670,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             this.ultraTabPageControl11.Leave += this.ultraTabPageControl11_Leave;
             this.chkEnableInputCleaningConfig.CheckedChanged += this.chkEnableInputCleaningConfig_CheckedChanged;
             this.gridConnections.DoubleClickRow += this.gridConnections_DoubleClickRow;
+            // each set of radio buttons is a choice of its own (radio buttons of one container exclude each other)
+            System.Windows.Forms.Control Choice(params System.Windows.Forms.Control[] buttons)
+            {
+                var choice = new System.Windows.Forms.FlowLayoutPanel { AutoSize = true };
+                choice.Controls.AddRange(buttons);
+                return choice;
+            }
             var layout = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill, AutoScroll = true };
             layout.Controls.AddRange(new System.Windows.Forms.Control[] {
                 this.ultraGroupBox22,
@@ -678,17 +693,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 this.groupActions,
                 this.button1,
                 this.cmbDateExecute,
-                this.rdbExecuteOn,
-                this.rdbExecuteNow,
-                this.rdbGenerateScript,
+                Choice(this.rdbExecuteOn, this.rdbExecuteNow, this.rdbGenerateScript),
                 this.groupPendentIndex,
                 this.cmbDataBase,
                 this.ultraLabel1,
                 this.toolStripInv,
                 this.gridIndexes,
                 this.btnSearch,
-                this.rdbProcessamento,
-                this.rdbCold,
+                Choice(this.rdbProcessamento, this.rdbCold),
                 this.ultraGroupBox2,
                 this.btnCancelSelecteds,
                 this.ultraGroupBox1,
@@ -697,8 +709,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 this.toolStrip1,
                 this.gridSchedules,
                 this.btnAgSearch,
-                this.rdbAgProcessmento,
-                this.rdbAgCold,
+                Choice(this.rdbAgProcessmento, this.rdbAgCold),
                 this.ultraLabel7,
                 this.ultraLabel6,
                 this.ultraLabel5,
