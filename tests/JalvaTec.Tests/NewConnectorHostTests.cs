@@ -47,11 +47,13 @@ namespace JalvaTec.Tests
         {
             public readonly string Input, Forms, Erp;
             private readonly string _dir = Path.Combine(Path.GetTempPath(), "newconnector-" + Guid.NewGuid().ToString("N"));
-            private readonly SefazServer _sefaz;
-            private readonly Process _process;
+            private readonly string _sefazUrl;
+            private SefazServer _sefaz;
+            private Process _process;
             private readonly List<int> _executors = new List<int>();
-            public readonly StringBuilder Errors = new StringBuilder();
+            public readonly StringBuilder Errors = new StringBuilder(), Recovery = new StringBuilder();
             public long JobId;
+            private string _executor;
 
             public Host()
             {
@@ -63,9 +65,9 @@ namespace JalvaTec.Tests
                 TestCertificate.InstallInMy(_dir, cert);
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
-                var sefaz = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+                _sefazUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
                 probe.Stop();
-                _sefaz = SefazServer.Start(sefaz);
+                _sefaz = SefazServer.Start(_sefazUrl);
 
                 // The Connector key as the eForms fixture writes it (the host reads it too; other runs may have changed it).
                 using (var key = Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec\eForms\Connector"))
@@ -77,19 +79,44 @@ namespace JalvaTec.Tests
                 RegisterProviders.RegisterAllProviders();
                 DatabaseContext.Instance = null;
                 GeneralSettings.Instance.Load();
-                Rows(cert, sefaz);
+                Rows(cert, _sefazUrl);
+                Start();
+            }
 
+            private void Start()
+            {
                 string bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "../../../../..", "015_JalvaTeceFormsNewCoreBusiness/Service/bin/Debug/net48"));
                 var start = new ProcessStartInfo("mono", "/usr/lib/mono/4.5/mono-service.exe -l:" + Path.Combine(_dir, "host.lock") + " -d:" + bin + " JalvaTec.eForms.New.Connector.Service.exe")
                     { UseShellExecute = false, WorkingDirectory = bin, RedirectStandardOutput = true, RedirectStandardError = true };
                 start.EnvironmentVariables["MONO_IOMAP"] = "all";
                 _process = Process.Start(start);
                 // Only the errors are kept (the engine logs every SQL statement).
-                DataReceivedEventHandler keep = (s, e) => { if (e.Data != null && Regex.IsMatch(e.Data, " (ERROR|FATAL) ")) lock (Errors) Errors.AppendLine(e.Data); };
+                DataReceivedEventHandler keep = (s, e) =>
+                {
+                    if (e.Data != null && Regex.IsMatch(e.Data, " (ERROR|FATAL) ")) lock (Errors) Errors.AppendLine(e.Data);
+                    if (e.Data != null && e.Data.Contains("executor " + _executor + " finalizada")) lock (Recovery) Recovery.AppendLine(e.Data);
+                };
                 _process.OutputDataReceived += keep;
                 _process.ErrorDataReceived += keep;
                 _process.BeginOutputReadLine();
                 _process.BeginErrorReadLine();
+            }
+
+            /// <summary>Stops the host and starts it again; Recovery keeps the new start's end of recovery.</summary>
+            public void Restart()
+            {
+                _process.Kill();
+                _process.WaitForExit(10000);
+                File.Delete(Path.Combine(_dir, "host.lock"));
+                lock (Recovery) Recovery.Clear();
+                Start();
+            }
+
+            /// <summary>The SEFAZ stand-in stops answering at the connection's address, or answers there again.</summary>
+            public void Sefaz(bool answers)
+            {
+                if (answers) _sefaz = SefazServer.Start(_sefazUrl);
+                else _sefaz.Dispose();
             }
 
             /// <summary>The console's rows, through its services (as its connection, job, executor and instance screens save them).</summary>
@@ -128,6 +155,7 @@ namespace JalvaTec.Tests
                 var executor = new JalvaTec.eForms.VO.ThreadJob.ThreadTORRELIOJobVO { name = "newconnector " + tag, jobPriority = 2, VersionDll = "2.0",
                     TorrelioJobs = new List<JalvaTec.eForms.VO.Job.TorrelioJobVO> { job } };
                 threads.InsertThreadTORRELIOJob(executor);
+                _executor = executor.name;
                 executor = threads.GetNewThreadTORRELIOJob().Find(t => t.name == executor.name);
                 var events = new JalvaTec.eForms.VO.EventsExecutor.EventsExecutorVO { name = "newconnector evt " + tag, jobPriority = 2, VersionDll = "2.0",
                     TorrelioJobs = new List<JalvaTec.eForms.VO.Job.TorrelioJobVO> { job } };
@@ -150,18 +178,21 @@ namespace JalvaTec.Tests
             }
         }
 
-        private static object Scalar(string sql)
+        private static object Scalar(string sql, params object[] values)
         {
             using (var connection = new MySqlConnection(ServicesFixture.ConnectionString + ";Pooling=false"))
             {
                 connection.Open();
-                return new MySqlCommand(sql, connection).ExecuteScalar();
+                var command = new MySqlCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                return command.ExecuteScalar();
             }
         }
 
-        private long Count(string where)
+        private long Count(string where, params object[] values)
         {
-            return Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS S JOIN TBLOGDOCUMENT L ON L.LOGDOCID = S.LOGDOCID WHERE L.JOBID = " + _host.JobId + " AND " + where));
+            return Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBLOGDOCUMENTSTATUS S JOIN TBLOGDOCUMENT L ON L.LOGDOCID = S.LOGDOCID WHERE L.JOBID = " + _host.JobId + " AND " + where, values));
         }
 
         private bool WaitFor(Func<bool> condition, int seconds = 120)
@@ -196,11 +227,18 @@ namespace JalvaTec.Tests
                 + "</infModal></infCTeNorm></infCte></CTe>";
         }
 
-        /// <summary>Drops a CT-e into the job folder and waits for its authorisation; gives its key.</summary>
-        private string Authorised()
+        /// <summary>Drops a CT-e into the job folder; gives its key.</summary>
+        private string Dropped()
         {
             string key;
             File.WriteAllText(Path.Combine(_host.Input, "cte-" + Guid.NewGuid().ToString("N") + ".xml"), CTe(out key));
+            return key;
+        }
+
+        /// <summary>Waits for the authorisation of the CT-e dropped (a new one by default); gives its key.</summary>
+        private string Authorised(string key = null)
+        {
+            key = key ?? Dropped();
             Assert.True(WaitFor(() => Count("L.ACCESSKEY = '" + key + "' AND S.KIND = " + (int)Status.Authorized + " AND S.CSTAT = 100") == 1), "not authorised: " + key + _host.Errors);
             return key;
         }
@@ -276,6 +314,34 @@ namespace JalvaTec.Tests
             // The print as the impression control reports it.
             Scalar("INSERT INTO TBLOGDOCUMENTPRINTED (LOGDOCID, PRINTEDSTATUS, PRINTEDDATE) VALUES (" + logDoc + ", 1, NOW())");
             Assert.True(WaitFor(() => Count("L.ACCESSKEY = '" + key + "' AND S.KIND = " + (int)Status.Printed) == 1), "print not stored" + _host.Errors);
+        }
+
+        // N1 while the SEFAZ is away: the send of a CT-e fails (nothing answers at the connection's address) and its batch
+        // waits in the pending-batch manager, which sends it again until the stand-in answers there and authorises it.
+        [Fact]
+        public void N1_ACTeWhoseSendFailsWhileTheSefazIsAway_IsAuthorisedOnceItAnswersAgain()
+        {
+            _host.Sefaz(false);
+            var key = Dropped();
+            Assert.True(WaitFor(() => _host.Errors.ToString().Contains("ConnectFailure"), 60), "no send failed" + _host.Errors);
+            _host.Sefaz(true);
+            Authorised(key);
+        }
+
+        // N3 across a restart: the print confirmations pending when the host stops are recovered when it starts again
+        // (its recovery ends without error), and a print the impression control reports afterwards is stored.
+        [Fact]
+        public void N3_PrintConfirmationsPendingAtARestart_AreRecovered_AndAPrintReportedAfterwardsStored()
+        {
+            var keys = new[] { Authorised(), Authorised() };
+            foreach (var key in keys)
+                Assert.True(WaitFor(() => Convert.ToInt64(Scalar("SELECT COUNT(*) FROM TBPROCESS P JOIN TBLOGDOCUMENT L ON L.LOGDOCID = P.LOGDOCID WHERE L.ACCESSKEY = @p0 AND P.KIND = @p1"
+                    + " AND P.PROCESSSTATUS = @p2", key, (int)Kind.FormsReceive, (int)ProcessStatus.NotProcessed)) == 1, 60), "no print confirmation pending" + _host.Errors);
+            _host.Restart();
+            Assert.True(WaitFor(() => _host.Recovery.ToString().Contains("finalizada com sucesso")), _host.Recovery + _host.Errors.ToString());
+
+            Scalar("INSERT INTO TBLOGDOCUMENTPRINTED (LOGDOCID, PRINTEDSTATUS, PRINTEDDATE) SELECT LOGDOCID, 1, NOW() FROM TBLOGDOCUMENT WHERE ACCESSKEY = @p0", keys[0]);
+            Assert.True(WaitFor(() => Count("L.ACCESSKEY = @p0 AND S.KIND = @p1", keys[0], (int)Status.Printed) == 1), "print not stored" + _host.Errors);
         }
 
         // The host answers the monitor's remote control (RemotingImpl) on the instance's port (the seed's New Connector

@@ -209,8 +209,10 @@ namespace JalvaTec.eForms.New.Core.Business.Constants
                     case ProcessorEnum.Forms: case ProcessorEnum.Print: case ProcessorEnum.CTeProcessor:
                     case ProcessorEnum.FormsBatchSend:
                         return FormsBatchSendProcessor;
-                    // A batch the SEFAZ didn't take is sent again by the contingency processor.
+                    // A batch the SEFAZ didn't take is sent again by the contingency processor (the pending-batch
+                    // manager asks for it as CTeSendBatchData, the executor's recovery as EletronicSendProcessorSVCAN).
                     case ProcessorEnum.CTeContingency: case ProcessorEnum.CTeContingencySendPendingBatch:
+                    case ProcessorEnum.CTeSendBatchData: case ProcessorEnum.EletronicSendProcessorSVCAN:
                         return CTeContingencyProcessor;
                     case ProcessorEnum.ColdUpdateRelated:
                         return ColdUpdateRelatedProcessor;

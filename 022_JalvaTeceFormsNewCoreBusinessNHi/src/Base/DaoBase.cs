@@ -10,9 +10,10 @@ namespace JalvaTec.eForms.New.Core.DAO
     /// <summary>
     /// Base of the NHibernate DAOs: the session factory is set by the context (SessionFactory), and
     /// every call works in the session bound to the current thread (a SessionScope), or a new one.
-    /// The thread keeps the session it last took until it takes the next: NHibernate's LINQ queries
-    /// refer to their session only weakly, and a new one nothing else holds could be collected
-    /// under them ("Session has already been garbage collected").
+    /// Outside a scope the thread keeps the session it last took, and takes it again while it holds
+    /// nothing yet: NHibernate's LINQ queries refer to their session only weakly, so the sources of
+    /// one query (a join) share a session that is not collected under them ("Session has already
+    /// been garbage collected").
     /// </summary>
     public abstract class DaoBase<T> : HibernateDaoSupport, IDaoBase<T> where T : class
     {
@@ -21,7 +22,13 @@ namespace JalvaTec.eForms.New.Core.DAO
 
         protected ISession CurrentSession
         {
-            get { return _lastSession = SessionFactoryUtils.GetSession(SessionFactory, true); }
+            get
+            {
+                if (_lastSession == null || !_lastSession.IsOpen || _lastSession.SessionFactory != SessionFactory
+                    || _lastSession.Statistics.EntityCount > 0 || new SessionScope(SessionFactory, false).IsOpen)
+                    _lastSession = SessionFactoryUtils.GetSession(SessionFactory, true);
+                return _lastSession;
+            }
         }
 
         protected ISession Session

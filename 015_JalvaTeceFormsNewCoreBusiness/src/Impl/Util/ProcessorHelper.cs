@@ -378,7 +378,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             OutputConnectionType connType;
 
             //CONVERTER CTE
-            if (type.IsEqualsAny(ProcessorEnum.IMPRESSION_CTE, ProcessorEnum.IMPRESSION_CTE_EPEC, ProcessorEnum.IMPRESSION_CTE_FSDA, ProcessorEnum.IMPRESSION_CTE_SVC,
+            if (type.IsEqualsAny(ProcessorEnum.CTeSend, ProcessorEnum.IMPRESSION_CTE, ProcessorEnum.IMPRESSION_CTE_EPEC, ProcessorEnum.IMPRESSION_CTE_FSDA, ProcessorEnum.IMPRESSION_CTE_SVC,
                 ProcessorEnum.ECAC_REQUEST_CTE, ProcessorEnum.ECAC_STATUS_GENERATION_CTE, ProcessorEnum.ECAC_STATUS_INUTILIZED_CTE,
                 ProcessorEnum.ECAC_REQUEST_CTE_DATA, ProcessorEnum.IMPRESSION_CTE_OS))
             {

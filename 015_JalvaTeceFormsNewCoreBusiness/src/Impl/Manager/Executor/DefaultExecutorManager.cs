@@ -553,17 +553,23 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
         {
             pendingProcess.ForEach(processvo =>
             {
+                processvo.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() =>
+                    _pool.ProcessDataService.GetById(processvo.ProcessDataId));
+
                 ReceivePrintProcessorDTO proc = _processorHelper.CreateDefaultProcessorDTOByProcess<ReceivePrintProcessorDTO>(processvo, _queueManager);
 
                 proc.EpecFileName = processvo.ProcessData.ProcessFileName;
                 proc.PrintDate = DateTime.Now;
                 proc.AwaitingConfirmationKind = processvo.Kind;
+                proc.Kind = GetPrintStatusKind(processvo);
+                proc.StartDate = processvo.StartDate;
+                proc.FileIntegration = (job as TorrelioEletronicJobVO)?.FileIntegration;
+                proc.Integration = (job as TorrelioEletronicJobVO)?.Integration;
 
                 GetFormsConnectionIDandDestAddress(job, proc);
 
-                IProcessor processor = (IProcessor)SpringContextManager.Instance.GetObject(
-                                        SpringObjectsConstants.GetProcessorNameByType(ProcessorEnum.FormsReceive, job));
-                _queueManager.ReceiveQueue.Enqueue(processor);
+                // Print confirmations go to the print control, as the forms batch send hands them on.
+                ((IPrintControlManager)SpringContextManager.Instance.GetObject("PrintControlManager")).AddPrintJob(proc);
             });
         }
 
