@@ -569,7 +569,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor
                 GetFormsConnectionIDandDestAddress(job, proc);
 
                 // Print confirmations go to the print control, as the forms batch send hands them on.
-                ((IPrintControlManager)SpringContextManager.Instance.GetObject("PrintControlManager")).AddPrintJob(proc);
+                ((IPrintControlManager)SpringContextManager.Instance.GetObject(SpringObjectsConstants.PrintControlManager)).AddPrintJob(proc);
             });
         }
 

@@ -392,8 +392,6 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 switch (_job.EncodeType)
                 {
                     case JobEncodeType.None:
-                        cmbEncodeType.Value = 1;
-                        break;
                     case JobEncodeType.UTF8NON:
                     case JobEncodeType.UTF8:
                         cmbEncodeType.Value = 1;
