@@ -64,10 +64,13 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Compartilhados
 
         /// <summary>
         /// The PFX without the zeros the AES padding leaves after it (Mono reads no PFX with bytes after its DER
-        /// sequence): the length its outer SEQUENCE gives, in short or long form.
+        /// sequence): the length its outer SEQUENCE gives, in short or long form; one of indefinite length (BER 0x80)
+        /// stays as it is.
         /// </summary>
         private static byte[] SemPreenchimento(byte[] pfx)
         {
+            if (pfx[1] == 0x80)
+                return pfx;
             int tamanho = pfx[1] & 0x7F, inicio = 2;
             if (pfx[1] > 0x80)
             {
