@@ -317,7 +317,8 @@ namespace JalvaTec.Tests
         }
 
         // N1 while the SEFAZ is away: the send of a CT-e fails (nothing answers at the connection's address) and its batch
-        // waits in the pending-batch manager, which sends it again until the stand-in answers there and authorises it.
+        // waits in the pending-batch manager, which sends it again until the stand-in answers there and authorises it; its
+        // print batch then lands in the Forms folder, as N3's do.
         [Fact]
         public void N1_ACTeWhoseSendFailsWhileTheSefazIsAway_IsAuthorisedOnceItAnswersAgain()
         {
@@ -326,6 +327,7 @@ namespace JalvaTec.Tests
             Assert.True(WaitFor(() => _host.Errors.ToString().Contains("ConnectFailure"), 60), "no send failed" + _host.Errors);
             _host.Sefaz(true);
             Authorised(key);
+            Assert.True(WaitFor(() => Directory.Exists(_host.Forms) && Directory.GetFiles(_host.Forms, "*CTe" + key + "@newconnector-printer@*").Length == 1, 60), "nothing printed" + _host.Errors);
         }
 
         // N3 across a restart: the print confirmations pending when the host stops are recovered when it starts again

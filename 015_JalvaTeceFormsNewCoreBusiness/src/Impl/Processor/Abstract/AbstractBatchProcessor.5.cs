@@ -259,7 +259,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     if (formsConnection.PrintDirect)
                     {
                       string destinationFileName = string.Empty;
-                      var formsProcessorDTO = (FormsProcessorDTO)_processorHelper.GetFormsProcessorDTO(this, formsConnection, ref destinationFileName, true, _xmlHelperCTe.IsCTeContingencyEmis(_processor.TpEmis));
+                      var formsProcessorDTO = (FormsProcessorDTO)_processorHelper.GetFormsProcessorDTO(_processor, formsConnection, ref destinationFileName, true, _xmlHelperCTe.IsCTeContingencyEmis(_processor.TpEmis), false);
 
                       if (formsProcessorDTO != null)
                       {
