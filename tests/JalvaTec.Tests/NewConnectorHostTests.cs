@@ -243,6 +243,12 @@ namespace JalvaTec.Tests
             return key;
         }
 
+        /// <summary>Waits for the CT-e's print batch (the job's printer between '@') in the local Forms connection's folder.</summary>
+        private void Printed(string key)
+        {
+            Assert.True(WaitFor(() => Directory.Exists(_host.Forms) && Directory.GetFiles(_host.Forms, "*CTe" + key + "@newconnector-printer@*").Length == 1, 60), "nothing printed" + _host.Errors);
+        }
+
         private static string Event(string key, string tpEvento, string detail)
         {
             return "<eventoCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"4.00\"><infEvento Id=\"ID" + tpEvento + key + "001\"><cOrgao>35</cOrgao><tpAmb>2</tpAmb>"
@@ -308,7 +314,7 @@ namespace JalvaTec.Tests
         public void N3_AuthorisedCTe_PrintBatchInTheFormsFolder_AndPrintStoredOnceReported()
         {
             var key = Authorised();
-            Assert.True(WaitFor(() => Directory.Exists(_host.Forms) && Directory.GetFiles(_host.Forms, "*CTe" + key + "@newconnector-printer@*").Length == 1, 60), "nothing printed" + _host.Errors);
+            Printed(key);
             var logDoc = Scalar("SELECT LOGDOCID FROM TBLOGDOCUMENT WHERE ACCESSKEY = '" + key + "'");
 
             // The print as the impression control reports it.
@@ -327,7 +333,7 @@ namespace JalvaTec.Tests
             Assert.True(WaitFor(() => _host.Errors.ToString().Contains("ConnectFailure"), 60), "no send failed" + _host.Errors);
             _host.Sefaz(true);
             Authorised(key);
-            Assert.True(WaitFor(() => Directory.Exists(_host.Forms) && Directory.GetFiles(_host.Forms, "*CTe" + key + "@newconnector-printer@*").Length == 1, 60), "nothing printed" + _host.Errors);
+            Printed(key);
         }
 
         // N3 across a restart: the print confirmations pending when the host stops are recovered when it starts again
