@@ -463,6 +463,7 @@ namespace JalvaTec.Mapper
 
 			for(int i = 0; i < dr.Length; i++)
 			{
+				if(dr[i]["dboxcolumn"].ToString() == String.Empty) continue;
 				// The chosen DBOX column becomes the element name. BindGrid reads it back as the
 				// table name when it matches attributes.
 				sbNewXML.Append("<" + dr[i]["dboxcolumn"].ToString() + ">");
