@@ -60,6 +60,7 @@ namespace JalvaTec.Mapper
 		public void setDocument(string FileText){
 			// Empty text leaves the grid unchanged.
 			if (FileText.Length > 0){
+				dsFile.Tables.Clear();
 				System.Data.DataTable dt = new DataTable();
 				dt.Columns.Add("value");
 				dt.Columns.Add("x",System.Type.GetType("System.Int32"));
@@ -170,12 +171,13 @@ namespace JalvaTec.Mapper
 				pointX2 = new Point(aWidth, j);
 				e.Graphics.DrawLine(pen , pointX1 , pointX2 );
 			}
+			pen.Dispose();
 
 			if (dsFile.Tables.Count > 0)
 			{
 				for (i=0; i<dsFile.Tables[0].Rows.Count;i++)
 				{
-					e.Graphics.DrawString(dsFile.Tables[0].Rows[i]["value"].ToString(),fontString, new SolidBrush(Color.Black), new PointF(int.Parse(dsFile.Tables[0].Rows[i]["x"].ToString())*13, int.Parse(dsFile.Tables[0].Rows[i]["y"].ToString())*15));
+					e.Graphics.DrawString(dsFile.Tables[0].Rows[i]["value"].ToString(),fontString, Brushes.Black, new PointF(int.Parse(dsFile.Tables[0].Rows[i]["x"].ToString())*13, int.Parse(dsFile.Tables[0].Rows[i]["y"].ToString())*15));
 				}
 			}
 
@@ -194,6 +196,10 @@ namespace JalvaTec.Mapper
 			// The columns are Int32, so the quoted numbers compare as integers; both ends are
 			// inclusive.
 			string filter = "y = '" + intLine.ToString() + "' AND x >= '" + intBegin.ToString() + "' AND x <= '" + intEnd.ToString() + "'";
+			if (dsFile.Tables.Count == 0)
+			{
+				return value;
+			}
 			DataRow[] drs = dsFile.Tables[0].Select (filter, order);
 
 			for (int i=0; i < drs.Length; i++)
