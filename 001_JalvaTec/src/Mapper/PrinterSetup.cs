@@ -256,7 +256,7 @@ namespace JalvaTec.Mapper
 		/// <summary>
 		/// Polls the printer's queue once a second and copies the spool file of the first job. The
 		/// printer is resumed and the form closed only after a copy succeeds. A failed parse or
-		/// copy is swallowed, and the loop tries again on the next pass with no delay.
+		/// copy is swallowed, and the loop tries again on the next pass after a one-second delay.
 		/// </summary>
 		private void CaptureJob()
 		{
@@ -283,7 +283,10 @@ namespace JalvaTec.Mapper
 						_PrinterName = PrinterName;
 						captured = true;
 					}
-					catch{}
+					catch
+					{
+						Thread.Sleep(1000);
+					}
 				}
 				else
 				{
