@@ -299,18 +299,18 @@ namespace JalvaTec.Mapper
             string line = string.Empty;
 
             // correção devido a possibilidade de algumas linhas ter quantidade de caracteres inferior a quantidade de colunas a serem apresentadas.
-            numeroDeColunas += numeroDeColunas;
+            int larguraLinha = numeroDeColunas + numeroDeColunas;
 
             // Code page 28591 is ISO-8859-1, a one-byte-per-character encoding, so each byte of
             // the print file becomes exactly one column. Each line is padded with spaces to
-            // numeroDeColunas, so a short line still has cells to drop fields on. For example,
+            // twice numeroDeColunas, so a short line still has cells to drop fields on. For example,
             // with a width of 160, a 70-character line gets 90 spaces.
             string xFile = string.Empty;
             using (StreamReader reader = new StreamReader(file, Encoding.GetEncoding(28591)))
             {
                 while ((line = reader.ReadLine()) != null)
                 {
-                    for (int x = line.Length; x < numeroDeColunas; x++)
+                    for (int x = line.Length; x < larguraLinha; x++)
                     {
                         line += " ";
                     }
