@@ -248,18 +248,18 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                                 c.""CNPJ"" AS ""CNPJEMPRESA""
                             FROM CERTIFICADO c
                             WHERE c.""CNPJ"" IS NOT NULL"));
-                // Each column is added only when ALL_TAB_COLUMNS does not already list it, so the
+                // Each column is added only when USER_TAB_COLUMNS does not already list it, so the
                 // block can be run again on a schema that has some of these columns. The names are
                 // compared in upper case because unquoted names are stored that way.
-                // ALL_TAB_COLUMNS covers every schema the user can see, so a table with the same
-                // name in another schema also counts as a match. The last two statements allow
+                // USER_TAB_COLUMNS covers only the current schema, so a table with the same
+                // name in another schema is not counted. The last two statements allow
                 // NULL in both CNPJ columns.
                 AddVersion(new CommandsVersion(4850, 99000)
                     .AddCommand(@"DECLARE
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE  TABLE_NAME = 'CERTIFICADO'
                                 AND COLUMN_NAME = 'CNPJSTR';
                               IF v_count = 0 THEN
@@ -270,7 +270,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE  TABLE_NAME = 'CERTIFICADO'
                                 AND COLUMN_NAME = 'CNPJBASE';
                               IF v_count = 0 THEN
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE TABLE_NAME = 'CERTIFICADO'
                                 AND COLUMN_NAME = 'CNPJORDEM';
                               IF v_count = 0 THEN
@@ -292,7 +292,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE TABLE_NAME = 'CERTIFICADO'
                                 AND COLUMN_NAME = 'CNPJDV';
                               IF v_count = 0 THEN
@@ -303,7 +303,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE TABLE_NAME = 'CERTIFICADOEMPRESA'
                                 AND COLUMN_NAME = 'CNPJEMPRESASTR';
                               IF v_count = 0 THEN
@@ -314,7 +314,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE  TABLE_NAME = 'CERTIFICADOEMPRESA'
                                 AND COLUMN_NAME = 'CNPJEMPRESABASE';
                               IF v_count = 0 THEN
@@ -325,7 +325,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE TABLE_NAME = 'CERTIFICADOEMPRESA'
                                 AND COLUMN_NAME = 'CNPJEMPRESAORDEM';
                               IF v_count = 0 THEN
@@ -336,7 +336,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               v_count NUMBER;
                             BEGIN
                               SELECT COUNT(*) INTO v_count
-                              FROM ALL_TAB_COLUMNS
+                              FROM USER_TAB_COLUMNS
                               WHERE TABLE_NAME = 'CERTIFICADOEMPRESA'
                                 AND COLUMN_NAME = 'CNPJEMPRESADV';
                               IF v_count = 0 THEN
@@ -344,7 +344,18 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdCommands
                               END IF;
                             END;")
                     .AddCommand(@"ALTER TABLE CERTIFICADOEMPRESA MODIFY (CNPJEMPRESA NULL)")
-                    .AddCommand(@"ALTER TABLE CERTIFICADO MODIFY (CNPJ NULL)"));
+                    .AddCommand(@"DECLARE
+                              v_count NUMBER;
+                            BEGIN
+                              SELECT COUNT(*) INTO v_count
+                              FROM USER_TAB_COLUMNS
+                              WHERE TABLE_NAME = 'CERTIFICADO'
+                                AND COLUMN_NAME = 'CNPJ'
+                                AND NULLABLE = 'N';
+                              IF v_count > 0 THEN
+                                EXECUTE IMMEDIATE 'ALTER TABLE CERTIFICADO MODIFY (CNPJ NULL)';
+                              END IF;
+                            END;"));
 
             }
         }
