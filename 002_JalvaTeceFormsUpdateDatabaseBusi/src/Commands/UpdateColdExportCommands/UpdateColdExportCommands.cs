@@ -121,8 +121,8 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdExportComma
                 // Each trigger fills the key from its sequence only when the insert leaves the key
                 // NULL, so callers may still supply an explicit id. With CACHE 20 and NOORDER, the
                 // keys are unique but can have gaps, for example after a restart drops cached
-                // values, so code must not rely on them being consecutive. The trigger statements
-                // are sent without a trailing semicolon after END. The requestid foreign-key
+                // values, so code must not rely on them being consecutive. Each trigger statement
+                // ends with the semicolon after END that the PL/SQL block needs. The requestid foreign-key
                 // column gets its own index, FK_TBREQUESTINSTANCE_1, and the status index is
                 // created last. The document foreign key uses the shortened name
                 // FK_tbRequestDoc_tbReqInstance.
@@ -156,7 +156,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdExportComma
                                 "  SELECT tbRequest_SEQ.NEXTVAL " +
                                 "INTO :new.requestId " +
                                 "FROM dual; " +
-                                "END")
+                                "END;")
                     .AddCommand(@"ALTER TRIGGER  tbRequest_BI ENABLE ")
                     .AddCommand("CREATE TABLE tbRequestInstance( " +
                                 "requestinstanceid number(20,0) NOT NULL ENABLE, " +
@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdExportComma
                                 "  SELECT tbRequestInstance_SEQ.NEXTVAL " +
                                 "INTO :new.requestInstanceId " +
                                 "FROM dual; " +
-                                "END")
+                                "END;")
                     .AddCommand(@" ALTER TRIGGER  tbRequestInstance_BI ENABLE")
                     .AddCommand("CREATE TABLE tbRequestDocument( " +
                                 "requestDocumentId number(20,0) NOT NULL ENABLE, " +
@@ -214,7 +214,7 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Commands.UpdateColdExportComma
                                 "  SELECT tbRequestDocument_SEQ.NEXTVAL " +
                                 "INTO :new.requestDocumentId " +
                                 "FROM dual; " +
-                                "END")
+                                "END;")
                     .AddCommand(@"ALTER TRIGGER tbRequestDocument_BI ENABLE")
                     .AddCommand(@"CREATE INDEX IX_TBREQUESTINSTANCE_1 ON TBREQUESTINSTANCE (requestInstanceStatus)"));
             }
