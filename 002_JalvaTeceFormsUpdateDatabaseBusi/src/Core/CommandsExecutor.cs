@@ -19,27 +19,28 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
         public static readonly int _timeout = 3600;
 
         /// <summary>
-        /// Runs the scripts for the selected versions in order of patch number, each command in its
-        /// own transaction. A failed command is recorded and the run goes on with the next one.
+        /// Runs the scripts for the selected versions in order of version and patch number, each
+        /// command in its own transaction. A failed command is recorded and the run goes on with the next one.
         /// </summary>
         public static ExecutionResultVO ExecuteCommands(UpdateDatabaseConfiguration updConfig, UpdateKindEnum kind, ILog _log)
         {
             string methodTag = uUtil.GetUpdateKindEnumDescription(kind);
             var result = new ExecutionResultVO();
+            IDbConnection conn = null;
+            IDbCommand command = null;
 
             try
             {
-                IDbConnection conn = null;
                 IDbTransaction trans = null;
 
                 conn = updConfig.CreateConnection();
                 conn.Open();
-                IDbCommand command = conn.CreateCommand();
+                command = conn.CreateCommand();
 
                 // Selects later patches of the current version, plus whole versions above the
-                // current one up to ToVersion. Sorting is by patch number only, so entries with
-                // equal patch numbers keep their list order.
-                foreach (CommandsVersion version in updConfig.ConnectorVersions.Where(x => (x.VersionNumber == updConfig.ActualVersion && x.PatchNumber > updConfig.ActualPatchVersion) || (x.VersionNumber > updConfig.ActualVersion && !(x.VersionNumber > updConfig.ToVersion))).OrderBy(x => x.PatchNumber))
+                // current one up to ToVersion. Sorting is by version number, then patch number, so
+                // entries with equal version and patch numbers keep their list order.
+                foreach (CommandsVersion version in updConfig.ConnectorVersions.Where(x => (x.VersionNumber == updConfig.ActualVersion && x.PatchNumber > updConfig.ActualPatchVersion) || (x.VersionNumber > updConfig.ActualVersion && !(x.VersionNumber > updConfig.ToVersion))).OrderBy(x => x.VersionNumber).ThenBy(x => x.PatchNumber))
                 {
                     _log.Debug($"{methodTag} - Executando comandos da versão {version.VersionNumber} patch {version.PatchNumber}");
                     var AnyError = false;
@@ -86,6 +87,18 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Core
                 _log.Error($"{methodTag} - Falha ao executar atualização. Detalhes: " + e.Message);
                 result.AddError(e.Message);
                 return result;
+            }
+            finally
+            {
+                if (command != null)
+                {
+                    command.Dispose();
+                }
+
+                if (conn != null)
+                {
+                    conn.Dispose();
+                }
             }
         }
 
