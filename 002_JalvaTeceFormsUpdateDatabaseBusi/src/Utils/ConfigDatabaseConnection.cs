@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using JalvaTec.Core.DAL;
 
 namespace JalvaTec.eForms.UpdateDatabase.Business.Utils
@@ -78,24 +79,24 @@ namespace JalvaTec.eForms.UpdateDatabase.Business.Utils
         /// </summary>
         public void SeparateConnectionStringFields()
         {
-            // For Firebird the whole string is lower-cased here, so parsed values, including the
-            // password, come out in lower case.
+            // For Firebird the "password;masterkey" form is normalised here, ignoring case, and
+            // parsed values keep their original case.
             if (Provider == DBProviders.Firebird)
             {
-                ConnectionString = ConnectionString.ToLower().Replace("password;masterkey", "password:masterkey");
+                ConnectionString = Regex.Replace(ConnectionString, "password;masterkey", "password:masterkey", RegexOptions.IgnoreCase);
             }
 
             var strCampos = ConnectionString.Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
 
             // A remote Firebird database is written as "server:path", and this flag controls how
             // the database value is split further down.
-            var remoto = Provider == DBProviders.Firebird && ConnectionString.ToLower().IndexOf("datasource:remote") > -1;
+            var remoto = Provider == DBProviders.Firebird && (ConnectionString.ToLower().IndexOf("datasource:remote") > -1 || ConnectionString.ToLower().IndexOf("datasource=remote") > -1);
 
             foreach (string stCampoValor in strCampos)
             {
                 // Pairs use '=', with ':' as the fallback. A field with neither separator leaves
                 // split[1] missing, and reading it throws.
-                string[] split = stCampoValor.Split(new char[] { '=' });
+                string[] split = stCampoValor.Split(new char[] { '=' }, 2);
                 if (split.Length == 1)
                 {
                     split = stCampoValor.Split(new char[] { ':' });
