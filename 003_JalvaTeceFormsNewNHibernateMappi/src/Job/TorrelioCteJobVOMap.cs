@@ -26,11 +26,11 @@ namespace JalvaTec.eForms.New.NHibernate.Mappings.Mappings.Job
 
             Map(x => x.CteFormularySettingsIdNullable).Column("FORMULARYSETTINGSID").Nullable();
 
-            Map(x => x.SVCConnectionIdNullable).Column("FORMULARYSETTINGSID").Nullable();
+            Map(x => x.SVCConnectionIdNullable).Column("SVCCONNECTIONID").Nullable();
 
-            Map(x => x.EmailAccountIdNullable).Column("FORMULARYSETTINGSID").Nullable();
+            Map(x => x.EmailAccountIdNullable).Column("B2BEMAILACCOUNTID").Nullable();
 
-            Map(x => x.EmailBodySubjectIdNullable).Column("FORMULARYSETTINGSID").Nullable();
+            Map(x => x.EmailBodySubjectIdNullable).Column("B2BBODYSUBJECTID").Nullable();
         }
     }
 }
