@@ -257,9 +257,10 @@ namespace JalvaTec.eForms.Utilities.Extensions
                     xml = xml.Remove(0, index);
                 }
 
-                // Turns "True" and "False" into lower case everywhere, including inside text
-                // values, so that they parse as xs:boolean.
-                xml = xml.Replace("True", "true").Replace("False", "false");
+                // Turns "True" and "False" into lower case only when they form a whole element or
+                // attribute value, so that they parse as xs:boolean.
+                xml = Regex.Replace(xml, @"(?<=[>""]\s*)True(?=\s*[<""])", "true");
+                xml = Regex.Replace(xml, @"(?<=[>""]\s*)False(?=\s*[<""])", "false");
                 var xmlFormat = new XmlSerializer(typeof(T));
 
                 var readerSettings = new System.Xml.XmlReaderSettings();
