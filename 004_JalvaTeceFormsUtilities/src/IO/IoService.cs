@@ -29,8 +29,7 @@ namespace JalvaTec.eForms.Utilities.IO
         }
 
         /// <summary>
-        /// Overwrites in place. OpenOrCreate does not truncate, so shorter new content leaves the
-        /// old tail bytes at the end of the file.
+        /// Overwrites in place; any existing content of the file is replaced.
         /// </summary>
         public virtual void WriteOrChangeFile(string path, string fileName, string extension, object content)
         {
@@ -45,7 +44,7 @@ namespace JalvaTec.eForms.Utilities.IO
                 if (content is MemoryStream)
                 {
                     MemoryStream inData = (MemoryStream)content;
-                    using (var stream = new FileStream(Path.Combine(path, arquivo), FileMode.OpenOrCreate))
+                    using (var stream = new FileStream(Path.Combine(path, arquivo), FileMode.Create))
                     {
                         inData.WriteTo(stream);
                     }
@@ -53,7 +52,7 @@ namespace JalvaTec.eForms.Utilities.IO
                 else if (content is byte[])
                 {
                     MemoryStream inData = new MemoryStream((byte[])content, true);
-                    using (var stream = new FileStream(Path.Combine(path, arquivo), FileMode.OpenOrCreate))
+                    using (var stream = new FileStream(Path.Combine(path, arquivo), FileMode.Create))
                     {
                         inData.WriteTo(stream);
                     }
@@ -62,7 +61,7 @@ namespace JalvaTec.eForms.Utilities.IO
                 {
                     // Any other content is written as text through its ToString, as UTF-8 with a
                     // byte order mark.
-                    using (var stream = new FileStream(Path.Combine(path, arquivo), FileMode.OpenOrCreate, FileAccess.Write))
+                    using (var stream = new FileStream(Path.Combine(path, arquivo), FileMode.Create, FileAccess.Write))
                     {
                         using (var writer = new StreamWriter(stream, Encoding.UTF8))
                         {
@@ -226,7 +225,7 @@ namespace JalvaTec.eForms.Utilities.IO
                         File.Move(strFile, strFile);
                     return;
                 }
-                catch
+                catch (IOException)
                 {
                     Thread.Sleep(500);
                 }
