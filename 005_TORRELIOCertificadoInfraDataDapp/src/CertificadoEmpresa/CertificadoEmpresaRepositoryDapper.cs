@@ -19,6 +19,7 @@ public class CertificadoEmpresaRepositoryDapper : ICertificadoEmpresaRepository
 {
     private readonly IDapperConnectionFactory _connectionFactory;
     private readonly IMapper _mapper;
+    private static readonly SemaphoreSlim _insertLock = new SemaphoreSlim(1, 1);
 
     private const string DAPPER_NOT_SUPPORTED = "Esta operação não é suportada na implementação Dapper. Use a implementação EF se necessário.";
     private const string SQL_SELECT_BASE = @"SELECT * FROM certificadoempresa";
@@ -129,6 +130,7 @@ public class CertificadoEmpresaRepositoryDapper : ICertificadoEmpresaRepository
 
     public async Task<Result<Exception, Unit>> AtualizarAsync(CertificadoEmpresaVo entity, params Expression<Func<CertificadoEmpresaVo, object>>[] updatedProperties)
     {
+        var lockTaken = false;
         try
         {
             // The connection must be an IfxConnection because the typed IfxCommand and IfxType
@@ -148,6 +150,8 @@ public class CertificadoEmpresaRepositoryDapper : ICertificadoEmpresaRepository
             {
                 // The next id comes from a separate connection as MAX(id) + 1. For example, if the
                 // largest stored id is 41, the new row gets 42.
+                await _insertLock.WaitAsync();
+                lockTaken = true;
                 var nextId = GetNextId();
                 entity.Id = nextId;
                 ifxCommand = new IfxCommand(
@@ -159,10 +163,10 @@ public class CertificadoEmpresaRepositoryDapper : ICertificadoEmpresaRepository
                 // the parameter names, must follow the column list of the INSERT.
                 ifxCommand.Parameters.Add("@id", IfxType.BigInt).Value = entity.Id;
                 ifxCommand.Parameters.Add("@idcertificado", IfxType.Char).Value = entity.IdCertificado.ToString();
-                ifxCommand.Parameters.Add("@cnpjempresastr", IfxType.VarChar).Value = (object)entity.CnpjEmpresaStr;
-                ifxCommand.Parameters.Add("@cnpjempresabase", IfxType.BigInt).Value = entity.CnpjEmpresaBase;
-                ifxCommand.Parameters.Add("@cnpjempresaordem", IfxType.Integer).Value = entity.CnpjEmpresaOrdem;
-                ifxCommand.Parameters.Add("@cnpjempresadv", IfxType.SmallInt).Value = entity.CnpjEmpresaDV;
+                ifxCommand.Parameters.Add("@cnpjempresastr", IfxType.VarChar).Value = entity.CnpjEmpresaStr ?? (object)DBNull.Value;
+                ifxCommand.Parameters.Add("@cnpjempresabase", IfxType.BigInt).Value = entity.CnpjEmpresaBase ?? (object)DBNull.Value;
+                ifxCommand.Parameters.Add("@cnpjempresaordem", IfxType.Integer).Value = entity.CnpjEmpresaOrdem ?? (object)DBNull.Value;
+                ifxCommand.Parameters.Add("@cnpjempresadv", IfxType.SmallInt).Value = entity.CnpjEmpresaDV ?? (object)DBNull.Value;
             }
             // Cenário 2: Atualização (Id > 0)
             else
@@ -178,10 +182,10 @@ public class CertificadoEmpresaRepositoryDapper : ICertificadoEmpresaRepository
                     connection
                 );
                 ifxCommand.Parameters.Add("@idcertificado", IfxType.Char).Value = entity.IdCertificado.ToString();
-                ifxCommand.Parameters.Add("@cnpjempresastr", IfxType.VarChar).Value = (object)entity.CnpjEmpresaStr;
-                ifxCommand.Parameters.Add("@cnpjempresabase", IfxType.BigInt).Value = entity.CnpjEmpresaBase;
-                ifxCommand.Parameters.Add("@cnpjempresaordem", IfxType.Integer).Value = entity.CnpjEmpresaOrdem;
-                ifxCommand.Parameters.Add("@cnpjempresadv", IfxType.SmallInt).Value = entity.CnpjEmpresaDV;
+                ifxCommand.Parameters.Add("@cnpjempresastr", IfxType.VarChar).Value = entity.CnpjEmpresaStr ?? (object)DBNull.Value;
+                ifxCommand.Parameters.Add("@cnpjempresabase", IfxType.BigInt).Value = entity.CnpjEmpresaBase ?? (object)DBNull.Value;
+                ifxCommand.Parameters.Add("@cnpjempresaordem", IfxType.Integer).Value = entity.CnpjEmpresaOrdem ?? (object)DBNull.Value;
+                ifxCommand.Parameters.Add("@cnpjempresadv", IfxType.SmallInt).Value = entity.CnpjEmpresaDV ?? (object)DBNull.Value;
                 // The id is added last because WHERE id = ? is the last placeholder in the UPDATE.
                 // Moving this line would bind the id to idcertificado.
                 ifxCommand.Parameters.Add("@id", IfxType.BigInt).Value = entity.Id;
@@ -201,6 +205,13 @@ public class CertificadoEmpresaRepositoryDapper : ICertificadoEmpresaRepository
         catch (Exception ex)
         {
             return Result<Exception, Unit>.Of(ex);
+        }
+        finally
+        {
+            if (lockTaken)
+            {
+                _insertLock.Release();
+            }
         }
     }
 
