@@ -234,9 +234,9 @@ namespace TORRELIO.CertificadoDigital.Store
 		/// <returns></returns>
 		private bool CertificadoNaoEstaDeAcordoComFiltro(List<long> cnpjs, List<string> nomes, X509Certificate2 certificado, string cnpjDoCertificado)
 		{
-			// With no active filter the result stays true, so every certificate is rejected when
+			// With no active filter the result stays false, so every certificate is accepted when
 			// both lists are empty or null.
-			bool certificaoNoAtendeFiltro = true;
+			bool certificaoNoAtendeFiltro = false;
 			_log?.Debug("Verificando se o certificado encontrado esta de acordo com o filtro informado");
 
 			// The filter is active only when the first name is non-empty. A list whose first entry
