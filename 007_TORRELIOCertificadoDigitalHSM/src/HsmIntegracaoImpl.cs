@@ -49,11 +49,13 @@ namespace TORRELIO.CertificadoDigital.HSM
                 {
                     _log.DebugFormat(
                         "Não foi possível localizar no Gerenciador de Credenciais do Windows a credencial 'TORRELIOWebApi_DadosPersistencia'");
-                    return;
                 }
-                _configuracao.UsuarioPersistencia = credencial.Username;
-                _configuracao.SenhaPersistencia = credencial.Password;
-                _log.DebugFormat("Credencial HSM - Usuario Persistencia: {0}", credencial.Username);
+                else
+                {
+                    _configuracao.UsuarioPersistencia = credencial.Username;
+                    _configuracao.SenhaPersistencia = credencial.Password;
+                    _log.DebugFormat("Credencial HSM - Usuario Persistencia: {0}", credencial.Username);
+                }
             }
             if (string.IsNullOrEmpty(_configuracao.UsuarioLeitura) || string.IsNullOrEmpty(_configuracao.SenhaLeitura))
             {
@@ -137,7 +139,7 @@ namespace TORRELIO.CertificadoDigital.HSM
                 var dados = dinamoClient.SignXML(chaveSenhaCertificado, DinamoClient.HASH_ALG.ALG_SHA1,
                     chaveCertificado,
                     xml, filtro);
-                return Encoding.ASCII.GetString(dados);
+                return Encoding.UTF8.GetString(dados);
             }
             finally
             {
