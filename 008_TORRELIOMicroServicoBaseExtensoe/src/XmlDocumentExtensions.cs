@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography.Xml;
 using System.Text;
@@ -46,9 +47,8 @@ namespace TORRELIO.MicroServico.Base.Extensoes
             }
 
             // A Signature element is inserted into the document on every pass of this loop. The
-            // live node list is still being walked, so inserted nodes with a matching name could
-            // be visited too.
-            foreach (XmlNode noReferenciado in documento.DocumentElement.GetElementsByTagName(elementoASerAssinado))
+            // matching nodes are copied to a list first, so inserted nodes are not visited.
+            foreach (XmlNode noReferenciado in documento.DocumentElement.GetElementsByTagName(elementoASerAssinado).Cast<XmlNode>().ToList())
             {
                 string id = string.Empty;
                 // The attribute name is compared without regard to case, so "Id", "ID" and "id"
@@ -257,17 +257,20 @@ namespace TORRELIO.MicroServico.Base.Extensoes
         private static XmlSerializer GetSerializerFor<T>()
         {
             var type = typeof(T);
-            // The cache uses a plain Dictionary with no lock. Concurrent first calls for the same
-            // type can race on Add. Each XmlSerializer is built once per T and then reused.
-            if (!serializers.ContainsKey(type))
+            // The cache is a plain Dictionary guarded by a lock. Each XmlSerializer is built once
+            // per T and then reused.
+            lock (serializers)
             {
-                // _serializableTypes is never assigned, so it stays null and no extra types are
-                // passed to the serializer.
-                var nextSerializer = new XmlSerializer(type, _serializableTypes);
-                serializers.Add(type, nextSerializer);
-            }
+                if (!serializers.ContainsKey(type))
+                {
+                    // _serializableTypes is never assigned, so it stays null and no extra types are
+                    // passed to the serializer.
+                    var nextSerializer = new XmlSerializer(type, _serializableTypes);
+                    serializers.Add(type, nextSerializer);
+                }
 
-            return serializers[type];
+                return serializers[type];
+            }
         }
 
         /// <summary>
