@@ -999,8 +999,8 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
             }
 
             if (qrCode.Count > 0 || docPage.QrCode.Count > 0) {
-                qrCode = docPage.QrCode;
                 PdfUtil.GenerateQrCodeImage(pdfReader, stamp, qrCode);
+                PdfUtil.GenerateQrCodeImage(pdfReader, stamp, docPage.QrCode);
             }
 
             if (_logoData != null)
@@ -1170,9 +1170,9 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
                                 string key = "PIX_QRCODE";
                                 string startTag = "<< /T(PIX_QRCODE) /V(";
 
-                                int indexBegin = xmldoc.IndexOf(startTag);
-                                int indexEnd = xmldoc.IndexOf(") >>", indexBegin);
-                                var valueQrCode = xmldoc.Substring(indexBegin + startTag.Length, indexEnd - (indexBegin + startTag.Length));
+                                int indexBegin = pagina.Content.IndexOf(startTag);
+                                int indexEnd = pagina.Content.IndexOf(") >>", indexBegin);
+                                var valueQrCode = pagina.Content.Substring(indexBegin + startTag.Length, indexEnd - (indexBegin + startTag.Length));
 
                                 pagina.QrCode[key] = QrCode.QRGen(valueQrCode);
                                 pagina.Content = pagina.Content.Replace(startTag + valueQrCode + ") >>", string.Empty);
