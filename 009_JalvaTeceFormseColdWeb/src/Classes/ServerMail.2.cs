@@ -104,6 +104,17 @@ namespace JalvaTec.eForms.eColdWeb.Classes
 
 				TorrelioGmailService torrelioGmailService = new TorrelioGmailService(gmailAccount);
 
+				// The Gmail body is always sent as HTML, so the replacement sees it as HTML.
+				using (MailMessage dynamicDataMessage = new MailMessage())
+				{
+					dynamicDataMessage.Subject = subject;
+					dynamicDataMessage.Body = messageText;
+					dynamicDataMessage.IsBodyHtml = true;
+					B2BHelper.ReplaceDynamicData(dynamicDataMessage, attachmentFileNames);
+					subject = dynamicDataMessage.Subject;
+					messageText = dynamicDataMessage.Body;
+				}
+
 				MessageGmailContext messageGmailContext = new MessageGmailContext
 				{
 					SenderDisplayName = EmailAccount.DisplayName,
