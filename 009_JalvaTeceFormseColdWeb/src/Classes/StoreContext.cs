@@ -82,9 +82,9 @@ namespace JalvaTec.eForms.eColdWeb.Classes
                     List<int> groupIdList = new List<int> { userGroup.ID };
                     List<int> allCnx = objOutputService.FindAllColdConnectionIds(groupIdList);
 
-                    ColdUserEntityDTO cUser = new ColdUserEntityDTO(users[0].Split('"')[1], groupIdList, allCnx);
+                    ColdUserEntityDTO cUser = new ColdUserEntityDTO((users.Length > 1 ? users[1] : users[0]).Split('"')[1], groupIdList, allCnx);
                     cUser.GroupNames = userGroup.Name;
-                    cUser.Domain = users[0].Split('"')[5];
+                    cUser.Domain = (users.Length > 1 ? users[1] : users[0]).Split('"')[5];
                     // Password changes are turned off for group-derived users and turned on for
                     // registered ones.
                     cUser.AllowChangePassword = false;
@@ -395,6 +395,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes
                     {
                         object obj = values[name];
                         controller.Session.Remove(name);
+                        values.Remove(name);
 
                         obj = null;
                     }
