@@ -37,7 +37,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes
         }
 
         /// <summary>
-        /// Has no time limit, so it spins without pausing until the file is released.
+        /// Has no time limit, so it checks every 2 seconds until the file is released.
         /// </summary>
         static public void IsOpen(string strFile)
         {
@@ -52,6 +52,12 @@ namespace JalvaTec.eForms.eColdWeb.Classes
                 }
                 catch
                 {
+                    if (!File.Exists(strFile))
+                    {
+                        return;
+                    }
+
+                    System.Threading.Thread.Sleep(2000);
                     isOpen = false;
                 }
             }
