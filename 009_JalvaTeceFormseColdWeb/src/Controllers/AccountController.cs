@@ -312,8 +312,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
         [HttpPost]
         public ActionResult LogoutAndRedirect()
         {
-            Logout();
-            return RedirectToAction("Index", "ProcessedDocuments");
+            return Redirect(Logout());
         }
         #endregion
 
@@ -690,7 +689,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             const string ipDefault = "::1";
             const string LOCALHOST = "127.0.0.1";
 
-            ipConexao = Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
+            ipConexao = Request.ServerVariables["REMOTE_ADDR"];
             if (ipConexao == null)
                 ipConexao = Request.ServerVariables["REMOTE_ADDR"];
 
