@@ -189,7 +189,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
                                 protCTe.Add(XElement.Parse(mainDocumentSigXml));
                             }
 
-                            protCTe.Add(elInfCanc);
+                            if (string.IsNullOrEmpty(innerXml)) protCTe.Add(elInfCanc);
                             mainDocumentSigXml = protCTe.ToString(SaveOptions.DisableFormatting);
                         }
 
