@@ -787,7 +787,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             qItem.OperationString = "=";
             if (field.type == FieldType.DATETIME || field.type == FieldType.DATE)
             {
-                DateTime value = Convert.ToDateTime(queryValue);
+                DateTime value = string.IsNullOrWhiteSpace(queryValue) ? DateTime.MinValue : Convert.ToDateTime(queryValue);
                 if (value > DateTime.MinValue)
                     qItem.QueryValue = value.Date.ToString(ColdMetadataConstants.DefaultDateTimeFormat);
             }

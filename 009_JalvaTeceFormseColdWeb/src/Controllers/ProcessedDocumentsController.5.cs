@@ -594,7 +594,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
 
             if (field.type == FieldType.DATETIME || field.type == FieldType.DATE)
             {
-                DateTime t = Convert.ToDateTime(complete);
+                DateTime t = string.IsNullOrWhiteSpace(complete) ? DateTime.MinValue : Convert.ToDateTime(complete);
                 if (t > DateTime.MinValue)
                     itemVO.QueryValue = t.Date.ToString(ColdMetadataConstants.DefaultDateTimeFormat);
             }
