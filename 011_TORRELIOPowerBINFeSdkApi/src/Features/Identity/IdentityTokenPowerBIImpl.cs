@@ -84,9 +84,9 @@ namespace TORRELIO.PowerBI.NFe.Sdk.Api.Features.Identity
                 var parametros = new ParametrosIdentityDto()
                 {
                     grant_type = "client_credentials",
-                    client_id = cache.ClientId,
+                    client_id = clientId,
                     scope = "integracao-api",
-                    client_secret = Descriptografar(cache.Secret)
+                    client_secret = Descriptografar(clientSecret)
                 };
 
                 _logger?.Debug("Chamando api identity para geracao do token. CNPJ/CPF: " + cnpjCpf);
@@ -96,6 +96,8 @@ namespace TORRELIO.PowerBI.NFe.Sdk.Api.Features.Identity
                 _logger?.Debug("Adicionando token do CNPJ/CPF: " + cnpjCpf + " no cache");
                 cache.TokenExpire = DateTime.Now.AddSeconds(Convert.ToInt32(retornoApiIdentity.Expire) - 1800);
                 cache.Token = retornoApiIdentity.AcessToken;
+                cache.ClientId = clientId;
+                cache.Secret = clientSecret;
                 _cache.AdicionaEmCache(cnpjCpf, cache);
                 _logger?.Debug("Token criado com sucesso");
 

@@ -96,9 +96,9 @@ namespace TORRELIO.PowerBI.CTe.Sdk.Api.Features.Identity
                 var form = new ParametrosIdentityDto
                 {
                     grant_type = "client_credentials",
-                    client_id = cache.ClientId,
+                    client_id = clientId,
                     scope = "integracao-api",
-                    client_secret = Descriptografar(cache.Secret),
+                    client_secret = Descriptografar(clientSecret),
                 };
 
                 this._logger?.Debug("Chamando api identity para geracao do token. CNPJ/CPF: " + cnpjCpf);
@@ -111,6 +111,8 @@ namespace TORRELIO.PowerBI.CTe.Sdk.Api.Features.Identity
                 //SALVA O TOKEN NO CACHE
                 cache.TokenExpire = DateTime.Now.AddSeconds(Convert.ToInt32(request.Expire) - 300);
                 cache.Token = request.AcessToken;
+                cache.ClientId = clientId;
+                cache.Secret = clientSecret;
                 this._cache.AdicionaEmCache(cnpjCpf, cache);
 
                 this._logger?.Debug("Token criado com sucesso");
