@@ -575,9 +575,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Consultas
 
                 var client = _http.CreateClient("clientCertificado");
 
-                // The leading slash makes this path resolve from the root of the base address, not
-                // under any path the base address carries.
-                var url = $@"/api/Public/is-alive";
+                var url = $@"api/Public/is-alive";
                 var request = new HttpRequestMessage(HttpMethod.Get, url);
 
                 var resposta = await client.SendAsync(request).ConfigureAwait(false);

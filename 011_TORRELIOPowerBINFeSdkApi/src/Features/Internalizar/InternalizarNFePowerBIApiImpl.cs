@@ -337,7 +337,7 @@ namespace TORRELIO.PowerBI.NFe.Sdk.Api.Features.Internalizar
                 HttpClient httpCliente = _http.CreateClient("ApiPowerBIIsAlive");
 
                 Uri raiz = new Uri(_configuracoes.UrlApiPowerBINFe);
-                string url = "/api/Public/is-alive";
+                string url = "api/Public/is-alive";
 
                 // The check is an unauthenticated GET, so no token or credentials are needed.
                 HttpRequestMessage requisicao = new HttpRequestMessage(HttpMethod.Get, new Uri(raiz, url));

@@ -307,7 +307,7 @@ namespace TORRELIO.PowerBI.CTe.Sdk.Api.Features.Internalizar
                 var requisicao = this._http.CreateClient("ApiPowerBICTeIsAlive");
 
                 var uriBase = new Uri(this._configuracoes.UrlApiPowerBICTe);
-                var resourcePath = "/api/Public/is-alive";
+                var resourcePath = "api/Public/is-alive";
 
                 var requestMessage = new HttpRequestMessage(HttpMethod.Get, new Uri(uriBase, resourcePath));
 
