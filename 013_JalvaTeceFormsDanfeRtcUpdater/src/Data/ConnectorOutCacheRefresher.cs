@@ -264,10 +264,11 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.Data
                     matchKind = "id";
                     return true;
                 }
+                if (cacheId > 0) return false;
             }
 
-            // The fallback runs only when there is no id property or its id is not among the
-            // patches. The page is then inferred from the current path, because no page is forced.
+            // The fallback runs only when there is no id property or its id is not a positive
+            // number. The page is then inferred from the current path, because no page is forced.
             patch = FindPatchByPageAndName(patchesByFormId.Values, currentPath, null);
             if (patch == null) return false;
 
