@@ -275,7 +275,16 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.UI
         {
             // The layout is updated even while syncing, so the visible fields always match the
             // combo.
-            LayoutFieldsForProvider(CurrentProvider());
+            var wasSyncing = _syncing;
+            _syncing = true;
+            try
+            {
+                LayoutFieldsForProvider(CurrentProvider());
+            }
+            finally
+            {
+                _syncing = wasSyncing;
+            }
             if (_syncing)
                 return;
             _syncing = true;
