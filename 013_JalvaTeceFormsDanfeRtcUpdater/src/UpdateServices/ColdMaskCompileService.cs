@@ -507,9 +507,14 @@ namespace JalvaTec.eForms.DanfeRtcUpdater.UpdateServices
                     }
                     else if (bytes != null)
                     {
-                        // The update result is not checked here, so the entry is counted as
-                        // restored even if no row changed.
-                        coldMaskRepo.UpdateMaskFile(cold, item.MaskName, bytes);
+                        // A failed update is recorded as an error and the entry is not counted
+                        // as restored.
+                        if (!coldMaskRepo.UpdateMaskFile(cold, item.MaskName, bytes))
+                        {
+                            result.Errors.Add("Rollback Cold " + item.MaskName + ": falha ao restaurar máscara.");
+                            _ctx.Logger.Error(result.Errors.Last(), null);
+                            continue;
+                        }
                         result.ColdMasksUpdated++;
                         _ctx.Logger.Info("Rollback Cold: restaurado " + item.MaskName);
                     }
