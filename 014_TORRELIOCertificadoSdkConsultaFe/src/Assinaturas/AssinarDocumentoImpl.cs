@@ -554,7 +554,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas
                 _logger?.Info("Assinando documento no padrão Soap");
 
                 var respostaCertificado = await _sdkConsultaCertificado
-                    .ConsultarCertificadoComStorePorCnpjCertificado(cnpjEmpresa)
+                    .ConsultarCertificadoPorCnpj(cnpjEmpresa)
                     .ConfigureAwait(false);
 
                 if (!respostaCertificado.Sucesso)
@@ -639,10 +639,9 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas
 
                 if (_gerenciadorCertificado.UtilizaHsm(respostaCertificado.RespostaSdk))
                 {
-                    // Encoding.ASCII turns every non-ASCII character into '?'. For example, "ação"
-                    // becomes "a??o", so strings that differ only in such characters hash
-                    // identically.
-                    var respostaHsm = await GerarHashHsm(respostaCertificado, System.Text.Encoding.ASCII.GetBytes(valor))
+                    // The text is encoded as UTF-8, so every character is kept in the hashed
+                    // bytes.
+                    var respostaHsm = await GerarHashHsm(respostaCertificado, System.Text.Encoding.UTF8.GetBytes(valor))
                                                         .ConfigureAwait(false);
 
                     if (!respostaHsm.Sucesso)
@@ -654,7 +653,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas
                 }
                 else
                 {
-                    valorHash = GeracaoHash.GerarHash(respostaCertificado.RespostaSdk.CertificadoX509, System.Text.Encoding.ASCII.GetBytes(valor));
+                    valorHash = GeracaoHash.GerarHash(respostaCertificado.RespostaSdk.CertificadoX509, System.Text.Encoding.UTF8.GetBytes(valor));
                 }
 
                 _logger?.Info("Geração do Hash para o valor informado finalizada com sucesso");
@@ -748,7 +747,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas
 
                 if (_gerenciadorCertificado.UtilizaHsm(respostaCertificado.RespostaSdk))
                 {
-                    var respostaHsm = await GerarHashHsm(respostaCertificado, System.Text.Encoding.ASCII.GetBytes(valor))
+                    var respostaHsm = await GerarHashHsm(respostaCertificado, System.Text.Encoding.UTF8.GetBytes(valor))
                                                          .ConfigureAwait(false);
 
                     if (!respostaHsm.Sucesso)
@@ -760,7 +759,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas
                 }
                 else
                 {
-                    valorHash = GeracaoHash.GerarHash(respostaCertificado.RespostaSdk.CertificadoX509, System.Text.Encoding.ASCII.GetBytes(valor));
+                    valorHash = GeracaoHash.GerarHash(respostaCertificado.RespostaSdk.CertificadoX509, System.Text.Encoding.UTF8.GetBytes(valor));
                 }
 
                 _logger?.Info("Geração do Hash para o valor informado finalizada com sucesso");
