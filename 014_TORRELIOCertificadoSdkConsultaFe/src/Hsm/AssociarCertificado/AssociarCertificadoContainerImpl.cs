@@ -69,6 +69,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Hsm.AssociarCertificado
                     else
                     {
                         _logger.Debug("Container já existe");
+                        Crypt32.CryptReleaseContext(hProv, 0);
                     }
 
                     // dwKeySpec 2 is the exchange key spec, so the linked private key is used as
@@ -250,6 +251,7 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Hsm.AssociarCertificado
                         else
                         {
                             _logger.Debug("Container já existe");
+                            Crypt32.CryptReleaseContext(hProv, 0);
                         }
 
                         var provInfo = new Crypt32.CRYPT_KEY_PROV_INFO()
