@@ -57,9 +57,9 @@ namespace TORRELIO.Certificado.Sdk.Consulta.Features.Hsm.AssociarCertificado
             }
             catch (Exception ex)
             {
-                // Errors are only logged and not rethrown, so a caller gets null both for a
-                // missing key and for a connection failure.
+                // Errors are logged and rethrown, so a caller gets null only for a missing key.
                 _logger?.Error($"Ocorreu um erro ao buscar o certificado no HSM: " + ex.Message + " - " + ex.StackTrace);
+                throw;
             }
             finally
             {
