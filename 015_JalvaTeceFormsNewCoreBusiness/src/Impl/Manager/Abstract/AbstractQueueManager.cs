@@ -153,9 +153,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
         /// </summary>
         public void UpdateJob(IList<TorrelioJobVO> jobs)
         {
-            // This locks _lockObject, not _processors, so it is not serialized against Enqueue or
-            // Dequeue.
-            lock (_lockObject)
+            // This locks _processors, so it is serialized against Enqueue and Dequeue.
+            lock (_processors)
             {
                 var jobIds = jobs.Select(y => y.Id).ToArray();
                 // Processors without a job are kept; their job stays null after the reassignment
