@@ -40,6 +40,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor.DefaultExecuto
             var refreshFiles = new List<string>();
             var _log = LogFactory.Instance.GetLogger(LogFactory.ManagementLog);
 
+            while (InstanceManager.InstanceIsAlive && _executor.ExecutorIsAlive)
             try
             {
                 while (InstanceManager.InstanceIsAlive && _executor.ExecutorIsAlive)
@@ -102,8 +103,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Executor.DefaultExecuto
             {
                 _log.DebugFormat("Ocorreu um erro inesperado durante o processamento da Thread de leitura de eventos de entrada. A Thread voltará a sua execução normal em 30 segundos.");
                 _log.ErrorFormat(ExceptionHelper.FormatExceptionMsg(e));
-                // The loop sits inside this try, so after this pause Start returns rather than
-                // resuming the loop.
+                // The outer loop wraps this try, so after this pause the scan loop resumes
+                // while the instance and executor are alive.
                 Thread.Sleep(30000);
             }
         }
