@@ -51,8 +51,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Forms
             {
                 lock (lockObject)
                 {
-                    // Waits while GetFormsList swaps the lists. _inCopy is set outside lockObject,
-                    // so the lock alone does not keep out the copy.
+                    // Waits while GetFormsList swaps the lists. _inCopy is set inside lockObject,
+                    // so the lock also keeps out the copy.
                     while (_inCopy)
                     {
                         Thread.Sleep(100);
@@ -90,19 +90,22 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Forms
 
         private void GetFormsList()
         {
-            try
+            lock (lockObject)
             {
-                _inCopy = true;
-                // Takes a snapshot and empties the live lists. Add can keep queueing new failures
-                // while this pass works on the copies.
-                _formsProcessTemp = new List<FormsProcessorError>(_formsProcess);
-                _serverAddressTemp = new List<string>(_serverAddress);
-                _formsProcess.Clear();
-                _serverAddress.Clear();
-            }
-            finally
-            {
-                _inCopy = false;
+                try
+                {
+                    _inCopy = true;
+                    // Takes a snapshot and empties the live lists. Add can keep queueing new failures
+                    // while this pass works on the copies.
+                    _formsProcessTemp = new List<FormsProcessorError>(_formsProcess);
+                    _serverAddressTemp = new List<string>(_serverAddress);
+                    _formsProcess.Clear();
+                    _serverAddress.Clear();
+                }
+                finally
+                {
+                    _inCopy = false;
+                }
             }
         }
 
