@@ -354,6 +354,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
         /// </summary>
         private void GetJobList()
         {
+            lock (_lockObj)
             try
             {
                 _inCopy = true;
