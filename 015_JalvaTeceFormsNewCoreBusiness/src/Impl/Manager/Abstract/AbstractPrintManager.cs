@@ -81,9 +81,13 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
 
                     foreach (String key in addedProcessors)
                     {
-                        // The indexer is read outside the lock; keys are only removed by this
+                        // The indexer is read under the lock; keys are only removed by this
                         // loop, so a key from the copied list is still present here.
-                        IProcessorDTO processor = _printProcessors[key];
+                        IProcessorDTO processor;
+                        lock (AbstractPrintManager._lockObject)
+                        {
+                            processor = _printProcessors[key];
+                        }
 
                         // Authorization is tested first, so an authorized document is never
                         // treated as rejected or aborted even if those statuses also exist.

@@ -57,11 +57,17 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue
                     // The id is cast to int; an id above int.MaxValue would look up a different
                     // key.
                     int formsConectionId = (int)formsConectionsIds[index];
-                    // Read without the lock; this loop is the only place that removes queues, so
+                    // Read under the lock; this loop is the only place that removes queues, so
                     // the key still exists here.
-                    if (_formsBatchQueues[formsConectionId].HasProcessors())
+                    FormsBatchQueue batchQueue;
+                    lock (_lockDictionaryObject)
                     {
-                        _formsBatchQueues[formsConectionId].Execute();
+                        batchQueue = _formsBatchQueues[formsConectionId];
+                    }
+
+                    if (batchQueue.HasProcessors())
+                    {
+                        batchQueue.Execute();
 
                         noProcessors = false;
                     }
