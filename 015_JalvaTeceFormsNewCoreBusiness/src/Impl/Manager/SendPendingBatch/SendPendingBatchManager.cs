@@ -314,9 +314,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
 
         private void Process()
         {
-            // Reads _connections.Values without the lock while Add may insert a certificate. Only
-            // the inner values are copied under the lock.
-            foreach (var outputConncCert in _connections.Values)
+            // _connections.Values and the inner values are copied under the lock, so Add may
+            // insert a certificate while this loop runs.
+            List<Dictionary<long, DTO.SendPedingBatch.SendPendingBatchDTO>> outputConncCerts;
+            lock (lockObject)
+            {
+                outputConncCerts = new List<Dictionary<long, DTO.SendPedingBatch.SendPendingBatchDTO>>(_connections.Values);
+            }
+            foreach (var outputConncCert in outputConncCerts)
             {
                 List<DTO.SendPedingBatch.SendPendingBatchDTO> outputConncList;
                 lock (lockObject)
@@ -639,8 +644,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
 
         public void UpdateProcessorList(TorrelioCteJobVO job)
         {
-            // Runs without the lock; a concurrent Add or queue change during enumeration can
-            // throw.
+            // Runs under the lock, so Add and queue changes wait until the enumeration ends.
+            lock (lockObject)
+            {
             foreach (Dictionary<long, DTO.SendPedingBatch.SendPendingBatchDTO> sendPendingBatchDTO in _connections.Values)
             {
                 foreach (DTO.SendPedingBatch.SendPendingBatchDTO innerDTO in sendPendingBatchDTO.Values)
@@ -660,6 +666,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.SendPendingBatch
                         }
                     }
                 }
+            }
             }
         }
     }
