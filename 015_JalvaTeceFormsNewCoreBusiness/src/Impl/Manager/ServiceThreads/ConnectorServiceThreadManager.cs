@@ -147,7 +147,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads
                     {
                         _log.Debug($"Tempo de criação da thread {threadName} excedido. Processo abortado.");
                         processThread.Abort();
-                        _objects.Remove(threadName);
+                        lock (_lockSet)
+                        {
+                            _objects.Remove(threadName);
+                        }
                         _threadsRunning.Remove(threadName);
                         return null;
                     }
@@ -161,7 +164,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads
 
             // Throws KeyNotFoundException if the name is listed as running but no object was
             // stored for it.
-            return _objects[threadName];
+            lock (_lockSet)
+            {
+                return _objects[threadName];
+            }
         }
 
         public bool ThreadIsAlive(string threadName)
@@ -208,7 +214,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.ServiceThreads
             // Stored before signalling, so the creator finds the object once WaitOne returns; if
             // CreateSpringObject throws, no signal is sent and the creator times out after 30
             // seconds.
-            _objects[_threadName] = serviceManager;
+            lock (_lockSet)
+            {
+                _objects[_threadName] = serviceManager;
+            }
 
             _autoResetEvent.Set();
             // Runs on this thread after the signal; the creator does not wait for Start to finish.
