@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     log.DebugFormat("Consultando documento {0} que está pendentes de envio", logDocument.DocumentKey);
                     // A final status found by key (cStat 100 or 110) is processed as a normal
                     // return instead of rejecting; any other answer, an empty reply or an
-                    // exception falls through to rejection.
+                    // exception before a final status is found falls through to rejection.
                     if (ConsultStatusForUnstableRecept(logDocument.DocumentKey, true, batch))
                     {
                         log.DebugFormat("Encontrados o status final do documento {0} ", logDocument.DocumentKey);
@@ -160,6 +160,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             // These two values are read but not used further in this method.
             String nomeArquivo = xDoc.FindElement("nomeArquivo")?.Value;
             String codRastreio = xDoc.FindElement("codigoRastreamento")?.Value;
+            bool statusFinal = false;
             try
             {
                 log.ErrorFormat(@"Consultando documento com a chave - {0}", documentKey);
@@ -171,6 +172,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
                     // so the caller rejects the document.
                     if (cstatConsultKey.IsIn("100", "110"))
                     {
+                        statusFinal = true;
                         // The namespace is removed before ProcessReturn, which receives the
                         // cleaned reply.
                         retConsultKey = _xmlHelperCTe.RemoveNamespaceFromXml(retConsultKey);
@@ -183,7 +185,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             {
                 log.ErrorFormat(@"Erro consultando documento com a chave - {0} - Exception - {1}", documentKey, ex.StackTrace);
             }
-            return false;
+            return statusFinal;
         }
 
         /// <summary>
