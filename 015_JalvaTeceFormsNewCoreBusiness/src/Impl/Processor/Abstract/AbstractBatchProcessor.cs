@@ -150,7 +150,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
 
             // A batch id of 0 or less is replaced by the idLote read from the XML.
             if (batchId <= 0)
+            {
                 batchId = long.Parse(xDocument.FindElement("idLote").ValueOrDefault());
+                batch.Id = batchId;
+            }
 
             batch.ConnectionId = _processor.ConnectionID;
             batch.Job          = _processor.TorrelioJob;
