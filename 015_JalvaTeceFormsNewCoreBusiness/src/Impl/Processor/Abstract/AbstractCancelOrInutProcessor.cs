@@ -111,6 +111,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             catch (JalvaTec.eForms.VO.SEFAZConsultException cex)
             {
                 _log.DebugFormat("Ocorreu um erro ao contactar o Webservice. Detalhes: {0}", cex.Message);
+                _processorDTO.QueueManager.CanInuQueue.Enqueue(this);
             }
             catch (DatabaseException dex)
             {
