@@ -110,6 +110,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Abstract
             catch (JalvaTec.eForms.VO.SEFAZConsultException ex)
             {
                 log.DebugFormat("Ocorreu um erro ao contactar o Webservice da SEFAZ. Detalhes: {0}", ex.Message);
+                Enqueue();
             }
             catch (DatabaseException ex)
             {
