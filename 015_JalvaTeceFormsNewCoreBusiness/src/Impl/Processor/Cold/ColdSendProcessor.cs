@@ -389,8 +389,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.Cold
             }
             catch (Exception ex)
             {
-                _log.DebugFormat("Falha ao enviar o documento: {0} pelo ColdService - Process: {1} - Erro: {2}",
+                _log.ErrorFormat("Falha ao enviar o documento: {0} pelo ColdService - Process: {1} - Erro: {2}",
                     _coldProcessorDTO.DocumentKey, _coldProcessorDTO.ProcessID, ex.Message);
+                Enqueue();
             }
         }
 
