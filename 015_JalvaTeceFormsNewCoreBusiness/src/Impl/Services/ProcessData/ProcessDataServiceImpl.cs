@@ -36,6 +36,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.ProcessData
             if (id > 0)
             {
                 processData = base.GetById(id);
+                if (processData == null)
+                    return null;
                 // A compressed legacy document starting with "{0}" switches the entity's Encoding
                 // to UTF-8, so a later compression of this entity uses UTF-8 too.
                 if (!string.IsNullOrWhiteSpace(processData.CompressedDocumentLegacy) && processData.CompressedDocumentLegacy.StartsWith("{0}"))
@@ -53,6 +55,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Services.ProcessData
             if (id > 0)
             {
                 processData = base.GetByIdHQL(id);
+                if (processData == null)
+                    return null;
                 // Same UTF-8 rule as GetById, applied to the HQL read.
                 if (!string.IsNullOrWhiteSpace(processData.CompressedDocumentLegacy) && processData.CompressedDocumentLegacy.StartsWith("{0}"))
                     processData.Encoding = System.Text.Encoding.UTF8;
