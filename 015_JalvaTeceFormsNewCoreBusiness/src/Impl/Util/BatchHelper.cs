@@ -272,6 +272,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     if (statusBatch == BatchStatusEnum.Error)
                     {
                         _log.DebugFormat("Lote não foi recuperado, os documentos serão finalizados com erro", baseProcess.LogDocument.Id);
+                        lotProcessors.Remove(processor);
                         RejectedFinalizedBatch(processors, processor, baseProcess, 10);
                         continue;
                     }
@@ -506,9 +507,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                     {
                         _log.DebugFormat("Lote não foi recuperado, o documentos será finalizado com erro", batchVo.Id);
                         RejectedFinalizedBatch(baseProcess, 10);
-                        // Leaves the loop after rejecting, but the code below still appends the
-                        // footer and uses the unsaved batchVo ID.
-                        break;
+                        // Returns the empty DTO after rejecting, so no lot is built with the
+                        // unsaved batchVo ID.
+                        return batchDto;
                     }
 
                     CreateStatus(baseProcess, LogDocumentStatusEnum.InsertedInALot);
