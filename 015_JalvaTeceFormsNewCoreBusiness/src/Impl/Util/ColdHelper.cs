@@ -347,6 +347,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
                 if (string.IsNullOrEmpty(xmlData))
                     errorMessage += Environment.NewLine + "XmlData vazio.";
+                xmlData = xmlData ?? string.Empty;
 
                 // tpEmis decides which documents must already carry an authorization protocol in
                 // xmlData.
