@@ -200,9 +200,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 // Only a persisted registry process, with a positive Id, is linked. An unsaved one
                 // is passed as null, so the new process has no registry link.
                 if(registryProcess.Id > 0)
-                    SpecificCreateIntegrationProcess(baseProcessor, integrationProcessType, processData, logDocument, registryProcess, processStatus);
+                    SpecificCreateIntegrationProcess(baseProcessor, integrationProcessType, processData, logDocument, registryProcess, processStatus, transactionMethodsManager);
                 else
-                    SpecificCreateIntegrationProcess(baseProcessor, integrationProcessType, processData, logDocument, null, processStatus);
+                    SpecificCreateIntegrationProcess(baseProcessor, integrationProcessType, processData, logDocument, null, processStatus, transactionMethodsManager);
             }
             else
             {
@@ -281,8 +281,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
         }
 
         /// <summary>
-        /// The same steps as above, but the create is queued on the transaction manager. The
-        /// manager must not be null.
+        /// The same steps as above, but the create is queued on the transaction manager. With
+        /// no manager, the create is committed immediately.
         /// </summary>
         private void SpecificCreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ProcessDataVO processData, LogDocumentVO logDocument, ProcessVO registryProcess, ProcessStatusEnum processStatus, ITransactionMethodsManager transactionMethodsManager)
         {
@@ -291,7 +291,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
             newIntegrationProcess.ProcessStatus = processStatus;
 
-            transactionMethodsManager.AddMethod(() => _processService.Create(newIntegrationProcess));
+            if (transactionMethodsManager == null)
+                _databaseAccessFacade.InvokeSingleMethod(() => _processService.Create(newIntegrationProcess));
+            else
+                transactionMethodsManager.AddMethod(() => _processService.Create(newIntegrationProcess));
         }
 
         private void SpecificCreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus)
