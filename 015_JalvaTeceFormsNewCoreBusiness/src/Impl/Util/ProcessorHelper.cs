@@ -1197,12 +1197,10 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             // is not derived below.
             if (!RegistryConfiguration.Instance.ShortMemory)
             {
-                // For a CTe event on an NFe or CTe connection, the payload is replaced by the
-                // combined cancellation XML. The cast to CteConnectionVO below throws for an
-                // NfeConnectionVO, and the catch only handles OperationCanceledException.
+                // For a CTe event on a CTe connection, the payload is replaced by the
+                // combined cancellation XML. The catch only handles OperationCanceledException.
                 if (processvo.Kind == ProcessorEnum.EVENT_CTE_PROCESSOR
-                && (processvo.Job.TorrelioLinkComponent.OutputConnection is NfeConnectionVO
-                 || processvo.Job.TorrelioLinkComponent.OutputConnection is CteConnectionVO))
+                && processvo.Job.TorrelioLinkComponent.OutputConnection is CteConnectionVO)
                 {
                     try
                     {
