@@ -120,7 +120,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 }
                 catch (AggregateException)
                 {
-                    signedXML = xmlFile;
+                    throw;
                 }
             }
             else
@@ -292,10 +292,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
                 if (autXml.Contains("infCanc")) tagResult = "infCanc";
                 else if (autXml.Contains("infProt")) tagResult = "infProt";
 
-                if (tagResult != null) autXml = xDocAut.FindElement(tagResult).ToString();
+                if (tagResult != null)
+                {
+                    autXml = xDocAut.FindElement(tagResult).ToString();
+                    xDocAut = XDocument.Parse(autXml);
+                }
             }
 
-            result.Append(@"<infProt Id=""" + xDocAut.FindElement("infProt").Attributes("Id").FirstOrDefault().Value + @""">");
+            result.Append(@"<infProt Id=""" + (xDocAut.FindElement("infProt") ?? xDocAut.Root).Attributes("Id").FirstOrDefault().Value + @""">");
             result.Append("<tpAmb>" + xDocAut.FindElement("tpAmb").ValueOrDefault() + "</tpAmb>");
             result.Append("<verAplic>" + xDocAut.FindElement("verAplic").ValueOrDefault() + "</verAplic>");
             result.Append("<chNFe>" + xDocAut.FindElement("chNFe").ValueOrDefault() + "</chNFe>");
@@ -592,7 +596,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             xmlResponseEvent.Append(@"<cOrgao>" + cOrgao + "</cOrgao>");
             xmlResponseEvent.Append(@"<cStat>" + code.ToString() + "</cStat>");
             xmlResponseEvent.Append(@"<xMotivo>" + xMotivo + "</xMotivo>");
-            xmlResponseEvent.Append(@"<chCTe>" + documentKey + "</chCTe>");
+            var keyTag = xmlEvent.Contains("chCTe") ? "chCTe" : xmlEvent.Contains("chMDFe") ? "chMDFe" : xmlEvent.Contains("chNFe") ? "chNFe" : "chCTe";
+            xmlResponseEvent.Append(@"<" + keyTag + ">" + documentKey + "</" + keyTag + ">");
             xmlResponseEvent.Append(@"<tpEvento>" + tpEvent + "</tpEvento>");
             if (xDocAllEvents != null)
                 xmlResponseEvent.Append(@"<xEvento>" + xDocAllEvents.FindElement("xEvento").ValueOrDefault() + "</xEvento>");
@@ -741,7 +746,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (TagIsValid(xml, "dadosAdic"))
             {
                 var NFeDadosAdic = xDoc.FindElement("dadosAdic").ValueOrDefault();
-                xml = xml.Replace(NFeDadosAdic, "");
+                if (!string.IsNullOrEmpty(NFeDadosAdic)) xml = xml.Replace(NFeDadosAdic, "");
             }
             if (TagIsValid(xml, "impressaoControlada"))
             {
@@ -765,7 +770,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             else if (TagIsValid(xml, "itensDinamicos") || xml.Contains("itensDinamicos"))
             {
                 var itensDinamicosTag = xDoc.FindElement("itensDinamicos").ValueOrDefault();
-                xml = xml.Replace(itensDinamicosTag, "");
+                if (!string.IsNullOrEmpty(itensDinamicosTag)) xml = xml.Replace(itensDinamicosTag, "");
             }
             return xml;
         }
@@ -885,7 +890,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
         public string RemoveTagPrefix(string xml)
         {
-            string regexSearch = @"(<\/?)[a-z0-9]+[^(ds|/ds)]:";
+            string regexSearch = @"(<\/?)(?!ds:)[a-z0-9]+:";
             string replace = "$1";
             Regex regex = new Regex(regexSearch, RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.CultureInvariant);
             return regex.Replace(xml, replace);
