@@ -117,7 +117,7 @@ namespace TORRELIO.Space.Base.Extensions
 
             try
             {
-                return (T)Convert.ChangeType(elemento.Value, typeof(T), CultureInfo.InvariantCulture);
+                return (T)Convert.ChangeType(elemento.Value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
