@@ -105,15 +105,17 @@ namespace TORRELIO.Space.Base.Extensions
         {
             Type t = typeof(T);
 
-            // The cache is a plain Dictionary with no locking, so concurrent first use of a type
-            // from several threads can race.
-            if (!serializers.ContainsKey(t))
+            // The cache is a plain Dictionary, so every access to it is made under a lock.
+            lock (serializers)
             {
-                XmlSerializer tm = new XmlSerializer(t, _serializableTypes);
-                serializers.Add(t, tm);
-            }
+                if (!serializers.ContainsKey(t))
+                {
+                    XmlSerializer tm = new XmlSerializer(t, _serializableTypes);
+                    serializers.Add(t, tm);
+                }
 
-            return serializers[t];
+                return serializers[t];
+            }
         }
     }
 
