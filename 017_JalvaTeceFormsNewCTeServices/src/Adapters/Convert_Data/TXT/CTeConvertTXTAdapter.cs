@@ -110,12 +110,12 @@ namespace JalvaTec.eForms.New.CTeServices.Adapters.Convert_Data.TXT
 			if (cteJob.ValidateDocumentsBeforeSend || ValidateSendDocuments)
 				engine.VerifyText(TransformEngineEnum.TransformToGenericSefaz);
 
+			xmlValido = string.Empty;
 			if (engine.ListError.Count == 0)
 			{
 				xmlValido = xmlHelperCTe.ReplaceCharactersInXML(engine.TransformTextToXml(TransformEngineEnum.TransformToGenericSefaz));
 
-				// Errors raised during conversion still leave xmlValido set, so the split below
-				// runs on it anyway.
+				// Errors raised during conversion clear xmlValido, so the split below is skipped.
 				if (engine.ListError.Count > 0)
 				{
 					if (!((CteConnectionVO)cteJob.TorrelioLinkComponent.OutputConnection).ConnectionCte400)
@@ -135,11 +135,12 @@ namespace JalvaTec.eForms.New.CTeServices.Adapters.Convert_Data.TXT
 						engine.RestartValues();
 						engine.VerifyText(TransformEngineEnum.TransformToGenericSefaz);
 					}
+
+					xmlValido = string.Empty;
 				}
 			}
 
-			// xmlValido is a field, so text left by an earlier call on this instance would be
-			// split again here.
+			// xmlValido is a field, so it is cleared above before each conversion.
 			if (!string.IsNullOrEmpty(xmlValido))
 			{
 				var xdoc = XDocument.Parse(xmlValido);
