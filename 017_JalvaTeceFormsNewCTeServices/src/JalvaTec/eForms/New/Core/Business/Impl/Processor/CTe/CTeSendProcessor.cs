@@ -746,6 +746,9 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Processor.CTe
 
                     FormsProcessorDTO formDto = ((FormsProcessorDTO)_processorHelper.GetFormsProcessorDTO(xml, processor, currForm, ref msgIntegration, true, _xmlHelperCTe.IsCTeContingencyEmis(processor.ProcessorData.TpEmis)));
 
+                    if (formDto == null)
+                        return;
+
                     // Reprints always use the plain "-imp.xml" suffix; for example, 123.xml
                     // becomes 123-imp.xml.
                     formProcess.ProcessData.ProcessFileName = Path.GetFileNameWithoutExtension(formProcess.ProcessData.ProcessFileName) + "-imp.xml";
