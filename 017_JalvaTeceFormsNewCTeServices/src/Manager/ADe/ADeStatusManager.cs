@@ -125,7 +125,11 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
             }
 
             // Cleared on exit so the next SetADeOffline starts a new poller.
-            _threadIsAlive = false;
+            lock (_lockObject)
+            {
+                _threadIsAlive = false;
+                if (InstanceManager.InstanceIsAlive && (!_homologAmbientIsOnline || !_productionAmbientIsOnline)) StartThread();
+            }
         }
 
         public void SetADeOffline(IProcessor processor)
@@ -157,7 +161,10 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe
 
             // Starts the poller only if none is running; the loop keeps going while either
             // environment is offline.
-            if (!_threadIsAlive) StartThread();
+            lock (_lockObject)
+            {
+                if (!_threadIsAlive) StartThread();
+            }
         }
 
         public bool IsADeOnline(TorrelioCteJobVO cteJob)
