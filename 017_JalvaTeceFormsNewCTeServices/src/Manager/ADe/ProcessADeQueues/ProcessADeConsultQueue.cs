@@ -118,7 +118,18 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
 
                             _log.DebugFormat("XML retornado pelo WS de consulta AD-e para o CT-e {0}: {1}", processor.ProcessorData.DocumentKey, wsResult);
 
-                            var codRet = XDocument.Parse(wsResult).FindElement("infRetConsADe").FindChild("CodRet").ValueOrDefault();
+                            string codRet;
+                            try
+                            {
+                                codRet = XDocument.Parse(wsResult).FindElement("infRetConsADe").FindChild("CodRet").ValueOrDefault();
+                            }
+                            catch (Exception ex)
+                            {
+                                processor.ProcessorData.LastExecution = DateTime.Now;
+                                _log.ErrorFormat("Erro lendo o retorno do WS de consulta AD-e para o CT-e {0}. Detalhes: {1}", processor.ProcessorData.DocumentKey, ExceptionHelper.FormatExceptionMsg(ex));
+                                _caller.AddProcessorToConsult(processor);
+                                continue;
+                            }
 
                             // "006" marks the document authorized, so it moves on to the return
                             // queue to fetch the audit result.
