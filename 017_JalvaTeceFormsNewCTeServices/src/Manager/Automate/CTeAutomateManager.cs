@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Security;
 using System.Xml.Linq;
 using log4net;
 using JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml;
@@ -95,7 +96,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                         TorrelioCteJobVO cteJob = null;
                         CTeTypeEnum cteType;
 
-                        ProcessDataVO automateProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(automate.ProcessDataId));
+                        ProcessDataVO automateProcessData = null;
 
                         // Zero means no number has been assigned yet. The empty string is what
                         // triggers GetNewDocNumberAndSerie below. Example: number 1234 becomes
@@ -108,6 +109,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                             try
                             {
                                 _log.DebugFormat("Iniciando criação automática de novo documento para ID {0} - ProcessData {1}", automate.Id, automate.ProcessDataId);
+                                automateProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.GetById(automate.ProcessDataId));
                                 baseSendProcess = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessService.GetSendProcessByProcessDataId(automate.ProcessDataId));
                                 cteType = (CTeTypeEnum)int.Parse(XDocument.Parse(automateProcessData.DocumentLegacy).FindElement("tpCTe").ValueOrDefault());
                                 cteJob = (TorrelioCteJobVO)OutCacheManager.Instance.GetJobById(baseSendProcess.Job.Id);
@@ -127,10 +129,10 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                                     _log.DebugFormat("Buscando novos número e série para ID {0} - ProcessData {1} - LOGDOCID anterior {2}", automate.Id, automate.ProcessDataId, baseSendProcess.LogDocument.Id);
                                     GetNewDocNumberAndSerie(ref docNumber, ref serie, cteJob, baseSendProcess.LogDocument, automate, cteType);
 
-                                    // Both values empty means no contingency series was found. The
+                                    // An empty value means no contingency series was found. The
                                     // document is handed to the error integration, and its
                                     // automate row is deleted.
-                                    if (string.IsNullOrWhiteSpace(docNumber) && string.IsNullOrWhiteSpace(serie))
+                                    if (string.IsNullOrWhiteSpace(docNumber) || string.IsNullOrWhiteSpace(serie))
                                     {
                                         _log.DebugFormat("Erro buscando série e número de contingência para o ID {0} - ProcessData {1} - LOGDOCID anterior {2}", automate.Id, automate.ProcessDataId, baseSendProcess.LogDocument.Id);
                                         IntegrateError(baseSendProcess, automate, cteJob, ProcessorEnum.FailureDocumentPrinting);
@@ -291,8 +293,8 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
 
             // Generate new tpEmis and dados de contingencia
             string newTpEmis = "2";
-            // The loop repeats in a fresh session after any exception, because done stays false. A
-            // failure that happens every time makes the loop run without end.
+            // The loop ends after any exception, because the catch sets done. A record whose
+            // automate row was not deleted is picked up again by a later poll.
             while (!done)
                 using (SessionScope session = SessionHelper.CreateSessionScope())
                 {
@@ -631,8 +633,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
                     }
                     catch (Exception e)
                     {
-                        // The error is only logged. The while loop then retries the whole
-                        // generation in a new session.
+                        // The error is logged and the loop ends. A later poll tries the
+                        // record again while its automate row exists.
+                        done = true;
                         generateNewDocensLog.ErrorFormat("Erro ao gerar novos logdocument e processos para registro de automatização {0} - LOGDOCID {1}", automate.Id, baseSendProcess.LogDocument.Id);
                         ExceptionHelper.LogAllInnerException(e, generateNewDocensLog);
                     }
@@ -828,13 +831,14 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             {
                 xDocNewXml.FindElement("ide").FindChild("dhCont").Value = dhCont;
                 xDocNewXml.FindElement("ide").FindChild("xJust").Value = xJust;
+                newXmlDocument = xDocNewXml.ToString();
 
                 if (!string.IsNullOrEmpty(newTXTDocument))
                     newTXTDocument = ReplaceValuesInContingencyLine(newTXTDocument, dhCont, xJust);
             }
             else
             {
-                newXmlDocument = newXmlDocument.Replace("</ide>", "<dhCont>" + dhCont + "</dhCont><xJust>" + xJust + "</xJust></ide>");
+                newXmlDocument = newXmlDocument.Replace("</ide>", "<dhCont>" + dhCont + "</dhCont><xJust>" + SecurityElement.Escape(xJust) + "</xJust></ide>");
 
                 if (!string.IsNullOrEmpty(newTXTDocument))
                 {
@@ -1207,13 +1211,13 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Automate
             if (txt.IndexOf("\n11300") > -1)
             {
                 // The contingency line goes before 11300 if present, else before 12000, else right
-                // after the newline before 2200. It is inserted without its own newline, so the
-                // existing separators are kept.
-                return txt.Insert(txt.IndexOf("\n11300" + AbstractTransformToXml.Separator), contingLine);
+                // after the newline before 2200. Before 11300 or 12000 it is inserted with a
+                // leading newline, so it stays on its own line.
+                return txt.Insert(txt.IndexOf("\n11300" + AbstractTransformToXml.Separator), "\n" + contingLine);
             }
             else if (txt.IndexOf("\n12000") > -1)
             {
-                return txt.Insert(txt.IndexOf("\n12000" + AbstractTransformToXml.Separator), contingLine);
+                return txt.Insert(txt.IndexOf("\n12000" + AbstractTransformToXml.Separator), "\n" + contingLine);
             }
 
             return txt.Insert(txt.IndexOf("\n2200" + AbstractTransformToXml.Separator) + 1, contingLine);
