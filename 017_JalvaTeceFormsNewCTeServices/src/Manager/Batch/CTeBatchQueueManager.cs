@@ -155,9 +155,12 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             
                             if (proc.ProcessorData.InsertedInALot)
                             {
-                                // Unlike NormalProcessorsList, this list is added to without its
+                                // Like NormalProcessorsList, this list is added to under its
                                 // lock.
-                                NormalInsertedInBatchProcessorsList.Add(proc);
+                                lock (LockNormalInsertedInBatch)
+                                {
+                                    NormalInsertedInBatchProcessorsList.Add(proc);
+                                }
                             }
                             else
                             {
@@ -174,12 +177,18 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                             
                             // EPEC documents all go to one pending list whatever InsertedInALot
                             // is; the flag is later used by the abort checks.
-                            _pendingEPECProcessorsList.Add(proc);
+                            lock (LockContingency)
+                            {
+                                _pendingEPECProcessorsList.Add(proc);
+                            }
 
                             break;
                         case "2":
                         case "5":
-                            ContingencyProcessorsList.Add(proc);
+                            lock (LockContingency)
+                            {
+                                ContingencyProcessorsList.Add(proc);
+                            }
                             break;
                         case "7":
                         case "8":
@@ -187,9 +196,19 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch
                                 _pool.LogDocumentStatusService.HasStatus(proc.ProcessorData.LogDocID, LogDocumentStatusEnum.InsertedInALot));
                             
                             if (proc.ProcessorData.InsertedInALot)
-                                _svcInsertedInBatchProcessorsList.Add(proc);
+                            {
+                                lock (_lockSVCInsertedInALot)
+                                {
+                                    _svcInsertedInBatchProcessorsList.Add(proc);
+                                }
+                            }
                             else
-                                _svcProcessorsList.Add(proc);
+                            {
+                                lock (_lockSVC)
+                                {
+                                    _svcProcessorsList.Add(proc);
+                                }
+                            }
 
                             break;
                     }
