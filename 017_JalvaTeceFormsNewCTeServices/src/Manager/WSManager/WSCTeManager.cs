@@ -1458,7 +1458,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 }
             }
 
-            return GetCTeStatusXml(connection, certName, specificUf);
+            return GetCTeStatusXml(connection, certName, specificUf ?? connection.Uf.ToString());
         }
 
         /// <summary>
