@@ -564,7 +564,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                         dataXml = _xmlHelperCTe.RemoveDacteFormulary(dataXml);
                                         dataXml = _xmlHelperCTe.RemoveDacteInfoFromCceXmlData(dataXml);
                                     }
-                                    formsProcessorDTO.XmlData = dataXml;
+                                    if (formsProcessorDTO != null) formsProcessorDTO.XmlData = dataXml;
 
                                     if (formsProcessorDTO != null)
                                     {
@@ -1176,7 +1176,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     if (tpCTe == CTeTypeEnum.Anulacao)
                     {
-                        string voidedCTeKey = xDocSendProcess.FindElement("infCTeAnu").FindChild("chCte").ValueOrDefault();
+                        string voidedCTeKey = xDocSendProcess.FindElement("infCteAnu").FindChild("chCte").ValueOrDefault();
                         voidedOrReplacedLogDocument = _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.FindLogDocumentByKey(_processorDTO.TorrelioJob.Id, voidedCTeKey));
                         message = Messages.CTeAnulado;
                         status = LogDocumentStatusEnum.Cancelled;
