@@ -189,7 +189,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             // Removal is a plain text replace of the element's serialized form. It only works when
             // XElement.ToString reproduces the text exactly as it appears in the batch. Otherwise
             // the document stays in the batch that is sent.
-            newLot = newLot.Replace(cteElemento.ToString(), string.Empty);
+            newLot = newLot.Replace(cteElemento.ToString(SaveOptions.DisableFormatting), string.Empty);
 
             var process = FillProcessVO(sendProcessor);
             var logDocument = new LogDocumentVO() { Id = sendProcessor.ProcessorData.LogDocID };
@@ -241,7 +241,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             XDocument cteXML = XDocument.Parse(cteElemento.ToString());
             string xmlModalInf = cteXML.FindElement("infModal").ToString();
             xmlModalInf = xmlModalInf.Trim();
-            string tpModal = cteXML.FindElement("modal").ToString();
+            string tpModal = cteXML.FindElement("modal").Value;
 
             var nameSpace = "http://www.portalfiscal.inf.br/cte";
             bool isValidModal = false;
