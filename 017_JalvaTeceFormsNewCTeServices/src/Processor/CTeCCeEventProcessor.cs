@@ -327,9 +327,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             else
                             {
                                 UpdateExtraDoc(_process);
-                                // Unlike the non-cold branch, the event's own extra document is
-                                // decompressed here after UpdateExtraDoc has queued its update.
-                                ProcessorData.ExtraDoc = CompressionHelper.DeCompress(_process.ProcessData.ExtraDoc);
+                                // As in the non-cold branch, the event's own extra document is
+                                // used here after UpdateExtraDoc has queued its update.
+                                ProcessorData.ExtraDoc = _process.ProcessData.ExtraDoc;
                                 fptXml = _xmlHelperCTe.CreateXmlDataFromProcEventCTe(idEventSucess, (TorrelioCteJobVO)_processorDTO.TorrelioJob);
                             }
                         }
@@ -393,11 +393,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                                             fptXml = _xmlHelperCTe.RemoveDacteInfoFromCceXmlData(fptXml);
                                         }
                                         returnXml = fptXml;
-                                        sProcessorDTO.XmlData = fptXml;
-                                        // sProcessorDTO is dereferenced on the line above this
-                                        // test.
+                                        // sProcessorDTO is only dereferenced after this test.
                                         if (sProcessorDTO != null)
                                         {
+                                            sProcessorDTO.XmlData = fptXml;
                                             var formsProcess = _processorHelper.GetProcessVO(formConnection, ProcessorEnum.PETP_EMP_FORMULARIO, _processorDTO);
                                             if ( sProcessorDTO.PrinterId >0)
                                             {
