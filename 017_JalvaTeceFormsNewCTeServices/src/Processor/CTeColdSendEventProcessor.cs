@@ -31,7 +31,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         {
             // Obtém o XML de outputB2B final
             string xmlOutputB2B = _b2bHelperCTe.GetXmlEventB2BCTe(process.ProcessData.DocumentLegacy, process.ProcessData.RetXml, ((CteConnectionVO)processor.TorrelioJob.TorrelioLinkComponent.OutputConnection).CabVersionEvent);
-            return null;
+            return xmlOutputB2B;
         }
 
         /// <summary>
