@@ -76,7 +76,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
                     if (process.ProcessDataId < 1)
                     {
-                        _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.Create(process.ProcessData));
+                        process.ProcessData = _databaseAccessFacade.InvokeSingleMethod(() => _pool.ProcessDataService.Create(process.ProcessData));
                     }
 
                     _log.DebugFormat("Documento {0} processado com UF diferente do configurado no job, não será processado", process.LogDocument.DocumentKey);
