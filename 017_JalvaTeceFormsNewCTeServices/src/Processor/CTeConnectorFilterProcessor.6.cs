@@ -305,7 +305,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 
             if (tempolimite != null)
             {
-                dhEventoEmissao = tempolimite.FindChild("<tempoLimite>").ValueOrDefault();
+                dhEventoEmissao = tempolimite.FindChild("tempoLimite").ValueOrDefault();
             }
 
             // A tempoLimite of "n", in any case, skips every dhEvento change, including the MT/PA
