@@ -294,10 +294,10 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 }
                 else
                 {
-                    // The original document is kept compressed. Only the 4.00 layout needs to look
-                    // inside it, to choose between the simplified engine (content containing
-                    // "ENVIOSIMP") and the full engine.
-                    string doc = Compression.DeCompress(((FilterProcessorDTO)this._processorDTO).OriginalDocument);
+                    // Only the 4.00 layout needs to look inside the original document, to choose
+                    // between the simplified engine (content containing "ENVIOSIMP") and the
+                    // full engine.
+                    string doc = ((FilterProcessorDTO)this._processorDTO).OriginalDocument;
 
                     if (doc.Contains("ENVIOSIMP"))
                     {
