@@ -256,7 +256,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
 			// The first two characters of the key, after the "CTe" prefix, pick the state web
 			// service. The key therefore has to start with "CTe" plus two characters, or Substring
 			// throws.
-			string uf = key.Substring(0, 2);
+			string uf = key.Substring(3, 2);
 			var consultaResult = WSCTeManager.ChangeXmlNodeConsult(key, _conn);
 
 			var wsClientS = WSCTeManager.GetStateWsConsultaSynchronous(_conn, _job.CertficateName, uf);
