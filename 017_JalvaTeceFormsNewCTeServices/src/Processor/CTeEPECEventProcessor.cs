@@ -123,7 +123,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.LogDocumentService.SetDocumentStatus(_logDocument.Id, LogDocumentPendingStatusEnum.Finalized));
                         _databaseFacade.InvokeSingleMethod(() => _servicesPool.ProcessService.SetProcessStatus(_process.Id, ProcessStatusEnum.Error));
 
-                        _integrationHelper.CreateIntegrationProcess(this.EventProcessor, ProcessorEnum.IntegrationReSendingPreviouslySentEpec, _process.ProcessData, _process.LogDocument,
+                        _integrationHelper.CreateIntegrationProcess(this.EventProcessor, ProcessorEnum.IntegrationReSendingPreviouslySentEpec, _process.ProcessData, _logDocument,
                                                                     _process, _transactionManager, ProcessStatusEnum.NotProcessed);
                     }
                 }
