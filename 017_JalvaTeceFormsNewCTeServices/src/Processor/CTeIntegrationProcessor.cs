@@ -356,7 +356,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                     if (erpIntegrationType == ERPCallEnum.CallPrint)
                     {
                         string key = "CTe" + documentKey.RemoveDocumentKeyPrefix();
-                        processStatus = _erpIntegrationManager.IntegratePrint(job, key, GetPrinted(), Convert.ToInt32(GetTpEmis(documentKey)), GetTpOp(), idConnection, _log);
+                        processStatus = _erpIntegrationManager.IntegratePrint(job, key, GetPrinted(), Convert.ToInt32(GetTpEmis(documentKey)), GetTpOp(), idConnection, _log) && processStatus;
 
                     }
                     else
@@ -434,7 +434,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                         }
                         else
                         {
-                            processStatus = true;
+                            processStatus = processStatus && true;
                             ConsultationWithoutProcess = true;
                         }
                     }
@@ -463,6 +463,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                 catch (Exception ex)
                 {
                     _log.ErrorFormat("Erro fazendo {0} do documento {1}, processo {2} - Conteúdo: {3} - Detalhes: {4}", stringProcessType, documentKey, _processorDTO.ProcessID, integrationData, ExceptionHelper.FormatExceptionMsg(ex));
+                    processStatus = false;
                 }
             }
 
