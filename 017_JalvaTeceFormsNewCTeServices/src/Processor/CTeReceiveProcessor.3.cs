@@ -229,9 +229,9 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
                             string xmlConsulta = string.Empty;
 
                             object subObj = WSCTeManager.GetWsConsultaSynchronous(_cteConnection, _job.CertficateName);
-                            // This consult uses the _processorDTO field's key, not processorDTO,
-                            // the local from the current processor.
-                            xmlConsulta = WSCTeManager.ReturnConsultAndGenerateCTe(subObj, _processorDTO.DocumentKey.RemoveDocumentKeyPrefix(), _cteConnection);
+                            // This consult uses the key of processorDTO, the local from the
+                            // current processor.
+                            xmlConsulta = WSCTeManager.ReturnConsultAndGenerateCTe(subObj, processorDTO.DocumentKey.RemoveDocumentKeyPrefix(), _cteConnection);
 
                             _log.DebugFormat("Retorno da consulta para alteração de data de emissão para o documento: {0}, XML: {1}", processorDTO.DocumentKey, xmlConsulta);
 
