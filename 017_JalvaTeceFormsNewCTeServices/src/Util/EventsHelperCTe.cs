@@ -188,9 +188,9 @@ namespace JalvaTec.eForms.New.CTeServices.Util
 
             // Popula campos do envEvento\evento\infEvento
             infEventoVO.chCTe = xml.FindElement("chCTe").ValueOrDefault();
-            // The Id is built for sequence 1 with a three-digit suffix, so it must stay in step
-            // with nSeqEvento below.
-            infEventoVO.id = $"ID110111{infEventoVO.chCTe}001";
+            // The Id is built for sequence 1 with a three-digit suffix under event version 4.00 and
+            // a two-digit one otherwise, so it must stay in step with nSeqEvento below.
+            infEventoVO.id = $"ID110111{infEventoVO.chCTe}" + (connection.CabVersionEvent == "4.00" ? "001" : "01");
             infEventoVO.cOrgao = cOrgao;
             infEventoVO.tpAmb = connection.AmbientType.ToString();
             infEventoVO.cnpj = CNPJ;
