@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using log4net;
@@ -153,8 +154,8 @@ namespace JalvaTec.eForms.New.CTeServices.Util
             {
                 case StatisticsDocumentTypeEnum.Saida:
                     var DestCnpj = string.Empty;
-                    // The destination CNPJ is read under dest first; if that path throws, the
-                    // first CNPJ element anywhere in the document is used, or null when none
+                    // The destination CNPJ is read under dest first; if that path throws, a
+                    // CNPJ element directly under any dest element is used, or null when none
                     // exists.
                     try
                     {
@@ -162,7 +163,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                     }
                     catch (Exception)
                     {
-                        DestCnpj = xDoc.FindElement("CNPJ").ValueOrDefault();
+                        DestCnpj = xDoc.Descendants().Where(e => e.Name.LocalName == "dest").Elements().Where(e => e.Name.LocalName == "CNPJ").Select(e => e.Value).FirstOrDefault();
                     }
                     
 
@@ -334,7 +335,7 @@ namespace JalvaTec.eForms.New.CTeServices.Util
                         }
                         catch (Exception)
                         {
-                            DestCnpj = xDoc.FindElement("CNPJ").ValueOrDefault();
+                            DestCnpj = xDoc.Descendants().Where(e => e.Name.LocalName == "dest").Elements().Where(e => e.Name.LocalName == "CNPJ").Select(e => e.Value).FirstOrDefault();
                         }
 
 
