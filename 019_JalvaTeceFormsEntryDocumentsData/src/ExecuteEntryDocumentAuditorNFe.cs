@@ -2,6 +2,7 @@ using JalvaTec.Services.Business;
 using JalvaTec.Services.Business.DatabaseIntegration;
 using JalvaTec.Services.DAO;
 using System;
+using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using JalvaTec.Services.Util;
@@ -38,9 +39,9 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
                 int update = 0;
                 StringBuilder sb = new StringBuilder();
 
-                // Semicolons become commas before parsing because each output field is separated
+                // Semicolons in values become commas because each output field is separated
                 // by semicolons.
-                sb.Append(CheckIsXML(docAndID) ? GetText(docAndID.Doc.Replace(";", ",")) : docAndID.Doc);
+                sb.Append(CheckIsXML(docAndID) ? GetText(docAndID.Doc) : docAndID.Doc);
 
                 if (this.objdb.IsConnected(docAndID.EntryJobId))
                 {
@@ -87,7 +88,7 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
             {
                 // This overwrites docAndID.Doc, so the caller's object holds the text form
                 // afterwards.
-                docAndID.Doc = GetText(docAndID.Doc.Replace(";", ","));
+                docAndID.Doc = GetText(docAndID.Doc);
                 extension = "txt";
             }
 
@@ -107,6 +108,10 @@ namespace JalvaTec.eForms.EntryDocuments.DataBaseIntegration
             StringBuilder sb = new StringBuilder();
             // Namespaces are removed so element lookups can use plain local names.
             XDocument xmlDoc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(xml.ToString()));
+            foreach (XText t in xmlDoc.DescendantNodes().OfType<XText>().ToList())
+                t.Value = t.Value.Replace(";", ",");
+            foreach (XAttribute a in xmlDoc.Descendants().Attributes().ToList())
+                a.Value = a.Value.Replace(";", ",");
 
             string status = xmlDoc.FindElement("status").ValueOrDefault();
 
