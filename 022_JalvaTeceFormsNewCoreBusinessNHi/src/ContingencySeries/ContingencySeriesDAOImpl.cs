@@ -56,11 +56,11 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.ContingencySeries
         {
             try
             {
-                // Unlike the other overload, this one ignores both the active flag passed in and
-                // the emission type, so inactive rows also count as existing.
+                // Unlike the other overload, this one ignores the emission type and matches on the
+                // contingency series itself.
                 var cnpjAlfa = HelperXml.GetParamsCNPJAlfa(cnpj);
                 var result = CurrentSession.Query<ContingencySerieVO>()
-                         .Where(c => c.CNPJOrdem == cnpjAlfa.CnpjOrdem && c.CNPJBase == cnpjAlfa.CnpjBase && c.CNPJDV == cnpjAlfa.CnpjDv && c.ContingencySerie == contingencySerie && c.Kind == kind);
+                         .Where(c => c.CNPJOrdem == cnpjAlfa.CnpjOrdem && c.CNPJBase == cnpjAlfa.CnpjBase && c.CNPJDV == cnpjAlfa.CnpjDv && c.ContingencySerie == contingencySerie && c.Kind == kind && c.Active == active);
 
                 return result.Any();
                 
