@@ -61,7 +61,7 @@ namespace JalvaTec.eForms.New.Core.Business.NHibernate.DAO.RelatedDocument {
         public List<Int64> GetAllChildDocumentsLogDocIdHQL(Int64 logDocId) {
             // Returns the log-doc ids of the parent and all its children, this document included,
             // whether it is itself the parent or a child.
-            var result = base.CurrentSession.CreateQuery("select rd.LogDocId from RelatedDocumentVO rd, RelatedDocumentVO rdd , LogDocumentVO ld where (rd.ParentIdNullable = rdd.ParentIdNullable OR rd.Id = rdd.ParentIdNullable) and rdd.LogDocId = ld.Id and rdd.LogDocId = :LogDocId")
+            var result = base.CurrentSession.CreateQuery("select rd.LogDocId from RelatedDocumentVO rd, RelatedDocumentVO rdd , LogDocumentVO ld where (rd.ParentIdNullable = rdd.ParentIdNullable OR rd.Id = rdd.ParentIdNullable OR (rdd.ParentIdNullable is null and (rd.Id = rdd.Id OR rd.ParentIdNullable = rdd.Id))) and rdd.LogDocId = ld.Id and rdd.LogDocId = :LogDocId")
                 .SetInt64("LogDocId", logDocId)
                 .List<Int64>();
 
