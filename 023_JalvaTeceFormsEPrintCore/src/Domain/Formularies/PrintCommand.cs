@@ -293,7 +293,19 @@ namespace JalvaTec.eForms.EPrint.Core.Domain.Formularies
             get
             {
                 if (this.IsTray)
-                    return this.GetValue("tray=");
+                {
+                    foreach (var item in this._commandParts)
+                    {
+                        if (item.ToLower().Exists("prescribetray="))
+                            continue;
+
+                        var result = this.GetValue(item, "tray=");
+                        if (result.NotEmptyNullOrWhiteSpace())
+                            return result;
+                    }
+
+                    return string.Empty;
+                }
                 else
                     return string.Empty;
             }
