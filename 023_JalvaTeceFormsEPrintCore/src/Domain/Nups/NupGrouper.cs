@@ -60,11 +60,17 @@ namespace JalvaTec.eForms.EPrint.Core.Domain.Nups
         }
 
         /// <summary>
-        /// Runs on a timer thread without taking _lockQueue, so it can race a concurrent Enqueue.
+        /// Runs on a timer thread and takes _lockQueue, so it is serialized with Enqueue.
         /// </summary>
         private void _timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            this.HandleEvent();
+            lock (_lockQueue)
+            {
+                if (this._files.Count > 0)
+                {
+                    this.HandleEvent();
+                }
+            }
         }
 
         private List<NupFile> GetFileList()
