@@ -209,10 +209,10 @@ namespace JalvaTec.eForms.EPrint.Core.Matrix
             var xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(xmlData);
 
-            // Reads only "register" elements that are direct children of the document node, so the
-            // XML root itself must be named "register". A register without "attribute" or "value"
+            // Reads every "register" element in the document, whether it is the root or nested
+            // under a common root. A register without "attribute" or "value"
             // throws NullReferenceException, and a repeated attribute keeps the last value.
-            var rootNode = xmlDoc.SelectNodes("register");
+            var rootNode = xmlDoc.SelectNodes("//register");
             foreach (XmlNode node in rootNode)
             {
                 //Add Data
