@@ -154,7 +154,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
 
                     document.Close();
                     document.Dispose();
-                    resultFile.Value = stream.GetBuffer();
+                    resultFile.Value = stream.ToArray();
                     resultFile.Sucess = true;
                 }
             }
@@ -187,7 +187,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                     document.Open();
                     copy.AddPage(copy.GetImportedPage(reader, page));
                     document.Close();
-                    result.Add(stream.GetBuffer());
+                    result.Add(stream.ToArray());
                 }
             }
 
@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                 }
             }
 
-            return outputPdf.GetBuffer();
+            return outputPdf.ToArray();
         }
         public virtual PdfFile GeneratePdf(string pdfBase64)
         {
