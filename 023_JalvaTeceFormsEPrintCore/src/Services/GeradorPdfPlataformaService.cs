@@ -54,7 +54,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                     formulary.PdfFile = pdfFormulary;
                 }
 
-                var pagesPdf = formularyList.Select(x => x.PdfFile.Value).ToList();
+                var pagesPdf = formularyList.Where(x => x.PdfFile != null).Select(x => x.PdfFile.Value).ToList();
                 var pdf = _pdfService.JoinPdfPages(pagesPdf, titulo);
 
                 if (pdf.Sucess)
