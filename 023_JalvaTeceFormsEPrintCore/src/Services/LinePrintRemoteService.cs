@@ -33,7 +33,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
 
             var lprParameters = printFile.GetPrintCommand();
             var pdfPath = Path.Combine(printFile.TempFolder, printFile.PrintName) + ".pdf";
-            var commandLine = $"{printFile.PrinterName}{lprParameters} {pdfPath}";
+            var commandLine = $"{printFile.PrinterName}{lprParameters} \"{pdfPath}\"";
             IoService.WriteFile(printFile.TempFolder, printFile.PrintName, "pdf", printFile.PdfBuffer);
 
             try
