@@ -111,11 +111,14 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                 var newList = new List<string>(auxPages);
                 // step 2 iterate on pages
                 int i = 0;
+                int piece = -1;
+                int leadingPieces = Math.Max(0, auxPages.Count - jobBuilder.Pages.Count);
                 foreach (var asciiPage in auxPages)
                 {
+                    piece++;
                     // Short fragments are skipped without advancing i, so page indexes stay
                     // aligned only while the split pieces match the builder's pages one-to-one.
-                    if (string.IsNullOrEmpty(asciiPage) || asciiPage.Length < 10)
+                    if (string.IsNullOrEmpty(asciiPage) || asciiPage.Length < 10 || piece < leadingPieces)
                     {
                         continue;
                     }
@@ -124,7 +127,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
 
                     if (isA5)
                     {
-                        newList[i] = auxPages[i].Replace(_splOriginalPaperAndTray, _splReplacePaperAndTray);
+                        newList[piece] = auxPages[piece].Replace(_splOriginalPaperAndTray, _splReplacePaperAndTray);
                     }
                     //else ignores this page, because it's not A5.
 
@@ -133,16 +136,16 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                     {
                         // Both values replace the "-20u0Z" suffix together. If only one is given,
                         // the default for the other is kept. For example, H="-10u" gives "-10u0Z".
-                        newList[i] = newList[i].Replace(_splOriginalPositions, $"{jobBuilder.Pages[i].PositionH}{jobBuilder.Pages[i].PositionV}");
+                        newList[piece] = newList[piece].Replace(_splOriginalPositions, $"{jobBuilder.Pages[i].PositionH}{jobBuilder.Pages[i].PositionV}");
                     }
                     else if (!string.IsNullOrEmpty(jobBuilder.Pages[i].PositionH))
                     {
-                        newList[i] = newList[i].Replace(_splOriginalPositions, jobBuilder.Pages[i].PositionH + "0Z");
+                        newList[piece] = newList[piece].Replace(_splOriginalPositions, jobBuilder.Pages[i].PositionH + "0Z");
 
                     }
                     else if (!string.IsNullOrEmpty(jobBuilder.Pages[i].PositionV))
                     {
-                        newList[i] = newList[i].Replace(_splOriginalPositions, "-20u" + jobBuilder.Pages[i].PositionV);
+                        newList[piece] = newList[piece].Replace(_splOriginalPositions, "-20u" + jobBuilder.Pages[i].PositionV);
                     }
 
                     // The rejoin is redone on every pass so the result holds all the edits made so
