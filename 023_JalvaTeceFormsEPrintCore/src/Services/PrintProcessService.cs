@@ -179,6 +179,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
             var pdfRepositoryPath = formularies[0].PrintCommand.PdfRepositoryPath;
             var newPdfFileName = formularies[0].PdfFile.GetPdfName();
             var newPdfFilePath = Path.Combine(Config.TempFolder, newPdfFileName + ".pdf");
+            var pagesAdded = 0;
 
             using (var fs = new FileStream(newPdfFilePath, FileMode.Create))
             {
@@ -198,6 +199,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                             for (var pageNumber = 1; pageNumber <= reader.NumberOfPages; pageNumber++)
                             {
                                 copy.AddPage(copy.GetImportedPage(reader, pageNumber));
+                                pagesAdded++;
                             }
                         }
                     }
@@ -210,9 +212,15 @@ namespace JalvaTec.eForms.EPrint.Core.Services
 
                 // The document has to be closed inside the using block, while the FileStream is
                 // still open, so PdfCopy can write its trailer before CompressPdf reads the file.
-                document.Close();
-                document.Dispose();
+                if (pagesAdded > 0)
+                {
+                    document.Close();
+                    document.Dispose();
+                }
             }
+
+            if (pagesAdded == 0)
+                return;
 
             // The merged file is written to TempFolder and compressed into pdfRepositoryPath under
             // the same name.
@@ -356,7 +364,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
 
             var formulary = formularies.First();
             var command = formulary.PrintCommand;
-            var allPdfContent = formularies.Select(x => x.PdfFile.Value).ToList();
+            var allPdfContent = formularies.Where(x => x.PdfFile != null).Select(x => x.PdfFile.Value).ToList();
             var allPdf = PdfService.JoinPdfPages(allPdfContent);
 
             if (allPdf.Sucess)
@@ -380,9 +388,9 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                 var fileToPrint = new WinSpoolPrintFile(formulary.PrinterName, winSpoolFileName, pclResponse.ConvertToByte());
                 PrintService.SendFileToPrinter(fileToPrint);
 
-                // The confirm file lists every group in the batch against the one spool file name,
+                // The confirm file lists every group with a PDF against the one spool file name,
                 // because they were all printed as a single job.
-                var groupFileNames = formularies.Select(x => x.GroupFileName).ToList();
+                var groupFileNames = formularies.Where(x => x.PdfFile != null).Select(x => x.GroupFileName).ToList();
                 ConfirmPrint.CreatePrintConfirmFile(groupFileNames, winSpoolFileName, Config.PrintToConfirmFolder);
             }
         }
