@@ -86,6 +86,9 @@ namespace JalvaTec.eForms.EPrint.Core.Services
             var printerName = GetPrinterNameFromFilePath(Config.StaticPrinterName, filePath);
             var fileName = GetFileNameWithoutPrinterName(filePath);
             var xmlPath = Path.Combine(Config.XmlFolder, printerName);
+            // Files whose printer or file name would resolve outside XmlFolder are skipped.
+            if (!IsWithinFolder(Config.XmlFolder, Path.Combine(xmlPath, fileName) + ".xml"))
+                return;
             
             string xmlOriginal = this.IoService.ReadText(filePath);
 
