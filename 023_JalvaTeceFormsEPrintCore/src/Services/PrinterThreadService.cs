@@ -116,14 +116,17 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                 {
                     // The queue is checked again so a file added during this idle check still gets
                     // processed.
-                    if (IsToAbortThread() && !ExistFileToProcess())
+                    lock (_lockQueue)
                     {
-                        StopThread();
-                        var directoryPath = Path.Combine(Config.XmlFolder, PrinterName);
-                        // The printer's working folder is removed once the thread retires. AddFile
-                        // starts a new thread if more work arrives later.
-                        this.IoService.DeleteDirectory(directoryPath);
-                        return;
+                        if (IsToAbortThread() && !ExistFileToProcess())
+                        {
+                            StopThread();
+                            var directoryPath = Path.Combine(Config.XmlFolder, PrinterName);
+                            // The printer's working folder is removed once the thread retires. AddFile
+                            // starts a new thread if more work arrives later.
+                            this.IoService.DeleteDirectory(directoryPath);
+                            return;
+                        }
                     }
 
                     Thread.Sleep(2000);
@@ -165,11 +168,11 @@ namespace JalvaTec.eForms.EPrint.Core.Services
             lock (_lockQueue)
             {
                 _queue.Enqueue(filePath);
+                // Restarts the worker when it has retired or died, so enqueuing always ends up with a
+                // running consumer.
+                if (_thread == null || !_thread.IsAlive)
+                    StartThread();
             }
-            // Restarts the worker when it has retired or died, so enqueuing always ends up with a
-            // running consumer.
-            if (_thread == null || !_thread.IsAlive)
-                StartThread();
 
             // The idle timer is reset on every file that is added.
             _lastDateProcess = DateTime.Now;
