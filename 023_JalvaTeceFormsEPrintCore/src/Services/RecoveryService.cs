@@ -144,12 +144,15 @@ namespace JalvaTec.eForms.EPrint.Core.Services
                             var nupFile = new NupFile(Path.GetFileNameWithoutExtension(file), content);
                             nupFile.GrouperName = groupName;
                             nupFiles.Add(nupFile);
-                            // Each file is deleted as soon as it is read. The whole group is
-                            // queued in one call only after every file in it has been read.
-                            IoService.DeleteFile(file);
                         }
-                        // A folder that has files is not deleted here.
-                        PrintProcess.AddNupFilesToProcess(nupFiles);
+                        // A folder that has files is not deleted here. Each file is deleted only
+                        // after the whole group has been read, right before queuing writes it
+                        // again, so a failure leaves the files not yet queued in place.
+                        for (int i = 0; i < nupFiles.Count; i++)
+                        {
+                            IoService.DeleteFile(filesNames[i]);
+                            PrintProcess.AddNupFilesToProcess(new List<NupFile> { nupFiles[i] });
+                        }
                     }
                 }
             }
