@@ -99,7 +99,7 @@ namespace JalvaTec.eForms.EPrint.Core.Services
     {
       try
       {
-        var registry = Registry.LocalMachine.OpenSubKey(@"Software\JalvaTec\eForms\gslib", true);
+        var registry = Registry.LocalMachine.OpenSubKey(_virtualPath + @"\gslib", true);
         return registry.GetValue("EmbedFonts", "").ToString();
       }
       catch (Exception)
