@@ -143,9 +143,9 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
                 HttpResponseMessage mensagenDeResposta = null;
                 try
                 {
-                    // The name is joined into the query string without encoding. A name holding
-                    // characters such as &, # or + changes the request that is sent.
-                    mensagenDeResposta = httpClientFactory.Get(this._webApiUrl + "/api/certificados/BuscarCertificadoPorNome?nome=" + nome).Result;
+                    // The name is encoded before it is joined into the query string, so characters
+                    // such as &, # or + reach the service as part of the name.
+                    mensagenDeResposta = httpClientFactory.Get(this._webApiUrl + "/api/certificados/BuscarCertificadoPorNome?nome=" + Uri.EscapeDataString(nome)).Result;
                 }
                 catch (Exception ex)
                 {
