@@ -10,6 +10,7 @@ using TORRELIO.MicroServico.Base.Logs;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
 
 namespace TORRELIO.CertificadoDigital.AcessoApi
 {
@@ -41,7 +42,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
         /// </summary>
         public List<byte[]> BuscarCadeiasCertificadorasPorCNPJENome(long cnpj, string nome)
         {
-            return CadeiasCertificadorasPorCNPJENome(cnpj, nome).Result;
+            return Task.Run(() => CadeiasCertificadorasPorCNPJENome(cnpj, nome)).Result;
         }
 
         /// <summary>
@@ -50,7 +51,7 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
         /// </summary>
         public IEnumerable<CertificadoVO> BuscarTodosCertificados()
         {
-            return CarregarTodosCertificados().Result;
+            return Task.Run(() => CarregarTodosCertificados()).Result;
         }
 
         #endregion

@@ -41,21 +41,21 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
         {
             // .Result blocks the calling thread until the lookup completes. Any failure surfaces
             // wrapped in an AggregateException.
-            var certificados = CarregarTodosCertificados(cnpjs, nomes).Result;
+            var certificados = Task.Run(() => CarregarTodosCertificados(cnpjs, nomes)).Result;
 
             return certificados;
         }
 
         public IEnumerable<CertificadoVO> BuscarTodosCertificados(long cnpj)
         {
-            var certificados = CarregarTodosCertificados(cnpj).Result;
+            var certificados = Task.Run(() => CarregarTodosCertificados(cnpj)).Result;
 
             return certificados;
         }
 
         public IEnumerable<CertificadoVO> BuscarTodosCertificados()
         {
-            var certificados = CarregarTodosCertificados().Result;
+            var certificados = Task.Run(() => CarregarTodosCertificados()).Result;
 
             return certificados;
         }

@@ -36,12 +36,12 @@ namespace TORRELIO.CertificadoDigital.AcessoApi
 
         public SalvarCertificadoResposta SalvarCertificado(byte[] arquivoPfx, string senha, bool cnpjCompleto)
         {
-            return EnviarCertificado(arquivoPfx, senha).Result;
+            return Task.Run(() => EnviarCertificado(arquivoPfx, senha)).Result;
         }
 
         public SalvarCertificadoResposta SalvarCertificadoECadeiasCertificadoras(byte[] arquivoPfx, string senha, bool cnpjCompleto)
         {
-            return EnviarCertificado(arquivoPfx, senha).Result;
+            return Task.Run(() => EnviarCertificado(arquivoPfx, senha)).Result;
         }
 
         /// <summary>
