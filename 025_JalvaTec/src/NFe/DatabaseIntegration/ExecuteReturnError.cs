@@ -77,20 +77,21 @@ namespace JalvaTec.NFe.DatabaseIntegration
                     builder.Append(document.FindElement("DocumentKey").ValueOrDefault());
                     builder.Append("|");
                     builder.Append(document.FindElement("Type").ValueOrDefault());
-                    // One line is written per ValidationErrors element, but each line reads the
-                    // document's first matching element, so all lines hold the same values.
+                    // One line is written per ValidationErrors element, each read from that
+                    // element's own values.
                     foreach (XElement _element in document.FindElements("ValidationErrors"))
                     {
+                        XDocument item = new XDocument(_element);
                         builder.AppendLine();
-                        builder.Append(document.FindElement("LineNumber").ValueOrDefault());
+                        builder.Append(item.FindElement("LineNumber").ValueOrDefault());
                         builder.Append("|");
-                        builder.Append(document.FindElement("GroupId").ValueOrDefault());
+                        builder.Append(item.FindElement("GroupId").ValueOrDefault());
                         builder.Append("|");
-                        builder.Append(document.FindElement("GroupName").ValueOrDefault());
+                        builder.Append(item.FindElement("GroupName").ValueOrDefault());
                         builder.Append("|");
-                        builder.Append(document.FindElement("TagName").ValueOrDefault());
+                        builder.Append(item.FindElement("TagName").ValueOrDefault());
                         builder.Append("|");
-                        builder.Append(document.FindElement("ErrorDescription").ValueOrDefault());
+                        builder.Append(item.FindElement("ErrorDescription").ValueOrDefault());
                     }
                     outputObject = builder.ToString();
                 }
