@@ -107,8 +107,8 @@ namespace JalvaTec.NFe.DatabaseIntegration
 
         /// <summary>
         /// When enabled, rewrites dhRecbto in sortable form without offset, e.g.
-        /// "2020-05-10T14:30:00-03:00" becomes local time "2020-05-10T14:30:00" on a machine in
-        /// that zone. The whole payload must parse as XML or this throws.
+        /// "2020-05-10T14:30:00-03:00" becomes "2020-05-10T14:30:00", whatever the machine's
+        /// zone. The whole payload must parse as XML or this throws.
         /// </summary>
         private string RemoveTimeZone(string data)
         {
@@ -117,7 +117,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 if (data.Contains("<dhRecbto>"))
                 {
                     string dhRecbto = XDocument.Parse(data).FindElement("dhRecbto").Value;
-                    string dhRecbtoConvertido = Convert.ToDateTime(dhRecbto).ToString("s");
+                    string dhRecbtoConvertido = DateTimeOffset.Parse(dhRecbto).DateTime.ToString("s");
                     // Replaces by exact text match, so every identical dhRecbto element changes,
                     // and an element with attributes is left as it was.
                     data = data.Replace("<dhRecbto>" + dhRecbto + "</dhRecbto>", "<dhRecbto>" + dhRecbtoConvertido + "</dhRecbto>");

@@ -119,10 +119,10 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 {
                     XDocument oDoc = XDocument.Parse(data);
                     string strValue = oDoc.FindElement("dhRegEPEC").Value;
-                    // Convert.ToDateTime parses with the current culture and shifts a value
-                    // carrying an offset to local time. The "s" pattern then writes it as
-                    // yyyy-MM-ddTHH:mm:ss with no offset.
-                    string _newValue = Convert.ToDateTime(strValue).ToString("s");
+                    // DateTimeOffset.Parse parses with the current culture and keeps the clock
+                    // time as written. The "s" pattern then writes it as yyyy-MM-ddTHH:mm:ss with
+                    // no offset.
+                    string _newValue = DateTimeOffset.Parse(strValue).DateTime.ToString("s");
                     // A plain text replace keeps the rest of the document exactly as received. It
                     // rewrites every element with an identical value.
                     data = data.Replace("<dhRegEPEC>" + strValue + "</dhRegEPEC>", "<dhRegEPEC>" + _newValue + "</dhRegEPEC>");

@@ -101,7 +101,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 if (data.Contains("<dhRecbto>"))
                 {
                     string dhRecbto = XDocument.Parse(data).FindElement("dhRecbto").Value;
-                    string dhRecbtoConvertido = Convert.ToDateTime(dhRecbto).ToString("s");
+                    string dhRecbtoConvertido = DateTimeOffset.Parse(dhRecbto).DateTime.ToString("s");
                     data = data.Replace("<dhRecbto>" + dhRecbto + "</dhRecbto>", "<dhRecbto>" + dhRecbtoConvertido + "</dhRecbto>");
                 }
             }

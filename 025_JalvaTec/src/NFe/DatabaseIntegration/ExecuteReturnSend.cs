@@ -117,8 +117,8 @@ namespace JalvaTec.NFe.DatabaseIntegration
         /// <summary>
         /// Only the first dhRecbto is read, and the text is swapped by exact match, so the original
         /// value must appear literally as "&lt;dhRecbto&gt;value&lt;/dhRecbto&gt;". The "s" format
-        /// drops the offset: "2020-05-04T10:15:30-03:00" is converted to local time and written as
-        /// "2020-05-04T13:15:30" on a UTC machine.
+        /// drops the offset: "2020-05-04T10:15:30-03:00" is written as "2020-05-04T10:15:30",
+        /// whatever the machine's zone.
         /// </summary>
         private String RemoveTimeZone(String data)
         {
@@ -127,7 +127,7 @@ namespace JalvaTec.NFe.DatabaseIntegration
                 if (data.Contains("<dhRecbto>"))
                 {
                     String docTime = XDocument.Parse(data).FindElement("dhRecbto").Value;
-                    String dateStr = Convert.ToDateTime(docTime).ToString("s");
+                    String dateStr = DateTimeOffset.Parse(docTime).DateTime.ToString("s");
                     data = data.Replace("<dhRecbto>" + docTime + "</dhRecbto>", "<dhRecbto>" + dateStr + "</dhRecbto>");
                 }
             }

@@ -129,9 +129,9 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
                     .FindElement("dhRegEvento").Value;
 
                     // Format "s" drops the offset, for example "2024-01-31T10:15:00-03:00" becomes
-                    // "2024-01-31T10:15:00". Convert.ToDateTime turns it into local time first, so
-                    // the clock time shifts when the server's offset differs.
-                    var dhRegEventoWithoutTimezone = Convert.ToDateTime(dhRegEvento).ToString("s");
+                    // "2024-01-31T10:15:00". The clock time is kept as written in the event, whatever
+                    // the server's offset.
+                    var dhRegEventoWithoutTimezone = DateTimeOffset.Parse(dhRegEvento).DateTime.ToString("s");
 
                     // This is a plain text replacement of the exact original element, so every
                     // identical dhRegEvento element is rewritten.
@@ -174,12 +174,12 @@ namespace JalvaTec.eForms.Connector.DatabaseIntegration
             sb.Append(tags.TagSeek(xml.ToString(), "dhRegEvento")).Append(";");
             sb.Append(tags.TagSeek(xml.ToString(), "nProt")).Append(";");
             // Nothing follows chNFe2, so without the block below there is no trailing separator;
-            // with it, CCe is joined to chNFe2 with no semicolon between them.
+            // with it, a semicolon separates chNFe2 from CCe.
             sb.Append(tags.TagSeek(xml.ToString(), "chNFe2"));
 
             if (xml.ToString().Contains("<CampoAdicional>"))
             {
-                sb.Append(tags.TagSeek(xml.ToString(), "CCe")).Append(";");
+                sb.Append(";").Append(tags.TagSeek(xml.ToString(), "CCe")).Append(";");
                 sb.Append(tags.TagSeek(xml.ToString(), "Motivo")).Append(";");
             }
 
