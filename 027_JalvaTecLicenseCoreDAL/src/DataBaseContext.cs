@@ -77,23 +77,17 @@ namespace JalvaTec.License.Core.DAL
 
         public IDataReader ExecuteReader(string commandText, int timeout = 0)
         {
-            return ExecuteConnection(
-              (conn, trans) => DataBaseHelper.ExecuteReader(conn, trans, CommandType.Text, commandText, null, timeout),
-              IsolationLevel.ReadCommitted);
+            return ExecuteDataSet(commandText, timeout).CreateDataReader();
         }
 
         public IDataReader ExecuteReader(string commandText, DataBaseParameters parameters, int timeout = 0)
         {
-            return ExecuteConnection(
-              (conn, trans) => DataBaseHelper.ExecuteReader(conn, trans, CommandType.Text, commandText, parameters, timeout),
-              IsolationLevel.ReadCommitted);
+            return ExecuteDataSet(commandText, parameters, timeout).CreateDataReader();
         }
 
         public IDataReader ExecuteReader(string commandText, DataBaseParameters parameters, IsolationLevel isolationLevel, int timeout = 0)
         {
-            return ExecuteConnection(
-              (conn, trans) => DataBaseHelper.ExecuteReader(conn, trans, CommandType.Text, commandText, parameters, timeout),
-              isolationLevel);
+            return ExecuteDataSet(commandText, parameters, isolationLevel, timeout).CreateDataReader();
         }
 
         public object ExecuteScalar(string commandText, int timeout = 0)
