@@ -75,6 +75,7 @@ namespace JalvaTec.License.Core.DAL
         {
             IDbCommand cmd = null;
             IDataReader dataReader = null;
+            bool succeeded = false;
 
             try
             {
@@ -86,9 +87,10 @@ namespace JalvaTec.License.Core.DAL
                     PrepareCommand(dbconnection, transaction, cmd, commandType, commandText, parameters, timeout, out mustCloseConnection);
 
                     // A reader on a connection opened here closes it on close. The finally block
-                    // closes every reader before return, so the caller gets a closed reader.
+                    // closes the reader only when the call fails.
                     dataReader = mustCloseConnection ? cmd.ExecuteReader() : cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 }
+                succeeded = true;
                 return dataReader;
             }
             catch (Exception ex)
@@ -99,7 +101,7 @@ namespace JalvaTec.License.Core.DAL
             }
             finally
             {
-                if (dataReader != null && !dataReader.IsClosed)
+                if (!succeeded && dataReader != null && !dataReader.IsClosed)
                 {
                     dataReader.Close();
                 }
@@ -120,6 +122,11 @@ namespace JalvaTec.License.Core.DAL
                     PrepareCommand(dbconnection, transaction, cmd, commandType, commandText, parameters, timeout, out mustCloseConnection);
 
                     var result = cmd.ExecuteScalar();
+
+                    if (!mustCloseConnection)
+                    {
+                        dbconnection.Close();
+                    }
 
                     return result;
                 }
@@ -145,6 +152,11 @@ namespace JalvaTec.License.Core.DAL
                     PrepareCommand(dbconnection, transaction, cmd, commandType, commandText, parameters, timeout, out mustCloseConnection);
 
                     var i = cmd.ExecuteNonQuery();
+
+                    if (!mustCloseConnection)
+                    {
+                        dbconnection.Close();
+                    }
 
                     return i;
                 }
