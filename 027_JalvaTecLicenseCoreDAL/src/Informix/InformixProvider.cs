@@ -20,7 +20,7 @@ namespace JalvaTec.License.Core.DAL.Informix
         }
 
         /// <summary>
-        /// Size is accepted but never applied to the parameter.
+        /// Size is applied to the parameter.
         /// </summary>
         public IDataParameter CreateParameter(string parameterName, object value, ParameterDirection direction, int Size) {
             IfxParameter dp = new IfxParameter();
@@ -34,6 +34,7 @@ namespace JalvaTec.License.Core.DAL.Informix
 
             dp.Value = value ?? DBNull.Value;
             dp.Direction = direction;
+            dp.Size = Size;
             return dp;
         }
 

@@ -20,7 +20,7 @@ namespace JalvaTec.License.Core.DAL.MySql
         }
 
         /// <summary>
-        /// Size is accepted but never applied to the parameter.
+        /// Size is applied to the parameter.
         /// </summary>
         public IDataParameter CreateParameter(string parameterName, object value, ParameterDirection direction, int Size)
         {
@@ -32,6 +32,7 @@ namespace JalvaTec.License.Core.DAL.MySql
                 dp.ParameterName = "@" + parameterName;
             dp.Value = value ?? DBNull.Value;
             dp.Direction = direction;
+            dp.Size = Size;
             return dp;
         }
 

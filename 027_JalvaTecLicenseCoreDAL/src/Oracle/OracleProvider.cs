@@ -20,7 +20,7 @@ namespace JalvaTec.License.Core.DAL.Oracle
         }
 
         /// <summary>
-        /// Size is accepted but never applied to the parameter.
+        /// Size is applied to the parameter.
         /// </summary>
         public IDataParameter CreateParameter(string parameterName, object value, ParameterDirection direction, int Size)
         {
@@ -35,6 +35,7 @@ namespace JalvaTec.License.Core.DAL.Oracle
             // A null value is stored as DBNull.Value, which the provider sends as SQL NULL.
             dp.Value = value ?? DBNull.Value;
             dp.Direction = direction;
+            dp.Size = Size;
             return dp;
         }
 

@@ -21,7 +21,7 @@ namespace JalvaTec.License.Core.DAL.SqlServer
         }
 
         /// <summary>
-        /// Size is accepted but never applied to the parameter.
+        /// Size is applied to the parameter.
         /// </summary>
         public IDataParameter CreateParameter(string parameterName, object value, ParameterDirection direction, int Size) {
             SqlParameter dp = new SqlParameter();
@@ -34,6 +34,7 @@ namespace JalvaTec.License.Core.DAL.SqlServer
                 dp.ParameterName = "@" + parameterName;
             dp.Value = value ?? DBNull.Value;
             dp.Direction = direction;
+            dp.Size = Size;
             return dp;
         }
 
