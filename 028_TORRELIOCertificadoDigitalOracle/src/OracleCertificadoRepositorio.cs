@@ -238,7 +238,11 @@ namespace TORRELIO.CertificadoDigital.Oracle
             {
                 comandoSqlNomes = comandoSqlNomes.Replace("OR Nome ", "Nome ");
             }
-            // Both lists empty gives "ATIVO = 1 AND ( )".
+            // Both lists empty match nothing, so no query is run.
+            if (string.IsNullOrEmpty(comandoSqlCnpjs) && string.IsNullOrEmpty(comandoSqlNomes))
+            {
+                return new List<CertificadoDigitalPesquisado>();
+            }
             var comandSqlCompleto = SqlBuscarTodosOsCertificados.Replace(TagParaTrocarListaCnpjs, comandoSqlCnpjs).Replace(TagParaTrocarListaNomes, comandoSqlNomes);
             // Ids are stored as text and parsed back to Guid here. A non-GUID value in ID throws
             // FormatException.
@@ -264,7 +268,19 @@ namespace TORRELIO.CertificadoDigital.Oracle
             // 191000000000 pads to 00000191000000, giving 00000191, which is 191. Leading zeros
             // are lost, so the LIKE prefix becomes '191%'.
             long cnpjRaiz = Convert.ToInt64((cnpj).ToString().PadLeft(14, '0').Substring(0, 8));
-            return Connection.Query<CertificadoDigitalPesquisado>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz });
+            return Connection.Query<CertificadoDigitalPesquisadoOracle>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz }).Select(db => new CertificadoDigitalPesquisado
+            {
+                Id = Guid.Parse(db.Id),
+                Alerta15Dias = db.Alerta15Dias,
+                Alerta30Dias = db.Alerta30Dias,
+                Alerta45Dias = db.Alerta45Dias,
+                Alerta7Dias = db.Alerta7Dias,
+                Cnpj = db.Cnpj,
+                DataExpiracao = db.DataExpiracao,
+                Nome = db.Nome,
+                ChaveCertificado = db.ChaveCertificado,
+                NomeAmigavel = db.NomeAmigavel
+            }).ToList();
         }
 
         private string MontarFiltroNomes(List<string> nomes)
@@ -491,7 +507,7 @@ namespace TORRELIO.CertificadoDigital.Oracle
         {
             // Rows are appended. The caller removes older chains for the same CNPJ and name
             // through ApagarCadeiasDesatualizadas.
-            Connection.ExecuteScalar<string>(SqlInserirCadeiasDesatualizadas, new { Id = Guid.NewGuid(), Nome = nome, CNPJ = cnpj, NomeAmigavel = nomeAmigavel, Cadeia = certificado});
+            Connection.ExecuteScalar<string>(SqlInserirCadeiasDesatualizadas, new { Id = Guid.NewGuid().ToString(), Nome = nome, CNPJ = cnpj, NomeAmigavel = nomeAmigavel, Cadeia = certificado});
             return true;
         }
 
