@@ -694,7 +694,7 @@ namespace JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary
 							return child;
 						}
 					}
-					if (HTMLNodeIsGroup(child))
+					if (HTMLNodeIsGroup(child) || HTMLNodeIsValue(child))
 					{
 						HtmlNode HTMLTest = GetValueHTMLNode(child, path, GUID);
 
@@ -866,8 +866,8 @@ namespace JalvaTec.eForms.Eletronic.HTMLGeneratorLibrary
 			// is in ElementsToBeTextArea.
 			if (ElementsToBeTextArea.Contains(path))
 			{
-				// The new value is set as inner HTML and read back later through InnerText.
-				node.SelectSingleNode(".//textarea[contains(@class,'" + ValueTextBoxClass + "')]").InnerHtml = newValue;
+				// The new value is escaped, set as inner HTML and read back later through InnerText.
+				node.SelectSingleNode(".//textarea[contains(@class,'" + ValueTextBoxClass + "')]").InnerHtml = newValue.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
 			}
 			else if (HTMLNodeIsAttribute(node))
 			{
