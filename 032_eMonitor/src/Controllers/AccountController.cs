@@ -707,7 +707,7 @@ namespace eMonitor.Controllers
             var localv6 = "::1";
             var localv4 = "127.0.0.1";
 
-            ip = Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
+            ip = Request.ServerVariables["REMOTE_ADDR"];
             if (ip == null)
                 ip = Request.ServerVariables["REMOTE_ADDR"];
 
