@@ -661,7 +661,8 @@ namespace eMonitor.Controllers
             if (allSearch)
             {
                 selectedRows = (Session[isGroup ? SessionKeys.Data : SessionKeys.Data2] as DataTable).Select();
-                selectedRows = this.GetEnabledDocuments(selectedRows);
+                if (isGroup)
+                    selectedRows = this.GetEnabledDocuments(selectedRows);
             }
             else
             {
@@ -753,7 +754,8 @@ namespace eMonitor.Controllers
             if (allSearch)
             {
                 selectedRows = (Session[isGroup ? SessionKeys.Data : SessionKeys.Data2] as DataTable).Select();
-                selectedRows = this.GetEnabledDocuments(selectedRows);
+                if (isGroup)
+                    selectedRows = this.GetEnabledDocuments(selectedRows);
             }
             else
             {
