@@ -512,9 +512,9 @@ namespace eMonitor.Controllers
 
             documentContent = GetDownloadContent(document, out downloadFileName);
             
-            byte[] buffer = null;
+            byte[] buffer = new byte[0];
 
-            // Empty content leaves buffer null.
+            // Empty content leaves buffer empty.
             if (!string.IsNullOrEmpty(documentContent))
                 buffer = Encoding.UTF8.GetBytes(documentContent);
 
