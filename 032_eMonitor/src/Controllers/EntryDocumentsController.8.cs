@@ -510,9 +510,9 @@ namespace eMonitor.Controllers
 
             fileContent = GetDownloadContent(document, out fileName);
 
-            byte[] contentBytes = null;
+            byte[] contentBytes = new byte[0];
 
-            // An empty download becomes a null byte array instead of an empty one.
+            // An empty download keeps an empty byte array.
             if (!string.IsNullOrEmpty(fileContent))
                 contentBytes = Encoding.UTF8.GetBytes(fileContent);
 
