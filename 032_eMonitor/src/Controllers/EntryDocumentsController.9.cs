@@ -174,6 +174,12 @@ namespace eMonitor.Controllers
             }
         }
 
+        private List<ColdRequestVO> FindCurrentUserRequests(IColdService coldService)
+        {
+            var currentUser = Helper.GetCurrentUser();
+            return coldService.FindAllDownloadRequestByUser(new ColdUserEntityDTO() { Id = currentUser.Id, Domain = currentUser.Domain, UserName = currentUser.UserName });
+        }
+
         [Authorize]
         public ActionResult LoadRequests()
         {
@@ -221,7 +227,7 @@ namespace eMonitor.Controllers
 
             var resultado = new Dictionary<string, string>();
 
-            if (request.RequestStatus == RequestStatus.Processing)
+            if (request.RequestStatus == RequestStatus.Processing && FindCurrentUserRequests(coldService).Any(x => x.RequestId == id))
             {
                 coldService.UpdateRequestStatus(id, RequestStatus.Canceled);
                 resultado.Add("success", string.Empty);
