@@ -693,7 +693,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             if (ipConexao == null)
                 ipConexao = Request.ServerVariables["REMOTE_ADDR"];
 
-            if (ipConexao.Contains(ipDefault))
+            if (ipConexao == ipDefault)
                 ipConexao = LOCALHOST;
 
             return ipConexao == LOCALHOST ? ConvertIpAdressLocalhost() : ipConexao;

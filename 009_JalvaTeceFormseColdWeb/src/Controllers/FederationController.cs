@@ -301,7 +301,7 @@ namespace JalvaTec.eForms.eColdWeb.Controllers
             string v6loopback = "::1";
             string v4loopback = "127.0.0.1";
             ip = Request.ServerVariables["REMOTE_ADDR"];
-            if (ip.Contains(v6loopback))
+            if (ip == v6loopback)
                 ip = v4loopback;
             return ip == v4loopback ? ConvertIpAdressLocalhost() : ip;
         }

@@ -711,7 +711,7 @@ namespace eMonitor.Controllers
             if (ip == null)
                 ip = Request.ServerVariables["REMOTE_ADDR"];
 
-            if (ip.Contains(localv6))
+            if (ip == localv6)
                 ip = localv4;
 
             return ip == localv4 ? ConvertIpAdressLocalhost() : ip;

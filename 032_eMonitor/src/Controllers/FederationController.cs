@@ -158,10 +158,14 @@ namespace eMonitor.Controllers
             }
 
             // The session is marked master if any matched group is master; when none is, the flag
-            // is left as it was.
+            // is cleared.
             if (userGroupsFound.Any(x => x.IsMaster))
             {
                 Session[SessionKeys.UserIsMaster] = true;
+            }
+            else
+            {
+                Session[SessionKeys.UserIsMaster] = false;
             }
 
             IEnumerable<string> ips = userGroupsFound.SelectMany(x => x.GroupComponents).SelectMany(y => y.Config.Fields.AllowAccess.IP).Distinct();
@@ -361,7 +365,7 @@ namespace eMonitor.Controllers
             string ipv41 = @"127.0.0.1";
             ipadd = Request.ServerVariables["REMOTE_ADDR"] ?? string.Empty;
 
-            if (ipadd.Contains(ipv6))
+            if (ipadd == ipv6)
             {
                 ipadd = ipv41;
             }
