@@ -246,7 +246,7 @@ namespace eMonitor.Controllers
 
                 // Exactly one positive id returns the original document unzipped. Every other case
                 // builds a zip from the matching cached rows.
-                if (document.DocumentIds.Length == 1 && document.DocumentIds[0] > 0)
+                if (document.DocumentIds != null && document.DocumentIds.Length == 1 && document.DocumentIds[0] > 0)
                 {
                     IProcessService _process = ConnectorServiceFactory.Instance.GetService(ServiceConst.Process) as IProcessService;
                     var selectedDocument = allDocuments.Where(x => document.DocumentIds.Contains(x.DocumentId)).FirstOrDefault();
