@@ -214,6 +214,12 @@ namespace eMonitor.Controllers
                 // the last Load in this session.
                 document = (Session[SessionKeys.Data] as List<InvalidEntriesModel>).FirstOrDefault(x => x.DocumentId == documentIds[0]);
 
+                if (document == null)
+                {
+                    ModelState.AddModelError("", "Nenhum registro encontrado.");
+                    return ModelState.JsonValidation();
+                }
+
                 var ext = Path.GetExtension(document.FilePath);
                 var fileName = Path.GetFileNameWithoutExtension(document.File);
 
@@ -231,6 +237,7 @@ namespace eMonitor.Controllers
             // An empty id array is rejected, while a null array means "export all". Either way
             // there must be cached results to export.
             if ((documentIds != null && documentIds.Any() == false) ||
+            (Session[SessionKeys.Data] as List<InvalidEntriesModel>) == null ||
             (Session[SessionKeys.Data] as List<InvalidEntriesModel>).Any() == false)
             {
                 ModelState.AddModelError("", "Nenhum registro encontrado.");
@@ -281,7 +288,7 @@ namespace eMonitor.Controllers
                 {
                     // A single positive id serves that file directly from disk. Any other
                     // selection, including a null id list, goes to the zip branch.
-                    if (document.DocumentIds.Length == 1 && document.DocumentIds[0] > 0)
+                    if (document.DocumentIds != null && document.DocumentIds.Length == 1 && document.DocumentIds[0] > 0)
                     {
                         var selected = data.FirstOrDefault(x => x.Id == document.DocumentIds[0]);
 
