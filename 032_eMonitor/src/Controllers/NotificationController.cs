@@ -70,6 +70,7 @@ namespace eMonitor.Controllers
             IUserNotificationService userNotificationService = (IUserNotificationService)ConnectorServiceFactory.Instance.GetService(ServiceConst.UserNotificationService);
 
             userNotificationService.SetAsRead(notificationId);
+            Session.Remove(SessionKeys.UserNotifications);
             result.Add("success", string.Empty);
 
             return Json(result);
