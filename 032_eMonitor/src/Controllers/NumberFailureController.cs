@@ -113,6 +113,8 @@ namespace eMonitor.Controllers
                 documentIds = service.FindAllDocNumberFailure(data).Select(x => x.Id).ToArray();
             }
 
+            if (documentIds == null) return JsonValidationError(string.Empty, Language._ActionSelectADocument);
+
             List<string> docIDsChave = documentIds.ToList().Select(x => service.GetById(x)?.DocumentKey).ToList();
 
             docIDsChave.RemoveAll(x => string.IsNullOrWhiteSpace(x));
@@ -357,7 +359,7 @@ namespace eMonitor.Controllers
 
             UnicodeEncoding uniencoding = new UnicodeEncoding();
 
-            return uniencoding.GetBytes(sbDoc.ToString());
+            return uniencoding.GetPreamble().Concat(uniencoding.GetBytes(sbDoc.ToString())).ToArray();
         }
 
         private void LoadTitle()

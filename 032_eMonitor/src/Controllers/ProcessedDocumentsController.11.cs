@@ -96,9 +96,9 @@ namespace eMonitor.Controllers
 			// Throws a NullReferenceException if ReprintLog has not stored a CSV first, or if the
 			// GET ReprintLog or ExportCSV has cleared the buffer since then.
 			string log = Session[SessionKeys.TempBuffer].ToString();
-			// UnicodeEncoding writes UTF-16 little-endian. GetBytes adds no byte order mark, so
-			// the file has only the raw UTF-16 bytes.
-			return File(new UnicodeEncoding().GetBytes(log), "text/csv", "Log_de_reimpressoes.csv");
+			// UnicodeEncoding writes UTF-16 little-endian, its byte order mark first.
+			var encoding = new UnicodeEncoding();
+			return File(encoding.GetPreamble().Concat(encoding.GetBytes(log)).ToArray(), "text/csv", "Log_de_reimpressoes.csv");
 		}
 
 		[HttpPost]
