@@ -619,7 +619,7 @@ namespace eMonitor.Controllers
 
             long[] processIds = documentIds.Where(LogDocHasNoKeyEx).ToArray();
 
-            model.ProcessIds = documentIds;
+            model.ProcessIds = processIds;
             model.CountTotal = documentIds.Length;
             model.CountProcess = processIds.Length;
 
