@@ -73,7 +73,7 @@ namespace eMonitor.Controllers
 
                 var emailsB2BFields = new List<B2BEmailFields>();
 
-                var emailList = email.Split(';').ToList();
+                var emailList = (email ?? string.Empty).Split(';').ToList();
                 foreach (var eachEmail in emailList)
                 {
                     if (!string.IsNullOrWhiteSpace(eachEmail) && !eachEmail.EmailIsValid())
@@ -378,7 +378,7 @@ namespace eMonitor.Controllers
 
                 var emailsB2BFields = new List<B2BEmailFields>();
 
-                var emailList = email.Split(';').ToList();
+                var emailList = (email ?? string.Empty).Split(';').ToList();
                 foreach (var eachEmail in emailList)
                 {
                     if (!string.IsNullOrWhiteSpace(eachEmail) && !eachEmail.EmailIsValid())
@@ -467,7 +467,7 @@ namespace eMonitor.Controllers
 
                 var emailsB2BFields = new List<B2BEmailFields>();
 
-                var emailList = email.Split(';').ToList();
+                var emailList = (email ?? string.Empty).Split(';').ToList();
                 foreach (var eachEmail in emailList)
                 {
                     if (!string.IsNullOrWhiteSpace(eachEmail) && !eachEmail.EmailIsValid())
