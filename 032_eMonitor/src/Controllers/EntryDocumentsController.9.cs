@@ -246,6 +246,8 @@ namespace eMonitor.Controllers
         public ActionResult RequestsAvailable(int id)
         {
             IColdService coldService = GetRequestColdService();
+            if (!FindCurrentUserRequests(coldService).Any(x => x.RequestId == id))
+                return new HttpStatusCodeResult(403);
 
             var request = coldService.FindRequestById(id);
 
@@ -295,6 +297,9 @@ namespace eMonitor.Controllers
         {
             if (!String.IsNullOrEmpty(filename))
             {
+                IColdService coldService = GetRequestColdService();
+                if (!FindCurrentUserRequests(coldService).Any(x => (coldService.LoadRequestInstanceStatus(x.RequestId) ?? new List<RequestInstance>()).Any(i => string.Equals(i.FileName, filename, StringComparison.OrdinalIgnoreCase))))
+                    return;
                 int pos = filename.LastIndexOf('\\');
                 string nomeArquivo = filename.Substring(pos + 1);
                 string extArquivo = Path.GetExtension(filename).Replace(".", "");

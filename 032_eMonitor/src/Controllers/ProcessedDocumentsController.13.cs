@@ -38,6 +38,25 @@ namespace eMonitor.Controllers
             return coldService;
         }
 
+        private List<ColdRequestVO> FindCurrentUserRequests(IColdService outputService)
+        {
+            var currentUser = Helper.GetCurrentUser();
+            return outputService.FindAllDownloadRequestByUser(new ColdUserEntityDTO()
+            {
+                Id = currentUser.Id,
+                Domain = currentUser.Domain,
+                UserName = currentUser.UserName
+            }) ?? new List<ColdRequestVO>();
+        }
+
+        private bool RequestBelongsToCurrentUser(IColdService outputService, int id)
+        {
+            foreach (var requestVO in FindCurrentUserRequests(outputService))
+                if (requestVO.RequestId == id)
+                    return true;
+            return false;
+        }
+
         private readonly string _informationMessage = "As solicitações finalizadas há mais de 48h serão excluídas.";
 
         private string _alerts
@@ -114,7 +133,11 @@ namespace eMonitor.Controllers
             var request = outputService.FindRequestById(id);
 
             var response = new Dictionary<string, string>();
-            if (request.RequestStatus == RequestStatus.Processing)
+            if (!RequestBelongsToCurrentUser(outputService, id))
+            {
+                response.Add("error", "Solicitação não encontrada.");
+            }
+            else if (request.RequestStatus == RequestStatus.Processing)
             {
                 outputService.UpdateRequestStatus(id, RequestStatus.Canceled);
                 response.Add("success", string.Empty);
@@ -132,6 +155,8 @@ namespace eMonitor.Controllers
         public ActionResult RequestsAvailable(int id)
         {
             IColdService outputService = GetRequestColdService();
+            if (!RequestBelongsToCurrentUser(outputService, id))
+                return new HttpStatusCodeResult(403);
 
             ColdRequestVO request = outputService.FindRequestById(id);
             List<RequestInstance> requestInstaces = outputService.LoadRequestInstanceStatus(id);
@@ -177,6 +202,19 @@ namespace eMonitor.Controllers
         {
             if (!String.IsNullOrEmpty(filename))
             {
+                IColdService outputService = GetRequestColdService();
+                bool allowed = false;
+                foreach (var requestVO in FindCurrentUserRequests(outputService))
+                {
+                    List<RequestInstance> instances = outputService.LoadRequestInstanceStatus(requestVO.RequestId);
+                    if (instances == null)
+                        continue;
+                    foreach (RequestInstance instance in instances)
+                        if (string.Equals(instance.FileName, filename, StringComparison.OrdinalIgnoreCase))
+                            allowed = true;
+                }
+                if (!allowed)
+                    return;
                 int i = filename.LastIndexOf('\\');
                 string name = filename.Substring(i + 1);
                 string extension = Path.GetExtension(filename).Replace(".", "");
