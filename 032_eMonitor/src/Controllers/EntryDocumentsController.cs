@@ -182,9 +182,9 @@ namespace eMonitor.Controllers
             var _user = Helper.GetCurrentUser();
 
             var jobs = Helper.GetJobs(true);
-            var _job = jobs.Select($"ID = {jobId}")[0];
+            var _job = jobs.Select($"ID = {jobId}").FirstOrDefault();
 
-            var _jobProfileId = !string.IsNullOrWhiteSpace(Convert.ToString(_job["PROFILEID"])) ? Convert.ToInt32(_job["PROFILEID"]) : 0;
+            var _jobProfileId = _job != null && !string.IsNullOrWhiteSpace(Convert.ToString(_job["PROFILEID"])) ? Convert.ToInt32(_job["PROFILEID"]) : 0;
 
             FieldsVO fields = null;
             if (_jobProfileId > 0)
@@ -199,7 +199,7 @@ namespace eMonitor.Controllers
 
             // An explicit jobType other than -1 overrides the job's own KIND; an empty KIND counts
             // as 0.
-            var _kind = jobType != -1 ? jobType : !string.IsNullOrWhiteSpace(Convert.ToString(_job["KIND"])) ? Convert.ToInt32(_job["KIND"]) : 0;
+            var _kind = jobType != -1 ? jobType : _job != null && !string.IsNullOrWhiteSpace(Convert.ToString(_job["KIND"])) ? Convert.ToInt32(_job["KIND"]) : 0;
 
             // Integration and origin columns only apply to job kinds 10 and 11; every other kind
             // hides them regardless of the profile.

@@ -249,8 +249,8 @@ namespace eMonitor.Controllers
         {
             Dictionary<string, string> returnInfo = new Dictionary<string, string>();
             UserEntityDTO currentUser = Helper.GetCurrentUser();
-            DataRow row = Helper.GetJobs(true).Select(string.Format("ID = {0}", jobId))[0];
-            int profileId = !string.IsNullOrWhiteSpace(Convert.ToString(row["PROFILEID"])) ? Convert.ToInt32(row["PROFILEID"]) : 0;
+            DataRow row = Helper.GetJobs(true).Select(string.Format("ID = {0}", jobId)).FirstOrDefault();
+            int profileId = row != null && !string.IsNullOrWhiteSpace(Convert.ToString(row["PROFILEID"])) ? Convert.ToInt32(row["PROFILEID"]) : 0;
 
             FieldsVO fields = null;
 
