@@ -482,7 +482,7 @@ namespace eMonitor.Controllers
                     if (ModelState.IsValid)
                     {
                         if (invalid == 0) result.Data = new { Information = string.Format(Language.ProcessedDocumentsAbortActionMsg_002, valid) };
-                        else ModelState.AddModelError(string.Empty, string.Format(Language.ProcessedDocumentsAbortActionMsg_002, valid, invalid));
+                        else ModelState.AddModelError(string.Empty, string.Format(Language.ProcessedDocumentsAbortActionMsg_003, valid, invalid));
                     }
                 }
 
