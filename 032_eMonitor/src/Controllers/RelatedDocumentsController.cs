@@ -141,6 +141,10 @@ namespace eMonitor.Controllers
                             listModel.Add(model);
                         });
                     }
+                    else
+                    {
+                        Session.Remove(SessionKeys.HelperData);
+                    }
                     // Stores the full unpaged list. GridAjaxBind and Export with allSearch read it
                     // back, so it must hold every result and not just the current page.
                     Session.Add(SessionKeys.Data, listModel);
