@@ -168,6 +168,8 @@ namespace eMonitor.Controllers
                 return;
             }
 
+            string content = Compression.DeCompress(process.Document);
+
             strategy = null;
             string schemaPath = null;
             string cabReceipt = null;
@@ -176,7 +178,7 @@ namespace eMonitor.Controllers
             {
                 cabReceipt = ((NfeConnectionVO)job.TORRELIOLinkComponent.OutputConnection).CabReceipt;
                 string version = cabReceipt.OnlyNumerics();
-                if (!process.Document.Contains("<enviNFe"))
+                if (!content.Contains("<enviNFe"))
                     schemaPath = Server.MapPath($"~/Content/schema_files/nfe/{version}/nfe_v" + cabReceipt + ".xsd");
                 else
                     schemaPath = Server.MapPath($"~/Content/schema_files/nfe/{version}/enviNFe_v" + cabReceipt + ".xsd");
@@ -200,11 +202,11 @@ namespace eMonitor.Controllers
                 cabReceipt = ((CteConnectionVO)job.TORRELIOLinkComponent.OutputConnection).CabSynchronous;
                 var version = cabReceipt.OnlyNumerics();
 
-                if (process.Document.Contains("<CTeSimp"))
+                if (content.Contains("<CTeSimp"))
                 {
                     schemaPath = Server.MapPath($"~/Content/schema_files/cte/" + cabReceipt.Replace(".", "") +  "/cteSimp_v" + cabReceipt + ".xsd");
                 }
-                else if (!process.Document.Contains("<enviCTe"))
+                else if (!content.Contains("<enviCTe"))
                 {
                     schemaPath = Server.MapPath($"~/Content/schema_files/cte/" + cabReceipt.Replace(".", "") + "/cte_v" + cabReceipt + ".xsd");
                 }
@@ -227,7 +229,7 @@ namespace eMonitor.Controllers
             {         
                 cabReceipt = ((JalvaTec.eForms.Services.Business.OutputConnection.MdfeConnectionVO)job.TORRELIOLinkComponent.OutputConnection).CabSynchronous;
                 string version = cabReceipt.OnlyNumerics();
-                if (!process.Document.Contains("<enviMDFe"))
+                if (!content.Contains("<enviMDFe"))
                     schemaPath = Server.MapPath($"~/Content/schema_files/mdfe/" + cabReceipt.Replace(".", "") + $"/mdfe_v" + cabReceipt + ".xsd");
                 else
                     schemaPath = Server.MapPath($"~/Content/schema_files/mdfe/" + cabReceipt.Replace(".", "") + $"/enviMDFe_v" + cabReceipt + ".xsd");
@@ -366,12 +368,13 @@ namespace eMonitor.Controllers
                     }
 
                     errorList.Add(new TransformError(resultField.Element.LineNumber, resultField.Element.FullPath, errorElementFullPathTag, resultField.Element.Name, resultField.Message));
-                    if (errorList.Count > 0)
-                    {
-                        List<SchemaDocumentsDetailModel> errors = new List<SchemaDocumentsDetailModel>();
-                        errorList.ForEach(errorToShow => errors.Add(errorToShow));
-                        model.Messages = errors;
-                    }
+                }
+
+                if (errorList.Count > 0)
+                {
+                    List<SchemaDocumentsDetailModel> errors = new List<SchemaDocumentsDetailModel>();
+                    errorList.ForEach(errorToShow => errors.Add(errorToShow));
+                    model.Messages = errors;
                 }
             }
             else
@@ -427,7 +430,7 @@ namespace eMonitor.Controllers
             if (job is JalvaTec.Services.Business.TorrelioJob.TorrelioFilterJobVO)
             {
 
-                var lines = process.OriginalDocument.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+                var lines = content.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
                 var versionLine = (lines.FirstOrDefault(x => x.StartsWith("0000;")).Split(';'))[1];
 
                 switch(versionLine) {
