@@ -185,7 +185,7 @@ namespace eMonitor
       if (!(extension == ".gif") && !(extension == ".png") && !(extension == ".css") && !(extension == ".js"))
       {
         var path = Request.Path;
-        return path.Contains("svg-icons-nfe");
+        return path.Contains("svg-icons-nfe") && System.IO.File.Exists(Request.PhysicalPath);
       }
 
       return true;
