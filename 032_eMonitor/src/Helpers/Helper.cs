@@ -655,6 +655,7 @@ namespace eMonitor.Helpers
             {
                 string tooltip = JalvaTec.Services.Util.GeneralSettings.Instance.GeneralSettingsConfig.MessagemToolTipNewseMonitor;
                 string url = JalvaTec.Services.Util.GeneralSettings.Instance.GeneralSettingsConfig.LinkNewseMonitor;
+                menus.Remove(menus.Find(m => m.Key == "News"));
 
                 menus.Add(new MenuModel
                 {
