@@ -243,7 +243,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
                     resuteMessage.Data = new { Information = "Documento(s) adicionados(s) à fila de processamento com sucesso" };
 
                     (Session[SessionKeys.CorrectionDocumentSearchResult] as List<CorrectionDocumentGridModel>)
-                        .Where(m => correctionIds.Contains(m.DocumentId))
+                        .Where(m => processIdByLogDocId.ContainsKey(m.DocumentId))
                         .ForEach(x => x.Resended = true);
                     return resuteMessage;
                 }
@@ -256,7 +256,7 @@ namespace JalvaTec.eForms.Monitor.Controllers
             else
             {
                 (Session[SessionKeys.CorrectionDocumentSearchResult] as List<CorrectionDocumentGridModel>)
-                        .Where(m => correctionIds.Contains(m.DocumentId))
+                        .Where(m => processIdByLogDocId.ContainsKey(m.DocumentId))
                         .ForEach(x => x.Resended = false);
                 return ModelStateDictionaryExtension.JsonValidation(ModelState);
             }
@@ -306,6 +306,9 @@ namespace JalvaTec.eForms.Monitor.Controllers
 
         private bool IsNewDocumentkey(string document, JalvaTec.Services.Business.LogDocument.LogDocumentVO logdocument)
         {
+            if (string.IsNullOrWhiteSpace(document) || logdocument == null)
+                return false;
+
             var xml = XDocument.Parse(document);
             var authorizedKey = xml.FindElement("infNFe")?.FindAttribute("Id").ValueOrDefault();
 
@@ -623,11 +626,28 @@ namespace JalvaTec.eForms.Monitor.Controllers
             var cpf = infNFe.FindChild("emit");
             var newCPFKey = cpf != null ? cpf.FindChild("CPF").ValueOrDefault() : null;
             var text = (string.IsNullOrWhiteSpace(newCompleteKey) ? newCPFKey : newCompleteKey).PadLeft(14, '0');
-            newKey = "NFe" + cUF + year + month + text + "55" + serie + nNF + tpEmis + cNF + cDV;
+            var baseKey = cUF + year + month + text + "55" + serie + nNF + tpEmis + cNF;
+            cDV = CalculateKeyCheckDigit(baseKey);
+            var cDVElement = ide != null ? ide.FindChild("cDV") : null;
+            if (cDVElement != null)
+                cDVElement.Value = cDV;
+            newKey = "NFe" + baseKey + cDV;
 
             infNFe.FindAttribute("Id").Value = newKey;
 
             return docXml.Document.ToString();
+        }
+
+        private string CalculateKeyCheckDigit(string key)
+        {
+            int sum = 0, weight = 2;
+            for (int i = key.Length - 1; i >= 0; i--)
+            {
+                sum += (key[i] - '0') * weight;
+                weight = weight == 9 ? 2 : weight + 1;
+            }
+            int rest = sum % 11;
+            return (rest < 2 ? 0 : 11 - rest).ToString();
         }
 
         private SelectList LoadJobs()
@@ -1007,6 +1027,8 @@ namespace JalvaTec.eForms.Monitor.Controllers
                 xml = GetCorrectXml(xml, processorType);
 
                 var processVO = processService.GetProcess(processService.GetProcess(logDocId, processorType));
+                if (processVO == null)
+                    processVO = processService.GetProcessForLastLogStatus(logDocId, processorType);
                 var job = torrelioJobService.FindTorrelioJobByCode(processVO.JobID);
 
                 switch (processorType)
