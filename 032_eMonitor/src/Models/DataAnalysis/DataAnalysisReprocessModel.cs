@@ -24,11 +24,10 @@ namespace eMonitor.Models.DataAnalysis
         public int JobIdReprocess { get; set; }
 
         /// <summary>
-        /// Foolproof looks up "EndDate", but this class only has EndDateReprocess, so the name
-        /// given does not match any property here.
+        /// Foolproof looks up "EndDateReprocess", the end date property of this class.
         /// </summary>
         [Display(Name = "DocumentsFilterStartDate", ResourceType = typeof(Language))]
-        [LessThanOrEqualTo("EndDate", ErrorMessageResourceName = "DocumentsFilterStartDateGreater", ErrorMessageResourceType = typeof(Language))]
+        [LessThanOrEqualTo("EndDateReprocess", ErrorMessageResourceName = "DocumentsFilterStartDateGreater", ErrorMessageResourceType = typeof(Language))]
         public DateTime StartDateReprocess { get; set; }
 
         [Display(Name = "DocumentsFilterEndDate", ResourceType = typeof(Language))]
