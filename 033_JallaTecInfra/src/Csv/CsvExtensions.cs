@@ -24,10 +24,13 @@ namespace JallaTec.Infra.Csv
             StringBuilder stb = new StringBuilder();
             foreach (PropertyInfo prop in properties)
             {
+                if (prop.GetIndexParameters().Length > 0)
+                    continue;
+
                 if (stb.Length > 0) 
                     stb.Append(separator);
 
-                if (prop.PropertyType.FullName != "System.String" && prop.PropertyType.FullName != "System.DateTime" && !prop.PropertyType.IsPrimitive)
+                if (!IsSimpleType(prop.PropertyType))
                 {
                     stb.Append(GetHeader(separator, prop.PropertyType.GetProperties()));
                 }
@@ -40,15 +43,33 @@ namespace JallaTec.Infra.Csv
             return stb.ToString();
         }
 
+        private static bool IsSimpleType(Type type)
+        {
+            Type t = Nullable.GetUnderlyingType(type) ?? type;
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(decimal)
+                || t == typeof(Guid) || t == typeof(DateTimeOffset) || t == typeof(TimeSpan)
+                || typeof(System.Collections.IEnumerable).IsAssignableFrom(t);
+        }
+
+        private static string EscapeField(string value, string separator)
+        {
+            bool mustQuote = value.Contains("\"") || value.Contains("\r") || value.Contains("\n")
+                || (!string.IsNullOrEmpty(separator) && value.Contains(separator));
+            return mustQuote ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+        }
+
         private static string ToCsvFields(string separator, PropertyInfo[] properties, object obj)
         {
             StringBuilder fieldData = new StringBuilder();
             foreach (PropertyInfo prop in properties)
             {
+                if (prop.GetIndexParameters().Length > 0)
+                    continue;
+
                 if (fieldData.Length > 0)
                     fieldData.Append(separator);
 
-                if (prop.PropertyType.FullName != "System.String" && prop.PropertyType.FullName != "System.DateTime" && !prop.PropertyType.IsPrimitive)
+                if (!IsSimpleType(prop.PropertyType))
                 {
                     object instance = obj != null ? prop.GetValue(obj) : null;
                     fieldData.Append(ToCsvFields(separator, prop.PropertyType.GetProperties(), instance));
@@ -56,7 +77,7 @@ namespace JallaTec.Infra.Csv
                 else
                 {
                     object propValue = obj != null ? prop.GetValue(obj, null) : null;
-                    fieldData.Append(propValue != null ? propValue.ToString() : "-");
+                    fieldData.Append(propValue != null ? EscapeField(propValue.ToString(), separator) : "-");
                 }
             }
             return fieldData.ToString();
