@@ -30,7 +30,7 @@ namespace JalvaTec.Util
         {
             try
             {
-                return list.Where(x => x.Cnpj == identifier).FirstOrDefault();
+                return list.Where(x => x.Cnpj == identifier).FirstOrDefault() ?? list.Where(x => x.Nome == identifier).FirstOrDefault();
             }
             catch
             {
@@ -109,7 +109,7 @@ namespace JalvaTec.Util
                 // adding column to datatable
                 Type columnType = property.PropertyType;
                 // DataColumn does not take Nullable<T>, so int? becomes an int column. Null values
-                // are then stored as DBNull by the row indexer.
+                // are then stored as DBNull when the row is filled.
                 if (columnType.IsGenericType && columnType.GetGenericTypeDefinition().Equals(typeof(Nullable<>))) columnType = new NullableConverter(columnType).UnderlyingType;
                 DataColumn column = new DataColumn(property.Name, columnType);
                 table.Columns.Add(column);
@@ -130,11 +130,11 @@ namespace JalvaTec.Util
                 {
                     MemberExpression operation = item as MemberExpression;
 
-                    // A member whose declaring type differs from T is taken as a nested path, like
+                    // A member that is not read directly from the parameter is taken as a nested path, like
                     // x.Customer.Address.City. The expression text "x.Customer.Address.City" is
                     // split and the parameter name is skipped, giving path "Customer.Address.City"
                     // and starting property Customer.
-                    if (operation.Member.ReflectedType != type)
+                    if (!(operation.Expression is ParameterExpression))
                     {
                         string[] expressionPath = operation.ToString().Split('.').Skip(1).ToArray();
 
@@ -174,7 +174,7 @@ namespace JalvaTec.Util
 
                 foreach (string propertyName in mappedProperties.Keys)
                 {
-                    row[propertyName] = mappedProperties[propertyName].GetValue(element, null);
+                    row[propertyName] = mappedProperties[propertyName].GetValue(element, null) ?? DBNull.Value;
                 }
 
                 foreach (string propertyName in complexProperties.Keys)
