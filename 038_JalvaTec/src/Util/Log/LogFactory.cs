@@ -334,10 +334,10 @@ namespace JalvaTec.Util.Log
                         break;
                 }
 
-                if (localMachine != null)
+                if (localMachine != null && localMachine.GetValue("PathWorkFolder") != null)
                 {
-                    // Throws if PathWorkFolder is missing under an existing key, because EndsWith
-                    // is then called on null.
+                    // PathWorkFolder is known to be present here, so EndsWith is never called on
+                    // null.
                     _logPathWorkFolder = (string) (localMachine.GetValue("PathWorkFolder"));
                     if (!_logPathWorkFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                         _logPathWorkFolder = _logPathWorkFolder + Path.DirectorySeparatorChar;
@@ -583,7 +583,7 @@ namespace JalvaTec.Util.Log
                 }
                 else
                 {
-                    // When the registry key is missing, logs go to the root of the current drive,
+                    // When the registry key or its PathWorkFolder value is missing, logs go to the root of the current drive,
                     // for example "C:\", and the reason is written to the Event Log.
                     EventLog eventLog = new EventLog();
                     eventLog.Source = "Logger";
