@@ -12,8 +12,24 @@ namespace JalvaTec.Util
         /// </summary>
         public static void NullifyObject(Type itemType, object obj)
         {
-            if (obj != null)
+            NullifyObject(itemType, obj, new ArrayList());
+        }
+
+        private static bool IsVisited(ArrayList visited, object obj)
+        {
+            foreach (object seen in visited)
             {
+                if (ReferenceEquals(seen, obj))
+                    return true;
+            }
+            return false;
+        }
+
+        private static void NullifyObject(Type itemType, object obj, ArrayList visited)
+        {
+            if (obj != null && !IsVisited(visited, obj))
+            {
+                visited.Add(obj);
                 Assembly objStart = Assembly.GetExecutingAssembly();
                 FieldInfo[] fields = itemType.GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
                 foreach (FieldInfo fieldInfo in fields)
@@ -24,18 +40,24 @@ namespace JalvaTec.Util
                     }
                     else if (fieldInfo.FieldType == typeof(System.Collections.ArrayList))
                     {
-                        // Creates an instance named after the field from this assembly; obj's own
-                        // list field is not read or changed.
-                        var dataList = objStart.CreateInstance(fieldInfo.Name);
-                        NullifyObject(dataList.GetType(), dataList);
+                        // Reads obj's own list field and cleans each of its items.
+                        var dataList = fieldInfo.GetValue(obj) as ArrayList;
+                        if (dataList != null)
+                        {
+                            foreach (object listItem in dataList)
+                            {
+                                if (listItem != null)
+                                    NullifyObject(listItem.GetType(), listItem, visited);
+                            }
+                        }
                         dataList = null;
                     }
                     else if (fieldInfo.FieldType.IsClass)
                     {
-                        // Recurses into class-typed field values; an object graph with a cycle
-                        // recurses without end.
+                        // Recurses into class-typed field values; objects already visited are
+                        // skipped.
                         var item = fieldInfo.GetValue(obj);
-                        NullifyObject(fieldInfo.FieldType, item);
+                        NullifyObject(fieldInfo.FieldType, item, visited);
                         item = null;
                     }
                 }
