@@ -79,6 +79,8 @@ namespace JalvaTec.Util
 
                     sr = new StreamReader(file, enc);
 
+                    response = string.Empty;
+
                     while ((line = sr.ReadLine()) != null)
                     {
                         response = response + line + "\n";
