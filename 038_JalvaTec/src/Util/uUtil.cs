@@ -42,9 +42,8 @@ namespace JalvaTec.Util
 
         public static string nullValidate(DateTime dtmValue)
         {
-            // Year 1 marks default(DateTime). The hh format is 12-hour without AM/PM, so 14:30 and
-            // 02:30 both give "02:30".
-            return dtmValue.Year != 1 ? "'" + dtmValue.ToString("MM/dd/yyyy hh:mm") + "'" : "NULL";
+            // Year 1 marks default(DateTime). The HH format is 24-hour, so 14:30 gives "14:30".
+            return dtmValue.Year != 1 ? "'" + dtmValue.ToString("MM/dd/yyyy HH:mm") + "'" : "NULL";
         }
 
         public static string nullValidate(decimal decValue)
@@ -115,7 +114,7 @@ namespace JalvaTec.Util
         {
             if (dtmValue.Year != 1)
             {
-                return FieldSep + strDbAttribute + "='" + dtmValue.ToString("MM/dd/yyyy hh:mm:ss") + "' ";
+                return FieldSep + strDbAttribute + "='" + dtmValue.ToString("MM/dd/yyyy HH:mm:ss") + "' ";
             }
             return string.Empty;
         }
