@@ -40,8 +40,8 @@ namespace JalvaTec.eForms.ColdWebService
         }
 
         /// <summary>
-        /// No timeout and no sleep: spins at full CPU, forever if the file never frees or does not
-        /// exist.
+        /// No timeout and no sleep: spins at full CPU, forever if the file never frees; returns if
+        /// the file does not exist.
         /// </summary>
         public static void IsOpen(String strFile)
         {
@@ -56,6 +56,9 @@ namespace JalvaTec.eForms.ColdWebService
                 }
                 catch
                 {
+                    if (!File.Exists(strFile))
+                        break;
+
                     blnDone = false;
                 }
             }
