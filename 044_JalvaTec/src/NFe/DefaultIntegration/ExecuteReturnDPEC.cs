@@ -36,15 +36,16 @@ namespace JalvaTec.NFe.DefaultIntegration
             {
                 StringBuilder sbData = new StringBuilder();
 
-                // The key is used as found, prefix included, so the Substring offsets below assume
-                // a key with no prefix.
+                // The key is kept as found, prefix included; the Substring offsets below are read
+                // from the key without its prefix.
                 key = _objDefault.GetKey(value.ToString());
+                string digits = key.RemoveDocumentKeyPrefix();
 
                 _log.DebugFormat("Iniciando integração de DPEC do documento {0}", key);
 
-                string cnpj = key.Substring(6, 14);
-                string serie = key.Substring(22, 3);
-                string nfe = key.Substring(25, 9);
+                string cnpj = digits.Substring(6, 14);
+                string serie = digits.Substring(22, 3);
+                string nfe = digits.Substring(25, 9);
 
                 if (_config.FileType.Equals("txt"))
                     sbData.Append(GetText(value.ToString().Replace(";", ",")));
