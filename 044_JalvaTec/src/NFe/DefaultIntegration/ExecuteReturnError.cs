@@ -103,21 +103,22 @@ namespace JalvaTec.NFe.DefaultIntegration
                         strb.Append("|");
                         strb.Append(xDoc.FindElement("Type").ValueOrDefault());
 
-                        // Adds one line per ValidationErrors element, but the fields are read from
-                        // the whole document, not from the item.
+                        // Adds one line per ValidationErrors element, with the fields read from
+                        // that item.
                         var items = xDoc.FindElements("ValidationErrors");
                         foreach (var item in items)
                         {
+                            XDocument itemDoc = new XDocument(item);
                             strb.AppendLine();
-                            strb.Append(xDoc.FindElement("LineNumber").ValueOrDefault());
+                            strb.Append(itemDoc.FindElement("LineNumber").ValueOrDefault());
                             strb.Append("|");
-                            strb.Append(xDoc.FindElement("GroupId").ValueOrDefault());
+                            strb.Append(itemDoc.FindElement("GroupId").ValueOrDefault());
                             strb.Append("|");
-                            strb.Append(xDoc.FindElement("GroupName").ValueOrDefault());
+                            strb.Append(itemDoc.FindElement("GroupName").ValueOrDefault());
                             strb.Append("|");
-                            strb.Append(xDoc.FindElement("TagName").ValueOrDefault());
+                            strb.Append(itemDoc.FindElement("TagName").ValueOrDefault());
                             strb.Append("|");
-                            strb.Append(xDoc.FindElement("ErrorDescription").ValueOrDefault());
+                            strb.Append(itemDoc.FindElement("ErrorDescription").ValueOrDefault());
                         }
                     }
                 }
