@@ -129,9 +129,9 @@ namespace JalvaTec.NFe.DefaultIntegration
                     var node = XDocument.Parse(data).FindElement("dhRecbto");
                     var nodeValue = node.Value;
 
-                    // Format "s" gives the sortable local form with no offset, e.g.
-                    // 2020-01-02T10:00:00.
-                    var newValue = Convert.ToDateTime(nodeValue).ToString("s");
+                    // Format "s" gives the sortable form of the receipt's own clock time with no
+                    // offset, e.g. 2020-01-02T10:00:00.
+                    var newValue = DateTimeOffset.Parse(nodeValue).DateTime.ToString("s");
 
                     // Uses plain text replacement, so the original value has to appear in the
                     // document exactly as parsed.
