@@ -89,7 +89,7 @@ namespace JalvaTec.NFe.DefaultIntegration
                 if (data.Contains("<dhRecbto>"))
                 {
                     string nFetData = XDocument.Parse(data).FindElement("dhRecbto").Value;
-                    string nFeDataToConvert = Convert.ToDateTime(nFetData).ToString("s");
+                    string nFeDataToConvert = DateTimeOffset.Parse(nFetData).DateTime.ToString("s");
                     data = data.Replace("<dhRecbto>" + nFetData + "</dhRecbto>", "<dhRecbto>" + nFeDataToConvert + "</dhRecbto>");
                 }
             }

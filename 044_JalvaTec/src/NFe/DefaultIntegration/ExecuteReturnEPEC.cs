@@ -102,9 +102,9 @@ namespace JalvaTec.NFe.DefaultIntegration
 
         /// <summary>
         /// When RemoveTimeZone is set, the first dhRegEPEC value is reformatted to the sortable "s"
-        /// pattern, e.g. 2019-03-01T10:00:00-03:00 becomes 2019-03-01T10:00:00 in local time. The
-        /// value is swapped by plain text, so the tag must appear exactly as &lt;dhRegEPEC&gt; with
-        /// no attributes.
+        /// pattern, e.g. 2019-03-01T10:00:00-03:00 becomes 2019-03-01T10:00:00, its own clock time.
+        /// The value is swapped by plain text, so the tag must appear exactly as &lt;dhRegEPEC&gt;
+        /// with no attributes.
         /// </summary>
         private string RemoveTimeZone(string data)
         {
@@ -113,7 +113,7 @@ namespace JalvaTec.NFe.DefaultIntegration
                 if (data.Contains("<dhRegEPEC>"))
                 {
                     string epecDateProp = XDocument.Parse(data).FindElement("dhRegEPEC").Value;
-                    string epecDateToConvert = Convert.ToDateTime(epecDateProp).ToString("s");
+                    string epecDateToConvert = DateTimeOffset.Parse(epecDateProp).DateTime.ToString("s");
                     data = data.Replace("<dhRegEPEC>" + epecDateProp + "</dhRegEPEC>", "<dhRegEPEC>" + epecDateToConvert + "</dhRegEPEC>");
                 }
             }

@@ -88,7 +88,7 @@ namespace JalvaTec.NFe.DefaultIntegration
                     var node = XDocument.Parse(data).FindElement("dhRecbto");
                     var nodeValue = node.Value;
 
-                    var newValue = Convert.ToDateTime(nodeValue).ToString("s");
+                    var newValue = DateTimeOffset.Parse(nodeValue).DateTime.ToString("s");
 
                     data = data.Replace($"<dhRecbto>{nodeValue}</dhRecbto>", $"<dhRecbto>{newValue}</dhRecbto>");
                 }

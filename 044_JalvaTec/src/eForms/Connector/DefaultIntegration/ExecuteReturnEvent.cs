@@ -89,8 +89,7 @@ namespace JalvaTec.eForms.Connector.DefaultIntegration
 
         /// <summary>
         /// With RemoveTimeZone set, rewrites dhRegEvento in the sortable "s" form, which has no
-        /// offset. Convert.ToDateTime turns the offset into local time, so
-        /// "2020-01-02T10:00:00-03:00" becomes the local clock time with the offset dropped.
+        /// offset, so "2020-01-02T10:00:00-03:00" keeps its clock time with the offset dropped.
         /// </summary>
         private string RemoveTimeZone(string data)
         {
@@ -99,7 +98,7 @@ namespace JalvaTec.eForms.Connector.DefaultIntegration
                 if (data.Contains("<dhRegEvento>"))
                 {
                     var dhEmi = XDocument.Parse(data).FindElement("dhRegEvento").Value;
-                    var newDhEmi = Convert.ToDateTime(dhEmi).ToString("s");
+                    var newDhEmi = DateTimeOffset.Parse(dhEmi).DateTime.ToString("s");
                     // A plain text replace of the exact original element, so every identical
                     // occurrence is rewritten.
                     data = data.Replace($"<dhRegEvento>{dhEmi}</dhRegEvento>", $"<dhRegEvento>{newDhEmi}</dhRegEvento>");
