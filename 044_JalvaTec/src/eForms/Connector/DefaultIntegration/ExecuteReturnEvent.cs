@@ -140,13 +140,13 @@ namespace JalvaTec.eForms.Connector.DefaultIntegration
 
             document.Append(manipulation.TagSeek(xml.ToString(), "dhRegEvento")).Append(";");
             document.Append(manipulation.TagSeek(xml.ToString(), "nProt")).Append(";");
-            // chNFe2 has no trailing separator, so the CCe field appended below joins onto it with
-            // no separator between them.
+            // chNFe2 has no trailing separator, so a separator is written before the CCe field
+            // appended below.
             document.Append(manipulation.TagSeek(xml.ToString(), "chNFe2"));
 
             if (xml.ToString().Contains("<CampoAdicional>"))
             {
-                document.Append(manipulation.TagSeek(xml.ToString(), "CCe")).Append(";");
+                document.Append(";").Append(manipulation.TagSeek(xml.ToString(), "CCe")).Append(";");
                 document.Append(manipulation.TagSeek(xml.ToString(), "Motivo")).Append(";");
             }
 
