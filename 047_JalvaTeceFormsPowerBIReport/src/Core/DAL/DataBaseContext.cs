@@ -80,7 +80,8 @@ namespace JalvaTec.eForms.PowerBIReport.Core.DAL
                 rProvider.StringConnection = strConnection;               
                 Provider = (IProvider)rProvider;
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                ex.WriteExceptionOnEventViewer();
             }
         } 
 
