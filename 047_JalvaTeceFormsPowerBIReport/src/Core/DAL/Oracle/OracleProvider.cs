@@ -52,6 +52,7 @@ namespace JalvaTec.eForms.PowerBIReport.Core.DAL.Oracle
             // A null value becomes DBNull so that a NULL is sent to the database.
             parameter.Value = value ?? DBNull.Value;
             parameter.Direction = direction;
+            parameter.Size = Size;
 
             return parameter;
         }
