@@ -35,10 +35,6 @@ namespace JalvaTec.eForms.PowerBIReport.Core.DAL
             return Add(parameterName, value, direction, 0);
         }
 
-        /// <summary>
-        /// The size argument is accepted but the provider's four-argument CreateParameter does not
-        /// set Size from it.
-        /// </summary>
         public int Add(string parameterName, object value, ParameterDirection direction, int Size)
         {
             return Add(Provider.CreateParameter(parameterName, value, direction, Size));

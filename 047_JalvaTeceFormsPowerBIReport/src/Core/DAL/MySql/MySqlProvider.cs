@@ -47,6 +47,7 @@ namespace JalvaTec.eForms.PowerBIReport.Core.DAL.MySql
             }
             parameter.Value = value ?? DBNull.Value;
             parameter.Direction = direction;
+            parameter.Size = Size;
 
             return parameter;
         }

@@ -39,6 +39,7 @@ namespace JalvaTec.eForms.PowerBIReport.Core.DAL.SQLServer
             // database NULL.
             parameter.Value = value ?? DBNull.Value;
             parameter.Direction = direction;
+            parameter.Size = Size;
 
             return parameter;
         }
