@@ -1,4 +1,5 @@
 using System;
+using System.Net.Http;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography.Xml;
@@ -6,6 +7,7 @@ using System.Text;
 using System.Xml;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Http;
+using Newtonsoft.Json;
 using TORRELIO.Certificado.Sdk.Consulta;
 using TORRELIO.Certificado.Sdk.Consulta.Configuracoes;
 using TORRELIO.Certificado.Sdk.Consulta.Features.Assinaturas;
@@ -82,6 +84,30 @@ namespace TORRELIO.Tests
             Assert.True(hash.Sucesso, hash.Erro);
             using var rsa = certificado.GetRSAPublicKey();
             Assert.True(rsa.VerifyData(Encoding.ASCII.GetBytes("valor a assinar"), Convert.FromBase64String(hash.ValorHash), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
+
+            // Accented text is hashed as given, not with '?' in place of each accented letter.
+            var hashAcentuado = assinar.GerarHashSync(Cnpj, "ação");
+            Assert.True(hashAcentuado.Sucesso, hashAcentuado.Erro);
+            Assert.True(rsa.VerifyData(Encoding.UTF8.GetBytes("ação"), Convert.FromBase64String(hashAcentuado.ValorHash), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task A8_filial_assina_Soap_com_o_certificado_da_matriz()
+        {
+            const string matriz = "77788899000183", filial = "77788899000264";
+            using var certificado = CertificadoSdkTeste.Criar(matriz);
+            var salvo = await _api.SalvarAsync(CertificadoSdkTeste.Pfx(certificado, "senha123"), "senha123", matriz);
+            Assert.True(salvo.IsSuccessStatusCode, await salvo.Content.ReadAsStringAsync());
+            var vinculo = JsonConvert.SerializeObject(new { cnpjMatriz = matriz, cnpjsFiliais = new[] { filial } });
+            var vinculado = await _api.CreateClient().PostAsync("/api/Certificado/VincularCertificadoEmpresaAsync", new StringContent(vinculo, Encoding.UTF8, "application/json"));
+            Assert.True(vinculado.IsSuccessStatusCode, await vinculado.Content.ReadAsStringAsync());
+
+            var soap = Sdk().GetRequiredService<IAssinarDocumento>().AssinarDocumentoSoapSync(filial, Soap);
+
+            Assert.True(soap.Sucesso, soap.Erro);
+            var envelope = new XmlDocument { PreserveWhitespace = true };
+            envelope.LoadXml(soap.DocumentoAssinado);
+            Assert.Equal("Security", envelope.GetElementsByTagName("Signature", SignedXml.XmlDsigNamespaceUrl)[0].ParentNode.LocalName);
         }
 
         [Fact]
