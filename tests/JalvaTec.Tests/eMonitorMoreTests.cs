@@ -230,6 +230,13 @@ namespace JalvaTec.Tests
             Assert.Contains("Evento de cancelamento criado com sucesso.", sent);
             var queued = Queued("110111");
             Assert.True(queued.Contains("<nProt>135200000003300</nProt>") && queued.Contains("<xJust>Cancelamento pedido pelo cliente</xJust>"), queued);
+
+            // Sent with no e-mail field at all, the cancel event is queued the same.
+            System.IO.File.Delete(System.IO.Directory.GetFiles("/tmp/emonitor-input", "*" + AuthorizedKey + "-110111-ped-evt.xml").Single());
+            sent = site.Post("/ProcessedDocuments/GenerateCancel", $"jobId={eMonitorSite.JobId}&documentId=933300&documentKey={documentKey}" +
+                "&xJustCanc=Cancelamento+pedido+pelo+cliente&dateEvent=2026-12-15T10:00:00-03:00&nProt=135200000003300");
+            Assert.Contains("Evento de cancelamento criado com sucesso.", sent);
+            Assert.Contains("<nProt>135200000003300</nProt>", Queued("110111"));
         }
 
         // M6: an ICMS extension request takes the sequence after the document's last registered request of that term.
