@@ -93,14 +93,15 @@ namespace JalvaTec.Tests
             };
             object plugin = LoadPlugin(typeof(JalvaTec.NFe.DefaultIntegration.DefaultIntegrationImpl), settings);
             string errors = "<DocumentErrors><DocumentKey>" + Key + "</DocumentKey><Type>Schema</Type><ValidationErrors><LineNumber>3</LineNumber>" +
-                            "<GroupId>B02</GroupId><GroupName>ide</GroupName><TagName>cUF</TagName><ErrorDescription>cUF invalido</ErrorDescription></ValidationErrors></DocumentErrors>";
+                            "<GroupId>B02</GroupId><GroupName>ide</GroupName><TagName>cUF</TagName><ErrorDescription>cUF invalido</ErrorDescription></ValidationErrors>" +
+                            "<ValidationErrors><LineNumber>7</LineNumber><GroupId>B08</GroupId><GroupName>ide</GroupName><TagName>nNF</TagName><ErrorDescription>nNF invalido</ErrorDescription></ValidationErrors></DocumentErrors>";
 
             plugin.GetType().GetMethod("CallReturnError", new[] { typeof(string), typeof(long) }).Invoke(plugin, new object[] { errors, 4402L });
 
             string file = WaitForFile(folder, Key + "_erro");
             Assert.NotNull(file);
             Assert.EndsWith(".txt", file);
-            Assert.Equal(Key + "|Schema" + Environment.NewLine + "3|B02|ide|cUF|cUF invalido", File.ReadAllText(file, Encoding.UTF8).TrimStart('\uFEFF'));
+            Assert.Equal(Key + "|Schema" + Environment.NewLine + "3|B02|ide|cUF|cUF invalido" + Environment.NewLine + "7|B08|ide|nNF|nNF invalido", File.ReadAllText(file, Encoding.UTF8).TrimStart('\uFEFF'));
         }
 
         [Fact]
@@ -113,6 +114,7 @@ namespace JalvaTec.Tests
                 FilePath = folder,
                 FileType = "xml",
                 HaveDigVal = true,
+                RemoveTimeZone = true,
                 PatternFileNameEnv = "{chave}_envi"
             };
             object plugin = LoadPlugin(typeof(JalvaTec.NFe.DefaultIntegration.DefaultIntegrationImpl), settings);
@@ -124,6 +126,8 @@ namespace JalvaTec.Tests
             string written = File.ReadAllText(file, Encoding.UTF8);
             Assert.Contains("<nProt>135200000000001</nProt>", written);
             Assert.Contains("<cStat>100</cStat>", written);
+            // With the time zone removed, the receipt keeps its clock time.
+            Assert.Contains("<dhRecbto>2020-12-01T10:00:00</dhRecbto>", written);
         }
 
         [Fact]
