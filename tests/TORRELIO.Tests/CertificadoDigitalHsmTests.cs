@@ -60,6 +60,16 @@ namespace TORRELIO.Tests
             var signedXml = new SignedXml(documento);
             signedXml.LoadXml((XmlElement)documento.GetElementsByTagName("Signature", SignedXml.XmlDsigNamespaceUrl)[0]);
             Assert.True(signedXml.CheckSignature(certificado, true));
+
+            // accented text comes back as it was signed, and the signature still holds
+            var acentuado = new XmlDocument { PreserveWhitespace = true };
+            acentuado.LoadXml(hsm.AssinarDocumento("cert" + chave, "key" + chave,
+                "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infNFe Id=\"NFe2\"><xNome>José Conceição</xNome></infNFe></NFe>",
+                "http://www.portalfiscal.inf.br/nfe|infNFe|NFe2"));
+            Assert.Equal("José Conceição", acentuado.GetElementsByTagName("xNome")[0].InnerText);
+            signedXml = new SignedXml(acentuado);
+            signedXml.LoadXml((XmlElement)acentuado.GetElementsByTagName("Signature", SignedXml.XmlDsigNamespaceUrl)[0]);
+            Assert.True(signedXml.CheckSignature(certificado, true));
         }
 
         [Fact]
