@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -95,6 +96,33 @@ namespace JalvaTec.Tests
             Assert.Equal("6", numero["lenght"]);
             Assert.Equal("True", numero["identify"]);
             Assert.Equal("DATA", saved.Tables["register"].Select("attribute = 'EMISSAO'")[0]["datatype"]);
+        }
+
+        [Fact]
+        public void T1_DboxMapperSavesOnlyTheRowsGivenADboxColumn()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "{DBOX=CPF}12345678901\n{DBOX=NOME}MARIA\n", Encoding.GetEncoding(28591));
+            var mapper = new DBOXMapper
+            {
+                PathFile = file,
+                XmlForm = "<form><template name=\"NF\" TemplateId=\"7\" />" +
+                          "<register attribute=\"CPF.0\" clientfield=\"True\" /><register attribute=\"NOME.0\" clientfield=\"False\" /></form>",
+            };
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(DBOXMapper).GetMethod("BindGrid", flags).Invoke(mapper, null);
+            var rows = ((System.Data.DataTable)mapper.dgDBOX.DataSource).Rows;
+            // CPF goes to its DBOX column; NOME is ticked but its DBOX column left as the empty entry
+            rows[0]["dboxcolumn"] = "CPF";
+            rows[0]["check"] = true;
+            rows[1]["check"] = true;
+            typeof(DBOXMapper).GetMethod("btnNext_Click", flags).Invoke(mapper, new object[] { null, EventArgs.Empty });
+            File.Delete(file);
+
+            var saved = new System.Data.DataSet();
+            saved.ReadXml(new StringReader(mapper.XmlMapper));
+            Assert.Equal("CPF", saved.Tables["CPF"].Rows[0]["attribute"]);
+            Assert.DoesNotContain(saved.Tables.Cast<System.Data.DataTable>(), t => t.Columns.Contains("attribute") && t.Rows[0]["attribute"].Equals("NOME"));
         }
 
         [Fact]
