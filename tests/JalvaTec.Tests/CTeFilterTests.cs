@@ -35,9 +35,9 @@ namespace JalvaTec.Tests
             + "<emit><CNPJ>11222333000181</CNPJ><xNome>EMITENTE</xNome></emit><rem><CNPJ>44555666000181</CNPJ><xNome>REMETENTE</xNome></rem>"
             + "<dest><CNPJ>77888999000181</CNPJ><xNome>DESTINATARIO</xNome></dest></infCte></CTe>";
 
-        private static (IProcessor filter, QueueManager queue, string file) Filter(ApplicationContext context, TorrelioCteJobVO job, string xml)
+        private static (IProcessor filter, QueueManager queue, string file) Filter(ApplicationContext context, TorrelioCteJobVO job, string xml, string suffix = ".xml")
         {
-            var file = Path.Combine(Path.GetTempPath(), "cte-filter-" + Guid.NewGuid().ToString("N") + ".xml");
+            var file = Path.Combine(Path.GetTempPath(), "cte-filter-" + Guid.NewGuid().ToString("N") + suffix);
             File.WriteAllText(file + ".filter", xml);
             var queue = new QueueManager();
             var dto = new FilterProcessorDTO { TorrelioJob = job, InputFileName = file, QueueManager = queue };
@@ -78,6 +78,32 @@ namespace JalvaTec.Tests
                 Assert.False(queue.ExistProcess());
                 Assert.Equal(0L, Convert.ToInt64(session.CreateSQLQuery("SELECT COUNT(*) FROM TBLOGDOCUMENT WHERE JOBID = :job").SetParameter("job", job.Id).UniqueResult()));
                 Assert.Equal(1L, Convert.ToInt64(session.CreateSQLQuery("SELECT COUNT(*) FROM TBLOGFILTERDOCUMENT WHERE JOBID = :job").SetParameter("job", job.Id).UniqueResult()));
+            }
+        }
+
+        // A cancellation request (-ped-can.xml) on a connection of event version 3.00 becomes the cancellation event
+        // with the two-digit sequence of that version in its Id, so the filter takes it and queues it.
+        [Fact]
+        public void CancellationRequestOnA300EventConnection_IsQueuedAsItsEvent()
+        {
+            var context = CTeBatchTests.Context();
+            var key = Key("000000021");
+            key += DataServiceHelper.CheckVerifierDigit(key);
+            var factory = (ISessionFactory)context.GetObject("NHibernateSessionFactory");
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var job = Job(session);
+                job.CertficateName = "CTE FILTRO:11222333000181";
+                TestCertificate.InstallInMy(Path.Combine(Path.GetTempPath(), "cte-filter-" + Guid.NewGuid().ToString("N")), job.CertficateName);
+                ((CteConnectionVO)job.TorrelioLinkComponent.OutputConnection).CabVersionEvent = "3.00";
+                var (filter, queue, _) = Filter(context, job, @"<cancCTe xmlns=""http://www.portalfiscal.inf.br/cte"" versao=""3.00""><infCanc Id=""ID" + key + @"""><tpAmb>2</tpAmb>"
+                    + "<xServ>CANCELAR</xServ><chCTe>" + key + "</chCTe><nProt>135190000000001</nProt><xJust>Cancelamento de teste do conector</xJust></infCanc></cancCTe>", "-ped-can.xml");
+
+                filter.Process();
+
+                Assert.True(queue.ExistProcess());
+                Assert.Equal(0L, Convert.ToInt64(session.CreateSQLQuery("SELECT COUNT(*) FROM TBLOGFILTERDOCUMENT WHERE JOBID = :job").SetParameter("job", job.Id).UniqueResult()));
             }
         }
     }
