@@ -108,6 +108,8 @@ namespace JalvaTec.Tests
                 Assert.Contains("<chCTe>" + key + "</chCTe>", protocol);
                 Assert.Contains("<cStat>100</cStat>", protocol);
                 Assert.Contains("<nProt>", protocol);
+                // The CTe names no recipient: its statistic keeps no recipient CNPJ (not the issuer's).
+                Assert.Equal(1L, Convert.ToInt64(session.CreateSQLQuery("SELECT COUNT(*) FROM TBSTATISTICS WHERE ACCESSKEY = :key AND CNPJDESTBASE IS NULL").SetParameter("key", key).UniqueResult()));
             });
         }
 
