@@ -96,6 +96,45 @@ namespace JalvaTec.Tests
             Assert.Equal(0, row.Item2);
             Assert.Equal((int)JalvaTec.Services.Business.DatabaseIntegration.EntryKind.Send, row.Item3);
         }
+
+        // An Auditor NF-e return is stored in the ERP table in its text layout, with semicolons in values turned into
+        // commas; an escaped ampersand in the message stays an ampersand.
+        [Fact]
+        public void AuditorNFeReturn_WithAnAmpersandInItsMessage_IsInsertedAsTextByTheDatabaseIntegration()
+        {
+            var settings = new DatabaseIntegrationVO
+            {
+                Id = 1903,
+                DataBaseProvider = JalvaTec.Core.DAL.DBProviders.MySql,
+                ConnectionString = ServicesFixture.ConnectionString,
+                TableName = "TBERPENTRY",
+                TypeFile = "txt",
+                FilePath = Path.Combine(Path.GetTempPath(), "s1-auditor-" + Guid.NewGuid().ToString("N")),
+                EncodingType = Encoding.UTF8
+            };
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand("DELETE FROM TBERPENTRY", connection).ExecuteNonQuery();
+            }
+            JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
+            var plugin = LoadPlugin(typeof(JalvaTec.eForms.EntryDocuments.DataBaseIntegration.DatabaseIntegrationImpl), 1903, settings);
+
+            plugin.AuditorNFe("<retorno chNFe=\"NFe" + Key + "\"><status>1</status><mensagem>Pecas &amp; servicos; conferidos</mensagem></retorno>", 1903);
+
+            var data = ERPIntegrationPluginTests.WaitFor(() =>
+            {
+                using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+                {
+                    connection.Open();
+                    var value = new MySqlCommand("SELECT DOCUMENTDATA FROM TBERPENTRY", connection).ExecuteScalar();
+                    return value is byte[] bytes ? Encoding.UTF8.GetString(bytes) : null;
+                }
+            });
+            Assert.NotNull(data);
+            Assert.Contains("1000;NFe" + Key + ";123", data);
+            Assert.Contains("2000;Pecas & servicos, conferidos", data);
+        }
     
         [Fact]
         public void ReceivedNFe_WhenTheERPDatabaseIsOffline_IsSavedUnderEnvioForReplay()
