@@ -2,6 +2,7 @@ using JalvaTec.eForms.New.Core.Business.Model.VO.Parameters;
 using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Parameters;
 using JalvaTec.eForms.New.Core.Business.Model.Enum;
 using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.Batch;
+using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.ContingencySeries;
 using JalvaTec.eForms.New.Core.Business.NHibernate.DAO.OutputConnection;
 using Spring.Data.NHibernate;
 using Spring.Data.NHibernate.Support;
@@ -84,6 +85,32 @@ namespace JalvaTec.Tests
                 session.CreateSQLQuery("DELETE FROM TBNDDLINKCOMPONENT").ExecuteUpdate();
                 session.CreateSQLQuery("DELETE FROM TBFORMCONNECTION").ExecuteUpdate();
                 session.CreateSQLQuery("DELETE FROM TBCONNECTION WHERE NAME LIKE 'forms-%'").ExecuteUpdate();
+            }
+        }
+
+        [Fact]
+        public void ContingencySeriesDaoFindsAReservedSeriesOnlyInTheAskedActiveState()
+        {
+            using (var factory = NHibernateSessionFactoryTests.BuildSessionFactory())
+            using (new SessionScope(factory, true))
+            {
+                var session = SessionFactoryUtils.GetSession(factory, false);
+                var cnpj = JalvaTec.Services.Util.HelperXml.GetParamsCNPJAlfa("11222333000181");
+                // the split tax-number columns of setup/schema/eforms_updates.sql, which the DAO queries
+                session.CreateSQLQuery("ALTER TABLE TBCONTINGENCYSERIES ADD COLUMN IF NOT EXISTS CNPJBASE BIGINT, ADD COLUMN IF NOT EXISTS CNPJORDEM INT, "
+                    + "ADD COLUMN IF NOT EXISTS CNPJDV SMALLINT, ADD COLUMN IF NOT EXISTS CNPJSTR VARCHAR(14)").ExecuteUpdate();
+                // an inactive reservation of series 901 for CTe
+                session.CreateSQLQuery("INSERT INTO TBCONTINGENCYSERIES (CNPJ, KIND, ORIGINALSERIE, CONTINGENCYSERIE, EMISSIONTYPE, CURRENTNUMBER, ACTIVE, CNPJBASE, CNPJORDEM, CNPJDV) "
+                    + "VALUES (11222333000181, 1, 1, 901, 0, 0, 0, :b, :o, :d)")
+                    .SetParameter("b", cnpj.CnpjBase.Value).SetParameter("o", cnpj.CnpjOrdem.Value).SetParameter("d", (int)cnpj.CnpjDv.Value).ExecuteUpdate();
+                var dao = new ContingencySeriesDAOImpl { SessionFactory = factory };
+
+                bool active = dao.ExistsContingencySerie("11222333000181", 901, ContingencySeriesTypeEnum.CTe, true);
+                bool inactive = dao.ExistsContingencySerie("11222333000181", 901, ContingencySeriesTypeEnum.CTe, false);
+                session.CreateSQLQuery("DELETE FROM TBCONTINGENCYSERIES WHERE CONTINGENCYSERIE = 901").ExecuteUpdate();
+
+                Assert.False(active);
+                Assert.True(inactive);
             }
         }
     }
