@@ -21,5 +21,19 @@ namespace JalvaTec.Tests
             Assert.Contains("<nSeq>1</nSeq>", xml);
             Assert.Contains("versao=\"1.00\"", xml);
         }
+
+        [Fact]
+        public void Html_form_round_trips_to_xml_with_an_edited_attribute_of_a_value()
+        {
+            var generator = new HTMLGenerator();
+            string html = generator.GenerateHTML("<evento versao=\"1.00\"><infEvento><xCorrecao tipo=\"1\">texto</xCorrecao></infEvento></evento>");
+            string guid = Regex.Match(html, "name=\"tipo\" attr-guid=\"([^\"]+)\"").Groups[1].Value;
+
+            generator.SetTagValue(@"evento\infEvento\xCorrecao\tipo", guid, "2");
+            string xml = generator.GenerateXML();
+
+            Assert.Contains("tipo=\"2\"", xml);
+            Assert.Contains("texto</xCorrecao>", xml);
+        }
     }
 }
