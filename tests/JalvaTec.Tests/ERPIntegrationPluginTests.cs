@@ -168,5 +168,44 @@ namespace JalvaTec.Tests
             Assert.Equal(0, row.Item2);
             Assert.Equal((int)JalvaTec.Services.Business.DatabaseIntegration.OutputKind.Send, row.Item3);
         }
+
+        [Fact]
+        public void SchemaErrorsReturn_WithTheTextSetting_IsInsertedAsOneLinePerErrorByTheDatabaseIntegration()
+        {
+            var settings = new DatabaseIntegrationVO
+            {
+                Id = 2502,
+                DataBaseProvider = JalvaTec.Core.DAL.DBProviders.MySql,
+                ConnectionString = ServicesFixture.ConnectionString,
+                TableName = "TBERPRETURN",
+                TypeFile = "xml",
+                FilePath = Path.Combine(Path.GetTempPath(), "e8-database-errors-" + Guid.NewGuid().ToString("N")),
+                SchemaErrorIntegrationType = SchemaErrorIntegrationType.Text,
+                EncodingType = Encoding.UTF8
+            };
+            using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand("DELETE FROM TBERPRETURN", connection).ExecuteNonQuery();
+            }
+            JalvaTec.Services.Util.RegisterProviders.RegisterAllProviders();
+            object plugin = LoadPlugin(typeof(JalvaTec.NFe.DatabaseIntegration.DatabaseIntegrationImpl), settings);
+            string errors = "<DocumentErrors><DocumentKey>" + Key + "</DocumentKey><Type>Schema</Type>" +
+                            "<ValidationErrors><LineNumber>3</LineNumber><GroupId>B02</GroupId><GroupName>ide</GroupName><TagName>cUF</TagName><ErrorDescription>cUF invalido</ErrorDescription></ValidationErrors>" +
+                            "<ValidationErrors><LineNumber>4</LineNumber><GroupId>B03</GroupId><GroupName>ide</GroupName><TagName>cNF</TagName><ErrorDescription>cNF invalido</ErrorDescription></ValidationErrors></DocumentErrors>";
+
+            plugin.GetType().GetMethod("CallReturnError", new[] { typeof(string), typeof(long) }).Invoke(plugin, new object[] { errors, 2502L });
+
+            string data = WaitFor(() =>
+            {
+                using (var connection = new MySqlConnection(ServicesFixture.ConnectionString))
+                {
+                    connection.Open();
+                    using (var reader = new MySqlCommand("SELECT DOCUMENTDATA FROM TBERPRETURN", connection).ExecuteReader())
+                        return reader.Read() ? Encoding.UTF8.GetString((byte[])reader[0]) : null;
+                }
+            });
+            Assert.Equal(Key + "|Schema" + Environment.NewLine + "3|B02|ide|cUF|cUF invalido" + Environment.NewLine + "4|B03|ide|cNF|cNF invalido", data);
+        }
     }
 }
