@@ -166,12 +166,34 @@ namespace JalvaTec.Tests
             }, queues, "<enviCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\"><idLote>7394</idLote>" + xml + "</enviCTe>");
         }
 
+        // A batch id of 0 takes the lot id of the batch XML (idLote): the receipt the send queues files the return on
+        // that lot.
+        [Fact]
+        public void SendBatch_NoBatchId_TheReceiptFilesTheReturnOnTheLotOfTheXml()
+        {
+            string key;
+            var xml = SignedCTe(out key);
+            var queues = new JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue.QueueManager { ReceiveQueue = new JalvaTec.eForms.New.Core.Business.Impl.Manager.Queue.ReceiveQueueManager() };
+            Send(7400, key, xml, (sent, session) =>
+            {
+                var receipt = queues.ReceiveQueue.Dequeue();
+                ((TorrelioCteJobVO)receipt.ProcessorData.TorrelioJob).EmailAccount = new JalvaTec.eForms.New.Core.Business.Model.VO.Mail.EmailAccountVO { Id = 1, Email = "b2b@example.com" };
+                receipt.Process();
+                Assert.Equal((int)BatchStatusEnum.Received, Convert.ToInt32(Scalar(session, "SELECT LOTSTATUS FROM TBLOT WHERE LOTID = :id", 7404)));
+            }, connection =>
+            {
+                connection.ConnectionCte400 = false;
+                connection.CabVersionSynchronous = null;
+                connection.CabVersionReceipt = connection.CabVersionRegress = "3.00";
+            }, queues, "<enviCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" versao=\"3.00\"><idLote>7404</idLote>" + xml + "</enviCTe>", 0);
+        }
+
         /// <summary>
         /// Sends one CTe through the batch processor as Spring wires it, on a job, log document, send process (ids from
         /// id + 1 to id + 5) and batch seeded for it, and checks the outcome in the same session.
         /// </summary>
         private void Send(long id, string key, string xml, Action<bool, ISession> check, Action<CteConnectionVO> setUp = null,
-                          JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues.IQueueManager queues = null, string batchXml = null)
+                          JalvaTec.eForms.New.Core.IBusiness.Interfaces.Manager.Queues.IQueueManager queues = null, string batchXml = null, long? batchId = null)
         {
             var context = Context();
             var connection = Connection(id);
@@ -191,7 +213,7 @@ namespace JalvaTec.Tests
                 var jobId = job.Id = Seed(session, job, id + 3, id + 2, id + 5, id + 4, key, xml);
                 try
                 {
-                    check(batch.SendBatch(batchXml, new List<IProcessor> { batch }, true, id + 4, DateTime.Now), session);
+                    check(batch.SendBatch(batchXml, new List<IProcessor> { batch }, true, batchId ?? id + 4, DateTime.Now), session);
                 }
                 finally
                 {
