@@ -246,19 +246,7 @@ namespace TORRELIO.CertificadoDigital.Oracle
             var comandSqlCompleto = SqlBuscarTodosOsCertificados.Replace(TagParaTrocarListaCnpjs, comandoSqlCnpjs).Replace(TagParaTrocarListaNomes, comandoSqlNomes);
             // Ids are stored as text and parsed back to Guid here. A non-GUID value in ID throws
             // FormatException.
-            var retorno = Connection.Query<CertificadoDigitalPesquisadoOracle>(comandSqlCompleto).Select(db => new CertificadoDigitalPesquisado
-            {
-                Id = Guid.Parse(db.Id),
-                Alerta15Dias = db.Alerta15Dias,
-                Alerta30Dias = db.Alerta30Dias,
-                Alerta45Dias = db.Alerta45Dias,
-                Alerta7Dias = db.Alerta7Dias,
-                Cnpj = db.Cnpj,
-                DataExpiracao = db.DataExpiracao,
-                Nome = db.Nome,
-                ChaveCertificado = db.ChaveCertificado,
-                NomeAmigavel = db.NomeAmigavel
-            });
+            var retorno = Connection.Query<CertificadoDigitalPesquisadoOracle>(comandSqlCompleto).Select(ParaCertificadoPesquisado);
             return retorno.ToList();
         }
 
@@ -268,7 +256,15 @@ namespace TORRELIO.CertificadoDigital.Oracle
             // 191000000000 pads to 00000191000000, giving 00000191, which is 191. Leading zeros
             // are lost, so the LIKE prefix becomes '191%'.
             long cnpjRaiz = Convert.ToInt64((cnpj).ToString().PadLeft(14, '0').Substring(0, 8));
-            return Connection.Query<CertificadoDigitalPesquisadoOracle>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz }).Select(db => new CertificadoDigitalPesquisado
+            return Connection.Query<CertificadoDigitalPesquisadoOracle>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz }).Select(ParaCertificadoPesquisado).ToList();
+        }
+
+        /// <summary>
+        /// A row read with its text Id, as a searched certificate with the Id parsed back to a Guid.
+        /// </summary>
+        private static CertificadoDigitalPesquisado ParaCertificadoPesquisado(CertificadoDigitalPesquisadoOracle db)
+        {
+            return new CertificadoDigitalPesquisado
             {
                 Id = Guid.Parse(db.Id),
                 Alerta15Dias = db.Alerta15Dias,
@@ -280,7 +276,7 @@ namespace TORRELIO.CertificadoDigital.Oracle
                 Nome = db.Nome,
                 ChaveCertificado = db.ChaveCertificado,
                 NomeAmigavel = db.NomeAmigavel
-            }).ToList();
+            };
         }
 
         private string MontarFiltroNomes(List<string> nomes)
@@ -487,19 +483,7 @@ namespace TORRELIO.CertificadoDigital.Oracle
 
         public IEnumerable<CertificadoDigitalPesquisado> BuscarTodosOsCertificados()
         {
-            var retorno = Connection.Query<CertificadoDigitalPesquisadoOracle>(SqlBuscarTodosOsCertificadosSemFiltro).Select(db => new CertificadoDigitalPesquisado
-            {
-                Id = Guid.Parse(db.Id),
-                Alerta15Dias = db.Alerta15Dias,
-                Alerta30Dias = db.Alerta30Dias,
-                Alerta45Dias = db.Alerta45Dias,
-                Alerta7Dias = db.Alerta7Dias,
-                Cnpj = db.Cnpj,
-                DataExpiracao = db.DataExpiracao,
-                Nome = db.Nome,
-                ChaveCertificado = db.ChaveCertificado,
-                NomeAmigavel = db.NomeAmigavel
-            });
+            var retorno = Connection.Query<CertificadoDigitalPesquisadoOracle>(SqlBuscarTodosOsCertificadosSemFiltro).Select(ParaCertificadoPesquisado);
             return retorno.ToList();
         }
 

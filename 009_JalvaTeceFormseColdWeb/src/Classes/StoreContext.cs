@@ -70,21 +70,17 @@ namespace JalvaTec.eForms.eColdWeb.Classes
                 if ((objUsuario == null))
                 {
                     // Find group, then set basic config
-                    UserGroupVO userGroup;
-
-                    if (users.Length > 1)
-                        userGroup = service.FindGroupByName(users[1].Split('"')[3]);
-                    else
-                        userGroup = service.FindGroupByName(users[0].Split('"')[3]);
+                    string userEntry = users.Length > 1 ? users[1] : users[0];
+                    UserGroupVO userGroup = service.FindGroupByName(userEntry.Split('"')[3]);
 
                     // A user found only through a group gets exactly that one group and the
                     // connections it allows.
                     List<int> groupIdList = new List<int> { userGroup.ID };
                     List<int> allCnx = objOutputService.FindAllColdConnectionIds(groupIdList);
 
-                    ColdUserEntityDTO cUser = new ColdUserEntityDTO((users.Length > 1 ? users[1] : users[0]).Split('"')[1], groupIdList, allCnx);
+                    ColdUserEntityDTO cUser = new ColdUserEntityDTO(userEntry.Split('"')[1], groupIdList, allCnx);
                     cUser.GroupNames = userGroup.Name;
-                    cUser.Domain = (users.Length > 1 ? users[1] : users[0]).Split('"')[5];
+                    cUser.Domain = userEntry.Split('"')[5];
                     // Password changes are turned off for group-derived users and turned on for
                     // registered ones.
                     cUser.AllowChangePassword = false;

@@ -174,12 +174,6 @@ namespace eMonitor.Controllers
             }
         }
 
-        private List<ColdRequestVO> FindCurrentUserRequests(IColdService coldService)
-        {
-            var currentUser = Helper.GetCurrentUser();
-            return coldService.FindAllDownloadRequestByUser(new ColdUserEntityDTO() { Id = currentUser.Id, Domain = currentUser.Domain, UserName = currentUser.UserName });
-        }
-
         [Authorize]
         public ActionResult LoadRequests()
         {
@@ -227,7 +221,7 @@ namespace eMonitor.Controllers
 
             var resultado = new Dictionary<string, string>();
 
-            if (request.RequestStatus == RequestStatus.Processing && FindCurrentUserRequests(coldService).Any(x => x.RequestId == id))
+            if (request.RequestStatus == RequestStatus.Processing && Helper.RequestBelongsToCurrentUser(coldService, id))
             {
                 coldService.UpdateRequestStatus(id, RequestStatus.Canceled);
                 resultado.Add("success", string.Empty);
@@ -246,7 +240,7 @@ namespace eMonitor.Controllers
         public ActionResult RequestsAvailable(int id)
         {
             IColdService coldService = GetRequestColdService();
-            if (!FindCurrentUserRequests(coldService).Any(x => x.RequestId == id))
+            if (!Helper.RequestBelongsToCurrentUser(coldService, id))
                 return new HttpStatusCodeResult(403);
 
             var request = coldService.FindRequestById(id);
@@ -298,7 +292,7 @@ namespace eMonitor.Controllers
             if (!String.IsNullOrEmpty(filename))
             {
                 IColdService coldService = GetRequestColdService();
-                if (!FindCurrentUserRequests(coldService).Any(x => (coldService.LoadRequestInstanceStatus(x.RequestId) ?? new List<RequestInstance>()).Any(i => string.Equals(i.FileName, filename, StringComparison.OrdinalIgnoreCase))))
+                if (!Helper.RequestFileBelongsToCurrentUser(coldService, filename))
                     return;
                 int pos = filename.LastIndexOf('\\');
                 string nomeArquivo = filename.Substring(pos + 1);

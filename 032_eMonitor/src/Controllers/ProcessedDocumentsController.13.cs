@@ -38,25 +38,6 @@ namespace eMonitor.Controllers
             return coldService;
         }
 
-        private List<ColdRequestVO> FindCurrentUserRequests(IColdService outputService)
-        {
-            var currentUser = Helper.GetCurrentUser();
-            return outputService.FindAllDownloadRequestByUser(new ColdUserEntityDTO()
-            {
-                Id = currentUser.Id,
-                Domain = currentUser.Domain,
-                UserName = currentUser.UserName
-            }) ?? new List<ColdRequestVO>();
-        }
-
-        private bool RequestBelongsToCurrentUser(IColdService outputService, int id)
-        {
-            foreach (var requestVO in FindCurrentUserRequests(outputService))
-                if (requestVO.RequestId == id)
-                    return true;
-            return false;
-        }
-
         private readonly string _informationMessage = "As solicitações finalizadas há mais de 48h serão excluídas.";
 
         private string _alerts
@@ -133,7 +114,7 @@ namespace eMonitor.Controllers
             var request = outputService.FindRequestById(id);
 
             var response = new Dictionary<string, string>();
-            if (!RequestBelongsToCurrentUser(outputService, id))
+            if (!Helper.RequestBelongsToCurrentUser(outputService, id))
             {
                 response.Add("error", "Solicitação não encontrada.");
             }
@@ -155,7 +136,7 @@ namespace eMonitor.Controllers
         public ActionResult RequestsAvailable(int id)
         {
             IColdService outputService = GetRequestColdService();
-            if (!RequestBelongsToCurrentUser(outputService, id))
+            if (!Helper.RequestBelongsToCurrentUser(outputService, id))
                 return new HttpStatusCodeResult(403);
 
             ColdRequestVO request = outputService.FindRequestById(id);
@@ -203,17 +184,7 @@ namespace eMonitor.Controllers
             if (!String.IsNullOrEmpty(filename))
             {
                 IColdService outputService = GetRequestColdService();
-                bool allowed = false;
-                foreach (var requestVO in FindCurrentUserRequests(outputService))
-                {
-                    List<RequestInstance> instances = outputService.LoadRequestInstanceStatus(requestVO.RequestId);
-                    if (instances == null)
-                        continue;
-                    foreach (RequestInstance instance in instances)
-                        if (string.Equals(instance.FileName, filename, StringComparison.OrdinalIgnoreCase))
-                            allowed = true;
-                }
-                if (!allowed)
+                if (!Helper.RequestFileBelongsToCurrentUser(outputService, filename))
                     return;
                 int i = filename.LastIndexOf('\\');
                 string name = filename.Substring(i + 1);

@@ -12,11 +12,13 @@ using JalvaTec.eForms.Services.Business.TorrelioJob;
 using JalvaTec.eForms.Services.Business.OutputConnection;
 using JalvaTec.eForms.Services.Business.Process;
 using JalvaTec.eForms.Services.Business.User;
+using JalvaTec.eForms.VO.Cold;
 using JalvaTec.eForms.VO.ConnectorInstance;
 using JalvaTec.eForms.VO.Job;
 using JalvaTec.eForms.VO.Log;
 using JalvaTec.eForms.VO.ThreadJob;
 using JalvaTec.Services.Business;
+using JalvaTec.Services.Business.Cold;
 using JalvaTec.Services.Business.LogDocument;
 using JalvaTec.Services.Business.TorrelioJob;
 using JalvaTec.Services.Business.OutputConnection;
@@ -152,6 +154,31 @@ namespace eMonitor.Helpers
         {
             var user = SessionHelper.Get<UserEntityDTO>(SessionKeys.CurrentUser);
             return user;
+        }
+
+        /// <summary>
+        /// The Cold download requests of the signed-in user, as the request screens list them.
+        /// </summary>
+        public static List<ColdRequestVO> FindCurrentUserRequests(IColdService coldService)
+        {
+            var currentUser = GetCurrentUser();
+            return coldService.FindAllDownloadRequestByUser(new ColdUserEntityDTO() { Id = currentUser.Id, Domain = currentUser.Domain, UserName = currentUser.UserName }) ?? new List<ColdRequestVO>();
+        }
+
+        /// <summary>
+        /// Whether the request is one of the signed-in user's own.
+        /// </summary>
+        public static bool RequestBelongsToCurrentUser(IColdService coldService, int requestId)
+        {
+            return FindCurrentUserRequests(coldService).Any(x => x.RequestId == requestId);
+        }
+
+        /// <summary>
+        /// Whether the file was generated for one of the signed-in user's own requests.
+        /// </summary>
+        public static bool RequestFileBelongsToCurrentUser(IColdService coldService, string fileName)
+        {
+            return FindCurrentUserRequests(coldService).Any(x => (coldService.LoadRequestInstanceStatus(x.RequestId) ?? new List<RequestInstance>()).Any(i => string.Equals(i.FileName, fileName, StringComparison.OrdinalIgnoreCase)));
         }
 
         /// <summary>

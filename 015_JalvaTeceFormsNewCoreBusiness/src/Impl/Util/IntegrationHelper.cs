@@ -282,19 +282,22 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
         /// <summary>
         /// The same steps as above, but the create is queued on the transaction manager. With
-        /// no manager, the create is committed immediately.
+        /// no manager, the overload above commits the create immediately.
         /// </summary>
         private void SpecificCreateIntegrationProcess(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, ProcessDataVO processData, LogDocumentVO logDocument, ProcessVO registryProcess, ProcessStatusEnum processStatus, ITransactionMethodsManager transactionMethodsManager)
         {
+            if (transactionMethodsManager == null)
+            {
+                SpecificCreateIntegrationProcess(baseProcessor, integrationProcessType, processData, logDocument, registryProcess, processStatus);
+                return;
+            }
+
             ProcessVO newIntegrationProcess = _processorHelper.GetProcessVO(baseProcessor.OutputConnection, integrationProcessType, baseProcessor, processData, logDocument, registryProcess);
             newIntegrationProcess.ProcessDataId = processData.Id;
 
             newIntegrationProcess.ProcessStatus = processStatus;
 
-            if (transactionMethodsManager == null)
-                _databaseAccessFacade.InvokeSingleMethod(() => _processService.Create(newIntegrationProcess));
-            else
-                transactionMethodsManager.AddMethod(() => _processService.Create(newIntegrationProcess));
+            transactionMethodsManager.AddMethod(() => _processService.Create(newIntegrationProcess));
         }
 
         private void SpecificCreateIntegrationProcessHQL(IProcessorDTO baseProcessor, ProcessorEnum integrationProcessType, long processDataId, long? logDocumentId, long registryProcessId, ITransactionMethodsManager transactionMethodsManager, ProcessStatusEnum processStatus)

@@ -19,7 +19,6 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract
     public abstract class AbstractQueueManager : IAbstractQueueManager
     {
         protected Queue<IProcessor> _processors;
-        private Object _lockObject = new Object();
         /// <summary>
         /// Not read anywhere in this class.
         /// </summary>

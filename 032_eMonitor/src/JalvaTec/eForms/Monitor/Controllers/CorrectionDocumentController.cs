@@ -1,4 +1,5 @@
 using JalvaTec.Core.DAL;
+using JalvaTec.eForms.DataServices.Extensions.Helper;
 using JalvaTec.eForms.Monitor.Helpers;
 using JalvaTec.eForms.Monitor.Models;
 using JalvaTec.eForms.Remoting;
@@ -620,15 +621,14 @@ namespace JalvaTec.eForms.Monitor.Controllers
             var serie = ide != null ? ide.FindChild("serie").ValueOrDefault().PadLeft(3, '0') : null;
             var nNF = ide != null ? ide.FindChild("nNF").ValueOrDefault().PadLeft(9, '0') : null;
             var tpEmis = ide != null ? ide.FindChild("tpEmis").ValueOrDefault().PadLeft(1, '0') : null;
-            var cDV = ide != null ? ide.FindChild("cDV").ValueOrDefault().PadLeft(1, '0') : null;
+            var cDVElement = ide != null ? ide.FindChild("cDV") : null;
             var emit = infNFe.FindChild("emit");
             var newCompleteKey = emit != null ? emit.FindChild("CNPJ").ValueOrDefault() : null;
             var cpf = infNFe.FindChild("emit");
             var newCPFKey = cpf != null ? cpf.FindChild("CPF").ValueOrDefault() : null;
             var text = (string.IsNullOrWhiteSpace(newCompleteKey) ? newCPFKey : newCompleteKey).PadLeft(14, '0');
             var baseKey = cUF + year + month + text + "55" + serie + nNF + tpEmis + cNF;
-            cDV = CalculateKeyCheckDigit(baseKey);
-            var cDVElement = ide != null ? ide.FindChild("cDV") : null;
+            var cDV = baseKey.CheckVerifierDigit();
             if (cDVElement != null)
                 cDVElement.Value = cDV;
             newKey = "NFe" + baseKey + cDV;
@@ -636,18 +636,6 @@ namespace JalvaTec.eForms.Monitor.Controllers
             infNFe.FindAttribute("Id").Value = newKey;
 
             return docXml.Document.ToString();
-        }
-
-        private string CalculateKeyCheckDigit(string key)
-        {
-            int sum = 0, weight = 2;
-            for (int i = key.Length - 1; i >= 0; i--)
-            {
-                sum += (key[i] - '0') * weight;
-                weight = weight == 9 ? 2 : weight + 1;
-            }
-            int rest = sum % 11;
-            return (rest < 2 ? 0 : 11 - rest).ToString();
         }
 
         private SelectList LoadJobs()
