@@ -28,7 +28,7 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
 
             // ROWNUM < quantity + 1 caps the result at quantity rows. A quantity of 0 or less
             // returns an empty list.
-            var sqlString = $@"SELECT
+            var sqlString = $@"SELECT * FROM (SELECT
                                 ID,
                                 JOBID,
                                 DOCUMENTKEY,
@@ -42,10 +42,10 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
                                 REPROCESS
                             FROM
                                 TBNFEEMISSIONPOWERBI
-                            WHERE 
-                                ROWNUM < {quantity + 1} 
                             ORDER BY 
-                                ID ASC";
+                                ID ASC)
+                            WHERE 
+                                ROWNUM < {quantity + 1}";
             var dataSet = DataBaseHelper.ExecuteDataSet(
                                             dbConnection,
                                             dbTransaction,
@@ -69,7 +69,7 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
             List<NFeReceptionPowerBI> nfeReceptionPowerBIList = new List<NFeReceptionPowerBI>();
 
             // Rows without PROCNFE are excluded, and the remaining rows are capped at quantity.
-            var sqlString = $@"SELECT
+            var sqlString = $@"SELECT * FROM (SELECT
                                 ID,
                                 JOBID,
                                 DOCUMENTKEY,
@@ -86,10 +86,11 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
                              FROM
                                 TBNFERECEPTIONPOWERBI
                             WHERE 
-                                PROCNFE IS NOT NULL AND
-                                ROWNUM < {quantity + 1} 
+                                PROCNFE IS NOT NULL
                             ORDER BY 
-                                ID ASC";
+                                ID ASC)
+                            WHERE 
+                                ROWNUM < {quantity + 1}";
             var dataSet = DataBaseHelper.ExecuteDataSet(
                                             dbConnection,
                                             dbTransaction,
@@ -112,7 +113,7 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
         {
             List<CTeEmissionPowerBI> cteEmissionPowerBIList = new List<CTeEmissionPowerBI>();
 
-            var sqlString = $@"SELECT
+            var sqlString = $@"SELECT * FROM (SELECT
                                 ID,
                                 JOBID,
                                 DOCUMENTKEY,
@@ -126,10 +127,10 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
                                 REPROCESS
                             FROM
                                 TBCTEEMISSIONPOWERBI
-                            WHERE 
-                                ROWNUM < {quantity + 1} 
                             ORDER BY 
-                                ID ASC";
+                                ID ASC)
+                            WHERE 
+                                ROWNUM < {quantity + 1}";
             var dataSet = DataBaseHelper.ExecuteDataSet(
                                            dbConnection,
                                            dbTransaction,
@@ -153,7 +154,7 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
             List<CTeReceptionPowerBI> cteReceptionPowerBIList = new List<CTeReceptionPowerBI>();
 
             // Rows without PROCCTE are excluded, and the remaining rows are capped at quantity.
-            var sqlString = $@"SELECT
+            var sqlString = $@"SELECT * FROM (SELECT
                                 ID,
                                 JOBID,
                                 DOCUMENTKEY,
@@ -170,10 +171,11 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
                              FROM
                                 TBCTERECEPTIONPOWERBI
                             WHERE 
-                                PROCCTE IS NOT NULL AND
-                                ROWNUM < {quantity + 1} 
+                                PROCCTE IS NOT NULL
                             ORDER BY 
-                                ID ASC";
+                                ID ASC)
+                            WHERE 
+                                ROWNUM < {quantity + 1}";
             var dataSet = DataBaseHelper.ExecuteDataSet(
                                             dbConnection,
                                             dbTransaction,
@@ -198,7 +200,7 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
 
             // This reads from the TBNDDSPACENFEEMISSION table and caps the result at quantity
             // rows.
-            var sqlString = $@"SELECT
+            var sqlString = $@"SELECT * FROM (SELECT
                                  ID,
                                 JOBID,
                                 DOCKEY,
@@ -210,10 +212,10 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
                                 INSERTDATE
                             FROM
                                 TBNDDSPACENFEEMISSION
-                            WHERE 
-                                ROWNUM < {quantity + 1} 
                             ORDER BY 
-                                ID ASC";
+                                ID ASC)
+                            WHERE 
+                                ROWNUM < {quantity + 1}";
             var dataSet = DataBaseHelper.ExecuteDataSet(
                                             dbConnection,
                                             dbTransaction,
@@ -238,7 +240,7 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
 
             // This reads from the TBNDDSPACENFERECEPTION table and caps the result at quantity
             // rows.
-            var sqlString = $@"SELECT
+            var sqlString = $@"SELECT * FROM (SELECT
                                  ID,
                                 JOBID,
                                 DOCKEY,
@@ -250,10 +252,10 @@ namespace JalvaTec.eForms.PowerBIReport.DAO.Oracle
                                 INSERTDATE
                             FROM
                                 TBNDDSPACENFERECEPTION
-                            WHERE 
-                                ROWNUM < {quantity + 1} 
                             ORDER BY 
-                                ID ASC";
+                                ID ASC)
+                            WHERE 
+                                ROWNUM < {quantity + 1}";
             var dataSet = DataBaseHelper.ExecuteDataSet(
                                             dbConnection,
                                             dbTransaction,
