@@ -156,10 +156,9 @@ namespace JalvaTec.eForms.PowerBIReport.Log
             {
                 var virtualKey = Registry.LocalMachine.OpenSubKey(DomainManager.Instance().VirtualPath + @"\Connector");
 
-                if (virtualKey != null)
+                if (virtualKey?.GetValue("PathWorkFolder") != null)
                 {
-                    // A key that exists without a PathWorkFolder value gives null, and EndsWith
-                    // then throws.
+                    // A key that exists without a PathWorkFolder value takes the fallback below.
                     this._logPathWorkFolder = (string)virtualKey.GetValue("PathWorkFolder");
                     if (!_logPathWorkFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                         _logPathWorkFolder += Path.DirectorySeparatorChar;
