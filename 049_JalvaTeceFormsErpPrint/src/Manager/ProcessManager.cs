@@ -36,6 +36,9 @@ namespace JalvaTec.eForms.ErpPrint.Manager
         private string _printDirectory;
         private string[] dirs;
 
+        private readonly object _startLock = new object();
+        private volatile bool _stopped;
+
         private WayProcessManager _wayManager;
         IConnectorInstanceService _instancesService;
 
@@ -43,6 +46,7 @@ namespace JalvaTec.eForms.ErpPrint.Manager
         {
             LogFactory.CurrentService = CurrentService.ERPPrintService;
             RegisterProviders.RegisterAllProviders();
+            _stopped = false;
 
             // The startup work runs on its own thread so Start returns at once while it waits for
             // the database.
@@ -68,7 +72,7 @@ namespace JalvaTec.eForms.ErpPrint.Manager
             var _disposeDB = true;
             // Retries every 10 seconds until the database connection opens. Files are not
             // dispatched before that.
-            while (_disposeDB)
+            while (_disposeDB && !_stopped)
             {
                 try
                 {
@@ -86,18 +90,30 @@ namespace JalvaTec.eForms.ErpPrint.Manager
             }
 
 
-            this._wayManager = new WayProcessManager();
-            this._wayManager.Start();
+            lock (_startLock)
+            {
+                if (_stopped)
+                    return;
 
-            this._mainThread = new Thread(Execute);
-            this._mainThread.Name = "TOD";
-            this._mainThread.Start();
+                this._wayManager = new WayProcessManager();
+                this._wayManager.Start();
+
+                this._mainThread = new Thread(Execute);
+                this._mainThread.Name = "TOD";
+                this._mainThread.Start();
+            }
         }
 
         public void Stop()
         {
-            this._wayManager.Stop();
-            this._mainThread.Abort();
+            lock (_startLock)
+            {
+                _stopped = true;
+                if (this._wayManager != null)
+                    this._wayManager.Stop();
+                if (this._mainThread != null)
+                    this._mainThread.Abort();
+            }
         }
 
         private void Execute()
