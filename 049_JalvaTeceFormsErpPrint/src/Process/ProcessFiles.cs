@@ -221,7 +221,8 @@ namespace JalvaTec.eForms.ErpPrint.Process
             this.SaveFileToReprocess(file, newFile, remainKeys);
 
             //Delete file
-            File.Delete(newFile);
+            if (!string.IsNullOrEmpty(newFile))
+                File.Delete(newFile);
         }
 
         private void SaveCopyFileToRemotePrint(string file)
