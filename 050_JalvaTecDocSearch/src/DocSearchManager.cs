@@ -199,6 +199,8 @@ namespace JalvaTec.DocSearch
                 // returned.
                 RegistryKey data = Registry.LocalMachine.OpenSubKey(REGISTRY + serviceName);
                 filePath = Convert.ToString(data.GetValue(VALUE_NAME, string.Empty));
+                if (filePath.StartsWith("\""))
+                    filePath = filePath.IndexOf('"', 1) > 0 ? filePath.Substring(1, filePath.IndexOf('"', 1) - 1) : filePath.Substring(1);
 
                 // Substituindo o arquivo .config
                 filePath = filePath.Substring(0, filePath.LastIndexOf("\\") + 1) + FILE_NAME;
