@@ -18,12 +18,12 @@ namespace JalvaTec.DocSearch.Util
 
         public static CertificatesConfigVO GetCertificateConfig()
         {
-                var regConfig = Registry.LocalMachine.OpenSubKey(DomainManager.Instance().VirtualPath + "\\Connector", true);
-                var UrlWebApi = regConfig.GetValue(_urlWebApiKey, string.Empty).ToString();
-                var ArquivoConfiguracaoDinamo = regConfig.GetValue(_ArquivoConfiguracaoDinamoKey, string.Empty).ToString();
+                var regConfig = Registry.LocalMachine.OpenSubKey(DomainManager.Instance().VirtualPath + "\\Connector", false);
+                var UrlWebApi = regConfig?.GetValue(_urlWebApiKey, string.Empty)?.ToString() ?? string.Empty;
+                var ArquivoConfiguracaoDinamo = regConfig?.GetValue(_ArquivoConfiguracaoDinamoKey, string.Empty)?.ToString() ?? string.Empty;
                 // Non-digits are stripped before conversion, so a value like "180 min" becomes
                 // 180; a blank or digit-free value falls back to 180.
-                var ObjectExpirationTimeInMinutes = regConfig.GetValue(_objectExpirationTimeInMinutesKey, string.Empty).ToString().OnlyNumerics();
+                var ObjectExpirationTimeInMinutes = (regConfig?.GetValue(_objectExpirationTimeInMinutesKey, string.Empty)?.ToString() ?? string.Empty).OnlyNumerics();
                 CertificatesConfigVO config = new CertificatesConfigVO()
                 {                   
                     UrlWebApi = (string.IsNullOrWhiteSpace(UrlWebApi) ? "http://localhost/ApiCertificados" : UrlWebApi),
