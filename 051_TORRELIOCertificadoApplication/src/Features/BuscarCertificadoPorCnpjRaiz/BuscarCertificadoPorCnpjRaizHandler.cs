@@ -42,7 +42,9 @@ public class BuscarCertificadoPorCnpjRaizHandler : IRequestHandler<BuscarCertifi
             _logger?.Informacao($"Buscando vinculo de empresa e certificado pelo Cnpj Raiz {request.CnpjRaizEmpresa} ");
 
             //Monta Cnpj Raiz
-            var cnpjBase = AlfanumericoParaLong(request.CnpjRaizEmpresa.PadLeft(8, '0'));
+            // Letters are upper-cased as the Cnpj type stores them, so "1122233a" is the root
+            // "1122233A" and not a value of 43 or more.
+            var cnpjBase = AlfanumericoParaLong(request.CnpjRaizEmpresa.ToUpperInvariant().PadLeft(8, '0'));
 
             //Busca do Certificado no Database
             var certificadoDigitalBanco = await _repositorioCertificado.BuscarAsync(x => x.CnpjBase == cnpjBase && x.Ativo);
@@ -139,10 +141,10 @@ public class BuscarCertificadoPorCnpjRaizHandler : IRequestHandler<BuscarCertifi
 
     private static int CharToValue(char c)
     {
-        // Offset from '0', so '0'..'9' give 0..9 and 'A' gives 17; only characters below '0' are
-        // rejected here.
+        // Offset from '0', so '0'..'9' give 0..9 and 'A' gives 17; characters below '0' or with an
+        // offset of 43 or more are rejected here.
         int valor = c - '0';
-        if (valor < 0)
+        if (valor < 0 || valor >= 43)
             throw new ArgumentException($"Caractere inválido para cálculo: {c}");
         return valor;
     }
