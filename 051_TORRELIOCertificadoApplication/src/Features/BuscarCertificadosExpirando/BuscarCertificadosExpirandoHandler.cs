@@ -84,9 +84,9 @@ namespace TORRELIO.Certificado.Application.Features.BuscarCertificadosExpirando
                 return _repositorioCertificado.BuscarTodos(x => x.Ativo && x.DataExpiracao.Date <= dataLimite);
             }
 
-            // The lower bound compares a date with the current time including the hour, so a
-            // certificate expiring today is left out once midnight has passed.
-            return _repositorioCertificado.BuscarTodos(x => x.Ativo && x.DataExpiracao.Date <= dataLimite && x.DataExpiracao.Date >= DateTime.Now);
+            // The lower bound compares a date with today's date, so a certificate expiring today
+            // is kept for the whole day.
+            return _repositorioCertificado.BuscarTodos(x => x.Ativo && x.DataExpiracao.Date <= dataLimite && x.DataExpiracao.Date >= DateTime.Now.Date);
 
         }
 
