@@ -26,8 +26,8 @@ public class BuscarCertificadoPorChaveHsmHandler : IRequestHandler<BuscarCertifi
         try
         {
             _logger?.Informacao($"Buscando certificado no Hsm pela chave {request.ChaveCertificado}");
-            // A missing key or an HSM error both come back as null here, so the caller still
-            // reports success with a null Certificado.
+            // A missing key comes back as null here, so the caller still reports success with a
+            // null Certificado.
             var certificado = BuscarCertificado(request);
             _logger?.Informacao($"Busca do certificado no Hsm pela chave {request.ChaveCertificado} finalizada com sucesso");
             return MontarRetorno(certificado);
@@ -35,8 +35,8 @@ public class BuscarCertificadoPorChaveHsmHandler : IRequestHandler<BuscarCertifi
         catch (Exception ex)
         {
             _logger?.Erro($"Ocorreu um erro na busca do certificado no Hsm pela chave {request.ChaveCertificado}: {ex.Message} - {ex.StackTrace}");
-            // Unlike BuscarCertificado, this path returns a failure result rather than a null
-            // certificate.
+            // An HSM error rethrown by BuscarCertificado lands here and becomes a failure result
+            // rather than a null certificate.
             return new BusinessException(ErrorCodes.CampoInvalido, $"Ocorreu um erro na busca do certificado no Hsm pela chave {request.ChaveCertificado}: {ex.Message} - {ex.StackTrace}");
         }
     }
@@ -62,9 +62,9 @@ public class BuscarCertificadoPorChaveHsmHandler : IRequestHandler<BuscarCertifi
         }
         catch (Exception ex)
         {
-            // Errors are logged and swallowed, so Handle never sees them and falls through with
-            // null.
+            // Errors are logged and rethrown, so Handle turns them into a failure result.
             _logger?.Erro($"Ocorreu um erro ao buscar o certificado no HSM: {ex.Message} - {ex.StackTrace}");
+            throw;
         }
         finally
         {
