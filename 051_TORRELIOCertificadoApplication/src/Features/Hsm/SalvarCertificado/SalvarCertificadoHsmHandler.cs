@@ -68,6 +68,7 @@ namespace TORRELIO.Certificado.Application.Features.Hsm.SalvarCertificado
             catch (Exception ex)
             {
                 _logger?.Erro($"Ocorreu um erro ao salvar o certificado no Hsm: {ex.Message} - {ex.StackTrace}");
+                throw;
             }
             finally
             {
