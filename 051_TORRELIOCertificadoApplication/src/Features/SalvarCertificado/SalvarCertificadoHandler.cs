@@ -123,7 +123,10 @@ namespace TORRELIO.Certificado.Application.Features.SalvarCertificado
                 IdCertificado = certificado.Id
             };
 
-            await _repositorioCertificadoEmpresa.AtualizarAsync(certificadoEmpresa);
+            var vinculoResult = await _repositorioCertificadoEmpresa.AtualizarAsync(certificadoEmpresa);
+
+            if (vinculoResult.IsFailure)
+                return (Exception)new BusinessException(TORRELIO.Space.Base.Domain.Exceptions.ErrorCodes.BadRequest, $"Ocorreu um erro ao vincular o certificado com a empresa de Cnpj {cnpjEmpresa} no banco de dados: {vinculoResult.Failure}");
 
             _logger?.Depurar($"Vinculo do certificado com a empresa de Cnpj {cnpjEmpresa} finalizado com sucesso");
 
