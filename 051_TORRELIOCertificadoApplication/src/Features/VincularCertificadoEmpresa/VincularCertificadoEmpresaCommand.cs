@@ -79,7 +79,8 @@ public class VincularCertificadoEmpresaHandler(
                 CnpjEmpresaStr = (string)x
             }).ToList();
 
-            await _repositorioCertificadoEmpresa.AtualizarRangeAsync(cnpjsCertificado);
+            var resultadoAtualizacao = await _repositorioCertificadoEmpresa.AtualizarRangeAsync(cnpjsCertificado);
+            if (resultadoAtualizacao.IsFailure){ return new BusinessException(ErrorCodes.Status400BadRequest, $"Ocorreu um erro ao salvar os vinculos de certificado das filiais da empresa com o Cnpj {request.CnpjMatriz} no banco de dados: {resultadoAtualizacao.Failure}"); }
 
             this._logger?.Informacao($"Vinculo de certificado para as filiais da empresa com o Cnpj {request.CnpjMatriz} finalizada com sucesso");
 
