@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                 // Type 0 is an enumerated value.
                 if (_typeField == 0)
                 {
-                    if (!Empty)
+                    if (!Empty || !string.IsNullOrEmpty(value))
                     {
                         // Array.BinarySearch needs _enumerator to be sorted in ordinal order.
                         // Otherwise valid values may be reported as missing. A null _enumerator
@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                         }
                     }
 
-                    if (value.Length < _min || value.Length > _max)
+                    if (!(Empty && value.Length == 0) && (value.Length < _min || value.Length > _max))
                     {
                         error = false;
                     }
@@ -162,7 +162,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                 }
                 else if (_typeField == 2)
                 {
-                    if (value.Length < _min || value.Length > _max)
+                    if (!(Empty && value.Length == 0) && (value.Length < _min || value.Length > _max))
                     {
                         error = false;
                     }
