@@ -126,13 +126,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
 
                     #region ACC005201 - Inicio
 
-                    // Each pass removes from the first "<![CDATA[" to the first "]]>", e.g.
-                    // "a<![CDATA[x]]>b" becomes "ab"; if "]]>" comes before the opener, the count
-                    // is negative and Remove throws, which lands in the generic catch.
+                    // Each pass removes from the first "<![CDATA[" to the next "]]>", e.g.
+                    // "a<![CDATA[x]]>b" becomes "ab"; if no "]]>" follows the opener, the count
+                    // is negative and Remove throws, which lands in the missing-field catch.
                     while (transformChar.IndexOf("<![CDATA[") > -1 && transformChar.IndexOf("]]>") > -1)
                     {
                         int alfa = transformChar.IndexOf("<![CDATA[");
-                        int gama = transformChar.IndexOf("]]>") + 3 - alfa;
+                        int gama = transformChar.IndexOf("]]>", alfa) + 3 - alfa;
                         transformChar = transformChar.Remove(alfa, gama);
                     }
 
@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                     while (transformChar.IndexOf("<~[CDATA[") > -1 && transformChar.IndexOf("]]>") > -1)
                     {
                         int alfa = transformChar.IndexOf("<~[CDATA[");
-                        int gama = transformChar.IndexOf("]]>") + 3 - alfa;
+                        int gama = transformChar.IndexOf("]]>", alfa) + 3 - alfa;
                         transformChar = transformChar.Remove(alfa, gama);
                     }
 

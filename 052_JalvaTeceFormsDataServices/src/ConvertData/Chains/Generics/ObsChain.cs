@@ -59,7 +59,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                         if (value.IndexOf("]]>") > -1)
                         {
                             int dadosCdataInicio = value.IndexOf("<![CDATA[");
-                            int tam = (value.IndexOf("]]>") + 3) - dadosCdataInicio;
+                            int tam = (value.IndexOf("]]>", dadosCdataInicio) + 3) - dadosCdataInicio;
                             value = value.Remove(dadosCdataInicio, tam);
                         }
                         else
@@ -73,7 +73,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                     while (value.IndexOf("<~[CDATA[") > -1 && value.IndexOf("]]>") > -1)
                     {
                         int dadosCdataInicio = value.IndexOf("<~[CDATA[");
-                        int tam = (value.IndexOf("]]>") + 3) - dadosCdataInicio;
+                        int tam = (value.IndexOf("]]>", dadosCdataInicio) + 3) - dadosCdataInicio;
                         value = value.Remove(dadosCdataInicio, tam);
                     }
 

@@ -109,11 +109,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
 
                     // CDATA sections are cut out before the character check, so quotes and angle
                     // brackets inside them are accepted. Each pass removes from the first opener
-                    // to the first "]]>"; for example, "a<![CDATA[x<y]]>b" becomes "ab".
+                    // to the next "]]>"; for example, "a<![CDATA[x<y]]>b" becomes "ab".
                     while (data.IndexOf("<![CDATA[") > -1 && data.IndexOf("]]>") > -1)
                     {
                         var ini = data.IndexOf("<![CDATA[");
-                        var tam = (data.IndexOf("]]>") + 3 - ini);
+                        var tam = (data.IndexOf("]]>", ini) + 3 - ini);
 
                         data = data.Remove(ini, tam);
                     }
@@ -122,7 +122,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                     while (data.IndexOf("<~[CDATA[") > -1 && data.IndexOf("]]>") > -1)
                     {
                         var ini = data.IndexOf("<~[CDATA[");
-                        var tam = (data.IndexOf("]]>") + 3 - ini);
+                        var tam = (data.IndexOf("]]>", ini) + 3 - ini);
 
                         data = data.Remove(ini, tam);
                     }
