@@ -72,14 +72,24 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                     while (transformChar.IndexOf("<![CDATA[") > -1 && transformChar.IndexOf("]]>") > -1)
                     {
                         int alfa = transformChar.IndexOf("<![CDATA[");
-                        int gama = transformChar.IndexOf("]]>") + 3 - alfa;
+                        int fim = transformChar.IndexOf("]]>", alfa);
+                        if (fim < 0)
+                        {
+                            break;
+                        }
+                        int gama = fim + 3 - alfa;
                         transformChar = transformChar.Remove(alfa, gama);
                     }
 
                     while (transformChar.IndexOf("<~[CDATA[") > -1 && transformChar.IndexOf("]]>") > -1)
                     {
                         int alfa = transformChar.IndexOf("<~[CDATA[");
-                        int gama = transformChar.IndexOf("]]>") + 3 - alfa;
+                        int fim = transformChar.IndexOf("]]>", alfa);
+                        if (fim < 0)
+                        {
+                            break;
+                        }
+                        int gama = fim + 3 - alfa;
                         transformChar = transformChar.Remove(alfa, gama);
                     }
 
