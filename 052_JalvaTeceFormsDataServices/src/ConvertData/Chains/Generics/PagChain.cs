@@ -109,9 +109,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Generics
                             {
 
                                 // Positions 0 to 11 accept digits or uppercase A to Z. Values
-                                // shorter than 14 characters throw from the indexer and are
-                                // handled by the catch as a missing field.
-                                for (int i = 0; i < 12; i++)
+                                // shorter than 14 characters are reported as a format error.
+                                error = value.Length >= _cnpj;
+                                for (int i = 0; error && i < 12; i++)
                                 {
                                     char cha = value[i];
 
