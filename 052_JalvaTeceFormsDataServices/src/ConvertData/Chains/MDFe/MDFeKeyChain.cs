@@ -30,11 +30,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.MDFe
             MaxNumberNumberNoDigit = 43;
 
             string result = string.Empty;
-            // For chMDFe, "ID" is prepended, so the "MDFe" prefix check below always reports an
-            // error for that tag.
+            // For chMDFe, "MDFe" is prepended, so the prefix and length checks below apply to
+            // the bare key.
             if (Tag == "chMDFe")
             {
-                result = "ID";
+                result = "MDFe";
             }
             string origin = line[0];
             result += line[0];
