@@ -79,13 +79,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
         protected void VerifyFields(List<string> line, ITransformToXmlCommand command)
         {
             // Only the chain built for pDifIBS checks the group. It expects line[0..3] to be
-            // pDifIBS, vIBSMonoDif, pDifCBS and vCBSMonoDif. With 1 to 3 entries, line[1..3]
-            // throws ArgumentOutOfRangeException, which is not caught here.
+            // pDifIBS, vIBSMonoDif, pDifCBS and vCBSMonoDif. Entries missing from a shorter line
+            // are treated as blank.
             if (this.Tag == "pDifIBS" && line.Count > 0)
             {
                 // This overwrites the Empty flag given to the constructor, so the field may be
                 // omitted exactly when all four fields are blank.
-                this.Empty = string.IsNullOrEmpty(line[0]) && string.IsNullOrEmpty(line[1]) && string.IsNullOrEmpty(line[2]) && string.IsNullOrEmpty(line[3]);
+                this.Empty = string.IsNullOrEmpty(line[0]) && string.IsNullOrEmpty(line.ElementAtOrDefault(1)) && string.IsNullOrEmpty(line.ElementAtOrDefault(2)) && string.IsNullOrEmpty(line.ElementAtOrDefault(3));
                 if (!Empty)
                 {
                     // Only the first missing field is reported, and each check returns, so a line
@@ -95,17 +95,17 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                         command.Engine.CreateError(new TransformError(command.NumberLine, this.Id, this.Grupo, "pDifIBS", string.Format(ChainsConstants.msgCredPres)));
                         return;
                     }
-                    if (string.IsNullOrEmpty(line[1]))
+                    if (string.IsNullOrEmpty(line.ElementAtOrDefault(1)))
                     {
                         command.Engine.CreateError(new TransformError(command.NumberLine, this.Id, this.Grupo, "vIBSMonoDif", string.Format(ChainsConstants.msgCredPres)));
                         return;
                     }
-                    if (string.IsNullOrEmpty(line[2]))
+                    if (string.IsNullOrEmpty(line.ElementAtOrDefault(2)))
                     {
                         command.Engine.CreateError(new TransformError(command.NumberLine, this.Id, this.Grupo, "pDifCBS", string.Format(ChainsConstants.msgCredPres)));
                         return;
                     }
-                    if (string.IsNullOrEmpty(line[3]))
+                    if (string.IsNullOrEmpty(line.ElementAtOrDefault(3)))
                     {
                         command.Engine.CreateError(new TransformError(command.NumberLine, this.Id, this.Grupo, "vCBSMonoDif", string.Format(ChainsConstants.msgCredPres)));
                         return;
