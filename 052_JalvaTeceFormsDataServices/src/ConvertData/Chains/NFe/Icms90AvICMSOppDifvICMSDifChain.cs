@@ -113,9 +113,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                 }
                 else
                 {
-                    // The result is not used to report an error, so the decimal format of other
-                    // tags is only computed here.
+                    // The decimal format of other tags is checked here and reported as an error.
                     isError = Verify(data);
+
+                    if (isError)
+                    {
+                        command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, Tag,
+                            $"O campo {Tag} está em formato decimal inválido."));
+                    }
                 }
 
                 // Every tag goes on to the next chain, including a pDif that failed.
