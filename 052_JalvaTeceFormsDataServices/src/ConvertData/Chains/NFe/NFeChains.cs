@@ -251,7 +251,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                 // The three fields qBCMonoReten, adRemIBSREten and vIBSMonoReten are
                 // all-or-nothing. Empty becomes true only when all three are blank, which makes
                 // the whole group optional.
-                Empty = string.IsNullOrEmpty(line[0]) && string.IsNullOrEmpty(line[1]) && string.IsNullOrEmpty(line[2]);
+                Empty = string.IsNullOrEmpty(line[0]) && string.IsNullOrEmpty(line.ElementAtOrDefault(1)) && string.IsNullOrEmpty(line.ElementAtOrDefault(2));
                 if (!Empty)
                 {
                     if (string.IsNullOrEmpty(line[0]))
@@ -261,12 +261,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.NFe
                         command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "qBCMonoReten", string.Format(ChainsConstants.msgReten)));
                         return;
                     }
-                    else if (string.IsNullOrEmpty(line[1]))
+                    else if (string.IsNullOrEmpty(line.ElementAtOrDefault(1)))
                     {
                         command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "adRemIBSREten", string.Format(ChainsConstants.msgReten)));
                         return;
                     }
-                    else if (string.IsNullOrEmpty(line[2]))
+                    else if (string.IsNullOrEmpty(line.ElementAtOrDefault(2)))
                     {
                         command.Engine.CreateError(new TransformError(command.NumberLine, Id, Grupo, "vIBSMonoReten", string.Format(ChainsConstants.msgReten)));
                     }
