@@ -698,7 +698,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             IVerifyChain verifyChain = new RecordNumberChain(
                 new RegexPatternChain(
                     null,
-                    "11220 ",
+                    "11220",
                     "<gPagAntecipado>",
                     "chDFePagAnt",
                     false,
@@ -4735,7 +4735,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                         ChainsConstants.Length1,
                         ChainsConstants.Length5000,
                         true),
-                    "60200",
+                    "61200",
                     "<documento>",
                     "tag",
                     false,
