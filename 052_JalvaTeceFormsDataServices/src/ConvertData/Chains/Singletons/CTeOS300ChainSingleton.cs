@@ -192,11 +192,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
 
         private static void RegisterCTeIdeInfPercursoCommand()
         {
-            // UFPer is checked against the IBGE numeric state-code set, not the state-abbreviation
-            // set used by UFIni and UFFim.
+            // UFPer is checked against the state-abbreviation set, the same set used by UFIni and
+            // UFFim.
             IVerifyChain chain = new RecordNumberChain(
                  new EnumChain(
-                     null, "11110", "<ide>", "UFPer", false, ChainsConstants.TCodUfIBGECTeEnum));
+                     null, "11110", "<ide>", "UFPer", false, ChainsConstants.TUfCTeEnum));
             ChainSingleton.Instance.Register(typeof(CTeOSInfCTeIdeInfPercursoCommand), chain);
         }
 
@@ -477,18 +477,18 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
 
         private static void RegisterCTeImpInfTribFedCommand()
         {
-            // vPIS is checked with the amount pattern TDec_1302. vCOFINS, vIR, vINSS and vCSLL are
-            // checked with the rate-style pattern TDec_0302.
+            // vPIS, vCOFINS, vIR, vINSS and vCSLL are all checked with the amount pattern
+            // TDec_1302.
             IVerifyChain chain = new RecordNumberChain(
                         new RegexPatternChain(
                             new RegexPatternChain(
                                 new RegexPatternChain(
                                     new RegexPatternChain(
                                         new RegexPatternChain(
-                                            null, "14500", "<infTribFed>", "vCSLL", true, ChainsConstants.TDec_0302CTe, ChainsConstants.msgTDec_0302CTe),
-                                        "14500", "<infTribFed>", "vINSS", true, ChainsConstants.TDec_0302CTe, ChainsConstants.msgTDec_0302CTe),
-                                    "14500", "<infTribFed>", "vIR", true, ChainsConstants.TDec_0302CTe, ChainsConstants.msgTDec_0302CTe),
-                                "14500", "<infTribFed>", "vCOFINS", true, ChainsConstants.TDec_0302CTe, ChainsConstants.msgTDec_0302CTe),
+                                            null, "14500", "<infTribFed>", "vCSLL", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe),
+                                        "14500", "<infTribFed>", "vINSS", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe),
+                                    "14500", "<infTribFed>", "vIR", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe),
+                                "14500", "<infTribFed>", "vCOFINS", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe),
                             "14500", "<infTribFed>", "vPIS", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe));
             ChainSingleton.Instance.Register(typeof(CTeOSInfCTeimpInfTribFedCommand), chain);
         }
