@@ -313,15 +313,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
         }
 
         /// <summary>
-        /// Record 11110 holds one route state per record and is checked against the numeric state
-        /// code list, TCodUfIBGECTeEnum, not the state abbreviation list used in record 11100.
+        /// Record 11110 holds one route state per record and is checked against the state
+        /// abbreviation list, TUfCTeEnum, the same list used in record 11100.
         /// </summary>
         static void RegisterCTeIdeInfPercursoCommand()
         {
             IVerifyChain endCTeIdeInfPercursoRecChain = new RecordNumberChain(new EnumChain(null,
                                                                                             "11110",
                                                                                             "<ide>",
-                                                                                            "UFPer", false, ChainsConstants.TCodUfIBGECTeEnum));
+                                                                                            "UFPer", false, ChainsConstants.TUfCTeEnum));
 
             // Adiciona comando de verificacao da cadeia para a lista do Singleton 
             ChainSingleton.Instance.Register(typeof(CTeOSInfCTeIdeInfPercursoCommand), endCTeIdeInfPercursoRecChain);
@@ -733,8 +733,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             ChainSingleton.Instance.Register(typeof(CTeOSInfCTeImpICMSUFFimCommand), endCTeImpICMSUFFimChain);
         }
         /// <summary>
-        /// All five federal tax values in record 14500 are optional. vPIS uses the amount pattern
-        /// TDec_1302CTe, while the other four use TDec_0302CTe.
+        /// All five federal tax values in record 14500 are optional, and all of them use the amount
+        /// pattern TDec_1302CTe.
         /// </summary>
         static void RegisterCTeImpInfTribFedCommand()
         {
@@ -743,16 +743,16 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                                                                                     null,
                                                                                    "14500",
                                                                                    "<infTribFed>",
-                                                                                   "vCSLL", true, ChainsConstants.TDec_0302CTe, ChainsConstants.msgTDec_0302CTe),
+                                                                                   "vCSLL", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe),
                                                                                    "14500",
                                                                                    "<infTribFed>",
-                                                                                   "vINSS", true, ChainsConstants.TDec_0302CTe, ChainsConstants.msgTDec_0302CTe),
+                                                                                   "vINSS", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe),
                                                                                    "14500",
                                                                                    "<infTribFed>",
-                                                                                   "vIR", true, ChainsConstants.TDec_0302CTe, ChainsConstants.msgTDec_0302CTe),
+                                                                                   "vIR", true, ChainsConstants.TDec_1302CTe, ChainsConstants.msgTDec_1302CTe),
                                                                                    "14500",
                                                                                    "<infTribFed>",
-                                                                                   "vCOFINS", true, ChainsConstants.TDec_0302CTe,ChainsConstants.msgTDec_0302CTe),
+                                                                                   "vCOFINS", true, ChainsConstants.TDec_1302CTe,ChainsConstants.msgTDec_1302CTe),
                                                                                    "14500",
                                                                                    "<infTribFed>",
                                                                                    "vPIS", true, ChainsConstants.TDec_1302CTe,ChainsConstants.msgTDec_1302CTe));
