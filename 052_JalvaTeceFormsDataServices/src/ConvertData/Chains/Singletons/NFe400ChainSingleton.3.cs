@@ -23,7 +23,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
             // inside out. The innermost constructor gets null and the first argument list below
             // it. Each constructor further out gets the next list in turn. The field lists
             // therefore read in the reverse of the constructor lines. Here the innermost EnumChain
-            // pairs with the first "cMod" list, and the second EnumChain from the top pairs with
+            // pairs with the "tpRest" list, and the second EnumChain from the top pairs with
             // "tpOp". Adding or removing a constructor without the matching argument list shifts
             // every pairing after it. RecordNumberChain takes only the inner chain, so it has no
             // field list of its own.
@@ -53,7 +53,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Chains.Singletons
                new NumericIntegerWithZeroChain(
                new NumericIntegerWithZeroChain(
                new EnumChain(null,
-               "3010", "<veicProd>", "cMod",false, ChainsConstants.EnumVeicProdTpRest),
+               "3010", "<veicProd>", "tpRest",false, ChainsConstants.EnumVeicProdTpRest),
                "3010", "<veicProd>", "lota",false, ChainsConstants.Length1,ChainsConstants.Length3),
                "3010", "<veicProd>", "cCorDENATRAN",false,ChainsConstants.Length1,ChainsConstants.Length2),
                "3010", "<veicProd>", "cMod",false,ChainsConstants.Length1,ChainsConstants.Length6),
