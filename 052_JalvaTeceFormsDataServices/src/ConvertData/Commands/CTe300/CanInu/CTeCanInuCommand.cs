@@ -60,9 +60,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.CanInu
                 AddTag("chCTe", "CTe" + lineSplit[chNFe], sb, ConhecimentoCanInu, "<cteCancInut>");
                 AddTag("xMotivoCanc", lineSplit[xMotivoCanc], sb, ConhecimentoCanInu, "<cteCancInut>");
 
-                // With five fields an empty voiding reason falls back to the cancellation reason;
+                // With five or more fields an empty voiding reason falls back to the cancellation reason;
                 // with fewer fields the cancellation reason is always reused.
-                if (lineSplit.Length == 5)
+                if (lineSplit.Length > xMotivoInut)
                 {
                     AddTag("xMotivoInut", lineSplit[xMotivoInut].Length > 0 ? lineSplit[xMotivoInut] : lineSplit[xMotivoCanc], sb, ConhecimentoCanInu, "<cteCancInut>");
                 }

@@ -51,9 +51,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.CanInu
                 AddTag("chCTe", "CTe" + dataSplitted[chCTe], sb, ConhecimentoCanInu, "<cteCancInut>");
                 AddTag("xMotivoCanc", dataSplitted[xMotivoCanc], sb, ConhecimentoCanInu, "<cteCancInut>");
 
-                // With exactly five fields, an empty voiding reason falls back to the cancellation
+                // With five or more fields, an empty voiding reason falls back to the cancellation
                 // reason. With fewer fields, the cancellation reason is always reused.
-                if (dataSplitted.Length == 5)
+                if (dataSplitted.Length > xMotivoInut)
                 {
                     AddTag("xMotivoInut", dataSplitted[xMotivoInut].Length > 0 ? dataSplitted[xMotivoInut] : dataSplitted[xMotivoCanc],
                         sb, ConhecimentoCanInu, "<cteCancInut>");
