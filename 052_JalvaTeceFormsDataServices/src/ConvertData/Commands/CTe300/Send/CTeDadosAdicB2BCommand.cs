@@ -26,9 +26,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             {
                 string line = reader.ReadLine();
                 var dadosarray = Data.Split(Separator);
-                // These reads sit outside the try, so a record with no second field throws out of
-                // Execute.
-                if (string.IsNullOrEmpty(dadosarray[nType]))
+                // These reads sit outside the try; a record with no second field takes the bare tag
+                // and the missing value is reported below.
+                if (dadosarray.Length <= nType || string.IsNullOrEmpty(dadosarray[nType]))
                 {
                     // A bare opening tag is written when there is no Type. The FileType command
                     // depends on finding either this form or the attributed one.

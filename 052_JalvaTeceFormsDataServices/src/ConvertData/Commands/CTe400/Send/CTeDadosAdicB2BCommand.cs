@@ -25,7 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 
                 var _tagsData = Data.Split(Separator);
 
-                if (string.IsNullOrEmpty(_tagsData[nType]))
+                if (_tagsData.Length <= nType || string.IsNullOrEmpty(_tagsData[nType]))
                     sb.Append("<B2B>");
                 else
                     AddAttributes("B2B", "Type", _tagsData[nType], sb, AbstractTransformToXmlCTe400.DadosAdicB2B);
