@@ -42,8 +42,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                     {
                         // When there is no B2B tag at all, LastIndexOf returns -1 and Substring
                         // throws. That is logged as an unidentified error.
-                        textoAAlterar = r.Substring(r.LastIndexOf("<B2B"));
-                        textoNovo = textoAAlterar.Replace("<B2B", $"<B2B FileType=\"{dadosarray[_fileType]}\" ");
+                        textoAAlterar = r.Substring(r.LastIndexOf("<B2B "));
+                        textoNovo = $"<B2B FileType=\"{dadosarray[_fileType]}\" " + textoAAlterar.Substring("<B2B".Length);
                     }
                     // Replaces every occurrence of the tail text, and the tail itself is one of
                     // them.

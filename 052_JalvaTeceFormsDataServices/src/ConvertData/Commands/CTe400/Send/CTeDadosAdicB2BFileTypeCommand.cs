@@ -35,8 +35,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
                     }
                     else
                     {
-                        oldSubstring = xmlResult.Substring(xmlResult.LastIndexOf("<B2B"));
-                        newSubstring = oldSubstring.Replace("<B2B", string.Format("<B2B FileType=\"{0}\" ", SecurityElement.Escape(_tagsData[_fileType])));
+                        oldSubstring = xmlResult.Substring(xmlResult.LastIndexOf("<B2B "));
+                        newSubstring = string.Format("<B2B FileType=\"{0}\" ", SecurityElement.Escape(_tagsData[_fileType])) + oldSubstring.Substring("<B2B".Length);
                     }
 
                     sb.Replace(oldSubstring, newSubstring);
