@@ -23,10 +23,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
         public void Execute(StringBuilder sb)
         {
             var dadosarray = Data.Split(Separator);
+            int start = sb.Length;
             try
             {
                 // The opening tag is appended before the fields are read. If a field is missing,
-                // the error is logged and no closing tag follows.
+                // the error is logged and the partial element is removed.
                 sb.Append("<dadosAdicCodigoBarra>");
                 AddTag("campo", dadosarray[nField], sb, DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>");
                 AddTag("codigo", dadosarray[nValue], sb, DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>");
@@ -36,10 +37,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             }
             catch (IndexOutOfRangeException ex)
             {
+                sb.Length = start;
                 this.Engine.CreateError(new TransformError(this.NumberLine, DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>", "", "Faltou campos necessários", ex.Message));
             }
             catch (Exception ex)
             {
+                sb.Length = start;
                 this.Engine.CreateError(new TransformError(this.NumberLine, DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>", "", "Erro não identificado", ex.Message));
             }
         }

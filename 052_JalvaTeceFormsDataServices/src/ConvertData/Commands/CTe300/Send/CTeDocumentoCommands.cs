@@ -55,14 +55,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             var array = Data.Split(Separator);
             try
             {
-                // The opening tag is written before the fields are read, so a short line leaves
-                // codigobarra unclosed; the closing tag is only written when all three fields are
-                // present.
+                // The opening tag is written before the fields are read; on a short line the
+                // error is logged and codigobarra is still closed in the finally block.
                 sb.Append("<codigobarra>");
                 AddTag("campo", array[nField], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("codigo", array[nValue], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("tipo", array[nType], sb, DocumentoCodigoBarra, "<codigobarra>");
-                sb.Append("</codigobarra>");
             }
             catch (IndexOutOfRangeException e)
             {
@@ -71,6 +69,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             catch (Exception e)
             {
                 Engine.CreateError(new TransformError(NumberLine, DocumentoCodigoBarra, "<codigobarra>", "", "Erro não identificado", e.Message));
+            }
+            finally
+            {
+                sb.Append("</codigobarra>");
             }
 
         }
