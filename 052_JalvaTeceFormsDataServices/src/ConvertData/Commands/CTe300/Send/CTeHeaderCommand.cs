@@ -39,7 +39,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
             }
             try
             {
-                Engine.Version = Convert.ToInt32(_version);
+                Engine.Version = Convert.ToInt32(versaoAtual.ToString());
                 // Skips the first 3 characters of the Id and takes the next 43. An Id shorter than
                 // 46 characters throws ArgumentOutOfRangeException, which is logged as an
                 // unidentified problem.
