@@ -30,8 +30,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.DFe
         public void Execute(StringBuilder sb)
         {
             string[] lineSplit = Data.Split(Separator);
-            // Read before the try block, so a line without field 1 throws out of Execute instead
-            // of being reported.
+            // Read before the try block, so a line without field 1 is reported as missing fields
+            // before the read.
+            if (lineSplit.Length <= _Version)
+            {
+                Engine.CreateError(new TransformError(NumberLine, NotaDFeHeader, "<distDFeInt>", "", "Faltou campos necessários", ""));
+                return;
+            }
             string version = lineSplit[_Version];
             // The automatic version is used only when the field is empty and automatic fields are
             // on.

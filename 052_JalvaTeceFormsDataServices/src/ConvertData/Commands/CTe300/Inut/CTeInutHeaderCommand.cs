@@ -19,25 +19,25 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Inut
         public void Execute(StringBuilder sb)
         {
             string[] strArray = Data.Split(Separator);
-            // Reads index 1 before the try, so a record with no second field throws here instead
-            // of being reported as a conversion error.
-            string text = strArray[_version];
-            // An empty version is replaced by the configured automatic version only when automatic
-            // fields are enabled.
-            if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(strArray[_version]))
-            {
-                text = Engine.Parans.AutomaticVersion;
-                text = text.Replace(".", "");
-            }
-            else
-            {
-                // Dots are removed to get an integer, for example "3.00" becomes "300", which is
-                // then stored in Engine.Version.
-                text = strArray[_version].Replace(".", "");
-            }
-
             try
             {
+                // Reads index 1 inside the try, so a record with no second field is reported as a
+                // conversion error.
+                string text = strArray[_version];
+                // An empty version is replaced by the configured automatic version only when automatic
+                // fields are enabled.
+                if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(strArray[_version]))
+                {
+                    text = Engine.Parans.AutomaticVersion;
+                    text = text.Replace(".", "");
+                }
+                else
+                {
+                    // Dots are removed to get an integer, for example "3.00" becomes "300", which is
+                    // then stored in Engine.Version.
+                    text = strArray[_version].Replace(".", "");
+                }
+
                 // Parsed before anything is appended, so a version that is not numeric leaves no
                 // declaration or root tag in the output.
                 Engine.Version = Convert.ToInt32(text);
@@ -52,7 +52,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Inut
                 {
                     sb.Append(strArray[_version]).Append(@""">");
                 }
-                if (string.IsNullOrEmpty(strArray[_version]))
+                if (!Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(strArray[_version]))
                 {
                     Engine.CreateError(new TransformError(base.NumberLine, AbstractTransformToXmlCTe300.ConhecimentoInut, "<inutCTe>", "", "Campo versao obrigatório", ""));
                 }

@@ -25,8 +25,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
         public void Execute(StringBuilder sb)
         {
             // The split and the version reads happen before the try, so a record with fewer than
-            // two fields throws out of Execute instead of being logged.
+            // two fields is logged as missing fields before them.
             var dadosarray = this.Data.Split(Separator);
+            if (dadosarray.Length <= _version)
+            {
+                this.Engine.CreateError(new TransformError(this.NumberLine, InfCTe, "<infCte>", "", "Falta Campos", ""));
+                return;
+            }
 
             var versaoarray = dadosarray[_version];
             StringBuilder versaoAtual;
