@@ -27,9 +27,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                 {
 
                     // Field 4 is read from this footer line, so a line with fewer than five fields
-                    // is recorded as "Falta Campos" and the closing tag is then never written.
+                    // is recorded as "Falta Campos"; the closing tag is still written.
                     this.AddOptionalTag("vCargaAverb", fields[vCargaAverb], sb);
-                    sb.Append("</infCarga>");
                 }
                 catch (IndexOutOfRangeException e)
                 {
@@ -40,6 +39,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                 catch (Exception e)
                 {
                     this.Engine.CreateError(new TransformError(this.NumberLine, AbstractTransformToXmlCTe300.ConhecimentoInfCarga, "<infCarga>", "", "Problema não identificado", e.Message));
+                }
+                finally
+                {
+                    sb.Append("</infCarga>");
                 }
             }
         }

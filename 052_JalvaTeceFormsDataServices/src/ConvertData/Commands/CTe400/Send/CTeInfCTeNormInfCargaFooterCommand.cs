@@ -20,9 +20,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 				try
 				{
 					AddOptionalTag("vCargaAverb", dataFields[vCargaAverb], sb);
-					// The closing tag is appended only when field 4 exists; on an error infCarga
-					// is left open.
-					sb.Append("</infCarga>");
 				}
 				catch (System.IndexOutOfRangeException e)
 				{
@@ -31,6 +28,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 				catch (System.Exception e)
 				{
 					Engine.CreateError(new TransformError(NumberLine, ConhecimentoInfCarga, "<infCarga>", "", "Problema não identificado", e.Message));
+				}
+				finally
+				{
+					// Closed here so that infCarga is balanced even after an error.
+					sb.Append("</infCarga>");
 				}
 			}
 		}
