@@ -31,19 +31,19 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
         public void Execute(StringBuilder sb)
         {
             var array = Data.Split(Separator);
-            // This index sits outside the try, so a line with no version field throws out of
-            // Execute instead of being logged.
-            string automaticVersion = array[_version];
+            // A line with no version field is treated as having an empty version field.
+            string versionField = array.Length > _version ? array[_version] : "";
+            string automaticVersion = versionField;
             // The configured automatic version is used only when automatic fields are on and the
             // version field is empty.
-            if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(array[_version]))
+            if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(versionField))
             {
                 automaticVersion = Engine.Parans.AutomaticVersion;
                 automaticVersion = automaticVersion.Replace(".", "");
             }
             else 
             {
-                automaticVersion = array[_version].Replace(".", "");
+                automaticVersion = versionField.Replace(".", "");
             }
             
             try
@@ -56,12 +56,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                 // adds a second space, which is harmless in XML.
                 sb.Append("<enviCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" ");
 
-                if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(array[_version]))
+                if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(versionField))
                 {
                     sb.Append(" versao=\"").Append(Engine.Parans.AutomaticVersion).Append("\">");
                 }
                 else
-                    sb.Append("versao=\"").Append(array[_version]).Append("\">");
+                    sb.Append("versao=\"").Append(versionField).Append("\">");
             }
             catch (IndexOutOfRangeException e)
             {

@@ -23,12 +23,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
         {
             string[] campos = Data.Split(Separator);
             
-            // campos[_version] is read before the try, so a missing column 1 throws out of Execute
-            // instead of being logged.
-            var version = campos[_version];
+            // A line with no column 1 is treated as having an empty version.
+            var versionField = campos.Length > _version ? campos[_version] : "";
+            var version = versionField;
             // When automatic fields are enabled and the version is empty, the configured version
             // is used.
-            if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(campos[_version]))
+            if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(versionField))
             {
                 version = Engine.Parans.AutomaticVersion;
                 version = version.Replace(".", "");
@@ -36,7 +36,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
             else 
             {
                 // The dots are removed so the version parses as an integer: "4.00" becomes 400.
-                version = campos[_version].Replace(".", "");
+                version = versionField.Replace(".", "");
             }
 
             try
@@ -47,13 +47,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
                 
                 sb.Append("<enviCTe xmlns=\"http://www.portalfiscal.inf.br/cte\" ");
 
-                if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(campos[_version]))
+                if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(versionField))
                 {
                     sb.Append(" versao=\"").Append(Engine.Parans.AutomaticVersion).Append("\">");
                 }
                 else 
                 {
-                    sb.Append("versao=\"").Append(campos[_version]).Append("\">");
+                    sb.Append("versao=\"").Append(versionField).Append("\">");
                 }
             }
             catch (IndexOutOfRangeException e)
