@@ -53,7 +53,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Canc
                     sb.Append(dataSplitted[_version]).Append("\">");
                 }
 
-                if (string.IsNullOrEmpty(dataSplitted[_version]))
+                if (!Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(dataSplitted[_version]))
                 {
                     Engine.CreateError(new TransformError(
                         NumberLine,
