@@ -462,10 +462,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Event
         {
             var prevIndex = _lineNumber - 1;
             var prevCode = prevIndex == -1 ? String.Empty : lineCodes[prevIndex];
-            // The predecessor list does not include 5500, 9600, 9610 or 9700, even though
-            // Verify9610 and Verify9700 accept 50000 after themselves. In that case both
-            // neighbours add errors.
-            if (prevCode != String.Empty && !prevCode.IsEqualsAny("2000", "3000", "3100", "4000", "5000", "7000", "7100", "8000", "9000", "9100", "9500"))
+            // The predecessor list does not include 5500 or 9600, which do not accept 50000
+            // after themselves either.
+            if (prevCode != String.Empty && !prevCode.IsEqualsAny("2000", "3000", "3100", "4000", "5000", "7000", "7100", "8000", "9000", "9100", "9500", "9610", "9700"))
                 AddError(Code50000Invalid, "50000");
 
             var nextIndex = _lineNumber + 1;
