@@ -28,8 +28,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
                 AddTag("campo", _tagsData[nField], sb, AbstractTransformToXmlCTe400.DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>");
                 AddTag("codigo", _tagsData[nValue], sb, AbstractTransformToXmlCTe400.DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>");
                 AddTag("tipo", _tagsData[nType], sb, AbstractTransformToXmlCTe400.DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>");
-
-                sb.Append("</dadosAdicCodigoBarra>");
             }
             catch (IndexOutOfRangeException iEx)
             {
@@ -38,6 +36,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
             catch (Exception ex)
             {
                 Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe400.DadosAdicCodigoBarra, "<dadosAdicCodigoBarra>", "", "Erro não identificado", ex.Message));
+            }
+            finally
+            {
+                sb.Append("</dadosAdicCodigoBarra>");
             }
         }
     }

@@ -28,13 +28,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
             string[] campos = Data.Split(Separator);
             try
             {
-                // The opening and closing tags are inside the try, so a missing column leaves
-                // codigobarra unclosed.
+                // The opening tag is inside the try; on a missing column the error is logged and
+                // codigobarra is still closed in the finally block.
                 sb.Append("<codigobarra>");
                 AddTag("campo", campos[nField], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("codigo", campos[nValue], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("tipo", campos[nType], sb, DocumentoCodigoBarra, "<codigobarra>");
-                sb.Append("</codigobarra>");
             }
             catch (IndexOutOfRangeException e)
             {
@@ -43,6 +42,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
             catch (Exception e)
             {
                 Engine.CreateError(new TransformError(NumberLine, DocumentoCodigoBarra, "<codigobarra>", "", "Erro não identificado", e.Message));
+            }
+            finally
+            {
+                sb.Append("</codigobarra>");
             }
         }
         #endregion
