@@ -28,16 +28,16 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 
             if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(_tagsData[CTeHeaderCommand._version]))
             {
-                Engine.Parans.AutomaticVersion.Replace(".", "");
+                _version = Engine.Parans.AutomaticVersion.Replace(".", "");
             }
             else
             {
-                _tagsData[CTeHeaderCommand._version].Replace(".", "");
+                _version = _tagsData[CTeHeaderCommand._version].Replace(".", "");
             }
 
             try
             {
-                Engine.Version = Convert.ToInt32(CTeHeaderCommand._version);
+                Engine.Version = Convert.ToInt32(_version);
                 Engine.DigitVerifier = DataServiceHelper.CheckVerifierDigit(_tagsData[CTeHeaderCommand.Id].Substring(3, 43));
 
                 if (Engine.Parans.CalcDigitVerifier)
