@@ -21,8 +21,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Canc
         {
             string[] dataSplitted = Data.Split(Separator);
 
-            // This read is outside the try, so a line without field 1 throws to the caller instead
-            // of being recorded.
+            // This read is outside the try, so a line without field 1 is recorded as missing
+            // fields before it.
+            if (dataSplitted.Length <= _version)
+            {
+                Engine.CreateError(new TransformError(NumberLine, ConhecimentoCanc, "<cancCTe>", "", "Faltou campos necessários", ""));
+                return;
+            }
             string version = dataSplitted[_version];
             if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(dataSplitted[_version]))
             {

@@ -21,8 +21,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.DFe
         public void Execute(StringBuilder sb)
         {
             // Field 1 holds the version. This read is outside the try, so a line with no separator
-            // throws to the caller instead of being recorded as an error.
+            // is recorded as missing fields before it.
             string[] dataSplitted = Data.Split(Separator);
+            if (dataSplitted.Length <= _Version)
+            {
+                Engine.CreateError(new TransformError(NumberLine, NotaDFeHeader, "<distDFeInt>", "", "Faltou campos necessários", ""));
+                return;
+            }
 
             string version = dataSplitted[_Version];
             // The automatic version is used only when automatic fields are enabled and the line

@@ -25,8 +25,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Inut
         {
             string[] tdtes = Data.Split(Separator);
 
-            // Reading index 1 here is outside the try, so a line without it throws instead of
-            // logging a line error.
+            // Reading index 1 here is outside the try, so a line without it is logged as a line
+            // error before the read.
+            if (tdtes.Length <= _version)
+            {
+                Engine.CreateError(new TransformError(NumberLine,
+                    AbstractTransformToXmlCTe400.ConhecimentoInut,
+                    "<inutCTe>", "", "Faltou campos necessários", ""));
+                return;
+            }
             string version = tdtes[_version];
 
             // With automatic fields on and no version given, the configured version is used.
@@ -64,9 +71,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Inut
                     sb.Append(tdtes[_version]).Append("\">");
                 }
 
-                // An empty version is still logged as an error, even when the automatic version
+                // An empty version is logged as an error unless the automatic version
                 // was filled in.
-                if (string.IsNullOrEmpty(tdtes[_version]))
+                if (!Engine.Parans.InsertAutomaticFields &&
+                    string.IsNullOrEmpty(tdtes[_version]))
                 {
                     Engine.CreateError(new TransformError(NumberLine,
                         AbstractTransformToXmlCTe400.ConhecimentoInut,

@@ -24,6 +24,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
         public void Execute(StringBuilder sb)
         {
             var _tagsData = Data.Split(Separator);
+            // The version is read before the try, so a record without it is logged here.
+            if (_tagsData.Length <= CTeHeaderCommand._version)
+            {
+                Engine.CreateError(new TransformError(NumberLine, AbstractTransformToXmlCTe400.InfCTe, "<infCte>", "", "Falta Campos", ""));
+                return;
+            }
             var _version = _tagsData[CTeHeaderCommand._version];
 
             if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(_tagsData[CTeHeaderCommand._version]))
