@@ -31,9 +31,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
 
                 try
                 {
-                    // If position 7 is missing, the exception skips "</toma4>" and the group stays
-                    // open.
-                    AddOptionalTag("email", field[email], sb);
+                    // Position 7 is optional; a record without it leaves email out and still
+                    // closes the group.
+                    AddOptionalTag("email", field, email, sb);
 
                     sb.Append("</toma4>");
                 }

@@ -99,7 +99,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 
                 try
                 {
-                    AddOptionalTag("email", v[email], sb);
+                    if (v.Length > email)
+                        AddOptionalTag("email", v[email], sb);
                     sb.Append("</toma4>");
                 }
                 catch (IndexOutOfRangeException err)
