@@ -29,9 +29,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
 
                 var line = this.Data.Split(Separator);
 
-                // Field 1 is read outside the try, so a line with only one field throws instead of
-                // being reported.
-                if (String.IsNullOrEmpty(line[nType]))
+                // Field 1 is read outside the try; a line with only one field writes B2B without
+                // Type and the missing field 2 is reported below.
+                if (line.Length <= nType || String.IsNullOrEmpty(line[nType]))
                 {
                     sb.Append("<B2B>");
                 }

@@ -27,9 +27,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
             {
                 reader.ReadLine();
                 var str = Data.Split(Separator);
-                // Field 1 is read outside the try, so a line without it throws instead of being
-                // reported.
-                if (string.IsNullOrEmpty(str[nType]))
+                // Field 1 is read outside the try; a line without it writes B2B without Type and
+                // the missing field 2 is reported below.
+                if (str.Length <= nType || string.IsNullOrEmpty(str[nType]))
                 {
                     sb.Append("<B2B>");
                 }

@@ -24,7 +24,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
 
                 string[] dados = Data.Split(Separator);
 
-                if (String.IsNullOrEmpty(dados[nType]))
+                if (dados.Length <= nType || String.IsNullOrEmpty(dados[nType]))
                 {
                     sb.Append("<B2B>");
                 }

@@ -27,7 +27,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
 
 
                 var lineData = Data.Split(Separator);
-                if (string.IsNullOrEmpty(lineData[nType]))
+                if (lineData.Length <= nType || string.IsNullOrEmpty(lineData[nType]))
 
                 {
                     sb.Append("<B2B>");
