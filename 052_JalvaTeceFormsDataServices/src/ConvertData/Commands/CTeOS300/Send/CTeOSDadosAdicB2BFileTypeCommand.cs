@@ -41,10 +41,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
                     }
                     else
                     {
-                        toReplace = tmp.Substring(tmp.LastIndexOf("<B2B"));
+                        toReplace = tmp.Substring(tmp.LastIndexOf("<B2B "));
                         // The trailing space keeps the new attribute apart from the Type attribute
                         // that follows.
-                        withString = toReplace.Replace("<B2B", String.Format("<B2B FileType=\"{0}\" ", line[_fileType]));
+                        withString = toReplace.Replace("<B2B ", String.Format("<B2B FileType=\"{0}\" ", line[_fileType]));
                     }
                     // Replaces every match of the tail text, from the last B2B to the end, across
                     // the whole builder.
