@@ -41,8 +41,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
 
             try
             {
-                // Converts the field index, not the version text, so Engine.Version is always 1.
-                this.Engine.Version = Convert.ToInt32(_version);
+                // Converts the stripped version text, as in 300.
+                this.Engine.Version = Convert.ToInt32(newVersao);
                 // The check digit is computed from the 43 characters after a three-character
                 // prefix of the Id.
                 this.Engine.DigitVerifier = DataServiceHelper.CheckVerifierDigit(line[Id].Substring(3, 43));
