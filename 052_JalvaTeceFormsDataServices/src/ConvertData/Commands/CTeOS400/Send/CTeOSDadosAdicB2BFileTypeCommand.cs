@@ -38,8 +38,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
                     }
                     else
                     {
-                        busca = txt.Substring(txt.LastIndexOf("<B2B"));
-                        substitui = busca.Replace("<B2B", string.Format("<B2B FileType=\"{0}\" ", head[_fileType]));
+                        busca = txt.Substring(txt.LastIndexOf("<B2B "));
+                        substitui = busca.Replace("<B2B ", string.Format("<B2B FileType=\"{0}\" ", head[_fileType]));
                     }
                     // Replace runs over the whole builder, so the same tail text found earlier in
                     // it would be changed too.
