@@ -28,20 +28,20 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
             // throws instead of being reported.
             var head = Data.Split(Separator);
             var version = head[_version];
+            string number;
             if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(head[_version]))
             {
-                Engine.Parans.AutomaticVersion.Replace(".", "");
+                number = Engine.Parans.AutomaticVersion.Replace(".", "");
             }
             else
             {
-                head[_version].Replace(".", "");
+                number = head[_version].Replace(".", "");
             }
 
             try
             {
-                // This converts the index constant, not the version text, so Engine.Version is
-                // always 1.
-                Engine.Version = Convert.ToInt32(_version);
+                // This converts the version text, with its dots removed, into Engine.Version.
+                Engine.Version = Convert.ToInt32(number);
                 // Substring(3, 43) needs an Id of at least 46 characters, and the three-character
                 // prefix before the 43 key digits is skipped.
                 Engine.DigitVerifier = DataServiceHelper.CheckVerifierDigit(head[Id].Substring(3, 43));
