@@ -8,8 +8,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
 {
     /// <summary>
     /// Writes one barcode record as a codigobarra group. The opening tag is appended before any
-    /// field is read, so a short record still leaves an opened group that is then closed by the
-    /// line after the field tags.
+    /// field is read, so a short record still leaves an opened group that is then closed in the
+    /// finally block.
     /// </summary>
     public class CTeDocumentoCodigoBarraCommand : AbstractTransformToXmlCTeSimp400, ITransformToXmlCommand
     {
@@ -33,7 +33,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
                 AddTag("campo", campos[nField], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("codigo", campos[nValue], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("tipo", campos[nType], sb, DocumentoCodigoBarra, "<codigobarra>");
-                sb.Append("</codigobarra>");
             }
             catch (IndexOutOfRangeException e)
             {
@@ -42,6 +41,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
             catch (Exception e)
             {
                 this.Engine.CreateError(new TransformError(this.NumberLine, DocumentoCodigoBarra, "<codigobarra>", "", "Erro não identificado", e.Message));
+            }
+            finally
+            {
+                sb.Append("</codigobarra>");
             }
         }
     }
