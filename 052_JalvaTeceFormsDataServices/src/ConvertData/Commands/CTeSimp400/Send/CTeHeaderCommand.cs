@@ -35,16 +35,17 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
         public void Execute(StringBuilder sb)
         {
             string[] values = Data.Split(AbstractTransformToXml.Separator);
-            string version = values[_version];
-
-            if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(values[_version]))
-                Engine.Parans.AutomaticVersion.Replace(".", string.Empty);
-            else
-                values[_version].Replace(".", string.Empty);
 
             try
             {
-                Engine.Version = Convert.ToInt32(_version);
+                string version = values[_version];
+
+                if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(values[_version]))
+                    version = Engine.Parans.AutomaticVersion.Replace(".", string.Empty);
+                else
+                    version = values[_version].Replace(".", string.Empty);
+
+                Engine.Version = Convert.ToInt32(version);
 
                 // Substring(3, 43) skips a three-character prefix and takes 43 characters. An Id
                 // shorter than 46 characters throws ArgumentOutOfRangeException, which is logged
