@@ -468,9 +468,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Events
 			int lineCodeBefore = (_lineNumber - 1);
 			string codeBefore = (lineCodeBefore == -1 ? string.Empty : lineCodes[lineCodeBefore]);
 
-			// 34100 may start again after 34130 or 34140. This lets several payment groups follow
-			// one 34000.
-			if (codeBefore != "34000" && codeBefore != "34130" && codeBefore != "34140" && codeBefore != string.Empty)
+			// 34100 may start again after 34130, 34140 or 34150. This lets several payment groups
+			// follow one 34000.
+			if (codeBefore != "34000" && codeBefore != "34130" && codeBefore != "34140" && codeBefore != "34150" && codeBefore != string.Empty)
 				AddError(Code34100Invalid, "34100");
 
 			var lineCodeAfter = (_lineNumber + 1);
@@ -591,7 +591,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Events
 			int lineCodeBefore = (_lineNumber - 1);
 			string codeBefore = (lineCodeBefore == -1 ? string.Empty : lineCodes[lineCodeBefore]);
 
-			if (codeBefore != "36000" && codeBefore != "36130" && codeBefore != "36140" && codeBefore != string.Empty)
+			if (codeBefore != "36000" && codeBefore != "36130" && codeBefore != "36140" && codeBefore != "36150" && codeBefore != string.Empty)
 				AddError(Code36100Invalid, "36100");
 
 			var lineCodeAfter = (_lineNumber + 1);
