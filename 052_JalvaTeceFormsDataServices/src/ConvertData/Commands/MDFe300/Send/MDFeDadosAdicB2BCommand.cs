@@ -49,10 +49,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
         {
             using (var sr = new StringReader(this.Data))
             {
-                // Field 1 is the type attribute and field 2 the content. This index sits outside
-                // the try, so a line with no type field throws out of Execute instead of being
-                // recorded.
+                // Field 1 is the type attribute and field 2 the content. A line with no type field
+                // is recorded as an error and nothing is written.
                 var dados = this.Data.Split(Separator);
+                if (dados.Length <= nType)
+                {
+                    Engine.CreateError(new TransformError(this.NumberLine, DadosAdicB2B, "<dadosAdic>", string.Empty, @"Faltou campos necessários", string.Empty));
+                    return;
+                }
                 // An empty type gives a bare <B2B> opening; otherwise the Type attribute is
                 // written on the opening tag.
                 if (string.IsNullOrEmpty(dados[nType]))
