@@ -35,13 +35,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
             var fields = Data.Split(Separator);
             var version = fields[_version];
             if (Engine.Parans.InsertAutomaticFields && string.IsNullOrEmpty(fields[_version]))
-                Engine.Parans.AutomaticVersion.Replace(".", "");
+                version = Engine.Parans.AutomaticVersion.Replace(".", "");
             else
-                fields[_version].Replace(".", "");
+                version = fields[_version].Replace(".", "");
 
             try
             {
-                Engine.Version = Convert.ToInt32(_version);
+                Engine.Version = Convert.ToInt32(version);
                 // This takes 43 characters after a 4-character prefix. An Id shorter than 47
                 // characters throws and is recorded as "Problema não identificado".
                 Engine.DigitVerifier = DataServiceHelper.CheckVerifierDigit(fields[Id].Substring(4, 43));
