@@ -54,7 +54,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Canc
                     {
                         string chNFe = fields[NFeCancInfBodyCommand.chNFe];
 
-                        this.Engine.DigitVerifier = DataServiceHelper.CheckVerifierDigit(fields[NFeCancInfBodyCommand.chNFe].Substring(0, 43));
+                        this.Engine.DigitVerifier = DataServiceHelper.CheckVerifierDigit((chNFe.StartsWith("NFe") ? chNFe.Substring(3) : chNFe).Substring(0, 43));
 
                         // The length test ignores a leading "NFe", so a prefixed key of 47
                         // characters also counts as a full key and loses its last digit.
