@@ -94,7 +94,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event
                             // An event is moved into listEvento only when the next "2000" starts,
                             // or at the end of the input. The check on infEvento keeps the first
                             // "2000" from pushing the initial blank EventoNFe into the batch.
-                            if (@event.infEvento != null)
+                            if (@event.infEvento != null && !envEvento.listEvento.Contains(@event))
                             {
                                 envEvento.listEvento.Add(@event);
                             }
@@ -146,8 +146,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event
                             {
                                 // When a detail line is too short, the current event is added to
                                 // listEvento right away. The next "2000", or the end of the input,
-                                // adds the same object again, so one event can appear twice in the
-                                // batch.
+                                // sees it is already there and does not add it again.
                                 envEvento.listEvento.Add(@event);
                                 var error = new TransformError(linhaEventoIndex, spl[0], "detEvento", String.Empty, "Linha '3000' deve possuir 4 campos.");
                                 listError.Add(error);
@@ -1597,12 +1596,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event
                 linhaEventoIndex++;
             }
 
-            // The event being built when the input ends is appended here unconditionally. It is
+            // The event being built when the input ends is appended here unless it is already in
+            // listEvento. It is
             // appended even when it has no infEvento, so an input with no "2000" line still yields
             // one empty EventoNFe. This also means listEvento must already be non-null here. Only
             // a "2000" line creates the list, so an input without one reaches this call with
             // whatever list envEvento already held.
-            envEvento.listEvento.Add(@event);
+            if (!envEvento.listEvento.Contains(@event))
+                envEvento.listEvento.Add(@event);
         }
 
 
