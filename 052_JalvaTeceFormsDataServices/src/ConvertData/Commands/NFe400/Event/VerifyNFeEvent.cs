@@ -544,7 +544,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event
 
         /// <summary>
         /// A 2000 record starts a new event. It may follow the header record 1000, the end of an
-        /// earlier event (any listed event code, 10100, 10150, 11000 or 70100), or a blank line.
+        /// earlier event (any listed event code, a child or closing record that accepts 2000 next,
+        /// 10100, 10150, 11000 or 70100), or a blank line.
         /// </summary>
         private  void Verify2000(String[] lineCodes)
         {
@@ -554,6 +555,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event
                 previousLineCode != "10150" &&
                 previousLineCode != "11000" &&
                 previousLineCode != "70100" &&
+                !previousLineCode.IsEqualsAny("3610", "4110", "4111", "4112", "4610", "4613", "4616", "4813", "4913", "5210", "5513", "6013", "6113", "6213", "10101", "10110", "70200") &&
                 !_eventsLineNumber.Contains(previousLineCode) &&
                 previousLineCode != "1000" &&
                 previousLineCode != string.Empty)
@@ -1561,14 +1563,17 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event
         }
 
         /// <summary>
-        /// A 10000 record starts the B2B e-mail block. It may follow any event code from the list,
+        /// A 10000 record starts the B2B e-mail block. It may follow any event code from the list
+        /// or a 3610, 4110, 4111 or 4112 record,
         /// and it must be followed by 10100 or 10150, even at the end of the file.
         /// </summary>
         private  void Verify10000(String[] lineCodes)
         {
             var previousLineNumber = _lineNumber - 1;
             var previousLineCode = previousLineNumber == -1 ? string.Empty : lineCodes[previousLineNumber];
-            if (!_eventsLineNumber.Contains(previousLineCode) && previousLineCode != string.Empty)
+            if (!_eventsLineNumber.Contains(previousLineCode) &&
+                !previousLineCode.IsEqualsAny("3610", "4110", "4111", "4112") &&
+                previousLineCode != string.Empty)
                 AddError(Code10000Invalid, "10000");
 
             var nextLineNumber = _lineNumber + 1;
@@ -1704,6 +1709,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Event
             var previousLineNumber = _lineNumber - 1;
             var previousLineCode = previousLineNumber == -1 ? string.Empty : lineCodes[previousLineNumber];
             if (previousLineCode != "3100" && previousLineCode != "10100" && previousLineCode != "10150" &&
+                previousLineCode != "10101" && previousLineCode != "10110" &&
                 previousLineCode != string.Empty)
                 AddError(Code11000Invalid, "11000");
 
