@@ -33,8 +33,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeSimp400.Send
                     }
                     else
                     {
-                        currentB2bTag = currentValue.Substring(currentValue.LastIndexOf("<B2B"));
-                        valueToReplace = currentB2bTag.Replace("<B2B", String.Format("<B2B FileType=\"{0}\" ", dados[_fileType]));
+                        currentB2bTag = currentValue.Substring(currentValue.LastIndexOf("<B2B "));
+                        valueToReplace = currentB2bTag.Replace("<B2B ", String.Format("<B2B FileType=\"{0}\" ", dados[_fileType]));
                     }
 
                     sb.Replace(currentB2bTag, valueToReplace);

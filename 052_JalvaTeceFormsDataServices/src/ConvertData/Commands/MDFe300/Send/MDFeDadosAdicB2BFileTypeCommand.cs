@@ -55,8 +55,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
                         // gets FileType inserted in front of them. With no B2B tag at all,
                         // LastIndexOf returns -1 and Substring throws, which the generic catch
                         // records.
-                        subStr = xml.Substring(xml.LastIndexOf("<B2B"));
-                        newSubStr = subStr.Replace("<B2B", $"<B2B FileType=\"{dados[_fileType]}\" ");
+                        subStr = xml.Substring(xml.LastIndexOf("<B2B "));
+                        newSubStr = subStr.Replace("<B2B ", $"<B2B FileType=\"{dados[_fileType]}\" ");
                     }
                     // The builder replaces every match of the tail text, not just the last; in
                     // practice the tail occurs only once.

@@ -37,8 +37,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
                     }
                     else
                     {
-                        xmlBackup = xml.Substring(xml.LastIndexOf("<B2B"));
-                        xmlChanged = xmlBackup.Replace("<B2B", $"<B2B FileType=\"{ fileType}\" ");
+                        xmlBackup = xml.Substring(xml.LastIndexOf("<B2B "));
+                        xmlChanged = xmlBackup.Replace("<B2B ", $"<B2B FileType=\"{ fileType}\" ");
                     }
                    
                     sb.Replace(xmlBackup,xmlChanged);
