@@ -27,13 +27,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
 
             try
             {
-                // The opening tag is written before any field is read, so a short record leaves it
-                // open.
+                // The opening tag is written before any field is read; the finally closes it, so a
+                // short record leaves it closed.
                 sb.Append("<codigobarra>");
                 AddTag("campo", campos[nField], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("codigo", campos[nValue], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("tipo", campos[nType], sb, DocumentoCodigoBarra, "<codigobarra>");
-                sb.Append("</codigobarra>");
             }
             catch (IndexOutOfRangeException err)
             {
@@ -50,6 +49,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS300.Send
             {
                 Engine.CreateError(new TransformError(NumberLine, DocumentoCodigoBarra, "<codigobarra>", "",
                     "Erro não identificado", err.Message));
+            }
+            finally
+            {
+                sb.Append("</codigobarra>");
             }
         }
     }

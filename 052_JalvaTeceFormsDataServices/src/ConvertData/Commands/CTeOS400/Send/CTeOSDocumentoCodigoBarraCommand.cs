@@ -26,13 +26,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
 
             try
             {
-                // The opening tag is written before any field is read, so a short line leaves an
-                // unclosed codigobarra in the output.
+                // The opening tag is written before any field is read; the closing one is written
+                // in the finally, so a short line still leaves a closed codigobarra.
                 sb.Append("<codigobarra>");
                 AddTag("campo", field[nField], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("codigo", field[nValue], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("tipo", field[nType], sb, DocumentoCodigoBarra, "<codigobarra>");
-                sb.Append("</codigobarra>");
             }
             catch (IndexOutOfRangeException e)
             {
@@ -43,6 +42,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTeOS400.Send
             catch (Exception e)
             {
                 Engine.CreateError(new TransformError(NumberLine, DocumentoCodigoBarra, "<codigobarra>", "", "Erro não identificado", e.Message));
+            }
+            finally
+            {
+                sb.Append("</codigobarra>");
             }
         }
     }

@@ -25,16 +25,14 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
             string[] fields = Data.Split(Separator);
             try
             {
-                // The opening tag is written before the fields are read, and there is no finally
-                // block. A line too short for field 3 therefore leaves codigobarra open and may
+                // The opening tag is written before the fields are read and closed in the finally
+                // block. A line too short for field 3 therefore leaves a closed codigobarra that may
                 // already hold some of its children.
                 sb.Append("<codigobarra>");
 
                 AddTag("campo", fields[nField], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("codigo", fields[nValue], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("tipo", fields[nType], sb, DocumentoCodigoBarra, "<codigobarra>");
-
-                sb.Append("</codigobarra>");
             }
             catch (IndexOutOfRangeException exIndex)
             {
@@ -43,6 +41,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Send
             catch (Exception ex)
             {
                 Engine.CreateError(new TransformError(NumberLine, DocumentoCodigoBarra, "<codigobarra>", "", "Erro não identificado", ex.Message));
+            }
+            finally
+            {
+                sb.Append("</codigobarra>");
             }
         }
     }

@@ -41,13 +41,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
             
             try
             {
-                // Opening and closing are inside the try with no finally, so a short record leaves
-                // an unclosed <codigobarra> in sb.
+                // Opening is inside the try and closing is written in the finally, so a short record
+                // still leaves a closed <codigobarra> in sb.
                 sb.Append("<codigobarra>");
                 AddTag("campo", dataParameters[nField], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("codigo", dataParameters[nValue], sb, DocumentoCodigoBarra, "<codigobarra>");
                 AddTag("tipo", dataParameters[nType], sb, DocumentoCodigoBarra, "<codigobarra>");
-                sb.Append("</codigobarra>");                
             }
             catch (IndexOutOfRangeException e)
             {
@@ -56,6 +55,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.NFe400.Send
             catch (Exception e)
             {
                 Engine.CreateError(new TransformError(NumberLine, DocumentoCodigoBarra, "<codigobarra>", "", "Erro não identificado", e.Message));
+            }
+            finally
+            {
+                sb.Append("</codigobarra>");
             }
         }
         
