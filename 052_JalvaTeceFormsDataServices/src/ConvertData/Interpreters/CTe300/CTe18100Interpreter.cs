@@ -36,7 +36,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300
             }
 
             /* Verificar a linha posterior */
-            sAccept = "10000;18100;18110;18120;22000;22050;22100;22200;22300;50000;61000";
+            sAccept = "10000;18100;18110;18120;22000;22050;22100;22200;22300;25500;26000;50000;61000";
             // IndexOf of an empty string returns 0, so an empty ctx.Next passes this check.
             if (sAccept.IndexOf(ctx.Next) < 0)
             {
