@@ -26,7 +26,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300
                     string.Format(InterpreterHelper.msgMissingFather, validFather));
 
             //Regra para verificar se a linha esta repedita de acordo com os parâmetros passados
-            if (ctx.CountLine(line.Substring(1)) > 1)
+            if (ctx.CountLine(line) > 1)
                 return new TransformError(ctx.ActualLine + 1, line, tag, string.Empty,
                     string.Format(InterpreterHelper.msgRepetLineCte, line));
 

@@ -25,7 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
             {
 
                 //Regra TAF Até N ocorrências
-                if (ctx.CountLine(currentLine.Substring(1)) > 1)
+                if (ctx.CountLine(currentLine) > 1)
                     return new TransformError(ctx.ActualLine + 1, currentLine, NameTag, "", string.Format(InterpreterHelper.msgRepetLineCte, currentLine));
 
                 // Regra TAF Linha anterior é valida.

@@ -95,9 +95,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
                 return new TransformError(ctx.ActualLine + 1, linesActual, tagActual, "",string.Format(InterpreterHelper.msgMissingFather, LinePaterCorrect));
             }
 			
-			// This counts "0000" (the code minus its first character) and rejects a count above
-			// one.
-			if (ctx.CountLine(linesActual.Substring(1)) > 1)
+			// This counts the 50000 lines and rejects a count above one.
+			if (ctx.CountLine(linesActual) > 1)
 			{
 				return new TransformError(ctx.ActualLine+ 1, linesActual, tagActual, "", string.Format(InterpreterHelper.msgRepetLineCte, linesActual));
 			}

@@ -754,9 +754,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeSimp400
 
             }
 
-            // "50000".Substring(1) is "0000", so the count is taken under the same key as the
-            // 00000 check.
-            if (ctx.CountLine(line.Substring(1)) > 1)
+            // Counted under the full code "50000", the key the 50000 lines are counted under.
+            if (ctx.CountLine(line) > 1)
             {
                 // Retorna erro no processamento da estrutura
                 return new TransformError(ctx.ActualLine + 1,
@@ -1146,8 +1145,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeSimp400
 
             }
 
-            // Counted under "0000", the same key as the header check.
-            if (ctx.CountLine(line.Substring(1)) > 1)
+            // Counted under the full code "50000", the key the 50000 lines are counted under.
+            if (ctx.CountLine(line) > 1)
             {
                 // Retorna erro no processamento da estrutura
                 return new TransformError(ctx.ActualLine + 1,
