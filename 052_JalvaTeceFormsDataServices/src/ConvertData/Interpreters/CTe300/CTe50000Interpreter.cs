@@ -55,7 +55,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300
             // records above, it cannot close the document by itself.
             const string LinesValidNext = "50100;50150;50160;50200;50210;50240;50250;50260;50270;50271;50280;50290";
 
-            if (LinesValidNext.IndexOf(ctx.Next) < 0)
+            if (string.IsNullOrEmpty(ctx.Next) || LinesValidNext.IndexOf(ctx.Next) < 0)
             {
                 // This error also lists the allowed next ids, which the optional-next messages do
                 // not.

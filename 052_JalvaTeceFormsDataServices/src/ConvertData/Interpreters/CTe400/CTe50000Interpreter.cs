@@ -40,7 +40,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
             var lineNext = "50100;50150;50160;50200;50210;50240;50250;50260;50270;50271;50280;50290;50295";
 
             //PROX
-            if (lineNext.IndexOf(ctx.Next) < 0)
+            if (string.IsNullOrEmpty(ctx.Next) || lineNext.IndexOf(ctx.Next) < 0)
                 return new TransformEngines.TransformError(ctx.ActualLine + 1, registerId, fatherTab, "", InterpreterHelper.msgFailedLineNext+ lineNext);
 
             // Null means no error.

@@ -42,10 +42,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
                     InterpreterHelper.msgFailedLinePrevious + previousLine);
             }
 
-            // There is no IsNullOrEmpty test here, so an empty Next matches at index 0 and passes.
-            // A child is required only when Next is non-empty.
+            // A child is required, so an empty Next (end of file), which would match at index 0,
+            // is rejected too.
             linesPrevious = "50100;50150;50160;50200;50240;50250;50260;50270;50271;50280;50290";
-            if (linesPrevious.IndexOf(ctx.Next) < 0)
+            if (string.IsNullOrEmpty(ctx.Next) || linesPrevious.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, registro, tag, "",
                     InterpreterHelper.msgFailedLineNext + linesPrevious);

@@ -38,9 +38,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
             }
 
             var listNextValid = "50100;50150;50160;50200;50240;50250;50260;50270;50271;50280;50290";
-            // At least one child line must follow: an empty Next passes only through IndexOf
-            // returning 0, so 50000 at end of file is still accepted.
-            if (listNextValid.IndexOf(ctx.Next) < 0)
+            // At least one child line must follow, so 50000 at end of file (an empty Next, which
+            // IndexOf would match at 0) is rejected too.
+            if (string.IsNullOrEmpty(ctx.Next) || listNextValid.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, line, node, "",
                     InterpreterHelper.msgFailedLineNext + listNextValid);
