@@ -25,7 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300
                     string.Format(InterpreterHelper.msgRepetLineNfe, line));
 
             //Válida se a linha anterior a atual é válida de acordo com as linhas passadas
-            var validPrevious = "50000;50100;50110;50150;50160;50200;50210";
+            var validPrevious = "50000;50100;50110;50150;50160;50200;50210;50240;50250;50260;50270;50271";
             // Only 50000 is named in the error message, even though any of the listed previous
             // lines is accepted.
             var baseValid = "50000";

@@ -17,9 +17,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
                 return new TransformError(ctx.ActualLine + 1, lineActual, tagActual, "", string.Format(InterpreterHelper.msgRepetLineNfe, lineActual));
             }
             
-            string lastsBlocks = "50000;50100;50110;50150;50160;50200;50210";
+            string lastsBlocks = "50000;50100;50110;50150;50160;50200;50210;50240;50250;50260;50270;50271";
             string LinePirDescription="50000";
-            // 50240 through 50271 are not in this list, so 50280 cannot directly follow them.
+            // 50240 through 50271 are in this list too, so 50280 can directly follow them.
             if (lastsBlocks.IndexOf(ctx.Previous) < 0)
             {
                return new TransformError(ctx.ActualLine + 1, lineActual, tagActual, "", InterpreterHelper.msgFailedLinePrevious + LinePirDescription);

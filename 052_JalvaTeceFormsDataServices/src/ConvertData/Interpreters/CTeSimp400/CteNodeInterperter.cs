@@ -223,11 +223,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeSimp400
 
             }
             // Verifica se a linha anterior esta no formato correto
-            String linesPrevious = "50000;50100;50110;50150;50160;50200;50210";
+            String linesPrevious = "50000;50100;50110;50150;50160;50200;50210;50240;50250;50260;50270;50271";
             String linePrevious = "50000";
 
-            // Predecessors are 50000 and its children up to 50210. 50240 to 50271 are not in this
-            // list.
+            // Predecessors are 50000 and its children up to 50271.
             if (linesPrevious.IndexOf(ctx.Previous) < 0)
             {
                 // Retorna erro no processamento da estrutura
