@@ -20,8 +20,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
 			{
 				return (new TransformError(ctx.ActualLine + 1, line, node, "", string.Format(InterpreterHelper.msgMissingFather, father)));
 			}
-			string previous = "14462;14464;14466;14468";
-			// Any record of the 14462 group may come directly before this one.
+			string previous = "14460;14462;14464;14466;14468";
+			// The parent 14460 or any record of the 14462 group may come directly before this one.
 			if (previous.IndexOf(ctx.Previous) < 0)
 			{
 				return (new TransformError(ctx.ActualLine + 1, line, node, "", InterpreterHelper.msgFailedLinePrevious + previous));
