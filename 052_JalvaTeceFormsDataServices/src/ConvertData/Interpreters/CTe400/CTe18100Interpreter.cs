@@ -37,8 +37,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
 
             #region Next
             //Verifica se o elemento que deveria ser processado depois do atual foi processado
-            code = _10000 + ";" + _18100 + ";" + _18110 + ";" + _18120 + ";" + _22000 + ";" + _22050 + ";" + _22100 + ";" + _22200 + ";" + _22300 + ";" + _50000 + ";" + _61000;
-            // Unlike the sibling lists, this one leaves out 25500 and 26000, so those lines cannot
+            code = _10000 + ";" + _18100 + ";" + _18110 + ";" + _18120 + ";" + _22000 + ";" + _22050 + ";" + _22100 + ";" + _22200 + ";" + _22300 + ";" + _25500 + ";" + _26000 + ";" + _50000 + ";" + _61000;
+            // Like the sibling lists, this one includes 25500 and 26000, so those lines can
             // directly follow a <detCont>. An empty Next passes, since IndexOf("") is 0.
             if (code.IndexOf(ctx.Next) < 0)
             {
