@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300
             // this group is never empty.
             const string LinesValidNext = "22310";
 
-            if (LinesValidNext.IndexOf(ctx.Next) < 0)
+            if (string.IsNullOrEmpty(ctx.Next) || LinesValidNext.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, lineId, tag, string.Empty,
                     InterpreterHelper.msgFailedLineOptionalNext);

@@ -37,7 +37,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
             var lineNext = "22310";
 
             //PROX
-            if (lineNext.IndexOf(ctx.Next) < 0)
+            if (string.IsNullOrEmpty(ctx.Next) || lineNext.IndexOf(ctx.Next) < 0)
                 return new TransformEngines.TransformError(ctx.ActualLine + 1, registerId, fatherTab, "", InterpreterHelper.msgFailedLineOptionalNext);
 
             // Null means no error.
