@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
 
             #region Check Prev
             // fatherLineNumber is used here only to build the error text.
-            _prevLine = "50000;50100;50110;50150;50160;50200";
+            _prevLine = "50000;50100;50110;50150;50160;50200;50240;50250;50260;50270;50271";
 
             if (_prevLine.IndexOf(ctx.Previous) < 0)
                 return new TransformError(ctx.ActualLine + 1, _lineName, tag, "", InterpreterHelper.msgFailedLinePrevious + fatherLineNumber);
