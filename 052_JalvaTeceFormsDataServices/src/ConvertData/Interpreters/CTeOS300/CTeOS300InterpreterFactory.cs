@@ -337,9 +337,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
                tag = "<infPercurso>";
             string msg;
 
-            // More than one 11110 is rejected, yet 11110 is accepted as its own predecessor and
-            // successor, so that path ends in the repetition error.
-            if (ctx.CountLine(line) > 1)
+            // Up to 25 11110 lines (<infPercurso>) are allowed, as many as the reader takes; 11110
+            // is accepted as its own predecessor and successor.
+            if (ctx.CountLine(line) > 25)
                 return new TransformError(ctx.ActualLine + 1, line, tag, "", String.Format(InterpreterHelper.msgRepetLineCte, line));
 
             string anterior = "11100;11110";

@@ -13,8 +13,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
 		{
 			string name_current_line = "11110";
 			string group_code_current_line = "<infPercurso>";
-			// At most one 11110 line is counted as valid.
-			if (ctx.CountLine(name_current_line) > 1)
+			// Up to 25 11110 lines (<infPercurso>) are allowed, as many as the reader takes.
+			if (ctx.CountLine(name_current_line) > 25)
 			{
 				return new TransformError(ctx.ActualLine + 1, name_current_line, group_code_current_line, "", string.Format(InterpreterHelper.msgRepetLineCte, name_current_line));
 			}
