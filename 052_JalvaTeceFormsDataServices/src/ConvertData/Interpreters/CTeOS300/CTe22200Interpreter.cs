@@ -32,10 +32,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
             }
 
             linesPrevious = "10000;23000;25500;26000;50000;61000";
-            // A following record is required here: an empty Next matches at index 0, so the
-            // IsNullOrEmpty test rejects it. Another 22xxx record cannot follow.
-            if (linesPrevious.IndexOf(ctx.Next) < 0 ||
-                String.IsNullOrEmpty(ctx.Next))
+            // Like 22100, this accepts an empty Next (IndexOf gives 0), so 22200 may be the last
+            // line of the file. Another 22xxx record cannot follow.
+            if (linesPrevious.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, registro, tag, "",
                     InterpreterHelper.msgFailedLineNext + linesPrevious);

@@ -30,9 +30,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
             }
 
             var listNextValid = "10000;23000;25500;26000;50000;61000";
-            // Unlike 22100, this rejects an empty Next, so 22200 can never be the last line of the
+            // Like 22100, this accepts an empty Next, so 22200 may be the last line of the
             // file.
-            if (listNextValid.IndexOf(ctx.Next) < 0 || String.IsNullOrEmpty(ctx.Next))
+            if (!String.IsNullOrEmpty(ctx.Next) && listNextValid.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, line, node, "",
                     InterpreterHelper.msgFailedLineNext + listNextValid);

@@ -30,9 +30,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
             }
 
             var listNextValid = "10000;23000;25500;26000;50000;61000";
-            // The IsNullOrEmpty test rejects a missing Next, which IndexOf alone would accept as
-            // position 0, so 22260 cannot end the file.
-            if (listNextValid.IndexOf(ctx.Next) < 0 || String.IsNullOrEmpty(ctx.Next))
+            // Like 22100, this accepts an empty Next (IndexOf gives 0), so 22260 may be the last
+            // line of the file.
+            if (listNextValid.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, line, node, "",
                     InterpreterHelper.msgFailedLineNext + listNextValid);
