@@ -25,9 +25,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
                     "", String.Format(InterpreterHelper.msgMissingFather, fatherLine));
             }
 
-            string linesPrevious = "23000;23200";
+            string linesPrevious = "23000;23100;23200";
 
-            // The message names only 23000, though a previous 23200 is also accepted.
+            // The message names only 23000, though a previous 23100 or 23200 is also accepted.
             string previousLine = "23000";
             if (linesPrevious.IndexOf(ctx.Previous) < 0)
             {

@@ -21,7 +21,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
             }
 
             // No count check here, so any number of consecutive 23200 lines passes.
-            var listPreviousValid = "23000;23200";
+            var listPreviousValid = "23000;23100;23200";
             var lastLine = "23000";
             if (listPreviousValid.IndexOf(ctx.Previous) < 0)
             {
