@@ -59,7 +59,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
             if (ctx.CountLine(line) > 1)
                 return new TransformError(ctx.ActualLine + 1, line, tag, "", String.Format(InterpreterHelper.msgRepetLineNfe, line));
 
-            string previous = "50000;50100;50110;50150;50160;50200",
+            string previous = "50000;50100;50110;50150;50160;50200;50240;50250;50260;50270;50271",
                    obrigatorio = "50000";
 
             if (previous.IndexOf(ctx.Previous) < 0)
