@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe300
                     string.Format(InterpreterHelper.msgMissingFather, validFather));
 
             //Válida se a linha anterior a atual é válida de acordo com as linhas passadas
-            var validPrevious = "16000;16210;17100;17200;18000;18050;18100;18110;18120;18123;18126;19310;19320;19330;19332;19336;20000;20500;20510;22000;22050;22111;22112;22113;23000;24100;24120;24145;24160;24190;24200;24210;24300;25000;50100;50110;50150;50160;50200;50210;50280;50290;61150;61200";
+            var validPrevious = "16000;16210;17100;17200;18000;18050;18100;18110;18120;18123;18126;19310;19320;19330;19332;19336;20000;20500;20510;22000;22050;22111;22112;22113;23000;24100;24120;24145;24160;24190;24200;24210;24300;25000;50100;50110;50150;50160;50200;50210;50240;50250;50260;50270;50271;50280;50290;61150;61200";
 
             // The message lists only the main accepted predecessors, while the validPrevious list
             // also accepts many detail lines and a repeated 61150 or 61200 group.

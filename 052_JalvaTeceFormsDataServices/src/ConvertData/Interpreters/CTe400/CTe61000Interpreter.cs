@@ -15,7 +15,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTe400
             // Without an 11000 parent, the only error is the missing-father message.
             if (ctx.NodeCheck.Parent != null && ctx.NodeCheck.Parent.LineNumber == System.Convert.ToInt32(LinePaterCorrect))
             {
-                string lastsBlocks = "16000;16210;17100;17200;18000;18050;18100;18110;18120;18123;18126;19310;19320;19330;19332;19336;20000;20500;20510;22000;22050;22100,23000;24100;24120;24145;24160;24190;24200;24210;24300;50100;50110;50150;50160;50200;50210;50280;50290;50295;61150;61200";
+                string lastsBlocks = "16000;16210;17100;17200;18000;18050;18100;18110;18120;18123;18126;19310;19320;19330;19332;19336;20000;20500;20510;22000;22050;22100,23000;24100;24120;24145;24160;24190;24200;24210;24300;50100;50110;50150;50160;50200;50210;50240;50250;50260;50270;50271;50280;50290;50295;61150;61200";
                 // Only this shorter list is shown in the error text, not the full set accepted
                 // above.
                 string LinePirDescription = "16000;17100;18000;20000;24100;24120;24145;24160;24190;24200;24210";

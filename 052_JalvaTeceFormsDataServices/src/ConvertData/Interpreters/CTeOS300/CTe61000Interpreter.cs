@@ -31,7 +31,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS300
             #endregion
             #region Check Prev
             // The full list of accepted predecessors.
-            _prevLine = "15100;15110;15200;15300;16000;16200;16400;17000;22100;22200;22230;22260;23100;23200;24000;25000;25500;26000;50100;50110;50150;50160;50200;50280;50290;61150;61200";
+            _prevLine = "15100;15110;15200;15300;16000;16200;16400;17000;22100;22200;22230;22260;23100;23200;24000;25000;25500;26000;50100;50110;50150;50160;50200;50240;50250;50260;50270;50271;50280;50290;61150;61200";
             // This shorter list appears only in the error message. It does not limit acceptance.
             string prevLineMsg = "15100;23100;23200;24000;25000";
             if (_prevLine.IndexOf(ctx.Previous) < 0)

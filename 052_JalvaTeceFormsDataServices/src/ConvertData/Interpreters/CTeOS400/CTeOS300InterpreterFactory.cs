@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeOS400
 
             // The error text lists only the mandatory predecessors, which are fewer than those
             // accepted.
-            string previous = "15100;15110;15200;15300;16000;16200;16400;17000;22100;22200;22230;22260;23100;23200;24000;25500;26000;50100;50110;50150;50160;50200;50280;50290;61150;61200",
+            string previous = "15100;15110;15200;15300;16000;16200;16400;17000;22100;22200;22230;22260;23100;23200;24000;25500;26000;50100;50110;50150;50160;50200;50240;50250;50260;50270;50271;50280;50290;61150;61200",
                    obrigatorio = "15100;23100;23200;24000";
 
             if (previous.IndexOf(ctx.Previous) < 0)
