@@ -24,7 +24,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeSimp400
                 return new TransformError(ctx.ActualLine + 1, tag, tagDescription, "",
                     InterpreterHelper.msgFailedLinePrevious + previousLine);
 
-            var nextLine = "23000;50000;61000";
+            var nextLine = "23000;24000;50000;61000";
             // An empty Next passes, so this may be the last line; the message is the
             // optional-successor variant.
             if (nextLine.IndexOf(ctx.Next) < 0)
