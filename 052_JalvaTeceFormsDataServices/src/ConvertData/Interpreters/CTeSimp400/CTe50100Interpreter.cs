@@ -26,9 +26,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.CTeSimp400
                 return new TransformError(ctx.ActualLine + 1, line, tagDescription, "",
                     InterpreterHelper.msgFailedLinePrevious + tag);
 
-            // The list contains "5260"; as a substring test it also matches inside other codes
-            // such as "50260".
-            var nextLine = "50100;50110;50150;50160;50200;50210;50240;50250;5260;50270;50271;50280;50290;50295;61000";
+            // The list holds the codes that may follow a 50100 line, including "50260".
+            var nextLine = "50100;50110;50150;50160;50200;50210;50240;50250;50260;50270;50271;50280;50290;50295;61000";
             if (nextLine.IndexOf(ctx.Next) < 0)
                 return new TransformError(ctx.ActualLine + 1, line, tagDescription, "",
                     InterpreterHelper.msgFailedLineOptionalNext);
