@@ -17,9 +17,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.MDFe300
 			if (previousLinesAllowed.IndexOf(ctx.Previous) < 0)
 				return new TransformError(ctx.ActualLine + 1, line, fields, "", InterpreterHelper.msgFailedLinePrevious + previousLinesAllowed);
 
-			// 50110 is absent, but 50110 can still follow itself through the substring match on
-			// "50100;50110".
-			var nextLinesAllowedLine = "10000;50100;50150;50160;50200;50240;50250,50260;50280;50290;61000";
+			// 50110 is listed, so a 50110 may follow another 50110, as the previous list above allows.
+			var nextLinesAllowedLine = "10000;50100;50110;50150;50160;50200;50240;50250,50260;50280;50290;61000";
 			if (nextLinesAllowedLine.IndexOf(ctx.Next) < 0)
 				return new TransformError(ctx.ActualLine + 1, line, fields, "", InterpreterHelper.msgFailedLineOptionalNext);
 			return null;
