@@ -7,7 +7,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.MDFe300
 
 	/// <summary>
 	/// Checks where a 50280 record may sit: under 50000, after one of the listed records, and
-	/// before 10000, 61000 or nothing.
+	/// before 10000, 50290, 61000 or nothing.
 	/// </summary>
 	internal class MDFe50280Interpreter : AbstractInterpreter
 	{
@@ -34,9 +34,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.MDFe300
 				return new TransformError(ctx.ActualLine + 1, eventId, seachTag, "", InterpreterHelper.msgFailedLinePrevious + strNeedLines);
 			}
 
-			// After 50280 only a new 10000 record, a 61000 record or the end of the input is
-			// allowed.
-			strRefLine = "10000;61000";
+			// After 50280 only a new 10000 record, a 50290 record, a 61000 record or the end of
+			// the input is allowed.
+			strRefLine = "10000;50290;61000";
 
 			if (strRefLine.IndexOf(ctx.Next) < 0)
 			{
