@@ -29,9 +29,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
                 return new TransformError(ctx.ActualLine + 1, ln, tg, "", InterpreterHelper.msgFailedLinePrevious + previous.Replace("I", ""));
             }
             next = "1100" + "I"; //obrigatório
-            // Unlike the 1000 cancellation check, an empty Next is not rejected here; IndexOf("")
-            // is 0, so a file ending at 1000 passes this test.
-            if (next.IndexOf(ctx.Next) < 0)
+            // As in the 1000 cancellation check, an empty Next is rejected here; IndexOf("")
+            // is 0, so it must be tested on its own.
+            if (string.IsNullOrEmpty(ctx.Next) || next.IndexOf(ctx.Next) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, ln, tg, "", InterpreterHelper.msgFailedLineNext + next.Replace("I", ""));
             }
