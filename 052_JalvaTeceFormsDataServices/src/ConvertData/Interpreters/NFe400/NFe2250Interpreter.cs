@@ -25,7 +25,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400 {
 
       // 2250 appears as an allowed follower, but the count check above still rejects a second 2250
       // line.
-      string validValues = "2250;2300";
+      string validValues = "2250;2300;2400;2500;2550";
       if (validValues.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next)) {
         return new TransformError(ctx.ActualLine + 1, code, field, "", InterpreterHelper.msgFailedLineNext + InterpreterHelper.GetFirstFourFields(validValues));
       }
