@@ -65,10 +65,11 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
                 listaProxLinha.Add("3600");
                 listaProxLinha.Add("3700");
                 listaProxLinha.Add("3710");
+                listaProxLinha.Add("3750");
+                listaProxLinha.Add("3800");
+                listaProxLinha.Add("3990");
                 listaProxLinha.Add("4000");
-                // This text is used only for the message. The check uses listaProxLinha, which
-                // lacks 3750, 3800 and 3990, so those codes appear in the message but are
-                // rejected.
+                // This text is used only for the message. The check uses listaProxLinha.
                 nextLine = "3000;3195;3200;3210;3220;3230;3231;3240;3300;3310;3320;3330;3400;3401;3500;3600;3700;3710;3750;3800;3990;4000";
                 if (!listaProxLinha.Contains(ctx.Next) || string.IsNullOrEmpty(ctx.Next))
                 {
