@@ -18,10 +18,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400 {
       if(truePrevious.IndexOf(ctx.Previous) < 0) {
         return new TransformError(ctx.ActualLine + 1, currentCode, failedField, "", InterpreterHelper.msgFailedLinePrevious + InterpreterHelper.GetFirstFourFields(truePrevious));
       }
-      // This list is narrower than 3400's: 3460 and 3466 are absent, so after 3401 the next line
-      // is 3000, 3450 or a code from 3500 upward.
+      // This list matches 3400's: after 3401 the next line
+      // is 3000, 3450, 3460, 3466 or a code from 3500 upward.
       string goodNext = "3000;"
-                      + "3450;3500;3600;3700;3710;3750;3800;3990;4000";
+                      + "3450;3460;3466;3500;3600;3700;3710;3750;3800;3990;4000";
       // IndexOf returns 0 for an empty Next, so the IsNullOrEmpty test is what reports a missing
       // next line.
       if(goodNext.IndexOf(ctx.Next) < 0 || string.IsNullOrEmpty(ctx.Next)) {
