@@ -24,7 +24,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
                 return new TransformError(ctx.ActualLine + 1, LineActually, XmlTag, "", string.Format(InterpreterHelper.msgRepetLineNfe, LineActually));
             }
             // Verificar a linha anterior
-            string _previous = "3569;3568;3567;3566;3565;3564;3563;3562;3561;3560;3559;3558;3557;3556;3555;3554;3553;3552;3551;3550;3495;3494;3493;3492;3491;3490;3489;3488;3487;3486;3484;3483;3482;3481;3480;3466";
+            string _previous = "3569;3568;3567;3566;3565;3564;3563;3562;3561;3560;3559;3558;3557;3556;3555;3554;3553;3552;3551;3550;3522;3521;3495;3494;3493;3492;3491;3490;3489;3488;3487;3486;3484;3483;3482;3481;3480;3466";
             // IndexOf matches substrings, not whole list entries, so a shorter or partial code
             // found inside this text also passes.
             if (_previous.IndexOf(ctx.Previous) < 0)
