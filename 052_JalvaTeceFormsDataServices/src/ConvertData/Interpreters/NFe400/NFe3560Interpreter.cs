@@ -9,15 +9,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
     internal class NFe3560Interpreter : AbstractInterpreter
     {
         /// <summary>
-        /// The 3555 code is missing from the previous list, so a 3555 chain must have at least one
-        /// child before 3560.
+        /// The 3550 and 3555 codes are in the previous list, so a chain may reach 3560 with no
+        /// child records.
         /// </summary>
         public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
         {
             string LineActually = "3560";
             string XmlTag = "<gCBSMonoAdRem>";
             // Verificar a linha anterior
-            string _previous = "3559;3558;3557;3556;3554;3553;3552;3551;3488;3454";
+            string _previous = "3559;3558;3557;3556;3555;3554;3553;3552;3551;3550;3488;3454";
             if (_previous.IndexOf(ctx.Previous) < 0)
             {
                 return new TransformError(ctx.ActualLine + 1, LineActually, XmlTag, "", InterpreterHelper.msgFailedLinePrevious + InterpreterHelper.GetFirstFourFields(_previous));
