@@ -18,12 +18,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Interpreters.NFe400
     /// <returns></returns>
     public override TransformError Check(AbstractTransformToXmlEngine engine, InterpreterContext ctx)
     {
-      // Checks where record 3565 may sit. It may follow a record from 3551–3559 or 3488.
+      // Checks where record 3565 may sit. It may follow a record from 3550–3559 or 3488.
       var _actualline = "3565";
       var _tag = "<gCBSMonoAdValorem>";
 
-      // A match anywhere in this text passes. For example, "3488" is found at index 45.
-      var _previous = "3559;3558;3557;3556;3554;3553;3552;3551;3488";
+      // A match anywhere in this text passes. For example, "3488" is found at index 50.
+      var _previous = "3559;3558;3557;3556;3555;3554;3553;3552;3551;3550;3488";
       if (_previous.IndexOf(ctx.Previous) < 0)
       {
         return new TransformError(ctx.ActualLine + 1,
