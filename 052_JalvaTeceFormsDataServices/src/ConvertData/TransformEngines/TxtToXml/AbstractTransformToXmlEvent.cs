@@ -103,8 +103,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
               data2Assign = int.Parse(dataToSet);
               break;
             case "Int16":
+              data2Assign = short.Parse(dataToSet);
+              break;
             case "Byte":
-              // Int16 fields are given a byte value, so values above 255 fail to parse.
+              // Byte fields are given a byte value, so values above 255 fail to parse.
               data2Assign = byte.Parse(dataToSet);
               break;
             default:
