@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Reflection;
+using JalvaTec.eForms.DataServices.Extensions;
 using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events;
 
 #endregion
@@ -86,7 +87,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
               data2Assign = long.Parse(dataToSet);
               break;
             case "String":
-              data2Assign = dataToSet;
+              // The engines mask the separator inside CDATA as "~" before splitting; it is put
+              // back here, because the serialized event escapes the CDATA markers.
+              data2Assign = dataToSet.ReplaceValuesInCDATA("~", Separator.ToString());
               break;
             case "DateTime":
               // Dates and doubles use pt-BR, so the decimal separator is a comma, e.g. "12,50".

@@ -72,7 +72,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
             // run.
             Parans.StringTxt = Parans.StringTxt.ReplaceValuesInCDATA(Parans.SplitterCharacter.ToString(), "~");
 
-            //Verify the type of transform
+            //Verify the type of transform. Events put the CDATA separator back as their fields
+            // are read.
             if (type == TransformEngineEnum.Event)
                 return VerifyTextEvent(false);
 
