@@ -59,7 +59,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                 .ReplaceValuesInCDATA(Parans.SplitterCharacter.ToString(), "~");
 
             // Events skip the command list. They are built as an object and serialized, so they
-            // never reach the switch below.
+            // never reach the switch below; the CDATA separator is put back as their fields are
+            // read.
             if (type == TransformEngineEnum.Event)
             {
                 return VerifyTextEvent(false);
