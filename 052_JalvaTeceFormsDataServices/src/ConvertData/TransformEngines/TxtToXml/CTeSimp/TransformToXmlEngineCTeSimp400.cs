@@ -563,7 +563,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                         cteEvent.versao = Parans.AutomaticVersion;
 
                     CTeInfEventoVO infEvento = cteEvent.infEvento;
-                    dynamic detEvento = cteEvent.infEvento.detEvento;
+                    dynamic detEvento = infEvento != null ? infEvento.detEvento : null;
 
                     if (infEvento != null)
                     {
@@ -577,7 +577,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                     // The dynamic value is cast back so that the typed property receives the
                     // object whose versao may have been filled in.
-                    infEvento.detEvento = (CTeDetEventoVO)detEvento;
+                    if (infEvento != null)
+                        infEvento.detEvento = (CTeDetEventoVO)detEvento;
                 }
 
                 
