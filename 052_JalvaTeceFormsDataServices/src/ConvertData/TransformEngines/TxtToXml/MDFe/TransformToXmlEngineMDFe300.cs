@@ -51,6 +51,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
             Parans.StringTxt = Parans.StringTxt.ReplaceValuesInCDATA(Parans.SplitterCharacter.ToString(), "~");
 
             // Events follow their own parse-and-serialize path and do not use the command list.
+            // They put the CDATA separator back as their fields are read.
             if (type == TransformEngineEnum.Event)
             {
                 return VerifyTextEvent(false);
