@@ -271,9 +271,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                             {
                                 line = stringReader.ReadLine();
 
-                                // A following 11000 record starts another document and ends the
-                                // block. An empty line also ends it through the loop condition.
-                                if (!String.IsNullOrEmpty(line) && line.StartsWith("11000" + AbstractTransformToXml.Separator))
+                                // A following 10000 or 11000 record starts another document and
+                                // ends the block. An empty line also ends it through the loop
+                                // condition.
+                                if (!String.IsNullOrEmpty(line) && (line.StartsWith("11000" + AbstractTransformToXml.Separator) || line.StartsWith("10000")))
                                 {
                                     break;
                                 }

@@ -196,8 +196,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
         /// <summary>
         /// Copies the header, the "11000" record whose last field equals accessKey, and the lines
-        /// after it up to the next "11000" record. It returns an empty string when no record
-        /// matches.
+        /// after it up to the next "10000" or "11000" record. It returns an empty string when no
+        /// record matches.
         /// </summary>
         public override string ExtractDocumentFromTxtEnv(string txtEnv, string accessKey, bool calcDigitVerifier)
         {
@@ -236,12 +236,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                     {
                         builderTxtExit.Append(header);
                         builderTxtExit.AppendLine(line);
-                        // Copying stops at the next "11000" record or at the first empty line. A
-                        // blank line inside a document therefore cuts the extract short.
+                        // Copying stops at the next "10000" or "11000" record or at the first
+                        // empty line. A blank line inside a document therefore cuts the extract
+                        // short.
                         do
                         {
                             line = txtEnvReader.ReadLine();
-                            if (!string.IsNullOrEmpty(line) && line.StartsWith("11000" + AbstractTransformToXml.Separator))
+                            if (!string.IsNullOrEmpty(line) && (line.StartsWith("11000" + AbstractTransformToXml.Separator) || line.StartsWith("10000")))
                             {
                                 break;
                             }

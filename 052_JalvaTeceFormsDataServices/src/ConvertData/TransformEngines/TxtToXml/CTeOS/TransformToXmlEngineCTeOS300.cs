@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                             result.Append(stringHeader);
                             result.AppendLine(strLine);
 
-                            // Lines are copied until the next "11000" line. Reading also stops at
+                            // Lines are copied until the next "10000" or "11000" line. Reading also stops at
                             // the first empty line, so a blank line cuts the extracted document
                             // short.
                             do
@@ -173,7 +173,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
 
                                 if (!string.IsNullOrEmpty(strLine))
                                 {
-                                    if (strLine.StartsWith("11000" + Separator.ToString()))
+                                    if (strLine.StartsWith("11000" + Separator.ToString()) || strLine.StartsWith("10000"))
                                     {
                                         break;
                                     }

@@ -167,15 +167,15 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.CTe
                             result.Append(stringHeader);
                             result.AppendLine(strLine);
 
-                            // Copying stops at the next "11000" line or at the first empty line.
-                            // If no key matches, an empty string is returned.
+                            // Copying stops at the next "10000" or "11000" line or at the first
+                            // empty line. If no key matches, an empty string is returned.
                             do
                             {
                                 strLine = text.ReadLine();
 
                                 if (!string.IsNullOrEmpty(strLine))
                                 {
-                                    if (strLine.StartsWith("11000" + Separator.ToString()))
+                                    if (strLine.StartsWith("11000" + Separator.ToString()) || strLine.StartsWith("10000"))
                                     {
                                         break;
                                     }

@@ -189,13 +189,13 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.MDF
                         sb.Append(initialPartTxt);
                         sb.AppendLine(str);
 
-                        // Copies the matching manifest's lines until the next infMDFe record
-                        // starts or the text ends. An empty line also stops the copy, because the
-                        // loop condition ends on empty strings as well as null.
+                        // Copies the matching manifest's lines until the next manifest or infMDFe
+                        // record starts or the text ends. An empty line also stops the copy,
+                        // because the loop condition ends on empty strings as well as null.
                         do
                         {
                             str = reader.ReadLine();
-                            if (!string.IsNullOrEmpty(str) && str.StartsWith(AbstractTransformToXmlMDFe300.InfMDFe + AbstractTransformToXml.Separator))
+                            if (!string.IsNullOrEmpty(str) && (str.StartsWith(AbstractTransformToXmlMDFe300.InfMDFe + AbstractTransformToXml.Separator) || str.StartsWith(AbstractTransformToXmlMDFe300.Manifesto)))
                             {
                                 break;
                             }
