@@ -93,7 +93,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml.NFe
                 else
                 {
                     // Plain events return here, already serialized and with their signature
-                    // handled. They never reach the command list or the CDATA restore below.
+                    // handled. They never reach the command list below; the CDATA swap is
+                    // undone as their fields are read.
                     return VerifyTextEvent(false);
                 }
             }
