@@ -85,6 +85,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
                 else if (command.IsAnyOfType(
                     typeof(NFeIdeHeaderCommand),
                     typeof(CTeIdeHeaderCommand),
+                    typeof(CTe400Send.CTeIdeHeaderCommand),
+                    typeof(CTeSimp400Send.CTeIdeHeaderCommand),
                     typeof(MDFeIdeHeaderCommand)))
                 {
                     // The number is taken from the ide line so that errors from this line onward
@@ -167,16 +169,16 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
                 int indexNumber = 7;
 
                 if (command.IsAnyOfType(typeof(CTeIdeHeaderCommand)))
-                    indexNumber = 8;
+                    indexNumber = 7;
 
                 if (command.IsAnyOfType(typeof(CTe400Send.CTeIdeHeaderCommand)))
-                    indexNumber = 8;
+                    indexNumber = 7;
 
                 if (command.IsAnyOfType(typeof(CTeSimp400Send.CTeIdeHeaderCommand)))
                     indexNumber = 7;
 
                 if (command.IsAnyOfType(typeof(MDFeIdeHeaderCommand)))
-                    indexNumber = 6;
+                    indexNumber = 7;
 
                 if (command.IsAnyOfType(typeof(NFeIdeHeaderCommand)))
                     indexNumber = 6;
