@@ -603,12 +603,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt
 
         /// <summary>
         /// Picks the line variant: A if the field at index "&lt;name&gt;A" has a value, otherwise
-        /// B, otherwise C. A null field value throws here.
+        /// B, otherwise C. A null field value counts as empty.
         /// </summary>
         private void HandlerFieldException(string thisName, object obj, StringBuilder sb, string key, FieldInfo[] fields)
         {
             int index = ABFields[thisName + "A"];
-            if (!string.IsNullOrEmpty(fields[index].GetValue(obj).ToString()))
+            if (!string.IsNullOrEmpty(fields[index].GetValue(obj)?.ToString()))
             {
                 sb.AppendLine();
                 sb.Append(LineMapping[key + "A"]);
@@ -616,7 +616,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt
             else
             {
                 index = ABFields[thisName + "B"];
-                if (!string.IsNullOrEmpty(fields[index].GetValue(obj).ToString()))
+                if (!string.IsNullOrEmpty(fields[index].GetValue(obj)?.ToString()))
                 {
                     sb.AppendLine();
                     sb.Append(LineMapping[key + "B"]);
