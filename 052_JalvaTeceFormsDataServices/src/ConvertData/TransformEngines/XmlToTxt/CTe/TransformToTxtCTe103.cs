@@ -133,7 +133,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _lineMapping["infCTeNorm.infCteSub"] = "22100";
             _lineMapping["infCteSub.tomaICMS"] = "22110";
             _lineMapping["tomaICMS.refNFe"] = "22111";
-            _lineMapping["tomaICSM.refNF"] = "22112";
+            _lineMapping["tomaICMS.refNF"] = "22112";
             _lineMapping["tomaICMS.refCTe"] = "22113";
             _lineMapping["infCteSub.tomaNaoICMS"] = "22120";
             _lineMapping["infCte.infCteComp"] = "23000";
