@@ -284,7 +284,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _choiceLineMapping.Add("idDocAnt.idDocAntPap");
             _choiceLineMapping.Add("idDocAnt.idDocAntEle");
             _choiceLineMapping.Add("infModal.rodo");
-            _choiceLineMapping.Add("infModal.aero");
+            _choiceLineMapping.Add("infModal.aereo");
             _choiceLineMapping.Add("infModal.aquav");
             _choiceLineMapping.Add("infModal.ferrov");
             _choiceLineMapping.Add("infModal.duto");
