@@ -251,8 +251,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             #region choices
 
             // Entries here name elements that sit in a choice with others; "ide.toma3" differs
-            // from the "ide.toma03" mapping key, and "infModal.aero" differs from the
-            // "infModal.aereo" key.
+            // from the "ide.toma03" mapping key.
             _choiceLineMapping.Add("ide.toma3");
             _choiceLineMapping.Add("ide.toma4");
             _choiceLineMapping.Add("toma4.CNPJ");
@@ -291,7 +290,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _choiceLineMapping.Add("idDocAnt.idDocAntPap");
             _choiceLineMapping.Add("idDocAnt.idDocAntEle");
             _choiceLineMapping.Add("infModal.rodo");
-            _choiceLineMapping.Add("infModal.aero");
+            _choiceLineMapping.Add("infModal.aereo");
             _choiceLineMapping.Add("infModal.aquav");
             _choiceLineMapping.Add("infModal.ferrov");
             _choiceLineMapping.Add("infModal.duto");

@@ -235,8 +235,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _choiceLineMapping.Add("idDocAnt.idDocAntEle");
             // infModal
             _choiceLineMapping.Add("infModal.rodo");
-            // This entry reads "aero" while the record mapping above uses "infModal.aereo".
-            _choiceLineMapping.Add("infModal.aero");
+            // This entry matches the record mapping above, "infModal.aereo".
+            _choiceLineMapping.Add("infModal.aereo");
             _choiceLineMapping.Add("infModal.aquav");
             _choiceLineMapping.Add("infModal.ferrov");
             _choiceLineMapping.Add("infModal.duto");

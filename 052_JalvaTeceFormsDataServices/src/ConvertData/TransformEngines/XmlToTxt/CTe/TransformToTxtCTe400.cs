@@ -208,8 +208,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _lineMapping["rodo.occ"] = "16200";
             _lineMapping["occ.emiOcc"] = "16210";
 
-            // The mapping key is "aereo", but the choice list below registers "infModal.aero". The
-            // two strings are not the same.
             _lineMapping["infModal.aereo"] = "17000";
             _lineMapping["aereo.natCarga"] = "17100";
             _lineMapping["natCarga.cInfManu"] = "17110";
@@ -318,7 +316,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _choiceLineMapping.Add("idDocAnt.idDocAntEle");
 
             _choiceLineMapping.Add("infModal.rodo");
-            _choiceLineMapping.Add("infModal.aero");
+            _choiceLineMapping.Add("infModal.aereo");
             _choiceLineMapping.Add("infModal.aquav");
             _choiceLineMapping.Add("infModal.ferrov");
             _choiceLineMapping.Add("infModal.duto");

@@ -109,8 +109,6 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _lineMapping["rodo.occ"] = "16200";
             _lineMapping["occ.emiOcc"] = "16210";
 
-            // The mapping key is "aereo", while the choice list registers "infModal.aero". The two
-            // strings differ.
             _lineMapping["infModal.aereo"] = "17000";
             _lineMapping["aereo.natCarga"] = "17100";
             _lineMapping["natCarga.cInfManu"] = "17110";
@@ -187,7 +185,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
             _choiceLineMapping.Add("infNFe.infUnidTransp");
 
             _choiceLineMapping.Add("infModal.rodo");
-            _choiceLineMapping.Add("infModal.aero");
+            _choiceLineMapping.Add("infModal.aereo");
             _choiceLineMapping.Add("infModal.aquav");
 
             _choiceLineMapping.Add("ICMS.ICMS00");
