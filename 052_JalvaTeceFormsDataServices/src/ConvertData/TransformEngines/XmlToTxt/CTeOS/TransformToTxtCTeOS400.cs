@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.CTe
       _lineMapping["tomaICMS.refCte"] = "22260";
       _lineMapping["infCTeNorm.infGTVe"] = "23300";
       _lineMapping["infGTVe.Comp"] = "23310";
-      _lineMapping["infCTeNorm.cobr"] = "24000";
+      _lineMapping["infCTeNorm.cobr"] = "23000";
       _lineMapping["cobr.fat"] = "23100";
       _lineMapping["cobr.dup"] = "23200";
       _lineMapping["infCte.infCteComp"] = "24000";
