@@ -3,6 +3,7 @@ using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 
 namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.Events
@@ -143,20 +144,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.Eve
             ProcessField(typeof(CTeProcEventoCTeVO), "procEventoCTe", string.Empty, string.Empty, data, txtFile);
 
             // Each event-detail line gets the version as its first field, for example "2000;abc"
-            // becomes "2000;<Versao>;abc". This is a plain text replace, so the same 4 digits
-            // followed by ";" inside any field value would also be changed.
-            var result = txtFile.ToString()
-                .Replace("2000;", $"2000;{Versao};")
-                .Replace("3000;", $"3000;{Versao};")
-                .Replace("4000;", $"4000;{Versao};")
-                .Replace("5000;", $"5000;{Versao};")
-                .Replace("5500;", $"5500;{Versao};")
-                .Replace("7000;", $"7000;{Versao};")
-                .Replace("8000;", $"8000;{Versao};")
-                .Replace("9000;", $"9000;{Versao};")
-                .Replace("9500;", $"9500;{Versao};")
-                .Replace("9600;", $"9600;{Versao};")
-                .Replace("9700;", $"9700;{Versao};");
+            // becomes "2000;<Versao>;abc". Only codes at the start of a line are matched.
+            var result = Regex.Replace(txtFile.ToString(), "^(2000|3000|4000|5000|5500|7000|8000|9000|9500|9600|9700);",
+                m => m.Value + Versao + ";", RegexOptions.Multiline);
             
             //Free the StringBuilder memory
             txtFile.Length = 0;

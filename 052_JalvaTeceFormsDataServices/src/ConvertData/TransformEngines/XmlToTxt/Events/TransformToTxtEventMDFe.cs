@@ -3,6 +3,7 @@ using JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.MDFe;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 
 namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.Events
@@ -134,16 +135,10 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.Eve
             ProcessField(typeof(MDFeProcEventoMDFeVO), "procEventoMDFe", 
                 string.Empty, string.Empty, data, txtFile);
 
-            // Detail lines get the version as their first field after the code. A field value
-            // containing, say, "30000;" would also be rewritten by this replace.
-            var result = txtFile.ToString()
-                .Replace("30000;", $"30000;{Versao};")
-                .Replace("31000;", $"31000;{Versao};")
-                .Replace("32000;", $"32000;{Versao};")
-                .Replace("33000;", $"33000;{Versao};")
-                .Replace("34000;", $"34000;{Versao};")
-                .Replace("35000;", $"35000;{Versao};")
-                .Replace("36000;", $"36000;{Versao};");
+            // Detail lines get the version as their first field after the code. Only codes at
+            // the start of a line are matched.
+            var result = Regex.Replace(txtFile.ToString(), "^3[0-6]000;",
+                m => m.Value + Versao + ";", RegexOptions.Multiline);
             
             //Free the StringBuilder memory            
             txtFile.Length = 0;
