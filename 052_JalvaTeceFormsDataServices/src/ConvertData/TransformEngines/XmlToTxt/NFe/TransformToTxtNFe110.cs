@@ -105,7 +105,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             _lineMapping["dest.enderDest"] = "2310";
 
-            _lineMapping["intNFe.retirada"] = "2400";
+            _lineMapping["infNFe.retirada"] = "2400";
 
             _lineMapping["infNFe.entrega"] = "2500";
 
@@ -115,7 +115,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             _lineMapping["DI.adi"] = "3002";
 
-            _lineMapping["prod.veicPrd"] = "3010";
+            _lineMapping["prod.veicProd"] = "3010";
 
             _lineMapping["prod.med"] = "3020";
 
@@ -315,7 +315,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             _choiceLineMapping.Add("PISOutr.vBC");
 
-            _choiceLineMapping.Add("PISOutr.pPis");
+            _choiceLineMapping.Add("PISOutr.pPIS");
 
             _choiceLineMapping.Add("PISOutr.qBCProd");
 
@@ -335,7 +335,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             _choiceLineMapping.Add("COFINS.COFINSNT");
 
-            _choiceLineMapping.Add("COFINS.COFINSOut");
+            _choiceLineMapping.Add("COFINS.COFINSOutr");
 
             _choiceLineMapping.Add("COFINSOutr.vBC");
 
