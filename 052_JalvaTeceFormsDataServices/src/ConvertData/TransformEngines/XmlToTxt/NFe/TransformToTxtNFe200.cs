@@ -111,7 +111,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             _lineMapping["dest.enderDest"] = "2310";
 
-            _lineMapping["intNFe.retirada"] = "2400";
+            _lineMapping["infNFe.retirada"] = "2400";
 
             _lineMapping["infNFe.entrega"] = "2500";
 
