@@ -97,7 +97,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             _lineMapping["NFref.refCTe"] = "2140";
 
-            _lineMapping["NFref.RefECF"] = "2150";
+            _lineMapping["NFref.refECF"] = "2150";
 
             _lineMapping["ide.dhCont"] = "2180";
 
@@ -304,7 +304,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             _choiceLineMapping.Add("NFref.refCTe");
 
-            _choiceLineMapping.Add("NFref.RefECF");
+            _choiceLineMapping.Add("NFref.refECF");
 
 
             _choiceLineMapping.Add("ide.nProt");

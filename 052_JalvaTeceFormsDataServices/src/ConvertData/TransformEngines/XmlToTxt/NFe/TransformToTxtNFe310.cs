@@ -194,8 +194,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
 
             // Entries in this list are elements from an XML choice, where only one alternative is
             // present; a key that has no matching element is skipped and produces no empty line.
-            // Key case must match the element names exactly, so "NFref.RefECF" here differs from
-            // "NFref.refECF" in the line mapping.
+            // Key case must match the element names exactly, as in the line mapping.
             _choiceLineMapping.Add("nfeProc.versao");
             _choiceLineMapping.Add("protNFe.versao");
             _choiceLineMapping.Add("NFref.refNFe");
@@ -206,7 +205,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
             _choiceLineMapping.Add("autXML.CNPJ");
             _choiceLineMapping.Add("autXML.CPF");
             _choiceLineMapping.Add("NFref.refCTe");
-            _choiceLineMapping.Add("NFref.RefECF");
+            _choiceLineMapping.Add("NFref.refECF");
             _choiceLineMapping.Add("ide.nProt");
             _choiceLineMapping.Add("emit.CNPJ");
             _choiceLineMapping.Add("emit.CPF");

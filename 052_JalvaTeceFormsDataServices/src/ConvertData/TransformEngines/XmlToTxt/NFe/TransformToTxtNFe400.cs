@@ -270,8 +270,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
             _lineMapping["protNFe.infProt"] = "40000";
             // Entries here mark a path as one branch of a choice. Some are group paths, such as
             // "ICMS.ICMS00", and some are field paths, such as "emit.CNPJ". Matching is exact, so
-            // "NFref.RefECF" with a capital R does not equal the "NFref.refECF" key in
-            // _lineMapping.
+            // the case must be the one of the _lineMapping keys.
             _choiceLineMapping.Add("nfeProc.versao");
             _choiceLineMapping.Add("protNFe.versao");
             _choiceLineMapping.Add("NFref.refNFe");
@@ -283,7 +282,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.XmlToTxt.NFe
             _choiceLineMapping.Add("autXML.CNPJ");
             _choiceLineMapping.Add("autXML.CPF");
             _choiceLineMapping.Add("NFref.refCTe");
-            _choiceLineMapping.Add("NFref.RefECF");
+            _choiceLineMapping.Add("NFref.refECF");
             _choiceLineMapping.Add("ide.nProt");
             _choiceLineMapping.Add("emit.CNPJ");
             _choiceLineMapping.Add("emit.CPF");
