@@ -35,7 +35,8 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Trees
                 string line = _lines[i];
                 if (String.IsNullOrEmpty(line)) continue;
 
-                int linenumber = Int32.Parse(line.Replace("C", "").Replace("I", ""));
+                int linenumber;
+                Int32.TryParse(line.Replace("C", "").Replace("I", ""), out linenumber);
                 // The known-code check runs before the parent rules. A code that has a parent rule
                 // but no entry here still becomes an InvalidID error.
                 if (!CorrectLines.ContainsKey(line))
