@@ -197,7 +197,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Trees
       _parentDefs["4350"] = 2000;
       _parentDefs["4360"] = 4350;
       _parentDefs["4365"] = 4360;
-      _parentDefs["4370"] = 4060;
+      _parentDefs["4370"] = 4360;
       _parentDefs["4380"] = 4350;
       _parentDefs["4390"] = 4350;
       _parentDefs["4395"] = 4350;
