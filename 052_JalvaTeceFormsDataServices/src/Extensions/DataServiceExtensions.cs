@@ -122,18 +122,18 @@ namespace JalvaTec.eForms.DataServices.Extensions
 
             var textoSemCaracteresEspeciais = stringBuilder.ToString();
 
-            // Descriptions are restored before CDATA blocks, so a description inside a CDATA block
-            // stays a token inside the stored block text.
-            foreach (var cdataGuid in cdataGuids)
-            {
-                textoSemCaracteresEspeciais = textoSemCaracteresEspeciais.Replace(cdataGuid.Key, cdataGuid.Value);
-            }
-
             // Blocks are restored by index, in the order they were masked; their content was never
             // filtered.
             for (int i = 0; i < tagsFix.Count; i++)
             {
                 textoSemCaracteresEspeciais = textoSemCaracteresEspeciais.Replace("CDATA_" + i + "_FIELD", tagsFix[i]);
+            }
+
+            // Descriptions are restored after CDATA blocks, so a description inside a CDATA block
+            // is put back as well.
+            foreach (var cdataGuid in cdataGuids)
+            {
+                textoSemCaracteresEspeciais = textoSemCaracteresEspeciais.Replace(cdataGuid.Key, cdataGuid.Value);
             }
 
             return textoSemCaracteresEspeciais;
@@ -906,11 +906,11 @@ namespace JalvaTec.eForms.DataServices.Extensions
         public static IEnumerable<XElement> FindChildren(this XElement element, string elementName)
         {
             // A detached element searches the empty namespace.
-            string ns = string.Empty;
+            XNamespace ns = string.Empty;
 
             if (element.Document != null)
             {
-                ns = element.Document.Root.Name.Namespace.NamespaceName;
+                ns = element.Document.Root.Name.Namespace;
             }
 
             return element.Descendants(ns + elementName);
@@ -998,11 +998,11 @@ namespace JalvaTec.eForms.DataServices.Extensions
                 return element.Descendants().Where(x => x.Name.LocalName == elementName).FirstOrDefault();
             }
 
-            string ns = string.Empty;
+            XNamespace ns = string.Empty;
 
             if (element.Document != null)
             {
-                ns = element.Document.Root.Name.Namespace.NamespaceName;
+                ns = element.Document.Root.Name.Namespace;
             }
 
             return element.Descendants(ns + elementName).FirstOrDefault();
@@ -1021,9 +1021,9 @@ namespace JalvaTec.eForms.DataServices.Extensions
         {
             XAttribute attribute = null;
             var element = document;
-            // Comparing an XName to a string converts the string to a namespace-free name, so a
-            // namespaced element never equals group and its descendants are searched instead.
-            if (document.Name != group)
+            // The local name is compared, so a namespaced element whose name equals group is used
+            // itself.
+            if (document.Name.LocalName != group)
             {
                 element = document.FindChild(group, true);
             }
