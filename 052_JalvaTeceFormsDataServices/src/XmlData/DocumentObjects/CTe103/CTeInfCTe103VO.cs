@@ -161,10 +161,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
         public string destCalc = string.Empty;
         public string xObs = string.Empty;
         /// <summary>
-        /// The XML element name is ObsConst, which differs from the field name. XML read or written
-        /// through this field uses ObsConst.
+        /// The XML element name is ObsCont, the same as the field name. XML read or written
+        /// through this field uses ObsCont.
         /// </summary>
-        [XmlElement(ElementName = "ObsConst", Type = typeof(CTeObsCont103VO))]
+        [XmlElement(ElementName = "ObsCont", Type = typeof(CTeObsCont103VO))]
         public System.Collections.ArrayList ObsCont = new System.Collections.ArrayList();
         /// <summary>
         /// Each list holds items of exactly the declared type. They are written flat, one element
@@ -238,9 +238,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
     public class CTeNoInter103VO : XmlDataBaseClass
     {
         /// <summary>
-        /// The element is named tphor in lowercase, unlike tpHor in the sibling classes, because it
-        /// follows the field name.
+        /// The element is named tpHor, as in the sibling classes, although the field name is
+        /// lowercase tphor.
         /// </summary>
+        [XmlElement(ElementName = "tpHor")]
         public string tphor = string.Empty;
         public string hIni = string.Empty;
         public string hFim = string.Empty;
