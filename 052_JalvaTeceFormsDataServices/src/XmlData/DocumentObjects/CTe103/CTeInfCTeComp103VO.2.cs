@@ -24,9 +24,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
     {
         public string vTPrest = String.Empty;
         /// <summary>
-        /// This list has no XmlElement attribute, so XmlSerializer writes it inside a wrapper
-        /// element named compComp, not as repeated flat siblings.
+        /// This list has an XmlElement attribute, so XmlSerializer writes each item as a
+        /// repeated flat compComp sibling, not inside a wrapper element.
         /// </summary>
+        [XmlElement("compComp", typeof(CTeCompComp103VO))]
         public ArrayList compComp = new ArrayList();
     }
 
