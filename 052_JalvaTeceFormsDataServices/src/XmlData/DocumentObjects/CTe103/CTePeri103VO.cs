@@ -15,6 +15,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
         public string xClaRisco = String.Empty;
         public string grEmb = String.Empty;
         public string qTotProd = String.Empty;
+        [XmlElement("qVolTipo")]
         public string q103VOlTipo = String.Empty;
         public string pontoFulgor = String.Empty;
     }
