@@ -51,6 +51,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
         public string nProt = String.Empty;
         public string digVal = String.Empty;
         public string cStat = String.Empty;
+        [XmlElement(ElementName = "xMotivo")]
         public string xMoti103VO = String.Empty;
     }
 }
