@@ -72,6 +72,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.CTe103
         public string cUF = String.Empty;
         public string verAplic = String.Empty;
         public string cStat = String.Empty;
+        [XmlElement(ElementName = "xMotivo")]
         public string xMoti103VO = String.Empty;
         public string chCTe = String.Empty;
         public string dhRecbto = String.Empty;
