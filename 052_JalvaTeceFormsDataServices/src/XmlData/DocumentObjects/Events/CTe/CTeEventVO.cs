@@ -718,9 +718,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe
         /// Version:4.0
         /// Descricao do Evento:Descrição do Evento                                 
         /// Group:evGTV
-        /// C | 1-1 | maior que 0 | menor que 17 | xs:string
+        /// C | 1-1 | maior que 0 | menor que 18 | xs:string
         /// </summary>        
-        [ValidateInfo(DataType = typeof(string), MinLenght = 1, MaxLenght = 17, TagName = "descEvento", Order = 1, Optional = false)]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 1, MaxLenght = 18, TagName = "descEvento", Order = 1, Optional = false)]
         public string descEvento = "Informações da GTV";
         /// <summary>
         /// 2016/11/03
@@ -811,7 +811,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe
         /// Group:evGTV
         /// N | 1-1 | Tamanho: 1-4 | xs:string
         /// </summary>   
-        [ValidateInfo(DataType = typeof(int), MinLenght = 1, MaxLenght = 1, TagName = "qCarga", Order = 7, Optional = false, MinValue = 1, MaxValue = 4)]
+        [ValidateInfo(DataType = typeof(int), MinLenght = 1, MaxLenght = 4, TagName = "qCarga", Order = 7, Optional = false, MinValue = 1, MaxValue = 9999)]
         public string qCarga;
         /// <summary>
         /// 2016/11/03
@@ -942,7 +942,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe
         /// Group:evGTV
         /// C | 1-1 | Tamanho: 2-60 | xs:string
         /// </summary>
-        [ValidateInfo(DataType = typeof(int), MinLenght = 2, MaxLenght = 60, TagName = "xNome", Order = 5, Optional = false)]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 2, MaxLenght = 60, TagName = "xNome", Order = 5, Optional = false)]
         public string xNome;
     }
     /// <summary>
@@ -993,7 +993,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe
         /// Group:evGTV
         /// C | 1-1 | Tamanho: 2-60 | xs:string
         /// </summary>
-        [ValidateInfo(DataType = typeof(int), MinLenght = 2, MaxLenght = 60, TagName = "xNome", Order = 5, Optional = false, MinValue = 1, MaxValue = 99)]
+        [ValidateInfo(DataType = typeof(string), MinLenght = 2, MaxLenght = 60, TagName = "xNome", Order = 5, Optional = false)]
         public string xNome;
     }
 
@@ -1064,8 +1064,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe
 
 
     /// <summary>
-    /// A failed-delivery event; its versao check names the action "versaoDetEvento" rather than one
-    /// of the VerifyVersaoEventoCTe actions that the other detEvento types use.
+    /// A failed-delivery event; its versao check uses VerifyVersaoEventoCTe400, as the cancellation
+    /// of this event does.
     /// </summary>
     public class DetEventoCTeEvIECTeVO : CTeDetEventoVO
     {
@@ -1085,7 +1085,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.CTe
         /// Fixar em "4.00"
         /// </summary>
         [XmlAttribute("versaoEvento")]
-        [ValidateInfo(DataType = typeof(CustomVerify), MinLenght = 1, MaxLenght = 4, TagName = "versao", UniqueId = "versaoDetEvento", Order = 1, CustomVerifyAction = "versaoDetEvento")]
+        [ValidateInfo(DataType = typeof(CustomVerify), MinLenght = 1, MaxLenght = 4, TagName = "versao", UniqueId = "versaoDetEvento", Order = 1, CustomVerifyAction = "VerifyVersaoEventoCTe400")]
         public string versao;
         /// <summary>
         /// 2016/09/28
