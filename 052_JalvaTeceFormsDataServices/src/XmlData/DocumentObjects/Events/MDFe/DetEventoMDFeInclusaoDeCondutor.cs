@@ -29,6 +29,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.MDFe
 
         [System.Xml.Serialization.XmlElement("evIncCondutorMDFe")]
         public evIncCondutorMDFe evIncCondutorMDFe;
+
+        [System.Xml.Serialization.XmlIgnore]
+        public override string Kind { get { return "ConductorInclusion"; } }
     }
 
     /// <summary>
