@@ -20,8 +20,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.MDFe100
         public string RNTRC = String.Empty;
 
         /// <summary>
-        /// Has no XmlIgnore, so it is written as its own element next to the CIOT list.
+        /// Has XmlIgnore, so it is not written as its own element next to the CIOT list.
         /// </summary>
+        [XmlIgnore]
         public string CIOTComplete = String.Empty;
 
         /// <summary>
