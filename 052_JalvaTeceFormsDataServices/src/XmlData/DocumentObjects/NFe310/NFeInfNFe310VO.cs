@@ -1237,6 +1237,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.DocumentObjects.NFe310
 		public string nRECOPI = string.Empty;
 
 		/// <remarks/>
+		[XmlArrayItem(Type = typeof(NFeDynamicField310VO))]
 		public ArrayList dynamicField = new ArrayList();
 	}
 
