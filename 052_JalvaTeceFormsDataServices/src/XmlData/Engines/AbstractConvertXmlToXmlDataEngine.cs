@@ -234,7 +234,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines
                 pos = fileName.IndexOf("{@", pos + 2);
                 // The closing "@}" is searched from the second marker, so the end of the user
                 // block is skipped.
-                value = fileName.Substring(pos + 2, fileName.IndexOf("@}", pos) - (pos + 2));
+                value = pos < 0 ? "No Name" : fileName.Substring(pos + 2, fileName.IndexOf("@}", pos) - (pos + 2));
             }
             else
             {
@@ -454,7 +454,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines
         {
             // The root must be a CTeSimp element. Any other root leaves the det list null, and the
             // method returns an empty string without the municipality registers.
-            var rootElement = XDocument.Parse(xmlDocument).Root;
+            var rootElement = XDocument.Parse(xmlDocument.RemoveNamespaceFromXml()).Root;
 
             IEnumerable<XElement> infDocumentListSimp = null;
 
@@ -699,7 +699,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines
                 }
                 else
                 {
-                    registerField = string.Format(Maplac, docName, docOrig, unidTransp, infUnidCarga, i);
+                    registerField = string.Format(Maplac, docName, docOrig, infUnidCarga, i);
                 }
                 sb.Append(Environment.NewLine);
                 string registerValue = lacreList[i].ValueOrDefault();
@@ -840,7 +840,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines
                 // string.Format with no arguments returns the template unchanged. These keys have
                 // no placeholders.
                 string attributeName = string.Format(namesDictionaryCte[tagsCTe[i].Key]);
-                string attributeValue = listdet[i].FindChild(tagsCTe[i].Field).ValueOrDefault();
+                string attributeValue = listdet[i].ValueOrDefault();
 
                 // The origin and destination names get their UF appended. The code registers are
                 // written as they are.
@@ -1006,7 +1006,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines
                 }
                 else
                 {
-                    registerField = string.Format(Maplac, docName, docOrig, unidTransp, infUnidCarga, i);
+                    registerField = string.Format(Maplac, docName, docOrig, infUnidCarga, i);
                 }
                 sb.Append(Environment.NewLine);
                 string registerValue = lacreList[i].ValueOrDefault();
