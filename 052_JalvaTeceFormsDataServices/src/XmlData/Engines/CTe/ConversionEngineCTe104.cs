@@ -959,7 +959,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
 
             // The additional data is parsed again as a full document only when these tags appear.
             // Other runs skip that cost.
-            if (this._convert.AddDataXml.Contains("<PrintNumber>") || this._convert.AddDataXml.Contains("<BaseForm>"))
+            if (!string.IsNullOrEmpty(this._convert.AddDataXml) && (this._convert.AddDataXml.Contains("<PrintNumber>") || this._convert.AddDataXml.Contains("<BaseForm>")))
             {
                 XDocument doc = XDocument.Parse(this._convert.AddDataXml);
 
