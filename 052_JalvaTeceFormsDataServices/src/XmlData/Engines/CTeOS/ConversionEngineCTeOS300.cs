@@ -98,7 +98,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             IntegrateAutomaticFields();
             LoadDocuments();
 
-            var formularyCTeOS = _contingency && _convert.ContingencyFormularyCTeOS != null ? _convert.ContingencyFormularyCTeOS : _convert.FormularyCTeOS;
+            var formularyCTeOS = _contingency && _convert.ContingencyFormularyCTeOS?.Id > 0 ? _convert.ContingencyFormularyCTeOS : _convert.FormularyCTeOS;
 
             MountXmlDataGroupAndFormulary(ref buffer, ref formularyCTeOS, _convert.Formulary);
 
@@ -211,6 +211,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                                                 barcodeDocument.Field = xmlReader.ReadElementString("campo");
                                                 barcodeDocument.BarCode = xmlReader.ReadElementString("codigo");
                                                 barcodeDocument.Kind = xmlReader.ReadElementString("tipo");
+                                                xmlReader.MoveToContent();
                                                 nfeDocument.BarCodes.Add(barcodeDocument);
                                             }
                                             else
@@ -782,7 +783,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                 var printNumber = xmlRoot.FindElement("PrintNumber").ValueOrDefault();
                 var baseForm = xmlRoot.FindElement("BaseForm").ValueOrDefault();
                 if (!string.IsNullOrWhiteSpace(printNumber))
-                    _printNumberFromDadosAdic = Convert.ToInt32(printNumber) < 1 ? -1 : Convert.ToInt32(printNumber);
+                    _printNumberFromDadosAdic = int.TryParse(printNumber, out var parsedPrintNumber) && parsedPrintNumber >= 1 ? parsedPrintNumber : -1;
                 if (!string.IsNullOrWhiteSpace(baseForm))
                     _baseForm = baseForm;
                 else
@@ -807,8 +808,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
         }
         private void SetFormularySettings()
         {
-            // The contingency form is used here only when its Id is positive. Execute picks it
-            // whenever it is not null, so the two checks can choose differently.
+            // The contingency form is used here only when its Id is positive. Execute uses the
+            // same check, so both pick the same form.
             var formulary = _contingency && _convert.ContingencyFormularyCTeOS?.Id > 0
                 ? _convert.ContingencyFormularyCTeOS
                 : _convert.FormularyCTeOS;

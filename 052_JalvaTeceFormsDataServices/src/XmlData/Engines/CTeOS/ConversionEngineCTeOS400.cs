@@ -97,7 +97,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             }
             IntegrateAutomaticFields();
             LoadDocuments();
-            var formulary = _contingency && _convert.ContingencyFormularyCTeOS != null ? _convert.ContingencyFormularyCTeOS : _convert.FormularyCTeOS;
+            var formulary = _contingency && _convert.ContingencyFormularyCTeOS?.Id > 0 ? _convert.ContingencyFormularyCTeOS : _convert.FormularyCTeOS;
             MountXmlDataGroupAndFormulary(ref builder, ref formulary, _convert.Formulary);
             var xmlDataFromBuilder = builder.ToString();
 
@@ -179,6 +179,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                                         barcode.Field = xml.ReadElementString("campo");
                                         barcode.BarCode = xml.ReadElementString("codigo");
                                         barcode.Kind = xml.ReadElementString("tipo");
+                                        xml.MoveToContent();
                                         document.BarCodes.Add(barcode);
                                         break;
                                     }
@@ -628,7 +629,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                     string baseForm = doc.FindElement("BaseForm").ValueOrDefault();
                     if (!String.IsNullOrWhiteSpace(printNumberValue))
                     {
-                        _printNumberFromDadosAdic = Convert.ToInt32(printNumberValue);
+                        _printNumberFromDadosAdic = int.TryParse(printNumberValue, out var parsedPrintNumber) ? parsedPrintNumber : -1;
                     }
                     if (!String.IsNullOrWhiteSpace(baseForm))
                     {
