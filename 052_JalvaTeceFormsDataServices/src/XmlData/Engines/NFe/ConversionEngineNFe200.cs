@@ -753,7 +753,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 			}
 			for (var i = 1; i <= range; i++)
 			{
-				CreateFormularyEntry(formulary, ref sb, GetDocumentUser(Path.GetFileName(_convert.FilePath)), GetDocumentTitle(Path.GetFileName(_convert.FilePath)), _contingency, _convert.Printer?.Name, _convert.Printer?.Driver?.Commands);
+				CreateFormularyEntry(formulary, ref sb, GetDocumentUser(Path.GetFileName(_convert.FilePath)), GetDocumentTitle(Path.GetFileName(_convert.FilePath)), _contingency, _convert.Printer?.Name, _convert.Printer?.Driver?.Commands, useNewDuplexConfig, isEvenPage);
 			}
 
 			sb.Append("</XMLHead>");
@@ -1056,8 +1056,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 		}
 
 		/// <summary>
-		/// Contingency is any tpEmis of C, 2 or 5. AddDataXml must not be null here, since Contains
-		/// is called on it.
+		/// Contingency is any tpEmis of C, 2 or 5. A null or empty AddDataXml is skipped.
 		/// </summary>
 		private void LoadGlodalDefinitions()
 		{
@@ -1066,7 +1065,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 
 			// A plain text check avoids a full parse when neither tag is present. A non-numeric
 			// PrintNumber makes Convert.ToInt32 throw.
-			if (_convert.AddDataXml.Contains("<PrintNumber>") || _convert.AddDataXml.Contains("<BaseForm>"))
+			if (!String.IsNullOrEmpty(_convert.AddDataXml) && (_convert.AddDataXml.Contains("<PrintNumber>") || _convert.AddDataXml.Contains("<BaseForm>")))
 			{
 				XDocument xAddData = XDocument.Parse(_convert.AddDataXml);
 				String printNumber = xAddData.FindElement("PrintNumber").ValueOrDefault();
