@@ -163,8 +163,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 									}
 									else if (reader.LocalName.Equals("camposPrimeiraVia"))
 									{
-										// Every field after this marker goes only to the first
-										// installment.
+										// Every field inside this element goes only to the first
+										// installment; its end tag clears the flag.
 										isPrimeiraVia = true;
 										continue;
 									}
@@ -206,6 +206,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 											lstFields.Add(addField);
 										}
 									}
+									else isPrimeiraVia = false;
 
 									break;
 							}

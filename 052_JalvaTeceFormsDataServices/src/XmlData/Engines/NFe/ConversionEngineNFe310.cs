@@ -256,9 +256,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                                         _boleto.Formulario = add.Value;
                                     else if (xmlReader.LocalName != "camposPrimeiraVia")
                                     {
-                                        // After camposPrimeiraVia is opened, every following field
-                                        // goes to the first-installment list, because the flag is
-                                        // never cleared.
+                                        // The fields inside camposPrimeiraVia go to the
+                                        // first-installment list; its end tag clears the flag.
                                         if (firstData)
                                         {
                                             firstAdditionals.Add(add);
@@ -274,6 +273,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                                             ads.Add(add);
                                         }
                                     }
+                                    else
+                                        firstData = false;
                                     break;
                             }
                         }

@@ -206,6 +206,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                   }
                   else if (reader.LocalName == "camposPrimeiraVia")
                   {
+                    camposPrimeiraVia = false;
                     continue;
                   }
                   else if (camposPrimeiraVia)
@@ -450,6 +451,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 
     private void LoadPix()
     {
+      this._pix = null;
+      this._xmlPixFields = string.Empty;
       if (!string.IsNullOrEmpty(_convert.PixXml))
       {
         this._pix = new NFePixVO();
@@ -483,16 +486,18 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 
         int index = 0;
         _currentPage = 0;
-        this.MountFormulariesXmlData(col, allFormularies, index);
+        List<FormularyXmlDataCache> formularyPages = new List<FormularyXmlDataCache>();
+        this.MountFormulariesXmlData(col, formularyPages, index);
 
         // Runtime-chosen formularies (bank slips and other documents) are built elsewhere and are
         // not split here.
         if (!formulary.RuntimeChoiced)
         {
           string infAdic = string.Empty;
-          SplitInfAdic(allFormularies, formulary, ref infAdic);
-          SplitDuplicata(allFormularies, formulary, infAdic);
+          SplitInfAdic(formularyPages, formulary, ref infAdic);
+          SplitDuplicata(formularyPages, formulary, infAdic);
         }
+        allFormularies.AddRange(formularyPages);
         foreach (FormularyXmlDataCache cache in allFormularies)
         {
           // This placeholder is replaced after all pages for the formulary exist, because
