@@ -424,10 +424,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                     foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in fullItem.Additionals)
                     {
                         // The suffix from the first dot onward is stripped, and the stored name is
-                        // overwritten. Generating the same item again would call Substring with -1
-                        // if no dot remains.
+                        // overwritten. A name without a dot, as when the same item is generated
+                        // again, is left as it is.
                         var dotSeparator = additional.Name.IndexOf(".");
-                        additional.Name = additional.Name.Substring(0, dotSeparator);
+                        if (dotSeparator > -1)
+                            additional.Name = additional.Name.Substring(0, dotSeparator);
                         GetRegisterValue(sb, additional.Name, additional.Value, (k - startIndex));
                     }
                 }

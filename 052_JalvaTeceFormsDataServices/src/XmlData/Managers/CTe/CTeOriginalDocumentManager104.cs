@@ -394,10 +394,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                     foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in currentObject.Additionals)
                     {
                         var dotIndex = additional.Name.IndexOf(".");
-                        // Keeps only the part before the first dot; a name without a dot makes
-                        // IndexOf return -1 and Substring throw. The name is changed on the stored
+                        // Keeps only the part before the first dot; a name without a dot is left
+                        // as it is. The name is changed on the stored
                         // object, so a second pass sees the shortened value.
-                        additional.Name = additional.Name.Substring(0, dotIndex);
+                        if (dotIndex > -1)
+                            additional.Name = additional.Name.Substring(0, dotIndex);
 
                         GetRegisterValue(sb, additional.Name, additional.Value, index - startIndex);
                     }

@@ -322,7 +322,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         // Keeps only the part of the name before the first dot. This changes the
                         // stored name, so a later call on the same item finds no dot.
                         var pos = field.Name.IndexOf(".");
-                        field.Name = field.Name.Substring(0, pos);
+                        if (pos > -1)
+                            field.Name = field.Name.Substring(0, pos);
                         this.GetRegisterValue(sb, field.Name, field.Value, (i - this.startIndex));
                     }
                 }

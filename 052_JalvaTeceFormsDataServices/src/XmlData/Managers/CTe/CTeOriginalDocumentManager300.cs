@@ -243,10 +243,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe {
 					}
 					foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in fullItem.Additionals) {
 						// Cuts each additional name at its first "." before writing it. A name
-						// without "." gives an index of -1, and Substring then throws. Because the
-						// name is changed in place, printing the same item again cuts it again.
+						// without "." is left as it is. Because the name is changed in place,
+						// printing the same item again finds it already cut.
 						var indexOfApontador = additional.Name.IndexOf(".");
-						additional.Name = additional.Name.Substring(0, indexOfApontador);
+						if (indexOfApontador > -1)
+							additional.Name = additional.Name.Substring(0, indexOfApontador);
 						GetRegisterValue(sb, additional.Name, additional.Value, i - startIndex);
 					}
 				}

@@ -359,12 +359,12 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
 
                     foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in item.Additionals)
                     {
-                        // Names are cut at the first dot; a name without a dot makes IndexOf
-                        // return -1 and Substring throw.
+                        // Names are cut at the first dot; a name without a dot is left as it is.
                         var pointPosition = additional.Name.IndexOf(".");
-                        // Changes the stored name, so generating the same page a second time would
-                        // cut the already-cut name again.
-                        additional.Name = additional.Name.Substring(0, pointPosition);
+                        // Changes the stored name, so generating the same page a second time finds
+                        // the name already cut.
+                        if (pointPosition > -1)
+                            additional.Name = additional.Name.Substring(0, pointPosition);
 
                         GetRegisterValue(sb, additional.Name, additional.Value, i - startIndex);
                     }

@@ -121,11 +121,12 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS300
 
                     foreach (JalvaTec.eForms.DataServices.XmlData.ValueObjects.Fields.AdditionalField additional in item.Additionals)
                     {
-                        // Cuts each name at the first dot. A name without a dot gives -1 and
-                        // throws. Because the name is overwritten in place, calling this again on
-                        // the same item cuts it further.
+                        // Cuts each name at the first dot. A name without a dot is left as it
+                        // is. Because the name is overwritten in place, calling this again on the
+                        // same item finds it already cut.
                         var fieldIndex = additional.Name.IndexOf(".");
-                        additional.Name = additional.Name.Substring(0, fieldIndex);
+                        if (fieldIndex > -1)
+                            additional.Name = additional.Name.Substring(0, fieldIndex);
                         GetRegisterValue(sb, additional.Name, additional.Value, (i - _startIndex));
                     }
                 }

@@ -117,9 +117,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS400
                     foreach (AdditionalField f in item.Additionals)
                     {
                         // Each additional field name is cut at the first '.', and that changes
-                        // f.Name in place. A name without a dot makes Substring throw.
+                        // f.Name in place. A name without a dot is left as it is.
                         var fieldIndex = f.Name.IndexOf(".");
-                        f.Name = f.Name.Substring(0, fieldIndex);
+                        if (fieldIndex > -1)
+                            f.Name = f.Name.Substring(0, fieldIndex);
                         GetRegisterValue(sb, f.Name, f.Value, runIndex - this._startIndex);
                     }
                 }

@@ -195,7 +195,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeSimp
                     // The part of the name from the first "." onward is dropped before the row
                     // index is written.
                     var index = additional.Name.IndexOf(".");
-                    additional.Name = additional.Name.Substring(0, index);
+                    if (index > -1)
+                        additional.Name = additional.Name.Substring(0, index);
                     GetRegisterValue(sb, additional.Name, additional.Value, (i - startIndex));
                 }
             }
