@@ -121,7 +121,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         if (extValue2.Length > 0)
                         {
                             extValue2 = extValue2.Remove(extValue2.Length - 1);
-                            sb.AppendFormat("<register><attribute>INFCTENORM_INFMODAL_AQUAV_DETCONT_LACRE_NLACRE.{0}</attribute><value>{1}</value></register>", (object)(index1 - this.startIndex), (object)extValue2);
+                            sb.AppendFormat("<register><attribute>INFCTENORM_INFMODAL_AQUAV_DETCONT_LACRE_NLACRE.{0}</attribute><value>{1}</value></register>", (object)(index1 - this.startIndex), (object)System.Security.SecurityElement.Escape(extValue2));
                         }
                     }
                 }

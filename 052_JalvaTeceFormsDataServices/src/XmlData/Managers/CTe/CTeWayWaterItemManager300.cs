@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         if (lacreStr.Length > 0)
                         {
                             lacreStr = lacreStr.Remove(lacreStr.Length - 1);
-                            sb.AppendFormat("<register><attribute>INFCTENORM_INFMODAL_AQUAV_DETCONT_LACRE_NLACRE.{0}</attribute><value>{1}</value></register>", i - startIndex, lacreStr);
+                            sb.AppendFormat("<register><attribute>INFCTENORM_INFMODAL_AQUAV_DETCONT_LACRE_NLACRE.{0}</attribute><value>{1}</value></register>", i - startIndex, System.Security.SecurityElement.Escape(lacreStr));
                         }
                     }
                 }

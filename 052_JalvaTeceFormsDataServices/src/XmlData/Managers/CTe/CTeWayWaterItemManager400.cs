@@ -137,7 +137,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         if (lacres.Length > 0)
                         {
                             lacres = lacres.Remove(lacres.Length - 1);
-                            sb.AppendFormat("<register><attribute>INFCTENORM_INFMODAL_AQUAV_DETCONT_LACRE_NLACRE.{0}</attribute><value>{1}</value></register>", (i - startIndex), lacres);
+                            sb.AppendFormat("<register><attribute>INFCTENORM_INFMODAL_AQUAV_DETCONT_LACRE_NLACRE.{0}</attribute><value>{1}</value></register>", (i - startIndex), System.Security.SecurityElement.Escape(lacres));
                         }
                     }
                 }
