@@ -26,9 +26,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                 try
                 {
 
-                    // Field 4 is read from this footer line, so a line with fewer than five fields
-                    // is recorded as "Falta Campos"; the closing tag is still written.
-                    this.AddOptionalTag("vCargaAverb", fields[vCargaAverb], sb);
+                    // Field 4 is read from this footer line and is optional, so a line with fewer
+                    // than five fields just leaves vCargaAverb out.
+                    this.AddOptionalTag("vCargaAverb", fields, vCargaAverb, sb);
                 }
                 catch (IndexOutOfRangeException e)
                 {

@@ -39,9 +39,12 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                     // proPred is written directly, without the AddTag check, so an empty field
                     // still produces an empty proPred element.
                     sb.Append("<proPred>").Append(fields[proPred]).Append("</proPred>");
-                    // xOutCat is at index 3, so the line needs at least four fields even though
-                    // the element is optional.
-                    this.AddOptionalTag("xOutCat", fields[xOutCat], sb);
+                    // xOutCat is at index 3 and optional, so it is written only when the line
+                    // has that field.
+                    if (fields.Length > xOutCat)
+                    {
+                        this.AddOptionalTag("xOutCat", fields[xOutCat], sb);
+                    }
                 }
                 catch (IndexOutOfRangeException e)
                 {

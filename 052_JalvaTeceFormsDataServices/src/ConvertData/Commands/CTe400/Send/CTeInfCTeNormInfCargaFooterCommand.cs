@@ -19,7 +19,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 				var dataFields = stringReader.ReadLine().Split(Separator);
 				try
 				{
-					AddOptionalTag("vCargaAverb", dataFields[vCargaAverb], sb);
+					AddOptionalTag("vCargaAverb", dataFields, vCargaAverb, sb);
 				}
 				catch (System.IndexOutOfRangeException e)
 				{

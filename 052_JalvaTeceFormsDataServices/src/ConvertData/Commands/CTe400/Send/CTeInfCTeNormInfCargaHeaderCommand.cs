@@ -24,7 +24,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 					// proPred is appended as is, with no required-field check and no escaping,
 					// unlike the AddTag calls.
 					sb.Append("<proPred>").Append(dataFields[proPred]).Append("</proPred>");
-					AddOptionalTag("xOutCat", dataFields[xOutCat], sb);
+					AddOptionalTag("xOutCat", dataFields, xOutCat, sb);
 				}
 				catch (System.IndexOutOfRangeException e)
 				{
