@@ -36,9 +36,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                 {
 
                     this.AddOptionalTag("vCarga", fields[vCarga], sb);
-                    // proPred is written directly, without the AddTag check, so an empty field
-                    // still produces an empty proPred element.
-                    sb.Append("<proPred>").Append(fields[proPred]).Append("</proPred>");
+                    // proPred is required, so it goes through AddTag like the other required
+                    // fields.
+                    this.AddTag("proPred", fields[proPred], sb, AbstractTransformToXmlCTe300.ConhecimentoInfCarga, "<infCarga>");
                     // xOutCat is at index 3 and optional, so it is written only when the line
                     // has that field.
                     if (fields.Length > xOutCat)

@@ -21,9 +21,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 				try
 				{
 					AddOptionalTag("vCarga", dataFields[vCarga], sb);
-					// proPred is appended as is, with no required-field check and no escaping,
-					// unlike the AddTag calls.
-					sb.Append("<proPred>").Append(dataFields[proPred]).Append("</proPred>");
+					// proPred is required, so it goes through AddTag like the other
+					// required fields.
+					AddTag("proPred", dataFields[proPred], sb, ConhecimentoInfCarga, "<infCarga>");
 					AddOptionalTag("xOutCat", dataFields, xOutCat, sb);
 				}
 				catch (System.IndexOutOfRangeException e)
