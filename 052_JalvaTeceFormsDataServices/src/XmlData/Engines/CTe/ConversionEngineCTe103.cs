@@ -259,6 +259,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                                             codigobarra.Field = reader.ReadElementString("campo");
                                             codigobarra.BarCode = reader.ReadElementString("codigo");
                                             codigobarra.Kind = reader.ReadElementString("tipo");
+                                            reader.MoveToContent();
                                             doc.BarCodes.Add(codigobarra);
                                         }
                                         else
@@ -828,9 +829,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             SetFormularySettings();
 
             // PrintNumber is found by a plain text check before the full parse. A non-numeric
-            // value throws in Convert.ToInt32. AddDataXml must not be null here, unlike in
+            // value throws in Convert.ToInt32. A null or empty AddDataXml is skipped, as in
             // LoadAdditionals.
-            if (_convert.AddDataXml.Contains("<PrintNumber>"))
+            if (!String.IsNullOrEmpty(_convert.AddDataXml) && _convert.AddDataXml.Contains("<PrintNumber>"))
             {
                 var printNumber = XDocument.Parse(_convert.AddDataXml).FindElement("PrintNumber").ValueOrDefault();
                 if (!string.IsNullOrWhiteSpace(printNumber))

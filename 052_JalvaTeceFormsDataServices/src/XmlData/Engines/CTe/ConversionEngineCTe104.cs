@@ -307,6 +307,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                                         barCode.Field = xmlReader.ReadElementString("campo");
                                         barCode.BarCode = xmlReader.ReadElementString("codigo");
                                         barCode.Kind = xmlReader.ReadElementString("tipo");
+                                        xmlReader.MoveToContent();
                                         otherDocument.BarCodes.Add(barCode);
                                         continue;
                                     }

@@ -286,6 +286,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                                         bc.Field = reader.ReadElementString("campo");
                                         bc.BarCode = reader.ReadElementString("codigo");
                                         bc.Kind = reader.ReadElementString("tipo");
+                                        reader.MoveToContent();
                                         document.BarCodes.Add(bc);
                                         continue;
                                     }

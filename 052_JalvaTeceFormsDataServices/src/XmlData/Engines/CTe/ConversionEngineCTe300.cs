@@ -587,6 +587,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                                         documentBarCode.Field = reader.ReadElementString("campo");
                                         documentBarCode.BarCode = reader.ReadElementString("codigo");
                                         documentBarCode.Kind = reader.ReadElementString("tipo");
+                                        reader.MoveToContent();
 
                                         currentDocument.BarCodes.Add(documentBarCode);
                                         continue;

@@ -269,6 +269,7 @@ using System.Threading;
                                             barCode.Field = reader.ReadElementString("campo");
                                             barCode.BarCode = reader.ReadElementString("codigo");
                                             barCode.Kind = reader.ReadElementString("tipo");
+                                            reader.MoveToContent();
                                             document.BarCodes.Add(barCode);
                                         }
                                         else

@@ -259,6 +259,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
                                         currNFeBarCode.Field = reader.ReadElementString("campo");
                                         currNFeBarCode.BarCode = reader.ReadElementString("codigo");
                                         currNFeBarCode.Kind = reader.ReadElementString("tipo");
+                                        reader.MoveToContent();
                                         currDocument.BarCodes.Add(currNFeBarCode);
                                     }
                                     else

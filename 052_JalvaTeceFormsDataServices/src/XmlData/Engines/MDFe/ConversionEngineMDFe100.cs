@@ -233,6 +233,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                                             nfeBarCode.Field = xmlTextReader.ReadElementString( "campo" );
                                             nfeBarCode.BarCode = xmlTextReader.ReadElementString( "codigo" );
                                             nfeBarCode.Kind = xmlTextReader.ReadElementString( "tipo" );
+                                            xmlTextReader.MoveToContent();
 
                                             document.BarCodes.Add( nfeBarCode );
                                             continue;

@@ -270,6 +270,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                                         barCode.Field = reader.ReadElementString("campo");
                                         barCode.BarCode = reader.ReadElementString("codigo");
                                         barCode.Kind = reader.ReadElementString("tipo");
+                                        reader.MoveToContent();
                                         document.BarCodes.Add(barCode);
                                         // ReadElementString has already moved the reader past the
                                         // barcode children, so the normal end-element handling is

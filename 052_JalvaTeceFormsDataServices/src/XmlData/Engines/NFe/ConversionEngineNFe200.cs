@@ -146,6 +146,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 										reader.ReadStartElement();
 										cb.Code = reader.ReadElementString("codigo");
 										cb.Formatted = reader.ReadElementString("formatado");
+										reader.MoveToContent();
 										codigoBarras.Add(cb);
 										// continue skips the switch break; the reader is already
 										// past the consumed children.
@@ -158,6 +159,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 										cbc.Name = reader.ReadElementString("campo").ToUpper();
 										cbc.Code = reader.ReadElementString("codigo");
 										cbc.Type = reader.ReadElementString("tipo");
+										reader.MoveToContent();
 										boletoCustom.Add(cbc);
 										continue;
 									}
@@ -333,6 +335,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
 										cb.Field = reader.ReadElementString("campo");
 										cb.BarCode = reader.ReadElementString("codigo");
 										cb.Kind = reader.ReadElementString("tipo");
+										reader.MoveToContent();
 										nfdoc.BarCodes.Add(cb);
 										continue;
 									}

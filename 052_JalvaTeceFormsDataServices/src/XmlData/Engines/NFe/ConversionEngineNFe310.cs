@@ -215,6 +215,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                                         xmlReader.ReadStartElement();
                                         codeBar.Code = xmlReader.ReadElementString("codigo");
                                         codeBar.Formatted = xmlReader.ReadElementString("formatado");
+                                        xmlReader.MoveToContent();
                                         codeBars.Add(codeBar);
                                     }
                                     else if (xmlReader.LocalName.Equals("codigobarra2"))
@@ -224,6 +225,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                                         codeBar.Name = xmlReader.ReadElementString("campo").ToUpper();
                                         codeBar.Code = xmlReader.ReadElementString("codigo");
                                         codeBar.Type = xmlReader.ReadElementString("tipo");
+                                        xmlReader.MoveToContent();
                                         codeBarsCustom.Add(codeBar);
                                     }
                                     else if (xmlReader.LocalName.Equals("camposPrimeiraVia"))
@@ -417,6 +419,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                                         documentoBarCode.Field = xmlReader.ReadElementString("campo").ToUpper();
                                         documentoBarCode.BarCode = xmlReader.ReadElementString("codigo");
                                         documentoBarCode.Kind = xmlReader.ReadElementString("tipo");
+                                        xmlReader.MoveToContent();
                                         document.BarCodes.Add(documentoBarCode);
                                     }
 
@@ -427,6 +430,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                                         documentoBarCode.Field = xmlReader.ReadElementString("campo");
                                         documentoBarCode.BarCode = xmlReader.ReadElementString("codigo");
                                         documentoBarCode.Kind = xmlReader.ReadElementString("tipo");
+                                        xmlReader.MoveToContent();
                                         document.BarCodes.Add(documentoBarCode);
                                     }
                                     else if (xmlReader.LocalName.Equals("codigobarra") && document.DocumentType == DocumentTypeEnum.Boleto)
@@ -444,6 +448,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                                         NFeDocumentoBarCode documentoBarCodeFormat = new NFeDocumentoBarCode();
                                         documentoBarCodeFormat.Field = "CODIGO_BARRA_FORMATADO";
                                         documentoBarCodeFormat.Formatted = xmlReader.ReadElementString("formatado");
+                                        xmlReader.MoveToContent();
                                         document.BarCodes.Add(documentoBarCodeFormat);
                                     }
                                     else

@@ -150,6 +150,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                     reader.ReadStartElement();
                     cBar.Code = reader.ReadElementString("codigo");
                     cBar.Formatted = reader.ReadElementString("formatado");
+                    reader.MoveToContent();
                     barcodes.Add(cBar);
                     continue;
                   }
@@ -160,6 +161,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                     cBar2.Name = reader.ReadElementString("campo").ToUpper();
                     cBar2.Code = reader.ReadElementString("codigo");
                     cBar2.Type = reader.ReadElementString("tipo");
+                    reader.MoveToContent();
                     carrayDatas.Add(cBar2);
                     continue;
                   }
@@ -168,6 +170,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                     QrCode qrCode = new QrCode();
                     reader.ReadStartElement();
                     qrCode.Code = reader.ReadElementString("codigo");
+                    reader.MoveToContent();
                     QrCodes.Add(qrCode);
                     continue;
                   }
@@ -359,6 +362,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                     barCode.Field = reader.ReadElementString("campo").ToUpper();
                     barCode.BarCode = reader.ReadElementString("codigo");
                     barCode.Kind = reader.ReadElementString("tipo");
+                    reader.MoveToContent();
                     nfeDocumentOrBoleto.BarCodes.Add(barCode);
                   }
 
@@ -369,6 +373,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                     barCode.Field = reader.ReadElementString("campo");
                     barCode.BarCode = reader.ReadElementString("codigo");
                     barCode.Kind = reader.ReadElementString("tipo");
+                    reader.MoveToContent();
                     nfeDocumentOrBoleto.BarCodes.Add(barCode);
                     continue;
                   }
@@ -384,6 +389,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                     barCode = new NFeDocumentoBarCode();
                     barCode.Field = "CODIGO_BARRA_FORMATADO";
                     barCode.Formatted = reader.ReadElementString("formatado");
+                    reader.MoveToContent();
                     nfeDocumentOrBoleto.BarCodes.Add(barCode);
                     continue;
                   }
@@ -392,6 +398,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.NFe
                     NFeDocumentoBarCode barCode;
                     reader.ReadStartElement();
                     string QrCodeTag = reader.ReadElementString("codigo");
+                    reader.MoveToContent();
 
                     barCode = new NFeDocumentoBarCode();
                     barCode.Field = "QRCODE";
