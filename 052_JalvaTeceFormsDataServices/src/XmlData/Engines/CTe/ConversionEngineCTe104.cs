@@ -191,7 +191,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
 
             // The contingency form is used only when tpEmis is "5" and a contingency form is
             // configured.
-            MountXmlDataGroupAndFormulary(sb, _contingency && this._convert.ContingencyFormularyCTe != null ? this._convert.ContingencyFormularyCTe : this._convert.FormularyCTe, this._convert.Formulary);
+            MountXmlDataGroupAndFormulary(sb, _contingency && this._convert.ContingencyFormularyCTe?.Id > 0 ? this._convert.ContingencyFormularyCTe : this._convert.FormularyCTe, this._convert.Formulary);
             this._convert.XmlData = VerifyCpnjCpf(sb.ToString());
             // This clears the base form so a later run does not rename forms with this document's
             // value. LoadGlodalDefinitions sets it again only when the additional data has

@@ -170,7 +170,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             LoadDocuments();
             // The contingency form is used only when contingency applies and one is configured;
             // otherwise the regular form is used.
-            FormularyCTe formCTe = _contingency && _convert.ContingencyFormularyCTe != null ? _convert.ContingencyFormularyCTe : _convert.FormularyCTe;
+            FormularyCTe formCTe = _contingency && _convert.ContingencyFormularyCTe?.Id > 0 ? _convert.ContingencyFormularyCTe : _convert.FormularyCTe;
             MountXmlDataGroupAndFormulary(ref sb, ref formCTe, _convert.Formulary);
 
             var xmlData = sb.ToString();

@@ -442,7 +442,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             LoadDocuments();
 
             //monta o xmldata com o fomulario
-            FormularyCTe formulary = (_contingency && _convert.ContingencyFormularyCTe != null) ? _convert.ContingencyFormularyCTe : _convert.FormularyCTe;
+            FormularyCTe formulary = (_contingency && _convert.ContingencyFormularyCTe?.Id > 0) ? _convert.ContingencyFormularyCTe : _convert.FormularyCTe;
             // LoadDocuments must run before this call, because MountXmlDataGroupAndFormulary
             // renders _otherDocuments and then clears it.
             MountXmlDataGroupAndFormulary(ref sbXMLData, ref formulary, _convert.Formulary);

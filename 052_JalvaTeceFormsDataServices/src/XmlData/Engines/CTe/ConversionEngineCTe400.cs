@@ -147,9 +147,9 @@ using System.Threading;
             IntegrateAutomaticFields();
             LoadDocuments();
 
-            // The contingency formulary is used only when it is set; otherwise the normal
-            // formulary is used even in contingency.
-            var formulary = _contingency && _convert.ContingencyFormularyCTe != null
+            // The contingency formulary is used only when it is configured (Id above zero);
+            // otherwise the normal formulary is used even in contingency.
+            var formulary = _contingency && _convert.ContingencyFormularyCTe?.Id > 0
                 ? _convert.ContingencyFormularyCTe
                 : _convert.FormularyCTe;
 
@@ -1076,8 +1076,8 @@ using System.Threading;
         }
 
         /// <summary>
-        /// The contingency formulary is used here only when its Id is positive, which is a
-        /// different test from the one in Execute. Road and plane layouts start from the standard
+        /// The contingency formulary is used here only when its Id is positive, the same test as
+        /// the one in Execute. Road and plane layouts start from the standard
         /// modal settings, and each sub-layout overrides only the pages it defines. Its first-page
         /// limits are always taken, even when its first-page name is empty.
         /// </summary>

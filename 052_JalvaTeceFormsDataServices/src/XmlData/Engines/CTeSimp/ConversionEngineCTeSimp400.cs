@@ -147,10 +147,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
             }
             IntegrateAutomaticFields();
             LoadDocuments();
-            // This uses the contingency form whenever it is not null, while SetFormularySettings
-            // also requires Id > 0. The page names and item limits can therefore come from a
-            // different form than the one passed on here.
-            FormularyCTe formulary = (_contingency == true && _convert.ContingencyFormularyCTe != null) ? _convert.ContingencyFormularyCTe : _convert.FormularyCTe;
+            // This uses the contingency form only when its Id is above zero, as
+            // SetFormularySettings does, so the page names and item limits come from the same
+            // form as the one passed on here.
+            FormularyCTe formulary = (_contingency == true && _convert.ContingencyFormularyCTe?.Id > 0) ? _convert.ContingencyFormularyCTe : _convert.FormularyCTe;
 
             MountXmlDataGroupAndFormulary(ref sb, ref formulary, _convert.Formulary);
             string xmlDataResultado = sb.ToString();

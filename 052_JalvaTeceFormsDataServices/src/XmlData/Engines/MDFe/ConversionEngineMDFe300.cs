@@ -148,7 +148,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
             LoadDocuments();
 
             this.MountXmlDataGroupAndFormulary(sb, 
-                this._contingency && this._convert.ContingencyFormularyMDFe != null
+                this._contingency && this._convert.ContingencyFormularyMDFe?.Id > 0
                 ? this._convert.ContingencyFormularyMDFe
                 : this._convert.FormularyMDFe);           
 
@@ -918,8 +918,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
 
         private void SetFormularySettings()
         {
-            // The contingency formulary is used for layout settings only if it has a positive Id.
-            // Execute checks only that it is not null.
+            // The contingency formulary is used for layout settings only if it has a positive Id,
+            // as in Execute.
             FormularyMDFe formulary = this._contingency && this._convert.ContingencyFormularyMDFe != null && this._convert.ContingencyFormularyMDFe.Id > 0 ? this._convert.ContingencyFormularyMDFe : this._convert.FormularyMDFe;
 
             switch (this._modalType)
