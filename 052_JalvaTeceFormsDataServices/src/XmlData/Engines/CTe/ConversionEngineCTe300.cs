@@ -888,7 +888,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                 {
                     if (element.FindChild("attribute").Value == "COMPL_XOBS")
                     {
-                        strComplxObs = element.FindChild("value").Value;
+                        string rawXmlData = allFormularies[0].XmlData.ToString();
+                        int rawStart = rawXmlData.IndexOf("<value>", rawXmlData.IndexOf("<attribute>COMPL_XOBS</attribute>")) + 7;
+                        strComplxObs = rawXmlData.Substring(rawStart, rawXmlData.IndexOf("</value>", rawStart) - rawStart);
                         break;
                     }
                 }
@@ -910,7 +912,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                 else
                 {
                     //Pega o campo vindo na tag cpl, ou seja, o campo XOBS
-                    string[] campoXObsOriginalSplited = strComplxObs.Split(' ');
+                    string[] campoXObsOriginalSplited = strComplxObs.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     string campoXObs = "";
                     List<string> splitedFakeXObs = new List<string>();
 

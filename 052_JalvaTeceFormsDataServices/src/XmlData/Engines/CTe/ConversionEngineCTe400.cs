@@ -511,13 +511,12 @@ using System.Threading;
                 }
                 else
                 {
-                    var words = xObsString.Split(' ');
+                    // Repeated spaces give no empty words, so they do not break a chunk early.
+                    var words = xObsString.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     string aux = "";
                     List<string> textArray = new List<string>();
                     foreach (var w in words)
                     {
-                        // Empty words from repeated spaces are never appended to a chunk; they end
-                        // the current chunk and start a new one holding only a space.
                         if (!string.IsNullOrEmpty(w) && aux.Length + w.Length <= _convert.InfCteComplxObsPrintBreaker)
                         {
                             aux = aux + w + " ";

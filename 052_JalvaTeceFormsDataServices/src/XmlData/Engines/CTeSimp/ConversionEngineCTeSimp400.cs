@@ -497,9 +497,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
                     // Words are packed greedily, and each piece keeps a trailing space. Example
                     // with limit 10 and text "aaa bbbb cc dddddd": this gives "aaa bbbb " and "cc
                     // dddddd ", because adding "cc" would make 9 + 2 = 11 characters. A single
-                    // word longer than the limit becomes its own piece. Empty words from repeated
-                    // spaces start a new piece.
-                    string[] obsArray = cteObs.Split(' ');
+                    // word longer than the limit becomes its own piece. Repeated spaces give no
+                    // empty words, so they do not start a new piece.
+                    string[] obsArray = cteObs.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     string element = "";
                     List<string> obsList = new List<string>();
                     foreach (string value in obsArray)
