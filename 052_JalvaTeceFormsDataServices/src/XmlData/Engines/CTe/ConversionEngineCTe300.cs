@@ -944,7 +944,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                     //Cria folhas novas caso o tamanho do COMPL_XOBS seja maior que a quantidade de caractere escolhida
                     for (int i = 0; i <= splitedFakeXObs.Count; i++)
                     {
-                        if (i > allFormularies.Count)
+                        if (i > allFormularies.Count && !string.IsNullOrEmpty(_formularyNameSecondPage))
                         {
                             MountFormulariesXmlData(ref formulary, allFormularies);
                         }
@@ -1716,6 +1716,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                             break;
 
                         case ModalTypeEnum.PlaneRoad:
+                            _formularyNameFirstPage = formulary.PlaneRoadModal.FileNameFirstPage ?? string.Empty;
+                            _formularyNameSecondPage = formulary.PlaneRoadModal.FileNameSecondPage;
+                            _maxItemsInSecondPage = formulary.PlaneRoadModal.DocOriginNumberItemsSecondPage;
+                            _maxItemsInSecondPageDuplex = formulary.PlaneRoadModal.DocOriginNumberItemsSecondPageDuplex;
                             switch (_planeModality)
                             {
                                 case PlaneModalityEnum.Air:

@@ -541,7 +541,7 @@ using System.Threading;
                     // " and then "bbbbbbbbbbbbbbbb cc ".
                     for (int i = 0; i <= textArray.Count; i++)
                     {
-                        if (i > allFormularies.Count)
+                        if (i > allFormularies.Count && !string.IsNullOrEmpty(_formularyNameSecondPage))
                         {
                             MountFormulariesXmlData(ref formulary, allFormularies);
                         }
@@ -1188,6 +1188,10 @@ using System.Threading;
                             }
                             break;
                         case ModalTypeEnum.PlaneRoad:
+                            _formularyNameFirstPage = formulary.PlaneRoadModal.FileNameFirstPage ?? string.Empty;
+                            _formularyNameSecondPage = formulary.PlaneRoadModal.FileNameSecondPage;
+                            _maxItemsInSecondPage = formulary.PlaneRoadModal.DocOriginNumberItemsSecondPage;
+                            _maxItemsInSecondPageDuplex = formulary.PlaneRoadModal.DocOriginNumberItemsSecondPageDuplex;
                             switch (_planeModality)
                             {
                                 case PlaneModalityEnum.Air:

@@ -527,7 +527,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
                     // and so the filled page total.
                     for (int i = 0; i <= obsList.Count; i++)
                     {
-                        if (i > allFormularies.Count)
+                        if (i > allFormularies.Count && !string.IsNullOrEmpty(_formularyNameSecondPage))
                         {
                             MountFormulariesXmlData(ref formulary, allFormularies);
                         }
@@ -1077,6 +1077,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
                             }
                             break;
                         case ModalTypeEnum.PlaneRoad:
+                            _formularyNameFirstPage = formulary.PlaneRoadModal.FileNameFirstPage ?? string.Empty;
+                            _formularyNameSecondPage = formulary.PlaneRoadModal.FileNameSecondPage;
+                            _maxItemsInSecondPage = formulary.PlaneRoadModal.DocOriginNumberItemsSecondPage;
+                            _maxItemsInSecondPageDuplex = formulary.PlaneRoadModal.DocOriginNumberItemsSecondPageDuplex;
                             switch (_planeModality)
                             {
                                 case PlaneModalityEnum.Air:
