@@ -1240,9 +1240,7 @@ using System.Threading;
                                     _maxDangerousProductsInFirstPage = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPage;
                                     _maxDangerousProductsInFirstPageDuplex = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex;
                                     _maxDangerousProductsInSecondPage = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPage;
-                                    // The second-page duplex limit is read from the
-                                    // FirstPageDuplex property.
-                                    _maxDangerousProductsInSecondPageDuplex = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex;
+                                    _maxDangerousProductsInSecondPageDuplex = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex;
                                     break;
                             }
                             break;

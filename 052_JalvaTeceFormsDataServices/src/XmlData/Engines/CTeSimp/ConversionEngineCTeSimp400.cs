@@ -1129,7 +1129,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
                                     _maxDangerousProductsInFirstPageDuplex = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex;
 
                                     _maxDangerousProductsInSecondPage = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPage;
-                                    _maxDangerousProductsInSecondPageDuplex = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsFirstPageDuplex;
+                                    _maxDangerousProductsInSecondPageDuplex = formulary.PlaneRoadModal.DangerousBurden.DangerousProductsNumberItemsSecondPageDuplex;
                                     break;
                             }
                             break;
