@@ -155,8 +155,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
         }
 
         /// <summary>
-        /// Runs on the final XML text as a string, after every formulary is built, so CPF and CNPJ
-        /// registers can be pruned across all pages and copies at once.
+        /// Runs on the final XML text as a string, after every formulary is built; each page
+        /// (up to its XMLBody end) is pruned of CPF and CNPJ registers on its own.
         /// </summary>
         private string VerifyCpnjCpf(string xml)
         {
@@ -166,6 +166,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             nos.Add("RECEB_CNPJ");
             nos.Add("DEST_CNPJ");
 
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (var no in nos)
             {
                 int pos = xml.IndexOf(no);
@@ -209,7 +213,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                 }
             }
 
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         /// <summary>

@@ -214,6 +214,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             parentRegister.Add("RECEB_CNPJ");
             parentRegister.Add("DEST_CNPJ");
 
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (var register in parentRegister)
             {
                 Int32 index = xml.IndexOf(register);
@@ -226,8 +230,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                     
                     if (!String.IsNullOrEmpty(xml.Substring(valueBeginIndex, valueEndIndex - valueBeginIndex)))
                     {
-                        // The search runs over the whole text, so only the first CPF register for
-                        // this party is removed.
+                        // The search runs over the page, so only the first CPF register for this
+                        // party on the page is removed.
                         valueBeginIndex = xml.IndexOf("<register><attribute>" + register.Replace("CNPJ", "CPF") + "</attribute>");
                         if (valueBeginIndex != -1)
                         {
@@ -252,7 +256,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                     }
                 }
             }
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         /// <summary>

@@ -201,6 +201,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             listOfTags.Add("EXPED_CNPJ");
             listOfTags.Add("RECEB_CNPJ");
             listOfTags.Add("DEST_CNPJ");
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (String strCnpj in listOfTags)
             {
                 int iPosition = xml.IndexOf(strCnpj);
@@ -240,7 +244,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
 
                 }
             }
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         /// <summary>

@@ -480,10 +480,14 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             list.Add("EXPED_CNPJ");
             list.Add("RECEB_CNPJ");
             list.Add("DEST_CNPJ");
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (var cpnjCpf in list)
             {
-                // Only the first occurrence of each attribute name is checked. A match at index 0
-                // is ignored.
+                // Only the first occurrence of each attribute name on the page is checked. A
+                // match at index 0 is ignored.
                 int startRegister = xml.IndexOf(cpnjCpf);
                 if (startRegister > 0)
                 {
@@ -529,7 +533,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                     }
                 }
             }
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         /// <summary>

@@ -187,13 +187,17 @@ using System.Threading;
             parametros.Add("DEST_CNPJ");
             parametros.Add("TOMADOR_CNPJ");
 
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (var parametro in parametros)
             {
                 int indexCpnjStart = xml.IndexOf(parametro);
                 if (indexCpnjStart > 0)
                 {
-                    // The search starts at the first occurrence of the tag name anywhere in the
-                    // string, so the value read belongs to the first register that follows it.
+                    // The search starts at the first occurrence of the tag name in the page, so
+                    // the value read belongs to the first register that follows it.
                     var indexPreencheu = xml.IndexOf("<value>", indexCpnjStart) + "<value>".Length;
                     var indexPreencheuEnd = xml.IndexOf("</value>", indexCpnjStart);
 
@@ -221,7 +225,10 @@ using System.Threading;
                 }
             }
 
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         /// <summary>

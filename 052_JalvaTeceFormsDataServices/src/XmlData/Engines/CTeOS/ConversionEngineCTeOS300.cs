@@ -122,6 +122,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             prefixes.Add("RECEB_CNPJ");
             prefixes.Add("DEST_CNPJ");
 
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (var prefix in prefixes)
             {
                 var cpnjIndex = xml.IndexOf(prefix);
@@ -162,7 +166,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                 }
             }
 
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         private void LoadDocuments()

@@ -114,6 +114,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             tags.Add("RECEB_CNPJ");
             tags.Add("DEST_CNPJ");
 
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (string tag in tags)
             {
                 var cnpjIndex = xml.IndexOf(tag);
@@ -143,7 +147,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                     }
                 }
             }
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         private void LoadDocuments()

@@ -172,6 +172,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
         {
             List<string> possibleEmptyCnpj = new List<string>();
             possibleEmptyCnpj.Add("TOMADOR_CNPJ"); /* Adicionar mais CNPJ neste array */
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (string sReplace in possibleEmptyCnpj)
             {
                 int iStart = xml.IndexOf(sReplace);
@@ -208,7 +212,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
                     }
                 }
             }
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
         /// <summary>
         /// Expected shape: a root element, then one depth-1 element per companion document. Inside

@@ -139,8 +139,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
 
         /// <summary>
         /// For each CNPJ field that has a value, drops the matching CPF register and the second
-        /// CPFCNPJ register. The first CPFCNPJ register is kept. Matching is by the first
-        /// occurrence of the name anywhere in the text.
+        /// CPFCNPJ register. The first CPFCNPJ register is kept. Each page is checked on its own,
+        /// and matching is by the first occurrence of the name within that page.
         /// </summary>
         private string VerifyCpnjCpf( string xml )
         {
@@ -151,6 +151,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
             cpfCnpjFieldsToReplace.Add( "DEST_CNPJ" );
             cpfCnpjFieldsToReplace.Add( "AUTXML_CNPJ" );
 
+            var pages = xml.Split( new[] { XMLBodyEnd }, StringSplitOptions.None );
+            for ( var pageIndex = 0; pageIndex < pages.Length; pageIndex++ )
+            {
+            xml = pages[pageIndex];
             foreach ( var fieldToVerify in cpfCnpjFieldsToReplace )
             {
                 var indexOfCpfCNPJRemenetente = xml.IndexOf( fieldToVerify );
@@ -190,8 +194,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                     
                 }
             }
+            pages[pageIndex] = xml;
+            }
 
-            return xml;
+            return string.Join( XMLBodyEnd, pages );
         }
 
         private void LoadDocuments()

@@ -188,6 +188,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
             list.Add("DEST_CNPJ");
             list.Add("AUTXML_CNPJ");
 
+            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
+            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
+            {
+            xml = pages[pageIndex];
             foreach (string search in list)
             {
                 int position = xml.IndexOf(search);
@@ -227,7 +231,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                 }
             }
 
-            return xml;
+            pages[pageIndex] = xml;
+            }
+
+            return string.Join(XMLBodyEnd, pages);
         }
 
         /// <summary>
