@@ -150,6 +150,18 @@ namespace TORRELIO.Tests
             Assert.False(string.IsNullOrEmpty(porCnpj.Value<string>("certificadoCriptografado")));
         }
 
+        [Fact]
+        public async Task BuscarPorCnpjRaiz_RaizComLetraMinuscula_NaoTrazOCertificadoDeOutraEmpresa()
+        {
+            // In base 43 a lowercase "a" (49) is 43 + 6, so read as is "1122233a" is the root 11222346.
+            const string outra = "11222346000150";
+            var resposta = await _api.SalvarAsync(_api.CriarPfx(outra, "senha123", 20), "senha123", outra);
+            Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
+
+            await GetAsync("/api/Certificado/BuscarCertificadoPorCnpjRaizAsync?cnpjRaizEmpresa=11222346");
+            await GetAsync("/api/Certificado/BuscarCertificadoPorCnpjRaizAsync?cnpjRaizEmpresa=1122233a", HttpStatusCode.NotFound);
+        }
+
         [Fact] // A5
         public async Task A5_BuscarExpirando_TrazOCertificadoNaJanelaDe30DiasENaoNaDe1Dia()
         {
