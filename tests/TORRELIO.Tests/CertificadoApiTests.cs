@@ -173,6 +173,17 @@ namespace TORRELIO.Tests
             Assert.DoesNotContain(em1["certificadosExpirando"], c => c["empresasVinculadas"].Values<string>().Contains(CnpjMatriz));
         }
 
+        [Fact]
+        public async Task BuscarExpirando_CertificadoQueVenceHoje_EstaNaJanelaDe1Dia()
+        {
+            const string cnpj = "11222347000103";
+            var resposta = await _api.SalvarAsync(CertificadoSdkTeste.Pfx(CertificadoSdkTeste.Criar(cnpj, 0, 5), "senha123"), "senha123", cnpj);
+            Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
+
+            var em1 = await GetAsync("/api/Certificado/BuscarCertificadoExpirandoAsync?filtroExpirar=D1&incluirExpirados=false");
+            Assert.Contains(em1["certificadosExpirando"], c => c["empresasVinculadas"].Values<string>().Contains(cnpj));
+        }
+
         [Fact] // A6
         public async Task A6_BuscarCredenciaisHsm_LeDoCofreDeCredenciais()
         {

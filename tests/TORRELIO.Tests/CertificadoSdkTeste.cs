@@ -12,7 +12,7 @@ namespace TORRELIO.Tests
     /// </summary>
     internal static class CertificadoSdkTeste
     {
-        public static X509Certificate2 Criar(string cnpj, int diasValidade = 365)
+        public static X509Certificate2 Criar(string cnpj, int diasValidade = 365, int minutosValidade = 0)
         {
             using var rsa = RSA.Create(2048);
             var requisicao = new CertificateRequest($"CN=EMPRESA TESTE:{cnpj}", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -28,7 +28,7 @@ namespace TORRELIO.Tests
             asn.PopSequence();
             requisicao.CertificateExtensions.Add(new X509Extension("2.5.29.17", asn.Encode(), false));
 
-            using var certificado = requisicao.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(diasValidade));
+            using var certificado = requisicao.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(diasValidade).AddMinutes(minutosValidade));
             return new X509Certificate2(certificado.Export(X509ContentType.Pkcs12, "senha"), "senha", X509KeyStorageFlags.Exportable);
         }
 
