@@ -132,6 +132,21 @@ namespace JalvaTec.Tests
             Assert.Equal("01", infNFe.Element(nfe + "pag").Element(nfe + "detPag").Element(nfe + "tPag").Value);
         }
 
+        // The B2B file name record (10101) sits between the typed B2B and its file type (10110); FileType goes on B2B.
+        [Fact]
+        public void NFe400_B2B_file_type_goes_on_the_typed_B2B_element()
+        {
+            var engine = Engine(NFe400Txt + "\n10000\n10100;NFe;<x>1</x>\n10101;nota.xml\n10110;PDF");
+
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+
+            Assert.Empty(engine.ListError);
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            var b2b = xml.Descendants(nfe + "B2B").Single();
+            Assert.Equal("PDF", (string)b2b.Attribute("FileType"));
+            Assert.Equal("NFe", (string)b2b.Attribute("Type"));
+        }
+
         [Fact]
         public void NFe400_verification_passes_a_well_formed_txt()
         {
