@@ -367,6 +367,19 @@ namespace JalvaTec.Tests
             Assert.Contains(verify.ErrorList, e => e.IdGroup == "0000" && e.NumberLine == 2);
         }
 
+        // A child record (4110) or a B2B file name (10101) may be followed by what it allows next: 2000, 10000, 11000.
+        [Fact]
+        public void NFe_event_verification_accepts_the_records_a_child_record_allows_next()
+        {
+            var verify = new VerifyNFeEvent();
+            verify.Lines = new[] { "0000;1.00", "1000;1", "2000;1", "2100;1", "4100;1", "4110;1", "2000;1", "2100;1", "4100;1", "4110;1",
+                "10000", "10100;1", "2000;1", "2100;1", "3100;1", "10000", "10100;1", "10101;1", "11000;1" };
+
+            verify.Validate();
+
+            Assert.Empty(verify.ErrorList);
+        }
+
         [Fact]
         public void Emission_dates_are_moved_to_the_state_time_zone()
         {
