@@ -315,6 +315,19 @@ namespace JalvaTec.Tests
             Assert.Contains("xJust", errors);
         }
 
+        // A payment group ending in its PIX record (34150) may be followed by the next payment (34100).
+        [Fact]
+        public void MDFe300_event_verification_accepts_a_payment_after_a_pix_record()
+        {
+            var verify = new JalvaTec.eForms.DataServices.ConvertData.Commands.MDFe300.Events.VerifyMDFeEvent();
+            verify.Lines = new[] { "00000;3.00;1", "10000;1", "20000;3.00", "21000;1", "34000;1", "34100;1", "34110;1", "34150;1",
+                "34100;1", "34110;1", "34130;1" };
+
+            verify.Validate();
+
+            Assert.Empty(verify.ErrorList);
+        }
+
         // D4 on the MDFe document schema: the MDFe the engine converts from the TXT passes mdfe_v3.00.xsd and then its rodo
         // block the road modal schema, the two stages of MDFeSendProcessor.ValidateSchemaXML; a bad key in the Id and a
         // missing tot group fail the document schema.
