@@ -185,6 +185,19 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void NFe400_verification_accepts_items_closing_with_the_simples_nacional_IBS_CBS_group()
+        {
+            // gTribSN (3520..3522) may be followed by impostoDevol (3500), the next item (3000) or the totals (4000).
+            string item = NFe400Txt.Substring(NFe400Txt.IndexOf("3000;"), NFe400Txt.IndexOf("4000;") - NFe400Txt.IndexOf("3000;"));
+            string snItem = item + "3466;000;000001\n3520\n3521;1.00;1.00\n3522;0.90;0.90\n";
+            var engine = Engine(NFe400Txt.Replace(item, snItem + snItem + "3500;100.00\n3501;0.00\n" + snItem));
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Empty(engine.ListError);
+        }
+
+        [Fact]
         public void NFe400_xml_is_converted_back_to_the_txt_layout()
         {
             var xml = Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send);
