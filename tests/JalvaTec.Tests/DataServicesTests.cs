@@ -510,6 +510,18 @@ namespace JalvaTec.Tests
             System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
 
         [Fact]
+        public void CTeSimp400_verification_accepts_the_technical_contact_after_the_xml_readers()
+        {
+            // infRespTec (24000) follows the autXML records (23000), the order the command chain reads them in.
+            var engine = Setup(new TransformToXmlEngineCTeSimp400(),
+                CTeSimp400Txt + "\n23000;98765432000198\n24000;12345678000195;FULANO;fulano@teste.com;1133334444;;");
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Empty(engine.ListError);
+        }
+
+        [Fact]
         public void CTeSimp400_txt_is_converted_to_the_CTeSimp_xml_and_verified()
         {
             AbstractTransformToXmlEngine Simp(string txt) => Setup(new TransformToXmlEngineCTeSimp400(), txt);
