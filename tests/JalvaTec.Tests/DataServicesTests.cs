@@ -148,6 +148,14 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void Special_character_removal_keeps_an_event_description_inside_a_CDATA_block()
+        {
+            var txt = "5000;9\n6000;<![CDATA[Imobilização de Item]]>;Observação".RemoveSpecialCaracters();
+
+            Assert.Contains("<![CDATA[Imobilização de Item]]>;Observacao", txt);
+        }
+
+        [Fact]
         public void NFe400_verification_passes_a_well_formed_txt()
         {
             var engine = Engine(NFe400Txt);
