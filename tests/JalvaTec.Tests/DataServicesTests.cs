@@ -178,6 +178,17 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void NFe400_verification_reports_a_bad_ICMS90_operation_value()
+        {
+            var txt = NFe400Txt.Replace("3100;0;00;3;100.00;18.00;18.00;;", "3126;0;90\n3127;3;100.00;;18.00;18.00;;;;;100.0;100.0000;18.00;;;");
+            var engine = Engine(txt);
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.IdGroup == "3127" && e.Tag == "vICMSOp");
+        }
+
+        [Fact]
         public void NFe400_verification_reports_records_out_of_order()
         {
             var lines = NFe400Txt.Split('\n').ToList();
