@@ -93,6 +93,22 @@ namespace JalvaTec.Tests
             Assert.Empty(verify.ListError);
         }
 
+        private static AbstractTransformToXmlEngine VerifyCTeOS(string version, string txt)
+        {
+            var engine = version == "4.00"
+                ? Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS400(), txt.Replace("4.00", version))
+                : Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS300(), txt.Replace("4.00", version));
+            engine.VerifyText(TransformEngineEnum.NFeEnvAssinar);
+            return engine;
+        }
+
+        // infPercurso (11110) repeats, up to 25 route states.
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.00")]
+        public void CTeOS_verification_passes_several_route_states(string version) =>
+            Assert.Empty(VerifyCTeOS(version, CTeOS400Txt.Replace("\n12000;", "\n11110;MG\n11110;RJ\n12000;")).ListError);
+
         [Theory]
         [InlineData("4.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS400)]
         [InlineData("3.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS300)]
