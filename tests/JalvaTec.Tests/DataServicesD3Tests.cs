@@ -109,6 +109,13 @@ namespace JalvaTec.Tests
         public void CTeOS_verification_passes_several_route_states(string version) =>
             Assert.Empty(VerifyCTeOS(version, CTeOS400Txt.Replace("\n12000;", "\n11110;MG\n11110;RJ\n12000;")).ListError);
 
+        // A document ending in infCteSub's tomaICMS reference (22000/22200) may end the file, as it may end a document before a 10000.
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.00")]
+        public void CTeOS_verification_passes_a_file_ending_in_infCteSub(string version) =>
+            Assert.Empty(VerifyCTeOS(version, CTeOS400Txt + "\n22000;35240112345678000195670010000000011000000019\n22200;35240112345678000195550010000000011000000019").ListError);
+
         [Theory]
         [InlineData("4.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS400)]
         [InlineData("3.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS300)]
