@@ -302,6 +302,22 @@ namespace JalvaTec.Tests
             Assert.Equal("12345678", infCte.Descendants(cte + "rodo").Single().Element(cte + "RNTRC").Value);
         }
 
+        // The ePrint server address (50280) may follow "do not print" (50270), as 50270 allows.
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.00")]
+        public void CTe_verification_passes_the_ePrint_address_after_do_not_print(string version)
+        {
+            var txt = CTe400Txt.Replace("4.00", version) + "\n50000\n50270;1\n50280;http://127.0.0.1:8080";
+            var verify = Setup(version == "4.00"
+                ? new TransformToXmlEngineCTe400()
+                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+
+            verify.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Empty(verify.ListError);
+        }
+
         [Fact]
         public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
         {
