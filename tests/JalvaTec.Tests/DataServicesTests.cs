@@ -318,6 +318,21 @@ namespace JalvaTec.Tests
             Assert.Empty(verify.ListError);
         }
 
+        // An 11120 toma4 record without its optional email (field 7) converts with toma4 closed and no error.
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.00")]
+        public void CTe_toma4_without_the_optional_email_is_converted_and_closed(string version)
+        {
+            var txt = CTe400Txt.Replace("4.00", version).Replace("11110;0\n", "11120;4;98765432000198;ISENTO;TOMADOR TESTE SA;;\n" +
+                "11121;RUA B;200;;JARDIM;3550308;SAO PAULO;01002000;SP;1058;BRASIL\n");
+            var engine = Setup(version == "4.00" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(engine.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            Assert.Equal("TOMADOR TESTE SA", xml.Descendants(cte + "toma4").Single().Element(cte + "xNome").Value);
+        }
+
         [Fact]
         public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
         {
