@@ -333,6 +333,20 @@ namespace JalvaTec.Tests
             Assert.Equal("TOMADOR TESTE SA", xml.Descendants(cte + "toma4").Single().Element(cte + "xNome").Value);
         }
 
+        // A 15100 record without its optional xOutCat and vCargaAverb converts to a closed infCarga and no error.
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("3.00")]
+        public void CTe_infCarga_without_the_optional_trailing_fields_is_converted(string version)
+        {
+            var txt = CTe400Txt.Replace("4.00", version).Replace("15100;5000.00;PRODUTOS DIVERSOS;;", "15100;5000.00;PRODUTOS DIVERSOS");
+            var engine = Setup(version == "4.00" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
+            Assert.Empty(engine.ListError);
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            Assert.Equal("PRODUTOS DIVERSOS", xml.Descendants(cte + "infCarga").Single().Element(cte + "proPred").Value);
+        }
+
         [Fact]
         public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
         {
