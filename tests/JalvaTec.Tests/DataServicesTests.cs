@@ -347,6 +347,21 @@ namespace JalvaTec.Tests
             Assert.Equal("PRODUTOS DIVERSOS", xml.Descendants(cte + "infCarga").Single().Element(cte + "proPred").Value);
         }
 
+        // With automatic fields on, an empty versao in a voiding or cancelling request takes the configured version, no error.
+        [Theory]
+        [InlineData("4.00", TransformEngineEnum.Inut, "00000;;3\n00010;ID35241234567800019557001000000001000000010;2;INUTILIZAR;35;24;12345678000195;57;1;1;10;teste de inutilizacao")]
+        [InlineData("3.00", TransformEngineEnum.Inut, "00000;;3\n00010;ID35241234567800019557001000000001000000010;2;INUTILIZAR;35;24;12345678000195;57;1;1;10;teste de inutilizacao")]
+        [InlineData("4.00", TransformEngineEnum.Canc, "00000;;2\n00010;ID35240112345678000195570010000000011000000016;2;CANCELAR;35240112345678000195570010000000011000000016;135240000000001;cancelamento de teste")]
+        public void CTe_request_with_an_empty_version_takes_the_automatic_version(string version, TransformEngineEnum kind, string txt)
+        {
+            var engine = Setup(version == "4.00" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+            engine.Parans.InsertAutomaticFields = true;
+            engine.Parans.AutomaticVersion = version;
+            var xml = XDocument.Parse(engine.TransformTextToXml(kind));
+            Assert.Empty(engine.ListError);
+            Assert.Equal(version, (string)xml.Root.Attribute("versao"));
+        }
+
         [Fact]
         public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
         {
