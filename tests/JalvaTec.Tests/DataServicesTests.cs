@@ -420,6 +420,19 @@ namespace JalvaTec.Tests
             Assert.Empty(verify.ErrorList);
         }
 
+        // D1: the separator inside a CDATA justification is masked while the record is split and is put back in the event.
+        [Fact]
+        public void MDFe300_cancel_event_keeps_the_separator_inside_a_CDATA_justification()
+        {
+            const string key = "35240112345678000195580010000000011000000010";
+            var engine = Setup(new TransformToXmlEngineMDFe300(), "00000;3.00;1\n10000;1\n20000;3.00\n21000;ID110111" + key + "01;35;2;12345678000195;" + key
+                + ";2024-01-15T11:00:00-03:00;110111;1\n30000;3.00;Cancelamento;135240000000001;<![CDATA[Carga devolvida; manifesto refeito]]>");
+
+            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Event));
+
+            Assert.Equal("<![CDATA[Carga devolvida; manifesto refeito]]>", xml.Descendants().Single(x => x.Name.LocalName == "xJust").Value);
+        }
+
         // D4 on the MDFe document schema: the MDFe the engine converts from the TXT passes mdfe_v3.00.xsd and then its rodo
         // block the road modal schema, the two stages of MDFeSendProcessor.ValidateSchemaXML; a bad key in the Id and a
         // missing tot group fail the document schema.
