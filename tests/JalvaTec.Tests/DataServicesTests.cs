@@ -362,6 +362,17 @@ namespace JalvaTec.Tests
             Assert.Equal(version, (string)xml.Root.Attribute("versao"));
         }
 
+        // D1: an error found from the ide record on is tied to that CT-e's number.
+        [Fact]
+        public void CTe400_verification_error_carries_the_document_number()
+        {
+            var engine = Setup(new TransformToXmlEngineCTe400(), CTe400Txt.Replace(";5353;", ";53X3;"));
+
+            engine.VerifyText(TransformEngineEnum.Send);
+
+            Assert.Contains(engine.ListError, e => e.Tag == "CFOP" && e.DocumentNumber == "000000001");
+        }
+
         [Fact]
         public void MDFe300_txt_is_converted_to_the_enviMDFe_xml_and_passes_verification()
         {
