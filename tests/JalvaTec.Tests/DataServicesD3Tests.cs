@@ -116,6 +116,17 @@ namespace JalvaTec.Tests
         public void CTeOS_verification_passes_a_file_ending_in_infCteSub(string version) =>
             Assert.Empty(VerifyCTeOS(version, CTeOS400Txt + "\n22000;35240112345678000195670010000000011000000019\n22200;35240112345678000195550010000000011000000019").ListError);
 
+        // D1 on the connector: the CT-e OS taken out of a batch by its key ends before the next document's 10000 record.
+        [Fact]
+        public void CTeOS_document_is_extracted_from_a_batch_without_the_next_document()
+        {
+            var batch = CTeOS400Txt + "\n" + string.Join("\n", CTeOS400Txt.Replace("1000000019", "2000000018").Split('\n').Skip(2));
+
+            foreach (var engine in new AbstractTransformToXmlEngine[] { new TransformToXmlEngineCTeOS400(), new TransformToXmlEngineCTeOS300() })
+                Assert.Equal(CTeOS400Txt.Split('\n'), engine.ExtractDocumentFromTxtEnv(batch, "35240112345678000195670010000000011000000019", false)
+                    .Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.RemoveEmptyEntries));
+        }
+
         [Theory]
         [InlineData("4.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS400)]
         [InlineData("3.00", AbstractTransformXmlToTxtEnum.ConvertCTeOS300)]
