@@ -581,6 +581,38 @@ namespace JalvaTec.Tests
             Assert.Equal("FRETE PESO", Register(data, "VPREST_COMP_XNOME.0"));
         }
 
+        // The authorised CT-e 4.00 of CTe400Txt, with an observation (compl/xObs) when one is given.
+        private static CTeXmlDataParameters CTe400PrintParameters(string xObs = null)
+        {
+            var xml = XDocument.Parse(Setup(new TransformToXmlEngineCTe400(), CTe400Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
+            if (xObs != null)
+                xml.Descendants(cte + "ide").Single().AddAfterSelf(new XElement(cte + "compl", new XElement(cte + "xObs", xObs)));
+            var proc = new XElement(cte + "cteProc", new XAttribute("versao", "4.00"), xml.Descendants(cte + "CTe").Single(),
+                new XElement(cte + "protCTe", new XElement(cte + "infProt", new XElement(cte + "tpAmb", "2"), new XElement(cte + "cStat", "100"))));
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new CTeXmlDataParameters { Xml = proc.ToString(), DocumentKey = "35240112345678000195570010000000011000000016", FilePath = "cte.xml", FormularyCTe = new FormularyCTe { Id = 1 } };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "dacte.frm" });
+            parameters.FormularyCTe.RoadModal.FileNameFirstPage = "dacte_rodo.frm";
+            parameters.FormularyCTe.RoadModal300.Burden.FileNameFirstPage = "dacte_carga.frm";
+            return parameters;
+        }
+
+        // An extra document (ExtraDoc, read back indented) whose bar code comes first is printed with its field once.
+        [Fact]
+        public void CTe400_extra_document_with_its_bar_code_first_is_printed()
+        {
+            var parameters = CTe400PrintParameters();
+            parameters.Formulary.Add(new FormularyDefault { Id = 2, TotalPrint = 1, Path = "recibo.frm", RuntimeChoiced = true, InitialTag = "RECIBO" });
+            parameters.ExtraDoc = "<extradoc><documentos><documento><codigobarra><campo>CB</campo><codigo>123</codigo><tipo>CB_128C</tipo></codigobarra>" +
+                "<formulario>RECIBO</formulario><NOME>CLIENTE</NOME></documento></documentos></extradoc>";
+
+            var data = XmlDataService.GetXmlDataCTe(parameters);
+
+            Assert.Equal("123", Register(data, "DOCUMENTO_CB"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(data, "<attribute>DOCUMENTO_NOME</attribute>").Cast<object>());
+        }
+
         [Fact]
         public void MDFe300_print_data_is_built_from_the_authorised_xml()
         {
