@@ -613,6 +613,20 @@ namespace JalvaTec.Tests
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(data, "<attribute>DOCUMENTO_NOME</attribute>").Cast<object>());
         }
 
+        // A file name carrying only the user marker ({@user@}) gets the default title, and the print data is still built.
+        [Fact]
+        public void CTe400_print_data_is_built_for_a_file_name_with_only_a_user_marker()
+        {
+            var parameters = CTe400PrintParameters();
+            parameters.FilePath = "cte{@user1@}.xml";
+            parameters.SequentialPrint = true;
+
+            var data = XmlDataService.GetXmlDataCTe(parameters);
+
+            Assert.Contains("<DocumentUser>user1</DocumentUser><DocumentTitle>No Name</DocumentTitle>", data);
+            Assert.Equal("1", Register(data, "IDE_NCT"));
+        }
+
         [Fact]
         public void MDFe300_print_data_is_built_from_the_authorised_xml()
         {
