@@ -627,6 +627,23 @@ namespace JalvaTec.Tests
             Assert.Equal("1", Register(data, "IDE_NCT"));
         }
 
+        // An observation split over three pages (one holding ">"): every page gets its piece and keeps the sender's CPFCNPJ.
+        [Fact]
+        public void CTe400_observation_pages_each_get_their_piece_and_the_sender_id()
+        {
+            var parameters = CTe400PrintParameters("AAAA > BBBB CCCC DDDD EEEE FFFF GGGG HHHH IIII JJJJ");
+            parameters.InfCteComplxObsPrintBreaker = 20;
+            parameters.FormularyCTe.RoadModal.FileNameSecondPage = "dacte_rodo2.frm";
+            parameters.FormularyCTe.RoadModal.DocOriginNumberItemsSecondPage = 10;
+
+            var data = XmlDataService.GetXmlDataCTe(parameters);
+
+            string[] Values(string name) => System.Text.RegularExpressions.Regex.Matches(data, "<attribute>" + name + "</attribute><value>([^<]*)</value>")
+                .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "AAAA > BBBB CCCC ", "DDDD EEEE FFFF GGGG ", "HHHH IIII JJJJ " }, Values("COMPL_XOBS"));
+            Assert.Equal(new[] { "98.765.432/0001-98", "98.765.432/0001-98", "98.765.432/0001-98" }, Values("REM_CPFCNPJ"));
+        }
+
         [Fact]
         public void MDFe300_print_data_is_built_from_the_authorised_xml()
         {
