@@ -76,23 +76,6 @@ namespace JalvaTec.Tests
             Assert.Equal("TRANSPORTE DE PESSOAS", infCte.Element(Cte + "infCTeNorm").Element(Cte + "infServico").Element(Cte + "xDescServ").Value);
         }
 
-        // A route state is an abbreviation (TUf) and the federal tax values are amounts (TDec_1302).
-        [Theory]
-        [InlineData("4.00")]
-        [InlineData("3.00")]
-        public void CTeOS_verification_accepts_a_route_state_and_federal_tax_amounts(string version)
-        {
-            var txt = CTeOS400Txt.Replace("4.00", version).Replace("RJ\n12000", "RJ\n11110;MG\n12000")
-                .Replace("12.00\n15000", "12.00\n14500;1500.00;6900.00;1500.00;11000.00;1000.00\n15000");
-            var verify = version == "4.00"
-                ? Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS400(), txt)
-                : Setup<AbstractTransformToXmlEngine>(new TransformToXmlEngineCTeOS300(), txt);
-
-            verify.VerifyText(TransformEngineEnum.NFeEnvAssinar);
-
-            Assert.Empty(verify.ListError);
-        }
-
         private static AbstractTransformToXmlEngine VerifyCTeOS(string version, string txt)
         {
             var engine = version == "4.00"
@@ -102,12 +85,13 @@ namespace JalvaTec.Tests
             return engine;
         }
 
-        // infPercurso (11110) repeats, up to 25 route states.
+        // infPercurso (11110) repeats, up to 25 route states, each an abbreviation (TUf); the federal tax values are amounts (TDec_1302).
         [Theory]
         [InlineData("4.00")]
         [InlineData("3.00")]
-        public void CTeOS_verification_passes_several_route_states(string version) =>
-            Assert.Empty(VerifyCTeOS(version, CTeOS400Txt.Replace("\n12000;", "\n11110;MG\n11110;RJ\n12000;")).ListError);
+        public void CTeOS_verification_passes_several_route_states_and_federal_tax_amounts(string version) =>
+            Assert.Empty(VerifyCTeOS(version, CTeOS400Txt.Replace("\n12000;", "\n11110;MG\n11110;RJ\n12000;")
+                .Replace("12.00\n15000", "12.00\n14500;1500.00;6900.00;1500.00;11000.00;1000.00\n15000")).ListError);
 
         // A document ending in infCteSub's tomaICMS reference (22000/22200) may end the file, as it may end a document before a 10000.
         [Theory]
