@@ -164,24 +164,9 @@ namespace JalvaTec.eForms.DataServices.ConvertData.TransformEngines.TxtToXml
         {
             try
             {
-                // Default position of the number field. It is overridden per layout below, and the
-                // later matching checks win.
-                int indexNumber = 7;
-
-                if (command.IsAnyOfType(typeof(CTeIdeHeaderCommand)))
-                    indexNumber = 7;
-
-                if (command.IsAnyOfType(typeof(CTe400Send.CTeIdeHeaderCommand)))
-                    indexNumber = 7;
-
-                if (command.IsAnyOfType(typeof(CTeSimp400Send.CTeIdeHeaderCommand)))
-                    indexNumber = 7;
-
-                if (command.IsAnyOfType(typeof(MDFeIdeHeaderCommand)))
-                    indexNumber = 7;
-
-                if (command.IsAnyOfType(typeof(NFeIdeHeaderCommand)))
-                    indexNumber = 6;
+                // Position of the number field: nCT and nMDF are field 7 of the CT-e, simplified
+                // CT-e and MDF-e ide lines, nNF is field 6 of the NF-e one.
+                int indexNumber = command.IsAnyOfType(typeof(NFeIdeHeaderCommand)) ? 6 : 7;
 
                 // Parsing to long drops any leading zeros before padding, so numbers with
                 // different zero padding map to the same text.

@@ -41,10 +41,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe300.Send
                     this.AddTag("proPred", fields[proPred], sb, AbstractTransformToXmlCTe300.ConhecimentoInfCarga, "<infCarga>");
                     // xOutCat is at index 3 and optional, so it is written only when the line
                     // has that field.
-                    if (fields.Length > xOutCat)
-                    {
-                        this.AddOptionalTag("xOutCat", fields[xOutCat], sb);
-                    }
+                    this.AddOptionalTag("xOutCat", fields, xOutCat, sb);
                 }
                 catch (IndexOutOfRangeException e)
                 {

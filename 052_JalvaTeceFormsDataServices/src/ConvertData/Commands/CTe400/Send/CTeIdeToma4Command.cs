@@ -99,8 +99,7 @@ namespace JalvaTec.eForms.DataServices.ConvertData.Commands.CTe400.Send
 
                 try
                 {
-                    if (v.Length > email)
-                        AddOptionalTag("email", v[email], sb);
+                    AddOptionalTag("email", v, email, sb);
                     sb.Append("</toma4>");
                 }
                 catch (IndexOutOfRangeException err)
