@@ -48,6 +48,16 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines
         protected const string XMLBodyEnd = "</XMLBody>";
 
         /// <summary>
+        /// Hands each page of the finished text, up to its XMLBody end, to verifyPage on its own
+        /// and joins the results, so a check that takes the first match of a register name finds
+        /// it on every page and copy.
+        /// </summary>
+        protected static string ForEachPage(string xml, Func<string, string> verifyPage)
+        {
+            return string.Join(XMLBodyEnd, xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None).Select(verifyPage));
+        }
+
+        /// <summary>
         /// Constant XMLFormularyEnd.
         /// </summary>
         protected const string XMLFormularyEnd = "</Formulary>";

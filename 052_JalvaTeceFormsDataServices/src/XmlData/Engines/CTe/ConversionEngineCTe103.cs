@@ -151,12 +151,12 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             LoadDocuments();
             MountXmlDataGroupAndFormulary(sb, _convert.FormularyCTe, _convert.Formulary);
 
-            _convert.XmlData = VerifyCpnjCpf(sb.ToString());
+            _convert.XmlData = ForEachPage(sb.ToString(), VerifyCpnjCpf);
         }
 
         /// <summary>
-        /// Runs on the final XML text as a string, after every formulary is built; each page
-        /// (up to its XMLBody end) is pruned of CPF and CNPJ registers on its own.
+        /// Runs on one page of the final XML text (up to its XMLBody end), after every formulary
+        /// is built, and prunes that page of CPF and CNPJ registers.
         /// </summary>
         private string VerifyCpnjCpf(string xml)
         {
@@ -166,10 +166,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             nos.Add("RECEB_CNPJ");
             nos.Add("DEST_CNPJ");
 
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (var no in nos)
             {
                 int pos = xml.IndexOf(no);
@@ -213,10 +209,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                 }
             }
 
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         /// <summary>

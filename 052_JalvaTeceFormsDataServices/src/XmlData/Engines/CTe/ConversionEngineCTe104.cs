@@ -192,7 +192,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             // The contingency form is used only when tpEmis is "5" and a contingency form is
             // configured.
             MountXmlDataGroupAndFormulary(sb, _contingency && this._convert.ContingencyFormularyCTe?.Id > 0 ? this._convert.ContingencyFormularyCTe : this._convert.FormularyCTe, this._convert.Formulary);
-            this._convert.XmlData = VerifyCpnjCpf(sb.ToString());
+            this._convert.XmlData = ForEachPage(sb.ToString(), VerifyCpnjCpf);
             // This clears the base form so a later run does not rename forms with this document's
             // value. LoadGlodalDefinitions sets it again only when the additional data has
             // PrintNumber or BaseForm.
@@ -214,10 +214,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             parentRegister.Add("RECEB_CNPJ");
             parentRegister.Add("DEST_CNPJ");
 
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (var register in parentRegister)
             {
                 Int32 index = xml.IndexOf(register);
@@ -256,10 +252,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                     }
                 }
             }
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         /// <summary>

@@ -183,7 +183,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                     GetInfDocXmlDataCTe(convert.Xml) + Environment.NewLine + XMLBodyEnd);
             }
             // CNPJ/CPF cleanup runs on the whole text after every formulary has been joined.
-            _convert.XmlData = VerifyCpnjCpf(xmlData);
+            _convert.XmlData = ForEachPage(xmlData, VerifyCpnjCpf);
             // The base form is cleared so the next Execute call does not inherit it when its
             // additional data has no BaseForm.
             _baseForm = null;
@@ -201,10 +201,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             listOfTags.Add("EXPED_CNPJ");
             listOfTags.Add("RECEB_CNPJ");
             listOfTags.Add("DEST_CNPJ");
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (String strCnpj in listOfTags)
             {
                 int iPosition = xml.IndexOf(strCnpj);
@@ -244,10 +240,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
 
                 }
             }
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         /// <summary>

@@ -461,7 +461,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
 
             // The CNPJ/CPF pruning runs on the finished text, so it sees the registers from the
             // global manager whatever their position.
-            _convert.XmlData = VerifyCpnjCpf(xmlData);
+            _convert.XmlData = ForEachPage(xmlData, VerifyCpnjCpf);
             // Cleared so a base form from one run's additional data does not rename the forms of
             // the next run.
             _baseForm = null;
@@ -480,10 +480,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
             list.Add("EXPED_CNPJ");
             list.Add("RECEB_CNPJ");
             list.Add("DEST_CNPJ");
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (var cpnjCpf in list)
             {
                 // Only the first occurrence of each attribute name on the page is checked. A
@@ -533,10 +529,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTe
                     }
                 }
             }
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         /// <summary>

@@ -166,7 +166,7 @@ using System.Threading;
                     GetInfDocXmlDataCTe(convert.Xml) + Environment.NewLine + XMLBodyEnd);
             }
 
-            _convert.XmlData = VerifyCpnjCpf(xmlPdf);
+            _convert.XmlData = ForEachPage(xmlPdf, VerifyCpnjCpf);
 
             // BaseForm is cleared after each run, so an earlier document's value does not carry
             // over when AddDataXml lacks the tag.
@@ -187,10 +187,6 @@ using System.Threading;
             parametros.Add("DEST_CNPJ");
             parametros.Add("TOMADOR_CNPJ");
 
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (var parametro in parametros)
             {
                 int indexCpnjStart = xml.IndexOf(parametro);
@@ -225,10 +221,7 @@ using System.Threading;
                 }
             }
 
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             MountXmlDataGroupAndFormulary(ref buffer, ref formularyCTeOS, _convert.Formulary);
 
             var xmlData = buffer.ToString();
-            _convert.XmlData = VerifyCpnjCpf(xmlData);
+            _convert.XmlData = ForEachPage(xmlData, VerifyCpnjCpf);
             // _baseForm is cleared so that a BaseForm from this job does not rename forms in the
             // next one.
             _baseForm = null;
@@ -122,10 +122,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             prefixes.Add("RECEB_CNPJ");
             prefixes.Add("DEST_CNPJ");
 
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (var prefix in prefixes)
             {
                 var cpnjIndex = xml.IndexOf(prefix);
@@ -166,10 +162,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                 }
             }
 
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         private void LoadDocuments()

@@ -101,7 +101,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             MountXmlDataGroupAndFormulary(ref builder, ref formulary, _convert.Formulary);
             var xmlDataFromBuilder = builder.ToString();
 
-            _convert.XmlData = VerifyCpnjCpf(xmlDataFromBuilder);
+            _convert.XmlData = ForEachPage(xmlDataFromBuilder, VerifyCpnjCpf);
             _baseForm = null;
         }
 
@@ -114,10 +114,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
             tags.Add("RECEB_CNPJ");
             tags.Add("DEST_CNPJ");
 
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (string tag in tags)
             {
                 var cnpjIndex = xml.IndexOf(tag);
@@ -147,10 +143,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeOS
                     }
                 }
             }
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         private void LoadDocuments()

@@ -160,7 +160,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
             {
                 xmlDataResultado = xmlDataResultado.Replace(Environment.NewLine + XMLBodyEnd, GetInfDocXmlDataCTeSimp(convert.Xml) + Environment.NewLine + XMLBodyEnd);
             }
-            _convert.XmlData = VerifyCpnjCpf(xmlDataResultado);
+            _convert.XmlData = ForEachPage(xmlDataResultado, VerifyCpnjCpf);
             _baseForm = null;
         }
         /// <summary>
@@ -172,10 +172,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
         {
             List<string> possibleEmptyCnpj = new List<string>();
             possibleEmptyCnpj.Add("TOMADOR_CNPJ"); /* Adicionar mais CNPJ neste array */
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (string sReplace in possibleEmptyCnpj)
             {
                 int iStart = xml.IndexOf(sReplace);
@@ -212,10 +208,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.CTeSimp
                     }
                 }
             }
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
         /// <summary>
         /// Expected shape: a root element, then one depth-1 element per companion document. Inside

@@ -131,7 +131,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                 result = result.Replace( Environment.NewLine + XMLBodyEnd, GetInfDocXmlDataMDFe( convert.Xml ) + Environment.NewLine + XMLBodyEnd );
             }
 
-            _convert.XmlData = VerifyCpnjCpf( result );
+            _convert.XmlData = ForEachPage( result, VerifyCpnjCpf );
 
             // Clearing the base form keeps a later call without <BaseForm> from reusing this one.
             _baseForm = null;
@@ -151,10 +151,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
             cpfCnpjFieldsToReplace.Add( "DEST_CNPJ" );
             cpfCnpjFieldsToReplace.Add( "AUTXML_CNPJ" );
 
-            var pages = xml.Split( new[] { XMLBodyEnd }, StringSplitOptions.None );
-            for ( var pageIndex = 0; pageIndex < pages.Length; pageIndex++ )
-            {
-            xml = pages[pageIndex];
             foreach ( var fieldToVerify in cpfCnpjFieldsToReplace )
             {
                 var indexOfCpfCNPJRemenetente = xml.IndexOf( fieldToVerify );
@@ -194,10 +190,8 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                     
                 }
             }
-            pages[pageIndex] = xml;
-            }
 
-            return string.Join( XMLBodyEnd, pages );
+            return xml;
         }
 
         private void LoadDocuments()

@@ -161,10 +161,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                 resulXml = resulXml.Replace(Environment.NewLine + XMLBodyEnd, GetInfDocXmlDataMDFe(convert.Xml) + Environment.NewLine + XMLBodyEnd);
             }
 
-            // VerifyCpnjCpf runs on the finished text, so it sees every page and copy. Only the
-            // first CNPJ register of each kind is checked, and the removals below take only the
-            // first matching register.
-            _convert.XmlData = VerifyCpnjCpf(resulXml);
+            // VerifyCpnjCpf runs on each page and copy of the finished text. Only the first CNPJ
+            // register of each kind on a page is checked, and the removals take only the first
+            // matching register of that page.
+            _convert.XmlData = ForEachPage(resulXml, VerifyCpnjCpf);
 
             // BaseForm is cleared so that the next run only uses a value given in its own
             // additional data.
@@ -188,10 +188,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
             list.Add("DEST_CNPJ");
             list.Add("AUTXML_CNPJ");
 
-            var pages = xml.Split(new[] { XMLBodyEnd }, StringSplitOptions.None);
-            for (var pageIndex = 0; pageIndex < pages.Length; pageIndex++)
-            {
-            xml = pages[pageIndex];
             foreach (string search in list)
             {
                 int position = xml.IndexOf(search);
@@ -231,10 +227,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Engines.MDFe
                 }
             }
 
-            pages[pageIndex] = xml;
-            }
-
-            return string.Join(XMLBodyEnd, pages);
+            return xml;
         }
 
         /// <summary>
