@@ -113,6 +113,9 @@ namespace JalvaTec.Tests
             return engine;
         }
 
+        private static AbstractTransformToXmlEngine CTeEngine(string version, string txt) =>
+            Setup(version == "4.00" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+
         private static TransformToXmlEngineNFe400 Engine(string txt) => Setup(new TransformToXmlEngineNFe400(), txt);
 
         [Fact]
@@ -234,9 +237,7 @@ namespace JalvaTec.Tests
         public void CTe_xml_is_converted_back_to_the_txt_layout(string version, AbstractTransformXmlToTxtEnum kind)
         {
             var source = CTe400Txt.Replace("4.00", version);
-            var engine = Setup(version == "4.00"
-                ? new TransformToXmlEngineCTe400()
-                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), source);
+            var engine = CTeEngine(version, source);
             var xml = engine.TransformTextToXml(TransformEngineEnum.Send);
 
             var txt = new AbstractTransformXmlToTxtCreator().Create(kind).ConvertXmlToTxt(xml.RemoveNamespaceFromXml());
@@ -283,15 +284,11 @@ namespace JalvaTec.Tests
         public void CTe_txt_is_converted_to_the_enviCTe_xml_and_passes_verification(string version)
         {
             var txt = CTe400Txt.Replace("4.00", version);
-            AbstractTransformToXmlEngine Create() => Setup(version == "4.00"
-                ? new TransformToXmlEngineCTe400()
-                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
-
-            var verify = Create();
+            var verify = CTeEngine(version, txt);
             verify.VerifyText(TransformEngineEnum.Send);
             Assert.Empty(verify.ListError);
 
-            var convert = Create();
+            var convert = CTeEngine(version, txt);
             var xml = XDocument.Parse(convert.TransformTextToXml(TransformEngineEnum.Send));
             Assert.Empty(convert.ListError);
             XNamespace cte = "http://www.portalfiscal.inf.br/cte";
@@ -309,41 +306,28 @@ namespace JalvaTec.Tests
         public void CTe_verification_passes_the_ePrint_address_after_do_not_print(string version)
         {
             var txt = CTe400Txt.Replace("4.00", version) + "\n50000\n50270;1\n50280;http://127.0.0.1:8080";
-            var verify = Setup(version == "4.00"
-                ? new TransformToXmlEngineCTe400()
-                : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+            var verify = CTeEngine(version, txt);
 
             verify.VerifyText(TransformEngineEnum.Send);
 
             Assert.Empty(verify.ListError);
         }
 
-        // An 11120 toma4 record without its optional email (field 7) converts with toma4 closed and no error.
+        // An 11120 toma4 record without its optional email (field 7) and a 15100 record without its optional xOutCat and
+        // vCargaAverb convert with toma4 and infCarga closed and no error.
         [Theory]
         [InlineData("4.00")]
         [InlineData("3.00")]
-        public void CTe_toma4_without_the_optional_email_is_converted_and_closed(string version)
+        public void CTe_records_without_their_optional_trailing_fields_are_converted_and_closed(string version)
         {
             var txt = CTe400Txt.Replace("4.00", version).Replace("11110;0\n", "11120;4;98765432000198;ISENTO;TOMADOR TESTE SA;;\n" +
-                "11121;RUA B;200;;JARDIM;3550308;SAO PAULO;01002000;SP;1058;BRASIL\n");
-            var engine = Setup(version == "4.00" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+                "11121;RUA B;200;;JARDIM;3550308;SAO PAULO;01002000;SP;1058;BRASIL\n")
+                .Replace("15100;5000.00;PRODUTOS DIVERSOS;;", "15100;5000.00;PRODUTOS DIVERSOS");
+            var engine = CTeEngine(version, txt);
             var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
             Assert.Empty(engine.ListError);
             XNamespace cte = "http://www.portalfiscal.inf.br/cte";
             Assert.Equal("TOMADOR TESTE SA", xml.Descendants(cte + "toma4").Single().Element(cte + "xNome").Value);
-        }
-
-        // A 15100 record without its optional xOutCat and vCargaAverb converts to a closed infCarga and no error.
-        [Theory]
-        [InlineData("4.00")]
-        [InlineData("3.00")]
-        public void CTe_infCarga_without_the_optional_trailing_fields_is_converted(string version)
-        {
-            var txt = CTe400Txt.Replace("4.00", version).Replace("15100;5000.00;PRODUTOS DIVERSOS;;", "15100;5000.00;PRODUTOS DIVERSOS");
-            var engine = Setup(version == "4.00" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
-            var xml = XDocument.Parse(engine.TransformTextToXml(TransformEngineEnum.Send));
-            Assert.Empty(engine.ListError);
-            XNamespace cte = "http://www.portalfiscal.inf.br/cte";
             Assert.Equal("PRODUTOS DIVERSOS", xml.Descendants(cte + "infCarga").Single().Element(cte + "proPred").Value);
         }
 
@@ -354,7 +338,7 @@ namespace JalvaTec.Tests
         [InlineData("4.00", TransformEngineEnum.Canc, "00000;;2\n00010;ID35240112345678000195570010000000011000000016;2;CANCELAR;35240112345678000195570010000000011000000016;135240000000001;cancelamento de teste")]
         public void CTe_request_with_an_empty_version_takes_the_automatic_version(string version, TransformEngineEnum kind, string txt)
         {
-            var engine = Setup(version == "4.00" ? new TransformToXmlEngineCTe400() : (AbstractTransformToXmlEngine)new TransformToXmlEngineCTe300(), txt);
+            var engine = CTeEngine(version, txt);
             engine.Parans.InsertAutomaticFields = true;
             engine.Parans.AutomaticVersion = version;
             var xml = XDocument.Parse(engine.TransformTextToXml(kind));
