@@ -507,6 +507,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                 ret.cPais = CteData.exped.enderExped.cPais;
                 ret.xPais = CteData.exped.enderExped.xPais;
                 ret.endereco = CteData.exped.enderExped.endereco;
+                ret.enderecoLogradouro = CteData.exped.enderExped.enderecoLogradouro;
             }
             else if (CteData.rem != null && CteData.rem.infNF.Count > 0)
             {
