@@ -716,8 +716,11 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                 // Reads from the register text built so far, so the REM_CPFCNPJ register must
                 // already be in sb. The offset 30 is the length of
                 // "REM_CPFCNPJ</attribute><value>", which places the start at the first character
-                // of the value. Forty characters are taken and then reduced to letters and digits.
-                var cpfCnpj = sb.ToString().Substring(sb.ToString().IndexOf("REM_CPFCNPJ") + 30, 40).OnlyAlphanumerics();
+                // of the value. The text up to the closing value tag is taken and then reduced to
+                // letters and digits.
+                var registerText = sb.ToString();
+                var cpfCnpjStart = registerText.IndexOf("REM_CPFCNPJ") + 30;
+                var cpfCnpj = registerText.Substring(cpfCnpjStart, registerText.IndexOf("</value>", cpfCnpjStart) - cpfCnpjStart).OnlyAlphanumerics();
                 GetRegisterValue(sb, "DOCORIG_CPFCNPJ", cpfCnpj, index);
                 GetRegisterValue(sb, "DOCORIG_TPDOC", "NF", index);
             }
