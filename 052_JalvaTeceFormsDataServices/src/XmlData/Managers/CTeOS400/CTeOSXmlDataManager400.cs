@@ -392,10 +392,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS400
             {
                 var str = sb.ToString();
                 // Takes the 40 characters starting 30 past the first "REM_CPFCNPJ" in the output
-                // so far and keeps only the digits. This throws if that register is absent or too
-                // near the end.
-                var cpfStartIndex = str.IndexOf("REM_CPFCNPJ") + 30;
-                var cpf = str.Substring(cpfStartIndex, 40).OnlyNumerics();
+                // so far and keeps only the digits. The document is left empty if that register is
+                // absent, and this throws if it is too near the end.
+                var cpfStartIndex = str.IndexOf("REM_CPFCNPJ");
+                var cpf = cpfStartIndex < 0 ? string.Empty : str.Substring(cpfStartIndex + 30, 40).OnlyNumerics();
 
                 GetRegisterValue(sb, "DOCORIG_CPFCNPJ", cpf, index);
                 GetRegisterValue(sb, "DOCORIG_TPDOC", "NF", index);
