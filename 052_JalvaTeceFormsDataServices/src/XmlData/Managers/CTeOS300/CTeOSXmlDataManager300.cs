@@ -302,7 +302,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS300
         /// </summary>
         private void PutContingencyBarCode(StringBuilder sb, string litTpEmis)
         {
-            if (string.IsNullOrEmpty(litTpEmis))
+            if (string.IsNullOrEmpty(litTpEmis) || CteData.toma == null)
                 return;
 
             var barcode = string.Empty;
@@ -423,7 +423,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS300
                 //Serie DCE
                 GetRegisterValue(sb, "DOCORIGELE_SERIE", value.Substring(22, 3), index);
                 //Tipo Documento ORIG
-                GetRegisterValue(sb, "DOCORIG_TPDOC", "NFe", index);
+                GetRegisterValue(sb, "DOCORIG_TPDOC", "DCe", index);
             }
 
             //NF Romaneio CPF/CNPJ Emitente

@@ -312,7 +312,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeOS400
         /// </summary>
         private void PutContingencyBarCode(StringBuilder sb, string litTpEmis)
         {
-            if (string.IsNullOrEmpty(litTpEmis))
+            if (string.IsNullOrEmpty(litTpEmis) || CteData.toma == null)
                 return;
 
             // Montagem da chave da contingência
