@@ -61,17 +61,20 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeSimp
                     // Only infNFe nodes under "det" elements are gathered here.
                     foreach (var item in xInfCTeNorm.Descendants("det"))
                     {
-                        docOriganuto = item.Descendants("infNFe");
-                        xInfNFe.AddRange(docOriganuto);
+                        xInfNFe.AddRange(item.Descendants("infNFe"));
                     }
+                }
+                else if (_remetenteDocumentType == RemetenteDocumentTypeEnum.InfDocAnt)
+                {
+                    xInfNFe.AddRange(xInfCTeNorm.Descendants("infDocAnt"));
                 }
 
                 var xmlOriginalDoc = xInfNFe;
                 keyCount = ProcessGroupNodes(additional, xmlOriginalDoc, _itemType, keyCount, _items);
             }
 
-            // docOriganuto still holds the sequence from the last "det" handled above, or null if
-            // the loop never ran. keyCount continues from the first pass, so keys do not restart.
+            // docOriganuto is not filled by the sender pass above, so no node is added twice here.
+            // keyCount continues from the first pass, so keys do not restart.
             keyCount = ProcessGroupNodes(additional, docOriganuto, _itemType, keyCount, _items);
 
 
