@@ -152,6 +152,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
 						// single invoice added next.
 						var newFullItem = (CTeFullWayWaterItem104VO)fullItem.Clone();
 						allItems.Add(newFullItem);
+						newFullItem.WayWaterItem.detCont.infDoc.infNFe.Clear();
 						newFullItem.WayWaterItem.detCont.infDoc.infNF.Add(currentItem);
 					}
 					actualItem.detCont.infDoc.infNF.Add(tmpList[0]);
@@ -165,10 +166,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
 					{
 						var currentItem = (CTeInfDocInfNFe104VO)tmpList[i];
 						// Clones made here come after the NF pass, so the original already holds
-						// its first NF again. These clones may therefore carry that NF alongside
-						// their NFe.
+						// its first NF again; it is removed from each clone.
 						var newFullItem = (CTeFullWayWaterItem104VO)fullItem.Clone();
 						allItems.Add(newFullItem);
+						newFullItem.WayWaterItem.detCont.infDoc.infNF.Clear();
 						newFullItem.WayWaterItem.detCont.infDoc.infNFe.Add(currentItem);
 					}
 					actualItem.detCont.infDoc.infNFe.Add(tmpList[0]);

@@ -157,12 +157,13 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                     CTeInfDocInfNF200VO infNf = (CTeInfDocInfNF200VO)arrayList[index];
                     CTeFullWayWaterItem200VO waterItem200Vo = (CTeFullWayWaterItem200VO)fullItem.Clone();
                     this.allItems.Add(waterItem200Vo);
+                    waterItem200Vo.WayWaterItem.detCont.infDoc.infNFe.Clear();
                     waterItem200Vo.WayWaterItem.detCont.infDoc.infNF.Add((object)infNf);
                 }
                 actualItem.detCont.infDoc.infNF.Add(arrayList[0]);
             }
             // This step runs after the infNF split. If an entry has both kinds, its NFe clones
-            // keep only the first NF.
+            // drop the first NF the entry kept.
             if (actualItem.detCont.infDoc.infNFe.Count <= 1)
                 return;
             ArrayList arrayList1 = new ArrayList((ICollection)actualItem.detCont.infDoc.infNFe);
@@ -172,6 +173,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                 CTeInfDocInfNFe200VO infNfe = (CTeInfDocInfNFe200VO)arrayList1[index];
                 CTeFullWayWaterItem200VO waterItem200Vo = (CTeFullWayWaterItem200VO)fullItem.Clone();
                 this.allItems.Add(waterItem200Vo);
+                waterItem200Vo.WayWaterItem.detCont.infDoc.infNF.Clear();
                 waterItem200Vo.WayWaterItem.detCont.infDoc.infNFe.Add((object)infNfe);
             }
             actualItem.detCont.infDoc.infNFe.Add(arrayList1[0]);

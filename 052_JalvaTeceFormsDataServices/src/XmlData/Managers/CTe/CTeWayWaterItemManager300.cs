@@ -137,6 +137,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         var newItem = (CTeFullWayWaterItem300VO)fullItem.Clone();
 
                         allItems.Add(newItem);
+                        newItem.WayWaterItem.detCont.infDoc.infNFe.Clear();
                         newItem.WayWaterItem.detCont.infDoc.infNF.Add(infNF);
                     }
 
@@ -156,6 +157,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         var newItem = (CTeFullWayWaterItem300VO)fullItem.Clone();
 
                         allItems.Add(newItem);
+                        newItem.WayWaterItem.detCont.infDoc.infNF.Clear();
                         newItem.WayWaterItem.detCont.infDoc.infNFe.Add(infNFe);
                     }
 

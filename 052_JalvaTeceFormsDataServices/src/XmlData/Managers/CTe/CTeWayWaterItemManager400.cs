@@ -181,6 +181,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                         // therefore stay together in output order.
                         allItems.Add(cloneFullItem);
 
+                        cloneFullItem.WayWaterItem.detCont.infDoc.infNFe.Clear();
                         cloneFullItem.WayWaterItem.detCont.infDoc.infNF.Add(infNf);
                     }
 
@@ -188,7 +189,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
                 }
 
                 // This runs after the NF split. If a container lists both several NF and several
-                // NFe invoices, the NFe clones copy the item while it holds only its first NF.
+                // NFe invoices, the NFe clones drop the first NF the item kept.
                 if (actualItem.detCont.infDoc.infNFe.Count > 1)
                 {
                     var infNFeList = new ArrayList(actualItem.detCont.infDoc.infNFe);
@@ -202,6 +203,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTe
 
                         allItems.Add(cloneFullItem);
 
+                        cloneFullItem.WayWaterItem.detCont.infDoc.infNF.Clear();
                         cloneFullItem.WayWaterItem.detCont.infDoc.infNFe.Add(infNFe);
                     }
 

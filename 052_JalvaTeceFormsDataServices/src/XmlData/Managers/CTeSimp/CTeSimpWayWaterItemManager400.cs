@@ -153,6 +153,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeSimp
                         var clone = (CTeFullWayWaterItem400VO)fullItem.Clone();
                         allItems.Add(clone);
 
+                        clone.WayWaterItem.detCont.infDoc.infNFe.Clear();
                         clone.WayWaterItem.detCont.infDoc.infNF.Add(inf);
                     }
 
@@ -171,6 +172,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeSimp
                         var clone = (CTeFullWayWaterItem400VO)fullItem.Clone();
                         allItems.Add(clone);
 
+                        clone.WayWaterItem.detCont.infDoc.infNF.Clear();
                         clone.WayWaterItem.detCont.infDoc.infNFe.Add(inf);
                     }
 
