@@ -67,7 +67,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.MDFe
             foreach (var element in elements)
             {
                 //Para cada Municipio Descarregamento
-                foreach (XElement subElement in element.Nodes())
+                foreach (XElement subElement in element.Elements())
                 {
                     //Processar apenas os documentos
                     if (subElement.Name.LocalName.Equals("infCTe") ||
