@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.MDFe
                                                 MdfeInfMDFeData.emit.enderEmit.xCpl + " " +
                                                 MdfeInfMDFeData.emit.enderEmit.xBairro;
 
-            if (!convert.AddRenavamToPlate)
+            if (!convert.AddRenavamToPlate || MdfeInfMDFeData.infModal == null || MdfeInfMDFeData.infModal.rodo == null)
                 return;
 
 
