@@ -151,19 +151,19 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                 sbLacre.Length = 0;
                 // esp starts as "" when the first volume has none, so a later volume with a null
                 // esp still differs and turns the total into "Diversos".
-                if (!esp.Equals(volEntity.esp))
+                if (i > 0 && !esp.Equals(volEntity.esp))
                 {
                     esp = "Diversos";
                 }
 
-                if (!marca.Equals(volEntity.marca))
+                if (i > 0 && !marca.Equals(volEntity.marca))
                 {
                     marca = "Diversos";
                 }
 
                 // Only the part of qVol before the first comma is summed, as digits only. For
                 // example, "3,000" adds 3.
-                string[] volDados = volEntity.qVol.Split(',');
+                string[] volDados = (volEntity.qVol ?? string.Empty).Split(',');
                 qVolLong += !string.IsNullOrEmpty(volDados[0])
                     ? long.Parse(volDados[0].OnlyNumerics())
                     : 0;
@@ -518,7 +518,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
             
             barCode += _nfeData.ide.cUF;
             barCode += _nfeData.ide.tpEmis;
-            barCode += ClearValue(cpfCnpjDestin).PadLeft(14, '0');
+            barCode += ClearValue(cpfCnpjDestin ?? string.Empty).PadLeft(14, '0');
             // Punctuation is stripped, so the total's digits become the cents value. For example,
             // "1.234,56" becomes "123456", padded to "00000000123456".
             barCode += ClearValue(_nfeData.total.ICMSTot.vNF).PadLeft(14, '0');
