@@ -607,9 +607,9 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                                 }
                                 else
                                 {
-                                    // Uses index i of the new list. This matches the item's own
-                                    // row only while no extra rows have been inserted before it.
-                                    newDetTag[i].Item.prod.dynamicField.Add(dynamicFieldVO);
+                                    // Uses index current of the new list, which is the item's own
+                                    // row even after extra rows were inserted before it.
+                                    newDetTag[current].Item.prod.dynamicField.Add(dynamicFieldVO);
                                 }
                             }
                             else
