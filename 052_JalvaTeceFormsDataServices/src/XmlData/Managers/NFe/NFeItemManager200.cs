@@ -617,8 +617,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                                 // Fields that are not in line give each split piece a row of its
                                 // own, and each such row starts with a separator field. Rows
                                 // already created for this item at the same offset are reused, in
-                                // which case only their first field (the separator) is added to
-                                // them.
+                                // which case only the piece is added to them.
                                 if (dynamicField.MultipleLines)
                                 {
                                     var createNewLine = true;
@@ -645,7 +644,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
 
                                         if ((current + displacement) < newDetTag.Count)
                                         {
-                                            newDetTag[current + displacement].Item.prod.dynamicField.Add(dummyFullItem.Item.prod.dynamicField[0]);
+                                            newDetTag[current + displacement].Item.prod.dynamicField.Add(line);
                                         }
                                         else 
                                         {

@@ -685,7 +685,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                                 }
                                 else
                                 {
-                                    newItems[i].Item.prod.dynamicField.Add(nFeDynamicField);
+                                    newItems[pos].Item.prod.dynamicField.Add(nFeDynamicField);
                                 }
 
                             }
@@ -715,15 +715,15 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
 
                                         // pos + count is the row after the item's own row that
                                         // this piece belongs to. If an earlier multi-line field
-                                        // already made that row, the piece's first dynamic field
-                                        // is attached there; otherwise a new row is appended.
+                                        // already made that row, the piece is attached there;
+                                        // otherwise a new row is appended.
                                         if (pos + count >= newItems.Count)
                                         {
                                             newItems.Add(newItem);
                                         }
                                         else
                                         {
-                                            newItems[pos + count].Item.prod.dynamicField.Add(newItem.Item.prod.dynamicField[0]);
+                                            newItems[pos + count].Item.prod.dynamicField.Add(split);
                                         }
                                         count++;
                                         // Reset so the next piece starts a fresh row.
