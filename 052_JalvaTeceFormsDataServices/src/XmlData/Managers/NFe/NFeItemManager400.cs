@@ -642,6 +642,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                 // The first lot stays with the original item; each later lot gets a new row
                 // holding only a copy of the lot and an empty product line.
                 newRastros.RemoveAt(0); // Primeiro rastro sempre fica no item original
+                ((ArrayList)actualItem.prod.rastro).RemoveRange(1, newRastros.Count);
                 
                 foreach (var rastro in newRastros)
                 {
@@ -1061,15 +1062,15 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
 
                                         // Pieces first fill rows already made for earlier fields
                                         // of the same item, and a new row is added only past the
-                                        // end; only the first field of the piece (its product
-                                        // line) is added to an existing row.
+                                        // end; only the text of the piece is added to an
+                                        // existing row.
                                         if (addLineIndex + count >= newList.Count)
                                         {
                                             newList.Add(closedFullItem);
                                         }
                                         else
                                         {
-                                            newList[addLineIndex + count].Item.prod.dynamicField.Add(closedFullItem.Item.prod.dynamicField[0]);
+                                            newList[addLineIndex + count].Item.prod.dynamicField.Add(dfvoLine);
                                         }
                                         count++;
                                         closedFullItem = null;
@@ -1234,7 +1235,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.NFe
                                 }
                                 else
                                 {
-                                    newList[index + count].Item.prod.dynamicField.Add(closedFullItem.Item.prod.dynamicField[0]);
+                                    newList[index + count].Item.prod.dynamicField.Add(dfvoLine);
                                 }
                                 count++;
                                 closedFullItem = null;
