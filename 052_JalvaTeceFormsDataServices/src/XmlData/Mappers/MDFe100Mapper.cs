@@ -331,7 +331,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _globalAttributes["infTermDescarreg.cTermDescarreg"] = "INFMODAL_AQUAV_INFTERMDESCARREG_CTERMDESCARREG";
             _globalAttributes["infTermDescarreg.xTermDescarreg"] = "INFMODAL_AQUAV_INFTERMDESCARREG_XTERMDESCARREG";
 
-            _globalAttributes["infEmbcomb.cEmbComb"] = "INFMODAL_AQUAV_INFEMBCOMB_CEMBCOMB";
+            _globalAttributes["infEmbComb.cEmbComb"] = "INFMODAL_AQUAV_INFEMBCOMB_CEMBCOMB";
 
             _globalAttributes["infUnidCargaVazia.idUnidCargaVazia"] = "INFMODAL_AQUAV_INFUNIDCARGAVAZIA_IDUNIDCARGAVAZIA";
             _globalAttributes["infUnidCargaVazia.tpUnidCargaVazia"] = "INFMODAL_AQUAV_INFUNIDCARGAVAZIA_TPUNIDCARGAVAZIA";
@@ -441,7 +441,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _originalAttributes["infMunDescarga.subser"] = "DOCORIG_SUBSER";
             _originalAttributes["infMunDescarga.vCarga"] = "DOCORIG_VCARGA";
             _originalAttributes["infMunDescarga.cMunDescarga"] = "DOCORIG_CMUNDESCARGA";
-            _originalAttributes["infMunDescarga.XMunDescarga"] = "DOCORIG_XMUNDESCARGA";
+            _originalAttributes["infMunDescarga.xMunDescarga"] = "DOCORIG_XMUNDESCARGA";
             _originalAttributes["infMunDescarga.tpDoc"] = "DOCORIG_TPDOC";
             _originalAttributes["infMunDescarga.chMDFe"] = "DOCORIG_CHAVE";
         }
