@@ -482,7 +482,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _originalAttributes["infMunDescarga.chMDFe"] = "DOCORIG_CHAVE";
             _originalAttributes["infEntregaParcial.qtdTotal"] = "DOCORIG_INFENTREGAPARCIAL_QTDTOTAL";
             _originalAttributes["infEntregaParcial.qtdParcial"] = "DOCORIG_INFENTREGAPARCIAL_QTDPARCIAL";
-            _originalAttributes["infEntregaParcial.qtdTotal"] = "DOCORIG_INDPRESTACAOPARCIAL";
+            _originalAttributes["infMunDescarga.indPrestacaoParcial"] = "DOCORIG_INDPRESTACAOPARCIAL";
         }
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _dangerousAttributes["peri.grEmb"] = "INFMUNDESCARGA_PERI_GREMB";
             _dangerousAttributes["peri.qTotProd"] = "INFMUNDESCARGA_PERI_QTOTPROD";
             _dangerousAttributes["peri.qVolTipo"] = "INFMUNDESCARGA_PERI_QVOLTIPO";
-            _originalAttributes["infEntregaParcial.qtdParcial"] = "DOCORIG_INFNFEPRESTPARCIAL_CHNFE";
+            _originalAttributes["infNFePrestParcial.chNFe"] = "DOCORIG_INFNFEPRESTPARCIAL_CHNFE";
         }
 
         /// <summary>
