@@ -525,7 +525,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _itemManagerAttributes["comb.qTemp"] = "DET_PROD_COMB_QTEMP";
             _itemManagerAttributes["comb.UFCons"] = "DET_PROD_COMB_UFCONS";
             _itemManagerAttributes["CIDE.qBCProd"] = "DET_PROD_COMB_CIDE_QBCPROD";
-            _itemManagerAttributes["CIDE.vAliqProd"] = "DET_PROD_COMB_CIDE_QBCPROD";
+            _itemManagerAttributes["CIDE.vAliqProd"] = "DET_PROD_COMB_CIDE_VALIQPROD";
             _itemManagerAttributes["CIDE.vCIDE"] = "DET_PROD_COMB_CIDE_VCIDE";
 
             _itemManagerAttributes["imposto.vTotTrib"] = "DET_IMPOSTO_VTOTTRIB";
