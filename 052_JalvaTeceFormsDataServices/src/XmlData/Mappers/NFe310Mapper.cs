@@ -231,7 +231,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _itemManagerAttributes["comb.UFCons"] = "DET_PROD_COMB_UFCONS";
             _itemManagerAttributes["comb.pMixGN"] = "DET_PROD_COMB_PMIXGN";
             _itemManagerAttributes["CIDE.qBCProd"] = "DET_PROD_COMB_CIDE_QBCPROD";
-            _itemManagerAttributes["CIDE.vAliqProd"] = "DET_PROD_COMB_CIDE_QBCPROD";
+            _itemManagerAttributes["CIDE.vAliqProd"] = "DET_PROD_COMB_CIDE_VALIQPROD";
             _itemManagerAttributes["CIDE.vCIDE"] = "DET_PROD_COMB_CIDE_VCIDE";
             _itemManagerAttributes["encerrante.nBico"] = "DET_PROD_COMB_ENCERRANTE_NBICO";
             _itemManagerAttributes["encerrante.nBomba"] = "DET_PROD_COMB_ENCERRANTE_NBOMBA";
