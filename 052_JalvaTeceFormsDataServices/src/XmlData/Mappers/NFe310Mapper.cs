@@ -705,9 +705,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _globalManagerAttributes["enderDest.cPais"] = "DEST_ENDERDEST_CPAIS";
             _globalManagerAttributes["enderDest.xPais"] = "DEST_ENDERDEST_XPAIS";
             _globalManagerAttributes["enderDest.fone"] = "DEST_ENDERDEST_FONE";
-            // indIEDest is keyed under enderDest, yet it maps to a name without the ENDERDEST
-            // segment.
-            _globalManagerAttributes["enderDest.indIEDest"] = "DEST_INDIEDEST";
+            _globalManagerAttributes["dest.indIEDest"] = "DEST_INDIEDEST";
 
             // AVULSA
             _globalManagerAttributes["avulsa.CNPJ"] = "AVULSA_CNPJ";

@@ -321,7 +321,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             _globalManagerAttributes["enderDest.cPais"] = "DEST_ENDERDEST_CPAIS";
             _globalManagerAttributes["enderDest.xPais"] = "DEST_ENDERDEST_XPAIS";
             _globalManagerAttributes["enderDest.fone"] = "DEST_ENDERDEST_FONE";
-            _globalManagerAttributes["enderDest.indIEDest"] = "DEST_INDIEDEST";
+            _globalManagerAttributes["dest.indIEDest"] = "DEST_INDIEDEST";
             _globalManagerAttributes["avulsa.CNPJ"] = "AVULSA_CNPJ";
             _globalManagerAttributes["avulsa.xOrgao"] = "AVULSA_XORGAO";
             _globalManagerAttributes["avulsa.matr"] = "AVULSA_MATR";
@@ -537,7 +537,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.Mappers
             // The CIDE, encerrante and origComb keys are nested under comb. The form names keep
             // the COMB segment even though the keys do not.
             _itemManagerAttributes["CIDE.qBCProd"] = "DET_PROD_COMB_CIDE_QBCPROD";
-            _itemManagerAttributes["CIDE.vAliqProd"] = "DET_PROD_COMB_CIDE_QBCPROD";
+            _itemManagerAttributes["CIDE.vAliqProd"] = "DET_PROD_COMB_CIDE_VALIQPROD";
             _itemManagerAttributes["CIDE.vCIDE"] = "DET_PROD_COMB_CIDE_VCIDE";
             _itemManagerAttributes["encerrante.nBico"] = "DET_PROD_COMB_ENCERRANTE_NBICO";
             _itemManagerAttributes["encerrante.nBomba"] = "DET_PROD_COMB_ENCERRANTE_NBOMBA";
