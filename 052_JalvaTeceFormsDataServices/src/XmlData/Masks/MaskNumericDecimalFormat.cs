@@ -23,6 +23,10 @@ namespace JalvaTec.eForms.DataServices.XmlData.Masks
 
             // Input must use "." as its decimal point whatever the output culture, otherwise Parse
             // throws.
+            if (string.IsNullOrEmpty(value))
+            {
+                return value;
+            }
             var doubleValue = double.Parse(value, CultureInfo.InvariantCulture);
             if (_formatField.FormatType == 0)
             {
