@@ -200,6 +200,15 @@ namespace JalvaTec.eForms.DataServices.XmlData.Parameters
                     document = document.Replace(boletoDataXml, "");
                 }
             }
+            if (fullXml.TagIsValid("pix"))
+            {
+                var pixDataXml = xmlDocument.FindElement("pix").ToString();
+                if (pixDataXml.Length > 0)
+                {
+                    extraDoc += pixDataXml;
+                    document = document.Replace(pixDataXml, "");
+                }
+            }
             if (fullXml.TagIsValid("documentos"))
             {
                 var documentsXml = xmlDocument.FindElement("documentos").ToString();
