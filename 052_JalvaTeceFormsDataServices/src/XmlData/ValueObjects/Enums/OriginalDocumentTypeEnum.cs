@@ -12,6 +12,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.ValueObjects.Enums
         InfNFe,
         InfOutros,
         EmiDocAntERemetente,
-        InfDCe = 5
+        InfDCe
     }
 }
