@@ -10,6 +10,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.ValueObjects.Enums
         InfNFe,
         InfOutros,
         InfDocAnt,
-        infDCe = 4
+        infDCe
     }
 }
