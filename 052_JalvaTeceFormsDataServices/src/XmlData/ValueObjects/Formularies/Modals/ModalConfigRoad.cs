@@ -8,6 +8,7 @@ namespace JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.Modals
     {
         private ModalConfigDuplex _closedBurden = new ModalConfigDuplex();
         private ModalConfigDangerousBurden _dangerousBurden = new ModalConfigDangerousBurden();
+        private ModalConfigDangerousBurden _fractionedDangerousBurden = new ModalConfigDangerousBurden();
         private ModalConfigDuplex _fractionedBurden = new ModalConfigDuplex();
         private ModalConfigNewVehicles _newVehiclesClosed = new ModalConfigNewVehicles();
         private ModalConfigNewVehicles _newVehiclesFractioned = new ModalConfigNewVehicles();
@@ -23,13 +24,13 @@ namespace JalvaTec.eForms.DataServices.XmlData.ValueObjects.Formularies.Modals
             set { _dangerousBurden = value; }
         }
         /// <summary>
-        /// Shares the backing field with DangerousBurden, so both properties read and write one
-        /// object; when deserializing, whichever element comes last wins.
+        /// Has its own backing field, separate from DangerousBurden, so each element keeps its
+        /// own object.
         /// </summary>
         public ModalConfigDangerousBurden FractionedDangerousBurden
         {
-            get { return _dangerousBurden; }
-            set { _dangerousBurden = value; }
+            get { return _fractionedDangerousBurden; }
+            set { _fractionedDangerousBurden = value; }
         }
         public ModalConfigDuplex FractionedBurden
         {
