@@ -508,7 +508,7 @@ namespace JalvaTec.eForms.DataServices.XmlData
                 else
                 {
                     var infNFe = convert.XmlDocument.FindElement("infNFe");
-                    infNFe.Add(new System.Xml.Linq.XElement("infAdic", new System.Xml.Linq.XElement("infCpl", "DANFE impresso pelo portal")));
+                    infNFe?.Add(new System.Xml.Linq.XElement("infAdic", new System.Xml.Linq.XElement("infCpl", "DANFE impresso pelo portal")));
                 }
 
                 convert.Xml = convert.XmlDocument.ToString();
@@ -518,9 +518,9 @@ namespace JalvaTec.eForms.DataServices.XmlData
             // decimal format, so "12.50" prints as "12,50".
             if (convert.AddFCPInfCpl)
             {
-                var xVICMSDeson = convert.XmlDocument.FindElement("vICMSDeson")?.Value ?? null;
-                var xvFCP = convert.XmlDocument.FindElement("vFCP")?.Value ?? null;
-                var xvFCPST = convert.XmlDocument.FindElement("vFCPST")?.Value ?? null;
+                var xVICMSDeson = convert.XmlDocument.FindElement("ICMSTot")?.FindChild("vICMSDeson")?.Value ?? null;
+                var xvFCP = convert.XmlDocument.FindElement("ICMSTot")?.FindChild("vFCP")?.Value ?? null;
+                var xvFCPST = convert.XmlDocument.FindElement("ICMSTot")?.FindChild("vFCPST")?.Value ?? null;
 
                 if (string.IsNullOrWhiteSpace(xVICMSDeson))
                 {
@@ -559,7 +559,7 @@ namespace JalvaTec.eForms.DataServices.XmlData
                 else
                 {
                     var infNFe = convert.XmlDocument.FindElement("infNFe");
-                    infNFe.Add(new System.Xml.Linq.XElement("infAdic", new System.Xml.Linq.XElement("infCpl", argFCPInfCpl)));
+                    infNFe?.Add(new System.Xml.Linq.XElement("infAdic", new System.Xml.Linq.XElement("infCpl", argFCPInfCpl)));
                     convert.Xml = convert.XmlDocument.ToString();
                 }
             }
