@@ -148,6 +148,7 @@ namespace JalvaTec.eForms.VO.Cold
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(ColdRequestDataVO));
                 RequestData = (ColdRequestDataVO)serializer.Deserialize(new StringReader(RequestDataXML));
+                _docsToProcess = RequestData.Documents != null ? RequestData.Documents.Count : 0;
                 _isDeserialized = true;
             }
         }
