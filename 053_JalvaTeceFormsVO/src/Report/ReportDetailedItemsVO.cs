@@ -450,11 +450,11 @@ namespace JalvaTec.eForms.VO.Report
                    FormatToDecimal(GetAndRemoveFirstItem(vBCPIS), 4) + "@QUEBRA@" +
                    FormatToDecimal(GetAndRemoveFirstItem(pPIS), 4) + "@QUEBRA@" +
                    FormatToDecimal(GetAndRemoveFirstItem(vPIS), 4) + "@QUEBRA@" +
-                   FormatToDecimal(GetAndRemoveFirstItem(cSOSN), 4) + "@QUEBRA@" +
-                   FormatToDecimal(GetAndRemoveFirstItem(icmsCST), 4) + "@QUEBRA@" +
-                   FormatToDecimal(GetAndRemoveFirstItem(iPICST), 4) + "@QUEBRA@" +
-                   FormatToDecimal(GetAndRemoveFirstItem(pisCST), 4) + "@QUEBRA@" +
-                   FormatToDecimal(GetAndRemoveFirstItem(cstCOFINS), 4) + "@QUEBRA@" +
+                   GetAndRemoveFirstItem(cSOSN) + "@QUEBRA@" +
+                   GetAndRemoveFirstItem(icmsCST) + "@QUEBRA@" +
+                   GetAndRemoveFirstItem(iPICST) + "@QUEBRA@" +
+                   GetAndRemoveFirstItem(pisCST) + "@QUEBRA@" +
+                   GetAndRemoveFirstItem(cstCOFINS) + "@QUEBRA@" +
                    estruturaValida + "@QUEBRA@" +
                    _orig + "@QUEBRA@" +
                    _origMerc + "@QUEBRA@" +
