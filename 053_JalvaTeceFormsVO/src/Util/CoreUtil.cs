@@ -47,10 +47,10 @@ namespace JalvaTec.eForms.VO.Util
                     FInfo[i].SetValue(CloneObj, fi.GetValue(cloneableObj));
                 }
 
-                // A list or dictionary field was copied by reference above, so the loops below
-                // write clones into that shared collection, which the source object also sees.
+                // A list or dictionary field copied by reference above is first replaced by a new
+                // collection, so the loops below do not write into the source object's collection.
                 Type IEnumerableType = fi.FieldType.GetInterface("IEnumerable", true);
-                if (IEnumerableType != null)
+                if (IEnumerableType != null && fi.GetValue(cloneableObj) != null)
                 {
                     IEnumerable IEnum = (IEnumerable)fi.GetValue(cloneableObj);
                     Type IListType = FInfo[i].FieldType.GetInterface("IList", true);
@@ -60,6 +60,13 @@ namespace JalvaTec.eForms.VO.Util
                     if (IListType != null)
                     {
                         IList list = (IList)FInfo[i].GetValue(CloneObj);
+                        if (ReferenceEquals(list, IEnum))
+                        {
+                            list = (IList)Activator.CreateInstance(list.GetType());
+                            foreach (object item in IEnum)
+                                list.Add(item);
+                            FInfo[i].SetValue(CloneObj, list);
+                        }
                         // Strings are IEnumerable but not IList or IDictionary, so they skip both
                         // branches.
                         foreach (object obj in IEnum)
@@ -77,8 +84,15 @@ namespace JalvaTec.eForms.VO.Util
                     else if (IDicType != null)
                     {
                         IDictionary dic = (IDictionary)FInfo[i].GetValue(CloneObj);
+                        if (ReferenceEquals(dic, IEnum))
+                        {
+                            dic = (IDictionary)Activator.CreateInstance(dic.GetType());
+                            foreach (DictionaryEntry entry in (IDictionary)IEnum)
+                                dic.Add(entry.Key, entry.Value);
+                            FInfo[i].SetValue(CloneObj, dic);
+                        }
                         j = 0;
-                        foreach (DictionaryEntry de in IEnum)
+                        foreach (DictionaryEntry de in (IDictionary)IEnum)
                         {
                             // A null dictionary value throws here.
                             ICloneType = de.Value.GetType().GetInterface("ICloneable", true);
@@ -306,6 +320,8 @@ namespace JalvaTec.eForms.VO.Util
             // the same name is not seen.
             int iIniTag = xml.IndexOf(strTagIni);
             int iFimTag = xml.IndexOf(strTagEnd);
+            if (iFimTag == -1)
+                return false;
 
             // Content starts past "<" + tag + ">". Example: tag "x" at index 0 gives start 3. For
             // an attribute tag the attributes fall inside the content, which then is never blank.
