@@ -104,10 +104,17 @@ namespace TORRELIO.Space.Base.CTe.Conversao.Features.TransformacaoCTeSimplificad
         {
             _log?.Debug($"Validando se o campo Documento e um Proc CTe Simplificado. Nome Arquivo {contexto?.Requisicao?.IdentificadorConversao}");
 
-            // This parse runs outside any try block, so malformed XML throws out of Processar
-            // instead of becoming a coded response. ConverterDocumento parses the same string
-            // again later.
-            var documentoXml = XDocument.Parse(contexto?.Requisicao?.DocumentoOriginalDescompactado);
+            // Malformed XML is reported the same way as a document that is not a cteSimpProc.
+            // ConverterDocumento parses the same string again later.
+            XDocument documentoXml;
+            try
+            {
+                documentoXml = XDocument.Parse(contexto?.Requisicao?.DocumentoOriginalDescompactado);
+            }
+            catch (System.Xml.XmlException)
+            {
+                return RetornoBase.Erro502.CriarResposta();
+            }
 
             // Only the presence of a cteSimpProc element is checked here. Its inner structure is
             // not validated until the conversion runs.
@@ -238,10 +245,10 @@ namespace TORRELIO.Space.Base.CTe.Conversao.Features.TransformacaoCTeSimplificad
                                 ),
                             new XElement("xObs", cteSimpProc.FindElementByName("infCte").FindElementByName("compl")?.FindElementByName("xObs")?.Value),
                             new XElement("ObsCont",
-                                new XAttribute("xCampo", cteSimpProc.FindElementByName("infCte").FindElementByName("compl")?.FindElementByName("ObsCont")?.FindAttributeByName("xCampo")?.Value ?? "0"),
+                                CriarAtributoOpcional("xCampo", cteSimpProc.FindElementByName("infCte").FindElementByName("compl")?.FindElementByName("ObsCont")?.FindAttributeByName("xCampo")?.Value),
                                 new XElement("xTexto", cteSimpProc.FindElementByName("infCte").FindElementByName("compl")?.FindElementByName("ObsCont")?.FindElementByName("xTexto")?.Value)),
                             new XElement("ObsFisco",
-                                new XAttribute("xCampo", cteSimpProc.FindElementByName("infCte").FindElementByName("compl")?.FindElementByName("ObsFisco")?.FindAttributeByName("xCampo")?.Value ?? "0"),
+                                CriarAtributoOpcional("xCampo", cteSimpProc.FindElementByName("infCte").FindElementByName("compl")?.FindElementByName("ObsFisco")?.FindAttributeByName("xCampo")?.Value),
                                 new XElement("xTexto", cteSimpProc.FindElementByName("infCte").FindElementByName("compl")?.FindElementByName("ObsFisco")?.FindElementByName("xTexto")?.Value))),
                         new XElement("emit",
                             new XElement("CNPJ", cteSimpProc.FindElementByName("infCte").FindElementByName("emit")?.FindElementByName("CNPJ")?.Value),
@@ -299,18 +306,19 @@ namespace TORRELIO.Space.Base.CTe.Conversao.Features.TransformacaoCTeSimplificad
                                     new XElement("qCarga", cteSimpProc.FindElementByName("infCte").FindElementByName("infCarga")?.FindElementByName("infQ")?.FindElementByName("qCarga")?.Value)),
                                 new XElement("vCargaAverb", cteSimpProc.FindElementByName("infCte").FindElementByName("infCarga")?.FindElementByName("vCargaAverb")?.Value)),
                             new XElement("infDoc",
+                                cteSimpProc.FindElementByName("infCte").FindElementsByName("det").SelectMany(det => det.FindElementsByName("infNFe")).Select(infNFe =>
                                 new XElement("infNFe",
-                                    new XElement("chave", cteSimpProc.FindElementByName("infCte").FindElementByName("det")?.FindElementByName("infNFe")?.FindElementByName("chNFe")?.Value),
-                                    new XElement("PIN", cteSimpProc.FindElementByName("infCte").FindElementByName("det")?.FindElementByName("infNFe")?.FindElementByName("PIN")?.Value),
-                                    new XElement("dPrev", cteSimpProc.FindElementByName("infCte").FindElementByName("det")?.FindElementByName("infNFe")?.FindElementByName("dPrev")?.Value),
+                                    new XElement("chave", infNFe.FindElementByName("chNFe")?.Value),
+                                    new XElement("PIN", infNFe.FindElementByName("PIN")?.Value),
+                                    new XElement("dPrev", infNFe.FindElementByName("dPrev")?.Value),
                                     new XElement("infUnidCarga",
-                                        new XElement("tpUnidCarga", cteSimpProc.FindElementByName("infCte").FindElementByName("det")?.FindElementByName("infNFe")?.FindElementByName("infUnidCarga")?.FindElementByName("tpUnidCarga")?.Value),
-                                        new XElement("idUnidCarga", cteSimpProc.FindElementByName("infCte").FindElementByName("det")?.FindElementByName("infNFe")?.FindElementByName("infUnidCarga")?.FindElementByName("idUnidCarga")?.Value),
+                                        new XElement("tpUnidCarga", infNFe.FindElementByName("infUnidCarga")?.FindElementByName("tpUnidCarga")?.Value),
+                                        new XElement("idUnidCarga", infNFe.FindElementByName("infUnidCarga")?.FindElementByName("idUnidCarga")?.Value),
                                         new XElement("lacUnidCarga",
-                                            new XElement("nLacre", cteSimpProc.FindElementByName("infCte").FindElementByName("det")?.FindElementByName("infNFe")?.FindElementByName("infUnidCarga")?.FindElementByName("lacUnidCarga")?.FindElementByName("nLacre")?.Value)),
-                                        new XElement("qtdRat", cteSimpProc.FindElementByName("infCte").FindElementByName("det")?.FindElementByName("infNFe")?.FindElementByName("infUnidCarga")?.FindElementByName("qtdRat")?.Value)
+                                            new XElement("nLacre", infNFe.FindElementByName("infUnidCarga")?.FindElementByName("lacUnidCarga")?.FindElementByName("nLacre")?.Value)),
+                                        new XElement("qtdRat", infNFe.FindElementByName("infUnidCarga")?.FindElementByName("qtdRat")?.Value)
                                         )
-                                    )),
+                                    ))),
                             new XElement("infModal",
                                 XElement.Parse(cteSimpProc.FindElementByName("infCte").FindElementByName("infModal")?.FirstNode?.ToString()?.RemoverNamespaces()),
                                 new XAttribute("versaoModal", cteSimpProc.FindElementByName("infCte").FindElementByName("infModal")?.FindAttributeByName("versaoModal")?.Value ?? "0")
@@ -397,13 +405,18 @@ namespace TORRELIO.Space.Base.CTe.Conversao.Features.TransformacaoCTeSimplificad
                 RemoverElementosVazios(child);
 
                 // An element that has any attribute is kept even when it is empty. Because of
-                // this, ObsCont, ObsFisco and infModal always survive: they always get an
-                // attribute, with "0" as the fallback.
+                // this, infModal always survives: it always gets an attribute, with "0" as the
+                // fallback.
                 if (string.IsNullOrEmpty(child.Value) && !child.HasElements && !child.HasAttributes)
                 {
                     child.Remove();
                 }
             }
+        }
+
+        private static XAttribute CriarAtributoOpcional(string nome, string valor)
+        {
+            return valor == null ? null : new XAttribute(nome, valor);
         }
 
         /// <summary>
