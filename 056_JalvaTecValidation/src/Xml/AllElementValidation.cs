@@ -14,7 +14,7 @@ namespace JalvaTec.Validation.Xml
 
 
         /// <summary>
-        /// Every item of the all group must appear exactly once among the descendants; zero or two
+        /// Every item of the all group must appear exactly once among the child elements; zero or two
         /// occurrences both fail.
         /// </summary>
         public void ValidateOrder()
@@ -22,9 +22,8 @@ namespace JalvaTec.Validation.Xml
             _all.Items.OfType<XmlSchemaParticle>().ToList().ForEach(particle => {
                 var particleName = ((XmlSchemaElement)particle).QualifiedName;
                 var xname = XName.Get(particleName.Name, particleName.Namespace);
-                // Takes the first element in the document with this name, not necessarily this
-                // element, and counts descendants at any depth.
-                if (Element.Document.Descendants(Element.Name).First().Descendants(xname).Count() != 1)
+                // Counts only the direct child elements of this element with this name.
+                if (((XElement)Element.Base).Elements(xname).Count() != 1)
                 {
                     throw new ValidationException(new AllOrderErrorResult
                     {
