@@ -15,17 +15,17 @@ namespace JalvaTec.Validation.Xml
 
         public void ValidateOrder()
         {
-            int countOccurrences = 0;
-            var particles = _choice.Items.OfType<XmlSchemaParticle>();
+            decimal countOccurrences = 0;
+            var particles = _choice.Items.OfType<XmlSchemaElement>();
             foreach(XmlSchemaParticle particle in particles)
             {
                 var particleName = ((XmlSchemaElement)particle).QualifiedName;
-                // Occurrences of all choice branches are summed; more than one in total fails, so
-                // a second copy of the same branch also fails.
-                countOccurrences += Element.Document.Descendants(Element.Name).First().Descendants(particleName.ToXName()).Count();
+                // Each branch may repeat up to its maxOccurs per choice; the choices used are summed
+                // and compared with the maxOccurs of the choice.
+                countOccurrences += Math.Ceiling(((XElement)Element.Base).Elements(particleName.ToXName()).Count() / Math.Max(particle.MaxOccurs, 1m));
             }
 
-            if (countOccurrences > 1)
+            if (countOccurrences > Math.Max(_choice.MaxOccurs, 1m))
             {
                 var result = new ChoiceOrderErrorResult
                 {
