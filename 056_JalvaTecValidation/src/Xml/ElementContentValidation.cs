@@ -16,8 +16,8 @@ namespace JalvaTec.Validation.Xml
         
 
         /// <summary>
-        /// Checks minimum counts per group item; children are counted with Descendants, so matches
-        /// at any depth below the element are included.
+        /// Checks minimum counts per group item; only direct child elements are counted, for the
+        /// members of choice and sequence groups too.
         /// </summary>
         public void ValidateMinOccurs()
         {
@@ -30,7 +30,7 @@ namespace JalvaTec.Validation.Xml
                     {
                         var particleName = xmle.QualifiedName;
                         var xname = XName.Get(particleName.Name, particleName.Namespace);
-                        var countChildren = (Element.Base as XElement).Descendants(xname).Count();
+                        var countChildren = (Element.Base as XElement).Elements(xname).Count();
 
                         // MinOccurs is a decimal in the schema object model, so the count is
                         // converted before comparing.
@@ -59,7 +59,7 @@ namespace JalvaTec.Validation.Xml
                             {
                                 var particleName = xmle.QualifiedName;
                                 var xname = XName.Get(particleName.Name, particleName.Namespace);
-                                var count = (Element.Base as XElement).Descendants(xname).Count();
+                                var count = (Element.Base as XElement).Elements(xname).Count();
                                 counts.Add(count);
                             }
 
@@ -74,7 +74,7 @@ namespace JalvaTec.Validation.Xml
                                     {
                                         var particleName = xmle2.QualifiedName;
                                         var xname = XName.Get(particleName.Name, particleName.Namespace);
-                                        var count = (Element.Base as XElement).Descendants(xname).Count();
+                                        var count = (Element.Base as XElement).Elements(xname).Count();
                                         counts.Add(count);
                                     }
                                 }
@@ -152,7 +152,7 @@ namespace JalvaTec.Validation.Xml
                             {
                                 var particleName = xmle.QualifiedName;
                                 var xname = XName.Get(particleName.Name, particleName.Namespace);
-                                var countChildren = (Element.Base as XElement).Descendants(xname).Count();
+                                var countChildren = (Element.Base as XElement).Elements(xname).Count();
 
                                 if (countChildren > 0)
                                     groupHasOccurrence = true;
@@ -168,11 +168,10 @@ namespace JalvaTec.Validation.Xml
                                 {
                                     var particleName = xmle.QualifiedName;
                                     var xname = XName.Get(particleName.Name, particleName.Namespace);
-                                    var countChildren = (Element.Base as XElement).Descendants(xname).Count();
+                                    var countChildren = (Element.Base as XElement).Elements(xname).Count();
 
-                                    // Only presence is tested here, not the full MinOccurs number;
-                                    // one child meets a MinOccurs of 3.
-                                    if (xmle.MinOccurs > 0 && countChildren == 0)
+                                    // The full MinOccurs number is tested here, not only presence.
+                                    if ((Decimal)countChildren < xmle.MinOccurs)
                                     {
                                         throw new ValidationException(new MinOccurrenceErrorResult
                                         {
@@ -207,7 +206,7 @@ namespace JalvaTec.Validation.Xml
                 {
                     var particleName = xmle.QualifiedName;
                     var xname = XName.Get(particleName.Name, particleName.Namespace);
-                    var countChildren = (Element.Base as XElement).Descendants(xname).Count();
+                    var countChildren = (Element.Base as XElement).Elements(xname).Count();
 
                     // An unbounded MaxOccurs is a very large decimal, so in practice it never
                     // fails.
