@@ -130,9 +130,9 @@ namespace JalvaTec.Validation.Xml
             {
                 var constraint = Convert.ToDecimal(facet.Value);
 
-                // Counts every character except dots in the raw text, so with totalDigits 4,
-                // "12.34" gives 4 and passes while "123.45" gives 5 and fails.
-                if (Element.Value.Replace(".", "").Length > constraint)
+                // Counts the characters left in the raw text after dots, the sign and leading zeros are
+                // removed, so with totalDigits 4, "12.34" gives 4 and passes while "123.45" gives 5 and fails.
+                if (Element.Value.Replace(".", "").TrimStart('-', '+', '0').Length > constraint)
                 {
                     throw new ValidationException(new TotalDigitsNumericErrorResult
                     {
