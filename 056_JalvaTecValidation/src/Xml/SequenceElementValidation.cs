@@ -14,13 +14,12 @@ namespace JalvaTec.Validation.Xml
 
         public void ValidateOrder()
         {
-            // Nodes includes text and comments too; a non-element node yields null in the cast
-            // below and the name read throws.
-            var all = ComplexElement.Nodes().ToList();
+            // Only element children take part; text and comment nodes are left out.
+            var all = ComplexElement.Elements().ToList();
 
             // Compares position by position: child i must match sequence item i, so repeated
             // elements or skipped optional items report a wrong order.
-            for (int i = 0; i < all.Count(); i++)
+            for (int i = 0; i < Math.Max(all.Count(), _sequence.Items.Count); i++)
             {
                 XName schemaElementName = null;
                 if (i < _sequence.Items.Count)
@@ -39,6 +38,9 @@ namespace JalvaTec.Validation.Xml
 
                 if (currentElementName == null)
                 {
+                    if ((_sequence.Items[i] as XmlSchemaParticle)?.MinOccurs == 0)
+                        continue;
+
                     throw new ValidationException(new MissingElementSequenceOrderErrorResult
                     {
                         Exception = Element.Exception,
