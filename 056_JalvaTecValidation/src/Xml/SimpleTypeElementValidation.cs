@@ -97,7 +97,11 @@ namespace JalvaTec.Validation.Xml
             // Only types whose Content is a restriction are expected here; a list or union type
             // makes the cast give null.
             _schemaType = Element.SchemaInfo.SchemaType as XmlSchemaSimpleType;
-            _facets = (_schemaType.Content as XmlSchemaSimpleTypeRestriction).Facets;
+            _facets = new XmlSchemaObjectCollection();
+            foreach (XmlSchemaObject ownFacet in (_schemaType.Content as XmlSchemaSimpleTypeRestriction).Facets)
+            {
+                _facets.Add(ownFacet);
+            }
 
             var baseType = _schemaType.BaseXmlSchemaType as XmlSchemaSimpleType;
             if (baseType != null)
@@ -111,9 +115,9 @@ namespace JalvaTec.Validation.Xml
                     // We will get the _schemaType facets, then join the base facets.
                     foreach (var baseFacet in baseRestriction.Facets)
                     {
-                        // Base facets are appended to the type's own collection, so the derived
-                        // type's facet comes first and FirstOrDefault in the range and length
-                        // checks picks it over the base one.
+                        // Base facets are appended after the type's own facets in a copy, so the
+                        // derived type's facet comes first and FirstOrDefault in the range and
+                        // length checks picks it over the base one.
                         _facets.Add(baseFacet);
                     }
                 }
