@@ -22,6 +22,7 @@ namespace JalvaTec.Validation.Xml
         private XNamespace defaultNamespace;
         private List<XmlValidationDetail> detailValidation;
         private ValidationResultSet result;
+        private readonly Dictionary<XmlValidationDetail, XmlSchemaSet> schemaSets = new Dictionary<XmlValidationDetail, XmlSchemaSet>();
 
         internal virtual XDocument Document
         {
@@ -46,9 +47,9 @@ namespace JalvaTec.Validation.Xml
 
         public virtual void Validate()
         {
-            // A new result set on each run; invalidElements is not cleared, so elements from
-            // earlier runs are parsed again.
+            // A new result set and a cleared list of invalid elements on each run.
             result = new ValidationResultSet();
+            invalidElements.Clear();
             ValidateConfiguration();
 
             try
@@ -56,10 +57,9 @@ namespace JalvaTec.Validation.Xml
                 var rootSchemaDetail = detailValidation.FirstOrDefault(d => d.Anchor == Anchor.Root());
                 if (rootSchemaDetail != null)
                 {
-                    XmlSchemaSet schemaSet = new XmlSchemaSet();
                     // Schemas are added under the document's default namespace, so the schema's
                     // targetNamespace must match it.
-                    schemaSet.Add(defaultNamespace.NamespaceName, rootSchemaDetail.Reader);
+                    XmlSchemaSet schemaSet = GetSchemaSet(rootSchemaDetail);
                     document.Validate(schemaSet, ValidationCallback, true);
                 }
 
@@ -73,8 +73,7 @@ namespace JalvaTec.Validation.Xml
                         // be left out of a schema.
                         if (detail.Condition(element))
                         {
-                            XmlSchemaSet schemaSet = new XmlSchemaSet();
-                            schemaSet.Add(defaultNamespace.NamespaceName, detail.Reader);
+                            XmlSchemaSet schemaSet = GetSchemaSet(detail);
                             var schema = schemaSet.Schemas().OfType<XmlSchema>().First();
                             // Inner elements are checked against the first top-level element
                             // declared in the schema.
@@ -119,7 +118,7 @@ namespace JalvaTec.Validation.Xml
             ValidateContent(schemaContent);
 
             // The reader is consumed when the schema is added, so each registered schema is read
-            // only once; running Validate again reads from a reader that has already been used.
+            // only once; the loaded schema set is kept and reused afterwards.
             StringReader reader = new StringReader(schemaContent);
             detailValidation.Add(new XmlValidationDetail
             {
@@ -188,6 +187,18 @@ namespace JalvaTec.Validation.Xml
                 invalidElement.Exception = e.Exception;
                 invalidElements.Add(invalidElement);
             }
+        }
+
+        private XmlSchemaSet GetSchemaSet(XmlValidationDetail detail)
+        {
+            XmlSchemaSet schemaSet;
+            if (!schemaSets.TryGetValue(detail, out schemaSet))
+            {
+                schemaSet = new XmlSchemaSet();
+                schemaSet.Add(defaultNamespace.NamespaceName, detail.Reader);
+                schemaSets.Add(detail, schemaSet);
+            }
+            return schemaSet;
         }
 
         private static void ValidateContent(string content)
