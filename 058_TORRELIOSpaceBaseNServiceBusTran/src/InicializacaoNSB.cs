@@ -59,7 +59,7 @@ namespace TORRELIO.Space.Base.NServiceBus.Transporte.RabbitMq
             else
                 transporteNSB.UseDirectRoutingTopology(typeQueue);
 
-            if (!string.IsNullOrEmpty(disableDurableMessages) && !bool.Parse(disableDurableMessages))
+            if (!string.IsNullOrEmpty(disableDurableMessages) && bool.Parse(disableDurableMessages))
             {
                 configuration.DisableDurableMessages();
                 transporteNSB.DisableDurableExchangesAndQueues();
