@@ -42,7 +42,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AN
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsEventReceiptAN;
         }
