@@ -92,7 +92,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new RecepcaoCTe.cteCabecMsg { cUF = uf, versaoDados = connection.CabVersionReceipt };
 
@@ -124,7 +124,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
+                ServicePointManager.SecurityProtocol = (RegistryConfiguration.Instance.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0)
                                                    | SecurityProtocolType.Tls
                                                    | SecurityProtocolType.Tls11
                                                    | SecurityProtocolType.Tls12;
@@ -155,7 +155,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
+                ServicePointManager.SecurityProtocol = (RegistryConfiguration.Instance.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0)
                                                        | SecurityProtocolType.Tls
                                                        | SecurityProtocolType.Tls11
                                                        | SecurityProtocolType.Tls12;
@@ -186,7 +186,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
+                ServicePointManager.SecurityProtocol = (RegistryConfiguration.Instance.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0)
                                                        | SecurityProtocolType.Tls
                                                        | SecurityProtocolType.Tls11
                                                        | SecurityProtocolType.Tls12;
@@ -217,7 +217,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
+                ServicePointManager.SecurityProtocol = (RegistryConfiguration.Instance.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0)
                                                        | SecurityProtocolType.Tls
                                                        | SecurityProtocolType.Tls11
                                                        | SecurityProtocolType.Tls12;
@@ -248,7 +248,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
+                ServicePointManager.SecurityProtocol = (RegistryConfiguration.Instance.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0)
                                                        | SecurityProtocolType.Tls
                                                        | SecurityProtocolType.Tls11
                                                        | SecurityProtocolType.Tls12;
@@ -331,7 +331,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             header.cUF = uf.ToString();
             header.versaoDados = cabVersion;
@@ -366,7 +366,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             header.cUF = uf.ToString();
             header.versaoDados = cabVersion;
@@ -399,7 +399,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             header.cUF = uf.ToString();
             header.versaoDados = cabVersion;
@@ -432,7 +432,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             header.cUF = uf.ToString();
             header.versaoDados = cabVersion;
@@ -465,7 +465,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             header.cUF = uf.ToString();
             header.versaoDados = cabVersion;
@@ -496,7 +496,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new RetRecepcaoCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -529,7 +529,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new ConsultaCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -562,7 +562,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new ConsultaCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -594,7 +594,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new ConsultaCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -626,7 +626,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new ConsultaCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -658,7 +658,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new ConsultaCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -690,7 +690,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new InutilizacaoCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -723,7 +723,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new StatusCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -764,7 +764,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new StatusCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -805,7 +805,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new StatusCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -846,7 +846,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new StatusCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -889,7 +889,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new StatusCTe.cteCabecMsg();
             header.cUF = connection.Uf.ToString();
@@ -1487,7 +1487,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(RegistryConfiguration.Instance.UseSSL3 ? 16368 : 16320);
 
             var header = new StatusCTe.cteCabecMsg();
             header.cUF = uf;
@@ -1592,7 +1592,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.WSManager
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (JalvaTec.Services.Util.HelperXml.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
+                ServicePointManager.SecurityProtocol = (RegistryConfiguration.Instance.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0)
                                                    | SecurityProtocolType.Tls
                                                    | SecurityProtocolType.Tls11
                                                    | SecurityProtocolType.Tls12;

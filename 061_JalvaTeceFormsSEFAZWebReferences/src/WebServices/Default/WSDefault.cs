@@ -57,7 +57,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             // Especifico da Autorização
@@ -106,7 +106,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             // Especifico da Autorização
@@ -152,7 +152,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
             
             if (wsParams.UseSOAPHeader)
@@ -195,7 +195,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -238,7 +238,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -324,7 +324,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -367,7 +367,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -410,7 +410,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -453,7 +453,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -496,7 +496,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -539,7 +539,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -581,7 +581,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             return distDFeInt;
@@ -618,7 +618,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             return nfeRecopi;
@@ -655,7 +655,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             return nfeRegSaida;
@@ -693,7 +693,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = AllSecurityProtocols;
+                ServicePointManager.SecurityProtocol = wsParams.UseSSL3 ? AllSecurityProtocols : AllSecurityProtocols & ~SecurityProtocolType.Ssl3;
             }
 
             return nfeCancRegSaida;

@@ -63,7 +63,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -95,7 +95,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -126,7 +126,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -157,7 +157,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -188,7 +188,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -221,7 +221,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -253,7 +253,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -284,7 +284,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -316,7 +316,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -347,7 +347,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;
@@ -388,7 +388,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12
@@ -424,7 +424,7 @@ namespace JalvaTec.Services.Util
 
             if (HelperXml.ValidDotVersion())
                 System.Net.ServicePointManager.SecurityProtocol =
-                        System.Net.SecurityProtocolType.Ssl3
+                        (RegConfig.Instance.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0)
                         | System.Net.SecurityProtocolType.Tls
                         | System.Net.SecurityProtocolType.Tls11
                         | System.Net.SecurityProtocolType.Tls12;

@@ -44,7 +44,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._310
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             if (wsParams.UseSOAPHeader)
             {
@@ -96,7 +96,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._310
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             if (wsParams.UseSOAPHeader)
             {
@@ -148,7 +148,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._310
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             if (wsParams.UseSOAPHeader)
             {

@@ -49,7 +49,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsAuthBA;
         }
@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsRetAuthBA;
         }
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsReceiptBA;
         }
@@ -178,7 +178,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsRetReceiptBA;
         }
@@ -222,7 +222,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsConsultBA;
         }
@@ -266,7 +266,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsNullifyBA;
         }
@@ -310,7 +310,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsServiceStatusBA;
         }
@@ -353,7 +353,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsEventReceiptBA;
         }
@@ -396,7 +396,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.BA._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType) 16368;
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType) (wsParams.UseSSL3 ? 16368 : 16320);
 
             return wsRegisterConsultBA;
         }

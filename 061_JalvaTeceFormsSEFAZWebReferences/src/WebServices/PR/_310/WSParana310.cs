@@ -38,7 +38,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.PR._310
             if (wsParams.UseSSL3)
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
             if (Helper.WSHelper.ValidDotVersion())
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
+                System.Net.ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0) | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
             if (wsParams.UseSOAPHeader)
             {
                 NFePRAutorizacaoHom310.nfeCabecMsg soapHeader = new NFePRAutorizacaoHom310.nfeCabecMsg();
@@ -70,7 +70,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.PR._310
             if (wsParams.UseSSL3)
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
             if (Helper.WSHelper.ValidDotVersion())
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
+                System.Net.ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0) | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
             if (wsParams.UseSOAPHeader)
             {
                 NFePRRetAutorizacaoHom310.nfeCabecMsg soapHeader = new NFePRRetAutorizacaoHom310.nfeCabecMsg();
@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.PR._310
             if (wsParams.UseSSL3)
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
             if (Helper.WSHelper.ValidDotVersion())
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
+                System.Net.ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0) | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
             if (wsParams.UseSOAPHeader)
             {
                 NFePRConsultaHom310.nfeCabecMsg soapHeader = new NFePRConsultaHom310.nfeCabecMsg();
@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.PR._310
             if (wsParams.UseSSL3)
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
             if (Helper.WSHelper.ValidDotVersion())
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
+                System.Net.ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0) | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
             if (wsParams.UseSOAPHeader)
             {
                 NFePRInutilizacaoHom310.nfeCabecMsg soapHeader = new NFePRInutilizacaoHom310.nfeCabecMsg();
@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.PR._310
             if (wsParams.UseSSL3)
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
             if (Helper.WSHelper.ValidDotVersion())
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
+                System.Net.ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0) | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
             if (wsParams.UseSOAPHeader)
             {
                 NFePRConsultaCadastroHom310.nfeCabecMsg soapHeader = new NFePRConsultaCadastroHom310.nfeCabecMsg();
@@ -202,7 +202,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.PR._310
             if (wsParams.UseSSL3)
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3;
             if (Helper.WSHelper.ValidDotVersion())
-                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
+                System.Net.ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? System.Net.SecurityProtocolType.Ssl3 : (System.Net.SecurityProtocolType)0) | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12 | System.Net.SecurityProtocolType.Tls13;
             if (wsParams.UseSOAPHeader)
             {
                 NFePRStatusServicoHom310.nfeCabecMsg soapHeader = new NFePRStatusServicoHom310.nfeCabecMsg();
