@@ -39,10 +39,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.Certificate != null)
                 objWS.ClientCertificates.Add(wsParams.Certificate);
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseProxy)
@@ -97,10 +97,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.Certificate != null)
                 objWS.ClientCertificates.Add(wsParams.Certificate);
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseProxy)
@@ -148,10 +148,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.Certificate != null)
                 objWS.ClientCertificates.Add(wsParams.Certificate);
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseProxy)
@@ -197,10 +197,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.UseProxy)
                 objWS.Proxy = wsParams.Proxy;
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseSSL3)
@@ -243,10 +243,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.UseProxy)
                 objWS.Proxy = wsParams.Proxy;
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseSSL3)
@@ -289,10 +289,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.UseProxy)
                 objWS.Proxy = wsParams.Proxy;
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseSSL3)
@@ -334,10 +334,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.UseProxy)
                 objWS.Proxy = wsParams.Proxy;
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseSSL3)
@@ -380,10 +380,10 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
             if (wsParams.UseProxy)
                 objWS.Proxy = wsParams.Proxy;
 
-            // Ignora erro da SERasa
+            // Valida o certificado do servidor
             ServicePointManager.ServerCertificateValidationCallback = delegate (object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, SslPolicyErrors sslPolicyErrors)
             {
-                return true;
+                return sslPolicyErrors == SslPolicyErrors.None;
             };
 
             if (wsParams.UseSSL3)
