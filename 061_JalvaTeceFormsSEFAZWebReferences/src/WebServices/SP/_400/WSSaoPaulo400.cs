@@ -141,7 +141,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
 
         public override object GetWSRetReceipt(WSParams wsParams)
         {
-            NFeAutorizacao4 ws = new NFeAutorizacao4()
+            NFeRetAutorizacao4 ws = new NFeRetAutorizacao4()
             {
                 Url = wsParams.Url,
                 Timeout = wsParams.TimeOut
@@ -166,9 +166,9 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
 
         public override string CallWSRetReceipt(WSParams wsParams)
         {
-            using (NFeAutorizacao4 ws = (NFeAutorizacao4)GetWSRetReceipt(wsParams))
+            using (NFeRetAutorizacao4 ws = (NFeRetAutorizacao4)GetWSRetReceipt(wsParams))
             {
-                return WSHelper.VerifyWSReturn(ws.nfeAutorizacaoLote(WSHelper.GetXmlNode(wsParams.SendXml, "consReciNFe")));
+                return WSHelper.VerifyWSReturn(ws.nfeRetAutorizacaoLote(WSHelper.GetXmlNode(wsParams.SendXml, "consReciNFe")));
             }
         }
 
