@@ -50,7 +50,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CTe
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             }
 
             var cteCabec = new cteCabecMsg();
@@ -92,7 +92,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CTe
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             }
 
             var cteCabec = new CTeRetRecepcao.cteCabecMsg();
@@ -134,7 +134,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CTe
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             }
 
             var cteCabec = new CTeInutilização.cteCabecMsg();
@@ -176,7 +176,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CTe
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             }
 
             var cteCabec = new CTeConsulta.cteCabecMsg();
@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CTe
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             }
 
             var cteCabec = new CTeStatusServico.cteCabecMsg();
@@ -260,7 +260,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CTe
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             }
 
             var cteCabec = new CTeRecepcaoEvento.cteCabecMsg();
@@ -302,7 +302,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CTe
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls13;
             }
 
             var cteCabec = new CTeDistribuicaoDFe.CTeDistribuicaoDFe.cteCabecMsg();

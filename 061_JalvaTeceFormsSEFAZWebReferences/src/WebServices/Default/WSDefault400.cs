@@ -54,7 +54,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -114,7 +114,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -165,7 +165,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -216,7 +216,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
 
@@ -264,7 +264,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -321,7 +321,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -370,7 +370,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -416,7 +416,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -461,7 +461,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -512,7 +512,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -563,7 +563,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -619,7 +619,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             if (wsParams.UseSOAPHeader)
@@ -671,7 +671,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -715,7 +715,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -764,7 +764,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;
@@ -811,7 +811,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.Default
             if (WSHelper.ValidDotVersion())
             {
                 ////Forçar o uso de Tls
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | Tls13;
             }
 
             return service;

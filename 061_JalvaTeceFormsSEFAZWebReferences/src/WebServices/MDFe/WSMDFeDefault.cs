@@ -44,7 +44,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MDFe
 
             // tratativa para forçar utilizar as versões mais atualizadas caso o .net seja maior que 4.0  
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
 
             var auth = new MDFeRecepcao.mdfeCabecMsg
             {
@@ -90,7 +90,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MDFe
 
             // tratativa para forçar utilizar as versões mais atualizadas caso o .net seja maior que 4.0  
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
 
             var auth = new MDFeRetRecepcao.mdfeCabecMsg
             {
@@ -136,7 +136,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MDFe
 
             // tratativa para forçar utilizar as versões mais atualizadas caso o .net seja maior que 4.0  
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
 
             var auth = new MDFeConsulta.mdfeCabecMsg
             {
@@ -182,7 +182,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MDFe
 
             // tratativa para forçar utilizar as versões mais atualizadas caso o .net seja maior que 4.0  
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
 
             var auth = new MDFeStatusServico.mdfeCabecMsg
             {
@@ -230,7 +230,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MDFe
                
             // tratativa para forçar utilizar as versões mais atualizadas caso o .net seja maior que 4.0  
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
 
             var auth = new MDFeRecepcaoEvento.mdfeCabecMsg
             {
@@ -276,7 +276,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MDFe
             
             // tratativa para forçar utilizar as versões mais atualizadas caso o .net seja maior que 4.0  
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
 
             var auth = new MDFeDistribuicaoDFe.mdfeCabecMsg
             {
@@ -322,7 +322,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MDFe
 
             // tratativa para forçar utilizar as versões mais atualizadas caso o .net seja maior que 4.0  
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | (SecurityProtocolType)(0xc0 | 0x300 | 0xc00 | 0x3000);
 
             var auth = new MDFeConsNaoEnc.mdfeCabecMsg
             {

@@ -55,7 +55,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;
@@ -113,7 +113,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;
@@ -164,7 +164,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;
@@ -210,7 +210,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;
@@ -256,7 +256,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;
@@ -302,7 +302,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;
@@ -347,7 +347,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;
@@ -393,7 +393,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.RS
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | 48 | 192 | 768 | 12288);
+                ServicePointManager.SecurityProtocol = (SecurityProtocolType)(3072 | (wsParams.UseSSL3 ? 48 : 0) | 192 | 768 | 12288);
             }
 
             return objWS;

@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeAutorizacao;
         }
@@ -92,7 +92,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeRetAutorizacao;
         }
@@ -132,7 +132,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeAutorizacao;
         }
@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeRetAutorizacao;
         }
@@ -209,7 +209,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeConsultaProtocolo;
         }
@@ -246,7 +246,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeInutilizacao;
         }
@@ -284,7 +284,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeStatusServico;
         }
@@ -321,7 +321,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SVAN
                                                        SecurityProtocolType.Tls12 |
                                                        SecurityProtocolType.Tls11 |
                                                        SecurityProtocolType.Tls |
-                                                       SecurityProtocolType.Ssl3;
+                                                       (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
             return nfeRecepcaoEvento;
         }

@@ -42,7 +42,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeAutorizacao4Soap;
 		}
@@ -76,7 +76,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeRetAutorizacao4Soap;
 		}
@@ -107,7 +107,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeAutorizacao4Soap;
 		}
@@ -138,7 +138,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeRetAutorizacao4Soap;
 		}
@@ -172,7 +172,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeConsulta4Soap;
 		}
@@ -206,7 +206,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeInutilizacao4Soap;
 		}
@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeStatusServico4Soap;
 		}
@@ -272,7 +272,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return RecepcaoEvento4Soap;
 		}
@@ -306,7 +306,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.AM._400
 			if (wsParams.UseSSL3) ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
 			if (WSHelper.ValidDotVersion())
-				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | SecurityProtocolType.Ssl3;
+				ServicePointManager.SecurityProtocol = (SecurityProtocolType)12288 | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls | (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0);
 
 			return NfeConsulta4Soap;
 		}

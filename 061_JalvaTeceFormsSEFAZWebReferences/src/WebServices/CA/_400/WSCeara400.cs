@@ -33,7 +33,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 
@@ -62,7 +62,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 
@@ -93,7 +93,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 
@@ -120,7 +120,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 
@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 
@@ -182,7 +182,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 
@@ -213,7 +213,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 
@@ -244,7 +244,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.CA._400
             if (wsParams.UseSSL3)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288; // TLS 1.3
             return obj;
         }
 

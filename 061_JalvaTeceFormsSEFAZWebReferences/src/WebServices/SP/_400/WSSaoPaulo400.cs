@@ -49,7 +49,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
             
             return ws;
         }
@@ -89,7 +89,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
 
             return ws;
         }
@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
 
             return ws;
         }
@@ -159,7 +159,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
 
             return ws;
         }
@@ -196,7 +196,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
 
             return ws;
         }
@@ -233,7 +233,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
 
             return ws;
         }
@@ -270,7 +270,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
 
             return ws;
         }
@@ -307,7 +307,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.SP._400
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
 
             if (WSHelper.ValidDotVersion())
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
 
             return ws;
         }
