@@ -47,7 +47,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
 
             }
             return wsdlMT;
@@ -88,7 +88,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
             }
 
             return wsdlMT;
@@ -128,7 +128,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
             }
             return wsdlMT;
         }
@@ -166,7 +166,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
             }
 
             return wsdlMT;
@@ -205,7 +205,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
             }
             return wsdlMT;
         }
@@ -243,7 +243,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
             }
             return wsdlMT;
         }
@@ -281,7 +281,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
             }
             return wsdlMT;
         }
@@ -319,7 +319,7 @@ namespace JalvaTec.eForms.SEFAZ.WebReferences.WebServices.MT._400
 
             if (WSHelper.ValidDotVersion())
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13 | SecurityProtocolType.Ssl3;
+                ServicePointManager.SecurityProtocol = (wsParams.UseSSL3 ? SecurityProtocolType.Ssl3 : (SecurityProtocolType)0) | SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls13;
             }
             return wsdlMT;
 
