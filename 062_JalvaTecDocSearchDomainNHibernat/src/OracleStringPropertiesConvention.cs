@@ -12,7 +12,7 @@ namespace JalvaTec.DocSearch.Domain.NHibernate.Context
             // length.
             if (((IExposedThroughPropertyInspector)instance).Property.PropertyType == typeof(string))
             {
-                instance.CustomType("AnsiString");
+                instance.CustomType("StringClob");
                 instance.CustomSqlType("NCLOB");
             }
         }
