@@ -76,9 +76,8 @@ namespace JalvaTec.eForms.New.SpringContext.Application
 
         public Stream InputStream
         {
-            // Encoding.Default is the machine ANSI code page, yet the XML header declares utf-8,
-            // so non-ASCII characters can be misread.
-            get { return new MemoryStream(Encoding.Default.GetBytes(_data.ToCharArray())); }
+            // Bytes are encoded as UTF-8 to match the utf-8 declaration in the XML header.
+            get { return new MemoryStream(Encoding.UTF8.GetBytes(_data.ToCharArray())); }
         }
 
         #endregion
