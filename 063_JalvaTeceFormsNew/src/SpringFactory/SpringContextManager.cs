@@ -57,8 +57,8 @@ namespace JalvaTec.eForms.New.SpringFactory
         private static readonly Lazy<SpringContextManager> _lazy = new Lazy<SpringContextManager>(() => new SpringContextManager());
         /// <summary>
         /// Inline Spring XML exposing TableName, AssemblyName, IsReceiveContext, ConnectionString
-        /// and Provider as string objects; slots {0} to {4} are filled by string.Format without XML
-        /// escaping, so a value containing &lt; or &amp; breaks parsing.
+        /// and Provider as string objects; slots {0} to {4} are filled by string.Format after the
+        /// string values are XML escaped.
         /// </summary>
         private readonly string TableNameObject = @"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net""><object id=""TableName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>{0}</value></constructor-arg></object><object id=""AssemblyName"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>{1}</value></constructor-arg></object><object id=""IsReceiveContext"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>{2}</value></constructor-arg></object><object id=""ConnectionString"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>{3}</value></constructor-arg></object><object id=""Provider"" type=""System.String"" factory-method=""Copy""><constructor-arg index=""0""><value>{4}</value></constructor-arg></object></objects>";
         #endregion
@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.New.SpringFactory
         {
             var assemblyName = type == null ? string.Empty : type.FullName;
             // The bool formats as True or False and the provider as its integer value, e.g. 2.
-            return string.Format(TableNameObject, tableName, assemblyName, isReceiveContext, connectionString, (int)provider);
+            return string.Format(TableNameObject, System.Security.SecurityElement.Escape(tableName), System.Security.SecurityElement.Escape(assemblyName), isReceiveContext, System.Security.SecurityElement.Escape(connectionString), (int)provider);
         }
 
         private void LoadConfigurationLocations(string tableName, Type type, bool isReceiveContext, string connectionString, DBProvidersEnum provider, ApplicationContextData _contextData)

@@ -29,7 +29,7 @@ namespace JalvaTec.eForms.New.SpringContext.Application
         private IApplicationContext _context;
         /// <summary>
         /// Inline XML defining the DbProvider object; {0} takes the provider name and {1} the
-        /// connection string, both without XML escaping.
+        /// XML escaped connection string.
         /// </summary>
         private static string ProviderMask = @"string://<?xml version=""1.0"" encoding=""utf-8""?><objects xmlns=""http://www.springframework.net"" xmlns:db=""http://www.springframework.net/database""><db:provider id=""DbProvider"" provider=""{0}"" connectionString=""{1}""/></objects>";
 
@@ -74,7 +74,7 @@ namespace JalvaTec.eForms.New.SpringContext.Application
 
             // The enum value casts to an index into DBProvidersName, so a value above 6 throws
             // IndexOutOfRangeException.
-            var providerObjectTemplate = string.Format(ProviderMask, contextData.DBProvidersName[(byte)contextData.DBProviderKind], contextData.ConnectionString);
+            var providerObjectTemplate = string.Format(ProviderMask, contextData.DBProvidersName[(byte)contextData.DBProviderKind], System.Security.SecurityElement.Escape(contextData.ConnectionString));
             contextData.ConfigurationLocations.Add(providerObjectTemplate);
         }
 
