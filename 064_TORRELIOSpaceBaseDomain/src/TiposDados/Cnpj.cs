@@ -44,7 +44,7 @@ public sealed class Cnpj : IEquatable<Cnpj>
     /// Lançada quando <paramref name="cnpjAlfanumerico"/> for nulo/vazio ou inválido segundo os dígitos verificadores.
     /// </exception>
     [JsonConstructor]
-    public Cnpj(string cnpjAlfanumerico)
+    public Cnpj([JsonProperty("CNPJ")] string cnpjAlfanumerico)
     {
         if (string.IsNullOrWhiteSpace(cnpjAlfanumerico))
             throw new ArgumentException(
