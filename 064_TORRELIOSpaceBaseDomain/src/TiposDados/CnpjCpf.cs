@@ -38,7 +38,7 @@ public struct CnpjCpf : IEquatable<CnpjCpf>
     /// Lançada quando <paramref name="cnpjCpf"/> for inválido segundo os dígitos verificadores.
     /// </exception>    
     [JsonConstructor]
-    public CnpjCpf(string cnpjCpf)
+    public CnpjCpf([JsonProperty("valor")] string cnpjCpf)
     {
         // A CPF that is padded to 14 can also pass as a CNPJ, so CNPJ takes priority for ambiguous
         // values. A null string throws NullReferenceException.
