@@ -41,7 +41,7 @@ namespace TORRELIO.CertificadoDigital.Oracle
                 ATIVO = 1 AND (&CNPJS& &NOMES&)";
 
         /// <summary>
-        /// Prefix match on the CNPJ root. Rows come ordered by CNPJ, then by newest DataAlteracao
+        /// Range match on the CNPJ root. Rows come ordered by CNPJ, then by newest DataAlteracao
         /// first.
         /// </summary>
         private static readonly string SqlRetornarTodosCertificadoDigitalPorCnpjRaiz = @"
@@ -60,7 +60,7 @@ namespace TORRELIO.CertificadoDigital.Oracle
             FROM
                 CERTIFICADODIGITAL.CERTIFICADO
               WHERE  
-                Cnpj LIKE CONCAT(:Cnpj, '%')
+                Cnpj >= :Cnpj AND Cnpj < :CnpjLimite
            ORDER BY Cnpj ASC, DataAlteracao desc
         ";
 
@@ -253,10 +253,10 @@ namespace TORRELIO.CertificadoDigital.Oracle
         public IEnumerable<CertificadoDigitalPesquisado> BuscarTodosOsCertificados(long cnpj)
         {
             // Takes the first 8 of the 14 zero-padded digits as the root. For example,
-            // 191000000000 pads to 00000191000000, giving 00000191, which is 191. Leading zeros
-            // are lost, so the LIKE prefix becomes '191%'.
+            // 191000000000 pads to 00000191000000, giving 00000191, which is 191. It is matched as
+            // a numeric range, so a root that lost its leading zeros matches only its own CNPJs.
             long cnpjRaiz = Convert.ToInt64((cnpj).ToString().PadLeft(14, '0').Substring(0, 8));
-            return Connection.Query<CertificadoDigitalPesquisadoOracle>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz }).Select(ParaCertificadoPesquisado).ToList();
+            return Connection.Query<CertificadoDigitalPesquisadoOracle>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz * 1000000L, CnpjLimite = (cnpjRaiz + 1) * 1000000L }).Select(ParaCertificadoPesquisado).ToList();
         }
 
         /// <summary>

@@ -66,9 +66,9 @@ namespace TORRELIO.CertificadoDigital.Informix
             // 00000191000100, which gives 191.
             var cnpjRaiz = Convert.ToInt64(cnpj.ToString().PadLeft(14, '0').Substring(0, 8));
 
-            // The root is matched as a text prefix of Cnpj. A root that lost its leading zeros,
-            // such as 191, also matches any CNPJ that starts with 191.
-            return Connection.Query<CertificadoDigitalPesquisado>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz });
+            // The root is matched as a numeric range of Cnpj, covering every CNPJ whose first 8 of
+            // 14 digits equal the root.
+            return Connection.Query<CertificadoDigitalPesquisado>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new { Cnpj = cnpjRaiz * 1000000L, CnpjLimite = (cnpjRaiz + 1) * 1000000L });
         }
 
         private string MontarFiltroNomes(List<string> nomes)
@@ -309,8 +309,14 @@ namespace TORRELIO.CertificadoDigital.Informix
                 }
                 cmd.Parameters.Add("NUMEROSERIE", IfxType.Char, 100, "numeroserie").Value = certificado.NumeroSerie;
                 cmd.Parameters.Add("CNPJ", IfxType.Decimal, 8, "cnpj").Value = cnpjRequisicao;
-                linhasAfetadas = cmd.ExecuteNonQuery();
-                Connection.Close();
+                try
+                {
+                    linhasAfetadas = cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    Connection.Close();
+                }
             }
 
             // A true result means an existing row was updated. Falling through to the insert below
@@ -364,8 +370,14 @@ namespace TORRELIO.CertificadoDigital.Informix
                     cmd.Parameters.Add("CHAVESENHA", IfxType.Char, 50, "chavesenha").Value = certificado.ChaveSenha;
                 }
                 cmd.Parameters.Add("NUMEROSERIE", IfxType.Char, 100, "numeroserie").Value = certificado.NumeroSerie;
-                cmd.ExecuteNonQuery();
-                Connection.Close();
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    Connection.Close();
+                }
             }
 
             return false;
@@ -453,8 +465,8 @@ namespace TORRELIO.CertificadoDigital.Informix
                 ATIVO = 1 AND (&CNPJS& &NOMES&)";
 
         /// <summary>
-        /// The single "?" receives the 8-digit root. Rows are ordered by CNPJ, then by most recent
-        /// DataAlteracao first.
+        /// The two "?" receive the lower and upper bounds of the root range. Rows are ordered by
+        /// CNPJ, then by most recent DataAlteracao first.
         /// </summary>
         private static readonly string SqlRetornarTodosCertificadoDigitalPorCnpjRaiz =
         @"
@@ -473,7 +485,7 @@ namespace TORRELIO.CertificadoDigital.Informix
             FROM
                 CERTIFICADODIGITAL.CERTIFICADO
               WHERE  
-                Cnpj LIKE CONCAT(?, '%')
+                Cnpj >= ? AND Cnpj < ?
            ORDER BY Cnpj ASC, DataAlteracao desc
         ";
 

@@ -209,7 +209,7 @@ namespace TORRELIO.CertificadoDigital.MSSqlServer
             FROM
                 CERTIFICADODIGITAL.CERTIFICADO
               WHERE  
-                Cnpj LIKE CONCAT(@Cnpj, '%')
+                Cnpj >= @Cnpj AND Cnpj < @CnpjLimite
            ORDER BY DataExpiracao desc
         ";
 
@@ -471,7 +471,8 @@ namespace TORRELIO.CertificadoDigital.MSSqlServer
 
             return Connection.Query<CertificadoDigitalPesquisado>(SqlRetornarTodosCertificadoDigitalPorCnpjRaiz, new
             {
-                Cnpj = cnpjRaiz
+                Cnpj = cnpjRaiz * 1000000L,
+                CnpjLimite = (cnpjRaiz + 1) * 1000000L
             });
         }
 
