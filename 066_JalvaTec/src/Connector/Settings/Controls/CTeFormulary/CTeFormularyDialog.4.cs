@@ -58,9 +58,13 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
             // Configuração Geral
             formulary.Config.SettingsName = txtName.Text;
             // Empty or whitespace text means zero contingency copies. Non-numeric text makes
-            // Convert.ToInt32 throw a FormatException. That exception is not caught here, so it
-            // leaves the method before any modal block is updated.
-            formulary.ContingencyCopiesQuantity = (string.IsNullOrWhiteSpace(txtNPrintContingency.Text)) ? 0 : Convert.ToInt32(txtNPrintContingency.Text);
+            // Convert.ToInt32 throw a FormatException. The catch then stores 0, and the modal
+            // blocks below are still updated.
+            try
+            {
+                formulary.ContingencyCopiesQuantity = (string.IsNullOrWhiteSpace(txtNPrintContingency.Text)) ? 0 : Convert.ToInt32(txtNPrintContingency.Text);
+            }
+            catch { formulary.ContingencyCopiesQuantity = 0; }
 
             #region Rodoviário
 
