@@ -398,7 +398,7 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
                 labelAux.Visible = true;
                 childAux.Focus();
             }
-            else if (Convert.ToInt32(childAux.Text) > 99 || Convert.ToInt32(childAux.Text) == 0)
+            else if (childAux.Text != "" && (Convert.ToInt32(childAux.Text) > 99 || Convert.ToInt32(childAux.Text) == 0))
             {
                 MessageBox.Show("A Quantidade inserida é maior que o Máximo permitido que é 99 !!!", nameForm, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 childAux.Text = "";
