@@ -260,6 +260,11 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 
             ModalConfigBase roadModal = formulary.RoadModal;
 
+            if (roadModal == null)
+            {
+                roadModal = formulary.RoadModal = new ModalConfigDuplex();
+            }
+
             roadModal.FileNameFirstPage = txtRoadOS.Text;
             roadModal.FileNameSecondPage = txtRoadOS_2.Text;
 
