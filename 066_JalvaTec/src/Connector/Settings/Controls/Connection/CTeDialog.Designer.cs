@@ -295,7 +295,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
          this.txtConnectionOfflineDelayTime.BackColor = System.Drawing.Color.White;
          this.txtConnectionOfflineDelayTime.DisplayStyle = Infragistics.Win.EmbeddableElementDisplayStyle.Flat;
          this.txtConnectionOfflineDelayTime.Location = new System.Drawing.Point(446, 153);
-         this.txtConnectionOfflineDelayTime.MaskInput = "nnnn";
+         this.txtConnectionOfflineDelayTime.MaskInput = "nnnnn";
          this.txtConnectionOfflineDelayTime.MaxValue = 60000;
          this.txtConnectionOfflineDelayTime.MinValue = 0;
          this.txtConnectionOfflineDelayTime.Name = "txtConnectionOfflineDelayTime";
