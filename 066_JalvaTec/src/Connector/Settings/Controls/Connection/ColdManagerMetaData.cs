@@ -186,10 +186,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 _additionalAttributes.Clear();
                 _additionalAttributes.Add(_coldmetadata.AdditionalAttributes);
 
-                if (_documentfield.compact)
-                {
-                    cbDocumentFieldCompact.Checked = true;
-                }
+                cbDocumentFieldCompact.Checked = _documentfield.compact;
 
                 // A DacteEntry template has no document field of its own, so its type and
                 // database-name controls are emptied and locked.
