@@ -109,6 +109,11 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                         lbcombonomes.Items.Add(item.value);
                     }
 
+                    if (_combotemplate.defaultSelected >= 0 && _combotemplate.defaultSelected < lbcombonomes.Items.Count)
+                    {
+                        lbcombonomes.SelectedIndex = _combotemplate.defaultSelected;
+                    }
+
                     rbreadonly.Value = _combotemplate.readOnly;
                     rbsorted.Value = _combotemplate.sorted;
                 }
@@ -323,12 +328,20 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
             if (_bflTypeSearch)
             {
+                // The template size editor must hold an integer. An empty value disables Save
+                // and shows a message.
+                int templateSize;
+                if (txtvisualtemplatesize.Value == null || !int.TryParse(txtvisualtemplatesize.Value.ToString(), out templateSize))
+                {
+                    btnSave.Enabled = false;
+                    ConnectorMain.Instance.ShowMessage("Informe o tamanho do template", MessageEnum.Error);
+                    return;
+                }
+
                 if (rbtipocampo.CheckedItem.DataValue.ToString() == "string")
                 {
                     objstringtemplate.primaryLabel = txtvisualtemplateprimarylabel.Text;
-                    // The template size editor must hold an integer. An empty value makes
-                    // int.Parse throw here, outside the try below.
-                    objstringtemplate.size = int.Parse(txtvisualtemplatesize.Value.ToString());
+                    objstringtemplate.size = templateSize;
                     objsearchfield.template = objstringtemplate;
 
                     if (cbtype.SelectedItem != null)
@@ -351,7 +364,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 if (rbtipocampo.CheckedItem.DataValue.ToString() == "range")
                 {
                     objrangetemplate.primaryLabel = txtvisualtemplateprimarylabel.Text;
-                    objrangetemplate.size = int.Parse(txtvisualtemplatesize.Value.ToString());
+                    objrangetemplate.size = templateSize;
                     objrangetemplate.middleLabel = txtRangeTemplatemiddlelabel.Text;
                     objrangetemplate.operationField = bool.Parse(rbRangeTemplateoperationfield.CheckedItem.DataValue.ToString());
                     objsearchfield.template = objrangetemplate;
@@ -365,7 +378,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     cbSearchType.SelectedIndex = 0;
                     cbSearchType.Enabled = false;
                     _combotemplate.primaryLabel = txtvisualtemplateprimarylabel.Text;
-                    _combotemplate.size = int.Parse(txtvisualtemplatesize.Value.ToString());
+                    _combotemplate.size = templateSize;
                     _combotemplate.readOnly = bool.Parse(rbreadonly.CheckedItem.DataValue.ToString());
                     _combotemplate.sorted = bool.Parse(rbsorted.CheckedItem.DataValue.ToString());
                     // A checked item overrides the default that ComboCheck took from the
