@@ -179,11 +179,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
 
                 // Inserts run before updates and stop at the first exception. The counters then
                 // show how many calls finished before the failure.
-                foreach (DocumentLayoutVO docLayout in _newLayoutList)
+                foreach (DocumentLayoutVO docLayout in _newLayoutList.ToList())
                 {
                     _log.DebugFormat("Inserindo máscara: {0}", docLayout.Name);
                     _coldService.InsertDocumentLayout(docLayout);
                     _log.DebugFormat("Máscara: {0} inserida", docLayout.Name);
+                    _newLayoutList.Remove(docLayout);
+                    _layoutList.Add(docLayout);
                     insertedLayouts++;
                 }
 
@@ -333,6 +335,10 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 if (Utility.ShowQuestion("Existem máscaras não compiladas. Deseja compilar antes de fechar?") == DialogResult.Yes)
                 {
                     CompileMasks();
+                    if (_newLayoutList.Count > 0 || _updateLayoutList.Count > 0)
+                    {
+                        return;
+                    }
                 }
             }
 
