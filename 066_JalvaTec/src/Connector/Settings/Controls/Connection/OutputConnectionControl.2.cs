@@ -322,11 +322,13 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 }
 
                 detailTable.Rows.Add(cte.id, "Recepção", cte.cteReceipt, cte.CabReceipt);
-                detailTable.Rows.Add(cte.id, "Carta recepção", cte.cteReceiptEvents, cte.CabReceiptEvents);
                 detailTable.Rows.Add(cte.id, "Retorno", cte.cteRegress, cte.CabRegress);
                 detailTable.Rows.Add(cte.id, "Consulta", cte.cteConsultation, cte.CabConsultation);
                 detailTable.Rows.Add(cte.id, "Inutilização", cte.cteNullify, cte.CabNullify);
-                detailTable.Rows.Add(cte.id, "Status serviço", cte.cteStatus, cte.CabStatus);
+                detailTable.Rows.Add(cte.id, "Status", cte.cteStatus, cte.CabStatus);
+                detailTable.Rows.Add(cte.id, "QRCode", cte.cteQrcode, cte.CabQrcode);
+                detailTable.Rows.Add(cte.id, "Recepção Eventos", cte.cteReceiptEvents, cte.CabReceiptEvents);
+                detailTable.Rows.Add(cte.id, "Recepção EPEC", cte.CteReceiptEpec, cte.CabReceiptEpec);
             }
             finally
             {
@@ -373,6 +375,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 detailTable.Rows.Add(mdfe.id, "Retorno", mdfe.MdfeRegress, mdfe.CabRegress);
                 detailTable.Rows.Add(mdfe.id, "Consulta", mdfe.MdfeConsultation, mdfe.CabConsultation);
                 detailTable.Rows.Add(mdfe.id, "Status", mdfe.MdfeStatus, mdfe.CabStatus);
+                detailTable.Rows.Add(mdfe.id, "QRCode", mdfe.MdfeQrcode, mdfe.CabQrcode);
                 detailTable.Rows.Add(mdfe.id, "Recepção de Eventos", mdfe.MdfeEvent, mdfe.CabEvents);
                 detailTable.Rows.Add(mdfe.id, "Consulta de Docs. não Encerrados", mdfe.MdfeConsultNotClosed, mdfe.CabConsultNotClosed);
                 detailTable.Rows.Add(mdfe.id, "Consulta DF-e", mdfe.MdfeConsultDFe, mdfe.CabConsultDFe);
