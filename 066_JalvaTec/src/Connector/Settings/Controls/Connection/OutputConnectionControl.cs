@@ -98,13 +98,15 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
             RemoveSplitters();
         }
         /// <summary>
-        /// After the connection data changes, RefreshDatasets runs again, but the NF-e, CT-e and
-        /// MDF-e lists are loaded only while they are empty, so records fetched earlier are shown
-        /// again without a new query.
+        /// After the connection data changes, the NF-e, CT-e and MDF-e lists are emptied so that
+        /// RefreshDatasets loads them again from the new connection.
         /// </summary>
         public void SetConnectionData(ConfigDatabaseConnectionVO connectionData)
         {
             _service.ConnectionData = connectionData;
+            _nfeConnections = new List<NfeConnectionVO>();
+            _cteConnections = new List<CteConnectionVO>();
+            _mdfeConnections = new List<MdfeConnectionVO>();
             RefreshDatasets();
             RemoveSplitters();
         }
@@ -340,8 +342,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
         internal void Select(OutputConnectionVO output)
         {
             // The new UltraGrid is only a placeholder. If output matches no branch, BeginUpdate
-            // and EndUpdate run on this unattached grid, and the write-back below then assigns it
-            // to fileGrid or databaseGrid when output is a file or database type.
+            // and EndUpdate run on this unattached grid.
             UltraGrid grid = new UltraGrid();
             grid.BeginUpdate();
             try
@@ -408,6 +409,14 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     row.Cells["id"].Value = output.id;
                     row.Cells["name"].Value = output.name;
                 }
+                else if (output is FileOutputConnectionVO)
+                {
+                    grid = fileGrid;
+                }
+                else if (output is DataBaseOutputConnectionVO)
+                {
+                    grid = databaseGrid;
+                }
             }
             catch { }
             finally
@@ -415,8 +424,7 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 grid.EndUpdate();
             }
 
-            // The local grid is written back to the field for the matching type. File and database
-            // outputs have no branch above, so those fields receive the placeholder grid.
+            // The local grid is written back to the field for the matching type.
             if (output is NfeConnectionVO)
             {
                 nfeGrid = grid;
