@@ -464,12 +464,13 @@ namespace JalvaTec.Connector.Settings.Controls.Document
                 if (txtLotID.Value != null && !(txtLotID.Value is DBNull))
                     lotID = Convert.ToInt64(txtLotID.Value);
 
-                // The order date, job, lot must match the unpacking in bgWorker_DoWork.
+                // The order date, job, lot, content must match the unpacking in bgWorker_DoWork.
                 var parameters = new object[]
                 {
                     dhRecepcao,
                     jobId,
-                    lotID
+                    lotID,
+                    txtLotContent.Text
                 };
 
                 // The cursor is restored in bgWorker_RunWorkerCompleted.
@@ -635,6 +636,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document
             DateTime dhRecepcao = (DateTime)parameters[0];
             int jobId = Convert.ToInt32(parameters[1]);
             long selectedLotID = Convert.ToInt64(parameters[2]);
+            string lotContent = Convert.ToString(parameters[3]);
 
             bgWorker.ReportProgress(0, "Buscando lotes...");
             DataTable foundLots = _processService.FindLots(dhRecepcao, jobId, selectedLotID);
@@ -653,9 +655,9 @@ namespace JalvaTec.Connector.Settings.Controls.Document
 
                     // Whitespace-only content means no filter. Otherwise the untrimmed text is
                     // matched as an ordinal, case-sensitive substring of the lot XML.
-                    if (!string.IsNullOrEmpty(txtLotContent.Text.Trim())) //verifica se tem conteúdo no campo de pesquisa
+                    if (!string.IsNullOrEmpty(lotContent.Trim())) //verifica se tem conteúdo no campo de pesquisa
                     {
-                        if (xmlLote.IndexOf(txtLotContent.Text) > -1) //se encontrar no conteúdo do xml adiciona no resultado da pesquisa
+                        if (xmlLote.IndexOf(lotContent) > -1) //se encontrar no conteúdo do xml adiciona no resultado da pesquisa
                         {
                             row["reception"] = xmlLote;
                             finalResult.ImportRow(row);
@@ -676,7 +678,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document
 
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result != null)
+            if (e.Error == null && e.Result != null)
             {
                 this.dsCreatedLots.Tables[0].Rows.Clear();
 
