@@ -370,6 +370,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document
         private void btnExtractProc_Click(object sender, EventArgs e)
         {
             tabControl.Focus();
+            bool hasError = false;
 
             try
             {
@@ -416,11 +417,13 @@ namespace JalvaTec.Connector.Settings.Controls.Document
                             try
                             {
                                 // Option 0 decompresses the stored content; any other option
-                                // writes it as stored. If decompression fails the exception is
-                                // swallowed and the file is written empty.
+                                // writes it as stored. If decompression fails the row is skipped
+                                // and not counted, and the error is shown once.
                                 pathFile = osCompression.CheckedIndex == 0 ? Compression.DeCompress(row.Cells["documentlegacy"].Value.ToString()) : row.Cells["documentlegacy"].Value.ToString();
                             }
                             catch { 
+                                hasError = true;
+                                continue;
                             }
 
                             string finalName = seq.ToString().PadLeft(8, '0') + "_" + row.Cells["processfilename"].Value.ToString();
@@ -438,6 +441,9 @@ namespace JalvaTec.Connector.Settings.Controls.Document
                             seq++;
                         }
                     }
+
+                    if (hasError)
+                        MessageBox.Show("Erro ao extrair um ou mais documentos.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                     // seq starts at 1, so seq - 1 is the number of files written.
                     MessageBox.Show("Concluído. " + (seq - 1).ToString() + " arquivo(s) extraído(s).", "Concluído", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -25,6 +25,7 @@ namespace JalvaTec.Connector.Settings.Controls.Document
     private void btnExtractEntry_Click(object sender, EventArgs e)
     {
       this.tabControl.Focus();
+      bool hasError = false;
       try
       {
         bool continuar = true;
@@ -72,11 +73,15 @@ namespace JalvaTec.Connector.Settings.Controls.Document
                 try
                 {
                   // With the first compression option checked, the stored text is decompressed.
-                  // Any failure leaves the content empty, and the file is still written and
-                  // counted.
+                  // Any failure skips the row, which is not counted. The error message is shown
+                  // once, before the summary.
                   legacy = osCompression.CheckedIndex == 0 ? Compression.DeCompress(row.Cells["documentlegacy"].Value.ToString()) : row.Cells["documentlegacy"].Value.ToString();
                 }
-                catch { }
+                catch
+                {
+                  hasError = true;
+                  continue;
+                }
                 // The running number keeps names unique across all selected rows. For example, the
                 // third selected row with "nota.xml" becomes "00000003_nota.xml".
                 string filename = i.ToString().PadLeft(8, '0') + "_" + row.Cells["processfilename"].Value.ToString();
@@ -92,6 +97,11 @@ namespace JalvaTec.Connector.Settings.Controls.Document
 
                 i++;
               }
+            }
+
+            if (hasError)
+            {
+              MessageBox.Show("Erro ao extrair um ou mais documentos.", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             // i starts at 1 and is incremented after each write, so i - 1 is the number written.
@@ -214,9 +224,9 @@ namespace JalvaTec.Connector.Settings.Controls.Document
                   continue;
                 }
 
-                // Keeps the source file name with no sequence prefix, so two selected files with
-                // the same name in the same job are written to the same target path.
-                string filename = new FileInfo(row.Cells["FILEPATH"].Value.ToString()).Name;
+                // Prefixes the source file name with the running number, so two selected files
+                // with the same name in the same job get different target paths.
+                string filename = i.ToString().PadLeft(8, '0') + "_" + new FileInfo(row.Cells["FILEPATH"].Value.ToString()).Name;
                 string jobName = Convert.ToString(row.Cells["jobname"].Value.ToString());
                 filename = Path.Combine(path + "\\" + jobName, filename);
 
@@ -408,7 +418,12 @@ namespace JalvaTec.Connector.Settings.Controls.Document
 
     private void bgWorkerEvent_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      if (e.Result != null)
+      if (e.Error != null)
+      {
+        ConnectorMain.Instance.MainForm.ClearMessage();
+        MessageBox.Show("Erro ao buscar lotes. Detalhes: " + e.Error.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+      }
+      else if (e.Result != null)
       {
         this.dsLotEventGrid.Tables[0].Rows.Clear();
         DataTable resultTable = (DataTable) e.Result;
