@@ -143,14 +143,16 @@ namespace JalvaTec.Connector.Settings.Controls.EEIntegration
     private string MaskPassword(string databaseConnection)
         {
             // Offset 9 is the length of "Password=", so x points at the first password character.
-            // y is the first ';' in the whole string, so this assumes the Password entry comes
-            // before any other ';'.
-            int x = 9 + databaseConnection.IndexOf("Password");
-            int y = databaseConnection.IndexOf(";");
+            // y is the first ';' after the password, or the end of the string when none follows.
+            int p = databaseConnection.IndexOf("Password");
+            int x = Math.Min(9 + p, databaseConnection.Length);
+            int y = databaseConnection.IndexOf(";", x);
+            if (y < 0)
+                y = databaseConnection.Length;
             string star = string.Empty;
             // Example: "Password=abc;User=u" gives x = 9, y = 12 and pass = "abc", shown as
             // "Password=***;User=u".
-            string pass = string.IsNullOrEmpty(databaseConnection) ? string.Empty : databaseConnection.Substring(x, y - x);
+            string pass = string.IsNullOrEmpty(databaseConnection) || p < 0 ? string.Empty : databaseConnection.Substring(x, y - x);
             for (int i = 0; i < pass.Length; i++)
             {
                 star += "*";
