@@ -88,12 +88,12 @@ namespace JalvaTec.Connector.Settings.Controls.General.Certificates
                 return null;
             }
 
-            // The grid shows the padded tax id, so a certificate whose stored Cnpj lacks leading
-            // zeros finds no match here and null is returned.
+            // The grid shows the padded tax id, so the stored Cnpj is padded the same way
+            // before comparing.
             var cnpj = Convert.ToString(row.Cells["CNPJ"].Value);
 
             return this.AllCertificates
-                       .Where(x => x.Cnpj == cnpj)
+                       .Where(x => (x.Cnpj.Length <= 8 ? x.Cnpj.PadLeft(8, '0') : x.Cnpj.PadLeft(14, '0')) == cnpj)
                        .FirstOrDefault();
         }
 
