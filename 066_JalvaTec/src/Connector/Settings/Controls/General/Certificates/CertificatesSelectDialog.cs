@@ -148,10 +148,10 @@ namespace JalvaTec.Connector.Settings.Controls.General.Certificates
 
         private void dgCertificates_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            // Double-click closes with OK even when DoOperation found no valid selection, so
-            // Certificate may still hold its earlier value.
+            // Double-click closes with OK only when DoOperation found a valid selection.
             DoOperation();
-            this.DialogResult = DialogResult.OK;
+            if (btnSave.Enabled)
+                this.DialogResult = DialogResult.OK;
         }
 
         private void txtCertificateName_ValueChanged(object sender, EventArgs e)
