@@ -154,7 +154,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                                 
                                 // The job being edited is skipped, so its own account stays
                                 // selectable.
-                                if (nFeJob.XMLConfig != null &&  _selectedJobId > 0 && job.id == _selectedJobId)
+                                if (nFeJob.XMLConfig == null || (_selectedJobId > 0 && job.id == _selectedJobId))
                                 {
                                     continue;
                                 }
@@ -184,7 +184,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                                 TorrelioEntryCTeJobVO cteJob = (TorrelioEntryCTeJobVO) job;
                                 
                                 // Same rules as the NFE case above.
-                                if (cteJob.XMLConfig != null &&  _selectedJobId > 0 && job.id == _selectedJobId)
+                                if (cteJob.XMLConfig == null || (_selectedJobId > 0 && job.id == _selectedJobId))
                                 {
                                     continue;
                                 }
