@@ -133,7 +133,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
                 chkBeginLine.Enabled = true;
                 crt.BeginInLine = chkBeginLine.Checked;
 
-                if (crt.MultipleLines)
+                if (chkMultipleLines.Checked)
                 {
                     try
                     {
