@@ -173,6 +173,7 @@ namespace JalvaTec.Connector.Settings.Controls.General
         _federacaoChanged = changed;
         _coldImportChanged = changed;
         _eventReasonsChanged = changed;
+        _datacenterChanged = changed;
         _numberFailureChanged = changed;
         _connectionsChanged = changed;
         _frontEndChanged = changed;
