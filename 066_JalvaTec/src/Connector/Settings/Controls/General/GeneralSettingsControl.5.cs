@@ -375,11 +375,10 @@ namespace JalvaTec.Connector.Settings.Controls.General
 
             _automaticReprocessingConfig.SyncPendingEPEC = chkSyncPendingEPEC.Checked;
             _automaticReprocessingConfig.ReturnCompletedEPECSyncAttemptsWSCS = chkReturnStatusCompletedEPECSyncAttemptsWSCS.Checked;
-            // A blank or whitespace-only box gives 0. Any other non-numeric text makes
-            // Convert.ToInt32 throw FormatException, which the BusinessException handler does not
-            // catch.
-            _automaticReprocessingConfig.NumberOfAttemptsEPEC = string.IsNullOrEmpty(txtNumberOfAttempts.Text.Trim()) ? 0 : Convert.ToInt32(txtNumberOfAttempts.Text);
-            _automaticReprocessingConfig.TimeBetweenAttemptsEPEC = string.IsNullOrEmpty(txtTimeBetweenAttempts.Text.Trim()) ? 0 : Convert.ToInt32(txtTimeBetweenAttempts.Text);
+            // A blank or whitespace-only box gives 0. Any other non-numeric text keeps the
+            // previous value.
+            _automaticReprocessingConfig.NumberOfAttemptsEPEC = string.IsNullOrEmpty(txtNumberOfAttempts.Text.Trim()) ? 0 : int.TryParse(txtNumberOfAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.NumberOfAttemptsEPEC;
+            _automaticReprocessingConfig.TimeBetweenAttemptsEPEC = string.IsNullOrEmpty(txtTimeBetweenAttempts.Text.Trim()) ? 0 : int.TryParse(txtTimeBetweenAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.TimeBetweenAttemptsEPEC;
 
             txtNumberOfAttempts.Enabled = chkSyncPendingEPEC.Checked;
             txtTimeBetweenAttempts.Enabled = chkSyncPendingEPEC.Checked;
@@ -400,8 +399,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
             if (_automaticReprocessingConfig != null)
             {
                 _automaticReprocessingConfig.AutReprocessRejectedDoc = cbAutReprocessRejectedDoc.Checked;
-                _automaticReprocessingConfig.NumberOfAttempts = string.IsNullOrEmpty(tbRejectNumberOfAttempts.Text.Trim()) ? 0 : Convert.ToInt32(tbRejectNumberOfAttempts.Text);
-                _automaticReprocessingConfig.TimeBetweenAttempts = string.IsNullOrEmpty(tbRejectTimeBetweenAttempts.Text.Trim()) ? 0 : Convert.ToInt32(tbRejectTimeBetweenAttempts.Text);
+                _automaticReprocessingConfig.NumberOfAttempts = string.IsNullOrEmpty(tbRejectNumberOfAttempts.Text.Trim()) ? 0 : int.TryParse(tbRejectNumberOfAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.NumberOfAttempts;
+                _automaticReprocessingConfig.TimeBetweenAttempts = string.IsNullOrEmpty(tbRejectTimeBetweenAttempts.Text.Trim()) ? 0 : int.TryParse(tbRejectTimeBetweenAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.TimeBetweenAttempts;
                 _automaticReprocessingConfig.OutputCStatReject = tbOutputCStatReject.Text;
                 _automaticReprocessingConfig.EntryCStatReject = tbEntryCStatReject.Text;
             }
@@ -482,8 +481,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
             _pixConfig.UrlApiIdentity = txtUrlIdentity.Text;
             _pixConfig.UrlApiConfig = txtUrlApiConfig.Text;
 
-            _pixConfig.NumberOfAttempts = string.IsNullOrEmpty(txtNumberOfAttemptsPix.Text.Trim()) ? 0 : Convert.ToInt32(txtNumberOfAttemptsPix.Text);
-            _pixConfig.TimeBetweenAttempts = string.IsNullOrEmpty(txtTimeBetweenAttemptsPix.Text.Trim()) ? 0 : Convert.ToInt32(txtTimeBetweenAttemptsPix.Text);
+            _pixConfig.NumberOfAttempts = string.IsNullOrEmpty(txtNumberOfAttemptsPix.Text.Trim()) ? 0 : int.TryParse(txtNumberOfAttemptsPix.Text, out nIndex) ? nIndex : _pixConfig.NumberOfAttempts;
+            _pixConfig.TimeBetweenAttempts = string.IsNullOrEmpty(txtTimeBetweenAttemptsPix.Text.Trim()) ? 0 : int.TryParse(txtTimeBetweenAttemptsPix.Text, out nIndex) ? nIndex : _pixConfig.TimeBetweenAttempts;
 
             txtUrlApi.Enabled = _pixConfig.UsePix;
             txtUrlIdentity.Enabled = _pixConfig.UsePix;
