@@ -343,10 +343,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         /// <summary>
         /// Rebuilds the top-level list from the flat _formularies into the caller's list, which is
-        /// cleared first. A form is added to a parent's Formularies only when it is already in the
-        /// output list and its ParentFormulary is that parent. A form that is not yet in the list
-        /// is added as a top-level entry even if it has a parent. The Contains check stops a repeat
-        /// run from nesting the same instance twice.
+        /// cleared first. A form is added to a parent's Formularies only when its ParentFormulary
+        /// is already in the output list. A form whose parent is not yet in the list is added as
+        /// a top-level entry. The Contains check stops a repeat run from nesting the same instance
+        /// twice.
         /// </summary>
         public void MountHierarquialFormularyStructure(List<FormularyVO> forms)
         {
@@ -358,7 +358,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 {
                     forms.Add(form);
                 }
-                else if (!forms.Contains(form))
+                else if (!forms.Contains(form.ParentFormulary))
                 {
                     forms.Add(form);
                 }
