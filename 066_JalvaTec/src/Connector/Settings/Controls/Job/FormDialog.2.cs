@@ -86,7 +86,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             // clears it, and any other value is read as a short code and looked up.
             if (cmbColdConnection.Enabled)
             {
-                if (cmbColdConnection.Value != (object)"")
+                if (!string.IsNullOrEmpty(Convert.ToString(cmbColdConnection.Value)))
                 {
                     var valor = Convert.ToInt16(cmbColdConnection.Value);
                     _form.ColdConnection = (OutputConnectionVO)serviceOutputConnection.FindColdByCode(valor);
@@ -459,6 +459,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 // is then taken from the parent even when the parent didn't change.
                 if(_form.ParentFormulary != dialog.Form)
                 {
+                    if (_form.ParentFormulary != null)
+                        _form.ParentFormulary.Formularies.Remove(_form);
                     _form.ParentFormulary = (FormularyDefault)dialog.Form;
                     txtParentPath.Text = _form.ParentFormulary.Path;
                     _form.ParentFormulary.Formularies.Add(_form);
