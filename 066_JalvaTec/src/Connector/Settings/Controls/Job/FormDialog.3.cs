@@ -37,7 +37,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         private void ultraButton2_Click(object sender, EventArgs e)
         {
             ((FormularyDefault) _form).PathContingency = string.Empty;
-            ((FormularyDefault) _form).NumberItemsContingencyVerso = 0;
+            ((FormularyDefault) _form).NumberItemsContingency = 0;
             txtContingencyPath.Text = ((FormularyDefault) _form).PathContingency;
             txtNItemsContingency.Text = string.Empty;
 
