@@ -145,7 +145,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 FormularyVO formulary2 = new FormularyVO();
                 if (!String.IsNullOrEmpty(cbDanfe1.SelectedItem.ToString()))
                 {
-                    if (_formulary.Count > 0)
+                    if (_formulary != null && _formulary.Count > 0)
                     {
                         formulary1 = _formulary[0];
                         // The first entry is always top level. Any parent link it had from an
@@ -169,7 +169,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
                 if (!String.IsNullOrEmpty(cbDanfe2.SelectedItem.ToString()))
                 {
-                    if (_formulary.Count > 1)
+                    if (_formulary != null && _formulary.Count > 1)
                     {
                         formulary2 = _formulary[1];
                         formulary2.ParentFormulary = null;
@@ -226,7 +226,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             
                 // The new printer is written to the entries already loaded as well as to the text
                 // box. btnOK applies it again to the entries it builds.
-                foreach (var formulary in _formulary)
+                foreach (var formulary in _formulary ?? new List<FormularyVO>())
                 {
                     if (_printer != null)
                     {
