@@ -211,15 +211,6 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                 };
                 eForms.Connector.Settings.Util.DFeHelper.UpdateCnpjsDFe(job.DFeCNPJs, this._oldDfeCnpjList, dFeConfig, mustSendDFe);
             }
-            // Stored forms removed in this session are deleted before validation, so they are gone
-            // from storage even if validation then keeps the dialog open.
-            if (_formsToRemove.Count > 0) {
-                foreach (FormularyVO form in _formsToRemove) {
-                    _serviceFormulary.RemoveFormulary(form);
-                    _serviceFormulary.UpdateParentId(((FormularyDefault)form).Id);
-                }
-                _formsToRemove.Clear();
-            }
             // None keeps the dialog open on failed validation; the hierarchy is rebuilt either way
             // so the tree matches the job's form list.
             DialogResult = Validation() ? DialogResult.OK : DialogResult.None;
@@ -228,6 +219,15 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                 // A passing validation can still be turned into another result by the
                 // cold-connection check.
                 DialogResult = Utility.JobContainsColdConnection(_job.TORRELIOLinkComponent);
+            }
+            // Stored forms removed in this session are deleted only once the job is accepted, so
+            // they stay in storage while the dialog remains open or is cancelled.
+            if (DialogResult == DialogResult.OK && _formsToRemove.Count > 0) {
+                foreach (FormularyVO form in _formsToRemove) {
+                    _serviceFormulary.RemoveFormulary(form);
+                    _serviceFormulary.UpdateParentId(((FormularyDefault)form).Id);
+                }
+                _formsToRemove.Clear();
             }
         }
 

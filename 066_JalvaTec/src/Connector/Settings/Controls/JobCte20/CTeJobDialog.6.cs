@@ -239,29 +239,12 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
         #region Click padrão
 
         /// <summary>
-        /// Pending removals are written to the service before validation runs, so they are
-        /// committed even when validation fails and the dialog stays open. The list is then cleared
-        /// so a second click does not remove the same forms again.
+        /// Pending removals are written to the service only once the job is accepted, so they stay
+        /// in storage while the dialog remains open or is cancelled. The list is then cleared so a
+        /// second click does not remove the same forms again.
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e)
         {
-            // Se ja houver algum formulario na lista de remover
-            // O mesmo será excluido antes de qualquer coisa.
-            // Isto evita erros de código.
-            if (_formsToRemove.Count > 0)
-            {
-                foreach (FormularyVO form in _formsToRemove)
-                {
-                    _serviceFormulary.RemoveFormulary(form);
-
-                    // After each removal, the parent id tied to the removed form's Id is updated,
-                    // so stored forms no longer point at a form that is gone.
-                    _serviceFormulary.UpdateParentId(((FormularyDefault)form).Id);
-                }
-
-                _formsToRemove.Clear();
-            }
-
             DialogResult = Validation() ? DialogResult.OK : DialogResult.None;
 
             // The hierarchy is rebuilt from _job.Formulary whether or not validation passed, so
@@ -274,6 +257,20 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 // cold-connection check on the job's link components. Only that result decides
                 // whether the dialog closes with OK.
                 DialogResult = Utility.JobContainsColdConnection(_job.TORRELIOLinkComponent);
+            }
+
+            if (DialogResult == DialogResult.OK && _formsToRemove.Count > 0)
+            {
+                foreach (FormularyVO form in _formsToRemove)
+                {
+                    _serviceFormulary.RemoveFormulary(form);
+
+                    // After each removal, the parent id tied to the removed form's Id is updated,
+                    // so stored forms no longer point at a form that is gone.
+                    _serviceFormulary.UpdateParentId(((FormularyDefault)form).Id);
+                }
+
+                _formsToRemove.Clear();
             }
         }
 
