@@ -193,11 +193,20 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
         }
 
         private void btnSave_Click(object sender, System.EventArgs e) {
+            // None keeps the dialog open on failed validation; the hierarchy is rebuilt either way
+            // so the tree matches the job's form list.
+            DialogResult = Validation() ? DialogResult.OK : DialogResult.None;
+            _formControl.MountHierarquialFormularyStructure(_job.Formulary);
+            if (DialogResult == DialogResult.OK) {
+                // A passing validation can still be turned into another result by the
+                // cold-connection check.
+                DialogResult = Utility.JobContainsColdConnection(_job.TORRELIOLinkComponent);
+            }
             bool mustSendDFe = false;
-            if (_job is TorrelioNfeJobVO) {
+            // Document-download settings are sent only for a job that is accepted and has an
+            // output link.
+            if (DialogResult == DialogResult.OK && _job is TorrelioNfeJobVO && _job.TORRELIOLinkComponent != null) {
                 TorrelioNfeJobVO job = (TorrelioNfeJobVO)_job;
-                // Assumes an NFe job always has a link component with an output connection; a
-                // missing one throws here before anything is saved.
                 var nfeOut = _outputConnectionService.FindNfeByCode(job.TORRELIOLinkComponent.OutputConnection.id);
                 short UF = (short)nfeOut.uf;
                 // Document-download settings are resent only when the certificate or the output
@@ -210,15 +219,6 @@ namespace JalvaTec.Connector.Settings.Controls.Job {
                     UF = UF
                 };
                 eForms.Connector.Settings.Util.DFeHelper.UpdateCnpjsDFe(job.DFeCNPJs, this._oldDfeCnpjList, dFeConfig, mustSendDFe);
-            }
-            // None keeps the dialog open on failed validation; the hierarchy is rebuilt either way
-            // so the tree matches the job's form list.
-            DialogResult = Validation() ? DialogResult.OK : DialogResult.None;
-            _formControl.MountHierarquialFormularyStructure(_job.Formulary);
-            if (DialogResult == DialogResult.OK) {
-                // A passing validation can still be turned into another result by the
-                // cold-connection check.
-                DialogResult = Utility.JobContainsColdConnection(_job.TORRELIOLinkComponent);
             }
             // Stored forms removed in this session are deleted only once the job is accepted, so
             // they stay in storage while the dialog remains open or is cancelled.

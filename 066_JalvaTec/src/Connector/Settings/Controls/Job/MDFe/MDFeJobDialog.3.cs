@@ -307,7 +307,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
             }
 
             this.btnCleanIntegration.Enabled = !string.IsNullOrEmpty(this.txtIntegration.Text);
-            this.btnFindIntegration.Enabled = !string.IsNullOrEmpty(this.txtIntegration.Text);
+            this.btnFindIntegration.Enabled = !string.IsNullOrEmpty(this.txtDll.Text);
         }
 
         /// <summary />
@@ -380,9 +380,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
                 this.DialogResult = JalvaTec.Connector.Settings.Util.Utility.JobContainsColdConnection(this._job.TORRELIOLinkComponent);
             }
 
-            // This block runs even when validation failed. It expects the job to have an output
-            // link whose connection exists, because null values here would throw.
-            if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
+            // This block runs only when the save succeeded and the job has an output link. It
+            // expects that link's connection to exist, because a null value here would throw.
+            if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient && this.DialogResult == DialogResult.OK && this._job.TORRELIOLinkComponent != null)
             {
                 TorrelioMDFeJobVO  job        = (TorrelioMDFeJobVO) this._job;
                 var           connection = this._outputConnectionService.FindMdfeByCode(((TorrelioJobVO) job).TORRELIOLinkComponent.OutputConnection.id);
