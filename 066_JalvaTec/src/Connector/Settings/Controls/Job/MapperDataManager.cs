@@ -123,7 +123,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             mapperDialog.Mapper = mapper;
             if (mapperDialog.ShowDialog(this._control) == DialogResult.OK)
             {
-                if (mapperDialog.Mapper.PrinterName != null)
+                if (!string.IsNullOrEmpty(mapperDialog.Mapper.PrinterName))
                 {
                     Install instalconnectorSettings = new Install();
                     instalconnectorSettings.InstallPortMonitor(mapperDialog.Mapper.PrinterName, mapperDialog.Mapper.InputFilePath, mapperDialog.Mapper.mapperData, true, mapperDialog.bFlDbox);
