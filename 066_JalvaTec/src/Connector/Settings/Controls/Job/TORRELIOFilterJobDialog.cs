@@ -709,12 +709,11 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             }
             catch
             {
-                // On a duplicate, the node's DataKey is replaced by a new plain link that carries
-                // the old connection.
+                // On a duplicate, the node's link gets its old connection back and stays the
+                // node's DataKey.
                 Utility.ShowMessageBox("Esta conexão já está selecionada para este Job", MessageEnum.Information);
-                TORRELIOLinkComponentVO nodel = new TORRELIOLinkComponentVO();
-                nodel.OutputConnection = this._oldOutput;
-                this.treeOutputConn.SelectedNodes[0].DataKey = nodel;
+                oldValue.OutputConnection = this._oldOutput;
+                this.treeOutputConn.SelectedNodes[0].DataKey = oldValue;
                 return;
             }
 
@@ -849,14 +848,14 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         }
 
         /// <summary>
-        /// This method collects the cold connections offered to the form dialog. It needs a
-        /// non-null root link.
+        /// This method collects the cold connections offered to the form dialog. A null root
+        /// link yields an empty list.
         /// </summary>
         private List<ColdConnectionVO> GetColdConnection()
         {
             List<ColdConnectionVO> saida = new List<ColdConnectionVO>();
             // The root is tested by its runtime connection type.
-            if (this._job.TORRELIOLinkComponent.OutputConnection is ColdConnectionVO)
+            if (this._job.TORRELIOLinkComponent != null && this._job.TORRELIOLinkComponent.OutputConnection is ColdConnectionVO)
             {
                 saida.Add((ColdConnectionVO)this._job.TORRELIOLinkComponent.OutputConnection);
             }

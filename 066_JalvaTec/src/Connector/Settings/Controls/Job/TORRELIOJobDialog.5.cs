@@ -540,8 +540,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         }
 
         /// <summary>
-        /// Changing the key to one already used in the tree throws; the node then gets a fresh
-        /// plain link holding the old connection and keeps its old key and text.
+        /// Changing the key to one already used in the tree throws; the node's link then gets its
+        /// old connection back and keeps its old key and text.
         /// </summary>
         private void EditConnectionNode(TORRELIOLinkComponentVO oldValue, TORRELIOLinkComponentVO newValue)
         {
@@ -554,10 +554,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             catch
             {
                 Utility.ShowMessageBox("Esta conexão já está selecionada para este Job", MessageEnum.Information);
-                TORRELIOLinkComponentVO link = new TORRELIOLinkComponentVO();
-                link.OutputConnection = oldOutput;
+                oldValue.OutputConnection = oldOutput;
 
-                treeOutputConn.SelectedNodes[0].DataKey              = link;
+                treeOutputConn.SelectedNodes[0].DataKey              = oldValue;
 
                 return;
             }

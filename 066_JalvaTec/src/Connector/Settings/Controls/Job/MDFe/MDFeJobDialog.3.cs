@@ -625,11 +625,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job.MDFe
             catch
             {
                 JalvaTec.Connector.Settings.Util.Utility.ShowMessageBox("Esta conexão já está selecionada para este Job", MessageEnum.Information);
-                TORRELIOLinkComponentVO link = new TORRELIOLinkComponentVO();
-                link.OutputConnection = this.oldOutput;
-                // On a duplicate, the node's data is replaced by a new plain link to the old
-                // connection. Any group type and children of the old value are lost.
-                this.treeOutputConn.SelectedNodes[0].DataKey = link;
+                // On a duplicate, the node's link gets its old connection back and stays the
+                // node's DataKey.
+                oldValue.OutputConnection = this.oldOutput;
+                this.treeOutputConn.SelectedNodes[0].DataKey = oldValue;
                 return;
             }
 
