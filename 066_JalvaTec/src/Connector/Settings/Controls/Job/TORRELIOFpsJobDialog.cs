@@ -162,6 +162,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     link = dialog.Link;
                     if (link == null)
                     {
+                        _job.TORRELIOLinkComponent = null;
                         txtOutputConn.Value = string.Empty;
                     }
                     else
