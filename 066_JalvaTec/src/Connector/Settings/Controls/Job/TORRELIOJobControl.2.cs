@@ -643,6 +643,13 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
                     filterRow.Cells["name"].Value = torrelioJob.jobName;
                 }
+                else if(torrelioJob is TorrelioEntryMDFeJobVO) {
+                    grid = this.entryMdfeGrid;
+
+                    UltraGridRow filterRow = grid.Selected.Rows[0];
+
+                    filterRow.Cells["name"].Value = torrelioJob.jobName;
+                }
             }
             finally {
                 // EndUpdate runs in finally so painting is resumed even if a cell assignment
