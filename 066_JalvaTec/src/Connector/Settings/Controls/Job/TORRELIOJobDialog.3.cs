@@ -381,9 +381,9 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                 this.txtPJLHeader.Value = this._job.PjlHeaderData;
                 this.txtPJLFooter.Value = this._job.pjlFooterData;
 
-                // For a saved job this reads InputConnection.name even when InputConnection is
-                // null.
-                this.txtInputConn.Value = ((this._job.id != -1 || this._job.InputConnection != null) ? this._job.InputConnection.name : string.Empty);
+                // The input connection name is shown only for a saved job that has an input
+                // connection.
+                this.txtInputConn.Value = ((this._job.id != -1 && this._job.InputConnection != null) ? this._job.InputConnection.name : string.Empty);
                 // 0 means no input connection.
                 this._currentInputConnection = (this._job.InputConnection != null) ? this._job.InputConnection.id : 0;
                 this._formControl.TORRELIOJob = this._job;
