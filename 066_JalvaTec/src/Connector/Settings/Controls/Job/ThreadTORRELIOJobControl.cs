@@ -33,6 +33,8 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         private List<int> _usedJobIdsEvents = new List<int>();
 
+        private List<int> _entryJobIds = new List<int>();
+
         private List<int> _usedThreadIds;
 
         private List<int> _usedEntryExecutorIds;
@@ -202,10 +204,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job
 
         internal void RefreshAll()
         {
-            // The list is emptied here, but RefreshAllEntryExecutors adds to the same list without
-            // clearing it; for the entry ids to stay in the list, RefreshAll has to run before
-            // RefreshAllEntryExecutors.
+            // The list is emptied here and refilled with the entry job ids kept in _entryJobIds;
+            // RefreshAllEntryExecutors adds to the same list without clearing it.
             this._usedJobIds.Clear();
+            this._usedJobIds.AddRange(this._entryJobIds);
 
             if (this._service == null)
             {
@@ -383,6 +385,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
                     // Entry job ids go into the same list as outgoing job ids, so the outgoing
                     // dialog also treats jobs used by entry executors as taken.
                     this._usedJobIds.Add(jobid);
+                    this._entryJobIds.Add(jobid);
 
                 }
 
@@ -573,7 +576,7 @@ namespace JalvaTec.Connector.Settings.Controls.Job
         }
 
         /// <summary>
-        /// Writes the edited name and priority back into the first selected row; there must be a
+        /// Writes the edited name and priority back into the group of the first selected row; there must be a
         /// selected row, since Rows[0] is read with no check.
         /// </summary>
         internal void Select(ThreadTORRELIOJobVO thr)
@@ -582,6 +585,10 @@ namespace JalvaTec.Connector.Settings.Controls.Job
             try
             {
                 UltraGridRow r = this.threadGrid.Selected.Rows[0];
+                if (r.ParentRow != null)
+                {
+                    r = r.ParentRow;
+                }
                 r.Cells["name"].Value = thr.name;
                 // Cell keys are matched without regard to case here, since "PRIORITY" is used
                 // while the column is bound as "priority".
