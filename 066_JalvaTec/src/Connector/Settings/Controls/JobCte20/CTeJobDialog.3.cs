@@ -165,19 +165,18 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 }
                 else
                 {
-                    // Outside a central environment only the portrait pair of forms is loaded, and
-                    // the lookup result is used without a null check, unlike the central branch.
+                    // Outside a central environment only the portrait pair of forms is loaded.
                     int _formulary = _torrelioCteJob.FormularyCTe.Id;
                     if (_formulary > 0)
                     {
                         _formularyCTe = _serviceFormulary.FindCTeFormularyByCode(_formulary);
-                        txtFormularyCTe.Text = _formularyCTe.Config.SettingsName;
+                        txtFormularyCTe.Text = _formularyCTe?.Config.SettingsName;
                     }
                     int _contingencyFormulary = _torrelioCteJob.ContingencyFormularyCTe.Id;
                     if (_contingencyFormulary > 0)
                     {
                         _contingencyFormularyCTe = _serviceFormulary.FindCTeFormularyByCode(_contingencyFormulary);
-                        txtContingencyFormularyCTe.Text = _contingencyFormularyCTe.Config.SettingsName;
+                        txtContingencyFormularyCTe.Text = _contingencyFormularyCTe?.Config.SettingsName;
                     }
                 }
 
@@ -370,9 +369,9 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
                 }
                 txtPJLHeader.Value = _job.PjlHeaderData;
                 txtPJLFooter.Value = _job.pjlFooterData;
-                // This reads InputConnection.name whenever the job is saved or has a connection,
-                // so a saved job with no input connection throws here.
-                txtInputConn.Value = _job.id == -1 && _job.InputConnection == null ? string.Empty : _job.InputConnection.name;
+                // This reads InputConnection.name only when the job has a connection; otherwise
+                // the box is left empty.
+                txtInputConn.Value = _job.InputConnection == null ? string.Empty : _job.InputConnection.name;
                 // 0 means no input connection.
                 _currentInputConnection = _job.InputConnection == null ? 0 : _job.InputConnection.id;
                 _formControl.TORRELIOJob = _job;
