@@ -587,9 +587,8 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             catch
             {
                 Utility.ShowMessageBox("Esta conexão já está selecionada para este Job", MessageEnum.Information);
-                TORRELIOLinkComponentVO link = new TORRELIOLinkComponentVO();
-                link.OutputConnection = oldOutput;
-                treeOutputConn.SelectedNodes[0].DataKey = link;
+                oldValue.OutputConnection = oldOutput;
+                treeOutputConn.SelectedNodes[0].DataKey = oldValue;
                 return;
 
             }
