@@ -355,6 +355,9 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20.Executor
             // captions and click behaviour on top of them.
             Utility.SetGlobalGridProperties(this.threadGrid);
             this.LayoutGridThread();
+
+            if (this._entryService != null)
+                this.RefreshAllEntryExecutors();
         }
 
         internal void RefreshAllEntryExecutors()
@@ -616,6 +619,10 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20.Executor
                 // Assumes a row is selected in threadGrid. With none, indexing the Selected
                 // collection throws.
                 UltraGridRow selected = this.threadGrid.Selected.Rows[0];
+                if (selected.ParentRow != null)
+                {
+                    selected = selected.ParentRow;
+                }
 
                 selected.Cells["name"].Value = thr.name;
                 // Column keys are matched without regard to case, so "PRIORITY" finds the
