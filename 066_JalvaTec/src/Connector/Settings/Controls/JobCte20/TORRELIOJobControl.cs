@@ -218,7 +218,7 @@ namespace JalvaTec.Connector.Settings.Controls.JobCte20
             DataView view = new DataView(source);
             view.Sort = "id";
             int index = view.Find(id);
-            source.Rows.RemoveAt(index);
+            if (index >= 0) source.Rows.Remove(view[index].Row);
         }
 
         internal void AddSelectionEvent(AfterSelectChangeEventHandler handler)
