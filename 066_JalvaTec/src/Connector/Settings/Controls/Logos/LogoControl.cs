@@ -56,7 +56,7 @@ namespace JalvaTec.Connector.Settings.Controls.Logos
             AllLogos = AllLogos.Where(x => x.Name.Contains(txtFilterRegisters.Text, StringComparison.OrdinalIgnoreCase)).ToList();
          }
 
-         foreach (LogoVO logo in AllLogos)
+         foreach (LogoVO logo in String.IsNullOrWhiteSpace(txtFilterRegisters.Text) ? AllLogos : _allLogos)
          {
             dtLogo.Rows.Add(logo.Id, logo.Name);
          }
@@ -108,7 +108,8 @@ namespace JalvaTec.Connector.Settings.Controls.Logos
                dialog.Text = "Editar logotipo";
                if (dialog.ShowDialog() == DialogResult.OK)
                {
-                  _logoService.SaveLogo(dialog.Logo);
+                  if (!_logoService.SaveLogo(dialog.Logo))
+                     MessageBox.Show("Não foi possível salvar o logotipo.", dialog.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                   RefreshAll();
                }
