@@ -667,7 +667,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             AbstractTransformToXmlEngine transform;
 
-            var version = ((NfeConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabReceipt;
+            var version = job.Kind == TorrelioJobType.NFe ? _paramVO.AutomaticVersion : ((CteConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabReceipt;
 
             // NFe always uses the 4.00 engine. For CTe, a version of "3.00" takes precedence, then
             // text containing "ENVIOSIMP" picks the simplified engine, and anything else uses the
