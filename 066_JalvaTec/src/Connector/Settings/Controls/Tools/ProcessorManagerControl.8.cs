@@ -168,9 +168,14 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             gridFinishPendingDocuments.ScrollBars = ScrollBars.None;
             gridFinishPendingDocuments.Rows.Clear();
 
-            // The job cache is built once and reused by later searches. It keeps only NFe and CTE
-            // kinds, keyed by id, for the lookups by item.JobId below.
-            if (_torrelioJobs == null)
+            _log.Debug("Buscando documentos pendentes de retorno inconsistentes na base");
+
+            _searchList = _toolService.GetPendingDocuments();
+
+            // The job cache is reused by later searches and rebuilt when a pending document's job
+            // is not in it. It keeps only NFe and CTE kinds, keyed by id, for the lookups by
+            // item.JobId below.
+            if (_torrelioJobs == null || _searchList.Any(i => !_torrelioJobs.ContainsKey(i.JobId)))
             {
                 _torrelioJobs = new Dictionary<long, TorrelioJobVO>();
 
@@ -185,10 +190,6 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
                     }
                 }
             }
-
-            _log.Debug("Buscando documentos pendentes de retorno inconsistentes na base");
-
-            _searchList = _toolService.GetPendingDocuments();
 
             // When nothing is found, only search and the tabs come back on; export and process
             // stay disabled.
