@@ -158,12 +158,11 @@ namespace JalvaTec.Connector.Settings.Controls.User
                         // "false" for the same attribute.
                         string parsbool2string = dialog.InvertUserPermissionLogicalOperator ? "True" : "False";
                         
-                        // Overwrites the last attribute of the metadata element, so this branch
-                        // assumes the flag attribute is the last one there. The text search below
-                        // matches the name anywhere in the document, not only on this element.
-                        if(xmlDocument.Contains("invertuserpermissionlogicaloperator"))
+                        // Overwrites the flag attribute of the metadata element when it is
+                        // already present there; otherwise the attribute is added to this element.
+                        if(metadataElement.Attribute("invertuserpermissionlogicaloperator") != null)
                         {
-                            metadataElement.LastAttribute.Value = parsbool2string;
+                            metadataElement.Attribute("invertuserpermissionlogicaloperator").Value = parsbool2string;
                             xmlDocument = doc.ToString();
                         } else
                         {
