@@ -82,11 +82,11 @@ namespace JalvaTec.Connector.Settings.Controls.User
                     // control's double-click handler writes.
                     string parsbool2string = dialog.InvertUserPermissionLogicalOperator ? "true" : "false";
 
-                    // When the name appears anywhere in the text, the last attribute of the
-                    // metadata element is overwritten. This assumes the flag is that attribute.
-                    if (xmlDocument.Contains("invertuserpermissionlogicaloperator"))
+                    // When the metadata element already carries the flag attribute, its value is
+                    // overwritten.
+                    if (metadataElement.Attribute("invertuserpermissionlogicaloperator") != null)
                     {
-                        metadataElement.LastAttribute.Value = parsbool2string;
+                        metadataElement.Attribute("invertuserpermissionlogicaloperator").Value = parsbool2string;
                         xmlDocument = doc.ToString();
                     }
                     else
