@@ -390,15 +390,15 @@ namespace JalvaTec.Connector.Settings.Controls.User
         }
 
         /// <summary>
-        /// Looks up the entry for the selected field and user by exact field name. It returns null
-        /// when that pair has no entry yet.
+        /// Looks up the entry for the selected field and user by field name, ignoring case. It
+        /// returns null when that pair has no entry yet.
         /// </summary>
         private ColdPermissionDTO GetPermissions()
         {
             string fieldName = SelectedFieldName();
             int userID = SelectedUserID();
 
-            return _permissions.FirstOrDefault(x => x.UserID.Equals(userID) && x.FieldName.Equals(fieldName));
+            return _permissions.FirstOrDefault(x => x.UserID.Equals(userID) && string.Equals(x.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
         }
 
         #region Permissões
@@ -633,7 +633,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
                     // An entry removed earlier for this user and field is revived. This avoids
                     // adding a second entry for the same pair.
                     ColdPermissionDTO userPermission = _permissions.FirstOrDefault(x => x.UserID == permission.UserID
-                        && x.FieldName == SelectedFieldName() && x.ToDelete);
+                        && string.Equals(x.FieldName, SelectedFieldName(), StringComparison.OrdinalIgnoreCase) && x.ToDelete);
 
                     if (userPermission == null)
                     {
@@ -674,8 +674,9 @@ namespace JalvaTec.Connector.Settings.Controls.User
         }
 
         /// <summary>
-        /// Grants full access by adding, for every field in the field table, a new entry whose
-        /// allowed list is only "*". The profile comes from the user row selected at that moment.
+        /// Grants full access by adding, for every field in the field table, an entry whose
+        /// allowed list is only "*", reviving an entry removed earlier for that field. The profile
+        /// comes from the entry passed in.
         /// </summary>
         private void TotalPermissionFacilitator(ColdPermissionDTO permissions)
         {
@@ -684,18 +685,20 @@ namespace JalvaTec.Connector.Settings.Controls.User
             for (int i = 0, l = fieldTable.Rows.Count; i < l; i++)
             {
                 string fieldName = fieldTable.Rows[i]["Name"].ToString();
-                var profile = this.SelectedProfile();
+                var profile = permissions.Profile;
                 this.AddUserToUserList(permissions.UserID);
                 var user = this.Users.FirstOrDefault(x => x.ID == permissions.UserID);
+                ColdPermissionDTO removed = _permissions.FirstOrDefault(x => x.UserID == permissions.UserID && string.Equals(x.FieldName, fieldName, StringComparison.OrdinalIgnoreCase) && x.ToDelete);
 
-                permissions = CreatePermission(user, profile, fieldName);
+                permissions = removed ?? CreatePermission(user, profile, fieldName);
+                permissions.ToDelete = false;
                 permissions.PermissionsLoaded = true;
                 permissions.TotalPermissionFacilitator = true;
 
                 permissions.AllowedList = new List<string>();
                 permissions.AllowedList.Add(restriction);
                 LoadAllowedValues(permissions.AllowedList);
-                _permissions.Add(permissions);
+                if (removed == null) _permissions.Add(permissions);
             }
         }
 
@@ -802,9 +805,9 @@ namespace JalvaTec.Connector.Settings.Controls.User
                 }
             }
 
-            // An entry with denied values also needs "*" among its allowed values. Entries whose
-            // allowed list is null skip this check.
-            if (_permissions.Any(x => x.DeniedList != null && x.DeniedList.Count > 0 && x.AllowedList != null && !x.AllowedList.Any(y => y == "*") && !x.ToDelete))
+            // An entry with denied values also needs "*" among its allowed values. An allowed list
+            // that is null counts as lacking it.
+            if (_permissions.Any(x => x.DeniedList != null && x.DeniedList.Count > 0 && (x.AllowedList == null || !x.AllowedList.Any(y => y == "*")) && !x.ToDelete))
             {
                 MessageBox.Show("Existem usuários que não possuem o valor * para permitir a exibição de todos os documentos no e-Forms e-ColdWeb, porém tem permissões negadas", "Atenção!");
                 DialogResult = DialogResult.None;
