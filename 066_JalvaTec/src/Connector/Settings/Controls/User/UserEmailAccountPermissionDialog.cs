@@ -7,6 +7,7 @@ using JalvaTec.Services.Business.User;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using JalvaTec.eForms.Services.Business.User;
 
@@ -164,7 +165,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
             {
                 _confirmFormClosing = true;
                 lstSelectedUsers.SelectedItems.Clear();
-                foreach (UltraListViewItem item in lstUserToSelect.SelectedItems)
+                foreach (UltraListViewItem item in lstUserToSelect.SelectedItems.Cast<UltraListViewItem>().ToList())
                 {
                     // The check covers every permission in either mode, so a user already allowed
                     // cannot also be denied.
@@ -210,7 +211,7 @@ namespace JalvaTec.Connector.Settings.Controls.User
             if (lstSelectedUsers.SelectedItems.Count > 0)
             {
                 _confirmFormClosing = true;
-                foreach (UltraListViewItem item in lstSelectedUsers.SelectedItems)
+                foreach (UltraListViewItem item in lstSelectedUsers.SelectedItems.Cast<UltraListViewItem>().ToList())
                 {
                     lstSelectedUsers.Items.Remove(item);
                     lstUserToSelect.Items.Add(item);
