@@ -121,10 +121,10 @@ namespace JalvaTec.Connector.Settings.Controls.User
             }
 
             if (Utility.ShowQuestion("Confirma remoção do CNPJ selecionado?") == DialogResult.Yes) {
-                // The removal uses the grid text, which is shown with the CNPJ mask applied, so it
-                // matches a stored entry only if that entry is kept in the same masked form.
+                // The grid text is shown with the CNPJ mask applied, so the stored entry whose
+                // masked form matches it is the one removed.
                 string cnpj = selectedRows[0].Cells["CNPJ"].Value.ToString();
-                _userComponent.Config.Fields.ConnectFilterCNPJ.CNPJ.Remove(cnpj);
+                _userComponent.Config.Fields.ConnectFilterCNPJ.CNPJ.Remove(_userComponent.Config.Fields.ConnectFilterCNPJ.CNPJ.FirstOrDefault(x => x.ApplyCnpjMask() == cnpj));
                 LoadCNPJs(_userComponent);
             }
         }
@@ -557,11 +557,9 @@ namespace JalvaTec.Connector.Settings.Controls.User
                 }
 
                 LoadColdProfilesIntoGrid(ColdProfiles);
+                // Marks unsaved edits; while set, deletion of cold profiles is refused.
+                _hasColdPendingAddorEdit = true;
             }
-
-            // Set even when the dialog is cancelled, so opening the editor alone blocks later
-            // deletions.
-            _hasColdPendingAddorEdit = true;
         }
 
         private void btnDeleteColdProfile_Click(object sender, EventArgs e) {
