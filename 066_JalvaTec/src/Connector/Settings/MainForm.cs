@@ -510,6 +510,16 @@ namespace JalvaTec.Connector.Settings
                     }
                 }
 
+                if (showMain)
+                {
+                    continue;
+                }
+
+                if (!isThis || IsDisposed)
+                {
+                    return;
+                }
+
                 CheckQrCodeColumns();
                 CheckOutputSVRS();
             }
@@ -538,7 +548,8 @@ namespace JalvaTec.Connector.Settings
                     {
                         return;
                     }
-                    if (!updates.Any(item => service.IsPackageSigned(item)))
+                    updates = updates.Where(item => service.IsPackageSigned(item)).ToList();
+                    if (updates.Count == 0)
                     {
                         return;
                     }
