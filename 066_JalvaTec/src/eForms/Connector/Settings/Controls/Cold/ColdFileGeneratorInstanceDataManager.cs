@@ -104,8 +104,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
 
                         string dir = IOPath.Combine(IOPath.Combine(JalvaTec.Services.Util.RegConfig.Instance.InstallLocation, "Cold"), instance.ServiceName);
 
-                        // Up to 10 attempts, 1 second apart, retrying only on
-                        // UnauthorizedAccessException. After the tenth failure the loop ends and
+                        // Up to 10 attempts, 1 second apart, retrying on UnauthorizedAccessException
+                        // and IOException. A missing directory ends the loop at once. After the
+                        // tenth failure the loop ends and
                         // removal goes on with the directory left in place. Other exceptions leave
                         // the method, because only BusinessException is caught below.
                         int tries = 0;
@@ -118,6 +119,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
                                 break;
                             }
                             catch (UnauthorizedAccessException)
+                            {
+                                Thread.Sleep(1000);
+                            }
+                            catch (DirectoryNotFoundException)
+                            {
+                                break;
+                            }
+                            catch (IOException)
                             {
                                 Thread.Sleep(1000);
                             }
