@@ -66,6 +66,7 @@ IF NOT EXISTS( SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'TBCT
                                  execute createcolumn 'TBCTECONNECTION', 'CABVERSIONQRCODE', 'VARCHAR(20)', 'null'
                               END;                         
                   
+GO
              BEGIN
                   UPDATE TBCTECONNECTION SET CTEQRCODE = 'https://dfe-portal.svrs.rs.gov.br/cte/qrCode', CABVERSIONQRCODE = '3.00' WHERE UF = 12 AND AMBIENTTYPE = 1
                   UPDATE TBCTECONNECTION SET CTEQRCODE = 'https://dfe-portal.svrs.rs.gov.br/cte/qrCode', CABVERSIONQRCODE = '3.00' WHERE UF = 27 AND AMBIENTTYPE = 1
@@ -137,6 +138,7 @@ IF NOT EXISTS( SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'TBCT
                               BEGIN
                                  execute createcolumn 'TBMDFECONNECTION', 'CABVERSIONQRCODE', 'VARCHAR(20)', 'null'
                               END
+GO
 				
 				BEGIN			  				  
 				  UPDATE TBMDFECONNECTION SET MDFEQRCODE = 'https://dfe-portal.svrs.rs.gov.br/mdfe/qrCode', CABVERSIONQRCODE = '3.00'
