@@ -177,7 +177,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Enterprise
         {
             DoOperation();
             // The dialog closes with OK only when the selection resolved to a company.
-            if (Enterprise != null) {
+            if (btnSave.Enabled && Enterprise != null) {
                 DialogResult = DialogResult.OK;
             }
         }
