@@ -445,7 +445,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.General
 
             if (_config == null)
             {
-                return false;
+                return true;
             }
 
             foreach (var item in _config)
