@@ -247,7 +247,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 ++found;
             }
 
-            if (found > -1)
+            if (found > -1 && _cnpjs[found] == oldCnpj)
             {
                 _cnpjs[found] = newCnpj;
             }
@@ -272,7 +272,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 }
             }
 
-            if (found > -1)
+            if (found > -1 && _cnpjs[found] == cnpj)
             {
                 _cnpjs.RemoveAt(found);
             }
