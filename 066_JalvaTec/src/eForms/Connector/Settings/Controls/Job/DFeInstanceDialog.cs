@@ -169,9 +169,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             var documentKind = (DFeDocumentKindEnum)Enum.Parse(typeof(DFeDocumentKindEnum), type);
 
             // Rows are matched on CNPJ plus document kind, because one CNPJ can appear once for
-            // each kind. The CNPJ cell holds the zero-padded text from LoadCNPJs, so a stored CNPJ
-            // without leading zeros is not found and Find returns null.
-            _dfeConfig = _listDFeConfig.Find(d => d.Cnpj == cnpjConfig && d.DocumentKind.GetHashCode() == documentKind.GetHashCode());
+            // each kind. The CNPJ cell holds the zero-padded text from LoadCNPJs, so the stored CNPJ
+            // is padded the same way before it is compared.
+            _dfeConfig = _listDFeConfig.Find(d => d.Cnpj.PadLeft(14, '0') == cnpjConfig && d.DocumentKind.GetHashCode() == documentKind.GetHashCode());
             // The edit dialog changes _dfeConfig in place. NSU and LastConsultation are kept here
             // so a cancel can restore them, while any other field changed before the cancel stays
             // changed.
@@ -211,7 +211,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             string type = selectedCNPJRow.Cells["tipoDocumento"].Value.ToString();
             var documentKind = (DFeDocumentKindEnum)Enum.Parse(typeof(DFeDocumentKindEnum), type);
 
-            _dfeConfig = _listDFeConfig.Find(d => d.Cnpj == cnpjConfig && d.DocumentKind.GetHashCode() == documentKind.GetHashCode());
+            _dfeConfig = _listDFeConfig.Find(d => d.Cnpj.PadLeft(14, '0') == cnpjConfig && d.DocumentKind.GetHashCode() == documentKind.GetHashCode());
 
             if (Utility.ShowQuestion("Deseja remover o CNPJ selecionado?") == DialogResult.Yes)
             {
@@ -247,7 +247,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 
             if (dialogResult == DialogResult.OK)
             {
-                var dfeConfig = _listDFeConfig.Find(d => d.Cnpj == cnpjConfig && d.DocumentKind.GetHashCode() == documentKind.GetHashCode());
+                var dfeConfig = _listDFeConfig.Find(d => d.Cnpj.PadLeft(14, '0') == cnpjConfig && d.DocumentKind.GetHashCode() == documentKind.GetHashCode());
 
                 // A SelectedInstanceId of zero keeps this instance's id. The config then leaves
                 // this list but is still written as a moved config when saving.
@@ -333,7 +333,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
         {
             _dfeInstance.Name = txtName.Text;
             // An empty interval is stored as -1, which CheckDFeInstance in Validation then judges.
-            _dfeInstance.InstanceConfigXml.DFeConsultInterval = string.IsNullOrWhiteSpace(txtDFeConsultInterval.Value.ToString()) ? -1 : Convert.ToInt32(txtDFeConsultInterval.Value);
+            _dfeInstance.InstanceConfigXml.DFeConsultInterval = string.IsNullOrWhiteSpace(txtDFeConsultInterval.Value?.ToString()) ? -1 : Convert.ToInt32(txtDFeConsultInterval.Value);
             // The nullable editor can hold null or DBNull, and both are stored as null.
             _dfeInstance.InstanceConfigXml.DFeWaitingTimeAttempts = txtDFeWaitingTimeAttempts?.Value != null && txtDFeWaitingTimeAttempts?.Value != System.DBNull.Value ? Convert.ToInt32(txtDFeWaitingTimeAttempts?.Value) : (int?)null;
             _dfeInstance.InstanceConfigXml.DFeUseRecap = this.chkUseRecap.Checked;
