@@ -344,9 +344,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Cold
                     }
                 }
 
-                // Copy without overwrite throws if the instance folder already holds these files,
-                // which stops registration before the service is installed.
-                File.Copy(file, Path.Combine(folder, fileName));
+                // Files the instance folder already holds are overwritten.
+                File.Copy(file, Path.Combine(folder, fileName), true);
             }
 
             //Copia o GS

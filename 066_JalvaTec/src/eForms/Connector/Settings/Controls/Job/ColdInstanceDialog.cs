@@ -352,7 +352,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 					    pathService = Path.Combine(folderService, fileName);
 				    }
 			    }
-                File.Copy(file, Path.Combine(folderService, fileName));
+                File.Copy(file, Path.Combine(folderService, fileName), true);
             }
 
 

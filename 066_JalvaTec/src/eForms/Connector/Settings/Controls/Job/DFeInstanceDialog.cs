@@ -559,8 +559,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             int totalInstance;
 
             // Instances after the first run from their own folder "eFormsDFe<ControlId>", which
-            // holds copies of the exe, dll, xml and config files. File.Copy does not overwrite, so
-            // registering again into an existing folder with those files throws.
+            // holds copies of the exe, dll, xml and config files. Files already in an existing
+            // folder are overwritten.
             if (_dfeInstance.ControlId > 1)
             {
                 List<string> files = new List<string>();
@@ -593,7 +593,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                         }
                     }
 
-                    System.IO.File.Copy(file, Path.Combine(dfeDirectory, fileName));
+                    System.IO.File.Copy(file, Path.Combine(dfeDirectory, fileName), true);
                 }
                 
             }

@@ -296,9 +296,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
    
                 }
 
-                // File.Copy without overwrite throws if the target already holds a file of that
-                // name, so the instance folder must not already contain these components.
-                File.Copy(comp, Path.Combine(sourcePath, name)); 
+                // Components the instance folder already holds are overwritten.
+                File.Copy(comp, Path.Combine(sourcePath, name), true); 
             }
 
             String pathToolSysInt = System.IO.Path.Combine(RegConfig.Instance.InstallLocation, @"Componentes\ToolSI.exe");
