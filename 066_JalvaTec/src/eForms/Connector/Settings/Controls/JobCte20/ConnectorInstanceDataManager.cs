@@ -137,6 +137,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.JobCte20
                 {
                     Utility.ShowError(enx.Message);
                 }
+                catch (Exception ex)
+                {
+                    uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec Connector Settings");
+                    Utility.ShowError("Erro ao remover a instância: " + ex.Message);
+                }
             }
         }
 
