@@ -95,7 +95,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                         int i = 0;
                         // Up to 10 attempts with 1 second between them. The last failure is
                         // rethrown, so the wait tops out near 9 seconds before giving up.
-                        while (i < 10)
+                        while (i < 10 && Directory.Exists(pathdelete))
                         {
                             try
                             {

@@ -112,7 +112,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                         // The folder is tried up to 10 times, one second apart, while the killed
                         // processes release their file handles. The tenth failure is rethrown, so
                         // the registry count and the database row are then left unchanged.
-                        while (ind < 10)
+                        while (ind < 10 && Directory.Exists(pathRemove))
                         {
                             try
                             {

@@ -101,7 +101,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.JobCte20
                         // killed. Try at most 10 times, 1 second apart (about 9 seconds of
                         // waiting). The tenth failure is rethrown, so the registry counter and
                         // database record below are left untouched.
-                        while (nTentativas < 10)//10 tentativas para evitar que a pasta esteja em uso
+                        while (nTentativas < 10 && Directory.Exists(sourcePath))//10 tentativas para evitar que a pasta esteja em uso
                         {
                             try
                             {
