@@ -287,7 +287,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 }
 
                 // Registration needs at least one thread job or event executor. Without one, the
-                // instance is only saved. ChangeFailureActions still runs on both paths.
+                // instance is only saved. ChangeFailureActions runs only for a registered instance.
                 if (_instance.ThreadTorrelioJobs.Count > 0 || _instance.EventsExecutors.Count > 0)
                 {
                     RegisterConnectorInstance();
@@ -296,7 +296,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                 {
                     Utility.ShowMessageBox("A instância foi gravada com sucesso e não foi possível efetuar o seu registro, adicione ao menos um executor.", MessageEnum.Warning);
                 }
-                ChangeFailureActions();
+                if (_instance.Registered)
+                    ChangeFailureActions();
             }
         }
 
@@ -332,13 +333,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                     }
                 }
                 // Each file is tried up to 10 times, one second apart, and the tenth failure is
-                // thrown. File.Copy without overwrite also fails when the target already exists.
+                // thrown. An existing target file is overwritten.
                 int nAttemps = 0;
                 while (nAttemps < 10)
                 {
                     try
                     {
-                        File.Copy(path, Path.Combine(sourceFile, subPath));
+                        File.Copy(path, Path.Combine(sourceFile, subPath), true);
                         break;
                     }
                     catch (Exception ex)

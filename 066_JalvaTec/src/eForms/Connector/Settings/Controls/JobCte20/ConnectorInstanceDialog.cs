@@ -350,14 +350,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.JobCte20 {
                     }                    
                 }
 
-                // File.Copy does not overwrite, and it fails while a file is locked. Each copy is
+                // An existing target file is overwritten. A locked file still fails: each copy is
                 // tried up to 10 times, one second apart, and the tenth failure is rethrown.
                 int t = 0;
                 while (t < 10)
                 {
                     try
                     {
-                        File.Copy(fileOrigin, Path.Combine(folder, file));
+                        File.Copy(fileOrigin, Path.Combine(folder, file), true);
                         break;
                     }
                     catch (Exception erro)
