@@ -91,7 +91,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
                         // Handles can stay open for a moment after the processes end. The delete
                         // is tried up to 10 times, 1 second apart (about 9 seconds of waiting),
                         // and the last failure is rethrown.
-                        while (countAccess < 10)
+                        while (countAccess < 10 && System.IO.Directory.Exists(instancePath))
                         {
                             try
                             {
