@@ -299,6 +299,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
             ValidationDuplicateJobVO validation = GetValidationError(rowIndex);
             validation.EventInputFileError = string.Empty;
             SetRowSucess(validation);
+            if (string.IsNullOrWhiteSpace(input))
+            {
+                validation.EventInputFileError = "O caminho de entrada de evento não pode ser vazio.";
+                SetRowError(validation);
+                return;
+            }
 
             if (_eventInput.inputFilePath.ToLower().Trim() == input.ToLower().Trim())
             {
