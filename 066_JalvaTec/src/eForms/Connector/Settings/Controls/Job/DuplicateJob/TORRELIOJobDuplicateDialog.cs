@@ -365,6 +365,31 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
     }
 
     /// <summary>
+    /// Drops the record of a removed row and moves the records of the rows below it up by one, so
+    /// each record keeps matching its grid row.
+    /// </summary>
+    private void RemoveValidationError(int rowIndex)
+    {
+      _errors.RemoveAll(x => x.RowIndex == rowIndex);
+      for (int i = 0; i < _errors.Count; i++)
+      {
+        ValidationDuplicateJobVO old = _errors[i];
+        if (old.RowIndex > rowIndex)
+        {
+          ValidationDuplicateJobVO moved = new ValidationDuplicateJobVO(old.RowIndex - 1);
+          moved.JobNameError = old.JobNameError;
+          moved.JobKeyError = old.JobKeyError;
+          moved.EventJobKeyError = old.EventJobKeyError;
+          moved.InputFileError = old.InputFileError;
+          moved.CertificateError = old.CertificateError;
+          moved.SefazError = old.SefazError;
+          moved.InsertError = old.InsertError;
+          _errors[i] = moved;
+        }
+      }
+    }
+
+    /// <summary>
     /// Checks run in order and stop at the first failure: empty, same as the base job, bad
     /// characters, duplicate in the grid, and only then a database lookup. The database is asked
     /// only when consultDB is set, that is, on a real cell edit.
@@ -1282,6 +1307,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
       foreach (int rowIndex in rowsToDelete.OrderByDescending(x => x))
       {
         dtViewJobs.Rows.RemoveAt(rowIndex);
+        RemoveValidationError(rowIndex);
       }
 
       // The success message and reset happen only when every row was saved. After a partial save
@@ -1670,8 +1696,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
         if (JalvaTec.Connector.Settings.Util.Utility.ShowQuestion("Deseja deletar o job selecionado?") == System.Windows.Forms.DialogResult.Yes)
         {
           // Only the current row is removed, even when more rows are selected.
-          dtViewJobs.Rows.RemoveAt(dtViewJobs.Rows.IndexOf(dtViewJobs.CurrentRow));
+          int removedIndex = dtViewJobs.Rows.IndexOf(dtViewJobs.CurrentRow);
+          dtViewJobs.Rows.RemoveAt(removedIndex);
+          RemoveValidationError(removedIndex);
           RefreshQtdNewJobs();
+          EnableDisableSaveButton();
         }
       }
       else

@@ -179,6 +179,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
             return validation;
         }
 
+        private void RemoveValidationError(int rowIndex)
+        {
+            _errors.RemoveAll(x => x.RowIndex == rowIndex);
+            _errors.FindAll(x => x.RowIndex > rowIndex).ForEach(x => x.RowIndex--);
+        }
+
         private void ValidateJobName(int rowIndex, string jobName, bool consultDB)
         {
             ValidationDuplicateJobVO validation = GetValidationError(rowIndex);
@@ -1201,6 +1207,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
             foreach (var item in indexs)
             {
                 dtViewJobs.Rows.RemoveAt(item);
+                RemoveValidationError(item);
             }
 
             // The success message appears only when every row was saved.
@@ -1495,8 +1502,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
                 if (JalvaTec.Connector.Settings.Util.Utility.ShowQuestion("Deseja deletar o job selecionado?") == DialogResult.Yes)
                 {
                     // Only the current row is removed, even when several rows are selected.
-                    dtViewJobs.Rows.RemoveAt(dtViewJobs.Rows.IndexOf(dtViewJobs.CurrentRow));
+                    int removedIndex = dtViewJobs.Rows.IndexOf(dtViewJobs.CurrentRow);
+                    dtViewJobs.Rows.RemoveAt(removedIndex);
+                    RemoveValidationError(removedIndex);
                     RefreshQtdNewJobs();
+                    EnableDisableSaveButton();
                 }                
             }
             else
