@@ -43,7 +43,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
     {
         /// <summary>
         /// Layout chosen on screen, kept as the short value of FormularyType; Get only writes it
-        /// back after its first call.
+        /// back after Set or after its own first call.
         /// </summary>
         public short _formularyType = 0;
 
@@ -87,8 +87,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 JalvaTec.Services.Business.ServiceConst.Formulary);
 
         /// <summary>
-        /// The first Get call takes the layout from the stored config rather than from the radio
-        /// buttons.
+        /// A Get call made before any Set takes the layout from the stored config rather than from
+        /// the radio buttons.
         /// </summary>
         public bool _firstLoad = true;
 
@@ -176,6 +176,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
 
             txtCCePath.Text = xmlConfig.CCe;
 
+            _formularyType = xmlConfig.FormularyType;
+            _firstLoad = false;
+
             _setting = false;
         }
 
@@ -223,8 +226,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         internal XMLEntryCTeConfigVO Get(XMLEntryCTeConfigVO xmlConfig)
         {
 
-            // On the first call the layout field may not match the config yet, because of the
-            // designer default and the events raised during Set.
+            // Before any Set the layout field may not match the config yet, because of the
+            // designer default.
             if (_firstLoad)
             {
                 _formularyType = xmlConfig.FormularyType;
@@ -329,8 +332,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 xmlConfig.CCe = txtCCePath.Text;
             }
 
-            // On the first call the type read from the config is kept, so a load followed by a
-            // save does not overwrite it with the control's initial state.
+            // Before any Set the type read from the config is kept, so a save does not overwrite
+            // it with the control's initial state.
             if (!_firstLoad)
             {
                 xmlConfig.FormularyType = _formularyType;

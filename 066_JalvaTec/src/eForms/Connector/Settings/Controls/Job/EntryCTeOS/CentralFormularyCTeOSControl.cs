@@ -16,13 +16,13 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
     public partial class CentralFormularyCTeOSControl : UserControl
     {
         /// <summary>
-        /// 1 means portrait only, 2 landscape only, 0 both; it is stored in FormularyType only
-        /// after the first Get.
+        /// 1 means portrait only, 2 landscape only, 0 both; Get only writes it to FormularyType
+        /// after Set or after its own first call.
         /// </summary>
         public short _formularyType = 0;
         /// <summary>
         /// While true, Get takes the type from the saved config instead of the radio buttons, and
-        /// it is cleared at the end of the first Get.
+        /// it is cleared by Set and at the end of the first Get.
         /// </summary>
         public bool _firstLoad = true;
         private readonly IFormularyService _formularyService = (IFormularyService)ConnectorMain.Instance.Factory.GetService(ServiceConst.Formulary);
@@ -98,6 +98,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                 }
             }
             this.txtCCePath.Text = xmlConfig.CCe;
+            this._formularyType = xmlConfig.FormularyType;
+            this._firstLoad = false;
             this._setting = false;
         }
 
@@ -142,7 +144,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
         /// </summary>
         internal XMLEntryCTeOSConfigVO Get(XMLEntryCTeOSConfigVO xmlConfig)
         {
-            // On the first call the radio buttons may not show the saved type yet, so the saved
+            // Before any Set the radio buttons may not show the saved type yet, so the saved
             // type decides which branch runs.
             if (this._firstLoad)
             {
