@@ -252,7 +252,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 }
             }
 
-            if (pos > -1)
+            if (pos > -1 && _cnpjs[pos] == oldCnpj)
             {
                 _cnpjs[pos] = newCnpj;
             }
@@ -273,7 +273,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                     break;
             }
 
-            if (pos > -1)
+            if (pos > -1 && _cnpjs[pos] == cnpj)
             {
                 _cnpjs.RemoveAt(pos);
             }
