@@ -192,7 +192,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                 index++;                
             }
 
-            if(index > -1)
+            if(index > -1 && this._cnpjs[index] == oldCnpj)
             {
                 this._cnpjs[index] = newCnpj;
             }
@@ -217,7 +217,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
                 }
             }
 
-            if (index > -1)
+            if (index > -1 && this._cnpjs[index] == cnpj)
             {
                 this._cnpjs.RemoveAt(index);
             }
