@@ -158,7 +158,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS {
                 }
                 indx++;
             }
-            if (indx > -1) {
+            if (indx > -1 && _cnpjs[indx] == oldCnpj) {
                 _cnpjs[indx] = newCnpj;
             }
             this.RefreshAll();
@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS {
                     break;
                 }
             }
-            if (indx > -1) {
+            if (indx > -1 && _cnpjs[indx] == cnpj) {
                 _cnpjs.RemoveAt(indx);
             }
             this.RefreshAll();
