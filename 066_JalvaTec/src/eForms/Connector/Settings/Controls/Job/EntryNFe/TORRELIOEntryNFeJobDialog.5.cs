@@ -409,9 +409,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
             if (frm.ShowDialog(this) == DialogResult.OK)
             {
                 this.EditConnectionNode(oldOutput, frm.Cold);
+
+                Services.Business.OutputConnection.ColdConnectionVO current;
+                if (_coldConnectionlist.TryGetValue(NFE, out current))
+                {
+                    connection = current;
+                }
             }
 
-            BindComboBox(frm.Cold);
+            BindComboBox(connection);
 
             // The setting flag is raised while the values are shown again, so this refresh does
             // not count as a change by itself. The dialog is marked as changed explicitly below.
@@ -469,7 +475,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
 
                 if (connection.metadataFile.ToLower().IndexOf(NFE) != -1)
                 {
-                    treeOutputConn.SelectedNodes[0].DataKey = connection;
+                    treeOutputConn.SelectedNodes[0].DataKey = NFE;
                     _coldConnectionlist[NFE] = connection;
                 }
                 return;
