@@ -191,6 +191,34 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 
 		private void EditConnectionNode(ColdConnectionVO oldValue, ColdConnectionVO newValue)
 		{
+			if (newValue.metadataFile.ToLower().IndexOf(CTEOS) == -1 && newValue.metadataFile.ToLower().IndexOf(CTEEntrada) == -1)
+			{
+				Utility.ShowMessageBox("São permitidas apenas saídas cold CT-e OS", MessageEnum.Error);
+				return;
+			}
+			try
+			{
+				_coldService.ConnectionData = newValue;
+				if (!_coldService.TableExists($"{newValue.tablename}_EVT"))
+				{
+					if (Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", newValue.name, newValue.id)) == DialogResult.Yes)
+					{
+						_coldService.CreateEventTable(newValue.tablename);
+						Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", newValue.name));
+					}
+					else
+					{
+						Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", newValue.name), MessageEnum.Warning);
+						return;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nverificar ou criar a estrutura de armazenamento de eventos.", newValue.name), MessageEnum.Warning);
+				uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
+				return;
+			}
 			try
 			{
 				// The tree key is built like the one in AddOutputConnection, id plus type name; a
@@ -210,8 +238,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 				}
 
 				// Unlike AddOutputConnection, this check gives CTEEntrada priority, and any
-				// metadata file without the entry marker maps to CTEOS, even one that has neither
-				// marker.
+				// metadata file without the entry marker maps to CTEOS.
 				string key = (newValue.metadataFile.ToLower().IndexOf(CTEEntrada) != -1 ? CTEEntrada : CTEOS);
 
 				treeOutputConn.SelectedNodes[0].DataKey = key;

@@ -447,14 +447,44 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
 
         private void EditConnectionNode(Services.Business.OutputConnection.ColdConnectionVO oldValue, Services.Business.OutputConnection.ColdConnectionVO newValue)
         {
+            if (newValue.metadataFile.ToLower().IndexOf(NFE) == -1)
+            {
+                Infra.Utility.ShowMessageBox("São permitidas apenas saídas cold NF-e", Main.MessageEnum.Error);
+                return;
+            }
+            if (chkProcessEvents.Checked)
+            {
+                try
+                {
+                    _coldService.ConnectionData = newValue;
+                    if (!_coldService.TableExists(newValue.tablename + "_EVT"))
+                    {
+                        if (Infra.Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", newValue.name, newValue.id)) == DialogResult.Yes)
+                        {
+                            _coldService.CreateEventTable(newValue.tablename);
+                            Infra.Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", newValue.name));
+                        }
+                        else
+                        {
+                            Infra.Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", newValue.name), Main.MessageEnum.Warning);
+                            return;
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Infra.Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nverificar ou criar a estrutura de armazenamento de eventos.", newValue.name), Main.MessageEnum.Warning);
+                    uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
+                    return;
+                }
+            }
             try
             {
                 // Any exception in this block is reported as the connection already being selected
                 // for the job, and the previous connection is put back under NFE.
                 treeOutputConn.SelectedNodes[0].Key = newValue.id + newValue.GetType().ToString();
 
-                // The old entry is removed before the new one is stored. A replacement that is not
-                // an NFe connection therefore leaves no NFE entry at all.
+                // The old entry is removed before the new one is stored.
                 if (oldValue.metadataFile.ToLower().IndexOf(NFE) != -1)
                 {
                     _coldConnectionlist.Remove(NFE);
