@@ -232,6 +232,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
 			try {
 				// Throws when no row is selected; callers must ensure a selection.
 				var row = this.threadGrid.Selected.Rows[0];
+				if (row.ParentRow != null) row = row.ParentRow;
 				row.Cells["NAME"].Value = thr.name;
 				row.Cells["PRIORITY"].Value = thr.jobPriority;
 			}
