@@ -178,7 +178,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 index++;
             }
 
-            if (index > -1)
+            if (index > -1 && _cnpjs[index] == oldCnpj)
             {
                 _cnpjs[index] = newCnpj;
             }
@@ -203,7 +203,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 }
             }
 
-            if (index > -1)
+            if (index > -1 && _cnpjs[index] == cnpj)
             {
                 _cnpjs.RemoveAt(index);
             }
