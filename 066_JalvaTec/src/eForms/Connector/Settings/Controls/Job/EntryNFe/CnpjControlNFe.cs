@@ -205,7 +205,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 i++;
             }
 
-            if (i > -1)
+            if (i > -1 && _cnpjs[i] == oldCnpj)
             {
                 _cnpjs[i] = newCnpj;                
             }
@@ -227,7 +227,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 }
             }
 
-            if (i > -1)
+            if (i > -1 && _cnpjs[i] == cnpj)
             {
                 _cnpjs.RemoveAt(i);
             }
