@@ -164,7 +164,14 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             {
                 // The worker starts first so progress begins before generation does.
                 backgroundWorker1.RunWorkerAsync();
-                UpdateConfigFile();
+                try
+                {
+                    UpdateConfigFile();
+                }
+                catch (BusinessException)
+                {
+                    // The generation thread repeats the update and reports any failure.
+                }
                 // Runs on its own thread so the UI thread stays free for progress updates. Its
                 // message boxes are shown from this thread.
                 new Thread(CreateZipSelfExtractor).Start();
