@@ -184,6 +184,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
                         Utility.ShowInformation("Job adicionado com sucesso");
                     }
 
+                    this.DialogResult = DialogResult.OK;
                     this.Close();
                 }
                 catch (Exception vEx)
@@ -566,7 +567,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
             // btnSave
             // 
             this.btnSave.Anchor = System.Windows.Forms.AnchorStyles.Right;
-            this.btnSave.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnSave.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnSave.Location = new System.Drawing.Point(425, 226);
             this.btnSave.Name = "btnSave";
             this.btnSave.Size = new System.Drawing.Size(75, 23);
