@@ -536,6 +536,32 @@ namespace JalvaTec.Tests
             Assert.Equal("100.00", Register(data, "TOTAL_ICMSTOT_VNF"));
         }
 
+        // A fuel item's CIDE rate and the recipient's IE indicator print in their own registers, and the FCP note
+        // (AddFCPInfCpl) takes the invoice total from ICMSTot, not the first item's amount.
+        [Theory]
+        [InlineData("DET_PROD_COMB_CIDE_VALIQPROD.0", "0.5000")]
+        [InlineData("DEST_INDIEDEST", "9")]
+        [InlineData("INFADIC_INFCPL", "Valor do ICMS de desoneração: R$ 0,00 Valor Total do FCP (Fundo de Combate à Pobreza): R$ 3,00 " +
+            "Valor Total do FCP(Fundo de Combate à Pobreza) retido por Substituição Tributária: R$ 0,00")]
+        public void NFe400_print_data_puts_each_value_in_its_register(string register, string expected)
+        {
+            var xml = XDocument.Parse(Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            xml.Descendants(nfe + "prod").Single().Add(new XElement(nfe + "comb", new XElement(nfe + "cProdANP", "320102001"), new XElement(nfe + "descANP", "GASOLINA C COMUM"),
+                new XElement(nfe + "UFCons", "SP"), new XElement(nfe + "CIDE", new XElement(nfe + "qBCProd", "10.0000"), new XElement(nfe + "vAliqProd", "0.5000"), new XElement(nfe + "vCIDE", "5.00"))));
+            xml.Descendants(nfe + "ICMS00").Single().Add(new XElement(nfe + "vFCP", "1.00"));
+            xml.Descendants(nfe + "ICMSTot").Single().SetElementValue(nfe + "vFCP", "3.00");
+            var proc = new XElement(nfe + "nfeProc", new XAttribute("versao", "4.00"), xml.Descendants(nfe + "NFe").Single(),
+                new XElement(nfe + "protNFe", new XAttribute("versao", "4.00"), new XElement(nfe + "infProt", new XElement(nfe + "tpAmb", "2"), new XElement(nfe + "cStat", "100"))));
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new NFeXmlDataParameters { Xml = proc.ToString(), DocumentKey = "35240112345678000195550010000000011000000019", FilePath = "nota.xml", AddFCPInfCpl = true };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, IsDanfe = true, Path = "danfe.frm" });
+
+            var data = XmlDataService.GetXmlDataNFe(parameters);
+
+            Assert.Equal(expected, Register(data, register));
+        }
+
         [Fact]
         public void CTe400_print_data_is_built_from_the_authorised_xml()
         {
