@@ -567,6 +567,25 @@ namespace JalvaTec.Tests
             Assert.Contains(Reopened("nddjob.dataentry", "filterJobGrid", "expTORRELIOJob", "filterjob"), row => row.Contains(name));
         }
 
+        // G6: in a new MDF-e job's dialog, with an integration library chosen, clearing the integration leaves its Find
+        // on, so another integration can be picked.
+        [Fact]
+        public void G6_MDFeJob_IntegrationCleared_FindStaysOn()
+        {
+            using (var main = OpenScreen("nddjob.dataentry"))
+            {
+                SelectGroup(Screen(main), "expTORRELIOJob", "mdfejob");
+                WhenOpens<JalvaTec.Connector.Settings.Controls.Job.MDFe.MDFeJobDialog>(dialog =>
+                {
+                    Field<UltraTextEditor>(dialog, "txtDll").Text = "DefaultIntegration.dll";
+                    Field<UltraTextEditor>(dialog, "txtIntegration").Text = "g6 integration";
+                    Click(dialog, "btnCleanIntegration_Click");
+                    Assert.True(Field<UltraButton>(dialog, "btnFindIntegration").Enabled);
+                });
+                Add(main);
+            }
+        }
+
         // G3: a Cold output connection added in the Cold group of the output connections screen, its database connection
         // made in the connection selection and its metadata one field of a form, configured as a string of size 20, is
         // stored with the form chosen and the field's size, and listed on reopen.
