@@ -125,6 +125,56 @@ namespace JalvaTec.Tests
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT PROCESSSTATUS FROM TBPROCESS WHERE PROCESSID = " + (first + 2))));
         }
 
+        // G18: the original text of a document of a CT-e job, sent through a CT-e 3.00 connection, is checked by the
+        // screen's validation and found without errors.
+        [Fact]
+        public void G18_ProcessManager_ValidatesACTe300Document()
+        {
+            var tag = "g18cte" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // the settings the sign-in loads, which storing the job reads
+            GeneralSettings.Instance.Load();
+            const string sefaz = "http://127.0.0.1:8089/";
+            var cte = new JalvaTec.Services.Business.OutputConnection.CteConnectionVO { name = tag, uf = 35, ambientType = 2, OfflineMsg = "", TagsToRemove = new System.Collections.Generic.List<string>(),
+                cteReceipt = sefaz, CabReceipt = "3.00", cteRegress = sefaz, CabRegress = "3.00", cteConsultation = sefaz, CabConsultation = "3.00", cteStatus = sefaz, CabStatus = "3.00",
+                cteNullify = sefaz, CabNullify = "3.00", cteReceiptEvents = sefaz, CabReceiptEvents = "3.00" };
+            ((JalvaTec.Services.Business.OutputConnection.IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection)).InsertCteConnection(cte);
+            var input = new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = tag, inputFilePath = "/tmp/" + tag, kind = 0 };
+            ((JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection)).InsertInputConnection(input);
+            var job = new JalvaTec.Services.Business.TorrelioJob.TorrelioCteJobVO { VersionDll = "2.0", jobName = tag, kind = (int)JalvaTec.eForms.VO.Job.TorrelioJobType.CTe,
+                InputConnection = input, JobKey = tag.Substring(6), TORRELIOLinkComponent = new JalvaTec.eForms.VO.Connection.OutputConnection.TORRELIOLinkComponentVO { OutputConnection = cte } };
+            ((JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob)).InsertTorrelioJob(job, false);
+
+            // what the screen shows: a message box, or the list of the errors found
+            var shown = new System.Collections.Generic.List<string>();
+            var answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "FormError")).ToList())
+                {
+                    shown.Add(box.GetType().Name);
+                    box.DialogResult = DialogResult.OK;
+                }
+            };
+            answer.Start();
+            try
+            {
+                using (var main = OpenScreen(TabDataManager.ProcessorManagerControl))
+                {
+                    var control = ConsoleScreen.Field<Panel>(main, "panControl").Controls[0];
+                    // the process as a click on its grid row leaves it
+                    control.GetType().GetField("_processToValidate", ConsoleScreen.Private).SetValue(control,
+                        new NewProcessVO { JobID = job.id, OriginalDocument = DataServicesTests.CTe400Txt.Replace("4.00", "3.00") });
+                    ConsoleScreen.Call(control, "btnValidateDocument_Click", null, EventArgs.Empty);
+                }
+            }
+            finally
+            {
+                answer.Dispose();
+            }
+
+            Assert.Equal(new[] { "MessageBoxForm" }, shown);
+        }
+
         // The screen's defer moves at most the count chosen, the lowest process ids first, and only the kind and job given;
         // the deferred list then holds the job with what was moved.
         [Fact]
