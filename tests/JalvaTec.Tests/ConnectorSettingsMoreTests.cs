@@ -190,6 +190,20 @@ namespace JalvaTec.Tests
             control.Dispose();
         }
 
+        // G17: a database integration whose connection string names its password after other keys opens in its dialog
+        // with only the password masked.
+        [Theory]
+        [InlineData("Server=erp;User Id=erp;Password=secret", "Server=erp;User Id=erp;Password=******")]
+        [InlineData("Server=erp;Password=secret;User Id=erp", "Server=erp;Password=******;User Id=erp")]
+        public void G17_ErpIntegrations_DatabaseIntegrationOpened_ShowsItsPasswordMasked(string connection, string shown)
+        {
+            using (var dialog = new IntegrationDatabaseDialog())
+            {
+                dialog.Integration = new DatabaseIntegrationVO { Name = "g17db", ConnectionString = connection };
+                Assert.Equal(shown, ConsoleScreen.Field<UltraTextEditor>(dialog, "txtConnection").Text);
+            }
+        }
+
         // G21: with the update settings naming a catalog on this machine, the version panel of the status bar lists the
         // signed patch newer than the installed one; Update downloads it, checks its hash, unpacks it and starts its
         // installer, and the console closes for it.
