@@ -682,6 +682,41 @@ namespace JalvaTec.Tests
             Assert.Equal("EMITIDO EM AMBIENTE DE HOMOLOGAÇÃO - SEM VALOR FISCAL", Register(data, "IDE_HOMOLOG_INFO"));
         }
 
+        // Plates with RENAVAM on an air-modal MDF-e (no road section), and a comment among an unloading
+        // municipality's documents: the print data is still built, with the original documents.
+        [Theory]
+        [InlineData("aereo")]
+        [InlineData("comment")]
+        public void MDFe300_print_data_is_built_for_an_air_modal_and_a_commented_unloading_municipality(string kind)
+        {
+            var xml = XDocument.Parse(Setup(new TransformToXmlEngineMDFe300(), MDFe300Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace mdfe = "http://www.portalfiscal.inf.br/mdfe";
+            if (kind == "aereo")
+            {
+                xml.Descendants(mdfe + "ide").Single().Element(mdfe + "modal").Value = "2";
+                xml.Descendants(mdfe + "rodo").Single().ReplaceWith(new XElement(mdfe + "aereo", new XElement(mdfe + "nac", "1"), new XElement(mdfe + "matr", "1"),
+                    new XElement(mdfe + "nVoo", "AB1234"), new XElement(mdfe + "cAerEmb", "SBGR"), new XElement(mdfe + "cAerDes", "SBGL"), new XElement(mdfe + "dVoo", "2024-01-15")));
+            }
+            else
+                xml.Descendants(mdfe + "infMunDescarga").Single().Add(new XComment(" documentos "));
+            var proc = new XElement(mdfe + "mdfeProc", new XAttribute("versao", "3.00"), xml.Descendants(mdfe + "MDFe").Single(),
+                new XElement(mdfe + "protMDFe", new XElement(mdfe + "infProt", new XElement(mdfe + "tpAmb", "2"), new XElement(mdfe + "cStat", "100"))));
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new MDFeXmlDataParameters { Xml = proc.ToString(), DocumentKey = "35240112345678000195580010000000011000000010", FilePath = "mdfe.xml",
+                FormularyMDFe = new FormularyMDFe { Id = 1 }, AddRenavamToPlate = true, PrintOriginaryDoc = true };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, Path = "damdfe.frm" });
+            foreach (var modal in new[] { parameters.FormularyMDFe.RoadModal, parameters.FormularyMDFe.WayAirModal })
+            {
+                modal.FileNameFirstPage = "damdfe_modal.frm";
+                modal.DocOriginNumberItemsFirstPage = 10;
+            }
+
+            var data = XmlDataService.GetXmlDataMDFe(parameters);
+
+            Assert.Equal("RIO DE JANEIRO", Register(data, "INFDOC_INFMUNDESCARGA_XMUNDESCARGA.0"));
+            Assert.Equal("35240198765432000198550010000000011000000019", Register(data, "DOCORIG_CHAVE.0"));
+        }
+
         internal static string Register(string data, string name) =>
             System.Text.RegularExpressions.Regex.Match(data, "<attribute>" + System.Text.RegularExpressions.Regex.Escape(name) + "</attribute><value>([^<]*)</value>").Groups[1].Value;
 
