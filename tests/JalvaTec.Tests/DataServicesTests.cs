@@ -562,6 +562,29 @@ namespace JalvaTec.Tests
             Assert.Equal(expected, Register(data, register));
         }
 
+        // Grouped lots: the item's row keeps only its first lot and the second is printed once, on its own row.
+        [Fact]
+        public void NFe400_grouped_lots_print_each_lot_once()
+        {
+            var xml = XDocument.Parse(Engine(NFe400Txt).TransformTextToXml(TransformEngineEnum.Send));
+            XNamespace nfe = "http://www.portalfiscal.inf.br/nfe";
+            XElement Lot(string n) => new XElement(nfe + "rastro", new XElement(nfe + "nLote", n), new XElement(nfe + "qLote", "1.000"),
+                new XElement(nfe + "dFab", "2024-01-01"), new XElement(nfe + "dVal", "2025-01-01"));
+            xml.Descendants(nfe + "prod").Single().Add(Lot("L1"), Lot("L2"));
+            var proc = new XElement(nfe + "nfeProc", new XAttribute("versao", "4.00"), xml.Descendants(nfe + "NFe").Single(),
+                new XElement(nfe + "protNFe", new XAttribute("versao", "4.00"), new XElement(nfe + "infProt", new XElement(nfe + "tpAmb", "2"),
+                    new XElement(nfe + "chNFe", "35240112345678000195550010000000011000000019"), new XElement(nfe + "nProt", "135240000000001"), new XElement(nfe + "cStat", "100"))));
+            XmlDataService.SetLogger(log4net.LogManager.GetLogger(typeof(DataServicesTests)));
+            var parameters = new NFeXmlDataParameters { Xml = proc.ToString(), DocumentKey = "35240112345678000195550010000000011000000019", FilePath = "nota.xml", AgroupProductLots = true };
+            parameters.Formulary.Add(new FormularyDefault { Id = 1, NumberItems = 10, TotalPrint = 1, IsDanfe = true, Path = "danfe.frm" });
+
+            var data = XmlDataService.GetXmlDataNFe(parameters);
+
+            Assert.Equal("L1", Register(data, "DET_PROD_RASTRO_NLOTE.0.0"));
+            Assert.Equal("", Register(data, "DET_PROD_RASTRO_NLOTE.0.1"));
+            Assert.Equal("L2", Register(data, "DET_PROD_RASTRO_NLOTE.1.0"));
+        }
+
         [Fact]
         public void CTe400_print_data_is_built_from_the_authorised_xml()
         {
