@@ -512,6 +512,48 @@ namespace JalvaTec.Tests
         }
     
 
+        // G9: an entry job's Cold output (CT-e OS, CT-e, NF-e), edited in the job dialog to a Cold connection of another
+        // document kind, is refused as adding it is: the job keeps its Cold connection.
+        [Theory]
+        [InlineData(typeof(JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS.TORRELIOEntryCTeOSJobDialog), "CTeColdConnectionID", "DacteOSMetadata", "DanfeMetadata")]
+        [InlineData(typeof(JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe.TORRELIOEntryCTeJobDialog), "CTeColdConnectionID", "DacteMetadata", "DanfeMetadata")]
+        [InlineData(typeof(JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe.TORRELIOEntryNFeJobDialog), "NFeColdConnectionID", "DanfeMetadata", "DacteMetadata")]
+        public void G9_EntryJob_ColdOutputEditedToAnotherDocumentKind_IsRefused(Type dialogType, string coldId, string kind, string otherKind)
+        {
+            var service = (IOutputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.OutputConnection);
+            Func<string, ColdConnectionVO> cold = metadata =>
+            {
+                var connection = new ColdConnectionVO { name = Unique("g9cold"), databaseConnection = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled",
+                    providerKind = DBProviders.MySql, tablename = "tb_g9cold", webServiceAddress = "", compiled = 1, formid = -1,
+                    metadataFile = (string)typeof(JalvaTec.Services.Business.Cold.ColdMetadataConstants).GetField(metadata).GetValue(null) };
+                connection.id = service.InsertColdConnection(connection);
+                return connection;
+            };
+            var own = cold(kind);
+            var other = cold(otherKind);
+            using (OpenScreen("nddjob.dataentry"))
+            using (var dialog = (Form)Activator.CreateInstance(dialogType))
+            {
+                var job = Activator.CreateInstance(dialogType.GetProperty("Job").PropertyType);
+                var config = job.GetType().GetProperty("XMLConfig").GetValue(job);
+                config.GetType().GetProperty(coldId).SetValue(config, own.id);
+                ConsoleScreen.Answering(() =>
+                {
+                    dialogType.GetProperty("Job").SetValue(dialog, job);
+                    Field<Infragistics.Win.UltraWinTree.UltraTree>(dialog, "treeOutputConn").Nodes[0].Selected = true;
+                    WhenOpens<ColdSelectionDialog>(selection =>
+                    {
+                        typeof(ColdSelectionDialog).GetField("_cold", Private).SetValue(selection, other);
+                        selection.DialogResult = DialogResult.OK;
+                    });
+                    Click(dialog, "editButton_Click");
+                    Worked();
+                });
+
+                Assert.Equal(new[] { own.id }, Field<System.Collections.Generic.Dictionary<string, ColdConnectionVO>>(dialog, "_coldConnectionlist").Values.Select(c => c.id));
+            }
+        }
+
         /// <summary>Selects the grid row showing the text given (as the user clicks it) in a dialog's grid.</summary>
         private static void SelectRow(Control owner, string grid, string text)
         {
