@@ -47,5 +47,31 @@ namespace TORRELIO.Tests
             Assert.Empty(proc.Descendants("cobr"));                          // empty groups are pruned
             Assert.Null(ide.Element("xDetRetira"));
         }
+
+        [Fact] // D9
+        public void D9_NFe_de_todos_os_det_vao_para_o_infDoc_e_sem_ObsCont_nada_e_inventado()
+        {
+            const string nfe1 = "42261211222333000181550010000000011000000011", nfe2 = "42261211222333000181550010000000021000000021";
+            var documento = CTeSimpProc
+                .Replace("<vPrest>100.00</vPrest>", "<vPrest>100.00</vPrest><infNFe><chNFe>" + nfe1 + "</chNFe></infNFe>")
+                .Replace("<vPrest>50.00</vPrest>", "<vPrest>50.00</vPrest><infNFe><chNFe>" + nfe2 + "</chNFe></infNFe>");
+
+            var resultado = Conversor().Processar(new RequisicaoTransformacao { IdentificadorConversao = "cte.xml", DocumentoOriginalDescompactado = documento });
+
+            Assert.True(resultado.IsSuccess, resultado.Failure?.Mensagem);
+            var proc = XElement.Parse(resultado.Success.DocumentoTransformado);
+            Assert.Equal(new[] { nfe1, nfe2 }, proc.Descendants("infNFe").Select(n => (string)n.Element("chave")));
+            Assert.Empty(proc.Descendants("ObsCont"));
+            Assert.Empty(proc.Descendants("ObsFisco"));
+        }
+
+        [Fact]
+        public void Documento_que_nao_e_XML_volta_como_erro_502()
+        {
+            var resultado = Conversor().Processar(new RequisicaoTransformacao { IdentificadorConversao = "cte.xml", DocumentoOriginalDescompactado = "cteSimpProc" });
+
+            Assert.False(resultado.IsSuccess);
+            Assert.Equal(502, resultado.Failure.Codigo);
+        }
     }
 }
