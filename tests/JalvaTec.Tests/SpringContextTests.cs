@@ -31,6 +31,16 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void ConnectionStringWithAmpersandAndLessThanReachesTheDbProvider()
+        {
+            var data = new ApplicationContextData { ConnectionString = "Server=127.0.0.1;Database=eforms;Uid=backend;Pwd=a&b<c", DBProviderKind = DBProvidersEnum.MySql };
+
+            var context = ApplicationContextManager.CreateContext("cte-escaped", data, false);
+
+            Assert.Equal(data.ConnectionString, ((IDbProvider)context.GetObject("DbProvider")).ConnectionString);
+        }
+
+        [Fact]
         public void DynamicContextWhoseResourcesAreMissingIsNotRegistered()
         {
             // The module XML files live in assemblies this build lacks: the failure is logged and swallowed.
