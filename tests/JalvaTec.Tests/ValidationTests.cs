@@ -63,6 +63,22 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void AnchoredSchemaChecksEveryMatchingElementOnEachRun()
+        {
+            var validator = new XmlValidator();
+            validator.SetDocumentContent(NFe().Replace("<total>", "<det nItem=\"2\"><prod><cProd>2</cProd></prod></det><total>"));
+            validator.AddValidationPath(SchemaPath);
+            validator.AddValidationContent(Anchor.Element("det"), "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"http://www.portalfiscal.inf.br/nfe\" elementFormDefault=\"qualified\">"
+                + "<xs:element name=\"det\"><xs:complexType><xs:sequence><xs:any processContents=\"skip\" maxOccurs=\"unbounded\"/></xs:sequence><xs:anyAttribute processContents=\"skip\"/></xs:complexType></xs:element></xs:schema>");
+
+            validator.Validate();
+            validator.Validate();
+
+            Assert.Null(validator.Result.Exception);
+            Assert.True(validator.Result.IsValid);
+        }
+
+        [Fact]
         public void MissingSchemaFileIsRefused()
         {
             var validator = new XmlValidator();
