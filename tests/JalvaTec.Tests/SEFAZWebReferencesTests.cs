@@ -87,6 +87,14 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void GetWS_SaoPauloReceiptResult_PicksReceiptResultReference()
+        {
+            var service = WSFacade.GetWS(Params(WSKindEnum.WSRetReceipt, 35, _sefaz.BaseUrl + "ws/NFeRetAutorizacao4.asmx", null));
+
+            Assert.IsType<JalvaTec.eForms.SEFAZ.WebReferences.NFeSPRetAutorizacao400.NFeRetAutorizacao4>(service);
+        }
+
+        [Fact]
         public void NFeServiceStatus_AnswersServiceInOperation()
         {
             var ret = CallNFe(WSKindEnum.WSServiceStatus, 43, "NFeStatusServico4.asmx",
