@@ -79,6 +79,21 @@ namespace JalvaTec.Tests
         }
 
         [Fact]
+        public void ChoiceErrorIsReportedOnTheElementThatBreaksIt()
+        {
+            var validator = new XmlValidator();
+            validator.SetDocumentContent("<r xmlns=\"urn:t\"><ICMS><ICMS00/></ICMS><ICMS><ICMS00/><ICMS20/></ICMS></r>");
+            validator.AddValidationContent("<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"urn:t\" elementFormDefault=\"qualified\"><xs:element name=\"r\"><xs:complexType><xs:sequence>"
+                + "<xs:element name=\"ICMS\" maxOccurs=\"unbounded\"><xs:complexType><xs:choice><xs:element name=\"ICMS00\"/><xs:element name=\"ICMS20\"/>"
+                + "<xs:sequence minOccurs=\"0\"><xs:element name=\"ICMSPart\"/><xs:element name=\"vBCST\"/></xs:sequence></xs:choice></xs:complexType></xs:element></xs:sequence></xs:complexType></xs:element></xs:schema>");
+
+            validator.Validate();
+
+            Assert.Null(validator.Result.Exception);
+            Assert.Equal("/r/ICMS[2]", validator.Result.GetErrors().OfType<ChoiceOrderErrorResult>().Single().Element.FullPath);
+        }
+
+        [Fact]
         public void MissingSchemaFileIsRefused()
         {
             var validator = new XmlValidator();
