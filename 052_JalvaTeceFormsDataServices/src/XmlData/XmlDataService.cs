@@ -518,9 +518,10 @@ namespace JalvaTec.eForms.DataServices.XmlData
             // decimal format, so "12.50" prints as "12,50".
             if (convert.AddFCPInfCpl)
             {
-                var xVICMSDeson = convert.XmlDocument.FindElement("ICMSTot")?.FindChild("vICMSDeson")?.Value ?? null;
-                var xvFCP = convert.XmlDocument.FindElement("ICMSTot")?.FindChild("vFCP")?.Value ?? null;
-                var xvFCPST = convert.XmlDocument.FindElement("ICMSTot")?.FindChild("vFCPST")?.Value ?? null;
+                var icmsTot = convert.XmlDocument.FindElement("ICMSTot");
+                var xVICMSDeson = icmsTot?.FindChild("vICMSDeson")?.Value ?? null;
+                var xvFCP = icmsTot?.FindChild("vFCP")?.Value ?? null;
+                var xvFCPST = icmsTot?.FindChild("vFCPST")?.Value ?? null;
 
                 if (string.IsNullOrWhiteSpace(xVICMSDeson))
                 {
