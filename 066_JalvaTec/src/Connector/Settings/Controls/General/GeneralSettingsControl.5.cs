@@ -377,8 +377,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
             _automaticReprocessingConfig.ReturnCompletedEPECSyncAttemptsWSCS = chkReturnStatusCompletedEPECSyncAttemptsWSCS.Checked;
             // A blank or whitespace-only box gives 0. Any other non-numeric text keeps the
             // previous value.
-            _automaticReprocessingConfig.NumberOfAttemptsEPEC = string.IsNullOrEmpty(txtNumberOfAttempts.Text.Trim()) ? 0 : int.TryParse(txtNumberOfAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.NumberOfAttemptsEPEC;
-            _automaticReprocessingConfig.TimeBetweenAttemptsEPEC = string.IsNullOrEmpty(txtTimeBetweenAttempts.Text.Trim()) ? 0 : int.TryParse(txtTimeBetweenAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.TimeBetweenAttemptsEPEC;
+            _automaticReprocessingConfig.NumberOfAttemptsEPEC = AttemptsValue(txtNumberOfAttempts.Text, _automaticReprocessingConfig.NumberOfAttemptsEPEC);
+            _automaticReprocessingConfig.TimeBetweenAttemptsEPEC = AttemptsValue(txtTimeBetweenAttempts.Text, _automaticReprocessingConfig.TimeBetweenAttemptsEPEC);
 
             txtNumberOfAttempts.Enabled = chkSyncPendingEPEC.Checked;
             txtTimeBetweenAttempts.Enabled = chkSyncPendingEPEC.Checked;
@@ -399,8 +399,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
             if (_automaticReprocessingConfig != null)
             {
                 _automaticReprocessingConfig.AutReprocessRejectedDoc = cbAutReprocessRejectedDoc.Checked;
-                _automaticReprocessingConfig.NumberOfAttempts = string.IsNullOrEmpty(tbRejectNumberOfAttempts.Text.Trim()) ? 0 : int.TryParse(tbRejectNumberOfAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.NumberOfAttempts;
-                _automaticReprocessingConfig.TimeBetweenAttempts = string.IsNullOrEmpty(tbRejectTimeBetweenAttempts.Text.Trim()) ? 0 : int.TryParse(tbRejectTimeBetweenAttempts.Text, out nIndex) ? nIndex : _automaticReprocessingConfig.TimeBetweenAttempts;
+                _automaticReprocessingConfig.NumberOfAttempts = AttemptsValue(tbRejectNumberOfAttempts.Text, _automaticReprocessingConfig.NumberOfAttempts);
+                _automaticReprocessingConfig.TimeBetweenAttempts = AttemptsValue(tbRejectTimeBetweenAttempts.Text, _automaticReprocessingConfig.TimeBetweenAttempts);
                 _automaticReprocessingConfig.OutputCStatReject = tbOutputCStatReject.Text;
                 _automaticReprocessingConfig.EntryCStatReject = tbEntryCStatReject.Text;
             }
@@ -481,8 +481,8 @@ namespace JalvaTec.Connector.Settings.Controls.General
             _pixConfig.UrlApiIdentity = txtUrlIdentity.Text;
             _pixConfig.UrlApiConfig = txtUrlApiConfig.Text;
 
-            _pixConfig.NumberOfAttempts = string.IsNullOrEmpty(txtNumberOfAttemptsPix.Text.Trim()) ? 0 : int.TryParse(txtNumberOfAttemptsPix.Text, out nIndex) ? nIndex : _pixConfig.NumberOfAttempts;
-            _pixConfig.TimeBetweenAttempts = string.IsNullOrEmpty(txtTimeBetweenAttemptsPix.Text.Trim()) ? 0 : int.TryParse(txtTimeBetweenAttemptsPix.Text, out nIndex) ? nIndex : _pixConfig.TimeBetweenAttempts;
+            _pixConfig.NumberOfAttempts = AttemptsValue(txtNumberOfAttemptsPix.Text, _pixConfig.NumberOfAttempts);
+            _pixConfig.TimeBetweenAttempts = AttemptsValue(txtTimeBetweenAttemptsPix.Text, _pixConfig.TimeBetweenAttempts);
 
             txtUrlApi.Enabled = _pixConfig.UsePix;
             txtUrlIdentity.Enabled = _pixConfig.UsePix;
@@ -630,6 +630,15 @@ namespace JalvaTec.Connector.Settings.Controls.General
             }
 
             _operation = false;
+        }
+
+        /// <summary>
+        /// A blank or whitespace-only box gives 0; any other non-numeric text keeps the current value.
+        /// </summary>
+        private static int AttemptsValue(string text, int current)
+        {
+            int value;
+            return string.IsNullOrEmpty(text.Trim()) ? 0 : int.TryParse(text, out value) ? value : current;
         }
     }
 }
