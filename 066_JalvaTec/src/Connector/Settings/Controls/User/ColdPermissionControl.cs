@@ -158,17 +158,9 @@ namespace JalvaTec.Connector.Settings.Controls.User
                         // "false" for the same attribute.
                         string parsbool2string = dialog.InvertUserPermissionLogicalOperator ? "True" : "False";
                         
-                        // Overwrites the flag attribute of the metadata element when it is
-                        // already present there; otherwise the attribute is added to this element.
-                        if(metadataElement.Attribute("invertuserpermissionlogicaloperator") != null)
-                        {
-                            metadataElement.Attribute("invertuserpermissionlogicaloperator").Value = parsbool2string;
-                            xmlDocument = doc.ToString();
-                        } else
-                        {
-                            metadataElement.Add(new XAttribute("invertuserpermissionlogicaloperator", parsbool2string));
-                            xmlDocument = doc.ToString();
-                        }
+                        // Overwrites the flag attribute of the metadata element, or adds it when absent.
+                        metadataElement.SetAttributeValue("invertuserpermissionlogicaloperator", parsbool2string);
+                        xmlDocument = doc.ToString();
 
                         // The database update runs first and the hidden cell is refreshed after
                         // it, so the next edit starts from the XML just saved.

@@ -82,18 +82,9 @@ namespace JalvaTec.Connector.Settings.Controls.User
                     // control's double-click handler writes.
                     string parsbool2string = dialog.InvertUserPermissionLogicalOperator ? "true" : "false";
 
-                    // When the metadata element already carries the flag attribute, its value is
-                    // overwritten.
-                    if (metadataElement.Attribute("invertuserpermissionlogicaloperator") != null)
-                    {
-                        metadataElement.Attribute("invertuserpermissionlogicaloperator").Value = parsbool2string;
-                        xmlDocument = doc.ToString();
-                    }
-                    else
-                    {
-                        metadataElement.Add(new XAttribute("invertuserpermissionlogicaloperator", parsbool2string));
-                        xmlDocument = doc.ToString();
-                    }
+                    // Overwrites the flag attribute of the metadata element, or adds it when absent.
+                    metadataElement.SetAttributeValue("invertuserpermissionlogicaloperator", parsbool2string);
+                    xmlDocument = doc.ToString();
                     // Saves to the service before refreshing the grid cell, so the grid mirrors
                     // what was stored.
                     _outConnService.UpdateMetadata(metadata, xmlDocument);
