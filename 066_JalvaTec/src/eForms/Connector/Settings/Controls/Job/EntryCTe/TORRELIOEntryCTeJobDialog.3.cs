@@ -239,52 +239,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                     // failure returns before the dictionary or tree is touched.
                     if (chkProcessEvents.Checked)
                     {
-                        _coldService.ConnectionData = con;
-
-                        try
+                        if (!ColdEventTableReady(con))
                         {
-                            if (!_coldService.TableExists(con.tablename + "_EVT"))
-                            {
-                                DialogResult answer = Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\n" +
-                                                                                         "Deseja criar esta estrutura agora?",
-                                                                                         con.name,
-                                                                                         con.id));
-                                if (answer == DialogResult.Yes)
-                                {
-                                    try
-                                    {
-                                        _coldService.CreateEventTable(con.tablename);
-                                        Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", con.name));
-                                    }
-                                    catch (Exception ex)
-                                    {
-                                        Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job,\n" +
-                                                                             "pois não foi possível criar a estrutura de armazenamento de eventos\n" +
-                                                                             "no seu banco de dados.",
-                                                                             con.name),
-                                                                             MessageEnum.Warning);
-                                        uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
-                                        return;
-                                    }
-                                }
-                                else
-                                {
-                                    Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\n" +
-                                                                         "ainda não possui a estrutura para armazenamento de eventos criada.",
-                                                                         con.name),
-                                                                         MessageEnum.Warning);
-                                    return;
-                                }
-                            }
-                        }
-                        catch (Exception ex)
-                        {
-                            Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\n" +
-                                                                 "conectar no seu banco de dados para verificar a estrutura de armazenamento de eventos.",
-                                                                 con.name),
-                                                                 MessageEnum.Warning);
-
-                            uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
                             return;
                         }
                     }
@@ -372,6 +328,63 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         }
 
         /// <summary>
+        /// Points the Cold service at the connection and makes sure its event table exists, offering to
+        /// create it; false, with the reason shown, when the connection can't be attached.
+        /// </summary>
+        private bool ColdEventTableReady(ColdConnectionVO con)
+        {
+            _coldService.ConnectionData = con;
+
+            try
+            {
+                if (!_coldService.TableExists(con.tablename + "_EVT"))
+                {
+                    DialogResult answer = Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\n" +
+                                                                             "Deseja criar esta estrutura agora?",
+                                                                             con.name,
+                                                                             con.id));
+                    if (answer == DialogResult.Yes)
+                    {
+                        try
+                        {
+                            _coldService.CreateEventTable(con.tablename);
+                            Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", con.name));
+                        }
+                        catch (Exception ex)
+                        {
+                            Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job,\n" +
+                                                                 "pois não foi possível criar a estrutura de armazenamento de eventos\n" +
+                                                                 "no seu banco de dados.",
+                                                                 con.name),
+                                                                 MessageEnum.Warning);
+                            uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\n" +
+                                                             "ainda não possui a estrutura para armazenamento de eventos criada.",
+                                                             con.name),
+                                                             MessageEnum.Warning);
+                        return false;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\n" +
+                                                     "conectar no seu banco de dados para verificar a estrutura de armazenamento de eventos.",
+                                                     con.name),
+                                                     MessageEnum.Warning);
+
+                uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Swaps the selected node's connection. The old key is removed before the new one is
         /// written, so switching types (for example CTE to CTEEntrada) leaves only one entry. On
         /// any exception the previous connection is put back under whichever key remains.
@@ -383,31 +396,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
                 Utility.ShowMessageBox("São permitidas apenas saídas cold CT-e", MessageEnum.Error);
                 return;
             }
-            if (chkProcessEvents.Checked)
+            if (chkProcessEvents.Checked && !ColdEventTableReady(newValue))
             {
-                try
-                {
-                    _coldService.ConnectionData = newValue;
-                    if (!_coldService.TableExists(newValue.tablename + "_EVT"))
-                    {
-                        if (Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", newValue.name, newValue.id)) == DialogResult.Yes)
-                        {
-                            _coldService.CreateEventTable(newValue.tablename);
-                            Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", newValue.name));
-                        }
-                        else
-                        {
-                            Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", newValue.name), MessageEnum.Warning);
-                            return;
-                        }
-                    }
-                }
-                catch (Exception ex)
-                {
-                    Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nverificar ou criar a estrutura de armazenamento de eventos.", newValue.name), MessageEnum.Warning);
-                    uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
-                    return;
-                }
+                return;
             }
             try
             {

@@ -87,39 +87,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 					// The service must point at this connection before TableExists and
 					// CreateEventTable are called, because both work on the current
 					// ConnectionData.
-					_coldService.ConnectionData = con;
-					//Se cold incluida não existir ainda, oferece a criação das tabelas necessárias.
-					try
+					if (!ColdEventTableReady(con))
 					{
-						// The event table is named after the connection table with an "_EVT"
-						// suffix, e.g. table "CTEOS_DOCS" needs "CTEOS_DOCS_EVT".
-						if (!_coldService.TableExists($"{con.tablename}_EVT"))
-						{
-							if (Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", con.name, con.id)) == DialogResult.Yes)
-							{
-								try
-								{
-									_coldService.CreateEventTable(con.tablename);
-									Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", con.name));
-								}
-								catch (Exception ex)
-								{
-									Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job,\npois não foi possível criar a estrutura de armazenamento de eventos\nno seu banco de dados.", con.name), MessageEnum.Warning);
-									uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
-									return;
-								}
-							}
-							else
-							{
-								Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", con.name), MessageEnum.Warning);
-								return;
-							}
-						}
-					}
-					catch (Exception ex)
-					{
-						Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nconectar no seu banco de dados para verificar a estrutura de armazenamento de eventos.", con.name), MessageEnum.Warning);
-						uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
 						return;
 					}
 					// The connection is recorded in the list and the tree only after the event
@@ -189,6 +158,50 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 			EditBlockCNPJ();
 		}
 
+		/// <summary>
+		/// Points the Cold service at the connection and makes sure its event table exists, offering to
+		/// create it; false, with the reason shown, when the connection can't be attached.
+		/// </summary>
+		private bool ColdEventTableReady(ColdConnectionVO con)
+		{
+			_coldService.ConnectionData = con;
+			//Se cold incluida não existir ainda, oferece a criação das tabelas necessárias.
+			try
+			{
+				// The event table is named after the connection table with an "_EVT"
+				// suffix, e.g. table "CTEOS_DOCS" needs "CTEOS_DOCS_EVT".
+				if (!_coldService.TableExists($"{con.tablename}_EVT"))
+				{
+					if (Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", con.name, con.id)) == DialogResult.Yes)
+					{
+						try
+						{
+							_coldService.CreateEventTable(con.tablename);
+							Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", con.name));
+						}
+						catch (Exception ex)
+						{
+							Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job,\npois não foi possível criar a estrutura de armazenamento de eventos\nno seu banco de dados.", con.name), MessageEnum.Warning);
+							uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
+							return false;
+						}
+					}
+					else
+					{
+						Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", con.name), MessageEnum.Warning);
+						return false;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nconectar no seu banco de dados para verificar a estrutura de armazenamento de eventos.", con.name), MessageEnum.Warning);
+				uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
+				return false;
+			}
+			return true;
+		}
+
 		private void EditConnectionNode(ColdConnectionVO oldValue, ColdConnectionVO newValue)
 		{
 			if (newValue.metadataFile.ToLower().IndexOf(CTEOS) == -1 && newValue.metadataFile.ToLower().IndexOf(CTEEntrada) == -1)
@@ -196,27 +209,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
 				Utility.ShowMessageBox("São permitidas apenas saídas cold CT-e OS", MessageEnum.Error);
 				return;
 			}
-			try
+			if (!ColdEventTableReady(newValue))
 			{
-				_coldService.ConnectionData = newValue;
-				if (!_coldService.TableExists($"{newValue.tablename}_EVT"))
-				{
-					if (Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", newValue.name, newValue.id)) == DialogResult.Yes)
-					{
-						_coldService.CreateEventTable(newValue.tablename);
-						Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", newValue.name));
-					}
-					else
-					{
-						Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", newValue.name), MessageEnum.Warning);
-						return;
-					}
-				}
-			}
-			catch (Exception ex)
-			{
-				Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nverificar ou criar a estrutura de armazenamento de eventos.", newValue.name), MessageEnum.Warning);
-				uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
 				return;
 			}
 			try

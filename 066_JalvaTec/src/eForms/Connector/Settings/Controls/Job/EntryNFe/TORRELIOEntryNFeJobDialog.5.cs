@@ -325,38 +325,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     // Each early return leaves the list and the tree unchanged.
                     if (chkProcessEvents.Checked)
                     {
-                        this._coldService.ConnectionData = con;
-                        try
+                        if (!ColdEventTableReady(con))
                         {
-                            if (!(_coldService.TableExists(con.tablename + "_EVT")))
-                            {
-                                if (Infra.Utility.ShowQuestion(String.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", con.name, con.id)) == DialogResult.Yes)
-                                {
-                                    try
-                                    {
-                                        _coldService.CreateEventTable(con.tablename);
-                                        Infra.Utility.ShowInformation(String.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", con.name));
-                                    }
-                                    catch (Exception ex)
-                                    {
-                                        Infra.Utility.ShowMessageBox(String.Format("A conexão Cold '{0}' não pode ser ligada ao job,\npois não foi possível criar a estrutura de armazenamento de eventos\nno seu banco de dados.", con.name), Main.MessageEnum.Warning);
-                                        uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
-                                        return;
-                                    }
-                                }
-                                else
-                                {
-                                    Infra.Utility.ShowMessageBox(String.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", con.name), Main.MessageEnum.Warning);
-                                    return;
-                                }
-                            }
-                        }
-                        catch (Exception ex1)
-                        {
-                            // This catch handles a failure of the TableExists check itself. A
-                            // failure to create the table is handled by the inner catch.
-                            Infra.Utility.ShowMessageBox(String.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nconectar no seu banco de dados para verificar a estrutura de armazenamento de eventos.", con.name), Main.MessageEnum.Warning);
-                            uUtil.WriteExceptionOnEventViewer(ex1, "JalvaTec eForms Connector Settings");
                             return;
                         }
                     }
@@ -445,6 +415,49 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
             this.EditBlockCNPJ();
         }
 
+        /// <summary>
+        /// Points the Cold service at the connection and makes sure its event table exists, offering to
+        /// create it; false, with the reason shown, when the connection can't be attached.
+        /// </summary>
+        private bool ColdEventTableReady(Services.Business.OutputConnection.ColdConnectionVO con)
+        {
+            this._coldService.ConnectionData = con;
+            try
+            {
+                if (!(_coldService.TableExists(con.tablename + "_EVT")))
+                {
+                    if (Infra.Utility.ShowQuestion(String.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", con.name, con.id)) == DialogResult.Yes)
+                    {
+                        try
+                        {
+                            _coldService.CreateEventTable(con.tablename);
+                            Infra.Utility.ShowInformation(String.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", con.name));
+                        }
+                        catch (Exception ex)
+                        {
+                            Infra.Utility.ShowMessageBox(String.Format("A conexão Cold '{0}' não pode ser ligada ao job,\npois não foi possível criar a estrutura de armazenamento de eventos\nno seu banco de dados.", con.name), Main.MessageEnum.Warning);
+                            uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        Infra.Utility.ShowMessageBox(String.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", con.name), Main.MessageEnum.Warning);
+                        return false;
+                    }
+                }
+            }
+            catch (Exception ex1)
+            {
+                // This catch handles a failure of the TableExists check itself. A
+                // failure to create the table is handled by the inner catch.
+                Infra.Utility.ShowMessageBox(String.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nconectar no seu banco de dados para verificar a estrutura de armazenamento de eventos.", con.name), Main.MessageEnum.Warning);
+                uUtil.WriteExceptionOnEventViewer(ex1, "JalvaTec eForms Connector Settings");
+                return false;
+            }
+            return true;
+        }
+
         private void EditConnectionNode(Services.Business.OutputConnection.ColdConnectionVO oldValue, Services.Business.OutputConnection.ColdConnectionVO newValue)
         {
             if (newValue.metadataFile.ToLower().IndexOf(NFE) == -1)
@@ -452,31 +465,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                 Infra.Utility.ShowMessageBox("São permitidas apenas saídas cold NF-e", Main.MessageEnum.Error);
                 return;
             }
-            if (chkProcessEvents.Checked)
+            if (chkProcessEvents.Checked && !ColdEventTableReady(newValue))
             {
-                try
-                {
-                    _coldService.ConnectionData = newValue;
-                    if (!_coldService.TableExists(newValue.tablename + "_EVT"))
-                    {
-                        if (Infra.Utility.ShowQuestion(string.Format("A conexão Cold '{0}' ID {1} ainda não possui a estrutura para armazenamento de eventos criada.\nDeseja criar esta estrutura agora?", newValue.name, newValue.id)) == DialogResult.Yes)
-                        {
-                            _coldService.CreateEventTable(newValue.tablename);
-                            Infra.Utility.ShowInformation(string.Format("Estrutura de eventos criada com sucesso para a conexão Cold '{0}'.", newValue.name));
-                        }
-                        else
-                        {
-                            Infra.Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois a mesma\nainda não possui a estrutura para armazenamento de eventos criada.", newValue.name), Main.MessageEnum.Warning);
-                            return;
-                        }
-                    }
-                }
-                catch (Exception ex)
-                {
-                    Infra.Utility.ShowMessageBox(string.Format("A conexão Cold '{0}' não pode ser ligada ao job, pois não foi possível\nverificar ou criar a estrutura de armazenamento de eventos.", newValue.name), Main.MessageEnum.Warning);
-                    uUtil.WriteExceptionOnEventViewer(ex, "JalvaTec eForms Connector Settings");
-                    return;
-                }
+                return;
             }
             try
             {
