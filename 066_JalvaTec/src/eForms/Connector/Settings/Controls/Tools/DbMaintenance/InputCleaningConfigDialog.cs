@@ -67,7 +67,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools.DbMaintenance
             _editionMode = true;
             Connection = conn;
             InputConnectionVO inputConn = _inputService.GetInputConnection((int)conn.ConnectionId);
-            dtInputConnections.Rows.Add(new object[] { conn.ConnectionId, inputConn.id });
+            dtInputConnections.Rows.Add(new object[] { conn.ConnectionId, inputConn.name });
             cmbInputConnections.SelectedRow = cmbInputConnections.Rows[0];
             // The connection of an existing schedule cannot be changed, only its timing and
             // limits.
