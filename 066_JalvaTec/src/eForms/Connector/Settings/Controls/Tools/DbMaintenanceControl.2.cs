@@ -218,7 +218,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         {
             if (connection.IsOracleCompleteString)
             {
-                connection.ConnectionString = _databaseConnectionConfig.ExtraInfo;
+                connection.ConnectionString = connection.ExtraInfo;
             }
             else
             {
@@ -485,7 +485,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             groupActions.Invoke(new DelSetComponentsEnable(EnableComponents), true);
             prgBar.Invoke(new DelFinalizeProgressBar(FinalizeProgressBar), resultSucess);
 
-            btnSearch_Click_1(null, null);
+            Invoke(new MethodInvoker(() => btnSearch_Click_1(null, null)));
         }
 
         private bool TestConnection(ConfigDatabaseConnectionVO connection, bool showAlert)
@@ -718,7 +718,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             }
             else if (databaseSelected.IndexOf("Banco de dados:") > -1)
             {
-                var connections = _coldConnections.FindAll(x => x.Database == databaseSelected.Replace("Banco de dados: ", ""));
+                var connections = _coldConnections.FindAll(x => x.Database.ToUpper() == databaseSelected.Replace("Banco de dados: ", ""));
                 foreach (var connection in connections)
                 {
                     ColdDataTableBuild dataTableBuild = new ColdDataTableBuild(connection);
