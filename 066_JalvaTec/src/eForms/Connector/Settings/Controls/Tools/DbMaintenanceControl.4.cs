@@ -448,8 +448,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
         /// <summary>
         /// Aborts whichever analysis threads the DoWork handlers recorded and clears each field. A
-        /// field that is already null, because its worker never started or was already cancelled,
-        /// is skipped.
+        /// field that is already null, because its worker never started, already finished or was
+        /// already cancelled, is skipped.
         /// </summary>
         public void CancelAnalysis()
         {
@@ -562,26 +562,40 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // the cancel path stops the query.
             _indexBackGroudThread = Thread.CurrentThread;
 
-            var objs = (object[])e.Argument;
-            string tableName = (string)objs[0];
+            try
+            {
+                var objs = (object[])e.Argument;
+                string tableName = (string)objs[0];
 
-            if (string.IsNullOrWhiteSpace(tableName))
-                e.Result = _dbMaintenanceService.GetAllIndexesWithFragmentation(_databaseConnectionConfig);
-            else
-                e.Result = _dbMaintenanceService.GetIndexesByTable(tableName, _databaseConnectionConfig);
+                if (string.IsNullOrWhiteSpace(tableName))
+                    e.Result = _dbMaintenanceService.GetAllIndexesWithFragmentation(_databaseConnectionConfig);
+                else
+                    e.Result = _dbMaintenanceService.GetIndexesByTable(tableName, _databaseConnectionConfig);
+            }
+            finally
+            {
+                _indexBackGroudThread = null;
+            }
         }
 
         private void bw_DoStatisticsAnalysis(object sender, DoWorkEventArgs e)
         {
             _statisticsBackGroundThread = Thread.CurrentThread;
 
-            var objs = (object[])e.Argument;
-            string tableName = (string)objs[0];
+            try
+            {
+                var objs = (object[])e.Argument;
+                string tableName = (string)objs[0];
 
-            if (string.IsNullOrWhiteSpace(tableName))
-                e.Result = _dbMaintenanceService.GetAllStatistics(_databaseConnectionConfig);
-            else
-                e.Result = _dbMaintenanceService.GetStatisticsByTable(tableName, _databaseConnectionConfig);
+                if (string.IsNullOrWhiteSpace(tableName))
+                    e.Result = _dbMaintenanceService.GetAllStatistics(_databaseConnectionConfig);
+                else
+                    e.Result = _dbMaintenanceService.GetStatisticsByTable(tableName, _databaseConnectionConfig);
+            }
+            finally
+            {
+                _statisticsBackGroundThread = null;
+            }
         }
 
         private void btnAnalyse_Click(object sender, EventArgs e)
