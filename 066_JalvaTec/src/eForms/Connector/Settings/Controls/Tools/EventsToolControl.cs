@@ -214,6 +214,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             chkInsertMessageAndStatus.Enabled = enable;
             chkInsertStatistics.Enabled = enable;
             chkIntegrate.Enabled = enable;
+            chkSendToCold.Enabled = enable;
             btnProcess.Enabled = enable;
             JalvaTec.Connector.Settings.Main.ConnectorMain.Instance.MainForm.EnableMainExplorer(enable);
             Cursor = enable ? Cursors.Default : Cursors.WaitCursor;
