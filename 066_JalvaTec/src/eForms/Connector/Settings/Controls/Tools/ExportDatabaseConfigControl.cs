@@ -335,7 +335,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     var serviceController = new ServiceController(serviceName);
                     try
                     {
-                        if (serviceController.Status != ServiceControllerStatus.Stopped)
+                        if (serviceController.Status != ServiceControllerStatus.Stopped &&
+                            serviceController.Status != ServiceControllerStatus.StopPending)
                         {
                             serviceController.Stop();
                         }
@@ -352,12 +353,15 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     catch (Exception exception)
                     {
                         // A missing service ends the wait for that name. Other exceptions are
-                        // swallowed and the loop retries.
+                        // logged and shown, and the operation ends.
                         if (exception is InvalidOperationException &&
                             (exception.Message.Contains("was not found on computer") || exception.Message.Contains("não foi encontrado no computador")))
                         {
                             break;
                         }
+                        uUtil.WriteExceptionOnEventViewer(exception, "JalvaTec Connector Settings");
+                        Utility.ShowError("Erro no processamento: " + exception.Message);
+                        return;
                     }
                 }
             }
