@@ -44,7 +44,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     }
                 }
             }
-            else if (lista[0].Length != 8 && lista[0].Length != 11 && lista[0].Length != 14)
+            else if (lista.Length == 1 && lista[0].Length != 8 && lista[0].Length != 11 && lista[0].Length != 14)
             {
                 return "O valor " + lista[0] + " é inválido para o campo " + campo + ".";
             }
@@ -408,7 +408,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             else if (fieldValue.Contains(":"))
             {
                 var split = fieldValue.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-                if (split.Length > 0)
+                if (split.Length > 1)
                 {
                     return new ExportRangeFilterVO(columnName, DbType.Int32) { MinValue = split[0], MaxValue = split[1] };
                 }

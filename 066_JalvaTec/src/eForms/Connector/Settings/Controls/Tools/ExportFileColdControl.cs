@@ -735,7 +735,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             }
             else
             {
-                if (cpfCnpjs[0].Length != 8 && cpfCnpjs[0].Length != 14)
+                if (cpfCnpjs.Length == 1 && cpfCnpjs[0].Length != 8 && cpfCnpjs[0].Length != 14)
                 {
                     return "O valor " + cpfCnpjs[0] + " é inválido para o campo " + campo + ".";
                 }
