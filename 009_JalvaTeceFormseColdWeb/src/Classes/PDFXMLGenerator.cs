@@ -940,7 +940,7 @@ namespace JalvaTec.eForms.eColdWeb.Classes {
 
             pdfStamper.Close();
             reader.Close();
-            docPage.PdfBuffer = ms.GetBuffer();
+            docPage.PdfBuffer = ms.ToArray();
             ms.Close();
         }
 

@@ -86,8 +86,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
             if (!String.IsNullOrEmpty(decompressedDadosAdics))
             {
-                decompressedDadosAdics = Compression.DeCompress(decompressedDadosAdics);
-
                 // Every dadosAdicCodigoBarra element must contain campo, codigo and tipo,
                 // otherwise .Value on the missing element throws NullReferenceException.
                 var codes = from code in XDocument.Parse(decompressedDadosAdics).Descendants("dadosAdicCodigoBarra")
@@ -245,7 +243,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 pdfStamper.Close();
                 pdfReader.Close();
 
-                pdfPagesBuffer.Add(memoryStream.GetBuffer());
+                pdfPagesBuffer.Add(memoryStream.ToArray());
                 memoryStream.Close();
             }
 
