@@ -573,10 +573,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                             #region VALORES
 
                             var values = text.Split(';');
-                            // Despite its name, this holds the first field of the line, which the
-                            // validator requires to be the two-digit UF. That value is what gets
-                            // passed on as the year.
-                            var ano = values[0];
+                            // The year is the last two digits of the emission date field, as in
+                            // manual entry. For example, "05/03/2020" gives "20".
+                            var ano = values[6].Substring(8, 2);
                             var serie = int.Parse(values[2]);
                             var number1 = int.Parse(values[3]);
                             var number2 = int.Parse(values[4]);
