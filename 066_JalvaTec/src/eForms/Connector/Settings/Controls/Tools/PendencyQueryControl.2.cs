@@ -41,9 +41,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                     var list = new List<dynamic>();
                     _filter.Jobs = new long[] { id };
                     _filter.BeginDate = beginDate;
-                    // The window runs from BeginDate to one month later plus 23:59:59, capped at
-                    // the chosen end date. Example: a 01/03 00:00 start gives 01/04 23:59:59.
-                    _filter.EndDate = _filter.BeginDate.AddMonths(1).AddHours(23).AddMinutes(59).AddSeconds(59);
+                    // The window runs from BeginDate to one second before one month later, capped at
+                    // the chosen end date. Example: a 01/03 00:00 start gives 31/03 23:59:59.
+                    _filter.EndDate = _filter.BeginDate.AddMonths(1).AddSeconds(-1);
                     if (_filter.EndDate > endDate)
                         _filter.EndDate = endDate;
 
@@ -63,7 +63,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
                         // The next window starts one month after the previous start.
                         _filter.BeginDate = _filter.BeginDate.AddMonths(1);
-                        _filter.EndDate = _filter.BeginDate.AddMonths(1).AddHours(23).AddMinutes(59).AddSeconds(59);
+                        _filter.EndDate = _filter.BeginDate.AddMonths(1).AddSeconds(-1);
                         if (_filter.EndDate > endDate)
                             _filter.EndDate = endDate;
                     }
