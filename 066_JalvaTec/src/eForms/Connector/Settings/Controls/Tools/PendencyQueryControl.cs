@@ -149,8 +149,10 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                 // Only the checkboxes that belong to the chosen pendency type stay visible; the
                 // validation below counts only visible checked boxes, so a box left checked under
                 // another type does not count.
-                checkboxes.Where(chk => chk != chkContingencyRejected).ToList().ForEach(chk => chk.Hide());
-                checkboxes.Where(chk => chk == chkContingencyRejected).ToList().ForEach(chk => chk.Show());
+                checkboxes.Where(chk => chk != chkContingencyRejected && chk != chkContingencyAborted
+                    && chk != chkContingencySendPending && chk != chkContingencyReturnPending).ToList().ForEach(chk => chk.Hide());
+                checkboxes.Where(chk => chk == chkContingencyRejected || chk == chkContingencyAborted
+                    || chk == chkContingencySendPending || chk == chkContingencyReturnPending).ToList().ForEach(chk => chk.Show());
             }
             else if (rbCancelPendency.Checked)
             {
