@@ -78,7 +78,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             InitializeComponent();
             _service = (IProcessorManagerService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ProcessorManager);
             _jobKind = jobKind;
-            _selectedJobs = selectedJobs;
+            _selectedJobs = selectedJobs != null ? new List<int>(selectedJobs) : new List<int>();
             _jobs = kind == StatisticsDocumentType.Saida
                      ? _service.GetAllSimpleJobs(kind) : _service.GetAllSimpleJobsWithInstanceAndExecutor(kind, showDPSFormsJob);
 
@@ -91,6 +91,16 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
         private void RefreshJobsGrid()
         {
+            gridJobs.UpdateData();
+            foreach (DataRow row in dsJobs.Tables[0].Rows)
+            {
+                var id = Convert.ToInt32(row[0]);
+                _selectedJobs.RemoveAll(x => x == id);
+                if (row.ItemArray[2].Equals(Boolean.TrueString))
+                {
+                    _selectedJobs.Add(id);
+                }
+            }
             dsJobs.Tables[0].Clear();
 
             // Each kind is scanned separately, so a job matching two entries, such as 0 and its
@@ -119,9 +129,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
         private void btnOk_Click(object sender, EventArgs e)
         {
+            // Clearing the filter lists every job again with its tick kept, so ticked jobs the
+            // filter hid are read too.
+            txtFilterRegisters.Text = string.Empty;
             _selectedJobIds.Clear();
-            // Only rows now in the table, those passing the current filter, are read. The Select
-            // column has no DataType, so it holds strings and a ticked row reads "True".
+            // The Select column has no DataType, so it holds strings and a ticked row reads "True".
             foreach (DataRow row in dsJobs.Tables[0].Rows)
             {
                 if (row.ItemArray[2].Equals(Boolean.TrueString))
