@@ -87,6 +87,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         /// </summary>
         private void FillInstance()
         {
+            btnSave.Enabled = false;
+
             if (cmbMessageKind.SelectedRow == null)
                 return;
             _instance.Kind = (MessageFactoryType)Convert.ToInt32(cmbMessageKind.Value);
@@ -109,6 +111,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
 
         private void cmbMessageKind_ValueChanged(object sender, EventArgs e)
         {
+            cmbMessageCode.Value = null;
             DoOperation();
 
             // The kind's number is the key into MessageFactories, so the message list shown is the
