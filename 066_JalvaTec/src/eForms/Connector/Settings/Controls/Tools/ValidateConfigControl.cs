@@ -73,9 +73,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         private IEventsExecutorService _eventsService;
 
         /// <summary>
-        /// Cache of full job objects keyed by job id, filled during the Forms output check. Entries
-        /// are never removed, so a job loaded in an earlier validation is reused by later ones for
-        /// the lifetime of the control.
+        /// Cache of full job objects keyed by job id, filled during the Forms output check. It is
+        /// cleared at the start of each validation, so every run loads the jobs again.
         /// </summary>
         private IDictionary<long, TorrelioJobVO> _completeJobs = new Dictionary<long, TorrelioJobVO>();
         
@@ -145,6 +144,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
             // category throw.
             this.tbConfigs.Clear();
             this.tbSituation.Clear();
+            this._completeJobs.Clear();
             List<SimpleJobVO> entryJobs;
             List<SimpleJobVO> exitJobs;
             List<ColdInstanceVO> coldInstances;
@@ -970,6 +970,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
         /// </summary>
         private void btnSyncronize_Click(object sender, EventArgs e)
         {
+            if (this.grid.Selected.Rows.Count == 0)
+                return;
             if (this.btnSyncronize.Text == "Sincronizar Todas")
             {
                 StringBuilder notSyncronized = new StringBuilder();
