@@ -30,7 +30,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
         }
 
         /// <summary>
-        /// Enables Save only for 14 characters not already in the list. MaxLength is 14, so the
+        /// Enables Save only for 14 characters not already in the list. The text is cut to 14, so the
         /// length check means exactly 14. If the list is null nothing is checked and Save keeps its
         /// last state.
         /// </summary>
@@ -88,7 +88,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
             string s = txtCNPJ.Text;
             // Pasted text skips KeyPress, so it is stripped here. For example, "12.345/678"
             // becomes "12345678".
-            string allowedOnly = new string(s.Where(char.IsLetterOrDigit).ToArray());
+            string allowedOnly = new string(s.Where(char.IsLetterOrDigit).Take(14).ToArray());
 
             if (s != allowedOnly)
             {
@@ -155,7 +155,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
             this.txtCNPJ.TabIndex = 96;
             this.txtCNPJ.TextChanged += new System.EventHandler(this.txtCnpj_ValueChanged);
             this.txtCNPJ.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtCnpj_KeyPress);
-            this.txtCNPJ.MaxLength = 14;
+            this.txtCNPJ.MaxLength = 18;
             // 
             // AddCNPJDialog
             // 
