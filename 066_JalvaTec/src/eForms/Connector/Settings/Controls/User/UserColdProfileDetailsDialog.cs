@@ -25,6 +25,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
         private DataSet _dsColdConnections;
         private UserComponent _user;
         private bool _newRegisters;
+        private bool _profileChosen;
 
         #endregion Private Members
 
@@ -165,6 +166,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 Profile = dialog.Profile;
+                _profileChosen = true;
                 txtProfileName.Text = dialog.Profile?.Name;
                 // Rebuilds the entries right away so they carry the newly chosen profile.
                 RefreshProfiles();
@@ -176,7 +178,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
             var rows = GetSelectedRows();
 
             // The list is rebuilt from the checked rows only, so unchecked rows drop out. Each
-            // entry takes the current Profile, which may be null.
+            // entry takes the current Profile; when editing with no profile chosen, it keeps its own.
+            var previous = ColdProfiles.ToList();
             ColdProfiles.Clear();
 
             foreach (var item in rows)
@@ -188,6 +191,16 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
                 long userId = _user.ID;
                 long? profileId = Profile?.ID;
                 string profileName = Profile?.Name;
+
+                if (!_profileChosen && Profile == null && !_newRegisters)
+                {
+                    var existing = previous.FirstOrDefault(p => p.ColdId.ToString() == coldId);
+                    if (existing != null)
+                    {
+                        profileId = existing.ProfileID;
+                        profileName = existing.ProfileName;
+                    }
+                }
 
                 // _newRegisters is true only when the dialog was opened through the create
                 // constructor, and false for edits.
