@@ -95,7 +95,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
                 _dsColdConnections = _service.FindAllColdConnections();
             }
 
-            // The table is rebuilt from scratch on every refresh, and every row starts unchecked.
+            // The table is rebuilt on every refresh. Checked connections stay listed and checked
+            // whatever the filter, so a filter change keeps them.
+            var ticked = GetSelectedRows().Select(r => r["id"].ToString()).ToList();
             tbColdConnection.Rows.Clear();
 
             btnOk.Enabled = true;
@@ -112,20 +114,21 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
                     {
                         var filter = txtFilter.Text;
                         string name = item["name"].ToString();
+                        bool isTicked = ticked.Contains(id.ToString());
 
                         if (!string.IsNullOrWhiteSpace(filter))
                         {
                             // This is a case-insensitive substring match, so the filter "arq"
                             // matches "Arquivo". A blank or whitespace filter lists every eligible
                             // connection.
-                            if (name.IndexOf(filter, StringComparison.InvariantCultureIgnoreCase) > -1)
+                            if (isTicked || name.IndexOf(filter, StringComparison.InvariantCultureIgnoreCase) > -1)
                             {
-                                tbColdConnection.Rows.Add(id.ToString(), false, name, item["METADATAFILE"].ToString());
+                                tbColdConnection.Rows.Add(id.ToString(), isTicked, name, item["METADATAFILE"].ToString());
                             }
                         }
                         else
                         {
-                            tbColdConnection.Rows.Add(id.ToString(), false, name, item["METADATAFILE"].ToString());
+                            tbColdConnection.Rows.Add(id.ToString(), isTicked, name, item["METADATAFILE"].ToString());
                         }
                     }
                 }

@@ -74,6 +74,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
                 _jobs = this._service.FindAllSimpleJobsForUserMonitorPermissions();
 
 
+            // Ticked jobs stay listed and ticked whatever the filter, so a filter change keeps them.
+            var ticked = this.GetSelectedRows().Select(r => r["id"].ToString()).ToList();
             this.tbPermissions.Rows.Clear();
             // OK is re-enabled on every refresh and then disabled again below if the filtered grid
             // ends up empty.
@@ -86,19 +88,20 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.User
                     continue;
                 }
                 var filter = txtFilter.Text;
+                bool isTicked = ticked.Contains(job.Id.ToString());
                 if (!String.IsNullOrWhiteSpace(filter))
                 {
                     // This is a case-insensitive substring match, so "bak" matches "Nightly
                     // Backup".
-                    if (job.JobName.IndexOf(filter, StringComparison.InvariantCultureIgnoreCase) > -1)
+                    if (isTicked || job.JobName.IndexOf(filter, StringComparison.InvariantCultureIgnoreCase) > -1)
                     {
-                        this.tbPermissions.Rows.Add(new object[] { job.Id.ToString(), false,
+                        this.tbPermissions.Rows.Add(new object[] { job.Id.ToString(), isTicked,
                             job.JobName, uUtil.GetEnumDescription(job.Kind) });
                     }
                 }
                 else
                 {
-                    this.tbPermissions.Rows.Add(new object[] { job.Id.ToString(), false,
+                    this.tbPermissions.Rows.Add(new object[] { job.Id.ToString(), isTicked,
                         job.JobName, uUtil.GetEnumDescription(job.Kind) });
                 }
             }
