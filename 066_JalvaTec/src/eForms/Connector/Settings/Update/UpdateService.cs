@@ -245,12 +245,16 @@ namespace JalvaTec.eForms.Connector.Settings.Update {
 
             using (WebClient client = CreateWebClient(GetSettings().GetDownloadTimeoutMs())) {
                 // The async download is used only for its progress events. The calling thread
-                // blocks until the completion event fires, so this method is synchronous and must
-                // not run on the UI thread if progress updates marshal to it.
+                // blocks until the completion event fires or no progress arrives within the
+                // download timeout, so this method is synchronous and must not run on the UI
+                // thread if progress updates marshal to it.
                 using (ManualResetEvent completed = new ManualResetEvent(false)) {
                     Exception downloadError = null;
+                    int timeoutMs = GetSettings().GetDownloadTimeoutMs();
+                    int activity = 0;
 
                     client.DownloadProgressChanged += delegate (object sender, DownloadProgressChangedEventArgs args) {
+                        Interlocked.Exchange(ref activity, 1);
                         Report(reportProgress, args.ProgressPercentage, "Baixando atualizacao... " + args.ProgressPercentage + "%");
                     };
 
@@ -260,7 +264,13 @@ namespace JalvaTec.eForms.Connector.Settings.Update {
                     };
 
                     client.DownloadFileAsync(new Uri(url), destinationPath);
-                    completed.WaitOne();
+                    while (!completed.WaitOne(timeoutMs)) {
+                        if (Interlocked.Exchange(ref activity, 0) == 0) {
+                            client.CancelAsync();
+                            completed.WaitOne(timeoutMs);
+                            throw new WebException("Tempo limite excedido ao baixar a atualizacao.", WebExceptionStatus.Timeout);
+                        }
+                    }
 
                     // Errors and cancellation surface through the completion event, not as
                     // exceptions from DownloadFileAsync, so they are rethrown here.
