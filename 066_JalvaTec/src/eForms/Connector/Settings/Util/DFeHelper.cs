@@ -66,7 +66,7 @@ namespace JalvaTec.eForms.Connector.Settings.Util
                         if (MessageBox.Show($@"O CNPJ {cnpj} foi removido da lista para confirmação de pedido de prorrogação de prazos, deseja removê-lo da instância DFe?",
                             "Remover CNPJ de uma instância DFE", MessageBoxButtons.YesNo) == DialogResult.Yes)
                         {
-                            dfeConfigService.RemoveDFeConfig(cnpj, dfeConfig.DocumentKind, dfeConfig.DFeInstanceId);
+                            dfeConfigService.RemoveDFeConfig(cnpj, dfeConfig.DocumentKind, dfeConfigToRemove.DFeInstanceId);
 
                             containsChanges = true;
                         }
