@@ -180,7 +180,7 @@ namespace JalvaTec.Services.Business.Cold
 
                     // One processor thread is started per cold connection. All of them share
                     // directoriesToProcess, and each takes only the directories of folders
-                    // configured for its cold.
+                    // configured for its cold, or of a folder whose cold has no thread.
                     foreach (ColdConnectionVO cold in _outputService.GetColdConnectionList())
                     {
                         _masterThread = new Thread(this.ExecuteProcessor); //Thread que faz o processamento dos arquivos em xml's e os envia para o cold.
@@ -311,9 +311,9 @@ namespace JalvaTec.Services.Business.Cold
                 if (directoriesToProcess.Count > 0)
                 {
                     var validColdProcess = false;
-                    // The head of the shared queue is only peeked. It is dequeued only by the
-                    // thread whose cold is configured for the folder the directory lives under;
-                    // other threads sleep and leave it in place.
+                    // The head of the shared queue is only peeked. It is dequeued by the thread
+                    // whose cold is configured for the folder the directory lives under, or by any
+                    // thread when that cold has no thread; other threads sleep and leave it in place.
                     var currentDirProcess = directoriesToProcess.Peek().ToString();
                     foreach (OutputColdImportConfigXmlVO dirConfig in _coldImportConfig.OutputColdImportConfigXmlList)
                     {
@@ -321,7 +321,7 @@ namespace JalvaTec.Services.Business.Cold
                         // batch directory must sit under exactly one configured folder for its
                         // cold.
                         if (currentDirProcess.StartsWith(dirConfig.PathFolder))
-                            if (dirConfig.ColdID == cold.id)
+                            if (dirConfig.ColdID == cold.id || !_dicColds.ContainsKey(dirConfig.ColdID))
                                 validColdProcess = true;
                     }
 
@@ -615,7 +615,7 @@ namespace JalvaTec.Services.Business.Cold
                 return DocTypeEnum.ProcEventoMDFe;
             else if (content.Contains("procInutCTe"))
                 return DocTypeEnum.ProcInutCTe;
-            else if (content.Contains("ProcInutNFe"))
+            else if (content.Contains("procInutNFe") || content.Contains("ProcInutNFe"))
                 return DocTypeEnum.ProcInutNFe;
             else
                 return DocTypeEnum.Other;
@@ -827,6 +827,8 @@ namespace JalvaTec.Services.Business.Cold
             string tpEvento = String.Empty;
             string nSeqEvento = String.Empty;
             EventEnum eventType;
+            JalvaTec.eForms.Services.wsCold.ColdWebService _coldWebService = null;
+            JalvaTec.eForms.Services.wsCold.OperationSummary summary = null;
 
             var objCold = _coldImportConfig.OutputColdImportConfigXmlList.Find(o => o.PathFolder == originalPath);
             var coldVO = _dicColds[objCold.ColdID];
@@ -862,7 +864,7 @@ namespace JalvaTec.Services.Business.Cold
                         if (isLocal)
                             _coldService.CreateEventProcessFile(coldVO.id, xml, Convert.ToInt64(tpEvento), key, eventType, Convert.ToInt16(nSeqEvento));
                         else
-                            _coldWebService.Event(coldVO.id, xml, Convert.ToInt64(tpEvento), key, Convert.ToInt64(eventType), Convert.ToInt16(nSeqEvento));
+                            summary = _coldWebService.Event(coldVO.id, xml, Convert.ToInt64(tpEvento), key, Convert.ToInt64(eventType), Convert.ToInt16(nSeqEvento));
                         break;
 
                     case DocTypeEnum.ProcNFe:
@@ -872,7 +874,7 @@ namespace JalvaTec.Services.Business.Cold
                         if (isLocal)
                             _coldService.CreateSendProcessFile(coldVO.id, xmlAut, xml, xmlData, "", out key,-1,-1, false);
                         else
-                            _coldWebService.InsertDocumentAsync(xml, xmlData, "", xmlAut, coldVO.id, 0,-1,-1,false, false);
+                            summary = _coldWebService.InsertDocument(xml, xmlData, "", xmlAut, coldVO.id, 0,-1,-1,false, false);
                         break;
 
                     case DocTypeEnum.ProcCancNFe:
@@ -883,7 +885,7 @@ namespace JalvaTec.Services.Business.Cold
                         if (isLocal)
                             _coldService.CreateCancelProcessFile(coldVO.id, xml, key);
                         else
-                            _coldWebService.CancelCte(xml, coldVO.id);
+                            summary = _coldWebService.CancelCte(xml, coldVO.id);
                         break;
 
                     case DocTypeEnum.ProcEventoCTe:
@@ -896,7 +898,7 @@ namespace JalvaTec.Services.Business.Cold
                         if (isLocal)
                             _coldService.CreateEventProcessFile(coldVO.id, xml, Convert.ToInt64(tpEvento), key, eventType, Convert.ToInt16(nSeqEvento));
                         else
-                            _coldWebService.Event(coldVO.id, xml, Convert.ToInt64(tpEvento), key, Convert.ToInt64(eventType), Convert.ToInt16(nSeqEvento));
+                            summary = _coldWebService.Event(coldVO.id, xml, Convert.ToInt64(tpEvento), key, Convert.ToInt64(eventType), Convert.ToInt16(nSeqEvento));
                         break;
 
                     case DocTypeEnum.ProcEventoMDFe:
@@ -909,23 +911,27 @@ namespace JalvaTec.Services.Business.Cold
                         if (isLocal)
                             _coldService.CreateEventProcessFile(coldVO.id, xml, Convert.ToInt64(tpEvento), key, eventTypeMdfe, Convert.ToInt16(nSeqEvento));
                         else
-                            _coldWebService.Event(coldVO.id, xml, Convert.ToInt64(tpEvento), key, Convert.ToInt64(eventTypeMdfe), Convert.ToInt16(nSeqEvento));
+                            summary = _coldWebService.Event(coldVO.id, xml, Convert.ToInt64(tpEvento), key, Convert.ToInt64(eventTypeMdfe), Convert.ToInt16(nSeqEvento));
                         break;
 
                     case DocTypeEnum.ProcInutNFe:
                         if (isLocal)
                             _coldService.CreateInutProcessFile(coldVO.id, xml, key);
                         else
-                            _coldWebService.InutNfeAsync(xml, coldVO.id);
+                            summary = _coldWebService.InutNfe(xml, coldVO.id);
                         break;
 
                     case DocTypeEnum.ProcInutCTe:
                         if (isLocal)
                             _coldService.CreateInutProcessFile(coldVO.id, xml, key);
                         else
-                            _coldWebService.InutCteAsync(xml, coldVO.id);
+                            summary = _coldWebService.InutCte(xml, coldVO.id);
                         break;
                 }
+                // A remote cold that answers with an error keeps the document: it goes to
+                // unprocessed like any exception.
+                if (summary != null && (summary.Status == JalvaTec.eForms.Services.wsCold.OperationStatusEnum.Error || summary.Status == JalvaTec.eForms.Services.wsCold.OperationStatusEnum.DataBaseConnectionError))
+                    throw new Exception(summary.InsertQuery);
                 // The batch file is deleted only after the cold call returns without an exception.
                 // Any exception moves it to unprocessed instead.
                 File.Delete(file);
@@ -1321,10 +1327,13 @@ namespace JalvaTec.Services.Business.Cold
 
             // Round robin over the registered instances: with 3 instances, the calls return
             // indices 0, 1, 2, 0, and so on.
-            if (_currentWorkPathIdx >= _coldInstances.Count)
-                _currentWorkPathIdx = 0;
+            lock (_coldInstances)
+            {
+                if (_currentWorkPathIdx >= _coldInstances.Count)
+                    _currentWorkPathIdx = 0;
 
-            return _coldInstances[_currentWorkPathIdx++].WorkPath;
+                return _coldInstances[_currentWorkPathIdx++].WorkPath;
+            }
         }
 
         #endregion
@@ -1374,7 +1383,6 @@ namespace JalvaTec.Services.Business.Cold
             ProcInutCTe,
             ProcSimpCTe
         }
-        private JalvaTec.eForms.Services.wsCold.ColdWebService _coldWebService;
         #endregion
     }
 }
