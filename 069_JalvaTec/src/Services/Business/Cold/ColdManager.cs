@@ -73,6 +73,7 @@ namespace JalvaTec.Services.Business.Cold
 		/// this key.
 		/// </summary>
 		public static Dictionary<string, UpdatePending> updateProcessPending = new Dictionary<string, UpdatePending>();
+		private static readonly object _pendingLock = new object();
 
 		private Thread _insertThread;
 		private Thread _updateThread;
@@ -325,7 +326,7 @@ namespace JalvaTec.Services.Business.Cold
 			this.SetFilePath();
 
 			// Busca o blocado de execução do cold nas configurações da registradora
-			if (!String.IsNullOrEmpty(this._coldInstance.ConfigXmlObject.CommitBlock))
+			if (this._coldInstance != null && !String.IsNullOrEmpty(this._coldInstance.ConfigXmlObject.CommitBlock))
 				_commitBlock = Convert.ToInt32(this._coldInstance.ConfigXmlObject.CommitBlock);
 			else if (!string.IsNullOrWhiteSpace(System.Configuration.ConfigurationManager.AppSettings["CommitBlock"]))
 				_commitBlock = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["CommitBlock"]);
@@ -333,7 +334,7 @@ namespace JalvaTec.Services.Business.Cold
 				_commitBlock = Convert.ToInt32(coldRegistryKey.GetValue(ColdCommitBlock, DefaultCommitBlock).ToString());
 			
 			// TimeCommitBlock is in seconds. Without it, the 120 s default stays.
-			if (!String.IsNullOrEmpty(this._coldInstance.ConfigXmlObject.TimeCommitBlock))
+			if (this._coldInstance != null && !String.IsNullOrEmpty(this._coldInstance.ConfigXmlObject.TimeCommitBlock))
 				_timeCommitBlock = Convert.ToInt32(this._coldInstance.ConfigXmlObject.TimeCommitBlock);
 
 			// Verifica se a pasta onde ficam os documentos para o cold existe. Se não, encerra o processamento
@@ -723,7 +724,8 @@ namespace JalvaTec.Services.Business.Cold
 					insertProcess.Directory = directory;
 					fileType.Add(insertProcess);
 					// Taken up again: a file that stays pending after this pass is listed anew, one applied now is deleted.
-					ColdManager.updateProcessPending.Remove(Path.Combine(directory, file));
+					lock (_pendingLock)
+						ColdManager.updateProcessPending.Remove(Path.Combine(directory, file));
 
 				}
 			}
@@ -953,7 +955,7 @@ namespace JalvaTec.Services.Business.Cold
 				}
 
 				//aqui validar se as chaves da inutilização ja estão inseridas. 
-				var nullifyId = coldService.GetNullifyID(coldConnection.tablename + "_INUT", ipvo.NullifyFields.Cnpj, ipvo.NullifyFields.NNFIni, ipvo.NullifyFields.NNFIni, ipvo.NullifyFields.Serie, ipvo.NullifyFields.Model);
+				var nullifyId = coldService.GetNullifyID(coldConnection.tablename + "_INUT", ipvo.NullifyFields.Cnpj, ipvo.NullifyFields.NNFIni, ipvo.NullifyFields.NNFEnd, ipvo.NullifyFields.Serie, ipvo.NullifyFields.Model);
 				if (nullifyId != -1)
 				{
 					var eventType = (EventEnum)ipvo.TpEvento;
@@ -1182,7 +1184,8 @@ namespace JalvaTec.Services.Business.Cold
 					// rooted when the work path is absolute, so the key is the file path itself.
 					// LoadPendingProcess takes the folder from this key to requeue it.
 					updatePending.FullName = Path.Combine(ipvo.Directory, ipvo.FileName);
-					ColdManager.updateProcessPending[updatePending.FullName] = updatePending;
+					lock (_pendingLock)
+						ColdManager.updateProcessPending[updatePending.FullName] = updatePending;
 					_log.ErrorFormat("O documento: {0} não contém uma referência na tabela principal do Cold. O documento foi movido para a lista de pendências.", ipvo.FileName);
 					// The file is not added to toProcess, so ClearToProcessData never deletes it,
 					// and it stays in the folder for the retry.
@@ -1264,7 +1267,8 @@ namespace JalvaTec.Services.Business.Cold
 
 				if (toProcess.Count == this._commitBlock)
 				{
-					coldService.CancelDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
+					lock (_pendingLock)
+						coldService.CancelDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
 					ClearToProcessData(toProcess, filesToUnprocess);
 				}
 
@@ -1278,7 +1282,8 @@ namespace JalvaTec.Services.Business.Cold
 			//Commit
 			if (toProcess.Count > 0)
 			{
-				coldService.CancelDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
+				lock (_pendingLock)
+					coldService.CancelDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
 				ClearToProcessData(toProcess, filesToUnprocess);
 			}
 		}
@@ -1329,7 +1334,8 @@ namespace JalvaTec.Services.Business.Cold
 
 				if (toProcess.Count == this._commitBlock)
 				{
-					coldService.RelateDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
+					lock (_pendingLock)
+						coldService.RelateDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
 					ClearToProcessData(toProcess, filesToUnprocess);
 				}
 
@@ -1343,7 +1349,8 @@ namespace JalvaTec.Services.Business.Cold
 			//Commit
 			if (toProcess.Count > 0)
 			{
-				coldService.RelateDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
+				lock (_pendingLock)
+					coldService.RelateDocumentInCold(coldConnection, metadata, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
 				ClearToProcessData(toProcess, filesToUnprocess);
 			}
 		}
@@ -1387,7 +1394,8 @@ namespace JalvaTec.Services.Business.Cold
 
 				if (toProcess.Count == this._commitBlock)
 				{
-					coldService.UpdateStatusCTe(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending);
+					lock (_pendingLock)
+						coldService.UpdateStatusCTe(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending);
 					ClearToProcessData(toProcess, filesToUnprocess);
 				}
 
@@ -1401,7 +1409,8 @@ namespace JalvaTec.Services.Business.Cold
 			//Commit
 			if (toProcess.Count > 0)
 			{
-				coldService.UpdateStatusCTe(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending);
+				lock (_pendingLock)
+					coldService.UpdateStatusCTe(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending);
 				ClearToProcessData(toProcess, filesToUnprocess);
 			}
 		}
@@ -1715,9 +1724,12 @@ namespace JalvaTec.Services.Business.Cold
 				// where entries are added. Files listed for the unprocessed folder or as pending
 				// are kept. Every other file in the block is deleted once the commit call has
 				// returned.
-				if (!filesToUnprocess.ContainsKey(ipvo.FileName) && (ColdManager.updateProcessPending == null || !ColdManager.updateProcessPending.ContainsKey(Path.Combine(ipvo.Directory, ipvo.FileName))))
+				lock (_pendingLock)
 				{
-					File.Delete(ipvo.FileName);
+					if (!filesToUnprocess.ContainsKey(ipvo.FileName) && (ColdManager.updateProcessPending == null || !ColdManager.updateProcessPending.ContainsKey(Path.Combine(ipvo.Directory, ipvo.FileName))))
+					{
+						File.Delete(ipvo.FileName);
+					}
 				}
 				ipvo.XmlDocument = null;
 				ipvo.XmlData = null;
@@ -1857,7 +1869,8 @@ namespace JalvaTec.Services.Business.Cold
 						{
 							UpdatePending updatePending = new UpdatePending();
 							updatePending.FullName = Path.Combine(ipvo.Directory, ipvo.FileName);
-							ColdManager.updateProcessPending[updatePending.FullName] = updatePending;
+							lock (_pendingLock)
+								ColdManager.updateProcessPending[updatePending.FullName] = updatePending;
 							_log.ErrorFormat("Não foi encontrado o OID do documento {0}. O documento foi movido para a lista de pendências.", ipvo.FileName);
 							checkDoc = false;
 						}
@@ -1938,7 +1951,8 @@ namespace JalvaTec.Services.Business.Cold
 
 				if (toProcess.Count == this._commitBlock)
 				{
-					coldService.InsertExtraDocumentInCold(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
+					lock (_pendingLock)
+						coldService.InsertExtraDocumentInCold(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
 					ClearToProcessData(toProcess, filesToUnprocess);
 				}
 
@@ -1951,7 +1965,8 @@ namespace JalvaTec.Services.Business.Cold
 			//Commit
 			if (toProcess.Count > 0)
 			{
-				coldService.InsertExtraDocumentInCold(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
+				lock (_pendingLock)
+					coldService.InsertExtraDocumentInCold(coldConnection, toProcess, filesToUnprocess, ColdManager.updateProcessPending, false);
 				ClearToProcessData(toProcess, filesToUnprocess);
 			}
 		}
@@ -2276,7 +2291,10 @@ namespace JalvaTec.Services.Business.Cold
 		private void LoadPendingProcess(Queue processQueue)
 		{
 			var toRemove = new List<UpdatePending>();
-			foreach (var process in ColdManager.updateProcessPending.Values)
+			List<UpdatePending> pending;
+			lock (_pendingLock)
+				pending = new List<UpdatePending>(ColdManager.updateProcessPending.Values);
+			foreach (var process in pending)
 			{
 				DateTime processTime = process.LastTryProcess;
 				processTime = processTime.AddMinutes(30);
@@ -2299,7 +2317,8 @@ namespace JalvaTec.Services.Business.Cold
 				for (int i = 0, length = toRemove.Count; i < length; i++)
 				{
 					UpdatePending process = toRemove[i];
-					ColdManager.updateProcessPending.Remove(process.FullName);
+					lock (_pendingLock)
+						ColdManager.updateProcessPending.Remove(process.FullName);
 					process.FullName = null;
 					process = null;
 				}
