@@ -459,6 +459,7 @@ namespace JalvaTec.Services.Business.Cold
             // Stays empty when no document carries the event, and then nothing is appended after
             // the loop.
             string CTEImprFormaEmissao = string.Empty;
+            int maxSeqEvento = int.MinValue;
 
             foreach (XElement xmlDoc in xmlDocs)
             {
@@ -478,7 +479,8 @@ namespace JalvaTec.Services.Business.Cold
                     // filter and Convert.ToInt32.
                     int nSeqEvento = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(xmlDoc.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), "/T\\(DOCUMENTO_EVENTO_NSEQEVENTO\\) /V\\(\\d*\\)").ToString().OnlyNumerics());
                     // Scans every document, the current one included. A later document whose
-                    // sequence is at least the current one's overwrites the selection. Each
+                    // sequence is at least the current one's and at least the highest selected
+                    // so far overwrites the selection. Each
                     // matching outer document repeats this scan and reassigns the selection.
                     // Example: with sequences 1 then 2 in document order, the scan for 1 selects
                     // the second document and so does the scan for 2, so sequence 2 is printed.
@@ -488,8 +490,11 @@ namespace JalvaTec.Services.Business.Cold
                         if (nSubSeq.Success)
                         {
                             int nnSeqEvento = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(sub.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), "/T\\(DOCUMENTO_EVENTO_NSEQEVENTO\\) /V\\(\\d*\\)").ToString().OnlyNumerics());
-                            if (nnSeqEvento >= nSeqEvento)
+                            if (nnSeqEvento >= nSeqEvento && nnSeqEvento >= maxSeqEvento)
+                            {
                                 CTEImprFormaEmissao = sub.ToString();
+                                maxSeqEvento = nnSeqEvento;
+                            }
 
                         }
                     }

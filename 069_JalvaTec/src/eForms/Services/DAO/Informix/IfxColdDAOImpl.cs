@@ -447,6 +447,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             var docs = root.FindChildren("Document");
 
             string cancelamentoExtraDoc = string.Empty;
+            int maxIndexNSEQEVENTO = int.MinValue;
 
             foreach (var doc in docs)
             {
@@ -460,9 +461,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 {
                     var currentIndexNSEQEVENTO = Convert.ToInt32(Regex.Match(doc.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), @"/T\(DOCUMENTO_EVENTO_NSEQEVENTO\) /V\(\d*\)").ToString().OnlyNumerics());
 
-                    // The chosen document is the last one in document order whose NSEQEVENTO is at
-                    // least that of the 110110 document examined last. With sequences 1, 2, 3 in
-                    // that order, the one with 3 is kept.
+                    // The chosen document is the one with the highest NSEQEVENTO, the last one in
+                    // document order on a tie. With sequences 2, 1 in that order, the one with 2 is
+                    // kept.
                     foreach( var findtTPEVENTO in docs)
                     {
                         var indexCurrentTPEVENTO = Regex.IsMatch(findtTPEVENTO.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), @"/T\(DOCUMENTO_EVENTO_TPEVENTO\) /V\(110110\)");
@@ -471,8 +472,11 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                         {
                             var newIndexNSEQEVENTO = Convert.ToInt32(Regex.Match(findtTPEVENTO.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), @"/T\(DOCUMENTO_EVENTO_NSEQEVENTO\) /V\(\d*\)").ToString().OnlyNumerics());
 
-                            if (newIndexNSEQEVENTO >= currentIndexNSEQEVENTO)
+                            if (newIndexNSEQEVENTO >= currentIndexNSEQEVENTO && newIndexNSEQEVENTO >= maxIndexNSEQEVENTO)
+                            {
                                 cancelamentoExtraDoc = findtTPEVENTO.ToString();
+                                maxIndexNSEQEVENTO = newIndexNSEQEVENTO;
+                            }
 
                         }
                     }
