@@ -322,8 +322,8 @@ namespace JalvaTec.Services.Business.Cold
             if (coldConnection.coldConfigXml.directoryDocsGeneratorConfig.UseDirecotryDocsGenerator && insertedDocs.Count > 0 && ColdConfigExists())
             {
                 // Cria requisição de geração de arquivo para cada agrupamento de documento
-                IEnumerable<IGrouping<InsertProcessEnum, InsertProcessVO>> docsGroup = insertedDocs.GroupBy(d => d.KindEnum);
-                foreach (IGrouping<InsertProcessEnum, InsertProcessVO> docs in docsGroup)
+                var docsGroup = insertedDocs.GroupBy(d => new { d.KindEnum, TpEvento = d.KindEnum == InsertProcessEnum.Event ? d.TpEvento : 0 });
+                foreach (var docs in docsGroup)
                 {
                     List<InsertProcessVO> docsList = docs.ToList();
                     for (int index = 0; index < docsList.Count; index += 10)
