@@ -391,7 +391,7 @@ namespace JalvaTec.Services.Business.Cold
                 start = fdf.IndexOf("/V(", start) + 3;
                 end = fdf.IndexOf(") >><<", start);
                 if (end > start) lstXmlItens.Remove(fdf.Substring(start, end - start));
-                start = fdf.IndexOf("DET_PROD_CPROD", end);
+                start = (end == -1) ? -1 : fdf.IndexOf("DET_PROD_CPROD", end);
             }
         }
         /// <summary>
