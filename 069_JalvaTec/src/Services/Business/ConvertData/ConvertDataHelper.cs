@@ -111,7 +111,14 @@ namespace JalvaTec.Services.Business.ConvertData
                 // This runs the validator a second time for the structured list. The validator
                 // choice here, in ValidateTXT and in GetTextConversionErrors must stay the same as
                 // the engine choice above, or the text and the list can disagree.
-                response.Errors = GetTextConversionErrors(requisition, vo);
+                try
+                {
+                    response.Errors = GetTextConversionErrors(requisition, vo);
+                }
+                catch (Exception)
+                {
+                    // Content already carries the validator failure text returned by ValidateTXT.
+                }
             }
             else
             {
