@@ -34,7 +34,7 @@ namespace JalvaTec.Services.Business.Email
         /// <summary>
         /// 36 is the length of a Guid written with hyphens: 32 hex digits plus 4 hyphens.
         /// </summary>
-        public bool IsGraphApiClient => ClientID.Length == 36;
+        public bool IsGraphApiClient => ClientID?.Length == 36;
 
         public bool GmailOAuthValid { get; set; }
 
