@@ -258,8 +258,8 @@ namespace JalvaTec.Services.Business.Formulary
                 Formulary.FinalTag = Convert.ToString(row["finalTag"]);
                 var danfe = Convert.ToInt32(row["danfe"]) == 1 ? true : false;
                 Formulary.IsDanfe = danfe;
-                // insertincold must be non-null here, because Convert.ToInt32 throws on DBNull.
-                Formulary.InsertInCold = Convert.ToInt32(row["insertincold"]) == 1 ? true : false;
+                // A null insertincold loads as false.
+                Formulary.InsertInCold = row["insertincold"] != DBNull.Value && Convert.ToInt32(row["insertincold"]) == 1;
                 Formulary.NotPrint = Convert.ToBoolean(row["NOTPRINT"]);
                 // int.Parse of an empty string throws FormatException, so norder must be non-null.
                 Formulary.Norder = int.Parse(row["norder"].ToString());
