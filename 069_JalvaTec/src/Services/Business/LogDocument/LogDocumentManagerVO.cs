@@ -419,7 +419,7 @@ namespace JalvaTec.Services.Business.LogDocument
                 if (status == "Pendente de retorno" || status == "Pendente de envio")
                     return Color.Orange;
                 else
-                    return Color.FromArgb(727272);
+                    return Color.FromArgb(0x72, 0x72, 0x72);
             }
         }
     }
