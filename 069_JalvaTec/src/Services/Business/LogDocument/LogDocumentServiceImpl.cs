@@ -1951,9 +1951,9 @@ namespace JalvaTec.Services.Business.LogDocument
 		public List<LogDocumentMonitorVO> FindAllRelatedDocuments(LogDocumentMonitorFilterVO filter)
 		{
 			filter.BeginDate = filter.BeginDate.Date;
-			// Only BeginDate is truncated to midnight here. EndDate keeps its time of day, whereas
-			// the other monitor queries in this class stretch it to 23:59:59.
-			filter.EndDate = filter.EndDate;
+			// BeginDate is truncated to midnight and EndDate is stretched to 23:59:59, as in the
+			// other monitor queries in this class.
+			filter.EndDate = filter.EndDate.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
 
 			IProvider providerConnector = JalvaTec.Core.DAL.DatabaseContext.Instance.Provider;
 			List<LogDocumentMonitorVO> listaDocsRelacionados;
