@@ -70,7 +70,7 @@ namespace JalvaTec.Services.Business.LogDocument {
     public List<T> GetPage(int page) {
       // Pages are zero-based. A rejected page number returns null and leaves the current page as
       // it was.
-      if (page < 0 || page > _totalPages) return null;
+      if (page < 0 || page >= _totalPages) return null;
       _actualPage = page;
       return PageList();
     }
@@ -115,7 +115,7 @@ namespace JalvaTec.Services.Business.LogDocument {
 
     public List<T> Last {
       get {
-        _actualPage = _totalPages - 1;
+        _actualPage = Math.Max(_totalPages - 1, 0);
         return PageList();
       }
     }
