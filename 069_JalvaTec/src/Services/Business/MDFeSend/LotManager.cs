@@ -57,7 +57,7 @@ namespace JalvaTec.Services.Business.MDFeSend
             {
 
                 // A key already taken in this call waits in aux; aux is appended back to
-                // processors only after the lot is recorded.
+                // processors on every return, after the lot's own documents.
                 if (KeyList.Contains(processors[0].ProcessorData.DocumentKey))
                 {
                     aux.Add(processors[0]);
@@ -119,7 +119,11 @@ namespace JalvaTec.Services.Business.MDFeSend
 
             // Nothing fit, so no lot is recorded.
             if (listNewProcessors.Count == 0)
+            {
+                if (aux.Count > 0)
+                    processors.AddRange(aux);
                 return lotInfo;
+            }
 
             builder.Append(HelperXml.MDFeLotFooter);
             lotInfo.XmlLot = builder.ToString();
@@ -144,6 +148,8 @@ namespace JalvaTec.Services.Business.MDFeSend
                 // a null XmlLot signals the failure.
                 if (listNewProcessors.Count > 0)
                     processors.AddRange(listNewProcessors);
+                if (aux.Count > 0)
+                    processors.AddRange(aux);
 
                 lotInfo.XmlLot = null;
                 return lotInfo;

@@ -97,7 +97,11 @@ namespace JalvaTec.Services.Business.NFeSend
             }
 
             if (listNewProcessors.Count == 0)
+            {
+                if (aux.Count > 0)
+                    processors.AddRange(aux);
                 return lotInfo;
+            }
 
             bool syncLot = listNewProcessors.Count == 1 && (job.UseSyncWS || !connection.DisableSendSyncOnlyOneDoc);
             lotInfo.XmlLot = GetLotHeader(connection.CabReceipt, "000000000000000", syncLot) + builder.ToString() + LotFooter;
@@ -117,6 +121,8 @@ namespace JalvaTec.Services.Business.NFeSend
 
                 // The lot's documents go back to the end of processors, and a null XmlLot signals the failure.
                 processors.AddRange(listNewProcessors);
+                if (aux.Count > 0)
+                    processors.AddRange(aux);
                 lotInfo.XmlLot = null;
                 return lotInfo;
             }
