@@ -140,11 +140,11 @@ namespace JalvaTec.Services.Business.MDFeSend {
 
 
 	            // For tolerated codes, the documents first get a chance to finish by elapsed time.
-	            // Each one is then marked Rejected and reported as queued to be sent again.
+	            // Each one still open is then marked Rejected and reported as queued to be sent again.
 	            if (SendManager.cStatsMDFe.Contains(cstat)) {
 		            var enumerator = 0;
 		            log.DebugFormat("CSTAT tolerado");
-		            FinalizaDocumentoPorTempo(xmlLot, ref processors, connection, processorVO.IsContingency, lotId, lotDate,
+		            FinalizaDocumentoPorTempo(xmlLot, ref processors, connection, processorVO.IsContingency || (!isContingency && !(cstat == 678)), lotId, lotDate,
 			            sameTransactionMethods, ref success, cstat, nRec, strGetRetEnvLoteResult);
 
 		            processors.ForEach(processor => {
@@ -160,9 +160,13 @@ namespace JalvaTec.Services.Business.MDFeSend {
 					
 		            // Outside contingency, every tolerated code except 678 hands the lot to a
 		            // pending-lot process; 678 is retried below instead.
-		            if (!isContingency && !(cstat == 678))
-			            SendManager.CreateMDFeSendPendingLotProcess(xmlLot, lotId, processors, cstat, processorVO,
-				            connection.MdfeReceipt, lotDate, sameTransactionMethods);
+		            if (!isContingency && !(cstat == 678)) {
+			            // Documents already finished by time have left processors; with none
+			            // left there is nothing to hand over.
+			            if (processors.Count > 0)
+				            SendManager.CreateMDFeSendPendingLotProcess(xmlLot, lotId, processors, cstat, processorVO,
+					            connection.MdfeReceipt, lotDate, sameTransactionMethods);
+		            }
 		            else
 		            {
 			            // The lot is resent up to three times, 500 ms apart, while 678 comes back.
@@ -292,8 +296,8 @@ namespace JalvaTec.Services.Business.MDFeSend {
         /// <summary>
         /// Handles documents whose send ended without a final answer. A document queued 20 minutes
         /// or more is looked up at the authority; if no final status is found, it is finalized as
-        /// rejected with code 37. Younger documents are left for the pending-lot process. Changes
-        /// to cstat stay inside this method.
+        /// rejected with code 37; either way it then leaves processors. Younger documents are left
+        /// for the pending-lot process. Changes to cstat stay inside this method.
         /// </summary>
         private void FinalizaDocumentoPorTempo(string xmlLot, ref List<IProcessor> processors, MdfeConnectionVO connection, bool isContingency,
 							string lotId, DateTime lotDate, List<DAOMethodInvocationItem> sameTransactionMethods, ref bool success, int cstat, long nRec, 
@@ -301,6 +305,7 @@ namespace JalvaTec.Services.Business.MDFeSend {
 	        var successProcess = success;
 	        var docFinalized = false;
 	        var mdfeJob = (TorrelioMDFeJobVO)processorVO.TorrelioJob;
+	        var reachedLimit = new List<IProcessor>();
 	        processors.ForEach(new Action<IProcessor>(processor => {
 		        // This message is written for every document, including those still under the time
 		        // limit.
@@ -355,15 +360,18 @@ namespace JalvaTec.Services.Business.MDFeSend {
 			        // success becomes true as soon as any document reaches the limit, whether it
 			        // was found or finalized.
 			        successProcess = true;
+			        reachedLimit.Add(processor);
 			        UnstableConnectionManager.Instance.TryToRemoveUnstableConnection(this.connection.id,
 				        mdfeJob.CertName, processor.ProcessorData.TpEmis, false);
 		        }
 	        }));
+	        processors.RemoveAll(reachedLimit.Contains);
 
 	        log.DebugFormat("Lote Id (MDFe): {0}, Contingência: {1}", lotId, isContingency);
 	        // One finalized document is enough to skip the pending-lot process for the whole lot.
-	        // Contingency lots never get one here.
-	        if (!isContingency && !docFinalized)
+	        // Contingency lots never get one here, nor lots whose caller creates it (isContingency
+	        // is passed as true for those), nor a lot with no document left.
+	        if (!isContingency && !docFinalized && processors.Count > 0)
 		        SendManager.CreateMDFeSendPendingLotProcess(xmlLot, lotId, processors, 0, processorVO,
 			        connection.MdfeReceipt, lotDate, sameTransactionMethods);
 
