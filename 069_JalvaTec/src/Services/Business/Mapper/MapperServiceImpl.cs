@@ -44,7 +44,7 @@ namespace JalvaTec.Services.Business.Mapper
                     mapper.id			= (int)dRow["id"];
                     mapper.name			= (string)dRow["name"];
                     mapper.mapperData	= (string)dRow["mapperdata"];
-                    mapper.form.id		= (int)dRow["formid"];
+                    mapper.formid		= (int)dRow["formid"];
 
                     // Every row makes its own form lookup, so the cost grows with the number of
                     // mappers.
