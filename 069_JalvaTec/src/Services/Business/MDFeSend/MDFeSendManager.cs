@@ -432,7 +432,9 @@ namespace JalvaTec.Services.Business.MDFeSend {
 	        var xMdfeRetEnv = XDocument.Parse(sefazReturn);
 
 	        var protMdfe = xMdfeRetEnv.Root.Descendants().Where(p => p.Name.LocalName == "infProt").FirstOrDefault();
-	        var mdfe = XDocument.Parse(docResponse).Root.Descendants().Where(p => p.Name.LocalName == "MDFe").FirstOrDefault();
+	        var lotMdfeElements = XDocument.Parse(docResponse).Root.Descendants().Where(p => p.Name.LocalName == "MDFe").ToList();
+	        var mdfe = lotMdfeElements.FirstOrDefault(p => (p.FindChild("infMDFe")?.FindAttribute("Id")?.ValueOrDefault() ?? string.Empty).EndsWith(processor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix()))
+		        ?? lotMdfeElements.FirstOrDefault();
 
 	        // A per-document protocol takes precedence. Without one, cStat and xMotivo come from
 	        // the reply root and the key from the lot's infMDFe Id; for example, Id "MDFe123"

@@ -902,7 +902,9 @@ namespace JalvaTec.Services.Business.NFeSend
 
             var xDoc = XDocument.Parse(sefazReturn);
             var infProt = xDoc.Root.Descendants().Where(x => x.Name.LocalName == "infProt").FirstOrDefault();
-            var nfeElement = XDocument.Parse(lotXml).Root.Descendants().Where(x => x.Name.LocalName == "NFe").FirstOrDefault();
+            var lotNFeElements = XDocument.Parse(lotXml).Root.Descendants().Where(x => x.Name.LocalName == "NFe").ToList();
+            var nfeElement = lotNFeElements.FirstOrDefault(x => (x.FindChild("infNFe")?.FindAttribute("Id")?.ValueOrDefault() ?? string.Empty).EndsWith(processor.ProcessorData.DocumentKey.RemoveDocumentKeyPrefix()))
+                ?? lotNFeElements.FirstOrDefault();
             string nfe = nfeElement.ToString();
             string nfeId = nfeElement.FindChild("infNFe")?.FindAttribute("Id")?.ValueOrDefault();
             string key = infProt?.FindChild("chNFe")?.ValueOrDefault() ?? processorVO?.DocKeyWithoutPrefix;
@@ -1327,6 +1329,9 @@ namespace JalvaTec.Services.Business.NFeSend
             SendManager.AddUpdateLotMethod(string.Empty, lotId, LotStatus.Received, save, processorVO.TorrelioJob.GetEncodingCompressType);
 
             processorVO.ProcessService.InvokeDAOMethods(save);
+
+            // The repository files are written once the document's final state is stored.
+            Repository.WriteFiles(fileMethods);
 
             foreach (var keys in dicEnqueueProcessors.Keys)
             {
