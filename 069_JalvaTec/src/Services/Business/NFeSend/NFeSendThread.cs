@@ -596,12 +596,15 @@ namespace JalvaTec.Services.Business.NFeSend
                         //Será enviado após o LOTSIZE ou ETIMEOUT, pois não há nenhuma ocorrência externa que irá mandar para fila Normal
                         if (_normalCurrentProcessorList.Count > 0)
                         {
-                            // Needed in by-file mode, where the outer list can be empty.
-                            if (_normalProcessorsList.Count == 0)
-                                _normalProcessorsList.Add(new List<IProcessor>());
+                            lock (_lockNormal)
+                            {
+                                // Needed in by-file mode, where the outer list can be empty.
+                                if (_normalProcessorsList.Count == 0)
+                                    _normalProcessorsList.Add(new List<IProcessor>());
 
-                            _normalProcessorsList[0].AddRange(_normalCurrentProcessorList);
-                            _normalCurrentProcessorList.Clear();
+                                _normalProcessorsList[0].AddRange(_normalCurrentProcessorList);
+                                _normalCurrentProcessorList.Clear();
+                            }
                         }
 
                         Thread.Sleep(10);
@@ -1954,8 +1957,11 @@ namespace JalvaTec.Services.Business.NFeSend
                             // queued for PIX again when it re-enters a lot. In the synchronous
                             // path the lot is the local batch, so the document is left out of that
                             // round's parallel send.
-                            currentProcessorsList.Remove(pixProcessor);
-                            processorsList[0].Add(pixProcessor);
+                            lock (GetQueueLock(processorsList))
+                            {
+                                currentProcessorsList.Remove(pixProcessor);
+                                processorsList[0].Add(pixProcessor);
+                            }
                         }
                     }
                 }
@@ -1985,6 +1991,18 @@ namespace JalvaTec.Services.Business.NFeSend
 
                 currentProcessorsList.Remove(pixProcessor);
             }
+        }
+
+        /// <summary>
+        /// Returns the lock that guards the given queue.
+        /// </summary>
+        private object GetQueueLock(List<List<IProcessor>> processorsList)
+        {
+            if (ReferenceEquals(processorsList, _normalInsertedInALotProcessorsList)) return _lockNormalInsertedInALot;
+            if (ReferenceEquals(processorsList, _contingencyProcessorsList)) return _lockContingency;
+            if (ReferenceEquals(processorsList, _svcProcessorsList)) return _lockSVC;
+            if (ReferenceEquals(processorsList, _svcInsertedInALotProcessorsList)) return _lockSVCInsertedInALot;
+            return _lockNormal;
         }
         #endregion
     }
