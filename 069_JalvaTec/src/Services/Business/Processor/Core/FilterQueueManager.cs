@@ -19,7 +19,7 @@ namespace JalvaTec.Services.Business.Processor.Core
         {
             try
             { 
-                lock (_processorsQueue)
+                lock (_lockObject)
                 {
                     _processorsQueue.Enqueue(processor);
                 }
@@ -39,7 +39,7 @@ namespace JalvaTec.Services.Business.Processor.Core
             try
             {
                 
-                lock (_processorsQueue)
+                lock (_lockObject)
                 {
                     processor =
                         _processorsQueue.Dequeue();
