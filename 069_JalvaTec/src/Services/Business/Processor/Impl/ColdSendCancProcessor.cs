@@ -138,6 +138,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             catch (OperationCanceledException)
             {
                 log.DebugFormat("A assinatura do documento ultrapassou o tempo limite. Processo {0}", processor.ProcessID);
+                Enqueue();
                 return;
             }
 

@@ -155,7 +155,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 log.DebugFormat("A assinatura do documento ultrapassou o tempo limite. Processo {0}",
                                 processor.ProcessID);
-                // A signing timeout returns without re-enqueueing or changing the process status.
+                // A signing timeout puts the task back at the tail, to be signed again on a later
+                // pass.
+                Enqueue();
                 return;
             }
 
