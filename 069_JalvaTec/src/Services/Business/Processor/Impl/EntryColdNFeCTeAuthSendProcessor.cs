@@ -264,7 +264,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
         {
             StringBuilder xml = new StringBuilder(@"<?xml version=""1.0"" encoding=""utf-8""?>
             <XMLDataFile>
-	        <Groups pjlHeaderData="" pjlFooterData="">
+	        <Groups pjlHeaderData="""" pjlFooterData="""">
 		    <Formulary>
 			<XMLHead>
 				<Form name=""Formulario"">
