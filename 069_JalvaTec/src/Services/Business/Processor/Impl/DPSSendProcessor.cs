@@ -268,6 +268,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 // The title is taken from the second {@...@} token, found after the first one. In
                 // the example above, it is T1.
                 position = fileName.IndexOf("{@", position + 2);
+            }
+            if (position > 0)
+            {
                 sRet = fileName.Substring(position + 2, fileName.IndexOf("@}", position) - (position + 2));
             }
             else

@@ -158,7 +158,7 @@ namespace JalvaTec.Services.Business.Processor.Impl {
                         throw new FPSException("Não conseguiu enviar documento");
                     }
 
-                    invokeList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processorData.ProcessID, NewProcessStatus.Processed));
+                    invokeList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processorData.ProcessID, NewProcessStatus.Error));
                 } else {
                     MessagesManager.AddLogMessage(this, Messages.DocumentoEnviadoDCS, StatusMessages.Sucesso, invokeList);
                     invokeList.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processorData.ProcessID, NewProcessStatus.Processed));    
@@ -288,6 +288,8 @@ namespace JalvaTec.Services.Business.Processor.Impl {
             int initTitlePos = fileName.IndexOf("{@");
             if (initTitlePos > 0) {
                 initTitlePos = fileName.IndexOf("{@" , initTitlePos + 2);
+            }
+            if (initTitlePos > 0) {
                 title = fileName.Substring(initTitlePos + 2, fileName.IndexOf("@}", initTitlePos) - (initTitlePos + 2));
             } else {
                 title = "No Name";
