@@ -53,9 +53,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
         protected FilterProcessorVO _filterProcessor;
         protected long _filterProcessID;
         /// <summary>
-        /// Guards the QR code step in AddQRCodeLink; there is one per processor instance.
+        /// Guards the QR code step in AddQRCodeLink; it is shared by all processor instances.
         /// </summary>
-        private object lockObject = new object();
+        private static object lockObject = new object();
 
         public FilterProcessor(ProcessorVO processorVO) : base(processorVO)
         {
@@ -1232,8 +1232,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
             if (job.AddValueQRCode)
             {
                 // HelperXml.QrCodeMDFeURL is assigned here and used by GenerateQRCodeForMDFe, so
-                // setting and use stay under one lock. lockObject is an instance field, so only
-                // calls through this processor are serialized.
+                // setting and use stay under one lock. lockObject is a static field, so calls
+                // through every processor are serialized.
                 lock (lockObject)
                 {
                     XDocument doc = new XDocument();
@@ -1271,7 +1271,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             // connection's TimeZone. Example: "" gives 999 and then the connection value; "-60"
             // moves dhEvento one hour earlier.
             int timeZone = 999;
-            if (_process.ExtraDoc.Contains("<tempoLimite>"))
+            if (_process.ExtraDoc != null && _process.ExtraDoc.Contains("<tempoLimite>"))
             {
                 XDocument doc = XDocument.Parse(uUtil.RemoveNamespaceFromXml(_process.ExtraDoc));
                 tempoLimite = doc.FindElement("tempoLimite").ValueOrDefault();
@@ -1571,7 +1571,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                             else
                                 _log.DebugFormat(msg);
 
-
+                            continue;
                         }
                     }
                     else
