@@ -441,8 +441,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // With a PDF folder configured, a second file is moved beside the first. It
                     // holds the same groups with fresh fileName attributes and the first RawData
                     // content changed to the PDF repository setting. Replace changes every
-                    // occurrence of that content, not only the first one. An exception here lands
-                    // in the catch below and sets result back to false.
+                    // occurrence of that content, not only the first one. An exception here is
+                    // logged and leaves result as it is, because the main file is already delivered.
+                    try
+                    {
                     if (!string.IsNullOrEmpty(RegConfig.Instance.FormsFolderPDF))
                     {
                         string strJobDocument = null;
@@ -498,6 +500,11 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         var filePath2 = Repository.WriteFile(documentsXml2, fileName1, ((FormsProcessorVO)processor1).TorrelioJob.InputConnection.name);
                         newFileDetinationPath = filesFolder + "\\" + fileName1;
                         File.Move(filePath2, newFileDetinationPath);
+                    }
+                    }
+                    catch (Exception pdfEx)
+                    {
+                        log.Error("Erro ao gerar o arquivo PDF para o diretório do Forms.", pdfEx);
                     }
                 }
                 catch (Exception ex)
