@@ -127,6 +127,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         case JalvaTec.eForms.VO.Connection.OutputConnection.OutputConnectionType.Cold:
                             var processorVOO = processor;
+                            if (string.IsNullOrEmpty(processorVOO.eXml) && Path.GetExtension(processorVOO.InputFileName).ToLower() == ".xml")
+                            {
+                                processorVOO.eXml = process.OriginalDocument;
+                            }
                             // Each call creates a new ColdProcessorVO key, so every cold output
                             // gets its own process with its own ConnectionID.
                             CreateColdProcess(processorVOO, item.OutputConnection, sameTransactionMethods, coldProcessDic);
