@@ -289,6 +289,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					#endregion
 				}
 			}
+			catch (DataBaseException)
+			{
+				throw;
+			}
 			catch (Exception ex)
 			{
 				log.ErrorFormat("Erro durante a recepção do lote: {0} - Mensagem: {1}", processor.LotID, ex.ToString());
@@ -475,7 +479,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 							processor.IdentifyList.ForEach(key2 =>
 							{
 								IProcessor recProcessor = processor.DicProcessors[key2];
-								if (!HelperXml.VerifyProcessForAutoReprocess(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
+								if (key2 == key && !HelperXml.VerifyProcessForAutoReprocess(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
 									CheckToRemoveMdfeControlRegister(cStat, recProcessor, (TorrelioMDFeJobVO)processor.TorrelioJob, sameTransactionMethods);
 							});
 						}
@@ -499,7 +503,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						processor.IdentifyList.ForEach(key2 =>
 						{
 							IProcessor recProcessor = processor.DicProcessors[key2];
-							if (!HelperXml.VerifyProcessForAutoReprocess(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
+							if (key2 == key && !HelperXml.VerifyProcessForAutoReprocess(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
 								CheckToRemoveMdfeControlRegister(cStat, recProcessor, (TorrelioMDFeJobVO)processor.TorrelioJob, sameTransactionMethods);
 						});
 

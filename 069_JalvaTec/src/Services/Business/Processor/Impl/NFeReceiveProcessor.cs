@@ -373,6 +373,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     }
                 }
             }
+            catch (DataBaseException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 log.ErrorFormat("Erro durante a recepção do lote: {0} - Mensagem: {1}", processor.LotID, ex.ToString());
