@@ -586,7 +586,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
             // If printing was blocked by the ERP before, that status is cleared and nothing is
             // printed on this pass.
-            if (processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.ProcessID, LogDocumentStatusEnum.PrintBlockedByERP))
+            if (processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP))
             {
                 processor.ProcessorData.LogDocumentService.RemoveAllLogStatusByLogDocId(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP);
             }
