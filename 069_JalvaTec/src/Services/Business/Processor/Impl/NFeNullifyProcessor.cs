@@ -511,7 +511,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                                 LogDocumentStatusEnum.Rejected, JalvaTec.eFormsMessages.MessageFactoryType.NFe, JalvaTec.eFormsMessages.StatusMessages.Rejected,
                                 215, sameTransactionMethods);
                         sameTransactionMethods.Add(new DAOMethodInvocationItem(Business.Process.DAOMethod.SetProcessStatus, _processor.ProcessID, NewProcessStatus.Processed));
-                        sameTransactionMethods.Add(new DAOMethodInvocationItem(Business.Process.DAOMethod.SetDocumentStatus, _processor.ProcessID, LogDocumentPendingStatusEnum.Finalized));
+                        sameTransactionMethods.Add(new DAOMethodInvocationItem(Business.Process.DAOMethod.SetDocumentStatus, docId, LogDocumentPendingStatusEnum.Finalized));
                         _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                     }
                 }
