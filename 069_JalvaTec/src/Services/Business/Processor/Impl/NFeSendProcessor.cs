@@ -68,6 +68,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
     {
       // Does nothing for a job that ProcessList has not registered yet. Otherwise the running send
       // thread moves to the new job VO, which replaces the entry and is handed to that thread.
+      lock (lockObject)
       if (_jobsDic.ContainsKey(newJob.id))
       {
         var oldJob = _jobsDic[newJob.id];
@@ -85,6 +86,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
     {
       // After removal, the next ProcessList call for this job id registers the job again and
       // creates a fresh send thread.
+      lock (lockObject)
       if (_jobsDic.ContainsKey(newJob.id))
       {
         var oldJob = _jobsDic[newJob.id];
@@ -1192,7 +1194,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
       // A PrintBlockedByERP status is consumed instead of reprinting. It is removed and nothing
       // prints on this pass.
-      if (processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.ProcessID, LogDocumentStatusEnum.PrintBlockedByERP))
+      if (processor.ProcessorData.LogDocumentService.HasStatus(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP))
       {
         processor.ProcessorData.LogDocumentService.RemoveAllLogStatusByLogDocId(processor.ProcessorData.LogDocID, LogDocumentStatusEnum.PrintBlockedByERP);
         return;
