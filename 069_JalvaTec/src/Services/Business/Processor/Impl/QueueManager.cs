@@ -32,7 +32,6 @@ namespace JalvaTec.Services.Business.Processor.Impl
         private DateTime _lastDequeue = DateTime.UtcNow;
 
         private List<IProcessor> _processorsQueue = new List<IProcessor>();
-        private object _lockObject = new object();
 
         public void Enqueue(IProcessor processor)
         {
@@ -170,13 +169,13 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
         private void UpdateJob(List<eForms.VO.Job.TorrelioJobVO> jobs)
         {
-            lock (_lockObject)
+            lock (_processorsQueue)
             {
                 var jobIds = jobs.Select(y => y.id).ToArray();
 
-                // Tasks belonging to any of the given jobs are dropped. Tasks with no job are
+                // Tasks belonging to none of the given jobs are dropped. Tasks with no job are
                 // kept.
-                _processorsQueue?.RemoveAll(processor => processor.ProcessorData.TorrelioJob?.id.IsIn(jobIds) == true);
+                _processorsQueue?.RemoveAll(processor => processor.ProcessorData.TorrelioJob?.id.IsIn(jobIds) == false);
 
                 _processorsQueue?.ForEach(delegate (IProcessor processor)
                 {
