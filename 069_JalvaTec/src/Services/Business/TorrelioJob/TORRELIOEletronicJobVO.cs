@@ -35,8 +35,8 @@ namespace JalvaTec.Services.Business.TorrelioJob
         }
 
         /// <summary>
-        /// TorrelioCteJobVO declares its own DFeCNPJs that hides this one, so a CTe job object
-        /// carries two separate lists.
+        /// TorrelioCteJobVO's own DFeCNPJs forwards to this one, so a CTe job object carries a
+        /// single list.
         /// </summary>
         public List<string> DFeCNPJs { get; set; }
         public bool SimplifiedHeader { get; set; }

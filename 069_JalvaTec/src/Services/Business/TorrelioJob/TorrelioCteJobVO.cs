@@ -20,11 +20,10 @@ namespace JalvaTec.Services.Business.TorrelioJob
     public class TorrelioCteJobVO : TORRELIOEletronicJobVO
     {
         /// <summary>
-        /// This property hides the inherited DFeCNPJs. Code that holds the object as
-        /// TORRELIOEletronicJobVO reads the base list, which the base constructor creates as a
-        /// separate list, so the two can differ.
+        /// This property forwards to the inherited DFeCNPJs, so code that holds the object as
+        /// TORRELIOEletronicJobVO reads the same list.
         /// </summary>
-        public List<string> DFeCNPJs { get; set; }
+        public new List<string> DFeCNPJs { get { return base.DFeCNPJs; } set { base.DFeCNPJs = value; } }
         public ADeQueues ADeQueues { get; set; }
         public bool UseADe { get; set; }
         public string EventsJobKey { get; set; }               
@@ -42,10 +41,10 @@ namespace JalvaTec.Services.Business.TorrelioJob
         public bool NotPrintDetVag { get; set; }
         public bool AddQRCodeValue { get; set; }
         /// <summary>
-        /// This also hides an inherited property of the same name. The value read depends on
-        /// whether the object is used through this type or through the base type.
+        /// This also forwards to an inherited property of the same name, so the value read is the
+        /// same whether the object is used through this type or through the base type.
         /// </summary>
-        public bool ValidateUFBeforeSend { get; set; }
+        public new bool ValidateUFBeforeSend { get { return base.ValidateUFBeforeSend; } set { base.ValidateUFBeforeSend = value; } }
         
         public FormularyCTe FormularyCTe { get; set; }
         public FormularyCTe ContingencyFormularyCTe { get; set; }
