@@ -980,7 +980,7 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 				if (!HelperXml.ValidAutomaticFieldOrDadosAdicName(field.Name))
 					throw new BusinessException("Nome de um campo automático não pode conter caracteres especiais");
 
-				if (!HelperXml.ValidAutomaticFieldOrDadosAdicValue(field.Name))
+				if (!HelperXml.ValidAutomaticFieldOrDadosAdicValue(field.Value))
 					throw new BusinessException("Valor de um campo automático não pode conter caracteres especiais");
 			}
 		}
@@ -2032,8 +2032,8 @@ namespace JalvaTec.Services.Business.TorrelioJob {
 					throw new BusinessException("Intervalo de tempo a ser realizado manifestações negativas para NF-e Interna deve ser maior que 0.");
 				if (job.XMLConfig.NegativeManifestationInternalInterval >= DAY_IN_HOURS)
 					throw new BusinessException("Intervalo de tempo a ser realizado manifestações negativas para NF-e Interna deve ser menor do que o intervalo de dias.");
-				if (job.XMLConfig.NegativeManifestationInternalInterval <= 0)
-					throw new BusinessException("Intervalo de tempo a ser realizado manifestações negativas para NF-e Interna deve ser maior que 0.");
+				if (job.XMLConfig.NegativeManifestationInterstateInterval <= 0)
+					throw new BusinessException("Intervalo de tempo a ser realizado manifestações negativas para NF-e interestadual deve ser maior que 0.");
 				if (job.XMLConfig.NegativeManifestationInterstateInterval >= DAY_IN_HOURS)
 					throw new BusinessException("Intervalo de tempo a ser realizado manifestações negativas para NF-e interestadual deve ser menor do que o intervalo de dias.");
 				if (job.XMLConfig.NegativeManifestationZoneIncentiveInterval <= 0)
