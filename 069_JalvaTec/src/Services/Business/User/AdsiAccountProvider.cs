@@ -194,11 +194,11 @@ namespace JalvaTec.Services.Business.User
 			}
 			else
 			{
-				// With no term, every group is listed, plus any object that is a user or a person.
+				// With no term, every group is listed, plus any object that is both a user and a person.
 				mysearcher.Filter = "(| "+
 										"(& (objectclass=Group)(objectcategory=Group)) " +
-										"(objectclass=user)" +
-										"(objectcategory=person)" +
+										"(& (objectclass=user)" +
+										"(objectcategory=person)) " +
 									")";
 			}
 			
@@ -423,30 +423,32 @@ namespace JalvaTec.Services.Business.User
 		}
 
 		/// <summary>
-		/// Returns { samaccountname, displayname } of the first person whose name starts with the
-		/// given one. Both entries stay null when nothing matches.
+		/// Returns { samaccountname, displayname } of the first person whose name is the given
+		/// one. Both entries stay null when nothing matches.
 		/// </summary>
 		private string[] ReturnUser(string stringPath, string userName, string password, string name)
 		{
 			var userNameReturn = new string[2];
 
 			// create AdsiLocate object
-			var myworkingDirectoryEntry = new DirectoryEntry(stringPath, userName, password);
-			var mysearcher = new DirectorySearcher(myworkingDirectoryEntry);
-			mysearcher.PropertiesToLoad.Add("displayname");
-			mysearcher.PropertiesToLoad.Add("samaccountname");
-			mysearcher.Filter = "(&(name=" + EscapeLdapFilterValue(name) + "*) (objectClass=User)(objectCategory=Person))";
-			// Because the filter is a prefix match limited to one result, "Ann" can resolve to
-			// "Anna" if that entry comes back first.
-			mysearcher.SizeLimit = 1;
-			SearchResultCollection mysearches = mysearcher.FindAll();
-
-			foreach (SearchResult mysearch in mysearches)
+			using (var myworkingDirectoryEntry = new DirectoryEntry(stringPath, userName, password))
+			using (var mysearcher = new DirectorySearcher(myworkingDirectoryEntry))
 			{
-				userNameReturn[0] = mysearch.Properties["samaccountname"][0].ToString();
-				// An account without displayname makes this index throw.
-				userNameReturn[1] = mysearch.Properties["displayname"][0].ToString();
-			} 
+				mysearcher.PropertiesToLoad.Add("displayname");
+				mysearcher.PropertiesToLoad.Add("samaccountname");
+				mysearcher.Filter = "(&(name=" + EscapeLdapFilterValue(name) + ") (objectClass=User)(objectCategory=Person))";
+				// The filter is an exact name match limited to one result.
+				mysearcher.SizeLimit = 1;
+				using (SearchResultCollection mysearches = mysearcher.FindAll())
+				{
+					foreach (SearchResult mysearch in mysearches)
+					{
+						userNameReturn[0] = mysearch.Properties["samaccountname"][0].ToString();
+						// An account without displayname leaves this entry null.
+						userNameReturn[1] = mysearch.Properties.Contains("displayname") ? mysearch.Properties["displayname"][0].ToString() : null;
+					}
+				}
+			}
 			return userNameReturn;
 		}
 
