@@ -476,7 +476,7 @@ namespace JalvaTec.Services.DAO.Core
 				if (dbprefix.Contains(":"))
 				{
 					var idetemp = accessKey;
-					sqlString = new StringBuilder("SELECT " + documentFieldName + ",EXTRADOCS, XML_DADOSADIC, MascaraID FROM " + tableName + " where ");
+					sqlString = new StringBuilder("SELECT " + documentFieldName + ",EXTRADOCS, XML_DADOSADIC, MascaraID" + (metadata.SpecialKind == SpecialMetadataKind.MDFe ? ", XML_MDFe" : metadata.SpecialKind == SpecialMetadataKind.CTe ? ", XML_CTe" : "") + " FROM " + tableName + " where ");
 					sqlString.Append("IDE_ID='" + idetemp?.Replace("'", "''") + "'");
 
 					sqlString.Append(" ORDER BY DocSequence ASC");
@@ -486,7 +486,7 @@ namespace JalvaTec.Services.DAO.Core
 				else
 				{
 					var idetemp = accessKey;
-					sqlString = new StringBuilder("SELECT " + documentFieldName + ", EXTRADOCS, XML_DADOSADIC, MascaraID FROM " + tableName + " where ");
+					sqlString = new StringBuilder("SELECT " + documentFieldName + ", EXTRADOCS, XML_DADOSADIC, MascaraID" + (metadata.SpecialKind == SpecialMetadataKind.MDFe ? ", XML_MDFe" : metadata.SpecialKind == SpecialMetadataKind.CTe ? ", XML_CTe" : "") + " FROM " + tableName + " where ");
 					sqlString.Append("IDE_ID=" + dbprefix + "IDE_ID ");
 
 					sqlString.Append(" ORDER BY DocSequence ASC");
