@@ -308,8 +308,8 @@ namespace JalvaTec.Services.DAO.Core
 
         /// <summary>
         /// Fills a command prepared by CreateInsertColdParameters and runs it. Field values are
-        /// assigned by position, so the parameter collection must start with one parameter per
-        /// metadata field, in metadata order; the extra columns are then looked up by name. If two
+        /// matched to parameters by name, and fields with no parameter are skipped; the extra
+        /// columns are also looked up by name. If two
         /// entries share a FieldName, the later one wins.
         /// </summary>
         public long ExecuteInsertPreparedCommand(IDbCommand command, DataBaseParameters parameters, List<EntryItemVO> data, ColdMetadataVO metadata, string tableName)
@@ -326,7 +326,8 @@ namespace JalvaTec.Services.DAO.Core
             EntryItemVO retValue;
             foreach (ColdFieldVO col in metadata.fields)
             {
-                dataParam = parameters[index];
+                dataParam = FindParameter(parameters, col.databaseName);
+                if (dataParam == null) continue;
                 // Every field parameter is reset to DBNull first, so a value left from an earlier
                 // row on this reused command never carries over when a field is absent or empty.
                 dataParam.Value = DBNull.Value;
@@ -398,8 +399,8 @@ namespace JalvaTec.Services.DAO.Core
                             dataParam.Value = col.name.IsIn("EMIT_XNOME", "DEST_XNOME") ? uUtil.DecodeHTML(strValue) : strValue;
                         break;
                     default:
-                        // An unmapped type still consumes a position, and its parameter keeps the
-                        // DBNull set above.
+                        // A type not handled here leaves its parameter with the DBNull set
+                        // above.
                         dataParam = null;
                         break;
                 }
