@@ -342,7 +342,7 @@ namespace JalvaTec.Services.DAO.Core
 
                 if (!String.IsNullOrEmpty(whereClause))
                 {
-                    command.Append(whereClause.ToUpper().Replace("WHERE", ""));
+                    command.Append(whereClause.Trim().StartsWith("WHERE", StringComparison.OrdinalIgnoreCase) ? whereClause.Trim().Substring(5) : whereClause);
                     if (onlyFirstPage)
                         command.Append(" AND DOCSEQUENCE = 1");
                 }
