@@ -59,9 +59,9 @@ namespace JalvaTec.Services.DAO.Core
 
           min = -1;
           max = -1;
-          if (ds.Tables[0].Rows.Count > 0)
+          if (ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0][0] != DBNull.Value)
           {
-            // -1 in both outputs means the query returned no row.
+            // -1 in both outputs means no row qualified.
             min = Convert.ToInt64(ds.Tables[0].Rows[0][0]);
             max = Convert.ToInt64(ds.Tables[0].Rows[0][1]);
           }
@@ -90,8 +90,8 @@ namespace JalvaTec.Services.DAO.Core
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters, dbProvider);
 
             MigrateFilterVO migrateFilterVO = new MigrateFilterVO();
-            // With no row, the returned VO keeps its defaults and Cnpj stays unset.
-            if (ds.Tables[0].Rows.Count > 0)
+            // With no qualifying row, the returned VO keeps its defaults and Cnpj stays unset.
+            if (ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0][0] != DBNull.Value)
             {
                 migrateFilterVO.MinOID = Convert.ToInt64(ds.Tables[0].Rows[0][0]);
                 migrateFilterVO.MaxOID = Convert.ToInt64(ds.Tables[0].Rows[0][1]);
@@ -539,6 +539,8 @@ namespace JalvaTec.Services.DAO.Core
                     {
                         evtOids.Add(row["OID"].ToString());
                     }
+                    if (evtOids.Count == 0)
+                        return;
                     sql = string.Format("UPDATE {0} SET IMPORTED = 1 WHERE OID IN ({1})", tableName, String.Join(",", evtOids));
                 }
                 else
@@ -582,12 +584,12 @@ namespace JalvaTec.Services.DAO.Core
 
         public virtual bool CheckIfExistMetadaName(string metadataName, int coldId)
         {
-            string sql = "SELECT COUNT(*) FROM TBCOLDCONNECTION WHERE METADATAFILE LIKE '%name=\"{0}METADATANAME \"%' AND ID <> {0}COLDID";
+            string sql = "SELECT COUNT(*) FROM TBCOLDCONNECTION WHERE METADATAFILE LIKE {0}METADATANAME AND ID <> {0}COLDID";
 
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             // The name is matched lowercased. The connection's own ID is excluded, so saving a
             // connection under its current name does not count as a duplicate.
-            parameters.Add("METADATANAME", metadataName.ToLower());
+            parameters.Add("METADATANAME", "%name=\"" + metadataName.ToLower() + "\"%");
             parameters.Add("COLDID", coldId);
             string sqlFinal = string.Format(sql, dbProvider.DBParameterPrefix());
             int qt = Convert.ToInt32(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sqlFinal, parameters));

@@ -21,6 +21,8 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                 {
                     ColdMetadataVO current = new ColdMetadataVO();
                     current.LoadFields(xml);
+                    // The connection's own id, so the duplicate-name check does not find this connection's stored metadata.
+                    current.oid = this._cold.id;
                     dialog.Cold = current;
 
                     // The fields the connection had when first managed: a compiled table gets only those added since.
