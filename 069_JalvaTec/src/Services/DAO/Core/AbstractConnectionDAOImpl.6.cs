@@ -492,11 +492,15 @@ namespace JalvaTec.Services.DAO.Core
         {
             mdfe.id = Convert.ToInt32(row["id"]);
             mdfe.name = (string)row["NAME"];
+            mdfe.MdfeReceipt = Convert.ToString(row["MDFERECEIPT"]);
             mdfe.MdfeEvent = Convert.ToString(row["MDFEEVENT"]);
+            mdfe.MdfeRegress = Convert.ToString(row["MDFEREGRESS"]);
             mdfe.MdfeConsultation = (string)row["MDFECONSULTATION"];
             mdfe.MdfeStatus = (string)row["MDFESTATUS"];
             mdfe.MdfeQrcode = row["MDFEQRCODE"] is DBNull ? string.Empty : (string)row["MDFEQRCODE"];
+            mdfe.CabReceipt = Convert.ToString(row["CABVERSIONRECEIPT"]);
             mdfe.CabEvents = Convert.ToString(row["CABVERSIONEVENT"]);
+            mdfe.CabRegress = Convert.ToString(row["CABVERSIONREGRESS"]);
             mdfe.CabConsultation = (string)row["CABVERSIONCONSULTATION"];
             mdfe.CabStatus = row["CABVERSIONSTATUS"] is DBNull ? string.Empty : (string)row["CABVERSIONSTATUS"];
             mdfe.CabQrcode = row["CABVERSIONQRCODE"] is DBNull ? string.Empty : (string)row["CABVERSIONQRCODE"];
