@@ -403,15 +403,15 @@ namespace JalvaTec.Services.DAO.Core
             // any other length stores NULL in all three columns.
             if (databaseIntegration.DocumentKey != null && databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Length == 44)
             {
-                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(databaseIntegration.DocumentKey.Substring(0, 18)));
-                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(databaseIntegration.DocumentKey.Substring(18, 18)));
-                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(databaseIntegration.DocumentKey.Substring(36, 8)));
+                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 18)));
+                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(18, 18)));
+                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(36, 8)));
             }
             else if (databaseIntegration.DocumentKey != null && databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Length == 41)
             {
-                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(databaseIntegration.DocumentKey.Substring(0, 18)));
-                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(databaseIntegration.DocumentKey.Substring(18, 18)));
-                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(databaseIntegration.DocumentKey.Substring(36, 5)));
+                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 18)));
+                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(18, 18)));
+                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(36, 5)));
             }
             else
             {
