@@ -90,7 +90,7 @@ namespace JalvaTec.Services.DAO.Core
             AbstractIntegrationVO integration = null;
 
             // The job row links to its integration through INTEGRATIONID.
-            sbSQL.Append("SELECT TBI.NAME, TBI.INTEGRATIONTYPE, TBI.XMLDATA, TBI.TOKEN FROM TBNDDJOB TBJOB ");
+            sbSQL.Append("SELECT TBI.ID, TBI.NAME, TBI.INTEGRATIONTYPE, TBI.XMLDATA, TBI.TOKEN FROM TBNDDJOB TBJOB ");
             sbSQL.Append("INNER JOIN TBINTEGRATION TBI ON TBI.ID = TBJOB.INTEGRATIONID ");
             sbSQL.Append("WHERE TBJOB.ID = ").Append(dbProvider.DBParameterPrefix() + "ID");
 
@@ -109,8 +109,8 @@ namespace JalvaTec.Services.DAO.Core
             else if (integrationType == IntegrationType.Database)
                 integration = DecodeDatabaseIntegrationFields(Convert.ToString(ds.Tables[0].Rows[0]["XMLDATA"]));
 
-            // The Id set here is the entryJobId argument, since the query does not select TBI.ID.
-            integration.Id = entryJobId;
+            // The Id set here is the integration's TBI.ID, not the entryJobId argument.
+            integration.Id = Convert.ToInt64(ds.Tables[0].Rows[0]["ID"]);
             integration.Name = Convert.ToString(ds.Tables[0].Rows[0]["NAME"]);
             integration.Type = integrationType;
             // A NULL TOKEN column is read as 0.
