@@ -91,7 +91,7 @@ namespace JalvaTec.Services.DAO.Core
                 
                 // Verifica se chegou nenhum registro
                 if (dset.Tables[0].Rows.Count == 0)
-                    return resultXml;
+                    continue;
                 
                 foreach (DataRow row in dset.Tables[0].Rows)
                 {
@@ -134,7 +134,7 @@ namespace JalvaTec.Services.DAO.Core
                 
                 // Verifica se chegou nenhum registro
                 if (dset.Tables[0].Rows.Count == 0)
-                    return resultXml;
+                    continue;
                 
                 foreach (DataRow row in dset.Tables[0].Rows)
                 {
