@@ -156,21 +156,21 @@ namespace JalvaTec.Services.DAO.Core
                              WHERE ID = {0}ID";
 
             string landscapeParams = @",
-                            LANDSCAPEPATH = @LANDSCAPEPATH,
-                            LANDSCAPENUMBERITEMS = @LANDSCAPENUMBERITEMS,
-                            LANDSCAPETOTALPRINT = @LANDSCAPETOTALPRINT,
-                            LANDSCAPECONTINGENCYPATH = @LANDSCAPECONTINGENCYPATH,
-                            LANDSCAPENITEMSCONTING = @LANDSCAPENITEMSCONTING,
-                            WITHOUTDELIVERYORWITHDRAWPATH = @WITHOUTDELIVERYORWITHDRAWPATH,
-                            WITHOUTDELIVERYORWITHDRAWITENS = @WITHOUTDELIVERYORWITHDRAWITENS,
-                            WITHOUTDELIVERYORWITHDRAWPATHLANDSCAPE = @WITHOUTDELIVERYORWITHDRAWPATHLANDSCAPE,
-                            WITHOUTDELIVERYORWITHDRAWITENSLANDSCAPE = @WITHOUTDELIVERYORWITHDRAWITENSLANDSCAPE,
-                            FORMULARYTYPE = @FORMULARYTYPE";
+                            LANDSCAPEPATH = {0}LANDSCAPEPATH,
+                            LANDSCAPENUMBERITEMS = {0}LANDSCAPENUMBERITEMS,
+                            LANDSCAPETOTALPRINT = {0}LANDSCAPETOTALPRINT,
+                            LANDSCAPECONTINGENCYPATH = {0}LANDSCAPECONTINGENCYPATH,
+                            LANDSCAPENITEMSCONTING = {0}LANDSCAPENITEMSCONTING,
+                            WITHOUTDELIVERYORWITHDRAWPATH = {0}WITHOUTDELIVERYORWITHDRAWPATH,
+                            WITHOUTDELIVERYORWITHDRAWITENS = {0}WITHOUTDELIVERYORWITHDRAWITENS,
+                            WITHOUTDELIVERYORWITHDRAWPATHLANDSCAPE = {0}WITHOUTDELIVERYORWITHDRAWPATHLANDSCAPE,
+                            WITHOUTDELIVERYORWITHDRAWITENSLANDSCAPE = {0}WITHOUTDELIVERYORWITHDRAWITENSLANDSCAPE,
+                            FORMULARYTYPE = {0}FORMULARYTYPE";
 
             // The same setting is tested again before the landscape parameters are added. Both
             // tests must agree, or the statement and its parameter list will not match.
             if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                sql = string.Format(sql, dbProvider.DBParameterPrefix(), landscapeParams);
+                sql = string.Format(sql, dbProvider.DBParameterPrefix(), string.Format(landscapeParams, dbProvider.DBParameterPrefix()));
             else
                 sql = string.Format(sql, dbProvider.DBParameterPrefix(), string.Empty);
 
