@@ -368,7 +368,7 @@ namespace JalvaTec.Services.DAO.Core
                 parms.Add("CTELANDSCAPEFORMULARYXML", cteLandscapeFormularyXml);
                 parms.Add("FORMULARYTYPE", encodeIn);
                 parms.Add("FORMULARYLANDSCAPESETTINGSID", formularyCTeLandscape.HasValue ? (object)formularyCTeLandscape : DBNull.Value);
-                parms.Add("CONTINGENCYJUSTIFICATION", encodeIn);
+                parms.Add("CONTINGENCYJUSTIFICATION", string.Empty);
             }
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parms, false);
