@@ -685,7 +685,7 @@ namespace JalvaTec.Services.DAO.Core
             tw.WriteElementString("ItemsDuplicateLandscapePage2",
                 itemsDuplicateLandscapePage2.ToString());
             tw.WriteElementString("UseDirectPrintConfigFromOutputConn",
-                updateHourOnDhEmiForEpec.ToString());
+                useDirectPrintConfigFromOutputConn.ToString());
 
             // MDFe
 
