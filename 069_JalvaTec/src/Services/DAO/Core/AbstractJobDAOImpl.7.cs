@@ -669,13 +669,12 @@ namespace JalvaTec.Services.DAO.Core
                     // has to be assigned above before this check reads it.
                     if (string.IsNullOrWhiteSpace(printerOriginaryKeyDoc))
                     {
-                        // PrinterOriginaryDoc is converted here with no emptiness check.
-                        // Convert.ToBoolean returns false for a null string but throws
-                        // FormatException for an empty one.
+                        // An absent or empty PrinterOriginaryDoc gives false here, as with
+                        // the other MDFe flags.
                         if (objNDDMDFeJob.ConstrastCNPJCPFSerieNumberDoc)
                             objNDDMDFeJob.PrintOriginaryDoc = false;
                         else
-                            objNDDMDFeJob.PrintOriginaryDoc = Convert.ToBoolean(printerOriginaryDoc);
+                            objNDDMDFeJob.PrintOriginaryDoc = !string.IsNullOrEmpty(printerOriginaryDoc) ? Convert.ToBoolean(printerOriginaryDoc) : false;
                     }
                     else
                     {
