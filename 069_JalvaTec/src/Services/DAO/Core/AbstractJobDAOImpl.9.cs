@@ -400,7 +400,7 @@ namespace JalvaTec.Services.DAO.Core
             // FindAllCteJobs matches on this exact text.
             paramsSet.Add("VERSIONDLL", !string.IsNullOrWhiteSpace(versionConfig) ? versionConfig : "1.0");
             paramsSet.Add("EXPORTFILEFORMATID", objTorrelioJob.ExportFileFormat == null ? DBNull.Value : (object)objTorrelioJob.ExportFileFormat.Id);
-            paramsSet.Add("USESYNCWS", objTorrelioJob.UseSyncWS ? 1 : 0);
+            paramsSet.Add("USESYNCWS", UseSyncWS ? 1 : 0);
             paramsSet.Add("POWERBICONFIG", fPowerBIConfig != string.Empty ? fPowerBIConfig : (object)DBNull.Value);
             /* -------------------------------- */
             // se ambiente central, verifica se formulario paisagem
