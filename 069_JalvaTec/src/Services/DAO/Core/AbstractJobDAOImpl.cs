@@ -366,7 +366,8 @@ namespace JalvaTec.Services.DAO.Core
             objFormulary.InitialTag = Convert.ToString(row["INITIALTAG"]);
             objFormulary.FinalTag = Convert.ToString(row["FINALTAG"]);
             objFormulary.WaterMark = Convert.ToString(row["WATERMARK"]);
-            objFormulary.TotalPrint = Convert.ToInt32(row["TOTALPRINT"]);
+            if (!row.IsNull("TOTALPRINT"))
+                objFormulary.TotalPrint = Convert.ToInt32(row["TOTALPRINT"]);
             objFormulary.PjlHeaderData = Convert.ToString(row["PJLHEADERDATA"]);
             objFormulary.PjlFooterData = Convert.ToString(row["PJLFOOTERDATA"]);
 
