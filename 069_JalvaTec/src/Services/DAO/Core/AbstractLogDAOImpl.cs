@@ -190,11 +190,12 @@ namespace JalvaTec.Services.DAO.Core
 
 		public long GetLotByProcessID(LotStatus status, long processID)
 		{
-			// The id is matched as a substring of the stored "(a,b,...)" text, so processID 12
-			// also matches "(112,5)".
+			// The id is matched as a whole entry of the stored "(a,b,...)" text, so processID 12
+			// does not match "(112,5)".
 			string sql = string.Format("SELECT LOTID FROM TBLOT" +
 										" WHERE LOTSTATUS = {0}" +
-                                        " AND PROCESSIDLIST LIKE '%{1}%'",
+                                        " AND (PROCESSIDLIST LIKE '%({1},%' OR PROCESSIDLIST LIKE '%,{1},%'" +
+                                        " OR PROCESSIDLIST LIKE '%,{1})%' OR PROCESSIDLIST LIKE '%({1})%')",
                                         status.GetHashCode(),
                                         processID);
 
