@@ -358,7 +358,7 @@ namespace JalvaTec.Services.DAO.Core
                 LogDocId = Convert.ToInt64(row["LOGDOCID"]),
                 ProcessDataID = row["PROCESSDATAID"] is DBNull ? 0 : Convert.ToInt64(row["PROCESSDATAID"]),
                 ProcessKind = (ProcessorEnum)Convert.ToInt32(row["KIND"]),
-                StatusDate = Convert.ToDateTime(row["DATESTATUS"])
+                StatusDate = row["DATESTATUS"] is DBNull ? default(DateTime) : Convert.ToDateTime(row["DATESTATUS"])
             };
 
             // STATUSKIND is parsed from its text. A NULL leaves the kind at its default, and any
