@@ -35,15 +35,15 @@ namespace JalvaTec.Services.DAO.Core {
 
             string sqlcmd = @"select COUNT(TBLOGDOCUMENT.LOGDOCID) from TBLOGDOCUMENT
                                     inner join TBPROCESS on TBLOGDOCUMENT.LOGDOCID = TBPROCESS.LOGDOCID
-                                     where TBPROCESS.KIND in ({1},{2},{3},{4})
+                                     where TBPROCESS.KIND in ({1},{2},{3},{4},{5})
                                         AND MODEL = {0}MODEL
                                         AND SERIE = {0}SERIE
                                         AND DOCUMENTNUMBER = {0}DOCUMENTNUMBER
                                         AND CNPJEMITBASE = {0}CNPJEMITBASE
                                         AND CNPJEMITORDEM = {0}CNPJEMITORDEM
                                         AND CNPJEMITDV = {0}CNPJEMITDV";
-            // {0} is the provider's parameter prefix. {1} to {4} are process kinds written into
-            // the SQL as integers, so the IN list matches the first four enum values passed after
+            // {0} is the provider's parameter prefix. {1} to {5} are process kinds written into
+            // the SQL as integers, so the IN list matches the five enum values passed after
             // the prefix.
             sqlcmd = string.Format(sqlcmd, dbProvider.DBParameterPrefix(), (int)ProcessorEnum.EntryProcCTe, (int)ProcessorEnum.EntryProcCTeSimp,
                                            (int)ProcessorEnum.EntryProcNFe, (int)ProcessorEnum.EntryProcMDFe, (int)ProcessorEnum.EntryProcCTeOS);
@@ -387,13 +387,13 @@ namespace JalvaTec.Services.DAO.Core {
         /// three.
         /// </summary>
         public void InsertLogMessageIfNotEqualsLast(LogDocumentMessageVO message) {
-            string sqlcmd = @" IF     (SELECT TOP 1 MSGCODE
+            string sqlcmd = @" IF NOT EXISTS (SELECT 1 FROM (SELECT TOP 1 MSGCODE
 		                            FROM TBLOGDOCMESSAGE
                                     WITH (NOLOCK)
 		                            WHERE LOGDOCID = {0}LOGDOCID AND
 		                            PROCESSID = {0}PROCESSID
 		                            ORDER BY MSGID DESC
-		                            ) <> {0}MSGCODE
+		                            ) LASTMSG WHERE LASTMSG.MSGCODE = {0}MSGCODE)
                                 BEGIN
                                     INSERT INTO TBLOGDOCMESSAGE 
                                     (
@@ -441,13 +441,13 @@ namespace JalvaTec.Services.DAO.Core {
         /// process). A new CSTAT under the same KIND is not recorded.
         /// </summary>
         public void InsertLogStatusIfNotEqualsLast(LogDocumentStatusVO status) {
-            string sqlcmd = @" IF     (SELECT TOP 1 KIND
+            string sqlcmd = @" IF NOT EXISTS (SELECT 1 FROM (SELECT TOP 1 KIND
 		                            FROM TBLOGDOCUMENTSTATUS
                                     WITH (NOLOCK)
 		                            WHERE LOGDOCID = {0}LOGDOCID AND
 		                            PROCESSID = {0}PROCESSID
 		                            ORDER BY LOGDOCSTATUSID DESC
-		                            ) <> {0}KIND
+		                            ) LASTSTATUS WHERE LASTSTATUS.KIND = {0}KIND)
                                 BEGIN
                                     INSERT INTO TBLOGDOCUMENTSTATUS 
                                     (

@@ -520,26 +520,26 @@ namespace JalvaTec.Services.DAO.MySql
         }
 
         /// <summary>
-        /// Inserts the message when the code of the process's last message (highest MSGID) differs from its own;
-        /// with no message yet the comparison is NULL and nothing is inserted, as under the shared T-SQL IF.
+        /// Inserts the message when the code of the process's last message (highest MSGID) differs from its own,
+        /// or when the process has no message yet.
         /// </summary>
         public new void InsertLogMessageIfNotEqualsLast(LogDocumentMessageVO message)
         {
             string sql = string.Format(@"INSERT INTO TBLOGDOCMESSAGE (LOGDOCID, PROCESSID, MSGDATE, MSGCODE, MSGSTATUSID, KIND, MSGDESCRIPTION, MSGTYPE)
                 SELECT {0}LOGDOCID, {0}PROCESSID, {0}MSGDATE, {0}MSGCODE, {0}MSGSTATUSID, {0}KIND, {0}MSGDESCRIPTION, {0}MSGTYPE FROM DUAL
-                WHERE (SELECT MSGCODE FROM TBLOGDOCMESSAGE WHERE LOGDOCID = {0}LOGDOCID AND PROCESSID = {0}PROCESSID ORDER BY MSGID DESC LIMIT 1) <> {0}MSGCODE", dbProvider.DBParameterPrefix());
+                WHERE NOT ((SELECT MSGCODE FROM TBLOGDOCMESSAGE WHERE LOGDOCID = {0}LOGDOCID AND PROCESSID = {0}PROCESSID ORDER BY MSGID DESC LIMIT 1) <=> {0}MSGCODE)", dbProvider.DBParameterPrefix());
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, MessageParameters(message), false);
         }
 
         /// <summary>
         /// Inserts the status when the kind of the process's last status (highest LOGDOCSTATUSID) differs from its
-        /// own; with no status yet nothing is inserted, as under the shared T-SQL IF.
+        /// own, or when the process has no status yet.
         /// </summary>
         public new void InsertLogStatusIfNotEqualsLast(LogDocumentStatusVO status)
         {
             string sql = string.Format(@"INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS, CSTAT)
                 SELECT {0}LOGDOCID, {0}PROCESSID, {0}KIND, {0}DATESTATUS, {0}CSTAT FROM DUAL
-                WHERE (SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = {0}LOGDOCID AND PROCESSID = {0}PROCESSID ORDER BY LOGDOCSTATUSID DESC LIMIT 1) <> {0}KIND", dbProvider.DBParameterPrefix());
+                WHERE NOT ((SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = {0}LOGDOCID AND PROCESSID = {0}PROCESSID ORDER BY LOGDOCSTATUSID DESC LIMIT 1) <=> {0}KIND)", dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider)
             {
                 { "LOGDOCID", status.DocumentId },
