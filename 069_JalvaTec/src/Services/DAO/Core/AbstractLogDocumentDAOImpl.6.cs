@@ -369,7 +369,7 @@ namespace JalvaTec.Services.DAO.Core
 
                     sb.Append(paramPrefix + "JOBID_" + i);
 
-                    parameters.Add(dbProvider.CreateParameter(paramPrefix + "JOBID_" + i,
+                    parameters.Add(dbProvider.CreateParameter("JOBID_" + i,
                                                               jobs[i],
                                                               ParameterDirection.Input,
                                                               DbType.Int64));
