@@ -676,9 +676,9 @@ namespace JalvaTec.Services.DAO.Core
 	        {
 		        // Only rows whose stored ACCESSKEY starts with the same two characters as the
 		        // given key, after its prefix is removed, are kept. The comparison ignores case.
-		        // Both keys need at least two characters, or Substring throws. A null ACCESSKEY
-		        // becomes an empty string here.
-		        if (string.Equals(row["ACCESSKEY"].ToString().Substring(0, 2), documentKey.RemoveDocumentKeyPrefix().Substring(0, 2), StringComparison.OrdinalIgnoreCase))
+		        // The given key needs at least two characters, or Substring throws. A null ACCESSKEY
+		        // becomes an empty string here, and stored keys shorter than two characters are skipped.
+		        if (row["ACCESSKEY"].ToString().Length >= 2 && string.Equals(row["ACCESSKEY"].ToString().Substring(0, 2), documentKey.RemoveDocumentKeyPrefix().Substring(0, 2), StringComparison.OrdinalIgnoreCase))
 		        {
 			        LogDocumentVO document = new LogDocumentVO();
 
