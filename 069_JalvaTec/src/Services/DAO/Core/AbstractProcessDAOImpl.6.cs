@@ -152,18 +152,17 @@ namespace JalvaTec.Services.DAO.Core
                                     ON TP.PROCESSDATAID = TE.PROCESSDATAID 
                            WHERE
                                  TP.PROCESSSTATUS = {0}PROCESSSTATUS AND
-                                 TP.KIND IN  ({0}KINDLIST) AND
-                                 TP.JOBID IN ({0}JOBLIST)
+                                 TP.KIND IN  ({1}) AND
+                                 TP.JOBID IN ({2})
                            ORDER BY PROCESSID ASC";
 
             // TOP 500
-			string preparedCmd = string.Format( commandText, dbProvider.DBParameterPrefix() );
+			string kindList = events ? GetEventIntegrationProcessTypes() : GetProcessTypesToPendingSearchOnOutJobs();
+			string preparedCmd = string.Format( commandText, dbProvider.DBParameterPrefix(), kindList, jobIdList.ToString() );
 
             var localParams = new DataBaseParameters(DatabaseContext.Instance.Provider);
             // Only processes still in NotProcessed status are selected.
             localParams.Add("PROCESSSTATUS", NewProcessStatus.NotProcessed.GetHashCode());
-			localParams.Add( "KINDLIST",  events ? GetEventIntegrationProcessTypes() : GetProcessTypesToPendingSearchOnOutJobs() );
-            localParams.Add("JOBLIST", jobIdList.ToString());
 
 			var ds = DataBaseHelper.ExecuteDataSet( dbConnection, dbTransaction, CommandType.Text, preparedCmd, localParams );
 
