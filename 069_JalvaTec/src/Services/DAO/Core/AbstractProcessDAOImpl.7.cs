@@ -147,6 +147,7 @@ namespace JalvaTec.Services.DAO.Core
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
                 retXml = Convert.ToString(dr["RETXML"]);
+                break;
             }
 
             // A null or blank RETXML yields an empty list instead of reaching the XML parser.
