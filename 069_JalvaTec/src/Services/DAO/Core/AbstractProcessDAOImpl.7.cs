@@ -321,7 +321,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // The three queries append into the same list. A document found by more than one of
             // them is reduced to its highest ProcessID below.
-            GetRejectedEntryProcsProcess(timeBetweenAttempts, numberOfAttempts, list);
+            GetRejectedEntryProcsProcess(jobIds, timeBetweenAttempts, numberOfAttempts, list);
             GetRejectedEntryEventProcess(jobIds, timeBetweenAttempts, numberOfAttempts, list);
             GetRejectedEntryEventSearchProcess(jobIds, list);
 
@@ -394,7 +394,7 @@ namespace JalvaTec.Services.DAO.Core
             return entryListGrouped;
         }
 
-        private void GetRejectedEntryProcsProcess(int timeBetweenAttempts, int numberOfAttempts, List<NewProcessVO> processList)
+        private void GetRejectedEntryProcsProcess(List<int> jobIds, int timeBetweenAttempts, int numberOfAttempts, List<NewProcessVO> processList)
         {
             // Under this ranking, KIND 47 is chosen only when the document has none of kinds 3,
             // 42, 43, 45 or 48.
@@ -469,6 +469,13 @@ namespace JalvaTec.Services.DAO.Core
                 {"AUTOCANCREPROCESSKIND", LogDocumentStatusEnum.AutoCancReprocess.GetHashCode()},
                 {"AUTOREPROCESSBLOCKEDKIND", LogDocumentStatusEnum.AutoReprocessBlockedForAutoReprocessByMethodOld.GetHashCode()}
             };
+
+            // Narrows the search further to the given jobs, when any are passed.
+            if (jobIds != null && jobIds.Count > 0)
+            {
+                GetJobWhereFilter(jobIds, ref parameters, out string jobWhereClausule);
+                query += " AND TEMP.JOBID IN (" + jobWhereClausule + ")";
+            }
 
             query = string.Format(query, dbProvider.DBParameterPrefix());
 

@@ -88,6 +88,14 @@ namespace JalvaTec.Services.DAO.Core
             // Limits the search to jobs whose KIND is in this list and that have an entry
             // executor.
             selectSQL += " AND JOBID IN (SELECT ID FROM TBNDDJOB WHERE KIND IN (9, 10, 11) AND ENTRYEXECUTORID IS NOT NULL)";
+            // Narrows the search further to the given jobs, when any are passed.
+            if (jobIds != null && jobIds.Count > 0)
+            {
+                Int32 jobCount = 0;
+                String jobWhereClausule;
+                GetJobWhereFilter(jobIds, ref parameters, out jobWhereClausule, ref jobCount);
+                selectSQL += " AND JOBID IN (" + jobWhereClausule + ")";
+            }
             selectSQL += @" )
 						  	     AND KIND in ({0}REJECTEDEVENTKIND, {0}REJECTEDKIND)
                                 )) TEMP
@@ -157,6 +165,14 @@ namespace JalvaTec.Services.DAO.Core
                 { "AUTOREPROCESSBLOCKEDKIND", LogDocumentStatusEnum.AutoReprocessBlockedForAutoReprocessByMethodOld.GetHashCode() }
             };
 
+            // Narrows the search further to the given jobs, when any are passed.
+            if (jobIds != null && jobIds.Count > 0)
+            {
+                Int32 jobCount = 0;
+                String jobWhereClausule;
+                GetJobWhereFilter(jobIds, ref parameters, out jobWhereClausule, ref jobCount);
+                selectSQL += " AND TEMP.JOBID IN (" + jobWhereClausule + ")";
+            }
 
             // Swaps {0} for the provider's parameter prefix, so the SQL text must not contain any
             // other braces.

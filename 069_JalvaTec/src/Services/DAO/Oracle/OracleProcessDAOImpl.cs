@@ -807,6 +807,14 @@ namespace JalvaTec.Services.DAO.Oracle
             parameters.Add("AUTOCANCREPROCESSKIND", (int)LogDocumentStatusEnum.AutoCancReprocess);
             parameters.Add("AUTOREPROCESSBLOCKEDKIND", (int)LogDocumentStatusEnum.AutoReprocessBlockedForAutoReprocessByMethodOld);
 
+            // Narrows the search further to the given jobs, when any are passed.
+            if (jobIds != null && jobIds.Count > 0)
+            {
+                sql += " AND TEMP.JOBID IN ({0}JOBID" + string.Join(", {0}JOBID", Enumerable.Range(0, jobIds.Count)) + ")";
+                for (int i = 0; i < jobIds.Count; i++)
+                    parameters.Add("JOBID" + i, jobIds[i]);
+            }
+
             // The prefix is formatted in only after all fragments are appended, because the text
             // appended at 689 also contains {0} placeholders.
             sql = string.Format(sql, this.dbProvider.DBParameterPrefix());
