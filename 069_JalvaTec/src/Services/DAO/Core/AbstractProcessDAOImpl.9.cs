@@ -396,20 +396,26 @@ namespace JalvaTec.Services.DAO.Core
                                        INNER JOIN TBPROCESS PRO {1} ON DS.PROCESSID = PRO.PROCESSID
                                        INNER JOIN TBNDDJOB JOB ON JOB.ID = PRO.JOBID ";
               
-                sql += " WHERE PRO.JOBID in (SELECT ID FROM TBNDDJOB WHERE KIND IN (9, 10, 11) AND ENTRYEXECUTORID IS NOT NULL)";
-                
-                sql += " AND DS.KIND IN ({0}AUTOREPROCESSKIND, {0}AUTOCANCREPROCESSKIND) AND DS.DATESTATUS <= {0}DATESEARCH";
-
-                // {0} is the parameter prefix and {1} the NOLOCK hint, which is empty on providers
-                // other than SQL Server.
-                sql = string.Format(sql, dbProvider.DBParameterPrefix(), nolock);
-
                 DataBaseParameters parameters = new DataBaseParameters
                 {
                     {"AUTOREPROCESSKIND", LogDocumentStatusEnum.AutoReprocess.GetHashCode()},
                     {"AUTOCANCREPROCESSKIND", LogDocumentStatusEnum.AutoCancReprocess.GetHashCode()},
                     {"DATESEARCH", DateTime.Now}
                 };
+
+                sql += " WHERE PRO.JOBID in (SELECT ID FROM TBNDDJOB WHERE KIND IN (9, 10, 11) AND ENTRYEXECUTORID IS NOT NULL)";
+
+                if (jobIds != null && jobIds.Count > 0)
+                {
+                    GetJobWhereFilter(jobIds, ref parameters, out string jobWhereClausule);
+                    sql += " AND PRO.JOBID IN (" + jobWhereClausule + ")";
+                }
+                
+                sql += " AND DS.KIND IN ({0}AUTOREPROCESSKIND, {0}AUTOCANCREPROCESSKIND) AND DS.DATESTATUS <= {0}DATESEARCH";
+
+                // {0} is the parameter prefix and {1} the NOLOCK hint, which is empty on providers
+                // other than SQL Server.
+                sql = string.Format(sql, dbProvider.DBParameterPrefix(), nolock);
             
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
             List<long> processes = new List<long>();
