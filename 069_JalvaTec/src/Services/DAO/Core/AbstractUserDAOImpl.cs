@@ -217,7 +217,7 @@ namespace JalvaTec.Services.DAO.Core
         {
             List<UserComponent> result = new List<UserComponent>();
 
-            string sql = @"SELECT ID, ""NAME"", KIND, ""PASSWORD"", ISADMIN, CHANGEPWD, TABMONITOR, CONFIGXML, ISMASTER, DEPARTMENTID FROM TBUSER";
+            string sql = @"SELECT ID, ""NAME"", KIND, ""PASSWORD"", ISADMIN, CHANGEPWD, TABMONITOR, CONFIGXML, ISMASTER, DEPARTMENTID, EMAIL FROM TBUSER";
             DataSet dsUser = DataBaseHelper.ExecuteDataSet(dbConnection, CommandType.Text, sql);
             if (dsUser.Tables.Count > 0 && dsUser.Tables[0].Rows.Count > 0)
             {
@@ -1389,7 +1389,7 @@ namespace JalvaTec.Services.DAO.Core
                 return 0;
 
             string gruposId = string.Join<int>(",", groups);
-            string sql = @"SELECT count(DISTINCT userid) FROM TBUSERGROUP where GROUPID in(" + gruposId + ")";
+            string sql = @"SELECT count(ID) FROM TBUSER where id in(select distinct USERID from TBUSERGROUP where GROUPID in(" + gruposId + ")){0}";
             string filtroUsuario = string.Empty;
             DataBaseParameters dbParams = new DataBaseParameters(dbProvider);
 
@@ -1486,7 +1486,7 @@ namespace JalvaTec.Services.DAO.Core
             {
                 // Para oracle ROWNUM em todos os registros. (Apesar de existir ROWID essa query facilita a navegação entre páginas.)
                 // Entra em uma subquery para ordernar e resgatar todos item.
-                sql = @"Select * From( select rownum as LINHA, ID, NAME from (select ID, NAME FROM TBUSER WHERE KIND = 0 {1} order by {0})) {2} ";
+                sql = @"Select * From( select rownum as LINHA, ID, NAME from (select ID, NAME FROM TBUSER where id in(select distinct USERID from TBUSERGROUP where GROUPID in({3})){1} order by {0})) {2} ";
                 sqlPageControl = @" WHERE LINHA > (({0}CURRENTPAGE - 1) * {0}PAGESIZE) AND LINHA < (({0}CURRENTPAGE - 1) * {0}PAGESIZE + {0}PAGESIZE + 1) ";
             }
             else
