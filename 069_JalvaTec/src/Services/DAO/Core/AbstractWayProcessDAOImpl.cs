@@ -246,7 +246,7 @@ namespace JalvaTec.Services.DAO.Core
 
             object result = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
 
-            return result != null && ((int)result) > 0;
+            return result != null && Convert.ToInt64(result) > 0;
         }
 
         public bool CheckWayRegisterNumber(string tableName)
