@@ -22,8 +22,8 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add(dbProvider.CreateParameter("@Name", user.Name, ParameterDirection.Input, DbType.String));
             parameters.Add(dbProvider.CreateParameter("@IE", user.IE, ParameterDirection.Input, DbType.String));
 
-            user.Password = Cryptography.Encrypt(Cryptography.DefaultKey, user.Password);
-            parameters.Add(dbProvider.CreateParameter("@Password", user.Password, ParameterDirection.Input, DbType.String));
+            string encryptedPassword = Cryptography.Encrypt(Cryptography.DefaultKey, user.Password);
+            parameters.Add(dbProvider.CreateParameter("@Password", encryptedPassword, ParameterDirection.Input, DbType.String));
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
@@ -39,8 +39,8 @@ namespace JalvaTec.Services.DAO.Core
             parameters.Add(dbProvider.CreateParameter("@Name", user.Name, ParameterDirection.Input, DbType.String));
             parameters.Add(dbProvider.CreateParameter("@IE", user.IE, ParameterDirection.Input, DbType.String));
 
-            user.Password = Cryptography.Encrypt(Cryptography.DefaultKey, user.Password);
-            parameters.Add(dbProvider.CreateParameter("@Password", user.Password, ParameterDirection.Input, DbType.String));
+            string encryptedPassword = Cryptography.Encrypt(Cryptography.DefaultKey, user.Password);
+            parameters.Add(dbProvider.CreateParameter("@Password", encryptedPassword, ParameterDirection.Input, DbType.String));
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sql, parameters, false);
         }
