@@ -97,7 +97,7 @@ namespace JalvaTec.Services.DAO.DB2
 
                         // Each branch is capped at 1000 rows on its own, so the union can return
                         // up to 1000 rows per chunk.
-                        sql += $@"SELECT ID, DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND FROM {tableName} WHERE STATUS = 0 AND LOWER(JOB) in ({inParameters}) FETCH FIRST 1000 ROWS ONLY";
+                        sql += $@"(SELECT ID, DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND FROM {tableName} WHERE STATUS = 0 AND LOWER(JOB) in ({inParameters}) FETCH FIRST 1000 ROWS ONLY)";
 
                         skip += maxItems;
                         inParameters = String.Join(",", validParameters.Skip(skip).Take(maxItems).Select(x => prefix + x));                       
