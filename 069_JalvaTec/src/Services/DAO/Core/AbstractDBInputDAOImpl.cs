@@ -200,7 +200,7 @@ $" WITH (NOLOCK) WHERE STATUS = 0 AND LOWER(JOB) in ({filters})";
                 // after the prefix. idList must not be empty, or the statement would contain an
                 // empty IN list.
                 string paramName = string.Format("{0}ID{1}", dbParamPrefix, iId);
-                IDataParameter paramId = dbProvider.CreateParameter(paramName, id, ParameterDirection.Input, DbType.Int32);
+                IDataParameter paramId = dbProvider.CreateParameter(paramName, id, ParameterDirection.Input, DbType.Int64);
                 parameters.Add(paramId);
 
                 if (firstParam)
@@ -324,7 +324,7 @@ $" WITH (NOLOCK) WHERE STATUS = 0 AND LOWER(JOB) in ({filters})";
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
 
             IDataParameter paramInsertDate = dbProvider.CreateParameter("INSERTDATE", dateTime, ParameterDirection.Input, DbType.DateTime);
-            IDataParameter paramId = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int32);
+            IDataParameter paramId = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int64);
             parameters.Add(paramInsertDate);
             parameters.Add(paramId);
 

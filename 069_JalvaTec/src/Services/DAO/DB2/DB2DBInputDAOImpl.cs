@@ -184,7 +184,7 @@ namespace JalvaTec.Services.DAO.DB2
         {
             var sql = "SELECT ID, DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND FROM " + tableName + " WHERE ID=" + dbProvider.DBParameterPrefix() + "ID FETCH FIRST 1000 ROWS ONLY";
             var parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
-            var dataParameter = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int32);
+            var dataParameter = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int64);
             parameters.Add(dataParameter);
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters, dbProvider);
         }

@@ -180,7 +180,7 @@ namespace JalvaTec.Services.DAO.MySql
         {
             string sqlText = $"SELECT ID, DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND FROM {tableName} WHERE ID={dbProvider.DBParameterPrefix()}ID LIMIT 1000";
             var sqlParam = new DataBaseParameters(DatabaseContext.Instance.Provider);
-            var IdParam = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int32);
+            var IdParam = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int64);
             sqlParam.Add(IdParam);
 
             return DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sqlText, sqlParam, dbProvider);

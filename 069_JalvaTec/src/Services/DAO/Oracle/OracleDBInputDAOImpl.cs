@@ -168,7 +168,7 @@ namespace JalvaTec.Services.DAO.Oracle
         {
             string sql = "SELECT ID, DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND FROM " + tableName + " WHERE ID=" + dbProvider.DBParameterPrefix() + "ID AND ROWNUM < 1001";
 
-            IDataParameter idParameter = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int32);
+            IDataParameter idParameter = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int64);
 
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
             parameters.Add(idParameter);

@@ -116,7 +116,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             string strSQL = "SELECT TOP 1000 ID, DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND FROM " + tableName + " WHERE ID=" + this.dbProvider.DBParameterPrefix() + "ID";
             DataBaseParameters prms = new DataBaseParameters(DatabaseContext.Instance.Provider);
             IDataParameter prm;
-            prm = this.dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int32);
+            prm = this.dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int64);
             prms.Add(prm);
             return DataBaseHelper.ExecuteDataSet(this.dbConnection, this.dbTransaction, CommandType.Text, strSQL, prms, this.dbProvider);
         }

@@ -143,7 +143,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             string sql = @"SELECT FIRST 1000 ID, DOCUMENTDATA, STATUS, JOB, DOCUMENTUSER, KIND FROM " + tableName + " WHERE ID=" + paramPrefix + "ID";
 
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
-            IDataParameter paramId = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int32);
+            IDataParameter paramId = dbProvider.CreateParameter("ID", id, ParameterDirection.Input, DbType.Int64);
 
             parameters.Add(paramId);
 
