@@ -115,10 +115,10 @@ namespace JalvaTec.Services.DAO.Oracle
 			param.Add("ACCESSKEY", String.IsNullOrWhiteSpace(pEmissionDate) ? document.DocumentKey : Convert.ToString(pEmissionDate));
 			param.Add("EMISSIONTYPE", !string.IsNullOrWhiteSpace(typeEmitInvoice) ? Convert.ToInt16(typeEmitInvoice) : 0);
 			param.Add("MODEL", !string.IsNullOrWhiteSpace(model) ? Convert.ToInt16(model) : 0);
-			param.Add("CNPJEMITSTR", String.IsNullOrWhiteSpace(cnpjAlfaParams.CnpjStr) ? numDocAux : Convert.ToString(numDocAux));
-			param.Add("CNPJEMITBASE", cnpjAlfaParams.CnpjBase);
-			param.Add("CNPJEMITORDEM", cnpjAlfaParams.CnpjOrdem);
-			param.Add("CNPJEMITDV", cnpjAlfaParams.CnpjDv);
+			param.Add("CNPJEMITSTR", String.IsNullOrWhiteSpace(cnpjAlfaParams?.CnpjStr) ? numDocAux : Convert.ToString(numDocAux));
+			param.Add("CNPJEMITBASE", cnpjAlfaParams?.CnpjBase);
+			param.Add("CNPJEMITORDEM", cnpjAlfaParams?.CnpjOrdem);
+			param.Add("CNPJEMITDV", cnpjAlfaParams?.CnpjDv);
 			if (!insert)
 				param.Add("LOGDOCID", document.DocumentId);
 			DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, behavior, param, false);
