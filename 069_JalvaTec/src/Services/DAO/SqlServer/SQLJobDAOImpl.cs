@@ -804,7 +804,7 @@ namespace JalvaTec.Services.DAO.SqlServer
             parameters.Add("SVCCONNECTIONID", svcConnectionId > 0 ? (object)svcConnectionId : DBNull.Value);
             // A blank VersionDll is stored as "1.0".
             parameters.Add("VERSIONDLL", string.IsNullOrWhiteSpace(objTorrelioJob.VersionDll) ? "1.0" : objTorrelioJob.VersionDll);
-            parameters.Add("USESYNCWS", objTorrelioJob.UseSyncWS);
+            parameters.Add("USESYNCWS", UseSyncWS);
             parameters.Add("POWERBICONFIG", PowerBIConfig);
 
             // THREADID is set only for a thread with a positive id. Otherwise the job is stored
