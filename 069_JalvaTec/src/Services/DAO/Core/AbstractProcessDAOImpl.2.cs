@@ -224,7 +224,7 @@ namespace JalvaTec.Services.DAO.Core
 
             foreach (DataRow row in result.Tables[0].Rows)
             {
-                connectionIdList.Add(Convert.ToInt64(row["CONNECTIONID"]));
+                if (row["CONNECTIONID"] != DBNull.Value) connectionIdList.Add(Convert.ToInt64(row["CONNECTIONID"]));
             }
 
             return connectionIdList;

@@ -354,7 +354,7 @@ namespace JalvaTec.Services.DAO.SqlServer {
             System.Data.DataSet b = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, System.Data.CommandType.Text, a);
             System.Collections.Generic.List<long> c = new System.Collections.Generic.List<long>();
             foreach (System.Data.DataRow e in b.Tables[0].Rows) {
-                c.Add(System.Convert.ToInt64(e["CONNECTIONID"]));
+                if (e["CONNECTIONID"] != System.DBNull.Value) c.Add(System.Convert.ToInt64(e["CONNECTIONID"]));
             }
             return c;
         }
