@@ -170,10 +170,12 @@ namespace JalvaTec.Services.Manager
         /// </summary>
         private bool DataBaseOK()
         {
+            IDbConnection connection = null;
+            IDbCommand command = null;
             try
             {
                 _log.Debug("Verificando disponibilidade do banco de dados...");
-                var connection = DatabaseContext.Instance.Provider.CreateConnection(null);
+                connection = DatabaseContext.Instance.Provider.CreateConnection(null);
 
                 _log.Debug("Abrindo conexão...");
                 connection.Open();
@@ -194,13 +196,13 @@ namespace JalvaTec.Services.Manager
                 else
                     selectCommand = "SELECT TOP 1000 * FROM TBPROCESS";
 
-                IDbCommand command = connection.CreateCommand();
+                command = connection.CreateCommand();
                 // The command gets the same time limit as the connection.
                 command.CommandTimeout = connection.ConnectionTimeout;
                 command.CommandText = selectCommand;
                 command.ExecuteNonQuery();
                 command.ExecuteScalar();
-                command.ExecuteReader();
+                command.ExecuteReader().Dispose();
 
                 // Closing and reopening checks that a fresh open also works before the second
                 // table is tried.
@@ -219,7 +221,7 @@ namespace JalvaTec.Services.Manager
                 command.CommandText = selectCommand;
                 command.ExecuteNonQuery();
                 command.ExecuteScalar();
-                command.ExecuteReader();
+                command.ExecuteReader().Dispose();
                 _log.Debug("Comandos executados com sucesso!");
 
                 // Set only after both tables have answered.
@@ -236,6 +238,13 @@ namespace JalvaTec.Services.Manager
             {
                 _log.ErrorFormat("Erro verificando disponibilidade do banco de dados. Detalhes: {0}", HelperXml.FormatExceptionMsg(ex));
                 return false;
+            }
+            finally
+            {
+                if (command != null)
+                    command.Dispose();
+                if (connection != null)
+                    connection.Dispose();
             }
 
         }
