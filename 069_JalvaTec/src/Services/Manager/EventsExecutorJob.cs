@@ -614,7 +614,7 @@ namespace JalvaTec.Services.Manager
                 result = GetJobByCabVersion("0", torrelioJobs, false);
             }
 
-            return result;
+            return result ?? torrelioJobs[0];
         }
 
 
@@ -684,7 +684,7 @@ namespace JalvaTec.Services.Manager
                 }
             }
 
-            if (!((TorrelioNfeJobVO)result).Active && allowInactiveJob)
+            if (result != null && !((TorrelioNfeJobVO)result).Active && allowInactiveJob)
             {
                 ((TorrelioNfeJobVO)result).Active = true;
                 _jobService.UpdateTORRELIOJob(result, false);
