@@ -73,7 +73,19 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.OutputConnection {
                             var pool = (IServicesPool)SpringContextManager.Instance.GetObject("ServicesPool");
                             // Reloads the connection so a status change made after it was
                             // registered is honoured before querying it.
-                            var svcUpdatedConnection = databaseAccessFacade.InvokeSingleMethod(() => (CteConnectionVO)pool.OutputConnectionService.GetById(connection.SVCConnection.Id));
+                            CteConnectionVO svcUpdatedConnection;
+                            try {
+                                svcUpdatedConnection = databaseAccessFacade.InvokeSingleMethod(() => (CteConnectionVO)pool.OutputConnectionService.GetById(connection.SVCConnection.Id));
+                            } catch (Exception ex) {
+                                _log.Error(ex);
+                                svcUpdatedConnection = null;
+                            }
+                            // A missing record or a failed lookup counts as offline.
+                            if (svcUpdatedConnection == null) {
+                                connection.IsOnline = false;
+                                connection.LastSEFAZVerification = DateTime.Now;
+                                continue;
+                            }
                             connection.SVCConnection = svcUpdatedConnection;
                             _log.DebugFormat("Validando status da conexão de saída '{0}' com o estado '{1}'", connection.SVCConnection.Name, connection.UF);
                             if (connection.SVCConnection.CurrentStatus == ConnectionStatusEnum.Online) {

@@ -81,7 +81,23 @@ namespace JalvaTec.Services.Manager
                         {
                             // The connection record is reloaded on every check, so a connection
                             // made inactive since the last pass is seen.
-                            var currentConnectionRecord = _outputConnectionService.FindNfeByCode(svcConnection.SVCConnection.id);
+                            NfeConnectionVO currentConnectionRecord;
+                            try
+                            {
+                                currentConnectionRecord = _outputConnectionService.FindNfeByCode(svcConnection.SVCConnection.id);
+                            }
+                            catch (Exception ex)
+                            {
+                                _log.Error(ex);
+                                currentConnectionRecord = null;
+                            }
+                            // A missing record or a failed lookup counts as offline.
+                            if (currentConnectionRecord == null)
+                            {
+                                svcConnection.IsOnline = false;
+                                svcConnection.LastSEFAZVerification = DateTime.Now;
+                                continue;
+                            }
                             _log.DebugFormat("Validando status da conexão de saída '{0}' com o estado '{1}'", svcConnection.SVCConnection.name, currentConnectionRecord.uf);
 
                             svcConnection.SVCConnection = currentConnectionRecord;
