@@ -1460,7 +1460,7 @@ namespace JalvaTec.Services.Manager
                 // An exact match ends the search at once, even when a later job has a higher
                 // version. Ties on the highest version keep the first job in list order, because
                 // the comparison below is strict.
-                if (nfeConnection.CabReceipt.RemoveDocumentKeyPrefix() == cabVersion)
+                if (nfeConnection.CabReceipt.RemoveDocumentKeyPrefix().OnlyNumerics() == cabVersion)
                 {
                     jobReturn = torrelioJob;
                     break;
@@ -1475,6 +1475,10 @@ namespace JalvaTec.Services.Manager
                     jobReturn = torrelioJob;
                 }
             }
+
+            // When no job qualifies, the first job of the directory is used, as for other files.
+            if (jobReturn == null)
+                return torrelioJobs[0];
 
             //Se for inativo, ativa o TorrelioJob
             if (!((TorrelioNfeJobVO)jobReturn).Active & allowInactiveJob)

@@ -350,7 +350,7 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                 {
                     continue;
                 }
-                if (nfeConnection.CabReceipt.RemoveDocumentKeyPrefix() == cabVersion)
+                if (nfeConnection.CabReceipt.RemoveDocumentKeyPrefix().OnlyNumerics() == cabVersion)
                 {
                     returnTorrelioJob = torrelioJob;
                     break;
@@ -367,6 +367,9 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                     }
                 }
             }
+            // When no job qualifies, the first job of the key is used, as for other records.
+            if (returnTorrelioJob == null)
+                return torrelioJobs[0];
             // When inactive jobs are allowed, the chosen job is reactivated and the change is
             // persisted.
             if (!((TorrelioNfeJobVO)returnTorrelioJob).Active & allowInactiveJob)
