@@ -262,7 +262,7 @@ namespace JalvaTec.Services.Parser.SPL
                 {
                     // Splits the whole text into fixed-size chunks, and each chunk becomes its own
                     // XMLDataFile.
-                    if (TorrelioJob.InputConnection.numberOfLines > 0)
+                    if (TorrelioJob.InputConnection.numberOfLines > 0 && formulary != null)
                     {
                         List<string> lstDocument = new List<string>();
                         lstDocument = documentSeparator(_TextDocument, TorrelioJob.InputConnection.numberOfLines);
