@@ -95,13 +95,13 @@ namespace JalvaTec.Services.Parser.TXT
 				{
 					if (txtengine.Parans.InsertAutomaticFields)
 					{
-						if (((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent != null && ((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent.OutputConnection != null)
+						if (TorrelioJob is TorrelioNfeJobVO && ((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent != null && ((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent.OutputConnection != null)
 							txtengine.Parans.AutomaticVersion = ((NfeConnectionVO)((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent.OutputConnection).CabNullify;
 					}
 
 					ProcessorType = ProcessorEnum.NFeNullify;
 
-					if (((TORRELIOEletronicJobVO)TorrelioJob).ValidateDocumentsBeforeSend)
+					if (TorrelioJob is TORRELIOEletronicJobVO && ((TORRELIOEletronicJobVO)TorrelioJob).ValidateDocumentsBeforeSend)
 						txtengine.VerifyText(TransformEngineEnum.XMLINU);
 
 					// The error list is checked twice. VerifyText can fill it before the
@@ -161,7 +161,7 @@ namespace JalvaTec.Services.Parser.TXT
 				{
 					if (txtengine.Parans.InsertAutomaticFields)
 					{
-						if (((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent != null && ((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent.OutputConnection != null)
+						if (TorrelioJob is TorrelioNfeJobVO && ((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent != null && ((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent.OutputConnection != null)
 							txtengine.Parans.AutomaticVersion = ((NfeConnectionVO)((TorrelioNfeJobVO)TorrelioJob).TORRELIOLinkComponent.OutputConnection).CabConsultation;
 					}
 
@@ -802,6 +802,7 @@ namespace JalvaTec.Services.Parser.TXT
 			if (TorrelioJob is TorrelioCteJobVO || TorrelioJob is TorrelioEntryCTeJobVO || TorrelioJob is TorrelioEntryCTeOSJobVO)
 			{
 				var isDfe = this.DocumentPath.Contains("-ped-dfe.txt");
+				txtEngine = new TransformToXmlEngineCTe300();
 				if (TorrelioJob is TorrelioCteJobVO)
 				{
 					var isConnectionCte400 = ((CteConnectionVO)TorrelioJob.TORRELIOLinkComponent.OutputConnection).ConnectionCte400;
@@ -895,7 +896,7 @@ namespace JalvaTec.Services.Parser.TXT
 					// "0000;4.00;..." gives "4.00".
 					version = linhas.FirstOrDefault(x => x.StartsWith("0000;")).Split(';')[1];
 
-					if (version == "4.00")
+					if (version == "4.00" && !(txtEngine is TransformToXmlEngineNFe400))
 						txtEngine = new TransformToXmlEngineNFe400();
 				}
 
