@@ -67,6 +67,8 @@ namespace JalvaTec.Services.Remoting
 			_log.DebugFormat("# INICIANDO PROCESSAMENTO DE {0} DOCUMENTOS DO ARQUIVO {1} #", documentList.Count, fileName);
 			// _batchToProcess is instance state. It is cleared at the start of each call and read
 			// again by the single-document CreatePrintProcess to find the job.
+			lock (_batchToProcess)
+			{
 			_batchToProcess.Clear();
 			if (controlledPrinting)
 			{
@@ -119,6 +121,7 @@ namespace JalvaTec.Services.Remoting
 			}
 			_batchToProcess.Keys.ToList().ForEach(x => _log.DebugFormat(String.Format("Criando lote de processamento com {0} para o job {1}", _batchToProcess[x].Count, x)));
 			CreatePrintBatchProcess(_batchToProcess, userLogon, userDomain, useFormsLotManager, controlledPrinting);
+			}
 			_log.DebugFormat("# FINAL DO PROCESSAMENTO DOS {0} DOCUMENTOS DO ARQUIVO {1} #", documentList.Count, fileName);
 		}
 
@@ -283,7 +286,7 @@ namespace JalvaTec.Services.Remoting
 				Oblato.Parser.XmlManipulation xMan = new Oblato.Parser.XmlManipulation();
 				// Job lookup order: the first document of a current batch with this job id, then
 				// _jobsProcessedDic, then the service.
-				TorrelioJobVO torrelioJob = _batchToProcess.Any(x => x.Key == jobID) ? _batchToProcess.FirstOrDefault(x => x.Key == jobID).Value[0].Job : (_jobsProcessedDic.ContainsKey(jobID) ? _jobsProcessedDic[jobID] : _torrelioJobService.FindTorrelioJobByCode(jobID));
+				TorrelioJobVO torrelioJob = _batchToProcess.Any(x => x.Key == jobID && x.Value[0].Job != null) ? _batchToProcess.FirstOrDefault(x => x.Key == jobID).Value[0].Job : (_jobsProcessedDic.ContainsKey(jobID) ? _jobsProcessedDic[jobID] : _torrelioJobService.FindTorrelioJobByCode(jobID));
 				// -1 asks for the job's own thread. After this, threadID is only used for logging.
 				if (threadID == -1)
 				{
