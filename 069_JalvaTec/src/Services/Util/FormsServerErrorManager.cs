@@ -83,6 +83,12 @@ namespace JalvaTec.Services.Util
                     {
                         Thread.Sleep(100);
                     }
+                    // This instance's worker has stopped, so the entry goes to the current instance.
+                    if (!_keepAlive)
+                    {
+                        Instance.Add(formsProcessor);
+                        return;
+                    }
                     FormsProcessorVO vo = null;
                     // A lot processor takes its connection and alternative connection from its
                     // first child.
@@ -124,6 +130,7 @@ namespace JalvaTec.Services.Util
 
         private void GetFormsList()
         {
+            lock (lockObject)
             try
             {
                 // Moves pending entries into the Temp lists and empties the live ones, so Add
@@ -160,9 +167,6 @@ namespace JalvaTec.Services.Util
                     GetFormsList();
 
                     VerifyFormsConnections();
-                    // Runs after VerifyFormsConnections has removed the requeued processors, so
-                    // only those still waiting are added back.
-                    AddRemainProcess();
 
 
                 }
@@ -174,17 +178,26 @@ namespace JalvaTec.Services.Util
                 {
                     _log.ErrorFormat("Erro verificando comunicação com servidores Forms. Detalhes: {0}", HelperXml.FormatExceptionMsg(e));
                 }
+                finally
+                {
+                    // Runs after VerifyFormsConnections has removed the requeued processors, so
+                    // only those still waiting are added back.
+                    AddRemainProcess();
+                }
             }
         }
 
         private void AddRemainProcess()
         {
             // With nothing pending, the worker loop ends and the singleton is dropped.
-            if (_formsProcess.Count == 0 && _formsProcessTemp.Count == 0)
+            lock (lockObject)
             {
-                _instance = null;
-                _keepAlive = false;
-                return;
+                if (_formsProcess.Count == 0 && _formsProcessTemp.Count == 0)
+                {
+                    _instance = null;
+                    _keepAlive = false;
+                    return;
+                }
             }
 
             // Going back through Add also rebuilds the address list for the next cycle.
