@@ -44,7 +44,7 @@ namespace JalvaTec.Services.Util {
         /// cStat is passed as both the status code and the message code.
         /// </summary>
         public static void InsertLogMessageAndStatus(IProcessor processor, LogDocumentStatusEnum status, MessageFactoryType kind, StatusMessages messageStatus, int cStat, string msgDescription = null) {
-            InsertLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, status, kind, messageStatus, cStat, cStat);
+            InsertLogMessageAndStatus(processor.ProcessorData.ProcessID, processor.ProcessorData.LogDocID, status, kind, messageStatus, cStat, cStat, msgDescription);
         }
 
         public static void InsertLogMessageAndStatus(long processID, long logDocID, LogDocumentStatusEnum status, MessageFactoryType kind, StatusMessages messageStatus, int cStat)
