@@ -67,6 +67,13 @@ namespace JalvaTec.Services.Util
                     Thread.Sleep(_limitRows);
                 }
 
+                // This instance's worker has stopped, so the job goes to the current instance.
+                if (!_keepAlive)
+                {
+                    Instance.AddPrintJob(printJob);
+                    return;
+                }
+
                 if (!_jobs.ContainsKey(printJob))
                 {
                     _jobs[printJob] = printJob;
@@ -118,6 +125,7 @@ namespace JalvaTec.Services.Util
                     catch (Exception ex)
                     {
                         _log.FatalFormat("Erro no controle de impressão. Detalhes: {0}", HelperXml.FormatExceptionMsg(ex));
+                        _printJobs.ForEach(AddPrintJob);
                     }
                 }
             }
@@ -127,6 +135,8 @@ namespace JalvaTec.Services.Util
         {
              // When nothing is pending, the singleton is cleared and the loop ends, so the next
              // Instance access builds a new PrintControl with a new worker thread.
+            lock (_lockObj)
+            {
              if(_printJobs.Count == 0 && _jobs.Count == 0)
              {
                  _instance = null;
@@ -138,6 +148,7 @@ namespace JalvaTec.Services.Util
                 // this pass is not added twice.
                 _printJobs.ForEach(AddPrintJob);
              }
+            }
 
             
         }
@@ -181,10 +192,13 @@ namespace JalvaTec.Services.Util
         {
             // AddPrintJob waits while this flag is set, so no job is added to _jobs between the
             // copy and the Clear.
-            _inCopy = true;          
-            _printJobs = new List<PrintJobVO>(_jobs.Values);
-            _jobs.Clear();
-            _inCopy = false;
+            lock (_lockObj)
+            {
+                _inCopy = true;          
+                _printJobs = new List<PrintJobVO>(_jobs.Values);
+                _jobs.Clear();
+                _inCopy = false;
+            }
         }
 
         private void CheckJobTime()

@@ -139,6 +139,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
                     catch (Exception ex)
                     {
                         _log.FatalFormat("Erro no controle de impressão. Detalhes: {0}", ExceptionHelper.FormatExceptionMsg(ex));
+                        _printProcesses.ForEach(AddPrintJob);
                     }
                     finally
                     {
@@ -163,11 +164,14 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Print
         {
             // Stops the worker only when nothing is pending and no new job arrived during this
             // cycle. Otherwise the remaining jobs go back into the dictionary through AddPrintJob.
-            if (_printProcesses.Count == 0 && _processDictionary.Count == 0)
+            lock (_lockObj)
             {
-                _log.Info("Removendo PrintControlManager do gerenciador de threads.");
-                ConnectorServiceThreadManager.Instance.RemoveThread("GCI");
-                return;
+                if (_printProcesses.Count == 0 && _processDictionary.Count == 0)
+                {
+                    _log.Info("Removendo PrintControlManager do gerenciador de threads.");
+                    ConnectorServiceThreadManager.Instance.RemoveThread("GCI");
+                    return;
+                }
             }
 
             // Requeues jobs that were neither printed nor timed out. GetJobList will take them
