@@ -47,13 +47,16 @@ namespace JalvaTec.Services.Util
 
             // When UseProxy is false, an existing Proxy is not cleared.
             if (UseProxy)
+            {
+                Proxy = null;
                 Proxy = GetProxy();
+            }
         }
 
         private static IWebProxy GetProxy()
         {
-            // The proxy is built only once. A later reload with a different address or credentials
-            // returns the already built instance.
+            // The proxy is built when none exists. A reload clears it first, so the current
+            // address and credentials are applied.
             if (Proxy == null)
             {
                 //Carrega as informações de endereço e porta
