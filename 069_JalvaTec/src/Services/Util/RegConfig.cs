@@ -530,11 +530,11 @@ namespace JalvaTec.Services.Util
 
                 rk = Registry.LocalMachine.OpenSubKey(EntryDocumentsVirtualKey, false);
                 _installLocationEntry = rk == null ? "" : rk.GetValue(RegEntryFolder, "").ToString();
-                _EntryDocumentsFolder = _installLocation + @"\Connector\Entry Documents Service";
+                _EntryDocumentsFolder = (string.IsNullOrEmpty(_installLocationEntry) ? _installLocation : _installLocationEntry) + @"\Connector\Entry Documents Service";
 
                 rk = Registry.LocalMachine.OpenSubKey(DFeVirtualKey, false);
                 _installLocationDFe = rk == null ? "" : rk.GetValue(RegEntryFolder, "").ToString();
-                _DFeFolder = _installLocation + @"\Connector\DFe Service";
+                _DFeFolder = (string.IsNullOrEmpty(_installLocationDFe) ? _installLocation : _installLocationDFe) + @"\Connector\DFe Service";
                 
                 rk = Registry.LocalMachine.OpenSubKey(XmlImportVirtualKey, false);
                 _XmlImportPath = rk == null ? "" : rk.GetValue(RegXmlImportPath, "").ToString();
