@@ -410,7 +410,7 @@ namespace JalvaTec.Services.Util
             wStatusServico.mdfeCabecMsgValue = mdfeCabec;
 
             string xmlConsulta = GetXmlStatusMDFe(connection);
-            XmlNode xmlStatus = HelperXml.GetXmlNode(xmlConsulta, "consStatServCte");
+            XmlNode xmlStatus = HelperXml.GetXmlNode(xmlConsulta, "consStatServMDFe");
 
             XmlNode retorno = wStatusServico.mdfeStatusServicoMDF(xmlStatus);
 
