@@ -87,7 +87,8 @@ namespace JalvaTec.eForms.Services.Business.ADe
                     StartConsultThread();
 
                 // The same guard applies to ReturnPendencyADe. It stays through the consult and
-                // return stages and is removed when ProcessReturn commits the audit result.
+                // return stages and is removed when ProcessReturn commits the audit result or the
+                // consult is rejected.
                 if (!_logDocumentService.FindAllLogDocumentStatusEnum(processor.ProcessorData.LogDocID).Contains(LogDocumentStatusEnum.ReturnPendencyADe))
                 {
                     _logDocumentService.InsertLogMessageStatus(new LogDocumentStatusVO()
@@ -449,6 +450,9 @@ namespace JalvaTec.eForms.Services.Business.ADe
                                     LogDocumentPendingStatusEnum.Finalized));
                                 sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus,
                                     processor.ProcessorData.ProcessID, NewProcessStatus.Error));
+                                sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.RemoveLogMessageStatus,
+                                    processor.ProcessorData.LogDocID,
+                                    LogDocumentStatusEnum.ReturnPendencyADe));
                             }
 
                             // Registro do processo em execução
