@@ -48,9 +48,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                         {
                             _log.DebugFormat("A thread de consulta AD-e do job {0} está ociosa há mais de 10 minutos e será finalizada...", _caller.CteJob.JobName);
                             ConnectorServiceThreadManager.Instance.RemoveThread();
-                            // Inside a while loop, continue re-tests the loop condition, which
-                            // ends the loop once the thread has been removed.
-                            continue;
+                            // break leaves the loop at once; re-testing the loop condition could
+                            // find a new thread of this name already started by an add.
+                            break;
                         }
                     }
 

@@ -48,7 +48,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                         {
                             _log.DebugFormat("A thread de retorno AD-e do job {0} está ociosa há mais de 10 minutos e será finalizada...", _caller.CteJob.JobName);
                             ConnectorServiceThreadManager.Instance.RemoveThread();
-                            continue;
+                            break;
                         }
                     }
 

@@ -39,9 +39,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.ADe.ProcessADeQueues
                         {
                             _log.DebugFormat("A thread de envio AD-e do job {0} está ociosa há mais de 10 minutos e será finalizada...", _caller.CteJob.JobName);
                             ConnectorServiceThreadManager.Instance.RemoveThread();
-                            // continue goes back to the loop test, which is expected to fail now
-                            // that this thread was removed, ending Start.
-                            continue;
+                            // break ends Start at once; re-testing the loop could find a new
+                            // thread of this name already started by an add.
+                            break;
                         }
                     }
 

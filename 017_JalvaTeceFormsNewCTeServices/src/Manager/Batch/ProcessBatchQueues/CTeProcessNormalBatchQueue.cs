@@ -93,13 +93,13 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                             TimeSpan ociosidade = DateTime.Now.Subtract(_caller.LastBatchSentNormal);
 
                             // Ten minutes with no batch sent and nothing pending ends this thread.
-                            // The continue then re-tests the loop condition, which should fail
-                            // once the thread is removed.
+                            // break leaves the loop at once, since a document queued meanwhile
+                            // may already have started a new thread of this name.
                             if (ociosidade.TotalMinutes >= 10)
                             {
                                 _caller.Log.Debug("A thread de envio de documentos com tipo de emissão Normal está ociosa a mais de 10 minutos e será finalizada...");
                                 ConnectorServiceThreadManager.Instance.RemoveThread();
-                                continue;
+                                break;
                             }
                         }
                     }

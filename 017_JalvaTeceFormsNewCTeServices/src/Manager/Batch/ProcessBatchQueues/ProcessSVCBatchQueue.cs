@@ -72,9 +72,9 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                                 {
                                     manager.Log.Debug("A thread de envio de documentos com tipo de emissão SVC está ociosa a mais de 10 minutos e será finalizada...");
                                     ConnectorServiceThreadManager.Instance.RemoveThread();
-                                    // continue goes back to the loop condition, which now fails
-                                    // once RemoveThread has taken this thread off the list.
-                                    continue;
+                                    // break leaves the loop at once; the loop condition could
+                                    // already see a new thread of this name started by an add.
+                                    break;
                                 }
                             }
                         }

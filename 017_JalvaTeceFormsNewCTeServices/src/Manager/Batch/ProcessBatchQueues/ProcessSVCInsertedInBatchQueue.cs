@@ -57,7 +57,7 @@ namespace JalvaTec.eForms.New.CTeServices.Manager.Batch.ProcessBatchQueues
                             {
                                 manager.Log.Debug("A thread de envio de documentos com tipo de emissão SVC que já foram inseridos em um lote está ociosa a mais de 10 minutos e será finalizada...");
                                 ConnectorServiceThreadManager.Instance.RemoveThread();
-                                continue;
+                                break;
                             }
                         }
                     }

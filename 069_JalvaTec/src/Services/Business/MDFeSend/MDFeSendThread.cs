@@ -229,10 +229,10 @@ namespace JalvaTec.Services.Business.MDFeSend
                             {
                                 _log.Debug($"A thread de envio de documentos com tipo de emissão Normal está ociosa a mais de 10 minutos e será finalizada...");
                                 _thNormalIsAlive = false;
-                                // With the flag cleared, continue leaves the lock and the loop
+                                // With the flag cleared, break leaves the lock and the loop
                                 // ends. AddProcessorsList starts a new thread when more documents
                                 // arrive.
-                                continue;
+                                break;
                             }
                         }
                     }
@@ -784,7 +784,7 @@ namespace JalvaTec.Services.Business.MDFeSend
                             {
                                 _log.Debug($"A thread de envio de documentos com tipo de emissão normal que já foram inseridos em um lote está ociosa a mais de 10 minutos e será finalizada...");
                                 _thNormalInsertedInALotIsAlive = false;
-                                continue;
+                                break;
                             }
                         }
                     }
@@ -1004,7 +1004,7 @@ namespace JalvaTec.Services.Business.MDFeSend
                             {
                                 _log.Debug($"A thread de envio de documentos com tipo de emissão de contingência está ociosa a mais de 10 minutos e será finalizada...");
                                 _thContingencyIsAlive = false;
-                                continue;
+                                break;
                             }
                         }
                     }

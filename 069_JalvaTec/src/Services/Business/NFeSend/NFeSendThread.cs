@@ -318,7 +318,7 @@ namespace JalvaTec.Services.Business.NFeSend
                                 _log.Debug($"A thread de envio de documentos com tipo de emissão Normal está ociosa a mais de 10 minutos e será finalizada...");
 
                                  _thNormalIsAlive = false;
-                                 continue;
+                                 break;
                             }
                         }
                     }
@@ -776,7 +776,7 @@ namespace JalvaTec.Services.Business.NFeSend
                                 _log.Debug($"A thread de envio de documentos com tipo de emissão normal que já foram inseridos em um lote está ociosa a mais de 10 minutos e será finalizada...");
 
                                 _thNormalInsertedInALotIsAlive = false;
-                                continue;
+                                break;
                             }
                         }
                     }
@@ -897,7 +897,7 @@ namespace JalvaTec.Services.Business.NFeSend
                                 _log.Debug($"A thread de envio de documentos com tipo de emissão FS, FS-DA e EPEC está ociosa a mais de 10 minutos e será finalizada...");
 
                                 _thContingencyIsAlive = false;
-                                continue;
+                                break;
                             }
                         }
                     }
@@ -1270,7 +1270,7 @@ namespace JalvaTec.Services.Business.NFeSend
 
                                 _thSVCIsAlive = false;
                                     
-                                continue;
+                                break;
                             }
                         }
                     }
@@ -1442,7 +1442,7 @@ namespace JalvaTec.Services.Business.NFeSend
                                 _log.Debug($"A thread de envio de documentos com tipo de emissão SVC que já foram inseridos em um lote está ociosa a mais de 10 minutos e será finalizada...");
 
                                 _thSVCInsertedInALotIsAlive = false;
-                                continue;
+                                break;
                             }
                         }
                     }

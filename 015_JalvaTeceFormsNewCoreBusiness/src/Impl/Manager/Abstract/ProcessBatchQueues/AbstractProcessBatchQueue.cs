@@ -52,15 +52,15 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 					lock (_caller.LockContingency)
 					{
 						// The thread removes itself once nothing is pending and no contingency
-						// batch has gone out for 10 minutes; continue then re-checks the loop
-						// condition, which is now false.
+						// batch has gone out for 10 minutes, and break leaves the loop at once: a
+						// batch added meanwhile may already have started a new thread of this name.
 						if (!_caller.HasPendingProcess(SendProcessKindEnum.Contingency))
 						{
 							if (DateTime.Now.Subtract(_caller.LastBatchSentContingency).TotalMinutes >= 10)
 							{
 								_caller.Log.Debug("A thread de envio de documentos com tipo de emissão FS, FS-DA e EPEC está ociosa a mais de 10 minutos e será finalizada...");
 								ConnectorServiceThreadManager.Instance.RemoveThread();
-								continue;
+								break;
 							}
 						}
 					}
@@ -221,7 +221,7 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Manager.Abstract.ProcessBatchQu
 							{
 								_caller.Log.Debug("A thread de envio de documentos com tipo de emissão normal que já foram inseridos em um lote está ociosa a mais de 10 minutos e será finalizada...");
 								ConnectorServiceThreadManager.Instance.RemoveThread();
-								continue;
+								break;
 							}
 						}
 					}

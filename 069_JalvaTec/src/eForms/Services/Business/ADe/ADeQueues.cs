@@ -160,9 +160,9 @@ namespace JalvaTec.eForms.Services.Business.ADe
                         {
                             _log.DebugFormat("A thread de envio AD-e do job {0} está ociosa há mais de 10 minutos e será finalizada...", _entryJob.jobName);
                             _thSendIsAlive = false;
-                            // The flag is now false, so continue re-evaluates the loop condition
-                            // and the thread ends.
-                            continue;
+                            // break ends the thread. A later Add sees the flag false and starts a
+                            // new one.
+                            break;
                         }
                     }
                     // While the database is offline nothing is dequeued, so items wait in place.
@@ -341,7 +341,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
                         {
                             _log.DebugFormat("A thread de consulta AD-e do job {0} está ociosa há mais de 10 minutos e será finalizada...", _entryJob.jobName);
                             _thConsultIsAlive = false;
-                            continue;
+                            break;
                         }
                     }
                     if (!DataBaseFailManager.DataBaseIsOnline)
@@ -490,7 +490,7 @@ namespace JalvaTec.eForms.Services.Business.ADe
                         {
                             _log.DebugFormat("A thread de retorno AD-e do job {0} está ociosa há mais de 10 minutos e será finalizada...", _entryJob.jobName);
                             _thReturnIsAlive = false;
-                            continue;
+                            break;
                         }
                     }
                     if (!DataBaseFailManager.DataBaseIsOnline)
