@@ -104,7 +104,12 @@ namespace JalvaTec.eForms.Services.Business.ADe
                 // There is a fixed 30-second wait between rounds, whether or not the calls failed.
                 Thread.Sleep(30000);
             }
-            _threadIsAlive = false;
+            lock (_lockObject)
+            {
+                _threadIsAlive = false;
+                if (JalvaTec.Services.Manager.Manager.InstanceIsAlive && (!_homologAmbientIsOnline || !_productionAmbientIsOnline))
+                    StartThread();
+            }
         }
 
         /// <summary>
@@ -135,8 +140,11 @@ namespace JalvaTec.eForms.Services.Business.ADe
 
             // Starts a poller only when none is running, so repeated offline reports share one
             // thread.
-            if (!_threadIsAlive)
-                StartThread();
+            lock (_lockObject)
+            {
+                if (!_threadIsAlive)
+                    StartThread();
+            }
         }
 
         public bool IsADeOnline(string ambientType)
