@@ -2250,7 +2250,7 @@ namespace JalvaTec.Services.Business.Cold
 			else
 			{
 				// Obtém a diferença de tempo
-				timeNow = timeNow.Subtract(GeneralSettings.Instance.ColdConfig.TimeStart);
+				timeNow = this.TimeSinceStart();
 				// Se a diferença for maior ou igual ao tempo de execução, deve interromper a thread
 				if (timeNow.TotalMinutes >= GeneralSettings.Instance.ColdConfig.ExecutionTime)
 				{
@@ -2269,9 +2269,8 @@ namespace JalvaTec.Services.Business.Cold
 			if (GeneralSettings.Instance.ColdConfig.AlwaysExecute)
 				return false;
 
-			// The difference is taken within a single day. Before TimeStart it is negative, which
-			// counts as not finished.
-			TimeSpan timeNow = DateTime.Now.TimeOfDay.Subtract(GeneralSettings.Instance.ColdConfig.TimeStart);
+			// Before TimeStart the difference is negative, which counts as not finished.
+			TimeSpan timeNow = this.TimeSinceStart();
 			if (timeNow.TotalMinutes >= GeneralSettings.Instance.ColdConfig.ExecutionTime)
 			{
 				this._dailyExecutionStarted = false;
@@ -2279,6 +2278,16 @@ namespace JalvaTec.Services.Business.Cold
 			}
 			else
 				return false;
+		}
+
+		// The time since TimeStart. After midnight, a window that runs past midnight counts from the
+		// previous day's TimeStart.
+		private TimeSpan TimeSinceStart()
+		{
+			TimeSpan elapsed = DateTime.Now.TimeOfDay.Subtract(GeneralSettings.Instance.ColdConfig.TimeStart);
+			if (elapsed < TimeSpan.Zero && GeneralSettings.Instance.ColdConfig.TimeStart.TotalMinutes + GeneralSettings.Instance.ColdConfig.ExecutionTime > TimeSpan.FromDays(1).TotalMinutes)
+				elapsed = elapsed.Add(TimeSpan.FromDays(1));
+			return elapsed;
 		}
 
 		public void Stop()

@@ -72,6 +72,8 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             var currentTime = DateTime.Now.TimeOfDay;
             var startTime = B2BConfig.B2bServiceTimeStart;
             var totalMinFromCurrentTimeToStartTime = currentTime.Subtract(startTime);
+            if (totalMinFromCurrentTimeToStartTime < TimeSpan.Zero && startTime.TotalMinutes + B2BConfig.B2bServiceExecutionTime > TimeSpan.FromDays(1).TotalMinutes)
+                totalMinFromCurrentTimeToStartTime = totalMinFromCurrentTimeToStartTime.Add(TimeSpan.FromDays(1));
 
 
             // With more than 100 queued items the cycle is skipped without touching schedule or
@@ -88,7 +90,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             {
                 // Once the current time is ExecutionTime minutes or more past the start time,
                 // every call logs, clears the started flag and restarts the pool. Before the start
-                // time the difference is negative and this never triggers.
+                // time this never triggers, unless the window runs past midnight.
                 if (totalMinFromCurrentTimeToStartTime.TotalMinutes >= B2BConfig.B2bServiceExecutionTime)
                 {
                     _log.Debug("O tempo de execução do serviço foi encerrado. O processamento será retomado conforme o agendamento.");
