@@ -76,6 +76,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             // checking again.
             while (true) //EndlessLoop
             {
+                try {
                 //Busca a configuração geral de certificados e o serviço de e-mail
                 IConfigService configService = ConnectorServiceFactory.Instance.GetService(ServiceConst.Config) as IConfigService;
                 ITorrelioJobService torrelioJobService = ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob) as ITorrelioJobService;
@@ -210,6 +211,11 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                 // later than the last by the pass duration.
                 generalConfig.LastDateVerifyCertificates = DateTime.Now;
                 configService.UpdateConfig(ParametersType.ParametersCertificates, generalConfig);
+                } catch (Exception e) {
+                    _log.ErrorFormat("Erro na thread de monitoramento de expiração de certificados. Detalhes: {0}", e.FormatExceptionMsg());
+                    // Waits before retrying, as the send loop does.
+                    Thread.Sleep(60000);
+                }
             }
         }
 
