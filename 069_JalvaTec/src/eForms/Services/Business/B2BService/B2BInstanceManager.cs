@@ -166,6 +166,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
             }
             catch (Exception ex)
             {
+                JobListUpdateInProgress = false;
                 _log.Error("Erro ao atualizar a lista de Jobs. Detalhes: " + ex.Message);
             }
         }
@@ -205,10 +206,10 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         catch
                         { }
 
-                        // Abort only requests the stop. Waiting for the Aborted state keeps the
+                        // Abort only requests the stop. Waiting for the Aborted or Stopped state keeps the
                         // old worker of this server from running alongside the replacement that
                         // StartB2BProcessor starts under the same name.
-                        while (th.ThreadState != ThreadState.Aborted)
+                        while ((th.ThreadState & (ThreadState.Aborted | ThreadState.Stopped)) == 0)
                             Thread.Sleep(500);
 
                         newThreadList.Remove(th);
@@ -253,7 +254,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         catch
                         { }
 
-                        while (th.ThreadState != ThreadState.Aborted)
+                        while ((th.ThreadState & (ThreadState.Aborted | ThreadState.Stopped)) == 0)
                             Thread.Sleep(500);
 
                         newThreadList.Remove(th);
@@ -532,16 +533,25 @@ namespace JalvaTec.eForms.Services.Business.B2BService
         public static void RefreshPrintBlockJobs(object state)
         {
             // A due time of -1 disables the timer while the query runs, so a slow query cannot
-            // overlap the next tick. The timer is re-armed with the normal period once the list
-            // has been swapped.
-            _refreshTimer.Change(-1, 0);
+            // overlap the next tick. The timer is re-armed with the normal period once the query
+            // has ended.
+            _refreshTimer?.Change(-1, 0);
 
-            lock (_lockJobs)
+            try
             {
-                AlertJobList = _jobService.FindAllNFeCTeJobsForPrintBlockAlerts();
+                lock (_lockJobs)
+                {
+                    AlertJobList = _jobService.FindAllNFeCTeJobsForPrintBlockAlerts();
+                }
             }
-
-            _refreshTimer.Change(_jobRefreshIntervalTimer, _jobRefreshIntervalTimer);
+            catch (Exception ex)
+            {
+                _log.Error("Erro ao atualizar a lista de Jobs de alertas. Detalhes: " + ex.Message);
+            }
+            finally
+            {
+                _refreshTimer?.Change(_jobRefreshIntervalTimer, _jobRefreshIntervalTimer);
+            }
         }
     }
 }
