@@ -951,7 +951,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                     {
                         // The whole entry is lowercased, addresses included. Semicolons become
                         // commas because the validated list is later split on commas.
-                        string emailsRecebidos = dadoEmail.ToLower().Replace("e-mail", "").Replace("email=", "");
+                        string emailsRecebidos = dadoEmail.ToLower().Replace("e-mail=", "").Replace("email=", "");
                         emailsRecebidos = emailsRecebidos.Replace(";", ",");
 
                         b2bData.ValidEmail = B2BHelper.CheckFieldMailAddress(emailsRecebidos);
