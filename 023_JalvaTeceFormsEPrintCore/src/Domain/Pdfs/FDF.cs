@@ -153,7 +153,7 @@ namespace JalvaTec.eForms.EPrint.Core.Domain.Pdfs
                         case "QRCODE":
                             // A QR value becomes an image in QrCode and an empty field text; a
                             // repeated attribute replaces the earlier image.
-                            QrCode[attribute] = Utils.QrCode.QRGen(value);
+                            QrCode[attribute] = Utils.QrCode.QRGen(dr["value"].ToString().Replace("&amp;", "&").Replace("TORRELIOBreakLineHere", "\n"));
                             value = string.Empty;
                             break;
                         case "LOGOTIPO":

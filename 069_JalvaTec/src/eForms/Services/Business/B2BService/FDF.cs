@@ -110,7 +110,7 @@ namespace JalvaTec.eForms.Services.Business.B2BService
                         value = VO.Util.BarcodeWrapper.Code39(value);
                         break;
                     case "QRCODE":
-                        page.QrCode[attribute] = VO.Util.QrCode.QRGen(value);
+                        page.QrCode[attribute] = VO.Util.QrCode.QRGen(row["value"].ToString().Replace("&amp;", "&").Replace("TORRELIOBreakLineHere", "\n"));
                         value = string.Empty;
                         break;
                     // The value must be Base64 or FormatException escapes; a later LOGOTIPO row
