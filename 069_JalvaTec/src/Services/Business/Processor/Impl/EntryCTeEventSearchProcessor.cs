@@ -221,6 +221,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
 			else
 			{
 				bool eventAuthorized = false;
+				bool finalizedWithError = false;
 				XmlManipulation xmlManipulation = new XmlManipulation();
 				xmlManipulation.ExecuteXMLReader(_retConsult.RetXml, "procEventoCTe", "procEventoCTe", true);
 				// Only procEventoCTe entries with the EventReceived or EventCanceledOutOfDate
@@ -265,7 +266,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						// A cStat of 100 with no new authorized event is not finalized as an
 						// error.
 						if (!cStatText.IsEqualsAny(new string[] { "100" }))
+						{
 							FinalizeProcessWithError(sameTransactionMethods);
+							finalizedWithError = true;
+						}
 						log.DebugFormat("Não foram encontrados novos eventos válidos para o documento {0} ProcessID {1}", processor.DocumentKey, processor.ProcessID);
 						MessagesManager.AddLogMessage(this, Messages.NaoForamEncontradosEventosNovos, StatusMessages.Informativo, sameTransactionMethods);
 					}
@@ -277,7 +281,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					if (!processor.LogDocumentService.HasStatus(processor.LogDocID, LogDocumentStatusEnum.ProcessedEvent))
 						MessagesManager.AddLogStatus(_processorVO.ProcessID, _processorVO.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
 				}
-				sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
+				if (!finalizedWithError)
+					sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
 			}
 			// Every DAO call queued during this run goes through this single invocation.
 			processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
@@ -287,6 +292,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 		{
 			// The AutoRecebimento element is removed from the root before further processing and
 			// only recorded in the flag. The flag is reset at the start of every SearchEvent.
+			if (string.IsNullOrEmpty(ProcessorData.eXml))
+				return;
 			if (ProcessorData.eXml.IndexOf("<AutoRecebimento") != -1)
 			{
 				_autoRecebimento = true;

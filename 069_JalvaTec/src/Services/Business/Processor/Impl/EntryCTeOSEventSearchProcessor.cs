@@ -280,6 +280,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
         {
             // The tag is searched anywhere in the text, but only a direct child of the root is
             // removed. Re-serializing through XDocument.ToString drops any XML declaration.
+            if (string.IsNullOrEmpty(ProcessorData.eXml))
+                return;
             if (ProcessorData.eXml.IndexOf("<AutoRecebimento") != -1)
             {
                 _autoRecebimento = true;

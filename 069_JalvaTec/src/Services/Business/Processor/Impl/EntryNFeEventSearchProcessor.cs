@@ -264,6 +264,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
                 return;
             }
             bool authorized = false;
+            bool finalizedWithError = false;
 
             XmlManipulation xml = new XmlManipulation();
             // The reply is read one procEventoNFe element at a time, since a query can return
@@ -312,7 +313,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     // A reply of 100 with no event found adds only the informational message.
                     // Every other code also rejects the document.
                     if (!stringCstat.IsEqualsAny("100"))
+                    {
                         FinalizeProcessWithError(sameTransactionDAOMethods);
+                        finalizedWithError = true;
+                    }
 
                     MessagesManager.AddLogMessage(this, Messages.EVENT_NOT_SELECT_FROM_SEFAZ, StatusMessages.Sucesso, sameTransactionDAOMethods);
                 }
@@ -325,9 +329,9 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     MessagesManager.AddLogStatus(_processorVO.ProcessID, _processorVO.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionDAOMethods);
             }
 
-            // This is added after any error status queued by FinalizeProcessWithError above, in
-            // the same list.
-            sameTransactionDAOMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
+            // A process finalized with error above keeps the Error status queued there.
+            if (!finalizedWithError)
+                sameTransactionDAOMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
 
             processor.ProcessService.InvokeDAOMethods(sameTransactionDAOMethods);
         }
@@ -335,6 +339,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
         private void VerifyTagsXml()
         {
             //Remove tag do arquivo de entrada para processar como o original
+            if (string.IsNullOrEmpty(ProcessorData.eXml))
+                return;
             if (ProcessorData.eXml.IndexOf("<AutoRecebimento") != -1)
             {
                 _autoRecebimento = true;
