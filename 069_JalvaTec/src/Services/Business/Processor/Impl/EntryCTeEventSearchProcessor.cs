@@ -73,12 +73,14 @@ namespace JalvaTec.Services.Business.Processor.Impl
 					{
 						SearchEvent();
 					}
+					catch (DataBaseException)
+					{
+						throw;
+					}
 					catch (Exception ex)
 					{
-						// Every exception from SearchEvent, a DataBaseException included, is
-						// wrapped here, so Recovery sees an EntryException. The outer
-						// DataBaseException handler only sees exceptions thrown outside
-						// SearchEvent.
+						// Every other exception from SearchEvent is wrapped here, so Recovery sees
+						// an EntryException. A DataBaseException goes on to the outer handler.
 						string message = string.Format("Erro confirmando autorização para o documento {0}", processor.DocumentKey);
 						throw new EntryException(message, ex);
 					}

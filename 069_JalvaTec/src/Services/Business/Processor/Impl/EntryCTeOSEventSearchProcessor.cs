@@ -68,6 +68,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         SearchEvent();
                     }
+                    catch (JalvaTec.eForms.Core.DataBaseException)
+                    {
+                        throw;
+                    }
                     catch (Exception ex)
                     {
                         string errorMsg = string.Format("Erro confirmando autorização para o documento {0}", processor.DocumentKey);
@@ -217,6 +221,7 @@ namespace JalvaTec.Services.Business.Processor.Impl
             else
             {
                 bool authorized = false;
+                bool finalizedWithError = false;
                 var xmlManipulation = new XmlManipulation();
                 xmlManipulation.ExecuteXMLReader(_retConsult.RetXml, "procEventoCTe", "procEventoCTe", true);
 
@@ -259,7 +264,11 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         // A "100" answer is not finalized as an error, but it is still logged as
                         // not authorized and marked Processed below.
-                        if (!cStat.IsEqualsAny("100")) FinalizeProcessWithError(sameTransactionMethods);
+                        if (!cStat.IsEqualsAny("100"))
+                        {
+                            FinalizeProcessWithError(sameTransactionMethods);
+                            finalizedWithError = true;
+                        }
                         MessagesManager.AddLogMessage(this, Messages.EventsNotAuthorized, StatusMessages.Informativo, sameTransactionMethods);
                     }
                 }
@@ -270,7 +279,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
                         MessagesManager.AddLogStatus(_processorVO.ProcessID, _processorVO.LogDocID, LogDocumentStatusEnum.ProcessedEvent, sameTransactionMethods);
                 }
 
-                sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
+                if (!finalizedWithError)
+                    sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetProcessStatus, processor.ProcessID, NewProcessStatus.Processed));
             }
 
             processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);

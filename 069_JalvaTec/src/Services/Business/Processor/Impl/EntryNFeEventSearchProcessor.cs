@@ -72,6 +72,10 @@ namespace JalvaTec.Services.Business.Processor.Impl
                     {
                         SearchEvent();
                     }
+                    catch (DataBaseException)
+                    {
+                        throw;
+                    }
                     catch (Exception ex)
                     {
                         string errorMessage = string.Format("Erro confirmando autorização para o documento {0}", processor.DocumentKey);
