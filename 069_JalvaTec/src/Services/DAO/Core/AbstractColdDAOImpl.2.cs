@@ -49,6 +49,8 @@ namespace JalvaTec.Services.DAO.Core
             DataBaseParameters databaseParameters = new DataBaseParameters(dbProvider);
             string filterString = BuildUserPermissionFilter(permissionList, metadata, databaseParameters, AccessTypeEnum.None);
             string whereClause = BuildColdQueryWhereClause(queryParameters, databaseParameters, filterString, metadata, allowableFieldCount);
+            if (string.IsNullOrEmpty(whereClause))
+                whereClause = "1 = 1";
             string noLock = dbProvider is ConnectorSqlServerProvider ? "WITH(NOLOCK)" : string.Empty;
             
             //Obtem string do select principal
@@ -249,6 +251,8 @@ namespace JalvaTec.Services.DAO.Core
             // Filter fields are restricted to a fixed set in the builder because their names are
             // concatenated into the SQL.
             string whereClause = BuildColdQueryWhereClauseNullify(queryParameters, databaseParameters, filterString, metadata, allowableFieldCount);
+            if (string.IsNullOrEmpty(whereClause))
+                whereClause = "1 = 1";
             string selectColumns = "ID, CUF, YEAR, CNPJ_STR, MODEL, SERIE, NNFINI, NNFFIN, XJUST, DHRECEIVE, NPROT, XML_INUT";
             // The sort text is concatenated into ORDER BY, so it is checked to be exactly one of
             // the selected columns followed by ASC or DESC.
@@ -763,10 +767,10 @@ namespace JalvaTec.Services.DAO.Core
             StringBuilder sqlTemp = new StringBuilder();
 
             // realiza a validação se o números são pertencentes a uma raiz de cnpj ou a um cnpj...
-            string whereClauseFilter = string.Empty;
+            string whereClauseFilter = "1 = 0";
             // Eight alphanumerics are treated as a CNPJ root and matched by prefix with LIKE.
             // Fourteen are treated as a full CNPJ and matched by equality. Any other length
-            // returns an empty string and adds no parameter.
+            // returns a condition that matches no row and adds no parameter.
             if (value.OnlyAlphanumerics().Length == 8) //raiz do cnpj
             {
                 whereClauseFilter = fieldName + " LIKE " + dbProvider.DBParameterPrefix() + fieldName;
@@ -795,9 +799,9 @@ namespace JalvaTec.Services.DAO.Core
             StringBuilder sqlTemp = new StringBuilder();
 
             // realiza a validação se o números são pertencentes a um cnpj...
-            string whereClauseFilter = string.Empty;
+            string whereClauseFilter = "1 = 0";
             // Only a full 14-character CNPJ is accepted here, and it is bound with separators
-            // removed.
+            // removed; any other length matches no row.
             if (value.OnlyAlphanumerics().Length == 14) //cnpj
             {
                 whereClauseFilter = fieldName + " = " + dbProvider.DBParameterPrefix() + fieldName;

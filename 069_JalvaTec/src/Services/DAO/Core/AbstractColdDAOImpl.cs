@@ -442,7 +442,8 @@ namespace JalvaTec.Services.DAO.Core
 
             string whereClause = BuildColdQueryWhereClauseNullify(parameters, dbParameters, userPermissionFilter, metadata, fieldListCount);
 
-            sqlStr.Append(" WHERE ").Append(whereClause);
+            if (!string.IsNullOrEmpty(whereClause))
+                sqlStr.Append(" WHERE ").Append(whereClause);
 
             DataSet documentsInColdDataSet = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sqlStr.ToString(), dbParameters, this.dbProvider);
 
