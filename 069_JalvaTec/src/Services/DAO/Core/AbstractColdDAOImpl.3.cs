@@ -49,7 +49,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // Excludes every document that has at least one event of type 2, 3, 4 or 5 in the _EVT
             // table, whatever its position in the event history.
-            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) sql.Append("  AND  OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
+            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) sql.Append((string.IsNullOrEmpty(whereClause) ? " WHERE " : "  AND ") + " OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
 
             return Convert.ToInt32(DataBaseHelper.ExecuteScalar(
                 this.dbConnection,
@@ -460,7 +460,7 @@ namespace JalvaTec.Services.DAO.Core
 
             // This applies the same exclusion of documents with manifestation events as in
             // RetrieveCount, so both methods select the same set.
-            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) sql.Append("  AND  OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
+            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) sql.Append((string.IsNullOrEmpty(whereClause) ? " WHERE " : "  AND ") + " OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
 
             DataSet dataSet = DataBaseHelper.ExecuteDataSet(
                 dbConnection,

@@ -375,8 +375,8 @@ namespace JalvaTec.Services.DAO.SqlServer
             string where = base.BuildColdQueryWhereClause(parameters, dbParameters, userFilter, metadata, allowedFieldsCount);
 
             if (!String.IsNullOrEmpty(where)) query.Append(" WHERE ").Append(where);
-            // This is appended with AND, so it requires a non-empty where.
-            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) query.Append("  AND  OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
+            // This is appended with AND after a where, else it opens the WHERE itself.
+            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) query.Append((String.IsNullOrEmpty(where) ? " WHERE " : "  AND ") + " OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
             query.Append(" OPTION(RECOMPILE)");
 
             return Convert.ToInt32(DataBaseHelper.ExecuteScalar(this.dbConnection, this.dbTransaction, CommandType.Text, query.ToString(), dbParameters));
