@@ -523,6 +523,8 @@ namespace JalvaTec.Services.DAO.Core
             string userPermissionFilter = BuildUserPermissionFilter(permissionList, metadata, dbParameters, AccessTypeEnum.None);
 
             string whereClause = BuildColdQueryWhereClause(queryParameters, dbParameters, userPermissionFilter, metadata, fieldListCount);
+            if (string.IsNullOrEmpty(whereClause))
+                whereClause = "1 = 1";
 
             // The NOLOCK table hint is SQL Server syntax, so other providers get an empty hint.
             var hint = dbProvider is ConnectorSqlServerProvider ? "WITH(NOLOCK)" : string.Empty;
@@ -535,7 +537,7 @@ namespace JalvaTec.Services.DAO.Core
                 innerJoinQuery = $"INNER JOIN (SELECT EVENTID, OID EVENTOID, TPEVENTO MANIFESTACAO FROM {tableName}_EVT {hint} WHERE EVENTID IN (SELECT MAX(EVENTID) EVENTID FROM {tableName}_EVT {hint} WHERE TPEVENTO IN (2,3,4,5) GROUP BY OID)) EVT ON EVENTOID = {tableName}.OID";
 
             if (manifestationDocumentFilter == ManifestationDocumentFilter.Without)
-                innerJoinQuery = $"  AND  OID NOT IN(SELECT OID FROM  {tableName}_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ";
+                whereClause = $"({whereClause})  AND  OID NOT IN(SELECT OID FROM  {tableName}_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ";
 
 
             string sql = string.Format("SELECT {0} FROM {1} {2} WHERE {3} ORDER BY {4}", metadata.GetVisibleFields(manifestationDocumentFilter), tableName, innerJoinQuery, whereClause, fieldSort);
