@@ -1186,7 +1186,7 @@ namespace JalvaTec.Services.DAO.DB2
 
                         if (collumn == "TRANSP_IE" && containsEmitCnpj)
                         {
-                            string valueTagTraspIE = xmlManip.TagSeek(row["XML_NFE"].ToString(), "IE", "transporta");
+                            string valueTagTraspIE = xmlManip.TagSeek(JalvaTec.Util.Compression.DeCompress(row["XML_NFE"].ToString()), "IE", "transporta");
 
                             if (string.IsNullOrEmpty(valueTagTraspIE))
                                 dbParameters[i].Value = DBNull.Value;
@@ -1195,7 +1195,7 @@ namespace JalvaTec.Services.DAO.DB2
                         }
                         else if (collumn == "DEST_CPF" && containsDestCpj)
                         {
-                            string valueTagDestCPF = xmlManip.TagSeek(row[containsStatusNfe ? "XML_NFE" : "XML_CTE"].ToString(), "CPF", "dest");
+                            string valueTagDestCPF = xmlManip.TagSeek(JalvaTec.Util.Compression.DeCompress(row[containsStatusNfe ? "XML_NFE" : "XML_CTE"].ToString()), "CPF", "dest");
 
                             if (string.IsNullOrEmpty(valueTagDestCPF))
                                 dbParameters[i].Value = DBNull.Value;

@@ -141,7 +141,7 @@ namespace JalvaTec.Services.DAO.MySql
             if (!String.IsNullOrEmpty(whereClause)) query.Append(" WHERE " + whereClause);
 
             if (manifestationDocumentFilter == ManifestationDocumentFilter.Without)
-                query.Append(" AND OID NOT IN (SELECT OID FROM " + documentTableName + "_EVT WHERE TPEVENTO IN (2,3,4,5) GROUP BY OID)");
+                query.Append((String.IsNullOrEmpty(whereClause) ? " WHERE" : " AND") + " OID NOT IN (SELECT OID FROM " + documentTableName + "_EVT WHERE TPEVENTO IN (2,3,4,5) GROUP BY OID)");
 
             query.AppendFormat(" ORDER BY {0} LIMIT {1}max OFFSET {1}min", fieldSort, this.dbProvider.DBParameterPrefix());
             dbParameters.Add("min", sizePag * (actualPag - 1));

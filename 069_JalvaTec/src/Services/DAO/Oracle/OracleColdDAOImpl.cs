@@ -379,12 +379,12 @@ namespace JalvaTec.Services.DAO.Oracle
                         string columnName = fields[i];
                         if (columnName == "TRANSP_IE" && includeTRANSP_IE)
                         {
-                            string col = xml.TagSeek(registerRow["XML_NFE"].ToString(), "IE", "transporta");
+                            string col = xml.TagSeek(documentXml, "IE", "transporta");
                             parameters[i].Value = string.IsNullOrEmpty(col) ? (object)DBNull.Value : col;
                         }
                         else if (columnName == "DEST_CPF" && includeDEST_CPF)
                         {
-                            string col = uUtil.FormatCPF(xml.TagSeek(registerRow[isNF ? "XML_NFE" : "XML_CTE"].ToString(), "CPF", "dest"));
+                            string col = uUtil.FormatCPF(xml.TagSeek(documentXml, "CPF", "dest"));
                             parameters[i].Value = string.IsNullOrEmpty(col) ? (object)DBNull.Value : col;
                         }
                         else if (columnName == "LEGADO")
@@ -844,7 +844,7 @@ namespace JalvaTec.Services.DAO.Oracle
                 sqlSelectCold.Append(" WHERE " + whereClause);
 
             if (manifestationDocumentFilterOnly == ManifestationDocumentFilter.Without)
-                sqlSelectCold.Append("  AND  OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
+                sqlSelectCold.Append((string.IsNullOrEmpty(whereClause) ? " WHERE " : "  AND ") + " OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
 
             string orderCold = string.IsNullOrEmpty(fieldSort) ? fieldPrimaryKey + " DESC" : fieldSort;
             if (orderCold.IndexOf(" ASC") == -1 && orderCold.IndexOf(" DESC") == -1)
@@ -1803,7 +1803,7 @@ namespace JalvaTec.Services.DAO.Oracle
         /// <returns></returns>
         public override DataTable GetRows(string tableName, long lastId, int querySize)
         {
-            string sqlQuery = string.Format("SELECT OID, IDE_ID, IDE_DEMI, XML_NFE, DOC_NFE, XML_AUT, XML_CANC, DOCSEQUENCE, STATUSNFE FROM {1} WHERE OID > {0}OID AND ROWNUM < {0}ROW ORDER BY OID ASC", dbProvider.DBParameterPrefix(), tableName);
+            string sqlQuery = string.Format("SELECT * FROM (SELECT OID, IDE_ID, IDE_DEMI, XML_NFE, DOC_NFE, XML_AUT, XML_CANC, DOCSEQUENCE, STATUSNFE FROM {1} WHERE OID > {0}OID ORDER BY OID ASC) WHERE ROWNUM < {0}ROW", dbProvider.DBParameterPrefix(), tableName);
 
             DataBaseParameters parameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
             parameters.Add("OID", lastId);
@@ -1963,7 +1963,7 @@ namespace JalvaTec.Services.DAO.Oracle
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, createTableSQL);
 
-            createTableSQL = "create index FK_TBREQUESTINSTANCE_1 on TBREQUESTINSTANCE (requestid);";
+            createTableSQL = "create index FK_TBREQUESTINSTANCE_1 on TBREQUESTINSTANCE (requestid)";
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, createTableSQL);
 
             createTableSQL = "CREATE SEQUENCE tbRequestInstance_SEQ  MINVALUE 1 MAXVALUE 999999999999999999999999999 INCREMENT BY 1 START WITH 1 CACHE 20 NOORDER  NOCYCLE";
@@ -1992,7 +1992,7 @@ namespace JalvaTec.Services.DAO.Oracle
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, createTableSQL);
 
-            createTableSQL = "create index FK_TBREQUESTDOCUMENT_1 on TBREQUESTDOCUMENT (requestinstanceid);";
+            createTableSQL = "create index FK_TBREQUESTDOCUMENT_1 on TBREQUESTDOCUMENT (requestinstanceid)";
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, createTableSQL);
 
             createTableSQL = "CREATE SEQUENCE tbRequestDocument_SEQ  MINVALUE 1 MAXVALUE 999999999999999999999999999 INCREMENT BY 1 START WITH 1 CACHE 20 NOORDER  NOCYCLE";

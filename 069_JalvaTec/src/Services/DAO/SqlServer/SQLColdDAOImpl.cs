@@ -264,8 +264,8 @@ namespace JalvaTec.Services.DAO.SqlServer
 
             if (!String.IsNullOrEmpty(whereClause)) query.Append(" WHERE " + whereClause);
 
-            // This is appended with AND, so it requires a non-empty whereClause.
-            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) query.Append("  AND  OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
+            // This is appended with AND after a where clause, else it opens the WHERE itself.
+            if (manifestationDocumentFilter == ManifestationDocumentFilter.Without) query.Append((String.IsNullOrEmpty(whereClause) ? " WHERE " : "  AND ") + " OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
 
             string completeQuery;
             if (!isSqlServer2012)
@@ -1774,13 +1774,13 @@ namespace JalvaTec.Services.DAO.SqlServer
                         if (currItem == "TRANSP_IE" & fillTranspIE)
                         {
 
-                            string innerTranspIe = xmlObject.TagSeek(row["XML_NFE"].ToString(), "IE", "transporta");
+                            string innerTranspIe = xmlObject.TagSeek(xml, "IE", "transporta");
                             parameters[j].Value = (!String.IsNullOrEmpty(innerTranspIe) ? innerTranspIe : (object)System.DBNull.Value);
                         }
                         else if (currItem == "DEST_CPF" & addCpf)
                         {
 
-                            string tmpCpf = uUtil.FormatCPF(xmlObject.TagSeek(row[addTranspIE ? "XML_NFE" : "XML_CTE"].ToString(), "CPF", "dest"));
+                            string tmpCpf = uUtil.FormatCPF(xmlObject.TagSeek(xml, "CPF", "dest"));
                             parameters[j].Value = (!String.IsNullOrEmpty(tmpCpf) ? tmpCpf : (object)System.DBNull.Value);
                         }
                         else if (currItem == "IDE_SERIE" || currItem == "IDE_NNF" || currItem == "IDE_ID")

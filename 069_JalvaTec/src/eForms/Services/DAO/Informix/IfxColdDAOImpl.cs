@@ -205,9 +205,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             if (!string.IsNullOrEmpty(whereClause))
                 strQuery.Append(" WHERE " + whereClause);
             // With the Without filter, documents with any event of type 2, 3, 4 or 5 are excluded.
-            // The condition is appended as an AND after the where clause.
+            // The condition is appended as an AND after the where clause, or opens the WHERE.
             if (manifestationDocumentFilterOnly == ManifestationDocumentFilter.Without)
-                strQuery.Append("  AND "+
+                strQuery.Append((string.IsNullOrEmpty(whereClause) ? " WHERE " : "  AND ") +
                                 " OID NOT IN(SELECT OID FROM  " + documentTableName + "_EVT WHERE TPEVENTO IN(2,3,4,5) GROUP BY OID) ");
 
             strQuery.Append(" ORDER BY " + fieldSort);
