@@ -88,7 +88,9 @@ namespace JalvaTec.Services.DAO.MySql
 
                 fields.Append(item.FieldName);
                 values.Append(prefix + "PARAM_" + i);
-                dbParameters.Add(this.dbProvider.CreateParameter("PARAM_" + i, item.QueryValue.Replace("'", ""), ParameterDirection.Input, DbType.String));
+                // The quotes the formatter put around the value go; doubled quotes inside it become single again.
+                string rawValue = (item.QueryValue.Length >= 2 && item.QueryValue.StartsWith("'") && item.QueryValue.EndsWith("'")) ? item.QueryValue.Substring(1, item.QueryValue.Length - 2).Replace("''", "'") : item.QueryValue;
+                dbParameters.Add(this.dbProvider.CreateParameter("PARAM_" + i, rawValue, ParameterDirection.Input, DbType.String));
 
                 if (item.FieldName == "XML_AUT" || item.FieldName == "XML_NFE" ||
                     item.FieldName == "XML_CTE" || item.FieldName == "DOC_NFE" || item.FieldName == "DOC_CTE")

@@ -104,9 +104,10 @@ namespace JalvaTec.Services.DAO.SqlServer
                 }
 
                 // Removes the quotes the formatter put around strings and dates, since the value
-                // travels as a parameter and not as inline text. Any other single quote in the
-                // value is removed too.
-                IDataParameter currentParameter = prov.CreateParameter("@PARAM_" + i.ToString(), item.QueryValue.Replace("'", ""), ParameterDirection.Input, DbType.String);
+                // travels as a parameter and not as inline text. Doubled quotes inside the value
+                // become single quotes again.
+                string rawValue = (item.QueryValue.Length >= 2 && item.QueryValue.StartsWith("'") && item.QueryValue.EndsWith("'")) ? item.QueryValue.Substring(1, item.QueryValue.Length - 2).Replace("''", "'") : item.QueryValue;
+                IDataParameter currentParameter = prov.CreateParameter("@PARAM_" + i.ToString(), rawValue, ParameterDirection.Input, DbType.String);
 
                 fieldsAnalytic.Append(item.FieldName);
                 valueListAnalytic.Append("@PARAM_" + i.ToString());
@@ -147,10 +148,14 @@ namespace JalvaTec.Services.DAO.SqlServer
 
         public override void UpdateDocumentLayout(DocumentLayoutVO documentLayout)
         {
-            // Opens the connection itself and leaves it open. A name that does not exist changes
-            // no row and raises no error.
-            this.dbConnection.Open();
+            // Opens the connection itself when it is closed, and closes it again afterwards. A
+            // name that does not exist changes no row and raises no error.
+            bool openedHere = this.dbConnection.State != ConnectionState.Open;
+            if (openedHere)
+                this.dbConnection.Open();
             IDbCommand command = this.dbConnection.CreateCommand();
+            try
+            {
             command.Transaction = this.dbTransaction;
             command.CommandType = CommandType.Text;
             SqlParameter name = new SqlParameter("@Name", SqlDbType.VarChar);
@@ -167,6 +172,13 @@ namespace JalvaTec.Services.DAO.SqlServer
             command.Parameters.Add(description);
             command.CommandText = "UPDATE MASCARAS SET DATA = @Date, ARQUIVO = @File, DESCRICAO = @Description WHERE NOME = @Name";
             command.ExecuteNonQuery();
+            }
+            finally
+            {
+                command.Dispose();
+                if (openedHere)
+                    this.dbConnection.Close();
+            }
         }
 
         /// <summary>
@@ -1180,7 +1192,7 @@ namespace JalvaTec.Services.DAO.SqlServer
         public override DataTable FindProcessToAdjust(string tableName, int initialIndex)
         {
             IProvider prov = this.dbProvider;
-            IDataParameter pDateStart = prov.CreateParameter("@INDEX", initialIndex, ParameterDirection.InputOutput, DbType.UInt32);
+            IDataParameter pDateStart = prov.CreateParameter("@INDEX", initialIndex, ParameterDirection.InputOutput, DbType.Int32);
 
             DataBaseParameters dbParameters = new DataBaseParameters();
             dbParameters.Add(pDateStart);
