@@ -920,5 +920,27 @@ namespace JalvaTec.Tests
                 Assert.True(combos.All(c => c.Enabled) && Field<RadioButton>(screen, "rdbCold").Checked && Field<UltraDateTimeEditor>(screen, "cmbDateExecute").Enabled);
             }
         }
+
+        // G19: the pendency query's contingency option offers its pending, aborted and rejected documents; with only the
+        // aborted ones ticked (a job and a file chosen) the export is on.
+        [Fact]
+        public void G19_PendencyQuery_ContingencyAbortedOnly_ExportIsOn()
+        {
+            using (var main = OpenScreen("pendencyquery.dataentry"))
+            using (var window = new Form())
+            {
+                // the screen on a window shown, as the user sees it
+                var screen = Screen(main);
+                window.Controls.Add(screen);
+                window.Show();
+                Field<UltraTextEditor>(screen, "txtJobs").Text = "1";
+                Field<UltraTextEditor>(screen, "txtPath").Text = System.IO.Path.GetTempFileName();
+                foreach (var box in Field<UltraGroupBox>(screen, "gbPendency").Controls.OfType<UltraCheckEditor>())
+                    box.Checked = box.Name == "chkContingencyAborted";
+                Call(screen, "DoOperation");
+                Assert.True(Field<UltraButton>(screen, "btnExport").Enabled);
+            }
+        }
+
     }
 }
