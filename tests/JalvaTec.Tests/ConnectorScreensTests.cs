@@ -942,5 +942,20 @@ namespace JalvaTec.Tests
             }
         }
 
+        // G19: on the Cold file export screen CNPJ fields holding only a ';' (a list of none) are no error: the checks go
+        // on to the Cold connection to choose.
+        [Fact]
+        public void G19_ExportFileCold_CnpjFieldsOfOnlyASemicolon_ChecksGoOn()
+        {
+            using (var main = OpenScreen("exportFileCold.manager.dataentry"))
+            {
+                var screen = Screen(main);
+                Field<UltraDateTimeEditor>(screen, "cmbDEmiFrom").Value = DateTime.Today;
+                Field<UltraDateTimeEditor>(screen, "cmbDEmiTo").Value = DateTime.Today;
+                Field<UltraTextEditor>(screen, "txtCnpjEmit").Text = ";";
+                Field<UltraTextEditor>(screen, "txtCnpjDest").Text = ";";
+                Assert.Equal("Selecione ao menos um conexão com o Cold para efetuar a exportação.", Call(screen, "ValidateFill"));
+            }
+        }
     }
 }
