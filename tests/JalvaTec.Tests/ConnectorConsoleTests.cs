@@ -462,6 +462,36 @@ namespace JalvaTec.Tests
             Assert.DoesNotContain(service.FindAllEndUsers().Tables[0].Rows.Cast<DataRow>(), r => r.ItemArray.Select(Convert.ToString).Contains(name));
         }
 
+        // G12: a job ticked in the monitor permission dialog stays ticked when the filter is then changed, so OK grants
+        // both the job ticked before the change and the one ticked after it.
+        [Fact]
+        public void G12_MonitorPermissions_JobTickedBeforeAFilterChange_IsGranted()
+        {
+            var tag = "g12perm" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ConnectorServiceFixture.Execute("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('" + tag + "a', 1), ('" + tag + "b', 1)");
+            try
+            {
+                using (var dialog = new UserMonitorPermissionDetailsDialog(new EndUserVO { Name = tag }, new List<long>()))
+                {
+                    dialog.Show();
+                    var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(dialog, "gridJobs");
+                    var filter = Field<ToolStripTextBox>(dialog, "txtFilter");
+                    foreach (var name in new[] { tag + "a", tag + "b" })
+                    {
+                        filter.Text = name;
+                        grid.Rows.Single(r => Convert.ToString(r.Cells["name"].Value) == name).Selected = true;
+                        Call(dialog, "gridCold_ClickCell", grid, null);
+                    }
+                    Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.Equal(new[] { tag + "a", tag + "b" }, dialog.MonitorPermissions.Select(p => p.JobName).OrderBy(n => n).ToArray());
+                }
+            }
+            finally
+            {
+                ConnectorServiceFixture.Execute("DELETE FROM TBNDDJOB WHERE JOBNAME LIKE '" + tag + "%'");
+            }
+        }
+
         private static Control Screen(MainForm main)
         {
             return Field<Panel>(main, "panControl").Controls[0];
