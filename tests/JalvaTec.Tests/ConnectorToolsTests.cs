@@ -152,6 +152,38 @@ namespace JalvaTec.Tests
             Assert.Equal(0, list.Items.Count);
             control.Dispose();
         }
+
+        // G19: in the Cold validation's job selection, a job ticked before the filter is changed stays ticked, so OK
+        // chooses it together with the job ticked after the change.
+        [Fact]
+        public void G19_ColdValidation_JobTickedBeforeAFilterChange_IsChosen()
+        {
+            var tag = "g19sel" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ConnectorServiceFixture.Execute("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('" + tag + "a', 1), ('" + tag + "b', 1)");
+            try
+            {
+                using (var dialog = new JalvaTec.eForms.Connector.Settings.Controls.Tools.SelectJobsDialog(
+                    new System.Collections.Generic.List<int>(), JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Saida))
+                {
+                    dialog.Show();
+                    var grid = ConsoleScreen.Field<Infragistics.Win.UltraWinGrid.UltraGrid>(dialog, "gridJobs");
+                    var ids = new System.Collections.Generic.List<int>();
+                    foreach (var name in new[] { tag + "a", tag + "b" })
+                    {
+                        ConsoleScreen.Field<UltraTextEditor>(dialog, "txtFilterRegisters").Text = name;
+                        var row = grid.Rows.Single(r => Convert.ToString(r.Cells["JOBNAME"].Value) == name);
+                        row.Cells["Select"].Value = true;
+                        ids.Add(Convert.ToInt32(row.Cells["JOBID"].Value));
+                    }
+                    ConsoleScreen.Call(dialog, "btnOk_Click", dialog, EventArgs.Empty);
+                    Assert.Equal(ids, dialog.SelectedJobIds.OrderBy(i => i));
+                }
+            }
+            finally
+            {
+                ConnectorServiceFixture.Execute("DELETE FROM TBNDDJOB WHERE JOBNAME LIKE '" + tag + "%'");
+            }
+        }
     }
 
     /// <summary>
