@@ -37,7 +37,7 @@ namespace JalvaTec.Tests
     [Collection("eForms")]
     public class MySqlFormsTests
     {
-        private const int JobId = 913, EntryJobId = 914, ExecutorJobId = 915, ExecutorId = 9131;
+        private const int JobId = 913, EntryJobId = 914, ExecutorJobId = 915, ExecutorId = 9131, ReprocessEntryJobId = 916, OtherEntryJobId = 917;
         private static readonly Random Numbers = new Random();
 
         public MySqlFormsTests()
@@ -273,6 +273,28 @@ namespace JalvaTec.Tests
 
             Assert.Contains(rejectedSend, ids);
             Assert.DoesNotContain(authorizedSend, ids);
+        }
+
+        // S1: the automatic reprocess of an entry instance takes the marked processes of the entry jobs it is given
+        // (its executors' jobs), not those of another instance's entry job.
+        [Fact]
+        public void S1_EntryAutomaticReprocess_TakesOnlyTheGivenJobsProcesses()
+        {
+            Execute("INSERT INTO TBENTRYEXECUTOR (NAME, PRIORITY) SELECT 'mysql-forms-entry', 2 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM TBENTRYEXECUTOR WHERE NAME = 'mysql-forms-entry');" +
+                    "INSERT IGNORE INTO TBNDDJOB (ID, JOBNAME, KIND, BLOCKPRINTFSDA, PRINTSTATUS, BLOCKPRINTFSDAALERT) VALUES (" + ReprocessEntryJobId + ", 'mysql-forms-reprocess-entry', 10, 0, 0, 0), " +
+                    "(" + OtherEntryJobId + ", 'mysql-forms-other-entry', 10, 0, 0, 0);" +
+                    "UPDATE TBNDDJOB SET ENTRYEXECUTORID = (SELECT MIN(ID) FROM TBENTRYEXECUTOR WHERE NAME = 'mysql-forms-entry') WHERE ID IN (" + ReprocessEntryJobId + ", " + OtherEntryJobId + ")");
+            long mine = AddProcess(NewDocument(Numbers.Next(1, 999999999), ReprocessEntryJobId), null, ReprocessEntryJobId);
+            long other = AddProcess(NewDocument(Numbers.Next(1, 999999999), OtherEntryJobId), null, OtherEntryJobId);
+            foreach (long process in new[] { mine, other })
+                Execute("INSERT INTO TBLOGDOCUMENTSTATUS (LOGDOCID, PROCESSID, KIND, DATESTATUS) SELECT LOGDOCID, PROCESSID, " + (int)LogDocumentStatusEnum.AutoReprocess +
+                        ", NOW() - INTERVAL 1 MINUTE FROM TBPROCESS WHERE PROCESSID = " + process);
+            var processes = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+
+            var ids = processes.GetEntryProcessRejectedForAutomaticReprocess(new List<int> { ReprocessEntryJobId });
+
+            Assert.Contains(mine, ids);
+            Assert.DoesNotContain(other, ids);
         }
 
         // M10: the unauthorised events screen lists a refused CCe with its document's current status.
