@@ -297,6 +297,29 @@ namespace JalvaTec.Tests
             Assert.DoesNotContain(other, ids);
         }
 
+        // E7: print control asks which Forms connections have receive processes pending; one added without a
+        // connection (stored as NULL) is left out, the others are listed.
+        [Fact]
+        public void E7_PrintControl_PendingFormsConnections_LeaveOutAProcessWithoutConnection()
+        {
+            long connection = Convert.ToInt64(Scalar("SELECT MIN(ID) FROM TBCONNECTION"));
+            long withConnection = AddProcess(NewDocument(Numbers.Next(1, 999999999)), null, JobId, ProcessorEnum.FormsReceive);
+            long withoutConnection = AddProcess(NewDocument(Numbers.Next(1, 999999999)), null, JobId, ProcessorEnum.FormsReceive);
+            Execute("UPDATE TBPROCESS SET PROCESSSTATUS = " + (int)NewProcessStatus.NotProcessed + ", CONNECTIONID = " + connection + " WHERE PROCESSID = " + withConnection + ";" +
+                    "UPDATE TBPROCESS SET PROCESSSTATUS = " + (int)NewProcessStatus.NotProcessed + " WHERE PROCESSID = " + withoutConnection);
+            var processes = (IProcessService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Process);
+
+            try
+            {
+                Assert.Contains(connection, processes.GetPendingProcessForConnectionIdByKind(ProcessorEnum.FormsReceive));
+            }
+            finally
+            {
+                // No print control of another test takes them up.
+                Execute("UPDATE TBPROCESS SET PROCESSSTATUS = " + (int)NewProcessStatus.Processed + " WHERE PROCESSID IN (" + withConnection + ", " + withoutConnection + ")");
+            }
+        }
+
         // M10: the unauthorised events screen lists a refused CCe with its document's current status.
         [Fact]
         public void M10_UnauthorizedEvents_ListsTheRefusedEventWithTheDocumentsStatus()
