@@ -139,6 +139,20 @@ namespace JalvaTec.Tests
                 Convert.ToString(Scalar("SELECT GROUP_CONCAT(MSGCODE ORDER BY MSGID) FROM TBLOGDOCMESSAGE WHERE LOGDOCID = " + doc)));
         }
 
+        // E5: the first status and message of an event lot sent in contingency are stored when the process has none yet.
+        [Fact]
+        public void E5_FirstStatusAndMessageIfNotEqualsLast_AreStored()
+        {
+            long doc = NewDocument(Numbers.Next(1, 999999999));
+            long process = AddProcess(doc, null);
+
+            LogDocuments.InsertLogStatusIfNotEqualsLast(doc, process, LogDocumentStatusEnum.ContingencyInProcess);
+            LogDocuments.InsertLogMessageIfNotEqualsLast(doc, process, Messages.XMLTransmittedForCentralAmbient, StatusMessages.Informativo);
+
+            Assert.Equal((int)LogDocumentStatusEnum.ContingencyInProcess, Convert.ToInt32(Scalar("SELECT KIND FROM TBLOGDOCUMENTSTATUS WHERE LOGDOCID = " + doc)));
+            Assert.Equal(Messages.XMLTransmittedForCentralAmbient.GetHashCode(), Convert.ToInt32(Scalar("SELECT MSGCODE FROM TBLOGDOCMESSAGE WHERE LOGDOCID = " + doc)));
+        }
+
         // E8: ERP integration rule 16 sends the return of the document's last authorised manifestation event.
         [Fact]
         public void E8_GetLastRetEvent_IsTheNewestAuthorisedManifestation()
