@@ -398,6 +398,27 @@ namespace JalvaTec.Tests
             }
         }
 
+        // S5: a report of single-page metadata asked with no filter and no permission runs over every document.
+        [Fact]
+        public void S5_ColdReport_WithNoFilter_RunsOverEveryDocument()
+        {
+            const string Cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            Execute(Cold, "DROP TABLE IF EXISTS TBMYSQLFORMSCOLDALL; CREATE TABLE TBMYSQLFORMSCOLDALL (OID BIGINT PRIMARY KEY, XML_NFE LONGTEXT, XML_AUT LONGTEXT, STATUSNFE INT);" +
+                          "INSERT INTO TBMYSQLFORMSCOLDALL VALUES (1, '<NFe/>', '<aut/>', 100), (2, '<NFe/>', '<aut/>', 100)");
+            var generator = (IColdFileGeneratorInstanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.ColdFileGeneratorInstance);
+
+            var report = generator.GetQueryToGenerateReportCSV(false, "DetailedItems", new List<QueryItemVO>(), new List<ColdPermission>(),
+                new ColdConnectionVO { tablename = "TBMYSQLFORMSCOLDALL" }, new ColdMetadataVO(), "OID", default(ManifestationDocumentFilter), false);
+
+            using (var connection = new MySqlConnection(Cold))
+            {
+                connection.Open();
+                var rows = new System.Data.DataTable();
+                rows.Load(new MySqlCommand(report.Query.Text, connection).ExecuteReader());
+                Assert.Equal(2, rows.Rows.Count);
+            }
+        }
+
         // E10: the SELDERIX front end's automatic integration takes the rejected integration of a document kept on the
         // front end once the integration's days have passed, not one younger than that.
         [Fact]
