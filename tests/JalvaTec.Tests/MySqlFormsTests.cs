@@ -419,6 +419,25 @@ namespace JalvaTec.Tests
             }
         }
 
+        // W2: a Cold search for the documents without a manifestation, with no other filter, finds and counts the
+        // document that has none.
+        [Fact]
+        public void W2_ColdSearch_WithoutManifestation_AndNoFilter_FindsTheDocumentWithNone()
+        {
+            const string Cold = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled";
+            Execute(Cold, "DROP TABLE IF EXISTS TBMYSQLFORMSNOMAN_EVT; DROP TABLE IF EXISTS TBMYSQLFORMSNOMAN;" +
+                          "CREATE TABLE TBMYSQLFORMSNOMAN (OID BIGINT PRIMARY KEY, DocSequence INT); CREATE TABLE TBMYSQLFORMSNOMAN_EVT (EVENTID BIGINT PRIMARY KEY, OID BIGINT, TPEVENTO INT);" +
+                          "INSERT INTO TBMYSQLFORMSNOMAN VALUES (1, 1), (2, 1); INSERT INTO TBMYSQLFORMSNOMAN_EVT VALUES (1, 1, 2)");
+            var cold = (IColdService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Cold);
+            cold.ConnectionData = new ColdConnectionVO { tablename = "TBMYSQLFORMSNOMAN", databaseConnection = Cold, providerKind = DBProviders.MySql };
+
+            var found = cold.Retrieve(new List<QueryItemVO>(), new List<ColdPermission>(), "TBMYSQLFORMSNOMAN", new ColdMetadataVO(), "OID", "OID", 1, 10, ManifestationDocumentFilter.Without);
+            var count = cold.RetrieveCount(new List<QueryItemVO>(), new List<ColdPermission>(), "TBMYSQLFORMSNOMAN", new ColdMetadataVO(), ManifestationDocumentFilter.Without);
+
+            Assert.Equal(new[] { 2L }, found.Tables[0].Rows.Cast<System.Data.DataRow>().Select(row => Convert.ToInt64(row["OID"])));
+            Assert.Equal(1, count);
+        }
+
         // E10: the SELDERIX front end's automatic integration takes the rejected integration of a document kept on the
         // front end once the integration's days have passed, not one younger than that.
         [Fact]
