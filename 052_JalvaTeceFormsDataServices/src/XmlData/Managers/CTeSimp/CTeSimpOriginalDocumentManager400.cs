@@ -48,7 +48,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeSimp
             GetOriginalDocumentType(xDoc.ToString());
             var _items = new List<CTeSimpFullOriginalDocument400VO>();
             var _itemType = typeof(CTeSimpOriginalDocument400VO);
-            IEnumerable<XElement> docOriganuto = null;
             var keyCount = 0;
 
             if (_remetenteDocumentType != RemetenteDocumentTypeEnum.None)
@@ -72,10 +71,6 @@ namespace JalvaTec.eForms.DataServices.XmlData.Managers.CTeSimp
                 var xmlOriginalDoc = xInfNFe;
                 keyCount = ProcessGroupNodes(additional, xmlOriginalDoc, _itemType, keyCount, _items);
             }
-
-            // docOriganuto is not filled by the sender pass above, so no node is added twice here.
-            // keyCount continues from the first pass, so keys do not restart.
-            keyCount = ProcessGroupNodes(additional, docOriganuto, _itemType, keyCount, _items);
 
 
             if (allItems != null)
