@@ -50,9 +50,9 @@ namespace JalvaTec.eForms.VO.Util
                 // A list or dictionary field copied by reference above is first replaced by a new
                 // collection, so the loops below do not write into the source object's collection.
                 Type IEnumerableType = fi.FieldType.GetInterface("IEnumerable", true);
-                if (IEnumerableType != null && fi.GetValue(cloneableObj) != null)
+                IEnumerable IEnum = IEnumerableType != null ? (IEnumerable)fi.GetValue(cloneableObj) : null;
+                if (IEnum != null)
                 {
-                    IEnumerable IEnum = (IEnumerable)fi.GetValue(cloneableObj);
                     Type IListType = FInfo[i].FieldType.GetInterface("IList", true);
                     Type IDicType = FInfo[i].FieldType.GetInterface("IDictionary", true);
 
