@@ -230,24 +230,12 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
         }
 
         /// <summary>
-        /// When oldCnpj is present, found ends as the zero-based index of its first occurrence. For
-        /// example, oldCnpj at position 2 gives 0, 1, then 2 with a break.
+        /// When oldCnpj is present, only its first occurrence is replaced, at the same position.
         /// </summary>
         internal void UpdateCnpj(string newCnpj, string oldCnpj)
         {
-            var found = -1;
-
-            foreach (var cnpj in _cnpjs)
-            {
-                if (cnpj == oldCnpj)
-                {
-                    ++found;
-                    break;
-                }
-                ++found;
-            }
-
-            if (found > -1 && _cnpjs[found] == oldCnpj)
+            var found = _cnpjs.IndexOf(oldCnpj);
+            if (found > -1)
             {
                 _cnpjs[found] = newCnpj;
             }
@@ -256,26 +244,11 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
         }
 
         /// <summary>
-        /// When cnpj is present, found ends as the index of its first match, and only that one
-        /// entry is removed.
+        /// When cnpj is present, only its first occurrence is removed.
         /// </summary>
         internal void RemoveCnpj(string cnpj)
         {
-            var found = -1;
-
-            foreach (var item in _cnpjs)
-            {
-                ++found;
-                if (item == cnpj)
-                {
-                    break;
-                }
-            }
-
-            if (found > -1 && _cnpjs[found] == cnpj)
-            {
-                _cnpjs.RemoveAt(found);
-            }
+            _cnpjs.Remove(cnpj);
 
             RefreshAll();
         }

@@ -238,21 +238,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         /// </summary>
         internal void UpdateCnpj(String newCnpj, String oldCnpj)
         {
-            int pos = -1;
-            foreach (String cnpj in _cnpjs)
-            {
-                if (cnpj == oldCnpj)
-                {
-                    pos++;
-                    break;
-                }
-                else
-                {
-                    pos++;
-                }
-            }
-
-            if (pos > -1 && _cnpjs[pos] == oldCnpj)
+            int pos = _cnpjs.IndexOf(oldCnpj);
+            if (pos > -1)
             {
                 _cnpjs[pos] = newCnpj;
             }
@@ -265,18 +252,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTe
         /// </summary>
         internal void RemoveCnpj(String cnpj)
         {
-            int pos = -1;
-            foreach (String cnpjTmp in _cnpjs)
-            {
-                pos++;
-                if (cnpjTmp == cnpj)
-                    break;
-            }
-
-            if (pos > -1 && _cnpjs[pos] == cnpj)
-            {
-                _cnpjs.RemoveAt(pos);
-            }
+            _cnpjs.Remove(cnpj);
 
             RefreshAll();
         }

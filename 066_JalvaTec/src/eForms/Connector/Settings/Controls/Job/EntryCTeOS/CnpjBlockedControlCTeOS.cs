@@ -179,20 +179,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
         /// </summary>
         internal void UpdateCnpj(string newCnpj, string oldCnpj)
         {
-            var index = -1;
-
-            foreach(var cnpj in this._cnpjs)
-            {
-                if(cnpj == oldCnpj)
-                {
-                    index++;
-                    break;
-                }
-
-                index++;                
-            }
-
-            if(index > -1 && this._cnpjs[index] == oldCnpj)
+            var index = this._cnpjs.IndexOf(oldCnpj);
+            if (index > -1)
             {
                 this._cnpjs[index] = newCnpj;
             }
@@ -205,22 +193,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS
         /// </summary>
         internal void RemoveCnpj(string cnpj)
         {
-            var index = -1;
-
-            foreach (var c in this._cnpjs)
-            {
-                index++;
-
-                if (c == cnpj)
-                {
-                    break;
-                }
-            }
-
-            if (index > -1 && this._cnpjs[index] == cnpj)
-            {
-                this._cnpjs.RemoveAt(index);
-            }
+            this._cnpjs.Remove(cnpj);
 
             RefreshAll();
         }

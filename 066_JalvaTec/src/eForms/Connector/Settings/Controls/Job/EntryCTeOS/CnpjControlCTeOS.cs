@@ -150,15 +150,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS {
         /// Replaces the first entry equal to oldCnpj, compared with ordinal string equality.
         /// </summary>
         internal void UpdateCnpj(string newCnpj, string oldCnpj) {
-            int indx = -1;
-            foreach (string cnpj in _cnpjs) {
-                if (cnpj == oldCnpj) {
-                    indx++;
-                    break;
-                }
-                indx++;
-            }
-            if (indx > -1 && _cnpjs[indx] == oldCnpj) {
+            int indx = _cnpjs.IndexOf(oldCnpj);
+            if (indx > -1) {
                 _cnpjs[indx] = newCnpj;
             }
             this.RefreshAll();
@@ -168,16 +161,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryCTeOS {
         /// Removes only the first match, so a duplicated tax ID needs one call per copy.
         /// </summary>
         internal void RemoveCnpj(string cnpj) {
-            int indx = -1;
-            foreach (string cnp in _cnpjs) {
-                indx++;
-                if (cnp == cnpj) {
-                    break;
-                }
-            }
-            if (indx > -1 && _cnpjs[indx] == cnpj) {
-                _cnpjs.RemoveAt(indx);
-            }
+            _cnpjs.Remove(cnpj);
             this.RefreshAll();
         }
 
