@@ -371,22 +371,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.DuplicateJob
     private void RemoveValidationError(int rowIndex)
     {
       _errors.RemoveAll(x => x.RowIndex == rowIndex);
-      for (int i = 0; i < _errors.Count; i++)
-      {
-        ValidationDuplicateJobVO old = _errors[i];
-        if (old.RowIndex > rowIndex)
-        {
-          ValidationDuplicateJobVO moved = new ValidationDuplicateJobVO(old.RowIndex - 1);
-          moved.JobNameError = old.JobNameError;
-          moved.JobKeyError = old.JobKeyError;
-          moved.EventJobKeyError = old.EventJobKeyError;
-          moved.InputFileError = old.InputFileError;
-          moved.CertificateError = old.CertificateError;
-          moved.SefazError = old.SefazError;
-          moved.InsertError = old.InsertError;
-          _errors[i] = moved;
-        }
-      }
+      _errors.FindAll(x => x.RowIndex > rowIndex).ForEach(x => x.RowIndex--);
     }
 
     /// <summary>
