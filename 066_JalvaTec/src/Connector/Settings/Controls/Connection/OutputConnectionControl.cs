@@ -409,57 +409,11 @@ namespace JalvaTec.Connector.Settings.Controls.Connection
                     row.Cells["id"].Value = output.id;
                     row.Cells["name"].Value = output.name;
                 }
-                else if (output is FileOutputConnectionVO)
-                {
-                    grid = fileGrid;
-                }
-                else if (output is DataBaseOutputConnectionVO)
-                {
-                    grid = databaseGrid;
-                }
             }
             catch { }
             finally
             {
                 grid.EndUpdate();
-            }
-
-            // The local grid is written back to the field for the matching type.
-            if (output is NfeConnectionVO)
-            {
-                nfeGrid = grid;
-            }
-            else if (output is CteConnectionVO)
-            {
-                cteGrid = grid;
-            }
-            else if (output is MdfeConnectionVO)
-            {
-                mdfeGrid = grid;
-            }
-            else if (output is FormConnectionVO)
-            {
-                formsGrid = grid;
-            }
-            else if (output is DPSConnectionVO)
-            {
-                dpsGrid = grid;
-            }
-            else if (output is FPSConnectionVO)
-            {
-                fpsGrid = grid;
-            }
-            else if (output is ColdConnectionVO)
-            {
-                coldGrid = grid;
-            }
-            else if (output is FileOutputConnectionVO)
-            {
-                fileGrid = grid;
-            }
-            else if (output is DataBaseOutputConnectionVO)
-            {
-                databaseGrid = grid;
             }
         }
 
