@@ -496,7 +496,7 @@ namespace JalvaTec.Services.DAO.Core
         /// apply string.Format with the prefix. An empty jobIds gives an empty clause and adds no
         /// parameters. parameters is passed by ref because it is created here when null.
         /// </summary>
-        private void GetJobWhereFilter(List<int> jobIds, ref DataBaseParameters parameters, out string jobWhereClausule)
+        protected void GetJobWhereFilter(List<int> jobIds, ref DataBaseParameters parameters, out string jobWhereClausule)
         {
             if (parameters == null)
                 parameters = new DataBaseParameters(dbProvider);

@@ -810,9 +810,8 @@ namespace JalvaTec.Services.DAO.Oracle
             // Narrows the search further to the given jobs, when any are passed.
             if (jobIds != null && jobIds.Count > 0)
             {
-                sql += " AND TEMP.JOBID IN ({0}JOBID" + string.Join(", {0}JOBID", Enumerable.Range(0, jobIds.Count)) + ")";
-                for (int i = 0; i < jobIds.Count; i++)
-                    parameters.Add("JOBID" + i, jobIds[i]);
+                GetJobWhereFilter(jobIds, ref parameters, out string jobWhereClausule);
+                sql += " AND TEMP.JOBID IN (" + jobWhereClausule + ")";
             }
 
             // The prefix is formatted in only after all fragments are appended, because the text
