@@ -401,17 +401,18 @@ namespace JalvaTec.Services.DAO.Core
             // 18 + 8 and a 41-character key splits 18 + 18 + 5. The third part is bound as Int32,
             // which holds up to 8 digits because 99,999,999 is below Int32.MaxValue. A null key or
             // any other length stores NULL in all three columns.
-            if (databaseIntegration.DocumentKey != null && databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Length == 44)
+            string documentKey = databaseIntegration.DocumentKey?.RemoveDocumentKeyPrefix();
+            if (documentKey != null && documentKey.Length == 44)
             {
-                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 18)));
-                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(18, 18)));
-                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(36, 8)));
+                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(documentKey.Substring(0, 18)));
+                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(documentKey.Substring(18, 18)));
+                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(documentKey.Substring(36, 8)));
             }
-            else if (databaseIntegration.DocumentKey != null && databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Length == 41)
+            else if (documentKey != null && documentKey.Length == 41)
             {
-                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 18)));
-                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(18, 18)));
-                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(databaseIntegration.DocumentKey.RemoveDocumentKeyPrefix().Substring(36, 5)));
+                dbParameters.Add("DOCUMENTKEY1", Convert.ToInt64(documentKey.Substring(0, 18)));
+                dbParameters.Add("DOCUMENTKEY2", Convert.ToInt64(documentKey.Substring(18, 18)));
+                dbParameters.Add("DOCUMENTKEY3", Convert.ToInt32(documentKey.Substring(36, 5)));
             }
             else
             {
