@@ -89,10 +89,6 @@ namespace JalvaTec.Services.DAO.Core
                 
                 DataSet dset = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
                 
-                // Verifica se chegou nenhum registro
-                if (dset.Tables[0].Rows.Count == 0)
-                    continue;
-                
                 foreach (DataRow row in dset.Tables[0].Rows)
                 {
                     // The job object only holds XMLConfig; only that config is kept.
@@ -131,10 +127,6 @@ namespace JalvaTec.Services.DAO.Core
                 string sql = $"SELECT ENTRYXML FROM TBNDDJOB WHERE ID IN ({string.Join(",", actualQuantiyListIds)})";
                 
                 DataSet dset = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
-                
-                // Verifica se chegou nenhum registro
-                if (dset.Tables[0].Rows.Count == 0)
-                    continue;
                 
                 foreach (DataRow row in dset.Tables[0].Rows)
                 {
