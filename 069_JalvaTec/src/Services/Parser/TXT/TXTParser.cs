@@ -806,7 +806,6 @@ namespace JalvaTec.Services.Parser.TXT
 				if (TorrelioJob is TorrelioCteJobVO)
 				{
 					var isConnectionCte400 = ((CteConnectionVO)TorrelioJob.TORRELIOLinkComponent.OutputConnection).ConnectionCte400;
-					txtEngine = new TransformToXmlEngineCTe300();
 					// This if has no braces, so the else binds to the inner ENVIOSIMP test. CTe300
 					// stays the engine unless the connection is flagged for 4.00, and then
 					// "ENVIOSIMP" in the text picks the simplified engine.
@@ -831,7 +830,6 @@ namespace JalvaTec.Services.Parser.TXT
 						if (connectionVO is object)
 						{
 							var isConnectionCte400 = Convert.ToBoolean(connectionVO.ConnectionCte400);
-							txtEngine = new TransformToXmlEngineCTe300();
 							if (isConnectionCte400)
 								txtEngine = new TransformToXmlEngineCTe400();
 						}
@@ -895,9 +893,6 @@ namespace JalvaTec.Services.Parser.TXT
 					// The version is field 1 of the first "0000;" line. For example,
 					// "0000;4.00;..." gives "4.00".
 					version = linhas.FirstOrDefault(x => x.StartsWith("0000;")).Split(';')[1];
-
-					if (version == "4.00" && !(txtEngine is TransformToXmlEngineNFe400))
-						txtEngine = new TransformToXmlEngineNFe400();
 				}
 
 				if (TorrelioJob.TORRELIOLinkComponent != null && TorrelioJob.TORRELIOLinkComponent.OutputConnection != null)
