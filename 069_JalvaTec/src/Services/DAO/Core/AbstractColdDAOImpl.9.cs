@@ -364,14 +364,11 @@ namespace JalvaTec.Services.DAO.Core
         {
             string sqlParameterPrefix = this.dbProvider.DBParameterPrefix();
             string eventTableName = coldTableName + "_EVT";
-            string eventCompTableName = coldTableName + "_COMP";
-            bool hasTableCOMP = this.FindTable(eventCompTableName);
 
-            // The LEFT JOIN keeps events with no _COMP row, and the join is left out when the
-            // archive has no _COMP table. FillColdNFeEvent then loads the image again by event id.
-            string sql = "SELECT TE.EVENTID, TE.OID, TE.XML_PROCEVENTO, TE.TPEVENTO, TE.NSEQ, TE.NPROT, TE.DHREGEVENTO" + (hasTableCOMP ? ", TC.COMP " : " ") +
+            // Only the event table is read, so an event with no _COMP row is found too.
+            // FillColdNFeEvent loads the image by event id.
+            string sql = "SELECT TE.EVENTID, TE.OID, TE.XML_PROCEVENTO, TE.TPEVENTO, TE.NSEQ, TE.NPROT, TE.DHREGEVENTO " +
                             "FROM " + eventTableName + " TE " +
-                            (hasTableCOMP ? "LEFT JOIN " + eventCompTableName + " TC ON TC.EVENTID = TE.EVENTID " : "") +
                             "WHERE TE.EVENTID = " + sqlParameterPrefix + "EVENTID";
 
             DataBaseParameters parameters = new DataBaseParameters(this.dbProvider);
