@@ -164,14 +164,6 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job
             {
                 // The worker starts first so progress begins before generation does.
                 backgroundWorker1.RunWorkerAsync();
-                try
-                {
-                    UpdateConfigFile();
-                }
-                catch (BusinessException)
-                {
-                    // The generation thread repeats the update and reports any failure.
-                }
                 // Runs on its own thread so the UI thread stays free for progress updates. Its
                 // message boxes are shown from this thread.
                 new Thread(CreateZipSelfExtractor).Start();
