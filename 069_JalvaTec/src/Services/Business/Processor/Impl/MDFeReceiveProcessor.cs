@@ -476,12 +476,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 
 					
 
-							processor.IdentifyList.ForEach(key2 =>
-							{
-								IProcessor recProcessor = processor.DicProcessors[key2];
-								if (key2 == key && !HelperXml.VerifyProcessForAutoReprocess(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
-									CheckToRemoveMdfeControlRegister(cStat, recProcessor, (TorrelioMDFeJobVO)processor.TorrelioJob, sameTransactionMethods);
-							});
+							if (!HelperXml.VerifyProcessForAutoReprocess(p.ProcessorData.ProcessID, cStat, p.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
+								CheckToRemoveMdfeControlRegister(cStat, p, (TorrelioMDFeJobVO)processor.TorrelioJob, sameTransactionMethods);
 						}
 
 					}
@@ -500,12 +496,8 @@ namespace JalvaTec.Services.Business.Processor.Impl
 						sameTransactionMethods.Add(new DAOMethodInvocationItem(DAOMethod.SetDocumentStatus, p.ProcessorData.LogDocID,
 								JalvaTec.Services.Business.LogDocument.LogDocumentPendingStatusEnum.Finalized));
 	
-						processor.IdentifyList.ForEach(key2 =>
-						{
-							IProcessor recProcessor = processor.DicProcessors[key2];
-							if (key2 == key && !HelperXml.VerifyProcessForAutoReprocess(recProcessor.ProcessorData.ProcessID, cStat, recProcessor.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
-								CheckToRemoveMdfeControlRegister(cStat, recProcessor, (TorrelioMDFeJobVO)processor.TorrelioJob, sameTransactionMethods);
-						});
+						if (!HelperXml.VerifyProcessForAutoReprocess(p.ProcessorData.ProcessID, cStat, p.ProcessorData.LogDocID, false, log, processor.TorrelioJob.kind))
+							CheckToRemoveMdfeControlRegister(cStat, p, (TorrelioMDFeJobVO)processor.TorrelioJob, sameTransactionMethods);
 
 						StatisticsItemVO statItem = new StatisticsItemVO(strXML, key, StatisticsStatus.Rejected, false, JalvaTec.eForms.Services.Business.Statistics.StatisticsDocumentType.Saida,
 							processor.TorrelioJob, connection.AmbientType, -1);
