@@ -163,22 +163,9 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
 
         internal void UpdateCnpj(String newCnpj, string oldCnpj)
         {
-            // Starts at -1 so a match on the first entry yields index 0. Only the first equal
-            // entry is replaced.
-            int index = -1;
-
-            foreach (String cnpj in _cnpjs)
-            {
-                if (cnpj == oldCnpj)
-                {
-                    index++;
-                    break;
-                }
-
-                index++;
-            }
-
-            if (index > -1 && _cnpjs[index] == oldCnpj)
+            // Only the first equal entry is replaced.
+            int index = _cnpjs.IndexOf(oldCnpj);
+            if (index > -1)
             {
                 _cnpjs[index] = newCnpj;
             }
@@ -189,24 +176,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
 
         internal void RemoveCnpj(string cnpj)
         {
-            // With an empty list the loop never runs, index stays -1 and nothing is removed. Only
-            // the first equal entry is removed.
-            int index = -1;
-
-            foreach (String sCnpj in _cnpjs)
-            {
-                index++;
-
-                if (sCnpj == cnpj)
-                {
-                    break;
-                }
-            }
-
-            if (index > -1 && _cnpjs[index] == cnpj)
-            {
-                _cnpjs.RemoveAt(index);
-            }
+            // Only the first equal entry is removed.
+            _cnpjs.Remove(cnpj);
 
             RefreshAll();
         }

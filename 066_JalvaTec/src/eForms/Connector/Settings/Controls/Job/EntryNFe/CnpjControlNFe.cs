@@ -192,45 +192,18 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
 
         internal void UpdateCnpj(string newCnpj, string oldCnpj)
         {            
-            int i = -1;
-
-            foreach (string item in _cnpjs)
+            int i = _cnpjs.IndexOf(oldCnpj);
+            if (i > -1)
             {
-                if (item == oldCnpj)
-                {
-                    i++;
-                    break;
-                }
-
-                i++;
+                _cnpjs[i] = newCnpj;
             }
 
-            if (i > -1 && _cnpjs[i] == oldCnpj)
-            {
-                _cnpjs[i] = newCnpj;                
-            }
-            
             RefreshAll();
         }
 
         internal void RemoveCnpj(string cnpj)
         {
-            int i = -1;
-
-            foreach (string item in _cnpjs)
-            {
-                i++;
-
-                if (item == cnpj)
-                {
-                    break;
-                }
-            }
-
-            if (i > -1 && _cnpjs[i] == cnpj)
-            {
-                _cnpjs.RemoveAt(i);
-            }
+            _cnpjs.Remove(cnpj);
 
             RefreshAll();
         }
