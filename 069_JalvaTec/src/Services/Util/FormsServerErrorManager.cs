@@ -54,7 +54,6 @@ namespace JalvaTec.Services.Util
 
         private ILog _log = LogFactory.Instance.GetLogger(LogFactory.FormsLog);
 
-        private bool _inCopy = false;
 
         private FormsServerErrorManager()
         {
@@ -77,12 +76,6 @@ namespace JalvaTec.Services.Util
             {
                 lock (lockObject)
                 {
-                    // Waits while GetFormsList swaps the lists so an entry is not added to a list
-                    // being cleared.
-                    while (_inCopy)
-                    {
-                        Thread.Sleep(100);
-                    }
                     // This instance's worker has stopped, so the entry goes to the current instance.
                     if (!_keepAlive)
                     {
@@ -130,20 +123,14 @@ namespace JalvaTec.Services.Util
 
         private void GetFormsList()
         {
+            // Moves pending entries into the Temp lists and empties the live ones, under the lock
+            // Add takes, so Add calls made during a check land in fresh lists.
             lock (lockObject)
-            try
             {
-                // Moves pending entries into the Temp lists and empties the live ones, so Add
-                // calls made during a check land in fresh lists.
-                _inCopy = true;
                 _formsProcessTemp = new List<FormsProcessorError>(_formsProcess);
                 _serverAddressTemp = new List<string>(_serverAddress);
                 _formsProcess.Clear();
                 _serverAddress.Clear();
-            }
-            finally
-            {
-                _inCopy = false;
             }
         }
 

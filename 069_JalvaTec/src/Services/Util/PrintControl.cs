@@ -23,7 +23,6 @@ namespace JalvaTec.Services.Util
     public class PrintControl
     {
         private const int _limitRows = 100;
-        private bool _inCopy;
         private IDictionary<PrintJobVO, PrintJobVO> _jobs = new Dictionary<PrintJobVO, PrintJobVO>();
         private List<string> _formsConn = new List<string>();
         private List<PrintJobVO> _printJobs = new List<PrintJobVO>();
@@ -59,14 +58,6 @@ namespace JalvaTec.Services.Util
         {
             lock (_lockObj)
             {
-                // While this waits for the worker's swap to finish it holds _lockObj, so Instance
-                // and other callers block too. Each check sleeps _limitRows milliseconds, which is
-                // 100 ms.
-                while (_inCopy)
-                {
-                    Thread.Sleep(_limitRows);
-                }
-
                 // This instance's worker has stopped, so the job goes to the current instance.
                 if (!_keepAlive)
                 {
@@ -190,14 +181,12 @@ namespace JalvaTec.Services.Util
 
         private void GetJobList()
         {
-            // AddPrintJob waits while this flag is set, so no job is added to _jobs between the
-            // copy and the Clear.
+            // AddPrintJob takes the same lock, so no job is added to _jobs between the copy and
+            // the Clear.
             lock (_lockObj)
             {
-                _inCopy = true;          
                 _printJobs = new List<PrintJobVO>(_jobs.Values);
                 _jobs.Clear();
-                _inCopy = false;
             }
         }
 
