@@ -321,7 +321,6 @@ namespace JalvaTec.Services.DAO.Core
             IFormatProvider enUs = new CultureInfo("en-US");
             IFormatProvider ptBr = new CultureInfo("pt-BR");
 
-            int index = 0;
             IDataParameter dataParam;
             EntryItemVO retValue;
             foreach (ColdFieldVO col in metadata.fields)
@@ -331,7 +330,6 @@ namespace JalvaTec.Services.DAO.Core
                 // Every field parameter is reset to DBNull first, so a value left from an earlier
                 // row on this reused command never carries over when a field is absent or empty.
                 dataParam.Value = DBNull.Value;
-                index++;
                 
                 var strValue = dict.TryGetValue(col.databaseName, out retValue) ? retValue.QueryValue : string.Empty;
 

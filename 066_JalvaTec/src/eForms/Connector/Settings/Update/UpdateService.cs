@@ -243,14 +243,14 @@ namespace JalvaTec.eForms.Connector.Settings.Update {
         private void DownloadFile(string url, string destinationPath, Action<int, string> reportProgress) {
             EnableTls12();
 
-            using (WebClient client = CreateWebClient(GetSettings().GetDownloadTimeoutMs())) {
+            int timeoutMs = GetSettings().GetDownloadTimeoutMs();
+            using (WebClient client = CreateWebClient(timeoutMs)) {
                 // The async download is used only for its progress events. The calling thread
                 // blocks until the completion event fires or no progress arrives within the
                 // download timeout, so this method is synchronous and must not run on the UI
                 // thread if progress updates marshal to it.
                 using (ManualResetEvent completed = new ManualResetEvent(false)) {
                     Exception downloadError = null;
-                    int timeoutMs = GetSettings().GetDownloadTimeoutMs();
                     int activity = 0;
 
                     client.DownloadProgressChanged += delegate (object sender, DownloadProgressChangedEventArgs args) {

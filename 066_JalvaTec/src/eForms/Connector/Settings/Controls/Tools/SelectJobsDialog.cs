@@ -116,7 +116,7 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Tools
                         if (string.IsNullOrEmpty(txtFilterRegisters.Text) ||
                             job.JobName.ToLower().Contains(txtFilterRegisters.Text.ToLower()))
                         {
-                            var selectedItem = _selectedJobs != null && _selectedJobs.Contains(job.Id);
+                            var selectedItem = _selectedJobs.Contains(job.Id);
                             dsJobs.Tables[0].Rows.Add(job.Id, job.JobName, selectedItem);
                         }   
                     }

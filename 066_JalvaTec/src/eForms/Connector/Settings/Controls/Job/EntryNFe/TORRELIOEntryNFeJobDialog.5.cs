@@ -481,11 +481,8 @@ namespace JalvaTec.eForms.Connector.Settings.Controls.Job.EntryNFe
                     _coldConnectionlist.Remove(NFE);
                 }
 
-                if (newValue.metadataFile.ToLower().IndexOf(NFE) != -1)
-                {
-                    treeOutputConn.SelectedNodes[0].DataKey = NFE;
-                    _coldConnectionlist[NFE] = newValue;
-                }
+                treeOutputConn.SelectedNodes[0].DataKey = NFE;
+                _coldConnectionlist[NFE] = newValue;
 
                 treeOutputConn.SelectedNodes[0].Text = newValue.name;
             }
