@@ -667,8 +667,6 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
 
             AbstractTransformToXmlEngine transform;
 
-            var version = job.Kind == TorrelioJobType.NFe ? _paramVO.AutomaticVersion : ((CteConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabReceipt;
-
             // NFe always uses the 4.00 engine. For CTe, a version of "3.00" takes precedence, then
             // text containing "ENVIOSIMP" picks the simplified engine, and anything else uses the
             // 4.00 engine.
@@ -678,6 +676,7 @@ namespace JalvaTec.Connector.Settings.Controls.Tools
             }
             else
             {
+                var version = ((CteConnectionVO)ndJobExperiment.TORRELIOLinkComponent.OutputConnection).CabReceipt;
                 if (version == "3.00")
                 {
                     transform = new TransformToXmlEngineCTe300();
