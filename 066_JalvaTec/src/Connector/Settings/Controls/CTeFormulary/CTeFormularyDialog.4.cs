@@ -57,14 +57,10 @@ namespace JalvaTec.Connector.Settings.Controls.CTeFormulary
 
             // Configuração Geral
             formulary.Config.SettingsName = txtName.Text;
-            // Empty or whitespace text means zero contingency copies. Non-numeric text makes
-            // Convert.ToInt32 throw a FormatException. The catch then stores 0, and the modal
+            // Empty, whitespace or non-numeric text means zero contingency copies, and the modal
             // blocks below are still updated.
-            try
-            {
-                formulary.ContingencyCopiesQuantity = (string.IsNullOrWhiteSpace(txtNPrintContingency.Text)) ? 0 : Convert.ToInt32(txtNPrintContingency.Text);
-            }
-            catch { formulary.ContingencyCopiesQuantity = 0; }
+            int contingencyCopies;
+            formulary.ContingencyCopiesQuantity = int.TryParse(txtNPrintContingency.Text, out contingencyCopies) ? contingencyCopies : 0;
 
             #region Rodoviário
 
