@@ -469,8 +469,7 @@ namespace JalvaTec.Services.Business.Cold
                 //verifica se o XML já faz parte de uma CTE
                 System.Text.RegularExpressions.Match CTEFound = System.Text.RegularExpressions.Regex.Match(xmlDoc.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), "/T\\(DOCUMENTO_EVENTO_TPEVENTO\\) /V\\(110110\\)");
                 // The match above collapses the doubled DOCUMENTO_DOCUMENTO_ prefix to DOCUMENTO_
-                // first, so fields written with either prefix satisfy the same pattern. The inner
-                // scan applies the same replacement, so both sides compare alike.
+                // first, so fields written with either prefix satisfy the same pattern.
                 if (CTEFound.Success)
                 {
                     // The pattern's label holds no digits, so any digits in the match come only
@@ -478,28 +477,15 @@ namespace JalvaTec.Services.Business.Cold
                     // Match.ToString() is an empty string, and that is what reaches the digit
                     // filter and Convert.ToInt32.
                     int nSeqEvento = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(xmlDoc.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), "/T\\(DOCUMENTO_EVENTO_NSEQEVENTO\\) /V\\(\\d*\\)").ToString().OnlyNumerics());
-                    // Scans every document, the current one included. A later document whose
-                    // sequence is at least the current one's and at least the highest selected
-                    // so far overwrites the selection. Each
-                    // matching outer document repeats this scan and reassigns the selection.
-                    // Example: with sequences 1 then 2 in document order, the scan for 1 selects
-                    // the second document and so does the scan for 2, so sequence 2 is printed.
-                    foreach (XElement sub in xmlDocs)
+                    // The last document in order with the highest sequence is selected. Example:
+                    // with sequences 1 then 2 in document order, sequence 2 is printed.
+                    if (nSeqEvento >= maxSeqEvento)
                     {
-                        System.Text.RegularExpressions.Match nSubSeq = System.Text.RegularExpressions.Regex.Match(sub.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), "/T\\(DOCUMENTO_EVENTO_TPEVENTO\\) /V\\(110110\\)");
-                        if (nSubSeq.Success)
-                        {
-                            int nnSeqEvento = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(sub.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), "/T\\(DOCUMENTO_EVENTO_NSEQEVENTO\\) /V\\(\\d*\\)").ToString().OnlyNumerics());
-                            if (nnSeqEvento >= nSeqEvento && nnSeqEvento >= maxSeqEvento)
-                            {
-                                CTEImprFormaEmissao = sub.ToString();
-                                maxSeqEvento = nnSeqEvento;
-                            }
-
-                        }
+                        CTEImprFormaEmissao = xmlDoc.ToString();
+                        maxSeqEvento = nSeqEvento;
                     }
                     // Matching documents never get a page inside this loop. Only the one selected
-                    // by the scans above is printed, after the loop.
+                    // above is printed, after the loop.
                     continue;
                 }
 

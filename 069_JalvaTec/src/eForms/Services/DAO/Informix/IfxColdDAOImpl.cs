@@ -464,21 +464,10 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     // The chosen document is the one with the highest NSEQEVENTO, the last one in
                     // document order on a tie. With sequences 2, 1 in that order, the one with 2 is
                     // kept.
-                    foreach( var findtTPEVENTO in docs)
+                    if (currentIndexNSEQEVENTO >= maxIndexNSEQEVENTO)
                     {
-                        var indexCurrentTPEVENTO = Regex.IsMatch(findtTPEVENTO.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), @"/T\(DOCUMENTO_EVENTO_TPEVENTO\) /V\(110110\)");
-
-                        if (indexCurrentTPEVENTO)
-                        {
-                            var newIndexNSEQEVENTO = Convert.ToInt32(Regex.Match(findtTPEVENTO.ToString().Replace("DOCUMENTO_DOCUMENTO_", "DOCUMENTO_"), @"/T\(DOCUMENTO_EVENTO_NSEQEVENTO\) /V\(\d*\)").ToString().OnlyNumerics());
-
-                            if (newIndexNSEQEVENTO >= currentIndexNSEQEVENTO && newIndexNSEQEVENTO >= maxIndexNSEQEVENTO)
-                            {
-                                cancelamentoExtraDoc = findtTPEVENTO.ToString();
-                                maxIndexNSEQEVENTO = newIndexNSEQEVENTO;
-                            }
-
-                        }
+                        cancelamentoExtraDoc = doc.ToString();
+                        maxIndexNSEQEVENTO = currentIndexNSEQEVENTO;
                     }
 
                     continue;
