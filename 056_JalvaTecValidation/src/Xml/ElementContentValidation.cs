@@ -27,22 +27,7 @@ namespace JalvaTec.Validation.Xml
                 {
                     var xmle = particle as XmlSchemaElement;
                     if (xmle != null)
-                    {
-                        var particleName = xmle.QualifiedName;
-                        var xname = XName.Get(particleName.Name, particleName.Namespace);
-                        var countChildren = (Element.Base as XElement).Elements(xname).Count();
-
-                        // MinOccurs is a decimal in the schema object model, so the count is
-                        // converted before comparing.
-                        if ((Decimal)countChildren < xmle.MinOccurs)
-                            throw new ValidationException(new MinOccurrenceErrorResult
-                            {
-                                Exception = Element.Exception,
-                                Element = Element.ToErrorElement(),
-                                ChildName = xname,
-                                OccurrenceTimes = xmle.MinOccurs
-                            });
-                    }
+                        ValidateElementMinOccurs(xmle);
                 }
                 else if (particle is XmlSchemaChoice)
                 {
@@ -164,25 +149,9 @@ namespace JalvaTec.Validation.Xml
                             foreach (var content in xmls.Items)
                             {
                                 var xmle = content as XmlSchemaElement;
+                                // The full MinOccurs number is tested here, not only presence.
                                 if (xmle != null)
-                                {
-                                    var particleName = xmle.QualifiedName;
-                                    var xname = XName.Get(particleName.Name, particleName.Namespace);
-                                    var countChildren = (Element.Base as XElement).Elements(xname).Count();
-
-                                    // The full MinOccurs number is tested here, not only presence.
-                                    if ((Decimal)countChildren < xmle.MinOccurs)
-                                    {
-                                        throw new ValidationException(new MinOccurrenceErrorResult
-                                        {
-                                            Exception = Element.Exception,
-                                            Element = Element.ToErrorElement(),
-                                            ChildName = xname,
-                                            OccurrenceTimes = xmle.MinOccurs
-                                        });
-                                    }
-
-                                }
+                                    ValidateElementMinOccurs(xmle);
 
                             }
 
@@ -192,6 +161,24 @@ namespace JalvaTec.Validation.Xml
 
 
             });
+        }
+
+        private void ValidateElementMinOccurs(XmlSchemaElement xmle)
+        {
+            var particleName = xmle.QualifiedName;
+            var xname = XName.Get(particleName.Name, particleName.Namespace);
+            var countChildren = (Element.Base as XElement).Elements(xname).Count();
+
+            // MinOccurs is a decimal in the schema object model, so the count is converted before
+            // comparing.
+            if ((Decimal)countChildren < xmle.MinOccurs)
+                throw new ValidationException(new MinOccurrenceErrorResult
+                {
+                    Exception = Element.Exception,
+                    Element = Element.ToErrorElement(),
+                    ChildName = xname,
+                    OccurrenceTimes = xmle.MinOccurs
+                });
         }
         /// <summary>
         /// Only direct element items are checked; elements inside nested choice or sequence groups
