@@ -1109,8 +1109,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
         }
 
         /// <summary>
-        /// Uses its own transaction manager for the queued methods, but the commit call is made on
-        /// the field's manager.
+        /// Queues the methods on its own transaction manager and commits them there.
         /// </summary>
         public override void FinishProcessWithErrors()
         {
@@ -1126,7 +1125,7 @@ namespace JalvaTec.eForms.New.CTeServices.Processor
             transactionManager.AddMethod(() => this._servicesPool.LogDocumentStatusService.InsertLogStatus(process, logDocument, default(int?), LogDocumentStatusEnum.Failed));
 
             _integrationHelper.CreateIntegrationProcess(_cteProcessor, ProcessorEnum.DEPUBLISH_EXCEPTION, transactionManager);
-            _databaseFacade.InvokeTransactionMethods(_transactionManager);
+            _databaseFacade.InvokeTransactionMethods(transactionManager);
         }
 
         /// <summary>
