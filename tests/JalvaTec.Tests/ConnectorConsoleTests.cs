@@ -463,15 +463,17 @@ namespace JalvaTec.Tests
         }
 
         // G12: a job ticked in the monitor permission dialog stays ticked when the filter is then changed, so OK grants
-        // both the job ticked before the change and the one ticked after it.
+        // both the job ticked before the change and the one ticked after it. The other jobs of the database (other
+        // tests' rows) are passed as the ones to exclude, as the caller does for jobs already granted.
         [Fact]
         public void G12_MonitorPermissions_JobTickedBeforeAFilterChange_IsGranted()
         {
             var tag = "g12perm" + Guid.NewGuid().ToString("N").Substring(0, 8);
             ConnectorServiceFixture.Execute("INSERT INTO TBNDDJOB (JOBNAME, KIND) VALUES ('" + tag + "a', 1), ('" + tag + "b', 1)");
+            var others = Convert.ToString(ConnectorServiceFixture.Scalar("SET SESSION group_concat_max_len = 1000000; SELECT GROUP_CONCAT(ID) FROM TBNDDJOB WHERE JOBNAME NOT LIKE '" + tag + "%'"));
             try
             {
-                using (var dialog = new UserMonitorPermissionDetailsDialog(new EndUserVO { Name = tag }, new List<long>()))
+                using (var dialog = new UserMonitorPermissionDetailsDialog(new EndUserVO { Name = tag }, others.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).ToList()))
                 {
                     dialog.Show();
                     var grid = Field<Infragistics.Win.UltraWinGrid.UltraGrid>(dialog, "gridJobs");
