@@ -457,9 +457,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         break;
                     case ColdFileGeneratorFileType.XMLSmallRequests:
                         // The small-request pool is used only when no regular XML instance is
-                        // idle. Otherwise the first id in the shared idle list is returned, so
-                        // that list must hold at least one id whenever instancesWithoutProcess is
-                        // non-empty.
+                        // idle. Otherwise the first idle instance passed in is returned.
                         if (this._xmlSmalRequestsInstancesIds.Count > 0 && instancesWithoutProcess.Count() == 0)
                         {
                             instanceId = this._xmlSmalRequestsInstancesIds[this._nextXmlSmalRequestsInstancesIndex];
@@ -470,7 +468,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         }
                         else
                         {
-                            instanceId = this._xmlInstancesIdsWithoutProcess[0];
+                            instanceId = instancesWithoutProcess[0].Id;
                             if (this._xmlInstancesIdsWithoutProcess.Count > this._nextXmlInstancesIndex + 1)
                                 this._nextXmlInstancesIndex++;
                             else
@@ -479,7 +477,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         break;
                     case ColdFileGeneratorFileType.PDFSmallRequests:
                         // This is the same rule as for XML small requests, applied to the PDF
-                        // pools and the shared idle PDF list.
+                        // pools and the idle PDF instances passed in.
                         if (this._pdfSmalRequestsInstancesIds.Count > 0 && instancesWithoutProcess.Count() == 0)
                         {
                             instanceId = this._pdfSmalRequestsInstancesIds[this._nextPdfSmalRequestsInstancesIndex];
@@ -490,7 +488,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         }
                         else
                         {
-                            instanceId = this._pdfInstancesIdsWithoutProcess[0];
+                            instanceId = instancesWithoutProcess[0].Id;
                             if (this._pdfInstancesIdsWithoutProcess.Count > this._nextPdfInstancesIndex + 1)
                                 this._nextPdfInstancesIndex++;
                             else
@@ -600,7 +598,10 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         //Packages com PDF
                         if (request.RequestData.Options.FiscalDocuments || request.RequestData.Options.AssociatedDocs || !string.IsNullOrEmpty(request.RequestData.Options.OtherPDFs))
                         {
-                            this._pdfInstancesIdsWithoutProcess.Clear();
+                            lock (this._lockInstancesIds)
+                            {
+                                this._pdfInstancesIdsWithoutProcess.Clear();
+                            }
                             this._log.DebugFormat("Criando pacotes PDF para requisição ID {0}", request.RequestId);
                             // Settings are copied one field at a time, so a PDF package carries
                             // only the settings that apply to PDFs. One options object is shared
@@ -615,9 +616,12 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             options.OtherPDFs = request.RequestData.Options.OtherPDFs;
                             List<ColdRequestDocumentVO> docsToProcess = new List<ColdRequestDocumentVO>(request.RequestData.Documents);
                             List<ColdFileGeneratorInstanceVO> pdfInstancesWithoutProcess = instancesWithoutProcess.Where(x => this._pdfInstancesIds.Contains(x.Id)).ToList();
-                            foreach (ColdFileGeneratorInstanceVO currInstance in pdfInstancesWithoutProcess)
+                            lock (this._lockInstancesIds)
                             {
-                                this._pdfInstancesIdsWithoutProcess.Add(currInstance.Id);
+                                foreach (ColdFileGeneratorInstanceVO currInstance in pdfInstancesWithoutProcess)
+                                {
+                                    this._pdfInstancesIdsWithoutProcess.Add(currInstance.Id);
+                                }
                             }
                             String kindOfPDF;
                             // Fiscal documents are named DANFES for NFe, DAMDFES for MDFe and
@@ -672,7 +676,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         //Package proc de NFe, CTe e MDFe
                         if (request.RequestData.Options.ProcXml)
                         {
-                            lock (this._lockDB)
+                            lock (this._lockInstancesIds)
                             {
                                 this._xmlInstancesIdsWithoutProcess.Clear();
                             }
@@ -684,10 +688,10 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             options.DownloadBI = request.RequestData.Options.DownloadBI;
                             options.DirectoryOptions = request.RequestData.Options.DirectoryOptions;
                             List<ColdRequestDocumentVO> docsToProcess = new List<ColdRequestDocumentVO>(request.RequestData.Documents);
-                            // The idle XML ids are refilled under _lockDB for each proc section.
+                            // The idle XML ids are refilled under _lockInstancesIds for each proc section.
                             // They back the fallback path of the small-request selection.
                             List<ColdFileGeneratorInstanceVO> xmlInstancesWithoutProcess = instancesWithoutProcess.Where(x => this._xmlInstancesIds.Contains(x.Id)).ToList();
-                            lock (this._lockDB)
+                            lock (this._lockInstancesIds)
                             {
                                 foreach (ColdFileGeneratorInstanceVO currInstance in xmlInstancesWithoutProcess)
                                 {
@@ -735,7 +739,10 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         //Package procCanc de NFe, CTe e MDFe
                         if (request.RequestData.Options.ProcCancXml)
                         {
-                            this._xmlInstancesIdsWithoutProcess.Clear();
+                            lock (this._lockInstancesIds)
+                            {
+                                this._xmlInstancesIdsWithoutProcess.Clear();
+                            }
                             this._log.DebugFormat("Criando pacotes procCanc para requisição ID {0}", request.RequestId);
                             var options = new TPRequestDataOptions
                             {
@@ -751,9 +758,12 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             // this section adds nothing to numReqPackages.
                             docsToProcess.RemoveAll(doc => doc.Status != 101);
                             List<ColdFileGeneratorInstanceVO> xmlInstancesWithoutProcess = instancesWithoutProcess.Where(x => this._xmlInstancesIds.Contains(x.Id)).ToList();
-                            foreach (ColdFileGeneratorInstanceVO currInstance in xmlInstancesWithoutProcess)
+                            lock (this._lockInstancesIds)
                             {
-                                this._xmlInstancesIdsWithoutProcess.Add(currInstance.Id);
+                                foreach (ColdFileGeneratorInstanceVO currInstance in xmlInstancesWithoutProcess)
+                                {
+                                    this._xmlInstancesIdsWithoutProcess.Add(currInstance.Id);
+                                }
                             }
                             if (docsToProcess.Count > 0)
                             {
@@ -806,7 +816,10 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         //Package procEventoXml de NFe, CTe e MDFe
                         if (request.RequestData.Options.ProcEventoXml)
                         {
-                            this._xmlInstancesIdsWithoutProcess.Clear();
+                            lock (this._lockInstancesIds)
+                            {
+                                this._xmlInstancesIdsWithoutProcess.Clear();
+                            }
                             this._log.DebugFormat("Criando pacotes procEvento para requisição ID {0}", request.RequestId);
                             var options = new TPRequestDataOptions
                             {
@@ -818,7 +831,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             List<ColdRequestDocumentVO> docsToProcess = new List<ColdRequestDocumentVO>(request.RequestData.Documents);
 
                             List<ColdFileGeneratorInstanceVO> xmlInstancesWithoutProcess = instancesWithoutProcess.Where(x => this._xmlInstancesIds.Contains(x.Id)).ToList();
-                            lock (this._lockDB)
+                            lock (this._lockInstancesIds)
                             {
                                 foreach (ColdFileGeneratorInstanceVO currInstance in xmlInstancesWithoutProcess)
                                 {
@@ -879,7 +892,10 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         //Package procInutXml de NFe, CTe e MDFe
                         if (request.RequestData.Options.ProcInutXml)
                         {
-                            this._xmlInstancesIdsWithoutProcess.Clear();
+                            lock (this._lockInstancesIds)
+                            {
+                                this._xmlInstancesIdsWithoutProcess.Clear();
+                            }
                             this._log.DebugFormat("Criando pacotes procInut para requisição ID {0}", request.RequestId);
                             TPRequestDataOptions options = new TPRequestDataOptions();
                             options.ProcInutXml = true;
@@ -888,9 +904,12 @@ namespace JalvaTec.eForms.Services.Business.Cold
                             options.DirectoryOptions = request.RequestData.Options.DirectoryOptions;
                             List<ColdRequestDocumentVO> docsToProcess = new List<ColdRequestDocumentVO>(request.RequestData.Documents);
                             List<ColdFileGeneratorInstanceVO> xmlInstancesWithoutProcess = instancesWithoutProcess.Where(x => this._xmlInstancesIds.Contains(x.Id)).ToList();
-                            foreach (ColdFileGeneratorInstanceVO currInstance in xmlInstancesWithoutProcess)
+                            lock (this._lockInstancesIds)
                             {
-                                this._xmlInstancesIdsWithoutProcess.Add(currInstance.Id);
+                                foreach (ColdFileGeneratorInstanceVO currInstance in xmlInstancesWithoutProcess)
+                                {
+                                    this._xmlInstancesIdsWithoutProcess.Add(currInstance.Id);
+                                }
                             }
                             if (docsToProcess.Count > 0)
                             {
