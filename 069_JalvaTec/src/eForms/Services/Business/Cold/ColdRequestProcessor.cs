@@ -475,8 +475,8 @@ namespace JalvaTec.eForms.Services.Business.Cold
         }
 
         /// <summary>
-        /// Acts only while the outer request is still Processing. It marks the instance Cancelled
-        /// and the request Error, drops the instance's documents and removes the instance from
+        /// While the outer request is still Processing, it marks the instance Cancelled and the
+        /// request Error and drops the instance's documents. It always removes the instance from
         /// _processingPackages.
         /// </summary>
         private void CancelRequest(RequestInstance _processedPackage)
@@ -488,11 +488,11 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 _coldService.UpdateRequestInstanceStatus(_processedPackage.RequestInstanceId, RequestInstanceStatus.FinishedByError);
                 _coldService.UpdateRequestStatus(_processedPackage.RequestId, RequestStatus.ErrorRequest);
                 _coldService.DeleteRequestDocuments(_processedPackage.RequestInstanceId);
+            }
 
-                lock (_lockProcessingPackages)
-                {
-                    _processingPackages.Remove(_processedPackage.RequestInstanceId);
-                }
+            lock (_lockProcessingPackages)
+            {
+                _processingPackages.Remove(_processedPackage.RequestInstanceId);
             }
 
             _outerRequest = null;
@@ -597,6 +597,8 @@ namespace JalvaTec.eForms.Services.Business.Cold
                     {
                         foreach (var requestKey in _packagesByRequest.Keys.ToList())
                         {
+                            try
+                            {
                                 // Takes only the first package of each request on each pass, so
                                 // packages of different requests are queued in turn.
                                 RequestInstance package = _packagesByRequest[requestKey].FirstOrDefault();
@@ -639,6 +641,16 @@ namespace JalvaTec.eForms.Services.Business.Cold
                                 _packagesByRequest[requestKey].RemoveAt(0);
                                 if (_packagesByRequest[requestKey].Count == 0)
                                     _packagesByRequest.Remove(requestKey);
+                            }
+                            catch (Exception ex)
+                            {
+                                RequestInstance failedPackage = _packagesByRequest[requestKey][0];
+                                _log.ErrorFormat("Erro ao colocar pacote {0} em processamento. Detalhes: {1}", failedPackage.RequestInstanceId, HelperXml.FormatExceptionMsg(ex));
+                                _packagesByRequest[requestKey].RemoveAt(0);
+                                if (_packagesByRequest[requestKey].Count == 0)
+                                    _packagesByRequest.Remove(requestKey);
+                                CancelRequest(failedPackage);
+                            }
                         }
                     }
                     // Blocks until the generator pool is idle before the next pass takes further
@@ -646,8 +658,9 @@ namespace JalvaTec.eForms.Services.Business.Cold
                     _fileGenerator.SmartThreadPool.WaitForIdle();
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    _log.ErrorFormat("Erro na thread de enfileiramento de pacotes. Detalhes: {0}", HelperXml.FormatExceptionMsg(ex));
 
                 }
             }
