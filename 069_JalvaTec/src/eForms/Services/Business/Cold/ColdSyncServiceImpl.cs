@@ -193,6 +193,7 @@ namespace JalvaTec.eForms.Services.Business.Cold
                         }
                         catch (Exception ex)
                         {
+                            coldSyncInputDocVO.ColdConnections.Remove(coldConn);
                             var msgErro = string.Format("Erro ao acessar o banco de dados da conexão Cold '{0}'.", coldConn.name);
                             // Several failures on the same connection name produce only one
                             // message.
