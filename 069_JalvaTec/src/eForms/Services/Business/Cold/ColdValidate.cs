@@ -56,14 +56,14 @@ namespace JalvaTec.eForms.Services.Business.Cold
                     var tpEmis = xDoc.FindElement("tpEmis").ValueOrDefault();
                     if (tpEmis == "1" || tpEmis == "3")
                     {
-                        if (!xmlData.Contains("IDE_NPROT") || nProt == 0)
+                        if (xmlData == null || !xmlData.Contains("IDE_NPROT") || nProt == 0)
                             errorMessage += Environment.NewLine + "Documento sem protocolo de autorização.";
                     }
                 }
                 else
                 {
                     var tpEmis = xDoc.FindElement("tpEmis").ValueOrDefault();
-                    if ((tpEmis == "1" && !xmlData.Contains("PROTCTE_INFPROT_NPROT") && !xmlData.Contains("PROTMDFE_INFPROT_NPROT")) ||
+                    if ((tpEmis == "1" && (xmlData == null || (!xmlData.Contains("PROTCTE_INFPROT_NPROT") && !xmlData.Contains("PROTMDFE_INFPROT_NPROT")))) ||
                         nProt == 0
                     )
                         errorMessage += Environment.NewLine + "Documento sem protocolo de autorização.";
