@@ -15,10 +15,11 @@ namespace JalvaTec.eForms.Services.Business.Cold.MigrateColdData
         private static List<Thread> _threads;
         private int _qtdRegistersMemory;
         private static long _minValue;
+        private static int _activeThreads;
         public static Queue<MigrateLotVO> RegistersQueue { get; set; }
         public static bool FinishedThreads
         {
-            get { return !_threads.Exists(x => x.ThreadState == ThreadState.Running); }
+            get { return !_threads.Exists(x => x.IsAlive); }
         }
         public static bool FinishedRegisters { get; set; }
         public MigrateFilterVO Filter { get; set; }
@@ -45,6 +46,8 @@ namespace JalvaTec.eForms.Services.Business.Cold.MigrateColdData
             SourceProvider = sourceProvider;
             _minValue = filter.MinOID - 1;
             _qtdRegistersMemory = threadConsult * 4;
+            _activeThreads = threadConsult;
+            FinishedRegisters = false;
 
             //Tarefas
             _threads = new List<Thread>();
@@ -111,8 +114,8 @@ namespace JalvaTec.eForms.Services.Business.Cold.MigrateColdData
                     IColdDAO coldDAO = (IColdDAO)SourceProvider.GetDAO(DAOConst.ColdDAO, oConn);
                     coldDAO.DBProvider = SourceProvider;
 
-                    dataRegisters = coldDAO.GetColdRegisters(Filter.TableName, filter.MinOID, filter.MaxOID, Filter.Cnpj, "ASC");
-                    dataEvents = coldDAO.GetColdEventsRegisters(Filter.TableName, filter.MinOID, filter.MaxOID);
+                    dataRegisters = coldDAO.GetColdRegisters(Filter.TableName, filter.MinOID, Math.Min(filter.MaxOID, Filter.MaxOID), Filter.Cnpj, "ASC");
+                    dataEvents = coldDAO.GetColdEventsRegisters(Filter.TableName, filter.MinOID, Math.Min(filter.MaxOID, Filter.MaxOID));
                 }
 
                 //Quantidade de registros
@@ -157,7 +160,7 @@ namespace JalvaTec.eForms.Services.Business.Cold.MigrateColdData
                 filter = GetFilter();
             }
 
-            if (!Observer.Stop)
+            if (Interlocked.Decrement(ref _activeThreads) == 0 && !Observer.Stop)
                 FinishedRegisters = true;
         }
     }
