@@ -252,8 +252,16 @@ namespace JalvaTec.eForms.Services.Business.Cold
                 string valueToAdd = (columnChunck.Length > 0 ? delimiter.ToString() : string.Empty) + column;
                 if (columnChunck.Length + valueToAdd.Length > maxLength)
                 {
-                    chucks.Add(columnChunck);
+                    if (columnChunck.Length > 0)
+                    {
+                        chucks.Add(columnChunck);
+                    }
                     columnChunck = column;
+                    while (columnChunck.Length > maxLength)
+                    {
+                        chucks.Add(columnChunck.Substring(0, maxLength));
+                        columnChunck = columnChunck.Substring(maxLength);
+                    }
                 }
                 else
                 {
