@@ -157,6 +157,7 @@ namespace JalvaTec.eForms.Services.Business.ColdUpdateReport
                             catch (Exception ex)
                             {
                                 UpdateColdUpdateReportStatusSuccessExpetion(row, ex, false);
+                                existFailed = true;
                             }
                         }
 
@@ -181,6 +182,7 @@ namespace JalvaTec.eForms.Services.Business.ColdUpdateReport
             catch(Exception ex)
             {
              log.Error("Erro no método " + MethodBase.GetCurrentMethod().Name + ": " + HelperXml.FormatExceptionMsg(ex));
+             _isAlive = false;
             }
         }
         private async Task StartFailedProcessesTaskAsync()
@@ -413,6 +415,7 @@ namespace JalvaTec.eForms.Services.Business.ColdUpdateReport
             catch (Exception ex)
             {
                 log.Error("Erro no método " + MethodBase.GetCurrentMethod().Name + ": " + HelperXml.FormatExceptionMsg(ex));
+                _isProcessingFailed = false;
             }
         }
         /// <summary>
@@ -472,9 +475,12 @@ namespace JalvaTec.eForms.Services.Business.ColdUpdateReport
         {
             // Cached nulls are returned here too, so the service is queried at most once per
             // ColdId.
-            if (_connectionInfoCache.TryGetValue((int)row.ColdId, out var cached))
+            lock (_connectionInfoCache)
             {
-                return cached;
+                if (_connectionInfoCache.TryGetValue((int)row.ColdId, out var cached))
+                {
+                    return cached;
+                }
             }
 
             var coldInfo = _coldUpdateManagerService.GetColdConnectionInfo(row.ColdId);
@@ -484,12 +490,12 @@ namespace JalvaTec.eForms.Services.Business.ColdUpdateReport
                 // update columns later keeps the cached false.
                 // The elements go over by position: the service's tuple holds the table name, its connection and provider kind.
                 var result = (coldInfo.Value.Item1, coldInfo.Value.Item2, coldInfo.Value.Item3, _coldUpdateManagerService.ExistsColumnsColdUpdateRecords(coldInfo));
-                _connectionInfoCache[(int)row.ColdId] = result;
+                lock (_connectionInfoCache) _connectionInfoCache[(int)row.ColdId] = result;
                 return result;
             }
             else
             {
-                _connectionInfoCache[(int)row.ColdId] = null;
+                lock (_connectionInfoCache) _connectionInfoCache[(int)row.ColdId] = null;
                 return null;
             }
         }
