@@ -4,6 +4,7 @@ using JalvaTec.Util;
 using JalvaTec.Util.Manager;
 using System;
 using System.Data.SqlTypes;
+using System.Text.RegularExpressions;
 
 namespace JalvaTec.eForms.Services.Business.Config
 {
@@ -71,14 +72,14 @@ namespace JalvaTec.eForms.Services.Business.Config
         /// </summary>
         public void SeparateConnectionStringFields()
         {
-            // The whole string is lowercased, values included, and then password;masterkey is
-            // rewritten into the key:value form that the split below reads.
+            // password;masterkey, in any letter case, is rewritten into the key:value form that
+            // the split below reads. The letter case of the values is kept.
             if (Provider == DBProviders.Firebird)
-                this.ConnectionString = this.ConnectionString.ToLower().Replace("password;masterkey", "password:masterkey");
+                this.ConnectionString = Regex.Replace(this.ConnectionString, "(password);(masterkey)", "$1:$2", RegexOptions.IgnoreCase);
 
             var split = this.ConnectionString.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-            // The remote form is detected by datasource:remote anywhere in the lowercased string.
-            bool remoteInformix = Provider == DBProviders.Firebird && ConnectionString.ToLower().IndexOf("datasource:remote") > -1;
+            // The remote form is detected by datasource:remote or datasource=remote anywhere in the lowercased string.
+            bool remoteInformix = Provider == DBProviders.Firebird && (ConnectionString.ToLower().IndexOf("datasource:remote") > -1 || ConnectionString.ToLower().IndexOf("datasource=remote") > -1);
 
             foreach (var csField in split)
             {
