@@ -109,7 +109,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService
 
         public void UpdateDFeConfig(DFeConfigVO dfeConfig)
         {
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = GetProvider();
             using (IDbConnection conn = provider.CreateConnection())
             {
                 IDFeConfigDAO dao = (IDFeConfigDAO)provider.GetDAO(DAOConst.DFeConfigDAO, conn);
