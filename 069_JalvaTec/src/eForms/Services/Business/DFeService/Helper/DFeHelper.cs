@@ -352,7 +352,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
         {
             var ret = new RetDistDFeVO();
             ret.cStat = "137";
-            ret.dhResp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss:ssK");
+            ret.dhResp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK");
             ret.maxNSU = maxNSU.ToString();
             ret.ultNSU = maxNSU.ToString();
             // tpAmb, versao and verAplic are fixed values in every built reply.
@@ -373,7 +373,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
 
             var ret = new RetDistDFeVO();
             ret.cStat = "138";
-            ret.dhResp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss:ssK");
+            ret.dhResp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK");
             ret.maxNSU = maxNSU.ToString();
             ret.ultNSU = nsu.ToString();
             ret.tpAmb = "1";
@@ -395,7 +395,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Helper
             var ret = new RetDistDFeVO();
             // The limit reply carries cStat 506, both NSUs set to "0" and an empty lot.
             ret.cStat = "506";
-            ret.dhResp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss:ssK");
+            ret.dhResp = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ssK");
             ret.maxNSU = "0";
             ret.ultNSU = "0";
             ret.tpAmb = "1";
