@@ -428,7 +428,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                             // is set on any return and cleared only when the attempts run out.
                             // Outside the central ambient this writes the uncatalogued-error XML
                             // as the config's last return.
-                            if (!_sefazReturnOccurred && !JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
+                            if (!_sefazReturnOccurred && parameters != null && !JalvaTec.Services.Util.GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
                             {
                                 dfeConfig.LastReturnXml = this.GenerateLastReturnXmlErroNaoCatalogado(parameters.AmbientType);
                             }
@@ -983,7 +983,15 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     }
                 case DFeConsultKindEnum.ConsultByAuthDate:
                     {
-                        dfeConfig.NSU = GetNSUFromDate(parameters, dfeConfig);
+                        try
+                        {
+                            dfeConfig.NSU = GetNSUFromDate(parameters, dfeConfig);
+                        }
+                        catch (Exception ex) when (!(ex is MissingCertificateException))
+                        {
+                            _log.DebugFormat("Não foi possível obter o NSU pela data para o CNPJ: {0}. Detalhes: {1}", dfeConfig.Cnpj, ex);
+                            dfeConfig.NSU = 0;
+                        }
                         break;
                     }
             }
@@ -1002,6 +1010,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             _log.DebugFormat("Obtendo o NSU para o CNPJ: {0}, Data: {1}", dfeConfig.Cnpj, dfeConfig.StartConsultDate.Date.ToString());
 
             long staringNsu = 0;
+            dfeConfig.NSU = staringNsu;
             RetDistDFeVO startingRetDeserialized = ConsultDFe(parameters, dfeConfig, _log, staringNsu);
             RegisterConsultAttempt(ref count, dfeConfig.Cnpj);
             long maxnsu = Convert.ToInt64(startingRetDeserialized.maxNSU);
@@ -1029,6 +1038,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
             // Example: maxNSU 30,000, earliest document 300 days ago, target 100 days after it.
             // That gives 100 NSUs per day and an estimate of 10,000 - 1 = 9,999.
             staringNsu = GetEstimatedNSU(maxnsu, firstDocumentDate, firstValidDate, lastUtcDateTime, dfeConfig.StartConsultDate);
+            dfeConfig.NSU = staringNsu;
 
             startingRetDeserialized = ConsultDFe(parameters, dfeConfig, _log, staringNsu);
             RegisterConsultAttempt(ref count, dfeConfig.Cnpj);
@@ -1082,6 +1092,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     var consultInterval = this.GetEstimatedNSU(maxnsu - staringNsu, firstDocumentDate, consultedDateTime, lastUtcDateTime, dfeConfig.StartConsultDate.Date);
 
                     staringNsu += consultInterval;
+                    dfeConfig.NSU = staringNsu;
                     startingRetDeserialized = ConsultDFe(parameters, dfeConfig, _log, staringNsu);
                     RegisterConsultAttempt(ref count, dfeConfig.Cnpj);
                     consultedDateTime = this.GetNextValidDate(startingRetDeserialized, parameters, dfeConfig, ref staringNsu, maxnsu, ref count);
@@ -1109,6 +1120,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     staringNsu += consultInterval;
                     // A backward step larger than the current NSU is clamped to 0.
                     staringNsu = staringNsu < 0 ? 0 : staringNsu;
+                    dfeConfig.NSU = staringNsu;
 
                     startingRetDeserialized = ConsultDFe(parameters, dfeConfig, _log, staringNsu);
                     RegisterConsultAttempt(ref count, dfeConfig.Cnpj);
@@ -1169,6 +1181,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                     if (nsu >= maxnsu)
                         return DateTime.MinValue;
 
+                    dfeConfig.NSU = nsu;
                     lastRetDeserialized = ConsultDFe(parameters, dfeConfig, _log, nsu);
                     RegisterConsultAttempt(ref countConsult, dfeConfig.Cnpj);
 
