@@ -355,10 +355,10 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
         private void UpdateConsultItem(DFeConsultVO consultItem, List<DFeResultVO> dfeResultList)
         {
             consultItem.LastConsultation = DateTime.Now;
-            // An empty result stores 0, so the next pass asks again from NSU 0. Otherwise the
+            // An empty result keeps the stored NSU, so the next pass asks from the same point. Otherwise the
             // highest NSU seen is kept whether or not its events were recorded. For example,
             // results with NSUs 101, 105 and 103 store 105.
-            consultItem.Nsu = dfeResultList.Count <= 0 ? 0 : dfeResultList.Max(x => x.NSU);
+            consultItem.Nsu = dfeResultList.Count <= 0 ? consultItem.Nsu : dfeResultList.Max(x => x.NSU);
             _consultService.UpdateDestConsultItem(consultItem);
         }
 
