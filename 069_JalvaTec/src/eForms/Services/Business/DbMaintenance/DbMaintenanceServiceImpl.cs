@@ -478,9 +478,9 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
         /// </summary>
         /// <returns>Fragmentação dos índices presentes na base de dados.</returns>
         public List<IndexVO> GetAllIndexesWithFragmentation(ConfigDatabaseConnectionVO config) {
-            // config.Provider is not consulted here. The connection string is applied to the
-            // default provider, so it must be one that provider's type can open.
-            IProvider provider = DatabaseContext.Instance.Provider;
+            // config.Provider is not consulted here. The connection string is applied to a new
+            // provider of the default type, so it must be one that provider's type can open.
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider)provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 IDBMaintenanceDAO dao = (IDBMaintenanceDAO)provider.GetDAO(DAOConst.DbCleaningDAO, conn);
@@ -491,7 +491,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
         public List<IndexVO> GetAllIndexes(ConfigDatabaseConnectionVO config) {
             // The same rule applies: only config.ConnectionString is used, and it must suit the
             // default provider's type.
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider)provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 IDBMaintenanceDAO dao = (IDBMaintenanceDAO)provider.GetDAO(DAOConst.DbCleaningDAO, conn);
@@ -507,7 +507,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
         public List<IndexVO> GetIndexesByTable(string tableName, ConfigDatabaseConnectionVO config) {
             // tableName is passed to the DAO as given. Only the connection string comes from
             // config.
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider) provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 IDBMaintenanceDAO dao = (IDBMaintenanceDAO) provider.GetDAO(DAOConst.DbCleaningDAO, conn);
@@ -520,7 +520,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
         /// </summary>
         /// <returns>Lista de estatísticas da base de dados.</returns>
         public List<StatisticVO> GetAllStatistics(ConfigDatabaseConnectionVO config) {
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider) provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 IDBMaintenanceDAO dao = (IDBMaintenanceDAO) provider.GetDAO(DAOConst.DbCleaningDAO, conn);
@@ -536,7 +536,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
         public List<StatisticVO> GetStatisticsByTable(string tableName, ConfigDatabaseConnectionVO config) {
             // tableName is passed to the DAO as given, and the connection string must suit the
             // default provider's type.
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider) provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 IDBMaintenanceDAO dao = (IDBMaintenanceDAO) provider.GetDAO(DAOConst.DbCleaningDAO, conn);
@@ -545,7 +545,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
         }
 
         public List<TableVO> GetAllDatabaseUserTables(ConfigDatabaseConnectionVO config) {
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider) provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 IDBMaintenanceDAO dao = (IDBMaintenanceDAO) provider.GetDAO(DAOConst.DbCleaningDAO, conn);
@@ -554,7 +554,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
         }
 
         public List<string> GetAllDatabaseUserTableNames(ConfigDatabaseConnectionVO config) {
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider) provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 IDBMaintenanceDAO dao = (IDBMaintenanceDAO) provider.GetDAO(DAOConst.DbCleaningDAO, conn);
@@ -566,7 +566,7 @@ namespace JalvaTec.eForms.Services.Business.DbMaintenance {
             // The script is handed to the DAO unchanged and runs on the database named by config's
             // connection string. The caller owns its content. config.Provider is not consulted
             // here either.
-            IProvider provider = DatabaseContext.Instance.Provider;
+            IProvider provider = DatabaseContext.Instance.GetNewProvider(JalvaTec.Services.Util.RegConfig.Instance.Provider);
             ((DataBaseProvider)provider).StringConnection = config.ConnectionString;
             using(IDbConnection conn = provider.CreateConnection()) {
                 var dao = (IDBMaintenanceDAO) provider.GetDAO(DAOConst.DbCleaningDAO, conn);
