@@ -142,7 +142,8 @@ namespace JalvaTec.eForms.Services.Business.EPEC
 
                         foreach (string key in toProcess)
                         {
-                            ProcessorVO processor = _printProcessors[key];
+                            ProcessorVO processor;
+                            lock (_lockObject) processor = _printProcessors[key];
 
                             // Busca o processo de EPEC para saber se foi rejeitado
                             long epecProcessId = -1;
@@ -224,6 +225,7 @@ namespace JalvaTec.eForms.Services.Business.EPEC
                             {
                                 foreach (string key in processedProcessors)
                                 {
+                                    if (!_printProcessors.ContainsKey(key)) continue;
                                     _processService.SetProcessStatus(_printProcessors[key].ProcessID, NewProcessStatus.Processed);
                                     _printProcessors.Remove(key);
                                 }
@@ -242,6 +244,7 @@ namespace JalvaTec.eForms.Services.Business.EPEC
                             {
                                 foreach (string key in processedProcessors)
                                 {
+                                    if (!_printProcessors.ContainsKey(key)) continue;
                                     _processService.SetProcessStatus(_printProcessors[key].ProcessID, NewProcessStatus.Processed);
                                     _printProcessors.Remove(key);
                                 }
