@@ -1053,7 +1053,7 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 _log.DebugFormat("NSU estimado para a data {0}: {1}, data encontrada: {2}", dfeConfig.StartConsultDate.Date.ToString(), staringNsu, consultedDateTime.Date.ToString());
 
                 //passou do último NSU disponível
-                if (staringNsu >= maxnsu)
+                if (staringNsu >= maxnsu || consultedDateTime == DateTime.MinValue)
                 {
                     if (lastBelowDate != null)
                     {
@@ -1130,9 +1130,9 @@ namespace JalvaTec.eForms.Services.Business.DFeService.Manager
                 }
             }
 
-            // With the budget spent, the last estimate is returned even though its date did not
-            // match.
-            if (count >= 4)
+            // With the budget spent, the last estimate that found a date is returned even though
+            // its date did not match.
+            if (count >= 4 && consultedDateTime != DateTime.MinValue)
             {
                 _log.DebugFormat("Excedidas as tentativas de consulta. NSU obtido {0} referente à data: {1}", staringNsu, consultedDateTime.Date.ToString());
 

@@ -245,10 +245,11 @@ namespace JalvaTec.eForms.Services.Business.EntryDestConsult.DFeConsultManager
             {
                 log.DebugFormat("NSU estimado para a data {0}: {1}, data encontrada: {2}", parameters.DateToGetNSU.Date.ToString(), nsu, foundDate.Date.ToString());
                 //Caso o NSU estimado tenha alcançado o maior NSU
-                if (nsu >= maxnsu)
+                if (nsu >= maxnsu || foundDate == DateTime.MinValue)
                 {
-                    // The estimate ran past the newest document. The last probe that fell short is
-                    // used if there is one; otherwise the loop ends and the method returns 0.
+                    // The estimate ran past the newest document, or the probe found no dated
+                    // document. The last probe that fell short is used if there is one; otherwise
+                    // the loop ends and the method returns 0.
                     if (result != null)
                     {
                         log.DebugFormat("NSU obtido referente à data {0} : {1}", result.NSU, result.FoundDate.Date.ToString());
@@ -311,9 +312,9 @@ namespace JalvaTec.eForms.Services.Business.EntryDestConsult.DFeConsultManager
                     foundDate = GetNextValidDate(retDeserialized, parameters, ref nsu, maxnsu, ref countConsult);
                 }
             }
-            // The search budget is spent, so the last probed NSU is returned whichever side of the
-            // target date it landed on.
-            if (countConsult >= 4) //Excedeu o máximo de buscas então pega a última nota encontrada!
+            // The search budget is spent, so the last probed NSU that found a date is returned
+            // whichever side of the target date it landed on.
+            if (countConsult >= 4 && foundDate != DateTime.MinValue) //Excedeu o máximo de buscas então pega a última nota encontrada!
             {
                 log.DebugFormat("Excedidas as tentativas de consulta. NSU obtido {0} referente à data: {1}", nsu, foundDate.Date.ToString());
                 return nsu;
