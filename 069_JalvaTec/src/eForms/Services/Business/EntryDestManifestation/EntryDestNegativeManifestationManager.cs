@@ -148,11 +148,11 @@ namespace JalvaTec.eForms.Services.Business.EntryDestManifestation
 
                                     string version = xdoc.FindElement("infNFe").FindAttribute("versao").ValueOrDefault();
                                     string kindEnvironment = xdoc.FindElement("tpAmb").ValueOrDefault();
+                                    int parsedEnvironment;
                                     // An AmbientKind of 0 accepts documents from any environment;
                                     // otherwise tpAmb must match. If tpAmb is missing or not a
-                                    // number, int.Parse throws and the rest of the job's batch is
-                                    // dropped.
-                                    if (job.XMLConfig.AmbientKind == 0 || job.XMLConfig.AmbientKind == int.Parse(kindEnvironment))
+                                    // number, the document is skipped.
+                                    if (job.XMLConfig.AmbientKind == 0 || (int.TryParse(kindEnvironment, out parsedEnvironment) && job.XMLConfig.AmbientKind == parsedEnvironment))
                                         ValidateManifestationCreation(logDoc, job, xdoc, version);
                                 }
 
