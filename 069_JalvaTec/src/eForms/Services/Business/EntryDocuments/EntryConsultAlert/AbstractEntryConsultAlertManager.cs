@@ -130,11 +130,14 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments.EntryConsultAlert
                     // retries and attempts are counted once per group.
                     var distinctConsults = new List<EntryConsultAlertVO>();
 
-                    foreach (var entryConsultAlert in _entryConsultAlerts)
+                    lock (_lock)
                     {
+                        foreach (var entryConsultAlert in _entryConsultAlerts)
+                        {
 
-                        if (!distinctConsults.Any(x => CheckConnectionUF(x) == CheckConnectionUF(entryConsultAlert) && x.Processor.TorrelioJob.CertName == entryConsultAlert.Processor.TorrelioJob.CertName))
-                            distinctConsults.Add(entryConsultAlert);
+                            if (!distinctConsults.Any(x => CheckConnectionUF(x) == CheckConnectionUF(entryConsultAlert) && x.Processor.TorrelioJob.CertName == entryConsultAlert.Processor.TorrelioJob.CertName))
+                                distinctConsults.Add(entryConsultAlert);
+                        }
                     }
 
                     foreach (var consult in distinctConsults)
