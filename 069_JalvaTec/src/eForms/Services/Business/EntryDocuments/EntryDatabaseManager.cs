@@ -488,6 +488,12 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     // UseErrorIntegration is set to.
                     CreateIntegrationRejectProcess(torrelioJobVO, processvo);
                 }
+                catch (Exception ex) when (!(ex is DataBaseException))
+                {
+                    _log.ErrorFormat("Erro criando processo {0} do documento {1} - Detalhes: {2}", processvo.ProcessID, processvo.DocumentKey, HelperXml.FormatExceptionMsg(ex));
+                    _processService.SetProcessStatus(processvo.ProcessID, NewProcessStatus.Processed);
+                    MessagesManager.InsertLogStatus(processvo.ProcessID, processvo.LogDocId, LogDocumentStatusEnum.EntryFailed);
+                }
             });
         }
 
