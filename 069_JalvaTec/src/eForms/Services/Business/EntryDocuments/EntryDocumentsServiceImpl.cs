@@ -709,7 +709,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             else
             {
               ievo.EnableCheck = true;
-              iedmvo = null;
+              iedmvo = ievo;
             }
           }
         }
