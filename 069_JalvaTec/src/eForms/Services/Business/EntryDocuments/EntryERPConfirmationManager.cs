@@ -110,7 +110,16 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                     foreach (string path in _pathList.Keys)
                     {
-                        List<string> fileList = new List<string>(System.IO.Directory.GetFiles(path, "*.txt"));
+                        List<string> fileList;
+                        try
+                        {
+                            fileList = new List<string>(System.IO.Directory.GetFiles(path, "*.txt"));
+                        }
+                        catch (Exception ex)
+                        {
+                            _log.ErrorFormat("Erro listando a pasta {0} Detalhes: {1}", path, HelperXml.FormatExceptionMsg(ex));
+                            continue;
+                        }
                         if (fileList.Count > 0) _log.DebugFormat("{0} arquivo(s) encontrado(s)", fileList.Count);
                         // Processed files are deleted, so each pass sees only new ones; a file
                         // whose processing throws is kept and retried on every pass.
@@ -137,6 +146,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 while (!string.IsNullOrEmpty(line = sr.ReadLine()))
                 {
                     lineCount++;
+                    confirm = new CofirmItemVO();
                     if (LineIsValid(line, confirm))
                     {
                         confirm.JobID = _pathList[Path.GetDirectoryName(filePath)];
@@ -189,10 +199,10 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             // Cria um novo processo NotProcessed para execução do fluxo após confirmação
             ILogService _logService = (ILogService)ServiceFactory.Instance.Factory.GetService(ServiceConst.Log);
             // Characters 21-22 of the key pick the original processor: "55" uses
-            // PrepareDocumentToSend, "67" CTE_PrepareDocumentToSend, any other value
+            // PrepareDocumentToSend, "57" or "67" CTE_PrepareDocumentToSend, any other value
             // NFCe_PrepareDocumentToSend.
             bool isNfe = confirm.AcessKey.Substring(20, 2) == "55";
-            bool isCte = confirm.AcessKey.Substring(20, 2) == "67";
+            bool isCte = confirm.AcessKey.Substring(20, 2) == "57" || confirm.AcessKey.Substring(20, 2) == "67";
 
             long origProcessID = _processService.GetProcess(confirm.LogDocID, isNfe ? ProcessorEnum.NFeSend : isCte ? ProcessorEnum.CTeSend : ProcessorEnum.NFeSend);
             NewProcessVO processVO = _processService.GetProcess(origProcessID);
