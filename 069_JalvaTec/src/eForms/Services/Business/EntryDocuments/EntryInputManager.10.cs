@@ -354,7 +354,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                 var cnpjEmit = XDocument.Parse(xml).FindElement("dest")?.FindChild(elementType).ValueOrDefault();
 
-                document.Dest = cnpjEmit.ToString();
+                document.Dest = cnpjEmit;
             }
 
             return document;
