@@ -197,6 +197,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                             _log.Error("Ocorreu um erro ao processar o arquivo. O formulário DACTE do modal especificado não está cadastrado, ou não está vinculado ao Entry Job.");
                                             SaveInvalidFile(currentFile, listJobs);
                                             CreateIntegrationRejectProcess(currentFile);
+                                            continue;
                                         }
                                     }
                                     if (currentFile.ProcessType == ProcessorEnum.EntryProcCTeOS)
@@ -208,6 +209,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                             _log.Error("Ocorreu um erro ao processar o arquivo. O formulário DACTE do modal especificado não está cadastrado, ou não está vinculado ao Entry Job.");
                                             SaveInvalidFile(currentFile, listJobs);
                                             CreateIntegrationRejectProcess(currentFile); 
+                                            continue;
                                         }
                                     }
                                     // The three event-search types each start their own process,
@@ -290,9 +292,11 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                             }
                             catch (Exception exce)
                             {
-                                // An error for one job and file is logged, and the loop continues
-                                // with the next job.
+                                // An error for one job and file is logged, the file is saved as
+                                // invalid and rejected, and the loop continues with the next job.
                                 _log.ErrorFormat("Erro ao ler os arquivos da pasta {0} Detalhes: {1}", connection.inputFilePath, HelperXml.FormatExceptionMsg(exce));
+                                SaveInvalidFile(currentFile, listJobs);
+                                CreateIntegrationRejectProcess(currentFile);
                             }
                         }
 
@@ -396,6 +400,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                         else
                             conteudo = uUtil.ConvertByteArrayString((byte[])dr["DOCUMENTDATA"]);
 
+                        jobKey = jobKey ?? jobKeyEntry;
                         if (!jobFilesDict.ContainsKey(jobKey))
                         {
                             jobFilesDict[jobKey] = new List<(long id, string documentContent)>();
@@ -553,6 +558,11 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                             _log.Error("Ocorreu um erro ao processar o arquivo. O formulário DACTE do modal especificado não está cadastrado, ou não está vinculado ao Entry Job.");
                                             SaveInvalidFile(currentFile, listJobs);
                                             CreateIntegrationRejectProcess(currentFile);
+                                            lock (processedRegisters)
+                                            {
+                                                processedRegisters.Add(registerIds);
+                                            }
+                                            continue;
                                         }
                                     }
                                     if (currentFile.ProcessType == ProcessorEnum.EntryProcCTeOS)
@@ -564,6 +574,11 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                             _log.Error("Ocorreu um erro ao processar o arquivo. O formulário DACTE do modal especificado não está cadastrado, ou não está vinculado ao Entry Job.");
                                             SaveInvalidFile(currentFile, listJobs);
                                             CreateIntegrationRejectProcess(currentFile);
+                                            lock (processedRegisters)
+                                            {
+                                                processedRegisters.Add(registerIds);
+                                            }
+                                            continue;
                                         }
                                     }
 
