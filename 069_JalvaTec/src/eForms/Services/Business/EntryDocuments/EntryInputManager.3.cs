@@ -465,7 +465,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                         }
                                     }
 
-                                    if (File.Exists(currentFile.FileName))
+                                    if (Path.GetFileName(currentFile.FileName) == currentFile.FileName && File.Exists(currentFile.FileName))
                                         File.Delete(currentFile.FileName);
                                 }
                             }
@@ -681,7 +681,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 // xMotivo, so from here on it is handled as an authorised document.
                 if (currentFile.XmlContent.Contains("<cStat>101<"))
                 {
-                    currentFile.XmlContent = currentFile.XmlContent.Replace(">101<", ">100<");
+                    currentFile.XmlContent = currentFile.XmlContent.Replace("<cStat>101<", "<cStat>100<");
                     currentFile.XmlContent = currentFile.XmlContent.Replace(mp.TagSeek(currentFile.XmlContent, "xMotivo"), "Autorizado o uso da NF-e");
                 }
             }
@@ -697,7 +697,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                 if (currentFile.XmlContent.Contains("<cStat>101<"))
                 {
-                    currentFile.XmlContent = currentFile.XmlContent.Replace(">101<", ">100<");
+                    currentFile.XmlContent = currentFile.XmlContent.Replace("<cStat>101<", "<cStat>100<");
                     currentFile.XmlContent = currentFile.XmlContent.Replace(mp.TagSeek(currentFile.XmlContent, "xMotivo"), "Autorizado o uso da CT-e");
                 }
             }
@@ -713,7 +713,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                 if (currentFile.XmlContent.Contains("<cStat>101<"))
                 {
-                    currentFile.XmlContent = currentFile.XmlContent.Replace(">101<", ">100<");
+                    currentFile.XmlContent = currentFile.XmlContent.Replace("<cStat>101<", "<cStat>100<");
                     currentFile.XmlContent = currentFile.XmlContent.Replace(mp.TagSeek(currentFile.XmlContent, "xMotivo"), "Autorizado o uso da CT-e");
                 }
             }
