@@ -414,7 +414,8 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 return GeneratedProcCTe(currentFile);
             }
             
-            if (currentFile.XmlContent.Contains("<infCTe ") && !currentFile.XmlContent.Contains("<cteOSProc "))
+            if (currentFile.XmlContent.Contains("<infCTe ") && !currentFile.XmlContent.Contains("<cteOSProc ") &&
+                !currentFile.XmlContent.Contains("<cteProc "))
             {
                 currentFile.ProcessType = ProcessorEnum.EntryProcCTeOS;
                 currentFile.LoadValues();
