@@ -169,7 +169,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     }
                     else if (currentFile.ProcessType == ProcessorEnum.EntryProcCTe)
                     {
-                        var auxDest = xDoc.FindElement("dest").ToString();
+                        var auxDest = xDoc.FindElement("dest")?.ToString();
                         if (string.IsNullOrEmpty(auxDest))
                             returnProcess = false;
                         var destCnpj = xDoc.FindElement("dest").FindChild("CNPJ").ValueOrDefault();
@@ -194,7 +194,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                         {
                             if (!nfeJob.XMLConfig.CnpjList.Contains(cnpjDest)
                             && !nfeJob.XMLConfig.CnpjList.Contains(cpfDest)
-                            && !nfeJob.XMLConfig.CnpjList.Any(x => cnpjDest.StartsWith(x)))
+                            && !nfeJob.XMLConfig.CnpjList.Any(x => cnpjDest != null && cnpjDest.StartsWith(x)))
                             {
                                 returnProcess = false;
                             }
