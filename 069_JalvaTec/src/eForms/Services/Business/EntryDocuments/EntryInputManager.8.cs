@@ -311,7 +311,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                             LogDocumentPendingStatusEnum.Finalized,
                             _operacao,
                             currentFile.LogDocID,
-                            true,
+                            processed,
                             _destRazao,
                             _destCnpj,
                             _valueVnf,
