@@ -79,6 +79,9 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     string paramsJson = wsParams.Serialize();
 
                     _log.DebugFormat("Gerando ProcNFe. Inserindo solicitação ao DocSearch referente a chave {0}", currentFile.AcessKey);
+                    // DocSearch answers from a shared queue after its own web service call, which may
+                    // take up to three minutes, so the wait allows ten web service timeouts.
+                    DateTime limiteNFe = DateTime.Now.AddMilliseconds(10 * GeneralSettings.Instance.WSTimeOut);
                     try
                     {
                         strReq = DocSearchManager.Instance.DocSearch.AddRequest(connectionVO.uf,
@@ -112,7 +115,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                         if (string.IsNullOrEmpty(strRes)) System.Threading.Thread.Sleep(1000);
 
-                    } while (string.IsNullOrEmpty(strRes));
+                    } while (string.IsNullOrEmpty(strRes) && DateTime.Now < limiteNFe);
                 }
                 else
                 {
@@ -181,6 +184,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     var wsRecepEvento = WSCTeManager.GetWsRecepEventoSynchronous(currentFile.Job.CertName, connectionVO);
 
                     _log.DebugFormat("Gerando ProcCTe. Inserindo solicitação ao DocSearch referente a chave {0}", currentFile.AcessKey);
+                    DateTime limiteCTe = DateTime.Now.AddMilliseconds(10 * GeneralSettings.Instance.WSTimeOut);
                     try
                     {
                         strReq = DocSearchManager.Instance.DocSearch.AddRequest(connectionVO.uf,
@@ -215,7 +219,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                         if (string.IsNullOrEmpty(strRes)) System.Threading.Thread.Sleep(1000);
 
-                    } while (string.IsNullOrEmpty(strRes));
+                    } while (string.IsNullOrEmpty(strRes) && DateTime.Now < limiteCTe);
                 }
                 else
                 {
@@ -313,6 +317,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     var wsRecepEvento = WSCTeManager.GetWsRecepEventoSynchronous(currentFile.Job.CertName, connectionVO);
 
                     _log.DebugFormat("Gerando ProcCTeOS. Inserindo solicitação ao DocSearch referente a chave {0}", currentFile.AcessKey);
+                    DateTime limiteCTeOS = DateTime.Now.AddMilliseconds(10 * GeneralSettings.Instance.WSTimeOut);
                     try
                     {
                         strReq = DocSearchManager.Instance.DocSearch.AddRequest(connectionVO.uf,
@@ -347,7 +352,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
                         if (string.IsNullOrEmpty(strRes)) System.Threading.Thread.Sleep(1000);
 
-                    } while (string.IsNullOrEmpty(strRes));
+                    } while (string.IsNullOrEmpty(strRes) && DateTime.Now < limiteCTeOS);
                 }
                 else
                 {
@@ -763,7 +768,8 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
             if ((fullPath + "\\" + nomeFinal + "." + extensao).Length > 260)
             {
 
-                string nomeNovo = "\\" + currentFile.Email.Subject.Replace(".", "").Substring(0, currentFile.Email.Subject.Length - ((fullPath + "\\" + nomeFinal + extensao).Length - 255)) + "-" + nomeArquivo.Name.Trim().Replace(nomeArquivo.Extension, "");
+                string assunto = currentFile.Email != null && !String.IsNullOrEmpty(currentFile.Email.Subject) ? currentFile.Email.Subject.Replace(".", "") : String.Empty;
+                string nomeNovo = "\\" + assunto.Substring(0, Math.Max(0, assunto.Length - ((fullPath + "\\" + nomeFinal + extensao).Length - 255))) + "-" + nomeArquivo.Name.Trim().Replace(nomeArquivo.Extension, "");
                 nomeNovo = HelperXml.RemoveSpecialCaractersInvalidFileName(nomeNovo);
                 return fullPath + nomeNovo + extensao;
             }
