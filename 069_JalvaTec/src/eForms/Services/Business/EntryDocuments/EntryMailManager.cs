@@ -218,10 +218,12 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                             {
                                 _client.Delete(infos[i]);
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                _log.Error("Não foi possivel deletar o email. Error in DeletEmail: " + ex);
+                                return false;
                             }
-                            // Once the ID matches, the method reports true even when Delete threw.
+                            // Once the ID matches, the method reports true only when Delete succeeded.
                             return true;
                         }
                     }
