@@ -121,12 +121,13 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                         {
                             logWS.DebugFormat("Inicio de verificação de status para o Documento: {0}", _documents[0].DocumentKey);
                             var xc = new XmlManipulation();
-                            var vc = _documents[0];
+                            EntryValidateReceivedDocumentsVO vc;
 
                             // Dequeued before the consult. Each retry path below must add vc back,
                             // or the document is no longer checked.
                             lock (lockObject)
                             {
+                                vc = _documents[0];
                                 logWS.DebugFormat("Removendo Documento: {0}, da fila", _documents[0].DocumentKey);
                                 _documents.RemoveAt(0);
                                 logWS.DebugFormat("Documento: {0}, removido", vc.DocumentKey);
@@ -197,7 +198,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                         if (EntryConsultAlertManagers.NFeEntryConsultAlertManager.Instance.HaveConsultInAlert((NfeConnectionVO)cac, nfc1.TorrelioJob.CertName))
                                         {
                                             log.Debug("A conexão de saída está indisponível, o processo voltará ao final da fila");
-                                            _documents.Add(vc);
+                                            lock (lockObject) _documents.Add(vc);
                                             continue;
                                         }
 
@@ -216,7 +217,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                         if (EntryConsultAlertManagers.CTeEntryConsultAlertManager.Instance.HaveConsultInAlert((CteConnectionVO)cac, nfc1.TorrelioJob.CertName))
                                         {
                                             log.Debug("A conexão de saída está indisponível, o processo voltará ao final da fila");
-                                            _documents.Add(vc);
+                                            lock (lockObject) _documents.Add(vc);
                                             continue;
                                         }
 
@@ -238,12 +239,12 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                 if (obj == null)
                                 {
                                     log.DebugFormat("O documento {0}, ProtocolID {1} ainda não foi processado pelo DocSearch e seu processo voltará ao final da fila.", nfc1.DocumentKey, nfc1.DocSearchProtocol);
-                                    _documents.Add(vc);
+                                    lock (lockObject) _documents.Add(vc);
                                 } //a consulta não retornou nada, pois o webserivce está caido, processo volta pro final da fila. 
                                 else if (obj.cStat == 0)
                                 {
                                     log.DebugFormat("O WebService de consulta está indisponível", new object[] { });
-                                    _documents.Add(vc);
+                                    lock (lockObject) _documents.Add(vc);
                                 }
                                 else if (VerifyAndInsertSEFAZConsultAlert(process, obj, cac, nfc1, vc))
                                 {
@@ -255,10 +256,10 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                     // with one InvokeDAOMethods call, in the order added.
                                     sameTransactionMethods = new List<DAOMethodInvocationItem>();
 
-                                    // Queued before the cStat check. It is written only if this
-                                    // list is later submitted, which happens on cancellation or
-                                    // when the time limit ends the document.
-                                    if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
+                                    // Queued only for a cancelled document, ahead of the other
+                                    // items of its batch.
+                                    if (GeneralSettings.Instance.CentralConfig.IsCentralAmbient &&
+                                        (obj.cStat == cStats.Canceled.GetHashCode() || obj.cStat == cStats.CanceletOutOfDate.GetHashCode()))
                                         MessagesManager.AddLogMessageAndStatus(nfc1.ProcessID, nfc1.LogDocID, LogDocumentStatusEnum.AutomaticStatusConsult, eFormsMessages.Messages.DocumentoCanceladoSEFAZ,
                                             eFormsMessages.StatusMessages.Processing, sameTransactionMethods, null);
                                     logWS.DebugFormat("Verificando se o cStat: {0} é Cancelado: {1} ou Cancelado Fora de Prazo: {2}", obj.cStat, cStats.Canceled.GetHashCode(), cStats.CanceletOutOfDate.GetHashCode());
@@ -335,7 +336,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                         else
                                         {
                                             log.DebugFormat("Enfileirando processo de validação do status para o documento " + nfc1.DocumentKey + ".");
-                                            _documents.Add(vc);
+                                            lock (lockObject) _documents.Add(vc);
                                         }
                                     }
                                 }
@@ -369,7 +370,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                                 else
                                 {
                                     log.DebugFormat("Enfileirando processo de validação do status para o documento " + nfc1.DocumentKey + ".");
-                                    _documents.Add(vc);
+                                    lock (lockObject) _documents.Add(vc);
                                 }
 
                             }
@@ -411,7 +412,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     log.Debug("A conexão de saída está indisponível, o processo voltará ao final da fila");
                     processor.RetConsultXml = string.Empty;
                     EntryConsultAlertManagers.NFeEntryConsultAlertManager.Instance.AddConsultToAlert(processor, outputConnection);
-                    _documents.Add(doc);
+                    lock (lockObject) _documents.Add(doc);
                     return true;
                 }
             }
@@ -422,7 +423,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                     log.Debug("A conexão de saída está indisponível, o processo voltará ao final da fila");
                     processor.RetConsultXml = string.Empty;
                     EntryConsultAlertManagers.CTeEntryConsultAlertManager.Instance.AddConsultToAlert(processor, outputConnection);
-                    _documents.Add(doc);
+                    lock (lockObject) _documents.Add(doc);
                     return true;
                 }
             }
