@@ -126,7 +126,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
 
             if (retorno)
             {
-                NewProcessVO process = GetDocumentProcess(logDocID);
+                NewProcessVO process = GetDocumentProcess(logDocID) ?? GetProcProcess(logDocID);
                 
                 MessagesManager.InsertLogMessageAndStatus(process.ProcessID, logDocID, LogDocumentStatusEnum.EntryIgnored, Messages.EntryDocumentoIgnorado, StatusMessages.Sucesso);
                 // Processes of this document still waiting are closed as Error, so none of them
@@ -248,6 +248,7 @@ namespace JalvaTec.eForms.Services.Business.EntryDocuments
                 ProcessorEnum.EntryProcNFe,
                 ProcessorEnum.EntryProcCTe,
                 ProcessorEnum.EntryProcCTeSimp,
+                ProcessorEnum.EntryProcCTeOS,
                 ProcessorEnum.EntryProcCancCTe,
                 ProcessorEnum.EntryProcCancNFe,
                 ProcessorEnum.NFeOperationKnowledgeEvent,
