@@ -64,9 +64,9 @@ namespace JalvaTec.eForms.Services.Business.Events
             operationKnowledgeEvent.versao = nfeConnection.CabEvents;
 
             var infEvento = new NFeInfEvento();
-            // The id is "ID", then the event code, the key, a literal "0" and nSeq. For code
+            // The id is "ID", then the event code, the key and nSeq padded to two digits. For code
             // 110110 and nSeq 3 it ends in "...03".
-            infEvento.id = string.Format("ID{0}{1}0{2}", eventCode, documentKey, nSeq);
+            infEvento.id = string.Format("ID{0}{1}{2:00}", eventCode, documentKey, nSeq);
             if (fromWeb)
             {
                 infEvento.cOrgao = "91";
