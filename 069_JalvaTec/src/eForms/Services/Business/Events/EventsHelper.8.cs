@@ -138,6 +138,7 @@ namespace JalvaTec.eForms.Services.Business.Events
                         {
                             nItem = nItem,
                             vBCCredPres = vBCCredPres,
+                            cCredPres = cCredPres,
                             gIBSCredPres = gIBSCredPres,
                             gCBSCredPres = gCBSCredPres
                         });
