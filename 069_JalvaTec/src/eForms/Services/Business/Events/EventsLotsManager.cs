@@ -87,7 +87,7 @@ namespace JalvaTec.eForms.Services.Business.Events
         private void StartProcess()
         {
             _log.Info("Gerenciador de montagem de lotes de eventos inicializado");
-            while (_keepAlive && ServiceInstanceIsAlive())
+            while (_keepAlive && _workThread == Thread.CurrentThread && ServiceInstanceIsAlive())
             {
                 if (!DataBaseFailManager.DataBaseIsOnline)
                 {
@@ -266,9 +266,9 @@ namespace JalvaTec.eForms.Services.Business.Events
             {
                 lock (_lockObject)
                 {
-                    // Restarts the thread if it exited while idle. Doing this under the lock
-                    // ensures only one thread is created.
-                    if (!_workThread.IsAlive) CreateThread();
+                    // Restarts the thread if it exited or decided to stop while idle. Doing this
+                    // under the lock ensures only one thread is created.
+                    if (!_workThread.IsAlive || !_keepAlive) CreateThread();
                     if (!_processorsGroups.ContainsKey(hashCode))
                     {
                         _processorsGroups[hashCode] = new EventProcessorsGroup(eventProcessorVO.TorrelioJob, eventProcessorVO.OutputConnection, eventProcessorVO.EventType);
@@ -305,9 +305,9 @@ namespace JalvaTec.eForms.Services.Business.Events
         {
             // Cleared first and set back only if some group holds waiting or ready events. An
             // empty dictionary therefore stops the thread.
-            _keepAlive = false; //Passa flag de que deve parar a execução da thread
             lock (_lockObject)
             {
+                _keepAlive = false; //Passa flag de que deve parar a execução da thread
                 foreach (EventProcessorsGroup pGroup in _processorsGroups.Values)
                 {
                     if (pGroup.WaitingProcessors.Count > 0 || pGroup.ReadyProcessors.Count > 0)
