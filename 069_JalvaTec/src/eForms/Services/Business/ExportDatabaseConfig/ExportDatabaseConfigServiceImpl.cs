@@ -784,6 +784,7 @@ namespace JalvaTec.eForms.Services.Business.ExportDatabaseConfig
                                         , key
                                         , HelperXml.FormatExceptionMsg(e)
                                     );
+                                    AddConstraints(config);
                                     throw e;
                                 }
                             }
@@ -948,6 +949,7 @@ namespace JalvaTec.eForms.Services.Business.ExportDatabaseConfig
                                         , key
                                         , HelperXml.FormatExceptionMsg(e)
                                     );
+                                    AddConstraints(config);
                                     throw e;
                                 }
                             }
