@@ -412,14 +412,14 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
             ix1.Columns.Add(new DataTableColumnVO("CONSULTDATE"));
             if (this.IsSQLServer)
             {
-                ix1.Columns.Add(new DataTableColumnVO("ID"));
-                ix1.Columns.Add(new DataTableColumnVO("XNOME"));
-                ix1.Columns.Add(new DataTableColumnVO("CNPJDESTSTR"));
-                ix1.Columns.Add(new DataTableColumnVO("CPFDEST"));
-                ix1.Columns.Add(new DataTableColumnVO("IE"));
-                ix1.Columns.Add(new DataTableColumnVO("STATUS"));
-                ix1.Columns.Add(new DataTableColumnVO("DOMAIN"));
-                ix1.Columns.Add(new DataTableColumnVO("USERNAME"));
+                ix1.Columns.Add(new DataTableColumnVO("ID", true));
+                ix1.Columns.Add(new DataTableColumnVO("XNOME", true));
+                ix1.Columns.Add(new DataTableColumnVO("CNPJDESTSTR", true));
+                ix1.Columns.Add(new DataTableColumnVO("CPFDEST", true));
+                ix1.Columns.Add(new DataTableColumnVO("IE", true));
+                ix1.Columns.Add(new DataTableColumnVO("STATUS", true));
+                ix1.Columns.Add(new DataTableColumnVO("DOMAIN", true));
+                ix1.Columns.Add(new DataTableColumnVO("USERNAME", true));
                 // CONSULTDATE is the only descending key, so for one CNPJ base, order and check
                 // digit the newest consult comes first. The descending direction exists only in
                 // the script text, because the column entries carry names alone.
