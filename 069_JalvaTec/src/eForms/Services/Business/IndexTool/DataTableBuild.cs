@@ -326,7 +326,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
             ind.Columns.Add(new DataTableColumnVO("REPROCESS"));
             if (IsSQLServer)
             {
-                ind.ScriptCreate = @"CREATE NONCLUSTERED INDEX [IX_TBDFERESULT_1] ON [DBO].[TBDFERESULT](
+                ind.ScriptCreate = @"CREATE NONCLUSTERED INDEX [IX_TBDFERESULT_1] ON [DB_SCHEMA].[TBDFERESULT](
                                                   [CNPJBASE] ASC,
                                                   [CNPJORDEM] ASC,
                                                   [CNPJDV] ASC,
@@ -370,7 +370,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
 
             if (IsSQLServer)
             {
-                ind3.ScriptCreate = @"CREATE NONCLUSTERED INDEX [IX_TBDFERESULT_3] ON [DBO].[TBDFERESULT](
+                ind3.ScriptCreate = @"CREATE NONCLUSTERED INDEX [IX_TBDFERESULT_3] ON [DB_SCHEMA].[TBDFERESULT](
                                                     [NSU] ASC)
                                              INCLUDE(
                                                      [REPROCESS])
@@ -411,7 +411,7 @@ namespace JalvaTec.eForms.Services.Business.IndexTool
 
             if (IsSQLServer)
             {
-                ind.ScriptCreate = @"CREATE NONCLUSTERED INDEX [IX_TBDFENSUFAILURE_1] ON [DBO].[TBDFENSUFAILURE](
+                ind.ScriptCreate = @"CREATE NONCLUSTERED INDEX [IX_TBDFENSUFAILURE_1] ON [DB_SCHEMA].[TBDFENSUFAILURE](
                                                   [CNPJBASE] ASC,
                                                   [CNPJORDEM] ASC,
                                                   [CNPJDV] ASC,
