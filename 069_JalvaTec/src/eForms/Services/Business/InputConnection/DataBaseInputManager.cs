@@ -121,9 +121,9 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                             if (dsRegisters.Tables[0].Rows.Count > 0)
                             {
                                 LogRetrievedRecords(connection, dsRegisters.Tables[0].Rows.Count, jobKeys);
-                                // If processing any row throws, the exception reaches the catch
-                                // below before anything is assigned here, so no row of this batch
-                                // is marked as processed, including rows that completed.
+                                // If processing any row throws, the rows that completed are marked
+                                // as processed first, and the exception then reaches the catch
+                                // below before anything is assigned here.
                                 acknowledgeDBRegisters = ProcessDBFile(dsRegisters, dbService, connection);
 
                                 if (acknowledgeDBRegisters.Count > 0)
@@ -166,6 +166,8 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
             var enumerable = dsRegisters.Tables[0].AsEnumerable();
             // At most 50 rows are processed at once. The id list is filled in completion order,
             // not row order, so the lock around the shared List is required.
+            try
+            {
             Parallel.ForEach(enumerable, new ParallelOptions { MaxDegreeOfParallelism = 50 }, (dr) =>
             {
                 // ID is read through its string form; a null or non-numeric value throws and fails
@@ -180,6 +182,13 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                         processedRegisters.Add(id);
                 }
             });
+            }
+            catch
+            {
+                if (processedRegisters.Count > 0)
+                    TryUpdateProcessedStatus(dbService, ref processedRegisters, connection);
+                throw;
+            }
 
             return processedRegisters;
         }
