@@ -159,6 +159,7 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
             // returns JobMoved.
             if (Jobs[jobkey].Any())
             {
+                var result = InputProcessResultEnum.Success;
                 foreach (TorrelioJobVO TorrelioJobVO in Jobs[jobkey])
                 {
                     if (TorrelioJobVO.JobKey.ToLower() == jobkey)
@@ -195,11 +196,15 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                         
                         _log.DebugFormat("finalizando processamento do arquivo: {0} com {1}",
                             inputFileName, processResult == InputProcessResultEnum.Success ? "Sucesso" : "Falha");
+
+                        if (processResult != InputProcessResultEnum.Success)
+                            result = processResult;
                     }
                 }
 
-                // Returned for any non-empty job list; each save's own result is only logged.
-                return InputProcessResultEnum.Success;
+                // Success only when every save succeeded. The caller marks the row processed
+                // either way; only JobMoved leaves it unmarked.
+                return result;
             }
             else
             {
