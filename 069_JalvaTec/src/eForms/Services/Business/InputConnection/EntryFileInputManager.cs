@@ -47,8 +47,8 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                         }
 
 
-                        // Keyed by the lowercased connection id, the same key ProcessFile uses for
-                        // its lookup.
+                        // Keyed by the lowercased connection id. ProcessFile takes the jobs of
+                        // every key whose connection has the scanned folder.
                         if (!Jobs.ContainsKey(entryJob.InputConnectionToERPFiles.id.ToString().ToLower()))
                             Jobs[entryJob.InputConnectionToERPFiles.id.ToString().ToLower()] = new List<TorrelioJobVO>();
 
@@ -146,7 +146,7 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
         {
             if (uIO.IsWritePermission(filePath))
             {
-                foreach (var job in Jobs[inputConnection.id.ToString().ToLower()])
+                foreach (var job in Jobs.Values.SelectMany(x => x).Where(x => ((TorrelioEntryJobVO)x).InputConnectionToERPFiles.inputFilePath == inputConnection.inputFilePath))
                 {
                     // Every job whose folder contains this path queues the file, so one file
                     // becomes one process per matching job.
