@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.Services.Business.Pix.Api
                 } else { _log.Debug("#### ERRO é NULO"); }
 
 
-                throw new PixHttpException(erro.Codigo, erro.Mensagem, erro.Erros);
+                throw new PixHttpException(erro?.Codigo ?? (int)response.StatusCode, erro?.Mensagem, erro?.Erros);
             }
         }
 
