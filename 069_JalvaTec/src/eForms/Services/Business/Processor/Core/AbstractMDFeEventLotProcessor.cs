@@ -503,7 +503,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                         int[] caracterPosition = { 2, 3 };
                         foreach (int position in caracterPosition)
                         {
-                            var currentEventIdAttr = EventsHelper.GetEventIdAttribute(oneRetEvento, "chMDFe", 3);
+                            var currentEventIdAttr = EventsHelper.GetEventIdAttribute(oneRetEvento, "chMDFe", position);
                             // The cancellation code in the returned ID is swapped for the closure
                             // code before comparing, so a registered cancellation also matches a
                             // closure event of the same document.
