@@ -144,6 +144,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                 if (Code.IsIn("211110", "211124", "211128", "211130", "211140", "211150", "212110", "212120", "110001")) {
                     NfeConnectionVO entryConnection = (NfeConnectionVO) _processor.DicProcessors[_processor.IdentifyList[0]].ProcessorData.OutputConnection;
                     _connection = _outputConnectionService.FindNfeByCabUFAmbient(entryConnection.CabEvents, 92, entryConnection.ambientType, ProcessorEnum.NFeEvent);
+                    _uf = _connection.uf;
                 }
                 else {
                     _connection = (NfeConnectionVO) _processor.DicProcessors[_processor.IdentifyList[0]].ProcessorData.OutputConnection;
@@ -458,6 +459,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                 IProcessor pixProcessor = null;
                 while (actions.Any()) {
                     pixProcessor = actions.Dequeue();
+                    pix = new PixVO();
                     if (pix != null && pix.ProcessStatus == JalvaTec.eForms.VO.Pix.PixStatusEnum.EmProcessamento && pixProcessor != null) {
                         _log.Debug("Buscando retorno do pix para a chave: " + pixProcessor.ProcessorData.DocKeyWithoutPrefix);
                         pix = pixService.GetPix(pixProcessor.ProcessorData.DocKeyWithoutPrefix);
@@ -558,7 +560,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                 }
 
                 // Up to three attempts, one second apart, to lock every document of the lot. If
-                // all three fail, the lot is requeued untouched. The locks are released by
+                // all three fail, the lot is requeued untouched. Locks of documents removed during
+                // validation are released right after it; the rest are released by
                 // LiberateEPECLogDocIds in the finally block below.
                 int tentativa = 0;
                 do {
@@ -579,7 +582,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
                     return;
                 }
 
-                if (ValidateEPECEventLot())
+                bool allEventsRemoved = ValidateEPECEventLot();
+                List<IProcessor> remainingProcessors = _processor.IdentifyList.Select(key => _processor.DicProcessors[key]).ToList();
+                EPECDocumentManager.LiberateDocuments(currentProcessorsList.Where(x => !remainingProcessors.Contains(x)).Select(x => x.ProcessorData.LogDocID).ToList());
+
+                if (allEventsRemoved)
                     return;
             }
 
