@@ -100,9 +100,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 }
 
                 // Reached only when the connection is neither NFe nor CTe. It waits 3 seconds
-                // before checking again.
+                // and then returns false, as no request can be filed for this connection.
                 if (string.IsNullOrEmpty(DocSearchProtocol))
                     Thread.Sleep(3000);
+                return false;
             }
 
             return false;
