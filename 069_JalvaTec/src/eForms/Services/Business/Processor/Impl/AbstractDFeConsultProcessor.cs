@@ -571,7 +571,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 				{
 					if (!GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
 					{
-						GenerateIntegration(HelperXml.GetEntryDocumentRejectionXml(InputFileName, DFeConsultItem.ConsultItem.consChNFe.chNFe, RejectMessages.DocumentNotFound), ERPSituationNote.Reject);
+						GenerateIntegration(HelperXml.GetEntryDocumentRejectionXml(InputFileName, DFeConsultItem.ConsultItem?.consChNFe?.chNFe ?? string.Empty, RejectMessages.DocumentNotFound), ERPSituationNote.Reject);
 					}
 					else
 					{
