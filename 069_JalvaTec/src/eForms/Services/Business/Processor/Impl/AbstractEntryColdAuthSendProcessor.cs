@@ -236,8 +236,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     coldProcessor.ColdService.Proxy = ProxyManager.Proxy;
 
 
-                if (!processor.ReProcess)
-                    coldProcessor.ColdService.InsertDocumentCompleted += new JalvaTec.eForms.Services.wsCold.InsertDocumentCompletedEventHandler(InsertDocumentCompleted);
+                coldProcessor.ColdService.InsertDocumentCompleted += new JalvaTec.eForms.Services.wsCold.InsertDocumentCompletedEventHandler(InsertDocumentCompleted);
 
                 log.DebugFormat("enviando documento: {0} pelo ColdService - processo: {1}", processor.DocumentKey, processor.ProcessID);
 
