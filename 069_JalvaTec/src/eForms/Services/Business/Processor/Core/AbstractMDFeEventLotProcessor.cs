@@ -468,9 +468,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core
                 {
                     #region Usa DocSearch no fluxo de consultar eventos
 
-                    // Polls every 500 ms until the lookup returns a non-empty result. A result
-                    // with cStat 000 throws and is caught below.
-                    while (string.IsNullOrEmpty(xml))
+                    // Polls every 500 ms until the lookup returns a non-empty result or ten web service
+                    // timeouts pass. A result with cStat 000 throws and is caught below.
+                    DateTime pollDeadline = DateTime.Now.AddMilliseconds(10 * GeneralSettings.Instance.WSTimeOut);
+                    while (string.IsNullOrEmpty(xml) && DateTime.Now < pollDeadline)
                     {
                         xml = WSMDFeManager.GetAutXmlFromDocSearch(eventProcessor.ProcessorData, false, false, true);
                         if (xml != null && xml.Contains("<cStat>000</cStat>"))

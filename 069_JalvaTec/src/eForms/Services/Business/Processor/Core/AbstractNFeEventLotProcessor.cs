@@ -191,9 +191,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Core {
             string autXml = string.Empty;
             try {
                 if (GeneralSettings.Instance.GeneralSettingsConfig != null && GeneralSettings.Instance.GeneralSettingsConfig.UseEformsDocSearch) {
-                    // With document search, this polls every 500 ms until a reply arrives. A cStat
-                    // 000 reply throws, and the catch below logs it at debug level only.
-                    while (string.IsNullOrEmpty(autXml)) {
+                    // With document search, this polls every 500 ms until a reply arrives or ten web
+                    // service timeouts pass. A cStat 000 reply throws, and the catch below logs it at debug
+                    // level only.
+                    DateTime pollDeadline = DateTime.Now.AddMilliseconds(10 * GeneralSettings.Instance.WSTimeOut);
+                    while (string.IsNullOrEmpty(autXml) && DateTime.Now < pollDeadline) {
                         autXml = WSNFeManager.GetAutXmlFromDocSearch(eventProcessor.ProcessorData, false, false, true);
                         //jogar exception de consulta na sefaz, caso seja rejeitado
                         if (autXml != null && autXml.Contains("<cStat>000</cStat>")) {

@@ -350,7 +350,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
         /// <summary>
         /// Any failure during the lookup is logged and swallowed, leaving cStat at 631. With doc
-        /// search enabled, it polls every 500 ms until a non-empty reply arrives. A reply holding
+        /// search enabled, it polls every 500 ms until a non-empty reply arrives or ten web service timeouts pass. A reply holding
         /// cStat 000 throws and ends the polling.
         /// </summary>
         private void ConsultDuplicateEvent(ref int cStat, ref string infEventoXml, List<DAOMethodInvocationItem> sameTransactionMethods)
@@ -363,7 +363,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 if (GeneralSettings.Instance.GeneralSettingsConfig != null && GeneralSettings.Instance.GeneralSettingsConfig.UseEformsDocSearch)
                 {
                     const int intervalInMilli = 500;
-                    while (string.IsNullOrEmpty(autXml))
+                    DateTime pollDeadline = DateTime.Now.AddMilliseconds(10 * GeneralSettings.Instance.WSTimeOut);
+                    while (string.IsNullOrEmpty(autXml) && DateTime.Now < pollDeadline)
                     {
                         autXml = WSCTeManager.GetAutXmlFromDocSearch(_eventProcessor, false, false, true);
                         if (autXml != null && autXml.Contains("<cStat>000</cStat>"))

@@ -347,9 +347,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 if (GeneralSettings.Instance.GeneralSettingsConfig != null && GeneralSettings.Instance.GeneralSettingsConfig.UseEformsDocSearch)
                 {
-                    // Polls doc search every 500 ms until a non-empty reply arrives or an
-                    // exception stops it.
-                    while (string.IsNullOrEmpty(xmlConsult))
+                    // Polls doc search every 500 ms until a non-empty reply arrives, ten web
+                    // service timeouts pass or an exception stops it.
+                    DateTime pollDeadline = DateTime.Now.AddMilliseconds(10 * GeneralSettings.Instance.WSTimeOut);
+                    while (string.IsNullOrEmpty(xmlConsult) && DateTime.Now < pollDeadline)
                     {
                         xmlConsult = WSCTeManager.GetAutXmlFromDocSearch(_eventProcessor, false, false, true);
 
