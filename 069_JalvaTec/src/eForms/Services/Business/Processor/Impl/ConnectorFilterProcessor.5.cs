@@ -78,6 +78,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
 						if (!string.IsNullOrWhiteSpace(listaDestinatariosCarta))
 							listaDestinatario = listaDestinatariosCarta.Split(',').Distinct().ToList();
+
+						xmlListTemp.Add(eXmlString);
 					}
 					else
 					{
@@ -247,6 +249,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 									break;
 								case ProcessorEnum.NFeCancelOrInut:
 									xmlString = eXmlString.Replace("</nfeCancInut>", newXmlTag + "</nfeCancInut>");
+									break;
+								default:
+									xmlString = eXmlString;
 									break;
 							}
 						}
@@ -496,23 +501,23 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 							inputConnectionService.CreateEventOnInputConnection((TorrelioNfeJobVO)filterProcessor.TorrelioJob, eXmlEvent, chAcesso, 110111);
 
 							_log.DebugFormat("Gerado evento de cancelamento para processamento do documento {0} - Job: {1} ", filterProcessor.InputFileName, filterProcessor.TorrelioJob.jobName);
-
-							// DB-sourced inputs are marked Processed, and file inputs are deleted,
-							// so the same cancellation is not picked up again.
-							if (filterProcessor.FromDBInput)
-							{
-								filterProcessor.ProcessService.SetProcessStatus(filterProcessor.RegistryProcessID, NewProcessStatus.Processed);
-							}
-							else
-							{
-								if (File.Exists(_inputFileName))
-									File.Delete(_inputFileName);
-							}
-							// Returning false ends the method on the first XML of the list, after
-							// the process row, the event and the input cleanup are done. The
-							// caller gets false instead of true.
-							return false;
 						}
+
+						// DB-sourced inputs are marked Processed, and file inputs are deleted,
+						// so the same cancellation is not picked up again.
+						if (filterProcessor.FromDBInput)
+						{
+							filterProcessor.ProcessService.SetProcessStatus(filterProcessor.RegistryProcessID, NewProcessStatus.Processed);
+						}
+						else
+						{
+							if (File.Exists(_inputFileName))
+								File.Delete(_inputFileName);
+						}
+						// Returning false ends the method after every XML of the list has its
+						// process row and event, and the input cleanup is done. The
+						// caller gets false instead of true.
+						return false;
 					}
 				}
 			}
@@ -566,6 +571,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 				}
 
 				_log.Error(msgError, ex);
+				if (ex is FilterException)
+					throw;
 				throw new FilterException(msgError, ex);
 			}
 			finally
