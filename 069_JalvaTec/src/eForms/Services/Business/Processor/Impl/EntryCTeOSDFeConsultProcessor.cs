@@ -691,17 +691,18 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                 var version = xDocument.Root.Attribute("versao").Value;
 
-                if (xmlContent.Contains("cteProc") &&
+                if (xmlContent.Contains("cteOSProc") &&
                     version.Contains("1.04", "2.00", "3.00", "4.00"))
                 {
                     var infCTeDocElement = xDocument
-                        .FindElement("CTe")
+                        .FindElement("CTeOS")
                         .FindChild("infCte");
 
                     var tomaDocElement = default(XElement);
 
                     // Layouts 3.00 and 4.00 name the taker group toma3, while older ones use
-                    // toma03. When that group is absent, the taker is read from toma4.
+                    // toma03. When that group is absent, as in a CT-e OS, the taker is read from
+                    // infCte/toma.
                     var node =
                         version.Equals("3.00") ||
                         version.Equals("4.00")
@@ -742,8 +743,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         tomaDocElement =
                             infCTeDocElement
-                                .FindChild("ide")
-                                .FindChild("toma4");
+                                .FindChild("toma");
                     }
 
                     return
