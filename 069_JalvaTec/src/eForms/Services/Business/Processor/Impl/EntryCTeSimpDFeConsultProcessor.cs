@@ -214,7 +214,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                         }                                      
 
                                         XElement cteSimp = xmlCTeSimp.FindElement("CTeSimp").FindChild("infCte");
-                                        var rastreador = cteSimp.FindChild("toma").FindChild("CNPJ").Value;
+                                        var rastreador = cteSimp.FindChild("toma").FindChild("CNPJ").ValueOrNull();
 
                                         // Order matters here. InsertLogDocument sets
                                         // _processorData.LogDocID for a new key, and the entry
