@@ -263,6 +263,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                                 else if (_processorVO.ProcessType == ProcessorEnum.MDFeConsult)
                                 {
+                                    docType = DocumentType.MDFe;
                                     string uf = _entryProcessorVO.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2);
 
                                     connection = WSEntryHelper.GetMDFeConnection(_entryProcessorVO, uf, false, _log);
@@ -280,6 +281,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 }
                                 else
                                 {
+                                    docType = DocumentType.CTe;
                                     string uf = _entryProcessorVO.DocumentKey.RemoveDocumentKeyPrefix().Substring(0, 2);
 
                                     // Job kind 11 uses the CTe connection. Every other kind on
@@ -446,9 +448,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                             NewProcessVO correctSendProcess = new NewProcessVO();
                             if (_entryProcessorVO.LogDocID < 0 || newLogDocID > 0)
-                                _entryProcessorVO.ProcessService.GetProcessWithoutLogDocument(_entryProcessorVO.ProcessID);
+                                correctSendProcess = _entryProcessorVO.ProcessService.GetProcessWithoutLogDocument(_entryProcessorVO.ProcessID);
                             else
-                                _entryProcessorVO.ProcessService.GetProcess(_entryProcessorVO.ProcessID);
+                                correctSendProcess = _entryProcessorVO.ProcessService.GetProcess(_entryProcessorVO.ProcessID);
 
                             correctSendProcess.AutXml = _entryProcessorVO.eAutXml;
                             _entryProcessorVO.ProcessService.SetProcessDataRetXml(correctSendProcess);
@@ -644,6 +646,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private void FinalizeProcess()
         {
             JalvaTec.Services.Util.Repository.WriteFiles(_writeRepositoryFilesMethods);
+            _entryProcessorVO.ProcessService.InvokeDAOMethods(_sameTransactionMethods);
 
             _entryProcessorVO.ProcessService.SetProcessStatus(_entryProcessorVO.ProcessID, NewProcessStatus.Processed);
             _entryProcessorVO.LogDocumentService.SetDocumentStatus(_entryProcessorVO.LogDocID, LogDocumentPendingStatusEnum.Finalized);
@@ -653,7 +656,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         private void VerifyAndHandleProt(List<LogDocumentStatusEnum> statusList, NewProcessVO correctSendProcess, XDocument prot, int cstat, XDocument xDocSendProcess)
         {
             // A document that already has one of these statuses is not updated again.
-            if (statusList.Contains(LogDocumentStatusEnum.Authorized, LogDocumentStatusEnum.AuthorizedOutOfDate, LogDocumentStatusEnum.Forbidden))
+            if (statusList.Contains(LogDocumentStatusEnum.EntryAuthorized, LogDocumentStatusEnum.EntryAuthorizedOutOfDate, LogDocumentStatusEnum.Forbidden))
             {
                 _log.DebugFormat("O documento {0} já está autorizado ou denegado na base de processamento.", _entryProcessorVO.DocumentKey);
             }
