@@ -228,7 +228,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     if (!_eventService.HasStatus(chNFe, EventEnum.NFeOperationKnowledge))
                     {
                         long documentId = _logService.FindLogDocumentIDByKey((long) EntryJob.id, chNFe);
-                        if (ProcessorData.LogDocID == 0 && documentId == 0)
+                        if (documentId == 0)
                         {
                             InsertLogDocument(chNFe, DateTime.Now, EntryJob.id, null, null, null, 0, 0, null);
                         }
@@ -968,7 +968,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // não precisam ser analisadas pelo auditor pois não sao de compra ou venda
                 if (EntryJob.XMLConfig.UseDocTransferAuditorNFe)
                 {
-                    var issuerCnpj = document.FindElement("infNFe").FindChild("CNPJ").ValueOrDefault();
+                    var issuerCnpj = document.FindElement("emit").FindChild("CNPJ").ValueOrDefault();
                     var destCnpj = document.FindElement("dest").FindChild("CNPJ").ValueOrDefault();
                     // Documents whose two CNPJs share the same root are treated as transfers and
                     // get no auditor process.
