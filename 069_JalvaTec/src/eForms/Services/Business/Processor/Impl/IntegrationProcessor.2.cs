@@ -768,7 +768,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 if (!ERPManager.CheckDefaultIntegrationFields(erpIntegrationType, (DefaultIntegrationVO)((TORRELIOEletronicJobVO)_processor.TorrelioJob).Integration))
                                 {
                                     callWS = true;
-                                    xmlList = null;
+                                    xmlList.Clear();
                                 }
                             }
                         }
