@@ -221,10 +221,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
           }
         }
         catch (SEFAZConsultException) {
-          // The new list drops the messages already queued for earlier keys in this run. An
+          // A separate list keeps the messages already queued for earlier keys in this run. An
           // exception thrown inside this handler is not caught by the handler below, so it leaves
           // CallIntegration.
-          daoMethods = new List<DAOMethodInvocationItem>();
+          var consultDaoMethods = new List<DAOMethodInvocationItem>();
           var newProcess = new NewProcessVO {
             LogDocId = _processor.LogDocumentService.FindLogDocumentByKey(_processor.TorrelioJob.id, documentKey).DocumentId,
             JobID = _processor.TorrelioJob.id,
@@ -236,8 +236,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
           else
             newProcess.ConnectionID = ((CteConnectionVO)_processor.TorrelioJob.TORRELIOLinkComponent.OutputConnection).id;
 
-          ERPManager.CreateIntegrationProcess(_processor.TorrelioJob, newProcess, ProcessorEnum.IntegrationConsult, daoMethods, NewProcessStatus.NotProcessed);
-          _processor.ProcessService.InvokeDAOMethods(daoMethods);
+          ERPManager.CreateIntegrationProcess(_processor.TorrelioJob, newProcess, ProcessorEnum.IntegrationConsult, consultDaoMethods, NewProcessStatus.NotProcessed);
+          _processor.ProcessService.InvokeDAOMethods(consultDaoMethods);
         }
         catch (Exception exeption) {
           _log.ErrorFormat(String.Format("Erro fazendo {0} do documento {1}, Processo: {2} - Conteúdo: {3} - Detalhes: {4} - Exception: {5}", 
@@ -369,7 +369,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl {
         }
         else
           if (_processor.InputFileName.ToLower().Contains(".xml") || parsedXml)
-            result.AddRange(_processor.eXml.GetKeysFromXml(_processor.TorrelioJob is TorrelioNfeJobVO ? DocumentType.NFe : DocumentType.CTe));
+            result.AddRange(_processor.eXml.GetKeysFromXml(_processor.TorrelioJob is TorrelioNfeJobVO ? DocumentType.NFe : _processor.TorrelioJob is TorrelioMDFeJobVO ? DocumentType.MDFe : DocumentType.CTe));
           else
             result.AddRange(_processor.eXml.GetKeysFromTxt(txtFileType));
       }
