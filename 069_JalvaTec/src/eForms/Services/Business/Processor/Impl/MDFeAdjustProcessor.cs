@@ -500,7 +500,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     _log.DebugFormat("TpEvento {0} não será enviado para o Cold", tpEvento);
                 }
-                else
+                else if (!EventIsInCold(connectionAndEvents, idEvento, tpEvento))
                 {
                     _changeAllowDelete = false;
                     _log.DebugFormat("Gerando processo de envio para Cold do evento de {0}", uUtil.GetEnumDescription(eventKind));
