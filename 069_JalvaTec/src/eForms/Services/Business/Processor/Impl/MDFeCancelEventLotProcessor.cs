@@ -588,6 +588,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                 // String.Replace fills every empty nProt element in the lot XML
                                 // with the protocol just found.
                                 _processor.eLotXml = _processor.eLotXml.Replace("<nProt></nProt>", "<nProt>" + newprot + "</nProt>");
+                                lotXml = lotXml.Replace("<nProt></nProt>", "<nProt>" + newprot + "</nProt>");
                                 _authProcess.Add(expandoObject);
                                 break;
                             }
@@ -635,7 +636,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         var xmlMan2 = new XmlManipulation();
                         // The Id string marks where this event sits in the lot XML. The nearest
                         // eventoMDFe start before it is taken as the event's opening tag.
-                        var startTagPosition = _processor.eLotXml.IndexOf(identify);
+                        var startTagPosition = lotXml.IndexOf(identify);
 
                         var finalPosition = 0;
 
@@ -651,17 +652,17 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // first '>'. Its infEvento and Signature are appended below, and the whole
                         // span is then removed as one block. Example: if eventoMDFe tags start at
                         // 0 and 250 and the Id appears at 300, finalPosition is 250.
-                        var xmlToRemove = _processor.eLotXml.Substring(finalPosition,
-                                                                        _processor.eLotXml.IndexOf(">", finalPosition) -
+                        var xmlToRemove = lotXml.Substring(finalPosition,
+                                                                        lotXml.IndexOf(">", finalPosition) -
                                                                         finalPosition + 1);
 
-                        xmlToRemove += xmlMan2.SelectTag(_processor.eLotXml, "infEvento", "Id", identify);
+                        xmlToRemove += xmlMan2.SelectTag(lotXml, "infEvento", "Id", identify);
 
-                        var signatureStartPosition = _processor.eLotXml.IndexOf("<Signature", startTagPosition);
-                        var signatureEndPosition = _processor.eLotXml.IndexOf("</Signature>", startTagPosition);
+                        var signatureStartPosition = lotXml.IndexOf("<Signature", startTagPosition);
+                        var signatureEndPosition = lotXml.IndexOf("</Signature>", startTagPosition);
                         var signatureXml = String.Empty;
                         if (signatureStartPosition != -1 && signatureEndPosition != -1)
-                            signatureXml = _processor.eLotXml.Substring(signatureStartPosition,
+                            signatureXml = lotXml.Substring(signatureStartPosition,
                                                                          (signatureEndPosition + 12) -
                                                                          signatureStartPosition);
 

@@ -126,11 +126,11 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 // This records the offset of every "<eventoMDFe " opening tag so the tag enclosing
                 // an event Id can be found later. For example, with tags at 0, 850 and 1700 and
                 // the Id found at 910, the loop below picks 850.
-                int position = eLotXml.IndexOf("<eventoMDFe ");
+                int position = _processor.eLotXml.IndexOf("<eventoMDFe ");
                 while (position > -1)
                 {
                     positions.Add(position);
-                    position = eLotXml.IndexOf("<eventoMDFe ", position + 1);
+                    position = _processor.eLotXml.IndexOf("<eventoMDFe ", position + 1);
                 }
 
                 var processor = _processor.DicProcessors[key];
