@@ -131,6 +131,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 else
                     ERPManager.Integrate(_job, _job.FileIntegration, retorno, ERPCall.ReturnConsultNotClosed, _job.Integration.Id, _log);
             }
+            catch (JalvaTec.eForms.Core.DataBaseException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 // A failed query is only logged here. Nothing is stored or sent to the ERP, and
