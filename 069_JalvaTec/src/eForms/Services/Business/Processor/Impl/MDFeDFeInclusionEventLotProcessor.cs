@@ -148,7 +148,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         while (string.IsNullOrEmpty(xml))
                         {
                             xml = WSMDFeManager.GetAutXmlFromDocSearch(processor.ProcessorData, false, true, true);
-                            XDocument xDocument2 = XDocument.Parse(xml);
+                            XDocument xDocument2 = string.IsNullOrEmpty(xml) ? null : XDocument.Parse(xml);
                             // A "000" cStat from the doc search marks the whole lot as Error. The
                             // method then returns false, so nothing is sent.
                             if (xml != null && xml.Contains("<cStat>000</cStat>"))
@@ -185,8 +185,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             _log.DebugFormat("Web Service de consulta indisponível, o processo de inclusão de condutor continuará normalmente.");
                         }
                     }
-                    XDocument _xDocument = XDocument.Parse(xml);
-                    var _cStat = _xDocument.FindElement("cStat").ValueOrDefault();
+                    XDocument _xDocument = string.IsNullOrEmpty(xml) ? null : XDocument.Parse(xml);
+                    var _cStat = _xDocument?.FindElement("cStat").ValueOrDefault();
                     bool autorized = false;
                     // The document counts as authorized only when cStat is "100" and the reply's
                     // digVal equals the DigestValue of one of its MDFeSend processes. The first
@@ -220,8 +220,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         FinishProcessWithCstat999((EventProcessorVO)processor.ProcessorData);
 
                         // The event is cut out by rebuilding its text from three pieces: the
-                        // enclosing opening tag, the infEvento element re-serialized through
-                        // XDocument, and the first Signature after the Id. The Replace below
+                        // enclosing opening tag, the raw lot text up to the Signature, and the
+                        // first Signature after the Id. The Replace below
                         // removes it only if this rebuilt string matches the lot text character
                         // for character.
                         var startIndex = _processor.eLotXml.IndexOf(key);
@@ -239,7 +239,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         var length = _processor.eLotXml.IndexOf(">", firstPosition) - firstPosition + 1;
                         var result = _processor.eLotXml.Substring(firstPosition, length);
 
-                        result += XDocument.Parse(_processor.eLotXml).FindElements("infEvento").Where(x => x.FindAttribute("Id").ValueOrDefault() == key).FirstOrDefault()?.ToString();
+                        result += _processor.eLotXml.Substring(firstPosition + length, _processor.eLotXml.IndexOf("<Signature", startIndex) - (firstPosition + length));
 
                         var signatureStart = _processor.eLotXml.IndexOf("<Signature", startIndex);
                         var signatureEnd = _processor.eLotXml.IndexOf("</Signature>", startIndex);
