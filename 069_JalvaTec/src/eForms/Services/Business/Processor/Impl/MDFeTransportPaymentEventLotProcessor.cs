@@ -401,7 +401,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             eventProcessor.ProcessorData.DocumentKey, cStat, eventProcessor.ProcessorData.ProcessID);
                         FinishProcessWithCstat999((EventProcessorVO)eventProcessor.ProcessorData);
                         XmlManipulation xml = new XmlManipulation();
-                        int indexIdEvent = _processor.eLotXml.IndexOf(key);
+                        int indexIdEvent = xmlLote.IndexOf(key);
                         int openingTagIndex = 0;
                         // This picks the last '<eventoMDFe ' start before the key's first
                         // occurrence in the lot, which is the wrapper of the event whose Id holds
@@ -416,15 +416,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         // The length runs from the opening '<eventoMDFe ' up to and including its
                         // first '>'. For example, a tag at 120 with '>' at 160 gives 41
                         // characters.
-                        int openingTagLength = _processor.eLotXml.IndexOf(">", openingTagIndex) - openingTagIndex + 1; // +1 para mover bolinha 1 caractere
-                        string strItem = _processor.eLotXml.Substring(openingTagIndex, openingTagLength);
-                        strItem += xml.SelectTag(_processor.eLotXml, "infEvento", "Id", key);
-                        int startIndex = _processor.eLotXml.IndexOf("<Signature", indexIdEvent);
-                        int endIndex = _processor.eLotXml.IndexOf("</Signature>", indexIdEvent);
+                        int openingTagLength = xmlLote.IndexOf(">", openingTagIndex) - openingTagIndex + 1; // +1 para mover bolinha 1 caractere
+                        string strItem = xmlLote.Substring(openingTagIndex, openingTagLength);
+                        strItem += xml.SelectTag(xmlLote, "infEvento", "Id", key);
+                        int startIndex = xmlLote.IndexOf("<Signature", indexIdEvent);
+                        int endIndex = xmlLote.IndexOf("</Signature>", indexIdEvent);
                         // "</Signature>" is 12 characters, so adding 12 keeps the closing tag. For
                         // example, <Signature at 500 and </Signature> at 900 gives Substring(500,
                         // 412), which ends at 911.
-                        string sig = _processor.eLotXml.Substring(startIndex, endIndex + 12 - startIndex);
+                        string sig = xmlLote.Substring(startIndex, endIndex + 12 - startIndex);
                         strItem += sig + "</eventoMDFe>";
                         keysToRemove.Add(key);
                         // The rebuilt text is the opening tag, the infEvento element, the
