@@ -472,9 +472,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                         _processor.ProcessService.InvokeDAOMethods(methodInvocationItens);
                     }
 
-                    if (_processor.LogDocumentService.HasStatus(baseProcess.LogDocId, LogDocumentStatusEnum.PrintBlockedByERP))
+                    if (_processor.LogDocumentService.HasStatus(logDocid, LogDocumentStatusEnum.PrintBlockedByERP))
                     {
-                        _log.DebugFormat("O extradoc do documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", baseProcess.DocumentKey);
+                        _log.DebugFormat("O extradoc do documento {0} não será impresso pois possui o status de Impressão Bloqueada pelo ERP", _processor.DocumentKey);
                         hasEFormsPrint = false;
                     }
 
@@ -502,10 +502,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                                             // that only the correction-letter part is printed.
                                             serial = serial.RemoveDanfeFormulary().RemoveDanfeInfoFromCceXmlData();
                                         }
-                                        formProcessorAut.XmlData = serial;
-
                                         if (formProcessorAut != null)
                                         {
+                                            formProcessorAut.XmlData = serial;
                                             var newProcess = ReceiveManager.GetNewProcessVO(formsConn, ProcessorEnum.FormsSend, this);
 
                                             if (formProcessorAut.PrinterId > 0)
@@ -638,6 +637,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     this._log.DebugFormat("TpEvento {0} não será enviado para o Cold", tpEvento);
                     continue;
                 }
+
+                if (EventIsInCold(connectionAndEvents, id, tpEvento))
+                    continue;
 
                 // Once an event Cold job is queued the document must not be deleted.
                 _changeAllowDelete = false;
