@@ -259,7 +259,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
             //Não foi implementado o fluxo da impressão controlada pelo  boleto. Por enquanto, removo as movimentações de impressão controlada.
             //No momento o boleto somente será impresso, caso tenha impressão na camada de entrada 
-            formsProcessorList.RemoveAll(x => x.ExtraDoc.Contains("BloquearImpressao"));
+            formsProcessorList.RemoveAll(x => x.ExtraDoc != null && x.ExtraDoc.Contains("BloquearImpressao"));
 
             SendToForms(formsProcessorList);
 
