@@ -315,7 +315,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     {
                         if (ctat578Detected)
                         {
-                            ReprocessCtat578(sameTransactionMethods, nSeq, returnDate, infEventoXml, eventProcessor, cStat);
+                            ReprocessCtat578(new List<DAOMethodInvocationItem>(), nSeq, returnDate, infEventoXml, eventProcessor, cStat);
                             // The flag is reset so the next event in the loop does not requeue
                             // with this event's values.
                             ctat578Detected = false;
@@ -355,8 +355,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 Repository.WriteFiles(files);
 
                 // Every DAO item gathered above runs here as one batch. Nothing queued earlier in
-                // the method is persisted before this point, except the batches run by
-                // ReprocessCtat578.
+                // the method is persisted before this point; ReprocessCtat578 runs only its own
+                // batch.
                 _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
                 // This loop must stay after the batch. It copies ProcessID and ProcessDataID from
                 // each NewProcessVO into its processor VO, so those values are only read once the
@@ -398,8 +398,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 ResendEventWithUpdatedDHevento(sameTransactionMethods, returnDate, infEventoXml, eventProcessor);
                 AddLogMessageAndStatus(sameTransactionMethods, eventProcessor, cStat);
                 _log.DebugFormat("Documento reenfileirado para envio");
-                // Runs the whole list as it stands, including items already gathered for earlier
-                // events in this loop.
+                // Runs only the resend's own items; the lot's list is invoked once by the caller.
                 _processor.ProcessService.InvokeDAOMethods(sameTransactionMethods);
         }
 

@@ -134,10 +134,12 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             var s578Nsec = string.Empty;
             var s578DhRegEvento = string.Empty;
             var infEventoXml = string.Empty;
+            IProcessor s578Processor = null;
+            var s578InfEventoXml = string.Empty;
 
             // Both variables are declared outside the loop, so after it ends they hold the last
-            // returned event's processor and cStat. Those are the values passed to
-            // ReprocessCtat578.
+            // returned event's processor and cStat. ReprocessCtat578 receives the 578 event's
+            // own values instead.
             IProcessor eventProcessor = null;
             var cStat = 0;
             while (manipulador.Read())
@@ -168,6 +170,8 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                 {
                     s578Nsec = manipulador.TagSeek(infEventoXml, "nSeqEvento");
                     s578DhRegEvento = manipulador.TagSeek(infEventoXml, "dhRegEvento");
+                    s578Processor = eventProcessor;
+                    s578InfEventoXml = infEventoXml;
                     has578 = true;
                 }
 
@@ -225,8 +229,10 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                             x => x.OutputConnection.ConnectionType))
                         {
                             if (torrelioLink.OutputConnection.ConnectionType == OutputConnectionType.Form)
+                            {
                                 formConnection = (FormConnectionVO)torrelioLink.OutputConnection;
-                            break;
+                                break;
+                            }
                         }
 
                         if (formConnection != null && formConnection.Print)
@@ -452,7 +458,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             // The automatic resend for cStat 578 happens only in a central ambient. It runs after
             // the lot has been committed and its cold processes queued.
             if (has578 && GeneralSettings.Instance.CentralConfig.IsCentralAmbient)
-                ReprocessCtat578(sameTransactionMethods, s578Nsec, s578DhRegEvento, infEventoXml, eventProcessor, cStat);
+                ReprocessCtat578(new List<DAOMethodInvocationItem>(), s578Nsec, s578DhRegEvento, s578InfEventoXml, s578Processor, 578);
 
             // Runs last, because every step above still reads the processors' XML.
             HelperXml.FreeMemory(_processor.DicProcessors.Values.ToList());
@@ -702,7 +708,7 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
 
                     FinishProcessWithCstat999((EventProcessorVO)curEventProcessor.ProcessorData);
                     var manipulador = new XmlManipulation();
-                    var idOccurencePosition = _processor.eLotXml.IndexOf(eventIdWithPrefix);
+                    var idOccurencePosition = eLotXml.IndexOf(eventIdWithPrefix);
                     var lastOccurencePosition = 0;
                     foreach (var occurence in eventIdIndex)
                     {
@@ -717,15 +723,15 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
                     // the Signature element, and a closing "</evento>". Replace removes it only if
                     // this concatenation matches the lot text character for character, so any
                     // whitespace between these parts leaves the event in the lot.
-                    var evtTagLength = _processor.eLotXml.IndexOf(">", lastOccurencePosition) - lastOccurencePosition + 1;
-                    var evtReturn = _processor.eLotXml.Substring(lastOccurencePosition, evtTagLength);
-                    evtReturn += manipulador.SelectTag(_processor.eLotXml, "infEvento", "Id", eventIdWithPrefix);
-                    var signatureBegin = _processor.eLotXml.IndexOf("<Signature", idOccurencePosition);
-                    var signatureEnd = _processor.eLotXml.IndexOf("</Signature>", idOccurencePosition);
+                    var evtTagLength = eLotXml.IndexOf(">", lastOccurencePosition) - lastOccurencePosition + 1;
+                    var evtReturn = eLotXml.Substring(lastOccurencePosition, evtTagLength);
+                    evtReturn += manipulador.SelectTag(eLotXml, "infEvento", "Id", eventIdWithPrefix);
+                    var signatureBegin = eLotXml.IndexOf("<Signature", idOccurencePosition);
+                    var signatureEnd = eLotXml.IndexOf("</Signature>", idOccurencePosition);
                     // "</Signature>" is 12 characters long, so signatureEnd + 12 is the position
                     // just past the closing tag. The Signature searched for is the first one after
                     // the event Id.
-                    var signatureTag = _processor.eLotXml.Substring(signatureBegin, signatureEnd + 12 - signatureBegin);
+                    var signatureTag = eLotXml.Substring(signatureBegin, signatureEnd + 12 - signatureBegin);
                     evtReturn = evtReturn + signatureTag + "</evento>";
                     nonProcEvents.Add(eventIdWithPrefix);
                     eLotXml = eLotXml.Replace(evtReturn, "");
