@@ -61,9 +61,9 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
             {
                 var retCheckoutXml = xMan.XMLResult;
 
-                // The key is built from the lot XML, so it has the same format as the
+                // The key is built from this reply entry, in the same format as the
                 // DicProcessors keys.
-                var eventIdAttr = GetEventIdAttribute("chNFe", _processor.eLotXml);
+                var eventIdAttr = GetEventIdAttribute("chNFe", retCheckoutXml, _processor.eLotXml);
 
                 IProcessor eventProcessor;
                 EventProcessorVO evtProcessor;
@@ -213,17 +213,21 @@ namespace JalvaTec.eForms.Services.Business.Processor.Impl
         /// <summary>
         /// Retorna o Id do evento
         /// </summary>
+        /// <param name="xmlRetorno">Xml do retorno do evento</param>
         /// <param name="xmlLote">Xml do Lote que contém o evento</param>
         /// <param name="documentKeyTag">Nome da tag da chave do documento no lote</param>
         /// <returns>Id do evento</returns>
-        public string GetEventIdAttribute(string documentKeyTag, string xmlLote)
+        public string GetEventIdAttribute(string documentKeyTag, string xmlRetorno, string xmlLote)
         {
             try
             {
-                XDocument xDoc = XDocument.Parse(xmlLote);
+                XDocument xDoc = XDocument.Parse(xmlRetorno);
                 string _tpEvento = "700700";
                 string _nSeqEvento = xDoc.FindElement("nSeqRegSaida").ValueOrDefault(); 
                 string _chNfe = xDoc.FindElement(documentKeyTag).ValueOrDefault().RemoveDocumentKeyPrefix(); 
+                // A reply without nSeqRegSaida takes it from the lot's regSaida of the same key.
+                if (string.IsNullOrEmpty(_nSeqEvento))
+                    _nSeqEvento = XDocument.Parse(xmlLote).FindElements("regSaida").FirstOrDefault(x => x.FindChild(documentKeyTag).ValueOrDefault().RemoveDocumentKeyPrefix() == _chNfe)?.FindChild("nSeqRegSaida").ValueOrDefault() ?? string.Empty;
 
                 string _retval = "ID" + _tpEvento + _chNfe + _nSeqEvento.PadLeft(2, '0');
 
