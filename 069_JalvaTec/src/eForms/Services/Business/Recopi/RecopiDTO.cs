@@ -196,7 +196,7 @@ namespace JalvaTec.eForms.Services.Business.Recopi
         [XmlElement("DataEmissao")]
         public string EmissionDate
         {
-            get { return _emissionDate.ToShortDateString(); }
+            get { return _emissionDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture); }
             // The setter parses only dd/MM/yyyy, day first, so "05/03" reads as 5 March. Any other
             // shape throws, which aborts deserialization of the whole document.
             set { _emissionDate = DateTime.ParseExact(value, "dd/MM/yyyy", CultureInfo.InvariantCulture); }
@@ -205,14 +205,14 @@ namespace JalvaTec.eForms.Services.Business.Recopi
         [XmlElement("DataEntrada")]
         public string ReceiveDate
         {
-            get { return _receiveDate.ToShortDateString(); }
+            get { return _receiveDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture); }
             set { _receiveDate = DateTime.ParseExact(value, "dd/MM/yyyy", CultureInfo.InvariantCulture); }
         }
 
         [XmlElement("DataSaida")]
         public string ExitDate
         {
-            get { return _exitDate.ToShortDateString(); }
+            get { return _exitDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture); }
             set { _exitDate = DateTime.ParseExact(value, "dd/MM/yyyy", CultureInfo.InvariantCulture); }
         }
 
