@@ -90,10 +90,12 @@ namespace JalvaTec.eForms.Services.Business.Recopi
             {
                 _log.Error("Ocorreu um erro ao executar a recuperação de falhas dos registros RECOPI com o estado de 'Em Processamento'. Detalhes: " + e);
                 _log.Error("Finalizando a Thread de envios do RECOPI.");
+                _isAlive = false;
+                _stopped = true;
                 return;
             }
 
-            while (JalvaTec.Services.Manager.Manager.InstanceIsAlive)
+            while (_isAlive && JalvaTec.Services.Manager.Manager.InstanceIsAlive)
             {
                 try
                 {
