@@ -128,6 +128,7 @@ namespace JalvaTec.eForms.Services.Business.RegisterConsult
             catch (Exception ex)
             {
                 _log.DebugFormat("Erro ao buscar as consultas de cadastro pendentes. Detalhes: {0}", ex);
+                _registerConsultList = new List<RegisterConsultVO>();
                 Thread.Sleep(1000);
             }
         }
