@@ -284,7 +284,10 @@ namespace JalvaTec.eForms.Services.Business.Statistics
                 // The 1.03 branch here leaves EmissionType at 0, which the CSV export writes as an
                 // empty emission type.
                 if (!eXml.Contains("versao=\"1.03\""))
+                {
                     HelperXml.SplitAccessKeyCTe(accessKey, out uf, out aa, out mm, out cnpj, out model, out serie, out number, out emission, out code, out digit);
+                    _emissionType = Int16.Parse(emission);
+                }
                 else
                     HelperXml.SplitAccessKeyCTe(accessKey, out uf, out aa, out mm, out cnpj, out model, out serie, out number, out code, out digit);
             }
