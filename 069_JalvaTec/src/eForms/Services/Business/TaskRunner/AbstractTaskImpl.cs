@@ -45,7 +45,14 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
             var timerItem = new Timer(x =>
             {
-                task.Invoke();
+                try
+                {
+                    task.Invoke();
+                }
+                catch (Exception ex)
+                {
+                    _log.Error($"{taskName} - Erro na execução da tarefa.", ex);
+                }
             }, null, timeToGo, TimeSpan.FromHours(intervalInHour));
 
             this.timers.Add(timerItem);
