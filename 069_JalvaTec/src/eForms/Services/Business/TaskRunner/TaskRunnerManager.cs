@@ -22,6 +22,8 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
         private Dictionary<long, ITask> _SchedulledTasks { get; set; }
         private ITaskRunnerService _taskRunnerService { get; set; }
         private ILog _log { get; set; }
+        private readonly ManualResetEvent _stopSignal = new ManualResetEvent(false);
+        private Thread _thread;
 
         public TaskRunnerManager()
         {
@@ -61,9 +63,11 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
         public void Start()
         {
-            // The polling loop never returns, so it runs on its own thread and Start does not
-            // block.
+            // The polling loop runs until Stop is called, so it runs on its own thread and Start
+            // does not block.
+            _stopSignal.Reset();
             var thread = new System.Threading.Thread(Execute);
+            _thread = thread;
             thread.Start();
         }
 
@@ -91,7 +95,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
         private void Execute()
         {
             _log.Debug("Iniciando o serviço de execução de tarefas");
-            while (true)
+            while (!_stopSignal.WaitOne(0))
             {
                 try
                 {
@@ -140,7 +144,7 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
                     _log.DebugFormat("Erro durante o processo de agendamento: {0} - {1}", e.Message, e.StackTrace);
                 }
             // 300000 ms = 5 minutes between passes.
-            Thread.Sleep(300000);
+            _stopSignal.WaitOne(300000);
             }
         }
 
@@ -177,11 +181,19 @@ namespace JalvaTec.eForms.Services.Business.TaskRunner
 
         public void Stop()
         {
+            _stopSignal.Set();
+            if (_thread != null)
+            {
+                _thread.Join();
+                _thread = null;
+            }
+
             // ToList takes a copy, so disposal does not enumerate the live dictionary.
             foreach (var task in _SchedulledTasks.Select(x => x.Value).ToList())
             {
                 task.Dispose();
             }
+            _SchedulledTasks.Clear();
 
             _log.Debug("Serviço de execução de tarefas encerrado");
         }
