@@ -91,12 +91,11 @@ namespace JalvaTec.eForms.Services.Cache.Certificates
                         }
                     });
 
-                    // Only job entries lengthen the wait. After one or more job changes the loop
-                    // sleeps 20 s instead of 10 s, which outlasts the 15 s expiry, so those
-                    // entries are not applied again.
+                    // After one or more job changes the loop also sleeps 10 s, which is shorter
+                    // than the 15 s expiry, so an entry may be applied again on the next pass.
                     if (cachesJS.Any())
                     {
-                        Thread.Sleep(20000);
+                        Thread.Sleep(10000);
                         continue;
                     }
 
