@@ -160,6 +160,8 @@ namespace JalvaTec.eForms.Services.Cache.DFeService
                         _log.Debug("Carregando nova versão do cache...");
 
                         DFeInstanceVO dFeInstance = CacheHelper.ReadFromCache<DFeInstanceVO>($"DFeInstance_{DFeInstance.Id}");
+                        if (dFeInstance == null)
+                            throw new InvalidOperationException($"Objeto DFeInstance_{DFeInstance.Id} não encontrado no cache.");
                         try
                         {
                             LoadingNewCache = true;

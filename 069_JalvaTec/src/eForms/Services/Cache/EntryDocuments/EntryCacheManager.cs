@@ -159,6 +159,8 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
                         _log.Debug("Carregando nova versão do cache...");
 
                         EntryInstanceVO updatedInstance = CacheHelper.ReadFromCache<EntryInstanceVO>($"EntryInstance_{EntryInstance.Id}", false);
+                        if (updatedInstance == null)
+                            throw new InvalidOperationException($"Objeto EntryInstance_{EntryInstance.Id} não encontrado no cache.");
                         // The stored update time becomes the local marker, so the same version is
                         // not loaded twice.
                         InstanceCacheTime = CacheHelper.ReadFromCache<DateTime>($"EntryInstance_{EntryInstance.Id}_UpdTime", false);
