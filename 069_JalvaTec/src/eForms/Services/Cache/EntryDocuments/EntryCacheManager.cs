@@ -43,6 +43,8 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
 
         private List<long> DbIntegrationsToCheck = new List<long>();
 
+        private readonly object _integrationLock = new object();
+
         public EntryInstanceVO EntryInstance { get; set; }
 
         public List<EntryExecutorJob> EntryExecutorJobList { get; set; }
@@ -183,9 +185,12 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
 
                         // Integrations are cached from the previous instance, so they are dropped
                         // here and the next Get call reloads them from the new one.
-                        DefaultIntegrations.Clear();
-                        DatabaseIntegrations.Clear();
-                        DbIntegrationsToCheck.Clear();
+                        lock (_integrationLock)
+                        {
+                            DefaultIntegrations.Clear();
+                            DatabaseIntegrations.Clear();
+                            DbIntegrationsToCheck.Clear();
+                        }
 
                         CacheUpdateInProcess = false;
 
@@ -279,58 +284,73 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
 
         public DefaultIntegrationVO GetDefaultIntegration(long id)
         {
-            if (!DefaultIntegrations.ContainsKey(id))
+            lock (_integrationLock)
             {
-                var integrationTorrelioJob = EntryInstance.EntryExecutors.SelectMany(x => x.TorrelioJobs).Where(x => x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO || x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryMDFeJobVO).ToList().OfType<dynamic>().Where(x => x.id == id).FirstOrDefault();
-                // If no loaded job matches the id, the job service is asked by code, with the id
-                // narrowed to int.
-                integrationTorrelioJob = integrationTorrelioJob ?? _jobService.FindTorrelioEntryJobByCode((int)id);
-                var integrationVO = integrationTorrelioJob?.Integration;
-                // A missing integration is not cached, so a later call queries again.
-                if (integrationVO == null)
-                    return null;
-                DefaultIntegrations[id] = (DefaultIntegrationVO)integrationVO;
-            }
+                if (!DefaultIntegrations.ContainsKey(id))
+                {
+                    var integrationTorrelioJob = EntryInstance.EntryExecutors.SelectMany(x => x.TorrelioJobs).Where(x => x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO || x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryMDFeJobVO).ToList().OfType<dynamic>().Where(x => x.id == id).FirstOrDefault();
+                    // If no loaded job matches the id, the job service is asked by code, with the id
+                    // narrowed to int.
+                    integrationTorrelioJob = integrationTorrelioJob ?? _jobService.FindTorrelioEntryJobByCode((int)id);
+                    var integrationVO = integrationTorrelioJob?.Integration;
+                    // A missing integration is not cached, so a later call queries again.
+                    if (integrationVO == null)
+                        return null;
+                    DefaultIntegrations[id] = (DefaultIntegrationVO)integrationVO;
+                }
 
-            return DefaultIntegrations[id];
+                return DefaultIntegrations[id];
+            }
         }
 
         public DatabaseIntegrationVO GetDatabaseIntegration(long id)
         {
-            if (!DatabaseIntegrations.ContainsKey(id))
+            lock (_integrationLock)
             {
-                var integrationTorrelioJob = EntryInstance.EntryExecutors.SelectMany(x => x.TorrelioJobs).Where(x => x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO || x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryMDFeJobVO).ToList().OfType<dynamic>().Where(x => x.id == id).FirstOrDefault();
-                integrationTorrelioJob = integrationTorrelioJob ?? _jobService.FindTorrelioEntryJobByCode((int)id);
-                DatabaseIntegrationVO integrationVO = (DatabaseIntegrationVO)integrationTorrelioJob?.Integration;
-                if (integrationVO != null)
+                if (!DatabaseIntegrations.ContainsKey(id))
                 {
-                    DatabaseIntegrations[id] = integrationVO;
-                    // A newly loaded database integration is queued for a connection check.
-                    DbIntegrationsToCheck.Add(id);
+                    var integrationTorrelioJob = EntryInstance.EntryExecutors.SelectMany(x => x.TorrelioJobs).Where(x => x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryJobVO || x is JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryMDFeJobVO).ToList().OfType<dynamic>().Where(x => x.id == id).FirstOrDefault();
+                    integrationTorrelioJob = integrationTorrelioJob ?? _jobService.FindTorrelioEntryJobByCode((int)id);
+                    DatabaseIntegrationVO integrationVO = (DatabaseIntegrationVO)integrationTorrelioJob?.Integration;
+                    if (integrationVO != null)
+                    {
+                        DatabaseIntegrations[id] = integrationVO;
+                        // A newly loaded database integration is queued for a connection check.
+                        DbIntegrationsToCheck.Add(id);
+                    }
+                    else
+                        return null;
                 }
-                else
-                    return null;
-            }
 
-            return DatabaseIntegrations[id];
+                return DatabaseIntegrations[id];
+            }
         }
 
         public bool ShouldCheckDbIntegration(long id)
         {
-            return DbIntegrationsToCheck.Contains(id);
+            lock (_integrationLock)
+            {
+                return DbIntegrationsToCheck.Contains(id);
+            }
         }
 
         public void IntegrationChecked(long id)
         {
-            DbIntegrationsToCheck.Remove(id);
+            lock (_integrationLock)
+            {
+                DbIntegrationsToCheck.Remove(id);
+            }
         }
 
         public void SetDbConnectionToOffLine(long id)
         {
             // Marking a connection offline queues it for another check, without adding a
             // duplicate.
-            if (!DbIntegrationsToCheck.Contains(id))
-                DbIntegrationsToCheck.Add(id);
+            lock (_integrationLock)
+            {
+                if (!DbIntegrationsToCheck.Contains(id))
+                    DbIntegrationsToCheck.Add(id);
+            }
         }
     }
 }
