@@ -215,6 +215,7 @@ namespace JalvaTec.eForms.Services.Cache.EntryDocuments
                 catch (Exception ex)
                 {
                     _log.Debug($"Entry: Erro no monitoramento do Redis: {ex.Message}");
+                    CacheUpdateInProcess = false;
                 }
 
                 // The cache is polled every 10 seconds. An error in one pass is only logged, and

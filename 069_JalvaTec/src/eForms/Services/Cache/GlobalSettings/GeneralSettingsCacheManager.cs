@@ -124,6 +124,7 @@ namespace JalvaTec.eForms.Services.Cache.GlobalSettings
                 catch (Exception ex)
                 {
                     _log.Debug($"Configurações Gerais - Erro no monitoramento do Redis: {ex.Message}");
+                    CacheUpdateInProcess = false;
                 }
 
                 Thread.Sleep(10000);
