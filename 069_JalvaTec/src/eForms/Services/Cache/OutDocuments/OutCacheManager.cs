@@ -135,9 +135,9 @@ namespace JalvaTec.eForms.Services.Cache.OutDocuments
             CacheHelper.WriteOnCache($"OutInstance_{ConnectorInstance.Id}", ConnectorInstance);
 
             _log.Debug($"Objeto OutInstance_{ConnectorInstance.Id} salvo com sucesso");
-            // The baseline is set ten minutes ahead, so CacheReader ignores any update time not
-            // later than that. Starting at T, an update stamped T+5 minutes is not picked up.
-            InstanceCacheTime = DateTime.Now.AddMinutes(10);
+            // The baseline is the load time, so CacheReader ignores any update time not
+            // later than that.
+            InstanceCacheTime = DateTime.Now;
 
             // A background thread, so it does not keep the process running on shutdown.
             var cacheReaderThread = new Thread(CacheReader) { IsBackground = true, Name = "TCS", Priority = ThreadPriority.Normal };
