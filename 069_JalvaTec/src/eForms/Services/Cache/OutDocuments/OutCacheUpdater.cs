@@ -403,9 +403,8 @@ namespace JalvaTec.eForms.Services.Cache.OutDocuments
             {
                 var outInstance = CacheHelper.ReadFromCache<ConnectorInstanceVO>(key, true);
 
-                // The cast assumes every job under a thread job is a TORRELIOEletronicJobVO. Any
-                // other job type throws InvalidCastException.
-                if (outInstance.ThreadTorrelioJobs.Any(x => x.TorrelioJobs.Any(y => account.Id == ((TORRELIOEletronicJobVO)y).B2BEmailAccountId)))
+                // Only TORRELIOEletronicJobVO jobs carry a mail account; other job types are skipped.
+                if (outInstance.ThreadTorrelioJobs.Any(x => x.TorrelioJobs.Any(y => y is TORRELIOEletronicJobVO && account.Id == ((TORRELIOEletronicJobVO)y).B2BEmailAccountId)))
                 {
                 }
             }
@@ -421,7 +420,7 @@ namespace JalvaTec.eForms.Services.Cache.OutDocuments
                     var outInstance = CacheHelper.ReadFromCache<ConnectorInstanceVO>(key, true);
 
                     // Each job costs one server lookup by its account id, for every instance.
-                    if (outInstance.ThreadTorrelioJobs.Any(x => x.TorrelioJobs.Any(y => server.Id == _emailService.FindEmailServerByAccountId(((TORRELIOEletronicJobVO)y).B2BEmailAccountId)?.Id)))
+                    if (outInstance.ThreadTorrelioJobs.Any(x => x.TorrelioJobs.Any(y => y is TORRELIOEletronicJobVO && server.Id == _emailService.FindEmailServerByAccountId(((TORRELIOEletronicJobVO)y).B2BEmailAccountId)?.Id)))
                     {
                         CacheHelper.WriteOnCache("B2BInstance", server.Id);
                         WriteOnCache(outInstance);
