@@ -182,7 +182,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                     FROM TBLOGDOCUMENT TLD
                     INNER JOIN TBNDDJOB TJ ON TLD.JOBID = TJ.ID
                     INNER JOIN TBNDDLINKCOMPONENT TLC ON TJ.NDDLINKCOMPONENTID = TLC.ID
-                    WHERE TLD.JOBID IN (" + string.Join(",", filter.JobIdList) + @") 
+                    WHERE TLD.JOBID IN (" + string.Join(",", filter.NulllifyJobIdList) + @") 
                     AND TLD.EMISSIONDATE BETWEEN {0}BEGINDATEINU AND {0}ENDDATEINU
                     AND TLD.LOGDOCID IN (
                         SELECT DISTINCT LOGDOCID FROM TBPROCESS
@@ -363,10 +363,11 @@ namespace JalvaTec.eForms.Services.DAO.Core
                         // on the match, so it may stay unset or keep a value from an earlier row.
                         item.RetXML = xmlResult;
 
-                        // This prefix test is case-sensitive and any key not starting with "NFe"
-                        // is read as CTe. The check at 107 lowercases the key instead.
-                        bool isNFe = item.DocumentKey.StartsWith("NFe");
-                        xmlManip.ExecuteXMLReader(xml, isNFe ? "NFe" : "CTe", isNFe ? "NFe" : "CTe", true);
+                        // This prefix test ignores case and any key starting with neither "NFe"
+                        // nor "MDFe" is read as CTe. The check at 107 also lowercases the key.
+                        bool isNFe = item.DocumentKey.ToLower().StartsWith("nfe");
+                        string docTag = isNFe ? "NFe" : (item.DocumentKey.ToLower().StartsWith("mdfe") ? "MDFe" : "CTe");
+                        xmlManip.ExecuteXMLReader(xml, docTag, docTag, true);
                         xmlResult = string.Empty;
                         while (xmlManip.Read())
                             xmlResult += xmlManip.XMLResult;
