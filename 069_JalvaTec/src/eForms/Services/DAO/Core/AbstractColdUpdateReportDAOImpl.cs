@@ -146,7 +146,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 // existing value for those columns instead of being blanked.
                 if (value != null && (!(value is string str) || !string.IsNullOrEmpty(str)))
                 {
-                    columnsToUpdateList.Add($"{columnName} = @{columnName}");
+                    columnsToUpdateList.Add($"{columnName} = {dbProvider.DBParameterPrefix()}{columnName}");
 
                     parameters.Add(dbProvider.CreateParameter(columnName, value, ParameterDirection.Input, dbType));
                 }
