@@ -231,7 +231,8 @@ namespace JalvaTec.eForms.Services.DAO.Core
                         orderByColumns.Add(sortCol + direction);
 
                 }
-                return string.Join(",", orderByColumns);
+                if (orderByColumns.Count > 0)
+                    return string.Join(",", orderByColumns);
             }
 
             return " CONSULTDATE DESC ";
