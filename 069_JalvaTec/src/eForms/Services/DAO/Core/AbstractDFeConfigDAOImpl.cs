@@ -266,7 +266,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             if (cnpjs == null || cnpjs.Count == 0)
                 return;
 
-            var sql = "UPDATE TBDFECONFIG SET CERTIFICATE = {0}CERTIFICATE, UF = {0}UF WHERE KIND = {0}KIND AND {1}";
+            var sql = "UPDATE TBDFECONFIG SET CERTIFICATE = {0}CERTIFICATE, UF = {0}UF WHERE KIND = {0}KIND AND ({1})";
             List<string> whereClauses = new List<string>();
 
             DataBaseParameters dataParameters = new DataBaseParameters(DatabaseContext.Instance.Provider);
