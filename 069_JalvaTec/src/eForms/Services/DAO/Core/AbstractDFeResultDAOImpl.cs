@@ -315,12 +315,12 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("CNPJBASE", cnpjAlfanumerico.CnpjBase.HasValue ? cnpjAlfanumerico.CnpjBase.Value : (object)DBNull.Value);
             parameters.Add("CNPJORDEM", cnpjAlfanumerico.CnpjOrdem.HasValue ? cnpjAlfanumerico.CnpjOrdem.Value : (object)DBNull.Value);
             parameters.Add("CNPJDV", cnpjAlfanumerico.CnpjDv.HasValue ? Convert.ToInt32(cnpjAlfanumerico.CnpjDv.Value) : (object)DBNull.Value);
-            // The key is read at fixed offsets, so dockey must be at least 33 characters or
+            // The key is read at fixed offsets, so dockey must be at least 35 characters or
             // Substring throws. Blank fields are matched as 0, the same default AddDFeResult
             // stores.
-            parameters.Add("EMISSIONTYPE", !string.IsNullOrWhiteSpace(dockey.Substring(32, 1)) ? Convert.ToInt16(dockey.Substring(32, 1)) : 0);
+            parameters.Add("EMISSIONTYPE", !string.IsNullOrWhiteSpace(dockey.Substring(34, 1)) ? Convert.ToInt16(dockey.Substring(34, 1)) : 0);
             parameters.Add("MODEL", !string.IsNullOrWhiteSpace(dockey.Substring(20, 2)) ? Convert.ToInt16(dockey.Substring(20, 2)) : 0);
-            parameters.Add("DOCNUMBER", string.IsNullOrWhiteSpace(dockey.Substring(24, 9)) ? 0 : Convert.ToInt64(dockey.Substring(24, 9)));
+            parameters.Add("DOCNUMBER", string.IsNullOrWhiteSpace(dockey.Substring(25, 9)) ? 0 : Convert.ToInt64(dockey.Substring(25, 9)));
             parameters.Add("SERIE", !string.IsNullOrWhiteSpace(dockey.Substring(22, 3)) ? Convert.ToInt16(dockey.Substring(22, 3)) : 0);
 
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql, parameters);
