@@ -75,11 +75,11 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("DOCUMENTNUMBER", failure.DocumentNumber);
             parameters.Add("DOCUMENTKEY", failure.DocumentKey);
             parameters.Add("EMISSIONDATE", failure.EmissionDate);
-            parameters.Add("EMISSIONTYPE", failure.EmissionType);
+            parameters.Add("EMISSIONTYPE", !string.IsNullOrEmpty(emissionType) ? (object)Convert.ToInt32(emissionType) : failure.EmissionType);
             parameters.Add("CSTAT", failure.cStat);
             parameters.Add("REJECTIONREASON", failure.RejectionReason);
             parameters.Add("STATISTICSID", failure.StatisticIdNullable);
-            parameters.Add("MODEL", failure.Model);
+            parameters.Add("MODEL", !string.IsNullOrEmpty(model) ? (object)Convert.ToInt16(model) : failure.Model);
             parameters.Add("STATUS", failure.Status.GetHashCode());
             parameters.Add("CNPJSTR", !string.IsNullOrWhiteSpace(saveCnpj?.CnpjStr) ? (object)saveCnpj.CnpjStr : DBNull.Value);
             parameters.Add("CNPJBASE", saveCnpj.CnpjBase.HasValue ? (object)saveCnpj.CnpjBase.Value : DBNull.Value);
