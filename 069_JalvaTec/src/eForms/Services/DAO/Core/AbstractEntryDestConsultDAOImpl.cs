@@ -554,9 +554,9 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
                 var accessKey = element.FindChild("chNFe").ValueOrDefault().RemoveDocumentKeyPrefix();
 
-                // A blank key ends the whole method, not just this element. Elements after it are
-                // not processed, but rows already written for earlier elements stay.
-                if (string.IsNullOrWhiteSpace(accessKey)) return;
+                // An element with a blank key is skipped, and the loop goes on with the
+                // next element.
+                if (string.IsNullOrWhiteSpace(accessKey)) continue;
 
                 HelperXml.GetDocumentNumberFields(accessKey, out string cUF, out string modelDocumento, out string numeroDocumento, out string serieDocumento, out string tipoEmissao);
 
