@@ -237,6 +237,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             foreach (DataRow dr in dsEvent.Tables[0].Rows)
             {
                 nSeq = Convert.ToInt32(dr["NSEQ"].ToString());
+                break;
             }
 
             return nSeq;
@@ -1438,21 +1439,22 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // With no alias the columns are left unqualified.
             var tableAlias = string.IsNullOrEmpty(alias) ? string.Empty : alias + ".";
 
-            // The parameter names are fixed, so a single command can hold only one of these
-            // filters. A missing CNPJ part is sent as NULL.
-            parameters.Add(dbProvider.CreateParameter("CNPJEMITBASE",
+            // The parameter names carry the alias, so a single command can hold one of these
+            // filters per alias. A missing CNPJ part is sent as NULL.
+            var paramPrefix = string.IsNullOrEmpty(alias) ? string.Empty : alias;
+            parameters.Add(dbProvider.CreateParameter(paramPrefix + "CNPJEMITBASE",
                                     paramCnpjAlfa.CnpjBase.HasValue ? (object)paramCnpjAlfa.CnpjBase.Value : DBNull.Value,
                                     ParameterDirection.Input, DbType.Int64));
-            parameters.Add(dbProvider.CreateParameter("CNPJEMITORDEM",
+            parameters.Add(dbProvider.CreateParameter(paramPrefix + "CNPJEMITORDEM",
                                     paramCnpjAlfa.CnpjOrdem.HasValue ? (object)paramCnpjAlfa.CnpjOrdem.Value : DBNull.Value,
                                     ParameterDirection.Input, DbType.Int32));
-            parameters.Add(dbProvider.CreateParameter("CNPJEMITDV",
+            parameters.Add(dbProvider.CreateParameter(paramPrefix + "CNPJEMITDV",
                                     paramCnpjAlfa.CnpjDv.HasValue ? (object)(int)paramCnpjAlfa.CnpjDv.Value : DBNull.Value,
                                     ParameterDirection.Input, DbType.Int16));
 
-            string where = tableAlias + @"CNPJEMITBASE  = {0}CNPJEMITBASE 
-                            AND " + tableAlias + @"CNPJEMITORDEM = {0}CNPJEMITORDEM 
-                            AND " + tableAlias + @"CNPJEMITDV = {0}CNPJEMITDV";
+            string where = tableAlias + @"CNPJEMITBASE  = {0}" + paramPrefix + @"CNPJEMITBASE 
+                            AND " + tableAlias + @"CNPJEMITORDEM = {0}" + paramPrefix + @"CNPJEMITORDEM 
+                            AND " + tableAlias + @"CNPJEMITDV = {0}" + paramPrefix + @"CNPJEMITDV";
 
             return where;
         }
