@@ -94,9 +94,11 @@ namespace JalvaTec.eForms.Services.DAO.Core
         {
             string sql = string.Empty;
             // The next key is the current maximum plus one. Example: MAX returns 41, so 42 is used
-            // as the SQL Server reseed value or the Oracle START WITH. GetCountFrom converts with
-            // Convert.ToInt32, so a maximum above Int32.MaxValue throws OverflowException.
-            int maxValue = GetCountFrom("SELECT MAX(" + exportTable.PrimaryKeyColumn + ") FROM " + exportTable.TableName, null) + 1;
+            // as the SQL Server reseed value or the Oracle START WITH. An empty table gives NULL,
+            // so 1 is used. The value is converted with Convert.ToInt32, so a maximum above
+            // Int32.MaxValue throws OverflowException.
+            object maxResult = DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, "SELECT MAX(" + exportTable.PrimaryKeyColumn + ") FROM " + exportTable.TableName, null, 500);
+            int maxValue = ((maxResult == null || maxResult is DBNull) ? 0 : Convert.ToInt32(maxResult)) + 1;
             if (dbProvider is ConnectorSqlServerProvider)
             {
                 // On a provider that is neither SQL Server nor Oracle, sql stays empty.
@@ -318,6 +320,10 @@ namespace JalvaTec.eForms.Services.DAO.Core
                                 if (table.ForeignKeys[column].AllowNull)
                                 {
                                     parameters[i].Value = DBNull.Value;
+                                }
+                                else
+                                {
+                                    parameters[i].Value = row[column];
                                 }
                             }
 
