@@ -70,7 +70,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                     // Indexes that are not expected are grouped by name under IndexsNotControled,
                     // with one entry per index and its columns added as rows arrive. These names
                     // keep their database case.
-                    DataTableIndexVO index = tableVO.IndexsNotControled.Find(x => x.Name == indexName.ToUpper());
+                    DataTableIndexVO index = tableVO.IndexsNotControled.Find(x => x.Name == indexName);
                     if (index != null)
                         index.Columns.Add(new DataTableColumnVO(columnName));
                     else
