@@ -51,7 +51,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 db.Add("CNPJEMITSTR", cnpj?.CnpjStr ?? (object)DBNull.Value);
                 db.Add("CNPJEMITBASE", cnpj?.CnpjBase ?? (object)DBNull.Value);
                 db.Add("CNPJEMITORDEM", cnpj?.CnpjOrdem ?? (object)DBNull.Value);
-                db.Add("CNPJEMITDV", cnpj.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
+                db.Add("CNPJEMITDV", cnpj?.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
 
                 query = string.Format(query, dbProvider.DBParameterPrefix());
 
@@ -68,7 +68,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// </summary>
         public List<long> FindListPreviousLogDocIdForPlate(MDFeControlVO mdfeControl)
         {
-            CNPJCPFAlfanumerico cnpj = HelperXml.GetParamsCNPJAlfa(mdfeControl.CnpjEmit);
+            CNPJCPFAlfanumerico cnpj = HelperXml.GetParamsCNPJAlfa(mdfeControl.CnpjEmit.PadLeft(14, '0'));
             List<long> logDocIds = new List<long>();
 
             var query = @"SELECT LOGDOCID FROM TBMDFECONTROL WHERE PLATENUMBER = {0}PLATENUMBER AND CNPJEMITBASE = {0}CNPJEMITBASE AND CNPJEMITORDEM = {0}CNPJEMITORDEM AND CNPJEMITDV = {0}CNPJEMITDV AND LOGDOCID < {0}LOGDOCID ORDER BY LOGDOCID ASC";
@@ -78,7 +78,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             db.Add("PLATENUMBER", mdfeControl.PlateNumber);
             db.Add("CNPJEMITBASE", cnpj?.CnpjBase ?? (object)DBNull.Value);
             db.Add("CNPJEMITORDEM", cnpj?.CnpjOrdem ?? (object)DBNull.Value);
-            db.Add("CNPJEMITDV", cnpj.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
+            db.Add("CNPJEMITDV", cnpj?.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
             db.Add("LOGDOCID", mdfeControl.LogDocId);
 
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection,
@@ -100,7 +100,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// </summary>
         public List<long> FindListLogDocIdWhoBlocksMdFeSend(MDFeControlVO mdfeControl)
         {
-            CNPJCPFAlfanumerico cnpj = HelperXml.GetParamsCNPJAlfa(mdfeControl.CnpjEmit);
+            CNPJCPFAlfanumerico cnpj = HelperXml.GetParamsCNPJAlfa(mdfeControl.CnpjEmit.PadLeft(14, '0'));
             List<long> logDocIds = new List<long>();
 
             DataBaseParameters db = new DataBaseParameters();
@@ -108,7 +108,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             var query = @"SELECT LOGDOCID FROM TBMDFECONTROL WHERE CNPJEMITBASE = {0}CNPJEMITBASE AND CNPJEMITORDEM = {0}CNPJEMITORDEM AND CNPJEMITDV = {0}CNPJEMITDV AND LOGDOCID < {0}LOGDOCID AND (";
             db.Add("CNPJEMITBASE", cnpj?.CnpjBase ?? (object)DBNull.Value);
             db.Add("CNPJEMITORDEM", cnpj?.CnpjOrdem ?? (object)DBNull.Value);
-            db.Add("CNPJEMITDV", cnpj.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
+            db.Add("CNPJEMITDV", cnpj?.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
             db.Add("LOGDOCID", mdfeControl.LogDocId);
 
             // Condition A applies to any plate: the document was emitted more than 30 days before
@@ -210,7 +210,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             db.Add("CNPJEMITSTR", cnpj?.CnpjStr ?? (object)DBNull.Value);
             db.Add("CNPJEMITBASE", cnpj?.CnpjBase ?? (object)DBNull.Value);
             db.Add("CNPJEMITORDEM", cnpj?.CnpjOrdem ?? (object)DBNull.Value);
-            db.Add("CNPJEMITDV", cnpj.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
+            db.Add("CNPJEMITDV", cnpj?.CnpjDv == null ? (object)DBNull.Value : (int)(cnpj?.CnpjDv).Value);
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, query, db, false);
         }
