@@ -24,7 +24,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // cnpjs without a null check.
             CNPJCPFAlfanumerico cnpjs = JalvaTec.Services.Util.HelperXml.GetParamsCNPJAlfa(pix.Cnpj);
 
-            String sql = "INSERT INTO TBPIX (LOGDOCID, DADOSPIX, PROCESSSTATUS, STARTDATE, ENDDATE, IDPIX, QRCODE, COPIACOLA, TRACKINGCODE, FILENAME, STATUSDESCRIPTION, ACCESSKEY, EMISSIONTYPE, MODEL, CNPJSTR, CNPJBASE, CNPJORDEM, CNPJDV) \r\n                            VALUES ({0}LOGDOCID, {0}DADOSPIX, {0}PROCESSSTATUS, {0}STARTDATE, {0}ENDDATE, {0}IDPIX, {0}QRCODE, {0}COPIACOLA, {0}TRACKINGCODE, {0}FILENAME, {0}STATUSDESCRIPTION, {0}ACCESSKEY, {0}EMISSIONTYPE, {0}MODEL, {0}CNPJSTR, {0}CNPJBASE, {0}CNPJORDEM, {0}CNPJDV)";
+            String sql = "INSERT INTO TBPIX (LOGDOCID, DADOSPIX, PROCESSSTATUS, STARTDATE, ENDDATE, IDPIX, QRCODE, COPIACOLA, TRACKINGCODE, FILENAME, STATUSDESCRIPTION, ACCESSKEY, EMISSIONTYPE, MODEL, SERIE, DOCUMENTNUMBER, CNPJSTR, CNPJBASE, CNPJORDEM, CNPJDV) \r\n                            VALUES ({0}LOGDOCID, {0}DADOSPIX, {0}PROCESSSTATUS, {0}STARTDATE, {0}ENDDATE, {0}IDPIX, {0}QRCODE, {0}COPIACOLA, {0}TRACKINGCODE, {0}FILENAME, {0}STATUSDESCRIPTION, {0}ACCESSKEY, {0}EMISSIONTYPE, {0}MODEL, {0}SERIE, {0}DOCUMENTNUMBER, {0}CNPJSTR, {0}CNPJBASE, {0}CNPJORDEM, {0}CNPJDV)";
             sql = String.Format(sql, dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters(dbProvider);
             parameters.Add("LOGDOCID", pix.LogDocId);
@@ -45,6 +45,8 @@ namespace JalvaTec.eForms.Services.DAO.Core
             // A blank emission type or model is stored as 0. Non-numeric text throws
             // FormatException.
             parameters.Add("MODEL", String.IsNullOrWhiteSpace(model) ? 0 : Convert.ToInt16(model));
+            parameters.Add("SERIE", String.IsNullOrWhiteSpace(serie) ? 0 : Convert.ToInt32(serie));
+            parameters.Add("DOCUMENTNUMBER", String.IsNullOrWhiteSpace(documentNumber) ? 0 : Convert.ToInt32(documentNumber));
             parameters.Add("CNPJSTR", String.IsNullOrWhiteSpace(cnpjs?.CnpjStr) ? (object)DBNull.Value : cnpjs.CnpjStr);
             parameters.Add("CNPJBASE", cnpjs.CnpjBase != null ? cnpjs.CnpjBase.Value : (object)DBNull.Value);
             parameters.Add("CNPJORDEM", cnpjs.CnpjOrdem != null ? cnpjs.CnpjOrdem.Value : (object)DBNull.Value);
@@ -166,6 +168,8 @@ namespace JalvaTec.eForms.Services.DAO.Core
                                 ACCESSKEY = {0}ACCESSKEY,
                                 EMISSIONTYPE = {0}EMISSIONTYPE,
                                 MODEL = {0}MODEL,
+                                SERIE = {0}SERIE,
+                                DOCUMENTNUMBER = {0}DOCUMENTNUMBER,
                                 CNPJSTR = {0}CNPJSTR,
                                 CNPJBASE = {0}CNPJBASE,
                                 CNPJORDEM = {0}CNPJORDEM,
@@ -184,6 +188,8 @@ namespace JalvaTec.eForms.Services.DAO.Core
             parameters.Add("ACCESSKEY", accessKey);
             parameters.Add("EMISSIONTYPE", String.IsNullOrWhiteSpace(emissionType) ? 0 : Convert.ToInt16(emissionType));
             parameters.Add("MODEL", String.IsNullOrWhiteSpace(model) ? 0 : Convert.ToInt16(model));
+            parameters.Add("SERIE", String.IsNullOrWhiteSpace(serie) ? 0 : Convert.ToInt32(serie));
+            parameters.Add("DOCUMENTNUMBER", String.IsNullOrWhiteSpace(documentNumber) ? 0 : Convert.ToInt32(documentNumber));
             parameters.Add("CNPJSTR", String.IsNullOrWhiteSpace(cnpjs?.CnpjStr) ? (object)DBNull.Value : cnpjs.CnpjStr);
             parameters.Add("CNPJBASE", cnpjs.CnpjBase != null ? cnpjs.CnpjBase.Value : (object)DBNull.Value);
             parameters.Add("CNPJORDEM", cnpjs.CnpjOrdem != null ? cnpjs.CnpjOrdem.Value : (object)DBNull.Value);
