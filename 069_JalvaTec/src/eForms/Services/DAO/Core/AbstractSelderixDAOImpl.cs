@@ -697,7 +697,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
         /// </summary>
         public int[] FindMKTDistinc()
         {
-            string sql = "SELECT MKT FROM TBAVONFRONTEND GROUP BY MKT";
+            string sql = "SELECT MKT FROM TBAVONFRONTEND WHERE MKT IS NOT NULL GROUP BY MKT";
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
             int[] ret = new int[ds.Tables[0].Rows.Count];
 
@@ -723,11 +723,11 @@ namespace JalvaTec.eForms.Services.DAO.Core
                 
                 string whereCstats = string.Join(",", cStatsUserGroup);
                 string whereStatus = string.Format("{0}, {1}, {2}", SELDERIXFrontEndStatusVO.Uncorrected.GetHashCode(), SELDERIXFrontEndStatusVO.Corrected.GetHashCode(), SELDERIXFrontEndStatusVO.Resent.GetHashCode());
-                sql = "SELECT MKT FROM TBAVONFRONTEND WHERE CSTAT IN (" + whereCstats + ") AND STATUS IN (" + whereStatus + ") GROUP BY MKT";
+                sql = "SELECT MKT FROM TBAVONFRONTEND WHERE MKT IS NOT NULL AND CSTAT IN (" + whereCstats + ") AND STATUS IN (" + whereStatus + ") GROUP BY MKT";
             }
             else
             {
-                sql = "SELECT MKT FROM TBAVONFRONTEND GROUP BY MKT";
+                sql = "SELECT MKT FROM TBAVONFRONTEND WHERE MKT IS NOT NULL GROUP BY MKT";
             }
 
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
@@ -932,13 +932,14 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
         public void RemoveFrontEndDocumentByOriginalProcessId(List<long> processIds)
         {
-            // Order matters. Reprocess and discard rows are found through their parent's
+            // Order matters. Reprocess, discard and correction rows are found through their parent's
             // ORIGINALPROCESSID, so they must be deleted while the parent rows still exist, and
             // the parents go last. The ids are written into the SQL as a comma-separated list.
             string Ids = string.Join(",", processIds);
 
             RemoveFrontEndReprocess(Ids);
             RemoveFrontEndDiscart(Ids);
+            RemoveFrontEndCorrections(Ids);
 
             string sql = "DELETE FROM TBAVONFRONTEND WHERE ORIGINALPROCESSID IN (" + Ids + ")";
             sql = string.Format(sql, dbProvider.DBParameterPrefix());
@@ -950,6 +951,13 @@ namespace JalvaTec.eForms.Services.DAO.Core
         {
             string sql = "DELETE FROM TBFRONTENDREPROCESS WHERE FRONTENDID IN (SELECT ID FROM TBAVONFRONTEND WHERE ORIGINALPROCESSID IN (" + Ids + "))";
             sql = string.Format(sql, dbProvider.DBParameterPrefix());
+
+            DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sql, false);
+        }
+
+        private void RemoveFrontEndCorrections(string Ids)
+        {
+            string sql = "DELETE FROM TBFRONTENDCORRECTIONS WHERE FRONTENDID IN (SELECT ID FROM TBAVONFRONTEND WHERE ORIGINALPROCESSID IN (" + Ids + "))";
 
             DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sql, false);
         }
