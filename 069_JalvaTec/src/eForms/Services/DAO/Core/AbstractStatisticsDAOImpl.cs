@@ -466,7 +466,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
             for (int i = 0; i < alphaCnpjs.Count; i++)
             {
-                CNPJCPFAlfanumerico alphaCnpj = HelperXml.GetParamsCNPJAlfa(cnpjs[i]);
+                CNPJCPFAlfanumerico alphaCnpj = alphaCnpjs[i];
 
                 var cnpjExpression = new List<string>();
                 // The parsed numeric parts are written into the SQL text rather than bound. A
@@ -582,7 +582,7 @@ namespace JalvaTec.eForms.Services.DAO.Core
             StatisticsItemVO statisticsItem = new StatisticsItemVO();
             statisticsItem.StatisticsId = Convert.ToInt64(dataRow["STATISTICSID"]);
             statisticsItem.EmissionDate = Convert.ToDateTime(dataRow["EMISSIONDATE"]);
-            statisticsItem.Cnpj = (string)dataRow["CNPJSTR"];
+            statisticsItem.Cnpj = Convert.ToString(dataRow["CNPJSTR"]);
             if (!dataRow.IsNull("CNPJDESTSTR"))
                 statisticsItem.DestCNPJ = Convert.ToString(dataRow["CNPJDESTSTR"]);
             statisticsItem.Model = Convert.ToInt16(dataRow["MODEL"]);
