@@ -7,8 +7,8 @@ using JalvaTec.eForms.VO.Logo;
 namespace JalvaTec.Services.DAO.MySql
 {
     /// <summary>
-    /// MySQL (MariaDB) form of the Logo DAO: the shared SQL of AbstractLogoDAO runs as it stands, except the two name
-    /// searches, whose '%' + name + '%' is SQL Server's concatenation (MySQL adds the operands as numbers): the same
+    /// MySQL (MariaDB) form of the Logo DAO: the shared SQL of AbstractLogoDAO runs as it stands, except the name
+    /// search, whose '%' + name + '%' is SQL Server's concatenation (MySQL adds the operands as numbers): the same
     /// containment test with CONCAT.
     /// </summary>
     public class MySqlLogoDAOImpl : AbstractLogoDAO
@@ -27,7 +27,7 @@ namespace JalvaTec.Services.DAO.MySql
             var parameters = new DataBaseParameters();
             parameters.Add("NAME", name);
             return Convert.ToInt32(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text,
-                string.Format("SELECT COUNT(ID) FROM TBLOGO WHERE NAME LIKE CONCAT('%', {0}NAME, '%')", dbProvider.DBParameterPrefix()), parameters)) > 0;
+                string.Format("SELECT COUNT(ID) FROM TBLOGO WHERE NAME = {0}NAME", dbProvider.DBParameterPrefix()), parameters)) > 0;
         }
     }
 }

@@ -125,9 +125,8 @@ namespace JalvaTec.eForms.Services.DAO.Core
 
         public virtual bool ExistsLogoWithSameName(string name)
         {
-            // True when any logo name contains the value, using the same containment test as
-            // GetLogoByName.
-            var query = "SELECT COUNT(ID) FROM TBLOGO WHERE NAME LIKE '%' + {0}NAME + '%' ";
+            // True only when a logo name equals the value exactly.
+            var query = "SELECT COUNT(ID) FROM TBLOGO WHERE NAME = {0}NAME ";
             query = string.Format(query, dbProvider.DBParameterPrefix());
 
             var parameters = new DataBaseParameters();

@@ -71,12 +71,12 @@ namespace JalvaTec.eForms.Services.DAO.Informix
         public override bool ExistsLogoWithSameName(string name)
         {
             //O Select retorna quatidade de logos que possui o mesmo nome , caso a quantidade seja maior que 0 significa que já possui um logo com o mesmo nome.
-            string sqlQuery = string.Format("SELECT COUNT(ID) FROM TBLOGO WHERE NAME LIKE {0}NAME ", dbProvider.DBParameterPrefix());
+            string sqlQuery = string.Format("SELECT COUNT(ID) FROM TBLOGO WHERE NAME = {0}NAME ", dbProvider.DBParameterPrefix());
 
             DataBaseParameters paramsQuery = new DataBaseParameters();
-            // This is a containment match, not an exact one: an existing "ABC" counts as a match
-            // for "B".
-            paramsQuery.Add("NAME", "%" + name + "%");
+            // This is an exact match, not a containment one: an existing "ABC" does not count as a
+            // match for "B".
+            paramsQuery.Add("NAME", name);
 
             return Convert.ToInt32(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery)) > 0;
         }
