@@ -342,7 +342,7 @@ namespace JalvaTec.Services.DAO.Oracle
 
             // Paging cursor: only items with PROCESSID strictly greater than sinceId are read, so
             // passing the last ID seen continues after it. The executor is matched through the
-            // job's THREADID. At most 500 rows are returned.
+            // job's THREADID. At most the 500 lowest such process ids are returned.
             string sql = @"SELECT TP.*, TPD.*, TL.ACCESSKEY, TE.EVENTID, TE.TPEVENTO, TE.NSEQ
                            FROM TBPROCESS TP 
                            LEFT JOIN TBPROCESSDATA TPD ON TP.PROCESSDATAID = TPD.PROCESSDATAID
@@ -352,9 +352,10 @@ namespace JalvaTec.Services.DAO.Oracle
                            WHERE
                                  TP.PROCESSSTATUS IN (0,5) AND
                                  TP.KIND IN  (106, 168) AND
-                                 TP.PROCESSID > " + sinceId.ToString() + @" AND
-                                 TNJ.THREADID = " + executorID.ToString() + @" AND
-                                 ROWNUM < 501 ORDER BY PROCESSID ASC";
+                                 TP.PROCESSID IN (SELECT PROCESSID FROM (SELECT P.PROCESSID FROM TBPROCESS P INNER JOIN TBNDDJOB J ON P.JOBID = J.ID
+                                     WHERE P.PROCESSSTATUS IN (0,5) AND P.KIND IN (106, 168) AND P.PROCESSID > " + sinceId.ToString() + @" AND J.THREADID = " + executorID.ToString() + @"
+                                     ORDER BY P.PROCESSID) WHERE ROWNUM < 501)
+                           ORDER BY PROCESSID ASC";
 
             DataSet dsProcess = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
 

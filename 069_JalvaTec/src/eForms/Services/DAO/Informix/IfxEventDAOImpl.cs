@@ -82,9 +82,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
         }
 
         /// <summary>
-        /// Drops the dots from the version text and compares its first three digits as a number.
-        /// For example, an owner of 9.60 gives 960 and returns true, and 9.40 gives 940 and returns
-        /// false.
+        /// Drops the dots from the version text and compares its major digits plus two minor digits
+        /// as a number. For example, an owner of 9.60 gives 960 and returns true, 9.40 gives 940 and
+        /// returns false, and 12.10 gives 1210 and returns true.
         /// </summary>
         public override bool AllowDisplayTabUnauthorizedEvents()
         {
@@ -93,8 +93,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             DataSet ds = JalvaTec.Core.DAL.DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, sql);
             if (ds.Tables[0].Rows.Count > 0)
             {
-                string version = Convert.ToString(ds.Tables[0].Rows[0]["owner"]).Replace(".", string.Empty);
-                double number = Convert.ToDouble(version.Substring(0, 3));
+                string owner = Convert.ToString(ds.Tables[0].Rows[0]["owner"]);
+                string version = owner.Replace(".", string.Empty);
+                double number = Convert.ToDouble(version.Substring(0, Math.Max(3, owner.IndexOf('.') + 2)));
                 if (number >= 952) return true;
             }
             return false;

@@ -296,7 +296,8 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                            WHERE TP.PROCESSSTATUS IN (0,5)
                            AND TP.KIND IN  (106, 168) 
                            AND TP.PROCESSID > " + sinceId.ToString() + @" 
-                           AND TNJ.THREADID = " + executorID.ToString();
+                           AND TNJ.THREADID = " + executorID.ToString() + @"
+                           ORDER BY TP.PROCESSID ASC";
 
             DataSet ds = DataBaseHelper.ExecuteDataSet(dbConnection, dbTransaction, CommandType.Text, Query);
 
@@ -462,9 +463,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
         }
         /// <summary>
         /// Reads the owner column of the ' VERSION' row in systables, removes the dots and compares
-        /// the first three digits as a number, e.g. "9.52" gives "952", which is 952 and returns
-        /// true. With no row the result is false. A value shorter than three characters after
-        /// removing the dots makes Substring throw.
+        /// the major digits plus two minor digits as a number, e.g. "9.52" gives "952", which is 952 and returns
+        /// true, and "12.10" gives 1210. With no row the result is false. A value with fewer than two
+        /// digits after the first dot makes Substring throw.
         /// </summary>
         public override bool AllowReprocessB2BErrorStatus()
         {
@@ -474,8 +475,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 
             if (ds.Tables[0].Rows.Count > 0)
             {
-                string version = Convert.ToString(ds.Tables[0].Rows[0]["owner"]).Replace(".", string.Empty);
-                double currentVersion = Convert.ToDouble(version.Substring(0, 3));
+                string owner = Convert.ToString(ds.Tables[0].Rows[0]["owner"]);
+                string version = owner.Replace(".", string.Empty);
+                double currentVersion = Convert.ToDouble(version.Substring(0, Math.Max(3, owner.IndexOf('.') + 2)));
 
                 if (currentVersion >= 952)
                     return true;
