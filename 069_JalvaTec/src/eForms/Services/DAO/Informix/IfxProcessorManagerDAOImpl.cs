@@ -138,9 +138,10 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 				string eventsIds = string.Empty;
 
 				foreach (DataRow row in dataSet.Tables[0].Rows)
-					eventsIds += row["processdataid"].ToString() + ",";
+					if (row["processdataid"] != DBNull.Value)
+						eventsIds += row["processdataid"].ToString() + ",";
 
-				// Processes with a null PROCESSDATAID add an empty entry, for example "5,,7".
+				// Processes with a null PROCESSDATAID add no entry.
 				if (eventsIds.Length > 0)
 				{
 					eventsIds = eventsIds.Remove(eventsIds.Length - 1, 1);
@@ -547,6 +548,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 			{
 				lIds.Add(Convert.ToInt64(row["PROCESSID"]));
 			}
+
+			if (lIds.Count == 0)
+				return;
 
 			var update = string.Format("UPDATE TBPROCESS SET PROCESSSTATUS = 0 WHERE PROCESSID IN ({0})", string.Join(",", lIds));
 
