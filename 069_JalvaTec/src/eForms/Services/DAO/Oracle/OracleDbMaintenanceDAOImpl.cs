@@ -225,7 +225,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
         public override string GetAddJobScript(DbMaintenanceJobVO job, string connectorUser, JobTypeEnum jobType)
         {
             List<string> jobCommands = MountAddJobScript(job, connectorUser);
-            return string.Join(Environment.NewLine + @"\" + Environment.NewLine, jobCommands);
+            return string.Join(Environment.NewLine + "/" + Environment.NewLine, jobCommands);
         }
 
         public override string GetDeleteJobScript(string jobName, string connectorUser)
@@ -235,7 +235,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
 
         public override string GetUpdateJobScript(DbMaintenanceJobVO job, string connectorUser, JobTypeEnum jobType)
         {
-            return GetDeleteJobScript(job.JobName, connectorUser) + Environment.NewLine + @"\" + Environment.NewLine + GetAddJobScript(job, connectorUser, jobType) + Environment.NewLine + @"\";
+            return GetDeleteJobScript(job.JobName, connectorUser) + Environment.NewLine + "/" + Environment.NewLine + GetAddJobScript(job, connectorUser, jobType) + Environment.NewLine + "/";
         }
 
         public override bool JobNameExists(string jobName, string connectorUser)
