@@ -151,7 +151,7 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
                 string sql = string.Empty;
 
                 string documentKey = xRetNFe.FindChild("chNFe").ValueOrDefault().RemoveDocumentKeyPrefix();
-                if (string.IsNullOrWhiteSpace(documentKey)) return;
+                if (string.IsNullOrWhiteSpace(documentKey)) continue;
 
                 string documentNumber, serie, cnpj, modelo, uFCod;
                 HelperXml.GetDocumentNumberFields(documentKey, out cnpj, out modelo, out serie, out documentNumber, out uFCod);
