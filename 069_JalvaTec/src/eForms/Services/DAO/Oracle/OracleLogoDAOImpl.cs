@@ -9,9 +9,8 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
     {
         public override bool ExistsLogoWithSameName(string name)
         {
-            // With % on both sides, LIKE matches any name that contains the given text. A % or _
-            // inside name also acts as a wildcard.
-            string sql = @"SELECT COUNT(ID) FROM TBLOGO WHERE NAME LIKE '%' || {0}NAME || '%' ";
+            // Matches only a logo whose name equals the given text exactly.
+            string sql = @"SELECT COUNT(ID) FROM TBLOGO WHERE NAME = {0}NAME ";
             sql = string.Format(sql, dbProvider.DBParameterPrefix());
             DataBaseParameters parameters = new DataBaseParameters();
             parameters.Add("NAME", name);
