@@ -38,9 +38,9 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, CommandType.Text, sqlQuery, paramsQuery, false);
 
-            // The new ID is taken as the table's largest ID. This relies on no other row being
-            // inserted between the insert and this read.
-            sqlQuery = string.Format("SELECT MAX(ID) FROM TBTECHNICALMANAGERS", dbProvider.DBParameterPrefix());
+            // The new ID is the last SERIAL8 value this session inserted, so another session's
+            // insert cannot change it.
+            sqlQuery = "SELECT DBINFO('serial8') FROM systables WHERE tabid = 1";
 
             technicalManagers.Id = Convert.ToInt64(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sqlQuery));
 

@@ -32,12 +32,11 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
             // Boolean.GetHashCode gives 1 for true and 0 for false.
             parameters.Add("ISDEFAULT", technicalManagers.IsDefault.GetHashCode());
 
-
             DataBaseHelper.ExecuteNonQuery(dbConnection, dbTransaction, System.Data.CommandType.Text, sql, parameters, false);
 
-            // The new ID is read as the highest ID in the table after the insert.
-            sql = string.Format(@"SELECT MAX(ID) FROM TBTECHNICALMANAGERS", dbProvider.DBParameterPrefix());
-            technicalManagers.Id = System.Convert.ToInt64(DataBaseHelper.ExecuteScalar(dbConnection, dbTransaction, CommandType.Text, sql));
+            // The new ID is this session's current value of the table's sequence, so another
+            // session's insert cannot change it.
+            technicalManagers.Id = dbProvider.GetIdentity("TBTECHNICALMANAGERS", dbConnection, dbTransaction);
 
             // Existing links are removed first, so the list below becomes the full set. A null
             // list leaves the manager with no links.
