@@ -359,6 +359,9 @@ namespace JalvaTec.Services.DAO.Core
                 }
             }
 
+            if (first)
+                sql.Length -= 2;
+
             sql.Append(")");
 
             string tableName = way.ChildTableName.ToUpper();

@@ -137,6 +137,9 @@ namespace JalvaTec.Services.DAO.SqlServer
                 }
             }
 
+            if (first)
+                sql.Length -= 2;
+
             sql.Append(")");
 
             string sqltemp = sql.ToString();

@@ -103,6 +103,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     case DataTypeEnum.String: create_sql.Append(" VARCHAR(255) NOT NULL"); break;
                 }
             }
+            if (first) create_sql.Length -= 2;
             create_sql.Append(")");
 
             string tableName = way.ChildTableName.ToUpper();

@@ -151,6 +151,9 @@ namespace JalvaTec.eForms.Services.DAO.Oracle
                 }
             }
 
+            if (isFirstLoop)
+                SQLCreateWayTable.Length -= 2;
+
             SQLCreateWayTable.Append(")");
 
             //Criando a tabela no Servidor
