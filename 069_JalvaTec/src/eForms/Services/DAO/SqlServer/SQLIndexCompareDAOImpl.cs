@@ -175,7 +175,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
 		                        @retry_attempts = 0, 
 		                        @retry_interval = 0, 
 		                        @os_run_priority = 0, @subsystem = N'TSQL', 
-		                        @command = N'{script.Replace("[DB_SCHEMA]", "[DBO]")}', 		                        
+		                        @command = N'{EscapeSql(script.Replace("[DB_SCHEMA]", "[DBO]"))}', 		                        
 		                        @flags = 0,
                                 @database_name = N'{EscapeSql(dataBase)}'";
 
