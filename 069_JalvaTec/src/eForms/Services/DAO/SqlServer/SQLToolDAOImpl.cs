@@ -114,14 +114,14 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
                     if (item.Value != string.Empty)
                     {
                         item.Value = item.Value.PadLeft(9, '0');
-                        sSQL.Append("SUBSTR(P.DOCUMENTKEY,29,9) = ").Append(uUtil.ConvertStringDataBase(item.Value));                        
+                        sSQL.Append("SUBSTRING(P.DOCUMENTKEY,29,9) = ").Append(uUtil.ConvertStringDataBase(item.Value));                        
                     }
                     else
                     {
                         item.MinValue = item.MinValue.PadLeft(9, '0');
                         item.MaxValue = item.MaxValue.PadLeft(9, '0');
-                        sSQL.Append("(SUBSTR(P.DOCUMENTKEY,29,9) >= ").Append(uUtil.ConvertStringDataBase(item.MinValue));
-                        sSQL.Append(" AND SUBSTR(P.DOCUMENTKEY,29,9) <= ").Append(uUtil.ConvertStringDataBase(item.MaxValue));                        
+                        sSQL.Append("(SUBSTRING(P.DOCUMENTKEY,29,9) >= ").Append(uUtil.ConvertStringDataBase(item.MinValue));
+                        sSQL.Append(" AND SUBSTRING(P.DOCUMENTKEY,29,9) <= ").Append(uUtil.ConvertStringDataBase(item.MaxValue));                        
                         sSQL.Append(")");                        
                     }
                     i++;                    
@@ -131,7 +131,7 @@ namespace JalvaTec.eForms.Services.DAO.SqlServer
 
                 string serie = filter.Serie.ToString().PadLeft(3, '0');
 
-                sSQL.Append("SUBSTR(P.DOCUMENTKEY,26,3) = ").Append(uUtil.ConvertStringDataBase(serie));
+                sSQL.Append("SUBSTRING(P.DOCUMENTKEY,26,3) = ").Append(uUtil.ConvertStringDataBase(serie));
                 
             }
 
