@@ -200,6 +200,10 @@ namespace JalvaTec.eForms.Services.FDF
 
             }
 
+            // An end tag on the last row has no following row to flush a successful span.
+            if (fieldControl == fieldAction.FinalizedSucess)
+                _fdfFileContent.AppendLine(secondFieldStatement.ToString());
+
             _fdfFileContent.AppendLine("]");
             _fdfFileContent.AppendLine(">>");
             _fdfFileContent.AppendLine(">>");
