@@ -68,11 +68,17 @@ namespace JalvaTec.eForms.Services.FDF
             string xmlFromAutomaticFields = string.Empty;
             if (AutomaticFields.NotEmptyNullOrWhiteSpace())
             {
-                // Drops everything before the first <register>, such as a wrapper's opening tag.
-                // The rest is kept as is. Without a <register>, nothing is added.
+                // Drops everything before the first <register>, such as a wrapper's opening tag,
+                // and everything after the last </register>, such as its closing tag.
+                // Without a <register>, nothing is added.
                 int index = AutomaticFields.IndexOf("<register>");
                 if (index != -1)
+                {
                     xmlFromAutomaticFields = AutomaticFields.Remove(0, index);
+                    int end = xmlFromAutomaticFields.LastIndexOf("</register>");
+                    if (end != -1)
+                        xmlFromAutomaticFields = xmlFromAutomaticFields.Substring(0, end + "</register>".Length);
+                }
             }
 
             return xmlFromAutomaticFields;
@@ -245,14 +251,22 @@ namespace JalvaTec.eForms.Services.FDF
         }
 
         /// <summary>
-        /// Only field names are de-duplicated, keeping each name in first-seen order.
+        /// Field names are de-duplicated, keeping each name in first-seen order with its URL.
         /// </summary>
         public void DistinctListValues()
         {
             List<string> ListCopy = new List<string>();
             ListCopy.AddRange(_qrCodeFieldList);
+            List<string> urlCopy = new List<string>(_qrCodeUrlList);
             _qrCodeFieldList.Clear();
-            _qrCodeFieldList.AddRange(ListCopy.Distinct());
+            _qrCodeUrlList.Clear();
+            for (int i = 0; i < ListCopy.Count; i++)
+            {
+                if (_qrCodeFieldList.Contains(ListCopy[i]))
+                    continue;
+                _qrCodeFieldList.Add(ListCopy[i]);
+                _qrCodeUrlList.Add(urlCopy[i]);
+            }
         }
 
         public void InsertFDFValues(XDocument xDoc)
