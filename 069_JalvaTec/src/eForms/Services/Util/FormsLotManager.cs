@@ -139,9 +139,13 @@ namespace JalvaTec.eForms.Services.Util
 
                 foreach (int idOcupation in idOcupations)
                 {
-                    if (this._formsLotQueues[idOcupation].HasProcessors())
+                    FormsLotQueue formsLotQueue;
+                    lock (_lockDictionaryObject)
+                    { formsLotQueue = this._formsLotQueues[idOcupation]; }
+
+                    if (formsLotQueue.HasProcessors())
                     {
-                        this._formsLotQueues[idOcupation].Execute();
+                        formsLotQueue.Execute();
                         NotFinished = false;
                     }
                 }
