@@ -280,7 +280,7 @@ namespace JalvaTec.eForms.Services.Util
             retConsult.nProt = doc.FindElement("nProt").ValueOrDefault();
             retConsult.xMotivo = doc.FindElement("xMotivo").ValueOrDefault();
             // Event documents carry their date in dhRegEvento instead of dhRecbto.
-            retConsult.dhRecbto = doc.FindElement(processor.eXml.Contains("<procEvento") ? "dhRegEvento" : "dhRecbto").ValueOrDefault();
+            retConsult.dhRecbto = doc.FindElement(retConsult.RetXml.Contains("<procEvento") ? "dhRegEvento" : "dhRecbto").ValueOrDefault();
             return retConsult;
         }
 
