@@ -47,6 +47,7 @@ namespace JalvaTec.eForms.Services.Validator.Strategy.XML
                     // Pairs each CTe's ide/modal code with the name of the first element under
                     // infModal, which anchors that modal's schema.
                     var infModalList = Document.FindElements("CTe")
+                                               .Where(cte => cte.FindChild("infCTeNorm") != null)
                                                .Select(infModal => new
                                                {
                                                    modal = infModal.FindChild("ide").FindChild("modal").Value,
