@@ -46,11 +46,15 @@ namespace JalvaTec.eForms.ServicesManager
             lock (_lock)
             {
                 // Ids are claimed one at a time. When a duplicate is found, the method returns
-                // false and the ids added earlier in this call stay in the list.
+                // false and the ids added earlier in this call are removed again.
+                var startCount = _EPECLogDocIdList.Count;
                 foreach (var logDocId in logDocIdList)
                 {
                     if (_EPECLogDocIdList.Contains(logDocId))
+                    {
+                        _EPECLogDocIdList.RemoveRange(startCount, _EPECLogDocIdList.Count - startCount);
                         return false;
+                    }
                     else
                         _EPECLogDocIdList.Add(logDocId);
                 }
