@@ -123,6 +123,10 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 ds.Tables[0].Rows.Add(values);
             }
 
+            dr.Close();
+            adapter.Dispose();
+            command.Dispose();
+
             return ds;
         }
 
@@ -173,6 +177,10 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 }
                 ds.Tables[0].Rows.Add(values);
             }
+
+            dr.Close();
+            adapter.Dispose();
+            command.Dispose();
 
             return ds;
         }
@@ -273,6 +281,10 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                 ds.Tables[0].Rows.Add(values);
                 actPos++;
             }
+
+            dr.Close();
+            adapter.Dispose();
+            command.Dispose();
 
             return ds;
         }
@@ -604,7 +616,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
             sqlCommand = "alter table " + coldTableName + "_EVT modify lock mode (ROW);";
             DataBaseHelper.ExecuteNonQuery(this.dbConnection, CommandType.Text, sqlCommand);
 
-            sqlCommand = "CREATE INDEX " + coldTableName + "_IX ON " + coldTableName + " (TPEVENTO)";
+            sqlCommand = "CREATE INDEX IX_" + coldTableName + "_EVT_2 ON " + coldTableName + "_EVT (TPEVENTO)";
             DataBaseHelper.ExecuteNonQuery(this.dbConnection, this.dbTransaction, CommandType.Text, sqlCommand);
         }
 
@@ -674,7 +686,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
 
         private string _createPkDeliveryReceiptScript = "ALTER TABLE {0}_COMP ADD CONSTRAINT PRIMARY KEY (ID);";
 
-        private string _createFKDeliveryReceiptScript = "ALTER TABLE {0}_COMP ADD CONSTRAINT FOREIGN KEY (EVENTID) REFERENCES {0}_COMP (ID) CONSTRAINT FK_{0}_COMP_{0}_EVT";
+        private string _createFKDeliveryReceiptScript = "ALTER TABLE {0}_COMP ADD CONSTRAINT FOREIGN KEY (EVENTID) REFERENCES {0}_EVT (EVENTID) CONSTRAINT FK_{0}_COMP_{0}_EVT";
 
         private string _createModifyLockDeliveryReceiptScript = "ALTER TABLE {0}_COMP modify lock mode (ROW);";
 
@@ -773,7 +785,7 @@ namespace JalvaTec.eForms.Services.DAO.Informix
                     fieldType = "text";
                 }
 
-                if (field == "datetime")
+                if (field == "datetime" || field == "timestamp")
                 {
                     fieldType = "datetime year to second";
                 }
