@@ -382,6 +382,64 @@ namespace JalvaTec.Tests
             }
         }
 
+        // S1 with a procNFe whose protocol has status 101: the service turns that status into 100, and only that one; the
+        // note's total of 101 is kept as the entry document's total.
+        [Fact]
+        public void S1_EntryDocumentsService_KeepsA101OfTheNFe_WhenItTurnsStatus101Into100()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "managers-s1b-" + Guid.NewGuid().ToString("N"));
+            string input = Path.Combine(dir, "in"), invalid = Path.Combine(dir, "invalid");
+            Directory.CreateDirectory(input);
+            Directory.CreateDirectory(invalid);
+            var config = (IConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.Config);
+            var saved = config.GetConfig<ConfigEntryDocumentsVO>(ParametersType.ParametersEntryDocuments);
+            var entry = config.GetConfig<ConfigEntryDocumentsVO>(ParametersType.ParametersEntryDocuments) ?? new ConfigEntryDocumentsVO();
+            entry.PathInvalidEntry = invalid;
+            config.UpdateConfig(ParametersType.ParametersEntryDocuments, entry);
+            GeneralSettings.Instance.Load();
+            var folder = new JalvaTec.Services.Business.InputConnection.FileInputConnectionVO { name = Path.GetFileName(dir), inputFilePath = input, kind = 0 };
+            ((JalvaTec.Services.Business.InputConnection.IInputConnectionService)ConnectorServiceFactory.Instance.GetService(ServiceConst.InputConnection)).InsertInputConnection(folder);
+            string dest = "98" + (DateTime.Now.Ticks % 1000000).ToString("000000") + "000191";
+            var job = new JalvaTec.eForms.Services.Business.TorrelioJob.TorrelioEntryNFeJobVO { jobName = Path.GetFileName(dir), InputConnection = folder, JobKey = "MGRS1B" };
+            job.XMLConfig.CnpjList.Add(dest);
+            job.XMLConfig.ConfirmationERPDirectory = "";
+            ((JalvaTec.Services.Business.TorrelioJob.ITorrelioJobService)ConnectorServiceFactory.Instance.GetService(ServiceConst.TorrelioJob)).InsertTorrelioEntryJob(job);
+            Execute("INSERT INTO TBENTRYINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) SELECT 'managers-s1', 1, 'JalvaTeceFormsEntryDocumentsService', 1 FROM DUAL " +
+                    "WHERE NOT EXISTS (SELECT 1 FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService'); " +
+                    "INSERT INTO TBENTRYEXECUTOR (NAME, PRIORITY, ENTRYINSTANCEID) SELECT 'managers-s1', 2, MIN(ID) FROM TBENTRYINSTANCE WHERE SERVICENAME = 'JalvaTeceFormsEntryDocumentsService' " +
+                    "AND NOT EXISTS (SELECT 1 FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1'); " +
+                    "UPDATE TBNDDJOB SET ENTRYEXECUTORID = (SELECT MIN(ID) FROM TBENTRYEXECUTOR WHERE NAME = 'managers-s1') WHERE ID = " + job.id);
+            int number = (int)(DateTime.Now.Ticks % 900000000 + 1);
+            string key = "4326129700000000019155001" + number.ToString("000000000") + "112345678";
+            key += CheckDigit(key);
+            string nfe = Path.Combine(input, "nfe-101.xml");
+            File.WriteAllText(nfe, "<nfeProc xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><NFe><infNFe Id=\"NFe" + key + "\" versao=\"4.00\"><ide><cUF>43</cUF><mod>55</mod><serie>1</serie>" +
+                "<nNF>" + number + "</nNF><dhEmi>2026-12-14T10:00:00-03:00</dhEmi><tpEmis>1</tpEmis><tpAmb>2</tpAmb></ide><emit><CNPJ>97000000000191</CNPJ><xNome>EMITENTE</xNome><IE>1234567890</IE></emit>" +
+                "<dest><CNPJ>" + dest + "</CNPJ><xNome>DESTINATARIO</xNome></dest><total><ICMSTot><vNF>101</vNF></ICMSTot></total></infNFe></NFe><protNFe versao=\"4.00\"><infProt><tpAmb>2</tpAmb>" +
+                "<verAplic>RS20261214</verAplic><chNFe>" + key + "</chNFe><dhRecbto>2026-12-14T10:00:05-03:00</dhRecbto><nProt>143260000000001</nProt><cStat>101</cStat>" +
+                "<xMotivo>Cancelamento de NF-e homologado</xMotivo></infProt></protNFe></nfeProc>");
+
+            try
+            {
+                using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.EntryDocumentsService"))
+                {
+                    for (int i = 0; i < 60 && File.Exists(nfe); i++)
+                        Thread.Sleep(1000);
+
+                    Assert.False(File.Exists(nfe), host.Output);
+                    Assert.Equal(101d, Convert.ToDouble(Scalar("SELECT TOTALVALUE FROM TBLOGDOCUMENT WHERE JOBID = " + job.id)));
+                }
+            }
+            finally
+            {
+                if (saved != null)
+                    config.UpdateConfig(ParametersType.ParametersEntryDocuments, saved);
+                else
+                    Execute("DELETE FROM TBPARAMETERS WHERE TYPE = " + (int)ParametersType.ParametersEntryDocuments);
+                Execute("UPDATE TBNDDJOB SET ENTRYEXECUTORID = NULL WHERE ID = " + job.id);
+            }
+        }
+
         // S2: the DFe service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.DFeService) with two DFe settings of its
         // instance: the one whose certificate is in the personal store is consulted (its consult thread records its first
         // consultation), the one whose certificate is not there is skipped and logged.
