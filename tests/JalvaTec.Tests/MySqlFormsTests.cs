@@ -168,6 +168,19 @@ namespace JalvaTec.Tests
             Assert.Equal("<ret>unknown</ret>", events.GetLastRetEvent(doc));
         }
 
+        // M11: the monitor numbers the next manifestation from the document's newest accepted event of that type.
+        [Fact]
+        public void M11_NseqOfTheLastAcceptedManifestation_IsTheNewestEventsSequence()
+        {
+            long doc = NewDocument(Numbers.Next(1, 999999999));
+            AddEvent(doc, (int)JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm, 135, "<ret>first</ret>");
+            AddEvent(doc, (int)JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm, 135, "<ret>second</ret>");
+            Execute("UPDATE TBEVENT SET NSEQ = 2 WHERE EVENTID = " + Convert.ToInt64(Scalar("SELECT MAX(EVENTID) FROM TBEVENT WHERE LOGDOCID = " + doc)));
+            var events = (IEventService)ConnectorServiceFactory.Instance.GetService(ServiceConst.EventsService);
+
+            Assert.Equal(2, events.GetNseqLastEspecificEvent(doc, JalvaTec.eForms.DataServices.XmlData.DocumentObjects.Events.EventEnum.NFeOperationConfirm));
+        }
+
         // S4: the input cleaner counts the rows of a database input table older than the kept days.
         [Fact]
         public void S4_InputCleaner_CountsTheRowsOlderThanTheKeptDays()
