@@ -45,6 +45,27 @@ namespace JalvaTec.Tests
             Assert.Contains($"\"Id\":{id},", SearchCorrections(2));
         }
 
+        // M11: a rejected document kept without a market (MKT stored as NULL) does not stop the corrections screen from
+        // opening; its market list offers the markets that are set.
+        [Fact]
+        public void M11_CorrectionsScreen_Opens_BesideADocumentWithoutMarket()
+        {
+            RejectedDocument();
+            eMonitorSite.Execute("INSERT INTO TBAVONFRONTEND (REGISTRO, MKT, RETURNDATE, CSTAT, DESCRIPTION, STATUS, JOBID, PROCESSID, ORIGINALPROCESSID, DOCUMENTNUMBER, SERIE, EMISSIONDATE, DOCUMENTKEY1, DOCUMENTKEY2, DOCUMENTKEY3)" +
+                " VALUES (8, NULL, NOW(), 209, 'Rejeicao: IE do emitente invalida', 1, 3201, 3221, 3221, 3221, 1, NOW(), 352012112223330, 001815500100000, 32211000032210)");
+            try
+            {
+                site.SignIn(site.UserName, eMonitorSite.Password);
+                var index = site.Get("/Corrections/Index");
+
+                Assert.True(index.Contains("Correções") && index.Contains("<option value=\"3\">3</option>"), index);
+            }
+            finally
+            {
+                eMonitorSite.Execute("DELETE FROM TBAVONFRONTEND WHERE JOBID = 3201 AND MKT IS NULL");
+            }
+        }
+
         // A rejection not registered as discardable can't be discarded; once the rejections screen registers it, the
         // discard goes through under the user's name.
         [Fact]
