@@ -921,6 +921,25 @@ namespace JalvaTec.Tests
             }
         }
 
+        // G20 (correction): the correction commands the maintenance screen runs on a chosen Cold database run there, and
+        // the program's own database stays its default one: a default-database call after them still reaches eforms.
+        [Fact]
+        public void G20_DbMaintenance_CorrectionOnAColdDatabase_LeavesTheDefaultDatabase()
+        {
+            var service = (JalvaTec.eForms.Services.Business.DbMaintenance.IDbMaintenanceService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DbMaintenanceService);
+            var cold = new JalvaTec.eForms.Services.Business.Config.ConfigDatabaseConnectionVO { Provider = DBProviders.MySql,
+                ConnectionString = "Server=127.0.0.1;Port=3306;Database=cold;Uid=backend;Pwd=backend;SslMode=Disabled" };
+
+            service.ExecuteCorrectionCommands(cold, "DO 1");
+
+            var provider = DatabaseContext.Instance.Provider;
+            using (var connection = provider.CreateConnection())
+            {
+                provider.OpenConnection(connection);
+                Assert.Equal("eforms", Convert.ToString(DataBaseHelper.ExecuteScalar(connection, null, CommandType.Text, "SELECT DATABASE()", null, 30)));
+            }
+        }
+
         // G19: the pendency query's contingency option offers its pending, aborted and rejected documents; with only the
         // aborted ones ticked (a job and a file chosen) the export is on.
         [Fact]
