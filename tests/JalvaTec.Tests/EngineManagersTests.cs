@@ -525,6 +525,21 @@ namespace JalvaTec.Tests
             }
         }
 
+        // S4 (stop): the task runner service, once it has scheduled its tasks, ends when it is stopped (mono-service's
+        // TERM runs its OnStop), so the service can be stopped and started again.
+        [Fact]
+        public void S4_TaskRunnerService_Stopped_Ends()
+        {
+            using (var host = Host.Start("069_JalvaTec/EngineServices", "JalvaTec.eForms.EngineServices.exe", "JalvaTec.eForms.TaskRunnerService"))
+            {
+                for (int i = 0; i < 120 && !host.Output.Contains("Fluxo de agendamento finalizado"); i++)
+                    Thread.Sleep(1000);
+                Assert.Contains("Fluxo de agendamento finalizado", host.Output);
+
+                Assert.True(host.Stop(30000), host.Output);
+            }
+        }
+
         private static object ColdScalar(string connectionString, string sql)
         {
             using (var connection = new MySqlConnection(connectionString))
@@ -557,6 +572,13 @@ namespace JalvaTec.Tests
                 host._process.BeginOutputReadLine();
                 host._process.BeginErrorReadLine();
                 return host;
+            }
+
+            /// <summary>Stops the service as the system does (TERM); true when the host has ended within the time.</summary>
+            public bool Stop(int milliseconds)
+            {
+                Process.Start("kill", "-TERM " + _process.Id).WaitForExit();
+                return _process.WaitForExit(milliseconds);
             }
 
             public void Dispose()
