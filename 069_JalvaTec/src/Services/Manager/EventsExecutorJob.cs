@@ -651,7 +651,7 @@ namespace JalvaTec.Services.Manager
             foreach (var job in torrelioJobs)
             {
                 //Caso o job esteja inativo continua o fluxo do 'for' ignorando este.
-                if (!((TorrelioNfeJobVO)job).Active && !allowInactiveJob)
+                if (job is TorrelioNfeJobVO && !((TorrelioNfeJobVO)job).Active && !allowInactiveJob)
                     continue;
 
                 var outputConn = GetNFeConnection(job);
@@ -684,7 +684,7 @@ namespace JalvaTec.Services.Manager
                 }
             }
 
-            if (result != null && !((TorrelioNfeJobVO)result).Active && allowInactiveJob)
+            if (result is TorrelioNfeJobVO && !((TorrelioNfeJobVO)result).Active && allowInactiveJob)
             {
                 ((TorrelioNfeJobVO)result).Active = true;
                 _jobService.UpdateTORRELIOJob(result, false);

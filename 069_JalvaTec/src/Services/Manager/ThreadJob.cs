@@ -1449,9 +1449,9 @@ namespace JalvaTec.Services.Manager
 
             foreach (TorrelioJobVO torrelioJob in torrelioJobs)
             {
-                // Every job in the list is cast to TorrelioNfeJobVO, so callers must pass only NFe
-                // jobs. Inactive jobs are skipped unless allowInactiveJob is true.
-                if (!((TorrelioNfeJobVO)torrelioJob).Active && !allowInactiveJob) continue;
+                // Only NFe jobs are checked for Active. Inactive ones are skipped unless
+                // allowInactiveJob is true.
+                if (torrelioJob is TorrelioNfeJobVO && !((TorrelioNfeJobVO)torrelioJob).Active && !allowInactiveJob) continue;
                 NfeConnectionVO nfeConnection = GetNFeConnection(torrelioJob);
                 if (nfeConnection == null)
                 {
@@ -1481,7 +1481,7 @@ namespace JalvaTec.Services.Manager
                 return torrelioJobs[0];
 
             //Se for inativo, ativa o TorrelioJob
-            if (!((TorrelioNfeJobVO)jobReturn).Active & allowInactiveJob)
+            if (jobReturn is TorrelioNfeJobVO && !((TorrelioNfeJobVO)jobReturn).Active & allowInactiveJob)
             {
                 ((TorrelioNfeJobVO)jobReturn).Active = true;
                 // An inactive job chosen while allowInactiveJob is set is switched on and saved

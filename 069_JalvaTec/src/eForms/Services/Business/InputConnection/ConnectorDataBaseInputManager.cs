@@ -332,9 +332,9 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
         }
 
         /// <summary>
-        /// The first job whose CabReceipt equals cabVersion wins. Otherwise the job with the
-        /// highest CabReceipt is chosen once dots are removed. Every job in the list is cast to
-        /// TorrelioNfeJobVO.
+        /// The first job whose CabReceipt, digits only, equals cabVersion wins. Otherwise the job
+        /// with the highest CabReceipt is chosen once dots are removed. Only NFe jobs are checked
+        /// for Active.
         /// </summary>
         private TorrelioJobVO GetJobByCabVersion(string cabVersion, List<TorrelioJobVO> torrelioJobs, bool allowInactiveJob)
         {
@@ -342,7 +342,7 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
             TorrelioJobVO returnTorrelioJob = null;
             foreach (var torrelioJob in torrelioJobs)
             {
-                if (!((TorrelioNfeJobVO)torrelioJob).Active && !allowInactiveJob)
+                if (torrelioJob is TorrelioNfeJobVO && !((TorrelioNfeJobVO)torrelioJob).Active && !allowInactiveJob)
                     continue;
                 // Jobs without an NFe output connection are never candidates.
                 var nfeConnection = GetNFeConnection(torrelioJob);
@@ -372,7 +372,7 @@ namespace JalvaTec.eForms.Services.Business.InputConnection
                 return torrelioJobs[0];
             // When inactive jobs are allowed, the chosen job is reactivated and the change is
             // persisted.
-            if (!((TorrelioNfeJobVO)returnTorrelioJob).Active & allowInactiveJob)
+            if (returnTorrelioJob is TorrelioNfeJobVO && !((TorrelioNfeJobVO)returnTorrelioJob).Active & allowInactiveJob)
             {
                 ((TorrelioNfeJobVO)returnTorrelioJob).Active = true;
                 _jobService.UpdateTORRELIOJob(returnTorrelioJob, false);
