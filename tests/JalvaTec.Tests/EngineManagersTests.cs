@@ -160,6 +160,20 @@ namespace JalvaTec.Tests
             Assert.Empty(processService.FindRecopiRequestsToProcess(2, new List<int>()));
         }
 
+        // E10 (EPEC): a lot whose later document is held by another process is refused, and its earlier documents
+        // are left free for the next try.
+        [Fact]
+        public void E10_EPECDocuments_ARefusedLotLeavesItsOtherDocumentsFree()
+        {
+            long held = DateTime.Now.Ticks, free = held + 1;
+            Assert.True(JalvaTec.eForms.ServicesManager.EPECDocumentManager.CanManipulateDocument(held));
+
+            Assert.False(JalvaTec.eForms.ServicesManager.EPECDocumentManager.CanManipulateAllDocuments(new List<long> { free, held }));
+            Assert.True(JalvaTec.eForms.ServicesManager.EPECDocumentManager.CanManipulateDocument(free));
+
+            JalvaTec.eForms.ServicesManager.EPECDocumentManager.LiberateDocuments(new List<long> { held, free });
+        }
+
         // E10 (DocNumberFailure): the number-failure analysis of a CNPJ/series finds each number missing between the
         // authorised ones (not on the database) and each rejected one after the last analysed statistic.
         [Fact]
