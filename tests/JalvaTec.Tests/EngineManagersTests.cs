@@ -193,6 +193,41 @@ namespace JalvaTec.Tests
                 failures.Select(x => x.DocumentNumber + " " + x.Status).OrderBy(x => x).ToArray());
         }
 
+        // E10 (DFe settings): the certificate and UF update of two CNPJs for the NFe kind changes their NFe settings
+        // only; the CTe setting of the second CNPJ keeps its certificate and UF.
+        [Fact]
+        public void E10_DFeSettingsCertificateUpdate_ChangesOnlyTheGivenKindOfTheCnpjs()
+        {
+            string suffix = (DateTime.Now.Ticks % 1000000).ToString("000000");
+            string first = "93" + suffix + "000191", second = "92" + suffix + "000191";
+            Execute("INSERT INTO TBDFEINSTANCE (NAME, REGISTERED, SERVICENAME, CONTROLID) VALUES ('managers-e10', 1, 'managers-e10', 1)");
+            long instance = Convert.ToInt64(Scalar("SELECT MAX(ID) FROM TBDFEINSTANCE WHERE NAME = 'managers-e10'"));
+            var settings = (IDFeConfigService)ConnectorServiceFactory.Instance.GetService(ServiceConst.DFeConfigService);
+            var nfe = JalvaTec.eForms.VO.DFeService.DFeDocumentKindEnum.NFe;
+            var cte = JalvaTec.eForms.VO.DFeService.DFeDocumentKindEnum.CTe;
+            foreach (var setting in new[] { Tuple.Create(first, nfe), Tuple.Create(second, nfe), Tuple.Create(second, cte) })
+                settings.AddDFeConfig(new JalvaTec.eForms.VO.DFeService.DFeConfigVO { Cnpj = setting.Item1, Certificate = "managers-e10 old",
+                    DocumentKind = setting.Item2, DFeInstanceId = instance, UF = 43 });
+
+            try
+            {
+                settings.UpdateCertificateNameAndUfByCnpj(new List<string> { first, second }, "managers-e10 new", nfe, 35);
+
+                Func<string, JalvaTec.eForms.VO.DFeService.DFeDocumentKindEnum, string> stored = (cnpj, kind) =>
+                {
+                    var setting = settings.GetDFeConfig(cnpj, kind);
+                    return setting.Certificate + " " + setting.UF;
+                };
+                Assert.Equal("managers-e10 new 35", stored(first, nfe));
+                Assert.Equal("managers-e10 new 35", stored(second, nfe));
+                Assert.Equal("managers-e10 old 43", stored(second, cte));
+            }
+            finally
+            {
+                Execute("DELETE FROM TBDFECONFIG WHERE DFEINSTANCEID = " + instance + "; DELETE FROM TBDFEINSTANCE WHERE ID = " + instance);
+            }
+        }
+
         // S2: the DFe service (JalvaTec.eForms.EngineServices -n:JalvaTec.eForms.DFeService), set to be used and with its
         // default instance, starts its result cleaning: the results older than the kept NSU days go, the newer stay.
         [Fact]
