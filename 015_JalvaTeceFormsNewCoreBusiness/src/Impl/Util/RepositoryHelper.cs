@@ -24,7 +24,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
 
         /// <summary>
         /// Queued files stay here from AddFile until WriteFiles clears them. Writing is deferred so
-        /// that a file is not opened for every call.
+        /// that a file is not opened for every call. Every processor shares this helper, so the list
+        /// is locked while a file is queued or the queue is written.
         /// </summary>
         private List<RepositoryDTO> filesToWrite = new List<RepositoryDTO>();
         private IDatabaseAccessFacade _databaseAccessFacade = null;
@@ -47,7 +48,8 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             file.JobId = jobId;
             file.DocumentKey = documentKey;
             file.LogDocumentId = logDocumentId;
-            this.filesToWrite.Add(file);
+            lock (this.filesToWrite)
+                this.filesToWrite.Add(file);
         }
 
         /// <summary>
@@ -60,50 +62,53 @@ namespace JalvaTec.eForms.New.Core.Business.Impl.Util
             if (!GeneralSettingsCache.GeneralSettingsConfig.XmlObject.KeepRepository)
                 return;
 
-            foreach (RepositoryDTO file in this.filesToWrite)
+            lock (this.filesToWrite)
             {
-
-                string yearDocFolderName = null;
-                string monthDocFolderName = null;
-
-                // FIX: Devido a erros na realização de todas as operações necessárias para compor o caminho do documento de remessa, este trecho foi implementado.
-                // Ou seja, quando algum problema ocorrer que não seja possível definir os nomes das pastas, pelo menos, o documento será exportado
-                if (!string.IsNullOrEmpty(file.DocumentKey))
+                foreach (RepositoryDTO file in this.filesToWrite)
                 {
-                    // The prefix is stripped before the length check, and the stripped key is
-                    // stored back into the queued entry.
-                    file.DocumentKey = file.DocumentKey.RemoveDocumentKeyPrefix();
 
-                    // Only a 44-character key yields folder names: characters 2-3 give the year
-                    // and 4-5 the month, so a key starting 352403 goes to folder 24\03.
-                    if (file.DocumentKey.Length == 44)
+                    string yearDocFolderName = null;
+                    string monthDocFolderName = null;
+
+                    // FIX: Devido a erros na realização de todas as operações necessárias para compor o caminho do documento de remessa, este trecho foi implementado.
+                    // Ou seja, quando algum problema ocorrer que não seja possível definir os nomes das pastas, pelo menos, o documento será exportado
+                    if (!string.IsNullOrEmpty(file.DocumentKey))
                     {
-                        yearDocFolderName = file.DocumentKey.Substring(2, 2);
-                        monthDocFolderName = file.DocumentKey.Substring(4, 2);
+                        // The prefix is stripped before the length check, and the stripped key is
+                        // stored back into the queued entry.
+                        file.DocumentKey = file.DocumentKey.RemoveDocumentKeyPrefix();
+
+                        // Only a 44-character key yields folder names: characters 2-3 give the year
+                        // and 4-5 the month, so a key starting 352403 goes to folder 24\03.
+                        if (file.DocumentKey.Length == 44)
+                        {
+                            yearDocFolderName = file.DocumentKey.Substring(2, 2);
+                            monthDocFolderName = file.DocumentKey.Substring(4, 2);
+                        }
                     }
+
+                    // Any other key, or none at all, falls back to the log document's emission date as
+                    // yy and MM. This path needs _pool and _databaseAccessFacade assigned, since both
+                    // start null.
+                    if (string.IsNullOrEmpty(yearDocFolderName) || string.IsNullOrEmpty(monthDocFolderName))
+                    {
+                        LogDocumentVO logDocument = this._databaseAccessFacade.InvokeSingleMethod<LogDocumentVO>(() => this._pool.LogDocumentService.GetById(file.LogDocumentId));
+
+                        yearDocFolderName = logDocument.EmissionDate.ToString("yy");
+                        monthDocFolderName = logDocument.EmissionDate.ToString("MM");                    
+                    }
+
+                    // Target is PathWorkFolder\Repositorio\Entradas\<jobId>\<yy>\<MM>, for example
+                    // ...\Entradas\7\24\03 for job 7 with a March 2024 document.
+                    string strWorkFolder = IOHelper.VerifyAndCreateFolder(Path.Combine(RegistryConfiguration.Instance.PathWorkFolder, @"Repositorio\Entradas\" + file.JobId + "\\" + yearDocFolderName + "\\" + monthDocFolderName + ""));
+                    // An existing file with the same name is overwritten.
+                    File.WriteAllText(strWorkFolder + "\\" + file.FileName, file.FileContent);
                 }
 
-                // Any other key, or none at all, falls back to the log document's emission date as
-                // yy and MM. This path needs _pool and _databaseAccessFacade assigned, since both
-                // start null.
-                if (string.IsNullOrEmpty(yearDocFolderName) || string.IsNullOrEmpty(monthDocFolderName))
-                {
-                    LogDocumentVO logDocument = this._databaseAccessFacade.InvokeSingleMethod<LogDocumentVO>(() => this._pool.LogDocumentService.GetById(file.LogDocumentId));
-
-                    yearDocFolderName = logDocument.EmissionDate.ToString("yy");
-                    monthDocFolderName = logDocument.EmissionDate.ToString("MM");                    
-                }
-
-                // Target is PathWorkFolder\Repositorio\Entradas\<jobId>\<yy>\<MM>, for example
-                // ...\Entradas\7\24\03 for job 7 with a March 2024 document.
-                string strWorkFolder = IOHelper.VerifyAndCreateFolder(Path.Combine(RegistryConfiguration.Instance.PathWorkFolder, @"Repositorio\Entradas\" + file.JobId + "\\" + yearDocFolderName + "\\" + monthDocFolderName + ""));
-                // An existing file with the same name is overwritten.
-                File.WriteAllText(strWorkFolder + "\\" + file.FileName, file.FileContent);
+                // The queue is emptied only after every file is written. If one write throws, all
+                // entries remain, including those already written.
+                this.filesToWrite.Clear();
             }
-
-            // The queue is emptied only after every file is written. If one write throws, all
-            // entries remain, including those already written.
-            this.filesToWrite.Clear();
         }
 
 
