@@ -135,7 +135,7 @@ namespace JalvaTec.eForms.New.Core.Util
 
 				foreach (var column in staticColumns.Keys)
 				{
-					row[column] = staticColumns[column].GetValue(instance, null);
+					row[column] = staticColumns[column].GetValue(instance, null) ?? DBNull.Value;
 				}
 
 				foreach (var column in complexColumns.Keys)
@@ -144,7 +144,7 @@ namespace JalvaTec.eForms.New.Core.Util
 					string path = tuple.Item1;
 					PropertyInfo validProperty = tuple.Item2;
 
-					row[column] = validProperty.GetComplexPropertyValue(path, instance);
+					row[column] = validProperty.GetComplexPropertyValue(path, instance) ?? DBNull.Value;
 				}
 
 				foreach (var column in methodCallColumns.Keys)
@@ -519,7 +519,8 @@ namespace JalvaTec.eForms.New.Core.Util
 		public static System.Xml.Linq.XElement RemoveAllNamespaces(this System.Xml.Linq.XElement xmlDocument)
 		{
 			// Leaf elements keep their value and attributes; elements with children are rebuilt
-			// from their children only, so their attributes and text are dropped.
+			// from their children and their attributes other than namespace declarations, so
+			// only their text is dropped.
 			if (!xmlDocument.HasElements)
 			{
 				var xElement = new System.Xml.Linq.XElement(xmlDocument.Name.LocalName);
@@ -531,7 +532,7 @@ namespace JalvaTec.eForms.New.Core.Util
 				return xElement;
 			}
 
-			return new System.Xml.Linq.XElement(xmlDocument.Name.LocalName, xmlDocument.Elements().Select(RemoveAllNamespaces));
+			return new System.Xml.Linq.XElement(xmlDocument.Name.LocalName, xmlDocument.Attributes().Where(a => !a.IsNamespaceDeclaration), xmlDocument.Elements().Select(RemoveAllNamespaces));
 		}
 
 		/// <summary>

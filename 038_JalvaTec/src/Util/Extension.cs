@@ -183,7 +183,7 @@ namespace JalvaTec.Util
                     string path = (string)complex.Path;
                     PropertyInfo property = complex.Property;
 
-                    row[propertyName] = property.GetComplexPropertyValue(path, element);
+                    row[propertyName] = property.GetComplexPropertyValue(path, element) ?? DBNull.Value;
                 }
 
                 foreach (string propertyName in calls.Keys)
@@ -474,10 +474,9 @@ namespace JalvaTec.Util
                     xml = xml.Remove(0, indexFor);
                 }
 
-                // XmlSerializer only accepts lower-case xs:boolean values. This replacement works
-                // on the raw text, so it also changes "True" and "False" inside element content
-                // and names.
-                xml = xml.Replace("True", "true").Replace("False", "false");
+                // XmlSerializer only accepts lower-case xs:boolean values, so "True" and "False"
+                // that form a whole element or attribute value are made lowercase.
+                xml = Regex.Replace(xml, @"(?<=>|=""|=')(True|False)(?=<|""|')", m => m.Value.ToLower());
                 var serializer = new XmlSerializer(typeof(T));
                 var settings = new XmlReaderSettings();
                 settings.ValidationFlags = XmlSchemaValidationFlags.AllowXmlAttributes;
@@ -716,9 +715,9 @@ namespace JalvaTec.Util
                 return xElement;
             }
 
-            // Inner elements are rebuilt from their child elements only, so their attributes and
-            // mixed text are lost.
-            return new XElement(xmlDocument.Name.LocalName, xmlDocument.Elements().Select(RemoveAllNamespaces));
+            // Inner elements are rebuilt from their child elements and their attributes other than
+            // namespace declarations, so only their mixed text is lost.
+            return new XElement(xmlDocument.Name.LocalName, xmlDocument.Attributes().Where(a => !a.IsNamespaceDeclaration), xmlDocument.Elements().Select(RemoveAllNamespaces));
         }
 
         #endregion "Métodos Utilitários / XML"

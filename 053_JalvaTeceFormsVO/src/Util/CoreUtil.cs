@@ -275,9 +275,9 @@ namespace JalvaTec.eForms.VO.Util
                     int index = xml.IndexOf('<');
                     xml = xml.Remove(0, index);
                 }
-                // XmlSerializer reads only lowercase booleans. This replacement runs over the
-                // whole text, so element values holding "True" or "False" are changed too.
-                xml = xml.Replace("True", "true").Replace("False", "false");
+                // XmlSerializer reads only lowercase booleans, so "True" and "False" that form a
+                // whole element or attribute value are made lowercase.
+                xml = System.Text.RegularExpressions.Regex.Replace(xml, @"(?<=>|=""|=')(True|False)(?=<|""|')", m => m.Value.ToLower());
 
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
                 XmlReaderSettings settings = new XmlReaderSettings();

@@ -26,12 +26,12 @@ namespace JalvaTec.eForms.New.Core.Model.Util
         }
 
         /// <summary>
-        /// CoreUtil's, over the booleans the console writes (True/False), which XmlSerializer reads only in
-        /// lower case (as CoreUtil.Deserialize&lt;T&gt; does).
+        /// CoreUtil's, over the booleans the console writes (True/False) as whole element or attribute values,
+        /// which XmlSerializer reads only in lower case (as CoreUtil.Deserialize&lt;T&gt; does).
         /// </summary>
         public new static object Deserialize(string xml, Type objType)
         {
-            return CoreUtil.Deserialize(xml.Replace("True", "true").Replace("False", "false"), objType);
+            return CoreUtil.Deserialize(System.Text.RegularExpressions.Regex.Replace(xml, @"(?<=>|=""|=')(True|False)(?=<|""|')", m => m.Value.ToLower()), objType);
         }
     }
 }

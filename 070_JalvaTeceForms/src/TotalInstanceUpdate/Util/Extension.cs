@@ -103,7 +103,7 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
                 var propertyType = property.PropertyType;
 
                 // DataColumn does not accept Nullable<T>, so nullable properties get a column of
-                // the underlying type; null values still go into the row as they come.
+                // the underlying type; null property values go in as DBNull.
                 if (propertyType.IsGenericType && propertyType.GetGenericTypeDefinition().Equals(typeof(Nullable<>)))
                 {
                     propertyType = new NullableConverter(propertyType).UnderlyingType;
@@ -128,10 +128,10 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
                 else if (columnProperty is MemberExpression)
                 {
                     var me = (MemberExpression)columnProperty;
-                    // A member whose declaring type is not the entity is reached through a nested
-                    // object, so it is read by walking the dotted path rather than by a direct
+                    // A member that is not read straight from the lambda parameter is reached through
+                    // a nested object, so it is read by walking the dotted path rather than by a direct
                     // property lookup.
-                    if (me.Member.ReflectedType != entityType)
+                    if (!(me.Expression is ParameterExpression))
                     {
                         // The expression text starts with the lambda parameter name, so Skip(1)
                         // drops it; for "x => x.Customer.Address.City" the path becomes
@@ -184,7 +184,7 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
 
                 foreach (var column in columnPropertyDictionary.Keys)
                 {
-                    row[column] = columnPropertyDictionary[column].GetValue(entity, null);
+                    row[column] = columnPropertyDictionary[column].GetValue(entity, null) ?? DBNull.Value;
                 }
 
                 foreach (var column in columnComplexChildDictionary.Keys)
@@ -193,7 +193,7 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
                     string path = item.Path;
                     var property = (PropertyInfo)item.Property;
 
-                    row[column] = GetComplexPropertyValue(property, path, entity);
+                    row[column] = GetComplexPropertyValue(property, path, entity) ?? DBNull.Value;
                 }
 
                 foreach (var column in columnMethodCallDictionary.Keys)
@@ -390,12 +390,11 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
             try
             {
                 // If start is missing, IndexOf gives -1 and the substring begins at start.Length -
-                // 1. The second Substring argument is a length, not an end index, so the result
-                // depends on where end sits in the whole text.
+                // 1. The end marker is searched from that position, and a missing end gives empty.
                 var startPosition = content.IndexOf(start) + start.Length;
-                var endPosition = content.IndexOf(end) - (end.Length - 1);
+                var endPosition = content.IndexOf(end, startPosition);
 
-                return content.Substring(startPosition, endPosition);
+                return content.Substring(startPosition, endPosition - startPosition);
             }
             catch
             {
@@ -451,9 +450,9 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
                     xml = xml.Remove(0, startPosition);
                 }
 
-                // Capitalized booleans are made lowercase so the serializer reads them, but this
-                // replaces those words anywhere in the text, element values included.
-                xml = xml.Replace("True", "true").Replace("False", "false");
+                // Capitalized booleans that form a whole element or attribute value are made
+                // lowercase so the serializer reads them.
+                xml = Regex.Replace(xml, @"(?<=>|=""|=')(True|False)(?=<|""|')", m => m.Value.ToLower());
 
                 var serializer = new XmlSerializer(typeof(T));
 
@@ -720,9 +719,9 @@ namespace JalvaTec.eForms.TotalInstanceUpdate.Util
                 return xElement;
             }
 
-            // Elements with children lose their own attributes and any mixed text; only child
-            // elements are kept.
-            return new XElement(xmlDocument.Name.LocalName, xmlDocument.Elements().Select(RemoveAllNamespaces));
+            // Elements with children keep their attributes other than namespace declarations, but
+            // lose any mixed text.
+            return new XElement(xmlDocument.Name.LocalName, xmlDocument.Attributes().Where(a => !a.IsNamespaceDeclaration), xmlDocument.Elements().Select(RemoveAllNamespaces));
         }
 
         #endregion
